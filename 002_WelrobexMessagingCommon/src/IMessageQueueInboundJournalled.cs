@@ -1,0 +1,7 @@
+namespace Welrobex.Messaging.Common
+{
+    public interface IMessageQueueInboundJournalled
+    {
+        IJournalledMessageInbound PeekJournalledMessageByJournalId(string JournalId);
+    }
+}

@@ -1,0 +1,11 @@
+namespace Zalronia.Core.External
+{
+    /// <summary>
+    /// The platform a message is sent to.
+    /// </summary>
+    public enum TargetType
+    {
+        Mobile,
+        Website
+    }
+}

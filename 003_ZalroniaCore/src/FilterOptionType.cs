@@ -1,0 +1,12 @@
+namespace Zalronia.Core
+{
+    /// <summary>
+    /// Numbering starts at one, so zero is not a valid filter option.
+    /// </summary>
+    public enum FilterOptionType
+    {
+        Exclude = 1,
+        Include = 2,
+        Only = 3,
+    }
+}

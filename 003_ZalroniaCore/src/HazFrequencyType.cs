@@ -1,0 +1,14 @@
+namespace Zalronia.Core
+{
+    /// <summary>
+    /// Unit that sets how often a hazardous frequency recurs.
+    /// </summary>
+    public enum HazFrequencyType
+    {
+        UNKNOWN = 0,
+        KG = 1,
+        QTY = 2,
+        DAYS = 3,
+        MONTHS = 4
+    }
+}

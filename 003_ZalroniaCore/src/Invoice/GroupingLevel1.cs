@@ -1,0 +1,12 @@
+namespace Zalronia.Core.Invoice
+{
+    /// <summary>
+    /// Top level of invoice grouping.
+    /// </summary>
+    public enum GroupingLevel1
+    {
+        Account,
+        Site,
+        Contract
+    }
+}

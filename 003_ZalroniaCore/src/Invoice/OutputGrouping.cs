@@ -1,0 +1,14 @@
+namespace Zalronia.Core.Invoice
+{
+    /// <summary>
+    /// None is 0, so by default no grouping is applied.
+    /// </summary>
+    public enum OutputGrouping
+    {
+        None,
+        Merged,
+        MergedByDate,
+        Global,
+        MergedByAddressProductUnitOfSaleUnitPrice
+    }
+}

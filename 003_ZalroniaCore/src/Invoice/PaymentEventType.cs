@@ -1,0 +1,11 @@
+namespace Zalronia.Core.Invoice
+{
+    /// <summary>
+    /// ContractAdvanceArrears is 0 and so is the default.
+    /// </summary>
+    public enum PaymentEventType
+    {
+        ContractAdvanceArrears,
+        Arrears
+    }
+}

@@ -1,0 +1,12 @@
+namespace Zalronia.Core
+{
+    /// <summary>
+    /// Where a material job came from; zero is Unknown.
+    /// </summary>
+    public enum MaterialJobSources
+    {
+        Unknown = 0,
+        MOBILE_SITE = 1,
+        MOBILE_SITE_ON_MATJOB_SCHEDULE = 2
+    }
+}

@@ -1,0 +1,14 @@
+using System.Web.UI.WebControls;
+
+namespace Zalronia.Core
+{
+    /// <summary>
+    /// Which messaging channel is used; None is zero.
+    /// </summary>
+    public enum MessagingSystem
+    {
+        None = 0,
+        ExternalMessages = 1,
+        XmlMessages = 2
+    }
+}

@@ -1,0 +1,11 @@
+namespace Zalronia.Core
+{
+    /// <summary>
+    /// Names the kind of self-bill run.
+    /// </summary>
+    public enum SelfbillRunType
+    {
+        Haulage,
+        Spreader
+    }
+}

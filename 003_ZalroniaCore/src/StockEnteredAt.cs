@@ -1,0 +1,17 @@
+namespace Zalronia.Core
+{
+    /// <summary>
+    /// Records where a stock entry was made; the numbers follow the order.
+    /// </summary>
+    public enum StockEnteredAt
+    {
+        Weighbridge,
+        BatchInput,
+        Admin,
+        AdminConvert,
+        TransactionEdit,
+        BanksmanHandheld,
+        AdminImport,
+        Process
+    }
+}

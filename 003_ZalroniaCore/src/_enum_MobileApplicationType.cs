@@ -1,0 +1,50 @@
+namespace Zalronia.Core
+{
+    /// <summary>
+    /// StringValue gives the label; WorkFlow covers skips and materials together. Unknown is -1, so
+    /// zero means WorkFlow.
+    /// </summary>
+    public enum MobileApplicationType
+    {
+        [StringValue("Skips and Materials")] WorkFlow = 0,
+        [StringValue("Trade Waste")] TradeWaste = 1,
+        [StringValue("Vehicle Checks")] VehicleChecks = 2,
+        [StringValue("Banksman")] Banksman = 3,
+        [StringValue("Bin Agent")] BinAgent = 4,
+        [StringValue("Skips")] Skips = 5,
+        [StringValue("Materials")] Materials = 6,
+        [StringValue("Concrete")] Concrete = 7,
+        [StringValue("Unknown")] Unknown = -1,
+    }
+
+    /// <summary>
+    /// Values are single bits, so statuses can be combined with bitwise or; 32 is not used.
+    /// </summary>
+    public enum MobileConnectivityStatus
+    {
+        Unknown = 0,
+        Idle = 1,
+        Good = 2,
+        Warning = 4,
+        Critical = 8,
+        DuplicatedVehicle = 16,
+        Obsolete = 64,
+        AssignedVehicleIsNotMobile = 128,
+        NoMobileAssignedToVehicle = 256,
+        NoMobileAssignedToVehicleWithWorkToday = 512,
+    }
+
+    /// <summary>
+    /// Login codes differ from MobileApplicationType; do not cast one to the other.
+    /// </summary>
+    public enum MobileDeviceLoginType
+    {
+        UNKNOWN = -1,
+        WORKFLOW = 0,
+        TRADE_ROUND = 1,
+        BANKSMAN = 2,
+        CONCRETE = 3,
+        CHECKS_ONLY = 4,
+        BIN_AGENT = 5,
+    }
+}

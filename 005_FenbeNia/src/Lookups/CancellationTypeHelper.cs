@@ -1,0 +1,38 @@
+using System.Linq;
+using System.Xml.XPath;
+
+using Zalronia.Core;
+using Zalronia.DataBase;
+using Zalronia.DataBase.User;
+using ZalroniaDataBase;
+
+namespace FenbeNia.Lookups
+{
+    public class CancellationTypeHelper
+    {
+        /// <summary>
+        /// Needs an exact description match; returns null when none matches.
+        /// </summary>
+        public static int? GetCancellationIdFromString(string value, ZalroniaDataContext dc)
+        {
+            var contactType = dc.CancellationTypes.FirstOrDefault(a => a.Description == value);
+            if (contactType != null)
+            {
+                return contactType.Id;
+            }
+            return null;
+        }
+        /// <summary>
+        /// Returns an empty string rather than null when the id is unknown.
+        /// </summary>
+        public static string GetCancellationStringFromId(int id, ZalroniaDataContext dc)
+        {
+            var cancellationtype = dc.CancellationTypes.FirstOrDefault(a => a.Id == id);
+            if (cancellationtype != null)
+            {
+                return cancellationtype.Description;
+            }
+            return "";
+        }
+    }
+}

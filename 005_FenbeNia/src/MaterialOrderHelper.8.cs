@@ -1,0 +1,19 @@
+using Zalronia.DataBase;
+using System;
+using System.Linq;
+
+namespace FenbeNia
+{
+    public class MaterialOrderHelper
+    {
+        /// <summary>
+        /// Never null: it is 0 when no live job qualifies, and a job with no PaymentTotal adds 0.
+        /// </summary>
+        public virtual System.Nullable<decimal> TotalGross(MaterialOrder _im)
+        {
+            // Get Material Jobs
+            System.Nullable<decimal> columnValue = _im.MaterialJobs.Where(r => !r.Deleted && r.Status != (int)MaterialJob.MaterialJobStatus.Invoiced && r.Status != (int)MaterialJob.MaterialJobStatus.Paid).Sum(r => r.PaymentTotal.HasValue ? r.PaymentTotal.Value : 0);
+            return columnValue;
+        }
+    }
+}

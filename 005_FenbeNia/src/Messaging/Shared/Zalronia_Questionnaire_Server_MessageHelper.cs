@@ -1,0 +1,116 @@
+using System.Linq;
+using Zalronia.DataBase;
+using System.Data;
+using System.Data.Linq;
+using Zalronia.Core;
+using log4net;
+using IO.Swagger.Model;
+using System.Web;
+using System.Web.Security;
+using System.Net.Http;
+using System.Data.SqlClient;
+using System.Data.Linq.SqlClient;
+using System.Security.AccessControl;
+
+namespace FenbeNia.Messaging.Shared
+{
+    public class Zalronia_Questionnaire_Server_MessageHelper
+    {
+        /// <summary>
+        /// Modes are sent as their names via ToString, e.g. "Replace", so renaming a member changes
+        /// the text the receiver gets.
+        /// </summary>
+        public enum Server_UPDATE_MODES
+        {
+            Replace = 1,
+            Update = 2,
+            Delete = 3
+        }
+
+        #region Create_Zalronia_Questionnaire_Server_List
+
+        /// <summary>
+        /// Builds the form list with each form's questions. A value in JustForThisQuestionnaire
+        /// limits it to that one form id.
+        /// </summary>
+        public static Zalronia_Questionnaire_Server_List Create_Zalronia_Questionnaire_Server_List(string user, ZalroniaDataContext dc, ZalroniaMessageContext mc,
+            Server_UPDATE_MODES List_UpdateMode, Server_UPDATE_MODES Item_UpdateMode, int? JustForThisQuestionnaire)
+        {
+            Zalronia_Questionnaire_Server_List wsl = new Zalronia_Questionnaire_Server_List();
+            if (JustForThisQuestionnaire.HasValue)
+            {
+                // An id with no matching form yields an empty list, not null. The group join keeps
+                // forms without questions, giving them an empty Questions list.
+                // QuestionnaireId.Value is read only on questions that matched a form id.
+                wsl.Questionnaires = dc.Questionnaires.GroupJoin(dc.QuestionnaireQuestions,
+                    q => q.Id, qq => qq.QuestionnaireId,
+                    (q, qdata) => new { q, qdata })
+                .Where(h => h.q.Id == JustForThisQuestionnaire.Value)
+                .Select(h => new QuestionnaireData
+                {
+                    QuestionnaireId = h.q.Id,
+                    ItemUpdateMode = Item_UpdateMode.ToString(),
+                    Name = h.q.Name,
+                    Title = h.q.Title,
+                    Description = h.q.Description,
+                    FooterMsg = h.q.FooterMsg,
+                    Deleted = h.q.Deleted,
+                    Questions = h.qdata.Select(a => new QuestionData()
+                    {
+                        QuestionId = a.Id,
+                        QuestionnaireId = a.QuestionnaireId.Value,
+                        Question = a.Question,
+                        AnswerType = a.AnswerType,
+                        Deleted = a.Deleted,
+                        ShowQuestionNumber = a.ShowQuestionNumber,
+                        QuestionPrint = a.QuestionPrint,
+                        SortOrder = a.Order,
+                        CSS = a.CSS
+                    })
+                    .ToList()
+                }).ToList();
+
+            }
+            else
+            {
+                // Same projection as the single-form branch. Keep both in step when fields change.
+                wsl.Questionnaires = dc.Questionnaires.GroupJoin(dc.QuestionnaireQuestions,
+                    q => q.Id, qq => qq.QuestionnaireId,
+                    (q, qdata) => new QuestionnaireData
+                    {
+                        QuestionnaireId = q.Id,
+                        ItemUpdateMode = Item_UpdateMode.ToString(),
+                        Name = q.Name,
+                        Title = q.Title,
+                        Description = q.Description,
+                        FooterMsg = q.FooterMsg,
+                        Deleted = q.Deleted,
+                        Questions = qdata.Select(a => new QuestionData()
+                        {
+                            QuestionId = a.Id,
+                            QuestionnaireId = a.QuestionnaireId.Value,
+                            Question = a.Question,
+                            AnswerType = a.AnswerType,
+                            Deleted = a.Deleted,
+                            ShowQuestionNumber = a.ShowQuestionNumber,
+                            QuestionPrint = a.QuestionPrint,
+                            SortOrder = a.Order,
+                            CSS = a.CSS
+                        })
+                        .ToList()
+                    })
+                    .ToList();
+            }
+
+            // The list mode covers the whole message, while Item_UpdateMode is stamped alike on
+            // every form.
+            wsl.ListUpdateMode = List_UpdateMode.ToString();
+
+            return wsl;
+        }
+
+        #endregion
+
+
+    }
+}

@@ -1,0 +1,19 @@
+using System.Web;
+using ZalroniaDataBase;
+
+namespace FenbeNia.Models
+{
+    /// <summary>
+    /// Holds an e-mail body and whether the subject is shown.
+    /// </summary>
+    public class EmailVM
+    {
+        public EmailVM()
+        {
+        }
+
+        public string Body { get; set; }
+        public bool ShowSubject { get; set; }
+
+    }
+}

@@ -1,0 +1,13 @@
+namespace FenbeNia.Prices
+{
+    /// <summary>
+    /// Holds no state or behaviour beyond its empty constructor.
+    /// </summary>
+    public class TradePriceHelper
+    {
+        public TradePriceHelper()
+        {
+
+        }
+    }
+}

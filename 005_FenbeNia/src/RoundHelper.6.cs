@@ -1,0 +1,426 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Zalronia.DataBase;
+using Zalronia.Core;
+using System.Data.SqlClient;
+using System.Web.Services;
+using System.Data;
+using Newtonsoft.Json;
+using FenbeNia.Messaging;
+using FenbeNia.Keypad;
+using FenbeNia.External;
+using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
+
+namespace FenbeNia
+{
+    public partial class RoundHelper
+    {
+        public static Collection GetNewCollection(Bin bin, RoundLeg roundLeg, bool includeAddressNotesOnCollection, bool includeContractItemNotesOnCollection, int? timeSlotId, string user, ZalroniaDataContext dc)
+        {
+            var col = new Collection()
+            {
+                Created = DateTime.Now,
+                CreatedBy = user
+            };
+
+            col.BinId = bin.Id;
+            if (roundLeg != null)
+            {
+                col.RoundId = roundLeg.RoundId;
+                col.RoundLegId = roundLeg.Id;
+            }
+            col.AddressId = bin.AddressId;
+
+            if (bin.AddressId != null)
+            {
+                var acc = AccountAddressHelper.GetAccountForAddress((int)bin.AddressId, dc);
+                if (acc != null)
+                {
+                    col.AccountId = acc.Id;
+                }
+            }
+
+            col.Assisted = bin.Assisted;
+            col.ProductId = bin.ProductId;
+            col.WasteTypeId = bin.WasteTypeId;
+            col.RFID = bin.RFID;
+            // Only the first open, non-deleted product contract tied to a contract item supplies
+            // the unit of sale, outlet, EWC code, order number and quantity.
+            var bpc = bin.ProductContracts.FirstOrDefault(a => a.ContractItemId != null && a.ToDate == null && a.Deleted == false);
+            if (bpc != null && bpc.TradeContractItem != null)
+            {
+                col.UnitOfSaleId = bpc.TradeContractItem.UnitOfSaleId;
+                col.OutletId = bpc.TradeContractItem.OutletId;
+                col.EWCCodeId = bpc.TradeContractItem.EWCCodeId;
+                if (!String.IsNullOrEmpty(bpc.TradeContractItem.CustomerOrderNo))
+                {
+                    col.CustomerOrderNo = bpc.TradeContractItem.CustomerOrderNo;
+                }
+                else if (bpc.TradeContractItem.TradeContract != null && !String.IsNullOrEmpty(bpc.TradeContractItem.TradeContract.CustomerOrderRef))
+                {
+                    col.CustomerOrderNo = bpc.TradeContractItem.TradeContract.CustomerOrderRef;
+                }
+                // Qty is only set from a positive SingleRecordQty; otherwise it stays at the
+                // Collection default.
+                if (bpc.TradeContractItem.SingleRecordQty != null && bpc.TradeContractItem.SingleRecordQty > 0)
+                {
+                    col.Qty = bpc.TradeContractItem.SingleRecordQty;
+                }
+            }
+
+            col.Highlight = bin.Highlight;
+            col.Notes = bin.Notes;
+
+            if (bin.AddressId != null)
+            {
+                // When the bin has an address, the address's Assisted value replaces the bin's.
+                col.Assisted = bin.Address.Assisted;
+                if (includeAddressNotesOnCollection && !String.IsNullOrEmpty(bin.Address.Notes))
+                {
+                    if (string.IsNullOrEmpty(col.Notes))
+                    {
+                        col.Notes = bin.Address.Notes;
+                    }
+                    else
+                    {
+                        // Address notes go in front of the bin notes and contract item notes go
+                        // after them. For example, "Rear yard", then "Gate code", then "Key held"
+                        // gives "Rear yard, Gate code, Key held".
+                        col.Notes = bin.Address.Notes + ", " + col.Notes;
+                    }
+                }
+
+                // Contract item notes are only added for bins with an address.
+                if(includeContractItemNotesOnCollection && bpc != null && bpc.TradeContractItem != null)
+                {
+                    var ciNotes = bpc.TradeContractItem.Notes;
+                    if(!string.IsNullOrEmpty(ciNotes))
+                    {
+                        if (string.IsNullOrEmpty(col.Notes))
+                        {
+                            col.Notes = ciNotes;
+                        }
+                        else
+                        {
+                            col.Notes = col.Notes + ", " + ciNotes;
+                        }
+                    }
+                }
+            }
+
+            col.TimeSlotId = timeSlotId;
+
+            // The collection is not added to dc here.
+            return col;
+        }
+
+        public static List<Schedule> GetTriSchedules(int roundTemplateId, DateTime roundDate, ZalroniaDataContext dc)
+        {
+            int rdNum = RoundHelper.GetDayNumber(roundDate.DayOfWeek);
+
+            // Yields one row per matching ScheduleDay, so a schedule with two day rows of the same
+            // number is listed twice.
+            return dc.Schedules.SelectMany(a => a.ScheduleDays, (a, d) => new { a = a, d = d }).Where(h => h.a.RoundTemplateId == roundTemplateId
+                && h.a.ScheduleWeeks.Any(b => b.Week == 3) == true
+                && h.a.ScheduleWeeks.Any(b => b.Week == 1) == false
+                && h.a.ScheduleWeeks.Any(b => b.Week == 2) == false
+                && h.a.ScheduleWeeks.Any(b => b.Week == 4) == false//doesnt cover wk 5 at present
+                && h.d.Day == rdNum).Select(h => h.a).ToList();
+        }
+
+        /// <summary>
+        /// True only when the date falls in week one of a three-week cycle counted from the
+        /// "tradecollectioncyclestartdate" setting. A date before the start gives a negative
+        /// difference, the loop never runs, wkCount stays 0 and the result is false.
+        /// </summary>
+        public static bool CheckIsIn3WeekCycle(DateTime date, ZalroniaDataContext dc)
+        {
+            int wkCount = 0; //representation of week one of the cycle
+            DateTime? startDate = Convert.ToDateTime(SettingsHelper.LoadSetting("tradecollectioncyclestartdate", dc)); //date that the '3 week cycle' on the contract starts
+            int? cycleLength = 3;
+            if (startDate != null && cycleLength != null)
+            {
+                var daysDifFromCycleStart = (date - startDate.Value).Days;
+                // One pass per started week, counting 1, 2, 3, 1, ... For example, 0 days after
+                // the start gives week 1 (true), 7 gives week 2, 20 gives week 3, and 21 gives
+                // week 1 again (true). TimeSpan.Days drops part days, so only whole days count.
+                for (int i = 0; i <= daysDifFromCycleStart; i += 7)
+                {
+                    if (wkCount < cycleLength)
+                    {
+                        wkCount++;
+                    }
+                    else
+                    {
+                        wkCount = 1;//start of new cycle
+                    }
+                }
+            }
+
+            if (wkCount == 1)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        public static void UpdateRoundsDriverVehicle(int roundTemplateId, DateTime startDate, string user, ZalroniaDataContext dc, ZalroniaMessageContext mc)
+        {
+            var rounds = dc.Rounds.Where(a => a.RoundTemplateId == roundTemplateId && a.Date >= startDate);
+            // The start date is inclusive. Every round from it onward takes the template's current
+            // driver and vehicle.
+            foreach (var r in rounds)
+            {
+                r.DriverId = r.RoundTemplate.DriverId;
+                // The template must have a VehicleId; a null one throws on this cast.
+                r.Vehicle = VehicleHelper.GetVehicleFromId((int)r.RoundTemplate.VehicleId, dc);
+                r.LastModified = DateTime.Now;
+                r.LastModifiedBy = user;
+                // Each round is saved before it is sent, so a failure part way leaves the earlier
+                // rounds both saved and sent.
+                dc.SubmitChanges();
+
+                ExternalTradeHelper.SendRound(r.Id, user, dc, mc, TradeWasteMessageHelper.Server_UPDATE_MODES.Replace);
+            }
+            // Saves anything still pending on dc after the last send.
+            dc.SubmitChanges();
+        }
+
+        public static void UpdateRoundsAtWeighbridge(int? roundTemplateId, int? outletId, int? locationId, string user, ZalroniaDataContext dc)
+        {
+            // Only weighbridge jobs still at New status, and not deleted, are moved.
+            var rounds = dc.WeighbridgeJobs.Where(x => x.Deleted == false && x.RoundTemplateId == roundTemplateId && x.Status == (int)WeighbridgeJobStateTypes.JobStatus.New);
+            foreach (var round in rounds)
+            {
+                // Nullable comparison treats two nulls as equal. A job with no outlet and no
+                // location is left alone when both arguments are null, but a null argument clears
+                // a value the job already has.
+                if (outletId != round.OutletId || locationId != round.LocationId)
+                {
+                    string message = String.Format("Push template outlet/location change to weighbridge round. Old Outlet {0}, New Outlet {1}, Old Location {2}, New Location {3}", round.OutletId, outletId, round.LocationId, locationId);
+                    // The log is written before the assignment so the message still has the old
+                    // values.
+                    LoggedDataHelper.Log(Core.LogAction.Updated, message, round.AccountId, round.AddressId, round.Id.ToString(), LogType.TradGeneral, dc, true);
+
+                    round.OutletId = outletId;
+                    round.LocationId = locationId;
+                    round.LastModifiedBy = user;
+                    // Nothing is saved here; the changes stay pending on dc.
+                    round.LastModified = DateTime.Now;
+                }
+            }
+        }
+
+        public static List<RoundAddressItem> GetRoundCollectionAddressListSPROC(int roundId, bool showCompleted, int? supplierId, ZalroniaDataContext dc)
+        {
+            var routeTemplateOrder = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("tradetemplateorderadvanced", dc), false);
+            var excludeOnStopCollections = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("tradeexcludeonstopcollections", dc), false);
+
+            var round = dc.Rounds.SingleOrDefault(r => r.Id == roundId);
+            if (round != null)
+            {
+                // A null supplierId is passed to the procedure as 0. ProductToComplete is 0 when
+                // the account is on stop, or when InSusp or InSuspDays is above 0.
+                // ProductToCompleteActual keeps the unforced count. InSuspension is the sum of all
+                // three suspension counts as text. For example, 1 + 0 + 2 gives "3".
+                var op = dc.GetRoundData(roundId, showCompleted, supplierId.HasValue ? supplierId.Value : 0)
+                .Select(a => new RoundAddressItem
+                {
+                    Order = a.Order,
+                    AddressId = a.AddressId,
+                    Product = a.Product,
+                    ProductCompleteCountOut = a.ProductCompleteCountOut.HasValue ? a.ProductCompleteCountOut.Value : 0,
+                    AccountOnStop = a.AccountOnStop == 1 ? true : false,
+                    ProductToCompleteActual = a.ProductToCompleteActual.HasValue ? a.ProductToCompleteActual.Value : 0,
+                    ProductToComplete = (a.AccountOnStop == 1 || (a.InSusp > 0 || a.InSuspDays > 0)) ? 0 : a.ProductToCompleteActual.HasValue ? a.ProductToCompleteActual.Value : 0,
+                    ProductId = a.ProductId,
+                    AccountCode = a.AccountCode,
+                    Account = a.AccountName,
+                    Name = a.Name,
+                    Line1 = a.Line1,
+                    Line2 = a.Line2,
+                    Line3 = a.Line3,
+                    Town = a.Town,
+                    County = a.County,
+                    Postcode = a.Postcode,
+                    TaxTransactions = 0,//can add back in if we need it for anything - needed some order so using sql for ordering
+                    RoundId = a.RoundId.Value,
+                    InvoiceType = a.InvoiceType,
+                    HasCost = a.HasCost > 0 ? true : false,
+                    WasteTypeId = a.WasteTypeId,
+                    KeyCustomer = a.KeyCustomer,
+                    Brooker = a.Brooker,
+                    TradeContractId = a.TradeContractId,
+                    TradeContractItemId = a.TradeContractItemId,
+                    UnitOfSale = a.UnitOfSale,
+                    UnitOfSaleDesc = a.UnitOfSaleDesc,
+                    Notes = a.Notes,
+                    InSuspension = ((a.InSusp != null ? a.InSusp.Value : 0) + (a.InSuspDays != null ? a.InSuspDays.Value : 0) + (a.InSuspCombined != null ? a.InSuspCombined.Value : 0)).ToString(),
+                    Frequency = a.Frequency,
+                    VisitsPerFreq = a.VisitsPerFreq,
+                    OneOff = a.OneOff,
+                    WasteCode = a.WasteCode,
+                    WasteDescription = a.WasteDescription,
+                    SupplierCode = a.SupplierCode,
+                    SupplierName = a.SupplierName
+                }).Where(a => (excludeOnStopCollections ? !a.AccountOnStop : true)); //remove on stop account if that setting is turned on
+
+                // Rows keep the order the procedure returns. The on-stop filter runs in memory
+                // after mapping.
+                return op.ToList();
+            }
+            else
+            {
+                return new List<RoundAddressItem>();
+            }
+        }
+
+        public static List<RoundAddressItem> GetRoundCollectionAddressList(int roundId, ZalroniaDataContext dc)
+        {
+            var templateOrderAdvanced = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("tradetemplateorderadvanced", dc), false);
+            var excludeOnStopCollections = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("tradeexcludeonstopcollections", dc), false);
+            var round = dc.Rounds.SingleOrDefault(r => r.Id == roundId);
+
+            if (round != null)
+            {
+                // round.Collections is an in-memory entity set, so this whole query runs as LINQ
+                // to Objects. Each "let" runs its own database query per collection, and a
+                // collection with no Account throws when the group key is built.
+                var firstBin = from a in round.Collections //show all, so the on stop/suspended statuses can be seen
+                               join aa in dc.Addresses on a.AddressId equals aa.Id
+                               join b in dc.Products on a.ProductId equals b.Id
+                               let trans = dc.Transactions.OrderBy(h => h.Created).FirstOrDefault(e => e.AddressId == a.AddressId && e.Cancelled == false && e.Deleted == false)
+                               let jobData = dc.JobTickets.OrderByDescending(t => t.Id).FirstOrDefault(t => t.JobId == a.JobId && t.Deleted == false && t.RentalProductId == (a.BinId != null ? a.Bin.ProductId : 0))
+                               let firstPrice = aa.Prices.OrderBy(e => e.WEEK).FirstOrDefault(e => e.RentalProductId == (a.BinId != null ? a.Bin.ProductId : 0) && e.Deleted == false)
+                               where (trans == null || trans.IsOut == null || (a.Product == null || a.Product.IsTrade == false || (a.Product != null && a.Product.IsTrade == true && a.ProductId != null && trans.IsOut == trans.Bin.Product.IsTrade)))
+                               group new { a, aa, b, trans, jobData, firstPrice } by new
+                               {
+                                   // BinId is part of the key, so each bin gets its own row even
+                                   // at the same address. Frequency joins the non-zero Freq1-4
+                                   // values. For example, Freq1 = 2 and Freq4 = 3 gives "2, 3 ".
+                                   OneOff = a.OneOff,
+                                   Order = templateOrderAdvanced ? (a.StopOrderAdvanced != null ? a.StopOrderAdvanced : a.StopOrder) : a.StopOrder,
+                                   AddressId = aa.Id,
+                                   Name = aa.Name,
+                                   Line1 = aa.Line1,
+                                   Line2 = aa.Line2,
+                                   Line3 = aa.Line3,
+                                   Postcode = aa.Postcode,
+                                   County = aa.County,
+                                   Town = aa.Town,
+                                   WasteTypeId = aa.WasteTypeId,
+                                   ProductId = aa.ProductId,
+                                   AccountCode = a.Account.AccountNumber,
+                                   AccountName = a.Account.Name,
+                                   RoundId = a.RoundId,
+                                   Product = a.Bin != null ? a.Bin.Product.Description : "",
+                                   InvoiceType = a.Account.InvoiceType,
+                                   KeyCustomer = a.Account.KeyCustomer,
+                                   Brooker = a.Account.Broker,
+                                   TradeContractId = a.TradeContractItem != null ? a.TradeContractItem.TradeContractId : 0,
+                                   TradeContractItemId = a.TradeContractItem != null ? a.TradeContractItem.Id : 0,
+                                   UnitOfSale = a.TradeContractItem != null ? a.TradeContractItem.UnitOfSaleId : "",
+                                   UnitOfSaleDesc = a.TradeContractItem != null ? a.TradeContractItem.UnitOfSaleId != null ? a.TradeContractItem.UnitOfSale.Description : "" : "",
+                                   SupplierCode = b.Supplier == null ? "" : b.Supplier.AccountRef,
+                                   SupplierName = b.Supplier == null ? "" : b.Supplier.Name,
+                                   WasteCode = b.WasteType1 == null ? "" : b.WasteType1.WasteCode,
+                                   WasteDescription = b.WasteType1 == null ? "" : b.WasteType1.Description,
+                                   BinId = a.BinId,
+                                   AccountOnStop = a.Account.OnHold,
+                                   Frequency = a.TradeContractItem != null ? (a.TradeContractItem.Freq1 == 0 ? "" : a.TradeContractItem.Freq1 + ", ") + (a.TradeContractItem.Freq2 == 0 ? "" : a.TradeContractItem.Freq2 + ", ") + (a.TradeContractItem.Freq3 == 0 ? "" : a.TradeContractItem.Freq3 + ", ") + (a.TradeContractItem.Freq4 == 0 ? "" : a.TradeContractItem.Freq4 + " ") : "",
+                                   VisitsPerFreq = a.TradeContractItem != null ? a.TradeContractItem.VisitsPerFreq : 0,
+                               } into g
+
+                               select g;
+                // ProductCompleteCountOut adds up CountOut from the latest ticket per collection.
+                // ProductToComplete is 0 when IsOnStopOrSuspended says so; otherwise it adds up
+                // Number over collections that have a bin. ProductCompleteCountIn counts live bins
+                // at the address for the address's ProductId, not the collection's.
+                var lastBin = from r in firstBin
+                              select new RoundAddressItem
+                              {
+                                  Order = r.Key.Order,
+                                  AddressId = r.Key.AddressId,
+                                  Product = r.Key.Product,
+                                  ProductCompleteCountOut = r.Sum(a => a.jobData != null ? (a.jobData.CountOut != null ? a.jobData.CountOut.Value : 0) : 0),
+                                  AccountOnStop = r.Key.AccountOnStop,
+                                  ProductToComplete = IsOnStopOrSuspended(r.Key.AccountOnStop, r.Where(a => a.trans != null && a.trans.TradeTransactions.Count > 0).Select(a => a.trans.TradeTransactions.Max(b => b.DateApplied)).Max(), round.Date) ? 0 : r.Sum(a => a.a.BinId != null ? a.a.Number : 0),
+                                  ProductId = r.Key.ProductId,
+                                  AccountCode = r.Key.AccountCode,
+                                  Account = r.Key.AccountName,
+                                  Name = r.Key.Name,
+                                  Line1 = r.Key.Line1,
+                                  Line2 = r.Key.Line2,
+                                  Line3 = r.Key.Line3,
+                                  Town = r.Key.Town,
+                                  County = r.Key.County,
+                                  Postcode = r.Key.Postcode,
+                                  TaxTransactions = r.Count(a => a.firstPrice != null && a.firstPrice.CollectionOrDelivery != 0),
+                                  RoundId = r.Key.RoundId,
+                                  InvoiceType = r.Key.InvoiceType,
+                                  HasCost = r.Where(a => a.trans != null).Select(a => new { trans = a.trans, pr = a.trans.Bin.Product }).Where(a => a.pr.Prices.Count() > 0).Select(a => a.pr.Prices.OrderBy(b => b.WEEK).FirstOrDefault()).Count() > 0,
+                                  WasteTypeId = r.Key.WasteTypeId,
+                                  KeyCustomer = r.Key.KeyCustomer,
+                                  Brooker = r.Key.Brooker,
+                                  TradeContractId = r.Key.TradeContractId,
+                                  TradeContractItemId = r.Key.TradeContractItemId,
+                                  UnitOfSale = r.Key.UnitOfSale,
+                                  UnitOfSaleDesc = r.Key.UnitOfSaleDesc,
+                                  ProductCompleteCountIn = dc.Bins.Where(b => b.Deleted == false && b.AddressId == r.Key.AddressId && b.ProductId == r.Key.ProductId).Count(),
+                                  InSuspension = null,
+                                  WasteCode = r.Key.WasteCode,
+                                  WasteDescription = r.Key.WasteDescription,
+                                  SupplierCode = r.Key.SupplierCode,
+                                  SupplierName = r.Key.SupplierName,
+                                  Frequency = r.Key.Frequency,
+                                  VisitsPerFreq = r.Key.VisitsPerFreq,
+                                  OneOff = r.Key.OneOff
+
+                              };
+                // One-off stops come first, because true sorts after false and the sort is
+                // descending. Then stops follow stop order, with null Order values first.
+                return lastBin.OrderByDescending(o => o.OneOff).ThenBy(o => o.Order).Where(a => (excludeOnStopCollections ? !a.AccountOnStop : true)).ToList(); //remove on stop account if that setting is turned on
+            }
+            else
+            {
+                return new List<RoundAddressItem>();
+            }
+        }
+
+        private static bool IsContractItemEndedBool(string unitOfSaleId, int? binId, DateTime? roundDate, int? addressId, int? productId, ZalroniaDataContext dc)
+        {
+            // unitOfSaleId must not be null, because ToLower is called on it. Removals and sitings
+            // are never treated as ended.
+            if (unitOfSaleId.ToLower() != "removal" && unitOfSaleId.ToLower() != "siting") //assume that they are always fine on removals and sitings
+            {
+                // With a binId, only items with a live product contract for that bin match. The
+                // first match wins.
+                var cItem = dc.TradeContractItems.Where(c => c.ProductId == productId && c.TradeContract.AddressId == addressId && c.TradeContract.Live == true && c.Deleted == false && (binId != null ? c.ProductContracts.Any(a => a.BinId == binId && a.Deleted == false) : true)).FirstOrDefault();
+                if (cItem != null && cItem.TradeContract.EndDate != null)
+                {
+                    var minEndDate = cItem.TradeContract.EndDate.Value;
+                    // The earlier of EndDate and RoundGenerateTo is the effective end. For
+                    // example, an EndDate of day 30, a RoundGenerateTo of day 20 and a round on
+                    // day 25 counts as ended.
+                    if (cItem.TradeContract.RoundGenerateTo.HasValue && cItem.TradeContract.RoundGenerateTo.Value < minEndDate) //delayed end, then we treat contract as ended earlier.
+                    {
+                        minEndDate = cItem.TradeContract.RoundGenerateTo.Value;
+                    }
+                    // A null roundDate makes this comparison false, so the item is not ended. A
+                    // contract with no EndDate is never ended, whatever RoundGenerateTo holds.
+                    if (minEndDate < roundDate)
+                    {
+                        return true;
+                    }
+                }
+
+            }
+
+            return false;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenbeNia
+{
+    public partial class WeighbridgeHelper
+    {
+    }
+}
