@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
-using Zalronia.Core.Classes;
 using System.ComponentModel;
 
 namespace Zalronia.DataBase

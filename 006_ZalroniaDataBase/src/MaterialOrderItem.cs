@@ -339,9 +339,9 @@ namespace Zalronia.DataBase {
         /// </summary>
         public Zalronia.Core.External.TrafficDirection TraficDirection {
             get {
-                // Out is the default. A missing outlet id, an unloaded or absent Outlet, or no
-                // activity code all give Out.
-                Zalronia.Core.External.TrafficDirection o = Zalronia.Core.External.TrafficDirection.Out;
+                // Outbound is the default. A missing outlet id, an unloaded or absent Outlet, or no
+                // activity code all give Outbound.
+                Zalronia.Core.External.TrafficDirection o = Zalronia.Core.External.TrafficDirection.Outbound;
 
                 // The id is tested first, so an item with no outlet never touches the Outlet
                 // reference. Reading Outlet can load it from the database when deferred loading is
@@ -349,7 +349,7 @@ namespace Zalronia.DataBase {
                 if (this.OutletId.HasValue && this.Outlet != null) {
                     if (this.Outlet.ActivityCode != null) {
                         if (this.Outlet.ActivityCode.Code.Trim().ToUpper() == "I" || this.Outlet.ActivityCode.Code.Trim().ToUpper() == "W") {
-                            o = Zalronia.Core.External.TrafficDirection.In;
+                            o = Zalronia.Core.External.TrafficDirection.Inbound;
                         }
                     }
                 }
@@ -358,7 +358,7 @@ namespace Zalronia.DataBase {
         }
 
         /// <summary>
-        /// Integer form of TraficDirection: 1 where that property gives In, 0 where it gives Out.
+        /// Integer form of TraficDirection: 1 where that property gives Inbound, 0 where it gives Outbound.
         /// The test is repeated here rather than shared, so any change to one must be made to the
         /// other to keep them agreeing.
         /// </summary>
@@ -569,7 +569,7 @@ namespace Zalronia.DataBase {
         }
 
         /// <summary>
-        /// TraficDirection reads this before Outlet, so a null here gives Out without any lookup.
+        /// TraficDirection reads this before Outlet, so a null here gives Outbound without any lookup.
         /// </summary>
         [global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
         public System.Nullable<int> OutletId

@@ -339,7 +339,7 @@ namespace Zalronia.DataBase
 
 		/// <summary>
 		/// Works out the direction from the linked ActivityCode's Code. Only the codes "I" and "W"
-		/// give Exit. Any other code, or no linked ActivityCode, returns whatever a newly
+		/// give Inbound. Any other code, or no linked ActivityCode, returns whatever a newly
 		/// constructed TrafficDirection holds.
 		/// </summary>
 		public TrafficDirection TrafficDirection
@@ -356,11 +356,11 @@ namespace Zalronia.DataBase
 				if (ActivityCode != null)
 				{
 					// The comparison ignores surrounding whitespace and case. " w " and "i" both
-					// give Exit, but "IW" does not. A loaded ActivityCode is assumed to have a
+					// give Inbound, but "IW" does not. A loaded ActivityCode is assumed to have a
 					// non-null Code, because Trim is called on it directly.
 					if (ActivityCode.Code.Trim().ToUpper() == "I" || ActivityCode.Code.Trim().ToUpper() == "W")
 					{
-						_direction = TrafficDirection.Exit;
+						_direction = TrafficDirection.Inbound;
 					}
 				}
 

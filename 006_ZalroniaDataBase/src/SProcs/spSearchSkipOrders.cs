@@ -1,5 +1,4 @@
 using System;
-using Zalronia.DataBase.Classes;
 
 namespace Zalronia.DataBase.SProcs
 {

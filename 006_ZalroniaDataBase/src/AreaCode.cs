@@ -1,0 +1,136 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.AreaCode")]
+	public partial class AreaCode : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _Id;
+		
+		private int _AreaCodeId;
+		
+		private EntitySet<EAArea> _EAAreas;
+		
+		private EntitySet<Quote> _Quotes;
+		
+		public AreaCode()
+		{
+			this._EAAreas = new EntitySet<EAArea>(new Action<EAArea>(this.attach_EAAreas), new Action<EAArea>(this.detach_EAAreas));
+			this._Quotes = new EntitySet<Quote>(new Action<Quote>(this.attach_Quotes), new Action<Quote>(this.detach_Quotes));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public int Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AreaCodeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int AreaCodeId
+		{
+			get
+			{
+				return this._AreaCodeId;
+			}
+			set
+			{
+				if ((this._AreaCodeId != value))
+				{
+					this.SendPropertyChanging();
+					this._AreaCodeId = value;
+					this.SendPropertyChanged("AreaCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AreaCode_EAArea", Storage="_EAAreas", ThisKey="AreaCodeId", OtherKey="Id")]
+		public EntitySet<EAArea> EAAreas
+		{
+			get
+			{
+				return this._EAAreas;
+			}
+			set
+			{
+				this._EAAreas.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AreaCode_Quote", Storage="_Quotes", ThisKey="AreaCodeId", OtherKey="Id")]
+		public EntitySet<Quote> Quotes
+		{
+			get
+			{
+				return this._Quotes;
+			}
+			set
+			{
+				this._Quotes.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_EAAreas(EAArea entity)
+		{
+			this.SendPropertyChanging();
+			entity.AreaCode = this;
+		}
+		
+		private void detach_EAAreas(EAArea entity)
+		{
+			this.SendPropertyChanging();
+			entity.AreaCode = null;
+		}
+		
+		private void attach_Quotes(Quote entity)
+		{
+			this.SendPropertyChanging();
+			entity.AreaCode = this;
+		}
+		
+		private void detach_Quotes(Quote entity)
+		{
+			this.SendPropertyChanging();
+			entity.AreaCode = null;
+		}
+	}
+}

@@ -1,0 +1,121 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.JobException")]
+	public partial class JobException : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _Id;
+		
+		private System.Nullable<int> _ExceptionTypeId;
+		
+		private EntityRef<ExceptionType> _ExceptionType;
+		
+		public JobException()
+		{
+			this._ExceptionType = default(EntityRef<ExceptionType>);
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public int Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExceptionTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ExceptionTypeId
+		{
+			get
+			{
+				return this._ExceptionTypeId;
+			}
+			set
+			{
+				if ((this._ExceptionTypeId != value))
+				{
+					if (this._ExceptionType.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ExceptionTypeId = value;
+					this.SendPropertyChanged("ExceptionTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ExceptionType_JobException", Storage="_ExceptionType", ThisKey="ExceptionTypeId", OtherKey="Id", IsForeignKey=true)]
+		public ExceptionType ExceptionType
+		{
+			get
+			{
+				return this._ExceptionType.Entity;
+			}
+			set
+			{
+				ExceptionType previousValue = this._ExceptionType.Entity;
+				if (((previousValue != value) 
+							|| (this._ExceptionType.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._ExceptionType.Entity = null;
+						previousValue.JobExceptions.Remove(this);
+					}
+					this._ExceptionType.Entity = value;
+					if ((value != null))
+					{
+						value.JobExceptions.Add(this);
+						this._ExceptionTypeId = value.Id;
+					}
+					else
+					{
+						this._ExceptionTypeId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("ExceptionType");
+				}
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+	}
+}

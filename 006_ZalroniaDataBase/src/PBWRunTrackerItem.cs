@@ -1,0 +1,121 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.PBWRunTrackerItem")]
+	public partial class PBWRunTrackerItem : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _Id;
+		
+		private System.Nullable<long> _TransactionItemId;
+		
+		private EntityRef<TransactionItem> _TransactionItem;
+		
+		public PBWRunTrackerItem()
+		{
+			this._TransactionItem = default(EntityRef<TransactionItem>);
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public int Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TransactionItemId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> TransactionItemId
+		{
+			get
+			{
+				return this._TransactionItemId;
+			}
+			set
+			{
+				if ((this._TransactionItemId != value))
+				{
+					if (this._TransactionItem.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._TransactionItemId = value;
+					this.SendPropertyChanged("TransactionItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TransactionItem_PBWRunTrackerItem", Storage="_TransactionItem", ThisKey="TransactionItemId", OtherKey="Id", IsForeignKey=true)]
+		public TransactionItem TransactionItem
+		{
+			get
+			{
+				return this._TransactionItem.Entity;
+			}
+			set
+			{
+				TransactionItem previousValue = this._TransactionItem.Entity;
+				if (((previousValue != value) 
+							|| (this._TransactionItem.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._TransactionItem.Entity = null;
+						previousValue.PBWRunTrackerItems.Remove(this);
+					}
+					this._TransactionItem.Entity = value;
+					if ((value != null))
+					{
+						value.PBWRunTrackerItems.Add(this);
+						this._TransactionItemId = value.Id;
+					}
+					else
+					{
+						this._TransactionItemId = default(System.Nullable<long>);
+					}
+					this.SendPropertyChanged("TransactionItem");
+				}
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+	}
+}

@@ -1,0 +1,1015 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.Product")]
+	public partial class Product : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _Id;
+		
+		private long _ProductId;
+		
+		private EntitySet<RMCJobItem> _RMCJobItems;
+		
+		private System.Nullable<int> _DefaultOutletId;
+		
+		private EntityRef<Outlet> _Outlet;
+		
+		private int _ParentProductId;
+		
+		private EntitySet<ProductCharge> _ProductCharges;
+		
+		private int _ChargeProductId;
+		
+		private EntitySet<ProductCharge> _ProductCharges1;
+		
+		private EntitySet<RMCOrderItemItem> _RMCOrderItemItems;
+		
+		private EntitySet<QuoteItem> _QuoteItems;
+		
+		private EntitySet<ProductEstimatedWeight> _ProductEstimatedWeights;
+		
+		private int _WasteTypeId;
+		
+		private EntitySet<ProductEstimatedWeight> _ProductEstimatedWeights1;
+		
+		private EntitySet<MaterialJobItem> _MaterialJobItems;
+		
+		private EntitySet<MaterialOrderItem> _MaterialOrderItems;
+		
+		private System.Nullable<int> _EWCCodeId;
+		
+		private EntityRef<EWCCode> _EWCCode;
+		
+		private EntitySet<RMCOrderItem> _RMCOrderItems;
+		
+		private System.Nullable<int> _VehicleTypeId;
+		
+		private EntityRef<VehicleType> _VehicleType;
+		
+		private System.Nullable<int> _RMCProductId;
+		
+		private EntityRef<RMCProduct> _RMCProduct;
+		
+		private EntityRef<RMCProduct> _RMCProduct1;
+		
+		private EntitySet<RMCProduct> _RMCProducts;
+		
+		private EntitySet<WeighbridgeTemplateItem> _WeighbridgeTemplateItems;
+		
+		private EntitySet<Price> _Prices;
+		
+		private EntitySet<ContainerWeightAlert> _ContainerWeightAlerts;
+		
+		private EntitySet<ContainerWeightAlert> _ContainerWeightAlerts1;
+		
+		private System.Nullable<int> _UnitOfSaleId;
+		
+		private EntityRef<UnitOfSale> _UnitOfSale;
+		
+		private System.Nullable<int> _LocationId;
+		
+		private EntityRef<Location> _Location;
+		
+		private int _DefaultTipWasteTypeId;
+		
+		private EntitySet<RoundTemplate> _RoundTemplates;
+		
+		public Product()
+		{
+			this._RMCJobItems = new EntitySet<RMCJobItem>(new Action<RMCJobItem>(this.attach_RMCJobItems), new Action<RMCJobItem>(this.detach_RMCJobItems));
+			this._Outlet = default(EntityRef<Outlet>);
+			this._ProductCharges = new EntitySet<ProductCharge>(new Action<ProductCharge>(this.attach_ProductCharges), new Action<ProductCharge>(this.detach_ProductCharges));
+			this._ProductCharges1 = new EntitySet<ProductCharge>(new Action<ProductCharge>(this.attach_ProductCharges1), new Action<ProductCharge>(this.detach_ProductCharges1));
+			this._RMCOrderItemItems = new EntitySet<RMCOrderItemItem>(new Action<RMCOrderItemItem>(this.attach_RMCOrderItemItems), new Action<RMCOrderItemItem>(this.detach_RMCOrderItemItems));
+			this._QuoteItems = new EntitySet<QuoteItem>(new Action<QuoteItem>(this.attach_QuoteItems), new Action<QuoteItem>(this.detach_QuoteItems));
+			this._ProductEstimatedWeights = new EntitySet<ProductEstimatedWeight>(new Action<ProductEstimatedWeight>(this.attach_ProductEstimatedWeights), new Action<ProductEstimatedWeight>(this.detach_ProductEstimatedWeights));
+			this._ProductEstimatedWeights1 = new EntitySet<ProductEstimatedWeight>(new Action<ProductEstimatedWeight>(this.attach_ProductEstimatedWeights1), new Action<ProductEstimatedWeight>(this.detach_ProductEstimatedWeights1));
+			this._MaterialJobItems = new EntitySet<MaterialJobItem>(new Action<MaterialJobItem>(this.attach_MaterialJobItems), new Action<MaterialJobItem>(this.detach_MaterialJobItems));
+			this._MaterialOrderItems = new EntitySet<MaterialOrderItem>(new Action<MaterialOrderItem>(this.attach_MaterialOrderItems), new Action<MaterialOrderItem>(this.detach_MaterialOrderItems));
+			this._EWCCode = default(EntityRef<EWCCode>);
+			this._RMCOrderItems = new EntitySet<RMCOrderItem>(new Action<RMCOrderItem>(this.attach_RMCOrderItems), new Action<RMCOrderItem>(this.detach_RMCOrderItems));
+			this._VehicleType = default(EntityRef<VehicleType>);
+			this._RMCProduct = default(EntityRef<RMCProduct>);
+			this._RMCProduct1 = default(EntityRef<RMCProduct>);
+			this._RMCProducts = new EntitySet<RMCProduct>(new Action<RMCProduct>(this.attach_RMCProducts), new Action<RMCProduct>(this.detach_RMCProducts));
+			this._WeighbridgeTemplateItems = new EntitySet<WeighbridgeTemplateItem>(new Action<WeighbridgeTemplateItem>(this.attach_WeighbridgeTemplateItems), new Action<WeighbridgeTemplateItem>(this.detach_WeighbridgeTemplateItems));
+			this._Prices = new EntitySet<Price>(new Action<Price>(this.attach_Prices), new Action<Price>(this.detach_Prices));
+			this._ContainerWeightAlerts = new EntitySet<ContainerWeightAlert>(new Action<ContainerWeightAlert>(this.attach_ContainerWeightAlerts), new Action<ContainerWeightAlert>(this.detach_ContainerWeightAlerts));
+			this._ContainerWeightAlerts1 = new EntitySet<ContainerWeightAlert>(new Action<ContainerWeightAlert>(this.attach_ContainerWeightAlerts1), new Action<ContainerWeightAlert>(this.detach_ContainerWeightAlerts1));
+			this._UnitOfSale = default(EntityRef<UnitOfSale>);
+			this._Location = default(EntityRef<Location>);
+			this._RoundTemplates = new EntitySet<RoundTemplate>(new Action<RoundTemplate>(this.attach_RoundTemplates), new Action<RoundTemplate>(this.detach_RoundTemplates));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public int Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DefaultOutletId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> DefaultOutletId
+		{
+			get
+			{
+				return this._DefaultOutletId;
+			}
+			set
+			{
+				if ((this._DefaultOutletId != value))
+				{
+					if (this._Outlet.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._DefaultOutletId = value;
+					this.SendPropertyChanged("DefaultOutletId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParentProductId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int ParentProductId
+		{
+			get
+			{
+				return this._ParentProductId;
+			}
+			set
+			{
+				if ((this._ParentProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._ParentProductId = value;
+					this.SendPropertyChanged("ParentProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ChargeProductId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int ChargeProductId
+		{
+			get
+			{
+				return this._ChargeProductId;
+			}
+			set
+			{
+				if ((this._ChargeProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._ChargeProductId = value;
+					this.SendPropertyChanged("ChargeProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int WasteTypeId
+		{
+			get
+			{
+				return this._WasteTypeId;
+			}
+			set
+			{
+				if ((this._WasteTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteTypeId = value;
+					this.SendPropertyChanged("WasteTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EWCCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> EWCCodeId
+		{
+			get
+			{
+				return this._EWCCodeId;
+			}
+			set
+			{
+				if ((this._EWCCodeId != value))
+				{
+					if (this._EWCCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._EWCCodeId = value;
+					this.SendPropertyChanged("EWCCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> VehicleTypeId
+		{
+			get
+			{
+				return this._VehicleTypeId;
+			}
+			set
+			{
+				if ((this._VehicleTypeId != value))
+				{
+					if (this._VehicleType.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._VehicleTypeId = value;
+					this.SendPropertyChanged("VehicleTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RMCProductId
+		{
+			get
+			{
+				return this._RMCProductId;
+			}
+			set
+			{
+				if ((this._RMCProductId != value))
+				{
+					if (this._RMCProduct.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					if (this._RMCProduct1.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._RMCProductId = value;
+					this.SendPropertyChanged("RMCProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnitOfSaleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> UnitOfSaleId
+		{
+			get
+			{
+				return this._UnitOfSaleId;
+			}
+			set
+			{
+				if ((this._UnitOfSaleId != value))
+				{
+					if (this._UnitOfSale.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._UnitOfSaleId = value;
+					this.SendPropertyChanged("UnitOfSaleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LocationId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LocationId
+		{
+			get
+			{
+				return this._LocationId;
+			}
+			set
+			{
+				if ((this._LocationId != value))
+				{
+					if (this._Location.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._LocationId = value;
+					this.SendPropertyChanged("LocationId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DefaultTipWasteTypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int DefaultTipWasteTypeId
+		{
+			get
+			{
+				return this._DefaultTipWasteTypeId;
+			}
+			set
+			{
+				if ((this._DefaultTipWasteTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._DefaultTipWasteTypeId = value;
+					this.SendPropertyChanged("DefaultTipWasteTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RMCJobItem", Storage="_RMCJobItems", ThisKey="ProductId", OtherKey="Id")]
+		public EntitySet<RMCJobItem> RMCJobItems
+		{
+			get
+			{
+				return this._RMCJobItems;
+			}
+			set
+			{
+				this._RMCJobItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Outlet_Product", Storage="_Outlet", ThisKey="DefaultOutletId", OtherKey="Id", IsForeignKey=true)]
+		public Outlet Outlet
+		{
+			get
+			{
+				return this._Outlet.Entity;
+			}
+			set
+			{
+				Outlet previousValue = this._Outlet.Entity;
+				if (((previousValue != value) 
+							|| (this._Outlet.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Outlet.Entity = null;
+						previousValue.Products.Remove(this);
+					}
+					this._Outlet.Entity = value;
+					if ((value != null))
+					{
+						value.Products.Add(this);
+						this._DefaultOutletId = value.Id;
+					}
+					else
+					{
+						this._DefaultOutletId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Outlet");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductCharge", Storage="_ProductCharges", ThisKey="ParentProductId", OtherKey="Id")]
+		public EntitySet<ProductCharge> ProductCharges
+		{
+			get
+			{
+				return this._ProductCharges;
+			}
+			set
+			{
+				this._ProductCharges.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductCharge1", Storage="_ProductCharges1", ThisKey="ChargeProductId", OtherKey="Id")]
+		public EntitySet<ProductCharge> ProductCharges1
+		{
+			get
+			{
+				return this._ProductCharges1;
+			}
+			set
+			{
+				this._ProductCharges1.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RMCOrderItemItem", Storage="_RMCOrderItemItems", ThisKey="ProductId", OtherKey="Id")]
+		public EntitySet<RMCOrderItemItem> RMCOrderItemItems
+		{
+			get
+			{
+				return this._RMCOrderItemItems;
+			}
+			set
+			{
+				this._RMCOrderItemItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_QuoteItem", Storage="_QuoteItems", ThisKey="ProductId", OtherKey="Id")]
+		public EntitySet<QuoteItem> QuoteItems
+		{
+			get
+			{
+				return this._QuoteItems;
+			}
+			set
+			{
+				this._QuoteItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductEstimatedWeight", Storage="_ProductEstimatedWeights", ThisKey="ProductId", OtherKey="Id")]
+		public EntitySet<ProductEstimatedWeight> ProductEstimatedWeights
+		{
+			get
+			{
+				return this._ProductEstimatedWeights;
+			}
+			set
+			{
+				this._ProductEstimatedWeights.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductEstimatedWeight1", Storage="_ProductEstimatedWeights1", ThisKey="WasteTypeId", OtherKey="Id")]
+		public EntitySet<ProductEstimatedWeight> ProductEstimatedWeights1
+		{
+			get
+			{
+				return this._ProductEstimatedWeights1;
+			}
+			set
+			{
+				this._ProductEstimatedWeights1.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_MaterialJobItem", Storage="_MaterialJobItems", ThisKey="ProductId", OtherKey="Id")]
+		public EntitySet<MaterialJobItem> MaterialJobItems
+		{
+			get
+			{
+				return this._MaterialJobItems;
+			}
+			set
+			{
+				this._MaterialJobItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_MaterialOrderItem", Storage="_MaterialOrderItems", ThisKey="ProductId", OtherKey="Id")]
+		public EntitySet<MaterialOrderItem> MaterialOrderItems
+		{
+			get
+			{
+				return this._MaterialOrderItems;
+			}
+			set
+			{
+				this._MaterialOrderItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="EWCCode_Product", Storage="_EWCCode", ThisKey="EWCCodeId", OtherKey="Id", IsForeignKey=true)]
+		public EWCCode EWCCode
+		{
+			get
+			{
+				return this._EWCCode.Entity;
+			}
+			set
+			{
+				EWCCode previousValue = this._EWCCode.Entity;
+				if (((previousValue != value) 
+							|| (this._EWCCode.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._EWCCode.Entity = null;
+						previousValue.Products.Remove(this);
+					}
+					this._EWCCode.Entity = value;
+					if ((value != null))
+					{
+						value.Products.Add(this);
+						this._EWCCodeId = value.Id;
+					}
+					else
+					{
+						this._EWCCodeId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("EWCCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RMCOrderItem", Storage="_RMCOrderItems", ThisKey="ProductId", OtherKey="Id")]
+		public EntitySet<RMCOrderItem> RMCOrderItems
+		{
+			get
+			{
+				return this._RMCOrderItems;
+			}
+			set
+			{
+				this._RMCOrderItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VehicleType_Product", Storage="_VehicleType", ThisKey="VehicleTypeId", OtherKey="Id", IsForeignKey=true)]
+		public VehicleType VehicleType
+		{
+			get
+			{
+				return this._VehicleType.Entity;
+			}
+			set
+			{
+				VehicleType previousValue = this._VehicleType.Entity;
+				if (((previousValue != value) 
+							|| (this._VehicleType.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._VehicleType.Entity = null;
+						previousValue.Products.Remove(this);
+					}
+					this._VehicleType.Entity = value;
+					if ((value != null))
+					{
+						value.Products.Add(this);
+						this._VehicleTypeId = value.Id;
+					}
+					else
+					{
+						this._VehicleTypeId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("VehicleType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCProduct_Product", Storage="_RMCProduct", ThisKey="RMCProductId", OtherKey="Id", IsForeignKey=true)]
+		public RMCProduct RMCProduct
+		{
+			get
+			{
+				return this._RMCProduct.Entity;
+			}
+			set
+			{
+				RMCProduct previousValue = this._RMCProduct.Entity;
+				if (((previousValue != value) 
+							|| (this._RMCProduct.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._RMCProduct.Entity = null;
+						previousValue.Products.Remove(this);
+					}
+					this._RMCProduct.Entity = value;
+					if ((value != null))
+					{
+						value.Products.Add(this);
+						this._RMCProductId = value.Id;
+					}
+					else
+					{
+						this._RMCProductId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("RMCProduct");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCProduct_Product1", Storage="_RMCProduct1", ThisKey="RMCProductId", OtherKey="Id", IsForeignKey=true)]
+		public RMCProduct RMCProduct1
+		{
+			get
+			{
+				return this._RMCProduct1.Entity;
+			}
+			set
+			{
+				RMCProduct previousValue = this._RMCProduct1.Entity;
+				if (((previousValue != value) 
+							|| (this._RMCProduct1.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._RMCProduct1.Entity = null;
+						previousValue.Products1.Remove(this);
+					}
+					this._RMCProduct1.Entity = value;
+					if ((value != null))
+					{
+						value.Products1.Add(this);
+						this._RMCProductId = value.Id;
+					}
+					else
+					{
+						this._RMCProductId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("RMCProduct1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RMCProduct", Storage="_RMCProducts", ThisKey="ParentProductId", OtherKey="Id")]
+		public EntitySet<RMCProduct> RMCProducts
+		{
+			get
+			{
+				return this._RMCProducts;
+			}
+			set
+			{
+				this._RMCProducts.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_WeighbridgeTemplateItem", Storage="_WeighbridgeTemplateItems", ThisKey="ProductId", OtherKey="Id")]
+		public EntitySet<WeighbridgeTemplateItem> WeighbridgeTemplateItems
+		{
+			get
+			{
+				return this._WeighbridgeTemplateItems;
+			}
+			set
+			{
+				this._WeighbridgeTemplateItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_Price", Storage="_Prices", ThisKey="ProductId", OtherKey="Id")]
+		public EntitySet<Price> Prices
+		{
+			get
+			{
+				return this._Prices;
+			}
+			set
+			{
+				this._Prices.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ContainerWeightAlert", Storage="_ContainerWeightAlerts", ThisKey="ProductId", OtherKey="Id")]
+		public EntitySet<ContainerWeightAlert> ContainerWeightAlerts
+		{
+			get
+			{
+				return this._ContainerWeightAlerts;
+			}
+			set
+			{
+				this._ContainerWeightAlerts.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ContainerWeightAlert1", Storage="_ContainerWeightAlerts1", ThisKey="WasteTypeId", OtherKey="Id")]
+		public EntitySet<ContainerWeightAlert> ContainerWeightAlerts1
+		{
+			get
+			{
+				return this._ContainerWeightAlerts1;
+			}
+			set
+			{
+				this._ContainerWeightAlerts1.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="UnitOfSale_Product", Storage="_UnitOfSale", ThisKey="UnitOfSaleId", OtherKey="Id", IsForeignKey=true)]
+		public UnitOfSale UnitOfSale
+		{
+			get
+			{
+				return this._UnitOfSale.Entity;
+			}
+			set
+			{
+				UnitOfSale previousValue = this._UnitOfSale.Entity;
+				if (((previousValue != value) 
+							|| (this._UnitOfSale.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._UnitOfSale.Entity = null;
+						previousValue.Products.Remove(this);
+					}
+					this._UnitOfSale.Entity = value;
+					if ((value != null))
+					{
+						value.Products.Add(this);
+						this._UnitOfSaleId = value.Id;
+					}
+					else
+					{
+						this._UnitOfSaleId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("UnitOfSale");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Location_Product", Storage="_Location", ThisKey="LocationId", OtherKey="Id", IsForeignKey=true)]
+		public Location Location
+		{
+			get
+			{
+				return this._Location.Entity;
+			}
+			set
+			{
+				Location previousValue = this._Location.Entity;
+				if (((previousValue != value) 
+							|| (this._Location.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Location.Entity = null;
+						previousValue.Products.Remove(this);
+					}
+					this._Location.Entity = value;
+					if ((value != null))
+					{
+						value.Products.Add(this);
+						this._LocationId = value.Id;
+					}
+					else
+					{
+						this._LocationId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Location");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RoundTemplate", Storage="_RoundTemplates", ThisKey="DefaultTipWasteTypeId", OtherKey="Id")]
+		public EntitySet<RoundTemplate> RoundTemplates
+		{
+			get
+			{
+				return this._RoundTemplates;
+			}
+			set
+			{
+				this._RoundTemplates.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_RMCJobItems(RMCJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_RMCJobItems(RMCJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_ProductCharges(ProductCharge entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_ProductCharges(ProductCharge entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_ProductCharges1(ProductCharge entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product1 = this;
+		}
+		
+		private void detach_ProductCharges1(ProductCharge entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product1 = null;
+		}
+		
+		private void attach_RMCOrderItemItems(RMCOrderItemItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_RMCOrderItemItems(RMCOrderItemItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_QuoteItems(QuoteItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_QuoteItems(QuoteItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_ProductEstimatedWeights(ProductEstimatedWeight entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_ProductEstimatedWeights(ProductEstimatedWeight entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_ProductEstimatedWeights1(ProductEstimatedWeight entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product1 = this;
+		}
+		
+		private void detach_ProductEstimatedWeights1(ProductEstimatedWeight entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product1 = null;
+		}
+		
+		private void attach_MaterialJobItems(MaterialJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_MaterialJobItems(MaterialJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_MaterialOrderItems(MaterialOrderItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_MaterialOrderItems(MaterialOrderItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_RMCOrderItems(RMCOrderItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_RMCOrderItems(RMCOrderItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_RMCProducts(RMCProduct entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_RMCProducts(RMCProduct entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_WeighbridgeTemplateItems(WeighbridgeTemplateItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_WeighbridgeTemplateItems(WeighbridgeTemplateItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_Prices(Price entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_Prices(Price entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_ContainerWeightAlerts(ContainerWeightAlert entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_ContainerWeightAlerts(ContainerWeightAlert entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_ContainerWeightAlerts1(ContainerWeightAlert entity)
+		{
+			this.SendPropertyChanging();
+			entity.WasteType = this;
+		}
+		
+		private void detach_ContainerWeightAlerts1(ContainerWeightAlert entity)
+		{
+			this.SendPropertyChanging();
+			entity.WasteType = null;
+		}
+		
+		private void attach_RoundTemplates(RoundTemplate entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_RoundTemplates(RoundTemplate entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+	}
+}

@@ -1,0 +1,136 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.Questionnaire")]
+	public partial class Questionnaire : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _Id;
+		
+		private int _QuestionnaireId;
+		
+		private EntitySet<QuestionnaireQuestion> _QuestionnaireQuestions;
+		
+		private EntitySet<QuestionnaireResult> _QuestionnaireResults;
+		
+		public Questionnaire()
+		{
+			this._QuestionnaireQuestions = new EntitySet<QuestionnaireQuestion>(new Action<QuestionnaireQuestion>(this.attach_QuestionnaireQuestions), new Action<QuestionnaireQuestion>(this.detach_QuestionnaireQuestions));
+			this._QuestionnaireResults = new EntitySet<QuestionnaireResult>(new Action<QuestionnaireResult>(this.attach_QuestionnaireResults), new Action<QuestionnaireResult>(this.detach_QuestionnaireResults));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public int Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QuestionnaireId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int QuestionnaireId
+		{
+			get
+			{
+				return this._QuestionnaireId;
+			}
+			set
+			{
+				if ((this._QuestionnaireId != value))
+				{
+					this.SendPropertyChanging();
+					this._QuestionnaireId = value;
+					this.SendPropertyChanged("QuestionnaireId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Questionnaire_QuestionnaireQuestion", Storage="_QuestionnaireQuestions", ThisKey="QuestionnaireId", OtherKey="Id")]
+		public EntitySet<QuestionnaireQuestion> QuestionnaireQuestions
+		{
+			get
+			{
+				return this._QuestionnaireQuestions;
+			}
+			set
+			{
+				this._QuestionnaireQuestions.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Questionnaire_QuestionnaireResult", Storage="_QuestionnaireResults", ThisKey="QuestionnaireId", OtherKey="Id")]
+		public EntitySet<QuestionnaireResult> QuestionnaireResults
+		{
+			get
+			{
+				return this._QuestionnaireResults;
+			}
+			set
+			{
+				this._QuestionnaireResults.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_QuestionnaireQuestions(QuestionnaireQuestion entity)
+		{
+			this.SendPropertyChanging();
+			entity.Questionnaire = this;
+		}
+		
+		private void detach_QuestionnaireQuestions(QuestionnaireQuestion entity)
+		{
+			this.SendPropertyChanging();
+			entity.Questionnaire = null;
+		}
+		
+		private void attach_QuestionnaireResults(QuestionnaireResult entity)
+		{
+			this.SendPropertyChanging();
+			entity.Questionnaire = this;
+		}
+		
+		private void detach_QuestionnaireResults(QuestionnaireResult entity)
+		{
+			this.SendPropertyChanging();
+			entity.Questionnaire = null;
+		}
+	}
+}

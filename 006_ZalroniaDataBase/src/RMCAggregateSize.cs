@@ -1,0 +1,192 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.RMCAggregateSize")]
+	public partial class RMCAggregateSize : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _Id;
+		
+		private long _AggregateSizeId;
+		
+		private EntitySet<RMCNewtonStrengthChart> _RMCNewtonStrengthCharts;
+		
+		private EntitySet<RMCQuoteItem> _RMCQuoteItems;
+		
+		private EntitySet<RMCProduct> _RMCProducts;
+		
+		private EntitySet<RMCBatchBook> _RMCBatchBooks;
+		
+		public RMCAggregateSize()
+		{
+			this._RMCNewtonStrengthCharts = new EntitySet<RMCNewtonStrengthChart>(new Action<RMCNewtonStrengthChart>(this.attach_RMCNewtonStrengthCharts), new Action<RMCNewtonStrengthChart>(this.detach_RMCNewtonStrengthCharts));
+			this._RMCQuoteItems = new EntitySet<RMCQuoteItem>(new Action<RMCQuoteItem>(this.attach_RMCQuoteItems), new Action<RMCQuoteItem>(this.detach_RMCQuoteItems));
+			this._RMCProducts = new EntitySet<RMCProduct>(new Action<RMCProduct>(this.attach_RMCProducts), new Action<RMCProduct>(this.detach_RMCProducts));
+			this._RMCBatchBooks = new EntitySet<RMCBatchBook>(new Action<RMCBatchBook>(this.attach_RMCBatchBooks), new Action<RMCBatchBook>(this.detach_RMCBatchBooks));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public int Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AggregateSizeId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long AggregateSizeId
+		{
+			get
+			{
+				return this._AggregateSizeId;
+			}
+			set
+			{
+				if ((this._AggregateSizeId != value))
+				{
+					this.SendPropertyChanging();
+					this._AggregateSizeId = value;
+					this.SendPropertyChanged("AggregateSizeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateSize_RMCNewtonStrengthChart", Storage="_RMCNewtonStrengthCharts", ThisKey="AggregateSizeId", OtherKey="Id")]
+		public EntitySet<RMCNewtonStrengthChart> RMCNewtonStrengthCharts
+		{
+			get
+			{
+				return this._RMCNewtonStrengthCharts;
+			}
+			set
+			{
+				this._RMCNewtonStrengthCharts.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateSize_RMCQuoteItem", Storage="_RMCQuoteItems", ThisKey="AggregateSizeId", OtherKey="Id")]
+		public EntitySet<RMCQuoteItem> RMCQuoteItems
+		{
+			get
+			{
+				return this._RMCQuoteItems;
+			}
+			set
+			{
+				this._RMCQuoteItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateSize_RMCProduct", Storage="_RMCProducts", ThisKey="AggregateSizeId", OtherKey="Id")]
+		public EntitySet<RMCProduct> RMCProducts
+		{
+			get
+			{
+				return this._RMCProducts;
+			}
+			set
+			{
+				this._RMCProducts.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateSize_RMCBatchBook", Storage="_RMCBatchBooks", ThisKey="AggregateSizeId", OtherKey="Id")]
+		public EntitySet<RMCBatchBook> RMCBatchBooks
+		{
+			get
+			{
+				return this._RMCBatchBooks;
+			}
+			set
+			{
+				this._RMCBatchBooks.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_RMCNewtonStrengthCharts(RMCNewtonStrengthChart entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCAggregateSize = this;
+		}
+		
+		private void detach_RMCNewtonStrengthCharts(RMCNewtonStrengthChart entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCAggregateSize = null;
+		}
+		
+		private void attach_RMCQuoteItems(RMCQuoteItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCAggregateSize = this;
+		}
+		
+		private void detach_RMCQuoteItems(RMCQuoteItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCAggregateSize = null;
+		}
+		
+		private void attach_RMCProducts(RMCProduct entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCAggregateSize = this;
+		}
+		
+		private void detach_RMCProducts(RMCProduct entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCAggregateSize = null;
+		}
+		
+		private void attach_RMCBatchBooks(RMCBatchBook entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCAggregateSize = this;
+		}
+		
+		private void detach_RMCBatchBooks(RMCBatchBook entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCAggregateSize = null;
+		}
+	}
+}

@@ -1,0 +1,108 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.RMCNewtonStrength")]
+	public partial class RMCNewtonStrength : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _Id;
+		
+		private long _NewtonStrengthId;
+		
+		private EntitySet<RMCBatchBook> _RMCBatchBooks;
+		
+		public RMCNewtonStrength()
+		{
+			this._RMCBatchBooks = new EntitySet<RMCBatchBook>(new Action<RMCBatchBook>(this.attach_RMCBatchBooks), new Action<RMCBatchBook>(this.detach_RMCBatchBooks));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public int Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NewtonStrengthId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long NewtonStrengthId
+		{
+			get
+			{
+				return this._NewtonStrengthId;
+			}
+			set
+			{
+				if ((this._NewtonStrengthId != value))
+				{
+					this.SendPropertyChanging();
+					this._NewtonStrengthId = value;
+					this.SendPropertyChanged("NewtonStrengthId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCNewtonStrength_RMCBatchBook", Storage="_RMCBatchBooks", ThisKey="NewtonStrengthId", OtherKey="Id")]
+		public EntitySet<RMCBatchBook> RMCBatchBooks
+		{
+			get
+			{
+				return this._RMCBatchBooks;
+			}
+			set
+			{
+				this._RMCBatchBooks.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_RMCBatchBooks(RMCBatchBook entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCNewtonStrength = this;
+		}
+		
+		private void detach_RMCBatchBooks(RMCBatchBook entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCNewtonStrength = null;
+		}
+	}
+}

@@ -1,0 +1,108 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.RMCPolynomial")]
+	public partial class RMCPolynomial : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _Id;
+		
+		private long _PolynomialId;
+		
+		private EntitySet<RMCBatchBook> _RMCBatchBooks;
+		
+		public RMCPolynomial()
+		{
+			this._RMCBatchBooks = new EntitySet<RMCBatchBook>(new Action<RMCBatchBook>(this.attach_RMCBatchBooks), new Action<RMCBatchBook>(this.detach_RMCBatchBooks));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public int Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PolynomialId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long PolynomialId
+		{
+			get
+			{
+				return this._PolynomialId;
+			}
+			set
+			{
+				if ((this._PolynomialId != value))
+				{
+					this.SendPropertyChanging();
+					this._PolynomialId = value;
+					this.SendPropertyChanged("PolynomialId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCPolynomial_RMCBatchBook", Storage="_RMCBatchBooks", ThisKey="PolynomialId", OtherKey="Id")]
+		public EntitySet<RMCBatchBook> RMCBatchBooks
+		{
+			get
+			{
+				return this._RMCBatchBooks;
+			}
+			set
+			{
+				this._RMCBatchBooks.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_RMCBatchBooks(RMCBatchBook entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCPolynomial = this;
+		}
+		
+		private void detach_RMCBatchBooks(RMCBatchBook entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCPolynomial = null;
+		}
+	}
+}

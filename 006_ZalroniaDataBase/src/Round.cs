@@ -1,0 +1,413 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.Round")]
+	public partial class Round : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _Id;
+		
+		private System.Nullable<int> _DriverId;
+		
+		private EntityRef<Driver> _Driver;
+		
+		private System.Nullable<int> _Loader1Id;
+		
+		private EntityRef<Driver> _Driver1;
+		
+		private System.Nullable<int> _Loader2Id;
+		
+		private EntityRef<Driver> _Driver2;
+		
+		private System.Nullable<int> _VehicleId;
+		
+		private EntityRef<Vehicle> _Vehicle;
+		
+		private System.Nullable<int> _RoundTemplateId;
+		
+		private EntityRef<RoundTemplate> _RoundTemplate;
+		
+		private long _RoundId;
+		
+		private EntitySet<BinLift> _BinLifts;
+		
+		public Round()
+		{
+			this._Driver = default(EntityRef<Driver>);
+			this._Driver1 = default(EntityRef<Driver>);
+			this._Driver2 = default(EntityRef<Driver>);
+			this._Vehicle = default(EntityRef<Vehicle>);
+			this._RoundTemplate = default(EntityRef<RoundTemplate>);
+			this._BinLifts = new EntitySet<BinLift>(new Action<BinLift>(this.attach_BinLifts), new Action<BinLift>(this.detach_BinLifts));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public int Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> DriverId
+		{
+			get
+			{
+				return this._DriverId;
+			}
+			set
+			{
+				if ((this._DriverId != value))
+				{
+					if (this._Driver.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._DriverId = value;
+					this.SendPropertyChanged("DriverId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Loader1Id", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Loader1Id
+		{
+			get
+			{
+				return this._Loader1Id;
+			}
+			set
+			{
+				if ((this._Loader1Id != value))
+				{
+					if (this._Driver1.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._Loader1Id = value;
+					this.SendPropertyChanged("Loader1Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Loader2Id", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Loader2Id
+		{
+			get
+			{
+				return this._Loader2Id;
+			}
+			set
+			{
+				if ((this._Loader2Id != value))
+				{
+					if (this._Driver2.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._Loader2Id = value;
+					this.SendPropertyChanged("Loader2Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> VehicleId
+		{
+			get
+			{
+				return this._VehicleId;
+			}
+			set
+			{
+				if ((this._VehicleId != value))
+				{
+					if (this._Vehicle.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._VehicleId = value;
+					this.SendPropertyChanged("VehicleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundTemplateId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RoundTemplateId
+		{
+			get
+			{
+				return this._RoundTemplateId;
+			}
+			set
+			{
+				if ((this._RoundTemplateId != value))
+				{
+					if (this._RoundTemplate.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._RoundTemplateId = value;
+					this.SendPropertyChanged("RoundTemplateId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long RoundId
+		{
+			get
+			{
+				return this._RoundId;
+			}
+			set
+			{
+				if ((this._RoundId != value))
+				{
+					this.SendPropertyChanging();
+					this._RoundId = value;
+					this.SendPropertyChanged("RoundId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Driver_Round", Storage="_Driver", ThisKey="DriverId", OtherKey="Id", IsForeignKey=true)]
+		public Driver Driver
+		{
+			get
+			{
+				return this._Driver.Entity;
+			}
+			set
+			{
+				Driver previousValue = this._Driver.Entity;
+				if (((previousValue != value) 
+							|| (this._Driver.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Driver.Entity = null;
+						previousValue.Rounds.Remove(this);
+					}
+					this._Driver.Entity = value;
+					if ((value != null))
+					{
+						value.Rounds.Add(this);
+						this._DriverId = value.Id;
+					}
+					else
+					{
+						this._DriverId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Driver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Driver_Round1", Storage="_Driver1", ThisKey="Loader1Id", OtherKey="Id", IsForeignKey=true)]
+		public Driver Driver1
+		{
+			get
+			{
+				return this._Driver1.Entity;
+			}
+			set
+			{
+				Driver previousValue = this._Driver1.Entity;
+				if (((previousValue != value) 
+							|| (this._Driver1.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Driver1.Entity = null;
+						previousValue.Rounds1.Remove(this);
+					}
+					this._Driver1.Entity = value;
+					if ((value != null))
+					{
+						value.Rounds1.Add(this);
+						this._Loader1Id = value.Id;
+					}
+					else
+					{
+						this._Loader1Id = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Driver1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Driver_Round2", Storage="_Driver2", ThisKey="Loader2Id", OtherKey="Id", IsForeignKey=true)]
+		public Driver Driver2
+		{
+			get
+			{
+				return this._Driver2.Entity;
+			}
+			set
+			{
+				Driver previousValue = this._Driver2.Entity;
+				if (((previousValue != value) 
+							|| (this._Driver2.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Driver2.Entity = null;
+						previousValue.Rounds2.Remove(this);
+					}
+					this._Driver2.Entity = value;
+					if ((value != null))
+					{
+						value.Rounds2.Add(this);
+						this._Loader2Id = value.Id;
+					}
+					else
+					{
+						this._Loader2Id = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Driver2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Vehicle_Round", Storage="_Vehicle", ThisKey="VehicleId", OtherKey="Id", IsForeignKey=true)]
+		public Vehicle Vehicle
+		{
+			get
+			{
+				return this._Vehicle.Entity;
+			}
+			set
+			{
+				Vehicle previousValue = this._Vehicle.Entity;
+				if (((previousValue != value) 
+							|| (this._Vehicle.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Vehicle.Entity = null;
+						previousValue.Rounds.Remove(this);
+					}
+					this._Vehicle.Entity = value;
+					if ((value != null))
+					{
+						value.Rounds.Add(this);
+						this._VehicleId = value.Id;
+					}
+					else
+					{
+						this._VehicleId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Vehicle");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RoundTemplate_Round", Storage="_RoundTemplate", ThisKey="RoundTemplateId", OtherKey="Id", IsForeignKey=true)]
+		public RoundTemplate RoundTemplate
+		{
+			get
+			{
+				return this._RoundTemplate.Entity;
+			}
+			set
+			{
+				RoundTemplate previousValue = this._RoundTemplate.Entity;
+				if (((previousValue != value) 
+							|| (this._RoundTemplate.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._RoundTemplate.Entity = null;
+						previousValue.Rounds.Remove(this);
+					}
+					this._RoundTemplate.Entity = value;
+					if ((value != null))
+					{
+						value.Rounds.Add(this);
+						this._RoundTemplateId = value.Id;
+					}
+					else
+					{
+						this._RoundTemplateId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("RoundTemplate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_BinLift", Storage="_BinLifts", ThisKey="RoundId", OtherKey="Id")]
+		public EntitySet<BinLift> BinLifts
+		{
+			get
+			{
+				return this._BinLifts;
+			}
+			set
+			{
+				this._BinLifts.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_BinLifts(BinLift entity)
+		{
+			this.SendPropertyChanging();
+			entity.Round = this;
+		}
+		
+		private void detach_BinLifts(BinLift entity)
+		{
+			this.SendPropertyChanging();
+			entity.Round = null;
+		}
+	}
+}

@@ -1,0 +1,136 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.SalesRep")]
+	public partial class SalesRep : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _Id;
+		
+		private int _SalesRepId;
+		
+		private EntitySet<TradeContract> _TradeContracts;
+		
+		private EntitySet<Quote> _Quotes;
+		
+		public SalesRep()
+		{
+			this._TradeContracts = new EntitySet<TradeContract>(new Action<TradeContract>(this.attach_TradeContracts), new Action<TradeContract>(this.detach_TradeContracts));
+			this._Quotes = new EntitySet<Quote>(new Action<Quote>(this.attach_Quotes), new Action<Quote>(this.detach_Quotes));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public int Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SalesRepId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int SalesRepId
+		{
+			get
+			{
+				return this._SalesRepId;
+			}
+			set
+			{
+				if ((this._SalesRepId != value))
+				{
+					this.SendPropertyChanging();
+					this._SalesRepId = value;
+					this.SendPropertyChanged("SalesRepId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SalesRep_TradeContract", Storage="_TradeContracts", ThisKey="SalesRepId", OtherKey="Id")]
+		public EntitySet<TradeContract> TradeContracts
+		{
+			get
+			{
+				return this._TradeContracts;
+			}
+			set
+			{
+				this._TradeContracts.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SalesRep_Quote", Storage="_Quotes", ThisKey="SalesRepId", OtherKey="Id")]
+		public EntitySet<Quote> Quotes
+		{
+			get
+			{
+				return this._Quotes;
+			}
+			set
+			{
+				this._Quotes.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_TradeContracts(TradeContract entity)
+		{
+			this.SendPropertyChanging();
+			entity.SalesRep = this;
+		}
+		
+		private void detach_TradeContracts(TradeContract entity)
+		{
+			this.SendPropertyChanging();
+			entity.SalesRep = null;
+		}
+		
+		private void attach_Quotes(Quote entity)
+		{
+			this.SendPropertyChanging();
+			entity.SalesRep = this;
+		}
+		
+		private void detach_Quotes(Quote entity)
+		{
+			this.SendPropertyChanging();
+			entity.SalesRep = null;
+		}
+	}
+}

@@ -1,0 +1,169 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.SkipJobCharge")]
+	public partial class SkipJobCharge : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private long _Id;
+		
+		private System.Nullable<int> _PermitId;
+		
+		private EntityRef<Permit> _Permit;
+		
+		private int _SkipJobChargeId;
+		
+		private EntitySet<Permit> _Permits;
+		
+		public SkipJobCharge()
+		{
+			this._Permit = default(EntityRef<Permit>);
+			this._Permits = new EntitySet<Permit>(new Action<Permit>(this.attach_Permits), new Action<Permit>(this.detach_Permits));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public long Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PermitId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PermitId
+		{
+			get
+			{
+				return this._PermitId;
+			}
+			set
+			{
+				if ((this._PermitId != value))
+				{
+					if (this._Permit.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._PermitId = value;
+					this.SendPropertyChanged("PermitId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipJobChargeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int SkipJobChargeId
+		{
+			get
+			{
+				return this._SkipJobChargeId;
+			}
+			set
+			{
+				if ((this._SkipJobChargeId != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipJobChargeId = value;
+					this.SendPropertyChanged("SkipJobChargeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Permit_SkipJobCharge", Storage="_Permit", ThisKey="PermitId", OtherKey="Id", IsForeignKey=true)]
+		public Permit Permit
+		{
+			get
+			{
+				return this._Permit.Entity;
+			}
+			set
+			{
+				Permit previousValue = this._Permit.Entity;
+				if (((previousValue != value) 
+							|| (this._Permit.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Permit.Entity = null;
+						previousValue.SkipJobCharges.Remove(this);
+					}
+					this._Permit.Entity = value;
+					if ((value != null))
+					{
+						value.SkipJobCharges.Add(this);
+						this._PermitId = value.Id;
+					}
+					else
+					{
+						this._PermitId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Permit");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJobCharge_Permit", Storage="_Permits", ThisKey="SkipJobChargeId", OtherKey="Id")]
+		public EntitySet<Permit> Permits
+		{
+			get
+			{
+				return this._Permits;
+			}
+			set
+			{
+				this._Permits.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_Permits(Permit entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipJobCharge = this;
+		}
+		
+		private void detach_Permits(Permit entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipJobCharge = null;
+		}
+	}
+}

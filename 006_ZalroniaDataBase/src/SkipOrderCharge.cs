@@ -1,0 +1,230 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.SkipOrderCharge")]
+	public partial class SkipOrderCharge : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private long _Id;
+		
+		private System.Nullable<int> _OutletId;
+		
+		private EntityRef<Outlet> _Outlet;
+		
+		private int _SkipOrderChargeId;
+		
+		private EntitySet<Permit> _Permits;
+		
+		private System.Nullable<int> _UnitOfSaleId;
+		
+		private EntityRef<UnitOfSale> _UnitOfSale;
+		
+		public SkipOrderCharge()
+		{
+			this._Outlet = default(EntityRef<Outlet>);
+			this._Permits = new EntitySet<Permit>(new Action<Permit>(this.attach_Permits), new Action<Permit>(this.detach_Permits));
+			this._UnitOfSale = default(EntityRef<UnitOfSale>);
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public long Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> OutletId
+		{
+			get
+			{
+				return this._OutletId;
+			}
+			set
+			{
+				if ((this._OutletId != value))
+				{
+					if (this._Outlet.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._OutletId = value;
+					this.SendPropertyChanged("OutletId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderChargeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int SkipOrderChargeId
+		{
+			get
+			{
+				return this._SkipOrderChargeId;
+			}
+			set
+			{
+				if ((this._SkipOrderChargeId != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipOrderChargeId = value;
+					this.SendPropertyChanged("SkipOrderChargeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnitOfSaleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> UnitOfSaleId
+		{
+			get
+			{
+				return this._UnitOfSaleId;
+			}
+			set
+			{
+				if ((this._UnitOfSaleId != value))
+				{
+					if (this._UnitOfSale.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._UnitOfSaleId = value;
+					this.SendPropertyChanged("UnitOfSaleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Outlet_SkipOrderCharge", Storage="_Outlet", ThisKey="OutletId", OtherKey="Id", IsForeignKey=true)]
+		public Outlet Outlet
+		{
+			get
+			{
+				return this._Outlet.Entity;
+			}
+			set
+			{
+				Outlet previousValue = this._Outlet.Entity;
+				if (((previousValue != value) 
+							|| (this._Outlet.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Outlet.Entity = null;
+						previousValue.SkipOrderCharges.Remove(this);
+					}
+					this._Outlet.Entity = value;
+					if ((value != null))
+					{
+						value.SkipOrderCharges.Add(this);
+						this._OutletId = value.Id;
+					}
+					else
+					{
+						this._OutletId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Outlet");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrderCharge_Permit", Storage="_Permits", ThisKey="SkipOrderChargeId", OtherKey="Id")]
+		public EntitySet<Permit> Permits
+		{
+			get
+			{
+				return this._Permits;
+			}
+			set
+			{
+				this._Permits.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="UnitOfSale_SkipOrderCharge", Storage="_UnitOfSale", ThisKey="UnitOfSaleId", OtherKey="Id", IsForeignKey=true)]
+		public UnitOfSale UnitOfSale
+		{
+			get
+			{
+				return this._UnitOfSale.Entity;
+			}
+			set
+			{
+				UnitOfSale previousValue = this._UnitOfSale.Entity;
+				if (((previousValue != value) 
+							|| (this._UnitOfSale.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._UnitOfSale.Entity = null;
+						previousValue.SkipOrderCharges.Remove(this);
+					}
+					this._UnitOfSale.Entity = value;
+					if ((value != null))
+					{
+						value.SkipOrderCharges.Add(this);
+						this._UnitOfSaleId = value.Id;
+					}
+					else
+					{
+						this._UnitOfSaleId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("UnitOfSale");
+				}
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_Permits(Permit entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipOrderCharge = this;
+		}
+		
+		private void detach_Permits(Permit entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipOrderCharge = null;
+		}
+	}
+}

@@ -1,0 +1,121 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.Suspension")]
+	public partial class Suspension : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _Id;
+		
+		private System.Nullable<int> _TradeContractId;
+		
+		private EntityRef<TradeContract> _TradeContract;
+		
+		public Suspension()
+		{
+			this._TradeContract = default(EntityRef<TradeContract>);
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public int Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeContractId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TradeContractId
+		{
+			get
+			{
+				return this._TradeContractId;
+			}
+			set
+			{
+				if ((this._TradeContractId != value))
+				{
+					if (this._TradeContract.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._TradeContractId = value;
+					this.SendPropertyChanged("TradeContractId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContract_Suspension", Storage="_TradeContract", ThisKey="TradeContractId", OtherKey="Id", IsForeignKey=true)]
+		public TradeContract TradeContract
+		{
+			get
+			{
+				return this._TradeContract.Entity;
+			}
+			set
+			{
+				TradeContract previousValue = this._TradeContract.Entity;
+				if (((previousValue != value) 
+							|| (this._TradeContract.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._TradeContract.Entity = null;
+						previousValue.Suspensions.Remove(this);
+					}
+					this._TradeContract.Entity = value;
+					if ((value != null))
+					{
+						value.Suspensions.Add(this);
+						this._TradeContractId = value.Id;
+					}
+					else
+					{
+						this._TradeContractId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("TradeContract");
+				}
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+	}
+}

@@ -1,0 +1,268 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.VATCode")]
+	public partial class VATCode : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _Id;
+		
+		private long _VatCodeId;
+		
+		private EntitySet<MaterialOrderItem> _MaterialOrderItems;
+		
+		private EntitySet<RMCOrderItem> _RMCOrderItems;
+		
+		private EntitySet<TradeSingleCharge> _TradeSingleCharges;
+		
+		private EntitySet<WeighbridgeTemplateItem> _WeighbridgeTemplateItems;
+		
+		private int _VATCodeId;
+		
+		private EntitySet<HazJobItem> _HazJobItems;
+		
+		private EntitySet<Supplier> _Suppliers;
+		
+		public VATCode()
+		{
+			this._MaterialOrderItems = new EntitySet<MaterialOrderItem>(new Action<MaterialOrderItem>(this.attach_MaterialOrderItems), new Action<MaterialOrderItem>(this.detach_MaterialOrderItems));
+			this._RMCOrderItems = new EntitySet<RMCOrderItem>(new Action<RMCOrderItem>(this.attach_RMCOrderItems), new Action<RMCOrderItem>(this.detach_RMCOrderItems));
+			this._TradeSingleCharges = new EntitySet<TradeSingleCharge>(new Action<TradeSingleCharge>(this.attach_TradeSingleCharges), new Action<TradeSingleCharge>(this.detach_TradeSingleCharges));
+			this._WeighbridgeTemplateItems = new EntitySet<WeighbridgeTemplateItem>(new Action<WeighbridgeTemplateItem>(this.attach_WeighbridgeTemplateItems), new Action<WeighbridgeTemplateItem>(this.detach_WeighbridgeTemplateItems));
+			this._HazJobItems = new EntitySet<HazJobItem>(new Action<HazJobItem>(this.attach_HazJobItems), new Action<HazJobItem>(this.detach_HazJobItems));
+			this._Suppliers = new EntitySet<Supplier>(new Action<Supplier>(this.attach_Suppliers), new Action<Supplier>(this.detach_Suppliers));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public int Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VatCodeId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long VatCodeId
+		{
+			get
+			{
+				return this._VatCodeId;
+			}
+			set
+			{
+				if ((this._VatCodeId != value))
+				{
+					this.SendPropertyChanging();
+					this._VatCodeId = value;
+					this.SendPropertyChanged("VatCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VATCodeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int VATCodeId
+		{
+			get
+			{
+				return this._VATCodeId;
+			}
+			set
+			{
+				if ((this._VATCodeId != value))
+				{
+					this.SendPropertyChanging();
+					this._VATCodeId = value;
+					this.SendPropertyChanged("VATCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_MaterialOrderItem", Storage="_MaterialOrderItems", ThisKey="VatCodeId", OtherKey="Id")]
+		public EntitySet<MaterialOrderItem> MaterialOrderItems
+		{
+			get
+			{
+				return this._MaterialOrderItems;
+			}
+			set
+			{
+				this._MaterialOrderItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_RMCOrderItem", Storage="_RMCOrderItems", ThisKey="VatCodeId", OtherKey="Id")]
+		public EntitySet<RMCOrderItem> RMCOrderItems
+		{
+			get
+			{
+				return this._RMCOrderItems;
+			}
+			set
+			{
+				this._RMCOrderItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_TradeSingleCharge", Storage="_TradeSingleCharges", ThisKey="VatCodeId", OtherKey="Id")]
+		public EntitySet<TradeSingleCharge> TradeSingleCharges
+		{
+			get
+			{
+				return this._TradeSingleCharges;
+			}
+			set
+			{
+				this._TradeSingleCharges.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_WeighbridgeTemplateItem", Storage="_WeighbridgeTemplateItems", ThisKey="VatCodeId", OtherKey="Id")]
+		public EntitySet<WeighbridgeTemplateItem> WeighbridgeTemplateItems
+		{
+			get
+			{
+				return this._WeighbridgeTemplateItems;
+			}
+			set
+			{
+				this._WeighbridgeTemplateItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_HazJobItem", Storage="_HazJobItems", ThisKey="VATCodeId", OtherKey="Id")]
+		public EntitySet<HazJobItem> HazJobItems
+		{
+			get
+			{
+				return this._HazJobItems;
+			}
+			set
+			{
+				this._HazJobItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_Supplier", Storage="_Suppliers", ThisKey="VatCodeId", OtherKey="Id")]
+		public EntitySet<Supplier> Suppliers
+		{
+			get
+			{
+				return this._Suppliers;
+			}
+			set
+			{
+				this._Suppliers.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_MaterialOrderItems(MaterialOrderItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = this;
+		}
+		
+		private void detach_MaterialOrderItems(MaterialOrderItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = null;
+		}
+		
+		private void attach_RMCOrderItems(RMCOrderItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = this;
+		}
+		
+		private void detach_RMCOrderItems(RMCOrderItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = null;
+		}
+		
+		private void attach_TradeSingleCharges(TradeSingleCharge entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = this;
+		}
+		
+		private void detach_TradeSingleCharges(TradeSingleCharge entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = null;
+		}
+		
+		private void attach_WeighbridgeTemplateItems(WeighbridgeTemplateItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = this;
+		}
+		
+		private void detach_WeighbridgeTemplateItems(WeighbridgeTemplateItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = null;
+		}
+		
+		private void attach_HazJobItems(HazJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = this;
+		}
+		
+		private void detach_HazJobItems(HazJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = null;
+		}
+		
+		private void attach_Suppliers(Supplier entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = this;
+		}
+		
+		private void detach_Suppliers(Supplier entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = null;
+		}
+	}
+}

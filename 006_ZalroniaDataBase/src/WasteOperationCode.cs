@@ -1,0 +1,204 @@
+namespace Zalronia.DataBase
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.WasteOperationCode")]
+	public partial class WasteOperationCode : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _Id;
+		
+		private int _DisposalOperationCodeId;
+		
+		private EntitySet<EWCCode> _EWCCodes;
+		
+		private int _RecoveryOperationCodeId;
+		
+		private EntitySet<EWCCode> _EWCCodes1;
+		
+		private int _TreatmentMethodId;
+		
+		private EntitySet<HazJobItem> _HazJobItems;
+		
+		public WasteOperationCode()
+		{
+			this._EWCCodes = new EntitySet<EWCCode>(new Action<EWCCode>(this.attach_EWCCodes), new Action<EWCCode>(this.detach_EWCCodes));
+			this._EWCCodes1 = new EntitySet<EWCCode>(new Action<EWCCode>(this.attach_EWCCodes1), new Action<EWCCode>(this.detach_EWCCodes1));
+			this._HazJobItems = new EntitySet<HazJobItem>(new Action<HazJobItem>(this.attach_HazJobItems), new Action<HazJobItem>(this.detach_HazJobItems));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
+		public int Id
+		{
+			get
+			{
+				return this._Id;
+			}
+			set
+			{
+				if ((this._Id != value))
+				{
+					this.SendPropertyChanging();
+					this._Id = value;
+					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DisposalOperationCodeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int DisposalOperationCodeId
+		{
+			get
+			{
+				return this._DisposalOperationCodeId;
+			}
+			set
+			{
+				if ((this._DisposalOperationCodeId != value))
+				{
+					this.SendPropertyChanging();
+					this._DisposalOperationCodeId = value;
+					this.SendPropertyChanged("DisposalOperationCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecoveryOperationCodeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int RecoveryOperationCodeId
+		{
+			get
+			{
+				return this._RecoveryOperationCodeId;
+			}
+			set
+			{
+				if ((this._RecoveryOperationCodeId != value))
+				{
+					this.SendPropertyChanging();
+					this._RecoveryOperationCodeId = value;
+					this.SendPropertyChanged("RecoveryOperationCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TreatmentMethodId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int TreatmentMethodId
+		{
+			get
+			{
+				return this._TreatmentMethodId;
+			}
+			set
+			{
+				if ((this._TreatmentMethodId != value))
+				{
+					this.SendPropertyChanging();
+					this._TreatmentMethodId = value;
+					this.SendPropertyChanged("TreatmentMethodId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WasteOperationCode_EWCCode", Storage="_EWCCodes", ThisKey="DisposalOperationCodeId", OtherKey="Id")]
+		public EntitySet<EWCCode> EWCCodes
+		{
+			get
+			{
+				return this._EWCCodes;
+			}
+			set
+			{
+				this._EWCCodes.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WasteOperationCode_EWCCode1", Storage="_EWCCodes1", ThisKey="RecoveryOperationCodeId", OtherKey="Id")]
+		public EntitySet<EWCCode> EWCCodes1
+		{
+			get
+			{
+				return this._EWCCodes1;
+			}
+			set
+			{
+				this._EWCCodes1.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WasteOperationCode_HazJobItem", Storage="_HazJobItems", ThisKey="TreatmentMethodId", OtherKey="Id")]
+		public EntitySet<HazJobItem> HazJobItems
+		{
+			get
+			{
+				return this._HazJobItems;
+			}
+			set
+			{
+				this._HazJobItems.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_EWCCodes(EWCCode entity)
+		{
+			this.SendPropertyChanging();
+			entity.WasteOperationCode = this;
+		}
+		
+		private void detach_EWCCodes(EWCCode entity)
+		{
+			this.SendPropertyChanging();
+			entity.WasteOperationCode = null;
+		}
+		
+		private void attach_EWCCodes1(EWCCode entity)
+		{
+			this.SendPropertyChanging();
+			entity.WasteOperationCode1 = this;
+		}
+		
+		private void detach_EWCCodes1(EWCCode entity)
+		{
+			this.SendPropertyChanging();
+			entity.WasteOperationCode1 = null;
+		}
+		
+		private void attach_HazJobItems(HazJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.WasteOperationCode = this;
+		}
+		
+		private void detach_HazJobItems(HazJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.WasteOperationCode = null;
+		}
+	}
+}
