@@ -15,6 +15,8 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private string _Description;
+		
 		public AccountSegment()
 		{
 		}
@@ -33,6 +35,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
 				}
 			}
 		}

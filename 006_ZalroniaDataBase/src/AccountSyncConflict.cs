@@ -15,6 +15,18 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private string _AccountNo;
+		
+		private System.Nullable<int> _CompanyId;
+		
+		private bool _Deleted;
+		
+		private bool _IsSupplierRecord;
+		
+		private System.DateTime _Resolved;
+		
+		private string _ResolvedBy;
+		
 		public AccountSyncConflict()
 		{
 		}
@@ -33,6 +45,114 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountNo
+		{
+			get
+			{
+				return this._AccountNo;
+			}
+			set
+			{
+				if ((this._AccountNo != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountNo = value;
+					this.SendPropertyChanged("AccountNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompanyId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CompanyId
+		{
+			get
+			{
+				return this._CompanyId;
+			}
+			set
+			{
+				if ((this._CompanyId != value))
+				{
+					this.SendPropertyChanging();
+					this._CompanyId = value;
+					this.SendPropertyChanged("CompanyId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsSupplierRecord", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsSupplierRecord
+		{
+			get
+			{
+				return this._IsSupplierRecord;
+			}
+			set
+			{
+				if ((this._IsSupplierRecord != value))
+				{
+					this.SendPropertyChanging();
+					this._IsSupplierRecord = value;
+					this.SendPropertyChanged("IsSupplierRecord");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Resolved", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Resolved
+		{
+			get
+			{
+				return this._Resolved;
+			}
+			set
+			{
+				if ((this._Resolved != value))
+				{
+					this.SendPropertyChanging();
+					this._Resolved = value;
+					this.SendPropertyChanged("Resolved");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ResolvedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ResolvedBy
+		{
+			get
+			{
+				return this._ResolvedBy;
+			}
+			set
+			{
+				if ((this._ResolvedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._ResolvedBy = value;
+					this.SendPropertyChanged("ResolvedBy");
 				}
 			}
 		}

@@ -15,6 +15,14 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private string _Days;
+		
+		private bool _Default;
+		
+		private bool _Deleted;
+		
+		private string _Description;
+		
 		public AccountTerm()
 		{
 		}
@@ -33,6 +41,78 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Days", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Days
+		{
+			get
+			{
+				return this._Days;
+			}
+			set
+			{
+				if ((this._Days != value))
+				{
+					this.SendPropertyChanging();
+					this._Days = value;
+					this.SendPropertyChanged("Days");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Default", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Default
+		{
+			get
+			{
+				return this._Default;
+			}
+			set
+			{
+				if ((this._Default != value))
+				{
+					this.SendPropertyChanging();
+					this._Default = value;
+					this.SendPropertyChanged("Default");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
 				}
 			}
 		}

@@ -19,9 +19,14 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<UnitOfSale> _UnitOfSale;
 		
+		private System.Nullable<int> _TradeContractItemId;
+		
+		private EntityRef<TradeContractItem> _TradeContractItem;
+		
 		public ActionEvent()
 		{
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
+			this._TradeContractItem = default(EntityRef<TradeContractItem>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -64,6 +69,28 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeContractItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TradeContractItemId
+		{
+			get
+			{
+				return this._TradeContractItemId;
+			}
+			set
+			{
+				if ((this._TradeContractItemId != value))
+				{
+					if (this._TradeContractItem.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._TradeContractItemId = value;
+					this.SendPropertyChanged("TradeContractItemId");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="UnitOfSale_ActionEvent", Storage="_UnitOfSale", ThisKey="UnitOfSaleId", OtherKey="Id", IsForeignKey=true)]
 		public UnitOfSale UnitOfSale
 		{
@@ -94,6 +121,32 @@ namespace Zalronia.DataBase
 						this._UnitOfSaleId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("UnitOfSale");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContractItem_ActionEvent", Storage="_TradeContractItem", ThisKey="TradeContractItemId", OtherKey="Id", IsForeignKey=true)]
+		public TradeContractItem TradeContractItem
+		{
+			get
+			{
+				return this._TradeContractItem.Entity;
+			}
+			set
+			{
+				if ((this._TradeContractItem.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._TradeContractItem.Entity = value;
+					if ((value != null))
+					{
+						this._TradeContractItemId = value.Id;
+					}
+					else
+					{
+						this._TradeContractItemId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("TradeContractItem");
 				}
 			}
 		}

@@ -15,13 +15,17 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _ActivityId;
-		
 		private EntitySet<Outlet> _Outlets;
 		
-		private int _ActivityCodeId;
-		
 		private EntitySet<Vehicle> _Vehicles;
+		
+		private bool _Deleted;
+		
+		private string _Description;
+		
+		private System.DateTime _LastModified;
+		
+		private string _LastModifiedUser;
 		
 		private string _Code;
 		
@@ -49,38 +53,74 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ActivityId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int ActivityId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
 		{
 			get
 			{
-				return this._ActivityId;
+				return this._Deleted;
 			}
 			set
 			{
-				if ((this._ActivityId != value))
+				if ((this._Deleted != value))
 				{
 					this.SendPropertyChanging();
-					this._ActivityId = value;
-					this.SendPropertyChanged("ActivityId");
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ActivityCodeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int ActivityCodeId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
 		{
 			get
 			{
-				return this._ActivityCodeId;
+				return this._Description;
 			}
 			set
 			{
-				if ((this._ActivityCodeId != value))
+				if ((this._Description != value))
 				{
 					this.SendPropertyChanging();
-					this._ActivityCodeId = value;
-					this.SendPropertyChanged("ActivityCodeId");
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedUser", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedUser
+		{
+			get
+			{
+				return this._LastModifiedUser;
+			}
+			set
+			{
+				if ((this._LastModifiedUser != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedUser = value;
+					this.SendPropertyChanged("LastModifiedUser");
 				}
 			}
 		}
@@ -103,7 +143,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ActivityCode_Outlet", Storage="_Outlets", ThisKey="ActivityId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ActivityCode_Outlet", Storage="_Outlets", ThisKey="Id", OtherKey="ActivityId")]
 		public EntitySet<Outlet> Outlets
 		{
 			get
@@ -116,7 +156,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ActivityCode_Vehicle", Storage="_Vehicles", ThisKey="ActivityCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ActivityCode_Vehicle", Storage="_Vehicles", ThisKey="Id", OtherKey="ActivityCodeId")]
 		public EntitySet<Vehicle> Vehicles
 		{
 			get

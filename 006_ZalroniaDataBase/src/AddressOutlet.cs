@@ -19,6 +19,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
+		private int _AddressId;
+		
+		private bool _Deleted;
+		
 		public AddressOutlet()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -60,6 +64,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._OutletId = value;
 					this.SendPropertyChanged("OutletId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

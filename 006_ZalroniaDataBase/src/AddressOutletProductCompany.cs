@@ -19,9 +19,28 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
+		private System.Nullable<int> _AddressId;
+		
+		private EntityRef<Address> _Address;
+		
+		private System.Nullable<int> _CompanyId;
+		
+		private EntityRef<Company> _Company;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<int> _ProductId;
+		
+		private EntityRef<Product> _Product;
+		
 		public AddressOutletProductCompany()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
+			this._Address = default(EntityRef<Address>);
+			this._Company = default(EntityRef<Company>);
+			this._Product = default(EntityRef<Product>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -64,6 +83,108 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompanyId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CompanyId
+		{
+			get
+			{
+				return this._CompanyId;
+			}
+			set
+			{
+				if ((this._CompanyId != value))
+				{
+					if (this._Company.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._CompanyId = value;
+					this.SendPropertyChanged("CompanyId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					if (this._Product.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Outlet_AddressOutletProductCompany", Storage="_Outlet", ThisKey="OutletId", OtherKey="Id", IsForeignKey=true)]
 		public Outlet Outlet
 		{
@@ -94,6 +215,84 @@ namespace Zalronia.DataBase
 						this._OutletId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Outlet");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_AddressOutletProductCompany", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				if ((this._Address.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Address");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Company_AddressOutletProductCompany", Storage="_Company", ThisKey="CompanyId", OtherKey="Id", IsForeignKey=true)]
+		public Company Company
+		{
+			get
+			{
+				return this._Company.Entity;
+			}
+			set
+			{
+				if ((this._Company.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Company.Entity = value;
+					if ((value != null))
+					{
+						this._CompanyId = value.Id;
+					}
+					else
+					{
+						this._CompanyId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Company");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_AddressOutletProductCompany", Storage="_Product", ThisKey="ProductId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product
+		{
+			get
+			{
+				return this._Product.Entity;
+			}
+			set
+			{
+				if ((this._Product.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Product.Entity = value;
+					if ((value != null))
+					{
+						this._ProductId = value.Id;
+					}
+					else
+					{
+						this._ProductId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Product");
 				}
 			}
 		}

@@ -15,6 +15,26 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private string _AgreementId;
+		
+		private System.DateTime _AgreementLastPolled;
+		
+		private int _AgreementLastStatus;
+		
+		private System.DateTime _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<long> _LookupId;
+		
+		private System.Nullable<long> _MailQueId;
+		
+		private System.DateTime _Signed;
+		
+		private int _Type;
+		
 		public AdobeSignAgreement()
 		{
 		}
@@ -33,6 +53,186 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AgreementId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AgreementId
+		{
+			get
+			{
+				return this._AgreementId;
+			}
+			set
+			{
+				if ((this._AgreementId != value))
+				{
+					this.SendPropertyChanging();
+					this._AgreementId = value;
+					this.SendPropertyChanged("AgreementId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AgreementLastPolled", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime AgreementLastPolled
+		{
+			get
+			{
+				return this._AgreementLastPolled;
+			}
+			set
+			{
+				if ((this._AgreementLastPolled != value))
+				{
+					this.SendPropertyChanging();
+					this._AgreementLastPolled = value;
+					this.SendPropertyChanged("AgreementLastPolled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AgreementLastStatus", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int AgreementLastStatus
+		{
+			get
+			{
+				return this._AgreementLastStatus;
+			}
+			set
+			{
+				if ((this._AgreementLastStatus != value))
+				{
+					this.SendPropertyChanging();
+					this._AgreementLastStatus = value;
+					this.SendPropertyChanged("AgreementLastStatus");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LookupId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> LookupId
+		{
+			get
+			{
+				return this._LookupId;
+			}
+			set
+			{
+				if ((this._LookupId != value))
+				{
+					this.SendPropertyChanging();
+					this._LookupId = value;
+					this.SendPropertyChanged("LookupId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MailQueId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> MailQueId
+		{
+			get
+			{
+				return this._MailQueId;
+			}
+			set
+			{
+				if ((this._MailQueId != value))
+				{
+					this.SendPropertyChanging();
+					this._MailQueId = value;
+					this.SendPropertyChanged("MailQueId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signed", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Signed
+		{
+			get
+			{
+				return this._Signed;
+			}
+			set
+			{
+				if ((this._Signed != value))
+				{
+					this.SendPropertyChanging();
+					this._Signed = value;
+					this.SendPropertyChanged("Signed");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Type
+		{
+			get
+			{
+				return this._Type;
+			}
+			set
+			{
+				if ((this._Type != value))
+				{
+					this.SendPropertyChanging();
+					this._Type = value;
+					this.SendPropertyChanged("Type");
 				}
 			}
 		}

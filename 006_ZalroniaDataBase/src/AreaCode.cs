@@ -15,11 +15,15 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _AreaCodeId;
-		
 		private EntitySet<EAArea> _EAAreas;
 		
 		private EntitySet<Quote> _Quotes;
+		
+		private string _Code;
+		
+		private bool _Deleted;
+		
+		private string _Description;
 		
 		public AreaCode()
 		{
@@ -45,25 +49,61 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AreaCodeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int AreaCodeId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Code", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Code
 		{
 			get
 			{
-				return this._AreaCodeId;
+				return this._Code;
 			}
 			set
 			{
-				if ((this._AreaCodeId != value))
+				if ((this._Code != value))
 				{
 					this.SendPropertyChanging();
-					this._AreaCodeId = value;
-					this.SendPropertyChanged("AreaCodeId");
+					this._Code = value;
+					this.SendPropertyChanged("Code");
 				}
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AreaCode_EAArea", Storage="_EAAreas", ThisKey="AreaCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AreaCode_EAArea", Storage="_EAAreas", ThisKey="Id", OtherKey="AreaCodeId")]
 		public EntitySet<EAArea> EAAreas
 		{
 			get
@@ -76,7 +116,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AreaCode_Quote", Storage="_Quotes", ThisKey="AreaCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AreaCode_Quote", Storage="_Quotes", ThisKey="Id", OtherKey="AreaCodeId")]
 		public EntitySet<Quote> Quotes
 		{
 			get

@@ -31,12 +31,30 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<UnitOfSale> _UnitOfSale;
 		
+		private int _AddressId;
+		
+		private EntityRef<Address> _Address;
+		
+		private string _BatchNo;
+		
+		private EntitySet<BatchTicket> _BatchTickets;
+		
+		private System.Nullable<bool> _Complete;
+		
+		private bool _Deleted;
+		
+		private string _OrderNo;
+		
+		private System.Nullable<System.DateTime> _TicketDate;
+		
 		public Batch()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
 			this._Vehicle = default(EntityRef<Vehicle>);
 			this._Supplier = default(EntityRef<Supplier>);
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
+			this._Address = default(EntityRef<Address>);
+			this._BatchTickets = new EntitySet<BatchTicket>(new Action<BatchTicket>(this.attach_BatchTickets), new Action<BatchTicket>(this.detach_BatchTickets));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -141,6 +159,118 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._UnitOfSaleId = value;
 					this.SendPropertyChanged("UnitOfSaleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BatchNo
+		{
+			get
+			{
+				return this._BatchNo;
+			}
+			set
+			{
+				if ((this._BatchNo != value))
+				{
+					this.SendPropertyChanging();
+					this._BatchNo = value;
+					this.SendPropertyChanged("BatchNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Complete", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> Complete
+		{
+			get
+			{
+				return this._Complete;
+			}
+			set
+			{
+				if ((this._Complete != value))
+				{
+					this.SendPropertyChanging();
+					this._Complete = value;
+					this.SendPropertyChanged("Complete");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderNo
+		{
+			get
+			{
+				return this._OrderNo;
+			}
+			set
+			{
+				if ((this._OrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderNo = value;
+					this.SendPropertyChanged("OrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TicketDate
+		{
+			get
+			{
+				return this._TicketDate;
+			}
+			set
+			{
+				if ((this._TicketDate != value))
+				{
+					this.SendPropertyChanging();
+					this._TicketDate = value;
+					this.SendPropertyChanged("TicketDate");
 				}
 			}
 		}
@@ -281,6 +411,45 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_Batch", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				if ((this._Address.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(int);
+					}
+					this.SendPropertyChanged("Address");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Batch_BatchTicket", Storage="_BatchTickets", ThisKey="Id", OtherKey="BatchId")]
+		public EntitySet<BatchTicket> BatchTickets
+		{
+			get
+			{
+				return this._BatchTickets;
+			}
+			set
+			{
+				this._BatchTickets.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -299,6 +468,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_BatchTickets(BatchTicket entity)
+		{
+			this.SendPropertyChanging();
+			entity.Batch = this;
+		}
+		
+		private void detach_BatchTickets(BatchTicket entity)
+		{
+			this.SendPropertyChanging();
+			entity.Batch = null;
 		}
 	}
 }

@@ -19,6 +19,34 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
+		private string _Code;
+		
+		private System.Nullable<int> _ConnectType;
+		
+		private bool _Deleted;
+		
+		private string _ExtReference1;
+		
+		private string _ExtReference2;
+		
+		private string _ExtReference3;
+		
+		private string _ExtReference4;
+		
+		private System.DateTime _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private System.DateTime _LastReceivedIn;
+		
+		private System.DateTime _LastSentOut;
+		
+		private string _Name;
+		
+		private string _Notes;
+		
+		private string _Version;
+		
 		public BatchPlant()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -60,6 +88,258 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._OutletId = value;
 					this.SendPropertyChanged("OutletId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Code", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Code
+		{
+			get
+			{
+				return this._Code;
+			}
+			set
+			{
+				if ((this._Code != value))
+				{
+					this.SendPropertyChanging();
+					this._Code = value;
+					this.SendPropertyChanged("Code");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConnectType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ConnectType
+		{
+			get
+			{
+				return this._ConnectType;
+			}
+			set
+			{
+				if ((this._ConnectType != value))
+				{
+					this.SendPropertyChanging();
+					this._ConnectType = value;
+					this.SendPropertyChanged("ConnectType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtReference1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExtReference1
+		{
+			get
+			{
+				return this._ExtReference1;
+			}
+			set
+			{
+				if ((this._ExtReference1 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtReference1 = value;
+					this.SendPropertyChanged("ExtReference1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtReference2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExtReference2
+		{
+			get
+			{
+				return this._ExtReference2;
+			}
+			set
+			{
+				if ((this._ExtReference2 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtReference2 = value;
+					this.SendPropertyChanged("ExtReference2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtReference3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExtReference3
+		{
+			get
+			{
+				return this._ExtReference3;
+			}
+			set
+			{
+				if ((this._ExtReference3 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtReference3 = value;
+					this.SendPropertyChanged("ExtReference3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtReference4", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExtReference4
+		{
+			get
+			{
+				return this._ExtReference4;
+			}
+			set
+			{
+				if ((this._ExtReference4 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtReference4 = value;
+					this.SendPropertyChanged("ExtReference4");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastReceivedIn", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastReceivedIn
+		{
+			get
+			{
+				return this._LastReceivedIn;
+			}
+			set
+			{
+				if ((this._LastReceivedIn != value))
+				{
+					this.SendPropertyChanging();
+					this._LastReceivedIn = value;
+					this.SendPropertyChanged("LastReceivedIn");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastSentOut", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastSentOut
+		{
+			get
+			{
+				return this._LastSentOut;
+			}
+			set
+			{
+				if ((this._LastSentOut != value))
+				{
+					this.SendPropertyChanging();
+					this._LastSentOut = value;
+					this.SendPropertyChanged("LastSentOut");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Name
+		{
+			get
+			{
+				return this._Name;
+			}
+			set
+			{
+				if ((this._Name != value))
+				{
+					this.SendPropertyChanging();
+					this._Name = value;
+					this.SendPropertyChanged("Name");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Version", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Version
+		{
+			get
+			{
+				return this._Version;
+			}
+			set
+			{
+				if ((this._Version != value))
+				{
+					this.SendPropertyChanging();
+					this._Version = value;
+					this.SendPropertyChanged("Version");
 				}
 			}
 		}

@@ -19,6 +19,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
+		private string _BatchPlant;
+		
+		private bool _Deleted;
+		
 		public BatchPlantOutlet()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -60,6 +64,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._OutletId = value;
 					this.SendPropertyChanged("OutletId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchPlant", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BatchPlant
+		{
+			get
+			{
+				return this._BatchPlant;
+			}
+			set
+			{
+				if ((this._BatchPlant != value))
+				{
+					this.SendPropertyChanging();
+					this._BatchPlant = value;
+					this.SendPropertyChanged("BatchPlant");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

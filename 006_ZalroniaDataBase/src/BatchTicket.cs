@@ -47,6 +47,16 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Zone> _Zone;
 		
+		private System.Nullable<int> _AccountId;
+		
+		private System.Nullable<int> _AddressId;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<int> _BatchId;
+		
+		private EntityRef<Batch> _Batch;
+		
 		public BatchTicket()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -57,6 +67,7 @@ namespace Zalronia.DataBase
 			this._Supplier = default(EntityRef<Supplier>);
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
 			this._Zone = default(EntityRef<Zone>);
+			this._Batch = default(EntityRef<Batch>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -249,6 +260,82 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._ZoneId = value;
 					this.SendPropertyChanged("ZoneId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AccountId
+		{
+			get
+			{
+				return this._AccountId;
+			}
+			set
+			{
+				if ((this._AccountId != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountId = value;
+					this.SendPropertyChanged("AccountId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> BatchId
+		{
+			get
+			{
+				return this._BatchId;
+			}
+			set
+			{
+				if ((this._BatchId != value))
+				{
+					if (this._Batch.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._BatchId = value;
+					this.SendPropertyChanged("BatchId");
 				}
 			}
 		}
@@ -521,6 +608,32 @@ namespace Zalronia.DataBase
 						this._ZoneId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Zone");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Batch_BatchTicket", Storage="_Batch", ThisKey="BatchId", OtherKey="Id", IsForeignKey=true)]
+		public Batch Batch
+		{
+			get
+			{
+				return this._Batch.Entity;
+			}
+			set
+			{
+				if ((this._Batch.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Batch.Entity = value;
+					if ((value != null))
+					{
+						this._BatchId = value.Id;
+					}
+					else
+					{
+						this._BatchId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Batch");
 				}
 			}
 		}

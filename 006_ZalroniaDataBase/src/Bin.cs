@@ -19,9 +19,60 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Location> _Location;
 		
+		private bool _Active;
+		
+		private System.Nullable<int> _AddressId;
+		
+		private EntityRef<Address> _Address;
+		
+		private string _AssetNumber;
+		
+		private bool _Assisted;
+		
+		private EntitySet<Collection> _Collections;
+		
+		private System.DateTime _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _CustomerSupplied;
+		
+		private bool _Deleted;
+		
+		private string _ExternalReference;
+		
+		private bool _Highlight;
+		
+		private System.DateTime _LastModified;
+		
+		private string _LastModifiedUser;
+		
+		private string _Notes;
+		
+		private string _Product;
+		
+		private string _ProductContracts;
+		
+		private System.Nullable<int> _ProductId;
+		
+		private string _RFID;
+		
+		private System.DateTime _RFIDAssignedDate;
+		
+		private System.Nullable<int> _StatusId;
+		
+		private System.Nullable<int> _WasteTypeId;
+		
+		private System.Nullable<int> _SuspensionByDateId;
+		
+		private EntityRef<SuspensionByDate> _SuspensionByDate;
+		
 		public Bin()
 		{
 			this._Location = default(EntityRef<Location>);
+			this._Address = default(EntityRef<Address>);
+			this._Collections = new EntitySet<Collection>(new Action<Collection>(this.attach_Collections), new Action<Collection>(this.detach_Collections));
+			this._SuspensionByDate = default(EntityRef<SuspensionByDate>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -64,6 +115,392 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Active", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Active
+		{
+			get
+			{
+				return this._Active;
+			}
+			set
+			{
+				if ((this._Active != value))
+				{
+					this.SendPropertyChanging();
+					this._Active = value;
+					this.SendPropertyChanged("Active");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AssetNumber", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AssetNumber
+		{
+			get
+			{
+				return this._AssetNumber;
+			}
+			set
+			{
+				if ((this._AssetNumber != value))
+				{
+					this.SendPropertyChanging();
+					this._AssetNumber = value;
+					this.SendPropertyChanged("AssetNumber");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Assisted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Assisted
+		{
+			get
+			{
+				return this._Assisted;
+			}
+			set
+			{
+				if ((this._Assisted != value))
+				{
+					this.SendPropertyChanging();
+					this._Assisted = value;
+					this.SendPropertyChanged("Assisted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerSupplied", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CustomerSupplied
+		{
+			get
+			{
+				return this._CustomerSupplied;
+			}
+			set
+			{
+				if ((this._CustomerSupplied != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomerSupplied = value;
+					this.SendPropertyChanged("CustomerSupplied");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalReference", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalReference
+		{
+			get
+			{
+				return this._ExternalReference;
+			}
+			set
+			{
+				if ((this._ExternalReference != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalReference = value;
+					this.SendPropertyChanged("ExternalReference");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Highlight", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Highlight
+		{
+			get
+			{
+				return this._Highlight;
+			}
+			set
+			{
+				if ((this._Highlight != value))
+				{
+					this.SendPropertyChanging();
+					this._Highlight = value;
+					this.SendPropertyChanged("Highlight");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedUser", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedUser
+		{
+			get
+			{
+				return this._LastModifiedUser;
+			}
+			set
+			{
+				if ((this._LastModifiedUser != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedUser = value;
+					this.SendPropertyChanged("LastModifiedUser");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Product", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Product
+		{
+			get
+			{
+				return this._Product;
+			}
+			set
+			{
+				if ((this._Product != value))
+				{
+					this.SendPropertyChanging();
+					this._Product = value;
+					this.SendPropertyChanged("Product");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductContracts", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProductContracts
+		{
+			get
+			{
+				return this._ProductContracts;
+			}
+			set
+			{
+				if ((this._ProductContracts != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductContracts = value;
+					this.SendPropertyChanged("ProductContracts");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RFID", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RFID
+		{
+			get
+			{
+				return this._RFID;
+			}
+			set
+			{
+				if ((this._RFID != value))
+				{
+					this.SendPropertyChanging();
+					this._RFID = value;
+					this.SendPropertyChanged("RFID");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RFIDAssignedDate", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime RFIDAssignedDate
+		{
+			get
+			{
+				return this._RFIDAssignedDate;
+			}
+			set
+			{
+				if ((this._RFIDAssignedDate != value))
+				{
+					this.SendPropertyChanging();
+					this._RFIDAssignedDate = value;
+					this.SendPropertyChanged("RFIDAssignedDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StatusId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> StatusId
+		{
+			get
+			{
+				return this._StatusId;
+			}
+			set
+			{
+				if ((this._StatusId != value))
+				{
+					this.SendPropertyChanging();
+					this._StatusId = value;
+					this.SendPropertyChanged("StatusId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> WasteTypeId
+		{
+			get
+			{
+				return this._WasteTypeId;
+			}
+			set
+			{
+				if ((this._WasteTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteTypeId = value;
+					this.SendPropertyChanged("WasteTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SuspensionByDateId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SuspensionByDateId
+		{
+			get
+			{
+				return this._SuspensionByDateId;
+			}
+			set
+			{
+				if ((this._SuspensionByDateId != value))
+				{
+					if (this._SuspensionByDate.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SuspensionByDateId = value;
+					this.SendPropertyChanged("SuspensionByDateId");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Location_Bin", Storage="_Location", ThisKey="LocationId", OtherKey="Id", IsForeignKey=true)]
 		public Location Location
 		{
@@ -98,6 +535,71 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_Bin", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				if ((this._Address.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Address");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Bin_Collection", Storage="_Collections", ThisKey="Id", OtherKey="BinId")]
+		public EntitySet<Collection> Collections
+		{
+			get
+			{
+				return this._Collections;
+			}
+			set
+			{
+				this._Collections.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SuspensionByDate_Bin", Storage="_SuspensionByDate", ThisKey="SuspensionByDateId", OtherKey="Id", IsForeignKey=true)]
+		public SuspensionByDate SuspensionByDate
+		{
+			get
+			{
+				return this._SuspensionByDate.Entity;
+			}
+			set
+			{
+				if ((this._SuspensionByDate.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._SuspensionByDate.Entity = value;
+					if ((value != null))
+					{
+						this._SuspensionByDateId = value.Id;
+					}
+					else
+					{
+						this._SuspensionByDateId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("SuspensionByDate");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -116,6 +618,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_Collections(Collection entity)
+		{
+			this.SendPropertyChanging();
+			entity.Bin = this;
+		}
+		
+		private void detach_Collections(Collection entity)
+		{
+			this.SendPropertyChanging();
+			entity.Bin = null;
 		}
 	}
 }

@@ -15,13 +15,47 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _CaseId;
-		
 		private EntitySet<Event> _Events;
+		
+		private int _AccountId;
+		
+		private EntityRef<Account> _Account;
+		
+		private int _AddressId;
+		
+		private EntityRef<Address> _Address;
+		
+		private System.Nullable<int> _CaseCategoryId;
+		
+		private EntityRef<CaseCategory> _CaseCategory;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private string _Description;
+		
+		private System.DateTime _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private System.Nullable<int> _StatusId;
+		
+		private EntityRef<EventStatus> _Status;
+		
+		private int _TypeId;
+		
+		private System.Nullable<int> _TypeLookupId;
 		
 		public Case()
 		{
 			this._Events = new EntitySet<Event>(new Action<Event>(this.attach_Events), new Action<Event>(this.detach_Events));
+			this._Account = default(EntityRef<Account>);
+			this._Address = default(EntityRef<Address>);
+			this._CaseCategory = default(EntityRef<CaseCategory>);
+			this._Status = default(EntityRef<EventStatus>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -42,25 +76,239 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CaseId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int CaseId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int AccountId
 		{
 			get
 			{
-				return this._CaseId;
+				return this._AccountId;
 			}
 			set
 			{
-				if ((this._CaseId != value))
+				if ((this._AccountId != value))
 				{
+					if (this._Account.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
-					this._CaseId = value;
-					this.SendPropertyChanged("CaseId");
+					this._AccountId = value;
+					this.SendPropertyChanged("AccountId");
 				}
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Case_Event", Storage="_Events", ThisKey="CaseId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CaseCategoryId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CaseCategoryId
+		{
+			get
+			{
+				return this._CaseCategoryId;
+			}
+			set
+			{
+				if ((this._CaseCategoryId != value))
+				{
+					if (this._CaseCategory.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._CaseCategoryId = value;
+					this.SendPropertyChanged("CaseCategoryId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StatusId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> StatusId
+		{
+			get
+			{
+				return this._StatusId;
+			}
+			set
+			{
+				if ((this._StatusId != value))
+				{
+					if (this._Status.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._StatusId = value;
+					this.SendPropertyChanged("StatusId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int TypeId
+		{
+			get
+			{
+				return this._TypeId;
+			}
+			set
+			{
+				if ((this._TypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._TypeId = value;
+					this.SendPropertyChanged("TypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TypeLookupId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TypeLookupId
+		{
+			get
+			{
+				return this._TypeLookupId;
+			}
+			set
+			{
+				if ((this._TypeLookupId != value))
+				{
+					this.SendPropertyChanging();
+					this._TypeLookupId = value;
+					this.SendPropertyChanged("TypeLookupId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Case_Event", Storage="_Events", ThisKey="Id", OtherKey="CaseId")]
 		public EntitySet<Event> Events
 		{
 			get
@@ -70,6 +318,110 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._Events.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_Case", Storage="_Account", ThisKey="AccountId", OtherKey="Id", IsForeignKey=true)]
+		public Account Account
+		{
+			get
+			{
+				return this._Account.Entity;
+			}
+			set
+			{
+				if ((this._Account.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Account.Entity = value;
+					if ((value != null))
+					{
+						this._AccountId = value.Id;
+					}
+					else
+					{
+						this._AccountId = default(int);
+					}
+					this.SendPropertyChanged("Account");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_Case", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				if ((this._Address.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(int);
+					}
+					this.SendPropertyChanged("Address");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CaseCategory_Case", Storage="_CaseCategory", ThisKey="CaseCategoryId", OtherKey="Id", IsForeignKey=true)]
+		public CaseCategory CaseCategory
+		{
+			get
+			{
+				return this._CaseCategory.Entity;
+			}
+			set
+			{
+				if ((this._CaseCategory.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._CaseCategory.Entity = value;
+					if ((value != null))
+					{
+						this._CaseCategoryId = value.Id;
+					}
+					else
+					{
+						this._CaseCategoryId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("CaseCategory");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="EventStatus_Case_Status", Storage="_Status", ThisKey="StatusId", OtherKey="Id", IsForeignKey=true)]
+		public EventStatus Status
+		{
+			get
+			{
+				return this._Status.Entity;
+			}
+			set
+			{
+				if ((this._Status.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Status.Entity = value;
+					if ((value != null))
+					{
+						this._StatusId = value.Id;
+					}
+					else
+					{
+						this._StatusId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Status");
+				}
 			}
 		}
 		

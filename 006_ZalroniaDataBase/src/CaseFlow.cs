@@ -23,10 +23,21 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Location> _Location;
 		
+		private EntitySet<CaseFlowItem> _CaseFlowItems;
+		
+		private bool _Deleted;
+		
+		private System.DateTime _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private string _Title;
+		
 		public CaseFlow()
 		{
 			this._ExceptionType = default(EntityRef<ExceptionType>);
 			this._Location = default(EntityRef<Location>);
+			this._CaseFlowItems = new EntitySet<CaseFlowItem>(new Action<CaseFlowItem>(this.attach_CaseFlowItems), new Action<CaseFlowItem>(this.detach_CaseFlowItems));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -87,6 +98,78 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._LocationId = value;
 					this.SendPropertyChanged("LocationId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Title", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Title
+		{
+			get
+			{
+				return this._Title;
+			}
+			set
+			{
+				if ((this._Title != value))
+				{
+					this.SendPropertyChanging();
+					this._Title = value;
+					this.SendPropertyChanged("Title");
 				}
 			}
 		}
@@ -159,6 +242,19 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CaseFlow_CaseFlowItem", Storage="_CaseFlowItems", ThisKey="Id", OtherKey="CaseFlowId")]
+		public EntitySet<CaseFlowItem> CaseFlowItems
+		{
+			get
+			{
+				return this._CaseFlowItems;
+			}
+			set
+			{
+				this._CaseFlowItems.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -177,6 +273,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_CaseFlowItems(CaseFlowItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.CaseFlow = this;
+		}
+		
+		private void detach_CaseFlowItems(CaseFlowItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.CaseFlow = null;
 		}
 	}
 }

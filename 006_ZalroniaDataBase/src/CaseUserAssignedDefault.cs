@@ -15,6 +15,14 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<int> _CancellationTypeId;
+		
+		private int _CaseTypeId;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<int> _ExceptionTypeId;
+		
 		public CaseUserAssignedDefault()
 		{
 		}
@@ -33,6 +41,78 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancellationTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CancellationTypeId
+		{
+			get
+			{
+				return this._CancellationTypeId;
+			}
+			set
+			{
+				if ((this._CancellationTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._CancellationTypeId = value;
+					this.SendPropertyChanged("CancellationTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CaseTypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int CaseTypeId
+		{
+			get
+			{
+				return this._CaseTypeId;
+			}
+			set
+			{
+				if ((this._CaseTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._CaseTypeId = value;
+					this.SendPropertyChanged("CaseTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExceptionTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ExceptionTypeId
+		{
+			get
+			{
+				return this._ExceptionTypeId;
+			}
+			set
+			{
+				if ((this._ExceptionTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._ExceptionTypeId = value;
+					this.SendPropertyChanged("ExceptionTypeId");
 				}
 			}
 		}

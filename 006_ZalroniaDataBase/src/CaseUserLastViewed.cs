@@ -15,6 +15,14 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private int _CaseId;
+		
+		private bool _Deleted;
+		
+		private System.DateTime _TimeLastViewed;
+		
+		private string _User;
+		
 		public CaseUserLastViewed()
 		{
 		}
@@ -33,6 +41,78 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CaseId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int CaseId
+		{
+			get
+			{
+				return this._CaseId;
+			}
+			set
+			{
+				if ((this._CaseId != value))
+				{
+					this.SendPropertyChanging();
+					this._CaseId = value;
+					this.SendPropertyChanged("CaseId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeLastViewed", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime TimeLastViewed
+		{
+			get
+			{
+				return this._TimeLastViewed;
+			}
+			set
+			{
+				if ((this._TimeLastViewed != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeLastViewed = value;
+					this.SendPropertyChanged("TimeLastViewed");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_User", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string User
+		{
+			get
+			{
+				return this._User;
+			}
+			set
+			{
+				if ((this._User != value))
+				{
+					this.SendPropertyChanging();
+					this._User = value;
+					this.SendPropertyChanged("User");
 				}
 			}
 		}

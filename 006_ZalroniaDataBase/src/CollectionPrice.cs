@@ -15,6 +15,14 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<decimal> _CHPrice;
+		
+		private System.Nullable<int> _CollectionId;
+		
+		private System.Nullable<decimal> _OverridePrice;
+		
+		private System.Nullable<decimal> _Price;
+		
 		public CollectionPrice()
 		{
 		}
@@ -33,6 +41,78 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHPrice
+		{
+			get
+			{
+				return this._CHPrice;
+			}
+			set
+			{
+				if ((this._CHPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHPrice = value;
+					this.SendPropertyChanged("CHPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CollectionId
+		{
+			get
+			{
+				return this._CollectionId;
+			}
+			set
+			{
+				if ((this._CollectionId != value))
+				{
+					this.SendPropertyChanging();
+					this._CollectionId = value;
+					this.SendPropertyChanged("CollectionId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OverridePrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OverridePrice
+		{
+			get
+			{
+				return this._OverridePrice;
+			}
+			set
+			{
+				if ((this._OverridePrice != value))
+				{
+					this.SendPropertyChanging();
+					this._OverridePrice = value;
+					this.SendPropertyChanged("OverridePrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Price", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Price
+		{
+			get
+			{
+				return this._Price;
+			}
+			set
+			{
+				if ((this._Price != value))
+				{
+					this.SendPropertyChanging();
+					this._Price = value;
+					this.SendPropertyChanged("Price");
 				}
 			}
 		}

@@ -15,9 +15,11 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _CouplingsId;
-		
 		private EntitySet<HazOrder> _HazOrders;
+		
+		private string _Code;
+		
+		private bool _Deleted;
 		
 		public Coupling()
 		{
@@ -42,25 +44,43 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CouplingsId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int CouplingsId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Code", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Code
 		{
 			get
 			{
-				return this._CouplingsId;
+				return this._Code;
 			}
 			set
 			{
-				if ((this._CouplingsId != value))
+				if ((this._Code != value))
 				{
 					this.SendPropertyChanging();
-					this._CouplingsId = value;
-					this.SendPropertyChanged("CouplingsId");
+					this._Code = value;
+					this.SendPropertyChanged("Code");
 				}
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Coupling_HazOrder", Storage="_HazOrders", ThisKey="CouplingsId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Coupling_HazOrder", Storage="_HazOrders", ThisKey="Id", OtherKey="CouplingsId")]
 		public EntitySet<HazOrder> HazOrders
 		{
 			get

@@ -19,6 +19,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<DataCleanRunTracker> _DataCleanRunTracker;
 		
+		private bool _Deleted;
+		
 		public DataCleanRun()
 		{
 			this._DataCleanRunTracker = default(EntityRef<DataCleanRunTracker>);
@@ -60,6 +62,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TrackerId = value;
 					this.SendPropertyChanged("TrackerId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

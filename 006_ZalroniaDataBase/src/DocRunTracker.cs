@@ -19,9 +19,27 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
-		private int _DocRunTrackerId;
-		
 		private EntitySet<DutyofCare> _DutyofCares;
+		
+		private bool _Completed;
+		
+		private bool _Deleted;
+		
+		private System.DateTime _FromDate;
+		
+		private string _LastModifedBy;
+		
+		private System.DateTime _LastModified;
+		
+		private int _ModuleTypeId;
+		
+		private string _PeriodType;
+		
+		private System.DateTime _RunDate;
+		
+		private System.DateTime _ToDate;
+		
+		private string _UserStarted;
 		
 		public DocRunTracker()
 		{
@@ -69,20 +87,182 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DocRunTrackerId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int DocRunTrackerId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Completed", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Completed
 		{
 			get
 			{
-				return this._DocRunTrackerId;
+				return this._Completed;
 			}
 			set
 			{
-				if ((this._DocRunTrackerId != value))
+				if ((this._Completed != value))
 				{
 					this.SendPropertyChanging();
-					this._DocRunTrackerId = value;
-					this.SendPropertyChanged("DocRunTrackerId");
+					this._Completed = value;
+					this.SendPropertyChanged("Completed");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromDate", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime FromDate
+		{
+			get
+			{
+				return this._FromDate;
+			}
+			set
+			{
+				if ((this._FromDate != value))
+				{
+					this.SendPropertyChanging();
+					this._FromDate = value;
+					this.SendPropertyChanged("FromDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifedBy
+		{
+			get
+			{
+				return this._LastModifedBy;
+			}
+			set
+			{
+				if ((this._LastModifedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifedBy = value;
+					this.SendPropertyChanged("LastModifedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ModuleTypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int ModuleTypeId
+		{
+			get
+			{
+				return this._ModuleTypeId;
+			}
+			set
+			{
+				if ((this._ModuleTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._ModuleTypeId = value;
+					this.SendPropertyChanged("ModuleTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PeriodType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PeriodType
+		{
+			get
+			{
+				return this._PeriodType;
+			}
+			set
+			{
+				if ((this._PeriodType != value))
+				{
+					this.SendPropertyChanging();
+					this._PeriodType = value;
+					this.SendPropertyChanged("PeriodType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RunDate", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime RunDate
+		{
+			get
+			{
+				return this._RunDate;
+			}
+			set
+			{
+				if ((this._RunDate != value))
+				{
+					this.SendPropertyChanging();
+					this._RunDate = value;
+					this.SendPropertyChanged("RunDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToDate", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime ToDate
+		{
+			get
+			{
+				return this._ToDate;
+			}
+			set
+			{
+				if ((this._ToDate != value))
+				{
+					this.SendPropertyChanging();
+					this._ToDate = value;
+					this.SendPropertyChanged("ToDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UserStarted", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string UserStarted
+		{
+			get
+			{
+				return this._UserStarted;
+			}
+			set
+			{
+				if ((this._UserStarted != value))
+				{
+					this.SendPropertyChanging();
+					this._UserStarted = value;
+					this.SendPropertyChanged("UserStarted");
 				}
 			}
 		}
@@ -121,7 +301,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="DocRunTracker_DutyofCare", Storage="_DutyofCares", ThisKey="DocRunTrackerId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="DocRunTracker_DutyofCare", Storage="_DutyofCares", ThisKey="Id", OtherKey="DocRunTrackerId")]
 		public EntitySet<DutyofCare> DutyofCares
 		{
 			get

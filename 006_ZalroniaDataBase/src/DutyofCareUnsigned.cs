@@ -19,6 +19,14 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<DutyofCare> _DutyofCare;
 		
+		private System.DateTime _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private int _DocRunTrackerId;
+		
 		public DutyofCareUnsigned()
 		{
 			this._DutyofCare = default(EntityRef<DutyofCare>);
@@ -60,6 +68,78 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._DutyofCareId = value;
 					this.SendPropertyChanged("DutyofCareId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DocRunTrackerId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int DocRunTrackerId
+		{
+			get
+			{
+				return this._DocRunTrackerId;
+			}
+			set
+			{
+				if ((this._DocRunTrackerId != value))
+				{
+					this.SendPropertyChanging();
+					this._DocRunTrackerId = value;
+					this.SendPropertyChanged("DocRunTrackerId");
 				}
 			}
 		}

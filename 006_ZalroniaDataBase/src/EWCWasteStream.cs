@@ -19,9 +19,18 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<EWCCode> _EWCCode;
 		
+		private System.Nullable<int> _AccountSegmentId;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<int> _ProductId;
+		
+		private EntityRef<Product> _Product;
+		
 		public EWCWasteStream()
 		{
 			this._EWCCode = default(EntityRef<EWCCode>);
+			this._Product = default(EntityRef<Product>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -64,6 +73,64 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountSegmentId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AccountSegmentId
+		{
+			get
+			{
+				return this._AccountSegmentId;
+			}
+			set
+			{
+				if ((this._AccountSegmentId != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountSegmentId = value;
+					this.SendPropertyChanged("AccountSegmentId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					if (this._Product.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="EWCCode_EWCWasteStream", Storage="_EWCCode", ThisKey="EWCCodeId", OtherKey="Id", IsForeignKey=true)]
 		public EWCCode EWCCode
 		{
@@ -94,6 +161,32 @@ namespace Zalronia.DataBase
 						this._EWCCodeId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("EWCCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_EWCWasteStream", Storage="_Product", ThisKey="ProductId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product
+		{
+			get
+			{
+				return this._Product.Entity;
+			}
+			set
+			{
+				if ((this._Product.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Product.Entity = value;
+					if ((value != null))
+					{
+						this._ProductId = value.Id;
+					}
+					else
+					{
+						this._ProductId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Product");
 				}
 			}
 		}

@@ -15,6 +15,18 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private string _Browser;
+		
+		private System.DateTime _Created;
+		
+		private System.Nullable<int> _InvoiceId;
+		
+		private bool _IsMobile;
+		
+		private bool _UserAgent;
+		
+		private string _Version;
+		
 		public EmailOpenRate()
 		{
 		}
@@ -33,6 +45,114 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Browser", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Browser
+		{
+			get
+			{
+				return this._Browser;
+			}
+			set
+			{
+				if ((this._Browser != value))
+				{
+					this.SendPropertyChanging();
+					this._Browser = value;
+					this.SendPropertyChanged("Browser");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> InvoiceId
+		{
+			get
+			{
+				return this._InvoiceId;
+			}
+			set
+			{
+				if ((this._InvoiceId != value))
+				{
+					this.SendPropertyChanging();
+					this._InvoiceId = value;
+					this.SendPropertyChanged("InvoiceId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsMobile", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsMobile
+		{
+			get
+			{
+				return this._IsMobile;
+			}
+			set
+			{
+				if ((this._IsMobile != value))
+				{
+					this.SendPropertyChanging();
+					this._IsMobile = value;
+					this.SendPropertyChanged("IsMobile");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UserAgent", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool UserAgent
+		{
+			get
+			{
+				return this._UserAgent;
+			}
+			set
+			{
+				if ((this._UserAgent != value))
+				{
+					this.SendPropertyChanging();
+					this._UserAgent = value;
+					this.SendPropertyChanged("UserAgent");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Version", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Version
+		{
+			get
+			{
+				return this._Version;
+			}
+			set
+			{
+				if ((this._Version != value))
+				{
+					this.SendPropertyChanging();
+					this._Version = value;
+					this.SendPropertyChanged("Version");
 				}
 			}
 		}

@@ -15,6 +15,14 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private string _Message;
+		
+		private System.Nullable<int> _SiteId;
+		
+		private int _ThirdPartySystemVersion;
+		
+		private System.Nullable<long> _TicketNo;
+		
 		public ExternalImportException()
 		{
 		}
@@ -33,6 +41,78 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Message", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Message
+		{
+			get
+			{
+				return this._Message;
+			}
+			set
+			{
+				if ((this._Message != value))
+				{
+					this.SendPropertyChanging();
+					this._Message = value;
+					this.SendPropertyChanged("Message");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SiteId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SiteId
+		{
+			get
+			{
+				return this._SiteId;
+			}
+			set
+			{
+				if ((this._SiteId != value))
+				{
+					this.SendPropertyChanging();
+					this._SiteId = value;
+					this.SendPropertyChanged("SiteId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ThirdPartySystemVersion", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int ThirdPartySystemVersion
+		{
+			get
+			{
+				return this._ThirdPartySystemVersion;
+			}
+			set
+			{
+				if ((this._ThirdPartySystemVersion != value))
+				{
+					this.SendPropertyChanging();
+					this._ThirdPartySystemVersion = value;
+					this.SendPropertyChanged("ThirdPartySystemVersion");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketNo", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> TicketNo
+		{
+			get
+			{
+				return this._TicketNo;
+			}
+			set
+			{
+				if ((this._TicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TicketNo = value;
+					this.SendPropertyChanged("TicketNo");
 				}
 			}
 		}

@@ -15,8 +15,31 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.DateTime _Applied;
+		
+		private System.DateTime _Created;
+		
+		private bool _Deleted;
+		
+		private EntitySet<ExternalMsgItem> _ExternalMsgItems;
+		
+		private System.DateTime _Failed;
+		
+		private string _FailedReason;
+		
+		private string _Identifier;
+		
+		private byte _MsgDirection;
+		
+		private System.Nullable<System.DateTime> _Sent;
+		
+		private string _Table;
+		
+		private byte _TargetType;
+		
 		public ExternalMsg()
 		{
+			this._ExternalMsgItems = new EntitySet<ExternalMsgItem>(new Action<ExternalMsgItem>(this.attach_ExternalMsgItems), new Action<ExternalMsgItem>(this.detach_ExternalMsgItems));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -34,6 +57,199 @@ namespace Zalronia.DataBase
 					this._Id = value;
 					this.SendPropertyChanged("Id");
 				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Applied", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Applied
+		{
+			get
+			{
+				return this._Applied;
+			}
+			set
+			{
+				if ((this._Applied != value))
+				{
+					this.SendPropertyChanging();
+					this._Applied = value;
+					this.SendPropertyChanged("Applied");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Failed", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Failed
+		{
+			get
+			{
+				return this._Failed;
+			}
+			set
+			{
+				if ((this._Failed != value))
+				{
+					this.SendPropertyChanging();
+					this._Failed = value;
+					this.SendPropertyChanged("Failed");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FailedReason", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string FailedReason
+		{
+			get
+			{
+				return this._FailedReason;
+			}
+			set
+			{
+				if ((this._FailedReason != value))
+				{
+					this.SendPropertyChanging();
+					this._FailedReason = value;
+					this.SendPropertyChanged("FailedReason");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Identifier", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Identifier
+		{
+			get
+			{
+				return this._Identifier;
+			}
+			set
+			{
+				if ((this._Identifier != value))
+				{
+					this.SendPropertyChanging();
+					this._Identifier = value;
+					this.SendPropertyChanged("Identifier");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MsgDirection", DbType="TinyInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public byte MsgDirection
+		{
+			get
+			{
+				return this._MsgDirection;
+			}
+			set
+			{
+				if ((this._MsgDirection != value))
+				{
+					this.SendPropertyChanging();
+					this._MsgDirection = value;
+					this.SendPropertyChanged("MsgDirection");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Sent", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Sent
+		{
+			get
+			{
+				return this._Sent;
+			}
+			set
+			{
+				if ((this._Sent != value))
+				{
+					this.SendPropertyChanging();
+					this._Sent = value;
+					this.SendPropertyChanged("Sent");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Table", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Table
+		{
+			get
+			{
+				return this._Table;
+			}
+			set
+			{
+				if ((this._Table != value))
+				{
+					this.SendPropertyChanging();
+					this._Table = value;
+					this.SendPropertyChanged("Table");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TargetType", DbType="TinyInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public byte TargetType
+		{
+			get
+			{
+				return this._TargetType;
+			}
+			set
+			{
+				if ((this._TargetType != value))
+				{
+					this.SendPropertyChanging();
+					this._TargetType = value;
+					this.SendPropertyChanged("TargetType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ExternalMsg_ExternalMsgItem", Storage="_ExternalMsgItems", ThisKey="Id", OtherKey="ExternalMsgId")]
+		public EntitySet<ExternalMsgItem> ExternalMsgItems
+		{
+			get
+			{
+				return this._ExternalMsgItems;
+			}
+			set
+			{
+				this._ExternalMsgItems.Assign(value);
 			}
 		}
 		
@@ -55,6 +271,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_ExternalMsgItems(ExternalMsgItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.ExternalMsg = this;
+		}
+		
+		private void detach_ExternalMsgItems(ExternalMsgItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.ExternalMsg = null;
 		}
 	}
 }

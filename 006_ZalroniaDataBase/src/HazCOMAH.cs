@@ -15,6 +15,10 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private string _COMAH;
+		
+		private bool _Deleted;
+		
 		public HazCOMAH()
 		{
 		}
@@ -33,6 +37,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_COMAH", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string COMAH
+		{
+			get
+			{
+				return this._COMAH;
+			}
+			set
+			{
+				if ((this._COMAH != value))
+				{
+					this.SendPropertyChanging();
+					this._COMAH = value;
+					this.SendPropertyChanged("COMAH");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

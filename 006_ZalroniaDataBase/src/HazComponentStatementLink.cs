@@ -23,6 +23,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<HazStatement> _HazStatement;
 		
+		private bool _Deleted;
+		
 		public HazComponentStatementLink()
 		{
 			this._HazComponent = default(EntityRef<HazComponent>);
@@ -87,6 +89,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._HazStatementId = value;
 					this.SendPropertyChanged("HazStatementId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

@@ -27,8 +27,6 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<HazOrder> _HazOrder;
 		
-		private int _HazOrderItemId;
-		
 		private EntitySet<HazJobItem> _HazJobItems;
 		
 		private System.Nullable<int> _UnitId;
@@ -39,6 +37,100 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<FrequencySetup> _FrequencySetup;
 		
+		private string _Analysis1;
+		
+		private string _Analysis2;
+		
+		private string _Analysis3;
+		
+		private System.Nullable<int> _COMAHId;
+		
+		private string _CaveatNotes;
+		
+		private bool _ChargeAutoSelect;
+		
+		private string _ChargeItem;
+		
+		private System.Nullable<int> _ContainerId;
+		
+		private string _CostCentre;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<decimal> _DisposalRate;
+		
+		private string _EHSRequired;
+		
+		private string _Form;
+		
+		private System.Nullable<decimal> _HaulageBuy;
+		
+		private System.Nullable<int> _HaulageBuyUnitOfSaleId;
+		
+		private System.Nullable<decimal> _HaulageSell;
+		
+		private System.Nullable<int> _HaulageSellUnitOfSaleId;
+		
+		private EntityRef<HazWasteStream> _HazWasteStreams;
+		
+		private System.DateTime _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private System.Nullable<int> _LastTechnicalAssessmentAssessorId;
+		
+		private string _MSDSRecieved;
+		
+		private string _MSDSRequired;
+		
+		private System.Nullable<decimal> _Margin;
+		
+		private System.Nullable<int> _MaxTypeUnitOfSaleId;
+		
+		private System.Nullable<decimal> _Maximum;
+		
+		private System.Nullable<int> _MinTypeUnitOfSaleId;
+		
+		private System.Nullable<decimal> _Minimum;
+		
+		private string _Notes;
+		
+		private System.Nullable<decimal> _Price;
+		
+		private System.Nullable<int> _PriceUnitId;
+		
+		private string _Product;
+		
+		private string _ProductDescription;
+		
+		private System.Nullable<int> _ProductId;
+		
+		private System.Nullable<decimal> _Quantity;
+		
+		private string _Reference;
+		
+		private System.Nullable<System.DateTime> _SampleReceived;
+		
+		private bool _SampleRequired;
+		
+		private System.Nullable<System.DateTime> _TAAuthorizationLastDate;
+		
+		private bool _TIF;
+		
+		private System.Nullable<int> _TaxCodeId;
+		
+		private System.Nullable<decimal> _TotalCost;
+		
+		private System.Nullable<decimal> _TotalPrice;
+		
+		private System.Nullable<int> _TreatmentMethodId;
+		
+		private System.Nullable<int> _VATCodeId;
+		
+		private System.Nullable<int> _WasteOperationCodeId;
+		
+		private EntityRef<WasteOperationCode> _WasteOperationCode;
+		
 		public HazOrderItem()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -47,6 +139,8 @@ namespace Zalronia.DataBase
 			this._HazJobItems = new EntitySet<HazJobItem>(new Action<HazJobItem>(this.attach_HazJobItems), new Action<HazJobItem>(this.detach_HazJobItems));
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
 			this._FrequencySetup = default(EntityRef<FrequencySetup>);
+			this._HazWasteStreams = default(EntityRef<HazWasteStream>);
+			this._WasteOperationCode = default(EntityRef<WasteOperationCode>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -133,24 +227,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazOrderItemId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int HazOrderItemId
-		{
-			get
-			{
-				return this._HazOrderItemId;
-			}
-			set
-			{
-				if ((this._HazOrderItemId != value))
-				{
-					this.SendPropertyChanging();
-					this._HazOrderItemId = value;
-					this.SendPropertyChanged("HazOrderItemId");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnitId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<int> UnitId
 		{
@@ -191,6 +267,820 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._FrequencySetupId = value;
 					this.SendPropertyChanged("FrequencySetupId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis1
+		{
+			get
+			{
+				return this._Analysis1;
+			}
+			set
+			{
+				if ((this._Analysis1 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis1 = value;
+					this.SendPropertyChanged("Analysis1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis2
+		{
+			get
+			{
+				return this._Analysis2;
+			}
+			set
+			{
+				if ((this._Analysis2 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis2 = value;
+					this.SendPropertyChanged("Analysis2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis3
+		{
+			get
+			{
+				return this._Analysis3;
+			}
+			set
+			{
+				if ((this._Analysis3 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis3 = value;
+					this.SendPropertyChanged("Analysis3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_COMAHId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> COMAHId
+		{
+			get
+			{
+				return this._COMAHId;
+			}
+			set
+			{
+				if ((this._COMAHId != value))
+				{
+					this.SendPropertyChanging();
+					this._COMAHId = value;
+					this.SendPropertyChanged("COMAHId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CaveatNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CaveatNotes
+		{
+			get
+			{
+				return this._CaveatNotes;
+			}
+			set
+			{
+				if ((this._CaveatNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._CaveatNotes = value;
+					this.SendPropertyChanged("CaveatNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ChargeAutoSelect", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ChargeAutoSelect
+		{
+			get
+			{
+				return this._ChargeAutoSelect;
+			}
+			set
+			{
+				if ((this._ChargeAutoSelect != value))
+				{
+					this.SendPropertyChanging();
+					this._ChargeAutoSelect = value;
+					this.SendPropertyChanged("ChargeAutoSelect");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ChargeItem", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ChargeItem
+		{
+			get
+			{
+				return this._ChargeItem;
+			}
+			set
+			{
+				if ((this._ChargeItem != value))
+				{
+					this.SendPropertyChanging();
+					this._ChargeItem = value;
+					this.SendPropertyChanged("ChargeItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContainerId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ContainerId
+		{
+			get
+			{
+				return this._ContainerId;
+			}
+			set
+			{
+				if ((this._ContainerId != value))
+				{
+					this.SendPropertyChanging();
+					this._ContainerId = value;
+					this.SendPropertyChanged("ContainerId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CostCentre", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CostCentre
+		{
+			get
+			{
+				return this._CostCentre;
+			}
+			set
+			{
+				if ((this._CostCentre != value))
+				{
+					this.SendPropertyChanging();
+					this._CostCentre = value;
+					this.SendPropertyChanged("CostCentre");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DisposalRate", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> DisposalRate
+		{
+			get
+			{
+				return this._DisposalRate;
+			}
+			set
+			{
+				if ((this._DisposalRate != value))
+				{
+					this.SendPropertyChanging();
+					this._DisposalRate = value;
+					this.SendPropertyChanged("DisposalRate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EHSRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EHSRequired
+		{
+			get
+			{
+				return this._EHSRequired;
+			}
+			set
+			{
+				if ((this._EHSRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._EHSRequired = value;
+					this.SendPropertyChanged("EHSRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Form", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Form
+		{
+			get
+			{
+				return this._Form;
+			}
+			set
+			{
+				if ((this._Form != value))
+				{
+					this.SendPropertyChanging();
+					this._Form = value;
+					this.SendPropertyChanged("Form");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulageBuy", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> HaulageBuy
+		{
+			get
+			{
+				return this._HaulageBuy;
+			}
+			set
+			{
+				if ((this._HaulageBuy != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulageBuy = value;
+					this.SendPropertyChanged("HaulageBuy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulageBuyUnitOfSaleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HaulageBuyUnitOfSaleId
+		{
+			get
+			{
+				return this._HaulageBuyUnitOfSaleId;
+			}
+			set
+			{
+				if ((this._HaulageBuyUnitOfSaleId != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulageBuyUnitOfSaleId = value;
+					this.SendPropertyChanged("HaulageBuyUnitOfSaleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulageSell", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> HaulageSell
+		{
+			get
+			{
+				return this._HaulageSell;
+			}
+			set
+			{
+				if ((this._HaulageSell != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulageSell = value;
+					this.SendPropertyChanged("HaulageSell");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulageSellUnitOfSaleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HaulageSellUnitOfSaleId
+		{
+			get
+			{
+				return this._HaulageSellUnitOfSaleId;
+			}
+			set
+			{
+				if ((this._HaulageSellUnitOfSaleId != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulageSellUnitOfSaleId = value;
+					this.SendPropertyChanged("HaulageSellUnitOfSaleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastTechnicalAssessmentAssessorId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LastTechnicalAssessmentAssessorId
+		{
+			get
+			{
+				return this._LastTechnicalAssessmentAssessorId;
+			}
+			set
+			{
+				if ((this._LastTechnicalAssessmentAssessorId != value))
+				{
+					this.SendPropertyChanging();
+					this._LastTechnicalAssessmentAssessorId = value;
+					this.SendPropertyChanged("LastTechnicalAssessmentAssessorId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MSDSRecieved", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MSDSRecieved
+		{
+			get
+			{
+				return this._MSDSRecieved;
+			}
+			set
+			{
+				if ((this._MSDSRecieved != value))
+				{
+					this.SendPropertyChanging();
+					this._MSDSRecieved = value;
+					this.SendPropertyChanged("MSDSRecieved");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MSDSRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MSDSRequired
+		{
+			get
+			{
+				return this._MSDSRequired;
+			}
+			set
+			{
+				if ((this._MSDSRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._MSDSRequired = value;
+					this.SendPropertyChanged("MSDSRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Margin", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Margin
+		{
+			get
+			{
+				return this._Margin;
+			}
+			set
+			{
+				if ((this._Margin != value))
+				{
+					this.SendPropertyChanging();
+					this._Margin = value;
+					this.SendPropertyChanged("Margin");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaxTypeUnitOfSaleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> MaxTypeUnitOfSaleId
+		{
+			get
+			{
+				return this._MaxTypeUnitOfSaleId;
+			}
+			set
+			{
+				if ((this._MaxTypeUnitOfSaleId != value))
+				{
+					this.SendPropertyChanging();
+					this._MaxTypeUnitOfSaleId = value;
+					this.SendPropertyChanged("MaxTypeUnitOfSaleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Maximum", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Maximum
+		{
+			get
+			{
+				return this._Maximum;
+			}
+			set
+			{
+				if ((this._Maximum != value))
+				{
+					this.SendPropertyChanging();
+					this._Maximum = value;
+					this.SendPropertyChanged("Maximum");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MinTypeUnitOfSaleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> MinTypeUnitOfSaleId
+		{
+			get
+			{
+				return this._MinTypeUnitOfSaleId;
+			}
+			set
+			{
+				if ((this._MinTypeUnitOfSaleId != value))
+				{
+					this.SendPropertyChanging();
+					this._MinTypeUnitOfSaleId = value;
+					this.SendPropertyChanged("MinTypeUnitOfSaleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Minimum", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Minimum
+		{
+			get
+			{
+				return this._Minimum;
+			}
+			set
+			{
+				if ((this._Minimum != value))
+				{
+					this.SendPropertyChanging();
+					this._Minimum = value;
+					this.SendPropertyChanged("Minimum");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Price", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Price
+		{
+			get
+			{
+				return this._Price;
+			}
+			set
+			{
+				if ((this._Price != value))
+				{
+					this.SendPropertyChanging();
+					this._Price = value;
+					this.SendPropertyChanged("Price");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PriceUnitId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PriceUnitId
+		{
+			get
+			{
+				return this._PriceUnitId;
+			}
+			set
+			{
+				if ((this._PriceUnitId != value))
+				{
+					this.SendPropertyChanging();
+					this._PriceUnitId = value;
+					this.SendPropertyChanged("PriceUnitId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Product", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Product
+		{
+			get
+			{
+				return this._Product;
+			}
+			set
+			{
+				if ((this._Product != value))
+				{
+					this.SendPropertyChanging();
+					this._Product = value;
+					this.SendPropertyChanged("Product");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductDescription", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProductDescription
+		{
+			get
+			{
+				return this._ProductDescription;
+			}
+			set
+			{
+				if ((this._ProductDescription != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductDescription = value;
+					this.SendPropertyChanged("ProductDescription");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Quantity", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Quantity
+		{
+			get
+			{
+				return this._Quantity;
+			}
+			set
+			{
+				if ((this._Quantity != value))
+				{
+					this.SendPropertyChanging();
+					this._Quantity = value;
+					this.SendPropertyChanged("Quantity");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Reference", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Reference
+		{
+			get
+			{
+				return this._Reference;
+			}
+			set
+			{
+				if ((this._Reference != value))
+				{
+					this.SendPropertyChanging();
+					this._Reference = value;
+					this.SendPropertyChanged("Reference");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SampleReceived", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> SampleReceived
+		{
+			get
+			{
+				return this._SampleReceived;
+			}
+			set
+			{
+				if ((this._SampleReceived != value))
+				{
+					this.SendPropertyChanging();
+					this._SampleReceived = value;
+					this.SendPropertyChanged("SampleReceived");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SampleRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SampleRequired
+		{
+			get
+			{
+				return this._SampleRequired;
+			}
+			set
+			{
+				if ((this._SampleRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._SampleRequired = value;
+					this.SendPropertyChanged("SampleRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TAAuthorizationLastDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TAAuthorizationLastDate
+		{
+			get
+			{
+				return this._TAAuthorizationLastDate;
+			}
+			set
+			{
+				if ((this._TAAuthorizationLastDate != value))
+				{
+					this.SendPropertyChanging();
+					this._TAAuthorizationLastDate = value;
+					this.SendPropertyChanged("TAAuthorizationLastDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TIF", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool TIF
+		{
+			get
+			{
+				return this._TIF;
+			}
+			set
+			{
+				if ((this._TIF != value))
+				{
+					this.SendPropertyChanging();
+					this._TIF = value;
+					this.SendPropertyChanged("TIF");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TaxCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TaxCodeId
+		{
+			get
+			{
+				return this._TaxCodeId;
+			}
+			set
+			{
+				if ((this._TaxCodeId != value))
+				{
+					this.SendPropertyChanging();
+					this._TaxCodeId = value;
+					this.SendPropertyChanged("TaxCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TotalCost", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TotalCost
+		{
+			get
+			{
+				return this._TotalCost;
+			}
+			set
+			{
+				if ((this._TotalCost != value))
+				{
+					this.SendPropertyChanging();
+					this._TotalCost = value;
+					this.SendPropertyChanged("TotalCost");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TotalPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TotalPrice
+		{
+			get
+			{
+				return this._TotalPrice;
+			}
+			set
+			{
+				if ((this._TotalPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._TotalPrice = value;
+					this.SendPropertyChanged("TotalPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TreatmentMethodId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TreatmentMethodId
+		{
+			get
+			{
+				return this._TreatmentMethodId;
+			}
+			set
+			{
+				if ((this._TreatmentMethodId != value))
+				{
+					this.SendPropertyChanging();
+					this._TreatmentMethodId = value;
+					this.SendPropertyChanged("TreatmentMethodId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VATCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> VATCodeId
+		{
+			get
+			{
+				return this._VATCodeId;
+			}
+			set
+			{
+				if ((this._VATCodeId != value))
+				{
+					this.SendPropertyChanging();
+					this._VATCodeId = value;
+					this.SendPropertyChanged("VATCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteOperationCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> WasteOperationCodeId
+		{
+			get
+			{
+				return this._WasteOperationCodeId;
+			}
+			set
+			{
+				if ((this._WasteOperationCodeId != value))
+				{
+					if (this._WasteOperationCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._WasteOperationCodeId = value;
+					this.SendPropertyChanged("WasteOperationCodeId");
 				}
 			}
 		}
@@ -297,7 +1187,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazOrderItem_HazJobItem", Storage="_HazJobItems", ThisKey="HazOrderItemId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazOrderItem_HazJobItem", Storage="_HazJobItems", ThisKey="Id", OtherKey="HazOrderItemId")]
 		public EntitySet<HazJobItem> HazJobItems
 		{
 			get
@@ -374,6 +1264,50 @@ namespace Zalronia.DataBase
 						this._FrequencySetupId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("FrequencySetup");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazOrderItem_HazWasteStream1", Storage="_HazWasteStreams", ThisKey="Id", OtherKey="HazOrderItemId", IsUnique=true, IsForeignKey=false)]
+		public HazWasteStream HazWasteStreams
+		{
+			get
+			{
+				return this._HazWasteStreams.Entity;
+			}
+			set
+			{
+				if ((this._HazWasteStreams.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._HazWasteStreams.Entity = value;
+					this.SendPropertyChanged("HazWasteStreams");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WasteOperationCode_HazOrderItem", Storage="_WasteOperationCode", ThisKey="WasteOperationCodeId", OtherKey="Id", IsForeignKey=true)]
+		public WasteOperationCode WasteOperationCode
+		{
+			get
+			{
+				return this._WasteOperationCode.Entity;
+			}
+			set
+			{
+				if ((this._WasteOperationCode.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteOperationCode.Entity = value;
+					if ((value != null))
+					{
+						this._WasteOperationCodeId = value.Id;
+					}
+					else
+					{
+						this._WasteOperationCodeId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("WasteOperationCode");
 				}
 			}
 		}

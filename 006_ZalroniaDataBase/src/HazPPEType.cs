@@ -15,9 +15,11 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _HazPPETypeId;
-		
 		private EntitySet<HazPPETypesLink> _HazPPETypesLinks;
+		
+		private bool _Deleted;
+		
+		private string _Description;
 		
 		public HazPPEType()
 		{
@@ -42,25 +44,43 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazPPETypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int HazPPETypeId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
 		{
 			get
 			{
-				return this._HazPPETypeId;
+				return this._Deleted;
 			}
 			set
 			{
-				if ((this._HazPPETypeId != value))
+				if ((this._Deleted != value))
 				{
 					this.SendPropertyChanging();
-					this._HazPPETypeId = value;
-					this.SendPropertyChanged("HazPPETypeId");
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazPPEType_HazPPETypesLink", Storage="_HazPPETypesLinks", ThisKey="HazPPETypeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazPPEType_HazPPETypesLink", Storage="_HazPPETypesLinks", ThisKey="Id", OtherKey="HazPPETypeId")]
 		public EntitySet<HazPPETypesLink> HazPPETypesLinks
 		{
 			get

@@ -15,8 +15,21 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private bool _Deleted;
+		
+		private int _HazTypeId;
+		
+		private int _HazWasteStreamId;
+		
+		private System.DateTime _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private EntityRef<HazWasteStream> _HazWasteStream;
+		
 		public HazTypeLink()
 		{
+			this._HazWasteStream = default(EntityRef<HazWasteStream>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -33,6 +46,126 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazTypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int HazTypeId
+		{
+			get
+			{
+				return this._HazTypeId;
+			}
+			set
+			{
+				if ((this._HazTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._HazTypeId = value;
+					this.SendPropertyChanged("HazTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazWasteStreamId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int HazWasteStreamId
+		{
+			get
+			{
+				return this._HazWasteStreamId;
+			}
+			set
+			{
+				if ((this._HazWasteStreamId != value))
+				{
+					if (this._HazWasteStream.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._HazWasteStreamId = value;
+					this.SendPropertyChanged("HazWasteStreamId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazWasteStream_HazTypeLink", Storage="_HazWasteStream", ThisKey="HazWasteStreamId", OtherKey="Id", IsForeignKey=true)]
+		public HazWasteStream HazWasteStream
+		{
+			get
+			{
+				return this._HazWasteStream.Entity;
+			}
+			set
+			{
+				if ((this._HazWasteStream.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._HazWasteStream.Entity = value;
+					if ((value != null))
+					{
+						this._HazWasteStreamId = value.Id;
+					}
+					else
+					{
+						this._HazWasteStreamId = default(int);
+					}
+					this.SendPropertyChanged("HazWasteStream");
 				}
 			}
 		}

@@ -23,11 +23,27 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<UNNumber> _UNNumber;
 		
-		private int _HazWasteStreamId;
-		
 		private EntitySet<HazComponent> _HazComponents;
 		
 		private EntitySet<HazStatementLink> _HazStatementLinks;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<int> _HazOrderItemId;
+		
+		private EntityRef<HazOrderItem> _HazOrderItem;
+		
+		private EntitySet<HazTypeLink> _HazTypeLinks;
+		
+		private System.DateTime _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private System.Nullable<int> _OrderItemId;
+		
+		private System.Nullable<int> _ProductId;
+		
+		private EntityRef<Product> _Product;
 		
 		public HazWasteStream()
 		{
@@ -35,6 +51,9 @@ namespace Zalronia.DataBase
 			this._UNNumber = default(EntityRef<UNNumber>);
 			this._HazComponents = new EntitySet<HazComponent>(new Action<HazComponent>(this.attach_HazComponents), new Action<HazComponent>(this.detach_HazComponents));
 			this._HazStatementLinks = new EntitySet<HazStatementLink>(new Action<HazStatementLink>(this.attach_HazStatementLinks), new Action<HazStatementLink>(this.detach_HazStatementLinks));
+			this._HazOrderItem = default(EntityRef<HazOrderItem>);
+			this._HazTypeLinks = new EntitySet<HazTypeLink>(new Action<HazTypeLink>(this.attach_HazTypeLinks), new Action<HazTypeLink>(this.detach_HazTypeLinks));
+			this._Product = default(EntityRef<Product>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -99,20 +118,118 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazWasteStreamId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int HazWasteStreamId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
 		{
 			get
 			{
-				return this._HazWasteStreamId;
+				return this._Deleted;
 			}
 			set
 			{
-				if ((this._HazWasteStreamId != value))
+				if ((this._Deleted != value))
 				{
 					this.SendPropertyChanging();
-					this._HazWasteStreamId = value;
-					this.SendPropertyChanged("HazWasteStreamId");
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazOrderItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HazOrderItemId
+		{
+			get
+			{
+				return this._HazOrderItemId;
+			}
+			set
+			{
+				if ((this._HazOrderItemId != value))
+				{
+					if (this._HazOrderItem.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._HazOrderItemId = value;
+					this.SendPropertyChanged("HazOrderItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> OrderItemId
+		{
+			get
+			{
+				return this._OrderItemId;
+			}
+			set
+			{
+				if ((this._OrderItemId != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderItemId = value;
+					this.SendPropertyChanged("OrderItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					if (this._Product.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
 				}
 			}
 		}
@@ -185,7 +302,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazWasteStream_HazComponent", Storage="_HazComponents", ThisKey="HazWasteStreamId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazWasteStream_HazComponent", Storage="_HazComponents", ThisKey="Id", OtherKey="HazWasteStreamId")]
 		public EntitySet<HazComponent> HazComponents
 		{
 			get
@@ -198,7 +315,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazWasteStream_HazStatementLink", Storage="_HazStatementLinks", ThisKey="HazWasteStreamId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazWasteStream_HazStatementLink", Storage="_HazStatementLinks", ThisKey="Id", OtherKey="HazWasteStreamId")]
 		public EntitySet<HazStatementLink> HazStatementLinks
 		{
 			get
@@ -208,6 +325,71 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._HazStatementLinks.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazOrderItem_HazWasteStream", Storage="_HazOrderItem", ThisKey="HazOrderItemId", OtherKey="Id", IsForeignKey=true)]
+		public HazOrderItem HazOrderItem
+		{
+			get
+			{
+				return this._HazOrderItem.Entity;
+			}
+			set
+			{
+				if ((this._HazOrderItem.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._HazOrderItem.Entity = value;
+					if ((value != null))
+					{
+						this._HazOrderItemId = value.Id;
+					}
+					else
+					{
+						this._HazOrderItemId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("HazOrderItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazWasteStream_HazTypeLink", Storage="_HazTypeLinks", ThisKey="Id", OtherKey="HazWasteStreamId")]
+		public EntitySet<HazTypeLink> HazTypeLinks
+		{
+			get
+			{
+				return this._HazTypeLinks;
+			}
+			set
+			{
+				this._HazTypeLinks.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_HazWasteStream", Storage="_Product", ThisKey="ProductId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product
+		{
+			get
+			{
+				return this._Product.Entity;
+			}
+			set
+			{
+				if ((this._Product.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Product.Entity = value;
+					if ((value != null))
+					{
+						this._ProductId = value.Id;
+					}
+					else
+					{
+						this._ProductId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Product");
+				}
 			}
 		}
 		
@@ -250,6 +432,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_HazStatementLinks(HazStatementLink entity)
+		{
+			this.SendPropertyChanging();
+			entity.HazWasteStream = null;
+		}
+		
+		private void attach_HazTypeLinks(HazTypeLink entity)
+		{
+			this.SendPropertyChanging();
+			entity.HazWasteStream = this;
+		}
+		
+		private void detach_HazTypeLinks(HazTypeLink entity)
 		{
 			this.SendPropertyChanging();
 			entity.HazWasteStream = null;

@@ -15,9 +15,9 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _HoseTypeId;
-		
 		private EntitySet<HazOrder> _HazOrders;
+		
+		private string _Description;
 		
 		public HoseType()
 		{
@@ -42,25 +42,25 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HoseTypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int HoseTypeId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
 		{
 			get
 			{
-				return this._HoseTypeId;
+				return this._Description;
 			}
 			set
 			{
-				if ((this._HoseTypeId != value))
+				if ((this._Description != value))
 				{
 					this.SendPropertyChanging();
-					this._HoseTypeId = value;
-					this.SendPropertyChanged("HoseTypeId");
+					this._Description = value;
+					this.SendPropertyChanged("Description");
 				}
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HoseType_HazOrder", Storage="_HazOrders", ThisKey="HoseTypeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HoseType_HazOrder", Storage="_HazOrders", ThisKey="Id", OtherKey="HoseTypeId")]
 		public EntitySet<HazOrder> HazOrders
 		{
 			get

@@ -15,8 +15,33 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<int> _CompanyId;
+		
+		private EntityRef<Company> _Company;
+		
+		private bool _Completed;
+		
+		private System.DateTime _CompletedDateTime;
+		
+		private System.Nullable<System.DateTime> _FromDate;
+		
+		private System.Nullable<int> _InvoiceEndId;
+		
+		private EntitySet<InvoiceRunParam> _InvoiceRunParams;
+		
+		private System.Nullable<int> _InvoiceStartId;
+		
+		private EntitySet<Invoice> _Invoices;
+		
+		private string _RunType;
+		
+		private System.Nullable<System.DateTime> _ToDate;
+		
 		public InvoiceRunTracker()
 		{
+			this._Company = default(EntityRef<Company>);
+			this._InvoiceRunParams = new EntitySet<InvoiceRunParam>(new Action<InvoiceRunParam>(this.attach_InvoiceRunParams), new Action<InvoiceRunParam>(this.detach_InvoiceRunParams));
+			this._Invoices = new EntitySet<Invoice>(new Action<Invoice>(this.attach_Invoices), new Action<Invoice>(this.detach_Invoices));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -34,6 +59,206 @@ namespace Zalronia.DataBase
 					this._Id = value;
 					this.SendPropertyChanged("Id");
 				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompanyId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CompanyId
+		{
+			get
+			{
+				return this._CompanyId;
+			}
+			set
+			{
+				if ((this._CompanyId != value))
+				{
+					if (this._Company.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._CompanyId = value;
+					this.SendPropertyChanged("CompanyId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Completed", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Completed
+		{
+			get
+			{
+				return this._Completed;
+			}
+			set
+			{
+				if ((this._Completed != value))
+				{
+					this.SendPropertyChanging();
+					this._Completed = value;
+					this.SendPropertyChanged("Completed");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompletedDateTime", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime CompletedDateTime
+		{
+			get
+			{
+				return this._CompletedDateTime;
+			}
+			set
+			{
+				if ((this._CompletedDateTime != value))
+				{
+					this.SendPropertyChanging();
+					this._CompletedDateTime = value;
+					this.SendPropertyChanged("CompletedDateTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> FromDate
+		{
+			get
+			{
+				return this._FromDate;
+			}
+			set
+			{
+				if ((this._FromDate != value))
+				{
+					this.SendPropertyChanging();
+					this._FromDate = value;
+					this.SendPropertyChanged("FromDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceEndId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> InvoiceEndId
+		{
+			get
+			{
+				return this._InvoiceEndId;
+			}
+			set
+			{
+				if ((this._InvoiceEndId != value))
+				{
+					this.SendPropertyChanging();
+					this._InvoiceEndId = value;
+					this.SendPropertyChanged("InvoiceEndId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceStartId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> InvoiceStartId
+		{
+			get
+			{
+				return this._InvoiceStartId;
+			}
+			set
+			{
+				if ((this._InvoiceStartId != value))
+				{
+					this.SendPropertyChanging();
+					this._InvoiceStartId = value;
+					this.SendPropertyChanged("InvoiceStartId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RunType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RunType
+		{
+			get
+			{
+				return this._RunType;
+			}
+			set
+			{
+				if ((this._RunType != value))
+				{
+					this.SendPropertyChanging();
+					this._RunType = value;
+					this.SendPropertyChanged("RunType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ToDate
+		{
+			get
+			{
+				return this._ToDate;
+			}
+			set
+			{
+				if ((this._ToDate != value))
+				{
+					this.SendPropertyChanging();
+					this._ToDate = value;
+					this.SendPropertyChanged("ToDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Company_InvoiceRunTracker", Storage="_Company", ThisKey="CompanyId", OtherKey="Id", IsForeignKey=true)]
+		public Company Company
+		{
+			get
+			{
+				return this._Company.Entity;
+			}
+			set
+			{
+				if ((this._Company.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Company.Entity = value;
+					if ((value != null))
+					{
+						this._CompanyId = value.Id;
+					}
+					else
+					{
+						this._CompanyId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Company");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="InvoiceRunTracker_InvoiceRunParam", Storage="_InvoiceRunParams", ThisKey="Id", OtherKey="InvoiceRunTrackerId")]
+		public EntitySet<InvoiceRunParam> InvoiceRunParams
+		{
+			get
+			{
+				return this._InvoiceRunParams;
+			}
+			set
+			{
+				this._InvoiceRunParams.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="InvoiceRunTracker_Invoice", Storage="_Invoices", ThisKey="Id", OtherKey="TrackerId")]
+		public EntitySet<Invoice> Invoices
+		{
+			get
+			{
+				return this._Invoices;
+			}
+			set
+			{
+				this._Invoices.Assign(value);
 			}
 		}
 		
@@ -55,6 +280,30 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_InvoiceRunParams(InvoiceRunParam entity)
+		{
+			this.SendPropertyChanging();
+			entity.InvoiceRunTracker = this;
+		}
+		
+		private void detach_InvoiceRunParams(InvoiceRunParam entity)
+		{
+			this.SendPropertyChanging();
+			entity.InvoiceRunTracker = null;
+		}
+		
+		private void attach_Invoices(Invoice entity)
+		{
+			this.SendPropertyChanging();
+			entity.InvoiceRunTracker = this;
+		}
+		
+		private void detach_Invoices(Invoice entity)
+		{
+			this.SendPropertyChanging();
+			entity.InvoiceRunTracker = null;
 		}
 	}
 }

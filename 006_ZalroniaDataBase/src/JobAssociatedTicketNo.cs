@@ -15,6 +15,22 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private bool _Location;
+		
+		private string _LocationType;
+		
+		private long _MaterialJobId;
+		
+		private System.Nullable<int> _MaterialJobItemId;
+		
+		private System.Nullable<decimal> _Qty;
+		
+		private string _Value;
+		
 		public JobAssociatedTicketNo()
 		{
 		}
@@ -33,6 +49,150 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Location", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Location
+		{
+			get
+			{
+				return this._Location;
+			}
+			set
+			{
+				if ((this._Location != value))
+				{
+					this.SendPropertyChanging();
+					this._Location = value;
+					this.SendPropertyChanged("Location");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LocationType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LocationType
+		{
+			get
+			{
+				return this._LocationType;
+			}
+			set
+			{
+				if ((this._LocationType != value))
+				{
+					this.SendPropertyChanging();
+					this._LocationType = value;
+					this.SendPropertyChanged("LocationType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long MaterialJobId
+		{
+			get
+			{
+				return this._MaterialJobId;
+			}
+			set
+			{
+				if ((this._MaterialJobId != value))
+				{
+					this.SendPropertyChanging();
+					this._MaterialJobId = value;
+					this.SendPropertyChanged("MaterialJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> MaterialJobItemId
+		{
+			get
+			{
+				return this._MaterialJobItemId;
+			}
+			set
+			{
+				if ((this._MaterialJobItemId != value))
+				{
+					this.SendPropertyChanging();
+					this._MaterialJobItemId = value;
+					this.SendPropertyChanged("MaterialJobItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Qty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Qty
+		{
+			get
+			{
+				return this._Qty;
+			}
+			set
+			{
+				if ((this._Qty != value))
+				{
+					this.SendPropertyChanging();
+					this._Qty = value;
+					this.SendPropertyChanged("Qty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Value", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Value
+		{
+			get
+			{
+				return this._Value;
+			}
+			set
+			{
+				if ((this._Value != value))
+				{
+					this.SendPropertyChanging();
+					this._Value = value;
+					this.SendPropertyChanged("Value");
 				}
 			}
 		}

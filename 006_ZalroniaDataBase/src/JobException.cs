@@ -19,6 +19,12 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<ExceptionType> _ExceptionType;
 		
+		private bool _Deleted;
+		
+		private long _JobId;
+		
+		private int _JobTypeId;
+		
 		public JobException()
 		{
 			this._ExceptionType = default(EntityRef<ExceptionType>);
@@ -60,6 +66,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._ExceptionTypeId = value;
 					this.SendPropertyChanged("ExceptionTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_JobId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long JobId
+		{
+			get
+			{
+				return this._JobId;
+			}
+			set
+			{
+				if ((this._JobId != value))
+				{
+					this.SendPropertyChanging();
+					this._JobId = value;
+					this.SendPropertyChanged("JobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_JobTypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int JobTypeId
+		{
+			get
+			{
+				return this._JobTypeId;
+			}
+			set
+			{
+				if ((this._JobTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._JobTypeId = value;
+					this.SendPropertyChanged("JobTypeId");
 				}
 			}
 		}

@@ -19,6 +19,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
+		private bool _Deleted;
+		
+		private string _Name;
+		
 		public LoadingPoint()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -60,6 +64,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._OutletId = value;
 					this.SendPropertyChanged("OutletId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Name
+		{
+			get
+			{
+				return this._Name;
+			}
+			set
+			{
+				if ((this._Name != value))
+				{
+					this.SendPropertyChanging();
+					this._Name = value;
+					this.SendPropertyChanged("Name");
 				}
 			}
 		}

@@ -15,6 +15,20 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private string _Action;
+		
+		private System.Nullable<System.DateTime> _ActionDate;
+		
+		private bool _Deleted;
+		
+		private int _LoggedType;
+		
+		private string _LookupId;
+		
+		private string _Reason;
+		
+		private bool _User;
+		
 		public LoggedData()
 		{
 		}
@@ -33,6 +47,132 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Action", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Action
+		{
+			get
+			{
+				return this._Action;
+			}
+			set
+			{
+				if ((this._Action != value))
+				{
+					this.SendPropertyChanging();
+					this._Action = value;
+					this.SendPropertyChanged("Action");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ActionDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ActionDate
+		{
+			get
+			{
+				return this._ActionDate;
+			}
+			set
+			{
+				if ((this._ActionDate != value))
+				{
+					this.SendPropertyChanging();
+					this._ActionDate = value;
+					this.SendPropertyChanged("ActionDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoggedType", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int LoggedType
+		{
+			get
+			{
+				return this._LoggedType;
+			}
+			set
+			{
+				if ((this._LoggedType != value))
+				{
+					this.SendPropertyChanging();
+					this._LoggedType = value;
+					this.SendPropertyChanged("LoggedType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LookupId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LookupId
+		{
+			get
+			{
+				return this._LookupId;
+			}
+			set
+			{
+				if ((this._LookupId != value))
+				{
+					this.SendPropertyChanging();
+					this._LookupId = value;
+					this.SendPropertyChanged("LookupId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Reason", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Reason
+		{
+			get
+			{
+				return this._Reason;
+			}
+			set
+			{
+				if ((this._Reason != value))
+				{
+					this.SendPropertyChanging();
+					this._Reason = value;
+					this.SendPropertyChanged("Reason");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_User", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool User
+		{
+			get
+			{
+				return this._User;
+			}
+			set
+			{
+				if ((this._User != value))
+				{
+					this.SendPropertyChanging();
+					this._User = value;
+					this.SendPropertyChanged("User");
 				}
 			}
 		}

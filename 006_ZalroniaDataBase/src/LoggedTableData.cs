@@ -15,6 +15,10 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private string _After;
+		
+		private string _Before;
+		
 		public LoggedTableData()
 		{
 		}
@@ -33,6 +37,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_After", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string After
+		{
+			get
+			{
+				return this._After;
+			}
+			set
+			{
+				if ((this._After != value))
+				{
+					this.SendPropertyChanging();
+					this._After = value;
+					this.SendPropertyChanged("After");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Before", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Before
+		{
+			get
+			{
+				return this._Before;
+			}
+			set
+			{
+				if ((this._Before != value))
+				{
+					this.SendPropertyChanging();
+					this._Before = value;
+					this.SendPropertyChanged("Before");
 				}
 			}
 		}

@@ -19,9 +19,14 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TradeContract> _TradeContract;
 		
+		private System.Nullable<long> _MailRunTrackerId;
+		
+		private EntityRef<MailRunTracker> _MailRunTracker;
+		
 		public MailQue()
 		{
 			this._TradeContract = default(EntityRef<TradeContract>);
+			this._MailRunTracker = default(EntityRef<MailRunTracker>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -64,6 +69,28 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MailRunTrackerId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> MailRunTrackerId
+		{
+			get
+			{
+				return this._MailRunTrackerId;
+			}
+			set
+			{
+				if ((this._MailRunTrackerId != value))
+				{
+					if (this._MailRunTracker.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._MailRunTrackerId = value;
+					this.SendPropertyChanged("MailRunTrackerId");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContract_MailQue", Storage="_TradeContract", ThisKey="TradeContractId", OtherKey="Id", IsForeignKey=true)]
 		public TradeContract TradeContract
 		{
@@ -94,6 +121,32 @@ namespace Zalronia.DataBase
 						this._TradeContractId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("TradeContract");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MailRunTracker_MailQue", Storage="_MailRunTracker", ThisKey="MailRunTrackerId", OtherKey="Id", IsForeignKey=true)]
+		public MailRunTracker MailRunTracker
+		{
+			get
+			{
+				return this._MailRunTracker.Entity;
+			}
+			set
+			{
+				if ((this._MailRunTracker.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._MailRunTracker.Entity = value;
+					if ((value != null))
+					{
+						this._MailRunTrackerId = value.Id;
+					}
+					else
+					{
+						this._MailRunTrackerId = default(System.Nullable<long>);
+					}
+					this.SendPropertyChanged("MailRunTracker");
 				}
 			}
 		}

@@ -19,9 +19,14 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TransactionItem> _TransactionItem;
 		
+		private System.Nullable<int> _PBWRunTrackerId;
+		
+		private EntityRef<PBWRunTracker> _PBWRunTracker;
+		
 		public PBWRunTrackerItem()
 		{
 			this._TransactionItem = default(EntityRef<TransactionItem>);
+			this._PBWRunTracker = default(EntityRef<PBWRunTracker>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -64,6 +69,28 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWRunTrackerId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PBWRunTrackerId
+		{
+			get
+			{
+				return this._PBWRunTrackerId;
+			}
+			set
+			{
+				if ((this._PBWRunTrackerId != value))
+				{
+					if (this._PBWRunTracker.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._PBWRunTrackerId = value;
+					this.SendPropertyChanged("PBWRunTrackerId");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TransactionItem_PBWRunTrackerItem", Storage="_TransactionItem", ThisKey="TransactionItemId", OtherKey="Id", IsForeignKey=true)]
 		public TransactionItem TransactionItem
 		{
@@ -94,6 +121,32 @@ namespace Zalronia.DataBase
 						this._TransactionItemId = default(System.Nullable<long>);
 					}
 					this.SendPropertyChanged("TransactionItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="PBWRunTracker_PBWRunTrackerItem", Storage="_PBWRunTracker", ThisKey="PBWRunTrackerId", OtherKey="Id", IsForeignKey=true)]
+		public PBWRunTracker PBWRunTracker
+		{
+			get
+			{
+				return this._PBWRunTracker.Entity;
+			}
+			set
+			{
+				if ((this._PBWRunTracker.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._PBWRunTracker.Entity = value;
+					if ((value != null))
+					{
+						this._PBWRunTrackerId = value.Id;
+					}
+					else
+					{
+						this._PBWRunTrackerId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("PBWRunTracker");
 				}
 			}
 		}

@@ -15,13 +15,26 @@ namespace Zalronia.DataBase
 		
 		private long _Id;
 		
-		private long _PaymentId;
-		
 		private EntitySet<PaymentBreakdown> _PaymentBreakdowns;
+		
+		private System.Nullable<long> _MaterialJobId;
+		
+		private EntityRef<MaterialJob> _MaterialJob;
+		
+		private System.Nullable<long> _RMCJobId;
+		
+		private EntityRef<RMCJob> _RMCJob;
+		
+		private System.Nullable<long> _WeighbridgeJobId;
+		
+		private EntityRef<WeighbridgeJob> _WeighbridgeJob;
 		
 		public Payment()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
+			this._MaterialJob = default(EntityRef<MaterialJob>);
+			this._RMCJob = default(EntityRef<RMCJob>);
+			this._WeighbridgeJob = default(EntityRef<WeighbridgeJob>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -42,25 +55,73 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long PaymentId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> MaterialJobId
 		{
 			get
 			{
-				return this._PaymentId;
+				return this._MaterialJobId;
 			}
 			set
 			{
-				if ((this._PaymentId != value))
+				if ((this._MaterialJobId != value))
 				{
+					if (this._MaterialJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
-					this._PaymentId = value;
-					this.SendPropertyChanged("PaymentId");
+					this._MaterialJobId = value;
+					this.SendPropertyChanged("MaterialJobId");
 				}
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Payment_PaymentBreakdown", Storage="_PaymentBreakdowns", ThisKey="PaymentId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> RMCJobId
+		{
+			get
+			{
+				return this._RMCJobId;
+			}
+			set
+			{
+				if ((this._RMCJobId != value))
+				{
+					if (this._RMCJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._RMCJobId = value;
+					this.SendPropertyChanged("RMCJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> WeighbridgeJobId
+		{
+			get
+			{
+				return this._WeighbridgeJobId;
+			}
+			set
+			{
+				if ((this._WeighbridgeJobId != value))
+				{
+					if (this._WeighbridgeJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._WeighbridgeJobId = value;
+					this.SendPropertyChanged("WeighbridgeJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Payment_PaymentBreakdown", Storage="_PaymentBreakdowns", ThisKey="Id", OtherKey="PaymentId")]
 		public EntitySet<PaymentBreakdown> PaymentBreakdowns
 		{
 			get
@@ -70,6 +131,84 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._PaymentBreakdowns.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MaterialJob_Payment", Storage="_MaterialJob", ThisKey="MaterialJobId", OtherKey="Id", IsForeignKey=true)]
+		public MaterialJob MaterialJob
+		{
+			get
+			{
+				return this._MaterialJob.Entity;
+			}
+			set
+			{
+				if ((this._MaterialJob.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._MaterialJob.Entity = value;
+					if ((value != null))
+					{
+						this._MaterialJobId = value.Id;
+					}
+					else
+					{
+						this._MaterialJobId = default(System.Nullable<long>);
+					}
+					this.SendPropertyChanged("MaterialJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCJob_Payment", Storage="_RMCJob", ThisKey="RMCJobId", OtherKey="Id", IsForeignKey=true)]
+		public RMCJob RMCJob
+		{
+			get
+			{
+				return this._RMCJob.Entity;
+			}
+			set
+			{
+				if ((this._RMCJob.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._RMCJob.Entity = value;
+					if ((value != null))
+					{
+						this._RMCJobId = value.Id;
+					}
+					else
+					{
+						this._RMCJobId = default(System.Nullable<long>);
+					}
+					this.SendPropertyChanged("RMCJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeJob_Payment", Storage="_WeighbridgeJob", ThisKey="WeighbridgeJobId", OtherKey="Id", IsForeignKey=true)]
+		public WeighbridgeJob WeighbridgeJob
+		{
+			get
+			{
+				return this._WeighbridgeJob.Entity;
+			}
+			set
+			{
+				if ((this._WeighbridgeJob.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeJob.Entity = value;
+					if ((value != null))
+					{
+						this._WeighbridgeJobId = value.Id;
+					}
+					else
+					{
+						this._WeighbridgeJobId = default(System.Nullable<long>);
+					}
+					this.SendPropertyChanged("WeighbridgeJob");
+				}
 			}
 		}
 		

@@ -19,9 +19,14 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TransactionItem> _TransactionItem;
 		
+		private System.Nullable<int> _PeriodicChargeRunTrackerId;
+		
+		private EntityRef<PeriodicChargeRunTracker> _PeriodicChargeRunTracker;
+		
 		public PeriodicChargeItem()
 		{
 			this._TransactionItem = default(EntityRef<TransactionItem>);
+			this._PeriodicChargeRunTracker = default(EntityRef<PeriodicChargeRunTracker>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -64,6 +69,28 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PeriodicChargeRunTrackerId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PeriodicChargeRunTrackerId
+		{
+			get
+			{
+				return this._PeriodicChargeRunTrackerId;
+			}
+			set
+			{
+				if ((this._PeriodicChargeRunTrackerId != value))
+				{
+					if (this._PeriodicChargeRunTracker.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._PeriodicChargeRunTrackerId = value;
+					this.SendPropertyChanged("PeriodicChargeRunTrackerId");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TransactionItem_PeriodicChargeItem", Storage="_TransactionItem", ThisKey="TransactionItemId", OtherKey="Id", IsForeignKey=true)]
 		public TransactionItem TransactionItem
 		{
@@ -94,6 +121,32 @@ namespace Zalronia.DataBase
 						this._TransactionItemId = default(System.Nullable<long>);
 					}
 					this.SendPropertyChanged("TransactionItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="PeriodicChargeRunTracker_PeriodicChargeItem", Storage="_PeriodicChargeRunTracker", ThisKey="PeriodicChargeRunTrackerId", OtherKey="Id", IsForeignKey=true)]
+		public PeriodicChargeRunTracker PeriodicChargeRunTracker
+		{
+			get
+			{
+				return this._PeriodicChargeRunTracker.Entity;
+			}
+			set
+			{
+				if ((this._PeriodicChargeRunTracker.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._PeriodicChargeRunTracker.Entity = value;
+					if ((value != null))
+					{
+						this._PeriodicChargeRunTrackerId = value.Id;
+					}
+					else
+					{
+						this._PeriodicChargeRunTrackerId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("PeriodicChargeRunTracker");
 				}
 			}
 		}

@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private long _Id;
 		
-		private long _RMCJobId;
-		
 		private EntitySet<PaymentBreakdown> _PaymentBreakdowns;
 		
 		private EntitySet<RMCJobItem> _RMCJobItems;
@@ -41,6 +39,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Supplier> _Supplier;
 		
+		private System.Nullable<long> _RMCOrderId;
+		
+		private EntityRef<RMCOrder> _RMCOrder;
+		
 		private bool _Deleted;
 		
 		public RMCJob()
@@ -52,6 +54,7 @@ namespace Zalronia.DataBase
 			this._InQueryType = default(EntityRef<InQueryType>);
 			this._VehicleSchedule = default(EntityRef<VehicleSchedule>);
 			this._Supplier = default(EntityRef<Supplier>);
+			this._RMCOrder = default(EntityRef<RMCOrder>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -68,24 +71,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCJobId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long RMCJobId
-		{
-			get
-			{
-				return this._RMCJobId;
-			}
-			set
-			{
-				if ((this._RMCJobId != value))
-				{
-					this.SendPropertyChanging();
-					this._RMCJobId = value;
-					this.SendPropertyChanged("RMCJobId");
 				}
 			}
 		}
@@ -200,6 +185,28 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> RMCOrderId
+		{
+			get
+			{
+				return this._RMCOrderId;
+			}
+			set
+			{
+				if ((this._RMCOrderId != value))
+				{
+					if (this._RMCOrder.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._RMCOrderId = value;
+					this.SendPropertyChanged("RMCOrderId");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
 		public bool Deleted
 		{
@@ -218,7 +225,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCJob_PaymentBreakdown", Storage="_PaymentBreakdowns", ThisKey="RMCJobId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCJob_PaymentBreakdown", Storage="_PaymentBreakdowns", ThisKey="Id", OtherKey="RMCJobId")]
 		public EntitySet<PaymentBreakdown> PaymentBreakdowns
 		{
 			get
@@ -231,7 +238,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCJob_RMCJobItem", Storage="_RMCJobItems", ThisKey="RMCJobId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCJob_RMCJobItem", Storage="_RMCJobItems", ThisKey="Id", OtherKey="RMCJobId")]
 		public EntitySet<RMCJobItem> RMCJobItems
 		{
 			get
@@ -410,6 +417,32 @@ namespace Zalronia.DataBase
 						this._HaulierId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Supplier");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCOrder_RMCJob", Storage="_RMCOrder", ThisKey="RMCOrderId", OtherKey="Id", IsForeignKey=true)]
+		public RMCOrder RMCOrder
+		{
+			get
+			{
+				return this._RMCOrder.Entity;
+			}
+			set
+			{
+				if ((this._RMCOrder.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._RMCOrder.Entity = value;
+					if ((value != null))
+					{
+						this._RMCOrderId = value.Id;
+					}
+					else
+					{
+						this._RMCOrderId = default(System.Nullable<long>);
+					}
+					this.SendPropertyChanged("RMCOrder");
 				}
 			}
 		}

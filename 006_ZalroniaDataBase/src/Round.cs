@@ -35,9 +35,11 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<RoundTemplate> _RoundTemplate;
 		
-		private long _RoundId;
-		
 		private EntitySet<BinLift> _BinLifts;
+		
+		private int _ScheduleId;
+		
+		private EntityRef<Schedule> _Schedule;
 		
 		public Round()
 		{
@@ -47,6 +49,7 @@ namespace Zalronia.DataBase
 			this._Vehicle = default(EntityRef<Vehicle>);
 			this._RoundTemplate = default(EntityRef<RoundTemplate>);
 			this._BinLifts = new EntitySet<BinLift>(new Action<BinLift>(this.attach_BinLifts), new Action<BinLift>(this.detach_BinLifts));
+			this._Schedule = default(EntityRef<Schedule>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -177,20 +180,24 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long RoundId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int ScheduleId
 		{
 			get
 			{
-				return this._RoundId;
+				return this._ScheduleId;
 			}
 			set
 			{
-				if ((this._RoundId != value))
+				if ((this._ScheduleId != value))
 				{
+					if (this._Schedule.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
-					this._RoundId = value;
-					this.SendPropertyChanged("RoundId");
+					this._ScheduleId = value;
+					this.SendPropertyChanged("ScheduleId");
 				}
 			}
 		}
@@ -365,7 +372,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_BinLift", Storage="_BinLifts", ThisKey="RoundId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_BinLift", Storage="_BinLifts", ThisKey="Id", OtherKey="RoundId")]
 		public EntitySet<BinLift> BinLifts
 		{
 			get
@@ -375,6 +382,32 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._BinLifts.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Schedule_Round", Storage="_Schedule", ThisKey="ScheduleId", OtherKey="Id", IsForeignKey=true)]
+		public Schedule Schedule
+		{
+			get
+			{
+				return this._Schedule.Entity;
+			}
+			set
+			{
+				if ((this._Schedule.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Schedule.Entity = value;
+					if ((value != null))
+					{
+						this._ScheduleId = value.Id;
+					}
+					else
+					{
+						this._ScheduleId = default(int);
+					}
+					this.SendPropertyChanged("Schedule");
+				}
 			}
 		}
 		

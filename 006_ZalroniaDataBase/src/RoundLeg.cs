@@ -15,8 +15,13 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private int _RoundId;
+		
+		private EntityRef<Round> _Round;
+		
 		public RoundLeg()
 		{
+			this._Round = default(EntityRef<Round>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -33,6 +38,54 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int RoundId
+		{
+			get
+			{
+				return this._RoundId;
+			}
+			set
+			{
+				if ((this._RoundId != value))
+				{
+					if (this._Round.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._RoundId = value;
+					this.SendPropertyChanged("RoundId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_RoundLeg", Storage="_Round", ThisKey="RoundId", OtherKey="Id", IsForeignKey=true)]
+		public Round Round
+		{
+			get
+			{
+				return this._Round.Entity;
+			}
+			set
+			{
+				if ((this._Round.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Round.Entity = value;
+					if ((value != null))
+					{
+						this._RoundId = value.Id;
+					}
+					else
+					{
+						this._RoundId = default(int);
+					}
+					this.SendPropertyChanged("Round");
 				}
 			}
 		}

@@ -15,8 +15,13 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<int> _RunTrackerId;
+		
+		private EntityRef<RunTracker> _RunTracker;
+		
 		public RunTrackerItem()
 		{
+			this._RunTracker = default(EntityRef<RunTracker>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -33,6 +38,54 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RunTrackerId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RunTrackerId
+		{
+			get
+			{
+				return this._RunTrackerId;
+			}
+			set
+			{
+				if ((this._RunTrackerId != value))
+				{
+					if (this._RunTracker.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._RunTrackerId = value;
+					this.SendPropertyChanged("RunTrackerId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RunTracker_RunTrackerItem", Storage="_RunTracker", ThisKey="RunTrackerId", OtherKey="Id", IsForeignKey=true)]
+		public RunTracker RunTracker
+		{
+			get
+			{
+				return this._RunTracker.Entity;
+			}
+			set
+			{
+				if ((this._RunTracker.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._RunTracker.Entity = value;
+					if ((value != null))
+					{
+						this._RunTrackerId = value.Id;
+					}
+					else
+					{
+						this._RunTrackerId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("RunTracker");
 				}
 			}
 		}

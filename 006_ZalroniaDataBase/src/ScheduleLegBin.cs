@@ -15,8 +15,13 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private int _ScheduleLegId;
+		
+		private EntityRef<ScheduleLeg> _ScheduleLeg;
+		
 		public ScheduleLegBin()
 		{
+			this._ScheduleLeg = default(EntityRef<ScheduleLeg>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -33,6 +38,54 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleLegId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int ScheduleLegId
+		{
+			get
+			{
+				return this._ScheduleLegId;
+			}
+			set
+			{
+				if ((this._ScheduleLegId != value))
+				{
+					if (this._ScheduleLeg.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ScheduleLegId = value;
+					this.SendPropertyChanged("ScheduleLegId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ScheduleLeg_ScheduleLegBin", Storage="_ScheduleLeg", ThisKey="ScheduleLegId", OtherKey="Id", IsForeignKey=true)]
+		public ScheduleLeg ScheduleLeg
+		{
+			get
+			{
+				return this._ScheduleLeg.Entity;
+			}
+			set
+			{
+				if ((this._ScheduleLeg.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._ScheduleLeg.Entity = value;
+					if ((value != null))
+					{
+						this._ScheduleLegId = value.Id;
+					}
+					else
+					{
+						this._ScheduleLegId = default(int);
+					}
+					this.SendPropertyChanged("ScheduleLeg");
 				}
 			}
 		}

@@ -19,9 +19,14 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TransactionItem> _TransactionItem;
 		
+		private System.Nullable<int> _SelfContainedChargeRunTrackerId;
+		
+		private EntityRef<SelfContainedChargeRunTracker> _SelfContainedChargeRunTracker;
+		
 		public SelfContainedChargeItem()
 		{
 			this._TransactionItem = default(EntityRef<TransactionItem>);
+			this._SelfContainedChargeRunTracker = default(EntityRef<SelfContainedChargeRunTracker>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -64,6 +69,28 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SelfContainedChargeRunTrackerId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SelfContainedChargeRunTrackerId
+		{
+			get
+			{
+				return this._SelfContainedChargeRunTrackerId;
+			}
+			set
+			{
+				if ((this._SelfContainedChargeRunTrackerId != value))
+				{
+					if (this._SelfContainedChargeRunTracker.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SelfContainedChargeRunTrackerId = value;
+					this.SendPropertyChanged("SelfContainedChargeRunTrackerId");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TransactionItem_SelfContainedChargeItem", Storage="_TransactionItem", ThisKey="TransactionItemId", OtherKey="Id", IsForeignKey=true)]
 		public TransactionItem TransactionItem
 		{
@@ -94,6 +121,32 @@ namespace Zalronia.DataBase
 						this._TransactionItemId = default(System.Nullable<long>);
 					}
 					this.SendPropertyChanged("TransactionItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SelfContainedChargeRunTracker_SelfContainedChargeItem", Storage="_SelfContainedChargeRunTracker", ThisKey="SelfContainedChargeRunTrackerId", OtherKey="Id", IsForeignKey=true)]
+		public SelfContainedChargeRunTracker SelfContainedChargeRunTracker
+		{
+			get
+			{
+				return this._SelfContainedChargeRunTracker.Entity;
+			}
+			set
+			{
+				if ((this._SelfContainedChargeRunTracker.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._SelfContainedChargeRunTracker.Entity = value;
+					if ((value != null))
+					{
+						this._SelfContainedChargeRunTrackerId = value.Id;
+					}
+					else
+					{
+						this._SelfContainedChargeRunTrackerId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("SelfContainedChargeRunTracker");
 				}
 			}
 		}

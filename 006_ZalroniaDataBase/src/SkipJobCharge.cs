@@ -19,14 +19,17 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Permit> _Permit;
 		
-		private int _SkipJobChargeId;
-		
 		private EntitySet<Permit> _Permits;
+		
+		private long _SkipOrderChargeId;
+		
+		private EntityRef<SkipOrderCharge> _SkipOrderCharge;
 		
 		public SkipJobCharge()
 		{
 			this._Permit = default(EntityRef<Permit>);
 			this._Permits = new EntitySet<Permit>(new Action<Permit>(this.attach_Permits), new Action<Permit>(this.detach_Permits));
+			this._SkipOrderCharge = default(EntityRef<SkipOrderCharge>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -69,20 +72,24 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipJobChargeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int SkipJobChargeId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderChargeId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long SkipOrderChargeId
 		{
 			get
 			{
-				return this._SkipJobChargeId;
+				return this._SkipOrderChargeId;
 			}
 			set
 			{
-				if ((this._SkipJobChargeId != value))
+				if ((this._SkipOrderChargeId != value))
 				{
+					if (this._SkipOrderCharge.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
-					this._SkipJobChargeId = value;
-					this.SendPropertyChanged("SkipJobChargeId");
+					this._SkipOrderChargeId = value;
+					this.SendPropertyChanged("SkipOrderChargeId");
 				}
 			}
 		}
@@ -121,7 +128,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJobCharge_Permit", Storage="_Permits", ThisKey="SkipJobChargeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJobCharge_Permit", Storage="_Permits", ThisKey="Id", OtherKey="SkipJobChargeId")]
 		public EntitySet<Permit> Permits
 		{
 			get
@@ -131,6 +138,32 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._Permits.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrderCharge_SkipJobCharge", Storage="_SkipOrderCharge", ThisKey="SkipOrderChargeId", OtherKey="Id", IsForeignKey=true)]
+		public SkipOrderCharge SkipOrderCharge
+		{
+			get
+			{
+				return this._SkipOrderCharge.Entity;
+			}
+			set
+			{
+				if ((this._SkipOrderCharge.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipOrderCharge.Entity = value;
+					if ((value != null))
+					{
+						this._SkipOrderChargeId = value.Id;
+					}
+					else
+					{
+						this._SkipOrderChargeId = default(long);
+					}
+					this.SendPropertyChanged("SkipOrderCharge");
+				}
 			}
 		}
 		

@@ -19,19 +19,22 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
-		private int _SkipOrderChargeId;
-		
 		private EntitySet<Permit> _Permits;
 		
 		private System.Nullable<int> _UnitOfSaleId;
 		
 		private EntityRef<UnitOfSale> _UnitOfSale;
 		
+		private System.Nullable<long> _SkipOrderId;
+		
+		private EntityRef<SkipOrder> _SkipOrder;
+		
 		public SkipOrderCharge()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
 			this._Permits = new EntitySet<Permit>(new Action<Permit>(this.attach_Permits), new Action<Permit>(this.detach_Permits));
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
+			this._SkipOrder = default(EntityRef<SkipOrder>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -74,24 +77,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderChargeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int SkipOrderChargeId
-		{
-			get
-			{
-				return this._SkipOrderChargeId;
-			}
-			set
-			{
-				if ((this._SkipOrderChargeId != value))
-				{
-					this.SendPropertyChanging();
-					this._SkipOrderChargeId = value;
-					this.SendPropertyChanged("SkipOrderChargeId");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnitOfSaleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<int> UnitOfSaleId
 		{
@@ -110,6 +95,28 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._UnitOfSaleId = value;
 					this.SendPropertyChanged("UnitOfSaleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipOrderId
+		{
+			get
+			{
+				return this._SkipOrderId;
+			}
+			set
+			{
+				if ((this._SkipOrderId != value))
+				{
+					if (this._SkipOrder.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SkipOrderId = value;
+					this.SendPropertyChanged("SkipOrderId");
 				}
 			}
 		}
@@ -148,7 +155,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrderCharge_Permit", Storage="_Permits", ThisKey="SkipOrderChargeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrderCharge_Permit", Storage="_Permits", ThisKey="Id", OtherKey="SkipOrderChargeId")]
 		public EntitySet<Permit> Permits
 		{
 			get
@@ -191,6 +198,32 @@ namespace Zalronia.DataBase
 						this._UnitOfSaleId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("UnitOfSale");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_SkipOrderCharge", Storage="_SkipOrder", ThisKey="SkipOrderId", OtherKey="Id", IsForeignKey=true)]
+		public SkipOrder SkipOrder
+		{
+			get
+			{
+				return this._SkipOrder.Entity;
+			}
+			set
+			{
+				if ((this._SkipOrder.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipOrder.Entity = value;
+					if ((value != null))
+					{
+						this._SkipOrderId = value.Id;
+					}
+					else
+					{
+						this._SkipOrderId = default(System.Nullable<long>);
+					}
+					this.SendPropertyChanged("SkipOrder");
 				}
 			}
 		}

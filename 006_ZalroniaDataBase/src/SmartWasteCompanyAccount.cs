@@ -15,8 +15,13 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private int _SmartWasteCompanyId;
+		
+		private EntityRef<SmartWasteCompany> _SmartWasteCompany;
+		
 		public SmartWasteCompanyAccount()
 		{
+			this._SmartWasteCompany = default(EntityRef<SmartWasteCompany>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -33,6 +38,54 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteCompanyId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int SmartWasteCompanyId
+		{
+			get
+			{
+				return this._SmartWasteCompanyId;
+			}
+			set
+			{
+				if ((this._SmartWasteCompanyId != value))
+				{
+					if (this._SmartWasteCompany.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SmartWasteCompanyId = value;
+					this.SendPropertyChanged("SmartWasteCompanyId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteCompany_SmartWasteCompanyAccount", Storage="_SmartWasteCompany", ThisKey="SmartWasteCompanyId", OtherKey="Id", IsForeignKey=true)]
+		public SmartWasteCompany SmartWasteCompany
+		{
+			get
+			{
+				return this._SmartWasteCompany.Entity;
+			}
+			set
+			{
+				if ((this._SmartWasteCompany.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteCompany.Entity = value;
+					if ((value != null))
+					{
+						this._SmartWasteCompanyId = value.Id;
+					}
+					else
+					{
+						this._SmartWasteCompanyId = default(int);
+					}
+					this.SendPropertyChanged("SmartWasteCompany");
 				}
 			}
 		}

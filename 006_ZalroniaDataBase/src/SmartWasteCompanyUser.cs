@@ -15,8 +15,18 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private int _SmartWasteCompanyId;
+		
+		private EntityRef<SmartWasteCompany> _SmartWasteCompany;
+		
+		private int _SmartWasteUserId;
+		
+		private EntityRef<SmartWasteUser> _SmartWasteUser;
+		
 		public SmartWasteCompanyUser()
 		{
+			this._SmartWasteCompany = default(EntityRef<SmartWasteCompany>);
+			this._SmartWasteUser = default(EntityRef<SmartWasteUser>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -33,6 +43,102 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteCompanyId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int SmartWasteCompanyId
+		{
+			get
+			{
+				return this._SmartWasteCompanyId;
+			}
+			set
+			{
+				if ((this._SmartWasteCompanyId != value))
+				{
+					if (this._SmartWasteCompany.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SmartWasteCompanyId = value;
+					this.SendPropertyChanged("SmartWasteCompanyId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteUserId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int SmartWasteUserId
+		{
+			get
+			{
+				return this._SmartWasteUserId;
+			}
+			set
+			{
+				if ((this._SmartWasteUserId != value))
+				{
+					if (this._SmartWasteUser.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SmartWasteUserId = value;
+					this.SendPropertyChanged("SmartWasteUserId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteCompany_SmartWasteCompanyUser", Storage="_SmartWasteCompany", ThisKey="SmartWasteCompanyId", OtherKey="Id", IsForeignKey=true)]
+		public SmartWasteCompany SmartWasteCompany
+		{
+			get
+			{
+				return this._SmartWasteCompany.Entity;
+			}
+			set
+			{
+				if ((this._SmartWasteCompany.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteCompany.Entity = value;
+					if ((value != null))
+					{
+						this._SmartWasteCompanyId = value.Id;
+					}
+					else
+					{
+						this._SmartWasteCompanyId = default(int);
+					}
+					this.SendPropertyChanged("SmartWasteCompany");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteUser_SmartWasteCompanyUser", Storage="_SmartWasteUser", ThisKey="SmartWasteUserId", OtherKey="Id", IsForeignKey=true)]
+		public SmartWasteUser SmartWasteUser
+		{
+			get
+			{
+				return this._SmartWasteUser.Entity;
+			}
+			set
+			{
+				if ((this._SmartWasteUser.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteUser.Entity = value;
+					if ((value != null))
+					{
+						this._SmartWasteUserId = value.Id;
+					}
+					else
+					{
+						this._SmartWasteUserId = default(int);
+					}
+					this.SendPropertyChanged("SmartWasteUser");
 				}
 			}
 		}

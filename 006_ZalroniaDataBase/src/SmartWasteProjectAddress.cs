@@ -15,8 +15,18 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<int> _AddressId;
+		
+		private EntityRef<Address> _Address;
+		
+		private System.Nullable<int> _SmartWasteProjectId;
+		
+		private EntityRef<SmartWasteProject> _SmartWasteProject;
+		
 		public SmartWasteProjectAddress()
 		{
+			this._Address = default(EntityRef<Address>);
+			this._SmartWasteProject = default(EntityRef<SmartWasteProject>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -33,6 +43,102 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteProjectId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SmartWasteProjectId
+		{
+			get
+			{
+				return this._SmartWasteProjectId;
+			}
+			set
+			{
+				if ((this._SmartWasteProjectId != value))
+				{
+					if (this._SmartWasteProject.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SmartWasteProjectId = value;
+					this.SendPropertyChanged("SmartWasteProjectId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_SmartWasteProjectAddress", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				if ((this._Address.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Address");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteProject_SmartWasteProjectAddress", Storage="_SmartWasteProject", ThisKey="SmartWasteProjectId", OtherKey="Id", IsForeignKey=true)]
+		public SmartWasteProject SmartWasteProject
+		{
+			get
+			{
+				return this._SmartWasteProject.Entity;
+			}
+			set
+			{
+				if ((this._SmartWasteProject.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteProject.Entity = value;
+					if ((value != null))
+					{
+						this._SmartWasteProjectId = value.Id;
+					}
+					else
+					{
+						this._SmartWasteProjectId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("SmartWasteProject");
 				}
 			}
 		}

@@ -15,8 +15,18 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<int> _AccountId;
+		
+		private EntityRef<Account> _Account;
+		
+		private System.Nullable<int> _SmartWasteUserId;
+		
+		private EntityRef<SmartWasteUser> _SmartWasteUser;
+		
 		public SmartWasteUserAccount()
 		{
+			this._Account = default(EntityRef<Account>);
+			this._SmartWasteUser = default(EntityRef<SmartWasteUser>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -33,6 +43,102 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AccountId
+		{
+			get
+			{
+				return this._AccountId;
+			}
+			set
+			{
+				if ((this._AccountId != value))
+				{
+					if (this._Account.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AccountId = value;
+					this.SendPropertyChanged("AccountId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteUserId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SmartWasteUserId
+		{
+			get
+			{
+				return this._SmartWasteUserId;
+			}
+			set
+			{
+				if ((this._SmartWasteUserId != value))
+				{
+					if (this._SmartWasteUser.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SmartWasteUserId = value;
+					this.SendPropertyChanged("SmartWasteUserId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_SmartWasteUserAccount", Storage="_Account", ThisKey="AccountId", OtherKey="Id", IsForeignKey=true)]
+		public Account Account
+		{
+			get
+			{
+				return this._Account.Entity;
+			}
+			set
+			{
+				if ((this._Account.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Account.Entity = value;
+					if ((value != null))
+					{
+						this._AccountId = value.Id;
+					}
+					else
+					{
+						this._AccountId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Account");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteUser_SmartWasteUserAccount", Storage="_SmartWasteUser", ThisKey="SmartWasteUserId", OtherKey="Id", IsForeignKey=true)]
+		public SmartWasteUser SmartWasteUser
+		{
+			get
+			{
+				return this._SmartWasteUser.Entity;
+			}
+			set
+			{
+				if ((this._SmartWasteUser.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteUser.Entity = value;
+					if ((value != null))
+					{
+						this._SmartWasteUserId = value.Id;
+					}
+					else
+					{
+						this._SmartWasteUserId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("SmartWasteUser");
 				}
 			}
 		}

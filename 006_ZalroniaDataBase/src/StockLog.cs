@@ -31,12 +31,22 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Location> _Location;
 		
+		private System.Nullable<int> _StockEntityId;
+		
+		private EntityRef<StockEntity> _StockEntity;
+		
+		private System.Nullable<int> _StockItemId;
+		
+		private EntityRef<StockItem> _StockItem;
+		
 		public StockLog()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
 			this._Bay = default(EntityRef<Bay>);
 			this._Bay1 = default(EntityRef<Bay>);
 			this._Location = default(EntityRef<Location>);
+			this._StockEntity = default(EntityRef<StockEntity>);
+			this._StockItem = default(EntityRef<StockItem>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -141,6 +151,50 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._LocationId = value;
 					this.SendPropertyChanged("LocationId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StockEntityId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> StockEntityId
+		{
+			get
+			{
+				return this._StockEntityId;
+			}
+			set
+			{
+				if ((this._StockEntityId != value))
+				{
+					if (this._StockEntity.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._StockEntityId = value;
+					this.SendPropertyChanged("StockEntityId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StockItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> StockItemId
+		{
+			get
+			{
+				return this._StockItemId;
+			}
+			set
+			{
+				if ((this._StockItemId != value))
+				{
+					if (this._StockItem.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._StockItemId = value;
+					this.SendPropertyChanged("StockItemId");
 				}
 			}
 		}
@@ -277,6 +331,58 @@ namespace Zalronia.DataBase
 						this._LocationId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Location");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="StockEntity_StockLog", Storage="_StockEntity", ThisKey="StockEntityId", OtherKey="Id", IsForeignKey=true)]
+		public StockEntity StockEntity
+		{
+			get
+			{
+				return this._StockEntity.Entity;
+			}
+			set
+			{
+				if ((this._StockEntity.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._StockEntity.Entity = value;
+					if ((value != null))
+					{
+						this._StockEntityId = value.Id;
+					}
+					else
+					{
+						this._StockEntityId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("StockEntity");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="StockItem_StockLog", Storage="_StockItem", ThisKey="StockItemId", OtherKey="Id", IsForeignKey=true)]
+		public StockItem StockItem
+		{
+			get
+			{
+				return this._StockItem.Entity;
+			}
+			set
+			{
+				if ((this._StockItem.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._StockItem.Entity = value;
+					if ((value != null))
+					{
+						this._StockItemId = value.Id;
+					}
+					else
+					{
+						this._StockItemId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("StockItem");
 				}
 			}
 		}

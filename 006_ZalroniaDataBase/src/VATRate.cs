@@ -15,8 +15,13 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<int> _VATCodeId;
+		
+		private EntityRef<VATCode> _VATCode;
+		
 		public VATRate()
 		{
+			this._VATCode = default(EntityRef<VATCode>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -33,6 +38,54 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VATCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> VATCodeId
+		{
+			get
+			{
+				return this._VATCodeId;
+			}
+			set
+			{
+				if ((this._VATCodeId != value))
+				{
+					if (this._VATCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._VATCodeId = value;
+					this.SendPropertyChanged("VATCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_VATRate", Storage="_VATCode", ThisKey="VATCodeId", OtherKey="Id", IsForeignKey=true)]
+		public VATCode VATCode
+		{
+			get
+			{
+				return this._VATCode.Entity;
+			}
+			set
+			{
+				if ((this._VATCode.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._VATCode.Entity = value;
+					if ((value != null))
+					{
+						this._VATCodeId = value.Id;
+					}
+					else
+					{
+						this._VATCodeId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("VATCode");
 				}
 			}
 		}
