@@ -131,7 +131,7 @@ namespace Welrobex.Messaging.Common
         /// </summary>
         public static MessageQueueTypes GetMessageQueueType(string QueueName, bool SwitchOffAllJournallingSupport, IMessageQueuingSystem MessageQueuingSystem)
         {
-            MessageQueueTypes result = SwitchOffAllJournallingSupport ? MessageQueueTypes.UnknownJournallingOff : MessageQueueTypes.Unknown;
+            MessageQueueTypes result = SwitchOffAllJournallingSupport ? MessageQueueTypes.UnknownJournallingOff : MessageQueueTypes.UnknownJournallingOn;
             if (!SwitchOffAllJournallingSupport)
             {
                 if (QueueName.ToLower().Contains("inbound"))

@@ -1,13 +1,15 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using System.Messaging;
 
 namespace Welrobex.Messaging.Common.MSMQ
 {
     /// <summary>
-    /// MSMQ-backed queue. All reads use a filter of Id, Label and Body, and operations that need no
-    /// body clear the filter and then restore it.
+    /// MSMQ-backed queue. All reads use a filter of Id, Label, Body and ArrivedTime, and operations
+    /// that need no body clear the filter and then restore it.
     /// </summary>
     public class MsmqMessageQueue : IMessageQueue, IEnumerable, IDisposable
     {
@@ -172,6 +174,7 @@ namespace Welrobex.Messaging.Common.MSMQ
             mpf.Id = true;
             mpf.Label = true;
             mpf.Body = true;
+            mpf.ArrivedTime = true;
 
             return mpf;
         }
@@ -183,6 +186,7 @@ namespace Welrobex.Messaging.Common.MSMQ
             Message mqm = new Message();
             mqm.Id = message.Id;
             mqm.Label = message.Label;
+            mqm.Created = message.ArrivedTime;
             // Assumes that BodyStream is a MemoryStream.
             mqm.Body = ((MemoryStream)message.BodyStream).ToArray();
             mqm.Length = mqm.Body.Length;
@@ -200,6 +204,52 @@ namespace Welrobex.Messaging.Common.MSMQ
         }
         #endregion
 
+        /// <summary>
+        /// Searches the messages now in the queue as the SQL Server queues search their tables: the
+        /// body as text and the label by part, case-insensitively, and the arrival date from fromDate
+        /// (inclusive) to toDate (exclusive). An OrderBy holding DESC gives the newest first.
+        /// </summary>
+        public List<IMessage> Find_IMessages(string searchText, string label, DateTime? fromDate, DateTime? toDate, string OrderBy)
+        {
+            List<IMessage> ml = new List<IMessage>();
+
+            foreach (IMessage m in this)
+            {
+                if (IsMatch(m, searchText, label, fromDate, toDate))
+                {
+                    ml.Add(m);
+                }
+            }
+
+            if (OrderBy != null && OrderBy.ToUpper().Contains("DESC"))
+            {
+                ml.Reverse();
+            }
+
+            return ml;
+        }
+
+        protected static bool IsMatch(IMessage m, string searchText, string label, DateTime? fromDate, DateTime? toDate)
+        {
+            if (!string.IsNullOrEmpty(searchText) && (m.Body == null || Encoding.UTF8.GetString(m.Body).IndexOf(searchText, StringComparison.OrdinalIgnoreCase) < 0))
+            {
+                return false;
+            }
+            if (!string.IsNullOrEmpty(label) && (m.Label == null || m.Label.IndexOf(label, StringComparison.OrdinalIgnoreCase) < 0))
+            {
+                return false;
+            }
+            if (fromDate != null && (m.Created == null || m.Created.Value < fromDate.Value.Date))
+            {
+                return false;
+            }
+            if (toDate != null && (m.Created == null || m.Created.Value >= toDate.Value.Date))
+            {
+                return false;
+            }
+            return true;
+        }
+
         #region IEnumerable Members
 
         public IEnumerator GetEnumerator()
@@ -215,8 +265,6 @@ namespace Welrobex.Messaging.Common.MSMQ
             get {
                 DateTime? thisDateTime = null;
                 IMessage m = this.Peek();
-                // Created is never copied by CreateMessageFromMSMQMessage, so this holds whatever
-                // default Message gives.
                 thisDateTime = m == null ? null : m.Created;
                 return thisDateTime;
                 }

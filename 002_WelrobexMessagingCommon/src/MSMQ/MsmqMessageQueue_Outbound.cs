@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Messaging;
 using Welrobex.Messaging.Common;
 
@@ -27,6 +28,11 @@ namespace Welrobex.Messaging.Common.MSMQ
 
         public void UpdateOutboundJournalledMessageAsProcessed(string Id_InTheServerOutboundMessageTable, string DestinationMQBridgeRequest, DateTime Processed)
         {}
+
+        public List<IMessage> Find_IMessagesOutbound(string searchText, string label, DateTime? fromDate, DateTime? toDate, string OrderBy)
+        {
+            return Find_IMessages(searchText, label, fromDate, toDate, OrderBy);
+        }
 
         #region IDisposable Support
         private bool disposedValue = false;

@@ -203,6 +203,32 @@ namespace Welrobex.Messaging.Common.MSMQ
 
         #endregion
 
+        /// <summary>
+        /// The names of this machine's private queues, as GetMessageQueueByConfiguredName takes them.
+        /// </summary>
+        public List<string> GetMessageQueueNameList()
+        {
+            List<string> mql = new List<string>();
+
+            foreach (MessageQueue q in MsmqHelper.GetPrivateMessageQueueArray())
+            {
+                mql.Add(q.QueueName.Substring(q.QueueName.LastIndexOf('\\') + 1));
+            }
+
+            return mql;
+        }
+
+        /// <summary>
+        /// The failed queue is created when it does not exist yet.
+        /// </summary>
+        public IMessageQueueInboundFailed GetFailedInboundMessageQueue(string QueueNameThatHadFailures, string FailedQueueName)
+        {
+            string _Name = MsmqHelper.GetQueuePath(FailedQueueName);
+
+            MessageQueue mq = MessageQueue.Exists(_Name) ? new MessageQueue(_Name) : MessageQueue.Create(_Name);
+            return new MsmqMessageQueue_InboundFailed(mq, this);
+        }
+
         public virtual void UpgradeSystemDataStorageSchemaOnStartUp()
         {
         }

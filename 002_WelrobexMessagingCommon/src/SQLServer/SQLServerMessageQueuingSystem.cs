@@ -1,5 +1,4 @@
 using Welrobex.Messaging.Common.API_MessageQueingSystem;
-using Welrobex.Messaging.Common.AssemblyAttributeAccessors;
 using log4net;
 using System;
 using System.Collections.Generic;
