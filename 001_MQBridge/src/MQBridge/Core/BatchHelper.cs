@@ -72,7 +72,7 @@ namespace MQBridge.Core
                     { 
                         switch (outboundMessageQueue.IMessageQueuingSystem.QueueingOperatingMode)
                         {  
-                            case Welrobex.Messaging.Common.Queue.OperatingModes.SQLServer:
+                            case Welrobex.Messaging.Common.Queue.OperatingModes.SQL:
                                 // For SQL Server queues the stale queue is removed from the cache
                                 // so that the next request looks it up again.
                                 var sqlServerQueue = (Welrobex.Messaging.Common.SQLServer.SQLServerMessageQueuingSystem)outboundMessageQueue.IMessageQueuingSystem;

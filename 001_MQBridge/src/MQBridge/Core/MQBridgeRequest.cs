@@ -19,12 +19,11 @@ namespace MQBridge.Core
         {
             get
             {
-                // With no timestamp the text says "Received" plus the current local time; a set
-                // timestamp uses the 12-hour "hh" with no AM/PM.
+                // With no timestamp the text says "Received" plus the current local time.
                 if (this.Timestamp == null)
                     return string.Format("Received {0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
                 else
-                    return Timestamp.Value.ToString("yyyy-MM-dd hh:mm:ss.fff");
+                    return Timestamp.Value.ToString("yyyy-MM-dd HH:mm:ss.fff");
             }
         }
         public Common.Heartbeat Heartbeat { get; set; }

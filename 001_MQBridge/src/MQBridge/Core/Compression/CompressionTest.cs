@@ -56,9 +56,7 @@ namespace MQBridge.Core.Compression
 
             System.Console.WriteLine("Input and decompressed data are {0}.", equal ? "equal" : "NOT EQUAL");
 
-            // This prints the ratio as a fraction, such as 0.45, even though it is labelled as a
-            // percent.
-            System.Console.WriteLine("Compression ratio: {0}%", Math.Round(compressedInput.Length / (double)input.Length, 2));
+            System.Console.WriteLine("Compression ratio: {0}%", Math.Round(100 * compressedInput.Length / (double)input.Length, 2));
             System.Console.WriteLine();
 
         }

@@ -13,12 +13,11 @@ namespace Welrobex.Messaging.Common
         {
             get
             {
-                // With no timestamp the text says "Received" plus the current local time in
-                // 24-hour form; a set timestamp is formatted with the 12-hour "hh" and no AM/PM.
+                // With no timestamp the text says "Received" plus the current local time.
                 if (this.MQBridgeRequest_Timestamp == null)
                     return string.Format("Received {0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
                 else
-                    return MQBridgeRequest_Timestamp.Value.ToString("yyyy-MM-dd hh:mm:ss.fff");
+                    return MQBridgeRequest_Timestamp.Value.ToString("yyyy-MM-dd HH:mm:ss.fff");
             }
         }
         public string[] AckMessageIds;
