@@ -37,10 +37,6 @@ namespace Welrobex.Messaging.Common
             }
         }
 
-        /// <summary>
-        /// ConfigFileName is accepted here but never assigned, so instances built through this
-        /// constructor keep ConfigFileName as null.
-        /// </summary>
         protected MessagingConfiguration(Setting theseSettings,
             Dictionary<string, Client> theseClients, 
             Dictionary<string, Queue> theseQueueTemplates, 
@@ -55,6 +51,7 @@ namespace Welrobex.Messaging.Common
             this._QueueTemplates = theseQueueTemplates;
             this._Queues = theseQueues;
             this.DistributionRules = theseDistributionRules;
+            this.ConfigFileName = ConfigFileName;
             this.log = thelog;
         }
         /// <summary>
@@ -62,11 +59,9 @@ namespace Welrobex.Messaging.Common
         /// </summary>
         protected MessagingConfiguration()
         {
-            // Because the dictionaries are replaced here without a comparer, the case-insensitive
-            // client lookup from the field initialiser is lost on this path.
             this.Settings = new Setting();
             this.Settings.LogMessageBody = false;
-            this._Clients = new Dictionary<string, Client>();
+            this._Clients = new Dictionary<string, Client>(StringComparer.OrdinalIgnoreCase);
             this._QueueTemplates = new Dictionary<string, Queue>();
             this._Queues = new Dictionary<string, Queue>();
             this.DistributionRules = new List<DistributionRule>();
