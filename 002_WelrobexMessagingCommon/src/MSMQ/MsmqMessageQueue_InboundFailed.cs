@@ -20,7 +20,6 @@ namespace Welrobex.Messaging.Common.MSMQ
             : base(mq, thisIMessageQueuingSystem)
         {
             this.MessageQueueType = MessageQueueTypes.InboundFailed;
-            this.mq.MessageReadPropertyFilter.Extension = true;
         }
 
         public new void Enqueue(IMessage message)
@@ -55,6 +54,9 @@ namespace Welrobex.Messaging.Common.MSMQ
                 ? null
                 : CommaSeparatedDeviceIdentifiers.Split(',').Select(d => d.Trim().Trim('\'')).ToArray();
 
+            // The base class resets the read filter after each discard, so the Extension is asked
+            // for again before every read.
+            mq.MessageReadPropertyFilter.Extension = true;
             using (MessageEnumerator e = mq.GetMessageEnumerator2())
             {
                 while (e.MoveNext())
@@ -85,6 +87,7 @@ namespace Welrobex.Messaging.Common.MSMQ
         /// </summary>
         public IJournalledMessageInboundFailed PeekFailedMessageByOriginalMessageId(string messageId, bool NotAllDetails)
         {
+            mq.MessageReadPropertyFilter.Extension = true;
             try
             {
                 return CreateMessageInboundFailedFromMSMQMessage(mq.PeekById(messageId));
@@ -100,6 +103,7 @@ namespace Welrobex.Messaging.Common.MSMQ
             string[] ids = JournalledMessageQueueIDs.Select(i => i.ToString()).ToArray();
             List<string> messageIds = new List<string>();
 
+            mq.MessageReadPropertyFilter.Extension = true;
             using (MessageEnumerator e = mq.GetMessageEnumerator2())
             {
                 while (e.MoveNext())
