@@ -1,6 +1,5 @@
 using SO = FenbeNia.Settings.Objects;
 using FenbeNia;
-using Xero.Api.Common;
 
 namespace FenbeNia
 {

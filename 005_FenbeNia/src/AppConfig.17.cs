@@ -5,7 +5,6 @@ using System.Net.Http;
 using log4net;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Xero.Api.Core.Endpoints;
 
 namespace FenbeNia
 {

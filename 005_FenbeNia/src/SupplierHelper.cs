@@ -10,7 +10,6 @@ using System.Data.Linq;
 using System.Web;
 using FenbeNia.Messaging;
 using FenbeNia.MessagesHelpers;
-using IO.Swagger.Model;
 
 namespace FenbeNia
 {

@@ -1,5 +1,3 @@
-using IO.Swagger.Api;
-using IO.Swagger.Client;
 using System;
 using System.Collections.Generic;
 using System.Data.Linq;

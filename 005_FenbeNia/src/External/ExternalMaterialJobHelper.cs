@@ -1,4 +1,3 @@
-using IO.Swagger.Model;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -21,7 +21,6 @@ using FenbeNia.SwaggerModels;
 using FenbeNia.External.SmartWaste;
 using FenbeNia.Encryption;
 
-using IO.Swagger.Model;
 
 
 namespace FenbeNia.SmartWaste

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using IO.Swagger.Model;
 using MessagingCommon;
 using FenbeNia.Services;
 using Zalronia.Core;

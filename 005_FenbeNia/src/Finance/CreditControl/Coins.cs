@@ -1,11 +1,6 @@
 using System;
 using System.Linq;
 
-using Xero.Api.Core;
-using Xero.Api.Infrastructure.Interfaces;
-using Xero.Api.Infrastructure.OAuth;
-using Xero.Api.Serialization;
-using Xero.Api.Infrastructure.RateLimiter;
 
 using Zalronia.DataBase;
 using Zalronia.Core.Invoice;

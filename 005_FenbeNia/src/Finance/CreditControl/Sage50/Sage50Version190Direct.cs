@@ -1,4 +1,3 @@
-using IO.Swagger.Model;
 using System.Collections.Generic;
 using System.Linq;
 using Zalronia.DataBase;
