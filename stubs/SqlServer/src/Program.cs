@@ -5,7 +5,8 @@
 // (sp_executesql with typed parameters) on a SQLite database, after rewriting the T-SQL into
 // SQLite's dialect. One database name (Initial Catalog) is one SQLite file in the data folder.
 //
-// Usage: mono SqlServerStandIn.exe <port> [data folder]
+// Usage: mono SqlServerStandIn.exe <port> [data folder] [--log]
+// --log writes each batch and RPC call it runs to the console.
 // A connection string for it: "Data Source=127.0.0.1,<port>;Initial Catalog=<database>;
 // User ID=sa;Password=any;Encrypt=False".
 using System;
@@ -23,10 +24,11 @@ namespace SqlServerStandIn
             int port;
             if (args.Length < 1 || !int.TryParse(args[0], out port))
             {
-                Console.Error.WriteLine("Usage: mono SqlServerStandIn.exe <port> [data folder]");
+                Console.Error.WriteLine("Usage: mono SqlServerStandIn.exe <port> [data folder] [--log]");
                 return 2;
             }
-            string dataFolder = args.Length > 1 ? args[1] : Path.Combine(Directory.GetCurrentDirectory(), "sqlserver-data");
+            string dataFolder = args.Length > 1 && !args[1].StartsWith("--") ? args[1] : Path.Combine(Directory.GetCurrentDirectory(), "sqlserver-data");
+            TdsSession.Log = Array.IndexOf(args, "--log") >= 0;
             Directory.CreateDirectory(dataFolder);
 
             var listener = new TcpListener(IPAddress.Loopback, port);

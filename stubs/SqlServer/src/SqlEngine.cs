@@ -80,18 +80,23 @@ namespace SqlServerStandIn
 
         private void CreateCatalogViews()
         {
-            const string userObjects = "name NOT LIKE 'sqlite!_%' ESCAPE '!' AND name NOT LIKE '!_!_standin%' ESCAPE '!'";
+            string userObjects = UserObjects("");
             string db = Lexer.Quote(Database);
             Run("CREATE TEMP VIEW sysobjects AS SELECT rowid AS id, name AS name, CASE type WHEN 'table' THEN 'U' WHEN 'view' THEN 'V' ELSE 'TR' END AS xtype, CASE type WHEN 'table' THEN 'U' WHEN 'view' THEN 'V' ELSE 'TR' END AS type, 1 AS uid FROM main.sqlite_master WHERE type IN ('table', 'view', 'trigger') AND " + userObjects);
             Run("CREATE TEMP VIEW sys_objects AS SELECT rowid AS object_id, name AS name, 1 AS schema_id, CASE type WHEN 'table' THEN 'U' WHEN 'view' THEN 'V' ELSE 'TR' END AS type, CASE type WHEN 'table' THEN 'USER_TABLE' WHEN 'view' THEN 'VIEW' ELSE 'SQL_TRIGGER' END AS type_desc FROM main.sqlite_master WHERE type IN ('table', 'view', 'trigger') AND " + userObjects);
             Run("CREATE TEMP VIEW sys_tables AS SELECT rowid AS object_id, name AS name, 1 AS schema_id, 'U' AS type, 'USER_TABLE' AS type_desc FROM main.sqlite_master WHERE type = 'table' AND " + userObjects);
             Run("CREATE TEMP VIEW sys_views AS SELECT rowid AS object_id, name AS name, 1 AS schema_id FROM main.sqlite_master WHERE type = 'view'");
-            Run("CREATE TEMP VIEW sys_columns AS SELECT m.rowid AS object_id, p.name AS name, p.cid + 1 AS column_id, CASE WHEN p.\"notnull\" THEN 0 ELSE 1 END AS is_nullable, p.type AS type_name FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table', 'view') AND m." + userObjects);
+            Run("CREATE TEMP VIEW sys_columns AS SELECT m.rowid AS object_id, p.name AS name, p.cid + 1 AS column_id, CASE WHEN p.\"notnull\" THEN 0 ELSE 1 END AS is_nullable, p.type AS type_name FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table', 'view') AND " + UserObjects("m."));
             Run("CREATE TEMP VIEW sys_indexes AS SELECT t.rowid AS object_id, i.name AS name, i.rowid AS index_id, 2 AS type FROM main.sqlite_master i JOIN main.sqlite_master t ON t.name = i.tbl_name AND t.type = 'table' WHERE i.type = 'index'");
             Run("CREATE TEMP VIEW sys_schemas AS SELECT 1 AS schema_id, 'dbo' AS name");
             Run("CREATE TEMP VIEW sys_databases AS SELECT 1 AS database_id, " + db + " AS name");
             Run("CREATE TEMP VIEW information_schema_tables AS SELECT " + db + " AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, CASE type WHEN 'view' THEN 'VIEW' ELSE 'BASE TABLE' END AS TABLE_TYPE FROM main.sqlite_master WHERE type IN ('table', 'view') AND " + userObjects);
-            Run("CREATE TEMP VIEW information_schema_columns AS SELECT " + db + " AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, p.cid + 1 AS ORDINAL_POSITION, p.dflt_value AS COLUMN_DEFAULT, CASE WHEN p.\"notnull\" THEN 'NO' ELSE 'YES' END AS IS_NULLABLE, lower(trim(substr(p.type, 1, instr(p.type || '(', '(') - 1))) AS DATA_TYPE, NULL AS CHARACTER_MAXIMUM_LENGTH FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table', 'view') AND m." + userObjects);
+            Run("CREATE TEMP VIEW information_schema_columns AS SELECT " + db + " AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, p.cid + 1 AS ORDINAL_POSITION, p.dflt_value AS COLUMN_DEFAULT, CASE WHEN p.\"notnull\" THEN 'NO' ELSE 'YES' END AS IS_NULLABLE, lower(trim(substr(p.type, 1, instr(p.type || '(', '(') - 1))) AS DATA_TYPE, NULL AS CHARACTER_MAXIMUM_LENGTH FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table', 'view') AND " + UserObjects("m."));
+        }
+
+        private static string UserObjects(string prefix)
+        {
+            return prefix + "name NOT LIKE 'sqlite!_%' ESCAPE '!' AND " + prefix + "name NOT LIKE '!_!_standin%' ESCAPE '!'";
         }
 
         public static string ParameterName(string variable)
@@ -264,7 +269,8 @@ namespace SqlServerStandIn
             }
             catch (SqliteException ex)
             {
-                sink.Error(ErrorNumber(ex.Message), ex.Message);
+                string message = ex.Message.Replace("SQLite error", "").Trim();
+                sink.Error(ErrorNumber(message), message);
             }
             catch (Exception ex)
             {

@@ -20,6 +20,9 @@ namespace SqlServerStandIn
         private const byte PacketLogin7 = 0x10;
         private const byte PacketPreLogin = 0x12;
 
+        /// <summary>Whether each batch and RPC call is written to the console.</summary>
+        public static bool Log;
+
         private readonly TcpClient client;
         private readonly string dataFolder;
         private NetworkStream stream;
@@ -256,6 +259,10 @@ namespace SqlServerStandIn
             int start = SkipAllHeaders(message);
             string sql = Encoding.Unicode.GetString(message, start, message.Length - start);
             inProc = false;
+            if (Log)
+            {
+                Console.WriteLine("-- batch\n" + sql);
+            }
             bool ok = engine.Execute(sql, new Dictionary<string, Variable>(StringComparer.OrdinalIgnoreCase), this);
             reply.Done(ok ? 0 : TdsWriter.DoneError, 0, 0, TdsWriter.TokenDone);
         }
@@ -321,6 +328,10 @@ namespace SqlServerStandIn
                         p.TypeName = typeName;
                     }
                     variables[p.Name] = p;
+                }
+                if (Log)
+                {
+                    Console.WriteLine("-- sp_executesql (" + declarations + ")\n" + sql);
                 }
                 ok = engine.Execute(sql, variables, this);
             }

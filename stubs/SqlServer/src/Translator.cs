@@ -229,6 +229,11 @@ namespace SqlServerStandIn
 
                 // Words.
                 string word = t.Upper;
+                if (word == "CLUSTERED" || word == "NONCLUSTERED")
+                {
+                    i++;
+                    continue;
+                }
                 if (next != null && next.IsSymbol("(") && !IsKeywordBeforeParen(word))
                 {
                     int close = MatchingParen(i + 1, end);
