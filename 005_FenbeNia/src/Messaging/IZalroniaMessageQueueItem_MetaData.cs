@@ -10,6 +10,6 @@ namespace FenbeNia.Messaging
         System.DateTime? Created { get; set; }
         string Label { get; set; }
         string DeviceIdentifier { get; set; }
-        Zalronia.Core.Messaging.MetaData_MessageProperty MetaDataAdded { get; set; }
+        MetaData_MessageProperty MetaDataAdded { get; set; }
     }
 }

@@ -1,10 +1,6 @@
-using FenbeNia.Xero;
 using Zalronia.Core;
-using Zalronia.Core.Comparers;
 using Zalronia.DataBase;
 using Welrobex.Messaging.Common;
-using Welrobex.Messaging.Common.Comparers;
-using Welrobex.Messaging.Domain;
 using log4net;
 using System.Linq;
 

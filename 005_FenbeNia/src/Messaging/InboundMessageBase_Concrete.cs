@@ -1,8 +1,6 @@
 using Zalronia.Core;
-using Zalronia.Core.Comparers;
 using Zalronia.DataBase;
 using Welrobex.Messaging.Common;
-using Welrobex.Messaging.Domain;
 using log4net;
 using System;
 using System.Linq;

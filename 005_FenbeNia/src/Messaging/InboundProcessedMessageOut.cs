@@ -7,7 +7,6 @@ using System.Data;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using System.Data.SqlClient;
-using Zalronia.Core.Comparers;
 
 namespace FenbeNia.Messaging
 {

@@ -1,6 +1,5 @@
 using Welrobex.Messaging.Common;
 using Welrobex.Messaging.Common.SQLServer;
-using Welrobex.Messaging.Domain;
 using log4net;
 using System;
 using System.Collections.Generic;

@@ -1,13 +1,11 @@
 namespace FenbeNia.Messaging.Shared
 {
     using Shared;
-    using Zalronia.CommonData;
     using Zalronia.DataBase;
     using System.Collections.Generic;
     using System.Linq;
     using Zalronia.Core;
     using FenbeNia.Lookups;
-    using FenbeNia.Helpers;
 
     /// <summary>
     /// A helper for creating the messages for createing WS5X messages from WS5L components

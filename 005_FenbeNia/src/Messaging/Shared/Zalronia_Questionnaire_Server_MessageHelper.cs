@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Linq;
 using Zalronia.Core;
 using log4net;
-using IO.Swagger.Model;
 using System.Web;
 using System.Web.Security;
 using System.Net.Http;

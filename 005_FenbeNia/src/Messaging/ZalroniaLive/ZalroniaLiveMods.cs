@@ -1,5 +1,4 @@
 using FenbeNia.Messaging.Shared;
-using FenbeNia.Messaging.Skips;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using System;

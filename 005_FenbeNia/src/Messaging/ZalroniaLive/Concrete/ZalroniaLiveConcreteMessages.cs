@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using Zalronia;
-using Zalronia.Weighbridge.Data;
 using System.Data.Linq;
-using Zalronia.DataProvider;
-using Zalronia.Message;
 
 
 

@@ -1,5 +1,5 @@
 using System;
-using FenbeNia.Messaging.Common._SupportingObjects;
+using DataBase = Zalronia.DataBase;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Xml.Serialization;
-using FenbeNia.Messaging.Common._SupportingObjects;
+using DataBase = Zalronia.DataBase;
 using FenbeNia.External;
 using Zalronia.Core;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using FenbeNia.Messaging.Common._SupportingObjects;
+using DataBase = Zalronia.DataBase;
 using FenbeNia.External;
 
 using FenbeNia.Messaging.Shared;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FenbeNia.Controllers.ZalroniaLive.MaterialJobs;
 
 namespace FenbeNia.Messaging.ZalroniaLive.MaterialJobs
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using FenbeNia.Messaging.ZalroniaLive.Shared;
-using FenbeNia.Messaging.ZalroniaMessage;
 using Zalronia.DataBase;
 namespace FenbeNia.Messaging.ZalroniaLive.MaterialJobs
 {

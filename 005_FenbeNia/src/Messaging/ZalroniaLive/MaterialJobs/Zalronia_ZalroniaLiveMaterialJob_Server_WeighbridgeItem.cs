@@ -1,6 +1,4 @@
 using System;
-using FenbeNia.Messaging.ZalroniaLive.Shared;
-using FenbeNia.Messaging.ZalroniaMessage;
 using Zalronia.Core;
 using Zalronia.Core.External;
 using Zalronia.DataBase;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Reporting.WebForms;
 using Zalronia.Core;
 
 namespace FenbeNia.Messaging.ZalroniaLive.TradeWaste

@@ -1,0 +1,13 @@
+namespace FenbeNia.Messaging.Shared
+{
+    /// <summary>
+    /// A command a handheld sends for its own outbound queue, such as
+    /// PURGE_THIS_DEVICES_OUTBOUND_QUEUE.
+    /// </summary>
+    public class Zalronia_Mobile_Command
+    {
+        public string DeviceIdentifier { get; set; }
+        public string Command { get; set; }
+        public string CommandParameters { get; set; }
+    }
+}
