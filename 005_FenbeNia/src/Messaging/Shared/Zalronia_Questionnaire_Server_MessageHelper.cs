@@ -33,7 +33,7 @@ namespace FenbeNia.Messaging.Shared
         /// limits it to that one form id.
         /// </summary>
         public static Zalronia_Questionnaire_Server_List Create_Zalronia_Questionnaire_Server_List(string user, ZalroniaDataContext dc, ZalroniaMessageContext mc,
-            Server_UPDATE_MODES List_UpdateMode, Server_UPDATE_MODES Item_UpdateMode, int? JustForThisQuestionnaire)
+            Server_UPDATE_MODES List_UpdateMode, Server_UPDATE_MODES Item_UpdateMode, int? JustForThisQuestionnaire = null)
         {
             Zalronia_Questionnaire_Server_List wsl = new Zalronia_Questionnaire_Server_List();
             if (JustForThisQuestionnaire.HasValue)
