@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using FenbeNia.Modules.Portal.Helpers;
 using Zalronia.Core;
-using Zalronia.Core.Modules.Common.Account_Addresses;
 using Zalronia.Core.Modules.Skip;
 using Zalronia.DataBase;
 

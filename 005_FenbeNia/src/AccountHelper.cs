@@ -8,17 +8,10 @@ using System.IO.Compression;
 
 using ZalroniaStoreDatabase;
 using FenbeNia.External;
-using FenbeNia.External.ServiceManager;
 using FenbeNia.Messaging;
-using ZalroniaMessageClient;
 using FenbeNia.External.WebPortal;
 using Zalronia.Core.Customers;
-using Zalronia.Core.Invoices;
-using FenbeNia.Invoices;
-using FenbeNia.Accounts;
-using FenbeNia.Collections;
 using FenbeNia.Lookups;
-using Zalronia.Core.Customers.Products;
 using FenbeNia.Finance.CreditControl;
 using FenbeNia.Transactions;
 

@@ -6,7 +6,6 @@ using System.Data.Linq;
 using System.Web;
 using System.Web.UI.WebControls;
 using Zalronia.DataBase;
-using FenbeNia.Geocoding;
 using Zalronia.Core;
 using FenbeNia.Messaging;
 using ZalroniaStoreDatabase;

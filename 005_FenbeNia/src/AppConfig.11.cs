@@ -1,6 +1,3 @@
-using Zalronia.DataAccess.Entity.Zalronia;
-using FenbeNia.Enum;
-using Zalronia.DataAccess.Entity;
 
 namespace FenbeNia
 {

@@ -1,16 +1,10 @@
 using System;
 using System.Data.Linq;
-using FenbeNia.Settings.Objects.Trade;
 using System.Web;
-using ZalroniaPortalDataAccess;
 using System.Web.Mvc;
 using FenbeNia.Models;
 using System.Data.Entity;
-using FenbeNia.ViewModels;
-using ZalroniaMessagingCommon;
 using System.Security.Policy;
-using FenbeNia.Helpers;
-using LanbeZo.Models;
 
 namespace FenbeNia
 {

@@ -356,7 +356,6 @@ namespace FenbeNia
                 set { this._partLoad = value; }
             }
 
-            private LoadAnalysisObject _loadAnalysis;
             public LoadAnalysisObject LoadAnalysis
             {
                 get { return this._loadAnalysis; }
@@ -380,7 +379,6 @@ namespace FenbeNia
             /// hold the stored value before callers assign; otherwise assigning the type default is
             /// treated as no change and nothing is saved, whatever the store holds.
             /// </summary>
-            private int _inputTemplate;
             public int InputTemplate
             {
                 get { return this._inputTemplate; }
@@ -395,8 +393,6 @@ namespace FenbeNia
             }
 
 
-            private int _printTicketTemplate;
-
             public int PrintTicketTemplate
             {
                 get { return this._printTicketTemplate; }
@@ -409,8 +405,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _ceMark;
 
             public string CEMark
             {
@@ -433,8 +427,6 @@ namespace FenbeNia
                 }
             }
 
-            private int _signaturePenWidth;
-
             public int SignaturePenWidth
             {
                 get { return this._signaturePenWidth; }
@@ -449,8 +441,6 @@ namespace FenbeNia
             }
 
 
-            private bool _confirmSignitureRequired;
-
             public bool ConfirmSignitureRequired
             {
                 get { return this._confirmSignitureRequired; }
@@ -463,8 +453,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private int _tareFileExpiryDays;
 
             public int TareFileExpiryDays
             {
@@ -493,8 +481,6 @@ namespace FenbeNia
                 }
             }
 
-            private int _tareFileExpiryEmailAlertDays;
-
             public int TareFileExpiryEmailAlertDays
             {
                 get
@@ -517,8 +503,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private int _internalTareFileExpiryDays;
 
             public int InternalTareFileExpiryDays
             {
@@ -544,8 +528,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _setCurrentTimeForLastValidTare;
-
             public bool SetCurrentTimeForLastValidTare
             {
                 get { return _setCurrentTimeForLastValidTare; }
@@ -560,8 +542,6 @@ namespace FenbeNia
             }
 
 
-
-            private int? _internalAccountId;
 
             public int? InternalAccountId
             {
@@ -581,8 +561,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _priceRequired;
-
             public bool PriceRequired
             {
 
@@ -598,8 +576,6 @@ namespace FenbeNia
             }
 
 
-            private bool _cashTicketsCompleteRequireFullPayment;
-
             public bool CashTicketsCompletionRequireFullPayment
             {
                 get { return this._cashTicketsCompleteRequireFullPayment; }
@@ -612,8 +588,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _zoneMandatory;
 
             public bool ZoneMandatory
             {
@@ -628,8 +602,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _outletMandatory;
-
             public bool OutletMandatory
             {
                 get { return this._outletMandatory; }
@@ -642,8 +614,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _preventZeroWeightForWB;
 
             public bool PreventZeroWeightForWB
             {
@@ -661,8 +631,6 @@ namespace FenbeNia
 
 
 
-            private bool _consignmentNoteMandatory;
-
             public bool ConsignmentNoteMandatory
             {
                 get { return this._consignmentNoteMandatory; }
@@ -677,8 +645,6 @@ namespace FenbeNia
             }
 
 
-            private bool _areaMandatory;
-
             public bool AreaMandatory
             {
                 get { return this._areaMandatory; }
@@ -691,8 +657,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _carrierRegMandatory;
 
             public bool CarrierRegMandatory
             {
@@ -707,8 +671,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _haulierMandatory;
-
             public bool HaulierMandatory
             {
                 get { return this._haulierMandatory; }
@@ -722,8 +684,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _haulierMandatoryOnComplete;
-
             public bool HaulierMandatoryOnComplete
             {
                 get { return this._haulierMandatoryOnComplete; }
@@ -736,8 +696,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _unitMandatory;
 
             public bool UnitMandatory
             {
@@ -753,8 +711,6 @@ namespace FenbeNia
             }
 
 
-            private bool _ContainterMandatory;
-
             public bool ContainterMandatory
             {
                 get { return this._ContainterMandatory; }
@@ -768,8 +724,6 @@ namespace FenbeNia
                 }
             }
 
-
-            private bool _materialContainerMandatory;
 
             public bool MaterialContainerMandatory
             {
@@ -787,8 +741,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _bayMandatory;
-
             public bool BayMandatory
             {
                 get { return this._bayMandatory; }
@@ -802,8 +754,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _netWeightWarningEmailTo;
-
             public string NetWeightWarningEmailTo
             {
                 get { return this._netWeightWarningEmailTo; }
@@ -816,8 +766,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _vehicleGreyListStoppedWarningEmailTo;
 
             public string VehicleGreyListStoppedWarningEmailTo
             {
@@ -835,8 +783,6 @@ namespace FenbeNia
 
 
 
-            private bool _vehicleGreyListEnable;
-
             public bool VehicleGreyListEnable
             {
                 get { return this._vehicleGreyListEnable; }
@@ -849,8 +795,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _toBeTestedTo;
 
             public string ToBeTestedTo
             {
@@ -865,8 +809,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _toBeTestedSubject;
-
             public string ToBeTestedSubject
             {
                 get { return this._toBeTestedSubject; }
@@ -879,8 +821,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _toBeTestedBody;
 
             public string ToBeTestedBody
             {
@@ -895,8 +835,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _weighbridgeticketemailcc;
-
             public string WeighBridgeTicketEmailCC
             {
                 get { return this._weighbridgeticketemailcc; }
@@ -909,8 +847,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _weighbridgeticketsubject;
 
             public string WeighBridgeTicketSubject
             {
@@ -925,8 +861,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _weighbridgeticketbody;
-
             public string WeighBridgeTicketBody
             {
                 get { return this._weighbridgeticketbody; }
@@ -939,8 +873,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _defaultZone;
 
             public string DefaultZone
             {
@@ -955,8 +887,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _defaultOwnZone;
-
             public string DefaultOwnZone
             {
                 get { return this._defaultOwnZone; }
@@ -969,8 +899,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _defaultArea;
 
             public string DefaultArea
             {
@@ -985,8 +913,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _defaultSupplier;
-
             public string DefaultSupplier
             {
                 get { return this._defaultSupplier; }
@@ -1000,8 +926,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _showNewAccount;
-
             public bool ShowNewAccountOnPopup
             {
                 get { return this._showNewAccount; }
@@ -1014,8 +938,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _showNewAddress;
 
             public bool ShowNewAddressOnPopup
             {
@@ -1031,7 +953,6 @@ namespace FenbeNia
 
             }
 
-            private bool _autoCompleteMaterialTickets;
             public bool AutoCompleteMaterialTickets
             {
                 get { return this._autoCompleteMaterialTickets; }
@@ -1045,8 +966,6 @@ namespace FenbeNia
                 }
 
             }
-
-            private int _wasteanalysermode;
 
             public int WasteAnalyserMode
             {
@@ -1100,8 +1019,6 @@ namespace FenbeNia
 
             }
 
-            private bool _chooseTicketDatesToday;
-
             public bool ChooseTicketDatesToday
             {
                 get { return this._chooseTicketDatesToday; }
@@ -1114,8 +1031,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private int? _defaultCashAccountId;
 
             public int? CashAccountId
             {
@@ -1133,8 +1048,6 @@ namespace FenbeNia
                 }
             }
 
-            private int _printCashValues;
-
             public int PrintCashValues
             {
                 get { return this._printCashValues; }
@@ -1149,7 +1062,6 @@ namespace FenbeNia
             }
 
 
-            private string _materialJobCreateActivity;
             public string MaterialJobCreateActivity
             {
                 get { return this._materialJobCreateActivity; }
@@ -1165,8 +1077,6 @@ namespace FenbeNia
 
 
 
-            private bool _wbAccessToVehicleTareFiles;
-
             public bool AccessToVehicleTareFiles
             {
                 get { return this._wbAccessToVehicleTareFiles; }
@@ -1180,8 +1090,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _wbWeighbridgeUserAccessToVehicleTareFiles;
-
             public bool WeighbridgeUserAccessToVehicleTareFiles
             {
                 get { return this._wbWeighbridgeUserAccessToVehicleTareFiles; }
@@ -1194,8 +1102,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private int _wbSearchAddressOption;
 
             public int SearchAddressOption
             {
@@ -1211,7 +1117,6 @@ namespace FenbeNia
             }
 
 
-            private int _wbJobViaOrderSearchFocus;
             public int JobViaOrderSearchFocus
             {
                 get { return this._wbJobViaOrderSearchFocus; }
@@ -1225,7 +1130,6 @@ namespace FenbeNia
                 }
             }
 
-            private int _loadingListDefaultOrderBy;
             public int LoadingListDefaultOrderBy
             {
 
@@ -1240,8 +1144,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _wbAccountCustOrdernoRequired;
-
             public bool AccountCustOrdernoRequired
             {
                 get { return this._wbAccountCustOrdernoRequired; }
@@ -1254,8 +1156,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _wbContactInfoRequired;
 
             public bool ContactInfoRequired
             {
@@ -1271,8 +1171,6 @@ namespace FenbeNia
             }
 
 
-            private bool _wbUsesReportService;
-
             public bool UsesReportService
             {
                 get { return this._wbUsesReportService; }
@@ -1286,8 +1184,6 @@ namespace FenbeNia
                 }
             }
 
-
-            private bool _wbWeighbridgePrintCarrierReg;
 
             public bool WeighbridgePrintCarrierReg
             {
@@ -1303,8 +1199,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _wbUseOnlyWeighbridgeTicket;
 
             public bool UseOnlyWeighbridgeTicket
             {
@@ -1322,8 +1216,6 @@ namespace FenbeNia
             }
 
 
-            private bool _wbUseWBTicketSignatures;
-
             public bool UseWBTicketSignatures
             {
                 get { return this._wbUseWBTicketSignatures; }
@@ -1338,8 +1230,6 @@ namespace FenbeNia
             }
 
 
-            private string _wbHaulierRefRequiredForActivity;
-
             public string HaulierRefRequiredForActivity
             {
                 get { return this._wbHaulierRefRequiredForActivity; }
@@ -1353,8 +1243,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _wbPreventHaulier;
-
             public string PreventHaulier
             {
                 get { return this._wbPreventHaulier; }
@@ -1367,8 +1255,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _wbPopJobByOrder;
 
             public bool PopJobByOrder
             {
@@ -1385,8 +1271,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _wbVehicleCreateAutoAssign;
-
             public bool VehicleCreateAutoAssign
             {
                 get { return this._wbVehicleCreateAutoAssign; }
@@ -1399,8 +1283,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _wbNewVehicleDefaultDriver;
 
             public string NewVehicleDefaultDriver
             {

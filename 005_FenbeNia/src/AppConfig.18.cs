@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 
 using Zalronia.Core;
-using ZalroniaDataBase;
+using Zalronia.DataBase;
 using System.Configuration;
 
 namespace FenbeNia

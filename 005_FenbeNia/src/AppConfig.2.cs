@@ -3,7 +3,6 @@ using System.Collections;
 using Zalronia.DataBase;
 using System.Web;
 using Zalronia.Core;
-using FenbeNia.Settings.Objects;
 
 namespace FenbeNia
 {

@@ -3,10 +3,6 @@ using log4net;
 using System.Data.Sql;
 using System.Data.SqlClient;
 using System.Web;
-using Zalronia.Core.Purchasing;
-using Zalronia.Core.Contacts;
-using Zalronia.Core.WasteSales;
-using Zalronia.Core.Sales;
 
 namespace FenbeNia
 {

@@ -4,7 +4,6 @@ using System.Web;
 using System.Data.Entity;
 using Zalronia.Core.Reports;
 using System.Data.SqlClient;
-using Zalronia.Core.Configuration;
 
 namespace FenbeNia
 {

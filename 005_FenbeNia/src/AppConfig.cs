@@ -2,8 +2,6 @@ using System;
 using System.Xml.Serialization;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.DataBase.Extensions;
-using FenbeNia.Settings.Objects;
 
 namespace FenbeNia
 {

@@ -4,14 +4,11 @@ using System.Linq;
 using Zalronia.DataBase;
 using System.Data.Linq;
 using Zalronia.Core;
-using FenbeNia.Export;
 
 using System.IO;
 using iTextSharp.text.pdf;
 using iTextSharp.text;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
-using Zalronia.ApplicationResources;
-using FenbeNia.Export.Formatting;
 using FenbeNia.External;
 using FenbeNia.External.WebPortal;
 

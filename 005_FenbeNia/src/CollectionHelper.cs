@@ -11,9 +11,7 @@ using System.Net.Mail;
 using FenbeNia.Messaging;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
 using System.Web.UI;
-using FenbeNia.DataObjects.Operations;
 using FenbeNia.External;
-using FenbeNia.Controls;
 using FenbeNia.Transactions;
 
 namespace FenbeNia

@@ -6,7 +6,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using FenbeNia.External.WebPortal;
 using Zalronia.Core;
-using Zalronia.Core.Finance;
 using Zalronia.Core.Invoice;
 using Zalronia.Core.Transaction;
 using Zalronia.DataBase;

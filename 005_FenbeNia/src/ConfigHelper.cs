@@ -4,7 +4,6 @@ using System;
 using System.Configuration;
 using System.Linq;
 using System.Web;
-using FenbeNia.Encryption;
 using Zalronia.DataBase;
 
 #endregion

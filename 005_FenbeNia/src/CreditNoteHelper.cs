@@ -7,7 +7,6 @@ using FenbeNia.Finance;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
-using FenbeNia.Finance.SelfBilled;
 using FenbeNia.Invoice;
 using FenbeNia.Transactions;
 using Transaction = Zalronia.Core.Transaction;

@@ -18,8 +18,6 @@ using ExtensionMethods = Zalronia.Core.ExtensionMethods;
 
 using ZalroniaStoreDatabase;
 using FenbeNia.External.WebPortal;
-using FenbeNia.Report;
-using FenbeNia.MessagingCommon;
 using log4net;
 using System.Web.Security;
 using System.Net.Http;

@@ -1,5 +1,4 @@
 using System;
-using FenbeNia.Encryption;
 using Zalronia.DataBase;
 
 namespace FenbeNia

@@ -10,23 +10,14 @@ using System.Data.Linq;
 using System.Resources;
 using FenbeNia.Lookups.Customers.Address;
 using FenbeNia.Lookups;
-using FenbeNia.Waste;
-using FenbeNia.Account;
 using FenbeNia.Invoice;
-using FenbeNia.Enquiries;
 using FenbeNia.Lookups.Customers.Account;
 using FenbeNia.Quotes;
-using FenbeNia.Product;
-using FenbeNia.Projects;
 using log4net;
 using FenbeNia.Finance.Posting.CustomExternal;
 using FenbeNia.Finance;
 using Zalronia.Core.Invoice;
-using FenbeNia.Haulier;
-using FenbeNia.Service;
 using FenbeNia.Prices;
-using FenbeNia.Rental;
-using FenbeNia.Spreading;
 
 namespace FenbeNia
 {

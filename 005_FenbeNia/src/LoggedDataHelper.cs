@@ -12,7 +12,6 @@ using System.IO;
 using System.Xml.Serialization;
 using FenbeNia.Models;
 using System.Xml;
-using FenbeNia.Extensions;
 
 namespace FenbeNia
 {

@@ -6,7 +6,6 @@ using System.Data.Linq.SqlClient;
 using System.Linq;
 using System.Web;
 
-using Zalronia.Core.Charts;
 using Zalronia.DataBase;
 using Zalronia.Core;
 

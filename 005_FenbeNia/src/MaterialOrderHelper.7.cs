@@ -1,4 +1,3 @@
-using MapHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace FenbeNia
 {
-    public class MaterialOrderHelper
+    public partial class MaterialOrderHelper
     {
         /// <summary>
         /// Never null: it is 0 when no live job qualifies, and a job with no PaymentTotal adds 0.

@@ -6,7 +6,6 @@ using System.Data.Objects.SqlClient;
 using System.Net.Http;
 
 using Zalronia.Core;
-using FenbeNia.Globals;
 
 using Zalronia.DataBase;
 using System.Dynamic;

@@ -5,11 +5,7 @@ using System.Text;
 using System.Web;
 using System.Data.Linq;
 using Zalronia.Core;
-using Zalronia.Core.Extras;
-using Zalronia.Core.Fields;
-using zalronia.classes;
 using Zalronia.DataBase;
-using FenbeNia.Addresses;
 using FenbeNia.Modules.RMC;
 using FenbeNia.Messaging;
 using FenbeNia.External;
@@ -17,7 +13,6 @@ using static FenbeNia.VehicleHelper;
 using System.Data;
 using FenbeNia.Lookups;
 using System.Drawing;
-using Zalronia.Core.Payments.CreditCard;
 
 namespace FenbeNia
 {

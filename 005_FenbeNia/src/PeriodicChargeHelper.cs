@@ -5,11 +5,9 @@ using Zalronia.Core;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
 using FenbeNia.Transactions;
-using FenbeNia.Invoices;
 using System.Transactions;
 using FenbeNia.Messaging;
 using LanbeZo;
-using FenbeNia.Accounts;
 using PagedList;
 
 namespace FenbeNia

@@ -1,7 +1,6 @@
 using Zalronia.Core;
 using Zalronia.DataBase;
 using Zalronia.Core.Modules.Skip;
-using Zalronia.Core.Modules.Finance;
 using Zalronia.Core.Transaction;
 using Zalronia.Core.Invoice;
 using System.Linq;

@@ -5,7 +5,6 @@ using System.Net;
 using System.Text;
 using Zalronia.DataBase;
 using FenbeNia.External.WebPortal;
-using FenbeNia._static;
 using FenbeNia.Messaging;
 using FenbeNia.External;
 using FenbeNia.Lookups;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using Zalronia.Core.Common;
 using Zalronia.DataBase;
 using FenbeNia;
 using FenbeNia.Finance.Payment;
@@ -13,7 +12,6 @@ using System.Data.Linq;
 using Document = iTextSharp.text.Document;
 using PdfPTable = iTextSharp.text.pdf.PdfPTable;
 using ZalroniaStoreDatabase;
-using Zalronia.Core.Common.Finance.Invoice;
 
 namespace FenbeNia
 {

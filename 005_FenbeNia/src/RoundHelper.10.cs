@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using System.Web;
 using Zalronia.DataBase;
-using Zalronia.DataBase.ViewModels;
 using System.Data;
-using Zalronia.DataBase.Models;
 using FenbeNia;
 
 namespace FenbeNia

@@ -8,23 +8,12 @@ using System.Web;
 using System.Data.SqlClient;
 using System.Data.Linq;
 using System.Web.Script.Serialization;
-using FenbeNia.Messaging.Messages;
 using FenbeNia.Messaging;
 using Newtonsoft.Json;
-using FenbeNia.ExtensionMethods;
-using Zalronia.Roundsmart.Common.Optimisation.Algorithms;
 using PagedList;
 using System.Net.Mail;
-using Zalronia.Roundsmart.Common.Optimisation;
 using FenbeNia.External;
-using Zalronia.DataBase.HelperClasses;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
-using FenbeNia.HelperClasses;
-using FenbeNia.Messaging.ZalroniaLive.TradeWaste.Messages;
-using ZalroniaPortal.Shared.External;
-using ZalroniaPortal.Shared.Routing;
-using ZalroniaResidential.Data.HelperClasses;
-using ZalroniaResidential.Data.Factories.BestFit;
 
 namespace FenbeNia
 {

@@ -8,7 +8,6 @@ using System.Web.Services;
 using System.Data;
 using Newtonsoft.Json;
 using FenbeNia.Messaging;
-using FenbeNia.Keypad;
 using FenbeNia.External;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
 

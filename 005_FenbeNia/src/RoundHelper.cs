@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Zalronia.DataBase;
-using FenbeNia.SchemaHelpers;
 using Zalronia.Core;
 using FenbeNia.Messaging;
 using ZalroniaStoreDatabase;
@@ -80,13 +79,6 @@ namespace FenbeNia
         public static List<RoundTemplate> GetActiveTemplates(ZalroniaDataContext dc)
         {
             return dc.RoundTemplates.Where(rt => !rt.Deleted && rt.Active).ToList();
-        }
-
-        public class RoundCollectionNotes
-        {
-            public string AddressName;
-
-            public string Notes;
         }
 
         public static RoundHelper.RoundCollectionNotes GetRoundNotes(int addressId, int roundId, int productId, int? wasteTypeId, bool collected, ZalroniaDataContext dc)

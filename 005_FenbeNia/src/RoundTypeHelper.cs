@@ -5,9 +5,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Zalronia.DataBase;
-using Zalronia.DataBase.ViewModels;
 using FenbeNia;
-using Zalronia.DataBase.Models;
 
 
 namespace FenbeNia

@@ -5,10 +5,8 @@ using Zalronia.DataBase;
 using Zalronia.Core;
 using Zalronia.Core.External;
 using FenbeNia.External.WebPortal;
-using FenbeNia.MailFunc;
 using Zalronia.Core.Modules.Trade;
 using FenbeNia.Messaging;
-using FenbeNia.Shared.Models.CommonModels;
 
 namespace FenbeNia
 {

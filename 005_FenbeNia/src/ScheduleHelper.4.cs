@@ -1,15 +1,10 @@
 using Zalronia.Core.External;
-using Zalronia.Core.HelperModels.WeighingEdit.Data;
 using Zalronia.DataBase;
-using Zalronia.Shared;
 using System;
 using System.Data.Linq;
 using System.Linq;
 using Zalronia.Core.Modules.Trade;
-using FenbeNia.Common.Helpers;
-using Zalronia.Core.Common;
 using FenbeNia.External.WebPortal;
-using Zalronia.Core.Common.Enum;
 
 namespace FenbeNia
 {

@@ -3,7 +3,6 @@ using System.Timers;
 using Zalronia.DataBase;
 using LanbeZo;
 using System.Web;
-using Zalronia.IO;
 using System.Data.Entity;
 
 namespace FenbeNia

@@ -14,7 +14,6 @@ namespace FenbeNia
 {
     public partial class ScheduleHelper
     {
-        private static readonly Func<ZalroniaDataContext, int, int, int, int?, Schedule> cq_findSchedule;
 
         // get
         public static Schedule GetSchedule(int id, ZalroniaDataContext dc)

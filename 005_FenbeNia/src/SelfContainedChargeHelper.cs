@@ -6,7 +6,6 @@ namespace FenbeNia
     using FenbeNia.Transactions;
     using Zalronia.Core;
     using Zalronia.DataBase;
-    using Zalronia.DataBase.Linq;
     using ZalroniaStoreDatabase;
 
     public class SelfContainedChargeHelper

@@ -9,7 +9,6 @@ using LanbeZo;
 using log4net;
 using FenbeNia.Models.Modules.Trade.Suspensions;
 using FenbeNia.Modules.Haz;
-using FenbeNia.Transactions.Display;
 
 
 namespace FenbeNia

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 namespace FenbeNia
 {
   using System.Linq;
-  using FenleBex.Common;
   using Zalronia.Core;
-  using Zalronia.Core.Interfaces;
   using Zalronia.Core.Transaction;
   using Zalronia.DataBase;
   using FenbeNia.Transactions; 

@@ -6,10 +6,8 @@ using System.Linq;
 using Zalronia.DataBase;
 using System.Drawing.Imaging;
 using Zalronia.Core;
-using Zalronia.Core.Helpers;
 using System.Web;
 using LanbeZo;
-using APICommon.v2;
 
 namespace FenbeNia
 {

@@ -4,7 +4,6 @@ namespace FenbeNia
     using System.Linq;
     using Zalronia.Core;
     using Zalronia.DataBase;
-    using Zalronia.DataBase.Linq;
 
     public class StartUpChecksHelper
     {

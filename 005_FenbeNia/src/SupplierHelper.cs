@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using Zalronia.DataBase;
-using FenbeNia.Geocoding;
 using Zalronia.Core;
 using System.Data;
 using System.Data.Linq;
 using System.Web;
 using FenbeNia.Messaging;
-using FenbeNia.MessagesHelpers;
 using IO.Swagger.Model;
 
 namespace FenbeNia

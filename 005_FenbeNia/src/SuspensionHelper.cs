@@ -4,7 +4,6 @@ using System.Linq;
 using Zalronia.DataBase;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
 using Zalronia.Core;
-using FenbeNia.LeapfrogInterface;
 using FenbeNia.Messaging;
 using FenbeNia.External;
 using FenbeNia.External.WebPortal;

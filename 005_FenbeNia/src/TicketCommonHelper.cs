@@ -1,4 +1,3 @@
-using FenbeNia.Address;
 using FenbeNia.Finance.Payment;
 using FenbeNia.Invoice;
 using FenbeNia.Transactions;

@@ -9,12 +9,9 @@ using System.Globalization;
 using System.Net;
 
 using Zalronia.Core;
-using Zalronia.Core.GlobalRes;
 using FenbeNia.Finance;
 using FenbeNia.Invoice;
 using FenbeNia.Modules.Trade;
-using FenbeNia.DataMassageing.Import.TradeDataImport;
-using FenbeNia.Mobile.BinCollection;
 
 namespace FenbeNia
 {

@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using Zalronia.DataBase;
 using Zalronia.Core;
 using System.Data.Linq;
-using Zalronia.Core.WebAPI;
 using FenbeNia.External;
 using FenbeNia.Messaging;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;

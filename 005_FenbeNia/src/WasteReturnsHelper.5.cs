@@ -7,7 +7,7 @@ using Zalronia.DataBase;
 
 namespace FenbeNia
 {
-    public class WasteReturnsHelper
+    public partial class WasteReturnsHelper
     {
         //Returns
         public class WRArea

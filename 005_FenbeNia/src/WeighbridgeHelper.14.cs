@@ -8,13 +8,9 @@ namespace FenbeNia
     using Zalronia.Core.Modules.Weighbridge;
     using Zalronia.DataBase;
     using ZalroniaStoreDatabase;
-    using Common.Prices;
     using Zalronia.Core;
     using System.Web;
     using FenbeNia.Transactions;
-    using Zalronia.Core.Modules.Library;
-    using FenbeNia.Codes;
-    using Common.Messaging;
     
     public partial class WeighbridgeHelper
     {

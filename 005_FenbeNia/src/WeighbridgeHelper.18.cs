@@ -623,17 +623,6 @@ namespace FenbeNia
             public string EstDispatchTime { get; set; }
         }
 
-        /// <summary>
-        /// Excedded is a plain flag. The two weights are nullable and may be absent even when the
-        /// flag is set.
-        /// </summary>
-        public class VehicleMaxWeightExcedd
-        {
-            public bool Excedded { get; set; }
-            public decimal? MaxWeight { get; set; }
-            public decimal? GrossWeight { get; set; }
-        }
-
         public class UpdateJobItemParams
         {
             public UpdateJobItemParams()

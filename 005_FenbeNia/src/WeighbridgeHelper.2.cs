@@ -9,15 +9,12 @@ using System.Web.UI.WebControls;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using Weighbridge = FenbeNia.Modules.Weighbridge;
-using FenbeNia.Finance.Credit;
 using FenbeNia.Finance;
 using FenbeNia.Finance.CreditControl;
 using System.Data.SqlClient;
 using FenbeNia.Lookups;
 using System.Data;
 using FenbeNia.Messaging;
-using FenbeNia.Modules.Orderbook.RMCJobs.RMCOrders;
-using FenbeNia.Modules.DataTransfer;
 using Zalronia.Core.Modules.Weighbridge;
 
 namespace FenbeNia
@@ -26,7 +23,7 @@ namespace FenbeNia
     /// Static helpers for saving weighbridge jobs and filling the carrier registration on the form;
     /// all data work goes through the passed data context.
     /// </summary>
-    public class WeighbridgeHelper
+    public partial class WeighbridgeHelper
     {
         #region Create Update Job
         /// <summary>

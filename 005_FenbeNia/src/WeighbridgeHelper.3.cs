@@ -1,4 +1,3 @@
-using Resources;
 using System;
 using System.Linq;
 using FenbeNia.Messaging;

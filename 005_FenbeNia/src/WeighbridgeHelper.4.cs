@@ -7,31 +7,14 @@ using System.IO;
 using System.Linq;
 using System.Net.Mail;
 using System.Web;
-using FenbeNia.Admin;
-using FenbeNia.Communications;
-using FenbeNia.Contracts;
-using FenbeNia.Details;
 using FenbeNia.External;
 using FenbeNia.Finance;
-using FenbeNia.Materials;
 using FenbeNia.Messaging;
-using FenbeNia.Messaging.ToWebAPI;
-using FenbeNia.Model;
 using FenbeNia.Modules.Weighbridge;
 using FenbeNia.Prices;
-using FenbeNia.Resources;
-using FenbeNia.VR;
-using FenbeNia.Vehicle;
-using FenbeNia.Weighbridge;
 using Zalronia.Core;
-using Zalronia.Core.Contracts.OperationManager;
-using Zalronia.Core.Extensions.VR;
-using Zalronia.Core.Messages;
 using Zalronia.Core.Modules.Weighbridge;
-using Zalronia.Core.VR;
 using Zalronia.DataBase;
-using LanbeZo.Model;
-using Zalronia.ToWeb;
 
 namespace FenbeNia
 {

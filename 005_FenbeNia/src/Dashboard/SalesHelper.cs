@@ -5,9 +5,6 @@ using System.Linq;
 using System.Runtime.InteropServices.ComTypes;
 using System.Security.Cryptography;
 using System.Web.UI.WebControls;
-using Zalronia.Core.DAO;
-using Zalronia.Core.DAO.Methods;
-using Zalronia.Core.DAO.Methods.Payments;
 using Zalronia.DataBase;
 
 namespace FenbeNia.Dashboard

@@ -1,13 +1,7 @@
 namespace FenbeNia.External
 {
-    using Core;
-    using DataBase;
-    using Core.Shortcuts;
+    using Zalronia.DataBase;
     using Messaging;
-    using Messaging.Shared;
-    using Messaging.ZalroniaLive;
-    using Messaging.ZalroniaLive.MaterialJobs;
-    using Shared;
     using System;
     using System.Linq;
     using static RoundHelper;

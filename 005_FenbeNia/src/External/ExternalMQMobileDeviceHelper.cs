@@ -9,7 +9,6 @@ using System.Web.Security;
 using Zalronia.DataBase;
 using Zalronia.Core;
 using static FenbeNia.RoundHelper;
-using Zalronia.Core.Shortcuts;
 
 namespace FenbeNia.External
 {

@@ -5,7 +5,6 @@ using FenbeNia.Messaging;
 using FenbeNia.Messaging.Shared;
 using FenbeNia.Messaging.ZalroniaLive;
 using FenbeNia.Messaging.ZalroniaLive.Skips;
-using FenbeNia.QuarriesHelpers;
 using Zalronia.Core;
 using Zalronia.DataBase;
 

@@ -3,8 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using FenbeNia.Cloud;
-using FenbeNia.Encode;
 using FenbeNia.Messaging;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
 using FenbeNia.Messaging.ZalroniaLive;

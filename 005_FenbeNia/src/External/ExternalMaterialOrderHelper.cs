@@ -1,5 +1,4 @@
 using FenbeNia.Messaging;
-using FenbeNia.Messaging.ZalroniaSite;
 using Zalronia.DataBase;
 
 namespace FenbeNia.External

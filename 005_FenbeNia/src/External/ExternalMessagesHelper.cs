@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Zalronia.DataBase;
-using FenbeNia.Models.External.ExternalMessages;
 using System.Linq.Expressions;
 
 namespace FenbeNia.External

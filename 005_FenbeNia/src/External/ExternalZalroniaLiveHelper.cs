@@ -2,15 +2,10 @@ using System.Data.Entity;
 using System;
 using System.Linq.Expressions;
 using System.Data.Linq;
-using Zalronia.Core.Utilities;
-using FenbeNia.Utilities;
 using Zalronia.DataBase;
 using FenbeNia.Messaging;
 using FenbeNia.Messaging.Shared;
-using FenbeNia.SharedConstants;
 using System.Data.SqlClient;
-using FenbeNia.Live;
-using FenbeNia.HelperClasses;
 
 
 

@@ -7,7 +7,6 @@ using Zalronia.Core;
 using Zalronia.Core.External;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
-using FenbeNia.QuarriesHelpers;
 
 namespace FenbeNia.External
 {

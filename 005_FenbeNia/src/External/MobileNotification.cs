@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Zalronia.Core;
 using Zalronia.Core.MobileNotifications;
-using FenbeNia.Messaging.Shared.RemoteNotice;
 
 namespace FenbeNia.External
 {

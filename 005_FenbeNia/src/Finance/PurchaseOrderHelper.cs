@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Zalronia.DataBase;
 using Zalronia.Core;
 using FenbeNia;
-using FenbeNia.Modules.Haulage;
 using System.Net.Mail;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls;

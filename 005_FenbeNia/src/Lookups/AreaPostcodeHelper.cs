@@ -8,10 +8,6 @@ using Newtonsoft.Json.Linq;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using FenbeNia;
-using FenbeNia.Framework;
-using Zalronia.WebServices;
-using ZalroniaDataBase;
-using Zalronia.DataBase.User;
 
 namespace FenbeNia.Lookups
 {

@@ -3,8 +3,6 @@ using System.Xml.XPath;
 
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.DataBase.User;
-using ZalroniaDataBase;
 
 namespace FenbeNia.Lookups
 {

@@ -1,10 +1,8 @@
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.DataBase.User;
 using System;
 using System.Linq;
 using System.Xml.XPath;
-using ZalroniaDataBase;
 
 namespace FenbeNia.Lookups
 {

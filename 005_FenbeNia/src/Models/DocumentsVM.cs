@@ -5,7 +5,6 @@ using System.Web.Mvc;
 using FenbeNia.Models.Modules;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using ZalroniaDataBase;
 
 namespace FenbeNia.Models
 {

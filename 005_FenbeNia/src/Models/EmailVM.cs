@@ -1,5 +1,5 @@
 using System.Web;
-using ZalroniaDataBase;
+using Zalronia.DataBase;
 
 namespace FenbeNia.Models
 {

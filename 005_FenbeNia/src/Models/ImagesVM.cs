@@ -1,7 +1,7 @@
 using System;
 using System.Web;
 using System.Web.Mvc;
-using ZalroniaDataBase;
+using Zalronia.DataBase;
 using FenbeNia;
 using Zalronia.Core;
 using FenbeNia.Models.Modules;

@@ -1,11 +1,7 @@
-using MessagingCommon.Interfaces;
-using MessagingCommon.Messages;
-using MessagingCommon.Messages.Response;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.UI.WebControls;
-using FenbeNia.Country;
 using FenbeNia.Lookups;
 using Zalronia.Core;
 using Zalronia.DataBase;

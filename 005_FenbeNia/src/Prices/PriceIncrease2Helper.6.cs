@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.Entity;
 using Zalronia.DataBase;
-using FenbeNia.Excel;
-using FenbeNia.Files;
 using FenbeNia.Lookups.Customers.Address;
 using FenbeNia.Lookups;
 

@@ -6,10 +6,7 @@ using System.Web.Mvc;
 using Zalronia.DataBase;
 using FenbeNia.Lookups;
 using FenbeNia.Lookups.Customers.Address;
-using ZalroniaCloud.Models.Prices;
-using ZalroniaDataBase;
 using System.Linq.Expressions;
-using Zalronia.Core.Entity;
 using Account = Zalronia.DataBase.Account;
 
 namespace FenbeNia.Prices

@@ -8,7 +8,6 @@ using System.Data.SqlClient;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Data.Linq.SqlClient;
-using Zalronia.Portal.ViewModels;
 using Zalronia.Core;
 
 namespace FenbeNia.Prices

@@ -1,18 +1,13 @@
 using Zalronia.Core.Modules.Trade;
 using Zalronia.DataBase;
-using Zalronia.DataBase.BaseHelper;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using FenbeNia.Lookups.Products;
-using FenbeNia.Accounting;
-using FenbeNia.Sales.TradeContract;
 using FenbeNia.Lookups;
-using FenbeNia.Lookups.Common;
 using FenbeNia.Lookups.Customers.Address;
 using FenbeNia.Prices;
-using FenbeNia.Lookups.Structure;
 
 namespace FenbeNia.Prices
 {

@@ -1,16 +1,9 @@
-using Zalronia.Core.DatabaseTables.Debtors;
-using Zalronia.Core.DatabaseTables.Finance;
-using Zalronia.Core.DatabaseTables.Plant;
 using System;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using Zalronia.Core.Filtering;
 using Zalronia.DataBase;
-using Zalronia.Core.DatabaseTables.Waste;
 using Zalronia.Core;
-using Zalronia.Core.DatabaseTables.Products;
-using Zalronia.Core.DatabaseTables.Transport;
 
 namespace FenbeNia.Prices
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FenbeNia.External.WebPortal;
-using FenbeNia.Geocoding;
 using Zalronia.DataBase;
 
 namespace FenbeNia.Quotes

@@ -2,21 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zalronia.DataBase;
-using FenbeNia.Haz;
-using FenbeNia.Haz.Acceptance;
-using FenbeNia.Haz.Disposal;
 using ZalroniaStoreDatabase;
-using FenbeNia.Modules.Quotes;
-using FenbeNia.Geocoding;
 using Zalronia.Core;
 using System.Linq.Expressions;
-using Zalronia.Core.Sorting;
 using FenbeNia.Modules.Haz;
-using FenbeNia.External.MessagingService;
 using FenbeNia.External.WebPortal;
-using FenbeNia.Modules.Timber;
-using FenbeNia.Modules.Equipment.Utilities;
-using Zalronia.Core.codes;
 
 namespace FenbeNia.Quotes
 {

@@ -1,4 +1,3 @@
-using FenbeNia.Jobs;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using System;

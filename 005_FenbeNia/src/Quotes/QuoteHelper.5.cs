@@ -5,7 +5,6 @@ namespace FenbeNia.Quotes
     using System.Data.Linq;
     using System.Linq;
     using FenbeNia;
-    using FenbeNia.Cache;
     using FenbeNia.Prices;
     using Zalronia.Core;
     using Zalronia.DataBase;

@@ -5,18 +5,14 @@ using System.Data.Linq;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Resources;
-using FenbeNia.Accounts;
 using FenbeNia.CRM.Events;
 using FenbeNia.Customers;
 using FenbeNia.Invoice;
-using FenbeNia.Items;
 using FenbeNia.Lookups;
 using FenbeNia.Lookups.Customers.Address;
 using FenbeNia.Quotes;
-using FenbeNia.ScheduleManage;
 using Zalronia.Core;
 using Zalronia.Core.CRM;
-using Zalronia.Core.Extensions;
 using Zalronia.DataBase;
 
 namespace FenbeNia.Quotes

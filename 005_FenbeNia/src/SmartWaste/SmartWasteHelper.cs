@@ -17,9 +17,7 @@ using ZalroniaStoreDatabase;
 
 using FenbeNia.Models.Lookups.SmartWaste;
 using FenbeNia.External.WebPortal;
-using FenbeNia.SwaggerModels;
 using FenbeNia.External.SmartWaste;
-using FenbeNia.Encryption;
 
 using IO.Swagger.Model;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FenbeNia.ExtensionMethods;
 using FenbeNia.External.SmartWaste;
 using FenbeNia.Lookups.Products;
 using Zalronia.DataBase;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Data.SqlTypes;
 using System.Linq;
 using System.Web;
-using FenbeNia.Model;
 using Zalronia.Core;
 using Zalronia.Core.Modules.Skip;
 using Zalronia.Core.Solderia;
@@ -13,14 +12,12 @@ using Zalronia.DataBase;
 using FenbeNia.Lookups;
 using FenbeNia.Modules.Skips;
 using FenbeNia.External.Solderia;
-using FenbeNia.Model.Provider;
 using RenbeTix;
 using ZalroniaStoreDatabase;
 using System.Data.Linq.SqlClient;
 using FenbeNia.Models.Modules;
 using System.Text.RegularExpressions;
 using System.Text;
-using FenbeNia.External.Returnable;
 using FenbeNia.Prices;
 
 namespace FenbeNia.Solderia

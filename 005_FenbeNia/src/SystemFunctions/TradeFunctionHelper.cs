@@ -4,12 +4,7 @@ using System;
 using System.Linq;
 using System.Web;
 using System.Text;
-using FenbeNia.CheckMissedRoundsFunctions;
-using FenbeNia.CollectionRounds;
 using FenbeNia.Messaging;
-using FenbeNia.Schedules;
-using FenbeNia.Trade;
-using FenbeNia.ExtensionMethods;
 
 namespace FenbeNia.SystemFunctions
 {

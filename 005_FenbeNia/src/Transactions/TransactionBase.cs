@@ -6,19 +6,15 @@ using System.Web.UI.WebControls;
 using FenbeNia;
 using FenbeNia.Lookups.Products;
 using Zalronia.Core;
-using Zalronia.Core.Sms;
 using Zalronia.DataBase;
 using SortDirection = Zalronia.Core.SortDirection;
 using System.Security.Cryptography;
 using System.Web.Security;
 using Zalronia.Core.Transaction;
-using Zalronia.Core.Scheduling;
-using Zalronia.Core.Weighbridge;
 using RecyclingCategory = Zalronia.Core.RecyclingCategory;
 using RecyclingSubcategory = Zalronia.Core.RecyclingSubcategory;
 
 using System.Data.Linq;
-using FenbeNia.Sorting;
 using System.Net.Mail;
 
 namespace FenbeNia.Transactions

@@ -1,17 +1,4 @@
-using ZalroNiaProcurement;
-using ZalroNiaProcurement.Common.Report;
-using ZalroNiaProcurement.DataBase.Common;
-using Zalronia.Core.Extensions;
-using ZalroNiaProcurement.DataBase;
-using ZalroNiaProcurement.DataBase.RoutePlanner;
-using ZalroNiaProcurement.Security;
-using Zalronia.Core.Statics;
-using Zalronia.Core.Utilities;
 using FenbeNia;
-using Zalronia.Core.Types;
-using Zalronia.Core.Data;
-using Zalronia.Core.Common.Options;
-using Zalronia.Core.Models;
 
 namespace FenbeNia.Transactions
 {

@@ -3,17 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using FenbeNia.Mappers;
 using FenbeNia.Models;
-using FenbeNia.Models.Modules.Skips;
-using FenbeNia.Modules.Invoices;
-using FenbeNia.Helpers;
 using ZalroniaStoreDatabase;
 using DT = System.DateTime;
 using Utils = Zalronia.Core.Utilities;
 using FenbeNia.Modules.Skips;
-using FenbeNia.Models.Modules.Transactions;
-using FenbeNia.Models.Modules.Invoices;
 using FenbeNia.Lookups;
 using FenbeNia.Modules.Haz;
 

@@ -2,7 +2,6 @@ using System;
 using Zalronia.DataBase;
 using DT = System.DateTime;
 using FenbeNia.Modules.RMC;
-using FenbeNia.Mappers;
 using System.Data.Linq.SqlClient;
 using Newtonsoft.Json;
 using Zalronia.Core.Modules.RMC;

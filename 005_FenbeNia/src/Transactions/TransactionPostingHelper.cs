@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Web;
 using System.Xml.Serialization;
-using FenbeNia.Models.Transactions.TransactionPosting;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using FenbeNia.Transactions.TransactionPosting;

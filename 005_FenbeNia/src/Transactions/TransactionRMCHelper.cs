@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FenbeNia.Account;
 using FenbeNia.Finance;
 using FenbeNia.Finance.Payment;
 using FenbeNia.Lookups;
 using FenbeNia.Prices;
-using FenbeNia.RMC;
-using FenbeNia.Weighbridge;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using Zalronia.Core.Transaction;

@@ -4,18 +4,8 @@ using System.Linq;
 using Zalronia.DataBase;
 using Zalronia.Core;
 using FenbeNia.Lookups;
-using Zalronia.Core.Logging;
-using Zalronia.Core.Messaging;
-using Zalronia.Core.Messaging.Enums;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
-using FenbeNia.PortalParameters;
-using Zalronia.Core.Finance;
-using Zalronia.Core.Standing;
-using FenbeNia.Transactions.Interface;
-using FenbeNia.Services;
-using Zalronia.Communications.Common.Entities;
-using Zalronia.Communications.Common.Entities.Enums;
 
 
 namespace FenbeNia.Transactions

@@ -7,11 +7,9 @@ using Zalronia.Core;
 
 using System.Web;
 using ZalroniaStoreDatabase;
-using Zalronia.Core.Logs;
 using System.Data.Linq.SqlClient;
 using System.Data.Linq;
 using FenbeNia.Finance.Payment;
-using Zalronia.Core.Dates;
 using FenbeNia.Modules.Skips;
 using System.Data;
 using FenbeNia.External.WebPortal;

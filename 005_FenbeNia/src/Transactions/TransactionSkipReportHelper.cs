@@ -7,22 +7,17 @@ using System.Data;
 using System.Data.Objects.SqlClient;
 using Zalronia.Core;
 using Zalronia.Core.ExtensionMethods;
-using FenbeNia.Client.Helpers;
-using FenbeNia.Client.Helpers.Shared;
 using FenbeNia;
 using FenbeNia;
 using System.Web.Hosting;
 using OfficeOpenXml;
 using OfficeOpenXml.Style;
-using FenbeNia.Client.Helpers;
 using System.Drawing;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.IO.Compression;
-using MessagingCommon;
 using Zalronia.DataBase;
 using System.Security.Cryptography.X509Certificates;
-using FenbeNia.Client.Helpers.Shared;
 using FenbeNia.Modules.Trade;
 
 namespace FenbeNia.Transactions

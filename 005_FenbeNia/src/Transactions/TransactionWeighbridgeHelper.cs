@@ -1,6 +1,5 @@
 using FenbeNia.Modules.Weighbridge;
 using FenbeNia.Prices;
-using FenbeNia.TransactionV2;
 using FenbeNia.Lookups;
 using Zalronia.Core;
 using System;

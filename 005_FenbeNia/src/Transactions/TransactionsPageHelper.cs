@@ -12,9 +12,7 @@ using Zalronia.Core.Invoice;
 using FenbeNia.Invoice;
 using System.Net.NetworkInformation;
 using System.Web.UI.WebControls;
-using FenbeNia.Extensions;
 using ZalroniaStoreDatabase;
-using FenbeNia.SelfContainedCharging;
 
 namespace FenbeNia.Transactions
 {

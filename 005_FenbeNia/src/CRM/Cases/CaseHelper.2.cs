@@ -6,10 +6,8 @@ using System.Net.Mail;
 using Zalronia.Core;
 using System.Web;
 using System.Web.Security;
-using FenbeNia.MapiExcelExport;
 using Zalronia.DataBase;
 using FenbeNia.CRM.Events;
-using FenbeNia.PortalShared;
 using ZalroniaStoreDatabase;
 
 namespace FenbeNia.CRM.Cases

@@ -6,9 +6,7 @@ using FenbeNia.CRM.Cases;
 using FenbeNia.CRM.Events;
 using Zalronia.Core;
 using Zalronia.Core.CRM;
-using Zalronia.Core.CRM.Case;
 using Zalronia.DataBase;
-using Zalronia.Core.Communication.Requests;
 
 
 namespace FenbeNia.CRM.Cases

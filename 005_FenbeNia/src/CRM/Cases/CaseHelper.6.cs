@@ -9,8 +9,6 @@ using CsvHelper;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System.Data.SqlClient;
-using Zalronia.Core.CRM.Case;
-using FenbeNia.CRM.Documents;
 
 namespace FenbeNia.CRM.Cases
 {

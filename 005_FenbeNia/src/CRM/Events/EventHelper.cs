@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zalronia.DataBase;
-using Zalronia.Core.CRM.Events;
 using System.Web.Security;
 using System.Data.Linq.SqlClient;
 using Zalronia.Core;
-using Zalronia.Core.CRM.Case;
 
 namespace FenbeNia.CRM.Events
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using FenbeNia.Finance.Posting;
 using FenbeNia.Invoice;
-using Zalronia.Core.Finance;
 using Zalronia.DataBase;
 using LanbeZo;
 

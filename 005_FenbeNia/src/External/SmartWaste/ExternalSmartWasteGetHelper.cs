@@ -3,12 +3,8 @@ using System.Data.Linq;
 using System.ServiceModel;
 using System.Xml;
 using System.Xml.Serialization;
-using FenbeNia.Constants;
 using FenbeNia.External;
 using FenbeNia.Messaging;
-using FenbeNia.Services.ApiHelpers;
-using Zalronia.Core.Common.Utils;
-using Zalronia.Core.DataAccess.Models;
 using Zalronia.Core.SmartWaste;
 
 namespace FenbeNia.External.SmartWaste{

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
-using FenbeNia.Encryption;
 using FenbeNia.SmartWaste;
 using Zalronia.Core;
 using Zalronia.Core.SmartWaste;

@@ -1,4 +1,3 @@
-using HttpPost;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

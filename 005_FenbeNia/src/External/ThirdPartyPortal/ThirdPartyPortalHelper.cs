@@ -8,7 +8,6 @@ using ZalroniaStoreDatabase;
 using Zalronia.Core.Modules.Skip;
 using Zalronia.Core;
 using Zalronia.Core.External.ThirdPartyPortal;
-using FenbeNia.Settings.Objects;
 using SkipOrder = FenbeNia.Models.External.ThirdPartyPortal.SkipOrder;
 using SkipJob = FenbeNia.Models.External.ThirdPartyPortal.SkipJob;
 using Type = Zalronia.Core.External.ThirdPartyPortal.Type;

@@ -8,7 +8,6 @@ namespace FenbeNia.External.WebPortal
     using FenbeNia.External;
     using Zalronia.Core;
     using Zalronia.Core.External;
-    using Zalronia.Core.External.WebPortal;
 
     public partial class WebPortalHelper : ExternalBase
     {

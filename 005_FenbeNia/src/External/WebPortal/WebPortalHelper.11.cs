@@ -1,13 +1,10 @@
 using System;
 using System.Linq;
 using Zalronia.Core.External;
-using Zalronia.Portal.Security;
-using Zalronia.Data;
 using System.Data.Entity;
 using System.Data;
 using Zalronia.DataBase;
 using Zalronia.Core;
-using Zalronia.Core.loadingbydoor;
 using System.Web;
 
 namespace FenbeNia.External.WebPortal

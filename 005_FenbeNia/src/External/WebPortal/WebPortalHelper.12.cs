@@ -1,10 +1,7 @@
 using System;
-using Zalronia.Config;
 using Zalronia.Core.External;
 using Zalronia.DataBase;
 using System.Linq;
-using FenbeNia.Encryption;
-using Zalronia.Core.Generic;
 using ZalroniaStoreDatabase;
 
 namespace FenbeNia.External.WebPortal

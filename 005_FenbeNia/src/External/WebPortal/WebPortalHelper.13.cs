@@ -1,5 +1,3 @@
-using FenbeNia.Installation.DataUpgrades;
-using FenbeNia.Portal.Helpers;
 using FenbeNia.Quotes;
 using FenbeNia.Lookups;
 using Zalronia.Core;
@@ -11,7 +9,6 @@ using System.Collections.Generic;
 using System.Data.Linq.SqlClient;
 using System.Linq;
 using System.Data.Objects.SqlClient;
-using Zalronia.PaymentProviders;
 
 namespace FenbeNia.External.WebPortal
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using FenbeNia.Encryption;
 using Zalronia.DataBase;
 using LanbeZo;
 using ZalroniaStoreDatabase;

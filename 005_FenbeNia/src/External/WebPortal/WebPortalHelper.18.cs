@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zalronia.DataBase;
 using FenbeNia.Lookups;
-using FenbeNia.Objects.WebPortal;
 using ZalroniaStoreDatabase;
-using Zalronia.Core.Service;
-using FenbeNia.Address;
-using Zalronia.Core.Service.WebPortal;
-using Zalronia.Core.Service.Models;
 using Newtonsoft.Json;
 
 namespace FenbeNia.External.WebPortal

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using Zalronia.DataBase;
 using Zalronia.Core;
-using Zalronia.Shared;
 
 namespace FenbeNia.External.WebPortal
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using FenbeNia.EntityExtensions;
 using FenbeNia.Prices;
 using Zalronia.Core.External;
 using Zalronia.DataBase;

@@ -5,9 +5,6 @@ using FenbeNia.Messaging;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using LanbeZo;
-using FenbeNia.Helpers.methods;
-using LanbeZo.Objects;
-using FenbeNia.utilities;
 
 namespace FenbeNia.External.WebPortal
 {

@@ -2,35 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using IO.Swagger.Model;
-using MessagingCommon;
-using FenbeNia.Services;
 using Zalronia.Core;
 using Zalronia.Core.External;
 using Zalronia.DataBase;
 using FenbeNia.ZalroniaWebPortalService;
 using RenbeTix;
 using ZalroniaStoreDatabase;
-using Zalronia.Core.WeighBridge;
 using LanbeZo;
 using System.ServiceModel;
 using System.Net.Http;
-using LanbeZo.Enums;
 
 namespace FenbeNia.External.WebPortal
 {
     public partial class WebPortalHelper : ExternalBase
     {
-
-        public class UsersWithIssuesReturn
-        {
-            public UsersWithIssuesReturn()
-            {
-                Users = new List<UserIssues>();
-            }
-
-            public string Message { get; set; }
-            public List<UserIssues> Users { get; set; }
-        }
 
 
 

@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZalroniaStoreDatabase;
-using Zalronia.Core.BusinessLogicHelpers;
 using Zalronia.Core.External;
-using Zalronia.Core.DataPassingObjects;
 using LanbeZo;
 
 namespace FenbeNia.External.WebPortal {

@@ -3,17 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using FenbeNia.External;
 using FenbeNia.External;
-using FenbeNia.External.Team;
 using Zalronia.Core.External;
 using Zalronia.DataBase;
-using ReferenceData;
-using Zalronia.External.WebPortal;
-using FenbeNia.Mobile;
 using ZalroniaStoreDatabase;
-using FenbeNia.External.CashCustomer;
-using FenbeNia.External.Xero;
-using Zalronia.Communication.Services.Common;
-using FenbeNia.Common;
 using LanbeZo;
 
 namespace FenbeNia.External.WebPortal

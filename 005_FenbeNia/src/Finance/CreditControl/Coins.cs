@@ -10,9 +10,7 @@ using Xero.Api.Infrastructure.RateLimiter;
 using Zalronia.DataBase;
 using Zalronia.Core.Invoice;
 using FenbeNia.Transactions;
-using FenbeNia.Accounts;
 
-using Zalronia.Core.Finance;
 
 namespace FenbeNia.Finance.CreditControl
 {

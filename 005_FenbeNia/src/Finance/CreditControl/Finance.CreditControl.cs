@@ -4,10 +4,6 @@ using Zalronia.DataBase;
 using Zalronia.Core;
 
 using CompanyHelper = ZalroNia.CompanyHelper;
-using FenbeNia.Finance.General;
-using Zalronia.Core.Licensing;
-using Zalronia.Core.Common;
-using Zalronia.Core.Common.WebserviceTicket;
 using FenbeNia.Messaging;
 
 namespace FenbeNia.Finance.CreditControl

@@ -11,7 +11,6 @@ using System.Xml.Serialization;
 
 using Zalronia.DataBase;
 using FenbeNia;
-using Zalronia.Debug;
 using System.Net.Mail;
 using System.Web.Security;
 using System.Web.SessionState;
@@ -20,10 +19,7 @@ using System.Web.UI.WebControls;
 
 using log4net;
 
-using FenbeNia.Controls;
-using ZalroniaPortal.Controllers;
 using System.Transactions;
-using FenbeNia.Finance.Global;
 using FenbeNia;
 
 

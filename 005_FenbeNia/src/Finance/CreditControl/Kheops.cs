@@ -10,9 +10,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
 using Zalronia.Core;
-using Zalronia.Xero.Entities;
 using Zalronia.DataBase;
-using FenbeNia.DataProcessing.CsvConfigs;
 
 namespace FenbeNia.Finance.CreditControl
 {

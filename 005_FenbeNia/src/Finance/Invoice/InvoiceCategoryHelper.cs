@@ -3,7 +3,7 @@ namespace FenbeNia.Finance.Invoice
     using System.Linq;
     using System.Web;
 
-    using DataBase;
+    using Zalronia.DataBase;
 
     public class InvoiceCategoryHelper
     {

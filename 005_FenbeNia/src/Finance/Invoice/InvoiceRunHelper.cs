@@ -7,35 +7,13 @@ namespace FenbeNia.Finance.Invoice
     using System.Linq.Expressions;
     using System.Web.Configuration;
     using System.Web.Hosting;
-    using FenbeNia.Customers.AddressHolder;
-    using FenbeNia.Customers.Users;
-    using FenbeNia.Finance.Block;
-    using FenbeNia.Finance.Company;
-    using FenbeNia.Finance.eInvoice;
     using FenbeNia.Finance.Invoice;
-    using FenbeNia.Finance.Invoice.InvoiceServices;
     using FenbeNia.Finance.Payment;
-    using FenbeNia.Finance.PostCode.Arrears;
-    using FenbeNia.Finance.Tax;
-    using FenbeNia.Finance.Template;
-    using FenbeNia.Finance.Xero;
-    using FenbeNia.Finance.Xero.Sapphire;
-    using FenbeNia.Helpers;
     using FenbeNia.Invoice;
     using FenbeNia.Lookups;
     using FenbeNia.Lookups.Customers.Account;
-    using FenbeNia.Lookups.Customers.AccountInstruction;
     using FenbeNia.Lookups.Customers.Address;
-    using FenbeNia.Messaging.Email;
-    using FenbeNia.Portal.Customer.Account;
-    using FenbeNia.Portal.ServiceDelivery.Skip.Report;
-    using FenbeNia.Sap.Export;
-    using FenbeNia.Shared;
-    using FenbeNia.SortableTable.SortableReports;
     using FenbeNia.Transactions;
-    using FenbeNia.Transactions.CreditNotes;
-    using Zalronia.Core.Entities;
-    using Zalronia.Core.SortableReport;
     using Zalronia.DataBase;
 
     /// <summary>

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Zalronia.DataBase;
 using Zalronia.Core;
-using FenbeNia.Encryption;
 using System.Text.RegularExpressions;
 
 namespace FenbeNia.Finance.Payment

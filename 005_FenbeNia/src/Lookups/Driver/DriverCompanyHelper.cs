@@ -4,7 +4,7 @@ using System.Linq;
 using System.Web;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.StoreDatabase;
+using ZalroniaStoreDatabase;
 using static FenbeNia.Lookups.Customers.CompanyHelper;
 using static FenbeNia.Lookups.Customers.Address.HaulierOperatorHelper;
 using static FenbeNia.LogHelper;

@@ -2,7 +2,7 @@ using System;
 using System.Web;
 using FenbeNia.Models.Modules;
 using Zalronia.Core;
-using ZalroniaDataBase;
+using Zalronia.DataBase;
 
 namespace FenbeNia.Models.Email
 {

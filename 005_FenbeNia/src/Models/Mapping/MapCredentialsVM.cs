@@ -1,10 +1,8 @@
 using System;
 using System.Web;
 using System.Web.Mvc;
-using ZalroniaDataBase;
+using Zalronia.DataBase;
 using FenbeNia;
-using FenbeNia.Resources;
-using FenbeNia.Helpers;
 
 namespace FenbeNia.Models.Mapping
 {

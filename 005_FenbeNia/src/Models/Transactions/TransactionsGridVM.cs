@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using System.Data.Linq;
 using System.Data.SqlTypes;
-using FenbeNia.Helpers;
 using Zalronia.DataBase;
 using PagedList;
 

@@ -6,7 +6,6 @@ using Zalronia.DataBase;
 using PagedList;
 using FenbeNia;
 using FenbeNia.Transactions;
-using FenbeNia.Transactions.Display;
 using FenbeNia.Models.Transactions;
 
 namespace FenbeNia.Models.Transactions {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Web;
 using Zalronia.DataBase;
-using FenbeNia.Modules.TradeContract;
 using Zalronia.Core;
 
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zalronia.DataBase;
 using Zalronia.Core;
-using FenbeNia.Resources;
 using FenbeNia.Transactions;
 using ZalroniaStoreDatabase;
 

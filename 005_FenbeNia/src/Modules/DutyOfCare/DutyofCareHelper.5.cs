@@ -1,8 +1,4 @@
-using FenbeNia.Functions;
-using FenbeNia.Structure;
 using Zalronia.DataBase;
-using Zalronia.Database.Enums;
-using Zalronia.Framework;
 using System;
 using System.Collections.Generic;
 using System.Linq;

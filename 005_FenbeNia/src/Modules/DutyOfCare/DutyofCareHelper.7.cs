@@ -3,14 +3,11 @@ using Microsoft.Reporting.WebForms;
 using PagedList;
 using Zalronia.DataBase;
 using Zalronia.Core;
-using Zalronia.PortalShared;
 using System;
 using System.Data.Linq;
 using System.Data.SqlTypes;
 using System.Linq;
 using System.Web;
-using Zalronia.Core.Messaging;
-using Zalronia.DataBase.Repositories;
 using System.Text;
 
 namespace FenbeNia.Modules.DutyOfCare

@@ -12,9 +12,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Linq.Expressions;
-using FenbeNia.Modules.Import;
 using Zalronia.DataBase;
-using Zalronia.DataBase.Enums;
 
 namespace FenbeNia.Modules.DutyOfCare
 {

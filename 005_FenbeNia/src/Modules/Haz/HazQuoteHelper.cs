@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FenbeNia.Models.Modules.Haz;
-using FenbeNia.Modules.Billing;
 using System.Web.Mvc;
 
 namespace FenbeNia.Modules.Haz

@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.Mvc;
 using Zalronia.DataBase;
-using Zalronia.Core.Quartz;
 
 
 namespace FenbeNia.Modules.Haz

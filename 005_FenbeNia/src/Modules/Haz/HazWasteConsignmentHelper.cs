@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Web.Mvc;
 using System.ComponentModel.DataAnnotations;
 using Zalronia.DataBase;
-using Zalronia.Core.Quartz;
 using System.Linq;
 using System.Net.Mail;
 

@@ -1,7 +1,6 @@
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Zalronia.DataBase;
-using FenbeNia.Categories;
 
 
 namespace FenbeNia.Modules.Haz

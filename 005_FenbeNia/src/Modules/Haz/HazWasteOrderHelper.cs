@@ -1,11 +1,7 @@
 #region Includes
-using MessagingCommon.Consumption;
-using MessagingCommon.Publication;
-using FenbeNia.Mail;
 using CsvHelper;
 using Zalronia.DataBase;
 using FenbeNia.Models;
-using Zalronia.Resources;
 using System.Linq.Expressions;
 using Zalronia.Core;
 using ZalroniaStoreDatabase;
@@ -15,9 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Web;
 using System.Web.Configuration;
-using FenbeNia.Models.Datatypes;
 using FenbeNia;
-using FenbeNia.Models.Modules.BookingIn;
 #endregion
 
 namespace FenbeNia.Modules.Haz

@@ -12,7 +12,6 @@ using Zalronia.Core.Modules.RMC;
 using Zalronia.Core.Modules;
 using FenbeNia.Models.Modules;
 using FenbeNia.Models.Modules.RMC;
-using FenbeNia.Geocoding;
 using FenbeNia.Prices;
 using FenbeNia.Messaging;
 using FenbeNia.Lookups;

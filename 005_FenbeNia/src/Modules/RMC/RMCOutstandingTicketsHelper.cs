@@ -8,33 +8,18 @@ using log4net;
 
 using LumenWorks.Framework.IO.Csv;
 
-using FenbeNia.Maintenance.Vehicle.Drivers;
-using FenbeNia.Modules.RMC.RMCOrders;
-using FenbeNia.Modules.Scheduler.VehicleSchedules;
 using FenbeNia.Modules.Weighbridge;
-using FenbeNia.Store.Images;
-using FenbeNia.Store.Images.TicketImages;
 
 using Zalronia.Core;
 using Zalronia.Core.Modules.RMC;
-using Zalronia.Core.Modules.Scheduler;
 using Zalronia.Core.Modules.Weighbridge;
 using System.Data.SqlClient;
 using System.Data.Linq.SqlClient;
 using ZalroniaStoreDatabase;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using Zalronia.Core.Machines.Plant;
 using FenbeNia.Modules.RMC.BatchPlants;
-using FenbeNia.Product.UnitOfSales;
-using FenbeNia.Product.UnitsOfMeasurement;
-using Zalronia.Core.Modules.RMC.Cvn;
-using Zalronia.Core.Modules.RMC.Cvn.Modules;
-using FenbeNia.Tickets.QueryCodes;
-using FenbeNia.Modules.RMC.Jobs;
-using Zalronia.Core.Modules.Tickets;
 using FenbeNia.Finance.Payment;
-using FenbeNia.Store.Garage;
 using FenbeNia;
 using FenbeNia.Models;
 using FenbeNia.Models.Modules.RMC;

@@ -5,12 +5,9 @@ using ZalroniaStoreDatabase;
 using System.Web;
 using Zalronia.Core.Modules.Skip;
 using Zalronia.DataBase;
-using FenbeNia.Lookups.Modules.Customers;
 using FenbeNia.Modules.Haz;
 using FenbeNia.Models.Modules.Haz;
-using FenbeNia.Generic;
 using Zalronia.Core;
-using FenbeNia.Models.Modules.Skip;
 
 namespace FenbeNia.Modules.Skips
 {

@@ -7,8 +7,6 @@ using ZalroniaStoreDatabase;
 using FenbeNia.Modules.Skips;
 using FenbeNia.Models.Modules.Haz;
 using FenbeNia.Lookups.Products;
-using FenbeNia.Generic;
-using Zalronia.DataBase.cQ;
 using FenbeNia.Prices;
 using Zalronia.Core;
 

@@ -1,5 +1,4 @@
 using System;
-using FenbeNia.Models.Modules.PrintHazards;
 using Zalronia.Core;
 using Zalronia.Core.Modules;
 using Zalronia.DataBase;

@@ -1,4 +1,3 @@
-using Zalronia.Core.API;
 using Zalronia.Core;
 using Zalronia.DataBase;
 

@@ -1,7 +1,6 @@
 using iTextSharp.text;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.DataBase.Enum;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,7 +5,6 @@ using System.Web;
 using System.Data.SqlClient;
 
 using Zalronia.DataBase;
-using FenbeNia.Core;
 using Zalronia.Core;
 using RenbeTix;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using FenbeNia.Finance;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.PortalShared.Modules.Image;
 using ZalroniaStoreDatabase;
 using Image = System.Drawing.Image;
 

@@ -7,12 +7,10 @@ using System.Data.Odbc;
 using System.IO;
 using Zalronia.DataBase;
 using Zalronia.Core;
-using Zalronia.Web.Control;
 using ZalroniaStoreDatabase;
 using FenbeNia.Messaging;
 using System.Net.Mail;
 using Zalronia.Core.Modules.Weighbridge;
-using FenbeNia.Messaging.Model;
 
 namespace FenbeNia.Modules.Weighbridge
 {

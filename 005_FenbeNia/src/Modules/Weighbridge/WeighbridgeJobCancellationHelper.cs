@@ -1,17 +1,11 @@
 using System;
 using System.Linq;
 using System.Text;
-using ZalroniaMessaging;
-using AveryCommon;
-using BatchPlantCommon;
 using FenbeNia.External.WebPortal;
 using FenbeNia.Messaging;
-using ZalroniaMessagingCommon;
-using LanbeZo.DataTransferObjects;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
-using LanbeZo.MessagingEntities;
 
 namespace FenbeNia.Modules.Weighbridge {
     /// <summary>

@@ -6,12 +6,9 @@ using System.Linq;
 using ZalroniaStoreDatabase;
 using FenbeNia.Lookups;
 using FenbeNia.Prices;
-using Zalronia.Core.Modules.Logistics.LoadingAssignmentSystem;
 using FenbeNia.External;
 using FenbeNia.Messaging;
-using FenbeNia.Logging;
 using Zalronia.Core;
-using FenbeNia.KExpress;
 using WeighbridgeCore = Zalronia.Core.Modules.Weighbridge;
 
 namespace FenbeNia.Modules.Weighbridge

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Web;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.GlobalResources.Resources.Shared;
-using Zalronia.Resources;
 using static Zalronia.Core.Transaction;
 
 namespace FenbeNia.Transactions.Reports

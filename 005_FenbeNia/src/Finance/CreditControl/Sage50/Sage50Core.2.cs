@@ -2,14 +2,8 @@ using System.Reflection;
 
 namespace FenbeNia.Finance.CreditControl.Sage50
 {
-    public class Sage50Core
+    public partial class Sage50Core
     {
-        public static string LocalPath = "";
-        public static string Username = "";
-        public static string Password = "";
-        public static string SDORegisterSerial = "";
-        public static string SDORegisterKey = "";
-        
         public static object Add (object oObject)
         {
             // Calls a public "Add" method on the object by name through reflection, so any object

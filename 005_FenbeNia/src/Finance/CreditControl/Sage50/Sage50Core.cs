@@ -8,7 +8,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
     /// Process-wide connection settings; SetConnectionDetails overwrites them before each ledger
     /// call.
     /// </summary>
-    public class Sage50Core
+    public partial class Sage50Core
     {
 
 

@@ -2,10 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
-using Zalronia.Core.Common.Models;
-using Zalronia.E_Mail_Services;
-using Zalronia.Model.Enums;
-using Zalronia.Model.Object;
 
 namespace FenbeNia.Finance.CreditControl.Sage50
 {

@@ -8,9 +8,6 @@ using System.Web;
 using FenbeNia.Finance.Payment;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.Portal.MVCApp.App_Code;
-using Zalronia.Portal.MVCApp.Models;
-using Zalronia.WS;
 using SageDataObject180;
 
 namespace FenbeNia.Finance.CreditControl.Sage50

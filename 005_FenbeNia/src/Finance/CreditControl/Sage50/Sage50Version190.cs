@@ -4,7 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.StoreDataBase;
+using ZalroniaStoreDatabase;
 using FenbeNia.Finance.Payment;
 
 namespace FenbeNia.Finance.CreditControl.Sage50

@@ -2,7 +2,6 @@ using IO.Swagger.Model;
 using System.Collections.Generic;
 using System.Linq;
 using Zalronia.DataBase;
-using ZalroniaDataBase;
 using System;
 using System.Data.Linq;
 using RenbeTix;

@@ -4,7 +4,6 @@ using System.Linq;
 using FenbeNia.Finance.Payment;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using FenbeNia.Finance.Helpers;
 
 namespace FenbeNia.Finance.CreditControl.Sage50
 {

@@ -1,7 +1,6 @@
 using FenbeNia.Finance.Payment;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.StoreShared;
 
 using System;
 using System.Linq;

@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using static FenbeNia.Finance.Sage50;
 using SageDataObject220;
-using FenbeNia.Schedulers;
 using Zalronia.DataBase;
 
 namespace FenbeNia.Finance.CreditControl.Sage50

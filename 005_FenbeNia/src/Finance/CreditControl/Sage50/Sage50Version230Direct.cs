@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using SageDataObject230;
-using FenbeNia.Classes;
 using Zalronia.DataBase;
 using System.Data.SqlClient;
 using System.IO.Compression;

@@ -1,6 +1,6 @@
 using System;
 using FenbeNia.Finance.Posting;
-using ZalroniaDataBase;
+using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
 
 namespace FenbeNia.Finance.Posting.CustomExternal

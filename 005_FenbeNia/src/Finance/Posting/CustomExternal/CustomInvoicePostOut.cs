@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Xml.XPath;
-using FenbeNia.Finance.Posting.CustomedRDR;
-using FenbeNia.Finance.Posting.Custom;
 namespace FenbeNia.Finance.Posting.CustomExternal
 {
     /// <summary>

@@ -7,8 +7,6 @@ using System.Xml.XPath;
 using System.Reflection;
 
 using Zalronia.DataBase;
-using FenbeNia.Finance.Posting.CustomedRDR;
-using FenbeNia.Finance.Posting.Custom;
 namespace FenbeNia.Finance.Posting.CustomExternal
 {
   /// <summary>

@@ -2,7 +2,7 @@ using System;
 using FenbeNia.Finance.Posting.CustomExternal;
 using FenbeNia.Finance.Posting;
 using ZalroniaStoreDatabase;
-using ZalroniaDataBase;
+using Zalronia.DataBase;
 using System.Data.SqlClient;
 using RenbeTix;
 

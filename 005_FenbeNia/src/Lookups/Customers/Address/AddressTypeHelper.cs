@@ -1,5 +1,5 @@
 using Zalronia.DataBase;
-using Zalronia.StoreDatabase;
+using ZalroniaStoreDatabase;
 using System;
 using System.Collections.Generic;
 using System.Linq;

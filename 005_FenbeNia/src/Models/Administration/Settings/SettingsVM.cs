@@ -4,7 +4,6 @@ namespace FenbeNia.Models.Administration.Settings
     using System.Collections.Generic;
     using System.Web;
     using Zalronia.DataBase;
-    using Core.Models.Validation;
     using Zalronia.Core;
     using Zalronia.Core.Administration.Settings;
 

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using System.Web;
 using System.Web.Mvc;
-using FenbeNia.Resources;
-using ZalroniaDataBase;
+using Zalronia.DataBase;
 using FenbeNia;
 
 namespace FenbeNia.Models.Lookups.SmartWaste

@@ -1,6 +1,5 @@
 using FenbeNia.Modules.Haz;
 using Zalronia.DataBase;
-using Zalronia.DataBase.ExtensionMethods;
 using System;
 using ZalroniaStoreDatabase;
 using Zalronia.Core;
@@ -9,10 +8,6 @@ using System.Web.Mvc;
 using System.Web.UI;
 using IValidatableObject = System.ComponentModel.DataAnnotations.IValidatableObject;
 using System.Linq.Expressions;
-using AppConfig;
-using MessagingCommon;
-using FenbeNia.RestModels.Requests;
-using FenbeNia.RestModels.Responds.Registration;
 
 namespace FenbeNia.Models.Modules.Haz
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using FenbeNia.Models.Modules.Shared;
 
 namespace FenbeNia.Models.Modules.Haz
 {

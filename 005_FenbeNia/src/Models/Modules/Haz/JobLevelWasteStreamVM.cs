@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using FenbeNia.Models.Modules.Shared;
 using Zalronia.DataBase;
 
 namespace FenbeNia.Models.Modules.Haz

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zalronia.Core.Data.Helpers;
 
 namespace FenbeNia.Models.Modules.Haz
 {

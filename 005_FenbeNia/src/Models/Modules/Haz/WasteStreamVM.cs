@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Policy;
-using DocumentHelper;
 using ZalroniaStoreDatabase;
 using FenbeNia.Modules.Haz;
 using Zalronia.Core;

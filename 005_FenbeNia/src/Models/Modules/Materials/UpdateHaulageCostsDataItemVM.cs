@@ -1,5 +1,3 @@
-using FenbeNia.BLL.Dashboard;
-using FenbeNia.CodeFirstModels.StoreManager;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zalronia.Core;
-using Zalronia.DataBase.Functions;
 using LanbeZo;
 using static FenbeNia.Database.DataBases;
 

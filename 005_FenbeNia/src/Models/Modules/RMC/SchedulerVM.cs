@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zalronia.Core;
-using Zalronia.DataBase.Functions;
 using LanbeZo;
-using FenbeNia.Models.Classes.Data;
 
 namespace FenbeNia.Models.Modules.RMC
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Web;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.DataBase.StockControl;
 using ZalroniaStoreDatabase;
 
 namespace FenbeNia.Models.Modules.StockControl

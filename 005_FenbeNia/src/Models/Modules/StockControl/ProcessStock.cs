@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;
 using System.Data.SqlClient;
-using Zalronia.Core.Data.Helpers;
 using System.ComponentModel;
 
 namespace FenbeNia.Models.Modules.StockControl

@@ -1,4 +1,3 @@
-using FenbeNia.Helpers;
 using Zalronia.DataBase;
 
 namespace FenbeNia.Models.Reporting.Waste

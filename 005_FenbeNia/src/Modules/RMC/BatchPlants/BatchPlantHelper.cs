@@ -15,7 +15,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Web;
 using FenbeNia.External;
-using FenbeNia.Modules.GPS;
 
 namespace FenbeNia.Modules.RMC.BatchPlants
 {

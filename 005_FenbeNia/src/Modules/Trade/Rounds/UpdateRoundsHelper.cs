@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FenbeNia.Models.Modules.Trade.Rounds;
 using Zalronia.Core;
-using Zalronia.Core.API;
 using Zalronia.DataBase;
 using FenbeNia.Modules.Trade;
 using FenbeNia.Messaging;
-using FenbeNia.Models.ZalroniaMessaging;
 
 namespace FenbeNia.Modules.Trade.Rounds
 {

@@ -1,4 +1,3 @@
-using FenbeNia.Models.Modules.Materials.Returns;
 using System;
 using System.Collections.Generic;
 

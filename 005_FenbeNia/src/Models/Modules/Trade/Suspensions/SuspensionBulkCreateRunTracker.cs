@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FenbeNia.Models.Classes.Data;
-using FenbeNia.Models.Classes;
 using Zalronia.Core;
 
 namespace FenbeNia.Models.Modules.Trade.Suspensions

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Web.Mvc;
-using FenbeNia.Helpers;
 using Zalronia.DataBase;
 using static FenbeNia.Helpers.OutletHelper;
 
