@@ -355,7 +355,6 @@ namespace FenbeNia
                 set { this._partLoad = value; }
             }
 
-            private LoadAnalysisObject _loadAnalysis;
             public LoadAnalysisObject LoadAnalysis
             {
                 get { return this._loadAnalysis; }
@@ -379,7 +378,6 @@ namespace FenbeNia
             /// hold the stored value before callers assign; otherwise assigning the type default is
             /// treated as no change and nothing is saved, whatever the store holds.
             /// </summary>
-            private int _inputTemplate;
             public int InputTemplate
             {
                 get { return this._inputTemplate; }
@@ -394,8 +392,6 @@ namespace FenbeNia
             }
 
 
-            private int _printTicketTemplate;
-
             public int PrintTicketTemplate
             {
                 get { return this._printTicketTemplate; }
@@ -408,8 +404,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _ceMark;
 
             public string CEMark
             {
@@ -432,8 +426,6 @@ namespace FenbeNia
                 }
             }
 
-            private int _signaturePenWidth;
-
             public int SignaturePenWidth
             {
                 get { return this._signaturePenWidth; }
@@ -448,8 +440,6 @@ namespace FenbeNia
             }
 
 
-            private bool _confirmSignitureRequired;
-
             public bool ConfirmSignitureRequired
             {
                 get { return this._confirmSignitureRequired; }
@@ -462,8 +452,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private int _tareFileExpiryDays;
 
             public int TareFileExpiryDays
             {
@@ -492,8 +480,6 @@ namespace FenbeNia
                 }
             }
 
-            private int _tareFileExpiryEmailAlertDays;
-
             public int TareFileExpiryEmailAlertDays
             {
                 get
@@ -516,8 +502,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private int _internalTareFileExpiryDays;
 
             public int InternalTareFileExpiryDays
             {
@@ -543,8 +527,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _setCurrentTimeForLastValidTare;
-
             public bool SetCurrentTimeForLastValidTare
             {
                 get { return _setCurrentTimeForLastValidTare; }
@@ -559,8 +541,6 @@ namespace FenbeNia
             }
 
 
-
-            private int? _internalAccountId;
 
             public int? InternalAccountId
             {
@@ -580,8 +560,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _priceRequired;
-
             public bool PriceRequired
             {
 
@@ -597,8 +575,6 @@ namespace FenbeNia
             }
 
 
-            private bool _cashTicketsCompleteRequireFullPayment;
-
             public bool CashTicketsCompletionRequireFullPayment
             {
                 get { return this._cashTicketsCompleteRequireFullPayment; }
@@ -611,8 +587,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _zoneMandatory;
 
             public bool ZoneMandatory
             {
@@ -627,8 +601,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _outletMandatory;
-
             public bool OutletMandatory
             {
                 get { return this._outletMandatory; }
@@ -641,8 +613,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _preventZeroWeightForWB;
 
             public bool PreventZeroWeightForWB
             {
@@ -660,8 +630,6 @@ namespace FenbeNia
 
 
 
-            private bool _consignmentNoteMandatory;
-
             public bool ConsignmentNoteMandatory
             {
                 get { return this._consignmentNoteMandatory; }
@@ -676,8 +644,6 @@ namespace FenbeNia
             }
 
 
-            private bool _areaMandatory;
-
             public bool AreaMandatory
             {
                 get { return this._areaMandatory; }
@@ -690,8 +656,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _carrierRegMandatory;
 
             public bool CarrierRegMandatory
             {
@@ -706,8 +670,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _haulierMandatory;
-
             public bool HaulierMandatory
             {
                 get { return this._haulierMandatory; }
@@ -721,8 +683,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _haulierMandatoryOnComplete;
-
             public bool HaulierMandatoryOnComplete
             {
                 get { return this._haulierMandatoryOnComplete; }
@@ -735,8 +695,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _unitMandatory;
 
             public bool UnitMandatory
             {
@@ -752,8 +710,6 @@ namespace FenbeNia
             }
 
 
-            private bool _ContainterMandatory;
-
             public bool ContainterMandatory
             {
                 get { return this._ContainterMandatory; }
@@ -767,8 +723,6 @@ namespace FenbeNia
                 }
             }
 
-
-            private bool _materialContainerMandatory;
 
             public bool MaterialContainerMandatory
             {
@@ -786,8 +740,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _bayMandatory;
-
             public bool BayMandatory
             {
                 get { return this._bayMandatory; }
@@ -801,8 +753,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _netWeightWarningEmailTo;
-
             public string NetWeightWarningEmailTo
             {
                 get { return this._netWeightWarningEmailTo; }
@@ -815,8 +765,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _vehicleGreyListStoppedWarningEmailTo;
 
             public string VehicleGreyListStoppedWarningEmailTo
             {
@@ -834,8 +782,6 @@ namespace FenbeNia
 
 
 
-            private bool _vehicleGreyListEnable;
-
             public bool VehicleGreyListEnable
             {
                 get { return this._vehicleGreyListEnable; }
@@ -848,8 +794,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _toBeTestedTo;
 
             public string ToBeTestedTo
             {
@@ -864,8 +808,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _toBeTestedSubject;
-
             public string ToBeTestedSubject
             {
                 get { return this._toBeTestedSubject; }
@@ -878,8 +820,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _toBeTestedBody;
 
             public string ToBeTestedBody
             {
@@ -894,8 +834,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _weighbridgeticketemailcc;
-
             public string WeighBridgeTicketEmailCC
             {
                 get { return this._weighbridgeticketemailcc; }
@@ -908,8 +846,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _weighbridgeticketsubject;
 
             public string WeighBridgeTicketSubject
             {
@@ -924,8 +860,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _weighbridgeticketbody;
-
             public string WeighBridgeTicketBody
             {
                 get { return this._weighbridgeticketbody; }
@@ -938,8 +872,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _defaultZone;
 
             public string DefaultZone
             {
@@ -954,8 +886,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _defaultOwnZone;
-
             public string DefaultOwnZone
             {
                 get { return this._defaultOwnZone; }
@@ -968,8 +898,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _defaultArea;
 
             public string DefaultArea
             {
@@ -984,8 +912,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _defaultSupplier;
-
             public string DefaultSupplier
             {
                 get { return this._defaultSupplier; }
@@ -999,8 +925,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _showNewAccount;
-
             public bool ShowNewAccountOnPopup
             {
                 get { return this._showNewAccount; }
@@ -1013,8 +937,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _showNewAddress;
 
             public bool ShowNewAddressOnPopup
             {
@@ -1030,7 +952,6 @@ namespace FenbeNia
 
             }
 
-            private bool _autoCompleteMaterialTickets;
             public bool AutoCompleteMaterialTickets
             {
                 get { return this._autoCompleteMaterialTickets; }
@@ -1044,8 +965,6 @@ namespace FenbeNia
                 }
 
             }
-
-            private int _wasteanalysermode;
 
             public int WasteAnalyserMode
             {
@@ -1099,8 +1018,6 @@ namespace FenbeNia
 
             }
 
-            private bool _chooseTicketDatesToday;
-
             public bool ChooseTicketDatesToday
             {
                 get { return this._chooseTicketDatesToday; }
@@ -1113,8 +1030,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private int? _defaultCashAccountId;
 
             public int? CashAccountId
             {
@@ -1132,8 +1047,6 @@ namespace FenbeNia
                 }
             }
 
-            private int _printCashValues;
-
             public int PrintCashValues
             {
                 get { return this._printCashValues; }
@@ -1148,7 +1061,6 @@ namespace FenbeNia
             }
 
 
-            private string _materialJobCreateActivity;
             public string MaterialJobCreateActivity
             {
                 get { return this._materialJobCreateActivity; }
@@ -1164,8 +1076,6 @@ namespace FenbeNia
 
 
 
-            private bool _wbAccessToVehicleTareFiles;
-
             public bool AccessToVehicleTareFiles
             {
                 get { return this._wbAccessToVehicleTareFiles; }
@@ -1179,8 +1089,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _wbWeighbridgeUserAccessToVehicleTareFiles;
-
             public bool WeighbridgeUserAccessToVehicleTareFiles
             {
                 get { return this._wbWeighbridgeUserAccessToVehicleTareFiles; }
@@ -1193,8 +1101,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private int _wbSearchAddressOption;
 
             public int SearchAddressOption
             {
@@ -1210,7 +1116,6 @@ namespace FenbeNia
             }
 
 
-            private int _wbJobViaOrderSearchFocus;
             public int JobViaOrderSearchFocus
             {
                 get { return this._wbJobViaOrderSearchFocus; }
@@ -1224,7 +1129,6 @@ namespace FenbeNia
                 }
             }
 
-            private int _loadingListDefaultOrderBy;
             public int LoadingListDefaultOrderBy
             {
 
@@ -1239,8 +1143,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _wbAccountCustOrdernoRequired;
-
             public bool AccountCustOrdernoRequired
             {
                 get { return this._wbAccountCustOrdernoRequired; }
@@ -1253,8 +1155,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _wbContactInfoRequired;
 
             public bool ContactInfoRequired
             {
@@ -1270,8 +1170,6 @@ namespace FenbeNia
             }
 
 
-            private bool _wbUsesReportService;
-
             public bool UsesReportService
             {
                 get { return this._wbUsesReportService; }
@@ -1285,8 +1183,6 @@ namespace FenbeNia
                 }
             }
 
-
-            private bool _wbWeighbridgePrintCarrierReg;
 
             public bool WeighbridgePrintCarrierReg
             {
@@ -1302,8 +1198,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _wbUseOnlyWeighbridgeTicket;
 
             public bool UseOnlyWeighbridgeTicket
             {
@@ -1321,8 +1215,6 @@ namespace FenbeNia
             }
 
 
-            private bool _wbUseWBTicketSignatures;
-
             public bool UseWBTicketSignatures
             {
                 get { return this._wbUseWBTicketSignatures; }
@@ -1337,8 +1229,6 @@ namespace FenbeNia
             }
 
 
-            private string _wbHaulierRefRequiredForActivity;
-
             public string HaulierRefRequiredForActivity
             {
                 get { return this._wbHaulierRefRequiredForActivity; }
@@ -1352,8 +1242,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _wbPreventHaulier;
-
             public string PreventHaulier
             {
                 get { return this._wbPreventHaulier; }
@@ -1366,8 +1254,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _wbPopJobByOrder;
 
             public bool PopJobByOrder
             {
@@ -1384,8 +1270,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _wbVehicleCreateAutoAssign;
-
             public bool VehicleCreateAutoAssign
             {
                 get { return this._wbVehicleCreateAutoAssign; }
@@ -1398,8 +1282,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _wbNewVehicleDefaultDriver;
 
             public string NewVehicleDefaultDriver
             {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zalronia.DataBase;
-using ZalroniaDataBase;
 using System;
 using System.Data.Linq;
 using RenbeTix;
