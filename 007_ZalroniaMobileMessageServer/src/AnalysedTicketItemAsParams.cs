@@ -2,7 +2,6 @@ using System;
 using FenbeNia.Messaging;
 using FenbeNia.Models.Modules.Weighbridge;
 using Zalronia.Core;
-using Zalronia.Core.Models.Security;
 using Zalronia.DataBase;
 using FenbeNia;
 using FenbeNia.Modules.Weighbridge.LoadAnalysis;
@@ -57,7 +56,7 @@ namespace Zalronia.MobileMessageServer
             {
                 // The breakdown quantity goes through its string form and is parsed back to reach
                 // the decimal Quantity.
-                Quantity = thisAnalysedTicketItemBreakdown.Quantity.Value.ToString().TryParseDecimal();
+                Quantity = ParseHelper.TryParseDecimal(thisAnalysedTicketItemBreakdown.Quantity.Value.ToString());
             }
             else
             {
@@ -83,7 +82,7 @@ namespace Zalronia.MobileMessageServer
             NetWeight = thisAnalysedTicketItemBreakdown.NetWeight;
             if (thisAnalysedTicketItemBreakdown.Quantity.HasValue)
             {
-                Quantity = thisAnalysedTicketItemBreakdown.Quantity.Value.ToString().TryParseDecimal();
+                Quantity = ParseHelper.TryParseDecimal(thisAnalysedTicketItemBreakdown.Quantity.Value.ToString());
             }
             else
             {

@@ -1,8 +1,7 @@
 using System.Linq;
 using System.Text;
 using FenbeNia;
-using FenbeNia.DocumentHelper;
-using FenbeNia.Messaging.Banksman;
+using static FenbeNia.DocumentHelper;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;

@@ -1,14 +1,9 @@
 using Welrobex.Messaging.Common;
-using Welrobex.Messaging.Implementations.Message;
-using Welrobex.Messaging.Implementations.Messages;
-using Welrobex.Messaging.Interface;
-using Zalronia.Core.Utilities;
 using FenbeNia;
 using FenbeNia.External;
 using FenbeNia.Messaging;
 using FenbeNia.Messaging.ZalroniaLive;
 using FenbeNia.Messaging.ZalroniaLive.Banksman;
-using FenbeNia.Modules.MessagingGateway;
 using Zalronia.DataBase;
 
 namespace Zalronia.MobileMessageServer
@@ -42,7 +37,7 @@ namespace Zalronia.MobileMessageServer
 
                 if (processed != null && processed.Length >= 1)
                 {
-                    Processor.LoadingExceptionId = processed[0].TryParseInt32(); 
+                    Processor.LoadingExceptionId = ParseHelper.TryParseInt32(processed[0]); 
                 }
                 
             }

@@ -1,7 +1,6 @@
 using Welrobex.Messaging.Common;
 using System.Linq;
 using FenbeNia.Messaging;
-using FenbeNia.Messaging.Banksman;
 using FenbeNia.Messaging.ZalroniaLive.Banksman;
 using Zalronia.DataBase;
 

@@ -31,7 +31,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
             // run at all.
             if (ProcessedResultsOut.HasMetaData) slw.CheckPoint("SetMetaDataToJournal completed");
             else slw.CheckPoint("No MetaData");
-            ProcessedResultsOut.MobileApplicationType = MobileApplicationType.SkipGo;
+            ProcessedResultsOut.MobileApplicationType = MobileApplicationType.Skips;
 
             bool result;
             // The setting is read on every message, so turning validation on or off applies to the
@@ -67,7 +67,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
         public static bool IsThisMaterialJobInboundMessageValid(IMessage message, object MessageMayHaveMetaDataProperty, ILog Log, ZalroniaDataContext dc, ZalroniaMessageContext mc, InboundProcessedMessageOut ProcessedResultsOut)
         {
             ProcessedResultsOut.SetMetaDataToJournal(dc, MessageMayHaveMetaDataProperty);
-            ProcessedResultsOut.MobileApplicationType = MobileApplicationType.MaterialGo;
+            ProcessedResultsOut.MobileApplicationType = MobileApplicationType.Materials;
 
             bool result;
             var validationEnabled = ServiceSettingsHelper.GetSettingsInstance(false, dc).EnableInboundHandheldMessageValidation;
@@ -87,7 +87,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
         public static bool IsThisConcreteJobInboundMessageValid(IMessage message, object MessageMayHaveMetaDataProperty, ILog Log, ZalroniaDataContext dc, ZalroniaMessageContext mc, InboundProcessedMessageOut ProcessedResultsOut)
         {
             ProcessedResultsOut.SetMetaDataToJournal(dc, MessageMayHaveMetaDataProperty);
-            ProcessedResultsOut.MobileApplicationType = MobileApplicationType.ConcreteGo;
+            ProcessedResultsOut.MobileApplicationType = MobileApplicationType.Concrete;
 
             bool result;
             var validationEnabled = ServiceSettingsHelper.GetSettingsInstance(false, dc).EnableInboundHandheldMessageValidation;
@@ -126,7 +126,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
 
                     switch (ProcessedResultsOut.MobileApplicationType)
                     {
-                        case MobileApplicationType.SkipGo:
+                        case MobileApplicationType.Skips:
                             // Unlike the material query, this query does not filter out deleted
                             // skip jobs. They still count as rows and only make IsValid false, so
                             // a deleted copy of a ticket can push a skip ticket into the duplicate
@@ -150,9 +150,9 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                             ProcessedResultsOut.MessageTypeToLog = LogType.SkipTicketNotValidAgainst_VehicleScheduled;
                             break;
 
-                        case MobileApplicationType.ConcreteGo:
-                        case MobileApplicationType.MaterialGo:
-                            if (ProcessedResultsOut.MobileApplicationType == MobileApplicationType.MaterialGo)
+                        case MobileApplicationType.Concrete:
+                        case MobileApplicationType.Materials:
+                            if (ProcessedResultsOut.MobileApplicationType == MobileApplicationType.Materials)
                                 ProcessedResultsOut.MessageTypeToLog = LogType.MaterialTicketNotValidAgainst_VehicleScheduled;
                             else
                                 ProcessedResultsOut.MessageTypeToLog = LogType.ConcreteTicketNotValidAgainst_VehicleScheduled;
@@ -184,13 +184,13 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
 
                     switch (ProcessedResultsOut.MobileApplicationType)
                     {
-                        case MobileApplicationType.SkipGo:
+                        case MobileApplicationType.Skips:
                             ProcessedResultsOut.TicketTypeName = "Skip";
                             break;
-                        case MobileApplicationType.ConcreteGo:
+                        case MobileApplicationType.Concrete:
                             ProcessedResultsOut.TicketTypeName = "Concrete";
                             break;
-                        case MobileApplicationType.MaterialGo:
+                        case MobileApplicationType.Materials:
                             ProcessedResultsOut.TicketTypeName = "Material";
                             break;
                         default:

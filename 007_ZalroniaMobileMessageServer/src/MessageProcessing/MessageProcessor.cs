@@ -4,11 +4,10 @@ using System.Linq;
 using Welrobex.Messaging.Common;
 using Zalronia.DataBase;
 using Zalronia.Core;
-using Zalronia.Core.Logging;
 using FenbeNia.Messaging;
+using MessageHelper = FenbeNia.Messaging.MessageHelper;
 using PelmeDor.Mobile.FleetEye;
 using FenbeNia.Messaging.Shared;
-using Zalronia.ZalroniaSiteDataBase;
 
 namespace Zalronia.MobileMessageServer.MessageProcessing
 {
@@ -231,6 +230,13 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                     swTPM.Stop("");
                     break;
 
+                case "Zalronia_ZalroniaLiveTrade_Mobile_JobCancelled":
+                    FenbeNia.Messaging.ZalroniaLive.TradeWaste.Zalronia_ZalroniaLiveTrade_Mobile_JobCancelled wgLiveTradeMobileJobCancelled =
+                        (FenbeNia.Messaging.ZalroniaLive.TradeWaste.Zalronia_ZalroniaLiveTrade_Mobile_JobCancelled)MessageHelper.DeserialiseMessage(processedMessage.MessageString, typeof(FenbeNia.Messaging.ZalroniaLive.TradeWaste.Zalronia_ZalroniaLiveTrade_Mobile_JobCancelled));
+
+                    ZalroniaLive.Trade.JobCancelledMessageProcessor.Zalronia_ZalroniaLiveTrade_Mobile_JobCancelled(wgLiveTradeMobileJobCancelled, User, dc, dcStore, mc);
+                    break;
+
                 case "Zalronia_ZalroniaLiveTrade_Mobile_DisposalComplete":
                     FenbeNia.Messaging.ZalroniaLive.TradeWaste.Zalronia_ZalroniaLiveTrade_Mobile_DisposalComplete wgLiveTradeMobileDisposalComplete =
                         (FenbeNia.Messaging.ZalroniaLive.TradeWaste.Zalronia_ZalroniaLiveTrade_Mobile_DisposalComplete)MessageHelper.DeserialiseMessage(processedMessage.MessageString, typeof(FenbeNia.Messaging.ZalroniaLive.TradeWaste.Zalronia_ZalroniaLiveTrade_Mobile_DisposalComplete));
@@ -427,6 +433,9 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                 
                 ///////////// Zalronia Live
                 case "Zalronia_ZalroniaLive_Mobile_Logout":
+                    FenbeNia.Messaging.Zalronia_ZalroniaLive_Mobile_Logout zalroniaLiveMobileLogout =
+                        (FenbeNia.Messaging.Zalronia_ZalroniaLive_Mobile_Logout)MessageHelper.DeserialiseMessage(processedMessage.MessageString, typeof(FenbeNia.Messaging.Zalronia_ZalroniaLive_Mobile_Logout));
+                    Zalronia_ZalroniaLive_Mobile_LogoutProcessor.Zalronia_ZalroniaLive_Mobile_Logout(message, zalroniaLiveMobileLogout, dc, mc);
                     break;
                 
                 ///////////// Banksman

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using FenbeNia.LookUps;
 using FenbeNia;
 using FenbeNia.External;
 using FenbeNia.Messaging;

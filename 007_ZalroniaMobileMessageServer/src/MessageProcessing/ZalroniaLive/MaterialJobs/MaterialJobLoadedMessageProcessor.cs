@@ -11,7 +11,6 @@ using Zalronia.DataBase;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WelteBex;
 using System.Data.Linq;
 using Zalronia.MobileMessageServer;
 using ZalroniaStoreDatabase;

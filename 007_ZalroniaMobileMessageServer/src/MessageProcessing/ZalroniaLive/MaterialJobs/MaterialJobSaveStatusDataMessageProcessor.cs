@@ -4,7 +4,6 @@ using FenbeNia.External;
 using FenbeNia.Messaging;
 using FenbeNia.Messaging.ZalroniaLive;
 using FenbeNia.Messaging.ZalroniaLive.MaterialJobs;
-using FenbeNia.WeightTracking;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;

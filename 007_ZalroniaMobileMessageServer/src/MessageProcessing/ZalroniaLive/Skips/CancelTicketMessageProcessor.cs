@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using FenbeNia.Messaging.ZalroniaLive.Skips;
 using Zalronia.DataBase;
-using FenbeNia.Helpers;
 using Zalronia.Core;
 using FenbeNia.Messaging;
 

@@ -5,7 +5,6 @@ using Zalronia.Core;
 using Zalronia.DataBase;
 using FenbeNia.Messaging.ZalroniaLive.Skips;
 using FenbeNia.Messaging;
-using FenbeNia.Messaging.ZalroniaLive.Skips.Mobile_to_Server;
 
 namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
 {

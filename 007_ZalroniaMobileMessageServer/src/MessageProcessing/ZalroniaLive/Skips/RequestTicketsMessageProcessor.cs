@@ -4,7 +4,6 @@ using FenbeNia.Messaging.ZalroniaLive.Skips;
 using Zalronia.DataBase;
 using FenbeNia.Messaging;
 using Zalronia.Core;
-using FenbeNia.Messaging.ACR.AlphaMobile.Server;
 using FenbeNia;
 
 namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using FenbeNia;
 using FenbeNia.External;
-using FenbeNia.LinqToSql;
 using FenbeNia.Messaging;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
 using FenbeNia.Modules.Trade;

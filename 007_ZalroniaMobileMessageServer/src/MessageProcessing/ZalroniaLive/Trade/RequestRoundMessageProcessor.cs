@@ -5,7 +5,6 @@ using Zalronia.DataBase;
 using FenbeNia;
 using FenbeNia.Messaging;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
-using FenbeNia.Helpers;
 using System.Transactions;
 using System.Data.SqlClient;
 

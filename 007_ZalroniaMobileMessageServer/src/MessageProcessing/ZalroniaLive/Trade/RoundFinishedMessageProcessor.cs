@@ -5,8 +5,6 @@ using Zalronia.DataBase;
 using FenbeNia;
 using Zalronia.Core;
 using FenbeNia.Messaging;
-using FenbeNia.Helpers;
-using FenbeNia.Services;
 using FenbeNia.Messaging.ZalroniaLive.Skips;
 using System.Transactions;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
