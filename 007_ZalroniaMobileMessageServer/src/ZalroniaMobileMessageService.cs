@@ -51,7 +51,17 @@ namespace Zalronia.MobileMessageServer
 
         protected override void OnStart(string[] args)
         {
-            server.Start();
+            // A failed start is logged here as well, because the service host only reports it in
+            // the system log.
+            try
+            {
+                server.Start();
+            }
+            catch (Exception ex)
+            {
+                WelteBexLogHelper.Log.Fatal("WelteBex - Failed to start.", ex);
+                throw;
+            }
             WelteBexLogHelper.Log.Info("WelteBex - Started.");
         }
 
