@@ -19,6 +19,8 @@ namespace CrystalDecisions.CrystalReports.Engine
             ParameterFields = new ParameterFields();
             Database = new Database();
             Subreports = new Subreports();
+            DataDefinition = new DataDefinition();
+            FormatEngine = new FormatEngine(this);
             Name = "";
         }
 
@@ -27,6 +29,13 @@ namespace CrystalDecisions.CrystalReports.Engine
         public ParameterFields ParameterFields { get; private set; }
         public Database Database { get; private set; }
         public Subreports Subreports { get; private set; }
+        public DataDefinition DataDefinition { get; private set; }
+        public FormatEngine FormatEngine { get; private set; }
+
+        /// <summary>
+        /// The data the report is filled from instead of its own database query (a DataSet).
+        /// </summary>
+        public object DataSource { get; private set; }
 
         /// <summary>
         /// The Report Application Server document behind this report (used to repoint tables).
@@ -43,6 +52,11 @@ namespace CrystalDecisions.CrystalReports.Engine
                 throw new FileNotFoundException("Report file not found.", filename);
             }
             FileName = filename;
+        }
+
+        public void SetDataSource(object dataSet)
+        {
+            DataSource = dataSet;
         }
 
         public void VerifyDatabase()
@@ -75,10 +89,67 @@ namespace CrystalDecisions.CrystalReports.Engine
             Close();
         }
 
-        private Exception EngineMissing()
+        internal Exception EngineMissing()
         {
             return new NotSupportedException(string.Format(
                 "The Crystal Reports runtime is not installed: report '{0}' cannot be rendered.", FileName));
+        }
+    }
+
+    public class FormatEngine
+    {
+        private readonly ReportDocument _report;
+
+        internal FormatEngine(ReportDocument report)
+        {
+            _report = report;
+        }
+
+        public Stream ExportToStream(ExportRequestContext reqContext)
+        {
+            throw _report.EngineMissing();
+        }
+    }
+
+    public class DataDefinition
+    {
+        public DataDefinition()
+        {
+            FormulaFields = new FormulaFieldDefinitions();
+        }
+
+        public FormulaFieldDefinitions FormulaFields { get; private set; }
+    }
+
+    public class FormulaFieldDefinition
+    {
+        public string Name { get; set; }
+        public string Text { get; set; }
+    }
+
+    public class FormulaFieldDefinitions : IEnumerable
+    {
+        private readonly List<FormulaFieldDefinition> _fields = new List<FormulaFieldDefinition>();
+
+        /// <summary>
+        /// The formula of that name; a name the report does not define throws.
+        /// </summary>
+        public FormulaFieldDefinition this[string fieldName]
+        {
+            get
+            {
+                FormulaFieldDefinition field = _fields.Find(f => f.Name == fieldName);
+                if (field == null)
+                {
+                    throw new ArgumentException("Invalid field name: " + fieldName, "fieldName");
+                }
+                return field;
+            }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return _fields.GetEnumerator();
         }
     }
 

@@ -156,6 +156,11 @@ namespace CrystalDecisions.Shared
         public string DiskFileName { get; set; }
     }
 
+    public class ExportRequestContext
+    {
+        public ExportOptions ExportInfo { get; set; }
+    }
+
     public class ExportOptions
     {
         public ExportFormatType ExportFormatType { get; set; }
