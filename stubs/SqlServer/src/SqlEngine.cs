@@ -35,7 +35,8 @@ namespace SqlServerStandIn
     {
         private const string IdentityTable = "__standin_identity";
 
-        private readonly SqliteConnection connection;
+        private readonly string dataFolder;
+        private SqliteConnection connection;
         private readonly Dictionary<string, Variable> cursors = new Dictionary<string, Variable>(StringComparer.OrdinalIgnoreCase);
         private Dictionary<string, Dictionary<string, string>> schema;
         private Dictionary<string, string> identityColumns;
@@ -55,7 +56,16 @@ namespace SqlServerStandIn
 
         public SqlEngine(string dataFolder, string database)
         {
+            this.dataFolder = dataFolder;
+            Open(database);
+        }
+
+        private void Open(string database)
+        {
             Database = database;
+            schema = null;
+            schemaVersion = -1;
+            scopeIdentity = DBNull.Value;
             string file = Path.Combine(dataFolder, database + ".sqlite");
             connection = new SqliteConnection("Data Source=" + file + ";Version=3;");
             connection.Open();
@@ -827,11 +837,22 @@ namespace SqlServerStandIn
                         return;
                     }
                 case "USE":
-                    if (tokens.Count > 1 && tokens[1].Text.Equals(Database, StringComparison.OrdinalIgnoreCase))
                     {
+                        string name = tokens.Count > 1 ? tokens[1].Text : "";
+                        if (name.Equals(Database, StringComparison.OrdinalIgnoreCase))
+                        {
+                            return;
+                        }
+                        if (TransactionDepth > 0 || name.Length == 0 || name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
+                        {
+                            throw new SqlError(911, "Database '" + name + "' does not exist.");
+                        }
+                        string old = Database;
+                        connection.Dispose();
+                        Open(name);
+                        sink.DatabaseChanged(name, old);
                         return;
                     }
-                    throw new SqlError(911, "The stand-in keeps one database per connection; connect with Initial Catalog=" + (tokens.Count > 1 ? tokens[1].Text : "") + ".");
                 default:
                     throw new SqlError(156, "The stand-in does not run statements that begin with '" + tokens[0].Text + "'.");
             }

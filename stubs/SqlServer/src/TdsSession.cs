@@ -418,6 +418,11 @@ namespace SqlServerStandIn
             reply.Error(number, text);
         }
 
+        public void DatabaseChanged(string newName, string oldName)
+        {
+            reply.EnvChangeString(1, newName, oldName);
+        }
+
         public void TransactionChanged(int type)
         {
             if (type == 8)

@@ -172,6 +172,7 @@ namespace SqlServerStandIn
         void RowCount(long count, bool counted);
         void Error(int number, string text);
         void TransactionChanged(int type);
+        void DatabaseChanged(string newName, string oldName);
     }
 
     /// <summary>Conversions between SQLite's stored values and the CLR values SQL Server sends.</summary>
