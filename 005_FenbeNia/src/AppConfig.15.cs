@@ -1,6 +1,5 @@
 using SO = FenbeNia.Settings.Objects;
 using FenbeNia;
-using Xero.Api.Common;
 
 namespace FenbeNia
 {
@@ -356,7 +355,6 @@ namespace FenbeNia
                 set { this._partLoad = value; }
             }
 
-            private LoadAnalysisObject _loadAnalysis;
             public LoadAnalysisObject LoadAnalysis
             {
                 get { return this._loadAnalysis; }
@@ -380,7 +378,6 @@ namespace FenbeNia
             /// hold the stored value before callers assign; otherwise assigning the type default is
             /// treated as no change and nothing is saved, whatever the store holds.
             /// </summary>
-            private int _inputTemplate;
             public int InputTemplate
             {
                 get { return this._inputTemplate; }
@@ -395,8 +392,6 @@ namespace FenbeNia
             }
 
 
-            private int _printTicketTemplate;
-
             public int PrintTicketTemplate
             {
                 get { return this._printTicketTemplate; }
@@ -409,8 +404,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _ceMark;
 
             public string CEMark
             {
@@ -433,8 +426,6 @@ namespace FenbeNia
                 }
             }
 
-            private int _signaturePenWidth;
-
             public int SignaturePenWidth
             {
                 get { return this._signaturePenWidth; }
@@ -449,8 +440,6 @@ namespace FenbeNia
             }
 
 
-            private bool _confirmSignitureRequired;
-
             public bool ConfirmSignitureRequired
             {
                 get { return this._confirmSignitureRequired; }
@@ -463,8 +452,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private int _tareFileExpiryDays;
 
             public int TareFileExpiryDays
             {
@@ -493,8 +480,6 @@ namespace FenbeNia
                 }
             }
 
-            private int _tareFileExpiryEmailAlertDays;
-
             public int TareFileExpiryEmailAlertDays
             {
                 get
@@ -517,8 +502,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private int _internalTareFileExpiryDays;
 
             public int InternalTareFileExpiryDays
             {
@@ -544,8 +527,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _setCurrentTimeForLastValidTare;
-
             public bool SetCurrentTimeForLastValidTare
             {
                 get { return _setCurrentTimeForLastValidTare; }
@@ -560,8 +541,6 @@ namespace FenbeNia
             }
 
 
-
-            private int? _internalAccountId;
 
             public int? InternalAccountId
             {
@@ -581,8 +560,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _priceRequired;
-
             public bool PriceRequired
             {
 
@@ -598,8 +575,6 @@ namespace FenbeNia
             }
 
 
-            private bool _cashTicketsCompleteRequireFullPayment;
-
             public bool CashTicketsCompletionRequireFullPayment
             {
                 get { return this._cashTicketsCompleteRequireFullPayment; }
@@ -612,8 +587,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _zoneMandatory;
 
             public bool ZoneMandatory
             {
@@ -628,8 +601,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _outletMandatory;
-
             public bool OutletMandatory
             {
                 get { return this._outletMandatory; }
@@ -642,8 +613,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _preventZeroWeightForWB;
 
             public bool PreventZeroWeightForWB
             {
@@ -661,8 +630,6 @@ namespace FenbeNia
 
 
 
-            private bool _consignmentNoteMandatory;
-
             public bool ConsignmentNoteMandatory
             {
                 get { return this._consignmentNoteMandatory; }
@@ -677,8 +644,6 @@ namespace FenbeNia
             }
 
 
-            private bool _areaMandatory;
-
             public bool AreaMandatory
             {
                 get { return this._areaMandatory; }
@@ -691,8 +656,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _carrierRegMandatory;
 
             public bool CarrierRegMandatory
             {
@@ -707,8 +670,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _haulierMandatory;
-
             public bool HaulierMandatory
             {
                 get { return this._haulierMandatory; }
@@ -722,8 +683,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _haulierMandatoryOnComplete;
-
             public bool HaulierMandatoryOnComplete
             {
                 get { return this._haulierMandatoryOnComplete; }
@@ -736,8 +695,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _unitMandatory;
 
             public bool UnitMandatory
             {
@@ -753,8 +710,6 @@ namespace FenbeNia
             }
 
 
-            private bool _ContainterMandatory;
-
             public bool ContainterMandatory
             {
                 get { return this._ContainterMandatory; }
@@ -768,8 +723,6 @@ namespace FenbeNia
                 }
             }
 
-
-            private bool _materialContainerMandatory;
 
             public bool MaterialContainerMandatory
             {
@@ -787,8 +740,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _bayMandatory;
-
             public bool BayMandatory
             {
                 get { return this._bayMandatory; }
@@ -802,8 +753,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _netWeightWarningEmailTo;
-
             public string NetWeightWarningEmailTo
             {
                 get { return this._netWeightWarningEmailTo; }
@@ -816,8 +765,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _vehicleGreyListStoppedWarningEmailTo;
 
             public string VehicleGreyListStoppedWarningEmailTo
             {
@@ -835,8 +782,6 @@ namespace FenbeNia
 
 
 
-            private bool _vehicleGreyListEnable;
-
             public bool VehicleGreyListEnable
             {
                 get { return this._vehicleGreyListEnable; }
@@ -849,8 +794,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _toBeTestedTo;
 
             public string ToBeTestedTo
             {
@@ -865,8 +808,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _toBeTestedSubject;
-
             public string ToBeTestedSubject
             {
                 get { return this._toBeTestedSubject; }
@@ -879,8 +820,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _toBeTestedBody;
 
             public string ToBeTestedBody
             {
@@ -895,8 +834,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _weighbridgeticketemailcc;
-
             public string WeighBridgeTicketEmailCC
             {
                 get { return this._weighbridgeticketemailcc; }
@@ -909,8 +846,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _weighbridgeticketsubject;
 
             public string WeighBridgeTicketSubject
             {
@@ -925,8 +860,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _weighbridgeticketbody;
-
             public string WeighBridgeTicketBody
             {
                 get { return this._weighbridgeticketbody; }
@@ -939,8 +872,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _defaultZone;
 
             public string DefaultZone
             {
@@ -955,8 +886,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _defaultOwnZone;
-
             public string DefaultOwnZone
             {
                 get { return this._defaultOwnZone; }
@@ -969,8 +898,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _defaultArea;
 
             public string DefaultArea
             {
@@ -985,8 +912,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _defaultSupplier;
-
             public string DefaultSupplier
             {
                 get { return this._defaultSupplier; }
@@ -1000,8 +925,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _showNewAccount;
-
             public bool ShowNewAccountOnPopup
             {
                 get { return this._showNewAccount; }
@@ -1014,8 +937,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _showNewAddress;
 
             public bool ShowNewAddressOnPopup
             {
@@ -1031,7 +952,6 @@ namespace FenbeNia
 
             }
 
-            private bool _autoCompleteMaterialTickets;
             public bool AutoCompleteMaterialTickets
             {
                 get { return this._autoCompleteMaterialTickets; }
@@ -1045,8 +965,6 @@ namespace FenbeNia
                 }
 
             }
-
-            private int _wasteanalysermode;
 
             public int WasteAnalyserMode
             {
@@ -1100,8 +1018,6 @@ namespace FenbeNia
 
             }
 
-            private bool _chooseTicketDatesToday;
-
             public bool ChooseTicketDatesToday
             {
                 get { return this._chooseTicketDatesToday; }
@@ -1114,8 +1030,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private int? _defaultCashAccountId;
 
             public int? CashAccountId
             {
@@ -1133,8 +1047,6 @@ namespace FenbeNia
                 }
             }
 
-            private int _printCashValues;
-
             public int PrintCashValues
             {
                 get { return this._printCashValues; }
@@ -1149,7 +1061,6 @@ namespace FenbeNia
             }
 
 
-            private string _materialJobCreateActivity;
             public string MaterialJobCreateActivity
             {
                 get { return this._materialJobCreateActivity; }
@@ -1165,8 +1076,6 @@ namespace FenbeNia
 
 
 
-            private bool _wbAccessToVehicleTareFiles;
-
             public bool AccessToVehicleTareFiles
             {
                 get { return this._wbAccessToVehicleTareFiles; }
@@ -1180,8 +1089,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _wbWeighbridgeUserAccessToVehicleTareFiles;
-
             public bool WeighbridgeUserAccessToVehicleTareFiles
             {
                 get { return this._wbWeighbridgeUserAccessToVehicleTareFiles; }
@@ -1194,8 +1101,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private int _wbSearchAddressOption;
 
             public int SearchAddressOption
             {
@@ -1211,7 +1116,6 @@ namespace FenbeNia
             }
 
 
-            private int _wbJobViaOrderSearchFocus;
             public int JobViaOrderSearchFocus
             {
                 get { return this._wbJobViaOrderSearchFocus; }
@@ -1225,7 +1129,6 @@ namespace FenbeNia
                 }
             }
 
-            private int _loadingListDefaultOrderBy;
             public int LoadingListDefaultOrderBy
             {
 
@@ -1240,8 +1143,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _wbAccountCustOrdernoRequired;
-
             public bool AccountCustOrdernoRequired
             {
                 get { return this._wbAccountCustOrdernoRequired; }
@@ -1254,8 +1155,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _wbContactInfoRequired;
 
             public bool ContactInfoRequired
             {
@@ -1271,8 +1170,6 @@ namespace FenbeNia
             }
 
 
-            private bool _wbUsesReportService;
-
             public bool UsesReportService
             {
                 get { return this._wbUsesReportService; }
@@ -1286,8 +1183,6 @@ namespace FenbeNia
                 }
             }
 
-
-            private bool _wbWeighbridgePrintCarrierReg;
 
             public bool WeighbridgePrintCarrierReg
             {
@@ -1303,8 +1198,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _wbUseOnlyWeighbridgeTicket;
 
             public bool UseOnlyWeighbridgeTicket
             {
@@ -1322,8 +1215,6 @@ namespace FenbeNia
             }
 
 
-            private bool _wbUseWBTicketSignatures;
-
             public bool UseWBTicketSignatures
             {
                 get { return this._wbUseWBTicketSignatures; }
@@ -1338,8 +1229,6 @@ namespace FenbeNia
             }
 
 
-            private string _wbHaulierRefRequiredForActivity;
-
             public string HaulierRefRequiredForActivity
             {
                 get { return this._wbHaulierRefRequiredForActivity; }
@@ -1353,8 +1242,6 @@ namespace FenbeNia
                 }
             }
 
-            private string _wbPreventHaulier;
-
             public string PreventHaulier
             {
                 get { return this._wbPreventHaulier; }
@@ -1367,8 +1254,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private bool _wbPopJobByOrder;
 
             public bool PopJobByOrder
             {
@@ -1385,8 +1270,6 @@ namespace FenbeNia
                 }
             }
 
-            private bool _wbVehicleCreateAutoAssign;
-
             public bool VehicleCreateAutoAssign
             {
                 get { return this._wbVehicleCreateAutoAssign; }
@@ -1399,8 +1282,6 @@ namespace FenbeNia
                     }
                 }
             }
-
-            private string _wbNewVehicleDefaultDriver;
 
             public string NewVehicleDefaultDriver
             {

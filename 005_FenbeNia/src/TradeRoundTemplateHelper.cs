@@ -1,11 +1,10 @@
 using System;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Web.UI.WebControls;
 using Zalronia.DataBase;
 using Zalronia.Core;
 using System.Data.Linq;
-using Zalronia.Core.WebAPI;
 using FenbeNia.External;
 using FenbeNia.Messaging;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;

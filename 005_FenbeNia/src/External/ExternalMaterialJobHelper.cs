@@ -1,4 +1,3 @@
-using IO.Swagger.Model;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -6,13 +5,9 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using System.Web.UI.WebControls;
-using FenbeNia.Enumerations;
 using FenbeNia.Finance.Payment;
-using FenbeNia.Helpers;
-using FenbeNia.Invoices.MaterialInvoice;
 using FenbeNia.Lookups;
 using FenbeNia.Messaging.Shared;
-using FenbeNia.Weighbridge;
 using Zalronia.Core;
 using Zalronia.Core.External;
 using Zalronia.DataBase;
