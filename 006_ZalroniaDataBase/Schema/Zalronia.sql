@@ -1,0 +1,5226 @@
+-- Tables of the main database (Zalronia.DataBase.ZalroniaDataContext), as the entities' LINQ to SQL mapping
+-- defines them. Run it on an empty database named Zalronia; for the SQL Server stand-in in
+-- stubs/SqlServer: mono SqlServerStandIn.exe <port> <data folder> --load Zalronia=<this file>
+GO
+CREATE TABLE [dbo].[AccountAddress](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.AccountAddress] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AccountManager](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.AccountManager] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AccountSegment](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.AccountSegment] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AccountSyncConflict](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.AccountSyncConflict] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AccountTerm](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.AccountTerm] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Account](
+  [Id] Int NOT NULL IDENTITY,
+  [CustomerAccountId] Int NOT NULL,
+  [AccountId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.Account] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ActivityCode](
+  [Id] Int NOT NULL IDENTITY,
+  [ActivityId] Int NOT NULL,
+  [ActivityCodeId] Int NOT NULL,
+  [Code] NVarChar(50),
+  CONSTRAINT [PK_dbo.ActivityCode] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AddressAccessTime](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.AddressAccessTime] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AddressHaulageRate](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [AddressId] Int,
+  [SupplierId] Int,
+  [OutletId] Int,
+  [PayCode] Char(1),
+  [Cost1] Money,
+  [Cost2] Money,
+  [Cost3] Money,
+  [DateFrom] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.AddressHaulageRate] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AddressOutletProductCompany](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  CONSTRAINT [PK_dbo.AddressOutletProductCompany] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AddressOutletZone](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [ZoneId] Int,
+  CONSTRAINT [PK_dbo.AddressOutletZone] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AddressOutlet](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  CONSTRAINT [PK_dbo.AddressOutlet] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AddressProjectPhase](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.AddressProjectPhase] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AddressReportGroup](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.AddressReportGroup] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AddressRiskAssessment](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.AddressRiskAssessment] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AddressType](
+  [Id] Int NOT NULL IDENTITY,
+  [DeliveryAddressTypeId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.AddressType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Address](
+  [Id] Int NOT NULL IDENTITY,
+  [AddressId] BigInt NOT NULL,
+  [DeliveryAddressId] Int NOT NULL,
+  [ZoneId] Int,
+  CONSTRAINT [PK_dbo.Address] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AdobeSignAgreement](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.AdobeSignAgreement] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AreaCode](
+  [Id] Int NOT NULL IDENTITY,
+  [AreaCodeId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.AreaCode] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[AreaPostcode](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.AreaPostcode] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[BackendServiceStatus](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.BackendServiceStatus] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[BatchPlantOutlet](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  CONSTRAINT [PK_dbo.BatchPlantOutlet] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[BatchPlant](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  CONSTRAINT [PK_dbo.BatchPlant] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[BatchTicket](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [MerchFromOutletId] Int,
+  [EWCCodeId] Int,
+  [DriverId] Int,
+  [VehicleId] Int,
+  [HaulierId] Int,
+  [UnitOfSaleId] Int,
+  [ZoneId] Int,
+  CONSTRAINT [PK_dbo.BatchTicket] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Batch](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [VehicleId] Int,
+  [SupplierId] Int,
+  [UnitOfSaleId] Int,
+  CONSTRAINT [PK_dbo.Batch] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[BayOutlet](
+  [Id] Int NOT NULL IDENTITY,
+  [BayId] int,
+  [OutletId] int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(100),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(100),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.BayOutlet] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Bay](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(50),
+  [Description] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(100),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(100),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.Bay] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[BinLift](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [Deleted] Bit NOT NULL,
+  [FleetEyeDeviceIdentifier] VarChar(50),
+  [FleetEyeSerialDataId] BigInt,
+  [MOBATruckId] VarChar(20),
+  [MOBATourGuid] VarChar(36),
+  [MOBAServiceGuid] VarChar(36),
+  [DataSource] VarChar(10),
+  [WeighingSystem] VarChar(10),
+  [Timestamp] DateTime,
+  [SequenceNumber] Int,
+  [BinLift] Int,
+  [RFID] VarChar(20),
+  [GrossWeight] Decimal(9,2),
+  [TareWeight] Decimal(9,2),
+  [NetWeight] Decimal(9,2),
+  [StatusButtonA] Bit NOT NULL,
+  [StatusButtonB] Bit NOT NULL,
+  [StatusButtonC] Bit NOT NULL,
+  [StatusButtonD] Bit NOT NULL,
+  [Serviced] Bit NOT NULL,
+  [Emptied] Bit NOT NULL,
+  [Latitude] Decimal(9,6),
+  [Longitude] Decimal(9,6),
+  [RawData] VarChar(MAX),
+  [DiagnosticMessage] VarChar(MAX),
+  [Error] Bit NOT NULL,
+  [CollectionId] bigint,
+  [CollectionGuid] uniqueidentifier,
+  [DriverId] int,
+  [VehicleId] int,
+  [RoundId] int,
+  [BinLiftGuid] uniqueidentifier,
+  [ErrorCode] int,
+  [Override] int,
+  [StatusCode] nvarchar(MAX),
+  [LiftDesignator] int,
+  [LastModified] DateTime,
+  [LastModifiedBy] nvarchar(250),
+  [MobileReceivedTimestamp] datetime,
+  [AutoAllocated] bit,
+  CONSTRAINT [PK_dbo.BinLift] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Bin](
+  [Id] Int NOT NULL IDENTITY,
+  [LocationId] Int,
+  CONSTRAINT [PK_dbo.Bin] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CancellationType](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.CancellationType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CaseCategory](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.CaseCategory] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CaseFlowItem](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.CaseFlowItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CaseFlow](
+  [Id] Int NOT NULL IDENTITY,
+  [ExceptionId] Int,
+  [LocationId] Int,
+  CONSTRAINT [PK_dbo.CaseFlow] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CaseSLA](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.CaseSLA] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CaseUserAssignedDefault](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.CaseUserAssignedDefault] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CaseUserLastViewed](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.CaseUserLastViewed] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Case](
+  [Id] Int NOT NULL IDENTITY,
+  [CaseId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.Case] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CollectionPrice](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.CollectionPrice] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Collection](
+  [Id] BigInt NOT NULL IDENTITY,
+  [CollectionId] BigInt NOT NULL,
+  [EWCCodeId] Int,
+  [DriverId] Int,
+  [VehicleId] Int,
+  [ExceptionTypeId] Int,
+  [UnitOfSaleId] Int,
+  CONSTRAINT [PK_dbo.Collection] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Comment](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.Comment] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Company](
+  [Id] Int NOT NULL IDENTITY,
+  [CompanyId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.Company] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Competitor](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.Competitor] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CongestionPostcode](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.CongestionPostcode] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Consignment](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.Consignment] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ContactType](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ContactType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Contact](
+  [Id] Int NOT NULL IDENTITY,
+  [SupplierId] Int,
+  CONSTRAINT [PK_dbo.Contact] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ContainerMovement](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ContainerMovement] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ContainerWeightAlert](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(100),
+  [Live] Bit NOT NULL,
+  [ProductId] Int,
+  [WasteTypeId] Int,
+  [UpperThreshold] Decimal(18,3),
+  [LowerThreshold] Decimal(18,3),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(100),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.ContainerWeightAlert] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Container](
+  [Id] Int NOT NULL IDENTITY,
+  [LocationId] Int,
+  CONSTRAINT [PK_dbo.Container] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Coupling](
+  [Id] Int NOT NULL IDENTITY,
+  [CouplingsId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.Coupling] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CreditCardTransaction](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.CreditCardTransaction] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CreditCardType](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.CreditCardType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CreditCard](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.CreditCard] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CreditControl](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.CreditControl] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CreditReason](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.CreditReason] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[DataCleanRunTracker](
+  [Id] Int NOT NULL IDENTITY,
+  [Description] NVarChar(MAX) NOT NULL,
+  [StartSearchRun] DateTime,
+  [SearchActivityOlderThan] DateTime,
+  [SearchAccounts] NVarChar(MAX),
+  [SearchLiveAccounts] Bit,
+  [ExcludeTransactionsAndInvoices] Bit NOT NULL,
+  [ResetPreviousResults] Bit,
+  [StartClearDownRun] DateTime,
+  [KeepAccounts] NVarChar(MAX),
+  [SearchComplete] Bit NOT NULL,
+  [ClearAccounts] Bit NOT NULL,
+  [ClearAddresses] Bit NOT NULL,
+  [ClearContacts] Bit NOT NULL,
+  [ClearQuotes] Bit NOT NULL,
+  [ClearBatches] Bit NOT NULL,
+  [ClearSkipOrders] Bit NOT NULL,
+  [ClearSkipJobs] Bit NOT NULL,
+  [ClearMaterialOrders] Bit NOT NULL,
+  [ClearMaterialJobs] Bit NOT NULL,
+  [ClearWeighbridgeJobs] Bit NOT NULL,
+  [ClearRMCOrders] Bit NOT NULL,
+  [ClearRMCJobs] Bit NOT NULL,
+  [ClearContracts] Bit NOT NULL,
+  [ClearCollections] Bit NOT NULL,
+  [ClearTransactions] Bit NOT NULL,
+  [ClearInvoices] Bit NOT NULL,
+  [ClearPayments] Bit NOT NULL,
+  [ClearCreditCardTransactions] Bit NOT NULL,
+  [ClearDownComplete] Bit NOT NULL,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(250) NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(250) NOT NULL,
+  CONSTRAINT [PK_dbo.DataCleanRunTracker] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[DataCleanRun](
+  [Id] Int NOT NULL IDENTITY,
+  [TrackerId] Int,
+  CONSTRAINT [PK_dbo.DataCleanRun] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[DocRunTracker](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [DocRunTrackerId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.DocRunTracker] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[DriverCompany](
+  [Id] Int NOT NULL IDENTITY,
+  [DriverId] Int,
+  CONSTRAINT [PK_dbo.DriverCompany] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Driver](
+  [Id] Int NOT NULL IDENTITY,
+  [Name] NVarChar(MAX),
+  [Code] NVarChar(50),
+  [Pin] NVarChar(MAX),
+  [PayrollId] NVarChar(MAX),
+  [Created] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(100),
+  [Deleted] Bit NOT NULL,
+  [Internal] Bit NOT NULL,
+  [CreatedBy] NVarChar(100),
+  [Guid] UniqueIdentifier,
+  [Notes] nvarchar(max),
+  [PhoneNumber] nvarchar(20),
+  [EnforceWorkOrder] bit default 0,
+  CONSTRAINT [PK_dbo.Driver] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[DutyOfCareItem](
+  [Id] Int NOT NULL IDENTITY,
+  [DOCId] Int,
+  [ContractId] Int,
+  CONSTRAINT [PK_dbo.DutyOfCareItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[DutyofCareUnsigned](
+  [Id] Int NOT NULL IDENTITY,
+  [DutyofCareId] Int,
+  CONSTRAINT [PK_dbo.DutyofCareUnsigned] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[DutyofCare](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [ContractId] Int,
+  [ContractRef] NVarChar(MAX),
+  [DateFrom] DateTime,
+  [DateTo] DateTime,
+  [Signed] Bit NOT NULL,
+  [SignedDate] DateTime,
+  [PriceAtRun] Decimal(18,2),
+  [DOCRef] NVarChar(50),
+  [DocRunTrackerId] Int,
+  [PreviousDutyOfCareDue] DateTime,
+  [PeriodType] Char(1),
+  [Days] Int,
+  [DayRate] Decimal(18,2),
+  [PreviousDutyOfCarePaymentDue] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [IsEmailed] bit NOT NULL DEFAULT 0,
+  [IsSetForEmail] bit NOT NULL DEFAULT 0,
+  [IsPrinted] bit NOT NULL DEFAULT 0,
+  [SkipOrderId] bigint,
+  [SkipOrderNo] NVarChar(MAX),
+  [AddressId] int,
+  [RunType] int,
+  CONSTRAINT [PK_dbo.DutyofCare] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[DynamicStatsWasteCompletion](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.DynamicStatsWasteCompletion] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [EAArea](
+  [Id] INT NOT NULL IDENTITY,
+  [EAArea] NVarChar(250),
+  [AreaCodeId] int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] BIT NOT NULL,
+  [SEPAArea] NVarChar(250),
+  [SEPAAreaDesc] NVarChar(250),
+  [NIEAArea] NVarChar(250),
+  [WRTypeId] int,
+  [NRWArea] NVARCHAR(100),
+  CONSTRAINT [PK_EAArea] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[EALocation](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.EALocation] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[EWCCode](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(10),
+  [Description] NVarChar(MAX),
+  [Catagory] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Created] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(100),
+  [PushToHandheld] BIT,
+  [CreatedBy] NVarChar(100),
+  [DisposalOperationCodeId] int,
+  [RecoveryOperationCodeId] int,
+  [StateCode] int,
+  [Conversion] decimal,
+  [EAReportCode] NVarChar(10),
+  [TypeOfWaste] int,
+  [IsEOWCode] bit not null default 0,
+  CONSTRAINT [PK_dbo.EWCCode] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[EWCWasteStream](
+  [Id] Int NOT NULL IDENTITY,
+  [EWCCodeId] Int,
+  CONSTRAINT [PK_dbo.EWCWasteStream] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[EmailOpenRate](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.EmailOpenRate] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[EmailRule](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [AccountId] Int,
+  [AddressId] Int,
+  [RuleId] Int,
+  [Active] Bit NOT NULL,
+  [LastMeet] DateTime,
+  [Email] NVarChar(MAX),
+  [Bcc] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.EmailRule] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Email](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.Email] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[EventActionType](
+  [Id] Int NOT NULL IDENTITY,
+  [Description] NVarChar(255) NOT NULL,
+  [Locked] Bit,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(250) NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250) NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [MapColour] nvarchar(20),
+  [Code] nvarchar(10),
+  [IncludeInSummary] bit,
+  [RaiseNotification] bit,
+  CONSTRAINT [PK_dbo.EventActionType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[EventAssigneeAsignee](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.EventAssigneeAsignee] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[EventAssignee](
+  [Id] Int NOT NULL IDENTITY,
+  [EventId] Int,
+  CONSTRAINT [PK_dbo.EventAssignee] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[EventStatus](
+  [Id] Int NOT NULL IDENTITY,
+  [StatusId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.EventStatus] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[EventUpdateHistory](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.EventUpdateHistory] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Event](
+  [Id] Int NOT NULL IDENTITY,
+  [ActionTypeId] Int NOT NULL,
+  [AccountId] Int,
+  [AddressId] Int,
+  [Subject] NVarChar(500) NOT NULL,
+  [Notes] NVarChar(MAX) NOT NULL,
+  [Comments] NVarChar(MAX),
+  [Assignee] NVarChar(1000) NOT NULL,
+  [ContactId] Int,
+  [ContactName] NVarChar(400),
+  [ContactEmail] NVarChar(500),
+  [ContactNumber] NVarChar(40),
+  [Priority] Int,
+  [StatusId] Int NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(500) NOT NULL,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(500) NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [ActionDate] DateTime,
+  [EndDate] DateTime,
+  [LookupId] int,
+  [ParentId] int,
+  [CaseId] int,
+  CONSTRAINT [PK_dbo.Event] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ExceptionType](
+  [Id] Int NOT NULL IDENTITY,
+  [Description] VarChar(MAX),
+  [WasteTypeId] Int,
+  [CollectionPossible] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(100),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(100),
+  [Deleted] Bit NOT NULL,
+  [RequireImage] bit,
+  [EmailCustomer] bit,
+  [RaiseNotification] bit,
+  [MobileApplicationTypes] nvarchar(max),
+  [FeedbackRequired] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.ExceptionType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ExcludedProduct](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ExcludedProduct] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ExternalImportException](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ExternalImportException] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ExternalMsg](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ExternalMsg] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ExternalTableReference](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ExternalTableReference] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ExternalTicket](
+  [Id] Int NOT NULL IDENTITY,
+  [TheirTicketNo] NVarChar(500) NOT NULL,
+  [InvoiceNo] NVarChar(500) NOT NULL,
+  [Notes] NVarChar(MAX) NOT NULL,
+  [Paid] Bit NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(500),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(500),
+  [Deleted] Bit NOT NULL,
+  [TransactionId] BigInt NOT NULL,
+  [TransactionItemId] bigint,
+  CONSTRAINT [PK_dbo.ExternalTicket] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[FacilityType](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.FacilityType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[FrequencySetup](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [Enabled] Bit NOT NULL,
+  [Type] Int NOT NULL,
+  [LookUpId] Int NOT NULL,
+  [CurrentLevel] Decimal(18,2),
+  [ResetLevel] Decimal(18,2),
+  [LevelReachedText] NVarChar(MAX),
+  [CarryOverExcess] Bit NOT NULL,
+  [PreviousLevelResetDateTime] DateTime,
+  [Email] NVarChar(250),
+  [WithinPercentValue] Int,
+  [WithinPercentEmail] NVarChar(250),
+  [FrequencyType] Int NOT NULL,
+  [EnableWarning] Bit NOT NULL,
+  [EnableNotification] Bit NOT NULL,
+  [EnableEmail] Bit NOT NULL,
+  [EnableLimitWarning] Bit NOT NULL,
+  [RunningTotal] Decimal(18,2),
+  [LimitWarningEmailSent] Bit NOT NULL,
+  [WeighbridgeWarningText] NVarChar(MAX),
+  CONSTRAINT [PK_dbo.FrequencySetup] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[GreyList](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.GreyList] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[GroupingLevel1Sub](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.GroupingLevel1Sub] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazCOMAH](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.HazCOMAH] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazComponentStatementLink](
+  [Id] Int NOT NULL IDENTITY,
+  [HazComponentId] Int,
+  [HazStatementId] Int,
+  CONSTRAINT [PK_dbo.HazComponentStatementLink] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazComponents](
+  [Id] Int NOT NULL IDENTITY,
+  [Component] NVarChar(50),
+  [Concentration] NVarChar(50),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(50),
+  [Deleted] Bit,
+  [HazWasteStreamId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.HazComponents] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazConsignmentNote](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.HazConsignmentNote] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazCustomLabel](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.HazCustomLabel] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazEnquiry](
+  [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int,
+  [AccountNo] NVarChar(50),
+  [EnquiryNo] NVarChar(50),
+  [UNNo] NVarChar(50),
+  [UNShippingNo] NVarChar(50),
+  [SamplingRequired] Bit,
+  [DateLastSampled] DateTime,
+  [HazNotes] NText,
+  [Area] NVarChar(250),
+  [VehicleLoadNotes] NText,
+  [Code] NVarChar(8),
+  [ShortName] NVarChar(50),
+  [Name] NVarChar(250),
+  [Address1] NVarChar(250),
+  [Address2] NVarChar(250),
+  [Address3] NVarChar(250),
+  [Address4] NVarChar(250),
+  [Postcode] NVarChar(50),
+  [TelephoneNo] NVarChar(50),
+  [FaxNo] NVarChar(50),
+  [SiteAddressName] NVarChar(250),
+  [SiteAddress1] NVarChar(250),
+  [SiteAddress2] NVarChar(250),
+  [SiteAddress3] NVarChar(250),
+  [SiteAddress4] NVarChar(250),
+  [SitePostcode] NVarChar(50),
+  [SiteContactName] NVarChar(250),
+  [SiteContactInfoName] NVarChar(250),
+  [SiteContactInfoJobTitle] NVarChar(250),
+  [SiteContactInfoTelNo] NVarChar(50),
+  [SiteContactInfoMobile] NVarChar(50),
+  [SiteContactInfoFax] NVarChar(50),
+  [SiteContactInfoEmail] NVarChar(250),
+  [ReceivedAtDepot] Bit,
+  [EnquiryLocation] NVarChar(250),
+  [EnquiryComments] NText,
+  [QuoteDate] DateTime,
+  [QuoteValidForDays] Int,
+  [QuoteSentOn] DateTime,
+  [QuoteSentBy] NVarChar(250),
+  [QuoteSentTo] NVarChar(250),
+  [QuoteAcceptedRcvdOn] DateTime,
+  [QuoteAcceptedRcvdBy] NVarChar(250),
+  [QuoteAcceptedOrderNo] NVarChar(50),
+  [TheirReference] NVarChar(50),
+  [SaleRep] NVarChar(50),
+  [SalesArea] NVarChar(50),
+  [SiteReference] NVarChar(250),
+  [ContractTypeId] Int,
+  [VoidReason] NText,
+  [Voided] Bit,
+  [VoidDate] DateTime,
+  [VoidedBy] NVarChar(50),
+  [StatusId] Int,
+  [IsJobHazardous] Bit,
+  [IsConsignmentNoteRequired] Bit,
+  [IsTransportRequired] Bit,
+  [IsDutyOfCareRequired] Bit,
+  [WasteProducer] NText,
+  [JobDetailsLFT] Bit,
+  [TotalWeightKgs] Decimal(18,4),
+  [Deleted] Bit,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  CONSTRAINT [PK_dbo.HazEnquiry] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazHazardCode](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.HazHazardCode] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazJobItem](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [SkipJobId] BigInt,
+  [HazOrderItemId] Int,
+  [Qty] Decimal(18,2),
+  [Accepted] Bit,
+  [Selected] Bit,
+  [Reason] NVarChar(MAX),
+  [DisposalSiteId] Int,
+  [Price] Money,
+  [TotalPrice] Money,
+  [DisposalRate] Decimal(18,2),
+  [Margin] Decimal(18,2),
+  [Minimum] Decimal(18,2),
+  [Maximum] Decimal(18,2),
+  [TotalCost] Decimal(18,2),
+  [MinTypeUnitOfSaleId] Int,
+  [MaxTypeUnitOfSaleId] Int,
+  [TaxCodeId] Int,
+  [GrossWeight] Decimal(18,2),
+  [TareWeight] Decimal(18,2),
+  [NetWeight] Decimal(18,2),
+  [TreatmentMethodId] Int,
+  [HaulageSell] Decimal(18,0),
+  [HaulageSellUnitOfSaleId] Int,
+  [HaulageBuy] Decimal(18,0),
+  [HaulageBuyUnitOfSaleId] Int,
+  [SampleReceived] DateTime,
+  [ProductDescription] nvarchar(max),
+  [Analysis1] nvarchar(100),
+  [Analysis2] nvarchar(100),
+  [Analysis3] nvarchar(100),
+  [UnitOfSaleId] int,
+  [VATCodeId] Int,
+  [RequestedQty] Decimal(18,2),
+  CONSTRAINT [PK_dbo.HazJobItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazJobType](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.HazJobType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazJobWasteStreamOffShore](
+  [Id] Int NOT NULL IDENTITY,
+  [DeliverySiteId] Int,
+  [UnitOfMeasurementId] Int,
+  CONSTRAINT [PK_dbo.HazJobWasteStreamOffShore] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazOrderItem](
+  [Id] Int NOT NULL IDENTITY,
+  [DisposalSiteId] Int,
+  [EWCId] Int,
+  [OrderId] Int,
+  [HazOrderItemId] Int NOT NULL,
+  [UnitId] Int,
+  [FrequencySetupId] Int,
+  CONSTRAINT [PK_dbo.HazOrderItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazOrder](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [OutletId] Int,
+  [ProductId] Int,
+  [SkipOrderId] BigInt,
+  [Deleted] Bit NOT NULL,
+  [TrailerTypeId] Int,
+  [CouplingsId] Int,
+  [CouplingDiameter] Decimal(29, 4),
+  [HoseTypeId] Int,
+  [HoseTypeDiameter] Decimal(29, 4),
+  [HoseTypeLength] Decimal(29, 4),
+  [SolventAccepted] Bit NOT NULL,
+  [VacuumLoad] Bit NOT NULL,
+  [TopLoad] Bit NOT NULL,
+  [JobType] Int,
+  [TransportRequired] bit not null,
+  [TransportHaulierId] Int,
+  [VehicleTypeId] Int,
+  [PortOfLanding] NVarChar(500),
+  [CoordinationComments] NVarChar(Max),
+  [ServiceFrequency] NVarChar(Max),
+  [CreateConsignmentNote] bit not null,
+  [QuoteId] int,
+  CONSTRAINT [PK_dbo.HazOrder] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazPPEGroup](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.HazPPEGroup] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazPPEType](
+  [Id] Int NOT NULL IDENTITY,
+  [HazPPETypeId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.HazPPEType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazPPETypesLink](
+  [Id] Int NOT NULL IDENTITY,
+  [HazPPETypeId] Int NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(50),
+  [Deleted] Bit NOT NULL,
+  [HazOrderId] Int,
+  CONSTRAINT [PK_dbo.HazPPETypesLink] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazRiskPhrase](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.HazRiskPhrase] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazSample](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.HazSample] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazStatementLink](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(50),
+  [Deleted] Bit NOT NULL,
+  [HazWasteStreamId] Int NOT NULL,
+  [HazStatementId] Int,
+  CONSTRAINT [PK_dbo.HazStatementLink] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazStatements](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(25),
+  [Description] NVarChar(250),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(50),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.HazStatements] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazTechnicalAssessor](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.HazTechnicalAssessor] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazTypeLink](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.HazTypeLink] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazType](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.HazType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[HazWasteStream](
+  [Id] Int NOT NULL IDENTITY,
+  [QuoteItemId] Int,
+  [UNIdentificationNoId] Int,
+  [HazWasteStreamId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.HazWasteStream] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[InQueryType](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [Description] NVarChar(500),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.InQueryType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[IndustryStandardWeight](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.IndustryStandardWeight] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[InvoiceCategory](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.InvoiceCategory] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[InvoiceItemScheduledLog](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.InvoiceItemScheduledLog] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[InvoiceItem](
+  [Id] BigInt NOT NULL IDENTITY,
+  [InvoiceId] BigInt NOT NULL,
+  [ContractItemId] BigInt,
+  [TransactionItemId] BigInt,
+  [ProductDescription] NVarChar(MAX),
+  [EventTimestamp] DateTime,
+  [ProductCapacity] Int,
+  [ProductFrequency] Int,
+  [Quantity] Decimal(9,3),
+  [UnitPrice] Money,
+  [UnitPriceOverride] Money,
+  [UnitPriceFrequencyOveride] Int,
+  [Days] Int,
+  [DailyPrice] Money,
+  [TotalPrice] Money,
+  [HaulPrice] Money,
+  [Vat] Decimal(18,3),
+  [CollectionId] BigInt,
+  [CollectionAddressName] NVarChar(MAX),
+  [CollectionAddress1] NVarChar(MAX),
+  [CollectionAddress2] NVarChar(MAX),
+  [CollectionAddress3] NVarChar(MAX),
+  [CollectionAddress4] NVarChar(MAX),
+  [CollectionTown] NVarChar(MAX),
+  [CollectionCounty] NVarChar(MAX),
+  [CollectionPostcode] NVarChar(50),
+  [AccountName] NVarChar(MAX),
+  [AccountRef] NVarChar(50),
+  [AccountAddress1] NVarChar(MAX),
+  [AccountAddress2] NVarChar(MAX),
+  [AccountAddress3] NVarChar(MAX),
+  [AccountAddress4] NVarChar(MAX),
+  [AccountTown] NVarChar(MAX),
+  [AccountCounty] NVarChar(MAX),
+  [AccountPostcode] NVarChar(50),
+  [VehicleReg] NVarChar(50),
+  [VehicleDriver] NVarChar(50),
+  [TradeContractId] Int,
+  [TradeContractRef] NVarChar(MAX),
+  [WasteType] NVarChar(50),
+  [UnitOfSaleCode] NVarChar(MAX),
+  [UnitOfSaleDescription] NVarChar(MAX),
+  [Outlet] NVarChar(MAX),
+  [VatCode] NVarChar(50),
+  [VatRate] Decimal(18,3),
+  [RFID] NVarChar(MAX),
+  [ExceptionText] NVarChar(MAX),
+  [Grossweight] Decimal(9,2),
+  [Tareweight] Decimal(9,2),
+  [Netweight] Decimal(9,2),
+  [Notes] VarChar(MAX),
+  [ContractOrderNo] NVarChar(MAX),
+  [ContractItemOrderNo] NVarChar(MAX),
+  [ProductId] Int,
+  [OutletId] Int,
+  [ProductCode] NVarChar(50),
+  [QtyMultiplier] Decimal(38,0),
+  [AddressId] Int,
+  [BaseDivider] Decimal(18,3),
+  [BinsOnSite] NVarChar(50),
+  [CollectionsPerFreq] NVarChar(50),
+  [Consolidated] Bit,
+  [ConsolidatedDate] Bit,
+  [CreateZeroValueInvoiceData] Bit,
+  [Deleted] bit,
+  [ProductPrice] decimal,
+  [PostedNominalCode] nvarchar(100),
+  [PostedCostCentreCode] nvarchar(100),
+  [PostedDepartmentCode] nvarchar(100),
+  [HaulPriceTotal] decimal(9, 4),
+  [PostedHaulSaleNominalCode] nvarchar(100),
+  [PostedHaulSaleCostCentreCode] nvarchar(100),
+  [PostedHaulSaleDepartmentCode] nvarchar(100),
+  [PostedTaxSaleNominalCode] nvarchar(100),
+  [PostedTaxSaleCostCentreCode] nvarchar(100),
+  [PostedTaxSaleDepartmentCode] nvarchar(100),
+  [PortalCreated] bit,
+  [PortalId] int,
+  [CHUnitPrice] money,
+  [CHTotalPrice] money,
+  [CHDailyPrice] money,
+  [CompanyId] int,
+  [CompanyCode] nvarchar(250),
+  [InvoiceNotes] nvarchar(MAX),
+  [TotalProductPrice] money,
+  [CHQuantity] Decimal(18,2),
+  [Period] nvarchar(30),
+  [ThirdPartyContractNo] nvarchar(300),
+  [ProductFreeForm] bit,
+  [ProductFreeFormText] NVarChar(MAX),
+  [ExternalItemId] UniqueIdentifier NULL,
+  [AccountAddressName] nvarchar(max),
+  [WasteTypeId] int,
+  [WasteTypeDescription] nvarchar(max),
+  [UnitOfSaleId] int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [CreditingType] int,
+  CONSTRAINT [PK_dbo.InvoiceItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[InvoiceRunTracker](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.InvoiceRunTracker] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Invoice](
+  [Id] BigInt NOT NULL IDENTITY,
+  [InvoiceId] BigInt NOT NULL,
+  CONSTRAINT [PK_dbo.Invoice] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[JobAssociatedTicketNo](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.JobAssociatedTicketNo] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[JobException](
+  [Id] Int NOT NULL IDENTITY,
+  [ExceptionTypeId] Int,
+  CONSTRAINT [PK_dbo.JobException] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[JobTicket](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.JobTicket] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[LedgerActivity](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.LedgerActivity] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Leg](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.Leg] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[LetterOption](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.LetterOption] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[LicenceProduct](
+  [Id] bigint NOT NULL IDENTITY,
+  [ProductId] int,
+  [LicenceId] int,
+  [Deleted] bit NOT NULL,
+  [Created] datetime NOT NULL,
+  [CreatedBy] nvarchar(100),
+  [LastModified] datetime,
+  [LastModifiedBy] nvarchar(100),
+  CONSTRAINT [PK_dbo.LicenceProduct] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[License](
+  [Id] Int NOT NULL IDENTITY,
+  [IssuedBy] nvarchar(200),
+  [ValidFrom] datetime,
+  [ValidTo] datetime,
+  [Deleted] bit NOT NULL,
+  [Created] datetime NOT NULL,
+  [LastModified] datetime,
+  [LastModifiedUser] nvarchar(100),
+  [Description] nvarchar(250),
+  [PermitNo] nvarchar(50),
+  [IssuedDate] datetime,
+  [Limit] int,
+  [CreatedBy] nvarchar(100),
+  CONSTRAINT [PK_dbo.License] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[LoadingPoint](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  CONSTRAINT [PK_dbo.LoadingPoint] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Location](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(50),
+  [Description] NVarChar(MAX),
+  [Created] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(100),
+  [CreatedBy] NVarChar(100),
+  [Deleted] Bit NOT NULL,
+  [AllwaysTare] bit,
+  [Country] Int NOT NULL,
+  CONSTRAINT [PK_dbo.Location] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[LoggedData](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.LoggedData] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[LoggedTableData](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.LoggedTableData] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[LoggedValue](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.LoggedValue] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[MailQue](
+  [Id] Int NOT NULL IDENTITY,
+  [TradeContractId] Int,
+  CONSTRAINT [PK_dbo.MailQue] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[MailRunTracker](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.MailRunTracker] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[MailTemplate](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.MailTemplate] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[MaterialJobItem](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [MaterialJobId] BigInt,
+  [MaterialOrderItemId] BigInt,
+  [Qty] Decimal(18,2),
+  [LastUpdated] DateTime,
+  [LastUpdatedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [WeighbridgeJobItemId] BigInt,
+  [CreatedFromWeighbridge] Bit NOT NULL,
+  [TareWeight] Int,
+  [TareWeightDateTime] DateTime,
+  [TareWeightType] Char(1),
+  [TareWeightUser] NVarChar(250),
+  [TareTally] Int,
+  [GrossWeight] Int,
+  [GrossWeightDateTime] DateTime,
+  [GrossWeightType] Char(1),
+  [GrossWeightUser] NVarChar(250),
+  [GrossTally] Int,
+  [NetWeight] Int,
+  [QtyRecorded] Decimal(18,3),
+  [ExternalWeighbridgeTicketNo] NVarChar(500),
+  [HaulageCostUnitCode] NVarChar(10),
+  [HaulageCostUnitCost] Money,
+  [Nett] Money,
+  [Vatt] Money,
+  [Total] Money,
+  [ProductId] Int,
+  [UnitId] Int,
+  [PriceModifiedViaUpdateDetails] Bit NOT NULL,
+  [PenId] Int,
+  [VehicleTypeId] Int,
+  [CustomerOrderNo] nvarchar(250),
+  [EWCCodeId] int,
+  [PriceId] int,
+  [PriceLevel] int,
+  [TaxCodeId] int,
+  [VatCodeId] int,
+  [HaulierSellCode] char(1),
+  [HaulierSellUnitPrice] money,
+  [SupplierBuy] money,
+  [SupplierUnitCost] money,
+  [SupplierHaulSell] money,
+  [SupplierHaulBuy] money,
+  [ProductPrice] money,
+  [UnitPrice] money,
+  [ProductPriceBuyOrSell] char DEFAULT 'S',
+  [Notes] nvarchar(MAX),
+  [VehicleLoadPositionId] int,
+  [RebateHidden] bit,
+  [PriceBandingId] int,
+  [SpreadingSupplierId] int,
+  [SpreadingUnitRate] money,
+  [LoadingItemNotes] nvarchar(MAX),
+  [LoadingItemExceptionId] int,
+  [LoadingQuantity] decimal(18,3),
+  CONSTRAINT [PK_dbo.MaterialJobItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[MaterialJob](
+  [Id] BigInt NOT NULL IDENTITY,
+  [MaterialJobId] BigInt NOT NULL,
+  [OutletId] Int,
+  [TippOutletId] Int,
+  [VehicleTypeId] Int,
+  [InQueryTypeId] Int,
+  [VehicleScheduleId] BigInt,
+  [WasteAnalysisExceptionTypeId] Int,
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.MaterialJob] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[MaterialOrderItem](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [MaterialOrderId] BigInt NOT NULL,
+  [ProductId] Int,
+  [UnitId] Int,
+  [OutletId] Int,
+  [QtyReqd] Decimal(18,2),
+  [ProductPrice] Money,
+  [HaulierId] Int,
+  [HaulierCostCode] Char(1),
+  [HaulierUnitCost] Money,
+  [HaulierCost] Money,
+  [HaulierSellCode] Char(1),
+  [HaulierUnitSell] Money,
+  [HaulierSell] Money,
+  [ProductUnitCost] Money,
+  [CommisionUnitCost] Money,
+  [CommissionCost] Money,
+  [SpreaderUnitCost] Money,
+  [SpreaderCost] Money,
+  [UnitPrice] Money,
+  [DscountPercentage] Decimal(18,2),
+  [DiscountAmount] Money,
+  [SubTotal] Money,
+  [TaxCodeId] Int,
+  [TaxAmount] Money,
+  [Nett] Money,
+  [VatCodeId] Int,
+  [Vat] Money,
+  [Total] Money,
+  [Status] Int NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [SupplierUnitCost] Money,
+  [SupplierHaulSell] Money,
+  [SupplierHaulBuy] Money,
+  [SupplierBuy] Money,
+  [EWCCodeId] Int,
+  [PriceId] Int,
+  [PriceLevel] Int,
+  [IsRecurrence] Bit NOT NULL,
+  [PenId] Int,
+  [VehicleTypeId] Int,
+  [ParentOrderItemId] bigint,
+  [CustomerOrderNo] nvarchar(250),
+  [PriceUpdateType] int,
+  [PriceUpdateFixedTo] datetime,
+  [StartDate] datetime,
+  [Notes] nvarchar(MAX),
+  [Hidden] bit,
+  [ZoneId] int,
+  [FlatRate] bit,
+  [ProductPriceBuyOrSell] char DEFAULT 'S',
+  [AllowQuantityExceededOnCreate] Bit DEFAULT 1,
+  [Order] int,
+  [RebateHidden] bit,
+  [OriginalMaterialOrderItemId] bigint,
+  [QuoteItemId] int,
+  [SpreadingSupplierId] int,
+  [SpreadingUnitRate] money,
+  [MinPrice] money,
+  [MaxPrice] money,
+  [RecurrenceJobQty] int,
+  [FrequencySetupId] int,
+  [ImportReference] nvarchar(MAX),
+  CONSTRAINT [PK_dbo.MaterialOrderItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[MaterialOrder](
+  [Id] BigInt NOT NULL IDENTITY,
+  [OutletId] Int,
+  [MaterialOrderId] BigInt NOT NULL,
+  [QuouteId] Int,
+  [SupplierId] Int,
+  [ZoneId] Int,
+  CONSTRAINT [PK_dbo.MaterialOrder] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[MaterialScreenSignature](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.MaterialScreenSignature] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[MobileDevice](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.MobileDevice] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[MobileSetting](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.MobileSetting] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[NominalCode](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [Order] Int,
+  [ACorCS] Bit NOT NULL,
+  [ProdSaleNomAc] NVarChar(100),
+  [ProdSaleNomCC] NVarChar(100),
+  [ProdSaleNomDep] NVarChar(100),
+  [ProdCostNomAc] NVarChar(100),
+  [ProdCostNomCC] NVarChar(100),
+  [ProdCostNomDep] NVarChar(100),
+  [HaulSellNomAc] NVarChar(100),
+  [HaulSellNomCC] NVarChar(100),
+  [HaulSellNomDep] NVarChar(100),
+  [HaulCostNomAc] NVarChar(100),
+  [HaulCostNomCC] NVarChar(100),
+  [HaulCostNomDep] NVarChar(100),
+  [TaxSellNomAc] NVarChar(100),
+  [TaxSellNomCC] NVarChar(100),
+  [TaxSellNomDep] NVarChar(100),
+  [TaxCostNomAc] NVarChar(100),
+  [TaxCostNomCC] NVarChar(100),
+  [TaxCostNomDep] NVarChar(100),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [CompanyCode] nvarchar(50),
+  [Notes] nvarchar(Max),
+  [CompanyId] Int,
+  CONSTRAINT [PK_dbo.NominalCode] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[NominalParamater](
+  [Id] Int NOT NULL IDENTITY,
+  [NominalCodeId] Int,
+  CONSTRAINT [PK_dbo.NominalParamater] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Note](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.Note] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[NotificationMobileResponse](
+  [Id] Int NOT NULL IDENTITY,
+  [DriverId] Int,
+  [VehicleId] Int,
+  CONSTRAINT [PK_dbo.NotificationMobileResponse] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[NotificationUser](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.NotificationUser] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Notification](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.Notification] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[OutletLicence](
+  [Id] bigint NOT NULL IDENTITY,
+  [OutletId] int,
+  [LicenceId] int,
+  [Deleted] bit NOT NULL,
+  [Created] datetime NOT NULL,
+  [CreatedBy] nvarchar(100),
+  [LastModified] datetime,
+  [LastModifiedBy] nvarchar(100),
+  CONSTRAINT [PK_dbo.OutletLicence] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[OutletPostcode](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  CONSTRAINT [PK_dbo.OutletPostcode] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[OutletWasteRatio](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [SupplierId] Int,
+  CONSTRAINT [PK_dbo.OutletWasteRatio] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Outlet](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(50),
+  [Name] NVarChar(MAX),
+  [ProductTypeId] Int,
+  [Internal] Bit,
+  [LocationId] Int,
+  [Address1] NVarChar(MAX),
+  [Address2] NVarChar(MAX),
+  [Address3] NVarChar(MAX),
+  [Town] NVarChar(MAX),
+  [Postcode] NVarChar(MAX),
+  [Latitude] Decimal(9,6),
+  [Longitude] Decimal(9,6),
+  [CostCentre] NVarChar(MAX),
+  [ActivityId] Int,
+  [WasteCode] NVarChar(100),
+  [ExternalOutlet] Bit,
+  [SupplierId] Int,
+  [CustomerAccountId] Int,
+  [Telephone] NVarChar(50),
+  [NominalAccountCode] NVarChar(50),
+  [NominalCostCentreCode] NVarChar(50),
+  [NominalDepartmentCode] NVarChar(50),
+  [WasteLevel] Int,
+  [InvoiceName] NVarChar(50),
+  [TicketPrefix] NVarChar(3),
+  [Group] NVarChar(20),
+  [TicketLayout] Int,
+  [IsDefaultActivity] Bit NOT NULL,
+  [IsDefaultSkipOrder] Bit NOT NULL,
+  [IsDefaultMaterialOrder] Bit NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [Created] DateTime NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(100),
+  [PushToHandheld] Bit NOT NULL,
+  [Order] Int,
+  [NominalAccountCodeCash] NVarChar(25),
+  [NominalCostCentreCodeCash] NVarChar(25),
+  [NominalDepartmentCodeCash] NVarChar(25),
+  [LicenseIssuedBy] NVarChar(MAX),
+  [Taxable] Bit NOT NULL,
+  [IsDefaultWeighbridgeLocation] Bit NOT NULL,
+  [AsphaltProducts] Bit NOT NULL,
+  [IncludeOpsTippedAt] Bit NOT NULL,
+  [BatchTicketNo] Int,
+  [BatchTicketNoPreFix] NVarChar(50),
+  [BatchTicketNoRequired] Bit NOT NULL,
+  [Type] VarChar(1) NOT NULL,
+  [MobileSite] Bit NOT NULL,
+  [RestrictWeighbridgeProductSelection] Bit NOT NULL,
+  [FacilityTypeId] Int,
+  [EARegionalTypeId] Bit NOT NULL,
+  [IncludeOpsMaterialSwitch] Bit NOT NULL,
+  [CompanyId] Int,
+  [Plant] NVarChar(250),
+  [WeighbridgeQuestionnaireId] NVarChar(50),
+  [PortalEnabled] Bit NOT NULL,
+  [ExternalSystemId] Int,
+  [OutletNo] NVarChar(20),
+  [ExternalRef1] NVarChar(250),
+  [ExternalRef2] NVarChar(250),
+  [ExternalRef3] NVarChar(250),
+  [IsDefaultActionEventForSkipOrder] Bit NOT NULL,
+  [RestrictWeighbridgeProductSelectionExcludeActivity] Bit NOT NULL,
+  [CreatedBy] NVarChar(250),
+  [ThirdPartyContractNo] NVarChar(300),
+  [IsDefaultRMCOrder] Bit NOT NULL,
+  [DoNotEverRequireOutboundWeightsOnAHandheld] Bit NOT NULL,
+  [IsLandfill] Bit NOT NULL,
+  [LandfillTaxRegNo] NVarChar(50),
+  [LandfillTaxRegNoIssueDate] NVarChar(50),
+  [AcceptHazardousWaste] Bit NOT NULL,
+  [InvoicePrefix] NVarChar(10),
+  [IsDefaultHazOrder] Bit NOT NULL,
+  [SendOutboundLoadingLists] bit,
+  [Fax] nvarchar(250),
+  [ContactEmail] nvarchar(max),
+  [AllowStockProcessing] bit,
+  CONSTRAINT [PK_dbo.Outlet] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PBWRunTrackerItem](
+  [Id] Int NOT NULL IDENTITY,
+  [TransactionItemId] BigInt,
+  CONSTRAINT [PK_dbo.PBWRunTrackerItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PBWRunTracker](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.PBWRunTracker] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PaymentBreakdown](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [PaymentId] BigInt NOT NULL,
+  [Value] Money,
+  [MaterialJobId] BigInt,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [CollectionId] BigInt,
+  [RMCJobId] BigInt,
+  CONSTRAINT [PK_dbo.PaymentBreakdown] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PaymentType](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.PaymentType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Payment](
+  [Id] BigInt NOT NULL IDENTITY,
+  [PaymentId] BigInt NOT NULL,
+  CONSTRAINT [PK_dbo.Payment] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Pen](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [Code] NVarChar(250),
+  [Description] NVarChar(MAX),
+  [Active] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.Pen] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PeriodicChargeItem](
+  [Id] Int NOT NULL IDENTITY,
+  [TransactionItemId] BigInt,
+  CONSTRAINT [PK_dbo.PeriodicChargeItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PeriodicChargeRunTracker](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.PeriodicChargeRunTracker] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PermitArea](
+  [Id] Int NOT NULL IDENTITY,
+  [PermitAreaId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.PermitArea] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Permit](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [AccountId] Int,
+  [AddressId] Int,
+  [SkipOrderId] BigInt NOT NULL,
+  [PermitAreaId] Int,
+  [FromDate] DateTime,
+  [ToDate] DateTime,
+  [Billed] Bit NOT NULL,
+  [BilledTransactionItemId] BigInt,
+  [SkipOrderChargeId] BigInt,
+  [SkipJobChargeId] BigInt,
+  [ExtensionPermitId] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [DateReqExtFromCouncil] DateTime,
+  [DateRecExtFromCouncil] DateTime,
+  [DateHiddenFromView] DateTime,
+  [DateHiddenFromViewBy] NVarChar(250),
+  [Ref] nvarchar(max),
+  [CustomerOrderNo] nvarchar(max),
+  [OverridePrice] money,
+  [ExcludeFromAlerts] bit,
+  [PaymentId] int,
+  [PortalId] int,
+  [PortalCreated] bit,
+  [PPU] money,
+  [Qty] decimal(18,2),
+  [Status] int,
+  [PreviousSystemPermit] Bit NOT NULL DEFAULT 0,
+  CONSTRAINT [PK_dbo.Permit] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PortalRequest](
+  [Id] bigint NOT NULL,
+  [PortalId] bigint,
+  [PortalRequestType] int,
+  [Values] nvarchar(MAX),
+  [ZalroniaLookupId] bigint,
+  [PortalLookupId] bigint,
+  [CompletedDate] datetime,
+  [Accepted] bit DEFAULT 0,
+  [Notes] nvarchar(MAX),
+  [Deleted] bit DEFAULT 0,
+  [Created] datetime,
+  [CreatedBy] nvarchar(max),
+  [LastModified] datetime,
+  [LastModifiedBy] nvarchar(max),
+  CONSTRAINT [PK_dbo.PortalRequest] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PortalStatsAccount](
+  [Id] BigInt NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.PortalStatsAccount] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PortalStatsAddress](
+  [Id] bigint NOT NULL,
+  [PortalStatsAccountId] bigint,
+  [AddressId] bigint,
+  [AddressNo] nvarchar(MAX),
+  [AddressName] nvarchar(MAX),
+  [TransactionCount] int,
+  [TransactionItemCount] int,
+  [TransactionItemComponentCount] int,
+  [Deleted] bit DEFAULT 0,
+  CONSTRAINT [PK_dbo.PortalStatsAddress] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PostingItem](
+  [Id] Int NOT NULL IDENTITY,
+  [PostingId] Int,
+  CONSTRAINT [PK_dbo.PostingItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Posting](
+  [Id] Int NOT NULL IDENTITY,
+  [Type] NVarChar(20),
+  [DateRun] DateTime,
+  [DateUpTo] DateTime,
+  [User] NVarChar(50),
+  [Sent] Bit NOT NULL,
+  [SentUrl] NVarChar(MAX),
+  [ItemCount] BigInt,
+  [Deleted] Bit NOT NULL,
+  [PostRunType] Char(1),
+  [LastModified] datetime,
+  [LastModifiedBy] nvarchar(250),
+  [Notes] nvarchar(max),
+  [CompanyId] int,
+  CONSTRAINT [PK_dbo.Posting] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PriceBanding](
+  [Id] Int NOT NULL IDENTITY,
+  [MaterialOrderItemId] BigInt,
+  [PriceId] Int,
+  CONSTRAINT [PK_dbo.PriceBanding] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PriceGroup](
+  [Id] Int NOT NULL IDENTITY,
+  [PriceGroupId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.PriceGroup] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PriceUpdate2RunItem](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [PriceUpdate2Id] Int NOT NULL,
+  [OldPrice] Decimal(18,2),
+  [NewPrice] Decimal(18,2),
+  [RolledBackPrice] Bit NOT NULL,
+  [RolledBackPriceBy] NVarChar(250),
+  [RolledBackPriceDate] DateTime,
+  [UpdateType] NVarChar(100),
+  [Reference] NVarChar(100),
+  [OrderId] nvarchar(50),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [RunStamp] nvarchar(50),
+  [OrderNo] nvarchar(50),
+  [OldPrice1] decimal(18,2),
+  [OldPrice2] decimal(18,2),
+  [OldPrice3] decimal(18,2),
+  [NewPrice1] decimal(18,2),
+  [NewPrice2] decimal(18,2),
+  [NewPrice3] decimal(18,2),
+  [Reference2] nvarchar(max),
+  [OldPrice4] decimal(18,2),
+  [OldPrice5] decimal(18,2),
+  [OldPrice6] decimal(18,2),
+  [OldPrice7] decimal(18,2),
+  [OldPrice8] decimal(18,2),
+  [NewPrice4] decimal(18,2),
+  [NewPrice5] decimal(18,2),
+  [NewPrice6] decimal(18,2),
+  [NewPrice7] decimal(18,2),
+  [NewPrice8] decimal(18,2),
+  [OldPrice9] decimal(18,2),
+  [NewPrice9] decimal(18,2),
+  [OldPrice10] decimal(18,2),
+  [NewPrice10] decimal(18,2),
+  [NewPBWAboveValue] decimal(18,3),
+  [OldPBWAboveValue] decimal(18,3),
+  [OldPPU] decimal(18,3),
+  [NewPPU] decimal(18,3),
+  [OldQty] decimal(18,2),
+  [NewQty] decimal(18,2),
+  [OldTotal] decimal(18,2),
+  [NewTotal] decimal(18,2),
+  [SkipOrderChargeId] nvarchar(50),
+  [IsPriceBandItem] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.PriceUpdate2RunItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PriceUpdate2](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [StartDate] DateTime,
+  [Description] NVarChar(MAX),
+  [Type] NVarChar(50),
+  [TargetType] NVarChar(50),
+  [NewPriceType] NVarChar(50),
+  [NewPriceValue] Decimal(18,2),
+  [Filters] NVarChar(MAX),
+  [LastRun] DateTime,
+  [LastTestExport] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [NewPriceType2] nvarchar(50),
+  [NewPriceValue2] decimal(18,2),
+  [OrdersGreaterThanDate] datetime,
+  [PriceEndate] datetime,
+  [OrderMustHaveJob] bit,
+  [OrderMustHaveValue] bit,
+  [PriceChangeMinMax] bit,
+  [ScheduledDate] datetime,
+  [ScheduledBy] nvarchar(250),
+  [ScheduledStatus] int,
+  [ScheduledStarted] datetime,
+  [ScheduledFinished] datetime,
+  [MarkReplacedAsComplete] bit,
+  [NewPriceType3] nvarchar(50),
+  [NewPriceValue3] decimal(18,2),
+  [IncreaseJobsAfterRun] bit,
+  [OrderAddTonnage] bit,
+  [NewPriceValue4] decimal(18,2),
+  [NewPriceValue5] decimal(18,2),
+  [NewPriceValue6] decimal(18,2),
+  [NewPriceValue7] decimal(18,2),
+  [NewPriceValue8] decimal(18,2),
+  [NewPriceValue9] decimal(18,2),
+  [NewPriceValue10] decimal(18,2),
+  [IncludePriceBands] bit,
+  [EmailTo] NVarChar(500),
+  [PBWAboveKGChange] decimal(18,3),
+  [SkipOrderChargesPPU] Money,
+  [SkipOrderChargesQty] decimal(18,3),
+  CONSTRAINT [PK_dbo.PriceUpdate2] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PriceUpdateExclusionList](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.PriceUpdateExclusionList] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Price](
+  [Id] Int NOT NULL IDENTITY,
+  [ProductId] Int,
+  [UnitId] Int,
+  [DateFrom] DateTime,
+  [AccountId] Int,
+  [AddressId] Int,
+  [OutletId] Int,
+  [ZoneId] Int,
+  [PriceGroupId] Int,
+  [SupplierId] Int,
+  [PriceCash] Money,
+  [PriceAccount] Money,
+  [HaulageSellBand1] Money,
+  [HaulageSellBand2] Money,
+  [HaulageSellBand3] Money,
+  [Available] Bit,
+  [Deleted] Bit NOT NULL,
+  [Created] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(100),
+  [TonnageSurcharge] Bit NOT NULL,
+  [TonnageSurchargeGreaterThan] decimal(18,3),
+  [WasteTypeId] Int,
+  [HaulageCostBand1] Money,
+  [HaulageCostBand2] Money,
+  [HaulageCostBand3] Money,
+  [ToDate] DateTime,
+  [ExternalRef1] NVARCHAR(250),
+  [ExternalRef2] NVARCHAR(250),
+  [ExternalRef3] NVARCHAR(250),
+  [InclusiveOfTax] BIT,
+  [MinPrice] money,
+  [MaxPrice] money,
+  [CreatedBy] nvarchar(250),
+  [CustomerOrderNo] nvarchar(250),
+  [TonnageMinQty] decimal(18,3),
+  [TonnageMaxQty] decimal(18,3),
+  [FlatRate] Bit NOT NULL,
+  [ContainerId] int,
+  [BuyOrSell] char DEFAULT 'S',
+  CONSTRAINT [PK_dbo.Price] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ProductCharge](
+  [Id] int IDENTITY,
+  [Created] datetime,
+  [CreatedBy] nvarchar(MAX),
+  [LastModified] datetime,
+  [LastModifiedBy] nvarchar(MAX),
+  [Deleted] bit,
+  [ParentProductId] int,
+  [ChargeProductId] int,
+  [UnitOfSaleId] int,
+  [OutletId] int,
+  [Date] datetime,
+  [Reference1] nvarchar(MAX),
+  [CustomerOrderNo] nvarchar(MAX),
+  [Quantity] decimal(18,2),
+  [PricePerUnit] money,
+  [CHPricePerUnit] money,
+  [BuyOrSell] char,
+  [IsDefaultSelected] bit,
+  [DoPriceLookup] bit,
+  [UseInSkips] bit,
+  CONSTRAINT [PK_dbo.ProductCharge] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ProductComponent](
+  [Id] Int NOT NULL IDENTITY,
+  [UnitOfSaleId] Int,
+  CONSTRAINT [PK_dbo.ProductComponent] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ProductContract](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ProductContract] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ProductEstimatedWeight](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [ProductId] Int,
+  [WasteTypeId] Int,
+  [EstimatedWeight] Decimal(18,2),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [AccountId] int,
+  CONSTRAINT [PK_dbo.ProductEstimatedWeight] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ProductRecyclePercentage](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ProductRecyclePercentage] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ProductType](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ProductType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ProductZone](
+  [Id] Int NOT NULL IDENTITY,
+  [ZoneId] Int,
+  CONSTRAINT [PK_dbo.ProductZone] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Product](
+  [Id] Int NOT NULL IDENTITY,
+  [ProductId] BigInt NOT NULL,
+  [DefaultOutletId] Int,
+  [ParentProductId] Int NOT NULL,
+  [ChargeProductId] Int NOT NULL,
+  [WasteTypeId] Int NOT NULL,
+  [EWCCodeId] Int,
+  [VehicleTypeId] Int,
+  [RMCProductId] Int,
+  [UnitOfSaleId] Int,
+  [LocationId] Int,
+  [DefaultTipWasteTypeId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.Product] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ProhibitedUrlGroup](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ProhibitedUrlGroup] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ProhibitedUrlUrlGroup](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ProhibitedUrlUrlGroup] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ProhibitedUrl](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ProhibitedUrl] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ProjectPhase](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ProjectPhase] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PurchaseOrder](
+  [Id] Int NOT NULL IDENTITY,
+  [SupplierId] Int,
+  CONSTRAINT [PK_dbo.PurchaseOrder] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[PurchaseRunTracker](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.PurchaseRunTracker] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[QuestionnaireQuestion](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [QuestionnaireId] Int,
+  [Question] NVarChar(MAX),
+  [AnswerType] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [ShowQuestionNumber] bit,
+  [CSS] nvarchar(max),
+  [QuestionPrint] nvarchar(max),
+  [Order] int,
+  [CloseOnYesAnswer] bit,
+  CONSTRAINT [PK_dbo.QuestionnaireQuestion] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[QuestionnaireResult](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [QuestionnaireId] Int,
+  [SystemType] Int,
+  [SystemId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.QuestionnaireResult] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Questionnaire](
+  [Id] Int NOT NULL IDENTITY,
+  [QuestionnaireId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.Questionnaire] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[QuoteItem](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] VarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] VarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [QuoteId] Int,
+  [ParentQuoteItemId] Int,
+  [ProductId] Int,
+  [UnitOfSaleId] Int,
+  [OutletId] Int,
+  [Quantity] Decimal(18,3),
+  [StartDate] DateTime,
+  [SupplierId] Int,
+  [ProductPrice] Money NOT NULL,
+  [HaulageBuy] Money NOT NULL,
+  [HaulageSell] Money NOT NULL,
+  [PricePerUnit] Money NOT NULL,
+  [Goods] Money NOT NULL,
+  [Nett] Money NOT NULL,
+  [TaxCode] VarChar(50),
+  [TaxAmount] Money NOT NULL,
+  [VATCode] VarChar(50),
+  [VATAmount] Money NOT NULL,
+  [Total] Money NOT NULL,
+  [LiveOnQuote] Bit NOT NULL,
+  [Converted] Bit NOT NULL,
+  [ConvertedBy] VarChar(MAX),
+  [ConvertedOrderNumber] VarChar(MAX),
+  [CustomerReference] VarChar(MAX),
+  [IncludeOnPrintedQuote] Bit NOT NULL,
+  [Notes] VarChar(MAX),
+  [WasteTypeProductId] Int,
+  [TonnageCharge] Bit NOT NULL,
+  [TonnageChargeValue] Money,
+  [TonnageOverTNS] Decimal(18,3),
+  [TonnageBuySell] Char(1),
+  [CustOrderNo] NVarChar(250),
+  [CustOrderNoExpiresDate] DateTime,
+  [CustOrderNoExpiresJobCount] Int,
+  [Ref1] NVarChar(250),
+  [Ref2] NVarChar(250),
+  [Ref3] NVarChar(250),
+  [PenId] Int,
+  [VehicleTypeId] Int,
+  [HaulageBuyCode] char(1),
+  [HaulageSellCode] char(1),
+  [TipOutletId] int,
+  [ProductPriceCH] money,
+  [TonnageChargeValueCH] MONEY,
+  [PriceUpdateType] int,
+  [PriceUpdateFixedTo] datetime,
+  [TonnageOverTNSCH] decimal(18,3),
+  [PortalCreated] bit,
+  [PortalId] int,
+  [Frequency] nvarchar(50),
+  [LiftsPerWeek] int,
+  [CreateBinsForAddress] bit,
+  [SelfContainedCharge] bit,
+  [SelfChargeUptoDate] datetime,
+  [EWCCodeId] int,
+  [TableName] nvarchar(50),
+  [ProductPriceBuyOrSell] char DEFAULT 'S',
+  [UnitPriceCH] money,
+  [TonnageCustOrderNo] NVarChar(max),
+  [RMCQuoteItemId] bigint,
+  [TonnageMin] decimal(18,2),
+  [TonnageMax] decimal(18,2),
+  [OrderingNumber] int,
+  [MinPrice] money,
+  [MaxPrice] money,
+  [LastPriceId] int,
+  [ImportReference] nvarchar(MAX),
+  CONSTRAINT [PK_dbo.QuoteItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[QuoteLostReason](
+  [Id] Int NOT NULL IDENTITY,
+  [LostReasonId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.QuoteLostReason] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[QuoteStatus](
+  [Id] int NOT NULL IDENTITY,
+  [Code] NVarChar(50),
+  [Created] DateTime,
+  [CreatedBy] VarChar(100),
+  [LastModified] DateTime,
+  [LastModifiedUser] VarChar(100),
+  [Deleted] Bit NOT NULL,
+  [SortOrder] int,
+  CONSTRAINT [PK_dbo.QuoteStatus] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Quote](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] VarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] VarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [QuoteNumber] Int,
+  [QuoteType] VarChar(MAX),
+  [QuoteSource] VarChar(MAX),
+  [Status] VarChar(MAX),
+  [Notes] VarChar(MAX),
+  [FollowUpDate] DateTime,
+  [ExpiryDate] DateTime,
+  [StartDate] DateTime,
+  [CashQuote] Bit NOT NULL,
+  [SalesRepId] Int,
+  [QuoteContactName] VarChar(MAX),
+  [QuoteContactTel] VarChar(250),
+  [QuoteContactEmail] VarChar(MAX),
+  [QuoteContactReceiveEmail] Bit NOT NULL,
+  [QuoteContactReceiveSMS] Bit NOT NULL,
+  [AccountId] Int,
+  [AccountName] VarChar(MAX),
+  [AccountAddressName] VarChar(MAX),
+  [AccountAddressLine1] VarChar(MAX),
+  [AccountAddressLine2] VarChar(MAX),
+  [AccountAddressLine3] VarChar(MAX),
+  [AccountAddressTown] VarChar(MAX),
+  [AccountAddressPostcode] VarChar(MAX),
+  [DeliveryAddressId] Int,
+  [DeliveryAddressName] VarChar(MAX),
+  [DeliveryAddressLine1] VarChar(MAX),
+  [DeliveryAddressLine2] VarChar(MAX),
+  [DeliveryAddressLine3] VarChar(MAX),
+  [DeliveryAddressTown] VarChar(MAX),
+  [DeliveryAddressPostcode] VarChar(MAX),
+  [ZoneId] Int,
+  [AreaCodeId] Int,
+  [SiteContactName] VarChar(MAX),
+  [SiteContactTel] VarChar(250),
+  [SiteContactEmail] VarChar(MAX),
+  [SiteContactReceiveEmail] Bit NOT NULL,
+  [SiteContactReceiveSMS] Bit NOT NULL,
+  [LostTo] VarChar(MAX),
+  [LostBy] Money,
+  [HeaderContent] VarChar(MAX),
+  [BodyContent] VarChar(MAX),
+  [FooterContent] VarChar(MAX),
+  [AccountNo] NVarChar(15),
+  [SicCode] NVarChar(10),
+  [IsPortalRequest] Bit NOT NULL,
+  [IsQuickQuote] Bit,
+  [DeliveryAddressTypeId] Int,
+  [LoadSize] int,
+  [NotesPrivate] nvarchar(max),
+  [PortalCreated] bit,
+  [PortalId] int,
+  [ReminderEmail] VarChar(MAX),
+  [ReminderDate] DateTime,
+  [ReminderSentTimestamp] DateTime,
+  [LostReasonId] int,
+  [RoundStartDate] DateTime,
+  [RoundEndDate] DateTime,
+  [InvoiceFrom] DateTime,
+  [InvoiceTo] DateTime,
+  [InvoiceTypeId] int,
+  [Cycle] nchar(10),
+  [JobStartDate] DateTime,
+  [JobEndDate] DateTime,
+  [StatusId] int,
+  [QuoteContactSurname] varchar(max),
+  [SiteContactSurname] varchar(max),
+  [CompetitorId] int,
+  [Name] varchar(max),
+  [QuoteContactTypeId] int,
+  [SiteContactTypeId] int,
+  [Lead] bit,
+  [IsNewAddress] bit,
+  [Ref1] nvarchar(250),
+  [Ref2] nvarchar(250),
+  [Ref3] nvarchar(250),
+  [PortalPermitEnableYesNoAnswer] bit,
+  [SkipCollectionDate] datetime,
+  [BuyersName] NVarChar(4000) NOT NULL,
+  [InternalNotes] NVarChar(4000) NOT NULL,
+  [CopiedFromQuoteId] int,
+  [ImportReference] nvarchar(MAX),
+  CONSTRAINT [PK_dbo.Quote] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCAggregateSize](
+  [Id] Int NOT NULL IDENTITY,
+  [AggregateSizeId] BigInt NOT NULL,
+  CONSTRAINT [PK_dbo.RMCAggregateSize] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCAggregateType](
+  [Id] Int NOT NULL IDENTITY,
+  [AggregateTypeId] BigInt NOT NULL,
+  CONSTRAINT [PK_dbo.RMCAggregateType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCBatchBook](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [BatchBookReference] NVarChar(500),
+  [FamilyCode] NVarChar(250),
+  [Description] NVarChar(MAX),
+  [AggregateSizeId] Int,
+  [AggregateTypeId] Int,
+  [CementTypeId] Int,
+  [SlumpId] Int,
+  [MixTypeId] Int,
+  [OutletId] Int,
+  [PolynomialId] Int,
+  [CementPercent] Int,
+  [WaterCemementRation] Int,
+  [LatestProductionCost] Money,
+  [LatestCementCost] Money,
+  [LatestCostPrice] Money,
+  [LatestSellPrice] Money,
+  [BatchBookString] NVarChar(MAX),
+  [SystemId] NVarChar(250),
+  [NewtonStrengthId] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  CONSTRAINT [PK_dbo.RMCBatchBook] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCCementType](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [Code] NVarChar(250),
+  [Description] NVarChar(500),
+  [PrimaryCode] NVarChar(250),
+  [PrimaryPercent] Int,
+  [SecondaryCode] NVarChar(250),
+  [SecondaryPercent] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  CONSTRAINT [PK_dbo.RMCCementType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCClass](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [Code] NVarChar(250),
+  [Lower] Int,
+  [Upper] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  CONSTRAINT [PK_dbo.RMCClass] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCConcreteGrade](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [Code] NVarChar(250),
+  [Description] NVarChar(500),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  CONSTRAINT [PK_dbo.RMCConcreteGrade] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCJobItem](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [RMCJobId] BigInt,
+  [RMCOrderItemId] BigInt,
+  [Qty] Decimal(18,2),
+  [LastUpdated] DateTime,
+  [LastUpdatedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [WeighbridgeJobItemId] BigInt,
+  [CreatedFromWeighbridge] Bit NOT NULL,
+  [TareWeight] Int,
+  [TareWeightDateTime] DateTime,
+  [TareWeightType] Char(1),
+  [TareWeightUser] NVarChar(250),
+  [TareTally] Int,
+  [GrossWeight] Int,
+  [GrossWeightDateTime] DateTime,
+  [GrossWeightType] Char(1),
+  [GrossWeightUser] NVarChar(250),
+  [GrossTally] Int,
+  [NetWeight] Int,
+  [QtyRecorded] Decimal(18,3),
+  [ExternalWeighbridgeTicketNo] NVarChar(500),
+  [HaulageCostUnitCode] NVarChar(10),
+  [HaulageCostUnitCost] Money,
+  [Nett] Money,
+  [Vatt] Money,
+  [Total] Money,
+  [ProductId] Int,
+  [UnitId] Int,
+  [PriceModifiedViaUpdateDetails] Bit NOT NULL,
+  [PenId] Int,
+  [VehicleTypeId] Int,
+  [CustomerOrderNo] NVarChar(250),
+  [EWCCodeId] Int,
+  [PriceId] Int,
+  [TaxCodeId] Int,
+  [HaulierSellUnitPrice] Money,
+  [HaulierSellCode] Char(1),
+  [SupplierBuy] Money,
+  [ProductPrice] Money,
+  [UnitPrice] Money,
+  [SupplierUnitCost] Money,
+  [SupplierHaulBuy] Money,
+  [SupplierHaulSell] Money,
+  [PriceLevel] Int,
+  [VatCodeId] Int,
+  [ProductPriceBuyOrSell] Char(1) NOT NULL,
+  [Notes] NVarChar(250),
+  [VehicleLoadPositionId] Int,
+  [BatchBookRef] nvarchar(100),
+  [SlumpId] int,
+  [CementContent] int,
+  [SlumpClassId] int,
+  [SlumpValue] int,
+  CONSTRAINT [PK_dbo.RMCJobItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCJob](
+  [Id] BigInt NOT NULL IDENTITY,
+  [RMCJobId] BigInt NOT NULL,
+  [OutletId] Int,
+  [TippOutletId] Int,
+  [InQueryTypeId] Int,
+  [VehicleScheduleId] BigInt,
+  [HaulierId] Int,
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.RMCJob] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCMixType](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [Code] NVarChar(250),
+  [Description] NVarChar(500),
+  [Notes] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  CONSTRAINT [PK_dbo.RMCMixType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCNewtonStrengthChart](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [FamilyCode] NVarChar(250),
+  [Description] NVarChar(500),
+  [NewtonStrength] decimal(18,3),
+  [AggregateSizeId] Int,
+  [SlumpId] Int,
+  [MinimumCemContent] Int,
+  [OutletId] Int,
+  [CementTypeId] Int,
+  [MixTypeId] Int,
+  [ClassId] Int,
+  [AggregateTypeId] Int,
+  [NewtonCode] NVarChar(250),
+  [WRA] Bit NOT NULL,
+  [AirE] Bit NOT NULL,
+  [PumpableMix] Bit NOT NULL,
+  [IdCode] NVarChar(250),
+  [Temp1] NVarChar(250),
+  [Temp2] NVarChar(250),
+  [Temp3] NVarChar(250),
+  [Temp4] NVarChar(250),
+  [Temp5] NVarChar(250),
+  [Temp6] NVarChar(250),
+  [Temp7] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  CONSTRAINT [PK_dbo.RMCNewtonStrengthChart] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCNewtonStrength](
+  [Id] Int NOT NULL IDENTITY,
+  [NewtonStrengthId] BigInt NOT NULL,
+  CONSTRAINT [PK_dbo.RMCNewtonStrength] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCOrderItem](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [OrderId] BigInt NOT NULL,
+  [ProductId] Int,
+  [UnitId] Int,
+  [OutletId] Int,
+  [QtyReqd] Decimal(18,2),
+  [ProductCost] Money,
+  [ProductUnitCost] Money,
+  [ProductSell] Money,
+  [ProductUnitSell] Money,
+  [HaulierId] Int,
+  [HaulierCostCode] Char(1),
+  [HaulierUnitCost] Money,
+  [HaulierCost] Money,
+  [HaulierSellCode] Char(1),
+  [HaulierUnitSell] Money,
+  [HaulierSell] Money,
+  [UnitPrice] Money,
+  [TaxCodeId] Int,
+  [TaxAmount] Money,
+  [Nett] Money,
+  [VatCodeId] Int,
+  [Vat] Money,
+  [Total] Money,
+  [Status] Int NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [EWCCodeId] Int,
+  [PriceId] Int,
+  [PriceLevel] Int,
+  [IsRecurrence] Bit NOT NULL,
+  [PenId] Int,
+  [VehicleTypeId] Int,
+  [CustomerOrderNo] NVarChar(250),
+  [PriceUpdateType] Int,
+  [PriceUpdateFixedTo] DateTime,
+  [StartDate] DateTime,
+  [Notes] NVarChar(MAX),
+  [Hidden] Bit NOT NULL,
+  [ZoneId] Int,
+  [FlatRate] Bit NOT NULL,
+  [CustCemCont] int,
+  [ActualCemCont] int,
+  [NewtonStrength] decimal(18,2),
+  [Margin] decimal(18,2),
+  [BatchBookRef] nvarchar(100),
+  [OriginalRMCOrderItemId] bigint,
+  CONSTRAINT [PK_dbo.RMCOrderItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCOrder](
+  [Id] BigInt NOT NULL IDENTITY,
+  [OutletId] Int,
+  [OrderId] BigInt NOT NULL,
+  [QuouteId] Int,
+  [SupplierId] Int,
+  [ZoneId] Int,
+  CONSTRAINT [PK_dbo.RMCOrder] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCPolynomialItem](
+  [Id] Int NOT NULL IDENTITY,
+  [PolynomialItemId] BigInt NOT NULL,
+  CONSTRAINT [PK_dbo.RMCPolynomialItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCPolynomial](
+  [Id] Int NOT NULL IDENTITY,
+  [PolynomialId] BigInt NOT NULL,
+  CONSTRAINT [PK_dbo.RMCPolynomial] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCSlump](
+  [Id] Int NOT NULL IDENTITY,
+  [SlumpId] BigInt NOT NULL,
+  CONSTRAINT [PK_dbo.RMCSlump] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCWaterCementRatio](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [MixTypeId] Int,
+  [CementTypeId] Int,
+  CONSTRAINT [PK_dbo.RMCWaterCementRatio] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Recurrence](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.Recurrence] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RiskIcon](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.RiskIcon] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RoundCost](
+  [Id] Int NOT NULL IDENTITY,
+  [UnitId] Int,
+  CONSTRAINT [PK_dbo.RoundCost] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RoundLeg](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.RoundLeg] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RoundNote](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.RoundNote] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RoundPending](
+  [Id] Int NOT NULL IDENTITY,
+  [RoundTemplateId] Int,
+  CONSTRAINT [PK_dbo.RoundPending] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RoundTemplateOrder](
+  [Id] Int NOT NULL IDENTITY,
+  [RoundTemplateId] Int,
+  CONSTRAINT [PK_dbo.RoundTemplateOrder] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RoundTemplate](
+  [Id] Int NOT NULL IDENTITY,
+  [VehicleId] Int,
+  [Description] VarChar(MAX),
+  [DriverId] Int,
+  [Active] Bit NOT NULL,
+  [MultipleSchedules] Bit,
+  [Signature] Bit NOT NULL,
+  [IsTrade] Bit NOT NULL,
+  [IsTradeTempHolder] Bit,
+  [RoundTypeId] Int,
+  [Deleted] bit,
+  [LastModified] datetime,
+  [LastModifiedBy] nvarchar(250),
+  [CompanyId] int,
+  [DefaultTipOutletId] int,
+  [DefaultLocationId] int,
+  [DefaultTipWasteTypeId] int,
+  [GenerateTipWeighbridgeJobCount] int,
+  [EnforceRoundOrder] bit,
+  [Created] datetime,
+  [CreatedBy] nvarchar(250),
+  CONSTRAINT [PK_dbo.RoundTemplate] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RoundType](
+  [Id] Int NOT NULL IDENTITY,
+  [RoundTypeId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.RoundType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Round](
+  [Id] Int NOT NULL IDENTITY,
+  [DriverId] Int,
+  [Loader1Id] Int,
+  [Loader2Id] Int,
+  [VehicleId] Int,
+  [RoundTemplateId] Int,
+  [RoundId] BigInt NOT NULL,
+  CONSTRAINT [PK_dbo.Round] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RoyaltyPercentage](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  CONSTRAINT [PK_dbo.RoyaltyPercentage] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RunTrackerItem](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.RunTrackerItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RunTracker](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.RunTracker] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SageAccountStatus](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SageAccountStatus] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SalesRep](
+  [Id] Int NOT NULL IDENTITY,
+  [SalesRepId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.SalesRep] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ScheduleDay](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ScheduleDay] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ScheduleLegBin](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ScheduleLegBin] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ScheduleLeg](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ScheduleLeg] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ScheduleWeek](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ScheduleWeek] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ScheduledExternalMsg](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ScheduledExternalMsg] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Schedule](
+  [Id] Int NOT NULL IDENTITY,
+  [DriverId] Int,
+  [VehicleId] Int,
+  [RoundTemplateId] Int,
+  CONSTRAINT [PK_dbo.Schedule] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SelfContainedChargeItem](
+  [Id] Int NOT NULL IDENTITY,
+  [TransactionItemId] BigInt,
+  CONSTRAINT [PK_dbo.SelfContainedChargeItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SelfContainedChargeRunTracker](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SelfContainedChargeRunTracker] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Setting](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.Setting] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SettingsDefinition](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SettingsDefinition] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SicCode](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SicCode] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SiteStyleIcon](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SiteStyleIcon] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SkipJobCharge](
+  [Id] BigInt NOT NULL IDENTITY,
+  [PermitId] Int,
+  [SkipJobChargeId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.SkipJobCharge] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SkipJob](
+  [Id] BigInt NOT NULL IDENTITY,
+  [TippOutletId] Int,
+  [InQueryTypeId] Int,
+  [VehicleScheduleId] BigInt,
+  [WasteAnalysisExceptionTypeId] Int,
+  [SkipJobId] Int NOT NULL,
+  [SupplierId] Int,
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.SkipJob] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SkipOrderCharge](
+  [Id] BigInt NOT NULL IDENTITY,
+  [OutletId] Int,
+  [SkipOrderChargeId] Int NOT NULL,
+  [UnitOfSaleId] Int,
+  CONSTRAINT [PK_dbo.SkipOrderCharge] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SkipOrder](
+  [Id] BigInt NOT NULL IDENTITY,
+  [OutletId] Int,
+  [OrderId] BigInt NOT NULL,
+  [SkipOrderId] Int NOT NULL,
+  [EWCCodeId] Int,
+  [ColPriceId] Int,
+  [DelPriceId] Int,
+  [ExcPriceId] Int,
+  [RepPriceId] Int,
+  [TonPriceId] Int,
+  [WLPriceId] Int,
+  [QuouteId] Int,
+  [SupplierId] Int,
+  [ZoneId] Int,
+  CONSTRAINT [PK_dbo.SkipOrder] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SkipRentalChargeItem](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(250) NOT NULL,
+  [TrackerId] Int NOT NULL,
+  [TransactionItemId] BigInt NOT NULL,
+  [OrderId] BigInt,
+  [OrderUptoDate] DateTime,
+  [Qty] decimal(18, 2),
+  [PPU] Money,
+  [Total] Money,
+  [FromDate] DateTime,
+  [ToDate] DateTime,
+  [Type] NVarChar(100),
+  [Notes] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.SkipRentalChargeItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SkipRentalRunTracker](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(250) NOT NULL,
+  [Completed] Bit NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [UpToDate] DateTime,
+  [ExlcudeClosedOrders] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.SkipRentalRunTracker] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SmartWasteCompany](
+  [Id] Int NOT NULL IDENTITY,
+  [SmartWasteCompanyId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.SmartWasteCompany] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SmartWasteCompanyAccount](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SmartWasteCompanyAccount] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SmartWasteCompanyUser](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SmartWasteCompanyUser] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SmartWasteProductMapping](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SmartWasteProductMapping] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SmartWasteProduct](
+  [Id] Int NOT NULL IDENTITY,
+  [EWCCodeId] Int,
+  CONSTRAINT [PK_dbo.SmartWasteProduct] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SmartWasteProjectAddress](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SmartWasteProjectAddress] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SmartWasteProject](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SmartWasteProject] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SmartWasteUserAccount](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SmartWasteUserAccount] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SmartWasteUser](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SmartWasteUser] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SmartWasteWasteCarrier](
+  [Id] Int NOT NULL IDENTITY,
+  [SupplierId] Int,
+  CONSTRAINT [PK_dbo.SmartWasteWasteCarrier] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SmartWasteWasteDestination](
+  [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(250),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [OutletId] Int NOT NULL,
+  [SmartWasteCompanyId] Int,
+  [DestinationId] NVarChar(250),
+  [DestinationName] NVarChar(MAX),
+  [ParentWasteCarrierId] NVarChar(250),
+  CONSTRAINT [PK_dbo.SmartWasteWasteDestination] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SolderiaJob](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [EWCCodeId] Int,
+  CONSTRAINT [PK_dbo.SolderiaJob] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Source](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.Source] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[StockEntity](
+  [Id] Int NOT NULL IDENTITY,
+  [CurrentBayId] Int,
+  [UnitId] Int,
+  [CurrentLocationId] Int,
+  CONSTRAINT [PK_dbo.StockEntity] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[StockItem](
+  [Id] Int NOT NULL IDENTITY,
+  [BayId] Int,
+  [UnitId] Int,
+  [LocationId] Int,
+  CONSTRAINT [PK_dbo.StockItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[StockLog](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [BayId] Int,
+  [SourceBayId] Int,
+  [LocationId] Int,
+  CONSTRAINT [PK_dbo.StockLog] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[StockProcessType](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.StockProcessType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SupplierGroup](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SupplierGroup] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SupplierService](
+  [Id] Int NOT NULL IDENTITY,
+  [SupplierId] Int,
+  CONSTRAINT [PK_dbo.SupplierService] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SupplierStatus](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(250),
+  [Created] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [CreatedBy] NVarChar(250),
+  [SortOrder] Int,
+  CONSTRAINT [PK_dbo.SupplierStatus] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Supplier](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(50),
+  [Name] NVarChar(MAX),
+  [ShortName] NVarChar(200),
+  [Address1] NVarChar(200),
+  [Address2] NVarChar(200),
+  [Address3] NVarChar(200),
+  [Town] NVarChar(200),
+  [County] NVarChar(200),
+  [Postcode] NVarChar(50),
+  [Live] Bit NOT NULL,
+  [Internal] Bit NOT NULL,
+  [GoodsProvider] Bit NOT NULL,
+  [Haulier] Bit NOT NULL,
+  [Agent] Bit NOT NULL,
+  [Spreader] Bit NOT NULL,
+  [Notes] NVarChar(MAX),
+  [DefaultPayCode] NVarChar(50),
+  [WasteCarriersId] NVarChar(200),
+  [WCIdExpiry] DateTime,
+  [WCIdIssuedBy] NVarChar(50),
+  [SupplierGroup] NVarChar(200),
+  [SupplierSelfBill] Bit,
+  [SelfBillNoOfTickets] Int,
+  [VatCodeId] Int,
+  [AccountId] Int,
+  [Invoicing] Bit,
+  [Deleted] Bit NOT NULL,
+  [Created] DateTime NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(100),
+  [VatRegNo] NVarChar(250),
+  [NoPost] Bit NOT NULL,
+  [InsuranceDate] datetime,
+  [Latitude] decimal(9,6),
+  [Longitude] decimal(9,6),
+  [Insurance] nvarchar(250),
+  [InsuranceExpiry] nvarchar(250),
+  [Ref1] nvarchar(max),
+  [Ref2] nvarchar(max),
+  [Ref3] nvarchar(max),
+  [CreateInvoiceSelfBill] Bit NOT NULL,
+  [CompanyId] int,
+  [CodeLedger] nvarchar(50),
+  [SupplierStatusId] int,
+  [Ref4] nvarchar(max),
+  [Ref5] nvarchar(max),
+  [Ref6] nvarchar(max),
+  [UnitChargeOverride] bit,
+  [UnitDelChargeableCash] bit,
+  [UnitDelChargeableAccount] bit,
+  [UnitExcChargeableCash] bit,
+  [UnitExcChargeableAccount] bit,
+  [UnitColChargeableCash] bit,
+  [UnitColChargeableAccount] bit,
+  [DoNotWeighWasteContainers] bit,
+  [Url] nvarchar(255),
+  [Telephone] nvarchar(20),
+  [SupplierGroupId] int,
+  [SpreaderSelfBill] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.Supplier] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SuspensionByDate](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SuspensionByDate] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SuspensionItem](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.SuspensionItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Suspension](
+  [Id] Int NOT NULL IDENTITY,
+  [TradeContractId] Int,
+  CONSTRAINT [PK_dbo.Suspension] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TareWeight](
+  [Id] Int NOT NULL IDENTITY,
+  [VehicleId] Int,
+  CONSTRAINT [PK_dbo.TareWeight] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TaxCode](
+  [Id] Int NOT NULL IDENTITY,
+  [TaxCodeId] BigInt NOT NULL,
+  CONSTRAINT [PK_dbo.TaxCode] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TaxExcemptionCertificate](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [UnitOfSaleId] Int,
+  CONSTRAINT [PK_dbo.TaxExcemptionCertificate] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TaxRate](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.TaxRate] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ThirdPartyLookup](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.ThirdPartyLookup] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TicketDeAssignLog](
+  [Id] Int NOT NULL IDENTITY,
+  [VehicleScheduleId] BigInt,
+  CONSTRAINT [PK_dbo.TicketDeAssignLog] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TimeSlot](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.TimeSlot] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TradeContractItemLink](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.TradeContractItemLink] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TradeContractItem](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [EWCCodeId] Int,
+  [PriceId] Int,
+  [ContractId] Int,
+  [SupplierId] Int,
+  [UnitOfSaleId] Int,
+  [RoundTemplateId] Int,
+  [ZoneId] Int,
+  CONSTRAINT [PK_dbo.TradeContractItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TradeContract](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [OrderNo] Int,
+  [ContractNo] NVarChar(100),
+  [AccountId] Int,
+  [AddressId] Int,
+  [Contact] NVarChar(100),
+  [Telephone] NVarChar(50),
+  [Mobile] NVarChar(50),
+  [Email] NVarChar(300),
+  [Live] Bit NOT NULL,
+  [StartDate] DateTime,
+  [EndDate] DateTime,
+  [InvoiceFrom] DateTime,
+  [InvoiceTo] DateTime,
+  [InvoiceTypeId] Int,
+  [Cycle] nvarchar(10),
+  [LastInvoiceNumber] BigInt,
+  [DutyOfCareRequired] Bit NOT NULL,
+  [DutyOfCareDue] DateTime,
+  [DutyOfCareCharge] Decimal(18,2),
+  [DutyOfCarePaymentRequired] Bit NOT NULL,
+  [DutyOfCarePaymentDue] DateTime,
+  [DutyOfCareClientHandled] Bit NOT NULL,
+  [DutyOfCareClientHandledRef] NVarChar(250),
+  [LastInvoiceDate] DateTime,
+  [DirectDebit] Bit NOT NULL,
+  [Source] NVarChar(50),
+  [Notes] NVarChar(MAX),
+  [CustomerOrderRef] NVarChar(MAX),
+  [Status] NVarChar(50),
+  [SalesRepId] Int,
+  [Duration] Int,
+  [IgnoreContractAdvancer] Bit NOT NULL,
+  [EmailedFromContractAdvancer] Bit NOT NULL,
+  [ManuelContractRef] NVarChar(MAX),
+  [RoundGenerateFrom] DateTime,
+  [RoundGenerateTo] DateTime,
+  [ExternalReference1] NVarChar(MAX),
+  [ExternalReference2] NVarChar(MAX),
+  [ExternalReference3] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [SupplierId] Int,
+  [ClosureChargeApply] bit,
+  [ClosureChargeApplied] bit,
+  [QuoteId] int,
+  [ReceiveEmail] bit,
+  [DutyOfCareChargeRecurring] decimal(18,2),
+  [AlternativeBillingAddressId] int,
+  [ThirdPartyContractNo] nvarchar(300),
+  [ExcludeFromSiteLevelDOC] bit default 1,
+  [PreventExtraLifts] Bit NOT NULL,
+  [ImportReference] nvarchar(MAX),
+  CONSTRAINT [PK_dbo.TradeContract] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TradeDisposal](
+  [Id] Int NOT NULL IDENTITY,
+  [DisposalOutletId] Int,
+  [VehicleId] Int,
+  CONSTRAINT [PK_dbo.TradeDisposal] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TradeImportReassignRunItem](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [TradeImportReassignRunId] BigInt,
+  [ScheduleLegBinId] BigInt,
+  [BinId] BigInt,
+  [ScheduleIdBefore] BigInt,
+  [ScheduleIdAfter] BigInt,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.TradeImportReassignRunItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TradeImportReassignRun](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [RollBack] DateTime,
+  [RollBackBy] NVarChar(250),
+  [LastMoodified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.TradeImportReassignRun] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TradeSingleCharge](
+  [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int,
+  [AddressId] Int,
+  [GeneratedTimestamp] DateTime NOT NULL,
+  [GeneratedBy] NVarChar(50) NOT NULL,
+  [Description] NVarChar(MAX),
+  [FromDate] DateTime NOT NULL,
+  [ToDate] DateTime NOT NULL,
+  [ProductId] Int NOT NULL,
+  [ProductOverride] NVarChar(50),
+  [ProductQty] Int NOT NULL,
+  [UnitOfSaleId] Int,
+  [TransactionId] BigInt,
+  [Notes] NVarChar(MAX),
+  [PricePerUnit] Money,
+  [PricePerUnitOverride] Money,
+  [VatCodeId] Int,
+  [Frequency] NVarChar(50),
+  [Net] Money,
+  [VatTotal] Money,
+  [Gross] Money,
+  [Deleted] Bit NOT NULL,
+  [EWCCodeId] Int,
+  CONSTRAINT [PK_dbo.TradeSingleCharge] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TrailerTanker](
+  [Id] Int NOT NULL IDENTITY,
+  [TrailerTypeId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.TrailerTanker] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TransactionAssociatedTicketNo](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.TransactionAssociatedTicketNo] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TransactionException](
+  [Id] BigInt NOT NULL IDENTITY,
+  [EventTypeId] Int,
+  [TransactionTimestamp] DateTime,
+  [Exception] NVarChar(MAX),
+  [EventTimestamp] DateTime,
+  [UnitPriceOverride] Money,
+  [LookUpId] NVarChar(50),
+  [Notes] VarChar(MAX),
+  [Stacktrace] varchar(max),
+  [Confirmed] DateTime,
+  [ConfirmedBy] NVarChar(4000),
+  [Resolved] DateTime,
+  [ResolvedBy] NVarChar(4000),
+  CONSTRAINT [PK_dbo.TransactionException] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TransactionItemComponent](
+  [Id] BigInt NOT NULL IDENTITY,
+  [TransactionItemId] BigInt NOT NULL,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX) NOT NULL,
+  [Name] NVarChar(250),
+  [Description] NVarChar(MAX),
+  [UnitOfSaleCode] NVarChar(50),
+  [UnitOfSaleDescription] NVarChar(250),
+  [ValueOf] Decimal(18,2),
+  [Quantity] Decimal(18,2),
+  [Cost] Money,
+  [Sell] Money,
+  [Calculated] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Recyle] Bit,
+  [RecycledPercentage] decimal(18, 2),
+  [RecycledAmount] decimal(18,2),
+  [ProductId] int,
+  [PortalUpdateRequired] bit,
+  [QuantityUnit] decimal(18,3),
+  [QuantityUnitRequested] decimal(18,3),
+  [EnergyRecovered] Bit,
+  [EnergyRecoveredPercentage] decimal(18, 2),
+  [EnergyRecoveredAmount] decimal(18,2),
+  [LandfilledAmount] decimal(18,2),
+  CONSTRAINT [PK_dbo.TransactionItemComponent] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TransactionItem](
+  [Id] BigInt NOT NULL IDENTITY,
+  [TransactionId] BigInt NOT NULL,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX) NOT NULL,
+  [EventItemTypeId] Int,
+  [ProductCode] NVarChar(250),
+  [ProductDescription] NVarChar(MAX),
+  [ProductCapacity] Int,
+  [ContainedInProductCode] NVarChar(250),
+  [ContainedInProductDescription] NVarChar(MAX),
+  [Quantity] Decimal(18,3),
+  [UnitPrice] Money,
+  [UnitPriceOverride] Money,
+  [CHUnitPrice] Money,
+  [TotalPrice] Money,
+  [WasteType] NVarChar(250),
+  [UnitOfSaleCode] NVarChar(250),
+  [UnitOfSaleDescription] NVarChar(MAX),
+  [OutletId] Int,
+  [OutletCode] NVarChar(MAX),
+  [Outlet] NVarChar(MAX),
+  [ProductId] Int,
+  [Grossweight] decimal(18, 2),
+  [Tareweight] decimal(18, 2),
+  [Netweight] decimal(18, 2),
+  [ZoneId] Int,
+  [ZoneCode] NVarChar(250),
+  [ZoneDescription] NVarChar(250),
+  [AreaId] Int,
+  [AreaCode] NVarChar(250),
+  [AreaDescription] NVarChar(250),
+  [Volume] Int,
+  [Quality] NVarChar(50),
+  [Tonnes] Int,
+  [InvoiceId] BigInt,
+  [VatCode] NVarChar(50),
+  [VatRate] Decimal(18,3),
+  [TaxCodeId] Int,
+  [TaxCode] NVarChar(50),
+  [TaxRate] Decimal(18,3),
+  [Tax] Money,
+  [TaxLiable] Money,
+  [TaxInclusive] Bit,
+  [HaulSellPrice] Money,
+  [Signature1] VarBinary(MAX),
+  [Signature2] VarBinary(MAX),
+  [Notes] VarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [TippNett] Money,
+  [EWCCode] NVarChar(250),
+  [CreateInvoice] Bit NOT NULL,
+  [LocationId] Int,
+  [LocationCode] NVarChar(250),
+  [LocationDescription] NVarChar(MAX),
+  [ActivityId] Int,
+  [ActivityCode] NVarChar(250),
+  [ActivityDescription] NVarChar(MAX),
+  [Signature1SignedBy] NVarChar(250),
+  [Signature2SignedBy] NVarChar(250),
+  [QuantityRequired] Decimal(9,2),
+  [TareDateTime] DateTime,
+  [GrossDateTime] DateTime,
+  [TareType] NVarChar(10),
+  [GrossType] NVarChar(10),
+  [CreditTransactionItemId] BigInt,
+  [HaulBuyUnit] Char(1),
+  [HaulBuyUnitPrice] Money,
+  [HaulBuyPrice] Money,
+  [HaulSellUnitPrice] Money,
+  [ProductPrice] Money,
+  [PricePerUnitModifiedAtWeighbridge] Bit NOT NULL,
+  [Analysis1] NVarChar(100),
+  [Analysis2] NVarChar(100),
+  [Analysis3] NVarChar(100),
+  [MinMaxPriceAdjusted] Bit NOT NULL,
+  [TBC] bit,
+  [HandheldCalcPrices] bit,
+  [ProductGroupCode] nvarchar(200),
+  [ProductGroupDesc] nvarchar(max),
+  [ProductGroupId] int,
+  [HaulSellUnit] char(1),
+  [CHBuyPrice] money,
+  [CHSupplierCode] nvarchar(250),
+  [CHSupplierDescription] nvarchar(250),
+  [SkipDeliveredNo] nvarchar(100),
+  [SkipCollectedNo] nvarchar(100),
+  [IsProductExchange] bit,
+  [WasteTypeDescription] nvarchar(max),
+  [PenCode] nvarchar(250),
+  [PenDescription] nvarchar(250),
+  [TareTallyNo] nvarchar(50),
+  [GrossTallyNo] nvarchar(50),
+  [OriginalTransactionItemId] Int,
+  [CreditingType] tinyint,
+  [CreditedQuantity] decimal(18, 3),
+  [CustomerOrderNo] nvarchar(250),
+  [SingleInvoiceType] bit,
+  [OutletType] nvarchar(1),
+  [ContractItemId] bigint,
+  [Revenue] money,
+  [CertificateOfDestructionReqd] bit,
+  [CreateInvoiceSelfBill] Bit NOT NULL,
+  [OnHoldSelfBill] Bit NOT NULL,
+  [HaulierSelfBilledDocId] bigint,
+  [TonnageOverTNS] decimal,
+  [CHTonnageOverTNS] decimal,
+  [PortalId] int,
+  [PortalCreated] bit,
+  [OrderNo] nvarchar(200),
+  [RoundTemplateName] nvarchar(200),
+  [RoundWeek] nvarchar(200),
+  [RoundDay] nvarchar(200),
+  [SurchargeBuyOrSell] char(1),
+  [SkipOrderChargeId] int,
+  [LoadingPoint] nvarchar(250),
+  [InvoiceIncludeOverride] bit,
+  [IsNonFerrous] bit,
+  [RMCMixTypeCode] nvarchar(250),
+  [RMCMixTypeDescription] nvarchar(500),
+  [RMCAggregateSizeCode] nvarchar(250),
+  [RMCAggregateSizeDescription] nvarchar(500),
+  [RMCMinimumCemContent] int,
+  [RMCSlumpCode] nvarchar(250),
+  [RMCBatchBookRef] nvarchar(500),
+  [RMCCementTypeCode] nvarchar(250),
+  [RMCCementTypeDescription] nvarchar(500),
+  [RMCClassCode] nvarchar(250),
+  [OriginalUnitPrice] money,
+  [MinPrice] money,
+  [MaxPrice] money,
+  [PriceId] bigint,
+  [TotalProductPrice] Money,
+  [CompanyId] int,
+  [CompanyCode] nvarchar(250),
+  [InvoiceNotes] nvarchar(MAX),
+  [TurnaroundTime] bigint,
+  [EstimatedWeight] Decimal(18,2),
+  [ProductPriceBuyOrSell] char DEFAULT 'S',
+  [PurchaseDocId] bigint,
+  [OnHoldPurchase] bit,
+  [CreateInvoicePurchase] bit,
+  [LicenseId] int,
+  [LicenseNo] nvarchar(50),
+  [LicenseDescription] nvarchar(250),
+  [LicenseIssuedDate] datetime,
+  [LicenseIssuedBy] nvarchar(200),
+  [LicenseValidFrom] datetime,
+  [LicenseValidTo] datetime,
+  [CHQuantity] Decimal(18,2),
+  [TotalCostPrice] money,
+  [PreInvoiceChecked] bit,
+  [BayId] int,
+  [PurchaseSupplierId] int,
+  [PurchaseSupplierCode] nvarchar(50),
+  [PurchaseSupplierName] nvarchar(MAX),
+  [RMCAggregateTypeCode] nvarchar(250),
+  [RMCAggregateTypeDescription] nvarchar(250),
+  [RMCMaxWCRatio] nvarchar(250),
+  [TonnageMin] Decimal(18,2),
+  [TonnageMax] Decimal(18,2),
+  [ProductFreeForm] bit,
+  [ProductFreeFormText] nvarchar(max),
+  [ExternalRef1] nvarchar(250),
+  [ExternalRef2] nvarchar(250),
+  [ExternalRef3] nvarchar(250),
+  [RMCSlumpDescription] NVarChar(250),
+  [RMCSlumpValue] int,
+  [PermitExpiry] datetime,
+  [PermitRef] nvarchar(Max),
+  [TippUnitOfSaleCode] nvarchar(50),
+  [TippUnitOfSaleDescription] nvarchar(max),
+  [SpreadingSupplierId] int,
+  [SpreadingUnitRate] money,
+  [SpreadingSelfBilledDocId] bigint,
+  [CreateSpreaderSelfBill] Bit NOT NULL,
+  [InQueryActivated] datetime,
+  [InQueryActivatedBy] nvarchar(250),
+  [InQueryNotes] nvarchar(max),
+  [InQueryTypeId] Int,
+  [HasQtyMultiplier] bit NOT NULL DEFAULT (0),
+  [RMCConcreteGradeCode] nvarchar(250),
+  [RMCConcreteGradeDescription] nvarchar(500),
+  [DisposalOutletId] int,
+  [DisposalOutletCode] nvarchar(100),
+  [DisposalOutletName] nvarchar(500),
+  [TreatmentTypeCode] nvarchar(100),
+  [TreatmentTypeDescription] nvarchar(500),
+  [MaterialOrderItemId] bigint,
+  [CreateRebateEnMasse] bit,
+  [ExternalPostedDate] datetime,
+  [ExternalPostedMessage] nvarchar(MAX),
+  CONSTRAINT [PK_dbo.TransactionItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TransactionModified](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.TransactionModified] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[TransactionReportParam](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.TransactionReportParam] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Transaction](
+  [Id] BigInt NOT NULL IDENTITY,
+  [TransactionId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.Transaction] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Treatment](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.Treatment] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[UNNumbers](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(25),
+  [Description] NVarChar(250),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(50),
+  [Deleted] Bit,
+  [CL_Record] Int,
+  [Classification] Decimal(18,1),
+  [Packing_group] NVarChar(3),
+  [Transport_Category] NVarChar(1),
+  [Tanks] Bit NOT NULL,
+  [ONCE_] Bit NOT NULL,
+  [EAC] NVarChar(5),
+  [Hazard_id] NVarChar(4),
+  [Class_and_Item_Number] NVarChar(20),
+  [Alternative_Class_and_Item_Num] NVarChar(20),
+  [Calc_name] NVarChar(255),
+  [CDGCPL2_Limited_Quantities] NVarChar(250),
+  [ADR_Transport_Category] SmallInt,
+  [ADR_Limited_Quantities] NVarChar(50),
+  [Specific_Generic_NOS] NVarChar(50),
+  [ADR_Label1] nvarchar(50),
+  [ADR_Label2] nvarchar(50),
+  [ADR_Label3] nvarchar(50),
+  [Subsidiary_Hazard_String] NVarChar(50),
+  [Special_Provisions_String] NVarChar(50),
+  [Reversed_Char] Float,
+  [upsize_ts] VarBinary(8),
+  [CLASSCODE] NVarChar(20),
+  [LABELS] NVarChar(20),
+  [SPECPROV] NVarChar(40),
+  [LIMITQUAN] NVarChar(20),
+  [PACKINST] NVarChar(40),
+  [SPECPACKPROV] NVarChar(40),
+  [MIXEDPACKPROV] NVarChar(20),
+  [UNTANKINST] NVarChar(20),
+  [UNTANKPROV] NVarChar(40),
+  [ADRTANKCODE] NVarChar(50),
+  [ADRTANKPROV] NVarChar(40),
+  [VEHTANK] VarChar(10),
+  [CARRPACK] NVarChar(20),
+  [CARRBULK] VarChar(30),
+  [CARRLOAD] NVarChar(40),
+  [CARROP] NVarChar(40),
+  [ORIGIN] NVarChar(10),
+  [TUNNELRESTRICTION] VarChar(10),
+  [EXCEPTEDQTY] VarChar(10),
+  [SHIPPINGNAME] VarChar(200),
+  CONSTRAINT [PK_dbo.UNNumbers] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[UnitOfSale](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(50),
+  [Description] NVarChar(MAX),
+  [ChargeableCash] Bit,
+  [ChargeableAccount] Bit,
+  [UnitPer] Bit,
+  [OneOffCollection] Bit NOT NULL,
+  [Created] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(100),
+  [DefaultLoadSize] nvarchar(10),
+  [HaulageUseConversionFactor] bit,
+  [TradeSchedulerExclude] bit,
+  [CreatedBy] NVarChar(100),
+  [Deleted] Bit NOT NULL,
+  [InvoiceIncludeOverride] bit,
+  [QuoteConvertedUnitCode] nvarchar(50),
+  [IsLoad] BIT Default 0 ,
+  [Action] Int,
+  [ChargeWeighbridgePartLoad] bit,
+  CONSTRAINT [PK_dbo.UnitOfSale] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[UserCompany](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.UserCompany] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[UserLocation](
+  [Id] Int NOT NULL IDENTITY,
+  [LocationId] Int,
+  CONSTRAINT [PK_dbo.UserLocation] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[UserOutlet](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.UserOutlet] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[UserProhibitedUrlUrlGroup](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.UserProhibitedUrlUrlGroup] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[VATCode](
+  [Id] Int NOT NULL IDENTITY,
+  [VatCodeId] BigInt NOT NULL,
+  CONSTRAINT [PK_dbo.VATCode] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[VATRate](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.VATRate] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[VehicleCompany](
+  [Id] Int NOT NULL IDENTITY,
+  [VehicleId] Int,
+  CONSTRAINT [PK_dbo.VehicleCompany] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[VehicleGreyList](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [LocationId] Int,
+  CONSTRAINT [PK_dbo.VehicleGreyList] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[VehicleLoadPosition](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] nvarchar(50),
+  [Description] nvarchar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(100),
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(100),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.VehicleLoadPosition] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[VehicleOwner](
+  [Id] Int NOT NULL IDENTITY,
+  [VehicleId] Int,
+  CONSTRAINT [PK_dbo.VehicleOwner] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[VehicleSchedule](
+  [Id] BigInt NOT NULL IDENTITY,
+  [VehicleId] Int,
+  [Created] DateTime,
+  [Date] DateTime,
+  [LocationId] Int,
+  [Description] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Active] Bit NOT NULL,
+  [DriverId] Int,
+  [DriverIdLastModified] DateTime,
+  [DriverIdLastModifiedBy] NVarChar(250),
+  [DriverChangedByOps] bit,
+  CONSTRAINT [PK_dbo.VehicleSchedule] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[VehicleType](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(50),
+  [Description] NVarChar(MAX),
+  [Created] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(100),
+  [DefaultLoadSize] nvarchar(50),
+  [WaitingTimeOver] int,
+  [CreatedBy] NVarChar(100),
+  [Deleted] Bit NOT NULL,
+  [SkipType] NVarChar(50),
+  [SignOffText] NVarChar(MAX),
+  CONSTRAINT [PK_dbo.VehicleType] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Vehicle](
+  [Id] Int NOT NULL IDENTITY,
+  [Registration] NVarChar(50),
+  [Description] NVarChar(MAX),
+  [VehicleTypeId] Int,
+  [Make] NVarChar(50),
+  [Model] NVarChar(50),
+  [Purchased] DateTime,
+  [ManufacturersTareWeight] Decimal(18,0),
+  [MaxWeight] Decimal(18,0),
+  [PartLoad] Decimal(18,2),
+  [Loadsize] Decimal(18,0),
+  [SupplierId] Int,
+  [LocationId] Int,
+  [CardNo] Int,
+  [AllowManual] Bit,
+  [Schedule] Bit,
+  [ScheduleSkips] Bit NOT NULL,
+  [DefaultDriverId] Int,
+  [ActivityCodeId] Int,
+  [NominalDept] NVarChar(MAX),
+  [CarrierId] NVarChar(MAX),
+  [IssuedBy] NVarChar(50),
+  [Expiry] DateTime,
+  [Colour] NVarChar(50),
+  [Deleted] Bit NOT NULL,
+  [Created] DateTime NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(100),
+  [IsTracking] Bit NOT NULL,
+  [IsMobile] Bit NOT NULL,
+  [ScheduleMaterials] Bit NOT NULL,
+  [FleetNo] NVarChar(50),
+  [NominalCode] NVarChar(50),
+  [HandheldLastLogin] DateTime,
+  [HandheldLastLoginID] DateTime,
+  [HandheldLastVehicleCheckComplete] DateTime,
+  [NominalAccountCodeCash] nvarchar(25),
+  [NominalCostCentreCodeCash] nvarchar(25),
+  [NominalDepartmentCodeCash] nvarchar(25),
+  [PartLoadTolerance] decimal(9, 2),
+  [MobileNumber] nvarchar(30),
+  [HandheldLastLoginUser] nvarchar(250),
+  [Guid] UniqueIdentifier,
+  [OnStop] bit,
+  [CreatedByWeighbridge] bit,
+  [CreatedBy] nvarchar(250),
+  [OnboardWeighing] bit,
+  [MessagingSystem] Int,
+  [HandheldLastVehicleCheckFailureCount] int,
+  [ExternalReference1] nvarchar(20),
+  [ScheduleRMC] bit,
+  [HandheldDeviceIdentifier] varchar(128),
+  [QueuedOutboundMessageCount] int,
+  [OldestQueuedMessageDateTime] DateTime,
+  [HBMQBridgeRequestTimestamp] datetime Null,
+  [HBMessagesCountStillTobeReceived] int Null,
+  [Internal] bit not null default 0,
+  [MobileConnectivityInboundStatus] int,
+  [MobileConnectivityOutboundStatus] int,
+  [OutboundQueueComment] varchar(256),
+  [InboundQueueComment] varchar(256),
+  [InboundQueueTraficLightColour] varchar(16),
+  [OutboundQueueTraficLightColour] varchar(16),
+  [MessageLastAdded] DateTime,
+  [MessageLastProcessedAndRemoved] DateTime,
+  [IsAlwaysTare] bit NOT NULL,
+  [WCIdExpiry] DateTime,
+  [ScheduleHazardous] bit,
+  CONSTRAINT [PK_dbo.Vehicle] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[WasteActivity](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [EwcCodeId] Int,
+  CONSTRAINT [PK_dbo.WasteActivity] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[WasteFromOtherActivity](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.WasteFromOtherActivity] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[WasteOperationCode](
+  [Id] Int NOT NULL IDENTITY,
+  [DisposalOperationCodeId] Int NOT NULL,
+  [RecoveryOperationCodeId] Int NOT NULL,
+  [TreatmentMethodId] Int NOT NULL,
+  CONSTRAINT [PK_dbo.WasteOperationCode] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[WasteReturnManagementMethod](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.WasteReturnManagementMethod] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[WebPortalUserAccount](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.WebPortalUserAccount] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[WebPortalUser](
+  [Id] Int NOT NULL IDENTITY,
+  [SupplierId] Int,
+  CONSTRAINT [PK_dbo.WebPortalUser] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[WeighbridgeJob](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [DriverId] Int,
+  [VehicleId] Int,
+  [WasteAnalysisExceptionTypeId] Int,
+  [HualierId] Int,
+  [LocationId] Int,
+  [RoundTemplateId] Int,
+  [ZoneId] Int,
+  CONSTRAINT [PK_dbo.WeighbridgeJob] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[WeighbridgeContract](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  CONSTRAINT [PK_dbo.WeighbridgeContract] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[WeighbridgeDevice](
+  [Id] Int NOT NULL IDENTITY,
+  [LocationId] Int,
+  CONSTRAINT [PK_dbo.WeighbridgeDevice] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[WeighbridgeJobItemCustomerLink](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.WeighbridgeJobItemCustomerLink] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[WeighbridgeJobItem](
+  [Id] BigInt NOT NULL IDENTITY,
+  [RMCJobItemId] BigInt,
+  [WeighbridgeJobItemId] BigInt NOT NULL,
+  [BayId] Int,
+  [MaterialJobItemId] BigInt,
+  [PenId] Int,
+  [EWCCodeId] Int,
+  [PriceId] Int,
+  [UnitId] Int,
+  [TippingLocationId] Int,
+  CONSTRAINT [PK_dbo.WeighbridgeJobItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[WeighbridgeTemplateItem](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [WeighbridgeTemplateId] BigInt,
+  [ProductId] Int,
+  [UnitId] Int,
+  [ContainerId] Int,
+  [EWCCodeId] Int,
+  [QtyUnits] Decimal(18,3),
+  [UnitPrice] Money,
+  [ProdRevenue] Money,
+  [HaulUnitCost] Money,
+  [HaulUnitSell] Money,
+  [HaulCost] Money,
+  [HaulSell] Money,
+  [GoodsNettTotal] Money,
+  [Tax] Money,
+  [NettTotal] Money,
+  [VatCodeId] Int,
+  [VatRate] Decimal(18,0),
+  [VatTotal] Money,
+  [Total] Money,
+  [TippingLocationId] Int,
+  [SealNo] NVarChar(50),
+  [NoOfBags] Int,
+  [PointsOfLoading] VarChar(MAX),
+  [EndUse] VarChar(250),
+  [Purchase] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [WeighbridgeDeviceId] Int,
+  [PricePerUnitModifiedAtWeighbridge] Bit NOT NULL,
+  [PriceId] Int,
+  [PriceLevel] Int,
+  [ProductPrice] Money,
+  [PenId] Int,
+  [RequestedQty] Decimal(18,3),
+  [LoadingPointId] Int,
+  [SortOrder] Int,
+  [BayId] int,
+  CONSTRAINT [PK_dbo.WeighbridgeTemplateItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[WeighbridgeTemplate](
+  [Id] BigInt NOT NULL IDENTITY,
+  [OutletId] Int,
+  [WeighbridgeTemplateId] BigInt NOT NULL,
+  [HualierId] Int,
+  [LocationId] Int,
+  [ZoneId] Int,
+  CONSTRAINT [PK_dbo.WeighbridgeTemplate] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[XmlPostingTemplate](
+  [Id] Int NOT NULL IDENTITY,
+  CONSTRAINT [PK_dbo.XmlPostingTemplate] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ZalroniaLiveDevice](
+  [Id] Int NOT NULL IDENTITY,
+  [VehicleId] Int,
+  CONSTRAINT [PK_dbo.ZalroniaLiveDevice] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ZonePostcode](
+  [Id] Int NOT NULL IDENTITY,
+  [ZoneId] Int,
+  CONSTRAINT [PK_dbo.ZonePostcode] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ZoneRate](
+  [Id] Int NOT NULL IDENTITY,
+  [ZoneId] Int,
+  [DistFrom] NVarChar(50),
+  [DistTo] NVarChar(50),
+  [PayCode] Char(1),
+  [HaulierId] Int,
+  [OutletId] Int,
+  [Distance] NVarChar(50),
+  [Sell1] Money,
+  [Sell2] Money,
+  [Sell3] Money,
+  [Cost1] Money,
+  [Cost2] Money,
+  [Cost3] Money,
+  [FromDate] DateTime,
+  [DriverSurcharge] Money,
+  [VehicleTypeId] Int,
+  [EstTime] NVarChar(50),
+  [Deleted] Bit NOT NULL,
+  [Created] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(100),
+  [EstTimeToSite] nvarchar(50),
+  [CreatedBy] NVarChar(100),
+  [SupplierGroupId] int,
+  CONSTRAINT [PK_dbo.ZoneRate] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Zone](
+  [Id] Int NOT NULL IDENTITY,
+  [CreatedBy] NVarChar(MAX),
+  [Created] DateTime,
+  [Code] NVarChar(50),
+  [Description] VarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(100),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.Zone] PRIMARY KEY ([Id])
+  )
+GO
+ALTER TABLE [dbo].[AddressHaulageRate]
+  ADD CONSTRAINT [Address_AddressHaulageRate] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[AddressHaulageRate]
+  ADD CONSTRAINT [Outlet_AddressHaulageRate] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[AddressOutletProductCompany]
+  ADD CONSTRAINT [Outlet_AddressOutletProductCompany] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[AddressOutletZone]
+  ADD CONSTRAINT [Outlet_AddressOutletZone] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[AddressOutletZone]
+  ADD CONSTRAINT [Zone_AddressOutletZone] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[AddressOutlet]
+  ADD CONSTRAINT [Outlet_AddressOutlet] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[Address]
+  ADD CONSTRAINT [Zone_Address] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[BatchPlantOutlet]
+  ADD CONSTRAINT [Outlet_BatchPlantOutlet] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[BatchPlant]
+  ADD CONSTRAINT [Outlet_BatchPlant] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[BatchTicket]
+  ADD CONSTRAINT [Outlet_BatchTicket] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[BatchTicket]
+  ADD CONSTRAINT [Outlet_BatchTicket1] FOREIGN KEY ([MerchFromOutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[BatchTicket]
+  ADD CONSTRAINT [EWCCode_BatchTicket] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[BatchTicket]
+  ADD CONSTRAINT [Driver_BatchTicket] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[BatchTicket]
+  ADD CONSTRAINT [Vehicle_BatchTicket] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[BatchTicket]
+  ADD CONSTRAINT [Supplier_BatchTicket] FOREIGN KEY ([HaulierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[BatchTicket]
+  ADD CONSTRAINT [UnitOfSale_BatchTicket] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[BatchTicket]
+  ADD CONSTRAINT [Zone_BatchTicket] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[Batch]
+  ADD CONSTRAINT [Outlet_Batch] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[Batch]
+  ADD CONSTRAINT [Vehicle_Batch] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[Batch]
+  ADD CONSTRAINT [Supplier_Batch] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[Batch]
+  ADD CONSTRAINT [UnitOfSale_Batch] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[BayOutlet]
+  ADD CONSTRAINT [Bay_BayOutlet] FOREIGN KEY ([BayId]) REFERENCES [dbo].[Bay]([Id])
+GO
+ALTER TABLE [dbo].[BayOutlet]
+  ADD CONSTRAINT [Outlet_BayOutlet] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[BinLift]
+  ADD CONSTRAINT [Driver_BinLift] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[BinLift]
+  ADD CONSTRAINT [Vehicle_BinLift] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[BinLift]
+  ADD CONSTRAINT [Round_BinLift] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
+GO
+ALTER TABLE [dbo].[BinLift]
+  ADD CONSTRAINT [Collection_BinLift] FOREIGN KEY ([CollectionId]) REFERENCES [dbo].[Collection]([Id])
+GO
+ALTER TABLE [dbo].[Bin]
+  ADD CONSTRAINT [Location_Bin] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[CaseFlow]
+  ADD CONSTRAINT [ExceptionType_CaseFlow] FOREIGN KEY ([ExceptionId]) REFERENCES [dbo].[ExceptionType]([Id])
+GO
+ALTER TABLE [dbo].[CaseFlow]
+  ADD CONSTRAINT [Location_CaseFlow] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [EWCCode_Collection] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [Driver_Collection] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [Vehicle_Collection] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [ExceptionType_Collection] FOREIGN KEY ([ExceptionTypeId]) REFERENCES [dbo].[ExceptionType]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [UnitOfSale_Collection] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[Contact]
+  ADD CONSTRAINT [Supplier_Contact] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[ContainerWeightAlert]
+  ADD CONSTRAINT [Product_ContainerWeightAlert] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[ContainerWeightAlert]
+  ADD CONSTRAINT [Product_ContainerWeightAlert1] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[Container]
+  ADD CONSTRAINT [Location_Container] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[DataCleanRun]
+  ADD CONSTRAINT [DataCleanRunTracker_DataCleanRun] FOREIGN KEY ([TrackerId]) REFERENCES [dbo].[DataCleanRunTracker]([Id])
+GO
+ALTER TABLE [dbo].[DocRunTracker]
+  ADD CONSTRAINT [Outlet_DocRunTracker] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[DriverCompany]
+  ADD CONSTRAINT [Driver_DriverCompany] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[DutyOfCareItem]
+  ADD CONSTRAINT [DutyofCare_DutyOfCareItem] FOREIGN KEY ([DOCId]) REFERENCES [dbo].[DutyofCare]([Id])
+GO
+ALTER TABLE [dbo].[DutyOfCareItem]
+  ADD CONSTRAINT [TradeContract_DutyOfCareItem] FOREIGN KEY ([ContractId]) REFERENCES [dbo].[TradeContract]([Id])
+GO
+ALTER TABLE [dbo].[DutyofCareUnsigned]
+  ADD CONSTRAINT [DutyofCare_DutyofCareUnsigned] FOREIGN KEY ([DutyofCareId]) REFERENCES [dbo].[DutyofCare]([Id])
+GO
+ALTER TABLE [dbo].[DutyofCare]
+  ADD CONSTRAINT [DocRunTracker_DutyofCare] FOREIGN KEY ([DocRunTrackerId]) REFERENCES [dbo].[DocRunTracker]([Id])
+GO
+ALTER TABLE [dbo].[DutyofCare]
+  ADD CONSTRAINT [TradeContract_DutyofCare] FOREIGN KEY ([ContractId]) REFERENCES [dbo].[TradeContract]([Id])
+GO
+ALTER TABLE [dbo].[DutyofCare]
+  ADD CONSTRAINT [SkipOrder_DutyofCare] FOREIGN KEY ([SkipOrderId]) REFERENCES [dbo].[SkipOrder]([Id])
+GO
+ALTER TABLE [dbo].[DutyofCare]
+  ADD CONSTRAINT [Address_DutyofCare] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [EAArea]
+  ADD CONSTRAINT [AreaCode_EAArea] FOREIGN KEY ([AreaCodeId]) REFERENCES [dbo].[AreaCode]([Id])
+GO
+ALTER TABLE [dbo].[EWCCode]
+  ADD CONSTRAINT [WasteOperationCode_EWCCode] FOREIGN KEY ([DisposalOperationCodeId]) REFERENCES [dbo].[WasteOperationCode]([Id])
+GO
+ALTER TABLE [dbo].[EWCCode]
+  ADD CONSTRAINT [WasteOperationCode_EWCCode1] FOREIGN KEY ([RecoveryOperationCodeId]) REFERENCES [dbo].[WasteOperationCode]([Id])
+GO
+ALTER TABLE [dbo].[EWCWasteStream]
+  ADD CONSTRAINT [EWCCode_EWCWasteStream] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[EmailRule]
+  ADD CONSTRAINT [Account_EmailRule] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[EmailRule]
+  ADD CONSTRAINT [Address_EmailRule] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[EventAssignee]
+  ADD CONSTRAINT [Event_EventAssignee] FOREIGN KEY ([EventId]) REFERENCES [dbo].[Event]([Id])
+GO
+ALTER TABLE [dbo].[Event]
+  ADD CONSTRAINT [EventActionType_Event] FOREIGN KEY ([ActionTypeId]) REFERENCES [dbo].[EventActionType]([Id])
+GO
+ALTER TABLE [dbo].[Event]
+  ADD CONSTRAINT [EventStatus_Event] FOREIGN KEY ([StatusId]) REFERENCES [dbo].[EventStatus]([Id])
+GO
+ALTER TABLE [dbo].[Event]
+  ADD CONSTRAINT [Event_Event] FOREIGN KEY ([ParentId]) REFERENCES [dbo].[Event]([Id])
+GO
+ALTER TABLE [dbo].[Event]
+  ADD CONSTRAINT [Case_Event] FOREIGN KEY ([CaseId]) REFERENCES [dbo].[Case]([Id])
+GO
+ALTER TABLE [dbo].[ExternalTicket]
+  ADD CONSTRAINT [Transaction_ExternalTicket] FOREIGN KEY ([TransactionId]) REFERENCES [dbo].[Transaction]([Id])
+GO
+ALTER TABLE [dbo].[ExternalTicket]
+  ADD CONSTRAINT [TransactionItem_ExternalTicket] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
+GO
+ALTER TABLE [dbo].[HazComponentStatementLink]
+  ADD CONSTRAINT [HazComponent_HazComponentStatementLink] FOREIGN KEY ([HazComponentId]) REFERENCES [dbo].[HazComponents]([Id])
+GO
+ALTER TABLE [dbo].[HazComponentStatementLink]
+  ADD CONSTRAINT [HazStatement_HazComponentStatementLink] FOREIGN KEY ([HazStatementId]) REFERENCES [dbo].[HazStatements]([Id])
+GO
+ALTER TABLE [dbo].[HazComponents]
+  ADD CONSTRAINT [HazWasteStream_HazComponent] FOREIGN KEY ([HazWasteStreamId]) REFERENCES [dbo].[HazWasteStream]([Id])
+GO
+ALTER TABLE [dbo].[HazJobItem]
+  ADD CONSTRAINT [HazOrderItem_HazJobItem] FOREIGN KEY ([HazOrderItemId]) REFERENCES [dbo].[HazOrderItem]([Id])
+GO
+ALTER TABLE [dbo].[HazJobItem]
+  ADD CONSTRAINT [SkipJob_HazJobItem] FOREIGN KEY ([SkipJobId]) REFERENCES [dbo].[SkipJob]([Id])
+GO
+ALTER TABLE [dbo].[HazJobItem]
+  ADD CONSTRAINT [WasteOperationCode_HazJobItem] FOREIGN KEY ([TreatmentMethodId]) REFERENCES [dbo].[WasteOperationCode]([Id])
+GO
+ALTER TABLE [dbo].[HazJobItem]
+  ADD CONSTRAINT [VATCode_HazJobItem] FOREIGN KEY ([VATCodeId]) REFERENCES [dbo].[VATCode]([Id])
+GO
+ALTER TABLE [dbo].[HazJobWasteStreamOffShore]
+  ADD CONSTRAINT [Outlet_HazJobWasteStreamOffShore] FOREIGN KEY ([DeliverySiteId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[HazJobWasteStreamOffShore]
+  ADD CONSTRAINT [UnitOfSale_HazJobWasteStreamOffShore] FOREIGN KEY ([UnitOfMeasurementId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[HazOrderItem]
+  ADD CONSTRAINT [Outlet_HazOrderItem] FOREIGN KEY ([DisposalSiteId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[HazOrderItem]
+  ADD CONSTRAINT [EWCCode_HazOrderItem] FOREIGN KEY ([EWCId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[HazOrderItem]
+  ADD CONSTRAINT [HazOrder_HazOrderItem] FOREIGN KEY ([OrderId]) REFERENCES [dbo].[HazOrder]([Id])
+GO
+ALTER TABLE [dbo].[HazOrderItem]
+  ADD CONSTRAINT [UnitOfSale_HazOrderItem] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[HazOrderItem]
+  ADD CONSTRAINT [FrequencySetup_HazOrderItem] FOREIGN KEY ([FrequencySetupId]) REFERENCES [dbo].[FrequencySetup]([Id])
+GO
+ALTER TABLE [dbo].[HazOrder]
+  ADD CONSTRAINT [SkipOrder_HazOrder] FOREIGN KEY ([SkipOrderId]) REFERENCES [dbo].[SkipOrder]([Id])
+GO
+ALTER TABLE [dbo].[HazOrder]
+  ADD CONSTRAINT [HoseType_HazOrder] FOREIGN KEY ([HoseTypeId]) REFERENCES [dbo].[HoseType]([Id])
+GO
+ALTER TABLE [dbo].[HazOrder]
+  ADD CONSTRAINT [TrailerTanker_HazOrder] FOREIGN KEY ([TrailerTypeId]) REFERENCES [dbo].[TrailerTanker]([Id])
+GO
+ALTER TABLE [dbo].[HazOrder]
+  ADD CONSTRAINT [Coupling_HazOrder] FOREIGN KEY ([CouplingsId]) REFERENCES [dbo].[Coupling]([Id])
+GO
+ALTER TABLE [dbo].[HazOrder]
+  ADD CONSTRAINT [Supplier_HazOrder] FOREIGN KEY ([TransportHaulierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[HazOrder]
+  ADD CONSTRAINT [VehicleType_HazOrder] FOREIGN KEY ([VehicleTypeId]) REFERENCES [dbo].[VehicleType]([Id])
+GO
+ALTER TABLE [dbo].[HazOrder]
+  ADD CONSTRAINT [Quote_HazOrder] FOREIGN KEY ([QuoteId]) REFERENCES [dbo].[Quote]([Id])
+GO
+ALTER TABLE [dbo].[HazPPETypesLink]
+  ADD CONSTRAINT [HazPPEType_HazPPETypesLink] FOREIGN KEY ([HazPPETypeId]) REFERENCES [dbo].[HazPPEType]([Id])
+GO
+ALTER TABLE [dbo].[HazPPETypesLink]
+  ADD CONSTRAINT [HazOrder_HazPPETypesLink] FOREIGN KEY ([HazOrderId]) REFERENCES [dbo].[HazOrder]([Id])
+GO
+ALTER TABLE [dbo].[HazStatementLink]
+  ADD CONSTRAINT [HazWasteStream_HazStatementLink] FOREIGN KEY ([HazWasteStreamId]) REFERENCES [dbo].[HazWasteStream]([Id])
+GO
+ALTER TABLE [dbo].[HazStatementLink]
+  ADD CONSTRAINT [HazStatement_HazStatementLink] FOREIGN KEY ([HazStatementId]) REFERENCES [dbo].[HazStatements]([Id])
+GO
+ALTER TABLE [dbo].[HazWasteStream]
+  ADD CONSTRAINT [QuoteItem_HazWasteStream] FOREIGN KEY ([QuoteItemId]) REFERENCES [dbo].[QuoteItem]([Id])
+GO
+ALTER TABLE [dbo].[HazWasteStream]
+  ADD CONSTRAINT [UNNumber_HazWasteStream] FOREIGN KEY ([UNIdentificationNoId]) REFERENCES [dbo].[UNNumbers]([Id])
+GO
+ALTER TABLE [dbo].[InvoiceItem]
+  ADD CONSTRAINT [Invoice_InvoiceItem] FOREIGN KEY ([InvoiceId]) REFERENCES [dbo].[Invoice]([Id])
+GO
+ALTER TABLE [dbo].[InvoiceItem]
+  ADD CONSTRAINT [TransactionItem_InvoiceItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
+GO
+ALTER TABLE [dbo].[InvoiceItem]
+  ADD CONSTRAINT [Address_InvoiceItem] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[JobException]
+  ADD CONSTRAINT [ExceptionType_JobException] FOREIGN KEY ([ExceptionTypeId]) REFERENCES [dbo].[ExceptionType]([Id])
+GO
+ALTER TABLE [dbo].[LicenceProduct]
+  ADD CONSTRAINT [Product_LicenceProduct] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[LicenceProduct]
+  ADD CONSTRAINT [License_LicenceProduct] FOREIGN KEY ([LicenceId]) REFERENCES [dbo].[License]([Id])
+GO
+ALTER TABLE [dbo].[LoadingPoint]
+  ADD CONSTRAINT [Outlet_LoadingPoint] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[MailQue]
+  ADD CONSTRAINT [TradeContract_MailQue] FOREIGN KEY ([TradeContractId]) REFERENCES [dbo].[TradeContract]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [MaterialJob_MaterialJobItem] FOREIGN KEY ([MaterialJobId]) REFERENCES [dbo].[MaterialJob]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [Pen_MaterialJobItem] FOREIGN KEY ([PenId]) REFERENCES [dbo].[Pen]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [Product_MaterialJobItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [UnitOfSale_MaterialJobItem] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [VehicleType_MaterialJobItem] FOREIGN KEY ([VehicleTypeId]) REFERENCES [dbo].[VehicleType]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [MaterialOrderItem_MaterialJobItem] FOREIGN KEY ([MaterialOrderItemId]) REFERENCES [dbo].[MaterialOrderItem]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [WeighbridgeJobItem_MaterialJobItem] FOREIGN KEY ([WeighbridgeJobItemId]) REFERENCES [dbo].[WeighbridgeJobItem]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [EWCCode_MaterialJobItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [Price_MaterialJobItem] FOREIGN KEY ([PriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [TaxCode_MaterialJobItem] FOREIGN KEY ([TaxCodeId]) REFERENCES [dbo].[TaxCode]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [VATCode_MaterialJobItem] FOREIGN KEY ([VatCodeId]) REFERENCES [dbo].[VATCode]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [VehicleLoadPosition_MaterialJobItem] FOREIGN KEY ([VehicleLoadPositionId]) REFERENCES [dbo].[VehicleLoadPosition]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [PriceBanding_MaterialJobItem] FOREIGN KEY ([PriceBandingId]) REFERENCES [dbo].[PriceBanding]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJobItem]
+  ADD CONSTRAINT [Supplier_MaterialJobItem] FOREIGN KEY ([SpreadingSupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJob]
+  ADD CONSTRAINT [Outlet_MaterialJob] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJob]
+  ADD CONSTRAINT [Outlet_MaterialJob1] FOREIGN KEY ([TippOutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJob]
+  ADD CONSTRAINT [VehicleType_MaterialJob] FOREIGN KEY ([VehicleTypeId]) REFERENCES [dbo].[VehicleType]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJob]
+  ADD CONSTRAINT [InQueryType_MaterialJob] FOREIGN KEY ([InQueryTypeId]) REFERENCES [dbo].[InQueryType]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJob]
+  ADD CONSTRAINT [VehicleSchedule_MaterialJob] FOREIGN KEY ([VehicleScheduleId]) REFERENCES [dbo].[VehicleSchedule]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJob]
+  ADD CONSTRAINT [ExceptionType_MaterialJob] FOREIGN KEY ([WasteAnalysisExceptionTypeId]) REFERENCES [dbo].[ExceptionType]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [EWCCode_MaterialOrderItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [Pen_MaterialOrderItem] FOREIGN KEY ([PenId]) REFERENCES [dbo].[Pen]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [Price_MaterialOrderItem] FOREIGN KEY ([PriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [Product_MaterialOrderItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [TaxCode_MaterialOrderItem] FOREIGN KEY ([TaxCodeId]) REFERENCES [dbo].[TaxCode]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [UnitOfSale_MaterialOrderItem] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [VATCode_MaterialOrderItem] FOREIGN KEY ([VatCodeId]) REFERENCES [dbo].[VATCode]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [VehicleType_MaterialOrderItem] FOREIGN KEY ([VehicleTypeId]) REFERENCES [dbo].[VehicleType]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [Supplier_MaterialOrderItem] FOREIGN KEY ([HaulierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [Zone_MaterialOrderItem] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [MaterialOrderItem_MaterialOrderItem] FOREIGN KEY ([OriginalMaterialOrderItemId]) REFERENCES [dbo].[MaterialOrderItem]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [MaterialOrder_MaterialOrderItem] FOREIGN KEY ([MaterialOrderId]) REFERENCES [dbo].[MaterialOrder]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [Supplier_MaterialOrderItem1] FOREIGN KEY ([SpreadingSupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [Outlet_MaterialOrderItem] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrderItem]
+  ADD CONSTRAINT [FrequencySetup_MaterialOrderItem] FOREIGN KEY ([FrequencySetupId]) REFERENCES [dbo].[FrequencySetup]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [Outlet_MaterialOrder] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [Quote_MaterialOrder] FOREIGN KEY ([QuouteId]) REFERENCES [dbo].[Quote]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [Supplier_MaterialOrder] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [Zone_MaterialOrder] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[NominalCode]
+  ADD CONSTRAINT [Company_NominalCode] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
+GO
+ALTER TABLE [dbo].[NominalParamater]
+  ADD CONSTRAINT [NominalCode_NominalParamater] FOREIGN KEY ([NominalCodeId]) REFERENCES [dbo].[NominalCode]([Id])
+GO
+ALTER TABLE [dbo].[NotificationMobileResponse]
+  ADD CONSTRAINT [Driver_NotificationMobileResponse] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[NotificationMobileResponse]
+  ADD CONSTRAINT [Vehicle_NotificationMobileResponse] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[OutletLicence]
+  ADD CONSTRAINT [License_OutletLicence] FOREIGN KEY ([LicenceId]) REFERENCES [dbo].[License]([Id])
+GO
+ALTER TABLE [dbo].[OutletLicence]
+  ADD CONSTRAINT [Outlet_OutletLicence] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[OutletPostcode]
+  ADD CONSTRAINT [Outlet_OutletPostcode] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[OutletWasteRatio]
+  ADD CONSTRAINT [Outlet_OutletWasteRatio] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[OutletWasteRatio]
+  ADD CONSTRAINT [Supplier_OutletWasteRatio] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[Outlet]
+  ADD CONSTRAINT [Company_Outlet] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
+GO
+ALTER TABLE [dbo].[Outlet]
+  ADD CONSTRAINT [Account_Outlet] FOREIGN KEY ([CustomerAccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[Outlet]
+  ADD CONSTRAINT [Location_Outlet] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[Outlet]
+  ADD CONSTRAINT [Supplier_Outlet] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[Outlet]
+  ADD CONSTRAINT [ActivityCode_Outlet] FOREIGN KEY ([ActivityId]) REFERENCES [dbo].[ActivityCode]([Id])
+GO
+ALTER TABLE [dbo].[PBWRunTrackerItem]
+  ADD CONSTRAINT [TransactionItem_PBWRunTrackerItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
+GO
+ALTER TABLE [dbo].[PaymentBreakdown]
+  ADD CONSTRAINT [Collection_PaymentBreakdown] FOREIGN KEY ([CollectionId]) REFERENCES [dbo].[Collection]([Id])
+GO
+ALTER TABLE [dbo].[PaymentBreakdown]
+  ADD CONSTRAINT [MaterialJob_PaymentBreakdown] FOREIGN KEY ([MaterialJobId]) REFERENCES [dbo].[MaterialJob]([Id])
+GO
+ALTER TABLE [dbo].[PaymentBreakdown]
+  ADD CONSTRAINT [Payment_PaymentBreakdown] FOREIGN KEY ([PaymentId]) REFERENCES [dbo].[Payment]([Id])
+GO
+ALTER TABLE [dbo].[PaymentBreakdown]
+  ADD CONSTRAINT [RMCJob_PaymentBreakdown] FOREIGN KEY ([RMCJobId]) REFERENCES [dbo].[RMCJob]([Id])
+GO
+ALTER TABLE [dbo].[PeriodicChargeItem]
+  ADD CONSTRAINT [TransactionItem_PeriodicChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
+GO
+ALTER TABLE [dbo].[Permit]
+  ADD CONSTRAINT [Permit_Permit] FOREIGN KEY ([ExtensionPermitId]) REFERENCES [dbo].[Permit]([Id])
+GO
+ALTER TABLE [dbo].[Permit]
+  ADD CONSTRAINT [PermitArea_Permit] FOREIGN KEY ([PermitAreaId]) REFERENCES [dbo].[PermitArea]([Id])
+GO
+ALTER TABLE [dbo].[Permit]
+  ADD CONSTRAINT [SkipOrderCharge_Permit] FOREIGN KEY ([SkipOrderChargeId]) REFERENCES [dbo].[SkipOrderCharge]([Id])
+GO
+ALTER TABLE [dbo].[Permit]
+  ADD CONSTRAINT [TransactionItem_Permit] FOREIGN KEY ([BilledTransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
+GO
+ALTER TABLE [dbo].[Permit]
+  ADD CONSTRAINT [SkipJobCharge_Permit] FOREIGN KEY ([SkipJobChargeId]) REFERENCES [dbo].[SkipJobCharge]([Id])
+GO
+ALTER TABLE [dbo].[Permit]
+  ADD CONSTRAINT [Account_Permit] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[Permit]
+  ADD CONSTRAINT [SkipOrder_Permit] FOREIGN KEY ([SkipOrderId]) REFERENCES [dbo].[SkipOrder]([Id])
+GO
+ALTER TABLE [dbo].[Permit]
+  ADD CONSTRAINT [Address_Permit] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[PortalStatsAddress]
+  ADD CONSTRAINT [Address_PortalStatsAddress] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[PortalStatsAddress]
+  ADD CONSTRAINT [PortalStatsAccount_PortalStatsAddress] FOREIGN KEY ([PortalStatsAccountId]) REFERENCES [dbo].[PortalStatsAccount]([Id])
+GO
+ALTER TABLE [dbo].[PostingItem]
+  ADD CONSTRAINT [Posting_PostingItem] FOREIGN KEY ([PostingId]) REFERENCES [dbo].[Posting]([Id])
+GO
+ALTER TABLE [dbo].[Posting]
+  ADD CONSTRAINT [Company_Posting] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
+GO
+ALTER TABLE [dbo].[PriceBanding]
+  ADD CONSTRAINT [MaterialOrderItem_PriceBanding] FOREIGN KEY ([MaterialOrderItemId]) REFERENCES [dbo].[MaterialOrderItem]([Id])
+GO
+ALTER TABLE [dbo].[PriceBanding]
+  ADD CONSTRAINT [Price_PriceBanding] FOREIGN KEY ([PriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[PriceUpdate2RunItem]
+  ADD CONSTRAINT [PriceUpdate2_PriceUpdate2RunItem] FOREIGN KEY ([PriceUpdate2Id]) REFERENCES [dbo].[PriceUpdate2]([Id])
+GO
+ALTER TABLE [dbo].[Price]
+  ADD CONSTRAINT [PriceGroup_Price] FOREIGN KEY ([PriceGroupId]) REFERENCES [dbo].[PriceGroup]([Id])
+GO
+ALTER TABLE [dbo].[Price]
+  ADD CONSTRAINT [UnitOfSale_Price] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[Price]
+  ADD CONSTRAINT [Zone_Price] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[Price]
+  ADD CONSTRAINT [Product_Price] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[Price]
+  ADD CONSTRAINT [Supplier_Price] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[Price]
+  ADD CONSTRAINT [Account_Price] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[Price]
+  ADD CONSTRAINT [Address_Price] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[Price]
+  ADD CONSTRAINT [Product_Price1] FOREIGN KEY ([ContainerId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[Price]
+  ADD CONSTRAINT [Outlet_Price] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[ProductCharge]
+  ADD CONSTRAINT [Product_ProductCharge] FOREIGN KEY ([ParentProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[ProductCharge]
+  ADD CONSTRAINT [Product_ProductCharge1] FOREIGN KEY ([ChargeProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[ProductCharge]
+  ADD CONSTRAINT [Outlet_ProductCharge] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[ProductCharge]
+  ADD CONSTRAINT [UnitOfSale_ProductCharge] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[ProductComponent]
+  ADD CONSTRAINT [UnitOfSale_ProductComponent] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[ProductEstimatedWeight]
+  ADD CONSTRAINT [Product_ProductEstimatedWeight] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[ProductEstimatedWeight]
+  ADD CONSTRAINT [Product_ProductEstimatedWeight1] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[ProductEstimatedWeight]
+  ADD CONSTRAINT [Account_ProductEstimatedWeight] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[ProductZone]
+  ADD CONSTRAINT [Zone_ProductZone] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[Product]
+  ADD CONSTRAINT [Outlet_Product] FOREIGN KEY ([DefaultOutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[Product]
+  ADD CONSTRAINT [EWCCode_Product] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[Product]
+  ADD CONSTRAINT [VehicleType_Product] FOREIGN KEY ([VehicleTypeId]) REFERENCES [dbo].[VehicleType]([Id])
+GO
+ALTER TABLE [dbo].[Product]
+  ADD CONSTRAINT [RMCProduct_Product] FOREIGN KEY ([RMCProductId]) REFERENCES [dbo].[RMCProduct]([Id])
+GO
+ALTER TABLE [dbo].[Product]
+  ADD CONSTRAINT [RMCProduct_Product1] FOREIGN KEY ([RMCProductId]) REFERENCES [dbo].[RMCProduct]([Id])
+GO
+ALTER TABLE [dbo].[Product]
+  ADD CONSTRAINT [UnitOfSale_Product] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[Product]
+  ADD CONSTRAINT [Location_Product] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[PurchaseOrder]
+  ADD CONSTRAINT [Supplier_PurchaseOrder] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[QuestionnaireQuestion]
+  ADD CONSTRAINT [Questionnaire_QuestionnaireQuestion] FOREIGN KEY ([QuestionnaireId]) REFERENCES [dbo].[Questionnaire]([Id])
+GO
+ALTER TABLE [dbo].[QuestionnaireResult]
+  ADD CONSTRAINT [Questionnaire_QuestionnaireResult] FOREIGN KEY ([QuestionnaireId]) REFERENCES [dbo].[Questionnaire]([Id])
+GO
+ALTER TABLE [dbo].[QuoteItem]
+  ADD CONSTRAINT [QuoteItem_QuoteItem] FOREIGN KEY ([ParentQuoteItemId]) REFERENCES [dbo].[QuoteItem]([Id])
+GO
+ALTER TABLE [dbo].[QuoteItem]
+  ADD CONSTRAINT [Pen_QuoteItem] FOREIGN KEY ([PenId]) REFERENCES [dbo].[Pen]([Id])
+GO
+ALTER TABLE [dbo].[QuoteItem]
+  ADD CONSTRAINT [Product_QuoteItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[QuoteItem]
+  ADD CONSTRAINT [Quote_QuoteItem] FOREIGN KEY ([QuoteId]) REFERENCES [dbo].[Quote]([Id])
+GO
+ALTER TABLE [dbo].[QuoteItem]
+  ADD CONSTRAINT [Supplier_QuoteItem] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[QuoteItem]
+  ADD CONSTRAINT [UnitOfSale_QuoteItem] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[QuoteItem]
+  ADD CONSTRAINT [VehicleType_QuoteItem] FOREIGN KEY ([VehicleTypeId]) REFERENCES [dbo].[VehicleType]([Id])
+GO
+ALTER TABLE [dbo].[QuoteItem]
+  ADD CONSTRAINT [RMCQuoteItem_QuoteItem] FOREIGN KEY ([RMCQuoteItemId]) REFERENCES [dbo].[RMCQuoteItem]([Id])
+GO
+ALTER TABLE [dbo].[QuoteItem]
+  ADD CONSTRAINT [Outlet_QuoteItem] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[Quote]
+  ADD CONSTRAINT [AddressType_Quote] FOREIGN KEY ([DeliveryAddressTypeId]) REFERENCES [dbo].[AddressType]([Id])
+GO
+ALTER TABLE [dbo].[Quote]
+  ADD CONSTRAINT [AreaCode_Quote] FOREIGN KEY ([AreaCodeId]) REFERENCES [dbo].[AreaCode]([Id])
+GO
+ALTER TABLE [dbo].[Quote]
+  ADD CONSTRAINT [SalesRep_Quote] FOREIGN KEY ([SalesRepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
+ALTER TABLE [dbo].[Quote]
+  ADD CONSTRAINT [Zone_Quote] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[Quote]
+  ADD CONSTRAINT [Account_Quote] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[Quote]
+  ADD CONSTRAINT [Address_Quote] FOREIGN KEY ([DeliveryAddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[Quote]
+  ADD CONSTRAINT [QuoteLostReason_Quote] FOREIGN KEY ([LostReasonId]) REFERENCES [dbo].[QuoteLostReason]([Id])
+GO
+ALTER TABLE [dbo].[Quote]
+  ADD CONSTRAINT [QuoteStatus_Quote] FOREIGN KEY ([StatusId]) REFERENCES [dbo].[QuoteStatus]([Id])
+GO
+ALTER TABLE [dbo].[Quote]
+  ADD CONSTRAINT [Competitor_Quote] FOREIGN KEY ([CompetitorId]) REFERENCES [dbo].[Competitor]([Id])
+GO
+ALTER TABLE [dbo].[Quote]
+  ADD CONSTRAINT [ContactType_Quote] FOREIGN KEY ([QuoteContactTypeId]) REFERENCES [dbo].[ContactType]([Id])
+GO
+ALTER TABLE [dbo].[Quote]
+  ADD CONSTRAINT [ContactType_Quote1] FOREIGN KEY ([SiteContactTypeId]) REFERENCES [dbo].[ContactType]([Id])
+GO
+ALTER TABLE [dbo].[RMCBatchBook]
+  ADD CONSTRAINT [RMCAggregateSize_RMCBatchBook] FOREIGN KEY ([AggregateSizeId]) REFERENCES [dbo].[RMCAggregateSize]([Id])
+GO
+ALTER TABLE [dbo].[RMCBatchBook]
+  ADD CONSTRAINT [RMCAggregateType_RMCBatchBook] FOREIGN KEY ([AggregateTypeId]) REFERENCES [dbo].[RMCAggregateType]([Id])
+GO
+ALTER TABLE [dbo].[RMCBatchBook]
+  ADD CONSTRAINT [RMCCementType_RMCBatchBook] FOREIGN KEY ([CementTypeId]) REFERENCES [dbo].[RMCCementType]([Id])
+GO
+ALTER TABLE [dbo].[RMCBatchBook]
+  ADD CONSTRAINT [RMCMixType_RMCBatchBook] FOREIGN KEY ([MixTypeId]) REFERENCES [dbo].[RMCMixType]([Id])
+GO
+ALTER TABLE [dbo].[RMCBatchBook]
+  ADD CONSTRAINT [RMCPolynomial_RMCBatchBook] FOREIGN KEY ([PolynomialId]) REFERENCES [dbo].[RMCPolynomial]([Id])
+GO
+ALTER TABLE [dbo].[RMCBatchBook]
+  ADD CONSTRAINT [RMCSlump_RMCBatchBook] FOREIGN KEY ([SlumpId]) REFERENCES [dbo].[RMCSlump]([Id])
+GO
+ALTER TABLE [dbo].[RMCBatchBook]
+  ADD CONSTRAINT [RMCNewtonStrength_RMCBatchBook] FOREIGN KEY ([NewtonStrengthId]) REFERENCES [dbo].[RMCNewtonStrength]([Id])
+GO
+ALTER TABLE [dbo].[RMCBatchBook]
+  ADD CONSTRAINT [Outlet_RMCBatchBook] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItem]
+  ADD CONSTRAINT [VehicleLoadPosition_RMCJobItem] FOREIGN KEY ([VehicleLoadPositionId]) REFERENCES [dbo].[VehicleLoadPosition]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItem]
+  ADD CONSTRAINT [EWCCode_RMCJobItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItem]
+  ADD CONSTRAINT [Pen_RMCJobItem] FOREIGN KEY ([PenId]) REFERENCES [dbo].[Pen]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItem]
+  ADD CONSTRAINT [Price_RMCJobItem] FOREIGN KEY ([PriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItem]
+  ADD CONSTRAINT [Product_RMCJobItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItem]
+  ADD CONSTRAINT [RMCJob_RMCJobItem] FOREIGN KEY ([RMCJobId]) REFERENCES [dbo].[RMCJob]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItem]
+  ADD CONSTRAINT [RMCOrderItem_RMCJobItem] FOREIGN KEY ([RMCOrderItemId]) REFERENCES [dbo].[RMCOrderItem]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItem]
+  ADD CONSTRAINT [TaxCode_RMCJobItem] FOREIGN KEY ([TaxCodeId]) REFERENCES [dbo].[TaxCode]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItem]
+  ADD CONSTRAINT [UnitOfSale_RMCJobItem] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItem]
+  ADD CONSTRAINT [VehicleType_RMCJobItem] FOREIGN KEY ([VehicleTypeId]) REFERENCES [dbo].[VehicleType]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItem]
+  ADD CONSTRAINT [WeighbridgeJobItem_RMCJobItem] FOREIGN KEY ([WeighbridgeJobItemId]) REFERENCES [dbo].[WeighbridgeJobItem]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItem]
+  ADD CONSTRAINT [RMCClass_RMCJobItem] FOREIGN KEY ([SlumpClassId]) REFERENCES [dbo].[RMCClass]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItem]
+  ADD CONSTRAINT [RMCSlump_RMCJobItem] FOREIGN KEY ([SlumpId]) REFERENCES [dbo].[RMCSlump]([Id])
+GO
+ALTER TABLE [dbo].[RMCJob]
+  ADD CONSTRAINT [Outlet_RMCJob] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[RMCJob]
+  ADD CONSTRAINT [Outlet_RMCJob1] FOREIGN KEY ([TippOutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[RMCJob]
+  ADD CONSTRAINT [InQueryType_RMCJob] FOREIGN KEY ([InQueryTypeId]) REFERENCES [dbo].[InQueryType]([Id])
+GO
+ALTER TABLE [dbo].[RMCJob]
+  ADD CONSTRAINT [VehicleSchedule_RMCJob] FOREIGN KEY ([VehicleScheduleId]) REFERENCES [dbo].[VehicleSchedule]([Id])
+GO
+ALTER TABLE [dbo].[RMCJob]
+  ADD CONSTRAINT [Supplier_RMCJob] FOREIGN KEY ([HaulierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[RMCNewtonStrengthChart]
+  ADD CONSTRAINT [RMCAggregateSize_RMCNewtonStrengthChart] FOREIGN KEY ([AggregateSizeId]) REFERENCES [dbo].[RMCAggregateSize]([Id])
+GO
+ALTER TABLE [dbo].[RMCNewtonStrengthChart]
+  ADD CONSTRAINT [RMCAggregateType_RMCNewtonStrengthChart] FOREIGN KEY ([AggregateTypeId]) REFERENCES [dbo].[RMCAggregateType]([Id])
+GO
+ALTER TABLE [dbo].[RMCNewtonStrengthChart]
+  ADD CONSTRAINT [RMCCementType_RMCNewtonStrengthChart] FOREIGN KEY ([CementTypeId]) REFERENCES [dbo].[RMCCementType]([Id])
+GO
+ALTER TABLE [dbo].[RMCNewtonStrengthChart]
+  ADD CONSTRAINT [RMCClass_RMCNewtonStrengthChart] FOREIGN KEY ([ClassId]) REFERENCES [dbo].[RMCClass]([Id])
+GO
+ALTER TABLE [dbo].[RMCNewtonStrengthChart]
+  ADD CONSTRAINT [RMCMixType_RMCNewtonStrengthChart] FOREIGN KEY ([MixTypeId]) REFERENCES [dbo].[RMCMixType]([Id])
+GO
+ALTER TABLE [dbo].[RMCNewtonStrengthChart]
+  ADD CONSTRAINT [RMCSlump_RMCNewtonStrengthChart] FOREIGN KEY ([SlumpId]) REFERENCES [dbo].[RMCSlump]([Id])
+GO
+ALTER TABLE [dbo].[RMCNewtonStrengthChart]
+  ADD CONSTRAINT [Outlet_RMCNewtonStrengthChart] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItem]
+  ADD CONSTRAINT [EWCCode_RMCOrderItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItem]
+  ADD CONSTRAINT [Supplier_RMCOrderItem] FOREIGN KEY ([HaulierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItem]
+  ADD CONSTRAINT [Pen_RMCOrderItem] FOREIGN KEY ([PenId]) REFERENCES [dbo].[Pen]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItem]
+  ADD CONSTRAINT [Price_RMCOrderItem] FOREIGN KEY ([PriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItem]
+  ADD CONSTRAINT [Product_RMCOrderItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItem]
+  ADD CONSTRAINT [RMCOrder_RMCOrderItem] FOREIGN KEY ([OrderId]) REFERENCES [dbo].[RMCOrder]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItem]
+  ADD CONSTRAINT [TaxCode_RMCOrderItem] FOREIGN KEY ([TaxCodeId]) REFERENCES [dbo].[TaxCode]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItem]
+  ADD CONSTRAINT [UnitOfSale_RMCOrderItem] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItem]
+  ADD CONSTRAINT [VATCode_RMCOrderItem] FOREIGN KEY ([VatCodeId]) REFERENCES [dbo].[VATCode]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItem]
+  ADD CONSTRAINT [VehicleType_RMCOrderItem] FOREIGN KEY ([VehicleTypeId]) REFERENCES [dbo].[VehicleType]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItem]
+  ADD CONSTRAINT [Zone_RMCOrderItem] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItem]
+  ADD CONSTRAINT [Outlet_RMCOrderItem] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [Outlet_RMCOrder] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [Quote_RMCOrder] FOREIGN KEY ([QuouteId]) REFERENCES [dbo].[Quote]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [Supplier_RMCOrder] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [Zone_RMCOrder] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[RMCWaterCementRatio]
+  ADD CONSTRAINT [Outlet_RMCWaterCementRatio] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[RMCWaterCementRatio]
+  ADD CONSTRAINT [RMCMixType_RMCWaterCementRatio] FOREIGN KEY ([MixTypeId]) REFERENCES [dbo].[RMCMixType]([Id])
+GO
+ALTER TABLE [dbo].[RMCWaterCementRatio]
+  ADD CONSTRAINT [RMCCementType_RMCWaterCementRatio] FOREIGN KEY ([CementTypeId]) REFERENCES [dbo].[RMCCementType]([Id])
+GO
+ALTER TABLE [dbo].[RoundCost]
+  ADD CONSTRAINT [UnitOfSale_RoundCost] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[RoundPending]
+  ADD CONSTRAINT [RoundTemplate_RoundPending] FOREIGN KEY ([RoundTemplateId]) REFERENCES [dbo].[RoundTemplate]([Id])
+GO
+ALTER TABLE [dbo].[RoundTemplateOrder]
+  ADD CONSTRAINT [RoundTemplate_RoundTemplateOrder] FOREIGN KEY ([RoundTemplateId]) REFERENCES [dbo].[RoundTemplate]([Id])
+GO
+ALTER TABLE [dbo].[RoundTemplate]
+  ADD CONSTRAINT [Driver_RoundTemplate] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[RoundTemplate]
+  ADD CONSTRAINT [RoundType_RoundTemplate] FOREIGN KEY ([RoundTypeId]) REFERENCES [dbo].[RoundType]([Id])
+GO
+ALTER TABLE [dbo].[RoundTemplate]
+  ADD CONSTRAINT [Vehicle_RoundTemplate] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[RoundTemplate]
+  ADD CONSTRAINT [Company_RoundTemplate] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
+GO
+ALTER TABLE [dbo].[RoundTemplate]
+  ADD CONSTRAINT [Location_RoundTemplate] FOREIGN KEY ([DefaultLocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[RoundTemplate]
+  ADD CONSTRAINT [Product_RoundTemplate] FOREIGN KEY ([DefaultTipWasteTypeId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[RoundTemplate]
+  ADD CONSTRAINT [Outlet_RoundTemplate] FOREIGN KEY ([DefaultTipOutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[Round]
+  ADD CONSTRAINT [Driver_Round] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[Round]
+  ADD CONSTRAINT [Driver_Round1] FOREIGN KEY ([Loader1Id]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[Round]
+  ADD CONSTRAINT [Driver_Round2] FOREIGN KEY ([Loader2Id]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[Round]
+  ADD CONSTRAINT [Vehicle_Round] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[Round]
+  ADD CONSTRAINT [RoundTemplate_Round] FOREIGN KEY ([RoundTemplateId]) REFERENCES [dbo].[RoundTemplate]([Id])
+GO
+ALTER TABLE [dbo].[RoyaltyPercentage]
+  ADD CONSTRAINT [Outlet_RoyaltyPercentage] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[Schedule]
+  ADD CONSTRAINT [Driver_Schedule] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[Schedule]
+  ADD CONSTRAINT [Vehicle_Schedule] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[Schedule]
+  ADD CONSTRAINT [RoundTemplate_Schedule] FOREIGN KEY ([RoundTemplateId]) REFERENCES [dbo].[RoundTemplate]([Id])
+GO
+ALTER TABLE [dbo].[SelfContainedChargeItem]
+  ADD CONSTRAINT [TransactionItem_SelfContainedChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
+GO
+ALTER TABLE [dbo].[SkipJobCharge]
+  ADD CONSTRAINT [Permit_SkipJobCharge] FOREIGN KEY ([PermitId]) REFERENCES [dbo].[Permit]([Id])
+GO
+ALTER TABLE [dbo].[SkipJob]
+  ADD CONSTRAINT [Outlet_SkipJob] FOREIGN KEY ([TippOutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[SkipJob]
+  ADD CONSTRAINT [InQueryType_SkipJob] FOREIGN KEY ([InQueryTypeId]) REFERENCES [dbo].[InQueryType]([Id])
+GO
+ALTER TABLE [dbo].[SkipJob]
+  ADD CONSTRAINT [VehicleSchedule_SkipJob] FOREIGN KEY ([VehicleScheduleId]) REFERENCES [dbo].[VehicleSchedule]([Id])
+GO
+ALTER TABLE [dbo].[SkipJob]
+  ADD CONSTRAINT [ExceptionType_SkipJob] FOREIGN KEY ([WasteAnalysisExceptionTypeId]) REFERENCES [dbo].[ExceptionType]([Id])
+GO
+ALTER TABLE [dbo].[SkipJob]
+  ADD CONSTRAINT [Supplier_SkipJob] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrderCharge]
+  ADD CONSTRAINT [Outlet_SkipOrderCharge] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrderCharge]
+  ADD CONSTRAINT [UnitOfSale_SkipOrderCharge] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Outlet_SkipOrder] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [EWCCode_SkipOrder] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Price_SkipOrder] FOREIGN KEY ([ColPriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Price_SkipOrder1] FOREIGN KEY ([DelPriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Price_SkipOrder2] FOREIGN KEY ([ExcPriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Price_SkipOrder3] FOREIGN KEY ([RepPriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Price_SkipOrder4] FOREIGN KEY ([TonPriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Price_SkipOrder5] FOREIGN KEY ([WLPriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Quote_SkipOrder] FOREIGN KEY ([QuouteId]) REFERENCES [dbo].[Quote]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Supplier_SkipOrder] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Zone_SkipOrder] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[SkipRentalChargeItem]
+  ADD CONSTRAINT [SkipOrder_SkipRentalChargeItem] FOREIGN KEY ([OrderId]) REFERENCES [dbo].[SkipOrder]([Id])
+GO
+ALTER TABLE [dbo].[SkipRentalChargeItem]
+  ADD CONSTRAINT [SkipRentalRunTracker_SkipRentalChargeItem] FOREIGN KEY ([TrackerId]) REFERENCES [dbo].[SkipRentalRunTracker]([Id])
+GO
+ALTER TABLE [dbo].[SkipRentalChargeItem]
+  ADD CONSTRAINT [TransactionItem_SkipRentalChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteProduct]
+  ADD CONSTRAINT [EWCCode_SmartWasteProduct] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteWasteCarrier]
+  ADD CONSTRAINT [Supplier_SmartWasteWasteCarrier] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteWasteDestination]
+  ADD CONSTRAINT [SmartWasteCompany_SmartWasteWasteDestination] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteWasteDestination]
+  ADD CONSTRAINT [Outlet_SmartWasteWasteDestination] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[SolderiaJob]
+  ADD CONSTRAINT [Outlet_SolderiaJob] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[SolderiaJob]
+  ADD CONSTRAINT [EWCCode_SolderiaJob] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[StockEntity]
+  ADD CONSTRAINT [Bay_StockEntity] FOREIGN KEY ([CurrentBayId]) REFERENCES [dbo].[Bay]([Id])
+GO
+ALTER TABLE [dbo].[StockEntity]
+  ADD CONSTRAINT [UnitOfSale_StockEntity] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[StockEntity]
+  ADD CONSTRAINT [Location_StockEntity] FOREIGN KEY ([CurrentLocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[StockItem]
+  ADD CONSTRAINT [Bay_StockItem] FOREIGN KEY ([BayId]) REFERENCES [dbo].[Bay]([Id])
+GO
+ALTER TABLE [dbo].[StockItem]
+  ADD CONSTRAINT [UnitOfSale_StockItem] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[StockItem]
+  ADD CONSTRAINT [Location_StockItem] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[StockLog]
+  ADD CONSTRAINT [Outlet_StockLog] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[StockLog]
+  ADD CONSTRAINT [Bay_StockLog] FOREIGN KEY ([BayId]) REFERENCES [dbo].[Bay]([Id])
+GO
+ALTER TABLE [dbo].[StockLog]
+  ADD CONSTRAINT [Bay_StockLog1] FOREIGN KEY ([SourceBayId]) REFERENCES [dbo].[Bay]([Id])
+GO
+ALTER TABLE [dbo].[StockLog]
+  ADD CONSTRAINT [Location_StockLog] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[SupplierService]
+  ADD CONSTRAINT [Supplier_SupplierService] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[Supplier]
+  ADD CONSTRAINT [VATCode_Supplier] FOREIGN KEY ([VatCodeId]) REFERENCES [dbo].[VATCode]([Id])
+GO
+ALTER TABLE [dbo].[Supplier]
+  ADD CONSTRAINT [Account_Supplier] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[Supplier]
+  ADD CONSTRAINT [Company_Supplier] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
+GO
+ALTER TABLE [dbo].[Supplier]
+  ADD CONSTRAINT [SupplierStatus_Supplier] FOREIGN KEY ([SupplierStatusId]) REFERENCES [dbo].[SupplierStatus]([Id])
+GO
+ALTER TABLE [dbo].[Supplier]
+  ADD CONSTRAINT [SupplierGroup_Supplier] FOREIGN KEY ([SupplierGroupId]) REFERENCES [dbo].[SupplierGroup]([Id])
+GO
+ALTER TABLE [dbo].[Suspension]
+  ADD CONSTRAINT [TradeContract_Suspension] FOREIGN KEY ([TradeContractId]) REFERENCES [dbo].[TradeContract]([Id])
+GO
+ALTER TABLE [dbo].[TareWeight]
+  ADD CONSTRAINT [Vehicle_TareWeight] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[TaxExcemptionCertificate]
+  ADD CONSTRAINT [Outlet_TaxExcemptionCertificate] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[TaxExcemptionCertificate]
+  ADD CONSTRAINT [UnitOfSale_TaxExcemptionCertificate] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[TicketDeAssignLog]
+  ADD CONSTRAINT [VehicleSchedule_TicketDeAssignLog] FOREIGN KEY ([VehicleScheduleId]) REFERENCES [dbo].[VehicleSchedule]([Id])
+GO
+ALTER TABLE [dbo].[TradeContractItem]
+  ADD CONSTRAINT [Outlet_TradeContractItem] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[TradeContractItem]
+  ADD CONSTRAINT [EWCCode_TradeContractItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[TradeContractItem]
+  ADD CONSTRAINT [Price_TradeContractItem] FOREIGN KEY ([PriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[TradeContractItem]
+  ADD CONSTRAINT [TradeContract_TradeContractItem] FOREIGN KEY ([ContractId]) REFERENCES [dbo].[TradeContract]([Id])
+GO
+ALTER TABLE [dbo].[TradeContractItem]
+  ADD CONSTRAINT [Supplier_TradeContractItem] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[TradeContractItem]
+  ADD CONSTRAINT [UnitOfSale_TradeContractItem] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[TradeContractItem]
+  ADD CONSTRAINT [RoundTemplate_TradeContractItem] FOREIGN KEY ([RoundTemplateId]) REFERENCES [dbo].[RoundTemplate]([Id])
+GO
+ALTER TABLE [dbo].[TradeContractItem]
+  ADD CONSTRAINT [Zone_TradeContractItem] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[TradeContract]
+  ADD CONSTRAINT [Account_TradeContract] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[TradeContract]
+  ADD CONSTRAINT [Address_TradeContract] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[TradeContract]
+  ADD CONSTRAINT [Supplier_TradeContract] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[TradeContract]
+  ADD CONSTRAINT [Account_TradeContract1] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[TradeContract]
+  ADD CONSTRAINT [Address_TradeContract1] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[TradeContract]
+  ADD CONSTRAINT [SalesRep_TradeContract] FOREIGN KEY ([SalesRepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
+ALTER TABLE [dbo].[TradeDisposal]
+  ADD CONSTRAINT [Outlet_TradeDisposal] FOREIGN KEY ([DisposalOutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[TradeDisposal]
+  ADD CONSTRAINT [Vehicle_TradeDisposal] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[TradeImportReassignRunItem]
+  ADD CONSTRAINT [TradeImportReassignRun_TradeImportReassignRunItem] FOREIGN KEY ([TradeImportReassignRunId]) REFERENCES [dbo].[TradeImportReassignRun]([Id])
+GO
+ALTER TABLE [dbo].[TradeSingleCharge]
+  ADD CONSTRAINT [EWCCode_TradeSingleCharge] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[TradeSingleCharge]
+  ADD CONSTRAINT [UnitOfSale_TradeSingleCharge] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[TradeSingleCharge]
+  ADD CONSTRAINT [VATCode_TradeSingleCharge] FOREIGN KEY ([VatCodeId]) REFERENCES [dbo].[VATCode]([Id])
+GO
+ALTER TABLE [dbo].[TradeSingleCharge]
+  ADD CONSTRAINT [Account_TradeSingleCharge] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[TradeSingleCharge]
+  ADD CONSTRAINT [Address_TradeSingleCharge] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[TransactionItemComponent]
+  ADD CONSTRAINT [TransactionItem_TransactionItemComponent] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
+GO
+ALTER TABLE [dbo].[TransactionItem]
+  ADD CONSTRAINT [Invoice_TransactionItem] FOREIGN KEY ([InvoiceId]) REFERENCES [dbo].[Invoice]([Id])
+GO
+ALTER TABLE [dbo].[TransactionItem]
+  ADD CONSTRAINT [Transaction_TransactionItem] FOREIGN KEY ([TransactionId]) REFERENCES [dbo].[Transaction]([Id])
+GO
+ALTER TABLE [dbo].[TransactionItem]
+  ADD CONSTRAINT [License_TransactionItem] FOREIGN KEY ([LicenseId]) REFERENCES [dbo].[License]([Id])
+GO
+ALTER TABLE [dbo].[TransactionItem]
+  ADD CONSTRAINT [Bay_TransactionItem] FOREIGN KEY ([BayId]) REFERENCES [dbo].[Bay]([Id])
+GO
+ALTER TABLE [dbo].[TransactionItem]
+  ADD CONSTRAINT [Supplier_TransactionItem] FOREIGN KEY ([PurchaseSupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[TransactionItem]
+  ADD CONSTRAINT [Supplier_TransactionItem1] FOREIGN KEY ([SpreadingSupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[UserLocation]
+  ADD CONSTRAINT [Location_UserLocation] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[VehicleCompany]
+  ADD CONSTRAINT [Vehicle_VehicleCompany] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[VehicleGreyList]
+  ADD CONSTRAINT [Outlet_VehicleGreyList] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[VehicleGreyList]
+  ADD CONSTRAINT [Location_VehicleGreyList] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[VehicleOwner]
+  ADD CONSTRAINT [Vehicle_VehicleOwner] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[VehicleSchedule]
+  ADD CONSTRAINT [Location_VehicleSchedule] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[VehicleSchedule]
+  ADD CONSTRAINT [Vehicle_VehicleSchedule] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[VehicleSchedule]
+  ADD CONSTRAINT [Driver_VehicleSchedule] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[Vehicle]
+  ADD CONSTRAINT [Location_Vehicle] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[Vehicle]
+  ADD CONSTRAINT [VehicleType_Vehicle] FOREIGN KEY ([VehicleTypeId]) REFERENCES [dbo].[VehicleType]([Id])
+GO
+ALTER TABLE [dbo].[Vehicle]
+  ADD CONSTRAINT [Driver_Vehicle] FOREIGN KEY ([DefaultDriverId]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[Vehicle]
+  ADD CONSTRAINT [Supplier_Vehicle] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[Vehicle]
+  ADD CONSTRAINT [ActivityCode_Vehicle] FOREIGN KEY ([ActivityCodeId]) REFERENCES [dbo].[ActivityCode]([Id])
+GO
+ALTER TABLE [dbo].[WasteActivity]
+  ADD CONSTRAINT [Outlet_WasteActivity] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[WasteActivity]
+  ADD CONSTRAINT [EWCCode_WasteActivity] FOREIGN KEY ([EwcCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[WebPortalUser]
+  ADD CONSTRAINT [Supplier_WebPortalUser] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [Outlet_WeighbridgeJob] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [Driver_WeighbridgeJob] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [Vehicle_WeighbridgeJob] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [ExceptionType_WeighbridgeJob] FOREIGN KEY ([WasteAnalysisExceptionTypeId]) REFERENCES [dbo].[ExceptionType]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [Supplier_WeighbridgeJob] FOREIGN KEY ([HualierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [Location_WeighbridgeJob] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [RoundTemplate_WeighbridgeJob] FOREIGN KEY ([RoundTemplateId]) REFERENCES [dbo].[RoundTemplate]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [Zone_WeighbridgeJob] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeContract]
+  ADD CONSTRAINT [Outlet_WeighbridgeContract] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeDevice]
+  ADD CONSTRAINT [Location_WeighbridgeDevice] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [RMCJobItem_WeighbridgeJobItem] FOREIGN KEY ([RMCJobItemId]) REFERENCES [dbo].[RMCJobItem]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [Bay_WeighbridgeJobItem] FOREIGN KEY ([BayId]) REFERENCES [dbo].[Bay]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [MaterialJobItem_WeighbridgeJobItem] FOREIGN KEY ([MaterialJobItemId]) REFERENCES [dbo].[MaterialJobItem]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [Pen_WeighbridgeJobItem] FOREIGN KEY ([PenId]) REFERENCES [dbo].[Pen]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [EWCCode_WeighbridgeJobItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [Price_WeighbridgeJobItem] FOREIGN KEY ([PriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [UnitOfSale_WeighbridgeJobItem] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [Location_WeighbridgeJobItem] FOREIGN KEY ([TippingLocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplateItem]
+  ADD CONSTRAINT [EWCCode_WeighbridgeTemplateItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplateItem]
+  ADD CONSTRAINT [Pen_WeighbridgeTemplateItem] FOREIGN KEY ([PenId]) REFERENCES [dbo].[Pen]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplateItem]
+  ADD CONSTRAINT [Price_WeighbridgeTemplateItem] FOREIGN KEY ([PriceId]) REFERENCES [dbo].[Price]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplateItem]
+  ADD CONSTRAINT [Product_WeighbridgeTemplateItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplateItem]
+  ADD CONSTRAINT [Location_WeighbridgeTemplateItem] FOREIGN KEY ([TippingLocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplateItem]
+  ADD CONSTRAINT [UnitOfSale_WeighbridgeTemplateItem] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplateItem]
+  ADD CONSTRAINT [VATCode_WeighbridgeTemplateItem] FOREIGN KEY ([VatCodeId]) REFERENCES [dbo].[VATCode]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplateItem]
+  ADD CONSTRAINT [WeighbridgeTemplate_WeighbridgeTemplateItem] FOREIGN KEY ([WeighbridgeTemplateId]) REFERENCES [dbo].[WeighbridgeTemplate]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplate]
+  ADD CONSTRAINT [Outlet_WeighbridgeTemplate] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplate]
+  ADD CONSTRAINT [Supplier_WeighbridgeTemplate] FOREIGN KEY ([HualierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplate]
+  ADD CONSTRAINT [Location_WeighbridgeTemplate] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplate]
+  ADD CONSTRAINT [Zone_WeighbridgeTemplate] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[ZalroniaLiveDevice]
+  ADD CONSTRAINT [Vehicle_ZalroniaLiveDevice] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[ZonePostcode]
+  ADD CONSTRAINT [Zone_ZonePostcode] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[ZoneRate]
+  ADD CONSTRAINT [VehicleType_ZoneRate] FOREIGN KEY ([VehicleTypeId]) REFERENCES [dbo].[VehicleType]([Id])
+GO
+ALTER TABLE [dbo].[ZoneRate]
+  ADD CONSTRAINT [Zone_ZoneRate] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[ZoneRate]
+  ADD CONSTRAINT [Supplier_ZoneRate] FOREIGN KEY ([HaulierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[ZoneRate]
+  ADD CONSTRAINT [SupplierGroup_ZoneRate] FOREIGN KEY ([SupplierGroupId]) REFERENCES [dbo].[SupplierGroup]([Id])
+GO
+ALTER TABLE [dbo].[ZoneRate]
+  ADD CONSTRAINT [Outlet_ZoneRate] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
