@@ -16,8 +16,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
 
@@ -34,7 +32,7 @@ namespace SqlServerStandIn
             int port;
             if (args.Length < 1 || !int.TryParse(args[0], out port))
             {
-                Console.Error.WriteLine("Usage: mono SqlServerStandIn.exe <port> [data folder] [--log]");
+                Console.Error.WriteLine("Usage: mono SqlServerStandIn.exe <port> [data folder] [--log] [--load Database=script.sql]... | --script <assembly> <DataContext type>");
                 return 2;
             }
             string dataFolder = args.Length > 1 && !args[1].StartsWith("--") ? args[1] : Path.Combine(Directory.GetCurrentDirectory(), "sqlserver-data");
@@ -53,20 +51,11 @@ namespace SqlServerStandIn
                 }
             }
 
-            var listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
+            Server.Start(port, dataFolder);
             Console.WriteLine("SQL Server stand-in listening on 127.0.0.1:{0}, databases in {1}", port, Path.GetFullPath(dataFolder));
             Console.Out.Flush();
-
-            while (true)
-            {
-                TcpClient client = listener.AcceptTcpClient();
-                client.NoDelay = true;
-                var session = new TdsSession(client, dataFolder);
-                var thread = new Thread(session.Run);
-                thread.IsBackground = true;
-                thread.Start();
-            }
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
         }
 
         private static bool Load(string dataFolder, string database, string script)

@@ -1,12 +1,10 @@
 using System;
 using System.Data.Linq;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 
 namespace SqlServerStandIn
 {
@@ -21,26 +19,8 @@ namespace SqlServerStandIn
             Type type = Assembly.LoadFrom(assemblyFile).GetType(contextType, true);
             string folder = Path.Combine(Path.GetTempPath(), "standin-script-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            var thread = new Thread(() =>
-            {
-                try
-                {
-                    while (true)
-                    {
-                        TcpClient client = listener.AcceptTcpClient();
-                        var session = new TdsSession(client, folder);
-                        new Thread(session.Run) { IsBackground = true }.Start();
-                    }
-                }
-                catch (SocketException)
-                {
-                }
-            });
-            thread.IsBackground = true;
-            thread.Start();
+            TcpListener listener = Server.Start(0, folder);
+            int port = Server.Port(listener);
 
             var log = new StringWriter();
             try
