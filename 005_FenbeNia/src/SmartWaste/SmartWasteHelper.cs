@@ -17,11 +17,8 @@ using ZalroniaStoreDatabase;
 
 using FenbeNia.Models.Lookups.SmartWaste;
 using FenbeNia.External.WebPortal;
-using FenbeNia.SwaggerModels;
 using FenbeNia.External.SmartWaste;
-using FenbeNia.Encryption;
 
-using IO.Swagger.Model;
 
 
 namespace FenbeNia.SmartWaste
