@@ -5,6 +5,7 @@ using System.Web.Mvc;
 using FenbeNia.Models;
 using System.Data.Entity;
 using System.Security.Policy;
+using FenbeNia.Settings.Objects.Trade;
 
 namespace FenbeNia
 {

@@ -1,5 +1,6 @@
 using SO = FenbeNia.Settings.Objects;
 using FenbeNia;
+using FenbeNia.Settings.Objects;
 using Xero.Api.Common;
 
 namespace FenbeNia
@@ -229,7 +230,7 @@ namespace FenbeNia
         /// that was not loaded from the store first, assigning the field's starting value writes
         /// nothing, even when the store holds something else.
         /// </summary>
-        public class ArrearsEmptyChargeObject
+        public partial class ArrearsEmptyChargeObject
         {
 
             private bool _enabled = false;
@@ -306,7 +307,7 @@ namespace FenbeNia
         /// Both start as empty strings rather than null, so a null assigned later counts as a
         /// change, reaches value.ToString() and throws before the field changes.
         /// </summary>
-        public class LetterObject
+        public partial class LetterObject
         {
 
             private string _portraitHeader = "";

@@ -2,6 +2,7 @@ using System;
 using System.Web;
 using System.Data.Linq;
 using FenbeNia;
+using FenbeNia.Settings.Objects;
 
 namespace FenbeNia
 {
@@ -882,7 +883,7 @@ namespace FenbeNia
         /// The setters use the same compare, save, then assign pattern, so repeated identical
         /// assignments write nothing.
         /// </summary>
-        public class PartLoadObject
+        public partial class PartLoadObject
         {
             public PartLoadObject()
             { }
@@ -993,7 +994,7 @@ namespace FenbeNia
         /// product search flag save only on change. The three reference-name setters save on every
         /// assignment.
         /// </summary>
-        public class NonFerrousObject
+        public partial class NonFerrousObject
         {
             public NonFerrousObject()
             { }

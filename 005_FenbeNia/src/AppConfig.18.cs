@@ -330,7 +330,7 @@ namespace FenbeNia
         /// starting "tracking", using the same compare, then save, then assign rule as the
         /// operations settings.
         /// </summary>
-        public class TrackingObject
+        public partial class TrackingObject
         {
 
             public string GetTrackingUrl()

@@ -3,6 +3,7 @@ using System.Collections;
 using Zalronia.DataBase;
 using System.Web;
 using Zalronia.Core;
+using FenbeNia.Settings.Objects;
 
 namespace FenbeNia
 {
@@ -215,7 +216,7 @@ namespace FenbeNia
                 {
                     // Saved before the field changes. If the save throws, the cached value still
                     // matches what is stored.
-                    SettingsHelper.SaveSetting("dostopwatchbasedlogging", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("dostopwatchbasedlogging", value.ToString(), dc);
                     this._DoStopwatchBasedLogging = value;
                 }
             }
@@ -251,7 +252,7 @@ namespace FenbeNia
                 // text "True" or "False".
                 if (value != this._postingRunInProgress)
                 {
-                    SettingsHelper.SaveSetting("postingruninprogress", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("postingruninprogress", value.ToString(), dc);
                     this._postingRunInProgress = value;
                 }
             }
@@ -266,7 +267,7 @@ namespace FenbeNia
             {
                 if (value != this._accountingSyncInProgress)
                 {
-                    SettingsHelper.SaveSetting("accountingsyncinprogress", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("accountingsyncinprogress", value.ToString(), dc);
                     this._accountingSyncInProgress = value;
                 }
             }
@@ -286,7 +287,7 @@ namespace FenbeNia
                 if (value != this._priceDataStorage)
                 {
                     // An int is stored as its decimal text, for example 3 as "3".
-                    SettingsHelper.SaveSetting("pricedatastorage", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("pricedatastorage", value.ToString(), dc);
                     this._priceDataStorage = value;
                 }
             }
@@ -304,7 +305,7 @@ namespace FenbeNia
             {
                 if (value != this._webPortalEnabled)
                 {
-                    SettingsHelper.SaveSetting("webportalenabled", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("webportalenabled", value.ToString(), dc);
                     this._webPortalEnabled = value;
                 }
             }
@@ -320,7 +321,7 @@ namespace FenbeNia
             {
                 if (value != this._webPortalDisableAccountLogin)
                 {
-                    SettingsHelper.SaveSetting("webportaldisableaccountlogin", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("webportaldisableaccountlogin", value.ToString(), dc);
                     this._webPortalDisableAccountLogin = value;
                 }
             }
@@ -336,7 +337,7 @@ namespace FenbeNia
             {
                 if (value != this._webPortalAutoInitAccountOnEnable)
                 {
-                    SettingsHelper.SaveSetting("webportalautoinitaccountonenable", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("webportalautoinitaccountonenable", value.ToString(), dc);
                     this._webPortalAutoInitAccountOnEnable = value;
                 }
             }
@@ -352,7 +353,7 @@ namespace FenbeNia
             {
                 if (value != this._webPortalEmailUsers)
                 {
-                    SettingsHelper.SaveSetting("webportalemailusers", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("webportalemailusers", value.ToString(), dc);
                     this._webPortalEmailUsers = value;
                 }
             }
@@ -368,7 +369,7 @@ namespace FenbeNia
             {
                 if (value != this._webPortalShowUnsyncedJobsOnOST)
                 {
-                    SettingsHelper.SaveSetting("webportalshowunsyncedjobsonost", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("webportalshowunsyncedjobsonost", value.ToString(), dc);
                     this._webPortalShowUnsyncedJobsOnOST = value;
                 }
             }
@@ -387,7 +388,7 @@ namespace FenbeNia
                     // A null value that differs from the current one throws NullReferenceException
                     // from ToString before anything is saved. This setting can only be null if it
                     // already was.
-                    SettingsHelper.SaveSetting("webportalurl", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("webportalurl", value.ToString(), dc);
                     this._webPortalUrl = value;
                 }
             }
@@ -404,7 +405,7 @@ namespace FenbeNia
                 // Any ordering between minimum and maximum is left to callers.
                 if (value != this._webPortalMinimumOrderDays)
                 {
-                    SettingsHelper.SaveSetting("webportalminimumorderdays", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("webportalminimumorderdays", value.ToString(), dc);
                     this._webPortalMinimumOrderDays = value;
                 }
             }
@@ -420,7 +421,7 @@ namespace FenbeNia
                 // Same as the minimum: nothing here compares it with WebPortalMinimumOrderDays.
                 if (value != this._webPortalMaximumOrderDays)
                 {
-                    SettingsHelper.SaveSetting("webportalmaximumorderdays", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("webportalmaximumorderdays", value.ToString(), dc);
                     this._webPortalMaximumOrderDays = value;
                 }
             }
@@ -435,7 +436,7 @@ namespace FenbeNia
             {
                 if (value != this._webPortalDelaySendSkipJob)
                 {
-                    SettingsHelper.SaveSetting("webportaldelaysendskipjob", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("webportaldelaysendskipjob", value.ToString(), dc);
                     this._webPortalDelaySendSkipJob = value;
                 }
             }
@@ -450,7 +451,7 @@ namespace FenbeNia
             {
                 if (value != this._webPortalDelaySendMaterialJob)
                 {
-                    SettingsHelper.SaveSetting("webportaldelaysendmaterialjob", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("webportaldelaysendmaterialjob", value.ToString(), dc);
                     this._webPortalDelaySendMaterialJob = value;
                 }
             }
@@ -469,7 +470,7 @@ namespace FenbeNia
                 if (value != this._languageFileCode)
                 {
                     // Null behaves as in WebPortalUrl: ToString throws before the save.
-                    SettingsHelper.SaveSetting("languagefilecode", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("languagefilecode", value.ToString(), dc);
                     this._languageFileCode = value;
                 }
             }
@@ -487,7 +488,7 @@ namespace FenbeNia
             {
                 if (value != this._tickMoneyOsWhenNotFullPay)
                 {
-                    SettingsHelper.SaveSetting("tickmoneyoswhennotfullpay", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("tickmoneyoswhennotfullpay", value.ToString(), dc);
                     this._tickMoneyOsWhenNotFullPay = value;
                 }
             }
@@ -505,7 +506,7 @@ namespace FenbeNia
             {
                 if (value != this._orderRequirePriceLookupForSave)
                 {
-                    SettingsHelper.SaveSetting("orderrequirepricelookupforsave", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("orderrequirepricelookupforsave", value.ToString(), dc);
                     this._orderRequirePriceLookupForSave = value;
                 }
             }
@@ -520,7 +521,7 @@ namespace FenbeNia
             {
                 if (value != this._orderDisableAccountCashMasterContacts)
                 {
-                    SettingsHelper.SaveSetting("orderdisableaccountcashmastercontacts", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("orderdisableaccountcashmastercontacts", value.ToString(), dc);
                     this._orderDisableAccountCashMasterContacts = value;
                 }
             }
@@ -535,7 +536,7 @@ namespace FenbeNia
             {
                 if (value != this._orderCheckNameAndLine1ForNewAddress)
                 {
-                    SettingsHelper.SaveSetting("orderchecknameandline1fornewaddress", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("orderchecknameandline1fornewaddress", value.ToString(), dc);
                     this._orderCheckNameAndLine1ForNewAddress = value;
                 }
             }
@@ -550,7 +551,7 @@ namespace FenbeNia
             {
                 if (value != this._ordersSalesRepRequired)
                 {
-                    SettingsHelper.SaveSetting("orderssalesreprequired", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("orderssalesreprequired", value.ToString(), dc);
                     this._ordersSalesRepRequired = value;
                 }
             }
@@ -569,7 +570,7 @@ namespace FenbeNia
             {
                 if (value != this._enableFrequencyForMaterial)
                 {
-                    SettingsHelper.SaveSetting("enablefrequencyformaterial", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("enablefrequencyformaterial", value.ToString(), dc);
                     this._enableFrequencyForMaterial = value;
                 }
             }
@@ -590,7 +591,7 @@ namespace FenbeNia
                     // The key is "oustandingticketsdetailalign", which has an "s" that the
                     // property name lacks. Reading this setting must use the same key. A null
                     // value throws as in WebPortalUrl.
-                    SettingsHelper.SaveSetting("oustandingticketsdetailalign", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("oustandingticketsdetailalign", value.ToString(), dc);
                     this._oustandingTicketDetailAlign = value;
                 }
             }
@@ -691,7 +692,7 @@ namespace FenbeNia
                 {
                     // The key contains a capital "I". Whether lookup by key is case-sensitive is
                     // up to SettingsHelper, so keep this exact spelling.
-                    SettingsHelper.SaveSetting("batchprinttemplateId", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("batchprinttemplateId", value.ToString(), dc);
                     this._batchPrintTemplateId = value;
                 }
             }
@@ -889,7 +890,7 @@ namespace FenbeNia
                 {
                     // Passed without ToString, so a null value reaches SaveSetting instead of
                     // throwing here.
-                    SettingsHelper.SaveSetting("geocodeurl", value, this.dc);
+                    SettingsHelper.SaveSetting("geocodeurl", value, dc);
                     this._geocodeUrl = value;
                 }
             }
@@ -907,7 +908,7 @@ namespace FenbeNia
                     // An enum is stored by its member name, or as a number if the value has no
                     // named member. Renaming a GeocodeType member changes the text stored from
                     // then on.
-                    SettingsHelper.SaveSetting("geocodetype", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("geocodetype", value.ToString(), dc);
                     this._geocodeType = value;
                 }
             }
@@ -928,7 +929,7 @@ namespace FenbeNia
             {
                 if (value != this._enableSiteAlertSounds)
                 {
-                    SettingsHelper.SaveSetting("enablesitealertsounds", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("enablesitealertsounds", value.ToString(), dc);
                     this._enableSiteAlertSounds = value;
                 }
             }
@@ -944,7 +945,7 @@ namespace FenbeNia
             {
                 if (value != this._showTonnageInOutLoads)
                 {
-                    SettingsHelper.SaveSetting("showtonnageinoutloads", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("showtonnageinoutloads", value.ToString(), dc);
                     this._showTonnageInOutLoads = value;
                 }
             }
@@ -976,7 +977,7 @@ namespace FenbeNia
             {
                 if (value != this._enableRememberUrls)
                 {
-                    SettingsHelper.SaveSetting("enablerememberurls", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("enablerememberurls", value.ToString(), dc);
                     this._enableRememberUrls = value;
                 }
             }
@@ -993,7 +994,7 @@ namespace FenbeNia
                 if (value != this._enableMobileMessengerServerMessages)
                 {
                     // This key is mixed case, unlike most keys here. Keep the exact spelling.
-                    SettingsHelper.SaveSetting("enableMobileMessengerServerMessages", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("enableMobileMessengerServerMessages", value.ToString(), dc);
                     this._enableMobileMessengerServerMessages = value;
                 }
             }
@@ -1009,7 +1010,7 @@ namespace FenbeNia
             {
                 if (value != this._favouritesEnable)
                 {
-                    SettingsHelper.SaveSetting("favouritesenable", value.ToString(), this.dc);
+                    SettingsHelper.SaveSetting("favouritesenable", value.ToString(), dc);
                     this._favouritesEnable = value;
                 }
             }

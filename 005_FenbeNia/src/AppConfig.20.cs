@@ -121,7 +121,7 @@ namespace FenbeNia
         /// <summary>
         /// Each purchasing property saves to its own key only when its value actually changes.
         /// </summary>
-        public class PurchasingObject
+        public partial class PurchasingObject
         {
             private bool _enabled = false;
             private long _documentNo = 0;
@@ -186,7 +186,7 @@ namespace FenbeNia
         /// The rebate setting is a single int and follows the same save-on-change rule as the other
         /// settings.
         /// </summary>
-        public class RebatesObject
+        public partial class RebatesObject
         {
             private int _type = 0;
 

@@ -268,7 +268,7 @@ namespace FenbeNia
         /// Document-handling options. As in the other option classes, each setter writes only on a
         /// change and updates the field only after the store call returns.
         /// </summary>
-        public class DocumentObject
+        public partial class DocumentObject
         {
 
             private bool _useVirtualPathDirectories = false;
@@ -398,7 +398,7 @@ namespace FenbeNia
         /// comes from the field initializers below. Each setter writes to the store only on a
         /// change, and writes before assigning the field.
         /// </summary>
-        public class TransactionObject
+        public partial class TransactionObject
         {
             /// <summary>
             /// 0 is the normal page type. The setter does not check the number, so any int is

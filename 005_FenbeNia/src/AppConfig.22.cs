@@ -14,7 +14,7 @@ namespace FenbeNia
         /// Each setter saves its setting and updates its field only when the value changes.
         /// Assigning the current value writes nothing.
         /// </summary>
-        public class MobileSiteObject
+        public partial class MobileSiteObject
         {
             private bool _ShowMobileSiteJobsOnMaterialHandhelds = false;
             public bool ShowMobileSiteJobsOnMaterialHandhelds
@@ -58,7 +58,7 @@ namespace FenbeNia
         /// Defaults of 6 and 18 apply until a value is assigned. Setters do no range check, so any
         /// int, including an end hour at or before the start hour, is saved as its decimal text.
         /// </summary>
-        public class MaterialsSchedulerObject
+        public partial class MaterialsSchedulerObject
         {
             private int _startHour = 6;
             public int StartHour

@@ -13,7 +13,7 @@ namespace FenbeNia
         /// value differs from the cached one. The field initializers are the defaults, so a setting
         /// that is never changed from its default gets no write from this class.
         /// </summary>
-        public class TicketReviewObject
+        public partial class TicketReviewObject
         {
             private bool _showMaterial = true;
             public bool ShowMaterial
@@ -80,7 +80,7 @@ namespace FenbeNia
         /// Batch settings. They follow the same rule: save on change only, then update the cached
         /// field.
         /// </summary>
-        public class BatchObject
+        public partial class BatchObject
         {
 
             private bool _noPriceThenTaxAlwaysInc = false;
@@ -118,7 +118,7 @@ namespace FenbeNia
         /// property keeps whatever key text it already uses, because stored rows are matched by
         /// that text.
         /// </summary>
-        public class MobileObject
+        public partial class MobileObject
         {
             private bool _PinRestrictLogoutWithWorkInProgress = true;
             public bool PinRestrictLogoutWithWorkInProgress
@@ -696,7 +696,7 @@ namespace FenbeNia
         /// General preferences. Each setter saves only when the value differs, and the save happens
         /// before the field is updated.
         /// </summary>
-        public class PreferencesObject
+        public partial class PreferencesObject
         {
             private string _generalDistanceUnit = "M";
             		public string GeneralDistanceUnit
@@ -764,7 +764,7 @@ namespace FenbeNia
         /// <summary>
         /// Holds the single messenger switch, which is saved when it changes.
         /// </summary>
-        public class MessengerObject
+        public partial class MessengerObject
         {
             private bool _enabled = false;
             public bool Enabled
@@ -785,7 +785,7 @@ namespace FenbeNia
         /// Notification switches and thresholds. Each is saved only when it differs from the cached
         /// value.
         /// </summary>
-        public class NotificationsObject
+        public partial class NotificationsObject
         {
 
             private bool _enabled = false;
@@ -940,7 +940,7 @@ namespace FenbeNia
         /// Display names for the extra description fields. The initializers supply the names used
         /// until a value is assigned.
         /// </summary>
-        public class LookupsObject
+        public partial class LookupsObject
         {
             private string _groupingLevel1Sub_ExtraDesc1Name = "Extra Description 1";
             public string GroupingLevel1Sub_ExtraDesc1Name

@@ -88,7 +88,7 @@ namespace FenbeNia
         /// when the new value differs, so assigning the current value again never reaches the
         /// settings store.
         /// </summary>
-        public class OutletsObject
+        public partial class OutletsObject
         {
             private string _outletExtRef1Name = "";
             public string OutletExtRef1Name
@@ -141,7 +141,7 @@ namespace FenbeNia
         /// changes. The string setters here pass value to SaveSetting directly instead of calling
         /// ToString() on it.
         /// </summary>
-        public class PostcodeLookupObject
+        public partial class PostcodeLookupObject
         {
             private bool _enabled = false;
             public bool Enabled
@@ -158,9 +158,9 @@ namespace FenbeNia
                 }
             }
             /// <summary>
-            /// This stays SimplyPostcodes until a different lookup type is assigned.
+            /// This stays SimplyPostcode until a different lookup type is assigned.
             /// </summary>
-            private Zalronia.Core.PostcodeLookupType _lookupType = Zalronia.Core.PostcodeLookupType.SimplyPostcodes;
+            private Zalronia.Core.PostcodeLookupType _lookupType = Zalronia.Core.PostcodeLookupType.SimplyPostcode;
 
             public Zalronia.Core.PostcodeLookupType Type
             {
@@ -170,7 +170,7 @@ namespace FenbeNia
                     if (value != _lookupType)
                     {
                         // Enum ToString() gives the member name, so the type is stored as text
-                        // such as "SimplyPostcodes" and not as its number.
+                        // such as "SimplyPostcode" and not as its number.
                         SettingsHelper.SaveSetting("postcodelookuptype", value.ToString(), dc);
                         _lookupType = value;
                     }
@@ -245,7 +245,7 @@ namespace FenbeNia
         /// Holds the support contact details. Enable is the only setting here with a default of
         /// true.
         /// </summary>
-        public class SupportObject
+        public partial class SupportObject
         {
             private bool _enable = true;
             public bool Enable
@@ -334,7 +334,7 @@ namespace FenbeNia
         /// Holds the numbered user settings, which mix string, bool and int types. Each one is
         /// saved only when its value changes.
         /// </summary>
-        public class ActiveUsersObject
+        public partial class ActiveUsersObject
         {
             private string _userSetting5 = "";
             public string UserSetting5
@@ -412,7 +412,7 @@ namespace FenbeNia
         /// "False". Because only a change triggers a save, a default is written only after a
         /// different value has been assigned first.
         /// </summary>
-        public class AccountObject
+        public partial class AccountObject
         {
             private bool _showPrimaryAddress = true;
             public bool ShowPrimaryAddress
@@ -881,7 +881,7 @@ namespace FenbeNia
         /// Convert.ToString(value) instead of value.ToString(), and OAuthUrl is trimmed when it is
         /// read.
         /// </summary>
-        public class AdobbeSignObject
+        public partial class AdobbeSignObject
         {
             private string _oAuthUrl = "";
             public string OAuthUrl

@@ -1,5 +1,6 @@
 using System;
 using Zalronia.Core;
+using FenbeNia.Settings.Objects;
 
 namespace FenbeNia
 {
@@ -55,7 +56,7 @@ namespace FenbeNia
         /// save that throws leaves the field at its old value. Assigning the value already held
         /// writes nothing.
         /// </summary>
-        public class FinanceObject
+        public partial class FinanceObject
         {
             private CreditControlObject _creditControl;
             private PostingObject _posting;
@@ -482,7 +483,7 @@ namespace FenbeNia
         /// Third-party export options. Nullable values are converted with Convert.ToString(object),
         /// which returns an empty string for null, so clearing a value saves "" and does not throw.
         /// </summary>
-        public class ThirdPartyObject
+        public partial class ThirdPartyObject
         {
             /// <summary>
             /// Starts null, so until something is assigned, Type returns null.
@@ -588,7 +589,7 @@ namespace FenbeNia
         /// Multi-company options. Each property saves under its own key, and only when its value
         /// changes.
         /// </summary>
-        public class MultiCompanyObject
+        public partial class MultiCompanyObject
         {
             private bool _enabled = false;
             public bool Enabled

@@ -235,7 +235,7 @@ namespace FenbeNia
         /// This follows the same save-on-difference pattern as SolderiaObject. Keys use the
         /// smartwaste_ prefix, but the PostAfterDays key is not built from the property name.
         /// </summary>
-        public class SmartWasteObject
+        public partial class SmartWasteObject
         {
             private bool _enabled = false;
             private bool _sendToPortal = false;
@@ -399,7 +399,7 @@ namespace FenbeNia
         /// under defaultinvoicegrouplevel2. To trace a stored value, search by key, not by
         /// property.
         /// </summary>
-        public class DefaultObject
+        public partial class DefaultObject
         {
             private bool _congestionCharge = false;
             private bool _emailInvoices = false;
@@ -1091,7 +1091,7 @@ namespace FenbeNia
         /// Holds a single order option with the same save-on-difference pattern. The key uses an
         /// orders_ prefix.
         /// </summary>
-        public class OrdersObject
+        public partial class OrdersObject
         {
             private bool _calcHaulLNetFromDefaultLoadSize = false;
 

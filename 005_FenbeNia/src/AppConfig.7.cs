@@ -44,7 +44,7 @@ namespace FenbeNia
         /// old value in place. Every differing assignment is a write, including the first one made
         /// after construction.
         /// </summary>
-        public class SelfBuildObject
+        public partial class SelfBuildObject
         {
 
             private long _documentNo;
@@ -116,7 +116,7 @@ namespace FenbeNia
             }
         }
 
-        public class MappingObject
+        public partial class MappingObject
         {
             /// <summary>
             /// The version is kept as text, so "6.3" is compared as a string and never parsed as a
@@ -233,7 +233,7 @@ namespace FenbeNia
             }
         }
 
-        public class EmailObject
+        public partial class EmailObject
         {
 
             private EmailRulesObject _emailRules = new EmailRulesObject();

@@ -501,7 +501,7 @@ namespace FenbeNia
             /// runs. Because setters save only on change, assigning one of these same values writes
             /// nothing to the store.
             /// </summary>
-            private PaymentSystem _service = PaymentSystem.SAGE;
+            private PaymentSystem _service = PaymentSystem.SagePay;
             private string _serviceUrl = "";
             private string _uniqueId = "";
             private string _password = "";
@@ -586,7 +586,7 @@ namespace FenbeNia
         /// Document options: a purchase-order template selection string, plus one flag per document
         /// kind, all starting false.
         /// </summary>
-        public class TemplateObject
+        public partial class TemplateObject
         {
             public string SelectedPurchaseOrder
             {
@@ -714,7 +714,7 @@ namespace FenbeNia
         /// A single option: a text for cross-hire purchase-order e-mails, saved under
         /// "chpoemailtext".
         /// </summary>
-        public class CrossHireObject
+        public partial class CrossHireObject
         {
             public string PurchaseOrderEmailText
             {
@@ -741,7 +741,7 @@ namespace FenbeNia
         /// Scheduler options. Defaults are a window from hour 6 to hour 18, TBC jobs included, and
         /// a PopVehicleDayRange of 4.
         /// </summary>
-        public class RMCSchedulerObject
+        public partial class RMCSchedulerObject
         {
             public int StartHour
             {
@@ -822,7 +822,7 @@ namespace FenbeNia
         /// Which mix-wizard fields are mandatory. Every one starts false, so a fresh object
         /// requires none of them.
         /// </summary>
-        public class RMCMizWizardObject
+        public partial class RMCMizWizardObject
         {
             public bool ConcreteGradeRequired
             {
@@ -1003,7 +1003,7 @@ namespace FenbeNia
         /// OverMinutes start at 0 rather than null, so a fresh object reports a zero charge after
         /// zero minutes with nothing targeted.
         /// </summary>
-        public class SkipAutoWaitingTimeObject
+        public partial class SkipAutoWaitingTimeObject
         {
             public bool Enabled
             {

@@ -2,6 +2,7 @@ using System;
 using System.Xml.Serialization;
 using Zalronia.Core;
 using Zalronia.DataBase;
+using FenbeNia.Settings.Objects;
 
 namespace FenbeNia
 {

@@ -5,6 +5,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Web.SessionState;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia
 {

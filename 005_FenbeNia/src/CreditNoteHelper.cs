@@ -237,7 +237,7 @@ namespace FenbeNia
                             _invItem.ProductPrice = invoiceItem.ProductPrice;
                             _invItem.UnitPrice = invoiceItem.UnitPrice;
                             _invItem.UnitPriceOverride = invoiceItem.UnitPrice;
-                            if (clientCode == ClientCode.Galdalin)
+                            if (clientCode == ClientCode.galdalin)
                             {
                                 _invItem.TotalPrice = invoiceItem.NettValue * -1;
                             }
@@ -265,7 +265,7 @@ namespace FenbeNia
                                 _invItem.CHTotalPrice = _invItem.CHUnitPrice * (_invItem.CHQuantity ?? _invItem.Quantity);
                             }
 
-                            if (clientCode == ClientCode.Galdalin)
+                            if (clientCode == ClientCode.galdalin)
                             {
                                 // Haul code L is charged once per line, so the price is only
                                 // negated. Any other code is charged per unit against the already

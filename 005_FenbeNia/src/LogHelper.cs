@@ -18,6 +18,7 @@ using FenbeNia.Finance.Posting.CustomExternal;
 using FenbeNia.Finance;
 using Zalronia.Core.Invoice;
 using FenbeNia.Prices;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia
 {

@@ -11,6 +11,7 @@ using FenbeNia.Prices;
 
 using CsvHelper;
 using System.Web.Security;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia
 {

@@ -127,7 +127,7 @@ namespace FenbeNia
         {
             
 
-            Boolean isAWS = ClientCodeHelper.GetClientCode(SettingsHelper.LoadSetting("companycode", dc)) == ClientCode.AWS;
+            Boolean isAWS = ClientCodeHelper.GetClientCode(SettingsHelper.LoadSetting("companycode", dc)) == ClientCode.aws;
             Int32? addressId = args.AddressId;
             Int32? accountId = args.AccountId;
 

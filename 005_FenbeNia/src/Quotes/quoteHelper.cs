@@ -14,6 +14,7 @@ using FenbeNia.Quotes;
 using Zalronia.Core;
 using Zalronia.Core.CRM;
 using Zalronia.DataBase;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia.Quotes
 {

@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using Zalronia.Core;
 using Zalronia.DataBase;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia.Search
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using FenbeNia.Modules.Trade;
 using FenbeNia.Prices;
 using Zalronia.Core;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia.Transactions
 {

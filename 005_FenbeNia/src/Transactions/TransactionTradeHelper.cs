@@ -8,6 +8,7 @@ using Zalronia.DataBase;
 
 using FenbeNia.Prices;
 using FenbeNia.Invoice;
+using DataBase = Zalronia.DataBase;
 
 
 namespace FenbeNia.Transactions

@@ -7,6 +7,7 @@ using FenbeNia.Models.Administration.Settings;
 using Zalronia.Core;
 using FenbeNia.Messaging;
 using FenbeNia.Messaging.Shared;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia.Administration.Settings
 {

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System;
 using Zalronia.DataBase;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia.CRM.Cases
 {

@@ -17,6 +17,7 @@ using Zalronia.Core.External.ThirdPartyPortal;
 using SkipOrder = FenbeNia.Models.External.ThirdPartyPortal.SkipOrder;
 using SkipJob = FenbeNia.Models.External.ThirdPartyPortal.SkipJob;
 using Type = Zalronia.Core.External.ThirdPartyPortal.Type;
+using FenbeNia.Settings.Objects;
 
 namespace FenbeNia.External.ThirdPartyPortal
 {

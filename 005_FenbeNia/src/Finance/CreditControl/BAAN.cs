@@ -10,6 +10,7 @@ using LumenWorks.Framework.IO.Csv;
 using System.Data;
 using System.Data.SqlTypes;
 using FenbeNia.Finance.Posting;
+using DataBase = Zalronia.DataBase;
 
 
 namespace FenbeNia.Finance.CreditControl

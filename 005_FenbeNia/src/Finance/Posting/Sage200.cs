@@ -442,7 +442,7 @@ namespace FenbeNia.Finance.Posting
                     // itemCount is the 1-based nominal line number used in the heading names. It
                     // is shared with tax and haulage lines, so numbering stays in output order.
                     itemCount++;
-                    if (ClientCodeHelper.GetClientCode(_companyCode) == ClientCode.Fentevio)
+                    if (ClientCodeHelper.GetClientCode(_companyCode) == ClientCode.fentevio)
                     {
                         // This company's narrative becomes account/invoice number. It replaces
                         // _postingNotes, so later tax nominal lines carry it too.
@@ -598,7 +598,7 @@ namespace FenbeNia.Finance.Posting
                             invoiceLines.Add(haulNominal.Product);
                             invoiceLines.Add(haulNominal.CostCentre);
                             invoiceLines.Add(haulNominal.Department);
-                            if (ClientCodeHelper.GetClientCode(_companyCode) == ClientCode.Fentevio)
+                            if (ClientCodeHelper.GetClientCode(_companyCode) == ClientCode.fentevio)
                             {
                                 invoiceLines.Add("haulage/" + invoiceAccountReference + "/" + invoiceNumber);
                             }
@@ -794,7 +794,7 @@ namespace FenbeNia.Finance.Posting
                         , sage200postingdecimalround, MidpointRounding.AwayFromZero);
                 else 
                 {
-                    if (ClientCodeHelper.GetClientCode(_companyCode) == ClientCode.Fentevio)
+                    if (ClientCodeHelper.GetClientCode(_companyCode) == ClientCode.fentevio)
                     {
                         // Tax is recalculated from VatRate as a percentage of Nett instead of the
                         // stored Vat. Example: 20 on 10.50 gives 2.10. A null rate or net

@@ -12,6 +12,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Zalronia.Core;
 using FenbeNia;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia.Modules.DutyOfCare
 {

@@ -13,6 +13,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Linq.Expressions;
 using Zalronia.DataBase;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia.Modules.DutyOfCare
 {

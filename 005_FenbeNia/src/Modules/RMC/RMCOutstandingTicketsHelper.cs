@@ -23,6 +23,7 @@ using FenbeNia.Finance.Payment;
 using FenbeNia;
 using FenbeNia.Models;
 using FenbeNia.Models.Modules.RMC;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia.Modules.RMC {
     public class RMCOutstandingTicketsHelper {

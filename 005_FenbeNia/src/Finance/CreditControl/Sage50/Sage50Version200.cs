@@ -4,6 +4,7 @@ using System.Linq;
 using FenbeNia.Finance.Payment;
 using Zalronia.Core;
 using Zalronia.DataBase;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia.Finance.CreditControl.Sage50
 {

@@ -7,6 +7,7 @@ using System.Xml.XPath;
 using System.Reflection;
 
 using Zalronia.DataBase;
+using DataBase = Zalronia.DataBase;
 namespace FenbeNia.Finance.Posting.CustomExternal
 {
   /// <summary>

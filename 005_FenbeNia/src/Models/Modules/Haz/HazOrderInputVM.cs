@@ -8,6 +8,7 @@ using System.Web.Mvc;
 using System.Web.UI;
 using IValidatableObject = System.ComponentModel.DataAnnotations.IValidatableObject;
 using System.Linq.Expressions;
+using FenbeNia.Settings.Objects;
 
 namespace FenbeNia.Models.Modules.Haz
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using FenbeNia.Modules.Haz;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia.Models.Modules.Haz
 {

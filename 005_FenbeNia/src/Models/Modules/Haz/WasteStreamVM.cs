@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Policy;
 using ZalroniaStoreDatabase;
+using static FenbeNia.DocumentHelper;
 using FenbeNia.Modules.Haz;
 using Zalronia.Core;
 using System.Linq.Expressions;
@@ -34,7 +35,7 @@ namespace FenbeNia.Models.Modules.Haz
                 Type = StoreType.HazOrderItem,
                 OrderItemId = OrderItemId,
                 ProductId = ProductId,
-                DocumentItems = OrderItemId == null ? new List<DocumentItem>() : DocumentHelper.DocumentHelper.GetDocuments(OrderItemId.ToString(), StoreType.HazOrderItem, true, null, dcDoc)
+                DocumentItems = OrderItemId == null ? new List<DocumentItem>() : DocumentHelper.GetDocuments(OrderItemId.ToString(), StoreType.HazOrderItem, true, null, dcDoc)
             };
         }
 
