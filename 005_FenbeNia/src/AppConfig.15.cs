@@ -1,7 +1,6 @@
 using SO = FenbeNia.Settings.Objects;
 using FenbeNia;
 using FenbeNia.Settings.Objects;
-using Xero.Api.Common;
 
 namespace FenbeNia
 {

@@ -8,7 +8,6 @@ using System.Data;
 using System.Data.Linq;
 using System.Web;
 using FenbeNia.Messaging;
-using IO.Swagger.Model;
 
 namespace FenbeNia
 {

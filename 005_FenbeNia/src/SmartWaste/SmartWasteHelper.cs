@@ -19,7 +19,6 @@ using FenbeNia.Models.Lookups.SmartWaste;
 using FenbeNia.External.WebPortal;
 using FenbeNia.External.SmartWaste;
 
-using IO.Swagger.Model;
 
 
 namespace FenbeNia.SmartWaste

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using IO.Swagger.Model;
 using Zalronia.Core;
 using Zalronia.Core.External;
 using Zalronia.DataBase;
