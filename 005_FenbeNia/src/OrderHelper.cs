@@ -2,7 +2,7 @@ using LumenWorks.Framework.IO.Csv;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Text;
 using FenbeNia.Modules.RMC;
@@ -127,7 +127,7 @@ namespace FenbeNia
         {
             
 
-            Boolean isAWS = ClientCodeHelper.GetClientCode(SettingsHelper.LoadSetting("companycode", dc)) == ClientCode.AWS;
+            Boolean isAWS = ClientCodeHelper.GetClientCode(SettingsHelper.LoadSetting("companycode", dc)) == ClientCode.aws;
             Int32? addressId = args.AddressId;
             Int32? accountId = args.AccountId;
 

@@ -1,18 +1,11 @@
 using System;
 using System.Linq;
 
-using Xero.Api.Core;
-using Xero.Api.Infrastructure.Interfaces;
-using Xero.Api.Infrastructure.OAuth;
-using Xero.Api.Serialization;
-using Xero.Api.Infrastructure.RateLimiter;
 
 using Zalronia.DataBase;
 using Zalronia.Core.Invoice;
 using FenbeNia.Transactions;
-using FenbeNia.Accounts;
 
-using Zalronia.Core.Finance;
 
 namespace FenbeNia.Finance.CreditControl
 {
