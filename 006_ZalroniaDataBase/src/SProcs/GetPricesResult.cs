@@ -1,0 +1,8 @@
+using System;
+
+namespace Zalronia.DataBase.SProcs
+{
+    public partial class GetPricesResult
+    {
+    }
+}
