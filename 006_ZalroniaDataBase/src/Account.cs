@@ -189,6 +189,34 @@ namespace Zalronia.DataBase
 		
 		private bool _WebEnabled;
 		
+		private System.Nullable<int> _AccountTermId;
+		
+		private EntityRef<AccountTerm> _AccountTerm;
+		
+		private System.Nullable<int> _CarrierId;
+		
+		private System.Nullable<int> _CaseSLALookupId;
+		
+		private System.Nullable<int> _PaymentTypeOutDefaultId;
+		
+		private string _RestrictedInOutletIds;
+		
+		private bool _UnitChargeOverride;
+		
+		private bool _UnitColChargeableAccount;
+		
+		private bool _UnitColChargeableCash;
+		
+		private bool _UnitDelChargeableAccount;
+		
+		private bool _UnitDelChargeableCash;
+		
+		private bool _UnitExcChargeableAccount;
+		
+		private bool _UnitExcChargeableCash;
+		
+		private System.Nullable<System.DateTime> _WCIdExpiry;
+		
 		public Account()
 		{
 			this._Outlets = new EntitySet<Outlet>(new Action<Outlet>(this.attach_Outlets), new Action<Outlet>(this.detach_Outlets));
@@ -211,6 +239,7 @@ namespace Zalronia.DataBase
 			this._SicCode = default(EntityRef<SicCode>);
 			this._SmartWasteUserAccounts = new EntitySet<SmartWasteUserAccount>(new Action<SmartWasteUserAccount>(this.attach_SmartWasteUserAccounts), new Action<SmartWasteUserAccount>(this.detach_SmartWasteUserAccounts));
 			this._Supplier = default(EntityRef<Supplier>);
+			this._AccountTerm = default(EntityRef<AccountTerm>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1469,6 +1498,244 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountTermId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AccountTermId
+		{
+			get
+			{
+				return this._AccountTermId;
+			}
+			set
+			{
+				if ((this._AccountTermId != value))
+				{
+					if (this._AccountTerm.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AccountTermId = value;
+					this.SendPropertyChanged("AccountTermId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CarrierId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CarrierId
+		{
+			get
+			{
+				return this._CarrierId;
+			}
+			set
+			{
+				if ((this._CarrierId != value))
+				{
+					this.SendPropertyChanging();
+					this._CarrierId = value;
+					this.SendPropertyChanged("CarrierId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CaseSLALookupId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CaseSLALookupId
+		{
+			get
+			{
+				return this._CaseSLALookupId;
+			}
+			set
+			{
+				if ((this._CaseSLALookupId != value))
+				{
+					this.SendPropertyChanging();
+					this._CaseSLALookupId = value;
+					this.SendPropertyChanged("CaseSLALookupId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentTypeOutDefaultId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PaymentTypeOutDefaultId
+		{
+			get
+			{
+				return this._PaymentTypeOutDefaultId;
+			}
+			set
+			{
+				if ((this._PaymentTypeOutDefaultId != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentTypeOutDefaultId = value;
+					this.SendPropertyChanged("PaymentTypeOutDefaultId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RestrictedInOutletIds", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RestrictedInOutletIds
+		{
+			get
+			{
+				return this._RestrictedInOutletIds;
+			}
+			set
+			{
+				if ((this._RestrictedInOutletIds != value))
+				{
+					this.SendPropertyChanging();
+					this._RestrictedInOutletIds = value;
+					this.SendPropertyChanged("RestrictedInOutletIds");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnitChargeOverride", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool UnitChargeOverride
+		{
+			get
+			{
+				return this._UnitChargeOverride;
+			}
+			set
+			{
+				if ((this._UnitChargeOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._UnitChargeOverride = value;
+					this.SendPropertyChanged("UnitChargeOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnitColChargeableAccount", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool UnitColChargeableAccount
+		{
+			get
+			{
+				return this._UnitColChargeableAccount;
+			}
+			set
+			{
+				if ((this._UnitColChargeableAccount != value))
+				{
+					this.SendPropertyChanging();
+					this._UnitColChargeableAccount = value;
+					this.SendPropertyChanged("UnitColChargeableAccount");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnitColChargeableCash", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool UnitColChargeableCash
+		{
+			get
+			{
+				return this._UnitColChargeableCash;
+			}
+			set
+			{
+				if ((this._UnitColChargeableCash != value))
+				{
+					this.SendPropertyChanging();
+					this._UnitColChargeableCash = value;
+					this.SendPropertyChanged("UnitColChargeableCash");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnitDelChargeableAccount", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool UnitDelChargeableAccount
+		{
+			get
+			{
+				return this._UnitDelChargeableAccount;
+			}
+			set
+			{
+				if ((this._UnitDelChargeableAccount != value))
+				{
+					this.SendPropertyChanging();
+					this._UnitDelChargeableAccount = value;
+					this.SendPropertyChanged("UnitDelChargeableAccount");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnitDelChargeableCash", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool UnitDelChargeableCash
+		{
+			get
+			{
+				return this._UnitDelChargeableCash;
+			}
+			set
+			{
+				if ((this._UnitDelChargeableCash != value))
+				{
+					this.SendPropertyChanging();
+					this._UnitDelChargeableCash = value;
+					this.SendPropertyChanged("UnitDelChargeableCash");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnitExcChargeableAccount", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool UnitExcChargeableAccount
+		{
+			get
+			{
+				return this._UnitExcChargeableAccount;
+			}
+			set
+			{
+				if ((this._UnitExcChargeableAccount != value))
+				{
+					this.SendPropertyChanging();
+					this._UnitExcChargeableAccount = value;
+					this.SendPropertyChanged("UnitExcChargeableAccount");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnitExcChargeableCash", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool UnitExcChargeableCash
+		{
+			get
+			{
+				return this._UnitExcChargeableCash;
+			}
+			set
+			{
+				if ((this._UnitExcChargeableCash != value))
+				{
+					this.SendPropertyChanging();
+					this._UnitExcChargeableCash = value;
+					this.SendPropertyChanged("UnitExcChargeableCash");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WCIdExpiry", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> WCIdExpiry
+		{
+			get
+			{
+				return this._WCIdExpiry;
+			}
+			set
+			{
+				if ((this._WCIdExpiry != value))
+				{
+					this.SendPropertyChanging();
+					this._WCIdExpiry = value;
+					this.SendPropertyChanged("WCIdExpiry");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_Outlet", Storage="_Outlets", ThisKey="Id", OtherKey="CustomerAccountId")]
 		public EntitySet<Outlet> Outlets
 		{
@@ -1829,6 +2096,32 @@ namespace Zalronia.DataBase
 						this._SupplierId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Supplier");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AccountTerm_Account", Storage="_AccountTerm", ThisKey="AccountTermId", OtherKey="Id", IsForeignKey=true)]
+		public AccountTerm AccountTerm
+		{
+			get
+			{
+				return this._AccountTerm.Entity;
+			}
+			set
+			{
+				if ((this._AccountTerm.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountTerm.Entity = value;
+					if ((value != null))
+					{
+						this._AccountTermId = value.Id;
+					}
+					else
+					{
+						this._AccountTermId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("AccountTerm");
 				}
 			}
 		}

@@ -23,6 +23,8 @@ namespace Zalronia.DataBase
 		
 		private string _Name;
 		
+		private string _Mobile;
+		
 		public AccountManager()
 		{
 		}
@@ -113,6 +115,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Name = value;
 					this.SendPropertyChanged("Name");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Mobile", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Mobile
+		{
+			get
+			{
+				return this._Mobile;
+			}
+			set
+			{
+				if ((this._Mobile != value))
+				{
+					this.SendPropertyChanging();
+					this._Mobile = value;
+					this.SendPropertyChanged("Mobile");
 				}
 			}
 		}

@@ -27,6 +27,12 @@ namespace Zalronia.DataBase
 		
 		private string _ResolvedBy;
 		
+		private System.DateTime _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private System.DateTime _LastSyncFail;
+		
 		public AccountSyncConflict()
 		{
 		}
@@ -153,6 +159,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._ResolvedBy = value;
 					this.SendPropertyChanged("ResolvedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastSyncFail", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastSyncFail
+		{
+			get
+			{
+				return this._LastSyncFail;
+			}
+			set
+			{
+				if ((this._LastSyncFail != value))
+				{
+					this.SendPropertyChanging();
+					this._LastSyncFail = value;
+					this.SendPropertyChanged("LastSyncFail");
 				}
 			}
 		}

@@ -27,6 +27,8 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedUser;
 		
+		private System.DateTime _Created;
+		
 		private string _Code;
 		
 		public ActivityCode()
@@ -121,6 +123,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._LastModifiedUser = value;
 					this.SendPropertyChanged("LastModifiedUser");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
 				}
 			}
 		}

@@ -205,6 +205,20 @@ namespace Zalronia.DataBase
 		
 		private string _WastePremisesCode;
 		
+		private string _Address1;
+		
+		private EntitySet<Bin> _Bins;
+		
+		private System.Nullable<int> _ConsignmentNoIncrementValue;
+		
+		private string _ConsignmentNoPostfix;
+		
+		private string _ConsignmentNoPrefix;
+		
+		private System.Nullable<int> _PaymentTypeOutDefaultId;
+		
+		private string _RestrictedOrderNo;
+		
 		private System.Nullable<int> _LegId;
 		
 		private EntityRef<Leg> _Leg;
@@ -232,6 +246,7 @@ namespace Zalronia.DataBase
 			this._SicCode = default(EntityRef<SicCode>);
 			this._SmartWasteProjectAddresses = new EntitySet<SmartWasteProjectAddress>(new Action<SmartWasteProjectAddress>(this.attach_SmartWasteProjectAddresses), new Action<SmartWasteProjectAddress>(this.detach_SmartWasteProjectAddresses));
 			this._ToAddressAccessTime = default(EntityRef<AddressAccessTime>);
+			this._Bins = new EntitySet<Bin>(new Action<Bin>(this.attach_Bins), new Action<Bin>(this.detach_Bins));
 			this._Leg = default(EntityRef<Leg>);
 		}
 		
@@ -1621,6 +1636,114 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Address1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Address1
+		{
+			get
+			{
+				return this._Address1;
+			}
+			set
+			{
+				if ((this._Address1 != value))
+				{
+					this.SendPropertyChanging();
+					this._Address1 = value;
+					this.SendPropertyChanged("Address1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConsignmentNoIncrementValue", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ConsignmentNoIncrementValue
+		{
+			get
+			{
+				return this._ConsignmentNoIncrementValue;
+			}
+			set
+			{
+				if ((this._ConsignmentNoIncrementValue != value))
+				{
+					this.SendPropertyChanging();
+					this._ConsignmentNoIncrementValue = value;
+					this.SendPropertyChanged("ConsignmentNoIncrementValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConsignmentNoPostfix", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConsignmentNoPostfix
+		{
+			get
+			{
+				return this._ConsignmentNoPostfix;
+			}
+			set
+			{
+				if ((this._ConsignmentNoPostfix != value))
+				{
+					this.SendPropertyChanging();
+					this._ConsignmentNoPostfix = value;
+					this.SendPropertyChanged("ConsignmentNoPostfix");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConsignmentNoPrefix", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConsignmentNoPrefix
+		{
+			get
+			{
+				return this._ConsignmentNoPrefix;
+			}
+			set
+			{
+				if ((this._ConsignmentNoPrefix != value))
+				{
+					this.SendPropertyChanging();
+					this._ConsignmentNoPrefix = value;
+					this.SendPropertyChanged("ConsignmentNoPrefix");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentTypeOutDefaultId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PaymentTypeOutDefaultId
+		{
+			get
+			{
+				return this._PaymentTypeOutDefaultId;
+			}
+			set
+			{
+				if ((this._PaymentTypeOutDefaultId != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentTypeOutDefaultId = value;
+					this.SendPropertyChanged("PaymentTypeOutDefaultId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RestrictedOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RestrictedOrderNo
+		{
+			get
+			{
+				return this._RestrictedOrderNo;
+			}
+			set
+			{
+				if ((this._RestrictedOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._RestrictedOrderNo = value;
+					this.SendPropertyChanged("RestrictedOrderNo");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LegId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<int> LegId
 		{
@@ -2041,6 +2164,19 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_Bin", Storage="_Bins", ThisKey="Id", OtherKey="AddressId")]
+		public EntitySet<Bin> Bins
+		{
+			get
+			{
+				return this._Bins;
+			}
+			set
+			{
+				this._Bins.Assign(value);
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Leg_Address", Storage="_Leg", ThisKey="LegId", OtherKey="Id", IsForeignKey=true)]
 		public Leg Leg
 		{
@@ -2226,6 +2362,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_SmartWasteProjectAddresses(SmartWasteProjectAddress entity)
+		{
+			this.SendPropertyChanging();
+			entity.Address = null;
+		}
+		
+		private void attach_Bins(Bin entity)
+		{
+			this.SendPropertyChanging();
+			entity.Address = this;
+		}
+		
+		private void detach_Bins(Bin entity)
 		{
 			this.SendPropertyChanging();
 			entity.Address = null;

@@ -47,6 +47,10 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _TicketDate;
 		
+		private System.DateTime _LastModified;
+		
+		private string _LastModifiedUser;
+		
 		public Batch()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -271,6 +275,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TicketDate = value;
 					this.SendPropertyChanged("TicketDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedUser", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedUser
+		{
+			get
+			{
+				return this._LastModifiedUser;
+			}
+			set
+			{
+				if ((this._LastModifiedUser != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedUser = value;
+					this.SendPropertyChanged("LastModifiedUser");
 				}
 			}
 		}

@@ -53,6 +53,28 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private EntityRef<Account> _Account;
+		
+		private EntityRef<Address> _Address;
+		
+		private string _Address1;
+		
+		private string _Address2;
+		
+		private string _Address3;
+		
+		private string _AddressName;
+		
+		private System.DateTime _LastModified;
+		
+		private string _LastModifiedUser;
+		
+		private string _Postcode;
+		
+		private string _TicketNo;
+		
+		private string _Town;
+		
 		private System.Nullable<int> _BatchId;
 		
 		private EntityRef<Batch> _Batch;
@@ -67,6 +89,8 @@ namespace Zalronia.DataBase
 			this._Supplier = default(EntityRef<Supplier>);
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
 			this._Zone = default(EntityRef<Zone>);
+			this._Account = default(EntityRef<Account>);
+			this._Address = default(EntityRef<Address>);
 			this._Batch = default(EntityRef<Batch>);
 		}
 		
@@ -275,6 +299,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._AccountId != value))
 				{
+					if (this._Account.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._AccountId = value;
 					this.SendPropertyChanged("AccountId");
@@ -293,6 +321,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._AddressId != value))
 				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._AddressId = value;
 					this.SendPropertyChanged("AddressId");
@@ -314,6 +346,168 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Deleted = value;
 					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Address1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Address1
+		{
+			get
+			{
+				return this._Address1;
+			}
+			set
+			{
+				if ((this._Address1 != value))
+				{
+					this.SendPropertyChanging();
+					this._Address1 = value;
+					this.SendPropertyChanged("Address1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Address2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Address2
+		{
+			get
+			{
+				return this._Address2;
+			}
+			set
+			{
+				if ((this._Address2 != value))
+				{
+					this.SendPropertyChanging();
+					this._Address2 = value;
+					this.SendPropertyChanged("Address2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Address3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Address3
+		{
+			get
+			{
+				return this._Address3;
+			}
+			set
+			{
+				if ((this._Address3 != value))
+				{
+					this.SendPropertyChanging();
+					this._Address3 = value;
+					this.SendPropertyChanged("Address3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AddressName
+		{
+			get
+			{
+				return this._AddressName;
+			}
+			set
+			{
+				if ((this._AddressName != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressName = value;
+					this.SendPropertyChanged("AddressName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedUser", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedUser
+		{
+			get
+			{
+				return this._LastModifiedUser;
+			}
+			set
+			{
+				if ((this._LastModifiedUser != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedUser = value;
+					this.SendPropertyChanged("LastModifiedUser");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Postcode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Postcode
+		{
+			get
+			{
+				return this._Postcode;
+			}
+			set
+			{
+				if ((this._Postcode != value))
+				{
+					this.SendPropertyChanging();
+					this._Postcode = value;
+					this.SendPropertyChanged("Postcode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TicketNo
+		{
+			get
+			{
+				return this._TicketNo;
+			}
+			set
+			{
+				if ((this._TicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TicketNo = value;
+					this.SendPropertyChanged("TicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Town", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Town
+		{
+			get
+			{
+				return this._Town;
+			}
+			set
+			{
+				if ((this._Town != value))
+				{
+					this.SendPropertyChanging();
+					this._Town = value;
+					this.SendPropertyChanged("Town");
 				}
 			}
 		}
@@ -608,6 +802,58 @@ namespace Zalronia.DataBase
 						this._ZoneId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Zone");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_BatchTicket", Storage="_Account", ThisKey="AccountId", OtherKey="Id", IsForeignKey=true)]
+		public Account Account
+		{
+			get
+			{
+				return this._Account.Entity;
+			}
+			set
+			{
+				if ((this._Account.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Account.Entity = value;
+					if ((value != null))
+					{
+						this._AccountId = value.Id;
+					}
+					else
+					{
+						this._AccountId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Account");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_BatchTicket", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				if ((this._Address.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Address");
 				}
 			}
 		}

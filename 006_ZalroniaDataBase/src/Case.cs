@@ -49,6 +49,26 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _TypeLookupId;
 		
+		private System.Nullable<int> _CategoryId;
+		
+		private System.Nullable<int> _ExceptionTypeId;
+		
+		private System.Nullable<int> _LocationId;
+		
+		private System.Nullable<int> _OutletId;
+		
+		private System.Nullable<int> _ProductId;
+		
+		private string _SLAAllowedDuration;
+		
+		private System.DateTime _SLADateTime;
+		
+		private System.Nullable<int> _SupplierId;
+		
+		private string _TypeLookupCode;
+		
+		private System.Nullable<int> _WasteTypeId;
+		
 		public Case()
 		{
 			this._Events = new EntitySet<Event>(new Action<Event>(this.attach_Events), new Action<Event>(this.detach_Events));
@@ -304,6 +324,186 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TypeLookupId = value;
 					this.SendPropertyChanged("TypeLookupId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CategoryId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CategoryId
+		{
+			get
+			{
+				return this._CategoryId;
+			}
+			set
+			{
+				if ((this._CategoryId != value))
+				{
+					this.SendPropertyChanging();
+					this._CategoryId = value;
+					this.SendPropertyChanged("CategoryId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExceptionTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ExceptionTypeId
+		{
+			get
+			{
+				return this._ExceptionTypeId;
+			}
+			set
+			{
+				if ((this._ExceptionTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._ExceptionTypeId = value;
+					this.SendPropertyChanged("ExceptionTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LocationId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LocationId
+		{
+			get
+			{
+				return this._LocationId;
+			}
+			set
+			{
+				if ((this._LocationId != value))
+				{
+					this.SendPropertyChanging();
+					this._LocationId = value;
+					this.SendPropertyChanged("LocationId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> OutletId
+		{
+			get
+			{
+				return this._OutletId;
+			}
+			set
+			{
+				if ((this._OutletId != value))
+				{
+					this.SendPropertyChanging();
+					this._OutletId = value;
+					this.SendPropertyChanged("OutletId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SLAAllowedDuration", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SLAAllowedDuration
+		{
+			get
+			{
+				return this._SLAAllowedDuration;
+			}
+			set
+			{
+				if ((this._SLAAllowedDuration != value))
+				{
+					this.SendPropertyChanging();
+					this._SLAAllowedDuration = value;
+					this.SendPropertyChanged("SLAAllowedDuration");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SLADateTime", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime SLADateTime
+		{
+			get
+			{
+				return this._SLADateTime;
+			}
+			set
+			{
+				if ((this._SLADateTime != value))
+				{
+					this.SendPropertyChanging();
+					this._SLADateTime = value;
+					this.SendPropertyChanged("SLADateTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SupplierId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SupplierId
+		{
+			get
+			{
+				return this._SupplierId;
+			}
+			set
+			{
+				if ((this._SupplierId != value))
+				{
+					this.SendPropertyChanging();
+					this._SupplierId = value;
+					this.SendPropertyChanged("SupplierId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TypeLookupCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TypeLookupCode
+		{
+			get
+			{
+				return this._TypeLookupCode;
+			}
+			set
+			{
+				if ((this._TypeLookupCode != value))
+				{
+					this.SendPropertyChanging();
+					this._TypeLookupCode = value;
+					this.SendPropertyChanged("TypeLookupCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> WasteTypeId
+		{
+			get
+			{
+				return this._WasteTypeId;
+			}
+			set
+			{
+				if ((this._WasteTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteTypeId = value;
+					this.SendPropertyChanged("WasteTypeId");
 				}
 			}
 		}

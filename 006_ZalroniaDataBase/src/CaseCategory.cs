@@ -19,6 +19,8 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private string _Order;
+		
 		public CaseCategory()
 		{
 		}
@@ -73,6 +75,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Deleted = value;
 					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Order
+		{
+			get
+			{
+				return this._Order;
+			}
+			set
+			{
+				if ((this._Order != value))
+				{
+					this.SendPropertyChanging();
+					this._Order = value;
+					this.SendPropertyChanged("Order");
 				}
 			}
 		}

@@ -23,6 +23,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _ExceptionTypeId;
 		
+		private bool _User;
+		
 		public CaseUserAssignedDefault()
 		{
 		}
@@ -113,6 +115,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._ExceptionTypeId = value;
 					this.SendPropertyChanged("ExceptionTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_User", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool User
+		{
+			get
+			{
+				return this._User;
+			}
+			set
+			{
+				if ((this._User != value))
+				{
+					this.SendPropertyChanging();
+					this._User = value;
+					this.SendPropertyChanged("User");
 				}
 			}
 		}

@@ -205,6 +205,40 @@ namespace Zalronia.DataBase
 		
 		private string _WeighbridgeInternalAccountNo;
 		
+		private string _EmailClientDomain;
+		
+		private bool _EmailEnableSSL;
+		
+		private string _EmailFromAddress;
+		
+		private string _EmailFromDisplayName;
+		
+		private string _EmailInvoiceBCCAddress;
+		
+		private string _EmailInvoiceFromAddress;
+		
+		private string _EmailNoReplyAddress;
+		
+		private bool _EmailOptionsEnabled;
+		
+		private string _EmailPassword;
+		
+		private string _EmailServer;
+		
+		private string _EmailUsername;
+		
+		private string _InvoiceReference1;
+		
+		private string _InvoiceReference2;
+		
+		private string _InvoiceReference3;
+		
+		private string _InvoiceReference4;
+		
+		private string _WeighbridgeTicketBody;
+		
+		private string _WeighbridgeTicketSubject;
+		
 		public Company()
 		{
 			this._Outlets = new EntitySet<Outlet>(new Action<Outlet>(this.attach_Outlets), new Action<Outlet>(this.detach_Outlets));
@@ -1865,6 +1899,312 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._WeighbridgeInternalAccountNo = value;
 					this.SendPropertyChanged("WeighbridgeInternalAccountNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailClientDomain", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EmailClientDomain
+		{
+			get
+			{
+				return this._EmailClientDomain;
+			}
+			set
+			{
+				if ((this._EmailClientDomain != value))
+				{
+					this.SendPropertyChanging();
+					this._EmailClientDomain = value;
+					this.SendPropertyChanged("EmailClientDomain");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailEnableSSL", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool EmailEnableSSL
+		{
+			get
+			{
+				return this._EmailEnableSSL;
+			}
+			set
+			{
+				if ((this._EmailEnableSSL != value))
+				{
+					this.SendPropertyChanging();
+					this._EmailEnableSSL = value;
+					this.SendPropertyChanged("EmailEnableSSL");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailFromAddress", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EmailFromAddress
+		{
+			get
+			{
+				return this._EmailFromAddress;
+			}
+			set
+			{
+				if ((this._EmailFromAddress != value))
+				{
+					this.SendPropertyChanging();
+					this._EmailFromAddress = value;
+					this.SendPropertyChanged("EmailFromAddress");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailFromDisplayName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EmailFromDisplayName
+		{
+			get
+			{
+				return this._EmailFromDisplayName;
+			}
+			set
+			{
+				if ((this._EmailFromDisplayName != value))
+				{
+					this.SendPropertyChanging();
+					this._EmailFromDisplayName = value;
+					this.SendPropertyChanged("EmailFromDisplayName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailInvoiceBCCAddress", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EmailInvoiceBCCAddress
+		{
+			get
+			{
+				return this._EmailInvoiceBCCAddress;
+			}
+			set
+			{
+				if ((this._EmailInvoiceBCCAddress != value))
+				{
+					this.SendPropertyChanging();
+					this._EmailInvoiceBCCAddress = value;
+					this.SendPropertyChanged("EmailInvoiceBCCAddress");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailInvoiceFromAddress", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EmailInvoiceFromAddress
+		{
+			get
+			{
+				return this._EmailInvoiceFromAddress;
+			}
+			set
+			{
+				if ((this._EmailInvoiceFromAddress != value))
+				{
+					this.SendPropertyChanging();
+					this._EmailInvoiceFromAddress = value;
+					this.SendPropertyChanged("EmailInvoiceFromAddress");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailNoReplyAddress", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EmailNoReplyAddress
+		{
+			get
+			{
+				return this._EmailNoReplyAddress;
+			}
+			set
+			{
+				if ((this._EmailNoReplyAddress != value))
+				{
+					this.SendPropertyChanging();
+					this._EmailNoReplyAddress = value;
+					this.SendPropertyChanged("EmailNoReplyAddress");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailOptionsEnabled", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool EmailOptionsEnabled
+		{
+			get
+			{
+				return this._EmailOptionsEnabled;
+			}
+			set
+			{
+				if ((this._EmailOptionsEnabled != value))
+				{
+					this.SendPropertyChanging();
+					this._EmailOptionsEnabled = value;
+					this.SendPropertyChanged("EmailOptionsEnabled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailPassword", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EmailPassword
+		{
+			get
+			{
+				return this._EmailPassword;
+			}
+			set
+			{
+				if ((this._EmailPassword != value))
+				{
+					this.SendPropertyChanging();
+					this._EmailPassword = value;
+					this.SendPropertyChanged("EmailPassword");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailServer", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EmailServer
+		{
+			get
+			{
+				return this._EmailServer;
+			}
+			set
+			{
+				if ((this._EmailServer != value))
+				{
+					this.SendPropertyChanging();
+					this._EmailServer = value;
+					this.SendPropertyChanged("EmailServer");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailUsername", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EmailUsername
+		{
+			get
+			{
+				return this._EmailUsername;
+			}
+			set
+			{
+				if ((this._EmailUsername != value))
+				{
+					this.SendPropertyChanging();
+					this._EmailUsername = value;
+					this.SendPropertyChanged("EmailUsername");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceReference1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string InvoiceReference1
+		{
+			get
+			{
+				return this._InvoiceReference1;
+			}
+			set
+			{
+				if ((this._InvoiceReference1 != value))
+				{
+					this.SendPropertyChanging();
+					this._InvoiceReference1 = value;
+					this.SendPropertyChanged("InvoiceReference1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceReference2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string InvoiceReference2
+		{
+			get
+			{
+				return this._InvoiceReference2;
+			}
+			set
+			{
+				if ((this._InvoiceReference2 != value))
+				{
+					this.SendPropertyChanging();
+					this._InvoiceReference2 = value;
+					this.SendPropertyChanged("InvoiceReference2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceReference3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string InvoiceReference3
+		{
+			get
+			{
+				return this._InvoiceReference3;
+			}
+			set
+			{
+				if ((this._InvoiceReference3 != value))
+				{
+					this.SendPropertyChanging();
+					this._InvoiceReference3 = value;
+					this.SendPropertyChanged("InvoiceReference3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceReference4", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string InvoiceReference4
+		{
+			get
+			{
+				return this._InvoiceReference4;
+			}
+			set
+			{
+				if ((this._InvoiceReference4 != value))
+				{
+					this.SendPropertyChanging();
+					this._InvoiceReference4 = value;
+					this.SendPropertyChanged("InvoiceReference4");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeTicketBody", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WeighbridgeTicketBody
+		{
+			get
+			{
+				return this._WeighbridgeTicketBody;
+			}
+			set
+			{
+				if ((this._WeighbridgeTicketBody != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeTicketBody = value;
+					this.SendPropertyChanged("WeighbridgeTicketBody");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeTicketSubject", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WeighbridgeTicketSubject
+		{
+			get
+			{
+				return this._WeighbridgeTicketSubject;
+			}
+			set
+			{
+				if ((this._WeighbridgeTicketSubject != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeTicketSubject = value;
+					this.SendPropertyChanged("WeighbridgeTicketSubject");
 				}
 			}
 		}

@@ -75,6 +75,32 @@ namespace Zalronia.DataBase
 		
 		private string _Title;
 		
+		private bool _ContactPreferencesByDecisionMaker;
+		
+		private bool _ContactPreferencesByLetter;
+		
+		private bool _ContactPreferencesByMailshot;
+		
+		private bool _ContactPreferencesByOther;
+		
+		private bool _ContactPreferencesByTelephone;
+		
+		private bool _ContactPreferencesByTexts;
+		
+		private string _CreatedBy;
+		
+		private string _HazEmailOverride;
+		
+		private string _MaterialEmailOverride;
+		
+		private string _RMCEmailOverride;
+		
+		private bool _ReceiveEmailDocs;
+		
+		private string _SkipEmailOverride;
+		
+		private string _TradeEmailOverride;
+		
 		public Contact()
 		{
 			this._Supplier = default(EntityRef<Supplier>);
@@ -581,6 +607,240 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Title = value;
 					this.SendPropertyChanged("Title");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactPreferencesByDecisionMaker", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ContactPreferencesByDecisionMaker
+		{
+			get
+			{
+				return this._ContactPreferencesByDecisionMaker;
+			}
+			set
+			{
+				if ((this._ContactPreferencesByDecisionMaker != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactPreferencesByDecisionMaker = value;
+					this.SendPropertyChanged("ContactPreferencesByDecisionMaker");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactPreferencesByLetter", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ContactPreferencesByLetter
+		{
+			get
+			{
+				return this._ContactPreferencesByLetter;
+			}
+			set
+			{
+				if ((this._ContactPreferencesByLetter != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactPreferencesByLetter = value;
+					this.SendPropertyChanged("ContactPreferencesByLetter");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactPreferencesByMailshot", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ContactPreferencesByMailshot
+		{
+			get
+			{
+				return this._ContactPreferencesByMailshot;
+			}
+			set
+			{
+				if ((this._ContactPreferencesByMailshot != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactPreferencesByMailshot = value;
+					this.SendPropertyChanged("ContactPreferencesByMailshot");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactPreferencesByOther", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ContactPreferencesByOther
+		{
+			get
+			{
+				return this._ContactPreferencesByOther;
+			}
+			set
+			{
+				if ((this._ContactPreferencesByOther != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactPreferencesByOther = value;
+					this.SendPropertyChanged("ContactPreferencesByOther");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactPreferencesByTelephone", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ContactPreferencesByTelephone
+		{
+			get
+			{
+				return this._ContactPreferencesByTelephone;
+			}
+			set
+			{
+				if ((this._ContactPreferencesByTelephone != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactPreferencesByTelephone = value;
+					this.SendPropertyChanged("ContactPreferencesByTelephone");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactPreferencesByTexts", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ContactPreferencesByTexts
+		{
+			get
+			{
+				return this._ContactPreferencesByTexts;
+			}
+			set
+			{
+				if ((this._ContactPreferencesByTexts != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactPreferencesByTexts = value;
+					this.SendPropertyChanged("ContactPreferencesByTexts");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazEmailOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string HazEmailOverride
+		{
+			get
+			{
+				return this._HazEmailOverride;
+			}
+			set
+			{
+				if ((this._HazEmailOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._HazEmailOverride = value;
+					this.SendPropertyChanged("HazEmailOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialEmailOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MaterialEmailOverride
+		{
+			get
+			{
+				return this._MaterialEmailOverride;
+			}
+			set
+			{
+				if ((this._MaterialEmailOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._MaterialEmailOverride = value;
+					this.SendPropertyChanged("MaterialEmailOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCEmailOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RMCEmailOverride
+		{
+			get
+			{
+				return this._RMCEmailOverride;
+			}
+			set
+			{
+				if ((this._RMCEmailOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._RMCEmailOverride = value;
+					this.SendPropertyChanged("RMCEmailOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ReceiveEmailDocs", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ReceiveEmailDocs
+		{
+			get
+			{
+				return this._ReceiveEmailDocs;
+			}
+			set
+			{
+				if ((this._ReceiveEmailDocs != value))
+				{
+					this.SendPropertyChanging();
+					this._ReceiveEmailDocs = value;
+					this.SendPropertyChanged("ReceiveEmailDocs");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipEmailOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SkipEmailOverride
+		{
+			get
+			{
+				return this._SkipEmailOverride;
+			}
+			set
+			{
+				if ((this._SkipEmailOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipEmailOverride = value;
+					this.SendPropertyChanged("SkipEmailOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeEmailOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TradeEmailOverride
+		{
+			get
+			{
+				return this._TradeEmailOverride;
+			}
+			set
+			{
+				if ((this._TradeEmailOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._TradeEmailOverride = value;
+					this.SendPropertyChanged("TradeEmailOverride");
 				}
 			}
 		}

@@ -61,6 +61,8 @@ namespace Zalronia.DataBase
 		
 		private string _Token;
 		
+		private string _CreatedBy;
+		
 		public CreditCard()
 		{
 			this._CreditCardTransactions = new EntitySet<CreditCardTransaction>(new Action<CreditCardTransaction>(this.attach_CreditCardTransactions), new Action<CreditCardTransaction>(this.detach_CreditCardTransactions));
@@ -476,6 +478,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Token = value;
 					this.SendPropertyChanged("Token");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
 				}
 			}
 		}

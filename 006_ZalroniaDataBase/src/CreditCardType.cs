@@ -19,6 +19,8 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private string _Name;
+		
 		public CreditCardType()
 		{
 		}
@@ -73,6 +75,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Deleted = value;
 					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Name
+		{
+			get
+			{
+				return this._Name;
+			}
+			set
+			{
+				if ((this._Name != value))
+				{
+					this.SendPropertyChanging();
+					this._Name = value;
+					this.SendPropertyChanged("Name");
 				}
 			}
 		}

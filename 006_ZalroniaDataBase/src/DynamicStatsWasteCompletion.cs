@@ -27,6 +27,8 @@ namespace Zalronia.DataBase
 		
 		private string _TicketNo;
 		
+		private System.DateTime _Created;
+		
 		public DynamicStatsWasteCompletion()
 		{
 		}
@@ -153,6 +155,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TicketNo = value;
 					this.SendPropertyChanged("TicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
 				}
 			}
 		}

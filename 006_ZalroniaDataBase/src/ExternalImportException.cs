@@ -23,6 +23,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _TicketNo;
 		
+		private string _ImportStatus;
+		
 		public ExternalImportException()
 		{
 		}
@@ -113,6 +115,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TicketNo = value;
 					this.SendPropertyChanged("TicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImportStatus", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ImportStatus
+		{
+			get
+			{
+				return this._ImportStatus;
+			}
+			set
+			{
+				if ((this._ImportStatus != value))
+				{
+					this.SendPropertyChanging();
+					this._ImportStatus = value;
+					this.SendPropertyChanged("ImportStatus");
 				}
 			}
 		}

@@ -21,6 +21,8 @@ namespace Zalronia.DataBase
 		
 		private long _WSId;
 		
+		private System.Nullable<int> _ExternalId;
+		
 		public ExternalTableReference()
 		{
 		}
@@ -93,6 +95,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._WSId = value;
 					this.SendPropertyChanged("WSId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ExternalId
+		{
+			get
+			{
+				return this._ExternalId;
+			}
+			set
+			{
+				if ((this._ExternalId != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalId = value;
+					this.SendPropertyChanged("ExternalId");
 				}
 			}
 		}

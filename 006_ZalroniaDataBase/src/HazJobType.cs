@@ -17,6 +17,8 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private string _Description;
+		
 		public HazJobType()
 		{
 		}
@@ -53,6 +55,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Deleted = value;
 					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
 				}
 			}
 		}

@@ -131,6 +131,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<WasteOperationCode> _WasteOperationCode;
 		
+		private System.Nullable<int> _HazTechnicalAssessorId;
+		
+		private EntityRef<HazTechnicalAssessor> _HazTechnicalAssessor;
+		
 		public HazOrderItem()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -141,6 +145,7 @@ namespace Zalronia.DataBase
 			this._FrequencySetup = default(EntityRef<FrequencySetup>);
 			this._HazWasteStreams = default(EntityRef<HazWasteStream>);
 			this._WasteOperationCode = default(EntityRef<WasteOperationCode>);
+			this._HazTechnicalAssessor = default(EntityRef<HazTechnicalAssessor>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1085,6 +1090,28 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazTechnicalAssessorId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HazTechnicalAssessorId
+		{
+			get
+			{
+				return this._HazTechnicalAssessorId;
+			}
+			set
+			{
+				if ((this._HazTechnicalAssessorId != value))
+				{
+					if (this._HazTechnicalAssessor.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._HazTechnicalAssessorId = value;
+					this.SendPropertyChanged("HazTechnicalAssessorId");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Outlet_HazOrderItem", Storage="_Outlet", ThisKey="DisposalSiteId", OtherKey="Id", IsForeignKey=true)]
 		public Outlet Outlet
 		{
@@ -1308,6 +1335,32 @@ namespace Zalronia.DataBase
 						this._WasteOperationCodeId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("WasteOperationCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazTechnicalAssessor_HazOrderItem", Storage="_HazTechnicalAssessor", ThisKey="HazTechnicalAssessorId", OtherKey="Id", IsForeignKey=true)]
+		public HazTechnicalAssessor HazTechnicalAssessor
+		{
+			get
+			{
+				return this._HazTechnicalAssessor.Entity;
+			}
+			set
+			{
+				if ((this._HazTechnicalAssessor.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._HazTechnicalAssessor.Entity = value;
+					if ((value != null))
+					{
+						this._HazTechnicalAssessorId = value.Id;
+					}
+					else
+					{
+						this._HazTechnicalAssessorId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("HazTechnicalAssessor");
 				}
 			}
 		}

@@ -19,8 +19,11 @@ namespace Zalronia.DataBase
 		
 		private string _Description;
 		
+		private EntitySet<HazPPEGroupItem> _HazPPEGroupItems;
+		
 		public HazPPEGroup()
 		{
+			this._HazPPEGroupItems = new EntitySet<HazPPEGroupItem>(new Action<HazPPEGroupItem>(this.attach_HazPPEGroupItems), new Action<HazPPEGroupItem>(this.detach_HazPPEGroupItems));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -77,6 +80,19 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazPPEGroup_HazPPEGroupItem", Storage="_HazPPEGroupItems", ThisKey="Id", OtherKey="HazPPEGroupId")]
+		public EntitySet<HazPPEGroupItem> HazPPEGroupItems
+		{
+			get
+			{
+				return this._HazPPEGroupItems;
+			}
+			set
+			{
+				this._HazPPEGroupItems.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -95,6 +111,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_HazPPEGroupItems(HazPPEGroupItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.HazPPEGroup = this;
+		}
+		
+		private void detach_HazPPEGroupItems(HazPPEGroupItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.HazPPEGroup = null;
 		}
 	}
 }

@@ -19,6 +19,10 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private string _COMAHCode;
+		
+		private string _RiskPhrase;
+		
 		public HazRiskPhrase()
 		{
 		}
@@ -73,6 +77,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Deleted = value;
 					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_COMAHCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string COMAHCode
+		{
+			get
+			{
+				return this._COMAHCode;
+			}
+			set
+			{
+				if ((this._COMAHCode != value))
+				{
+					this.SendPropertyChanging();
+					this._COMAHCode = value;
+					this.SendPropertyChanged("COMAHCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RiskPhrase", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RiskPhrase
+		{
+			get
+			{
+				return this._RiskPhrase;
+			}
+			set
+			{
+				if ((this._RiskPhrase != value))
+				{
+					this.SendPropertyChanging();
+					this._RiskPhrase = value;
+					this.SendPropertyChanged("RiskPhrase");
 				}
 			}
 		}

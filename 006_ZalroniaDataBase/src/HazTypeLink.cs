@@ -25,10 +25,13 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
+		private EntityRef<HazType> _HazType;
+		
 		private EntityRef<HazWasteStream> _HazWasteStream;
 		
 		public HazTypeLink()
 		{
+			this._HazType = default(EntityRef<HazType>);
 			this._HazWasteStream = default(EntityRef<HazWasteStream>);
 		}
 		
@@ -79,6 +82,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._HazTypeId != value))
 				{
+					if (this._HazType.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._HazTypeId = value;
 					this.SendPropertyChanged("HazTypeId");
@@ -140,6 +147,32 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._LastModifiedBy = value;
 					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazType_HazTypeLink", Storage="_HazType", ThisKey="HazTypeId", OtherKey="Id", IsForeignKey=true)]
+		public HazType HazType
+		{
+			get
+			{
+				return this._HazType.Entity;
+			}
+			set
+			{
+				if ((this._HazType.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._HazType.Entity = value;
+					if ((value != null))
+					{
+						this._HazTypeId = value.Id;
+					}
+					else
+					{
+						this._HazTypeId = default(int);
+					}
+					this.SendPropertyChanged("HazType");
 				}
 			}
 		}

@@ -37,6 +37,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _ToDate;
 		
+		private System.Nullable<System.DateTime> _UserStarted;
+		
 		public InvoiceRunTracker()
 		{
 			this._Company = default(EntityRef<Company>);
@@ -206,6 +208,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._ToDate = value;
 					this.SendPropertyChanged("ToDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UserStarted", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> UserStarted
+		{
+			get
+			{
+				return this._UserStarted;
+			}
+			set
+			{
+				if ((this._UserStarted != value))
+				{
+					this.SendPropertyChanging();
+					this._UserStarted = value;
+					this.SendPropertyChanged("UserStarted");
 				}
 			}
 		}

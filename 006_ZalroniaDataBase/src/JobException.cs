@@ -25,6 +25,8 @@ namespace Zalronia.DataBase
 		
 		private int _JobTypeId;
 		
+		private System.DateTime _Created;
+		
 		public JobException()
 		{
 			this._ExceptionType = default(EntityRef<ExceptionType>);
@@ -120,6 +122,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._JobTypeId = value;
 					this.SendPropertyChanged("JobTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
 				}
 			}
 		}

@@ -51,6 +51,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _Value;
 		
+		private bool _Highlight;
+		
 		public LedgerActivity()
 		{
 			this._Account = default(EntityRef<Account>);
@@ -354,6 +356,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Value = value;
 					this.SendPropertyChanged("Value");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Highlight", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Highlight
+		{
+			get
+			{
+				return this._Highlight;
+			}
+			set
+			{
+				if ((this._Highlight != value))
+				{
+					this.SendPropertyChanging();
+					this._Highlight = value;
+					this.SendPropertyChanged("Highlight");
 				}
 			}
 		}

@@ -4,5 +4,6 @@ namespace Zalronia.DataBase.SProcs
 {
     public partial class GetPricesResult
     {
+        public bool ProductDeleted { get; set; }
     }
 }

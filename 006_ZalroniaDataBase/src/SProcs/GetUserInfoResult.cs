@@ -4,5 +4,6 @@ namespace Zalronia.DataBase.SProcs
 {
     public partial class GetUserInfoResult
     {
+        public string Password { get; set; }
     }
 }

@@ -15,6 +15,30 @@ namespace ZalroniaStoreDatabase
 		
 		private long _Id;
 		
+		private bool _AddedBySupplierPortal;
+		
+		private System.DateTime _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private string _Description;
+		
+		private byte[] _ImageData;
+		
+		private bool _Internal;
+		
+		private long _LookupId;
+		
+		private string _Name;
+		
+		private long _Size;
+		
+		private byte[] _ThumbNail;
+		
+		private int _Type;
+		
 		public Image()
 		{
 		}
@@ -33,6 +57,222 @@ namespace ZalroniaStoreDatabase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddedBySupplierPortal", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool AddedBySupplierPortal
+		{
+			get
+			{
+				return this._AddedBySupplierPortal;
+			}
+			set
+			{
+				if ((this._AddedBySupplierPortal != value))
+				{
+					this.SendPropertyChanging();
+					this._AddedBySupplierPortal = value;
+					this.SendPropertyChanged("AddedBySupplierPortal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImageData", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public byte[] ImageData
+		{
+			get
+			{
+				return this._ImageData;
+			}
+			set
+			{
+				if ((this._ImageData != value))
+				{
+					this.SendPropertyChanging();
+					this._ImageData = value;
+					this.SendPropertyChanged("ImageData");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Internal", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Internal
+		{
+			get
+			{
+				return this._Internal;
+			}
+			set
+			{
+				if ((this._Internal != value))
+				{
+					this.SendPropertyChanging();
+					this._Internal = value;
+					this.SendPropertyChanged("Internal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LookupId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long LookupId
+		{
+			get
+			{
+				return this._LookupId;
+			}
+			set
+			{
+				if ((this._LookupId != value))
+				{
+					this.SendPropertyChanging();
+					this._LookupId = value;
+					this.SendPropertyChanged("LookupId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Name
+		{
+			get
+			{
+				return this._Name;
+			}
+			set
+			{
+				if ((this._Name != value))
+				{
+					this.SendPropertyChanging();
+					this._Name = value;
+					this.SendPropertyChanged("Name");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Size", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long Size
+		{
+			get
+			{
+				return this._Size;
+			}
+			set
+			{
+				if ((this._Size != value))
+				{
+					this.SendPropertyChanging();
+					this._Size = value;
+					this.SendPropertyChanged("Size");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ThumbNail", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public byte[] ThumbNail
+		{
+			get
+			{
+				return this._ThumbNail;
+			}
+			set
+			{
+				if ((this._ThumbNail != value))
+				{
+					this.SendPropertyChanging();
+					this._ThumbNail = value;
+					this.SendPropertyChanged("ThumbNail");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Type
+		{
+			get
+			{
+				return this._Type;
+			}
+			set
+			{
+				if ((this._Type != value))
+				{
+					this.SendPropertyChanging();
+					this._Type = value;
+					this.SendPropertyChanged("Type");
 				}
 			}
 		}

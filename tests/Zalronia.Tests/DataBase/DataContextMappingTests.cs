@@ -5,6 +5,7 @@ using System.Data.Linq.Mapping;
 using System.Linq;
 using Xunit;
 using Zalronia.DataBase;
+using ZalroniaStoreDatabase;
 
 namespace Zalronia.Tests.DataBase
 {
@@ -12,8 +13,9 @@ namespace Zalronia.Tests.DataBase
     {
         private const string ConnectionString = "Data Source=localhost;Initial Catalog=Zalronia;Integrated Security=True";
 
-        // Builds every table's row type, its data members and its associations; returns one line per
-        // member that LINQ to SQL cannot map (a storage field, key or association that does not resolve).
+        // Builds every table's row type, its data members and its associations, and every stored
+        // procedure's parameters and result type; returns one line per member that LINQ to SQL cannot
+        // map (a storage field, key, association or procedure that does not resolve).
         private static List<string> ModelFaults(DataContext dc)
         {
             List<string> faults = new List<string>();
@@ -58,6 +60,27 @@ namespace Zalronia.Tests.DataBase
                     }
                 }
             }
+            foreach (MetaFunction function in dc.Mapping.GetFunctions())
+            {
+                try
+                {
+                    if (function.Parameters.Count != function.Method.GetParameters().Length)
+                    {
+                        faults.Add(function.MappedName + ": parameters do not map");
+                    }
+                    foreach (MetaType rowType in function.ResultRowTypes)
+                    {
+                        if (rowType.Type == null)
+                        {
+                            faults.Add(function.MappedName + ": no result type");
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    faults.Add(function.MappedName + ": " + ex.Message);
+                }
+            }
             return faults;
         }
 
@@ -65,6 +88,18 @@ namespace Zalronia.Tests.DataBase
         public void ZalroniaDataContextMetaModelResolves()
         {
             using (ZalroniaDataContext dc = new ZalroniaDataContext(ConnectionString))
+            {
+                Assert.NotEmpty(dc.Mapping.GetTables());
+                Assert.NotEmpty(dc.Mapping.GetFunctions());
+                List<string> faults = ModelFaults(dc);
+                Assert.True(faults.Count == 0, string.Join(Environment.NewLine, faults));
+            }
+        }
+
+        [Fact]
+        public void ZalroniaStoreDataContextMetaModelResolves()
+        {
+            using (ZalroniaStoreDataContext dc = new ZalroniaStoreDataContext(ConnectionString))
             {
                 Assert.NotEmpty(dc.Mapping.GetTables());
                 List<string> faults = ModelFaults(dc);
