@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private long _Id;
 		
-		private long _MaterialJobId;
-		
 		private EntitySet<PaymentBreakdown> _PaymentBreakdowns;
 		
 		private System.Nullable<int> _OutletId;
@@ -73,24 +71,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long MaterialJobId
-		{
-			get
-			{
-				return this._MaterialJobId;
-			}
-			set
-			{
-				if ((this._MaterialJobId != value))
-				{
-					this.SendPropertyChanging();
-					this._MaterialJobId = value;
-					this.SendPropertyChanged("MaterialJobId");
 				}
 			}
 		}
@@ -245,7 +225,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MaterialJob_PaymentBreakdown", Storage="_PaymentBreakdowns", ThisKey="MaterialJobId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MaterialJob_PaymentBreakdown", Storage="_PaymentBreakdowns", ThisKey="Id", OtherKey="MaterialJobId")]
 		public EntitySet<PaymentBreakdown> PaymentBreakdowns
 		{
 			get
@@ -326,7 +306,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MaterialJob_MaterialJobItem", Storage="_MaterialJobItems", ThisKey="MaterialJobId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MaterialJob_MaterialJobItem", Storage="_MaterialJobItems", ThisKey="Id", OtherKey="MaterialJobId")]
 		public EntitySet<MaterialJobItem> MaterialJobItems
 		{
 			get

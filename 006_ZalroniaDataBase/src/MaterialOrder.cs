@@ -19,8 +19,6 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
-		private long _MaterialOrderId;
-		
 		private EntitySet<MaterialOrderItem> _MaterialOrderItems;
 		
 		private System.Nullable<int> _QuouteId;
@@ -80,24 +78,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._OutletId = value;
 					this.SendPropertyChanged("OutletId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialOrderId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long MaterialOrderId
-		{
-			get
-			{
-				return this._MaterialOrderId;
-			}
-			set
-			{
-				if ((this._MaterialOrderId != value))
-				{
-					this.SendPropertyChanging();
-					this._MaterialOrderId = value;
-					this.SendPropertyChanged("MaterialOrderId");
 				}
 			}
 		}
@@ -202,7 +182,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MaterialOrder_MaterialOrderItem", Storage="_MaterialOrderItems", ThisKey="MaterialOrderId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MaterialOrder_MaterialOrderItem", Storage="_MaterialOrderItems", ThisKey="Id", OtherKey="MaterialOrderId")]
 		public EntitySet<MaterialOrderItem> MaterialOrderItems
 		{
 			get

@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private long _Id;
 		
-		private long _PaymentId;
-		
 		private EntitySet<PaymentBreakdown> _PaymentBreakdowns;
 		
 		public Payment()
@@ -42,25 +40,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long PaymentId
-		{
-			get
-			{
-				return this._PaymentId;
-			}
-			set
-			{
-				if ((this._PaymentId != value))
-				{
-					this.SendPropertyChanging();
-					this._PaymentId = value;
-					this.SendPropertyChanged("PaymentId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Payment_PaymentBreakdown", Storage="_PaymentBreakdowns", ThisKey="PaymentId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Payment_PaymentBreakdown", Storage="_PaymentBreakdowns", ThisKey="Id", OtherKey="PaymentId")]
 		public EntitySet<PaymentBreakdown> PaymentBreakdowns
 		{
 			get

@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _PermitAreaId;
-		
 		private EntitySet<Permit> _Permits;
 		
 		public PermitArea()
@@ -42,25 +40,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PermitAreaId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int PermitAreaId
-		{
-			get
-			{
-				return this._PermitAreaId;
-			}
-			set
-			{
-				if ((this._PermitAreaId != value))
-				{
-					this.SendPropertyChanging();
-					this._PermitAreaId = value;
-					this.SendPropertyChanged("PermitAreaId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="PermitArea_Permit", Storage="_Permits", ThisKey="PermitAreaId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="PermitArea_Permit", Storage="_Permits", ThisKey="Id", OtherKey="PermitAreaId")]
 		public EntitySet<Permit> Permits
 		{
 			get

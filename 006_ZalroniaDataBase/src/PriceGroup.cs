@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _PriceGroupId;
-		
 		private EntitySet<Price> _Prices;
 		
 		public PriceGroup()
@@ -42,25 +40,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PriceGroupId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int PriceGroupId
-		{
-			get
-			{
-				return this._PriceGroupId;
-			}
-			set
-			{
-				if ((this._PriceGroupId != value))
-				{
-					this.SendPropertyChanging();
-					this._PriceGroupId = value;
-					this.SendPropertyChanged("PriceGroupId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="PriceGroup_Price", Storage="_Prices", ThisKey="PriceGroupId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="PriceGroup_Price", Storage="_Prices", ThisKey="Id", OtherKey="PriceGroupId")]
 		public EntitySet<Price> Prices
 		{
 			get

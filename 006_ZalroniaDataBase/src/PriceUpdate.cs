@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _PriceUpdateId;
-		
 		private EntitySet<PriceUpdateRun> _PriceUpdateRuns;
 		
 		public PriceUpdate()
@@ -42,25 +40,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PriceUpdateId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int PriceUpdateId
-		{
-			get
-			{
-				return this._PriceUpdateId;
-			}
-			set
-			{
-				if ((this._PriceUpdateId != value))
-				{
-					this.SendPropertyChanging();
-					this._PriceUpdateId = value;
-					this.SendPropertyChanged("PriceUpdateId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="PriceUpdate_PriceUpdateRun", Storage="_PriceUpdateRuns", ThisKey="PriceUpdateId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="PriceUpdate_PriceUpdateRun", Storage="_PriceUpdateRuns", ThisKey="Id", OtherKey="PriceUpdateId")]
 		public EntitySet<PriceUpdateRun> PriceUpdateRuns
 		{
 			get

@@ -15,19 +15,13 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private long _ProductId;
-		
 		private EntitySet<RMCJobItem> _RMCJobItems;
 		
 		private System.Nullable<int> _DefaultOutletId;
 		
 		private EntityRef<Outlet> _Outlet;
 		
-		private int _ParentProductId;
-		
 		private EntitySet<ProductCharge> _ProductCharges;
-		
-		private int _ChargeProductId;
 		
 		private EntitySet<ProductCharge> _ProductCharges1;
 		
@@ -36,8 +30,6 @@ namespace Zalronia.DataBase
 		private EntitySet<QuoteItem> _QuoteItems;
 		
 		private EntitySet<ProductEstimatedWeight> _ProductEstimatedWeights;
-		
-		private int _WasteTypeId;
 		
 		private EntitySet<ProductEstimatedWeight> _ProductEstimatedWeights1;
 		
@@ -78,8 +70,6 @@ namespace Zalronia.DataBase
 		private System.Nullable<int> _LocationId;
 		
 		private EntityRef<Location> _Location;
-		
-		private int _DefaultTipWasteTypeId;
 		
 		private EntitySet<RoundTemplate> _RoundTemplates;
 		
@@ -128,24 +118,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long ProductId
-		{
-			get
-			{
-				return this._ProductId;
-			}
-			set
-			{
-				if ((this._ProductId != value))
-				{
-					this.SendPropertyChanging();
-					this._ProductId = value;
-					this.SendPropertyChanged("ProductId");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DefaultOutletId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<int> DefaultOutletId
 		{
@@ -164,60 +136,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._DefaultOutletId = value;
 					this.SendPropertyChanged("DefaultOutletId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParentProductId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int ParentProductId
-		{
-			get
-			{
-				return this._ParentProductId;
-			}
-			set
-			{
-				if ((this._ParentProductId != value))
-				{
-					this.SendPropertyChanging();
-					this._ParentProductId = value;
-					this.SendPropertyChanged("ParentProductId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ChargeProductId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int ChargeProductId
-		{
-			get
-			{
-				return this._ChargeProductId;
-			}
-			set
-			{
-				if ((this._ChargeProductId != value))
-				{
-					this.SendPropertyChanging();
-					this._ChargeProductId = value;
-					this.SendPropertyChanged("ChargeProductId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int WasteTypeId
-		{
-			get
-			{
-				return this._WasteTypeId;
-			}
-			set
-			{
-				if ((this._WasteTypeId != value))
-				{
-					this.SendPropertyChanging();
-					this._WasteTypeId = value;
-					this.SendPropertyChanged("WasteTypeId");
 				}
 			}
 		}
@@ -336,25 +254,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DefaultTipWasteTypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int DefaultTipWasteTypeId
-		{
-			get
-			{
-				return this._DefaultTipWasteTypeId;
-			}
-			set
-			{
-				if ((this._DefaultTipWasteTypeId != value))
-				{
-					this.SendPropertyChanging();
-					this._DefaultTipWasteTypeId = value;
-					this.SendPropertyChanged("DefaultTipWasteTypeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RMCJobItem", Storage="_RMCJobItems", ThisKey="ProductId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RMCJobItem", Storage="_RMCJobItems", ThisKey="Id", OtherKey="ProductId")]
 		public EntitySet<RMCJobItem> RMCJobItems
 		{
 			get
@@ -401,7 +301,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductCharge", Storage="_ProductCharges", ThisKey="ParentProductId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductCharge", Storage="_ProductCharges", ThisKey="Id", OtherKey="ParentProductId")]
 		public EntitySet<ProductCharge> ProductCharges
 		{
 			get
@@ -414,7 +314,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductCharge1", Storage="_ProductCharges1", ThisKey="ChargeProductId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductCharge1", Storage="_ProductCharges1", ThisKey="Id", OtherKey="ChargeProductId")]
 		public EntitySet<ProductCharge> ProductCharges1
 		{
 			get
@@ -427,7 +327,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RMCOrderItemItem", Storage="_RMCOrderItemItems", ThisKey="ProductId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RMCOrderItemItem", Storage="_RMCOrderItemItems", ThisKey="Id", OtherKey="ProductId")]
 		public EntitySet<RMCOrderItemItem> RMCOrderItemItems
 		{
 			get
@@ -440,7 +340,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_QuoteItem", Storage="_QuoteItems", ThisKey="ProductId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_QuoteItem", Storage="_QuoteItems", ThisKey="Id", OtherKey="ProductId")]
 		public EntitySet<QuoteItem> QuoteItems
 		{
 			get
@@ -453,7 +353,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductEstimatedWeight", Storage="_ProductEstimatedWeights", ThisKey="ProductId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductEstimatedWeight", Storage="_ProductEstimatedWeights", ThisKey="Id", OtherKey="ProductId")]
 		public EntitySet<ProductEstimatedWeight> ProductEstimatedWeights
 		{
 			get
@@ -466,7 +366,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductEstimatedWeight1", Storage="_ProductEstimatedWeights1", ThisKey="WasteTypeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductEstimatedWeight1", Storage="_ProductEstimatedWeights1", ThisKey="Id", OtherKey="WasteTypeId")]
 		public EntitySet<ProductEstimatedWeight> ProductEstimatedWeights1
 		{
 			get
@@ -479,7 +379,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_MaterialJobItem", Storage="_MaterialJobItems", ThisKey="ProductId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_MaterialJobItem", Storage="_MaterialJobItems", ThisKey="Id", OtherKey="ProductId")]
 		public EntitySet<MaterialJobItem> MaterialJobItems
 		{
 			get
@@ -492,7 +392,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_MaterialOrderItem", Storage="_MaterialOrderItems", ThisKey="ProductId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_MaterialOrderItem", Storage="_MaterialOrderItems", ThisKey="Id", OtherKey="ProductId")]
 		public EntitySet<MaterialOrderItem> MaterialOrderItems
 		{
 			get
@@ -539,7 +439,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RMCOrderItem", Storage="_RMCOrderItems", ThisKey="ProductId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RMCOrderItem", Storage="_RMCOrderItems", ThisKey="Id", OtherKey="ProductId")]
 		public EntitySet<RMCOrderItem> RMCOrderItems
 		{
 			get
@@ -654,7 +554,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RMCProduct", Storage="_RMCProducts", ThisKey="ParentProductId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RMCProduct", Storage="_RMCProducts", ThisKey="Id", OtherKey="ParentProductId")]
 		public EntitySet<RMCProduct> RMCProducts
 		{
 			get
@@ -667,7 +567,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_WeighbridgeTemplateItem", Storage="_WeighbridgeTemplateItems", ThisKey="ProductId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_WeighbridgeTemplateItem", Storage="_WeighbridgeTemplateItems", ThisKey="Id", OtherKey="ProductId")]
 		public EntitySet<WeighbridgeTemplateItem> WeighbridgeTemplateItems
 		{
 			get
@@ -680,7 +580,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_Price", Storage="_Prices", ThisKey="ProductId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_Price", Storage="_Prices", ThisKey="Id", OtherKey="ProductId")]
 		public EntitySet<Price> Prices
 		{
 			get
@@ -693,7 +593,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ContainerWeightAlert", Storage="_ContainerWeightAlerts", ThisKey="ProductId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ContainerWeightAlert", Storage="_ContainerWeightAlerts", ThisKey="Id", OtherKey="ProductId")]
 		public EntitySet<ContainerWeightAlert> ContainerWeightAlerts
 		{
 			get
@@ -706,7 +606,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ContainerWeightAlert1", Storage="_ContainerWeightAlerts1", ThisKey="WasteTypeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ContainerWeightAlert1", Storage="_ContainerWeightAlerts1", ThisKey="Id", OtherKey="WasteTypeId")]
 		public EntitySet<ContainerWeightAlert> ContainerWeightAlerts1
 		{
 			get
@@ -787,7 +687,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RoundTemplate", Storage="_RoundTemplates", ThisKey="DefaultTipWasteTypeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_RoundTemplate", Storage="_RoundTemplates", ThisKey="Id", OtherKey="DefaultTipWasteTypeId")]
 		public EntitySet<RoundTemplate> RoundTemplates
 		{
 			get

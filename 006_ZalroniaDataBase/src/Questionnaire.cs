@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _QuestionnaireId;
-		
 		private EntitySet<QuestionnaireQuestion> _QuestionnaireQuestions;
 		
 		private EntitySet<QuestionnaireResult> _QuestionnaireResults;
@@ -45,25 +43,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QuestionnaireId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int QuestionnaireId
-		{
-			get
-			{
-				return this._QuestionnaireId;
-			}
-			set
-			{
-				if ((this._QuestionnaireId != value))
-				{
-					this.SendPropertyChanging();
-					this._QuestionnaireId = value;
-					this.SendPropertyChanged("QuestionnaireId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Questionnaire_QuestionnaireQuestion", Storage="_QuestionnaireQuestions", ThisKey="QuestionnaireId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Questionnaire_QuestionnaireQuestion", Storage="_QuestionnaireQuestions", ThisKey="Id", OtherKey="QuestionnaireId")]
 		public EntitySet<QuestionnaireQuestion> QuestionnaireQuestions
 		{
 			get
@@ -76,7 +56,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Questionnaire_QuestionnaireResult", Storage="_QuestionnaireResults", ThisKey="QuestionnaireId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Questionnaire_QuestionnaireResult", Storage="_QuestionnaireResults", ThisKey="Id", OtherKey="QuestionnaireId")]
 		public EntitySet<QuestionnaireResult> QuestionnaireResults
 		{
 			get

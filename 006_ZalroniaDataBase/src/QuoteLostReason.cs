@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _LostReasonId;
-		
 		private EntitySet<Quote> _Quotes;
 		
 		public QuoteLostReason()
@@ -42,25 +40,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LostReasonId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int LostReasonId
-		{
-			get
-			{
-				return this._LostReasonId;
-			}
-			set
-			{
-				if ((this._LostReasonId != value))
-				{
-					this.SendPropertyChanging();
-					this._LostReasonId = value;
-					this.SendPropertyChanged("LostReasonId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="QuoteLostReason_Quote", Storage="_Quotes", ThisKey="LostReasonId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="QuoteLostReason_Quote", Storage="_Quotes", ThisKey="Id", OtherKey="LostReasonId")]
 		public EntitySet<Quote> Quotes
 		{
 			get

@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private long _AggregateSizeId;
-		
 		private EntitySet<RMCNewtonStrengthChart> _RMCNewtonStrengthCharts;
 		
 		private EntitySet<RMCQuoteItem> _RMCQuoteItems;
@@ -51,25 +49,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AggregateSizeId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long AggregateSizeId
-		{
-			get
-			{
-				return this._AggregateSizeId;
-			}
-			set
-			{
-				if ((this._AggregateSizeId != value))
-				{
-					this.SendPropertyChanging();
-					this._AggregateSizeId = value;
-					this.SendPropertyChanged("AggregateSizeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateSize_RMCNewtonStrengthChart", Storage="_RMCNewtonStrengthCharts", ThisKey="AggregateSizeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateSize_RMCNewtonStrengthChart", Storage="_RMCNewtonStrengthCharts", ThisKey="Id", OtherKey="AggregateSizeId")]
 		public EntitySet<RMCNewtonStrengthChart> RMCNewtonStrengthCharts
 		{
 			get
@@ -82,7 +62,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateSize_RMCQuoteItem", Storage="_RMCQuoteItems", ThisKey="AggregateSizeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateSize_RMCQuoteItem", Storage="_RMCQuoteItems", ThisKey="Id", OtherKey="AggregateSizeId")]
 		public EntitySet<RMCQuoteItem> RMCQuoteItems
 		{
 			get
@@ -95,7 +75,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateSize_RMCProduct", Storage="_RMCProducts", ThisKey="AggregateSizeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateSize_RMCProduct", Storage="_RMCProducts", ThisKey="Id", OtherKey="AggregateSizeId")]
 		public EntitySet<RMCProduct> RMCProducts
 		{
 			get
@@ -108,7 +88,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateSize_RMCBatchBook", Storage="_RMCBatchBooks", ThisKey="AggregateSizeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateSize_RMCBatchBook", Storage="_RMCBatchBooks", ThisKey="Id", OtherKey="AggregateSizeId")]
 		public EntitySet<RMCBatchBook> RMCBatchBooks
 		{
 			get

@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private long _AggregateTypeId;
-		
 		private EntitySet<RMCNewtonStrengthChart> _RMCNewtonStrengthCharts;
 		
 		private EntitySet<RMCQuoteItem> _RMCQuoteItems;
@@ -51,25 +49,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AggregateTypeId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long AggregateTypeId
-		{
-			get
-			{
-				return this._AggregateTypeId;
-			}
-			set
-			{
-				if ((this._AggregateTypeId != value))
-				{
-					this.SendPropertyChanging();
-					this._AggregateTypeId = value;
-					this.SendPropertyChanged("AggregateTypeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateType_RMCNewtonStrengthChart", Storage="_RMCNewtonStrengthCharts", ThisKey="AggregateTypeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateType_RMCNewtonStrengthChart", Storage="_RMCNewtonStrengthCharts", ThisKey="Id", OtherKey="AggregateTypeId")]
 		public EntitySet<RMCNewtonStrengthChart> RMCNewtonStrengthCharts
 		{
 			get
@@ -82,7 +62,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateType_RMCQuoteItem", Storage="_RMCQuoteItems", ThisKey="AggregateTypeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateType_RMCQuoteItem", Storage="_RMCQuoteItems", ThisKey="Id", OtherKey="AggregateTypeId")]
 		public EntitySet<RMCQuoteItem> RMCQuoteItems
 		{
 			get
@@ -95,7 +75,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateType_RMCProduct", Storage="_RMCProducts", ThisKey="AggregateTypeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateType_RMCProduct", Storage="_RMCProducts", ThisKey="Id", OtherKey="AggregateTypeId")]
 		public EntitySet<RMCProduct> RMCProducts
 		{
 			get
@@ -108,7 +88,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateType_RMCBatchBook", Storage="_RMCBatchBooks", ThisKey="AggregateTypeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCAggregateType_RMCBatchBook", Storage="_RMCBatchBooks", ThisKey="Id", OtherKey="AggregateTypeId")]
 		public EntitySet<RMCBatchBook> RMCBatchBooks
 		{
 			get

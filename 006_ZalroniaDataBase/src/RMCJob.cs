@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private long _Id;
 		
-		private long _RMCJobId;
-		
 		private EntitySet<PaymentBreakdown> _PaymentBreakdowns;
 		
 		private EntitySet<RMCJobItem> _RMCJobItems;
@@ -68,24 +66,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCJobId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long RMCJobId
-		{
-			get
-			{
-				return this._RMCJobId;
-			}
-			set
-			{
-				if ((this._RMCJobId != value))
-				{
-					this.SendPropertyChanging();
-					this._RMCJobId = value;
-					this.SendPropertyChanged("RMCJobId");
 				}
 			}
 		}
@@ -218,7 +198,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCJob_PaymentBreakdown", Storage="_PaymentBreakdowns", ThisKey="RMCJobId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCJob_PaymentBreakdown", Storage="_PaymentBreakdowns", ThisKey="Id", OtherKey="RMCJobId")]
 		public EntitySet<PaymentBreakdown> PaymentBreakdowns
 		{
 			get
@@ -231,7 +211,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCJob_RMCJobItem", Storage="_RMCJobItems", ThisKey="RMCJobId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCJob_RMCJobItem", Storage="_RMCJobItems", ThisKey="Id", OtherKey="RMCJobId")]
 		public EntitySet<RMCJobItem> RMCJobItems
 		{
 			get

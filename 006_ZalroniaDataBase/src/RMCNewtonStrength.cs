@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private long _NewtonStrengthId;
-		
 		private EntitySet<RMCBatchBook> _RMCBatchBooks;
 		
 		public RMCNewtonStrength()
@@ -42,25 +40,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NewtonStrengthId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long NewtonStrengthId
-		{
-			get
-			{
-				return this._NewtonStrengthId;
-			}
-			set
-			{
-				if ((this._NewtonStrengthId != value))
-				{
-					this.SendPropertyChanging();
-					this._NewtonStrengthId = value;
-					this.SendPropertyChanged("NewtonStrengthId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCNewtonStrength_RMCBatchBook", Storage="_RMCBatchBooks", ThisKey="NewtonStrengthId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCNewtonStrength_RMCBatchBook", Storage="_RMCBatchBooks", ThisKey="Id", OtherKey="NewtonStrengthId")]
 		public EntitySet<RMCBatchBook> RMCBatchBooks
 		{
 			get

@@ -19,8 +19,6 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
-		private long _OrderId;
-		
 		private EntitySet<RMCOrderItem> _RMCOrderItems;
 		
 		private System.Nullable<int> _QuouteId;
@@ -80,24 +78,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._OutletId = value;
 					this.SendPropertyChanged("OutletId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long OrderId
-		{
-			get
-			{
-				return this._OrderId;
-			}
-			set
-			{
-				if ((this._OrderId != value))
-				{
-					this.SendPropertyChanging();
-					this._OrderId = value;
-					this.SendPropertyChanged("OrderId");
 				}
 			}
 		}
@@ -202,7 +182,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCOrder_RMCOrderItem", Storage="_RMCOrderItems", ThisKey="OrderId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCOrder_RMCOrderItem", Storage="_RMCOrderItems", ThisKey="Id", OtherKey="OrderId")]
 		public EntitySet<RMCOrderItem> RMCOrderItems
 		{
 			get

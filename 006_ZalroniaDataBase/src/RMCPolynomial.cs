@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private long _PolynomialId;
-		
 		private EntitySet<RMCBatchBook> _RMCBatchBooks;
 		
 		public RMCPolynomial()
@@ -42,25 +40,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PolynomialId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long PolynomialId
-		{
-			get
-			{
-				return this._PolynomialId;
-			}
-			set
-			{
-				if ((this._PolynomialId != value))
-				{
-					this.SendPropertyChanging();
-					this._PolynomialId = value;
-					this.SendPropertyChanged("PolynomialId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCPolynomial_RMCBatchBook", Storage="_RMCBatchBooks", ThisKey="PolynomialId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCPolynomial_RMCBatchBook", Storage="_RMCBatchBooks", ThisKey="Id", OtherKey="PolynomialId")]
 		public EntitySet<RMCBatchBook> RMCBatchBooks
 		{
 			get

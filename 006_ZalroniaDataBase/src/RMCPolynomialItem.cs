@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private long _PolynomialItemId;
-		
 		private EntitySet<RMCOrderItemItem> _RMCOrderItemItems;
 		
 		public RMCPolynomialItem()
@@ -42,25 +40,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PolynomialItemId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long PolynomialItemId
-		{
-			get
-			{
-				return this._PolynomialItemId;
-			}
-			set
-			{
-				if ((this._PolynomialItemId != value))
-				{
-					this.SendPropertyChanging();
-					this._PolynomialItemId = value;
-					this.SendPropertyChanged("PolynomialItemId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCPolynomialItem_RMCOrderItemItem", Storage="_RMCOrderItemItems", ThisKey="PolynomialItemId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCPolynomialItem_RMCOrderItemItem", Storage="_RMCOrderItemItems", ThisKey="Id", OtherKey="PolynomialItemId")]
 		public EntitySet<RMCOrderItemItem> RMCOrderItemItems
 		{
 			get

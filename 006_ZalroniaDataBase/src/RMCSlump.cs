@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private long _SlumpId;
-		
 		private EntitySet<RMCJobItem> _RMCJobItems;
 		
 		private EntitySet<RMCNewtonStrengthChart> _RMCNewtonStrengthCharts;
@@ -54,25 +52,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SlumpId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long SlumpId
-		{
-			get
-			{
-				return this._SlumpId;
-			}
-			set
-			{
-				if ((this._SlumpId != value))
-				{
-					this.SendPropertyChanging();
-					this._SlumpId = value;
-					this.SendPropertyChanged("SlumpId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCSlump_RMCJobItem", Storage="_RMCJobItems", ThisKey="SlumpId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCSlump_RMCJobItem", Storage="_RMCJobItems", ThisKey="Id", OtherKey="SlumpId")]
 		public EntitySet<RMCJobItem> RMCJobItems
 		{
 			get
@@ -85,7 +65,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCSlump_RMCNewtonStrengthChart", Storage="_RMCNewtonStrengthCharts", ThisKey="SlumpId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCSlump_RMCNewtonStrengthChart", Storage="_RMCNewtonStrengthCharts", ThisKey="Id", OtherKey="SlumpId")]
 		public EntitySet<RMCNewtonStrengthChart> RMCNewtonStrengthCharts
 		{
 			get
@@ -98,7 +78,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCSlump_RMCQuoteItem", Storage="_RMCQuoteItems", ThisKey="SlumpId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCSlump_RMCQuoteItem", Storage="_RMCQuoteItems", ThisKey="Id", OtherKey="SlumpId")]
 		public EntitySet<RMCQuoteItem> RMCQuoteItems
 		{
 			get
@@ -111,7 +91,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCSlump_RMCProduct", Storage="_RMCProducts", ThisKey="SlumpId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCSlump_RMCProduct", Storage="_RMCProducts", ThisKey="Id", OtherKey="SlumpId")]
 		public EntitySet<RMCProduct> RMCProducts
 		{
 			get
@@ -124,7 +104,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCSlump_RMCBatchBook", Storage="_RMCBatchBooks", ThisKey="SlumpId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCSlump_RMCBatchBook", Storage="_RMCBatchBooks", ThisKey="Id", OtherKey="SlumpId")]
 		public EntitySet<RMCBatchBook> RMCBatchBooks
 		{
 			get

@@ -35,8 +35,6 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<RoundTemplate> _RoundTemplate;
 		
-		private long _RoundId;
-		
 		private EntitySet<BinLift> _BinLifts;
 		
 		public Round()
@@ -173,24 +171,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._RoundTemplateId = value;
 					this.SendPropertyChanged("RoundTemplateId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long RoundId
-		{
-			get
-			{
-				return this._RoundId;
-			}
-			set
-			{
-				if ((this._RoundId != value))
-				{
-					this.SendPropertyChanging();
-					this._RoundId = value;
-					this.SendPropertyChanged("RoundId");
 				}
 			}
 		}
@@ -365,7 +345,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_BinLift", Storage="_BinLifts", ThisKey="RoundId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_BinLift", Storage="_BinLifts", ThisKey="Id", OtherKey="RoundId")]
 		public EntitySet<BinLift> BinLifts
 		{
 			get

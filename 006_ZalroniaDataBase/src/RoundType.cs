@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _RoundTypeId;
-		
 		private EntitySet<RoundTemplate> _RoundTemplates;
 		
 		public RoundType()
@@ -42,25 +40,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundTypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int RoundTypeId
-		{
-			get
-			{
-				return this._RoundTypeId;
-			}
-			set
-			{
-				if ((this._RoundTypeId != value))
-				{
-					this.SendPropertyChanging();
-					this._RoundTypeId = value;
-					this.SendPropertyChanged("RoundTypeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RoundType_RoundTemplate", Storage="_RoundTemplates", ThisKey="RoundTypeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RoundType_RoundTemplate", Storage="_RoundTemplates", ThisKey="Id", OtherKey="RoundTypeId")]
 		public EntitySet<RoundTemplate> RoundTemplates
 		{
 			get

@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _SalesRepId;
-		
 		private EntitySet<TradeContract> _TradeContracts;
 		
 		private EntitySet<Quote> _Quotes;
@@ -45,25 +43,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SalesRepId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int SalesRepId
-		{
-			get
-			{
-				return this._SalesRepId;
-			}
-			set
-			{
-				if ((this._SalesRepId != value))
-				{
-					this.SendPropertyChanging();
-					this._SalesRepId = value;
-					this.SendPropertyChanged("SalesRepId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SalesRep_TradeContract", Storage="_TradeContracts", ThisKey="SalesRepId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SalesRep_TradeContract", Storage="_TradeContracts", ThisKey="Id", OtherKey="SalesRepId")]
 		public EntitySet<TradeContract> TradeContracts
 		{
 			get
@@ -76,7 +56,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SalesRep_Quote", Storage="_Quotes", ThisKey="SalesRepId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SalesRep_Quote", Storage="_Quotes", ThisKey="Id", OtherKey="SalesRepId")]
 		public EntitySet<Quote> Quotes
 		{
 			get

@@ -31,8 +31,6 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<ExceptionType> _WasteAnalysisExceptionType;
 		
-		private int _SkipJobId;
-		
 		private EntitySet<HazJobItem> _HazJobItems;
 		
 		private System.Nullable<int> _SupplierId;
@@ -153,24 +151,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._WasteAnalysisExceptionTypeId = value;
 					this.SendPropertyChanged("WasteAnalysisExceptionTypeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipJobId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int SkipJobId
-		{
-			get
-			{
-				return this._SkipJobId;
-			}
-			set
-			{
-				if ((this._SkipJobId != value))
-				{
-					this.SendPropertyChanging();
-					this._SkipJobId = value;
-					this.SendPropertyChanged("SkipJobId");
 				}
 			}
 		}
@@ -351,7 +331,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJob_HazJobItem", Storage="_HazJobItems", ThisKey="SkipJobId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJob_HazJobItem", Storage="_HazJobItems", ThisKey="Id", OtherKey="SkipJobId")]
 		public EntitySet<HazJobItem> HazJobItems
 		{
 			get

@@ -19,8 +19,6 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Permit> _Permit;
 		
-		private int _SkipJobChargeId;
-		
 		private EntitySet<Permit> _Permits;
 		
 		public SkipJobCharge()
@@ -69,24 +67,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipJobChargeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int SkipJobChargeId
-		{
-			get
-			{
-				return this._SkipJobChargeId;
-			}
-			set
-			{
-				if ((this._SkipJobChargeId != value))
-				{
-					this.SendPropertyChanging();
-					this._SkipJobChargeId = value;
-					this.SendPropertyChanged("SkipJobChargeId");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Permit_SkipJobCharge", Storage="_Permit", ThisKey="PermitId", OtherKey="Id", IsForeignKey=true)]
 		public Permit Permit
 		{
@@ -121,7 +101,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJobCharge_Permit", Storage="_Permits", ThisKey="SkipJobChargeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJobCharge_Permit", Storage="_Permits", ThisKey="Id", OtherKey="SkipJobChargeId")]
 		public EntitySet<Permit> Permits
 		{
 			get

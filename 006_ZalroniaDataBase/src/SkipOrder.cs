@@ -19,11 +19,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
-		private long _OrderId;
-		
 		private EntitySet<SkipRentalChargeItem> _SkipRentalChargeItems;
-		
-		private int _SkipOrderId;
 		
 		private EntitySet<DutyofCare> _DutyofCares;
 		
@@ -126,42 +122,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._OutletId = value;
 					this.SendPropertyChanged("OutletId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long OrderId
-		{
-			get
-			{
-				return this._OrderId;
-			}
-			set
-			{
-				if ((this._OrderId != value))
-				{
-					this.SendPropertyChanging();
-					this._OrderId = value;
-					this.SendPropertyChanged("OrderId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int SkipOrderId
-		{
-			get
-			{
-				return this._SkipOrderId;
-			}
-			set
-			{
-				if ((this._SkipOrderId != value))
-				{
-					this.SendPropertyChanging();
-					this._SkipOrderId = value;
-					this.SendPropertyChanged("SkipOrderId");
 				}
 			}
 		}
@@ -420,7 +380,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_SkipRentalChargeItem", Storage="_SkipRentalChargeItems", ThisKey="OrderId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_SkipRentalChargeItem", Storage="_SkipRentalChargeItems", ThisKey="Id", OtherKey="OrderId")]
 		public EntitySet<SkipRentalChargeItem> SkipRentalChargeItems
 		{
 			get
@@ -433,7 +393,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_DutyofCare", Storage="_DutyofCares", ThisKey="SkipOrderId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_DutyofCare", Storage="_DutyofCares", ThisKey="Id", OtherKey="SkipOrderId")]
 		public EntitySet<DutyofCare> DutyofCares
 		{
 			get
@@ -446,7 +406,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_Permit", Storage="_Permits", ThisKey="SkipOrderId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_Permit", Storage="_Permits", ThisKey="Id", OtherKey="SkipOrderId")]
 		public EntitySet<Permit> Permits
 		{
 			get
@@ -697,7 +657,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_HazOrder", Storage="_HazOrders", ThisKey="SkipOrderId", OtherKey="Id", IsUnique=true, IsForeignKey=false)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_HazOrder", Storage="_HazOrders", ThisKey="Id", OtherKey="SkipOrderId", IsUnique=true, IsForeignKey=false)]
 		public HazOrder HazOrders
 		{
 			get

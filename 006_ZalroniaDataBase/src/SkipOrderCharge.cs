@@ -19,8 +19,6 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
-		private int _SkipOrderChargeId;
-		
 		private EntitySet<Permit> _Permits;
 		
 		private System.Nullable<int> _UnitOfSaleId;
@@ -70,24 +68,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._OutletId = value;
 					this.SendPropertyChanged("OutletId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderChargeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int SkipOrderChargeId
-		{
-			get
-			{
-				return this._SkipOrderChargeId;
-			}
-			set
-			{
-				if ((this._SkipOrderChargeId != value))
-				{
-					this.SendPropertyChanging();
-					this._SkipOrderChargeId = value;
-					this.SendPropertyChanged("SkipOrderChargeId");
 				}
 			}
 		}
@@ -148,7 +128,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrderCharge_Permit", Storage="_Permits", ThisKey="SkipOrderChargeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrderCharge_Permit", Storage="_Permits", ThisKey="Id", OtherKey="SkipOrderChargeId")]
 		public EntitySet<Permit> Permits
 		{
 			get

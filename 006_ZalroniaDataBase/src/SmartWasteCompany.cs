@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _SmartWasteCompanyId;
-		
 		private EntitySet<SmartWasteWasteDestination> _SmartWasteWasteDestinations;
 		
 		public SmartWasteCompany()
@@ -42,25 +40,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteCompanyId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int SmartWasteCompanyId
-		{
-			get
-			{
-				return this._SmartWasteCompanyId;
-			}
-			set
-			{
-				if ((this._SmartWasteCompanyId != value))
-				{
-					this.SendPropertyChanging();
-					this._SmartWasteCompanyId = value;
-					this.SendPropertyChanged("SmartWasteCompanyId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteCompany_SmartWasteWasteDestination", Storage="_SmartWasteWasteDestinations", ThisKey="SmartWasteCompanyId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteCompany_SmartWasteWasteDestination", Storage="_SmartWasteWasteDestinations", ThisKey="Id", OtherKey="SmartWasteCompanyId")]
 		public EntitySet<SmartWasteWasteDestination> SmartWasteWasteDestinations
 		{
 			get

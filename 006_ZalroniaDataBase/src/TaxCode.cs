@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private long _TaxCodeId;
-		
 		private EntitySet<RMCJobItem> _RMCJobItems;
 		
 		private EntitySet<MaterialOrderItem> _MaterialOrderItems;
@@ -48,25 +46,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TaxCodeId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long TaxCodeId
-		{
-			get
-			{
-				return this._TaxCodeId;
-			}
-			set
-			{
-				if ((this._TaxCodeId != value))
-				{
-					this.SendPropertyChanging();
-					this._TaxCodeId = value;
-					this.SendPropertyChanged("TaxCodeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TaxCode_RMCJobItem", Storage="_RMCJobItems", ThisKey="TaxCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TaxCode_RMCJobItem", Storage="_RMCJobItems", ThisKey="Id", OtherKey="TaxCodeId")]
 		public EntitySet<RMCJobItem> RMCJobItems
 		{
 			get
@@ -79,7 +59,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TaxCode_MaterialOrderItem", Storage="_MaterialOrderItems", ThisKey="TaxCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TaxCode_MaterialOrderItem", Storage="_MaterialOrderItems", ThisKey="Id", OtherKey="TaxCodeId")]
 		public EntitySet<MaterialOrderItem> MaterialOrderItems
 		{
 			get
@@ -92,7 +72,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TaxCode_RMCOrderItem", Storage="_RMCOrderItems", ThisKey="TaxCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TaxCode_RMCOrderItem", Storage="_RMCOrderItems", ThisKey="Id", OtherKey="TaxCodeId")]
 		public EntitySet<RMCOrderItem> RMCOrderItems
 		{
 			get

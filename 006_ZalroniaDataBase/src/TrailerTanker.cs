@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _TrailerTypeId;
-		
 		private EntitySet<HazOrder> _HazOrders;
 		
 		public TrailerTanker()
@@ -42,25 +40,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TrailerTypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int TrailerTypeId
-		{
-			get
-			{
-				return this._TrailerTypeId;
-			}
-			set
-			{
-				if ((this._TrailerTypeId != value))
-				{
-					this.SendPropertyChanging();
-					this._TrailerTypeId = value;
-					this.SendPropertyChanged("TrailerTypeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TrailerTanker_HazOrder", Storage="_HazOrders", ThisKey="TrailerTypeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TrailerTanker_HazOrder", Storage="_HazOrders", ThisKey="Id", OtherKey="TrailerTypeId")]
 		public EntitySet<HazOrder> HazOrders
 		{
 			get

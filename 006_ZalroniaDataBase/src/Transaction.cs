@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private long _Id;
 		
-		private int _TransactionId;
-		
 		private EntitySet<ExternalTicket> _ExternalTickets;
 		
 		private EntitySet<TransactionItem> _TransactionItems;
@@ -45,25 +43,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TransactionId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int TransactionId
-		{
-			get
-			{
-				return this._TransactionId;
-			}
-			set
-			{
-				if ((this._TransactionId != value))
-				{
-					this.SendPropertyChanging();
-					this._TransactionId = value;
-					this.SendPropertyChanged("TransactionId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Transaction_ExternalTicket", Storage="_ExternalTickets", ThisKey="TransactionId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Transaction_ExternalTicket", Storage="_ExternalTickets", ThisKey="Id", OtherKey="TransactionId")]
 		public EntitySet<ExternalTicket> ExternalTickets
 		{
 			get
@@ -76,7 +56,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Transaction_TransactionItem", Storage="_TransactionItems", ThisKey="TransactionId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Transaction_TransactionItem", Storage="_TransactionItems", ThisKey="Id", OtherKey="TransactionId")]
 		public EntitySet<TransactionItem> TransactionItems
 		{
 			get

@@ -15,8 +15,6 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private long _VatCodeId;
-		
 		private EntitySet<MaterialOrderItem> _MaterialOrderItems;
 		
 		private EntitySet<RMCOrderItem> _RMCOrderItems;
@@ -24,8 +22,6 @@ namespace Zalronia.DataBase
 		private EntitySet<TradeSingleCharge> _TradeSingleCharges;
 		
 		private EntitySet<WeighbridgeTemplateItem> _WeighbridgeTemplateItems;
-		
-		private int _VATCodeId;
 		
 		private EntitySet<HazJobItem> _HazJobItems;
 		
@@ -59,43 +55,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VatCodeId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long VatCodeId
-		{
-			get
-			{
-				return this._VatCodeId;
-			}
-			set
-			{
-				if ((this._VatCodeId != value))
-				{
-					this.SendPropertyChanging();
-					this._VatCodeId = value;
-					this.SendPropertyChanged("VatCodeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VATCodeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int VATCodeId
-		{
-			get
-			{
-				return this._VATCodeId;
-			}
-			set
-			{
-				if ((this._VATCodeId != value))
-				{
-					this.SendPropertyChanging();
-					this._VATCodeId = value;
-					this.SendPropertyChanged("VATCodeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_MaterialOrderItem", Storage="_MaterialOrderItems", ThisKey="VatCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_MaterialOrderItem", Storage="_MaterialOrderItems", ThisKey="Id", OtherKey="VatCodeId")]
 		public EntitySet<MaterialOrderItem> MaterialOrderItems
 		{
 			get
@@ -108,7 +68,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_RMCOrderItem", Storage="_RMCOrderItems", ThisKey="VatCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_RMCOrderItem", Storage="_RMCOrderItems", ThisKey="Id", OtherKey="VatCodeId")]
 		public EntitySet<RMCOrderItem> RMCOrderItems
 		{
 			get
@@ -121,7 +81,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_TradeSingleCharge", Storage="_TradeSingleCharges", ThisKey="VatCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_TradeSingleCharge", Storage="_TradeSingleCharges", ThisKey="Id", OtherKey="VatCodeId")]
 		public EntitySet<TradeSingleCharge> TradeSingleCharges
 		{
 			get
@@ -134,7 +94,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_WeighbridgeTemplateItem", Storage="_WeighbridgeTemplateItems", ThisKey="VatCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_WeighbridgeTemplateItem", Storage="_WeighbridgeTemplateItems", ThisKey="Id", OtherKey="VatCodeId")]
 		public EntitySet<WeighbridgeTemplateItem> WeighbridgeTemplateItems
 		{
 			get
@@ -147,7 +107,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_HazJobItem", Storage="_HazJobItems", ThisKey="VATCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_HazJobItem", Storage="_HazJobItems", ThisKey="Id", OtherKey="VATCodeId")]
 		public EntitySet<HazJobItem> HazJobItems
 		{
 			get
@@ -160,7 +120,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_Supplier", Storage="_Suppliers", ThisKey="VatCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_Supplier", Storage="_Suppliers", ThisKey="Id", OtherKey="VatCodeId")]
 		public EntitySet<Supplier> Suppliers
 		{
 			get

@@ -15,15 +15,9 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _DisposalOperationCodeId;
-		
 		private EntitySet<EWCCode> _EWCCodes;
 		
-		private int _RecoveryOperationCodeId;
-		
 		private EntitySet<EWCCode> _EWCCodes1;
-		
-		private int _TreatmentMethodId;
 		
 		private EntitySet<HazJobItem> _HazJobItems;
 		
@@ -52,61 +46,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DisposalOperationCodeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int DisposalOperationCodeId
-		{
-			get
-			{
-				return this._DisposalOperationCodeId;
-			}
-			set
-			{
-				if ((this._DisposalOperationCodeId != value))
-				{
-					this.SendPropertyChanging();
-					this._DisposalOperationCodeId = value;
-					this.SendPropertyChanged("DisposalOperationCodeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecoveryOperationCodeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int RecoveryOperationCodeId
-		{
-			get
-			{
-				return this._RecoveryOperationCodeId;
-			}
-			set
-			{
-				if ((this._RecoveryOperationCodeId != value))
-				{
-					this.SendPropertyChanging();
-					this._RecoveryOperationCodeId = value;
-					this.SendPropertyChanged("RecoveryOperationCodeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TreatmentMethodId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int TreatmentMethodId
-		{
-			get
-			{
-				return this._TreatmentMethodId;
-			}
-			set
-			{
-				if ((this._TreatmentMethodId != value))
-				{
-					this.SendPropertyChanging();
-					this._TreatmentMethodId = value;
-					this.SendPropertyChanged("TreatmentMethodId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WasteOperationCode_EWCCode", Storage="_EWCCodes", ThisKey="DisposalOperationCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WasteOperationCode_EWCCode", Storage="_EWCCodes", ThisKey="Id", OtherKey="DisposalOperationCodeId")]
 		public EntitySet<EWCCode> EWCCodes
 		{
 			get
@@ -119,7 +59,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WasteOperationCode_EWCCode1", Storage="_EWCCodes1", ThisKey="RecoveryOperationCodeId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WasteOperationCode_EWCCode1", Storage="_EWCCodes1", ThisKey="Id", OtherKey="RecoveryOperationCodeId")]
 		public EntitySet<EWCCode> EWCCodes1
 		{
 			get
@@ -132,7 +72,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WasteOperationCode_HazJobItem", Storage="_HazJobItems", ThisKey="TreatmentMethodId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WasteOperationCode_HazJobItem", Storage="_HazJobItems", ThisKey="Id", OtherKey="TreatmentMethodId")]
 		public EntitySet<HazJobItem> HazJobItems
 		{
 			get

@@ -19,8 +19,6 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<RMCJobItem> _RMCJobItem;
 		
-		private long _WeighbridgeJobItemId;
-		
 		private EntitySet<RMCJobItem> _RMCJobItems;
 		
 		private System.Nullable<int> _BayId;
@@ -103,24 +101,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._RMCJobItemId = value;
 					this.SendPropertyChanged("RMCJobItemId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeJobItemId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long WeighbridgeJobItemId
-		{
-			get
-			{
-				return this._WeighbridgeJobItemId;
-			}
-			set
-			{
-				if ((this._WeighbridgeJobItemId != value))
-				{
-					this.SendPropertyChanging();
-					this._WeighbridgeJobItemId = value;
-					this.SendPropertyChanged("WeighbridgeJobItemId");
 				}
 			}
 		}
@@ -313,7 +293,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeJobItem_RMCJobItem", Storage="_RMCJobItems", ThisKey="WeighbridgeJobItemId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeJobItem_RMCJobItem", Storage="_RMCJobItems", ThisKey="Id", OtherKey="WeighbridgeJobItemId")]
 		public EntitySet<RMCJobItem> RMCJobItems
 		{
 			get
@@ -394,7 +374,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeJobItem_MaterialJobItem", Storage="_MaterialJobItems", ThisKey="WeighbridgeJobItemId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeJobItem_MaterialJobItem", Storage="_MaterialJobItems", ThisKey="Id", OtherKey="WeighbridgeJobItemId")]
 		public EntitySet<MaterialJobItem> MaterialJobItems
 		{
 			get

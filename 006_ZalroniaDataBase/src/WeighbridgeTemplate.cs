@@ -19,8 +19,6 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
-		private long _WeighbridgeTemplateId;
-		
 		private EntitySet<WeighbridgeTemplateItem> _WeighbridgeTemplateItems;
 		
 		private System.Nullable<int> _HualierId;
@@ -80,24 +78,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._OutletId = value;
 					this.SendPropertyChanged("OutletId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeTemplateId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long WeighbridgeTemplateId
-		{
-			get
-			{
-				return this._WeighbridgeTemplateId;
-			}
-			set
-			{
-				if ((this._WeighbridgeTemplateId != value))
-				{
-					this.SendPropertyChanging();
-					this._WeighbridgeTemplateId = value;
-					this.SendPropertyChanged("WeighbridgeTemplateId");
 				}
 			}
 		}
@@ -202,7 +182,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeTemplate_WeighbridgeTemplateItem", Storage="_WeighbridgeTemplateItems", ThisKey="WeighbridgeTemplateId", OtherKey="Id")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeTemplate_WeighbridgeTemplateItem", Storage="_WeighbridgeTemplateItems", ThisKey="Id", OtherKey="WeighbridgeTemplateId")]
 		public EntitySet<WeighbridgeTemplateItem> WeighbridgeTemplateItems
 		{
 			get
