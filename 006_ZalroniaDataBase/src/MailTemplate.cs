@@ -15,6 +15,10 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private bool _Deleted;
+		
+		private System.Nullable<int> _TemplateType;
+		
 		public MailTemplate()
 		{
 		}
@@ -33,6 +37,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TemplateType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TemplateType
+		{
+			get
+			{
+				return this._TemplateType;
+			}
+			set
+			{
+				if ((this._TemplateType != value))
+				{
+					this.SendPropertyChanging();
+					this._TemplateType = value;
+					this.SendPropertyChanged("TemplateType");
 				}
 			}
 		}

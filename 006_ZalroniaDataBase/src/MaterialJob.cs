@@ -45,6 +45,36 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private bool _Cancelled;
+		
+		private System.Nullable<System.DateTime> _Date;
+		
+		private string _EstTimeToSite;
+		
+		private System.Nullable<long> _MaterialOrderId;
+		
+		private bool _MinMaxPriceAdjusted;
+		
+		private string _OriginalTicketNo;
+		
+		private string _TicketNo;
+		
+		private System.Nullable<System.DateTime> _TimeComplete;
+		
+		private System.Nullable<System.DateTime> _TimeLoadingStarted;
+		
+		private System.Nullable<System.DateTime> _TimeOnCollectSite;
+		
+		private System.Nullable<System.DateTime> _TimeOnDeliverSite;
+		
+		private System.Nullable<System.DateTime> _TimeOnRouteToCollect;
+		
+		private System.Nullable<System.DateTime> _TimeOnRouteToDeliver;
+		
+		private System.Nullable<System.DateTime> _TimeUnloadingStarted;
+		
+		private EntityRef<MaterialOrder> _MaterialOrder;
+		
 		public MaterialJob()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -55,6 +85,7 @@ namespace Zalronia.DataBase
 			this._InQueryType = default(EntityRef<InQueryType>);
 			this._VehicleSchedule = default(EntityRef<VehicleSchedule>);
 			this._WasteAnalysisExceptionType = default(EntityRef<ExceptionType>);
+			this._MaterialOrder = default(EntityRef<MaterialOrder>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -451,6 +482,294 @@ namespace Zalronia.DataBase
 						this._WasteAnalysisExceptionTypeId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("WasteAnalysisExceptionType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Cancelled", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Cancelled
+		{
+			get
+			{
+				return this._Cancelled;
+			}
+			set
+			{
+				if ((this._Cancelled != value))
+				{
+					this.SendPropertyChanging();
+					this._Cancelled = value;
+					this.SendPropertyChanged("Cancelled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Date
+		{
+			get
+			{
+				return this._Date;
+			}
+			set
+			{
+				if ((this._Date != value))
+				{
+					this.SendPropertyChanging();
+					this._Date = value;
+					this.SendPropertyChanged("Date");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EstTimeToSite", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EstTimeToSite
+		{
+			get
+			{
+				return this._EstTimeToSite;
+			}
+			set
+			{
+				if ((this._EstTimeToSite != value))
+				{
+					this.SendPropertyChanging();
+					this._EstTimeToSite = value;
+					this.SendPropertyChanged("EstTimeToSite");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> MaterialOrderId
+		{
+			get
+			{
+				return this._MaterialOrderId;
+			}
+			set
+			{
+				if ((this._MaterialOrderId != value))
+				{
+					if (this._MaterialOrder.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._MaterialOrderId = value;
+					this.SendPropertyChanged("MaterialOrderId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MinMaxPriceAdjusted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MinMaxPriceAdjusted
+		{
+			get
+			{
+				return this._MinMaxPriceAdjusted;
+			}
+			set
+			{
+				if ((this._MinMaxPriceAdjusted != value))
+				{
+					this.SendPropertyChanging();
+					this._MinMaxPriceAdjusted = value;
+					this.SendPropertyChanged("MinMaxPriceAdjusted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OriginalTicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OriginalTicketNo
+		{
+			get
+			{
+				return this._OriginalTicketNo;
+			}
+			set
+			{
+				if ((this._OriginalTicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._OriginalTicketNo = value;
+					this.SendPropertyChanged("OriginalTicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TicketNo
+		{
+			get
+			{
+				return this._TicketNo;
+			}
+			set
+			{
+				if ((this._TicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TicketNo = value;
+					this.SendPropertyChanged("TicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeComplete", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeComplete
+		{
+			get
+			{
+				return this._TimeComplete;
+			}
+			set
+			{
+				if ((this._TimeComplete != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeComplete = value;
+					this.SendPropertyChanged("TimeComplete");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeLoadingStarted", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeLoadingStarted
+		{
+			get
+			{
+				return this._TimeLoadingStarted;
+			}
+			set
+			{
+				if ((this._TimeLoadingStarted != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeLoadingStarted = value;
+					this.SendPropertyChanged("TimeLoadingStarted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnCollectSite", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeOnCollectSite
+		{
+			get
+			{
+				return this._TimeOnCollectSite;
+			}
+			set
+			{
+				if ((this._TimeOnCollectSite != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnCollectSite = value;
+					this.SendPropertyChanged("TimeOnCollectSite");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnDeliverSite", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeOnDeliverSite
+		{
+			get
+			{
+				return this._TimeOnDeliverSite;
+			}
+			set
+			{
+				if ((this._TimeOnDeliverSite != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnDeliverSite = value;
+					this.SendPropertyChanged("TimeOnDeliverSite");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnRouteToCollect", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeOnRouteToCollect
+		{
+			get
+			{
+				return this._TimeOnRouteToCollect;
+			}
+			set
+			{
+				if ((this._TimeOnRouteToCollect != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnRouteToCollect = value;
+					this.SendPropertyChanged("TimeOnRouteToCollect");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnRouteToDeliver", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeOnRouteToDeliver
+		{
+			get
+			{
+				return this._TimeOnRouteToDeliver;
+			}
+			set
+			{
+				if ((this._TimeOnRouteToDeliver != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnRouteToDeliver = value;
+					this.SendPropertyChanged("TimeOnRouteToDeliver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeUnloadingStarted", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeUnloadingStarted
+		{
+			get
+			{
+				return this._TimeUnloadingStarted;
+			}
+			set
+			{
+				if ((this._TimeUnloadingStarted != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeUnloadingStarted = value;
+					this.SendPropertyChanged("TimeUnloadingStarted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MaterialOrder_MaterialJob", Storage="_MaterialOrder", ThisKey="MaterialOrderId", OtherKey="Id", IsForeignKey=true)]
+		public MaterialOrder MaterialOrder
+		{
+			get
+			{
+				return this._MaterialOrder.Entity;
+			}
+			set
+			{
+				MaterialOrder previousValue = this._MaterialOrder.Entity;
+				if (((previousValue != value) 
+							|| (this._MaterialOrder.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._MaterialOrder.Entity = null;
+					}
+					this._MaterialOrder.Entity = value;
+					if ((value != null))
+					{
+						this._MaterialOrderId = value.Id;
+					}
+					else
+					{
+						this._MaterialOrderId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("MaterialOrder");
 				}
 			}
 		}

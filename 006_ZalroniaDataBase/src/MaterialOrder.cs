@@ -33,6 +33,32 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Zone> _Zone;
 		
+		private bool _Deleted;
+		
+		private string _DeliveryAddressCounty;
+		
+		private string _DeliveryAddressLine1;
+		
+		private string _DeliveryAddressLine2;
+		
+		private string _DeliveryAddressLine3;
+		
+		private string _DeliveryAddressLine4;
+		
+		private string _DeliveryAddressName;
+		
+		private string _DeliveryAddressPostcode;
+		
+		private System.Nullable<decimal> _Latitude;
+		
+		private System.Nullable<decimal> _Longitude;
+		
+		private string _OrderNo;
+		
+		private System.Nullable<int> _AddressId;
+		
+		private EntityRef<Address> _Address;
+		
 		public MaterialOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -40,6 +66,7 @@ namespace Zalronia.DataBase
 			this._Quote = default(EntityRef<Quote>);
 			this._Supplier = default(EntityRef<Supplier>);
 			this._Zone = default(EntityRef<Zone>);
+			this._Address = default(EntityRef<Address>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -293,6 +320,258 @@ namespace Zalronia.DataBase
 						this._ZoneId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Zone");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressCounty", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressCounty
+		{
+			get
+			{
+				return this._DeliveryAddressCounty;
+			}
+			set
+			{
+				if ((this._DeliveryAddressCounty != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressCounty = value;
+					this.SendPropertyChanged("DeliveryAddressCounty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine1
+		{
+			get
+			{
+				return this._DeliveryAddressLine1;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine1 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine1 = value;
+					this.SendPropertyChanged("DeliveryAddressLine1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine2
+		{
+			get
+			{
+				return this._DeliveryAddressLine2;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine2 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine2 = value;
+					this.SendPropertyChanged("DeliveryAddressLine2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine3
+		{
+			get
+			{
+				return this._DeliveryAddressLine3;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine3 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine3 = value;
+					this.SendPropertyChanged("DeliveryAddressLine3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine4", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine4
+		{
+			get
+			{
+				return this._DeliveryAddressLine4;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine4 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine4 = value;
+					this.SendPropertyChanged("DeliveryAddressLine4");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressName
+		{
+			get
+			{
+				return this._DeliveryAddressName;
+			}
+			set
+			{
+				if ((this._DeliveryAddressName != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressName = value;
+					this.SendPropertyChanged("DeliveryAddressName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressPostcode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressPostcode
+		{
+			get
+			{
+				return this._DeliveryAddressPostcode;
+			}
+			set
+			{
+				if ((this._DeliveryAddressPostcode != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressPostcode = value;
+					this.SendPropertyChanged("DeliveryAddressPostcode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Latitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Latitude
+		{
+			get
+			{
+				return this._Latitude;
+			}
+			set
+			{
+				if ((this._Latitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Latitude = value;
+					this.SendPropertyChanged("Latitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Longitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Longitude
+		{
+			get
+			{
+				return this._Longitude;
+			}
+			set
+			{
+				if ((this._Longitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Longitude = value;
+					this.SendPropertyChanged("Longitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderNo
+		{
+			get
+			{
+				return this._OrderNo;
+			}
+			set
+			{
+				if ((this._OrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderNo = value;
+					this.SendPropertyChanged("OrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_MaterialOrder", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				Address previousValue = this._Address.Entity;
+				if (((previousValue != value) 
+							|| (this._Address.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Address.Entity = null;
+					}
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Address");
 				}
 			}
 		}

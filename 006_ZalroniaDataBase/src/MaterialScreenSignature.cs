@@ -15,6 +15,8 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<bool> _IsSelected;
+		
 		public MaterialScreenSignature()
 		{
 		}
@@ -33,6 +35,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsSelected", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> IsSelected
+		{
+			get
+			{
+				return this._IsSelected;
+			}
+			set
+			{
+				if ((this._IsSelected != value))
+				{
+					this.SendPropertyChanging();
+					this._IsSelected = value;
+					this.SendPropertyChanged("IsSelected");
 				}
 			}
 		}

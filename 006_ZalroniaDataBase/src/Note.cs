@@ -15,6 +15,10 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private bool _Deleted;
+		
+		private string _HazardousNote;
+		
 		public Note()
 		{
 		}
@@ -33,6 +37,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazardousNote", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string HazardousNote
+		{
+			get
+			{
+				return this._HazardousNote;
+			}
+			set
+			{
+				if ((this._HazardousNote != value))
+				{
+					this.SendPropertyChanging();
+					this._HazardousNote = value;
+					this.SendPropertyChanged("HazardousNote");
 				}
 			}
 		}

@@ -23,6 +23,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Supplier> _Supplier;
 		
+		private bool _Deleted;
+		
+		private System.Nullable<int> _ProductId;
+		
 		public OutletWasteRatio()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -155,6 +159,42 @@ namespace Zalronia.DataBase
 						this._SupplierId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Supplier");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
 				}
 			}
 		}

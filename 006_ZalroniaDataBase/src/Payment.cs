@@ -17,9 +17,17 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<PaymentBreakdown> _PaymentBreakdowns;
 		
+		private EntitySet<CreditCardTransaction> _CreditCardTransactions;
+		
+		private System.Nullable<long> _SkipJobId;
+		
+		private EntityRef<SkipJob> _SkipJob;
+		
 		public Payment()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
+			this._CreditCardTransactions = new EntitySet<CreditCardTransaction>(new Action<CreditCardTransaction>(this.attach_CreditCardTransactions), new Action<CreditCardTransaction>(this.detach_CreditCardTransactions));
+			this._SkipJob = default(EntityRef<SkipJob>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -53,6 +61,75 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Payment_CreditCardTransaction", Storage="_CreditCardTransactions", ThisKey="Id", OtherKey="PaymentId")]
+		public EntitySet<CreditCardTransaction> CreditCardTransactions
+		{
+			get
+			{
+				return this._CreditCardTransactions;
+			}
+			set
+			{
+				this._CreditCardTransactions.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipJobId
+		{
+			get
+			{
+				return this._SkipJobId;
+			}
+			set
+			{
+				if ((this._SkipJobId != value))
+				{
+					if (this._SkipJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SkipJobId = value;
+					this.SendPropertyChanged("SkipJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJob_Payment", Storage="_SkipJob", ThisKey="SkipJobId", OtherKey="Id", IsForeignKey=true)]
+		public SkipJob SkipJob
+		{
+			get
+			{
+				return this._SkipJob.Entity;
+			}
+			set
+			{
+				SkipJob previousValue = this._SkipJob.Entity;
+				if (((previousValue != value) 
+							|| (this._SkipJob.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SkipJob.Entity = null;
+						previousValue.Payments.Remove(this);
+					}
+					this._SkipJob.Entity = value;
+					if ((value != null))
+					{
+						value.Payments.Add(this);
+						this._SkipJobId = value.Id;
+					}
+					else
+					{
+						this._SkipJobId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("SkipJob");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -83,6 +160,16 @@ namespace Zalronia.DataBase
 		{
 			this.SendPropertyChanging();
 			entity.Payment = null;
+		}
+		
+		private void attach_CreditCardTransactions(CreditCardTransaction entity)
+		{
+			this.SendPropertyChanging();
+		}
+		
+		private void detach_CreditCardTransactions(CreditCardTransaction entity)
+		{
+			this.SendPropertyChanging();
 		}
 	}
 }

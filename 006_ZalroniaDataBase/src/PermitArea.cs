@@ -17,6 +17,10 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<Permit> _Permits;
 		
+		private string _AuthorizedBy;
+		
+		private string _Description;
+		
 		public PermitArea()
 		{
 			this._Permits = new EntitySet<Permit>(new Action<Permit>(this.attach_Permits), new Action<Permit>(this.detach_Permits));
@@ -50,6 +54,42 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._Permits.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AuthorizedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AuthorizedBy
+		{
+			get
+			{
+				return this._AuthorizedBy;
+			}
+			set
+			{
+				if ((this._AuthorizedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._AuthorizedBy = value;
+					this.SendPropertyChanged("AuthorizedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
 			}
 		}
 		

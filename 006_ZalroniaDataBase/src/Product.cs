@@ -73,6 +73,62 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<RoundTemplate> _RoundTemplates;
 		
+		private System.Nullable<int> _ActivityCodeId;
+		
+		private bool _Aggregate;
+		
+		private bool _BulkyItem;
+		
+		private string _Code;
+		
+		private bool _Container;
+		
+		private System.Nullable<decimal> _Conversion;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private bool _Deleted;
+		
+		private string _Description;
+		
+		private System.Nullable<decimal> _EnergyRecoveredPercentage;
+		
+		private bool _EnergyRecovery;
+		
+		private bool _ExtraItem;
+		
+		private System.Nullable<decimal> _HandheldPriceUpdatePercenatge;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedUser;
+		
+		private string _NominalAccountCode;
+		
+		private bool _NonFerrous;
+		
+		private bool _ProductComponent;
+		
+		private System.Nullable<int> _ProductTypeId;
+		
+		private System.Nullable<bool> _Recycled;
+		
+		private System.Nullable<decimal> _RecycledPercentage;
+		
+		private bool _StockControl;
+		
+		private System.Nullable<int> _StockFallThroughProductId;
+		
+		private System.Nullable<int> _VATCodeId;
+		
+		private System.Nullable<decimal> _Volume;
+		
+		private bool _WasteType;
+		
+		private EntityRef<ActivityCode> _ActivityCode;
+		
+		private EntityRef<VATCode> _VATCode;
+		
 		public Product()
 		{
 			this._RMCJobItems = new EntitySet<RMCJobItem>(new Action<RMCJobItem>(this.attach_RMCJobItems), new Action<RMCJobItem>(this.detach_RMCJobItems));
@@ -98,6 +154,8 @@ namespace Zalronia.DataBase
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
 			this._Location = default(EntityRef<Location>);
 			this._RoundTemplates = new EntitySet<RoundTemplate>(new Action<RoundTemplate>(this.attach_RoundTemplates), new Action<RoundTemplate>(this.detach_RoundTemplates));
+			this._ActivityCode = default(EntityRef<ActivityCode>);
+			this._VATCode = default(EntityRef<VATCode>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -697,6 +755,546 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._RoundTemplates.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ActivityCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ActivityCodeId
+		{
+			get
+			{
+				return this._ActivityCodeId;
+			}
+			set
+			{
+				if ((this._ActivityCodeId != value))
+				{
+					if (this._ActivityCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ActivityCodeId = value;
+					this.SendPropertyChanged("ActivityCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Aggregate", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Aggregate
+		{
+			get
+			{
+				return this._Aggregate;
+			}
+			set
+			{
+				if ((this._Aggregate != value))
+				{
+					this.SendPropertyChanging();
+					this._Aggregate = value;
+					this.SendPropertyChanged("Aggregate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BulkyItem", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool BulkyItem
+		{
+			get
+			{
+				return this._BulkyItem;
+			}
+			set
+			{
+				if ((this._BulkyItem != value))
+				{
+					this.SendPropertyChanging();
+					this._BulkyItem = value;
+					this.SendPropertyChanged("BulkyItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Code", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Code
+		{
+			get
+			{
+				return this._Code;
+			}
+			set
+			{
+				if ((this._Code != value))
+				{
+					this.SendPropertyChanging();
+					this._Code = value;
+					this.SendPropertyChanged("Code");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Container", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Container
+		{
+			get
+			{
+				return this._Container;
+			}
+			set
+			{
+				if ((this._Container != value))
+				{
+					this.SendPropertyChanging();
+					this._Container = value;
+					this.SendPropertyChanged("Container");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Conversion", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Conversion
+		{
+			get
+			{
+				return this._Conversion;
+			}
+			set
+			{
+				if ((this._Conversion != value))
+				{
+					this.SendPropertyChanging();
+					this._Conversion = value;
+					this.SendPropertyChanged("Conversion");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EnergyRecoveredPercentage", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> EnergyRecoveredPercentage
+		{
+			get
+			{
+				return this._EnergyRecoveredPercentage;
+			}
+			set
+			{
+				if ((this._EnergyRecoveredPercentage != value))
+				{
+					this.SendPropertyChanging();
+					this._EnergyRecoveredPercentage = value;
+					this.SendPropertyChanged("EnergyRecoveredPercentage");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EnergyRecovery", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool EnergyRecovery
+		{
+			get
+			{
+				return this._EnergyRecovery;
+			}
+			set
+			{
+				if ((this._EnergyRecovery != value))
+				{
+					this.SendPropertyChanging();
+					this._EnergyRecovery = value;
+					this.SendPropertyChanged("EnergyRecovery");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraItem", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ExtraItem
+		{
+			get
+			{
+				return this._ExtraItem;
+			}
+			set
+			{
+				if ((this._ExtraItem != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtraItem = value;
+					this.SendPropertyChanged("ExtraItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HandheldPriceUpdatePercenatge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> HandheldPriceUpdatePercenatge
+		{
+			get
+			{
+				return this._HandheldPriceUpdatePercenatge;
+			}
+			set
+			{
+				if ((this._HandheldPriceUpdatePercenatge != value))
+				{
+					this.SendPropertyChanging();
+					this._HandheldPriceUpdatePercenatge = value;
+					this.SendPropertyChanged("HandheldPriceUpdatePercenatge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedUser", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedUser
+		{
+			get
+			{
+				return this._LastModifiedUser;
+			}
+			set
+			{
+				if ((this._LastModifiedUser != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedUser = value;
+					this.SendPropertyChanged("LastModifiedUser");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NominalAccountCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NominalAccountCode
+		{
+			get
+			{
+				return this._NominalAccountCode;
+			}
+			set
+			{
+				if ((this._NominalAccountCode != value))
+				{
+					this.SendPropertyChanging();
+					this._NominalAccountCode = value;
+					this.SendPropertyChanged("NominalAccountCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NonFerrous", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool NonFerrous
+		{
+			get
+			{
+				return this._NonFerrous;
+			}
+			set
+			{
+				if ((this._NonFerrous != value))
+				{
+					this.SendPropertyChanging();
+					this._NonFerrous = value;
+					this.SendPropertyChanged("NonFerrous");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductComponent", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ProductComponent
+		{
+			get
+			{
+				return this._ProductComponent;
+			}
+			set
+			{
+				if ((this._ProductComponent != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductComponent = value;
+					this.SendPropertyChanged("ProductComponent");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductTypeId
+		{
+			get
+			{
+				return this._ProductTypeId;
+			}
+			set
+			{
+				if ((this._ProductTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductTypeId = value;
+					this.SendPropertyChanged("ProductTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Recycled", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> Recycled
+		{
+			get
+			{
+				return this._Recycled;
+			}
+			set
+			{
+				if ((this._Recycled != value))
+				{
+					this.SendPropertyChanging();
+					this._Recycled = value;
+					this.SendPropertyChanged("Recycled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecycledPercentage", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> RecycledPercentage
+		{
+			get
+			{
+				return this._RecycledPercentage;
+			}
+			set
+			{
+				if ((this._RecycledPercentage != value))
+				{
+					this.SendPropertyChanging();
+					this._RecycledPercentage = value;
+					this.SendPropertyChanged("RecycledPercentage");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StockControl", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool StockControl
+		{
+			get
+			{
+				return this._StockControl;
+			}
+			set
+			{
+				if ((this._StockControl != value))
+				{
+					this.SendPropertyChanging();
+					this._StockControl = value;
+					this.SendPropertyChanged("StockControl");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StockFallThroughProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> StockFallThroughProductId
+		{
+			get
+			{
+				return this._StockFallThroughProductId;
+			}
+			set
+			{
+				if ((this._StockFallThroughProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._StockFallThroughProductId = value;
+					this.SendPropertyChanged("StockFallThroughProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VATCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> VATCodeId
+		{
+			get
+			{
+				return this._VATCodeId;
+			}
+			set
+			{
+				if ((this._VATCodeId != value))
+				{
+					if (this._VATCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._VATCodeId = value;
+					this.SendPropertyChanged("VATCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Volume", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Volume
+		{
+			get
+			{
+				return this._Volume;
+			}
+			set
+			{
+				if ((this._Volume != value))
+				{
+					this.SendPropertyChanging();
+					this._Volume = value;
+					this.SendPropertyChanged("Volume");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteType", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool WasteType
+		{
+			get
+			{
+				return this._WasteType;
+			}
+			set
+			{
+				if ((this._WasteType != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteType = value;
+					this.SendPropertyChanged("WasteType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ActivityCode_Product", Storage="_ActivityCode", ThisKey="ActivityCodeId", OtherKey="Id", IsForeignKey=true)]
+		public ActivityCode ActivityCode
+		{
+			get
+			{
+				return this._ActivityCode.Entity;
+			}
+			set
+			{
+				ActivityCode previousValue = this._ActivityCode.Entity;
+				if (((previousValue != value) 
+							|| (this._ActivityCode.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._ActivityCode.Entity = null;
+					}
+					this._ActivityCode.Entity = value;
+					if ((value != null))
+					{
+						this._ActivityCodeId = value.Id;
+					}
+					else
+					{
+						this._ActivityCodeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("ActivityCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_Product", Storage="_VATCode", ThisKey="VATCodeId", OtherKey="Id", IsForeignKey=true)]
+		public VATCode VATCode
+		{
+			get
+			{
+				return this._VATCode.Entity;
+			}
+			set
+			{
+				VATCode previousValue = this._VATCode.Entity;
+				if (((previousValue != value) 
+							|| (this._VATCode.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._VATCode.Entity = null;
+					}
+					this._VATCode.Entity = value;
+					if ((value != null))
+					{
+						this._VATCodeId = value.Id;
+					}
+					else
+					{
+						this._VATCodeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("VATCode");
+				}
 			}
 		}
 		

@@ -19,6 +19,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Zone> _Zone;
 		
+		private bool _Available;
+		
 		public ProductZone()
 		{
 			this._Zone = default(EntityRef<Zone>);
@@ -94,6 +96,24 @@ namespace Zalronia.DataBase
 						this._ZoneId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Zone");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Available", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Available
+		{
+			get
+			{
+				return this._Available;
+			}
+			set
+			{
+				if ((this._Available != value))
+				{
+					this.SendPropertyChanging();
+					this._Available = value;
+					this.SendPropertyChanged("Available");
 				}
 			}
 		}

@@ -41,6 +41,20 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private System.Nullable<System.DateTime> _Date;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private System.Nullable<int> _Status;
+		
+		private string _TicketNo;
+		
+		private System.Nullable<long> _RMCOrderId;
+		
+		private EntityRef<RMCOrder> _RMCOrder;
+		
 		public RMCJob()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -50,6 +64,7 @@ namespace Zalronia.DataBase
 			this._InQueryType = default(EntityRef<InQueryType>);
 			this._VehicleSchedule = default(EntityRef<VehicleSchedule>);
 			this._Supplier = default(EntityRef<Supplier>);
+			this._RMCOrder = default(EntityRef<RMCOrder>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -390,6 +405,150 @@ namespace Zalronia.DataBase
 						this._HaulierId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Supplier");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Date
+		{
+			get
+			{
+				return this._Date;
+			}
+			set
+			{
+				if ((this._Date != value))
+				{
+					this.SendPropertyChanging();
+					this._Date = value;
+					this.SendPropertyChanged("Date");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Status
+		{
+			get
+			{
+				return this._Status;
+			}
+			set
+			{
+				if ((this._Status != value))
+				{
+					this.SendPropertyChanging();
+					this._Status = value;
+					this.SendPropertyChanged("Status");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TicketNo
+		{
+			get
+			{
+				return this._TicketNo;
+			}
+			set
+			{
+				if ((this._TicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TicketNo = value;
+					this.SendPropertyChanged("TicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> RMCOrderId
+		{
+			get
+			{
+				return this._RMCOrderId;
+			}
+			set
+			{
+				if ((this._RMCOrderId != value))
+				{
+					if (this._RMCOrder.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._RMCOrderId = value;
+					this.SendPropertyChanged("RMCOrderId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCOrder_RMCJob", Storage="_RMCOrder", ThisKey="RMCOrderId", OtherKey="Id", IsForeignKey=true)]
+		public RMCOrder RMCOrder
+		{
+			get
+			{
+				return this._RMCOrder.Entity;
+			}
+			set
+			{
+				RMCOrder previousValue = this._RMCOrder.Entity;
+				if (((previousValue != value) 
+							|| (this._RMCOrder.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._RMCOrder.Entity = null;
+					}
+					this._RMCOrder.Entity = value;
+					if ((value != null))
+					{
+						this._RMCOrderId = value.Id;
+					}
+					else
+					{
+						this._RMCOrderId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("RMCOrder");
 				}
 			}
 		}

@@ -25,6 +25,18 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<RMCBatchBook> _RMCBatchBooks;
 		
+		private string _Code;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private string _Slump;
+		
+		private System.Nullable<decimal> _WaterAdjustment;
+		
 		public RMCSlump()
 		{
 			this._RMCJobItems = new EntitySet<RMCJobItem>(new Action<RMCJobItem>(this.attach_RMCJobItems), new Action<RMCJobItem>(this.detach_RMCJobItems));
@@ -114,6 +126,114 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._RMCBatchBooks.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Code", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Code
+		{
+			get
+			{
+				return this._Code;
+			}
+			set
+			{
+				if ((this._Code != value))
+				{
+					this.SendPropertyChanging();
+					this._Code = value;
+					this.SendPropertyChanged("Code");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Slump", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Slump
+		{
+			get
+			{
+				return this._Slump;
+			}
+			set
+			{
+				if ((this._Slump != value))
+				{
+					this.SendPropertyChanging();
+					this._Slump = value;
+					this.SendPropertyChanged("Slump");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaterAdjustment", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> WaterAdjustment
+		{
+			get
+			{
+				return this._WaterAdjustment;
+			}
+			set
+			{
+				if ((this._WaterAdjustment != value))
+				{
+					this.SendPropertyChanging();
+					this._WaterAdjustment = value;
+					this.SendPropertyChanged("WaterAdjustment");
+				}
 			}
 		}
 		

@@ -19,6 +19,14 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<RoundTemplate> _RoundTemplate;
 		
+		private string _Day;
+		
+		private string _Order;
+		
+		private System.Nullable<int> _ScheduleLegBinId;
+		
+		private string _Week;
+		
 		public RoundTemplateOrder()
 		{
 			this._RoundTemplate = default(EntityRef<RoundTemplate>);
@@ -94,6 +102,78 @@ namespace Zalronia.DataBase
 						this._RoundTemplateId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("RoundTemplate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Day", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Day
+		{
+			get
+			{
+				return this._Day;
+			}
+			set
+			{
+				if ((this._Day != value))
+				{
+					this.SendPropertyChanging();
+					this._Day = value;
+					this.SendPropertyChanged("Day");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Order
+		{
+			get
+			{
+				return this._Order;
+			}
+			set
+			{
+				if ((this._Order != value))
+				{
+					this.SendPropertyChanging();
+					this._Order = value;
+					this.SendPropertyChanged("Order");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleLegBinId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ScheduleLegBinId
+		{
+			get
+			{
+				return this._ScheduleLegBinId;
+			}
+			set
+			{
+				if ((this._ScheduleLegBinId != value))
+				{
+					this.SendPropertyChanging();
+					this._ScheduleLegBinId = value;
+					this.SendPropertyChanged("ScheduleLegBinId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Week", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Week
+		{
+			get
+			{
+				return this._Week;
+			}
+			set
+			{
+				if ((this._Week != value))
+				{
+					this.SendPropertyChanging();
+					this._Week = value;
+					this.SendPropertyChanged("Week");
 				}
 			}
 		}

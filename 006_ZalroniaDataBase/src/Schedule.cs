@@ -27,11 +27,27 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<RoundTemplate> _RoundTemplate;
 		
+		private string _Name;
+		
+		private System.Nullable<int> _TradeContractItemId;
+		
+		private EntitySet<Round> _Rounds;
+		
+		private EntitySet<ScheduleDay> _ScheduleDays;
+		
+		private EntitySet<ScheduleLeg> _ScheduleLegs;
+		
+		private EntitySet<ScheduleWeek> _ScheduleWeeks;
+		
 		public Schedule()
 		{
 			this._Driver = default(EntityRef<Driver>);
 			this._Vehicle = default(EntityRef<Vehicle>);
 			this._RoundTemplate = default(EntityRef<RoundTemplate>);
+			this._Rounds = new EntitySet<Round>(new Action<Round>(this.attach_Rounds), new Action<Round>(this.detach_Rounds));
+			this._ScheduleDays = new EntitySet<ScheduleDay>(new Action<ScheduleDay>(this.attach_ScheduleDays), new Action<ScheduleDay>(this.detach_ScheduleDays));
+			this._ScheduleLegs = new EntitySet<ScheduleLeg>(new Action<ScheduleLeg>(this.attach_ScheduleLegs), new Action<ScheduleLeg>(this.detach_ScheduleLegs));
+			this._ScheduleWeeks = new EntitySet<ScheduleWeek>(new Action<ScheduleWeek>(this.attach_ScheduleWeeks), new Action<ScheduleWeek>(this.detach_ScheduleWeeks));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -220,6 +236,94 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Name
+		{
+			get
+			{
+				return this._Name;
+			}
+			set
+			{
+				if ((this._Name != value))
+				{
+					this.SendPropertyChanging();
+					this._Name = value;
+					this.SendPropertyChanged("Name");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeContractItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TradeContractItemId
+		{
+			get
+			{
+				return this._TradeContractItemId;
+			}
+			set
+			{
+				if ((this._TradeContractItemId != value))
+				{
+					this.SendPropertyChanging();
+					this._TradeContractItemId = value;
+					this.SendPropertyChanged("TradeContractItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Schedule_Round", Storage="_Rounds", ThisKey="Id", OtherKey="ScheduleId")]
+		public EntitySet<Round> Rounds
+		{
+			get
+			{
+				return this._Rounds;
+			}
+			set
+			{
+				this._Rounds.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Schedule_ScheduleDay", Storage="_ScheduleDays", ThisKey="Id", OtherKey="ScheduleId")]
+		public EntitySet<ScheduleDay> ScheduleDays
+		{
+			get
+			{
+				return this._ScheduleDays;
+			}
+			set
+			{
+				this._ScheduleDays.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Schedule_ScheduleLeg", Storage="_ScheduleLegs", ThisKey="Id", OtherKey="ScheduleId")]
+		public EntitySet<ScheduleLeg> ScheduleLegs
+		{
+			get
+			{
+				return this._ScheduleLegs;
+			}
+			set
+			{
+				this._ScheduleLegs.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Schedule_ScheduleWeek", Storage="_ScheduleWeeks", ThisKey="Id", OtherKey="ScheduleId")]
+		public EntitySet<ScheduleWeek> ScheduleWeeks
+		{
+			get
+			{
+				return this._ScheduleWeeks;
+			}
+			set
+			{
+				this._ScheduleWeeks.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -238,6 +342,54 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_Rounds(Round entity)
+		{
+			this.SendPropertyChanging();
+			entity.Schedule = this;
+		}
+		
+		private void detach_Rounds(Round entity)
+		{
+			this.SendPropertyChanging();
+			entity.Schedule = null;
+		}
+		
+		private void attach_ScheduleDays(ScheduleDay entity)
+		{
+			this.SendPropertyChanging();
+			entity.Schedule = this;
+		}
+		
+		private void detach_ScheduleDays(ScheduleDay entity)
+		{
+			this.SendPropertyChanging();
+			entity.Schedule = null;
+		}
+		
+		private void attach_ScheduleLegs(ScheduleLeg entity)
+		{
+			this.SendPropertyChanging();
+			entity.Schedule = this;
+		}
+		
+		private void detach_ScheduleLegs(ScheduleLeg entity)
+		{
+			this.SendPropertyChanging();
+			entity.Schedule = null;
+		}
+		
+		private void attach_ScheduleWeeks(ScheduleWeek entity)
+		{
+			this.SendPropertyChanging();
+			entity.Schedule = this;
+		}
+		
+		private void detach_ScheduleWeeks(ScheduleWeek entity)
+		{
+			this.SendPropertyChanging();
+			entity.Schedule = null;
 		}
 	}
 }

@@ -15,8 +15,18 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<int> _LegId;
+		
+		private System.Nullable<int> _ScheduleId;
+		
+		private EntityRef<Schedule> _Schedule;
+		
+		private EntitySet<ScheduleLegBin> _ScheduleLegBins;
+		
 		public ScheduleLeg()
 		{
+			this._Schedule = default(EntityRef<Schedule>);
+			this._ScheduleLegBins = new EntitySet<ScheduleLegBin>(new Action<ScheduleLegBin>(this.attach_ScheduleLegBins), new Action<ScheduleLegBin>(this.detach_ScheduleLegBins));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -34,6 +44,93 @@ namespace Zalronia.DataBase
 					this._Id = value;
 					this.SendPropertyChanged("Id");
 				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LegId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LegId
+		{
+			get
+			{
+				return this._LegId;
+			}
+			set
+			{
+				if ((this._LegId != value))
+				{
+					this.SendPropertyChanging();
+					this._LegId = value;
+					this.SendPropertyChanged("LegId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ScheduleId
+		{
+			get
+			{
+				return this._ScheduleId;
+			}
+			set
+			{
+				if ((this._ScheduleId != value))
+				{
+					if (this._Schedule.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ScheduleId = value;
+					this.SendPropertyChanged("ScheduleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Schedule_ScheduleLeg", Storage="_Schedule", ThisKey="ScheduleId", OtherKey="Id", IsForeignKey=true)]
+		public Schedule Schedule
+		{
+			get
+			{
+				return this._Schedule.Entity;
+			}
+			set
+			{
+				Schedule previousValue = this._Schedule.Entity;
+				if (((previousValue != value) 
+							|| (this._Schedule.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Schedule.Entity = null;
+						previousValue.ScheduleLegs.Remove(this);
+					}
+					this._Schedule.Entity = value;
+					if ((value != null))
+					{
+						value.ScheduleLegs.Add(this);
+						this._ScheduleId = value.Id;
+					}
+					else
+					{
+						this._ScheduleId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Schedule");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ScheduleLeg_ScheduleLegBin", Storage="_ScheduleLegBins", ThisKey="Id", OtherKey="ScheduleLegId")]
+		public EntitySet<ScheduleLegBin> ScheduleLegBins
+		{
+			get
+			{
+				return this._ScheduleLegBins;
+			}
+			set
+			{
+				this._ScheduleLegBins.Assign(value);
 			}
 		}
 		
@@ -55,6 +152,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_ScheduleLegBins(ScheduleLegBin entity)
+		{
+			this.SendPropertyChanging();
+			entity.ScheduleLeg = this;
+		}
+		
+		private void detach_ScheduleLegBins(ScheduleLegBin entity)
+		{
+			this.SendPropertyChanging();
+			entity.ScheduleLeg = null;
 		}
 	}
 }

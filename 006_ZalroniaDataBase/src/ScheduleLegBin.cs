@@ -15,8 +15,18 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<int> _BinId;
+		
+		private System.Nullable<int> _ScheduleLegId;
+		
+		private EntityRef<ScheduleLeg> _ScheduleLeg;
+		
+		private EntityRef<Bin> _Bin;
+		
 		public ScheduleLegBin()
 		{
+			this._ScheduleLeg = default(EntityRef<ScheduleLeg>);
+			this._Bin = default(EntityRef<Bin>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -33,6 +43,116 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BinId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> BinId
+		{
+			get
+			{
+				return this._BinId;
+			}
+			set
+			{
+				if ((this._BinId != value))
+				{
+					if (this._Bin.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._BinId = value;
+					this.SendPropertyChanged("BinId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleLegId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ScheduleLegId
+		{
+			get
+			{
+				return this._ScheduleLegId;
+			}
+			set
+			{
+				if ((this._ScheduleLegId != value))
+				{
+					if (this._ScheduleLeg.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ScheduleLegId = value;
+					this.SendPropertyChanged("ScheduleLegId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ScheduleLeg_ScheduleLegBin", Storage="_ScheduleLeg", ThisKey="ScheduleLegId", OtherKey="Id", IsForeignKey=true)]
+		public ScheduleLeg ScheduleLeg
+		{
+			get
+			{
+				return this._ScheduleLeg.Entity;
+			}
+			set
+			{
+				ScheduleLeg previousValue = this._ScheduleLeg.Entity;
+				if (((previousValue != value) 
+							|| (this._ScheduleLeg.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._ScheduleLeg.Entity = null;
+						previousValue.ScheduleLegBins.Remove(this);
+					}
+					this._ScheduleLeg.Entity = value;
+					if ((value != null))
+					{
+						value.ScheduleLegBins.Add(this);
+						this._ScheduleLegId = value.Id;
+					}
+					else
+					{
+						this._ScheduleLegId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("ScheduleLeg");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Bin_ScheduleLegBin", Storage="_Bin", ThisKey="BinId", OtherKey="Id", IsForeignKey=true)]
+		public Bin Bin
+		{
+			get
+			{
+				return this._Bin.Entity;
+			}
+			set
+			{
+				Bin previousValue = this._Bin.Entity;
+				if (((previousValue != value) 
+							|| (this._Bin.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Bin.Entity = null;
+					}
+					this._Bin.Entity = value;
+					if ((value != null))
+					{
+						this._BinId = value.Id;
+					}
+					else
+					{
+						this._BinId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Bin");
 				}
 			}
 		}

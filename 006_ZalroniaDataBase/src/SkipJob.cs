@@ -39,6 +39,68 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private string _CustOrderNo;
+		
+		private System.Nullable<System.DateTime> _Date;
+		
+		private string _DriverHandheldActual;
+		
+		private System.Nullable<int> _HazConsignmentNoteId;
+		
+		private bool _IsProductExchange;
+		
+		private string _Notes;
+		
+		private System.Nullable<long> _OrderId;
+		
+		private string _OrderedBy;
+		
+		private string _OriginalTicketNo;
+		
+		private System.Nullable<decimal> _PaymentNett;
+		
+		private System.Nullable<decimal> _PaymentTotal;
+		
+		private System.Nullable<int> _PaymentType;
+		
+		private System.Nullable<decimal> _PaymentVatt;
+		
+		private string _ShortNotes;
+		
+		private string _SiteContact;
+		
+		private string _SiteTel;
+		
+		private System.Nullable<int> _Status;
+		
+		private string _SurchargeBuyOrSell;
+		
+		private string _TicketNo;
+		
+		private System.Nullable<System.DateTime> _Time;
+		
+		private string _Type;
+		
+		private string _VehicleScheduleOrder;
+		
+		private EntitySet<Payment> _Payments;
+		
+		private EntitySet<SkipJobCharge> _SkipJobCharges;
+		
+		private EntityRef<SkipOrder> _SkipOrder;
+		
+		private System.Nullable<int> _ProductId;
+		
+		private EntityRef<Product> _Product;
+		
+		private System.Nullable<int> _WasteTypeId;
+		
+		private EntityRef<Product> _Product1;
+		
 		public SkipJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -47,6 +109,11 @@ namespace Zalronia.DataBase
 			this._WasteAnalysisExceptionType = default(EntityRef<ExceptionType>);
 			this._HazJobItems = new EntitySet<HazJobItem>(new Action<HazJobItem>(this.attach_HazJobItems), new Action<HazJobItem>(this.detach_HazJobItems));
 			this._Supplier = default(EntityRef<Supplier>);
+			this._Payments = new EntitySet<Payment>(new Action<Payment>(this.attach_Payments), new Action<Payment>(this.detach_Payments));
+			this._SkipJobCharges = new EntitySet<SkipJobCharge>(new Action<SkipJobCharge>(this.attach_SkipJobCharges), new Action<SkipJobCharge>(this.detach_SkipJobCharges));
+			this._SkipOrder = default(EntityRef<SkipOrder>);
+			this._Product = default(EntityRef<Product>);
+			this._Product1 = default(EntityRef<Product>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -378,6 +445,610 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustOrderNo
+		{
+			get
+			{
+				return this._CustOrderNo;
+			}
+			set
+			{
+				if ((this._CustOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._CustOrderNo = value;
+					this.SendPropertyChanged("CustOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Date
+		{
+			get
+			{
+				return this._Date;
+			}
+			set
+			{
+				if ((this._Date != value))
+				{
+					this.SendPropertyChanging();
+					this._Date = value;
+					this.SendPropertyChanged("Date");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverHandheldActual", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverHandheldActual
+		{
+			get
+			{
+				return this._DriverHandheldActual;
+			}
+			set
+			{
+				if ((this._DriverHandheldActual != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverHandheldActual = value;
+					this.SendPropertyChanged("DriverHandheldActual");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazConsignmentNoteId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HazConsignmentNoteId
+		{
+			get
+			{
+				return this._HazConsignmentNoteId;
+			}
+			set
+			{
+				if ((this._HazConsignmentNoteId != value))
+				{
+					this.SendPropertyChanging();
+					this._HazConsignmentNoteId = value;
+					this.SendPropertyChanged("HazConsignmentNoteId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsProductExchange", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsProductExchange
+		{
+			get
+			{
+				return this._IsProductExchange;
+			}
+			set
+			{
+				if ((this._IsProductExchange != value))
+				{
+					this.SendPropertyChanging();
+					this._IsProductExchange = value;
+					this.SendPropertyChanged("IsProductExchange");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> OrderId
+		{
+			get
+			{
+				return this._OrderId;
+			}
+			set
+			{
+				if ((this._OrderId != value))
+				{
+					if (this._SkipOrder.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._OrderId = value;
+					this.SendPropertyChanged("OrderId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderedBy
+		{
+			get
+			{
+				return this._OrderedBy;
+			}
+			set
+			{
+				if ((this._OrderedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedBy = value;
+					this.SendPropertyChanged("OrderedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OriginalTicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OriginalTicketNo
+		{
+			get
+			{
+				return this._OriginalTicketNo;
+			}
+			set
+			{
+				if ((this._OriginalTicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._OriginalTicketNo = value;
+					this.SendPropertyChanged("OriginalTicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentNett", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentNett
+		{
+			get
+			{
+				return this._PaymentNett;
+			}
+			set
+			{
+				if ((this._PaymentNett != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentNett = value;
+					this.SendPropertyChanged("PaymentNett");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentTotal", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentTotal
+		{
+			get
+			{
+				return this._PaymentTotal;
+			}
+			set
+			{
+				if ((this._PaymentTotal != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentTotal = value;
+					this.SendPropertyChanged("PaymentTotal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PaymentType
+		{
+			get
+			{
+				return this._PaymentType;
+			}
+			set
+			{
+				if ((this._PaymentType != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentType = value;
+					this.SendPropertyChanged("PaymentType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentVatt", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentVatt
+		{
+			get
+			{
+				return this._PaymentVatt;
+			}
+			set
+			{
+				if ((this._PaymentVatt != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentVatt = value;
+					this.SendPropertyChanged("PaymentVatt");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ShortNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ShortNotes
+		{
+			get
+			{
+				return this._ShortNotes;
+			}
+			set
+			{
+				if ((this._ShortNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._ShortNotes = value;
+					this.SendPropertyChanged("ShortNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SiteContact", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SiteContact
+		{
+			get
+			{
+				return this._SiteContact;
+			}
+			set
+			{
+				if ((this._SiteContact != value))
+				{
+					this.SendPropertyChanging();
+					this._SiteContact = value;
+					this.SendPropertyChanged("SiteContact");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SiteTel", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SiteTel
+		{
+			get
+			{
+				return this._SiteTel;
+			}
+			set
+			{
+				if ((this._SiteTel != value))
+				{
+					this.SendPropertyChanging();
+					this._SiteTel = value;
+					this.SendPropertyChanged("SiteTel");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Status
+		{
+			get
+			{
+				return this._Status;
+			}
+			set
+			{
+				if ((this._Status != value))
+				{
+					this.SendPropertyChanging();
+					this._Status = value;
+					this.SendPropertyChanged("Status");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeBuyOrSell", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SurchargeBuyOrSell
+		{
+			get
+			{
+				return this._SurchargeBuyOrSell;
+			}
+			set
+			{
+				if ((this._SurchargeBuyOrSell != value))
+				{
+					this.SendPropertyChanging();
+					this._SurchargeBuyOrSell = value;
+					this.SendPropertyChanged("SurchargeBuyOrSell");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TicketNo
+		{
+			get
+			{
+				return this._TicketNo;
+			}
+			set
+			{
+				if ((this._TicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TicketNo = value;
+					this.SendPropertyChanged("TicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Time
+		{
+			get
+			{
+				return this._Time;
+			}
+			set
+			{
+				if ((this._Time != value))
+				{
+					this.SendPropertyChanging();
+					this._Time = value;
+					this.SendPropertyChanged("Time");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Type
+		{
+			get
+			{
+				return this._Type;
+			}
+			set
+			{
+				if ((this._Type != value))
+				{
+					this.SendPropertyChanging();
+					this._Type = value;
+					this.SendPropertyChanged("Type");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string VehicleScheduleOrder
+		{
+			get
+			{
+				return this._VehicleScheduleOrder;
+			}
+			set
+			{
+				if ((this._VehicleScheduleOrder != value))
+				{
+					this.SendPropertyChanging();
+					this._VehicleScheduleOrder = value;
+					this.SendPropertyChanged("VehicleScheduleOrder");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJob_Payment", Storage="_Payments", ThisKey="Id", OtherKey="SkipJobId")]
+		public EntitySet<Payment> Payments
+		{
+			get
+			{
+				return this._Payments;
+			}
+			set
+			{
+				this._Payments.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJob_SkipJobCharge", Storage="_SkipJobCharges", ThisKey="Id", OtherKey="SkipJobId")]
+		public EntitySet<SkipJobCharge> SkipJobCharges
+		{
+			get
+			{
+				return this._SkipJobCharges;
+			}
+			set
+			{
+				this._SkipJobCharges.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_SkipJob", Storage="_SkipOrder", ThisKey="OrderId", OtherKey="Id", IsForeignKey=true)]
+		public SkipOrder SkipOrder
+		{
+			get
+			{
+				return this._SkipOrder.Entity;
+			}
+			set
+			{
+				SkipOrder previousValue = this._SkipOrder.Entity;
+				if (((previousValue != value) 
+							|| (this._SkipOrder.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SkipOrder.Entity = null;
+						previousValue.SkipJobs.Remove(this);
+					}
+					this._SkipOrder.Entity = value;
+					if ((value != null))
+					{
+						value.SkipJobs.Add(this);
+						this._OrderId = value.Id;
+					}
+					else
+					{
+						this._OrderId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("SkipOrder");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					if (this._Product.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_SkipJob", Storage="_Product", ThisKey="ProductId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product
+		{
+			get
+			{
+				return this._Product.Entity;
+			}
+			set
+			{
+				Product previousValue = this._Product.Entity;
+				if (((previousValue != value) 
+							|| (this._Product.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Product.Entity = null;
+					}
+					this._Product.Entity = value;
+					if ((value != null))
+					{
+						this._ProductId = value.Id;
+					}
+					else
+					{
+						this._ProductId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Product");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> WasteTypeId
+		{
+			get
+			{
+				return this._WasteTypeId;
+			}
+			set
+			{
+				if ((this._WasteTypeId != value))
+				{
+					if (this._Product1.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._WasteTypeId = value;
+					this.SendPropertyChanged("WasteTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_SkipJob1", Storage="_Product1", ThisKey="WasteTypeId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product1
+		{
+			get
+			{
+				return this._Product1.Entity;
+			}
+			set
+			{
+				Product previousValue = this._Product1.Entity;
+				if (((previousValue != value) 
+							|| (this._Product1.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Product1.Entity = null;
+					}
+					this._Product1.Entity = value;
+					if ((value != null))
+					{
+						this._WasteTypeId = value.Id;
+					}
+					else
+					{
+						this._WasteTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Product1");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -405,6 +1076,30 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_HazJobItems(HazJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipJob = null;
+		}
+		
+		private void attach_Payments(Payment entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipJob = this;
+		}
+		
+		private void detach_Payments(Payment entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipJob = null;
+		}
+		
+		private void attach_SkipJobCharges(SkipJobCharge entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipJob = this;
+		}
+		
+		private void detach_SkipJobCharges(SkipJobCharge entity)
 		{
 			this.SendPropertyChanging();
 			entity.SkipJob = null;

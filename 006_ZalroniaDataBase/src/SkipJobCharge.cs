@@ -21,10 +21,20 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<Permit> _Permits;
 		
+		private System.Nullable<long> _SkipJobId;
+		
+		private EntityRef<SkipJob> _SkipJob;
+		
+		private System.Nullable<long> _SkipOrderChargeId;
+		
+		private EntityRef<SkipOrderCharge> _SkipOrderCharge;
+		
 		public SkipJobCharge()
 		{
 			this._Permit = default(EntityRef<Permit>);
 			this._Permits = new EntitySet<Permit>(new Action<Permit>(this.attach_Permits), new Action<Permit>(this.detach_Permits));
+			this._SkipJob = default(EntityRef<SkipJob>);
+			this._SkipOrderCharge = default(EntityRef<SkipOrderCharge>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -111,6 +121,116 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._Permits.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipJobId
+		{
+			get
+			{
+				return this._SkipJobId;
+			}
+			set
+			{
+				if ((this._SkipJobId != value))
+				{
+					if (this._SkipJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SkipJobId = value;
+					this.SendPropertyChanged("SkipJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJob_SkipJobCharge", Storage="_SkipJob", ThisKey="SkipJobId", OtherKey="Id", IsForeignKey=true)]
+		public SkipJob SkipJob
+		{
+			get
+			{
+				return this._SkipJob.Entity;
+			}
+			set
+			{
+				SkipJob previousValue = this._SkipJob.Entity;
+				if (((previousValue != value) 
+							|| (this._SkipJob.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SkipJob.Entity = null;
+						previousValue.SkipJobCharges.Remove(this);
+					}
+					this._SkipJob.Entity = value;
+					if ((value != null))
+					{
+						value.SkipJobCharges.Add(this);
+						this._SkipJobId = value.Id;
+					}
+					else
+					{
+						this._SkipJobId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("SkipJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderChargeId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipOrderChargeId
+		{
+			get
+			{
+				return this._SkipOrderChargeId;
+			}
+			set
+			{
+				if ((this._SkipOrderChargeId != value))
+				{
+					if (this._SkipOrderCharge.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SkipOrderChargeId = value;
+					this.SendPropertyChanged("SkipOrderChargeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrderCharge_SkipJobCharge", Storage="_SkipOrderCharge", ThisKey="SkipOrderChargeId", OtherKey="Id", IsForeignKey=true)]
+		public SkipOrderCharge SkipOrderCharge
+		{
+			get
+			{
+				return this._SkipOrderCharge.Entity;
+			}
+			set
+			{
+				SkipOrderCharge previousValue = this._SkipOrderCharge.Entity;
+				if (((previousValue != value) 
+							|| (this._SkipOrderCharge.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SkipOrderCharge.Entity = null;
+					}
+					this._SkipOrderCharge.Entity = value;
+					if ((value != null))
+					{
+						this._SkipOrderChargeId = value.Id;
+					}
+					else
+					{
+						this._SkipOrderChargeId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("SkipOrderCharge");
+				}
 			}
 		}
 		

@@ -67,6 +67,68 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Zone> _Zone;
 		
+		private System.Nullable<decimal> _CollectionPrice;
+		
+		private System.Nullable<int> _ContainerId;
+		
+		private bool _Deleted;
+		
+		private string _DeliveryAddressCounty;
+		
+		private string _DeliveryAddressLine1;
+		
+		private string _DeliveryAddressLine2;
+		
+		private string _DeliveryAddressLine3;
+		
+		private string _DeliveryAddressLine4;
+		
+		private string _DeliveryAddressName;
+		
+		private string _DeliveryAddressPostcode;
+		
+		private System.Nullable<decimal> _DeliveryPrice;
+		
+		private System.Nullable<decimal> _ExchangePrice;
+		
+		private string _ExternalRef3;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private System.Nullable<decimal> _Latitude;
+		
+		private System.Nullable<decimal> _Longitude;
+		
+		private string _OrderNo;
+		
+		private bool _PortalCreated;
+		
+		private System.Nullable<decimal> _RepositionPrice;
+		
+		private System.Nullable<int> _Status;
+		
+		private System.Nullable<decimal> _TonnageCharge;
+		
+		private System.Nullable<decimal> _TonnageOverTNS;
+		
+		private System.Nullable<decimal> _WaitandLoadPrice;
+		
+		private EntitySet<SkipJob> _SkipJobs;
+		
+		private System.Nullable<int> _AccountId;
+		
+		private EntityRef<Account> _Account;
+		
+		private System.Nullable<int> _AddressId;
+		
+		private EntityRef<Address> _Address;
+		
+		private System.Nullable<int> _ProductId;
+		
+		private EntityRef<Product> _Product;
+		
 		public SkipOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -84,6 +146,10 @@ namespace Zalronia.DataBase
 			this._Quote = default(EntityRef<Quote>);
 			this._Supplier = default(EntityRef<Supplier>);
 			this._Zone = default(EntityRef<Zone>);
+			this._SkipJobs = new EntitySet<SkipJob>(new Action<SkipJob>(this.attach_SkipJobs), new Action<SkipJob>(this.detach_SkipJobs));
+			this._Account = default(EntityRef<Account>);
+			this._Address = default(EntityRef<Address>);
+			this._Product = default(EntityRef<Product>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -788,6 +854,613 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CollectionPrice
+		{
+			get
+			{
+				return this._CollectionPrice;
+			}
+			set
+			{
+				if ((this._CollectionPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CollectionPrice = value;
+					this.SendPropertyChanged("CollectionPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContainerId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ContainerId
+		{
+			get
+			{
+				return this._ContainerId;
+			}
+			set
+			{
+				if ((this._ContainerId != value))
+				{
+					this.SendPropertyChanging();
+					this._ContainerId = value;
+					this.SendPropertyChanged("ContainerId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressCounty", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressCounty
+		{
+			get
+			{
+				return this._DeliveryAddressCounty;
+			}
+			set
+			{
+				if ((this._DeliveryAddressCounty != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressCounty = value;
+					this.SendPropertyChanged("DeliveryAddressCounty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine1
+		{
+			get
+			{
+				return this._DeliveryAddressLine1;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine1 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine1 = value;
+					this.SendPropertyChanged("DeliveryAddressLine1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine2
+		{
+			get
+			{
+				return this._DeliveryAddressLine2;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine2 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine2 = value;
+					this.SendPropertyChanged("DeliveryAddressLine2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine3
+		{
+			get
+			{
+				return this._DeliveryAddressLine3;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine3 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine3 = value;
+					this.SendPropertyChanged("DeliveryAddressLine3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine4", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine4
+		{
+			get
+			{
+				return this._DeliveryAddressLine4;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine4 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine4 = value;
+					this.SendPropertyChanged("DeliveryAddressLine4");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressName
+		{
+			get
+			{
+				return this._DeliveryAddressName;
+			}
+			set
+			{
+				if ((this._DeliveryAddressName != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressName = value;
+					this.SendPropertyChanged("DeliveryAddressName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressPostcode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressPostcode
+		{
+			get
+			{
+				return this._DeliveryAddressPostcode;
+			}
+			set
+			{
+				if ((this._DeliveryAddressPostcode != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressPostcode = value;
+					this.SendPropertyChanged("DeliveryAddressPostcode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> DeliveryPrice
+		{
+			get
+			{
+				return this._DeliveryPrice;
+			}
+			set
+			{
+				if ((this._DeliveryPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryPrice = value;
+					this.SendPropertyChanged("DeliveryPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExchangePrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ExchangePrice
+		{
+			get
+			{
+				return this._ExchangePrice;
+			}
+			set
+			{
+				if ((this._ExchangePrice != value))
+				{
+					this.SendPropertyChanging();
+					this._ExchangePrice = value;
+					this.SendPropertyChanged("ExchangePrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef3
+		{
+			get
+			{
+				return this._ExternalRef3;
+			}
+			set
+			{
+				if ((this._ExternalRef3 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef3 = value;
+					this.SendPropertyChanged("ExternalRef3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Latitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Latitude
+		{
+			get
+			{
+				return this._Latitude;
+			}
+			set
+			{
+				if ((this._Latitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Latitude = value;
+					this.SendPropertyChanged("Latitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Longitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Longitude
+		{
+			get
+			{
+				return this._Longitude;
+			}
+			set
+			{
+				if ((this._Longitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Longitude = value;
+					this.SendPropertyChanged("Longitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderNo
+		{
+			get
+			{
+				return this._OrderNo;
+			}
+			set
+			{
+				if ((this._OrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderNo = value;
+					this.SendPropertyChanged("OrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalCreated", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PortalCreated
+		{
+			get
+			{
+				return this._PortalCreated;
+			}
+			set
+			{
+				if ((this._PortalCreated != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalCreated = value;
+					this.SendPropertyChanged("PortalCreated");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RepositionPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> RepositionPrice
+		{
+			get
+			{
+				return this._RepositionPrice;
+			}
+			set
+			{
+				if ((this._RepositionPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._RepositionPrice = value;
+					this.SendPropertyChanged("RepositionPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Status
+		{
+			get
+			{
+				return this._Status;
+			}
+			set
+			{
+				if ((this._Status != value))
+				{
+					this.SendPropertyChanging();
+					this._Status = value;
+					this.SendPropertyChanged("Status");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageCharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TonnageCharge
+		{
+			get
+			{
+				return this._TonnageCharge;
+			}
+			set
+			{
+				if ((this._TonnageCharge != value))
+				{
+					this.SendPropertyChanging();
+					this._TonnageCharge = value;
+					this.SendPropertyChanged("TonnageCharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageOverTNS", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TonnageOverTNS
+		{
+			get
+			{
+				return this._TonnageOverTNS;
+			}
+			set
+			{
+				if ((this._TonnageOverTNS != value))
+				{
+					this.SendPropertyChanging();
+					this._TonnageOverTNS = value;
+					this.SendPropertyChanged("TonnageOverTNS");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitandLoadPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> WaitandLoadPrice
+		{
+			get
+			{
+				return this._WaitandLoadPrice;
+			}
+			set
+			{
+				if ((this._WaitandLoadPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitandLoadPrice = value;
+					this.SendPropertyChanged("WaitandLoadPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_SkipJob", Storage="_SkipJobs", ThisKey="Id", OtherKey="OrderId")]
+		public EntitySet<SkipJob> SkipJobs
+		{
+			get
+			{
+				return this._SkipJobs;
+			}
+			set
+			{
+				this._SkipJobs.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AccountId
+		{
+			get
+			{
+				return this._AccountId;
+			}
+			set
+			{
+				if ((this._AccountId != value))
+				{
+					if (this._Account.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AccountId = value;
+					this.SendPropertyChanged("AccountId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_SkipOrder", Storage="_Account", ThisKey="AccountId", OtherKey="Id", IsForeignKey=true)]
+		public Account Account
+		{
+			get
+			{
+				return this._Account.Entity;
+			}
+			set
+			{
+				Account previousValue = this._Account.Entity;
+				if (((previousValue != value) 
+							|| (this._Account.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Account.Entity = null;
+					}
+					this._Account.Entity = value;
+					if ((value != null))
+					{
+						this._AccountId = value.Id;
+					}
+					else
+					{
+						this._AccountId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Account");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_SkipOrder", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				Address previousValue = this._Address.Entity;
+				if (((previousValue != value) 
+							|| (this._Address.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Address.Entity = null;
+					}
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Address");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					if (this._Product.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_SkipOrder", Storage="_Product", ThisKey="ProductId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product
+		{
+			get
+			{
+				return this._Product.Entity;
+			}
+			set
+			{
+				Product previousValue = this._Product.Entity;
+				if (((previousValue != value) 
+							|| (this._Product.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Product.Entity = null;
+					}
+					this._Product.Entity = value;
+					if ((value != null))
+					{
+						this._ProductId = value.Id;
+					}
+					else
+					{
+						this._ProductId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Product");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -839,6 +1512,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_Permits(Permit entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipOrder = null;
+		}
+		
+		private void attach_SkipJobs(SkipJob entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipOrder = this;
+		}
+		
+		private void detach_SkipJobs(SkipJob entity)
 		{
 			this.SendPropertyChanging();
 			entity.SkipOrder = null;

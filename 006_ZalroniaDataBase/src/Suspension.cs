@@ -19,6 +19,16 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TradeContract> _TradeContract;
 		
+		private System.Nullable<int> _AddressId;
+		
+		private System.Nullable<int> _ContractItemId;
+		
+		private System.Nullable<System.DateTime> _EndDate;
+		
+		private bool _IsInPeriod;
+		
+		private System.Nullable<System.DateTime> _StartDate;
+		
 		public Suspension()
 		{
 			this._TradeContract = default(EntityRef<TradeContract>);
@@ -94,6 +104,96 @@ namespace Zalronia.DataBase
 						this._TradeContractId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("TradeContract");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContractItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ContractItemId
+		{
+			get
+			{
+				return this._ContractItemId;
+			}
+			set
+			{
+				if ((this._ContractItemId != value))
+				{
+					this.SendPropertyChanging();
+					this._ContractItemId = value;
+					this.SendPropertyChanged("ContractItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EndDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> EndDate
+		{
+			get
+			{
+				return this._EndDate;
+			}
+			set
+			{
+				if ((this._EndDate != value))
+				{
+					this.SendPropertyChanging();
+					this._EndDate = value;
+					this.SendPropertyChanged("EndDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsInPeriod", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsInPeriod
+		{
+			get
+			{
+				return this._IsInPeriod;
+			}
+			set
+			{
+				if ((this._IsInPeriod != value))
+				{
+					this.SendPropertyChanging();
+					this._IsInPeriod = value;
+					this.SendPropertyChanged("IsInPeriod");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StartDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> StartDate
+		{
+			get
+			{
+				return this._StartDate;
+			}
+			set
+			{
+				if ((this._StartDate != value))
+				{
+					this.SendPropertyChanging();
+					this._StartDate = value;
+					this.SendPropertyChanged("StartDate");
 				}
 			}
 		}

@@ -15,6 +15,8 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private string _Bins;
+		
 		public SuspensionByDate()
 		{
 		}
@@ -33,6 +35,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Bins", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Bins
+		{
+			get
+			{
+				return this._Bins;
+			}
+			set
+			{
+				if ((this._Bins != value))
+				{
+					this.SendPropertyChanging();
+					this._Bins = value;
+					this.SendPropertyChanged("Bins");
 				}
 			}
 		}

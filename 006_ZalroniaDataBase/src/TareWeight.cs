@@ -19,6 +19,20 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Vehicle> _Vehicle;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private string _InputType;
+		
+		private System.Nullable<int> _ProductId;
+		
+		private string _TallyNo;
+		
+		private System.Nullable<decimal> _Value;
+		
 		public TareWeight()
 		{
 			this._Vehicle = default(EntityRef<Vehicle>);
@@ -94,6 +108,132 @@ namespace Zalronia.DataBase
 						this._VehicleId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Vehicle");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InputType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string InputType
+		{
+			get
+			{
+				return this._InputType;
+			}
+			set
+			{
+				if ((this._InputType != value))
+				{
+					this.SendPropertyChanging();
+					this._InputType = value;
+					this.SendPropertyChanged("InputType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TallyNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TallyNo
+		{
+			get
+			{
+				return this._TallyNo;
+			}
+			set
+			{
+				if ((this._TallyNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TallyNo = value;
+					this.SendPropertyChanged("TallyNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Value", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Value
+		{
+			get
+			{
+				return this._Value;
+			}
+			set
+			{
+				if ((this._Value != value))
+				{
+					this.SendPropertyChanging();
+					this._Value = value;
+					this.SendPropertyChanged("Value");
 				}
 			}
 		}

@@ -47,6 +47,70 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Zone> _Zone;
 		
+		private System.Nullable<decimal> _CHPBWAbove;
+		
+		private System.Nullable<decimal> _CHPBWRate;
+		
+		private bool _CreateInvoiceData;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private string _CustomerOrderNo;
+		
+		private bool _Deleted;
+		
+		private bool _ExcludeFromDOC;
+		
+		private string _ExternalReference;
+		
+		private string _Frequency;
+		
+		private string _ModifiedBy;
+		
+		private System.Nullable<System.DateTime> _ModifiedDate;
+		
+		private string _Notes;
+		
+		private System.Nullable<decimal> _PBWAbove;
+		
+		private string _PBWBuyOrSell;
+		
+		private System.Nullable<decimal> _PBWRate;
+		
+		private System.Nullable<decimal> _PayByWeight;
+		
+		private string _PricePerUnit;
+		
+		private System.Nullable<decimal> _ProdPrice;
+		
+		private System.Nullable<int> _ProductId;
+		
+		private string _ProductPriceCH;
+		
+		private System.Nullable<decimal> _Qty;
+		
+		private string _QtyOfBins;
+		
+		private System.Nullable<int> _SalesRepId;
+		
+		private System.Nullable<System.DateTime> _ScheduleStartDate;
+		
+		private string _ScheduleWeeks;
+		
+		private string _ScheduledFor;
+		
+		private System.Nullable<System.DateTime> _SelfChargeUptoDate;
+		
+		private System.Nullable<decimal> _SelfContainedCharge;
+		
+		private System.Nullable<int> _VatCodeId;
+		
+		private System.Nullable<int> _WasteTypeId;
+		
+		private EntityRef<Product> _Product;
+		
 		public TradeContractItem()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -57,6 +121,7 @@ namespace Zalronia.DataBase
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
 			this._RoundTemplate = default(EntityRef<RoundTemplate>);
 			this._Zone = default(EntityRef<Zone>);
+			this._Product = default(EntityRef<Product>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -521,6 +586,600 @@ namespace Zalronia.DataBase
 						this._ZoneId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Zone");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHPBWAbove", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHPBWAbove
+		{
+			get
+			{
+				return this._CHPBWAbove;
+			}
+			set
+			{
+				if ((this._CHPBWAbove != value))
+				{
+					this.SendPropertyChanging();
+					this._CHPBWAbove = value;
+					this.SendPropertyChanged("CHPBWAbove");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHPBWRate", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHPBWRate
+		{
+			get
+			{
+				return this._CHPBWRate;
+			}
+			set
+			{
+				if ((this._CHPBWRate != value))
+				{
+					this.SendPropertyChanging();
+					this._CHPBWRate = value;
+					this.SendPropertyChanged("CHPBWRate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreateInvoiceData", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CreateInvoiceData
+		{
+			get
+			{
+				return this._CreateInvoiceData;
+			}
+			set
+			{
+				if ((this._CreateInvoiceData != value))
+				{
+					this.SendPropertyChanging();
+					this._CreateInvoiceData = value;
+					this.SendPropertyChanged("CreateInvoiceData");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustomerOrderNo
+		{
+			get
+			{
+				return this._CustomerOrderNo;
+			}
+			set
+			{
+				if ((this._CustomerOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomerOrderNo = value;
+					this.SendPropertyChanged("CustomerOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExcludeFromDOC", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ExcludeFromDOC
+		{
+			get
+			{
+				return this._ExcludeFromDOC;
+			}
+			set
+			{
+				if ((this._ExcludeFromDOC != value))
+				{
+					this.SendPropertyChanging();
+					this._ExcludeFromDOC = value;
+					this.SendPropertyChanged("ExcludeFromDOC");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalReference", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalReference
+		{
+			get
+			{
+				return this._ExternalReference;
+			}
+			set
+			{
+				if ((this._ExternalReference != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalReference = value;
+					this.SendPropertyChanged("ExternalReference");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Frequency", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Frequency
+		{
+			get
+			{
+				return this._Frequency;
+			}
+			set
+			{
+				if ((this._Frequency != value))
+				{
+					this.SendPropertyChanging();
+					this._Frequency = value;
+					this.SendPropertyChanged("Frequency");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ModifiedBy
+		{
+			get
+			{
+				return this._ModifiedBy;
+			}
+			set
+			{
+				if ((this._ModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._ModifiedBy = value;
+					this.SendPropertyChanged("ModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ModifiedDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ModifiedDate
+		{
+			get
+			{
+				return this._ModifiedDate;
+			}
+			set
+			{
+				if ((this._ModifiedDate != value))
+				{
+					this.SendPropertyChanging();
+					this._ModifiedDate = value;
+					this.SendPropertyChanged("ModifiedDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWAbove", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PBWAbove
+		{
+			get
+			{
+				return this._PBWAbove;
+			}
+			set
+			{
+				if ((this._PBWAbove != value))
+				{
+					this.SendPropertyChanging();
+					this._PBWAbove = value;
+					this.SendPropertyChanged("PBWAbove");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWBuyOrSell", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PBWBuyOrSell
+		{
+			get
+			{
+				return this._PBWBuyOrSell;
+			}
+			set
+			{
+				if ((this._PBWBuyOrSell != value))
+				{
+					this.SendPropertyChanging();
+					this._PBWBuyOrSell = value;
+					this.SendPropertyChanged("PBWBuyOrSell");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWRate", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PBWRate
+		{
+			get
+			{
+				return this._PBWRate;
+			}
+			set
+			{
+				if ((this._PBWRate != value))
+				{
+					this.SendPropertyChanging();
+					this._PBWRate = value;
+					this.SendPropertyChanged("PBWRate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PayByWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PayByWeight
+		{
+			get
+			{
+				return this._PayByWeight;
+			}
+			set
+			{
+				if ((this._PayByWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._PayByWeight = value;
+					this.SendPropertyChanged("PayByWeight");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PricePerUnit", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PricePerUnit
+		{
+			get
+			{
+				return this._PricePerUnit;
+			}
+			set
+			{
+				if ((this._PricePerUnit != value))
+				{
+					this.SendPropertyChanging();
+					this._PricePerUnit = value;
+					this.SendPropertyChanged("PricePerUnit");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProdPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ProdPrice
+		{
+			get
+			{
+				return this._ProdPrice;
+			}
+			set
+			{
+				if ((this._ProdPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._ProdPrice = value;
+					this.SendPropertyChanged("ProdPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					if (this._Product.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductPriceCH", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProductPriceCH
+		{
+			get
+			{
+				return this._ProductPriceCH;
+			}
+			set
+			{
+				if ((this._ProductPriceCH != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductPriceCH = value;
+					this.SendPropertyChanged("ProductPriceCH");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Qty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Qty
+		{
+			get
+			{
+				return this._Qty;
+			}
+			set
+			{
+				if ((this._Qty != value))
+				{
+					this.SendPropertyChanging();
+					this._Qty = value;
+					this.SendPropertyChanged("Qty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QtyOfBins", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string QtyOfBins
+		{
+			get
+			{
+				return this._QtyOfBins;
+			}
+			set
+			{
+				if ((this._QtyOfBins != value))
+				{
+					this.SendPropertyChanging();
+					this._QtyOfBins = value;
+					this.SendPropertyChanged("QtyOfBins");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SalesRepId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SalesRepId
+		{
+			get
+			{
+				return this._SalesRepId;
+			}
+			set
+			{
+				if ((this._SalesRepId != value))
+				{
+					this.SendPropertyChanging();
+					this._SalesRepId = value;
+					this.SendPropertyChanged("SalesRepId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleStartDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ScheduleStartDate
+		{
+			get
+			{
+				return this._ScheduleStartDate;
+			}
+			set
+			{
+				if ((this._ScheduleStartDate != value))
+				{
+					this.SendPropertyChanging();
+					this._ScheduleStartDate = value;
+					this.SendPropertyChanged("ScheduleStartDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleWeeks", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ScheduleWeeks
+		{
+			get
+			{
+				return this._ScheduleWeeks;
+			}
+			set
+			{
+				if ((this._ScheduleWeeks != value))
+				{
+					this.SendPropertyChanging();
+					this._ScheduleWeeks = value;
+					this.SendPropertyChanged("ScheduleWeeks");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduledFor", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ScheduledFor
+		{
+			get
+			{
+				return this._ScheduledFor;
+			}
+			set
+			{
+				if ((this._ScheduledFor != value))
+				{
+					this.SendPropertyChanging();
+					this._ScheduledFor = value;
+					this.SendPropertyChanged("ScheduledFor");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SelfChargeUptoDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> SelfChargeUptoDate
+		{
+			get
+			{
+				return this._SelfChargeUptoDate;
+			}
+			set
+			{
+				if ((this._SelfChargeUptoDate != value))
+				{
+					this.SendPropertyChanging();
+					this._SelfChargeUptoDate = value;
+					this.SendPropertyChanged("SelfChargeUptoDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SelfContainedCharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> SelfContainedCharge
+		{
+			get
+			{
+				return this._SelfContainedCharge;
+			}
+			set
+			{
+				if ((this._SelfContainedCharge != value))
+				{
+					this.SendPropertyChanging();
+					this._SelfContainedCharge = value;
+					this.SendPropertyChanged("SelfContainedCharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VatCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> VatCodeId
+		{
+			get
+			{
+				return this._VatCodeId;
+			}
+			set
+			{
+				if ((this._VatCodeId != value))
+				{
+					this.SendPropertyChanging();
+					this._VatCodeId = value;
+					this.SendPropertyChanged("VatCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> WasteTypeId
+		{
+			get
+			{
+				return this._WasteTypeId;
+			}
+			set
+			{
+				if ((this._WasteTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteTypeId = value;
+					this.SendPropertyChanged("WasteTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_TradeContractItem", Storage="_Product", ThisKey="ProductId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product
+		{
+			get
+			{
+				return this._Product.Entity;
+			}
+			set
+			{
+				Product previousValue = this._Product.Entity;
+				if (((previousValue != value) 
+							|| (this._Product.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Product.Entity = null;
+					}
+					this._Product.Entity = value;
+					if ((value != null))
+					{
+						this._ProductId = value.Id;
+					}
+					else
+					{
+						this._ProductId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Product");
 				}
 			}
 		}

@@ -17,6 +17,8 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<HazOrder> _HazOrders;
 		
+		private string _Code;
+		
 		public TrailerTanker()
 		{
 			this._HazOrders = new EntitySet<HazOrder>(new Action<HazOrder>(this.attach_HazOrders), new Action<HazOrder>(this.detach_HazOrders));
@@ -50,6 +52,24 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._HazOrders.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Code", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Code
+		{
+			get
+			{
+				return this._Code;
+			}
+			set
+			{
+				if ((this._Code != value))
+				{
+					this.SendPropertyChanging();
+					this._Code = value;
+					this.SendPropertyChanged("Code");
+				}
 			}
 		}
 		

@@ -19,6 +19,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Location> _Location;
 		
+		private bool _Deleted;
+		
+		private string _Username;
+		
 		public UserLocation()
 		{
 			this._Location = default(EntityRef<Location>);
@@ -94,6 +98,42 @@ namespace Zalronia.DataBase
 						this._LocationId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Location");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Username", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Username
+		{
+			get
+			{
+				return this._Username;
+			}
+			set
+			{
+				if ((this._Username != value))
+				{
+					this.SendPropertyChanging();
+					this._Username = value;
+					this.SendPropertyChanged("Username");
 				}
 			}
 		}

@@ -27,6 +27,8 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<Supplier> _Suppliers;
 		
+		private string _Code;
+		
 		public VATCode()
 		{
 			this._MaterialOrderItems = new EntitySet<MaterialOrderItem>(new Action<MaterialOrderItem>(this.attach_MaterialOrderItems), new Action<MaterialOrderItem>(this.detach_MaterialOrderItems));
@@ -130,6 +132,24 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._Suppliers.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Code", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Code
+		{
+			get
+			{
+				return this._Code;
+			}
+			set
+			{
+				if ((this._Code != value))
+				{
+					this.SendPropertyChanging();
+					this._Code = value;
+					this.SendPropertyChanged("Code");
+				}
 			}
 		}
 		

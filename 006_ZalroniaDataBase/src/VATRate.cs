@@ -15,8 +15,17 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<System.DateTime> _DateFrom;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<int> _VatCodeId;
+		
+		private EntityRef<VATCode> _VATCode;
+		
 		public VATRate()
 		{
+			this._VATCode = default(EntityRef<VATCode>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -33,6 +42,96 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DateFrom", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> DateFrom
+		{
+			get
+			{
+				return this._DateFrom;
+			}
+			set
+			{
+				if ((this._DateFrom != value))
+				{
+					this.SendPropertyChanging();
+					this._DateFrom = value;
+					this.SendPropertyChanged("DateFrom");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VatCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> VatCodeId
+		{
+			get
+			{
+				return this._VatCodeId;
+			}
+			set
+			{
+				if ((this._VatCodeId != value))
+				{
+					if (this._VATCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._VatCodeId = value;
+					this.SendPropertyChanged("VatCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_VATRate", Storage="_VATCode", ThisKey="VatCodeId", OtherKey="Id", IsForeignKey=true)]
+		public VATCode VATCode
+		{
+			get
+			{
+				return this._VATCode.Entity;
+			}
+			set
+			{
+				VATCode previousValue = this._VATCode.Entity;
+				if (((previousValue != value) 
+							|| (this._VATCode.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._VATCode.Entity = null;
+					}
+					this._VATCode.Entity = value;
+					if ((value != null))
+					{
+						this._VatCodeId = value.Id;
+					}
+					else
+					{
+						this._VatCodeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("VATCode");
 				}
 			}
 		}

@@ -21,6 +21,10 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<HazJobItem> _HazJobItems;
 		
+		private string _Code;
+		
+		private bool _Deleted;
+		
 		public WasteOperationCode()
 		{
 			this._EWCCodes = new EntitySet<EWCCode>(new Action<EWCCode>(this.attach_EWCCodes), new Action<EWCCode>(this.detach_EWCCodes));
@@ -82,6 +86,42 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._HazJobItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Code", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Code
+		{
+			get
+			{
+				return this._Code;
+			}
+			set
+			{
+				if ((this._Code != value))
+				{
+					this.SendPropertyChanging();
+					this._Code = value;
+					this.SendPropertyChanged("Code");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
 			}
 		}
 		

@@ -47,6 +47,40 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Zone> _Zone;
 		
+		private System.Nullable<int> _AccountId;
+		
+		private string _Address1;
+		
+		private string _Address2;
+		
+		private string _Address3;
+		
+		private string _Address4;
+		
+		private System.Nullable<int> _AddressId;
+		
+		private string _AddressName;
+		
+		private string _AddressNo;
+		
+		private string _CustomerOrderRef;
+		
+		private string _DriverOverride;
+		
+		private string _Notes;
+		
+		private string _Postcode;
+		
+		private string _TicketNo;
+		
+		private string _VehicleOverride;
+		
+		private EntitySet<WeighbridgeJobItem> _WeighbridgeJobItems;
+		
+		private System.Nullable<int> _AreaCodeId;
+		
+		private EntityRef<AreaCode> _AreaCode;
+		
 		public WeighbridgeJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -57,6 +91,8 @@ namespace Zalronia.DataBase
 			this._Location = default(EntityRef<Location>);
 			this._RoundTemplate = default(EntityRef<RoundTemplate>);
 			this._Zone = default(EntityRef<Zone>);
+			this._WeighbridgeJobItems = new EntitySet<WeighbridgeJobItem>(new Action<WeighbridgeJobItem>(this.attach_WeighbridgeJobItems), new Action<WeighbridgeJobItem>(this.detach_WeighbridgeJobItems));
+			this._AreaCode = default(EntityRef<AreaCode>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -525,6 +561,325 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AccountId
+		{
+			get
+			{
+				return this._AccountId;
+			}
+			set
+			{
+				if ((this._AccountId != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountId = value;
+					this.SendPropertyChanged("AccountId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Address1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Address1
+		{
+			get
+			{
+				return this._Address1;
+			}
+			set
+			{
+				if ((this._Address1 != value))
+				{
+					this.SendPropertyChanging();
+					this._Address1 = value;
+					this.SendPropertyChanged("Address1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Address2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Address2
+		{
+			get
+			{
+				return this._Address2;
+			}
+			set
+			{
+				if ((this._Address2 != value))
+				{
+					this.SendPropertyChanging();
+					this._Address2 = value;
+					this.SendPropertyChanged("Address2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Address3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Address3
+		{
+			get
+			{
+				return this._Address3;
+			}
+			set
+			{
+				if ((this._Address3 != value))
+				{
+					this.SendPropertyChanging();
+					this._Address3 = value;
+					this.SendPropertyChanged("Address3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Address4", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Address4
+		{
+			get
+			{
+				return this._Address4;
+			}
+			set
+			{
+				if ((this._Address4 != value))
+				{
+					this.SendPropertyChanging();
+					this._Address4 = value;
+					this.SendPropertyChanged("Address4");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AddressName
+		{
+			get
+			{
+				return this._AddressName;
+			}
+			set
+			{
+				if ((this._AddressName != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressName = value;
+					this.SendPropertyChanged("AddressName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AddressNo
+		{
+			get
+			{
+				return this._AddressNo;
+			}
+			set
+			{
+				if ((this._AddressNo != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressNo = value;
+					this.SendPropertyChanged("AddressNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerOrderRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustomerOrderRef
+		{
+			get
+			{
+				return this._CustomerOrderRef;
+			}
+			set
+			{
+				if ((this._CustomerOrderRef != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomerOrderRef = value;
+					this.SendPropertyChanged("CustomerOrderRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverOverride
+		{
+			get
+			{
+				return this._DriverOverride;
+			}
+			set
+			{
+				if ((this._DriverOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverOverride = value;
+					this.SendPropertyChanged("DriverOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Postcode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Postcode
+		{
+			get
+			{
+				return this._Postcode;
+			}
+			set
+			{
+				if ((this._Postcode != value))
+				{
+					this.SendPropertyChanging();
+					this._Postcode = value;
+					this.SendPropertyChanged("Postcode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TicketNo
+		{
+			get
+			{
+				return this._TicketNo;
+			}
+			set
+			{
+				if ((this._TicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TicketNo = value;
+					this.SendPropertyChanged("TicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string VehicleOverride
+		{
+			get
+			{
+				return this._VehicleOverride;
+			}
+			set
+			{
+				if ((this._VehicleOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._VehicleOverride = value;
+					this.SendPropertyChanged("VehicleOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeJob_WeighbridgeJobItem", Storage="_WeighbridgeJobItems", ThisKey="Id", OtherKey="WeighbridgeJobId")]
+		public EntitySet<WeighbridgeJobItem> WeighbridgeJobItems
+		{
+			get
+			{
+				return this._WeighbridgeJobItems;
+			}
+			set
+			{
+				this._WeighbridgeJobItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AreaCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AreaCodeId
+		{
+			get
+			{
+				return this._AreaCodeId;
+			}
+			set
+			{
+				if ((this._AreaCodeId != value))
+				{
+					if (this._AreaCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AreaCodeId = value;
+					this.SendPropertyChanged("AreaCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AreaCode_WeighbridgeJob", Storage="_AreaCode", ThisKey="AreaCodeId", OtherKey="Id", IsForeignKey=true)]
+		public AreaCode AreaCode
+		{
+			get
+			{
+				return this._AreaCode.Entity;
+			}
+			set
+			{
+				AreaCode previousValue = this._AreaCode.Entity;
+				if (((previousValue != value) 
+							|| (this._AreaCode.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._AreaCode.Entity = null;
+					}
+					this._AreaCode.Entity = value;
+					if ((value != null))
+					{
+						this._AreaCodeId = value.Id;
+					}
+					else
+					{
+						this._AreaCodeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("AreaCode");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -543,6 +898,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_WeighbridgeJobItems(WeighbridgeJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.WeighbridgeJob = this;
+		}
+		
+		private void detach_WeighbridgeJobItems(WeighbridgeJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.WeighbridgeJob = null;
 		}
 	}
 }

@@ -51,6 +51,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Location> _Location;
 		
+		private System.Nullable<int> _WeighbridgeJobId;
+		
+		private EntityRef<WeighbridgeJob> _WeighbridgeJob;
+		
 		public WeighbridgeJobItem()
 		{
 			this._RMCJobItem = default(EntityRef<RMCJobItem>);
@@ -63,6 +67,7 @@ namespace Zalronia.DataBase
 			this._Price = default(EntityRef<Price>);
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
 			this._Location = default(EntityRef<Location>);
+			this._WeighbridgeJob = default(EntityRef<WeighbridgeJob>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -553,6 +558,62 @@ namespace Zalronia.DataBase
 						this._TippingLocationId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Location");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeJobId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> WeighbridgeJobId
+		{
+			get
+			{
+				return this._WeighbridgeJobId;
+			}
+			set
+			{
+				if ((this._WeighbridgeJobId != value))
+				{
+					if (this._WeighbridgeJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._WeighbridgeJobId = value;
+					this.SendPropertyChanged("WeighbridgeJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeJob_WeighbridgeJobItem", Storage="_WeighbridgeJob", ThisKey="WeighbridgeJobId", OtherKey="Id", IsForeignKey=true)]
+		public WeighbridgeJob WeighbridgeJob
+		{
+			get
+			{
+				return this._WeighbridgeJob.Entity;
+			}
+			set
+			{
+				WeighbridgeJob previousValue = this._WeighbridgeJob.Entity;
+				if (((previousValue != value) 
+							|| (this._WeighbridgeJob.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._WeighbridgeJob.Entity = null;
+						previousValue.WeighbridgeJobItems.Remove(this);
+					}
+					this._WeighbridgeJob.Entity = value;
+					if ((value != null))
+					{
+						value.WeighbridgeJobItems.Add(this);
+						this._WeighbridgeJobId = value.Id;
+					}
+					else
+					{
+						this._WeighbridgeJobId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("WeighbridgeJob");
 				}
 			}
 		}
