@@ -33,7 +33,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private System.Nullable<int> _DutyOfCareId;
+		private System.Nullable<long> _DutyOfCareId;
 		
 		private string _EmailContentOverride;
 		
@@ -267,8 +267,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> DutyOfCareId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> DutyOfCareId
 		{
 			get
 			{

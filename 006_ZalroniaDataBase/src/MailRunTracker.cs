@@ -41,10 +41,15 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<LetterOption> _LetterOption;
 		
+		private System.Nullable<System.DateTime> _StartMailRunDateTime;
+		
+		private EntityRef<MailTemplate> _MailTemplate;
+		
 		public MailRunTracker()
 		{
 			this._MailQues = new EntitySet<MailQue>(new Action<MailQue>(this.attach_MailQues), new Action<MailQue>(this.detach_MailQues));
 			this._LetterOption = default(EntityRef<LetterOption>);
+			this._MailTemplate = default(EntityRef<MailTemplate>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -242,6 +247,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._MailTemplateId != value))
 				{
+					if (this._MailTemplate.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._MailTemplateId = value;
 					this.SendPropertyChanged("MailTemplateId");
@@ -308,6 +317,56 @@ namespace Zalronia.DataBase
 						this._LetterOptionsId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("LetterOption");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StartMailRunDateTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> StartMailRunDateTime
+		{
+			get
+			{
+				return this._StartMailRunDateTime;
+			}
+			set
+			{
+				if ((this._StartMailRunDateTime != value))
+				{
+					this.SendPropertyChanging();
+					this._StartMailRunDateTime = value;
+					this.SendPropertyChanged("StartMailRunDateTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MailTemplate_MailRunTracker", Storage="_MailTemplate", ThisKey="MailTemplateId", OtherKey="Id", IsForeignKey=true)]
+		public MailTemplate MailTemplate
+		{
+			get
+			{
+				return this._MailTemplate.Entity;
+			}
+			set
+			{
+				MailTemplate previousValue = this._MailTemplate.Entity;
+				if (((previousValue != value) 
+							|| (this._MailTemplate.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._MailTemplate.Entity = null;
+					}
+					this._MailTemplate.Entity = value;
+					if ((value != null))
+					{
+						this._MailTemplateId = value.Id;
+					}
+					else
+					{
+						this._MailTemplateId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("MailTemplate");
 				}
 			}
 		}

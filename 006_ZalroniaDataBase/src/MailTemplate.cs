@@ -19,6 +19,10 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _TemplateType;
 		
+		private System.Nullable<int> _CompanyId;
+		
+		private string _InvoiceType;
+		
 		public MailTemplate()
 		{
 		}
@@ -73,6 +77,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TemplateType = value;
 					this.SendPropertyChanged("TemplateType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompanyId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CompanyId
+		{
+			get
+			{
+				return this._CompanyId;
+			}
+			set
+			{
+				if ((this._CompanyId != value))
+				{
+					this.SendPropertyChanging();
+					this._CompanyId = value;
+					this.SendPropertyChanged("CompanyId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string InvoiceType
+		{
+			get
+			{
+				return this._InvoiceType;
+			}
+			set
+			{
+				if ((this._InvoiceType != value))
+				{
+					this.SendPropertyChanging();
+					this._InvoiceType = value;
+					this.SendPropertyChanged("InvoiceType");
 				}
 			}
 		}

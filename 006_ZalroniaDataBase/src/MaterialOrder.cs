@@ -53,11 +53,17 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _Longitude;
 		
-		private string _OrderNo;
+		private System.Nullable<long> _OrderNo;
 		
 		private System.Nullable<int> _AddressId;
 		
 		private EntityRef<Address> _Address;
+		
+		private System.Nullable<int> _AccountId;
+		
+		private bool _CashSale;
+		
+		private EntityRef<Account> _Account;
 		
 		public MaterialOrder()
 		{
@@ -67,6 +73,7 @@ namespace Zalronia.DataBase
 			this._Supplier = default(EntityRef<Supplier>);
 			this._Zone = default(EntityRef<Zone>);
 			this._Address = default(EntityRef<Address>);
+			this._Account = default(EntityRef<Account>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -504,8 +511,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string OrderNo
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderNo", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> OrderNo
 		{
 			get
 			{
@@ -572,6 +579,78 @@ namespace Zalronia.DataBase
 						this._AddressId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Address");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AccountId
+		{
+			get
+			{
+				return this._AccountId;
+			}
+			set
+			{
+				if ((this._AccountId != value))
+				{
+					if (this._Account.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AccountId = value;
+					this.SendPropertyChanged("AccountId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CashSale", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CashSale
+		{
+			get
+			{
+				return this._CashSale;
+			}
+			set
+			{
+				if ((this._CashSale != value))
+				{
+					this.SendPropertyChanging();
+					this._CashSale = value;
+					this.SendPropertyChanged("CashSale");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_MaterialOrder", Storage="_Account", ThisKey="AccountId", OtherKey="Id", IsForeignKey=true)]
+		public Account Account
+		{
+			get
+			{
+				return this._Account.Entity;
+			}
+			set
+			{
+				Account previousValue = this._Account.Entity;
+				if (((previousValue != value) 
+							|| (this._Account.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Account.Entity = null;
+					}
+					this._Account.Entity = value;
+					if ((value != null))
+					{
+						this._AccountId = value.Id;
+					}
+					else
+					{
+						this._AccountId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Account");
 				}
 			}
 		}

@@ -17,6 +17,10 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<bool> _IsSelected;
 		
+		private System.Nullable<bool> _HideCreateOrderWhenNotLive;
+		
+		private System.Nullable<int> _MaterialInputScreenTemplate;
+		
 		public MaterialScreenSignature()
 		{
 		}
@@ -53,6 +57,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._IsSelected = value;
 					this.SendPropertyChanged("IsSelected");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HideCreateOrderWhenNotLive", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> HideCreateOrderWhenNotLive
+		{
+			get
+			{
+				return this._HideCreateOrderWhenNotLive;
+			}
+			set
+			{
+				if ((this._HideCreateOrderWhenNotLive != value))
+				{
+					this.SendPropertyChanging();
+					this._HideCreateOrderWhenNotLive = value;
+					this.SendPropertyChanged("HideCreateOrderWhenNotLive");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialInputScreenTemplate", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> MaterialInputScreenTemplate
+		{
+			get
+			{
+				return this._MaterialInputScreenTemplate;
+			}
+			set
+			{
+				if ((this._MaterialInputScreenTemplate != value))
+				{
+					this.SendPropertyChanging();
+					this._MaterialInputScreenTemplate = value;
+					this.SendPropertyChanged("MaterialInputScreenTemplate");
 				}
 			}
 		}

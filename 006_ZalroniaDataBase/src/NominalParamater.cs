@@ -27,7 +27,7 @@ namespace Zalronia.DataBase
 		
 		private string _Type;
 		
-		private System.Nullable<decimal> _Value;
+		private string _Value;
 		
 		public NominalParamater()
 		{
@@ -180,8 +180,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Value", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> Value
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Value", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Value
 		{
 			get
 			{

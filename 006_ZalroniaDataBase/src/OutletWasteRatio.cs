@@ -27,6 +27,12 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _ProductId;
 		
+		private System.Nullable<decimal> _EnergyRecoveryRatio;
+		
+		private System.Nullable<decimal> _RecycleRatio;
+		
+		private string _SmartWasteWasteManagementRoute;
+		
 		public OutletWasteRatio()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -195,6 +201,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._ProductId = value;
 					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EnergyRecoveryRatio", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> EnergyRecoveryRatio
+		{
+			get
+			{
+				return this._EnergyRecoveryRatio;
+			}
+			set
+			{
+				if ((this._EnergyRecoveryRatio != value))
+				{
+					this.SendPropertyChanging();
+					this._EnergyRecoveryRatio = value;
+					this.SendPropertyChanged("EnergyRecoveryRatio");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecycleRatio", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> RecycleRatio
+		{
+			get
+			{
+				return this._RecycleRatio;
+			}
+			set
+			{
+				if ((this._RecycleRatio != value))
+				{
+					this.SendPropertyChanging();
+					this._RecycleRatio = value;
+					this.SendPropertyChanged("RecycleRatio");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteWasteManagementRoute", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SmartWasteWasteManagementRoute
+		{
+			get
+			{
+				return this._SmartWasteWasteManagementRoute;
+			}
+			set
+			{
+				if ((this._SmartWasteWasteManagementRoute != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteWasteManagementRoute = value;
+					this.SendPropertyChanged("SmartWasteWasteManagementRoute");
 				}
 			}
 		}

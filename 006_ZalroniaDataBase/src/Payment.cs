@@ -23,6 +23,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<SkipJob> _SkipJob;
 		
+		private bool _Deleted;
+		
 		public Payment()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -126,6 +128,24 @@ namespace Zalronia.DataBase
 						this._SkipJobId = default(Nullable<long>);
 					}
 					this.SendPropertyChanged("SkipJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

@@ -37,11 +37,14 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _SkipOrderId;
 		
-		private string _ValueOf;
+		private System.Nullable<decimal> _ValueOf;
+		
+		private EntityRef<Product> _Product;
 		
 		public ProductComponent()
 		{
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
+			this._Product = default(EntityRef<Product>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -237,6 +240,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._ProductId != value))
 				{
+					if (this._Product.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._ProductId = value;
 					this.SendPropertyChanged("ProductId");
@@ -280,8 +287,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ValueOf", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ValueOf
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ValueOf", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ValueOf
 		{
 			get
 			{
@@ -294,6 +301,38 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._ValueOf = value;
 					this.SendPropertyChanged("ValueOf");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductComponent", Storage="_Product", ThisKey="ProductId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product
+		{
+			get
+			{
+				return this._Product.Entity;
+			}
+			set
+			{
+				Product previousValue = this._Product.Entity;
+				if (((previousValue != value) 
+							|| (this._Product.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Product.Entity = null;
+					}
+					this._Product.Entity = value;
+					if ((value != null))
+					{
+						this._ProductId = value.Id;
+					}
+					else
+					{
+						this._ProductId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Product");
 				}
 			}
 		}

@@ -23,7 +23,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _EndDate;
 		
-		private System.Nullable<decimal> _EnergyRecoveryPercentage;
+		private decimal _EnergyRecoveryPercentage;
 		
 		private System.Nullable<System.DateTime> _LastModified;
 		
@@ -31,7 +31,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _ProductId;
 		
-		private System.Nullable<decimal> _RecyclePercentage;
+		private decimal _RecyclePercentage;
 		
 		private System.Nullable<System.DateTime> _StartDate;
 		
@@ -132,8 +132,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EnergyRecoveryPercentage", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> EnergyRecoveryPercentage
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EnergyRecoveryPercentage", DbType="Decimal(18,2) NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public decimal EnergyRecoveryPercentage
 		{
 			get
 			{
@@ -208,8 +208,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecyclePercentage", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> RecyclePercentage
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecyclePercentage", DbType="Decimal(18,2) NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public decimal RecyclePercentage
 		{
 			get
 			{

@@ -29,7 +29,7 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
-		private System.Nullable<int> _SmartWasteProjectPhaseId;
+		private string _SmartWasteProjectPhaseId;
 		
 		public ProjectPhase()
 		{
@@ -179,8 +179,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteProjectPhaseId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> SmartWasteProjectPhaseId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteProjectPhaseId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SmartWasteProjectPhaseId
 		{
 			get
 			{

@@ -31,6 +31,8 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private string _Description;
+		
 		public RMCAggregateType()
 		{
 			this._RMCNewtonStrengthCharts = new EntitySet<RMCNewtonStrengthChart>(new Action<RMCNewtonStrengthChart>(this.attach_RMCNewtonStrengthCharts), new Action<RMCNewtonStrengthChart>(this.detach_RMCNewtonStrengthCharts));
@@ -177,6 +179,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Deleted = value;
 					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
 				}
 			}
 		}

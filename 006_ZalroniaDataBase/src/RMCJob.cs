@@ -55,6 +55,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<RMCOrder> _RMCOrder;
 		
+		private string _Notes;
+		
 		public RMCJob()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -549,6 +551,24 @@ namespace Zalronia.DataBase
 						this._RMCOrderId = default(Nullable<long>);
 					}
 					this.SendPropertyChanged("RMCOrder");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
 				}
 			}
 		}

@@ -33,7 +33,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private string _Slump;
+		private System.Nullable<int> _Slump;
 		
 		private System.Nullable<decimal> _WaterAdjustment;
 		
@@ -201,8 +201,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Slump", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Slump
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Slump", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Slump
 		{
 			get
 			{

@@ -19,17 +19,20 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<RoundTemplate> _RoundTemplate;
 		
-		private string _Day;
+		private int _Day;
 		
-		private string _Order;
+		private int _Order;
 		
 		private System.Nullable<int> _ScheduleLegBinId;
 		
-		private string _Week;
+		private int _Week;
+		
+		private EntityRef<ScheduleLegBin> _ScheduleLegBin;
 		
 		public RoundTemplateOrder()
 		{
 			this._RoundTemplate = default(EntityRef<RoundTemplate>);
+			this._ScheduleLegBin = default(EntityRef<ScheduleLegBin>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -106,8 +109,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Day", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Day
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Day", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Day
 		{
 			get
 			{
@@ -124,8 +127,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Order
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Order
 		{
 			get
 			{
@@ -153,6 +156,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._ScheduleLegBinId != value))
 				{
+					if (this._ScheduleLegBin.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._ScheduleLegBinId = value;
 					this.SendPropertyChanged("ScheduleLegBinId");
@@ -160,8 +167,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Week", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Week
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Week", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Week
 		{
 			get
 			{
@@ -174,6 +181,40 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Week = value;
 					this.SendPropertyChanged("Week");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ScheduleLegBin_RoundTemplateOrder", Storage="_ScheduleLegBin", ThisKey="ScheduleLegBinId", OtherKey="Id", IsForeignKey=true)]
+		public ScheduleLegBin ScheduleLegBin
+		{
+			get
+			{
+				return this._ScheduleLegBin.Entity;
+			}
+			set
+			{
+				ScheduleLegBin previousValue = this._ScheduleLegBin.Entity;
+				if (((previousValue != value) 
+							|| (this._ScheduleLegBin.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._ScheduleLegBin.Entity = null;
+						previousValue.RoundTemplateOrders.Remove(this);
+					}
+					this._ScheduleLegBin.Entity = value;
+					if ((value != null))
+					{
+						value.RoundTemplateOrders.Add(this);
+						this._ScheduleLegBinId = value.Id;
+					}
+					else
+					{
+						this._ScheduleLegBinId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("ScheduleLegBin");
 				}
 			}
 		}

@@ -19,6 +19,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Schedule> _Schedule;
 		
+		private int _Day;
+		
 		public ScheduleDay()
 		{
 			this._Schedule = default(EntityRef<Schedule>);
@@ -94,6 +96,24 @@ namespace Zalronia.DataBase
 						this._ScheduleId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Schedule");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Day", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Day
+		{
+			get
+			{
+				return this._Day;
+			}
+			set
+			{
+				if ((this._Day != value))
+				{
+					this.SendPropertyChanging();
+					this._Day = value;
+					this.SendPropertyChanged("Day");
 				}
 			}
 		}

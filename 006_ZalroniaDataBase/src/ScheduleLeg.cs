@@ -23,6 +23,8 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<ScheduleLegBin> _ScheduleLegBins;
 		
+		private System.Nullable<int> _Order;
+		
 		public ScheduleLeg()
 		{
 			this._Schedule = default(EntityRef<Schedule>);
@@ -131,6 +133,24 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._ScheduleLegBins.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Order
+		{
+			get
+			{
+				return this._Order;
+			}
+			set
+			{
+				if ((this._Order != value))
+				{
+					this.SendPropertyChanging();
+					this._Order = value;
+					this.SendPropertyChanged("Order");
+				}
 			}
 		}
 		

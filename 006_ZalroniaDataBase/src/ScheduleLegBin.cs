@@ -23,10 +23,15 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Bin> _Bin;
 		
+		private System.Nullable<int> _TimeSlotId;
+		
+		private EntitySet<RoundTemplateOrder> _RoundTemplateOrders;
+		
 		public ScheduleLegBin()
 		{
 			this._ScheduleLeg = default(EntityRef<ScheduleLeg>);
 			this._Bin = default(EntityRef<Bin>);
+			this._RoundTemplateOrders = new EntitySet<RoundTemplateOrder>(new Action<RoundTemplateOrder>(this.attach_RoundTemplateOrders), new Action<RoundTemplateOrder>(this.detach_RoundTemplateOrders));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -157,6 +162,37 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeSlotId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeSlotId
+		{
+			get
+			{
+				return this._TimeSlotId;
+			}
+			set
+			{
+				if ((this._TimeSlotId != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeSlotId = value;
+					this.SendPropertyChanged("TimeSlotId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ScheduleLegBin_RoundTemplateOrder", Storage="_RoundTemplateOrders", ThisKey="Id", OtherKey="ScheduleLegBinId")]
+		public EntitySet<RoundTemplateOrder> RoundTemplateOrders
+		{
+			get
+			{
+				return this._RoundTemplateOrders;
+			}
+			set
+			{
+				this._RoundTemplateOrders.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -175,6 +211,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_RoundTemplateOrders(RoundTemplateOrder entity)
+		{
+			this.SendPropertyChanging();
+			entity.ScheduleLegBin = this;
+		}
+		
+		private void detach_RoundTemplateOrders(RoundTemplateOrder entity)
+		{
+			this.SendPropertyChanging();
+			entity.ScheduleLegBin = null;
 		}
 	}
 }

@@ -19,6 +19,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Schedule> _Schedule;
 		
+		private int _Week;
+		
 		public ScheduleWeek()
 		{
 			this._Schedule = default(EntityRef<Schedule>);
@@ -94,6 +96,24 @@ namespace Zalronia.DataBase
 						this._ScheduleId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Schedule");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Week", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Week
+		{
+			get
+			{
+				return this._Week;
+			}
+			set
+			{
+				if ((this._Week != value))
+				{
+					this.SendPropertyChanging();
+					this._Week = value;
+					this.SendPropertyChanged("Week");
 				}
 			}
 		}

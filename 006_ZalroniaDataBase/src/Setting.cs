@@ -21,7 +21,7 @@ namespace Zalronia.DataBase
 		
 		private string _CreatedBy;
 		
-		private string _Data;
+		private System.Data.Linq.Binary _Data;
 		
 		private string _Key;
 		
@@ -109,8 +109,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Data", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Data
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Data", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary Data
 		{
 			get
 			{

@@ -17,6 +17,8 @@ namespace Zalronia.DataBase
 		
 		private string _Key;
 		
+		private string _DefaultValue;
+		
 		public SettingsDefinition()
 		{
 		}
@@ -53,6 +55,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Key = value;
 					this.SendPropertyChanged("Key");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DefaultValue", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DefaultValue
+		{
+			get
+			{
+				return this._DefaultValue;
+			}
+			set
+			{
+				if ((this._DefaultValue != value))
+				{
+					this.SendPropertyChanging();
+					this._DefaultValue = value;
+					this.SendPropertyChanged("DefaultValue");
 				}
 			}
 		}

@@ -77,15 +77,15 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _Status;
 		
-		private string _SurchargeBuyOrSell;
+		private System.Nullable<char> _SurchargeBuyOrSell;
 		
 		private string _TicketNo;
 		
-		private System.Nullable<System.DateTime> _Time;
+		private string _Time;
 		
 		private string _Type;
 		
-		private string _VehicleScheduleOrder;
+		private int _VehicleScheduleOrder;
 		
 		private EntitySet<Payment> _Payments;
 		
@@ -791,8 +791,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeBuyOrSell", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SurchargeBuyOrSell
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeBuyOrSell", DbType="NChar(1)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<char> SurchargeBuyOrSell
 		{
 			get
 			{
@@ -827,8 +827,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> Time
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Time
 		{
 			get
 			{
@@ -863,8 +863,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string VehicleScheduleOrder
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int VehicleScheduleOrder
 		{
 			get
 			{

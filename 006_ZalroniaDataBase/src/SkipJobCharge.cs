@@ -29,6 +29,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<SkipOrderCharge> _SkipOrderCharge;
 		
+		private bool _Deleted;
+		
 		public SkipJobCharge()
 		{
 			this._Permit = default(EntityRef<Permit>);
@@ -230,6 +232,24 @@ namespace Zalronia.DataBase
 						this._SkipOrderChargeId = default(Nullable<long>);
 					}
 					this.SendPropertyChanged("SkipOrderCharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

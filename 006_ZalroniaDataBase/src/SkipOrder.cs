@@ -129,6 +129,26 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Product> _Product;
 		
+		private bool _CashSale;
+		
+		private string _ContainerNo;
+		
+		private string _DeliveryAddressNo;
+		
+		private string _OrderedByTel;
+		
+		private bool _PermitRequired;
+		
+		private string _WastePremisesCode;
+		
+		private System.Nullable<int> _WasteTypeId;
+		
+		private EntityRef<Product> _Product1;
+		
+		private System.Nullable<int> _SicCodeId;
+		
+		private EntityRef<SicCode> _SicCode;
+		
 		public SkipOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -150,6 +170,8 @@ namespace Zalronia.DataBase
 			this._Account = default(EntityRef<Account>);
 			this._Address = default(EntityRef<Address>);
 			this._Product = default(EntityRef<Product>);
+			this._Product1 = default(EntityRef<Product>);
+			this._SicCode = default(EntityRef<SicCode>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1457,6 +1479,222 @@ namespace Zalronia.DataBase
 						this._ProductId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Product");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CashSale", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CashSale
+		{
+			get
+			{
+				return this._CashSale;
+			}
+			set
+			{
+				if ((this._CashSale != value))
+				{
+					this.SendPropertyChanging();
+					this._CashSale = value;
+					this.SendPropertyChanged("CashSale");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContainerNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContainerNo
+		{
+			get
+			{
+				return this._ContainerNo;
+			}
+			set
+			{
+				if ((this._ContainerNo != value))
+				{
+					this.SendPropertyChanging();
+					this._ContainerNo = value;
+					this.SendPropertyChanged("ContainerNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressNo
+		{
+			get
+			{
+				return this._DeliveryAddressNo;
+			}
+			set
+			{
+				if ((this._DeliveryAddressNo != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressNo = value;
+					this.SendPropertyChanged("DeliveryAddressNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedByTel", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderedByTel
+		{
+			get
+			{
+				return this._OrderedByTel;
+			}
+			set
+			{
+				if ((this._OrderedByTel != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedByTel = value;
+					this.SendPropertyChanged("OrderedByTel");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PermitRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PermitRequired
+		{
+			get
+			{
+				return this._PermitRequired;
+			}
+			set
+			{
+				if ((this._PermitRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._PermitRequired = value;
+					this.SendPropertyChanged("PermitRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WastePremisesCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WastePremisesCode
+		{
+			get
+			{
+				return this._WastePremisesCode;
+			}
+			set
+			{
+				if ((this._WastePremisesCode != value))
+				{
+					this.SendPropertyChanging();
+					this._WastePremisesCode = value;
+					this.SendPropertyChanged("WastePremisesCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> WasteTypeId
+		{
+			get
+			{
+				return this._WasteTypeId;
+			}
+			set
+			{
+				if ((this._WasteTypeId != value))
+				{
+					if (this._Product1.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._WasteTypeId = value;
+					this.SendPropertyChanged("WasteTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_SkipOrder1", Storage="_Product1", ThisKey="WasteTypeId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product1
+		{
+			get
+			{
+				return this._Product1.Entity;
+			}
+			set
+			{
+				Product previousValue = this._Product1.Entity;
+				if (((previousValue != value) 
+							|| (this._Product1.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Product1.Entity = null;
+					}
+					this._Product1.Entity = value;
+					if ((value != null))
+					{
+						this._WasteTypeId = value.Id;
+					}
+					else
+					{
+						this._WasteTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Product1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SicCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SicCodeId
+		{
+			get
+			{
+				return this._SicCodeId;
+			}
+			set
+			{
+				if ((this._SicCodeId != value))
+				{
+					if (this._SicCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SicCodeId = value;
+					this.SendPropertyChanged("SicCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SicCode_SkipOrder", Storage="_SicCode", ThisKey="SicCodeId", OtherKey="Id", IsForeignKey=true)]
+		public SicCode SicCode
+		{
+			get
+			{
+				return this._SicCode.Entity;
+			}
+			set
+			{
+				SicCode previousValue = this._SicCode.Entity;
+				if (((previousValue != value) 
+							|| (this._SicCode.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SicCode.Entity = null;
+					}
+					this._SicCode.Entity = value;
+					if ((value != null))
+					{
+						this._SicCodeId = value.Id;
+					}
+					else
+					{
+						this._SicCodeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("SicCode");
 				}
 			}
 		}

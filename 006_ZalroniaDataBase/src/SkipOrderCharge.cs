@@ -25,7 +25,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<UnitOfSale> _UnitOfSale;
 		
-		private string _BuyOrSell;
+		private System.Nullable<char> _BuyOrSell;
 		
 		private System.Nullable<System.DateTime> _LastModified;
 		
@@ -197,8 +197,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BuyOrSell", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string BuyOrSell
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BuyOrSell", DbType="NChar(1)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<char> BuyOrSell
 		{
 			get
 			{

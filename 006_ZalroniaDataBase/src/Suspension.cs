@@ -25,13 +25,16 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _EndDate;
 		
-		private bool _IsInPeriod;
-		
 		private System.Nullable<System.DateTime> _StartDate;
+		
+		private System.Nullable<int> _Bins;
+		
+		private EntitySet<SuspensionByDate> _SuspensionByDates;
 		
 		public Suspension()
 		{
 			this._TradeContract = default(EntityRef<TradeContract>);
+			this._SuspensionByDates = new EntitySet<SuspensionByDate>(new Action<SuspensionByDate>(this.attach_SuspensionByDates), new Action<SuspensionByDate>(this.detach_SuspensionByDates));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -162,24 +165,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsInPeriod", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool IsInPeriod
-		{
-			get
-			{
-				return this._IsInPeriod;
-			}
-			set
-			{
-				if ((this._IsInPeriod != value))
-				{
-					this.SendPropertyChanging();
-					this._IsInPeriod = value;
-					this.SendPropertyChanged("IsInPeriod");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StartDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<System.DateTime> StartDate
 		{
@@ -195,6 +180,47 @@ namespace Zalronia.DataBase
 					this._StartDate = value;
 					this.SendPropertyChanged("StartDate");
 				}
+			}
+		}
+		
+		/// <summary>
+		/// True where the date falls from StartDate to EndDate, both days included. A suspension
+		/// with no end date runs on from its start.
+		/// </summary>
+		public bool IsInPeriod(System.DateTime date)
+		{
+			return (this.StartDate.HasValue && this.StartDate.Value.Date <= date.Date
+				&& (this.EndDate.HasValue == false || this.EndDate.Value.Date >= date.Date));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Bins", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Bins
+		{
+			get
+			{
+				return this._Bins;
+			}
+			set
+			{
+				if ((this._Bins != value))
+				{
+					this.SendPropertyChanging();
+					this._Bins = value;
+					this.SendPropertyChanged("Bins");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Suspension_SuspensionByDate", Storage="_SuspensionByDates", ThisKey="Id", OtherKey="SuspensionId")]
+		public EntitySet<SuspensionByDate> SuspensionByDates
+		{
+			get
+			{
+				return this._SuspensionByDates;
+			}
+			set
+			{
+				this._SuspensionByDates.Assign(value);
 			}
 		}
 		
@@ -216,6 +242,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_SuspensionByDates(SuspensionByDate entity)
+		{
+			this.SendPropertyChanging();
+			entity.Suspension = this;
+		}
+		
+		private void detach_SuspensionByDates(SuspensionByDate entity)
+		{
+			this.SendPropertyChanging();
+			entity.Suspension = null;
 		}
 	}
 }

@@ -17,8 +17,13 @@ namespace Zalronia.DataBase
 		
 		private string _Bins;
 		
+		private System.Nullable<int> _SuspensionId;
+		
+		private EntityRef<Suspension> _Suspension;
+		
 		public SuspensionByDate()
 		{
+			this._Suspension = default(EntityRef<Suspension>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -53,6 +58,62 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Bins = value;
 					this.SendPropertyChanged("Bins");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SuspensionId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SuspensionId
+		{
+			get
+			{
+				return this._SuspensionId;
+			}
+			set
+			{
+				if ((this._SuspensionId != value))
+				{
+					if (this._Suspension.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SuspensionId = value;
+					this.SendPropertyChanged("SuspensionId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Suspension_SuspensionByDate", Storage="_Suspension", ThisKey="SuspensionId", OtherKey="Id", IsForeignKey=true)]
+		public Suspension Suspension
+		{
+			get
+			{
+				return this._Suspension.Entity;
+			}
+			set
+			{
+				Suspension previousValue = this._Suspension.Entity;
+				if (((previousValue != value) 
+							|| (this._Suspension.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Suspension.Entity = null;
+						previousValue.SuspensionByDates.Remove(this);
+					}
+					this._Suspension.Entity = value;
+					if ((value != null))
+					{
+						value.SuspensionByDates.Add(this);
+						this._SuspensionId = value.Id;
+					}
+					else
+					{
+						this._SuspensionId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Suspension");
 				}
 			}
 		}

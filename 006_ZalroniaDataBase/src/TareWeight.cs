@@ -25,7 +25,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private string _InputType;
+		private System.Nullable<char> _InputType;
 		
 		private System.Nullable<int> _ProductId;
 		
@@ -166,8 +166,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InputType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string InputType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InputType", DbType="NChar(1)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<char> InputType
 		{
 			get
 			{

@@ -23,6 +23,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TaxCode> _TaxCode;
 		
+		private System.Nullable<decimal> _Rate;
+		
 		public TaxRate()
 		{
 			this._TaxCode = default(EntityRef<TaxCode>);
@@ -132,6 +134,24 @@ namespace Zalronia.DataBase
 						this._TaxCodeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("TaxCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Rate", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Rate
+		{
+			get
+			{
+				return this._Rate;
+			}
+			set
+			{
+				if ((this._Rate != value))
+				{
+					this.SendPropertyChanging();
+					this._Rate = value;
+					this.SendPropertyChanged("Rate");
 				}
 			}
 		}

@@ -75,35 +75,35 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _PBWAbove;
 		
-		private string _PBWBuyOrSell;
+		private char _PBWBuyOrSell;
 		
 		private System.Nullable<decimal> _PBWRate;
 		
-		private System.Nullable<decimal> _PayByWeight;
+		private bool _PayByWeight;
 		
-		private string _PricePerUnit;
+		private System.Nullable<decimal> _PricePerUnit;
 		
 		private System.Nullable<decimal> _ProdPrice;
 		
 		private System.Nullable<int> _ProductId;
 		
-		private string _ProductPriceCH;
+		private System.Nullable<decimal> _ProductPriceCH;
 		
 		private System.Nullable<decimal> _Qty;
 		
-		private string _QtyOfBins;
+		private System.Nullable<int> _QtyOfBins;
 		
 		private System.Nullable<int> _SalesRepId;
 		
 		private System.Nullable<System.DateTime> _ScheduleStartDate;
 		
-		private string _ScheduleWeeks;
+		private System.Nullable<int> _ScheduleWeeks;
 		
-		private string _ScheduledFor;
+		private System.Nullable<System.DateTime> _ScheduledFor;
 		
 		private System.Nullable<System.DateTime> _SelfChargeUptoDate;
 		
-		private System.Nullable<decimal> _SelfContainedCharge;
+		private bool _SelfContainedCharge;
 		
 		private System.Nullable<int> _VatCodeId;
 		
@@ -842,8 +842,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWBuyOrSell", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PBWBuyOrSell
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWBuyOrSell", DbType="NChar(1) NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public char PBWBuyOrSell
 		{
 			get
 			{
@@ -878,8 +878,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PayByWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> PayByWeight
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PayByWeight", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PayByWeight
 		{
 			get
 			{
@@ -896,8 +896,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PricePerUnit", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PricePerUnit
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PricePerUnit", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PricePerUnit
 		{
 			get
 			{
@@ -954,8 +954,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductPriceCH", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ProductPriceCH
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductPriceCH", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ProductPriceCH
 		{
 			get
 			{
@@ -990,8 +990,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QtyOfBins", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string QtyOfBins
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QtyOfBins", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> QtyOfBins
 		{
 			get
 			{
@@ -1044,8 +1044,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleWeeks", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ScheduleWeeks
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleWeeks", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ScheduleWeeks
 		{
 			get
 			{
@@ -1062,8 +1062,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduledFor", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ScheduledFor
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduledFor", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ScheduledFor
 		{
 			get
 			{
@@ -1098,8 +1098,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SelfContainedCharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> SelfContainedCharge
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SelfContainedCharge", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SelfContainedCharge
 		{
 			get
 			{

@@ -25,7 +25,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _AddressId;
 		
-		private string _CashSale;
+		private bool _CashSale;
 		
 		private string _CollectionAddress1;
 		
@@ -80,6 +80,8 @@ namespace Zalronia.DataBase
 		private string _VehicleDriver;
 		
 		private string _VehicleReg;
+		
+		private string _SalesRepName;
 		
 		public Transaction()
 		{
@@ -185,8 +187,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CashSale", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CashSale
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CashSale", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CashSale
 		{
 			get
 			{
@@ -685,6 +687,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._VehicleReg = value;
 					this.SendPropertyChanged("VehicleReg");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SalesRepName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SalesRepName
+		{
+			get
+			{
+				return this._SalesRepName;
+			}
+			set
+			{
+				if ((this._SalesRepName != value))
+				{
+					this.SendPropertyChanging();
+					this._SalesRepName = value;
+					this.SendPropertyChanged("SalesRepName");
 				}
 			}
 		}

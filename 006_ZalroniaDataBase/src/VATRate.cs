@@ -23,6 +23,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<VATCode> _VATCode;
 		
+		private System.Nullable<decimal> _Rate;
+		
 		public VATRate()
 		{
 			this._VATCode = default(EntityRef<VATCode>);
@@ -132,6 +134,24 @@ namespace Zalronia.DataBase
 						this._VatCodeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("VATCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Rate", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Rate
+		{
+			get
+			{
+				return this._Rate;
+			}
+			set
+			{
+				if ((this._Rate != value))
+				{
+					this.SendPropertyChanging();
+					this._Rate = value;
+					this.SendPropertyChanged("Rate");
 				}
 			}
 		}

@@ -71,7 +71,7 @@ namespace Zalronia.DataBase
 		
 		private string _Postcode;
 		
-		private string _TicketNo;
+		private System.Nullable<long> _TicketNo;
 		
 		private string _VehicleOverride;
 		
@@ -777,8 +777,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TicketNo
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketNo", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> TicketNo
 		{
 			get
 			{

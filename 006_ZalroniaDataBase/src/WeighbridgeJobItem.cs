@@ -55,6 +55,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<WeighbridgeJob> _WeighbridgeJob;
 		
+		private bool _Deleted;
+		
 		public WeighbridgeJobItem()
 		{
 			this._RMCJobItem = default(EntityRef<RMCJobItem>);
@@ -614,6 +616,24 @@ namespace Zalronia.DataBase
 						this._WeighbridgeJobId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("WeighbridgeJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

@@ -73,13 +73,13 @@ namespace Zalronia.DataBase
 		
 		private string _Notes;
 		
-		private string _Pinned;
+		private bool _Pinned;
 		
 		private string _Postcode;
 		
 		private System.Nullable<System.DateTime> _StartDate;
 		
-		private string _TotalAllowedTickets;
+		private System.Nullable<int> _TotalAllowedTickets;
 		
 		private System.Nullable<decimal> _TotalAllowedWeight;
 		
@@ -728,8 +728,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Pinned", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Pinned
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Pinned", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Pinned
 		{
 			get
 			{
@@ -782,8 +782,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TotalAllowedTickets", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TotalAllowedTickets
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TotalAllowedTickets", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TotalAllowedTickets
 		{
 			get
 			{

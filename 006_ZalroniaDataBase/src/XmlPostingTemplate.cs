@@ -25,7 +25,7 @@ namespace Zalronia.DataBase
 		
 		private string _Name;
 		
-		private string _Type;
+		private int _Type;
 		
 		private string _Url;
 		
@@ -141,8 +141,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Type
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Type
 		{
 			get
 			{
