@@ -4,7 +4,6 @@ using System.Web;
 using System.Data.Entity;
 using Zalronia.Core.Reports;
 using System.Data.SqlClient;
-using Zalronia.Core.Configuration;
 
 namespace FenbeNia
 {
@@ -269,7 +268,7 @@ namespace FenbeNia
         /// Document-handling options. As in the other option classes, each setter writes only on a
         /// change and updates the field only after the store call returns.
         /// </summary>
-        public class DocumentObject
+        public partial class DocumentObject
         {
 
             private bool _useVirtualPathDirectories = false;
@@ -399,7 +398,7 @@ namespace FenbeNia
         /// comes from the field initializers below. Each setter writes to the store only on a
         /// change, and writes before assigning the field.
         /// </summary>
-        public class TransactionObject
+        public partial class TransactionObject
         {
             /// <summary>
             /// 0 is the normal page type. The setter does not check the number, so any int is

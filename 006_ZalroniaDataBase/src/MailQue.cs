@@ -19,6 +19,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TradeContract> _TradeContract;
 		
+		private System.Nullable<long> _MailRunTrackerId;
+		
+		private EntityRef<MailRunTracker> _MailRunTracker;
+		
 		private System.Nullable<int> _AccountId;
 		
 		private System.Nullable<int> _AddressId;
@@ -49,8 +53,6 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
-		private System.Nullable<int> _MailRunTrackerId;
-		
 		private System.Nullable<System.DateTime> _SentDateTime;
 		
 		private int _Status;
@@ -58,8 +60,6 @@ namespace Zalronia.DataBase
 		private string _To;
 		
 		private System.Nullable<long> _TransactionId;
-		
-		private EntityRef<MailRunTracker> _MailRunTracker;
 		
 		public MailQue()
 		{
@@ -107,6 +107,28 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MailRunTrackerId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> MailRunTrackerId
+		{
+			get
+			{
+				return this._MailRunTrackerId;
+			}
+			set
+			{
+				if ((this._MailRunTrackerId != value))
+				{
+					if (this._MailRunTracker.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._MailRunTrackerId = value;
+					this.SendPropertyChanged("MailRunTrackerId");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContract_MailQue", Storage="_TradeContract", ThisKey="TradeContractId", OtherKey="Id", IsForeignKey=true)]
 		public TradeContract TradeContract
 		{
@@ -137,6 +159,32 @@ namespace Zalronia.DataBase
 						this._TradeContractId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("TradeContract");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MailRunTracker_MailQue", Storage="_MailRunTracker", ThisKey="MailRunTrackerId", OtherKey="Id", IsForeignKey=true)]
+		public MailRunTracker MailRunTracker
+		{
+			get
+			{
+				return this._MailRunTracker.Entity;
+			}
+			set
+			{
+				if ((this._MailRunTracker.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._MailRunTracker.Entity = value;
+					if ((value != null))
+					{
+						this._MailRunTrackerId = value.Id;
+					}
+					else
+					{
+						this._MailRunTrackerId = default(System.Nullable<long>);
+					}
+					this.SendPropertyChanged("MailRunTracker");
 				}
 			}
 		}
@@ -411,28 +459,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MailRunTrackerId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> MailRunTrackerId
-		{
-			get
-			{
-				return this._MailRunTrackerId;
-			}
-			set
-			{
-				if ((this._MailRunTrackerId != value))
-				{
-					if (this._MailRunTracker.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
-					this.SendPropertyChanging();
-					this._MailRunTrackerId = value;
-					this.SendPropertyChanged("MailRunTrackerId");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SentDateTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<System.DateTime> SentDateTime
 		{
@@ -501,40 +527,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TransactionId = value;
 					this.SendPropertyChanged("TransactionId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MailRunTracker_MailQue", Storage="_MailRunTracker", ThisKey="MailRunTrackerId", OtherKey="Id", IsForeignKey=true)]
-		public MailRunTracker MailRunTracker
-		{
-			get
-			{
-				return this._MailRunTracker.Entity;
-			}
-			set
-			{
-				MailRunTracker previousValue = this._MailRunTracker.Entity;
-				if (((previousValue != value) 
-							|| (this._MailRunTracker.HasLoadedOrAssignedValue == false)))
-				{
-					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._MailRunTracker.Entity = null;
-						previousValue.MailQues.Remove(this);
-					}
-					this._MailRunTracker.Entity = value;
-					if ((value != null))
-					{
-						value.MailQues.Add(this);
-						this._MailRunTrackerId = value.Id;
-					}
-					else
-					{
-						this._MailRunTrackerId = default(Nullable<int>);
-					}
-					this.SendPropertyChanged("MailRunTracker");
 				}
 			}
 		}

@@ -73,6 +73,10 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<RoundTemplate> _RoundTemplates;
 		
+		private System.Nullable<int> _RoundId;
+		
+		private EntityRef<Round> _Round;
+		
 		private System.Nullable<int> _ActivityCodeId;
 		
 		private bool _Aggregate;
@@ -154,6 +158,7 @@ namespace Zalronia.DataBase
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
 			this._Location = default(EntityRef<Location>);
 			this._RoundTemplates = new EntitySet<RoundTemplate>(new Action<RoundTemplate>(this.attach_RoundTemplates), new Action<RoundTemplate>(this.detach_RoundTemplates));
+			this._Round = default(EntityRef<Round>);
 			this._ActivityCode = default(EntityRef<ActivityCode>);
 			this._VATCode = default(EntityRef<VATCode>);
 		}
@@ -308,6 +313,28 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._LocationId = value;
 					this.SendPropertyChanged("LocationId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RoundId
+		{
+			get
+			{
+				return this._RoundId;
+			}
+			set
+			{
+				if ((this._RoundId != value))
+				{
+					if (this._Round.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._RoundId = value;
+					this.SendPropertyChanged("RoundId");
 				}
 			}
 		}
@@ -755,6 +782,32 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._RoundTemplates.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_Product", Storage="_Round", ThisKey="RoundId", OtherKey="Id", IsForeignKey=true)]
+		public Round Round
+		{
+			get
+			{
+				return this._Round.Entity;
+			}
+			set
+			{
+				if ((this._Round.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Round.Entity = value;
+					if ((value != null))
+					{
+						this._RoundId = value.Id;
+					}
+					else
+					{
+						this._RoundId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Round");
+				}
 			}
 		}
 		

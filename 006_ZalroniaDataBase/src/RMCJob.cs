@@ -39,6 +39,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Supplier> _Supplier;
 		
+		private System.Nullable<long> _RMCOrderId;
+		
+		private EntityRef<RMCOrder> _RMCOrder;
+		
 		private bool _Deleted;
 		
 		private System.Nullable<System.DateTime> _Date;
@@ -50,10 +54,6 @@ namespace Zalronia.DataBase
 		private System.Nullable<int> _Status;
 		
 		private string _TicketNo;
-		
-		private System.Nullable<long> _RMCOrderId;
-		
-		private EntityRef<RMCOrder> _RMCOrder;
 		
 		private string _Notes;
 		
@@ -193,6 +193,28 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._HaulierId = value;
 					this.SendPropertyChanged("HaulierId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> RMCOrderId
+		{
+			get
+			{
+				return this._RMCOrderId;
+			}
+			set
+			{
+				if ((this._RMCOrderId != value))
+				{
+					if (this._RMCOrder.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._RMCOrderId = value;
+					this.SendPropertyChanged("RMCOrderId");
 				}
 			}
 		}
@@ -411,6 +433,32 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCOrder_RMCJob", Storage="_RMCOrder", ThisKey="RMCOrderId", OtherKey="Id", IsForeignKey=true)]
+		public RMCOrder RMCOrder
+		{
+			get
+			{
+				return this._RMCOrder.Entity;
+			}
+			set
+			{
+				if ((this._RMCOrder.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._RMCOrder.Entity = value;
+					if ((value != null))
+					{
+						this._RMCOrderId = value.Id;
+					}
+					else
+					{
+						this._RMCOrderId = default(System.Nullable<long>);
+					}
+					this.SendPropertyChanged("RMCOrder");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<System.DateTime> Date
 		{
@@ -497,60 +545,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TicketNo = value;
 					this.SendPropertyChanged("TicketNo");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<long> RMCOrderId
-		{
-			get
-			{
-				return this._RMCOrderId;
-			}
-			set
-			{
-				if ((this._RMCOrderId != value))
-				{
-					if (this._RMCOrder.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
-					this.SendPropertyChanging();
-					this._RMCOrderId = value;
-					this.SendPropertyChanged("RMCOrderId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCOrder_RMCJob", Storage="_RMCOrder", ThisKey="RMCOrderId", OtherKey="Id", IsForeignKey=true)]
-		public RMCOrder RMCOrder
-		{
-			get
-			{
-				return this._RMCOrder.Entity;
-			}
-			set
-			{
-				RMCOrder previousValue = this._RMCOrder.Entity;
-				if (((previousValue != value) 
-							|| (this._RMCOrder.HasLoadedOrAssignedValue == false)))
-				{
-					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._RMCOrder.Entity = null;
-					}
-					this._RMCOrder.Entity = value;
-					if ((value != null))
-					{
-						this._RMCOrderId = value.Id;
-					}
-					else
-					{
-						this._RMCOrderId = default(Nullable<long>);
-					}
-					this.SendPropertyChanged("RMCOrder");
 				}
 			}
 		}

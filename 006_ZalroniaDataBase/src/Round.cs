@@ -37,7 +37,7 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<BinLift> _BinLifts;
 		
-		private System.Nullable<int> _ScheduleId;
+		private int _ScheduleId;
 		
 		private EntityRef<Schedule> _Schedule;
 		
@@ -176,6 +176,28 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._RoundTemplateId = value;
 					this.SendPropertyChanged("RoundTemplateId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int ScheduleId
+		{
+			get
+			{
+				return this._ScheduleId;
+			}
+			set
+			{
+				if ((this._ScheduleId != value))
+				{
+					if (this._Schedule.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ScheduleId = value;
+					this.SendPropertyChanged("ScheduleId");
 				}
 			}
 		}
@@ -363,28 +385,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> ScheduleId
-		{
-			get
-			{
-				return this._ScheduleId;
-			}
-			set
-			{
-				if ((this._ScheduleId != value))
-				{
-					if (this._Schedule.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
-					this.SendPropertyChanging();
-					this._ScheduleId = value;
-					this.SendPropertyChanged("ScheduleId");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Schedule_Round", Storage="_Schedule", ThisKey="ScheduleId", OtherKey="Id", IsForeignKey=true)]
 		public Schedule Schedule
 		{
@@ -394,25 +394,17 @@ namespace Zalronia.DataBase
 			}
 			set
 			{
-				Schedule previousValue = this._Schedule.Entity;
-				if (((previousValue != value) 
-							|| (this._Schedule.HasLoadedOrAssignedValue == false)))
+				if ((this._Schedule.Entity != value))
 				{
 					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._Schedule.Entity = null;
-						previousValue.Rounds.Remove(this);
-					}
 					this._Schedule.Entity = value;
 					if ((value != null))
 					{
-						value.Rounds.Add(this);
 						this._ScheduleId = value.Id;
 					}
 					else
 					{
-						this._ScheduleId = default(Nullable<int>);
+						this._ScheduleId = default(int);
 					}
 					this.SendPropertyChanged("Schedule");
 				}

@@ -15,23 +15,23 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private System.Nullable<int> _BinId;
-		
-		private System.Nullable<int> _ScheduleLegId;
+		private int _ScheduleLegId;
 		
 		private EntityRef<ScheduleLeg> _ScheduleLeg;
 		
-		private EntityRef<Bin> _Bin;
+		private System.Nullable<int> _BinId;
 		
 		private System.Nullable<int> _TimeSlotId;
 		
 		private EntitySet<RoundTemplateOrder> _RoundTemplateOrders;
 		
+		private EntityRef<Bin> _Bin;
+		
 		public ScheduleLegBin()
 		{
 			this._ScheduleLeg = default(EntityRef<ScheduleLeg>);
-			this._Bin = default(EntityRef<Bin>);
 			this._RoundTemplateOrders = new EntitySet<RoundTemplateOrder>(new Action<RoundTemplateOrder>(this.attach_RoundTemplateOrders), new Action<RoundTemplateOrder>(this.detach_RoundTemplateOrders));
+			this._Bin = default(EntityRef<Bin>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -52,30 +52,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BinId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> BinId
-		{
-			get
-			{
-				return this._BinId;
-			}
-			set
-			{
-				if ((this._BinId != value))
-				{
-					if (this._Bin.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
-					this.SendPropertyChanging();
-					this._BinId = value;
-					this.SendPropertyChanged("BinId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleLegId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> ScheduleLegId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleLegId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int ScheduleLegId
 		{
 			get
 			{
@@ -105,59 +83,41 @@ namespace Zalronia.DataBase
 			}
 			set
 			{
-				ScheduleLeg previousValue = this._ScheduleLeg.Entity;
-				if (((previousValue != value) 
-							|| (this._ScheduleLeg.HasLoadedOrAssignedValue == false)))
+				if ((this._ScheduleLeg.Entity != value))
 				{
 					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._ScheduleLeg.Entity = null;
-						previousValue.ScheduleLegBins.Remove(this);
-					}
 					this._ScheduleLeg.Entity = value;
 					if ((value != null))
 					{
-						value.ScheduleLegBins.Add(this);
 						this._ScheduleLegId = value.Id;
 					}
 					else
 					{
-						this._ScheduleLegId = default(Nullable<int>);
+						this._ScheduleLegId = default(int);
 					}
 					this.SendPropertyChanged("ScheduleLeg");
 				}
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Bin_ScheduleLegBin", Storage="_Bin", ThisKey="BinId", OtherKey="Id", IsForeignKey=true)]
-		public Bin Bin
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BinId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> BinId
 		{
 			get
 			{
-				return this._Bin.Entity;
+				return this._BinId;
 			}
 			set
 			{
-				Bin previousValue = this._Bin.Entity;
-				if (((previousValue != value) 
-							|| (this._Bin.HasLoadedOrAssignedValue == false)))
+				if ((this._BinId != value))
 				{
+					if (this._Bin.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._Bin.Entity = null;
-					}
-					this._Bin.Entity = value;
-					if ((value != null))
-					{
-						this._BinId = value.Id;
-					}
-					else
-					{
-						this._BinId = default(Nullable<int>);
-					}
-					this.SendPropertyChanged("Bin");
+					this._BinId = value;
+					this.SendPropertyChanged("BinId");
 				}
 			}
 		}
@@ -190,6 +150,38 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._RoundTemplateOrders.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Bin_ScheduleLegBin", Storage="_Bin", ThisKey="BinId", OtherKey="Id", IsForeignKey=true)]
+		public Bin Bin
+		{
+			get
+			{
+				return this._Bin.Entity;
+			}
+			set
+			{
+				Bin previousValue = this._Bin.Entity;
+				if (((previousValue != value) 
+							|| (this._Bin.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Bin.Entity = null;
+					}
+					this._Bin.Entity = value;
+					if ((value != null))
+					{
+						this._BinId = value.Id;
+					}
+					else
+					{
+						this._BinId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Bin");
+				}
 			}
 		}
 		

@@ -21,22 +21,22 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<Permit> _Permits;
 		
-		private System.Nullable<long> _SkipJobId;
-		
-		private EntityRef<SkipJob> _SkipJob;
-		
-		private System.Nullable<long> _SkipOrderChargeId;
+		private long _SkipOrderChargeId;
 		
 		private EntityRef<SkipOrderCharge> _SkipOrderCharge;
 		
 		private bool _Deleted;
 		
+		private System.Nullable<long> _SkipJobId;
+		
+		private EntityRef<SkipJob> _SkipJob;
+		
 		public SkipJobCharge()
 		{
 			this._Permit = default(EntityRef<Permit>);
 			this._Permits = new EntitySet<Permit>(new Action<Permit>(this.attach_Permits), new Action<Permit>(this.detach_Permits));
-			this._SkipJob = default(EntityRef<SkipJob>);
 			this._SkipOrderCharge = default(EntityRef<SkipOrderCharge>);
+			this._SkipJob = default(EntityRef<SkipJob>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -75,6 +75,28 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._PermitId = value;
 					this.SendPropertyChanged("PermitId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderChargeId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long SkipOrderChargeId
+		{
+			get
+			{
+				return this._SkipOrderChargeId;
+			}
+			set
+			{
+				if ((this._SkipOrderChargeId != value))
+				{
+					if (this._SkipOrderCharge.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SkipOrderChargeId = value;
+					this.SendPropertyChanged("SkipOrderChargeId");
 				}
 			}
 		}
@@ -123,6 +145,50 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._Permits.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrderCharge_SkipJobCharge", Storage="_SkipOrderCharge", ThisKey="SkipOrderChargeId", OtherKey="Id", IsForeignKey=true)]
+		public SkipOrderCharge SkipOrderCharge
+		{
+			get
+			{
+				return this._SkipOrderCharge.Entity;
+			}
+			set
+			{
+				if ((this._SkipOrderCharge.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipOrderCharge.Entity = value;
+					if ((value != null))
+					{
+						this._SkipOrderChargeId = value.Id;
+					}
+					else
+					{
+						this._SkipOrderChargeId = default(long);
+					}
+					this.SendPropertyChanged("SkipOrderCharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
 			}
 		}
 		
@@ -178,78 +244,6 @@ namespace Zalronia.DataBase
 						this._SkipJobId = default(Nullable<long>);
 					}
 					this.SendPropertyChanged("SkipJob");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderChargeId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<long> SkipOrderChargeId
-		{
-			get
-			{
-				return this._SkipOrderChargeId;
-			}
-			set
-			{
-				if ((this._SkipOrderChargeId != value))
-				{
-					if (this._SkipOrderCharge.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
-					this.SendPropertyChanging();
-					this._SkipOrderChargeId = value;
-					this.SendPropertyChanged("SkipOrderChargeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrderCharge_SkipJobCharge", Storage="_SkipOrderCharge", ThisKey="SkipOrderChargeId", OtherKey="Id", IsForeignKey=true)]
-		public SkipOrderCharge SkipOrderCharge
-		{
-			get
-			{
-				return this._SkipOrderCharge.Entity;
-			}
-			set
-			{
-				SkipOrderCharge previousValue = this._SkipOrderCharge.Entity;
-				if (((previousValue != value) 
-							|| (this._SkipOrderCharge.HasLoadedOrAssignedValue == false)))
-				{
-					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._SkipOrderCharge.Entity = null;
-					}
-					this._SkipOrderCharge.Entity = value;
-					if ((value != null))
-					{
-						this._SkipOrderChargeId = value.Id;
-					}
-					else
-					{
-						this._SkipOrderChargeId = default(Nullable<long>);
-					}
-					this.SendPropertyChanged("SkipOrderCharge");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool Deleted
-		{
-			get
-			{
-				return this._Deleted;
-			}
-			set
-			{
-				if ((this._Deleted != value))
-				{
-					this.SendPropertyChanging();
-					this._Deleted = value;
-					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

@@ -25,6 +25,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<UnitOfSale> _UnitOfSale;
 		
+		private System.Nullable<long> _SkipOrderId;
+		
+		private EntityRef<SkipOrder> _SkipOrder;
+		
 		private System.Nullable<char> _BuyOrSell;
 		
 		private System.Nullable<System.DateTime> _LastModified;
@@ -41,17 +45,13 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Product> _Product;
 		
-		private System.Nullable<long> _SkipOrderId;
-		
-		private EntityRef<SkipOrder> _SkipOrder;
-		
 		public SkipOrderCharge()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
 			this._Permits = new EntitySet<Permit>(new Action<Permit>(this.attach_Permits), new Action<Permit>(this.detach_Permits));
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
-			this._Product = default(EntityRef<Product>);
 			this._SkipOrder = default(EntityRef<SkipOrder>);
+			this._Product = default(EntityRef<Product>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -112,6 +112,28 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._UnitOfSaleId = value;
 					this.SendPropertyChanged("UnitOfSaleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipOrderId
+		{
+			get
+			{
+				return this._SkipOrderId;
+			}
+			set
+			{
+				if ((this._SkipOrderId != value))
+				{
+					if (this._SkipOrder.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SkipOrderId = value;
+					this.SendPropertyChanged("SkipOrderId");
 				}
 			}
 		}
@@ -193,6 +215,32 @@ namespace Zalronia.DataBase
 						this._UnitOfSaleId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("UnitOfSale");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_SkipOrderCharge", Storage="_SkipOrder", ThisKey="SkipOrderId", OtherKey="Id", IsForeignKey=true)]
+		public SkipOrder SkipOrder
+		{
+			get
+			{
+				return this._SkipOrder.Entity;
+			}
+			set
+			{
+				if ((this._SkipOrder.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipOrder.Entity = value;
+					if ((value != null))
+					{
+						this._SkipOrderId = value.Id;
+					}
+					else
+					{
+						this._SkipOrderId = default(System.Nullable<long>);
+					}
+					this.SendPropertyChanged("SkipOrder");
 				}
 			}
 		}
@@ -355,60 +403,6 @@ namespace Zalronia.DataBase
 						this._ProductId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Product");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<long> SkipOrderId
-		{
-			get
-			{
-				return this._SkipOrderId;
-			}
-			set
-			{
-				if ((this._SkipOrderId != value))
-				{
-					if (this._SkipOrder.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
-					this.SendPropertyChanging();
-					this._SkipOrderId = value;
-					this.SendPropertyChanged("SkipOrderId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_SkipOrderCharge", Storage="_SkipOrder", ThisKey="SkipOrderId", OtherKey="Id", IsForeignKey=true)]
-		public SkipOrder SkipOrder
-		{
-			get
-			{
-				return this._SkipOrder.Entity;
-			}
-			set
-			{
-				SkipOrder previousValue = this._SkipOrder.Entity;
-				if (((previousValue != value) 
-							|| (this._SkipOrder.HasLoadedOrAssignedValue == false)))
-				{
-					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._SkipOrder.Entity = null;
-					}
-					this._SkipOrder.Entity = value;
-					if ((value != null))
-					{
-						this._SkipOrderId = value.Id;
-					}
-					else
-					{
-						this._SkipOrderId = default(Nullable<long>);
-					}
-					this.SendPropertyChanged("SkipOrder");
 				}
 			}
 		}

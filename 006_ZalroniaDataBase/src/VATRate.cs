@@ -15,13 +15,15 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<int> _VATCodeId;
+		
+		private EntityRef<VATCode> _VATCode;
+		
 		private System.Nullable<System.DateTime> _DateFrom;
 		
 		private bool _Deleted;
 		
 		private System.Nullable<int> _VatCodeId;
-		
-		private EntityRef<VATCode> _VATCode;
 		
 		private System.Nullable<decimal> _Rate;
 		
@@ -44,6 +46,54 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VATCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> VATCodeId
+		{
+			get
+			{
+				return this._VATCodeId;
+			}
+			set
+			{
+				if ((this._VATCodeId != value))
+				{
+					if (this._VATCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._VATCodeId = value;
+					this.SendPropertyChanged("VATCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_VATRate", Storage="_VATCode", ThisKey="VATCodeId", OtherKey="Id", IsForeignKey=true)]
+		public VATCode VATCode
+		{
+			get
+			{
+				return this._VATCode.Entity;
+			}
+			set
+			{
+				if ((this._VATCode.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._VATCode.Entity = value;
+					if ((value != null))
+					{
+						this._VATCodeId = value.Id;
+					}
+					else
+					{
+						this._VATCodeId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("VATCode");
 				}
 			}
 		}
@@ -95,45 +145,9 @@ namespace Zalronia.DataBase
 			{
 				if ((this._VatCodeId != value))
 				{
-					if (this._VATCode.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
 					this.SendPropertyChanging();
 					this._VatCodeId = value;
 					this.SendPropertyChanged("VatCodeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_VATRate", Storage="_VATCode", ThisKey="VatCodeId", OtherKey="Id", IsForeignKey=true)]
-		public VATCode VATCode
-		{
-			get
-			{
-				return this._VATCode.Entity;
-			}
-			set
-			{
-				VATCode previousValue = this._VATCode.Entity;
-				if (((previousValue != value) 
-							|| (this._VATCode.HasLoadedOrAssignedValue == false)))
-				{
-					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._VATCode.Entity = null;
-					}
-					this._VATCode.Entity = value;
-					if ((value != null))
-					{
-						this._VatCodeId = value.Id;
-					}
-					else
-					{
-						this._VatCodeId = default(Nullable<int>);
-					}
-					this.SendPropertyChanged("VATCode");
 				}
 			}
 		}

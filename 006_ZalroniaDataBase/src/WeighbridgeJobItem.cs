@@ -51,7 +51,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Location> _Location;
 		
-		private System.Nullable<int> _WeighbridgeJobId;
+		private System.Nullable<long> _WeighbridgeJobId;
 		
 		private EntityRef<WeighbridgeJob> _WeighbridgeJob;
 		
@@ -564,8 +564,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeJobId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> WeighbridgeJobId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> WeighbridgeJobId
 		{
 			get
 			{
@@ -613,7 +613,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._WeighbridgeJobId = default(Nullable<int>);
+						this._WeighbridgeJobId = default(Nullable<long>);
 					}
 					this.SendPropertyChanged("WeighbridgeJob");
 				}

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System;
 using Zalronia.DataBase;
-using ZalroniaHelper;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia.CRM.Cases
 {

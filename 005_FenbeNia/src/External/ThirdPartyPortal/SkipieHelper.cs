@@ -11,14 +11,13 @@ using FenbeNia.Models.External.ThirdPartyPortal;
 using FenbeNia.Models;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
-using Zalronia.Core.Constants;
 using Zalronia.Core;
 using Zalronia.Core.Modules.Skip;
 using Zalronia.Core.External.ThirdPartyPortal;
-using FenbeNia.Settings.Objects;
 using SkipOrder = FenbeNia.Models.External.ThirdPartyPortal.SkipOrder;
 using SkipJob = FenbeNia.Models.External.ThirdPartyPortal.SkipJob;
 using Type = Zalronia.Core.External.ThirdPartyPortal.Type;
+using FenbeNia.Settings.Objects;
 
 namespace FenbeNia.External.ThirdPartyPortal
 {

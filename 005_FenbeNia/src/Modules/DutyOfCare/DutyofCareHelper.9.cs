@@ -12,9 +12,8 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Linq.Expressions;
-using FenbeNia.Modules.Import;
 using Zalronia.DataBase;
-using Zalronia.DataBase.Enums;
+using DataBase = Zalronia.DataBase;
 
 namespace FenbeNia.Modules.DutyOfCare
 {

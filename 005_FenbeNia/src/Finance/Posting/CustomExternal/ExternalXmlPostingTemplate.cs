@@ -7,8 +7,7 @@ using System.Xml.XPath;
 using System.Reflection;
 
 using Zalronia.DataBase;
-using FenbeNia.Finance.Posting.CustomedRDR;
-using FenbeNia.Finance.Posting.Custom;
+using DataBase = Zalronia.DataBase;
 namespace FenbeNia.Finance.Posting.CustomExternal
 {
   /// <summary>
