@@ -19,9 +19,22 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TradeContract> _TradeContract;
 		
+		private System.Nullable<int> _AddressId;
+		
+		private System.Nullable<int> _ContractItemId;
+		
+		private System.Nullable<System.DateTime> _EndDate;
+		
+		private System.Nullable<System.DateTime> _StartDate;
+		
+		private System.Nullable<int> _Bins;
+		
+		private EntitySet<SuspensionByDate> _SuspensionByDates;
+		
 		public Suspension()
 		{
 			this._TradeContract = default(EntityRef<TradeContract>);
+			this._SuspensionByDates = new EntitySet<SuspensionByDate>(new Action<SuspensionByDate>(this.attach_SuspensionByDates), new Action<SuspensionByDate>(this.detach_SuspensionByDates));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -98,6 +111,119 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContractItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ContractItemId
+		{
+			get
+			{
+				return this._ContractItemId;
+			}
+			set
+			{
+				if ((this._ContractItemId != value))
+				{
+					this.SendPropertyChanging();
+					this._ContractItemId = value;
+					this.SendPropertyChanged("ContractItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EndDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> EndDate
+		{
+			get
+			{
+				return this._EndDate;
+			}
+			set
+			{
+				if ((this._EndDate != value))
+				{
+					this.SendPropertyChanging();
+					this._EndDate = value;
+					this.SendPropertyChanged("EndDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StartDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> StartDate
+		{
+			get
+			{
+				return this._StartDate;
+			}
+			set
+			{
+				if ((this._StartDate != value))
+				{
+					this.SendPropertyChanging();
+					this._StartDate = value;
+					this.SendPropertyChanged("StartDate");
+				}
+			}
+		}
+		
+		/// <summary>
+		/// True where the date falls from StartDate to EndDate, both days included. A suspension
+		/// with no end date runs on from its start.
+		/// </summary>
+		public bool IsInPeriod(System.DateTime date)
+		{
+			return (this.StartDate.HasValue && this.StartDate.Value.Date <= date.Date
+				&& (this.EndDate.HasValue == false || this.EndDate.Value.Date >= date.Date));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Bins", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Bins
+		{
+			get
+			{
+				return this._Bins;
+			}
+			set
+			{
+				if ((this._Bins != value))
+				{
+					this.SendPropertyChanging();
+					this._Bins = value;
+					this.SendPropertyChanged("Bins");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Suspension_SuspensionByDate", Storage="_SuspensionByDates", ThisKey="Id", OtherKey="SuspensionId")]
+		public EntitySet<SuspensionByDate> SuspensionByDates
+		{
+			get
+			{
+				return this._SuspensionByDates;
+			}
+			set
+			{
+				this._SuspensionByDates.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -116,6 +242,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_SuspensionByDates(SuspensionByDate entity)
+		{
+			this.SendPropertyChanging();
+			entity.Suspension = this;
+		}
+		
+		private void detach_SuspensionByDates(SuspensionByDate entity)
+		{
+			this.SendPropertyChanging();
+			entity.Suspension = null;
 		}
 	}
 }
