@@ -1,11 +1,7 @@
 using System;
 using System.Web;
 using System.Data.Linq;
-using Microsoft.ApplicationServices;
 using FenbeNia;
-using PortalDatabase;
-using MessagingCommon;
-using BBNetEssentialsCommon;
 
 namespace FenbeNia
 {

@@ -3,7 +3,6 @@ using Zalronia.Core;
 using Zalronia.DataBase;
 using System.Web;
 using System.Data.SqlClient;
-using ZalroniaShared;
 
 namespace FenbeNia
 {

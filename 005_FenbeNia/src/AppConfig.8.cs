@@ -1,4 +1,3 @@
-using Peak.Net.MessagingDTO;
 using LumenWorks.Framework.IO.Csv;
 using Zalronia.Core;
 using System.Data.Linq.SqlClient;

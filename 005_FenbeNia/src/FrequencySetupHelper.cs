@@ -1,5 +1,4 @@
 using Zalronia.DataBase;
-using MessagingCommon;
 
 using System;
 using System.Collections.Generic;

@@ -21,10 +21,6 @@ using Zalronia.DataBase.HelperClasses;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
 using FenbeNia.HelperClasses;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste.Messages;
-using ZalroniaPortal.Shared.External;
-using ZalroniaPortal.Shared.Routing;
-using ZalroniaResidential.Data.HelperClasses;
-using ZalroniaResidential.Data.Factories.BestFit;
 
 namespace FenbeNia
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 namespace FenbeNia
 {
   using System.Linq;
-  using FenleBex.Common;
   using Zalronia.Core;
   using Zalronia.Core.Interfaces;
   using Zalronia.Core.Transaction;

@@ -9,7 +9,6 @@ using Zalronia.Core;
 using Zalronia.Core.Helpers;
 using System.Web;
 using LanbeZo;
-using APICommon.v2;
 
 namespace FenbeNia
 {

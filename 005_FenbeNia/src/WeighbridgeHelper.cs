@@ -9,12 +9,10 @@ using FenbeNia.Messaging;
 using System.Linq;
 
 using Newtonsoft.Json.Linq;
-using ZalroniaPortal;
 using System.Security.Cryptography;
 using Zalronia.DataBase.Shared.Models;
 using FenbeNia.Models;
 using Zalronia.Wms.Core;
-using static ZalroniaPortal.WSPortal;
 using Zalronia.Core.Nominal;
 
 namespace FenbeNia

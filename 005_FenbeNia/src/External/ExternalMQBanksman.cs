@@ -8,7 +8,6 @@ using FenbeNia.Messaging.ZalroniaLive;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZalroniaMobileWeighbridge;
 using ZalroniaStoreDatabase;
 
 namespace FenbeNia.External

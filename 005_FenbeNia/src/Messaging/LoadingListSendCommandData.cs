@@ -1,10 +1,8 @@
 using System.Net.Http;
 using Zalronia.DataBase;
-using ZalroniaMessaging;
 using System.Web.Mvc;
 using FenbeNia.Attributes;
 using FenbeNia.Messaging.ZalroniaLive;
-using MessagingCommon;
 using Zalronia.Core;
 using Zalronia.Core.External;
 using Zalronia.Core.Modules.Weighbridge;

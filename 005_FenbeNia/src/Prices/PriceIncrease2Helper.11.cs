@@ -5,7 +5,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Zalronia.DataBase;
 using System.Web;
-using ZalroniaPortal.Areas.Orders.Helpers.Sales.ZalroniaPortal.Models;
 using Zalronia.Core;
 using FenbeNia.DatePeriods;
 using FenbeNia.Invoice;

@@ -6,7 +6,6 @@ using System.Web.Mvc;
 using Zalronia.DataBase;
 using FenbeNia.Lookups;
 using FenbeNia.Lookups.Customers.Address;
-using ZalroniaCloud.Models.Prices;
 using ZalroniaDataBase;
 using System.Linq.Expressions;
 using Zalronia.Core.Entity;

@@ -14,9 +14,6 @@ using System.Web;
 using System.Data.SqlClient;
 using FenbeNia.Messaging;
 using System.Data;
-using EventLogger.Shared;
-using EventLogger.PublicPortal.Models;
-using EventLogger.PublicPortal.Helpers;
 
 namespace FenbeNia.Prices
 {

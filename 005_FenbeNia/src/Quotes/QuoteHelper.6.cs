@@ -10,14 +10,11 @@ using System.Data.EntityClient;
 using System.Data.Objects;
 using System.Web.UI.WebControls;
 using Zalronia.DataBase;
-using ZalroniaStore;
 using Zalronia.DataCapture;
 using FenbeNia.Orders;
 using FenbeNia.Diary;
 using FenbeNia.Invoices;
-using WeightCapture;
 using System.Data.SqlClient;
-using Tyre;
 
 namespace FenbeNia.Quotes
 {

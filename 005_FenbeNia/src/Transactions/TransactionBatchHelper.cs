@@ -1,10 +1,4 @@
-using ZalroNiaProcurement;
-using ZalroNiaProcurement.Common.Report;
-using ZalroNiaProcurement.DataBase.Common;
 using Zalronia.Core.Extensions;
-using ZalroNiaProcurement.DataBase;
-using ZalroNiaProcurement.DataBase.RoutePlanner;
-using ZalroNiaProcurement.Security;
 using Zalronia.Core.Statics;
 using Zalronia.Core.Utilities;
 using FenbeNia;

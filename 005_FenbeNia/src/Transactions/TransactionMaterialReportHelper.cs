@@ -13,7 +13,6 @@ using System.Data.OleDb;
 using Zalronia.Core;
 using System.Drawing;
 using System.Drawing.Imaging;
-using MessagingCommon;
 using Image = System.Drawing.Image;
 
 namespace FenbeNia.Transactions

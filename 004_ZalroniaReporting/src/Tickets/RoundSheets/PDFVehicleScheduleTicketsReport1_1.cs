@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using FenbeNia;
 using FenbeNia.OperationsHelper;
 using Zalronia.Core;
-using System.Web.DataVisualization.Charting;
 using iTextSharp;
 using System.Web.UI;
 using System.Web;

@@ -9,7 +9,6 @@ using FenbeNia;
 using FenbeNia.Core;
 using FenbeNia;
 using ZalroniaDataBase;
-using ZalroniaPortal.Models;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

@@ -5,7 +5,6 @@ using System.IO;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.Drawing.Imaging;
-using System.Web.DataVisualization.Charting;
 using Zalronia.Core;
 using ZalroniaStoreDatabase;
 using Zalronia.Core.CustomEventArgs;

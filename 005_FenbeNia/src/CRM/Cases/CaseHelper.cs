@@ -2,7 +2,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System;
 using Zalronia.DataBase;
-using ZalroniaHelper;
 
 namespace FenbeNia.CRM.Cases
 {

@@ -6,7 +6,6 @@ using FenbeNia.External;
 using FenbeNia.External.Team;
 using Zalronia.Core.External;
 using Zalronia.DataBase;
-using ReferenceData;
 using Zalronia.External.WebPortal;
 using FenbeNia.Mobile;
 using ZalroniaStoreDatabase;

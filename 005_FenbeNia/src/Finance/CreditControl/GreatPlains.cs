@@ -21,7 +21,6 @@ using System.Web.UI.WebControls;
 using log4net;
 
 using FenbeNia.Controls;
-using ZalroniaPortal.Controllers;
 using System.Transactions;
 using FenbeNia.Finance.Global;
 using FenbeNia;

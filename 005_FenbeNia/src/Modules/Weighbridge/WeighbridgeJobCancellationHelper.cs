@@ -1,12 +1,8 @@
 using System;
 using System.Linq;
 using System.Text;
-using ZalroniaMessaging;
-using AveryCommon;
-using BatchPlantCommon;
 using FenbeNia.External.WebPortal;
 using FenbeNia.Messaging;
-using ZalroniaMessagingCommon;
 using LanbeZo.DataTransferObjects;
 using Zalronia.Core;
 using Zalronia.DataBase;

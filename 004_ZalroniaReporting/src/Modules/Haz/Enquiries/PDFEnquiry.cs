@@ -3,7 +3,6 @@ using iTextSharp.text.pdf;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Util;
 using Zalronia.Core;
 using Zalronia.DataBase;
 

@@ -11,7 +11,6 @@ using FenbeNia.SkipJobHelper;
 using Zalronia.Components;
 using Zalronia.Components.Configuration;
 using Zalronia.Database;
-using ZALRONIA.Admin;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets
 {

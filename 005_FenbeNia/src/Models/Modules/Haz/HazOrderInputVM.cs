@@ -10,7 +10,6 @@ using System.Web.UI;
 using IValidatableObject = System.ComponentModel.DataAnnotations.IValidatableObject;
 using System.Linq.Expressions;
 using AppConfig;
-using MessagingCommon;
 using FenbeNia.RestModels.Requests;
 using FenbeNia.RestModels.Responds.Registration;
 
