@@ -3,10 +3,6 @@ using log4net;
 using System.Data.Sql;
 using System.Data.SqlClient;
 using System.Web;
-using Zalronia.Core.Purchasing;
-using Zalronia.Core.Contacts;
-using Zalronia.Core.WasteSales;
-using Zalronia.Core.Sales;
 
 namespace FenbeNia
 {
@@ -125,7 +121,7 @@ namespace FenbeNia
         /// <summary>
         /// Each purchasing property saves to its own key only when its value actually changes.
         /// </summary>
-        public class PurchasingObject
+        public partial class PurchasingObject
         {
             private bool _enabled = false;
             private long _documentNo = 0;
@@ -190,7 +186,7 @@ namespace FenbeNia
         /// The rebate setting is a single int and follows the same save-on-change rule as the other
         /// settings.
         /// </summary>
-        public class RebatesObject
+        public partial class RebatesObject
         {
             private int _type = 0;
 

@@ -7,7 +7,6 @@ using FenbeNia.Finance;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
-using FenbeNia.Finance.SelfBilled;
 using FenbeNia.Invoice;
 using FenbeNia.Transactions;
 using Transaction = Zalronia.Core.Transaction;
@@ -238,7 +237,7 @@ namespace FenbeNia
                             _invItem.ProductPrice = invoiceItem.ProductPrice;
                             _invItem.UnitPrice = invoiceItem.UnitPrice;
                             _invItem.UnitPriceOverride = invoiceItem.UnitPrice;
-                            if (clientCode == ClientCode.Galdalin)
+                            if (clientCode == ClientCode.galdalin)
                             {
                                 _invItem.TotalPrice = invoiceItem.NettValue * -1;
                             }
@@ -266,7 +265,7 @@ namespace FenbeNia
                                 _invItem.CHTotalPrice = _invItem.CHUnitPrice * (_invItem.CHQuantity ?? _invItem.Quantity);
                             }
 
-                            if (clientCode == ClientCode.Galdalin)
+                            if (clientCode == ClientCode.galdalin)
                             {
                                 // Haul code L is charged once per line, so the price is only
                                 // negated. Any other code is charged per unit against the already

@@ -4,7 +4,6 @@ namespace FenbeNia
 {
   using System.Linq;
   using Zalronia.Core;
-  using Zalronia.Core.Interfaces;
   using Zalronia.Core.Transaction;
   using Zalronia.DataBase;
   using FenbeNia.Transactions; 

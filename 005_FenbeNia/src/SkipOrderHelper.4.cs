@@ -6,7 +6,6 @@ using System.Linq;
 using Zalronia.DataBase;
 using System.Drawing.Imaging;
 using Zalronia.Core;
-using Zalronia.Core.Helpers;
 using System.Web;
 using LanbeZo;
 

@@ -1,7 +1,6 @@
 using System.Net.Http;
 using Zalronia.DataBase;
 using System.Web.Mvc;
-using FenbeNia.Attributes;
 using FenbeNia.Messaging.ZalroniaLive;
 using Zalronia.Core;
 using Zalronia.Core.External;

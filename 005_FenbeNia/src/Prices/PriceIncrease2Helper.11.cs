@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Zalronia.DataBase;
 using System.Web;
 using Zalronia.Core;
-using FenbeNia.DatePeriods;
 using FenbeNia.Invoice;
 using System.Data.SqlClient;
 

@@ -10,10 +10,6 @@ using System.Data.EntityClient;
 using System.Data.Objects;
 using System.Web.UI.WebControls;
 using Zalronia.DataBase;
-using Zalronia.DataCapture;
-using FenbeNia.Orders;
-using FenbeNia.Diary;
-using FenbeNia.Invoices;
 using System.Data.SqlClient;
 
 namespace FenbeNia.Quotes

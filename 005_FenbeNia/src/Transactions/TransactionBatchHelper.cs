@@ -1,11 +1,4 @@
-using Zalronia.Core.Extensions;
-using Zalronia.Core.Statics;
-using Zalronia.Core.Utilities;
 using FenbeNia;
-using Zalronia.Core.Types;
-using Zalronia.Core.Data;
-using Zalronia.Core.Common.Options;
-using Zalronia.Core.Models;
 
 namespace FenbeNia.Transactions
 {

@@ -5,9 +5,7 @@ using System.Linq;
 using Zalronia.DataBase;
 using Zalronia.Core.Invoice;
 using FenbeNia.Transactions;
-using FenbeNia.Accounts;
 
-using Zalronia.Core.Finance;
 
 namespace FenbeNia.Finance.CreditControl
 {

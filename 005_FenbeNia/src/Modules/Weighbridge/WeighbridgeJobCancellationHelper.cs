@@ -3,11 +3,9 @@ using System.Linq;
 using System.Text;
 using FenbeNia.External.WebPortal;
 using FenbeNia.Messaging;
-using LanbeZo.DataTransferObjects;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
-using LanbeZo.MessagingEntities;
 
 namespace FenbeNia.Modules.Weighbridge {
     /// <summary>
