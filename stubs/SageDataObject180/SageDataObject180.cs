@@ -69,7 +69,7 @@ namespace SageDataObject180
     {
         Fields Fields { get; }
         int Count { get; }
-        bool Find(bool Partial);
+        bool Find(bool Partial = false);
         bool AddNew();
         bool Edit();
         bool Update();
@@ -80,7 +80,7 @@ namespace SageDataObject180
     {
         Fields Fields { get; }
         int Count { get; }
-        bool Find(bool Partial);
+        bool Find(bool Partial = false);
         bool AddNew();
         bool Edit();
         bool Update();
