@@ -8,7 +8,6 @@ using iTextSharp.text.pdf;
 using iTextSharp.text.html;
 using FenbeNia;
 using FenbeNia.Transactions;
-using iTextSharp.text.error_messages;
 using iTextSharp.text.exceptions;
 using iTextSharp.text.factories;
 

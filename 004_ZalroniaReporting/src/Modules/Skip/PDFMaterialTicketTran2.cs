@@ -6,7 +6,6 @@ using FenbeNia.Transactions;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.Linq;
-using iTextSharp.text.io;
 using iTextSharp.text.pdf.draw;
 
 namespace Zalronia.Reporting.Modules.Skip

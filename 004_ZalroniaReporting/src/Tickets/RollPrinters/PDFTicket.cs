@@ -8,7 +8,6 @@ using System.Text;
 using Zalronia.Core;
 using FenbeNia;
 using System.Linq;
-using iTextSharp.text.pdf.qrcode;
 using static FenbeNia.RollPrinterHelper;
 using FenbeNia.Helpers;
 using CoreHelpers = Zalronia.Core.Helpers;
