@@ -10,7 +10,6 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using System.Security.Cryptography;
 using FenbeNia.Models;
-using static ZalroniaPortal.WSPortal;
 
 namespace FenbeNia
 {
