@@ -221,6 +221,22 @@ namespace SqlServerStandIn
             return null;
         }
 
+        /// <summary>What sp_reset_connection does: options back to their defaults, cursors closed, an open transaction rolled back.</summary>
+        public void ResetSession(bool rollback)
+        {
+            noCount = false;
+            cursors.Clear();
+            cursorQueries.Clear();
+            scopeIdentity = DBNull.Value;
+            FetchStatus = -1;
+            LastRowCount = 0;
+            if (rollback && TransactionDepth > 0)
+            {
+                TransactionDepth = 0;
+                Run("ROLLBACK");
+            }
+        }
+
         // ---- Transactions ----------------------------------------------------------------
 
         public void BeginTransaction()

@@ -49,6 +49,11 @@ namespace SqlServerStandIn
                 while (ReadMessage(out type, out status, out message))
                 {
                     reply = new TdsWriter();
+                    if ((status & 0x18) != 0 && engine != null)
+                    {
+                        // A pooled connection is handed out again: session settings go back to their defaults.
+                        engine.ResetSession((status & 0x10) == 0);
+                    }
                     switch (type)
                     {
                         case PacketPreLogin:
@@ -114,8 +119,12 @@ namespace SqlServerStandIn
                     message = null;
                     return false;
                 }
+                if (body.Length == 0)
+                {
+                    // The first packet's status carries the reset-connection flags.
+                    status = header[1];
+                }
                 type = header[0];
-                status = header[1];
                 int length = (header[2] << 8) | header[3];
                 var data = new byte[length - 8];
                 if (!ReadExactly(data, data.Length))
@@ -124,7 +133,7 @@ namespace SqlServerStandIn
                     return false;
                 }
                 body.Write(data, 0, data.Length);
-                if ((status & 0x01) != 0)
+                if ((header[1] & 0x01) != 0)
                 {
                     break;
                 }

@@ -1,0 +1,179 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+using Welrobex.Messaging.Common;
+using Welrobex.Messaging.Common.SQLServer;
+using Xunit;
+
+namespace Zalronia.Tests.SqlServer
+{
+    /// <summary>The SQL Server stand-in of stubs/SqlServer, listening for the tests of one class.</summary>
+    public class StandInFixture : IDisposable
+    {
+        private readonly TcpListener listener;
+        private readonly string folder;
+
+        public StandInFixture()
+        {
+            folder = Path.Combine(Path.GetTempPath(), "zalronia-standin-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            listener = SqlServerStandIn.Server.Start(0, folder);
+        }
+
+        public string ConnectionString(string database)
+        {
+            return "Data Source=127.0.0.1," + SqlServerStandIn.Server.Port(listener) + ";Initial Catalog=" + database + ";User ID=sa;Password=standin;Encrypt=False";
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
+            try
+            {
+                Directory.Delete(folder, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+    }
+
+    public class SqlServerQueueTests : IClassFixture<StandInFixture>
+    {
+        private readonly StandInFixture standIn;
+
+        public SqlServerQueueTests(StandInFixture standIn)
+        {
+            this.standIn = standIn;
+        }
+
+        private static Message NewMessage(string label, string body)
+        {
+            return new Message(DateTime.Now, label, Encoding.UTF8.GetBytes(body));
+        }
+
+        [Fact]
+        public void InboundQueueGivesMessagesBackInOrderAndDiscardTakesTheFirst()
+        {
+            var system = new SQLServerMessageQueuingSystem(standIn.ConnectionString("SendPeekDiscard"));
+            IMessageQueueInbound inbound = system.GetMessageQueueInbound("Zalronia_Inbound");
+
+            inbound.Enqueue(NewMessage("First", "<a/>"));
+            inbound.Enqueue(NewMessage("Second", "<b/>"));
+
+            Assert.Equal(2, inbound.GetCount());
+            IMessage first = inbound.Peek();
+            Assert.Equal("First", first.Label);
+            Assert.Equal("<a/>", Encoding.UTF8.GetString(first.Body));
+
+            inbound.Discard();
+
+            Assert.Equal(1, inbound.GetCount());
+            Assert.Equal("Second", inbound.Peek().Label);
+        }
+
+        [Fact]
+        public void ExpiredMessagesAreNotPeekedAndPurgeExpiredRemovesThem()
+        {
+            var system = new SQLServerMessageQueuingSystem(standIn.ConnectionString("Expiry"));
+            var inbound = (SQLServerMessageQueue_Inbound)system.GetMessageQueueInbound("Zalronia_Inbound");
+            Message expired = NewMessage("Old", "<old/>");
+            expired.Expires = DateTime.Now.AddMinutes(-5);
+            inbound.Enqueue(expired);
+            Message live = NewMessage("Live", "<live/>");
+            live.Expires = DateTime.Now.AddDays(1);
+            inbound.Enqueue(live);
+
+            Assert.Equal("Live", inbound.Peek().Label);
+            Assert.Equal(1, inbound.GetCount());
+            Assert.NotNull(inbound.PeekById(expired.Id));
+
+            inbound.PurgeExpired();
+
+            Assert.Null(inbound.PeekById(expired.Id));
+            Assert.NotNull(inbound.PeekById(live.Id));
+        }
+
+        [Fact]
+        public void JournalledInboundMessageIsMarkedProcessed()
+        {
+            var system = new SQLServerMessageQueuingSystem(standIn.ConnectionString("Journal"));
+            IMessageQueueInbound inbound = system.GetMessageQueueInbound("Zalronia_Inbound");
+            system.UpgradeSystemDataStorageSchemaOnStartUp();
+            Message message = NewMessage("Zalronia_Test", "<journal/>");
+            inbound.Enqueue(message);
+
+            inbound.JournalInboundMessage(message, "request-1", "hh-1", TimeSpan.FromDays(7), "DEVICE-1", false);
+            var journal = new SQLServerMessageQueue_Inbound("Zalronia_Inbound_Journal", standIn.ConnectionString("Journal"), system);
+            IJournalledMessageInbound before = journal.PeekJournalledMessageByOriginalMessageId(message.Id);
+            DateTime processed = new DateTime(2026, 3, 4, 5, 6, 7);
+            inbound.UpdateInboundJournalledMessageAsProcessed(message.Id, processed);
+            IJournalledMessageInbound after = journal.PeekJournalledMessageByOriginalMessageId(message.Id);
+
+            Assert.Null(before.Processed);
+            Assert.Equal(processed, after.Processed);
+            Assert.Equal("DEVICE-1", after.DeviceIdentifier);
+            Assert.Equal("<journal/>", Encoding.UTF8.GetString(after.Body));
+        }
+
+        [Fact]
+        public void OutboundMessageIsQueuedAndJournalled()
+        {
+            var system = new SQLServerMessageQueuingSystem(standIn.ConnectionString("Outbound"));
+            var outbound = (SQLServerMessageQueue_Outbound)system.GetMessageQueueOutbound("Zalronia_Outbound_DEVICE1");
+
+            outbound.Enqueue_AndJournalMessage(NewMessage("Tickets", "<tickets/>"), TimeSpan.FromDays(1));
+
+            Assert.Equal(1, outbound.GetCount());
+            var journal = outbound.Find_IJournalledMessageOutbound_Messages("tickets", "Tickets", null, null, "");
+            Assert.Single(journal);
+            Assert.Null(journal[0].Processed);
+        }
+
+        [Fact]
+        public void FailedInboundMessageIsKeptUntilDequeuedByItsJournalId()
+        {
+            var system = new SQLServerMessageQueuingSystem(standIn.ConnectionString("Failed"));
+            system.GetMessageQueueInbound("Zalronia_Inbound");
+            system.UpgradeSystemDataStorageSchemaOnStartUp();
+            IMessageQueueInboundFailed failed = system.GetFailedInboundMessageQueue("Zalronia_Inbound", "Zalronia_Inbound_Failed");
+            var message = new MessageInboundFailed
+            {
+                Created = DateTime.Now,
+                Label = "Zalronia_Bad",
+                Body = Encoding.UTF8.GetBytes("<bad/>"),
+                Id_InTheServerInboundJournalMessageTable = "42",
+                ValidationError = "No vehicle"
+            };
+
+            failed.Enqueue(message);
+
+            Assert.Equal(1, failed.GetCount());
+            Assert.Equal(0, failed.DequeueForJournalledMessageQueueID("41"));
+            Assert.Equal(1, failed.DequeueForJournalledMessageQueueID("42"));
+            Assert.Equal(0, failed.GetCount());
+        }
+
+        [Fact]
+        public void SchemaUpgradeRunsAgainOnAnUpgradedDatabase()
+        {
+            string connection = standIn.ConnectionString("Upgrade");
+            var system = new SQLServerMessageQueuingSystem(connection);
+            system.GetMessageQueueInbound("Zalronia_Inbound");
+
+            DatabaseUpgradeHelper.Run(connection);
+            DatabaseUpgradeHelper.Run(connection);
+            Zalronia.MobileMessageServer.MessageProcessing.WS5MessagingSQLSchemaUpgrade.Run(connection);
+            Zalronia.MobileMessageServer.MessageProcessing.WS5MessagingSQLSchemaUpgrade.Run(connection);
+
+            using (var cn = new System.Data.SqlClient.SqlConnection(connection))
+            using (var cmd = cn.CreateCommand())
+            {
+                cmd.CommandText = "SELECT COUNT(*) FROM sys.columns WHERE Object_ID = Object_ID('Zalronia_Inbound_Journal') AND Name IN ('DeviceIdentifier', 'OutcomeDescription', 'ReprocessWithoutValidation', 'VehicleScheduleId', 'TicketNumber')";
+                cn.Open();
+                Assert.Equal(5, (int)cmd.ExecuteScalar());
+            }
+        }
+    }
+}
