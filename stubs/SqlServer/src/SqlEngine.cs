@@ -296,13 +296,39 @@ namespace SqlServerStandIn
             catch (SqliteException ex)
             {
                 string message = ex.Message.Replace("SQLite error", "").Trim();
-                sink.Error(ErrorNumber(message), message);
+                sink.Error(ErrorNumber(message), ServerMessage(message));
             }
             catch (Exception ex)
             {
                 sink.Error(50000, ex.Message);
             }
             return false;
+        }
+
+        /// <summary>SQL Server's wording of the commonest SQLite errors.</summary>
+        private static string ServerMessage(string message)
+        {
+            var m = System.Text.RegularExpressions.Regex.Match(message, @"^no such table: (?:main\.)?(.+)$");
+            if (m.Success)
+            {
+                return "Invalid object name '" + m.Groups[1].Value + "'.";
+            }
+            m = System.Text.RegularExpressions.Regex.Match(message, @"^no such column: (.+)$");
+            if (m.Success)
+            {
+                return "Invalid column name '" + m.Groups[1].Value + "'.";
+            }
+            m = System.Text.RegularExpressions.Regex.Match(message, @"^UNIQUE constraint failed: (\w+)\.(.+)$");
+            if (m.Success)
+            {
+                return "Violation of PRIMARY KEY or UNIQUE KEY constraint. Cannot insert duplicate key in object 'dbo." + m.Groups[1].Value + "' (" + m.Groups[2].Value + ").";
+            }
+            m = System.Text.RegularExpressions.Regex.Match(message, @"^NOT NULL constraint failed: (\w+)\.(\w+)$");
+            if (m.Success)
+            {
+                return "Cannot insert the value NULL into column '" + m.Groups[2].Value + "', table '" + m.Groups[1].Value + "'; column does not allow nulls.";
+            }
+            return message;
         }
 
         private static int ErrorNumber(string message)
