@@ -128,7 +128,7 @@ namespace SqlServerStandIn
             }
         }
 
-        [SqliteFunction(Name = "tsql_datalength", Arguments = 1, FuncType = FunctionType.Scalar)]
+        [SqliteFunction(Name = "tsql_datalength", Arguments = 2, FuncType = FunctionType.Scalar)]
         public class DataLength : SqliteFunction
         {
             public override object Invoke(object[] args)
@@ -145,7 +145,7 @@ namespace SqlServerStandIn
                 {
                     return 8L;
                 }
-                return (long)Encoding.UTF8.GetByteCount(Values.ToText(args[0]));
+                return Values.ToText(args[0]).Length * Values.ToInt64(args[1]);
             }
         }
 

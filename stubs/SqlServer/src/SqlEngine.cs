@@ -149,8 +149,15 @@ namespace SqlServerStandIn
 
         // ---- Schema knowledge ------------------------------------------------------------
 
+        private bool schemaChecked;
+
         private void LoadSchema()
         {
+            if (schemaChecked && schema != null)
+            {
+                return;
+            }
+            schemaChecked = true;
             long version;
             using (var command = new SqliteCommand("PRAGMA schema_version", connection))
             {
@@ -276,6 +283,7 @@ namespace SqlServerStandIn
         /// <summary>Runs a batch; results and errors go to the sink. False when it stopped on an error.</summary>
         public bool Execute(string sql, Dictionary<string, Variable> variables, IResultSink sink)
         {
+            schemaChecked = false;
             try
             {
                 List<Statement> statements = new Parser(Lexer.Tokenize(sql)).ParseBatch();
@@ -918,6 +926,7 @@ namespace SqlServerStandIn
         private void Ddl(string sql)
         {
             Run(sql);
+            schemaChecked = false;
             LastRowCount = 0;
         }
 
@@ -1484,6 +1493,7 @@ namespace SqlServerStandIn
             string t = Lexer.QuoteName(table);
             string c = Lexer.QuoteName(column);
             string name = Lexer.Quote(table);
+            schemaChecked = false;
             Run("CREATE TRIGGER " + Lexer.QuoteName("__standin_identity_" + table) + " AFTER INSERT ON " + t + " FOR EACH ROW WHEN NEW." + c + " IS NULL BEGIN "
                 + "UPDATE " + IdentityTable + " SET last_value = max(last_value + 1, (SELECT ifnull(max(" + c + "), 0) + 1 FROM " + t + ")) WHERE table_name = " + name + "; "
                 + "UPDATE " + t + " SET " + c + " = (SELECT last_value FROM " + IdentityTable + " WHERE table_name = " + name + ") WHERE rowid = NEW.rowid; END");

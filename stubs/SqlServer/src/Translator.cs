@@ -567,6 +567,31 @@ namespace SqlServerStandIn
             return depth;
         }
 
+        /// <summary>2 for nvarchar/nchar/ntext text, 1 for varchar/char/text, as the operand's declared type says.</summary>
+        private int BytesPerCharacter(int[] range)
+        {
+            string typeName = null;
+            int last = range[1] - 1;
+            if (range[1] - range[0] == 1 && tokens[last].Kind == TokenKind.Variable)
+            {
+                Variable variable;
+                if (scope.Variables.TryGetValue(tokens[last].Text, out variable))
+                {
+                    typeName = variable.TypeName;
+                }
+            }
+            else if (last >= range[0] && tokens[last].IsName)
+            {
+                typeName = engine.ColumnTypeName(tokens[last].Text, null);
+            }
+            if (typeName == null)
+            {
+                return 2;
+            }
+            string lower = typeName.Trim().TrimStart('[').ToLowerInvariant();
+            return lower.StartsWith("varchar") || lower.StartsWith("char") || lower.StartsWith("text") ? 1 : 2;
+        }
+
         private string DatePartName(int[] range)
         {
             string text = tokens[range[0]].Text.ToLowerInvariant();
@@ -584,7 +609,7 @@ namespace SqlServerStandIn
                 case "LEN":
                     return "tsql_len(" + JoinArgs(args) + ")";
                 case "DATALENGTH":
-                    return "tsql_datalength(" + JoinArgs(args) + ")";
+                    return "tsql_datalength(" + JoinArgs(args) + ", " + BytesPerCharacter(args[0]) + ")";
                 case "GETDATE":
                 case "SYSDATETIME":
                     return "tsql_getdate()";
