@@ -1212,6 +1212,7 @@ namespace SqlServerStandIn
             if (!accumulates)
             {
                 var select = new List<Token> { new Token(TokenKind.Word, "SELECT") };
+                select.AddRange(tokens.GetRange(1, start - 1));
                 for (int i = 0; i < expressions.Count; i++)
                 {
                     if (i > 0)
