@@ -856,6 +856,12 @@ namespace SqlServerStandIn
                         var rewritten = new List<Token> { new Token(TokenKind.Word, "DELETE"), new Token(TokenKind.Word, "FROM") };
                         rewritten.AddRange(tokens.Skip(2));
                         NonQuery(rewritten, scope, sink, false);
+                        // TRUNCATE starts the identity again from its seed.
+                        using (var command = new SqliteCommand("UPDATE " + IdentityTable + " SET last_value = 0 WHERE table_name = @table", connection))
+                        {
+                            command.Parameters.Add(new SqliteParameter("@table", tokens[tokens.Count - 1].Text));
+                            command.ExecuteNonQuery();
+                        }
                         return;
                     }
                 case "CREATE":

@@ -39,6 +39,15 @@ namespace Zalronia.Tests.SqlServer
         }
     }
 
+    public class PurgeCommandData : IMessageQueueCommandData
+    {
+        public string DeviceIdentifier { get; set; }
+        public string Command { get; set; }
+        public string CommandParameters { get; set; }
+        public string CommandParameters_SuccessfullyProcessedAudit { get; set; }
+        public string CommandParameters_NotProcessedAudit { get; set; }
+    }
+
     public class SqlServerQueueTests : IClassFixture<StandInFixture>
     {
         private readonly StandInFixture standIn;
@@ -153,6 +162,27 @@ namespace Zalronia.Tests.SqlServer
             Assert.Equal(0, failed.DequeueForJournalledMessageQueueID("41"));
             Assert.Equal(1, failed.DequeueForJournalledMessageQueueID("42"));
             Assert.Equal(0, failed.GetCount());
+        }
+
+        [Fact]
+        public void PurgeCommandEmptiesTheDeviceQueueAndJournalsTheIdsItDeleted()
+        {
+            string connection = standIn.ConnectionString("Purge");
+            var system = new SQLServerMessageQueuingSystem(connection);
+            var outbound = new SQLServerMessageQueue("Zalronia_Outbound_DEVICE2", connection, system);
+            var commands = new SQLServerMessageQueue("Zalronia_Commands", connection, system);
+            outbound.Enqueue(NewMessage("A", "<a/>"));
+            outbound.Enqueue(NewMessage("B", "<b/>"));
+            outbound.Enqueue(NewMessage("C", "<c/>"));
+            var data = new PurgeCommandData { DeviceIdentifier = "DEVICE2", Command = "PURGE_THIS_DEVICES_OUTBOUND_QUEUE" };
+            var command = new ApplyMessageQueueCommand(NewMessage("Purge", ""), "Purge", "", typeof(PurgeCommandData), data, commands, DateTime.Now.AddDays(1));
+
+            outbound.ProcessMessageQueueCommand(command);
+
+            Assert.Equal(0, outbound.GetCount());
+            Assert.Equal("1, 2, 3", data.CommandParameters);
+            Assert.Equal("1, 2, 3", data.CommandParameters_SuccessfullyProcessedAudit);
+            Assert.Equal(1, commands.GetCount());
         }
 
         [Fact]
