@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using FenbeNia.Messaging.ZalroniaLive;
+using FenbeNia.Messaging.ZalroniaLive.Banksman;
 
 namespace Zalronia.MobileMessageServer
 {

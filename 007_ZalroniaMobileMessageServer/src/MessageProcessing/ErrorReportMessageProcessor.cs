@@ -8,7 +8,6 @@ using Zalronia.DataBase;
 using Zalronia.Core;
 using static FenbeNia.MailHelper;
 using FenbeNia.Messaging.ZalroniaLive;
-using Zalronia.MobileMessageServer.Core;
 
 namespace Zalronia.MobileMessageServer.MessageProcessing
 {

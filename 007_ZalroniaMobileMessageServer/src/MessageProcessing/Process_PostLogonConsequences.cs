@@ -5,7 +5,6 @@ using FenbeNia;
 using FenbeNia.Messaging;
 using FenbeNia.Reporting;
 using Zalronia.DataBase;
-using Zalronia.MobileMessageServer.Core;
 using Zalronia.Core;
 using FenbeNia.Messaging.ZalroniaLive;
 

@@ -1,4 +1,4 @@
-namespace Zalronia.MobileMessageServer.Core
+namespace Zalronia.MobileMessageServer
 {
     /// <summary>
     /// Severity of an error report sent by a mobile device; the message carries the value as an
