@@ -354,18 +354,32 @@ namespace SqlServerStandIn
                 }
                 ok = engine.Execute(call.ToString(), variables, this);
             }
-            reply.ReturnStatus(ok ? 0 : -6);
             if (ok)
             {
-                int ordinal = 0;
-                foreach (Variable p in parameters)
+                var part = new TdsWriter();
+                try
                 {
-                    if (p.Output)
+                    part.ReturnStatus(0);
+                    int ordinal = 0;
+                    foreach (Variable p in parameters)
                     {
-                        reply.ReturnValue(ordinal, p);
+                        if (p.Output)
+                        {
+                            part.ReturnValue(ordinal, p);
+                        }
+                        ordinal++;
                     }
-                    ordinal++;
+                    reply.Raw(part.ToArray());
                 }
+                catch (InvalidOperationException ex)
+                {
+                    Error(8114, ex.Message);
+                    ok = false;
+                }
+            }
+            if (!ok)
+            {
+                reply.ReturnStatus(-6);
             }
             reply.Done(ok ? 0 : TdsWriter.DoneError, 0, 0, TdsWriter.TokenDoneProc);
         }
@@ -409,11 +423,15 @@ namespace SqlServerStandIn
 
         public void ResultSet(List<ColumnInfo> columns, List<object[]> rows)
         {
-            reply.ColumnMetadata(columns);
+            // The result set is written apart first, so that a value that cannot be sent leaves
+            // no half-written rows in the reply.
+            var part = new TdsWriter();
+            part.ColumnMetadata(columns);
             foreach (object[] row in rows)
             {
-                reply.Row(columns, row);
+                part.Row(columns, row);
             }
+            reply.Raw(part.ToArray());
             reply.Done(TdsWriter.DoneCount | TdsWriter.DoneMore, 0xC1, rows.Count, inProc ? TdsWriter.TokenDoneInProc : TdsWriter.TokenDone);
         }
 
