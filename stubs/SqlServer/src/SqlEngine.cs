@@ -427,8 +427,7 @@ namespace SqlServerStandIn
             var declareCursor = statement as DeclareCursorStatement;
             if (declareCursor != null)
             {
-                cursors[declareCursor.Name] = new Variable { Name = declareCursor.Name, CursorQuery = "query" };
-                cursors[declareCursor.Name].CursorRows = null;
+                cursors[declareCursor.Name] = new Variable { Name = declareCursor.Name };
                 cursorQueries[declareCursor.Name] = declareCursor.Query;
                 return Flow.Normal;
             }
@@ -996,7 +995,7 @@ namespace SqlServerStandIn
                     {
                         hint = null;
                     }
-                    if (declared[i] == null || (hint != null && declared[i].Kind == SqlKind.Int && declared[i].Size == 8 && typeName == "INTEGER"))
+                    if (declared[i] == null)
                     {
                         declared[i] = hint;
                     }
@@ -1125,7 +1124,6 @@ namespace SqlServerStandIn
             }
             List<string> tables = TablesOf(tokens);
             var translator = new Translator(this, scope);
-            bool afterStar = false;
             var items = new List<SqlType>();
             int itemStart = start;
             depth = 0;
@@ -1158,7 +1156,6 @@ namespace SqlServerStandIn
                 {
                     if (i > itemStart && tokens[i - 1].IsSymbol("*"))
                     {
-                        afterStar = true;
                         items.Clear();
                     }
                     else
@@ -1176,12 +1173,8 @@ namespace SqlServerStandIn
                     itemStart = i + 1;
                 }
             }
-            if (afterStar)
-            {
-                // Only the items after the last star are known; mark them as the last columns.
-                var padded = new List<SqlType>(items);
-                return padded.Count == 0 ? hints : padded;
-            }
+            // After a star only the items that follow the last star are listed: they are the
+            // last columns of the result.
             return items;
         }
 

@@ -429,6 +429,8 @@ namespace SqlServerStandIn
                         return engine.TransactionDepth.ToString(CultureInfo.InvariantCulture);
                     case "@@ERROR":
                         return "0";
+                    case "@@DATEFIRST":
+                        return "7";
                     case "@@SPID":
                         return "51";
                     case "@@VERSION":

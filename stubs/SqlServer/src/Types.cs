@@ -163,7 +163,6 @@ namespace SqlServerStandIn
         public bool Output;
         public List<object[]> CursorRows;
         public int CursorPosition;
-        public string CursorQuery;
     }
 
     public interface IResultSink
