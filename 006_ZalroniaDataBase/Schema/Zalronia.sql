@@ -4,46 +4,136 @@
 GO
 CREATE TABLE [dbo].[AccountAddress](
   [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int,
+  [AddressId] Int,
+  [EndDate] DateTime,
+  [StartDate] DateTime NOT NULL,
   CONSTRAINT [PK_dbo.AccountAddress] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[AccountManager](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [CreditControl] Bit NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountManager] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[AccountSegment](
   [Id] Int NOT NULL IDENTITY,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountSegment] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[AccountSyncConflict](
   [Id] Int NOT NULL IDENTITY,
+  [AccountNo] NVarChar(MAX),
+  [CompanyId] Int,
+  [Deleted] Bit NOT NULL,
+  [IsSupplierRecord] Bit NOT NULL,
+  [Resolved] DateTime NOT NULL,
+  [ResolvedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountSyncConflict] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[AccountTerm](
   [Id] Int NOT NULL IDENTITY,
+  [Days] NVarChar(MAX),
+  [Default] Bit NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountTerm] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Account](
   [Id] Int NOT NULL IDENTITY,
-  [CustomerAccountId] Int NOT NULL,
-  [AccountId] Int NOT NULL,
+  [AccountManagerId] Int,
+  [AccountNo] NVarChar(MAX),
+  [AccountNoAlternative] NVarChar(MAX),
+  [AccountNoLedger] NVarChar(MAX),
+  [AccountSegment] NVarChar(MAX),
+  [AccountSegmentId] Int,
+  [Active] Bit NOT NULL,
+  [AddressId] Int,
+  [AdvancedWasteReportFormat] NVarChar(MAX),
+  [AttachImagesToInvoices] Bit,
+  [Broker] Bit NOT NULL,
+  [ByPassCreditLimitCheck] Bit NOT NULL,
+  [ByPassCreditLimitCheckExtention] DateTime NOT NULL,
+  [CasePriorityDefaultId] Int,
+  [CashSalesAc] Bit NOT NULL,
+  [CompanyId] Int,
+  [Contacts] NVarChar(MAX),
+  [CreateInvoices] Bit NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [CreditControlId] Int,
+  [CreditLimitCheckStopIfCommittedAboveCreditLimit] Bit NOT NULL,
+  [CreditLimitCheckWarnIfCommittedAboveCreditLimit] Bit NOT NULL,
+  [CurrencyId] Int,
+  [Deleted] Bit NOT NULL,
+  [DirectDebit] Bit NOT NULL,
+  [DisableTicketsOnInvoices] Bit NOT NULL,
+  [EmailInvoices] Bit NOT NULL,
+  [ExternalReference1] NVarChar(MAX),
+  [FinanceId] UniqueIdentifier,
+  [ImagePortalLogoId] NVarChar(MAX),
+  [IncludeTransactionSchedule] Bit NOT NULL,
+  [Internal] Bit NOT NULL,
+  [Invoice3rdPartyPostMethod] Int NOT NULL,
+  [Invoice3rdPartyXmlTemplateId] Int,
+  [InvoiceCategory] NVarChar(MAX),
+  [InvoiceCategoryId] Int,
+  [InvoiceComment] NVarChar(MAX),
+  [InvoiceGroupLevel1] Int,
+  [InvoiceGroupLevel2] Bit NOT NULL,
+  [InvoiceGroupLevel3] Bit NOT NULL,
+  [InvoiceMaxItems] Int NOT NULL,
+  [InvoiceOutputGrouping] Int NOT NULL,
+  [InvoiceOutputGroupingTrade] Int,
+  [InvoicePostTo3rdParty] Bit NOT NULL,
+  [InvoiceTermsId] Int,
+  [InvoiceTradeGroupLevel1] Int,
+  [KeyCustomer] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
+  [Name] NVarChar(MAX),
+  [NoPost] Bit NOT NULL,
+  [NominalAccountCode] NVarChar(MAX),
+  [NominalCostCentreCode] NVarChar(MAX),
+  [NominalDepartmentCode] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [OnStop] Bit NOT NULL,
+  [PortalCreated] Bit NOT NULL,
+  [PortalEnableJobCreation] Bit NOT NULL,
+  [PortalId] BigInt,
+  [PriceGroupId] Int,
+  [PrintInvoices] Bit NOT NULL,
+  [SalesRepId] Int,
+  [SicCodeId] Int,
+  [SupplierId] Int,
+  [WebAccountInit] Int NOT NULL,
+  [WebEnabled] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Account] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ActivityCode](
   [Id] Int NOT NULL IDENTITY,
-  [ActivityId] Int NOT NULL,
-  [ActivityCodeId] Int NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
   [Code] NVarChar(50),
   CONSTRAINT [PK_dbo.ActivityCode] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[AddressAccessTime](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [Value] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AddressAccessTime] PRIMARY KEY ([Id])
   )
 GO
@@ -68,6 +158,11 @@ GO
 CREATE TABLE [dbo].[AddressOutletProductCompany](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
+  [AddressId] Int,
+  [CompanyId] Int,
+  [Created] DateTime,
+  [Deleted] Bit NOT NULL,
+  [ProductId] Int,
   CONSTRAINT [PK_dbo.AddressOutletProductCompany] PRIMARY KEY ([Id])
   )
 GO
@@ -75,74 +170,209 @@ CREATE TABLE [dbo].[AddressOutletZone](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
   [ZoneId] Int,
+  [AddressId] Int,
+  [Created] DateTime,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.AddressOutletZone] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[AddressOutlet](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
+  [AddressId] Int NOT NULL,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.AddressOutlet] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[AddressProjectPhase](
   [Id] Int NOT NULL IDENTITY,
+  [AddressId] Int,
+  [Deleted] Bit NOT NULL,
+  [FromDate] DateTime,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProjectPhaseId] Int,
+  [ToDate] DateTime,
   CONSTRAINT [PK_dbo.AddressProjectPhase] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[AddressReportGroup](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AddressReportGroup] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[AddressRiskAssessment](
   [Id] Int NOT NULL IDENTITY,
+  [AddressId] Int,
+  [Created] DateTime,
+  [Deleted] Bit NOT NULL,
+  [Notes] NVarChar(MAX),
+  [RiskIconId] Int,
   CONSTRAINT [PK_dbo.AddressRiskAssessment] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[AddressType](
   [Id] Int NOT NULL IDENTITY,
-  [DeliveryAddressTypeId] Int NOT NULL,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AddressType] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Address](
   [Id] Int NOT NULL IDENTITY,
-  [AddressId] BigInt NOT NULL,
-  [DeliveryAddressId] Int NOT NULL,
   [ZoneId] Int,
+  [AccountAddresses] NVarChar(MAX),
+  [Active] Bit NOT NULL,
+  [AddressNo] NVarChar(MAX),
+  [AddressOutlets] NVarChar(MAX),
+  [AddressReportGroupId] Int,
+  [AddressTypeId] Int,
+  [AreaCodeId] Int,
+  [AreaId] Int,
+  [Assisted] Bit NOT NULL,
+  [CongestionCharge] Bit NOT NULL,
+  [Contacts] NVarChar(MAX),
+  [County] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
+  [DefaultOrderNo] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [DutyOfCareCharge] Decimal(18,2),
+  [DutyOfCareChargeRecurring] NVarChar(MAX),
+  [DutyOfCareDue] DateTime,
+  [DutyOfCareMonthyPrice] Decimal(18,2),
+  [DutyOfCarePaymentDue] DateTime,
+  [DutyOfCarePaymentRequired] Bit NOT NULL,
+  [ExpiresOn] NVarChar(MAX),
+  [ExternalReference1] NVarChar(MAX),
+  [ExternalReference2] NVarChar(MAX),
+  [ExternalReference3] NVarChar(MAX),
+  [ExternalReference4] NVarChar(MAX),
+  [FromAddressAccessTimeId] Int,
+  [FullAddressString] NVarChar(MAX),
+  [GroupingLevel1SubId] Int,
+  [InvoiceCategoryId] Int,
+  [InvoiceComment] NVarChar(MAX),
+  [InvoiceGroupLevel1] Int NOT NULL,
+  [InvoiceGroupLevel2] Bit NOT NULL,
+  [InvoiceGroupLevel3] Bit NOT NULL,
+  [InvoiceOutputGrouping] Int NOT NULL,
+  [InvoiceOutputGroupingTrade] Int NOT NULL,
+  [InvoiceTerms] NVarChar(MAX),
+  [InvoiceTradeGroupLevel1] Int NOT NULL,
+  [JobRefRequired] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
+  [Latitude] Decimal(18,2),
+  [Line1] NVarChar(MAX),
+  [Line2] NVarChar(MAX),
+  [Line3] NVarChar(MAX),
+  [Live] Bit NOT NULL,
+  [LoadSize] Int NOT NULL,
+  [Longitude] Decimal(18,2),
+  [Name] NVarChar(MAX),
+  [NominalAccountCode] NVarChar(MAX),
+  [NominalCostCentreCode] NVarChar(MAX),
+  [NominalDepartmentCode] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [OnStop] Bit,
+  [OrderNoJobUnique] Bit NOT NULL,
+  [OrderRefRequired] Bit NOT NULL,
+  [PortalCreated] Bit NOT NULL,
+  [PortalId] BigInt,
+  [Postal] Bit,
+  [Postcode] NVarChar(MAX),
+  [Priority] Int NOT NULL,
+  [SalesRepId] Int,
+  [ShortName] NVarChar(MAX),
+  [SicCodeId] Int,
+  [ToAddressAccessTimeId] Int,
+  [Town] NVarChar(MAX),
+  [UPRN] BigInt,
+  [USRN] Int,
+  [VATCode] NVarChar(MAX),
+  [VATCodeId] Int,
+  [WasteAnalyserRequired] Bit NOT NULL,
+  [WastePremisesCode] NVarChar(MAX),
+  [LegId] Int,
   CONSTRAINT [PK_dbo.Address] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[AdobeSignAgreement](
   [Id] Int NOT NULL IDENTITY,
+  [AgreementId] NVarChar(MAX),
+  [AgreementLastPolled] DateTime NOT NULL,
+  [AgreementLastStatus] Int NOT NULL,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LookupId] BigInt,
+  [MailQueId] BigInt,
+  [Signed] DateTime NOT NULL,
+  [Type] Int NOT NULL,
   CONSTRAINT [PK_dbo.AdobeSignAgreement] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[AreaCode](
   [Id] Int NOT NULL IDENTITY,
-  [AreaCodeId] Int NOT NULL,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AreaCode] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[AreaPostcode](
   [Id] Int NOT NULL IDENTITY,
+  [AreaCode] NVarChar(MAX),
+  [AreaId] Int,
+  [Deleted] Bit NOT NULL,
+  [Postcode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AreaPostcode] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[BackendServiceStatus](
   [Id] Int NOT NULL IDENTITY,
+  [Duration] NVarChar(MAX),
+  [FailedMessage] NVarChar(MAX),
+  [Key] NVarChar(MAX),
+  [Timestamp] DateTime NOT NULL,
+  [Value] NVarChar(MAX),
   CONSTRAINT [PK_dbo.BackendServiceStatus] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[BatchPlantOutlet](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
+  [BatchPlant] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.BatchPlantOutlet] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[BatchPlant](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
+  [Code] NVarChar(MAX),
+  [ConnectType] Int,
+  [Deleted] Bit NOT NULL,
+  [ExtReference1] NVarChar(MAX),
+  [ExtReference2] NVarChar(MAX),
+  [ExtReference3] NVarChar(MAX),
+  [ExtReference4] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [LastReceivedIn] DateTime NOT NULL,
+  [LastSentOut] DateTime NOT NULL,
+  [Name] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [Version] NVarChar(MAX),
   CONSTRAINT [PK_dbo.BatchPlant] PRIMARY KEY ([Id])
   )
 GO
@@ -156,6 +386,10 @@ CREATE TABLE [dbo].[BatchTicket](
   [HaulierId] Int,
   [UnitOfSaleId] Int,
   [ZoneId] Int,
+  [AccountId] Int,
+  [AddressId] Int,
+  [Deleted] Bit NOT NULL,
+  [BatchId] Int,
   CONSTRAINT [PK_dbo.BatchTicket] PRIMARY KEY ([Id])
   )
 GO
@@ -165,6 +399,12 @@ CREATE TABLE [dbo].[Batch](
   [VehicleId] Int,
   [SupplierId] Int,
   [UnitOfSaleId] Int,
+  [AddressId] Int NOT NULL,
+  [BatchNo] NVarChar(MAX),
+  [Complete] Bit,
+  [Deleted] Bit NOT NULL,
+  [OrderNo] NVarChar(MAX),
+  [TicketDate] DateTime,
   CONSTRAINT [PK_dbo.Batch] PRIMARY KEY ([Id])
   )
 GO
@@ -241,21 +481,59 @@ GO
 CREATE TABLE [dbo].[Bin](
   [Id] Int NOT NULL IDENTITY,
   [LocationId] Int,
+  [Active] Bit NOT NULL,
+  [AddressId] Int,
+  [AssetNumber] NVarChar(MAX),
+  [Assisted] Bit NOT NULL,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
+  [CustomerSupplied] Bit NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [ExternalReference] NVarChar(MAX),
+  [Highlight] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [Product] NVarChar(MAX),
+  [ProductContracts] NVarChar(MAX),
+  [ProductId] Int,
+  [RFID] NVarChar(MAX),
+  [RFIDAssignedDate] DateTime NOT NULL,
+  [StatusId] Int,
+  [WasteTypeId] Int,
+  [SuspensionByDateId] Int,
   CONSTRAINT [PK_dbo.Bin] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CancellationType](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [PhotoRequired] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CancellationType] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CaseCategory](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.CaseCategory] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CaseFlowItem](
   [Id] Int NOT NULL IDENTITY,
+  [ActionDate] Int NOT NULL,
+  [Assignee] NVarChar(MAX),
+  [CaseFlowId] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [Order] Int,
+  [Priority] Int,
+  [PrivateNotes] NVarChar(MAX),
+  [Subject] NVarChar(MAX),
+  [Type] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseFlowItem] PRIMARY KEY ([Id])
   )
 GO
@@ -263,85 +541,341 @@ CREATE TABLE [dbo].[CaseFlow](
   [Id] Int NOT NULL IDENTITY,
   [ExceptionId] Int,
   [LocationId] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [Title] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseFlow] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CaseSLA](
   [Id] Int NOT NULL IDENTITY,
+  [Colour] NVarChar(MAX),
+  [Created] DateTime,
+  [Default] Bit NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [Minutes] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseSLA] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CaseUserAssignedDefault](
   [Id] Int NOT NULL IDENTITY,
+  [CancellationTypeId] Int,
+  [CaseTypeId] Int NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [ExceptionTypeId] Int,
   CONSTRAINT [PK_dbo.CaseUserAssignedDefault] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CaseUserLastViewed](
   [Id] Int NOT NULL IDENTITY,
+  [CaseId] Int NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [TimeLastViewed] DateTime NOT NULL,
+  [User] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseUserLastViewed] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Case](
   [Id] Int NOT NULL IDENTITY,
-  [CaseId] Int NOT NULL,
+  [AccountId] Int NOT NULL,
+  [AddressId] Int NOT NULL,
+  [CaseCategoryId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [StatusId] Int,
+  [TypeId] Int NOT NULL,
+  [TypeLookupId] Int,
   CONSTRAINT [PK_dbo.Case] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CollectionPrice](
   [Id] Int NOT NULL IDENTITY,
+  [CHPrice] Decimal(18,2),
+  [CollectionId] Int,
+  [OverridePrice] Decimal(18,2),
+  [Price] Decimal(18,2),
   CONSTRAINT [PK_dbo.CollectionPrice] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Collection](
   [Id] BigInt NOT NULL IDENTITY,
-  [CollectionId] BigInt NOT NULL,
   [EWCCodeId] Int,
   [DriverId] Int,
   [VehicleId] Int,
   [ExceptionTypeId] Int,
   [UnitOfSaleId] Int,
+  [AccountId] Int,
+  [ActionEventId] Int,
+  [AddressId] Int,
+  [Assisted] Bit NOT NULL,
+  [AssociatedTicketNo] NVarChar(MAX),
+  [BinId] Int,
+  [Collected] Bit,
+  [CollectionPrices] NVarChar(MAX),
+  [Completed] Bit NOT NULL,
+  [CompletedCollection] NVarChar(MAX),
+  [CompletedCollectionId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [CustomerOrderNo] NVarChar(MAX),
+  [CustomerSignature] VarBinary(MAX),
+  [Deleted] Bit NOT NULL,
+  [DriverSignature] VarBinary(MAX),
+  [ExceptionText] NVarChar(MAX),
+  [FleetObserverId] Int,
+  [GrossWeight] Decimal(18,2),
+  [Guid] UniqueIdentifier NOT NULL,
+  [HasImage] Bit NOT NULL,
+  [Highlight] NVarChar(MAX),
+  [IsGroupSummaryRecord] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [Latitude] Decimal(18,2),
+  [Lifter] NVarChar(MAX),
+  [Longitude] Decimal(18,2),
+  [MobileCustomerSignedName] NVarChar(MAX),
+  [MobileDriverFeedback] NVarChar(MAX),
+  [MobileReceived] NVarChar(MAX),
+  [MobileTimeCancelled] NVarChar(MAX),
+  [MobileTimeComplete] DateTime,
+  [MobileTimeJobSelected] NVarChar(MAX),
+  [MobileTimeOnSite] DateTime,
+  [MobileTimeTicketPrinted] NVarChar(MAX),
+  [MobileWasteException] NVarChar(MAX),
+  [NetWeight] Decimal(18,2),
+  [Notes] NVarChar(MAX),
+  [OnStop] Bit NOT NULL,
+  [OneOff] Bit NOT NULL,
+  [Order] Int,
+  [OutletId] Int,
+  [Product] Int NOT NULL,
+  [ProductId] Int,
+  [Qty] Int,
+  [QtyRequested] NVarChar(MAX),
+  [RFID] NVarChar(MAX),
+  [RawData] NVarChar(MAX),
+  [RecycleBankActivated] NVarChar(MAX),
+  [RecycleBankAvailable] NVarChar(MAX),
+  [RequestedDate] DateTime,
+  [RoundId] Int,
+  [RoundLegId] Int,
+  [Scheduled] Bit NOT NULL,
+  [SealNo] NVarChar(MAX),
+  [SequenceNumber] NVarChar(MAX),
+  [Status] Int,
+  [StatusButtons] NVarChar(MAX),
+  [StreetName] NVarChar(MAX),
+  [TareWeight] Decimal(18,2),
+  [TimeSlotId] Int,
+  [Timestamp] DateTime,
+  [TradeContractItemId] Int,
+  [TransferNotes] NVarChar(MAX),
+  [Transferred] DateTime,
+  [UpToDateInCobra] Bit NOT NULL,
+  [WasteTypeId] Int,
   CONSTRAINT [PK_dbo.Collection] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Comment](
   [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int,
+  [AddressId] Int,
+  [Comment1] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [MaterialOrderId] BigInt,
+  [SkipOrderId] BigInt,
   CONSTRAINT [PK_dbo.Comment] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Company](
   [Id] Int NOT NULL IDENTITY,
-  [CompanyId] Int NOT NULL,
+  [AccountCodeAutoPreFixOut] NVarChar(MAX),
+  [AddressLine1] NVarChar(MAX),
+  [AddressLine2] NVarChar(MAX),
+  [AddressLine3] NVarChar(MAX),
+  [AddressLine4] NVarChar(MAX),
+  [AddressPostcode] NVarChar(MAX),
+  [AlternativeTelephone] NVarChar(MAX),
+  [AttachImagesToTicket] Bit NOT NULL,
+  [AttachTicketsToEmailInvoice] Bit NOT NULL,
+  [AttachTicketsToInvoice] Bit NOT NULL,
+  [BankCode] NVarChar(MAX),
+  [CompanyCode] NVarChar(MAX),
+  [CompanyName] NVarChar(MAX),
+  [CreditControlEnableExternal] Bit NOT NULL,
+  [CreditControlPassword] NVarChar(MAX),
+  [CreditControlPath1] NVarChar(MAX),
+  [CreditControlPath2] NVarChar(MAX),
+  [CreditControlPath3] NVarChar(MAX),
+  [CreditControlPath4] NVarChar(MAX),
+  [CreditControlPath5] NVarChar(MAX),
+  [CreditControlPath6] NVarChar(MAX),
+  [CreditControlPath7] NVarChar(MAX),
+  [CreditControlPath8] NVarChar(MAX),
+  [CreditControlPath9] NVarChar(MAX),
+  [CreditControlSDORegisterKey] NVarChar(MAX),
+  [CreditControlSDORegisterSerial] NVarChar(MAX),
+  [CreditControlSystem] NVarChar(MAX),
+  [CreditControlTokenExpires] DateTime,
+  [CreditControlUsername] NVarChar(MAX),
+  [CreditControlVersion] NVarChar(MAX),
+  [CreditControlWhere] NVarChar(MAX),
+  [CreditLedgerFilename] NVarChar(MAX),
+  [CurrencyId] Int,
+  [Deleted] Bit NOT NULL,
+  [Email] Bit NOT NULL,
+  [ExternalReference1] NVarChar(MAX),
+  [ExternalReference2] NVarChar(MAX),
+  [ExternalReference3] NVarChar(MAX),
+  [ExternalReference4] NVarChar(MAX),
+  [Fax] NVarChar(MAX),
+  [ImageCompanyLogoId] Int,
+  [ImageDocImageId] Int,
+  [ImageInvoiceFooterId] Int,
+  [ImageInvoiceHeaderId] Int,
+  [ImageInvoiceSubFooterImageId] Int,
+  [ImageRollPrinterHeaderId] Int,
+  [ImageSignatureImageId] Int,
+  [ImageTicketImageId] Int,
+  [ImageWasteReportImageId] Int,
+  [ImageWeighbridgeSignatureId] Int,
+  [InvoiceEmail_AttachImages_Skip] NVarChar(MAX),
+  [InvoiceFooterMessage] NVarChar(MAX),
+  [InvoiceNo] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [LicenseNo] NVarChar(MAX),
+  [PaymentService] NVarChar(MAX),
+  [PermitNo] NVarChar(MAX),
+  [PostingHaulageOnSeperateLineSage] Bit NOT NULL,
+  [PostingIncludeDeptNoSage] Bit NOT NULL,
+  [PostingLedgerFilename] NVarChar(MAX),
+  [PostingNotes] NVarChar(MAX),
+  [PostingSetSalesInvoiceNotesField] Bit NOT NULL,
+  [PostingSetSalesInvoiceNotesFieldAsAddress] Bit NOT NULL,
+  [PostingSetSalesInvoiceNotesFieldAsAddressLine1Cash] Bit NOT NULL,
+  [PostingSetSalesInvoiceNotesFieldAsProductDescription] Bit NOT NULL,
+  [PostingSetSalesInvoiceNotesFieldAsTicketNumber] Bit NOT NULL,
+  [PostingStartDate] DateTime,
+  [PostingUnanalyzedCode] NVarChar(MAX),
+  [PreFixCode] NVarChar(MAX),
+  [PreFixCodeForSupplier] NVarChar(MAX),
+  [PreFixCodeToAccount] Bit NOT NULL,
+  [PreFixCodeToSupplier] Bit NOT NULL,
+  [PurchaseLedgerFilename] NVarChar(MAX),
+  [PurchaseNo] NVarChar(MAX),
+  [RegistrationNo] NVarChar(MAX),
+  [SagePostSaType] Bit NOT NULL,
+  [SelfBillNo] NVarChar(MAX),
+  [Telephone] NVarChar(MAX),
+  [ThirdPartyFinance_AllAccountsEnabled] NVarChar(MAX),
+  [ThirdPartyFinance_DefaultContractNo] NVarChar(MAX),
+  [ThirdPartyFinance_StartDate] DateTime,
+  [ThirdPartyFinance_Type] Int,
+  [ThirdPartyFinance_XmlPostingTemplateId] Int,
+  [UseSuppliers] Bit NOT NULL,
+  [VatReg] NVarChar(MAX),
+  [WasteCarrierNo] NVarChar(MAX),
+  [WasteCarrierNoExpiry] DateTime,
+  [Website] Bit NOT NULL,
+  [WeighbridgeCashAccountNo] NVarChar(MAX),
+  [WeighbridgeInternalAccountNo] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Company] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Competitor](
   [Id] Int NOT NULL IDENTITY,
+  [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Competitor] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CongestionPostcode](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [Postcode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CongestionPostcode] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Consignment](
   [Id] Int NOT NULL IDENTITY,
+  [CompanyName] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
+  [EWCCode] NVarChar(MAX),
+  [EnquiryNo] NVarChar(MAX),
+  [FromAddressLine1] NVarChar(MAX),
+  [FromAddressLine2] NVarChar(MAX),
+  [FromAddressLine3] NVarChar(MAX),
+  [FromAddressLine4] NVarChar(MAX),
+  [FromAddressPostCode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Consignment] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ContactType](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ContactType] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Contact](
   [Id] Int NOT NULL IDENTITY,
   [SupplierId] Int,
+  [AccountId] Int,
+  [AccountSystemContact] NVarChar(MAX),
+  [AddressId] Int,
+  [ContactPreferencesByEmail] Bit NOT NULL,
+  [ContactTypeId] Int NOT NULL,
+  [Created] DateTime,
+  [Deleted] Bit NOT NULL,
+  [DisplayName] NVarChar(MAX),
+  [Email] NVarChar(MAX),
+  [EmailCC] NVarChar(MAX),
+  [Fax] NVarChar(MAX),
+  [FirstName] NVarChar(MAX),
+  [JobTitle] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
+  [MobileTel] NVarChar(MAX),
+  [MonthlyAccountSalesReport] Bit NOT NULL,
+  [MonthlyAccountWasteReport] Bit NOT NULL,
+  [OfficeTel] NVarChar(MAX),
+  [PortalCreated] Bit NOT NULL,
+  [PortalId] BigInt,
+  [ReceiveEmailInvoices] Bit NOT NULL,
+  [Surname] NVarChar(MAX),
+  [SyncSharedName] NVarChar(MAX),
+  [Title] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Contact] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ContainerMovement](
   [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int NOT NULL,
+  [AccountName] NVarChar(MAX),
+  [AddressId] Int NOT NULL,
+  [AddressName] NVarChar(MAX),
+  [Comment] NVarChar(MAX),
+  [ContainerId] Int NOT NULL,
+  [Date] DateTime NOT NULL,
+  [Direction] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [Location] NVarChar(MAX),
+  [ModuleType] NVarChar(MAX),
+  [SkipOrderId] BigInt,
+  [TicketNo] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ContainerMovement] PRIMARY KEY ([Id])
   )
 GO
@@ -363,37 +897,122 @@ GO
 CREATE TABLE [dbo].[Container](
   [Id] Int NOT NULL IDENTITY,
   [LocationId] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [Number] NVarChar(MAX),
+  [ProductId] Int,
+  [SerialNumber] NVarChar(MAX),
+  [Status] Int NOT NULL,
   CONSTRAINT [PK_dbo.Container] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Coupling](
   [Id] Int NOT NULL IDENTITY,
-  [CouplingsId] Int NOT NULL,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Coupling] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CreditCardTransaction](
   [Id] Int NOT NULL IDENTITY,
+  [AVSCV2Result] NVarChar(MAX),
+  [AccountId] Int,
+  [AddressResult] NVarChar(MAX),
+  [CV2Result] NVarChar(MAX),
+  [City] NVarChar(MAX),
+  [Created] DateTime,
+  [Currency] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Firstname] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Line1] NVarChar(MAX),
+  [Line2] NVarChar(MAX),
+  [Line3] NVarChar(MAX),
+  [Payment] NVarChar(MAX),
+  [PaymentId] BigInt,
+  [PortalCreated] Bit NOT NULL,
+  [PortalId] BigInt,
+  [Postcode] NVarChar(MAX),
+  [Refund] Bit NOT NULL,
+  [RefundAmount] Decimal(18,2),
+  [RefundReason] NVarChar(MAX),
+  [SecurityKey] NVarChar(MAX),
+  [Status] NVarChar(MAX),
+  [StatusDBDetail] NVarChar(MAX),
+  [StatusDetail] NVarChar(MAX),
+  [Success] Bit NOT NULL,
+  [Surname] NVarChar(MAX),
+  [ThreeDSecureStatus] NVarChar(MAX),
+  [TxAuthNo] NVarChar(MAX),
+  [VPSTxId] NVarChar(MAX),
+  [ValidationErrors] NVarChar(MAX),
+  [VendorTxCode] NVarChar(MAX),
+  [CreditCardId] Int,
   CONSTRAINT [PK_dbo.CreditCardTransaction] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CreditCardType](
   [Id] Int NOT NULL IDENTITY,
+  [Active] Bit NOT NULL,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.CreditCardType] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CreditCard](
   [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int NOT NULL,
+  [Active] Bit NOT NULL,
+  [City] NVarChar(MAX),
+  [Country] NVarChar(MAX),
+  [Created] DateTime,
+  [CreditCardNumber] NVarChar(MAX),
+  [CreditCardType] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Email] NVarChar(MAX),
+  [EndDate] NVarChar(MAX),
+  [Expired] Bit NOT NULL,
+  [IssueNumber] NVarChar(MAX),
+  [LastModfiedBy] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [Line1] NVarChar(MAX),
+  [Line2] NVarChar(MAX),
+  [Line3] NVarChar(MAX),
+  [Name] NVarChar(MAX),
+  [Phone] NVarChar(MAX),
+  [Postcode] NVarChar(MAX),
+  [StartDate] NVarChar(MAX),
+  [Token] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CreditCard] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CreditControl](
   [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int,
+  [AccountNoLedger] NVarChar(MAX),
+  [CannotInvoice] Bit,
+  [Committed] Decimal(18,2) NOT NULL,
+  [CompanyId] Int,
+  [CreditLimit] Decimal(18,2) NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [LastUpdated] DateTime NOT NULL,
+  [LastUpdatedBy] NVarChar(MAX),
+  [NotAllocated] Decimal(18,2) NOT NULL,
+  [NotInvoiced] Decimal(18,2) NOT NULL,
+  [NotPosted] Decimal(18,2) NOT NULL,
+  [OperationalBalance] Decimal(18,2) NOT NULL,
+  [SalesLedgerBalance] Decimal(18,2) NOT NULL,
+  [SalesLedgerLastSync] DateTime NOT NULL,
+  [Status] NVarChar(MAX),
+  [WorkInProgress] Decimal(18,2) NOT NULL,
   CONSTRAINT [PK_dbo.CreditControl] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CreditReason](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CreditReason] PRIMARY KEY ([Id])
   )
 GO
@@ -439,19 +1058,33 @@ GO
 CREATE TABLE [dbo].[DataCleanRun](
   [Id] Int NOT NULL IDENTITY,
   [TrackerId] Int,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.DataCleanRun] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[DocRunTracker](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
-  [DocRunTrackerId] Int NOT NULL,
+  [Completed] Bit NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [FromDate] DateTime NOT NULL,
+  [LastModifedBy] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [ModuleTypeId] Int NOT NULL,
+  [PeriodType] NVarChar(MAX),
+  [RunDate] DateTime NOT NULL,
+  [ToDate] DateTime NOT NULL,
+  [UserStarted] NVarChar(MAX),
   CONSTRAINT [PK_dbo.DocRunTracker] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[DriverCompany](
   [Id] Int NOT NULL IDENTITY,
   [DriverId] Int,
+  [CompanyId] Int NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.DriverCompany] PRIMARY KEY ([Id])
   )
 GO
@@ -478,12 +1111,20 @@ CREATE TABLE [dbo].[DutyOfCareItem](
   [Id] Int NOT NULL IDENTITY,
   [DOCId] Int,
   [ContractId] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [SkipOrderId] Int,
   CONSTRAINT [PK_dbo.DutyOfCareItem] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[DutyofCareUnsigned](
   [Id] Int NOT NULL IDENTITY,
   [DutyofCareId] Int,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [DocRunTrackerId] Int NOT NULL,
   CONSTRAINT [PK_dbo.DutyofCareUnsigned] PRIMARY KEY ([Id])
   )
 GO
@@ -520,6 +1161,12 @@ CREATE TABLE [dbo].[DutyofCare](
 GO
 CREATE TABLE [dbo].[DynamicStatsWasteCompletion](
   [Id] Int NOT NULL IDENTITY,
+  [AccId] Int,
+  [AddressId] Int,
+  [Deleted] Bit NOT NULL,
+  [EmailedZalroniaUser] DateTime NOT NULL,
+  [OrderId] Int,
+  [TicketNo] NVarChar(MAX),
   CONSTRAINT [PK_dbo.DynamicStatsWasteCompletion] PRIMARY KEY ([Id])
   )
 GO
@@ -542,6 +1189,8 @@ CREATE TABLE [EAArea](
 GO
 CREATE TABLE [dbo].[EALocation](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.EALocation] PRIMARY KEY ([Id])
   )
 GO
@@ -569,11 +1218,20 @@ GO
 CREATE TABLE [dbo].[EWCWasteStream](
   [Id] Int NOT NULL IDENTITY,
   [EWCCodeId] Int,
+  [AccountSegmentId] Int,
+  [Deleted] Bit NOT NULL,
+  [ProductId] Int,
   CONSTRAINT [PK_dbo.EWCWasteStream] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[EmailOpenRate](
   [Id] Int NOT NULL IDENTITY,
+  [Browser] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [InvoiceId] Int,
+  [IsMobile] Bit NOT NULL,
+  [UserAgent] Bit NOT NULL,
+  [Version] NVarChar(MAX),
   CONSTRAINT [PK_dbo.EmailOpenRate] PRIMARY KEY ([Id])
   )
 GO
@@ -617,23 +1275,45 @@ CREATE TABLE [dbo].[EventActionType](
 GO
 CREATE TABLE [dbo].[EventAssigneeAsignee](
   [Id] Int NOT NULL IDENTITY,
+  [Assigned] NVarChar(MAX),
+  [Assignee] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.EventAssigneeAsignee] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[EventAssignee](
   [Id] Int NOT NULL IDENTITY,
   [EventId] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [Username] NVarChar(MAX),
   CONSTRAINT [PK_dbo.EventAssignee] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[EventStatus](
   [Id] Int NOT NULL IDENTITY,
-  [StatusId] Int NOT NULL,
+  [Code] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [Locked] Bit NOT NULL,
   CONSTRAINT [PK_dbo.EventStatus] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[EventUpdateHistory](
   [Id] Int NOT NULL IDENTITY,
+  [Descr] NVarChar(MAX),
+  [EventId] Int NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.EventUpdateHistory] PRIMARY KEY ([Id])
   )
 GO
@@ -685,21 +1365,40 @@ CREATE TABLE [dbo].[ExceptionType](
 GO
 CREATE TABLE [dbo].[ExcludedProduct](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [ProductCode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ExcludedProduct] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ExternalImportException](
   [Id] Int NOT NULL IDENTITY,
+  [Message] NVarChar(MAX),
+  [SiteId] Int,
+  [ThirdPartySystemVersion] Int NOT NULL,
+  [TicketNo] BigInt,
   CONSTRAINT [PK_dbo.ExternalImportException] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ExternalMsg](
   [Id] Int NOT NULL IDENTITY,
+  [Applied] DateTime NOT NULL,
+  [Created] DateTime NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [Failed] DateTime NOT NULL,
+  [FailedReason] NVarChar(MAX),
+  [Identifier] NVarChar(MAX),
+  [MsgDirection] TinyInt NOT NULL,
+  [Sent] DateTime,
+  [Table] NVarChar(MAX),
+  [TargetType] TinyInt NOT NULL,
   CONSTRAINT [PK_dbo.ExternalMsg] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ExternalTableReference](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [Table] NVarChar(MAX),
+  [WSId] BigInt NOT NULL,
   CONSTRAINT [PK_dbo.ExternalTableReference] PRIMARY KEY ([Id])
   )
 GO
@@ -721,6 +1420,9 @@ CREATE TABLE [dbo].[ExternalTicket](
 GO
 CREATE TABLE [dbo].[FacilityType](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Description] NVarChar(MAX),
+  [WRTypeId] Int NOT NULL,
   CONSTRAINT [PK_dbo.FacilityType] PRIMARY KEY ([Id])
   )
 GO
@@ -755,16 +1457,28 @@ CREATE TABLE [dbo].[FrequencySetup](
 GO
 CREATE TABLE [dbo].[GreyList](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.GreyList] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[GroupingLevel1Sub](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [ExtraDescription1] NVarChar(MAX),
+  [ExtraDescription2] NVarChar(MAX),
+  [ExtraDescription3] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.GroupingLevel1Sub] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[HazCOMAH](
   [Id] Int NOT NULL IDENTITY,
+  [COMAH] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.HazCOMAH] PRIMARY KEY ([Id])
   )
 GO
@@ -772,6 +1486,7 @@ CREATE TABLE [dbo].[HazComponentStatementLink](
   [Id] Int NOT NULL IDENTITY,
   [HazComponentId] Int,
   [HazStatementId] Int,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.HazComponentStatementLink] PRIMARY KEY ([Id])
   )
 GO
@@ -790,11 +1505,38 @@ CREATE TABLE [dbo].[HazComponents](
 GO
 CREATE TABLE [dbo].[HazConsignmentNote](
   [Id] Int NOT NULL IDENTITY,
+  [CollectionId] Int,
+  [Deleted] Bit NOT NULL,
+  [MaterialJobId] Int,
+  [Number] NVarChar(MAX),
+  [SkipJobId] Int,
+  [Type] Int NOT NULL,
   CONSTRAINT [PK_dbo.HazConsignmentNote] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[HazCustomLabel](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
+  [Date] DateTime NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [DisposalOutletCode] NVarChar(MAX),
+  [DisposalOutletDescription] NVarChar(MAX),
+  [EHSRequired] Bit NOT NULL,
+  [HazImageCode1] NVarChar(MAX),
+  [HazImageCode2] NVarChar(MAX),
+  [HazImageCode3] NVarChar(MAX),
+  [HazardCodes] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [PackingGroupCode] NVarChar(MAX),
+  [Qty] Int,
+  [ShippingName] NVarChar(MAX),
+  [TicketNo] NVarChar(MAX),
+  [Title] NVarChar(MAX),
+  [UnNumber] NVarChar(MAX),
+  [UnNumberDescription] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazCustomLabel] PRIMARY KEY ([Id])
   )
 GO
@@ -871,6 +1613,7 @@ CREATE TABLE [dbo].[HazEnquiry](
 GO
 CREATE TABLE [dbo].[HazHazardCode](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.HazHazardCode] PRIMARY KEY ([Id])
   )
 GO
@@ -919,6 +1662,7 @@ CREATE TABLE [dbo].[HazJobItem](
 GO
 CREATE TABLE [dbo].[HazJobType](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.HazJobType] PRIMARY KEY ([Id])
   )
 GO
@@ -934,9 +1678,53 @@ CREATE TABLE [dbo].[HazOrderItem](
   [DisposalSiteId] Int,
   [EWCId] Int,
   [OrderId] Int,
-  [HazOrderItemId] Int NOT NULL,
   [UnitId] Int,
   [FrequencySetupId] Int,
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [COMAHId] Int,
+  [CaveatNotes] NVarChar(MAX),
+  [ChargeAutoSelect] Bit NOT NULL,
+  [ChargeItem] NVarChar(MAX),
+  [ContainerId] Int,
+  [CostCentre] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [DisposalRate] Decimal(18,2),
+  [EHSRequired] NVarChar(MAX),
+  [Form] NVarChar(MAX),
+  [HaulageBuy] Decimal(18,2),
+  [HaulageBuyUnitOfSaleId] Int,
+  [HaulageSell] Decimal(18,2),
+  [HaulageSellUnitOfSaleId] Int,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [LastTechnicalAssessmentAssessorId] Int,
+  [MSDSRecieved] NVarChar(MAX),
+  [MSDSRequired] NVarChar(MAX),
+  [Margin] Decimal(18,2),
+  [MaxTypeUnitOfSaleId] Int,
+  [Maximum] Decimal(18,2),
+  [MinTypeUnitOfSaleId] Int,
+  [Minimum] Decimal(18,2),
+  [Notes] NVarChar(MAX),
+  [Price] Decimal(18,2),
+  [PriceUnitId] Int,
+  [Product] NVarChar(MAX),
+  [ProductDescription] NVarChar(MAX),
+  [ProductId] Int,
+  [Quantity] Decimal(18,2),
+  [Reference] NVarChar(MAX),
+  [SampleReceived] DateTime,
+  [SampleRequired] Bit NOT NULL,
+  [TAAuthorizationLastDate] DateTime,
+  [TIF] Bit NOT NULL,
+  [TaxCodeId] Int,
+  [TotalCost] Decimal(18,2),
+  [TotalPrice] Decimal(18,2),
+  [TreatmentMethodId] Int,
+  [VATCodeId] Int,
+  [WasteOperationCodeId] Int,
   CONSTRAINT [PK_dbo.HazOrderItem] PRIMARY KEY ([Id])
   )
 GO
@@ -973,12 +1761,15 @@ CREATE TABLE [dbo].[HazOrder](
 GO
 CREATE TABLE [dbo].[HazPPEGroup](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazPPEGroup] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[HazPPEType](
   [Id] Int NOT NULL IDENTITY,
-  [HazPPETypeId] Int NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazPPEType] PRIMARY KEY ([Id])
   )
 GO
@@ -996,11 +1787,14 @@ CREATE TABLE [dbo].[HazPPETypesLink](
 GO
 CREATE TABLE [dbo].[HazRiskPhrase](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.HazRiskPhrase] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[HazSample](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.HazSample] PRIMARY KEY ([Id])
   )
 GO
@@ -1030,16 +1824,26 @@ CREATE TABLE [dbo].[HazStatements](
 GO
 CREATE TABLE [dbo].[HazTechnicalAssessor](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.HazTechnicalAssessor] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[HazTypeLink](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [HazTypeId] Int NOT NULL,
+  [HazWasteStreamId] Int NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazTypeLink] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[HazType](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazType] PRIMARY KEY ([Id])
   )
 GO
@@ -1047,7 +1851,12 @@ CREATE TABLE [dbo].[HazWasteStream](
   [Id] Int NOT NULL IDENTITY,
   [QuoteItemId] Int,
   [UNIdentificationNoId] Int,
-  [HazWasteStreamId] Int NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [HazOrderItemId] Int,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [OrderItemId] Int,
+  [ProductId] Int,
   CONSTRAINT [PK_dbo.HazWasteStream] PRIMARY KEY ([Id])
   )
 GO
@@ -1064,11 +1873,22 @@ CREATE TABLE [dbo].[InQueryType](
 GO
 CREATE TABLE [dbo].[IndustryStandardWeight](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Enabled] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProductId] Int,
+  [WasteTypeId] Int,
+  [Weight] Decimal(18,2) NOT NULL,
   CONSTRAINT [PK_dbo.IndustryStandardWeight] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[InvoiceCategory](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.InvoiceCategory] PRIMARY KEY ([Id])
   )
 GO
@@ -1183,43 +2003,151 @@ CREATE TABLE [dbo].[InvoiceItem](
 GO
 CREATE TABLE [dbo].[InvoiceRunTracker](
   [Id] Int NOT NULL IDENTITY,
+  [CompanyId] Int,
+  [Completed] Bit NOT NULL,
+  [CompletedDateTime] DateTime NOT NULL,
+  [FromDate] DateTime,
+  [InvoiceEndId] Int,
+  [InvoiceStartId] Int,
+  [RunType] NVarChar(MAX),
+  [ToDate] DateTime,
   CONSTRAINT [PK_dbo.InvoiceRunTracker] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Invoice](
   [Id] BigInt NOT NULL IDENTITY,
-  [InvoiceId] BigInt NOT NULL,
+  [AccountId] Int,
+  [CompanyCode] NVarChar(MAX),
+  [CompanyId] Int,
+  [CreatedBy] NVarChar(MAX),
+  [CreatedDate] DateTime NOT NULL,
+  [CreditNoteAuthorized] DateTime NOT NULL,
+  [CreditNoteAuthorizedBy] NVarChar(MAX),
+  [CreditReason] NVarChar(MAX),
+  [CreditReasonId] Int NOT NULL,
+  [CreditingInvoiceId] BigInt NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [DocumentId] BigInt,
+  [FromDate] DateTime,
+  [GroupingCategory] NVarChar(MAX),
+  [GroupingLevel1] Int,
+  [GroupingLevel1SubCode] NVarChar(MAX),
+  [GroupingLevel1SubDesc] NVarChar(MAX),
+  [GroupingLevel1SubExtraDesc1] NVarChar(MAX),
+  [GroupingLevel1SubExtraDesc2] NVarChar(MAX),
+  [GroupingLevel1SubExtraDesc3] NVarChar(MAX),
+  [GroupingLevel2] Bit NOT NULL,
+  [GroupingLevel3] Bit NOT NULL,
+  [InDispute] Bit NOT NULL,
+  [InvoiceDate] DateTime,
+  [InvoiceFrequencyId] Int,
+  [TrackerId] Int NOT NULL,
+  [IsAuthorized] Bit NOT NULL,
+  [IsAuthorizedRejected] Bit NOT NULL,
+  [IsEmailed] Bit NOT NULL,
+  [IsPosted] Bit NOT NULL,
+  [IsPrinted] Bit NOT NULL,
+  [IsSetForEmail] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [OriginalDocumentId] Int,
+  [OutputGrouping] Int,
+  [OutputGroupingTrade] Int,
+  [PortalCreated] Bit NOT NULL,
+  [PortalId] BigInt,
+  [Prefix] NVarChar(MAX),
+  [PurchaseDocId] BigInt,
+  [PurchaseRunTrackerId] BigInt NOT NULL,
+  [PurchaseSupplierCode] NVarChar(MAX),
+  [PurchaseSupplierId] Int,
+  [RunType] NVarChar(MAX),
+  [SelfBillCode] NVarChar(MAX),
+  [SelfBillDocId] BigInt,
+  [SelfBillId] Int,
+  [SelfBillTrackerId] Int,
+  [ThirdPartyContractNo] NVarChar(MAX),
+  [ToDate] DateTime,
+  [TotalGross] Decimal(18,2),
+  [TotalNett] Decimal(18,2),
+  [TotalVat] Decimal(18,2),
+  [UserMessage] NVarChar(MAX),
+  [VatCode] NVarChar(MAX),
+  [VatRate] Decimal(18,2),
   CONSTRAINT [PK_dbo.Invoice] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[JobAssociatedTicketNo](
   [Id] Int NOT NULL IDENTITY,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Location] Bit NOT NULL,
+  [LocationType] NVarChar(MAX),
+  [MaterialJobId] BigInt NOT NULL,
+  [MaterialJobItemId] Int,
+  [Qty] Decimal(18,2),
+  [Value] NVarChar(MAX),
   CONSTRAINT [PK_dbo.JobAssociatedTicketNo] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[JobException](
   [Id] Int NOT NULL IDENTITY,
   [ExceptionTypeId] Int,
+  [Deleted] Bit NOT NULL,
+  [JobId] BigInt NOT NULL,
+  [JobTypeId] Int NOT NULL,
   CONSTRAINT [PK_dbo.JobException] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[JobTicket](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [JobId] Int,
+  [RentalProductId] Int,
   CONSTRAINT [PK_dbo.JobTicket] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[LedgerActivity](
   [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int,
+  [AssociatedLedgerActivityId] Int NOT NULL,
+  [Credit] Decimal(18,2),
+  [Date] DateTime,
+  [Debit] Int,
+  [Deleted] Bit NOT NULL,
+  [InvoiceId] BigInt,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [LedgerActivityTypeId] Int,
+  [Notes] NVarChar(MAX),
+  [Oustanding] Decimal(18,2),
+  [PaymentId] BigInt,
+  [Reference] NVarChar(MAX),
+  [Value] Decimal(18,2),
   CONSTRAINT [PK_dbo.LedgerActivity] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Leg](
   [Id] Int NOT NULL IDENTITY,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Leg] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[LetterOption](
   [Id] Int NOT NULL IDENTITY,
+  [AccountsOnStop] Bit NOT NULL,
+  [AccountsOverCreditLimit] Bit NOT NULL,
+  [ActiveAccounts] Bit NOT NULL,
+  [AddressType] Int NOT NULL,
+  [BrokerAccounts] Bit NOT NULL,
+  [CashAccounts] Bit NOT NULL,
+  [CompanyId] Int,
+  [Deleted] Bit NOT NULL,
+  [Live] Bit NOT NULL,
+  [MaterialMonths] Int NOT NULL,
+  [NonCashAccounts] Bit NOT NULL,
+  [OnlyREIContacts] Bit NOT NULL,
+  [SitesWithNoOrders] Bit NOT NULL,
+  [SkipMonths] Int NOT NULL,
   CONSTRAINT [PK_dbo.LetterOption] PRIMARY KEY ([Id])
   )
 GO
@@ -1255,6 +2183,8 @@ GO
 CREATE TABLE [dbo].[LoadingPoint](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
+  [Deleted] Bit NOT NULL,
+  [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.LoadingPoint] PRIMARY KEY ([Id])
   )
 GO
@@ -1274,27 +2204,45 @@ CREATE TABLE [dbo].[Location](
 GO
 CREATE TABLE [dbo].[LoggedData](
   [Id] Int NOT NULL IDENTITY,
+  [Action] NVarChar(MAX),
+  [ActionDate] DateTime,
+  [Deleted] Bit NOT NULL,
+  [LoggedType] Int NOT NULL,
+  [LookupId] NVarChar(MAX),
+  [Reason] NVarChar(MAX),
+  [User] Bit NOT NULL,
   CONSTRAINT [PK_dbo.LoggedData] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[LoggedTableData](
   [Id] Int NOT NULL IDENTITY,
+  [After] NVarChar(MAX),
+  [Before] NVarChar(MAX),
   CONSTRAINT [PK_dbo.LoggedTableData] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[LoggedValue](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Field] NVarChar(MAX),
+  [NewValue] NVarChar(MAX),
+  [OldValue] NVarChar(MAX),
+  [Table] NVarChar(MAX),
+  [TableId] NVarChar(MAX),
   CONSTRAINT [PK_dbo.LoggedValue] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[MailQue](
   [Id] Int NOT NULL IDENTITY,
   [TradeContractId] Int,
+  [MailRunTrackerId] BigInt,
   CONSTRAINT [PK_dbo.MailQue] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[MailRunTracker](
-  [Id] Int NOT NULL IDENTITY,
+  [Id] BigInt NOT NULL IDENTITY,
   CONSTRAINT [PK_dbo.MailRunTracker] PRIMARY KEY ([Id])
   )
 GO
@@ -1367,7 +2315,6 @@ CREATE TABLE [dbo].[MaterialJobItem](
 GO
 CREATE TABLE [dbo].[MaterialJob](
   [Id] BigInt NOT NULL IDENTITY,
-  [MaterialJobId] BigInt NOT NULL,
   [OutletId] Int,
   [TippOutletId] Int,
   [VehicleTypeId] Int,
@@ -1452,7 +2399,6 @@ GO
 CREATE TABLE [dbo].[MaterialOrder](
   [Id] BigInt NOT NULL IDENTITY,
   [OutletId] Int,
-  [MaterialOrderId] BigInt NOT NULL,
   [QuouteId] Int,
   [SupplierId] Int,
   [ZoneId] Int,
@@ -1515,6 +2461,8 @@ CREATE TABLE [dbo].[NominalParamater](
 GO
 CREATE TABLE [dbo].[Note](
   [Id] Int NOT NULL IDENTITY,
+  [PaymentId] BigInt,
+  [ScheduleLegId] Int,
   CONSTRAINT [PK_dbo.Note] PRIMARY KEY ([Id])
   )
 GO
@@ -1646,6 +2594,7 @@ GO
 CREATE TABLE [dbo].[PBWRunTrackerItem](
   [Id] Int NOT NULL IDENTITY,
   [TransactionItemId] BigInt,
+  [PBWRunTrackerId] Int,
   CONSTRAINT [PK_dbo.PBWRunTrackerItem] PRIMARY KEY ([Id])
   )
 GO
@@ -1676,7 +2625,9 @@ CREATE TABLE [dbo].[PaymentType](
 GO
 CREATE TABLE [dbo].[Payment](
   [Id] BigInt NOT NULL IDENTITY,
-  [PaymentId] BigInt NOT NULL,
+  [MaterialJobId] BigInt,
+  [RMCJobId] BigInt,
+  [WeighbridgeJobId] BigInt,
   CONSTRAINT [PK_dbo.Payment] PRIMARY KEY ([Id])
   )
 GO
@@ -1696,6 +2647,7 @@ GO
 CREATE TABLE [dbo].[PeriodicChargeItem](
   [Id] Int NOT NULL IDENTITY,
   [TransactionItemId] BigInt,
+  [PeriodicChargeRunTrackerId] Int,
   CONSTRAINT [PK_dbo.PeriodicChargeItem] PRIMARY KEY ([Id])
   )
 GO
@@ -1706,7 +2658,6 @@ CREATE TABLE [dbo].[PeriodicChargeRunTracker](
 GO
 CREATE TABLE [dbo].[PermitArea](
   [Id] Int NOT NULL IDENTITY,
-  [PermitAreaId] Int NOT NULL,
   CONSTRAINT [PK_dbo.PermitArea] PRIMARY KEY ([Id])
   )
 GO
@@ -1815,7 +2766,6 @@ CREATE TABLE [dbo].[PriceBanding](
 GO
 CREATE TABLE [dbo].[PriceGroup](
   [Id] Int NOT NULL IDENTITY,
-  [PriceGroupId] Int NOT NULL,
   CONSTRAINT [PK_dbo.PriceGroup] PRIMARY KEY ([Id])
   )
 GO
@@ -2035,17 +2985,13 @@ CREATE TABLE [dbo].[ProductZone](
 GO
 CREATE TABLE [dbo].[Product](
   [Id] Int NOT NULL IDENTITY,
-  [ProductId] BigInt NOT NULL,
   [DefaultOutletId] Int,
-  [ParentProductId] Int NOT NULL,
-  [ChargeProductId] Int NOT NULL,
-  [WasteTypeId] Int NOT NULL,
   [EWCCodeId] Int,
   [VehicleTypeId] Int,
   [RMCProductId] Int,
   [UnitOfSaleId] Int,
   [LocationId] Int,
-  [DefaultTipWasteTypeId] Int NOT NULL,
+  [RoundId] Int,
   CONSTRAINT [PK_dbo.Product] PRIMARY KEY ([Id])
   )
 GO
@@ -2076,7 +3022,7 @@ CREATE TABLE [dbo].[PurchaseOrder](
   )
 GO
 CREATE TABLE [dbo].[PurchaseRunTracker](
-  [Id] Int NOT NULL IDENTITY,
+  [Id] BigInt NOT NULL IDENTITY,
   CONSTRAINT [PK_dbo.PurchaseRunTracker] PRIMARY KEY ([Id])
   )
 GO
@@ -2113,7 +3059,6 @@ CREATE TABLE [dbo].[QuestionnaireResult](
 GO
 CREATE TABLE [dbo].[Questionnaire](
   [Id] Int NOT NULL IDENTITY,
-  [QuestionnaireId] Int NOT NULL,
   CONSTRAINT [PK_dbo.Questionnaire] PRIMARY KEY ([Id])
   )
 GO
@@ -2196,7 +3141,6 @@ CREATE TABLE [dbo].[QuoteItem](
 GO
 CREATE TABLE [dbo].[QuoteLostReason](
   [Id] Int NOT NULL IDENTITY,
-  [LostReasonId] Int NOT NULL,
   CONSTRAINT [PK_dbo.QuoteLostReason] PRIMARY KEY ([Id])
   )
 GO
@@ -2305,13 +3249,11 @@ CREATE TABLE [dbo].[Quote](
 GO
 CREATE TABLE [dbo].[RMCAggregateSize](
   [Id] Int NOT NULL IDENTITY,
-  [AggregateSizeId] BigInt NOT NULL,
   CONSTRAINT [PK_dbo.RMCAggregateSize] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RMCAggregateType](
   [Id] Int NOT NULL IDENTITY,
-  [AggregateTypeId] BigInt NOT NULL,
   CONSTRAINT [PK_dbo.RMCAggregateType] PRIMARY KEY ([Id])
   )
 GO
@@ -2447,12 +3389,12 @@ CREATE TABLE [dbo].[RMCJobItem](
 GO
 CREATE TABLE [dbo].[RMCJob](
   [Id] BigInt NOT NULL IDENTITY,
-  [RMCJobId] BigInt NOT NULL,
   [OutletId] Int,
   [TippOutletId] Int,
   [InQueryTypeId] Int,
   [VehicleScheduleId] BigInt,
   [HaulierId] Int,
+  [RMCOrderId] BigInt,
   [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.RMCJob] PRIMARY KEY ([Id])
   )
@@ -2505,7 +3447,6 @@ CREATE TABLE [dbo].[RMCNewtonStrengthChart](
 GO
 CREATE TABLE [dbo].[RMCNewtonStrength](
   [Id] Int NOT NULL IDENTITY,
-  [NewtonStrengthId] BigInt NOT NULL,
   CONSTRAINT [PK_dbo.RMCNewtonStrength] PRIMARY KEY ([Id])
   )
 GO
@@ -2566,7 +3507,6 @@ GO
 CREATE TABLE [dbo].[RMCOrder](
   [Id] BigInt NOT NULL IDENTITY,
   [OutletId] Int,
-  [OrderId] BigInt NOT NULL,
   [QuouteId] Int,
   [SupplierId] Int,
   [ZoneId] Int,
@@ -2575,19 +3515,16 @@ CREATE TABLE [dbo].[RMCOrder](
 GO
 CREATE TABLE [dbo].[RMCPolynomialItem](
   [Id] Int NOT NULL IDENTITY,
-  [PolynomialItemId] BigInt NOT NULL,
   CONSTRAINT [PK_dbo.RMCPolynomialItem] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RMCPolynomial](
   [Id] Int NOT NULL IDENTITY,
-  [PolynomialId] BigInt NOT NULL,
   CONSTRAINT [PK_dbo.RMCPolynomial] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RMCSlump](
   [Id] Int NOT NULL IDENTITY,
-  [SlumpId] BigInt NOT NULL,
   CONSTRAINT [PK_dbo.RMCSlump] PRIMARY KEY ([Id])
   )
 GO
@@ -2617,11 +3554,13 @@ CREATE TABLE [dbo].[RoundCost](
 GO
 CREATE TABLE [dbo].[RoundLeg](
   [Id] Int NOT NULL IDENTITY,
+  [RoundId] Int NOT NULL,
   CONSTRAINT [PK_dbo.RoundLeg] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RoundNote](
   [Id] Int NOT NULL IDENTITY,
+  [RoundId] Int,
   CONSTRAINT [PK_dbo.RoundNote] PRIMARY KEY ([Id])
   )
 GO
@@ -2664,7 +3603,6 @@ CREATE TABLE [dbo].[RoundTemplate](
 GO
 CREATE TABLE [dbo].[RoundType](
   [Id] Int NOT NULL IDENTITY,
-  [RoundTypeId] Int NOT NULL,
   CONSTRAINT [PK_dbo.RoundType] PRIMARY KEY ([Id])
   )
 GO
@@ -2675,7 +3613,7 @@ CREATE TABLE [dbo].[Round](
   [Loader2Id] Int,
   [VehicleId] Int,
   [RoundTemplateId] Int,
-  [RoundId] BigInt NOT NULL,
+  [ScheduleId] Int NOT NULL,
   CONSTRAINT [PK_dbo.Round] PRIMARY KEY ([Id])
   )
 GO
@@ -2687,6 +3625,7 @@ CREATE TABLE [dbo].[RoyaltyPercentage](
 GO
 CREATE TABLE [dbo].[RunTrackerItem](
   [Id] Int NOT NULL IDENTITY,
+  [RunTrackerId] Int,
   CONSTRAINT [PK_dbo.RunTrackerItem] PRIMARY KEY ([Id])
   )
 GO
@@ -2702,7 +3641,6 @@ CREATE TABLE [dbo].[SageAccountStatus](
 GO
 CREATE TABLE [dbo].[SalesRep](
   [Id] Int NOT NULL IDENTITY,
-  [SalesRepId] Int NOT NULL,
   CONSTRAINT [PK_dbo.SalesRep] PRIMARY KEY ([Id])
   )
 GO
@@ -2713,6 +3651,7 @@ CREATE TABLE [dbo].[ScheduleDay](
 GO
 CREATE TABLE [dbo].[ScheduleLegBin](
   [Id] Int NOT NULL IDENTITY,
+  [ScheduleLegId] Int NOT NULL,
   CONSTRAINT [PK_dbo.ScheduleLegBin] PRIMARY KEY ([Id])
   )
 GO
@@ -2742,6 +3681,7 @@ GO
 CREATE TABLE [dbo].[SelfContainedChargeItem](
   [Id] Int NOT NULL IDENTITY,
   [TransactionItemId] BigInt,
+  [SelfContainedChargeRunTrackerId] Int,
   CONSTRAINT [PK_dbo.SelfContainedChargeItem] PRIMARY KEY ([Id])
   )
 GO
@@ -2773,7 +3713,7 @@ GO
 CREATE TABLE [dbo].[SkipJobCharge](
   [Id] BigInt NOT NULL IDENTITY,
   [PermitId] Int,
-  [SkipJobChargeId] Int NOT NULL,
+  [SkipOrderChargeId] BigInt NOT NULL,
   CONSTRAINT [PK_dbo.SkipJobCharge] PRIMARY KEY ([Id])
   )
 GO
@@ -2783,7 +3723,6 @@ CREATE TABLE [dbo].[SkipJob](
   [InQueryTypeId] Int,
   [VehicleScheduleId] BigInt,
   [WasteAnalysisExceptionTypeId] Int,
-  [SkipJobId] Int NOT NULL,
   [SupplierId] Int,
   [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SkipJob] PRIMARY KEY ([Id])
@@ -2792,16 +3731,14 @@ GO
 CREATE TABLE [dbo].[SkipOrderCharge](
   [Id] BigInt NOT NULL IDENTITY,
   [OutletId] Int,
-  [SkipOrderChargeId] Int NOT NULL,
   [UnitOfSaleId] Int,
+  [SkipOrderId] BigInt,
   CONSTRAINT [PK_dbo.SkipOrderCharge] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SkipOrder](
   [Id] BigInt NOT NULL IDENTITY,
   [OutletId] Int,
-  [OrderId] BigInt NOT NULL,
-  [SkipOrderId] Int NOT NULL,
   [EWCCodeId] Int,
   [ColPriceId] Int,
   [DelPriceId] Int,
@@ -2851,17 +3788,19 @@ CREATE TABLE [dbo].[SkipRentalRunTracker](
 GO
 CREATE TABLE [dbo].[SmartWasteCompany](
   [Id] Int NOT NULL IDENTITY,
-  [SmartWasteCompanyId] Int NOT NULL,
   CONSTRAINT [PK_dbo.SmartWasteCompany] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SmartWasteCompanyAccount](
   [Id] Int NOT NULL IDENTITY,
+  [SmartWasteCompanyId] Int NOT NULL,
   CONSTRAINT [PK_dbo.SmartWasteCompanyAccount] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SmartWasteCompanyUser](
   [Id] Int NOT NULL IDENTITY,
+  [SmartWasteCompanyId] Int NOT NULL,
+  [SmartWasteUserId] Int NOT NULL,
   CONSTRAINT [PK_dbo.SmartWasteCompanyUser] PRIMARY KEY ([Id])
   )
 GO
@@ -2878,16 +3817,21 @@ CREATE TABLE [dbo].[SmartWasteProduct](
 GO
 CREATE TABLE [dbo].[SmartWasteProjectAddress](
   [Id] Int NOT NULL IDENTITY,
+  [AddressId] Int,
+  [SmartWasteProjectId] Int,
   CONSTRAINT [PK_dbo.SmartWasteProjectAddress] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SmartWasteProject](
   [Id] Int NOT NULL IDENTITY,
+  [SmartWasteCompanyId] Int,
   CONSTRAINT [PK_dbo.SmartWasteProject] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SmartWasteUserAccount](
   [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int,
+  [SmartWasteUserId] Int,
   CONSTRAINT [PK_dbo.SmartWasteUserAccount] PRIMARY KEY ([Id])
   )
 GO
@@ -2951,6 +3895,8 @@ CREATE TABLE [dbo].[StockLog](
   [BayId] Int,
   [SourceBayId] Int,
   [LocationId] Int,
+  [StockEntityId] Int,
+  [StockItemId] Int,
   CONSTRAINT [PK_dbo.StockLog] PRIMARY KEY ([Id])
   )
 GO
@@ -3070,7 +4016,6 @@ CREATE TABLE [dbo].[TareWeight](
 GO
 CREATE TABLE [dbo].[TaxCode](
   [Id] Int NOT NULL IDENTITY,
-  [TaxCodeId] BigInt NOT NULL,
   CONSTRAINT [PK_dbo.TaxCode] PRIMARY KEY ([Id])
   )
 GO
@@ -3243,7 +4188,6 @@ CREATE TABLE [dbo].[TradeSingleCharge](
 GO
 CREATE TABLE [dbo].[TrailerTanker](
   [Id] Int NOT NULL IDENTITY,
-  [TrailerTypeId] Int NOT NULL,
   CONSTRAINT [PK_dbo.TrailerTanker] PRIMARY KEY ([Id])
   )
 GO
@@ -3509,7 +4453,6 @@ CREATE TABLE [dbo].[TransactionReportParam](
 GO
 CREATE TABLE [dbo].[Transaction](
   [Id] BigInt NOT NULL IDENTITY,
-  [TransactionId] Int NOT NULL,
   CONSTRAINT [PK_dbo.Transaction] PRIMARY KEY ([Id])
   )
 GO
@@ -3619,12 +4562,12 @@ CREATE TABLE [dbo].[UserProhibitedUrlUrlGroup](
 GO
 CREATE TABLE [dbo].[VATCode](
   [Id] Int NOT NULL IDENTITY,
-  [VatCodeId] BigInt NOT NULL,
   CONSTRAINT [PK_dbo.VATCode] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[VATRate](
   [Id] Int NOT NULL IDENTITY,
+  [VATCodeId] Int,
   CONSTRAINT [PK_dbo.VATRate] PRIMARY KEY ([Id])
   )
 GO
@@ -3779,9 +4722,6 @@ CREATE TABLE [dbo].[WasteFromOtherActivity](
 GO
 CREATE TABLE [dbo].[WasteOperationCode](
   [Id] Int NOT NULL IDENTITY,
-  [DisposalOperationCodeId] Int NOT NULL,
-  [RecoveryOperationCodeId] Int NOT NULL,
-  [TreatmentMethodId] Int NOT NULL,
   CONSTRAINT [PK_dbo.WasteOperationCode] PRIMARY KEY ([Id])
   )
 GO
@@ -3802,7 +4742,7 @@ CREATE TABLE [dbo].[WebPortalUser](
   )
 GO
 CREATE TABLE [dbo].[WeighbridgeJob](
-  [Id] Int NOT NULL IDENTITY,
+  [Id] BigInt NOT NULL IDENTITY,
   [OutletId] Int,
   [DriverId] Int,
   [VehicleId] Int,
@@ -3834,7 +4774,6 @@ GO
 CREATE TABLE [dbo].[WeighbridgeJobItem](
   [Id] BigInt NOT NULL IDENTITY,
   [RMCJobItemId] BigInt,
-  [WeighbridgeJobItemId] BigInt NOT NULL,
   [BayId] Int,
   [MaterialJobItemId] BigInt,
   [PenId] Int,
@@ -3893,7 +4832,6 @@ GO
 CREATE TABLE [dbo].[WeighbridgeTemplate](
   [Id] BigInt NOT NULL IDENTITY,
   [OutletId] Int,
-  [WeighbridgeTemplateId] BigInt NOT NULL,
   [HualierId] Int,
   [LocationId] Int,
   [ZoneId] Int,
@@ -3958,6 +4896,36 @@ CREATE TABLE [dbo].[Zone](
   CONSTRAINT [PK_dbo.Zone] PRIMARY KEY ([Id])
   )
 GO
+ALTER TABLE [dbo].[AccountAddress]
+  ADD CONSTRAINT [Account_AccountAddress] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[AccountAddress]
+  ADD CONSTRAINT [Address_AccountAddress] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[Account]
+  ADD CONSTRAINT [AccountManager_Account] FOREIGN KEY ([AccountManagerId]) REFERENCES [dbo].[AccountManager]([Id])
+GO
+ALTER TABLE [dbo].[Account]
+  ADD CONSTRAINT [Address_Account] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[Account]
+  ADD CONSTRAINT [Company_Account] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
+GO
+ALTER TABLE [dbo].[Account]
+  ADD CONSTRAINT [CreditControl_Account] FOREIGN KEY ([CreditControlId]) REFERENCES [dbo].[CreditControl]([Id])
+GO
+ALTER TABLE [dbo].[Account]
+  ADD CONSTRAINT [Currency_Account] FOREIGN KEY ([CurrencyId]) REFERENCES [dbo].[Currency]([Id])
+GO
+ALTER TABLE [dbo].[Account]
+  ADD CONSTRAINT [SalesRep_Account] FOREIGN KEY ([SalesRepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
+ALTER TABLE [dbo].[Account]
+  ADD CONSTRAINT [SicCode_Account] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+GO
+ALTER TABLE [dbo].[Account]
+  ADD CONSTRAINT [Supplier_Account] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
 ALTER TABLE [dbo].[AddressHaulageRate]
   ADD CONSTRAINT [Address_AddressHaulageRate] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
@@ -3967,17 +4935,68 @@ GO
 ALTER TABLE [dbo].[AddressOutletProductCompany]
   ADD CONSTRAINT [Outlet_AddressOutletProductCompany] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
+ALTER TABLE [dbo].[AddressOutletProductCompany]
+  ADD CONSTRAINT [Address_AddressOutletProductCompany] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[AddressOutletProductCompany]
+  ADD CONSTRAINT [Company_AddressOutletProductCompany] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
+GO
+ALTER TABLE [dbo].[AddressOutletProductCompany]
+  ADD CONSTRAINT [Product_AddressOutletProductCompany] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
 ALTER TABLE [dbo].[AddressOutletZone]
   ADD CONSTRAINT [Outlet_AddressOutletZone] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
 ALTER TABLE [dbo].[AddressOutletZone]
   ADD CONSTRAINT [Zone_AddressOutletZone] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
 GO
+ALTER TABLE [dbo].[AddressOutletZone]
+  ADD CONSTRAINT [Address_AddressOutletZone] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
 ALTER TABLE [dbo].[AddressOutlet]
   ADD CONSTRAINT [Outlet_AddressOutlet] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
+ALTER TABLE [dbo].[AddressProjectPhase]
+  ADD CONSTRAINT [Address_AddressProjectPhase] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[AddressProjectPhase]
+  ADD CONSTRAINT [ProjectPhase_AddressProjectPhase] FOREIGN KEY ([ProjectPhaseId]) REFERENCES [dbo].[ProjectPhase]([Id])
+GO
+ALTER TABLE [dbo].[AddressRiskAssessment]
+  ADD CONSTRAINT [Address_AddressRiskAssessment] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[AddressRiskAssessment]
+  ADD CONSTRAINT [RiskIcon_AddressRiskAssessment] FOREIGN KEY ([RiskIconId]) REFERENCES [dbo].[RiskIcon]([Id])
+GO
 ALTER TABLE [dbo].[Address]
   ADD CONSTRAINT [Zone_Address] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[Address]
+  ADD CONSTRAINT [AddressReportGroup_Address] FOREIGN KEY ([AddressReportGroupId]) REFERENCES [dbo].[AddressReportGroup]([Id])
+GO
+ALTER TABLE [dbo].[Address]
+  ADD CONSTRAINT [AddressType_Address] FOREIGN KEY ([AddressTypeId]) REFERENCES [dbo].[AddressType]([Id])
+GO
+ALTER TABLE [dbo].[Address]
+  ADD CONSTRAINT [AreaCode_Address] FOREIGN KEY ([AreaCodeId]) REFERENCES [dbo].[AreaCode]([Id])
+GO
+ALTER TABLE [dbo].[Address]
+  ADD CONSTRAINT [AddressAccessTime_Address_FromAddressAccessTime] FOREIGN KEY ([FromAddressAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
+ALTER TABLE [dbo].[Address]
+  ADD CONSTRAINT [GroupingLevel1Sub_Address] FOREIGN KEY ([GroupingLevel1SubId]) REFERENCES [dbo].[GroupingLevel1Sub]([Id])
+GO
+ALTER TABLE [dbo].[Address]
+  ADD CONSTRAINT [SalesRep_Address] FOREIGN KEY ([SalesRepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
+ALTER TABLE [dbo].[Address]
+  ADD CONSTRAINT [SicCode_Address] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+GO
+ALTER TABLE [dbo].[Address]
+  ADD CONSTRAINT [AddressAccessTime_Address_ToAddressAccessTime] FOREIGN KEY ([ToAddressAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
+ALTER TABLE [dbo].[Address]
+  ADD CONSTRAINT [Leg_Address] FOREIGN KEY ([LegId]) REFERENCES [dbo].[Leg]([Id])
 GO
 ALTER TABLE [dbo].[BatchPlantOutlet]
   ADD CONSTRAINT [Outlet_BatchPlantOutlet] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
@@ -4009,6 +5028,9 @@ GO
 ALTER TABLE [dbo].[BatchTicket]
   ADD CONSTRAINT [Zone_BatchTicket] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
 GO
+ALTER TABLE [dbo].[BatchTicket]
+  ADD CONSTRAINT [Batch_BatchTicket] FOREIGN KEY ([BatchId]) REFERENCES [dbo].[Batch]([Id])
+GO
 ALTER TABLE [dbo].[Batch]
   ADD CONSTRAINT [Outlet_Batch] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -4020,6 +5042,9 @@ ALTER TABLE [dbo].[Batch]
 GO
 ALTER TABLE [dbo].[Batch]
   ADD CONSTRAINT [UnitOfSale_Batch] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[Batch]
+  ADD CONSTRAINT [Address_Batch] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
 ALTER TABLE [dbo].[BayOutlet]
   ADD CONSTRAINT [Bay_BayOutlet] FOREIGN KEY ([BayId]) REFERENCES [dbo].[Bay]([Id])
@@ -4042,11 +5067,32 @@ GO
 ALTER TABLE [dbo].[Bin]
   ADD CONSTRAINT [Location_Bin] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
 GO
+ALTER TABLE [dbo].[Bin]
+  ADD CONSTRAINT [Address_Bin] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[Bin]
+  ADD CONSTRAINT [SuspensionByDate_Bin] FOREIGN KEY ([SuspensionByDateId]) REFERENCES [dbo].[SuspensionByDate]([Id])
+GO
+ALTER TABLE [dbo].[CaseFlowItem]
+  ADD CONSTRAINT [CaseFlow_CaseFlowItem] FOREIGN KEY ([CaseFlowId]) REFERENCES [dbo].[CaseFlow]([Id])
+GO
 ALTER TABLE [dbo].[CaseFlow]
   ADD CONSTRAINT [ExceptionType_CaseFlow] FOREIGN KEY ([ExceptionId]) REFERENCES [dbo].[ExceptionType]([Id])
 GO
 ALTER TABLE [dbo].[CaseFlow]
   ADD CONSTRAINT [Location_CaseFlow] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[Case]
+  ADD CONSTRAINT [Account_Case] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[Case]
+  ADD CONSTRAINT [Address_Case] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[Case]
+  ADD CONSTRAINT [CaseCategory_Case] FOREIGN KEY ([CaseCategoryId]) REFERENCES [dbo].[CaseCategory]([Id])
+GO
+ALTER TABLE [dbo].[Case]
+  ADD CONSTRAINT [EventStatus_Case_Status] FOREIGN KEY ([StatusId]) REFERENCES [dbo].[EventStatus]([Id])
 GO
 ALTER TABLE [dbo].[Collection]
   ADD CONSTRAINT [EWCCode_Collection] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
@@ -4063,8 +5109,38 @@ GO
 ALTER TABLE [dbo].[Collection]
   ADD CONSTRAINT [UnitOfSale_Collection] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
 GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [Account_Collection] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [Address_Collection] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [Bin_Collection] FOREIGN KEY ([BinId]) REFERENCES [dbo].[Bin]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [Round_Collection] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [RoundLeg_Collection] FOREIGN KEY ([RoundLegId]) REFERENCES [dbo].[RoundLeg]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [TimeSlot_Collection] FOREIGN KEY ([TimeSlotId]) REFERENCES [dbo].[TimeSlot]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [TradeContractItem_Collection] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
+GO
 ALTER TABLE [dbo].[Contact]
   ADD CONSTRAINT [Supplier_Contact] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[Contact]
+  ADD CONSTRAINT [Account_Contact] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[Contact]
+  ADD CONSTRAINT [Address_Contact] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[Contact]
+  ADD CONSTRAINT [ContactType_Contact] FOREIGN KEY ([ContactTypeId]) REFERENCES [dbo].[ContactType]([Id])
 GO
 ALTER TABLE [dbo].[ContainerWeightAlert]
   ADD CONSTRAINT [Product_ContainerWeightAlert] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
@@ -4075,6 +5151,12 @@ GO
 ALTER TABLE [dbo].[Container]
   ADD CONSTRAINT [Location_Container] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
 GO
+ALTER TABLE [dbo].[CreditCardTransaction]
+  ADD CONSTRAINT [Account_CreditCardTransaction] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[CreditCardTransaction]
+  ADD CONSTRAINT [CreditCard_CreditCardTransaction] FOREIGN KEY ([CreditCardId]) REFERENCES [dbo].[CreditCard]([Id])
+GO
 ALTER TABLE [dbo].[DataCleanRun]
   ADD CONSTRAINT [DataCleanRunTracker_DataCleanRun] FOREIGN KEY ([TrackerId]) REFERENCES [dbo].[DataCleanRunTracker]([Id])
 GO
@@ -4083,6 +5165,9 @@ ALTER TABLE [dbo].[DocRunTracker]
 GO
 ALTER TABLE [dbo].[DriverCompany]
   ADD CONSTRAINT [Driver_DriverCompany] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
+GO
+ALTER TABLE [dbo].[DriverCompany]
+  ADD CONSTRAINT [Company_DriverCompany] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
 GO
 ALTER TABLE [dbo].[DutyOfCareItem]
   ADD CONSTRAINT [DutyofCare_DutyOfCareItem] FOREIGN KEY ([DOCId]) REFERENCES [dbo].[DutyofCare]([Id])
@@ -4116,6 +5201,9 @@ ALTER TABLE [dbo].[EWCCode]
 GO
 ALTER TABLE [dbo].[EWCWasteStream]
   ADD CONSTRAINT [EWCCode_EWCWasteStream] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[EWCWasteStream]
+  ADD CONSTRAINT [Product_EWCWasteStream] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[EmailRule]
   ADD CONSTRAINT [Account_EmailRule] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
@@ -4186,6 +5274,9 @@ GO
 ALTER TABLE [dbo].[HazOrderItem]
   ADD CONSTRAINT [FrequencySetup_HazOrderItem] FOREIGN KEY ([FrequencySetupId]) REFERENCES [dbo].[FrequencySetup]([Id])
 GO
+ALTER TABLE [dbo].[HazOrderItem]
+  ADD CONSTRAINT [WasteOperationCode_HazOrderItem] FOREIGN KEY ([WasteOperationCodeId]) REFERENCES [dbo].[WasteOperationCode]([Id])
+GO
 ALTER TABLE [dbo].[HazOrder]
   ADD CONSTRAINT [SkipOrder_HazOrder] FOREIGN KEY ([SkipOrderId]) REFERENCES [dbo].[SkipOrder]([Id])
 GO
@@ -4219,11 +5310,20 @@ GO
 ALTER TABLE [dbo].[HazStatementLink]
   ADD CONSTRAINT [HazStatement_HazStatementLink] FOREIGN KEY ([HazStatementId]) REFERENCES [dbo].[HazStatements]([Id])
 GO
+ALTER TABLE [dbo].[HazTypeLink]
+  ADD CONSTRAINT [HazWasteStream_HazTypeLink] FOREIGN KEY ([HazWasteStreamId]) REFERENCES [dbo].[HazWasteStream]([Id])
+GO
 ALTER TABLE [dbo].[HazWasteStream]
   ADD CONSTRAINT [QuoteItem_HazWasteStream] FOREIGN KEY ([QuoteItemId]) REFERENCES [dbo].[QuoteItem]([Id])
 GO
 ALTER TABLE [dbo].[HazWasteStream]
   ADD CONSTRAINT [UNNumber_HazWasteStream] FOREIGN KEY ([UNIdentificationNoId]) REFERENCES [dbo].[UNNumbers]([Id])
+GO
+ALTER TABLE [dbo].[HazWasteStream]
+  ADD CONSTRAINT [HazOrderItem_HazWasteStream] FOREIGN KEY ([HazOrderItemId]) REFERENCES [dbo].[HazOrderItem]([Id])
+GO
+ALTER TABLE [dbo].[HazWasteStream]
+  ADD CONSTRAINT [Product_HazWasteStream] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[InvoiceItem]
   ADD CONSTRAINT [Invoice_InvoiceItem] FOREIGN KEY ([InvoiceId]) REFERENCES [dbo].[Invoice]([Id])
@@ -4234,8 +5334,35 @@ GO
 ALTER TABLE [dbo].[InvoiceItem]
   ADD CONSTRAINT [Address_InvoiceItem] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
+ALTER TABLE [dbo].[InvoiceRunTracker]
+  ADD CONSTRAINT [Company_InvoiceRunTracker] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
+GO
+ALTER TABLE [dbo].[Invoice]
+  ADD CONSTRAINT [Account_Invoice] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[Invoice]
+  ADD CONSTRAINT [CreditReason_Invoice_CreditReason1] FOREIGN KEY ([CreditReasonId]) REFERENCES [dbo].[CreditReason]([Id])
+GO
+ALTER TABLE [dbo].[Invoice]
+  ADD CONSTRAINT [InvoiceRunTracker_Invoice] FOREIGN KEY ([TrackerId]) REFERENCES [dbo].[InvoiceRunTracker]([Id])
+GO
+ALTER TABLE [dbo].[Invoice]
+  ADD CONSTRAINT [PurchaseRunTracker_Invoice] FOREIGN KEY ([PurchaseRunTrackerId]) REFERENCES [dbo].[PurchaseRunTracker]([Id])
+GO
+ALTER TABLE [dbo].[Invoice]
+  ADD CONSTRAINT [SelfBillRunTracker_Invoice] FOREIGN KEY ([SelfBillTrackerId]) REFERENCES [dbo].[SelfBillRunTracker]([Id])
+GO
 ALTER TABLE [dbo].[JobException]
   ADD CONSTRAINT [ExceptionType_JobException] FOREIGN KEY ([ExceptionTypeId]) REFERENCES [dbo].[ExceptionType]([Id])
+GO
+ALTER TABLE [dbo].[LedgerActivity]
+  ADD CONSTRAINT [Account_LedgerActivity] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[LedgerActivity]
+  ADD CONSTRAINT [Invoice_LedgerActivity] FOREIGN KEY ([InvoiceId]) REFERENCES [dbo].[Invoice]([Id])
+GO
+ALTER TABLE [dbo].[LedgerActivity]
+  ADD CONSTRAINT [Payment_LedgerActivity] FOREIGN KEY ([PaymentId]) REFERENCES [dbo].[Payment]([Id])
 GO
 ALTER TABLE [dbo].[LicenceProduct]
   ADD CONSTRAINT [Product_LicenceProduct] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
@@ -4248,6 +5375,9 @@ ALTER TABLE [dbo].[LoadingPoint]
 GO
 ALTER TABLE [dbo].[MailQue]
   ADD CONSTRAINT [TradeContract_MailQue] FOREIGN KEY ([TradeContractId]) REFERENCES [dbo].[TradeContract]([Id])
+GO
+ALTER TABLE [dbo].[MailQue]
+  ADD CONSTRAINT [MailRunTracker_MailQue] FOREIGN KEY ([MailRunTrackerId]) REFERENCES [dbo].[MailRunTracker]([Id])
 GO
 ALTER TABLE [dbo].[MaterialJobItem]
   ADD CONSTRAINT [MaterialJob_MaterialJobItem] FOREIGN KEY ([MaterialJobId]) REFERENCES [dbo].[MaterialJob]([Id])
@@ -4372,6 +5502,12 @@ GO
 ALTER TABLE [dbo].[NominalParamater]
   ADD CONSTRAINT [NominalCode_NominalParamater] FOREIGN KEY ([NominalCodeId]) REFERENCES [dbo].[NominalCode]([Id])
 GO
+ALTER TABLE [dbo].[Note]
+  ADD CONSTRAINT [Payment_Note] FOREIGN KEY ([PaymentId]) REFERENCES [dbo].[Payment]([Id])
+GO
+ALTER TABLE [dbo].[Note]
+  ADD CONSTRAINT [ScheduleLeg_Note] FOREIGN KEY ([ScheduleLegId]) REFERENCES [dbo].[ScheduleLeg]([Id])
+GO
 ALTER TABLE [dbo].[NotificationMobileResponse]
   ADD CONSTRAINT [Driver_NotificationMobileResponse] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
 GO
@@ -4411,6 +5547,9 @@ GO
 ALTER TABLE [dbo].[PBWRunTrackerItem]
   ADD CONSTRAINT [TransactionItem_PBWRunTrackerItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
 GO
+ALTER TABLE [dbo].[PBWRunTrackerItem]
+  ADD CONSTRAINT [PBWRunTracker_PBWRunTrackerItem] FOREIGN KEY ([PBWRunTrackerId]) REFERENCES [dbo].[PBWRunTracker]([Id])
+GO
 ALTER TABLE [dbo].[PaymentBreakdown]
   ADD CONSTRAINT [Collection_PaymentBreakdown] FOREIGN KEY ([CollectionId]) REFERENCES [dbo].[Collection]([Id])
 GO
@@ -4423,8 +5562,20 @@ GO
 ALTER TABLE [dbo].[PaymentBreakdown]
   ADD CONSTRAINT [RMCJob_PaymentBreakdown] FOREIGN KEY ([RMCJobId]) REFERENCES [dbo].[RMCJob]([Id])
 GO
+ALTER TABLE [dbo].[Payment]
+  ADD CONSTRAINT [MaterialJob_Payment] FOREIGN KEY ([MaterialJobId]) REFERENCES [dbo].[MaterialJob]([Id])
+GO
+ALTER TABLE [dbo].[Payment]
+  ADD CONSTRAINT [RMCJob_Payment] FOREIGN KEY ([RMCJobId]) REFERENCES [dbo].[RMCJob]([Id])
+GO
+ALTER TABLE [dbo].[Payment]
+  ADD CONSTRAINT [WeighbridgeJob_Payment] FOREIGN KEY ([WeighbridgeJobId]) REFERENCES [dbo].[WeighbridgeJob]([Id])
+GO
 ALTER TABLE [dbo].[PeriodicChargeItem]
   ADD CONSTRAINT [TransactionItem_PeriodicChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
+GO
+ALTER TABLE [dbo].[PeriodicChargeItem]
+  ADD CONSTRAINT [PeriodicChargeRunTracker_PeriodicChargeItem] FOREIGN KEY ([PeriodicChargeRunTrackerId]) REFERENCES [dbo].[PeriodicChargeRunTracker]([Id])
 GO
 ALTER TABLE [dbo].[Permit]
   ADD CONSTRAINT [Permit_Permit] FOREIGN KEY ([ExtensionPermitId]) REFERENCES [dbo].[Permit]([Id])
@@ -4545,6 +5696,9 @@ ALTER TABLE [dbo].[Product]
 GO
 ALTER TABLE [dbo].[Product]
   ADD CONSTRAINT [Location_Product] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[Product]
+  ADD CONSTRAINT [Round_Product] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
 GO
 ALTER TABLE [dbo].[PurchaseOrder]
   ADD CONSTRAINT [Supplier_PurchaseOrder] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
@@ -4693,6 +5847,9 @@ GO
 ALTER TABLE [dbo].[RMCJob]
   ADD CONSTRAINT [Supplier_RMCJob] FOREIGN KEY ([HaulierId]) REFERENCES [dbo].[Supplier]([Id])
 GO
+ALTER TABLE [dbo].[RMCJob]
+  ADD CONSTRAINT [RMCOrder_RMCJob] FOREIGN KEY ([RMCOrderId]) REFERENCES [dbo].[RMCOrder]([Id])
+GO
 ALTER TABLE [dbo].[RMCNewtonStrengthChart]
   ADD CONSTRAINT [RMCAggregateSize_RMCNewtonStrengthChart] FOREIGN KEY ([AggregateSizeId]) REFERENCES [dbo].[RMCAggregateSize]([Id])
 GO
@@ -4774,6 +5931,12 @@ GO
 ALTER TABLE [dbo].[RoundCost]
   ADD CONSTRAINT [UnitOfSale_RoundCost] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
 GO
+ALTER TABLE [dbo].[RoundLeg]
+  ADD CONSTRAINT [Round_RoundLeg] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
+GO
+ALTER TABLE [dbo].[RoundNote]
+  ADD CONSTRAINT [Round_RoundNote] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
+GO
 ALTER TABLE [dbo].[RoundPending]
   ADD CONSTRAINT [RoundTemplate_RoundPending] FOREIGN KEY ([RoundTemplateId]) REFERENCES [dbo].[RoundTemplate]([Id])
 GO
@@ -4816,8 +5979,17 @@ GO
 ALTER TABLE [dbo].[Round]
   ADD CONSTRAINT [RoundTemplate_Round] FOREIGN KEY ([RoundTemplateId]) REFERENCES [dbo].[RoundTemplate]([Id])
 GO
+ALTER TABLE [dbo].[Round]
+  ADD CONSTRAINT [Schedule_Round] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])
+GO
 ALTER TABLE [dbo].[RoyaltyPercentage]
   ADD CONSTRAINT [Outlet_RoyaltyPercentage] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[RunTrackerItem]
+  ADD CONSTRAINT [RunTracker_RunTrackerItem] FOREIGN KEY ([RunTrackerId]) REFERENCES [dbo].[RunTracker]([Id])
+GO
+ALTER TABLE [dbo].[ScheduleLegBin]
+  ADD CONSTRAINT [ScheduleLeg_ScheduleLegBin] FOREIGN KEY ([ScheduleLegId]) REFERENCES [dbo].[ScheduleLeg]([Id])
 GO
 ALTER TABLE [dbo].[Schedule]
   ADD CONSTRAINT [Driver_Schedule] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
@@ -4831,8 +6003,14 @@ GO
 ALTER TABLE [dbo].[SelfContainedChargeItem]
   ADD CONSTRAINT [TransactionItem_SelfContainedChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
 GO
+ALTER TABLE [dbo].[SelfContainedChargeItem]
+  ADD CONSTRAINT [SelfContainedChargeRunTracker_SelfContainedChargeItem] FOREIGN KEY ([SelfContainedChargeRunTrackerId]) REFERENCES [dbo].[SelfContainedChargeRunTracker]([Id])
+GO
 ALTER TABLE [dbo].[SkipJobCharge]
   ADD CONSTRAINT [Permit_SkipJobCharge] FOREIGN KEY ([PermitId]) REFERENCES [dbo].[Permit]([Id])
+GO
+ALTER TABLE [dbo].[SkipJobCharge]
+  ADD CONSTRAINT [SkipOrderCharge_SkipJobCharge] FOREIGN KEY ([SkipOrderChargeId]) REFERENCES [dbo].[SkipOrderCharge]([Id])
 GO
 ALTER TABLE [dbo].[SkipJob]
   ADD CONSTRAINT [Outlet_SkipJob] FOREIGN KEY ([TippOutletId]) REFERENCES [dbo].[Outlet]([Id])
@@ -4854,6 +6032,9 @@ ALTER TABLE [dbo].[SkipOrderCharge]
 GO
 ALTER TABLE [dbo].[SkipOrderCharge]
   ADD CONSTRAINT [UnitOfSale_SkipOrderCharge] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrderCharge]
+  ADD CONSTRAINT [SkipOrder_SkipOrderCharge] FOREIGN KEY ([SkipOrderId]) REFERENCES [dbo].[SkipOrder]([Id])
 GO
 ALTER TABLE [dbo].[SkipOrder]
   ADD CONSTRAINT [Outlet_SkipOrder] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
@@ -4897,8 +6078,32 @@ GO
 ALTER TABLE [dbo].[SkipRentalChargeItem]
   ADD CONSTRAINT [TransactionItem_SkipRentalChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
 GO
+ALTER TABLE [dbo].[SmartWasteCompanyAccount]
+  ADD CONSTRAINT [SmartWasteCompany_SmartWasteCompanyAccount] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteCompanyUser]
+  ADD CONSTRAINT [SmartWasteCompany_SmartWasteCompanyUser] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteCompanyUser]
+  ADD CONSTRAINT [SmartWasteUser_SmartWasteCompanyUser] FOREIGN KEY ([SmartWasteUserId]) REFERENCES [dbo].[SmartWasteUser]([Id])
+GO
 ALTER TABLE [dbo].[SmartWasteProduct]
   ADD CONSTRAINT [EWCCode_SmartWasteProduct] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteProjectAddress]
+  ADD CONSTRAINT [Address_SmartWasteProjectAddress] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteProjectAddress]
+  ADD CONSTRAINT [SmartWasteProject_SmartWasteProjectAddress] FOREIGN KEY ([SmartWasteProjectId]) REFERENCES [dbo].[SmartWasteProject]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteProject]
+  ADD CONSTRAINT [SmartWasteCompany_SmartWasteProject] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteUserAccount]
+  ADD CONSTRAINT [Account_SmartWasteUserAccount] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteUserAccount]
+  ADD CONSTRAINT [SmartWasteUser_SmartWasteUserAccount] FOREIGN KEY ([SmartWasteUserId]) REFERENCES [dbo].[SmartWasteUser]([Id])
 GO
 ALTER TABLE [dbo].[SmartWasteWasteCarrier]
   ADD CONSTRAINT [Supplier_SmartWasteWasteCarrier] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
@@ -4944,6 +6149,12 @@ ALTER TABLE [dbo].[StockLog]
 GO
 ALTER TABLE [dbo].[StockLog]
   ADD CONSTRAINT [Location_StockLog] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[StockLog]
+  ADD CONSTRAINT [StockEntity_StockLog] FOREIGN KEY ([StockEntityId]) REFERENCES [dbo].[StockEntity]([Id])
+GO
+ALTER TABLE [dbo].[StockLog]
+  ADD CONSTRAINT [StockItem_StockLog] FOREIGN KEY ([StockItemId]) REFERENCES [dbo].[StockItem]([Id])
 GO
 ALTER TABLE [dbo].[SupplierService]
   ADD CONSTRAINT [Supplier_SupplierService] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
@@ -5067,6 +6278,9 @@ ALTER TABLE [dbo].[TransactionItem]
 GO
 ALTER TABLE [dbo].[UserLocation]
   ADD CONSTRAINT [Location_UserLocation] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[VATRate]
+  ADD CONSTRAINT [VATCode_VATRate] FOREIGN KEY ([VATCodeId]) REFERENCES [dbo].[VATCode]([Id])
 GO
 ALTER TABLE [dbo].[VehicleCompany]
   ADD CONSTRAINT [Vehicle_VehicleCompany] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
