@@ -185,6 +185,49 @@ namespace Zalronia.Tests.SqlServer
             Assert.Equal(1, commands.GetCount());
         }
 
+        private static void RunScript(string connection, string relativePath)
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(folder, "Zalronia.sln")))
+            {
+                folder = Path.GetDirectoryName(folder.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            string script = File.ReadAllText(Path.Combine(folder, relativePath));
+            using (var cn = new System.Data.SqlClient.SqlConnection(connection))
+            {
+                cn.Open();
+                foreach (string batch in System.Text.RegularExpressions.Regex.Split(script, @"^\s*GO\s*$", System.Text.RegularExpressions.RegexOptions.Multiline))
+                {
+                    if (batch.Trim().Length > 0)
+                    {
+                        using (var cmd = new System.Data.SqlClient.SqlCommand(batch, cn))
+                        {
+                            cmd.ExecuteNonQuery();
+                        }
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void MessageDatabaseScriptHoldsWhatWelteBexJournalsAtStart()
+        {
+            string connection = standIn.ConnectionString("Messages");
+            RunScript(connection, "006_ZalroniaDataBase/Schema/ZalroniaMessages.sql");
+
+            Zalronia.MobileMessageServer.MessageProcessing.WS5MessagingSQLSchemaUpgrade.Run(connection);
+            var system = new SQLServerMessageQueuingSystem(connection);
+            IMessageQueueInbound inbound = system.GetMessageQueueInbound("Zalronia_Inbound");
+            Message message = NewMessage("Zalronia_ZalroniaLiveSkip_Mobile_RequestTickets", "<request/>");
+            inbound.Enqueue(message);
+            inbound.JournalInboundMessage(message, "request-2", "hh-2", TimeSpan.FromDays(7), "DEVICE-3", true);
+            var journal = new SQLServerMessageQueue_Inbound("Zalronia_Inbound_Journal", connection, system);
+            IJournalledMessageInbound journalled = journal.PeekJournalledMessageByOriginalMessageId(message.Id);
+
+            Assert.Equal("DEVICE-3", journalled.DeviceIdentifier);
+            Assert.True(journalled.ReprocessWithoutValidation);
+        }
+
         [Fact]
         public void SchemaUpgradeRunsAgainOnAnUpgradedDatabase()
         {
