@@ -1,6 +1,6 @@
--- Tables of the main database (Zalronia.DataBase.ZalroniaDataContext), as the entities' LINQ to SQL mapping
--- defines them. Run it on an empty database named Zalronia; for the SQL Server stand-in in
--- stubs/SqlServer: mono SqlServerStandIn.exe <port> <data folder> --load Zalronia=<this file>
+-- Tables of the Zalronia database, as the LINQ to SQL mapping of Zalronia.DataBase.ZalroniaDataContext defines them.
+-- Made by: mono SqlServerStandIn.exe --script Zalronia.DataBase.dll Zalronia.DataBase.ZalroniaDataContext
+-- Run it once on an empty database; on the SQL Server stand-in: --load Zalronia=<this file>
 GO
 CREATE TABLE [dbo].[AccountAddress](
   [Id] Int NOT NULL IDENTITY,

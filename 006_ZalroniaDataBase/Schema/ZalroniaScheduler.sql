@@ -1,6 +1,6 @@
--- Tables of the report scheduler database (RenbeTix.ZalroniaSchedulerDataContext), as the entities' LINQ to SQL mapping
--- defines them. Run it on an empty database named ZalroniaScheduler; for the SQL Server stand-in in
--- stubs/SqlServer: mono SqlServerStandIn.exe <port> <data folder> --load ZalroniaScheduler=<this file>
+-- Tables of the ZalroniaScheduler database, as the LINQ to SQL mapping of RenbeTix.ZalroniaSchedulerDataContext defines them.
+-- Made by: mono SqlServerStandIn.exe --script RenbeTix.dll RenbeTix.ZalroniaSchedulerDataContext
+-- Run it once on an empty database; on the SQL Server stand-in: --load ZalroniaScheduler=<this file>
 GO
 CREATE TABLE [dbo].[Jobs](
   [Id] Int NOT NULL IDENTITY,

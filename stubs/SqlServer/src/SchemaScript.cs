@@ -25,7 +25,7 @@ namespace SqlServerStandIn
             var log = new StringWriter();
             try
             {
-                string database = type.Name.EndsWith("DataContext") ? type.Name.Substring(0, type.Name.Length - "DataContext".Length) : type.Name;
+                string database = DatabaseName(type);
                 string connection = "Data Source=127.0.0.1," + port + ";Initial Catalog=" + database + ";User ID=sa;Password=standin;Encrypt=False;Pooling=False";
                 using (var context = (DataContext)Activator.CreateInstance(type, connection))
                 {
@@ -53,7 +53,12 @@ namespace SqlServerStandIn
                 }
             }
 
+            string name = DatabaseName(type);
             var script = new StringBuilder();
+            script.Append("-- Tables of the " + name + " database, as the LINQ to SQL mapping of " + type.FullName + " defines them.\n");
+            script.Append("-- Made by: mono SqlServerStandIn.exe --script " + Path.GetFileName(assemblyFile) + " " + type.FullName + "\n");
+            script.Append("-- Run it once on an empty database; on the SQL Server stand-in: --load " + name + "=<this file>\n");
+            script.Append("GO\n");
             var statement = new StringBuilder();
             foreach (string line in log.ToString().Split('\n'))
             {
@@ -71,6 +76,12 @@ namespace SqlServerStandIn
             Flush(statement, script);
             output.Write(script.ToString());
             return 0;
+        }
+
+        /// <summary>ZalroniaDataContext's database is Zalronia, ZalroniaSchedulerDataContext's ZalroniaScheduler.</summary>
+        private static string DatabaseName(Type type)
+        {
+            return type.Name.EndsWith("DataContext") ? type.Name.Substring(0, type.Name.Length - "DataContext".Length) : type.Name;
         }
 
         private static void Flush(StringBuilder statement, StringBuilder script)
