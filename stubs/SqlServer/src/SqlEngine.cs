@@ -195,9 +195,10 @@ namespace SqlServerStandIn
             }
         }
 
-        public bool IsTextColumn(string column)
+        /// <summary>Whether a column of this name holds text, in the statement's tables if it is there.</summary>
+        public bool IsTextColumn(string column, List<string> tables)
         {
-            string typeName = ColumnTypeName(column, null);
+            string typeName = ColumnTypeName(column, tables);
             SqlType type = SqlType.FromTypeName(typeName);
             return type != null && type.Kind == SqlKind.String;
         }
@@ -773,7 +774,7 @@ namespace SqlServerStandIn
 
         // ---- Statements ------------------------------------------------------------------
 
-        private static List<string> TablesOf(List<Token> tokens)
+        public static List<string> TablesOf(List<Token> tokens)
         {
             var tables = new List<string>();
             for (int i = 0; i + 1 < tokens.Count; i++)

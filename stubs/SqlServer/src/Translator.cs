@@ -24,6 +24,7 @@ namespace SqlServerStandIn
         private readonly Scope scope;
         private List<Token> tokens;
         private readonly Dictionary<int, string> pendingLimits = new Dictionary<int, string>();
+        private List<string> statementTables;
 
         public readonly HashSet<string> UsedVariables = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
@@ -79,6 +80,7 @@ namespace SqlServerStandIn
         public string Translate(List<Token> list)
         {
             tokens = list;
+            statementTables = SqlEngine.TablesOf(list);
             return Translate(0, list.Count);
         }
 
@@ -187,7 +189,7 @@ namespace SqlServerStandIn
                         continue;
                     case TokenKind.QuotedName:
                         Append(sb, Lexer.QuoteName(t.Text));
-                        lastStringy = engine.IsTextColumn(t.Text);
+                        lastStringy = engine.IsTextColumn(t.Text, statementTables);
                         i++;
                         continue;
                     case TokenKind.Variable:
@@ -286,7 +288,7 @@ namespace SqlServerStandIn
                         continue;
                 }
                 Append(sb, t.Text);
-                lastStringy = engine.IsTextColumn(t.Text);
+                lastStringy = engine.IsTextColumn(t.Text, statementTables);
                 i++;
             }
             string tail;
@@ -490,7 +492,7 @@ namespace SqlServerStandIn
                     {
                         i += 2;
                     }
-                    return engine.IsTextColumn(tokens[i].Text);
+                    return engine.IsTextColumn(tokens[i].Text, statementTables);
                 default:
                     return false;
             }
@@ -647,7 +649,7 @@ namespace SqlServerStandIn
                 case "CONVERT":
                     {
                         string typeName = Lexer.Join(tokens, args[0][0], args[0][1]);
-                        return ConvertTo(typeName, Sub(args[1]), args.Count > 2 ? Sub(args[2]) : null);
+                        return ConvertTo(typeName, FixedPoint(typeName, args[1][0], args[1][1], Sub(args[1])), args.Count > 2 ? Sub(args[2]) : null);
                     }
                 case "CAST":
                     {
@@ -655,7 +657,8 @@ namespace SqlServerStandIn
                         {
                             if (tokens[i].Is("AS") && Depth(open, i) == 1)
                             {
-                                return ConvertTo(Lexer.Join(tokens, i + 1, close), Translate(open + 1, i), null);
+                                string typeName = Lexer.Join(tokens, i + 1, close);
+                                return ConvertTo(typeName, FixedPoint(typeName, open + 1, i, Translate(open + 1, i)), null);
                             }
                         }
                         throw new SqlError(102, "Incorrect syntax near 'CAST'.");
@@ -699,6 +702,36 @@ namespace SqlServerStandIn
                 default:
                     return name + "(" + JoinArgs(args) + ")";
             }
+        }
+
+        /// <summary>
+        /// A decimal or money value turned into text keeps its scale, as SQL Server writes it
+        /// (12.50, not 12.5).
+        /// </summary>
+        private string FixedPoint(string targetTypeName, int start, int end, string expression)
+        {
+            SqlType target = SqlType.FromTypeName(targetTypeName);
+            if (target == null || target.Kind != SqlKind.String)
+            {
+                return expression;
+            }
+            SqlType source = null;
+            try
+            {
+                source = TypeHint(tokens, start, end, statementTables);
+            }
+            catch (SqlError)
+            {
+            }
+            if (source != null && source.Kind == SqlKind.Decimal)
+            {
+                return "(CASE WHEN (" + expression + ") IS NULL THEN NULL ELSE printf('%." + source.Scale + "f', " + expression + ") END)";
+            }
+            if (source != null && source.Kind == SqlKind.Money)
+            {
+                return "(CASE WHEN (" + expression + ") IS NULL THEN NULL ELSE printf('%.2f', " + expression + ") END)";
+            }
+            return expression;
         }
 
         private string JoinArgs(List<int[]> args)
