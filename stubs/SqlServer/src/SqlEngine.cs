@@ -1514,8 +1514,9 @@ namespace SqlServerStandIn
             }
             if (tokens[i].Is("ADD"))
             {
-                foreach (List<Token> item in Parser.SplitTopLevel(tokens, i + 1, tokens.Count))
+                foreach (List<Token> part in Parser.SplitTopLevel(tokens, i + 1, tokens.Count))
                 {
+                    List<Token> item = part;
                     if (item.Count == 0)
                     {
                         continue;
@@ -1531,9 +1532,26 @@ namespace SqlServerStandIn
                         }
                         throw new SqlError(156, "The stand-in cannot add a " + item[item.Count > 2 ? 2 : 0].Text + " constraint to an existing table.");
                     }
+                    bool withValues = false;
+                    for (int k = 0; k + 1 < item.Count; k++)
+                    {
+                        if (item[k].Is("WITH") && item[k + 1].Is("VALUES"))
+                        {
+                            withValues = true;
+                            item = item.Take(k).Concat(item.Skip(k + 2)).ToList();
+                            break;
+                        }
+                    }
                     bool identity;
                     string column = ColumnDefinition(item, scope, out identity);
                     Ddl("ALTER TABLE " + Lexer.QuoteName(table) + " ADD COLUMN " + column);
+                    bool hasDefault = item.Any(t => t.Is("DEFAULT"));
+                    bool notNull = item.Where((t, k) => t.Is("NOT") && k + 1 < item.Count && item[k + 1].Is("NULL")).Any();
+                    if (hasDefault && !notNull && !withValues)
+                    {
+                        // SQL Server gives the default to new rows only: rows already there keep NULL.
+                        Run("UPDATE " + Lexer.QuoteName(table) + " SET " + Lexer.QuoteName(item[0].Text) + " = NULL");
+                    }
                 }
                 return;
             }
