@@ -312,7 +312,9 @@ namespace SqlServerStandIn
 
         private void SkipName()
         {
-            if (Current != null && (Current.IsName || Current.Kind == TokenKind.Variable) && !StatementStarts.Contains(Current.Text) || (Current != null && Current.Kind == TokenKind.QuotedName))
+            // The optional transaction name: a name or variable that does not begin the next statement.
+            Token t = Current;
+            if (t != null && (t.Kind == TokenKind.QuotedName || t.Kind == TokenKind.Variable || (t.Kind == TokenKind.Word && !StatementStarts.Contains(t.Text))))
             {
                 position++;
             }
