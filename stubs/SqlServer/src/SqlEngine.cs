@@ -1049,8 +1049,9 @@ namespace SqlServerStandIn
                         }
                     }
                     columns[i].Type = type ?? new SqlType(SqlKind.Int, 4);
-                    if (columns[i].Name != null && columns[i].Name.StartsWith("tsql_"))
+                    if (columns[i].Name != null && columns[i].Name.IndexOfAny(new[] { '(', ')', '"', '\'', ' ', '|', '+', '-', '*', '/', '=' }) >= 0)
                     {
+                        // An expression without an alias has no column name in SQL Server.
                         columns[i].Name = "";
                     }
                 }
