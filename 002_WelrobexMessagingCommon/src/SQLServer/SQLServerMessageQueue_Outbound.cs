@@ -58,7 +58,7 @@ namespace Welrobex.Messaging.Common.SQLServer
                                                        VALUES (@Created,@Expires,@Label,@Body,@Processed,@Id_InTheServerOutboundMessageTable)", this.tableNameOfJournal);
 
                             cmd.Parameters.AddWithValue("@Created", GetValueOrDbNull(message.Created));
-                            cmd.Parameters.AddWithValue("@Expires", GetValueOrDbNull(message.Expires));
+                            cmd.Parameters.AddWithValue("@Expires", GetValueOrDbNull(new JournalledMessageOutbound(message, JournalMessageExpiry).Expires));
                             cmd.Parameters.AddWithValue("@Label", GetValueOrDbNull(message.Label));
                             cmd.Parameters.AddWithValue("@Body", GetValueOrDbNull(message.Body));
                             // Processed starts NULL; both update methods below treat a NULL

@@ -46,7 +46,7 @@ namespace FenbeNia.Messaging
             if (_MessageQueuingSystem == null)
             {
                 MessagingConfiguration configuration = null;
-                string configFile = MessageQueingSystemHelper.AssemblyDirectory + MessagingConfiguration.MQBridgeConfig_FILENAME;
+                string configFile = Path.Combine(MessageQueingSystemHelper.AssemblyDirectory, MessagingConfiguration.MQBridgeConfig_FILENAME.TrimStart('\\'));
                 if (File.Exists(configFile))
                 {
                     configuration = MessagingConfiguration.Load(configFile, log4net.LogManager.GetLogger("ZalroniaMessageContext"));
@@ -58,7 +58,14 @@ namespace FenbeNia.Messaging
                 }
                 else
                 {
-                    _MessageQueuingSystem = ZalroniaMessageQueuingSystem.GetInstance(MessageQueueDatabaseConnectionString);
+                    ZalroniaMessageQueuingSystem sqlSystem = ZalroniaMessageQueuingSystem.GetInstance(MessageQueueDatabaseConnectionString);
+                    // The shared instance keeps the first connection string; a context on another
+                    // queue database gets its own system.
+                    if (sqlSystem.connectionString != MessageQueueDatabaseConnectionString)
+                    {
+                        sqlSystem = new ZalroniaMessageQueuingSystem(MessageQueueDatabaseConnectionString);
+                    }
+                    _MessageQueuingSystem = sqlSystem;
                 }
             }
             return _MessageQueuingSystem;
