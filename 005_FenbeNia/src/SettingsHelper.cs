@@ -392,7 +392,7 @@ namespace FenbeNia
                 dc.SubmitChanges();
 
                 // Logged only after the commit succeeds. The log text includes the value.
-                LoggedDataHelper.Log(LogAction.Update, String.Format("Setting: {0}, value: {1}, user: {2}", key, value, user), null, null, null, Core.LogType.System, dc);                
+                LoggedDataHelper.Log(LogAction.Update, String.Format("Setting: {0}, value: {1}, user: {2}", key, value, user), null, null, null, LogType.System, dc);                
             }
         }
 

@@ -55,11 +55,11 @@ namespace FenbeNia.Messaging
         }
 
         /// <summary>
-        /// Messages go to devices only where the mobile message server's queue database is set up.
+        /// Messages go to devices only while the enableMobileMessengerServerMessages setting is on.
         /// </summary>
         public static bool MobileMessengerServerMessagesEnabled(ZalroniaDataContext dc)
         {
-            return !string.IsNullOrWhiteSpace(SettingsHelper.LoadSetting("appservicemessagequeconn", dc));
+            return ServiceSettingsHelper.GetSettingsInstance(false, dc).EnableMobileMessengerServerMessages;
         }
     }
 }
