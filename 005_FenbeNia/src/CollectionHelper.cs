@@ -13,6 +13,8 @@ using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
 using System.Web.UI;
 using FenbeNia.External;
 using FenbeNia.Transactions;
+using Common = FenbeNia;
+using Core = Zalronia.Core;
 
 namespace FenbeNia
 {

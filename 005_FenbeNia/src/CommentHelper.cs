@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using Zalronia.DataBase;
+using Core = Zalronia.Core;
 
 namespace FenbeNia
 {

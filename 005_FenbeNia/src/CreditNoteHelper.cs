@@ -12,6 +12,7 @@ using FenbeNia.Transactions;
 using Transaction = Zalronia.Core.Transaction;
 using FenbeNia.External.WebPortal;
 using WSTransactionHelper = FenbeNia.Transactions.TransactionHelper;
+using Core = Zalronia.Core;
 
 namespace FenbeNia
 {

@@ -3,6 +3,7 @@ using System.Data.Linq;
 using System.Linq;
 using Zalronia.Core;
 using Zalronia.DataBase;
+using Core = Zalronia.Core;
 
 namespace FenbeNia
 {

@@ -11,6 +11,7 @@ using Zalronia.Core;
 using FenbeNia;
 using FenbeNia.Lookups;
 using FenbeNia.Transactions;
+using Core = Zalronia.Core;
 
 namespace FenbeNia
 {

@@ -9,6 +9,7 @@ using System.Data.Linq;
 using FenbeNia.Modules.RMC;
 using FenbeNia.External;
 using FenbeNia.External.WebPortal;
+using Core = Zalronia.Core;
 
 namespace FenbeNia
 {

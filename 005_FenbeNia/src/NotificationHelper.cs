@@ -7,6 +7,7 @@ using FenbeNia.External;
 using FenbeNia.Messaging;
 using FenbeNia.Messaging.Shared;
 using Filter = FenbeNia.Messaging.Shared.RemoteNotice.Filter;
+using Core = Zalronia.Core;
 
 namespace FenbeNia 
 {

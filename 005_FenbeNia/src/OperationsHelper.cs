@@ -13,6 +13,7 @@ using static FenbeNia.VehicleHelper;
 using System.Data;
 using FenbeNia.Lookups;
 using System.Drawing;
+using Core = Zalronia.Core;
 
 namespace FenbeNia
 {

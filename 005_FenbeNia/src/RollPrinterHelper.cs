@@ -12,6 +12,7 @@ using System.Data.Linq;
 using Document = iTextSharp.text.Document;
 using PdfPTable = iTextSharp.text.pdf.PdfPTable;
 using ZalroniaStoreDatabase;
+using Core = Zalronia.Core;
 
 namespace FenbeNia
 {

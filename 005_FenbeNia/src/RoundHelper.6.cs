@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using FenbeNia.Messaging;
 using FenbeNia.External;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
+using Core = Zalronia.Core;
 
 namespace FenbeNia
 {

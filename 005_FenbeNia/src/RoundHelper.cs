@@ -6,6 +6,7 @@ using Zalronia.DataBase;
 using Zalronia.Core;
 using FenbeNia.Messaging;
 using ZalroniaStoreDatabase;
+using Core = Zalronia.Core;
 
 namespace FenbeNia
 {

@@ -7,6 +7,7 @@ namespace FenbeNia
     using Zalronia.Core;
     using Zalronia.DataBase;
     using ZalroniaStoreDatabase;
+    using Core = Zalronia.Core;
 
     public class SelfContainedChargeHelper
     {

@@ -4,6 +4,7 @@ namespace FenbeNia
     using System.Linq;
     using Zalronia.Core;
     using Zalronia.DataBase;
+    using Core = Zalronia.Core;
 
     public class StartUpChecksHelper
     {

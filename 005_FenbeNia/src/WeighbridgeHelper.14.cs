@@ -11,6 +11,7 @@ namespace FenbeNia
     using Zalronia.Core;
     using System.Web;
     using FenbeNia.Transactions;
+    using Core = Zalronia.Core;
     
     public partial class WeighbridgeHelper
     {

@@ -4,6 +4,7 @@ using FenbeNia.Messaging;
 using Zalronia.Core;
 using Zalronia.Core.Modules.Weighbridge;
 using Zalronia.DataBase;
+using Common = FenbeNia;
 
 namespace FenbeNia
 {

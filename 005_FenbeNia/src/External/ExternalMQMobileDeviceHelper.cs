@@ -9,6 +9,7 @@ using System.Web.Security;
 using Zalronia.DataBase;
 using Zalronia.Core;
 using static FenbeNia.RoundHelper;
+using Common = FenbeNia;
 
 namespace FenbeNia.External
 {

@@ -11,6 +11,7 @@ using FenbeNia.Messaging.Shared;
 using Zalronia.Core;
 using Zalronia.Core.External;
 using Zalronia.DataBase;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.External
 {

@@ -2,6 +2,7 @@ using Zalronia.Core.External;
 using System;
 using System.Linq;
 using Zalronia.DataBase;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.External
 {

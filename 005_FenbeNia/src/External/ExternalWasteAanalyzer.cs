@@ -5,6 +5,7 @@ using System.Web.Security;
 using Zalronia.DataBase;
 using Zalronia.Core;
 using System.Web.UI.WebControls;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.External
 {

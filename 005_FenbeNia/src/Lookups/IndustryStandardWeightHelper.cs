@@ -8,6 +8,7 @@ using Zalronia.Core;
 using Zalronia.Core.Transaction;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
+using Common = FenbeNia;
 
 namespace FenbeNia.Lookups
 {

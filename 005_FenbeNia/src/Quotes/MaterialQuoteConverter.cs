@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using FenbeNia.External.WebPortal;
 using Zalronia.DataBase;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.Quotes
 {

@@ -6,6 +6,7 @@ using Zalronia.Core;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
 using FenbeNia.Modules;
+using Common = FenbeNia;
 
 namespace FenbeNia.Quotes
 {

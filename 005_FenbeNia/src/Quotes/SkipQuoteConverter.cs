@@ -4,6 +4,7 @@ using all = Zalronia.DataBase;
 using System.Linq;
 using FenbeNia.Prices;
 using FenbeNia.External.WebPortal;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.Quotes
 {

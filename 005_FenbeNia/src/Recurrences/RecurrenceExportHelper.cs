@@ -8,6 +8,7 @@ using Zalronia.Core.Modules;
 using Zalronia.DataBase;
 
 using RenbeTix;
+using Core = Zalronia.Core;
 
 #endregion
 

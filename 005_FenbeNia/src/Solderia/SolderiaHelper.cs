@@ -19,6 +19,7 @@ using FenbeNia.Models.Modules;
 using System.Text.RegularExpressions;
 using System.Text;
 using FenbeNia.Prices;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.Solderia
 {

@@ -5,6 +5,7 @@ using System.Resources;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using FenbeNia.Models.Transactions;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.Transactions
 {

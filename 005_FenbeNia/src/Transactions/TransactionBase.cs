@@ -16,6 +16,7 @@ using RecyclingSubcategory = Zalronia.Core.RecyclingSubcategory;
 
 using System.Data.Linq;
 using System.Net.Mail;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.Transactions
 {

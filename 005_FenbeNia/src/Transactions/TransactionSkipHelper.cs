@@ -13,6 +13,7 @@ using FenbeNia.Finance.Payment;
 using FenbeNia.Modules.Skips;
 using System.Data;
 using FenbeNia.External.WebPortal;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.Transactions
 {

@@ -9,6 +9,7 @@ using Zalronia.DataBase;
 using FenbeNia.Prices;
 using FenbeNia.Invoice;
 using DataBase = Zalronia.DataBase;
+using Core = Zalronia.Core;
 
 
 namespace FenbeNia.Transactions

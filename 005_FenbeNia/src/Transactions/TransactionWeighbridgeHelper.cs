@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using Zalronia.DataBase;
 using System.Linq;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.Transactions
 {

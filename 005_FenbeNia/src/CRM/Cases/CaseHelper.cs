@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 using Zalronia.DataBase;
 using DataBase = Zalronia.DataBase;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.CRM.Cases
 {

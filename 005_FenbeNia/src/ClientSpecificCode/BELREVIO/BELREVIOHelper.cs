@@ -5,6 +5,7 @@ using FenbeNia.Finance.Posting;
 using FenbeNia.Invoice;
 using Zalronia.DataBase;
 using LanbeZo;
+using Common = FenbeNia;
 
 namespace FenbeNia.ClientSpecificCode.BELREVIO
 {

@@ -13,6 +13,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections;
 using Zalronia.DataBase;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.External.Solderia
 {

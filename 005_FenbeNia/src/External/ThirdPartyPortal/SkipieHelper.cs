@@ -18,6 +18,7 @@ using SkipOrder = FenbeNia.Models.External.ThirdPartyPortal.SkipOrder;
 using SkipJob = FenbeNia.Models.External.ThirdPartyPortal.SkipJob;
 using Type = Zalronia.Core.External.ThirdPartyPortal.Type;
 using FenbeNia.Settings.Objects;
+using Common = FenbeNia;
 
 namespace FenbeNia.External.ThirdPartyPortal
 {
@@ -55,15 +56,15 @@ namespace FenbeNia.External.ThirdPartyPortal
                 // and a non-blank token before orders are fetched.
                 if (!string.IsNullOrWhiteSpace(loginResponse.error))
                 {
-                    Common.Helpers.LogHelper.LogErrorTo4Net("Third Party Portal - skip.ie login error: " + loginResponse.error);
+                    Common.LogHelper.LogErrorTo4Net("Third Party Portal - skip.ie login error: " + loginResponse.error);
                 }
                 else if (!loginResponse.success || string.IsNullOrWhiteSpace(loginResponse.token))
                 {
-                    Common.Helpers.LogHelper.LogErrorTo4Net(string.Format("Third Party Portal - skip.ie login failed: success {0}, token has value {1}", loginResponse.success, !string.IsNullOrWhiteSpace(loginResponse.token)));
+                    Common.LogHelper.LogErrorTo4Net(string.Format("Third Party Portal - skip.ie login failed: success {0}, token has value {1}", loginResponse.success, !string.IsNullOrWhiteSpace(loginResponse.token)));
                 }
                 else
                 {
-                    Common.Helpers.LogHelper.LogEventTo4Net("Third Party Portal - skip.ie login successful");
+                    Common.LogHelper.LogEventTo4Net("Third Party Portal - skip.ie login successful");
 
                     // Get orders
 
@@ -81,23 +82,23 @@ namespace FenbeNia.External.ThirdPartyPortal
                         // count as no orders.
                         if (responseOrders != null && responseOrders.Any())
                         {
-                            Common.Helpers.LogHelper.LogEventTo4Net(string.Format("Third Party Portal - skip.ie processing {0} orders", responseOrders.Count()));
+                            Common.LogHelper.LogEventTo4Net(string.Format("Third Party Portal - skip.ie processing {0} orders", responseOrders.Count()));
                             ProcessSkipOrders(responseOrders, dc, dcStore);
                         }
                         else
                         {
-                            Common.Helpers.LogHelper.LogEventTo4Net("Third Party Portal - skip.ie no orders");
+                            Common.LogHelper.LogEventTo4Net("Third Party Portal - skip.ie no orders");
                         }
                     }
                     catch (Exception e)
                     {
-                        Common.Helpers.LogHelper.LogErrorTo4Net("Third Party Portal - skip.ie error on get orders: " + e.Message);
+                        Common.LogHelper.LogErrorTo4Net("Third Party Portal - skip.ie error on get orders: " + e.Message);
                     }
                 }
             }
             else
             {
-                Common.Helpers.LogHelper.LogErrorTo4Net("Third Party Portal - skip.ie username and password not defined");
+                Common.LogHelper.LogErrorTo4Net("Third Party Portal - skip.ie username and password not defined");
             }
         }
 

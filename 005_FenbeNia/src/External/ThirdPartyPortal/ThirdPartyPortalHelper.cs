@@ -12,6 +12,7 @@ using SkipOrder = FenbeNia.Models.External.ThirdPartyPortal.SkipOrder;
 using SkipJob = FenbeNia.Models.External.ThirdPartyPortal.SkipJob;
 using Type = Zalronia.Core.External.ThirdPartyPortal.Type;
 using FenbeNia.Settings.Objects;
+using Common = FenbeNia;
 
 namespace FenbeNia.External.ThirdPartyPortal
 {
@@ -84,7 +85,7 @@ namespace FenbeNia.External.ThirdPartyPortal
 
                 if (ent.AccountId == null)
                 {
-                    Common.Helpers.LogHelper.LogEventTo4Net("Third Party Portal - skip.ie not creating skip order " + model.OrderReference + " as Account " + model.AccountNo + " did not create");
+                    Common.LogHelper.LogEventTo4Net("Third Party Portal - skip.ie not creating skip order " + model.OrderReference + " as Account " + model.AccountNo + " did not create");
                     return null;
                 }
 
@@ -122,7 +123,7 @@ namespace FenbeNia.External.ThirdPartyPortal
 
                 if (ent.Address == null)
                 {
-                    Common.Helpers.LogHelper.LogEventTo4Net("Third Party Portal - skip.ie not creating skip order " + model.OrderReference + " as Address " + model.AddressLine1 + " did not create");
+                    Common.LogHelper.LogEventTo4Net("Third Party Portal - skip.ie not creating skip order " + model.OrderReference + " as Address " + model.AddressLine1 + " did not create");
                     return null;
                 }
 

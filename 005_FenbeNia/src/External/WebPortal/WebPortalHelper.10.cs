@@ -8,6 +8,7 @@ namespace FenbeNia.External.WebPortal
     using FenbeNia.External;
     using Zalronia.Core;
     using Zalronia.Core.External;
+    using Core = Zalronia.Core;
 
     public partial class WebPortalHelper : ExternalBase
     {

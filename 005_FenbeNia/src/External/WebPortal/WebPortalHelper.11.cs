@@ -6,6 +6,7 @@ using System.Data;
 using Zalronia.DataBase;
 using Zalronia.Core;
 using System.Web;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.External.WebPortal
 {

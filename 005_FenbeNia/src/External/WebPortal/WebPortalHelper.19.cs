@@ -4,6 +4,7 @@ using System.Linq;
 using System.Web;
 using Zalronia.DataBase;
 using Zalronia.Core;
+using Common = FenbeNia;
 
 namespace FenbeNia.External.WebPortal
 {

@@ -6,6 +6,8 @@ using Zalronia.DataBase;
 using Zalronia.Core.External;
 using Zalronia.Core;
 using FenbeNia.ZalroniaWebPortalService;
+using DataType = Zalronia.Core.External.DataType;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.External.WebPortal
 {

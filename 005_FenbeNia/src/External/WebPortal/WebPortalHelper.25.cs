@@ -5,6 +5,7 @@ using Zalronia.Core;
 using Zalronia.Core.External;
 using Zalronia.DataBase;
 using FenbeNia.ZalroniaWebPortalService;
+using DataType = Zalronia.Core.External.DataType;
 using RenbeTix;
 using ZalroniaStoreDatabase;
 using LanbeZo;

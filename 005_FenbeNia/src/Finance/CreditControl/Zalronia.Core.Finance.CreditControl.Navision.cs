@@ -8,6 +8,7 @@ using FenbeNia.External;
 using System.Diagnostics;
 using FenbeNia.Finance.Posting;
 using FenbeNia.External.WebPortal;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.Finance.CreditControl
 {

@@ -15,6 +15,7 @@ namespace FenbeNia.Finance.Invoice
     using FenbeNia.Lookups.Customers.Address;
     using FenbeNia.Transactions;
     using Zalronia.DataBase;
+    using Core = Zalronia.Core;
 
     /// <summary>
     /// Invoice helper.

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Web;
 using Zalronia.Core;
 using Zalronia.DataBase;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.Modules.Haz
 {

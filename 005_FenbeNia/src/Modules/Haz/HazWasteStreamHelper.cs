@@ -7,6 +7,8 @@ using RenbeTix;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
 using Zalronia.Core;
+using Common = FenbeNia;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.Modules.Haz
 {

@@ -5,6 +5,7 @@ using FenbeNia.Lookups;
 using FenbeNia.Messaging;
 using Zalronia.Core;
 using Zalronia.DataBase;
+using Common = FenbeNia;
 
 namespace FenbeNia.Modules.OPS
 {
@@ -701,7 +702,7 @@ namespace FenbeNia.Modules.OPS
         /// Only Skip sends the change on to the mobile, and only when the flag is set and the
         /// update succeeded.
         /// </summary>
-        public static Common.Modules.JobHelper.UpdateStatus UpdateJobDetails(OperationsHelper.JobUpdateOut data, bool skipJobUpdateMobileNotification, OperationJobType opsType, string username, ZalroniaDataContext dc, ZalroniaMessageContext mc)
+        public static Common.JobHelper.UpdateStatus UpdateJobDetails(OperationsHelper.JobUpdateOut data, bool skipJobUpdateMobileNotification, OperationJobType opsType, string username, ZalroniaDataContext dc, ZalroniaMessageContext mc)
         {
             data.CustOrderNo = cleanString(data.CustOrderNo);
             data.Date = cleanString(data.Date);

@@ -24,6 +24,7 @@ using FenbeNia;
 using FenbeNia.Models;
 using FenbeNia.Models.Modules.RMC;
 using DataBase = Zalronia.DataBase;
+using Common = FenbeNia;
 
 namespace FenbeNia.Modules.RMC {
     public class RMCOutstandingTicketsHelper {

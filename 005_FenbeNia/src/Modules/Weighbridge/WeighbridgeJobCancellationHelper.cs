@@ -6,6 +6,7 @@ using FenbeNia.Messaging;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.Modules.Weighbridge {
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using FenbeNia.Modules.RMC;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.Models.Modules.RMC
 {
