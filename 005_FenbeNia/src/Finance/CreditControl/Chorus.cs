@@ -12,7 +12,7 @@ using FenbeNia.Finance.Posting;
 using LanbeZo;
 using System.Web.Services.Protocols;
 using System.Xml.Serialization;
-using Messaging;
+using FenbeNia.Messaging;
 using log4net;
 
 namespace FenbeNia.Finance.CreditControl

@@ -3,7 +3,7 @@ using System;
 using Zalronia.DataBase;
 using Zalronia.Core;
 
-using CompanyHelper = ZalroNia.CompanyHelper;
+using CompanyHelper = FenbeNia.CompanyHelper;
 using FenbeNia.Messaging;
 
 namespace FenbeNia.Finance.CreditControl

@@ -206,7 +206,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
         }
 
 
-        public static CreditControlHelper.CreditControlValues SyncAccountValues(string accRef,bool saveData, object creditLimit, object onStop, FenbeNia.Finance.FinanceSetting fSetting, ZalroniaDataContext dc)
+        public static CreditControlHelper.CreditControlValues SyncAccountValues(string accRef,bool saveData, object creditLimit, object onStop, FenbeNia.Finance.CreditControl.FinanceSetting fSetting, ZalroniaDataContext dc)
         {
             LogHelper.LogEventTo4Net("Sage 50 SyncAccountValues() Started");
             SetConnectionDetails(fSetting);
@@ -316,7 +316,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
         /// is copied into the local account. When it is false, the local value is written to Sage.
         /// The balance is always taken from Sage.
         /// </summary>
-        public static void SyncAllAccountValues(bool creditLimitExternal,bool statusExternal, bool onStopExternal, FenbeNia.Finance.FinanceSetting fSetting, ZalroniaDataContext dc)
+        public static void SyncAllAccountValues(bool creditLimitExternal,bool statusExternal, bool onStopExternal, FenbeNia.Finance.CreditControl.FinanceSetting fSetting, ZalroniaDataContext dc)
         {
             LogHelper.LogEventTo4Net("Sage 50 SyncAllAccountValues() Started");
             LogHelper.LogEventTo4Net(string.Format("CreditLimit ext: {0}, Status ext: {1}, OnStop ext: {2}", creditLimitExternal, statusExternal, onStopExternal));
@@ -465,7 +465,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
             LogHelper.LogEventTo4Net("Sage 50 SyncAllAccountValues() Ended");
         }
 
-        public static bool PostInvoiceItem(bool isPurchase, string accRef, string invoiceNo, string postHeaderRef, DateTime date, string type, double nett, string vat, int vatCode,string nominalCode, FenbeNia.Finance.FinanceSetting fSetting)
+        public static bool PostInvoiceItem(bool isPurchase, string accRef, string invoiceNo, string postHeaderRef, DateTime date, string type, double nett, string vat, int vatCode,string nominalCode, FenbeNia.Finance.CreditControl.FinanceSetting fSetting)
         {
             LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() Account: {0} Invoice ID: {1} ", accRef, invoiceNo));
 
@@ -599,7 +599,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
         /// Returns the named field's value as text, or an empty string when the account or Sage
         /// record is not found or the connect fails.
         /// </summary>
-        public static string GetSalesRecordItem(int accountId, string key, FenbeNia.Finance.FinanceSetting fSetting, ZalroniaDataContext dc)
+        public static string GetSalesRecordItem(int accountId, string key, FenbeNia.Finance.CreditControl.FinanceSetting fSetting, ZalroniaDataContext dc)
         {
             SetConnectionDetails(fSetting);
             string result = "";
@@ -773,7 +773,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
         /// codes that are not found in Sage. Disconnect is reached only when the sequence is
         /// enumerated to the end.
         /// </summary>
-        public static IEnumerable<string> CheckAccountsExist(string [] accountCodes, FenbeNia.Finance.FinanceSetting fSetting)
+        public static IEnumerable<string> CheckAccountsExist(string [] accountCodes, FenbeNia.Finance.CreditControl.FinanceSetting fSetting)
         {
             SetConnectionDetails(fSetting);
 
@@ -807,7 +807,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
         /// Set the configured file location or will fall to 'SELECT FILE' option
         /// And set user name and password
         /// </summary>
-        public static void SetConnectionDetails(FenbeNia.Finance.FinanceSetting fSetting)
+        public static void SetConnectionDetails(FenbeNia.Finance.CreditControl.FinanceSetting fSetting)
         {
             try
             {
