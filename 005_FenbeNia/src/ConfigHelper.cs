@@ -5,6 +5,7 @@ using System.Configuration;
 using System.Linq;
 using System.Web;
 using Zalronia.DataBase;
+using FenbeNia.Encryption;
 
 #endregion
 

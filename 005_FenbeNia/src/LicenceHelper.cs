@@ -1,5 +1,6 @@
 using System;
 using Zalronia.DataBase;
+using FenbeNia.Encryption;
 
 namespace FenbeNia
 {

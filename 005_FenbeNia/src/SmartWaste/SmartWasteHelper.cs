@@ -18,6 +18,7 @@ using ZalroniaStoreDatabase;
 using FenbeNia.Models.Lookups.SmartWaste;
 using FenbeNia.External.WebPortal;
 using FenbeNia.External.SmartWaste;
+using FenbeNia.Encryption;
 
 
 

@@ -8,6 +8,7 @@ using FenbeNia.SmartWaste;
 using Zalronia.Core;
 using Zalronia.Core.SmartWaste;
 using Zalronia.DataBase;
+using FenbeNia.Encryption;
 
 namespace FenbeNia.External.SmartWaste
 {

@@ -3,6 +3,7 @@ using Zalronia.Core.External;
 using Zalronia.DataBase;
 using System.Linq;
 using ZalroniaStoreDatabase;
+using FenbeNia.Encryption;
 
 namespace FenbeNia.External.WebPortal
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Zalronia.DataBase;
 using LanbeZo;
 using ZalroniaStoreDatabase;
+using FenbeNia.Encryption;
 
 namespace FenbeNia.External.WebPortal
 {

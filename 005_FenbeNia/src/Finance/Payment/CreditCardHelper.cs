@@ -5,6 +5,7 @@ using System.Text;
 using Zalronia.DataBase;
 using Zalronia.Core;
 using System.Text.RegularExpressions;
+using FenbeNia.Encryption;
 
 namespace FenbeNia.Finance.Payment
 {
