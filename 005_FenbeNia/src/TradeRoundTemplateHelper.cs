@@ -80,7 +80,7 @@ namespace FenbeNia
                 // Day and time slot are not checked here, so every future uncompleted collection
                 // of the bin on this template and week gets the same template order, whatever its
                 // day.
-                var collections = order.ScheduleLegBin.Bin.Collections.Where(a => !a.CompletedCollectionId.HasValue && a.Round != null && a.Round.RoundTemplateId == roundId && a.Round.Completed == false && a.Round.Date.Value.GetWeekNumber(dc) == weekId && a.Round.Date > DateTime.Now);
+                var collections = order.ScheduleLegBin.Bin.Collections.Where(a => !a.CompletedCollectionId.HasValue && a.Round != null && a.Round.RoundTemplateId == roundId && a.Round.Completed == false && RoundHelper.GetWeekNumber(a.Round.Date.Value, dc) == weekId && a.Round.Date > DateTime.Now);
                 foreach (var coll in collections)
                 {
                     coll.Order = order.Order;
@@ -176,7 +176,7 @@ namespace FenbeNia
                     var colls = bin.Bin.Collections.Where(a =>
                         a.CompletedCollectionId == null &&
                         a.Round != null && a.Round.RoundTemplateId == roundTemplateId &&
-                        a.Round.Completed == false && a.Round.Date.Value.GetWeekNumber(dc) == weekId &&
+                        a.Round.Completed == false && RoundHelper.GetWeekNumber(a.Round.Date.Value, dc) == weekId &&
                         a.Round.Date > DateTime.Now &&
                         (day == null || RoundHelper.GetDayNumber(a.Round.Date.Value.DayOfWeek) == day) &&
                         (timeSlotId != null ? a.TimeSlotId == timeSlotId : a.TimeSlotId == null));
@@ -210,7 +210,7 @@ namespace FenbeNia
             {
                 // The week number is counted from the contract item's own schedule start date and
                 // number of schedule weeks, not from the calendar.
-                int customWeek = roundDate.GetWeekNumber(item.ScheduleStartDate, item.ScheduleWeeks);
+                int customWeek = RoundHelper.GetWeekNumber(roundDate, item.ScheduleStartDate, item.ScheduleWeeks);
 
                 var templateOrder = dc.RoundTemplateOrders.Where(b => b.Day == day && b.Week == customWeek && b.RoundTemplateId == roundTemplateId && b.ScheduleLegBin.BinId == binId).FirstOrDefault();
                 if (templateOrder != null && templateOrder.Order != null)
