@@ -1,4 +1,4 @@
-using PelmeDor.Mobile.FleetEye;
+using FenbeNia.Messaging.DeviceFleet.FleetEye;
 using System;
 using System.Linq;
 using Zalronia.DataBase;

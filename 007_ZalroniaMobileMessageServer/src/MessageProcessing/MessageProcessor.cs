@@ -6,7 +6,7 @@ using Zalronia.DataBase;
 using Zalronia.Core;
 using FenbeNia.Messaging;
 using MessageHelper = FenbeNia.Messaging.MessageHelper;
-using PelmeDor.Mobile.FleetEye;
+using FenbeNia.Messaging.DeviceFleet.FleetEye;
 using FenbeNia.Messaging.Shared;
 
 namespace Zalronia.MobileMessageServer.MessageProcessing
