@@ -5,13 +5,9 @@ using System.Linq;
 using System.Net.Mail;
 using FenbeNia;
 using Zalronia.Core;
-using Zalronia.Core.Reporting;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
-using Zalronia.Core.Reporting.Column;
-using Zalronia.Core.Reporting.Filter;
 using static FenbeNia.MailHelper;
-using FenbeNia.Crystal;
 
 namespace Zalronia.Reporting
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.UI.DataVisualization.Charting;
 using iTextSharp.text;
-using Zalronia.Core.Charts;
 using iTextSharp.text.pdf;
 using System.IO;
 using System.Drawing;

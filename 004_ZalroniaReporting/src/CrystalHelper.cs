@@ -1,8 +1,5 @@
 using FenbeNia;
 using Zalronia.Core;
-using Zalronia.Core.Reporting;
-using Zalronia.Core.Reporting.Column;
-using Zalronia.Core.Reporting.Filter;
 using Zalronia.DataBase;
 using System.Collections.Generic;
 using System.Web;

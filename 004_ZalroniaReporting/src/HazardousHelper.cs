@@ -1,9 +1,6 @@
 using FenbeNia.Modules.Haz;
-using FenbeNia.Crystal;
 using Zalronia.Core;
 using FenbeNia;
-using Zalronia.Core.Reporting;
-using Zalronia.Core.Haz;
 using Zalronia.DataBase;
 using System;
 using System.Collections.Generic;

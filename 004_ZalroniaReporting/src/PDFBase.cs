@@ -10,6 +10,7 @@ using System.Net.Mail;
 using System.Text;
 using System.Web.Configuration;
 using CrystalDecisions.CrystalReports.Engine;
+using Table = CrystalDecisions.CrystalReports.Engine.Table;
 using CrystalDecisions.Shared;
 using iTextSharp.text;
 using iTextSharp.text.html;
@@ -340,7 +341,7 @@ namespace Zalronia.Reporting
             table.SetWidths(new[] { 100f });
             table.WidthPercentage = 100;
             table.DefaultCell.BorderWidth = 1;
-            table.DefaultCell.BorderColor = WebColors.GetRGBColor("lightgrey");
+            table.DefaultCell.BorderColor = WebColors.GetRgbColor("lightgrey");
 
             return table;
         }
@@ -362,11 +363,11 @@ namespace Zalronia.Reporting
             // still take their width from borderWidth but stay invisible on a white page.
             if (borderColor != "none")
             {
-                table.DefaultCell.BorderColor = WebColors.GetRGBColor(borderColor);
+                table.DefaultCell.BorderColor = WebColors.GetRgbColor(borderColor);
             }
             else
             {
-                table.DefaultCell.BorderColor = WebColors.GetRGBColor("white");
+                table.DefaultCell.BorderColor = WebColors.GetRgbColor("white");
             }
 
             return table;
@@ -529,7 +530,7 @@ namespace Zalronia.Reporting
             table.TotalWidth = document.PageSize.Width - 20;
             table.DefaultCell.BorderWidth = 0;
 
-            table.AddCell(new Phrase(ReportTitle, FontFactory.GetFont(FontFactory.HELVETICA, ReportTitleFontSize, iTextSharp.text.Font.NORMAL, WebColors.GetRGBColor("#000000"))));
+            table.AddCell(new Phrase(ReportTitle, FontFactory.GetFont(FontFactory.HELVETICA, ReportTitleFontSize, iTextSharp.text.Font.NORMAL, WebColors.GetRgbColor("#000000"))));
 
             table.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 5, pdfWrite.DirectContent);
 

@@ -12,6 +12,7 @@ using Zalronia.DataBase;
 using Zalronia.Reporting.Modules.Trade;
 using Zalronia.Reporting.Tickets.RollPrinters;
 using ZalroniaStoreDatabase;
+using Common = FenbeNia;
 namespace Zalronia.Reporting {	
 	/// <summary>
 	/// Static helpers that build ticket documents (PDF, or HTML for dot-matrix printing) and e-mail

@@ -2,9 +2,7 @@ using iTextSharp.text;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.BatchHelper;
-using FenbeNia.Lookups.Settings;
-using FenbeNia.ReportCreators;
+using static FenbeNia.BatchHelper;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using System;
@@ -212,8 +210,8 @@ namespace Zalronia.Reporting.Batch
                 // page width minus 10 on each side, matching the x of 10.
                 tableTitle.TotalWidth = document.PageSize.Width - 20;
                 tableTitle.DefaultCell.BorderWidth = 0;
-                tableTitle.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#49a8d6");
-                tableTitle.AddCell(new Phrase(ReportTitle, FontFactory.GetFont(FontFactory.HELVETICA, ReportTitleFontSize, iTextSharp.text.Font.NORMAL, WebColors.GetRGBColor("#ffffff"))));
+                tableTitle.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#49a8d6");
+                tableTitle.AddCell(new Phrase(ReportTitle, FontFactory.GetFont(FontFactory.HELVETICA, ReportTitleFontSize, iTextSharp.text.Font.NORMAL, WebColors.GetRgbColor("#ffffff"))));
                 // Written straight to the content layer at 10 below the page top, so it does not
                 // move the document flow.
                 tableTitle.WriteSelectedRows(0, 1, 10, (document.PageSize.Top - 10), pdfWrite.DirectContent);

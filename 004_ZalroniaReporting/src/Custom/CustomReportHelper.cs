@@ -5,7 +5,6 @@ using FenbeNia.Lookups.Customers;
 using Zalronia.Core;
 using Zalronia.Core.Reports;
 using Zalronia.DataBase;
-using Zalronia.DataBase.Model;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -4,13 +4,10 @@ using System;
 using System.Collections.Generic;
 using System.Web.Mvc;
 using FenbeNia.Transactions;
-using Zalronia.DataAccess.Entities;
 using FenbeNia;
 using System.IO;
 using FenbeNia.Prices;
-using FenbeNia.Products;
 using StockHelper = FenbeNia.Stocks.StockHelper;
-using Zalronia.DataAccess.StoreEntities;
 
 namespace Zalronia.Reporting.Finance
 {

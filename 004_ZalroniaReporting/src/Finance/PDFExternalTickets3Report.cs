@@ -151,7 +151,7 @@ namespace Zalronia.Reporting.Finance
             headerTable.TotalWidth = document.PageSize.Width - 20;
             headerTable.DefaultCell.BorderWidth = 0;
 
-            headerTable.AddCell(new Phrase(ReportTitle, FontFactory.GetFont("Helvetica", ReportTitleFontSize, Font.NORMAL, WebColors.GetRGBColor("#000000"))));
+            headerTable.AddCell(new Phrase(ReportTitle, FontFactory.GetFont("Helvetica", ReportTitleFontSize, Font.NORMAL, WebColors.GetRgbColor("#000000"))));
             // Row 0 is written before row 1 exists; each row is placed absolutely, 10 points
             // apart.
             headerTable.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 5, pdfWrite.DirectContent);

@@ -164,9 +164,9 @@ namespace Zalronia.Reporting.Finance
                     footerTable.DefaultCell.BorderWidthRight = 0;
                     footerTable.DefaultCell.BorderWidthTop = 0.4F;
                     footerTable.DefaultCell.BorderWidthBottom = 0.4F;
-                    footerTable.DefaultCell.BorderColorBottom = iTextSharp.text.html.WebColors.GetRGBColor("#D3D3D3");
-                    footerTable.DefaultCell.BorderColorTop = iTextSharp.text.html.WebColors.GetRGBColor("#D3D3D3");
-                    footerTable.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor("#99CC00");
+                    footerTable.DefaultCell.BorderColorBottom = iTextSharp.text.html.WebColors.GetRgbColor("#D3D3D3");
+                    footerTable.DefaultCell.BorderColorTop = iTextSharp.text.html.WebColors.GetRgbColor("#D3D3D3");
+                    footerTable.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor("#99CC00");
                     footerTable.AddCell(new Phrase(ReportDataHeader, FontFactory.GetFont("Helvetica", 8.0F, Font.NORMAL, iTextSharp.text.BaseColor.WHITE)));
                     PDFDocument.Add(footerTable);
                     PDFDocument.Add(new Paragraph(" "));
@@ -298,7 +298,7 @@ namespace Zalronia.Reporting.Finance
                             table.DefaultCell.BorderColorBottom = BaseColor.LIGHT_GRAY;
                             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             table.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
-                            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor("#FFFFFF");
+                            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor("#FFFFFF");
 
                             // Set only by the merge tags. When it is set, the cell is built as a
                             // PdfPCell, which ignores DefaultCell styling, so its borders are set
@@ -359,7 +359,7 @@ namespace Zalronia.Reporting.Finance
                                         }
                                     case ("co"):
                                         {
-                                            textColor = WebColors.GetRGBColor("#FFA500");
+                                            textColor = WebColors.GetRgbColor("#FFA500");
                                             break;
                                         }
                                     case ("cb"):
@@ -369,7 +369,7 @@ namespace Zalronia.Reporting.Finance
                                         }
                                     case ("cg"):
                                         {
-                                            textColor = WebColors.GetRGBColor("#007F0E");
+                                            textColor = WebColors.GetRgbColor("#007F0E");
                                             break;
                                         }
                                     case ("lr"):
@@ -381,21 +381,21 @@ namespace Zalronia.Reporting.Finance
                                     case ("si"):
                                         {
                                             table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                                            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor("#EAEAEA");
+                                            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor("#EAEAEA");
                                             table.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
                                             break;
                                         }
                                     case ("s1"):
                                         {
                                             table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                                            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor("#EAEAEA");
+                                            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor("#EAEAEA");
                                             table.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
                                             break;
                                         }
                                     case ("s2"):
                                         {
                                             table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                                            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor("#EAEAEA");
+                                            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor("#EAEAEA");
                                             table.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
                                             break;
                                         }
@@ -506,9 +506,9 @@ namespace Zalronia.Reporting.Finance
                     footerTable.DefaultCell.BorderWidthRight = 0;
                     footerTable.DefaultCell.BorderWidthTop = 0.4F;
                     footerTable.DefaultCell.BorderWidthBottom = 0.4F;
-                    footerTable.DefaultCell.BorderColorBottom = iTextSharp.text.html.WebColors.GetRGBColor("whitesmoke");
-                    footerTable.DefaultCell.BorderColorTop = iTextSharp.text.html.WebColors.GetRGBColor("whitesmoke");
-                    footerTable.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor("ivory");
+                    footerTable.DefaultCell.BorderColorBottom = iTextSharp.text.html.WebColors.GetRgbColor("whitesmoke");
+                    footerTable.DefaultCell.BorderColorTop = iTextSharp.text.html.WebColors.GetRgbColor("whitesmoke");
+                    footerTable.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor("ivory");
                     footerTable.AddCell(new Phrase(ReportDataFooters[index], FontFactory.GetFont("Helvetica", 8.0F, Font.NORMAL, iTextSharp.text.BaseColor.DARK_GRAY)));
                     PDFDocument.Add(footerTable);
                     }
@@ -683,7 +683,7 @@ namespace Zalronia.Reporting.Finance
                                 }
                             case ("co"):
                                 {
-                                    textColor = WebColors.GetRGBColor("#FFA500");
+                                    textColor = WebColors.GetRgbColor("#FFA500");
                                     break;
                                 }
                             case ("cb"):
@@ -693,7 +693,7 @@ namespace Zalronia.Reporting.Finance
                                 }
                             case ("cg"):
                                 {
-                                    textColor = WebColors.GetRGBColor("#007F0E");
+                                    textColor = WebColors.GetRgbColor("#007F0E");
                                     break;
                                 }
                             default: break;

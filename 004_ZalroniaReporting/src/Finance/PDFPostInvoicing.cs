@@ -133,10 +133,10 @@ namespace Zalronia.Reporting.Finance
                     theTable.DefaultCell.BorderWidthTop = 0.4f;
                     theTable.DefaultCell.BorderWidthBottom = 0.4f;
 
-                    theTable.DefaultCell.BorderColorBottom = WebColors.GetRGBColor("#D3D3D3");
-                    theTable.DefaultCell.BorderColorTop = WebColors.GetRGBColor("#D3D3D3");
+                    theTable.DefaultCell.BorderColorBottom = WebColors.GetRgbColor("#D3D3D3");
+                    theTable.DefaultCell.BorderColorTop = WebColors.GetRgbColor("#D3D3D3");
 
-                    theTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#99CC00");
+                    theTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#99CC00");
 
                     theTable.AddCell(new Phrase(ReportDataHeader, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.WHITE)));
 
@@ -280,7 +280,7 @@ namespace Zalronia.Reporting.Finance
                             theTable.DefaultCell.BorderColorBottom = BaseColor.LIGHT_GRAY;
                             theTable.DefaultCell.HorizontalAlignment = 1;
                             theTable.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
-                            theTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                            theTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                             // A colspan is set only by the "m" codes. Any other code leaves the
                             // cell one column wide.
                             int? colSpan = null;
@@ -319,13 +319,13 @@ namespace Zalronia.Reporting.Finance
                                         textColor = BaseColor.RED;
                                         break;
                                     case "co":
-                                        textColor = WebColors.GetRGBColor("#FFA500");
+                                        textColor = WebColors.GetRgbColor("#FFA500");
                                         break;
                                     case "cb":
                                         textColor = BaseColor.BLUE;
                                         break;
                                     case "cg":
-                                        textColor = WebColors.GetRGBColor("#007F0E");
+                                        textColor = WebColors.GetRgbColor("#007F0E");
                                         break;
                                     case "lr":
                                         theTable.DefaultCell.HorizontalAlignment = 0;
@@ -333,17 +333,17 @@ namespace Zalronia.Reporting.Finance
                                         break;
                                     case "si":
                                         theTable.DefaultCell.HorizontalAlignment = 0;
-                                        theTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EAEAEA");
+                                        theTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EAEAEA");
                                         theTable.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
                                         break;
                                     case "s1":
                                         theTable.DefaultCell.HorizontalAlignment = 0;
-                                        theTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EAEAEA");
+                                        theTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EAEAEA");
                                         theTable.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
                                         break;
                                     case "s2":
                                         theTable.DefaultCell.HorizontalAlignment = 0;
-                                        theTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EAEAEA");
+                                        theTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EAEAEA");
                                         theTable.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
                                         break;
                                     case "s3":
@@ -472,10 +472,10 @@ namespace Zalronia.Reporting.Finance
                         footer.DefaultCell.BorderWidthTop = 0.4f;
                         footer.DefaultCell.BorderWidthBottom = 0.4f;
 
-                        footer.DefaultCell.BorderColorBottom = WebColors.GetRGBColor("whitesmoke");
-                        footer.DefaultCell.BorderColorTop = WebColors.GetRGBColor("whitesmoke");
+                        footer.DefaultCell.BorderColorBottom = WebColors.GetRgbColor("whitesmoke");
+                        footer.DefaultCell.BorderColorTop = WebColors.GetRgbColor("whitesmoke");
 
-                        footer.DefaultCell.BackgroundColor = WebColors.GetRGBColor("ivory");
+                        footer.DefaultCell.BackgroundColor = WebColors.GetRgbColor("ivory");
 
                         footer.AddCell(new Phrase(ReportDataFooters[i], FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
 
@@ -643,13 +643,13 @@ namespace Zalronia.Reporting.Finance
                                 textColor = BaseColor.RED;
                                 break;
                             case "co":
-                                textColor = WebColors.GetRGBColor("#FFA500");
+                                textColor = WebColors.GetRgbColor("#FFA500");
                                 break;
                             case "cb":
                                 textColor = BaseColor.BLUE;
                                 break;
                             case "cg":
-                                textColor = WebColors.GetRGBColor("#007F0E");
+                                textColor = WebColors.GetRgbColor("#007F0E");
                                 break;
                         }
                         try

@@ -5,14 +5,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using FenbeNia.Transactions;
-using Zalronia.DataAccess.Entities;
 using FenbeNia;
 using System.IO;
 using FenbeNia.Prices;
 using System.Data;
-using FenbeNia.Products;
 using StockHelper = FenbeNia.Stocks.StockHelper;
-using Zalronia.DataAccess.StoreEntities;
 
 namespace Zalronia.Reporting.Finance
 {

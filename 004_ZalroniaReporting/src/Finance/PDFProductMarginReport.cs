@@ -2,16 +2,12 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using OfficeOpenXml;
 using FenbeNia;
-using FenbeNia.Pricebook;
-using FenbeNia.Products;
-using FenbeNia.RateTable;
-using Zalronia.Data;
+using Zalronia.DataBase;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using FenbeNia.Finance;
 using Zalronia.Core;
-using FenbeNia.Accounts;
 using FenbeNia.Transactions;
 
 namespace Zalronia.Reporting.Finance

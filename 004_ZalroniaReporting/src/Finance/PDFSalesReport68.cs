@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using FenbeNia.System.Enumarations;
 using FenbeNia.Transactions;
 
 namespace Zalronia.Reporting.Finance

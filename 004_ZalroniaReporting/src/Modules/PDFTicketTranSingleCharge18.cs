@@ -5,7 +5,7 @@ using System.Web;
 using System.IO;
 using iTextSharp.text.pdf;
 using iTextSharp.text;
-using FenbeNia.Transactions.TransactionPrintHelper;
+using static FenbeNia.Transactions.TransactionPrintHelper;
 using FenbeNia;
 
 namespace Zalronia.Reporting.Modules

@@ -7,10 +7,9 @@ using System.IO;
 using System.Web;
 
 
-using Zalronia.Core.Utilities;
-using Zalronia.Core.Common.ConfigData;
-using Zalronia.Data;
+using Zalronia.DataBase;
 using FenbeNia;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Templates
 {

@@ -1,10 +1,9 @@
-using FenbeNia.OperationsHelper;
+using static FenbeNia.OperationsHelper;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using iTextSharp.text.html;
 using System.Collections.Generic;
 using System;
-using Zalronia.Core.Interface;
 using System.IO;
 using FenbeNia;
 

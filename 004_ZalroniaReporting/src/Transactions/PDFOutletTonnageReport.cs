@@ -10,7 +10,6 @@ using iTextSharp.text.html;
 
 namespace Zalronia.Reporting.Transactions
 {
-    using Zalronia.Data.DAL;
 
     public class PDFOutletTonnageReport : PDFBase
     {
@@ -275,19 +274,19 @@ namespace Zalronia.Reporting.Transactions
                     // most specific. A later match overrides the colour set by an earlier one.
                     if (col1.Contains("T-"))
                     {
-                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#D3D3D3");
+                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#D3D3D3");
                     }
 
                     if (col1.Contains("ST-"))
                     {
-                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#F5F5F5");
+                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#F5F5F5");
                     }
 
                     if (col1.Contains("GT-"))
                     {
                         // Grand total rows use a larger white font on a dark background.
                         bodyData = FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.WHITE);
-                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#7C5D6B");
+                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#7C5D6B");
                     }
 
                     // "T-" is removed before "ST-", so "ST-x" becomes "Sx" and the "ST-" replace
@@ -297,18 +296,18 @@ namespace Zalronia.Reporting.Transactions
                     var col2 = dataSummaryWithSubTotals.Rows[i][1].ToString();
                     if (col2.Contains("T-"))
                     {
-                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#D3D3D3");
+                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#D3D3D3");
                     }
 
                     if (col2.Contains("ST-"))
                     {
-                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#F5F5F5");
+                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#F5F5F5");
                     }
 
                     if (col2.Contains("GT-"))
                     {
                         bodyData = FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.WHITE);
-                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#7C5D6B");
+                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#7C5D6B");
                     }
 
                     col2 = col2.Replace("T-", "").Replace("ST-", "").Replace("GTotal", "Total");
@@ -316,18 +315,18 @@ namespace Zalronia.Reporting.Transactions
                     var col3 = dataSummaryWithSubTotals.Rows[i][2].ToString();
                     if (col3.Contains("T-"))
                     {
-                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#D3D3D3");
+                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#D3D3D3");
                     }
 
                     if (col3.Contains("ST-"))
                     {
-                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#F5F5F5");
+                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#F5F5F5");
                     }
 
                     if (col3.Contains("GT-"))
                     {
                         bodyData = FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.WHITE);
-                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#7C5D6B");
+                        tableSummaryHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#7C5D6B");
                     }
 
                     col3 = col3.Replace("T-", "").Replace("ST-", "").Replace("GTotal", "Total");
@@ -446,18 +445,18 @@ namespace Zalronia.Reporting.Transactions
                     var col1 = dataDetailedWithSubTotals.Rows[i][0].ToString();
                     if (col1.Contains("T-"))
                     {
-                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#D3D3D3");
+                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#D3D3D3");
                     }
 
                     if (col1.Contains("ST-"))
                     {
-                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#F5F5F5");
+                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#F5F5F5");
                     }
 
                     if (col1.Contains("GT-"))
                     {
                         bodyData = FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.WHITE);
-                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#7C5D6B");
+                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#7C5D6B");
                     }
 
                     col1 = col1.Replace("T-", "").Replace("ST-", "").Replace("GTotal", "Total");
@@ -465,18 +464,18 @@ namespace Zalronia.Reporting.Transactions
                     var col2 = dataDetailedWithSubTotals.Rows[i][1].ToString();
                     if (col2.Contains("T-"))
                     {
-                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#D3D3D3");
+                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#D3D3D3");
                     }
 
                     if (col2.Contains("ST-"))
                     {
-                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#F5F5F5");
+                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#F5F5F5");
                     }
 
                     if (col2.Contains("GT-"))
                     {
                         bodyData = FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.WHITE);
-                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#7C5D6B");
+                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#7C5D6B");
                     }
 
                     col2 = col2.Replace("T-", "").Replace("ST-", "").Replace("GTotal", "Total");
@@ -484,18 +483,18 @@ namespace Zalronia.Reporting.Transactions
                     var col3 = dataDetailedWithSubTotals.Rows[i][2].ToString();
                     if (col3.Contains("T-"))
                     {
-                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#D3D3D3");
+                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#D3D3D3");
                     }
 
                     if (col3.Contains("ST-"))
                     {
-                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#F5F5F5");
+                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#F5F5F5");
                     }
 
                     if (col3.Contains("GT-"))
                     {
                         bodyData = FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.WHITE);
-                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#7C5D6B");
+                        tableDetailedHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#7C5D6B");
                     }
 
                     col3 = col3.Replace("T-", "").Replace("ST-", "").Replace("GTotal", "Total");

@@ -252,18 +252,18 @@ namespace Zalronia.Reporting.Transactions
                 // background and the white 8pt font.
                 if (outletName.Contains("T-"))
                 {
-                    summaryTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#D3D3D3");
+                    summaryTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#D3D3D3");
                 }
 
                 if (outletName.Contains("ST-"))
                 {
-                    summaryTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#F5F5F5");
+                    summaryTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#F5F5F5");
                 }
 
                 if (outletName.Contains("GT-"))
                 {
                     tableFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.WHITE);
-                    summaryTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#7C5D6B"); // Document Info header
+                    summaryTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#7C5D6B"); // Document Info header
                 }
 
                 // Strips the markers so only the label is printed. "GTotal" is shown as "Total".
@@ -350,18 +350,18 @@ namespace Zalronia.Reporting.Transactions
 
                 if (outletName.Contains("T-"))
                 {
-                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#D3D3D3");
+                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#D3D3D3");
                 }
 
                 if (outletName.Contains("ST-"))
                 {
-                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#F5F5F5");
+                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#F5F5F5");
                 }
 
                 if (outletName.Contains("GT-"))
                 {
                     tableFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.WHITE);
-                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#7C5D6B"); // Document Info header
+                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#7C5D6B"); // Document Info header
                 }
 
                 outletName = outletName.Replace("T-", "").Replace("ST-", "").Replace("GTotal", "Total");

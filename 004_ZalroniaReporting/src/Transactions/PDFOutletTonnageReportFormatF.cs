@@ -163,18 +163,18 @@ namespace Zalronia.Reporting.Transactions
                 // later match overrides the grey set here.
                 if (outletName.Contains("T-"))
                 {
-                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#D3D3D3");
+                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#D3D3D3");
                 }
 
                 if (outletName.Contains("ST-"))
                 {
-                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#F5F5F5");
+                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#F5F5F5");
                 }
 
                 if (outletName.Contains("GT-"))
                 {
                     tableFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.WHITE);
-                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#7C5D6B"); // Document Info header
+                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#7C5D6B"); // Document Info header
                 }
 
                 outletName = outletName.Replace("T-", "").Replace("ST-", "").Replace("GTotal", "Total");

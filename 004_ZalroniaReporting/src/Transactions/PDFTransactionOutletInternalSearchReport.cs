@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using FenbeNia.Finance.Payment;
-using FenbeNia.Transactions.TransactionOutletHelper;
+using static FenbeNia.Transactions.TransactionOutletHelper;
 
 namespace Zalronia.Reporting.Transactions
 {

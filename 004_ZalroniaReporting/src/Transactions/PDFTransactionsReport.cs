@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using FenbeNia.Transactions.TransactionReportHelper;
+using static FenbeNia.Transactions.TransactionReportHelper;
 
 namespace Zalronia.Reporting.Transactions
 {

@@ -4,7 +4,6 @@ using OfficeOpenXml.Table;
 using OfficeOpenXml.Table.PivotTable;
 using System.Collections.Generic;
 using System.Linq;
-using Zalronia.Data.DAL;
 using System;
 using System.IO;
 

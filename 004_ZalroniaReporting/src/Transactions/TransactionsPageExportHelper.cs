@@ -6,7 +6,7 @@ using FenbeNia.Models.Transactions;
 using Zalronia.Core;
 using FenbeNia;
 using FenbeNia.Transactions;
-using FenbeNia.Transactions.TransactionReportHelper;
+using static FenbeNia.Transactions.TransactionReportHelper;
 using System.Data;
 using Zalronia.DataBase;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using FenbeNia;
 using FenbeNia.Models;
-using FenbeNia.Models.Base.ExcelSetups;
 using FenbeNia.Models.Reporting.Waste;
 using Zalronia.DataBase;
 using System.IO;

@@ -1,11 +1,8 @@
-using Portal.Reporting.SSRS.Class.Generic;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using Portal.Models;
-using WebPortalBase;
 
 namespace Zalronia.Reporting.WebPortal
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Zalronia.Core.Enums;
-using Zalronia.Core.Services;
-using Zalronia.DataBase.Models;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 

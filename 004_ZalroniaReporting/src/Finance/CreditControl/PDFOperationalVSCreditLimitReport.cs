@@ -5,7 +5,6 @@ using System.IO;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.Persistence;
 using FenbeNia.Finance.CreditControl;
 
 namespace Zalronia.Reporting.Finance.CreditControl

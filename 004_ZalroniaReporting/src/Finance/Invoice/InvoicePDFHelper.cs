@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zalronia.Business;
 using FenbeNia;
 using FenbeNia.Finance.Invoice;
-using FenbeNia.Finance.Invoice.PDF;
-using FenbeNia.Modules.Finance;
-using FenbeNia.Modules.Trade.TradeHelper;
+using static FenbeNia.Modules.Trade.TradeHelper;
 using FenbeNia.Settings;
 using FenbeNia.Transactions;
-using FenbeNia.Transactions.ContractHelper;
-using FenbeNia.Transactions.TicketNo;
+using static FenbeNia.Transactions.ContractHelper;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;

@@ -7,9 +7,8 @@ using System.Linq;
 using System.Text;
 using FenbeNia;
 using FenbeNia.Transactions;
-using FenbeNia.WeighbridgeHelper;
+using static FenbeNia.WeighbridgeHelper;
 using System.Drawing.Imaging;
-using Zalronia.Core.Helpers;
 
 namespace Zalronia.Reporting.Finance.Invoice
 {
@@ -501,7 +500,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell cAB = new PdfPCell();
                 cAB.BorderWidth = 1;
                 cAB.Padding = 5f;
-                cAB.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cAB.BorderColor = WebColors.GetRgbColor("lightgrey");
 
                 PdfPTable tAB = CreateTable(new float[] { 20, 90 }, 5, 0, "lightgrey");
                 tAB.AddCell(new Phrase("Credit Reason", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
@@ -524,7 +523,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell cAB = new PdfPCell();
                 cAB.BorderWidth = 1;
                 cAB.Padding = 5f;
-                cAB.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cAB.BorderColor = WebColors.GetRgbColor("lightgrey");
 
                 PdfPTable tAB = CreateTable(new float[] { 30, 70, }, 5, 0, "lightgrey");
                 tAB.AddCell(new Phrase("Charges for services to:", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
@@ -563,7 +562,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // of 0 above is replaced by 1.
                 cColMessage.Padding = 15f;
                 cColMessage.BorderWidth = 1;
-                cColMessage.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cColMessage.BorderColor = WebColors.GetRgbColor("lightgrey");
 
                 tArrearsBoxes.AddCell("");
                 tArrearsBoxes.AddCell(cColMessage);
@@ -582,7 +581,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 cInvoiceRunMessage.BorderWidth = 0;
                 cInvoiceRunMessage.Padding = 5f;
                 cInvoiceRunMessage.BorderWidth = 1;
-                cInvoiceRunMessage.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cInvoiceRunMessage.BorderColor = WebColors.GetRgbColor("lightgrey");
 
                 tInvoiceRunMessage.AddCell("");
                 tInvoiceRunMessage.AddCell(cInvoiceRunMessage);
@@ -676,12 +675,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                         // Header cells take their colour from DefaultCell, so the highlight is
                         // switched on before each shaded column and reset to white after it.
                         // Leaving it on would shade every later cell.
-                        tData.DefaultCell.BackgroundColor = WebColors.GetRGBColor(this._advanceHighlightColor);
+                        tData.DefaultCell.BackgroundColor = WebColors.GetRgbColor(this._advanceHighlightColor);
                         tData.AddCell(new Phrase("Weeks per Month", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
                         tData.DefaultCell.BackgroundColor = BaseColor.WHITE;
                         tData.AddCell(new Phrase("Bins on site", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
                         tData.AddCell(new Phrase("Visits Per Week/Freq*", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
-                        tData.DefaultCell.BackgroundColor = WebColors.GetRGBColor(this._advanceHighlightColor);
+                        tData.DefaultCell.BackgroundColor = WebColors.GetRgbColor(this._advanceHighlightColor);
                         tData.AddCell(new Phrase("Total Collections Per Week/Freq*", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
                         tData.DefaultCell.BackgroundColor = BaseColor.WHITE;
 
@@ -902,12 +901,12 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.DefaultCell.HorizontalAlignment = 0;
             table.AddCell(new Phrase(product, normalDataRow));
             table.DefaultCell.HorizontalAlignment = 1;
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(this._advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(this._advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, normalDataRow));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.AddCell(new Phrase(binsonsite, normalDataRow));
             table.AddCell(new Phrase(visits, normalDataRow));
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(this._advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(this._advanceHighlightColor);
             // Drops ".00" from the collections count, so "4.00" shows as "4". Any other decimals
             // are left as they are.
             table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), normalDataRow));

@@ -1193,7 +1193,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(product, frequency_box_font));
 
             table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, frequency_box_font));
 
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
@@ -1201,7 +1201,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             table.AddCell(new Phrase(visits, frequency_box_font));
 
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Only an exact ".00" is removed. For example, 4.00 prints as "4" while 4.50 stays
             // "4.50".
             table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), frequency_box_font));

@@ -10,7 +10,7 @@ using iTextSharp.text.pdf;
 
 using FenbeNia;
 using FenbeNia.Transactions;
-using FenbeNia.WeighbridgeHelper;
+using static FenbeNia.WeighbridgeHelper;
 using WSDB = Zalronia.Data.ZalroNiaDataBase;
 using Font = iTextSharp.text.Font;
 

@@ -7,7 +7,7 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
 using Zalronia.Core;
-using Zalronia.Core.Finance;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Finance.Invoice
 {

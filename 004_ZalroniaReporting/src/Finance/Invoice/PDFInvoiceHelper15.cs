@@ -6,8 +6,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using FenbeNia.WeighbridgeHelper;
-using FenbeNia.QuestionnaireHelper;
+using static FenbeNia.WeighbridgeHelper;
+using static FenbeNia.QuestionnaireHelper;
 using System.Web;
 using TransactionItemOut = FenbeNia.Transactions.TransactionSkipReportHelper.TransactionItemOut;
 

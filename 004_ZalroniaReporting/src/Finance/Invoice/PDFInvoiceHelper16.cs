@@ -10,7 +10,7 @@ using iTextSharp.text.pdf;
 using iTextSharp.text.html;
 using FenbeNia;
 using FenbeNia.Transactions;
-using FenbeNia.WeighbridgeHelper;
+using static FenbeNia.WeighbridgeHelper;
 
 #endregion
 
@@ -1234,12 +1234,12 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             table.AddCell(new iTextSharp.text.Phrase(product, font));
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new iTextSharp.text.Phrase(baseDivider, font));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.AddCell(new iTextSharp.text.Phrase(binsonsite, font));
             table.AddCell(new iTextSharp.text.Phrase(visits, font));
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Collections per month drop a ".00" suffix, so "4.00" shows as "4".
             table.AddCell(new iTextSharp.text.Phrase(collectionPerMonth.ToString().Replace(".00", ""), font));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;

@@ -10,6 +10,7 @@ using iTextSharp.text.factories;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
 using FenbeNia.Transactions;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Finance.Invoice
 {
@@ -1498,14 +1499,14 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase("Product", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
             table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase("Weeks per Month", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
 
             table.AddCell(new Phrase("Bins on site", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
             table.AddCell(new Phrase("Visits Per Week/Freq*", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase("Total Collections Per Week/Freq*", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
 

@@ -537,7 +537,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell cell = new PdfPCell();
                 cell.BorderWidth = 1;
                 cell.Padding = 5;
-                cell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cell.BorderColor = WebColors.GetRgbColor("lightgrey");
 
 
                 PdfPTable subtable = CreateTable(new float[] { 30f, 70f }, 5, 0, "lightgrey");
@@ -1600,7 +1600,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(product, tableContentFont));
 
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, tableContentFont));
 
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
@@ -1609,7 +1609,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(visits, tableContentFont));
 
 
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Drops ".00" from the text, so 4.00 prints as "4". Other decimals keep their text,
             // for example 4.50.
             table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), tableContentFont));

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using FenbeNia;
 using FenbeNia.Transactions;
-using FenbeNia.WeighbridgeHelper;
+using static FenbeNia.WeighbridgeHelper;
 using iTextSharp.text;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
@@ -462,7 +462,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell cell = new PdfPCell();
                 cell.BorderWidth = 1f;
                 cell.Padding = 5f;
-                cell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cell.BorderColor = WebColors.GetRgbColor("lightgrey");
 
                 PdfPTable dataTable = PDFBase.CreateTable(new float[2] { 30f, 70f }, 5f, 0f, "lightgrey");
                 dataTable.AddCell(new Phrase("Charges for services to:", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
@@ -1421,12 +1421,12 @@ namespace Zalronia.Reporting.Finance.Invoice
             // The base divider and collections-per-month columns are shaded grey (#E2E2E2). The
             // background is reset to white after each, because DefaultCell settings carry over to
             // later cells.
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, fnt1));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.AddCell(new Phrase(binsonsite, fnt1));
             table.AddCell(new Phrase(visits, fnt1));
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // This drops a trailing ".00" from the string form. For example, 4.00 prints as "4",
             // while 4.50 stays "4.50".
             table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), fnt1));

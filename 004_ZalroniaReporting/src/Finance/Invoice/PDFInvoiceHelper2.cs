@@ -8,7 +8,7 @@ using iTextSharp.text;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.WeighbridgeHelper;
+using static FenbeNia.WeighbridgeHelper;
 using Image = iTextSharp.text.Image;
 using Font = iTextSharp.text.Font;
 using Rectangle = System.Drawing.Rectangle;
@@ -334,7 +334,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell cell = new PdfPCell();
                 cell.BorderWidth = 1f;
                 cell.Padding = 5f;
-                cell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cell.BorderColor = WebColors.GetRgbColor("lightgrey");
 
                 PdfPTable innerCell = PDFBase.CreateTable(new[] { 30f, 70f }, 5f, 0f, "lightgrey");
                 innerCell.AddCell(new Phrase("Charges for services to:", TableDataFont));
@@ -365,7 +365,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 cell.BorderWidth = 0;
                 cell.Padding = 15f;
                 cell.BorderWidth = 1f;
-                cell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cell.BorderColor = WebColors.GetRgbColor("lightgrey");
                 outerTable.AddCell("");
                 outerTable.AddCell(cell);
                 outerTable.AddCell("");
@@ -378,7 +378,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 cell.BorderWidth = 0;
                 cell.Padding = 5f;
                 cell.BorderWidth = 1f;
-                cell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cell.BorderColor = WebColors.GetRgbColor("lightgrey");
                 outerTable.AddCell("");
                 outerTable.AddCell(cell);
                 outerTable.AddCell("");

@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Common;
 using FenbeNia;
 using FenbeNia.Transactions;
 using Zalronia.Core;
-using Zalronia.Portal;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using FenbeNia.Orders;
-using FenbeNia.WeighbridgeHelper;
+using static FenbeNia.WeighbridgeHelper;
 
 namespace Zalronia.Reporting.Finance.Invoice
 {

@@ -10,7 +10,7 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
 using FenbeNia.Transactions;
-using FenbeNia.WeighbridgeHelper;
+using static FenbeNia.WeighbridgeHelper;
 using Zalronia.DataBase;
 using Image = iTextSharp.text.Image;
 using Font = iTextSharp.text.Font;

@@ -6,17 +6,10 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using FenbeNia;
-using FenbeNia.Helpers;
 using FenbeNia.Transactions;
-using FenbeNia.Transactions.TransactionSkipReportHelper;
-using FenbeNia.ValueObjects;
+using static FenbeNia.Transactions.TransactionSkipReportHelper;
 using Zalronia.Core;
-using Zalronia.PrintService.Finance.Invoice;
-using FenbeNia.Utilities;
-using FenbeNia.WeighbridgeHelper;
-using Zalronia.PrintService;
-using Zalronia.PrintService.Utility;
-using Zalronia.BusinessLogic.Helpers;
+using static FenbeNia.WeighbridgeHelper;
 using iTextSharp.text.html;
 
 
@@ -1386,7 +1379,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // straight after, so the next product's cells draw as normal.
                     table.DefaultCell.Colspan = 10;
                     table.DefaultCell.HorizontalAlignment = 0;
-                    table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("white");
+                    table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("white");
                     table.DefaultCell.BorderWidth = 0.2f;
                     table.DefaultCell.BorderColor = (cl);
                     table.AddCell(new Phrase(line.InvoiceNotes, fntSmall));
@@ -1444,7 +1437,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     table.DefaultCell.Colspan = 10;
                     table.DefaultCell.HorizontalAlignment = 0;
-                    table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("white");
+                    table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("white");
                     table.DefaultCell.BorderWidth = 0.2f;
                     table.DefaultCell.BorderColor = (cl);
                     table.AddCell(new Phrase(line.InvoiceNotes, fntSmall));
@@ -1501,7 +1494,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     table.DefaultCell.Colspan = 10;
                     table.DefaultCell.HorizontalAlignment = 0;
-                    table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("white");
+                    table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("white");
                     table.DefaultCell.BorderWidth = 0.2f;
                     table.DefaultCell.BorderColor = (cl);
                     table.AddCell(new Phrase(line.InvoiceNotes, fntSmall));

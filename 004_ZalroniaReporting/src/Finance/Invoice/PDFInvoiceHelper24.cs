@@ -1,12 +1,9 @@
-using Zalronia.Core.InventorySQL;
-using Zalronia.Core.TransactionSQL;
 using iTextSharp.text;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
 using OfficeOpenXml;
 using Rectangle = iTextSharp.text.Rectangle;
 using FenbeNia;
-using FenbeNia.Services;
 using FenbeNia.Transactions;
 using System;
 using System.Collections.Generic;
@@ -1391,13 +1388,13 @@ namespace Zalronia.Reporting.Finance.Invoice
             tableRowData.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
 
-            tableRowData.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(_advanceHighlightColor);
+            tableRowData.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(_advanceHighlightColor);
             tableRowData.AddCell(new Phrase("Weeks per Month", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
             tableRowData.DefaultCell.BackgroundColor = BaseColor.WHITE;
 
             tableRowData.AddCell(new Phrase("Bins on site", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
             tableRowData.AddCell(new Phrase("Visits Per Week/Freq*", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
-            tableRowData.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(_advanceHighlightColor);
+            tableRowData.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(_advanceHighlightColor);
             tableRowData.AddCell(new Phrase("Total Collections Per Week/Freq*", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
             tableRowData.DefaultCell.BackgroundColor = BaseColor.WHITE;
             

@@ -8,12 +8,12 @@ using iTextSharp.text;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
 using Zalronia.Core;
-using Zalronia.Core.Driver;
 using Zalronia.Core.Invoice;
 
 using FenbeNia;
 using FenbeNia.Message;
 using FenbeNia.Transactions;
+using Common = FenbeNia;
 
 
 namespace Zalronia.Reporting.Finance.Invoice
@@ -983,7 +983,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 ProductSummary.AddCell(new Phrase("Product", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
                 ProductSummary.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                ProductSummary.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                ProductSummary.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                 ProductSummary.AddCell(new Phrase("Weeks per Month", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                 ProductSummary.DefaultCell.BackgroundColor = BaseColor.WHITE;
 
@@ -991,7 +991,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 ProductSummary.AddCell(new Phrase("Visits Per Week/Freq*", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK))); //Visits
 
 
-                ProductSummary.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                ProductSummary.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                 ProductSummary.AddCell(new Phrase("Total Collections Per Week/Freq*", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK))); //Collections in freq
                 ProductSummary.DefaultCell.BackgroundColor = BaseColor.WHITE;
 

@@ -517,14 +517,14 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(product, textFont));
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, textFont));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             
             table.AddCell(new Phrase(binsonsite, textFont)); 
             table.AddCell(new Phrase(visits, textFont));
             
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Removes ".00" from the decimal text. For example, 4.00 becomes "4" and 4.50 stays
             // "4.50".
             table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), textFont));

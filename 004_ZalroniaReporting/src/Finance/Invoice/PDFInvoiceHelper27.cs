@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FenbeNia.Transactions.TransactionSkipReportHelper;
+using static FenbeNia.Transactions.TransactionSkipReportHelper;
 using System.IO;
 using System.Web;
 using iTextSharp.text;

@@ -6,10 +6,9 @@ using System.IO;
 using System.Linq;
 using System.Drawing;
 using System.Drawing.Imaging;
-using Zalronia.Database.Finance;
 using FenbeNia;
 using FenbeNia.Transactions;
-using FenbeNia.WeighbridgeHelper;
+using static FenbeNia.WeighbridgeHelper;
 using static FenbeNia.Transactions.TransactionSkipReportHelper;
 
 using iTextSharp.text;

@@ -6,7 +6,7 @@ using System.Linq;
 using FenbeNia;
 using System;
 using FenbeNia.Transactions;
-using FenbeNia.WeighbridgeHelper;
+using static FenbeNia.WeighbridgeHelper;
 using System.Drawing.Imaging;
 
 namespace Zalronia.Reporting.Finance.Invoice
@@ -1104,7 +1104,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             PdfPTable DeliveryAddress = this.CreateTable();
             DeliveryAddress.DefaultCell.BorderWidth = 1.1f;
-            DeliveryAddress.DefaultCell.BorderColor = iTextSharp.text.html.WebColors.GetRGBColor("black");
+            DeliveryAddress.DefaultCell.BorderColor = iTextSharp.text.html.WebColors.GetRgbColor("black");
             DeliveryAddress.AddCell(new iTextSharp.text.Phrase(
                 $"{_reportItems[CurrentRecord].DeliveryAddress.Name}{NEW_LINE}{_reportItems[CurrentRecord].DeliveryAddress.Address1}{NEW_LINE}{_reportItems[CurrentRecord].DeliveryAddress.Address2}{NEW_LINE}{_reportItems[CurrentRecord].DeliveryAddress.Address3}{NEW_LINE}{_reportItems[CurrentRecord].DeliveryAddress.Address4}{NEW_LINE}{_reportItems[CurrentRecord].DeliveryAddress.Postcode}"
                 , FontFactory.GetFont("Helvetica", 10, iTextSharp.text.Font.NORMAL, BaseColor.BLACK)));
@@ -1185,12 +1185,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase("Product", FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.BOLD, BaseColor.BLACK)));
                 table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(_advanceHighlightColor);
+                table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(_advanceHighlightColor);
                 table.AddCell(new Phrase("Weeks per Month", FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.BOLD, BaseColor.BLACK)));
                 table.DefaultCell.BackgroundColor = BaseColor.WHITE;
                 table.AddCell(new Phrase("Bins on site", FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.BOLD, BaseColor.BLACK)));
                 table.AddCell(new Phrase("Visits Per Week/Freq*", FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.BOLD, BaseColor.BLACK)));
-                table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(_advanceHighlightColor);
+                table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(_advanceHighlightColor);
                 table.AddCell(new Phrase("Total Collections Per Week/Freq*", FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.BOLD, BaseColor.BLACK)));
                 table.DefaultCell.BackgroundColor = BaseColor.WHITE;
                 table.AddCell(new Phrase("Price Per Lift", FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.BOLD, BaseColor.BLACK)));
@@ -1337,12 +1337,12 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             table.AddCell(new Phrase(product, productFont));
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, productFont));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.AddCell(new Phrase(binsonsite, productFont));
             table.AddCell(new Phrase(visits, productFont));
-            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(_advanceHighlightColor);
             // Removing ".00" also affects the middle of a number, so 1.005 becomes "15".
             table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), productFont));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using FenbeNia.WeighbridgeHelper;
+using static FenbeNia.WeighbridgeHelper;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using iTextSharp.text.html;
@@ -414,7 +414,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell dtC = new PdfPCell();
                 dtC.BorderWidth = 1;
                 dtC.Padding = 5;
-                dtC.BorderColor = WebColors.GetRGBColor("lightgrey");
+                dtC.BorderColor = WebColors.GetRgbColor("lightgrey");
 
                 //table set for Contract Service 
                 PdfPTable ContractService = PDFBase.CreateTable(new float[] { 30, 70 }, 5, 0, "lightgrey");
@@ -453,7 +453,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     c.BorderWidth = 0;
                     c.Padding = 15;
                     c.BorderWidth = 1;
-                    c.BorderColor = WebColors.GetRGBColor("lightgrey");
+                    c.BorderColor = WebColors.GetRgbColor("lightgrey");
 
                     dtContractServices.AddCell("");
                     dtContractServices.AddCell(c);
@@ -470,7 +470,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 c.BorderWidth = 0;
                 c.Padding = 5;
                 c.BorderWidth = 1;
-                c.BorderColor = WebColors.GetRGBColor("lightgrey");
+                c.BorderColor = WebColors.GetRgbColor("lightgrey");
 
                 dtInvMessage.AddCell("");
                 dtInvMessage.AddCell(c);
@@ -566,7 +566,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                         dt.DefaultCell.HorizontalAlignment = 1;
                         // The two shaded header cells match the shaded value cells that AddProduct
                         // writes.
-                        dt.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                        dt.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                         dt.AddCell(new Phrase("Weeks per Month", ug));
 
                         
@@ -575,7 +575,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                         
                         dt.AddCell(new Phrase("Visits Per Week/Freq*", ug));
 
-                        dt.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                        dt.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                         dt.AddCell(new Phrase("Total Collections Per Week/Freq*", ug));
 
 
@@ -1745,14 +1745,14 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(product, ccg));
 
             table.DefaultCell.HorizontalAlignment = 1;
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, ccg));
 
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.AddCell(new Phrase(binsonsite, ccg));
             table.AddCell(new Phrase(visits, ccg));
 
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Removes ".00", so 4.00 collections show as "4". Other decimals keep their fraction.
             table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), ccg));
 

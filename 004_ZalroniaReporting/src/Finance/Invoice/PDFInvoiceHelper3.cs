@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using Zalronia.Core.DatabaseFunctions;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.IO;
-using Zalronia.Core.DatabaseFunctions.Transactions;
 
 using iTextSharp.text.html;
-using Zalronia.Core.DatabaseFunctions.Stores;
 using FenbeNia;
-using Zalronia.Core.EnterpriseLibrary;
 using FenbeNia.Transactions;
 
 namespace Zalronia.Reporting.Finance.Invoice
@@ -352,7 +348,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell wunderCell = new PdfPCell();
                 wunderCell.BorderWidth = 1;
                 wunderCell.Padding = 5;
-                wunderCell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                wunderCell.BorderColor = WebColors.GetRgbColor("lightgrey");
                 PdfPTable creditReasonBoxTable = PDFBase.CreateTable(new float[] { 20, 90 }, 5, 0, "lightgrey");
                 creditReasonBoxTable.AddCell(new Phrase("Credit Reason", UniqueTableHeader));
                 creditReasonBoxTable.AddCell(new Phrase(PDFInvoiceBase._reportItems[CurrentRecord].CreditReason, FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK)));
@@ -375,7 +371,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell wunderCell = new PdfPCell();
                 wunderCell.BorderWidth = 1;
                 wunderCell.Padding = 5;
-                wunderCell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                wunderCell.BorderColor = WebColors.GetRgbColor("lightgrey");
                 PdfPTable chargesBoxTable = PDFBase.CreateTable(new float[] { 30, 70 }, 5, 0, "lightgrey");
                 chargesBoxTable.AddCell(new Phrase("Charges for services to:", UniqueTableHeader));
                 chargesBoxTable.AddCell(new Phrase(PDFInvoiceBase._reportItems[CurrentRecord].AddressName, FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK)));
@@ -408,7 +404,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 wunderCell.BorderWidth = 0;
                 wunderCell.Padding = 15;
                 wunderCell.BorderWidth = 1;
-                wunderCell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                wunderCell.BorderColor = WebColors.GetRgbColor("lightgrey");
                 wunderTable.AddCell("");
                 wunderTable.AddCell(wunderCell);
                 wunderTable.AddCell("");
@@ -427,7 +423,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     wunderCell.BorderWidth = 0;
                     wunderCell.Padding = 5;
                     wunderCell.BorderWidth = 1;
-                    wunderCell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                    wunderCell.BorderColor = WebColors.GetRgbColor("lightgrey");
                     wunderTable.AddCell("");
                     wunderTable.AddCell(wunderCell);
                     wunderTable.AddCell("");
@@ -514,12 +510,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                         dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         // The grey columns (weeks per month, total collections) must match the
                         // shading AddProduct gives the same columns.
-                        dt.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                        dt.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                         dt.AddCell(new Phrase("Weeks per Month", UniqueSmallTableHeader));
                         dt.DefaultCell.BackgroundColor = BaseColor.WHITE;
                         dt.AddCell(new Phrase("Bins on site", UniqueSmallTableHeader));
                         dt.AddCell(new Phrase("Visits Per Week/Freq*", UniqueSmallTableHeader));
-                        dt.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                        dt.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                         dt.AddCell(new Phrase("Total Collections Per Week/Freq*", UniqueSmallTableHeader));
                         dt.DefaultCell.BackgroundColor = BaseColor.WHITE;
                         dt.AddCell(new Phrase("Price Per Lift", UniqueSmallTableHeader));
@@ -605,7 +601,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     
                     #region header
                     PDFDocument.Add(new Phrase("Waste Transfer Note",
-                                        FontFactory.GetFont("Helvetica", ReportTitleFontSize, Font.NORMAL, WebColors.GetRGBColor("#000000"))));
+                                        FontFactory.GetFont("Helvetica", ReportTitleFontSize, Font.NORMAL, WebColors.GetRgbColor("#000000"))));
 
                     // A rectangle 1pt high, 70pt below the top edge, drawn as a grey rule under
                     // the title.
@@ -864,7 +860,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     cell1.HorizontalAlignment = Element.ALIGN_CENTER;
                     dtn11.AddCell(cell1);
 
-                    PdfPCell cell2 = new PdfPCell(new Phrase("Demolition  *  Crushed Hardcore  *   Skip Hire   *   Grab Hire  * Recycling", FontFactory.GetFont("Helvetica", 12, Font.NORMAL, WebColors.GetRGBColor("#1F497D"))));
+                    PdfPCell cell2 = new PdfPCell(new Phrase("Demolition  *  Crushed Hardcore  *   Skip Hire   *   Grab Hire  * Recycling", FontFactory.GetFont("Helvetica", 12, Font.NORMAL, WebColors.GetRgbColor("#1F497D"))));
                     cell2.Colspan = 2;
                     cell2.Border = 0;
                     cell2.HorizontalAlignment = Element.ALIGN_CENTER;
@@ -991,7 +987,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 cell1.HorizontalAlignment = Element.ALIGN_CENTER;
                 dtMainBottom.AddCell(cell1);
 
-                PdfPCell cell3 = new PdfPCell(new Phrase("Demolition  *  Crushed Hardcore  *   Skip Hire   *   Grab Hire  * Recycling", FontFactory.GetFont("Helvetica", 12, Font.NORMAL, WebColors.GetRGBColor("#1F497D"))));
+                PdfPCell cell3 = new PdfPCell(new Phrase("Demolition  *  Crushed Hardcore  *   Skip Hire   *   Grab Hire  * Recycling", FontFactory.GetFont("Helvetica", 12, Font.NORMAL, WebColors.GetRgbColor("#1F497D"))));
                 cell3.Colspan = 5;
                 cell3.Border = 0;
                 cell3.HorizontalAlignment = Element.ALIGN_CENTER;
@@ -1041,12 +1037,12 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             table.AddCell(new Phrase(product, font));
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, font));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.AddCell(new Phrase(binsonsite, font));
             table.AddCell(new Phrase(visits, font));
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // A trailing ".00" is removed, so "4.00" shows as "4".
             table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), font));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;

@@ -6,7 +6,7 @@ using FenbeNia;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using PDFInvoiceItem = Zalronia.Reporting.Finance.Invoice.PDFInvoiceBase.PDFInvoiceItem;
-using FenbeNia.WeighbridgeHelper;
+using static FenbeNia.WeighbridgeHelper;
 using FenbeNia.Transactions;
 using TransactionItem = FenbeNia.Transactions.TransactionSkipReportHelper.TransactionItemOut;
 using Transaction = FenbeNia.Transactions.TransactionSkipReportHelper.TransactionOut;

@@ -4,8 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using FenbeNia;
-using FenbeNia.Transactions.TransactionSkipReportHelper;
-using FenbeNia.WeighbridgeHelper;
+using static FenbeNia.Transactions.TransactionSkipReportHelper;
+using static FenbeNia.WeighbridgeHelper;
 using iTextSharp.text;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
@@ -546,7 +546,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell creditMessageRowWithBorder = new PdfPCell();
                 creditMessageRowWithBorder.BorderWidth = 1;
                 creditMessageRowWithBorder.Padding = 5;
-                creditMessageRowWithBorder.BorderColor = WebColors.GetRGBColor("lightgrey");
+                creditMessageRowWithBorder.BorderColor = WebColors.GetRgbColor("lightgrey");
                 PdfPTable creditMessage = PDFBase.CreateTable(new float[] { 20f, 90f }, 5, 0, "lightgrey");
                 creditMessage.AddCell(new Phrase("Credit Reason", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                 creditMessage.AddCell(new Phrase(PDFInvoiceBase._reportItems[CurrentRecord].CreditReason, FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK)));
@@ -564,7 +564,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell cell = new PdfPCell();
                 cell.BorderWidth = 1;
                 cell.Padding = 5;
-                cell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cell.BorderColor = WebColors.GetRgbColor("lightgrey");
                 PdfPTable dtInfo = PDFBase.CreateTable(new float[] { 30f, 70f }, 5, 0, "lightgrey");
 
                 dtInfo.AddCell(new Phrase("Charges for services to:", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
@@ -596,7 +596,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 cell.Padding = 15;
                 // BorderWidth is set twice. The later value of 1 is the one in effect.
                 cell.BorderWidth = 1;
-                cell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cell.BorderColor = WebColors.GetRgbColor("lightgrey");
                 dt.AddCell("");
                 dt.AddCell(cell);
                 dt.AddCell("");
@@ -611,7 +611,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 cell2.BorderWidth = 0;
                 cell2.Padding = 5;
                 cell2.BorderWidth = 1;
-                cell2.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cell2.BorderColor = WebColors.GetRgbColor("lightgrey");
                 dt2.AddCell("");
                 dt2.AddCell(cell2);
                 dt2.AddCell("");
@@ -676,12 +676,12 @@ namespace Zalronia.Reporting.Finance.Invoice
             dt.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             dt.AddCell(new Phrase("Product", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
             dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-            dt.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            dt.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             dt.AddCell(new Phrase("Weeks per Month", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
             dt.DefaultCell.BackgroundColor = BaseColor.WHITE;
             dt.AddCell(new Phrase("Bins on site", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
             dt.AddCell(new Phrase("Visits Per Week/Freq*", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
-            dt.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            dt.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             dt.AddCell(new Phrase("Total Collections Per Week/Freq*", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
             dt.DefaultCell.BackgroundColor = BaseColor.WHITE;
             dt.AddCell(new Phrase("Price Per Lift", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
@@ -696,13 +696,13 @@ namespace Zalronia.Reporting.Finance.Invoice
                 dt.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 dt.AddCell(new Phrase(obj.ProductName, font));
                 dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                dt.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                dt.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                 // A null QtyDivider shows as an empty cell, not as 0.
                 dt.AddCell(new Phrase((obj.QtyDivider == null) ? "" : obj.QtyDivider.Value.ToString(), font));
                 dt.DefaultCell.BackgroundColor = BaseColor.WHITE;
                 dt.AddCell(new Phrase(obj.BinsOnSite, font));
                 dt.AddCell(new Phrase(obj.CollectionsPerFreq, font));
-                dt.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                dt.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                 // Drops a ".00" fraction, so 4.00 collections shows as "4".
                 dt.AddCell(new Phrase(obj.Qty.ToString().Replace(".00", ""), font));
                 dt.DefaultCell.BackgroundColor = BaseColor.WHITE;

@@ -314,7 +314,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell messageCell = new PdfPCell();
                 messageCell.BorderWidth = 1f;
                 messageCell.Padding = 5f;
-                messageCell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                messageCell.BorderColor = WebColors.GetRgbColor("lightgrey");
 
 
                 PdfPTable _creditOutNoteMessageBox = PDFBase.CreateTable(new float[] { 20f, 90f }, 5f, 0f, "lightgrey");
@@ -340,7 +340,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell messageCell = new PdfPCell();
                 messageCell.BorderWidth = 1f;
                 messageCell.Padding = 5f;
-                messageCell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                messageCell.BorderColor = WebColors.GetRgbColor("lightgrey");
 
                 PdfPTable _contractMessageBox = PDFBase.CreateTable(new float[] { 30f, 70f }, 5f, 0f, "lightgrey");
                 _contractMessageBox.AddCell(new Phrase("Charges for services to:", FontFactory.GetFont(FontFactory.HELVETICA, 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
@@ -376,7 +376,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     cell.BorderWidth = 0f;
                     cell.Padding = 15f;
                     cell.BorderWidth = 1f;
-                    cell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                    cell.BorderColor = WebColors.GetRgbColor("lightgrey");
 
                     dtContract.AddCell("");
                     dtContract.AddCell(cell);
@@ -394,7 +394,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 cell.BorderWidth = 0f;
                 cell.Padding = 5f;
                 cell.BorderWidth = 1f;
-                cell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cell.BorderColor = WebColors.GetRgbColor("lightgrey");
 
                 table.AddCell("");
                 table.AddCell(cell);
@@ -498,14 +498,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                         table.DefaultCell.HorizontalAlignment = 1;
                         // The highlight is switched on only for the derived columns and set back
                         // to white straight after, so the neighbouring cells stay plain.
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                         table.AddCell(new Phrase("Weeks per Month", FontFactory.GetFont(FontFactory.HELVETICA, 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
                         table.DefaultCell.BackgroundColor = iTextSharp.text.BaseColor.WHITE;
 
                         table.AddCell(new Phrase("Bins on site", FontFactory.GetFont(FontFactory.HELVETICA, 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
                         table.AddCell(new Phrase("Visits Per Week/Freq*", FontFactory.GetFont(FontFactory.HELVETICA, 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
 
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                         table.AddCell(new Phrase("Total Collections Per Week/Freq*", FontFactory.GetFont(FontFactory.HELVETICA, 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
 
                         table.DefaultCell.BackgroundColor = iTextSharp.text.BaseColor.WHITE;
@@ -880,14 +880,14 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.DefaultCell.HorizontalAlignment = 1;
 
             // The highlighted columns here match the highlighted header cells in AddDataRows.
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, font));
 
             table.DefaultCell.BackgroundColor = iTextSharp.text.BaseColor.WHITE;
             table.AddCell(new Phrase(binsonsite, font));
             table.AddCell(new Phrase(visits, font));
 
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Hides whole-number decimals. For example, 4.00 shows as "4", while 4.50 stays
             // "4.50".
             table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00",""), font));

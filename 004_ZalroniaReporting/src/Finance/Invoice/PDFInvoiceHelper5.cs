@@ -1475,14 +1475,14 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             // DefaultCell settings carry over to every later cell, so each shaded cell is followed
             // by a reset to white.
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, tableContentFont));
 
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.AddCell(new Phrase(binsonsite, tableContentFont));
             table.AddCell(new Phrase(visits, tableContentFont));
 
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Trims a two-decimal figure, e.g. "12.00" becomes "12". "12.50" is left as it is.
             table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), tableContentFont));
 
@@ -1938,7 +1938,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell messageBoxCell = new PdfPCell();
                 messageBoxCell.BorderWidth = 1;
                 messageBoxCell.Padding = 5;
-                messageBoxCell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                messageBoxCell.BorderColor = WebColors.GetRgbColor("lightgrey");
                 PdfPTable messageBoxTable = PDFBase.CreateTable(new float[] { 30, 70 }, 5, 0, "lightgrey");
                 messageBoxTable.AddCell(new Phrase("Charges for services to:", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                 messageBoxTable.AddCell(new Phrase(_reportItems[CurrentRecord].AddressName, FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK)));
@@ -1976,7 +1976,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     messageBoxCell.BorderWidth = 0;
                     messageBoxCell.Padding = 15;
                     messageBoxCell.BorderWidth = 1;
-                    messageBoxCell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                    messageBoxCell.BorderColor = WebColors.GetRgbColor("lightgrey");
 
 
                     messageBox.AddCell("");
@@ -1999,7 +1999,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 messageBoxCell.BorderWidth = 0;
                 messageBoxCell.Padding = 5;
                 messageBoxCell.BorderWidth = 1;
-                messageBoxCell.BorderColor = WebColors.GetRGBColor("lightgrey");
+                messageBoxCell.BorderColor = WebColors.GetRgbColor("lightgrey");
 
 
                 messageBox.AddCell("");
@@ -2098,14 +2098,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                             dataTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             dataTable.AddCell(new Phrase("Product", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                             dataTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                            dataTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                            dataTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                             // The shaded headings match the shaded cells in AddProduct.
                             dataTable.AddCell(new Phrase("Weeks per Month", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                             dataTable.DefaultCell.BackgroundColor = BaseColor.WHITE;
                             dataTable.AddCell(new Phrase("Bins on site", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                             dataTable.AddCell(new Phrase("Visits Per Week/Freq*", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
-                            dataTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                            dataTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                             dataTable.AddCell(new Phrase("Total Collections Per Week/Freq*", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                             dataTable.DefaultCell.BackgroundColor = BaseColor.WHITE;
                             dataTable.AddCell(new Phrase("Price Per Lift", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));

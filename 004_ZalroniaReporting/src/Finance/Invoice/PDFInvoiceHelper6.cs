@@ -6,12 +6,9 @@ using System.Data;
 using iTextSharp.text;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
-using Zalronia.Reporting.Common.Helpers;
 using System.IO;
 using FenbeNia;
-using FenbeNia.Miscellaneous;
 using System.Data.Linq;
-using Zalronia.Core.Portal.Shared;
 
 namespace Zalronia.Reporting.Finance.Invoice
 {
@@ -524,7 +521,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (PDFInvoiceBase._reportItems[CurrentRecord].CreditNote && !string.IsNullOrEmpty(PDFInvoiceBase._reportItems[CurrentRecord].CreditReason))
             {
                 PdfPTable contractTable = PDFBase.CreateTable(new float[] { 5f, 500f, 5f }, 5f, 0, "none");
-                PdfPCell contractmessageCell = new PdfPCell() { BorderWidth = 1, Padding = 5, BorderColor = WebColors.GetRGBColor("lightgrey") };
+                PdfPCell contractmessageCell = new PdfPCell() { BorderWidth = 1, Padding = 5, BorderColor = WebColors.GetRgbColor("lightgrey") };
                 PdfPTable contractMessageTable = PDFBase.CreateTable(new float[] { 20f, 90f }, 5f, 0, "lightgrey");
 
                 contractMessageTable.AddCell(new Phrase("Credit Reason", FontFactory.GetFont("Helvetica", 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
@@ -541,7 +538,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (PDFInvoiceBase._reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears && !PDFInvoiceBase._reportItems[CurrentRecord].CreditNote)
             {
                 PdfPTable contractTable = PDFBase.CreateTable(new float[] { 5f, 500f, 5f }, 5f, 0, "none");
-                PdfPCell contractmessageCell = new PdfPCell() { BorderWidth = 1, Padding = 5, BorderColor = WebColors.GetRGBColor("lightgrey") };
+                PdfPCell contractmessageCell = new PdfPCell() { BorderWidth = 1, Padding = 5, BorderColor = WebColors.GetRgbColor("lightgrey") };
                 PdfPTable contractMessageTable = PDFBase.CreateTable(new float[] { 30f, 70f }, 5f, 0, "lightgrey");
 
                 contractMessageTable.AddCell(new Phrase("Charges for services to:", FontFactory.GetFont("Helvetica", 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
@@ -566,7 +563,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (!string.IsNullOrEmpty(extraSettings.ContractServicesHeaderMessage))
             {
                 PdfPTable messageTable = PDFBase.CreateTable(new float[] { 5f, 500f, 5f }, 5f, 0, "none");
-                PdfPCell messageCell = new PdfPCell(new Phrase(extraSettings.ContractServicesHeaderMessage, lrg)) { Padding = 15, BorderWidth = 1, BorderColor = WebColors.GetRGBColor("lightgrey") };
+                PdfPCell messageCell = new PdfPCell(new Phrase(extraSettings.ContractServicesHeaderMessage, lrg)) { Padding = 15, BorderWidth = 1, BorderColor = WebColors.GetRgbColor("lightgrey") };
                 messageTable.AddCell("");
                 messageTable.AddCell(messageCell);
                 messageTable.AddCell("");
@@ -577,7 +574,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (!string.IsNullOrEmpty(PDFInvoiceBase._reportItems[CurrentRecord].InvoiceRunMessage))
             {
                 PdfPTable messageTable = PDFBase.CreateTable(new float[] { 5f, 500f, 5f }, 5f, 0, "none");
-                PdfPCell messageCell = new PdfPCell(new Phrase(PDFInvoiceBase._reportItems[CurrentRecord].InvoiceRunMessage, lrg)) { Padding = 5, BorderWidth = 1, BorderColor = WebColors.GetRGBColor("lightgrey") };
+                PdfPCell messageCell = new PdfPCell(new Phrase(PDFInvoiceBase._reportItems[CurrentRecord].InvoiceRunMessage, lrg)) { Padding = 5, BorderWidth = 1, BorderColor = WebColors.GetRgbColor("lightgrey") };
                 messageTable.AddCell("");
                 messageTable.AddCell(messageCell);
                 messageTable.AddCell("");
@@ -678,12 +675,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                         // columns. It is set back to white after each highlighted cell, because
                         // DefaultCell settings carry over to later cells.
                         rowtable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        rowtable.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                        rowtable.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                         rowtable.AddCell(new Phrase("Weeks per Month", FontFactory.GetFont("Helvetica", 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
                         rowtable.DefaultCell.BackgroundColor = BaseColor.WHITE;
                         rowtable.AddCell(new Phrase("Bins on site", FontFactory.GetFont("Helvetica", 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
                         rowtable.AddCell(new Phrase("Visits Per Week/Freq*", FontFactory.GetFont("Helvetica", 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
-                        rowtable.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+                        rowtable.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                         rowtable.AddCell(new Phrase("Total Collections Per Week/Freq*", FontFactory.GetFont("Helvetica", 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
                         rowtable.DefaultCell.BackgroundColor = BaseColor.WHITE;
                         rowtable.AddCell(new Phrase("Price Per Lift", FontFactory.GetFont("Helvetica", 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
@@ -933,13 +930,13 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(product, f));
 
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, f));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
 
             table.AddCell(new Phrase(binsonsite, f));
             table.AddCell(new Phrase(visits, f));
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Example: a collection count of 4.00 is shown as "4".
             table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), f));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;

@@ -421,7 +421,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 iTextSharp.text.pdf.PdfPCell c = new iTextSharp.text.pdf.PdfPCell();
                 c.BorderWidth = 1;
                 c.Padding = 5;
-                c.BorderColor = iTextSharp.text.html.WebColors.GetRGBColor("lightgrey");
+                c.BorderColor = iTextSharp.text.html.WebColors.GetRgbColor("lightgrey");
                 iTextSharp.text.pdf.PdfPTable customerTable = PDFBase.CreateTable(new float[] { 30, 70 }, 5, 0, "lightgrey");
 
                 customerTable.AddCell(new iTextSharp.text.Phrase("Charges for services to:", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
@@ -458,7 +458,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 p.BorderWidth = 0;
                 p.Padding = 15;
                 p.BorderWidth = 1;
-                p.BorderColor = iTextSharp.text.html.WebColors.GetRGBColor("lightgrey");
+                p.BorderColor = iTextSharp.text.html.WebColors.GetRgbColor("lightgrey");
                 boxesTable.AddCell("");
                 boxesTable.AddCell(p);
                 boxesTable.AddCell("");
@@ -473,7 +473,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 runMessageCell.BorderWidth = 0;
                 runMessageCell.Padding = 5;
                 runMessageCell.BorderWidth = 1;
-                runMessageCell.BorderColor = iTextSharp.text.html.WebColors.GetRGBColor("lightgrey");
+                runMessageCell.BorderColor = iTextSharp.text.html.WebColors.GetRgbColor("lightgrey");
                 runMessageTable.AddCell("");
                 runMessageTable.AddCell(runMessageCell);
                 runMessageTable.AddCell("");
@@ -1717,7 +1717,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
-            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new iTextSharp.text.Phrase(baseDivider, fontDefault));
             table.DefaultCell.BackgroundColor = iTextSharp.text.BaseColor.WHITE;
 
@@ -1725,7 +1725,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             table.AddCell(new iTextSharp.text.Phrase(visits, fontDefault));
 
-            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(_advanceHighlightColor);
             // A trailing ".00" is removed from the collections figure, so 4.00 shows as 4.
             table.AddCell(new iTextSharp.text.Phrase(collectionPerMonth.ToString().Replace(".00", ""), fontDefault));
             table.DefaultCell.BackgroundColor = iTextSharp.text.BaseColor.WHITE;

@@ -12,6 +12,7 @@ using FenbeNia;
 using Font = iTextSharp.text.Font;
 using Image = iTextSharp.text.Image;
 using Rectangle = iTextSharp.text.Rectangle;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Finance.Invoice
 {
@@ -494,7 +495,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 cellMsg.BorderWidth = 0;
                 cellMsg.Padding = 5f;
                 cellMsg.BorderWidth = 1;
-                cellMsg.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cellMsg.BorderColor = WebColors.GetRgbColor("lightgrey");
                 tableMsg.AddCell("");
                 tableMsg.AddCell(cellMsg);
                 tableMsg.AddCell("");
@@ -1529,12 +1530,12 @@ namespace Zalronia.Reporting.Finance.Invoice
             // The base-divider and collections-per-month cells are shaded. Resetting the
             // background to white after each one stops the shading from spreading to the next
             // cells.
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, font7));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.AddCell(new Phrase(binsonsite, font7));
             table.AddCell(new Phrase(visits, font7));
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // The per-month figure drops ".00", so "4.00" becomes "4".
             table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), font7));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;

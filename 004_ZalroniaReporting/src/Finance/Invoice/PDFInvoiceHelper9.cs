@@ -8,8 +8,7 @@ using iTextSharp.text.pdf;
 using iTextSharp.text.html;
 using FenbeNia;
 using FenbeNia.Transactions;
-using FenbeNia.WeighbridgeHelper;
-using Zalronia.Core.Helpers;
+using static FenbeNia.WeighbridgeHelper;
 
 namespace Zalronia.Reporting.Finance.Invoice
 {
@@ -1360,12 +1359,12 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             table.AddCell(new Phrase(product, cellStyle));
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, cellStyle));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.AddCell(new Phrase(binsonsite, cellStyle));
             table.AddCell(new Phrase(visits, cellStyle));
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Whole quantities drop ".00", so 4.00 prints as "4" while 4.50 stays "4.50". Replace
             // changes every occurrence of ".00", not just a trailing one.
             table.AddCell(

@@ -400,7 +400,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 cL.BorderWidth = 0;
                 cL.Padding = 5;
                 cL.BorderWidth = 1f;
-                cL.BorderColor = WebColors.GetRGBColor("lightgrey");
+                cL.BorderColor = WebColors.GetRgbColor("lightgrey");
 
                 messageBoxTable.AddCell("");
                 messageBoxTable.AddCell(cL);
@@ -576,7 +576,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
             // The highlight background is applied to just the next cell and then reset to white,
             // so it does not spread to the following cells.
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, f));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
 
@@ -587,7 +587,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(visits, f));
 
             //Minimum
-            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor(_advanceHighlightColor);
+            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // This trims ".00" from the decimal's string form. For example, "12.00" becomes "12".
             table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), f));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;

@@ -5,8 +5,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
 using System.Web.UI.WebControls;
-using FenbeNia.JobHelper;
-using Zalronia.Data.Settings;
+using static FenbeNia.JobHelper;
 
 namespace Zalronia.Reporting.Finance.Payment
 {

@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using FenbeNia;
-using ZalroniaDataContext.ZalroniaDataBase;
+using Zalronia.DataBase;
 using System.IO;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Finance.Payment
 {

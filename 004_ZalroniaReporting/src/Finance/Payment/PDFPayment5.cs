@@ -7,7 +7,6 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
 
-using taldelio_weigh_plus_portal_reports;
 using FenbeNia.Finance.Payment;
 
 namespace Zalronia.Reporting.Finance.Payment

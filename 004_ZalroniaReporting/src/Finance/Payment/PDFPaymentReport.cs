@@ -7,8 +7,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Web.UI.WebControls;
-using FenbeNia.Finance.Payment.PaymentHelper;
-using Zalronia.Data.Settings;
+using static FenbeNia.Finance.Payment.PaymentHelper;
 
 namespace Zalronia.Reporting.Finance.Payment
 {

@@ -6,7 +6,6 @@ using System.IO;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 
-using taldelio_weigh_plus_portal_reports;
 using FenbeNia.Finance.Payment;
 
 namespace Zalronia.Reporting.Finance.Payment

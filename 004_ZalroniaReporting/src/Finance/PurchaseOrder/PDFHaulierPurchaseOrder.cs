@@ -7,7 +7,7 @@ using System.IO;
 using System.Linq;
 
 using FenbeNia;
-using FenbeNia.Finance.PurchaseOrderHelper;
+using static FenbeNia.Finance.PurchaseOrderHelper;
 
 
 namespace Zalronia.Reporting.Finance.PurchaseOrder

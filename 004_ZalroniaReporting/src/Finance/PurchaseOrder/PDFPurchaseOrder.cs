@@ -5,11 +5,10 @@ using System.IO;
 
 using FenbeNia;
 using Zalronia.Core;
-using Zalronia.Core.Finance;
 
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using FenbeNia.Finance.PurchaseOrderHelper;
+using static FenbeNia.Finance.PurchaseOrderHelper;
 
 namespace Zalronia.Reporting.Finance.PurchaseOrder
 {

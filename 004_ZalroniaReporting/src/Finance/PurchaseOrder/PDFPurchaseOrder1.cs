@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using FenbeNia;
-using FenbeNia.Finance.PurchaseOrderHelper;
+using static FenbeNia.Finance.PurchaseOrderHelper;
 using Zalronia.Reporting;
 
 namespace Zalronia.Reporting.Finance.PurchaseOrder

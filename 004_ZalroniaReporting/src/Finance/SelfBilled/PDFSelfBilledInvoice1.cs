@@ -6,9 +6,7 @@ using System.Text;
 using System.Web;
 
 using FenbeNia;
-using Zalronia.Data;
-using Zalronia.Data.Definition;
-using Zalronia.Data.Orchestration;
+using Zalronia.DataBase;
 using Zalronia.Reporting.Finance.Invoice;
 
 using iTextSharp.text;
@@ -355,7 +353,7 @@ namespace Zalronia.Reporting.Finance.SelfBilled
                 // The border width set earlier is overridden here, so the message box always has a
                 // 1pt grey border.
                 innerCellnoticeCell.BorderWidth = 1f;
-                innerCellnoticeCell.BorderColor = iTextSharp.text.html.WebColors.GetRGBColor("lightgrey");
+                innerCellnoticeCell.BorderColor = iTextSharp.text.html.WebColors.GetRgbColor("lightgrey");
 
                 t.AddCell("");
                 t.AddCell(innerCellnoticeCell);

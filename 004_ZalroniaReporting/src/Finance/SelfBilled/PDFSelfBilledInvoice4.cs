@@ -7,6 +7,7 @@ using iTextSharp.text.html;
 using iTextSharp.text.pdf;
 using FenbeNia;
 using Zalronia.Reporting.Finance.Invoice;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Finance.SelfBilled
 {
@@ -266,7 +267,7 @@ namespace Zalronia.Reporting.Finance.SelfBilled
                 irC.BorderWidth = 0;
                 irC.Padding = 5;
                 irC.BorderWidth = 1;
-                irC.BorderColor = WebColors.GetRGBColor("lightgrey");
+                irC.BorderColor = WebColors.GetRgbColor("lightgrey");
                 irT.AddCell("");
                 irT.AddCell(irC);
                 irT.AddCell("");

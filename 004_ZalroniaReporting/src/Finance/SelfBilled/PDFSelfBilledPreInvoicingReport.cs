@@ -3,7 +3,6 @@ using iTextSharp.text.pdf;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using FenbeNia.Finance.SelfBilled;
 using Zalronia.Core;
 
 namespace Zalronia.Reporting.Finance.SelfBilled

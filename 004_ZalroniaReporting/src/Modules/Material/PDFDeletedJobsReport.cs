@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Zalronia.Core;
-using FenbeNia.MaterialJobHelper;
+using static FenbeNia.MaterialJobHelper;
 
 namespace Zalronia.Reporting.Modules.Material
 {

@@ -11,7 +11,7 @@ using iTextSharp.text.pdf;
 using Zalronia.Core;
 using FenbeNia;
 using ZalroniaStoreDatabase;
-using FenbeNia.MaterialJobHelper;
+using static FenbeNia.MaterialJobHelper;
 
 
 namespace Zalronia.Reporting.Modules.Material

@@ -6,7 +6,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using FenbeNia;
-using FenbeNia.MaterialJobHelper;
+using static FenbeNia.MaterialJobHelper;
 
 namespace Zalronia.Reporting.Modules.Material
 {

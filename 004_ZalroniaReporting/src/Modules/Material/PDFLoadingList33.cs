@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using FenbeNia;
-using FenbeNia.MaterialJobHelper;
+using static FenbeNia.MaterialJobHelper;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 

@@ -4,8 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using FenbeNia.MaterialJobHelper;
-using FenbeNia.OperationsHelper;
+using static FenbeNia.MaterialJobHelper;
+using static FenbeNia.OperationsHelper;
 
 namespace Zalronia.Reporting.Modules.Material
 {

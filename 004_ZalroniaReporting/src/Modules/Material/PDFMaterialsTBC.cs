@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using FenbeNia.OperationsHelper;
+using static FenbeNia.OperationsHelper;
 
 namespace Zalronia.Reporting.Modules.Material
 {

@@ -13,7 +13,7 @@ using iTextSharp.text.html.simpleparser;
 using System.Web.UI;
 using System.Web.UI.DataVisualization.Charting;
 using System.Drawing.Imaging;
-using FenbeNia.Transactions.TransactionItemComponentHelper;
+using static FenbeNia.Transactions.TransactionItemComponentHelper;
 
 namespace Zalronia.Reporting.Modules.RMC
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using FenbeNia.SkipJobHelper;
+using static FenbeNia.SkipJobHelper;
 
 using iTextSharp;
 using iTextSharp.text;

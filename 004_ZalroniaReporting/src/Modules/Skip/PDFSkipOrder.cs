@@ -6,9 +6,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Linq;
 
-using FenbeNia.Enums;
-using FenbeNia.CommonFunctions;
-using FenbeNia.SkipOrderHelper;
+using static FenbeNia.SkipOrderHelper;
 using FenbeNia;
 
 namespace Zalronia.Reporting.Modules.Skip

@@ -3,7 +3,7 @@ using iTextSharp.text.pdf;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using FenbeNia.SkipOrderHelper;
+using static FenbeNia.SkipOrderHelper;
 
 namespace Zalronia.Reporting.Modules.Skip
 {

@@ -5,9 +5,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-using FenbeNia.Enums;
-using FenbeNia.CommonFunctions;
-using FenbeNia.SkipJobHelper;
+using static FenbeNia.SkipJobHelper;
 
 namespace Zalronia.Reporting.Modules.Skip
 {

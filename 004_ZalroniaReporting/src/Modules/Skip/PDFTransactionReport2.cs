@@ -6,11 +6,10 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Web.UI.DataVisualization.Charting;
-using FenbeNia.Interfaces.Reporting;
 using Zalronia.Core;
-using FenbeNia.Transactions.SkipHire.Responses;
 using FenbeNia;
 using FenbeNia.Transactions;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Modules.Skip
 {

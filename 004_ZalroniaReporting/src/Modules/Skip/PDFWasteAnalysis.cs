@@ -2,13 +2,7 @@ using iTextSharp.text;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
 using Newtonsoft.Json;
-using FenbeNia.Charts;
-using FenbeNia.CoreEnum;
 using FenbeNia.Transactions.Reports;
-using Zalronia.Core.Charts;
-using Zalronia.Core.Schedules;
-using Zalronia.Reporting.Extensions;
-using Zalronia.Reporting.Modules.Constant;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -184,7 +178,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 IndivCell = new PdfPCell(new Phrase(item.Description, _font));
                 IndivCell.Border = 0;
                 if (!string.IsNullOrEmpty(item.MapColour))
-                    IndivCell.BackgroundColor = WebColors.GetRGBColor(item.MapColour);
+                    IndivCell.BackgroundColor = WebColors.GetRgbColor(item.MapColour);
 
                 innerRecOverviewTB.AddCell(IndivCell);
                 innerRecOverviewTB.AddCell(new Phrase(" ", _fontBold));
@@ -201,7 +195,7 @@ namespace Zalronia.Reporting.Modules.Skip
             IndivCell = new PdfPCell(new Phrase("Landfilled", _font));
             // Fixed legend colours for the totals rows, chosen to match the slice colours the pie
             // helper draws.
-            IndivCell.BackgroundColor = WebColors.GetRGBColor("#EAA228");
+            IndivCell.BackgroundColor = WebColors.GetRgbColor("#EAA228");
             IndivCell.Border = 0;
             innerRecOverviewTB.AddCell(IndivCell);
             innerRecOverviewTB.AddCell(new Phrase(" ", _fontBold));
@@ -211,7 +205,7 @@ namespace Zalronia.Reporting.Modules.Skip
             IndivCell.Border = 0;
             innerRecOverviewTB.AddCell(IndivCell);
             IndivCell = new PdfPCell(new Phrase("Recycled", _font));
-            IndivCell.BackgroundColor = WebColors.GetRGBColor("#4BB2C5");
+            IndivCell.BackgroundColor = WebColors.GetRgbColor("#4BB2C5");
             IndivCell.Border = 0;
             innerRecOverviewTB.AddCell(IndivCell);
             innerRecOverviewTB.AddCell(new Phrase(" ", _fontBold));
@@ -274,7 +268,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 IndivCell = new PdfPCell(new Phrase(item.Description, _font));
                 IndivCell.Border = 0;
                 if (!string.IsNullOrEmpty(item.MapColour))
-                    IndivCell.BackgroundColor = WebColors.GetRGBColor(item.MapColour);
+                    IndivCell.BackgroundColor = WebColors.GetRgbColor(item.MapColour);
 
                 innerWasteTypeTB.AddCell(IndivCell);
                 innerWasteTypeTB.AddCell(new Phrase(item.EWCcode, _font));
@@ -370,7 +364,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 IndivCell = new PdfPCell(new Phrase(item.Description, _font));
                 IndivCell.Border = 0;
                 if (!string.IsNullOrEmpty(item.MapColour))
-                    IndivCell.BackgroundColor = WebColors.GetRGBColor(item.MapColour);
+                    IndivCell.BackgroundColor = WebColors.GetRgbColor(item.MapColour);
 
                 innerDivertedTB.AddCell(IndivCell);
                 innerDivertedTB.AddCell(new Phrase(" ", _font));
@@ -386,7 +380,7 @@ namespace Zalronia.Reporting.Modules.Skip
             }
 
             IndivCell = new PdfPCell(new Phrase("Recycled", _font));
-            IndivCell.BackgroundColor = WebColors.GetRGBColor("#4BB2C5");
+            IndivCell.BackgroundColor = WebColors.GetRgbColor("#4BB2C5");
             IndivCell.Border = 0;
             innerDivertedTB.AddCell(IndivCell);
             innerDivertedTB.AddCell(new Phrase(" ", _font));

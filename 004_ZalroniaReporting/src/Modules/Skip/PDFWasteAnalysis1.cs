@@ -9,10 +9,8 @@ using System.Diagnostics.Eventing;
 using Color = System.Drawing.Color;
 using System.IO;
 using System.Linq;
-using FenbeNia.Data.StorePortal;
 using FenbeNia.Transactions.Reports;
 using Zalronia.Core;
-using Zalronia.Core.Charts;
 using Zalronia.Reporting;
 
 namespace Zalronia.Reporting.Modules.Skip
@@ -973,7 +971,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 cell = new PdfPCell(new Phrase(recycle.Description, _font));
                 cell.Border = 0;
                 if (!string.IsNullOrEmpty(recycle.MapColour))
-                    cell.BackgroundColor = WebColors.GetRGBColor(recycle.MapColour);
+                    cell.BackgroundColor = WebColors.GetRgbColor(recycle.MapColour);
                 tDesc.AddCell(cell);
 
                 tDesc.AddCell(new Phrase(" ", _fontBold));
@@ -1000,7 +998,7 @@ namespace Zalronia.Reporting.Modules.Skip
             if (!ShowEnergyRecovery)
             {
                 cell = new PdfPCell(new Phrase("Recycled", _font));
-                cell.BackgroundColor = WebColors.GetRGBColor(recycledColour);
+                cell.BackgroundColor = WebColors.GetRgbColor(recycledColour);
                 cell.Border = 0;
                 tDesc.AddCell(cell);
                 tDesc.AddCell(new Phrase(" ", _fontBold));
@@ -1014,7 +1012,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 {
                     string LandfilledName = string.IsNullOrEmpty(AlternativeLandfilledName) ? "Landfilled" : AlternativeLandfilledName;
                     cell = new PdfPCell(new Phrase(LandfilledName, _font));
-                    cell.BackgroundColor = WebColors.GetRGBColor(landfilledColour);
+                    cell.BackgroundColor = WebColors.GetRgbColor(landfilledColour);
                     cell.Border = 0;
                     tDesc.AddCell(cell);
                     tDesc.AddCell(new Phrase(" ", _fontBold));
@@ -1117,7 +1115,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 cell = new PdfPCell(new Phrase(substate.Description, _font));
                 cell.Border = 0;
                 if (!string.IsNullOrEmpty(substate.MapColour))
-                    cell.BackgroundColor = WebColors.GetRGBColor(substate.MapColour);
+                    cell.BackgroundColor = WebColors.GetRgbColor(substate.MapColour);
                 tDesc.AddCell(cell);
                 tDesc.AddCell(new Phrase(" ", _font));
                 if (ShowEnergyRecovery)
@@ -1144,7 +1142,7 @@ namespace Zalronia.Reporting.Modules.Skip
             if (ShowEnergyRecovery)
             {
                 cell = new PdfPCell(new Phrase("Recycled", _font));
-                cell.BackgroundColor = WebColors.GetRGBColor(recycledColour);
+                cell.BackgroundColor = WebColors.GetRgbColor(recycledColour);
                 cell.Border = 0;
                 tDesc.AddCell(cell);
                 tDesc.AddCell(new Phrase(" ", _font));
@@ -1157,7 +1155,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 tDesc.AddCell(cell);
 
                 cell = new PdfPCell(new Phrase("Refuse Derived Fuel", _font));
-                cell.BackgroundColor = WebColors.GetRGBColor(energyRecoveryColour);
+                cell.BackgroundColor = WebColors.GetRgbColor(energyRecoveryColour);
                 cell.Border = 0;
                 tDesc.AddCell(cell);
                 tDesc.AddCell(new Phrase(" ", _font));
@@ -1177,7 +1175,7 @@ namespace Zalronia.Reporting.Modules.Skip
             else
             {
                 cell = new PdfPCell(new Phrase("Recycled", _font));
-                cell.BackgroundColor = WebColors.GetRGBColor(recycledColour);
+                cell.BackgroundColor = WebColors.GetRgbColor(recycledColour);
                 cell.Border = 0;
                 tDesc.AddCell(cell);
                 tDesc.AddCell(new Phrase(" ", _font));
@@ -1286,7 +1284,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 cell = new PdfPCell(new Phrase(wasteType.Description, _font));
                 cell.Border = 0;
                 if (!string.IsNullOrEmpty(wasteType.MapColour))
-                    cell.BackgroundColor = WebColors.GetRGBColor(wasteType.MapColour);
+                    cell.BackgroundColor = WebColors.GetRgbColor(wasteType.MapColour);
                 t.AddCell(cell);
                 t.AddCell(new Phrase(wasteType.EWCcode, _font));
                 if (HideM3 == false)

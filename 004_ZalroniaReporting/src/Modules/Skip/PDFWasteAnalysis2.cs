@@ -1,14 +1,12 @@
 using iTextSharp.text;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
-using Zalronia.Reporting.DataSets;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using FenbeNia.Transactions.Reports.WasteAnalysisHelper;
+using static FenbeNia.Transactions.Reports.WasteAnalysisHelper;
 using FenbeNia;
-using Zalronia.Core.Charts;
 
 namespace Zalronia.Reporting.Modules.Skip
 {
@@ -374,7 +372,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 // Rows without a colour keep the default background. Otherwise the colour is
                 // parsed as a web colour string.
                 if (!String.IsNullOrEmpty(item.MapColour))
-                    headerCell.BackgroundColor = WebColors.GetRGBColor(item.MapColour);
+                    headerCell.BackgroundColor = WebColors.GetRgbColor(item.MapColour);
                 OverviewTable.AddCell(headerCell);
 
                 OverviewTable.AddCell(new Phrase(" ", _fontBold));
@@ -388,7 +386,7 @@ namespace Zalronia.Reporting.Modules.Skip
             // The fixed colours for the Landfilled and Recycled rows are the same colours used for
             // the two legend entries.
             headerCell = new PdfPCell(new Phrase("Landfilled", _font));
-            headerCell.BackgroundColor = WebColors.GetRGBColor("#EAA228");
+            headerCell.BackgroundColor = WebColors.GetRgbColor("#EAA228");
             headerCell.Border = Rectangle.NO_BORDER;
             OverviewTable.AddCell(headerCell);
 
@@ -401,7 +399,7 @@ namespace Zalronia.Reporting.Modules.Skip
             OverviewTable.AddCell(headerCell);
 
             headerCell = new PdfPCell(new Phrase("Recycled", _font));
-            headerCell.BackgroundColor = WebColors.GetRGBColor("#4BB2C5");
+            headerCell.BackgroundColor = WebColors.GetRgbColor("#4BB2C5");
             headerCell.Border = Rectangle.NO_BORDER;
             OverviewTable.AddCell(headerCell);
 
@@ -486,7 +484,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 headerCell = new PdfPCell(new Phrase(item.Description, _font));
                 headerCell.Border = Rectangle.NO_BORDER;
                 if (!String.IsNullOrEmpty(item.MapColour))
-                    headerCell.BackgroundColor = WebColors.GetRGBColor(item.MapColour);
+                    headerCell.BackgroundColor = WebColors.GetRgbColor(item.MapColour);
                 AccountsTable.AddCell(headerCell);
                 AccountsTable.AddCell(new Phrase(item.EWCcode, _font));
                 AccountsTable.AddCell(new Phrase(item.CM3 == null ? "0.00" : item.CM3.Value.ToString("0.00"), _font));
@@ -588,7 +586,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 headerCell = new PdfPCell(new Phrase(item.Description, _font));
                 headerCell.Border = Rectangle.NO_BORDER;
                 if (!String.IsNullOrEmpty(item.MapColour))
-                    headerCell.BackgroundColor = WebColors.GetRGBColor(item.MapColour);
+                    headerCell.BackgroundColor = WebColors.GetRgbColor(item.MapColour);
                 DivertedFromLandfillTable.AddCell(headerCell);
                 DivertedFromLandfillTable.AddCell(new Phrase(" ", _font));
                 var value = (decimal)item.RecycledAmount;
@@ -598,7 +596,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 DivertedFromLandfillTable.AddCell(headerCell);
             }
             headerCell = new PdfPCell(new Phrase("Recycled", _font));
-            headerCell.BackgroundColor = WebColors.GetRGBColor("#4BB2C5");
+            headerCell.BackgroundColor = WebColors.GetRgbColor("#4BB2C5");
             headerCell.Border = Rectangle.NO_BORDER;
             DivertedFromLandfillTable.AddCell(headerCell);
             DivertedFromLandfillTable.AddCell(new Phrase(" ", _font));

@@ -1,6 +1,3 @@
-using Zalronia.Core.Helpers.Modules;
-using Zalronia.Data.Database.Transactional.Factory.Helper;
-using Zalronia.Reporting.Modules.Helper;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System;
@@ -8,12 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Zalronia.Core;
-using Zalronia.Core.Charts;
-using Zalronia.Core.Helpers;
-using Zalronia.Core.Helpers.Reporting;
 using FenbeNia;
-using Zalronia.Reporting.Reports;
-using Zalronia.Core.LookupHelpers;
 using static FenbeNia.Transactions.Reports.WasteAnalysisHelper;
 using System.Linq.Expressions;
 

@@ -5,31 +5,15 @@ using System.IO;
 using System.Linq;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using Zalronia.Core.Charts;
-using FenbeNia.EWC.Mappings;
-using FenbeNia.Skip.Queries;
-using FenbeNia.Skip.Mappings;
-using FenbeNia.Transactions.Queries;
-using FenbeNia.Content.Mappings;
 using FenbeNia.Transactions;
-using FenbeNia.Reporting.Queries;
-using FenbeNia.DRCR;
-using FenbeNia.Skip;
 using FenbeNia.Reporting;
-using Zalronia.Reporting.Modules.Rambas;
-using FenbeNia.Exceptions;
-using FenbeNia.EWC;
 using FenbeNia;
-using FenbeNia.Mails;
-using FenbeNia.EWC.Queries;
-using FenbeNia.Netregs;
-using FenbeNia.Website;
 using FenbeNia.Transactions.Reports;
 using System.Security.Claims;
-using FenbeNia.Sts.Queries;
 using Zalronia.Reporting;
-using FenbeNia.Transactions.Reports.WasteAnalysisHelper;
+using static FenbeNia.Transactions.Reports.WasteAnalysisHelper;
 using static FenbeNia.Transactions.Mappings.Consts;
+using Common = FenbeNia;
 
 
 namespace Zalronia.Reporting.Modules.Skip

@@ -4,12 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Web;
 using FenbeNia.Transactions.Reports;
-using Zalronia.Reporting.Model;
-using Zalronia.Core.BaseClasses;
-using Zalronia.Core.Extensions;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using Zalronia.Core.Charts;
 using iTextSharp.text.html;
 using System.Data;
 using System.Data.Linq;
@@ -559,7 +555,7 @@ namespace Zalronia.Reporting.Modules.Skip
             {
                 tableCell = new PdfPCell(new Phrase(item.Description, font));
                 if (!String.IsNullOrEmpty(item.MapColour))
-                    tableCell.BackgroundColor = WebColors.GetRGBColor(item.MapColour);
+                    tableCell.BackgroundColor = WebColors.GetRgbColor(item.MapColour);
                 resultTable.AddCell(tableCell);
 
                 // Quantities are divided by 1000 to turn kilograms into tonnes; for example, 2500

@@ -5,15 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.IO;
-using Zalronia.Core.Charts;
 using FenbeNia;
-using FenbeNia.Guardian.Data.Entity.Models;
 using FenbeNia.Transactions.Reports;
 using System.Web.Mvc;
-using Zalronia.PortalShared.Business.Records;
-using Zalronia.PortalShared.Business.Transactions.Reports;
-using Zalronia.Reporting.Internal;
-using Zalronia.Reporting.Shared;
 
 namespace Zalronia.Reporting.Modules.Skip
 {
@@ -897,7 +891,7 @@ namespace Zalronia.Reporting.Modules.Skip
             {
                 cell = new PdfPCell(new Phrase(grp.Description, _font));
                 cell.Border = 0;
-                if (!string.IsNullOrEmpty(grp.MapColour)) cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(grp.MapColour);
+                if (!string.IsNullOrEmpty(grp.MapColour)) cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(grp.MapColour);
                 recyclePercentageTable.AddCell(cell);
                 recyclePercentageTable.AddCell(new Phrase(" ", _fontBold));
 
@@ -926,7 +920,7 @@ namespace Zalronia.Reporting.Modules.Skip
             if (!ShowEnergyRecovery)
             {
                 cell = new PdfPCell(new Phrase("Recycled", _font));
-                cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(recycledColour);
+                cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(recycledColour);
                 cell.Border = 0;
                 recyclePercentageTable.AddCell(cell);
                 recyclePercentageTable.AddCell(new Phrase(" ", _fontBold));
@@ -940,7 +934,7 @@ namespace Zalronia.Reporting.Modules.Skip
                     string name = string.IsNullOrEmpty(AlternativeLandfilledName) ? "Landfilled" : AlternativeLandfilledName;
 
                     cell = new PdfPCell(new Phrase(name, _font));
-                    cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(landfilledColour);
+                    cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(landfilledColour);
                     cell.Border = 0;
                     recyclePercentageTable.AddCell(cell);
                     recyclePercentageTable.AddCell(new Phrase(" ", _fontBold));
@@ -1053,7 +1047,7 @@ namespace Zalronia.Reporting.Modules.Skip
             {
                 cell = new PdfPCell(new Phrase(grp.Description, _font));
                 cell.Border = 0;
-                if (!string.IsNullOrEmpty(grp.MapColour)) cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(grp.MapColour);
+                if (!string.IsNullOrEmpty(grp.MapColour)) cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(grp.MapColour);
                 divertedTable.AddCell(cell);
                 divertedTable.AddCell(new Phrase(" ", _font));
 
@@ -1081,7 +1075,7 @@ namespace Zalronia.Reporting.Modules.Skip
             if (ShowEnergyRecovery)
             {
                 cell = new PdfPCell(new Phrase("Recycled", _font));
-                cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(recycledColour);
+                cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(recycledColour);
                 cell.Border = 0;
                 // Three blank cells move the total into the last of the five columns.
                 divertedTable.AddCell(cell);
@@ -1094,7 +1088,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 divertedTable.AddCell(cell);
  
                 cell = new PdfPCell(new Phrase("Refuse Derived Fuel", _font));
-                cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(energyRecoveryColour);
+                cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(energyRecoveryColour);
                 cell.Border = 0;
                 divertedTable.AddCell(cell);
                 divertedTable.AddCell(new Phrase(" ", _font));
@@ -1115,7 +1109,7 @@ namespace Zalronia.Reporting.Modules.Skip
             else
             {
                 cell = new PdfPCell(new Phrase("Recycled", _font));
-                cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(recycledColour);
+                cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(recycledColour);
                 cell.Border = 0;
                 divertedTable.AddCell(cell);
                 divertedTable.AddCell(new Phrase(" ", _font));
@@ -1207,7 +1201,7 @@ namespace Zalronia.Reporting.Modules.Skip
             {
                 cell = new PdfPCell(new Phrase(totals.Description, _font));
                 cell.Border = 0;
-                if (!string.IsNullOrEmpty(totals.MapColour)) cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(totals.MapColour);
+                if (!string.IsNullOrEmpty(totals.MapColour)) cell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(totals.MapColour);
                 wasteTypeTable.AddCell(cell);
                 wasteTypeTable.AddCell(new Phrase(totals.EWCcode, _font));
                 wasteTypeTable.AddCell(new Phrase(totals.CM3 == null ? "0.00" : totals.CM3.Value.ToString("0.00"), _font));

@@ -7,7 +7,7 @@ using System.Web.UI.DataVisualization.Charting;
 using iTextSharp.text;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
-using FenbeNia.Transactions.Reports.WasteAnalysisHelper;
+using static FenbeNia.Transactions.Reports.WasteAnalysisHelper;
 using Image = iTextSharp.text.Image;
 
 namespace Zalronia.Reporting.Modules.Skip
@@ -257,7 +257,7 @@ namespace Zalronia.Reporting.Modules.Skip
             foreach (var row in recycleOverview)
             {
                 if (!string.IsNullOrEmpty(row.MapColour))
-                    RecyclePieData.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(row.MapColour);
+                    RecyclePieData.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(row.MapColour);
                 RecyclePieData.AddCell(new Phrase(row.Description, _font));
                 // The background is reset after the coloured cell so that the EWC and tonnage
                 // cells, and the next row when it has no colour, stay white.
@@ -444,7 +444,7 @@ namespace Zalronia.Reporting.Modules.Skip
             {
                 TableContent.DefaultCell.HorizontalAlignment = iTextSharp.text.Rectangle.ALIGN_LEFT;
                 if (!string.IsNullOrEmpty(row.MapColour))
-                    TableContent.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(row.MapColour);
+                    TableContent.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(row.MapColour);
                 TableContent.AddCell(new Phrase(row.Description, _font));
                 TableContent.DefaultCell.BackgroundColor = BaseColor.WHITE;
                 TableContent.DefaultCell.HorizontalAlignment = iTextSharp.text.Rectangle.ALIGN_CENTER;
@@ -664,7 +664,7 @@ namespace Zalronia.Reporting.Modules.Skip
             {
                 diverted.DefaultCell.HorizontalAlignment = iTextSharp.text.Rectangle.ALIGN_LEFT;
                 if (!string.IsNullOrEmpty(row.MapColour))
-                    diverted.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor(row.MapColour);
+                    diverted.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(row.MapColour);
                 diverted.AddCell(new Phrase(row.Description, _font));
                 diverted.DefaultCell.BackgroundColor = BaseColor.WHITE;
                 diverted.DefaultCell.HorizontalAlignment = iTextSharp.text.Rectangle.ALIGN_CENTER;
@@ -674,7 +674,7 @@ namespace Zalronia.Reporting.Modules.Skip
             }
 
             // The total row uses the same colour as the recycled slice in the overview pie.
-            diverted.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor("#4BB2C5");
+            diverted.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor("#4BB2C5");
             diverted.DefaultCell.HorizontalAlignment = iTextSharp.text.Rectangle.ALIGN_LEFT;
             diverted.AddCell(new Phrase("Total Diverted From Landfill", _font));
             diverted.DefaultCell.BackgroundColor = BaseColor.WHITE;

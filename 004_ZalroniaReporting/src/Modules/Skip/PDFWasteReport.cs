@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.UI.HtmlControls;
-using FenbeNia.Base;
 using FenbeNia.Transactions;
 
 namespace Zalronia.Reporting.Modules.Skip

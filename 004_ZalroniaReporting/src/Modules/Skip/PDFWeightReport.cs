@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.UI.HtmlControls;
-using FenbeNia.Base;
 using FenbeNia.Transactions;
 
 namespace Zalronia.Reporting.Modules.Skip

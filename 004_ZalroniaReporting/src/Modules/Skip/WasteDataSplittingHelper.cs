@@ -1,5 +1,4 @@
 using System.Linq;
-using Zalronia.Core.Charts;
 using System.Collections.Generic;
 using System;
 

@@ -4,7 +4,7 @@ using System.IO;
 using System.Web;
 using FenbeNia;
 using FenbeNia.Modules.DutyOfCare;
-using FenbeNia.Modules.DutyOfCare.DutyofCareHelper;
+using static FenbeNia.Modules.DutyOfCare.DutyofCareHelper;
 using FenbeNia.Modules.Trade;
 using iTextSharp.text;
 using iTextSharp.text.pdf;

@@ -5,7 +5,7 @@ using System.IO;
 using FenbeNia;
 using System.Collections.Generic;
 using System.Text;
-using FenbeNia.Modules.DutyOfCare.DutyofCareHelper;
+using static FenbeNia.Modules.DutyOfCare.DutyofCareHelper;
 
 namespace Zalronia.Reporting.Modules.Trade
 {
@@ -426,7 +426,7 @@ namespace Zalronia.Reporting.Modules.Trade
                 // edge, inset 10pt at each side. It sits just below the lowest header line, which
                 // is 50pt down.
                 Rectangle line = new Rectangle(10, document.PageSize.Top - 72, document.PageSize.Right - 10, document.PageSize.Top - 71);
-                line.BackgroundColor = iTextSharp.text.html.WebColors.GetRGBColor("#99CC00");
+                line.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor("#99CC00");
                
                 AddTextBlock(writer, "Duty Of Care", 10f, document.PageSize.Top - 20, 9);
                 AddTextBlock(writer, "Controlled Waste Transfer Note", 10f, document.PageSize.Top - 35, 8);

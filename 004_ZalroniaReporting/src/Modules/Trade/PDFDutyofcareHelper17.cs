@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Web;
 using FenbeNia.Modules.DutyOfCare;
-using FenbeNia.Modules.DutyOfCare.DutyofCareHelper;
+using static FenbeNia.Modules.DutyOfCare.DutyofCareHelper;
 using FenbeNia;
 
 namespace Zalronia.Reporting.Modules.Trade

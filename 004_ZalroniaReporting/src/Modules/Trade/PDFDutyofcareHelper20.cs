@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using iTextSharp.text.html.simpleparser;
 using iTextSharp.text;
-using FenbeNia.Helpers;
 using iTextSharp.text.pdf;
 using FenbeNia;
 using System.Web;

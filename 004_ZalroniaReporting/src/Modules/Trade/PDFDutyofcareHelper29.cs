@@ -6,7 +6,6 @@ using iTextSharp.text.pdf;
 using System.Text;
 using FenbeNia;
 using FenbeNia.Modules.DutyOfCare;
-using FenbeNia.Modules.Products.Contracts;
 
 namespace Zalronia.Reporting.Modules.Trade
 {

@@ -181,9 +181,9 @@ namespace Zalronia.Reporting.Modules.Trade
                     reportHeadder.DefaultCell.BorderWidthRight = 0;
                     reportHeadder.DefaultCell.BorderWidthTop = 0.4f;
                     reportHeadder.DefaultCell.BorderWidthBottom = 0.4f;
-                    reportHeadder.DefaultCell.BorderColorBottom = WebColors.GetRGBColor("#D3D3D3"); ;
-                    reportHeadder.DefaultCell.BorderColorTop = WebColors.GetRGBColor("#D3D3D3");
-                    reportHeadder.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#99CC00"); ;
+                    reportHeadder.DefaultCell.BorderColorBottom = WebColors.GetRgbColor("#D3D3D3"); ;
+                    reportHeadder.DefaultCell.BorderColorTop = WebColors.GetRgbColor("#D3D3D3");
+                    reportHeadder.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#99CC00"); ;
 
                     reportHeadder.AddCell(new Phrase(this.ReportDataHeader, FontFactory.GetFont("Helvetica", this.Data.FontSize, 0, BaseColor.WHITE)));
                     PDFDocument.Add(reportHeadder);
@@ -331,13 +331,13 @@ namespace Zalronia.Reporting.Modules.Trade
                                         rowFontColour = BaseColor.RED;
                                         break;
                                     case "co": //coloured orange
-                                        rowFontColour = WebColors.GetRGBColor("#FFA500");
+                                        rowFontColour = WebColors.GetRgbColor("#FFA500");
                                         break;
                                     case "cb": //coloured blue
                                         rowFontColour = BaseColor.BLUE;
                                         break;
                                     case "cg": //coloured green
-                                        rowFontColour = WebColors.GetRGBColor("#007F0E");
+                                        rowFontColour = WebColors.GetRgbColor("#007F0E");
                                         break;
                                 }
                                 try
@@ -477,7 +477,7 @@ namespace Zalronia.Reporting.Modules.Trade
                             table.DefaultCell.BorderColorBottom = BaseColor.LIGHT_GRAY;
                             table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
                             table.DefaultCell.VerticalAlignment = PdfPCell.ALIGN_TOP;
-                            table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                            table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                             table.DefaultCell.MinimumHeight = 15f;
                             table.DefaultCell.NoWrap = false;
 
@@ -538,13 +538,13 @@ namespace Zalronia.Reporting.Modules.Trade
                                         rowFontColour = BaseColor.RED;
                                         break;
                                     case "co": //coloured orange
-                                        rowFontColour = WebColors.GetRGBColor("#FFA500");
+                                        rowFontColour = WebColors.GetRgbColor("#FFA500");
                                         break;
                                     case "cb": //coloured blue
                                         rowFontColour = BaseColor.BLUE;
                                         break;
                                     case "cg": //coloured green
-                                        rowFontColour = WebColors.GetRGBColor("#007F0E");
+                                        rowFontColour = WebColors.GetRgbColor("#007F0E");
                                         break;
                                     case "lr": //coloured red
                                         table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_LEFT;
@@ -552,17 +552,17 @@ namespace Zalronia.Reporting.Modules.Trade
                                         break;
                                     case "si": // Section Info
                                         table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_LEFT;
-                                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EAEAEA");
+                                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EAEAEA");
                                         table.DefaultCell.VerticalAlignment = PdfPCell.ALIGN_TOP;
                                         break;
                                     case "s1":
                                         table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_LEFT;
-                                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EAEAEA");
+                                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EAEAEA");
                                         table.DefaultCell.VerticalAlignment = PdfPCell.ALIGN_TOP;
                                         break;
                                     case "s2":
                                         table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_LEFT;
-                                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EAEAEA");
+                                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EAEAEA");
                                         table.DefaultCell.VerticalAlignment = PdfPCell.ALIGN_TOP;
                                         break;
                                     // s3 and s4 reuse the "ab" shared-border rule, adding left
@@ -714,9 +714,9 @@ namespace Zalronia.Reporting.Modules.Trade
                         reportFooter.DefaultCell.BorderWidthRight = 0;
                         reportFooter.DefaultCell.BorderWidthTop = 0.4f;
                         reportFooter.DefaultCell.BorderWidthBottom = 0.4f;
-                        reportFooter.DefaultCell.BorderColorBottom = WebColors.GetRGBColor("whitesmoke");
-                        reportFooter.DefaultCell.BorderColorTop = WebColors.GetRGBColor("whitesmoke");
-                        reportFooter.DefaultCell.BackgroundColor = WebColors.GetRGBColor("ivory");
+                        reportFooter.DefaultCell.BorderColorBottom = WebColors.GetRgbColor("whitesmoke");
+                        reportFooter.DefaultCell.BorderColorTop = WebColors.GetRgbColor("whitesmoke");
+                        reportFooter.DefaultCell.BackgroundColor = WebColors.GetRgbColor("ivory");
 
                         reportFooter.AddCell(new Phrase(ReportDataFooters[i], FontFactory.GetFont("Helvetica", 8, 0, BaseColor.DARK_GRAY)));
                         PDFDocument.Add(reportFooter);
@@ -738,9 +738,9 @@ namespace Zalronia.Reporting.Modules.Trade
                     reportFooter.DefaultCell.BorderWidthRight = 0;
                     reportFooter.DefaultCell.BorderWidthTop = 0.4f;
                     reportFooter.DefaultCell.BorderWidthBottom = 0.4f;
-                    reportFooter.DefaultCell.BorderColorBottom = WebColors.GetRGBColor("#D3D3D3"); ;
-                    reportFooter.DefaultCell.BorderColorTop = WebColors.GetRGBColor("#D3D3D3");
-                    reportFooter.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#99CC00"); ;
+                    reportFooter.DefaultCell.BorderColorBottom = WebColors.GetRgbColor("#D3D3D3"); ;
+                    reportFooter.DefaultCell.BorderColorTop = WebColors.GetRgbColor("#D3D3D3");
+                    reportFooter.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#99CC00"); ;
 
                     reportFooter.AddCell(new Phrase(this.ReportDataFooter, FontFactory.GetFont("Helvetica", 8, 0, BaseColor.WHITE)));
                     PDFDocument.Add(reportFooter);

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using Zalronia.Core.Linq;
 
 namespace Zalronia.Reporting.Modules.Trade
 {

@@ -5,9 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using Zalronia.Core.OutputCache;
-using Zalronia.Core.Logging;
-using Zalronia.Core.Extensions;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Modules.Weighbridge
 {
@@ -276,8 +274,8 @@ namespace Zalronia.Reporting.Modules.Weighbridge
                 tblTop.WidthPercentage = 100;
                 tblTop.TotalWidth = document.PageSize.Width - 20f;
                 tblTop.DefaultCell.BorderWidth = 0;
-                tblTop.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#49a8d6");
-                tblTop.AddCell(new Phrase(PDFBase.ReportTitle, FontFactory.GetFont("Helvetica", PDFBase.ReportTitleFontSize, Font.NORMAL, WebColors.GetRGBColor("#ffffff"))));
+                tblTop.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#49a8d6");
+                tblTop.AddCell(new Phrase(PDFBase.ReportTitle, FontFactory.GetFont("Helvetica", PDFBase.ReportTitleFontSize, Font.NORMAL, WebColors.GetRgbColor("#ffffff"))));
 
                 // The title bar sits 77pt below the page top, at a fixed position outside the
                 // flow.

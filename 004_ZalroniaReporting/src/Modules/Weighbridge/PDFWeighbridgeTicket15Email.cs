@@ -1,6 +1,5 @@
 namespace Zalronia.Reporting.Modules.Weighbridge
 {
-    using Common;
 
     using iTextSharp.text;
     using iTextSharp.text.html;
@@ -219,11 +218,11 @@ namespace Zalronia.Reporting.Modules.Weighbridge
                     iTextSharp.text.Image defaultLogoImage = iTextSharp.text.Image.GetInstance(new Uri(ReportClientImage.Url));
                     PdfPTable companyDetailsTable = new PdfPTable(new float[] { 50, 50 });
                     companyDetailsTable.DefaultCell.Border = Rectangle.NO_BORDER;
-                    companyDetailsTable.AddCell(new Phrase(CompanyDetails, FontFactory.GetFont("Helvetica", TableContentFontSize, Font.NORMAL, WebColors.GetRGBColor("#000000"))));
+                    companyDetailsTable.AddCell(new Phrase(CompanyDetails, FontFactory.GetFont("Helvetica", TableContentFontSize, Font.NORMAL, WebColors.GetRgbColor("#000000"))));
 
                     PdfPTable logoTable = new PdfPTable(new float[] { 25, 75 });
                     logoTable.DefaultCell.Border = Rectangle.NO_BORDER;
-                    logoTable.AddCell(new Phrase(" ", FontFactory.GetFont("Helvetica", TableContentFontSize, Font.NORMAL, WebColors.GetRGBColor("#000000"))));
+                    logoTable.AddCell(new Phrase(" ", FontFactory.GetFont("Helvetica", TableContentFontSize, Font.NORMAL, WebColors.GetRgbColor("#000000"))));
                      logoTable.AddCell(defaultLogoImage);
                     companyDetailsTable.AddCell(logoTable);
                     document.Add(companyDetailsTable);
@@ -240,8 +239,8 @@ namespace Zalronia.Reporting.Modules.Weighbridge
                 // On A4 (595pt wide) this gives 575pt, matching the 10pt left offset used below.
                 table.TotalWidth = document.PageSize.Width - 20;
                 table.DefaultCell.BorderWidth = 0;
-                table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#49a8d6");
-                table.AddCell(new Phrase(ReportTitle, FontFactory.GetFont("Helvetica", ReportTitleFontSize, Font.NORMAL, WebColors.GetRGBColor("#ffffff"))));
+                table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#49a8d6");
+                table.AddCell(new Phrase(ReportTitle, FontFactory.GetFont("Helvetica", ReportTitleFontSize, Font.NORMAL, WebColors.GetRgbColor("#ffffff"))));
                 // Drawn at a fixed position 77pt below the top of the page. It sits outside the
                 // document flow, so it takes up no flow space.
                 table.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, PDFWeighbridgeTicket15Email.pdfWrite.DirectContent);

@@ -4,9 +4,7 @@ using iTextSharp.text.pdf;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Zalronia.Core.OutputCache;
-using Zalronia.Core.Logging;
-using Zalronia.Core.Extensions;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Modules.Weighbridge
 {
@@ -267,11 +265,11 @@ namespace Zalronia.Reporting.Modules.Weighbridge
                     tblTop1.DefaultCell.Border = 0;
                     // The company details fill the left half and the logo sits in the right
                     // three-quarters of the right half.
-                    tblTop1.AddCell(new Phrase(CompanyDetails, FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, Font.NORMAL, WebColors.GetRGBColor("#000000"))));
+                    tblTop1.AddCell(new Phrase(CompanyDetails, FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, Font.NORMAL, WebColors.GetRgbColor("#000000"))));
 
                     var tbl3 = new PdfPTable(new float[] { 25f, 75f });
                     tbl3.DefaultCell.Border = 0;
-                    tbl3.AddCell(new Phrase(" ", FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, Font.NORMAL, WebColors.GetRGBColor("#000000"))));
+                    tbl3.AddCell(new Phrase(" ", FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, Font.NORMAL, WebColors.GetRgbColor("#000000"))));
                     tbl3.AddCell(img1);
                     tblTop1.AddCell(tbl3);
                     document.Add(tblTop1);
@@ -287,8 +285,8 @@ namespace Zalronia.Reporting.Modules.Weighbridge
                 tblTop.WidthPercentage = 100;
                 tblTop.TotalWidth = document.PageSize.Width - 20f;
                 tblTop.DefaultCell.BorderWidth = 0;
-                tblTop.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#49a8d6");
-                tblTop.AddCell(new Phrase(PDFBase.ReportTitle, FontFactory.GetFont("Helvetica", PDFBase.ReportTitleFontSize, Font.NORMAL, WebColors.GetRGBColor("#ffffff"))));
+                tblTop.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#49a8d6");
+                tblTop.AddCell(new Phrase(PDFBase.ReportTitle, FontFactory.GetFont("Helvetica", PDFBase.ReportTitleFontSize, Font.NORMAL, WebColors.GetRgbColor("#ffffff"))));
 
                 // Written at an absolute position, so the title bar takes no space in the flow; it
                 // uses the static writer rather than the writer passed in.

@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 using System.Drawing.Imaging;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters
@@ -261,8 +261,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 tableHeader.WidthPercentage = 100f;
                 tableHeader.TotalWidth = document.PageSize.Width - 20.0f;
                 tableHeader.DefaultCell.BorderWidth = 0;
-                tableHeader.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#49a8d6");
-                tableHeader.AddCell(new Phrase(ReportTitle, FontFactory.GetFont(FontFactory.HELVETICA, ReportTitleFontSize, Font.NORMAL, WebColors.GetRGBColor("#ffffff"))));
+                tableHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#49a8d6");
+                tableHeader.AddCell(new Phrase(ReportTitle, FontFactory.GetFont(FontFactory.HELVETICA, ReportTitleFontSize, Font.NORMAL, WebColors.GetRgbColor("#ffffff"))));
                 // The title bar is written straight to the page at 77 points below the top edge,
                 // outside normal flow, so it does not push body content down.
                 tableHeader.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, EmailPDFTicket1.pdfWrite.DirectContent);

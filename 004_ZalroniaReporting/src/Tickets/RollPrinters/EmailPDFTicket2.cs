@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using FenbeNia;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters
 {
@@ -261,11 +262,11 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     PdfPTable wrapTableCompanyClient = new PdfPTable(new float[] { 50, 50 });
                     wrapTableCompanyClient.DefaultCell.Border = 0;
 
-                    wrapTableCompanyClient.AddCell(new Phrase(CompanyDetails, FontFactory.GetFont("Helvetica", TableContentFontSize, 0, WebColors.GetRGBColor("#000000"))));
+                    wrapTableCompanyClient.AddCell(new Phrase(CompanyDetails, FontFactory.GetFont("Helvetica", TableContentFontSize, 0, WebColors.GetRgbColor("#000000"))));
                     PdfPTable wrapTableCompanyClient1 = new PdfPTable(new float[] { 25, 75 });
 
                     wrapTableCompanyClient1.DefaultCell.Border = 0;
-                    wrapTableCompanyClient1.AddCell(new Phrase(" ", FontFactory.GetFont("Helvetica", TableContentFontSize, 0, WebColors.GetRGBColor("#000000"))));
+                    wrapTableCompanyClient1.AddCell(new Phrase(" ", FontFactory.GetFont("Helvetica", TableContentFontSize, 0, WebColors.GetRgbColor("#000000"))));
                     wrapTableCompanyClient1.AddCell(reportClientImage);
                     wrapTableCompanyClient.AddCell(wrapTableCompanyClient1);
 
@@ -289,10 +290,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 // points.
                 wrapTableReportTitle.TotalWidth = document.PageSize.Width - 20f;
                 wrapTableReportTitle.DefaultCell.BorderWidth = 0;
-                wrapTableReportTitle.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#49a8d6");
+                wrapTableReportTitle.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#49a8d6");
 
                 wrapTableReportTitle.AddCell(new Phrase(ReportTitle,
-                    FontFactory.GetFont("Helvetica", ReportTitleFontSize, 0, WebColors.GetRGBColor("#ffffff"))));
+                    FontFactory.GetFont("Helvetica", ReportTitleFontSize, 0, WebColors.GetRgbColor("#ffffff"))));
                 // Drawn at a fixed spot 77 points below the page top. Drawing straight onto
                 // DirectContent does not move the document's text cursor.
                 wrapTableReportTitle.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, pdfWrite.DirectContent);

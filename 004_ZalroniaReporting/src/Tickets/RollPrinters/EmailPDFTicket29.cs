@@ -2,17 +2,15 @@ using System;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.IO;
-using Zalronia.Data;
+using Zalronia.DataBase;
 using System.Collections.Generic;
 using System.Linq;
 using Zalronia.Core;
-using FenbeNia.PrintHelper;
-using FenbeNia.Helper;
+using static FenbeNia.PrintHelper;
 using FenbeNia;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 using System.Drawing.Imaging;
 using System.Web;
-using FenbeNia.IO.Models;
 
 
 namespace Zalronia.Reporting.Tickets.RollPrinters

@@ -4,7 +4,7 @@ using System.IO;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters
 {

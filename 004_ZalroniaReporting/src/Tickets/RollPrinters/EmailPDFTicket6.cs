@@ -1,5 +1,5 @@
 using FenbeNia;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 using iTextSharp.text;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
@@ -270,8 +270,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 // gives a 575-point bar starting 10 points from the left edge.
                 pdfPTable.TotalWidth = document.PageSize.Width - 20f;
                 pdfPTable.DefaultCell.BorderWidth = 0f;
-                pdfPTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#49a8d6");
-                Phrase phrase = new Phrase(PDFBase.ReportTitle, FontFactory.GetFont("Helvetica", (float)PDFBase.ReportTitleFontSize, 0, WebColors.GetRGBColor("#ffffff")));
+                pdfPTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#49a8d6");
+                Phrase phrase = new Phrase(PDFBase.ReportTitle, FontFactory.GetFont("Helvetica", (float)PDFBase.ReportTitleFontSize, 0, WebColors.GetRgbColor("#ffffff")));
                 pdfPTable.AddCell(phrase);
                 float single = 10f;
                 // The bar is drawn 77 points below the page top, on A4 at about y = 765,

@@ -6,13 +6,10 @@ using System.Drawing.Imaging;
 using System.Collections.Generic;
 using System.Text;
 using Zalronia.Core;
-using SLV.Common;
 using FenbeNia;
 using System.Linq;
-using SLV.Common.Extensions;
 using iTextSharp.text.pdf.qrcode;
 using static FenbeNia.RollPrinterHelper;
-using FenbeNia.Helpers;
 using CoreHelpers = Zalronia.Core.Helpers;
 namespace Zalronia.Reporting.Tickets.RollPrinters
 {

@@ -5,8 +5,7 @@ using System.Drawing.Imaging;
 using System.Collections.Generic;
 using System.Linq;
 using FenbeNia;
-using FenbeNia.RollPrinterHelper;
-using Zalronia.Reporting.Tickets.Report;
+using static FenbeNia.RollPrinterHelper;
 using Zalronia.Core;
 
 using iTextSharp.text;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using FenbeNia;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters
 {

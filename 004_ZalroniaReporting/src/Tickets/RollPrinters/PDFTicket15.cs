@@ -7,7 +7,7 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Zalronia.Core;
 using FenbeNia;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters
 {
@@ -29,7 +29,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// <summary>
         /// The name does not match the size: this is 8-point Times, used for most values.
         /// </summary>
-        Font f12 = new Font(Font.FontFamily.TIMES_ROMAN, 8.0f, Font.NORMAL, BaseColor.BLACK);
+        Font f12 = new Font(Font.TIMES_ROMAN, 8.0f, Font.NORMAL, BaseColor.BLACK);
 
         /// <summary>
         /// Sizes are relative to PDFBase.TableContentFontSize, so changing that value rescales

@@ -6,7 +6,7 @@ using System.IO;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Zalronia.Core;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 using FenbeNia;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters

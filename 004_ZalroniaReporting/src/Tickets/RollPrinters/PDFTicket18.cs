@@ -7,9 +7,8 @@ using iTextSharp.text;
 using iTextSharp.text.html.simpleparser;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.Identities;
 using Zalronia.DataBase;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 namespace Zalronia.Reporting.Tickets.RollPrinters
 {
     /// <summary>

@@ -1,5 +1,5 @@
 using FenbeNia;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 using Zalronia.Core;
 using iTextSharp.text;
 using iTextSharp.text.pdf;

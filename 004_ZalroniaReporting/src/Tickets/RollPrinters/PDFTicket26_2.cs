@@ -9,7 +9,7 @@ using System.Web.Hosting;
 using System.Data.SqlClient;
 using iTextSharp.text.xml;
 using iTextSharp.text.pdf;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters
 {

@@ -1,4 +1,3 @@
-using Zalronia.Core.Utils;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System;
@@ -8,12 +7,7 @@ using System.Linq;
 using System.Text;
 using System.Web;
 using FenbeNia;
-using FenbeNia.RollPrinterHelper;
-using Zalronia.Core.Utils.Pdfprint;
-using Zalronia.Data.Database.PDA;
-using Zalronia.Data.Databse.Blobs;
-using Zalronia.Mapper.Workflow;
-using Zalronia.Reporting.Tickets.Pdf;
+using static FenbeNia.RollPrinterHelper;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 using Zalronia.Core;
 using FenbeNia;
 using System.IO;

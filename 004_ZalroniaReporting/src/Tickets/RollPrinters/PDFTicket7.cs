@@ -5,7 +5,7 @@ using System.Linq;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 using Zalronia.Core;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters

@@ -7,7 +7,7 @@ using System.Web;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 using Zalronia.Core;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters

@@ -8,6 +8,7 @@ using System.Text;
 using FenbeNia;
 using Image = iTextSharp.text.Image;
 using Font = iTextSharp.text.Font;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters
 {

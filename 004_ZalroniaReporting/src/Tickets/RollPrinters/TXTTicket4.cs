@@ -1,5 +1,5 @@
 using FenbeNia;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

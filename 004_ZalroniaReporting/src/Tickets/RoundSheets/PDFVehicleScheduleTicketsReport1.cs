@@ -8,11 +8,10 @@ using System.Web.Mvc;
 using System.Web.UI.WebControls;
 using System.Web.WebSockets;
 using FenbeNia;
-using FenbeNia.OperationsHelper;
-using FenbeNia.VehicleScheduleHelper;
+using static FenbeNia.OperationsHelper;
+using static FenbeNia.VehicleScheduleHelper;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.StoreDatabase;
 using Zalronia.Reporting;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets

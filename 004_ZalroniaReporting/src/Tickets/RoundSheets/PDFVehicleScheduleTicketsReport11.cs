@@ -8,9 +8,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     using iTextSharp.text;
     using iTextSharp.text.pdf;
     using FenbeNia;
-    using FenbeNia.OperationsHelper;
+    using static FenbeNia.OperationsHelper;
     using Zalronia.Core;
-    using Zalronia.Data;
+    using Zalronia.DataBase;
     
     /// <summary>
     /// Builds narrow roll-printer tickets. The page is 80pt wide and its height is set by the

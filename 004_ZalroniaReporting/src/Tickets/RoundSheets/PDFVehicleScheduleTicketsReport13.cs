@@ -4,16 +4,10 @@ using System.Collections.Generic;
 using System;
 using System.IO;
 using System.Linq;
-using Zalronia.Core.Utils;
-using Zalronia.Core.Utils.Extensions;
-using Zalronia.PortalShared;
 using FenbeNia;
-using FenbeNia.UtilityHelper;
-using FenbeNia.OperationsHelper;
-using Zalronia.Reporting.Common;
-using Zalronia.Reporting.Common.NonAbstract;
-using FenbeNia.VehicleScheduleHelper;
-using Zalronia.Reporting.Common.Model;
+using static FenbeNia.UtilityHelper;
+using static FenbeNia.OperationsHelper;
+using static FenbeNia.VehicleScheduleHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

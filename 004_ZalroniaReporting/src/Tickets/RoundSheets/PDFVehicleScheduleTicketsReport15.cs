@@ -8,10 +8,8 @@ using System.Drawing.Imaging;
 using System.Web.DataVisualization.Charting;
 using Zalronia.Core;
 using ZalroniaStoreDatabase;
-using Zalronia.Core.CustomEventArgs;
-using Zalronia.Core.StoreManagement.StoreEventArgs;
-using ZalroniaDataBase;
-using FenbeNia.VehicleScheduleHelper;
+using Zalronia.DataBase;
+using static FenbeNia.VehicleScheduleHelper;
 
 
 namespace Zalronia.Reporting.Tickets.RoundSheets

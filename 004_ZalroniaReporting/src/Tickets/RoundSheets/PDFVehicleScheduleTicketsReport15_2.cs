@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Web;
 using FenbeNia;
-using FenbeNia.OperationsHelper;
+using static FenbeNia.OperationsHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

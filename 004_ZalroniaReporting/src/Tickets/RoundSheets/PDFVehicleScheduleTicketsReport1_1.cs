@@ -2,15 +2,12 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using FenbeNia;
-using FenbeNia.OperationsHelper;
+using static FenbeNia.OperationsHelper;
 using Zalronia.Core;
 using System.Web.DataVisualization.Charting;
 using iTextSharp;
 using System.Web.UI;
 using System.Web;
-using Zalronia.ReportData.Core;
-using Zalronia.ReportData.Callout;
-using Zalronia.DataHelper;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 

@@ -4,9 +4,8 @@ using System.IO;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.OperationsHelper;
+using static FenbeNia.OperationsHelper;
 using Zalronia.Core;
-using Zalronia.Reporting.Interface;
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {
     public class PDFVehicleScheduleTicketsReport21 : PDFBase

@@ -6,10 +6,8 @@ using System.IO;
 using System.Linq;
 using System.Web;
 using FenbeNia;
-using FenbeNia.Core;
 using FenbeNia;
-using ZalroniaDataBase;
-using ZalroniaPortal.Models;
+using Zalronia.DataBase;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

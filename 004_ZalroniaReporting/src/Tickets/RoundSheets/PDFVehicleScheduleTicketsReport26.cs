@@ -8,8 +8,8 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Zalronia.Core;
 using FenbeNia;
-using FenbeNia.OperationsHelper;
-using FenbeNia.VehicleScheduleHelper;
+using static FenbeNia.OperationsHelper;
+using static FenbeNia.VehicleScheduleHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

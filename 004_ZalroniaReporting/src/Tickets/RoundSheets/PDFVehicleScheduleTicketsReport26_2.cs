@@ -5,11 +5,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     using System.IO;
     using doc = iTextSharp.text;
     using pdf = iTextSharp.text.pdf;
-    using FenbeNia.DatabaseConstants;
-    using FenbeNia.Utilities;
-    using FenbeNia.OperationsHelper;
-    using FenbeNia.Barcodes;
-    using FenbeNia.Collections.Merges;
+    using static FenbeNia.OperationsHelper;
 
     /// <summary>
     /// Builds an A4 PDF of job tickets in memory. Each job gets one page holding two identical
@@ -208,7 +204,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     pdf.PdfPTable tableHeading = CreateTable(new float[] { 20, 40, 20 }, 3, 0, "none");
 
                     tableHeading.SetWidths(new float[] { 20, 40, 20 });
-                    tableHeading.DefaultCell.VerticalAlignment = doc.Rectangle.BOTTOM;
+                    tableHeading.DefaultCell.VerticalAlignment = doc.Rectangle.BOTTOM_BORDER;
 
                     var cellHeaderNo = new doc.Phrase("Date: " + t.Date, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
                     tableHeading.AddCell(cellHeaderNo);

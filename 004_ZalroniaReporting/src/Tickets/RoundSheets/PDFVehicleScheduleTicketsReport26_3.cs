@@ -5,8 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Web;
 using FenbeNia;
-using FenbeNia.OperationsHelper;
-using Zalronia.DB.Linq;
+using static FenbeNia.OperationsHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

@@ -7,11 +7,7 @@ using iTextSharp.text.pdf;
 using System.Web.Mvc;
 using FenbeNia;
 using System.Data.Linq;
-using Zalronia.Reporting.Tickets.Product;
-using Zalronia.Database.Stored.Methods;
-using Zalronia.Database.Processing.Classes;
-using Zalronia.Database.Processing.Methods;
-using FenbeNia.OperationsHelper;
+using static FenbeNia.OperationsHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

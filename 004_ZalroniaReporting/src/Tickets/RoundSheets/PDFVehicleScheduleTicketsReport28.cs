@@ -4,7 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using FenbeNia;
-using FenbeNia.OperationsHelper;
+using static FenbeNia.OperationsHelper;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

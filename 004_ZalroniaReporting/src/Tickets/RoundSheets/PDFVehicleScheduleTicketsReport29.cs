@@ -6,8 +6,8 @@ using CrystalDecisions.CrystalReports.Engine;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.OperationsHelper;
-using FenbeNia.VehicleScheduleHelper;
+using static FenbeNia.OperationsHelper;
+using static FenbeNia.VehicleScheduleHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using FenbeNia.OperationsHelper;
-using FenbeNia.VehicleScheduleHelper;
+using static FenbeNia.OperationsHelper;
+using static FenbeNia.VehicleScheduleHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

@@ -4,10 +4,8 @@ using System.IO;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.Helper;
-using FenbeNia.OperationsHelper;
-using FenbeNia.VehicleScheduleHelper;
-using Zalronia.Reporting.Interface;
+using static FenbeNia.OperationsHelper;
+using static FenbeNia.VehicleScheduleHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

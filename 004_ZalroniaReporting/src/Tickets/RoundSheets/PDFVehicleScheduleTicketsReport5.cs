@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Web;
 using FenbeNia;
-using FenbeNia.VehicleScheduleHelper;
+using static FenbeNia.VehicleScheduleHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

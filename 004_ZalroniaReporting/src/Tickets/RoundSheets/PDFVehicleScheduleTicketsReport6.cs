@@ -5,8 +5,8 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using CrystalDecisions.CrystalReports.Engine;
 using FenbeNia;
-using FenbeNia.VehicleScheduleHelper;
-using FenbeNia.OperationsHelper;
+using static FenbeNia.VehicleScheduleHelper;
+using static FenbeNia.OperationsHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

@@ -6,11 +6,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     using iTextSharp.text;
     using iTextSharp.text.pdf;
     using FenbeNia;
-    using FenbeNia.CustomerHelper;
-    using FenbeNia.OperationsHelper;
-    using FenbeNia.VehicleScheduleHelper;
+    using static FenbeNia.CustomerHelper;
+    using static FenbeNia.OperationsHelper;
+    using static FenbeNia.VehicleScheduleHelper;
     using Zalronia.Core;
-    using Zalronia.Data;
+    using Zalronia.DataBase;
     
     /// <summary>
     /// Builds the landscape A4 daily operations sheet. Each schedule gets its own page with a

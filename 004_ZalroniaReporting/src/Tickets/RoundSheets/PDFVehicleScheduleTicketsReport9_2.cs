@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using FenbeNia;
-using FenbeNia.OperationsHelper;
+using static FenbeNia.OperationsHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets {
     public class PDFVehicleScheduleTicketsReport9_2 : PDFBase {

@@ -4,8 +4,8 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using FenbeNia;
-using FenbeNia.OperationsHelper;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.OperationsHelper;
+using static FenbeNia.RollPrinterHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets {
     public class TXTVehicleScheduleTicketsReport19 {

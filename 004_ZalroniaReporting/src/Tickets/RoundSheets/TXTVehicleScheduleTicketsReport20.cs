@@ -1,6 +1,6 @@
 using FenbeNia;
-using FenbeNia.OperationsHelper;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.OperationsHelper;
+using static FenbeNia.RollPrinterHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

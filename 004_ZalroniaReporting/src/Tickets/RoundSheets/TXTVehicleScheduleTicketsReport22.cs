@@ -9,12 +9,9 @@ using System.Net;
 using System.Runtime.CompilerServices;
 using System.Text;
 using FenbeNia;
-using FenbeNia.ApplicationSettings;
-using FenbeNia.ApplicationSettings.SubComponents;
-using FenbeNia.CommonHelper;
-using FenbeNia.EmailHelper;
-using FenbeNia.OperationsHelper;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.CommonHelper;
+using static FenbeNia.OperationsHelper;
+using static FenbeNia.RollPrinterHelper;
 
 #endregion usings
 

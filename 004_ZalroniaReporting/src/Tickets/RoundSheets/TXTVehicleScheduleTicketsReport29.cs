@@ -1,13 +1,12 @@
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {
-    using FenbeNia.OperationsHelper;
-    using FenbeNia.RollPrinterHelper;
+    using static FenbeNia.OperationsHelper;
+    using static FenbeNia.RollPrinterHelper;
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using System.Net;
     using System.Text;
-    using Common;
 
     /// <summary>
     /// Renders a list of jobs as one HTML page with one read-only textarea per job. Inside each

@@ -1,14 +1,13 @@
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {
-    using FenbeNia.OperationsHelper;
-    using FenbeNia.RollPrinterHelper;
+    using static FenbeNia.OperationsHelper;
+    using static FenbeNia.RollPrinterHelper;
     using Zalronia.Core;
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using System.Net;
     using System.Text;
-    using Common;
 
     /// <summary>
     /// Builds the same kind of print page as the other ticket layout, but for a different form.

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Web;
 using System.Web.UI.WebControls;
-using FenbeNia.OperationsHelper;
+using static FenbeNia.OperationsHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Web;
-using FenbeNia.OperationsHelper;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.OperationsHelper;
+using static FenbeNia.RollPrinterHelper;
 using Zalronia.Core;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Web;
-using FenbeNia.OperationsHelper;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.OperationsHelper;
+using static FenbeNia.RollPrinterHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {

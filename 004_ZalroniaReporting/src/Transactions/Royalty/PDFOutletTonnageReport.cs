@@ -4,9 +4,8 @@ using iTextSharp.text.html;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using Zalronia.Core.Interface;
 using FenbeNia;
-using FenbeNia.OutletTonnageHelper;
+using static FenbeNia.OutletTonnageHelper;
 using System.IO;
 
 namespace Zalronia.Reporting.Transactions.Royalty
@@ -231,20 +230,20 @@ namespace Zalronia.Reporting.Transactions.Royalty
 
                 if (heading.Contains("T-"))
                 {
-                    dataTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#D3D3D3");
+                    dataTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#D3D3D3");
                 }
 
                 // This test runs after the T- test, so an ST- row takes this lighter colour even
                 // though it also contains "T-".
                 if (heading.Contains("ST-"))
                 {
-                    dataTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#F5F5F5");
+                    dataTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#F5F5F5");
                 }
 
                 if (heading.Contains("GT-"))
                 {
                     dataFont = FontFactory.GetFont("Helvetica", 8, 0, BaseColor.WHITE);
-                    dataTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#7C5D6B");
+                    dataTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#7C5D6B");
                 }
                 // T- is stripped before ST-, so "ST-x" becomes "Sx", and the later ST- replace
                 // then has nothing left to match.
@@ -360,12 +359,12 @@ namespace Zalronia.Reporting.Transactions.Royalty
 
                 if (heading.Contains("T-"))
                 {
-                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#D3D3D3");
+                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#D3D3D3");
                 }
 
                 if (heading.Contains("ST-"))
                 {
-                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#F5F5F5");
+                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#F5F5F5");
                 }
 
                 
@@ -373,7 +372,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
                 if (heading.Contains("GT-"))
                 {
                     dataFont = FontFactory.GetFont("Helvetica", 8, 0, BaseColor.WHITE);
-                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#7C5D6B");
+                    detailedTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#7C5D6B");
                 }
                 heading = heading.Replace("T-", "").Replace("ST-", "").Replace("GTotal", "Total"); ;
 

@@ -3,9 +3,6 @@ using System.Drawing.Imaging;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 
-using LanbeZo.Viewmodels;
-using LanbeZo.Viewmodels.Haz; 
-using FenbeNia.RoadHaulage;
 
 namespace Zalronia.Reporting.Modules.Haz.Jobs
 {

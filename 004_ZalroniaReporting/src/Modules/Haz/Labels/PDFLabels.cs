@@ -6,8 +6,6 @@ using System.Drawing.Imaging;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 
-using LanbeZo.Viewmodels;
-using LanbeZo.Viewmodels.Haz;
 
 namespace Zalronia.Reporting.Modules.Haz.Labels
 {

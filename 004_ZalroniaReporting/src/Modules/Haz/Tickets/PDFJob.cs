@@ -6,7 +6,6 @@ using System.Drawing.Imaging;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 
-using LanbeZo.Viewmodels;
 
 namespace Zalronia.Reporting.Modules.Haz.Tickets
 {

@@ -6,10 +6,7 @@ using System.Drawing.Imaging;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 
-using LanbeZo.Viewmodels;
-using LanbeZo.Viewmodels.Haz; 
-using FenbeNia.RoadHaulage;
-using FenbeNia.MaterialJobHelper;
+using static FenbeNia.MaterialJobHelper;
 
 namespace Zalronia.Reporting.Modules.Material.Tickets
 {

@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Web;
 using FenbeNia;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Modules.Material.Tickets
 {

@@ -6,7 +6,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     using System.Collections.Generic;
     using System.IO;
     using FenbeNia;
-    using FenbeNia.MaterialJobHelper;
+    using static FenbeNia.MaterialJobHelper;
 
     /// <summary>
     /// Builds one A4 PDF holding a ticket for each material job. The writer sends its output into

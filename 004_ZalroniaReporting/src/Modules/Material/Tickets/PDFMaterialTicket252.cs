@@ -5,7 +5,6 @@ using System.Web;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using ZalroniaReportPDF.PDF;
 using System.Xml;
 
 namespace Zalronia.Reporting.Modules.Material.Tickets

@@ -4,7 +4,6 @@ using System.Web;
 using System.IO;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using Zalronia.Core.DataAccess;
 using Zalronia.Core;
 using FenbeNia;
 

@@ -4,7 +4,6 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.IO;
 using FenbeNia;
-using Zalronia.Core.Common;
 
 namespace Zalronia.Reporting.Modules.Material.Tickets
 {

@@ -4,11 +4,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FenbeNia;
-using FenbeNia.MaterialJobHelper;
+using static FenbeNia.MaterialJobHelper;
 using Paragraph = iTextSharp.text.Paragraph;
 using Rectangle = iTextSharp.text.Rectangle;
 using System.IO;
-using Zalronia.CommonPortal;
 using System.Drawing.Imaging;
 
 

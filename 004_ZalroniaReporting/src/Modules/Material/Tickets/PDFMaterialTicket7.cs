@@ -4,8 +4,6 @@ using System.IO;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using Zalronia.Core.Models.Common;
-using Zalronia.Core.Models.Account;
 
 
 namespace Zalronia.Reporting.Modules.Material.Tickets

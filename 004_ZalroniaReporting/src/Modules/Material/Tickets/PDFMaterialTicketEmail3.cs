@@ -1,7 +1,7 @@
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.MaterialJobHelper;
+using static FenbeNia.MaterialJobHelper;
 using System;
 using System.Collections.Generic;
 using System.IO;

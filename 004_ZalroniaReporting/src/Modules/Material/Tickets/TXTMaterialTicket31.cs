@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Text;
-using FenbeNia.DataProvider;
-using FenbeNia.DataProvider.Jobs;
-using FenbeNia.MaterialJobHelper;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.MaterialJobHelper;
+using static FenbeNia.RollPrinterHelper;
 
 namespace Zalronia.Reporting.Modules.Material.Tickets
 {

@@ -12,8 +12,8 @@ using iTextSharp.text.html.simpleparser;
 using System.Web.UI;
 using System.Web.UI.DataVisualization.Charting;
 using System.Drawing.Imaging;
-using FenbeNia.Transactions.TransactionItemComponentHelper;
-using FenbeNia.Modules.RMC.RMCOutstandingTicketsHelper;
+using static FenbeNia.Transactions.TransactionItemComponentHelper;
+using static FenbeNia.Modules.RMC.RMCOutstandingTicketsHelper;
 
 namespace Zalronia.Reporting.Modules.RMC.Tickets
 {

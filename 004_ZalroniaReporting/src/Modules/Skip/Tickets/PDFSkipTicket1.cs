@@ -13,7 +13,7 @@ using iTextSharp.text.html.simpleparser;
 using System.Web.UI;
 using System.Web.UI.DataVisualization.Charting;
 using System.Drawing.Imaging;
-using Zalronia.Reporting.Modules.Inventory;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets
 {

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using FenbeNia;
-using Zalronia.Reporting.Modules.Weighbridge.AuditsV2;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets
 {

@@ -6,7 +6,7 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
 using Image = iTextSharp.text.Image;
-using FenbeNia.SkipJobHelper;
+using static FenbeNia.SkipJobHelper;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets
 {

@@ -7,7 +7,7 @@ using iTextSharp.text.pdf;
 using iTextSharp.text.html;
 using FenbeNia.Transactions;
 using System.IO;
-using FenbeNia.SkipJobHelper;
+using static FenbeNia.SkipJobHelper;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets
 {
@@ -358,7 +358,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 
                     // A fixed line of services in a blue heading colour, also spanning both
                     // columns.
-                    PdfPCell cell2 = new PdfPCell(new Phrase("Demolition  *  Crushed Hardcore  *   Skip Hire   *   Grab Hire  * Recycling", FontFactory.GetFont("Helvetica", 12, (int)System.Drawing.FontStyle.Regular, WebColors.GetRGBColor("#1F497D"))));
+                    PdfPCell cell2 = new PdfPCell(new Phrase("Demolition  *  Crushed Hardcore  *   Skip Hire   *   Grab Hire  * Recycling", FontFactory.GetFont("Helvetica", 12, (int)System.Drawing.FontStyle.Regular, WebColors.GetRgbColor("#1F497D"))));
 
                     cell2.Colspan = 2;
                     cell2.Border = 0;

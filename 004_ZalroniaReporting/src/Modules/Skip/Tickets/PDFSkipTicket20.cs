@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using FenbeNia;
-using FenbeNia.SkipJobHelper;
+using static FenbeNia.SkipJobHelper;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.IO;

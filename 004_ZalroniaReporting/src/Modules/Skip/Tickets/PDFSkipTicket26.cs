@@ -3,7 +3,7 @@ using iTextSharp.text.pdf;
 using System;
 using System.Collections.Generic;
 using FenbeNia;
-using FenbeNia.SkipJobHelper;
+using static FenbeNia.SkipJobHelper;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets
 {

@@ -8,7 +8,6 @@ using iTextSharp.text.pdf;
 using LanbeZo;
 using FenbeNia;
 
-using Zalronia.Reporting.Shared;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets
 {

@@ -3,7 +3,6 @@ using iTextSharp.text.pdf;
 using System;
 using System.Collections.Generic;
 using FenbeNia;
-using Zalronia.Reporting.Generic;
 using static FenbeNia.SkipJobHelper;
 using System.IO;
 

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using FenbeNia;
-using Zalronia.Core.Common;
 using static FenbeNia.SkipJobHelper;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets
@@ -29,7 +28,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             PDFDocument = new Document(PageSize.A5.Rotate(), paddingLeft, paddingRight, 56, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
-            pdfWrite.AddViewerPreference(PdfName.ENCODING, PdfName.TEXT);
+            pdfWrite.AddViewerPreference(PdfName.Encoding, PdfName.Text);
             pdfWrite.PageEvent = new itsEvents();
             CloseStream = closeWriterOpen;
             pdfWrite.CloseStream = CloseStream;

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zalronia.Core;
-using Zalronia.Reporting.Generic;
 using static FenbeNia.SkipJobHelper;
 using System.IO;
 using System.Drawing.Printing;

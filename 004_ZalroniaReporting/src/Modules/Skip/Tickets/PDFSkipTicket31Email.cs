@@ -6,10 +6,9 @@ using System.Text;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.EmailHelper;
-using FenbeNia.Enums;
-using FenbeNia.WeighbridgeHelper;
+using static FenbeNia.WeighbridgeHelper;
 using Zalronia.Core;
+using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets
 {

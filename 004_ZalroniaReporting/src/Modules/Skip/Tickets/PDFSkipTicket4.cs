@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using FenbeNia;
-using Zalronia.Core.Common;
 using static FenbeNia.SkipJobHelper;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets
@@ -34,7 +33,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             // The writer is given this viewer preference before the document is opened, because
             // preferences must be set before any content is written.
-            pdfWrite.AddViewerPreference(PdfName.ENCODING, PdfName.TEXT);
+            pdfWrite.AddViewerPreference(PdfName.Encoding, PdfName.Text);
             pdfWrite.PageEvent = new itsEvents();
             // The flag is stored in CloseStream and is also passed to the writer. When it is true,
             // closing the document closes the memory stream too.

@@ -5,13 +5,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Web;
 using FenbeNia;
-using FenbeNia.JobHelper;
-using FenbeNia.ModuleHelper;
-using FenbeNia.SkipJobHelper;
-using Zalronia.Components;
-using Zalronia.Components.Configuration;
-using Zalronia.Database;
-using ZALRONIA.Admin;
+using static FenbeNia.JobHelper;
+using static FenbeNia.ModuleHelper;
+using static FenbeNia.SkipJobHelper;
+using Zalronia.DataBase;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets
 {

@@ -9,7 +9,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     using iTextSharp.text.pdf;
     using FenbeNia;
     using p = FenbeNia;
-    using FenbeNia.WeighbridgeHelper;
+    using static FenbeNia.WeighbridgeHelper;
 
     /// <summary>
     /// Builds a waste transfer note PDF in memory, one block of pages per skip job. The document

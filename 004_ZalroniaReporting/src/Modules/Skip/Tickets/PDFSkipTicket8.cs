@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Web;
 using FenbeNia;
-using FenbeNia.SkipJobHelper;
+using static FenbeNia.SkipJobHelper;
 using Zalronia.Core;
 using Zalronia.Reporting;
 

@@ -1,5 +1,5 @@
-using FenbeNia.RollPrinterHelper;
-using FenbeNia.SkipJobHelper;
+using static FenbeNia.RollPrinterHelper;
+using static FenbeNia.SkipJobHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using FenbeNia.SkipJobHelper;
-using Zalronia.Database.BLL.DatabaseBLL;
-using Zalronia.Database;
-using Zalronia.Admin;
-using Zalronia.Admin.PaymentHelper;
+using static FenbeNia.SkipJobHelper;
+using Zalronia.DataBase;
 using System.Security.Cryptography.X509Certificates;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 using System.Text;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets

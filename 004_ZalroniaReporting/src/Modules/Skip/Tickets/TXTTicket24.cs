@@ -4,8 +4,8 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using FenbeNia;
-using FenbeNia.SkipJobHelper;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.SkipJobHelper;
+using static FenbeNia.RollPrinterHelper;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets
 {

@@ -18,8 +18,8 @@ using System.Web.UI.DataVisualization.Charting;
 using CrystalDecisions.Shared;
 using CrystalDecisions.CrystalReports.Engine;
 
-using FenbeNia.SkipJobHelper;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.SkipJobHelper;
+using static FenbeNia.RollPrinterHelper;
 
 namespace Zalronia.Reporting.Modules.Skip.Tickets
 {

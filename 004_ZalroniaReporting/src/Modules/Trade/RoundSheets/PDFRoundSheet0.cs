@@ -2,7 +2,6 @@ using iTextSharp.text;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.Modules.Schedule.Run;
 using FenbeNia.Modules.Trade;
 using System;
 using System.Collections.Generic;
@@ -160,9 +159,9 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     // This blank cell starts the driver-notes row, under the order column.
                     table.AddCell(new Phrase("", detailFontInformation));
 
-                    table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                    table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                     table.AddCell(new Phrase("Driver Notes", detailFontInformation));
-                    table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                    table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                     PdfPCell notePhraseCell = new PdfPCell(new Phrase("", detailFontHeader));
                     notePhraseCell.Colspan = 6;
                     // Extra padding leaves writing room for the driver.
@@ -172,10 +171,10 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     if (!String.IsNullOrEmpty(item.OfficeNotes))
                     {
                         table.AddCell(new Phrase("", detailFontInformation));
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF"); ;
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF"); ;
                         table.AddCell(new Phrase("Office Notes", detailFontInformation));
                         PdfPCell OnotePhraseCell = new PdfPCell(new Phrase(item.OfficeNotes, detailFontNotesRed));
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         OnotePhraseCell.Colspan = 6;
                         table.AddCell(OnotePhraseCell);
                     }
@@ -183,17 +182,17 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     if (!String.IsNullOrEmpty(item.SuspensionNotes))
                     {
                         table.AddCell(new Phrase("", detailFontInformation));
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF"); ;
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF"); ;
                         table.AddCell(new Phrase("Susp Notes", detailFontInformation));
                         PdfPCell notePhraseCell2 = new PdfPCell(new Phrase(item.SuspensionNotes, detailFontNotesRed));
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         notePhraseCell2.Colspan = 6;
                         table.AddCell(notePhraseCell2);
                     }
                     if (item.RiskIds.Count > 0)
                     {
                         table.AddCell(new Phrase("", detailFontInformation));
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                         table.AddCell(new Phrase("Risks", detailFontInformation));
                         // The risk cell starts with the suspension notes text, followed by one
                         // icon per risk id fetched from the company base URL.
@@ -204,7 +203,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                             Image icon = TransalateImageUrlToImage(company.BaseUrl + "/Icons/Icon.ashx?id=" + riskID.ToString());
                             phraseCell.AddElement(icon);
                         }
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         table.AddCell(phraseCell);
                     }
                 }

@@ -2,7 +2,6 @@ using iTextSharp.text;
 using iTextSharp.text.html;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.Modules.Schedule.Run;
 using FenbeNia.Modules.Trade;
 using System;
 using System.Collections.Generic;
@@ -194,38 +193,38 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     table.DefaultCell.Colspan = 1;
                     // Frequency colouring applies only to the order-number cell; every later cell
                     // is reset to white.
-                    var BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
-                    var FontColor = WebColors.GetRGBColor("#000000");
+                    var BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
+                    var FontColor = WebColors.GetRgbColor("#000000");
                     if (!String.IsNullOrEmpty(item.Frequency))
                     {
                         // Matching is case-insensitive; any frequency not listed keeps white
                         // background and black text.
                         switch (item.Frequency.ToLower())
                         {
-                            case "daily": BackgroundColor = WebColors.GetRGBColor("#0AADFF"); FontColor = WebColors.GetRGBColor("#FFFFFF"); break;
-                            case "weekly": BackgroundColor = WebColors.GetRGBColor("#800080"); FontColor = WebColors.GetRGBColor("#ffffff"); break;
-                            case "fortnightly": BackgroundColor = WebColors.GetRGBColor("#008000"); FontColor = WebColors.GetRGBColor("#FFFFFF"); break;
-                            case "4": BackgroundColor = WebColors.GetRGBColor("#D3D3D3"); FontColor = WebColors.GetRGBColor("#000000"); break;
-                            case "on request": BackgroundColor = WebColors.GetRGBColor("#FF0037"); FontColor = WebColors.GetRGBColor("#FFFFFF"); break;
+                            case "daily": BackgroundColor = WebColors.GetRgbColor("#0AADFF"); FontColor = WebColors.GetRgbColor("#FFFFFF"); break;
+                            case "weekly": BackgroundColor = WebColors.GetRgbColor("#800080"); FontColor = WebColors.GetRgbColor("#ffffff"); break;
+                            case "fortnightly": BackgroundColor = WebColors.GetRgbColor("#008000"); FontColor = WebColors.GetRgbColor("#FFFFFF"); break;
+                            case "4": BackgroundColor = WebColors.GetRgbColor("#D3D3D3"); FontColor = WebColors.GetRgbColor("#000000"); break;
+                            case "on request": BackgroundColor = WebColors.GetRgbColor("#FF0037"); FontColor = WebColors.GetRgbColor("#FFFFFF"); break;
                         }
                     }
 
                     table.DefaultCell.BackgroundColor = BackgroundColor;
                     table.AddCell(new Phrase((item.Order.HasValue ? item.Order.ToString() : ""), FontFactory.GetFont("Helvetica", 7, iTextSharp.text.Font.NORMAL, FontColor)));
-                    table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                    table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                     table.DefaultCell.HorizontalAlignment = 1;
                     // Risk icons are fetched from the company base URL, one request per risk id,
                     // with suspension notes shown above them in the same cell.
                     if (item.RiskIds.Count > 0)
                     {
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                         PdfPCell phraseCell = new PdfPCell(new Phrase(item.SuspensionNotes, redFont));
                         foreach (int riskID in item.RiskIds)
                         {
                             Image icon = TransalateImageUrlToImage(company.BaseUrl + "/Icons/Icon.ashx?id=" + riskID.ToString());
                             phraseCell.AddElement(icon);
                         }
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         table.AddCell(phraseCell);
                     }
                     else
@@ -263,10 +262,10 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     if (!String.IsNullOrEmpty(item.OfficeNotes))
                     {
                         table.DefaultCell.Colspan = 2;
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF"); ;
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF"); ;
                         table.AddCell(new Phrase("Office Notes", contentFont));
                         PdfPCell notePhraseCell = new PdfPCell(new Phrase(item.OfficeNotes, redFont));
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         notePhraseCell.Colspan = 10;
                         table.AddCell(notePhraseCell);
                     }
@@ -274,10 +273,10 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     if (!String.IsNullOrEmpty(item.SuspensionNotes))
                     {
                         table.DefaultCell.Colspan = 2;
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF"); ;
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF"); ;
                         table.AddCell(new Phrase("Susp Notes", contentFont));
                         PdfPCell notePhraseCell = new PdfPCell(new Phrase(item.SuspensionNotes, redFont));
-                        table.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         notePhraseCell.Colspan = 10;
                         table.AddCell(notePhraseCell);
                     }
@@ -307,7 +306,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
             head.WidthPercentage = 100;
             head.TotalWidth = document.PageSize.Width - 20;
             head.DefaultCell.BorderWidth = 0;
-            head.AddCell(new Phrase(ReportTitle, FontFactory.GetFont("Helvetica", ReportTitleFontSize, iTextSharp.text.Font.NORMAL, WebColors.GetRGBColor("#000000"))));
+            head.AddCell(new Phrase(ReportTitle, FontFactory.GetFont("Helvetica", ReportTitleFontSize, iTextSharp.text.Font.NORMAL, WebColors.GetRgbColor("#000000"))));
             head.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 5, pdfWrite.DirectContent);
 
             // A one-point grey rule 40 points below the page top, inset 10 points on each side.

@@ -157,9 +157,9 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     // they make eight cells, matching the column count.
                     container.AddCell(new Phrase("", singleTextFont));
                     
-                    container.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                    container.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                     container.AddCell(new Phrase("Driver Notes", singleTextFont));
-                    container.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                    container.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                     // Padding 10 gives the empty notes cell enough height to write in by hand.
                     var th = new PdfPCell(new Phrase("", singleHeaderFont));
                     th.Colspan = 6;
@@ -170,13 +170,13 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     if (!string.IsNullOrEmpty(item.OfficeNotes))
                     {
                         container.AddCell(new Phrase("", singleTextFont));
-                        container.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                        container.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                         container.AddCell(new Phrase("Office Notes", singleTextFont));
                         var th11 = new PdfPCell(new Phrase(item.OfficeNotes, singleTextFontRed));
                         // The background is reset to white before this cell is added, but th11 is
                         // an explicit PdfPCell and takes no default-cell styling anyway; the reset
                         // only affects later phrase cells.
-                        container.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        container.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         th11.Colspan = 6;
                         container.AddCell(th11);
                     }
@@ -184,10 +184,10 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     if (!string.IsNullOrEmpty(item.SuspensionNotes))
                     {
                         container.AddCell(new Phrase("", singleTextFont));
-                        container.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                        container.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                         container.AddCell(new Phrase("Susp Notes", singleTextFont));
                         var th2 = new PdfPCell(new Phrase(item.SuspensionNotes, singleTextFontRed));
-                        container.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        container.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         th2.Colspan = 6;
                         container.AddCell(th2);
                     }
@@ -196,7 +196,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     if (item.RiskIds.Count > 0)
                     {
                         container.AddCell(new Phrase("", singleTextFont));
-                        container.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                        container.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                         container.AddCell(new Phrase("Risks", singleTextFont));
                         var th3 = new PdfPCell(new Phrase(item.SuspensionNotes, singleTextFontRed));
                         th3.Colspan = 6;
@@ -207,7 +207,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                             Image img = TransalateImageUrlToImage(company.BaseUrl + "/Icons/Icon.ashx?id=" + riskId.ToString());
                             th3.AddElement(img);
                         }
-                        container.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        container.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         container.AddCell(th3);
                     }
                 }

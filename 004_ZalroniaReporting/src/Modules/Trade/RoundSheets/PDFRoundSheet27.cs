@@ -5,9 +5,7 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using FenbeNia;
-using FenbeNia.Modules.Finance;
 using FenbeNia.Modules.Trade;
-using Zalronia.Core.Handlers;
 using itextsharp = iTextSharp.text;
 using iTextSharp.text;
 using iTextSharp.text.html;
@@ -209,9 +207,9 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     // DefaultCell settings only apply to cells added from a Phrase; the PdfPCell
                     // objects below keep their own background, so resetting to white just stops
                     // the grey leaking into later rows.
-                    rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                    rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                     rsTable.AddCell(new Phrase("Driver Notes", dataText));
-                    rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                    rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                     var driverCell = new PdfPCell(new Phrase("", headerText));
                     // Spans 6 of 8 columns after the label cell; the remaining column is left for
                     // the table to complete the row.
@@ -226,10 +224,10 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                         // Blank first cell keeps the label in the second column, so label plus the
                         // 6-column span fill all 8 columns.
                         rsTable.AddCell(new Phrase("", dataText));
-                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                         rsTable.AddCell(new Phrase("Office Notes", dataText));
                         var officeCell = new PdfPCell(new Phrase(dataObject.OfficeNotes, notesText));
-                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         officeCell.Colspan = 6;
                         rsTable.AddCell(officeCell);
                     }
@@ -239,10 +237,10 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     if (!String.IsNullOrEmpty(dataObject.SuspensionNotes))
                     {
                         rsTable.AddCell(new Phrase("", dataText));
-                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                         rsTable.AddCell(new Phrase("Susp Notes", dataText));
                         var suspCell = new PdfPCell(new Phrase(dataObject.SuspensionNotes, notesText));
-                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         suspCell.Colspan = 6;
                         rsTable.AddCell(suspCell);
                     }
@@ -252,7 +250,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     if (dataObject.RiskIds.Count > 0)
                     {
                         rsTable.AddCell(new Phrase("", dataText));
-                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                         rsTable.AddCell(new Phrase("Risks", dataText));
                         // The icons are added with AddElement, which puts the cell in composite
                         // mode, so the phrase passed to the constructor does not display; only the
@@ -266,7 +264,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                             var teImage = TransalateImageUrlToImage(company.BaseUrl + "/Icons/Icon.ashx?id=" + riskid.ToString());
                             suspCell.AddElement(teImage);
                         }
-                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         rsTable.AddCell(suspCell);
                     }
                     #endregion

@@ -5,9 +5,7 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using FenbeNia;
-using FenbeNia.Modules.Finance;
 using FenbeNia.Modules.Trade;
-using Zalronia.Core.Handlers;
 using itextsharp = iTextSharp.text;
 using iTextSharp.text;
 using iTextSharp.text.html;
@@ -198,9 +196,9 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     rsTable.AddCell(new Phrase("", dataText));
                     #region driver notes
 
-                    rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                    rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                     rsTable.AddCell(new Phrase("Driver Notes", dataText));
-                    rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                    rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                     var driverCell = new PdfPCell(new Phrase("", headerText));
                     // Label cell plus this 6-column span leaves one column, which the table fills
                     // to complete the row.
@@ -215,10 +213,10 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                         // Leading blank cell aligns the label in the second column, so the row
                         // totals 8 cells.
                         rsTable.AddCell(new Phrase("", dataText));
-                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                         rsTable.AddCell(new Phrase("Office Notes", dataText));
                         var officeCell = new PdfPCell(new Phrase(dataObject.OfficeNotes, notesText));
-                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         officeCell.Colspan = 6;
                         rsTable.AddCell(officeCell);
                     }
@@ -228,10 +226,10 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     if(!String.IsNullOrEmpty(dataObject.SuspensionNotes))
                     {
                         rsTable.AddCell(new Phrase("", dataText));
-                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                         rsTable.AddCell(new Phrase("Susp Notes", dataText));
                         var suspCell = new PdfPCell(new Phrase(dataObject.SuspensionNotes, notesText));
-                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         suspCell.Colspan = 6;
                         rsTable.AddCell(suspCell);
                     }
@@ -241,7 +239,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     if (dataObject.RiskIds.Count > 0)
                     {
                         rsTable.AddCell(new Phrase("", dataText));
-                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#EFEFEF");
+                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EFEFEF");
                         rsTable.AddCell(new Phrase("Risks", dataText));
                         // AddElement switches the cell to composite mode, so only the risk icons
                         // appear, not this phrase.
@@ -252,7 +250,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                             var teImage = TransalateImageUrlToImage(company.BaseUrl + "/Icons/Icon.ashx?id=" + riskid.ToString());
                             suspCell.AddElement(teImage);
                         }
-                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRGBColor("#FFFFFF");
+                        rsTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                         rsTable.AddCell(suspCell);
                     }
                     #endregion

@@ -1,6 +1,6 @@
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using FenbeNia.Modules.Trade.TradeHelper;
+using static FenbeNia.Modules.Trade.TradeHelper;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -6,7 +6,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using FenbeNia;
-using FenbeNia.Modules.Trade.TradeHelper;
+using static FenbeNia.Modules.Trade.TradeHelper;
 
 namespace Zalronia.Reporting.Modules.Trade.Tickets
 {

@@ -6,7 +6,7 @@ using System.Linq;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using FenbeNia;
-using FenbeNia.Modules.Trade.TradeHelper;
+using static FenbeNia.Modules.Trade.TradeHelper;
 
 namespace Zalronia.Reporting.Modules.Trade.Tickets
 {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 
 using FenbeNia;
-using FenbeNia.Modules.Weighbridge.NonFerrousHelper;
+using static FenbeNia.Modules.Weighbridge.NonFerrousHelper;
 using Zalronia.Reporting.Finance.Invoice;
 using System.Linq;
 

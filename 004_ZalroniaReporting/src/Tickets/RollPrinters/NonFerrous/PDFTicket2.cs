@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using FenbeNia;
-using FenbeNia.RollPrinterHelper;
+using static FenbeNia.RollPrinterHelper;
 using Zalronia.Core;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous

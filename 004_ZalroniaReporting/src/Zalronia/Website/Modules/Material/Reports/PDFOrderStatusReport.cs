@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Web;
-using Zalronia.DataBase.Views;
 using System.Web.Mvc;
 
 namespace Zalronia.Website.Modules.Material.Reports
