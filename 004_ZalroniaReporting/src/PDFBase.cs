@@ -350,7 +350,7 @@ namespace Zalronia.Reporting
         /// The column count comes from the length of the widths array. For example, { 30f, 70f }
         /// gives two columns in a 30:70 ratio.
         /// </summary>
-        internal static PdfPTable CreateTable(float[] columns, float padding, float borderWidth, string borderColor)
+        internal static PdfPTable CreateTable(float[] columns, float padding, float borderWidth = 0, string borderColor = "none")
         {
             var table = new PdfPTable(columns.Count());
 
@@ -405,6 +405,9 @@ namespace Zalronia.Reporting
         protected Font TableSmallFont = FontFactory.GetFont(StandardFont, TableContentFontSize - 1, StandardFontStyle, TableFontColour);
         protected Font TableSmallFontBold = FontFactory.GetFont(BoldFont, TableContentFontSize - 1, StandardFontStyle, TableFontColour);
         protected Font TableContentFontNormal = FontFactory.GetFont(StandardFont, TableContentFontSize, StandardFontStyle, TableFontColour);
+        protected Font TableContentFont = FontFactory.GetFont(StandardFont, TableContentFontSize, StandardFontStyle, TableFontColour);
+        protected Font TableContentFontBold = FontFactory.GetFont(BoldFont, TableContentFontSize, BoldFontStyle, TableFontColour);
+        protected Font TableContentFontBoldLarger = FontFactory.GetFont(BoldFont, TableContentFontSize + 2, BoldFontStyle, TableFontColour);
         /// <summary>
         /// This font is created with BoldFontStyle on the bold face. The other bold fonts use
         /// StandardFontStyle.
@@ -670,7 +673,7 @@ namespace Zalronia.Reporting
 
                 // When the setting is true, the OLE DB connections in the report are converted to
                 // ADO.NET after the logons are applied.
-                bool forceOLEDBADODriverConversion = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("crystalreports_forceoledbadodriverconversion", dc));
+                bool forceOLEDBADODriverConversion = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("crystalreports_forceoledbadodriverconversion", dc), false);
                 ApplyConnectionInfo(crConnectionInfo, rep, crStoreConnectionInfo, forceOLEDBADODriverConversion);
                 // Formula values must be set before export. Report parameters named "mailrun" are
                 // also filled here.
@@ -1325,7 +1328,7 @@ namespace Zalronia.Reporting
                 UserID = conStoreBuilder.UserID,
                 Password = conStoreBuilder.Password,
             };
-            bool forceOLEDBADODriverConversion = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("crystalreports_forceoledbadodriverconversion", dc));
+            bool forceOLEDBADODriverConversion = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("crystalreports_forceoledbadodriverconversion", dc), false);
             rep = ApplyConnectionInfo(crConnectionInfo, rep, crStoreConnectionInfo, forceOLEDBADODriverConversion);
             ProcessFormulaValues(rep, dict);
 

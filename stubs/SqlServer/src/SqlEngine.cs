@@ -149,8 +149,15 @@ namespace SqlServerStandIn
 
         // ---- Schema knowledge ------------------------------------------------------------
 
+        private bool schemaChecked;
+
         private void LoadSchema()
         {
+            if (schemaChecked && schema != null)
+            {
+                return;
+            }
+            schemaChecked = true;
             long version;
             using (var command = new SqliteCommand("PRAGMA schema_version", connection))
             {
@@ -221,6 +228,22 @@ namespace SqlServerStandIn
             return null;
         }
 
+        /// <summary>What sp_reset_connection does: options back to their defaults, cursors closed, an open transaction rolled back.</summary>
+        public void ResetSession(bool rollback)
+        {
+            noCount = false;
+            cursors.Clear();
+            cursorQueries.Clear();
+            scopeIdentity = DBNull.Value;
+            FetchStatus = -1;
+            LastRowCount = 0;
+            if (rollback && TransactionDepth > 0)
+            {
+                TransactionDepth = 0;
+                Run("ROLLBACK");
+            }
+        }
+
         // ---- Transactions ----------------------------------------------------------------
 
         public void BeginTransaction()
@@ -260,6 +283,7 @@ namespace SqlServerStandIn
         /// <summary>Runs a batch; results and errors go to the sink. False when it stopped on an error.</summary>
         public bool Execute(string sql, Dictionary<string, Variable> variables, IResultSink sink)
         {
+            schemaChecked = false;
             try
             {
                 List<Statement> statements = new Parser(Lexer.Tokenize(sql)).ParseBatch();
@@ -280,13 +304,39 @@ namespace SqlServerStandIn
             catch (SqliteException ex)
             {
                 string message = ex.Message.Replace("SQLite error", "").Trim();
-                sink.Error(ErrorNumber(message), message);
+                sink.Error(ErrorNumber(message), ServerMessage(message));
             }
             catch (Exception ex)
             {
                 sink.Error(50000, ex.Message);
             }
             return false;
+        }
+
+        /// <summary>SQL Server's wording of the commonest SQLite errors.</summary>
+        private static string ServerMessage(string message)
+        {
+            var m = System.Text.RegularExpressions.Regex.Match(message, @"^no such table: (?:main\.)?(.+)$");
+            if (m.Success)
+            {
+                return "Invalid object name '" + m.Groups[1].Value + "'.";
+            }
+            m = System.Text.RegularExpressions.Regex.Match(message, @"^no such column: (.+)$");
+            if (m.Success)
+            {
+                return "Invalid column name '" + m.Groups[1].Value + "'.";
+            }
+            m = System.Text.RegularExpressions.Regex.Match(message, @"^UNIQUE constraint failed: (\w+)\.(.+)$");
+            if (m.Success)
+            {
+                return "Violation of PRIMARY KEY or UNIQUE KEY constraint. Cannot insert duplicate key in object 'dbo." + m.Groups[1].Value + "' (" + m.Groups[2].Value + ").";
+            }
+            m = System.Text.RegularExpressions.Regex.Match(message, @"^NOT NULL constraint failed: (\w+)\.(\w+)$");
+            if (m.Success)
+            {
+                return "Cannot insert the value NULL into column '" + m.Groups[2].Value + "', table '" + m.Groups[1].Value + "'; column does not allow nulls.";
+            }
+            return message;
         }
 
         private static int ErrorNumber(string message)
@@ -806,6 +856,12 @@ namespace SqlServerStandIn
                         var rewritten = new List<Token> { new Token(TokenKind.Word, "DELETE"), new Token(TokenKind.Word, "FROM") };
                         rewritten.AddRange(tokens.Skip(2));
                         NonQuery(rewritten, scope, sink, false);
+                        // TRUNCATE starts the identity again from its seed.
+                        using (var command = new SqliteCommand("UPDATE " + IdentityTable + " SET last_value = 0 WHERE table_name = @table", connection))
+                        {
+                            command.Parameters.Add(new SqliteParameter("@table", tokens[tokens.Count - 1].Text));
+                            command.ExecuteNonQuery();
+                        }
                         return;
                     }
                 case "CREATE":
@@ -876,6 +932,7 @@ namespace SqlServerStandIn
         private void Ddl(string sql)
         {
             Run(sql);
+            schemaChecked = false;
             LastRowCount = 0;
         }
 
@@ -1161,6 +1218,7 @@ namespace SqlServerStandIn
             if (!accumulates)
             {
                 var select = new List<Token> { new Token(TokenKind.Word, "SELECT") };
+                select.AddRange(tokens.GetRange(1, start - 1));
                 for (int i = 0; i < expressions.Count; i++)
                 {
                     if (i > 0)
@@ -1442,6 +1500,7 @@ namespace SqlServerStandIn
             string t = Lexer.QuoteName(table);
             string c = Lexer.QuoteName(column);
             string name = Lexer.Quote(table);
+            schemaChecked = false;
             Run("CREATE TRIGGER " + Lexer.QuoteName("__standin_identity_" + table) + " AFTER INSERT ON " + t + " FOR EACH ROW WHEN NEW." + c + " IS NULL BEGIN "
                 + "UPDATE " + IdentityTable + " SET last_value = max(last_value + 1, (SELECT ifnull(max(" + c + "), 0) + 1 FROM " + t + ")) WHERE table_name = " + name + "; "
                 + "UPDATE " + t + " SET " + c + " = (SELECT last_value FROM " + IdentityTable + " WHERE table_name = " + name + ") WHERE rowid = NEW.rowid; END");
