@@ -3,6 +3,7 @@ using iTextSharp.text.html;
 using iTextSharp.text.pdf;
 using Newtonsoft.Json;
 using FenbeNia.Transactions.Reports;
+using Zalronia.Core.Charts;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using FenbeNia.Transactions.Reports;
 using Zalronia.Core;
+using Zalronia.Core.Charts;
 using Zalronia.Reporting;
 
 namespace Zalronia.Reporting.Modules.Skip

@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using static FenbeNia.Transactions.Reports.WasteAnalysisHelper;
 using FenbeNia;
+using Zalronia.Core.Charts;
 
 namespace Zalronia.Reporting.Modules.Skip
 {

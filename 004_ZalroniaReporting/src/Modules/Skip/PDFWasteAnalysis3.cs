@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Zalronia.Core;
+using Zalronia.Core.Charts;
 using FenbeNia;
 using static FenbeNia.Transactions.Reports.WasteAnalysisHelper;
 using System.Linq.Expressions;

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
+using Zalronia.Core.Charts;
 using FenbeNia.Transactions;
 using FenbeNia.Reporting;
 using FenbeNia;

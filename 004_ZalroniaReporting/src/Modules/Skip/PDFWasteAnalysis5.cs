@@ -6,6 +6,7 @@ using System.Web;
 using FenbeNia.Transactions.Reports;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
+using Zalronia.Core.Charts;
 using iTextSharp.text.html;
 using System.Data;
 using System.Data.Linq;

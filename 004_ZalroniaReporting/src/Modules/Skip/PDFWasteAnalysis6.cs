@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.IO;
+using Zalronia.Core.Charts;
 using FenbeNia;
 using FenbeNia.Transactions.Reports;
 using System.Web.Mvc;

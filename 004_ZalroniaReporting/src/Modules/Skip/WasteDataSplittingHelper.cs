@@ -1,4 +1,5 @@
 using System.Linq;
+using Zalronia.Core.Charts;
 using System.Collections.Generic;
 using System;
 

@@ -1,5 +1,6 @@
 namespace Zalronia.Reporting.Modules.Weighbridge
 {
+    using FenbeNia;
 
     using iTextSharp.text;
     using iTextSharp.text.html;

@@ -7,6 +7,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     using System.Linq;
     using System.Net;
     using System.Text;
+    using FenbeNia;
 
     /// <summary>
     /// Renders a list of jobs as one HTML page with one read-only textarea per job. Inside each

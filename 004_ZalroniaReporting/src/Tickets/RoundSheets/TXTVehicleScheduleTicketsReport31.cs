@@ -8,6 +8,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     using System.Linq;
     using System.Net;
     using System.Text;
+    using FenbeNia;
 
     /// <summary>
     /// Builds the same kind of print page as the other ticket layout, but for a different form.

@@ -21,7 +21,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         private CompanyInformation CompanyInfo;
 
         BaseColor textColor = BaseColor.BLACK;
-        Font textFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, textColor);
+        Font textFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
 
         public PDFSkipTicket3(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
