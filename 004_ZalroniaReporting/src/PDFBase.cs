@@ -34,7 +34,9 @@ namespace Zalronia.Reporting
         public enum FormatType
         {
             Print,
-            Email
+            Email,
+            PDF,
+            Pdf = PDF
         }
 
         #region Address Settings
