@@ -3,6 +3,7 @@ using iTextSharp.text.pdf;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using Font = iTextSharp.text.Font;
 using System.IO;
 using System.Linq;
 using FenbeNia;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using iTextSharp.text.pdf;
+using static iTextSharp.text.BaseColorNames;
 using FenbeNia;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters

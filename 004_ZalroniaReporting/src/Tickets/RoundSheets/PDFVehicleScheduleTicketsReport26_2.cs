@@ -5,6 +5,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     using System.IO;
     using doc = iTextSharp.text;
     using pdf = iTextSharp.text.pdf;
+    using static iTextSharp.text.BaseColorNames;
     using static FenbeNia.OperationsHelper;
 
     /// <summary>
