@@ -343,7 +343,7 @@ namespace Zalronia.Reporting.Modules.Trade
                 {
                     // The separator goes before every entry except the first, so no blank line
                     // trails the last site.
-                    loc.Add(Environment.NewLine);
+                    loc.Add(new Chunk(Environment.NewLine, loc.Font));
                 }
                 loc.Add(addressLabel);
                 loc.Add(address[i]);
@@ -630,7 +630,7 @@ namespace Zalronia.Reporting.Modules.Trade
                 {
                     // A double break leaves a blank line between sites, unlike the single break on
                     // the transfer note.
-                    loc.Add(Environment.NewLine + Environment.NewLine);
+                    loc.Add(new Chunk(Environment.NewLine + Environment.NewLine, loc.Font));
                 }
                 loc.Add(addressLabel);
                 loc.Add(address[i]);
