@@ -66,18 +66,56 @@ namespace SqlServerStandIn
             schema = null;
             schemaVersion = -1;
             scopeIdentity = DBNull.Value;
-            string file = Path.Combine(dataFolder, database + ".sqlite");
-            connection = new SqliteConnection("Data Source=" + file + ";Version=3;");
-            connection.Open();
-            Run("PRAGMA busy_timeout = 30000");
-            Run("PRAGMA journal_mode = WAL");
-            Run("CREATE TABLE IF NOT EXISTS " + IdentityTable + " (table_name TEXT PRIMARY KEY COLLATE NOCASE, column_name TEXT, last_value INTEGER)");
+            string file = Path.GetFullPath(Path.Combine(dataFolder, database + ".sqlite"));
+            KeepOpen(file);
+            connection = Connect(file);
             CreateCatalogViews();
         }
 
         public void Dispose()
         {
             connection.Dispose();
+        }
+
+        private static readonly Dictionary<string, SqliteConnection> anchors = new Dictionary<string, SqliteConnection>();
+
+        /// <summary>
+        /// The first connection to a file stays open while the stand-in runs, so a session that
+        /// ends is never the last connection: the last one to close takes the whole file to
+        /// checkpoint its write-ahead log, and a session opening then would find it locked.
+        /// It also puts the file in write-ahead-log mode and adds the identity table.
+        /// </summary>
+        private static void KeepOpen(string file)
+        {
+            lock (anchors)
+            {
+                if (anchors.ContainsKey(file))
+                {
+                    return;
+                }
+                SqliteConnection anchor = Connect(file);
+                using (var command = new SqliteCommand("PRAGMA journal_mode = WAL", anchor))
+                {
+                    command.ExecuteNonQuery();
+                }
+                using (var command = new SqliteCommand("CREATE TABLE IF NOT EXISTS " + IdentityTable + " (table_name TEXT PRIMARY KEY COLLATE NOCASE, column_name TEXT, last_value INTEGER)", anchor))
+                {
+                    command.ExecuteNonQuery();
+                }
+                anchors[file] = anchor;
+            }
+        }
+
+        private static SqliteConnection Connect(string file)
+        {
+            // Mono.Data.Sqlite sets the journal mode at every open: DELETE unless told otherwise.
+            var connection = new SqliteConnection("Data Source=" + file + ";Version=3;Journal Mode=WAL;Synchronous=Normal;Default Timeout=30");
+            connection.Open();
+            using (var command = new SqliteCommand("PRAGMA busy_timeout = 30000", connection))
+            {
+                command.ExecuteNonQuery();
+            }
+            return connection;
         }
 
         private void Run(string sql)

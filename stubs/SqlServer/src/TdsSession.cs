@@ -28,6 +28,7 @@ namespace SqlServerStandIn
         private NetworkStream stream;
         private int packetSize = 4096;
         private SqlEngine engine;
+        private string database;
         private TdsWriter reply = new TdsWriter();
         private bool inProc;
         private long transactionDescriptor;
@@ -67,13 +68,22 @@ namespace SqlServerStandIn
                             }
                             break;
                         case PacketSqlBatch:
-                            SqlBatch(message);
+                            if (OpenEngine())
+                            {
+                                SqlBatch(message);
+                            }
                             break;
                         case PacketRpc:
-                            Rpc(message);
+                            if (OpenEngine())
+                            {
+                                Rpc(message);
+                            }
                             break;
                         case PacketTransactionManager:
-                            TransactionManager(message);
+                            if (OpenEngine())
+                            {
+                                TransactionManager(message);
+                            }
                             break;
                         case PacketAttention:
                             reply.Done(TdsWriter.DoneAttention, 0, 0, TdsWriter.TokenDone);
@@ -228,16 +238,15 @@ namespace SqlServerStandIn
             {
                 database = "master";
             }
-            try
+            if (database.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
             {
-                engine = new SqlEngine(dataFolder, database);
-            }
-            catch (Exception ex)
-            {
-                Error(4060, "Cannot open database \"" + database + "\" requested by the login. " + ex.Message);
+                Error(4060, "Cannot open database \"" + database + "\" requested by the login. The login failed.");
                 reply.Done(TdsWriter.DoneError, 0, 0, TdsWriter.TokenDone);
                 return false;
             }
+            // The SQLite file is opened at the first request, so that the login is answered at
+            // once: Mono's SqlClient reads the answer to its login without waiting for it.
+            this.database = database;
             if (requestedPacketSize >= 512 && requestedPacketSize <= 32767)
             {
                 packetSize = requestedPacketSize;
@@ -248,6 +257,26 @@ namespace SqlServerStandIn
             reply.LoginAck();
             reply.Done(0, 0, 0, TdsWriter.TokenDone);
             return true;
+        }
+
+        /// <summary>Opens the session's database on first use; false (with the error written) if it cannot.</summary>
+        private bool OpenEngine()
+        {
+            if (engine != null)
+            {
+                return true;
+            }
+            try
+            {
+                engine = new SqlEngine(dataFolder, database);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Error(4060, "Cannot open database \"" + database + "\". " + ex.Message);
+                reply.Done(TdsWriter.DoneError, 0, 0, TdsWriter.TokenDone);
+                return false;
+            }
         }
 
         private static int SkipAllHeaders(byte[] message)
