@@ -10,6 +10,7 @@ using System.Net.Mail;
 using System.Text;
 using System.Web.Configuration;
 using CrystalDecisions.CrystalReports.Engine;
+using Table = CrystalDecisions.CrystalReports.Engine.Table;
 using CrystalDecisions.Shared;
 using iTextSharp.text;
 using iTextSharp.text.html;
@@ -33,7 +34,9 @@ namespace Zalronia.Reporting
         public enum FormatType
         {
             Print,
-            Email
+            Email,
+            PDF,
+            Pdf = PDF
         }
 
         #region Address Settings
@@ -340,7 +343,7 @@ namespace Zalronia.Reporting
             table.SetWidths(new[] { 100f });
             table.WidthPercentage = 100;
             table.DefaultCell.BorderWidth = 1;
-            table.DefaultCell.BorderColor = WebColors.GetRGBColor("lightgrey");
+            table.DefaultCell.BorderColor = WebColors.GetRgbColor("lightgrey");
 
             return table;
         }
@@ -349,7 +352,7 @@ namespace Zalronia.Reporting
         /// The column count comes from the length of the widths array. For example, { 30f, 70f }
         /// gives two columns in a 30:70 ratio.
         /// </summary>
-        internal static PdfPTable CreateTable(float[] columns, float padding, float borderWidth, string borderColor)
+        internal static PdfPTable CreateTable(float[] columns, float padding, float borderWidth = 0, string borderColor = "none")
         {
             var table = new PdfPTable(columns.Count());
 
@@ -362,11 +365,11 @@ namespace Zalronia.Reporting
             // still take their width from borderWidth but stay invisible on a white page.
             if (borderColor != "none")
             {
-                table.DefaultCell.BorderColor = WebColors.GetRGBColor(borderColor);
+                table.DefaultCell.BorderColor = WebColors.GetRgbColor(borderColor);
             }
             else
             {
-                table.DefaultCell.BorderColor = WebColors.GetRGBColor("white");
+                table.DefaultCell.BorderColor = WebColors.GetRgbColor("white");
             }
 
             return table;
@@ -404,6 +407,9 @@ namespace Zalronia.Reporting
         protected Font TableSmallFont = FontFactory.GetFont(StandardFont, TableContentFontSize - 1, StandardFontStyle, TableFontColour);
         protected Font TableSmallFontBold = FontFactory.GetFont(BoldFont, TableContentFontSize - 1, StandardFontStyle, TableFontColour);
         protected Font TableContentFontNormal = FontFactory.GetFont(StandardFont, TableContentFontSize, StandardFontStyle, TableFontColour);
+        protected Font TableContentFont = FontFactory.GetFont(StandardFont, TableContentFontSize, StandardFontStyle, TableFontColour);
+        protected Font TableContentFontBold = FontFactory.GetFont(BoldFont, TableContentFontSize, BoldFontStyle, TableFontColour);
+        protected Font TableContentFontBoldLarger = FontFactory.GetFont(BoldFont, TableContentFontSize + 2, BoldFontStyle, TableFontColour);
         /// <summary>
         /// This font is created with BoldFontStyle on the bold face. The other bold fonts use
         /// StandardFontStyle.
@@ -529,7 +535,7 @@ namespace Zalronia.Reporting
             table.TotalWidth = document.PageSize.Width - 20;
             table.DefaultCell.BorderWidth = 0;
 
-            table.AddCell(new Phrase(ReportTitle, FontFactory.GetFont(FontFactory.HELVETICA, ReportTitleFontSize, iTextSharp.text.Font.NORMAL, WebColors.GetRGBColor("#000000"))));
+            table.AddCell(new Phrase(ReportTitle, FontFactory.GetFont(FontFactory.HELVETICA, ReportTitleFontSize, iTextSharp.text.Font.NORMAL, WebColors.GetRgbColor("#000000"))));
 
             table.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 5, pdfWrite.DirectContent);
 
@@ -669,7 +675,7 @@ namespace Zalronia.Reporting
 
                 // When the setting is true, the OLE DB connections in the report are converted to
                 // ADO.NET after the logons are applied.
-                bool forceOLEDBADODriverConversion = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("crystalreports_forceoledbadodriverconversion", dc));
+                bool forceOLEDBADODriverConversion = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("crystalreports_forceoledbadodriverconversion", dc), false);
                 ApplyConnectionInfo(crConnectionInfo, rep, crStoreConnectionInfo, forceOLEDBADODriverConversion);
                 // Formula values must be set before export. Report parameters named "mailrun" are
                 // also filled here.
@@ -1324,7 +1330,7 @@ namespace Zalronia.Reporting
                 UserID = conStoreBuilder.UserID,
                 Password = conStoreBuilder.Password,
             };
-            bool forceOLEDBADODriverConversion = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("crystalreports_forceoledbadodriverconversion", dc));
+            bool forceOLEDBADODriverConversion = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("crystalreports_forceoledbadodriverconversion", dc), false);
             rep = ApplyConnectionInfo(crConnectionInfo, rep, crStoreConnectionInfo, forceOLEDBADODriverConversion);
             ProcessFormulaValues(rep, dict);
 

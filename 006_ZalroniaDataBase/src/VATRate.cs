@@ -19,6 +19,14 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<VATCode> _VATCode;
 		
+		private System.Nullable<System.DateTime> _DateFrom;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<int> _VatCodeId;
+		
+		private System.Nullable<decimal> _Rate;
+		
 		public VATRate()
 		{
 			this._VATCode = default(EntityRef<VATCode>);
@@ -86,6 +94,78 @@ namespace Zalronia.DataBase
 						this._VATCodeId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("VATCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DateFrom", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> DateFrom
+		{
+			get
+			{
+				return this._DateFrom;
+			}
+			set
+			{
+				if ((this._DateFrom != value))
+				{
+					this.SendPropertyChanging();
+					this._DateFrom = value;
+					this.SendPropertyChanged("DateFrom");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VatCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> VatCodeId
+		{
+			get
+			{
+				return this._VatCodeId;
+			}
+			set
+			{
+				if ((this._VatCodeId != value))
+				{
+					this.SendPropertyChanging();
+					this._VatCodeId = value;
+					this.SendPropertyChanged("VatCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Rate", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Rate
+		{
+			get
+			{
+				return this._Rate;
+			}
+			set
+			{
+				if ((this._Rate != value))
+				{
+					this.SendPropertyChanging();
+					this._Rate = value;
+					this.SendPropertyChanged("Rate");
 				}
 			}
 		}
