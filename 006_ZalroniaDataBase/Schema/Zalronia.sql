@@ -8,6 +8,9 @@ CREATE TABLE [dbo].[AccountAddress](
   [AddressId] Int,
   [EndDate] DateTime,
   [StartDate] DateTime NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountAddress] PRIMARY KEY ([Id])
   )
 GO
@@ -17,6 +20,7 @@ CREATE TABLE [dbo].[AccountManager](
   [CreditControl] Bit NOT NULL,
   [Deleted] Bit NOT NULL,
   [Name] NVarChar(MAX),
+  [Mobile] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountManager] PRIMARY KEY ([Id])
   )
 GO
@@ -34,6 +38,9 @@ CREATE TABLE [dbo].[AccountSyncConflict](
   [IsSupplierRecord] Bit NOT NULL,
   [Resolved] DateTime NOT NULL,
   [ResolvedBy] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [LastSyncFail] DateTime NOT NULL,
   CONSTRAINT [PK_dbo.AccountSyncConflict] PRIMARY KEY ([Id])
   )
 GO
@@ -115,6 +122,19 @@ CREATE TABLE [dbo].[Account](
   [SupplierId] Int,
   [WebAccountInit] Int NOT NULL,
   [WebEnabled] Bit NOT NULL,
+  [AccountTermId] Int,
+  [CarrierId] Int,
+  [CaseSLALookupId] Int,
+  [PaymentTypeOutDefaultId] Int,
+  [RestrictedInOutletIds] NVarChar(MAX),
+  [UnitChargeOverride] Bit NOT NULL,
+  [UnitColChargeableAccount] Bit NOT NULL,
+  [UnitColChargeableCash] Bit NOT NULL,
+  [UnitDelChargeableAccount] Bit NOT NULL,
+  [UnitDelChargeableCash] Bit NOT NULL,
+  [UnitExcChargeableAccount] Bit NOT NULL,
+  [UnitExcChargeableCash] Bit NOT NULL,
+  [WCIdExpiry] DateTime,
   CONSTRAINT [PK_dbo.Account] PRIMARY KEY ([Id])
   )
 GO
@@ -124,6 +144,7 @@ CREATE TABLE [dbo].[ActivityCode](
   [Description] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
   [LastModifiedUser] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
   [Code] NVarChar(50),
   CONSTRAINT [PK_dbo.ActivityCode] PRIMARY KEY ([Id])
   )
@@ -193,6 +214,8 @@ CREATE TABLE [dbo].[AddressProjectPhase](
   [LastModifiedBy] NVarChar(MAX),
   [ProjectPhaseId] Int,
   [ToDate] DateTime,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AddressProjectPhase] PRIMARY KEY ([Id])
   )
 GO
@@ -302,6 +325,12 @@ CREATE TABLE [dbo].[Address](
   [VATCodeId] Int,
   [WasteAnalyserRequired] Bit NOT NULL,
   [WastePremisesCode] NVarChar(MAX),
+  [Address1] NVarChar(MAX),
+  [ConsignmentNoIncrementValue] Int,
+  [ConsignmentNoPostfix] NVarChar(MAX),
+  [ConsignmentNoPrefix] NVarChar(MAX),
+  [PaymentTypeOutDefaultId] Int,
+  [RestrictedOrderNo] NVarChar(MAX),
   [LegId] Int,
   CONSTRAINT [PK_dbo.Address] PRIMARY KEY ([Id])
   )
@@ -389,6 +418,15 @@ CREATE TABLE [dbo].[BatchTicket](
   [AccountId] Int,
   [AddressId] Int,
   [Deleted] Bit NOT NULL,
+  [Address1] NVarChar(MAX),
+  [Address2] NVarChar(MAX),
+  [Address3] NVarChar(MAX),
+  [AddressName] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
+  [Postcode] NVarChar(MAX),
+  [TicketNo] NVarChar(MAX),
+  [Town] NVarChar(MAX),
   [BatchId] Int,
   CONSTRAINT [PK_dbo.BatchTicket] PRIMARY KEY ([Id])
   )
@@ -405,6 +443,8 @@ CREATE TABLE [dbo].[Batch](
   [Deleted] Bit NOT NULL,
   [OrderNo] NVarChar(MAX),
   [TicketDate] DateTime,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Batch] PRIMARY KEY ([Id])
   )
 GO
@@ -517,6 +557,7 @@ CREATE TABLE [dbo].[CaseCategory](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
+  [Order] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseCategory] PRIMARY KEY ([Id])
   )
 GO
@@ -565,6 +606,7 @@ CREATE TABLE [dbo].[CaseUserAssignedDefault](
   [CaseTypeId] Int NOT NULL,
   [Deleted] Bit NOT NULL,
   [ExceptionTypeId] Int,
+  [User] Bit NOT NULL,
   CONSTRAINT [PK_dbo.CaseUserAssignedDefault] PRIMARY KEY ([Id])
   )
 GO
@@ -574,6 +616,8 @@ CREATE TABLE [dbo].[CaseUserLastViewed](
   [Deleted] Bit NOT NULL,
   [TimeLastViewed] DateTime NOT NULL,
   [User] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseUserLastViewed] PRIMARY KEY ([Id])
   )
 GO
@@ -591,6 +635,16 @@ CREATE TABLE [dbo].[Case](
   [StatusId] Int,
   [TypeId] Int NOT NULL,
   [TypeLookupId] Int,
+  [CategoryId] Int,
+  [ExceptionTypeId] Int,
+  [LocationId] Int,
+  [OutletId] Int,
+  [ProductId] Int,
+  [SLAAllowedDuration] NVarChar(MAX),
+  [SLADateTime] DateTime NOT NULL,
+  [SupplierId] Int,
+  [TypeLookupCode] NVarChar(MAX),
+  [WasteTypeId] Int,
   CONSTRAINT [PK_dbo.Case] PRIMARY KEY ([Id])
   )
 GO
@@ -788,6 +842,23 @@ CREATE TABLE [dbo].[Company](
   [Website] Bit NOT NULL,
   [WeighbridgeCashAccountNo] NVarChar(MAX),
   [WeighbridgeInternalAccountNo] NVarChar(MAX),
+  [EmailClientDomain] NVarChar(MAX),
+  [EmailEnableSSL] Bit NOT NULL,
+  [EmailFromAddress] NVarChar(MAX),
+  [EmailFromDisplayName] NVarChar(MAX),
+  [EmailInvoiceBCCAddress] NVarChar(MAX),
+  [EmailInvoiceFromAddress] NVarChar(MAX),
+  [EmailNoReplyAddress] NVarChar(MAX),
+  [EmailOptionsEnabled] Bit NOT NULL,
+  [EmailPassword] NVarChar(MAX),
+  [EmailServer] NVarChar(MAX),
+  [EmailUsername] NVarChar(MAX),
+  [InvoiceReference1] NVarChar(MAX),
+  [InvoiceReference2] NVarChar(MAX),
+  [InvoiceReference3] NVarChar(MAX),
+  [InvoiceReference4] NVarChar(MAX),
+  [WeighbridgeTicketBody] NVarChar(MAX),
+  [WeighbridgeTicketSubject] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Company] PRIMARY KEY ([Id])
   )
 GO
@@ -857,6 +928,19 @@ CREATE TABLE [dbo].[Contact](
   [Surname] NVarChar(MAX),
   [SyncSharedName] NVarChar(MAX),
   [Title] NVarChar(MAX),
+  [ContactPreferencesByDecisionMaker] Bit NOT NULL,
+  [ContactPreferencesByLetter] Bit NOT NULL,
+  [ContactPreferencesByMailshot] Bit NOT NULL,
+  [ContactPreferencesByOther] Bit NOT NULL,
+  [ContactPreferencesByTelephone] Bit NOT NULL,
+  [ContactPreferencesByTexts] Bit NOT NULL,
+  [CreatedBy] NVarChar(MAX),
+  [HazEmailOverride] NVarChar(MAX),
+  [MaterialEmailOverride] NVarChar(MAX),
+  [RMCEmailOverride] NVarChar(MAX),
+  [ReceiveEmailDocs] Bit NOT NULL,
+  [SkipEmailOverride] NVarChar(MAX),
+  [TradeEmailOverride] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Contact] PRIMARY KEY ([Id])
   )
 GO
@@ -957,6 +1041,7 @@ CREATE TABLE [dbo].[CreditCardType](
   [Id] Int NOT NULL IDENTITY,
   [Active] Bit NOT NULL,
   [Deleted] Bit NOT NULL,
+  [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CreditCardType] PRIMARY KEY ([Id])
   )
 GO
@@ -984,6 +1069,7 @@ CREATE TABLE [dbo].[CreditCard](
   [Postcode] NVarChar(MAX),
   [StartDate] NVarChar(MAX),
   [Token] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CreditCard] PRIMARY KEY ([Id])
   )
 GO
@@ -1013,6 +1099,8 @@ CREATE TABLE [dbo].[CreditReason](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CreditReason] PRIMARY KEY ([Id])
   )
 GO
@@ -1059,6 +1147,24 @@ CREATE TABLE [dbo].[DataCleanRun](
   [Id] Int NOT NULL IDENTITY,
   [TrackerId] Int,
   [Deleted] Bit NOT NULL,
+  [AccountId] Int,
+  [AddressId] Int,
+  [LastBatchDate] DateTime,
+  [LastCeditCardTransactionDate] DateTime,
+  [LastCollectionDate] DateTime,
+  [LastContractDate] DateTime,
+  [LastInvoiceDate] DateTime,
+  [LastMaterialJobDate] DateTime,
+  [LastMaterialOrderDate] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [LastPaymentDate] DateTime,
+  [LastQuoteDate] DateTime,
+  [LastSkipJobDate] DateTime,
+  [LastSkipOrderDate] DateTime,
+  [LastTransactionDate] DateTime,
+  [LastWeighbridgeJobDate] DateTime,
+  [OverallLastActivityDate] DateTime,
   CONSTRAINT [PK_dbo.DataCleanRun] PRIMARY KEY ([Id])
   )
 GO
@@ -1167,6 +1273,7 @@ CREATE TABLE [dbo].[DynamicStatsWasteCompletion](
   [EmailedZalroniaUser] DateTime NOT NULL,
   [OrderId] Int,
   [TicketNo] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
   CONSTRAINT [PK_dbo.DynamicStatsWasteCompletion] PRIMARY KEY ([Id])
   )
 GO
@@ -1376,6 +1483,7 @@ CREATE TABLE [dbo].[ExternalImportException](
   [SiteId] Int,
   [ThirdPartySystemVersion] Int NOT NULL,
   [TicketNo] BigInt,
+  [ImportStatus] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ExternalImportException] PRIMARY KEY ([Id])
   )
 GO
@@ -1399,6 +1507,7 @@ CREATE TABLE [dbo].[ExternalTableReference](
   [Deleted] Bit NOT NULL,
   [Table] NVarChar(MAX),
   [WSId] BigInt NOT NULL,
+  [ExternalId] Int,
   CONSTRAINT [PK_dbo.ExternalTableReference] PRIMARY KEY ([Id])
   )
 GO
@@ -1423,6 +1532,8 @@ CREATE TABLE [dbo].[FacilityType](
   [Code] NVarChar(MAX),
   [Description] NVarChar(MAX),
   [WRTypeId] Int NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.FacilityType] PRIMARY KEY ([Id])
   )
 GO
@@ -1614,6 +1725,8 @@ GO
 CREATE TABLE [dbo].[HazHazardCode](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
+  [Code] NVarChar(MAX),
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazHazardCode] PRIMARY KEY ([Id])
   )
 GO
@@ -1663,6 +1776,7 @@ GO
 CREATE TABLE [dbo].[HazJobType](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazJobType] PRIMARY KEY ([Id])
   )
 GO
@@ -1725,6 +1839,7 @@ CREATE TABLE [dbo].[HazOrderItem](
   [TreatmentMethodId] Int,
   [VATCodeId] Int,
   [WasteOperationCodeId] Int,
+  [HazTechnicalAssessorId] Int,
   CONSTRAINT [PK_dbo.HazOrderItem] PRIMARY KEY ([Id])
   )
 GO
@@ -1789,12 +1904,16 @@ CREATE TABLE [dbo].[HazRiskPhrase](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
+  [COMAHCode] NVarChar(MAX),
+  [RiskPhrase] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazRiskPhrase] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[HazSample](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
+  [Code] NVarChar(MAX),
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazSample] PRIMARY KEY ([Id])
   )
 GO
@@ -1826,6 +1945,7 @@ CREATE TABLE [dbo].[HazTechnicalAssessor](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
+  [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazTechnicalAssessor] PRIMARY KEY ([Id])
   )
 GO
@@ -2011,6 +2131,7 @@ CREATE TABLE [dbo].[InvoiceRunTracker](
   [InvoiceStartId] Int,
   [RunType] NVarChar(MAX),
   [ToDate] DateTime,
+  [UserStarted] DateTime,
   CONSTRAINT [PK_dbo.InvoiceRunTracker] PRIMARY KEY ([Id])
   )
 GO
@@ -2095,6 +2216,7 @@ CREATE TABLE [dbo].[JobException](
   [Deleted] Bit NOT NULL,
   [JobId] BigInt NOT NULL,
   [JobTypeId] Int NOT NULL,
+  [Created] DateTime NOT NULL,
   CONSTRAINT [PK_dbo.JobException] PRIMARY KEY ([Id])
   )
 GO
@@ -2123,6 +2245,7 @@ CREATE TABLE [dbo].[LedgerActivity](
   [PaymentId] BigInt,
   [Reference] NVarChar(MAX),
   [Value] Decimal(18,2),
+  [Highlight] Bit NOT NULL,
   CONSTRAINT [PK_dbo.LedgerActivity] PRIMARY KEY ([Id])
   )
 GO
@@ -2211,6 +2334,8 @@ CREATE TABLE [dbo].[LoggedData](
   [LookupId] NVarChar(MAX),
   [Reason] NVarChar(MAX),
   [User] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.LoggedData] PRIMARY KEY ([Id])
   )
 GO
@@ -2238,16 +2363,51 @@ CREATE TABLE [dbo].[MailQue](
   [Id] Int NOT NULL IDENTITY,
   [TradeContractId] Int,
   [MailRunTrackerId] BigInt,
+  [AccountId] Int,
+  [AddressId] Int,
+  [AttachmentUrl] NVarChar(MAX),
+  [BCC] NVarChar(MAX),
+  [Cc] NVarChar(MAX),
+  [Created] DateTime,
+  [Deleted] Bit NOT NULL,
+  [DutyOfCareId] BigInt,
+  [EmailContentOverride] NVarChar(MAX),
+  [EmailSubjectOverride] NVarChar(MAX),
+  [ErrorReason] NVarChar(MAX),
+  [InvoiceDocId] Int,
+  [InvoiceId] BigInt,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [SentDateTime] DateTime,
+  [Status] Int NOT NULL,
+  [To] NVarChar(MAX),
+  [TransactionId] BigInt,
   CONSTRAINT [PK_dbo.MailQue] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[MailRunTracker](
   [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [DutyOfCareRunTrackerId] Int,
+  [InvoiceRunTrackerId] Int,
+  [LastUpdated] DateTime,
+  [LastUpdatedBy] NVarChar(MAX),
+  [LetterOptionsId] Int,
+  [LetterTemplateId] Int,
+  [MailTemplateId] Int,
+  [RunType] Int,
+  [StartMailRunDateTime] DateTime,
   CONSTRAINT [PK_dbo.MailRunTracker] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[MailTemplate](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [TemplateType] Int,
+  [CompanyId] Int,
+  [InvoiceType] NVarChar(MAX),
   CONSTRAINT [PK_dbo.MailTemplate] PRIMARY KEY ([Id])
   )
 GO
@@ -2322,6 +2482,20 @@ CREATE TABLE [dbo].[MaterialJob](
   [VehicleScheduleId] BigInt,
   [WasteAnalysisExceptionTypeId] Int,
   [Deleted] Bit NOT NULL,
+  [Cancelled] Bit NOT NULL,
+  [Date] DateTime,
+  [EstTimeToSite] NVarChar(MAX),
+  [MaterialOrderId] BigInt,
+  [MinMaxPriceAdjusted] Bit NOT NULL,
+  [OriginalTicketNo] NVarChar(MAX),
+  [TicketNo] NVarChar(MAX),
+  [TimeComplete] DateTime,
+  [TimeLoadingStarted] DateTime,
+  [TimeOnCollectSite] DateTime,
+  [TimeOnDeliverSite] DateTime,
+  [TimeOnRouteToCollect] DateTime,
+  [TimeOnRouteToDeliver] DateTime,
+  [TimeUnloadingStarted] DateTime,
   CONSTRAINT [PK_dbo.MaterialJob] PRIMARY KEY ([Id])
   )
 GO
@@ -2402,11 +2576,28 @@ CREATE TABLE [dbo].[MaterialOrder](
   [QuouteId] Int,
   [SupplierId] Int,
   [ZoneId] Int,
+  [Deleted] Bit NOT NULL,
+  [DeliveryAddressCounty] NVarChar(MAX),
+  [DeliveryAddressLine1] NVarChar(MAX),
+  [DeliveryAddressLine2] NVarChar(MAX),
+  [DeliveryAddressLine3] NVarChar(MAX),
+  [DeliveryAddressLine4] NVarChar(MAX),
+  [DeliveryAddressName] NVarChar(MAX),
+  [DeliveryAddressPostcode] NVarChar(MAX),
+  [Latitude] Decimal(18,2),
+  [Longitude] Decimal(18,2),
+  [OrderNo] BigInt,
+  [AddressId] Int,
+  [AccountId] Int,
+  [CashSale] Bit NOT NULL,
   CONSTRAINT [PK_dbo.MaterialOrder] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[MaterialScreenSignature](
   [Id] Int NOT NULL IDENTITY,
+  [IsSelected] Bit,
+  [HideCreateOrderWhenNotLive] Bit,
+  [MaterialInputScreenTemplate] Int,
   CONSTRAINT [PK_dbo.MaterialScreenSignature] PRIMARY KEY ([Id])
   )
 GO
@@ -2456,6 +2647,11 @@ GO
 CREATE TABLE [dbo].[NominalParamater](
   [Id] Int NOT NULL IDENTITY,
   [NominalCodeId] Int,
+  [Code] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Type] NVarChar(MAX),
+  [Value] NVarChar(MAX),
   CONSTRAINT [PK_dbo.NominalParamater] PRIMARY KEY ([Id])
   )
 GO
@@ -2463,6 +2659,8 @@ CREATE TABLE [dbo].[Note](
   [Id] Int NOT NULL IDENTITY,
   [PaymentId] BigInt,
   [ScheduleLegId] Int,
+  [Deleted] Bit NOT NULL,
+  [HazardousNote] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Note] PRIMARY KEY ([Id])
   )
 GO
@@ -2498,6 +2696,8 @@ GO
 CREATE TABLE [dbo].[OutletPostcode](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
+  [Deleted] Bit NOT NULL,
+  [Postcode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.OutletPostcode] PRIMARY KEY ([Id])
   )
 GO
@@ -2505,6 +2705,11 @@ CREATE TABLE [dbo].[OutletWasteRatio](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
   [SupplierId] Int,
+  [Deleted] Bit NOT NULL,
+  [ProductId] Int,
+  [EnergyRecoveryRatio] Decimal(18,2),
+  [RecycleRatio] Decimal(18,2),
+  [SmartWasteWasteManagementRoute] NVarChar(MAX),
   CONSTRAINT [PK_dbo.OutletWasteRatio] PRIMARY KEY ([Id])
   )
 GO
@@ -2628,6 +2833,8 @@ CREATE TABLE [dbo].[Payment](
   [MaterialJobId] BigInt,
   [RMCJobId] BigInt,
   [WeighbridgeJobId] BigInt,
+  [Deleted] Bit NOT NULL,
+  [SkipJobId] BigInt,
   CONSTRAINT [PK_dbo.Payment] PRIMARY KEY ([Id])
   )
 GO
@@ -2658,6 +2865,8 @@ CREATE TABLE [dbo].[PeriodicChargeRunTracker](
 GO
 CREATE TABLE [dbo].[PermitArea](
   [Id] Int NOT NULL IDENTITY,
+  [AuthorizedBy] NVarChar(MAX),
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.PermitArea] PRIMARY KEY ([Id])
   )
 GO
@@ -2766,6 +2975,13 @@ CREATE TABLE [dbo].[PriceBanding](
 GO
 CREATE TABLE [dbo].[PriceGroup](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Created] DateTime,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [GroupPercentage] Decimal(18,2),
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(MAX),
   CONSTRAINT [PK_dbo.PriceGroup] PRIMARY KEY ([Id])
   )
 GO
@@ -2945,6 +3161,16 @@ GO
 CREATE TABLE [dbo].[ProductComponent](
   [Id] Int NOT NULL IDENTITY,
   [UnitOfSaleId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProductComponentId] Int,
+  [ProductId] Int,
+  [SkipJobId] BigInt,
+  [SkipOrderId] BigInt,
+  [ValueOf] Decimal(18,2),
   CONSTRAINT [PK_dbo.ProductComponent] PRIMARY KEY ([Id])
   )
 GO
@@ -2969,17 +3195,35 @@ CREATE TABLE [dbo].[ProductEstimatedWeight](
 GO
 CREATE TABLE [dbo].[ProductRecyclePercentage](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [EndDate] DateTime,
+  [EnergyRecoveryPercentage] Decimal(18,2) NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProductId] Int,
+  [RecyclePercentage] Decimal(18,2) NOT NULL,
+  [StartDate] DateTime,
   CONSTRAINT [PK_dbo.ProductRecyclePercentage] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ProductType](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ProductType] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ProductZone](
   [Id] Int NOT NULL IDENTITY,
   [ZoneId] Int,
+  [Available] Bit NOT NULL,
   CONSTRAINT [PK_dbo.ProductZone] PRIMARY KEY ([Id])
   )
 GO
@@ -2992,6 +3236,32 @@ CREATE TABLE [dbo].[Product](
   [UnitOfSaleId] Int,
   [LocationId] Int,
   [RoundId] Int,
+  [ActivityCodeId] Int,
+  [Aggregate] Bit NOT NULL,
+  [BulkyItem] Bit NOT NULL,
+  [Code] NVarChar(MAX),
+  [Container] Bit NOT NULL,
+  [Conversion] Decimal(18,2),
+  [Created] DateTime,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [EnergyRecoveredPercentage] Decimal(18,2),
+  [EnergyRecovery] Bit NOT NULL,
+  [ExtraItem] Bit NOT NULL,
+  [HandheldPriceUpdatePercenatge] Decimal(18,2),
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(MAX),
+  [NominalAccountCode] NVarChar(MAX),
+  [NonFerrous] Bit NOT NULL,
+  [ProductComponent] Bit NOT NULL,
+  [ProductTypeId] Int,
+  [Recycled] Bit,
+  [RecycledPercentage] Decimal(18,2),
+  [StockControl] Bit NOT NULL,
+  [StockFallThroughProductId] Int,
+  [VATCodeId] Int,
+  [Volume] Decimal(18,2),
+  [WasteType] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Product] PRIMARY KEY ([Id])
   )
 GO
@@ -3012,6 +3282,14 @@ CREATE TABLE [dbo].[ProhibitedUrl](
 GO
 CREATE TABLE [dbo].[ProjectPhase](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [SmartWasteProjectPhaseId] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ProjectPhase] PRIMARY KEY ([Id])
   )
 GO
@@ -3249,11 +3527,21 @@ CREATE TABLE [dbo].[Quote](
 GO
 CREATE TABLE [dbo].[RMCAggregateSize](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCAggregateSize] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RMCAggregateType](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCAggregateType] PRIMARY KEY ([Id])
   )
 GO
@@ -3396,6 +3684,12 @@ CREATE TABLE [dbo].[RMCJob](
   [HaulierId] Int,
   [RMCOrderId] BigInt,
   [Deleted] Bit NOT NULL,
+  [Date] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Status] Int,
+  [TicketNo] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCJob] PRIMARY KEY ([Id])
   )
 GO
@@ -3510,6 +3804,11 @@ CREATE TABLE [dbo].[RMCOrder](
   [QuouteId] Int,
   [SupplierId] Int,
   [ZoneId] Int,
+  [AccountId] Int,
+  [AddressId] Int,
+  [DeliveryAddressLine1] NVarChar(MAX),
+  [DeliveryAddressName] NVarChar(MAX),
+  [OrderNo] BigInt,
   CONSTRAINT [PK_dbo.RMCOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -3525,6 +3824,12 @@ CREATE TABLE [dbo].[RMCPolynomial](
 GO
 CREATE TABLE [dbo].[RMCSlump](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Slump] Int,
+  [WaterAdjustment] Decimal(18,2),
   CONSTRAINT [PK_dbo.RMCSlump] PRIMARY KEY ([Id])
   )
 GO
@@ -3573,6 +3878,10 @@ GO
 CREATE TABLE [dbo].[RoundTemplateOrder](
   [Id] Int NOT NULL IDENTITY,
   [RoundTemplateId] Int,
+  [Day] Int NOT NULL,
+  [Order] Int NOT NULL,
+  [ScheduleLegBinId] Int,
+  [Week] Int NOT NULL,
   CONSTRAINT [PK_dbo.RoundTemplateOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -3603,6 +3912,8 @@ CREATE TABLE [dbo].[RoundTemplate](
 GO
 CREATE TABLE [dbo].[RoundType](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RoundType] PRIMARY KEY ([Id])
   )
 GO
@@ -3641,27 +3952,41 @@ CREATE TABLE [dbo].[SageAccountStatus](
 GO
 CREATE TABLE [dbo].[SalesRep](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(MAX),
+  [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SalesRep] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ScheduleDay](
   [Id] Int NOT NULL IDENTITY,
+  [ScheduleId] Int,
+  [Day] Int NOT NULL,
   CONSTRAINT [PK_dbo.ScheduleDay] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ScheduleLegBin](
   [Id] Int NOT NULL IDENTITY,
   [ScheduleLegId] Int NOT NULL,
+  [BinId] Int,
+  [TimeSlotId] Int,
   CONSTRAINT [PK_dbo.ScheduleLegBin] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ScheduleLeg](
   [Id] Int NOT NULL IDENTITY,
+  [LegId] Int,
+  [ScheduleId] Int,
+  [Order] Int,
   CONSTRAINT [PK_dbo.ScheduleLeg] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ScheduleWeek](
   [Id] Int NOT NULL IDENTITY,
+  [ScheduleId] Int,
+  [Week] Int NOT NULL,
   CONSTRAINT [PK_dbo.ScheduleWeek] PRIMARY KEY ([Id])
   )
 GO
@@ -3675,6 +4000,8 @@ CREATE TABLE [dbo].[Schedule](
   [DriverId] Int,
   [VehicleId] Int,
   [RoundTemplateId] Int,
+  [Name] NVarChar(MAX),
+  [TradeContractItemId] Int,
   CONSTRAINT [PK_dbo.Schedule] PRIMARY KEY ([Id])
   )
 GO
@@ -3692,16 +4019,31 @@ CREATE TABLE [dbo].[SelfContainedChargeRunTracker](
 GO
 CREATE TABLE [dbo].[Setting](
   [Id] Int NOT NULL IDENTITY,
+  [CompanyId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Data] VarBinary(MAX),
+  [Key] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Username] NVarChar(MAX),
+  [Value] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Setting] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SettingsDefinition](
   [Id] Int NOT NULL IDENTITY,
+  [Key] NVarChar(MAX),
+  [DefaultValue] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SettingsDefinition] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SicCode](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Code2003] NVarChar(MAX),
+  [Created] DateTime,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SicCode] PRIMARY KEY ([Id])
   )
 GO
@@ -3714,6 +4056,8 @@ CREATE TABLE [dbo].[SkipJobCharge](
   [Id] BigInt NOT NULL IDENTITY,
   [PermitId] Int,
   [SkipOrderChargeId] BigInt NOT NULL,
+  [Deleted] Bit NOT NULL,
+  [SkipJobId] BigInt,
   CONSTRAINT [PK_dbo.SkipJobCharge] PRIMARY KEY ([Id])
   )
 GO
@@ -3725,6 +4069,32 @@ CREATE TABLE [dbo].[SkipJob](
   [WasteAnalysisExceptionTypeId] Int,
   [SupplierId] Int,
   [Deleted] Bit NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [CustOrderNo] NVarChar(MAX),
+  [Date] DateTime,
+  [DriverHandheldActual] NVarChar(MAX),
+  [HazConsignmentNoteId] Int,
+  [IsProductExchange] Bit NOT NULL,
+  [Notes] NVarChar(MAX),
+  [OrderId] BigInt,
+  [OrderedBy] NVarChar(MAX),
+  [OriginalTicketNo] NVarChar(MAX),
+  [PaymentNett] Decimal(18,2),
+  [PaymentTotal] Decimal(18,2),
+  [PaymentType] Int,
+  [PaymentVatt] Decimal(18,2),
+  [ShortNotes] NVarChar(MAX),
+  [SiteContact] NVarChar(MAX),
+  [SiteTel] NVarChar(MAX),
+  [Status] Int,
+  [SurchargeBuyOrSell] NChar(1),
+  [TicketNo] NVarChar(MAX),
+  [Time] NVarChar(MAX),
+  [Type] NVarChar(MAX),
+  [VehicleScheduleOrder] Int NOT NULL,
+  [ProductId] Int,
+  [WasteTypeId] Int,
   CONSTRAINT [PK_dbo.SkipJob] PRIMARY KEY ([Id])
   )
 GO
@@ -3733,6 +4103,13 @@ CREATE TABLE [dbo].[SkipOrderCharge](
   [OutletId] Int,
   [UnitOfSaleId] Int,
   [SkipOrderId] BigInt,
+  [BuyOrSell] NChar(1),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [PPU] Decimal(18,2),
+  [Qty] Decimal(18,2),
+  [Total] Decimal(18,2),
+  [ProductId] Int,
   CONSTRAINT [PK_dbo.SkipOrderCharge] PRIMARY KEY ([Id])
   )
 GO
@@ -3749,6 +4126,41 @@ CREATE TABLE [dbo].[SkipOrder](
   [QuouteId] Int,
   [SupplierId] Int,
   [ZoneId] Int,
+  [CollectionPrice] Decimal(18,2),
+  [ContainerId] Int,
+  [Deleted] Bit NOT NULL,
+  [DeliveryAddressCounty] NVarChar(MAX),
+  [DeliveryAddressLine1] NVarChar(MAX),
+  [DeliveryAddressLine2] NVarChar(MAX),
+  [DeliveryAddressLine3] NVarChar(MAX),
+  [DeliveryAddressLine4] NVarChar(MAX),
+  [DeliveryAddressName] NVarChar(MAX),
+  [DeliveryAddressPostcode] NVarChar(MAX),
+  [DeliveryPrice] Decimal(18,2),
+  [ExchangePrice] Decimal(18,2),
+  [ExternalRef3] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Latitude] Decimal(18,2),
+  [Longitude] Decimal(18,2),
+  [OrderNo] NVarChar(MAX),
+  [PortalCreated] Bit NOT NULL,
+  [RepositionPrice] Decimal(18,2),
+  [Status] Int,
+  [TonnageCharge] Decimal(18,2),
+  [TonnageOverTNS] Decimal(18,2),
+  [WaitandLoadPrice] Decimal(18,2),
+  [AccountId] Int,
+  [AddressId] Int,
+  [ProductId] Int,
+  [CashSale] Bit NOT NULL,
+  [ContainerNo] NVarChar(MAX),
+  [DeliveryAddressNo] NVarChar(MAX),
+  [OrderedByTel] NVarChar(MAX),
+  [PermitRequired] Bit NOT NULL,
+  [WastePremisesCode] NVarChar(MAX),
+  [WasteTypeId] Int,
+  [SicCodeId] Int,
   CONSTRAINT [PK_dbo.SkipOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -3817,6 +4229,9 @@ CREATE TABLE [dbo].[SmartWasteProduct](
 GO
 CREATE TABLE [dbo].[SmartWasteProjectAddress](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   [AddressId] Int,
   [SmartWasteProjectId] Int,
   CONSTRAINT [PK_dbo.SmartWasteProjectAddress] PRIMARY KEY ([Id])
@@ -3830,6 +4245,9 @@ CREATE TABLE [dbo].[SmartWasteProject](
 GO
 CREATE TABLE [dbo].[SmartWasteUserAccount](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   [AccountId] Int,
   [SmartWasteUserId] Int,
   CONSTRAINT [PK_dbo.SmartWasteUserAccount] PRIMARY KEY ([Id])
@@ -3870,6 +4288,10 @@ CREATE TABLE [dbo].[SolderiaJob](
 GO
 CREATE TABLE [dbo].[Source](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Source] PRIMARY KEY ([Id])
   )
 GO
@@ -3994,6 +4416,8 @@ CREATE TABLE [dbo].[Supplier](
 GO
 CREATE TABLE [dbo].[SuspensionByDate](
   [Id] Int NOT NULL IDENTITY,
+  [Bins] NVarChar(MAX),
+  [SuspensionId] Int,
   CONSTRAINT [PK_dbo.SuspensionByDate] PRIMARY KEY ([Id])
   )
 GO
@@ -4005,17 +4429,32 @@ GO
 CREATE TABLE [dbo].[Suspension](
   [Id] Int NOT NULL IDENTITY,
   [TradeContractId] Int,
+  [AddressId] Int,
+  [ContractItemId] Int,
+  [EndDate] DateTime,
+  [StartDate] DateTime,
+  [Bins] Int,
   CONSTRAINT [PK_dbo.Suspension] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[TareWeight](
   [Id] Int NOT NULL IDENTITY,
   [VehicleId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [InputType] NChar(1),
+  [ProductId] Int,
+  [TallyNo] NVarChar(MAX),
+  [Value] Decimal(18,2),
   CONSTRAINT [PK_dbo.TareWeight] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[TaxCode](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.TaxCode] PRIMARY KEY ([Id])
   )
 GO
@@ -4028,11 +4467,19 @@ CREATE TABLE [dbo].[TaxExcemptionCertificate](
 GO
 CREATE TABLE [dbo].[TaxRate](
   [Id] Int NOT NULL IDENTITY,
+  [DateFrom] DateTime,
+  [Deleted] Bit NOT NULL,
+  [TaxCodeId] Int,
+  [Rate] Decimal(18,2),
   CONSTRAINT [PK_dbo.TaxRate] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ThirdPartyLookup](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [LookupTypeId] Int,
+  [ThirdPartyCode] NVarChar(MAX),
+  [WS5Id] Int,
   CONSTRAINT [PK_dbo.ThirdPartyLookup] PRIMARY KEY ([Id])
   )
 GO
@@ -4044,6 +4491,12 @@ CREATE TABLE [dbo].[TicketDeAssignLog](
 GO
 CREATE TABLE [dbo].[TimeSlot](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [SlotCode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.TimeSlot] PRIMARY KEY ([Id])
   )
 GO
@@ -4062,6 +4515,37 @@ CREATE TABLE [dbo].[TradeContractItem](
   [UnitOfSaleId] Int,
   [RoundTemplateId] Int,
   [ZoneId] Int,
+  [CHPBWAbove] Decimal(18,2),
+  [CHPBWRate] Decimal(18,2),
+  [CreateInvoiceData] Bit NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [CustomerOrderNo] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [ExcludeFromDOC] Bit NOT NULL,
+  [ExternalReference] NVarChar(MAX),
+  [Frequency] NVarChar(MAX),
+  [ModifiedBy] NVarChar(MAX),
+  [ModifiedDate] DateTime,
+  [Notes] NVarChar(MAX),
+  [PBWAbove] Decimal(18,2),
+  [PBWBuyOrSell] NChar(1) NOT NULL,
+  [PBWRate] Decimal(18,2),
+  [PayByWeight] Bit NOT NULL,
+  [PricePerUnit] Decimal(18,2),
+  [ProdPrice] Decimal(18,2),
+  [ProductId] Int,
+  [ProductPriceCH] Decimal(18,2),
+  [Qty] Decimal(18,2),
+  [QtyOfBins] Int,
+  [SalesRepId] Int,
+  [ScheduleStartDate] DateTime,
+  [ScheduleWeeks] Int,
+  [ScheduledFor] DateTime,
+  [SelfChargeUptoDate] DateTime,
+  [SelfContainedCharge] Bit NOT NULL,
+  [VatCodeId] Int,
+  [WasteTypeId] Int,
   CONSTRAINT [PK_dbo.TradeContractItem] PRIMARY KEY ([Id])
   )
 GO
@@ -4188,6 +4672,7 @@ CREATE TABLE [dbo].[TradeSingleCharge](
 GO
 CREATE TABLE [dbo].[TrailerTanker](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
   CONSTRAINT [PK_dbo.TrailerTanker] PRIMARY KEY ([Id])
   )
 GO
@@ -4453,11 +4938,45 @@ CREATE TABLE [dbo].[TransactionReportParam](
 GO
 CREATE TABLE [dbo].[Transaction](
   [Id] BigInt NOT NULL IDENTITY,
+  [AccountCode] NVarChar(MAX),
+  [AccountId] Int,
+  [AddressId] Int,
+  [CashSale] Bit NOT NULL,
+  [CollectionAddress1] NVarChar(MAX),
+  [CollectionAddress2] NVarChar(MAX),
+  [CollectionAddress3] NVarChar(MAX),
+  [CollectionAddress4] NVarChar(MAX),
+  [CollectionAddressName] NVarChar(MAX),
+  [CollectionAddressNo] NVarChar(MAX),
+  [CollectionCounty] NVarChar(MAX),
+  [CollectionPostcode] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [CustomerOrderNo] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [EventTimestamp] DateTime,
+  [EventTypeId] Int,
+  [HaulierName] NVarChar(MAX),
+  [MaterialOrderId] BigInt,
+  [MaterialTicketId] Int,
+  [Notes] NVarChar(MAX),
+  [OriginalTicketNo] NVarChar(MAX),
+  [SalesRepCode] NVarChar(MAX),
+  [SupplierFromName] NVarChar(MAX),
+  [TicketNo] NVarChar(MAX),
+  [TipOutletCode] NVarChar(MAX),
+  [TippTicketNo] NVarChar(MAX),
+  [TotalPrice] Decimal(18,2),
+  [VehicleDriver] NVarChar(MAX),
+  [VehicleReg] NVarChar(MAX),
+  [SalesRepName] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Transaction] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Treatment](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Treatment] PRIMARY KEY ([Id])
   )
 GO
@@ -4541,12 +5060,21 @@ CREATE TABLE [dbo].[UnitOfSale](
 GO
 CREATE TABLE [dbo].[UserCompany](
   [Id] Int NOT NULL IDENTITY,
+  [CompanyId] Int NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Username] NVarChar(MAX),
   CONSTRAINT [PK_dbo.UserCompany] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[UserLocation](
   [Id] Int NOT NULL IDENTITY,
   [LocationId] Int,
+  [Deleted] Bit NOT NULL,
+  [Username] NVarChar(MAX),
   CONSTRAINT [PK_dbo.UserLocation] PRIMARY KEY ([Id])
   )
 GO
@@ -4562,18 +5090,26 @@ CREATE TABLE [dbo].[UserProhibitedUrlUrlGroup](
 GO
 CREATE TABLE [dbo].[VATCode](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
   CONSTRAINT [PK_dbo.VATCode] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[VATRate](
   [Id] Int NOT NULL IDENTITY,
   [VATCodeId] Int,
+  [DateFrom] DateTime,
+  [Deleted] Bit NOT NULL,
+  [Rate] Decimal(18,2),
   CONSTRAINT [PK_dbo.VATRate] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[VehicleCompany](
   [Id] Int NOT NULL IDENTITY,
   [VehicleId] Int,
+  [CompanyId] Int NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.VehicleCompany] PRIMARY KEY ([Id])
   )
 GO
@@ -4717,11 +5253,15 @@ CREATE TABLE [dbo].[WasteActivity](
 GO
 CREATE TABLE [dbo].[WasteFromOtherActivity](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WasteFromOtherActivity] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[WasteOperationCode](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.WasteOperationCode] PRIMARY KEY ([Id])
   )
 GO
@@ -4751,12 +5291,39 @@ CREATE TABLE [dbo].[WeighbridgeJob](
   [LocationId] Int,
   [RoundTemplateId] Int,
   [ZoneId] Int,
+  [AccountId] Int,
+  [Address1] NVarChar(MAX),
+  [Address2] NVarChar(MAX),
+  [Address3] NVarChar(MAX),
+  [Address4] NVarChar(MAX),
+  [AddressId] Int,
+  [AddressName] NVarChar(MAX),
+  [AddressNo] NVarChar(MAX),
+  [CustomerOrderRef] NVarChar(MAX),
+  [DriverOverride] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [Postcode] NVarChar(MAX),
+  [TicketNo] BigInt,
+  [VehicleOverride] NVarChar(MAX),
+  [AreaCodeId] Int,
   CONSTRAINT [PK_dbo.WeighbridgeJob] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[WeighbridgeContract](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
+  [AccountId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [CurrencyId] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [PricePerTonne] NVarChar(MAX),
+  [PricePerTonneUnit] NVarChar(MAX),
+  [ProductId] Int,
+  [WeightSupplied] Decimal(18,2),
+  [WeightTotal] Decimal(18,2),
   CONSTRAINT [PK_dbo.WeighbridgeContract] PRIMARY KEY ([Id])
   )
 GO
@@ -4781,6 +5348,8 @@ CREATE TABLE [dbo].[WeighbridgeJobItem](
   [PriceId] Int,
   [UnitId] Int,
   [TippingLocationId] Int,
+  [WeighbridgeJobId] BigInt,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.WeighbridgeJobItem] PRIMARY KEY ([Id])
   )
 GO
@@ -4835,11 +5404,45 @@ CREATE TABLE [dbo].[WeighbridgeTemplate](
   [HualierId] Int,
   [LocationId] Int,
   [ZoneId] Int,
+  [AccountId] Int,
+  [Address1] NVarChar(MAX),
+  [Address2] NVarChar(MAX),
+  [Address3] NVarChar(MAX),
+  [Address4] NVarChar(MAX),
+  [AddressId] Int,
+  [AddressName] NVarChar(MAX),
+  [AddressNo] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [CreatedByWeighbridgeJobId] BigInt,
+  [CustomerOrderRef] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Driver] NVarChar(MAX),
+  [EndDate] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [LastUsed] DateTime,
+  [Name] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [Pinned] Bit NOT NULL,
+  [Postcode] NVarChar(MAX),
+  [StartDate] DateTime,
+  [TotalAllowedTickets] Int,
+  [TotalAllowedWeight] Decimal(18,2),
+  [Vehicle] NVarChar(MAX),
+  [AreaCodeId] Int,
   CONSTRAINT [PK_dbo.WeighbridgeTemplate] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[XmlPostingTemplate](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Name] NVarChar(MAX),
+  [Type] Int NOT NULL,
+  [Url] NVarChar(MAX),
   CONSTRAINT [PK_dbo.XmlPostingTemplate] PRIMARY KEY ([Id])
   )
 GO
@@ -4852,6 +5455,12 @@ GO
 CREATE TABLE [dbo].[ZonePostcode](
   [Id] Int NOT NULL IDENTITY,
   [ZoneId] Int,
+  [CompanyId] Int,
+  [Created] DateTime,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(MAX),
+  [Postcode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ZonePostcode] PRIMARY KEY ([Id])
   )
 GO
@@ -4925,6 +5534,9 @@ ALTER TABLE [dbo].[Account]
 GO
 ALTER TABLE [dbo].[Account]
   ADD CONSTRAINT [Supplier_Account] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[Account]
+  ADD CONSTRAINT [AccountTerm_Account] FOREIGN KEY ([AccountTermId]) REFERENCES [dbo].[AccountTerm]([Id])
 GO
 ALTER TABLE [dbo].[AddressHaulageRate]
   ADD CONSTRAINT [Address_AddressHaulageRate] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
@@ -5027,6 +5639,12 @@ ALTER TABLE [dbo].[BatchTicket]
 GO
 ALTER TABLE [dbo].[BatchTicket]
   ADD CONSTRAINT [Zone_BatchTicket] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[BatchTicket]
+  ADD CONSTRAINT [Account_BatchTicket] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[BatchTicket]
+  ADD CONSTRAINT [Address_BatchTicket] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
 ALTER TABLE [dbo].[BatchTicket]
   ADD CONSTRAINT [Batch_BatchTicket] FOREIGN KEY ([BatchId]) REFERENCES [dbo].[Batch]([Id])
@@ -5160,6 +5778,12 @@ GO
 ALTER TABLE [dbo].[DataCleanRun]
   ADD CONSTRAINT [DataCleanRunTracker_DataCleanRun] FOREIGN KEY ([TrackerId]) REFERENCES [dbo].[DataCleanRunTracker]([Id])
 GO
+ALTER TABLE [dbo].[DataCleanRun]
+  ADD CONSTRAINT [Account_DataCleanRun] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[DataCleanRun]
+  ADD CONSTRAINT [Address_DataCleanRun] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
 ALTER TABLE [dbo].[DocRunTracker]
   ADD CONSTRAINT [Outlet_DocRunTracker] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -5277,6 +5901,9 @@ GO
 ALTER TABLE [dbo].[HazOrderItem]
   ADD CONSTRAINT [WasteOperationCode_HazOrderItem] FOREIGN KEY ([WasteOperationCodeId]) REFERENCES [dbo].[WasteOperationCode]([Id])
 GO
+ALTER TABLE [dbo].[HazOrderItem]
+  ADD CONSTRAINT [HazTechnicalAssessor_HazOrderItem] FOREIGN KEY ([HazTechnicalAssessorId]) REFERENCES [dbo].[HazTechnicalAssessor]([Id])
+GO
 ALTER TABLE [dbo].[HazOrder]
   ADD CONSTRAINT [SkipOrder_HazOrder] FOREIGN KEY ([SkipOrderId]) REFERENCES [dbo].[SkipOrder]([Id])
 GO
@@ -5309,6 +5936,9 @@ ALTER TABLE [dbo].[HazStatementLink]
 GO
 ALTER TABLE [dbo].[HazStatementLink]
   ADD CONSTRAINT [HazStatement_HazStatementLink] FOREIGN KEY ([HazStatementId]) REFERENCES [dbo].[HazStatements]([Id])
+GO
+ALTER TABLE [dbo].[HazTypeLink]
+  ADD CONSTRAINT [HazType_HazTypeLink] FOREIGN KEY ([HazTypeId]) REFERENCES [dbo].[HazType]([Id])
 GO
 ALTER TABLE [dbo].[HazTypeLink]
   ADD CONSTRAINT [HazWasteStream_HazTypeLink] FOREIGN KEY ([HazWasteStreamId]) REFERENCES [dbo].[HazWasteStream]([Id])
@@ -5379,6 +6009,12 @@ GO
 ALTER TABLE [dbo].[MailQue]
   ADD CONSTRAINT [MailRunTracker_MailQue] FOREIGN KEY ([MailRunTrackerId]) REFERENCES [dbo].[MailRunTracker]([Id])
 GO
+ALTER TABLE [dbo].[MailRunTracker]
+  ADD CONSTRAINT [LetterOption_MailRunTracker] FOREIGN KEY ([LetterOptionsId]) REFERENCES [dbo].[LetterOption]([Id])
+GO
+ALTER TABLE [dbo].[MailRunTracker]
+  ADD CONSTRAINT [MailTemplate_MailRunTracker] FOREIGN KEY ([MailTemplateId]) REFERENCES [dbo].[MailTemplate]([Id])
+GO
 ALTER TABLE [dbo].[MaterialJobItem]
   ADD CONSTRAINT [MaterialJob_MaterialJobItem] FOREIGN KEY ([MaterialJobId]) REFERENCES [dbo].[MaterialJob]([Id])
 GO
@@ -5439,6 +6075,9 @@ GO
 ALTER TABLE [dbo].[MaterialJob]
   ADD CONSTRAINT [ExceptionType_MaterialJob] FOREIGN KEY ([WasteAnalysisExceptionTypeId]) REFERENCES [dbo].[ExceptionType]([Id])
 GO
+ALTER TABLE [dbo].[MaterialJob]
+  ADD CONSTRAINT [MaterialOrder_MaterialJob] FOREIGN KEY ([MaterialOrderId]) REFERENCES [dbo].[MaterialOrder]([Id])
+GO
 ALTER TABLE [dbo].[MaterialOrderItem]
   ADD CONSTRAINT [EWCCode_MaterialOrderItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
 GO
@@ -5495,6 +6134,12 @@ ALTER TABLE [dbo].[MaterialOrder]
 GO
 ALTER TABLE [dbo].[MaterialOrder]
   ADD CONSTRAINT [Zone_MaterialOrder] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [Address_MaterialOrder] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [Account_MaterialOrder] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
 GO
 ALTER TABLE [dbo].[NominalCode]
   ADD CONSTRAINT [Company_NominalCode] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
@@ -5570,6 +6215,9 @@ ALTER TABLE [dbo].[Payment]
 GO
 ALTER TABLE [dbo].[Payment]
   ADD CONSTRAINT [WeighbridgeJob_Payment] FOREIGN KEY ([WeighbridgeJobId]) REFERENCES [dbo].[WeighbridgeJob]([Id])
+GO
+ALTER TABLE [dbo].[Payment]
+  ADD CONSTRAINT [SkipJob_Payment] FOREIGN KEY ([SkipJobId]) REFERENCES [dbo].[SkipJob]([Id])
 GO
 ALTER TABLE [dbo].[PeriodicChargeItem]
   ADD CONSTRAINT [TransactionItem_PeriodicChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
@@ -5664,6 +6312,9 @@ GO
 ALTER TABLE [dbo].[ProductComponent]
   ADD CONSTRAINT [UnitOfSale_ProductComponent] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
 GO
+ALTER TABLE [dbo].[ProductComponent]
+  ADD CONSTRAINT [Product_ProductComponent] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
 ALTER TABLE [dbo].[ProductEstimatedWeight]
   ADD CONSTRAINT [Product_ProductEstimatedWeight] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
@@ -5672,6 +6323,9 @@ ALTER TABLE [dbo].[ProductEstimatedWeight]
 GO
 ALTER TABLE [dbo].[ProductEstimatedWeight]
   ADD CONSTRAINT [Account_ProductEstimatedWeight] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[ProductRecyclePercentage]
+  ADD CONSTRAINT [Product_ProductRecyclePercentage] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[ProductZone]
   ADD CONSTRAINT [Zone_ProductZone] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
@@ -5699,6 +6353,12 @@ ALTER TABLE [dbo].[Product]
 GO
 ALTER TABLE [dbo].[Product]
   ADD CONSTRAINT [Round_Product] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
+GO
+ALTER TABLE [dbo].[Product]
+  ADD CONSTRAINT [ActivityCode_Product] FOREIGN KEY ([ActivityCodeId]) REFERENCES [dbo].[ActivityCode]([Id])
+GO
+ALTER TABLE [dbo].[Product]
+  ADD CONSTRAINT [VATCode_Product] FOREIGN KEY ([VATCodeId]) REFERENCES [dbo].[VATCode]([Id])
 GO
 ALTER TABLE [dbo].[PurchaseOrder]
   ADD CONSTRAINT [Supplier_PurchaseOrder] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
@@ -5919,6 +6579,9 @@ GO
 ALTER TABLE [dbo].[RMCOrder]
   ADD CONSTRAINT [Zone_RMCOrder] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
 GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [Account_RMCOrder] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
 ALTER TABLE [dbo].[RMCWaterCementRatio]
   ADD CONSTRAINT [Outlet_RMCWaterCementRatio] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -5942,6 +6605,9 @@ ALTER TABLE [dbo].[RoundPending]
 GO
 ALTER TABLE [dbo].[RoundTemplateOrder]
   ADD CONSTRAINT [RoundTemplate_RoundTemplateOrder] FOREIGN KEY ([RoundTemplateId]) REFERENCES [dbo].[RoundTemplate]([Id])
+GO
+ALTER TABLE [dbo].[RoundTemplateOrder]
+  ADD CONSTRAINT [ScheduleLegBin_RoundTemplateOrder] FOREIGN KEY ([ScheduleLegBinId]) REFERENCES [dbo].[ScheduleLegBin]([Id])
 GO
 ALTER TABLE [dbo].[RoundTemplate]
   ADD CONSTRAINT [Driver_RoundTemplate] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
@@ -5988,8 +6654,20 @@ GO
 ALTER TABLE [dbo].[RunTrackerItem]
   ADD CONSTRAINT [RunTracker_RunTrackerItem] FOREIGN KEY ([RunTrackerId]) REFERENCES [dbo].[RunTracker]([Id])
 GO
+ALTER TABLE [dbo].[ScheduleDay]
+  ADD CONSTRAINT [Schedule_ScheduleDay] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])
+GO
 ALTER TABLE [dbo].[ScheduleLegBin]
   ADD CONSTRAINT [ScheduleLeg_ScheduleLegBin] FOREIGN KEY ([ScheduleLegId]) REFERENCES [dbo].[ScheduleLeg]([Id])
+GO
+ALTER TABLE [dbo].[ScheduleLegBin]
+  ADD CONSTRAINT [Bin_ScheduleLegBin] FOREIGN KEY ([BinId]) REFERENCES [dbo].[Bin]([Id])
+GO
+ALTER TABLE [dbo].[ScheduleLeg]
+  ADD CONSTRAINT [Schedule_ScheduleLeg] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])
+GO
+ALTER TABLE [dbo].[ScheduleWeek]
+  ADD CONSTRAINT [Schedule_ScheduleWeek] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])
 GO
 ALTER TABLE [dbo].[Schedule]
   ADD CONSTRAINT [Driver_Schedule] FOREIGN KEY ([DriverId]) REFERENCES [dbo].[Driver]([Id])
@@ -6012,6 +6690,9 @@ GO
 ALTER TABLE [dbo].[SkipJobCharge]
   ADD CONSTRAINT [SkipOrderCharge_SkipJobCharge] FOREIGN KEY ([SkipOrderChargeId]) REFERENCES [dbo].[SkipOrderCharge]([Id])
 GO
+ALTER TABLE [dbo].[SkipJobCharge]
+  ADD CONSTRAINT [SkipJob_SkipJobCharge] FOREIGN KEY ([SkipJobId]) REFERENCES [dbo].[SkipJob]([Id])
+GO
 ALTER TABLE [dbo].[SkipJob]
   ADD CONSTRAINT [Outlet_SkipJob] FOREIGN KEY ([TippOutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -6027,6 +6708,15 @@ GO
 ALTER TABLE [dbo].[SkipJob]
   ADD CONSTRAINT [Supplier_SkipJob] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
 GO
+ALTER TABLE [dbo].[SkipJob]
+  ADD CONSTRAINT [SkipOrder_SkipJob] FOREIGN KEY ([OrderId]) REFERENCES [dbo].[SkipOrder]([Id])
+GO
+ALTER TABLE [dbo].[SkipJob]
+  ADD CONSTRAINT [Product_SkipJob] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[SkipJob]
+  ADD CONSTRAINT [Product_SkipJob1] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
+GO
 ALTER TABLE [dbo].[SkipOrderCharge]
   ADD CONSTRAINT [Outlet_SkipOrderCharge] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -6035,6 +6725,9 @@ ALTER TABLE [dbo].[SkipOrderCharge]
 GO
 ALTER TABLE [dbo].[SkipOrderCharge]
   ADD CONSTRAINT [SkipOrder_SkipOrderCharge] FOREIGN KEY ([SkipOrderId]) REFERENCES [dbo].[SkipOrder]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrderCharge]
+  ADD CONSTRAINT [Product_SkipOrderCharge] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[SkipOrder]
   ADD CONSTRAINT [Outlet_SkipOrder] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
@@ -6068,6 +6761,21 @@ ALTER TABLE [dbo].[SkipOrder]
 GO
 ALTER TABLE [dbo].[SkipOrder]
   ADD CONSTRAINT [Zone_SkipOrder] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Account_SkipOrder] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Address_SkipOrder] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Product_SkipOrder] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Product_SkipOrder1] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [SicCode_SkipOrder] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
 GO
 ALTER TABLE [dbo].[SkipRentalChargeItem]
   ADD CONSTRAINT [SkipOrder_SkipRentalChargeItem] FOREIGN KEY ([OrderId]) REFERENCES [dbo].[SkipOrder]([Id])
@@ -6174,6 +6882,9 @@ GO
 ALTER TABLE [dbo].[Supplier]
   ADD CONSTRAINT [SupplierGroup_Supplier] FOREIGN KEY ([SupplierGroupId]) REFERENCES [dbo].[SupplierGroup]([Id])
 GO
+ALTER TABLE [dbo].[SuspensionByDate]
+  ADD CONSTRAINT [Suspension_SuspensionByDate] FOREIGN KEY ([SuspensionId]) REFERENCES [dbo].[Suspension]([Id])
+GO
 ALTER TABLE [dbo].[Suspension]
   ADD CONSTRAINT [TradeContract_Suspension] FOREIGN KEY ([TradeContractId]) REFERENCES [dbo].[TradeContract]([Id])
 GO
@@ -6185,6 +6896,9 @@ ALTER TABLE [dbo].[TaxExcemptionCertificate]
 GO
 ALTER TABLE [dbo].[TaxExcemptionCertificate]
   ADD CONSTRAINT [UnitOfSale_TaxExcemptionCertificate] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[TaxRate]
+  ADD CONSTRAINT [TaxCode_TaxRate] FOREIGN KEY ([TaxCodeId]) REFERENCES [dbo].[TaxCode]([Id])
 GO
 ALTER TABLE [dbo].[TicketDeAssignLog]
   ADD CONSTRAINT [VehicleSchedule_TicketDeAssignLog] FOREIGN KEY ([VehicleScheduleId]) REFERENCES [dbo].[VehicleSchedule]([Id])
@@ -6212,6 +6926,9 @@ ALTER TABLE [dbo].[TradeContractItem]
 GO
 ALTER TABLE [dbo].[TradeContractItem]
   ADD CONSTRAINT [Zone_TradeContractItem] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[TradeContractItem]
+  ADD CONSTRAINT [Product_TradeContractItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[TradeContract]
   ADD CONSTRAINT [Account_TradeContract] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
@@ -6276,6 +6993,9 @@ GO
 ALTER TABLE [dbo].[TransactionItem]
   ADD CONSTRAINT [Supplier_TransactionItem1] FOREIGN KEY ([SpreadingSupplierId]) REFERENCES [dbo].[Supplier]([Id])
 GO
+ALTER TABLE [dbo].[UserCompany]
+  ADD CONSTRAINT [Company_UserCompany] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
+GO
 ALTER TABLE [dbo].[UserLocation]
   ADD CONSTRAINT [Location_UserLocation] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
 GO
@@ -6284,6 +7004,9 @@ ALTER TABLE [dbo].[VATRate]
 GO
 ALTER TABLE [dbo].[VehicleCompany]
   ADD CONSTRAINT [Vehicle_VehicleCompany] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[VehicleCompany]
+  ADD CONSTRAINT [Company_VehicleCompany] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
 GO
 ALTER TABLE [dbo].[VehicleGreyList]
   ADD CONSTRAINT [Outlet_VehicleGreyList] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
@@ -6351,6 +7074,9 @@ GO
 ALTER TABLE [dbo].[WeighbridgeJob]
   ADD CONSTRAINT [Zone_WeighbridgeJob] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
 GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [AreaCode_WeighbridgeJob] FOREIGN KEY ([AreaCodeId]) REFERENCES [dbo].[AreaCode]([Id])
+GO
 ALTER TABLE [dbo].[WeighbridgeContract]
   ADD CONSTRAINT [Outlet_WeighbridgeContract] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -6380,6 +7106,9 @@ ALTER TABLE [dbo].[WeighbridgeJobItem]
 GO
 ALTER TABLE [dbo].[WeighbridgeJobItem]
   ADD CONSTRAINT [Location_WeighbridgeJobItem] FOREIGN KEY ([TippingLocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [WeighbridgeJob_WeighbridgeJobItem] FOREIGN KEY ([WeighbridgeJobId]) REFERENCES [dbo].[WeighbridgeJob]([Id])
 GO
 ALTER TABLE [dbo].[WeighbridgeTemplateItem]
   ADD CONSTRAINT [EWCCode_WeighbridgeTemplateItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
@@ -6416,6 +7145,15 @@ ALTER TABLE [dbo].[WeighbridgeTemplate]
 GO
 ALTER TABLE [dbo].[WeighbridgeTemplate]
   ADD CONSTRAINT [Zone_WeighbridgeTemplate] FOREIGN KEY ([ZoneId]) REFERENCES [dbo].[Zone]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplate]
+  ADD CONSTRAINT [Account_WeighbridgeTemplate] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplate]
+  ADD CONSTRAINT [Address_WeighbridgeTemplate] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeTemplate]
+  ADD CONSTRAINT [AreaCode_WeighbridgeTemplate] FOREIGN KEY ([AreaCodeId]) REFERENCES [dbo].[AreaCode]([Id])
 GO
 ALTER TABLE [dbo].[ZalroniaLiveDevice]
   ADD CONSTRAINT [Vehicle_ZalroniaLiveDevice] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Linq;
 using System.IO;
 using System.Net.Sockets;
@@ -60,12 +61,24 @@ namespace SqlServerStandIn
             script.Append("-- Run it once on an empty database; on the SQL Server stand-in: --load " + name + "=<this file>\n");
             script.Append("GO\n");
             var statement = new StringBuilder();
+            var columns = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            string table = null;
             foreach (string line in log.ToString().Split('\n'))
             {
                 string text = line.TrimEnd('\r', ' ');
                 if (text.StartsWith("CREATE TABLE") || text.StartsWith("ALTER TABLE") || text.StartsWith("-- Context:"))
                 {
                     Flush(statement, script);
+                    columns.Clear();
+                    table = text.StartsWith("CREATE TABLE") ? text : null;
+                }
+                Match column = Regex.Match(text, @"^\s+\[([^\]]+)\] ");
+                if (table != null && column.Success && !columns.Add(column.Groups[1].Value))
+                {
+                    // SQL Server's names are case-insensitive: a second member mapped to the same
+                    // column cannot be created. The first one stays.
+                    Console.Error.WriteLine("{0}: column [{1}] is mapped twice; the script keeps the first.", table, column.Groups[1].Value);
+                    continue;
                 }
                 if (text.Length == 0 || text.StartsWith("-- ") || text.StartsWith("CREATE DATABASE") || text == "SET ARITHABORT ON")
                 {
