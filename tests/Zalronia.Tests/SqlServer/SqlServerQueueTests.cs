@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using Welrobex.Messaging.Common;
@@ -226,6 +227,30 @@ namespace Zalronia.Tests.SqlServer
 
             Assert.Equal("DEVICE-3", journalled.DeviceIdentifier);
             Assert.True(journalled.ReprocessWithoutValidation);
+        }
+
+        [Fact]
+        public void MainDatabaseScriptHoldsEveryTableTheDataContextMaps()
+        {
+            string connection = standIn.ConnectionString("Main");
+            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+
+            using (var dc = new Zalronia.DataBase.ZalroniaDataContext(connection))
+            {
+                foreach (var table in dc.Mapping.GetTables())
+                {
+                    var rows = dc.GetTable(table.RowType.Type).Cast<object>().Take(1).ToList();
+                    Assert.Empty(rows);
+                }
+                dc.Settings.InsertOnSubmit(new Zalronia.DataBase.Setting { Key = "appservicemessagequeconn", Value = "Data Source=127.0.0.1;Initial Catalog=ZalroniaMessages", Created = DateTime.Now });
+                dc.SubmitChanges();
+            }
+            using (var dc = new Zalronia.DataBase.ZalroniaDataContext(connection))
+            {
+                var setting = dc.Settings.Single(s => s.Key == "APPSERVICEMESSAGEQUECONN");
+                Assert.Equal("Data Source=127.0.0.1;Initial Catalog=ZalroniaMessages", setting.Value);
+                Assert.True(setting.Id > 0);
+            }
         }
 
         [Fact]
