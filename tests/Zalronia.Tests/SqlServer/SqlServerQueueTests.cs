@@ -254,6 +254,26 @@ namespace Zalronia.Tests.SqlServer
         }
 
         [Fact]
+        public void SchedulerDatabaseScriptTakesAJobWithItsParameters()
+        {
+            string connection = standIn.ConnectionString("Scheduler");
+            RunScript(connection, "006_ZalroniaDataBase/Schema/ZalroniaScheduler.sql");
+
+            using (var sdc = new RenbeTix.ZalroniaSchedulerDataContext(connection))
+            {
+                var job = new RenbeTix.Job { ReportName = "Daily tickets", Enabled = true, CreatedOn = DateTime.Now };
+                job.JobParams.Add(new RenbeTix.JobParam { Key = "Depot", Value = "North" });
+                sdc.Jobs.InsertOnSubmit(job);
+                sdc.SubmitChanges();
+            }
+            using (var sdc = new RenbeTix.ZalroniaSchedulerDataContext(connection))
+            {
+                var job = sdc.Jobs.Single(j => j.ReportName == "Daily tickets");
+                Assert.Equal("North", job.JobParams.Single().Value);
+            }
+        }
+
+        [Fact]
         public void SchemaUpgradeRunsAgainOnAnUpgradedDatabase()
         {
             string connection = standIn.ConnectionString("Upgrade");
