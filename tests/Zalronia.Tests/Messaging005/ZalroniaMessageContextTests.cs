@@ -4,6 +4,8 @@ using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 using FenbeNia.Messaging;
+using FenbeNia.External.Messaging;
+using FenbeNia.Messaging.ServerToDeviceCommands;
 using FenbeNia.Messaging.ZalroniaLive.Banksman;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
 using Welrobex.Messaging.Common;
@@ -73,6 +75,25 @@ namespace Zalronia.Tests.Messaging005
             var journal = outbound.Find_IJournalledMessageOutbound_Messages("MAT1001", "Zalronia_Banksman_Server_LoadingTickets", null, null, "");
             Assert.Single(journal);
             Assert.InRange(journal[0].Expires.Value, DateTime.Now.AddDays(2).AddMinutes(-5), DateTime.Now.AddDays(2).AddMinutes(5));
+        }
+
+        [Fact]
+        public void CrashLogUploadCommandGoesOnlyToTheNamedDeviceUnderTheCommandLabel()
+        {
+            var mc = new ZalroniaMessageContext(standIn.ConnectionString("Commands"));
+
+            ExternalMQServerToDeviceCommandsHelper.Send_Zalronia_Server_UPLOAD_CRASH_LOGS_Command_ToDevice("HH-9", "since=2026-05-01", null, mc);
+
+            IMessage message = mc.GetMessageQueue("HH-9").Peek();
+            Assert.Equal("Zalronia_Server_UPLOAD_CRASH_LOGS_Command", message.Label);
+            using (var reader = new StringReader(Encoding.UTF8.GetString(message.Body)))
+            {
+                var command = (Zalronia_Server_Command)new XmlSerializer(typeof(Zalronia_Server_Command)).Deserialize(reader);
+                Assert.Equal("UPLOAD_CRASH_LOGS", command.Command);
+                Assert.Equal("since=2026-05-01", command.CommandParameters);
+                Assert.Equal("HH-9", command.DeviceIdentifier);
+            }
+            Assert.Equal(0, mc.GetMessageQueue("HH-10").GetCount());
         }
 
         [Fact]

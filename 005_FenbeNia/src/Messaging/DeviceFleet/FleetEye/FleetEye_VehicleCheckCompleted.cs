@@ -1,6 +1,6 @@
 using System;
 
-namespace FenbeNia.Messaging.DeviceFleet.FleetEye
+namespace PelmeDor.Mobile.FleetEye
 {
     /// <summary>
     /// Sent when a FleetEye vehicle check has been completed for a vehicle.
