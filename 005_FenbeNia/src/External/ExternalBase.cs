@@ -13,12 +13,14 @@ namespace FenbeNia.External
     public class ExternalBase
     {
         /// <summary>
-        /// One field of an exchanged record. Values travel as text.
+        /// One field of an exchanged record. Values travel as text; images and signatures as
+        /// bytes in ImageDataField.
         /// </summary>
         public class ExchangeRecordItem
         {
             public string Name { get; set; }
             public string Value { get; set; }
+            public byte[] ImageDataField { get; set; }
         }
 
         /// <summary>
@@ -69,7 +71,7 @@ namespace FenbeNia.External
 
             foreach (ExchangeRecordItem recordItem in item.Items)
             {
-                msg.ExternalMsgItems.Add(new ExternalMsgItem { Key = recordItem.Name, Value = recordItem.Value });
+                msg.ExternalMsgItems.Add(new ExternalMsgItem { Key = recordItem.Name, Value = recordItem.Value, ImageData = recordItem.ImageDataField });
             }
 
             dc.ExternalMsgs.InsertOnSubmit(msg);
