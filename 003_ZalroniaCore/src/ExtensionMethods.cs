@@ -157,6 +157,17 @@ namespace Zalronia.Core
             return text == null || (Decimal.TryParse(text, NumberStyles.Number, CultureInfo.CurrentCulture, out number) && number == 0);
         }
 
+        public static bool IsNullOrZero(this object value)
+        {
+            if (value == null || value == DBNull.Value)
+            {
+                return true;
+            }
+
+            decimal number;
+            return Decimal.TryParse(Convert.ToString(value, CultureInfo.CurrentCulture), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out number) && number == 0;
+        }
+
         private static string AsText(object value)
         {
             if (value == null || value == DBNull.Value)

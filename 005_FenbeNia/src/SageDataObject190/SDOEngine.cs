@@ -1,0 +1,117 @@
+using System.Collections;
+using System.Runtime.InteropServices;
+
+namespace SageDataObject190
+{
+    public enum TransType
+    {
+        sdoSI = 1,
+        sdoSC = 2,
+        sdoSR = 3,
+        sdoSA = 4,
+        sdoPI = 6,
+        sdoPC = 7,
+        sdoJD = 15,
+        sdoJC = 16
+    }
+
+    public enum OpenMode
+    {
+        sdoRead = 0
+    }
+
+    public enum ErrorCode
+    {
+    }
+
+    public interface Field
+    {
+        object Value { get; set; }
+    }
+
+    [ComImport, Guid("3D02C550-EEFE-11D0-9E5F-008048AADD4E"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
+    public interface Fields : IEnumerable
+    {
+        [DispId(2)]
+        Field Item(ref object Index);
+    }
+
+    public interface SDOError
+    {
+        ErrorCode Code { get; }
+        string Text { get; }
+    }
+
+    [ComImport, Guid("7075CC61-F056-11D0-A34B-000000000000"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
+    public interface Workspaces : IWorkspaces
+    {
+    }
+
+    [ComImport, Guid("7075CC64-F056-11D0-A34B-000000000000"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
+    public interface WorkSpace : IWorkSpace
+    {
+    }
+
+    public interface SalesRecord
+    {
+        Fields Fields { get; }
+        int Count { get; }
+        bool Find(bool Partial);
+        bool AddNew();
+        bool Edit();
+        bool Update();
+        bool Move(int lRows);
+    }
+
+    public interface PurchaseRecord
+    {
+        Fields Fields { get; }
+        int Count { get; }
+        bool Find(bool Partial);
+        bool AddNew();
+        bool Edit();
+        bool Update();
+        bool Move(int lRows);
+    }
+
+    public interface AccountStatusData
+    {
+        Fields Fields { get; }
+        bool Open(OpenMode OpenMode);
+        bool Read(int lRecNo);
+        int Count();
+    }
+
+    [ComImport, Guid("79CFE843-F7A0-11D0-9715-0080489E4153"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
+    public interface TransactionPost : ITransactionPost
+    {
+    }
+
+    public interface SplitData
+    {
+        Fields Fields { get; }
+    }
+
+    /// <summary>
+    /// Stands for the Sage 50 Data Objects 190 engine, a COM server of the Sage 50 host program. No
+    /// Sage 50 is installed here, so creating one fails as it does on any machine without SDO 190.
+    /// </summary>
+    public class SDOEngine
+    {
+        private const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);
+
+        public SDOEngine()
+        {
+            throw new COMException("Retrieving the COM class factory for SageDataObject190.SDOEngine failed: Class not registered (Sage 50 Data Objects 190 is not installed).", REGDB_E_CLASSNOTREG);
+        }
+
+        public Workspaces Workspaces { get; set; }
+        public SDOError LastError { get; set; }
+        public bool IsRegistered { get; set; }
+
+        public bool Register(string SerialNumber, string Key, string Product, string Company, int Type)
+        {
+            return false;
+        }
+    }
+}

@@ -1,0 +1,110 @@
+using System.Collections;
+using System.Runtime.InteropServices;
+
+namespace SageDataObject210
+{
+    public enum TransType
+    {
+        sdoSI = 1,
+        sdoSC = 2,
+        sdoSR = 3,
+        sdoSA = 4,
+        sdoPI = 6,
+        sdoPC = 7,
+        sdoJD = 15,
+        sdoJC = 16
+    }
+
+    public enum OpenMode
+    {
+        sdoRead = 0
+    }
+
+    public enum ErrorCode
+    {
+    }
+
+    [ComImport, Guid("7E8B84E0-EEFE-11D0-9E5F-008048AADD4E"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
+    public interface Field : IField
+    {
+    }
+
+    [ComImport, Guid("3D02C550-EEFE-11D0-9E5F-008048AADD4E"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
+    public interface Fields : IFields
+    {
+    }
+
+    public interface SDOError
+    {
+        ErrorCode Code { get; }
+        string Text { get; }
+    }
+
+    public interface Workspaces
+    {
+        object Add(string Name);
+    }
+
+    public interface WorkSpace
+    {
+        bool Connect(string Path = "", string Usr = "", string Psw = "", string Unique = "");
+        object CreateObject(string Name);
+        void Disconnect();
+    }
+
+    public interface SalesRecord
+    {
+        Fields Fields { get; }
+        int Count { get; }
+        bool Find(bool Partial);
+        bool AddNew();
+        bool Edit();
+        bool Update();
+        bool Move(int lRows);
+    }
+
+    [ComImport, Guid("715B272C-FC1F-11D0-9718-0080489E4153"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
+    public interface PurchaseRecord : IPurchaseRecord
+    {
+    }
+
+    [ComImport, Guid("2E71BC0A-C0CD-11D2-BC0E-00E029178D26"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
+    public interface AccountStatusData : IAccountStatusData
+    {
+    }
+
+    public interface TransactionPost
+    {
+        object Header { get; }
+        object Items { get; }
+        bool Update();
+    }
+
+    public interface SplitData
+    {
+        Fields Fields { get; }
+    }
+
+    /// <summary>
+    /// Stands for the Sage 50 Data Objects 210 engine, a COM server of the Sage 50 host program. No
+    /// Sage 50 is installed here, so creating one fails as it does on any machine without SDO 210.
+    /// </summary>
+    public class SDOEngine
+    {
+        private const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);
+
+        public SDOEngine()
+        {
+            throw new COMException("Retrieving the COM class factory for SageDataObject210.SDOEngine failed: Class not registered (Sage 50 Data Objects 210 is not installed).", REGDB_E_CLASSNOTREG);
+        }
+
+        public Workspaces Workspaces { get; set; }
+        public SDOError LastError { get; set; }
+        public bool IsRegistered { get; set; }
+
+        public bool Register(string SerialNumber, string Key, string Product, string Company, int Type)
+        {
+            return false;
+        }
+    }
+}
