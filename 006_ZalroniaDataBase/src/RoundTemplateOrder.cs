@@ -19,9 +19,20 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<RoundTemplate> _RoundTemplate;
 		
+		private int _Day;
+		
+		private int _Order;
+		
+		private System.Nullable<int> _ScheduleLegBinId;
+		
+		private int _Week;
+		
+		private EntityRef<ScheduleLegBin> _ScheduleLegBin;
+		
 		public RoundTemplateOrder()
 		{
 			this._RoundTemplate = default(EntityRef<RoundTemplate>);
+			this._ScheduleLegBin = default(EntityRef<ScheduleLegBin>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -94,6 +105,116 @@ namespace Zalronia.DataBase
 						this._RoundTemplateId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("RoundTemplate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Day", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Day
+		{
+			get
+			{
+				return this._Day;
+			}
+			set
+			{
+				if ((this._Day != value))
+				{
+					this.SendPropertyChanging();
+					this._Day = value;
+					this.SendPropertyChanged("Day");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Order
+		{
+			get
+			{
+				return this._Order;
+			}
+			set
+			{
+				if ((this._Order != value))
+				{
+					this.SendPropertyChanging();
+					this._Order = value;
+					this.SendPropertyChanged("Order");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleLegBinId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ScheduleLegBinId
+		{
+			get
+			{
+				return this._ScheduleLegBinId;
+			}
+			set
+			{
+				if ((this._ScheduleLegBinId != value))
+				{
+					if (this._ScheduleLegBin.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ScheduleLegBinId = value;
+					this.SendPropertyChanged("ScheduleLegBinId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Week", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Week
+		{
+			get
+			{
+				return this._Week;
+			}
+			set
+			{
+				if ((this._Week != value))
+				{
+					this.SendPropertyChanging();
+					this._Week = value;
+					this.SendPropertyChanged("Week");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ScheduleLegBin_RoundTemplateOrder", Storage="_ScheduleLegBin", ThisKey="ScheduleLegBinId", OtherKey="Id", IsForeignKey=true)]
+		public ScheduleLegBin ScheduleLegBin
+		{
+			get
+			{
+				return this._ScheduleLegBin.Entity;
+			}
+			set
+			{
+				ScheduleLegBin previousValue = this._ScheduleLegBin.Entity;
+				if (((previousValue != value) 
+							|| (this._ScheduleLegBin.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._ScheduleLegBin.Entity = null;
+						previousValue.RoundTemplateOrders.Remove(this);
+					}
+					this._ScheduleLegBin.Entity = value;
+					if ((value != null))
+					{
+						value.RoundTemplateOrders.Add(this);
+						this._ScheduleLegBinId = value.Id;
+					}
+					else
+					{
+						this._ScheduleLegBinId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("ScheduleLegBin");
 				}
 			}
 		}

@@ -19,9 +19,19 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<ScheduleLeg> _ScheduleLeg;
 		
+		private System.Nullable<int> _BinId;
+		
+		private System.Nullable<int> _TimeSlotId;
+		
+		private EntitySet<RoundTemplateOrder> _RoundTemplateOrders;
+		
+		private EntityRef<Bin> _Bin;
+		
 		public ScheduleLegBin()
 		{
 			this._ScheduleLeg = default(EntityRef<ScheduleLeg>);
+			this._RoundTemplateOrders = new EntitySet<RoundTemplateOrder>(new Action<RoundTemplateOrder>(this.attach_RoundTemplateOrders), new Action<RoundTemplateOrder>(this.detach_RoundTemplateOrders));
+			this._Bin = default(EntityRef<Bin>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -90,6 +100,91 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BinId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> BinId
+		{
+			get
+			{
+				return this._BinId;
+			}
+			set
+			{
+				if ((this._BinId != value))
+				{
+					if (this._Bin.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._BinId = value;
+					this.SendPropertyChanged("BinId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeSlotId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeSlotId
+		{
+			get
+			{
+				return this._TimeSlotId;
+			}
+			set
+			{
+				if ((this._TimeSlotId != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeSlotId = value;
+					this.SendPropertyChanged("TimeSlotId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ScheduleLegBin_RoundTemplateOrder", Storage="_RoundTemplateOrders", ThisKey="Id", OtherKey="ScheduleLegBinId")]
+		public EntitySet<RoundTemplateOrder> RoundTemplateOrders
+		{
+			get
+			{
+				return this._RoundTemplateOrders;
+			}
+			set
+			{
+				this._RoundTemplateOrders.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Bin_ScheduleLegBin", Storage="_Bin", ThisKey="BinId", OtherKey="Id", IsForeignKey=true)]
+		public Bin Bin
+		{
+			get
+			{
+				return this._Bin.Entity;
+			}
+			set
+			{
+				Bin previousValue = this._Bin.Entity;
+				if (((previousValue != value) 
+							|| (this._Bin.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Bin.Entity = null;
+					}
+					this._Bin.Entity = value;
+					if ((value != null))
+					{
+						this._BinId = value.Id;
+					}
+					else
+					{
+						this._BinId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Bin");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -108,6 +203,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_RoundTemplateOrders(RoundTemplateOrder entity)
+		{
+			this.SendPropertyChanging();
+			entity.ScheduleLegBin = this;
+		}
+		
+		private void detach_RoundTemplateOrders(RoundTemplateOrder entity)
+		{
+			this.SendPropertyChanging();
+			entity.ScheduleLegBin = null;
 		}
 	}
 }
