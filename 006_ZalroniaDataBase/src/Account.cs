@@ -51,7 +51,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _AccountSegmentId;
 		
-		private bool _Active;
+		private System.Nullable<bool> _Active;
 		
 		private System.Nullable<int> _AddressId;
 		
@@ -59,7 +59,7 @@ namespace Zalronia.DataBase
 		
 		private string _AdvancedWasteReportFormat;
 		
-		private System.Nullable<bool> _AttachImagesToInvoices;
+		private System.Nullable<int> _AttachImagesToInvoices;
 		
 		private bool _Broker;
 		
@@ -75,7 +75,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Company> _Company;
 		
-		private string _Contacts;
+		private EntitySet<Contact> _Contacts;
 		
 		private bool _CreateInvoices;
 		
@@ -107,7 +107,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<Guid> _FinanceId;
 		
-		private string _ImagePortalLogoId;
+		private System.Nullable<int> _ImagePortalLogoId;
 		
 		private bool _IncludeTransactionSchedule;
 		
@@ -193,7 +193,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<AccountTerm> _AccountTerm;
 		
-		private System.Nullable<int> _CarrierId;
+		private string _CarrierId;
 		
 		private System.Nullable<int> _CaseSLALookupId;
 		
@@ -217,6 +217,12 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _WCIdExpiry;
 		
+		private bool _InvoiceIncludeOverride;
+		
+		private System.Nullable<int> _RMCMargin;
+		
+		private bool _UseIndustryStandardWeights;
+		
 		public Account()
 		{
 			this._Outlets = new EntitySet<Outlet>(new Action<Outlet>(this.attach_Outlets), new Action<Outlet>(this.detach_Outlets));
@@ -233,6 +239,7 @@ namespace Zalronia.DataBase
 			this._AccountManager = default(EntityRef<AccountManager>);
 			this._Address = default(EntityRef<Address>);
 			this._Company = default(EntityRef<Company>);
+			this._Contacts = new EntitySet<Contact>(new Action<Contact>(this.attach_Contacts), new Action<Contact>(this.detach_Contacts));
 			this._CreditControl = default(EntityRef<CreditControl>);
 			this._Currency = default(EntityRef<Currency>);
 			this._SalesRep = default(EntityRef<SalesRep>);
@@ -372,8 +379,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Active", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool Active
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Active", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> Active
 		{
 			get
 			{
@@ -430,8 +437,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AttachImagesToInvoices", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<bool> AttachImagesToInvoices
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AttachImagesToInvoices", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AttachImagesToInvoices
 		{
 			get
 			{
@@ -556,24 +563,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._CompanyId = value;
 					this.SendPropertyChanged("CompanyId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Contacts", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Contacts
-		{
-			get
-			{
-				return this._Contacts;
-			}
-			set
-			{
-				if ((this._Contacts != value))
-				{
-					this.SendPropertyChanging();
-					this._Contacts = value;
-					this.SendPropertyChanged("Contacts");
 				}
 			}
 		}
@@ -820,8 +809,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImagePortalLogoId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ImagePortalLogoId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImagePortalLogoId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ImagePortalLogoId
 		{
 			get
 			{
@@ -1520,8 +1509,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CarrierId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> CarrierId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CarrierId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CarrierId
 		{
 			get
 			{
@@ -1732,6 +1721,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._WCIdExpiry = value;
 					this.SendPropertyChanged("WCIdExpiry");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceIncludeOverride", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool InvoiceIncludeOverride
+		{
+			get
+			{
+				return this._InvoiceIncludeOverride;
+			}
+			set
+			{
+				if ((this._InvoiceIncludeOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._InvoiceIncludeOverride = value;
+					this.SendPropertyChanged("InvoiceIncludeOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCMargin", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RMCMargin
+		{
+			get
+			{
+				return this._RMCMargin;
+			}
+			set
+			{
+				if ((this._RMCMargin != value))
+				{
+					this.SendPropertyChanging();
+					this._RMCMargin = value;
+					this.SendPropertyChanged("RMCMargin");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UseIndustryStandardWeights", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool UseIndustryStandardWeights
+		{
+			get
+			{
+				return this._UseIndustryStandardWeights;
+			}
+			set
+			{
+				if ((this._UseIndustryStandardWeights != value))
+				{
+					this.SendPropertyChanging();
+					this._UseIndustryStandardWeights = value;
+					this.SendPropertyChanged("UseIndustryStandardWeights");
 				}
 			}
 		}
@@ -1954,6 +1997,19 @@ namespace Zalronia.DataBase
 					}
 					this.SendPropertyChanged("Company");
 				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_Contact", Storage="_Contacts", ThisKey="Id", OtherKey="AccountId")]
+		public EntitySet<Contact> Contacts
+		{
+			get
+			{
+				return this._Contacts;
+			}
+			set
+			{
+				this._Contacts.Assign(value);
 			}
 		}
 		
@@ -2273,6 +2329,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_AccountAddresses(AccountAddress entity)
+		{
+			this.SendPropertyChanging();
+			entity.Account = null;
+		}
+		
+		private void attach_Contacts(Contact entity)
+		{
+			this.SendPropertyChanging();
+			entity.Account = this;
+		}
+		
+		private void detach_Contacts(Contact entity)
 		{
 			this.SendPropertyChanging();
 			entity.Account = null;

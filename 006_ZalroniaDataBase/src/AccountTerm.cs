@@ -15,7 +15,7 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private string _Days;
+		private System.Nullable<int> _Days;
 		
 		private bool _Default;
 		
@@ -45,8 +45,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Days", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Days
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Days", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Days
 		{
 			get
 			{

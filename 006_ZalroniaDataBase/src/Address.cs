@@ -37,7 +37,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Zone> _Zone;
 		
-		private string _AccountAddresses;
+		private EntitySet<AccountAddress> _AccountAddresses;
 		
 		private EntitySet<Account> _Accounts;
 		
@@ -45,7 +45,7 @@ namespace Zalronia.DataBase
 		
 		private string _AddressNo;
 		
-		private string _AddressOutlets;
+		private EntitySet<AddressOutlet> _AddressOutlets;
 		
 		private System.Nullable<int> _AddressReportGroupId;
 		
@@ -67,7 +67,7 @@ namespace Zalronia.DataBase
 		
 		private bool _CongestionCharge;
 		
-		private string _Contacts;
+		private EntitySet<Contact> _Contacts;
 		
 		private string _County;
 		
@@ -81,17 +81,17 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _DutyOfCareCharge;
 		
-		private string _DutyOfCareChargeRecurring;
+		private System.Nullable<int> _DutyOfCareChargeRecurring;
 		
 		private System.Nullable<System.DateTime> _DutyOfCareDue;
 		
-		private System.Nullable<decimal> _DutyOfCareMonthyPrice;
+		private System.Nullable<int> _DutyOfCareMonthyPrice;
 		
 		private System.Nullable<System.DateTime> _DutyOfCarePaymentDue;
 		
 		private bool _DutyOfCarePaymentRequired;
 		
-		private string _ExpiresOn;
+		private System.Nullable<int> _ExpiresOn;
 		
 		private string _ExternalReference1;
 		
@@ -123,7 +123,7 @@ namespace Zalronia.DataBase
 		
 		private int _InvoiceOutputGrouping;
 		
-		private int _InvoiceOutputGroupingTrade;
+		private System.Nullable<int> _InvoiceOutputGroupingTrade;
 		
 		private string _InvoiceTerms;
 		
@@ -145,7 +145,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Live;
 		
-		private int _LoadSize;
+		private System.Nullable<int> _LoadSize;
 		
 		private System.Nullable<decimal> _Longitude;
 		
@@ -159,7 +159,7 @@ namespace Zalronia.DataBase
 		
 		private string _Notes;
 		
-		private System.Nullable<bool> _OnStop;
+		private bool _OnStop;
 		
 		private bool _OrderNoJobUnique;
 		
@@ -173,7 +173,7 @@ namespace Zalronia.DataBase
 		
 		private string _Postcode;
 		
-		private int _Priority;
+		private System.Nullable<int> _Priority;
 		
 		private System.Nullable<int> _SalesRepId;
 		
@@ -197,9 +197,9 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _USRN;
 		
-		private string _VATCode;
-		
 		private System.Nullable<int> _VATCodeId;
+		
+		private EntityRef<VATCode> _VATCode;
 		
 		private bool _WasteAnalyserRequired;
 		
@@ -217,7 +217,9 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _PaymentTypeOutDefaultId;
 		
-		private string _RestrictedOrderNo;
+		private bool _RestrictedOrderNo;
+		
+		private string _WaitingTimeCharge;
 		
 		private System.Nullable<int> _LegId;
 		
@@ -235,17 +237,21 @@ namespace Zalronia.DataBase
 			this._TradeContracts1 = new EntitySet<TradeContract>(new Action<TradeContract>(this.attach_TradeContracts1), new Action<TradeContract>(this.detach_TradeContracts1));
 			this._Quotes = new EntitySet<Quote>(new Action<Quote>(this.attach_Quotes), new Action<Quote>(this.detach_Quotes));
 			this._Zone = default(EntityRef<Zone>);
+			this._AccountAddresses = new EntitySet<AccountAddress>(new Action<AccountAddress>(this.attach_AccountAddresses), new Action<AccountAddress>(this.detach_AccountAddresses));
 			this._Accounts = new EntitySet<Account>(new Action<Account>(this.attach_Accounts), new Action<Account>(this.detach_Accounts));
+			this._AddressOutlets = new EntitySet<AddressOutlet>(new Action<AddressOutlet>(this.attach_AddressOutlets), new Action<AddressOutlet>(this.detach_AddressOutlets));
 			this._AddressReportGroup = default(EntityRef<AddressReportGroup>);
 			this._AddressType = default(EntityRef<AddressType>);
 			this._AreaCode = default(EntityRef<AreaCode>);
 			this._Collections = new EntitySet<Collection>(new Action<Collection>(this.attach_Collections), new Action<Collection>(this.detach_Collections));
+			this._Contacts = new EntitySet<Contact>(new Action<Contact>(this.attach_Contacts), new Action<Contact>(this.detach_Contacts));
 			this._FromAddressAccessTime = default(EntityRef<AddressAccessTime>);
 			this._GroupingLevel1Sub = default(EntityRef<GroupingLevel1Sub>);
 			this._SalesRep = default(EntityRef<SalesRep>);
 			this._SicCode = default(EntityRef<SicCode>);
 			this._SmartWasteProjectAddresses = new EntitySet<SmartWasteProjectAddress>(new Action<SmartWasteProjectAddress>(this.attach_SmartWasteProjectAddresses), new Action<SmartWasteProjectAddress>(this.detach_SmartWasteProjectAddresses));
 			this._ToAddressAccessTime = default(EntityRef<AddressAccessTime>);
+			this._VATCode = default(EntityRef<VATCode>);
 			this._Bins = new EntitySet<Bin>(new Action<Bin>(this.attach_Bins), new Action<Bin>(this.detach_Bins));
 			this._Leg = default(EntityRef<Leg>);
 		}
@@ -290,24 +296,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountAddresses", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string AccountAddresses
-		{
-			get
-			{
-				return this._AccountAddresses;
-			}
-			set
-			{
-				if ((this._AccountAddresses != value))
-				{
-					this.SendPropertyChanging();
-					this._AccountAddresses = value;
-					this.SendPropertyChanged("AccountAddresses");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Active", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
 		public bool Active
 		{
@@ -340,24 +328,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._AddressNo = value;
 					this.SendPropertyChanged("AddressNo");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressOutlets", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string AddressOutlets
-		{
-			get
-			{
-				return this._AddressOutlets;
-			}
-			set
-			{
-				if ((this._AddressOutlets != value))
-				{
-					this.SendPropertyChanging();
-					this._AddressOutlets = value;
-					this.SendPropertyChanged("AddressOutlets");
 				}
 			}
 		}
@@ -482,24 +452,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Contacts", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Contacts
-		{
-			get
-			{
-				return this._Contacts;
-			}
-			set
-			{
-				if ((this._Contacts != value))
-				{
-					this.SendPropertyChanging();
-					this._Contacts = value;
-					this.SendPropertyChanged("Contacts");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_County", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
 		public string County
 		{
@@ -608,8 +560,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareChargeRecurring", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string DutyOfCareChargeRecurring
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareChargeRecurring", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> DutyOfCareChargeRecurring
 		{
 			get
 			{
@@ -644,8 +596,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareMonthyPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> DutyOfCareMonthyPrice
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareMonthyPrice", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> DutyOfCareMonthyPrice
 		{
 			get
 			{
@@ -698,8 +650,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExpiresOn", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ExpiresOn
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExpiresOn", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ExpiresOn
 		{
 			get
 			{
@@ -958,8 +910,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceOutputGroupingTrade", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int InvoiceOutputGroupingTrade
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceOutputGroupingTrade", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> InvoiceOutputGroupingTrade
 		{
 			get
 			{
@@ -1156,8 +1108,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadSize", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int LoadSize
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadSize", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LoadSize
 		{
 			get
 			{
@@ -1282,8 +1234,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnStop", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<bool> OnStop
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnStop", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool OnStop
 		{
 			get
 			{
@@ -1408,8 +1360,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Priority", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int Priority
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Priority", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Priority
 		{
 			get
 			{
@@ -1564,24 +1516,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VATCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string VATCode
-		{
-			get
-			{
-				return this._VATCode;
-			}
-			set
-			{
-				if ((this._VATCode != value))
-				{
-					this.SendPropertyChanging();
-					this._VATCode = value;
-					this.SendPropertyChanged("VATCode");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VATCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<int> VATCodeId
 		{
@@ -1593,6 +1527,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._VATCodeId != value))
 				{
+					if (this._VATCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._VATCodeId = value;
 					this.SendPropertyChanged("VATCodeId");
@@ -1726,8 +1664,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RestrictedOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string RestrictedOrderNo
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RestrictedOrderNo", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool RestrictedOrderNo
 		{
 			get
 			{
@@ -1740,6 +1678,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._RestrictedOrderNo = value;
 					this.SendPropertyChanged("RestrictedOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTimeCharge", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WaitingTimeCharge
+		{
+			get
+			{
+				return this._WaitingTimeCharge;
+			}
+			set
+			{
+				if ((this._WaitingTimeCharge != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTimeCharge = value;
+					this.SendPropertyChanged("WaitingTimeCharge");
 				}
 			}
 		}
@@ -1917,6 +1873,19 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_AccountAddress", Storage="_AccountAddresses", ThisKey="Id", OtherKey="AddressId")]
+		public EntitySet<AccountAddress> AccountAddresses
+		{
+			get
+			{
+				return this._AccountAddresses;
+			}
+			set
+			{
+				this._AccountAddresses.Assign(value);
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_Account", Storage="_Accounts", ThisKey="Id", OtherKey="AddressId")]
 		public EntitySet<Account> Accounts
 		{
@@ -1927,6 +1896,19 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._Accounts.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_AddressOutlet", Storage="_AddressOutlets", ThisKey="Id", OtherKey="AddressId")]
+		public EntitySet<AddressOutlet> AddressOutlets
+		{
+			get
+			{
+				return this._AddressOutlets;
+			}
+			set
+			{
+				this._AddressOutlets.Assign(value);
 			}
 		}
 		
@@ -2018,6 +2000,19 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._Collections.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_Contact", Storage="_Contacts", ThisKey="Id", OtherKey="AddressId")]
+		public EntitySet<Contact> Contacts
+		{
+			get
+			{
+				return this._Contacts;
+			}
+			set
+			{
+				this._Contacts.Assign(value);
 			}
 		}
 		
@@ -2160,6 +2155,32 @@ namespace Zalronia.DataBase
 						this._ToAddressAccessTimeId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("ToAddressAccessTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_Address", Storage="_VATCode", ThisKey="VATCodeId", OtherKey="Id", IsForeignKey=true)]
+		public VATCode VATCode
+		{
+			get
+			{
+				return this._VATCode.Entity;
+			}
+			set
+			{
+				if ((this._VATCode.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._VATCode.Entity = value;
+					if ((value != null))
+					{
+						this._VATCodeId = value.Id;
+					}
+					else
+					{
+						this._VATCodeId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("VATCode");
 				}
 			}
 		}
@@ -2331,6 +2352,18 @@ namespace Zalronia.DataBase
 			entity.Address = null;
 		}
 		
+		private void attach_AccountAddresses(AccountAddress entity)
+		{
+			this.SendPropertyChanging();
+			entity.Address = this;
+		}
+		
+		private void detach_AccountAddresses(AccountAddress entity)
+		{
+			this.SendPropertyChanging();
+			entity.Address = null;
+		}
+		
 		private void attach_Accounts(Account entity)
 		{
 			this.SendPropertyChanging();
@@ -2343,6 +2376,18 @@ namespace Zalronia.DataBase
 			entity.Address = null;
 		}
 		
+		private void attach_AddressOutlets(AddressOutlet entity)
+		{
+			this.SendPropertyChanging();
+			entity.Address = this;
+		}
+		
+		private void detach_AddressOutlets(AddressOutlet entity)
+		{
+			this.SendPropertyChanging();
+			entity.Address = null;
+		}
+		
 		private void attach_Collections(Collection entity)
 		{
 			this.SendPropertyChanging();
@@ -2350,6 +2395,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_Collections(Collection entity)
+		{
+			this.SendPropertyChanging();
+			entity.Address = null;
+		}
+		
+		private void attach_Contacts(Contact entity)
+		{
+			this.SendPropertyChanging();
+			entity.Address = this;
+		}
+		
+		private void detach_Contacts(Contact entity)
 		{
 			this.SendPropertyChanging();
 			entity.Address = null;

@@ -23,9 +23,12 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private EntityRef<Address> _Address;
+		
 		public AddressOutlet()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
+			this._Address = default(EntityRef<Address>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -79,6 +82,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._AddressId != value))
 				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._AddressId = value;
 					this.SendPropertyChanged("AddressId");
@@ -134,6 +141,32 @@ namespace Zalronia.DataBase
 						this._OutletId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Outlet");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_AddressOutlet", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				if ((this._Address.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(int);
+					}
+					this.SendPropertyChanged("Address");
 				}
 			}
 		}

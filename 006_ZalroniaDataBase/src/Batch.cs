@@ -35,7 +35,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Address> _Address;
 		
-		private string _BatchNo;
+		private System.Nullable<int> _BatchNo;
 		
 		private EntitySet<BatchTicket> _BatchTickets;
 		
@@ -189,8 +189,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string BatchNo
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchNo", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> BatchNo
 		{
 			get
 			{

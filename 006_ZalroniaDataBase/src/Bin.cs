@@ -49,11 +49,11 @@ namespace Zalronia.DataBase
 		
 		private string _Notes;
 		
-		private string _Product;
-		
-		private string _ProductContracts;
-		
 		private System.Nullable<int> _ProductId;
+		
+		private EntityRef<Product> _Product;
+		
+		private EntitySet<ProductContract> _ProductContracts;
 		
 		private string _RFID;
 		
@@ -72,6 +72,8 @@ namespace Zalronia.DataBase
 			this._Location = default(EntityRef<Location>);
 			this._Address = default(EntityRef<Address>);
 			this._Collections = new EntitySet<Collection>(new Action<Collection>(this.attach_Collections), new Action<Collection>(this.detach_Collections));
+			this._Product = default(EntityRef<Product>);
+			this._ProductContracts = new EntitySet<ProductContract>();
 			this._SuspensionByDate = default(EntityRef<SuspensionByDate>);
 		}
 		
@@ -353,42 +355,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Product", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Product
-		{
-			get
-			{
-				return this._Product;
-			}
-			set
-			{
-				if ((this._Product != value))
-				{
-					this.SendPropertyChanging();
-					this._Product = value;
-					this.SendPropertyChanged("Product");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductContracts", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ProductContracts
-		{
-			get
-			{
-				return this._ProductContracts;
-			}
-			set
-			{
-				if ((this._ProductContracts != value))
-				{
-					this.SendPropertyChanging();
-					this._ProductContracts = value;
-					this.SendPropertyChanged("ProductContracts");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<int> ProductId
 		{
@@ -400,6 +366,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._ProductId != value))
 				{
+					if (this._Product.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._ProductId = value;
 					this.SendPropertyChanged("ProductId");
@@ -571,6 +541,45 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._Collections.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_Bin", Storage="_Product", ThisKey="ProductId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product
+		{
+			get
+			{
+				return this._Product.Entity;
+			}
+			set
+			{
+				if ((this._Product.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Product.Entity = value;
+					if ((value != null))
+					{
+						this._ProductId = value.Id;
+					}
+					else
+					{
+						this._ProductId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Product");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Bin_ProductContract", Storage="_ProductContracts", ThisKey="Id", OtherKey="BinId")]
+		public EntitySet<ProductContract> ProductContracts
+		{
+			get
+			{
+				return this._ProductContracts;
+			}
+			set
+			{
+				this._ProductContracts.Assign(value);
 			}
 		}
 		

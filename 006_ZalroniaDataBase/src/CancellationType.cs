@@ -19,7 +19,7 @@ namespace Zalronia.DataBase
 		
 		private string _Description;
 		
-		private string _PhotoRequired;
+		private System.Nullable<bool> _PhotoRequired;
 		
 		public CancellationType()
 		{
@@ -79,8 +79,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PhotoRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PhotoRequired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PhotoRequired", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> PhotoRequired
 		{
 			get
 			{

@@ -17,11 +17,11 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<Event> _Events;
 		
-		private int _AccountId;
+		private System.Nullable<int> _AccountId;
 		
 		private EntityRef<Account> _Account;
 		
-		private int _AddressId;
+		private System.Nullable<int> _AddressId;
 		
 		private EntityRef<Address> _Address;
 		
@@ -29,7 +29,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<CaseCategory> _CaseCategory;
 		
-		private System.Nullable<System.DateTime> _Created;
+		private System.DateTime _Created;
 		
 		private string _CreatedBy;
 		
@@ -37,7 +37,7 @@ namespace Zalronia.DataBase
 		
 		private string _Description;
 		
-		private System.DateTime _LastModified;
+		private System.Nullable<System.DateTime> _LastModified;
 		
 		private string _LastModifiedBy;
 		
@@ -59,9 +59,9 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _ProductId;
 		
-		private string _SLAAllowedDuration;
+		private System.Nullable<int> _SLAAllowedDuration;
 		
-		private System.DateTime _SLADateTime;
+		private System.Nullable<System.DateTime> _SLADateTime;
 		
 		private System.Nullable<int> _SupplierId;
 		
@@ -96,8 +96,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int AccountId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AccountId
 		{
 			get
 			{
@@ -118,8 +118,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int AddressId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
 		{
 			get
 			{
@@ -162,8 +162,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> Created
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Created
 		{
 			get
 			{
@@ -234,8 +234,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime LastModified
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
 		{
 			get
 			{
@@ -418,8 +418,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SLAAllowedDuration", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SLAAllowedDuration
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SLAAllowedDuration", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SLAAllowedDuration
 		{
 			get
 			{
@@ -436,8 +436,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SLADateTime", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime SLADateTime
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SLADateTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> SLADateTime
 		{
 			get
 			{
@@ -540,7 +540,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._AccountId = default(int);
+						this._AccountId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Account");
 				}
@@ -566,7 +566,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._AddressId = default(int);
+						this._AddressId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Address");
 				}

@@ -25,7 +25,7 @@ namespace Zalronia.DataBase
 		
 		private string _Description;
 		
-		private string _Minutes;
+		private int _Minutes;
 		
 		public CaseSLA()
 		{
@@ -139,8 +139,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Minutes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Minutes
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Minutes", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Minutes
 		{
 			get
 			{

@@ -57,9 +57,9 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Bin> _Bin;
 		
-		private System.Nullable<bool> _Collected;
+		private bool _Collected;
 		
-		private string _CollectionPrices;
+		private EntitySet<CollectionPrice> _CollectionPrices;
 		
 		private bool _Completed;
 		
@@ -89,7 +89,7 @@ namespace Zalronia.DataBase
 		
 		private bool _HasImage;
 		
-		private string _Highlight;
+		private bool _Highlight;
 		
 		private bool _IsGroupSummaryRecord;
 		
@@ -133,13 +133,13 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _OutletId;
 		
-		private int _Product;
-		
 		private System.Nullable<int> _ProductId;
+		
+		private EntityRef<Product> _Product;
 		
 		private System.Nullable<int> _Qty;
 		
-		private string _QtyRequested;
+		private System.Nullable<int> _QtyRequested;
 		
 		private string _RFID;
 		
@@ -173,7 +173,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _TareWeight;
 		
-		private System.Nullable<int> _TimeSlotId;
+		private int _TimeSlotId;
 		
 		private EntityRef<TimeSlot> _TimeSlot;
 		
@@ -203,6 +203,8 @@ namespace Zalronia.DataBase
 			this._Account = default(EntityRef<Account>);
 			this._Address = default(EntityRef<Address>);
 			this._Bin = default(EntityRef<Bin>);
+			this._CollectionPrices = new EntitySet<CollectionPrice>(new Action<CollectionPrice>(this.attach_CollectionPrices), new Action<CollectionPrice>(this.detach_CollectionPrices));
+			this._Product = default(EntityRef<Product>);
 			this._Round = default(EntityRef<Round>);
 			this._RoundLeg = default(EntityRef<RoundLeg>);
 			this._TimeSlot = default(EntityRef<TimeSlot>);
@@ -457,8 +459,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Collected", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<bool> Collected
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Collected", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Collected
 		{
 			get
 			{
@@ -471,24 +473,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Collected = value;
 					this.SendPropertyChanged("Collected");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionPrices", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CollectionPrices
-		{
-			get
-			{
-				return this._CollectionPrices;
-			}
-			set
-			{
-				if ((this._CollectionPrices != value))
-				{
-					this.SendPropertyChanging();
-					this._CollectionPrices = value;
-					this.SendPropertyChanged("CollectionPrices");
 				}
 			}
 		}
@@ -745,8 +729,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Highlight", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Highlight
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Highlight", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Highlight
 		{
 			get
 			{
@@ -1141,24 +1125,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Product", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int Product
-		{
-			get
-			{
-				return this._Product;
-			}
-			set
-			{
-				if ((this._Product != value))
-				{
-					this.SendPropertyChanging();
-					this._Product = value;
-					this.SendPropertyChanged("Product");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<int> ProductId
 		{
@@ -1170,6 +1136,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._ProductId != value))
 				{
+					if (this._Product.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._ProductId = value;
 					this.SendPropertyChanged("ProductId");
@@ -1195,8 +1165,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QtyRequested", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string QtyRequested
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QtyRequested", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> QtyRequested
 		{
 			get
 			{
@@ -1473,8 +1443,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeSlotId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> TimeSlotId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeSlotId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int TimeSlotId
 		{
 			get
 			{
@@ -1881,6 +1851,45 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Collection_CollectionPrice", Storage="_CollectionPrices", ThisKey="Id", OtherKey="CollectionId")]
+		public EntitySet<CollectionPrice> CollectionPrices
+		{
+			get
+			{
+				return this._CollectionPrices;
+			}
+			set
+			{
+				this._CollectionPrices.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_Collection", Storage="_Product", ThisKey="ProductId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product
+		{
+			get
+			{
+				return this._Product.Entity;
+			}
+			set
+			{
+				if ((this._Product.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Product.Entity = value;
+					if ((value != null))
+					{
+						this._ProductId = value.Id;
+					}
+					else
+					{
+						this._ProductId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Product");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_Collection", Storage="_Round", ThisKey="RoundId", OtherKey="Id", IsForeignKey=true)]
 		public Round Round
 		{
@@ -1952,7 +1961,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._TimeSlotId = default(System.Nullable<int>);
+						this._TimeSlotId = default(int);
 					}
 					this.SendPropertyChanged("TimeSlot");
 				}
@@ -2024,6 +2033,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_BinLifts(BinLift entity)
+		{
+			this.SendPropertyChanging();
+			entity.Collection = null;
+		}
+		
+		private void attach_CollectionPrices(CollectionPrice entity)
+		{
+			this.SendPropertyChanging();
+			entity.Collection = this;
+		}
+		
+		private void detach_CollectionPrices(CollectionPrice entity)
 		{
 			this.SendPropertyChanging();
 			entity.Collection = null;

@@ -17,14 +17,17 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _CHPrice;
 		
-		private System.Nullable<int> _CollectionId;
+		private System.Nullable<long> _CollectionId;
 		
 		private System.Nullable<decimal> _OverridePrice;
 		
 		private System.Nullable<decimal> _Price;
 		
+		private EntityRef<Collection> _Collection;
+		
 		public CollectionPrice()
 		{
+			this._Collection = default(EntityRef<Collection>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -63,8 +66,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> CollectionId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> CollectionId
 		{
 			get
 			{
@@ -74,6 +77,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._CollectionId != value))
 				{
+					if (this._Collection.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._CollectionId = value;
 					this.SendPropertyChanged("CollectionId");
@@ -113,6 +120,32 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Price = value;
 					this.SendPropertyChanged("Price");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Collection_CollectionPrice", Storage="_Collection", ThisKey="CollectionId", OtherKey="Id", IsForeignKey=true)]
+		public Collection Collection
+		{
+			get
+			{
+				return this._Collection.Entity;
+			}
+			set
+			{
+				if ((this._Collection.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Collection.Entity = value;
+					if ((value != null))
+					{
+						this._CollectionId = value.Id;
+					}
+					else
+					{
+						this._CollectionId = default(System.Nullable<long>);
+					}
+					this.SendPropertyChanged("Collection");
 				}
 			}
 		}

@@ -75,7 +75,7 @@ namespace Zalronia.DataBase
 		
 		private string _CreditControlSDORegisterSerial;
 		
-		private string _CreditControlSystem;
+		private System.Nullable<int> _CreditControlSystem;
 		
 		private System.Nullable<System.DateTime> _CreditControlTokenExpires;
 		
@@ -91,7 +91,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private bool _Email;
+		private string _Email;
 		
 		private string _ExternalReference1;
 		
@@ -135,7 +135,7 @@ namespace Zalronia.DataBase
 		
 		private string _LicenseNo;
 		
-		private string _PaymentService;
+		private System.Nullable<int> _PaymentService;
 		
 		private string _PermitNo;
 		
@@ -199,7 +199,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _WasteCarrierNoExpiry;
 		
-		private bool _Website;
+		private string _Website;
 		
 		private string _WeighbridgeCashAccountNo;
 		
@@ -733,8 +733,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreditControlSystem", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CreditControlSystem
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreditControlSystem", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CreditControlSystem
 		{
 			get
 			{
@@ -877,8 +877,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Email", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool Email
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Email", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Email
 		{
 			get
 			{
@@ -1273,8 +1273,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentService", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PaymentService
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentService", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PaymentService
 		{
 			get
 			{
@@ -1849,8 +1849,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Website", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool Website
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Website", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Website
 		{
 			get
 			{

@@ -89,17 +89,17 @@ namespace Zalronia.DataBase
 		
 		private string _CreatedBy;
 		
-		private string _HazEmailOverride;
+		private bool _HazEmailOverride;
 		
-		private string _MaterialEmailOverride;
+		private bool _MaterialEmailOverride;
 		
-		private string _RMCEmailOverride;
+		private bool _RMCEmailOverride;
 		
 		private bool _ReceiveEmailDocs;
 		
-		private string _SkipEmailOverride;
+		private bool _SkipEmailOverride;
 		
-		private string _TradeEmailOverride;
+		private bool _TradeEmailOverride;
 		
 		public Contact()
 		{
@@ -737,8 +737,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazEmailOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string HazEmailOverride
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazEmailOverride", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool HazEmailOverride
 		{
 			get
 			{
@@ -755,8 +755,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialEmailOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MaterialEmailOverride
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialEmailOverride", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MaterialEmailOverride
 		{
 			get
 			{
@@ -773,8 +773,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCEmailOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string RMCEmailOverride
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCEmailOverride", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool RMCEmailOverride
 		{
 			get
 			{
@@ -809,8 +809,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipEmailOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SkipEmailOverride
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipEmailOverride", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SkipEmailOverride
 		{
 			get
 			{
@@ -827,8 +827,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeEmailOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TradeEmailOverride
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeEmailOverride", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool TradeEmailOverride
 		{
 			get
 			{

@@ -45,7 +45,7 @@ namespace Zalronia.DataBase
 		
 		private string _Line3;
 		
-		private string _Payment;
+		private System.Nullable<int> _Payment;
 		
 		private System.Nullable<long> _PaymentId;
 		
@@ -57,7 +57,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Refund;
 		
-		private System.Nullable<decimal> _RefundAmount;
+		private System.Nullable<int> _RefundAmount;
 		
 		private string _RefundReason;
 		
@@ -367,8 +367,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Payment", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Payment
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Payment", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Payment
 		{
 			get
 			{
@@ -475,8 +475,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RefundAmount", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> RefundAmount
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RefundAmount", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RefundAmount
 		{
 			get
 			{

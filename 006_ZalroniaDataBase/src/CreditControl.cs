@@ -19,7 +19,7 @@ namespace Zalronia.DataBase
 		
 		private string _AccountNoLedger;
 		
-		private System.Nullable<bool> _CannotInvoice;
+		private System.Nullable<decimal> _CannotInvoice;
 		
 		private decimal _Committed;
 		
@@ -107,8 +107,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CannotInvoice", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<bool> CannotInvoice
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CannotInvoice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CannotInvoice
 		{
 			get
 			{

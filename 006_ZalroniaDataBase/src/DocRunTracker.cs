@@ -33,7 +33,7 @@ namespace Zalronia.DataBase
 		
 		private int _ModuleTypeId;
 		
-		private string _PeriodType;
+		private char _PeriodType;
 		
 		private System.DateTime _RunDate;
 		
@@ -195,8 +195,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PeriodType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PeriodType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PeriodType", DbType="NVarChar(MAX) NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public char PeriodType
 		{
 			get
 			{

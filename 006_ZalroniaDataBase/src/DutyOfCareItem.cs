@@ -29,7 +29,7 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
-		private System.Nullable<int> _SkipOrderId;
+		private System.Nullable<long> _SkipOrderId;
 		
 		public DutyOfCareItem()
 		{
@@ -153,8 +153,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> SkipOrderId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipOrderId
 		{
 			get
 			{

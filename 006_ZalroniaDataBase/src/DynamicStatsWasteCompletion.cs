@@ -23,7 +23,7 @@ namespace Zalronia.DataBase
 		
 		private System.DateTime _EmailedZalroniaUser;
 		
-		private System.Nullable<int> _OrderId;
+		private string _OrderId;
 		
 		private string _TicketNo;
 		
@@ -123,8 +123,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> OrderId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderId
 		{
 			get
 			{

@@ -23,7 +23,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _TicketNo;
 		
-		private string _ImportStatus;
+		private System.Nullable<int> _ImportStatus;
 		
 		public ExternalImportException()
 		{
@@ -119,8 +119,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImportStatus", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ImportStatus
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImportStatus", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ImportStatus
 		{
 			get
 			{

@@ -21,7 +21,7 @@ namespace Zalronia.DataBase
 		
 		private long _WSId;
 		
-		private System.Nullable<int> _ExternalId;
+		private string _ExternalId;
 		
 		public ExternalTableReference()
 		{
@@ -99,8 +99,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> ExternalId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalId
 		{
 			get
 			{

@@ -49,7 +49,7 @@ namespace Zalronia.DataBase
 		
 		private bool _ChargeAutoSelect;
 		
-		private string _ChargeItem;
+		private bool _ChargeItem;
 		
 		private System.Nullable<int> _ContainerId;
 		
@@ -99,11 +99,11 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _PriceUnitId;
 		
-		private string _Product;
+		private System.Nullable<int> _ProductId;
+		
+		private EntityRef<Product> _Product;
 		
 		private string _ProductDescription;
-		
-		private System.Nullable<int> _ProductId;
 		
 		private System.Nullable<decimal> _Quantity;
 		
@@ -144,6 +144,7 @@ namespace Zalronia.DataBase
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
 			this._FrequencySetup = default(EntityRef<FrequencySetup>);
 			this._HazWasteStreams = default(EntityRef<HazWasteStream>);
+			this._Product = default(EntityRef<Product>);
 			this._WasteOperationCode = default(EntityRef<WasteOperationCode>);
 			this._HazTechnicalAssessor = default(EntityRef<HazTechnicalAssessor>);
 		}
@@ -384,8 +385,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ChargeItem", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ChargeItem
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ChargeItem", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ChargeItem
 		{
 			get
 			{
@@ -816,20 +817,24 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Product", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Product
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
 		{
 			get
 			{
-				return this._Product;
+				return this._ProductId;
 			}
 			set
 			{
-				if ((this._Product != value))
+				if ((this._ProductId != value))
 				{
+					if (this._Product.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
-					this._Product = value;
-					this.SendPropertyChanged("Product");
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
 				}
 			}
 		}
@@ -848,24 +853,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._ProductDescription = value;
 					this.SendPropertyChanged("ProductDescription");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> ProductId
-		{
-			get
-			{
-				return this._ProductId;
-			}
-			set
-			{
-				if ((this._ProductId != value))
-				{
-					this.SendPropertyChanging();
-					this._ProductId = value;
-					this.SendPropertyChanged("ProductId");
 				}
 			}
 		}
@@ -1309,6 +1296,32 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._HazWasteStreams.Entity = value;
 					this.SendPropertyChanged("HazWasteStreams");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_HazOrderItem", Storage="_Product", ThisKey="ProductId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product
+		{
+			get
+			{
+				return this._Product.Entity;
+			}
+			set
+			{
+				if ((this._Product.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Product.Entity = value;
+					if ((value != null))
+					{
+						this._ProductId = value.Id;
+					}
+					else
+					{
+						this._ProductId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("Product");
 				}
 			}
 		}

@@ -15,6 +15,8 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<int> _HazPPETypeId;
+		
 		private System.Nullable<int> _HazPPEGroupId;
 		
 		private EntityRef<HazPPEGroup> _HazPPEGroup;
@@ -38,6 +40,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazPPETypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HazPPETypeId
+		{
+			get
+			{
+				return this._HazPPETypeId;
+			}
+			set
+			{
+				if ((this._HazPPETypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._HazPPETypeId = value;
+					this.SendPropertyChanged("HazPPETypeId");
 				}
 			}
 		}

@@ -29,7 +29,7 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<InvoiceRunParam> _InvoiceRunParams;
 		
-		private System.Nullable<int> _InvoiceStartId;
+		private System.Nullable<long> _InvoiceStartId;
 		
 		private EntitySet<Invoice> _Invoices;
 		
@@ -158,8 +158,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceStartId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> InvoiceStartId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceStartId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> InvoiceStartId
 		{
 			get
 			{

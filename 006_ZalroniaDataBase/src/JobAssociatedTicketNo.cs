@@ -27,7 +27,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _MaterialJobItemId;
 		
-		private System.Nullable<decimal> _Qty;
+		private System.Nullable<int> _Qty;
 		
 		private string _Value;
 		
@@ -161,8 +161,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Qty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> Qty
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Qty", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Qty
 		{
 			get
 			{

@@ -25,7 +25,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _Date;
 		
-		private System.Nullable<int> _Debit;
+		private System.Nullable<decimal> _Debit;
 		
 		private bool _Deleted;
 		
@@ -154,8 +154,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Debit", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> Debit
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Debit", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Debit
 		{
 			get
 			{

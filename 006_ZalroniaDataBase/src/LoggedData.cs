@@ -27,7 +27,7 @@ namespace Zalronia.DataBase
 		
 		private string _Reason;
 		
-		private bool _User;
+		private string _User;
 		
 		private System.DateTime _LastModified;
 		
@@ -163,8 +163,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_User", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool User
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_User", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string User
 		{
 			get
 			{

@@ -16,7 +16,7 @@ namespace Zalronia.DataBase.SProcs
         public System.Nullable<int> IsMobileComplete { get; set; }
         public System.Nullable<int> JobItems { get; set; }
         public string Miles { get; set; }
-        public System.Nullable<int> MobileReceived { get; set; }
+        public System.Nullable<bool> MobileReceived { get; set; }
         public string Notes { get; set; }
         public string ProductCode { get; set; }
         public string ProductDescription { get; set; }

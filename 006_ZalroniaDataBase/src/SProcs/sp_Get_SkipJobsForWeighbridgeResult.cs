@@ -12,10 +12,10 @@ namespace Zalronia.DataBase.SProcs
         public string FromAccessTime { get; set; }
         public System.Nullable<int> Id { get; set; }
         public System.Nullable<int> IsCash { get; set; }
-        public System.Nullable<int> IsMobileComplete { get; set; }
+        public System.Nullable<bool> IsMobileComplete { get; set; }
         public System.Nullable<int> JobItems { get; set; }
         public System.Nullable<int> JobType { get; set; }
-        public System.Nullable<int> MobileReceived { get; set; }
+        public System.Nullable<bool> MobileReceived { get; set; }
         public string Notes { get; set; }
         public string ProductCode { get; set; }
         public string ShortNotes { get; set; }

@@ -41,13 +41,13 @@ namespace ZalroniaStoreDatabase
 		
 		private bool _SendToPortal;
 		
-		private System.Nullable<bool> _SendToSmartWaste;
+		private bool _SendToSmartWaste;
 		
 		private long _Size;
 		
 		private int _Target;
 		
-		private System.Nullable<int> _Type;
+		private int _Type;
 		
 		private bool _UploadedViaPortal;
 		
@@ -311,8 +311,8 @@ namespace ZalroniaStoreDatabase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SendToSmartWaste", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<bool> SendToSmartWaste
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SendToSmartWaste", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SendToSmartWaste
 		{
 			get
 			{
@@ -365,8 +365,8 @@ namespace ZalroniaStoreDatabase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> Type
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Type
 		{
 			get
 			{
