@@ -66,18 +66,56 @@ namespace SqlServerStandIn
             schema = null;
             schemaVersion = -1;
             scopeIdentity = DBNull.Value;
-            string file = Path.Combine(dataFolder, database + ".sqlite");
-            connection = new SqliteConnection("Data Source=" + file + ";Version=3;");
-            connection.Open();
-            Run("PRAGMA busy_timeout = 30000");
-            Run("PRAGMA journal_mode = WAL");
-            Run("CREATE TABLE IF NOT EXISTS " + IdentityTable + " (table_name TEXT PRIMARY KEY COLLATE NOCASE, column_name TEXT, last_value INTEGER)");
+            string file = Path.GetFullPath(Path.Combine(dataFolder, database + ".sqlite"));
+            KeepOpen(file);
+            connection = Connect(file);
             CreateCatalogViews();
         }
 
         public void Dispose()
         {
             connection.Dispose();
+        }
+
+        private static readonly Dictionary<string, SqliteConnection> anchors = new Dictionary<string, SqliteConnection>();
+
+        /// <summary>
+        /// The first connection to a file stays open while the stand-in runs, so a session that
+        /// ends is never the last connection: the last one to close takes the whole file to
+        /// checkpoint its write-ahead log, and a session opening then would find it locked.
+        /// It also puts the file in write-ahead-log mode and adds the identity table.
+        /// </summary>
+        private static void KeepOpen(string file)
+        {
+            lock (anchors)
+            {
+                if (anchors.ContainsKey(file))
+                {
+                    return;
+                }
+                SqliteConnection anchor = Connect(file);
+                using (var command = new SqliteCommand("PRAGMA journal_mode = WAL", anchor))
+                {
+                    command.ExecuteNonQuery();
+                }
+                using (var command = new SqliteCommand("CREATE TABLE IF NOT EXISTS " + IdentityTable + " (table_name TEXT PRIMARY KEY COLLATE NOCASE, column_name TEXT, last_value INTEGER)", anchor))
+                {
+                    command.ExecuteNonQuery();
+                }
+                anchors[file] = anchor;
+            }
+        }
+
+        private static SqliteConnection Connect(string file)
+        {
+            // Mono.Data.Sqlite sets the journal mode at every open: DELETE unless told otherwise.
+            var connection = new SqliteConnection("Data Source=" + file + ";Version=3;Journal Mode=WAL;Synchronous=Normal;Default Timeout=30");
+            connection.Open();
+            using (var command = new SqliteCommand("PRAGMA busy_timeout = 30000", connection))
+            {
+                command.ExecuteNonQuery();
+            }
+            return connection;
         }
 
         private void Run(string sql)
@@ -195,9 +233,10 @@ namespace SqlServerStandIn
             }
         }
 
-        public bool IsTextColumn(string column)
+        /// <summary>Whether a column of this name holds text, in the statement's tables if it is there.</summary>
+        public bool IsTextColumn(string column, List<string> tables)
         {
-            string typeName = ColumnTypeName(column, null);
+            string typeName = ColumnTypeName(column, tables);
             SqlType type = SqlType.FromTypeName(typeName);
             return type != null && type.Kind == SqlKind.String;
         }
@@ -427,8 +466,7 @@ namespace SqlServerStandIn
             var declareCursor = statement as DeclareCursorStatement;
             if (declareCursor != null)
             {
-                cursors[declareCursor.Name] = new Variable { Name = declareCursor.Name, CursorQuery = "query" };
-                cursors[declareCursor.Name].CursorRows = null;
+                cursors[declareCursor.Name] = new Variable { Name = declareCursor.Name };
                 cursorQueries[declareCursor.Name] = declareCursor.Query;
                 return Flow.Normal;
             }
@@ -774,7 +812,7 @@ namespace SqlServerStandIn
 
         // ---- Statements ------------------------------------------------------------------
 
-        private static List<string> TablesOf(List<Token> tokens)
+        public static List<string> TablesOf(List<Token> tokens)
         {
             var tables = new List<string>();
             for (int i = 0; i + 1 < tokens.Count; i++)
@@ -996,7 +1034,7 @@ namespace SqlServerStandIn
                     {
                         hint = null;
                     }
-                    if (declared[i] == null || (hint != null && declared[i].Kind == SqlKind.Int && declared[i].Size == 8 && typeName == "INTEGER"))
+                    if (declared[i] == null)
                     {
                         declared[i] = hint;
                     }
@@ -1049,8 +1087,9 @@ namespace SqlServerStandIn
                         }
                     }
                     columns[i].Type = type ?? new SqlType(SqlKind.Int, 4);
-                    if (columns[i].Name != null && columns[i].Name.StartsWith("tsql_"))
+                    if (columns[i].Name != null && columns[i].Name.IndexOfAny(new[] { '(', ')', '"', '\'', ' ', '|', '+', '-', '*', '/', '=' }) >= 0)
                     {
+                        // An expression without an alias has no column name in SQL Server.
                         columns[i].Name = "";
                     }
                 }
@@ -1125,7 +1164,6 @@ namespace SqlServerStandIn
             }
             List<string> tables = TablesOf(tokens);
             var translator = new Translator(this, scope);
-            bool afterStar = false;
             var items = new List<SqlType>();
             int itemStart = start;
             depth = 0;
@@ -1158,7 +1196,6 @@ namespace SqlServerStandIn
                 {
                     if (i > itemStart && tokens[i - 1].IsSymbol("*"))
                     {
-                        afterStar = true;
                         items.Clear();
                     }
                     else
@@ -1176,12 +1213,8 @@ namespace SqlServerStandIn
                     itemStart = i + 1;
                 }
             }
-            if (afterStar)
-            {
-                // Only the items after the last star are known; mark them as the last columns.
-                var padded = new List<SqlType>(items);
-                return padded.Count == 0 ? hints : padded;
-            }
+            // After a star only the items that follow the last star are listed: they are the
+            // last columns of the result.
             return items;
         }
 
@@ -1520,8 +1553,9 @@ namespace SqlServerStandIn
             }
             if (tokens[i].Is("ADD"))
             {
-                foreach (List<Token> item in Parser.SplitTopLevel(tokens, i + 1, tokens.Count))
+                foreach (List<Token> part in Parser.SplitTopLevel(tokens, i + 1, tokens.Count))
                 {
+                    List<Token> item = part;
                     if (item.Count == 0)
                     {
                         continue;
@@ -1537,9 +1571,26 @@ namespace SqlServerStandIn
                         }
                         throw new SqlError(156, "The stand-in cannot add a " + item[item.Count > 2 ? 2 : 0].Text + " constraint to an existing table.");
                     }
+                    bool withValues = false;
+                    for (int k = 0; k + 1 < item.Count; k++)
+                    {
+                        if (item[k].Is("WITH") && item[k + 1].Is("VALUES"))
+                        {
+                            withValues = true;
+                            item = item.Take(k).Concat(item.Skip(k + 2)).ToList();
+                            break;
+                        }
+                    }
                     bool identity;
                     string column = ColumnDefinition(item, scope, out identity);
                     Ddl("ALTER TABLE " + Lexer.QuoteName(table) + " ADD COLUMN " + column);
+                    bool hasDefault = item.Any(t => t.Is("DEFAULT"));
+                    bool notNull = item.Where((t, k) => t.Is("NOT") && k + 1 < item.Count && item[k + 1].Is("NULL")).Any();
+                    if (hasDefault && !notNull && !withValues)
+                    {
+                        // SQL Server gives the default to new rows only: rows already there keep NULL.
+                        Run("UPDATE " + Lexer.QuoteName(table) + " SET " + Lexer.QuoteName(item[0].Text) + " = NULL");
+                    }
                 }
                 return;
             }

@@ -7,10 +7,8 @@ using iTextSharp.text.pdf;
 using System.Drawing.Imaging;
 using Zalronia.Core;
 using ZalroniaStoreDatabase;
-using Zalronia.Core.CustomEventArgs;
-using Zalronia.Core.StoreManagement.StoreEventArgs;
-using ZalroniaDataBase;
-using FenbeNia.VehicleScheduleHelper;
+using Zalronia.DataBase;
+using static FenbeNia.VehicleScheduleHelper;
 
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
