@@ -75,6 +75,122 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<MaterialOrder> _MaterialOrder;
 		
+		private string _ConcreteActuallyDelivered;
+		
+		private string _ConcreteDeclarationSignature;
+		
+		private string _ConcreteDeclarationSignedBy;
+		
+		private string _ConcreteExtraWaterSignature;
+		
+		private string _ConcreteExtraWaterSignedBy;
+		
+		private string _ConcreteTimeStartPour;
+		
+		private string _ConcreteTimeStopPour;
+		
+		private string _ConcreteUnauthorisedWater;
+		
+		private System.Nullable<decimal> _ConcreteUncarriedQuantity;
+		
+		private System.Nullable<int> _CustomerFeedbackRating;
+		
+		private string _Driver;
+		
+		private string _DriverFeedback;
+		
+		private string _DriverHandheldActual;
+		
+		private string _ExternalRef1;
+		
+		private string _ExternalRef2;
+		
+		private string _ExternalRef3;
+		
+		private string _ExternalRef4;
+		
+		private string _ExternalRef5;
+		
+		private string _FromEmployeeSignature;
+		
+		private string _FromEmployeeSignatureSignedBy;
+		
+		private string _FromOtherSignature;
+		
+		private string _FromOtherSignatureSignedBy;
+		
+		private string _Guid;
+		
+		private bool _HandheldCalcPrices;
+		
+		private System.Nullable<int> _HaulierIdSetOnVehicleAssign;
+		
+		private string _HaulierRef;
+		
+		private System.Nullable<decimal> _Latitude;
+		
+		private string _LoadingAdditionalJobReference;
+		
+		private System.Nullable<System.DateTime> _LoadingCompletionTimestamp;
+		
+		private System.Nullable<int> _LoadingExceptionId;
+		
+		private System.Nullable<System.DateTime> _LoadingLastModified;
+		
+		private string _LoadingNotes;
+		
+		private System.Nullable<decimal> _Longitude;
+		
+		private string _MobileCollectionNotes;
+		
+		private string _MobileDeliveryNotes;
+		
+		private bool _MobileReceived;
+		
+		private string _ParkingTicket;
+		
+		private string _ParkingTicketValue;
+		
+		private System.Nullable<decimal> _PaymentNett;
+		
+		private System.Nullable<decimal> _PaymentTotal;
+		
+		private System.Nullable<int> _PaymentType;
+		
+		private System.Nullable<decimal> _PaymentVatt;
+		
+		private System.Nullable<int> _Source;
+		
+		private System.Nullable<int> _Status;
+		
+		private System.Nullable<int> _StatusMobile;
+		
+		private string _TimeDelivered;
+		
+		private string _TimeJobSelected;
+		
+		private string _ToEmployeeSignature;
+		
+		private string _ToEmployeeSignatureSignedBy;
+		
+		private string _ToOtherSignature;
+		
+		private string _ToOtherSignatureSignedBy;
+		
+		private string _UnloadingAdditionalJobReference;
+		
+		private string _Vehicle;
+		
+		private string _WaitingTime;
+		
+		private bool _WithinPercentQtyTolerance;
+		
+		private EntitySet<JobAssociatedTicketNo> _JobAssociatedTicketNos;
+		
+		private System.Nullable<long> _WeighbridgeJobId;
+		
+		private EntityRef<WeighbridgeJob> _WeighbridgeJob;
+		
 		public MaterialJob()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -86,6 +202,8 @@ namespace Zalronia.DataBase
 			this._VehicleSchedule = default(EntityRef<VehicleSchedule>);
 			this._WasteAnalysisExceptionType = default(EntityRef<ExceptionType>);
 			this._MaterialOrder = default(EntityRef<MaterialOrder>);
+			this._JobAssociatedTicketNos = new EntitySet<JobAssociatedTicketNo>(new Action<JobAssociatedTicketNo>(this.attach_JobAssociatedTicketNos), new Action<JobAssociatedTicketNo>(this.detach_JobAssociatedTicketNos));
+			this._WeighbridgeJob = default(EntityRef<WeighbridgeJob>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -774,6 +892,1078 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteActuallyDelivered", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConcreteActuallyDelivered
+		{
+			get
+			{
+				return this._ConcreteActuallyDelivered;
+			}
+			set
+			{
+				if ((this._ConcreteActuallyDelivered != value))
+				{
+					this.SendPropertyChanging();
+					this._ConcreteActuallyDelivered = value;
+					this.SendPropertyChanged("ConcreteActuallyDelivered");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteDeclarationSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConcreteDeclarationSignature
+		{
+			get
+			{
+				return this._ConcreteDeclarationSignature;
+			}
+			set
+			{
+				if ((this._ConcreteDeclarationSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._ConcreteDeclarationSignature = value;
+					this.SendPropertyChanged("ConcreteDeclarationSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteDeclarationSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConcreteDeclarationSignedBy
+		{
+			get
+			{
+				return this._ConcreteDeclarationSignedBy;
+			}
+			set
+			{
+				if ((this._ConcreteDeclarationSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._ConcreteDeclarationSignedBy = value;
+					this.SendPropertyChanged("ConcreteDeclarationSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteExtraWaterSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConcreteExtraWaterSignature
+		{
+			get
+			{
+				return this._ConcreteExtraWaterSignature;
+			}
+			set
+			{
+				if ((this._ConcreteExtraWaterSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._ConcreteExtraWaterSignature = value;
+					this.SendPropertyChanged("ConcreteExtraWaterSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteExtraWaterSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConcreteExtraWaterSignedBy
+		{
+			get
+			{
+				return this._ConcreteExtraWaterSignedBy;
+			}
+			set
+			{
+				if ((this._ConcreteExtraWaterSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._ConcreteExtraWaterSignedBy = value;
+					this.SendPropertyChanged("ConcreteExtraWaterSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteTimeStartPour", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConcreteTimeStartPour
+		{
+			get
+			{
+				return this._ConcreteTimeStartPour;
+			}
+			set
+			{
+				if ((this._ConcreteTimeStartPour != value))
+				{
+					this.SendPropertyChanging();
+					this._ConcreteTimeStartPour = value;
+					this.SendPropertyChanged("ConcreteTimeStartPour");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteTimeStopPour", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConcreteTimeStopPour
+		{
+			get
+			{
+				return this._ConcreteTimeStopPour;
+			}
+			set
+			{
+				if ((this._ConcreteTimeStopPour != value))
+				{
+					this.SendPropertyChanging();
+					this._ConcreteTimeStopPour = value;
+					this.SendPropertyChanged("ConcreteTimeStopPour");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUnauthorisedWater", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConcreteUnauthorisedWater
+		{
+			get
+			{
+				return this._ConcreteUnauthorisedWater;
+			}
+			set
+			{
+				if ((this._ConcreteUnauthorisedWater != value))
+				{
+					this.SendPropertyChanging();
+					this._ConcreteUnauthorisedWater = value;
+					this.SendPropertyChanged("ConcreteUnauthorisedWater");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUncarriedQuantity", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ConcreteUncarriedQuantity
+		{
+			get
+			{
+				return this._ConcreteUncarriedQuantity;
+			}
+			set
+			{
+				if ((this._ConcreteUncarriedQuantity != value))
+				{
+					this.SendPropertyChanging();
+					this._ConcreteUncarriedQuantity = value;
+					this.SendPropertyChanged("ConcreteUncarriedQuantity");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerFeedbackRating", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CustomerFeedbackRating
+		{
+			get
+			{
+				return this._CustomerFeedbackRating;
+			}
+			set
+			{
+				if ((this._CustomerFeedbackRating != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomerFeedbackRating = value;
+					this.SendPropertyChanged("CustomerFeedbackRating");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Driver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Driver
+		{
+			get
+			{
+				return this._Driver;
+			}
+			set
+			{
+				if ((this._Driver != value))
+				{
+					this.SendPropertyChanging();
+					this._Driver = value;
+					this.SendPropertyChanged("Driver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverFeedback", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverFeedback
+		{
+			get
+			{
+				return this._DriverFeedback;
+			}
+			set
+			{
+				if ((this._DriverFeedback != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverFeedback = value;
+					this.SendPropertyChanged("DriverFeedback");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverHandheldActual", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverHandheldActual
+		{
+			get
+			{
+				return this._DriverHandheldActual;
+			}
+			set
+			{
+				if ((this._DriverHandheldActual != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverHandheldActual = value;
+					this.SendPropertyChanged("DriverHandheldActual");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef1
+		{
+			get
+			{
+				return this._ExternalRef1;
+			}
+			set
+			{
+				if ((this._ExternalRef1 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef1 = value;
+					this.SendPropertyChanged("ExternalRef1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef2
+		{
+			get
+			{
+				return this._ExternalRef2;
+			}
+			set
+			{
+				if ((this._ExternalRef2 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef2 = value;
+					this.SendPropertyChanged("ExternalRef2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef3
+		{
+			get
+			{
+				return this._ExternalRef3;
+			}
+			set
+			{
+				if ((this._ExternalRef3 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef3 = value;
+					this.SendPropertyChanged("ExternalRef3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef4", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef4
+		{
+			get
+			{
+				return this._ExternalRef4;
+			}
+			set
+			{
+				if ((this._ExternalRef4 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef4 = value;
+					this.SendPropertyChanged("ExternalRef4");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef5", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef5
+		{
+			get
+			{
+				return this._ExternalRef5;
+			}
+			set
+			{
+				if ((this._ExternalRef5 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef5 = value;
+					this.SendPropertyChanged("ExternalRef5");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromEmployeeSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string FromEmployeeSignature
+		{
+			get
+			{
+				return this._FromEmployeeSignature;
+			}
+			set
+			{
+				if ((this._FromEmployeeSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._FromEmployeeSignature = value;
+					this.SendPropertyChanged("FromEmployeeSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromEmployeeSignatureSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string FromEmployeeSignatureSignedBy
+		{
+			get
+			{
+				return this._FromEmployeeSignatureSignedBy;
+			}
+			set
+			{
+				if ((this._FromEmployeeSignatureSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._FromEmployeeSignatureSignedBy = value;
+					this.SendPropertyChanged("FromEmployeeSignatureSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromOtherSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string FromOtherSignature
+		{
+			get
+			{
+				return this._FromOtherSignature;
+			}
+			set
+			{
+				if ((this._FromOtherSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._FromOtherSignature = value;
+					this.SendPropertyChanged("FromOtherSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromOtherSignatureSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string FromOtherSignatureSignedBy
+		{
+			get
+			{
+				return this._FromOtherSignatureSignedBy;
+			}
+			set
+			{
+				if ((this._FromOtherSignatureSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._FromOtherSignatureSignedBy = value;
+					this.SendPropertyChanged("FromOtherSignatureSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Guid", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Guid
+		{
+			get
+			{
+				return this._Guid;
+			}
+			set
+			{
+				if ((this._Guid != value))
+				{
+					this.SendPropertyChanging();
+					this._Guid = value;
+					this.SendPropertyChanged("Guid");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HandheldCalcPrices", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool HandheldCalcPrices
+		{
+			get
+			{
+				return this._HandheldCalcPrices;
+			}
+			set
+			{
+				if ((this._HandheldCalcPrices != value))
+				{
+					this.SendPropertyChanging();
+					this._HandheldCalcPrices = value;
+					this.SendPropertyChanged("HandheldCalcPrices");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierIdSetOnVehicleAssign", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HaulierIdSetOnVehicleAssign
+		{
+			get
+			{
+				return this._HaulierIdSetOnVehicleAssign;
+			}
+			set
+			{
+				if ((this._HaulierIdSetOnVehicleAssign != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierIdSetOnVehicleAssign = value;
+					this.SendPropertyChanged("HaulierIdSetOnVehicleAssign");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string HaulierRef
+		{
+			get
+			{
+				return this._HaulierRef;
+			}
+			set
+			{
+				if ((this._HaulierRef != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierRef = value;
+					this.SendPropertyChanged("HaulierRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Latitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Latitude
+		{
+			get
+			{
+				return this._Latitude;
+			}
+			set
+			{
+				if ((this._Latitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Latitude = value;
+					this.SendPropertyChanged("Latitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingAdditionalJobReference", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LoadingAdditionalJobReference
+		{
+			get
+			{
+				return this._LoadingAdditionalJobReference;
+			}
+			set
+			{
+				if ((this._LoadingAdditionalJobReference != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingAdditionalJobReference = value;
+					this.SendPropertyChanged("LoadingAdditionalJobReference");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingCompletionTimestamp", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LoadingCompletionTimestamp
+		{
+			get
+			{
+				return this._LoadingCompletionTimestamp;
+			}
+			set
+			{
+				if ((this._LoadingCompletionTimestamp != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingCompletionTimestamp = value;
+					this.SendPropertyChanged("LoadingCompletionTimestamp");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingExceptionId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LoadingExceptionId
+		{
+			get
+			{
+				return this._LoadingExceptionId;
+			}
+			set
+			{
+				if ((this._LoadingExceptionId != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingExceptionId = value;
+					this.SendPropertyChanged("LoadingExceptionId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingLastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LoadingLastModified
+		{
+			get
+			{
+				return this._LoadingLastModified;
+			}
+			set
+			{
+				if ((this._LoadingLastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingLastModified = value;
+					this.SendPropertyChanged("LoadingLastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LoadingNotes
+		{
+			get
+			{
+				return this._LoadingNotes;
+			}
+			set
+			{
+				if ((this._LoadingNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingNotes = value;
+					this.SendPropertyChanged("LoadingNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Longitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Longitude
+		{
+			get
+			{
+				return this._Longitude;
+			}
+			set
+			{
+				if ((this._Longitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Longitude = value;
+					this.SendPropertyChanged("Longitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileCollectionNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MobileCollectionNotes
+		{
+			get
+			{
+				return this._MobileCollectionNotes;
+			}
+			set
+			{
+				if ((this._MobileCollectionNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileCollectionNotes = value;
+					this.SendPropertyChanged("MobileCollectionNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileDeliveryNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MobileDeliveryNotes
+		{
+			get
+			{
+				return this._MobileDeliveryNotes;
+			}
+			set
+			{
+				if ((this._MobileDeliveryNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileDeliveryNotes = value;
+					this.SendPropertyChanged("MobileDeliveryNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileReceived", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MobileReceived
+		{
+			get
+			{
+				return this._MobileReceived;
+			}
+			set
+			{
+				if ((this._MobileReceived != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileReceived = value;
+					this.SendPropertyChanged("MobileReceived");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicket", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ParkingTicket
+		{
+			get
+			{
+				return this._ParkingTicket;
+			}
+			set
+			{
+				if ((this._ParkingTicket != value))
+				{
+					this.SendPropertyChanging();
+					this._ParkingTicket = value;
+					this.SendPropertyChanged("ParkingTicket");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicketValue", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ParkingTicketValue
+		{
+			get
+			{
+				return this._ParkingTicketValue;
+			}
+			set
+			{
+				if ((this._ParkingTicketValue != value))
+				{
+					this.SendPropertyChanging();
+					this._ParkingTicketValue = value;
+					this.SendPropertyChanged("ParkingTicketValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentNett", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentNett
+		{
+			get
+			{
+				return this._PaymentNett;
+			}
+			set
+			{
+				if ((this._PaymentNett != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentNett = value;
+					this.SendPropertyChanged("PaymentNett");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentTotal", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentTotal
+		{
+			get
+			{
+				return this._PaymentTotal;
+			}
+			set
+			{
+				if ((this._PaymentTotal != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentTotal = value;
+					this.SendPropertyChanged("PaymentTotal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PaymentType
+		{
+			get
+			{
+				return this._PaymentType;
+			}
+			set
+			{
+				if ((this._PaymentType != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentType = value;
+					this.SendPropertyChanged("PaymentType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentVatt", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentVatt
+		{
+			get
+			{
+				return this._PaymentVatt;
+			}
+			set
+			{
+				if ((this._PaymentVatt != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentVatt = value;
+					this.SendPropertyChanged("PaymentVatt");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Source", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Source
+		{
+			get
+			{
+				return this._Source;
+			}
+			set
+			{
+				if ((this._Source != value))
+				{
+					this.SendPropertyChanging();
+					this._Source = value;
+					this.SendPropertyChanged("Source");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Status
+		{
+			get
+			{
+				return this._Status;
+			}
+			set
+			{
+				if ((this._Status != value))
+				{
+					this.SendPropertyChanging();
+					this._Status = value;
+					this.SendPropertyChanged("Status");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StatusMobile", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> StatusMobile
+		{
+			get
+			{
+				return this._StatusMobile;
+			}
+			set
+			{
+				if ((this._StatusMobile != value))
+				{
+					this.SendPropertyChanging();
+					this._StatusMobile = value;
+					this.SendPropertyChanged("StatusMobile");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeDelivered", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeDelivered
+		{
+			get
+			{
+				return this._TimeDelivered;
+			}
+			set
+			{
+				if ((this._TimeDelivered != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeDelivered = value;
+					this.SendPropertyChanged("TimeDelivered");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeJobSelected", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeJobSelected
+		{
+			get
+			{
+				return this._TimeJobSelected;
+			}
+			set
+			{
+				if ((this._TimeJobSelected != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeJobSelected = value;
+					this.SendPropertyChanged("TimeJobSelected");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToEmployeeSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ToEmployeeSignature
+		{
+			get
+			{
+				return this._ToEmployeeSignature;
+			}
+			set
+			{
+				if ((this._ToEmployeeSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._ToEmployeeSignature = value;
+					this.SendPropertyChanged("ToEmployeeSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToEmployeeSignatureSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ToEmployeeSignatureSignedBy
+		{
+			get
+			{
+				return this._ToEmployeeSignatureSignedBy;
+			}
+			set
+			{
+				if ((this._ToEmployeeSignatureSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._ToEmployeeSignatureSignedBy = value;
+					this.SendPropertyChanged("ToEmployeeSignatureSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToOtherSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ToOtherSignature
+		{
+			get
+			{
+				return this._ToOtherSignature;
+			}
+			set
+			{
+				if ((this._ToOtherSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._ToOtherSignature = value;
+					this.SendPropertyChanged("ToOtherSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToOtherSignatureSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ToOtherSignatureSignedBy
+		{
+			get
+			{
+				return this._ToOtherSignatureSignedBy;
+			}
+			set
+			{
+				if ((this._ToOtherSignatureSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._ToOtherSignatureSignedBy = value;
+					this.SendPropertyChanged("ToOtherSignatureSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnloadingAdditionalJobReference", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string UnloadingAdditionalJobReference
+		{
+			get
+			{
+				return this._UnloadingAdditionalJobReference;
+			}
+			set
+			{
+				if ((this._UnloadingAdditionalJobReference != value))
+				{
+					this.SendPropertyChanging();
+					this._UnloadingAdditionalJobReference = value;
+					this.SendPropertyChanged("UnloadingAdditionalJobReference");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Vehicle", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Vehicle
+		{
+			get
+			{
+				return this._Vehicle;
+			}
+			set
+			{
+				if ((this._Vehicle != value))
+				{
+					this.SendPropertyChanging();
+					this._Vehicle = value;
+					this.SendPropertyChanged("Vehicle");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTime", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WaitingTime
+		{
+			get
+			{
+				return this._WaitingTime;
+			}
+			set
+			{
+				if ((this._WaitingTime != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTime = value;
+					this.SendPropertyChanged("WaitingTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WithinPercentQtyTolerance", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool WithinPercentQtyTolerance
+		{
+			get
+			{
+				return this._WithinPercentQtyTolerance;
+			}
+			set
+			{
+				if ((this._WithinPercentQtyTolerance != value))
+				{
+					this.SendPropertyChanging();
+					this._WithinPercentQtyTolerance = value;
+					this.SendPropertyChanged("WithinPercentQtyTolerance");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MaterialJob_JobAssociatedTicketNo", Storage="_JobAssociatedTicketNos", ThisKey="Id", OtherKey="MaterialJobId")]
+		public EntitySet<JobAssociatedTicketNo> JobAssociatedTicketNos
+		{
+			get
+			{
+				return this._JobAssociatedTicketNos;
+			}
+			set
+			{
+				this._JobAssociatedTicketNos.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> WeighbridgeJobId
+		{
+			get
+			{
+				return this._WeighbridgeJobId;
+			}
+			set
+			{
+				if ((this._WeighbridgeJobId != value))
+				{
+					if (this._WeighbridgeJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._WeighbridgeJobId = value;
+					this.SendPropertyChanged("WeighbridgeJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeJob_MaterialJob", Storage="_WeighbridgeJob", ThisKey="WeighbridgeJobId", OtherKey="Id", IsForeignKey=true)]
+		public WeighbridgeJob WeighbridgeJob
+		{
+			get
+			{
+				return this._WeighbridgeJob.Entity;
+			}
+			set
+			{
+				WeighbridgeJob previousValue = this._WeighbridgeJob.Entity;
+				if (((previousValue != value) 
+							|| (this._WeighbridgeJob.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._WeighbridgeJob.Entity = null;
+					}
+					this._WeighbridgeJob.Entity = value;
+					if ((value != null))
+					{
+						this._WeighbridgeJobId = value.Id;
+					}
+					else
+					{
+						this._WeighbridgeJobId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("WeighbridgeJob");
+				}
+			}
+		}
+		
+		/// <summary>
+		/// The job's direction is its outlet's; a job with no outlet is outbound.
+		/// </summary>
+		public Zalronia.Core.External.TrafficDirection TrafficDirection
+		{
+			get
+			{
+				if ((this.Outlet != null))
+				{
+					return this.Outlet.TrafficDirection;
+				}
+				return Zalronia.Core.External.TrafficDirection.Outbound;
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -816,6 +2006,16 @@ namespace Zalronia.DataBase
 		{
 			this.SendPropertyChanging();
 			entity.MaterialJob = null;
+		}
+		
+		private void attach_JobAssociatedTicketNos(JobAssociatedTicketNo entity)
+		{
+			this.SendPropertyChanging();
+		}
+		
+		private void detach_JobAssociatedTicketNos(JobAssociatedTicketNo entity)
+		{
+			this.SendPropertyChanging();
 		}
 	}
 }

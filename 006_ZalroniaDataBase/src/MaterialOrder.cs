@@ -65,6 +65,14 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Account> _Account;
 		
+		private string _ContactName;
+		
+		private string _ContactTel;
+		
+		private string _CustOrderNo;
+		
+		private System.Nullable<decimal> _LoadSize;
+		
 		public MaterialOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -651,6 +659,78 @@ namespace Zalronia.DataBase
 						this._AccountId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Account");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactName
+		{
+			get
+			{
+				return this._ContactName;
+			}
+			set
+			{
+				if ((this._ContactName != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactName = value;
+					this.SendPropertyChanged("ContactName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactTel", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactTel
+		{
+			get
+			{
+				return this._ContactTel;
+			}
+			set
+			{
+				if ((this._ContactTel != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactTel = value;
+					this.SendPropertyChanged("ContactTel");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustOrderNo
+		{
+			get
+			{
+				return this._CustOrderNo;
+			}
+			set
+			{
+				if ((this._CustOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._CustOrderNo = value;
+					this.SendPropertyChanged("CustOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadSize", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> LoadSize
+		{
+			get
+			{
+				return this._LoadSize;
+			}
+			set
+			{
+				if ((this._LoadSize != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadSize = value;
+					this.SendPropertyChanged("LoadSize");
 				}
 			}
 		}

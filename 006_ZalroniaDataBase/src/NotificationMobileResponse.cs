@@ -23,10 +23,31 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Vehicle> _Vehicle;
 		
+		private System.Nullable<int> _DeviceId;
+		
+		private System.Nullable<decimal> _Latitude;
+		
+		private System.Nullable<System.DateTime> _LocationTimestamp;
+		
+		private System.Nullable<decimal> _Longitude;
+		
+		private System.Nullable<System.DateTime> _MessageDismissed;
+		
+		private System.Nullable<System.DateTime> _MessagePresented;
+		
+		private System.Nullable<int> _RoundId;
+		
+		private System.Nullable<int> _UserId;
+		
+		private System.Nullable<int> _NotificationId;
+		
+		private EntityRef<Notification> _Notification;
+		
 		public NotificationMobileResponse()
 		{
 			this._Driver = default(EntityRef<Driver>);
 			this._Vehicle = default(EntityRef<Vehicle>);
+			this._Notification = default(EntityRef<Notification>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -155,6 +176,204 @@ namespace Zalronia.DataBase
 						this._VehicleId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Vehicle");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeviceId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> DeviceId
+		{
+			get
+			{
+				return this._DeviceId;
+			}
+			set
+			{
+				if ((this._DeviceId != value))
+				{
+					this.SendPropertyChanging();
+					this._DeviceId = value;
+					this.SendPropertyChanged("DeviceId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Latitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Latitude
+		{
+			get
+			{
+				return this._Latitude;
+			}
+			set
+			{
+				if ((this._Latitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Latitude = value;
+					this.SendPropertyChanged("Latitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LocationTimestamp", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LocationTimestamp
+		{
+			get
+			{
+				return this._LocationTimestamp;
+			}
+			set
+			{
+				if ((this._LocationTimestamp != value))
+				{
+					this.SendPropertyChanging();
+					this._LocationTimestamp = value;
+					this.SendPropertyChanged("LocationTimestamp");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Longitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Longitude
+		{
+			get
+			{
+				return this._Longitude;
+			}
+			set
+			{
+				if ((this._Longitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Longitude = value;
+					this.SendPropertyChanged("Longitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MessageDismissed", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> MessageDismissed
+		{
+			get
+			{
+				return this._MessageDismissed;
+			}
+			set
+			{
+				if ((this._MessageDismissed != value))
+				{
+					this.SendPropertyChanging();
+					this._MessageDismissed = value;
+					this.SendPropertyChanged("MessageDismissed");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MessagePresented", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> MessagePresented
+		{
+			get
+			{
+				return this._MessagePresented;
+			}
+			set
+			{
+				if ((this._MessagePresented != value))
+				{
+					this.SendPropertyChanging();
+					this._MessagePresented = value;
+					this.SendPropertyChanged("MessagePresented");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RoundId
+		{
+			get
+			{
+				return this._RoundId;
+			}
+			set
+			{
+				if ((this._RoundId != value))
+				{
+					this.SendPropertyChanging();
+					this._RoundId = value;
+					this.SendPropertyChanged("RoundId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UserId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> UserId
+		{
+			get
+			{
+				return this._UserId;
+			}
+			set
+			{
+				if ((this._UserId != value))
+				{
+					this.SendPropertyChanging();
+					this._UserId = value;
+					this.SendPropertyChanged("UserId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotificationId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> NotificationId
+		{
+			get
+			{
+				return this._NotificationId;
+			}
+			set
+			{
+				if ((this._NotificationId != value))
+				{
+					if (this._Notification.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._NotificationId = value;
+					this.SendPropertyChanged("NotificationId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Notification_NotificationMobileResponse", Storage="_Notification", ThisKey="NotificationId", OtherKey="Id", IsForeignKey=true)]
+		public Notification Notification
+		{
+			get
+			{
+				return this._Notification.Entity;
+			}
+			set
+			{
+				Notification previousValue = this._Notification.Entity;
+				if (((previousValue != value) 
+							|| (this._Notification.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Notification.Entity = null;
+					}
+					this._Notification.Entity = value;
+					if ((value != null))
+					{
+						this._NotificationId = value.Id;
+					}
+					else
+					{
+						this._NotificationId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Notification");
 				}
 			}
 		}

@@ -57,6 +57,70 @@ namespace Zalronia.DataBase
 		
 		private string _Notes;
 		
+		private string _ActuallyDelivered;
+		
+		private System.Nullable<int> _CustomerFeedbackRating;
+		
+		private string _CustomerSignature;
+		
+		private string _CustomerSignedBy;
+		
+		private string _DeclarationSignature;
+		
+		private string _DeclarationSignedBy;
+		
+		private string _Driver;
+		
+		private string _DriverFeedback;
+		
+		private string _DriverHandheldActual;
+		
+		private string _DriverSignature;
+		
+		private string _DriverSignedBy;
+		
+		private string _ExtraWaterSignature;
+		
+		private string _ExtraWaterSignedBy;
+		
+		private string _Guid;
+		
+		private System.Nullable<decimal> _Latitude;
+		
+		private System.Nullable<decimal> _Longitude;
+		
+		private string _MobileDeliveryNotes;
+		
+		private bool _MobileReceived;
+		
+		private string _ParkingTicket;
+		
+		private string _ParkingTicketValue;
+		
+		private System.Nullable<int> _StatusMobile;
+		
+		private string _TimeComplete;
+		
+		private string _TimeJobSelected;
+		
+		private string _TimeOnDeliverSite;
+		
+		private string _TimeOnRouteToDeliver;
+		
+		private string _TimeStartPour;
+		
+		private string _TimeStopPour;
+		
+		private string _UnauthorisedWater;
+		
+		private System.Nullable<decimal> _UncarriedQuantity;
+		
+		private string _Vehicle;
+		
+		private string _WaitingTime;
+		
+		private System.Nullable<long> _WaitingTimeTicks;
+		
 		public RMCJob()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -563,6 +627,582 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Notes = value;
 					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ActuallyDelivered", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ActuallyDelivered
+		{
+			get
+			{
+				return this._ActuallyDelivered;
+			}
+			set
+			{
+				if ((this._ActuallyDelivered != value))
+				{
+					this.SendPropertyChanging();
+					this._ActuallyDelivered = value;
+					this.SendPropertyChanged("ActuallyDelivered");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerFeedbackRating", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CustomerFeedbackRating
+		{
+			get
+			{
+				return this._CustomerFeedbackRating;
+			}
+			set
+			{
+				if ((this._CustomerFeedbackRating != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomerFeedbackRating = value;
+					this.SendPropertyChanged("CustomerFeedbackRating");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustomerSignature
+		{
+			get
+			{
+				return this._CustomerSignature;
+			}
+			set
+			{
+				if ((this._CustomerSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomerSignature = value;
+					this.SendPropertyChanged("CustomerSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustomerSignedBy
+		{
+			get
+			{
+				return this._CustomerSignedBy;
+			}
+			set
+			{
+				if ((this._CustomerSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomerSignedBy = value;
+					this.SendPropertyChanged("CustomerSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeclarationSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeclarationSignature
+		{
+			get
+			{
+				return this._DeclarationSignature;
+			}
+			set
+			{
+				if ((this._DeclarationSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._DeclarationSignature = value;
+					this.SendPropertyChanged("DeclarationSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeclarationSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeclarationSignedBy
+		{
+			get
+			{
+				return this._DeclarationSignedBy;
+			}
+			set
+			{
+				if ((this._DeclarationSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._DeclarationSignedBy = value;
+					this.SendPropertyChanged("DeclarationSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Driver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Driver
+		{
+			get
+			{
+				return this._Driver;
+			}
+			set
+			{
+				if ((this._Driver != value))
+				{
+					this.SendPropertyChanging();
+					this._Driver = value;
+					this.SendPropertyChanged("Driver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverFeedback", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverFeedback
+		{
+			get
+			{
+				return this._DriverFeedback;
+			}
+			set
+			{
+				if ((this._DriverFeedback != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverFeedback = value;
+					this.SendPropertyChanged("DriverFeedback");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverHandheldActual", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverHandheldActual
+		{
+			get
+			{
+				return this._DriverHandheldActual;
+			}
+			set
+			{
+				if ((this._DriverHandheldActual != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverHandheldActual = value;
+					this.SendPropertyChanged("DriverHandheldActual");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverSignature
+		{
+			get
+			{
+				return this._DriverSignature;
+			}
+			set
+			{
+				if ((this._DriverSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverSignature = value;
+					this.SendPropertyChanged("DriverSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverSignedBy
+		{
+			get
+			{
+				return this._DriverSignedBy;
+			}
+			set
+			{
+				if ((this._DriverSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverSignedBy = value;
+					this.SendPropertyChanged("DriverSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraWaterSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExtraWaterSignature
+		{
+			get
+			{
+				return this._ExtraWaterSignature;
+			}
+			set
+			{
+				if ((this._ExtraWaterSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtraWaterSignature = value;
+					this.SendPropertyChanged("ExtraWaterSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraWaterSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExtraWaterSignedBy
+		{
+			get
+			{
+				return this._ExtraWaterSignedBy;
+			}
+			set
+			{
+				if ((this._ExtraWaterSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtraWaterSignedBy = value;
+					this.SendPropertyChanged("ExtraWaterSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Guid", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Guid
+		{
+			get
+			{
+				return this._Guid;
+			}
+			set
+			{
+				if ((this._Guid != value))
+				{
+					this.SendPropertyChanging();
+					this._Guid = value;
+					this.SendPropertyChanged("Guid");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Latitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Latitude
+		{
+			get
+			{
+				return this._Latitude;
+			}
+			set
+			{
+				if ((this._Latitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Latitude = value;
+					this.SendPropertyChanged("Latitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Longitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Longitude
+		{
+			get
+			{
+				return this._Longitude;
+			}
+			set
+			{
+				if ((this._Longitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Longitude = value;
+					this.SendPropertyChanged("Longitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileDeliveryNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MobileDeliveryNotes
+		{
+			get
+			{
+				return this._MobileDeliveryNotes;
+			}
+			set
+			{
+				if ((this._MobileDeliveryNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileDeliveryNotes = value;
+					this.SendPropertyChanged("MobileDeliveryNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileReceived", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MobileReceived
+		{
+			get
+			{
+				return this._MobileReceived;
+			}
+			set
+			{
+				if ((this._MobileReceived != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileReceived = value;
+					this.SendPropertyChanged("MobileReceived");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicket", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ParkingTicket
+		{
+			get
+			{
+				return this._ParkingTicket;
+			}
+			set
+			{
+				if ((this._ParkingTicket != value))
+				{
+					this.SendPropertyChanging();
+					this._ParkingTicket = value;
+					this.SendPropertyChanged("ParkingTicket");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicketValue", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ParkingTicketValue
+		{
+			get
+			{
+				return this._ParkingTicketValue;
+			}
+			set
+			{
+				if ((this._ParkingTicketValue != value))
+				{
+					this.SendPropertyChanging();
+					this._ParkingTicketValue = value;
+					this.SendPropertyChanged("ParkingTicketValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StatusMobile", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> StatusMobile
+		{
+			get
+			{
+				return this._StatusMobile;
+			}
+			set
+			{
+				if ((this._StatusMobile != value))
+				{
+					this.SendPropertyChanging();
+					this._StatusMobile = value;
+					this.SendPropertyChanged("StatusMobile");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeComplete", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeComplete
+		{
+			get
+			{
+				return this._TimeComplete;
+			}
+			set
+			{
+				if ((this._TimeComplete != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeComplete = value;
+					this.SendPropertyChanged("TimeComplete");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeJobSelected", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeJobSelected
+		{
+			get
+			{
+				return this._TimeJobSelected;
+			}
+			set
+			{
+				if ((this._TimeJobSelected != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeJobSelected = value;
+					this.SendPropertyChanged("TimeJobSelected");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnDeliverSite", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeOnDeliverSite
+		{
+			get
+			{
+				return this._TimeOnDeliverSite;
+			}
+			set
+			{
+				if ((this._TimeOnDeliverSite != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnDeliverSite = value;
+					this.SendPropertyChanged("TimeOnDeliverSite");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnRouteToDeliver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeOnRouteToDeliver
+		{
+			get
+			{
+				return this._TimeOnRouteToDeliver;
+			}
+			set
+			{
+				if ((this._TimeOnRouteToDeliver != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnRouteToDeliver = value;
+					this.SendPropertyChanged("TimeOnRouteToDeliver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeStartPour", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeStartPour
+		{
+			get
+			{
+				return this._TimeStartPour;
+			}
+			set
+			{
+				if ((this._TimeStartPour != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeStartPour = value;
+					this.SendPropertyChanged("TimeStartPour");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeStopPour", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeStopPour
+		{
+			get
+			{
+				return this._TimeStopPour;
+			}
+			set
+			{
+				if ((this._TimeStopPour != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeStopPour = value;
+					this.SendPropertyChanged("TimeStopPour");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnauthorisedWater", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string UnauthorisedWater
+		{
+			get
+			{
+				return this._UnauthorisedWater;
+			}
+			set
+			{
+				if ((this._UnauthorisedWater != value))
+				{
+					this.SendPropertyChanging();
+					this._UnauthorisedWater = value;
+					this.SendPropertyChanged("UnauthorisedWater");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UncarriedQuantity", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> UncarriedQuantity
+		{
+			get
+			{
+				return this._UncarriedQuantity;
+			}
+			set
+			{
+				if ((this._UncarriedQuantity != value))
+				{
+					this.SendPropertyChanging();
+					this._UncarriedQuantity = value;
+					this.SendPropertyChanged("UncarriedQuantity");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Vehicle", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Vehicle
+		{
+			get
+			{
+				return this._Vehicle;
+			}
+			set
+			{
+				if ((this._Vehicle != value))
+				{
+					this.SendPropertyChanging();
+					this._Vehicle = value;
+					this.SendPropertyChanged("Vehicle");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTime", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WaitingTime
+		{
+			get
+			{
+				return this._WaitingTime;
+			}
+			set
+			{
+				if ((this._WaitingTime != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTime = value;
+					this.SendPropertyChanged("WaitingTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTimeTicks", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> WaitingTimeTicks
+		{
+			get
+			{
+				return this._WaitingTimeTicks;
+			}
+			set
+			{
+				if ((this._WaitingTimeTicks != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTimeTicks = value;
+					this.SendPropertyChanged("WaitingTimeTicks");
 				}
 			}
 		}

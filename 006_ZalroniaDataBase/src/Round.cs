@@ -41,6 +41,28 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Schedule> _Schedule;
 		
+		private string _ConfirmedDriver;
+		
+		private System.Nullable<System.DateTime> _Date;
+		
+		private bool _Deleted;
+		
+		private string _Description;
+		
+		private System.Nullable<decimal> _FuelUsed;
+		
+		private System.Nullable<System.DateTime> _LastSentToMobile;
+		
+		private System.Nullable<decimal> _MileageEnd;
+		
+		private System.Nullable<decimal> _MileageStart;
+		
+		private System.Nullable<decimal> _Miles;
+		
+		private System.Nullable<System.DateTime> _MobileComplete;
+		
+		private System.Nullable<System.DateTime> _ScheduledDate;
+		
 		public Round()
 		{
 			this._Driver = default(EntityRef<Driver>);
@@ -407,6 +429,204 @@ namespace Zalronia.DataBase
 						this._ScheduleId = default(int);
 					}
 					this.SendPropertyChanged("Schedule");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConfirmedDriver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConfirmedDriver
+		{
+			get
+			{
+				return this._ConfirmedDriver;
+			}
+			set
+			{
+				if ((this._ConfirmedDriver != value))
+				{
+					this.SendPropertyChanging();
+					this._ConfirmedDriver = value;
+					this.SendPropertyChanged("ConfirmedDriver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Date
+		{
+			get
+			{
+				return this._Date;
+			}
+			set
+			{
+				if ((this._Date != value))
+				{
+					this.SendPropertyChanging();
+					this._Date = value;
+					this.SendPropertyChanged("Date");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FuelUsed", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> FuelUsed
+		{
+			get
+			{
+				return this._FuelUsed;
+			}
+			set
+			{
+				if ((this._FuelUsed != value))
+				{
+					this.SendPropertyChanging();
+					this._FuelUsed = value;
+					this.SendPropertyChanged("FuelUsed");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastSentToMobile", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastSentToMobile
+		{
+			get
+			{
+				return this._LastSentToMobile;
+			}
+			set
+			{
+				if ((this._LastSentToMobile != value))
+				{
+					this.SendPropertyChanging();
+					this._LastSentToMobile = value;
+					this.SendPropertyChanged("LastSentToMobile");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MileageEnd", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> MileageEnd
+		{
+			get
+			{
+				return this._MileageEnd;
+			}
+			set
+			{
+				if ((this._MileageEnd != value))
+				{
+					this.SendPropertyChanging();
+					this._MileageEnd = value;
+					this.SendPropertyChanged("MileageEnd");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MileageStart", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> MileageStart
+		{
+			get
+			{
+				return this._MileageStart;
+			}
+			set
+			{
+				if ((this._MileageStart != value))
+				{
+					this.SendPropertyChanging();
+					this._MileageStart = value;
+					this.SendPropertyChanged("MileageStart");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Miles", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Miles
+		{
+			get
+			{
+				return this._Miles;
+			}
+			set
+			{
+				if ((this._Miles != value))
+				{
+					this.SendPropertyChanging();
+					this._Miles = value;
+					this.SendPropertyChanged("Miles");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileComplete", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> MobileComplete
+		{
+			get
+			{
+				return this._MobileComplete;
+			}
+			set
+			{
+				if ((this._MobileComplete != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileComplete = value;
+					this.SendPropertyChanged("MobileComplete");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduledDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ScheduledDate
+		{
+			get
+			{
+				return this._ScheduledDate;
+			}
+			set
+			{
+				if ((this._ScheduledDate != value))
+				{
+					this.SendPropertyChanging();
+					this._ScheduledDate = value;
+					this.SendPropertyChanged("ScheduledDate");
 				}
 			}
 		}

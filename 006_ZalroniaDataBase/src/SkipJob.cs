@@ -101,6 +101,74 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Product> _Product1;
 		
+		private string _BulkyItem;
+		
+		private System.Nullable<int> _CollectedContainerNumberId;
+		
+		private System.Nullable<int> _CustomerFeedbackRating;
+		
+		private System.Nullable<int> _DeliveredContainerNumberId;
+		
+		private string _Driver;
+		
+		private string _DriverFeedback;
+		
+		private string _EWCConfCode;
+		
+		private System.Nullable<decimal> _Latitude;
+		
+		private System.Nullable<decimal> _Longitude;
+		
+		private bool _MobileReceived;
+		
+		private string _NotesMobile;
+		
+		private System.Nullable<decimal> _OnboardGross;
+		
+		private System.Nullable<decimal> _OnboardNet;
+		
+		private System.Nullable<decimal> _OnboardTare;
+		
+		private string _ParkingTicket;
+		
+		private string _ParkingTicketValue;
+		
+		private string _Signature1;
+		
+		private string _Signature1SignedBy;
+		
+		private string _Signature2;
+		
+		private string _Signature2SignedBy;
+		
+		private string _SkipCollectedNo;
+		
+		private string _SkipDeliveredNo;
+		
+		private System.Nullable<int> _StatusMobile;
+		
+		private System.Nullable<System.TimeSpan> _TimeCollated;
+		
+		private string _TimeComplete;
+		
+		private string _TimeOnSite;
+		
+		private System.Nullable<decimal> _TradeCollectedQty;
+		
+		private string _VehicleOverride;
+		
+		private string _WaitingTime;
+		
+		private System.Nullable<long> _WaitingTimeTicks;
+		
+		private string _WasteAllocation;
+		
+		private string _WasteAnalysisNotes;
+		
+		private string _WasteTypeConfCode;
+		
+		private string _WasteTypeConfDesc;
+		
 		public SkipJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -1045,6 +1113,618 @@ namespace Zalronia.DataBase
 						this._WasteTypeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Product1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BulkyItem", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BulkyItem
+		{
+			get
+			{
+				return this._BulkyItem;
+			}
+			set
+			{
+				if ((this._BulkyItem != value))
+				{
+					this.SendPropertyChanging();
+					this._BulkyItem = value;
+					this.SendPropertyChanged("BulkyItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectedContainerNumberId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CollectedContainerNumberId
+		{
+			get
+			{
+				return this._CollectedContainerNumberId;
+			}
+			set
+			{
+				if ((this._CollectedContainerNumberId != value))
+				{
+					this.SendPropertyChanging();
+					this._CollectedContainerNumberId = value;
+					this.SendPropertyChanged("CollectedContainerNumberId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerFeedbackRating", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CustomerFeedbackRating
+		{
+			get
+			{
+				return this._CustomerFeedbackRating;
+			}
+			set
+			{
+				if ((this._CustomerFeedbackRating != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomerFeedbackRating = value;
+					this.SendPropertyChanged("CustomerFeedbackRating");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveredContainerNumberId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> DeliveredContainerNumberId
+		{
+			get
+			{
+				return this._DeliveredContainerNumberId;
+			}
+			set
+			{
+				if ((this._DeliveredContainerNumberId != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveredContainerNumberId = value;
+					this.SendPropertyChanged("DeliveredContainerNumberId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Driver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Driver
+		{
+			get
+			{
+				return this._Driver;
+			}
+			set
+			{
+				if ((this._Driver != value))
+				{
+					this.SendPropertyChanging();
+					this._Driver = value;
+					this.SendPropertyChanged("Driver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverFeedback", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverFeedback
+		{
+			get
+			{
+				return this._DriverFeedback;
+			}
+			set
+			{
+				if ((this._DriverFeedback != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverFeedback = value;
+					this.SendPropertyChanged("DriverFeedback");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EWCConfCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EWCConfCode
+		{
+			get
+			{
+				return this._EWCConfCode;
+			}
+			set
+			{
+				if ((this._EWCConfCode != value))
+				{
+					this.SendPropertyChanging();
+					this._EWCConfCode = value;
+					this.SendPropertyChanged("EWCConfCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Latitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Latitude
+		{
+			get
+			{
+				return this._Latitude;
+			}
+			set
+			{
+				if ((this._Latitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Latitude = value;
+					this.SendPropertyChanged("Latitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Longitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Longitude
+		{
+			get
+			{
+				return this._Longitude;
+			}
+			set
+			{
+				if ((this._Longitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Longitude = value;
+					this.SendPropertyChanged("Longitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileReceived", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MobileReceived
+		{
+			get
+			{
+				return this._MobileReceived;
+			}
+			set
+			{
+				if ((this._MobileReceived != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileReceived = value;
+					this.SendPropertyChanged("MobileReceived");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotesMobile", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotesMobile
+		{
+			get
+			{
+				return this._NotesMobile;
+			}
+			set
+			{
+				if ((this._NotesMobile != value))
+				{
+					this.SendPropertyChanging();
+					this._NotesMobile = value;
+					this.SendPropertyChanged("NotesMobile");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnboardGross", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OnboardGross
+		{
+			get
+			{
+				return this._OnboardGross;
+			}
+			set
+			{
+				if ((this._OnboardGross != value))
+				{
+					this.SendPropertyChanging();
+					this._OnboardGross = value;
+					this.SendPropertyChanged("OnboardGross");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnboardNet", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OnboardNet
+		{
+			get
+			{
+				return this._OnboardNet;
+			}
+			set
+			{
+				if ((this._OnboardNet != value))
+				{
+					this.SendPropertyChanging();
+					this._OnboardNet = value;
+					this.SendPropertyChanged("OnboardNet");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnboardTare", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OnboardTare
+		{
+			get
+			{
+				return this._OnboardTare;
+			}
+			set
+			{
+				if ((this._OnboardTare != value))
+				{
+					this.SendPropertyChanging();
+					this._OnboardTare = value;
+					this.SendPropertyChanged("OnboardTare");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicket", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ParkingTicket
+		{
+			get
+			{
+				return this._ParkingTicket;
+			}
+			set
+			{
+				if ((this._ParkingTicket != value))
+				{
+					this.SendPropertyChanging();
+					this._ParkingTicket = value;
+					this.SendPropertyChanged("ParkingTicket");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicketValue", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ParkingTicketValue
+		{
+			get
+			{
+				return this._ParkingTicketValue;
+			}
+			set
+			{
+				if ((this._ParkingTicketValue != value))
+				{
+					this.SendPropertyChanging();
+					this._ParkingTicketValue = value;
+					this.SendPropertyChanged("ParkingTicketValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Signature1
+		{
+			get
+			{
+				return this._Signature1;
+			}
+			set
+			{
+				if ((this._Signature1 != value))
+				{
+					this.SendPropertyChanging();
+					this._Signature1 = value;
+					this.SendPropertyChanged("Signature1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature1SignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Signature1SignedBy
+		{
+			get
+			{
+				return this._Signature1SignedBy;
+			}
+			set
+			{
+				if ((this._Signature1SignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._Signature1SignedBy = value;
+					this.SendPropertyChanged("Signature1SignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Signature2
+		{
+			get
+			{
+				return this._Signature2;
+			}
+			set
+			{
+				if ((this._Signature2 != value))
+				{
+					this.SendPropertyChanging();
+					this._Signature2 = value;
+					this.SendPropertyChanged("Signature2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature2SignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Signature2SignedBy
+		{
+			get
+			{
+				return this._Signature2SignedBy;
+			}
+			set
+			{
+				if ((this._Signature2SignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._Signature2SignedBy = value;
+					this.SendPropertyChanged("Signature2SignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipCollectedNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SkipCollectedNo
+		{
+			get
+			{
+				return this._SkipCollectedNo;
+			}
+			set
+			{
+				if ((this._SkipCollectedNo != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipCollectedNo = value;
+					this.SendPropertyChanged("SkipCollectedNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipDeliveredNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SkipDeliveredNo
+		{
+			get
+			{
+				return this._SkipDeliveredNo;
+			}
+			set
+			{
+				if ((this._SkipDeliveredNo != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipDeliveredNo = value;
+					this.SendPropertyChanged("SkipDeliveredNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StatusMobile", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> StatusMobile
+		{
+			get
+			{
+				return this._StatusMobile;
+			}
+			set
+			{
+				if ((this._StatusMobile != value))
+				{
+					this.SendPropertyChanging();
+					this._StatusMobile = value;
+					this.SendPropertyChanged("StatusMobile");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeCollated", DbType="Time", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.TimeSpan> TimeCollated
+		{
+			get
+			{
+				return this._TimeCollated;
+			}
+			set
+			{
+				if ((this._TimeCollated != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeCollated = value;
+					this.SendPropertyChanged("TimeCollated");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeComplete", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeComplete
+		{
+			get
+			{
+				return this._TimeComplete;
+			}
+			set
+			{
+				if ((this._TimeComplete != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeComplete = value;
+					this.SendPropertyChanged("TimeComplete");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnSite", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeOnSite
+		{
+			get
+			{
+				return this._TimeOnSite;
+			}
+			set
+			{
+				if ((this._TimeOnSite != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnSite = value;
+					this.SendPropertyChanged("TimeOnSite");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeCollectedQty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TradeCollectedQty
+		{
+			get
+			{
+				return this._TradeCollectedQty;
+			}
+			set
+			{
+				if ((this._TradeCollectedQty != value))
+				{
+					this.SendPropertyChanging();
+					this._TradeCollectedQty = value;
+					this.SendPropertyChanged("TradeCollectedQty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string VehicleOverride
+		{
+			get
+			{
+				return this._VehicleOverride;
+			}
+			set
+			{
+				if ((this._VehicleOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._VehicleOverride = value;
+					this.SendPropertyChanged("VehicleOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTime", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WaitingTime
+		{
+			get
+			{
+				return this._WaitingTime;
+			}
+			set
+			{
+				if ((this._WaitingTime != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTime = value;
+					this.SendPropertyChanged("WaitingTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTimeTicks", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> WaitingTimeTicks
+		{
+			get
+			{
+				return this._WaitingTimeTicks;
+			}
+			set
+			{
+				if ((this._WaitingTimeTicks != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTimeTicks = value;
+					this.SendPropertyChanged("WaitingTimeTicks");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteAllocation", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteAllocation
+		{
+			get
+			{
+				return this._WasteAllocation;
+			}
+			set
+			{
+				if ((this._WasteAllocation != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteAllocation = value;
+					this.SendPropertyChanged("WasteAllocation");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteAnalysisNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteAnalysisNotes
+		{
+			get
+			{
+				return this._WasteAnalysisNotes;
+			}
+			set
+			{
+				if ((this._WasteAnalysisNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteAnalysisNotes = value;
+					this.SendPropertyChanged("WasteAnalysisNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeConfCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteTypeConfCode
+		{
+			get
+			{
+				return this._WasteTypeConfCode;
+			}
+			set
+			{
+				if ((this._WasteTypeConfCode != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteTypeConfCode = value;
+					this.SendPropertyChanged("WasteTypeConfCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeConfDesc", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteTypeConfDesc
+		{
+			get
+			{
+				return this._WasteTypeConfDesc;
+			}
+			set
+			{
+				if ((this._WasteTypeConfDesc != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteTypeConfDesc = value;
+					this.SendPropertyChanged("WasteTypeConfDesc");
 				}
 			}
 		}

@@ -149,6 +149,24 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<SicCode> _SicCode;
 		
+		private string _ContactEmail;
+		
+		private bool _ContactEmailSend;
+		
+		private string _ContactName;
+		
+		private bool _ContactSMSSend;
+		
+		private string _ContactTel;
+		
+		private string _OrderedBy;
+		
+		private string _OrderedByEmail;
+		
+		private bool _OrderedByEmailSend;
+		
+		private bool _OrderedBySMSSend;
+		
 		public SkipOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -1695,6 +1713,168 @@ namespace Zalronia.DataBase
 						this._SicCodeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("SicCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactEmail", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactEmail
+		{
+			get
+			{
+				return this._ContactEmail;
+			}
+			set
+			{
+				if ((this._ContactEmail != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactEmail = value;
+					this.SendPropertyChanged("ContactEmail");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactEmailSend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ContactEmailSend
+		{
+			get
+			{
+				return this._ContactEmailSend;
+			}
+			set
+			{
+				if ((this._ContactEmailSend != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactEmailSend = value;
+					this.SendPropertyChanged("ContactEmailSend");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactName
+		{
+			get
+			{
+				return this._ContactName;
+			}
+			set
+			{
+				if ((this._ContactName != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactName = value;
+					this.SendPropertyChanged("ContactName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactSMSSend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ContactSMSSend
+		{
+			get
+			{
+				return this._ContactSMSSend;
+			}
+			set
+			{
+				if ((this._ContactSMSSend != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactSMSSend = value;
+					this.SendPropertyChanged("ContactSMSSend");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactTel", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactTel
+		{
+			get
+			{
+				return this._ContactTel;
+			}
+			set
+			{
+				if ((this._ContactTel != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactTel = value;
+					this.SendPropertyChanged("ContactTel");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderedBy
+		{
+			get
+			{
+				return this._OrderedBy;
+			}
+			set
+			{
+				if ((this._OrderedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedBy = value;
+					this.SendPropertyChanged("OrderedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedByEmail", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderedByEmail
+		{
+			get
+			{
+				return this._OrderedByEmail;
+			}
+			set
+			{
+				if ((this._OrderedByEmail != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedByEmail = value;
+					this.SendPropertyChanged("OrderedByEmail");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedByEmailSend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool OrderedByEmailSend
+		{
+			get
+			{
+				return this._OrderedByEmailSend;
+			}
+			set
+			{
+				if ((this._OrderedByEmailSend != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedByEmailSend = value;
+					this.SendPropertyChanged("OrderedByEmailSend");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedBySMSSend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool OrderedBySMSSend
+		{
+			get
+			{
+				return this._OrderedBySMSSend;
+			}
+			set
+			{
+				if ((this._OrderedBySMSSend != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedBySMSSend = value;
+					this.SendPropertyChanged("OrderedBySMSSend");
 				}
 			}
 		}

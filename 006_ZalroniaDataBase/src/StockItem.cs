@@ -27,6 +27,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Location> _Location;
 		
+		private System.Nullable<int> _ProductId;
+		
 		public StockItem()
 		{
 			this._Bay = default(EntityRef<Bay>);
@@ -216,6 +218,24 @@ namespace Zalronia.DataBase
 						this._LocationId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Location");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
 				}
 			}
 		}

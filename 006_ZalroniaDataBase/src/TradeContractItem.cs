@@ -111,6 +111,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Product> _Product;
 		
+		private bool _CertificateOfDestructionRequired;
+		
 		public TradeContractItem()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -1180,6 +1182,24 @@ namespace Zalronia.DataBase
 						this._ProductId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Product");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CertificateOfDestructionRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CertificateOfDestructionRequired
+		{
+			get
+			{
+				return this._CertificateOfDestructionRequired;
+			}
+			set
+			{
+				if ((this._CertificateOfDestructionRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._CertificateOfDestructionRequired = value;
+					this.SendPropertyChanged("CertificateOfDestructionRequired");
 				}
 			}
 		}

@@ -23,6 +23,18 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Vehicle> _Vehicle;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private System.Nullable<int> _NetWeight;
+		
+		private System.Nullable<int> _RoundId;
+		
+		private string _TicketReference;
+		
+		private System.Nullable<int> _WasteTypeId;
+		
 		public TradeDisposal()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -155,6 +167,114 @@ namespace Zalronia.DataBase
 						this._VehicleId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Vehicle");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NetWeight", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> NetWeight
+		{
+			get
+			{
+				return this._NetWeight;
+			}
+			set
+			{
+				if ((this._NetWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._NetWeight = value;
+					this.SendPropertyChanged("NetWeight");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RoundId
+		{
+			get
+			{
+				return this._RoundId;
+			}
+			set
+			{
+				if ((this._RoundId != value))
+				{
+					this.SendPropertyChanging();
+					this._RoundId = value;
+					this.SendPropertyChanged("RoundId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketReference", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TicketReference
+		{
+			get
+			{
+				return this._TicketReference;
+			}
+			set
+			{
+				if ((this._TicketReference != value))
+				{
+					this.SendPropertyChanging();
+					this._TicketReference = value;
+					this.SendPropertyChanged("TicketReference");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> WasteTypeId
+		{
+			get
+			{
+				return this._WasteTypeId;
+			}
+			set
+			{
+				if ((this._WasteTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteTypeId = value;
+					this.SendPropertyChanged("WasteTypeId");
 				}
 			}
 		}

@@ -83,6 +83,8 @@ namespace Zalronia.DataBase
 		
 		private string _SalesRepName;
 		
+		private System.Nullable<long> _SkipTicketId;
+		
 		public Transaction()
 		{
 			this._ExternalTickets = new EntitySet<ExternalTicket>(new Action<ExternalTicket>(this.attach_ExternalTickets), new Action<ExternalTicket>(this.detach_ExternalTickets));
@@ -705,6 +707,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._SalesRepName = value;
 					this.SendPropertyChanged("SalesRepName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipTicketId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipTicketId
+		{
+			get
+			{
+				return this._SkipTicketId;
+			}
+			set
+			{
+				if ((this._SkipTicketId != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipTicketId = value;
+					this.SendPropertyChanged("SkipTicketId");
 				}
 			}
 		}

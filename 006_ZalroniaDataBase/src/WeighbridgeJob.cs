@@ -81,6 +81,38 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<AreaCode> _AreaCode;
 		
+		private string _BulkyItem;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<System.DateTime> _LoadingCompletionTimestamp;
+		
+		private System.Nullable<int> _LoadingExceptionId;
+		
+		private System.Nullable<System.DateTime> _LoadingLastModified;
+		
+		private string _LoadingNotes;
+		
+		private System.Nullable<long> _MaterialJobId;
+		
+		private System.Nullable<long> _SkipJobId;
+		
+		private System.Nullable<int> _Status;
+		
+		private string _WasteAllocation;
+		
+		private string _WasteAllocationSaved;
+		
+		private string _WasteAllocationUser;
+		
+		private string _WasteAnalysisNotes;
+		
+		private System.Nullable<int> _WeighbridgeJobType;
+		
+		private EntityRef<MaterialJob> _MaterialJob;
+		
+		private EntityRef<SkipJob> _SkipJob;
+		
 		public WeighbridgeJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -93,6 +125,8 @@ namespace Zalronia.DataBase
 			this._Zone = default(EntityRef<Zone>);
 			this._WeighbridgeJobItems = new EntitySet<WeighbridgeJobItem>(new Action<WeighbridgeJobItem>(this.attach_WeighbridgeJobItems), new Action<WeighbridgeJobItem>(this.detach_WeighbridgeJobItems));
 			this._AreaCode = default(EntityRef<AreaCode>);
+			this._MaterialJob = default(EntityRef<MaterialJob>);
+			this._SkipJob = default(EntityRef<SkipJob>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -876,6 +910,330 @@ namespace Zalronia.DataBase
 						this._AreaCodeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("AreaCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BulkyItem", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BulkyItem
+		{
+			get
+			{
+				return this._BulkyItem;
+			}
+			set
+			{
+				if ((this._BulkyItem != value))
+				{
+					this.SendPropertyChanging();
+					this._BulkyItem = value;
+					this.SendPropertyChanged("BulkyItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingCompletionTimestamp", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LoadingCompletionTimestamp
+		{
+			get
+			{
+				return this._LoadingCompletionTimestamp;
+			}
+			set
+			{
+				if ((this._LoadingCompletionTimestamp != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingCompletionTimestamp = value;
+					this.SendPropertyChanged("LoadingCompletionTimestamp");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingExceptionId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LoadingExceptionId
+		{
+			get
+			{
+				return this._LoadingExceptionId;
+			}
+			set
+			{
+				if ((this._LoadingExceptionId != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingExceptionId = value;
+					this.SendPropertyChanged("LoadingExceptionId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingLastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LoadingLastModified
+		{
+			get
+			{
+				return this._LoadingLastModified;
+			}
+			set
+			{
+				if ((this._LoadingLastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingLastModified = value;
+					this.SendPropertyChanged("LoadingLastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LoadingNotes
+		{
+			get
+			{
+				return this._LoadingNotes;
+			}
+			set
+			{
+				if ((this._LoadingNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingNotes = value;
+					this.SendPropertyChanged("LoadingNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> MaterialJobId
+		{
+			get
+			{
+				return this._MaterialJobId;
+			}
+			set
+			{
+				if ((this._MaterialJobId != value))
+				{
+					if (this._MaterialJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._MaterialJobId = value;
+					this.SendPropertyChanged("MaterialJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipJobId
+		{
+			get
+			{
+				return this._SkipJobId;
+			}
+			set
+			{
+				if ((this._SkipJobId != value))
+				{
+					if (this._SkipJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SkipJobId = value;
+					this.SendPropertyChanged("SkipJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Status
+		{
+			get
+			{
+				return this._Status;
+			}
+			set
+			{
+				if ((this._Status != value))
+				{
+					this.SendPropertyChanging();
+					this._Status = value;
+					this.SendPropertyChanged("Status");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteAllocation", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteAllocation
+		{
+			get
+			{
+				return this._WasteAllocation;
+			}
+			set
+			{
+				if ((this._WasteAllocation != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteAllocation = value;
+					this.SendPropertyChanged("WasteAllocation");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteAllocationSaved", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteAllocationSaved
+		{
+			get
+			{
+				return this._WasteAllocationSaved;
+			}
+			set
+			{
+				if ((this._WasteAllocationSaved != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteAllocationSaved = value;
+					this.SendPropertyChanged("WasteAllocationSaved");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteAllocationUser", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteAllocationUser
+		{
+			get
+			{
+				return this._WasteAllocationUser;
+			}
+			set
+			{
+				if ((this._WasteAllocationUser != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteAllocationUser = value;
+					this.SendPropertyChanged("WasteAllocationUser");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteAnalysisNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteAnalysisNotes
+		{
+			get
+			{
+				return this._WasteAnalysisNotes;
+			}
+			set
+			{
+				if ((this._WasteAnalysisNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteAnalysisNotes = value;
+					this.SendPropertyChanged("WasteAnalysisNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeJobType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> WeighbridgeJobType
+		{
+			get
+			{
+				return this._WeighbridgeJobType;
+			}
+			set
+			{
+				if ((this._WeighbridgeJobType != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeJobType = value;
+					this.SendPropertyChanged("WeighbridgeJobType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MaterialJob_WeighbridgeJob", Storage="_MaterialJob", ThisKey="MaterialJobId", OtherKey="Id", IsForeignKey=true)]
+		public MaterialJob MaterialJob
+		{
+			get
+			{
+				return this._MaterialJob.Entity;
+			}
+			set
+			{
+				MaterialJob previousValue = this._MaterialJob.Entity;
+				if (((previousValue != value) 
+							|| (this._MaterialJob.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._MaterialJob.Entity = null;
+					}
+					this._MaterialJob.Entity = value;
+					if ((value != null))
+					{
+						this._MaterialJobId = value.Id;
+					}
+					else
+					{
+						this._MaterialJobId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("MaterialJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJob_WeighbridgeJob", Storage="_SkipJob", ThisKey="SkipJobId", OtherKey="Id", IsForeignKey=true)]
+		public SkipJob SkipJob
+		{
+			get
+			{
+				return this._SkipJob.Entity;
+			}
+			set
+			{
+				SkipJob previousValue = this._SkipJob.Entity;
+				if (((previousValue != value) 
+							|| (this._SkipJob.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SkipJob.Entity = null;
+					}
+					this._SkipJob.Entity = value;
+					if ((value != null))
+					{
+						this._SkipJobId = value.Id;
+					}
+					else
+					{
+						this._SkipJobId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("SkipJob");
 				}
 			}
 		}

@@ -57,6 +57,16 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private System.Nullable<decimal> _GrossWeight;
+		
+		private System.Nullable<int> _LoadingItemExceptionId;
+		
+		private string _LoadingItemNotes;
+		
+		private System.Nullable<decimal> _LoadingQuantity;
+		
+		private System.Nullable<decimal> _TareWeight;
+		
 		public WeighbridgeJobItem()
 		{
 			this._RMCJobItem = default(EntityRef<RMCJobItem>);
@@ -634,6 +644,96 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Deleted = value;
 					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> GrossWeight
+		{
+			get
+			{
+				return this._GrossWeight;
+			}
+			set
+			{
+				if ((this._GrossWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._GrossWeight = value;
+					this.SendPropertyChanged("GrossWeight");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingItemExceptionId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LoadingItemExceptionId
+		{
+			get
+			{
+				return this._LoadingItemExceptionId;
+			}
+			set
+			{
+				if ((this._LoadingItemExceptionId != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingItemExceptionId = value;
+					this.SendPropertyChanged("LoadingItemExceptionId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingItemNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LoadingItemNotes
+		{
+			get
+			{
+				return this._LoadingItemNotes;
+			}
+			set
+			{
+				if ((this._LoadingItemNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingItemNotes = value;
+					this.SendPropertyChanged("LoadingItemNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingQuantity", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> LoadingQuantity
+		{
+			get
+			{
+				return this._LoadingQuantity;
+			}
+			set
+			{
+				if ((this._LoadingQuantity != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingQuantity = value;
+					this.SendPropertyChanged("LoadingQuantity");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TareWeight
+		{
+			get
+			{
+				return this._TareWeight;
+			}
+			set
+			{
+				if ((this._TareWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._TareWeight = value;
+					this.SendPropertyChanged("TareWeight");
 				}
 			}
 		}

@@ -19,6 +19,18 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Vehicle> _Vehicle;
 		
+		private bool _Deleted;
+		
+		private string _DeviceIdentifier;
+		
+		private System.Nullable<System.DateTime> _FirstLogonToday;
+		
+		private System.Nullable<System.DateTime> _LastLoginTime;
+		
+		private string _UserName;
+		
+		private string _VehicleRegistration;
+		
 		public ZalroniaLiveDevice()
 		{
 			this._Vehicle = default(EntityRef<Vehicle>);
@@ -94,6 +106,114 @@ namespace Zalronia.DataBase
 						this._VehicleId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Vehicle");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeviceIdentifier", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeviceIdentifier
+		{
+			get
+			{
+				return this._DeviceIdentifier;
+			}
+			set
+			{
+				if ((this._DeviceIdentifier != value))
+				{
+					this.SendPropertyChanging();
+					this._DeviceIdentifier = value;
+					this.SendPropertyChanged("DeviceIdentifier");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FirstLogonToday", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> FirstLogonToday
+		{
+			get
+			{
+				return this._FirstLogonToday;
+			}
+			set
+			{
+				if ((this._FirstLogonToday != value))
+				{
+					this.SendPropertyChanging();
+					this._FirstLogonToday = value;
+					this.SendPropertyChanged("FirstLogonToday");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastLoginTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastLoginTime
+		{
+			get
+			{
+				return this._LastLoginTime;
+			}
+			set
+			{
+				if ((this._LastLoginTime != value))
+				{
+					this.SendPropertyChanging();
+					this._LastLoginTime = value;
+					this.SendPropertyChanged("LastLoginTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UserName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string UserName
+		{
+			get
+			{
+				return this._UserName;
+			}
+			set
+			{
+				if ((this._UserName != value))
+				{
+					this.SendPropertyChanging();
+					this._UserName = value;
+					this.SendPropertyChanged("UserName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleRegistration", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string VehicleRegistration
+		{
+			get
+			{
+				return this._VehicleRegistration;
+			}
+			set
+			{
+				if ((this._VehicleRegistration != value))
+				{
+					this.SendPropertyChanging();
+					this._VehicleRegistration = value;
+					this.SendPropertyChanged("VehicleRegistration");
 				}
 			}
 		}
