@@ -191,6 +191,44 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<WeighbridgeJob> _WeighbridgeJob;
 		
+		private bool _CompletionOnHold;
+		
+		private string _CreatedByWeighbridge;
+		
+		private string _CustOrderNo;
+		
+		private string _GuidString;
+		
+		private string _JobStates;
+		
+		private string _JobStatusType;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private string _MaterialJobStatus;
+		
+		private string _MaterialJobWorkflowStatus;
+		
+		private string _MobileStates;
+		
+		private string _Notes;
+		
+		private System.Nullable<decimal> _Qty;
+		
+		private string _ShortNotes;
+		
+		private System.Nullable<System.DateTime> _Time;
+		
+		private string _TimeEstZoneRate;
+		
+		private System.Nullable<int> _TimeType;
+		
+		private string _ToBeLabTested;
+		
+		private string _VehicleScheduleOrder;
+		
 		public MaterialJob()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -1961,6 +1999,348 @@ namespace Zalronia.DataBase
 					return this.Outlet.TrafficDirection;
 				}
 				return Zalronia.Core.External.TrafficDirection.Outbound;
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompletionOnHold", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CompletionOnHold
+		{
+			get
+			{
+				return this._CompletionOnHold;
+			}
+			set
+			{
+				if ((this._CompletionOnHold != value))
+				{
+					this.SendPropertyChanging();
+					this._CompletionOnHold = value;
+					this.SendPropertyChanged("CompletionOnHold");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedByWeighbridge", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedByWeighbridge
+		{
+			get
+			{
+				return this._CreatedByWeighbridge;
+			}
+			set
+			{
+				if ((this._CreatedByWeighbridge != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedByWeighbridge = value;
+					this.SendPropertyChanged("CreatedByWeighbridge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustOrderNo
+		{
+			get
+			{
+				return this._CustOrderNo;
+			}
+			set
+			{
+				if ((this._CustOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._CustOrderNo = value;
+					this.SendPropertyChanged("CustOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GuidString", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string GuidString
+		{
+			get
+			{
+				return this._GuidString;
+			}
+			set
+			{
+				if ((this._GuidString != value))
+				{
+					this.SendPropertyChanging();
+					this._GuidString = value;
+					this.SendPropertyChanged("GuidString");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_JobStates", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string JobStates
+		{
+			get
+			{
+				return this._JobStates;
+			}
+			set
+			{
+				if ((this._JobStates != value))
+				{
+					this.SendPropertyChanging();
+					this._JobStates = value;
+					this.SendPropertyChanged("JobStates");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_JobStatusType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string JobStatusType
+		{
+			get
+			{
+				return this._JobStatusType;
+			}
+			set
+			{
+				if ((this._JobStatusType != value))
+				{
+					this.SendPropertyChanging();
+					this._JobStatusType = value;
+					this.SendPropertyChanged("JobStatusType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobStatus", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MaterialJobStatus
+		{
+			get
+			{
+				return this._MaterialJobStatus;
+			}
+			set
+			{
+				if ((this._MaterialJobStatus != value))
+				{
+					this.SendPropertyChanging();
+					this._MaterialJobStatus = value;
+					this.SendPropertyChanged("MaterialJobStatus");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobWorkflowStatus", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MaterialJobWorkflowStatus
+		{
+			get
+			{
+				return this._MaterialJobWorkflowStatus;
+			}
+			set
+			{
+				if ((this._MaterialJobWorkflowStatus != value))
+				{
+					this.SendPropertyChanging();
+					this._MaterialJobWorkflowStatus = value;
+					this.SendPropertyChanged("MaterialJobWorkflowStatus");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileStates", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MobileStates
+		{
+			get
+			{
+				return this._MobileStates;
+			}
+			set
+			{
+				if ((this._MobileStates != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileStates = value;
+					this.SendPropertyChanged("MobileStates");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Qty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Qty
+		{
+			get
+			{
+				return this._Qty;
+			}
+			set
+			{
+				if ((this._Qty != value))
+				{
+					this.SendPropertyChanging();
+					this._Qty = value;
+					this.SendPropertyChanged("Qty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ShortNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ShortNotes
+		{
+			get
+			{
+				return this._ShortNotes;
+			}
+			set
+			{
+				if ((this._ShortNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._ShortNotes = value;
+					this.SendPropertyChanged("ShortNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Time
+		{
+			get
+			{
+				return this._Time;
+			}
+			set
+			{
+				if ((this._Time != value))
+				{
+					this.SendPropertyChanging();
+					this._Time = value;
+					this.SendPropertyChanged("Time");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeEstZoneRate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeEstZoneRate
+		{
+			get
+			{
+				return this._TimeEstZoneRate;
+			}
+			set
+			{
+				if ((this._TimeEstZoneRate != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeEstZoneRate = value;
+					this.SendPropertyChanged("TimeEstZoneRate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeType
+		{
+			get
+			{
+				return this._TimeType;
+			}
+			set
+			{
+				if ((this._TimeType != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeType = value;
+					this.SendPropertyChanged("TimeType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToBeLabTested", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ToBeLabTested
+		{
+			get
+			{
+				return this._ToBeLabTested;
+			}
+			set
+			{
+				if ((this._ToBeLabTested != value))
+				{
+					this.SendPropertyChanging();
+					this._ToBeLabTested = value;
+					this.SendPropertyChanged("ToBeLabTested");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string VehicleScheduleOrder
+		{
+			get
+			{
+				return this._VehicleScheduleOrder;
+			}
+			set
+			{
+				if ((this._VehicleScheduleOrder != value))
+				{
+					this.SendPropertyChanging();
+					this._VehicleScheduleOrder = value;
+					this.SendPropertyChanged("VehicleScheduleOrder");
+				}
 			}
 		}
 		

@@ -81,6 +81,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Vehicle> _Vehicle;
 		
+		private string _InitialisedApplicationType;
+		
 		public MobileDevice()
 		{
 			this._Vehicle = default(EntityRef<Vehicle>);
@@ -712,6 +714,24 @@ namespace Zalronia.DataBase
 						this._VehicleId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Vehicle");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InitialisedApplicationType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string InitialisedApplicationType
+		{
+			get
+			{
+				return this._InitialisedApplicationType;
+			}
+			set
+			{
+				if ((this._InitialisedApplicationType != value))
+				{
+					this.SendPropertyChanging();
+					this._InitialisedApplicationType = value;
+					this.SendPropertyChanged("InitialisedApplicationType");
 				}
 			}
 		}

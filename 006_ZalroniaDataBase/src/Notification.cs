@@ -17,6 +17,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.Guid> _Guid;
 		
+		private string _NotificationParams;
+		
 		public Notification()
 		{
 		}
@@ -53,6 +55,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Guid = value;
 					this.SendPropertyChanged("Guid");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotificationParams", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotificationParams
+		{
+			get
+			{
+				return this._NotificationParams;
+			}
+			set
+			{
+				if ((this._NotificationParams != value))
+				{
+					this.SendPropertyChanging();
+					this._NotificationParams = value;
+					this.SendPropertyChanged("NotificationParams");
 				}
 			}
 		}

@@ -23,10 +23,27 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<PBWRunTracker> _PBWRunTracker;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private System.Nullable<int> _TrackerId;
+		
+		private System.Nullable<int> _TradeContractItemId;
+		
+		private EntityRef<TradeContractItem> _TradeContractItem;
+		
 		public PBWRunTrackerItem()
 		{
 			this._TransactionItem = default(EntityRef<TransactionItem>);
 			this._PBWRunTracker = default(EntityRef<PBWRunTracker>);
+			this._TradeContractItem = default(EntityRef<TradeContractItem>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -147,6 +164,168 @@ namespace Zalronia.DataBase
 						this._PBWRunTrackerId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("PBWRunTracker");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TrackerId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TrackerId
+		{
+			get
+			{
+				return this._TrackerId;
+			}
+			set
+			{
+				if ((this._TrackerId != value))
+				{
+					this.SendPropertyChanging();
+					this._TrackerId = value;
+					this.SendPropertyChanged("TrackerId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeContractItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TradeContractItemId
+		{
+			get
+			{
+				return this._TradeContractItemId;
+			}
+			set
+			{
+				if ((this._TradeContractItemId != value))
+				{
+					if (this._TradeContractItem.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._TradeContractItemId = value;
+					this.SendPropertyChanged("TradeContractItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContractItem_PBWRunTrackerItem", Storage="_TradeContractItem", ThisKey="TradeContractItemId", OtherKey="Id", IsForeignKey=true)]
+		public TradeContractItem TradeContractItem
+		{
+			get
+			{
+				return this._TradeContractItem.Entity;
+			}
+			set
+			{
+				TradeContractItem previousValue = this._TradeContractItem.Entity;
+				if (((previousValue != value) 
+							|| (this._TradeContractItem.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._TradeContractItem.Entity = null;
+					}
+					this._TradeContractItem.Entity = value;
+					if ((value != null))
+					{
+						this._TradeContractItemId = value.Id;
+					}
+					else
+					{
+						this._TradeContractItemId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("TradeContractItem");
 				}
 			}
 		}

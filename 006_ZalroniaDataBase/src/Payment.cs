@@ -51,6 +51,28 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _Value;
 		
+		private string _Bounced;
+		
+		private System.Nullable<decimal> _BouncedValue;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private string _Description;
+		
+		private string _Name;
+		
+		private string _Notes;
+		
+		private bool _PortalCreated;
+		
+		private System.Nullable<int> _PortalId;
+		
+		private EntitySet<LedgerActivity> _LedgerActivities;
+		
+		private EntityRef<Account> _Account;
+		
 		public Payment()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -59,6 +81,8 @@ namespace Zalronia.DataBase
 			this._WeighbridgeJob = default(EntityRef<WeighbridgeJob>);
 			this._CreditCardTransactions = new EntitySet<CreditCardTransaction>(new Action<CreditCardTransaction>(this.attach_CreditCardTransactions), new Action<CreditCardTransaction>(this.detach_CreditCardTransactions));
 			this._SkipJob = default(EntityRef<SkipJob>);
+			this._LedgerActivities = new EntitySet<LedgerActivity>(new Action<LedgerActivity>(this.attach_LedgerActivities), new Action<LedgerActivity>(this.detach_LedgerActivities));
+			this._Account = default(EntityRef<Account>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -334,6 +358,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._AccountId != value))
 				{
+					if (this._Account.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._AccountId = value;
 					this.SendPropertyChanged("AccountId");
@@ -449,6 +477,213 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Bounced", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Bounced
+		{
+			get
+			{
+				return this._Bounced;
+			}
+			set
+			{
+				if ((this._Bounced != value))
+				{
+					this.SendPropertyChanging();
+					this._Bounced = value;
+					this.SendPropertyChanged("Bounced");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BouncedValue", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> BouncedValue
+		{
+			get
+			{
+				return this._BouncedValue;
+			}
+			set
+			{
+				if ((this._BouncedValue != value))
+				{
+					this.SendPropertyChanging();
+					this._BouncedValue = value;
+					this.SendPropertyChanged("BouncedValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Name
+		{
+			get
+			{
+				return this._Name;
+			}
+			set
+			{
+				if ((this._Name != value))
+				{
+					this.SendPropertyChanging();
+					this._Name = value;
+					this.SendPropertyChanged("Name");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalCreated", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PortalCreated
+		{
+			get
+			{
+				return this._PortalCreated;
+			}
+			set
+			{
+				if ((this._PortalCreated != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalCreated = value;
+					this.SendPropertyChanged("PortalCreated");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PortalId
+		{
+			get
+			{
+				return this._PortalId;
+			}
+			set
+			{
+				if ((this._PortalId != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalId = value;
+					this.SendPropertyChanged("PortalId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Payment_LedgerActivity", Storage="_LedgerActivities", ThisKey="Id", OtherKey="PaymentId")]
+		public EntitySet<LedgerActivity> LedgerActivities
+		{
+			get
+			{
+				return this._LedgerActivities;
+			}
+			set
+			{
+				this._LedgerActivities.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_Payment", Storage="_Account", ThisKey="AccountId", OtherKey="Id", IsForeignKey=true)]
+		public Account Account
+		{
+			get
+			{
+				return this._Account.Entity;
+			}
+			set
+			{
+				Account previousValue = this._Account.Entity;
+				if (((previousValue != value) 
+							|| (this._Account.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Account.Entity = null;
+					}
+					this._Account.Entity = value;
+					if ((value != null))
+					{
+						this._AccountId = value.Id;
+					}
+					else
+					{
+						this._AccountId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Account");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -489,6 +724,18 @@ namespace Zalronia.DataBase
 		private void detach_CreditCardTransactions(CreditCardTransaction entity)
 		{
 			this.SendPropertyChanging();
+		}
+		
+		private void attach_LedgerActivities(LedgerActivity entity)
+		{
+			this.SendPropertyChanging();
+			entity.Payment = this;
+		}
+		
+		private void detach_LedgerActivities(LedgerActivity entity)
+		{
+			this.SendPropertyChanging();
+			entity.Payment = null;
 		}
 	}
 }

@@ -15,8 +15,25 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private string _PeriodicChargeType;
+		
+		private System.Nullable<System.DateTime> _UpToDate;
+		
+		private EntitySet<PeriodicChargeItem> _PeriodicChargeItems;
+		
 		public PeriodicChargeRunTracker()
 		{
+			this._PeriodicChargeItems = new EntitySet<PeriodicChargeItem>(new Action<PeriodicChargeItem>(this.attach_PeriodicChargeItems), new Action<PeriodicChargeItem>(this.detach_PeriodicChargeItems));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -34,6 +51,145 @@ namespace Zalronia.DataBase
 					this._Id = value;
 					this.SendPropertyChanged("Id");
 				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PeriodicChargeType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PeriodicChargeType
+		{
+			get
+			{
+				return this._PeriodicChargeType;
+			}
+			set
+			{
+				if ((this._PeriodicChargeType != value))
+				{
+					this.SendPropertyChanging();
+					this._PeriodicChargeType = value;
+					this.SendPropertyChanged("PeriodicChargeType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UpToDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> UpToDate
+		{
+			get
+			{
+				return this._UpToDate;
+			}
+			set
+			{
+				if ((this._UpToDate != value))
+				{
+					this.SendPropertyChanging();
+					this._UpToDate = value;
+					this.SendPropertyChanged("UpToDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="PeriodicChargeRunTracker_PeriodicChargeItem", Storage="_PeriodicChargeItems", ThisKey="Id", OtherKey="PeriodicChargeRunTrackerId")]
+		public EntitySet<PeriodicChargeItem> PeriodicChargeItems
+		{
+			get
+			{
+				return this._PeriodicChargeItems;
+			}
+			set
+			{
+				this._PeriodicChargeItems.Assign(value);
 			}
 		}
 		
@@ -55,6 +211,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_PeriodicChargeItems(PeriodicChargeItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.PeriodicChargeRunTracker = this;
+		}
+		
+		private void detach_PeriodicChargeItems(PeriodicChargeItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.PeriodicChargeRunTracker = null;
 		}
 	}
 }

@@ -21,6 +21,18 @@ namespace Zalronia.DataBase
 		
 		private string _Description;
 		
+		private string _CashPortalEnabled;
+		
+		private string _Charge1;
+		
+		private string _Charge2;
+		
+		private string _Days;
+		
+		private bool _Deleted;
+		
+		private string _Group;
+		
 		public PermitArea()
 		{
 			this._Permits = new EntitySet<Permit>(new Action<Permit>(this.attach_Permits), new Action<Permit>(this.detach_Permits));
@@ -89,6 +101,114 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Description = value;
 					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CashPortalEnabled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CashPortalEnabled
+		{
+			get
+			{
+				return this._CashPortalEnabled;
+			}
+			set
+			{
+				if ((this._CashPortalEnabled != value))
+				{
+					this.SendPropertyChanging();
+					this._CashPortalEnabled = value;
+					this.SendPropertyChanged("CashPortalEnabled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Charge1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Charge1
+		{
+			get
+			{
+				return this._Charge1;
+			}
+			set
+			{
+				if ((this._Charge1 != value))
+				{
+					this.SendPropertyChanging();
+					this._Charge1 = value;
+					this.SendPropertyChanged("Charge1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Charge2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Charge2
+		{
+			get
+			{
+				return this._Charge2;
+			}
+			set
+			{
+				if ((this._Charge2 != value))
+				{
+					this.SendPropertyChanging();
+					this._Charge2 = value;
+					this.SendPropertyChanged("Charge2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Days", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Days
+		{
+			get
+			{
+				return this._Days;
+			}
+			set
+			{
+				if ((this._Days != value))
+				{
+					this.SendPropertyChanging();
+					this._Days = value;
+					this.SendPropertyChanged("Days");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Group", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Group
+		{
+			get
+			{
+				return this._Group;
+			}
+			set
+			{
+				if ((this._Group != value))
+				{
+					this.SendPropertyChanging();
+					this._Group = value;
+					this.SendPropertyChanged("Group");
 				}
 			}
 		}

@@ -133,6 +133,84 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<VATCode> _VATCode;
 		
+		private string _ABPCategory;
+		
+		private string _AppendNotesToOrders;
+		
+		private bool _AutoQuote;
+		
+		private System.Nullable<decimal> _CancelCharge;
+		
+		private string _Capacity;
+		
+		private string _CreatedBy;
+		
+		private System.Nullable<int> _DefaultBayId;
+		
+		private bool _ExcludeFromWasteReport;
+		
+		private string _ExternalRef3;
+		
+		private string _ExtraDescription;
+		
+		private string _Hazardous;
+		
+		private bool _IncluOfTax;
+		
+		private bool _IsAdditionalWeighbridge;
+		
+		private string _MapColour;
+		
+		private string _MaterialInboundSwitchType;
+		
+		private System.Nullable<decimal> _MaxPrice;
+		
+		private System.Nullable<decimal> _MobileSignatureIfCollectedGreaterThanQty;
+		
+		private string _MoisturePercent;
+		
+		private string _Multiplier;
+		
+		private string _NominalCostCentreCode;
+		
+		private string _Notes;
+		
+		private string _NotesPrivate;
+		
+		private string _Order;
+		
+		private string _PortalImage;
+		
+		private string _PortalOrder;
+		
+		private string _PortalProductDescription;
+		
+		private bool _PushToHandheld;
+		
+		private string _QuoteOrder;
+		
+		private string _RepGroup;
+		
+		private string _RequiresContainerNo;
+		
+		private string _SmartWasteWasteManagementRoute;
+		
+		private string _SpreaderRequired;
+		
+		private System.Nullable<int> _TaxCodeId;
+		
+		private string _TypeOfWaste;
+		
+		private EntitySet<OutletProduct> _OutletProducts;
+		
+		private EntitySet<ProductComponent> _ProductComponents;
+		
+		private EntitySet<SmartWasteProductMapping> _SmartWasteProductMappings;
+		
+		private EntityRef<ProductType> _ProductType;
+		
+		private EntityRef<TaxCode> _TaxCode;
+		
 		public Product()
 		{
 			this._RMCJobItems = new EntitySet<RMCJobItem>(new Action<RMCJobItem>(this.attach_RMCJobItems), new Action<RMCJobItem>(this.detach_RMCJobItems));
@@ -161,6 +239,11 @@ namespace Zalronia.DataBase
 			this._Round = default(EntityRef<Round>);
 			this._ActivityCode = default(EntityRef<ActivityCode>);
 			this._VATCode = default(EntityRef<VATCode>);
+			this._OutletProducts = new EntitySet<OutletProduct>(new Action<OutletProduct>(this.attach_OutletProducts), new Action<OutletProduct>(this.detach_OutletProducts));
+			this._ProductComponents = new EntitySet<ProductComponent>(new Action<ProductComponent>(this.attach_ProductComponents), new Action<ProductComponent>(this.detach_ProductComponents));
+			this._SmartWasteProductMappings = new EntitySet<SmartWasteProductMapping>(new Action<SmartWasteProductMapping>(this.attach_SmartWasteProductMappings), new Action<SmartWasteProductMapping>(this.detach_SmartWasteProductMappings));
+			this._ProductType = default(EntityRef<ProductType>);
+			this._TaxCode = default(EntityRef<TaxCode>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1150,6 +1233,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._ProductTypeId != value))
 				{
+					if (this._ProductType.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._ProductTypeId = value;
 					this.SendPropertyChanged("ProductTypeId");
@@ -1347,6 +1434,725 @@ namespace Zalronia.DataBase
 						this._VATCodeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("VATCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ABPCategory", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ABPCategory
+		{
+			get
+			{
+				return this._ABPCategory;
+			}
+			set
+			{
+				if ((this._ABPCategory != value))
+				{
+					this.SendPropertyChanging();
+					this._ABPCategory = value;
+					this.SendPropertyChanged("ABPCategory");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AppendNotesToOrders", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AppendNotesToOrders
+		{
+			get
+			{
+				return this._AppendNotesToOrders;
+			}
+			set
+			{
+				if ((this._AppendNotesToOrders != value))
+				{
+					this.SendPropertyChanging();
+					this._AppendNotesToOrders = value;
+					this.SendPropertyChanged("AppendNotesToOrders");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AutoQuote", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool AutoQuote
+		{
+			get
+			{
+				return this._AutoQuote;
+			}
+			set
+			{
+				if ((this._AutoQuote != value))
+				{
+					this.SendPropertyChanging();
+					this._AutoQuote = value;
+					this.SendPropertyChanged("AutoQuote");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancelCharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CancelCharge
+		{
+			get
+			{
+				return this._CancelCharge;
+			}
+			set
+			{
+				if ((this._CancelCharge != value))
+				{
+					this.SendPropertyChanging();
+					this._CancelCharge = value;
+					this.SendPropertyChanged("CancelCharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Capacity", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Capacity
+		{
+			get
+			{
+				return this._Capacity;
+			}
+			set
+			{
+				if ((this._Capacity != value))
+				{
+					this.SendPropertyChanging();
+					this._Capacity = value;
+					this.SendPropertyChanged("Capacity");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DefaultBayId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> DefaultBayId
+		{
+			get
+			{
+				return this._DefaultBayId;
+			}
+			set
+			{
+				if ((this._DefaultBayId != value))
+				{
+					this.SendPropertyChanging();
+					this._DefaultBayId = value;
+					this.SendPropertyChanged("DefaultBayId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExcludeFromWasteReport", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ExcludeFromWasteReport
+		{
+			get
+			{
+				return this._ExcludeFromWasteReport;
+			}
+			set
+			{
+				if ((this._ExcludeFromWasteReport != value))
+				{
+					this.SendPropertyChanging();
+					this._ExcludeFromWasteReport = value;
+					this.SendPropertyChanged("ExcludeFromWasteReport");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef3
+		{
+			get
+			{
+				return this._ExternalRef3;
+			}
+			set
+			{
+				if ((this._ExternalRef3 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef3 = value;
+					this.SendPropertyChanged("ExternalRef3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraDescription", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExtraDescription
+		{
+			get
+			{
+				return this._ExtraDescription;
+			}
+			set
+			{
+				if ((this._ExtraDescription != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtraDescription = value;
+					this.SendPropertyChanged("ExtraDescription");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Hazardous", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Hazardous
+		{
+			get
+			{
+				return this._Hazardous;
+			}
+			set
+			{
+				if ((this._Hazardous != value))
+				{
+					this.SendPropertyChanging();
+					this._Hazardous = value;
+					this.SendPropertyChanged("Hazardous");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IncluOfTax", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IncluOfTax
+		{
+			get
+			{
+				return this._IncluOfTax;
+			}
+			set
+			{
+				if ((this._IncluOfTax != value))
+				{
+					this.SendPropertyChanging();
+					this._IncluOfTax = value;
+					this.SendPropertyChanged("IncluOfTax");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsAdditionalWeighbridge", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsAdditionalWeighbridge
+		{
+			get
+			{
+				return this._IsAdditionalWeighbridge;
+			}
+			set
+			{
+				if ((this._IsAdditionalWeighbridge != value))
+				{
+					this.SendPropertyChanging();
+					this._IsAdditionalWeighbridge = value;
+					this.SendPropertyChanged("IsAdditionalWeighbridge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MapColour", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MapColour
+		{
+			get
+			{
+				return this._MapColour;
+			}
+			set
+			{
+				if ((this._MapColour != value))
+				{
+					this.SendPropertyChanging();
+					this._MapColour = value;
+					this.SendPropertyChanged("MapColour");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialInboundSwitchType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MaterialInboundSwitchType
+		{
+			get
+			{
+				return this._MaterialInboundSwitchType;
+			}
+			set
+			{
+				if ((this._MaterialInboundSwitchType != value))
+				{
+					this.SendPropertyChanging();
+					this._MaterialInboundSwitchType = value;
+					this.SendPropertyChanged("MaterialInboundSwitchType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaxPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> MaxPrice
+		{
+			get
+			{
+				return this._MaxPrice;
+			}
+			set
+			{
+				if ((this._MaxPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._MaxPrice = value;
+					this.SendPropertyChanged("MaxPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileSignatureIfCollectedGreaterThanQty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> MobileSignatureIfCollectedGreaterThanQty
+		{
+			get
+			{
+				return this._MobileSignatureIfCollectedGreaterThanQty;
+			}
+			set
+			{
+				if ((this._MobileSignatureIfCollectedGreaterThanQty != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileSignatureIfCollectedGreaterThanQty = value;
+					this.SendPropertyChanged("MobileSignatureIfCollectedGreaterThanQty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MoisturePercent", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MoisturePercent
+		{
+			get
+			{
+				return this._MoisturePercent;
+			}
+			set
+			{
+				if ((this._MoisturePercent != value))
+				{
+					this.SendPropertyChanging();
+					this._MoisturePercent = value;
+					this.SendPropertyChanged("MoisturePercent");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Multiplier", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Multiplier
+		{
+			get
+			{
+				return this._Multiplier;
+			}
+			set
+			{
+				if ((this._Multiplier != value))
+				{
+					this.SendPropertyChanging();
+					this._Multiplier = value;
+					this.SendPropertyChanged("Multiplier");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NominalCostCentreCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NominalCostCentreCode
+		{
+			get
+			{
+				return this._NominalCostCentreCode;
+			}
+			set
+			{
+				if ((this._NominalCostCentreCode != value))
+				{
+					this.SendPropertyChanging();
+					this._NominalCostCentreCode = value;
+					this.SendPropertyChanged("NominalCostCentreCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotesPrivate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotesPrivate
+		{
+			get
+			{
+				return this._NotesPrivate;
+			}
+			set
+			{
+				if ((this._NotesPrivate != value))
+				{
+					this.SendPropertyChanging();
+					this._NotesPrivate = value;
+					this.SendPropertyChanged("NotesPrivate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Order
+		{
+			get
+			{
+				return this._Order;
+			}
+			set
+			{
+				if ((this._Order != value))
+				{
+					this.SendPropertyChanging();
+					this._Order = value;
+					this.SendPropertyChanged("Order");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalImage", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PortalImage
+		{
+			get
+			{
+				return this._PortalImage;
+			}
+			set
+			{
+				if ((this._PortalImage != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalImage = value;
+					this.SendPropertyChanged("PortalImage");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalOrder", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PortalOrder
+		{
+			get
+			{
+				return this._PortalOrder;
+			}
+			set
+			{
+				if ((this._PortalOrder != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalOrder = value;
+					this.SendPropertyChanged("PortalOrder");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalProductDescription", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PortalProductDescription
+		{
+			get
+			{
+				return this._PortalProductDescription;
+			}
+			set
+			{
+				if ((this._PortalProductDescription != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalProductDescription = value;
+					this.SendPropertyChanged("PortalProductDescription");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PushToHandheld", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PushToHandheld
+		{
+			get
+			{
+				return this._PushToHandheld;
+			}
+			set
+			{
+				if ((this._PushToHandheld != value))
+				{
+					this.SendPropertyChanging();
+					this._PushToHandheld = value;
+					this.SendPropertyChanged("PushToHandheld");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QuoteOrder", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string QuoteOrder
+		{
+			get
+			{
+				return this._QuoteOrder;
+			}
+			set
+			{
+				if ((this._QuoteOrder != value))
+				{
+					this.SendPropertyChanging();
+					this._QuoteOrder = value;
+					this.SendPropertyChanged("QuoteOrder");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RepGroup", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RepGroup
+		{
+			get
+			{
+				return this._RepGroup;
+			}
+			set
+			{
+				if ((this._RepGroup != value))
+				{
+					this.SendPropertyChanging();
+					this._RepGroup = value;
+					this.SendPropertyChanged("RepGroup");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RequiresContainerNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RequiresContainerNo
+		{
+			get
+			{
+				return this._RequiresContainerNo;
+			}
+			set
+			{
+				if ((this._RequiresContainerNo != value))
+				{
+					this.SendPropertyChanging();
+					this._RequiresContainerNo = value;
+					this.SendPropertyChanged("RequiresContainerNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteWasteManagementRoute", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SmartWasteWasteManagementRoute
+		{
+			get
+			{
+				return this._SmartWasteWasteManagementRoute;
+			}
+			set
+			{
+				if ((this._SmartWasteWasteManagementRoute != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteWasteManagementRoute = value;
+					this.SendPropertyChanged("SmartWasteWasteManagementRoute");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SpreaderRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SpreaderRequired
+		{
+			get
+			{
+				return this._SpreaderRequired;
+			}
+			set
+			{
+				if ((this._SpreaderRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._SpreaderRequired = value;
+					this.SendPropertyChanged("SpreaderRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TaxCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TaxCodeId
+		{
+			get
+			{
+				return this._TaxCodeId;
+			}
+			set
+			{
+				if ((this._TaxCodeId != value))
+				{
+					if (this._TaxCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._TaxCodeId = value;
+					this.SendPropertyChanged("TaxCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TypeOfWaste", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TypeOfWaste
+		{
+			get
+			{
+				return this._TypeOfWaste;
+			}
+			set
+			{
+				if ((this._TypeOfWaste != value))
+				{
+					this.SendPropertyChanging();
+					this._TypeOfWaste = value;
+					this.SendPropertyChanged("TypeOfWaste");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_OutletProduct", Storage="_OutletProducts", ThisKey="Id", OtherKey="ProductId")]
+		public EntitySet<OutletProduct> OutletProducts
+		{
+			get
+			{
+				return this._OutletProducts;
+			}
+			set
+			{
+				this._OutletProducts.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductComponent", Storage="_ProductComponents", ThisKey="Id", OtherKey="ProductId")]
+		public EntitySet<ProductComponent> ProductComponents
+		{
+			get
+			{
+				return this._ProductComponents;
+			}
+			set
+			{
+				this._ProductComponents.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_SmartWasteProductMapping", Storage="_SmartWasteProductMappings", ThisKey="Id", OtherKey="ProductId")]
+		public EntitySet<SmartWasteProductMapping> SmartWasteProductMappings
+		{
+			get
+			{
+				return this._SmartWasteProductMappings;
+			}
+			set
+			{
+				this._SmartWasteProductMappings.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ProductType_Product", Storage="_ProductType", ThisKey="ProductTypeId", OtherKey="Id", IsForeignKey=true)]
+		public ProductType ProductType
+		{
+			get
+			{
+				return this._ProductType.Entity;
+			}
+			set
+			{
+				ProductType previousValue = this._ProductType.Entity;
+				if (((previousValue != value) 
+							|| (this._ProductType.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._ProductType.Entity = null;
+					}
+					this._ProductType.Entity = value;
+					if ((value != null))
+					{
+						this._ProductTypeId = value.Id;
+					}
+					else
+					{
+						this._ProductTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("ProductType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TaxCode_Product", Storage="_TaxCode", ThisKey="TaxCodeId", OtherKey="Id", IsForeignKey=true)]
+		public TaxCode TaxCode
+		{
+			get
+			{
+				return this._TaxCode.Entity;
+			}
+			set
+			{
+				TaxCode previousValue = this._TaxCode.Entity;
+				if (((previousValue != value) 
+							|| (this._TaxCode.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._TaxCode.Entity = null;
+					}
+					this._TaxCode.Entity = value;
+					if ((value != null))
+					{
+						this._TaxCodeId = value.Id;
+					}
+					else
+					{
+						this._TaxCodeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("TaxCode");
 				}
 			}
 		}
@@ -1558,6 +2364,42 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_RoundTemplates(RoundTemplate entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_OutletProducts(OutletProduct entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_OutletProducts(OutletProduct entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_ProductComponents(ProductComponent entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_ProductComponents(ProductComponent entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = null;
+		}
+		
+		private void attach_SmartWasteProductMappings(SmartWasteProductMapping entity)
+		{
+			this.SendPropertyChanging();
+			entity.Product = this;
+		}
+		
+		private void detach_SmartWasteProductMappings(SmartWasteProductMapping entity)
 		{
 			this.SendPropertyChanging();
 			entity.Product = null;

@@ -41,10 +41,25 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Product> _Product;
 		
+		private System.Nullable<int> _AddressId;
+		
+		private bool _IsStockControl;
+		
+		private System.Nullable<int> _StockCalculationUnitId;
+		
+		private EntityRef<Address> _Address;
+		
+		private EntityRef<Product> _Product1;
+		
+		private EntityRef<SkipOrder> _SkipOrder;
+		
 		public ProductComponent()
 		{
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
 			this._Product = default(EntityRef<Product>);
+			this._Address = default(EntityRef<Address>);
+			this._Product1 = default(EntityRef<Product>);
+			this._SkipOrder = default(EntityRef<SkipOrder>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -222,6 +237,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._ProductComponentId != value))
 				{
+					if (this._Product1.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._ProductComponentId = value;
 					this.SendPropertyChanged("ProductComponentId");
@@ -280,6 +299,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._SkipOrderId != value))
 				{
+					if (this._SkipOrder.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._SkipOrderId = value;
 					this.SendPropertyChanged("SkipOrderId");
@@ -333,6 +356,160 @@ namespace Zalronia.DataBase
 						this._ProductId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Product");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsStockControl", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsStockControl
+		{
+			get
+			{
+				return this._IsStockControl;
+			}
+			set
+			{
+				if ((this._IsStockControl != value))
+				{
+					this.SendPropertyChanging();
+					this._IsStockControl = value;
+					this.SendPropertyChanged("IsStockControl");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StockCalculationUnitId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> StockCalculationUnitId
+		{
+			get
+			{
+				return this._StockCalculationUnitId;
+			}
+			set
+			{
+				if ((this._StockCalculationUnitId != value))
+				{
+					this.SendPropertyChanging();
+					this._StockCalculationUnitId = value;
+					this.SendPropertyChanged("StockCalculationUnitId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_ProductComponent", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				Address previousValue = this._Address.Entity;
+				if (((previousValue != value) 
+							|| (this._Address.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Address.Entity = null;
+					}
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Address");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_ProductComponent1", Storage="_Product1", ThisKey="ProductComponentId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product1
+		{
+			get
+			{
+				return this._Product1.Entity;
+			}
+			set
+			{
+				Product previousValue = this._Product1.Entity;
+				if (((previousValue != value) 
+							|| (this._Product1.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Product1.Entity = null;
+					}
+					this._Product1.Entity = value;
+					if ((value != null))
+					{
+						this._ProductComponentId = value.Id;
+					}
+					else
+					{
+						this._ProductComponentId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Product1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_ProductComponent", Storage="_SkipOrder", ThisKey="SkipOrderId", OtherKey="Id", IsForeignKey=true)]
+		public SkipOrder SkipOrder
+		{
+			get
+			{
+				return this._SkipOrder.Entity;
+			}
+			set
+			{
+				SkipOrder previousValue = this._SkipOrder.Entity;
+				if (((previousValue != value) 
+							|| (this._SkipOrder.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SkipOrder.Entity = null;
+					}
+					this._SkipOrder.Entity = value;
+					if ((value != null))
+					{
+						this._SkipOrderId = value.Id;
+					}
+					else
+					{
+						this._SkipOrderId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("SkipOrder");
 				}
 			}
 		}

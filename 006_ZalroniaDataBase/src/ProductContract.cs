@@ -15,8 +15,30 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<int> _AddressId;
+		
+		private System.Nullable<int> _BinId;
+		
+		private System.Nullable<int> _ContractItemId;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<System.DateTime> _FromDate;
+		
+		private System.Nullable<int> _ProductId;
+		
+		private System.Nullable<System.DateTime> _ToDate;
+		
+		private System.Nullable<int> _TradeContractItemId;
+		
+		private EntityRef<TradeContractItem> _TradeContractItem;
+		
+		private EntityRef<Bin> _Bin;
+		
 		public ProductContract()
 		{
+			this._TradeContractItem = default(EntityRef<TradeContractItem>);
+			this._Bin = default(EntityRef<Bin>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -33,6 +55,224 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BinId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> BinId
+		{
+			get
+			{
+				return this._BinId;
+			}
+			set
+			{
+				if ((this._BinId != value))
+				{
+					if (this._Bin.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._BinId = value;
+					this.SendPropertyChanged("BinId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContractItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ContractItemId
+		{
+			get
+			{
+				return this._ContractItemId;
+			}
+			set
+			{
+				if ((this._ContractItemId != value))
+				{
+					this.SendPropertyChanging();
+					this._ContractItemId = value;
+					this.SendPropertyChanged("ContractItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> FromDate
+		{
+			get
+			{
+				return this._FromDate;
+			}
+			set
+			{
+				if ((this._FromDate != value))
+				{
+					this.SendPropertyChanging();
+					this._FromDate = value;
+					this.SendPropertyChanged("FromDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ToDate
+		{
+			get
+			{
+				return this._ToDate;
+			}
+			set
+			{
+				if ((this._ToDate != value))
+				{
+					this.SendPropertyChanging();
+					this._ToDate = value;
+					this.SendPropertyChanged("ToDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeContractItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TradeContractItemId
+		{
+			get
+			{
+				return this._TradeContractItemId;
+			}
+			set
+			{
+				if ((this._TradeContractItemId != value))
+				{
+					if (this._TradeContractItem.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._TradeContractItemId = value;
+					this.SendPropertyChanged("TradeContractItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContractItem_ProductContract", Storage="_TradeContractItem", ThisKey="TradeContractItemId", OtherKey="Id", IsForeignKey=true)]
+		public TradeContractItem TradeContractItem
+		{
+			get
+			{
+				return this._TradeContractItem.Entity;
+			}
+			set
+			{
+				TradeContractItem previousValue = this._TradeContractItem.Entity;
+				if (((previousValue != value) 
+							|| (this._TradeContractItem.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._TradeContractItem.Entity = null;
+						previousValue.ProductContracts.Remove(this);
+					}
+					this._TradeContractItem.Entity = value;
+					if ((value != null))
+					{
+						value.ProductContracts.Add(this);
+						this._TradeContractItemId = value.Id;
+					}
+					else
+					{
+						this._TradeContractItemId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("TradeContractItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Bin_ProductContract", Storage="_Bin", ThisKey="BinId", OtherKey="Id", IsForeignKey=true)]
+		public Bin Bin
+		{
+			get
+			{
+				return this._Bin.Entity;
+			}
+			set
+			{
+				Bin previousValue = this._Bin.Entity;
+				if (((previousValue != value) 
+							|| (this._Bin.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Bin.Entity = null;
+					}
+					this._Bin.Entity = value;
+					if ((value != null))
+					{
+						this._BinId = value.Id;
+					}
+					else
+					{
+						this._BinId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Bin");
 				}
 			}
 		}

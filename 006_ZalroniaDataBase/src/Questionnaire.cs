@@ -19,6 +19,16 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<QuestionnaireResult> _QuestionnaireResults;
 		
+		private bool _Deleted;
+		
+		private string _Description;
+		
+		private string _FooterMsg;
+		
+		private string _Name;
+		
+		private string _Title;
+		
 		public Questionnaire()
 		{
 			this._QuestionnaireQuestions = new EntitySet<QuestionnaireQuestion>(new Action<QuestionnaireQuestion>(this.attach_QuestionnaireQuestions), new Action<QuestionnaireQuestion>(this.detach_QuestionnaireQuestions));
@@ -66,6 +76,96 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._QuestionnaireResults.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FooterMsg", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string FooterMsg
+		{
+			get
+			{
+				return this._FooterMsg;
+			}
+			set
+			{
+				if ((this._FooterMsg != value))
+				{
+					this.SendPropertyChanging();
+					this._FooterMsg = value;
+					this.SendPropertyChanged("FooterMsg");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Name
+		{
+			get
+			{
+				return this._Name;
+			}
+			set
+			{
+				if ((this._Name != value))
+				{
+					this.SendPropertyChanging();
+					this._Name = value;
+					this.SendPropertyChanged("Name");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Title", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Title
+		{
+			get
+			{
+				return this._Title;
+			}
+			set
+			{
+				if ((this._Title != value))
+				{
+					this.SendPropertyChanging();
+					this._Title = value;
+					this.SendPropertyChanged("Title");
+				}
 			}
 		}
 		

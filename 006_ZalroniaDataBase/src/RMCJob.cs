@@ -121,6 +121,60 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _WaitingTimeTicks;
 		
+		private string _ColdIndicator;
+		
+		private bool _CompletionOnHold;
+		
+		private string _CustOrderNo;
+		
+		private string _HaulierRef;
+		
+		private System.Nullable<decimal> _PaymentNett;
+		
+		private System.Nullable<decimal> _PaymentTotal;
+		
+		private System.Nullable<decimal> _PaymentVatt;
+		
+		private string _PlantBatchRef;
+		
+		private System.Nullable<System.DateTime> _PlantCompleted;
+		
+		private string _PlantLastMessage;
+		
+		private System.Nullable<System.DateTime> _PlantLoadTime;
+		
+		private System.Nullable<decimal> _PlantQty;
+		
+		private string _PlantSlump;
+		
+		private System.Nullable<System.DateTime> _RecievedFromPlant;
+		
+		private System.Nullable<int> _SelectedBatchPlantId;
+		
+		private System.Nullable<System.DateTime> _SendingToPlant;
+		
+		private System.Nullable<System.DateTime> _SentToPlant;
+		
+		private string _ShortNotes;
+		
+		private System.Nullable<System.DateTime> _Time;
+		
+		private string _TimeEstZoneRate;
+		
+		private System.Nullable<int> _TimeType;
+		
+		private string _VehicleScheduleOrder;
+		
+		private EntitySet<Payment> _Payments;
+		
+		private System.Nullable<int> _BatchPlantId;
+		
+		private EntityRef<BatchPlant> _BatchPlant;
+		
+		private System.Nullable<long> _WeighbridgeJobId;
+		
+		private EntityRef<WeighbridgeJob> _WeighbridgeJob;
+		
 		public RMCJob()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -131,6 +185,9 @@ namespace Zalronia.DataBase
 			this._VehicleSchedule = default(EntityRef<VehicleSchedule>);
 			this._Supplier = default(EntityRef<Supplier>);
 			this._RMCOrder = default(EntityRef<RMCOrder>);
+			this._Payments = new EntitySet<Payment>(new Action<Payment>(this.attach_Payments), new Action<Payment>(this.detach_Payments));
+			this._BatchPlant = default(EntityRef<BatchPlant>);
+			this._WeighbridgeJob = default(EntityRef<WeighbridgeJob>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1207,6 +1264,523 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ColdIndicator", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ColdIndicator
+		{
+			get
+			{
+				return this._ColdIndicator;
+			}
+			set
+			{
+				if ((this._ColdIndicator != value))
+				{
+					this.SendPropertyChanging();
+					this._ColdIndicator = value;
+					this.SendPropertyChanged("ColdIndicator");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompletionOnHold", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CompletionOnHold
+		{
+			get
+			{
+				return this._CompletionOnHold;
+			}
+			set
+			{
+				if ((this._CompletionOnHold != value))
+				{
+					this.SendPropertyChanging();
+					this._CompletionOnHold = value;
+					this.SendPropertyChanged("CompletionOnHold");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustOrderNo
+		{
+			get
+			{
+				return this._CustOrderNo;
+			}
+			set
+			{
+				if ((this._CustOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._CustOrderNo = value;
+					this.SendPropertyChanged("CustOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string HaulierRef
+		{
+			get
+			{
+				return this._HaulierRef;
+			}
+			set
+			{
+				if ((this._HaulierRef != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierRef = value;
+					this.SendPropertyChanged("HaulierRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentNett", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentNett
+		{
+			get
+			{
+				return this._PaymentNett;
+			}
+			set
+			{
+				if ((this._PaymentNett != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentNett = value;
+					this.SendPropertyChanged("PaymentNett");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentTotal", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentTotal
+		{
+			get
+			{
+				return this._PaymentTotal;
+			}
+			set
+			{
+				if ((this._PaymentTotal != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentTotal = value;
+					this.SendPropertyChanged("PaymentTotal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentVatt", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentVatt
+		{
+			get
+			{
+				return this._PaymentVatt;
+			}
+			set
+			{
+				if ((this._PaymentVatt != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentVatt = value;
+					this.SendPropertyChanged("PaymentVatt");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantBatchRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PlantBatchRef
+		{
+			get
+			{
+				return this._PlantBatchRef;
+			}
+			set
+			{
+				if ((this._PlantBatchRef != value))
+				{
+					this.SendPropertyChanging();
+					this._PlantBatchRef = value;
+					this.SendPropertyChanged("PlantBatchRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantCompleted", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> PlantCompleted
+		{
+			get
+			{
+				return this._PlantCompleted;
+			}
+			set
+			{
+				if ((this._PlantCompleted != value))
+				{
+					this.SendPropertyChanging();
+					this._PlantCompleted = value;
+					this.SendPropertyChanged("PlantCompleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantLastMessage", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PlantLastMessage
+		{
+			get
+			{
+				return this._PlantLastMessage;
+			}
+			set
+			{
+				if ((this._PlantLastMessage != value))
+				{
+					this.SendPropertyChanging();
+					this._PlantLastMessage = value;
+					this.SendPropertyChanged("PlantLastMessage");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantLoadTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> PlantLoadTime
+		{
+			get
+			{
+				return this._PlantLoadTime;
+			}
+			set
+			{
+				if ((this._PlantLoadTime != value))
+				{
+					this.SendPropertyChanging();
+					this._PlantLoadTime = value;
+					this.SendPropertyChanged("PlantLoadTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantQty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PlantQty
+		{
+			get
+			{
+				return this._PlantQty;
+			}
+			set
+			{
+				if ((this._PlantQty != value))
+				{
+					this.SendPropertyChanging();
+					this._PlantQty = value;
+					this.SendPropertyChanged("PlantQty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantSlump", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PlantSlump
+		{
+			get
+			{
+				return this._PlantSlump;
+			}
+			set
+			{
+				if ((this._PlantSlump != value))
+				{
+					this.SendPropertyChanging();
+					this._PlantSlump = value;
+					this.SendPropertyChanged("PlantSlump");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecievedFromPlant", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> RecievedFromPlant
+		{
+			get
+			{
+				return this._RecievedFromPlant;
+			}
+			set
+			{
+				if ((this._RecievedFromPlant != value))
+				{
+					this.SendPropertyChanging();
+					this._RecievedFromPlant = value;
+					this.SendPropertyChanged("RecievedFromPlant");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SelectedBatchPlantId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SelectedBatchPlantId
+		{
+			get
+			{
+				return this._SelectedBatchPlantId;
+			}
+			set
+			{
+				if ((this._SelectedBatchPlantId != value))
+				{
+					this.SendPropertyChanging();
+					this._SelectedBatchPlantId = value;
+					this.SendPropertyChanged("SelectedBatchPlantId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SendingToPlant", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> SendingToPlant
+		{
+			get
+			{
+				return this._SendingToPlant;
+			}
+			set
+			{
+				if ((this._SendingToPlant != value))
+				{
+					this.SendPropertyChanging();
+					this._SendingToPlant = value;
+					this.SendPropertyChanged("SendingToPlant");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SentToPlant", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> SentToPlant
+		{
+			get
+			{
+				return this._SentToPlant;
+			}
+			set
+			{
+				if ((this._SentToPlant != value))
+				{
+					this.SendPropertyChanging();
+					this._SentToPlant = value;
+					this.SendPropertyChanged("SentToPlant");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ShortNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ShortNotes
+		{
+			get
+			{
+				return this._ShortNotes;
+			}
+			set
+			{
+				if ((this._ShortNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._ShortNotes = value;
+					this.SendPropertyChanged("ShortNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Time
+		{
+			get
+			{
+				return this._Time;
+			}
+			set
+			{
+				if ((this._Time != value))
+				{
+					this.SendPropertyChanging();
+					this._Time = value;
+					this.SendPropertyChanged("Time");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeEstZoneRate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeEstZoneRate
+		{
+			get
+			{
+				return this._TimeEstZoneRate;
+			}
+			set
+			{
+				if ((this._TimeEstZoneRate != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeEstZoneRate = value;
+					this.SendPropertyChanged("TimeEstZoneRate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeType
+		{
+			get
+			{
+				return this._TimeType;
+			}
+			set
+			{
+				if ((this._TimeType != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeType = value;
+					this.SendPropertyChanged("TimeType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string VehicleScheduleOrder
+		{
+			get
+			{
+				return this._VehicleScheduleOrder;
+			}
+			set
+			{
+				if ((this._VehicleScheduleOrder != value))
+				{
+					this.SendPropertyChanging();
+					this._VehicleScheduleOrder = value;
+					this.SendPropertyChanged("VehicleScheduleOrder");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCJob_Payment", Storage="_Payments", ThisKey="Id", OtherKey="RMCJobId")]
+		public EntitySet<Payment> Payments
+		{
+			get
+			{
+				return this._Payments;
+			}
+			set
+			{
+				this._Payments.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchPlantId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> BatchPlantId
+		{
+			get
+			{
+				return this._BatchPlantId;
+			}
+			set
+			{
+				if ((this._BatchPlantId != value))
+				{
+					if (this._BatchPlant.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._BatchPlantId = value;
+					this.SendPropertyChanged("BatchPlantId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="BatchPlant_RMCJob", Storage="_BatchPlant", ThisKey="BatchPlantId", OtherKey="Id", IsForeignKey=true)]
+		public BatchPlant BatchPlant
+		{
+			get
+			{
+				return this._BatchPlant.Entity;
+			}
+			set
+			{
+				BatchPlant previousValue = this._BatchPlant.Entity;
+				if (((previousValue != value) 
+							|| (this._BatchPlant.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._BatchPlant.Entity = null;
+					}
+					this._BatchPlant.Entity = value;
+					if ((value != null))
+					{
+						this._BatchPlantId = value.Id;
+					}
+					else
+					{
+						this._BatchPlantId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("BatchPlant");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> WeighbridgeJobId
+		{
+			get
+			{
+				return this._WeighbridgeJobId;
+			}
+			set
+			{
+				if ((this._WeighbridgeJobId != value))
+				{
+					if (this._WeighbridgeJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._WeighbridgeJobId = value;
+					this.SendPropertyChanged("WeighbridgeJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeJob_RMCJob", Storage="_WeighbridgeJob", ThisKey="WeighbridgeJobId", OtherKey="Id", IsForeignKey=true)]
+		public WeighbridgeJob WeighbridgeJob
+		{
+			get
+			{
+				return this._WeighbridgeJob.Entity;
+			}
+			set
+			{
+				WeighbridgeJob previousValue = this._WeighbridgeJob.Entity;
+				if (((previousValue != value) 
+							|| (this._WeighbridgeJob.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._WeighbridgeJob.Entity = null;
+					}
+					this._WeighbridgeJob.Entity = value;
+					if ((value != null))
+					{
+						this._WeighbridgeJobId = value.Id;
+					}
+					else
+					{
+						this._WeighbridgeJobId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("WeighbridgeJob");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -1246,6 +1820,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_RMCJobItems(RMCJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCJob = null;
+		}
+		
+		private void attach_Payments(Payment entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCJob = this;
+		}
+		
+		private void detach_Payments(Payment entity)
 		{
 			this.SendPropertyChanging();
 			entity.RMCJob = null;

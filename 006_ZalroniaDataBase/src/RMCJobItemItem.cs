@@ -23,6 +23,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<UnitOfSale> _UnitOfSale;
 		
+		private bool _Deleted;
+		
 		public RMCJobItemItem()
 		{
 			this._RMCJobItem = default(EntityRef<RMCJobItem>);
@@ -155,6 +157,24 @@ namespace Zalronia.DataBase
 						this._UnitId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("UnitOfSale");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

@@ -17,6 +17,8 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<RMCBatchBook> _RMCBatchBooks;
 		
+		private string _Description;
+		
 		public RMCNewtonStrength()
 		{
 			this._RMCBatchBooks = new EntitySet<RMCBatchBook>(new Action<RMCBatchBook>(this.attach_RMCBatchBooks), new Action<RMCBatchBook>(this.detach_RMCBatchBooks));
@@ -50,6 +52,24 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._RMCBatchBooks.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
 			}
 		}
 		

@@ -55,6 +55,44 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Address> _Address;
 		
+		private string _CashSale;
+		
+		private string _ContactEmail;
+		
+		private string _ContactEmailSend;
+		
+		private System.Nullable<System.DateTime> _Date;
+		
+		private bool _Deleted;
+		
+		private string _DeliveryAddressCounty;
+		
+		private string _DeliveryAddressLine2;
+		
+		private string _DeliveryAddressLine3;
+		
+		private string _DeliveryAddressLine4;
+		
+		private string _DeliveryAddressNo;
+		
+		private string _DeliveryAddressPostcode;
+		
+		private System.Nullable<System.DateTime> _FromAddressAccessTime;
+		
+		private string _OrderedByEmail;
+		
+		private string _OrderedByEmailSend;
+		
+		private System.Nullable<int> _Status;
+		
+		private System.Nullable<System.DateTime> _ToAddressAccessTime;
+		
+		private EntitySet<RMCJob> _RMCJobs;
+		
+		private System.Nullable<int> _AddressTypeId;
+		
+		private EntityRef<AddressType> _AddressType;
+		
 		public RMCOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -64,6 +102,8 @@ namespace Zalronia.DataBase
 			this._Zone = default(EntityRef<Zone>);
 			this._Account = default(EntityRef<Account>);
 			this._Address = default(EntityRef<Address>);
+			this._RMCJobs = new EntitySet<RMCJob>(new Action<RMCJob>(this.attach_RMCJobs), new Action<RMCJob>(this.detach_RMCJobs));
+			this._AddressType = default(EntityRef<AddressType>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -555,6 +595,361 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CashSale", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CashSale
+		{
+			get
+			{
+				return this._CashSale;
+			}
+			set
+			{
+				if ((this._CashSale != value))
+				{
+					this.SendPropertyChanging();
+					this._CashSale = value;
+					this.SendPropertyChanged("CashSale");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactEmail", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactEmail
+		{
+			get
+			{
+				return this._ContactEmail;
+			}
+			set
+			{
+				if ((this._ContactEmail != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactEmail = value;
+					this.SendPropertyChanged("ContactEmail");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactEmailSend", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactEmailSend
+		{
+			get
+			{
+				return this._ContactEmailSend;
+			}
+			set
+			{
+				if ((this._ContactEmailSend != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactEmailSend = value;
+					this.SendPropertyChanged("ContactEmailSend");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Date
+		{
+			get
+			{
+				return this._Date;
+			}
+			set
+			{
+				if ((this._Date != value))
+				{
+					this.SendPropertyChanging();
+					this._Date = value;
+					this.SendPropertyChanged("Date");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressCounty", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressCounty
+		{
+			get
+			{
+				return this._DeliveryAddressCounty;
+			}
+			set
+			{
+				if ((this._DeliveryAddressCounty != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressCounty = value;
+					this.SendPropertyChanged("DeliveryAddressCounty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine2
+		{
+			get
+			{
+				return this._DeliveryAddressLine2;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine2 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine2 = value;
+					this.SendPropertyChanged("DeliveryAddressLine2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine3
+		{
+			get
+			{
+				return this._DeliveryAddressLine3;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine3 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine3 = value;
+					this.SendPropertyChanged("DeliveryAddressLine3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine4", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine4
+		{
+			get
+			{
+				return this._DeliveryAddressLine4;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine4 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine4 = value;
+					this.SendPropertyChanged("DeliveryAddressLine4");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressNo
+		{
+			get
+			{
+				return this._DeliveryAddressNo;
+			}
+			set
+			{
+				if ((this._DeliveryAddressNo != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressNo = value;
+					this.SendPropertyChanged("DeliveryAddressNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressPostcode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressPostcode
+		{
+			get
+			{
+				return this._DeliveryAddressPostcode;
+			}
+			set
+			{
+				if ((this._DeliveryAddressPostcode != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressPostcode = value;
+					this.SendPropertyChanged("DeliveryAddressPostcode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromAddressAccessTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> FromAddressAccessTime
+		{
+			get
+			{
+				return this._FromAddressAccessTime;
+			}
+			set
+			{
+				if ((this._FromAddressAccessTime != value))
+				{
+					this.SendPropertyChanging();
+					this._FromAddressAccessTime = value;
+					this.SendPropertyChanged("FromAddressAccessTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedByEmail", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderedByEmail
+		{
+			get
+			{
+				return this._OrderedByEmail;
+			}
+			set
+			{
+				if ((this._OrderedByEmail != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedByEmail = value;
+					this.SendPropertyChanged("OrderedByEmail");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedByEmailSend", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderedByEmailSend
+		{
+			get
+			{
+				return this._OrderedByEmailSend;
+			}
+			set
+			{
+				if ((this._OrderedByEmailSend != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedByEmailSend = value;
+					this.SendPropertyChanged("OrderedByEmailSend");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Status
+		{
+			get
+			{
+				return this._Status;
+			}
+			set
+			{
+				if ((this._Status != value))
+				{
+					this.SendPropertyChanging();
+					this._Status = value;
+					this.SendPropertyChanged("Status");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToAddressAccessTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ToAddressAccessTime
+		{
+			get
+			{
+				return this._ToAddressAccessTime;
+			}
+			set
+			{
+				if ((this._ToAddressAccessTime != value))
+				{
+					this.SendPropertyChanging();
+					this._ToAddressAccessTime = value;
+					this.SendPropertyChanged("ToAddressAccessTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCOrder_RMCJob", Storage="_RMCJobs", ThisKey="Id", OtherKey="RMCOrderId")]
+		public EntitySet<RMCJob> RMCJobs
+		{
+			get
+			{
+				return this._RMCJobs;
+			}
+			set
+			{
+				this._RMCJobs.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressTypeId
+		{
+			get
+			{
+				return this._AddressTypeId;
+			}
+			set
+			{
+				if ((this._AddressTypeId != value))
+				{
+					if (this._AddressType.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AddressTypeId = value;
+					this.SendPropertyChanged("AddressTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AddressType_RMCOrder", Storage="_AddressType", ThisKey="AddressTypeId", OtherKey="Id", IsForeignKey=true)]
+		public AddressType AddressType
+		{
+			get
+			{
+				return this._AddressType.Entity;
+			}
+			set
+			{
+				AddressType previousValue = this._AddressType.Entity;
+				if (((previousValue != value) 
+							|| (this._AddressType.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._AddressType.Entity = null;
+					}
+					this._AddressType.Entity = value;
+					if ((value != null))
+					{
+						this._AddressTypeId = value.Id;
+					}
+					else
+					{
+						this._AddressTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("AddressType");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -582,6 +977,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_RMCOrderItems(RMCOrderItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCOrder = null;
+		}
+		
+		private void attach_RMCJobs(RMCJob entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCOrder = this;
+		}
+		
+		private void detach_RMCJobs(RMCJob entity)
 		{
 			this.SendPropertyChanging();
 			entity.RMCOrder = null;

@@ -37,6 +37,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _WaterAdjustment;
 		
+		private string _Description;
+		
 		public RMCSlump()
 		{
 			this._RMCJobItems = new EntitySet<RMCJobItem>(new Action<RMCJobItem>(this.attach_RMCJobItems), new Action<RMCJobItem>(this.detach_RMCJobItems));
@@ -233,6 +235,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._WaterAdjustment = value;
 					this.SendPropertyChanged("WaterAdjustment");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
 				}
 			}
 		}

@@ -27,6 +27,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<RMCCementType> _RMCCementType;
 		
+		private bool _Deleted;
+		
+		private string _MinimumCemContent;
+		
 		public RMCWaterCementRatio()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -216,6 +220,42 @@ namespace Zalronia.DataBase
 						this._CementTypeId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("RMCCementType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MinimumCemContent", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MinimumCemContent
+		{
+			get
+			{
+				return this._MinimumCemContent;
+			}
+			set
+			{
+				if ((this._MinimumCemContent != value))
+				{
+					this.SendPropertyChanging();
+					this._MinimumCemContent = value;
+					this.SendPropertyChanged("MinimumCemContent");
 				}
 			}
 		}

@@ -15,6 +15,72 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private string _Cc;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private System.Nullable<int> _DailyDay;
+		
+		private System.Nullable<int> _DailyFrequencyType;
+		
+		private string _DailyInterval;
+		
+		private bool _Deleted;
+		
+		private bool _Enabled;
+		
+		private System.Nullable<System.DateTime> _EndDate;
+		
+		private System.Nullable<System.DateTime> _ExecutionTime;
+		
+		private string _Friday;
+		
+		private System.Nullable<int> _GeneratorTemplateId;
+		
+		private string _Internal;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private string _Monday;
+		
+		private string _MonthlyDay;
+		
+		private bool _MonthlyRelative;
+		
+		private string _MonthlyRelativeInterval;
+		
+		private string _Name;
+		
+		private string _RecurrenceFactor;
+		
+		private string _RecurrenceType;
+		
+		private string _ReportIdName;
+		
+		private string _Saturday;
+		
+		private string _SaveToNetwork;
+		
+		private System.Nullable<int> _ScheduleItemTypeId;
+		
+		private System.Nullable<int> _ScheduleJobId;
+		
+		private System.Nullable<System.DateTime> _StartDate;
+		
+		private string _Sunday;
+		
+		private string _Thursday;
+		
+		private string _To;
+		
+		private string _Tuesday;
+		
+		private string _Wednesday;
+		
 		public Recurrence()
 		{
 		}
@@ -33,6 +99,600 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Cc", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Cc
+		{
+			get
+			{
+				return this._Cc;
+			}
+			set
+			{
+				if ((this._Cc != value))
+				{
+					this.SendPropertyChanging();
+					this._Cc = value;
+					this.SendPropertyChanged("Cc");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DailyDay", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> DailyDay
+		{
+			get
+			{
+				return this._DailyDay;
+			}
+			set
+			{
+				if ((this._DailyDay != value))
+				{
+					this.SendPropertyChanging();
+					this._DailyDay = value;
+					this.SendPropertyChanged("DailyDay");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DailyFrequencyType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> DailyFrequencyType
+		{
+			get
+			{
+				return this._DailyFrequencyType;
+			}
+			set
+			{
+				if ((this._DailyFrequencyType != value))
+				{
+					this.SendPropertyChanging();
+					this._DailyFrequencyType = value;
+					this.SendPropertyChanged("DailyFrequencyType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DailyInterval", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DailyInterval
+		{
+			get
+			{
+				return this._DailyInterval;
+			}
+			set
+			{
+				if ((this._DailyInterval != value))
+				{
+					this.SendPropertyChanging();
+					this._DailyInterval = value;
+					this.SendPropertyChanged("DailyInterval");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Enabled", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Enabled
+		{
+			get
+			{
+				return this._Enabled;
+			}
+			set
+			{
+				if ((this._Enabled != value))
+				{
+					this.SendPropertyChanging();
+					this._Enabled = value;
+					this.SendPropertyChanged("Enabled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EndDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> EndDate
+		{
+			get
+			{
+				return this._EndDate;
+			}
+			set
+			{
+				if ((this._EndDate != value))
+				{
+					this.SendPropertyChanging();
+					this._EndDate = value;
+					this.SendPropertyChanged("EndDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExecutionTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ExecutionTime
+		{
+			get
+			{
+				return this._ExecutionTime;
+			}
+			set
+			{
+				if ((this._ExecutionTime != value))
+				{
+					this.SendPropertyChanging();
+					this._ExecutionTime = value;
+					this.SendPropertyChanged("ExecutionTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Friday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Friday
+		{
+			get
+			{
+				return this._Friday;
+			}
+			set
+			{
+				if ((this._Friday != value))
+				{
+					this.SendPropertyChanging();
+					this._Friday = value;
+					this.SendPropertyChanged("Friday");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GeneratorTemplateId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> GeneratorTemplateId
+		{
+			get
+			{
+				return this._GeneratorTemplateId;
+			}
+			set
+			{
+				if ((this._GeneratorTemplateId != value))
+				{
+					this.SendPropertyChanging();
+					this._GeneratorTemplateId = value;
+					this.SendPropertyChanged("GeneratorTemplateId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Internal", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Internal
+		{
+			get
+			{
+				return this._Internal;
+			}
+			set
+			{
+				if ((this._Internal != value))
+				{
+					this.SendPropertyChanging();
+					this._Internal = value;
+					this.SendPropertyChanged("Internal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Monday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Monday
+		{
+			get
+			{
+				return this._Monday;
+			}
+			set
+			{
+				if ((this._Monday != value))
+				{
+					this.SendPropertyChanging();
+					this._Monday = value;
+					this.SendPropertyChanged("Monday");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MonthlyDay", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MonthlyDay
+		{
+			get
+			{
+				return this._MonthlyDay;
+			}
+			set
+			{
+				if ((this._MonthlyDay != value))
+				{
+					this.SendPropertyChanging();
+					this._MonthlyDay = value;
+					this.SendPropertyChanged("MonthlyDay");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MonthlyRelative", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MonthlyRelative
+		{
+			get
+			{
+				return this._MonthlyRelative;
+			}
+			set
+			{
+				if ((this._MonthlyRelative != value))
+				{
+					this.SendPropertyChanging();
+					this._MonthlyRelative = value;
+					this.SendPropertyChanged("MonthlyRelative");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MonthlyRelativeInterval", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MonthlyRelativeInterval
+		{
+			get
+			{
+				return this._MonthlyRelativeInterval;
+			}
+			set
+			{
+				if ((this._MonthlyRelativeInterval != value))
+				{
+					this.SendPropertyChanging();
+					this._MonthlyRelativeInterval = value;
+					this.SendPropertyChanged("MonthlyRelativeInterval");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Name
+		{
+			get
+			{
+				return this._Name;
+			}
+			set
+			{
+				if ((this._Name != value))
+				{
+					this.SendPropertyChanging();
+					this._Name = value;
+					this.SendPropertyChanged("Name");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecurrenceFactor", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RecurrenceFactor
+		{
+			get
+			{
+				return this._RecurrenceFactor;
+			}
+			set
+			{
+				if ((this._RecurrenceFactor != value))
+				{
+					this.SendPropertyChanging();
+					this._RecurrenceFactor = value;
+					this.SendPropertyChanged("RecurrenceFactor");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecurrenceType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RecurrenceType
+		{
+			get
+			{
+				return this._RecurrenceType;
+			}
+			set
+			{
+				if ((this._RecurrenceType != value))
+				{
+					this.SendPropertyChanging();
+					this._RecurrenceType = value;
+					this.SendPropertyChanged("RecurrenceType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ReportIdName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ReportIdName
+		{
+			get
+			{
+				return this._ReportIdName;
+			}
+			set
+			{
+				if ((this._ReportIdName != value))
+				{
+					this.SendPropertyChanging();
+					this._ReportIdName = value;
+					this.SendPropertyChanged("ReportIdName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Saturday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Saturday
+		{
+			get
+			{
+				return this._Saturday;
+			}
+			set
+			{
+				if ((this._Saturday != value))
+				{
+					this.SendPropertyChanging();
+					this._Saturday = value;
+					this.SendPropertyChanged("Saturday");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SaveToNetwork", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SaveToNetwork
+		{
+			get
+			{
+				return this._SaveToNetwork;
+			}
+			set
+			{
+				if ((this._SaveToNetwork != value))
+				{
+					this.SendPropertyChanging();
+					this._SaveToNetwork = value;
+					this.SendPropertyChanged("SaveToNetwork");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleItemTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ScheduleItemTypeId
+		{
+			get
+			{
+				return this._ScheduleItemTypeId;
+			}
+			set
+			{
+				if ((this._ScheduleItemTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._ScheduleItemTypeId = value;
+					this.SendPropertyChanged("ScheduleItemTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleJobId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ScheduleJobId
+		{
+			get
+			{
+				return this._ScheduleJobId;
+			}
+			set
+			{
+				if ((this._ScheduleJobId != value))
+				{
+					this.SendPropertyChanging();
+					this._ScheduleJobId = value;
+					this.SendPropertyChanged("ScheduleJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StartDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> StartDate
+		{
+			get
+			{
+				return this._StartDate;
+			}
+			set
+			{
+				if ((this._StartDate != value))
+				{
+					this.SendPropertyChanging();
+					this._StartDate = value;
+					this.SendPropertyChanged("StartDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Sunday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Sunday
+		{
+			get
+			{
+				return this._Sunday;
+			}
+			set
+			{
+				if ((this._Sunday != value))
+				{
+					this.SendPropertyChanging();
+					this._Sunday = value;
+					this.SendPropertyChanged("Sunday");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Thursday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Thursday
+		{
+			get
+			{
+				return this._Thursday;
+			}
+			set
+			{
+				if ((this._Thursday != value))
+				{
+					this.SendPropertyChanging();
+					this._Thursday = value;
+					this.SendPropertyChanged("Thursday");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_To", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string To
+		{
+			get
+			{
+				return this._To;
+			}
+			set
+			{
+				if ((this._To != value))
+				{
+					this.SendPropertyChanging();
+					this._To = value;
+					this.SendPropertyChanged("To");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Tuesday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Tuesday
+		{
+			get
+			{
+				return this._Tuesday;
+			}
+			set
+			{
+				if ((this._Tuesday != value))
+				{
+					this.SendPropertyChanging();
+					this._Tuesday = value;
+					this.SendPropertyChanged("Tuesday");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Wednesday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Wednesday
+		{
+			get
+			{
+				return this._Wednesday;
+			}
+			set
+			{
+				if ((this._Wednesday != value))
+				{
+					this.SendPropertyChanging();
+					this._Wednesday = value;
+					this.SendPropertyChanged("Wednesday");
 				}
 			}
 		}

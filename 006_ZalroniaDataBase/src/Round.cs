@@ -63,6 +63,34 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _ScheduledDate;
 		
+		private System.Nullable<int> _CompanyId;
+		
+		private bool _Completed;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _IsTrade;
+		
+		private bool _IsTradeTempHolder;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private System.Nullable<int> _RoundTypeId;
+		
+		private string _Signature;
+		
+		private EntitySet<Collection> _Collections;
+		
+		private EntitySet<Product> _Products;
+		
+		private EntitySet<RoundLeg> _RoundLegs;
+		
+		private EntitySet<RoundNote> _RoundNotes;
+		
 		public Round()
 		{
 			this._Driver = default(EntityRef<Driver>);
@@ -72,6 +100,10 @@ namespace Zalronia.DataBase
 			this._RoundTemplate = default(EntityRef<RoundTemplate>);
 			this._BinLifts = new EntitySet<BinLift>(new Action<BinLift>(this.attach_BinLifts), new Action<BinLift>(this.detach_BinLifts));
 			this._Schedule = default(EntityRef<Schedule>);
+			this._Collections = new EntitySet<Collection>(new Action<Collection>(this.attach_Collections), new Action<Collection>(this.detach_Collections));
+			this._Products = new EntitySet<Product>(new Action<Product>(this.attach_Products), new Action<Product>(this.detach_Products));
+			this._RoundLegs = new EntitySet<RoundLeg>(new Action<RoundLeg>(this.attach_RoundLegs), new Action<RoundLeg>(this.detach_RoundLegs));
+			this._RoundNotes = new EntitySet<RoundNote>(new Action<RoundNote>(this.attach_RoundNotes), new Action<RoundNote>(this.detach_RoundNotes));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -631,6 +663,238 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompanyId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CompanyId
+		{
+			get
+			{
+				return this._CompanyId;
+			}
+			set
+			{
+				if ((this._CompanyId != value))
+				{
+					this.SendPropertyChanging();
+					this._CompanyId = value;
+					this.SendPropertyChanged("CompanyId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Completed", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Completed
+		{
+			get
+			{
+				return this._Completed;
+			}
+			set
+			{
+				if ((this._Completed != value))
+				{
+					this.SendPropertyChanging();
+					this._Completed = value;
+					this.SendPropertyChanged("Completed");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsTrade", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsTrade
+		{
+			get
+			{
+				return this._IsTrade;
+			}
+			set
+			{
+				if ((this._IsTrade != value))
+				{
+					this.SendPropertyChanging();
+					this._IsTrade = value;
+					this.SendPropertyChanged("IsTrade");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsTradeTempHolder", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsTradeTempHolder
+		{
+			get
+			{
+				return this._IsTradeTempHolder;
+			}
+			set
+			{
+				if ((this._IsTradeTempHolder != value))
+				{
+					this.SendPropertyChanging();
+					this._IsTradeTempHolder = value;
+					this.SendPropertyChanged("IsTradeTempHolder");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RoundTypeId
+		{
+			get
+			{
+				return this._RoundTypeId;
+			}
+			set
+			{
+				if ((this._RoundTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._RoundTypeId = value;
+					this.SendPropertyChanged("RoundTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Signature
+		{
+			get
+			{
+				return this._Signature;
+			}
+			set
+			{
+				if ((this._Signature != value))
+				{
+					this.SendPropertyChanging();
+					this._Signature = value;
+					this.SendPropertyChanged("Signature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_Collection", Storage="_Collections", ThisKey="Id", OtherKey="RoundId")]
+		public EntitySet<Collection> Collections
+		{
+			get
+			{
+				return this._Collections;
+			}
+			set
+			{
+				this._Collections.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_Product", Storage="_Products", ThisKey="Id", OtherKey="RoundId")]
+		public EntitySet<Product> Products
+		{
+			get
+			{
+				return this._Products;
+			}
+			set
+			{
+				this._Products.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_RoundLeg", Storage="_RoundLegs", ThisKey="Id", OtherKey="RoundId")]
+		public EntitySet<RoundLeg> RoundLegs
+		{
+			get
+			{
+				return this._RoundLegs;
+			}
+			set
+			{
+				this._RoundLegs.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_RoundNote", Storage="_RoundNotes", ThisKey="Id", OtherKey="RoundId")]
+		public EntitySet<RoundNote> RoundNotes
+		{
+			get
+			{
+				return this._RoundNotes;
+			}
+			set
+			{
+				this._RoundNotes.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -658,6 +922,54 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_BinLifts(BinLift entity)
+		{
+			this.SendPropertyChanging();
+			entity.Round = null;
+		}
+		
+		private void attach_Collections(Collection entity)
+		{
+			this.SendPropertyChanging();
+			entity.Round = this;
+		}
+		
+		private void detach_Collections(Collection entity)
+		{
+			this.SendPropertyChanging();
+			entity.Round = null;
+		}
+		
+		private void attach_Products(Product entity)
+		{
+			this.SendPropertyChanging();
+			entity.Round = this;
+		}
+		
+		private void detach_Products(Product entity)
+		{
+			this.SendPropertyChanging();
+			entity.Round = null;
+		}
+		
+		private void attach_RoundLegs(RoundLeg entity)
+		{
+			this.SendPropertyChanging();
+			entity.Round = this;
+		}
+		
+		private void detach_RoundLegs(RoundLeg entity)
+		{
+			this.SendPropertyChanging();
+			entity.Round = null;
+		}
+		
+		private void attach_RoundNotes(RoundNote entity)
+		{
+			this.SendPropertyChanging();
+			entity.Round = this;
+		}
+		
+		private void detach_RoundNotes(RoundNote entity)
 		{
 			this.SendPropertyChanging();
 			entity.Round = null;

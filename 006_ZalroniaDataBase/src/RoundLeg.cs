@@ -19,9 +19,23 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Round> _Round;
 		
+		private string _LegDescription;
+		
+		private System.Nullable<int> _LegId;
+		
+		private string _Notes;
+		
+		private System.Nullable<int> _Order;
+		
+		private EntitySet<Collection> _Collections;
+		
+		private EntityRef<Leg> _Leg;
+		
 		public RoundLeg()
 		{
 			this._Round = default(EntityRef<Round>);
+			this._Collections = new EntitySet<Collection>(new Action<Collection>(this.attach_Collections), new Action<Collection>(this.detach_Collections));
+			this._Leg = default(EntityRef<Leg>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -90,6 +104,127 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LegDescription", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LegDescription
+		{
+			get
+			{
+				return this._LegDescription;
+			}
+			set
+			{
+				if ((this._LegDescription != value))
+				{
+					this.SendPropertyChanging();
+					this._LegDescription = value;
+					this.SendPropertyChanged("LegDescription");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LegId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LegId
+		{
+			get
+			{
+				return this._LegId;
+			}
+			set
+			{
+				if ((this._LegId != value))
+				{
+					if (this._Leg.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._LegId = value;
+					this.SendPropertyChanged("LegId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Order
+		{
+			get
+			{
+				return this._Order;
+			}
+			set
+			{
+				if ((this._Order != value))
+				{
+					this.SendPropertyChanging();
+					this._Order = value;
+					this.SendPropertyChanged("Order");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RoundLeg_Collection", Storage="_Collections", ThisKey="Id", OtherKey="RoundLegId")]
+		public EntitySet<Collection> Collections
+		{
+			get
+			{
+				return this._Collections;
+			}
+			set
+			{
+				this._Collections.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Leg_RoundLeg", Storage="_Leg", ThisKey="LegId", OtherKey="Id", IsForeignKey=true)]
+		public Leg Leg
+		{
+			get
+			{
+				return this._Leg.Entity;
+			}
+			set
+			{
+				Leg previousValue = this._Leg.Entity;
+				if (((previousValue != value) 
+							|| (this._Leg.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Leg.Entity = null;
+					}
+					this._Leg.Entity = value;
+					if ((value != null))
+					{
+						this._LegId = value.Id;
+					}
+					else
+					{
+						this._LegId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Leg");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -108,6 +243,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_Collections(Collection entity)
+		{
+			this.SendPropertyChanging();
+			entity.RoundLeg = this;
+		}
+		
+		private void detach_Collections(Collection entity)
+		{
+			this.SendPropertyChanging();
+			entity.RoundLeg = null;
 		}
 	}
 }

@@ -19,9 +19,20 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<RoundTemplate> _RoundTemplate;
 		
+		private System.Nullable<System.DateTime> _Date;
+		
+		private bool _Deleted;
+		
+		private string _Scheduled;
+		
+		private System.Nullable<long> _CollectionId;
+		
+		private EntityRef<Collection> _Collection;
+		
 		public RoundPending()
 		{
 			this._RoundTemplate = default(EntityRef<RoundTemplate>);
+			this._Collection = default(EntityRef<Collection>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -94,6 +105,114 @@ namespace Zalronia.DataBase
 						this._RoundTemplateId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("RoundTemplate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Date
+		{
+			get
+			{
+				return this._Date;
+			}
+			set
+			{
+				if ((this._Date != value))
+				{
+					this.SendPropertyChanging();
+					this._Date = value;
+					this.SendPropertyChanged("Date");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Scheduled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Scheduled
+		{
+			get
+			{
+				return this._Scheduled;
+			}
+			set
+			{
+				if ((this._Scheduled != value))
+				{
+					this.SendPropertyChanging();
+					this._Scheduled = value;
+					this.SendPropertyChanged("Scheduled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> CollectionId
+		{
+			get
+			{
+				return this._CollectionId;
+			}
+			set
+			{
+				if ((this._CollectionId != value))
+				{
+					if (this._Collection.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._CollectionId = value;
+					this.SendPropertyChanged("CollectionId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Collection_RoundPending", Storage="_Collection", ThisKey="CollectionId", OtherKey="Id", IsForeignKey=true)]
+		public Collection Collection
+		{
+			get
+			{
+				return this._Collection.Entity;
+			}
+			set
+			{
+				Collection previousValue = this._Collection.Entity;
+				if (((previousValue != value) 
+							|| (this._Collection.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Collection.Entity = null;
+					}
+					this._Collection.Entity = value;
+					if ((value != null))
+					{
+						this._CollectionId = value.Id;
+					}
+					else
+					{
+						this._CollectionId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("Collection");
 				}
 			}
 		}

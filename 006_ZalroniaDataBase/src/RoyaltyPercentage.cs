@@ -19,6 +19,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
+		private bool _Deleted;
+		
 		public RoyaltyPercentage()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -94,6 +96,24 @@ namespace Zalronia.DataBase
 						this._OutletId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Outlet");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

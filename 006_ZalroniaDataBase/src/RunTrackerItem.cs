@@ -19,6 +19,20 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<RunTracker> _RunTracker;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private string _Definition;
+		
+		private string _Identifier;
+		
+		private System.Nullable<int> _IdentifierType;
+		
+		private string _ResultIdentifier;
+		
+		private System.Nullable<int> _ResultIdentifierType;
+		
 		public RunTrackerItem()
 		{
 			this._RunTracker = default(EntityRef<RunTracker>);
@@ -86,6 +100,132 @@ namespace Zalronia.DataBase
 						this._RunTrackerId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("RunTracker");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Definition", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Definition
+		{
+			get
+			{
+				return this._Definition;
+			}
+			set
+			{
+				if ((this._Definition != value))
+				{
+					this.SendPropertyChanging();
+					this._Definition = value;
+					this.SendPropertyChanged("Definition");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Identifier", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Identifier
+		{
+			get
+			{
+				return this._Identifier;
+			}
+			set
+			{
+				if ((this._Identifier != value))
+				{
+					this.SendPropertyChanging();
+					this._Identifier = value;
+					this.SendPropertyChanged("Identifier");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IdentifierType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> IdentifierType
+		{
+			get
+			{
+				return this._IdentifierType;
+			}
+			set
+			{
+				if ((this._IdentifierType != value))
+				{
+					this.SendPropertyChanging();
+					this._IdentifierType = value;
+					this.SendPropertyChanged("IdentifierType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ResultIdentifier", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ResultIdentifier
+		{
+			get
+			{
+				return this._ResultIdentifier;
+			}
+			set
+			{
+				if ((this._ResultIdentifier != value))
+				{
+					this.SendPropertyChanging();
+					this._ResultIdentifier = value;
+					this.SendPropertyChanged("ResultIdentifier");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ResultIdentifierType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ResultIdentifierType
+		{
+			get
+			{
+				return this._ResultIdentifierType;
+			}
+			set
+			{
+				if ((this._ResultIdentifierType != value))
+				{
+					this.SendPropertyChanging();
+					this._ResultIdentifierType = value;
+					this.SendPropertyChanged("ResultIdentifierType");
 				}
 			}
 		}

@@ -29,10 +29,19 @@ namespace Zalronia.DataBase
 		
 		private string _Name;
 		
+		private string _Mobile;
+		
+		private string _Telephone;
+		
+		private System.Nullable<int> _EmailId;
+		
+		private EntityRef<Email> _Email;
+		
 		public SalesRep()
 		{
 			this._TradeContracts = new EntitySet<TradeContract>(new Action<TradeContract>(this.attach_TradeContracts), new Action<TradeContract>(this.detach_TradeContracts));
 			this._Quotes = new EntitySet<Quote>(new Action<Quote>(this.attach_Quotes), new Action<Quote>(this.detach_Quotes));
+			this._Email = default(EntityRef<Email>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -165,6 +174,96 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Name = value;
 					this.SendPropertyChanged("Name");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Mobile", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Mobile
+		{
+			get
+			{
+				return this._Mobile;
+			}
+			set
+			{
+				if ((this._Mobile != value))
+				{
+					this.SendPropertyChanging();
+					this._Mobile = value;
+					this.SendPropertyChanged("Mobile");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Telephone", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Telephone
+		{
+			get
+			{
+				return this._Telephone;
+			}
+			set
+			{
+				if ((this._Telephone != value))
+				{
+					this.SendPropertyChanging();
+					this._Telephone = value;
+					this.SendPropertyChanged("Telephone");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> EmailId
+		{
+			get
+			{
+				return this._EmailId;
+			}
+			set
+			{
+				if ((this._EmailId != value))
+				{
+					if (this._Email.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._EmailId = value;
+					this.SendPropertyChanged("EmailId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Email_SalesRep", Storage="_Email", ThisKey="EmailId", OtherKey="Id", IsForeignKey=true)]
+		public Email Email
+		{
+			get
+			{
+				return this._Email.Entity;
+			}
+			set
+			{
+				Email previousValue = this._Email.Entity;
+				if (((previousValue != value) 
+							|| (this._Email.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Email.Entity = null;
+					}
+					this._Email.Entity = value;
+					if ((value != null))
+					{
+						this._EmailId = value.Id;
+					}
+					else
+					{
+						this._EmailId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Email");
 				}
 			}
 		}

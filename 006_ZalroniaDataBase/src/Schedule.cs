@@ -39,6 +39,16 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<ScheduleWeek> _ScheduleWeeks;
 		
+		private System.Nullable<int> _GetDriverId;
+		
+		private System.Nullable<int> _GetVehicleId;
+		
+		private System.Nullable<int> _ScheduleBinTypeWasteTypeId;
+		
+		private string _ScheduleBinTypeWasteTypes;
+		
+		private EntityRef<TradeContractItem> _TradeContractItem;
+		
 		public Schedule()
 		{
 			this._Driver = default(EntityRef<Driver>);
@@ -48,6 +58,7 @@ namespace Zalronia.DataBase
 			this._ScheduleDays = new EntitySet<ScheduleDay>(new Action<ScheduleDay>(this.attach_ScheduleDays), new Action<ScheduleDay>(this.detach_ScheduleDays));
 			this._ScheduleLegs = new EntitySet<ScheduleLeg>(new Action<ScheduleLeg>(this.attach_ScheduleLegs), new Action<ScheduleLeg>(this.detach_ScheduleLegs));
 			this._ScheduleWeeks = new EntitySet<ScheduleWeek>(new Action<ScheduleWeek>(this.attach_ScheduleWeeks), new Action<ScheduleWeek>(this.detach_ScheduleWeeks));
+			this._TradeContractItem = default(EntityRef<TradeContractItem>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -265,6 +276,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._TradeContractItemId != value))
 				{
+					if (this._TradeContractItem.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._TradeContractItemId = value;
 					this.SendPropertyChanged("TradeContractItemId");
@@ -321,6 +336,110 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._ScheduleWeeks.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GetDriverId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> GetDriverId
+		{
+			get
+			{
+				return this._GetDriverId;
+			}
+			set
+			{
+				if ((this._GetDriverId != value))
+				{
+					this.SendPropertyChanging();
+					this._GetDriverId = value;
+					this.SendPropertyChanged("GetDriverId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GetVehicleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> GetVehicleId
+		{
+			get
+			{
+				return this._GetVehicleId;
+			}
+			set
+			{
+				if ((this._GetVehicleId != value))
+				{
+					this.SendPropertyChanging();
+					this._GetVehicleId = value;
+					this.SendPropertyChanged("GetVehicleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleBinTypeWasteTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ScheduleBinTypeWasteTypeId
+		{
+			get
+			{
+				return this._ScheduleBinTypeWasteTypeId;
+			}
+			set
+			{
+				if ((this._ScheduleBinTypeWasteTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._ScheduleBinTypeWasteTypeId = value;
+					this.SendPropertyChanged("ScheduleBinTypeWasteTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleBinTypeWasteTypes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ScheduleBinTypeWasteTypes
+		{
+			get
+			{
+				return this._ScheduleBinTypeWasteTypes;
+			}
+			set
+			{
+				if ((this._ScheduleBinTypeWasteTypes != value))
+				{
+					this.SendPropertyChanging();
+					this._ScheduleBinTypeWasteTypes = value;
+					this.SendPropertyChanged("ScheduleBinTypeWasteTypes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContractItem_Schedule", Storage="_TradeContractItem", ThisKey="TradeContractItemId", OtherKey="Id", IsForeignKey=true)]
+		public TradeContractItem TradeContractItem
+		{
+			get
+			{
+				return this._TradeContractItem.Entity;
+			}
+			set
+			{
+				TradeContractItem previousValue = this._TradeContractItem.Entity;
+				if (((previousValue != value) 
+							|| (this._TradeContractItem.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._TradeContractItem.Entity = null;
+					}
+					this._TradeContractItem.Entity = value;
+					if ((value != null))
+					{
+						this._TradeContractItemId = value.Id;
+					}
+					else
+					{
+						this._TradeContractItemId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("TradeContractItem");
+				}
 			}
 		}
 		

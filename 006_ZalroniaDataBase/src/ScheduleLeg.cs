@@ -25,10 +25,17 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _Order;
 		
+		private string _LegDescription;
+		
+		private string _Notes;
+		
+		private EntityRef<Leg> _Leg;
+		
 		public ScheduleLeg()
 		{
 			this._Schedule = default(EntityRef<Schedule>);
 			this._ScheduleLegBins = new EntitySet<ScheduleLegBin>(new Action<ScheduleLegBin>(this.attach_ScheduleLegBins), new Action<ScheduleLegBin>(this.detach_ScheduleLegBins));
+			this._Leg = default(EntityRef<Leg>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -60,6 +67,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._LegId != value))
 				{
+					if (this._Leg.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._LegId = value;
 					this.SendPropertyChanged("LegId");
@@ -150,6 +161,74 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Order = value;
 					this.SendPropertyChanged("Order");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LegDescription", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LegDescription
+		{
+			get
+			{
+				return this._LegDescription;
+			}
+			set
+			{
+				if ((this._LegDescription != value))
+				{
+					this.SendPropertyChanging();
+					this._LegDescription = value;
+					this.SendPropertyChanged("LegDescription");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Leg_ScheduleLeg", Storage="_Leg", ThisKey="LegId", OtherKey="Id", IsForeignKey=true)]
+		public Leg Leg
+		{
+			get
+			{
+				return this._Leg.Entity;
+			}
+			set
+			{
+				Leg previousValue = this._Leg.Entity;
+				if (((previousValue != value) 
+							|| (this._Leg.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Leg.Entity = null;
+					}
+					this._Leg.Entity = value;
+					if ((value != null))
+					{
+						this._LegId = value.Id;
+					}
+					else
+					{
+						this._LegId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Leg");
 				}
 			}
 		}

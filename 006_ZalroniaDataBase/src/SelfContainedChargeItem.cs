@@ -23,6 +23,16 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<SelfContainedChargeRunTracker> _SelfContainedChargeRunTracker;
 		
+		private System.Nullable<int> _ContractItemId;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<int> _TrackerId;
+		
 		public SelfContainedChargeItem()
 		{
 			this._TransactionItem = default(EntityRef<TransactionItem>);
@@ -147,6 +157,96 @@ namespace Zalronia.DataBase
 						this._SelfContainedChargeRunTrackerId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("SelfContainedChargeRunTracker");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContractItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ContractItemId
+		{
+			get
+			{
+				return this._ContractItemId;
+			}
+			set
+			{
+				if ((this._ContractItemId != value))
+				{
+					this.SendPropertyChanging();
+					this._ContractItemId = value;
+					this.SendPropertyChanged("ContractItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TrackerId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TrackerId
+		{
+			get
+			{
+				return this._TrackerId;
+			}
+			set
+			{
+				if ((this._TrackerId != value))
+				{
+					this.SendPropertyChanging();
+					this._TrackerId = value;
+					this.SendPropertyChanged("TrackerId");
 				}
 			}
 		}

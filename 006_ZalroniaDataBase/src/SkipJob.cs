@@ -169,6 +169,76 @@ namespace Zalronia.DataBase
 		
 		private string _WasteTypeConfDesc;
 		
+		private System.Nullable<decimal> _CHCollectionPrice;
+		
+		private System.Nullable<decimal> _CHDeliveryPrice;
+		
+		private System.Nullable<decimal> _CHExchangePrice;
+		
+		private System.Nullable<decimal> _CHRepositionPrice;
+		
+		private System.Nullable<decimal> _CHWaitandLoadPrice;
+		
+		private string _CancellationNotes;
+		
+		private bool _Cancelled;
+		
+		private string _ConsignmentNoteCode;
+		
+		private System.Nullable<decimal> _DeliveryPrice;
+		
+		private string _Directions;
+		
+		private System.Nullable<decimal> _ExchangePrice;
+		
+		private string _HaulierRef;
+		
+		private bool _IsUsingSystemTablePrice;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private string _NotesPrivate;
+		
+		private System.Nullable<long> _PortalSkipJobId;
+		
+		private System.Nullable<decimal> _RepositionPrice;
+		
+		private string _Surcharge;
+		
+		private string _SurchargeAmountOver;
+		
+		private string _SurchargeMax;
+		
+		private string _SurchargeMin;
+		
+		private System.Nullable<int> _TimeSlotId;
+		
+		private System.Nullable<int> _TimeType;
+		
+		private System.Nullable<decimal> _TippQty;
+		
+		private string _TippTicketNo;
+		
+		private System.Nullable<decimal> _TippWeight;
+		
+		private System.Nullable<decimal> _WaitandLoadPrice;
+		
+		private System.Nullable<decimal> _WaitingTimeCharge;
+		
+		private EntitySet<JobAssociatedTicketNo> _JobAssociatedTicketNos;
+		
+		private System.Nullable<int> _CollectionPriceId;
+		
+		private EntityRef<CollectionPrice> _CollectionPrice;
+		
+		private System.Nullable<int> _SolderiaJobId;
+		
+		private EntityRef<SolderiaJob> _SolderiaJob;
+		
+		private EntityRef<TimeSlot> _TimeSlot;
+		
 		public SkipJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -182,6 +252,10 @@ namespace Zalronia.DataBase
 			this._SkipOrder = default(EntityRef<SkipOrder>);
 			this._Product = default(EntityRef<Product>);
 			this._Product1 = default(EntityRef<Product>);
+			this._JobAssociatedTicketNos = new EntitySet<JobAssociatedTicketNo>(new Action<JobAssociatedTicketNo>(this.attach_JobAssociatedTicketNos), new Action<JobAssociatedTicketNo>(this.detach_JobAssociatedTicketNos));
+			this._CollectionPrice = default(EntityRef<CollectionPrice>);
+			this._SolderiaJob = default(EntityRef<SolderiaJob>);
+			this._TimeSlot = default(EntityRef<TimeSlot>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1729,6 +1803,685 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHCollectionPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHCollectionPrice
+		{
+			get
+			{
+				return this._CHCollectionPrice;
+			}
+			set
+			{
+				if ((this._CHCollectionPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHCollectionPrice = value;
+					this.SendPropertyChanged("CHCollectionPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHDeliveryPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHDeliveryPrice
+		{
+			get
+			{
+				return this._CHDeliveryPrice;
+			}
+			set
+			{
+				if ((this._CHDeliveryPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHDeliveryPrice = value;
+					this.SendPropertyChanged("CHDeliveryPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHExchangePrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHExchangePrice
+		{
+			get
+			{
+				return this._CHExchangePrice;
+			}
+			set
+			{
+				if ((this._CHExchangePrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHExchangePrice = value;
+					this.SendPropertyChanged("CHExchangePrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHRepositionPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHRepositionPrice
+		{
+			get
+			{
+				return this._CHRepositionPrice;
+			}
+			set
+			{
+				if ((this._CHRepositionPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHRepositionPrice = value;
+					this.SendPropertyChanged("CHRepositionPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHWaitandLoadPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHWaitandLoadPrice
+		{
+			get
+			{
+				return this._CHWaitandLoadPrice;
+			}
+			set
+			{
+				if ((this._CHWaitandLoadPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHWaitandLoadPrice = value;
+					this.SendPropertyChanged("CHWaitandLoadPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancellationNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CancellationNotes
+		{
+			get
+			{
+				return this._CancellationNotes;
+			}
+			set
+			{
+				if ((this._CancellationNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._CancellationNotes = value;
+					this.SendPropertyChanged("CancellationNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Cancelled", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Cancelled
+		{
+			get
+			{
+				return this._Cancelled;
+			}
+			set
+			{
+				if ((this._Cancelled != value))
+				{
+					this.SendPropertyChanging();
+					this._Cancelled = value;
+					this.SendPropertyChanged("Cancelled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConsignmentNoteCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConsignmentNoteCode
+		{
+			get
+			{
+				return this._ConsignmentNoteCode;
+			}
+			set
+			{
+				if ((this._ConsignmentNoteCode != value))
+				{
+					this.SendPropertyChanging();
+					this._ConsignmentNoteCode = value;
+					this.SendPropertyChanged("ConsignmentNoteCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> DeliveryPrice
+		{
+			get
+			{
+				return this._DeliveryPrice;
+			}
+			set
+			{
+				if ((this._DeliveryPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryPrice = value;
+					this.SendPropertyChanged("DeliveryPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Directions", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Directions
+		{
+			get
+			{
+				return this._Directions;
+			}
+			set
+			{
+				if ((this._Directions != value))
+				{
+					this.SendPropertyChanging();
+					this._Directions = value;
+					this.SendPropertyChanged("Directions");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExchangePrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ExchangePrice
+		{
+			get
+			{
+				return this._ExchangePrice;
+			}
+			set
+			{
+				if ((this._ExchangePrice != value))
+				{
+					this.SendPropertyChanging();
+					this._ExchangePrice = value;
+					this.SendPropertyChanged("ExchangePrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string HaulierRef
+		{
+			get
+			{
+				return this._HaulierRef;
+			}
+			set
+			{
+				if ((this._HaulierRef != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierRef = value;
+					this.SendPropertyChanged("HaulierRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsUsingSystemTablePrice", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsUsingSystemTablePrice
+		{
+			get
+			{
+				return this._IsUsingSystemTablePrice;
+			}
+			set
+			{
+				if ((this._IsUsingSystemTablePrice != value))
+				{
+					this.SendPropertyChanging();
+					this._IsUsingSystemTablePrice = value;
+					this.SendPropertyChanged("IsUsingSystemTablePrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotesPrivate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotesPrivate
+		{
+			get
+			{
+				return this._NotesPrivate;
+			}
+			set
+			{
+				if ((this._NotesPrivate != value))
+				{
+					this.SendPropertyChanging();
+					this._NotesPrivate = value;
+					this.SendPropertyChanged("NotesPrivate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalSkipJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> PortalSkipJobId
+		{
+			get
+			{
+				return this._PortalSkipJobId;
+			}
+			set
+			{
+				if ((this._PortalSkipJobId != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalSkipJobId = value;
+					this.SendPropertyChanged("PortalSkipJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RepositionPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> RepositionPrice
+		{
+			get
+			{
+				return this._RepositionPrice;
+			}
+			set
+			{
+				if ((this._RepositionPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._RepositionPrice = value;
+					this.SendPropertyChanged("RepositionPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Surcharge", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Surcharge
+		{
+			get
+			{
+				return this._Surcharge;
+			}
+			set
+			{
+				if ((this._Surcharge != value))
+				{
+					this.SendPropertyChanging();
+					this._Surcharge = value;
+					this.SendPropertyChanged("Surcharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeAmountOver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SurchargeAmountOver
+		{
+			get
+			{
+				return this._SurchargeAmountOver;
+			}
+			set
+			{
+				if ((this._SurchargeAmountOver != value))
+				{
+					this.SendPropertyChanging();
+					this._SurchargeAmountOver = value;
+					this.SendPropertyChanged("SurchargeAmountOver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeMax", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SurchargeMax
+		{
+			get
+			{
+				return this._SurchargeMax;
+			}
+			set
+			{
+				if ((this._SurchargeMax != value))
+				{
+					this.SendPropertyChanging();
+					this._SurchargeMax = value;
+					this.SendPropertyChanged("SurchargeMax");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeMin", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SurchargeMin
+		{
+			get
+			{
+				return this._SurchargeMin;
+			}
+			set
+			{
+				if ((this._SurchargeMin != value))
+				{
+					this.SendPropertyChanging();
+					this._SurchargeMin = value;
+					this.SendPropertyChanged("SurchargeMin");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeSlotId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeSlotId
+		{
+			get
+			{
+				return this._TimeSlotId;
+			}
+			set
+			{
+				if ((this._TimeSlotId != value))
+				{
+					if (this._TimeSlot.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._TimeSlotId = value;
+					this.SendPropertyChanged("TimeSlotId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeType
+		{
+			get
+			{
+				return this._TimeType;
+			}
+			set
+			{
+				if ((this._TimeType != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeType = value;
+					this.SendPropertyChanged("TimeType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippQty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TippQty
+		{
+			get
+			{
+				return this._TippQty;
+			}
+			set
+			{
+				if ((this._TippQty != value))
+				{
+					this.SendPropertyChanging();
+					this._TippQty = value;
+					this.SendPropertyChanged("TippQty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippTicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TippTicketNo
+		{
+			get
+			{
+				return this._TippTicketNo;
+			}
+			set
+			{
+				if ((this._TippTicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TippTicketNo = value;
+					this.SendPropertyChanged("TippTicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TippWeight
+		{
+			get
+			{
+				return this._TippWeight;
+			}
+			set
+			{
+				if ((this._TippWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._TippWeight = value;
+					this.SendPropertyChanged("TippWeight");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitandLoadPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> WaitandLoadPrice
+		{
+			get
+			{
+				return this._WaitandLoadPrice;
+			}
+			set
+			{
+				if ((this._WaitandLoadPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitandLoadPrice = value;
+					this.SendPropertyChanged("WaitandLoadPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTimeCharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> WaitingTimeCharge
+		{
+			get
+			{
+				return this._WaitingTimeCharge;
+			}
+			set
+			{
+				if ((this._WaitingTimeCharge != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTimeCharge = value;
+					this.SendPropertyChanged("WaitingTimeCharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJob_JobAssociatedTicketNo", Storage="_JobAssociatedTicketNos", ThisKey="Id", OtherKey="SkipJobId")]
+		public EntitySet<JobAssociatedTicketNo> JobAssociatedTicketNos
+		{
+			get
+			{
+				return this._JobAssociatedTicketNos;
+			}
+			set
+			{
+				this._JobAssociatedTicketNos.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionPriceId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CollectionPriceId
+		{
+			get
+			{
+				return this._CollectionPriceId;
+			}
+			set
+			{
+				if ((this._CollectionPriceId != value))
+				{
+					if (this._CollectionPrice.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._CollectionPriceId = value;
+					this.SendPropertyChanged("CollectionPriceId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CollectionPrice_SkipJob", Storage="_CollectionPrice", ThisKey="CollectionPriceId", OtherKey="Id", IsForeignKey=true)]
+		public CollectionPrice CollectionPrice
+		{
+			get
+			{
+				return this._CollectionPrice.Entity;
+			}
+			set
+			{
+				CollectionPrice previousValue = this._CollectionPrice.Entity;
+				if (((previousValue != value) 
+							|| (this._CollectionPrice.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._CollectionPrice.Entity = null;
+					}
+					this._CollectionPrice.Entity = value;
+					if ((value != null))
+					{
+						this._CollectionPriceId = value.Id;
+					}
+					else
+					{
+						this._CollectionPriceId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("CollectionPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SolderiaJobId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SolderiaJobId
+		{
+			get
+			{
+				return this._SolderiaJobId;
+			}
+			set
+			{
+				if ((this._SolderiaJobId != value))
+				{
+					if (this._SolderiaJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SolderiaJobId = value;
+					this.SendPropertyChanged("SolderiaJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SolderiaJob_SkipJob", Storage="_SolderiaJob", ThisKey="SolderiaJobId", OtherKey="Id", IsForeignKey=true)]
+		public SolderiaJob SolderiaJob
+		{
+			get
+			{
+				return this._SolderiaJob.Entity;
+			}
+			set
+			{
+				SolderiaJob previousValue = this._SolderiaJob.Entity;
+				if (((previousValue != value) 
+							|| (this._SolderiaJob.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SolderiaJob.Entity = null;
+					}
+					this._SolderiaJob.Entity = value;
+					if ((value != null))
+					{
+						this._SolderiaJobId = value.Id;
+					}
+					else
+					{
+						this._SolderiaJobId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("SolderiaJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TimeSlot_SkipJob", Storage="_TimeSlot", ThisKey="TimeSlotId", OtherKey="Id", IsForeignKey=true)]
+		public TimeSlot TimeSlot
+		{
+			get
+			{
+				return this._TimeSlot.Entity;
+			}
+			set
+			{
+				TimeSlot previousValue = this._TimeSlot.Entity;
+				if (((previousValue != value) 
+							|| (this._TimeSlot.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._TimeSlot.Entity = null;
+					}
+					this._TimeSlot.Entity = value;
+					if ((value != null))
+					{
+						this._TimeSlotId = value.Id;
+					}
+					else
+					{
+						this._TimeSlotId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("TimeSlot");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -1783,6 +2536,16 @@ namespace Zalronia.DataBase
 		{
 			this.SendPropertyChanging();
 			entity.SkipJob = null;
+		}
+		
+		private void attach_JobAssociatedTicketNos(JobAssociatedTicketNo entity)
+		{
+			this.SendPropertyChanging();
+		}
+		
+		private void detach_JobAssociatedTicketNos(JobAssociatedTicketNo entity)
+		{
+			this.SendPropertyChanging();
 		}
 	}
 }

@@ -31,6 +31,22 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<SkipJob> _SkipJob;
 		
+		private string _CustOrderNo;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private System.Nullable<decimal> _OverrideQty;
+		
+		private System.Nullable<decimal> _PPU;
+		
+		private bool _PortalCreated;
+		
+		private System.Nullable<int> _PortalId;
+		
+		private string _Ref;
+		
 		public SkipJobCharge()
 		{
 			this._Permit = default(EntityRef<Permit>);
@@ -244,6 +260,150 @@ namespace Zalronia.DataBase
 						this._SkipJobId = default(Nullable<long>);
 					}
 					this.SendPropertyChanged("SkipJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustOrderNo
+		{
+			get
+			{
+				return this._CustOrderNo;
+			}
+			set
+			{
+				if ((this._CustOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._CustOrderNo = value;
+					this.SendPropertyChanged("CustOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OverrideQty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OverrideQty
+		{
+			get
+			{
+				return this._OverrideQty;
+			}
+			set
+			{
+				if ((this._OverrideQty != value))
+				{
+					this.SendPropertyChanging();
+					this._OverrideQty = value;
+					this.SendPropertyChanged("OverrideQty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PPU", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PPU
+		{
+			get
+			{
+				return this._PPU;
+			}
+			set
+			{
+				if ((this._PPU != value))
+				{
+					this.SendPropertyChanging();
+					this._PPU = value;
+					this.SendPropertyChanged("PPU");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalCreated", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PortalCreated
+		{
+			get
+			{
+				return this._PortalCreated;
+			}
+			set
+			{
+				if ((this._PortalCreated != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalCreated = value;
+					this.SendPropertyChanged("PortalCreated");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PortalId
+		{
+			get
+			{
+				return this._PortalId;
+			}
+			set
+			{
+				if ((this._PortalId != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalId = value;
+					this.SendPropertyChanged("PortalId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Ref", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Ref
+		{
+			get
+			{
+				return this._Ref;
+			}
+			set
+			{
+				if ((this._Ref != value))
+				{
+					this.SendPropertyChanging();
+					this._Ref = value;
+					this.SendPropertyChanged("Ref");
 				}
 			}
 		}

@@ -167,6 +167,186 @@ namespace Zalronia.DataBase
 		
 		private bool _OrderedBySMSSend;
 		
+		private string _AccountNo;
+		
+		private System.Nullable<decimal> _ActiveQty;
+		
+		private string _AddressLine1;
+		
+		private string _AddressLine2;
+		
+		private string _AddressLine3;
+		
+		private string _AddressName;
+		
+		private System.Nullable<int> _AreaId;
+		
+		private System.Nullable<decimal> _CHCollectionPrice;
+		
+		private System.Nullable<decimal> _CHDeliveryPrice;
+		
+		private System.Nullable<decimal> _CHExchangePrice;
+		
+		private System.Nullable<decimal> _CHRepositionPrice;
+		
+		private System.Nullable<decimal> _CHTonnageChargeValue;
+		
+		private System.Nullable<decimal> _CHTonnageOverTNS;
+		
+		private System.Nullable<decimal> _CHWaitandLoadPrice;
+		
+		private string _ContactFirstname;
+		
+		private System.Nullable<int> _ContactId;
+		
+		private string _ContactPhone;
+		
+		private string _ContactSurname;
+		
+		private string _County;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private System.Nullable<System.DateTime> _CreatedUserDate;
+		
+		private string _CrossHired;
+		
+		private string _CustOrderNo;
+		
+		private System.Nullable<System.DateTime> _CustOrderNoExpiresDate;
+		
+		private string _CustOrderNoExpiresJobCount;
+		
+		private string _CustomerOrderNo;
+		
+		private System.Nullable<System.DateTime> _Date;
+		
+		private string _Directions;
+		
+		private System.Nullable<decimal> _DutyOfCareCharge;
+		
+		private string _DutyOfCareDue;
+		
+		private string _DutyOfCarePaymentDue;
+		
+		private string _DutyOfCarePaymentRequired;
+		
+		private string _DutyOfCareRequired;
+		
+		private bool _ExcludeFromSiteLevelDOC;
+		
+		private string _ExternalRef1;
+		
+		private string _ExternalRef2;
+		
+		private System.Nullable<System.DateTime> _FromAddressAccessTime;
+		
+		private bool _FromImport;
+		
+		private System.Nullable<long> _HazOrderId;
+		
+		private string _ImportJobType;
+		
+		private string _Jobs;
+		
+		private System.Nullable<System.DateTime> _LastRentalChargeDate;
+		
+		private string _LockType;
+		
+		private string _Notes;
+		
+		private string _NotesPrivate;
+		
+		private string _OrderReference;
+		
+		private string _OutletCode;
+		
+		private System.Nullable<int> _PortalId;
+		
+		private string _Postcode;
+		
+		private string _PrivateNotes;
+		
+		private string _ProductCode;
+		
+		private System.Nullable<int> _QuoteItemId;
+		
+		private System.Nullable<int> _RecurrenceId;
+		
+		private System.Nullable<int> _RecurrenceScheduleVehicleId;
+		
+		private string _RentalDayAllowance;
+		
+		private System.Nullable<int> _RepId;
+		
+		private string _SICCode;
+		
+		private string _SalesRepCode;
+		
+		private bool _SendOrderedBySMS;
+		
+		private bool _SendSiteContactSMS;
+		
+		private string _ShortNotes;
+		
+		private System.Nullable<int> _SicCodeOverrideId;
+		
+		private string _SolderiaRef;
+		
+		private System.Nullable<int> _SourceId;
+		
+		private string _TTBC;
+		
+		private System.Nullable<int> _TempPEProductId;
+		
+		private string _ThirdPartyContractNo;
+		
+		private System.Nullable<System.DateTime> _Time;
+		
+		private System.Nullable<int> _TimeSlotId;
+		
+		private string _TimeType;
+		
+		private System.Nullable<int> _TipOutletId;
+		
+		private System.Nullable<System.DateTime> _ToAddressAccessTime;
+		
+		private string _TonnageBuySell;
+		
+		private System.Nullable<decimal> _TonnageChargeValue;
+		
+		private string _TonnageCustOrderNo;
+		
+		private string _TonnageMax;
+		
+		private string _TonnageMin;
+		
+		private string _Town;
+		
+		private System.Nullable<decimal> _WaitAndLoadPrice;
+		
+		private string _WasteTypeCode;
+		
+		private string _ZoneCode;
+		
+		private EntitySet<SkipOrderCharge> _SkipOrderCharges;
+		
+		private System.Nullable<int> _AreaCodeId;
+		
+		private EntityRef<AreaCode> _AreaCode;
+		
+		private System.Nullable<int> _HazTypeId;
+		
+		private EntityRef<HazType> _HazType;
+		
+		private EntityRef<Recurrence> _Recurrence;
+		
+		private System.Nullable<int> _SalesRepId;
+		
+		private EntityRef<SalesRep> _SalesRep;
+		
 		public SkipOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -190,6 +370,11 @@ namespace Zalronia.DataBase
 			this._Product = default(EntityRef<Product>);
 			this._Product1 = default(EntityRef<Product>);
 			this._SicCode = default(EntityRef<SicCode>);
+			this._SkipOrderCharges = new EntitySet<SkipOrderCharge>(new Action<SkipOrderCharge>(this.attach_SkipOrderCharges), new Action<SkipOrderCharge>(this.detach_SkipOrderCharges));
+			this._AreaCode = default(EntityRef<AreaCode>);
+			this._HazType = default(EntityRef<HazType>);
+			this._Recurrence = default(EntityRef<Recurrence>);
+			this._SalesRep = default(EntityRef<SalesRep>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1879,6 +2064,1693 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountNo
+		{
+			get
+			{
+				return this._AccountNo;
+			}
+			set
+			{
+				if ((this._AccountNo != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountNo = value;
+					this.SendPropertyChanged("AccountNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ActiveQty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ActiveQty
+		{
+			get
+			{
+				return this._ActiveQty;
+			}
+			set
+			{
+				if ((this._ActiveQty != value))
+				{
+					this.SendPropertyChanging();
+					this._ActiveQty = value;
+					this.SendPropertyChanged("ActiveQty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressLine1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AddressLine1
+		{
+			get
+			{
+				return this._AddressLine1;
+			}
+			set
+			{
+				if ((this._AddressLine1 != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressLine1 = value;
+					this.SendPropertyChanged("AddressLine1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressLine2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AddressLine2
+		{
+			get
+			{
+				return this._AddressLine2;
+			}
+			set
+			{
+				if ((this._AddressLine2 != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressLine2 = value;
+					this.SendPropertyChanged("AddressLine2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressLine3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AddressLine3
+		{
+			get
+			{
+				return this._AddressLine3;
+			}
+			set
+			{
+				if ((this._AddressLine3 != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressLine3 = value;
+					this.SendPropertyChanged("AddressLine3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AddressName
+		{
+			get
+			{
+				return this._AddressName;
+			}
+			set
+			{
+				if ((this._AddressName != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressName = value;
+					this.SendPropertyChanged("AddressName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AreaId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AreaId
+		{
+			get
+			{
+				return this._AreaId;
+			}
+			set
+			{
+				if ((this._AreaId != value))
+				{
+					this.SendPropertyChanging();
+					this._AreaId = value;
+					this.SendPropertyChanged("AreaId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHCollectionPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHCollectionPrice
+		{
+			get
+			{
+				return this._CHCollectionPrice;
+			}
+			set
+			{
+				if ((this._CHCollectionPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHCollectionPrice = value;
+					this.SendPropertyChanged("CHCollectionPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHDeliveryPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHDeliveryPrice
+		{
+			get
+			{
+				return this._CHDeliveryPrice;
+			}
+			set
+			{
+				if ((this._CHDeliveryPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHDeliveryPrice = value;
+					this.SendPropertyChanged("CHDeliveryPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHExchangePrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHExchangePrice
+		{
+			get
+			{
+				return this._CHExchangePrice;
+			}
+			set
+			{
+				if ((this._CHExchangePrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHExchangePrice = value;
+					this.SendPropertyChanged("CHExchangePrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHRepositionPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHRepositionPrice
+		{
+			get
+			{
+				return this._CHRepositionPrice;
+			}
+			set
+			{
+				if ((this._CHRepositionPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHRepositionPrice = value;
+					this.SendPropertyChanged("CHRepositionPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHTonnageChargeValue", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHTonnageChargeValue
+		{
+			get
+			{
+				return this._CHTonnageChargeValue;
+			}
+			set
+			{
+				if ((this._CHTonnageChargeValue != value))
+				{
+					this.SendPropertyChanging();
+					this._CHTonnageChargeValue = value;
+					this.SendPropertyChanged("CHTonnageChargeValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHTonnageOverTNS", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHTonnageOverTNS
+		{
+			get
+			{
+				return this._CHTonnageOverTNS;
+			}
+			set
+			{
+				if ((this._CHTonnageOverTNS != value))
+				{
+					this.SendPropertyChanging();
+					this._CHTonnageOverTNS = value;
+					this.SendPropertyChanged("CHTonnageOverTNS");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHWaitandLoadPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHWaitandLoadPrice
+		{
+			get
+			{
+				return this._CHWaitandLoadPrice;
+			}
+			set
+			{
+				if ((this._CHWaitandLoadPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHWaitandLoadPrice = value;
+					this.SendPropertyChanged("CHWaitandLoadPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactFirstname", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactFirstname
+		{
+			get
+			{
+				return this._ContactFirstname;
+			}
+			set
+			{
+				if ((this._ContactFirstname != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactFirstname = value;
+					this.SendPropertyChanged("ContactFirstname");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ContactId
+		{
+			get
+			{
+				return this._ContactId;
+			}
+			set
+			{
+				if ((this._ContactId != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactId = value;
+					this.SendPropertyChanged("ContactId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactPhone", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactPhone
+		{
+			get
+			{
+				return this._ContactPhone;
+			}
+			set
+			{
+				if ((this._ContactPhone != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactPhone = value;
+					this.SendPropertyChanged("ContactPhone");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactSurname", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactSurname
+		{
+			get
+			{
+				return this._ContactSurname;
+			}
+			set
+			{
+				if ((this._ContactSurname != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactSurname = value;
+					this.SendPropertyChanged("ContactSurname");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_County", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string County
+		{
+			get
+			{
+				return this._County;
+			}
+			set
+			{
+				if ((this._County != value))
+				{
+					this.SendPropertyChanging();
+					this._County = value;
+					this.SendPropertyChanged("County");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedUserDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> CreatedUserDate
+		{
+			get
+			{
+				return this._CreatedUserDate;
+			}
+			set
+			{
+				if ((this._CreatedUserDate != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedUserDate = value;
+					this.SendPropertyChanged("CreatedUserDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CrossHired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CrossHired
+		{
+			get
+			{
+				return this._CrossHired;
+			}
+			set
+			{
+				if ((this._CrossHired != value))
+				{
+					this.SendPropertyChanging();
+					this._CrossHired = value;
+					this.SendPropertyChanged("CrossHired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustOrderNo
+		{
+			get
+			{
+				return this._CustOrderNo;
+			}
+			set
+			{
+				if ((this._CustOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._CustOrderNo = value;
+					this.SendPropertyChanged("CustOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNoExpiresDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> CustOrderNoExpiresDate
+		{
+			get
+			{
+				return this._CustOrderNoExpiresDate;
+			}
+			set
+			{
+				if ((this._CustOrderNoExpiresDate != value))
+				{
+					this.SendPropertyChanging();
+					this._CustOrderNoExpiresDate = value;
+					this.SendPropertyChanged("CustOrderNoExpiresDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNoExpiresJobCount", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustOrderNoExpiresJobCount
+		{
+			get
+			{
+				return this._CustOrderNoExpiresJobCount;
+			}
+			set
+			{
+				if ((this._CustOrderNoExpiresJobCount != value))
+				{
+					this.SendPropertyChanging();
+					this._CustOrderNoExpiresJobCount = value;
+					this.SendPropertyChanged("CustOrderNoExpiresJobCount");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustomerOrderNo
+		{
+			get
+			{
+				return this._CustomerOrderNo;
+			}
+			set
+			{
+				if ((this._CustomerOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomerOrderNo = value;
+					this.SendPropertyChanged("CustomerOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Date
+		{
+			get
+			{
+				return this._Date;
+			}
+			set
+			{
+				if ((this._Date != value))
+				{
+					this.SendPropertyChanging();
+					this._Date = value;
+					this.SendPropertyChanged("Date");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Directions", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Directions
+		{
+			get
+			{
+				return this._Directions;
+			}
+			set
+			{
+				if ((this._Directions != value))
+				{
+					this.SendPropertyChanging();
+					this._Directions = value;
+					this.SendPropertyChanged("Directions");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareCharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> DutyOfCareCharge
+		{
+			get
+			{
+				return this._DutyOfCareCharge;
+			}
+			set
+			{
+				if ((this._DutyOfCareCharge != value))
+				{
+					this.SendPropertyChanging();
+					this._DutyOfCareCharge = value;
+					this.SendPropertyChanged("DutyOfCareCharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareDue", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DutyOfCareDue
+		{
+			get
+			{
+				return this._DutyOfCareDue;
+			}
+			set
+			{
+				if ((this._DutyOfCareDue != value))
+				{
+					this.SendPropertyChanging();
+					this._DutyOfCareDue = value;
+					this.SendPropertyChanged("DutyOfCareDue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCarePaymentDue", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DutyOfCarePaymentDue
+		{
+			get
+			{
+				return this._DutyOfCarePaymentDue;
+			}
+			set
+			{
+				if ((this._DutyOfCarePaymentDue != value))
+				{
+					this.SendPropertyChanging();
+					this._DutyOfCarePaymentDue = value;
+					this.SendPropertyChanged("DutyOfCarePaymentDue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCarePaymentRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DutyOfCarePaymentRequired
+		{
+			get
+			{
+				return this._DutyOfCarePaymentRequired;
+			}
+			set
+			{
+				if ((this._DutyOfCarePaymentRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._DutyOfCarePaymentRequired = value;
+					this.SendPropertyChanged("DutyOfCarePaymentRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DutyOfCareRequired
+		{
+			get
+			{
+				return this._DutyOfCareRequired;
+			}
+			set
+			{
+				if ((this._DutyOfCareRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._DutyOfCareRequired = value;
+					this.SendPropertyChanged("DutyOfCareRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExcludeFromSiteLevelDOC", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ExcludeFromSiteLevelDOC
+		{
+			get
+			{
+				return this._ExcludeFromSiteLevelDOC;
+			}
+			set
+			{
+				if ((this._ExcludeFromSiteLevelDOC != value))
+				{
+					this.SendPropertyChanging();
+					this._ExcludeFromSiteLevelDOC = value;
+					this.SendPropertyChanged("ExcludeFromSiteLevelDOC");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef1
+		{
+			get
+			{
+				return this._ExternalRef1;
+			}
+			set
+			{
+				if ((this._ExternalRef1 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef1 = value;
+					this.SendPropertyChanged("ExternalRef1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef2
+		{
+			get
+			{
+				return this._ExternalRef2;
+			}
+			set
+			{
+				if ((this._ExternalRef2 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef2 = value;
+					this.SendPropertyChanged("ExternalRef2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromAddressAccessTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> FromAddressAccessTime
+		{
+			get
+			{
+				return this._FromAddressAccessTime;
+			}
+			set
+			{
+				if ((this._FromAddressAccessTime != value))
+				{
+					this.SendPropertyChanging();
+					this._FromAddressAccessTime = value;
+					this.SendPropertyChanged("FromAddressAccessTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromImport", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool FromImport
+		{
+			get
+			{
+				return this._FromImport;
+			}
+			set
+			{
+				if ((this._FromImport != value))
+				{
+					this.SendPropertyChanging();
+					this._FromImport = value;
+					this.SendPropertyChanged("FromImport");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> HazOrderId
+		{
+			get
+			{
+				return this._HazOrderId;
+			}
+			set
+			{
+				if ((this._HazOrderId != value))
+				{
+					this.SendPropertyChanging();
+					this._HazOrderId = value;
+					this.SendPropertyChanged("HazOrderId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImportJobType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ImportJobType
+		{
+			get
+			{
+				return this._ImportJobType;
+			}
+			set
+			{
+				if ((this._ImportJobType != value))
+				{
+					this.SendPropertyChanging();
+					this._ImportJobType = value;
+					this.SendPropertyChanged("ImportJobType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Jobs", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Jobs
+		{
+			get
+			{
+				return this._Jobs;
+			}
+			set
+			{
+				if ((this._Jobs != value))
+				{
+					this.SendPropertyChanging();
+					this._Jobs = value;
+					this.SendPropertyChanged("Jobs");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastRentalChargeDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastRentalChargeDate
+		{
+			get
+			{
+				return this._LastRentalChargeDate;
+			}
+			set
+			{
+				if ((this._LastRentalChargeDate != value))
+				{
+					this.SendPropertyChanging();
+					this._LastRentalChargeDate = value;
+					this.SendPropertyChanged("LastRentalChargeDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LockType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LockType
+		{
+			get
+			{
+				return this._LockType;
+			}
+			set
+			{
+				if ((this._LockType != value))
+				{
+					this.SendPropertyChanging();
+					this._LockType = value;
+					this.SendPropertyChanged("LockType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotesPrivate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotesPrivate
+		{
+			get
+			{
+				return this._NotesPrivate;
+			}
+			set
+			{
+				if ((this._NotesPrivate != value))
+				{
+					this.SendPropertyChanging();
+					this._NotesPrivate = value;
+					this.SendPropertyChanged("NotesPrivate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderReference", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderReference
+		{
+			get
+			{
+				return this._OrderReference;
+			}
+			set
+			{
+				if ((this._OrderReference != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderReference = value;
+					this.SendPropertyChanged("OrderReference");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OutletCode
+		{
+			get
+			{
+				return this._OutletCode;
+			}
+			set
+			{
+				if ((this._OutletCode != value))
+				{
+					this.SendPropertyChanging();
+					this._OutletCode = value;
+					this.SendPropertyChanged("OutletCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PortalId
+		{
+			get
+			{
+				return this._PortalId;
+			}
+			set
+			{
+				if ((this._PortalId != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalId = value;
+					this.SendPropertyChanged("PortalId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Postcode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Postcode
+		{
+			get
+			{
+				return this._Postcode;
+			}
+			set
+			{
+				if ((this._Postcode != value))
+				{
+					this.SendPropertyChanging();
+					this._Postcode = value;
+					this.SendPropertyChanged("Postcode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PrivateNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PrivateNotes
+		{
+			get
+			{
+				return this._PrivateNotes;
+			}
+			set
+			{
+				if ((this._PrivateNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._PrivateNotes = value;
+					this.SendPropertyChanged("PrivateNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProductCode
+		{
+			get
+			{
+				return this._ProductCode;
+			}
+			set
+			{
+				if ((this._ProductCode != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductCode = value;
+					this.SendPropertyChanged("ProductCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QuoteItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> QuoteItemId
+		{
+			get
+			{
+				return this._QuoteItemId;
+			}
+			set
+			{
+				if ((this._QuoteItemId != value))
+				{
+					this.SendPropertyChanging();
+					this._QuoteItemId = value;
+					this.SendPropertyChanged("QuoteItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecurrenceId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RecurrenceId
+		{
+			get
+			{
+				return this._RecurrenceId;
+			}
+			set
+			{
+				if ((this._RecurrenceId != value))
+				{
+					if (this._Recurrence.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._RecurrenceId = value;
+					this.SendPropertyChanged("RecurrenceId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecurrenceScheduleVehicleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RecurrenceScheduleVehicleId
+		{
+			get
+			{
+				return this._RecurrenceScheduleVehicleId;
+			}
+			set
+			{
+				if ((this._RecurrenceScheduleVehicleId != value))
+				{
+					this.SendPropertyChanging();
+					this._RecurrenceScheduleVehicleId = value;
+					this.SendPropertyChanged("RecurrenceScheduleVehicleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RentalDayAllowance", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RentalDayAllowance
+		{
+			get
+			{
+				return this._RentalDayAllowance;
+			}
+			set
+			{
+				if ((this._RentalDayAllowance != value))
+				{
+					this.SendPropertyChanging();
+					this._RentalDayAllowance = value;
+					this.SendPropertyChanged("RentalDayAllowance");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RepId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RepId
+		{
+			get
+			{
+				return this._RepId;
+			}
+			set
+			{
+				if ((this._RepId != value))
+				{
+					this.SendPropertyChanging();
+					this._RepId = value;
+					this.SendPropertyChanged("RepId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SICCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SICCode
+		{
+			get
+			{
+				return this._SICCode;
+			}
+			set
+			{
+				if ((this._SICCode != value))
+				{
+					this.SendPropertyChanging();
+					this._SICCode = value;
+					this.SendPropertyChanged("SICCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SalesRepCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SalesRepCode
+		{
+			get
+			{
+				return this._SalesRepCode;
+			}
+			set
+			{
+				if ((this._SalesRepCode != value))
+				{
+					this.SendPropertyChanging();
+					this._SalesRepCode = value;
+					this.SendPropertyChanged("SalesRepCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SendOrderedBySMS", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SendOrderedBySMS
+		{
+			get
+			{
+				return this._SendOrderedBySMS;
+			}
+			set
+			{
+				if ((this._SendOrderedBySMS != value))
+				{
+					this.SendPropertyChanging();
+					this._SendOrderedBySMS = value;
+					this.SendPropertyChanged("SendOrderedBySMS");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SendSiteContactSMS", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SendSiteContactSMS
+		{
+			get
+			{
+				return this._SendSiteContactSMS;
+			}
+			set
+			{
+				if ((this._SendSiteContactSMS != value))
+				{
+					this.SendPropertyChanging();
+					this._SendSiteContactSMS = value;
+					this.SendPropertyChanged("SendSiteContactSMS");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ShortNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ShortNotes
+		{
+			get
+			{
+				return this._ShortNotes;
+			}
+			set
+			{
+				if ((this._ShortNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._ShortNotes = value;
+					this.SendPropertyChanged("ShortNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SicCodeOverrideId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SicCodeOverrideId
+		{
+			get
+			{
+				return this._SicCodeOverrideId;
+			}
+			set
+			{
+				if ((this._SicCodeOverrideId != value))
+				{
+					this.SendPropertyChanging();
+					this._SicCodeOverrideId = value;
+					this.SendPropertyChanged("SicCodeOverrideId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SolderiaRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SolderiaRef
+		{
+			get
+			{
+				return this._SolderiaRef;
+			}
+			set
+			{
+				if ((this._SolderiaRef != value))
+				{
+					this.SendPropertyChanging();
+					this._SolderiaRef = value;
+					this.SendPropertyChanged("SolderiaRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SourceId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SourceId
+		{
+			get
+			{
+				return this._SourceId;
+			}
+			set
+			{
+				if ((this._SourceId != value))
+				{
+					this.SendPropertyChanging();
+					this._SourceId = value;
+					this.SendPropertyChanged("SourceId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TTBC", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TTBC
+		{
+			get
+			{
+				return this._TTBC;
+			}
+			set
+			{
+				if ((this._TTBC != value))
+				{
+					this.SendPropertyChanging();
+					this._TTBC = value;
+					this.SendPropertyChanged("TTBC");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TempPEProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TempPEProductId
+		{
+			get
+			{
+				return this._TempPEProductId;
+			}
+			set
+			{
+				if ((this._TempPEProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._TempPEProductId = value;
+					this.SendPropertyChanged("TempPEProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ThirdPartyContractNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ThirdPartyContractNo
+		{
+			get
+			{
+				return this._ThirdPartyContractNo;
+			}
+			set
+			{
+				if ((this._ThirdPartyContractNo != value))
+				{
+					this.SendPropertyChanging();
+					this._ThirdPartyContractNo = value;
+					this.SendPropertyChanged("ThirdPartyContractNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Time
+		{
+			get
+			{
+				return this._Time;
+			}
+			set
+			{
+				if ((this._Time != value))
+				{
+					this.SendPropertyChanging();
+					this._Time = value;
+					this.SendPropertyChanged("Time");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeSlotId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeSlotId
+		{
+			get
+			{
+				return this._TimeSlotId;
+			}
+			set
+			{
+				if ((this._TimeSlotId != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeSlotId = value;
+					this.SendPropertyChanged("TimeSlotId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeType
+		{
+			get
+			{
+				return this._TimeType;
+			}
+			set
+			{
+				if ((this._TimeType != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeType = value;
+					this.SendPropertyChanged("TimeType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TipOutletId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TipOutletId
+		{
+			get
+			{
+				return this._TipOutletId;
+			}
+			set
+			{
+				if ((this._TipOutletId != value))
+				{
+					this.SendPropertyChanging();
+					this._TipOutletId = value;
+					this.SendPropertyChanged("TipOutletId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToAddressAccessTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ToAddressAccessTime
+		{
+			get
+			{
+				return this._ToAddressAccessTime;
+			}
+			set
+			{
+				if ((this._ToAddressAccessTime != value))
+				{
+					this.SendPropertyChanging();
+					this._ToAddressAccessTime = value;
+					this.SendPropertyChanged("ToAddressAccessTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageBuySell", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TonnageBuySell
+		{
+			get
+			{
+				return this._TonnageBuySell;
+			}
+			set
+			{
+				if ((this._TonnageBuySell != value))
+				{
+					this.SendPropertyChanging();
+					this._TonnageBuySell = value;
+					this.SendPropertyChanged("TonnageBuySell");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageChargeValue", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TonnageChargeValue
+		{
+			get
+			{
+				return this._TonnageChargeValue;
+			}
+			set
+			{
+				if ((this._TonnageChargeValue != value))
+				{
+					this.SendPropertyChanging();
+					this._TonnageChargeValue = value;
+					this.SendPropertyChanged("TonnageChargeValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageCustOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TonnageCustOrderNo
+		{
+			get
+			{
+				return this._TonnageCustOrderNo;
+			}
+			set
+			{
+				if ((this._TonnageCustOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TonnageCustOrderNo = value;
+					this.SendPropertyChanged("TonnageCustOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageMax", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TonnageMax
+		{
+			get
+			{
+				return this._TonnageMax;
+			}
+			set
+			{
+				if ((this._TonnageMax != value))
+				{
+					this.SendPropertyChanging();
+					this._TonnageMax = value;
+					this.SendPropertyChanged("TonnageMax");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageMin", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TonnageMin
+		{
+			get
+			{
+				return this._TonnageMin;
+			}
+			set
+			{
+				if ((this._TonnageMin != value))
+				{
+					this.SendPropertyChanging();
+					this._TonnageMin = value;
+					this.SendPropertyChanged("TonnageMin");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Town", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Town
+		{
+			get
+			{
+				return this._Town;
+			}
+			set
+			{
+				if ((this._Town != value))
+				{
+					this.SendPropertyChanging();
+					this._Town = value;
+					this.SendPropertyChanged("Town");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitAndLoadPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> WaitAndLoadPrice
+		{
+			get
+			{
+				return this._WaitAndLoadPrice;
+			}
+			set
+			{
+				if ((this._WaitAndLoadPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitAndLoadPrice = value;
+					this.SendPropertyChanged("WaitAndLoadPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteTypeCode
+		{
+			get
+			{
+				return this._WasteTypeCode;
+			}
+			set
+			{
+				if ((this._WasteTypeCode != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteTypeCode = value;
+					this.SendPropertyChanged("WasteTypeCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ZoneCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ZoneCode
+		{
+			get
+			{
+				return this._ZoneCode;
+			}
+			set
+			{
+				if ((this._ZoneCode != value))
+				{
+					this.SendPropertyChanging();
+					this._ZoneCode = value;
+					this.SendPropertyChanged("ZoneCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_SkipOrderCharge", Storage="_SkipOrderCharges", ThisKey="Id", OtherKey="SkipOrderId")]
+		public EntitySet<SkipOrderCharge> SkipOrderCharges
+		{
+			get
+			{
+				return this._SkipOrderCharges;
+			}
+			set
+			{
+				this._SkipOrderCharges.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AreaCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AreaCodeId
+		{
+			get
+			{
+				return this._AreaCodeId;
+			}
+			set
+			{
+				if ((this._AreaCodeId != value))
+				{
+					if (this._AreaCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AreaCodeId = value;
+					this.SendPropertyChanged("AreaCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AreaCode_SkipOrder", Storage="_AreaCode", ThisKey="AreaCodeId", OtherKey="Id", IsForeignKey=true)]
+		public AreaCode AreaCode
+		{
+			get
+			{
+				return this._AreaCode.Entity;
+			}
+			set
+			{
+				AreaCode previousValue = this._AreaCode.Entity;
+				if (((previousValue != value) 
+							|| (this._AreaCode.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._AreaCode.Entity = null;
+					}
+					this._AreaCode.Entity = value;
+					if ((value != null))
+					{
+						this._AreaCodeId = value.Id;
+					}
+					else
+					{
+						this._AreaCodeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("AreaCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HazTypeId
+		{
+			get
+			{
+				return this._HazTypeId;
+			}
+			set
+			{
+				if ((this._HazTypeId != value))
+				{
+					if (this._HazType.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._HazTypeId = value;
+					this.SendPropertyChanged("HazTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazType_SkipOrder", Storage="_HazType", ThisKey="HazTypeId", OtherKey="Id", IsForeignKey=true)]
+		public HazType HazType
+		{
+			get
+			{
+				return this._HazType.Entity;
+			}
+			set
+			{
+				HazType previousValue = this._HazType.Entity;
+				if (((previousValue != value) 
+							|| (this._HazType.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._HazType.Entity = null;
+					}
+					this._HazType.Entity = value;
+					if ((value != null))
+					{
+						this._HazTypeId = value.Id;
+					}
+					else
+					{
+						this._HazTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("HazType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Recurrence_SkipOrder", Storage="_Recurrence", ThisKey="RecurrenceId", OtherKey="Id", IsForeignKey=true)]
+		public Recurrence Recurrence
+		{
+			get
+			{
+				return this._Recurrence.Entity;
+			}
+			set
+			{
+				Recurrence previousValue = this._Recurrence.Entity;
+				if (((previousValue != value) 
+							|| (this._Recurrence.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Recurrence.Entity = null;
+					}
+					this._Recurrence.Entity = value;
+					if ((value != null))
+					{
+						this._RecurrenceId = value.Id;
+					}
+					else
+					{
+						this._RecurrenceId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Recurrence");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SalesRepId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SalesRepId
+		{
+			get
+			{
+				return this._SalesRepId;
+			}
+			set
+			{
+				if ((this._SalesRepId != value))
+				{
+					if (this._SalesRep.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SalesRepId = value;
+					this.SendPropertyChanged("SalesRepId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SalesRep_SkipOrder", Storage="_SalesRep", ThisKey="SalesRepId", OtherKey="Id", IsForeignKey=true)]
+		public SalesRep SalesRep
+		{
+			get
+			{
+				return this._SalesRep.Entity;
+			}
+			set
+			{
+				SalesRep previousValue = this._SalesRep.Entity;
+				if (((previousValue != value) 
+							|| (this._SalesRep.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SalesRep.Entity = null;
+					}
+					this._SalesRep.Entity = value;
+					if ((value != null))
+					{
+						this._SalesRepId = value.Id;
+					}
+					else
+					{
+						this._SalesRepId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("SalesRep");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -1942,6 +3814,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_SkipJobs(SkipJob entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipOrder = null;
+		}
+		
+		private void attach_SkipOrderCharges(SkipOrderCharge entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipOrder = this;
+		}
+		
+		private void detach_SkipOrderCharges(SkipOrderCharge entity)
 		{
 			this.SendPropertyChanging();
 			entity.SkipOrder = null;

@@ -45,6 +45,40 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Product> _Product;
 		
+		private System.Nullable<System.DateTime> _AssociatedDate;
+		
+		private System.Nullable<decimal> _CHPPU;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CustOrderNo;
+		
+		private bool _Deleted;
+		
+		private bool _Hidden;
+		
+		private string _LookupCode;
+		
+		private System.Nullable<int> _OrderId;
+		
+		private string _PeriodicChargeType;
+		
+		private bool _PortalCreated;
+		
+		private System.Nullable<int> _PortalId;
+		
+		private bool _PreviousSystemPermit;
+		
+		private string _ProductDescriptionOverride;
+		
+		private string _Ref;
+		
+		private System.Nullable<decimal> _RequiredCharge;
+		
+		private bool _UseOnRecurrenceJobCreation;
+		
+		private EntitySet<SkipJobCharge> _SkipJobCharges;
+		
 		public SkipOrderCharge()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -52,6 +86,7 @@ namespace Zalronia.DataBase
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
 			this._SkipOrder = default(EntityRef<SkipOrder>);
 			this._Product = default(EntityRef<Product>);
+			this._SkipJobCharges = new EntitySet<SkipJobCharge>(new Action<SkipJobCharge>(this.attach_SkipJobCharges), new Action<SkipJobCharge>(this.detach_SkipJobCharges));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -407,6 +442,307 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AssociatedDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> AssociatedDate
+		{
+			get
+			{
+				return this._AssociatedDate;
+			}
+			set
+			{
+				if ((this._AssociatedDate != value))
+				{
+					this.SendPropertyChanging();
+					this._AssociatedDate = value;
+					this.SendPropertyChanged("AssociatedDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHPPU", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHPPU
+		{
+			get
+			{
+				return this._CHPPU;
+			}
+			set
+			{
+				if ((this._CHPPU != value))
+				{
+					this.SendPropertyChanging();
+					this._CHPPU = value;
+					this.SendPropertyChanged("CHPPU");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustOrderNo
+		{
+			get
+			{
+				return this._CustOrderNo;
+			}
+			set
+			{
+				if ((this._CustOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._CustOrderNo = value;
+					this.SendPropertyChanged("CustOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Hidden", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Hidden
+		{
+			get
+			{
+				return this._Hidden;
+			}
+			set
+			{
+				if ((this._Hidden != value))
+				{
+					this.SendPropertyChanging();
+					this._Hidden = value;
+					this.SendPropertyChanged("Hidden");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LookupCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LookupCode
+		{
+			get
+			{
+				return this._LookupCode;
+			}
+			set
+			{
+				if ((this._LookupCode != value))
+				{
+					this.SendPropertyChanging();
+					this._LookupCode = value;
+					this.SendPropertyChanged("LookupCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> OrderId
+		{
+			get
+			{
+				return this._OrderId;
+			}
+			set
+			{
+				if ((this._OrderId != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderId = value;
+					this.SendPropertyChanged("OrderId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PeriodicChargeType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PeriodicChargeType
+		{
+			get
+			{
+				return this._PeriodicChargeType;
+			}
+			set
+			{
+				if ((this._PeriodicChargeType != value))
+				{
+					this.SendPropertyChanging();
+					this._PeriodicChargeType = value;
+					this.SendPropertyChanged("PeriodicChargeType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalCreated", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PortalCreated
+		{
+			get
+			{
+				return this._PortalCreated;
+			}
+			set
+			{
+				if ((this._PortalCreated != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalCreated = value;
+					this.SendPropertyChanged("PortalCreated");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PortalId
+		{
+			get
+			{
+				return this._PortalId;
+			}
+			set
+			{
+				if ((this._PortalId != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalId = value;
+					this.SendPropertyChanged("PortalId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PreviousSystemPermit", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PreviousSystemPermit
+		{
+			get
+			{
+				return this._PreviousSystemPermit;
+			}
+			set
+			{
+				if ((this._PreviousSystemPermit != value))
+				{
+					this.SendPropertyChanging();
+					this._PreviousSystemPermit = value;
+					this.SendPropertyChanged("PreviousSystemPermit");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductDescriptionOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProductDescriptionOverride
+		{
+			get
+			{
+				return this._ProductDescriptionOverride;
+			}
+			set
+			{
+				if ((this._ProductDescriptionOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductDescriptionOverride = value;
+					this.SendPropertyChanged("ProductDescriptionOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Ref", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Ref
+		{
+			get
+			{
+				return this._Ref;
+			}
+			set
+			{
+				if ((this._Ref != value))
+				{
+					this.SendPropertyChanging();
+					this._Ref = value;
+					this.SendPropertyChanged("Ref");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RequiredCharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> RequiredCharge
+		{
+			get
+			{
+				return this._RequiredCharge;
+			}
+			set
+			{
+				if ((this._RequiredCharge != value))
+				{
+					this.SendPropertyChanging();
+					this._RequiredCharge = value;
+					this.SendPropertyChanged("RequiredCharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UseOnRecurrenceJobCreation", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool UseOnRecurrenceJobCreation
+		{
+			get
+			{
+				return this._UseOnRecurrenceJobCreation;
+			}
+			set
+			{
+				if ((this._UseOnRecurrenceJobCreation != value))
+				{
+					this.SendPropertyChanging();
+					this._UseOnRecurrenceJobCreation = value;
+					this.SendPropertyChanged("UseOnRecurrenceJobCreation");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrderCharge_SkipJobCharge", Storage="_SkipJobCharges", ThisKey="Id", OtherKey="SkipOrderChargeId")]
+		public EntitySet<SkipJobCharge> SkipJobCharges
+		{
+			get
+			{
+				return this._SkipJobCharges;
+			}
+			set
+			{
+				this._SkipJobCharges.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -434,6 +770,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_Permits(Permit entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipOrderCharge = null;
+		}
+		
+		private void attach_SkipJobCharges(SkipJobCharge entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipOrderCharge = this;
+		}
+		
+		private void detach_SkipJobCharges(SkipJobCharge entity)
 		{
 			this.SendPropertyChanging();
 			entity.SkipOrderCharge = null;

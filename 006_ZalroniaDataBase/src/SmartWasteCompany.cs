@@ -17,9 +17,34 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<SmartWasteWasteDestination> _SmartWasteWasteDestinations;
 		
+		private System.Nullable<int> _CompanyId;
+		
+		private string _CompanyName;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private bool _IsBusinessUnitCompany;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private EntitySet<SmartWasteCompanyAccount> _SmartWasteCompanyAccounts;
+		
+		private EntitySet<SmartWasteCompanyUser> _SmartWasteCompanyUsers;
+		
+		private EntitySet<SmartWasteProject> _SmartWasteProjects;
+		
 		public SmartWasteCompany()
 		{
 			this._SmartWasteWasteDestinations = new EntitySet<SmartWasteWasteDestination>(new Action<SmartWasteWasteDestination>(this.attach_SmartWasteWasteDestinations), new Action<SmartWasteWasteDestination>(this.detach_SmartWasteWasteDestinations));
+			this._SmartWasteCompanyAccounts = new EntitySet<SmartWasteCompanyAccount>(new Action<SmartWasteCompanyAccount>(this.attach_SmartWasteCompanyAccounts), new Action<SmartWasteCompanyAccount>(this.detach_SmartWasteCompanyAccounts));
+			this._SmartWasteCompanyUsers = new EntitySet<SmartWasteCompanyUser>(new Action<SmartWasteCompanyUser>(this.attach_SmartWasteCompanyUsers), new Action<SmartWasteCompanyUser>(this.detach_SmartWasteCompanyUsers));
+			this._SmartWasteProjects = new EntitySet<SmartWasteProject>(new Action<SmartWasteProject>(this.attach_SmartWasteProjects), new Action<SmartWasteProject>(this.detach_SmartWasteProjects));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -53,6 +78,189 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompanyId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CompanyId
+		{
+			get
+			{
+				return this._CompanyId;
+			}
+			set
+			{
+				if ((this._CompanyId != value))
+				{
+					this.SendPropertyChanging();
+					this._CompanyId = value;
+					this.SendPropertyChanged("CompanyId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompanyName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CompanyName
+		{
+			get
+			{
+				return this._CompanyName;
+			}
+			set
+			{
+				if ((this._CompanyName != value))
+				{
+					this.SendPropertyChanging();
+					this._CompanyName = value;
+					this.SendPropertyChanged("CompanyName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsBusinessUnitCompany", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsBusinessUnitCompany
+		{
+			get
+			{
+				return this._IsBusinessUnitCompany;
+			}
+			set
+			{
+				if ((this._IsBusinessUnitCompany != value))
+				{
+					this.SendPropertyChanging();
+					this._IsBusinessUnitCompany = value;
+					this.SendPropertyChanged("IsBusinessUnitCompany");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteCompany_SmartWasteCompanyAccount", Storage="_SmartWasteCompanyAccounts", ThisKey="Id", OtherKey="SmartWasteCompanyId")]
+		public EntitySet<SmartWasteCompanyAccount> SmartWasteCompanyAccounts
+		{
+			get
+			{
+				return this._SmartWasteCompanyAccounts;
+			}
+			set
+			{
+				this._SmartWasteCompanyAccounts.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteCompany_SmartWasteCompanyUser", Storage="_SmartWasteCompanyUsers", ThisKey="Id", OtherKey="SmartWasteCompanyId")]
+		public EntitySet<SmartWasteCompanyUser> SmartWasteCompanyUsers
+		{
+			get
+			{
+				return this._SmartWasteCompanyUsers;
+			}
+			set
+			{
+				this._SmartWasteCompanyUsers.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteCompany_SmartWasteProject", Storage="_SmartWasteProjects", ThisKey="Id", OtherKey="SmartWasteCompanyId")]
+		public EntitySet<SmartWasteProject> SmartWasteProjects
+		{
+			get
+			{
+				return this._SmartWasteProjects;
+			}
+			set
+			{
+				this._SmartWasteProjects.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -80,6 +288,42 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_SmartWasteWasteDestinations(SmartWasteWasteDestination entity)
+		{
+			this.SendPropertyChanging();
+			entity.SmartWasteCompany = null;
+		}
+		
+		private void attach_SmartWasteCompanyAccounts(SmartWasteCompanyAccount entity)
+		{
+			this.SendPropertyChanging();
+			entity.SmartWasteCompany = this;
+		}
+		
+		private void detach_SmartWasteCompanyAccounts(SmartWasteCompanyAccount entity)
+		{
+			this.SendPropertyChanging();
+			entity.SmartWasteCompany = null;
+		}
+		
+		private void attach_SmartWasteCompanyUsers(SmartWasteCompanyUser entity)
+		{
+			this.SendPropertyChanging();
+			entity.SmartWasteCompany = this;
+		}
+		
+		private void detach_SmartWasteCompanyUsers(SmartWasteCompanyUser entity)
+		{
+			this.SendPropertyChanging();
+			entity.SmartWasteCompany = null;
+		}
+		
+		private void attach_SmartWasteProjects(SmartWasteProject entity)
+		{
+			this.SendPropertyChanging();
+			entity.SmartWasteCompany = this;
+		}
+		
+		private void detach_SmartWasteProjects(SmartWasteProject entity)
 		{
 			this.SendPropertyChanging();
 			entity.SmartWasteCompany = null;

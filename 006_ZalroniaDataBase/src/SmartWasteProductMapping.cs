@@ -15,8 +15,24 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<int> _ProductId;
+		
+		private EntityRef<Product> _Product;
+		
+		private System.Nullable<int> _SmartWasteProductId;
+		
+		private EntityRef<SmartWasteProduct> _SmartWasteProduct;
+		
 		public SmartWasteProductMapping()
 		{
+			this._Product = default(EntityRef<Product>);
+			this._SmartWasteProduct = default(EntityRef<SmartWasteProduct>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -33,6 +49,172 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					if (this._Product.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_SmartWasteProductMapping", Storage="_Product", ThisKey="ProductId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product
+		{
+			get
+			{
+				return this._Product.Entity;
+			}
+			set
+			{
+				Product previousValue = this._Product.Entity;
+				if (((previousValue != value) 
+							|| (this._Product.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Product.Entity = null;
+						previousValue.SmartWasteProductMappings.Remove(this);
+					}
+					this._Product.Entity = value;
+					if ((value != null))
+					{
+						value.SmartWasteProductMappings.Add(this);
+						this._ProductId = value.Id;
+					}
+					else
+					{
+						this._ProductId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Product");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SmartWasteProductId
+		{
+			get
+			{
+				return this._SmartWasteProductId;
+			}
+			set
+			{
+				if ((this._SmartWasteProductId != value))
+				{
+					if (this._SmartWasteProduct.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SmartWasteProductId = value;
+					this.SendPropertyChanged("SmartWasteProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteProduct_SmartWasteProductMapping", Storage="_SmartWasteProduct", ThisKey="SmartWasteProductId", OtherKey="Id", IsForeignKey=true)]
+		public SmartWasteProduct SmartWasteProduct
+		{
+			get
+			{
+				return this._SmartWasteProduct.Entity;
+			}
+			set
+			{
+				SmartWasteProduct previousValue = this._SmartWasteProduct.Entity;
+				if (((previousValue != value) 
+							|| (this._SmartWasteProduct.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SmartWasteProduct.Entity = null;
+						previousValue.SmartWasteProductMappings.Remove(this);
+					}
+					this._SmartWasteProduct.Entity = value;
+					if ((value != null))
+					{
+						value.SmartWasteProductMappings.Add(this);
+						this._SmartWasteProductId = value.Id;
+					}
+					else
+					{
+						this._SmartWasteProductId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("SmartWasteProduct");
 				}
 			}
 		}

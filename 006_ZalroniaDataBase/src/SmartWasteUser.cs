@@ -15,8 +15,29 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private string _PrivateKey;
+		
+		private string _PublicKey;
+		
+		private string _SmartWasteCompanyUsers;
+		
+		private string _Username;
+		
+		private EntitySet<SmartWasteUserAccount> _SmartWasteUserAccounts;
+		
 		public SmartWasteUser()
 		{
+			this._SmartWasteUserAccounts = new EntitySet<SmartWasteUserAccount>(new Action<SmartWasteUserAccount>(this.attach_SmartWasteUserAccounts), new Action<SmartWasteUserAccount>(this.detach_SmartWasteUserAccounts));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -34,6 +55,181 @@ namespace Zalronia.DataBase
 					this._Id = value;
 					this.SendPropertyChanged("Id");
 				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PrivateKey", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PrivateKey
+		{
+			get
+			{
+				return this._PrivateKey;
+			}
+			set
+			{
+				if ((this._PrivateKey != value))
+				{
+					this.SendPropertyChanging();
+					this._PrivateKey = value;
+					this.SendPropertyChanged("PrivateKey");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PublicKey", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PublicKey
+		{
+			get
+			{
+				return this._PublicKey;
+			}
+			set
+			{
+				if ((this._PublicKey != value))
+				{
+					this.SendPropertyChanging();
+					this._PublicKey = value;
+					this.SendPropertyChanged("PublicKey");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteCompanyUsers", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SmartWasteCompanyUsers
+		{
+			get
+			{
+				return this._SmartWasteCompanyUsers;
+			}
+			set
+			{
+				if ((this._SmartWasteCompanyUsers != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteCompanyUsers = value;
+					this.SendPropertyChanged("SmartWasteCompanyUsers");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Username", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Username
+		{
+			get
+			{
+				return this._Username;
+			}
+			set
+			{
+				if ((this._Username != value))
+				{
+					this.SendPropertyChanging();
+					this._Username = value;
+					this.SendPropertyChanged("Username");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteUser_SmartWasteUserAccount", Storage="_SmartWasteUserAccounts", ThisKey="Id", OtherKey="SmartWasteUserId")]
+		public EntitySet<SmartWasteUserAccount> SmartWasteUserAccounts
+		{
+			get
+			{
+				return this._SmartWasteUserAccounts;
+			}
+			set
+			{
+				this._SmartWasteUserAccounts.Assign(value);
 			}
 		}
 		
@@ -55,6 +251,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_SmartWasteUserAccounts(SmartWasteUserAccount entity)
+		{
+			this.SendPropertyChanging();
+			entity.SmartWasteUser = this;
+		}
+		
+		private void detach_SmartWasteUserAccounts(SmartWasteUserAccount entity)
+		{
+			this.SendPropertyChanging();
+			entity.SmartWasteUser = null;
 		}
 	}
 }

@@ -39,6 +39,60 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<StockItem> _StockItem;
 		
+		private System.Nullable<int> _AdditionType;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Deleted;
+		
+		private string _EnteredAt;
+		
+		private System.Nullable<decimal> _FinancialValue;
+		
+		private System.Nullable<decimal> _FinancialValueTotal;
+		
+		private System.Nullable<System.DateTime> _Modified;
+		
+		private string _ModifiedBy;
+		
+		private System.Nullable<int> _NextEntityId;
+		
+		private System.Nullable<int> _NextProductId;
+		
+		private string _Notes;
+		
+		private System.Nullable<int> _PreviousEntityId;
+		
+		private System.Nullable<int> _PreviousLevel;
+		
+		private System.Nullable<int> _PreviousLocationId;
+		
+		private System.Nullable<int> _PreviousProductId;
+		
+		private string _ProcessCode;
+		
+		private string _ProcessMovementType;
+		
+		private System.Nullable<int> _SourceHaulierId;
+		
+		private System.Nullable<int> _SourceOutletId;
+		
+		private System.Nullable<int> _SourceSupplierId;
+		
+		private string _SourceTicketNo;
+		
+		private string _Status;
+		
+		private string _TicketNo;
+		
+		private System.Nullable<decimal> _Value;
+		
+		private System.Nullable<long> _WeighbridgeJobId;
+		
+		private EntityRef<WeighbridgeJob> _WeighbridgeJob;
+		
 		public StockLog()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -47,6 +101,7 @@ namespace Zalronia.DataBase
 			this._Location = default(EntityRef<Location>);
 			this._StockEntity = default(EntityRef<StockEntity>);
 			this._StockItem = default(EntityRef<StockItem>);
+			this._WeighbridgeJob = default(EntityRef<WeighbridgeJob>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -383,6 +438,510 @@ namespace Zalronia.DataBase
 						this._StockItemId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("StockItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AdditionType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AdditionType
+		{
+			get
+			{
+				return this._AdditionType;
+			}
+			set
+			{
+				if ((this._AdditionType != value))
+				{
+					this.SendPropertyChanging();
+					this._AdditionType = value;
+					this.SendPropertyChanged("AdditionType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EnteredAt", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EnteredAt
+		{
+			get
+			{
+				return this._EnteredAt;
+			}
+			set
+			{
+				if ((this._EnteredAt != value))
+				{
+					this.SendPropertyChanging();
+					this._EnteredAt = value;
+					this.SendPropertyChanged("EnteredAt");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FinancialValue", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> FinancialValue
+		{
+			get
+			{
+				return this._FinancialValue;
+			}
+			set
+			{
+				if ((this._FinancialValue != value))
+				{
+					this.SendPropertyChanging();
+					this._FinancialValue = value;
+					this.SendPropertyChanged("FinancialValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FinancialValueTotal", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> FinancialValueTotal
+		{
+			get
+			{
+				return this._FinancialValueTotal;
+			}
+			set
+			{
+				if ((this._FinancialValueTotal != value))
+				{
+					this.SendPropertyChanging();
+					this._FinancialValueTotal = value;
+					this.SendPropertyChanged("FinancialValueTotal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Modified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Modified
+		{
+			get
+			{
+				return this._Modified;
+			}
+			set
+			{
+				if ((this._Modified != value))
+				{
+					this.SendPropertyChanging();
+					this._Modified = value;
+					this.SendPropertyChanged("Modified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ModifiedBy
+		{
+			get
+			{
+				return this._ModifiedBy;
+			}
+			set
+			{
+				if ((this._ModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._ModifiedBy = value;
+					this.SendPropertyChanged("ModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NextEntityId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> NextEntityId
+		{
+			get
+			{
+				return this._NextEntityId;
+			}
+			set
+			{
+				if ((this._NextEntityId != value))
+				{
+					this.SendPropertyChanging();
+					this._NextEntityId = value;
+					this.SendPropertyChanged("NextEntityId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NextProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> NextProductId
+		{
+			get
+			{
+				return this._NextProductId;
+			}
+			set
+			{
+				if ((this._NextProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._NextProductId = value;
+					this.SendPropertyChanged("NextProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PreviousEntityId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PreviousEntityId
+		{
+			get
+			{
+				return this._PreviousEntityId;
+			}
+			set
+			{
+				if ((this._PreviousEntityId != value))
+				{
+					this.SendPropertyChanging();
+					this._PreviousEntityId = value;
+					this.SendPropertyChanged("PreviousEntityId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PreviousLevel", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PreviousLevel
+		{
+			get
+			{
+				return this._PreviousLevel;
+			}
+			set
+			{
+				if ((this._PreviousLevel != value))
+				{
+					this.SendPropertyChanging();
+					this._PreviousLevel = value;
+					this.SendPropertyChanged("PreviousLevel");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PreviousLocationId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PreviousLocationId
+		{
+			get
+			{
+				return this._PreviousLocationId;
+			}
+			set
+			{
+				if ((this._PreviousLocationId != value))
+				{
+					this.SendPropertyChanging();
+					this._PreviousLocationId = value;
+					this.SendPropertyChanged("PreviousLocationId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PreviousProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PreviousProductId
+		{
+			get
+			{
+				return this._PreviousProductId;
+			}
+			set
+			{
+				if ((this._PreviousProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._PreviousProductId = value;
+					this.SendPropertyChanged("PreviousProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProcessCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProcessCode
+		{
+			get
+			{
+				return this._ProcessCode;
+			}
+			set
+			{
+				if ((this._ProcessCode != value))
+				{
+					this.SendPropertyChanging();
+					this._ProcessCode = value;
+					this.SendPropertyChanged("ProcessCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProcessMovementType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProcessMovementType
+		{
+			get
+			{
+				return this._ProcessMovementType;
+			}
+			set
+			{
+				if ((this._ProcessMovementType != value))
+				{
+					this.SendPropertyChanging();
+					this._ProcessMovementType = value;
+					this.SendPropertyChanged("ProcessMovementType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SourceHaulierId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SourceHaulierId
+		{
+			get
+			{
+				return this._SourceHaulierId;
+			}
+			set
+			{
+				if ((this._SourceHaulierId != value))
+				{
+					this.SendPropertyChanging();
+					this._SourceHaulierId = value;
+					this.SendPropertyChanged("SourceHaulierId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SourceOutletId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SourceOutletId
+		{
+			get
+			{
+				return this._SourceOutletId;
+			}
+			set
+			{
+				if ((this._SourceOutletId != value))
+				{
+					this.SendPropertyChanging();
+					this._SourceOutletId = value;
+					this.SendPropertyChanged("SourceOutletId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SourceSupplierId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SourceSupplierId
+		{
+			get
+			{
+				return this._SourceSupplierId;
+			}
+			set
+			{
+				if ((this._SourceSupplierId != value))
+				{
+					this.SendPropertyChanging();
+					this._SourceSupplierId = value;
+					this.SendPropertyChanged("SourceSupplierId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SourceTicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SourceTicketNo
+		{
+			get
+			{
+				return this._SourceTicketNo;
+			}
+			set
+			{
+				if ((this._SourceTicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._SourceTicketNo = value;
+					this.SendPropertyChanged("SourceTicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Status
+		{
+			get
+			{
+				return this._Status;
+			}
+			set
+			{
+				if ((this._Status != value))
+				{
+					this.SendPropertyChanging();
+					this._Status = value;
+					this.SendPropertyChanged("Status");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TicketNo
+		{
+			get
+			{
+				return this._TicketNo;
+			}
+			set
+			{
+				if ((this._TicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TicketNo = value;
+					this.SendPropertyChanged("TicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Value", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Value
+		{
+			get
+			{
+				return this._Value;
+			}
+			set
+			{
+				if ((this._Value != value))
+				{
+					this.SendPropertyChanging();
+					this._Value = value;
+					this.SendPropertyChanged("Value");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> WeighbridgeJobId
+		{
+			get
+			{
+				return this._WeighbridgeJobId;
+			}
+			set
+			{
+				if ((this._WeighbridgeJobId != value))
+				{
+					if (this._WeighbridgeJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._WeighbridgeJobId = value;
+					this.SendPropertyChanged("WeighbridgeJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeJob_StockLog", Storage="_WeighbridgeJob", ThisKey="WeighbridgeJobId", OtherKey="Id", IsForeignKey=true)]
+		public WeighbridgeJob WeighbridgeJob
+		{
+			get
+			{
+				return this._WeighbridgeJob.Entity;
+			}
+			set
+			{
+				WeighbridgeJob previousValue = this._WeighbridgeJob.Entity;
+				if (((previousValue != value) 
+							|| (this._WeighbridgeJob.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._WeighbridgeJob.Entity = null;
+					}
+					this._WeighbridgeJob.Entity = value;
+					if ((value != null))
+					{
+						this._WeighbridgeJobId = value.Id;
+					}
+					else
+					{
+						this._WeighbridgeJobId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("WeighbridgeJob");
 				}
 			}
 		}

@@ -21,6 +21,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Suspension> _Suspension;
 		
+		private System.Nullable<System.DateTime> _Date;
+		
+		private bool _Deleted;
+		
 		public SuspensionByDate()
 		{
 			this._Suspension = default(EntityRef<Suspension>);
@@ -114,6 +118,42 @@ namespace Zalronia.DataBase
 						this._SuspensionId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Suspension");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Date
+		{
+			get
+			{
+				return this._Date;
+			}
+			set
+			{
+				if ((this._Date != value))
+				{
+					this.SendPropertyChanging();
+					this._Date = value;
+					this.SendPropertyChanged("Date");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

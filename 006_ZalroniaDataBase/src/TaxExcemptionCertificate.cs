@@ -23,10 +23,25 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<UnitOfSale> _UnitOfSale;
 		
+		private System.Nullable<int> _AddressId;
+		
+		private string _CertificateNumber;
+		
+		private bool _Deleted;
+		
+		private string _IssuedBy;
+		
+		private System.Nullable<System.DateTime> _ValidFrom;
+		
+		private string _ValidTo;
+		
+		private EntityRef<Address> _Address;
+		
 		public TaxExcemptionCertificate()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
+			this._Address = default(EntityRef<Address>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -155,6 +170,150 @@ namespace Zalronia.DataBase
 						this._UnitOfSaleId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("UnitOfSale");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CertificateNumber", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CertificateNumber
+		{
+			get
+			{
+				return this._CertificateNumber;
+			}
+			set
+			{
+				if ((this._CertificateNumber != value))
+				{
+					this.SendPropertyChanging();
+					this._CertificateNumber = value;
+					this.SendPropertyChanged("CertificateNumber");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IssuedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string IssuedBy
+		{
+			get
+			{
+				return this._IssuedBy;
+			}
+			set
+			{
+				if ((this._IssuedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._IssuedBy = value;
+					this.SendPropertyChanged("IssuedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ValidFrom", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ValidFrom
+		{
+			get
+			{
+				return this._ValidFrom;
+			}
+			set
+			{
+				if ((this._ValidFrom != value))
+				{
+					this.SendPropertyChanging();
+					this._ValidFrom = value;
+					this.SendPropertyChanged("ValidFrom");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ValidTo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ValidTo
+		{
+			get
+			{
+				return this._ValidTo;
+			}
+			set
+			{
+				if ((this._ValidTo != value))
+				{
+					this.SendPropertyChanging();
+					this._ValidTo = value;
+					this.SendPropertyChanged("ValidTo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_TaxExcemptionCertificate", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				Address previousValue = this._Address.Entity;
+				if (((previousValue != value) 
+							|| (this._Address.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Address.Entity = null;
+					}
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Address");
 				}
 			}
 		}

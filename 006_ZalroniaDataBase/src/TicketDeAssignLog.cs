@@ -19,6 +19,16 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<VehicleSchedule> _VehicleSchedule;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private System.Nullable<long> _MaterialJobId;
+		
+		private string _Reason;
+		
+		private System.Nullable<long> _SkipJobId;
+		
 		public TicketDeAssignLog()
 		{
 			this._VehicleSchedule = default(EntityRef<VehicleSchedule>);
@@ -94,6 +104,96 @@ namespace Zalronia.DataBase
 						this._VehicleScheduleId = default(System.Nullable<long>);
 					}
 					this.SendPropertyChanged("VehicleSchedule");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> MaterialJobId
+		{
+			get
+			{
+				return this._MaterialJobId;
+			}
+			set
+			{
+				if ((this._MaterialJobId != value))
+				{
+					this.SendPropertyChanging();
+					this._MaterialJobId = value;
+					this.SendPropertyChanged("MaterialJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Reason", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Reason
+		{
+			get
+			{
+				return this._Reason;
+			}
+			set
+			{
+				if ((this._Reason != value))
+				{
+					this.SendPropertyChanging();
+					this._Reason = value;
+					this.SendPropertyChanged("Reason");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipJobId
+		{
+			get
+			{
+				return this._SkipJobId;
+			}
+			set
+			{
+				if ((this._SkipJobId != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipJobId = value;
+					this.SendPropertyChanged("SkipJobId");
 				}
 			}
 		}

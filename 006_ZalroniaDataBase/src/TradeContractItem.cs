@@ -113,6 +113,50 @@ namespace Zalronia.DataBase
 		
 		private bool _CertificateOfDestructionRequired;
 		
+		private string _EmptyMinCount;
+		
+		private string _EmptyMinCountBy;
+		
+		private System.Nullable<decimal> _HaulPrice;
+		
+		private System.Nullable<System.DateTime> _LastRentalDate;
+		
+		private System.Nullable<decimal> _MaxPrice;
+		
+		private string _OverridePricePerUnit;
+		
+		private string _OverridePricePerUnitFrequency;
+		
+		private System.Nullable<bool> _PBWByCompletedBins;
+		
+		private System.Nullable<System.DateTime> _PBWChargeUpToDate;
+		
+		private bool _PBWIncludeZeroWeightCollections;
+		
+		private string _PBWPayPerTon;
+		
+		private string _PBWTimePeriod;
+		
+		private string _ReceiptRequired;
+		
+		private System.Nullable<System.DateTime> _ScheduledDate;
+		
+		private string _SignatureRequired;
+		
+		private System.Nullable<decimal> _SingleRecordQty;
+		
+		private string _WeekNo;
+		
+		private EntitySet<ActionEvent> _ActionEvents;
+		
+		private EntitySet<Collection> _Collections;
+		
+		private EntitySet<PriceBanding> _PriceBandings;
+		
+		private EntitySet<ProductContract> _ProductContracts;
+		
+		private EntityRef<Product> _Product1;
+		
 		public TradeContractItem()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -124,6 +168,11 @@ namespace Zalronia.DataBase
 			this._RoundTemplate = default(EntityRef<RoundTemplate>);
 			this._Zone = default(EntityRef<Zone>);
 			this._Product = default(EntityRef<Product>);
+			this._ActionEvents = new EntitySet<ActionEvent>(new Action<ActionEvent>(this.attach_ActionEvents), new Action<ActionEvent>(this.detach_ActionEvents));
+			this._Collections = new EntitySet<Collection>(new Action<Collection>(this.attach_Collections), new Action<Collection>(this.detach_Collections));
+			this._PriceBandings = new EntitySet<PriceBanding>(new Action<PriceBanding>(this.attach_PriceBandings), new Action<PriceBanding>(this.detach_PriceBandings));
+			this._ProductContracts = new EntitySet<ProductContract>(new Action<ProductContract>(this.attach_ProductContracts), new Action<ProductContract>(this.detach_ProductContracts));
+			this._Product1 = default(EntityRef<Product>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1147,6 +1196,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._WasteTypeId != value))
 				{
+					if (this._Product1.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._WasteTypeId = value;
 					this.SendPropertyChanged("WasteTypeId");
@@ -1204,6 +1257,396 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmptyMinCount", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EmptyMinCount
+		{
+			get
+			{
+				return this._EmptyMinCount;
+			}
+			set
+			{
+				if ((this._EmptyMinCount != value))
+				{
+					this.SendPropertyChanging();
+					this._EmptyMinCount = value;
+					this.SendPropertyChanged("EmptyMinCount");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmptyMinCountBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EmptyMinCountBy
+		{
+			get
+			{
+				return this._EmptyMinCountBy;
+			}
+			set
+			{
+				if ((this._EmptyMinCountBy != value))
+				{
+					this.SendPropertyChanging();
+					this._EmptyMinCountBy = value;
+					this.SendPropertyChanged("EmptyMinCountBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> HaulPrice
+		{
+			get
+			{
+				return this._HaulPrice;
+			}
+			set
+			{
+				if ((this._HaulPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulPrice = value;
+					this.SendPropertyChanged("HaulPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastRentalDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastRentalDate
+		{
+			get
+			{
+				return this._LastRentalDate;
+			}
+			set
+			{
+				if ((this._LastRentalDate != value))
+				{
+					this.SendPropertyChanging();
+					this._LastRentalDate = value;
+					this.SendPropertyChanged("LastRentalDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaxPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> MaxPrice
+		{
+			get
+			{
+				return this._MaxPrice;
+			}
+			set
+			{
+				if ((this._MaxPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._MaxPrice = value;
+					this.SendPropertyChanged("MaxPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OverridePricePerUnit", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OverridePricePerUnit
+		{
+			get
+			{
+				return this._OverridePricePerUnit;
+			}
+			set
+			{
+				if ((this._OverridePricePerUnit != value))
+				{
+					this.SendPropertyChanging();
+					this._OverridePricePerUnit = value;
+					this.SendPropertyChanged("OverridePricePerUnit");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OverridePricePerUnitFrequency", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OverridePricePerUnitFrequency
+		{
+			get
+			{
+				return this._OverridePricePerUnitFrequency;
+			}
+			set
+			{
+				if ((this._OverridePricePerUnitFrequency != value))
+				{
+					this.SendPropertyChanging();
+					this._OverridePricePerUnitFrequency = value;
+					this.SendPropertyChanged("OverridePricePerUnitFrequency");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWByCompletedBins", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> PBWByCompletedBins
+		{
+			get
+			{
+				return this._PBWByCompletedBins;
+			}
+			set
+			{
+				if ((this._PBWByCompletedBins != value))
+				{
+					this.SendPropertyChanging();
+					this._PBWByCompletedBins = value;
+					this.SendPropertyChanged("PBWByCompletedBins");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWChargeUpToDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> PBWChargeUpToDate
+		{
+			get
+			{
+				return this._PBWChargeUpToDate;
+			}
+			set
+			{
+				if ((this._PBWChargeUpToDate != value))
+				{
+					this.SendPropertyChanging();
+					this._PBWChargeUpToDate = value;
+					this.SendPropertyChanged("PBWChargeUpToDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWIncludeZeroWeightCollections", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PBWIncludeZeroWeightCollections
+		{
+			get
+			{
+				return this._PBWIncludeZeroWeightCollections;
+			}
+			set
+			{
+				if ((this._PBWIncludeZeroWeightCollections != value))
+				{
+					this.SendPropertyChanging();
+					this._PBWIncludeZeroWeightCollections = value;
+					this.SendPropertyChanged("PBWIncludeZeroWeightCollections");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWPayPerTon", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PBWPayPerTon
+		{
+			get
+			{
+				return this._PBWPayPerTon;
+			}
+			set
+			{
+				if ((this._PBWPayPerTon != value))
+				{
+					this.SendPropertyChanging();
+					this._PBWPayPerTon = value;
+					this.SendPropertyChanged("PBWPayPerTon");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWTimePeriod", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PBWTimePeriod
+		{
+			get
+			{
+				return this._PBWTimePeriod;
+			}
+			set
+			{
+				if ((this._PBWTimePeriod != value))
+				{
+					this.SendPropertyChanging();
+					this._PBWTimePeriod = value;
+					this.SendPropertyChanged("PBWTimePeriod");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ReceiptRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ReceiptRequired
+		{
+			get
+			{
+				return this._ReceiptRequired;
+			}
+			set
+			{
+				if ((this._ReceiptRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._ReceiptRequired = value;
+					this.SendPropertyChanged("ReceiptRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduledDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ScheduledDate
+		{
+			get
+			{
+				return this._ScheduledDate;
+			}
+			set
+			{
+				if ((this._ScheduledDate != value))
+				{
+					this.SendPropertyChanging();
+					this._ScheduledDate = value;
+					this.SendPropertyChanged("ScheduledDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SignatureRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SignatureRequired
+		{
+			get
+			{
+				return this._SignatureRequired;
+			}
+			set
+			{
+				if ((this._SignatureRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._SignatureRequired = value;
+					this.SendPropertyChanged("SignatureRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SingleRecordQty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> SingleRecordQty
+		{
+			get
+			{
+				return this._SingleRecordQty;
+			}
+			set
+			{
+				if ((this._SingleRecordQty != value))
+				{
+					this.SendPropertyChanging();
+					this._SingleRecordQty = value;
+					this.SendPropertyChanged("SingleRecordQty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeekNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WeekNo
+		{
+			get
+			{
+				return this._WeekNo;
+			}
+			set
+			{
+				if ((this._WeekNo != value))
+				{
+					this.SendPropertyChanging();
+					this._WeekNo = value;
+					this.SendPropertyChanged("WeekNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContractItem_ActionEvent", Storage="_ActionEvents", ThisKey="Id", OtherKey="TradeContractItemId")]
+		public EntitySet<ActionEvent> ActionEvents
+		{
+			get
+			{
+				return this._ActionEvents;
+			}
+			set
+			{
+				this._ActionEvents.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContractItem_Collection", Storage="_Collections", ThisKey="Id", OtherKey="TradeContractItemId")]
+		public EntitySet<Collection> Collections
+		{
+			get
+			{
+				return this._Collections;
+			}
+			set
+			{
+				this._Collections.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContractItem_PriceBanding", Storage="_PriceBandings", ThisKey="Id", OtherKey="TradeContractItemId")]
+		public EntitySet<PriceBanding> PriceBandings
+		{
+			get
+			{
+				return this._PriceBandings;
+			}
+			set
+			{
+				this._PriceBandings.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContractItem_ProductContract", Storage="_ProductContracts", ThisKey="Id", OtherKey="TradeContractItemId")]
+		public EntitySet<ProductContract> ProductContracts
+		{
+			get
+			{
+				return this._ProductContracts;
+			}
+			set
+			{
+				this._ProductContracts.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_TradeContractItem1", Storage="_Product1", ThisKey="WasteTypeId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product1
+		{
+			get
+			{
+				return this._Product1.Entity;
+			}
+			set
+			{
+				Product previousValue = this._Product1.Entity;
+				if (((previousValue != value) 
+							|| (this._Product1.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Product1.Entity = null;
+					}
+					this._Product1.Entity = value;
+					if ((value != null))
+					{
+						this._WasteTypeId = value.Id;
+					}
+					else
+					{
+						this._WasteTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Product1");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -1222,6 +1665,54 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_ActionEvents(ActionEvent entity)
+		{
+			this.SendPropertyChanging();
+			entity.TradeContractItem = this;
+		}
+		
+		private void detach_ActionEvents(ActionEvent entity)
+		{
+			this.SendPropertyChanging();
+			entity.TradeContractItem = null;
+		}
+		
+		private void attach_Collections(Collection entity)
+		{
+			this.SendPropertyChanging();
+			entity.TradeContractItem = this;
+		}
+		
+		private void detach_Collections(Collection entity)
+		{
+			this.SendPropertyChanging();
+			entity.TradeContractItem = null;
+		}
+		
+		private void attach_PriceBandings(PriceBanding entity)
+		{
+			this.SendPropertyChanging();
+			entity.TradeContractItem = this;
+		}
+		
+		private void detach_PriceBandings(PriceBanding entity)
+		{
+			this.SendPropertyChanging();
+			entity.TradeContractItem = null;
+		}
+		
+		private void attach_ProductContracts(ProductContract entity)
+		{
+			this.SendPropertyChanging();
+			entity.TradeContractItem = this;
+		}
+		
+		private void detach_ProductContracts(ProductContract entity)
+		{
+			this.SendPropertyChanging();
+			entity.TradeContractItem = null;
 		}
 	}
 }

@@ -35,6 +35,12 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _WasteTypeId;
 		
+		private System.Nullable<int> _AddressId;
+		
+		private bool _Deleted;
+		
+		private System.Nullable<System.DateTime> _Round;
+		
 		public TradeDisposal()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -275,6 +281,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._WasteTypeId = value;
 					this.SendPropertyChanged("WasteTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Round", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Round
+		{
+			get
+			{
+				return this._Round;
+			}
+			set
+			{
+				if ((this._Round != value))
+				{
+					this.SendPropertyChanging();
+					this._Round = value;
+					this.SendPropertyChanged("Round");
 				}
 			}
 		}

@@ -19,6 +19,8 @@ namespace Zalronia.DataBase
 		
 		private string _Code;
 		
+		private bool _Deleted;
+		
 		public TrailerTanker()
 		{
 			this._HazOrders = new EntitySet<HazOrder>(new Action<HazOrder>(this.attach_HazOrders), new Action<HazOrder>(this.detach_HazOrders));
@@ -69,6 +71,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Code = value;
 					this.SendPropertyChanged("Code");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

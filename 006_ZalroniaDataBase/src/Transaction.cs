@@ -85,10 +85,265 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _SkipTicketId;
 		
+		private string _AccountAddress1;
+		
+		private string _AccountAddress2;
+		
+		private string _AccountAddress3;
+		
+		private string _AccountAddress4;
+		
+		private string _AccountAddressName;
+		
+		private string _AccountCounty;
+		
+		private string _AccountName;
+		
+		private string _AccountPostcode;
+		
+		private string _AccountRef;
+		
+		private string _AccountSegmentDescription;
+		
+		private System.Nullable<int> _AccountSegmentId;
+		
+		private string _AccountTown;
+		
+		private string _AddressInvoiceGroupType;
+		
+		private string _BadDebt;
+		
+		private string _BadDebtContact;
+		
+		private string _BadDebtNotes;
+		
+		private string _BadDebtTel;
+		
+		private System.Nullable<int> _BatchId;
+		
+		private System.Nullable<int> _BatchTicketId;
+		
+		private bool _Cancelled;
+		
+		private string _CancelledReason;
+		
+		private System.Nullable<int> _CarrierId;
+		
+		private string _CertificateOfDestructionNo;
+		
+		private string _CollectionAddressType;
+		
+		private System.Nullable<int> _CollectionAddressTypeId;
+		
+		private System.Nullable<int> _CollectionId;
+		
+		private string _CollectionTown;
+		
+		private string _ConsignmentNoteCode;
+		
+		private string _ContactEmail;
+		
+		private string _ContactName;
+		
+		private string _ContactTel;
+		
+		private string _ContractInvoiceType;
+		
+		private string _ContractItemOrderNo;
+		
+		private string _ContractOrderNo;
+		
+		private string _Directions;
+		
+		private string _DriverFeedback;
+		
+		private string _DriverHandheldActual;
+		
+		private string _EWCCode;
+		
+		private string _Entry;
+		
+		private string _EventType;
+		
+		private string _ExcemptNo;
+		
+		private string _ExceptionText;
+		
+		private string _ExternalRef1;
+		
+		private string _ExternalRef2;
+		
+		private string _ExternalRef3;
+		
+		private string _ExternalRef4;
+		
+		private string _ExternalRef5;
+		
+		private string _ExtraRef1;
+		
+		private string _FromEmployeeSignature;
+		
+		private string _FromEmployeeSignatureSignedBy;
+		
+		private string _FromOtherSignature;
+		
+		private string _FromOtherSignatureSignedBy;
+		
+		private bool _HasParsedThroughWeighbridge;
+		
+		private string _HaulierCode;
+		
+		private System.Nullable<int> _HaulierId;
+		
+		private bool _HaulierInternal;
+		
+		private string _HaulierRef;
+		
+		private bool _HaulierSelfBilled;
+		
+		private System.Nullable<int> _HaulierSelfBilledDocId;
+		
+		private string _InSuspension;
+		
+		private string _InSuspensionStillInvoice;
+		
+		private bool _IsInCongestionCharge;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private System.Nullable<decimal> _Latitude;
+		
+		private string _LoadingAdditionalJobReference;
+		
+		private System.Nullable<decimal> _Longitude;
+		
+		private string _NotesMobile;
+		
+		private string _OnStop;
+		
+		private string _OrderEWCCode;
+		
+		private System.Nullable<long> _OriginalTransactionId;
+		
+		private string _ParkingTicket;
+		
+		private System.Nullable<decimal> _ParkingTicketValue;
+		
+		private string _PermitRequired;
+		
+		private bool _PortalCreated;
+		
+		private System.Nullable<int> _PortalId;
+		
+		private System.Nullable<long> _RMCOrderId;
+		
+		private System.Nullable<int> _RMCTicketId;
+		
+		private string _SealNo;
+		
+		private System.Nullable<long> _SkipOrderId;
+		
+		private string _SmallNotes;
+		
+		private string _SmartWastePosted;
+		
+		private System.Nullable<int> _SupplierFromId;
+		
+		private string _SupplierFromInvoiceName;
+		
+		private string _SupplierFromTicketNo;
+		
+		private string _ThirdPartyContractNo;
+		
+		private System.Nullable<System.DateTime> _TicketCreated;
+		
+		private string _TicketCreatedBy;
+		
+		private string _TicketOrderedBy;
+		
+		private string _TicketOrderedFor;
+		
+		private string _TimeDelivered;
+		
+		private string _TimeOffSite;
+		
+		private string _TimeOnRouteToCollect;
+		
+		private string _TimeOnRouteToDeliver;
+		
+		private string _TimeOnSite;
+		
+		private string _TimeScheduled;
+		
+		private string _TimeSlotCode;
+		
+		private System.Nullable<int> _TimeSlotId;
+		
+		private System.Nullable<System.DateTime> _TimeStart;
+		
+		private string _TimeStop;
+		
+		private string _TimeType;
+		
+		private System.Nullable<int> _TipOutletId;
+		
+		private string _TippLocation;
+		
+		private string _ToEmployeeSignature;
+		
+		private string _ToEmployeeSignatureSignedBy;
+		
+		private string _ToOtherSignature;
+		
+		private string _ToOtherSignatureSignedBy;
+		
+		private System.Nullable<int> _TradeContractId;
+		
+		private string _TradeContractRef;
+		
+		private string _UnloadingAdditionalJobReference;
+		
+		private System.Nullable<int> _VehicleId;
+		
+		private System.Nullable<System.DateTime> _WaitingTime;
+		
+		private System.Nullable<decimal> _WaitingTimeValue;
+		
+		private string _WasteTypeConfCode;
+		
+		private string _WasteTypeConfDesc;
+		
+		private string _WeighbridgeBatchTicketNo;
+		
+		private System.Nullable<int> _WeighbridgeTicketId;
+		
+		private EntityRef<Account> _Account;
+		
+		private EntityRef<Address> _Address;
+		
+		private System.Nullable<int> _ProjectPhaseId;
+		
+		private EntityRef<ProjectPhase> _ProjectPhase;
+		
+		private System.Nullable<int> _RoundId;
+		
+		private EntityRef<Round> _Round;
+		
+		private System.Nullable<int> _SicCodeId;
+		
+		private EntityRef<SicCode> _SicCode;
+		
 		public Transaction()
 		{
 			this._ExternalTickets = new EntitySet<ExternalTicket>(new Action<ExternalTicket>(this.attach_ExternalTickets), new Action<ExternalTicket>(this.detach_ExternalTickets));
 			this._TransactionItems = new EntitySet<TransactionItem>(new Action<TransactionItem>(this.attach_TransactionItems), new Action<TransactionItem>(this.detach_TransactionItems));
+			this._Account = default(EntityRef<Account>);
+			this._Address = default(EntityRef<Address>);
+			this._ProjectPhase = default(EntityRef<ProjectPhase>);
+			this._Round = default(EntityRef<Round>);
+			this._SicCode = default(EntityRef<SicCode>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -164,6 +419,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._AccountId != value))
 				{
+					if (this._Account.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._AccountId = value;
 					this.SendPropertyChanged("AccountId");
@@ -182,6 +441,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._AddressId != value))
 				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._AddressId = value;
 					this.SendPropertyChanged("AddressId");
@@ -725,6 +988,2338 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._SkipTicketId = value;
 					this.SendPropertyChanged("SkipTicketId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountAddress1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountAddress1
+		{
+			get
+			{
+				return this._AccountAddress1;
+			}
+			set
+			{
+				if ((this._AccountAddress1 != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountAddress1 = value;
+					this.SendPropertyChanged("AccountAddress1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountAddress2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountAddress2
+		{
+			get
+			{
+				return this._AccountAddress2;
+			}
+			set
+			{
+				if ((this._AccountAddress2 != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountAddress2 = value;
+					this.SendPropertyChanged("AccountAddress2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountAddress3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountAddress3
+		{
+			get
+			{
+				return this._AccountAddress3;
+			}
+			set
+			{
+				if ((this._AccountAddress3 != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountAddress3 = value;
+					this.SendPropertyChanged("AccountAddress3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountAddress4", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountAddress4
+		{
+			get
+			{
+				return this._AccountAddress4;
+			}
+			set
+			{
+				if ((this._AccountAddress4 != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountAddress4 = value;
+					this.SendPropertyChanged("AccountAddress4");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountAddressName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountAddressName
+		{
+			get
+			{
+				return this._AccountAddressName;
+			}
+			set
+			{
+				if ((this._AccountAddressName != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountAddressName = value;
+					this.SendPropertyChanged("AccountAddressName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountCounty", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountCounty
+		{
+			get
+			{
+				return this._AccountCounty;
+			}
+			set
+			{
+				if ((this._AccountCounty != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountCounty = value;
+					this.SendPropertyChanged("AccountCounty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountName
+		{
+			get
+			{
+				return this._AccountName;
+			}
+			set
+			{
+				if ((this._AccountName != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountName = value;
+					this.SendPropertyChanged("AccountName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountPostcode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountPostcode
+		{
+			get
+			{
+				return this._AccountPostcode;
+			}
+			set
+			{
+				if ((this._AccountPostcode != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountPostcode = value;
+					this.SendPropertyChanged("AccountPostcode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountRef
+		{
+			get
+			{
+				return this._AccountRef;
+			}
+			set
+			{
+				if ((this._AccountRef != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountRef = value;
+					this.SendPropertyChanged("AccountRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountSegmentDescription", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountSegmentDescription
+		{
+			get
+			{
+				return this._AccountSegmentDescription;
+			}
+			set
+			{
+				if ((this._AccountSegmentDescription != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountSegmentDescription = value;
+					this.SendPropertyChanged("AccountSegmentDescription");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountSegmentId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AccountSegmentId
+		{
+			get
+			{
+				return this._AccountSegmentId;
+			}
+			set
+			{
+				if ((this._AccountSegmentId != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountSegmentId = value;
+					this.SendPropertyChanged("AccountSegmentId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountTown", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountTown
+		{
+			get
+			{
+				return this._AccountTown;
+			}
+			set
+			{
+				if ((this._AccountTown != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountTown = value;
+					this.SendPropertyChanged("AccountTown");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressInvoiceGroupType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AddressInvoiceGroupType
+		{
+			get
+			{
+				return this._AddressInvoiceGroupType;
+			}
+			set
+			{
+				if ((this._AddressInvoiceGroupType != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressInvoiceGroupType = value;
+					this.SendPropertyChanged("AddressInvoiceGroupType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BadDebt", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BadDebt
+		{
+			get
+			{
+				return this._BadDebt;
+			}
+			set
+			{
+				if ((this._BadDebt != value))
+				{
+					this.SendPropertyChanging();
+					this._BadDebt = value;
+					this.SendPropertyChanged("BadDebt");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BadDebtContact", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BadDebtContact
+		{
+			get
+			{
+				return this._BadDebtContact;
+			}
+			set
+			{
+				if ((this._BadDebtContact != value))
+				{
+					this.SendPropertyChanging();
+					this._BadDebtContact = value;
+					this.SendPropertyChanged("BadDebtContact");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BadDebtNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BadDebtNotes
+		{
+			get
+			{
+				return this._BadDebtNotes;
+			}
+			set
+			{
+				if ((this._BadDebtNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._BadDebtNotes = value;
+					this.SendPropertyChanged("BadDebtNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BadDebtTel", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BadDebtTel
+		{
+			get
+			{
+				return this._BadDebtTel;
+			}
+			set
+			{
+				if ((this._BadDebtTel != value))
+				{
+					this.SendPropertyChanging();
+					this._BadDebtTel = value;
+					this.SendPropertyChanged("BadDebtTel");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> BatchId
+		{
+			get
+			{
+				return this._BatchId;
+			}
+			set
+			{
+				if ((this._BatchId != value))
+				{
+					this.SendPropertyChanging();
+					this._BatchId = value;
+					this.SendPropertyChanged("BatchId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchTicketId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> BatchTicketId
+		{
+			get
+			{
+				return this._BatchTicketId;
+			}
+			set
+			{
+				if ((this._BatchTicketId != value))
+				{
+					this.SendPropertyChanging();
+					this._BatchTicketId = value;
+					this.SendPropertyChanged("BatchTicketId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Cancelled", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Cancelled
+		{
+			get
+			{
+				return this._Cancelled;
+			}
+			set
+			{
+				if ((this._Cancelled != value))
+				{
+					this.SendPropertyChanging();
+					this._Cancelled = value;
+					this.SendPropertyChanged("Cancelled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancelledReason", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CancelledReason
+		{
+			get
+			{
+				return this._CancelledReason;
+			}
+			set
+			{
+				if ((this._CancelledReason != value))
+				{
+					this.SendPropertyChanging();
+					this._CancelledReason = value;
+					this.SendPropertyChanged("CancelledReason");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CarrierId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CarrierId
+		{
+			get
+			{
+				return this._CarrierId;
+			}
+			set
+			{
+				if ((this._CarrierId != value))
+				{
+					this.SendPropertyChanging();
+					this._CarrierId = value;
+					this.SendPropertyChanged("CarrierId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CertificateOfDestructionNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CertificateOfDestructionNo
+		{
+			get
+			{
+				return this._CertificateOfDestructionNo;
+			}
+			set
+			{
+				if ((this._CertificateOfDestructionNo != value))
+				{
+					this.SendPropertyChanging();
+					this._CertificateOfDestructionNo = value;
+					this.SendPropertyChanged("CertificateOfDestructionNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionAddressType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CollectionAddressType
+		{
+			get
+			{
+				return this._CollectionAddressType;
+			}
+			set
+			{
+				if ((this._CollectionAddressType != value))
+				{
+					this.SendPropertyChanging();
+					this._CollectionAddressType = value;
+					this.SendPropertyChanged("CollectionAddressType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionAddressTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CollectionAddressTypeId
+		{
+			get
+			{
+				return this._CollectionAddressTypeId;
+			}
+			set
+			{
+				if ((this._CollectionAddressTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._CollectionAddressTypeId = value;
+					this.SendPropertyChanged("CollectionAddressTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CollectionId
+		{
+			get
+			{
+				return this._CollectionId;
+			}
+			set
+			{
+				if ((this._CollectionId != value))
+				{
+					this.SendPropertyChanging();
+					this._CollectionId = value;
+					this.SendPropertyChanged("CollectionId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionTown", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CollectionTown
+		{
+			get
+			{
+				return this._CollectionTown;
+			}
+			set
+			{
+				if ((this._CollectionTown != value))
+				{
+					this.SendPropertyChanging();
+					this._CollectionTown = value;
+					this.SendPropertyChanged("CollectionTown");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConsignmentNoteCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConsignmentNoteCode
+		{
+			get
+			{
+				return this._ConsignmentNoteCode;
+			}
+			set
+			{
+				if ((this._ConsignmentNoteCode != value))
+				{
+					this.SendPropertyChanging();
+					this._ConsignmentNoteCode = value;
+					this.SendPropertyChanged("ConsignmentNoteCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactEmail", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactEmail
+		{
+			get
+			{
+				return this._ContactEmail;
+			}
+			set
+			{
+				if ((this._ContactEmail != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactEmail = value;
+					this.SendPropertyChanged("ContactEmail");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactName
+		{
+			get
+			{
+				return this._ContactName;
+			}
+			set
+			{
+				if ((this._ContactName != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactName = value;
+					this.SendPropertyChanged("ContactName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactTel", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactTel
+		{
+			get
+			{
+				return this._ContactTel;
+			}
+			set
+			{
+				if ((this._ContactTel != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactTel = value;
+					this.SendPropertyChanged("ContactTel");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContractInvoiceType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContractInvoiceType
+		{
+			get
+			{
+				return this._ContractInvoiceType;
+			}
+			set
+			{
+				if ((this._ContractInvoiceType != value))
+				{
+					this.SendPropertyChanging();
+					this._ContractInvoiceType = value;
+					this.SendPropertyChanged("ContractInvoiceType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContractItemOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContractItemOrderNo
+		{
+			get
+			{
+				return this._ContractItemOrderNo;
+			}
+			set
+			{
+				if ((this._ContractItemOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._ContractItemOrderNo = value;
+					this.SendPropertyChanged("ContractItemOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContractOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContractOrderNo
+		{
+			get
+			{
+				return this._ContractOrderNo;
+			}
+			set
+			{
+				if ((this._ContractOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._ContractOrderNo = value;
+					this.SendPropertyChanged("ContractOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Directions", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Directions
+		{
+			get
+			{
+				return this._Directions;
+			}
+			set
+			{
+				if ((this._Directions != value))
+				{
+					this.SendPropertyChanging();
+					this._Directions = value;
+					this.SendPropertyChanged("Directions");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverFeedback", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverFeedback
+		{
+			get
+			{
+				return this._DriverFeedback;
+			}
+			set
+			{
+				if ((this._DriverFeedback != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverFeedback = value;
+					this.SendPropertyChanged("DriverFeedback");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverHandheldActual", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverHandheldActual
+		{
+			get
+			{
+				return this._DriverHandheldActual;
+			}
+			set
+			{
+				if ((this._DriverHandheldActual != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverHandheldActual = value;
+					this.SendPropertyChanged("DriverHandheldActual");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EWCCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EWCCode
+		{
+			get
+			{
+				return this._EWCCode;
+			}
+			set
+			{
+				if ((this._EWCCode != value))
+				{
+					this.SendPropertyChanging();
+					this._EWCCode = value;
+					this.SendPropertyChanged("EWCCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Entry", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Entry
+		{
+			get
+			{
+				return this._Entry;
+			}
+			set
+			{
+				if ((this._Entry != value))
+				{
+					this.SendPropertyChanging();
+					this._Entry = value;
+					this.SendPropertyChanged("Entry");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EventType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EventType
+		{
+			get
+			{
+				return this._EventType;
+			}
+			set
+			{
+				if ((this._EventType != value))
+				{
+					this.SendPropertyChanging();
+					this._EventType = value;
+					this.SendPropertyChanged("EventType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExcemptNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExcemptNo
+		{
+			get
+			{
+				return this._ExcemptNo;
+			}
+			set
+			{
+				if ((this._ExcemptNo != value))
+				{
+					this.SendPropertyChanging();
+					this._ExcemptNo = value;
+					this.SendPropertyChanged("ExcemptNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExceptionText", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExceptionText
+		{
+			get
+			{
+				return this._ExceptionText;
+			}
+			set
+			{
+				if ((this._ExceptionText != value))
+				{
+					this.SendPropertyChanging();
+					this._ExceptionText = value;
+					this.SendPropertyChanged("ExceptionText");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef1
+		{
+			get
+			{
+				return this._ExternalRef1;
+			}
+			set
+			{
+				if ((this._ExternalRef1 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef1 = value;
+					this.SendPropertyChanged("ExternalRef1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef2
+		{
+			get
+			{
+				return this._ExternalRef2;
+			}
+			set
+			{
+				if ((this._ExternalRef2 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef2 = value;
+					this.SendPropertyChanged("ExternalRef2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef3
+		{
+			get
+			{
+				return this._ExternalRef3;
+			}
+			set
+			{
+				if ((this._ExternalRef3 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef3 = value;
+					this.SendPropertyChanged("ExternalRef3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef4", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef4
+		{
+			get
+			{
+				return this._ExternalRef4;
+			}
+			set
+			{
+				if ((this._ExternalRef4 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef4 = value;
+					this.SendPropertyChanged("ExternalRef4");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef5", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef5
+		{
+			get
+			{
+				return this._ExternalRef5;
+			}
+			set
+			{
+				if ((this._ExternalRef5 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef5 = value;
+					this.SendPropertyChanged("ExternalRef5");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraRef1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExtraRef1
+		{
+			get
+			{
+				return this._ExtraRef1;
+			}
+			set
+			{
+				if ((this._ExtraRef1 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtraRef1 = value;
+					this.SendPropertyChanged("ExtraRef1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromEmployeeSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string FromEmployeeSignature
+		{
+			get
+			{
+				return this._FromEmployeeSignature;
+			}
+			set
+			{
+				if ((this._FromEmployeeSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._FromEmployeeSignature = value;
+					this.SendPropertyChanged("FromEmployeeSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromEmployeeSignatureSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string FromEmployeeSignatureSignedBy
+		{
+			get
+			{
+				return this._FromEmployeeSignatureSignedBy;
+			}
+			set
+			{
+				if ((this._FromEmployeeSignatureSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._FromEmployeeSignatureSignedBy = value;
+					this.SendPropertyChanged("FromEmployeeSignatureSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromOtherSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string FromOtherSignature
+		{
+			get
+			{
+				return this._FromOtherSignature;
+			}
+			set
+			{
+				if ((this._FromOtherSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._FromOtherSignature = value;
+					this.SendPropertyChanged("FromOtherSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromOtherSignatureSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string FromOtherSignatureSignedBy
+		{
+			get
+			{
+				return this._FromOtherSignatureSignedBy;
+			}
+			set
+			{
+				if ((this._FromOtherSignatureSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._FromOtherSignatureSignedBy = value;
+					this.SendPropertyChanged("FromOtherSignatureSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HasParsedThroughWeighbridge", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool HasParsedThroughWeighbridge
+		{
+			get
+			{
+				return this._HasParsedThroughWeighbridge;
+			}
+			set
+			{
+				if ((this._HasParsedThroughWeighbridge != value))
+				{
+					this.SendPropertyChanging();
+					this._HasParsedThroughWeighbridge = value;
+					this.SendPropertyChanged("HasParsedThroughWeighbridge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string HaulierCode
+		{
+			get
+			{
+				return this._HaulierCode;
+			}
+			set
+			{
+				if ((this._HaulierCode != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierCode = value;
+					this.SendPropertyChanged("HaulierCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HaulierId
+		{
+			get
+			{
+				return this._HaulierId;
+			}
+			set
+			{
+				if ((this._HaulierId != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierId = value;
+					this.SendPropertyChanged("HaulierId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierInternal", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool HaulierInternal
+		{
+			get
+			{
+				return this._HaulierInternal;
+			}
+			set
+			{
+				if ((this._HaulierInternal != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierInternal = value;
+					this.SendPropertyChanged("HaulierInternal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string HaulierRef
+		{
+			get
+			{
+				return this._HaulierRef;
+			}
+			set
+			{
+				if ((this._HaulierRef != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierRef = value;
+					this.SendPropertyChanged("HaulierRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierSelfBilled", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool HaulierSelfBilled
+		{
+			get
+			{
+				return this._HaulierSelfBilled;
+			}
+			set
+			{
+				if ((this._HaulierSelfBilled != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierSelfBilled = value;
+					this.SendPropertyChanged("HaulierSelfBilled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierSelfBilledDocId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HaulierSelfBilledDocId
+		{
+			get
+			{
+				return this._HaulierSelfBilledDocId;
+			}
+			set
+			{
+				if ((this._HaulierSelfBilledDocId != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierSelfBilledDocId = value;
+					this.SendPropertyChanged("HaulierSelfBilledDocId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InSuspension", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string InSuspension
+		{
+			get
+			{
+				return this._InSuspension;
+			}
+			set
+			{
+				if ((this._InSuspension != value))
+				{
+					this.SendPropertyChanging();
+					this._InSuspension = value;
+					this.SendPropertyChanged("InSuspension");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InSuspensionStillInvoice", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string InSuspensionStillInvoice
+		{
+			get
+			{
+				return this._InSuspensionStillInvoice;
+			}
+			set
+			{
+				if ((this._InSuspensionStillInvoice != value))
+				{
+					this.SendPropertyChanging();
+					this._InSuspensionStillInvoice = value;
+					this.SendPropertyChanged("InSuspensionStillInvoice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsInCongestionCharge", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsInCongestionCharge
+		{
+			get
+			{
+				return this._IsInCongestionCharge;
+			}
+			set
+			{
+				if ((this._IsInCongestionCharge != value))
+				{
+					this.SendPropertyChanging();
+					this._IsInCongestionCharge = value;
+					this.SendPropertyChanged("IsInCongestionCharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Latitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Latitude
+		{
+			get
+			{
+				return this._Latitude;
+			}
+			set
+			{
+				if ((this._Latitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Latitude = value;
+					this.SendPropertyChanged("Latitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingAdditionalJobReference", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LoadingAdditionalJobReference
+		{
+			get
+			{
+				return this._LoadingAdditionalJobReference;
+			}
+			set
+			{
+				if ((this._LoadingAdditionalJobReference != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingAdditionalJobReference = value;
+					this.SendPropertyChanged("LoadingAdditionalJobReference");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Longitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Longitude
+		{
+			get
+			{
+				return this._Longitude;
+			}
+			set
+			{
+				if ((this._Longitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Longitude = value;
+					this.SendPropertyChanged("Longitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotesMobile", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotesMobile
+		{
+			get
+			{
+				return this._NotesMobile;
+			}
+			set
+			{
+				if ((this._NotesMobile != value))
+				{
+					this.SendPropertyChanging();
+					this._NotesMobile = value;
+					this.SendPropertyChanged("NotesMobile");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnStop", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OnStop
+		{
+			get
+			{
+				return this._OnStop;
+			}
+			set
+			{
+				if ((this._OnStop != value))
+				{
+					this.SendPropertyChanging();
+					this._OnStop = value;
+					this.SendPropertyChanged("OnStop");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderEWCCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderEWCCode
+		{
+			get
+			{
+				return this._OrderEWCCode;
+			}
+			set
+			{
+				if ((this._OrderEWCCode != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderEWCCode = value;
+					this.SendPropertyChanged("OrderEWCCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OriginalTransactionId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> OriginalTransactionId
+		{
+			get
+			{
+				return this._OriginalTransactionId;
+			}
+			set
+			{
+				if ((this._OriginalTransactionId != value))
+				{
+					this.SendPropertyChanging();
+					this._OriginalTransactionId = value;
+					this.SendPropertyChanged("OriginalTransactionId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicket", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ParkingTicket
+		{
+			get
+			{
+				return this._ParkingTicket;
+			}
+			set
+			{
+				if ((this._ParkingTicket != value))
+				{
+					this.SendPropertyChanging();
+					this._ParkingTicket = value;
+					this.SendPropertyChanged("ParkingTicket");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicketValue", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ParkingTicketValue
+		{
+			get
+			{
+				return this._ParkingTicketValue;
+			}
+			set
+			{
+				if ((this._ParkingTicketValue != value))
+				{
+					this.SendPropertyChanging();
+					this._ParkingTicketValue = value;
+					this.SendPropertyChanged("ParkingTicketValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PermitRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PermitRequired
+		{
+			get
+			{
+				return this._PermitRequired;
+			}
+			set
+			{
+				if ((this._PermitRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._PermitRequired = value;
+					this.SendPropertyChanged("PermitRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalCreated", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PortalCreated
+		{
+			get
+			{
+				return this._PortalCreated;
+			}
+			set
+			{
+				if ((this._PortalCreated != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalCreated = value;
+					this.SendPropertyChanged("PortalCreated");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PortalId
+		{
+			get
+			{
+				return this._PortalId;
+			}
+			set
+			{
+				if ((this._PortalId != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalId = value;
+					this.SendPropertyChanged("PortalId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> RMCOrderId
+		{
+			get
+			{
+				return this._RMCOrderId;
+			}
+			set
+			{
+				if ((this._RMCOrderId != value))
+				{
+					this.SendPropertyChanging();
+					this._RMCOrderId = value;
+					this.SendPropertyChanged("RMCOrderId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCTicketId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RMCTicketId
+		{
+			get
+			{
+				return this._RMCTicketId;
+			}
+			set
+			{
+				if ((this._RMCTicketId != value))
+				{
+					this.SendPropertyChanging();
+					this._RMCTicketId = value;
+					this.SendPropertyChanged("RMCTicketId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SealNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SealNo
+		{
+			get
+			{
+				return this._SealNo;
+			}
+			set
+			{
+				if ((this._SealNo != value))
+				{
+					this.SendPropertyChanging();
+					this._SealNo = value;
+					this.SendPropertyChanged("SealNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipOrderId
+		{
+			get
+			{
+				return this._SkipOrderId;
+			}
+			set
+			{
+				if ((this._SkipOrderId != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipOrderId = value;
+					this.SendPropertyChanged("SkipOrderId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmallNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SmallNotes
+		{
+			get
+			{
+				return this._SmallNotes;
+			}
+			set
+			{
+				if ((this._SmallNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._SmallNotes = value;
+					this.SendPropertyChanged("SmallNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWastePosted", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SmartWastePosted
+		{
+			get
+			{
+				return this._SmartWastePosted;
+			}
+			set
+			{
+				if ((this._SmartWastePosted != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWastePosted = value;
+					this.SendPropertyChanged("SmartWastePosted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SupplierFromId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SupplierFromId
+		{
+			get
+			{
+				return this._SupplierFromId;
+			}
+			set
+			{
+				if ((this._SupplierFromId != value))
+				{
+					this.SendPropertyChanging();
+					this._SupplierFromId = value;
+					this.SendPropertyChanged("SupplierFromId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SupplierFromInvoiceName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SupplierFromInvoiceName
+		{
+			get
+			{
+				return this._SupplierFromInvoiceName;
+			}
+			set
+			{
+				if ((this._SupplierFromInvoiceName != value))
+				{
+					this.SendPropertyChanging();
+					this._SupplierFromInvoiceName = value;
+					this.SendPropertyChanged("SupplierFromInvoiceName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SupplierFromTicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SupplierFromTicketNo
+		{
+			get
+			{
+				return this._SupplierFromTicketNo;
+			}
+			set
+			{
+				if ((this._SupplierFromTicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._SupplierFromTicketNo = value;
+					this.SendPropertyChanged("SupplierFromTicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ThirdPartyContractNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ThirdPartyContractNo
+		{
+			get
+			{
+				return this._ThirdPartyContractNo;
+			}
+			set
+			{
+				if ((this._ThirdPartyContractNo != value))
+				{
+					this.SendPropertyChanging();
+					this._ThirdPartyContractNo = value;
+					this.SendPropertyChanged("ThirdPartyContractNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketCreated", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TicketCreated
+		{
+			get
+			{
+				return this._TicketCreated;
+			}
+			set
+			{
+				if ((this._TicketCreated != value))
+				{
+					this.SendPropertyChanging();
+					this._TicketCreated = value;
+					this.SendPropertyChanged("TicketCreated");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketCreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TicketCreatedBy
+		{
+			get
+			{
+				return this._TicketCreatedBy;
+			}
+			set
+			{
+				if ((this._TicketCreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._TicketCreatedBy = value;
+					this.SendPropertyChanged("TicketCreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketOrderedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TicketOrderedBy
+		{
+			get
+			{
+				return this._TicketOrderedBy;
+			}
+			set
+			{
+				if ((this._TicketOrderedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._TicketOrderedBy = value;
+					this.SendPropertyChanged("TicketOrderedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TicketOrderedFor", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TicketOrderedFor
+		{
+			get
+			{
+				return this._TicketOrderedFor;
+			}
+			set
+			{
+				if ((this._TicketOrderedFor != value))
+				{
+					this.SendPropertyChanging();
+					this._TicketOrderedFor = value;
+					this.SendPropertyChanged("TicketOrderedFor");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeDelivered", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeDelivered
+		{
+			get
+			{
+				return this._TimeDelivered;
+			}
+			set
+			{
+				if ((this._TimeDelivered != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeDelivered = value;
+					this.SendPropertyChanged("TimeDelivered");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOffSite", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeOffSite
+		{
+			get
+			{
+				return this._TimeOffSite;
+			}
+			set
+			{
+				if ((this._TimeOffSite != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOffSite = value;
+					this.SendPropertyChanged("TimeOffSite");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnRouteToCollect", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeOnRouteToCollect
+		{
+			get
+			{
+				return this._TimeOnRouteToCollect;
+			}
+			set
+			{
+				if ((this._TimeOnRouteToCollect != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnRouteToCollect = value;
+					this.SendPropertyChanged("TimeOnRouteToCollect");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnRouteToDeliver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeOnRouteToDeliver
+		{
+			get
+			{
+				return this._TimeOnRouteToDeliver;
+			}
+			set
+			{
+				if ((this._TimeOnRouteToDeliver != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnRouteToDeliver = value;
+					this.SendPropertyChanged("TimeOnRouteToDeliver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnSite", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeOnSite
+		{
+			get
+			{
+				return this._TimeOnSite;
+			}
+			set
+			{
+				if ((this._TimeOnSite != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnSite = value;
+					this.SendPropertyChanged("TimeOnSite");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeScheduled
+		{
+			get
+			{
+				return this._TimeScheduled;
+			}
+			set
+			{
+				if ((this._TimeScheduled != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeScheduled = value;
+					this.SendPropertyChanged("TimeScheduled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeSlotCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeSlotCode
+		{
+			get
+			{
+				return this._TimeSlotCode;
+			}
+			set
+			{
+				if ((this._TimeSlotCode != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeSlotCode = value;
+					this.SendPropertyChanged("TimeSlotCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeSlotId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeSlotId
+		{
+			get
+			{
+				return this._TimeSlotId;
+			}
+			set
+			{
+				if ((this._TimeSlotId != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeSlotId = value;
+					this.SendPropertyChanged("TimeSlotId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeStart", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeStart
+		{
+			get
+			{
+				return this._TimeStart;
+			}
+			set
+			{
+				if ((this._TimeStart != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeStart = value;
+					this.SendPropertyChanged("TimeStart");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeStop", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeStop
+		{
+			get
+			{
+				return this._TimeStop;
+			}
+			set
+			{
+				if ((this._TimeStop != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeStop = value;
+					this.SendPropertyChanged("TimeStop");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeType
+		{
+			get
+			{
+				return this._TimeType;
+			}
+			set
+			{
+				if ((this._TimeType != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeType = value;
+					this.SendPropertyChanged("TimeType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TipOutletId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TipOutletId
+		{
+			get
+			{
+				return this._TipOutletId;
+			}
+			set
+			{
+				if ((this._TipOutletId != value))
+				{
+					this.SendPropertyChanging();
+					this._TipOutletId = value;
+					this.SendPropertyChanged("TipOutletId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippLocation", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TippLocation
+		{
+			get
+			{
+				return this._TippLocation;
+			}
+			set
+			{
+				if ((this._TippLocation != value))
+				{
+					this.SendPropertyChanging();
+					this._TippLocation = value;
+					this.SendPropertyChanged("TippLocation");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToEmployeeSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ToEmployeeSignature
+		{
+			get
+			{
+				return this._ToEmployeeSignature;
+			}
+			set
+			{
+				if ((this._ToEmployeeSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._ToEmployeeSignature = value;
+					this.SendPropertyChanged("ToEmployeeSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToEmployeeSignatureSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ToEmployeeSignatureSignedBy
+		{
+			get
+			{
+				return this._ToEmployeeSignatureSignedBy;
+			}
+			set
+			{
+				if ((this._ToEmployeeSignatureSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._ToEmployeeSignatureSignedBy = value;
+					this.SendPropertyChanged("ToEmployeeSignatureSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToOtherSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ToOtherSignature
+		{
+			get
+			{
+				return this._ToOtherSignature;
+			}
+			set
+			{
+				if ((this._ToOtherSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._ToOtherSignature = value;
+					this.SendPropertyChanged("ToOtherSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToOtherSignatureSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ToOtherSignatureSignedBy
+		{
+			get
+			{
+				return this._ToOtherSignatureSignedBy;
+			}
+			set
+			{
+				if ((this._ToOtherSignatureSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._ToOtherSignatureSignedBy = value;
+					this.SendPropertyChanged("ToOtherSignatureSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeContractId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TradeContractId
+		{
+			get
+			{
+				return this._TradeContractId;
+			}
+			set
+			{
+				if ((this._TradeContractId != value))
+				{
+					this.SendPropertyChanging();
+					this._TradeContractId = value;
+					this.SendPropertyChanged("TradeContractId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeContractRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TradeContractRef
+		{
+			get
+			{
+				return this._TradeContractRef;
+			}
+			set
+			{
+				if ((this._TradeContractRef != value))
+				{
+					this.SendPropertyChanging();
+					this._TradeContractRef = value;
+					this.SendPropertyChanged("TradeContractRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnloadingAdditionalJobReference", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string UnloadingAdditionalJobReference
+		{
+			get
+			{
+				return this._UnloadingAdditionalJobReference;
+			}
+			set
+			{
+				if ((this._UnloadingAdditionalJobReference != value))
+				{
+					this.SendPropertyChanging();
+					this._UnloadingAdditionalJobReference = value;
+					this.SendPropertyChanged("UnloadingAdditionalJobReference");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> VehicleId
+		{
+			get
+			{
+				return this._VehicleId;
+			}
+			set
+			{
+				if ((this._VehicleId != value))
+				{
+					this.SendPropertyChanging();
+					this._VehicleId = value;
+					this.SendPropertyChanged("VehicleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> WaitingTime
+		{
+			get
+			{
+				return this._WaitingTime;
+			}
+			set
+			{
+				if ((this._WaitingTime != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTime = value;
+					this.SendPropertyChanged("WaitingTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTimeValue", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> WaitingTimeValue
+		{
+			get
+			{
+				return this._WaitingTimeValue;
+			}
+			set
+			{
+				if ((this._WaitingTimeValue != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTimeValue = value;
+					this.SendPropertyChanged("WaitingTimeValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeConfCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteTypeConfCode
+		{
+			get
+			{
+				return this._WasteTypeConfCode;
+			}
+			set
+			{
+				if ((this._WasteTypeConfCode != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteTypeConfCode = value;
+					this.SendPropertyChanged("WasteTypeConfCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeConfDesc", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteTypeConfDesc
+		{
+			get
+			{
+				return this._WasteTypeConfDesc;
+			}
+			set
+			{
+				if ((this._WasteTypeConfDesc != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteTypeConfDesc = value;
+					this.SendPropertyChanged("WasteTypeConfDesc");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeBatchTicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WeighbridgeBatchTicketNo
+		{
+			get
+			{
+				return this._WeighbridgeBatchTicketNo;
+			}
+			set
+			{
+				if ((this._WeighbridgeBatchTicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeBatchTicketNo = value;
+					this.SendPropertyChanged("WeighbridgeBatchTicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeTicketId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> WeighbridgeTicketId
+		{
+			get
+			{
+				return this._WeighbridgeTicketId;
+			}
+			set
+			{
+				if ((this._WeighbridgeTicketId != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeTicketId = value;
+					this.SendPropertyChanged("WeighbridgeTicketId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_Transaction", Storage="_Account", ThisKey="AccountId", OtherKey="Id", IsForeignKey=true)]
+		public Account Account
+		{
+			get
+			{
+				return this._Account.Entity;
+			}
+			set
+			{
+				Account previousValue = this._Account.Entity;
+				if (((previousValue != value) 
+							|| (this._Account.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Account.Entity = null;
+					}
+					this._Account.Entity = value;
+					if ((value != null))
+					{
+						this._AccountId = value.Id;
+					}
+					else
+					{
+						this._AccountId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Account");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_Transaction", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				Address previousValue = this._Address.Entity;
+				if (((previousValue != value) 
+							|| (this._Address.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Address.Entity = null;
+					}
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Address");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProjectPhaseId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProjectPhaseId
+		{
+			get
+			{
+				return this._ProjectPhaseId;
+			}
+			set
+			{
+				if ((this._ProjectPhaseId != value))
+				{
+					if (this._ProjectPhase.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ProjectPhaseId = value;
+					this.SendPropertyChanged("ProjectPhaseId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ProjectPhase_Transaction", Storage="_ProjectPhase", ThisKey="ProjectPhaseId", OtherKey="Id", IsForeignKey=true)]
+		public ProjectPhase ProjectPhase
+		{
+			get
+			{
+				return this._ProjectPhase.Entity;
+			}
+			set
+			{
+				ProjectPhase previousValue = this._ProjectPhase.Entity;
+				if (((previousValue != value) 
+							|| (this._ProjectPhase.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._ProjectPhase.Entity = null;
+					}
+					this._ProjectPhase.Entity = value;
+					if ((value != null))
+					{
+						this._ProjectPhaseId = value.Id;
+					}
+					else
+					{
+						this._ProjectPhaseId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("ProjectPhase");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RoundId
+		{
+			get
+			{
+				return this._RoundId;
+			}
+			set
+			{
+				if ((this._RoundId != value))
+				{
+					if (this._Round.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._RoundId = value;
+					this.SendPropertyChanged("RoundId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_Transaction", Storage="_Round", ThisKey="RoundId", OtherKey="Id", IsForeignKey=true)]
+		public Round Round
+		{
+			get
+			{
+				return this._Round.Entity;
+			}
+			set
+			{
+				Round previousValue = this._Round.Entity;
+				if (((previousValue != value) 
+							|| (this._Round.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Round.Entity = null;
+					}
+					this._Round.Entity = value;
+					if ((value != null))
+					{
+						this._RoundId = value.Id;
+					}
+					else
+					{
+						this._RoundId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Round");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SicCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SicCodeId
+		{
+			get
+			{
+				return this._SicCodeId;
+			}
+			set
+			{
+				if ((this._SicCodeId != value))
+				{
+					if (this._SicCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SicCodeId = value;
+					this.SendPropertyChanged("SicCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SicCode_Transaction", Storage="_SicCode", ThisKey="SicCodeId", OtherKey="Id", IsForeignKey=true)]
+		public SicCode SicCode
+		{
+			get
+			{
+				return this._SicCode.Entity;
+			}
+			set
+			{
+				SicCode previousValue = this._SicCode.Entity;
+				if (((previousValue != value) 
+							|| (this._SicCode.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SicCode.Entity = null;
+					}
+					this._SicCode.Entity = value;
+					if ((value != null))
+					{
+						this._SicCodeId = value.Id;
+					}
+					else
+					{
+						this._SicCodeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("SicCode");
 				}
 			}
 		}

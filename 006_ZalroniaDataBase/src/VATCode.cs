@@ -29,6 +29,14 @@ namespace Zalronia.DataBase
 		
 		private string _Code;
 		
+		private bool _Deleted;
+		
+		private string _Description;
+		
+		private string _ThirdPartyVATCode;
+		
+		private EntitySet<VATRate> _VATRates;
+		
 		public VATCode()
 		{
 			this._MaterialOrderItems = new EntitySet<MaterialOrderItem>(new Action<MaterialOrderItem>(this.attach_MaterialOrderItems), new Action<MaterialOrderItem>(this.detach_MaterialOrderItems));
@@ -37,6 +45,7 @@ namespace Zalronia.DataBase
 			this._WeighbridgeTemplateItems = new EntitySet<WeighbridgeTemplateItem>(new Action<WeighbridgeTemplateItem>(this.attach_WeighbridgeTemplateItems), new Action<WeighbridgeTemplateItem>(this.detach_WeighbridgeTemplateItems));
 			this._HazJobItems = new EntitySet<HazJobItem>(new Action<HazJobItem>(this.attach_HazJobItems), new Action<HazJobItem>(this.detach_HazJobItems));
 			this._Suppliers = new EntitySet<Supplier>(new Action<Supplier>(this.attach_Suppliers), new Action<Supplier>(this.detach_Suppliers));
+			this._VATRates = new EntitySet<VATRate>(new Action<VATRate>(this.attach_VATRates), new Action<VATRate>(this.detach_VATRates));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -153,6 +162,73 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ThirdPartyVATCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ThirdPartyVATCode
+		{
+			get
+			{
+				return this._ThirdPartyVATCode;
+			}
+			set
+			{
+				if ((this._ThirdPartyVATCode != value))
+				{
+					this.SendPropertyChanging();
+					this._ThirdPartyVATCode = value;
+					this.SendPropertyChanged("ThirdPartyVATCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VATCode_VATRate", Storage="_VATRates", ThisKey="Id", OtherKey="VATCodeId")]
+		public EntitySet<VATRate> VATRates
+		{
+			get
+			{
+				return this._VATRates;
+			}
+			set
+			{
+				this._VATRates.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -240,6 +316,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_Suppliers(Supplier entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = null;
+		}
+		
+		private void attach_VATRates(VATRate entity)
+		{
+			this.SendPropertyChanging();
+			entity.VATCode = this;
+		}
+		
+		private void detach_VATRates(VATRate entity)
 		{
 			this.SendPropertyChanging();
 			entity.VATCode = null;

@@ -23,6 +23,18 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Location> _Location;
 		
+		private bool _Deleted;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private string _Registration;
+		
+		private bool _Stopper;
+		
+		private string _StopperCount;
+		
 		public VehicleGreyList()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -155,6 +167,114 @@ namespace Zalronia.DataBase
 						this._LocationId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Location");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Registration", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Registration
+		{
+			get
+			{
+				return this._Registration;
+			}
+			set
+			{
+				if ((this._Registration != value))
+				{
+					this.SendPropertyChanging();
+					this._Registration = value;
+					this.SendPropertyChanged("Registration");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Stopper", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Stopper
+		{
+			get
+			{
+				return this._Stopper;
+			}
+			set
+			{
+				if ((this._Stopper != value))
+				{
+					this.SendPropertyChanging();
+					this._Stopper = value;
+					this.SendPropertyChanged("Stopper");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StopperCount", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string StopperCount
+		{
+			get
+			{
+				return this._StopperCount;
+			}
+			set
+			{
+				if ((this._StopperCount != value))
+				{
+					this.SendPropertyChanging();
+					this._StopperCount = value;
+					this.SendPropertyChanged("StopperCount");
 				}
 			}
 		}

@@ -23,6 +23,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<EWCCode> _EWCCode;
 		
+		private bool _Deleted;
+		
 		public WasteActivity()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -155,6 +157,24 @@ namespace Zalronia.DataBase
 						this._EwcCodeId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("EWCCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

@@ -19,6 +19,12 @@ namespace Zalronia.DataBase
 		
 		private string _Description;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private bool _Default;
+		
 		public WasteFromOtherActivity()
 		{
 		}
@@ -73,6 +79,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Description = value;
 					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Default", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Default
+		{
+			get
+			{
+				return this._Default;
+			}
+			set
+			{
+				if ((this._Default != value))
+				{
+					this.SendPropertyChanging();
+					this._Default = value;
+					this.SendPropertyChanged("Default");
 				}
 			}
 		}

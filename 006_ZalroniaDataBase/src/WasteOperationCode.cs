@@ -25,6 +25,16 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private string _IncInEA;
+		
+		private string _IncInNIEA;
+		
+		private string _IncInNRW;
+		
 		public WasteOperationCode()
 		{
 			this._EWCCodes = new EntitySet<EWCCode>(new Action<EWCCode>(this.attach_EWCCodes), new Action<EWCCode>(this.detach_EWCCodes));
@@ -121,6 +131,96 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Deleted = value;
 					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IncInEA", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string IncInEA
+		{
+			get
+			{
+				return this._IncInEA;
+			}
+			set
+			{
+				if ((this._IncInEA != value))
+				{
+					this.SendPropertyChanging();
+					this._IncInEA = value;
+					this.SendPropertyChanged("IncInEA");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IncInNIEA", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string IncInNIEA
+		{
+			get
+			{
+				return this._IncInNIEA;
+			}
+			set
+			{
+				if ((this._IncInNIEA != value))
+				{
+					this.SendPropertyChanging();
+					this._IncInNIEA = value;
+					this.SendPropertyChanged("IncInNIEA");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IncInNRW", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string IncInNRW
+		{
+			get
+			{
+				return this._IncInNRW;
+			}
+			set
+			{
+				if ((this._IncInNRW != value))
+				{
+					this.SendPropertyChanging();
+					this._IncInNRW = value;
+					this.SendPropertyChanged("IncInNRW");
 				}
 			}
 		}

@@ -19,6 +19,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Location> _Location;
 		
+		private bool _Deleted;
+		
 		public WeighbridgeDevice()
 		{
 			this._Location = default(EntityRef<Location>);
@@ -94,6 +96,24 @@ namespace Zalronia.DataBase
 						this._LocationId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Location");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

@@ -113,6 +113,114 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<SkipJob> _SkipJob;
 		
+		private System.Nullable<int> _AreaId;
+		
+		private string _AveryGUI;
+		
+		private System.Nullable<System.DateTime> _BatchPlantCreated;
+		
+		private string _BatchPlantExternalId;
+		
+		private string _BatchTicketNo;
+		
+		private string _CancellationNotes;
+		
+		private System.Nullable<int> _CancellationTypeId;
+		
+		private string _CarrierIdOverride;
+		
+		private bool _CashSale;
+		
+		private bool _CompletionOnHold;
+		
+		private string _ConsignmentNoteNumber;
+		
+		private string _ContactEmail;
+		
+		private string _ContactName;
+		
+		private string _ContactTel;
+		
+		private string _County;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private System.Nullable<System.DateTime> _Date;
+		
+		private string _Direction;
+		
+		private string _DriverSignature;
+		
+		private string _DriverSignatureName;
+		
+		private string _ExternalRef1;
+		
+		private string _ExternalRef2;
+		
+		private string _ExternalRef3;
+		
+		private string _ExternalRef4;
+		
+		private string _ExternalRef5;
+		
+		private string _HaulierRef;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private string _NotesPrivate;
+		
+		private string _OperatorSignature;
+		
+		private string _OperatorSignatureName;
+		
+		private System.Nullable<System.DateTime> _OverrideDate;
+		
+		private System.Nullable<decimal> _PaymentNett;
+		
+		private string _PaymentOutType;
+		
+		private System.Nullable<decimal> _PaymentTotal;
+		
+		private System.Nullable<decimal> _PaymentVatt;
+		
+		private bool _PrintPrices;
+		
+		private System.Nullable<long> _RMCJobId;
+		
+		private System.Nullable<int> _RoundId;
+		
+		private System.Nullable<int> _SicCodeId;
+		
+		private string _TTBC;
+		
+		private string _TimeOffSite;
+		
+		private string _TimeOnSite;
+		
+		private string _ToBeLabTested;
+		
+		private System.Nullable<int> _Type;
+		
+		private string _WasteCarrierRegNo;
+		
+		private string _WasteInConfirmationProductIds;
+		
+		private System.Nullable<int> _WeighbridgeTemplateId;
+		
+		private EntitySet<Payment> _Payments;
+		
+		private EntityRef<Account> _Account;
+		
+		private EntityRef<Address> _Address;
+		
+		private EntityRef<CancellationType> _CancellationType;
+		
+		private EntityRef<RMCJob> _RMCJob;
+		
 		public WeighbridgeJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -127,6 +235,11 @@ namespace Zalronia.DataBase
 			this._AreaCode = default(EntityRef<AreaCode>);
 			this._MaterialJob = default(EntityRef<MaterialJob>);
 			this._SkipJob = default(EntityRef<SkipJob>);
+			this._Payments = new EntitySet<Payment>(new Action<Payment>(this.attach_Payments), new Action<Payment>(this.detach_Payments));
+			this._Account = default(EntityRef<Account>);
+			this._Address = default(EntityRef<Address>);
+			this._CancellationType = default(EntityRef<CancellationType>);
+			this._RMCJob = default(EntityRef<RMCJob>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -606,6 +719,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._AccountId != value))
 				{
+					if (this._Account.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._AccountId = value;
 					this.SendPropertyChanged("AccountId");
@@ -696,6 +813,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._AddressId != value))
 				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._AddressId = value;
 					this.SendPropertyChanged("AddressId");
@@ -1238,6 +1359,1037 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AreaId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AreaId
+		{
+			get
+			{
+				return this._AreaId;
+			}
+			set
+			{
+				if ((this._AreaId != value))
+				{
+					this.SendPropertyChanging();
+					this._AreaId = value;
+					this.SendPropertyChanged("AreaId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AveryGUI", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AveryGUI
+		{
+			get
+			{
+				return this._AveryGUI;
+			}
+			set
+			{
+				if ((this._AveryGUI != value))
+				{
+					this.SendPropertyChanging();
+					this._AveryGUI = value;
+					this.SendPropertyChanged("AveryGUI");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchPlantCreated", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> BatchPlantCreated
+		{
+			get
+			{
+				return this._BatchPlantCreated;
+			}
+			set
+			{
+				if ((this._BatchPlantCreated != value))
+				{
+					this.SendPropertyChanging();
+					this._BatchPlantCreated = value;
+					this.SendPropertyChanged("BatchPlantCreated");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchPlantExternalId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BatchPlantExternalId
+		{
+			get
+			{
+				return this._BatchPlantExternalId;
+			}
+			set
+			{
+				if ((this._BatchPlantExternalId != value))
+				{
+					this.SendPropertyChanging();
+					this._BatchPlantExternalId = value;
+					this.SendPropertyChanged("BatchPlantExternalId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchTicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BatchTicketNo
+		{
+			get
+			{
+				return this._BatchTicketNo;
+			}
+			set
+			{
+				if ((this._BatchTicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._BatchTicketNo = value;
+					this.SendPropertyChanged("BatchTicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancellationNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CancellationNotes
+		{
+			get
+			{
+				return this._CancellationNotes;
+			}
+			set
+			{
+				if ((this._CancellationNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._CancellationNotes = value;
+					this.SendPropertyChanged("CancellationNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancellationTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CancellationTypeId
+		{
+			get
+			{
+				return this._CancellationTypeId;
+			}
+			set
+			{
+				if ((this._CancellationTypeId != value))
+				{
+					if (this._CancellationType.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._CancellationTypeId = value;
+					this.SendPropertyChanged("CancellationTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CarrierIdOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CarrierIdOverride
+		{
+			get
+			{
+				return this._CarrierIdOverride;
+			}
+			set
+			{
+				if ((this._CarrierIdOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._CarrierIdOverride = value;
+					this.SendPropertyChanged("CarrierIdOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CashSale", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CashSale
+		{
+			get
+			{
+				return this._CashSale;
+			}
+			set
+			{
+				if ((this._CashSale != value))
+				{
+					this.SendPropertyChanging();
+					this._CashSale = value;
+					this.SendPropertyChanged("CashSale");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompletionOnHold", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CompletionOnHold
+		{
+			get
+			{
+				return this._CompletionOnHold;
+			}
+			set
+			{
+				if ((this._CompletionOnHold != value))
+				{
+					this.SendPropertyChanging();
+					this._CompletionOnHold = value;
+					this.SendPropertyChanged("CompletionOnHold");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConsignmentNoteNumber", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConsignmentNoteNumber
+		{
+			get
+			{
+				return this._ConsignmentNoteNumber;
+			}
+			set
+			{
+				if ((this._ConsignmentNoteNumber != value))
+				{
+					this.SendPropertyChanging();
+					this._ConsignmentNoteNumber = value;
+					this.SendPropertyChanged("ConsignmentNoteNumber");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactEmail", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactEmail
+		{
+			get
+			{
+				return this._ContactEmail;
+			}
+			set
+			{
+				if ((this._ContactEmail != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactEmail = value;
+					this.SendPropertyChanged("ContactEmail");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactName
+		{
+			get
+			{
+				return this._ContactName;
+			}
+			set
+			{
+				if ((this._ContactName != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactName = value;
+					this.SendPropertyChanged("ContactName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactTel", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactTel
+		{
+			get
+			{
+				return this._ContactTel;
+			}
+			set
+			{
+				if ((this._ContactTel != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactTel = value;
+					this.SendPropertyChanged("ContactTel");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_County", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string County
+		{
+			get
+			{
+				return this._County;
+			}
+			set
+			{
+				if ((this._County != value))
+				{
+					this.SendPropertyChanging();
+					this._County = value;
+					this.SendPropertyChanged("County");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Date
+		{
+			get
+			{
+				return this._Date;
+			}
+			set
+			{
+				if ((this._Date != value))
+				{
+					this.SendPropertyChanging();
+					this._Date = value;
+					this.SendPropertyChanged("Date");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Direction", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Direction
+		{
+			get
+			{
+				return this._Direction;
+			}
+			set
+			{
+				if ((this._Direction != value))
+				{
+					this.SendPropertyChanging();
+					this._Direction = value;
+					this.SendPropertyChanged("Direction");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverSignature
+		{
+			get
+			{
+				return this._DriverSignature;
+			}
+			set
+			{
+				if ((this._DriverSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverSignature = value;
+					this.SendPropertyChanged("DriverSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignatureName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverSignatureName
+		{
+			get
+			{
+				return this._DriverSignatureName;
+			}
+			set
+			{
+				if ((this._DriverSignatureName != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverSignatureName = value;
+					this.SendPropertyChanged("DriverSignatureName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef1
+		{
+			get
+			{
+				return this._ExternalRef1;
+			}
+			set
+			{
+				if ((this._ExternalRef1 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef1 = value;
+					this.SendPropertyChanged("ExternalRef1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef2
+		{
+			get
+			{
+				return this._ExternalRef2;
+			}
+			set
+			{
+				if ((this._ExternalRef2 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef2 = value;
+					this.SendPropertyChanged("ExternalRef2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef3
+		{
+			get
+			{
+				return this._ExternalRef3;
+			}
+			set
+			{
+				if ((this._ExternalRef3 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef3 = value;
+					this.SendPropertyChanged("ExternalRef3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef4", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef4
+		{
+			get
+			{
+				return this._ExternalRef4;
+			}
+			set
+			{
+				if ((this._ExternalRef4 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef4 = value;
+					this.SendPropertyChanged("ExternalRef4");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExternalRef5", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExternalRef5
+		{
+			get
+			{
+				return this._ExternalRef5;
+			}
+			set
+			{
+				if ((this._ExternalRef5 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExternalRef5 = value;
+					this.SendPropertyChanged("ExternalRef5");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string HaulierRef
+		{
+			get
+			{
+				return this._HaulierRef;
+			}
+			set
+			{
+				if ((this._HaulierRef != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierRef = value;
+					this.SendPropertyChanged("HaulierRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotesPrivate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotesPrivate
+		{
+			get
+			{
+				return this._NotesPrivate;
+			}
+			set
+			{
+				if ((this._NotesPrivate != value))
+				{
+					this.SendPropertyChanging();
+					this._NotesPrivate = value;
+					this.SendPropertyChanged("NotesPrivate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OperatorSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OperatorSignature
+		{
+			get
+			{
+				return this._OperatorSignature;
+			}
+			set
+			{
+				if ((this._OperatorSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._OperatorSignature = value;
+					this.SendPropertyChanged("OperatorSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OperatorSignatureName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OperatorSignatureName
+		{
+			get
+			{
+				return this._OperatorSignatureName;
+			}
+			set
+			{
+				if ((this._OperatorSignatureName != value))
+				{
+					this.SendPropertyChanging();
+					this._OperatorSignatureName = value;
+					this.SendPropertyChanged("OperatorSignatureName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OverrideDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> OverrideDate
+		{
+			get
+			{
+				return this._OverrideDate;
+			}
+			set
+			{
+				if ((this._OverrideDate != value))
+				{
+					this.SendPropertyChanging();
+					this._OverrideDate = value;
+					this.SendPropertyChanged("OverrideDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentNett", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentNett
+		{
+			get
+			{
+				return this._PaymentNett;
+			}
+			set
+			{
+				if ((this._PaymentNett != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentNett = value;
+					this.SendPropertyChanged("PaymentNett");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentOutType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PaymentOutType
+		{
+			get
+			{
+				return this._PaymentOutType;
+			}
+			set
+			{
+				if ((this._PaymentOutType != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentOutType = value;
+					this.SendPropertyChanged("PaymentOutType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentTotal", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentTotal
+		{
+			get
+			{
+				return this._PaymentTotal;
+			}
+			set
+			{
+				if ((this._PaymentTotal != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentTotal = value;
+					this.SendPropertyChanged("PaymentTotal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentVatt", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentVatt
+		{
+			get
+			{
+				return this._PaymentVatt;
+			}
+			set
+			{
+				if ((this._PaymentVatt != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentVatt = value;
+					this.SendPropertyChanged("PaymentVatt");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PrintPrices", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PrintPrices
+		{
+			get
+			{
+				return this._PrintPrices;
+			}
+			set
+			{
+				if ((this._PrintPrices != value))
+				{
+					this.SendPropertyChanging();
+					this._PrintPrices = value;
+					this.SendPropertyChanged("PrintPrices");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> RMCJobId
+		{
+			get
+			{
+				return this._RMCJobId;
+			}
+			set
+			{
+				if ((this._RMCJobId != value))
+				{
+					if (this._RMCJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._RMCJobId = value;
+					this.SendPropertyChanged("RMCJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RoundId
+		{
+			get
+			{
+				return this._RoundId;
+			}
+			set
+			{
+				if ((this._RoundId != value))
+				{
+					this.SendPropertyChanging();
+					this._RoundId = value;
+					this.SendPropertyChanged("RoundId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SicCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SicCodeId
+		{
+			get
+			{
+				return this._SicCodeId;
+			}
+			set
+			{
+				if ((this._SicCodeId != value))
+				{
+					this.SendPropertyChanging();
+					this._SicCodeId = value;
+					this.SendPropertyChanged("SicCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TTBC", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TTBC
+		{
+			get
+			{
+				return this._TTBC;
+			}
+			set
+			{
+				if ((this._TTBC != value))
+				{
+					this.SendPropertyChanging();
+					this._TTBC = value;
+					this.SendPropertyChanged("TTBC");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOffSite", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeOffSite
+		{
+			get
+			{
+				return this._TimeOffSite;
+			}
+			set
+			{
+				if ((this._TimeOffSite != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOffSite = value;
+					this.SendPropertyChanged("TimeOffSite");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnSite", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeOnSite
+		{
+			get
+			{
+				return this._TimeOnSite;
+			}
+			set
+			{
+				if ((this._TimeOnSite != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnSite = value;
+					this.SendPropertyChanged("TimeOnSite");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToBeLabTested", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ToBeLabTested
+		{
+			get
+			{
+				return this._ToBeLabTested;
+			}
+			set
+			{
+				if ((this._ToBeLabTested != value))
+				{
+					this.SendPropertyChanging();
+					this._ToBeLabTested = value;
+					this.SendPropertyChanged("ToBeLabTested");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Type
+		{
+			get
+			{
+				return this._Type;
+			}
+			set
+			{
+				if ((this._Type != value))
+				{
+					this.SendPropertyChanging();
+					this._Type = value;
+					this.SendPropertyChanged("Type");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteCarrierRegNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteCarrierRegNo
+		{
+			get
+			{
+				return this._WasteCarrierRegNo;
+			}
+			set
+			{
+				if ((this._WasteCarrierRegNo != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteCarrierRegNo = value;
+					this.SendPropertyChanged("WasteCarrierRegNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteInConfirmationProductIds", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteInConfirmationProductIds
+		{
+			get
+			{
+				return this._WasteInConfirmationProductIds;
+			}
+			set
+			{
+				if ((this._WasteInConfirmationProductIds != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteInConfirmationProductIds = value;
+					this.SendPropertyChanged("WasteInConfirmationProductIds");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeTemplateId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> WeighbridgeTemplateId
+		{
+			get
+			{
+				return this._WeighbridgeTemplateId;
+			}
+			set
+			{
+				if ((this._WeighbridgeTemplateId != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeTemplateId = value;
+					this.SendPropertyChanged("WeighbridgeTemplateId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeJob_Payment", Storage="_Payments", ThisKey="Id", OtherKey="WeighbridgeJobId")]
+		public EntitySet<Payment> Payments
+		{
+			get
+			{
+				return this._Payments;
+			}
+			set
+			{
+				this._Payments.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_WeighbridgeJob", Storage="_Account", ThisKey="AccountId", OtherKey="Id", IsForeignKey=true)]
+		public Account Account
+		{
+			get
+			{
+				return this._Account.Entity;
+			}
+			set
+			{
+				Account previousValue = this._Account.Entity;
+				if (((previousValue != value) 
+							|| (this._Account.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Account.Entity = null;
+					}
+					this._Account.Entity = value;
+					if ((value != null))
+					{
+						this._AccountId = value.Id;
+					}
+					else
+					{
+						this._AccountId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Account");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_WeighbridgeJob", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				Address previousValue = this._Address.Entity;
+				if (((previousValue != value) 
+							|| (this._Address.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Address.Entity = null;
+					}
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Address");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CancellationType_WeighbridgeJob", Storage="_CancellationType", ThisKey="CancellationTypeId", OtherKey="Id", IsForeignKey=true)]
+		public CancellationType CancellationType
+		{
+			get
+			{
+				return this._CancellationType.Entity;
+			}
+			set
+			{
+				CancellationType previousValue = this._CancellationType.Entity;
+				if (((previousValue != value) 
+							|| (this._CancellationType.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._CancellationType.Entity = null;
+					}
+					this._CancellationType.Entity = value;
+					if ((value != null))
+					{
+						this._CancellationTypeId = value.Id;
+					}
+					else
+					{
+						this._CancellationTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("CancellationType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCJob_WeighbridgeJob", Storage="_RMCJob", ThisKey="RMCJobId", OtherKey="Id", IsForeignKey=true)]
+		public RMCJob RMCJob
+		{
+			get
+			{
+				return this._RMCJob.Entity;
+			}
+			set
+			{
+				RMCJob previousValue = this._RMCJob.Entity;
+				if (((previousValue != value) 
+							|| (this._RMCJob.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._RMCJob.Entity = null;
+					}
+					this._RMCJob.Entity = value;
+					if ((value != null))
+					{
+						this._RMCJobId = value.Id;
+					}
+					else
+					{
+						this._RMCJobId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("RMCJob");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -1265,6 +2417,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_WeighbridgeJobItems(WeighbridgeJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.WeighbridgeJob = null;
+		}
+		
+		private void attach_Payments(Payment entity)
+		{
+			this.SendPropertyChanging();
+			entity.WeighbridgeJob = this;
+		}
+		
+		private void detach_Payments(Payment entity)
 		{
 			this.SendPropertyChanging();
 			entity.WeighbridgeJob = null;

@@ -67,6 +67,50 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _TareWeight;
 		
+		private System.Nullable<int> _ContainerId;
+		
+		private string _GrossTally;
+		
+		private System.Nullable<System.DateTime> _GrossWeightDateTime;
+		
+		private string _GrossWeightType;
+		
+		private string _GrossWeightUser;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private System.Nullable<decimal> _NettTotal;
+		
+		private System.Nullable<decimal> _NettWeight;
+		
+		private System.Nullable<int> _ProductId;
+		
+		private System.Nullable<decimal> _ProductPrice;
+		
+		private string _QtyUnits;
+		
+		private System.Nullable<decimal> _RequestedQty;
+		
+		private string _TareTally;
+		
+		private System.Nullable<System.DateTime> _TareWeightDateTime;
+		
+		private string _TareWeightType;
+		
+		private string _TareWeightUser;
+		
+		private System.Nullable<decimal> _Total;
+		
+		private System.Nullable<decimal> _UnitPrice;
+		
+		private System.Nullable<decimal> _VatTotal;
+		
+		private EntitySet<WeighbridgeJobItemCustomerLink> _WeighbridgeJobItemCustomerLinks;
+		
+		private EntityRef<Product> _Product;
+		
 		public WeighbridgeJobItem()
 		{
 			this._RMCJobItem = default(EntityRef<RMCJobItem>);
@@ -80,6 +124,8 @@ namespace Zalronia.DataBase
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
 			this._Location = default(EntityRef<Location>);
 			this._WeighbridgeJob = default(EntityRef<WeighbridgeJob>);
+			this._WeighbridgeJobItemCustomerLinks = new EntitySet<WeighbridgeJobItemCustomerLink>(new Action<WeighbridgeJobItemCustomerLink>(this.attach_WeighbridgeJobItemCustomerLinks), new Action<WeighbridgeJobItemCustomerLink>(this.detach_WeighbridgeJobItemCustomerLinks));
+			this._Product = default(EntityRef<Product>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -738,6 +784,415 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContainerId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ContainerId
+		{
+			get
+			{
+				return this._ContainerId;
+			}
+			set
+			{
+				if ((this._ContainerId != value))
+				{
+					this.SendPropertyChanging();
+					this._ContainerId = value;
+					this.SendPropertyChanged("ContainerId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossTally", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string GrossTally
+		{
+			get
+			{
+				return this._GrossTally;
+			}
+			set
+			{
+				if ((this._GrossTally != value))
+				{
+					this.SendPropertyChanging();
+					this._GrossTally = value;
+					this.SendPropertyChanged("GrossTally");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeightDateTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> GrossWeightDateTime
+		{
+			get
+			{
+				return this._GrossWeightDateTime;
+			}
+			set
+			{
+				if ((this._GrossWeightDateTime != value))
+				{
+					this.SendPropertyChanging();
+					this._GrossWeightDateTime = value;
+					this.SendPropertyChanged("GrossWeightDateTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeightType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string GrossWeightType
+		{
+			get
+			{
+				return this._GrossWeightType;
+			}
+			set
+			{
+				if ((this._GrossWeightType != value))
+				{
+					this.SendPropertyChanging();
+					this._GrossWeightType = value;
+					this.SendPropertyChanged("GrossWeightType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeightUser", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string GrossWeightUser
+		{
+			get
+			{
+				return this._GrossWeightUser;
+			}
+			set
+			{
+				if ((this._GrossWeightUser != value))
+				{
+					this.SendPropertyChanging();
+					this._GrossWeightUser = value;
+					this.SendPropertyChanged("GrossWeightUser");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NettTotal", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> NettTotal
+		{
+			get
+			{
+				return this._NettTotal;
+			}
+			set
+			{
+				if ((this._NettTotal != value))
+				{
+					this.SendPropertyChanging();
+					this._NettTotal = value;
+					this.SendPropertyChanged("NettTotal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NettWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> NettWeight
+		{
+			get
+			{
+				return this._NettWeight;
+			}
+			set
+			{
+				if ((this._NettWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._NettWeight = value;
+					this.SendPropertyChanged("NettWeight");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					if (this._Product.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ProductPrice
+		{
+			get
+			{
+				return this._ProductPrice;
+			}
+			set
+			{
+				if ((this._ProductPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductPrice = value;
+					this.SendPropertyChanged("ProductPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QtyUnits", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string QtyUnits
+		{
+			get
+			{
+				return this._QtyUnits;
+			}
+			set
+			{
+				if ((this._QtyUnits != value))
+				{
+					this.SendPropertyChanging();
+					this._QtyUnits = value;
+					this.SendPropertyChanged("QtyUnits");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RequestedQty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> RequestedQty
+		{
+			get
+			{
+				return this._RequestedQty;
+			}
+			set
+			{
+				if ((this._RequestedQty != value))
+				{
+					this.SendPropertyChanging();
+					this._RequestedQty = value;
+					this.SendPropertyChanged("RequestedQty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareTally", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TareTally
+		{
+			get
+			{
+				return this._TareTally;
+			}
+			set
+			{
+				if ((this._TareTally != value))
+				{
+					this.SendPropertyChanging();
+					this._TareTally = value;
+					this.SendPropertyChanged("TareTally");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeightDateTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TareWeightDateTime
+		{
+			get
+			{
+				return this._TareWeightDateTime;
+			}
+			set
+			{
+				if ((this._TareWeightDateTime != value))
+				{
+					this.SendPropertyChanging();
+					this._TareWeightDateTime = value;
+					this.SendPropertyChanged("TareWeightDateTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeightType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TareWeightType
+		{
+			get
+			{
+				return this._TareWeightType;
+			}
+			set
+			{
+				if ((this._TareWeightType != value))
+				{
+					this.SendPropertyChanging();
+					this._TareWeightType = value;
+					this.SendPropertyChanged("TareWeightType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeightUser", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TareWeightUser
+		{
+			get
+			{
+				return this._TareWeightUser;
+			}
+			set
+			{
+				if ((this._TareWeightUser != value))
+				{
+					this.SendPropertyChanging();
+					this._TareWeightUser = value;
+					this.SendPropertyChanged("TareWeightUser");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Total", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Total
+		{
+			get
+			{
+				return this._Total;
+			}
+			set
+			{
+				if ((this._Total != value))
+				{
+					this.SendPropertyChanging();
+					this._Total = value;
+					this.SendPropertyChanged("Total");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnitPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> UnitPrice
+		{
+			get
+			{
+				return this._UnitPrice;
+			}
+			set
+			{
+				if ((this._UnitPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._UnitPrice = value;
+					this.SendPropertyChanged("UnitPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VatTotal", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> VatTotal
+		{
+			get
+			{
+				return this._VatTotal;
+			}
+			set
+			{
+				if ((this._VatTotal != value))
+				{
+					this.SendPropertyChanging();
+					this._VatTotal = value;
+					this.SendPropertyChanged("VatTotal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeJobItem_WeighbridgeJobItemCustomerLink", Storage="_WeighbridgeJobItemCustomerLinks", ThisKey="Id", OtherKey="WeighbridgeJobItemId")]
+		public EntitySet<WeighbridgeJobItemCustomerLink> WeighbridgeJobItemCustomerLinks
+		{
+			get
+			{
+				return this._WeighbridgeJobItemCustomerLinks;
+			}
+			set
+			{
+				this._WeighbridgeJobItemCustomerLinks.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_WeighbridgeJobItem", Storage="_Product", ThisKey="ProductId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product
+		{
+			get
+			{
+				return this._Product.Entity;
+			}
+			set
+			{
+				Product previousValue = this._Product.Entity;
+				if (((previousValue != value) 
+							|| (this._Product.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Product.Entity = null;
+					}
+					this._Product.Entity = value;
+					if ((value != null))
+					{
+						this._ProductId = value.Id;
+					}
+					else
+					{
+						this._ProductId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Product");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -777,6 +1232,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_MaterialJobItems(MaterialJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.WeighbridgeJobItem = null;
+		}
+		
+		private void attach_WeighbridgeJobItemCustomerLinks(WeighbridgeJobItemCustomerLink entity)
+		{
+			this.SendPropertyChanging();
+			entity.WeighbridgeJobItem = this;
+		}
+		
+		private void detach_WeighbridgeJobItemCustomerLinks(WeighbridgeJobItemCustomerLink entity)
 		{
 			this.SendPropertyChanging();
 			entity.WeighbridgeJobItem = null;

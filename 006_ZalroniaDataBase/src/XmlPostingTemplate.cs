@@ -29,6 +29,14 @@ namespace Zalronia.DataBase
 		
 		private string _Url;
 		
+		private string _ItemSelector;
+		
+		private string _NominalSelector;
+		
+		private string _TemplateXml;
+		
+		private string _XmlInvoiceProperties;
+		
 		public XmlPostingTemplate()
 		{
 		}
@@ -173,6 +181,78 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Url = value;
 					this.SendPropertyChanged("Url");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ItemSelector", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ItemSelector
+		{
+			get
+			{
+				return this._ItemSelector;
+			}
+			set
+			{
+				if ((this._ItemSelector != value))
+				{
+					this.SendPropertyChanging();
+					this._ItemSelector = value;
+					this.SendPropertyChanged("ItemSelector");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NominalSelector", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NominalSelector
+		{
+			get
+			{
+				return this._NominalSelector;
+			}
+			set
+			{
+				if ((this._NominalSelector != value))
+				{
+					this.SendPropertyChanging();
+					this._NominalSelector = value;
+					this.SendPropertyChanged("NominalSelector");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TemplateXml", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TemplateXml
+		{
+			get
+			{
+				return this._TemplateXml;
+			}
+			set
+			{
+				if ((this._TemplateXml != value))
+				{
+					this.SendPropertyChanging();
+					this._TemplateXml = value;
+					this.SendPropertyChanged("TemplateXml");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_XmlInvoiceProperties", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string XmlInvoiceProperties
+		{
+			get
+			{
+				return this._XmlInvoiceProperties;
+			}
+			set
+			{
+				if ((this._XmlInvoiceProperties != value))
+				{
+					this.SendPropertyChanging();
+					this._XmlInvoiceProperties = value;
+					this.SendPropertyChanged("XmlInvoiceProperties");
 				}
 			}
 		}
