@@ -21,7 +21,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _CompanyId;
 		
-		private string _InvoiceType;
+		private System.Nullable<int> _InvoiceType;
 		
 		public MailTemplate()
 		{
@@ -99,8 +99,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string InvoiceType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> InvoiceType
 		{
 			get
 			{

@@ -37,7 +37,7 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<BinLift> _BinLifts;
 		
-		private int _ScheduleId;
+		private System.Nullable<int> _ScheduleId;
 		
 		private EntityRef<Schedule> _Schedule;
 		
@@ -234,8 +234,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int ScheduleId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ScheduleId
 		{
 			get
 			{
@@ -458,7 +458,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._ScheduleId = default(int);
+						this._ScheduleId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Schedule");
 				}

@@ -19,13 +19,13 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<RoundTemplate> _RoundTemplate;
 		
-		private int _Day;
+		private System.Nullable<int> _Day;
 		
-		private int _Order;
+		private System.Nullable<int> _Order;
 		
 		private System.Nullable<int> _ScheduleLegBinId;
 		
-		private int _Week;
+		private System.Nullable<int> _Week;
 		
 		private EntityRef<ScheduleLegBin> _ScheduleLegBin;
 		
@@ -109,8 +109,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Day", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int Day
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Day", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Day
 		{
 			get
 			{
@@ -127,8 +127,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int Order
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Order
 		{
 			get
 			{
@@ -167,8 +167,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Week", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int Week
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Week", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Week
 		{
 			get
 			{

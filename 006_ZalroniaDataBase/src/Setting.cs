@@ -21,7 +21,7 @@ namespace Zalronia.DataBase
 		
 		private string _CreatedBy;
 		
-		private System.Data.Linq.Binary _Data;
+		private byte[] _Data;
 		
 		private string _Key;
 		
@@ -110,7 +110,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Data", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary Data
+		public byte[] Data
 		{
 			get
 			{

@@ -75,7 +75,7 @@ namespace Zalronia.DataBase
 		
 		private string _SiteTel;
 		
-		private System.Nullable<int> _Status;
+		private int _Status;
 		
 		private System.Nullable<char> _SurchargeBuyOrSell;
 		
@@ -83,7 +83,7 @@ namespace Zalronia.DataBase
 		
 		private string _Time;
 		
-		private string _Type;
+		private int _Type;
 		
 		private int _VehicleScheduleOrder;
 		
@@ -915,8 +915,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> Status
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Status
 		{
 			get
 			{
@@ -987,8 +987,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Type
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Type
 		{
 			get
 			{

@@ -101,15 +101,15 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _Longitude;
 		
-		private string _OrderNo;
+		private System.Nullable<int> _OrderNo;
 		
-		private bool _PortalCreated;
+		private System.Nullable<bool> _PortalCreated;
 		
 		private System.Nullable<decimal> _RepositionPrice;
 		
 		private System.Nullable<int> _Status;
 		
-		private System.Nullable<decimal> _TonnageCharge;
+		private bool _TonnageCharge;
 		
 		private System.Nullable<decimal> _TonnageOverTNS;
 		
@@ -1385,8 +1385,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string OrderNo
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderNo", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> OrderNo
 		{
 			get
 			{
@@ -1403,8 +1403,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalCreated", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool PortalCreated
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalCreated", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> PortalCreated
 		{
 			get
 			{
@@ -1457,8 +1457,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageCharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> TonnageCharge
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageCharge", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool TonnageCharge
 		{
 			get
 			{

@@ -15,7 +15,7 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private string _Bins;
+		private System.Nullable<int> _Bins;
 		
 		private System.Nullable<int> _SuspensionId;
 		
@@ -48,8 +48,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Bins", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Bins
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Bins", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Bins
 		{
 			get
 			{

@@ -25,7 +25,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _AddressId;
 		
-		private bool _CashSale;
+		private System.Nullable<bool> _CashSale;
 		
 		private string _CollectionAddress1;
 		
@@ -452,8 +452,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CashSale", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool CashSale
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CashSale", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> CashSale
 		{
 			get
 			{

@@ -33,9 +33,9 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
-		private string _PricePerTonne;
+		private System.Nullable<decimal> _PricePerTonne;
 		
-		private string _PricePerTonneUnit;
+		private System.Nullable<int> _PricePerTonneUnit;
 		
 		private System.Nullable<int> _ProductId;
 		
@@ -248,8 +248,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PricePerTonne", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PricePerTonne
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PricePerTonne", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PricePerTonne
 		{
 			get
 			{
@@ -266,8 +266,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PricePerTonneUnit", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PricePerTonneUnit
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PricePerTonneUnit", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PricePerTonneUnit
 		{
 			get
 			{
