@@ -77,17 +77,17 @@ namespace Zalronia.DataBase
 		
 		private string _ConcreteActuallyDelivered;
 		
-		private string _ConcreteDeclarationSignature;
+		private System.Data.Linq.Binary _ConcreteDeclarationSignature;
 		
 		private string _ConcreteDeclarationSignedBy;
 		
-		private string _ConcreteExtraWaterSignature;
+		private System.Data.Linq.Binary _ConcreteExtraWaterSignature;
 		
 		private string _ConcreteExtraWaterSignedBy;
 		
-		private string _ConcreteTimeStartPour;
+		private System.Nullable<System.DateTime> _ConcreteTimeStartPour;
 		
-		private string _ConcreteTimeStopPour;
+		private System.Nullable<System.DateTime> _ConcreteTimeStopPour;
 		
 		private string _ConcreteUnauthorisedWater;
 		
@@ -111,11 +111,11 @@ namespace Zalronia.DataBase
 		
 		private string _ExternalRef5;
 		
-		private string _FromEmployeeSignature;
+		private System.Data.Linq.Binary _FromEmployeeSignature;
 		
 		private string _FromEmployeeSignatureSignedBy;
 		
-		private string _FromOtherSignature;
+		private System.Data.Linq.Binary _FromOtherSignature;
 		
 		private string _FromOtherSignatureSignedBy;
 		
@@ -135,7 +135,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _LoadingExceptionId;
 		
-		private System.Nullable<System.DateTime> _LoadingLastModified;
+		private string _LoadingLastModified;
 		
 		private string _LoadingNotes;
 		
@@ -165,15 +165,15 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _StatusMobile;
 		
-		private string _TimeDelivered;
+		private System.Nullable<System.DateTime> _TimeDelivered;
 		
-		private string _TimeJobSelected;
+		private System.Nullable<System.DateTime> _TimeJobSelected;
 		
-		private string _ToEmployeeSignature;
+		private System.Data.Linq.Binary _ToEmployeeSignature;
 		
 		private string _ToEmployeeSignatureSignedBy;
 		
-		private string _ToOtherSignature;
+		private System.Data.Linq.Binary _ToOtherSignature;
 		
 		private string _ToOtherSignatureSignedBy;
 		
@@ -228,6 +228,12 @@ namespace Zalronia.DataBase
 		private string _ToBeLabTested;
 		
 		private string _VehicleScheduleOrder;
+		
+		private string _BulkyItem;
+		
+		private string _WasteAllocation;
+		
+		private string _WasteAnalysisNotes;
 		
 		public MaterialJob()
 		{
@@ -948,8 +954,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteDeclarationSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ConcreteDeclarationSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteDeclarationSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary ConcreteDeclarationSignature
 		{
 			get
 			{
@@ -984,8 +990,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteExtraWaterSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ConcreteExtraWaterSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteExtraWaterSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary ConcreteExtraWaterSignature
 		{
 			get
 			{
@@ -1020,8 +1026,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteTimeStartPour", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ConcreteTimeStartPour
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteTimeStartPour", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ConcreteTimeStartPour
 		{
 			get
 			{
@@ -1038,8 +1044,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteTimeStopPour", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ConcreteTimeStopPour
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteTimeStopPour", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ConcreteTimeStopPour
 		{
 			get
 			{
@@ -1254,8 +1260,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromEmployeeSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string FromEmployeeSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromEmployeeSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary FromEmployeeSignature
 		{
 			get
 			{
@@ -1290,8 +1296,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromOtherSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string FromOtherSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromOtherSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary FromOtherSignature
 		{
 			get
 			{
@@ -1470,8 +1476,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingLastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> LoadingLastModified
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingLastModified", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LoadingLastModified
 		{
 			get
 			{
@@ -1740,8 +1746,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeDelivered", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeDelivered
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeDelivered", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeDelivered
 		{
 			get
 			{
@@ -1758,8 +1764,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeJobSelected", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeJobSelected
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeJobSelected", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeJobSelected
 		{
 			get
 			{
@@ -1776,8 +1782,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToEmployeeSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ToEmployeeSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToEmployeeSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary ToEmployeeSignature
 		{
 			get
 			{
@@ -1812,8 +1818,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToOtherSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ToOtherSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToOtherSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary ToOtherSignature
 		{
 			get
 			{
@@ -2340,6 +2346,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._VehicleScheduleOrder = value;
 					this.SendPropertyChanged("VehicleScheduleOrder");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BulkyItem", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BulkyItem
+		{
+			get
+			{
+				return this._BulkyItem;
+			}
+			set
+			{
+				if ((this._BulkyItem != value))
+				{
+					this.SendPropertyChanging();
+					this._BulkyItem = value;
+					this.SendPropertyChanged("BulkyItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteAllocation", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteAllocation
+		{
+			get
+			{
+				return this._WasteAllocation;
+			}
+			set
+			{
+				if ((this._WasteAllocation != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteAllocation = value;
+					this.SendPropertyChanged("WasteAllocation");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteAnalysisNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteAnalysisNotes
+		{
+			get
+			{
+				return this._WasteAnalysisNotes;
+			}
+			set
+			{
+				if ((this._WasteAnalysisNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteAnalysisNotes = value;
+					this.SendPropertyChanged("WasteAnalysisNotes");
 				}
 			}
 		}

@@ -37,7 +37,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _HBLatitude;
 		
-		private string _HBLocationAccuracy;
+		private System.Nullable<int> _HBLocationAccuracy;
 		
 		private string _HBLocationProvider;
 		
@@ -47,13 +47,13 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _HBMQBridgeRequestTimestamp;
 		
-		private string _HBMdmInstalled;
+		private bool _HBMdmInstalled;
 		
 		private System.Nullable<int> _HBMessagesCountStillTobeReceived;
 		
 		private string _HBNetworkTechnology;
 		
-		private string _HBSpeedAtLocation;
+		private System.Nullable<int> _HBSpeedAtLocation;
 		
 		private string _Imei;
 		
@@ -304,8 +304,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HBLocationAccuracy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string HBLocationAccuracy
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HBLocationAccuracy", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HBLocationAccuracy
 		{
 			get
 			{
@@ -394,8 +394,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HBMdmInstalled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string HBMdmInstalled
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HBMdmInstalled", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool HBMdmInstalled
 		{
 			get
 			{
@@ -448,8 +448,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HBSpeedAtLocation", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string HBSpeedAtLocation
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HBSpeedAtLocation", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HBSpeedAtLocation
 		{
 			get
 			{

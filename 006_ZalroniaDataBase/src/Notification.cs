@@ -19,6 +19,8 @@ namespace Zalronia.DataBase
 		
 		private string _NotificationParams;
 		
+		private System.Nullable<System.DateTime> _ConfirmedDateTime;
+		
 		public Notification()
 		{
 		}
@@ -73,6 +75,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._NotificationParams = value;
 					this.SendPropertyChanged("NotificationParams");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConfirmedDateTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ConfirmedDateTime
+		{
+			get
+			{
+				return this._ConfirmedDateTime;
+			}
+			set
+			{
+				if ((this._ConfirmedDateTime != value))
+				{
+					this.SendPropertyChanging();
+					this._ConfirmedDateTime = value;
+					this.SendPropertyChanged("ConfirmedDateTime");
 				}
 			}
 		}

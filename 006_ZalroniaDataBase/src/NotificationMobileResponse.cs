@@ -23,7 +23,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Vehicle> _Vehicle;
 		
-		private System.Nullable<int> _DeviceId;
+		private string _DeviceId;
 		
 		private System.Nullable<decimal> _Latitude;
 		
@@ -37,7 +37,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _RoundId;
 		
-		private System.Nullable<int> _UserId;
+		private string _UserId;
 		
 		private System.Nullable<int> _NotificationId;
 		
@@ -180,8 +180,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeviceId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> DeviceId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeviceId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeviceId
 		{
 			get
 			{
@@ -306,8 +306,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UserId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> UserId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UserId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string UserId
 		{
 			get
 			{

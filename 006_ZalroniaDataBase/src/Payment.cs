@@ -41,13 +41,13 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _Date;
 		
-		private string _Guid;
+		private System.Nullable<System.Guid> _Guid;
 		
 		private System.Nullable<int> _PaymentTypeId;
 		
 		private string _Reference;
 		
-		private string _Success;
+		private bool _Success;
 		
 		private System.Nullable<decimal> _Value;
 		
@@ -387,8 +387,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Guid", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Guid
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Guid", DbType="UniqueIdentifier", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.Guid> Guid
 		{
 			get
 			{
@@ -441,8 +441,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Success", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Success
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Success", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Success
 		{
 			get
 			{

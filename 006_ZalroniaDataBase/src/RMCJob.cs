@@ -61,11 +61,11 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _CustomerFeedbackRating;
 		
-		private string _CustomerSignature;
+		private System.Data.Linq.Binary _CustomerSignature;
 		
 		private string _CustomerSignedBy;
 		
-		private string _DeclarationSignature;
+		private System.Data.Linq.Binary _DeclarationSignature;
 		
 		private string _DeclarationSignedBy;
 		
@@ -75,11 +75,11 @@ namespace Zalronia.DataBase
 		
 		private string _DriverHandheldActual;
 		
-		private string _DriverSignature;
+		private System.Data.Linq.Binary _DriverSignature;
 		
 		private string _DriverSignedBy;
 		
-		private string _ExtraWaterSignature;
+		private System.Data.Linq.Binary _ExtraWaterSignature;
 		
 		private string _ExtraWaterSignedBy;
 		
@@ -99,17 +99,17 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _StatusMobile;
 		
-		private string _TimeComplete;
+		private System.Nullable<System.DateTime> _TimeComplete;
 		
-		private string _TimeJobSelected;
+		private System.Nullable<System.DateTime> _TimeJobSelected;
 		
-		private string _TimeOnDeliverSite;
+		private System.Nullable<System.DateTime> _TimeOnDeliverSite;
 		
-		private string _TimeOnRouteToDeliver;
+		private System.Nullable<System.DateTime> _TimeOnRouteToDeliver;
 		
-		private string _TimeStartPour;
+		private System.Nullable<System.DateTime> _TimeStartPour;
 		
-		private string _TimeStopPour;
+		private System.Nullable<System.DateTime> _TimeStopPour;
 		
 		private string _UnauthorisedWater;
 		
@@ -724,8 +724,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CustomerSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary CustomerSignature
 		{
 			get
 			{
@@ -760,8 +760,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeclarationSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string DeclarationSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeclarationSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary DeclarationSignature
 		{
 			get
 			{
@@ -850,8 +850,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string DriverSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary DriverSignature
 		{
 			get
 			{
@@ -886,8 +886,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraWaterSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ExtraWaterSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraWaterSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary ExtraWaterSignature
 		{
 			get
 			{
@@ -1066,8 +1066,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeComplete", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeComplete
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeComplete", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeComplete
 		{
 			get
 			{
@@ -1084,8 +1084,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeJobSelected", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeJobSelected
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeJobSelected", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeJobSelected
 		{
 			get
 			{
@@ -1102,8 +1102,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnDeliverSite", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeOnDeliverSite
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnDeliverSite", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeOnDeliverSite
 		{
 			get
 			{
@@ -1120,8 +1120,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnRouteToDeliver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeOnRouteToDeliver
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnRouteToDeliver", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeOnRouteToDeliver
 		{
 			get
 			{
@@ -1138,8 +1138,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeStartPour", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeStartPour
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeStartPour", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeStartPour
 		{
 			get
 			{
@@ -1156,8 +1156,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeStopPour", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeStopPour
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeStopPour", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeStopPour
 		{
 			get
 			{

@@ -133,11 +133,11 @@ namespace Zalronia.DataBase
 		
 		private string _ParkingTicketValue;
 		
-		private string _Signature1;
+		private System.Data.Linq.Binary _Signature1;
 		
 		private string _Signature1SignedBy;
 		
-		private string _Signature2;
+		private System.Data.Linq.Binary _Signature2;
 		
 		private string _Signature2SignedBy;
 		
@@ -1479,8 +1479,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Signature1
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature1", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary Signature1
 		{
 			get
 			{
@@ -1515,8 +1515,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Signature2
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature2", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary Signature2
 		{
 			get
 			{

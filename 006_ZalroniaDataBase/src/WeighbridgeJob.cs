@@ -89,7 +89,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _LoadingExceptionId;
 		
-		private System.Nullable<System.DateTime> _LoadingLastModified;
+		private string _LoadingLastModified;
 		
 		private string _LoadingNotes;
 		
@@ -1107,8 +1107,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingLastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> LoadingLastModified
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingLastModified", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LoadingLastModified
 		{
 			get
 			{
