@@ -15,11 +15,11 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private string _RunType;
-		
 		private System.Nullable<int> _CompanyId;
 		
 		private EntityRef<Company> _Company;
+		
+		private string _RunType;
 		
 		public SelfBillRunTracker()
 		{
@@ -40,24 +40,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RunType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string RunType
-		{
-			get
-			{
-				return this._RunType;
-			}
-			set
-			{
-				if ((this._RunType != value))
-				{
-					this.SendPropertyChanging();
-					this._RunType = value;
-					this.SendPropertyChanged("RunType");
 				}
 			}
 		}
@@ -84,6 +66,24 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RunType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RunType
+		{
+			get
+			{
+				return this._RunType;
+			}
+			set
+			{
+				if ((this._RunType != value))
+				{
+					this.SendPropertyChanging();
+					this._RunType = value;
+					this.SendPropertyChanged("RunType");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Company_SelfBillRunTracker", Storage="_Company", ThisKey="CompanyId", OtherKey="Id", IsForeignKey=true)]
 		public Company Company
 		{
@@ -93,15 +93,9 @@ namespace Zalronia.DataBase
 			}
 			set
 			{
-				Company previousValue = this._Company.Entity;
-				if (((previousValue != value) 
-							|| (this._Company.HasLoadedOrAssignedValue == false)))
+				if ((this._Company.Entity != value))
 				{
 					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._Company.Entity = null;
-					}
 					this._Company.Entity = value;
 					if ((value != null))
 					{
@@ -109,7 +103,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._CompanyId = default(Nullable<int>);
+						this._CompanyId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Company");
 				}

@@ -227,8 +227,6 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _WaitingTimeCharge;
 		
-		private EntitySet<JobAssociatedTicketNo> _JobAssociatedTicketNos;
-		
 		private System.Nullable<int> _CollectionPriceId;
 		
 		private EntityRef<CollectionPrice> _CollectionPrice;
@@ -252,7 +250,6 @@ namespace Zalronia.DataBase
 			this._SkipOrder = default(EntityRef<SkipOrder>);
 			this._Product = default(EntityRef<Product>);
 			this._Product1 = default(EntityRef<Product>);
-			this._JobAssociatedTicketNos = new EntitySet<JobAssociatedTicketNo>(new Action<JobAssociatedTicketNo>(this.attach_JobAssociatedTicketNos), new Action<JobAssociatedTicketNo>(this.detach_JobAssociatedTicketNos));
 			this._CollectionPrice = default(EntityRef<CollectionPrice>);
 			this._SolderiaJob = default(EntityRef<SolderiaJob>);
 			this._TimeSlot = default(EntityRef<TimeSlot>);
@@ -2329,19 +2326,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJob_JobAssociatedTicketNo", Storage="_JobAssociatedTicketNos", ThisKey="Id", OtherKey="SkipJobId")]
-		public EntitySet<JobAssociatedTicketNo> JobAssociatedTicketNos
-		{
-			get
-			{
-				return this._JobAssociatedTicketNos;
-			}
-			set
-			{
-				this._JobAssociatedTicketNos.Assign(value);
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionPriceId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<int> CollectionPriceId
 		{
@@ -2536,16 +2520,6 @@ namespace Zalronia.DataBase
 		{
 			this.SendPropertyChanging();
 			entity.SkipJob = null;
-		}
-		
-		private void attach_JobAssociatedTicketNos(JobAssociatedTicketNo entity)
-		{
-			this.SendPropertyChanging();
-		}
-		
-		private void detach_JobAssociatedTicketNos(JobAssociatedTicketNo entity)
-		{
-			this.SendPropertyChanging();
 		}
 	}
 }
