@@ -28,6 +28,7 @@ namespace SqlServerStandIn
         private NetworkStream stream;
         private int packetSize = 4096;
         private SqlEngine engine;
+        private string database;
         private TdsWriter reply = new TdsWriter();
         private bool inProc;
         private long transactionDescriptor;
@@ -67,13 +68,22 @@ namespace SqlServerStandIn
                             }
                             break;
                         case PacketSqlBatch:
-                            SqlBatch(message);
+                            if (OpenEngine())
+                            {
+                                SqlBatch(message);
+                            }
                             break;
                         case PacketRpc:
-                            Rpc(message);
+                            if (OpenEngine())
+                            {
+                                Rpc(message);
+                            }
                             break;
                         case PacketTransactionManager:
-                            TransactionManager(message);
+                            if (OpenEngine())
+                            {
+                                TransactionManager(message);
+                            }
                             break;
                         case PacketAttention:
                             reply.Done(TdsWriter.DoneAttention, 0, 0, TdsWriter.TokenDone);
@@ -228,16 +238,15 @@ namespace SqlServerStandIn
             {
                 database = "master";
             }
-            try
+            if (database.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
             {
-                engine = new SqlEngine(dataFolder, database);
-            }
-            catch (Exception ex)
-            {
-                Error(4060, "Cannot open database \"" + database + "\" requested by the login. " + ex.Message);
+                Error(4060, "Cannot open database \"" + database + "\" requested by the login. The login failed.");
                 reply.Done(TdsWriter.DoneError, 0, 0, TdsWriter.TokenDone);
                 return false;
             }
+            // The SQLite file is opened at the first request, so that the login is answered at
+            // once: Mono's SqlClient reads the answer to its login without waiting for it.
+            this.database = database;
             if (requestedPacketSize >= 512 && requestedPacketSize <= 32767)
             {
                 packetSize = requestedPacketSize;
@@ -248,6 +257,26 @@ namespace SqlServerStandIn
             reply.LoginAck();
             reply.Done(0, 0, 0, TdsWriter.TokenDone);
             return true;
+        }
+
+        /// <summary>Opens the session's database on first use; false (with the error written) if it cannot.</summary>
+        private bool OpenEngine()
+        {
+            if (engine != null)
+            {
+                return true;
+            }
+            try
+            {
+                engine = new SqlEngine(dataFolder, database);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Error(4060, "Cannot open database \"" + database + "\". " + ex.Message);
+                reply.Done(TdsWriter.DoneError, 0, 0, TdsWriter.TokenDone);
+                return false;
+            }
         }
 
         private static int SkipAllHeaders(byte[] message)
@@ -354,18 +383,32 @@ namespace SqlServerStandIn
                 }
                 ok = engine.Execute(call.ToString(), variables, this);
             }
-            reply.ReturnStatus(ok ? 0 : -6);
             if (ok)
             {
-                int ordinal = 0;
-                foreach (Variable p in parameters)
+                var part = new TdsWriter();
+                try
                 {
-                    if (p.Output)
+                    part.ReturnStatus(0);
+                    int ordinal = 0;
+                    foreach (Variable p in parameters)
                     {
-                        reply.ReturnValue(ordinal, p);
+                        if (p.Output)
+                        {
+                            part.ReturnValue(ordinal, p);
+                        }
+                        ordinal++;
                     }
-                    ordinal++;
+                    reply.Raw(part.ToArray());
                 }
+                catch (InvalidOperationException ex)
+                {
+                    Error(8114, ex.Message);
+                    ok = false;
+                }
+            }
+            if (!ok)
+            {
+                reply.ReturnStatus(-6);
             }
             reply.Done(ok ? 0 : TdsWriter.DoneError, 0, 0, TdsWriter.TokenDoneProc);
         }
@@ -409,11 +452,15 @@ namespace SqlServerStandIn
 
         public void ResultSet(List<ColumnInfo> columns, List<object[]> rows)
         {
-            reply.ColumnMetadata(columns);
+            // The result set is written apart first, so that a value that cannot be sent leaves
+            // no half-written rows in the reply.
+            var part = new TdsWriter();
+            part.ColumnMetadata(columns);
             foreach (object[] row in rows)
             {
-                reply.Row(columns, row);
+                part.Row(columns, row);
             }
+            reply.Raw(part.ToArray());
             reply.Done(TdsWriter.DoneCount | TdsWriter.DoneMore, 0xC1, rows.Count, inProc ? TdsWriter.TokenDoneInProc : TdsWriter.TokenDone);
         }
 

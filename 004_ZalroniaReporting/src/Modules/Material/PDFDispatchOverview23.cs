@@ -3,10 +3,11 @@ using iTextSharp.text.pdf;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using Font = iTextSharp.text.Font;
 using System.IO;
 using System.Linq;
 using FenbeNia;
-using FenbeNia.MaterialJobHelper;
+using static FenbeNia.MaterialJobHelper;
 
 namespace Zalronia.Reporting.Modules.Material
 {

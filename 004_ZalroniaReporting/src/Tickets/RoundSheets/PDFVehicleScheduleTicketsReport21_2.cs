@@ -6,9 +6,8 @@ using System.IO;
 using System.Linq;
 using System.Web;
 using FenbeNia;
-using FenbeNia.Core;
 using FenbeNia;
-using ZalroniaDataBase;
+using Zalronia.DataBase;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets
 {
