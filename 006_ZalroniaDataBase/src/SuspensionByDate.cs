@@ -15,11 +15,15 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private string _Bins;
+		private System.Nullable<int> _Bins;
 		
 		private System.Nullable<int> _SuspensionId;
 		
 		private EntityRef<Suspension> _Suspension;
+		
+		private System.Nullable<System.DateTime> _Date;
+		
+		private bool _Deleted;
 		
 		public SuspensionByDate()
 		{
@@ -44,8 +48,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Bins", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Bins
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Bins", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Bins
 		{
 			get
 			{
@@ -114,6 +118,42 @@ namespace Zalronia.DataBase
 						this._SuspensionId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Suspension");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Date
+		{
+			get
+			{
+				return this._Date;
+			}
+			set
+			{
+				if ((this._Date != value))
+				{
+					this.SendPropertyChanging();
+					this._Date = value;
+					this.SendPropertyChanged("Date");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}
