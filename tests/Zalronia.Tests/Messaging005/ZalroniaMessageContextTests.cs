@@ -15,6 +15,16 @@ using Zalronia.Tests.SqlServer;
 
 namespace Zalronia.Tests.Messaging005
 {
+    /// <summary>
+    /// Welrobex's SQL Server queues share one queuing system per process, so these tests run
+    /// apart from the other stand-in tests.
+    /// </summary>
+    [CollectionDefinition("Message queue database", DisableParallelization = true)]
+    public class MessageQueueDatabaseCollection
+    {
+    }
+
+    [Collection("Message queue database")]
     public class ZalroniaMessageContextTests : IClassFixture<StandInFixture>
     {
         private readonly StandInFixture standIn;
