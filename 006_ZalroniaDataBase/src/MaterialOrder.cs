@@ -33,6 +33,38 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Zone> _Zone;
 		
+		private bool _Deleted;
+		
+		private string _DeliveryAddressCounty;
+		
+		private string _DeliveryAddressLine1;
+		
+		private string _DeliveryAddressLine2;
+		
+		private string _DeliveryAddressLine3;
+		
+		private string _DeliveryAddressLine4;
+		
+		private string _DeliveryAddressName;
+		
+		private string _DeliveryAddressPostcode;
+		
+		private System.Nullable<decimal> _Latitude;
+		
+		private System.Nullable<decimal> _Longitude;
+		
+		private System.Nullable<long> _OrderNo;
+		
+		private System.Nullable<int> _AddressId;
+		
+		private EntityRef<Address> _Address;
+		
+		private System.Nullable<int> _AccountId;
+		
+		private bool _CashSale;
+		
+		private EntityRef<Account> _Account;
+		
 		public MaterialOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -40,6 +72,8 @@ namespace Zalronia.DataBase
 			this._Quote = default(EntityRef<Quote>);
 			this._Supplier = default(EntityRef<Supplier>);
 			this._Zone = default(EntityRef<Zone>);
+			this._Address = default(EntityRef<Address>);
+			this._Account = default(EntityRef<Account>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -293,6 +327,330 @@ namespace Zalronia.DataBase
 						this._ZoneId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Zone");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressCounty", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressCounty
+		{
+			get
+			{
+				return this._DeliveryAddressCounty;
+			}
+			set
+			{
+				if ((this._DeliveryAddressCounty != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressCounty = value;
+					this.SendPropertyChanged("DeliveryAddressCounty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine1
+		{
+			get
+			{
+				return this._DeliveryAddressLine1;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine1 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine1 = value;
+					this.SendPropertyChanged("DeliveryAddressLine1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine2
+		{
+			get
+			{
+				return this._DeliveryAddressLine2;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine2 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine2 = value;
+					this.SendPropertyChanged("DeliveryAddressLine2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine3
+		{
+			get
+			{
+				return this._DeliveryAddressLine3;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine3 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine3 = value;
+					this.SendPropertyChanged("DeliveryAddressLine3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressLine4", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressLine4
+		{
+			get
+			{
+				return this._DeliveryAddressLine4;
+			}
+			set
+			{
+				if ((this._DeliveryAddressLine4 != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressLine4 = value;
+					this.SendPropertyChanged("DeliveryAddressLine4");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressName
+		{
+			get
+			{
+				return this._DeliveryAddressName;
+			}
+			set
+			{
+				if ((this._DeliveryAddressName != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressName = value;
+					this.SendPropertyChanged("DeliveryAddressName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryAddressPostcode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeliveryAddressPostcode
+		{
+			get
+			{
+				return this._DeliveryAddressPostcode;
+			}
+			set
+			{
+				if ((this._DeliveryAddressPostcode != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryAddressPostcode = value;
+					this.SendPropertyChanged("DeliveryAddressPostcode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Latitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Latitude
+		{
+			get
+			{
+				return this._Latitude;
+			}
+			set
+			{
+				if ((this._Latitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Latitude = value;
+					this.SendPropertyChanged("Latitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Longitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Longitude
+		{
+			get
+			{
+				return this._Longitude;
+			}
+			set
+			{
+				if ((this._Longitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Longitude = value;
+					this.SendPropertyChanged("Longitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderNo", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> OrderNo
+		{
+			get
+			{
+				return this._OrderNo;
+			}
+			set
+			{
+				if ((this._OrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderNo = value;
+					this.SendPropertyChanged("OrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					if (this._Address.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Address_MaterialOrder", Storage="_Address", ThisKey="AddressId", OtherKey="Id", IsForeignKey=true)]
+		public Address Address
+		{
+			get
+			{
+				return this._Address.Entity;
+			}
+			set
+			{
+				Address previousValue = this._Address.Entity;
+				if (((previousValue != value) 
+							|| (this._Address.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Address.Entity = null;
+					}
+					this._Address.Entity = value;
+					if ((value != null))
+					{
+						this._AddressId = value.Id;
+					}
+					else
+					{
+						this._AddressId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Address");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AccountId
+		{
+			get
+			{
+				return this._AccountId;
+			}
+			set
+			{
+				if ((this._AccountId != value))
+				{
+					if (this._Account.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._AccountId = value;
+					this.SendPropertyChanged("AccountId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CashSale", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CashSale
+		{
+			get
+			{
+				return this._CashSale;
+			}
+			set
+			{
+				if ((this._CashSale != value))
+				{
+					this.SendPropertyChanging();
+					this._CashSale = value;
+					this.SendPropertyChanged("CashSale");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_MaterialOrder", Storage="_Account", ThisKey="AccountId", OtherKey="Id", IsForeignKey=true)]
+		public Account Account
+		{
+			get
+			{
+				return this._Account.Entity;
+			}
+			set
+			{
+				Account previousValue = this._Account.Entity;
+				if (((previousValue != value) 
+							|| (this._Account.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Account.Entity = null;
+					}
+					this._Account.Entity = value;
+					if ((value != null))
+					{
+						this._AccountId = value.Id;
+					}
+					else
+					{
+						this._AccountId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Account");
 				}
 			}
 		}

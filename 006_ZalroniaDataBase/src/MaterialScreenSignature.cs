@@ -15,6 +15,12 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<bool> _IsSelected;
+		
+		private System.Nullable<bool> _HideCreateOrderWhenNotLive;
+		
+		private System.Nullable<int> _MaterialInputScreenTemplate;
+		
 		public MaterialScreenSignature()
 		{
 		}
@@ -33,6 +39,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsSelected", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> IsSelected
+		{
+			get
+			{
+				return this._IsSelected;
+			}
+			set
+			{
+				if ((this._IsSelected != value))
+				{
+					this.SendPropertyChanging();
+					this._IsSelected = value;
+					this.SendPropertyChanged("IsSelected");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HideCreateOrderWhenNotLive", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> HideCreateOrderWhenNotLive
+		{
+			get
+			{
+				return this._HideCreateOrderWhenNotLive;
+			}
+			set
+			{
+				if ((this._HideCreateOrderWhenNotLive != value))
+				{
+					this.SendPropertyChanging();
+					this._HideCreateOrderWhenNotLive = value;
+					this.SendPropertyChanged("HideCreateOrderWhenNotLive");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialInputScreenTemplate", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> MaterialInputScreenTemplate
+		{
+			get
+			{
+				return this._MaterialInputScreenTemplate;
+			}
+			set
+			{
+				if ((this._MaterialInputScreenTemplate != value))
+				{
+					this.SendPropertyChanging();
+					this._MaterialInputScreenTemplate = value;
+					this.SendPropertyChanged("MaterialInputScreenTemplate");
 				}
 			}
 		}

@@ -25,11 +25,18 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<SkipOrderCharge> _SkipOrderCharge;
 		
+		private bool _Deleted;
+		
+		private System.Nullable<long> _SkipJobId;
+		
+		private EntityRef<SkipJob> _SkipJob;
+		
 		public SkipJobCharge()
 		{
 			this._Permit = default(EntityRef<Permit>);
 			this._Permits = new EntitySet<Permit>(new Action<Permit>(this.attach_Permits), new Action<Permit>(this.detach_Permits));
 			this._SkipOrderCharge = default(EntityRef<SkipOrderCharge>);
+			this._SkipJob = default(EntityRef<SkipJob>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -163,6 +170,80 @@ namespace Zalronia.DataBase
 						this._SkipOrderChargeId = default(long);
 					}
 					this.SendPropertyChanged("SkipOrderCharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipJobId
+		{
+			get
+			{
+				return this._SkipJobId;
+			}
+			set
+			{
+				if ((this._SkipJobId != value))
+				{
+					if (this._SkipJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SkipJobId = value;
+					this.SendPropertyChanged("SkipJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJob_SkipJobCharge", Storage="_SkipJob", ThisKey="SkipJobId", OtherKey="Id", IsForeignKey=true)]
+		public SkipJob SkipJob
+		{
+			get
+			{
+				return this._SkipJob.Entity;
+			}
+			set
+			{
+				SkipJob previousValue = this._SkipJob.Entity;
+				if (((previousValue != value) 
+							|| (this._SkipJob.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SkipJob.Entity = null;
+						previousValue.SkipJobCharges.Remove(this);
+					}
+					this._SkipJob.Entity = value;
+					if ((value != null))
+					{
+						value.SkipJobCharges.Add(this);
+						this._SkipJobId = value.Id;
+					}
+					else
+					{
+						this._SkipJobId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("SkipJob");
 				}
 			}
 		}

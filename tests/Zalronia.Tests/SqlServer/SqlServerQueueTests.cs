@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using Welrobex.Messaging.Common;
@@ -183,6 +184,93 @@ namespace Zalronia.Tests.SqlServer
             Assert.Equal("1, 2, 3", data.CommandParameters);
             Assert.Equal("1, 2, 3", data.CommandParameters_SuccessfullyProcessedAudit);
             Assert.Equal(1, commands.GetCount());
+        }
+
+        private static void RunScript(string connection, string relativePath)
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(folder, "Zalronia.sln")))
+            {
+                folder = Path.GetDirectoryName(folder.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            string script = File.ReadAllText(Path.Combine(folder, relativePath));
+            using (var cn = new System.Data.SqlClient.SqlConnection(connection))
+            {
+                cn.Open();
+                foreach (string batch in System.Text.RegularExpressions.Regex.Split(script, @"^\s*GO\s*$", System.Text.RegularExpressions.RegexOptions.Multiline))
+                {
+                    if (batch.Trim().Length > 0)
+                    {
+                        using (var cmd = new System.Data.SqlClient.SqlCommand(batch, cn))
+                        {
+                            cmd.ExecuteNonQuery();
+                        }
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void MessageDatabaseScriptHoldsWhatWelteBexJournalsAtStart()
+        {
+            string connection = standIn.ConnectionString("Messages");
+            RunScript(connection, "006_ZalroniaDataBase/Schema/ZalroniaMessages.sql");
+
+            Zalronia.MobileMessageServer.MessageProcessing.WS5MessagingSQLSchemaUpgrade.Run(connection);
+            var system = new SQLServerMessageQueuingSystem(connection);
+            IMessageQueueInbound inbound = system.GetMessageQueueInbound("Zalronia_Inbound");
+            Message message = NewMessage("Zalronia_ZalroniaLiveSkip_Mobile_RequestTickets", "<request/>");
+            inbound.Enqueue(message);
+            inbound.JournalInboundMessage(message, "request-2", "hh-2", TimeSpan.FromDays(7), "DEVICE-3", true);
+            var journal = new SQLServerMessageQueue_Inbound("Zalronia_Inbound_Journal", connection, system);
+            IJournalledMessageInbound journalled = journal.PeekJournalledMessageByOriginalMessageId(message.Id);
+
+            Assert.Equal("DEVICE-3", journalled.DeviceIdentifier);
+            Assert.True(journalled.ReprocessWithoutValidation);
+        }
+
+        [Fact]
+        public void MainDatabaseScriptHoldsEveryTableTheDataContextMaps()
+        {
+            string connection = standIn.ConnectionString("Main");
+            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+
+            using (var dc = new Zalronia.DataBase.ZalroniaDataContext(connection))
+            {
+                foreach (var table in dc.Mapping.GetTables())
+                {
+                    var rows = dc.GetTable(table.RowType.Type).Cast<object>().Take(1).ToList();
+                    Assert.Empty(rows);
+                }
+                dc.Settings.InsertOnSubmit(new Zalronia.DataBase.Setting { Key = "appservicemessagequeconn", Value = "Data Source=127.0.0.1;Initial Catalog=ZalroniaMessages", Created = DateTime.Now });
+                dc.SubmitChanges();
+            }
+            using (var dc = new Zalronia.DataBase.ZalroniaDataContext(connection))
+            {
+                var setting = dc.Settings.Single(s => s.Key == "APPSERVICEMESSAGEQUECONN");
+                Assert.Equal("Data Source=127.0.0.1;Initial Catalog=ZalroniaMessages", setting.Value);
+                Assert.True(setting.Id > 0);
+            }
+        }
+
+        [Fact]
+        public void SchedulerDatabaseScriptTakesAJobWithItsParameters()
+        {
+            string connection = standIn.ConnectionString("Scheduler");
+            RunScript(connection, "006_ZalroniaDataBase/Schema/ZalroniaScheduler.sql");
+
+            using (var sdc = new RenbeTix.ZalroniaSchedulerDataContext(connection))
+            {
+                var job = new RenbeTix.Job { ReportName = "Daily tickets", Enabled = true, CreatedOn = DateTime.Now };
+                job.JobParams.Add(new RenbeTix.JobParam { Key = "Depot", Value = "North" });
+                sdc.Jobs.InsertOnSubmit(job);
+                sdc.SubmitChanges();
+            }
+            using (var sdc = new RenbeTix.ZalroniaSchedulerDataContext(connection))
+            {
+                var job = sdc.Jobs.Single(j => j.ReportName == "Daily tickets");
+                Assert.Equal("North", job.JobParams.Single().Value);
+            }
         }
 
         [Fact]

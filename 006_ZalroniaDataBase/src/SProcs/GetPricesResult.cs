@@ -1,0 +1,9 @@
+using System;
+
+namespace Zalronia.DataBase.SProcs
+{
+    public partial class GetPricesResult
+    {
+        public bool ProductDeleted { get; set; }
+    }
+}

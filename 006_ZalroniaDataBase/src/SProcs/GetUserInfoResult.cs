@@ -1,0 +1,9 @@
+using System;
+
+namespace Zalronia.DataBase.SProcs
+{
+    public partial class GetUserInfoResult
+    {
+        public string Password { get; set; }
+    }
+}
