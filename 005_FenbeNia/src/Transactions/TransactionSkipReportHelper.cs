@@ -6,7 +6,7 @@ using System.Linq.Expressions;
 using System.Data;
 using System.Data.Objects.SqlClient;
 using Zalronia.Core;
-using Zalronia.Core.ExtensionMethods;
+using static Zalronia.Core.ExtensionMethods;
 using FenbeNia;
 using FenbeNia;
 using System.Web.Hosting;

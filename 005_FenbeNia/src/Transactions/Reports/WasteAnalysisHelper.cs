@@ -5,7 +5,7 @@ using System.Linq;
 using System.Web;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using static Zalronia.Core.Transaction;
+using Zalronia.Core.Transaction;
 
 namespace FenbeNia.Transactions.Reports
 {
