@@ -1,3 +1,8 @@
+// Stands for the rest of SageDataObject210, the COM type library of Sage 50's Data Objects (SDO)
+// version 210 (a Windows host, not on this machine); the interfaces beside this file are the rest of
+// its interop. The members are those the Sage50Version* classes call. No Sage 50 is installed here:
+// creating an SDOEngine fails as it does on any machine without SDO 210, with COMException "Class
+// not registered".
 using System.Collections;
 using System.Runtime.InteropServices;
 
@@ -24,14 +29,17 @@ namespace SageDataObject210
     {
     }
 
-    [ComImport, Guid("7E8B84E0-EEFE-11D0-9E5F-008048AADD4E"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
-    public interface Field : IField
+    public interface Field
     {
+        object Value { get; set; }
     }
 
-    [ComImport, Guid("3D02C550-EEFE-11D0-9E5F-008048AADD4E"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
-    public interface Fields : IFields
+    public interface Fields : IEnumerable
     {
+        [System.Runtime.CompilerServices.IndexerName("Value")]
+        Field this[object Index] { get; }
+        Field Item(object Index);
+        Field Item(ref object Index);
     }
 
     public interface SDOError
@@ -42,13 +50,13 @@ namespace SageDataObject210
 
     public interface Workspaces
     {
-        object Add(string Name);
+        dynamic Add(string Name);
     }
 
     public interface WorkSpace
     {
         bool Connect(string Path = "", string Usr = "", string Psw = "", string Unique = "");
-        object CreateObject(string Name);
+        dynamic CreateObject(string Name);
         void Disconnect();
     }
 
@@ -56,27 +64,36 @@ namespace SageDataObject210
     {
         Fields Fields { get; }
         int Count { get; }
-        bool Find(bool Partial);
+        bool Find(bool Partial = false);
         bool AddNew();
         bool Edit();
         bool Update();
         bool Move(int lRows);
     }
 
-    [ComImport, Guid("715B272C-FC1F-11D0-9718-0080489E4153"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
-    public interface PurchaseRecord : IPurchaseRecord
+    public interface PurchaseRecord
     {
+        Fields Fields { get; }
+        int Count { get; }
+        bool Find(bool Partial = false);
+        bool AddNew();
+        bool Edit();
+        bool Update();
+        bool Move(int lRows);
     }
 
-    [ComImport, Guid("2E71BC0A-C0CD-11D2-BC0E-00E029178D26"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
-    public interface AccountStatusData : IAccountStatusData
+    public interface AccountStatusData
     {
+        Fields Fields { get; }
+        bool Open(OpenMode OpenMode);
+        bool Read(int lRecNo);
+        int Count();
     }
 
     public interface TransactionPost
     {
-        object Header { get; }
-        object Items { get; }
+        dynamic Header { get; }
+        dynamic Items { get; }
         bool Update();
     }
 
@@ -85,10 +102,6 @@ namespace SageDataObject210
         Fields Fields { get; }
     }
 
-    /// <summary>
-    /// Stands for the Sage 50 Data Objects 210 engine, a COM server of the Sage 50 host program. No
-    /// Sage 50 is installed here, so creating one fails as it does on any machine without SDO 210.
-    /// </summary>
     public class SDOEngine
     {
         private const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);

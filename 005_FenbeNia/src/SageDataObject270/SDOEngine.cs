@@ -1,3 +1,8 @@
+// Stands for the rest of SageDataObject270, the COM type library of Sage 50's Data Objects (SDO)
+// version 270 (a Windows host, not on this machine); the interfaces beside this file are the rest of
+// its interop. The members are those the Sage50Version* classes call. No Sage 50 is installed here:
+// creating an SDOEngine fails as it does on any machine without SDO 270, with COMException "Class
+// not registered".
 using System.Collections;
 using System.Runtime.InteropServices;
 
@@ -29,38 +34,48 @@ namespace SageDataObject270
         object Value { get; set; }
     }
 
-    [ComImport, Guid("3D02C550-EEFE-11D0-9E5F-008048AADD4E"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
     public interface Fields : IEnumerable
     {
-        [DispId(2)]
+        [System.Runtime.CompilerServices.IndexerName("Value")]
+        Field this[object Index] { get; }
+        Field Item(object Index);
         Field Item(ref object Index);
     }
 
-    [ComImport, Guid("D29AAA10-F112-11D0-9E61-008048AADD4E"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
-    public interface SDOError : ISDOError
+    public interface SDOError
     {
+        ErrorCode Code { get; }
+        string Text { get; }
     }
 
-    [ComImport, Guid("7075CC61-F056-11D0-A34B-000000000000"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
-    public interface Workspaces : IWorkspaces
+    public interface Workspaces
     {
+        dynamic Add(string Name);
     }
 
-    [ComImport, Guid("7075CC64-F056-11D0-A34B-000000000000"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
-    public interface WorkSpace : IWorkSpace
+    public interface WorkSpace
     {
+        bool Connect(string Path = "", string Usr = "", string Psw = "", string Unique = "");
+        dynamic CreateObject(string Name);
+        void Disconnect();
     }
 
-    [ComImport, Guid("C18182B6-F2D2-11D0-9E63-008048AADD4E"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
-    public interface SalesRecord : ISalesRecord
+    public interface SalesRecord
     {
+        Fields Fields { get; }
+        int Count { get; }
+        bool Find(bool Partial = false);
+        bool AddNew();
+        bool Edit();
+        bool Update();
+        bool Move(int lRows);
     }
 
     public interface PurchaseRecord
     {
         Fields Fields { get; }
         int Count { get; }
-        bool Find(bool Partial);
+        bool Find(bool Partial = false);
         bool AddNew();
         bool Edit();
         bool Update();
@@ -75,9 +90,11 @@ namespace SageDataObject270
         int Count();
     }
 
-    [ComImport, Guid("79CFE843-F7A0-11D0-9715-0080489E4153"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
-    public interface TransactionPost : ITransactionPost
+    public interface TransactionPost
     {
+        dynamic Header { get; }
+        dynamic Items { get; }
+        bool Update();
     }
 
     public interface SplitData
@@ -85,10 +102,6 @@ namespace SageDataObject270
         Fields Fields { get; }
     }
 
-    /// <summary>
-    /// Stands for the Sage 50 Data Objects 270 engine, a COM server of the Sage 50 host program. No
-    /// Sage 50 is installed here, so creating one fails as it does on any machine without SDO 270.
-    /// </summary>
     public class SDOEngine
     {
         private const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);
