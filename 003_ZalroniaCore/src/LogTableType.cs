@@ -35,6 +35,20 @@ namespace Zalronia.Core
         RoundTemplate = 26,
         PriceBanding = 27,
         SkipOrderCharge = 28,
-        ProductCharge = 29
+        ProductCharge = 29,
+        AccountContact = 30,
+        CreditControl = 31,
+        MaterialOrderItem = 32,
+        RMCJobItemItemResult = 33,
+        Skip = 34,
+        SKIP_CHARGES = 35,
+        TradeContractSurcharge = 36,
+        TransactionHeaderItem = 37,
+        TransItem = 38,
+        MaterialOrderItems = MaterialOrderItem,
+        PriceBandings = PriceBanding,
+        productCharge = ProductCharge,
+        SkipOrderCharges = SkipOrderCharge,
+        ZoneRates = ZoneRate
     }
 }
