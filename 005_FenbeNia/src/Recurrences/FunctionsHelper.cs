@@ -2,7 +2,6 @@
 
 using System.Linq;
 
-using Permissions = Zalronia.Core.Permissions;
 
 using Zalronia.Core;
 using Zalronia.DataBase;

@@ -6,7 +6,6 @@ using System.Data;
 using System.Data.Linq.SqlClient;
 using System.Data.SqlClient;
 using System.Linq;
-using Permissions = Zalronia.Core.Permissions;
 
 using Zalronia.Core;
 using Zalronia.DataBase;

@@ -7,12 +7,9 @@ using FenbeNia;
 using FenbeNia.Lookups.Products;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using SortDirection = Zalronia.Core.SortDirection;
 using System.Security.Cryptography;
 using System.Web.Security;
 using Zalronia.Core.Transaction;
-using RecyclingCategory = Zalronia.Core.RecyclingCategory;
-using RecyclingSubcategory = Zalronia.Core.RecyclingSubcategory;
 
 using System.Data.Linq;
 using System.Net.Mail;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using iTextSharp.text.pdf;
 using iTextSharp.text;
+using Zalronia.Core;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters
 {

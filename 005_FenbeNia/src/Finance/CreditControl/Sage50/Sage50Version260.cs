@@ -5,7 +5,6 @@ using Zalronia.Core;
 using Zalronia.DataBase;
 using FenbeNia.Finance.Payment;
 
-using static Zalronia.Core.LogEvents;
 using System.Reflection;
 
 namespace FenbeNia.Finance.CreditControl.Sage50
