@@ -35,6 +35,14 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<Supplier> _Suppliers;
 		
+		private bool _AddressAreaRequired;
+		
+		private bool _ExcludeFromBanksmanWasteAnalysis;
+		
+		private System.Nullable<int> _PriceGroupId;
+		
+		private EntityRef<PriceGroup> _PriceGroup;
+		
 		private EntitySet<AccountAddress> _AccountAddresses;
 		
 		private System.Nullable<int> _AccountManagerId;
@@ -167,8 +175,6 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _PortalId;
 		
-		private System.Nullable<int> _PriceGroupId;
-		
 		private bool _PrintInvoices;
 		
 		private System.Nullable<int> _SalesRepId;
@@ -235,6 +241,7 @@ namespace Zalronia.DataBase
 			this._TradeContracts1 = new EntitySet<TradeContract>(new Action<TradeContract>(this.attach_TradeContracts1), new Action<TradeContract>(this.detach_TradeContracts1));
 			this._Quotes = new EntitySet<Quote>(new Action<Quote>(this.attach_Quotes), new Action<Quote>(this.detach_Quotes));
 			this._Suppliers = new EntitySet<Supplier>(new Action<Supplier>(this.attach_Suppliers), new Action<Supplier>(this.detach_Suppliers));
+			this._PriceGroup = default(EntityRef<PriceGroup>);
 			this._AccountAddresses = new EntitySet<AccountAddress>(new Action<AccountAddress>(this.attach_AccountAddresses), new Action<AccountAddress>(this.detach_AccountAddresses));
 			this._AccountManager = default(EntityRef<AccountManager>);
 			this._Address = default(EntityRef<Address>);
@@ -244,7 +251,7 @@ namespace Zalronia.DataBase
 			this._Currency = default(EntityRef<Currency>);
 			this._SalesRep = default(EntityRef<SalesRep>);
 			this._SicCode = default(EntityRef<SicCode>);
-			this._SmartWasteUserAccounts = new EntitySet<SmartWasteUserAccount>(new Action<SmartWasteUserAccount>(this.attach_SmartWasteUserAccounts), new Action<SmartWasteUserAccount>(this.detach_SmartWasteUserAccounts));
+			this._SmartWasteUserAccounts = new EntitySet<SmartWasteUserAccount>();
 			this._Supplier = default(EntityRef<Supplier>);
 			this._AccountTerm = default(EntityRef<AccountTerm>);
 		}
@@ -263,6 +270,64 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressAreaRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool AddressAreaRequired
+		{
+			get
+			{
+				return this._AddressAreaRequired;
+			}
+			set
+			{
+				if ((this._AddressAreaRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressAreaRequired = value;
+					this.SendPropertyChanged("AddressAreaRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExcludeFromBanksmanWasteAnalysis", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ExcludeFromBanksmanWasteAnalysis
+		{
+			get
+			{
+				return this._ExcludeFromBanksmanWasteAnalysis;
+			}
+			set
+			{
+				if ((this._ExcludeFromBanksmanWasteAnalysis != value))
+				{
+					this.SendPropertyChanging();
+					this._ExcludeFromBanksmanWasteAnalysis = value;
+					this.SendPropertyChanged("ExcludeFromBanksmanWasteAnalysis");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PriceGroupId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PriceGroupId
+		{
+			get
+			{
+				return this._PriceGroupId;
+			}
+			set
+			{
+				if ((this._PriceGroupId != value))
+				{
+					if (this._PriceGroup.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._PriceGroupId = value;
+					this.SendPropertyChanged("PriceGroupId");
 				}
 			}
 		}
@@ -1349,24 +1414,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PriceGroupId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> PriceGroupId
-		{
-			get
-			{
-				return this._PriceGroupId;
-			}
-			set
-			{
-				if ((this._PriceGroupId != value))
-				{
-					this.SendPropertyChanging();
-					this._PriceGroupId = value;
-					this.SendPropertyChanged("PriceGroupId");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PrintInvoices", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
 		public bool PrintInvoices
 		{
@@ -1909,6 +1956,32 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="PriceGroup_Account", Storage="_PriceGroup", ThisKey="PriceGroupId", OtherKey="Id", IsForeignKey=true)]
+		public PriceGroup PriceGroup
+		{
+			get
+			{
+				return this._PriceGroup.Entity;
+			}
+			set
+			{
+				if ((this._PriceGroup.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._PriceGroup.Entity = value;
+					if ((value != null))
+					{
+						this._PriceGroupId = value.Id;
+					}
+					else
+					{
+						this._PriceGroupId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("PriceGroup");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_AccountAddress", Storage="_AccountAddresses", ThisKey="Id", OtherKey="AccountId")]
 		public EntitySet<AccountAddress> AccountAddresses
 		{
@@ -2341,18 +2414,6 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_Contacts(Contact entity)
-		{
-			this.SendPropertyChanging();
-			entity.Account = null;
-		}
-		
-		private void attach_SmartWasteUserAccounts(SmartWasteUserAccount entity)
-		{
-			this.SendPropertyChanging();
-			entity.Account = this;
-		}
-		
-		private void detach_SmartWasteUserAccounts(SmartWasteUserAccount entity)
 		{
 			this.SendPropertyChanging();
 			entity.Account = null;

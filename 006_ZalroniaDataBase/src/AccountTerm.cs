@@ -15,6 +15,8 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private bool _EndOfMonthExtend;
+		
 		private System.Nullable<int> _Days;
 		
 		private bool _Default;
@@ -41,6 +43,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EndOfMonthExtend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool EndOfMonthExtend
+		{
+			get
+			{
+				return this._EndOfMonthExtend;
+			}
+			set
+			{
+				if ((this._EndOfMonthExtend != value))
+				{
+					this.SendPropertyChanging();
+					this._EndOfMonthExtend = value;
+					this.SendPropertyChanged("EndOfMonthExtend");
 				}
 			}
 		}

@@ -37,6 +37,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Zone> _Zone;
 		
+		private System.Nullable<int> _RMCMargin;
+		
 		private EntitySet<AccountAddress> _AccountAddresses;
 		
 		private EntitySet<Account> _Accounts;
@@ -249,7 +251,7 @@ namespace Zalronia.DataBase
 			this._GroupingLevel1Sub = default(EntityRef<GroupingLevel1Sub>);
 			this._SalesRep = default(EntityRef<SalesRep>);
 			this._SicCode = default(EntityRef<SicCode>);
-			this._SmartWasteProjectAddresses = new EntitySet<SmartWasteProjectAddress>(new Action<SmartWasteProjectAddress>(this.attach_SmartWasteProjectAddresses), new Action<SmartWasteProjectAddress>(this.detach_SmartWasteProjectAddresses));
+			this._SmartWasteProjectAddresses = new EntitySet<SmartWasteProjectAddress>();
 			this._ToAddressAccessTime = default(EntityRef<AddressAccessTime>);
 			this._VATCode = default(EntityRef<VATCode>);
 			this._Bins = new EntitySet<Bin>(new Action<Bin>(this.attach_Bins), new Action<Bin>(this.detach_Bins));
@@ -292,6 +294,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._ZoneId = value;
 					this.SendPropertyChanged("ZoneId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCMargin", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RMCMargin
+		{
+			get
+			{
+				return this._RMCMargin;
+			}
+			set
+			{
+				if ((this._RMCMargin != value))
+				{
+					this.SendPropertyChanging();
+					this._RMCMargin = value;
+					this.SendPropertyChanged("RMCMargin");
 				}
 			}
 		}
@@ -2407,18 +2427,6 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_Contacts(Contact entity)
-		{
-			this.SendPropertyChanging();
-			entity.Address = null;
-		}
-		
-		private void attach_SmartWasteProjectAddresses(SmartWasteProjectAddress entity)
-		{
-			this.SendPropertyChanging();
-			entity.Address = this;
-		}
-		
-		private void detach_SmartWasteProjectAddresses(SmartWasteProjectAddress entity)
 		{
 			this.SendPropertyChanging();
 			entity.Address = null;

@@ -19,6 +19,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Location> _Location;
 		
+		private EntitySet<ScheduleLegBin> _ScheduleLegBins;
+		
 		private bool _Active;
 		
 		private System.Nullable<int> _AddressId;
@@ -70,6 +72,7 @@ namespace Zalronia.DataBase
 		public Bin()
 		{
 			this._Location = default(EntityRef<Location>);
+			this._ScheduleLegBins = new EntitySet<ScheduleLegBin>();
 			this._Address = default(EntityRef<Address>);
 			this._Collections = new EntitySet<Collection>(new Action<Collection>(this.attach_Collections), new Action<Collection>(this.detach_Collections));
 			this._Product = default(EntityRef<Product>);
@@ -502,6 +505,19 @@ namespace Zalronia.DataBase
 					}
 					this.SendPropertyChanged("Location");
 				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Bin_ScheduleLegBin", Storage="_ScheduleLegBins", ThisKey="Id", OtherKey="BinId")]
+		public EntitySet<ScheduleLegBin> ScheduleLegBins
+		{
+			get
+			{
+				return this._ScheduleLegBins;
+			}
+			set
+			{
+				this._ScheduleLegBins.Assign(value);
 			}
 		}
 		

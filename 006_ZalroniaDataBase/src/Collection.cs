@@ -39,6 +39,10 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<BinLift> _BinLifts;
 		
+		private System.Nullable<int> _JobId;
+		
+		private bool _MobileOneOff;
+		
 		private System.Nullable<int> _AccountId;
 		
 		private EntityRef<Account> _Account;
@@ -335,6 +339,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._UnitOfSaleId = value;
 					this.SendPropertyChanged("UnitOfSaleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_JobId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> JobId
+		{
+			get
+			{
+				return this._JobId;
+			}
+			set
+			{
+				if ((this._JobId != value))
+				{
+					this.SendPropertyChanging();
+					this._JobId = value;
+					this.SendPropertyChanged("JobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileOneOff", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MobileOneOff
+		{
+			get
+			{
+				return this._MobileOneOff;
+			}
+			set
+			{
+				if ((this._MobileOneOff != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileOneOff = value;
+					this.SendPropertyChanged("MobileOneOff");
 				}
 			}
 		}

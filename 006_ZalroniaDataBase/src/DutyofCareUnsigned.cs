@@ -19,6 +19,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<DutyofCare> _DutyofCare;
 		
+		private bool _IsSetForEmail;
+		
 		private System.DateTime _Created;
 		
 		private string _CreatedBy;
@@ -68,6 +70,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._DutyofCareId = value;
 					this.SendPropertyChanged("DutyofCareId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsSetForEmail", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsSetForEmail
+		{
+			get
+			{
+				return this._IsSetForEmail;
+			}
+			set
+			{
+				if ((this._IsSetForEmail != value))
+				{
+					this.SendPropertyChanging();
+					this._IsSetForEmail = value;
+					this.SendPropertyChanged("IsSetForEmail");
 				}
 			}
 		}

@@ -15,6 +15,8 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.DateTime _EmailedClientUser;
+		
 		private System.Nullable<int> _AccId;
 		
 		private System.Nullable<int> _AddressId;
@@ -47,6 +49,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailedClientUser", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime EmailedClientUser
+		{
+			get
+			{
+				return this._EmailedClientUser;
+			}
+			set
+			{
+				if ((this._EmailedClientUser != value))
+				{
+					this.SendPropertyChanging();
+					this._EmailedClientUser = value;
+					this.SendPropertyChanged("EmailedClientUser");
 				}
 			}
 		}
