@@ -46,6 +46,7 @@ CREATE TABLE [dbo].[AccountSyncConflict](
 GO
 CREATE TABLE [dbo].[AccountTerm](
   [Id] Int NOT NULL IDENTITY,
+  [EndOfMonthExtend] Bit NOT NULL,
   [Days] Int,
   [Default] Bit NOT NULL,
   [Deleted] Bit NOT NULL,
@@ -55,6 +56,9 @@ CREATE TABLE [dbo].[AccountTerm](
 GO
 CREATE TABLE [dbo].[Account](
   [Id] Int NOT NULL IDENTITY,
+  [AddressAreaRequired] Bit NOT NULL,
+  [ExcludeFromBanksmanWasteAnalysis] Bit NOT NULL,
+  [PriceGroupId] Int,
   [AccountManagerId] Int,
   [AccountNo] NVarChar(MAX),
   [AccountNoAlternative] NVarChar(MAX),
@@ -114,7 +118,6 @@ CREATE TABLE [dbo].[Account](
   [PortalCreated] Bit NOT NULL,
   [PortalEnableJobCreation] Bit NOT NULL,
   [PortalId] BigInt,
-  [PriceGroupId] Int,
   [PrintInvoices] Bit NOT NULL,
   [SalesRepId] Int,
   [SicCodeId] Int,
@@ -254,6 +257,7 @@ GO
 CREATE TABLE [dbo].[Address](
   [Id] Int NOT NULL IDENTITY,
   [ZoneId] Int,
+  [RMCMargin] Int,
   [Active] Bit NOT NULL,
   [AddressNo] NVarChar(MAX),
   [AddressReportGroupId] Int,
@@ -647,6 +651,9 @@ CREATE TABLE [dbo].[Case](
 GO
 CREATE TABLE [dbo].[CollectionPrice](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   [CHPrice] Decimal(18,2),
   [CollectionId] BigInt,
   [OverridePrice] Decimal(18,2),
@@ -661,6 +668,8 @@ CREATE TABLE [dbo].[Collection](
   [VehicleId] Int,
   [ExceptionTypeId] Int,
   [UnitOfSaleId] Int,
+  [JobId] Int,
+  [MobileOneOff] Bit NOT NULL,
   [AccountId] Int,
   [ActionEventId] Int,
   [AddressId] Int,
@@ -1034,6 +1043,7 @@ CREATE TABLE [dbo].[CreditCardTransaction](
 GO
 CREATE TABLE [dbo].[CreditCardType](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
   [Active] Bit NOT NULL,
   [Deleted] Bit NOT NULL,
   [Name] NVarChar(MAX),
@@ -1222,6 +1232,7 @@ GO
 CREATE TABLE [dbo].[DutyofCareUnsigned](
   [Id] Int NOT NULL IDENTITY,
   [DutyofCareId] Int,
+  [IsSetForEmail] Bit NOT NULL,
   [Created] DateTime NOT NULL,
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
@@ -1262,6 +1273,7 @@ CREATE TABLE [dbo].[DutyofCare](
 GO
 CREATE TABLE [dbo].[DynamicStatsWasteCompletion](
   [Id] Int NOT NULL IDENTITY,
+  [EmailedClientUser] DateTime NOT NULL,
   [AccId] Int,
   [AddressId] Int,
   [Deleted] Bit NOT NULL,
@@ -2245,6 +2257,7 @@ CREATE TABLE [dbo].[LedgerActivity](
 GO
 CREATE TABLE [dbo].[Leg](
   [Id] Int NOT NULL IDENTITY,
+  [Notes] NVarChar(MAX),
   [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Leg] PRIMARY KEY ([Id])
   )
@@ -6810,6 +6823,9 @@ ALTER TABLE [dbo].[AccountAddress]
 GO
 ALTER TABLE [dbo].[AccountAddress]
   ADD CONSTRAINT [Address_AccountAddress] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[Account]
+  ADD CONSTRAINT [PriceGroup_Account] FOREIGN KEY ([PriceGroupId]) REFERENCES [dbo].[PriceGroup]([Id])
 GO
 ALTER TABLE [dbo].[Account]
   ADD CONSTRAINT [AccountManager_Account] FOREIGN KEY ([AccountManagerId]) REFERENCES [dbo].[AccountManager]([Id])
