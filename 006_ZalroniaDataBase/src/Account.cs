@@ -35,6 +35,14 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<Supplier> _Suppliers;
 		
+		private bool _AddressAreaRequired;
+		
+		private bool _ExcludeFromBanksmanWasteAnalysis;
+		
+		private System.Nullable<int> _PriceGroupId;
+		
+		private EntityRef<PriceGroup> _PriceGroup;
+		
 		private EntitySet<AccountAddress> _AccountAddresses;
 		
 		private System.Nullable<int> _AccountManagerId;
@@ -51,7 +59,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _AccountSegmentId;
 		
-		private bool _Active;
+		private System.Nullable<bool> _Active;
 		
 		private System.Nullable<int> _AddressId;
 		
@@ -59,7 +67,7 @@ namespace Zalronia.DataBase
 		
 		private string _AdvancedWasteReportFormat;
 		
-		private System.Nullable<bool> _AttachImagesToInvoices;
+		private System.Nullable<int> _AttachImagesToInvoices;
 		
 		private bool _Broker;
 		
@@ -75,7 +83,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Company> _Company;
 		
-		private string _Contacts;
+		private EntitySet<Contact> _Contacts;
 		
 		private bool _CreateInvoices;
 		
@@ -107,7 +115,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<Guid> _FinanceId;
 		
-		private string _ImagePortalLogoId;
+		private System.Nullable<int> _ImagePortalLogoId;
 		
 		private bool _IncludeTransactionSchedule;
 		
@@ -167,8 +175,6 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _PortalId;
 		
-		private System.Nullable<int> _PriceGroupId;
-		
 		private bool _PrintInvoices;
 		
 		private System.Nullable<int> _SalesRepId;
@@ -193,7 +199,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<AccountTerm> _AccountTerm;
 		
-		private System.Nullable<int> _CarrierId;
+		private string _CarrierId;
 		
 		private System.Nullable<int> _CaseSLALookupId;
 		
@@ -217,6 +223,12 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _WCIdExpiry;
 		
+		private bool _InvoiceIncludeOverride;
+		
+		private System.Nullable<int> _RMCMargin;
+		
+		private bool _UseIndustryStandardWeights;
+		
 		public Account()
 		{
 			this._Outlets = new EntitySet<Outlet>(new Action<Outlet>(this.attach_Outlets), new Action<Outlet>(this.detach_Outlets));
@@ -229,15 +241,17 @@ namespace Zalronia.DataBase
 			this._TradeContracts1 = new EntitySet<TradeContract>(new Action<TradeContract>(this.attach_TradeContracts1), new Action<TradeContract>(this.detach_TradeContracts1));
 			this._Quotes = new EntitySet<Quote>(new Action<Quote>(this.attach_Quotes), new Action<Quote>(this.detach_Quotes));
 			this._Suppliers = new EntitySet<Supplier>(new Action<Supplier>(this.attach_Suppliers), new Action<Supplier>(this.detach_Suppliers));
+			this._PriceGroup = default(EntityRef<PriceGroup>);
 			this._AccountAddresses = new EntitySet<AccountAddress>(new Action<AccountAddress>(this.attach_AccountAddresses), new Action<AccountAddress>(this.detach_AccountAddresses));
 			this._AccountManager = default(EntityRef<AccountManager>);
 			this._Address = default(EntityRef<Address>);
 			this._Company = default(EntityRef<Company>);
+			this._Contacts = new EntitySet<Contact>(new Action<Contact>(this.attach_Contacts), new Action<Contact>(this.detach_Contacts));
 			this._CreditControl = default(EntityRef<CreditControl>);
 			this._Currency = default(EntityRef<Currency>);
 			this._SalesRep = default(EntityRef<SalesRep>);
 			this._SicCode = default(EntityRef<SicCode>);
-			this._SmartWasteUserAccounts = new EntitySet<SmartWasteUserAccount>(new Action<SmartWasteUserAccount>(this.attach_SmartWasteUserAccounts), new Action<SmartWasteUserAccount>(this.detach_SmartWasteUserAccounts));
+			this._SmartWasteUserAccounts = new EntitySet<SmartWasteUserAccount>();
 			this._Supplier = default(EntityRef<Supplier>);
 			this._AccountTerm = default(EntityRef<AccountTerm>);
 		}
@@ -256,6 +270,64 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressAreaRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool AddressAreaRequired
+		{
+			get
+			{
+				return this._AddressAreaRequired;
+			}
+			set
+			{
+				if ((this._AddressAreaRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressAreaRequired = value;
+					this.SendPropertyChanged("AddressAreaRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExcludeFromBanksmanWasteAnalysis", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ExcludeFromBanksmanWasteAnalysis
+		{
+			get
+			{
+				return this._ExcludeFromBanksmanWasteAnalysis;
+			}
+			set
+			{
+				if ((this._ExcludeFromBanksmanWasteAnalysis != value))
+				{
+					this.SendPropertyChanging();
+					this._ExcludeFromBanksmanWasteAnalysis = value;
+					this.SendPropertyChanged("ExcludeFromBanksmanWasteAnalysis");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PriceGroupId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PriceGroupId
+		{
+			get
+			{
+				return this._PriceGroupId;
+			}
+			set
+			{
+				if ((this._PriceGroupId != value))
+				{
+					if (this._PriceGroup.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._PriceGroupId = value;
+					this.SendPropertyChanged("PriceGroupId");
 				}
 			}
 		}
@@ -372,8 +444,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Active", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool Active
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Active", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> Active
 		{
 			get
 			{
@@ -430,8 +502,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AttachImagesToInvoices", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<bool> AttachImagesToInvoices
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AttachImagesToInvoices", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AttachImagesToInvoices
 		{
 			get
 			{
@@ -556,24 +628,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._CompanyId = value;
 					this.SendPropertyChanged("CompanyId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Contacts", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Contacts
-		{
-			get
-			{
-				return this._Contacts;
-			}
-			set
-			{
-				if ((this._Contacts != value))
-				{
-					this.SendPropertyChanging();
-					this._Contacts = value;
-					this.SendPropertyChanged("Contacts");
 				}
 			}
 		}
@@ -820,8 +874,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImagePortalLogoId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ImagePortalLogoId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImagePortalLogoId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ImagePortalLogoId
 		{
 			get
 			{
@@ -1360,24 +1414,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PriceGroupId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> PriceGroupId
-		{
-			get
-			{
-				return this._PriceGroupId;
-			}
-			set
-			{
-				if ((this._PriceGroupId != value))
-				{
-					this.SendPropertyChanging();
-					this._PriceGroupId = value;
-					this.SendPropertyChanged("PriceGroupId");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PrintInvoices", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
 		public bool PrintInvoices
 		{
@@ -1520,8 +1556,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CarrierId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> CarrierId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CarrierId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CarrierId
 		{
 			get
 			{
@@ -1736,6 +1772,60 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceIncludeOverride", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool InvoiceIncludeOverride
+		{
+			get
+			{
+				return this._InvoiceIncludeOverride;
+			}
+			set
+			{
+				if ((this._InvoiceIncludeOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._InvoiceIncludeOverride = value;
+					this.SendPropertyChanged("InvoiceIncludeOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCMargin", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RMCMargin
+		{
+			get
+			{
+				return this._RMCMargin;
+			}
+			set
+			{
+				if ((this._RMCMargin != value))
+				{
+					this.SendPropertyChanging();
+					this._RMCMargin = value;
+					this.SendPropertyChanged("RMCMargin");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UseIndustryStandardWeights", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool UseIndustryStandardWeights
+		{
+			get
+			{
+				return this._UseIndustryStandardWeights;
+			}
+			set
+			{
+				if ((this._UseIndustryStandardWeights != value))
+				{
+					this.SendPropertyChanging();
+					this._UseIndustryStandardWeights = value;
+					this.SendPropertyChanged("UseIndustryStandardWeights");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_Outlet", Storage="_Outlets", ThisKey="Id", OtherKey="CustomerAccountId")]
 		public EntitySet<Outlet> Outlets
 		{
@@ -1866,6 +1956,32 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="PriceGroup_Account", Storage="_PriceGroup", ThisKey="PriceGroupId", OtherKey="Id", IsForeignKey=true)]
+		public PriceGroup PriceGroup
+		{
+			get
+			{
+				return this._PriceGroup.Entity;
+			}
+			set
+			{
+				if ((this._PriceGroup.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._PriceGroup.Entity = value;
+					if ((value != null))
+					{
+						this._PriceGroupId = value.Id;
+					}
+					else
+					{
+						this._PriceGroupId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("PriceGroup");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_AccountAddress", Storage="_AccountAddresses", ThisKey="Id", OtherKey="AccountId")]
 		public EntitySet<AccountAddress> AccountAddresses
 		{
@@ -1954,6 +2070,19 @@ namespace Zalronia.DataBase
 					}
 					this.SendPropertyChanged("Company");
 				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Account_Contact", Storage="_Contacts", ThisKey="Id", OtherKey="AccountId")]
+		public EntitySet<Contact> Contacts
+		{
+			get
+			{
+				return this._Contacts;
+			}
+			set
+			{
+				this._Contacts.Assign(value);
 			}
 		}
 		
@@ -2278,13 +2407,13 @@ namespace Zalronia.DataBase
 			entity.Account = null;
 		}
 		
-		private void attach_SmartWasteUserAccounts(SmartWasteUserAccount entity)
+		private void attach_Contacts(Contact entity)
 		{
 			this.SendPropertyChanging();
 			entity.Account = this;
 		}
 		
-		private void detach_SmartWasteUserAccounts(SmartWasteUserAccount entity)
+		private void detach_Contacts(Contact entity)
 		{
 			this.SendPropertyChanging();
 			entity.Account = null;

@@ -15,7 +15,9 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private string _Days;
+		private bool _EndOfMonthExtend;
+		
+		private System.Nullable<int> _Days;
 		
 		private bool _Default;
 		
@@ -45,8 +47,26 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Days", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Days
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EndOfMonthExtend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool EndOfMonthExtend
+		{
+			get
+			{
+				return this._EndOfMonthExtend;
+			}
+			set
+			{
+				if ((this._EndOfMonthExtend != value))
+				{
+					this.SendPropertyChanging();
+					this._EndOfMonthExtend = value;
+					this.SendPropertyChanged("EndOfMonthExtend");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Days", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Days
 		{
 			get
 			{

@@ -15,6 +15,12 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<System.Guid> _Guid;
+		
+		private string _NotificationParams;
+		
+		private System.Nullable<System.DateTime> _ConfirmedDateTime;
+		
 		public Notification()
 		{
 		}
@@ -33,6 +39,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Guid", DbType="UniqueIdentifier", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.Guid> Guid
+		{
+			get
+			{
+				return this._Guid;
+			}
+			set
+			{
+				if ((this._Guid != value))
+				{
+					this.SendPropertyChanging();
+					this._Guid = value;
+					this.SendPropertyChanged("Guid");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotificationParams", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotificationParams
+		{
+			get
+			{
+				return this._NotificationParams;
+			}
+			set
+			{
+				if ((this._NotificationParams != value))
+				{
+					this.SendPropertyChanging();
+					this._NotificationParams = value;
+					this.SendPropertyChanged("NotificationParams");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConfirmedDateTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ConfirmedDateTime
+		{
+			get
+			{
+				return this._ConfirmedDateTime;
+			}
+			set
+			{
+				if ((this._ConfirmedDateTime != value))
+				{
+					this.SendPropertyChanging();
+					this._ConfirmedDateTime = value;
+					this.SendPropertyChanged("ConfirmedDateTime");
 				}
 			}
 		}

@@ -57,6 +57,124 @@ namespace Zalronia.DataBase
 		
 		private string _Notes;
 		
+		private string _ActuallyDelivered;
+		
+		private System.Nullable<int> _CustomerFeedbackRating;
+		
+		private System.Data.Linq.Binary _CustomerSignature;
+		
+		private string _CustomerSignedBy;
+		
+		private System.Data.Linq.Binary _DeclarationSignature;
+		
+		private string _DeclarationSignedBy;
+		
+		private string _Driver;
+		
+		private string _DriverFeedback;
+		
+		private string _DriverHandheldActual;
+		
+		private System.Data.Linq.Binary _DriverSignature;
+		
+		private string _DriverSignedBy;
+		
+		private System.Data.Linq.Binary _ExtraWaterSignature;
+		
+		private string _ExtraWaterSignedBy;
+		
+		private string _Guid;
+		
+		private System.Nullable<decimal> _Latitude;
+		
+		private System.Nullable<decimal> _Longitude;
+		
+		private string _MobileDeliveryNotes;
+		
+		private bool _MobileReceived;
+		
+		private string _ParkingTicket;
+		
+		private string _ParkingTicketValue;
+		
+		private System.Nullable<int> _StatusMobile;
+		
+		private System.Nullable<System.DateTime> _TimeComplete;
+		
+		private System.Nullable<System.DateTime> _TimeJobSelected;
+		
+		private System.Nullable<System.DateTime> _TimeOnDeliverSite;
+		
+		private System.Nullable<System.DateTime> _TimeOnRouteToDeliver;
+		
+		private System.Nullable<System.DateTime> _TimeStartPour;
+		
+		private System.Nullable<System.DateTime> _TimeStopPour;
+		
+		private string _UnauthorisedWater;
+		
+		private System.Nullable<decimal> _UncarriedQuantity;
+		
+		private string _Vehicle;
+		
+		private string _WaitingTime;
+		
+		private System.Nullable<long> _WaitingTimeTicks;
+		
+		private string _ColdIndicator;
+		
+		private bool _CompletionOnHold;
+		
+		private string _CustOrderNo;
+		
+		private string _HaulierRef;
+		
+		private System.Nullable<decimal> _PaymentNett;
+		
+		private System.Nullable<decimal> _PaymentTotal;
+		
+		private System.Nullable<decimal> _PaymentVatt;
+		
+		private string _PlantBatchRef;
+		
+		private System.Nullable<System.DateTime> _PlantCompleted;
+		
+		private string _PlantLastMessage;
+		
+		private System.Nullable<System.DateTime> _PlantLoadTime;
+		
+		private System.Nullable<decimal> _PlantQty;
+		
+		private string _PlantSlump;
+		
+		private System.Nullable<System.DateTime> _RecievedFromPlant;
+		
+		private System.Nullable<int> _SelectedBatchPlantId;
+		
+		private System.Nullable<System.DateTime> _SendingToPlant;
+		
+		private System.Nullable<System.DateTime> _SentToPlant;
+		
+		private string _ShortNotes;
+		
+		private System.Nullable<System.DateTime> _Time;
+		
+		private string _TimeEstZoneRate;
+		
+		private System.Nullable<int> _TimeType;
+		
+		private string _VehicleScheduleOrder;
+		
+		private EntitySet<Payment> _Payments;
+		
+		private System.Nullable<int> _BatchPlantId;
+		
+		private EntityRef<BatchPlant> _BatchPlant;
+		
+		private System.Nullable<long> _WeighbridgeJobId;
+		
+		private EntityRef<WeighbridgeJob> _WeighbridgeJob;
+		
 		public RMCJob()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -67,6 +185,9 @@ namespace Zalronia.DataBase
 			this._VehicleSchedule = default(EntityRef<VehicleSchedule>);
 			this._Supplier = default(EntityRef<Supplier>);
 			this._RMCOrder = default(EntityRef<RMCOrder>);
+			this._Payments = new EntitySet<Payment>(new Action<Payment>(this.attach_Payments), new Action<Payment>(this.detach_Payments));
+			this._BatchPlant = default(EntityRef<BatchPlant>);
+			this._WeighbridgeJob = default(EntityRef<WeighbridgeJob>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -567,6 +688,1099 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ActuallyDelivered", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ActuallyDelivered
+		{
+			get
+			{
+				return this._ActuallyDelivered;
+			}
+			set
+			{
+				if ((this._ActuallyDelivered != value))
+				{
+					this.SendPropertyChanging();
+					this._ActuallyDelivered = value;
+					this.SendPropertyChanged("ActuallyDelivered");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerFeedbackRating", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CustomerFeedbackRating
+		{
+			get
+			{
+				return this._CustomerFeedbackRating;
+			}
+			set
+			{
+				if ((this._CustomerFeedbackRating != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomerFeedbackRating = value;
+					this.SendPropertyChanged("CustomerFeedbackRating");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary CustomerSignature
+		{
+			get
+			{
+				return this._CustomerSignature;
+			}
+			set
+			{
+				if ((this._CustomerSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomerSignature = value;
+					this.SendPropertyChanged("CustomerSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustomerSignedBy
+		{
+			get
+			{
+				return this._CustomerSignedBy;
+			}
+			set
+			{
+				if ((this._CustomerSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomerSignedBy = value;
+					this.SendPropertyChanged("CustomerSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeclarationSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary DeclarationSignature
+		{
+			get
+			{
+				return this._DeclarationSignature;
+			}
+			set
+			{
+				if ((this._DeclarationSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._DeclarationSignature = value;
+					this.SendPropertyChanged("DeclarationSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeclarationSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DeclarationSignedBy
+		{
+			get
+			{
+				return this._DeclarationSignedBy;
+			}
+			set
+			{
+				if ((this._DeclarationSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._DeclarationSignedBy = value;
+					this.SendPropertyChanged("DeclarationSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Driver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Driver
+		{
+			get
+			{
+				return this._Driver;
+			}
+			set
+			{
+				if ((this._Driver != value))
+				{
+					this.SendPropertyChanging();
+					this._Driver = value;
+					this.SendPropertyChanged("Driver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverFeedback", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverFeedback
+		{
+			get
+			{
+				return this._DriverFeedback;
+			}
+			set
+			{
+				if ((this._DriverFeedback != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverFeedback = value;
+					this.SendPropertyChanged("DriverFeedback");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverHandheldActual", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverHandheldActual
+		{
+			get
+			{
+				return this._DriverHandheldActual;
+			}
+			set
+			{
+				if ((this._DriverHandheldActual != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverHandheldActual = value;
+					this.SendPropertyChanged("DriverHandheldActual");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary DriverSignature
+		{
+			get
+			{
+				return this._DriverSignature;
+			}
+			set
+			{
+				if ((this._DriverSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverSignature = value;
+					this.SendPropertyChanged("DriverSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverSignedBy
+		{
+			get
+			{
+				return this._DriverSignedBy;
+			}
+			set
+			{
+				if ((this._DriverSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverSignedBy = value;
+					this.SendPropertyChanged("DriverSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraWaterSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary ExtraWaterSignature
+		{
+			get
+			{
+				return this._ExtraWaterSignature;
+			}
+			set
+			{
+				if ((this._ExtraWaterSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtraWaterSignature = value;
+					this.SendPropertyChanged("ExtraWaterSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraWaterSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExtraWaterSignedBy
+		{
+			get
+			{
+				return this._ExtraWaterSignedBy;
+			}
+			set
+			{
+				if ((this._ExtraWaterSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtraWaterSignedBy = value;
+					this.SendPropertyChanged("ExtraWaterSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Guid", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Guid
+		{
+			get
+			{
+				return this._Guid;
+			}
+			set
+			{
+				if ((this._Guid != value))
+				{
+					this.SendPropertyChanging();
+					this._Guid = value;
+					this.SendPropertyChanged("Guid");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Latitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Latitude
+		{
+			get
+			{
+				return this._Latitude;
+			}
+			set
+			{
+				if ((this._Latitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Latitude = value;
+					this.SendPropertyChanged("Latitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Longitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Longitude
+		{
+			get
+			{
+				return this._Longitude;
+			}
+			set
+			{
+				if ((this._Longitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Longitude = value;
+					this.SendPropertyChanged("Longitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileDeliveryNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MobileDeliveryNotes
+		{
+			get
+			{
+				return this._MobileDeliveryNotes;
+			}
+			set
+			{
+				if ((this._MobileDeliveryNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileDeliveryNotes = value;
+					this.SendPropertyChanged("MobileDeliveryNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileReceived", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MobileReceived
+		{
+			get
+			{
+				return this._MobileReceived;
+			}
+			set
+			{
+				if ((this._MobileReceived != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileReceived = value;
+					this.SendPropertyChanged("MobileReceived");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicket", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ParkingTicket
+		{
+			get
+			{
+				return this._ParkingTicket;
+			}
+			set
+			{
+				if ((this._ParkingTicket != value))
+				{
+					this.SendPropertyChanging();
+					this._ParkingTicket = value;
+					this.SendPropertyChanged("ParkingTicket");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicketValue", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ParkingTicketValue
+		{
+			get
+			{
+				return this._ParkingTicketValue;
+			}
+			set
+			{
+				if ((this._ParkingTicketValue != value))
+				{
+					this.SendPropertyChanging();
+					this._ParkingTicketValue = value;
+					this.SendPropertyChanged("ParkingTicketValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StatusMobile", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> StatusMobile
+		{
+			get
+			{
+				return this._StatusMobile;
+			}
+			set
+			{
+				if ((this._StatusMobile != value))
+				{
+					this.SendPropertyChanging();
+					this._StatusMobile = value;
+					this.SendPropertyChanged("StatusMobile");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeComplete", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeComplete
+		{
+			get
+			{
+				return this._TimeComplete;
+			}
+			set
+			{
+				if ((this._TimeComplete != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeComplete = value;
+					this.SendPropertyChanged("TimeComplete");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeJobSelected", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeJobSelected
+		{
+			get
+			{
+				return this._TimeJobSelected;
+			}
+			set
+			{
+				if ((this._TimeJobSelected != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeJobSelected = value;
+					this.SendPropertyChanged("TimeJobSelected");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnDeliverSite", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeOnDeliverSite
+		{
+			get
+			{
+				return this._TimeOnDeliverSite;
+			}
+			set
+			{
+				if ((this._TimeOnDeliverSite != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnDeliverSite = value;
+					this.SendPropertyChanged("TimeOnDeliverSite");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnRouteToDeliver", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeOnRouteToDeliver
+		{
+			get
+			{
+				return this._TimeOnRouteToDeliver;
+			}
+			set
+			{
+				if ((this._TimeOnRouteToDeliver != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnRouteToDeliver = value;
+					this.SendPropertyChanged("TimeOnRouteToDeliver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeStartPour", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeStartPour
+		{
+			get
+			{
+				return this._TimeStartPour;
+			}
+			set
+			{
+				if ((this._TimeStartPour != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeStartPour = value;
+					this.SendPropertyChanged("TimeStartPour");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeStopPour", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeStopPour
+		{
+			get
+			{
+				return this._TimeStopPour;
+			}
+			set
+			{
+				if ((this._TimeStopPour != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeStopPour = value;
+					this.SendPropertyChanged("TimeStopPour");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnauthorisedWater", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string UnauthorisedWater
+		{
+			get
+			{
+				return this._UnauthorisedWater;
+			}
+			set
+			{
+				if ((this._UnauthorisedWater != value))
+				{
+					this.SendPropertyChanging();
+					this._UnauthorisedWater = value;
+					this.SendPropertyChanged("UnauthorisedWater");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UncarriedQuantity", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> UncarriedQuantity
+		{
+			get
+			{
+				return this._UncarriedQuantity;
+			}
+			set
+			{
+				if ((this._UncarriedQuantity != value))
+				{
+					this.SendPropertyChanging();
+					this._UncarriedQuantity = value;
+					this.SendPropertyChanged("UncarriedQuantity");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Vehicle", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Vehicle
+		{
+			get
+			{
+				return this._Vehicle;
+			}
+			set
+			{
+				if ((this._Vehicle != value))
+				{
+					this.SendPropertyChanging();
+					this._Vehicle = value;
+					this.SendPropertyChanged("Vehicle");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTime", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WaitingTime
+		{
+			get
+			{
+				return this._WaitingTime;
+			}
+			set
+			{
+				if ((this._WaitingTime != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTime = value;
+					this.SendPropertyChanged("WaitingTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTimeTicks", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> WaitingTimeTicks
+		{
+			get
+			{
+				return this._WaitingTimeTicks;
+			}
+			set
+			{
+				if ((this._WaitingTimeTicks != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTimeTicks = value;
+					this.SendPropertyChanged("WaitingTimeTicks");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ColdIndicator", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ColdIndicator
+		{
+			get
+			{
+				return this._ColdIndicator;
+			}
+			set
+			{
+				if ((this._ColdIndicator != value))
+				{
+					this.SendPropertyChanging();
+					this._ColdIndicator = value;
+					this.SendPropertyChanged("ColdIndicator");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompletionOnHold", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CompletionOnHold
+		{
+			get
+			{
+				return this._CompletionOnHold;
+			}
+			set
+			{
+				if ((this._CompletionOnHold != value))
+				{
+					this.SendPropertyChanging();
+					this._CompletionOnHold = value;
+					this.SendPropertyChanged("CompletionOnHold");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustOrderNo
+		{
+			get
+			{
+				return this._CustOrderNo;
+			}
+			set
+			{
+				if ((this._CustOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._CustOrderNo = value;
+					this.SendPropertyChanged("CustOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string HaulierRef
+		{
+			get
+			{
+				return this._HaulierRef;
+			}
+			set
+			{
+				if ((this._HaulierRef != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierRef = value;
+					this.SendPropertyChanged("HaulierRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentNett", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentNett
+		{
+			get
+			{
+				return this._PaymentNett;
+			}
+			set
+			{
+				if ((this._PaymentNett != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentNett = value;
+					this.SendPropertyChanged("PaymentNett");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentTotal", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentTotal
+		{
+			get
+			{
+				return this._PaymentTotal;
+			}
+			set
+			{
+				if ((this._PaymentTotal != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentTotal = value;
+					this.SendPropertyChanged("PaymentTotal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentVatt", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentVatt
+		{
+			get
+			{
+				return this._PaymentVatt;
+			}
+			set
+			{
+				if ((this._PaymentVatt != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentVatt = value;
+					this.SendPropertyChanged("PaymentVatt");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantBatchRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PlantBatchRef
+		{
+			get
+			{
+				return this._PlantBatchRef;
+			}
+			set
+			{
+				if ((this._PlantBatchRef != value))
+				{
+					this.SendPropertyChanging();
+					this._PlantBatchRef = value;
+					this.SendPropertyChanged("PlantBatchRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantCompleted", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> PlantCompleted
+		{
+			get
+			{
+				return this._PlantCompleted;
+			}
+			set
+			{
+				if ((this._PlantCompleted != value))
+				{
+					this.SendPropertyChanging();
+					this._PlantCompleted = value;
+					this.SendPropertyChanged("PlantCompleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantLastMessage", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PlantLastMessage
+		{
+			get
+			{
+				return this._PlantLastMessage;
+			}
+			set
+			{
+				if ((this._PlantLastMessage != value))
+				{
+					this.SendPropertyChanging();
+					this._PlantLastMessage = value;
+					this.SendPropertyChanged("PlantLastMessage");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantLoadTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> PlantLoadTime
+		{
+			get
+			{
+				return this._PlantLoadTime;
+			}
+			set
+			{
+				if ((this._PlantLoadTime != value))
+				{
+					this.SendPropertyChanging();
+					this._PlantLoadTime = value;
+					this.SendPropertyChanged("PlantLoadTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantQty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PlantQty
+		{
+			get
+			{
+				return this._PlantQty;
+			}
+			set
+			{
+				if ((this._PlantQty != value))
+				{
+					this.SendPropertyChanging();
+					this._PlantQty = value;
+					this.SendPropertyChanged("PlantQty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantSlump", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PlantSlump
+		{
+			get
+			{
+				return this._PlantSlump;
+			}
+			set
+			{
+				if ((this._PlantSlump != value))
+				{
+					this.SendPropertyChanging();
+					this._PlantSlump = value;
+					this.SendPropertyChanged("PlantSlump");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecievedFromPlant", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> RecievedFromPlant
+		{
+			get
+			{
+				return this._RecievedFromPlant;
+			}
+			set
+			{
+				if ((this._RecievedFromPlant != value))
+				{
+					this.SendPropertyChanging();
+					this._RecievedFromPlant = value;
+					this.SendPropertyChanged("RecievedFromPlant");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SelectedBatchPlantId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SelectedBatchPlantId
+		{
+			get
+			{
+				return this._SelectedBatchPlantId;
+			}
+			set
+			{
+				if ((this._SelectedBatchPlantId != value))
+				{
+					this.SendPropertyChanging();
+					this._SelectedBatchPlantId = value;
+					this.SendPropertyChanged("SelectedBatchPlantId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SendingToPlant", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> SendingToPlant
+		{
+			get
+			{
+				return this._SendingToPlant;
+			}
+			set
+			{
+				if ((this._SendingToPlant != value))
+				{
+					this.SendPropertyChanging();
+					this._SendingToPlant = value;
+					this.SendPropertyChanged("SendingToPlant");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SentToPlant", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> SentToPlant
+		{
+			get
+			{
+				return this._SentToPlant;
+			}
+			set
+			{
+				if ((this._SentToPlant != value))
+				{
+					this.SendPropertyChanging();
+					this._SentToPlant = value;
+					this.SendPropertyChanged("SentToPlant");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ShortNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ShortNotes
+		{
+			get
+			{
+				return this._ShortNotes;
+			}
+			set
+			{
+				if ((this._ShortNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._ShortNotes = value;
+					this.SendPropertyChanged("ShortNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Time
+		{
+			get
+			{
+				return this._Time;
+			}
+			set
+			{
+				if ((this._Time != value))
+				{
+					this.SendPropertyChanging();
+					this._Time = value;
+					this.SendPropertyChanged("Time");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeEstZoneRate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeEstZoneRate
+		{
+			get
+			{
+				return this._TimeEstZoneRate;
+			}
+			set
+			{
+				if ((this._TimeEstZoneRate != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeEstZoneRate = value;
+					this.SendPropertyChanged("TimeEstZoneRate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeType
+		{
+			get
+			{
+				return this._TimeType;
+			}
+			set
+			{
+				if ((this._TimeType != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeType = value;
+					this.SendPropertyChanged("TimeType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string VehicleScheduleOrder
+		{
+			get
+			{
+				return this._VehicleScheduleOrder;
+			}
+			set
+			{
+				if ((this._VehicleScheduleOrder != value))
+				{
+					this.SendPropertyChanging();
+					this._VehicleScheduleOrder = value;
+					this.SendPropertyChanged("VehicleScheduleOrder");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCJob_Payment", Storage="_Payments", ThisKey="Id", OtherKey="RMCJobId")]
+		public EntitySet<Payment> Payments
+		{
+			get
+			{
+				return this._Payments;
+			}
+			set
+			{
+				this._Payments.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchPlantId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> BatchPlantId
+		{
+			get
+			{
+				return this._BatchPlantId;
+			}
+			set
+			{
+				if ((this._BatchPlantId != value))
+				{
+					if (this._BatchPlant.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._BatchPlantId = value;
+					this.SendPropertyChanged("BatchPlantId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="BatchPlant_RMCJob", Storage="_BatchPlant", ThisKey="BatchPlantId", OtherKey="Id", IsForeignKey=true)]
+		public BatchPlant BatchPlant
+		{
+			get
+			{
+				return this._BatchPlant.Entity;
+			}
+			set
+			{
+				BatchPlant previousValue = this._BatchPlant.Entity;
+				if (((previousValue != value) 
+							|| (this._BatchPlant.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._BatchPlant.Entity = null;
+					}
+					this._BatchPlant.Entity = value;
+					if ((value != null))
+					{
+						this._BatchPlantId = value.Id;
+					}
+					else
+					{
+						this._BatchPlantId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("BatchPlant");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> WeighbridgeJobId
+		{
+			get
+			{
+				return this._WeighbridgeJobId;
+			}
+			set
+			{
+				if ((this._WeighbridgeJobId != value))
+				{
+					if (this._WeighbridgeJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._WeighbridgeJobId = value;
+					this.SendPropertyChanged("WeighbridgeJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="WeighbridgeJob_RMCJob", Storage="_WeighbridgeJob", ThisKey="WeighbridgeJobId", OtherKey="Id", IsForeignKey=true)]
+		public WeighbridgeJob WeighbridgeJob
+		{
+			get
+			{
+				return this._WeighbridgeJob.Entity;
+			}
+			set
+			{
+				WeighbridgeJob previousValue = this._WeighbridgeJob.Entity;
+				if (((previousValue != value) 
+							|| (this._WeighbridgeJob.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._WeighbridgeJob.Entity = null;
+					}
+					this._WeighbridgeJob.Entity = value;
+					if ((value != null))
+					{
+						this._WeighbridgeJobId = value.Id;
+					}
+					else
+					{
+						this._WeighbridgeJobId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("WeighbridgeJob");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -606,6 +1820,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_RMCJobItems(RMCJobItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCJob = null;
+		}
+		
+		private void attach_Payments(Payment entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCJob = this;
+		}
+		
+		private void detach_Payments(Payment entity)
 		{
 			this.SendPropertyChanging();
 			entity.RMCJob = null;

@@ -75,7 +75,7 @@ namespace Zalronia.DataBase
 		
 		private string _SiteTel;
 		
-		private System.Nullable<int> _Status;
+		private int _Status;
 		
 		private System.Nullable<char> _SurchargeBuyOrSell;
 		
@@ -83,7 +83,7 @@ namespace Zalronia.DataBase
 		
 		private string _Time;
 		
-		private string _Type;
+		private int _Type;
 		
 		private int _VehicleScheduleOrder;
 		
@@ -101,6 +101,142 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Product> _Product1;
 		
+		private string _BulkyItem;
+		
+		private System.Nullable<int> _CollectedContainerNumberId;
+		
+		private System.Nullable<int> _CustomerFeedbackRating;
+		
+		private System.Nullable<int> _DeliveredContainerNumberId;
+		
+		private string _Driver;
+		
+		private string _DriverFeedback;
+		
+		private string _EWCConfCode;
+		
+		private System.Nullable<decimal> _Latitude;
+		
+		private System.Nullable<decimal> _Longitude;
+		
+		private bool _MobileReceived;
+		
+		private string _NotesMobile;
+		
+		private System.Nullable<decimal> _OnboardGross;
+		
+		private System.Nullable<decimal> _OnboardNet;
+		
+		private System.Nullable<decimal> _OnboardTare;
+		
+		private string _ParkingTicket;
+		
+		private string _ParkingTicketValue;
+		
+		private System.Data.Linq.Binary _Signature1;
+		
+		private string _Signature1SignedBy;
+		
+		private System.Data.Linq.Binary _Signature2;
+		
+		private string _Signature2SignedBy;
+		
+		private string _SkipCollectedNo;
+		
+		private string _SkipDeliveredNo;
+		
+		private System.Nullable<int> _StatusMobile;
+		
+		private System.Nullable<System.TimeSpan> _TimeCollated;
+		
+		private string _TimeComplete;
+		
+		private string _TimeOnSite;
+		
+		private System.Nullable<decimal> _TradeCollectedQty;
+		
+		private string _VehicleOverride;
+		
+		private string _WaitingTime;
+		
+		private System.Nullable<long> _WaitingTimeTicks;
+		
+		private string _WasteAllocation;
+		
+		private string _WasteAnalysisNotes;
+		
+		private string _WasteTypeConfCode;
+		
+		private string _WasteTypeConfDesc;
+		
+		private System.Nullable<decimal> _CHCollectionPrice;
+		
+		private System.Nullable<decimal> _CHDeliveryPrice;
+		
+		private System.Nullable<decimal> _CHExchangePrice;
+		
+		private System.Nullable<decimal> _CHRepositionPrice;
+		
+		private System.Nullable<decimal> _CHWaitandLoadPrice;
+		
+		private string _CancellationNotes;
+		
+		private bool _Cancelled;
+		
+		private string _ConsignmentNoteCode;
+		
+		private System.Nullable<decimal> _DeliveryPrice;
+		
+		private string _Directions;
+		
+		private System.Nullable<decimal> _ExchangePrice;
+		
+		private string _HaulierRef;
+		
+		private bool _IsUsingSystemTablePrice;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private string _NotesPrivate;
+		
+		private System.Nullable<long> _PortalSkipJobId;
+		
+		private System.Nullable<decimal> _RepositionPrice;
+		
+		private string _Surcharge;
+		
+		private string _SurchargeAmountOver;
+		
+		private string _SurchargeMax;
+		
+		private string _SurchargeMin;
+		
+		private System.Nullable<int> _TimeSlotId;
+		
+		private System.Nullable<int> _TimeType;
+		
+		private System.Nullable<decimal> _TippQty;
+		
+		private string _TippTicketNo;
+		
+		private System.Nullable<decimal> _TippWeight;
+		
+		private System.Nullable<decimal> _WaitandLoadPrice;
+		
+		private System.Nullable<decimal> _WaitingTimeCharge;
+		
+		private System.Nullable<int> _CollectionPriceId;
+		
+		private EntityRef<CollectionPrice> _CollectionPrice;
+		
+		private System.Nullable<int> _SolderiaJobId;
+		
+		private EntityRef<SolderiaJob> _SolderiaJob;
+		
+		private EntityRef<TimeSlot> _TimeSlot;
+		
 		public SkipJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -114,6 +250,9 @@ namespace Zalronia.DataBase
 			this._SkipOrder = default(EntityRef<SkipOrder>);
 			this._Product = default(EntityRef<Product>);
 			this._Product1 = default(EntityRef<Product>);
+			this._CollectionPrice = default(EntityRef<CollectionPrice>);
+			this._SolderiaJob = default(EntityRef<SolderiaJob>);
+			this._TimeSlot = default(EntityRef<TimeSlot>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -773,8 +912,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> Status
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Status
 		{
 			get
 			{
@@ -845,8 +984,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Type
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int Type
 		{
 			get
 			{
@@ -1045,6 +1184,1284 @@ namespace Zalronia.DataBase
 						this._WasteTypeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Product1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BulkyItem", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BulkyItem
+		{
+			get
+			{
+				return this._BulkyItem;
+			}
+			set
+			{
+				if ((this._BulkyItem != value))
+				{
+					this.SendPropertyChanging();
+					this._BulkyItem = value;
+					this.SendPropertyChanged("BulkyItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectedContainerNumberId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CollectedContainerNumberId
+		{
+			get
+			{
+				return this._CollectedContainerNumberId;
+			}
+			set
+			{
+				if ((this._CollectedContainerNumberId != value))
+				{
+					this.SendPropertyChanging();
+					this._CollectedContainerNumberId = value;
+					this.SendPropertyChanged("CollectedContainerNumberId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerFeedbackRating", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CustomerFeedbackRating
+		{
+			get
+			{
+				return this._CustomerFeedbackRating;
+			}
+			set
+			{
+				if ((this._CustomerFeedbackRating != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomerFeedbackRating = value;
+					this.SendPropertyChanged("CustomerFeedbackRating");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveredContainerNumberId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> DeliveredContainerNumberId
+		{
+			get
+			{
+				return this._DeliveredContainerNumberId;
+			}
+			set
+			{
+				if ((this._DeliveredContainerNumberId != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveredContainerNumberId = value;
+					this.SendPropertyChanged("DeliveredContainerNumberId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Driver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Driver
+		{
+			get
+			{
+				return this._Driver;
+			}
+			set
+			{
+				if ((this._Driver != value))
+				{
+					this.SendPropertyChanging();
+					this._Driver = value;
+					this.SendPropertyChanged("Driver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverFeedback", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DriverFeedback
+		{
+			get
+			{
+				return this._DriverFeedback;
+			}
+			set
+			{
+				if ((this._DriverFeedback != value))
+				{
+					this.SendPropertyChanging();
+					this._DriverFeedback = value;
+					this.SendPropertyChanged("DriverFeedback");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EWCConfCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EWCConfCode
+		{
+			get
+			{
+				return this._EWCConfCode;
+			}
+			set
+			{
+				if ((this._EWCConfCode != value))
+				{
+					this.SendPropertyChanging();
+					this._EWCConfCode = value;
+					this.SendPropertyChanged("EWCConfCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Latitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Latitude
+		{
+			get
+			{
+				return this._Latitude;
+			}
+			set
+			{
+				if ((this._Latitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Latitude = value;
+					this.SendPropertyChanged("Latitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Longitude", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Longitude
+		{
+			get
+			{
+				return this._Longitude;
+			}
+			set
+			{
+				if ((this._Longitude != value))
+				{
+					this.SendPropertyChanging();
+					this._Longitude = value;
+					this.SendPropertyChanged("Longitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileReceived", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MobileReceived
+		{
+			get
+			{
+				return this._MobileReceived;
+			}
+			set
+			{
+				if ((this._MobileReceived != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileReceived = value;
+					this.SendPropertyChanged("MobileReceived");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotesMobile", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotesMobile
+		{
+			get
+			{
+				return this._NotesMobile;
+			}
+			set
+			{
+				if ((this._NotesMobile != value))
+				{
+					this.SendPropertyChanging();
+					this._NotesMobile = value;
+					this.SendPropertyChanged("NotesMobile");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnboardGross", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OnboardGross
+		{
+			get
+			{
+				return this._OnboardGross;
+			}
+			set
+			{
+				if ((this._OnboardGross != value))
+				{
+					this.SendPropertyChanging();
+					this._OnboardGross = value;
+					this.SendPropertyChanged("OnboardGross");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnboardNet", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OnboardNet
+		{
+			get
+			{
+				return this._OnboardNet;
+			}
+			set
+			{
+				if ((this._OnboardNet != value))
+				{
+					this.SendPropertyChanging();
+					this._OnboardNet = value;
+					this.SendPropertyChanged("OnboardNet");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnboardTare", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OnboardTare
+		{
+			get
+			{
+				return this._OnboardTare;
+			}
+			set
+			{
+				if ((this._OnboardTare != value))
+				{
+					this.SendPropertyChanging();
+					this._OnboardTare = value;
+					this.SendPropertyChanged("OnboardTare");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicket", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ParkingTicket
+		{
+			get
+			{
+				return this._ParkingTicket;
+			}
+			set
+			{
+				if ((this._ParkingTicket != value))
+				{
+					this.SendPropertyChanging();
+					this._ParkingTicket = value;
+					this.SendPropertyChanged("ParkingTicket");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicketValue", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ParkingTicketValue
+		{
+			get
+			{
+				return this._ParkingTicketValue;
+			}
+			set
+			{
+				if ((this._ParkingTicketValue != value))
+				{
+					this.SendPropertyChanging();
+					this._ParkingTicketValue = value;
+					this.SendPropertyChanged("ParkingTicketValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature1", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary Signature1
+		{
+			get
+			{
+				return this._Signature1;
+			}
+			set
+			{
+				if ((this._Signature1 != value))
+				{
+					this.SendPropertyChanging();
+					this._Signature1 = value;
+					this.SendPropertyChanged("Signature1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature1SignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Signature1SignedBy
+		{
+			get
+			{
+				return this._Signature1SignedBy;
+			}
+			set
+			{
+				if ((this._Signature1SignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._Signature1SignedBy = value;
+					this.SendPropertyChanged("Signature1SignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature2", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary Signature2
+		{
+			get
+			{
+				return this._Signature2;
+			}
+			set
+			{
+				if ((this._Signature2 != value))
+				{
+					this.SendPropertyChanging();
+					this._Signature2 = value;
+					this.SendPropertyChanged("Signature2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature2SignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Signature2SignedBy
+		{
+			get
+			{
+				return this._Signature2SignedBy;
+			}
+			set
+			{
+				if ((this._Signature2SignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._Signature2SignedBy = value;
+					this.SendPropertyChanged("Signature2SignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipCollectedNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SkipCollectedNo
+		{
+			get
+			{
+				return this._SkipCollectedNo;
+			}
+			set
+			{
+				if ((this._SkipCollectedNo != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipCollectedNo = value;
+					this.SendPropertyChanged("SkipCollectedNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipDeliveredNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SkipDeliveredNo
+		{
+			get
+			{
+				return this._SkipDeliveredNo;
+			}
+			set
+			{
+				if ((this._SkipDeliveredNo != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipDeliveredNo = value;
+					this.SendPropertyChanged("SkipDeliveredNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StatusMobile", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> StatusMobile
+		{
+			get
+			{
+				return this._StatusMobile;
+			}
+			set
+			{
+				if ((this._StatusMobile != value))
+				{
+					this.SendPropertyChanging();
+					this._StatusMobile = value;
+					this.SendPropertyChanged("StatusMobile");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeCollated", DbType="Time", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.TimeSpan> TimeCollated
+		{
+			get
+			{
+				return this._TimeCollated;
+			}
+			set
+			{
+				if ((this._TimeCollated != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeCollated = value;
+					this.SendPropertyChanged("TimeCollated");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeComplete", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeComplete
+		{
+			get
+			{
+				return this._TimeComplete;
+			}
+			set
+			{
+				if ((this._TimeComplete != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeComplete = value;
+					this.SendPropertyChanged("TimeComplete");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnSite", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeOnSite
+		{
+			get
+			{
+				return this._TimeOnSite;
+			}
+			set
+			{
+				if ((this._TimeOnSite != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnSite = value;
+					this.SendPropertyChanged("TimeOnSite");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeCollectedQty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TradeCollectedQty
+		{
+			get
+			{
+				return this._TradeCollectedQty;
+			}
+			set
+			{
+				if ((this._TradeCollectedQty != value))
+				{
+					this.SendPropertyChanging();
+					this._TradeCollectedQty = value;
+					this.SendPropertyChanged("TradeCollectedQty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string VehicleOverride
+		{
+			get
+			{
+				return this._VehicleOverride;
+			}
+			set
+			{
+				if ((this._VehicleOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._VehicleOverride = value;
+					this.SendPropertyChanged("VehicleOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTime", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WaitingTime
+		{
+			get
+			{
+				return this._WaitingTime;
+			}
+			set
+			{
+				if ((this._WaitingTime != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTime = value;
+					this.SendPropertyChanged("WaitingTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTimeTicks", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> WaitingTimeTicks
+		{
+			get
+			{
+				return this._WaitingTimeTicks;
+			}
+			set
+			{
+				if ((this._WaitingTimeTicks != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTimeTicks = value;
+					this.SendPropertyChanged("WaitingTimeTicks");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteAllocation", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteAllocation
+		{
+			get
+			{
+				return this._WasteAllocation;
+			}
+			set
+			{
+				if ((this._WasteAllocation != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteAllocation = value;
+					this.SendPropertyChanged("WasteAllocation");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteAnalysisNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteAnalysisNotes
+		{
+			get
+			{
+				return this._WasteAnalysisNotes;
+			}
+			set
+			{
+				if ((this._WasteAnalysisNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteAnalysisNotes = value;
+					this.SendPropertyChanged("WasteAnalysisNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeConfCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteTypeConfCode
+		{
+			get
+			{
+				return this._WasteTypeConfCode;
+			}
+			set
+			{
+				if ((this._WasteTypeConfCode != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteTypeConfCode = value;
+					this.SendPropertyChanged("WasteTypeConfCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteTypeConfDesc", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WasteTypeConfDesc
+		{
+			get
+			{
+				return this._WasteTypeConfDesc;
+			}
+			set
+			{
+				if ((this._WasteTypeConfDesc != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteTypeConfDesc = value;
+					this.SendPropertyChanged("WasteTypeConfDesc");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHCollectionPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHCollectionPrice
+		{
+			get
+			{
+				return this._CHCollectionPrice;
+			}
+			set
+			{
+				if ((this._CHCollectionPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHCollectionPrice = value;
+					this.SendPropertyChanged("CHCollectionPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHDeliveryPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHDeliveryPrice
+		{
+			get
+			{
+				return this._CHDeliveryPrice;
+			}
+			set
+			{
+				if ((this._CHDeliveryPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHDeliveryPrice = value;
+					this.SendPropertyChanged("CHDeliveryPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHExchangePrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHExchangePrice
+		{
+			get
+			{
+				return this._CHExchangePrice;
+			}
+			set
+			{
+				if ((this._CHExchangePrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHExchangePrice = value;
+					this.SendPropertyChanged("CHExchangePrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHRepositionPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHRepositionPrice
+		{
+			get
+			{
+				return this._CHRepositionPrice;
+			}
+			set
+			{
+				if ((this._CHRepositionPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHRepositionPrice = value;
+					this.SendPropertyChanged("CHRepositionPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHWaitandLoadPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHWaitandLoadPrice
+		{
+			get
+			{
+				return this._CHWaitandLoadPrice;
+			}
+			set
+			{
+				if ((this._CHWaitandLoadPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CHWaitandLoadPrice = value;
+					this.SendPropertyChanged("CHWaitandLoadPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancellationNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CancellationNotes
+		{
+			get
+			{
+				return this._CancellationNotes;
+			}
+			set
+			{
+				if ((this._CancellationNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._CancellationNotes = value;
+					this.SendPropertyChanged("CancellationNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Cancelled", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Cancelled
+		{
+			get
+			{
+				return this._Cancelled;
+			}
+			set
+			{
+				if ((this._Cancelled != value))
+				{
+					this.SendPropertyChanging();
+					this._Cancelled = value;
+					this.SendPropertyChanged("Cancelled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConsignmentNoteCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConsignmentNoteCode
+		{
+			get
+			{
+				return this._ConsignmentNoteCode;
+			}
+			set
+			{
+				if ((this._ConsignmentNoteCode != value))
+				{
+					this.SendPropertyChanging();
+					this._ConsignmentNoteCode = value;
+					this.SendPropertyChanged("ConsignmentNoteCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeliveryPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> DeliveryPrice
+		{
+			get
+			{
+				return this._DeliveryPrice;
+			}
+			set
+			{
+				if ((this._DeliveryPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._DeliveryPrice = value;
+					this.SendPropertyChanged("DeliveryPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Directions", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Directions
+		{
+			get
+			{
+				return this._Directions;
+			}
+			set
+			{
+				if ((this._Directions != value))
+				{
+					this.SendPropertyChanging();
+					this._Directions = value;
+					this.SendPropertyChanged("Directions");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExchangePrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ExchangePrice
+		{
+			get
+			{
+				return this._ExchangePrice;
+			}
+			set
+			{
+				if ((this._ExchangePrice != value))
+				{
+					this.SendPropertyChanging();
+					this._ExchangePrice = value;
+					this.SendPropertyChanged("ExchangePrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string HaulierRef
+		{
+			get
+			{
+				return this._HaulierRef;
+			}
+			set
+			{
+				if ((this._HaulierRef != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierRef = value;
+					this.SendPropertyChanged("HaulierRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsUsingSystemTablePrice", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsUsingSystemTablePrice
+		{
+			get
+			{
+				return this._IsUsingSystemTablePrice;
+			}
+			set
+			{
+				if ((this._IsUsingSystemTablePrice != value))
+				{
+					this.SendPropertyChanging();
+					this._IsUsingSystemTablePrice = value;
+					this.SendPropertyChanged("IsUsingSystemTablePrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotesPrivate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotesPrivate
+		{
+			get
+			{
+				return this._NotesPrivate;
+			}
+			set
+			{
+				if ((this._NotesPrivate != value))
+				{
+					this.SendPropertyChanging();
+					this._NotesPrivate = value;
+					this.SendPropertyChanged("NotesPrivate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalSkipJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> PortalSkipJobId
+		{
+			get
+			{
+				return this._PortalSkipJobId;
+			}
+			set
+			{
+				if ((this._PortalSkipJobId != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalSkipJobId = value;
+					this.SendPropertyChanged("PortalSkipJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RepositionPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> RepositionPrice
+		{
+			get
+			{
+				return this._RepositionPrice;
+			}
+			set
+			{
+				if ((this._RepositionPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._RepositionPrice = value;
+					this.SendPropertyChanged("RepositionPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Surcharge", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Surcharge
+		{
+			get
+			{
+				return this._Surcharge;
+			}
+			set
+			{
+				if ((this._Surcharge != value))
+				{
+					this.SendPropertyChanging();
+					this._Surcharge = value;
+					this.SendPropertyChanged("Surcharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeAmountOver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SurchargeAmountOver
+		{
+			get
+			{
+				return this._SurchargeAmountOver;
+			}
+			set
+			{
+				if ((this._SurchargeAmountOver != value))
+				{
+					this.SendPropertyChanging();
+					this._SurchargeAmountOver = value;
+					this.SendPropertyChanged("SurchargeAmountOver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeMax", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SurchargeMax
+		{
+			get
+			{
+				return this._SurchargeMax;
+			}
+			set
+			{
+				if ((this._SurchargeMax != value))
+				{
+					this.SendPropertyChanging();
+					this._SurchargeMax = value;
+					this.SendPropertyChanged("SurchargeMax");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeMin", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SurchargeMin
+		{
+			get
+			{
+				return this._SurchargeMin;
+			}
+			set
+			{
+				if ((this._SurchargeMin != value))
+				{
+					this.SendPropertyChanging();
+					this._SurchargeMin = value;
+					this.SendPropertyChanged("SurchargeMin");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeSlotId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeSlotId
+		{
+			get
+			{
+				return this._TimeSlotId;
+			}
+			set
+			{
+				if ((this._TimeSlotId != value))
+				{
+					if (this._TimeSlot.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._TimeSlotId = value;
+					this.SendPropertyChanged("TimeSlotId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeType
+		{
+			get
+			{
+				return this._TimeType;
+			}
+			set
+			{
+				if ((this._TimeType != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeType = value;
+					this.SendPropertyChanged("TimeType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippQty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TippQty
+		{
+			get
+			{
+				return this._TippQty;
+			}
+			set
+			{
+				if ((this._TippQty != value))
+				{
+					this.SendPropertyChanging();
+					this._TippQty = value;
+					this.SendPropertyChanged("TippQty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippTicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TippTicketNo
+		{
+			get
+			{
+				return this._TippTicketNo;
+			}
+			set
+			{
+				if ((this._TippTicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TippTicketNo = value;
+					this.SendPropertyChanged("TippTicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TippWeight
+		{
+			get
+			{
+				return this._TippWeight;
+			}
+			set
+			{
+				if ((this._TippWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._TippWeight = value;
+					this.SendPropertyChanged("TippWeight");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitandLoadPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> WaitandLoadPrice
+		{
+			get
+			{
+				return this._WaitandLoadPrice;
+			}
+			set
+			{
+				if ((this._WaitandLoadPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitandLoadPrice = value;
+					this.SendPropertyChanged("WaitandLoadPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTimeCharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> WaitingTimeCharge
+		{
+			get
+			{
+				return this._WaitingTimeCharge;
+			}
+			set
+			{
+				if ((this._WaitingTimeCharge != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTimeCharge = value;
+					this.SendPropertyChanged("WaitingTimeCharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionPriceId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CollectionPriceId
+		{
+			get
+			{
+				return this._CollectionPriceId;
+			}
+			set
+			{
+				if ((this._CollectionPriceId != value))
+				{
+					if (this._CollectionPrice.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._CollectionPriceId = value;
+					this.SendPropertyChanged("CollectionPriceId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CollectionPrice_SkipJob", Storage="_CollectionPrice", ThisKey="CollectionPriceId", OtherKey="Id", IsForeignKey=true)]
+		public CollectionPrice CollectionPrice
+		{
+			get
+			{
+				return this._CollectionPrice.Entity;
+			}
+			set
+			{
+				CollectionPrice previousValue = this._CollectionPrice.Entity;
+				if (((previousValue != value) 
+							|| (this._CollectionPrice.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._CollectionPrice.Entity = null;
+					}
+					this._CollectionPrice.Entity = value;
+					if ((value != null))
+					{
+						this._CollectionPriceId = value.Id;
+					}
+					else
+					{
+						this._CollectionPriceId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("CollectionPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SolderiaJobId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SolderiaJobId
+		{
+			get
+			{
+				return this._SolderiaJobId;
+			}
+			set
+			{
+				if ((this._SolderiaJobId != value))
+				{
+					if (this._SolderiaJob.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SolderiaJobId = value;
+					this.SendPropertyChanged("SolderiaJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SolderiaJob_SkipJob", Storage="_SolderiaJob", ThisKey="SolderiaJobId", OtherKey="Id", IsForeignKey=true)]
+		public SolderiaJob SolderiaJob
+		{
+			get
+			{
+				return this._SolderiaJob.Entity;
+			}
+			set
+			{
+				SolderiaJob previousValue = this._SolderiaJob.Entity;
+				if (((previousValue != value) 
+							|| (this._SolderiaJob.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SolderiaJob.Entity = null;
+					}
+					this._SolderiaJob.Entity = value;
+					if ((value != null))
+					{
+						this._SolderiaJobId = value.Id;
+					}
+					else
+					{
+						this._SolderiaJobId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("SolderiaJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TimeSlot_SkipJob", Storage="_TimeSlot", ThisKey="TimeSlotId", OtherKey="Id", IsForeignKey=true)]
+		public TimeSlot TimeSlot
+		{
+			get
+			{
+				return this._TimeSlot.Entity;
+			}
+			set
+			{
+				TimeSlot previousValue = this._TimeSlot.Entity;
+				if (((previousValue != value) 
+							|| (this._TimeSlot.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._TimeSlot.Entity = null;
+					}
+					this._TimeSlot.Entity = value;
+					if ((value != null))
+					{
+						this._TimeSlotId = value.Id;
+					}
+					else
+					{
+						this._TimeSlotId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("TimeSlot");
 				}
 			}
 		}
