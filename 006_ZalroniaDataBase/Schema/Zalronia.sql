@@ -2382,6 +2382,7 @@ CREATE TABLE [dbo].[MailQue](
   [Status] Int NOT NULL,
   [To] NVarChar(MAX),
   [TransactionId] BigInt,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.MailQue] PRIMARY KEY ([Id])
   )
 GO
@@ -2407,7 +2408,7 @@ CREATE TABLE [dbo].[MailTemplate](
   [Deleted] Bit NOT NULL,
   [TemplateType] Int,
   [CompanyId] Int,
-  [InvoiceType] NVarChar(MAX),
+  [InvoiceType] Int,
   CONSTRAINT [PK_dbo.MailTemplate] PRIMARY KEY ([Id])
   )
 GO
@@ -2496,6 +2497,87 @@ CREATE TABLE [dbo].[MaterialJob](
   [TimeOnRouteToCollect] DateTime,
   [TimeOnRouteToDeliver] DateTime,
   [TimeUnloadingStarted] DateTime,
+  [ConcreteActuallyDelivered] NVarChar(MAX),
+  [ConcreteDeclarationSignature] VarBinary(MAX),
+  [ConcreteDeclarationSignedBy] NVarChar(MAX),
+  [ConcreteExtraWaterSignature] VarBinary(MAX),
+  [ConcreteExtraWaterSignedBy] NVarChar(MAX),
+  [ConcreteTimeStartPour] DateTime,
+  [ConcreteTimeStopPour] DateTime,
+  [ConcreteUnauthorisedWater] NVarChar(MAX),
+  [ConcreteUncarriedQuantity] Decimal(18,2),
+  [CustomerFeedbackRating] Int,
+  [Driver] NVarChar(MAX),
+  [DriverFeedback] NVarChar(MAX),
+  [DriverHandheldActual] NVarChar(MAX),
+  [ExternalRef1] NVarChar(MAX),
+  [ExternalRef2] NVarChar(MAX),
+  [ExternalRef3] NVarChar(MAX),
+  [ExternalRef4] NVarChar(MAX),
+  [ExternalRef5] NVarChar(MAX),
+  [FromEmployeeSignature] VarBinary(MAX),
+  [FromEmployeeSignatureSignedBy] NVarChar(MAX),
+  [FromOtherSignature] VarBinary(MAX),
+  [FromOtherSignatureSignedBy] NVarChar(MAX),
+  [Guid] NVarChar(MAX),
+  [HandheldCalcPrices] Bit NOT NULL,
+  [HaulierIdSetOnVehicleAssign] Int,
+  [HaulierRef] NVarChar(MAX),
+  [Latitude] Decimal(18,2),
+  [LoadingAdditionalJobReference] NVarChar(MAX),
+  [LoadingCompletionTimestamp] DateTime,
+  [LoadingExceptionId] Int,
+  [LoadingLastModified] NVarChar(MAX),
+  [LoadingNotes] NVarChar(MAX),
+  [Longitude] Decimal(18,2),
+  [MobileCollectionNotes] NVarChar(MAX),
+  [MobileDeliveryNotes] NVarChar(MAX),
+  [MobileReceived] Bit NOT NULL,
+  [ParkingTicket] NVarChar(MAX),
+  [ParkingTicketValue] NVarChar(MAX),
+  [PaymentNett] Decimal(18,2),
+  [PaymentTotal] Decimal(18,2),
+  [PaymentType] Int,
+  [PaymentVatt] Decimal(18,2),
+  [Source] Int,
+  [Status] Int,
+  [StatusMobile] Int,
+  [TimeDelivered] DateTime,
+  [TimeJobSelected] DateTime,
+  [ToEmployeeSignature] VarBinary(MAX),
+  [ToEmployeeSignatureSignedBy] NVarChar(MAX),
+  [ToOtherSignature] VarBinary(MAX),
+  [ToOtherSignatureSignedBy] NVarChar(MAX),
+  [UnloadingAdditionalJobReference] NVarChar(MAX),
+  [Vehicle] NVarChar(MAX),
+  [WaitingTime] NVarChar(MAX),
+  [WithinPercentQtyTolerance] Bit NOT NULL,
+  [WeighbridgeJobId] BigInt,
+  [CompletionOnHold] Bit NOT NULL,
+  [CreatedByWeighbridge] NVarChar(MAX),
+  [CustOrderNo] NVarChar(MAX),
+  [GuidString] NVarChar(MAX),
+  [JobStates] NVarChar(MAX),
+  [JobStatusType] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [MaterialJobStatus] NVarChar(MAX),
+  [MaterialJobWorkflowStatus] NVarChar(MAX),
+  [MobileStates] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [Qty] Decimal(18,2),
+  [ShortNotes] NVarChar(MAX),
+  [Time] DateTime,
+  [TimeEstZoneRate] NVarChar(MAX),
+  [TimeType] Int,
+  [ToBeLabTested] NVarChar(MAX),
+  [VehicleScheduleOrder] NVarChar(MAX),
+  [BulkyItem] NVarChar(MAX),
+  [WasteAllocation] NVarChar(MAX),
+  [WasteAnalysisNotes] NVarChar(MAX),
+  [Created] DateTime,
+  [Miles] Decimal(18,2),
+  [PaymentId] BigInt,
   CONSTRAINT [PK_dbo.MaterialJob] PRIMARY KEY ([Id])
   )
 GO
@@ -2590,6 +2672,95 @@ CREATE TABLE [dbo].[MaterialOrder](
   [AddressId] Int,
   [AccountId] Int,
   [CashSale] Bit NOT NULL,
+  [ContactName] NVarChar(MAX),
+  [ContactTel] NVarChar(MAX),
+  [CustOrderNo] NVarChar(MAX),
+  [LoadSize] Decimal(18,2),
+  [AddressTypeId] Int,
+  [AlternativeBillingAddressId] Int,
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [AreaId] Int,
+  [CashReCalc] NVarChar(MAX),
+  [CommissionNo] NVarChar(MAX),
+  [ContactEmail] NVarChar(MAX),
+  [ContactEmailSend] NVarChar(MAX),
+  [ContactId] Int,
+  [ContactMobile] NVarChar(MAX),
+  [ContactSMSSend] NVarChar(MAX),
+  [ContactSurname] NVarChar(MAX),
+  [ContactTypeId] Int,
+  [ContractNo] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [CustOrderNoExpires] NVarChar(MAX),
+  [CustOrderNoExpiresJobCount] NVarChar(MAX),
+  [CutOffTime] DateTime,
+  [Date] DateTime,
+  [DeliveryAddressNo] NVarChar(MAX),
+  [Directions] NVarChar(MAX),
+  [DisableJobCreation] NVarChar(MAX),
+  [EmailUpdates] NVarChar(MAX),
+  [Expires] NVarChar(MAX),
+  [FixedOutlet] NVarChar(MAX),
+  [Flagged] NVarChar(MAX),
+  [FromAccessTimeId] Int,
+  [FromAddressAccessTime] DateTime,
+  [FromImport] NVarChar(MAX),
+  [HaulageDirection] NVarChar(MAX),
+  [HaulageRequired] NVarChar(MAX),
+  [HaulierId] Int,
+  [HaulierPayCode] NVarChar(MAX),
+  [HaulierUnitCost] Decimal(18,2),
+  [IsHaulage] Bit NOT NULL,
+  [IsPartLoad] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [LicenceNumber] NVarChar(MAX),
+  [MoneyOutstanding] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [OrderSpend] NVarChar(MAX),
+  [OrderedBy] NVarChar(MAX),
+  [OrderedByContactSurname] NVarChar(MAX),
+  [OrderedByContactTypeId] Int,
+  [OrderedByEmail] NVarChar(MAX),
+  [OrderedByEmailSend] NVarChar(MAX),
+  [OrderedById] Int,
+  [OrderedBySMSSend] NVarChar(MAX),
+  [OrderedByTel] NVarChar(MAX),
+  [OutletOverrideAddressCounty] NVarChar(MAX),
+  [OutletOverrideAddressLine1] NVarChar(MAX),
+  [OutletOverrideAddressLine2] NVarChar(MAX),
+  [OutletOverrideAddressLine3] NVarChar(MAX),
+  [OutletOverrideAddressLine4] NVarChar(MAX),
+  [OutletOverrideAddressName] NVarChar(MAX),
+  [OutletOverrideAddressNo] NVarChar(MAX),
+  [OutletOverrideAddressPostcode] NVarChar(MAX),
+  [Pinned] NVarChar(MAX),
+  [QuestionnaireId] Int,
+  [RecurrenceScheduleVehicleId] Int,
+  [Reference1] NVarChar(MAX),
+  [Reference2] NVarChar(MAX),
+  [Reference3] NVarChar(MAX),
+  [Reference4] NVarChar(MAX),
+  [RepId] Int,
+  [ShortNotes] NVarChar(MAX),
+  [ShowWBLoadingNotesTotals] Bit NOT NULL,
+  [SicCodeId] Int,
+  [SourceId] Int,
+  [SpecialInstructions] NVarChar(MAX),
+  [SplitJobsInGrouping] NVarChar(MAX),
+  [SpreaderNo] NVarChar(MAX),
+  [Status] Int,
+  [TTBC] NVarChar(MAX),
+  [ThirdPartyContractNo] NVarChar(MAX),
+  [ToAccessTimeId] Int,
+  [ToAddressAccessTime] DateTime,
+  [Type] NVarChar(MAX),
+  [AreaCodeId] Int,
+  [RecurrenceId] Int,
   CONSTRAINT [PK_dbo.MaterialOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -2603,11 +2774,48 @@ CREATE TABLE [dbo].[MaterialScreenSignature](
 GO
 CREATE TABLE [dbo].[MobileDevice](
   [Id] Int NOT NULL IDENTITY,
+  [ApplicationType] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [DeviceIdentifier] NVarChar(MAX),
+  [DeviceSerial] NVarChar(MAX),
+  [FirstLogonToday] DateTime,
+  [FirstSeen] DateTime,
+  [HBAndroidVersion] NVarChar(MAX),
+  [HBDeviceManufacturer] NVarChar(MAX),
+  [HBDeviceModel] NVarChar(MAX),
+  [HBLastRebootTimestamp] DateTime,
+  [HBLatitude] Decimal(18,2),
+  [HBLocationAccuracy] Int,
+  [HBLocationProvider] NVarChar(MAX),
+  [HBLocationTimestamp] DateTime,
+  [HBLongitude] Decimal(18,2),
+  [HBMQBridgeRequestTimestamp] DateTime,
+  [HBMdmInstalled] Bit NOT NULL,
+  [HBMessagesCountStillTobeReceived] Int,
+  [HBNetworkTechnology] NVarChar(MAX),
+  [HBSpeedAtLocation] Int,
+  [Imei] NVarChar(MAX),
+  [Imsi] NVarChar(MAX),
+  [LastLoginTime] DateTime,
+  [LastSeen] DateTime,
+  [LocationId] Int,
+  [MobileDeviceLoginType] Int,
+  [Msisdn] NVarChar(MAX),
+  [SWVersion] NVarChar(MAX),
+  [TradeWasteRoundId] Int,
+  [UserName] NVarChar(MAX),
+  [VehicleId] Int,
+  [VehicleRegWITHNOSPACES] NVarChar(MAX),
+  [InitialisedApplicationType] NVarChar(MAX),
+  [AssetNumber] NVarChar(MAX),
+  [LogonAlias] NVarChar(MAX),
   CONSTRAINT [PK_dbo.MobileDevice] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[MobileSetting](
   [Id] Int NOT NULL IDENTITY,
+  [Key] NVarChar(MAX),
+  [Value] Decimal(18,2),
   CONSTRAINT [PK_dbo.MobileSetting] PRIMARY KEY ([Id])
   )
 GO
@@ -2668,6 +2876,15 @@ CREATE TABLE [dbo].[NotificationMobileResponse](
   [Id] Int NOT NULL IDENTITY,
   [DriverId] Int,
   [VehicleId] Int,
+  [DeviceId] NVarChar(MAX),
+  [Latitude] Decimal(18,2),
+  [LocationTimestamp] DateTime,
+  [Longitude] Decimal(18,2),
+  [MessageDismissed] DateTime,
+  [MessagePresented] DateTime,
+  [RoundId] Int,
+  [UserId] NVarChar(MAX),
+  [NotificationId] Int,
   CONSTRAINT [PK_dbo.NotificationMobileResponse] PRIMARY KEY ([Id])
   )
 GO
@@ -2678,6 +2895,9 @@ CREATE TABLE [dbo].[NotificationUser](
 GO
 CREATE TABLE [dbo].[Notification](
   [Id] Int NOT NULL IDENTITY,
+  [Guid] UniqueIdentifier,
+  [NotificationParams] NVarChar(MAX),
+  [ConfirmedDateTime] DateTime,
   CONSTRAINT [PK_dbo.Notification] PRIMARY KEY ([Id])
   )
 GO
@@ -2800,11 +3020,27 @@ CREATE TABLE [dbo].[PBWRunTrackerItem](
   [Id] Int NOT NULL IDENTITY,
   [TransactionItemId] BigInt,
   [PBWRunTrackerId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [TrackerId] Int,
+  [TradeContractItemId] Int,
   CONSTRAINT [PK_dbo.PBWRunTrackerItem] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[PBWRunTracker](
   [Id] Int NOT NULL IDENTITY,
+  [Completed] DateTime,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [StartDate] DateTime,
+  [TimePeriod] NVarChar(MAX),
+  [UpToDate] DateTime,
   CONSTRAINT [PK_dbo.PBWRunTracker] PRIMARY KEY ([Id])
   )
 GO
@@ -2825,6 +3061,11 @@ CREATE TABLE [dbo].[PaymentBreakdown](
 GO
 CREATE TABLE [dbo].[PaymentType](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Type] NVarChar(MAX),
   CONSTRAINT [PK_dbo.PaymentType] PRIMARY KEY ([Id])
   )
 GO
@@ -2835,6 +3076,24 @@ CREATE TABLE [dbo].[Payment](
   [WeighbridgeJobId] BigInt,
   [Deleted] Bit NOT NULL,
   [SkipJobId] BigInt,
+  [AccountId] Int,
+  [Date] DateTime,
+  [Guid] UniqueIdentifier,
+  [PaymentTypeId] Int,
+  [Reference] NVarChar(MAX),
+  [Success] Bit NOT NULL,
+  [Value] Decimal(18,2),
+  [Bounced] NVarChar(MAX),
+  [BouncedValue] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Description] NVarChar(MAX),
+  [Name] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [PortalCreated] Bit NOT NULL,
+  [PortalId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Payment] PRIMARY KEY ([Id])
   )
 GO
@@ -2855,11 +3114,25 @@ CREATE TABLE [dbo].[PeriodicChargeItem](
   [Id] Int NOT NULL IDENTITY,
   [TransactionItemId] BigInt,
   [PeriodicChargeRunTrackerId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [SkipOrderChargeId] BigInt,
+  [TrackerId] Int,
   CONSTRAINT [PK_dbo.PeriodicChargeItem] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[PeriodicChargeRunTracker](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [PeriodicChargeType] NVarChar(MAX),
+  [UpToDate] DateTime,
   CONSTRAINT [PK_dbo.PeriodicChargeRunTracker] PRIMARY KEY ([Id])
   )
 GO
@@ -2867,6 +3140,12 @@ CREATE TABLE [dbo].[PermitArea](
   [Id] Int NOT NULL IDENTITY,
   [AuthorizedBy] NVarChar(MAX),
   [Description] NVarChar(MAX),
+  [CashPortalEnabled] NVarChar(MAX),
+  [Charge1] NVarChar(MAX),
+  [Charge2] NVarChar(MAX),
+  [Days] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Group] NVarChar(MAX),
   CONSTRAINT [PK_dbo.PermitArea] PRIMARY KEY ([Id])
   )
 GO
@@ -2945,6 +3224,9 @@ GO
 CREATE TABLE [dbo].[PostingItem](
   [Id] Int NOT NULL IDENTITY,
   [PostingId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [InvoiceId] BigInt,
   CONSTRAINT [PK_dbo.PostingItem] PRIMARY KEY ([Id])
   )
 GO
@@ -2970,6 +3252,15 @@ CREATE TABLE [dbo].[PriceBanding](
   [Id] Int NOT NULL IDENTITY,
   [MaterialOrderItemId] BigInt,
   [PriceId] Int,
+  [AccountPrice] Decimal(18,2),
+  [CashPrice] Decimal(18,2),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [TradeContractItemId] Int,
+  [BandingPeriodId] Int,
+  [FromQuantity] Decimal(18,2),
+  [ToQuantity] Decimal(18,2),
   CONSTRAINT [PK_dbo.PriceBanding] PRIMARY KEY ([Id])
   )
 GO
@@ -3087,6 +3378,9 @@ CREATE TABLE [dbo].[PriceUpdate2](
 GO
 CREATE TABLE [dbo].[PriceUpdateExclusionList](
   [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int,
+  [AddressId] Int,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.PriceUpdateExclusionList] PRIMARY KEY ([Id])
   )
 GO
@@ -3171,11 +3465,24 @@ CREATE TABLE [dbo].[ProductComponent](
   [SkipJobId] BigInt,
   [SkipOrderId] BigInt,
   [ValueOf] Decimal(18,2),
+  [AddressId] Int,
+  [IsStockControl] Bit NOT NULL,
+  [StockCalculationUnitId] Int,
   CONSTRAINT [PK_dbo.ProductComponent] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ProductContract](
   [Id] Int NOT NULL IDENTITY,
+  [AddressId] Int,
+  [BinId] Int,
+  [ContractItemId] Int,
+  [Deleted] Bit NOT NULL,
+  [FromDate] DateTime,
+  [ProductId] Int,
+  [ToDate] DateTime,
+  [TradeContractItemId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ProductContract] PRIMARY KEY ([Id])
   )
 GO
@@ -3224,6 +3531,7 @@ CREATE TABLE [dbo].[ProductZone](
   [Id] Int NOT NULL IDENTITY,
   [ZoneId] Int,
   [Available] Bit NOT NULL,
+  [ProductId] Int,
   CONSTRAINT [PK_dbo.ProductZone] PRIMARY KEY ([Id])
   )
 GO
@@ -3262,21 +3570,77 @@ CREATE TABLE [dbo].[Product](
   [VATCodeId] Int,
   [Volume] Decimal(18,2),
   [WasteType] Bit NOT NULL,
+  [ABPCategory] NVarChar(MAX),
+  [AppendNotesToOrders] NVarChar(MAX),
+  [AutoQuote] Bit NOT NULL,
+  [CancelCharge] Decimal(18,2),
+  [Capacity] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [DefaultBayId] Int,
+  [ExcludeFromWasteReport] Bit NOT NULL,
+  [ExternalRef3] NVarChar(MAX),
+  [ExtraDescription] NVarChar(MAX),
+  [Hazardous] NVarChar(MAX),
+  [IncluOfTax] Bit NOT NULL,
+  [IsAdditionalWeighbridge] Bit NOT NULL,
+  [MapColour] NVarChar(MAX),
+  [MaterialInboundSwitchType] NVarChar(MAX),
+  [MaxPrice] Decimal(18,2),
+  [MobileSignatureIfCollectedGreaterThanQty] Decimal(18,2),
+  [MoisturePercent] NVarChar(MAX),
+  [Multiplier] NVarChar(MAX),
+  [NominalCostCentreCode] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [Order] NVarChar(MAX),
+  [PortalImage] NVarChar(MAX),
+  [PortalOrder] NVarChar(MAX),
+  [PortalProductDescription] NVarChar(MAX),
+  [PushToHandheld] Bit NOT NULL,
+  [QuoteOrder] NVarChar(MAX),
+  [RepGroup] NVarChar(MAX),
+  [RequiresContainerNo] NVarChar(MAX),
+  [SmartWasteWasteManagementRoute] NVarChar(MAX),
+  [SpreaderRequired] NVarChar(MAX),
+  [TaxCodeId] Int,
+  [TypeOfWaste] NVarChar(MAX),
+  [LinkWeighbridgeQuantity] Bit NOT NULL,
+  [StockLower] Decimal(18,2),
   CONSTRAINT [PK_dbo.Product] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ProhibitedUrlGroup](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [UrlGroupName] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ProhibitedUrlGroup] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ProhibitedUrlUrlGroup](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProhibitedUrlGroupId] Int,
+  [ProhibitedUrlId] Int,
   CONSTRAINT [PK_dbo.ProhibitedUrlUrlGroup] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ProhibitedUrl](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Url] NVarChar(MAX),
+  [UrlName] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ProhibitedUrl] PRIMARY KEY ([Id])
   )
 GO
@@ -3301,6 +3665,7 @@ CREATE TABLE [dbo].[PurchaseOrder](
 GO
 CREATE TABLE [dbo].[PurchaseRunTracker](
   [Id] BigInt NOT NULL IDENTITY,
+  [CompanyId] Int,
   CONSTRAINT [PK_dbo.PurchaseRunTracker] PRIMARY KEY ([Id])
   )
 GO
@@ -3337,6 +3702,11 @@ CREATE TABLE [dbo].[QuestionnaireResult](
 GO
 CREATE TABLE [dbo].[Questionnaire](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [FooterMsg] NVarChar(MAX),
+  [Name] NVarChar(MAX),
+  [Title] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Questionnaire] PRIMARY KEY ([Id])
   )
 GO
@@ -3419,6 +3789,8 @@ CREATE TABLE [dbo].[QuoteItem](
 GO
 CREATE TABLE [dbo].[QuoteLostReason](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.QuoteLostReason] PRIMARY KEY ([Id])
   )
 GO
@@ -3690,6 +4062,62 @@ CREATE TABLE [dbo].[RMCJob](
   [Status] Int,
   [TicketNo] NVarChar(MAX),
   [Notes] NVarChar(MAX),
+  [ActuallyDelivered] NVarChar(MAX),
+  [CustomerFeedbackRating] Int,
+  [CustomerSignature] VarBinary(MAX),
+  [CustomerSignedBy] NVarChar(MAX),
+  [DeclarationSignature] VarBinary(MAX),
+  [DeclarationSignedBy] NVarChar(MAX),
+  [Driver] NVarChar(MAX),
+  [DriverFeedback] NVarChar(MAX),
+  [DriverHandheldActual] NVarChar(MAX),
+  [DriverSignature] VarBinary(MAX),
+  [DriverSignedBy] NVarChar(MAX),
+  [ExtraWaterSignature] VarBinary(MAX),
+  [ExtraWaterSignedBy] NVarChar(MAX),
+  [Guid] NVarChar(MAX),
+  [Latitude] Decimal(18,2),
+  [Longitude] Decimal(18,2),
+  [MobileDeliveryNotes] NVarChar(MAX),
+  [MobileReceived] Bit NOT NULL,
+  [ParkingTicket] NVarChar(MAX),
+  [ParkingTicketValue] NVarChar(MAX),
+  [StatusMobile] Int,
+  [TimeComplete] DateTime,
+  [TimeJobSelected] DateTime,
+  [TimeOnDeliverSite] DateTime,
+  [TimeOnRouteToDeliver] DateTime,
+  [TimeStartPour] DateTime,
+  [TimeStopPour] DateTime,
+  [UnauthorisedWater] NVarChar(MAX),
+  [UncarriedQuantity] Decimal(18,2),
+  [Vehicle] NVarChar(MAX),
+  [WaitingTime] NVarChar(MAX),
+  [WaitingTimeTicks] BigInt,
+  [ColdIndicator] NVarChar(MAX),
+  [CompletionOnHold] Bit NOT NULL,
+  [CustOrderNo] NVarChar(MAX),
+  [HaulierRef] NVarChar(MAX),
+  [PaymentNett] Decimal(18,2),
+  [PaymentTotal] Decimal(18,2),
+  [PaymentVatt] Decimal(18,2),
+  [PlantBatchRef] NVarChar(MAX),
+  [PlantCompleted] DateTime,
+  [PlantLastMessage] NVarChar(MAX),
+  [PlantLoadTime] DateTime,
+  [PlantQty] Decimal(18,2),
+  [PlantSlump] NVarChar(MAX),
+  [RecievedFromPlant] DateTime,
+  [SelectedBatchPlantId] Int,
+  [SendingToPlant] DateTime,
+  [SentToPlant] DateTime,
+  [ShortNotes] NVarChar(MAX),
+  [Time] DateTime,
+  [TimeEstZoneRate] NVarChar(MAX),
+  [TimeType] Int,
+  [VehicleScheduleOrder] NVarChar(MAX),
+  [BatchPlantId] Int,
+  [WeighbridgeJobId] BigInt,
   CONSTRAINT [PK_dbo.RMCJob] PRIMARY KEY ([Id])
   )
 GO
@@ -3741,6 +4169,7 @@ CREATE TABLE [dbo].[RMCNewtonStrengthChart](
 GO
 CREATE TABLE [dbo].[RMCNewtonStrength](
   [Id] Int NOT NULL IDENTITY,
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCNewtonStrength] PRIMARY KEY ([Id])
   )
 GO
@@ -3809,6 +4238,31 @@ CREATE TABLE [dbo].[RMCOrder](
   [DeliveryAddressLine1] NVarChar(MAX),
   [DeliveryAddressName] NVarChar(MAX),
   [OrderNo] BigInt,
+  [ContactName] NVarChar(MAX),
+  [ContactTel] NVarChar(MAX),
+  [Latitude] Decimal(18,2),
+  [Longitude] Decimal(18,2),
+  [CashSale] NVarChar(MAX),
+  [ContactEmail] NVarChar(MAX),
+  [ContactEmailSend] NVarChar(MAX),
+  [Date] DateTime,
+  [Deleted] Bit NOT NULL,
+  [DeliveryAddressCounty] NVarChar(MAX),
+  [DeliveryAddressLine2] NVarChar(MAX),
+  [DeliveryAddressLine3] NVarChar(MAX),
+  [DeliveryAddressLine4] NVarChar(MAX),
+  [DeliveryAddressNo] NVarChar(MAX),
+  [DeliveryAddressPostcode] NVarChar(MAX),
+  [FromAddressAccessTime] DateTime,
+  [OrderedByEmail] NVarChar(MAX),
+  [OrderedByEmailSend] NVarChar(MAX),
+  [Status] Int,
+  [ToAddressAccessTime] DateTime,
+  [AddressTypeId] Int,
+  [AreaId] Int,
+  [CustOrderNo] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -3830,6 +4284,7 @@ CREATE TABLE [dbo].[RMCSlump](
   [Deleted] Bit NOT NULL,
   [Slump] Int,
   [WaterAdjustment] Decimal(18,2),
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCSlump] PRIMARY KEY ([Id])
   )
 GO
@@ -3838,50 +4293,121 @@ CREATE TABLE [dbo].[RMCWaterCementRatio](
   [OutletId] Int,
   [MixTypeId] Int,
   [CementTypeId] Int,
+  [Deleted] Bit NOT NULL,
+  [MinimumCemContent] NVarChar(MAX),
+  [AggregateSizeId] Int,
+  [AggregateTypeId] Int,
+  [SlumpId] Int,
+  [WaterCementRatio] Decimal(18,2),
   CONSTRAINT [PK_dbo.RMCWaterCementRatio] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Recurrence](
   [Id] Int NOT NULL IDENTITY,
+  [Cc] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [DailyDay] Int,
+  [DailyFrequencyType] Int,
+  [DailyInterval] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Enabled] Bit NOT NULL,
+  [EndDate] DateTime,
+  [ExecutionTime] DateTime,
+  [Friday] NVarChar(MAX),
+  [GeneratorTemplateId] Int,
+  [Internal] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Monday] NVarChar(MAX),
+  [MonthlyDay] NVarChar(MAX),
+  [MonthlyRelative] Bit NOT NULL,
+  [MonthlyRelativeInterval] NVarChar(MAX),
+  [Name] NVarChar(MAX),
+  [RecurrenceFactor] NVarChar(MAX),
+  [RecurrenceType] NVarChar(MAX),
+  [ReportIdName] NVarChar(MAX),
+  [Saturday] NVarChar(MAX),
+  [SaveToNetwork] NVarChar(MAX),
+  [ScheduleItemTypeId] Int,
+  [ScheduleJobId] Int,
+  [StartDate] DateTime,
+  [Sunday] NVarChar(MAX),
+  [Thursday] NVarChar(MAX),
+  [To] NVarChar(MAX),
+  [Tuesday] NVarChar(MAX),
+  [Wednesday] NVarChar(MAX),
+  [DayOffset] Int,
+  [RecurrenceMultiplier] Int,
   CONSTRAINT [PK_dbo.Recurrence] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RiskIcon](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [ImageData] NVarChar(MAX),
+  [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RiskIcon] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RoundCost](
   [Id] Int NOT NULL IDENTITY,
   [UnitId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [PPU] Decimal(18,2),
+  [ProductId] Int,
+  [Qty] Decimal(18,2),
+  [Reference] NVarChar(MAX),
+  [RoundId] Int,
+  [Total] Decimal(18,2),
   CONSTRAINT [PK_dbo.RoundCost] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RoundLeg](
   [Id] Int NOT NULL IDENTITY,
   [RoundId] Int NOT NULL,
+  [LegDescription] NVarChar(MAX),
+  [LegId] Int,
+  [Notes] NVarChar(MAX),
+  [Order] Int,
   CONSTRAINT [PK_dbo.RoundLeg] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RoundNote](
   [Id] Int NOT NULL IDENTITY,
   [RoundId] Int,
+  [Note] NVarChar(MAX),
+  [Timestamp] DateTime,
+  [Username] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RoundNote] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RoundPending](
   [Id] Int NOT NULL IDENTITY,
   [RoundTemplateId] Int,
+  [Date] DateTime,
+  [Deleted] Bit NOT NULL,
+  [Scheduled] NVarChar(MAX),
+  [CollectionId] BigInt,
   CONSTRAINT [PK_dbo.RoundPending] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RoundTemplateOrder](
   [Id] Int NOT NULL IDENTITY,
   [RoundTemplateId] Int,
-  [Day] Int NOT NULL,
-  [Order] Int NOT NULL,
+  [Day] Int,
+  [Order] Int,
   [ScheduleLegBinId] Int,
-  [Week] Int NOT NULL,
+  [Week] Int,
   CONSTRAINT [PK_dbo.RoundTemplateOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -3924,24 +4450,62 @@ CREATE TABLE [dbo].[Round](
   [Loader2Id] Int,
   [VehicleId] Int,
   [RoundTemplateId] Int,
-  [ScheduleId] Int NOT NULL,
+  [ScheduleId] Int,
+  [ConfirmedDriver] NVarChar(MAX),
+  [Date] DateTime,
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [FuelUsed] Decimal(18,2),
+  [LastSentToMobile] DateTime,
+  [MileageEnd] Decimal(18,2),
+  [MileageStart] Decimal(18,2),
+  [Miles] Decimal(18,2),
+  [MobileComplete] DateTime,
+  [ScheduledDate] DateTime,
+  [CompanyId] Int,
+  [Completed] Bit NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [IsTrade] Bit NOT NULL,
+  [IsTradeTempHolder] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [RoundTypeId] Int,
+  [Signature] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Round] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RoyaltyPercentage](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
+  [Deleted] Bit NOT NULL,
+  [ProductId] Int,
   CONSTRAINT [PK_dbo.RoyaltyPercentage] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RunTrackerItem](
   [Id] Int NOT NULL IDENTITY,
   [RunTrackerId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Definition] NVarChar(MAX),
+  [Identifier] NVarChar(MAX),
+  [IdentifierType] Int,
+  [ResultIdentifier] NVarChar(MAX),
+  [ResultIdentifierType] Int,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.RunTrackerItem] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RunTracker](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Params] NVarChar(MAX),
+  [Type] Int,
   CONSTRAINT [PK_dbo.RunTracker] PRIMARY KEY ([Id])
   )
 GO
@@ -3957,6 +4521,9 @@ CREATE TABLE [dbo].[SalesRep](
   [LastModified] DateTime,
   [LastModifiedUser] NVarChar(MAX),
   [Name] NVarChar(MAX),
+  [Mobile] NVarChar(MAX),
+  [Telephone] NVarChar(MAX),
+  [EmailId] Int,
   CONSTRAINT [PK_dbo.SalesRep] PRIMARY KEY ([Id])
   )
 GO
@@ -3972,6 +4539,11 @@ CREATE TABLE [dbo].[ScheduleLegBin](
   [ScheduleLegId] Int NOT NULL,
   [BinId] Int,
   [TimeSlotId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Order] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ScheduleLegBin] PRIMARY KEY ([Id])
   )
 GO
@@ -3980,6 +4552,8 @@ CREATE TABLE [dbo].[ScheduleLeg](
   [LegId] Int,
   [ScheduleId] Int,
   [Order] Int,
+  [LegDescription] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ScheduleLeg] PRIMARY KEY ([Id])
   )
 GO
@@ -3992,6 +4566,12 @@ CREATE TABLE [dbo].[ScheduleWeek](
 GO
 CREATE TABLE [dbo].[ScheduledExternalMsg](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Identifier] NVarChar(MAX),
+  [SendDateTime] DateTime,
+  [Table] NVarChar(MAX),
+  [Type] Int,
   CONSTRAINT [PK_dbo.ScheduledExternalMsg] PRIMARY KEY ([Id])
   )
 GO
@@ -4002,6 +4582,10 @@ CREATE TABLE [dbo].[Schedule](
   [RoundTemplateId] Int,
   [Name] NVarChar(MAX),
   [TradeContractItemId] Int,
+  [GetDriverId] Int,
+  [GetVehicleId] Int,
+  [ScheduleBinTypeWasteTypeId] Int,
+  [ScheduleBinTypeWasteTypes] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Schedule] PRIMARY KEY ([Id])
   )
 GO
@@ -4009,11 +4593,25 @@ CREATE TABLE [dbo].[SelfContainedChargeItem](
   [Id] Int NOT NULL IDENTITY,
   [TransactionItemId] BigInt,
   [SelfContainedChargeRunTrackerId] Int,
+  [ContractItemId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [TrackerId] Int,
+  [TradeContractItemId] Int,
   CONSTRAINT [PK_dbo.SelfContainedChargeItem] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SelfContainedChargeRunTracker](
   [Id] Int NOT NULL IDENTITY,
+  [Completed] Bit NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [FrequencyType] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [UpToDate] DateTime,
   CONSTRAINT [PK_dbo.SelfContainedChargeRunTracker] PRIMARY KEY ([Id])
   )
 GO
@@ -4035,6 +4633,17 @@ CREATE TABLE [dbo].[SettingsDefinition](
   [Id] Int NOT NULL IDENTITY,
   [Key] NVarChar(MAX),
   [DefaultValue] NVarChar(MAX),
+  [Category] NVarChar(MAX),
+  [Description] NVarChar(MAX),
+  [ExternalKey] NVarChar(MAX),
+  [Keywords] NVarChar(MAX),
+  [ListValues] NVarChar(MAX),
+  [Name] NVarChar(MAX),
+  [Section] NVarChar(MAX),
+  [SendToHandhelds] Bit NOT NULL,
+  [SubCategory] NVarChar(MAX),
+  [Summary] NVarChar(MAX),
+  [Type] Int,
   CONSTRAINT [PK_dbo.SettingsDefinition] PRIMARY KEY ([Id])
   )
 GO
@@ -4049,6 +4658,8 @@ CREATE TABLE [dbo].[SicCode](
 GO
 CREATE TABLE [dbo].[SiteStyleIcon](
   [Id] Int NOT NULL IDENTITY,
+  [Description] NVarChar(MAX),
+  [ImageData] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SiteStyleIcon] PRIMARY KEY ([Id])
   )
 GO
@@ -4058,6 +4669,14 @@ CREATE TABLE [dbo].[SkipJobCharge](
   [SkipOrderChargeId] BigInt NOT NULL,
   [Deleted] Bit NOT NULL,
   [SkipJobId] BigInt,
+  [CustOrderNo] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [OverrideQty] Decimal(18,2),
+  [PPU] Decimal(18,2),
+  [PortalCreated] Bit NOT NULL,
+  [PortalId] Int,
+  [Ref] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SkipJobCharge] PRIMARY KEY ([Id])
   )
 GO
@@ -4087,14 +4706,91 @@ CREATE TABLE [dbo].[SkipJob](
   [ShortNotes] NVarChar(MAX),
   [SiteContact] NVarChar(MAX),
   [SiteTel] NVarChar(MAX),
-  [Status] Int,
+  [Status] Int NOT NULL,
   [SurchargeBuyOrSell] NChar(1),
   [TicketNo] NVarChar(MAX),
   [Time] NVarChar(MAX),
-  [Type] NVarChar(MAX),
+  [Type] Int NOT NULL,
   [VehicleScheduleOrder] Int NOT NULL,
   [ProductId] Int,
   [WasteTypeId] Int,
+  [BulkyItem] NVarChar(MAX),
+  [CollectedContainerNumberId] Int,
+  [CustomerFeedbackRating] Int,
+  [DeliveredContainerNumberId] Int,
+  [Driver] NVarChar(MAX),
+  [DriverFeedback] NVarChar(MAX),
+  [EWCConfCode] NVarChar(MAX),
+  [Latitude] Decimal(18,2),
+  [Longitude] Decimal(18,2),
+  [MobileReceived] Bit NOT NULL,
+  [NotesMobile] NVarChar(MAX),
+  [OnboardGross] Decimal(18,2),
+  [OnboardNet] Decimal(18,2),
+  [OnboardTare] Decimal(18,2),
+  [ParkingTicket] NVarChar(MAX),
+  [ParkingTicketValue] NVarChar(MAX),
+  [Signature1] VarBinary(MAX),
+  [Signature1SignedBy] NVarChar(MAX),
+  [Signature2] VarBinary(MAX),
+  [Signature2SignedBy] NVarChar(MAX),
+  [SkipCollectedNo] NVarChar(MAX),
+  [SkipDeliveredNo] NVarChar(MAX),
+  [StatusMobile] Int,
+  [TimeCollated] Time,
+  [TimeComplete] NVarChar(MAX),
+  [TimeOnSite] NVarChar(MAX),
+  [TradeCollectedQty] Decimal(18,2),
+  [VehicleOverride] NVarChar(MAX),
+  [WaitingTime] NVarChar(MAX),
+  [WaitingTimeTicks] BigInt,
+  [WasteAllocation] NVarChar(MAX),
+  [WasteAnalysisNotes] NVarChar(MAX),
+  [WasteTypeConfCode] NVarChar(MAX),
+  [WasteTypeConfDesc] NVarChar(MAX),
+  [CHCollectionPrice] Decimal(18,2),
+  [CHDeliveryPrice] Decimal(18,2),
+  [CHExchangePrice] Decimal(18,2),
+  [CHRepositionPrice] Decimal(18,2),
+  [CHWaitandLoadPrice] Decimal(18,2),
+  [CancellationNotes] NVarChar(MAX),
+  [Cancelled] Bit NOT NULL,
+  [ConsignmentNoteCode] NVarChar(MAX),
+  [DeliveryPrice] Decimal(18,2),
+  [Directions] NVarChar(MAX),
+  [ExchangePrice] Decimal(18,2),
+  [HaulierRef] NVarChar(MAX),
+  [IsUsingSystemTablePrice] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [PortalSkipJobId] BigInt,
+  [RepositionPrice] Decimal(18,2),
+  [Surcharge] NVarChar(MAX),
+  [SurchargeAmountOver] NVarChar(MAX),
+  [SurchargeMax] NVarChar(MAX),
+  [SurchargeMin] NVarChar(MAX),
+  [TimeSlotId] Int,
+  [TimeType] Int,
+  [TippQty] Decimal(18,2),
+  [TippTicketNo] NVarChar(MAX),
+  [TippWeight] Decimal(18,2),
+  [WaitandLoadPrice] Decimal(18,2),
+  [WaitingTimeCharge] Decimal(18,2),
+  [CollectionPriceId] Int,
+  [SolderiaJobId] Int,
+  [CHTonnageActualOver] Decimal(18,2),
+  [CHTonnageChargeValue] Decimal(18,2),
+  [CHTonnageOverTNS] Decimal(18,2),
+  [PortalCreated] Bit,
+  [RequestedByEmail] NVarChar(MAX),
+  [SurchargeActualOver] Decimal(18,2),
+  [SurchargeNett] Decimal(18,2),
+  [TippAdditionalItems] Int,
+  [TippNet] Decimal(18,2),
+  [TippPrice] Decimal(18,2),
+  [TippUnitOfSaleId] Int,
+  [TippWasteTypeId] Int,
   CONSTRAINT [PK_dbo.SkipJob] PRIMARY KEY ([Id])
   )
 GO
@@ -4110,6 +4806,22 @@ CREATE TABLE [dbo].[SkipOrderCharge](
   [Qty] Decimal(18,2),
   [Total] Decimal(18,2),
   [ProductId] Int,
+  [AssociatedDate] DateTime,
+  [CHPPU] Decimal(18,2),
+  [Created] DateTime,
+  [CustOrderNo] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Hidden] Bit NOT NULL,
+  [LookupCode] NVarChar(MAX),
+  [OrderId] Int,
+  [PeriodicChargeType] NVarChar(MAX),
+  [PortalCreated] Bit NOT NULL,
+  [PortalId] Int,
+  [PreviousSystemPermit] Bit NOT NULL,
+  [ProductDescriptionOverride] NVarChar(MAX),
+  [Ref] NVarChar(MAX),
+  [RequiredCharge] Decimal(18,2),
+  [UseOnRecurrenceJobCreation] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SkipOrderCharge] PRIMARY KEY ([Id])
   )
 GO
@@ -4143,11 +4855,11 @@ CREATE TABLE [dbo].[SkipOrder](
   [LastModifiedBy] NVarChar(MAX),
   [Latitude] Decimal(18,2),
   [Longitude] Decimal(18,2),
-  [OrderNo] NVarChar(MAX),
-  [PortalCreated] Bit NOT NULL,
+  [OrderNo] Int,
+  [PortalCreated] Bit,
   [RepositionPrice] Decimal(18,2),
   [Status] Int,
-  [TonnageCharge] Decimal(18,2),
+  [TonnageCharge] Bit NOT NULL,
   [TonnageOverTNS] Decimal(18,2),
   [WaitandLoadPrice] Decimal(18,2),
   [AccountId] Int,
@@ -4161,6 +4873,99 @@ CREATE TABLE [dbo].[SkipOrder](
   [WastePremisesCode] NVarChar(MAX),
   [WasteTypeId] Int,
   [SicCodeId] Int,
+  [ContactEmail] NVarChar(MAX),
+  [ContactEmailSend] Bit NOT NULL,
+  [ContactName] NVarChar(MAX),
+  [ContactSMSSend] Bit NOT NULL,
+  [ContactTel] NVarChar(MAX),
+  [OrderedBy] NVarChar(MAX),
+  [OrderedByEmail] NVarChar(MAX),
+  [OrderedByEmailSend] Bit NOT NULL,
+  [OrderedBySMSSend] Bit NOT NULL,
+  [AccountNo] NVarChar(MAX),
+  [ActiveQty] Decimal(18,2),
+  [AddressLine1] NVarChar(MAX),
+  [AddressLine2] NVarChar(MAX),
+  [AddressLine3] NVarChar(MAX),
+  [AddressName] NVarChar(MAX),
+  [AreaId] Int,
+  [CHCollectionPrice] Decimal(18,2),
+  [CHDeliveryPrice] Decimal(18,2),
+  [CHExchangePrice] Decimal(18,2),
+  [CHRepositionPrice] Decimal(18,2),
+  [CHTonnageChargeValue] Decimal(18,2),
+  [CHTonnageOverTNS] Decimal(18,2),
+  [CHWaitandLoadPrice] Decimal(18,2),
+  [ContactFirstname] NVarChar(MAX),
+  [ContactId] Int,
+  [ContactPhone] NVarChar(MAX),
+  [ContactSurname] NVarChar(MAX),
+  [County] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [CreatedUserDate] DateTime,
+  [CrossHired] NVarChar(MAX),
+  [CustOrderNo] NVarChar(MAX),
+  [CustOrderNoExpiresDate] DateTime,
+  [CustOrderNoExpiresJobCount] NVarChar(MAX),
+  [CustomerOrderNo] NVarChar(MAX),
+  [Date] DateTime,
+  [Directions] NVarChar(MAX),
+  [DutyOfCareCharge] Decimal(18,2),
+  [DutyOfCareDue] NVarChar(MAX),
+  [DutyOfCarePaymentDue] NVarChar(MAX),
+  [DutyOfCarePaymentRequired] NVarChar(MAX),
+  [DutyOfCareRequired] NVarChar(MAX),
+  [ExcludeFromSiteLevelDOC] Bit NOT NULL,
+  [ExternalRef1] NVarChar(MAX),
+  [ExternalRef2] NVarChar(MAX),
+  [FromAddressAccessTime] DateTime,
+  [FromImport] Bit NOT NULL,
+  [HazOrderId] BigInt,
+  [ImportJobType] NVarChar(MAX),
+  [Jobs] NVarChar(MAX),
+  [LastRentalChargeDate] DateTime,
+  [LockType] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [OrderReference] NVarChar(MAX),
+  [OutletCode] NVarChar(MAX),
+  [PortalId] Int,
+  [Postcode] NVarChar(MAX),
+  [PrivateNotes] NVarChar(MAX),
+  [ProductCode] NVarChar(MAX),
+  [QuoteItemId] Int,
+  [RecurrenceId] Int,
+  [RecurrenceScheduleVehicleId] Int,
+  [RentalDayAllowance] NVarChar(MAX),
+  [RepId] Int,
+  [SICCode] NVarChar(MAX),
+  [SalesRepCode] NVarChar(MAX),
+  [SendOrderedBySMS] Bit NOT NULL,
+  [SendSiteContactSMS] Bit NOT NULL,
+  [ShortNotes] NVarChar(MAX),
+  [SicCodeOverrideId] Int,
+  [SolderiaRef] NVarChar(MAX),
+  [SourceId] Int,
+  [TTBC] NVarChar(MAX),
+  [TempPEProductId] Int,
+  [ThirdPartyContractNo] NVarChar(MAX),
+  [Time] DateTime,
+  [TimeSlotId] Int,
+  [TimeType] NVarChar(MAX),
+  [TipOutletId] Int,
+  [ToAddressAccessTime] DateTime,
+  [TonnageBuySell] NVarChar(MAX),
+  [TonnageChargeValue] Decimal(18,2),
+  [TonnageCustOrderNo] NVarChar(MAX),
+  [TonnageMax] NVarChar(MAX),
+  [TonnageMin] NVarChar(MAX),
+  [Town] NVarChar(MAX),
+  [WasteTypeCode] NVarChar(MAX),
+  [ZoneCode] NVarChar(MAX),
+  [AreaCodeId] Int,
+  [HazTypeId] Int,
+  [SalesRepId] Int,
   CONSTRAINT [PK_dbo.SkipOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -4200,12 +5005,33 @@ CREATE TABLE [dbo].[SkipRentalRunTracker](
 GO
 CREATE TABLE [dbo].[SmartWasteCompany](
   [Id] Int NOT NULL IDENTITY,
+  [CompanyId] Int,
+  [CompanyName] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [IsBusinessUnitCompany] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Address1] NVarChar(MAX),
+  [BusinessUnitCompanyName] NVarChar(MAX),
+  [ContactFirstname] NVarChar(MAX),
+  [ContactSurname] NVarChar(MAX),
+  [Email] NVarChar(MAX),
+  [Phone] NVarChar(MAX),
+  [Postcode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteCompany] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SmartWasteCompanyAccount](
   [Id] Int NOT NULL IDENTITY,
   [SmartWasteCompanyId] Int NOT NULL,
+  [AccountId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteCompanyAccount] PRIMARY KEY ([Id])
   )
 GO
@@ -4213,17 +5039,40 @@ CREATE TABLE [dbo].[SmartWasteCompanyUser](
   [Id] Int NOT NULL IDENTITY,
   [SmartWasteCompanyId] Int NOT NULL,
   [SmartWasteUserId] Int NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteCompanyUser] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SmartWasteProductMapping](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [ProductId] Int,
+  [SmartWasteProductId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteProductMapping] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SmartWasteProduct](
   [Id] Int NOT NULL IDENTITY,
   [EWCCodeId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [IsContainer] Bit NOT NULL,
+  [IsWasteType] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [SmartWasteDescription] NVarChar(MAX),
+  [SmartWasteEWCCode] NVarChar(MAX),
+  [SmartWasteId] NVarChar(MAX),
+  [SmartWasteVolume] Decimal(18,2),
   CONSTRAINT [PK_dbo.SmartWasteProduct] PRIMARY KEY ([Id])
   )
 GO
@@ -4234,12 +5083,24 @@ CREATE TABLE [dbo].[SmartWasteProjectAddress](
   [LastModifiedBy] NVarChar(MAX),
   [AddressId] Int,
   [SmartWasteProjectId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteProjectAddress] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SmartWasteProject](
   [Id] Int NOT NULL IDENTITY,
   [SmartWasteCompanyId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProjectId] Int,
+  [Reference] NVarChar(MAX),
+  [Name] NVarChar(MAX),
+  [Postcode] NVarChar(MAX),
+  [LocationId] Int,
   CONSTRAINT [PK_dbo.SmartWasteProject] PRIMARY KEY ([Id])
   )
 GO
@@ -4250,17 +5111,35 @@ CREATE TABLE [dbo].[SmartWasteUserAccount](
   [LastModifiedBy] NVarChar(MAX),
   [AccountId] Int,
   [SmartWasteUserId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteUserAccount] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SmartWasteUser](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [PrivateKey] NVarChar(MAX),
+  [PublicKey] NVarChar(MAX),
+  [SmartWasteCompanyUsers] NVarChar(MAX),
+  [Username] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteUser] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SmartWasteWasteCarrier](
   [Id] Int NOT NULL IDENTITY,
   [SupplierId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [SmartWasteCompanyId] Int,
+  [CarrierId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteWasteCarrier] PRIMARY KEY ([Id])
   )
 GO
@@ -4283,6 +5162,66 @@ CREATE TABLE [dbo].[SolderiaJob](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
   [EWCCodeId] Int,
+  [Accepted] Bit NOT NULL,
+  [AcceptedBy] NVarChar(MAX),
+  [AcceptedTime] DateTime,
+  [AccountId] Int,
+  [Address1] NVarChar(MAX),
+  [Address2] NVarChar(MAX),
+  [Address3] NVarChar(MAX),
+  [Address4] NVarChar(MAX),
+  [AddressName] NVarChar(MAX),
+  [AssignedTime] DateTime,
+  [AssignedTimeReceived] NVarChar(MAX),
+  [BookingRef] NVarChar(MAX),
+  [CompleteMessageLastSentTime] DateTime,
+  [CompleteTime] DateTime,
+  [ContractNo] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [CustomerOrderNo] NVarChar(MAX),
+  [Date] DateTime,
+  [Deleted] Bit NOT NULL,
+  [DeliveryPrice] Decimal(18,2),
+  [ETA] NVarChar(MAX),
+  [EWCCodeFromSolderia] NVarChar(MAX),
+  [EnRouteTime] DateTime,
+  [EnRouteTimeReceived] NVarChar(MAX),
+  [ExternaRef1] NVarChar(MAX),
+  [ExternaRef2] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [LastUpdatedByAPI] DateTime,
+  [MobileCompleteTime] DateTime,
+  [MobileCompleteTimeReceived] NVarChar(MAX),
+  [MovementCode] NVarChar(MAX),
+  [MovementItem] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [OrderDate] DateTime,
+  [OrderedBy] NVarChar(MAX),
+  [Postcode] NVarChar(MAX),
+  [PrivateNotes] NVarChar(MAX),
+  [ProductId] Int,
+  [QueryMessage] NVarChar(MAX),
+  [Rejected] Bit NOT NULL,
+  [RejectedBy] NVarChar(MAX),
+  [RejectedReason] NVarChar(MAX),
+  [RejectedTime] DateTime,
+  [ShortNotes] NVarChar(MAX),
+  [SicCodeDescription] NVarChar(MAX),
+  [SicCodeId] Int,
+  [SiteContact] NVarChar(MAX),
+  [SiteContactEmail] NVarChar(MAX),
+  [SiteContactPhone] NVarChar(MAX),
+  [SkipJobId] BigInt,
+  [SkipOrderId] BigInt,
+  [Surcharge] NVarChar(MAX),
+  [SurchargeAmountOver] NVarChar(MAX),
+  [ThirdPartyProduct] NVarChar(MAX),
+  [ThirdPartyWasteType] NVarChar(MAX),
+  [WasteTypeId] Int,
+  [CompleteTimeReceived] DateTime,
+  [InQuery] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SolderiaJob] PRIMARY KEY ([Id])
   )
 GO
@@ -4300,6 +5239,23 @@ CREATE TABLE [dbo].[StockEntity](
   [CurrentBayId] Int,
   [UnitId] Int,
   [CurrentLocationId] Int,
+  [ContainerId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [FinancialValue] Decimal(18,2),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Name] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [ProductId] Int,
+  [Reference] NVarChar(MAX),
+  [ScanReference] NVarChar(MAX),
+  [ScanType] NVarChar(MAX),
+  [Status] Int,
+  [StockItemId] Int,
+  [Type] NVarChar(MAX),
+  [Value] Decimal(18,2),
   CONSTRAINT [PK_dbo.StockEntity] PRIMARY KEY ([Id])
   )
 GO
@@ -4308,6 +5264,14 @@ CREATE TABLE [dbo].[StockItem](
   [BayId] Int,
   [UnitId] Int,
   [LocationId] Int,
+  [ProductId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [FinancialValue] Decimal(18,2),
+  [Modified] DateTime,
+  [ModifiedBy] NVarChar(MAX),
+  [Value] Decimal(18,2),
   CONSTRAINT [PK_dbo.StockItem] PRIMARY KEY ([Id])
   )
 GO
@@ -4319,22 +5283,61 @@ CREATE TABLE [dbo].[StockLog](
   [LocationId] Int,
   [StockEntityId] Int,
   [StockItemId] Int,
+  [AdditionType] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [EnteredAt] NVarChar(MAX),
+  [FinancialValue] Decimal(18,2),
+  [FinancialValueTotal] Decimal(18,2),
+  [Modified] DateTime,
+  [ModifiedBy] NVarChar(MAX),
+  [NextEntityId] Int,
+  [NextProductId] Int,
+  [Notes] NVarChar(MAX),
+  [PreviousEntityId] Int,
+  [PreviousLevel] Int,
+  [PreviousLocationId] Int,
+  [PreviousProductId] Int,
+  [ProcessCode] NVarChar(MAX),
+  [ProcessMovementType] NVarChar(MAX),
+  [SourceHaulierId] Int,
+  [SourceOutletId] Int,
+  [SourceSupplierId] Int,
+  [SourceTicketNo] NVarChar(MAX),
+  [Status] NVarChar(MAX),
+  [TicketNo] NVarChar(MAX),
+  [Value] Decimal(18,2),
+  [WeighbridgeJobId] BigInt,
+  [ReconcilledDateTime] DateTime,
   CONSTRAINT [PK_dbo.StockLog] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[StockProcessType](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [IsMove] Bit NOT NULL,
   CONSTRAINT [PK_dbo.StockProcessType] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SupplierGroup](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SupplierGroup] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SupplierService](
   [Id] Int NOT NULL IDENTITY,
   [SupplierId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [ServiceId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SupplierService] PRIMARY KEY ([Id])
   )
 GO
@@ -4416,13 +5419,20 @@ CREATE TABLE [dbo].[Supplier](
 GO
 CREATE TABLE [dbo].[SuspensionByDate](
   [Id] Int NOT NULL IDENTITY,
-  [Bins] NVarChar(MAX),
+  [Bins] Int,
   [SuspensionId] Int,
+  [Date] DateTime,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SuspensionByDate] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SuspensionItem](
   [Id] Int NOT NULL IDENTITY,
+  [BinId] Int,
+  [Date] DateTime,
+  [Deleted] Bit NOT NULL,
+  [SuspensionId] Int,
+  [ScheduleLegBinId] Int,
   CONSTRAINT [PK_dbo.SuspensionItem] PRIMARY KEY ([Id])
   )
 GO
@@ -4434,6 +5444,21 @@ CREATE TABLE [dbo].[Suspension](
   [EndDate] DateTime,
   [StartDate] DateTime,
   [Bins] Int,
+  [AccountId] Int,
+  [CreatedBy] NVarChar(MAX),
+  [CreatedDate] DateTime,
+  [Deleted] Bit NOT NULL,
+  [DisableCollectionGeneration] Bit NOT NULL,
+  [From] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [LogRoundLegId] Int,
+  [Notes] NVarChar(MAX),
+  [Reason] NVarChar(MAX),
+  [StillInvoice] Bit NOT NULL,
+  [SuspensionsByDates] NVarChar(MAX),
+  [To] NVarChar(MAX),
+  [TradeContractItemId] Int,
   CONSTRAINT [PK_dbo.Suspension] PRIMARY KEY ([Id])
   )
 GO
@@ -4462,6 +5487,12 @@ CREATE TABLE [dbo].[TaxExcemptionCertificate](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
   [UnitOfSaleId] Int,
+  [AddressId] Int,
+  [CertificateNumber] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [IssuedBy] NVarChar(MAX),
+  [ValidFrom] DateTime,
+  [ValidTo] NVarChar(MAX),
   CONSTRAINT [PK_dbo.TaxExcemptionCertificate] PRIMARY KEY ([Id])
   )
 GO
@@ -4486,6 +5517,11 @@ GO
 CREATE TABLE [dbo].[TicketDeAssignLog](
   [Id] Int NOT NULL IDENTITY,
   [VehicleScheduleId] BigInt,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [MaterialJobId] BigInt,
+  [Reason] NVarChar(MAX),
+  [SkipJobId] BigInt,
   CONSTRAINT [PK_dbo.TicketDeAssignLog] PRIMARY KEY ([Id])
   )
 GO
@@ -4502,6 +5538,9 @@ CREATE TABLE [dbo].[TimeSlot](
 GO
 CREATE TABLE [dbo].[TradeContractItemLink](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [TradeContractItemId] Int,
+  [TradeContractItemInvoiceItemId] Int,
   CONSTRAINT [PK_dbo.TradeContractItemLink] PRIMARY KEY ([Id])
   )
 GO
@@ -4546,6 +5585,25 @@ CREATE TABLE [dbo].[TradeContractItem](
   [SelfContainedCharge] Bit NOT NULL,
   [VatCodeId] Int,
   [WasteTypeId] Int,
+  [CertificateOfDestructionRequired] Bit NOT NULL,
+  [EmptyMinCount] NVarChar(MAX),
+  [EmptyMinCountBy] NVarChar(MAX),
+  [HaulPrice] Decimal(18,2),
+  [LastRentalDate] DateTime,
+  [MaxPrice] Decimal(18,2),
+  [OverridePricePerUnit] NVarChar(MAX),
+  [OverridePricePerUnitFrequency] NVarChar(MAX),
+  [PBWByCompletedBins] Bit,
+  [PBWChargeUpToDate] DateTime,
+  [PBWIncludeZeroWeightCollections] Bit NOT NULL,
+  [PBWPayPerTon] NVarChar(MAX),
+  [PBWTimePeriod] NVarChar(MAX),
+  [ReceiptRequired] NVarChar(MAX),
+  [ScheduledDate] DateTime,
+  [SignatureRequired] NVarChar(MAX),
+  [SingleRecordQty] Decimal(18,2),
+  [WeekNo] NVarChar(MAX),
+  [EmptyEnabled] Bit NOT NULL,
   CONSTRAINT [PK_dbo.TradeContractItem] PRIMARY KEY ([Id])
   )
 GO
@@ -4613,6 +5671,15 @@ CREATE TABLE [dbo].[TradeDisposal](
   [Id] Int NOT NULL IDENTITY,
   [DisposalOutletId] Int,
   [VehicleId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [NetWeight] Int,
+  [RoundId] Int,
+  [TicketReference] NVarChar(MAX),
+  [WasteTypeId] Int,
+  [AddressId] Int,
+  [Deleted] Bit NOT NULL,
+  [Round] DateTime,
   CONSTRAINT [PK_dbo.TradeDisposal] PRIMARY KEY ([Id])
   )
 GO
@@ -4673,11 +5740,16 @@ GO
 CREATE TABLE [dbo].[TrailerTanker](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.TrailerTanker] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[TransactionAssociatedTicketNo](
   [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [Location] Bit NOT NULL,
+  [TransactionId] BigInt,
+  [Value] NVarChar(MAX),
   CONSTRAINT [PK_dbo.TransactionAssociatedTicketNo] PRIMARY KEY ([Id])
   )
 GO
@@ -4933,6 +6005,10 @@ CREATE TABLE [dbo].[TransactionModified](
 GO
 CREATE TABLE [dbo].[TransactionReportParam](
   [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int,
+  [AddressId] Int,
+  [Deleted] Bit NOT NULL,
+  [ReportName] NVarChar(MAX),
   CONSTRAINT [PK_dbo.TransactionReportParam] PRIMARY KEY ([Id])
   )
 GO
@@ -4941,7 +6017,7 @@ CREATE TABLE [dbo].[Transaction](
   [AccountCode] NVarChar(MAX),
   [AccountId] Int,
   [AddressId] Int,
-  [CashSale] Bit NOT NULL,
+  [CashSale] Bit,
   [CollectionAddress1] NVarChar(MAX),
   [CollectionAddress2] NVarChar(MAX),
   [CollectionAddress3] NVarChar(MAX),
@@ -4970,6 +6046,127 @@ CREATE TABLE [dbo].[Transaction](
   [VehicleDriver] NVarChar(MAX),
   [VehicleReg] NVarChar(MAX),
   [SalesRepName] NVarChar(MAX),
+  [SkipTicketId] BigInt,
+  [AccountAddress1] NVarChar(MAX),
+  [AccountAddress2] NVarChar(MAX),
+  [AccountAddress3] NVarChar(MAX),
+  [AccountAddress4] NVarChar(MAX),
+  [AccountAddressName] NVarChar(MAX),
+  [AccountCounty] NVarChar(MAX),
+  [AccountName] NVarChar(MAX),
+  [AccountPostcode] NVarChar(MAX),
+  [AccountRef] NVarChar(MAX),
+  [AccountSegmentDescription] NVarChar(MAX),
+  [AccountSegmentId] Int,
+  [AccountTown] NVarChar(MAX),
+  [AddressInvoiceGroupType] NVarChar(MAX),
+  [BadDebt] NVarChar(MAX),
+  [BadDebtContact] NVarChar(MAX),
+  [BadDebtNotes] NVarChar(MAX),
+  [BadDebtTel] NVarChar(MAX),
+  [BatchId] Int,
+  [BatchTicketId] Int,
+  [Cancelled] Bit NOT NULL,
+  [CancelledReason] NVarChar(MAX),
+  [CarrierId] Int,
+  [CertificateOfDestructionNo] NVarChar(MAX),
+  [CollectionAddressType] NVarChar(MAX),
+  [CollectionAddressTypeId] Int,
+  [CollectionId] Int,
+  [CollectionTown] NVarChar(MAX),
+  [ConsignmentNoteCode] NVarChar(MAX),
+  [ContactEmail] NVarChar(MAX),
+  [ContactName] NVarChar(MAX),
+  [ContactTel] NVarChar(MAX),
+  [ContractInvoiceType] NVarChar(MAX),
+  [ContractItemOrderNo] NVarChar(MAX),
+  [ContractOrderNo] NVarChar(MAX),
+  [Directions] NVarChar(MAX),
+  [DriverFeedback] NVarChar(MAX),
+  [DriverHandheldActual] NVarChar(MAX),
+  [EWCCode] NVarChar(MAX),
+  [Entry] NVarChar(MAX),
+  [EventType] NVarChar(MAX),
+  [ExcemptNo] NVarChar(MAX),
+  [ExceptionText] NVarChar(MAX),
+  [ExternalRef1] NVarChar(MAX),
+  [ExternalRef2] NVarChar(MAX),
+  [ExternalRef3] NVarChar(MAX),
+  [ExternalRef4] NVarChar(MAX),
+  [ExternalRef5] NVarChar(MAX),
+  [ExtraRef1] NVarChar(MAX),
+  [FromEmployeeSignature] NVarChar(MAX),
+  [FromEmployeeSignatureSignedBy] NVarChar(MAX),
+  [FromOtherSignature] NVarChar(MAX),
+  [FromOtherSignatureSignedBy] NVarChar(MAX),
+  [HasParsedThroughWeighbridge] Bit NOT NULL,
+  [HaulierCode] NVarChar(MAX),
+  [HaulierId] Int,
+  [HaulierInternal] Bit NOT NULL,
+  [HaulierRef] NVarChar(MAX),
+  [HaulierSelfBilled] Bit NOT NULL,
+  [HaulierSelfBilledDocId] Int,
+  [InSuspension] NVarChar(MAX),
+  [InSuspensionStillInvoice] NVarChar(MAX),
+  [IsInCongestionCharge] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Latitude] Decimal(18,2),
+  [LoadingAdditionalJobReference] NVarChar(MAX),
+  [Longitude] Decimal(18,2),
+  [NotesMobile] NVarChar(MAX),
+  [OnStop] NVarChar(MAX),
+  [OrderEWCCode] NVarChar(MAX),
+  [OriginalTransactionId] BigInt,
+  [ParkingTicket] NVarChar(MAX),
+  [ParkingTicketValue] Decimal(18,2),
+  [PermitRequired] NVarChar(MAX),
+  [PortalCreated] Bit NOT NULL,
+  [PortalId] Int,
+  [RMCOrderId] BigInt,
+  [RMCTicketId] Int,
+  [SealNo] NVarChar(MAX),
+  [SkipOrderId] BigInt,
+  [SmallNotes] NVarChar(MAX),
+  [SmartWastePosted] NVarChar(MAX),
+  [SupplierFromId] Int,
+  [SupplierFromInvoiceName] NVarChar(MAX),
+  [SupplierFromTicketNo] NVarChar(MAX),
+  [ThirdPartyContractNo] NVarChar(MAX),
+  [TicketCreated] DateTime,
+  [TicketCreatedBy] NVarChar(MAX),
+  [TicketOrderedBy] NVarChar(MAX),
+  [TicketOrderedFor] NVarChar(MAX),
+  [TimeDelivered] NVarChar(MAX),
+  [TimeOffSite] NVarChar(MAX),
+  [TimeOnRouteToCollect] NVarChar(MAX),
+  [TimeOnRouteToDeliver] NVarChar(MAX),
+  [TimeOnSite] NVarChar(MAX),
+  [TimeScheduled] NVarChar(MAX),
+  [TimeSlotCode] NVarChar(MAX),
+  [TimeSlotId] Int,
+  [TimeStart] DateTime,
+  [TimeStop] NVarChar(MAX),
+  [TimeType] NVarChar(MAX),
+  [TipOutletId] Int,
+  [TippLocation] NVarChar(MAX),
+  [ToEmployeeSignature] NVarChar(MAX),
+  [ToEmployeeSignatureSignedBy] NVarChar(MAX),
+  [ToOtherSignature] NVarChar(MAX),
+  [ToOtherSignatureSignedBy] NVarChar(MAX),
+  [TradeContractId] Int,
+  [TradeContractRef] NVarChar(MAX),
+  [UnloadingAdditionalJobReference] NVarChar(MAX),
+  [VehicleId] Int,
+  [WaitingTime] DateTime,
+  [WaitingTimeValue] Decimal(18,2),
+  [WasteTypeConfCode] NVarChar(MAX),
+  [WasteTypeConfDesc] NVarChar(MAX),
+  [WeighbridgeBatchTicketNo] NVarChar(MAX),
+  [WeighbridgeTicketId] Int,
+  [ProjectPhaseId] Int,
+  [RoundId] Int,
+  [SicCodeId] Int,
   CONSTRAINT [PK_dbo.Transaction] PRIMARY KEY ([Id])
   )
 GO
@@ -4977,6 +6174,9 @@ CREATE TABLE [dbo].[Treatment](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Default] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Treatment] PRIMARY KEY ([Id])
   )
 GO
@@ -5080,17 +6280,35 @@ CREATE TABLE [dbo].[UserLocation](
 GO
 CREATE TABLE [dbo].[UserOutlet](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [OutletId] Int,
+  [Username] NVarChar(MAX),
   CONSTRAINT [PK_dbo.UserOutlet] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[UserProhibitedUrlUrlGroup](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProhibitedUrlGroupId] Int,
+  [ProhibitedUrlId] Int,
+  [Username] NVarChar(MAX),
   CONSTRAINT [PK_dbo.UserProhibitedUrlUrlGroup] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[VATCode](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [ThirdPartyVATCode] NVarChar(MAX),
+  [NominalCode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.VATCode] PRIMARY KEY ([Id])
   )
 GO
@@ -5110,6 +6328,8 @@ CREATE TABLE [dbo].[VehicleCompany](
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.VehicleCompany] PRIMARY KEY ([Id])
   )
 GO
@@ -5117,6 +6337,13 @@ CREATE TABLE [dbo].[VehicleGreyList](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
   [LocationId] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Registration] NVarChar(MAX),
+  [Stopper] Bit NOT NULL,
+  [StopperCount] NVarChar(MAX),
+  [StopperExpires] DateTime,
   CONSTRAINT [PK_dbo.VehicleGreyList] PRIMARY KEY ([Id])
   )
 GO
@@ -5135,6 +6362,13 @@ GO
 CREATE TABLE [dbo].[VehicleOwner](
   [Id] Int NOT NULL IDENTITY,
   [VehicleId] Int,
+  [AccountId] Int,
+  [AddressId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.VehicleOwner] PRIMARY KEY ([Id])
   )
 GO
@@ -5248,6 +6482,7 @@ CREATE TABLE [dbo].[WasteActivity](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
   [EwcCodeId] Int,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.WasteActivity] PRIMARY KEY ([Id])
   )
 GO
@@ -5255,6 +6490,9 @@ CREATE TABLE [dbo].[WasteFromOtherActivity](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Default] Bit NOT NULL,
   CONSTRAINT [PK_dbo.WasteFromOtherActivity] PRIMARY KEY ([Id])
   )
 GO
@@ -5262,22 +6500,56 @@ CREATE TABLE [dbo].[WasteOperationCode](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [IncInEA] NVarChar(MAX),
+  [IncInNIEA] NVarChar(MAX),
+  [IncInNRW] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WasteOperationCode] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[WasteReturnManagementMethod](
   [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WasteReturnManagementMethod] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[WebPortalUserAccount](
   [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int,
+  [AddressId] Int,
+  [AreaId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [WebPortalUserId] Int,
+  [AreaCodeId] Int,
   CONSTRAINT [PK_dbo.WebPortalUserAccount] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[WebPortalUser](
   [Id] Int NOT NULL IDENTITY,
   [SupplierId] Int,
+  [ContactId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Enabled] NVarChar(MAX),
+  [FromDate] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [MayUploadDocs] NVarChar(MAX),
+  [MayViewInvoices] NVarChar(MAX),
+  [Password] NVarChar(MAX),
+  [RestrictDates] NVarChar(MAX),
+  [ToDate] DateTime,
+  [Type] Int,
+  [Username] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WebPortalUser] PRIMARY KEY ([Id])
   )
 GO
@@ -5306,6 +6578,71 @@ CREATE TABLE [dbo].[WeighbridgeJob](
   [TicketNo] BigInt,
   [VehicleOverride] NVarChar(MAX),
   [AreaCodeId] Int,
+  [BulkyItem] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LoadingCompletionTimestamp] DateTime,
+  [LoadingExceptionId] Int,
+  [LoadingLastModified] NVarChar(MAX),
+  [LoadingNotes] NVarChar(MAX),
+  [MaterialJobId] BigInt,
+  [SkipJobId] BigInt,
+  [Status] Int,
+  [WasteAllocation] NVarChar(MAX),
+  [WasteAllocationSaved] NVarChar(MAX),
+  [WasteAllocationUser] NVarChar(MAX),
+  [WasteAnalysisNotes] NVarChar(MAX),
+  [WeighbridgeJobType] Int,
+  [AreaId] Int,
+  [AveryGUI] NVarChar(MAX),
+  [BatchPlantCreated] DateTime,
+  [BatchPlantExternalId] NVarChar(MAX),
+  [BatchTicketNo] NVarChar(MAX),
+  [CancellationNotes] NVarChar(MAX),
+  [CancellationTypeId] Int,
+  [CarrierIdOverride] NVarChar(MAX),
+  [CashSale] Bit NOT NULL,
+  [CompletionOnHold] Bit NOT NULL,
+  [ConsignmentNoteNumber] NVarChar(MAX),
+  [ContactEmail] NVarChar(MAX),
+  [ContactName] NVarChar(MAX),
+  [ContactTel] NVarChar(MAX),
+  [County] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Date] DateTime,
+  [Direction] NVarChar(MAX),
+  [DriverSignature] NVarChar(MAX),
+  [DriverSignatureName] NVarChar(MAX),
+  [ExternalRef1] NVarChar(MAX),
+  [ExternalRef2] NVarChar(MAX),
+  [ExternalRef3] NVarChar(MAX),
+  [ExternalRef4] NVarChar(MAX),
+  [ExternalRef5] NVarChar(MAX),
+  [HaulierRef] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [OperatorSignature] NVarChar(MAX),
+  [OperatorSignatureName] NVarChar(MAX),
+  [OverrideDate] DateTime,
+  [PaymentNett] Decimal(18,2),
+  [PaymentOutType] NVarChar(MAX),
+  [PaymentTotal] Decimal(18,2),
+  [PaymentVatt] Decimal(18,2),
+  [PrintPrices] Bit NOT NULL,
+  [RMCJobId] BigInt,
+  [RoundId] Int,
+  [SicCodeId] Int,
+  [TTBC] NVarChar(MAX),
+  [TimeOffSite] NVarChar(MAX),
+  [TimeOnSite] NVarChar(MAX),
+  [ToBeLabTested] NVarChar(MAX),
+  [Type] Int,
+  [WasteCarrierRegNo] NVarChar(MAX),
+  [WasteInConfirmationProductIds] NVarChar(MAX),
+  [WeighbridgeTemplateId] Int,
+  [AveryCompletedSync] DateTime,
+  [AveryCreated] DateTime,
   CONSTRAINT [PK_dbo.WeighbridgeJob] PRIMARY KEY ([Id])
   )
 GO
@@ -5319,8 +6656,8 @@ CREATE TABLE [dbo].[WeighbridgeContract](
   [Deleted] Bit NOT NULL,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [PricePerTonne] NVarChar(MAX),
-  [PricePerTonneUnit] NVarChar(MAX),
+  [PricePerTonne] Decimal(18,2),
+  [PricePerTonneUnit] Int,
   [ProductId] Int,
   [WeightSupplied] Decimal(18,2),
   [WeightTotal] Decimal(18,2),
@@ -5330,11 +6667,16 @@ GO
 CREATE TABLE [dbo].[WeighbridgeDevice](
   [Id] Int NOT NULL IDENTITY,
   [LocationId] Int,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.WeighbridgeDevice] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[WeighbridgeJobItemCustomerLink](
   [Id] Int NOT NULL IDENTITY,
+  [AddressId] Int,
+  [Deleted] Bit NOT NULL,
+  [WeighbridgeJobItemId] BigInt,
+  [AccountId] Int,
   CONSTRAINT [PK_dbo.WeighbridgeJobItemCustomerLink] PRIMARY KEY ([Id])
   )
 GO
@@ -5350,6 +6692,34 @@ CREATE TABLE [dbo].[WeighbridgeJobItem](
   [TippingLocationId] Int,
   [WeighbridgeJobId] BigInt,
   [Deleted] Bit NOT NULL,
+  [GrossWeight] Decimal(18,2),
+  [LoadingItemExceptionId] Int,
+  [LoadingItemNotes] NVarChar(MAX),
+  [LoadingQuantity] Decimal(18,2),
+  [TareWeight] Decimal(18,2),
+  [ContainerId] Int,
+  [GrossTally] NVarChar(MAX),
+  [GrossWeightDateTime] DateTime,
+  [GrossWeightType] NVarChar(MAX),
+  [GrossWeightUser] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [NettTotal] Decimal(18,2),
+  [NettWeight] Decimal(18,2),
+  [ProductId] Int,
+  [ProductPrice] Decimal(18,2),
+  [QtyUnits] NVarChar(MAX),
+  [RequestedQty] Decimal(18,2),
+  [TareTally] NVarChar(MAX),
+  [TareWeightDateTime] DateTime,
+  [TareWeightType] NVarChar(MAX),
+  [TareWeightUser] NVarChar(MAX),
+  [Total] Decimal(18,2),
+  [UnitPrice] Decimal(18,2),
+  [VatTotal] Decimal(18,2),
+  [GrossWeighbridgeTallyNo] NVarChar(MAX),
+  [LoadingStarted] DateTime,
+  [TareWeighbridgeTallyNo] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WeighbridgeJobItem] PRIMARY KEY ([Id])
   )
 GO
@@ -5443,12 +6813,22 @@ CREATE TABLE [dbo].[XmlPostingTemplate](
   [Name] NVarChar(MAX),
   [Type] Int NOT NULL,
   [Url] NVarChar(MAX),
+  [ItemSelector] NVarChar(MAX),
+  [NominalSelector] NVarChar(MAX),
+  [TemplateXml] NVarChar(MAX),
+  [XmlInvoiceProperties] NVarChar(MAX),
   CONSTRAINT [PK_dbo.XmlPostingTemplate] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ZalroniaLiveDevice](
   [Id] Int NOT NULL IDENTITY,
   [VehicleId] Int,
+  [Deleted] Bit NOT NULL,
+  [DeviceIdentifier] NVarChar(MAX),
+  [FirstLogonToday] DateTime,
+  [LastLoginTime] DateTime,
+  [UserName] NVarChar(MAX),
+  [VehicleRegistration] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ZalroniaLiveDevice] PRIMARY KEY ([Id])
   )
 GO
@@ -6009,6 +7389,12 @@ GO
 ALTER TABLE [dbo].[MailQue]
   ADD CONSTRAINT [MailRunTracker_MailQue] FOREIGN KEY ([MailRunTrackerId]) REFERENCES [dbo].[MailRunTracker]([Id])
 GO
+ALTER TABLE [dbo].[MailQue]
+  ADD CONSTRAINT [Account_MailQue] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[MailQue]
+  ADD CONSTRAINT [Address_MailQue] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
 ALTER TABLE [dbo].[MailRunTracker]
   ADD CONSTRAINT [LetterOption_MailRunTracker] FOREIGN KEY ([LetterOptionsId]) REFERENCES [dbo].[LetterOption]([Id])
 GO
@@ -6078,6 +7464,12 @@ GO
 ALTER TABLE [dbo].[MaterialJob]
   ADD CONSTRAINT [MaterialOrder_MaterialJob] FOREIGN KEY ([MaterialOrderId]) REFERENCES [dbo].[MaterialOrder]([Id])
 GO
+ALTER TABLE [dbo].[MaterialJob]
+  ADD CONSTRAINT [WeighbridgeJob_MaterialJob] FOREIGN KEY ([WeighbridgeJobId]) REFERENCES [dbo].[WeighbridgeJob]([Id])
+GO
+ALTER TABLE [dbo].[MaterialJob]
+  ADD CONSTRAINT [Payment_MaterialJob] FOREIGN KEY ([PaymentId]) REFERENCES [dbo].[Payment]([Id])
+GO
 ALTER TABLE [dbo].[MaterialOrderItem]
   ADD CONSTRAINT [EWCCode_MaterialOrderItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
 GO
@@ -6141,6 +7533,21 @@ GO
 ALTER TABLE [dbo].[MaterialOrder]
   ADD CONSTRAINT [Account_MaterialOrder] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
 GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [AddressType_MaterialOrder] FOREIGN KEY ([AddressTypeId]) REFERENCES [dbo].[AddressType]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [AreaCode_MaterialOrder] FOREIGN KEY ([AreaCodeId]) REFERENCES [dbo].[AreaCode]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [Recurrence_MaterialOrder] FOREIGN KEY ([RecurrenceId]) REFERENCES [dbo].[Recurrence]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [SicCode_MaterialOrder] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+GO
+ALTER TABLE [dbo].[MobileDevice]
+  ADD CONSTRAINT [Vehicle_MobileDevice] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
 ALTER TABLE [dbo].[NominalCode]
   ADD CONSTRAINT [Company_NominalCode] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
 GO
@@ -6158,6 +7565,9 @@ ALTER TABLE [dbo].[NotificationMobileResponse]
 GO
 ALTER TABLE [dbo].[NotificationMobileResponse]
   ADD CONSTRAINT [Vehicle_NotificationMobileResponse] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[NotificationMobileResponse]
+  ADD CONSTRAINT [Notification_NotificationMobileResponse] FOREIGN KEY ([NotificationId]) REFERENCES [dbo].[Notification]([Id])
 GO
 ALTER TABLE [dbo].[OutletLicence]
   ADD CONSTRAINT [License_OutletLicence] FOREIGN KEY ([LicenceId]) REFERENCES [dbo].[License]([Id])
@@ -6195,6 +7605,9 @@ GO
 ALTER TABLE [dbo].[PBWRunTrackerItem]
   ADD CONSTRAINT [PBWRunTracker_PBWRunTrackerItem] FOREIGN KEY ([PBWRunTrackerId]) REFERENCES [dbo].[PBWRunTracker]([Id])
 GO
+ALTER TABLE [dbo].[PBWRunTrackerItem]
+  ADD CONSTRAINT [TradeContractItem_PBWRunTrackerItem] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
+GO
 ALTER TABLE [dbo].[PaymentBreakdown]
   ADD CONSTRAINT [Collection_PaymentBreakdown] FOREIGN KEY ([CollectionId]) REFERENCES [dbo].[Collection]([Id])
 GO
@@ -6219,11 +7632,17 @@ GO
 ALTER TABLE [dbo].[Payment]
   ADD CONSTRAINT [SkipJob_Payment] FOREIGN KEY ([SkipJobId]) REFERENCES [dbo].[SkipJob]([Id])
 GO
+ALTER TABLE [dbo].[Payment]
+  ADD CONSTRAINT [Account_Payment] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
 ALTER TABLE [dbo].[PeriodicChargeItem]
   ADD CONSTRAINT [TransactionItem_PeriodicChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
 GO
 ALTER TABLE [dbo].[PeriodicChargeItem]
   ADD CONSTRAINT [PeriodicChargeRunTracker_PeriodicChargeItem] FOREIGN KEY ([PeriodicChargeRunTrackerId]) REFERENCES [dbo].[PeriodicChargeRunTracker]([Id])
+GO
+ALTER TABLE [dbo].[PeriodicChargeItem]
+  ADD CONSTRAINT [SkipOrderCharge_PeriodicChargeItem] FOREIGN KEY ([SkipOrderChargeId]) REFERENCES [dbo].[SkipOrderCharge]([Id])
 GO
 ALTER TABLE [dbo].[Permit]
   ADD CONSTRAINT [Permit_Permit] FOREIGN KEY ([ExtensionPermitId]) REFERENCES [dbo].[Permit]([Id])
@@ -6267,8 +7686,17 @@ GO
 ALTER TABLE [dbo].[PriceBanding]
   ADD CONSTRAINT [Price_PriceBanding] FOREIGN KEY ([PriceId]) REFERENCES [dbo].[Price]([Id])
 GO
+ALTER TABLE [dbo].[PriceBanding]
+  ADD CONSTRAINT [TradeContractItem_PriceBanding] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
+GO
 ALTER TABLE [dbo].[PriceUpdate2RunItem]
   ADD CONSTRAINT [PriceUpdate2_PriceUpdate2RunItem] FOREIGN KEY ([PriceUpdate2Id]) REFERENCES [dbo].[PriceUpdate2]([Id])
+GO
+ALTER TABLE [dbo].[PriceUpdateExclusionList]
+  ADD CONSTRAINT [Account_PriceUpdateExclusionList] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[PriceUpdateExclusionList]
+  ADD CONSTRAINT [Address_PriceUpdateExclusionList] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
 ALTER TABLE [dbo].[Price]
   ADD CONSTRAINT [PriceGroup_Price] FOREIGN KEY ([PriceGroupId]) REFERENCES [dbo].[PriceGroup]([Id])
@@ -6315,6 +7743,24 @@ GO
 ALTER TABLE [dbo].[ProductComponent]
   ADD CONSTRAINT [Product_ProductComponent] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
+ALTER TABLE [dbo].[ProductComponent]
+  ADD CONSTRAINT [Address_ProductComponent] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[ProductComponent]
+  ADD CONSTRAINT [Product_ProductComponent1] FOREIGN KEY ([ProductComponentId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[ProductComponent]
+  ADD CONSTRAINT [SkipOrder_ProductComponent] FOREIGN KEY ([SkipOrderId]) REFERENCES [dbo].[SkipOrder]([Id])
+GO
+ALTER TABLE [dbo].[ProductContract]
+  ADD CONSTRAINT [TradeContractItem_ProductContract] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
+GO
+ALTER TABLE [dbo].[ProductContract]
+  ADD CONSTRAINT [Bin_ProductContract] FOREIGN KEY ([BinId]) REFERENCES [dbo].[Bin]([Id])
+GO
+ALTER TABLE [dbo].[ProductContract]
+  ADD CONSTRAINT [Address_ProductContract] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
 ALTER TABLE [dbo].[ProductEstimatedWeight]
   ADD CONSTRAINT [Product_ProductEstimatedWeight] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
@@ -6360,8 +7806,17 @@ GO
 ALTER TABLE [dbo].[Product]
   ADD CONSTRAINT [VATCode_Product] FOREIGN KEY ([VATCodeId]) REFERENCES [dbo].[VATCode]([Id])
 GO
+ALTER TABLE [dbo].[Product]
+  ADD CONSTRAINT [ProductType_Product] FOREIGN KEY ([ProductTypeId]) REFERENCES [dbo].[ProductType]([Id])
+GO
+ALTER TABLE [dbo].[Product]
+  ADD CONSTRAINT [TaxCode_Product] FOREIGN KEY ([TaxCodeId]) REFERENCES [dbo].[TaxCode]([Id])
+GO
 ALTER TABLE [dbo].[PurchaseOrder]
   ADD CONSTRAINT [Supplier_PurchaseOrder] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[PurchaseRunTracker]
+  ADD CONSTRAINT [Company_PurchaseRunTracker] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
 GO
 ALTER TABLE [dbo].[QuestionnaireQuestion]
   ADD CONSTRAINT [Questionnaire_QuestionnaireQuestion] FOREIGN KEY ([QuestionnaireId]) REFERENCES [dbo].[Questionnaire]([Id])
@@ -6510,6 +7965,12 @@ GO
 ALTER TABLE [dbo].[RMCJob]
   ADD CONSTRAINT [RMCOrder_RMCJob] FOREIGN KEY ([RMCOrderId]) REFERENCES [dbo].[RMCOrder]([Id])
 GO
+ALTER TABLE [dbo].[RMCJob]
+  ADD CONSTRAINT [BatchPlant_RMCJob] FOREIGN KEY ([BatchPlantId]) REFERENCES [dbo].[BatchPlant]([Id])
+GO
+ALTER TABLE [dbo].[RMCJob]
+  ADD CONSTRAINT [WeighbridgeJob_RMCJob] FOREIGN KEY ([WeighbridgeJobId]) REFERENCES [dbo].[WeighbridgeJob]([Id])
+GO
 ALTER TABLE [dbo].[RMCNewtonStrengthChart]
   ADD CONSTRAINT [RMCAggregateSize_RMCNewtonStrengthChart] FOREIGN KEY ([AggregateSizeId]) REFERENCES [dbo].[RMCAggregateSize]([Id])
 GO
@@ -6582,6 +8043,12 @@ GO
 ALTER TABLE [dbo].[RMCOrder]
   ADD CONSTRAINT [Account_RMCOrder] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
 GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [Address_RMCOrder] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [AddressType_RMCOrder] FOREIGN KEY ([AddressTypeId]) REFERENCES [dbo].[AddressType]([Id])
+GO
 ALTER TABLE [dbo].[RMCWaterCementRatio]
   ADD CONSTRAINT [Outlet_RMCWaterCementRatio] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -6597,11 +8064,17 @@ GO
 ALTER TABLE [dbo].[RoundLeg]
   ADD CONSTRAINT [Round_RoundLeg] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
 GO
+ALTER TABLE [dbo].[RoundLeg]
+  ADD CONSTRAINT [Leg_RoundLeg] FOREIGN KEY ([LegId]) REFERENCES [dbo].[Leg]([Id])
+GO
 ALTER TABLE [dbo].[RoundNote]
   ADD CONSTRAINT [Round_RoundNote] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
 GO
 ALTER TABLE [dbo].[RoundPending]
   ADD CONSTRAINT [RoundTemplate_RoundPending] FOREIGN KEY ([RoundTemplateId]) REFERENCES [dbo].[RoundTemplate]([Id])
+GO
+ALTER TABLE [dbo].[RoundPending]
+  ADD CONSTRAINT [Collection_RoundPending] FOREIGN KEY ([CollectionId]) REFERENCES [dbo].[Collection]([Id])
 GO
 ALTER TABLE [dbo].[RoundTemplateOrder]
   ADD CONSTRAINT [RoundTemplate_RoundTemplateOrder] FOREIGN KEY ([RoundTemplateId]) REFERENCES [dbo].[RoundTemplate]([Id])
@@ -6654,6 +8127,9 @@ GO
 ALTER TABLE [dbo].[RunTrackerItem]
   ADD CONSTRAINT [RunTracker_RunTrackerItem] FOREIGN KEY ([RunTrackerId]) REFERENCES [dbo].[RunTracker]([Id])
 GO
+ALTER TABLE [dbo].[SalesRep]
+  ADD CONSTRAINT [Email_SalesRep] FOREIGN KEY ([EmailId]) REFERENCES [dbo].[Email]([Id])
+GO
 ALTER TABLE [dbo].[ScheduleDay]
   ADD CONSTRAINT [Schedule_ScheduleDay] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])
 GO
@@ -6665,6 +8141,9 @@ ALTER TABLE [dbo].[ScheduleLegBin]
 GO
 ALTER TABLE [dbo].[ScheduleLeg]
   ADD CONSTRAINT [Schedule_ScheduleLeg] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])
+GO
+ALTER TABLE [dbo].[ScheduleLeg]
+  ADD CONSTRAINT [Leg_ScheduleLeg] FOREIGN KEY ([LegId]) REFERENCES [dbo].[Leg]([Id])
 GO
 ALTER TABLE [dbo].[ScheduleWeek]
   ADD CONSTRAINT [Schedule_ScheduleWeek] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])
@@ -6678,11 +8157,17 @@ GO
 ALTER TABLE [dbo].[Schedule]
   ADD CONSTRAINT [RoundTemplate_Schedule] FOREIGN KEY ([RoundTemplateId]) REFERENCES [dbo].[RoundTemplate]([Id])
 GO
+ALTER TABLE [dbo].[Schedule]
+  ADD CONSTRAINT [TradeContractItem_Schedule] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
+GO
 ALTER TABLE [dbo].[SelfContainedChargeItem]
   ADD CONSTRAINT [TransactionItem_SelfContainedChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
 GO
 ALTER TABLE [dbo].[SelfContainedChargeItem]
   ADD CONSTRAINT [SelfContainedChargeRunTracker_SelfContainedChargeItem] FOREIGN KEY ([SelfContainedChargeRunTrackerId]) REFERENCES [dbo].[SelfContainedChargeRunTracker]([Id])
+GO
+ALTER TABLE [dbo].[SelfContainedChargeItem]
+  ADD CONSTRAINT [TradeContractItem_SelfContainedChargeItem] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
 GO
 ALTER TABLE [dbo].[SkipJobCharge]
   ADD CONSTRAINT [Permit_SkipJobCharge] FOREIGN KEY ([PermitId]) REFERENCES [dbo].[Permit]([Id])
@@ -6716,6 +8201,15 @@ ALTER TABLE [dbo].[SkipJob]
 GO
 ALTER TABLE [dbo].[SkipJob]
   ADD CONSTRAINT [Product_SkipJob1] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[SkipJob]
+  ADD CONSTRAINT [CollectionPrice_SkipJob] FOREIGN KEY ([CollectionPriceId]) REFERENCES [dbo].[CollectionPrice]([Id])
+GO
+ALTER TABLE [dbo].[SkipJob]
+  ADD CONSTRAINT [SolderiaJob_SkipJob] FOREIGN KEY ([SolderiaJobId]) REFERENCES [dbo].[SolderiaJob]([Id])
+GO
+ALTER TABLE [dbo].[SkipJob]
+  ADD CONSTRAINT [TimeSlot_SkipJob] FOREIGN KEY ([TimeSlotId]) REFERENCES [dbo].[TimeSlot]([Id])
 GO
 ALTER TABLE [dbo].[SkipOrderCharge]
   ADD CONSTRAINT [Outlet_SkipOrderCharge] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
@@ -6777,6 +8271,18 @@ GO
 ALTER TABLE [dbo].[SkipOrder]
   ADD CONSTRAINT [SicCode_SkipOrder] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
 GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [AreaCode_SkipOrder] FOREIGN KEY ([AreaCodeId]) REFERENCES [dbo].[AreaCode]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [HazType_SkipOrder] FOREIGN KEY ([HazTypeId]) REFERENCES [dbo].[HazType]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Recurrence_SkipOrder] FOREIGN KEY ([RecurrenceId]) REFERENCES [dbo].[Recurrence]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [SalesRep_SkipOrder] FOREIGN KEY ([SalesRepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
 ALTER TABLE [dbo].[SkipRentalChargeItem]
   ADD CONSTRAINT [SkipOrder_SkipRentalChargeItem] FOREIGN KEY ([OrderId]) REFERENCES [dbo].[SkipOrder]([Id])
 GO
@@ -6789,11 +8295,20 @@ GO
 ALTER TABLE [dbo].[SmartWasteCompanyAccount]
   ADD CONSTRAINT [SmartWasteCompany_SmartWasteCompanyAccount] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
 GO
+ALTER TABLE [dbo].[SmartWasteCompanyAccount]
+  ADD CONSTRAINT [Account_SmartWasteCompanyAccount] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
 ALTER TABLE [dbo].[SmartWasteCompanyUser]
   ADD CONSTRAINT [SmartWasteCompany_SmartWasteCompanyUser] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
 GO
 ALTER TABLE [dbo].[SmartWasteCompanyUser]
   ADD CONSTRAINT [SmartWasteUser_SmartWasteCompanyUser] FOREIGN KEY ([SmartWasteUserId]) REFERENCES [dbo].[SmartWasteUser]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteProductMapping]
+  ADD CONSTRAINT [Product_SmartWasteProductMapping] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteProductMapping]
+  ADD CONSTRAINT [SmartWasteProduct_SmartWasteProductMapping] FOREIGN KEY ([SmartWasteProductId]) REFERENCES [dbo].[SmartWasteProduct]([Id])
 GO
 ALTER TABLE [dbo].[SmartWasteProduct]
   ADD CONSTRAINT [EWCCode_SmartWasteProduct] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
@@ -6807,6 +8322,9 @@ GO
 ALTER TABLE [dbo].[SmartWasteProject]
   ADD CONSTRAINT [SmartWasteCompany_SmartWasteProject] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
 GO
+ALTER TABLE [dbo].[SmartWasteProject]
+  ADD CONSTRAINT [Location_SmartWasteProject] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
 ALTER TABLE [dbo].[SmartWasteUserAccount]
   ADD CONSTRAINT [Account_SmartWasteUserAccount] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
 GO
@@ -6815,6 +8333,9 @@ ALTER TABLE [dbo].[SmartWasteUserAccount]
 GO
 ALTER TABLE [dbo].[SmartWasteWasteCarrier]
   ADD CONSTRAINT [Supplier_SmartWasteWasteCarrier] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteWasteCarrier]
+  ADD CONSTRAINT [SmartWasteCompany_SmartWasteWasteCarrier] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
 GO
 ALTER TABLE [dbo].[SmartWasteWasteDestination]
   ADD CONSTRAINT [SmartWasteCompany_SmartWasteWasteDestination] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
@@ -6828,6 +8349,18 @@ GO
 ALTER TABLE [dbo].[SolderiaJob]
   ADD CONSTRAINT [EWCCode_SolderiaJob] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
 GO
+ALTER TABLE [dbo].[SolderiaJob]
+  ADD CONSTRAINT [Product_SolderiaJob] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[SolderiaJob]
+  ADD CONSTRAINT [SicCode_SolderiaJob] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+GO
+ALTER TABLE [dbo].[SolderiaJob]
+  ADD CONSTRAINT [SkipJob_SolderiaJob] FOREIGN KEY ([SkipJobId]) REFERENCES [dbo].[SkipJob]([Id])
+GO
+ALTER TABLE [dbo].[SolderiaJob]
+  ADD CONSTRAINT [SkipOrder_SolderiaJob] FOREIGN KEY ([SkipOrderId]) REFERENCES [dbo].[SkipOrder]([Id])
+GO
 ALTER TABLE [dbo].[StockEntity]
   ADD CONSTRAINT [Bay_StockEntity] FOREIGN KEY ([CurrentBayId]) REFERENCES [dbo].[Bay]([Id])
 GO
@@ -6837,6 +8370,9 @@ GO
 ALTER TABLE [dbo].[StockEntity]
   ADD CONSTRAINT [Location_StockEntity] FOREIGN KEY ([CurrentLocationId]) REFERENCES [dbo].[Location]([Id])
 GO
+ALTER TABLE [dbo].[StockEntity]
+  ADD CONSTRAINT [Product_StockEntity] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
 ALTER TABLE [dbo].[StockItem]
   ADD CONSTRAINT [Bay_StockItem] FOREIGN KEY ([BayId]) REFERENCES [dbo].[Bay]([Id])
 GO
@@ -6845,6 +8381,9 @@ ALTER TABLE [dbo].[StockItem]
 GO
 ALTER TABLE [dbo].[StockItem]
   ADD CONSTRAINT [Location_StockItem] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[StockItem]
+  ADD CONSTRAINT [Product_StockItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[StockLog]
   ADD CONSTRAINT [Outlet_StockLog] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
@@ -6863,6 +8402,9 @@ ALTER TABLE [dbo].[StockLog]
 GO
 ALTER TABLE [dbo].[StockLog]
   ADD CONSTRAINT [StockItem_StockLog] FOREIGN KEY ([StockItemId]) REFERENCES [dbo].[StockItem]([Id])
+GO
+ALTER TABLE [dbo].[StockLog]
+  ADD CONSTRAINT [WeighbridgeJob_StockLog] FOREIGN KEY ([WeighbridgeJobId]) REFERENCES [dbo].[WeighbridgeJob]([Id])
 GO
 ALTER TABLE [dbo].[SupplierService]
   ADD CONSTRAINT [Supplier_SupplierService] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
@@ -6885,8 +8427,26 @@ GO
 ALTER TABLE [dbo].[SuspensionByDate]
   ADD CONSTRAINT [Suspension_SuspensionByDate] FOREIGN KEY ([SuspensionId]) REFERENCES [dbo].[Suspension]([Id])
 GO
+ALTER TABLE [dbo].[SuspensionItem]
+  ADD CONSTRAINT [Suspension_SuspensionItem] FOREIGN KEY ([SuspensionId]) REFERENCES [dbo].[Suspension]([Id])
+GO
+ALTER TABLE [dbo].[SuspensionItem]
+  ADD CONSTRAINT [Bin_SuspensionItem] FOREIGN KEY ([BinId]) REFERENCES [dbo].[Bin]([Id])
+GO
+ALTER TABLE [dbo].[SuspensionItem]
+  ADD CONSTRAINT [ScheduleLegBin_SuspensionItem] FOREIGN KEY ([ScheduleLegBinId]) REFERENCES [dbo].[ScheduleLegBin]([Id])
+GO
 ALTER TABLE [dbo].[Suspension]
   ADD CONSTRAINT [TradeContract_Suspension] FOREIGN KEY ([TradeContractId]) REFERENCES [dbo].[TradeContract]([Id])
+GO
+ALTER TABLE [dbo].[Suspension]
+  ADD CONSTRAINT [Account_Suspension] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[Suspension]
+  ADD CONSTRAINT [Address_Suspension] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[Suspension]
+  ADD CONSTRAINT [TradeContractItem_Suspension] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
 GO
 ALTER TABLE [dbo].[TareWeight]
   ADD CONSTRAINT [Vehicle_TareWeight] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
@@ -6897,11 +8457,20 @@ GO
 ALTER TABLE [dbo].[TaxExcemptionCertificate]
   ADD CONSTRAINT [UnitOfSale_TaxExcemptionCertificate] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
 GO
+ALTER TABLE [dbo].[TaxExcemptionCertificate]
+  ADD CONSTRAINT [Address_TaxExcemptionCertificate] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
 ALTER TABLE [dbo].[TaxRate]
   ADD CONSTRAINT [TaxCode_TaxRate] FOREIGN KEY ([TaxCodeId]) REFERENCES [dbo].[TaxCode]([Id])
 GO
 ALTER TABLE [dbo].[TicketDeAssignLog]
   ADD CONSTRAINT [VehicleSchedule_TicketDeAssignLog] FOREIGN KEY ([VehicleScheduleId]) REFERENCES [dbo].[VehicleSchedule]([Id])
+GO
+ALTER TABLE [dbo].[TradeContractItemLink]
+  ADD CONSTRAINT [TradeContractItem_TradeContractItemLink] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
+GO
+ALTER TABLE [dbo].[TradeContractItemLink]
+  ADD CONSTRAINT [TradeContractItem_TradeContractItemLink1] FOREIGN KEY ([TradeContractItemInvoiceItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
 GO
 ALTER TABLE [dbo].[TradeContractItem]
   ADD CONSTRAINT [Outlet_TradeContractItem] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
@@ -6929,6 +8498,9 @@ ALTER TABLE [dbo].[TradeContractItem]
 GO
 ALTER TABLE [dbo].[TradeContractItem]
   ADD CONSTRAINT [Product_TradeContractItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[TradeContractItem]
+  ADD CONSTRAINT [Product_TradeContractItem1] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[TradeContract]
   ADD CONSTRAINT [Account_TradeContract] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
@@ -6993,6 +8565,21 @@ GO
 ALTER TABLE [dbo].[TransactionItem]
   ADD CONSTRAINT [Supplier_TransactionItem1] FOREIGN KEY ([SpreadingSupplierId]) REFERENCES [dbo].[Supplier]([Id])
 GO
+ALTER TABLE [dbo].[Transaction]
+  ADD CONSTRAINT [Account_Transaction] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[Transaction]
+  ADD CONSTRAINT [Address_Transaction] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[Transaction]
+  ADD CONSTRAINT [ProjectPhase_Transaction] FOREIGN KEY ([ProjectPhaseId]) REFERENCES [dbo].[ProjectPhase]([Id])
+GO
+ALTER TABLE [dbo].[Transaction]
+  ADD CONSTRAINT [Round_Transaction] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
+GO
+ALTER TABLE [dbo].[Transaction]
+  ADD CONSTRAINT [SicCode_Transaction] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+GO
 ALTER TABLE [dbo].[UserCompany]
   ADD CONSTRAINT [Company_UserCompany] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
 GO
@@ -7016,6 +8603,12 @@ ALTER TABLE [dbo].[VehicleGreyList]
 GO
 ALTER TABLE [dbo].[VehicleOwner]
   ADD CONSTRAINT [Vehicle_VehicleOwner] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[VehicleOwner]
+  ADD CONSTRAINT [Account_VehicleOwner] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[VehicleOwner]
+  ADD CONSTRAINT [Address_VehicleOwner] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
 ALTER TABLE [dbo].[VehicleSchedule]
   ADD CONSTRAINT [Location_VehicleSchedule] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
@@ -7047,8 +8640,23 @@ GO
 ALTER TABLE [dbo].[WasteActivity]
   ADD CONSTRAINT [EWCCode_WasteActivity] FOREIGN KEY ([EwcCodeId]) REFERENCES [dbo].[EWCCode]([Id])
 GO
+ALTER TABLE [dbo].[WebPortalUserAccount]
+  ADD CONSTRAINT [WebPortalUser_WebPortalUserAccount] FOREIGN KEY ([WebPortalUserId]) REFERENCES [dbo].[WebPortalUser]([Id])
+GO
+ALTER TABLE [dbo].[WebPortalUserAccount]
+  ADD CONSTRAINT [Account_WebPortalUserAccount] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[WebPortalUserAccount]
+  ADD CONSTRAINT [Address_WebPortalUserAccount] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[WebPortalUserAccount]
+  ADD CONSTRAINT [AreaCode_WebPortalUserAccount] FOREIGN KEY ([AreaCodeId]) REFERENCES [dbo].[AreaCode]([Id])
+GO
 ALTER TABLE [dbo].[WebPortalUser]
   ADD CONSTRAINT [Supplier_WebPortalUser] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[WebPortalUser]
+  ADD CONSTRAINT [Contact_WebPortalUser] FOREIGN KEY ([ContactId]) REFERENCES [dbo].[Contact]([Id])
 GO
 ALTER TABLE [dbo].[WeighbridgeJob]
   ADD CONSTRAINT [Outlet_WeighbridgeJob] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
@@ -7077,11 +8685,32 @@ GO
 ALTER TABLE [dbo].[WeighbridgeJob]
   ADD CONSTRAINT [AreaCode_WeighbridgeJob] FOREIGN KEY ([AreaCodeId]) REFERENCES [dbo].[AreaCode]([Id])
 GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [MaterialJob_WeighbridgeJob] FOREIGN KEY ([MaterialJobId]) REFERENCES [dbo].[MaterialJob]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [SkipJob_WeighbridgeJob] FOREIGN KEY ([SkipJobId]) REFERENCES [dbo].[SkipJob]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [Account_WeighbridgeJob] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [Address_WeighbridgeJob] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [CancellationType_WeighbridgeJob] FOREIGN KEY ([CancellationTypeId]) REFERENCES [dbo].[CancellationType]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [RMCJob_WeighbridgeJob] FOREIGN KEY ([RMCJobId]) REFERENCES [dbo].[RMCJob]([Id])
+GO
 ALTER TABLE [dbo].[WeighbridgeContract]
   ADD CONSTRAINT [Outlet_WeighbridgeContract] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
 ALTER TABLE [dbo].[WeighbridgeDevice]
   ADD CONSTRAINT [Location_WeighbridgeDevice] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItemCustomerLink]
+  ADD CONSTRAINT [WeighbridgeJobItem_WeighbridgeJobItemCustomerLink] FOREIGN KEY ([WeighbridgeJobItemId]) REFERENCES [dbo].[WeighbridgeJobItem]([Id])
 GO
 ALTER TABLE [dbo].[WeighbridgeJobItem]
   ADD CONSTRAINT [RMCJobItem_WeighbridgeJobItem] FOREIGN KEY ([RMCJobItemId]) REFERENCES [dbo].[RMCJobItem]([Id])
@@ -7109,6 +8738,9 @@ ALTER TABLE [dbo].[WeighbridgeJobItem]
 GO
 ALTER TABLE [dbo].[WeighbridgeJobItem]
   ADD CONSTRAINT [WeighbridgeJob_WeighbridgeJobItem] FOREIGN KEY ([WeighbridgeJobId]) REFERENCES [dbo].[WeighbridgeJob]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [Product_WeighbridgeJobItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[WeighbridgeTemplateItem]
   ADD CONSTRAINT [EWCCode_WeighbridgeTemplateItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])

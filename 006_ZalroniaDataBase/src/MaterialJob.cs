@@ -235,6 +235,16 @@ namespace Zalronia.DataBase
 		
 		private string _WasteAnalysisNotes;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private System.Nullable<decimal> _Miles;
+		
+		private EntitySet<Payment> _Payments;
+		
+		private System.Nullable<long> _PaymentId;
+		
+		private EntityRef<Payment> _Payment;
+		
 		public MaterialJob()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -248,6 +258,8 @@ namespace Zalronia.DataBase
 			this._MaterialOrder = default(EntityRef<MaterialOrder>);
 			this._JobAssociatedTicketNos = new EntitySet<JobAssociatedTicketNo>(new Action<JobAssociatedTicketNo>(this.attach_JobAssociatedTicketNos), new Action<JobAssociatedTicketNo>(this.detach_JobAssociatedTicketNos));
 			this._WeighbridgeJob = default(EntityRef<WeighbridgeJob>);
+			this._Payments = new EntitySet<Payment>(new Action<Payment>(this.attach_Payments), new Action<Payment>(this.detach_Payments));
+			this._Payment = default(EntityRef<Payment>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -2404,6 +2416,109 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Miles", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Miles
+		{
+			get
+			{
+				return this._Miles;
+			}
+			set
+			{
+				if ((this._Miles != value))
+				{
+					this.SendPropertyChanging();
+					this._Miles = value;
+					this.SendPropertyChanged("Miles");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MaterialJob_Payment", Storage="_Payments", ThisKey="Id", OtherKey="MaterialJobId")]
+		public EntitySet<Payment> Payments
+		{
+			get
+			{
+				return this._Payments;
+			}
+			set
+			{
+				this._Payments.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> PaymentId
+		{
+			get
+			{
+				return this._PaymentId;
+			}
+			set
+			{
+				if ((this._PaymentId != value))
+				{
+					if (this._Payment.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._PaymentId = value;
+					this.SendPropertyChanged("PaymentId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Payment_MaterialJob", Storage="_Payment", ThisKey="PaymentId", OtherKey="Id", IsForeignKey=true)]
+		public Payment Payment
+		{
+			get
+			{
+				return this._Payment.Entity;
+			}
+			set
+			{
+				Payment previousValue = this._Payment.Entity;
+				if (((previousValue != value) 
+							|| (this._Payment.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Payment.Entity = null;
+					}
+					this._Payment.Entity = value;
+					if ((value != null))
+					{
+						this._PaymentId = value.Id;
+					}
+					else
+					{
+						this._PaymentId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("Payment");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -2456,6 +2571,18 @@ namespace Zalronia.DataBase
 		private void detach_JobAssociatedTicketNos(JobAssociatedTicketNo entity)
 		{
 			this.SendPropertyChanging();
+		}
+		
+		private void attach_Payments(Payment entity)
+		{
+			this.SendPropertyChanging();
+			entity.MaterialJob = this;
+		}
+		
+		private void detach_Payments(Payment entity)
+		{
+			this.SendPropertyChanging();
+			entity.MaterialJob = null;
 		}
 	}
 }

@@ -203,8 +203,6 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _RecurrenceScheduleVehicleId;
 		
-		private string _Recurrenceid;
-		
 		private string _Reference1;
 		
 		private string _Reference2;
@@ -2096,21 +2094,15 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Recurrenceid", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Recurrenceid
+		public System.Nullable<int> Recurrenceid
 		{
 			get
 			{
-				return this._Recurrenceid;
+				return this.RecurrenceId;
 			}
 			set
 			{
-				if ((this._Recurrenceid != value))
-				{
-					this.SendPropertyChanging();
-					this._Recurrenceid = value;
-					this.SendPropertyChanged("Recurrenceid");
-				}
+				this.RecurrenceId = value;
 			}
 		}
 		

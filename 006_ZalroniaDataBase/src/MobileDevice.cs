@@ -83,6 +83,10 @@ namespace Zalronia.DataBase
 		
 		private string _InitialisedApplicationType;
 		
+		private string _AssetNumber;
+		
+		private string _LogonAlias;
+		
 		public MobileDevice()
 		{
 			this._Vehicle = default(EntityRef<Vehicle>);
@@ -732,6 +736,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._InitialisedApplicationType = value;
 					this.SendPropertyChanged("InitialisedApplicationType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AssetNumber", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AssetNumber
+		{
+			get
+			{
+				return this._AssetNumber;
+			}
+			set
+			{
+				if ((this._AssetNumber != value))
+				{
+					this.SendPropertyChanging();
+					this._AssetNumber = value;
+					this.SendPropertyChanged("AssetNumber");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LogonAlias", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LogonAlias
+		{
+			get
+			{
+				return this._LogonAlias;
+			}
+			set
+			{
+				if ((this._LogonAlias != value))
+				{
+					this.SendPropertyChanging();
+					this._LogonAlias = value;
+					this.SendPropertyChanged("LogonAlias");
 				}
 			}
 		}

@@ -33,14 +33,17 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
-		private System.Nullable<int> _SkipOrderChargeId;
+		private System.Nullable<long> _SkipOrderChargeId;
 		
 		private System.Nullable<int> _TrackerId;
+		
+		private EntityRef<SkipOrderCharge> _SkipOrderCharge;
 		
 		public PeriodicChargeItem()
 		{
 			this._TransactionItem = default(EntityRef<TransactionItem>);
 			this._PeriodicChargeRunTracker = default(EntityRef<PeriodicChargeRunTracker>);
+			this._SkipOrderCharge = default(EntityRef<SkipOrderCharge>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -255,8 +258,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderChargeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> SkipOrderChargeId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipOrderChargeId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipOrderChargeId
 		{
 			get
 			{
@@ -266,6 +269,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._SkipOrderChargeId != value))
 				{
+					if (this._SkipOrderCharge.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._SkipOrderChargeId = value;
 					this.SendPropertyChanged("SkipOrderChargeId");
@@ -287,6 +294,38 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TrackerId = value;
 					this.SendPropertyChanged("TrackerId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrderCharge_PeriodicChargeItem", Storage="_SkipOrderCharge", ThisKey="SkipOrderChargeId", OtherKey="Id", IsForeignKey=true)]
+		public SkipOrderCharge SkipOrderCharge
+		{
+			get
+			{
+				return this._SkipOrderCharge.Entity;
+			}
+			set
+			{
+				SkipOrderCharge previousValue = this._SkipOrderCharge.Entity;
+				if (((previousValue != value) 
+							|| (this._SkipOrderCharge.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SkipOrderCharge.Entity = null;
+					}
+					this._SkipOrderCharge.Entity = value;
+					if ((value != null))
+					{
+						this._SkipOrderChargeId = value.Id;
+					}
+					else
+					{
+						this._SkipOrderChargeId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("SkipOrderCharge");
 				}
 			}
 		}

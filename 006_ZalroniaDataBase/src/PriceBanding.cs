@@ -37,6 +37,12 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TradeContractItem> _TradeContractItem;
 		
+		private System.Nullable<int> _BandingPeriodId;
+		
+		private System.Nullable<decimal> _FromQuantity;
+		
+		private System.Nullable<decimal> _ToQuantity;
+		
 		public PriceBanding()
 		{
 			this._MaterialOrderItem = default(EntityRef<MaterialOrderItem>);
@@ -316,6 +322,60 @@ namespace Zalronia.DataBase
 						this._TradeContractItemId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("TradeContractItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BandingPeriodId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> BandingPeriodId
+		{
+			get
+			{
+				return this._BandingPeriodId;
+			}
+			set
+			{
+				if ((this._BandingPeriodId != value))
+				{
+					this.SendPropertyChanging();
+					this._BandingPeriodId = value;
+					this.SendPropertyChanged("BandingPeriodId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromQuantity", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> FromQuantity
+		{
+			get
+			{
+				return this._FromQuantity;
+			}
+			set
+			{
+				if ((this._FromQuantity != value))
+				{
+					this.SendPropertyChanging();
+					this._FromQuantity = value;
+					this.SendPropertyChanged("FromQuantity");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToQuantity", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ToQuantity
+		{
+			get
+			{
+				return this._ToQuantity;
+			}
+			set
+			{
+				if ((this._ToQuantity != value))
+				{
+					this.SendPropertyChanging();
+					this._ToQuantity = value;
+					this.SendPropertyChanged("ToQuantity");
 				}
 			}
 		}

@@ -211,6 +211,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TaxCode> _TaxCode;
 		
+		private bool _LinkWeighbridgeQuantity;
+		
+		private System.Nullable<decimal> _StockLower;
+		
 		public Product()
 		{
 			this._RMCJobItems = new EntitySet<RMCJobItem>(new Action<RMCJobItem>(this.attach_RMCJobItems), new Action<RMCJobItem>(this.detach_RMCJobItems));
@@ -2153,6 +2157,42 @@ namespace Zalronia.DataBase
 						this._TaxCodeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("TaxCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LinkWeighbridgeQuantity", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool LinkWeighbridgeQuantity
+		{
+			get
+			{
+				return this._LinkWeighbridgeQuantity;
+			}
+			set
+			{
+				if ((this._LinkWeighbridgeQuantity != value))
+				{
+					this.SendPropertyChanging();
+					this._LinkWeighbridgeQuantity = value;
+					this.SendPropertyChanged("LinkWeighbridgeQuantity");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StockLower", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> StockLower
+		{
+			get
+			{
+				return this._StockLower;
+			}
+			set
+			{
+				if ((this._StockLower != value))
+				{
+					this.SendPropertyChanging();
+					this._StockLower = value;
+					this.SendPropertyChanged("StockLower");
 				}
 			}
 		}

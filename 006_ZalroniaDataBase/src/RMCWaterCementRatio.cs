@@ -31,6 +31,14 @@ namespace Zalronia.DataBase
 		
 		private string _MinimumCemContent;
 		
+		private System.Nullable<int> _AggregateSizeId;
+		
+		private System.Nullable<int> _AggregateTypeId;
+		
+		private System.Nullable<int> _SlumpId;
+		
+		private System.Nullable<decimal> _WaterCementRatio;
+		
 		public RMCWaterCementRatio()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -256,6 +264,78 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._MinimumCemContent = value;
 					this.SendPropertyChanged("MinimumCemContent");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AggregateSizeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AggregateSizeId
+		{
+			get
+			{
+				return this._AggregateSizeId;
+			}
+			set
+			{
+				if ((this._AggregateSizeId != value))
+				{
+					this.SendPropertyChanging();
+					this._AggregateSizeId = value;
+					this.SendPropertyChanged("AggregateSizeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AggregateTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AggregateTypeId
+		{
+			get
+			{
+				return this._AggregateTypeId;
+			}
+			set
+			{
+				if ((this._AggregateTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._AggregateTypeId = value;
+					this.SendPropertyChanged("AggregateTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SlumpId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SlumpId
+		{
+			get
+			{
+				return this._SlumpId;
+			}
+			set
+			{
+				if ((this._SlumpId != value))
+				{
+					this.SendPropertyChanging();
+					this._SlumpId = value;
+					this.SendPropertyChanged("SlumpId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaterCementRatio", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> WaterCementRatio
+		{
+			get
+			{
+				return this._WaterCementRatio;
+			}
+			set
+			{
+				if ((this._WaterCementRatio != value))
+				{
+					this.SendPropertyChanging();
+					this._WaterCementRatio = value;
+					this.SendPropertyChanged("WaterCementRatio");
 				}
 			}
 		}

@@ -81,6 +81,10 @@ namespace Zalronia.DataBase
 		
 		private string _Wednesday;
 		
+		private System.Nullable<int> _DayOffset;
+		
+		private System.Nullable<int> _RecurrenceMultiplier;
+		
 		public Recurrence()
 		{
 		}
@@ -693,6 +697,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Wednesday = value;
 					this.SendPropertyChanged("Wednesday");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DayOffset", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> DayOffset
+		{
+			get
+			{
+				return this._DayOffset;
+			}
+			set
+			{
+				if ((this._DayOffset != value))
+				{
+					this.SendPropertyChanging();
+					this._DayOffset = value;
+					this.SendPropertyChanged("DayOffset");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecurrenceMultiplier", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RecurrenceMultiplier
+		{
+			get
+			{
+				return this._RecurrenceMultiplier;
+			}
+			set
+			{
+				if ((this._RecurrenceMultiplier != value))
+				{
+					this.SendPropertyChanging();
+					this._RecurrenceMultiplier = value;
+					this.SendPropertyChanged("RecurrenceMultiplier");
 				}
 			}
 		}

@@ -21,6 +21,8 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private System.Nullable<int> _ProductId;
+		
 		public RoyaltyPercentage()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -114,6 +116,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Deleted = value;
 					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProductId
+		{
+			get
+			{
+				return this._ProductId;
+			}
+			set
+			{
+				if ((this._ProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductId = value;
+					this.SendPropertyChanged("ProductId");
 				}
 			}
 		}

@@ -33,6 +33,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _ResultIdentifierType;
 		
+		private bool _Deleted;
+		
 		public RunTrackerItem()
 		{
 			this._RunTracker = default(EntityRef<RunTracker>);
@@ -226,6 +228,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._ResultIdentifierType = value;
 					this.SendPropertyChanged("ResultIdentifierType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Deleted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Deleted
+		{
+			get
+			{
+				return this._Deleted;
+			}
+			set
+			{
+				if ((this._Deleted != value))
+				{
+					this.SendPropertyChanging();
+					this._Deleted = value;
+					this.SendPropertyChanged("Deleted");
 				}
 			}
 		}

@@ -33,10 +33,15 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _TrackerId;
 		
+		private System.Nullable<int> _TradeContractItemId;
+		
+		private EntityRef<TradeContractItem> _TradeContractItem;
+		
 		public SelfContainedChargeItem()
 		{
 			this._TransactionItem = default(EntityRef<TransactionItem>);
 			this._SelfContainedChargeRunTracker = default(EntityRef<SelfContainedChargeRunTracker>);
+			this._TradeContractItem = default(EntityRef<TradeContractItem>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -247,6 +252,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TrackerId = value;
 					this.SendPropertyChanged("TrackerId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeContractItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TradeContractItemId
+		{
+			get
+			{
+				return this._TradeContractItemId;
+			}
+			set
+			{
+				if ((this._TradeContractItemId != value))
+				{
+					if (this._TradeContractItem.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._TradeContractItemId = value;
+					this.SendPropertyChanged("TradeContractItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContractItem_SelfContainedChargeItem", Storage="_TradeContractItem", ThisKey="TradeContractItemId", OtherKey="Id", IsForeignKey=true)]
+		public TradeContractItem TradeContractItem
+		{
+			get
+			{
+				return this._TradeContractItem.Entity;
+			}
+			set
+			{
+				TradeContractItem previousValue = this._TradeContractItem.Entity;
+				if (((previousValue != value) 
+							|| (this._TradeContractItem.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._TradeContractItem.Entity = null;
+					}
+					this._TradeContractItem.Entity = value;
+					if ((value != null))
+					{
+						this._TradeContractItemId = value.Id;
+					}
+					else
+					{
+						this._TradeContractItemId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("TradeContractItem");
 				}
 			}
 		}

@@ -237,6 +237,30 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TimeSlot> _TimeSlot;
 		
+		private System.Nullable<decimal> _CHTonnageActualOver;
+		
+		private System.Nullable<decimal> _CHTonnageChargeValue;
+		
+		private System.Nullable<decimal> _CHTonnageOverTNS;
+		
+		private System.Nullable<bool> _PortalCreated;
+		
+		private string _RequestedByEmail;
+		
+		private System.Nullable<decimal> _SurchargeActualOver;
+		
+		private System.Nullable<decimal> _SurchargeNett;
+		
+		private System.Nullable<int> _TippAdditionalItems;
+		
+		private System.Nullable<decimal> _TippNet;
+		
+		private System.Nullable<decimal> _TippPrice;
+		
+		private System.Nullable<int> _TippUnitOfSaleId;
+		
+		private System.Nullable<int> _TippWasteTypeId;
+		
 		public SkipJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -2462,6 +2486,222 @@ namespace Zalronia.DataBase
 						this._TimeSlotId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("TimeSlot");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHTonnageActualOver", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHTonnageActualOver
+		{
+			get
+			{
+				return this._CHTonnageActualOver;
+			}
+			set
+			{
+				if ((this._CHTonnageActualOver != value))
+				{
+					this.SendPropertyChanging();
+					this._CHTonnageActualOver = value;
+					this.SendPropertyChanged("CHTonnageActualOver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHTonnageChargeValue", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHTonnageChargeValue
+		{
+			get
+			{
+				return this._CHTonnageChargeValue;
+			}
+			set
+			{
+				if ((this._CHTonnageChargeValue != value))
+				{
+					this.SendPropertyChanging();
+					this._CHTonnageChargeValue = value;
+					this.SendPropertyChanged("CHTonnageChargeValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHTonnageOverTNS", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHTonnageOverTNS
+		{
+			get
+			{
+				return this._CHTonnageOverTNS;
+			}
+			set
+			{
+				if ((this._CHTonnageOverTNS != value))
+				{
+					this.SendPropertyChanging();
+					this._CHTonnageOverTNS = value;
+					this.SendPropertyChanged("CHTonnageOverTNS");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalCreated", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> PortalCreated
+		{
+			get
+			{
+				return this._PortalCreated;
+			}
+			set
+			{
+				if ((this._PortalCreated != value))
+				{
+					this.SendPropertyChanging();
+					this._PortalCreated = value;
+					this.SendPropertyChanged("PortalCreated");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RequestedByEmail", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RequestedByEmail
+		{
+			get
+			{
+				return this._RequestedByEmail;
+			}
+			set
+			{
+				if ((this._RequestedByEmail != value))
+				{
+					this.SendPropertyChanging();
+					this._RequestedByEmail = value;
+					this.SendPropertyChanged("RequestedByEmail");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeActualOver", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> SurchargeActualOver
+		{
+			get
+			{
+				return this._SurchargeActualOver;
+			}
+			set
+			{
+				if ((this._SurchargeActualOver != value))
+				{
+					this.SendPropertyChanging();
+					this._SurchargeActualOver = value;
+					this.SendPropertyChanged("SurchargeActualOver");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeNett", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> SurchargeNett
+		{
+			get
+			{
+				return this._SurchargeNett;
+			}
+			set
+			{
+				if ((this._SurchargeNett != value))
+				{
+					this.SendPropertyChanging();
+					this._SurchargeNett = value;
+					this.SendPropertyChanged("SurchargeNett");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippAdditionalItems", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TippAdditionalItems
+		{
+			get
+			{
+				return this._TippAdditionalItems;
+			}
+			set
+			{
+				if ((this._TippAdditionalItems != value))
+				{
+					this.SendPropertyChanging();
+					this._TippAdditionalItems = value;
+					this.SendPropertyChanged("TippAdditionalItems");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippNet", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TippNet
+		{
+			get
+			{
+				return this._TippNet;
+			}
+			set
+			{
+				if ((this._TippNet != value))
+				{
+					this.SendPropertyChanging();
+					this._TippNet = value;
+					this.SendPropertyChanged("TippNet");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TippPrice
+		{
+			get
+			{
+				return this._TippPrice;
+			}
+			set
+			{
+				if ((this._TippPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._TippPrice = value;
+					this.SendPropertyChanged("TippPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippUnitOfSaleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TippUnitOfSaleId
+		{
+			get
+			{
+				return this._TippUnitOfSaleId;
+			}
+			set
+			{
+				if ((this._TippUnitOfSaleId != value))
+				{
+					this.SendPropertyChanging();
+					this._TippUnitOfSaleId = value;
+					this.SendPropertyChanged("TippUnitOfSaleId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippWasteTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TippWasteTypeId
+		{
+			get
+			{
+				return this._TippWasteTypeId;
+			}
+			set
+			{
+				if ((this._TippWasteTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._TippWasteTypeId = value;
+					this.SendPropertyChanged("TippWasteTypeId");
 				}
 			}
 		}

@@ -325,8 +325,6 @@ namespace Zalronia.DataBase
 		
 		private string _Town;
 		
-		private System.Nullable<decimal> _WaitAndLoadPrice;
-		
 		private string _WasteTypeCode;
 		
 		private string _ZoneCode;
@@ -3490,21 +3488,15 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitAndLoadPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<decimal> WaitAndLoadPrice
 		{
 			get
 			{
-				return this._WaitAndLoadPrice;
+				return this.WaitandLoadPrice;
 			}
 			set
 			{
-				if ((this._WaitAndLoadPrice != value))
-				{
-					this.SendPropertyChanging();
-					this._WaitAndLoadPrice = value;
-					this.SendPropertyChanged("WaitAndLoadPrice");
-				}
+				this.WaitandLoadPrice = value;
 			}
 		}
 		

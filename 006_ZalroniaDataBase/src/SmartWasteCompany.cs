@@ -39,6 +39,20 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<SmartWasteProject> _SmartWasteProjects;
 		
+		private string _Address1;
+		
+		private string _BusinessUnitCompanyName;
+		
+		private string _ContactFirstname;
+		
+		private string _ContactSurname;
+		
+		private string _Email;
+		
+		private string _Phone;
+		
+		private string _Postcode;
+		
 		public SmartWasteCompany()
 		{
 			this._SmartWasteWasteDestinations = new EntitySet<SmartWasteWasteDestination>(new Action<SmartWasteWasteDestination>(this.attach_SmartWasteWasteDestinations), new Action<SmartWasteWasteDestination>(this.detach_SmartWasteWasteDestinations));
@@ -258,6 +272,132 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._SmartWasteProjects.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Address1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Address1
+		{
+			get
+			{
+				return this._Address1;
+			}
+			set
+			{
+				if ((this._Address1 != value))
+				{
+					this.SendPropertyChanging();
+					this._Address1 = value;
+					this.SendPropertyChanged("Address1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BusinessUnitCompanyName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BusinessUnitCompanyName
+		{
+			get
+			{
+				return this._BusinessUnitCompanyName;
+			}
+			set
+			{
+				if ((this._BusinessUnitCompanyName != value))
+				{
+					this.SendPropertyChanging();
+					this._BusinessUnitCompanyName = value;
+					this.SendPropertyChanged("BusinessUnitCompanyName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactFirstname", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactFirstname
+		{
+			get
+			{
+				return this._ContactFirstname;
+			}
+			set
+			{
+				if ((this._ContactFirstname != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactFirstname = value;
+					this.SendPropertyChanged("ContactFirstname");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactSurname", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactSurname
+		{
+			get
+			{
+				return this._ContactSurname;
+			}
+			set
+			{
+				if ((this._ContactSurname != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactSurname = value;
+					this.SendPropertyChanged("ContactSurname");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Email", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Email
+		{
+			get
+			{
+				return this._Email;
+			}
+			set
+			{
+				if ((this._Email != value))
+				{
+					this.SendPropertyChanging();
+					this._Email = value;
+					this.SendPropertyChanged("Email");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Phone", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Phone
+		{
+			get
+			{
+				return this._Phone;
+			}
+			set
+			{
+				if ((this._Phone != value))
+				{
+					this.SendPropertyChanging();
+					this._Phone = value;
+					this.SendPropertyChanged("Phone");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Postcode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Postcode
+		{
+			get
+			{
+				return this._Postcode;
+			}
+			set
+			{
+				if ((this._Postcode != value))
+				{
+					this.SendPropertyChanging();
+					this._Postcode = value;
+					this.SendPropertyChanged("Postcode");
+				}
 			}
 		}
 		

@@ -35,10 +35,19 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<SmartWasteProjectAddress> _SmartWasteProjectAddresses;
 		
+		private string _Name;
+		
+		private string _Postcode;
+		
+		private System.Nullable<int> _LocationId;
+		
+		private EntityRef<Location> _Location;
+		
 		public SmartWasteProject()
 		{
 			this._SmartWasteCompany = default(EntityRef<SmartWasteCompany>);
 			this._SmartWasteProjectAddresses = new EntitySet<SmartWasteProjectAddress>(new Action<SmartWasteProjectAddress>(this.attach_SmartWasteProjectAddresses), new Action<SmartWasteProjectAddress>(this.detach_SmartWasteProjectAddresses));
+			this._Location = default(EntityRef<Location>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -243,6 +252,96 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._SmartWasteProjectAddresses.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Name
+		{
+			get
+			{
+				return this._Name;
+			}
+			set
+			{
+				if ((this._Name != value))
+				{
+					this.SendPropertyChanging();
+					this._Name = value;
+					this.SendPropertyChanged("Name");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Postcode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Postcode
+		{
+			get
+			{
+				return this._Postcode;
+			}
+			set
+			{
+				if ((this._Postcode != value))
+				{
+					this.SendPropertyChanging();
+					this._Postcode = value;
+					this.SendPropertyChanged("Postcode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LocationId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LocationId
+		{
+			get
+			{
+				return this._LocationId;
+			}
+			set
+			{
+				if ((this._LocationId != value))
+				{
+					if (this._Location.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._LocationId = value;
+					this.SendPropertyChanged("LocationId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Location_SmartWasteProject", Storage="_Location", ThisKey="LocationId", OtherKey="Id", IsForeignKey=true)]
+		public Location Location
+		{
+			get
+			{
+				return this._Location.Entity;
+			}
+			set
+			{
+				Location previousValue = this._Location.Entity;
+				if (((previousValue != value) 
+							|| (this._Location.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Location.Entity = null;
+					}
+					this._Location.Entity = value;
+					if ((value != null))
+					{
+						this._LocationId = value.Id;
+					}
+					else
+					{
+						this._LocationId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Location");
+				}
 			}
 		}
 		

@@ -27,9 +27,18 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _SmartWasteCompanyId;
 		
+		private System.Nullable<int> _CarrierId;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private EntityRef<SmartWasteCompany> _SmartWasteCompany;
+		
 		public SmartWasteWasteCarrier()
 		{
 			this._Supplier = default(EntityRef<Supplier>);
+			this._SmartWasteCompany = default(EntityRef<SmartWasteCompany>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -171,9 +180,99 @@ namespace Zalronia.DataBase
 			{
 				if ((this._SmartWasteCompanyId != value))
 				{
+					if (this._SmartWasteCompany.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._SmartWasteCompanyId = value;
 					this.SendPropertyChanged("SmartWasteCompanyId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CarrierId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CarrierId
+		{
+			get
+			{
+				return this._CarrierId;
+			}
+			set
+			{
+				if ((this._CarrierId != value))
+				{
+					this.SendPropertyChanging();
+					this._CarrierId = value;
+					this.SendPropertyChanged("CarrierId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteCompany_SmartWasteWasteCarrier", Storage="_SmartWasteCompany", ThisKey="SmartWasteCompanyId", OtherKey="Id", IsForeignKey=true)]
+		public SmartWasteCompany SmartWasteCompany
+		{
+			get
+			{
+				return this._SmartWasteCompany.Entity;
+			}
+			set
+			{
+				SmartWasteCompany previousValue = this._SmartWasteCompany.Entity;
+				if (((previousValue != value) 
+							|| (this._SmartWasteCompany.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SmartWasteCompany.Entity = null;
+					}
+					this._SmartWasteCompany.Entity = value;
+					if ((value != null))
+					{
+						this._SmartWasteCompanyId = value.Id;
+					}
+					else
+					{
+						this._SmartWasteCompanyId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("SmartWasteCompany");
 				}
 			}
 		}

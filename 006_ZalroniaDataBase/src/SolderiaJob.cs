@@ -145,6 +145,12 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<SkipJob> _SkipJob;
 		
+		private System.Nullable<System.DateTime> _CompleteTimeReceived;
+		
+		private bool _InQuery;
+		
+		private EntityRef<SkipOrder> _SkipOrder;
+		
 		public SolderiaJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -152,6 +158,7 @@ namespace Zalronia.DataBase
 			this._Product = default(EntityRef<Product>);
 			this._SicCode = default(EntityRef<SicCode>);
 			this._SkipJob = default(EntityRef<SkipJob>);
+			this._SkipOrder = default(EntityRef<SkipOrder>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1243,6 +1250,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._SkipOrderId != value))
 				{
+					if (this._SkipOrder.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._SkipOrderId = value;
 					this.SendPropertyChanged("SkipOrderId");
@@ -1432,6 +1443,74 @@ namespace Zalronia.DataBase
 						this._SkipJobId = default(Nullable<long>);
 					}
 					this.SendPropertyChanged("SkipJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompleteTimeReceived", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> CompleteTimeReceived
+		{
+			get
+			{
+				return this._CompleteTimeReceived;
+			}
+			set
+			{
+				if ((this._CompleteTimeReceived != value))
+				{
+					this.SendPropertyChanging();
+					this._CompleteTimeReceived = value;
+					this.SendPropertyChanged("CompleteTimeReceived");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InQuery", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool InQuery
+		{
+			get
+			{
+				return this._InQuery;
+			}
+			set
+			{
+				if ((this._InQuery != value))
+				{
+					this.SendPropertyChanging();
+					this._InQuery = value;
+					this.SendPropertyChanged("InQuery");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_SolderiaJob", Storage="_SkipOrder", ThisKey="SkipOrderId", OtherKey="Id", IsForeignKey=true)]
+		public SkipOrder SkipOrder
+		{
+			get
+			{
+				return this._SkipOrder.Entity;
+			}
+			set
+			{
+				SkipOrder previousValue = this._SkipOrder.Entity;
+				if (((previousValue != value) 
+							|| (this._SkipOrder.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SkipOrder.Entity = null;
+					}
+					this._SkipOrder.Entity = value;
+					if ((value != null))
+					{
+						this._SkipOrderId = value.Id;
+					}
+					else
+					{
+						this._SkipOrderId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("SkipOrder");
 				}
 			}
 		}

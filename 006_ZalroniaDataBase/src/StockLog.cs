@@ -93,6 +93,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<WeighbridgeJob> _WeighbridgeJob;
 		
+		private System.Nullable<System.DateTime> _ReconcilledDateTime;
+		
 		public StockLog()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -942,6 +944,24 @@ namespace Zalronia.DataBase
 						this._WeighbridgeJobId = default(Nullable<long>);
 					}
 					this.SendPropertyChanged("WeighbridgeJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ReconcilledDateTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ReconcilledDateTime
+		{
+			get
+			{
+				return this._ReconcilledDateTime;
+			}
+			set
+			{
+				if ((this._ReconcilledDateTime != value))
+				{
+					this.SendPropertyChanging();
+					this._ReconcilledDateTime = value;
+					this.SendPropertyChanged("ReconcilledDateTime");
 				}
 			}
 		}

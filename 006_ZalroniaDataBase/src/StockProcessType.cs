@@ -19,6 +19,10 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private string _Description;
+		
+		private bool _IsMove;
+		
 		public StockProcessType()
 		{
 		}
@@ -73,6 +77,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Deleted = value;
 					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsMove", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsMove
+		{
+			get
+			{
+				return this._IsMove;
+			}
+			set
+			{
+				if ((this._IsMove != value))
+				{
+					this.SendPropertyChanging();
+					this._IsMove = value;
+					this.SendPropertyChanged("IsMove");
 				}
 			}
 		}

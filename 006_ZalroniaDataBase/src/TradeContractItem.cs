@@ -157,6 +157,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Product> _Product1;
 		
+		private bool _EmptyEnabled;
+		
+		private EntitySet<Suspension> _Suspensions;
+		
 		public TradeContractItem()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -173,6 +177,7 @@ namespace Zalronia.DataBase
 			this._PriceBandings = new EntitySet<PriceBanding>(new Action<PriceBanding>(this.attach_PriceBandings), new Action<PriceBanding>(this.detach_PriceBandings));
 			this._ProductContracts = new EntitySet<ProductContract>(new Action<ProductContract>(this.attach_ProductContracts), new Action<ProductContract>(this.detach_ProductContracts));
 			this._Product1 = default(EntityRef<Product>);
+			this._Suspensions = new EntitySet<Suspension>(new Action<Suspension>(this.attach_Suspensions), new Action<Suspension>(this.detach_Suspensions));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1647,6 +1652,37 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmptyEnabled", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool EmptyEnabled
+		{
+			get
+			{
+				return this._EmptyEnabled;
+			}
+			set
+			{
+				if ((this._EmptyEnabled != value))
+				{
+					this.SendPropertyChanging();
+					this._EmptyEnabled = value;
+					this.SendPropertyChanged("EmptyEnabled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContractItem_Suspension", Storage="_Suspensions", ThisKey="Id", OtherKey="TradeContractItemId")]
+		public EntitySet<Suspension> Suspensions
+		{
+			get
+			{
+				return this._Suspensions;
+			}
+			set
+			{
+				this._Suspensions.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -1710,6 +1746,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_ProductContracts(ProductContract entity)
+		{
+			this.SendPropertyChanging();
+			entity.TradeContractItem = null;
+		}
+		
+		private void attach_Suspensions(Suspension entity)
+		{
+			this.SendPropertyChanging();
+			entity.TradeContractItem = this;
+		}
+		
+		private void detach_Suspensions(Suspension entity)
 		{
 			this.SendPropertyChanging();
 			entity.TradeContractItem = null;

@@ -21,6 +21,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _TransactionId;
 		
+		private string _Value;
+		
 		public TransactionAssociatedTicketNo()
 		{
 		}
@@ -93,6 +95,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TransactionId = value;
 					this.SendPropertyChanged("TransactionId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Value", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Value
+		{
+			get
+			{
+				return this._Value;
+			}
+			set
+			{
+				if ((this._Value != value))
+				{
+					this.SendPropertyChanging();
+					this._Value = value;
+					this.SendPropertyChanged("Value");
 				}
 			}
 		}

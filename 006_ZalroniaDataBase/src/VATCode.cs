@@ -37,6 +37,8 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<VATRate> _VATRates;
 		
+		private string _NominalCode;
+		
 		public VATCode()
 		{
 			this._MaterialOrderItems = new EntitySet<MaterialOrderItem>(new Action<MaterialOrderItem>(this.attach_MaterialOrderItems), new Action<MaterialOrderItem>(this.detach_MaterialOrderItems));
@@ -226,6 +228,24 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._VATRates.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NominalCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NominalCode
+		{
+			get
+			{
+				return this._NominalCode;
+			}
+			set
+			{
+				if ((this._NominalCode != value))
+				{
+					this.SendPropertyChanging();
+					this._NominalCode = value;
+					this.SendPropertyChanged("NominalCode");
+				}
 			}
 		}
 		

@@ -23,8 +23,6 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private System.Nullable<int> _VatCodeId;
-		
 		private System.Nullable<decimal> _Rate;
 		
 		public VATRate()
@@ -134,21 +132,15 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VatCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<int> VatCodeId
 		{
 			get
 			{
-				return this._VatCodeId;
+				return this.VATCodeId;
 			}
 			set
 			{
-				if ((this._VatCodeId != value))
-				{
-					this.SendPropertyChanging();
-					this._VatCodeId = value;
-					this.SendPropertyChanged("VatCodeId");
-				}
+				this.VATCodeId = value;
 			}
 		}
 		

@@ -35,6 +35,8 @@ namespace Zalronia.DataBase
 		
 		private string _StopperCount;
 		
+		private System.Nullable<System.DateTime> _StopperExpires;
+		
 		public VehicleGreyList()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -275,6 +277,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._StopperCount = value;
 					this.SendPropertyChanged("StopperCount");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StopperExpires", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> StopperExpires
+		{
+			get
+			{
+				return this._StopperExpires;
+			}
+			set
+			{
+				if ((this._StopperExpires != value))
+				{
+					this.SendPropertyChanging();
+					this._StopperExpires = value;
+					this.SendPropertyChanged("StopperExpires");
 				}
 			}
 		}

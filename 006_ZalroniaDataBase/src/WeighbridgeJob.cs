@@ -221,6 +221,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<RMCJob> _RMCJob;
 		
+		private System.Nullable<System.DateTime> _AveryCompletedSync;
+		
+		private System.Nullable<System.DateTime> _AveryCreated;
+		
 		public WeighbridgeJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -2386,6 +2390,42 @@ namespace Zalronia.DataBase
 						this._RMCJobId = default(Nullable<long>);
 					}
 					this.SendPropertyChanged("RMCJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AveryCompletedSync", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> AveryCompletedSync
+		{
+			get
+			{
+				return this._AveryCompletedSync;
+			}
+			set
+			{
+				if ((this._AveryCompletedSync != value))
+				{
+					this.SendPropertyChanging();
+					this._AveryCompletedSync = value;
+					this.SendPropertyChanged("AveryCompletedSync");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AveryCreated", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> AveryCreated
+		{
+			get
+			{
+				return this._AveryCreated;
+			}
+			set
+			{
+				if ((this._AveryCreated != value))
+				{
+					this.SendPropertyChanging();
+					this._AveryCreated = value;
+					this.SendPropertyChanged("AveryCreated");
 				}
 			}
 		}

@@ -111,6 +111,12 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Product> _Product;
 		
+		private string _GrossWeighbridgeTallyNo;
+		
+		private System.Nullable<System.DateTime> _LoadingStarted;
+		
+		private string _TareWeighbridgeTallyNo;
+		
 		public WeighbridgeJobItem()
 		{
 			this._RMCJobItem = default(EntityRef<RMCJobItem>);
@@ -1189,6 +1195,60 @@ namespace Zalronia.DataBase
 						this._ProductId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Product");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeighbridgeTallyNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string GrossWeighbridgeTallyNo
+		{
+			get
+			{
+				return this._GrossWeighbridgeTallyNo;
+			}
+			set
+			{
+				if ((this._GrossWeighbridgeTallyNo != value))
+				{
+					this.SendPropertyChanging();
+					this._GrossWeighbridgeTallyNo = value;
+					this.SendPropertyChanged("GrossWeighbridgeTallyNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingStarted", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LoadingStarted
+		{
+			get
+			{
+				return this._LoadingStarted;
+			}
+			set
+			{
+				if ((this._LoadingStarted != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadingStarted = value;
+					this.SendPropertyChanged("LoadingStarted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeighbridgeTallyNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TareWeighbridgeTallyNo
+		{
+			get
+			{
+				return this._TareWeighbridgeTallyNo;
+			}
+			set
+			{
+				if ((this._TareWeighbridgeTallyNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TareWeighbridgeTallyNo = value;
+					this.SendPropertyChanged("TareWeighbridgeTallyNo");
 				}
 			}
 		}

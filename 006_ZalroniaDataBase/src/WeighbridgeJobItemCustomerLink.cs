@@ -23,6 +23,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<WeighbridgeJobItem> _WeighbridgeJobItem;
 		
+		private System.Nullable<int> _AccountId;
+		
 		public WeighbridgeJobItemCustomerLink()
 		{
 			this._WeighbridgeJobItem = default(EntityRef<WeighbridgeJobItem>);
@@ -134,6 +136,24 @@ namespace Zalronia.DataBase
 						this._WeighbridgeJobItemId = default(Nullable<long>);
 					}
 					this.SendPropertyChanged("WeighbridgeJobItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AccountId
+		{
+			get
+			{
+				return this._AccountId;
+			}
+			set
+			{
+				if ((this._AccountId != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountId = value;
+					this.SendPropertyChanged("AccountId");
 				}
 			}
 		}
