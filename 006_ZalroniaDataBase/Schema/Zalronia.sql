@@ -46,7 +46,7 @@ CREATE TABLE [dbo].[AccountSyncConflict](
 GO
 CREATE TABLE [dbo].[AccountTerm](
   [Id] Int NOT NULL IDENTITY,
-  [Days] NVarChar(MAX),
+  [Days] Int,
   [Default] Bit NOT NULL,
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
@@ -61,17 +61,16 @@ CREATE TABLE [dbo].[Account](
   [AccountNoLedger] NVarChar(MAX),
   [AccountSegment] NVarChar(MAX),
   [AccountSegmentId] Int,
-  [Active] Bit NOT NULL,
+  [Active] Bit,
   [AddressId] Int,
   [AdvancedWasteReportFormat] NVarChar(MAX),
-  [AttachImagesToInvoices] Bit,
+  [AttachImagesToInvoices] Int,
   [Broker] Bit NOT NULL,
   [ByPassCreditLimitCheck] Bit NOT NULL,
   [ByPassCreditLimitCheckExtention] DateTime NOT NULL,
   [CasePriorityDefaultId] Int,
   [CashSalesAc] Bit NOT NULL,
   [CompanyId] Int,
-  [Contacts] NVarChar(MAX),
   [CreateInvoices] Bit NOT NULL,
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
@@ -85,7 +84,7 @@ CREATE TABLE [dbo].[Account](
   [EmailInvoices] Bit NOT NULL,
   [ExternalReference1] NVarChar(MAX),
   [FinanceId] UniqueIdentifier,
-  [ImagePortalLogoId] NVarChar(MAX),
+  [ImagePortalLogoId] Int,
   [IncludeTransactionSchedule] Bit NOT NULL,
   [Internal] Bit NOT NULL,
   [Invoice3rdPartyPostMethod] Int NOT NULL,
@@ -123,7 +122,7 @@ CREATE TABLE [dbo].[Account](
   [WebAccountInit] Int NOT NULL,
   [WebEnabled] Bit NOT NULL,
   [AccountTermId] Int,
-  [CarrierId] Int,
+  [CarrierId] NVarChar(MAX),
   [CaseSLALookupId] Int,
   [PaymentTypeOutDefaultId] Int,
   [RestrictedInOutletIds] NVarChar(MAX),
@@ -135,6 +134,9 @@ CREATE TABLE [dbo].[Account](
   [UnitExcChargeableAccount] Bit NOT NULL,
   [UnitExcChargeableCash] Bit NOT NULL,
   [WCIdExpiry] DateTime,
+  [InvoiceIncludeOverride] Bit NOT NULL,
+  [RMCMargin] Int,
+  [UseIndustryStandardWeights] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Account] PRIMARY KEY ([Id])
   )
 GO
@@ -252,29 +254,26 @@ GO
 CREATE TABLE [dbo].[Address](
   [Id] Int NOT NULL IDENTITY,
   [ZoneId] Int,
-  [AccountAddresses] NVarChar(MAX),
   [Active] Bit NOT NULL,
   [AddressNo] NVarChar(MAX),
-  [AddressOutlets] NVarChar(MAX),
   [AddressReportGroupId] Int,
   [AddressTypeId] Int,
   [AreaCodeId] Int,
   [AreaId] Int,
   [Assisted] Bit NOT NULL,
   [CongestionCharge] Bit NOT NULL,
-  [Contacts] NVarChar(MAX),
   [County] NVarChar(MAX),
   [Created] DateTime NOT NULL,
   [CreatedBy] NVarChar(MAX),
   [DefaultOrderNo] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [DutyOfCareCharge] Decimal(18,2),
-  [DutyOfCareChargeRecurring] NVarChar(MAX),
+  [DutyOfCareChargeRecurring] Int,
   [DutyOfCareDue] DateTime,
-  [DutyOfCareMonthyPrice] Decimal(18,2),
+  [DutyOfCareMonthyPrice] Int,
   [DutyOfCarePaymentDue] DateTime,
   [DutyOfCarePaymentRequired] Bit NOT NULL,
-  [ExpiresOn] NVarChar(MAX),
+  [ExpiresOn] Int,
   [ExternalReference1] NVarChar(MAX),
   [ExternalReference2] NVarChar(MAX),
   [ExternalReference3] NVarChar(MAX),
@@ -288,7 +287,7 @@ CREATE TABLE [dbo].[Address](
   [InvoiceGroupLevel2] Bit NOT NULL,
   [InvoiceGroupLevel3] Bit NOT NULL,
   [InvoiceOutputGrouping] Int NOT NULL,
-  [InvoiceOutputGroupingTrade] Int NOT NULL,
+  [InvoiceOutputGroupingTrade] Int,
   [InvoiceTerms] NVarChar(MAX),
   [InvoiceTradeGroupLevel1] Int NOT NULL,
   [JobRefRequired] NVarChar(MAX),
@@ -299,21 +298,21 @@ CREATE TABLE [dbo].[Address](
   [Line2] NVarChar(MAX),
   [Line3] NVarChar(MAX),
   [Live] Bit NOT NULL,
-  [LoadSize] Int NOT NULL,
+  [LoadSize] Int,
   [Longitude] Decimal(18,2),
   [Name] NVarChar(MAX),
   [NominalAccountCode] NVarChar(MAX),
   [NominalCostCentreCode] NVarChar(MAX),
   [NominalDepartmentCode] NVarChar(MAX),
   [Notes] NVarChar(MAX),
-  [OnStop] Bit,
+  [OnStop] Bit NOT NULL,
   [OrderNoJobUnique] Bit NOT NULL,
   [OrderRefRequired] Bit NOT NULL,
   [PortalCreated] Bit NOT NULL,
   [PortalId] BigInt,
   [Postal] Bit,
   [Postcode] NVarChar(MAX),
-  [Priority] Int NOT NULL,
+  [Priority] Int,
   [SalesRepId] Int,
   [ShortName] NVarChar(MAX),
   [SicCodeId] Int,
@@ -321,7 +320,6 @@ CREATE TABLE [dbo].[Address](
   [Town] NVarChar(MAX),
   [UPRN] BigInt,
   [USRN] Int,
-  [VATCode] NVarChar(MAX),
   [VATCodeId] Int,
   [WasteAnalyserRequired] Bit NOT NULL,
   [WastePremisesCode] NVarChar(MAX),
@@ -330,7 +328,8 @@ CREATE TABLE [dbo].[Address](
   [ConsignmentNoPostfix] NVarChar(MAX),
   [ConsignmentNoPrefix] NVarChar(MAX),
   [PaymentTypeOutDefaultId] Int,
-  [RestrictedOrderNo] NVarChar(MAX),
+  [RestrictedOrderNo] Bit NOT NULL,
+  [WaitingTimeCharge] NVarChar(MAX),
   [LegId] Int,
   CONSTRAINT [PK_dbo.Address] PRIMARY KEY ([Id])
   )
@@ -438,7 +437,7 @@ CREATE TABLE [dbo].[Batch](
   [SupplierId] Int,
   [UnitOfSaleId] Int,
   [AddressId] Int NOT NULL,
-  [BatchNo] NVarChar(MAX),
+  [BatchNo] Int,
   [Complete] Bit,
   [Deleted] Bit NOT NULL,
   [OrderNo] NVarChar(MAX),
@@ -534,8 +533,6 @@ CREATE TABLE [dbo].[Bin](
   [LastModified] DateTime NOT NULL,
   [LastModifiedUser] NVarChar(MAX),
   [Notes] NVarChar(MAX),
-  [Product] NVarChar(MAX),
-  [ProductContracts] NVarChar(MAX),
   [ProductId] Int,
   [RFID] NVarChar(MAX),
   [RFIDAssignedDate] DateTime NOT NULL,
@@ -549,7 +546,7 @@ CREATE TABLE [dbo].[CancellationType](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
-  [PhotoRequired] NVarChar(MAX),
+  [PhotoRequired] Bit,
   CONSTRAINT [PK_dbo.CancellationType] PRIMARY KEY ([Id])
   )
 GO
@@ -596,7 +593,7 @@ CREATE TABLE [dbo].[CaseSLA](
   [Default] Bit NOT NULL,
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
-  [Minutes] NVarChar(MAX),
+  [Minutes] Int NOT NULL,
   CONSTRAINT [PK_dbo.CaseSLA] PRIMARY KEY ([Id])
   )
 GO
@@ -623,14 +620,14 @@ CREATE TABLE [dbo].[CaseUserLastViewed](
 GO
 CREATE TABLE [dbo].[Case](
   [Id] Int NOT NULL IDENTITY,
-  [AccountId] Int NOT NULL,
-  [AddressId] Int NOT NULL,
+  [AccountId] Int,
+  [AddressId] Int,
   [CaseCategoryId] Int,
-  [Created] DateTime,
+  [Created] DateTime NOT NULL,
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [StatusId] Int,
   [TypeId] Int NOT NULL,
@@ -640,8 +637,8 @@ CREATE TABLE [dbo].[Case](
   [LocationId] Int,
   [OutletId] Int,
   [ProductId] Int,
-  [SLAAllowedDuration] NVarChar(MAX),
-  [SLADateTime] DateTime NOT NULL,
+  [SLAAllowedDuration] Int,
+  [SLADateTime] DateTime,
   [SupplierId] Int,
   [TypeLookupCode] NVarChar(MAX),
   [WasteTypeId] Int,
@@ -651,7 +648,7 @@ GO
 CREATE TABLE [dbo].[CollectionPrice](
   [Id] Int NOT NULL IDENTITY,
   [CHPrice] Decimal(18,2),
-  [CollectionId] Int,
+  [CollectionId] BigInt,
   [OverridePrice] Decimal(18,2),
   [Price] Decimal(18,2),
   CONSTRAINT [PK_dbo.CollectionPrice] PRIMARY KEY ([Id])
@@ -670,8 +667,7 @@ CREATE TABLE [dbo].[Collection](
   [Assisted] Bit NOT NULL,
   [AssociatedTicketNo] NVarChar(MAX),
   [BinId] Int,
-  [Collected] Bit,
-  [CollectionPrices] NVarChar(MAX),
+  [Collected] Bit NOT NULL,
   [Completed] Bit NOT NULL,
   [CompletedCollection] NVarChar(MAX),
   [CompletedCollectionId] Int,
@@ -686,7 +682,7 @@ CREATE TABLE [dbo].[Collection](
   [GrossWeight] Decimal(18,2),
   [Guid] UniqueIdentifier NOT NULL,
   [HasImage] Bit NOT NULL,
-  [Highlight] NVarChar(MAX),
+  [Highlight] Bit NOT NULL,
   [IsGroupSummaryRecord] Bit NOT NULL,
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
@@ -708,10 +704,9 @@ CREATE TABLE [dbo].[Collection](
   [OneOff] Bit NOT NULL,
   [Order] Int,
   [OutletId] Int,
-  [Product] Int NOT NULL,
   [ProductId] Int,
   [Qty] Int,
-  [QtyRequested] NVarChar(MAX),
+  [QtyRequested] Int,
   [RFID] NVarChar(MAX),
   [RawData] NVarChar(MAX),
   [RecycleBankActivated] NVarChar(MAX),
@@ -726,7 +721,7 @@ CREATE TABLE [dbo].[Collection](
   [StatusButtons] NVarChar(MAX),
   [StreetName] NVarChar(MAX),
   [TareWeight] Decimal(18,2),
-  [TimeSlotId] Int,
+  [TimeSlotId] Int NOT NULL,
   [Timestamp] DateTime,
   [TradeContractItemId] Int,
   [TransferNotes] NVarChar(MAX),
@@ -777,7 +772,7 @@ CREATE TABLE [dbo].[Company](
   [CreditControlPath9] NVarChar(MAX),
   [CreditControlSDORegisterKey] NVarChar(MAX),
   [CreditControlSDORegisterSerial] NVarChar(MAX),
-  [CreditControlSystem] NVarChar(MAX),
+  [CreditControlSystem] Int,
   [CreditControlTokenExpires] DateTime,
   [CreditControlUsername] NVarChar(MAX),
   [CreditControlVersion] NVarChar(MAX),
@@ -785,7 +780,7 @@ CREATE TABLE [dbo].[Company](
   [CreditLedgerFilename] NVarChar(MAX),
   [CurrencyId] Int,
   [Deleted] Bit NOT NULL,
-  [Email] Bit NOT NULL,
+  [Email] NVarChar(MAX),
   [ExternalReference1] NVarChar(MAX),
   [ExternalReference2] NVarChar(MAX),
   [ExternalReference3] NVarChar(MAX),
@@ -807,7 +802,7 @@ CREATE TABLE [dbo].[Company](
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
   [LicenseNo] NVarChar(MAX),
-  [PaymentService] NVarChar(MAX),
+  [PaymentService] Int,
   [PermitNo] NVarChar(MAX),
   [PostingHaulageOnSeperateLineSage] Bit NOT NULL,
   [PostingIncludeDeptNoSage] Bit NOT NULL,
@@ -839,7 +834,7 @@ CREATE TABLE [dbo].[Company](
   [VatReg] NVarChar(MAX),
   [WasteCarrierNo] NVarChar(MAX),
   [WasteCarrierNoExpiry] DateTime,
-  [Website] Bit NOT NULL,
+  [Website] NVarChar(MAX),
   [WeighbridgeCashAccountNo] NVarChar(MAX),
   [WeighbridgeInternalAccountNo] NVarChar(MAX),
   [EmailClientDomain] NVarChar(MAX),
@@ -935,12 +930,12 @@ CREATE TABLE [dbo].[Contact](
   [ContactPreferencesByTelephone] Bit NOT NULL,
   [ContactPreferencesByTexts] Bit NOT NULL,
   [CreatedBy] NVarChar(MAX),
-  [HazEmailOverride] NVarChar(MAX),
-  [MaterialEmailOverride] NVarChar(MAX),
-  [RMCEmailOverride] NVarChar(MAX),
+  [HazEmailOverride] Bit NOT NULL,
+  [MaterialEmailOverride] Bit NOT NULL,
+  [RMCEmailOverride] Bit NOT NULL,
   [ReceiveEmailDocs] Bit NOT NULL,
-  [SkipEmailOverride] NVarChar(MAX),
-  [TradeEmailOverride] NVarChar(MAX),
+  [SkipEmailOverride] Bit NOT NULL,
+  [TradeEmailOverride] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Contact] PRIMARY KEY ([Id])
   )
 GO
@@ -1014,13 +1009,13 @@ CREATE TABLE [dbo].[CreditCardTransaction](
   [Line1] NVarChar(MAX),
   [Line2] NVarChar(MAX),
   [Line3] NVarChar(MAX),
-  [Payment] NVarChar(MAX),
+  [Payment] Int,
   [PaymentId] BigInt,
   [PortalCreated] Bit NOT NULL,
   [PortalId] BigInt,
   [Postcode] NVarChar(MAX),
   [Refund] Bit NOT NULL,
-  [RefundAmount] Decimal(18,2),
+  [RefundAmount] Int,
   [RefundReason] NVarChar(MAX),
   [SecurityKey] NVarChar(MAX),
   [Status] NVarChar(MAX),
@@ -1077,7 +1072,7 @@ CREATE TABLE [dbo].[CreditControl](
   [Id] Int NOT NULL IDENTITY,
   [AccountId] Int,
   [AccountNoLedger] NVarChar(MAX),
-  [CannotInvoice] Bit,
+  [CannotInvoice] Decimal(18,2),
   [Committed] Decimal(18,2) NOT NULL,
   [CompanyId] Int,
   [CreditLimit] Decimal(18,2) NOT NULL,
@@ -1177,7 +1172,7 @@ CREATE TABLE [dbo].[DocRunTracker](
   [LastModifedBy] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
   [ModuleTypeId] Int NOT NULL,
-  [PeriodType] NVarChar(MAX),
+  [PeriodType] NVarChar(MAX) NOT NULL,
   [RunDate] DateTime NOT NULL,
   [ToDate] DateTime NOT NULL,
   [UserStarted] NVarChar(MAX),
@@ -1220,7 +1215,7 @@ CREATE TABLE [dbo].[DutyOfCareItem](
   [Deleted] Bit NOT NULL,
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
-  [SkipOrderId] Int,
+  [SkipOrderId] BigInt,
   CONSTRAINT [PK_dbo.DutyOfCareItem] PRIMARY KEY ([Id])
   )
 GO
@@ -1271,7 +1266,7 @@ CREATE TABLE [dbo].[DynamicStatsWasteCompletion](
   [AddressId] Int,
   [Deleted] Bit NOT NULL,
   [EmailedZalroniaUser] DateTime NOT NULL,
-  [OrderId] Int,
+  [OrderId] NVarChar(MAX),
   [TicketNo] NVarChar(MAX),
   [Created] DateTime NOT NULL,
   CONSTRAINT [PK_dbo.DynamicStatsWasteCompletion] PRIMARY KEY ([Id])
@@ -1483,7 +1478,7 @@ CREATE TABLE [dbo].[ExternalImportException](
   [SiteId] Int,
   [ThirdPartySystemVersion] Int NOT NULL,
   [TicketNo] BigInt,
-  [ImportStatus] NVarChar(MAX),
+  [ImportStatus] Int,
   CONSTRAINT [PK_dbo.ExternalImportException] PRIMARY KEY ([Id])
   )
 GO
@@ -1507,7 +1502,7 @@ CREATE TABLE [dbo].[ExternalTableReference](
   [Deleted] Bit NOT NULL,
   [Table] NVarChar(MAX),
   [WSId] BigInt NOT NULL,
-  [ExternalId] Int,
+  [ExternalId] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ExternalTableReference] PRIMARY KEY ([Id])
   )
 GO
@@ -1800,7 +1795,7 @@ CREATE TABLE [dbo].[HazOrderItem](
   [COMAHId] Int,
   [CaveatNotes] NVarChar(MAX),
   [ChargeAutoSelect] Bit NOT NULL,
-  [ChargeItem] NVarChar(MAX),
+  [ChargeItem] Bit NOT NULL,
   [ContainerId] Int,
   [CostCentre] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
@@ -1824,9 +1819,8 @@ CREATE TABLE [dbo].[HazOrderItem](
   [Notes] NVarChar(MAX),
   [Price] Decimal(18,2),
   [PriceUnitId] Int,
-  [Product] NVarChar(MAX),
-  [ProductDescription] NVarChar(MAX),
   [ProductId] Int,
+  [ProductDescription] NVarChar(MAX),
   [Quantity] Decimal(18,2),
   [Reference] NVarChar(MAX),
   [SampleReceived] DateTime,
@@ -2128,7 +2122,7 @@ CREATE TABLE [dbo].[InvoiceRunTracker](
   [CompletedDateTime] DateTime NOT NULL,
   [FromDate] DateTime,
   [InvoiceEndId] Int,
-  [InvoiceStartId] Int,
+  [InvoiceStartId] BigInt,
   [RunType] NVarChar(MAX),
   [ToDate] DateTime,
   [UserStarted] DateTime,
@@ -2205,7 +2199,7 @@ CREATE TABLE [dbo].[JobAssociatedTicketNo](
   [LocationType] NVarChar(MAX),
   [MaterialJobId] BigInt NOT NULL,
   [MaterialJobItemId] Int,
-  [Qty] Decimal(18,2),
+  [Qty] Int,
   [Value] NVarChar(MAX),
   CONSTRAINT [PK_dbo.JobAssociatedTicketNo] PRIMARY KEY ([Id])
   )
@@ -2234,7 +2228,7 @@ CREATE TABLE [dbo].[LedgerActivity](
   [AssociatedLedgerActivityId] Int NOT NULL,
   [Credit] Decimal(18,2),
   [Date] DateTime,
-  [Debit] Int,
+  [Debit] Decimal(18,2),
   [Deleted] Bit NOT NULL,
   [InvoiceId] BigInt,
   [LastModified] DateTime NOT NULL,
@@ -2333,7 +2327,7 @@ CREATE TABLE [dbo].[LoggedData](
   [LoggedType] Int NOT NULL,
   [LookupId] NVarChar(MAX),
   [Reason] NVarChar(MAX),
-  [User] Bit NOT NULL,
+  [User] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.LoggedData] PRIMARY KEY ([Id])
@@ -6948,6 +6942,9 @@ GO
 ALTER TABLE [dbo].[AddressOutlet]
   ADD CONSTRAINT [Outlet_AddressOutlet] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
+ALTER TABLE [dbo].[AddressOutlet]
+  ADD CONSTRAINT [Address_AddressOutlet] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
 ALTER TABLE [dbo].[AddressProjectPhase]
   ADD CONSTRAINT [Address_AddressProjectPhase] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
@@ -6986,6 +6983,9 @@ ALTER TABLE [dbo].[Address]
 GO
 ALTER TABLE [dbo].[Address]
   ADD CONSTRAINT [AddressAccessTime_Address_ToAddressAccessTime] FOREIGN KEY ([ToAddressAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
+ALTER TABLE [dbo].[Address]
+  ADD CONSTRAINT [VATCode_Address] FOREIGN KEY ([VATCodeId]) REFERENCES [dbo].[VATCode]([Id])
 GO
 ALTER TABLE [dbo].[Address]
   ADD CONSTRAINT [Leg_Address] FOREIGN KEY ([LegId]) REFERENCES [dbo].[Leg]([Id])
@@ -7069,6 +7069,9 @@ ALTER TABLE [dbo].[Bin]
   ADD CONSTRAINT [Address_Bin] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
 ALTER TABLE [dbo].[Bin]
+  ADD CONSTRAINT [Product_Bin] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[Bin]
   ADD CONSTRAINT [SuspensionByDate_Bin] FOREIGN KEY ([SuspensionByDateId]) REFERENCES [dbo].[SuspensionByDate]([Id])
 GO
 ALTER TABLE [dbo].[CaseFlowItem]
@@ -7091,6 +7094,9 @@ ALTER TABLE [dbo].[Case]
 GO
 ALTER TABLE [dbo].[Case]
   ADD CONSTRAINT [EventStatus_Case_Status] FOREIGN KEY ([StatusId]) REFERENCES [dbo].[EventStatus]([Id])
+GO
+ALTER TABLE [dbo].[CollectionPrice]
+  ADD CONSTRAINT [Collection_CollectionPrice] FOREIGN KEY ([CollectionId]) REFERENCES [dbo].[Collection]([Id])
 GO
 ALTER TABLE [dbo].[Collection]
   ADD CONSTRAINT [EWCCode_Collection] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
@@ -7115,6 +7121,9 @@ ALTER TABLE [dbo].[Collection]
 GO
 ALTER TABLE [dbo].[Collection]
   ADD CONSTRAINT [Bin_Collection] FOREIGN KEY ([BinId]) REFERENCES [dbo].[Bin]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [Product_Collection] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[Collection]
   ADD CONSTRAINT [Round_Collection] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
@@ -7277,6 +7286,9 @@ ALTER TABLE [dbo].[HazOrderItem]
 GO
 ALTER TABLE [dbo].[HazOrderItem]
   ADD CONSTRAINT [FrequencySetup_HazOrderItem] FOREIGN KEY ([FrequencySetupId]) REFERENCES [dbo].[FrequencySetup]([Id])
+GO
+ALTER TABLE [dbo].[HazOrderItem]
+  ADD CONSTRAINT [Product_HazOrderItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[HazOrderItem]
   ADD CONSTRAINT [WasteOperationCode_HazOrderItem] FOREIGN KEY ([WasteOperationCodeId]) REFERENCES [dbo].[WasteOperationCode]([Id])
