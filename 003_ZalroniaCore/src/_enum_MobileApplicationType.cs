@@ -2,7 +2,10 @@ namespace Zalronia.Core
 {
     /// <summary>
     /// StringValue gives the label; WorkFlow covers skips and materials together. Unknown is -1, so
-    /// zero means WorkFlow.
+    /// zero means WorkFlow. A message's ticket type is the application type of its ticket, so the
+    /// ticket type names are the same values: skip tickets are Skips, trade collections TradeWaste,
+    /// material jobs (and concrete stored as material jobs) Materials, RMC concrete Concrete; the
+    /// fourth ticket type of each switch is RoRo.
     /// </summary>
     public enum MobileApplicationType
     {
@@ -14,7 +17,37 @@ namespace Zalronia.Core
         [StringValue("Skips")] Skips = 5,
         [StringValue("Materials")] Materials = 6,
         [StringValue("Concrete")] Concrete = 7,
+        [StringValue("RoRo")] ZalroniaLiveRoRo = 8,
         [StringValue("Unknown")] Unknown = -1,
+        INVALID = Unknown,
+
+        Skip = Skips,
+        SkipDB = Skips,
+        SkipCompleteJob = Skips,
+        MobileApp_Skip = Skips,
+        ZalroniaLiveSkips = Skips,
+        Order = Skips,
+
+        Trade = TradeWaste,
+        Vehicle = TradeWaste,
+        Weighbridge = TradeWaste,
+        ZalroniaLiveTradeWaste = TradeWaste,
+
+        Material = Materials,
+        MaterialJob = Materials,
+        ZalroNiaMateialsHandHeld = Materials,
+        ZalroNiaMaterialsMobile = Materials,
+        ZalroniaLiveMaterials = Materials,
+        SiteDiary = Materials,
+        ZalroniaMobileRM = Materials,
+        MaterialsWeighbridge = Materials,
+
+        ZalroniaMobileRMC = Concrete,
+        RMCWeighbridge = Concrete,
+
+        MaterialPickup = ZalroniaLiveRoRo,
+        MaterialPDA = ZalroniaLiveRoRo,
+        SilverTicket = ZalroniaLiveRoRo,
     }
 
     /// <summary>
@@ -46,5 +79,10 @@ namespace Zalronia.Core
         CONCRETE = 3,
         CHECKS_ONLY = 4,
         BIN_AGENT = 5,
+        StationarySkipScale = 6,
+
+        IsUnknown = UNKNOWN,
+        BanksmanSkipScale = BANKSMAN,
+        Zalronia_BKsMn = BANKSMAN,
     }
 }
