@@ -2,6 +2,8 @@ namespace Zalronia.Core
 {
     /// <summary>
     /// Values are positional from 0, so new store types must go at the end to keep stored numbers.
+    /// The short names under the list are the same stores as the job they name (skip images are
+    /// stored as SkipJob and read back as Skip).
     /// </summary>
     public enum StoreType
     {
@@ -39,6 +41,30 @@ namespace Zalronia.Core
         HazJob,
         WeighingLoadingTicket,
         MaterialLoadingTicket,
-        PriceIncrease
+        PriceIncrease,
+        ScheduleJob,
+        Scheduler,
+        SchedulerPortal,
+        SchedulerSA,
+        Secure,
+        Outlet,
+        Infeed,
+        DispatchNotes,
+        QualityDocuments,
+        TicketPrint,
+        CANCELLED_SKIP_TICKET,
+        DisposalTicketPrint,
+        MobileCancelTicket,
+        MobileMaterialJob,
+        MobileConcreteJob,
+        Job_Image,
+
+        Skip = SkipJob,
+        Material = MaterialJob,
+        WBTicket = WeighbridgeJob,
+        WeighJob = WeighbridgeJob,
+        Collection = TradeCollection,
+        DutyofCare = DutyOfCare,
+        AdobeSign = AdobeSignAgreement
     }
 }
