@@ -2582,6 +2582,9 @@ CREATE TABLE [dbo].[MaterialJob](
   [BulkyItem] NVarChar(MAX),
   [WasteAllocation] NVarChar(MAX),
   [WasteAnalysisNotes] NVarChar(MAX),
+  [Created] DateTime,
+  [Miles] Decimal(18,2),
+  [PaymentId] BigInt,
   CONSTRAINT [PK_dbo.MaterialJob] PRIMARY KEY ([Id])
   )
 GO
@@ -2745,7 +2748,6 @@ CREATE TABLE [dbo].[MaterialOrder](
   [Pinned] NVarChar(MAX),
   [QuestionnaireId] Int,
   [RecurrenceScheduleVehicleId] Int,
-  [Recurrenceid] NVarChar(MAX),
   [Reference1] NVarChar(MAX),
   [Reference2] NVarChar(MAX),
   [Reference3] NVarChar(MAX),
@@ -2765,6 +2767,7 @@ CREATE TABLE [dbo].[MaterialOrder](
   [ToAddressAccessTime] DateTime,
   [Type] NVarChar(MAX),
   [AreaCodeId] Int,
+  [RecurrenceId] Int,
   CONSTRAINT [PK_dbo.MaterialOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -2811,6 +2814,8 @@ CREATE TABLE [dbo].[MobileDevice](
   [VehicleId] Int,
   [VehicleRegWITHNOSPACES] NVarChar(MAX),
   [InitialisedApplicationType] NVarChar(MAX),
+  [AssetNumber] NVarChar(MAX),
+  [LogonAlias] NVarChar(MAX),
   CONSTRAINT [PK_dbo.MobileDevice] PRIMARY KEY ([Id])
   )
 GO
@@ -3094,6 +3099,8 @@ CREATE TABLE [dbo].[Payment](
   [Notes] NVarChar(MAX),
   [PortalCreated] Bit NOT NULL,
   [PortalId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Payment] PRIMARY KEY ([Id])
   )
 GO
@@ -3119,7 +3126,7 @@ CREATE TABLE [dbo].[PeriodicChargeItem](
   [Deleted] Bit NOT NULL,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [SkipOrderChargeId] Int,
+  [SkipOrderChargeId] BigInt,
   [TrackerId] Int,
   CONSTRAINT [PK_dbo.PeriodicChargeItem] PRIMARY KEY ([Id])
   )
@@ -3258,6 +3265,9 @@ CREATE TABLE [dbo].[PriceBanding](
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [TradeContractItemId] Int,
+  [BandingPeriodId] Int,
+  [FromQuantity] Decimal(18,2),
+  [ToQuantity] Decimal(18,2),
   CONSTRAINT [PK_dbo.PriceBanding] PRIMARY KEY ([Id])
   )
 GO
@@ -3478,6 +3488,8 @@ CREATE TABLE [dbo].[ProductContract](
   [ProductId] Int,
   [ToDate] DateTime,
   [TradeContractItemId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ProductContract] PRIMARY KEY ([Id])
   )
 GO
@@ -3599,6 +3611,8 @@ CREATE TABLE [dbo].[Product](
   [SpreaderRequired] NVarChar(MAX),
   [TaxCodeId] Int,
   [TypeOfWaste] NVarChar(MAX),
+  [LinkWeighbridgeQuantity] Bit NOT NULL,
+  [StockLower] Decimal(18,2),
   CONSTRAINT [PK_dbo.Product] PRIMARY KEY ([Id])
   )
 GO
@@ -4252,6 +4266,10 @@ CREATE TABLE [dbo].[RMCOrder](
   [Status] Int,
   [ToAddressAccessTime] DateTime,
   [AddressTypeId] Int,
+  [AreaId] Int,
+  [CustOrderNo] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -4284,6 +4302,10 @@ CREATE TABLE [dbo].[RMCWaterCementRatio](
   [CementTypeId] Int,
   [Deleted] Bit NOT NULL,
   [MinimumCemContent] NVarChar(MAX),
+  [AggregateSizeId] Int,
+  [AggregateTypeId] Int,
+  [SlumpId] Int,
+  [WaterCementRatio] Decimal(18,2),
   CONSTRAINT [PK_dbo.RMCWaterCementRatio] PRIMARY KEY ([Id])
   )
 GO
@@ -4322,6 +4344,8 @@ CREATE TABLE [dbo].[Recurrence](
   [To] NVarChar(MAX),
   [Tuesday] NVarChar(MAX),
   [Wednesday] NVarChar(MAX),
+  [DayOffset] Int,
+  [RecurrenceMultiplier] Int,
   CONSTRAINT [PK_dbo.Recurrence] PRIMARY KEY ([Id])
   )
 GO
@@ -4462,6 +4486,7 @@ CREATE TABLE [dbo].[RoyaltyPercentage](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
   [Deleted] Bit NOT NULL,
+  [ProductId] Int,
   CONSTRAINT [PK_dbo.RoyaltyPercentage] PRIMARY KEY ([Id])
   )
 GO
@@ -4475,6 +4500,7 @@ CREATE TABLE [dbo].[RunTrackerItem](
   [IdentifierType] Int,
   [ResultIdentifier] NVarChar(MAX),
   [ResultIdentifierType] Int,
+  [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.RunTrackerItem] PRIMARY KEY ([Id])
   )
 GO
@@ -4579,6 +4605,7 @@ CREATE TABLE [dbo].[SelfContainedChargeItem](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [TrackerId] Int,
+  [TradeContractItemId] Int,
   CONSTRAINT [PK_dbo.SelfContainedChargeItem] PRIMARY KEY ([Id])
   )
 GO
@@ -4759,6 +4786,18 @@ CREATE TABLE [dbo].[SkipJob](
   [WaitingTimeCharge] Decimal(18,2),
   [CollectionPriceId] Int,
   [SolderiaJobId] Int,
+  [CHTonnageActualOver] Decimal(18,2),
+  [CHTonnageChargeValue] Decimal(18,2),
+  [CHTonnageOverTNS] Decimal(18,2),
+  [PortalCreated] Bit,
+  [RequestedByEmail] NVarChar(MAX),
+  [SurchargeActualOver] Decimal(18,2),
+  [SurchargeNett] Decimal(18,2),
+  [TippAdditionalItems] Int,
+  [TippNet] Decimal(18,2),
+  [TippPrice] Decimal(18,2),
+  [TippUnitOfSaleId] Int,
+  [TippWasteTypeId] Int,
   CONSTRAINT [PK_dbo.SkipJob] PRIMARY KEY ([Id])
   )
 GO
@@ -4981,6 +5020,13 @@ CREATE TABLE [dbo].[SmartWasteCompany](
   [IsBusinessUnitCompany] Bit NOT NULL,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
+  [Address1] NVarChar(MAX),
+  [BusinessUnitCompanyName] NVarChar(MAX),
+  [ContactFirstname] NVarChar(MAX),
+  [ContactSurname] NVarChar(MAX),
+  [Email] NVarChar(MAX),
+  [Phone] NVarChar(MAX),
+  [Postcode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteCompany] PRIMARY KEY ([Id])
   )
 GO
@@ -4990,6 +5036,9 @@ CREATE TABLE [dbo].[SmartWasteCompanyAccount](
   [AccountId] Int,
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteCompanyAccount] PRIMARY KEY ([Id])
   )
 GO
@@ -5012,6 +5061,8 @@ CREATE TABLE [dbo].[SmartWasteProductMapping](
   [Deleted] Bit NOT NULL,
   [ProductId] Int,
   [SmartWasteProductId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteProductMapping] PRIMARY KEY ([Id])
   )
 GO
@@ -5054,6 +5105,9 @@ CREATE TABLE [dbo].[SmartWasteProject](
   [LastModifiedBy] NVarChar(MAX),
   [ProjectId] Int,
   [Reference] NVarChar(MAX),
+  [Name] NVarChar(MAX),
+  [Postcode] NVarChar(MAX),
+  [LocationId] Int,
   CONSTRAINT [PK_dbo.SmartWasteProject] PRIMARY KEY ([Id])
   )
 GO
@@ -5090,6 +5144,9 @@ CREATE TABLE [dbo].[SmartWasteWasteCarrier](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [SmartWasteCompanyId] Int,
+  [CarrierId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteWasteCarrier] PRIMARY KEY ([Id])
   )
 GO
@@ -5170,6 +5227,8 @@ CREATE TABLE [dbo].[SolderiaJob](
   [ThirdPartyProduct] NVarChar(MAX),
   [ThirdPartyWasteType] NVarChar(MAX),
   [WasteTypeId] Int,
+  [CompleteTimeReceived] DateTime,
+  [InQuery] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SolderiaJob] PRIMARY KEY ([Id])
   )
 GO
@@ -5257,6 +5316,7 @@ CREATE TABLE [dbo].[StockLog](
   [TicketNo] NVarChar(MAX),
   [Value] Decimal(18,2),
   [WeighbridgeJobId] BigInt,
+  [ReconcilledDateTime] DateTime,
   CONSTRAINT [PK_dbo.StockLog] PRIMARY KEY ([Id])
   )
 GO
@@ -5264,6 +5324,8 @@ CREATE TABLE [dbo].[StockProcessType](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [IsMove] Bit NOT NULL,
   CONSTRAINT [PK_dbo.StockProcessType] PRIMARY KEY ([Id])
   )
 GO
@@ -5281,6 +5343,8 @@ CREATE TABLE [dbo].[SupplierService](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [ServiceId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SupplierService] PRIMARY KEY ([Id])
   )
 GO
@@ -5546,6 +5610,7 @@ CREATE TABLE [dbo].[TradeContractItem](
   [SignatureRequired] NVarChar(MAX),
   [SingleRecordQty] Decimal(18,2),
   [WeekNo] NVarChar(MAX),
+  [EmptyEnabled] Bit NOT NULL,
   CONSTRAINT [PK_dbo.TradeContractItem] PRIMARY KEY ([Id])
   )
 GO
@@ -5691,6 +5756,7 @@ CREATE TABLE [dbo].[TransactionAssociatedTicketNo](
   [Deleted] Bit NOT NULL,
   [Location] Bit NOT NULL,
   [TransactionId] BigInt,
+  [Value] NVarChar(MAX),
   CONSTRAINT [PK_dbo.TransactionAssociatedTicketNo] PRIMARY KEY ([Id])
   )
 GO
@@ -6249,6 +6315,7 @@ CREATE TABLE [dbo].[VATCode](
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
   [ThirdPartyVATCode] NVarChar(MAX),
+  [NominalCode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.VATCode] PRIMARY KEY ([Id])
   )
 GO
@@ -6283,6 +6350,7 @@ CREATE TABLE [dbo].[VehicleGreyList](
   [Registration] NVarChar(MAX),
   [Stopper] Bit NOT NULL,
   [StopperCount] NVarChar(MAX),
+  [StopperExpires] DateTime,
   CONSTRAINT [PK_dbo.VehicleGreyList] PRIMARY KEY ([Id])
   )
 GO
@@ -6580,6 +6648,8 @@ CREATE TABLE [dbo].[WeighbridgeJob](
   [WasteCarrierRegNo] NVarChar(MAX),
   [WasteInConfirmationProductIds] NVarChar(MAX),
   [WeighbridgeTemplateId] Int,
+  [AveryCompletedSync] DateTime,
+  [AveryCreated] DateTime,
   CONSTRAINT [PK_dbo.WeighbridgeJob] PRIMARY KEY ([Id])
   )
 GO
@@ -6613,6 +6683,7 @@ CREATE TABLE [dbo].[WeighbridgeJobItemCustomerLink](
   [AddressId] Int,
   [Deleted] Bit NOT NULL,
   [WeighbridgeJobItemId] BigInt,
+  [AccountId] Int,
   CONSTRAINT [PK_dbo.WeighbridgeJobItemCustomerLink] PRIMARY KEY ([Id])
   )
 GO
@@ -6653,6 +6724,9 @@ CREATE TABLE [dbo].[WeighbridgeJobItem](
   [Total] Decimal(18,2),
   [UnitPrice] Decimal(18,2),
   [VatTotal] Decimal(18,2),
+  [GrossWeighbridgeTallyNo] NVarChar(MAX),
+  [LoadingStarted] DateTime,
+  [TareWeighbridgeTallyNo] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WeighbridgeJobItem] PRIMARY KEY ([Id])
   )
 GO
@@ -7421,6 +7495,9 @@ GO
 ALTER TABLE [dbo].[MaterialJob]
   ADD CONSTRAINT [WeighbridgeJob_MaterialJob] FOREIGN KEY ([WeighbridgeJobId]) REFERENCES [dbo].[WeighbridgeJob]([Id])
 GO
+ALTER TABLE [dbo].[MaterialJob]
+  ADD CONSTRAINT [Payment_MaterialJob] FOREIGN KEY ([PaymentId]) REFERENCES [dbo].[Payment]([Id])
+GO
 ALTER TABLE [dbo].[MaterialOrderItem]
   ADD CONSTRAINT [EWCCode_MaterialOrderItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
 GO
@@ -7592,6 +7669,9 @@ GO
 ALTER TABLE [dbo].[PeriodicChargeItem]
   ADD CONSTRAINT [PeriodicChargeRunTracker_PeriodicChargeItem] FOREIGN KEY ([PeriodicChargeRunTrackerId]) REFERENCES [dbo].[PeriodicChargeRunTracker]([Id])
 GO
+ALTER TABLE [dbo].[PeriodicChargeItem]
+  ADD CONSTRAINT [SkipOrderCharge_PeriodicChargeItem] FOREIGN KEY ([SkipOrderChargeId]) REFERENCES [dbo].[SkipOrderCharge]([Id])
+GO
 ALTER TABLE [dbo].[Permit]
   ADD CONSTRAINT [Permit_Permit] FOREIGN KEY ([ExtensionPermitId]) REFERENCES [dbo].[Permit]([Id])
 GO
@@ -7639,6 +7719,12 @@ ALTER TABLE [dbo].[PriceBanding]
 GO
 ALTER TABLE [dbo].[PriceUpdate2RunItem]
   ADD CONSTRAINT [PriceUpdate2_PriceUpdate2RunItem] FOREIGN KEY ([PriceUpdate2Id]) REFERENCES [dbo].[PriceUpdate2]([Id])
+GO
+ALTER TABLE [dbo].[PriceUpdateExclusionList]
+  ADD CONSTRAINT [Account_PriceUpdateExclusionList] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[PriceUpdateExclusionList]
+  ADD CONSTRAINT [Address_PriceUpdateExclusionList] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
 ALTER TABLE [dbo].[Price]
   ADD CONSTRAINT [PriceGroup_Price] FOREIGN KEY ([PriceGroupId]) REFERENCES [dbo].[PriceGroup]([Id])
@@ -7699,6 +7785,9 @@ ALTER TABLE [dbo].[ProductContract]
 GO
 ALTER TABLE [dbo].[ProductContract]
   ADD CONSTRAINT [Bin_ProductContract] FOREIGN KEY ([BinId]) REFERENCES [dbo].[Bin]([Id])
+GO
+ALTER TABLE [dbo].[ProductContract]
+  ADD CONSTRAINT [Address_ProductContract] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
 ALTER TABLE [dbo].[ProductEstimatedWeight]
   ADD CONSTRAINT [Product_ProductEstimatedWeight] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
@@ -8105,6 +8194,9 @@ GO
 ALTER TABLE [dbo].[SelfContainedChargeItem]
   ADD CONSTRAINT [SelfContainedChargeRunTracker_SelfContainedChargeItem] FOREIGN KEY ([SelfContainedChargeRunTrackerId]) REFERENCES [dbo].[SelfContainedChargeRunTracker]([Id])
 GO
+ALTER TABLE [dbo].[SelfContainedChargeItem]
+  ADD CONSTRAINT [TradeContractItem_SelfContainedChargeItem] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
+GO
 ALTER TABLE [dbo].[SkipJobCharge]
   ADD CONSTRAINT [Permit_SkipJobCharge] FOREIGN KEY ([PermitId]) REFERENCES [dbo].[Permit]([Id])
 GO
@@ -8231,6 +8323,9 @@ GO
 ALTER TABLE [dbo].[SmartWasteCompanyAccount]
   ADD CONSTRAINT [SmartWasteCompany_SmartWasteCompanyAccount] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
 GO
+ALTER TABLE [dbo].[SmartWasteCompanyAccount]
+  ADD CONSTRAINT [Account_SmartWasteCompanyAccount] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
 ALTER TABLE [dbo].[SmartWasteCompanyUser]
   ADD CONSTRAINT [SmartWasteCompany_SmartWasteCompanyUser] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
 GO
@@ -8255,6 +8350,9 @@ GO
 ALTER TABLE [dbo].[SmartWasteProject]
   ADD CONSTRAINT [SmartWasteCompany_SmartWasteProject] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
 GO
+ALTER TABLE [dbo].[SmartWasteProject]
+  ADD CONSTRAINT [Location_SmartWasteProject] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
+GO
 ALTER TABLE [dbo].[SmartWasteUserAccount]
   ADD CONSTRAINT [Account_SmartWasteUserAccount] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
 GO
@@ -8263,6 +8361,9 @@ ALTER TABLE [dbo].[SmartWasteUserAccount]
 GO
 ALTER TABLE [dbo].[SmartWasteWasteCarrier]
   ADD CONSTRAINT [Supplier_SmartWasteWasteCarrier] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[SmartWasteWasteCarrier]
+  ADD CONSTRAINT [SmartWasteCompany_SmartWasteWasteCarrier] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
 GO
 ALTER TABLE [dbo].[SmartWasteWasteDestination]
   ADD CONSTRAINT [SmartWasteCompany_SmartWasteWasteDestination] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
@@ -8285,6 +8386,9 @@ GO
 ALTER TABLE [dbo].[SolderiaJob]
   ADD CONSTRAINT [SkipJob_SolderiaJob] FOREIGN KEY ([SkipJobId]) REFERENCES [dbo].[SkipJob]([Id])
 GO
+ALTER TABLE [dbo].[SolderiaJob]
+  ADD CONSTRAINT [SkipOrder_SolderiaJob] FOREIGN KEY ([SkipOrderId]) REFERENCES [dbo].[SkipOrder]([Id])
+GO
 ALTER TABLE [dbo].[StockEntity]
   ADD CONSTRAINT [Bay_StockEntity] FOREIGN KEY ([CurrentBayId]) REFERENCES [dbo].[Bay]([Id])
 GO
@@ -8293,6 +8397,9 @@ ALTER TABLE [dbo].[StockEntity]
 GO
 ALTER TABLE [dbo].[StockEntity]
   ADD CONSTRAINT [Location_StockEntity] FOREIGN KEY ([CurrentLocationId]) REFERENCES [dbo].[Location]([Id])
+GO
+ALTER TABLE [dbo].[StockEntity]
+  ADD CONSTRAINT [Product_StockEntity] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[StockItem]
   ADD CONSTRAINT [Bay_StockItem] FOREIGN KEY ([BayId]) REFERENCES [dbo].[Bay]([Id])
