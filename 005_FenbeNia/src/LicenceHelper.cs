@@ -1,6 +1,6 @@
 using System;
-using Zalronia.DataBase;
 using FenbeNia.Encryption;
+using Zalronia.DataBase;
 
 namespace FenbeNia
 {
