@@ -40,7 +40,7 @@ namespace FenbeNia {
                         )).ToList();
                     List<int> binsOnRoundLegIds = binsOnRoundLeg.Select(a => a.BinId.Value).ToList();
                     int binSuspensionLegCount = _suspensions.Where(x => x.IsInPeriod(fromDate)).Select(x => x.LogRoundLegId).Sum(x => RoundHelper.AsInt32(x));
-                    IEnumerable<IEnumerable<SuspensionByDate>> binSuspensionByDate = _suspensions.Where(x => x.IsInPeriod(fromDate)).Select(x => x.SuspensionsByDates);
+                    IEnumerable<IEnumerable<SuspensionByDate>> binSuspensionByDate = _suspensions.Where(x => x.IsInPeriod(fromDate)).Select(x => x.SuspensionByDates);
 
                     if (binSuspensionLegCount > 0)
                         dayCount += binsOnRoundLegIds.Count() - binSuspensionLegCount;

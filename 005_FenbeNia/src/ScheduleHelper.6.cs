@@ -79,7 +79,7 @@ namespace FenbeNia
 
                     var suspensionsCount =  _suspensions.Where(a => a.AddressId != null && a.ContractItemId == contractItem.Id && a.AddressId == null).Select(a => a.Bins ?? 0).Sum();
 
-                    var suspensions = _suspensions.Where(a => a.AddressId != null && a.StartDate <= fromDate && a.EndDate >= fromDate).Select(a => a.SuspensionsByDate.Where(b => b.Day == fromDate.DayOfWeek)).ToList();
+                    var suspensions = _suspensions.Where(a => a.AddressId != null && a.StartDate <= fromDate && a.EndDate >= fromDate).Select(a => a.SuspensionByDates.Where(b => b.Day == fromDate.DayOfWeek)).ToList();
 
                     int loopCount = 0;
                     // Precedence: the suspended bin total, then this weekday's address suspension
