@@ -73,6 +73,14 @@ namespace Zalronia.Core
             return Int64.TryParse(AsText(value), NumberStyles.Integer, CultureInfo.CurrentCulture, out result) ? result : (long?)null;
         }
 
+        /// <summary>
+        /// The numbers among the texts, in order; texts that are not whole numbers are left out.
+        /// </summary>
+        public static System.Collections.Generic.List<long> ToLongList(this System.Collections.Generic.List<string> values)
+        {
+            return values.Select(v => v.ToNullInt64()).Where(v => v.HasValue).Select(v => v.Value).ToList();
+        }
+
         public static decimal? ToNullDecimal(this object value)
         {
             decimal result;

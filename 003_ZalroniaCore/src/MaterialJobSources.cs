@@ -7,6 +7,9 @@ namespace Zalronia.Core
     {
         Unknown = 0,
         MOBILE_SITE = 1,
-        MOBILE_SITE_ON_MATJOB_SCHEDULE = 2
+        MOBILE_SITE_ON_MATJOB_SCHEDULE = 2,
+
+        MobileSite = MOBILE_SITE,
+        MobileWeighbridgeScheduled = MOBILE_SITE_ON_MATJOB_SCHEDULE
     }
 }

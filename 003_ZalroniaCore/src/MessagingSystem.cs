@@ -9,6 +9,12 @@ namespace Zalronia.Core
     {
         None = 0,
         ExternalMessages = 1,
-        XmlMessages = 2
+        XmlMessages = 2,
+
+        Mobile = ExternalMessages,
+        MobileMessaging = XmlMessages,
+        Sql = XmlMessages,
+        ZalroniaLive = XmlMessages,
+        ZalroniaMessaging = XmlMessages
     }
 }

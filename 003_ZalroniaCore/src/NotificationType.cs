@@ -25,5 +25,18 @@ namespace Zalronia.Core
         WeighbridgeTimeOnSiteNotification = 19,
         HandheldWorkDoneOnDeassignedTicket = 20,
         ReceivedHandheldWorkErrorNotification = 21,
+
+        CrmEvent = CRMEvent,
+        MobileExcpetion = MobileCollectionException,
+        MobileWasteDiff = MobileWasteDiffException,
+        Cancellation = MobileCancelledAlert,
+        FeedBack = MobileFeedback,
+        FeedBackRating = MobileFeedbackRating,
+        MobileDevice_VehicleAssignmentChanged = MobileVehicleAssignment,
+        MOBILE = RemoteNotice,
+        MobileDevice_MultipleLogonsForVehicleDetected = MobileLoginCreatedDuplicatedLoggedOnHandhelds,
+        MobileDevice_MobileLogonCausesVehicleToHaveNoHandheldButHasWork = NoMobileAssignedToVehicleWithWorkNotification,
+        NoOneOnSite = NoOneOnSiteNotification,
+        HandheldWorkRejected_InInboundQueue = ReceivedHandheldWorkErrorNotification,
     }
 }

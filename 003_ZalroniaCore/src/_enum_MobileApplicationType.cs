@@ -65,6 +65,22 @@ namespace Zalronia.Core
         AssignedVehicleIsNotMobile = 128,
         NoMobileAssignedToVehicle = 256,
         NoMobileAssignedToVehicleWithWorkToday = 512,
+
+        AllIsWellMobileOperationsCommittedAllDone = Unknown,
+        UnknownOrNotApplicable = Unknown,
+        NoConnection = Idle,
+        WithinStatusBoundsGoodIgnoreIssueInactive = Idle,
+        Connected = Good,
+        WithinStatusBoundsGoodIgnoreIssue = Good,
+        OutOfBoundsWarningIssuePublish = Warning,
+        OutOfBoundsCriticalIssuePublish = Critical,
+        CompatibleHandheldDuplicated = DuplicatedVehicle,
+        LOGONCreatedADuplicateLoggedOnVehicle = DuplicatedVehicle,
+        OBSOLETE_SOFTWARE_VERSION = Obsolete,
+        VehicleNotMobileEnabled = AssignedVehicleIsNotMobile,
+        CompatibleHandheldMissingInactive = NoMobileAssignedToVehicle,
+        CompatibleHandheldMissing = NoMobileAssignedToVehicleWithWorkToday,
+        NOHANDHELDASSIGNED_BUTVEHICLEHASWORK = NoMobileAssignedToVehicleWithWorkToday,
     }
 
     /// <summary>

@@ -6,6 +6,10 @@ namespace Zalronia.Core.Modules.Weighbridge
     public enum Direction
     {
         In,
-        Out
+        Out,
+
+        InBound = In,
+        OutBound = Out,
+        Outgoing = Out
     }
 }
