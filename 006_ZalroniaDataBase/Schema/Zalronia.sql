@@ -2895,16 +2895,48 @@ CREATE TABLE [dbo].[NotificationMobileResponse](
   CONSTRAINT [PK_dbo.NotificationMobileResponse] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[NotificationParam](
+  [Id] Int NOT NULL IDENTITY,
+  [NotificationId] Int NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Function] NVarChar(MAX),
+  [Key] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Value] NVarChar(MAX),
+  CONSTRAINT [PK_dbo.NotificationParam] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[NotificationUser](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Enabled] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Username] NVarChar(MAX),
   CONSTRAINT [PK_dbo.NotificationUser] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Notification](
   [Id] Int NOT NULL IDENTITY,
   [Guid] UniqueIdentifier,
-  [NotificationParams] NVarChar(MAX),
   [ConfirmedDateTime] DateTime,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [LookupId] NVarChar(MAX),
+  [NotifyDateTime] DateTime,
+  [NotifyDescription] NVarChar(MAX),
+  [NotifyTitle] NVarChar(MAX),
+  [TargetDevice] Int NOT NULL,
+  [TargetUser] NVarChar(MAX),
+  [Type] Int NOT NULL,
   CONSTRAINT [PK_dbo.Notification] PRIMARY KEY ([Id])
   )
 GO
@@ -7596,6 +7628,9 @@ ALTER TABLE [dbo].[NotificationMobileResponse]
 GO
 ALTER TABLE [dbo].[NotificationMobileResponse]
   ADD CONSTRAINT [Notification_NotificationMobileResponse] FOREIGN KEY ([NotificationId]) REFERENCES [dbo].[Notification]([Id])
+GO
+ALTER TABLE [dbo].[NotificationParam]
+  ADD CONSTRAINT [Notification_NotificationParam] FOREIGN KEY ([NotificationId]) REFERENCES [dbo].[Notification]([Id])
 GO
 ALTER TABLE [dbo].[OutletLicence]
   ADD CONSTRAINT [License_OutletLicence] FOREIGN KEY ([LicenceId]) REFERENCES [dbo].[License]([Id])

@@ -1212,6 +1212,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<NotificationParam> NotificationParams
+		{
+			get
+			{
+				return this.GetTable<NotificationParam>();
+			}
+		}
+		
 		public System.Data.Linq.Table<NotificationUser> NotificationUsers
 		{
 			get
