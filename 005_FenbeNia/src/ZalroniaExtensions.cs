@@ -18,5 +18,13 @@ namespace FenbeNia
             // 2.34.
             return Math.Round(value, decimalPlaces, MidpointRounding.AwayFromZero);
         }
+
+        /// <summary>
+        /// The signature or photo on a white background, as ImageHelper.RemoveTransparency.
+        /// </summary>
+        public static byte[] RemoveTransparency(this byte[] data)
+        {
+            return ImageHelper.RemoveTransparency(data);
+        }
     }
 }

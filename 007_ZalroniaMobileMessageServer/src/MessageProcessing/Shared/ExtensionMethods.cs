@@ -8,6 +8,7 @@ using FenbeNia.Messaging.Shared;
 using Zalronia.DataBase;
 using Zalronia.MobileMessageServer.MessageProcessing;
 using Zalronia.MobileMessageServer.MessageProcessing.Shared;
+using Common = FenbeNia;
 
 namespace Zalronia.MobileMessageServer.MessageProcessing.Shared
 {

@@ -11,6 +11,7 @@ using FenbeNia.Messaging.ZalroniaLive;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
 using Zalronia.Core;
 using Zalronia.DataBase;
+using Common = FenbeNia;
 
 namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive
 {

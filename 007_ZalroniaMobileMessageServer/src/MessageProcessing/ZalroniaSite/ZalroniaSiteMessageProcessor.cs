@@ -7,6 +7,7 @@ using FenbeNia.Messaging;
 using FenbeNia.Messaging.ZalroniaSite;
 using Zalronia.Core;
 using Zalronia.DataBase;
+using Common = FenbeNia;
 
 namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
 {

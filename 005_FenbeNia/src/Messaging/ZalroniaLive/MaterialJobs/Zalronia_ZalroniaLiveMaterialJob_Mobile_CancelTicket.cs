@@ -1,4 +1,5 @@
 using System;
+using Core = Zalronia.Core;
 using DataBase = Zalronia.DataBase;
 using Newtonsoft.Json;
 using System.Xml.Serialization;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using Core = Zalronia.Core;
 using DataBase = Zalronia.DataBase;
 using FenbeNia.External;
 

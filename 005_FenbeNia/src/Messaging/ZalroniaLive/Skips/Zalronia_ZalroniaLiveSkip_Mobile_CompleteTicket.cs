@@ -24,7 +24,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.Skips
 				}
 				// The trailing part is waitingCharge, which is empty here, so the line ends with
 				// ". ".
-				OutcomeDescription = String.Format("Skip Job {0} COMPLETED at {1}. {2}", this.TicketNumber, TimeComplete.Value.ToString(MELNOTO_DATE_TIME_FORMAT), waitingCharge);
+				OutcomeDescription = String.Format("Skip Job {0} COMPLETED at {1}. {2}", this.TicketNumber, TimeComplete.Value.ToString(UFAN_DATE_TIME_FORMAT), waitingCharge);
 
 			}
 			else

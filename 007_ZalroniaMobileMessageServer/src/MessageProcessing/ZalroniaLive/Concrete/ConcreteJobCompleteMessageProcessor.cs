@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Common = FenbeNia;
 
 namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
 {

@@ -6,6 +6,7 @@ using FenbeNia.Modules.RMC;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
 using MessageBase = FenbeNia.Messaging;
+using Common = FenbeNia;
 
 namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
 {

@@ -38,7 +38,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                         TicketNo = message.skipJob.TicketNo,
                     };
 
-                    MobileDeviceHelper.SendMessageToDevices(v, dc, mc, new ApplicationType[] { ApplicationType.Zalronia_ZalroniaLiveSkip_Mobile });
+                    MobileDeviceHelper.SendMessageToDevices(v, dc, mc, new ApplicationType[] { ApplicationType.ZalroniaLiveSkips });
 
                     var cancellationType = dc.CancellationTypes.SingleOrDefault(c => c.Id == message.CancellationTypeId);
                     // An unknown cancellation type is logged, and the cancellation goes ahead with

@@ -5,6 +5,7 @@ using Zalronia.Core;
 using Zalronia.DataBase;
 using FenbeNia.Messaging.ZalroniaLive.Skips;
 using FenbeNia.Messaging;
+using Common = FenbeNia;
 
 namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
 {
