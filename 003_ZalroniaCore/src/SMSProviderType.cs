@@ -7,6 +7,8 @@ namespace Zalronia.Core
     {
         TextMarketer = 0,  
 
-        PUCA = 1
+        PUCA = 1,
+
+        SmsBroadcast = 2
     }
 }

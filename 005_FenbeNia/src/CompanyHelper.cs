@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using FenbeNia.External.WebPortal;
 using Zalronia.Core;
 using Zalronia.Core.Invoice;
+using Zalronia.Core.Finance;
 using Zalronia.Core.Transaction;
 using Zalronia.DataBase;
 

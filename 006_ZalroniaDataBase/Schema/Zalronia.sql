@@ -2343,6 +2343,9 @@ CREATE TABLE [dbo].[LoggedData](
   [User] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
+  [AccountId] Int,
+  [AddressId] Int,
+  [ZalroniaVersion] NVarChar(MAX),
   CONSTRAINT [PK_dbo.LoggedData] PRIMARY KEY ([Id])
   )
 GO

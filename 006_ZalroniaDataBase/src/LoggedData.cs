@@ -33,6 +33,12 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
+		private System.Nullable<int> _AccountId;
+		
+		private System.Nullable<int> _AddressId;
+		
+		private string _ZalroniaVersion;
+		
 		public LoggedData()
 		{
 		}
@@ -213,6 +219,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._LastModifiedBy = value;
 					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AccountId
+		{
+			get
+			{
+				return this._AccountId;
+			}
+			set
+			{
+				if ((this._AccountId != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountId = value;
+					this.SendPropertyChanged("AccountId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressId
+		{
+			get
+			{
+				return this._AddressId;
+			}
+			set
+			{
+				if ((this._AddressId != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressId = value;
+					this.SendPropertyChanged("AddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ZalroniaVersion", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ZalroniaVersion
+		{
+			get
+			{
+				return this._ZalroniaVersion;
+			}
+			set
+			{
+				if ((this._ZalroniaVersion != value))
+				{
+					this.SendPropertyChanging();
+					this._ZalroniaVersion = value;
+					this.SendPropertyChanged("ZalroniaVersion");
 				}
 			}
 		}

@@ -40,6 +40,7 @@ namespace Zalronia.Core.Invoice
         /// <summary>
         /// Added after the scheduled DD types, so its number is 31.
         /// </summary>
-        QuarterlyAdvanceDD
+        QuarterlyAdvanceDD,
+        Rebate
     }
 }

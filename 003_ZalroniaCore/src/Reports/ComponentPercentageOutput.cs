@@ -13,6 +13,9 @@ namespace Zalronia.Core.Reports
         /// </summary>
         [TitleStringValue("Weight Percentage")]
         [DescriptionStringValue("Component percentage will be calculated from the net weight of the transaction item")]
-        WeightPercentage
+        WeightPercentage,
+        [TitleStringValue("Off")]
+        [DescriptionStringValue("Component percentage will not be shown")]
+        Off
     }
 }
