@@ -8,6 +8,9 @@ namespace Zalronia.Core
         [StringValue("")] Unknown = -99,
         [StringValue("")] _Null = -1,
         [StringValue("Loading")] Loading = 0,
-        [StringValue("Unloading")] Unloading = 1
+        [StringValue("Unloading")] Unloading = 1,
+
+        [StringValue("Loading")] FromFactory = Loading,
+        [StringValue("Unloading")] ToUserSite = Unloading
     }
 }

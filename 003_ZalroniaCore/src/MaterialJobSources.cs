@@ -10,6 +10,8 @@ namespace Zalronia.Core
         MOBILE_SITE_ON_MATJOB_SCHEDULE = 2,
 
         MobileSite = MOBILE_SITE,
+        Mobile_Site_Delivery = MOBILE_SITE,
+        Mobile_Site_Loading = MOBILE_SITE_ON_MATJOB_SCHEDULE,
         MobileWeighbridgeScheduled = MOBILE_SITE_ON_MATJOB_SCHEDULE
     }
 }

@@ -13,6 +13,7 @@ namespace Zalronia.Core
 
         Mobile = ExternalMessages,
         MobileMessaging = XmlMessages,
+        ZalroniaLiveInHouse = XmlMessages,
         Sql = XmlMessages,
         ZalroniaLive = XmlMessages,
         ZalroniaMessaging = XmlMessages

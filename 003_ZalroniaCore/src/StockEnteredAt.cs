@@ -11,6 +11,7 @@ namespace Zalronia.Core
         AdminConvert,
         TransactionEdit,
         BanksmanHandheld,
+        Scanner = BanksmanHandheld,
         AdminImport,
         Process
     }

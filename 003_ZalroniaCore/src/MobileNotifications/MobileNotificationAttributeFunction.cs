@@ -34,12 +34,5 @@ namespace Zalronia.Core.MobileNotifications
         LessThan,
         [DescriptionStringValue("Less Than Or Equal To"), StringValue("LESS_THAN_OR_EQUAL_TO")]
         LessThanOrEqualTo,
-
-        [DescriptionStringValue("Equal To Any"), StringValue("EQUAL_TO_ANY")]
-        Equals = EqualToAny,
-        [DescriptionStringValue("Greater Than Or Equal To"), StringValue("GREATER_THAN_OR")]
-        GreaterThanOrEqual = GreaterThanOrEqualTo,
-        [DescriptionStringValue("Less Than Or Equal To"), StringValue("LESS_THAN_OR_EQUAL_TO")]
-        LessThanOrEqual = LessThanOrEqualTo,
     }
 }
