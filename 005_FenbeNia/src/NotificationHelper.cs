@@ -902,11 +902,11 @@ namespace FenbeNia
                         return "Equal to All";
                     case Core.MobileNotifications.MobileNotificationAttributeFunction.GreaterThan:
                         return "Greater Than";
-                    case Core.MobileNotifications.MobileNotificationAttributeFunction.GreaterThanOrEqual:
+                    case Core.MobileNotifications.MobileNotificationAttributeFunction.GreaterThanOrEqualTo:
                         return "Greater or Equal To";
                     case Core.MobileNotifications.MobileNotificationAttributeFunction.LessThan:
                         return "Less Than";
-                    case Core.MobileNotifications.MobileNotificationAttributeFunction.LessThanOrEqual:
+                    case Core.MobileNotifications.MobileNotificationAttributeFunction.LessThanOrEqualTo:
                         return "Less or Equal To";
                     case Core.MobileNotifications.MobileNotificationAttributeFunction.LikeAll:
                         return "Like All";

@@ -76,12 +76,12 @@ namespace Zalronia.MobileMessageServer
 
                 if (m.SupportsMobileSite != null && m.SupportsMobileSite.Value)
                 {
-                    md.ApplicationType = $"{ApplicationType.Zalronia_BKsMn_Gen5} | {ApplicationType.MobileSite}";
+                    md.ApplicationType = $"{ApplicationType.ZalroniaLiveBanksman} | {ApplicationType.ZalroniaSite}";
                     md.MobileDeviceLoginType = (MobileDeviceLoginType.Zalronia_BKsMn).ToString("d").ToInt32();
                 }
                 else
                 {
-                    md.ApplicationType = ApplicationType.Zalronia_BKsMn_Gen5.ToString();
+                    md.ApplicationType = ApplicationType.ZalroniaLiveBanksman.ToString();
                     md.MobileDeviceLoginType = (MobileDeviceLoginType.Zalronia_BKsMn).ToString("d").ToInt32();
                 }
             }

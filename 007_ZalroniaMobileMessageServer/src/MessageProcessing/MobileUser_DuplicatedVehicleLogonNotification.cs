@@ -105,7 +105,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                 // The filter restricts delivery to devices on CurrentLoggedOnVehicleId.
                 var mn = new MobileNotification
                 {
-                        Filters = new List<RemoteNotice.Filter> { NotificationHelper.NewFilter(MobileNotificationFilterAttribute.Vehicle, MobileNotificationAttributeFunction.Equals, CurrentLoggedOnVehicleId.ToString()) },
+                        Filters = new List<RemoteNotice.Filter> { NotificationHelper.NewFilter(MobileNotificationFilterAttribute.Vehicle, MobileNotificationAttributeFunction.EqualToAny, CurrentLoggedOnVehicleId.ToString()) },
                         User = NewLoggedOnUser,
                         Title = "Duplicated Logon",
                         Message = MessageBody,

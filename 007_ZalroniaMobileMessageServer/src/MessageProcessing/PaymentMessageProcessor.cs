@@ -50,7 +50,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                             switch (paymentData.Method.ToLower())
                             {
                                 case "card":
-                                    parsedPaymentMethod = PaymentMethodType.creditcard;
+                                    parsedPaymentMethod = PaymentMethodType.CardPayment;
                                     break;
 
                                 default:
@@ -184,15 +184,15 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
 
                 // When the setting is on and the card payment succeeded, the linked skip or
                 // material job is marked as paid by credit card. Weighbridge jobs are not changed.
-                if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("paymentcreditcardtakenaftereventswitchjob", dc), false) && payment.PaymentTypeId == (int)PaymentMethodType.creditcard && payment.Success)
+                if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("paymentcreditcardtakenaftereventswitchjob", dc), false) && payment.PaymentTypeId == (int)PaymentMethodType.CardPayment && payment.Success)
                 {
                     if (payment.SkipJob != null)
                     {
-                        payment.SkipJob.PaymentType = (int)PaymentMethodType.creditcard;
+                        payment.SkipJob.PaymentType = (int)PaymentMethodType.CardPayment;
                     }
                     if (payment.MaterialJob != null)
                     {
-                        payment.MaterialJob.PaymentType = (int)PaymentMethodType.creditcard;
+                        payment.MaterialJob.PaymentType = (int)PaymentMethodType.CardPayment;
                     }
                     dc.SubmitChanges();
                 }

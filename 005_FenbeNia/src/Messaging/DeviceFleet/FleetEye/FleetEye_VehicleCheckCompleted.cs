@@ -1,6 +1,6 @@
 using System;
 
-namespace PelmeDor.Mobile.FleetEye
+namespace FenbeNia.Messaging.DeviceFleet.FleetEye
 {
     /// <summary>
     /// Sent when a FleetEye vehicle check has been completed for a vehicle.

@@ -97,7 +97,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.Skips
 					switch ((PaymentMethodType)job.PaymentType.Value)
 					{
 
-						case PaymentMethodType.CreditCard:
+						case PaymentMethodType.CardPayment:
 							skipServer_Ticket.AmountReceivedCard = job.PaymentTotal;
 							Payment paym = job.Payments.FirstOrDefault(a=> a.Deleted == false);
 							if (paym != null)

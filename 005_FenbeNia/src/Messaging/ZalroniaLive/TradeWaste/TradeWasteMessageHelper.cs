@@ -148,7 +148,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.TradeWaste
             {
                 // The ordered query runs again here, so the job's collections keep the same order
                 // as in the full replace.
-                var jd = JobDataHelper.CreateJobData(round, col.Address, col.TimeSlotId, TimeSlotHelper.GetTimeSlotCodeFromId(col.TimeSlotId), k2.ToList(), dc);
+                var jd = JobDataHelper.CreateJobData(round, col.Address, col.TimeSlotId, TimeSlotHelper.GetTimeSlotCodeFromId(col.TimeSlotId, dc), k2.ToList(), dc);
                 message.Jobs.Add(jd);
             }
             #endregion
