@@ -141,6 +141,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _Longitude;
 		
+		private System.Nullable<int> _MobileCancellationTypeId;
+		
 		private string _MobileCollectionNotes;
 		
 		private string _MobileDeliveryNotes;
@@ -1538,6 +1540,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Longitude = value;
 					this.SendPropertyChanged("Longitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileCancellationTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> MobileCancellationTypeId
+		{
+			get
+			{
+				return this._MobileCancellationTypeId;
+			}
+			set
+			{
+				if ((this._MobileCancellationTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileCancellationTypeId = value;
+					this.SendPropertyChanged("MobileCancellationTypeId");
 				}
 			}
 		}

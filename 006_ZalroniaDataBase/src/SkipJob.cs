@@ -109,6 +109,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _DeliveredContainerNumberId;
 		
+		private string _DisposalNotes;
+		
 		private string _Driver;
 		
 		private string _DriverFeedback;
@@ -118,6 +120,8 @@ namespace Zalronia.DataBase
 		private System.Nullable<decimal> _Latitude;
 		
 		private System.Nullable<decimal> _Longitude;
+		
+		private System.Nullable<int> _MobileCancellationTypeId;
 		
 		private bool _MobileReceived;
 		
@@ -152,6 +156,10 @@ namespace Zalronia.DataBase
 		private string _TimeComplete;
 		
 		private string _TimeOnSite;
+		
+		private System.Nullable<decimal> _TipGrossWeight;
+		
+		private System.Nullable<decimal> _TipTareWeight;
 		
 		private System.Nullable<decimal> _TradeCollectedQty;
 		
@@ -1284,6 +1292,24 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DisposalNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DisposalNotes
+		{
+			get
+			{
+				return this._DisposalNotes;
+			}
+			set
+			{
+				if ((this._DisposalNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._DisposalNotes = value;
+					this.SendPropertyChanged("DisposalNotes");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Driver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
 		public string Driver
 		{
@@ -1370,6 +1396,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Longitude = value;
 					this.SendPropertyChanged("Longitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileCancellationTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> MobileCancellationTypeId
+		{
+			get
+			{
+				return this._MobileCancellationTypeId;
+			}
+			set
+			{
+				if ((this._MobileCancellationTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileCancellationTypeId = value;
+					this.SendPropertyChanged("MobileCancellationTypeId");
 				}
 			}
 		}
@@ -1676,6 +1720,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TimeOnSite = value;
 					this.SendPropertyChanged("TimeOnSite");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TipGrossWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TipGrossWeight
+		{
+			get
+			{
+				return this._TipGrossWeight;
+			}
+			set
+			{
+				if ((this._TipGrossWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._TipGrossWeight = value;
+					this.SendPropertyChanged("TipGrossWeight");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TipTareWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TipTareWeight
+		{
+			get
+			{
+				return this._TipTareWeight;
+			}
+			set
+			{
+				if ((this._TipTareWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._TipTareWeight = value;
+					this.SendPropertyChanged("TipTareWeight");
 				}
 			}
 		}
