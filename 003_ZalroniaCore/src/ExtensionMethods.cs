@@ -168,6 +168,32 @@ namespace Zalronia.Core
             return Decimal.TryParse(Convert.ToString(value, CultureInfo.CurrentCulture), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out number) && number == 0;
         }
 
+        public static DateTime StartOfWeek(this DateTime date, DayOfWeek startOfWeek)
+        {
+            int diff = (7 + (date.DayOfWeek - startOfWeek)) % 7;
+            return date.AddDays(-1 * diff).Date;
+        }
+
+        public static DateTime DayOfWeekDate(this DateTime date, DayOfWeek day)
+        {
+            return date.StartOfWeek(DayOfWeek.Monday).AddDays(((int)day + 6) % 7);
+        }
+
+        public static DateTime FirstDayOfMonth(this DateTime date)
+        {
+            return new DateTime(date.Year, date.Month, 1, 0, 0, 0, date.Kind);
+        }
+
+        public static string NameOfMonth(this DateTime date)
+        {
+            return CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(date.Month);
+        }
+
+        public static int WeekNo(this DateTime date)
+        {
+            return CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(date, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
+        }
+
         private static string AsText(object value)
         {
             if (value == null || value == DBNull.Value)

@@ -9,6 +9,8 @@ namespace Zalronia.Core
         ScheduledMovement = 1,
         DriverEventConflict = 2,
         Holiday = 3,
-        HolidayConflict = 4
+        HolidayConflict = 4,
+        Serviced = 5,
+        BOOKED = 6
     }
 }
