@@ -2020,6 +2020,14 @@ CREATE TABLE [dbo].[InvoiceCategory](
 GO
 CREATE TABLE [dbo].[InvoiceItemScheduledLog](
   [Id] Int NOT NULL IDENTITY,
+  [InvoiceItemId] BigInt NOT NULL,
+  [Date] DateTime,
+  [RoundTypeId] Int,
+  [RoundTypeCode] NVarChar(50),
+  [RoundTypeDesc] NVarChar(250),
+  [RoundTemplateName] NVarChar(250),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.InvoiceItemScheduledLog] PRIMARY KEY ([Id])
   )
 GO
@@ -4316,36 +4324,41 @@ CREATE TABLE [dbo].[Recurrence](
   [CreatedBy] NVarChar(MAX),
   [DailyDay] Int,
   [DailyFrequencyType] Int,
-  [DailyInterval] NVarChar(MAX),
+  [DailyInterval] Int,
   [Deleted] Bit NOT NULL,
   [Enabled] Bit NOT NULL,
   [EndDate] DateTime,
-  [ExecutionTime] DateTime,
-  [Friday] NVarChar(MAX),
+  [ExecutionTime] NVarChar(50),
+  [Friday] Bit NOT NULL,
   [GeneratorTemplateId] Int,
-  [Internal] NVarChar(MAX),
+  [Internal] Bit NOT NULL,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [Monday] NVarChar(MAX),
-  [MonthlyDay] NVarChar(MAX),
-  [MonthlyRelative] Bit NOT NULL,
-  [MonthlyRelativeInterval] NVarChar(MAX),
+  [Monday] Bit NOT NULL,
+  [MonthlyDay] Int,
+  [MonthlyRelative] Bit,
+  [MonthlyRelativeInterval] Int,
   [Name] NVarChar(MAX),
-  [RecurrenceFactor] NVarChar(MAX),
-  [RecurrenceType] NVarChar(MAX),
+  [RecurrenceFactor] Int,
+  [RecurrenceType] SmallInt,
   [ReportIdName] NVarChar(MAX),
-  [Saturday] NVarChar(MAX),
-  [SaveToNetwork] NVarChar(MAX),
+  [Saturday] Bit NOT NULL,
+  [SaveToNetwork] Bit NOT NULL,
   [ScheduleItemTypeId] Int,
   [ScheduleJobId] Int,
   [StartDate] DateTime,
-  [Sunday] NVarChar(MAX),
-  [Thursday] NVarChar(MAX),
+  [Sunday] Bit NOT NULL,
+  [Thursday] Bit NOT NULL,
   [To] NVarChar(MAX),
-  [Tuesday] NVarChar(MAX),
-  [Wednesday] NVarChar(MAX),
+  [Tuesday] Bit NOT NULL,
+  [Wednesday] Bit NOT NULL,
   [DayOffset] Int,
   [RecurrenceMultiplier] Int,
+  [FileFormat] Int,
+  [TimespanPeriod] Int,
+  [TimespanPeriodCustomFrom] Int,
+  [TimespanPeriodCustomTo] Int,
+  [GenerationStartDate] DateTime,
   CONSTRAINT [PK_dbo.Recurrence] PRIMARY KEY ([Id])
   )
 GO
@@ -4534,6 +4547,14 @@ CREATE TABLE [dbo].[SalesRep](
   CONSTRAINT [PK_dbo.SalesRep] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[ScheduleBinTypeWasteType](
+  [Id] Int NOT NULL IDENTITY,
+  [ScheduleId] Int,
+  [BinTypeId] Int,
+  [WasteTypeId] Int,
+  CONSTRAINT [PK_dbo.ScheduleBinTypeWasteType] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[ScheduleDay](
   [Id] Int NOT NULL IDENTITY,
   [ScheduleId] Int,
@@ -4592,7 +4613,6 @@ CREATE TABLE [dbo].[Schedule](
   [GetDriverId] Int,
   [GetVehicleId] Int,
   [ScheduleBinTypeWasteTypeId] Int,
-  [ScheduleBinTypeWasteTypes] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Schedule] PRIMARY KEY ([Id])
   )
 GO
@@ -5456,7 +5476,7 @@ CREATE TABLE [dbo].[Suspension](
   [CreatedDate] DateTime,
   [Deleted] Bit NOT NULL,
   [DisableCollectionGeneration] Bit NOT NULL,
-  [From] DateTime,
+  [From] DateTime NOT NULL,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [LogRoundLegId] Int,
@@ -5464,7 +5484,7 @@ CREATE TABLE [dbo].[Suspension](
   [Reason] NVarChar(MAX),
   [StillInvoice] Bit NOT NULL,
   [SuspensionsByDates] NVarChar(MAX),
-  [To] NVarChar(MAX),
+  [To] DateTime NOT NULL,
   [TradeContractItemId] Int,
   CONSTRAINT [PK_dbo.Suspension] PRIMARY KEY ([Id])
   )
@@ -8157,6 +8177,9 @@ ALTER TABLE [dbo].[RunTrackerItem]
 GO
 ALTER TABLE [dbo].[SalesRep]
   ADD CONSTRAINT [Email_SalesRep] FOREIGN KEY ([EmailId]) REFERENCES [dbo].[Email]([Id])
+GO
+ALTER TABLE [dbo].[ScheduleBinTypeWasteType]
+  ADD CONSTRAINT [Schedule_ScheduleBinTypeWasteType] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])
 GO
 ALTER TABLE [dbo].[ScheduleDay]
   ADD CONSTRAINT [Schedule_ScheduleDay] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])

@@ -25,7 +25,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _DailyFrequencyType;
 		
-		private string _DailyInterval;
+		private System.Nullable<int> _DailyInterval;
 		
 		private bool _Deleted;
 		
@@ -33,37 +33,37 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _EndDate;
 		
-		private System.Nullable<System.DateTime> _ExecutionTime;
+		private string _ExecutionTime;
 		
-		private string _Friday;
+		private bool _Friday;
 		
 		private System.Nullable<int> _GeneratorTemplateId;
 		
-		private string _Internal;
+		private bool _Internal;
 		
 		private System.Nullable<System.DateTime> _LastModified;
 		
 		private string _LastModifiedBy;
 		
-		private string _Monday;
+		private bool _Monday;
 		
-		private string _MonthlyDay;
+		private System.Nullable<int> _MonthlyDay;
 		
-		private bool _MonthlyRelative;
+		private System.Nullable<bool> _MonthlyRelative;
 		
-		private string _MonthlyRelativeInterval;
+		private System.Nullable<int> _MonthlyRelativeInterval;
 		
 		private string _Name;
 		
-		private string _RecurrenceFactor;
+		private System.Nullable<int> _RecurrenceFactor;
 		
-		private string _RecurrenceType;
+		private System.Nullable<short> _RecurrenceType;
 		
 		private string _ReportIdName;
 		
-		private string _Saturday;
+		private bool _Saturday;
 		
-		private string _SaveToNetwork;
+		private bool _SaveToNetwork;
 		
 		private System.Nullable<int> _ScheduleItemTypeId;
 		
@@ -71,19 +71,29 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _StartDate;
 		
-		private string _Sunday;
+		private bool _Sunday;
 		
-		private string _Thursday;
+		private bool _Thursday;
 		
 		private string _To;
 		
-		private string _Tuesday;
+		private bool _Tuesday;
 		
-		private string _Wednesday;
+		private bool _Wednesday;
 		
 		private System.Nullable<int> _DayOffset;
 		
 		private System.Nullable<int> _RecurrenceMultiplier;
+		
+		private System.Nullable<int> _FileFormat;
+		
+		private System.Nullable<int> _TimespanPeriod;
+		
+		private System.Nullable<int> _TimespanPeriodCustomFrom;
+		
+		private System.Nullable<int> _TimespanPeriodCustomTo;
+		
+		private System.Nullable<System.DateTime> _GenerationStartDate;
 		
 		public Recurrence()
 		{
@@ -197,8 +207,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DailyInterval", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string DailyInterval
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DailyInterval", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> DailyInterval
 		{
 			get
 			{
@@ -269,8 +279,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExecutionTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> ExecutionTime
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExecutionTime", DbType="NVarChar(50)", UpdateCheck=UpdateCheck.Never)]
+		public string ExecutionTime
 		{
 			get
 			{
@@ -287,8 +297,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Friday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Friday
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Friday", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Friday
 		{
 			get
 			{
@@ -323,8 +333,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Internal", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Internal
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Internal", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Internal
 		{
 			get
 			{
@@ -377,8 +387,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Monday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Monday
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Monday", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Monday
 		{
 			get
 			{
@@ -395,8 +405,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MonthlyDay", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MonthlyDay
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MonthlyDay", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> MonthlyDay
 		{
 			get
 			{
@@ -413,8 +423,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MonthlyRelative", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool MonthlyRelative
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MonthlyRelative", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> MonthlyRelative
 		{
 			get
 			{
@@ -431,8 +441,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MonthlyRelativeInterval", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MonthlyRelativeInterval
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MonthlyRelativeInterval", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> MonthlyRelativeInterval
 		{
 			get
 			{
@@ -467,8 +477,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecurrenceFactor", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string RecurrenceFactor
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecurrenceFactor", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RecurrenceFactor
 		{
 			get
 			{
@@ -485,8 +495,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecurrenceType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string RecurrenceType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RecurrenceType", DbType="SmallInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<short> RecurrenceType
 		{
 			get
 			{
@@ -521,8 +531,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Saturday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Saturday
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Saturday", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Saturday
 		{
 			get
 			{
@@ -539,8 +549,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SaveToNetwork", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SaveToNetwork
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SaveToNetwork", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SaveToNetwork
 		{
 			get
 			{
@@ -611,8 +621,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Sunday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Sunday
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Sunday", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Sunday
 		{
 			get
 			{
@@ -629,8 +639,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Thursday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Thursday
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Thursday", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Thursday
 		{
 			get
 			{
@@ -665,8 +675,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Tuesday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Tuesday
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Tuesday", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Tuesday
 		{
 			get
 			{
@@ -683,8 +693,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Wednesday", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Wednesday
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Wednesday", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Wednesday
 		{
 			get
 			{
@@ -733,6 +743,96 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._RecurrenceMultiplier = value;
 					this.SendPropertyChanged("RecurrenceMultiplier");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FileFormat", DbType="Int")]
+		public System.Nullable<int> FileFormat
+		{
+			get
+			{
+				return this._FileFormat;
+			}
+			set
+			{
+				if ((this._FileFormat != value))
+				{
+					this.SendPropertyChanging();
+					this._FileFormat = value;
+					this.SendPropertyChanged("FileFormat");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimespanPeriod", DbType="Int")]
+		public System.Nullable<int> TimespanPeriod
+		{
+			get
+			{
+				return this._TimespanPeriod;
+			}
+			set
+			{
+				if ((this._TimespanPeriod != value))
+				{
+					this.SendPropertyChanging();
+					this._TimespanPeriod = value;
+					this.SendPropertyChanged("TimespanPeriod");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimespanPeriodCustomFrom", DbType="Int")]
+		public System.Nullable<int> TimespanPeriodCustomFrom
+		{
+			get
+			{
+				return this._TimespanPeriodCustomFrom;
+			}
+			set
+			{
+				if ((this._TimespanPeriodCustomFrom != value))
+				{
+					this.SendPropertyChanging();
+					this._TimespanPeriodCustomFrom = value;
+					this.SendPropertyChanged("TimespanPeriodCustomFrom");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimespanPeriodCustomTo", DbType="Int")]
+		public System.Nullable<int> TimespanPeriodCustomTo
+		{
+			get
+			{
+				return this._TimespanPeriodCustomTo;
+			}
+			set
+			{
+				if ((this._TimespanPeriodCustomTo != value))
+				{
+					this.SendPropertyChanging();
+					this._TimespanPeriodCustomTo = value;
+					this.SendPropertyChanged("TimespanPeriodCustomTo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GenerationStartDate", DbType="DateTime")]
+		public System.Nullable<System.DateTime> GenerationStartDate
+		{
+			get
+			{
+				return this._GenerationStartDate;
+			}
+			set
+			{
+				if ((this._GenerationStartDate != value))
+				{
+					this.SendPropertyChanging();
+					this._GenerationStartDate = value;
+					this.SendPropertyChanged("GenerationStartDate");
 				}
 			}
 		}

@@ -45,7 +45,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _ScheduleBinTypeWasteTypeId;
 		
-		private string _ScheduleBinTypeWasteTypes;
+		private EntitySet<ScheduleBinTypeWasteType> _ScheduleBinTypeWasteTypes;
 		
 		private EntityRef<TradeContractItem> _TradeContractItem;
 		
@@ -56,6 +56,7 @@ namespace Zalronia.DataBase
 			this._RoundTemplate = default(EntityRef<RoundTemplate>);
 			this._Rounds = new EntitySet<Round>(new Action<Round>(this.attach_Rounds), new Action<Round>(this.detach_Rounds));
 			this._ScheduleDays = new EntitySet<ScheduleDay>(new Action<ScheduleDay>(this.attach_ScheduleDays), new Action<ScheduleDay>(this.detach_ScheduleDays));
+			this._ScheduleBinTypeWasteTypes = new EntitySet<ScheduleBinTypeWasteType>(new Action<ScheduleBinTypeWasteType>(this.attach_ScheduleBinTypeWasteTypes), new Action<ScheduleBinTypeWasteType>(this.detach_ScheduleBinTypeWasteTypes));
 			this._ScheduleLegs = new EntitySet<ScheduleLeg>(new Action<ScheduleLeg>(this.attach_ScheduleLegs), new Action<ScheduleLeg>(this.detach_ScheduleLegs));
 			this._ScheduleWeeks = new EntitySet<ScheduleWeek>(new Action<ScheduleWeek>(this.attach_ScheduleWeeks), new Action<ScheduleWeek>(this.detach_ScheduleWeeks));
 			this._TradeContractItem = default(EntityRef<TradeContractItem>);
@@ -393,8 +394,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleBinTypeWasteTypes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ScheduleBinTypeWasteTypes
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Schedule_ScheduleBinTypeWasteType", Storage="_ScheduleBinTypeWasteTypes", ThisKey="Id", OtherKey="ScheduleId")]
+		public EntitySet<ScheduleBinTypeWasteType> ScheduleBinTypeWasteTypes
 		{
 			get
 			{
@@ -402,12 +403,7 @@ namespace Zalronia.DataBase
 			}
 			set
 			{
-				if ((this._ScheduleBinTypeWasteTypes != value))
-				{
-					this.SendPropertyChanging();
-					this._ScheduleBinTypeWasteTypes = value;
-					this.SendPropertyChanged("ScheduleBinTypeWasteTypes");
-				}
+				this._ScheduleBinTypeWasteTypes.Assign(value);
 			}
 		}
 		
@@ -470,6 +466,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_Rounds(Round entity)
+		{
+			this.SendPropertyChanging();
+			entity.Schedule = null;
+		}
+		
+		private void attach_ScheduleBinTypeWasteTypes(ScheduleBinTypeWasteType entity)
+		{
+			this.SendPropertyChanging();
+			entity.Schedule = this;
+		}
+		
+		private void detach_ScheduleBinTypeWasteTypes(ScheduleBinTypeWasteType entity)
 		{
 			this.SendPropertyChanging();
 			entity.Schedule = null;

@@ -41,7 +41,7 @@ namespace Zalronia.DataBase
 		
 		private bool _DisableCollectionGeneration;
 		
-		private System.Nullable<System.DateTime> _From;
+		private System.DateTime _From;
 		
 		private System.Nullable<System.DateTime> _LastModified;
 		
@@ -57,7 +57,7 @@ namespace Zalronia.DataBase
 		
 		private string _SuspensionsByDates;
 		
-		private string _To;
+		private System.DateTime _To;
 		
 		private System.Nullable<int> _TradeContractItemId;
 		
@@ -364,8 +364,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_From", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> From
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_From", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime From
 		{
 			get
 			{
@@ -508,8 +508,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_To", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string To
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_To", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime To
 		{
 			get
 			{

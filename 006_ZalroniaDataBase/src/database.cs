@@ -1852,6 +1852,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<ScheduleBinTypeWasteType> ScheduleBinTypeWasteTypes
+		{
+			get
+			{
+				return this.GetTable<ScheduleBinTypeWasteType>();
+			}
+		}
+		
 		public System.Data.Linq.Table<ScheduleDay> ScheduleDays
 		{
 			get
