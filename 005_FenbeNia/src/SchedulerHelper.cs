@@ -69,7 +69,7 @@ namespace FenbeNia
 
                 // An agent job is created or updated only for the SQL scheduler. For any other
                 // scheduler just the job row and its parameters are saved.
-                if (param.ReportScheduler == ReportScheduler.SQLScheduler) {
+                if (param.ReportScheduler == ReportScheduler.SQLAgent) {
                     // DailyDay is reused per frequency: the daily value for Daily, the weekday
                     // bitmask for Weekly and the day of month for Monthly and MonthlyRelative;
                     // Once keeps 1. It is passed both as the weekday mask to
@@ -777,7 +777,7 @@ namespace FenbeNia
                     case SchedulerParameters.CompanyId:
                         returnParams.CompanyId = param[1];
                         break;
-                    case SchedulerParameters.HasUserOutlet:
+                    case SchedulerParameters.HasUserOutlets:
                         returnParams.HasUserOutlets = param[1];
                         break;
                     case SchedulerParameters.UserOutletIds:

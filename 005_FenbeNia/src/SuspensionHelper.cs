@@ -22,6 +22,45 @@ namespace FenbeNia
 			public List<int> SuspensionIds { get; set; }
 		}
 
+		/// <summary>
+		/// Live suspensions matching every filter given; a null filter (or an empty id list)
+		/// leaves that filter out. The date window keeps suspensions whose From..To overlaps
+		/// FromDate..ToDate, both ends included.
+		/// </summary>
+		public static IQueryable<Suspension> GetSuspensions(GetSuspensionsParams param, ZalroniaDataContext dc)
+		{
+			var suspensions = dc.Suspensions.Where(s => s.Deleted == false);
+
+			if (param.FromDate.HasValue)
+			{
+				DateTime fromDate = param.FromDate.Value.Date;
+				suspensions = suspensions.Where(s => s.To >= fromDate);
+			}
+			if (param.ToDate.HasValue)
+			{
+				DateTime toDate = param.ToDate.Value.Date.AddDays(1);
+				suspensions = suspensions.Where(s => s.From < toDate);
+			}
+			if (param.AccountId.HasValue)
+			{
+				suspensions = suspensions.Where(s => s.AccountId == param.AccountId);
+			}
+			if (param.AddressId.HasValue)
+			{
+				suspensions = suspensions.Where(s => s.AddressId == param.AddressId);
+			}
+			if (param.ExcludedAccountIds != null && param.ExcludedAccountIds.Count > 0)
+			{
+				suspensions = suspensions.Where(s => s.AccountId == null || !param.ExcludedAccountIds.Contains(s.AccountId.Value));
+			}
+			if (param.SuspensionIds != null && param.SuspensionIds.Count > 0)
+			{
+				suspensions = suspensions.Where(s => param.SuspensionIds.Contains(s.Id));
+			}
+
+			return suspensions;
+		}
+
 		public static bool IsCollectionSuspended(Collection collection, ZalroniaDataContext dc)
 		{
             TradeContractItem tradeContractItem = CollectionHelper.GetTradeContractItem(collection.Id, dc);

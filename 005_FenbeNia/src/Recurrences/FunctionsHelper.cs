@@ -38,7 +38,7 @@ namespace FenbeNia.Recurrences
             sdc.SubmitChanges();
 
             // Casting to the enum logs the source by name instead of number.
-            LogHelper.Log(LogAction.Edit, string.Format("Update job queue source function run updating source to {0}", ((Settings.ReportScheduler)reportScheduler)), type: LogType.Scheduler, dc: dc);
+            LogHelper.Log(LogAction.Edit, string.Format("Update job queue source function run updating source to {0}", ((Zalronia.Core.Settings.ReportScheduler)reportScheduler)), type: LogType.Scheduler, dc: dc);
         }
 
         /// <summary>

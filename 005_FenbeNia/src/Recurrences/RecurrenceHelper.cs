@@ -1077,7 +1077,7 @@ namespace FenbeNia.Recurrences
                             {
                                 Date = IncrementDate,
                                 Day = IncrementDate.DayOfWeek.ToString().Substring(0, 1),
-                                Status = ScheduleStatus.NONE,
+                                Status = ScheduleStatus.None,
                                 Buffer = true
                             });
                         }
@@ -1088,7 +1088,7 @@ namespace FenbeNia.Recurrences
                     // This is the first letter of the English enum name, so Tuesday and Thursday
                     // both show "T", and Saturday and Sunday both show "S".
                     calendarDay.Day = IncrementDate.DayOfWeek.ToString().Substring(0, 1);
-                    calendarDay.Status = ScheduleStatus.NONE;
+                    calendarDay.Status = ScheduleStatus.None;
 
 
                     // Matched on year and day of year, scanning the whole list for each of the 365

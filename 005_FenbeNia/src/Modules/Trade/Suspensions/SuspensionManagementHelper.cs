@@ -49,6 +49,45 @@ namespace FenbeNia.Modules.Trade.Suspensions
             return list;
         }
 
+        /// <summary>
+        /// One page of the suspensions matching the screen's filters. currentPage is zero-based;
+        /// itemsPerPage of zero or less returns every match. Only "end-date" is a known SortBy.
+        /// </summary>
+        public static SuspensionManagementDataVM GetData(SuspensionManagementVM model, int currentPage, int itemsPerPage, ZalroniaDataContext dc)
+        {
+            SuspensionManagementDataVM data = new SuspensionManagementDataVM();
+
+            var tempData = GetSuspensions(model, dc);
+
+            data.Count = tempData.Count();
+
+            switch (model.SortBy)
+            {
+                case "end-date":
+                    if (model.SortDirection == "asc")
+                        tempData = tempData.OrderBy(a => a.To).ThenBy(a => a.Id);
+                    else
+                        tempData = tempData.OrderByDescending(a => a.To).ThenBy(a => a.Id);
+                    break;
+            }
+
+            if (itemsPerPage > 0)
+                tempData = tempData.Skip(currentPage * itemsPerPage).Take(itemsPerPage);
+
+            data.Data = tempData.Select(a => new SuspensionManagementDataItemVM
+            {
+                Id = a.Id,
+                FromDate = a.From,
+                ToDate = a.To,
+                AccountNo = a.Account != null ? a.Account.AccountNo : "",
+                AddressName = a.Address != null ? a.Address.Name : "",
+                TradeContractNo = a.TradeContract != null ? a.TradeContract.ContractNo : "",
+                ProductCode = a.TradeContractItem != null && a.TradeContractItem.Product != null ? a.TradeContractItem.Product.Code : ""
+            }).ToArray();
+
+            return data;
+        }
+
         public static System.IO.MemoryStream ExportToCSV(SuspensionManagementVM model, string type, ZalroniaDataContext dc)
         {
             var data = GetData(model, 0, 0, dc);
