@@ -6,7 +6,9 @@ namespace Zalronia.Core
     public enum FilterOptionType
     {
         Exclude = 1,
+        NoExcludeExpired = Exclude,
         Include = 2,
         Only = 3,
+        YesExclude = Only,
     }
 }

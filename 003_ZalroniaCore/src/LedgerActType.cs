@@ -6,11 +6,15 @@ namespace Zalronia.Core
     public enum LedgerActType
     {
         Invoice = 1,
+        Debit = Invoice,
         CreditNote = 2,
+        Credit = CreditNote,
         CreditNotePartial = 5,
+        MatchedCredit = CreditNotePartial,
         Payment = 3,
         PaymentPartial = 4,
         Refund = 6,
         BadDebt = 7,
+        BadDebts = BadDebt,
     }
 }

@@ -478,7 +478,7 @@ namespace FenbeNia
                 (fromDate != null ? l.Date >= fromDate : true) && (toDate != null ? l.Date <= toDate : true)).OrderByDescending(l => l.Date).Select(l => new LedgerActivityOut
                 {
                     Id = l.Id,
-                    CreatedDate = l.LastModified.Value.ToShortDateString(),
+                    CreatedDate = l.LastModified.ToShortDateString(),
                     LedgerTypeId = l.LedgerActivityTypeId,
                     ActivityDate = l.Date.Value.ToShortDateString(),
                     ActivityDateRaw = l.Date,
@@ -599,7 +599,7 @@ namespace FenbeNia
                 var paymentQuery = dc.LedgerActivities.Where(l => l.Deleted == false && l.AssociatedLedgerActivityId == ledgerId).OrderByDescending(l => l.Date).ThenByDescending(l => l.Id).Select(l => new LedgerActivityOut
                     {
                         Id = l.Id,
-                        CreatedDate = l.LastModified.Value.ToShortDateString(),
+                        CreatedDate = l.LastModified.ToShortDateString(),
                         LedgerTypeId = l.LedgerActivityTypeId,
                         ActivityDate = l.Date.Value.ToShortDateString(),
                         InvoiceId = l.InvoiceId,
@@ -622,7 +622,7 @@ namespace FenbeNia
                 var paymentQuery = dc.LedgerActivities.Where(l => l.Deleted == false && (l.InvoiceId == activity.InvoiceId || l.PaymentId == activity.PaymentId || l.Id == activity.AssociatedLedgerActivityId) && l.LedgerActivityTypeId != (int)LedgerActType.CreditNote && l.LedgerActivityTypeId != (int)LedgerActType.Payment).OrderByDescending(l => l.Date).ThenByDescending(l => l.Id).Select(l => new LedgerActivityOut
                 {
                     Id = l.Id,
-                    CreatedDate = l.LastModified.Value.ToShortDateString(),
+                    CreatedDate = l.LastModified.ToShortDateString(),
                     LedgerTypeId = l.LedgerActivityTypeId,
                     ActivityDate = l.Date.Value.ToShortDateString(),
                     InvoiceId = l.InvoiceId,

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zalronia.DataBase;
 
 namespace FenbeNia.Prices
 {
@@ -168,6 +169,36 @@ namespace FenbeNia.Prices
             public string StartDate { get; set; }
             public decimal? AccountValue { get; set; }
             public decimal? CashValue { get; set; }
+        }
+
+        /// <summary>
+        /// Whether a price is entered inclusive of tax; an unknown price counts as tax-inclusive,
+        /// as an unknown product does in ProductHelper.
+        /// </summary>
+        public static bool GetInclusiveOfTax(int priceId, ZalroniaDataContext dc)
+        {
+            var price = dc.Prices.FirstOrDefault(a => a.Id == priceId);
+            if (price != null)
+                return price.InclusiveOfTax;
+            return true;
+        }
+
+        /// <summary>
+        /// Whether an item's price includes tax: the price's flag where the item has a price,
+        /// otherwise the product's; an item with neither counts as tax-inclusive.
+        /// </summary>
+        public static bool GetInclusiveOfTax(int? priceId, int? productId, ZalroniaDataContext dc)
+        {
+            if (priceId.HasValue)
+                return GetInclusiveOfTax(priceId.Value, dc);
+
+            if (productId.HasValue)
+            {
+                var product = dc.Products.FirstOrDefault(a => a.Id == productId);
+                if (product != null)
+                    return product.IncluOfTax;
+            }
+            return true;
         }
 
         /// <summary>
