@@ -78,7 +78,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     iTextSharp.text.Image img = TransalateImageUrlToImage(Sender.ImgRollPrinterHeaderUrl);
                     Font font = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
 
-                    PdfPTable table = CreateTable(new float[] { 100 }, topCellPadding: 0, bottomCellPadding: 0, cellBorder: "none");
+                    PdfPTable table = CreateTable(new float[] { 100 }, 0, borderColor: "none");
                     table.WidthPercentage = 98;
                     table.SetWidths(new float[] { 100 });
                     table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
@@ -240,7 +240,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                     // The positional 4 is passed to CreateTable as its second argument, giving
                     // this table different padding from the key and value rows, which pass 2.
-                    PdfPTable customerSignatureTable = CreateTable(new float[] { 100 }, 4, cellBorder: "none");
+                    PdfPTable customerSignatureTable = CreateTable(new float[] { 100 }, 4, borderColor: "none");
                     customerSignatureTable.WidthPercentage = 98;
                     customerSignatureTable.SetWidths(new float[] { 100 });
                     customerSignatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
@@ -282,7 +282,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
         private PdfPTable AddKeyValue(string key, string value, float keyWidth, float valueWidth)
         {
-            PdfPTable table = CreateTable(new float[] { keyWidth, valueWidth }, 2, cellBorder: "none");
+            PdfPTable table = CreateTable(new float[] { keyWidth, valueWidth }, 2, borderColor: "none");
             table.WidthPercentage = 98;
             table.SetWidths(new float[] { keyWidth, valueWidth });
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
@@ -293,7 +293,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
         private PdfPTable AddSingleText(string value, Font font)
         {
-            PdfPTable table = CreateTable(new float[] { 100 }, 2, cellBorder: "none");
+            PdfPTable table = CreateTable(new float[] { 100 }, 2, borderColor: "none");
             table.WidthPercentage = 98;
             table.SetWidths(new float[] { 100 });
             // Unlike the other ticket, single-text rows here are centred, which affects the

@@ -158,7 +158,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                     // A single full-width column with no padding or borders centres the logo and
                     // the sender block.
-                    PdfPTable table = CreateTable(new float[] { 100 }, topCellPadding: 0, bottomCellPadding: 0, cellBorder: "none");
+                    PdfPTable table = CreateTable(new float[] { 100 }, 0, borderColor: "none");
                     table.WidthPercentage = 98;
                     table.SetWidths(new float[] { 100 });
                     table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
@@ -309,7 +309,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     PDFDocument.Add(AddSingleText("I confirm that i have fullfilled my duty to apply the waste hierarchy as required by regulation 12 of the Waste (England and Wales) Regulations 2011.", textFont));
 
                     // Signatures 
-                    PdfPTable customerSignatureTable = CreateTable(new float[] { 100 }, 2, 1, cellBorder: "white");
+                    PdfPTable customerSignatureTable = CreateTable(new float[] { 100 }, 2, 1, borderColor: "white");
                     customerSignatureTable.WidthPercentage = 98;
                     customerSignatureTable.SetWidths(new float[] { 100 });
                     customerSignatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
@@ -367,7 +367,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// </summary>
         private PdfPTable AddKeyValue(string key, string value, float keyWidth, float valueWidth)
         {
-            PdfPTable table = CreateTable(new float[] { keyWidth, valueWidth }, cellBorder: "none");
+            PdfPTable table = CreateTable(new float[] { keyWidth, valueWidth }, 2, borderColor: "none");
             table.WidthPercentage = 98;
             table.SetWidths(new float[] { keyWidth, valueWidth });
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
@@ -378,7 +378,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
         private PdfPTable AddSingleText(string value, Font font)
         {
-            PdfPTable table = CreateTable(new float[] { 100 }, cellBorder: "none");
+            PdfPTable table = CreateTable(new float[] { 100 }, 2, borderColor: "none");
             table.WidthPercentage = 98;
             table.SetWidths(new float[] { 100 });
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;

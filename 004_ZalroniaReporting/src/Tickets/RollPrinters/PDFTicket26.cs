@@ -53,6 +53,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
         private Font TableDataFontLarger = FontFactory.GetFont("Helvetica", TableContentFontSize + 3, BaseColor.BLACK);
 
+        private Font ui;
+
         private PdfContentByte canvas;
 
         /// <summary>
