@@ -6,7 +6,6 @@ using Zalronia.DataBase;
 using System.Collections.Generic;
 using System.Linq;
 using Zalronia.Core;
-using static FenbeNia.PrintHelper;
 using FenbeNia;
 using static FenbeNia.RollPrinterHelper;
 using System.Drawing.Imaging;

@@ -9,7 +9,6 @@ using Zalronia.Core;
 using FenbeNia;
 using System.Linq;
 using static FenbeNia.RollPrinterHelper;
-using CoreHelpers = Zalronia.Core.Helpers;
 namespace Zalronia.Reporting.Tickets.RollPrinters
 {
     public class PDFTicket20 : PDFBase

@@ -7,7 +7,6 @@ using Zalronia.Core;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.IO;
-using ZalroniaEntities = Zalronia.DataBase.EntitiesDB;
 using static FenbeNia.RollPrinterHelper;
 
 namespace Zalronia.Reporting.Tickets.RollPrinters
