@@ -116,31 +116,31 @@ namespace Zalronia.Reporting
                 {
                     case ClientCode.BradeRix:
                         {
-                            var pdf = new PDFPayment1(10, 15, 10, 0);
+                            var pdf = new PDFPayment1(10, 15, 10, 0, false);
                             memoryStream = pdf.GeneratePDF(paymentReceipt, payOut, company);
                             break;
                         }
                     case ClientCode.Walkers:
                         {
-                            var pdf = new PDFPayment2(10, 15, 10, 0);
+                            var pdf = new PDFPayment2(10, 15, 10, 0, false);
                             memoryStream = pdf.GeneratePDF(paymentReceipt, payOut, company);
                             break;
                         }
                     case ClientCode.IxlaVex:
                         {
-                            var pdf = new PDFPayment3(10, 15, 10, 0);
+                            var pdf = new PDFPayment3(10, 15, 10, 0, false);
                             memoryStream = pdf.GeneratePDF(paymentReceipt, payOut, company);
                             break;
                         }
                     case ClientCode.BelnevioGroup:
                         {
-                            var pdf = new PDFPayment4(10, 15, 10, 0);
+                            var pdf = new PDFPayment4(10, 15, 10, 0, false);
                             memoryStream = pdf.GeneratePDF(paymentReceipt, payOut, company);
                             break;
                         }
                     case ClientCode.TalroRo:
                         {
-                            var pdf = new PDFPayment5(10, 15, 10, 0);
+                            var pdf = new PDFPayment5(10, 15, 10, 0, false);
                             memoryStream = pdf.GeneratePDF(paymentReceipt, payOut, company);
                             break;
                         }
@@ -152,7 +152,7 @@ namespace Zalronia.Reporting
                         }
                     case ClientCode.BRAMETOR:
                         {
-                            var pdf = new PDFPayment31(10, 15, 10, 0);
+                            var pdf = new PDFPayment31(10, 15, 10, 0, false);
                             memoryStream = pdf.GeneratePDF(paymentReceipt, payOut, company);
                             break;
                         }
@@ -173,7 +173,7 @@ namespace Zalronia.Reporting
                     default:
                         {
                             // The default layout is generated without company details.
-                            var pdf = new PDFPayment0(10, 15, 10, 0);
+                            var pdf = new PDFPayment0(10, 15, 10, 0, false);
                             memoryStream = pdf.GeneratePDF(paymentReceipt, payOut);
                             break;
                         }

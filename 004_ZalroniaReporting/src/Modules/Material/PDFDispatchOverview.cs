@@ -11,6 +11,7 @@ using iTextSharp.text.pdf;
 using Zalronia.Core;
 using FenbeNia;
 using ZalroniaStoreDatabase;
+using Document = iTextSharp.text.Document;
 using static FenbeNia.MaterialJobHelper;
 
 

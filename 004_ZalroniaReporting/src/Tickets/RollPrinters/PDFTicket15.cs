@@ -349,7 +349,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                          
                         // Free-text questions print across the full width with the answer on its
                         // own indented line; a blank answer prints as "no text".
-                        if (qitem.AnswerType == (int)QuestionAnswerType.FreeText)
+                        if (qitem.AnswerType == QuestionnaireHelper.Question.AnswerTypes.Input)
                         {
                             PDFDocument.Add(AddKeyValue(question, "", 100, 0, TableQuestionnaireDataFont, TableQuestionnaireInputDataFont));
                             PDFDocument.Add(AddKeyValue("", !String.IsNullOrEmpty(qitem.Answer) ? qitem.Answer : "no text", 10, 90, TableQuestionnaireDataFontBold, TableQuestionnaireInputDataFont));

@@ -7,6 +7,7 @@ using iTextSharp.text.pdf;
 using System.Drawing.Imaging;
 using Zalronia.Core;
 using ZalroniaStoreDatabase;
+using Document = iTextSharp.text.Document;
 using Zalronia.DataBase;
 using static FenbeNia.VehicleScheduleHelper;
 
