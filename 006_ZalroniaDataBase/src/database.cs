@@ -1860,6 +1860,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<ScheduleBinTypeWasteType> ScheduleBinTypeWasteTypes
+		{
+			get
+			{
+				return this.GetTable<ScheduleBinTypeWasteType>();
+			}
+		}
+		
 		public System.Data.Linq.Table<ScheduleDay> ScheduleDays
 		{
 			get
