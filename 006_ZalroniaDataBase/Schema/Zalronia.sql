@@ -2834,7 +2834,7 @@ GO
 CREATE TABLE [dbo].[MobileSetting](
   [Id] Int NOT NULL IDENTITY,
   [Key] NVarChar(MAX),
-  [Value] Decimal(18,2),
+  [Value] NVarChar(MAX),
   CONSTRAINT [PK_dbo.MobileSetting] PRIMARY KEY ([Id])
   )
 GO
@@ -3639,11 +3639,11 @@ CREATE TABLE [dbo].[Product](
   [MaxPrice] Decimal(18,2),
   [MobileSignatureIfCollectedGreaterThanQty] Decimal(18,2),
   [MoisturePercent] NVarChar(MAX),
-  [Multiplier] NVarChar(MAX),
+  [Multiplier] Decimal(18,2),
   [NominalCostCentreCode] NVarChar(MAX),
   [Notes] NVarChar(MAX),
   [NotesPrivate] NVarChar(MAX),
-  [Order] NVarChar(MAX),
+  [Order] Int,
   [PortalImage] NVarChar(MAX),
   [PortalOrder] NVarChar(MAX),
   [PortalProductDescription] NVarChar(MAX),
@@ -4402,7 +4402,7 @@ CREATE TABLE [dbo].[RiskIcon](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
-  [ImageData] NVarChar(MAX),
+  [ImageData] VarBinary(MAX),
   [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RiskIcon] PRIMARY KEY ([Id])
   )

@@ -17,7 +17,7 @@ namespace Zalronia.DataBase
 		
 		private string _Key;
 		
-		private System.Nullable<decimal> _Value;
+		private string _Value;
 		
 		public MobileSetting()
 		{
@@ -59,8 +59,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Value", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> Value
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Value", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Value
 		{
 			get
 			{

@@ -169,7 +169,7 @@ namespace Zalronia.DataBase
 		
 		private string _MoisturePercent;
 		
-		private string _Multiplier;
+		private System.Nullable<decimal> _Multiplier;
 		
 		private string _NominalCostCentreCode;
 		
@@ -177,7 +177,7 @@ namespace Zalronia.DataBase
 		
 		private string _NotesPrivate;
 		
-		private string _Order;
+		private System.Nullable<int> _Order;
 		
 		private string _PortalImage;
 		
@@ -1766,8 +1766,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Multiplier", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Multiplier
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Multiplier", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Multiplier
 		{
 			get
 			{
@@ -1838,8 +1838,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Order
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Order
 		{
 			get
 			{
