@@ -22,6 +22,8 @@ namespace FenbeNia.Messaging.Shared
         public decimal Amount { get; set; }
 
         public DateTime Timestamp { get; set; }
+
+        public bool Deleted { get; set; }
     }
 
     public class PaymentDataHelper
@@ -34,7 +36,8 @@ namespace FenbeNia.Messaging.Shared
                 PaymentGuid = payment.Guid.ToString(),
                 Method = paymentTypeId.HasValue ? ((PaymentMethodType)paymentTypeId.Value).ToString() : "",
                 Amount = Convert.ToDecimal(payment.Value),
-                Timestamp = Convert.ToDateTime(payment.Date)
+                Timestamp = Convert.ToDateTime(payment.Date),
+                Deleted = payment.Deleted
             };
         }
     }

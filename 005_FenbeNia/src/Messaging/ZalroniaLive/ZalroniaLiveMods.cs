@@ -5,6 +5,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using FenbeNia.Messaging.ZalroniaLive.Skips;
+using Common = FenbeNia;
 
 namespace FenbeNia.Messaging.ZalroniaLive
 {
@@ -302,7 +303,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.Skips
             }
             //END-ADDITIONAL ITEMS
             //CHARGES
-            ticketData.QuantityMultiplier = job.TradeCollectedQty;
+            ticketData.QuantityMultiplier = (int?)job.TradeCollectedQty;
             // Counts every non-deleted charge, including permit-linked and waiting charges. This
             // can be true while ExtraItems stays empty.
             ticketData.HasExtraCharges = job.SkipJobCharges.Any(t => !t.Deleted);
