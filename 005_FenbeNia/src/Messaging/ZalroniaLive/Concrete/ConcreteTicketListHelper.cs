@@ -22,7 +22,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.Concrete
         {
             //Create message Object
 
-            Messaging.ZalroniaLive.Zalronia_ZalroniaLiveConcreteJob_Server_TicketList message = new Messaging.ZalroniaLive.Zalronia_ZalroniaLiveConcreteJob_Server_TicketList();
+            Zalronia_ZalroniaLiveConcreteJob_Server_TicketList message = new Zalronia_ZalroniaLiveConcreteJob_Server_TicketList();
 
             //Loop through each RMC job
             if (rmcJobs != null)
