@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
@@ -44,6 +45,12 @@ namespace Zalronia.Core
             }
 
             throw new ArgumentException(String.Format("No {0} has the description '{1}'.", typeof(T).Name, value), "value");
+        }
+
+        public static string GetValueForKey(this Dictionary<string, string> dictionary, string key)
+        {
+            string value;
+            return dictionary.TryGetValue(key, out value) ? value : null;
         }
 
         public static int ToInt32(this object value)

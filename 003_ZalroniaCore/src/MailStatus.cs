@@ -11,5 +11,9 @@ namespace Zalronia.Core
         Failed = 3,
         Unknown = 4,
         Cancelled = 5,
+        Processing = 6,
+        Pending = 7,
+        Error = 8,
+        Uploaded = 9,
     }
 }

@@ -834,7 +834,7 @@ CREATE TABLE [dbo].[Company](
   [SagePostSaType] Bit NOT NULL,
   [SelfBillNo] NVarChar(MAX),
   [Telephone] NVarChar(MAX),
-  [ThirdPartyFinance_AllAccountsEnabled] NVarChar(MAX),
+  [ThirdPartyFinance_AllAccountsEnabled] Bit NOT NULL,
   [ThirdPartyFinance_DefaultContractNo] NVarChar(MAX),
   [ThirdPartyFinance_StartDate] DateTime,
   [ThirdPartyFinance_Type] Int,
@@ -1368,6 +1368,21 @@ CREATE TABLE [dbo].[EmailRule](
 GO
 CREATE TABLE [dbo].[Email](
   [Id] Int NOT NULL IDENTITY,
+  [BCC] NVarChar(MAX),
+  [CC] NVarChar(MAX),
+  [EmailTo] NVarChar(MAX),
+  [FailedMessage] NVarChar(MAX),
+  [FromAddress] NVarChar(250),
+  [InvoiceId] BigInt,
+  [LookupId] NVarChar(250),
+  [MaterialJobId] BigInt,
+  [Message] NVarChar(MAX),
+  [Sent] Bit NOT NULL,
+  [SentTimestamp] DateTime NOT NULL,
+  [SkipJobId] BigInt,
+  [Subject] NVarChar(MAX),
+  [Type] Int NOT NULL,
+  [UserSent] NVarChar(250),
   CONSTRAINT [PK_dbo.Email] PRIMARY KEY ([Id])
   )
 GO
@@ -2353,6 +2368,9 @@ CREATE TABLE [dbo].[LoggedTableData](
   [Id] Int NOT NULL IDENTITY,
   [After] NVarChar(MAX),
   [Before] NVarChar(MAX),
+  [TableName] NVarChar(250),
+  [Timestamp] DateTime NOT NULL,
+  [Username] NVarChar(250),
   CONSTRAINT [PK_dbo.LoggedTableData] PRIMARY KEY ([Id])
   )
 GO
@@ -7242,6 +7260,12 @@ ALTER TABLE [dbo].[EmailRule]
 GO
 ALTER TABLE [dbo].[EmailRule]
   ADD CONSTRAINT [Address_EmailRule] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[Email]
+  ADD CONSTRAINT [MaterialJob_Email] FOREIGN KEY ([MaterialJobId]) REFERENCES [dbo].[MaterialJob]([Id])
+GO
+ALTER TABLE [dbo].[Email]
+  ADD CONSTRAINT [SkipJob_Email] FOREIGN KEY ([SkipJobId]) REFERENCES [dbo].[SkipJob]([Id])
 GO
 ALTER TABLE [dbo].[EventAssignee]
   ADD CONSTRAINT [Event_EventAssignee] FOREIGN KEY ([EventId]) REFERENCES [dbo].[Event]([Id])

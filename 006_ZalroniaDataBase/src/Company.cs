@@ -181,7 +181,7 @@ namespace Zalronia.DataBase
 		
 		private string _Telephone;
 		
-		private string _ThirdPartyFinance_AllAccountsEnabled;
+		private bool _ThirdPartyFinance_AllAccountsEnabled;
 		
 		private string _ThirdPartyFinance_DefaultContractNo;
 		
@@ -1687,8 +1687,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ThirdPartyFinance_AllAccountsEnabled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ThirdPartyFinance_AllAccountsEnabled
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ThirdPartyFinance_AllAccountsEnabled", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ThirdPartyFinance_AllAccountsEnabled
 		{
 			get
 			{

@@ -19,6 +19,12 @@ namespace Zalronia.DataBase
 		
 		private string _Before;
 		
+		private string _TableName;
+		
+		private System.DateTime _Timestamp;
+		
+		private string _Username;
+		
 		public LoggedTableData()
 		{
 		}
@@ -73,6 +79,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Before = value;
 					this.SendPropertyChanged("Before");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TableName", DbType="NVarChar(250)", UpdateCheck=UpdateCheck.Never)]
+		public string TableName
+		{
+			get
+			{
+				return this._TableName;
+			}
+			set
+			{
+				if ((this._TableName != value))
+				{
+					this.SendPropertyChanging();
+					this._TableName = value;
+					this.SendPropertyChanged("TableName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Timestamp", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Timestamp
+		{
+			get
+			{
+				return this._Timestamp;
+			}
+			set
+			{
+				if ((this._Timestamp != value))
+				{
+					this.SendPropertyChanging();
+					this._Timestamp = value;
+					this.SendPropertyChanged("Timestamp");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Username", DbType="NVarChar(250)", UpdateCheck=UpdateCheck.Never)]
+		public string Username
+		{
+			get
+			{
+				return this._Username;
+			}
+			set
+			{
+				if ((this._Username != value))
+				{
+					this.SendPropertyChanging();
+					this._Username = value;
+					this.SendPropertyChanged("Username");
 				}
 			}
 		}
