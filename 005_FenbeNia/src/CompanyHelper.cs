@@ -212,22 +212,22 @@ namespace FenbeNia
                     // A null event type, or any type not listed here, uses the "other" flag.
                     switch ((EventType?)ti.Transaction.EventTypeId)
                     {
-                        case EventType.Skips:
+                        case EventType.SkipTicket:
                             viaOutlet = retrieveCompanyViaOutletSkips;
                             break;
-                        case EventType.Materials:
+                        case EventType.MaterialTicket:
                             viaOutlet = retrieveCompanyViaOutletMaterials;
                             break;
-                        case EventType.Rmc:
+                        case EventType.RMCTicket:
                             viaOutlet = retrieveCompanyViaOutletRMC;
                             break;
-                        case EventType.Trade:
+                        case EventType.TradeCollection:
                         // Every trade variant shares the one trade flag.
-                        case EventType.TradeIn:
-                        case EventType.TradeOut:
-                        case EventType.TradeCash:
-                        case EventType.TradeAccount:
-                        case EventType.TradeTransfer:
+                        case EventType.SingleCollectionCompletion:
+                        case EventType.BinCompletion:
+                        case EventType.BinCompletionOverweight:
+                        case EventType.BinCompletionCharge:
+                        case EventType.EmptyBinCharge:
                             viaOutlet = retrieveCompanyViaOutletTrade;
                             break;
                         default:
@@ -510,7 +510,7 @@ namespace FenbeNia
             {
                 // The company comes from the invoice's run tracker, not from its items. An empty
                 // string means there is no live invoice, no tracker or no company.
-                Invoice c =
+                Zalronia.DataBase.Invoice c =
                     dc.Invoices.FirstOrDefault(a => a.Deleted == false && a.Id == invoiceId);
                 if (c != null)
                 {

@@ -278,8 +278,8 @@ namespace FenbeNia
                                     }
                                 case "invoicetermsid":
                                     {
-                                        original = FenbeNia.Account.AccountHelper.GetAccountTermDescFromId(original.ToNullInt32(), dc);
-                                        current = FenbeNia.Account.AccountHelper.GetAccountTermDescFromId(current.ToNullInt32(), dc);
+                                        original = AccountHelper.GetAccountTermDescFromId(original.ToNullInt32(), dc);
+                                        current = AccountHelper.GetAccountTermDescFromId(current.ToNullInt32(), dc);
                                         break;
                                     }
                                 case "invoicetypeid":
@@ -299,8 +299,8 @@ namespace FenbeNia
                                     }
                                 case "accountid":
                                     {
-                                        original = FenbeNia.Lookups.Customers.Account.AccountHelper.GetAccountNoFromAccountId(original.ToNullInt32(), dc);
-                                        current = FenbeNia.Lookups.Customers.Account.AccountHelper.GetAccountNoFromAccountId(current.ToNullInt32(), dc);
+                                        original = AccountHelper.GetAccountNoFromAccountId(original.ToNullInt32(), dc);
+                                        current = AccountHelper.GetAccountNoFromAccountId(current.ToNullInt32(), dc);
                                         break;
                                     }
                                 case "addressid":
@@ -349,7 +349,7 @@ namespace FenbeNia
                                             // int, so it must be within int range here. It is
                                             // taken as an address id or an account id to match the
                                             // table type.
-                                            LoggedDataHelper.Log(LogAction.Info, stopText, FenbeNia.Account.AccountHelper.GetAccountIdFromAddressId((int)lookupId, dc), (int)lookupId, "", LogType.Event, dc, true);
+                                            LoggedDataHelper.Log(LogAction.Info, stopText, AccountHelper.GetAccountIdFromAddressId((int)lookupId, dc), (int)lookupId, "", LogType.Event, dc, true);
                                         }
                                         else if (logTableType == LogTableType.Account)
                                         {
@@ -411,8 +411,8 @@ namespace FenbeNia
                                 case "salesrepid":
                                 case "repid":
                                     {
-                                        original = FenbeNia.Lookups.Customers.Account.SalesRepHelper.GetSalesRepCodeFromId(Convert.ToInt32(field.OriginalValue), dc);
-                                        current = FenbeNia.Lookups.Customers.Account.SalesRepHelper.GetSalesRepCodeFromId(Convert.ToInt32(field.CurrentValue), dc);
+                                        original = SalesRepHelper.GetSalesRepCodeFromId(Convert.ToInt32(field.OriginalValue), dc);
+                                        current = SalesRepHelper.GetSalesRepCodeFromId(Convert.ToInt32(field.CurrentValue), dc);
                                         break;
                                     }
                                 case "productid":
@@ -690,8 +690,8 @@ namespace FenbeNia
                                         break;
                                     }
                                 case "dplastechecked": {
-                                        original = field.OriginalValue.ToShortDateString();
-                                        current = field.CurrentValue.ToShortDateString();
+                                        original = ((DateTime?)field.OriginalValue)?.ToShortDateString();
+                                        current = ((DateTime?)field.CurrentValue)?.ToShortDateString();
                                         break;
                                     }
                             }

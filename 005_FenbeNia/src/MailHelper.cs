@@ -427,7 +427,7 @@ namespace FenbeNia
             // Invoice and self-bill mails prefer the invoice address, duty-of-care mails the
             // duty-of-care address, and all others the general from address. If none applies, From
             // stays whatever the caller set.
-            if ((email.Type == EmailType.RMCInvoice || email.Type == EmailType.SelfBill) && !string.IsNullOrEmpty(settings.InvoiceFromAddress))
+            if ((email.Type == EmailType.Invoice || email.Type == EmailType.SelfBill) && !string.IsNullOrEmpty(settings.InvoiceFromAddress))
                 email.MailMessage.From = new MailAddress(settings.InvoiceFromAddress, settings.SMTPFromFDisplayName);
             else if (email.Type == EmailType.DutyOfCare && !String.IsNullOrWhiteSpace(settings.DutyOfCareFromAddress))
                 email.MailMessage.From = new MailAddress(settings.DutyOfCareFromAddress, settings.SMTPFromFDisplayName);
@@ -436,7 +436,7 @@ namespace FenbeNia
 
             // A duty-of-care address becomes the Reply-To only when DutyOfCareIsNoReply is set.
             // Otherwise duty-of-care mails fall through to NoReplyAddress.
-            if ((email.Type == EmailType.RMCInvoice || email.Type == EmailType.SelfBill) && !string.IsNullOrEmpty(settings.InvoiceFromAddress))
+            if ((email.Type == EmailType.Invoice || email.Type == EmailType.SelfBill) && !string.IsNullOrEmpty(settings.InvoiceFromAddress))
                 email.MailMessage.ReplyToList.Add(new MailAddress(settings.InvoiceFromAddress));
             else if (email.Type == EmailType.DutyOfCare && settings.DutyOfCareIsNoReply && !String.IsNullOrWhiteSpace(settings.DutyOfCareFromAddress))
                 email.MailMessage.ReplyToList.Add(new MailAddress(settings.DutyOfCareFromAddress));
@@ -558,7 +558,7 @@ namespace FenbeNia
                         SentTime = DateTime.Now,
                         Email = new EmailParameters()
                         {
-                            Type = EmailType.NoType,
+                            Type = EmailType.General,
                             MailMessage = new MailMessage()
                         }
                     };
@@ -898,7 +898,7 @@ namespace FenbeNia
         {
             switch (type)
             {
-                case EmailType.WBAccountVisit: return "Weighbridge Ticket";
+                case EmailType.WeighbridgeTicket: return "Weighbridge Ticket";
                 case EmailType.MailTracker: return "Mail Tracker";
                 case EmailType.SkipTicket: return "Skip Ticket";
                 case EmailType.SkipOrder: return "Skip Order";
@@ -907,12 +907,12 @@ namespace FenbeNia
                 case EmailType.PurchaseOrder: return "Purchase Order";
                 case EmailType.DutyOfCare: return "Duty of Care";
                 case EmailType.PasswordReset: return "Password Reset";
-                case EmailType.PortalJobConfirmation: return "Portal Job Acceptance";
+                case EmailType.PortalJobAcceptance: return "Portal Job Acceptance";
                 case EmailType.PortalJobRequest: return "Portal Job Request";
                 case EmailType.ToBeTested: return "To Be Tested";
                 case EmailType.SelfBill: return "Self Bill";
-                case EmailType.PortalJobRejection: return "Portal Job Rejection";
-                case EmailType.NoMovementJobAlert: return "No Movement Alert";
+                case EmailType.PortalJobReject: return "Portal Job Rejection";
+                case EmailType.NoMovementAlert: return "No Movement Alert";
                 default: return Enum.GetName(typeof(EmailType), type);
             }
         }
@@ -973,7 +973,7 @@ namespace FenbeNia
                 var ms = new System.IO.MemoryStream(Encoding.ASCII.GetBytes(csv.ToString()));
                 var email = new MailHelper.EmailParameters()
                 {
-                    Type = EmailType.NoType,
+                    Type = EmailType.General,
                     ToAddressString = emails,
                     User = "Zalronia AppService",
                     SendPlainText = sendPlainText,

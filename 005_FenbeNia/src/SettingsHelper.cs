@@ -560,7 +560,7 @@ namespace FenbeNia
         /// "0"/"1" and "n"/"y" in any case are matched first. Anything else must be "true" or
         /// "false" text for Convert.ToBoolean, or defaultValue is returned.
         /// </summary>
-        public static bool CastAsBool(string value, bool defaultValue)
+        public static bool CastAsBool(string value, bool defaultValue = false)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -590,7 +590,7 @@ namespace FenbeNia
         /// <summary>
         /// Non-numeric or out-of-range text returns defaultValue instead of throwing.
         /// </summary>
-        public static int CastAsInt(string value, int defaultValue)
+        public static int CastAsInt(string value, int defaultValue = 0)
         {
             try
             {
@@ -651,7 +651,7 @@ namespace FenbeNia
             }
         }
 
-        public static decimal? CastAsDecimal(string value, decimal? defaultValue)
+        public static decimal? CastAsDecimal(string value, decimal? defaultValue = null)
         {
             if (String.IsNullOrEmpty(value))
             {
@@ -701,7 +701,7 @@ namespace FenbeNia
             }
         }
 
-        public static DateTime? CastAsDateTime(string value, DateTime? defaultValue)
+        public static DateTime? CastAsDateTime(string value, DateTime? defaultValue = null)
         {
             if (String.IsNullOrEmpty(value))
             {
