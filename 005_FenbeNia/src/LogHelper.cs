@@ -49,7 +49,7 @@ namespace FenbeNia
         /// pending change on dc, not just this row. Calling it while other edits are pending saves
         /// those edits as well.
         /// </summary>
-        public static void Log(  LogAction action, string text,  int? accountId,  int? addressId,  string lookupId,  LogType type, ZalroniaDataContext dc)
+        public static void Log(  LogAction action, string text,  int? accountId = null,  int? addressId = null,  string lookupId = null,  LogType type = LogType.Other, ZalroniaDataContext dc = null)
         {
             dc.LoggedDatas.InsertOnSubmit(new LoggedData
             {

@@ -9,7 +9,7 @@ using System.Net.Http.Headers;
 
 namespace FenbeNia
 {
-    public class SettingsHelper
+    public static class SettingsHelper
     {
         /// <summary>
         /// Shared by all threads in the process and used only while GetNewInvoiceDocId runs.
@@ -560,7 +560,7 @@ namespace FenbeNia
         /// "0"/"1" and "n"/"y" in any case are matched first. Anything else must be "true" or
         /// "false" text for Convert.ToBoolean, or defaultValue is returned.
         /// </summary>
-        public static bool CastAsBool(string value, bool defaultValue = false)
+        public static bool CastAsBool(this string value, bool defaultValue = false)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -590,7 +590,7 @@ namespace FenbeNia
         /// <summary>
         /// Non-numeric or out-of-range text returns defaultValue instead of throwing.
         /// </summary>
-        public static int CastAsInt(string value, int defaultValue = 0)
+        public static int CastAsInt(this string value, int defaultValue = 0)
         {
             try
             {
@@ -612,7 +612,7 @@ namespace FenbeNia
         /// <summary>
         /// Only null or empty falls back. Bad text makes Convert throw.
         /// </summary>
-        public static long? CastAsLong(string value, long? defaultValue)
+        public static long? CastAsLong(this string value, long? defaultValue)
         {
             if (String.IsNullOrEmpty(value))
             {
@@ -624,7 +624,7 @@ namespace FenbeNia
             }
         }
 
-        public static int? CastAsInt(string value, int? defaultValue)
+        public static int? CastAsInt(this string value, int? defaultValue)
         {
             if (String.IsNullOrEmpty(value))
             {
@@ -639,7 +639,7 @@ namespace FenbeNia
         /// <summary>
         /// Parsed with the current culture. Bad text throws.
         /// </summary>
-        public static decimal CastAsDecimal(string value, decimal defaultValue)
+        public static decimal CastAsDecimal(this string value, decimal defaultValue = 0)
         {
             if (String.IsNullOrEmpty(value))
             {
@@ -651,7 +651,7 @@ namespace FenbeNia
             }
         }
 
-        public static decimal? CastAsDecimal(string value, decimal? defaultValue = null)
+        public static decimal? CastAsDecimal(this string value, decimal? defaultValue)
         {
             if (String.IsNullOrEmpty(value))
             {
@@ -666,7 +666,7 @@ namespace FenbeNia
         /// <summary>
         /// Parsed with the current culture. Bad text throws.
         /// </summary>
-        public static double CastAsDouble(string value, double defaultValue)
+        public static double CastAsDouble(this string value, double defaultValue)
         {
             if (String.IsNullOrEmpty(value))
             {
@@ -681,7 +681,7 @@ namespace FenbeNia
         /// <summary>
         /// Parsed with the current culture. Unparsable text returns defaultValue.
         /// </summary>
-        public static DateTime CastAsDateTime(string value, DateTime defaultValue)
+        public static DateTime CastAsDateTime(this string value, DateTime defaultValue)
         {
             if (String.IsNullOrEmpty(value))
             {
@@ -701,7 +701,7 @@ namespace FenbeNia
             }
         }
 
-        public static DateTime? CastAsDateTime(string value, DateTime? defaultValue = null)
+        public static DateTime? CastAsDateTime(this string value, DateTime? defaultValue = null)
         {
             if (String.IsNullOrEmpty(value))
             {
@@ -721,7 +721,7 @@ namespace FenbeNia
             }
         }
 
-        public static TimeSpan? CastAsTimeSpan(string value, TimeSpan? defaultValue)
+        public static TimeSpan? CastAsTimeSpan(this string value, TimeSpan? defaultValue)
         {
             if (String.IsNullOrEmpty(value))
             {
