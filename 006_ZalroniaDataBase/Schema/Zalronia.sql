@@ -2566,6 +2566,7 @@ CREATE TABLE [dbo].[MaterialJob](
   [LoadingLastModified] NVarChar(MAX),
   [LoadingNotes] NVarChar(MAX),
   [Longitude] Decimal(18,2),
+  [MobileCancellationTypeId] Int,
   [MobileCollectionNotes] NVarChar(MAX),
   [MobileDeliveryNotes] NVarChar(MAX),
   [MobileReceived] Bit NOT NULL,
@@ -2924,16 +2925,48 @@ CREATE TABLE [dbo].[NotificationMobileResponse](
   CONSTRAINT [PK_dbo.NotificationMobileResponse] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[NotificationParam](
+  [Id] Int NOT NULL IDENTITY,
+  [NotificationId] Int NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Function] NVarChar(MAX),
+  [Key] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Value] NVarChar(MAX),
+  CONSTRAINT [PK_dbo.NotificationParam] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[NotificationUser](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Enabled] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Username] NVarChar(MAX),
   CONSTRAINT [PK_dbo.NotificationUser] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Notification](
   [Id] Int NOT NULL IDENTITY,
   [Guid] UniqueIdentifier,
-  [NotificationParams] NVarChar(MAX),
   [ConfirmedDateTime] DateTime,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [LookupId] NVarChar(MAX),
+  [NotifyDateTime] DateTime,
+  [NotifyDescription] NVarChar(MAX),
+  [NotifyTitle] NVarChar(MAX),
+  [TargetDevice] Int NOT NULL,
+  [TargetUser] NVarChar(MAX),
+  [Type] Int NOT NULL,
   CONSTRAINT [PK_dbo.Notification] PRIMARY KEY ([Id])
   )
 GO
@@ -4766,11 +4799,13 @@ CREATE TABLE [dbo].[SkipJob](
   [CollectedContainerNumberId] Int,
   [CustomerFeedbackRating] Int,
   [DeliveredContainerNumberId] Int,
+  [DisposalNotes] NVarChar(MAX),
   [Driver] NVarChar(MAX),
   [DriverFeedback] NVarChar(MAX),
   [EWCConfCode] NVarChar(MAX),
   [Latitude] Decimal(18,2),
   [Longitude] Decimal(18,2),
+  [MobileCancellationTypeId] Int,
   [MobileReceived] Bit NOT NULL,
   [NotesMobile] NVarChar(MAX),
   [OnboardGross] Decimal(18,2),
@@ -4788,6 +4823,8 @@ CREATE TABLE [dbo].[SkipJob](
   [TimeCollated] Time,
   [TimeComplete] NVarChar(MAX),
   [TimeOnSite] NVarChar(MAX),
+  [TipGrossWeight] Decimal(18,2),
+  [TipTareWeight] Decimal(18,2),
   [TradeCollectedQty] Decimal(18,2),
   [VehicleOverride] NVarChar(MAX),
   [WaitingTime] NVarChar(MAX),
@@ -7643,6 +7680,9 @@ ALTER TABLE [dbo].[NotificationMobileResponse]
 GO
 ALTER TABLE [dbo].[NotificationMobileResponse]
   ADD CONSTRAINT [Notification_NotificationMobileResponse] FOREIGN KEY ([NotificationId]) REFERENCES [dbo].[Notification]([Id])
+GO
+ALTER TABLE [dbo].[NotificationParam]
+  ADD CONSTRAINT [Notification_NotificationParam] FOREIGN KEY ([NotificationId]) REFERENCES [dbo].[Notification]([Id])
 GO
 ALTER TABLE [dbo].[OutletLicence]
   ADD CONSTRAINT [License_OutletLicence] FOREIGN KEY ([LicenceId]) REFERENCES [dbo].[License]([Id])
