@@ -4764,6 +4764,7 @@ CREATE TABLE [dbo].[SkipJob](
   [CHRepositionPrice] Decimal(18,2),
   [CHWaitandLoadPrice] Decimal(18,2),
   [CancellationNotes] NVarChar(MAX),
+  [CancellationTypeId] Int,
   [Cancelled] Bit NOT NULL,
   [ConsignmentNoteCode] NVarChar(MAX),
   [DeliveryPrice] Decimal(18,2),
@@ -8238,6 +8239,9 @@ ALTER TABLE [dbo].[SkipJob]
 GO
 ALTER TABLE [dbo].[SkipJob]
   ADD CONSTRAINT [SolderiaJob_SkipJob] FOREIGN KEY ([SolderiaJobId]) REFERENCES [dbo].[SolderiaJob]([Id])
+GO
+ALTER TABLE [dbo].[SkipJob]
+  ADD CONSTRAINT [CancellationType_SkipJob] FOREIGN KEY ([CancellationTypeId]) REFERENCES [dbo].[CancellationType]([Id])
 GO
 ALTER TABLE [dbo].[SkipJob]
   ADD CONSTRAINT [TimeSlot_SkipJob] FOREIGN KEY ([TimeSlotId]) REFERENCES [dbo].[TimeSlot]([Id])

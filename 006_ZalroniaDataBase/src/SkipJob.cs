@@ -181,6 +181,8 @@ namespace Zalronia.DataBase
 		
 		private string _CancellationNotes;
 		
+		private System.Nullable<int> _CancellationTypeId;
+		
 		private bool _Cancelled;
 		
 		private string _ConsignmentNoteCode;
@@ -237,6 +239,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TimeSlot> _TimeSlot;
 		
+		private EntityRef<CancellationType> _CancellationType;
+		
 		private System.Nullable<decimal> _CHTonnageActualOver;
 		
 		private System.Nullable<decimal> _CHTonnageChargeValue;
@@ -277,6 +281,7 @@ namespace Zalronia.DataBase
 			this._CollectionPrice = default(EntityRef<CollectionPrice>);
 			this._SolderiaJob = default(EntityRef<SolderiaJob>);
 			this._TimeSlot = default(EntityRef<TimeSlot>);
+			this._CancellationType = default(EntityRef<CancellationType>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1932,6 +1937,28 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancellationTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CancellationTypeId
+		{
+			get
+			{
+				return this._CancellationTypeId;
+			}
+			set
+			{
+				if ((this._CancellationTypeId != value))
+				{
+					if (this._CancellationType.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._CancellationTypeId = value;
+					this.SendPropertyChanged("CancellationTypeId");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Cancelled", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
 		public bool Cancelled
 		{
@@ -2454,6 +2481,38 @@ namespace Zalronia.DataBase
 						this._SolderiaJobId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("SolderiaJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CancellationType_SkipJob", Storage="_CancellationType", ThisKey="CancellationTypeId", OtherKey="Id", IsForeignKey=true)]
+		public CancellationType CancellationType
+		{
+			get
+			{
+				return this._CancellationType.Entity;
+			}
+			set
+			{
+				CancellationType previousValue = this._CancellationType.Entity;
+				if (((previousValue != value) 
+							|| (this._CancellationType.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._CancellationType.Entity = null;
+					}
+					this._CancellationType.Entity = value;
+					if ((value != null))
+					{
+						this._CancellationTypeId = value.Id;
+					}
+					else
+					{
+						this._CancellationTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("CancellationType");
 				}
 			}
 		}
