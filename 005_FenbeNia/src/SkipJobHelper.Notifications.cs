@@ -164,6 +164,39 @@ namespace FenbeNia
             MailHelper.SendMail(emailParameters, GetCompanyCodeForJob(job, dc), dc);
         }
 
+        // The created email (SkipJobCreatedEmailSubject/Body) to the recipient given, else to the
+        // order's addresses.
+        public static void SendSkipJobCreatedEmail(SkipJob job, string recipient, string user, ZalroniaDataContext dc)
+        {
+            string subject = SettingsHelper.LoadSetting("SkipJobCreatedEmailSubject", dc);
+            string body = SettingsHelper.LoadSetting("SkipJobCreatedEmailBody", dc);
+            if (string.IsNullOrWhiteSpace(recipient))
+            {
+                SendJobEmail(job, subject, body, user, dc);
+                return;
+            }
+            if (string.IsNullOrEmpty(body))
+            {
+                return;
+            }
+
+            MailHelper.EmailParameters emailParameters = new MailHelper.EmailParameters
+            {
+                Type = EmailType.SkipTicket,
+                ToAddressString = recipient.Trim(),
+                User = user,
+                LogMailSend = true,
+                SkipJobId = job.Id,
+                MailMessage = new MailMessage
+                {
+                    Subject = SubstituteSkipJobFields(subject ?? "", job, null, 0, "", dc),
+                    Body = SubstituteSkipJobFields(body, job, null, 0, "", dc),
+                    Priority = MailPriority.Normal
+                }
+            };
+            MailHelper.SendMail(emailParameters, GetCompanyCodeForJob(job, dc), dc);
+        }
+
         // Sent when the handheld sets the job en route, where skipjobhandheldonrouteemailenabled is on.
         public static void SendJobHandheldOnRouteEmail(SkipJob job, ZalroniaDataContext dc)
         {
