@@ -40,6 +40,14 @@ namespace FenbeNia
             }
         }
 
+        // The message is SkipJobAssignedSmsMessage, with @eta the eta given. No message set, no
+        // text.
+        static partial void SendSkipJobAssignedSMS(SkipJob job, string eta, ZalroniaDataContext dc)
+        {
+            string body = SubstituteSkipJobFields(SettingsHelper.LoadSetting("SkipJobAssignedSmsMessage", dc), job, null, 0, eta, dc);
+            SendJobSMS(job, body, dc);
+        }
+
         // The caller checks textingservicesendonjobhandheldonroute. No message set, no text.
         public static void SendSkipJobHandheldOnRouteSMS(SkipJob job, ZalroniaDataContext dc)
         {

@@ -297,5 +297,8 @@ namespace FenbeNia
         }
 
         #endregion
+
+        // Texts the numbers of the order that a job is booked in for.
+        static partial void SendSkipJobAssignedSMS(SkipJob job, string eta, ZalroniaDataContext dc);
     }
 }
