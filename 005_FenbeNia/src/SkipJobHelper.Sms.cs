@@ -48,6 +48,13 @@ namespace FenbeNia
             SendJobSMS(job, body, dc);
         }
 
+        // The message is SkipJobCompleteSmsMessage. No message set, no text.
+        static partial void SendSkipJobCompleteSMS(SkipJob job, ZalroniaDataContext dc)
+        {
+            string body = SubstituteSkipJobFields(SettingsHelper.LoadSetting("SkipJobCompleteSmsMessage", dc), job, null, 0, "", dc);
+            SendJobSMS(job, body, dc);
+        }
+
         // The caller checks textingservicesendonjobhandheldonroute. No message set, no text.
         public static void SendSkipJobHandheldOnRouteSMS(SkipJob job, ZalroniaDataContext dc)
         {

@@ -300,5 +300,8 @@ namespace FenbeNia
 
         // Texts the numbers of the order that a job is booked in for.
         static partial void SendSkipJobAssignedSMS(SkipJob job, string eta, ZalroniaDataContext dc);
+
+        // Texts the numbers of the order that a job is complete.
+        static partial void SendSkipJobCompleteSMS(SkipJob job, ZalroniaDataContext dc);
     }
 }
