@@ -91,13 +91,13 @@ namespace Zalronia.DataBase
 		
 		private string _ContactEmail;
 		
-		private string _ContactEmailSend;
+		private bool _ContactEmailSend;
 		
 		private System.Nullable<int> _ContactId;
 		
 		private string _ContactMobile;
 		
-		private string _ContactSMSSend;
+		private bool _ContactSMSSend;
 		
 		private string _ContactSurname;
 		
@@ -137,9 +137,9 @@ namespace Zalronia.DataBase
 		
 		private string _FromImport;
 		
-		private string _HaulageDirection;
+		private bool _HaulageDirection;
 		
-		private string _HaulageRequired;
+		private System.Nullable<char> _HaulageRequired;
 		
 		private System.Nullable<int> _HaulierId;
 		
@@ -173,11 +173,11 @@ namespace Zalronia.DataBase
 		
 		private string _OrderedByEmail;
 		
-		private string _OrderedByEmailSend;
+		private bool _OrderedByEmailSend;
 		
 		private System.Nullable<int> _OrderedById;
 		
-		private string _OrderedBySMSSend;
+		private bool _OrderedBySMSSend;
 		
 		private string _OrderedByTel;
 		
@@ -1086,8 +1086,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactEmailSend", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ContactEmailSend
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactEmailSend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ContactEmailSend
 		{
 			get
 			{
@@ -1140,8 +1140,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactSMSSend", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ContactSMSSend
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactSMSSend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ContactSMSSend
 		{
 			get
 			{
@@ -1500,8 +1500,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulageDirection", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string HaulageDirection
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulageDirection", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool HaulageDirection
 		{
 			get
 			{
@@ -1518,8 +1518,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulageRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string HaulageRequired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulageRequired", DbType="NChar(1)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<char> HaulageRequired
 		{
 			get
 			{
@@ -1824,8 +1824,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedByEmailSend", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string OrderedByEmailSend
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedByEmailSend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool OrderedByEmailSend
 		{
 			get
 			{
@@ -1860,8 +1860,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedBySMSSend", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string OrderedBySMSSend
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedBySMSSend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool OrderedBySMSSend
 		{
 			get
 			{

@@ -55,11 +55,11 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Address> _Address;
 		
-		private string _CashSale;
+		private bool _CashSale;
 		
 		private string _ContactEmail;
 		
-		private string _ContactEmailSend;
+		private bool _ContactEmailSend;
 		
 		private System.Nullable<System.DateTime> _Date;
 		
@@ -81,7 +81,7 @@ namespace Zalronia.DataBase
 		
 		private string _OrderedByEmail;
 		
-		private string _OrderedByEmailSend;
+		private bool _OrderedByEmailSend;
 		
 		private System.Nullable<int> _Status;
 		
@@ -603,8 +603,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CashSale", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CashSale
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CashSale", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CashSale
 		{
 			get
 			{
@@ -639,8 +639,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactEmailSend", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ContactEmailSend
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactEmailSend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ContactEmailSend
 		{
 			get
 			{
@@ -837,8 +837,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedByEmailSend", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string OrderedByEmailSend
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedByEmailSend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool OrderedByEmailSend
 		{
 			get
 			{

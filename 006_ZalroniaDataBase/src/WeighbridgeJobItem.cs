@@ -89,6 +89,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _ProductPrice;
 		
+		private char _ProductPriceBuyOrSell;
+		
 		private string _QtyUnits;
 		
 		private System.Nullable<decimal> _RequestedQty;
@@ -988,6 +990,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._ProductPrice = value;
 					this.SendPropertyChanged("ProductPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductPriceBuyOrSell", DbType="char DEFAULT 'S'", UpdateCheck=UpdateCheck.Never)]
+		public char ProductPriceBuyOrSell
+		{
+			get
+			{
+				return this._ProductPriceBuyOrSell;
+			}
+			set
+			{
+				if ((this._ProductPriceBuyOrSell != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductPriceBuyOrSell = value;
+					this.SendPropertyChanged("ProductPriceBuyOrSell");
 				}
 			}
 		}
