@@ -14,7 +14,7 @@ namespace FenbeNia
         /// Lists with zero or one entry return an empty string; otherwise a "Job Items" header and
         /// one line per non-null item.
         /// </summary>
-        private static string GetMaterialMultipleProductCode(List<MaterialJobItem> items)
+        internal static string GetMaterialMultipleProductCode(List<MaterialJobItem> items)
         {
             // Count includes null entries, so one item plus a null still gets a summary.
             if (items.Count > 1)

@@ -1,0 +1,112 @@
+using System;
+using System.Linq;
+using Zalronia.Core;
+using Zalronia.DataBase;
+
+namespace FenbeNia
+{
+    public partial class MaterialJobHelper
+    {
+        /// <summary>
+        /// A job's details for the operations and weighbridge screens. job may be passed when the
+        /// caller has it already; weighbridgeJob, when given, supplies the vehicle and driver that
+        /// were weighed.
+        /// </summary>
+        public static OperationsHelper.JobDetailsOut GetJobDetails(long jobId, ZalroniaDataContext dc, MaterialJob job, WeighbridgeJob weighbridgeJob)
+        {
+            if (job == null)
+            {
+                job = dc.MaterialJobs.FirstOrDefault(a => a.Id == jobId);
+            }
+
+            var output = new OperationsHelper.JobDetailsOut();
+            if (job == null)
+            {
+                return output;
+            }
+
+            var order = job.MaterialOrder;
+            output.Id = job.Id;
+            output.TicketNo = job.TicketNo;
+            output.Type = OperationJobType.Materials;
+            output.DeliveryDate = job.Date;
+            output.Time = job.Time.HasValue ? job.Time.Value.ToShortTimeString() : "";
+            output.CreatedByWeighbridge = job.CreatedByWeighbridge;
+            output.ShortNotes = job.ShortNotes;
+            output.Notes = job.Notes;
+            output.CustOrderNo = !string.IsNullOrEmpty(job.CustOrderNo) ? job.CustOrderNo : (order != null ? order.CustOrderNo : "");
+            output.OutletCode = job.Outlet != null ? job.Outlet.Code : "";
+            output.TippOutletId = job.TippOutletId;
+            output.Qty = job.Qty;
+            output.Vehicle = job.VehicleSchedule != null && job.VehicleSchedule.Vehicle != null ? job.VehicleSchedule.Vehicle.Registration : job.Vehicle;
+            output.Driver = !string.IsNullOrEmpty(job.DriverHandheldActual) ? job.DriverHandheldActual : job.Driver;
+            output.PaymentNett = string.Format("{0:C}", job.PaymentNett ?? 0);
+            output.PaymentVatt = string.Format("{0:C}", job.PaymentVatt ?? 0);
+            output.PaymentTotal = string.Format("{0:C}", job.PaymentTotal ?? 0);
+            output.TimeCreated = job.Created.HasValue ? job.Created.Value.ToString() : "";
+            output.TimeComplete = job.TimeComplete.HasValue ? job.TimeComplete.Value.ToString() : "";
+            output.TimeEnRoute = job.TimeOnRouteToDeliver.HasValue ? job.TimeOnRouteToDeliver.Value.ToString() : "";
+            output.TimeOnSite = job.TimeOnDeliverSite.HasValue ? job.TimeOnDeliverSite.Value.ToString() : "";
+
+            if (weighbridgeJob != null)
+            {
+                output.Vehicle = weighbridgeJob.Vehicle != null ? weighbridgeJob.Vehicle.Registration : (weighbridgeJob.VehicleOverride ?? output.Vehicle);
+                output.Driver = weighbridgeJob.Driver != null ? weighbridgeJob.Driver.Name : (weighbridgeJob.DriverOverride ?? output.Driver);
+            }
+
+            if (order != null)
+            {
+                output.OrderId = order.Id;
+                output.OrderNo = Convert.ToString(order.OrderNo);
+                output.OrderDate = order.Date.HasValue ? order.Date.Value.ToShortDateString() : "";
+                output.OrderedBy = order.OrderedBy;
+                output.CreatedBy = order.CreatedBy;
+                output.IsCash = order.CashSale;
+                output.AccountId = order.AccountId;
+                output.AccountCode = order.Account != null ? order.Account.AccountNo : "";
+                output.AccountName = order.Account != null ? order.Account.Name : "";
+                output.DeliveryAddressId = order.AddressId;
+                output.DeliveryAddressCode = order.DeliveryAddressNo;
+                output.DeliveryAddressName = order.DeliveryAddressName;
+                output.DeliveryAddressCounty = order.DeliveryAddressCounty;
+                output.DeliveryAddressPostcode = order.DeliveryAddressPostcode;
+                output.DeliveryLatitude = order.Latitude;
+                output.DeliveryLongitude = order.Longitude;
+                output.ContactName = order.ContactName;
+                output.ContactTel = order.ContactTel;
+                output.ContactEmail = order.ContactEmail;
+                output.Directions = order.Directions;
+                output.NotesPrivate = order.NotesPrivate;
+                output.Zone = order.Zone != null ? order.Zone.Code : "";
+            }
+
+            int sortOrder = 0;
+            foreach (var item in job.MaterialJobItems.Where(a => !a.Deleted))
+            {
+                output.JobItems.Add(new OperationsHelper.JobItemsDetailsOut
+                {
+                    ProductCode = item.Product != null ? item.Product.Code : "",
+                    ProductDesc = item.Product != null ? item.Product.Description : "",
+                    Qty = item.Qty ?? 0,
+                    Quantity = Convert.ToString(item.Qty ?? 0),
+                    Pen = item.Pen != null ? item.Pen.Code : "",
+                    UnitCode = item.UnitOfSale != null ? item.UnitOfSale.Code : "",
+                    UnitDesc = item.UnitOfSale != null ? item.UnitOfSale.Description : "",
+                    SortOrder = sortOrder++
+                });
+            }
+
+            output.ItemCount = output.JobItems.Count;
+            var first = output.JobItems.FirstOrDefault();
+            if (first != null)
+            {
+                output.Product = first.ProductDesc;
+                output.ProductCode = first.ProductCode;
+                output.Unit = first.UnitCode;
+                output.Pen = first.Pen;
+            }
+
+            return output;
+        }
+    }
+}

@@ -1,0 +1,448 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Zalronia.Core;
+using Zalronia.Core.External;
+using Zalronia.DataBase;
+using ZalroniaStoreDatabase;
+
+namespace FenbeNia
+{
+    /// <summary>
+    /// Material jobs (tickets): one delivery or collection of a material order, its items, status
+    /// and ticket details.
+    /// </summary>
+    public partial class MaterialJobHelper
+    {
+        #region Types
+
+        /// <summary>
+        /// Office status of a material job as stored in MaterialJob.Status. The codes are those of
+        /// JobStatusType, which the other job screens read from the same column.
+        /// </summary>
+        public enum Statuses
+        {
+            Open = JobStatusType.Active,
+            Completed = JobStatusType.Complete,
+            Cancelled = JobStatusType.Cancelled,
+            Started = JobStatusType.EnRoute,
+            InProgress = JobStatusType.OnSite,
+            Invoiced = 16
+        }
+
+        /// <summary>
+        /// One item of a job as it is created from an order item.
+        /// </summary>
+        public class JobItem
+        {
+            public long MaterialOrderItemId { get; set; }
+            public string Product { get; set; }
+            public string ProductCode { get; set; }
+            public decimal? Qty { get; set; }
+            public string PenCode { get; set; }
+            public string CustomerOrderNo { get; set; }
+            public string HaulageCostUnitCode { get; set; }
+            public decimal? HaulageCostUnitCost { get; set; }
+            public decimal? Nett { get; set; }
+            public decimal? Vatt { get; set; }
+            public decimal? Tax { get; set; }
+            public decimal? Total { get; set; }
+            public bool RebateHidden { get; set; }
+            public int? PriceBandingId { get; set; }
+        }
+
+        /// <summary>
+        /// An item added to an existing job (extras), with its own prices.
+        /// </summary>
+        public class MaterialJobItemAddParams
+        {
+            public string Product { get; set; }
+            public string Unit { get; set; }
+            public decimal? Qty { get; set; }
+            public string EWC { get; set; }
+            public string CustomerOrderNo { get; set; }
+            public string Notes { get; set; }
+            public int? PriceId { get; set; }
+            public int? PriceLevel { get; set; }
+            public decimal? ProductPrice { get; set; }
+            public char ProductPriceBuyOrSell { get; set; }
+            public decimal? UnitPrice { get; set; }
+            public decimal? HaulageCostUnitCost { get; set; }
+            public string HaulageCostUnitCode { get; set; }
+            public decimal? HaulierSellUnitPrice { get; set; }
+            public char? HaulierSellCode { get; set; }
+            public string TaxCode { get; set; }
+            public string VATCode { get; set; }
+            public decimal? SupplierBuy { get; set; }
+            public decimal? SupplierUnitCost { get; set; }
+            public decimal? SupplierHaulBuy { get; set; }
+            public decimal? SupplierHaulSell { get; set; }
+            public decimal? Nett { get; set; }
+            public decimal? Vatt { get; set; }
+            public decimal? Total { get; set; }
+        }
+
+        /// <summary>
+        /// The outcome of completing a job: whether the customer is to be mailed, where, and the
+        /// invoice raised for a cash job.
+        /// </summary>
+        public class MaterialJobComplete
+        {
+            public bool Complete { get; set; }
+            public string Message { get; set; }
+            public bool SendEmail { get; set; }
+            public string EmailAddress { get; set; }
+            public long? InvoiceId { get; set; }
+        }
+
+        /// <summary>
+        /// A job as its ticket and the dispatch overview show it.
+        /// </summary>
+        public class MaterialJobDetails
+        {
+            public MaterialJobDetails()
+            {
+                JobItems = new List<MaterialJobItemOut>();
+            }
+
+            public long Id { get; set; }
+            public string TicketNo { get; set; }
+            public string OrderNo { get; set; }
+            public string CustomerOrderNo { get; set; }
+            public string AccountNo { get; set; }
+            public string AccountName { get; set; }
+            public bool CashSale { get; set; }
+            public string ZoneCode { get; set; }
+            public string ZoneDesc { get; set; }
+            public DateTime? DateIn { get; set; }
+            public DateTime? Date { get; set; }
+            public string TimeEstimate { get; set; }
+            public string DeliveryAddressName { get; set; }
+            public string DeliveryAddressLine1 { get; set; }
+            public string DeliveryAddressLine2 { get; set; }
+            public string DeliveryAddressPostcode { get; set; }
+            public string Vehicle { get; set; }
+            public string Driver { get; set; }
+            public bool HaulageRequired { get; set; }
+            public string ShortNotes { get; set; }
+            public string Notes { get; set; }
+            public string Outlet { get; set; }
+            public string OutletCode { get; set; }
+            public string OutletName { get; set; }
+            public string OutletAddress1 { get; set; }
+            public string OutletAddress2 { get; set; }
+            public string OutletAddress3 { get; set; }
+            public string OutletPostCode { get; set; }
+            public string TrafficDirection { get; set; }
+            public string PaymentCreditAuthNo { get; set; }
+            public decimal? PaymentNett { get; set; }
+            public decimal? PaymentVatt { get; set; }
+            public decimal? PaymentGross { get; set; }
+            public bool Cancelled { get; set; }
+            public string WaitingTime { get; set; }
+            public string ParkingTicket { get; set; }
+            public string ParkingTicketValue { get; set; }
+            public DateTime? TimeDelivered { get; set; }
+            public DateTime? TimeCompleted { get; set; }
+            public List<MaterialJobItemOut> JobItems { get; set; }
+        }
+
+        public class MaterialJobItemOut
+        {
+            public string VehicleType { get; set; }
+            public string ProductCode { get; set; }
+            public decimal? ProductEstWeight { get; set; }
+            public string Product { get; set; }
+            public string ProductColour { get; set; }
+            public string Pen { get; set; }
+            public string UnitOfSale { get; set; }
+            public string UnitOfSaleDesc { get; set; }
+            public decimal Qty { get; set; }
+            public int? GrossWeight { get; set; }
+            public int? TareWeight { get; set; }
+            public int? NetWeight { get; set; }
+            public decimal? Nett { get; set; }
+            public decimal? Vatt { get; set; }
+            public decimal? Total { get; set; }
+            public string RMCMixDescription { get; set; }
+            public string RMCAggregateSize { get; set; }
+            public string RMCMinCementContent { get; set; }
+            public string RMCSlump { get; set; }
+            public string RMCBatchCode { get; set; }
+            public string RMCCementType { get; set; }
+            public string RMCClassCode { get; set; }
+        }
+
+        #endregion
+
+        #region Lookups
+
+        public static MaterialJob GetMaterialJobById(long id, ZalroniaDataContext dc)
+        {
+            return dc.MaterialJobs.FirstOrDefault(a => a.Id == id);
+        }
+
+        /// <summary>
+        /// As GetMaterialJobById, for a live (not deleted) job only.
+        /// </summary>
+        public static MaterialJob GetMaterialJob(long id, ZalroniaDataContext dc)
+        {
+            return dc.MaterialJobs.FirstOrDefault(a => a.Id == id && a.Deleted == false);
+        }
+
+        public static string GetTicketNoFromJobId(long? id, ZalroniaDataContext dc)
+        {
+            if (id == null)
+            {
+                return "";
+            }
+            return dc.MaterialJobs.Where(a => a.Id == id).Select(a => a.TicketNo).FirstOrDefault() ?? "";
+        }
+
+        public static string GetTicketNoFromId(long id, ZalroniaDataContext dc)
+        {
+            return GetTicketNoFromJobId(id, dc);
+        }
+
+        /// <summary>
+        /// The live job with this ticket number; null when there is none.
+        /// </summary>
+        public static long? GetJobIdFromTicketNo(string ticketNo, ZalroniaDataContext dc)
+        {
+            if (string.IsNullOrWhiteSpace(ticketNo))
+            {
+                return null;
+            }
+            ticketNo = ticketNo.Trim();
+            return dc.MaterialJobs.Where(a => a.TicketNo == ticketNo && a.Deleted == false).Select(a => (long?)a.Id).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The job's customer order number, or its order's when the job has none.
+        /// </summary>
+        public static string GetCustomerOrderNoFromId(long id, ZalroniaDataContext dc)
+        {
+            var job = dc.MaterialJobs.FirstOrDefault(a => a.Id == id);
+            if (job == null)
+            {
+                return "";
+            }
+            if (!string.IsNullOrEmpty(job.CustOrderNo))
+            {
+                return job.CustOrderNo;
+            }
+            return job.MaterialOrder != null ? (job.MaterialOrder.CustOrderNo ?? "") : "";
+        }
+
+        /// <summary>
+        /// The order's most recently completed live job.
+        /// </summary>
+        public static MaterialJob GetLastCompletedJobForOrder(long orderId, ZalroniaDataContext dc)
+        {
+            return dc.MaterialJobs.Where(a => a.MaterialOrderId == orderId && a.Deleted == false && a.Status == (int)Statuses.Completed)
+                                  .OrderByDescending(a => a.TimeComplete ?? a.Date)
+                                  .ThenByDescending(a => a.Id)
+                                  .FirstOrDefault();
+        }
+
+        public static string GetVehicleScheduleOrderIdForJob(long jobId, ZalroniaDataContext dc)
+        {
+            return dc.MaterialJobs.Where(a => a.Id == jobId).Select(a => a.VehicleScheduleOrder).FirstOrDefault() ?? "";
+        }
+
+        /// <summary>
+        /// The ticket numbers of the jobs, comma separated, in ticket order.
+        /// </summary>
+        public static string GetMultipleTicketNo(List<MaterialJob> jobs)
+        {
+            return string.Join(", ", jobs.Where(a => !string.IsNullOrEmpty(a.TicketNo)).Select(a => a.TicketNo).Distinct().OrderBy(a => a));
+        }
+
+        /// <summary>
+        /// The items' summary as the weighbridge ticket list shows it ("Job Items" and one line per
+        /// item; empty for a single item).
+        /// </summary>
+        public static string GetMaterialMultipleProductCode(List<MaterialJobItem> items)
+        {
+            return WeighbridgeHelper.GetMaterialMultipleProductCode(items);
+        }
+
+        /// <summary>
+        /// The live items as "qty x product description" (the quantity left out when there is
+        /// none), comma separated.
+        /// </summary>
+        public static string GetMaterialMultipleProductCodesAsString(List<MaterialJobItem> items)
+        {
+            return string.Join(", ", items.Where(a => a.Deleted == false && a.Product != null)
+                                          .Select(a => a.Qty.HasValue ? string.Format("{0:0.##} x {1}", a.Qty.Value, a.Product.Description) : a.Product.Description));
+        }
+
+        #endregion
+
+        #region Ticket details
+
+        public static MaterialJobDetails GetMaterialJobDetailedByTransaction(long jobId, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
+        {
+            return GetMaterialJobDetailed(dc.MaterialJobs.FirstOrDefault(a => a.Id == jobId), dc, dcImage);
+        }
+
+        /// <summary>
+        /// The ticket details of a job with its live items; null for no job.
+        /// </summary>
+        public static MaterialJobDetails GetMaterialJobDetailed(MaterialJob job, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
+        {
+            if (job == null)
+            {
+                return null;
+            }
+
+            var order = job.MaterialOrder;
+            var details = new MaterialJobDetails
+            {
+                Id = job.Id,
+                TicketNo = job.TicketNo,
+                OrderNo = order != null ? Convert.ToString(order.OrderNo) : "",
+                CustomerOrderNo = !string.IsNullOrEmpty(job.CustOrderNo) ? job.CustOrderNo : (order != null ? order.CustOrderNo : ""),
+                AccountNo = order != null && order.Account != null ? order.Account.AccountNo : "",
+                AccountName = order != null && order.Account != null ? order.Account.Name : "",
+                CashSale = order != null && order.CashSale,
+                ZoneCode = order != null && order.Zone != null ? order.Zone.Code : "",
+                ZoneDesc = order != null && order.Zone != null ? order.Zone.Description : "",
+                Date = job.Date,
+                DateIn = job.Date,
+                TimeEstimate = job.TimeEstZoneRate,
+                DeliveryAddressName = order != null ? order.DeliveryAddressName : "",
+                DeliveryAddressPostcode = order != null ? order.DeliveryAddressPostcode : "",
+                Vehicle = job.VehicleSchedule != null && job.VehicleSchedule.Vehicle != null ? job.VehicleSchedule.Vehicle.Registration : job.Vehicle,
+                Driver = !string.IsNullOrEmpty(job.DriverHandheldActual) ? job.DriverHandheldActual : job.Driver,
+                HaulageRequired = order != null && order.HaulageRequired.HasValue && order.HaulageRequired != 'O',
+                ShortNotes = job.ShortNotes,
+                Notes = job.Notes,
+                Outlet = job.Outlet != null ? job.Outlet.Code : "",
+                OutletCode = job.Outlet != null ? job.Outlet.Code : "",
+                OutletName = job.Outlet != null ? job.Outlet.Name : "",
+                OutletAddress1 = job.Outlet != null ? job.Outlet.Address1 : "",
+                OutletAddress2 = job.Outlet != null ? job.Outlet.Address2 : "",
+                OutletAddress3 = job.Outlet != null ? job.Outlet.Address3 : "",
+                OutletPostCode = job.Outlet != null ? job.Outlet.Postcode : "",
+                TrafficDirection = job.TrafficDirection.ToString(),
+                PaymentNett = job.PaymentNett,
+                PaymentVatt = job.PaymentVatt,
+                PaymentGross = job.PaymentTotal,
+                PaymentCreditAuthNo = dc.Payments.Where(x => x.MaterialJobId == job.Id && x.Deleted == false && x.Success == true && x.Value > 0).Select(x => x.CreditCardTransactions.Select(c => c.TxAuthNo).FirstOrDefault()).FirstOrDefault(),
+                Cancelled = job.Cancelled || job.Status == (int)Statuses.Cancelled,
+                WaitingTime = job.WaitingTime,
+                ParkingTicket = job.ParkingTicket,
+                ParkingTicketValue = job.ParkingTicketValue,
+                TimeDelivered = job.TimeDelivered,
+                TimeCompleted = job.TimeComplete
+            };
+
+            if (job.Date != null && job.Time != null)
+            {
+                details.DateIn = job.Date.Value.Date.Add(job.Time.Value.TimeOfDay);
+            }
+
+            details.JobItems = job.MaterialJobItems.Where(a => a.Deleted == false).Select(mji => new MaterialJobItemOut
+            {
+                VehicleType = mji.VehicleType != null ? mji.VehicleType.Code : "",
+                ProductCode = mji.Product != null ? mji.Product.Code : "",
+                Product = mji.Product != null ? mji.Product.Description : "",
+                Pen = mji.Pen != null ? mji.Pen.Code : "",
+                UnitOfSale = mji.UnitOfSale != null ? mji.UnitOfSale.Code : "",
+                UnitOfSaleDesc = mji.UnitOfSale != null ? mji.UnitOfSale.Description : "",
+                Qty = mji.Qty ?? 0,
+                GrossWeight = mji.GrossWeight,
+                TareWeight = mji.TareWeight,
+                NetWeight = mji.NetWeight,
+                Nett = mji.Nett,
+                Vatt = mji.Vatt,
+                Total = mji.Total
+            }).ToList();
+
+            return details;
+        }
+
+        #endregion
+
+        #region Job items
+
+        /// <summary>
+        /// Marks a job item deleted. An unknown id does nothing.
+        /// </summary>
+        public static void DeleteJobItem(long id, string user, ZalroniaDataContext dc)
+        {
+            var item = dc.MaterialJobItems.FirstOrDefault(a => a.Id == id);
+            if (item == null)
+            {
+                return;
+            }
+
+            item.Deleted = true;
+            item.LastUpdated = DateTime.Now;
+            item.LastUpdatedBy = user;
+            dc.SubmitChanges();
+        }
+
+        /// <summary>
+        /// Adds to the job an item for a weighbridge job item that has none: product, unit, EWC
+        /// code and quantity from the weighbridge item, prices from the order item when there is
+        /// one (an order item id of 0 or null ties it to no order item).
+        /// </summary>
+        public static MaterialJobItem CreateJobItemFromWeighbridge(long jobId, long? materialOrderItemId, long weighbridgeJobItemId, string qtyUnits, string user, ZalroniaDataContext dc)
+        {
+            var wbItem = dc.WeighbridgeJobItems.FirstOrDefault(a => a.Id == weighbridgeJobItemId);
+            if (wbItem == null)
+            {
+                return null;
+            }
+
+            if (materialOrderItemId == 0)
+            {
+                materialOrderItemId = null;
+            }
+
+            var orderItem = materialOrderItemId.HasValue ? dc.MaterialOrderItems.FirstOrDefault(a => a.Id == materialOrderItemId) : null;
+
+            var item = new MaterialJobItem
+            {
+                Created = DateTime.Now,
+                CreatedBy = user,
+                LastUpdated = DateTime.Now,
+                LastUpdatedBy = user,
+                MaterialJobId = jobId,
+                MaterialOrderItemId = materialOrderItemId,
+                CreatedFromWeighbridge = true,
+                WeighbridgeJobItemId = wbItem.Id,
+                ProductId = wbItem.ProductId,
+                UnitId = wbItem.UnitId,
+                EWCCodeId = wbItem.EWCCodeId,
+                PenId = wbItem.PenId,
+                PriceId = wbItem.PriceId,
+                Qty = ParseHelper.TryParseDecimal(qtyUnits),
+                ProductPrice = wbItem.ProductPrice,
+                UnitPrice = wbItem.UnitPrice,
+                ProductPriceBuyOrSell = wbItem.ProductPriceBuyOrSell,
+                Nett = wbItem.NettTotal,
+                Vatt = wbItem.VatTotal,
+                Total = wbItem.Total
+            };
+
+            if (orderItem != null)
+            {
+                item.HaulageCostUnitCode = orderItem.HaulierCostCode == null ? "" : orderItem.HaulierCostCode.ToString();
+                item.HaulageCostUnitCost = orderItem.HaulierUnitCost;
+                item.RebateHidden = orderItem.RebateHidden;
+                item.VehicleTypeId = orderItem.VehicleTypeId;
+                item.CustomerOrderNo = orderItem.MaterialOrder != null ? orderItem.MaterialOrder.CustOrderNo : null;
+            }
+
+            dc.MaterialJobItems.InsertOnSubmit(item);
+            dc.SubmitChanges();
+
+            return item;
+        }
+
+        #endregion
+    }
+}

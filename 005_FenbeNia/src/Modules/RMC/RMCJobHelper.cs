@@ -1,0 +1,236 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Zalronia.Core;
+using Zalronia.Core.Modules.RMC.BatchPlant.CommandSeries;
+using Zalronia.DataBase;
+using ZalroniaStoreDatabase;
+
+namespace FenbeNia.Modules.RMC
+{
+    /// <summary>
+    /// Ready mixed concrete jobs (tickets): one load of an RMC order, its items and mix, its
+    /// progress through the batch plant.
+    /// </summary>
+    public partial class RMCJobHelper
+    {
+        #region Types
+
+        public class Result
+        {
+            public bool Success { get; set; }
+            public string Message { get; set; }
+        }
+
+        /// <summary>
+        /// The outcome of completing a job: whether the customer is to be mailed, where, and the
+        /// invoice raised for a cash job.
+        /// </summary>
+        public class RMCJobComplete
+        {
+            public bool Complete { get; set; }
+            public string Message { get; set; }
+            public bool SendEmail { get; set; }
+            public string EmailAddress { get; set; }
+            public long? InvoiceId { get; set; }
+        }
+
+        #endregion
+
+        public static RMCJob GetRMCJob(long id, ZalroniaDataContext dc)
+        {
+            return dc.RMCJobs.FirstOrDefault(a => a.Id == id);
+        }
+
+        /// <summary>
+        /// True when the successful payments taken against the job cover its total.
+        /// </summary>
+        public static bool IsCashJobFullPaid(long jobId, ZalroniaDataContext dc)
+        {
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId);
+            if (job == null)
+            {
+                return false;
+            }
+
+            decimal total = job.RMCJobItems.Where(a => !a.Deleted).Sum(a => a.Total) ?? job.PaymentTotal ?? 0;
+            decimal paid = job.Payments.Where(a => !a.Deleted && a.Success && a.Value != null).Sum(a => a.Value) ?? 0;
+            return paid >= total;
+        }
+
+        #region Job items
+
+        public static void DeleteJobItem(long id, string user, ZalroniaDataContext dc)
+        {
+            var item = dc.RMCJobItems.FirstOrDefault(a => a.Id == id);
+            if (item == null)
+            {
+                return;
+            }
+
+            item.Deleted = true;
+            item.LastUpdated = DateTime.Now;
+            item.LastUpdatedBy = user;
+            dc.SubmitChanges();
+        }
+
+        /// <summary>
+        /// Adds to the job an item for a weighbridge job item that has none, as
+        /// MaterialJobHelper.CreateJobItemFromWeighbridge does for material jobs.
+        /// </summary>
+        public static RMCJobItem CreateJobItemFromWeighbridge(long jobId, long? rmcOrderItemId, long weighbridgeJobItemId, string qtyUnits, string user, ZalroniaDataContext dc)
+        {
+            var wbItem = dc.WeighbridgeJobItems.FirstOrDefault(a => a.Id == weighbridgeJobItemId);
+            if (wbItem == null)
+            {
+                return null;
+            }
+
+            if (rmcOrderItemId == 0)
+            {
+                rmcOrderItemId = null;
+            }
+
+            var item = new RMCJobItem
+            {
+                Created = DateTime.Now,
+                CreatedBy = user,
+                LastUpdated = DateTime.Now,
+                LastUpdatedBy = user,
+                RMCJobId = jobId,
+                RMCOrderItemId = rmcOrderItemId,
+                CreatedFromWeighbridge = true,
+                WeighbridgeJobItemId = wbItem.Id,
+                ProductId = wbItem.ProductId,
+                UnitId = wbItem.UnitId,
+                EWCCodeId = wbItem.EWCCodeId,
+                PenId = wbItem.PenId,
+                PriceId = wbItem.PriceId,
+                Qty = ParseHelper.TryParseDecimal(qtyUnits),
+                ProductPrice = wbItem.ProductPrice,
+                UnitPrice = wbItem.UnitPrice,
+                ProductPriceBuyOrSell = 'S',
+                Nett = wbItem.NettTotal,
+                Vatt = wbItem.VatTotal,
+                Total = wbItem.Total
+            };
+
+            dc.RMCJobItems.InsertOnSubmit(item);
+            dc.SubmitChanges();
+
+            return item;
+        }
+
+        /// <summary>
+        /// Sets the mix of each live job item from its order item's mix: every component's
+        /// quantity per unit times the item's quantity. The previous mix is marked deleted.
+        /// </summary>
+        public static void UpdateMixQuantities(RMCJob job, string user, ZalroniaDataContext dc)
+        {
+            foreach (var jobItem in job.RMCJobItems.Where(a => !a.Deleted && a.RMCOrderItem != null))
+            {
+                foreach (var old in jobItem.RMCJobItemItems.Where(a => !a.Deleted))
+                {
+                    old.Deleted = true;
+                    old.LastModified = DateTime.Now;
+                    old.LastModifiedBy = user;
+                }
+
+                foreach (var component in jobItem.RMCOrderItem.RMCOrderItemItems.Where(a => !a.Deleted))
+                {
+                    jobItem.RMCJobItemItems.Add(new RMCJobItemItem
+                    {
+                        ProductId = component.ProductId,
+                        UnitId = component.UnitId,
+                        IsProductionCost = component.IsProductionCost,
+                        Qty = (component.Qty ?? 0) * (jobItem.Qty ?? 0),
+                        LastModified = DateTime.Now,
+                        LastModifiedBy = user
+                    });
+                }
+            }
+
+            dc.SubmitChanges();
+        }
+
+        #endregion
+
+        #region Batch plant
+
+        static RMCJob MarkBatchPlant(long jobId, string message, string user, ZalroniaDataContext dc, Action<RMCJob> change)
+        {
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId);
+            if (job == null)
+            {
+                return null;
+            }
+
+            change(job);
+            job.PlantLastMessage = message;
+            job.LastModified = DateTime.Now;
+            job.LastModifiedBy = user;
+            dc.SubmitChanges();
+
+            LoggedDataHelper.Log(LogAction.Updated, string.Format("Ticket {0} {1}", job.TicketNo, message), job.RMCOrder != null ? job.RMCOrder.AccountId : null,
+                job.RMCOrder != null ? job.RMCOrder.AddressId : null, job.Id.ToString(), LogType.RMCBatchPlantComm, user, dc, false);
+
+            return job;
+        }
+
+        public static void MarkAsSentToBatchPlant(long jobId, string user, ZalroniaDataContext dc)
+        {
+            MarkBatchPlant(jobId, "Sent to batch plant", user, dc, job =>
+            {
+                job.SendingToPlant = job.SendingToPlant ?? DateTime.Now;
+                job.SentToPlant = DateTime.Now;
+            });
+        }
+
+        public static void MarkAsAcceptedInBatchPlant(long jobId, string user, ZalroniaDataContext dc)
+        {
+            MarkBatchPlant(jobId, "Accepted by batch plant", user, dc, job => { });
+        }
+
+        /// <summary>
+        /// The plant deleted the ticket: it counts as not sent, so it may be sent again.
+        /// </summary>
+        public static void MarkAsDeleteAtBatchPlant(long jobId, string user, ZalroniaDataContext dc)
+        {
+            MarkBatchPlant(jobId, "Deleted at batch plant", user, dc, job =>
+            {
+                job.SendingToPlant = null;
+                job.SentToPlant = null;
+            });
+        }
+
+        /// <summary>
+        /// The plant refused the ticket: it counts as not sent, and the plant's status is kept as
+        /// the last message.
+        /// </summary>
+        public static void MarkAsErrorSendingToBatchPlant(long jobId, StatusCode code, string message, string user, ZalroniaDataContext dc)
+        {
+            MarkBatchPlant(jobId, "Error: " + message, user, dc, job =>
+            {
+                job.SentToPlant = null;
+            });
+        }
+
+        public static void MarkAsResultsRecievedFromBatchPlant(long jobId, string user, ZalroniaDataContext dc)
+        {
+            MarkBatchPlant(jobId, "Results received from batch plant", user, dc, job =>
+            {
+                job.RecievedFromPlant = DateTime.Now;
+            });
+        }
+
+        public static void MarkAsSuccesFromBatchPlant(long jobId, string user, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
+        {
+            MarkBatchPlant(jobId, "Batch plant complete", user, dc, job =>
+            {
+                job.PlantCompleted = DateTime.Now;
+            });
+        }
+
+        #endregion
+    }
+}
