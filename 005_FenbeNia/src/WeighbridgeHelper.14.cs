@@ -10,6 +10,7 @@ namespace FenbeNia
     using ZalroniaStoreDatabase;
     using Zalronia.Core;
     using System.Web;
+    using FenbeNia.Messaging;
     using FenbeNia.Transactions;
     using Core = Zalronia.Core;
     

@@ -1,7 +1,7 @@
 namespace FenbeNia.External
 {
     using Zalronia.DataBase;
-    using Messaging;
+    using FenbeNia.Messaging;
     using System;
     using System.Linq;
     using static RoundHelper;

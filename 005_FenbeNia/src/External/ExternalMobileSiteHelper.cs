@@ -15,7 +15,7 @@ namespace FenbeNia.External
         /// Queues one record per mobile-site outlet. Deleted outlets are still sent, carrying the
         /// deleted flag.
         /// </summary>
-        public static void SendOutlets(string user, ZalroniaDataContext dc, Messaging.ZalroniaMessageContext mc)
+        public static void SendOutlets(string user, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
         {
             var outlets = dc.Outlets.Where(a => a.MobileSite == true);
 
@@ -40,7 +40,7 @@ namespace FenbeNia.External
                 SaveToQue(TargetType.WeightbridgeDataType, itemheader, outlet.Id.ToString(), "zalroniasite", user, dc);
             }
         }
-        public static void SendVehicles(string user, ZalroniaDataContext dc, Messaging.ZalroniaMessageContext mc)
+        public static void SendVehicles(string user, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
         {
             // Every vehicle not created by a weighbridge is sent, whatever its site, deleted ones
             // included.
@@ -64,7 +64,7 @@ namespace FenbeNia.External
                 SaveToQue(TargetType.WeightbridgeDataType, itemheader, vehicle.Id.ToString(), "zalroniasite", user, dc);
             }
         }
-        public static void SendSuppliers(string user, ZalroniaDataContext dc, Messaging.ZalroniaMessageContext mc)
+        public static void SendSuppliers(string user, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
         {
             var suppliers = dc.Suppliers.Where(a => a.Haulier == true);
 
@@ -100,7 +100,7 @@ namespace FenbeNia.External
                 SaveToQue(TargetType.WeightbridgeDataType, itemheader, supplier.Id.ToString(), "zalroniasite", user, dc);
             }
         }
-        public static void SendUsers(string user, ZalroniaDataContext dc, Messaging.ZalroniaMessageContext mc)
+        public static void SendUsers(string user, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
         {
             // Sends every membership user. Each record uses header id 0 and queue key "0", so
             // users are told apart only by username.
@@ -121,7 +121,7 @@ namespace FenbeNia.External
                 SaveToQue(TargetType.WeightbridgeDataType, itemheader, "0", "zalroniasite", user, dc);
             }
         }
-        public static void SendDrivers(string user, ZalroniaDataContext dc, Messaging.ZalroniaMessageContext mc)
+        public static void SendDrivers(string user, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
         {
             // All drivers, deleted ones included, each with its deleted flag.
             var drivers = dc.Drivers.Select(a => a);
@@ -137,7 +137,7 @@ namespace FenbeNia.External
                 SaveToQue(TargetType.WeightbridgeDataType, itemheader, driver.Id.ToString(), "zalroniasite", user, dc);
             }
         }
-        public static void SendLocations(string user, ZalroniaDataContext dc, Messaging.ZalroniaMessageContext mc)
+        public static void SendLocations(string user, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
         {
             // Distinct runs over the whole projection. For example, three mobile outlets at two
             // locations give two messages. A location is sent only while some mobile outlet uses
@@ -156,7 +156,7 @@ namespace FenbeNia.External
                 SaveToQue(TargetType.WeightbridgeDataType, itemheader, location.Id.ToString(), "zalroniasite", user, dc);
             }
         }
-        public static void SendMaterialOrderItems(string user, ZalroniaDataContext dc, Messaging.ZalroniaMessageContext mc)
+        public static void SendMaterialOrderItems(string user, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
         {
             // Only lines that have an order and belong to a mobile-site outlet. Deleted lines are
             // sent with their flag.
@@ -192,7 +192,7 @@ namespace FenbeNia.External
         /// exists, is not deleted and mobile messenger server messages are enabled. Errors are
         /// logged and never rethrown.
         /// </summary>
-        public static void CreateJob(long msgId, string user, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage, Messaging.ZalroniaMessageContext mc)
+        public static void CreateJob(long msgId, string user, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage, FenbeNia.Messaging.ZalroniaMessageContext mc)
         {
             var externalMsg = dc.ExternalMsgs.Where(a => a.Deleted == false && a.Id == msgId).FirstOrDefault();
 
