@@ -2581,7 +2581,7 @@ CREATE TABLE [dbo].[MaterialJob](
   [TimeEstZoneRate] NVarChar(MAX),
   [TimeType] Int,
   [ToBeLabTested] NVarChar(MAX),
-  [VehicleScheduleOrder] NVarChar(MAX),
+  [VehicleScheduleOrder] Int NOT NULL,
   [BulkyItem] NVarChar(MAX),
   [WasteAllocation] NVarChar(MAX),
   [WasteAnalysisNotes] NVarChar(MAX),
@@ -4125,7 +4125,7 @@ CREATE TABLE [dbo].[RMCJob](
   [Time] DateTime,
   [TimeEstZoneRate] NVarChar(MAX),
   [TimeType] Int,
-  [VehicleScheduleOrder] NVarChar(MAX),
+  [VehicleScheduleOrder] Int NOT NULL,
   [BatchPlantId] Int,
   [WeighbridgeJobId] BigInt,
   CONSTRAINT [PK_dbo.RMCJob] PRIMARY KEY ([Id])

@@ -227,7 +227,7 @@ namespace Zalronia.DataBase
 		
 		private string _ToBeLabTested;
 		
-		private string _VehicleScheduleOrder;
+		private int _VehicleScheduleOrder;
 		
 		private string _BulkyItem;
 		
@@ -2344,8 +2344,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string VehicleScheduleOrder
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int VehicleScheduleOrder
 		{
 			get
 			{

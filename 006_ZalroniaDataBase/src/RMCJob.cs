@@ -163,7 +163,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _TimeType;
 		
-		private string _VehicleScheduleOrder;
+		private int _VehicleScheduleOrder;
 		
 		private EntitySet<Payment> _Payments;
 		
@@ -1642,8 +1642,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string VehicleScheduleOrder
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int VehicleScheduleOrder
 		{
 			get
 			{
