@@ -245,9 +245,9 @@ namespace FenbeNia
                                   .FirstOrDefault();
         }
 
-        public static string GetVehicleScheduleOrderIdForJob(long jobId, ZalroniaDataContext dc)
+        public static int GetVehicleScheduleOrderIdForJob(long jobId, ZalroniaDataContext dc)
         {
-            return dc.MaterialJobs.Where(a => a.Id == jobId).Select(a => a.VehicleScheduleOrder).FirstOrDefault() ?? "";
+            return dc.MaterialJobs.Where(a => a.Id == jobId).Select(a => a.VehicleScheduleOrder).FirstOrDefault();
         }
 
         /// <summary>

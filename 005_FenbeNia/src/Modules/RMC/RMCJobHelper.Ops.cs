@@ -92,5 +92,28 @@ namespace FenbeNia.Modules.RMC
 
             return output;
         }
+
+        /// <summary>
+        /// Puts the job at the given place in its vehicle's run. IsMobile tells the caller to send
+        /// the new order to the handheld.
+        /// </summary>
+        public static OperationsHelper.JobReOrderOut ChangeJobOrder(long jobId, int order, string user, ZalroniaDataContext dc)
+        {
+            var ret = new OperationsHelper.JobReOrderOut { IsOrdered = false };
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId && a.Deleted == false);
+            if (job == null)
+            {
+                return ret;
+            }
+
+            job.VehicleScheduleOrder = order;
+            job.LastModified = DateTime.Now;
+            job.LastModifiedBy = user;
+            dc.SubmitChanges();
+
+            ret.IsOrdered = true;
+            ret.IsMobile = job.VehicleSchedule != null && job.VehicleSchedule.Vehicle != null && job.VehicleSchedule.Vehicle.IsMobile;
+            return ret;
+        }
     }
 }

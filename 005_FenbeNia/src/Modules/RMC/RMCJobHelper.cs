@@ -42,6 +42,11 @@ namespace FenbeNia.Modules.RMC
             return dc.RMCJobs.FirstOrDefault(a => a.Id == id);
         }
 
+        public static int GetVehicleScheduleOrderIdForJob(long jobId, ZalroniaDataContext dc)
+        {
+            return dc.RMCJobs.Where(a => a.Id == jobId).Select(a => a.VehicleScheduleOrder).FirstOrDefault();
+        }
+
         /// <summary>
         /// True when the successful payments taken against the job cover its total.
         /// </summary>
