@@ -2564,7 +2564,7 @@ CREATE TABLE [dbo].[MaterialJob](
   [WithinPercentQtyTolerance] Bit NOT NULL,
   [WeighbridgeJobId] BigInt,
   [CompletionOnHold] Bit NOT NULL,
-  [CreatedByWeighbridge] NVarChar(MAX),
+  [CreatedByWeighbridge] Bit NOT NULL,
   [CustOrderNo] NVarChar(MAX),
   [GuidString] NVarChar(MAX),
   [JobStates] NVarChar(MAX),

@@ -193,7 +193,7 @@ namespace Zalronia.DataBase
 		
 		private bool _CompletionOnHold;
 		
-		private string _CreatedByWeighbridge;
+		private bool _CreatedByWeighbridge;
 		
 		private string _CustOrderNo;
 		
@@ -2038,8 +2038,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedByWeighbridge", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CreatedByWeighbridge
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedByWeighbridge", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CreatedByWeighbridge
 		{
 			get
 			{
