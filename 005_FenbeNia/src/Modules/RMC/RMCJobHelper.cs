@@ -237,5 +237,46 @@ namespace FenbeNia.Modules.RMC
         }
 
         #endregion
+
+        #region Backup
+
+        /// <summary>
+        /// Adds to the nightly backup CSV the jobs dated from _fromDate to _toDate (both
+        /// inclusive) that are neither deleted, complete nor cancelled, one row per live item.
+        /// </summary>
+        public static CsvBuilder AppendAllUncompletedRMCJobsToCSV(CsvBuilder csvCreator, DateTime _fromDate, DateTime _toDate, ZalroniaDataContext dc)
+        {
+            var jobs = dc.RMCJobs.Where(a => a.Deleted == false && a.Date >= _fromDate && a.Date <= _toDate
+                                                  && a.Status != (int)JobStatusType.Complete && a.Status != (int)JobStatusType.Cancelled)
+                                      .OrderBy(a => a.Date).ThenBy(a => a.TicketNo)
+                                      .ToList();
+
+            csvCreator.AppendRecord("RMC Jobs");
+            csvCreator.AppendRecord("TicketNo", "Date", "Account Code", "Account", "Delivery Address", "Postcode", "Outlet", "Vehicle", "Product", "Qty", "Status");
+
+            foreach (var job in jobs)
+            {
+                var order = job.RMCOrder;
+                string vehicle = job.VehicleSchedule != null && job.VehicleSchedule.Vehicle != null ? job.VehicleSchedule.Vehicle.Registration : job.Vehicle;
+                foreach (var item in job.RMCJobItems.Where(a => a.Deleted == false))
+                {
+                    csvCreator.AppendRecord(job.TicketNo,
+                                            job.Date.HasValue ? job.Date.Value.ToShortDateString() : "",
+                                            order != null && order.Account != null ? order.Account.AccountNo : "",
+                                            order != null && order.Account != null ? order.Account.Name : "",
+                                            order != null ? order.DeliveryAddressName : "",
+                                            order != null ? order.DeliveryAddressPostcode : "",
+                                            job.Outlet != null ? job.Outlet.Code : "",
+                                            vehicle,
+                                            item.Product != null ? item.Product.Code : "",
+                                            item.Qty,
+                                            job.Status.HasValue ? ((JobStatusType)job.Status.Value).ToString() : "");
+                }
+            }
+
+            return csvCreator;
+        }
+
+        #endregion
     }
 }
