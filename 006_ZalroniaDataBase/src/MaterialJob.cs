@@ -195,7 +195,7 @@ namespace Zalronia.DataBase
 		
 		private bool _CompletionOnHold;
 		
-		private string _CreatedByWeighbridge;
+		private bool _CreatedByWeighbridge;
 		
 		private string _CustOrderNo;
 		
@@ -229,7 +229,7 @@ namespace Zalronia.DataBase
 		
 		private string _ToBeLabTested;
 		
-		private string _VehicleScheduleOrder;
+		private int _VehicleScheduleOrder;
 		
 		private string _BulkyItem;
 		
@@ -2058,8 +2058,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedByWeighbridge", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CreatedByWeighbridge
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedByWeighbridge", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CreatedByWeighbridge
 		{
 			get
 			{
@@ -2364,8 +2364,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string VehicleScheduleOrder
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int VehicleScheduleOrder
 		{
 			get
 			{

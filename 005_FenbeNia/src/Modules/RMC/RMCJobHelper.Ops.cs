@@ -1,0 +1,266 @@
+using System;
+using System.Linq;
+using Zalronia.Core;
+using FenbeNia.Messaging;
+using Zalronia.DataBase;
+
+namespace FenbeNia.Modules.RMC
+{
+    public partial class RMCJobHelper
+    {
+        /// <summary>
+        /// A job's details for the operations and weighbridge screens.
+        /// </summary>
+        public static OperationsHelper.JobDetailsOut GetJobDetails(long jobId, ZalroniaDataContext dc)
+        {
+            var output = new OperationsHelper.JobDetailsOut();
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId);
+            if (job == null)
+            {
+                return output;
+            }
+
+            var order = job.RMCOrder;
+            output.Id = job.Id;
+            output.TicketNo = job.TicketNo;
+            output.Type = OperationJobType.RMC;
+            output.DeliveryDate = job.Date;
+            output.Time = job.Time.HasValue ? job.Time.Value.ToShortTimeString() : "";
+            output.ShortNotes = job.ShortNotes;
+            output.Notes = job.Notes;
+            output.CustOrderNo = !string.IsNullOrEmpty(job.CustOrderNo) ? job.CustOrderNo : (order != null ? order.CustOrderNo : "");
+            output.OutletCode = job.Outlet != null ? job.Outlet.Code : "";
+            output.TippOutletId = job.TippOutletId;
+            output.Vehicle = job.VehicleSchedule != null && job.VehicleSchedule.Vehicle != null ? job.VehicleSchedule.Vehicle.Registration : job.Vehicle;
+            output.Driver = !string.IsNullOrEmpty(job.DriverHandheldActual) ? job.DriverHandheldActual : job.Driver;
+            output.Haulier = job.Supplier != null ? job.Supplier.Code : "";
+            output.PaymentNett = string.Format("{0:C}", job.PaymentNett ?? 0);
+            output.PaymentVatt = string.Format("{0:C}", job.PaymentVatt ?? 0);
+            output.PaymentTotal = string.Format("{0:C}", job.PaymentTotal ?? 0);
+            output.TimeComplete = job.TimeComplete.HasValue ? job.TimeComplete.Value.ToString() : "";
+            output.TimeEnRoute = job.TimeOnRouteToDeliver.HasValue ? job.TimeOnRouteToDeliver.Value.ToString() : "";
+            output.TimeOnSite = job.TimeOnDeliverSite.HasValue ? job.TimeOnDeliverSite.Value.ToString() : "";
+            output.TimeStart = job.TimeStartPour.HasValue ? job.TimeStartPour.Value.ToString() : "";
+            output.TimeStop = job.TimeStopPour.HasValue ? job.TimeStopPour.Value.ToString() : "";
+
+            if (order != null)
+            {
+                output.OrderId = order.Id;
+                output.OrderNo = Convert.ToString(order.OrderNo);
+                output.OrderDate = order.Date.HasValue ? order.Date.Value.ToShortDateString() : "";
+                output.IsCash = order.CashSale;
+                output.AccountId = order.AccountId;
+                output.AccountCode = order.Account != null ? order.Account.AccountNo : "";
+                output.AccountName = order.Account != null ? order.Account.Name : "";
+                output.DeliveryAddressId = order.AddressId;
+                output.DeliveryAddressCode = order.DeliveryAddressNo;
+                output.DeliveryAddressName = order.DeliveryAddressName;
+                output.DeliveryAddressCounty = order.DeliveryAddressCounty;
+                output.DeliveryAddressPostcode = order.DeliveryAddressPostcode;
+                output.DeliveryLatitude = order.Latitude;
+                output.DeliveryLongitude = order.Longitude;
+                output.ContactName = order.ContactName;
+                output.ContactTel = order.ContactTel;
+                output.ContactEmail = order.ContactEmail;
+                output.Zone = order.Zone != null ? order.Zone.Code : "";
+            }
+
+            int sortOrder = 0;
+            foreach (var item in job.RMCJobItems.Where(a => !a.Deleted))
+            {
+                output.JobItems.Add(new OperationsHelper.JobItemsDetailsOut
+                {
+                    ProductCode = item.Product != null ? item.Product.Code : "",
+                    ProductDesc = item.Product != null ? item.Product.Description : "",
+                    Qty = item.Qty ?? 0,
+                    Quantity = Convert.ToString(item.Qty ?? 0),
+                    Pen = item.Pen != null ? item.Pen.Code : "",
+                    UnitCode = item.UnitOfSale != null ? item.UnitOfSale.Code : "",
+                    UnitDesc = item.UnitOfSale != null ? item.UnitOfSale.Description : "",
+                    SortOrder = sortOrder++
+                });
+            }
+
+            output.ItemCount = output.JobItems.Count;
+            var first = output.JobItems.FirstOrDefault();
+            if (first != null)
+            {
+                output.Product = first.ProductDesc;
+                output.ProductCode = first.ProductCode;
+                output.Unit = first.UnitCode;
+                output.Pen = first.Pen;
+            }
+
+            return output;
+        }
+
+        /// <summary>
+        /// Puts the job at the given place in its vehicle's run. IsMobile tells the caller to send
+        /// the new order to the handheld.
+        /// </summary>
+        public static OperationsHelper.JobReOrderOut ChangeJobOrder(long jobId, int order, string user, ZalroniaDataContext dc)
+        {
+            var ret = new OperationsHelper.JobReOrderOut { IsOrdered = false };
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId && a.Deleted == false);
+            if (job == null)
+            {
+                return ret;
+            }
+
+            job.VehicleScheduleOrder = order;
+            job.LastModified = DateTime.Now;
+            job.LastModifiedBy = user;
+            dc.SubmitChanges();
+
+            ret.IsOrdered = true;
+            ret.IsMobile = job.VehicleSchedule != null && job.VehicleSchedule.Vehicle != null && job.VehicleSchedule.Vehicle.IsMobile;
+            return ret;
+        }
+
+        public static int? GetJobStatus(long jobId, ZalroniaDataContext dc)
+        {
+            return dc.RMCJobs.Where(a => a.Id == jobId).Select(a => a.Status).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// What the operations screen shows before a job is deleted.
+        /// </summary>
+        public static OperationsHelper.JobDeleteDetailsOut GetDeleteJobDetails(long jobId, ZalroniaDataContext dc)
+        {
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId);
+            if (job == null)
+            {
+                return null;
+            }
+
+            var order = job.RMCOrder;
+            var firstItem = job.RMCJobItems.FirstOrDefault(a => a.Deleted == false && a.Product != null);
+            return new OperationsHelper.JobDeleteDetailsOut
+            {
+                Id = job.Id,
+                TicketNo = job.TicketNo,
+                JobType = OperationJobType.RMC,
+                AccountCode = order != null && order.Account != null ? order.Account.AccountNo : "",
+                AccountName = order != null && order.Account != null ? order.Account.Name : "",
+                Address = order != null ? string.Join(", ", new[] { order.DeliveryAddressName, order.DeliveryAddressPostcode }.Where(a => !string.IsNullOrEmpty(a))) : "",
+                Product = firstItem != null ? firstItem.Product.Description : ""
+            };
+        }
+
+        /// <summary>
+        /// Takes a job off the operations screen (status Ops Deleted). A complete job is left as it
+        /// is. IsMobile tells the caller the job was on a handheld vehicle.
+        /// </summary>
+        public static OperationsHelper.JobDeletedOut OpsDeleteJob(long jobId, int? cancelId, string cancelNotes, string user, ZalroniaDataContext dc)
+        {
+            var result = new OperationsHelper.JobDeletedOut { IsDeleted = false, IsMobile = false };
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId && a.Deleted == false);
+            if (job == null)
+            {
+                result.Message = "Job not found";
+                return result;
+            }
+
+            if (job.Status == (int)JobStatusType.Complete || job.Status == (int)JobStatusType.MobileComplete)
+            {
+                result.Message = "You cannot delete this RMC job as its already been completed";
+                return result;
+            }
+
+            result.IsMobile = job.VehicleSchedule != null && job.VehicleSchedule.Vehicle != null && job.VehicleSchedule.Vehicle.IsMobile;
+
+            job.Status = (int)JobStatusType.OpsDeleted;
+            job.LastModified = DateTime.Now;
+            job.LastModifiedBy = user;
+            dc.SubmitChanges();
+
+            LoggedDataHelper.Log(LogAction.Delete, string.Format("RMC job {0} deleted from operations. Reason {1} {2}", job.TicketNo, cancelId, cancelNotes),
+                job.RMCOrder != null ? job.RMCOrder.AccountId : null, job.RMCOrder != null ? job.RMCOrder.AddressId : null, job.Id.ToString(), LogType.RMCJob, user, dc, false);
+
+            result.IsDeleted = true;
+            return result;
+        }
+
+        /// <summary>
+        /// Takes a job off its vehicle's schedule (a complete job stays). The result names the
+        /// vehicle and date it was on, and whether that vehicle has a handheld to tell.
+        /// </summary>
+        public static OperationsHelper.JobUnassignedOut UnassignJobFromVehicle(long jobId, string reason, string user, ZalroniaDataContext dc)
+        {
+            var result = new OperationsHelper.JobUnassignedOut { IsComplete = false, IsMobile = false, CancelledReason = reason };
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId && a.Deleted == false);
+            if (job == null || job.VehicleSchedule == null)
+            {
+                return result;
+            }
+
+            if (job.Status == (int)JobStatusType.Complete || job.Status == (int)JobStatusType.MobileComplete)
+            {
+                result.IsComplete = true;
+                return result;
+            }
+
+            var schedule = job.VehicleSchedule;
+            if (schedule.Vehicle != null)
+            {
+                result.UnassignedFromVehicle = schedule.Vehicle.Registration;
+                result.IsMobile = schedule.Vehicle.IsMobile;
+                result.MessagingSystem = schedule.Vehicle.MessagingSystemAsEnum;
+            }
+            result.UnassignedFromDate = schedule.Date.HasValue ? schedule.Date.Value.ToShortDateString() : "";
+
+            job.VehicleSchedule = null;
+            job.VehicleScheduleOrder = 0;
+            job.Status = (int)JobStatusType.Active;
+            job.LastModified = DateTime.Now;
+            job.LastModifiedBy = user;
+            dc.SubmitChanges();
+
+            LoggedDataHelper.Log(LogAction.Updated, string.Format("RMC job {0} unassigned from {1} {2}. {3}", job.TicketNo, result.UnassignedFromVehicle, result.UnassignedFromDate, reason),
+                job.RMCOrder != null ? job.RMCOrder.AccountId : null, job.RMCOrder != null ? job.RMCOrder.AddressId : null, job.Id.ToString(), LogType.RMCJob, user, dc, false);
+
+            return result;
+        }
+
+        /// <summary>
+        /// Deletes a job that is not complete; a complete one comes back with a Message and is
+        /// kept. IsMobile tells the caller to take the job off the vehicle's handheld.
+        /// </summary>
+        public static OperationsHelper.JobDeletedOut DeleteJob(long jobId, int? cancelId, string cancelNotes, string user, ZalroniaDataContext dc, ZalroniaMessageContext mc)
+        {
+            var result = new OperationsHelper.JobDeletedOut { IsDeleted = false, IsMobile = false };
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId && a.Deleted == false);
+            if (job == null)
+            {
+                result.Message = "Job not found";
+                return result;
+            }
+
+            if (job.Status == (int)JobStatusType.Complete || job.Status == (int)JobStatusType.MobileComplete)
+            {
+                result.Message = "You cannot delete this RMC job as its already been completed";
+                return result;
+            }
+
+            result.IsMobile = job.VehicleSchedule != null && job.VehicleSchedule.Vehicle != null && job.VehicleSchedule.Vehicle.IsMobile;
+
+            job.Deleted = true;
+            job.Status = (int)JobStatusType.Deleted;
+            job.LastModified = DateTime.Now;
+            job.LastModifiedBy = user;
+            foreach (var item in job.RMCJobItems.Where(a => !a.Deleted))
+            {
+                item.Deleted = true;
+                item.LastUpdated = DateTime.Now;
+                item.LastUpdatedBy = user;
+            }
+            dc.SubmitChanges();
+
+            LoggedDataHelper.Log(LogAction.Delete, string.Format("RMC job {0} deleted. Reason {1} {2}", job.TicketNo, cancelId, cancelNotes),
+                job.RMCOrder != null ? job.RMCOrder.AccountId : null, job.RMCOrder != null ? job.RMCOrder.AddressId : null, job.Id.ToString(), LogType.RMCJob, user, dc, false);
+
+            result.IsDeleted = true;
+            return result;
+        }
+    }
+}
