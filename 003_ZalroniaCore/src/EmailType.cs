@@ -37,5 +37,6 @@ namespace Zalronia.Core
         NoMovementAlert,
         HazTicket,
         HazFrequency,
+        VehicleGreyListStoppedWarningEmail,
     }
 }

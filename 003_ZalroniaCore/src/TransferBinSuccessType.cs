@@ -7,6 +7,10 @@ namespace Zalronia.Core
     {
         Yes,
         No,
-        NoBinExisted
+        NoBinExisted,
+        NothingChanged,
+
+        CollectionMoved = Yes,
+        CouldNotBeMoved = No
     }
 }

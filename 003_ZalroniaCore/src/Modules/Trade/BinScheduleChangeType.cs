@@ -6,6 +6,7 @@ namespace Zalronia.Core.Modules.Trade
     public enum BinScheduleChangeType
     {
         Added,
-        Removed
+        Removed,
+        UnassignedFromSchedule
     }
 }

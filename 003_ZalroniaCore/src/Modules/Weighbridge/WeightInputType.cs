@@ -5,6 +5,7 @@ namespace Zalronia.Core.Modules.Weighbridge
     /// </summary>
     public enum WeightInputType
     {
+        NotSet = 0,
         Automatic = 'A',
         Manual = 'M',
         TareFile = 'T',
