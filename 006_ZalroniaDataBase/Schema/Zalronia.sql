@@ -5453,6 +5453,7 @@ CREATE TABLE [dbo].[SuspensionByDate](
   [SuspensionId] Int,
   [Date] DateTime,
   [Deleted] Bit NOT NULL,
+  [Day] Int,
   CONSTRAINT [PK_dbo.SuspensionByDate] PRIMARY KEY ([Id])
   )
 GO
@@ -5616,8 +5617,8 @@ CREATE TABLE [dbo].[TradeContractItem](
   [VatCodeId] Int,
   [WasteTypeId] Int,
   [CertificateOfDestructionRequired] Bit NOT NULL,
-  [EmptyMinCount] NVarChar(MAX),
-  [EmptyMinCountBy] NVarChar(MAX),
+  [EmptyMinCount] Int,
+  [EmptyMinCountBy] Int,
   [HaulPrice] Decimal(18,2),
   [LastRentalDate] DateTime,
   [MaxPrice] Decimal(18,2),

@@ -25,6 +25,8 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private System.Nullable<DayOfWeek> _Day;
+		
 		public SuspensionByDate()
 		{
 			this._Suspension = default(EntityRef<Suspension>);
@@ -154,6 +156,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Deleted = value;
 					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Day", DbType="Int")]
+		public System.Nullable<DayOfWeek> Day
+		{
+			get
+			{
+				return this._Day;
+			}
+			set
+			{
+				if ((this._Day != value))
+				{
+					this.SendPropertyChanging();
+					this._Day = value;
+					this.SendPropertyChanged("Day");
 				}
 			}
 		}

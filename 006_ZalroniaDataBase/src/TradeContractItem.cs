@@ -113,9 +113,9 @@ namespace Zalronia.DataBase
 		
 		private bool _CertificateOfDestructionRequired;
 		
-		private string _EmptyMinCount;
+		private System.Nullable<int> _EmptyMinCount;
 		
-		private string _EmptyMinCountBy;
+		private System.Nullable<int> _EmptyMinCountBy;
 		
 		private System.Nullable<decimal> _HaulPrice;
 		
@@ -1262,8 +1262,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmptyMinCount", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string EmptyMinCount
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmptyMinCount", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> EmptyMinCount
 		{
 			get
 			{
@@ -1280,8 +1280,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmptyMinCountBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string EmptyMinCountBy
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmptyMinCountBy", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> EmptyMinCountBy
 		{
 			get
 			{
