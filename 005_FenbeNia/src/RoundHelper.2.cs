@@ -167,7 +167,7 @@ namespace FenbeNia
 
                                 if (doEmptyCreation)
                                 {
-                                    TransactionHelper.CreateTransaction(collectionIds[0], Zalronia.Core.Transaction.EventType.Empty, default(Zalronia.Core.SingleChargeType), new TransactionHelper.TransactionParamaters() { OverrideEventTimestamp = roundDate, OverrideQty = recordsSinceLastCharge, OverrideNotes = "Empty bin charge charged at contract empty PPU" }, user, dc, dcStore);
+                                    TransactionHelper.CreateTransaction(collectionIds[0], Zalronia.Core.Transaction.EventType.EmptyBinCharge, default(Zalronia.Core.SingleChargeType), new TransactionHelper.TransactionParamaters() { OverrideEventTimestamp = roundDate, OverrideQty = recordsSinceLastCharge, OverrideNotes = "Empty bin charge charged at contract empty PPU" }, user, dc, dcStore);
                                 }
                             }
                         }
@@ -178,7 +178,7 @@ namespace FenbeNia
                                 // Check it doesn't already exist
                                 if (i < collectionIds.Count())
                                 {
-                                    if (!dc.Transactions.Where(a => a.EventTypeId == (int)Zalronia.Core.Transaction.EventType.Empty && a.Deleted == false && a.CollectionId == collectionIds[i]).Select(a => a.Id).Any())
+                                    if (!dc.Transactions.Where(a => a.EventTypeId == (int)Zalronia.Core.Transaction.EventType.EmptyBinCharge && a.Deleted == false && a.CollectionId == collectionIds[i]).Select(a => a.Id).Any())
                                     {
                                         bool doEmptyCreation = true;
 
@@ -195,7 +195,7 @@ namespace FenbeNia
 
                                         if (doEmptyCreation)
                                         {
-                                            TransactionHelper.CreateTransaction(collectionIds[i], Zalronia.Core.Transaction.EventType.Empty, default(Zalronia.Core.SingleChargeType), new TransactionHelper.TransactionParamaters() { OverrideEventTimestamp = roundDate, OverrideNotes = "Empty bin charge charged at contract empty PPU" }, user, dc, dcStore);
+                                            TransactionHelper.CreateTransaction(collectionIds[i], Zalronia.Core.Transaction.EventType.EmptyBinCharge, default(Zalronia.Core.SingleChargeType), new TransactionHelper.TransactionParamaters() { OverrideEventTimestamp = roundDate, OverrideNotes = "Empty bin charge charged at contract empty PPU" }, user, dc, dcStore);
                                         }
                                     }
                                 }

@@ -74,6 +74,14 @@ namespace FenbeNia
         }
 
         /// <summary>
+        /// The value of a nullable count, 0 when it has none.
+        /// </summary>
+        public static int AsInt32(int? value)
+        {
+            return value ?? 0;
+        }
+
+        /// <summary>
         /// Gets the day number.
         /// </summary>
         /// <param name="dayName">Name of the day.</param>

@@ -230,7 +230,7 @@ namespace FenbeNia
                 long? transactionId = TransactionHelper
                 .CreateTransaction(
                     m_Disp.Id,
-                    EventType.Disposal,
+                    EventType.DisposalTicket,
                     SingleChargeType.NotCharge,
                     new TransactionHelper.TransactionParamaters()
                     {

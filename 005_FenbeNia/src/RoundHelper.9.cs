@@ -422,7 +422,7 @@ namespace FenbeNia
                         jobSealNumber, jobWeight, jobAmount, jobPP, jobDocketNumber, jobImage, jobTareImage, jobSeal, fullDischarge, loadClearOut,
                         heads, wheels, pennies, payment, eventDateTime, jobEventId, plantHire,
                         weighbridgeTareWeight, weighbridgeGrossWeight, weighbridgeNetWeight, weighbridgeHaulage, weighbridgeHaulageRate, weighbridgeMaterialCharge,
-                        weighbridgePaxNumber, user, Direction.BuyOrImport, null, dc);
+                        weighbridgePaxNumber, user, Direction.In, null, dc);
 
                     // If no id comes back, the attempt still counts towards jobCount. A failing
                     // create therefore cannot loop forever, but it can leave fewer jobs than the
@@ -478,7 +478,7 @@ namespace FenbeNia
                                 WeighbridgeTallyNo1 = null,
                                 WeighbridgeTallyNo2 = null,
                                 WeighbridgeDeviceId = null,
-                                Direction = Direction.BuyOrImport,
+                                Direction = Direction.In,
                                 HaulagePartLoadFromPrice = false,
                                 ContractNo = "",
                                 MinPrice = null,

@@ -202,7 +202,7 @@ namespace FenbeNia
             // Imports skip both the change log and the portal sync.
             if (!isImport)
             {
-                LogBinScheduleChange(BinScheduleChangeType.Add, binId, scheduleLegBin.ScheduleLeg.Schedule.Id, dc);
+                LogBinScheduleChange(BinScheduleChangeType.Added, binId, scheduleLegBin.ScheduleLeg.Schedule.Id, dc);
                 var webPortalEnabled = SettingsHelper.LoadSetting("webportalenabled", dc).CastAsBool(false);
                 if (webPortalEnabled)
                     WebPortalHelper.SendScheduleLegBin(scheduleLegBin.Id, user, Zalronia.Core.External.DataType.Insert, dc);

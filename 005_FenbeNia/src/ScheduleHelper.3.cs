@@ -47,7 +47,7 @@ namespace FenbeNia
             // logged.
             if (bin != null)
             {
-                LogBinScheduleChange(BinScheduleChangeType.Remove, binId, scheduleId, dc);
+                LogBinScheduleChange(BinScheduleChangeType.Removed, binId, scheduleId, dc);
             }
             else
             {
@@ -140,7 +140,7 @@ namespace FenbeNia
                         if (s.ScheduleLegs.Any())
                         {
                             AddBinToScheduleLeg(binId, s.ScheduleLegs[0].Id, user, dc);
-                            LogBinScheduleChange(BinScheduleChangeType.Add, binId, s.Id, dc);
+                            LogBinScheduleChange(BinScheduleChangeType.Added, binId, s.Id, dc);
 
                             if (addToExistingRounds)
                             {
@@ -171,10 +171,10 @@ namespace FenbeNia
             // Any other change type leaves the action text empty.
             switch (type)
             {
-                case BinScheduleChangeType.Add:
+                case BinScheduleChangeType.Added:
                     BcTypeText = "ADDED to";
                     break;
-                case BinScheduleChangeType.Remove:
+                case BinScheduleChangeType.Removed:
                     BcTypeText = "REMOVED from";
                     break;
             }

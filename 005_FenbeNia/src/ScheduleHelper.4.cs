@@ -56,7 +56,7 @@ namespace FenbeNia
 
                 // This logs an Add even when the bin was already on the leg and nothing was
                 // inserted.
-                LogBinScheduleChange(BinScheduleChangeType.Add, binId, scheduleLeg.Schedule.Id, dc);
+                LogBinScheduleChange(BinScheduleChangeType.Added, binId, scheduleLeg.Schedule.Id, dc);
             }
         }
 

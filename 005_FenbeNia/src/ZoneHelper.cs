@@ -10,7 +10,7 @@ namespace FenbeNia
     public class ZoneHelper
     {
 
-        static readonly Func<ZalroniaDataContext, string, int?> GetCompiledZoneIdFromCodeExclDeleted = CompiledQuery.Compile((ZalroniaDataContext dc, string value) => dc.Zones.Where(a => a.Deleted == false && a.Code == value).Select(a => a.Id).FirstOrDefault());
+        static readonly Func<ZalroniaDataContext, string, int?> GetCompiledZoneIdFromCodeExclDeleted = CompiledQuery.Compile((ZalroniaDataContext dc, string value) => dc.Zones.Where(a => a.Deleted == false && a.Code == value).Select(a => (int?)a.Id).FirstOrDefault());
 
         public static int? GetZoneIdFromCode(string value, ZalroniaDataContext dc)
         {
@@ -199,7 +199,7 @@ namespace FenbeNia
         }
 
 
-        static readonly Func<ZalroniaDataContext, string, int?> cq_getZoneId_ByCode = CompiledQuery.Compile((ZalroniaDataContext dc, string zCode) => dc.Zones.Where(x => x.Code == zCode && x.Deleted == false).Select(a => a.Id).FirstOrDefault());
+        static readonly Func<ZalroniaDataContext, string, int?> cq_getZoneId_ByCode = CompiledQuery.Compile((ZalroniaDataContext dc, string zCode) => dc.Zones.Where(x => x.Code == zCode && x.Deleted == false).Select(a => (int?)a.Id).FirstOrDefault());
         public static int? cq_GetZoneId_ByCode(string zoneCode, ZalroniaDataContext dc)
         {
             if (!string.IsNullOrWhiteSpace(zoneCode))
@@ -211,7 +211,7 @@ namespace FenbeNia
             else return null;
         }
 
-        static readonly Func<ZalroniaDataContext, string, int?> cq_getZoneId_ByDesc = CompiledQuery.Compile((ZalroniaDataContext dc, string zDesc) => dc.Zones.Where(x => x.Description == zDesc && x.Deleted == false).Select(a => a.Id).FirstOrDefault());
+        static readonly Func<ZalroniaDataContext, string, int?> cq_getZoneId_ByDesc = CompiledQuery.Compile((ZalroniaDataContext dc, string zDesc) => dc.Zones.Where(x => x.Description == zDesc && x.Deleted == false).Select(a => (int?)a.Id).FirstOrDefault());
         public static int? cq_GetZoneId_ByDescription(string zoneDescription, ZalroniaDataContext dc)
         {
             if (!string.IsNullOrWhiteSpace(zoneDescription))

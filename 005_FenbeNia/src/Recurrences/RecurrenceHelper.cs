@@ -454,7 +454,7 @@ namespace FenbeNia.Recurrences
                                 {
                                     // Only CashSale == true selects cash. False and null both
                                     // invoice.
-                                    PaymentMethodType paymentType = order.CashSale == true ? PaymentMethodType.CASH : PaymentMethodType.INVOICE;
+                                    PaymentMethodType paymentType = order.CashSale == true ? PaymentMethodType.Cash : PaymentMethodType.Account;
 
                                     // PayNet already includes the charges. For an order price of
                                     // 150.00 plus one 45.00 charge at rate 20, PayNet is 195.00,
