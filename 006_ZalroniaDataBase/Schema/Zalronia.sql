@@ -658,6 +658,8 @@ CREATE TABLE [dbo].[CollectionPrice](
   [CollectionId] BigInt,
   [OverridePrice] Decimal(18,2),
   [Price] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.CollectionPrice] PRIMARY KEY ([Id])
   )
 GO
@@ -3279,6 +3281,8 @@ CREATE TABLE [dbo].[PriceBanding](
   [BandingPeriodId] Int,
   [FromQuantity] Decimal(18,2),
   [ToQuantity] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.PriceBanding] PRIMARY KEY ([Id])
   )
 GO
@@ -3501,6 +3505,9 @@ CREATE TABLE [dbo].[ProductContract](
   [TradeContractItemId] Int,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  [FromAddressId] Int,
   CONSTRAINT [PK_dbo.ProductContract] PRIMARY KEY ([Id])
   )
 GO
@@ -4629,6 +4636,8 @@ CREATE TABLE [dbo].[SelfContainedChargeItem](
   [Deleted] Bit NOT NULL,
   [TrackerId] Int,
   [TradeContractItemId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.SelfContainedChargeItem] PRIMARY KEY ([Id])
   )
 GO
@@ -5635,6 +5644,25 @@ CREATE TABLE [dbo].[TradeContractItem](
   [SingleRecordQty] Decimal(18,2),
   [WeekNo] NVarChar(MAX),
   [EmptyEnabled] Bit NOT NULL,
+  [BeenScheduled] Bit NOT NULL,
+  [CreateZeroValueInvoiceData] Bit NOT NULL,
+  [EmptyPPU] Decimal(18,2),
+  [EmptyPPUAsPercentage] Bit NOT NULL,
+  [ExcludeAutoAgencyCompletion] Bit NOT NULL,
+  [GroupedImport] Bit NOT NULL,
+  [InternalNotes] NVarChar(MAX),
+  [LinkedBuildType] Int,
+  [MaxCollections] Int,
+  [ModifiedFlag] Bit NOT NULL,
+  [PBWEmail] NVarChar(250),
+  [PriceCHId] Int,
+  [ProductCompleteId] Int,
+  [ProductCompletePPU] Decimal(18,2),
+  [ReimburseLevel] Int,
+  [ReimburseUncollected] Bit NOT NULL,
+  [Revenue] Decimal(18,2),
+  [VATCode] NVarChar(50),
+  [WeeklyValue] Decimal(18,2),
   CONSTRAINT [PK_dbo.TradeContractItem] PRIMARY KEY ([Id])
   )
 GO
@@ -7812,6 +7840,9 @@ ALTER TABLE [dbo].[ProductContract]
 GO
 ALTER TABLE [dbo].[ProductContract]
   ADD CONSTRAINT [Address_ProductContract] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[ProductContract]
+  ADD CONSTRAINT [Product_ProductContract] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[ProductEstimatedWeight]
   ADD CONSTRAINT [Product_ProductEstimatedWeight] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])

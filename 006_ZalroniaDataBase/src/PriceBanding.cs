@@ -43,6 +43,10 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _ToQuantity;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
 		public PriceBanding()
 		{
 			this._MaterialOrderItem = default(EntityRef<MaterialOrderItem>);
@@ -376,6 +380,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._ToQuantity = value;
 					this.SendPropertyChanged("ToQuantity");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime")]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(50)")]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
 				}
 			}
 		}

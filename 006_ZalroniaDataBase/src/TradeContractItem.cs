@@ -161,6 +161,46 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<Suspension> _Suspensions;
 		
+		private EntitySet<TradeContractItemLink> _TradeContractItemLinks1;
+		
+		private bool _BeenScheduled;
+		
+		private bool _CreateZeroValueInvoiceData;
+		
+		private System.Nullable<decimal> _EmptyPPU;
+		
+		private bool _EmptyPPUAsPercentage;
+		
+		private bool _ExcludeAutoAgencyCompletion;
+		
+		private bool _GroupedImport;
+		
+		private string _InternalNotes;
+		
+		private System.Nullable<int> _LinkedBuildType;
+		
+		private System.Nullable<int> _MaxCollections;
+		
+		private bool _ModifiedFlag;
+		
+		private string _PBWEmail;
+		
+		private System.Nullable<int> _PriceCHId;
+		
+		private System.Nullable<int> _ProductCompleteId;
+		
+		private System.Nullable<decimal> _ProductCompletePPU;
+		
+		private System.Nullable<int> _ReimburseLevel;
+		
+		private bool _ReimburseUncollected;
+		
+		private System.Nullable<decimal> _Revenue;
+		
+		private string _VATCode;
+		
+		private System.Nullable<decimal> _WeeklyValue;
+		
 		public TradeContractItem()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -178,6 +218,7 @@ namespace Zalronia.DataBase
 			this._ProductContracts = new EntitySet<ProductContract>(new Action<ProductContract>(this.attach_ProductContracts), new Action<ProductContract>(this.detach_ProductContracts));
 			this._Product1 = default(EntityRef<Product>);
 			this._Suspensions = new EntitySet<Suspension>(new Action<Suspension>(this.attach_Suspensions), new Action<Suspension>(this.detach_Suspensions));
+			this._TradeContractItemLinks1 = new EntitySet<TradeContractItemLink>(new Action<TradeContractItemLink>(this.attach_TradeContractItemLinks1), new Action<TradeContractItemLink>(this.detach_TradeContractItemLinks1));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1683,6 +1724,361 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TradeContractItem_TradeContractItemLink", Storage="_TradeContractItemLinks1", ThisKey="Id", OtherKey="TradeContractItemId")]
+		public EntitySet<TradeContractItemLink> TradeContractItemLinks1
+		{
+			get
+			{
+				return this._TradeContractItemLinks1;
+			}
+			set
+			{
+				this._TradeContractItemLinks1.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BeenScheduled", DbType="Bit NOT NULL")]
+		public bool BeenScheduled
+		{
+			get
+			{
+				return this._BeenScheduled;
+			}
+			set
+			{
+				if ((this._BeenScheduled != value))
+				{
+					this.SendPropertyChanging();
+					this._BeenScheduled = value;
+					this.SendPropertyChanged("BeenScheduled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreateZeroValueInvoiceData", DbType="Bit NOT NULL")]
+		public bool CreateZeroValueInvoiceData
+		{
+			get
+			{
+				return this._CreateZeroValueInvoiceData;
+			}
+			set
+			{
+				if ((this._CreateZeroValueInvoiceData != value))
+				{
+					this.SendPropertyChanging();
+					this._CreateZeroValueInvoiceData = value;
+					this.SendPropertyChanged("CreateZeroValueInvoiceData");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmptyPPU", DbType="Decimal(18,2)")]
+		public System.Nullable<decimal> EmptyPPU
+		{
+			get
+			{
+				return this._EmptyPPU;
+			}
+			set
+			{
+				if ((this._EmptyPPU != value))
+				{
+					this.SendPropertyChanging();
+					this._EmptyPPU = value;
+					this.SendPropertyChanged("EmptyPPU");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmptyPPUAsPercentage", DbType="Bit NOT NULL")]
+		public bool EmptyPPUAsPercentage
+		{
+			get
+			{
+				return this._EmptyPPUAsPercentage;
+			}
+			set
+			{
+				if ((this._EmptyPPUAsPercentage != value))
+				{
+					this.SendPropertyChanging();
+					this._EmptyPPUAsPercentage = value;
+					this.SendPropertyChanged("EmptyPPUAsPercentage");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExcludeAutoAgencyCompletion", DbType="Bit NOT NULL")]
+		public bool ExcludeAutoAgencyCompletion
+		{
+			get
+			{
+				return this._ExcludeAutoAgencyCompletion;
+			}
+			set
+			{
+				if ((this._ExcludeAutoAgencyCompletion != value))
+				{
+					this.SendPropertyChanging();
+					this._ExcludeAutoAgencyCompletion = value;
+					this.SendPropertyChanged("ExcludeAutoAgencyCompletion");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GroupedImport", DbType="Bit NOT NULL")]
+		public bool GroupedImport
+		{
+			get
+			{
+				return this._GroupedImport;
+			}
+			set
+			{
+				if ((this._GroupedImport != value))
+				{
+					this.SendPropertyChanging();
+					this._GroupedImport = value;
+					this.SendPropertyChanged("GroupedImport");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InternalNotes", DbType="NVarChar(MAX)")]
+		public string InternalNotes
+		{
+			get
+			{
+				return this._InternalNotes;
+			}
+			set
+			{
+				if ((this._InternalNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._InternalNotes = value;
+					this.SendPropertyChanged("InternalNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LinkedBuildType", DbType="Int")]
+		public System.Nullable<int> LinkedBuildType
+		{
+			get
+			{
+				return this._LinkedBuildType;
+			}
+			set
+			{
+				if ((this._LinkedBuildType != value))
+				{
+					this.SendPropertyChanging();
+					this._LinkedBuildType = value;
+					this.SendPropertyChanged("LinkedBuildType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaxCollections", DbType="Int")]
+		public System.Nullable<int> MaxCollections
+		{
+			get
+			{
+				return this._MaxCollections;
+			}
+			set
+			{
+				if ((this._MaxCollections != value))
+				{
+					this.SendPropertyChanging();
+					this._MaxCollections = value;
+					this.SendPropertyChanged("MaxCollections");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ModifiedFlag", DbType="Bit NOT NULL")]
+		public bool ModifiedFlag
+		{
+			get
+			{
+				return this._ModifiedFlag;
+			}
+			set
+			{
+				if ((this._ModifiedFlag != value))
+				{
+					this.SendPropertyChanging();
+					this._ModifiedFlag = value;
+					this.SendPropertyChanged("ModifiedFlag");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWEmail", DbType="NVarChar(250)")]
+		public string PBWEmail
+		{
+			get
+			{
+				return this._PBWEmail;
+			}
+			set
+			{
+				if ((this._PBWEmail != value))
+				{
+					this.SendPropertyChanging();
+					this._PBWEmail = value;
+					this.SendPropertyChanged("PBWEmail");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PriceCHId", DbType="Int")]
+		public System.Nullable<int> PriceCHId
+		{
+			get
+			{
+				return this._PriceCHId;
+			}
+			set
+			{
+				if ((this._PriceCHId != value))
+				{
+					this.SendPropertyChanging();
+					this._PriceCHId = value;
+					this.SendPropertyChanged("PriceCHId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductCompleteId", DbType="Int")]
+		public System.Nullable<int> ProductCompleteId
+		{
+			get
+			{
+				return this._ProductCompleteId;
+			}
+			set
+			{
+				if ((this._ProductCompleteId != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductCompleteId = value;
+					this.SendPropertyChanged("ProductCompleteId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductCompletePPU", DbType="Decimal(18,2)")]
+		public System.Nullable<decimal> ProductCompletePPU
+		{
+			get
+			{
+				return this._ProductCompletePPU;
+			}
+			set
+			{
+				if ((this._ProductCompletePPU != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductCompletePPU = value;
+					this.SendPropertyChanged("ProductCompletePPU");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ReimburseLevel", DbType="Int")]
+		public System.Nullable<int> ReimburseLevel
+		{
+			get
+			{
+				return this._ReimburseLevel;
+			}
+			set
+			{
+				if ((this._ReimburseLevel != value))
+				{
+					this.SendPropertyChanging();
+					this._ReimburseLevel = value;
+					this.SendPropertyChanged("ReimburseLevel");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ReimburseUncollected", DbType="Bit NOT NULL")]
+		public bool ReimburseUncollected
+		{
+			get
+			{
+				return this._ReimburseUncollected;
+			}
+			set
+			{
+				if ((this._ReimburseUncollected != value))
+				{
+					this.SendPropertyChanging();
+					this._ReimburseUncollected = value;
+					this.SendPropertyChanged("ReimburseUncollected");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Revenue", DbType="Decimal(18,2)")]
+		public System.Nullable<decimal> Revenue
+		{
+			get
+			{
+				return this._Revenue;
+			}
+			set
+			{
+				if ((this._Revenue != value))
+				{
+					this.SendPropertyChanging();
+					this._Revenue = value;
+					this.SendPropertyChanged("Revenue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VATCode", DbType="NVarChar(50)")]
+		public string VATCode
+		{
+			get
+			{
+				return this._VATCode;
+			}
+			set
+			{
+				if ((this._VATCode != value))
+				{
+					this.SendPropertyChanging();
+					this._VATCode = value;
+					this.SendPropertyChanged("VATCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeeklyValue", DbType="Decimal(18,2)")]
+		public System.Nullable<decimal> WeeklyValue
+		{
+			get
+			{
+				return this._WeeklyValue;
+			}
+			set
+			{
+				if ((this._WeeklyValue != value))
+				{
+					this.SendPropertyChanging();
+					this._WeeklyValue = value;
+					this.SendPropertyChanged("WeeklyValue");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -1758,6 +2154,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_Suspensions(Suspension entity)
+		{
+			this.SendPropertyChanging();
+			entity.TradeContractItem = null;
+		}
+		
+		private void attach_TradeContractItemLinks1(TradeContractItemLink entity)
+		{
+			this.SendPropertyChanging();
+			entity.TradeContractItem = this;
+		}
+		
+		private void detach_TradeContractItemLinks1(TradeContractItemLink entity)
 		{
 			this.SendPropertyChanging();
 			entity.TradeContractItem = null;
