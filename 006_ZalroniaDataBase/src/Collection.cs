@@ -177,7 +177,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _TareWeight;
 		
-		private int _TimeSlotId;
+		private System.Nullable<int> _TimeSlotId;
 		
 		private EntityRef<TimeSlot> _TimeSlot;
 		
@@ -1483,8 +1483,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeSlotId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int TimeSlotId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeSlotId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeSlotId
 		{
 			get
 			{
@@ -2001,7 +2001,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._TimeSlotId = default(int);
+						this._TimeSlotId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("TimeSlot");
 				}

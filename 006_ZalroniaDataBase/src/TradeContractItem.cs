@@ -123,9 +123,9 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _MaxPrice;
 		
-		private string _OverridePricePerUnit;
+		private System.Nullable<decimal> _OverridePricePerUnit;
 		
-		private string _OverridePricePerUnitFrequency;
+		private System.Nullable<int> _OverridePricePerUnitFrequency;
 		
 		private System.Nullable<bool> _PBWByCompletedBins;
 		
@@ -133,15 +133,15 @@ namespace Zalronia.DataBase
 		
 		private bool _PBWIncludeZeroWeightCollections;
 		
-		private string _PBWPayPerTon;
+		private bool _PBWPayPerTon;
 		
-		private string _PBWTimePeriod;
+		private System.Nullable<int> _PBWTimePeriod;
 		
-		private string _ReceiptRequired;
+		private bool _ReceiptRequired;
 		
 		private System.Nullable<System.DateTime> _ScheduledDate;
 		
-		private string _SignatureRequired;
+		private bool _SignatureRequired;
 		
 		private System.Nullable<decimal> _SingleRecordQty;
 		
@@ -1393,8 +1393,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OverridePricePerUnit", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string OverridePricePerUnit
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OverridePricePerUnit", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OverridePricePerUnit
 		{
 			get
 			{
@@ -1411,8 +1411,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OverridePricePerUnitFrequency", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string OverridePricePerUnitFrequency
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OverridePricePerUnitFrequency", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> OverridePricePerUnitFrequency
 		{
 			get
 			{
@@ -1483,8 +1483,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWPayPerTon", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PBWPayPerTon
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWPayPerTon", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PBWPayPerTon
 		{
 			get
 			{
@@ -1501,8 +1501,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWTimePeriod", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PBWTimePeriod
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PBWTimePeriod", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PBWTimePeriod
 		{
 			get
 			{
@@ -1519,8 +1519,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ReceiptRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ReceiptRequired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ReceiptRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ReceiptRequired
 		{
 			get
 			{
@@ -1555,8 +1555,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SignatureRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SignatureRequired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SignatureRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SignatureRequired
 		{
 			get
 			{
