@@ -680,7 +680,6 @@ CREATE TABLE [dbo].[Collection](
   [BinId] Int,
   [Collected] Bit NOT NULL,
   [Completed] Bit NOT NULL,
-  [CompletedCollection] NVarChar(MAX),
   [CompletedCollectionId] Int,
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
@@ -872,6 +871,13 @@ CREATE TABLE [dbo].[Competitor](
   [Id] Int NOT NULL IDENTITY,
   [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Competitor] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CompletedCollection](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  CONSTRAINT [PK_dbo.CompletedCollection] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CongestionPostcode](
@@ -4428,6 +4434,8 @@ CREATE TABLE [dbo].[RoundPending](
   [Deleted] Bit NOT NULL,
   [Scheduled] NVarChar(MAX),
   [CollectionId] BigInt,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.RoundPending] PRIMARY KEY ([Id])
   )
 GO
@@ -7165,6 +7173,9 @@ ALTER TABLE [dbo].[Case]
 GO
 ALTER TABLE [dbo].[CollectionPrice]
   ADD CONSTRAINT [Collection_CollectionPrice] FOREIGN KEY ([CollectionId]) REFERENCES [dbo].[Collection]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [CompletedCollection_Collection] FOREIGN KEY ([CompletedCollectionId]) REFERENCES [dbo].[CompletedCollection]([Id])
 GO
 ALTER TABLE [dbo].[Collection]
   ADD CONSTRAINT [EWCCode_Collection] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])

@@ -67,7 +67,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Completed;
 		
-		private string _CompletedCollection;
+		private EntityRef<CompletedCollection> _CompletedCollection;
 		
 		private System.Nullable<int> _CompletedCollectionId;
 		
@@ -212,6 +212,7 @@ namespace Zalronia.DataBase
 			this._Round = default(EntityRef<Round>);
 			this._RoundLeg = default(EntityRef<RoundLeg>);
 			this._TimeSlot = default(EntityRef<TimeSlot>);
+			this._CompletedCollection = default(EntityRef<CompletedCollection>);
 			this._TradeContractItem = default(EntityRef<TradeContractItem>);
 		}
 		
@@ -535,19 +536,33 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompletedCollection", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CompletedCollection
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CompletedCollection_Collection", Storage="_CompletedCollection", ThisKey="CompletedCollectionId", OtherKey="Id", IsForeignKey=true)]
+		public CompletedCollection CompletedCollection
 		{
 			get
 			{
-				return this._CompletedCollection;
+				return this._CompletedCollection.Entity;
 			}
 			set
 			{
-				if ((this._CompletedCollection != value))
+				CompletedCollection previousValue = this._CompletedCollection.Entity;
+				if (((previousValue != value) 
+							|| (this._CompletedCollection.HasLoadedOrAssignedValue == false)))
 				{
 					this.SendPropertyChanging();
-					this._CompletedCollection = value;
+					if ((previousValue != null))
+					{
+						this._CompletedCollection.Entity = null;
+					}
+					this._CompletedCollection.Entity = value;
+					if ((value != null))
+					{
+						this._CompletedCollectionId = value.Id;
+					}
+					else
+					{
+						this._CompletedCollectionId = default(Nullable<int>);
+					}
 					this.SendPropertyChanged("CompletedCollection");
 				}
 			}

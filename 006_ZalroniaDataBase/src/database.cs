@@ -396,6 +396,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<CompletedCollection> CompletedCollections
+		{
+			get
+			{
+				return this.GetTable<CompletedCollection>();
+			}
+		}
+		
 		public System.Data.Linq.Table<CongestionPostcode> CongestionPostcodes
 		{
 			get
