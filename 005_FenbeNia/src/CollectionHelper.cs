@@ -962,7 +962,7 @@ namespace FenbeNia
         {
             LogStopWatch lsw = new LogStopWatch(LogHelper.MyLog, "CollectionCreateTransaction", "", DateTime.Now, collectionId.ToString(), binId.HasValue ? binId.ToString() : "", "", dc);
 
-            Zalronia.Core.Transaction.EventType eventType = oneOffCollection ? Zalronia.Core.Transaction.EventType.OneOffCollection : Zalronia.Core.Transaction.EventType.RouteCollection;
+            Zalronia.Core.Transaction.EventType eventType = oneOffCollection ? Zalronia.Core.Transaction.EventType.SingleCollectionCompletion : Zalronia.Core.Transaction.EventType.TradeCollection;
             long? retVal = null;
             //if we dont know the bin id - transaction is based on the product
             if (oneOffCollection && hasBinId == false)
@@ -1153,7 +1153,7 @@ namespace FenbeNia
                     // With a band price found, the unit price is the banded total spread over the
                     // excess. For example, a total of 22 over 0.25 t gives 88. Otherwise the
                     // contract's PBWRate is used.
-                    transId = TransactionHelper.CreateTransaction(collectionId, Core.Transaction.EventType.PayByOverWeightAllowance, 0, new TransactionHelper.TransactionParamaters() { OverridePrice = hasactiveBandingPrice ? (total / bincharge) : productContract.TradeContractItem.PBWRate, OverrideNotes = overweightNotes, IsBandedPrice = hasactiveBandingPrice }, user, dc, dcStore);
+                    transId = TransactionHelper.CreateTransaction(collectionId, Core.Transaction.EventType.BinCompletionOverweight, 0, new TransactionHelper.TransactionParamaters() { OverridePrice = hasactiveBandingPrice ? (total / bincharge) : productContract.TradeContractItem.PBWRate, OverrideNotes = overweightNotes, IsBandedPrice = hasactiveBandingPrice }, user, dc, dcStore);
 
                     if (PriceBandingEnabledBin)
                     {
@@ -1186,7 +1186,7 @@ namespace FenbeNia
             if (contractItem.EmptyEnabled && contractItem.EmptyMinCount != null && contractItem.EmptyMinCount == 100)
             {
                 //Check for existence of transaction
-                var transaction = dc.TransactionItems.FirstOrDefault(a => a.Transaction.EventTypeId == (int)Core.Transaction.EventType.BinEmptyCharge &&
+                var transaction = dc.TransactionItems.FirstOrDefault(a => a.Transaction.EventTypeId == (int)Core.Transaction.EventType.EmptyBinCharge &&
                                                                     a.Deleted == false &&
                                                                     a.Transaction.Deleted == false &&
                                                                     a.Transaction.CollectionId == collectionId &&
@@ -1230,7 +1230,7 @@ namespace FenbeNia
                     if (transactionCount < linkedItem.QtyOfBins)
                     {
                         //Create new transaction against linked item no.
-                        TransactionHelper.CreateTransaction(collectionId, Core.Transaction.EventType.RouteCollection, Core.SingleChargeType.None, new TransactionHelper.TransactionParamaters() ,user, dc, dcStore);
+                        TransactionHelper.CreateTransaction(collectionId, Core.Transaction.EventType.TradeCollection, default(Core.SingleChargeType), new TransactionHelper.TransactionParamaters() ,user, dc, dcStore);
                     }
                 }
             }
@@ -1285,7 +1285,7 @@ namespace FenbeNia
                         var colsToCreateTransactionsFor = collections2.OrderBy(a => a.Round.Date).Select(a => a.Id).Take(firstItem.Qty);
                         foreach (var colid in colsToCreateTransactionsFor)
                         {
-                            TransactionHelper.CreateTransaction(colid, Core.Transaction.EventType.RouteCollection, Core.SingleChargeType.None, new TransactionHelper.TransactionParamaters(), user, dc, null); //No DC_Image needed as cant be called from mobile
+                            TransactionHelper.CreateTransaction(colid, Core.Transaction.EventType.TradeCollection, default(Core.SingleChargeType), new TransactionHelper.TransactionParamaters(), user, dc, null); //No DC_Image needed as cant be called from mobile
                         }
                     }
 
@@ -1465,7 +1465,7 @@ namespace FenbeNia
 
 
 
-                    TransactionHelper.CreateTransaction(ii.Id, Zalronia.Core.Transaction.EventType.OneOffCollection, Zalronia.Core.SingleChargeType.None,
+                    TransactionHelper.CreateTransaction(ii.Id, Zalronia.Core.Transaction.EventType.SingleCollectionCompletion, default(Zalronia.Core.SingleChargeType),
                         new TransactionHelper.TransactionParamaters()
                         {
                             OverridePrice = productOverridePrice.HasValue ? productOverridePrice : productPrice,
