@@ -38,5 +38,6 @@ namespace Zalronia.Core
         HazTicket,
         HazFrequency,
         WelteBexCommunicationFailure,
+        VehicleGreyListStoppedWarningEmail,
     }
 }

@@ -31,6 +31,7 @@ namespace Zalronia.Core
         /// </summary>
         AddressDOC,
         RMCJobDeAssign,
-        None
+        None,
+        NotCharge
     }
 }

@@ -658,6 +658,8 @@ CREATE TABLE [dbo].[CollectionPrice](
   [CollectionId] BigInt,
   [OverridePrice] Decimal(18,2),
   [Price] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.CollectionPrice] PRIMARY KEY ([Id])
   )
 GO
@@ -678,7 +680,6 @@ CREATE TABLE [dbo].[Collection](
   [BinId] Int,
   [Collected] Bit NOT NULL,
   [Completed] Bit NOT NULL,
-  [CompletedCollection] NVarChar(MAX),
   [CompletedCollectionId] Int,
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
@@ -730,7 +731,7 @@ CREATE TABLE [dbo].[Collection](
   [StatusButtons] NVarChar(MAX),
   [StreetName] NVarChar(MAX),
   [TareWeight] Decimal(18,2),
-  [TimeSlotId] Int NOT NULL,
+  [TimeSlotId] Int,
   [Timestamp] DateTime,
   [TradeContractItemId] Int,
   [TransferNotes] NVarChar(MAX),
@@ -870,6 +871,13 @@ CREATE TABLE [dbo].[Competitor](
   [Id] Int NOT NULL IDENTITY,
   [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Competitor] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[CompletedCollection](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  CONSTRAINT [PK_dbo.CompletedCollection] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[CongestionPostcode](
@@ -3330,6 +3338,8 @@ CREATE TABLE [dbo].[PriceBanding](
   [BandingPeriodId] Int,
   [FromQuantity] Decimal(18,2),
   [ToQuantity] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.PriceBanding] PRIMARY KEY ([Id])
   )
 GO
@@ -3552,6 +3562,9 @@ CREATE TABLE [dbo].[ProductContract](
   [TradeContractItemId] Int,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  [FromAddressId] Int,
   CONSTRAINT [PK_dbo.ProductContract] PRIMARY KEY ([Id])
   )
 GO
@@ -4472,6 +4485,8 @@ CREATE TABLE [dbo].[RoundPending](
   [Deleted] Bit NOT NULL,
   [Scheduled] NVarChar(MAX),
   [CollectionId] BigInt,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.RoundPending] PRIMARY KEY ([Id])
   )
 GO
@@ -4680,6 +4695,8 @@ CREATE TABLE [dbo].[SelfContainedChargeItem](
   [Deleted] Bit NOT NULL,
   [TrackerId] Int,
   [TradeContractItemId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.SelfContainedChargeItem] PRIMARY KEY ([Id])
   )
 GO
@@ -5509,6 +5526,7 @@ CREATE TABLE [dbo].[SuspensionByDate](
   [SuspensionId] Int,
   [Date] DateTime,
   [Deleted] Bit NOT NULL,
+  [Day] Int,
   CONSTRAINT [PK_dbo.SuspensionByDate] PRIMARY KEY ([Id])
   )
 GO
@@ -5672,24 +5690,43 @@ CREATE TABLE [dbo].[TradeContractItem](
   [VatCodeId] Int,
   [WasteTypeId] Int,
   [CertificateOfDestructionRequired] Bit NOT NULL,
-  [EmptyMinCount] NVarChar(MAX),
-  [EmptyMinCountBy] NVarChar(MAX),
+  [EmptyMinCount] Int,
+  [EmptyMinCountBy] Int,
   [HaulPrice] Decimal(18,2),
   [LastRentalDate] DateTime,
   [MaxPrice] Decimal(18,2),
-  [OverridePricePerUnit] NVarChar(MAX),
-  [OverridePricePerUnitFrequency] NVarChar(MAX),
+  [OverridePricePerUnit] Decimal(18,2),
+  [OverridePricePerUnitFrequency] Int,
   [PBWByCompletedBins] Bit,
   [PBWChargeUpToDate] DateTime,
   [PBWIncludeZeroWeightCollections] Bit NOT NULL,
-  [PBWPayPerTon] NVarChar(MAX),
-  [PBWTimePeriod] NVarChar(MAX),
-  [ReceiptRequired] NVarChar(MAX),
+  [PBWPayPerTon] Bit NOT NULL,
+  [PBWTimePeriod] Int,
+  [ReceiptRequired] Bit NOT NULL,
   [ScheduledDate] DateTime,
-  [SignatureRequired] NVarChar(MAX),
+  [SignatureRequired] Bit NOT NULL,
   [SingleRecordQty] Decimal(18,2),
   [WeekNo] NVarChar(MAX),
   [EmptyEnabled] Bit NOT NULL,
+  [BeenScheduled] Bit NOT NULL,
+  [CreateZeroValueInvoiceData] Bit NOT NULL,
+  [EmptyPPU] Decimal(18,2),
+  [EmptyPPUAsPercentage] Bit NOT NULL,
+  [ExcludeAutoAgencyCompletion] Bit NOT NULL,
+  [GroupedImport] Bit NOT NULL,
+  [InternalNotes] NVarChar(MAX),
+  [LinkedBuildType] Int,
+  [MaxCollections] Int,
+  [ModifiedFlag] Bit NOT NULL,
+  [PBWEmail] NVarChar(250),
+  [PriceCHId] Int,
+  [ProductCompleteId] Int,
+  [ProductCompletePPU] Decimal(18,2),
+  [ReimburseLevel] Int,
+  [ReimburseUncollected] Bit NOT NULL,
+  [Revenue] Decimal(18,2),
+  [VATCode] NVarChar(50),
+  [WeeklyValue] Decimal(18,2),
   CONSTRAINT [PK_dbo.TradeContractItem] PRIMARY KEY ([Id])
   )
 GO
@@ -7195,6 +7232,9 @@ ALTER TABLE [dbo].[CollectionPrice]
   ADD CONSTRAINT [Collection_CollectionPrice] FOREIGN KEY ([CollectionId]) REFERENCES [dbo].[Collection]([Id])
 GO
 ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [CompletedCollection_Collection] FOREIGN KEY ([CompletedCollectionId]) REFERENCES [dbo].[CompletedCollection]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
   ADD CONSTRAINT [EWCCode_Collection] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
 GO
 ALTER TABLE [dbo].[Collection]
@@ -7877,6 +7917,9 @@ ALTER TABLE [dbo].[ProductContract]
 GO
 ALTER TABLE [dbo].[ProductContract]
   ADD CONSTRAINT [Address_ProductContract] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[ProductContract]
+  ADD CONSTRAINT [Product_ProductContract] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[ProductEstimatedWeight]
   ADD CONSTRAINT [Product_ProductEstimatedWeight] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
