@@ -37,5 +37,8 @@ namespace Zalronia.Core
         NoMovementAlert,
         HazTicket,
         HazFrequency,
+        OpsSkipJobCreditLimitAction,
+        OpsMaterialJobCreditLimitAction,
+        OpsGeneratorJobCreditLimitAction,
     }
 }

@@ -11,6 +11,13 @@ namespace Zalronia.Core.CreditControl
         JobCompleted,
         JobInvoiced,
         JobPosted,
-        JobDeleted
+        JobDeleted,
+        CommittedAdd,
+        CommittedRemove,
+        CommittedToWIP,
+        WIPToCommitted,
+        WIPToNotInvoiced,
+        NotInvoiceToNotPostedInvoice,
+        NotPostedInvoicePosted
     }
 }
