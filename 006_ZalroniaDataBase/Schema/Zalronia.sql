@@ -1085,6 +1085,8 @@ CREATE TABLE [dbo].[CreditControl](
   [CannotInvoice] Decimal(18,2),
   [Committed] Decimal(18,2) NOT NULL,
   [CompanyId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   [CreditLimit] Decimal(18,2) NOT NULL,
   [Deleted] Bit NOT NULL,
   [LastUpdated] DateTime NOT NULL,
@@ -1479,6 +1481,8 @@ CREATE TABLE [dbo].[ExceptionType](
 GO
 CREATE TABLE [dbo].[ExcludedProduct](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [ProductCode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ExcludedProduct] PRIMARY KEY ([Id])
