@@ -996,7 +996,7 @@ namespace FenbeNia.Finance.CreditControl
                              AccountNo = a.AccountNo.ToUpper(),
                              Name = a.Name.ToUpper(),
                              OnStop = a.OnStop,
-                             Active = a.Active,
+                             Active = a.Active == true,
                              SalesLedgerBalanceValue = a.CreditControl.SalesLedgerBalance,
                              NotInvoicedValue = a.CreditControl.NotInvoiced,
                              NotPostedValue = a.CreditControl.NotPosted,
@@ -1014,7 +1014,7 @@ namespace FenbeNia.Finance.CreditControl
                 AccountNo = a.AccountNo.ToUpper(),
                 Name = a.Name.ToUpper(),
                 OnStop = a.OnStop,
-                Active = a.Active,
+                Active = a.Active == true,
 
                 OperationalBalanceValue = a.CreditControl.OperationalBalance,
                 CreditLimitValue = a.CreditControl.CreditLimit,
