@@ -39,5 +39,8 @@ namespace Zalronia.Core
         HazFrequency,
         WelteBexCommunicationFailure,
         VehicleGreyListStoppedWarningEmail,
+        OpsSkipJobCreditLimitAction,
+        OpsMaterialJobCreditLimitAction,
+        OpsGeneratorJobCreditLimitAction,
     }
 }
