@@ -7,6 +7,10 @@ namespace Zalronia.Core.Modules
     {
         Info,
         Alert,
-        Validation
+        Validation,
+        Success,
+        Warning,
+        Error,
+        Danger
     }
 }
