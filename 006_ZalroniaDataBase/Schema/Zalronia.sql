@@ -6,6 +6,8 @@ CREATE TABLE [dbo].[AccountAddress](
   [Id] Int NOT NULL IDENTITY,
   [AccountId] Int,
   [AddressId] Int,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [EndDate] DateTime,
   [StartDate] DateTime NOT NULL,
   [Deleted] Bit NOT NULL,
@@ -204,6 +206,8 @@ CREATE TABLE [dbo].[AddressOutletZone](
 GO
 CREATE TABLE [dbo].[AddressOutlet](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [OutletId] Int,
   [AddressId] Int NOT NULL,
   [Deleted] Bit NOT NULL,
@@ -227,6 +231,8 @@ GO
 CREATE TABLE [dbo].[AddressReportGroup](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
@@ -256,6 +262,7 @@ CREATE TABLE [dbo].[AddressType](
 GO
 CREATE TABLE [dbo].[Address](
   [Id] Int NOT NULL IDENTITY,
+  [ShowCashValuesOnTicket] Bit NOT NULL,
   [ZoneId] Int,
   [RMCMargin] Int,
   [Active] Bit NOT NULL,
@@ -356,8 +363,11 @@ GO
 CREATE TABLE [dbo].[AreaCode](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AreaCode] PRIMARY KEY ([Id])
   )
 GO
@@ -365,7 +375,10 @@ CREATE TABLE [dbo].[AreaPostcode](
   [Id] Int NOT NULL IDENTITY,
   [AreaCode] NVarChar(MAX),
   [AreaId] Int,
+  [Created] DateTime NOT NULL,
   [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
   [Postcode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AreaPostcode] PRIMARY KEY ([Id])
   )
@@ -897,6 +910,8 @@ GO
 CREATE TABLE [dbo].[ContactType](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
@@ -1175,6 +1190,8 @@ CREATE TABLE [dbo].[DataCleanRun](
 GO
 CREATE TABLE [dbo].[DocRunTracker](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [OutletId] Int,
   [Completed] Bit NOT NULL,
   [Deleted] Bit NOT NULL,
@@ -1220,6 +1237,8 @@ CREATE TABLE [dbo].[Driver](
 GO
 CREATE TABLE [dbo].[DutyOfCareItem](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [DOCId] Int,
   [ContractId] Int,
   [Deleted] Bit NOT NULL,
@@ -1537,6 +1556,8 @@ GO
 CREATE TABLE [dbo].[FacilityType](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [Description] NVarChar(MAX),
   [WRTypeId] Int NOT NULL,
   [LastModified] DateTime NOT NULL,
@@ -1624,7 +1645,11 @@ GO
 CREATE TABLE [dbo].[HazConsignmentNote](
   [Id] Int NOT NULL IDENTITY,
   [CollectionId] Int,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   [MaterialJobId] Int,
   [Number] NVarChar(MAX),
   [SkipJobId] Int,

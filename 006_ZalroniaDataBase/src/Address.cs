@@ -225,6 +225,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _LegId;
 		
+		private bool _ShowCashValuesOnTicket;
+		
 		private EntityRef<Leg> _Leg;
 		
 		public Address()
@@ -272,6 +274,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ShowCashValuesOnTicket", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ShowCashValuesOnTicket
+		{
+			get
+			{
+				return this._ShowCashValuesOnTicket;
+			}
+			set
+			{
+				if ((this._ShowCashValuesOnTicket != value))
+				{
+					this.SendPropertyChanging();
+					this._ShowCashValuesOnTicket = value;
+					this.SendPropertyChanged("ShowCashValuesOnTicket");
 				}
 			}
 		}

@@ -23,6 +23,10 @@ namespace Zalronia.DataBase
 		
 		private System.DateTime _LastModified;
 		
+		private System.DateTime _Created;
+		
+		private string _CreatedBy;
+		
 		private string _LastModifiedUser;
 		
 		public ContactType()
@@ -61,6 +65,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Code = value;
 					this.SendPropertyChanged("Code");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
 				}
 			}
 		}
