@@ -153,8 +153,8 @@ namespace FenbeNia.Models.Modules.Haz
         public string EWCDesc { get; set; }
         public OutletInfo OutletInfo { get; set; }
 
-        public FenbeNia.Modules.Haz.OffShore OffShore { get; set; }
-        public FenbeNia.Modules.Haz.OffShoreDetails InputOffShoreDetails { get; set; }
+        public OffShore OffShore { get; set; }
+        public OffShoreDetails InputOffShoreDetails { get; set; }
 
         public int? VATCodeId { get; set; }
 

@@ -1,0 +1,13 @@
+using Zalronia.Core.Modules;
+
+namespace FenbeNia.Models.Modules
+{
+    /// <summary>
+    /// The message shown in a page's header and how it is shown (success, warning, error ...).
+    /// </summary>
+    public class PageHeaderMessageVM
+    {
+        public string Message { get; set; }
+        public PageHeaderMessageType Type { get; set; }
+    }
+}
