@@ -15,6 +15,10 @@ namespace Zalronia.Core.Administration.Settings
         Number,
         Decimal,
         Colour,
-        RichText
+        RichText,
+        ListNumbers,
+        Text = Input,
+        Boolean = Checkbox,
+        DateRange = DateBetween
     }
 }
