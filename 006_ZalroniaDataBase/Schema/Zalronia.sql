@@ -2900,10 +2900,11 @@ CREATE TABLE [dbo].[NominalParamater](
 GO
 CREATE TABLE [dbo].[Note](
   [Id] Int NOT NULL IDENTITY,
+  [Name] NVarChar(MAX),
   [PaymentId] BigInt,
   [ScheduleLegId] Int,
   [Deleted] Bit NOT NULL,
-  [HazardousNote] NVarChar(MAX),
+  [HazardousNote] Bit,
   CONSTRAINT [PK_dbo.Note] PRIMARY KEY ([Id])
   )
 GO

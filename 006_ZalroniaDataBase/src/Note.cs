@@ -25,7 +25,9 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private string _HazardousNote;
+		private string _Name;
+		
+		private System.Nullable<bool> _HazardousNote;
 		
 		public Note()
 		{
@@ -47,6 +49,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Name
+		{
+			get
+			{
+				return this._Name;
+			}
+			set
+			{
+				if ((this._Name != value))
+				{
+					this.SendPropertyChanging();
+					this._Name = value;
+					this.SendPropertyChanged("Name");
 				}
 			}
 		}
@@ -165,8 +185,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazardousNote", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string HazardousNote
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazardousNote", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> HazardousNote
 		{
 			get
 			{
