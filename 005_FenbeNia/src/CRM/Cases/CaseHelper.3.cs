@@ -9,6 +9,7 @@ using FenbeNia.Reporting;
 using FenbeNia;
 using Zalronia.Core;
 using FenbeNia.CRM.Events;
+using Types = Zalronia.Core.CRM.Case.Types;
 
 namespace FenbeNia.CRM.Cases
 {

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using FenbeNia.Modules.RMC;
 using Zalronia.DataBase;
-using static FenbeNia.Lookups.Imports.ImportHelper;
+using static FenbeNia.Lookups.ImportHelper;
 
 namespace FenbeNia.Lookups.Imports
 {
