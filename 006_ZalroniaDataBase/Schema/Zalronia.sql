@@ -6,6 +6,8 @@ CREATE TABLE [dbo].[AccountAddress](
   [Id] Int NOT NULL IDENTITY,
   [AccountId] Int,
   [AddressId] Int,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [EndDate] DateTime,
   [StartDate] DateTime NOT NULL,
   [Deleted] Bit NOT NULL,
@@ -204,6 +206,8 @@ CREATE TABLE [dbo].[AddressOutletZone](
 GO
 CREATE TABLE [dbo].[AddressOutlet](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [OutletId] Int,
   [AddressId] Int NOT NULL,
   [Deleted] Bit NOT NULL,
@@ -227,6 +231,8 @@ GO
 CREATE TABLE [dbo].[AddressReportGroup](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
@@ -256,6 +262,7 @@ CREATE TABLE [dbo].[AddressType](
 GO
 CREATE TABLE [dbo].[Address](
   [Id] Int NOT NULL IDENTITY,
+  [ShowCashValuesOnTicket] Bit NOT NULL,
   [ZoneId] Int,
   [RMCMargin] Int,
   [Active] Bit NOT NULL,
@@ -356,8 +363,11 @@ GO
 CREATE TABLE [dbo].[AreaCode](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AreaCode] PRIMARY KEY ([Id])
   )
 GO
@@ -365,7 +375,10 @@ CREATE TABLE [dbo].[AreaPostcode](
   [Id] Int NOT NULL IDENTITY,
   [AreaCode] NVarChar(MAX),
   [AreaId] Int,
+  [Created] DateTime NOT NULL,
   [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
   [Postcode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AreaPostcode] PRIMARY KEY ([Id])
   )
@@ -905,6 +918,8 @@ GO
 CREATE TABLE [dbo].[ContactType](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
@@ -1185,6 +1200,8 @@ CREATE TABLE [dbo].[DataCleanRun](
 GO
 CREATE TABLE [dbo].[DocRunTracker](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [OutletId] Int,
   [Completed] Bit NOT NULL,
   [Deleted] Bit NOT NULL,
@@ -1230,6 +1247,8 @@ CREATE TABLE [dbo].[Driver](
 GO
 CREATE TABLE [dbo].[DutyOfCareItem](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [DOCId] Int,
   [ContractId] Int,
   [Deleted] Bit NOT NULL,
@@ -1564,6 +1583,8 @@ GO
 CREATE TABLE [dbo].[FacilityType](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [Description] NVarChar(MAX),
   [WRTypeId] Int NOT NULL,
   [LastModified] DateTime NOT NULL,
@@ -1651,7 +1672,11 @@ GO
 CREATE TABLE [dbo].[HazConsignmentNote](
   [Id] Int NOT NULL IDENTITY,
   [CollectionId] Int,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   [MaterialJobId] Int,
   [Number] NVarChar(MAX),
   [SkipJobId] Int,
@@ -2914,10 +2939,11 @@ CREATE TABLE [dbo].[NominalParamater](
 GO
 CREATE TABLE [dbo].[Note](
   [Id] Int NOT NULL IDENTITY,
+  [Name] NVarChar(MAX),
   [PaymentId] BigInt,
   [ScheduleLegId] Int,
   [Deleted] Bit NOT NULL,
-  [HazardousNote] NVarChar(MAX),
+  [HazardousNote] Bit,
   CONSTRAINT [PK_dbo.Note] PRIMARY KEY ([Id])
   )
 GO
