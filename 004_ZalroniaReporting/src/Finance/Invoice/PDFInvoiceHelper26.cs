@@ -810,7 +810,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// Only event types 3 and 4 get a ticket layout. Other types add only their images, if they
         /// have any.
         /// </summary>
-        private void GenerateTickets(List<Transactions.TransactionSkipReportHelper.TransactionOut> data)
+        private void GenerateTickets(List<FenbeNia.Transactions.TransactionSkipReportHelper.TransactionOut> data)
         {
             for (int i = 0; i < data.Count; i++)
             {
@@ -847,7 +847,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// Prints one material ticket twice on a page: one copy above and one below the line at y
         /// 421, which is half of the 842-point A4 height.
         /// </summary>
-        private void GenerateMaterialTicket(Transactions.TransactionSkipReportHelper.TransactionOut ticket)
+        private void GenerateMaterialTicket(FenbeNia.Transactions.TransactionSkipReportHelper.TransactionOut ticket)
         {            
             string wasteTypeDesc = "";
             string uosCode = "";
@@ -1148,7 +1148,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// Skip ticket layout. It matches the material ticket except for the waste type source and
         /// the spacer sizes, which place the lower copy.
         /// </summary>
-        private void GenerateSkipTicket(Transactions.TransactionSkipReportHelper.TransactionOut ticket)
+        private void GenerateSkipTicket(FenbeNia.Transactions.TransactionSkipReportHelper.TransactionOut ticket)
         {    
             try
             {
