@@ -71,7 +71,7 @@ namespace Zalronia.Reporting
 
                             EmailParameters emailParams = new EmailParameters
                             {
-                                Type = EmailType.SkipJob,
+                                Type = EmailType.CertificateOfDestruction,
                                 ToAddressString = emailAddress,  //email address within this loop (one email per loop)
                                 User = user,
                                 LogMailSend = true,
@@ -144,7 +144,7 @@ namespace Zalronia.Reporting
 
                 EmailParameters emailParams = new EmailParameters
                 {
-                    Type = EmailType.SkipJob,
+                    Type = EmailType.CertificateOfDestruction,
                     ToAddressString = emailTo,
                     CCAddressString = emailCc,
                     User = user,

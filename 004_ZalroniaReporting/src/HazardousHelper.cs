@@ -67,7 +67,7 @@ namespace Zalronia.Reporting
 
                 EmailParameters emailParams = new EmailParameters
                 {
-                    Type = EmailType.HazCollection,
+                    Type = EmailType.HazTicket,
                     ToAddressString = emailData.Email.To,
                     CCAddressString = emailData.Email.CC,
                     User = username,

@@ -203,7 +203,7 @@ namespace Zalronia.Reporting
 
             var email = new MailHelper.EmailParameters
             {
-                Type = EmailType.PaymentReceipt,
+                Type = EmailType.Payment,
                 ToAddressString = to,
                 CCAddressString = cc,
                 User = user,
@@ -303,15 +303,15 @@ namespace Zalronia.Reporting
                     return "Card Payment";
                 case PaymentMethodType.CreditNote:
                     return "Credit Note";
-                case PaymentMethodType.ChipAndPin:
+                case PaymentMethodType.ChipPin:
                     return "Chip & Pin";
-                case PaymentMethodType.TakePaymentViaAssociatedPayment:
+                case PaymentMethodType.AssociatedPayment:
                     return "Associated Payment";
                 case PaymentMethodType.PurchasePayment:
                     return "Purchase Payment";
-                case PaymentMethodType.PayLaterPurchasePayment:
+                case PaymentMethodType.PayLater:
                     return "Pay Later";
-                case PaymentMethodType.NextDayBACSPurchasePayment:
+                case PaymentMethodType.NextDayBacs:
                     return "Next Day BACS";
                 case PaymentMethodType.InternetPayment:
                     return "Internet Payment";

@@ -455,7 +455,7 @@ namespace Zalronia.Reporting {
 			}
 			
 			var parameters = new Common.MailHelper.EmailParameters() { 
-				Type = EmailType.TradeTicket,
+				Type = EmailType.TradeCollection,
 				ToAddressString = email,
 				CCAddressString = cc,
 				User = user,

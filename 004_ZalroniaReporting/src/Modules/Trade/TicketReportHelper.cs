@@ -127,7 +127,7 @@ namespace Zalronia.Reporting.Modules.Trade
                         {
                             var mp = new EmailParameters
                             {
-                                Type = EmailType.CollectionTicket_Global,
+                                Type = EmailType.TradeCollection,
                                 ToAddressString = MailHelper.GetMailAddressCollectionAsString(mailCollection),
                                 LogMailSend = true,
                                 User = user,
@@ -197,7 +197,7 @@ namespace Zalronia.Reporting.Modules.Trade
 
                 EmailParameters mp = new EmailParameters
                 {
-                    Type = EmailType.CollectionTicket_Global,
+                    Type = EmailType.TradeCollection,
                     ToAddressString = email,
                     CCAddressString = cc,
                     User = user,

@@ -252,11 +252,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     var paymentType = (PaymentMethodType)job.PaymentType.Value;
                     switch (paymentType)
                     {
-                        case PaymentMethodType.CreditCard://card payment
+                        case PaymentMethodType.CardPayment://card payment
                             bodySb.Append(' ', 14);
                             bodySb.Append("X");
                             break;
-                        case PaymentMethodType.ChipAndPin://chip and pin
+                        case PaymentMethodType.ChipPin://chip and pin
                             bodySb.Append(' ', 27);
                             bodySb.Append("X");
                             break;
