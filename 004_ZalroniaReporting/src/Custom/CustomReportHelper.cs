@@ -91,7 +91,7 @@ namespace Zalronia.Reporting.Custom
                 case ReportParameter.AddressNo:
                     model.AddressNo = defaultVal;
                 break;
-                case ReportParameter.AddressNos:
+                case ReportParameter.MultiAddressNo:
                     model.AddressNos = defaultVal;
                 break;
                 case ReportParameter.Invoiced:
@@ -100,19 +100,19 @@ namespace Zalronia.Reporting.Custom
                 case ReportParameter.OutletCode:
                     model.OutletCode = defaultVal;
                 break;
-                case ReportParameter.OutletCodes:
+                case ReportParameter.MultiOutletCode:
                     model.OutletCodes = defaultVal;
                 break;
                 case ReportParameter.UnitOfSaleCode:
                     model.UnitOfSaleCode = defaultVal;
                 break;
-                case ReportParameter.VehicleRegistration:
+                case ReportParameter.VehicleReg:
                     model.VehicleRegistration = defaultVal;
                 break;
                 case ReportParameter.SalesRepCode:
                     model.SalesRepCode = defaultVal;
                 break;
-                case ReportParameter.VehicleTypeCode:
+                case ReportParameter.VehicleType:
                     model.VehicleTypeCode = defaultVal;
                 break;
                 case ReportParameter.SupplierCode:
@@ -121,7 +121,7 @@ namespace Zalronia.Reporting.Custom
                 case ReportParameter.VehicleInternal:
                     model.VehicleInternal = defaultVal;
                 break;
-                case ReportParameter.AddressReportGroups:
+                case ReportParameter.MultiAddressReportGroup:
                     model.AddressReportGroups = defaultVal;
                 break;
                 // Parameters with no model field take no default.

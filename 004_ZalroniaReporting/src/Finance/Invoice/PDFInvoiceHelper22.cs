@@ -135,7 +135,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // including the row writers, sees the grouped lines.
                 if (_reportItems[CurrentRecord].Products.Any() && _reportItems[CurrentRecord].OutputGrouping != OutputGrouping.None)
                 {
-                    if (_reportItems[CurrentRecord].OutputGrouping == OutputGrouping.GroupTickets)
+                    if (_reportItems[CurrentRecord].OutputGrouping == OutputGrouping.Merged)
                     {
                         // Lines with the same product, unit, unit description and unit price
                         // collapse into one. Qty and Net are summed, the first line's notes are
@@ -158,7 +158,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                                 BatchNotes = p.First().BatchNotes
                             }).ToList();
                     }
-                    else if (_reportItems[CurrentRecord].OutputGrouping == OutputGrouping.GroupTicketsOnDate)
+                    else if (_reportItems[CurrentRecord].OutputGrouping == OutputGrouping.MergedByDate)
                     {
                         // Same as above, but the date is part of the key, so each product gets one
                         // line per day rather than one for the whole period.

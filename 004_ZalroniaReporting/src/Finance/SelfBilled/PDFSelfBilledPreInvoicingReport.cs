@@ -24,7 +24,7 @@ namespace Zalronia.Reporting.Finance.SelfBilled
         private Font NormalFont = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL, BaseColor.BLACK);
         private BaseColor textColor = BaseColor.BLACK;
         private static PdfWriter pdfWrite;
-        private SelfbillRunType SBTrackerType = SelfbillRunType.Haulier;
+        private SelfbillRunType SBTrackerType = SelfbillRunType.Haulage;
 
         public PDFSelfBilledPreInvoicingReport(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
@@ -97,7 +97,7 @@ namespace Zalronia.Reporting.Finance.SelfBilled
                     config_table.AddCell(new Phrase("Date", HeaderFontBold));
                     // This header label must match the run-type choice made for each row, so that
                     // the code column lines up with its heading.
-                    if (SBTrackerType == SelfbillRunType.Haulier)
+                    if (SBTrackerType == SelfbillRunType.Haulage)
                         config_table.AddCell(new Phrase("Haulier Code", HeaderFontBold));
                     else
                         config_table.AddCell(new Phrase("Spreader Code", HeaderFontBold));
@@ -116,7 +116,7 @@ namespace Zalronia.Reporting.Finance.SelfBilled
 
                     // Only the last two captions differ between haulier and spreader runs; the row
                     // cells under them are the same in both cases.
-                    if (SBTrackerType == SelfbillRunType.Haulier)
+                    if (SBTrackerType == SelfbillRunType.Haulage)
                     {
                         config_table.AddCell(new Phrase("Haul PPU", HeaderFontBold));
                         config_table.AddCell(new Phrase("Haul Net", HeaderFontBold));
@@ -135,7 +135,7 @@ namespace Zalronia.Reporting.Finance.SelfBilled
                                 config_table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_LEFT;
                                 config_table.AddCell(new Phrase(transaction.Ticket, NormalFont));
                                 config_table.AddCell(new Phrase(transaction.Date, NormalFont));
-                                if (SBTrackerType == SelfbillRunType.Haulier)
+                                if (SBTrackerType == SelfbillRunType.Haulage)
                                     config_table.AddCell(new Phrase(transaction.HaulierCode, NormalFont));
                                 else
                                     config_table.AddCell(new Phrase(transaction.SpreaderCode, NormalFont));
