@@ -11,7 +11,6 @@ using Zalronia.Core;
 using Zalronia.Core.Invoice;
 
 using FenbeNia;
-using FenbeNia.Message;
 using FenbeNia.Transactions;
 using Common = FenbeNia;
 
