@@ -5,7 +5,6 @@ using System;
 using System.IO;
 using System.Linq;
 using FenbeNia;
-using static FenbeNia.UtilityHelper;
 using static FenbeNia.OperationsHelper;
 using static FenbeNia.VehicleScheduleHelper;
 

@@ -9,7 +9,6 @@ using System.Net;
 using System.Runtime.CompilerServices;
 using System.Text;
 using FenbeNia;
-using static FenbeNia.CommonHelper;
 using static FenbeNia.OperationsHelper;
 using static FenbeNia.RollPrinterHelper;
 
