@@ -6,7 +6,6 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     using iTextSharp.text;
     using iTextSharp.text.pdf;
     using FenbeNia;
-    using static FenbeNia.CustomerHelper;
     using static FenbeNia.OperationsHelper;
     using static FenbeNia.VehicleScheduleHelper;
     using Zalronia.Core;
