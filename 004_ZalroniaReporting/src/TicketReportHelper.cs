@@ -1364,7 +1364,7 @@ namespace Zalronia.Reporting {
 			}
 			
 			switch (_eventType) {
-				case EventType.Skip: {				
+				case EventType.SkipTicket: {				
 					if (useCrystal) {
 						// list[0] throws when every id is null or the array is empty.
 						var codes = Common.SkipJobHelper.GetCompanyCodeForTicket(list[0], dc);
@@ -1388,7 +1388,7 @@ namespace Zalronia.Reporting {
 					break;
 				}
 								
-				case EventType.Material: {
+				case EventType.MaterialTicket: {
 					if (useCrystal) {
 						var codes = Common.MaterialJobHelper.GetCompanyCodeForTicket(list[0], dc);
 						
@@ -1411,7 +1411,7 @@ namespace Zalronia.Reporting {
 					break;
 				}
 				
-				case EventType.Weighbridge: {
+				case EventType.WeighbridgeTicket: {
 					if (useCrystal) {
 						var codes = Common.WeighbridgeHelper.GetCompanyCodeForTicket(list[0], dc);
 						
@@ -1440,7 +1440,7 @@ namespace Zalronia.Reporting {
 					break;
 				}
 				
-				case EventType.Collection: {
+				case EventType.TradeCollection: {
 					if (useCrystal) {
 						var codes = Common.Modules.Trade.TradeHelper.GetCompanyCodeForTicket(list[0], dc);
 					
@@ -1462,7 +1462,7 @@ namespace Zalronia.Reporting {
 					break;
 				}
 				
-				case EventType.RMC: {
+				case EventType.RMCTicket: {
 					if (useCrystal) {
                         var codes = Common.Modules.RMC.RMCJobHelper.GetCompanyCodeForTicket(list[0], dc);
                         var comp = CompanyHelper.GetCompanyDetails("", codes.CompanyCode, dc);
@@ -1547,7 +1547,7 @@ namespace Zalronia.Reporting {
 				bool useDotMatrix = false;
 				
 				switch (_eventType) {
-					case EventType.Skip: {
+					case EventType.SkipTicket: {
 						codes = Common.SkipJobHelper.GetCompanyCodeForTicket(list[0], dc);
 						useDotMatrix = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("reportuseskipdotmatrix", dc), false);
 						reportType = ReportType.SkipTicket;
@@ -1555,7 +1555,7 @@ namespace Zalronia.Reporting {
 						break;
 					}
 					
-					case EventType.Material: {
+					case EventType.MaterialTicket: {
 						codes = Common.MaterialJobHelper.GetCompanyCodeForTicket(list[0], dc);
 						useDotMatrix = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("reportusematerialdotmatrix", dc), false);
 						reportType = ReportType.MaterialTicket;
@@ -1563,7 +1563,7 @@ namespace Zalronia.Reporting {
 						break;
 					}
 					
-					case EventType.Weighbridge: {
+					case EventType.WeighbridgeTicket: {
 						codes = Common.WeighbridgeHelper.GetCompanyCodeForTicket(list[0], dc);
 						useDotMatrix = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("reportuseweighbridgedotmatrix", dc), false);
 						reportType = ReportType.WBTicket;
@@ -1592,19 +1592,19 @@ namespace Zalronia.Reporting {
 							
             } else {							
                 switch (_eventType) {
-					case EventType.Skip: {
+					case EventType.SkipTicket: {
 						var details = Common.SkipJobHelper.GetSkipJobDetailedByTransaction(jobId.Value, true, dc, dcImage);
 						reportStream = GetSkipTicketPDFStream(details, jobId, "Skip Ticket", compInfo, new TicketReportParams(), dc, dcImage);
 						break;
 					}
 					
-					case EventType.Material: {
+					case EventType.MaterialTicket: {
 						var details = Common.MaterialJobHelper.GetMaterialJobDetailedByTransaction(jobId.Value, dc, dcImage);
 						reportStream = GetMaterialTicketPDFStream(details, jobId, "Material Ticket", compInfo, dc, dcImage);
 						break;
 					}
 					
-					case EventType.Weighbridge: {
+					case EventType.WeighbridgeTicket: {
 						var jobIds = new List<long>();
 						var details = new List<Common.RollPrinterHelper.PdfTicket>();
 						

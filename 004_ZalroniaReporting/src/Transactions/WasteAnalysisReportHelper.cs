@@ -228,17 +228,17 @@ namespace Zalronia.Reporting.Transactions
                 {
                     if (args.EventTypeId == "3")
                     {
-                        eventTypeTemp = EventType.skiphouseNote;
+                        eventTypeTemp = EventType.SkipTicket;
                          by.Add("Report On ", "Skip");
                     }
                     else if (args.EventTypeId == "4")
                     {
-                        eventTypeTemp = EventType.infeedMaterial;
+                        eventTypeTemp = EventType.MaterialTicket;
                         by.Add("Report On ", "Material");
                     }
                     else if (args.EventTypeId == "5")
                     {
-                        eventTypeTemp = EventType.infeedTrade;
+                        eventTypeTemp = EventType.TradeCollection;
                         by.Add("Report On", "Trade");
                     }
                 }
