@@ -255,7 +255,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     // The allocation string is split into name/value pairs, each shown as a label
                     // cell and a value cell in the right-hand subtable; an odd cell count cannot
                     // arise because every pair adds two cells.
-                    List<KeyValuePair<string, decimal>> allocation = TransactionBase.ParseWasteAllocationStringWithDecimals(skipDetail.WasteAllocation);
+                    Dictionary<string, decimal> allocation = TransactionBase.ParseWasteAllocationStringWithDecimals(skipDetail.WasteAllocation);
                     foreach (KeyValuePair<string, decimal> allocated in allocation)
                     {
                         subtable7_2.AddCell(new Paragraph(allocated.Key + ": ", smallFont));
