@@ -96,6 +96,11 @@ namespace Zalronia.Core
             return DateTime.TryParse(AsText(value), CultureInfo.CurrentCulture, DateTimeStyles.None, out result) ? result : (DateTime?)null;
         }
 
+        public static DateTime? ToNullDateTime(this object value, DateTime? defaultValue)
+        {
+            return value.ToNullDateTime() ?? defaultValue;
+        }
+
         public static bool? ToNullBoolean(this object value)
         {
             var text = AsText(value);
