@@ -4,6 +4,7 @@ using System.Linq;
 using System.Web.UI.DataVisualization.Charting;
 using System.IO;
 using FenbeNia;
+using Zalronia.Core;
 using Zalronia.Reporting.Modules.Material;
 using Zalronia.Reporting.Properties;
 using iTextSharp.text;
