@@ -38,5 +38,9 @@ namespace Zalronia.Core
         HazTicket,
         HazFrequency,
         WelteBexCommunicationFailure,
+        VehicleGreyListStoppedWarningEmail,
+        OpsSkipJobCreditLimitAction,
+        OpsMaterialJobCreditLimitAction,
+        OpsGeneratorJobCreditLimitAction,
     }
 }
