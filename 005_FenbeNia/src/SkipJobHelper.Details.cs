@@ -183,6 +183,13 @@ namespace FenbeNia
             public System.Drawing.Image PdfPhoto2 { get; set; }
         }
 
+        // A card payment taken for the job, as the operations screen passes it on.
+        public class PaymentDetails
+        {
+            public decimal? AmountReceivedCard { get; set; }
+            public string CardAuthCode { get; set; }
+        }
+
         // A product component recorded on the job (e.g. the split of a mixed load).
         public class SkipJobItemComponent
         {
