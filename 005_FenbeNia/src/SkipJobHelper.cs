@@ -269,17 +269,19 @@ namespace FenbeNia
             return GetLastJobOfTypesForOrder(orderId, types, date, dc);
         }
 
-        // The live jobs of other orders of the same product and waste type that carry the
-        // customer order number.
+        // The live jobs of the order's account carrying the customer order number (a job without
+        // one carries its order's), on orders of the same product and waste type.
         public static int GetCustomerOrderNoCount(long orderId, string custOrderNo, int? productId, int? wasteTypeId, ZalroniaDataContext dc)
         {
             if (string.IsNullOrEmpty(custOrderNo))
             {
                 return 0;
             }
-            return dc.SkipJobs.Count(a => a.Deleted == false && a.CustOrderNo == custOrderNo
+            int? accountId = dc.SkipOrders.Where(a => a.Id == orderId).Select(a => a.AccountId).FirstOrDefault();
+            return dc.SkipJobs.Count(a => a.Deleted == false
+                && (a.CustOrderNo != null && a.CustOrderNo != "" ? a.CustOrderNo : a.SkipOrder.CustOrderNo) == custOrderNo
                 && a.Status != (int)JobStatusType.Cancelled && a.Status != (int)JobStatusType.Deleted && a.Status != (int)JobStatusType.OpsDeleted
-                && a.SkipOrder.ProductId == productId && a.SkipOrder.WasteTypeId == wasteTypeId && a.OrderId != orderId);
+                && a.SkipOrder.AccountId == accountId && a.SkipOrder.ProductId == productId && a.SkipOrder.WasteTypeId == wasteTypeId);
         }
 
         // Live jobs of the same order, still to be done, dated after this one.
