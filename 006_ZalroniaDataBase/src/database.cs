@@ -396,6 +396,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<CompletedCollection> CompletedCollections
+		{
+			get
+			{
+				return this.GetTable<CompletedCollection>();
+			}
+		}
+		
 		public System.Data.Linq.Table<CongestionPostcode> CongestionPostcodes
 		{
 			get
@@ -1209,6 +1217,14 @@ namespace Zalronia.DataBase
 			get
 			{
 				return this.GetTable<NotificationMobileResponse>();
+			}
+		}
+		
+		public System.Data.Linq.Table<NotificationParam> NotificationParams
+		{
+			get
+			{
+				return this.GetTable<NotificationParam>();
 			}
 		}
 		
