@@ -115,7 +115,8 @@ namespace FenbeNia
             public string ZoneCode { get; set; }
             public string ZoneDesc { get; set; }
             public DateTime? DateIn { get; set; }
-            public DateTime? Date { get; set; }
+            public string Date { get; set; }
+            public string Time { get; set; }
             public string TimeEstimate { get; set; }
             public string DeliveryAddressName { get; set; }
             public string DeliveryAddressLine1 { get; set; }
@@ -142,8 +143,61 @@ namespace FenbeNia
             public string WaitingTime { get; set; }
             public string ParkingTicket { get; set; }
             public string ParkingTicketValue { get; set; }
-            public DateTime? TimeDelivered { get; set; }
-            public DateTime? TimeCompleted { get; set; }
+            public string TimeOnSite { get; set; }
+            public string TimeOffSite { get; set; }
+            public string TimeCollected { get; set; }
+            public string TimeDelivered { get; set; }
+            public string TimeCompleted { get; set; }
+            public string ConcreteTimeStartPour { get; set; }
+            public string ConcreteTimeStopPour { get; set; }
+            public string DelliveryAddressNo { get; set; }
+            public string DeliveryAddressLine3 { get; set; }
+            public string DeliveryAddressLine4 { get; set; }
+            public string Directions { get; set; }
+            public string SiteContact { get; set; }
+            public string SiteContactNo { get; set; }
+            public string OrderedByContactNo { get; set; }
+            public string OrderCustOrderNo { get; set; }
+            public string AccountAddressLine1 { get; set; }
+            public string AccountAddressLine2 { get; set; }
+            public string AccountAddressLine3 { get; set; }
+            public string AccountAddressLine4 { get; set; }
+            public string AccountAddressPostcode { get; set; }
+            public string SicCode { get; set; }
+            public string VehicleType { get; set; }
+            public string Haulier { get; set; }
+            public string HaulierCode { get; set; }
+            public string HaulierRef { get; set; }
+            public string HaulierAddLn1 { get; set; }
+            public string HaulierAddLn2 { get; set; }
+            public string HaulierAddLn3 { get; set; }
+            public string HaulierPostcode { get; set; }
+            public string SupplierName { get; set; }
+            public string SupplierLicense { get; set; }
+            public string OutletActivityCode { get; set; }
+            public string OutletInvoiceName { get; set; }
+            public string NotesCollMobile { get; set; }
+            public string NotesDellMobile { get; set; }
+            public string CancelledReason { get; set; }
+            public string WaitingTimeCharge { get; set; }
+            public string PaymentTypeString { get; set; }
+            public string PaymentHandheldType { get; set; }
+            public decimal? PaymentHandheldTotal { get; set; }
+            public string FromDriverSignedBy { get; set; }
+            public string FromCustomerSignedBy { get; set; }
+            public string ToDriverSignedBy { get; set; }
+            public string ToCustomerSignedBy { get; set; }
+            public string WaterAuthorisedBy { get; set; }
+            public System.Drawing.Image PdfFromDriverSignature { get; set; }
+            public System.Drawing.Image PdfFromCustomerSignature { get; set; }
+            public System.Drawing.Image PdfToDriverSignature { get; set; }
+            public System.Drawing.Image PdfToCustomerSignature { get; set; }
+            public System.Drawing.Image PdfWaterAuthorisedSignature { get; set; }
+            public System.Drawing.Image PdfPhoto1 { get; set; }
+            public System.Drawing.Image PdfPhoto2 { get; set; }
+            public byte[] Photo1 { get; set; }
+            public byte[] Photo2 { get; set; }
+            public List<byte[]> AssociatedImagesRaw { get; set; }
             public List<MaterialJobItemOut> JobItems { get; set; }
         }
 
@@ -351,7 +405,8 @@ namespace FenbeNia
                 CashSale = order != null && order.CashSale,
                 ZoneCode = order != null && order.Zone != null ? order.Zone.Code : "",
                 ZoneDesc = order != null && order.Zone != null ? order.Zone.Description : "",
-                Date = job.Date,
+                Date = job.Date.HasValue ? job.Date.Value.ToShortDateString() : "",
+                Time = job.Time.HasValue ? job.Time.Value.ToShortTimeString() : "",
                 DateIn = job.Date,
                 TimeEstimate = job.TimeEstZoneRate,
                 DeliveryAddressName = order != null ? order.DeliveryAddressName : "",
@@ -377,8 +432,31 @@ namespace FenbeNia
                 WaitingTime = job.WaitingTime,
                 ParkingTicket = job.ParkingTicket,
                 ParkingTicketValue = job.ParkingTicketValue,
-                TimeDelivered = job.TimeDelivered,
-                TimeCompleted = job.TimeComplete
+                TimeOnSite = job.TimeOnDeliverSite.HasValue ? job.TimeOnDeliverSite.Value.ToString() : "",
+                TimeCollected = job.TimeOnCollectSite.HasValue ? job.TimeOnCollectSite.Value.ToString() : "",
+                TimeDelivered = job.TimeDelivered.HasValue ? job.TimeDelivered.Value.ToString() : "",
+                TimeCompleted = job.TimeComplete.HasValue ? job.TimeComplete.Value.ToString() : "",
+                ConcreteTimeStartPour = job.ConcreteTimeStartPour.HasValue ? job.ConcreteTimeStartPour.Value.ToShortTimeString() : "",
+                ConcreteTimeStopPour = job.ConcreteTimeStopPour.HasValue ? job.ConcreteTimeStopPour.Value.ToShortTimeString() : "",
+                DelliveryAddressNo = order != null ? order.DeliveryAddressNo : "",
+                Directions = order != null ? order.Directions : "",
+                SiteContact = order != null ? order.ContactName : "",
+                SiteContactNo = order != null ? order.ContactTel : "",
+                OrderedByContactNo = order != null ? order.OrderedByTel : "",
+                OrderCustOrderNo = order != null ? order.CustOrderNo : "",
+                VehicleType = job.VehicleType != null ? job.VehicleType.Code : "",
+                HaulierRef = job.HaulierRef,
+                OutletActivityCode = job.Outlet != null && job.Outlet.ActivityCode != null ? job.Outlet.ActivityCode.Code : "",
+                NotesCollMobile = job.MobileCollectionNotes,
+                NotesDellMobile = job.MobileDeliveryNotes,
+                FromDriverSignedBy = job.FromEmployeeSignatureSignedBy,
+                FromCustomerSignedBy = job.FromOtherSignatureSignedBy,
+                ToDriverSignedBy = job.ToEmployeeSignatureSignedBy,
+                ToCustomerSignedBy = job.ToOtherSignatureSignedBy,
+                PdfFromDriverSignature = ToImage(job.FromEmployeeSignature),
+                PdfFromCustomerSignature = ToImage(job.FromOtherSignature),
+                PdfToDriverSignature = ToImage(job.ToEmployeeSignature),
+                PdfToCustomerSignature = ToImage(job.ToOtherSignature)
             };
 
             if (job.Date != null && job.Time != null)
@@ -404,6 +482,18 @@ namespace FenbeNia
             }).ToList();
 
             return details;
+        }
+
+        /// <summary>
+        /// A stored signature as an image for the ticket; null when none was captured.
+        /// </summary>
+        static System.Drawing.Image ToImage(System.Data.Linq.Binary data)
+        {
+            if (data == null || data.Length == 0)
+            {
+                return null;
+            }
+            return System.Drawing.Image.FromStream(new System.IO.MemoryStream(data.ToArray()));
         }
 
         #endregion
