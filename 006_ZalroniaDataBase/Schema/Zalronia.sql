@@ -4065,6 +4065,21 @@ CREATE TABLE [dbo].[RMCJobItem](
   CONSTRAINT [PK_dbo.RMCJobItem] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[RMCJobItemItem](
+  [Id] Int NOT NULL IDENTITY,
+  [JobItemId] BigInt,
+  [UnitId] Int,
+  [Deleted] Bit NOT NULL,
+  [IsProductionCost] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Qty] Decimal(18,2),
+  [QtyRecorded] Decimal(18,2),
+  [QtyRecordedUnit] Decimal(18,2),
+  [ProductId] Int,
+  CONSTRAINT [PK_dbo.RMCJobItemItem] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[RMCJob](
   [Id] BigInt NOT NULL IDENTITY,
   [OutletId] Int,
@@ -4243,6 +4258,24 @@ CREATE TABLE [dbo].[RMCOrderItem](
   [BatchBookRef] nvarchar(100),
   [OriginalRMCOrderItemId] bigint,
   CONSTRAINT [PK_dbo.RMCOrderItem] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCOrderItemItem](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [OrderItemId] BigInt,
+  [ProductId] Int,
+  [UnitId] Int,
+  [Qty] Decimal(18,3),
+  [Value] Money,
+  [PolynomialItemId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [IsProductionCost] bit,
+  [WaterAdjustmentAdded] bit,
+  CONSTRAINT [PK_dbo.RMCOrderItemItem] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RMCOrder](
@@ -7999,6 +8032,15 @@ GO
 ALTER TABLE [dbo].[RMCJobItem]
   ADD CONSTRAINT [RMCSlump_RMCJobItem] FOREIGN KEY ([SlumpId]) REFERENCES [dbo].[RMCSlump]([Id])
 GO
+ALTER TABLE [dbo].[RMCJobItemItem]
+  ADD CONSTRAINT [RMCJobItem_RMCJobItemItem] FOREIGN KEY ([JobItemId]) REFERENCES [dbo].[RMCJobItem]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItemItem]
+  ADD CONSTRAINT [UnitOfSale_RMCJobItemItem] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItemItem]
+  ADD CONSTRAINT [Product_RMCJobItemItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
 ALTER TABLE [dbo].[RMCJob]
   ADD CONSTRAINT [Outlet_RMCJob] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -8079,6 +8121,18 @@ ALTER TABLE [dbo].[RMCOrderItem]
 GO
 ALTER TABLE [dbo].[RMCOrderItem]
   ADD CONSTRAINT [Outlet_RMCOrderItem] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItemItem]
+  ADD CONSTRAINT [RMCOrderItem_RMCOrderItemItem] FOREIGN KEY ([OrderItemId]) REFERENCES [dbo].[RMCOrderItem]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItemItem]
+  ADD CONSTRAINT [RMCPolynomialItem_RMCOrderItemItem] FOREIGN KEY ([PolynomialItemId]) REFERENCES [dbo].[RMCPolynomialItem]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItemItem]
+  ADD CONSTRAINT [Product_RMCOrderItemItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItemItem]
+  ADD CONSTRAINT [UnitOfSale_RMCOrderItemItem] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
 GO
 ALTER TABLE [dbo].[RMCOrder]
   ADD CONSTRAINT [Outlet_RMCOrder] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])

@@ -1652,6 +1652,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<RMCJobItemItem> RMCJobItemItems
+		{
+			get
+			{
+				return this.GetTable<RMCJobItemItem>();
+			}
+		}
+		
 		public System.Data.Linq.Table<RMCJob> RMCJobs
 		{
 			get
@@ -1689,6 +1697,14 @@ namespace Zalronia.DataBase
 			get
 			{
 				return this.GetTable<RMCOrderItem>();
+			}
+		}
+		
+		public System.Data.Linq.Table<RMCOrderItemItem> RMCOrderItemItems
+		{
+			get
+			{
+				return this.GetTable<RMCOrderItemItem>();
 			}
 		}
 		
