@@ -4509,7 +4509,7 @@ CREATE TABLE [dbo].[Round](
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [RoundTypeId] Int,
-  [Signature] NVarChar(MAX),
+  [Signature] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Round] PRIMARY KEY ([Id])
   )
 GO
@@ -4628,8 +4628,6 @@ CREATE TABLE [dbo].[Schedule](
   [RoundTemplateId] Int,
   [Name] NVarChar(MAX),
   [TradeContractItemId] Int,
-  [GetDriverId] Int,
-  [GetVehicleId] Int,
   [ScheduleBinTypeWasteTypeId] Int,
   CONSTRAINT [PK_dbo.Schedule] PRIMARY KEY ([Id])
   )

@@ -81,7 +81,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _RoundTypeId;
 		
-		private string _Signature;
+		private bool _Signature;
 		
 		private EntitySet<Collection> _Collections;
 		
@@ -825,8 +825,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Signature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Signature
 		{
 			get
 			{

@@ -39,10 +39,6 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<ScheduleWeek> _ScheduleWeeks;
 		
-		private System.Nullable<int> _GetDriverId;
-		
-		private System.Nullable<int> _GetVehicleId;
-		
 		private System.Nullable<int> _ScheduleBinTypeWasteTypeId;
 		
 		private EntitySet<ScheduleBinTypeWasteType> _ScheduleBinTypeWasteTypes;
@@ -340,42 +336,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GetDriverId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> GetDriverId
-		{
-			get
-			{
-				return this._GetDriverId;
-			}
-			set
-			{
-				if ((this._GetDriverId != value))
-				{
-					this.SendPropertyChanging();
-					this._GetDriverId = value;
-					this.SendPropertyChanged("GetDriverId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GetVehicleId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> GetVehicleId
-		{
-			get
-			{
-				return this._GetVehicleId;
-			}
-			set
-			{
-				if ((this._GetVehicleId != value))
-				{
-					this.SendPropertyChanging();
-					this._GetVehicleId = value;
-					this.SendPropertyChanged("GetVehicleId");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScheduleBinTypeWasteTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<int> ScheduleBinTypeWasteTypeId
 		{
@@ -437,6 +397,22 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanged("TradeContractItem");
 				}
 			}
+		}
+		
+		/// <summary>
+		/// The driver of the rounds made from this schedule: its own, else its round template's.
+		/// </summary>
+		public System.Nullable<int> GetDriverId()
+		{
+			return this.DriverId ?? (this.RoundTemplate != null ? this.RoundTemplate.DriverId : null);
+		}
+		
+		/// <summary>
+		/// The vehicle of the rounds made from this schedule: its own, else its round template's.
+		/// </summary>
+		public System.Nullable<int> GetVehicleId()
+		{
+			return this.VehicleId ?? (this.RoundTemplate != null ? this.RoundTemplate.VehicleId : null);
 		}
 		
 		public event PropertyChangingEventHandler PropertyChanging;
