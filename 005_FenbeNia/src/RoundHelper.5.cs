@@ -54,7 +54,7 @@ namespace FenbeNia
                 ScheduleId = dou.Id,
                 DriverId = dou.GetDriverId(),
                 Signature = roundTemplate.Signature,
-                IsTradeTempHolder = roundTemplate.IsTradeTempHolder
+                IsTradeTempHolder = roundTemplate.IsTradeTempHolder == true
             };
 
             if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("useonlyrounddescription", dc), false) == true)

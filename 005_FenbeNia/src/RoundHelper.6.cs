@@ -115,6 +115,41 @@ namespace FenbeNia
             return col;
         }
 
+        /// <summary>
+        /// The round template's standard schedules (those of no contract item) that run on the
+        /// date: its week of the collection cycle and its day of the week.
+        /// </summary>
+        public static List<Schedule> GetSchedules(int roundTemplateId, DateTime roundDate, ZalroniaDataContext dc)
+        {
+            int week = GetWeekNumber(roundDate, dc);
+            int day = GetDayNumber(roundDate.DayOfWeek);
+
+            return dc.Schedules.Where(a => a.RoundTemplateId == roundTemplateId && a.TradeContractItemId == null
+                && a.ScheduleWeeks.Any(w => w.Week == week) && a.ScheduleDays.Any(d => d.Day == day)).ToList();
+        }
+
+        /// <summary>
+        /// The first of the round template's standard schedules that run on the date; null when
+        /// none does.
+        /// </summary>
+        public static Schedule GetSchedule(int roundTemplateId, DateTime roundDate, ZalroniaDataContext dc)
+        {
+            return GetSchedules(roundTemplateId, roundDate, dc).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The round template's custom schedules (those made for one contract item) that run on
+        /// the date.
+        /// </summary>
+        public static List<Schedule> GetCustomSchedules(int roundTemplateId, DateTime roundDate, ZalroniaDataContext dc)
+        {
+            int week = GetWeekNumber(roundDate, dc);
+            int day = GetDayNumber(roundDate.DayOfWeek);
+
+            return dc.Schedules.Where(a => a.RoundTemplateId == roundTemplateId && a.TradeContractItemId != null
+                && a.ScheduleWeeks.Any(w => w.Week == week) && a.ScheduleDays.Any(d => d.Day == day)).ToList();
+        }
+
         public static List<Schedule> GetTriSchedules(int roundTemplateId, DateTime roundDate, ZalroniaDataContext dc)
         {
             int rdNum = RoundHelper.GetDayNumber(roundDate.DayOfWeek);
