@@ -12,5 +12,8 @@ namespace Zalronia.Core
         Transaction = 4,
         Letter = 5,
         Credit = 6,
+        BulkLetter = 7,
+        BulkMail = 8,
+        BulkMailEmailOnly = 9,
     }
 }
