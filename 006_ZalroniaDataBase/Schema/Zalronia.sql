@@ -4532,6 +4532,8 @@ CREATE TABLE [dbo].[RunTrackerItem](
   [ResultIdentifier] NVarChar(MAX),
   [ResultIdentifierType] Int,
   [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.RunTrackerItem] PRIMARY KEY ([Id])
   )
 GO
@@ -5744,7 +5746,6 @@ CREATE TABLE [dbo].[TradeDisposal](
   [WasteTypeId] Int,
   [AddressId] Int,
   [Deleted] Bit NOT NULL,
-  [Round] DateTime,
   CONSTRAINT [PK_dbo.TradeDisposal] PRIMARY KEY ([Id])
   )
 GO
@@ -8620,6 +8621,9 @@ ALTER TABLE [dbo].[TradeDisposal]
 GO
 ALTER TABLE [dbo].[TradeDisposal]
   ADD CONSTRAINT [Vehicle_TradeDisposal] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[TradeDisposal]
+  ADD CONSTRAINT [Round_TradeDisposal] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
 GO
 ALTER TABLE [dbo].[TradeImportReassignRunItem]
   ADD CONSTRAINT [TradeImportReassignRun_TradeImportReassignRunItem] FOREIGN KEY ([TradeImportReassignRunId]) REFERENCES [dbo].[TradeImportReassignRun]([Id])

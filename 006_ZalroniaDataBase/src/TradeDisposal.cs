@@ -39,12 +39,13 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private System.Nullable<System.DateTime> _Round;
+		private EntityRef<Round> _Round;
 		
 		public TradeDisposal()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
 			this._Vehicle = default(EntityRef<Vehicle>);
+			this._Round = default(EntityRef<Round>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -321,19 +322,33 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Round", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> Round
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_TradeDisposal", Storage="_Round", ThisKey="RoundId", OtherKey="Id", IsForeignKey=true)]
+		public Round Round
 		{
 			get
 			{
-				return this._Round;
+				return this._Round.Entity;
 			}
 			set
 			{
-				if ((this._Round != value))
+				Round previousValue = this._Round.Entity;
+				if (((previousValue != value) 
+							|| (this._Round.HasLoadedOrAssignedValue == false)))
 				{
 					this.SendPropertyChanging();
-					this._Round = value;
+					if ((previousValue != null))
+					{
+						this._Round.Entity = null;
+					}
+					this._Round.Entity = value;
+					if ((value != null))
+					{
+						this._RoundId = value.Id;
+					}
+					else
+					{
+						this._RoundId = default(Nullable<int>);
+					}
 					this.SendPropertyChanged("Round");
 				}
 			}
