@@ -160,19 +160,19 @@ namespace FenbeNia
                 bool haulageSellPerfectReference = true;
 
                 // BandError matches no branch, so HaulageBuy and the sell reference stay null.
-                if (band == MaterialPriceBand.BandOne)
+                if (band == MaterialPriceBand.Band1)
                 {
                     //Set Haulage cost
                     if (haulageSellValue1 != null) { haulageSellPerfectReference = haulageLookupPerfect; haulageSellReference = (decimal)haulageSellValue1.Value; }
                     result.HaulageBuy = haulageCostValue1;
                 }
-                else if (band == MaterialPriceBand.BandTwo)
+                else if (band == MaterialPriceBand.Band2)
                 {
                     //Set Haulage cost
                     if (haulageSellValue2 != null) { haulageSellPerfectReference = haulageLookupPerfect2; haulageSellReference = (decimal)haulageSellValue2.Value; }
                     result.HaulageBuy = haulageCostValue2;
                 }
-                else if (band == MaterialPriceBand.BandThree)
+                else if (band == MaterialPriceBand.Band3)
                 {
                     //Set Haulage cost
                     if (haulageSellValue3 != null) { haulageSellPerfectReference = haulageLookupPerfect3; haulageSellReference = (decimal)haulageSellValue3.Value; }
@@ -251,22 +251,22 @@ namespace FenbeNia
             //NOW LOAD UP THE PRICES BASD ON THE RANGE
             if (loadBandValue >= bandOneLower && loadBandValue <= upperBandOne)
             {
-                return MaterialPriceBand.BandOne;
+                return MaterialPriceBand.Band1;
             }
 
             // Checked only after band one. If the configured ranges overlap, the lower band wins.
             if (loadBandValue >= bandTwoLower && loadBandValue <= upperBandTwo)
             {
-                return MaterialPriceBand.BandTwo;
+                return MaterialPriceBand.Band2;
             }
 
             if (loadBandValue >= bandThreeLower && loadBandValue <= upperBandThree)
             {
-                return MaterialPriceBand.BandThree;
+                return MaterialPriceBand.Band3;
             }
 
             // no match found
-            return MaterialPriceBand.BandError;
+            return MaterialPriceBand.None;
         }
 
 

@@ -123,7 +123,7 @@ namespace FenbeNia
 
                 // The loaded item is passed in so CancelItem does not query it again. CancelItem
                 // also submits once per item.
-                IEnumerable<MailQue> queueItems = tracker.MailQues.Where(a => a.Deleted == false && a.Status == (int)MailStatus.New);
+                IEnumerable<MailQue> queueItems = tracker.MailQues.Where(a => a.Deleted == false && a.Status == (int)MailStatus.Active);
                 foreach (MailQue queueItem in queueItems)
                 {
                     CancelItem(queueItem.Id, username, dc, queueItem);
@@ -137,17 +137,17 @@ namespace FenbeNia
             {
                 queueItem = dc.MailQues.SingleOrDefault(m => m.Id == id);
             }
-            if (queueItem != null && queueItem.Status == (int)MailStatus.New)
+            if (queueItem != null && queueItem.Status == (int)MailStatus.Active)
             {
                 // Only the status changes here. The item's Deleted flag stays false.
-                queueItem.Status = (int)MailStatus.Deleted;
+                queueItem.Status = (int)MailStatus.Delete;
                 queueItem.LastModified = DateTime.Now;
                 queueItem.LastModifiedBy = username;
             }
             // This check runs whenever the item exists, even if it was not New. Once every item on
             // the run is Deleted or Sent, the whole run is cancelled.
             if (queueItem != null && queueItem.MailRunTracker != null && !queueItem.MailRunTracker.Deleted
-                  && queueItem.MailRunTracker.MailQues.All(m => m.Status == (int)MailStatus.Deleted || m.Status == (int)MailStatus.Sent))
+                  && queueItem.MailRunTracker.MailQues.All(m => m.Status == (int)MailStatus.Delete || m.Status == (int)MailStatus.Sent))
             {
                 CancelRun(queueItem.MailRunTracker.Id, username, dc);
             }
@@ -173,7 +173,7 @@ namespace FenbeNia
                 IEnumerable<MailQue> queueItems = tracker.MailQues.Where(a => a.Deleted == false && a.Status == (int)MailStatus.Failed);
                 foreach (MailQue queueItem in queueItems)
                 {
-                    queueItem.Status = (int)MailStatus.New;
+                    queueItem.Status = (int)MailStatus.Active;
                     queueItem.SentDateTime = null;
                     queueItem.ErrorReason = "";
                     queueItem.LastModified = DateTime.Now;
@@ -206,7 +206,7 @@ namespace FenbeNia
             MailRunTracker tracker = dc.MailRunTrackers.FirstOrDefault(a => a.InvoiceRunTrackerId == invoiceRunTrackerId && a.RunType == (int)type && a.Deleted == false);
             if (tracker != null)
             {
-                IEnumerable<MailQue> queueItems = tracker.MailQues.Where(a => a.Deleted == false && a.Status == (int)MailStatus.New);
+                IEnumerable<MailQue> queueItems = tracker.MailQues.Where(a => a.Deleted == false && a.Status == (int)MailStatus.Active);
                 foreach (MailQue queueItem in queueItems)
                 {
 
@@ -255,7 +255,7 @@ namespace FenbeNia
             queueItem.Cc = cc;
             queueItem.BCC = bcc;
             queueItem.AttachmentUrl = attachmentUrl;
-            queueItem.Status = (int)MailStatus.New;
+            queueItem.Status = (int)MailStatus.Active;
             // Null or empty overrides leave these fields null, which GetMailRunItems turns into
             // "".
             if (!string.IsNullOrEmpty(overrideEmailSubject)) queueItem.EmailSubjectOverride = overrideEmailSubject;
@@ -309,7 +309,7 @@ namespace FenbeNia
             // and have a start time at or before now. A run with no start time is never picked up.
             // A run template always wins over the item's overrides, which are used only when the
             // run has no template.
-            return dc.MailQues.Where(a => a.Status == (int)MailStatus.New && a.Deleted == false && a.MailRunTracker.RunType == (int)runType
+            return dc.MailQues.Where(a => a.Status == (int)MailStatus.Active && a.Deleted == false && a.MailRunTracker.RunType == (int)runType
                                    && a.MailRunTracker.StartMailRunDateTime != null && a.MailRunTracker.StartMailRunDateTime.Value <= DateTime.Now && a.MailRunTracker.Deleted == false)
                 .Select(a => new MailRunItemOut
                 {
@@ -452,7 +452,7 @@ namespace FenbeNia
 
             if (param.ShowWithUnsentItems == true)
             {
-                res = res.Where(t => t.MailQues.Any(m => m.Status == (int)MailStatus.New));
+                res = res.Where(t => t.MailQues.Any(m => m.Status == (int)MailStatus.Active));
             }
             if (param.UserCompanyId != null)
             {

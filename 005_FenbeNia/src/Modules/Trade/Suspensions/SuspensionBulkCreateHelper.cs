@@ -231,7 +231,7 @@ namespace FenbeNia.Modules.Trade.Suspensions
                 {
                     Created = DateTime.Now,
                     CreatedBy = user,
-                    Type = (int)RunTrackerType.bulk_suspension_creation,
+                    Type = (int)RunTrackerType.BulkCreateSuspensions,
                     Params = SerializationHelper.ConvertClassToString(param)
                 };
                 dc.RunTrackers.InsertOnSubmit(tracker);
@@ -283,7 +283,7 @@ namespace FenbeNia.Modules.Trade.Suspensions
                     CreatedBy = user,
                     RunTrackerId = runTrackerId,
                     Identifier = identifier.ToString(),
-                    ResultIdentifierType = (int)RunTrackerResultType.suspension_creation_result,
+                    ResultIdentifierType = (int)RunTrackerItemType.Suspension,
                     Definition = SerializationHelper.ConvertClassToString(suspensionDetails)
                 };
 
@@ -304,19 +304,19 @@ namespace FenbeNia.Modules.Trade.Suspensions
                 switch (suspensionDetails.SelectedSuspensionLevel)
                 {
                     case "account":
-                        trackeritem.IdentifierType = (int)RunTrackerItemIdentifierType.suspension_account_id;
+                        trackeritem.IdentifierType = (int)RunTrackerItemType.Account;
                         createParams.AccountId = identifier;
                         break;
                     case "address":
-                        trackeritem.IdentifierType = (int)RunTrackerItemIdentifierType.suspension_address_id;
+                        trackeritem.IdentifierType = (int)RunTrackerItemType.Address;
                         createParams.AddressId = identifier;
                         break;
                     case "contract":
-                        trackeritem.IdentifierType = (int)RunTrackerItemIdentifierType.suspension_contract_id;
+                        trackeritem.IdentifierType = (int)RunTrackerItemType.TradeContract;
                         createParams.TradeContractId = identifier;
                         break;
                     case "contract-item":
-                        trackeritem.IdentifierType = (int)RunTrackerItemIdentifierType.suspension_contract_item_id;
+                        trackeritem.IdentifierType = (int)RunTrackerItemType.TradeContractItem;
                         // A contract-item suspension also needs the id of the contract that owns
                         // the item.
                         createParams.TradeContractId = TradeContractHelper.GetContractIdFromItemId(identifier,dc);
