@@ -4432,7 +4432,7 @@ CREATE TABLE [dbo].[RoundPending](
   [RoundTemplateId] Int,
   [Date] DateTime,
   [Deleted] Bit NOT NULL,
-  [Scheduled] NVarChar(MAX),
+  [Scheduled] DateTime,
   [CollectionId] BigInt,
   [Created] DateTime,
   [CreatedBy] NVarChar(50),
@@ -4591,7 +4591,7 @@ CREATE TABLE [dbo].[ScheduleLegBin](
   [CreatedBy] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [Order] NVarChar(MAX),
+  [Order] Int,
   CONSTRAINT [PK_dbo.ScheduleLegBin] PRIMARY KEY ([Id])
   )
 GO
@@ -5649,7 +5649,7 @@ CREATE TABLE [dbo].[TradeContractItem](
   [ReceiptRequired] Bit NOT NULL,
   [ScheduledDate] DateTime,
   [SignatureRequired] Bit NOT NULL,
-  [SingleRecordQty] Decimal(18,2),
+  [SingleRecordQty] Int,
   [WeekNo] NVarChar(MAX),
   [EmptyEnabled] Bit NOT NULL,
   [BeenScheduled] Bit NOT NULL,
@@ -6138,7 +6138,7 @@ CREATE TABLE [dbo].[Transaction](
   [CertificateOfDestructionNo] NVarChar(MAX),
   [CollectionAddressType] NVarChar(MAX),
   [CollectionAddressTypeId] Int,
-  [CollectionId] Int,
+  [CollectionId] BigInt,
   [CollectionTown] NVarChar(MAX),
   [ConsignmentNoteCode] NVarChar(MAX),
   [ContactEmail] NVarChar(MAX),

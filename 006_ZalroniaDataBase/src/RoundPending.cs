@@ -23,7 +23,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private string _Scheduled;
+		private System.Nullable<System.DateTime> _Scheduled;
 		
 		private System.Nullable<long> _CollectionId;
 		
@@ -149,8 +149,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Scheduled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Scheduled
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Scheduled", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Scheduled
 		{
 			get
 			{

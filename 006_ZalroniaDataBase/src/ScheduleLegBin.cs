@@ -35,7 +35,7 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
-		private string _Order;
+		private System.Nullable<int> _Order;
 		
 		public ScheduleLegBin()
 		{
@@ -267,8 +267,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Order
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Order", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Order
 		{
 			get
 			{

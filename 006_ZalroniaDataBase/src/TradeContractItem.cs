@@ -143,7 +143,7 @@ namespace Zalronia.DataBase
 		
 		private bool _SignatureRequired;
 		
-		private System.Nullable<decimal> _SingleRecordQty;
+		private System.Nullable<int> _SingleRecordQty;
 		
 		private string _WeekNo;
 		
@@ -1573,8 +1573,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SingleRecordQty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> SingleRecordQty
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SingleRecordQty", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SingleRecordQty
 		{
 			get
 			{

@@ -135,7 +135,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _CollectionAddressTypeId;
 		
-		private System.Nullable<int> _CollectionId;
+		private System.Nullable<long> _CollectionId;
 		
 		private string _CollectionTown;
 		
@@ -1442,8 +1442,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> CollectionId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> CollectionId
 		{
 			get
 			{
