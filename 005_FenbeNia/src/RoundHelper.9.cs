@@ -62,6 +62,7 @@ namespace FenbeNia
             /// </summary>
             public string ProductCompleteCount { get { return ProductCompleteCountOut > 0 ? "<span style='color:red;'>" + ProductCompleteCountOut.ToString() + "</span>" : "0"; } }
             public int ProductCompleteCountOut { get; set; }
+            public int ProductCompleteCountIn { get; set; }
             public int ProductToComplete { get; set; }
             public int ProductToCompleteActual { get; set; }
 

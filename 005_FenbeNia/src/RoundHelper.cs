@@ -346,7 +346,7 @@ namespace FenbeNia
                 long collectionId = collection.Id;
                 // -1 stands in for a collection with no address.
                 int addressId = collection.AddressId == null ? -1 : collection.AddressId.Value;
-                int timeSlotId = collection.TimeSlotId;
+                int timeSlotId = collection.TimeSlotId ?? -1;
                 
                 FenbeNia.External.ExternalTradeHelper.TransferCollection_MappedToResetJobDataOnOldAndNewRound(collectionId, addressId, timeSlotId, formerRound, newRound, user, dc, mc);
             }       
