@@ -7,6 +7,8 @@ namespace Zalronia.Core
     {
         Unknown,
         HazOrderItem,
-        MaterialItem
+        MaterialItem,
+
+        MaterialOrderItem = MaterialItem
     }
 }

@@ -9,6 +9,12 @@ namespace Zalronia.Core
         KG = 1,
         QTY = 2,
         DAYS = 3,
-        MONTHS = 4
+        MONTHS = 4,
+        Manual = 5,
+
+        KiloGrams = KG,
+        NewLift = QTY,
+        Daily = DAYS,
+        Monthly = MONTHS
     }
 }

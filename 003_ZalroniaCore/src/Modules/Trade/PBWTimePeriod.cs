@@ -7,6 +7,10 @@ namespace Zalronia.Core.Modules.Trade
     {
         Day,
         Week,
-        Month
+        Month,
+
+        Daily = Day,
+        Weekly = Week,
+        Monthly = Month
     }
 }
