@@ -1099,11 +1099,11 @@ namespace FenbeNia
 
                         if (bandingPeriod == (int)Zalronia.Core.PriceHelper.BandingPeriod.Cumulative)
                         {
-                            pbData = Prices.PriceHelper.GetCumulativeBandsQuantityProductPrice(Core.PriceBandingType.ContractItem, productContract.TradeContractItem.Id, bincharge, productContract.TradeContractItem.PBWRate, productContract.TradeContractItem.PBWRate, null, user, dc);
+                            pbData = Prices.PriceHelper.GetCumulativeBandsQuantityProductPrice(Core.PriceBandingType.TradeContractItem, productContract.TradeContractItem.Id, bincharge, productContract.TradeContractItem.PBWRate, productContract.TradeContractItem.PBWRate, null, user, dc);
                         }
                         else if (bandingPeriod == (int)Zalronia.Core.PriceHelper.BandingPeriod.Fixed)
                         {
-                            pbData = Prices.PriceHelper.GetFixedBandsQuantityProductPrice(Core.PriceBandingType.ContractItem, productContract.TradeContractItem.Id, bincharge, productContract.TradeContractItem.PBWRate, productContract.TradeContractItem.PBWRate, null, user, dc);
+                            pbData = Prices.PriceHelper.GetFixedBandsQuantityProductPrice(Core.PriceBandingType.TradeContractItem, productContract.TradeContractItem.Id, bincharge, productContract.TradeContractItem.PBWRate, productContract.TradeContractItem.PBWRate, null, user, dc);
                         }
 
                         if (pbData != null)

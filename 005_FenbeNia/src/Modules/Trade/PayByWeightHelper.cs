@@ -98,11 +98,11 @@ namespace FenbeNia.Modules.Trade
                             switch (priceBandingType)
                             {
                                 case 2: //Cumulative
-                                    pbData = FenbeNia.Prices.PriceHelper.GetCumulativeBandsQuantityProductPrice(PriceBandingType.Trade, contractItem.Id,
+                                    pbData = FenbeNia.Prices.PriceHelper.GetCumulativeBandsQuantityProductPrice(PriceBandingType.TradeContractItem, contractItem.Id,
                                         overportionWeight, contractItem.PBWRate, contractItem.PBWRate, null, username, dc);
                                     break;
                                 case 3: //Fixed
-                                    pbData = FenbeNia.Prices.PriceHelper.GetFixedBandsQuantityProductPrice(PriceBandingType.Trade, contractItem.Id,
+                                    pbData = FenbeNia.Prices.PriceHelper.GetFixedBandsQuantityProductPrice(PriceBandingType.TradeContractItem, contractItem.Id,
                                         overportionWeight, contractItem.PBWRate, contractItem.PBWRate, null, username, dc); //Assumption only one band will ever be found (Could happen where from 0-10 - 10-... but the 0 - 10 band quantity has already be deducted)
                                     break;
                             }
@@ -168,7 +168,7 @@ namespace FenbeNia.Modules.Trade
                         if (pBWGenerateTransactionAsOverweightCharge)
                         {
                             transId = TransactionHelper.CreateTransaction(cg.CollectionIds.FirstOrDefault(),
-                                Zalronia.Core.Transaction.EventType.CollectionOverweight, SingleChargeType.Standard,
+                                Zalronia.Core.Transaction.EventType.BinCompletionOverweight, SingleChargeType.Generic,
                                 new TransactionHelper.TransactionParamaters
                                 {
                                     OverridePrice =  foundPrice ? amount / overportionWeight : contractItem.PBWRate,
@@ -185,7 +185,7 @@ namespace FenbeNia.Modules.Trade
                         else
                         {
                             transId = TransactionHelper.CreateTransaction(contractItem.Id,
-                                Zalronia.Core.Transaction.EventType.CustomInvoiceCharge, SingleChargeType.TradePBW,
+                                Zalronia.Core.Transaction.EventType.SingleCharge, SingleChargeType.PayByWeightCharge,
                                 new TransactionHelper.TransactionParamaters
                                 {
                                     OverridePrice = amount,
