@@ -37,6 +37,10 @@ namespace Zalronia.Core
         NoMovementAlert,
         HazTicket,
         HazFrequency,
+        WelteBexCommunicationFailure,
         VehicleGreyListStoppedWarningEmail,
+        OpsSkipJobCreditLimitAction,
+        OpsMaterialJobCreditLimitAction,
+        OpsGeneratorJobCreditLimitAction,
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
@@ -46,6 +47,12 @@ namespace Zalronia.Core
             throw new ArgumentException(String.Format("No {0} has the description '{1}'.", typeof(T).Name, value), "value");
         }
 
+        public static string GetValueForKey(this Dictionary<string, string> dictionary, string key)
+        {
+            string value;
+            return dictionary.TryGetValue(key, out value) ? value : null;
+        }
+
         public static int ToInt32(this object value)
         {
             return Convert.ToInt32(value);
@@ -73,6 +80,14 @@ namespace Zalronia.Core
             return Int64.TryParse(AsText(value), NumberStyles.Integer, CultureInfo.CurrentCulture, out result) ? result : (long?)null;
         }
 
+        /// <summary>
+        /// The numbers among the texts, in order; texts that are not whole numbers are left out.
+        /// </summary>
+        public static System.Collections.Generic.List<long> ToLongList(this System.Collections.Generic.List<string> values)
+        {
+            return values.Select(v => v.ToNullInt64()).Where(v => v.HasValue).Select(v => v.Value).ToList();
+        }
+
         public static decimal? ToNullDecimal(this object value)
         {
             decimal result;
@@ -94,6 +109,11 @@ namespace Zalronia.Core
 
             DateTime result;
             return DateTime.TryParse(AsText(value), CultureInfo.CurrentCulture, DateTimeStyles.None, out result) ? result : (DateTime?)null;
+        }
+
+        public static DateTime? ToNullDateTime(this object value, DateTime? defaultValue)
+        {
+            return value.ToNullDateTime() ?? defaultValue;
         }
 
         public static bool? ToNullBoolean(this object value)

@@ -7,6 +7,11 @@ namespace Zalronia.Core
     {
         Unknown = 0,
         MOBILE_SITE = 1,
-        MOBILE_SITE_ON_MATJOB_SCHEDULE = 2
+        MOBILE_SITE_ON_MATJOB_SCHEDULE = 2,
+
+        MobileSite = MOBILE_SITE,
+        Mobile_Site_Delivery = MOBILE_SITE,
+        Mobile_Site_Loading = MOBILE_SITE_ON_MATJOB_SCHEDULE,
+        MobileWeighbridgeScheduled = MOBILE_SITE_ON_MATJOB_SCHEDULE
     }
 }

@@ -297,5 +297,11 @@ namespace FenbeNia
         }
 
         #endregion
+
+        // Texts the numbers of the order that a job is booked in for.
+        static partial void SendSkipJobAssignedSMS(SkipJob job, string eta, ZalroniaDataContext dc);
+
+        // Texts the numbers of the order that a job is complete.
+        static partial void SendSkipJobCompleteSMS(SkipJob job, ZalroniaDataContext dc);
     }
 }

@@ -109,6 +109,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _DeliveredContainerNumberId;
 		
+		private string _DisposalNotes;
+		
 		private string _Driver;
 		
 		private string _DriverFeedback;
@@ -118,6 +120,8 @@ namespace Zalronia.DataBase
 		private System.Nullable<decimal> _Latitude;
 		
 		private System.Nullable<decimal> _Longitude;
+		
+		private System.Nullable<int> _MobileCancellationTypeId;
 		
 		private bool _MobileReceived;
 		
@@ -153,6 +157,10 @@ namespace Zalronia.DataBase
 		
 		private string _TimeOnSite;
 		
+		private System.Nullable<decimal> _TipGrossWeight;
+		
+		private System.Nullable<decimal> _TipTareWeight;
+		
 		private System.Nullable<decimal> _TradeCollectedQty;
 		
 		private string _VehicleOverride;
@@ -180,6 +188,8 @@ namespace Zalronia.DataBase
 		private System.Nullable<decimal> _CHWaitandLoadPrice;
 		
 		private string _CancellationNotes;
+		
+		private System.Nullable<int> _CancellationTypeId;
 		
 		private bool _Cancelled;
 		
@@ -237,6 +247,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TimeSlot> _TimeSlot;
 		
+		private EntityRef<CancellationType> _CancellationType;
+		
 		private System.Nullable<decimal> _CHTonnageActualOver;
 		
 		private System.Nullable<decimal> _CHTonnageChargeValue;
@@ -277,6 +289,7 @@ namespace Zalronia.DataBase
 			this._CollectionPrice = default(EntityRef<CollectionPrice>);
 			this._SolderiaJob = default(EntityRef<SolderiaJob>);
 			this._TimeSlot = default(EntityRef<TimeSlot>);
+			this._CancellationType = default(EntityRef<CancellationType>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1284,6 +1297,24 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DisposalNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DisposalNotes
+		{
+			get
+			{
+				return this._DisposalNotes;
+			}
+			set
+			{
+				if ((this._DisposalNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._DisposalNotes = value;
+					this.SendPropertyChanged("DisposalNotes");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Driver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
 		public string Driver
 		{
@@ -1370,6 +1401,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Longitude = value;
 					this.SendPropertyChanged("Longitude");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileCancellationTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> MobileCancellationTypeId
+		{
+			get
+			{
+				return this._MobileCancellationTypeId;
+			}
+			set
+			{
+				if ((this._MobileCancellationTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileCancellationTypeId = value;
+					this.SendPropertyChanged("MobileCancellationTypeId");
 				}
 			}
 		}
@@ -1680,6 +1729,42 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TipGrossWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TipGrossWeight
+		{
+			get
+			{
+				return this._TipGrossWeight;
+			}
+			set
+			{
+				if ((this._TipGrossWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._TipGrossWeight = value;
+					this.SendPropertyChanged("TipGrossWeight");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TipTareWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TipTareWeight
+		{
+			get
+			{
+				return this._TipTareWeight;
+			}
+			set
+			{
+				if ((this._TipTareWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._TipTareWeight = value;
+					this.SendPropertyChanged("TipTareWeight");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TradeCollectedQty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<decimal> TradeCollectedQty
 		{
@@ -1928,6 +2013,28 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._CancellationNotes = value;
 					this.SendPropertyChanged("CancellationNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancellationTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CancellationTypeId
+		{
+			get
+			{
+				return this._CancellationTypeId;
+			}
+			set
+			{
+				if ((this._CancellationTypeId != value))
+				{
+					if (this._CancellationType.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._CancellationTypeId = value;
+					this.SendPropertyChanged("CancellationTypeId");
 				}
 			}
 		}
@@ -2454,6 +2561,38 @@ namespace Zalronia.DataBase
 						this._SolderiaJobId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("SolderiaJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CancellationType_SkipJob", Storage="_CancellationType", ThisKey="CancellationTypeId", OtherKey="Id", IsForeignKey=true)]
+		public CancellationType CancellationType
+		{
+			get
+			{
+				return this._CancellationType.Entity;
+			}
+			set
+			{
+				CancellationType previousValue = this._CancellationType.Entity;
+				if (((previousValue != value) 
+							|| (this._CancellationType.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._CancellationType.Entity = null;
+					}
+					this._CancellationType.Entity = value;
+					if ((value != null))
+					{
+						this._CancellationTypeId = value.Id;
+					}
+					else
+					{
+						this._CancellationTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("CancellationType");
 				}
 			}
 		}
