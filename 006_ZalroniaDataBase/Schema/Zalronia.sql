@@ -4546,7 +4546,7 @@ CREATE TABLE [dbo].[RoundPending](
   [RoundTemplateId] Int,
   [Date] DateTime,
   [Deleted] Bit NOT NULL,
-  [Scheduled] NVarChar(MAX),
+  [Scheduled] DateTime,
   [CollectionId] BigInt,
   [Created] DateTime,
   [CreatedBy] NVarChar(50),
@@ -4623,7 +4623,7 @@ CREATE TABLE [dbo].[Round](
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [RoundTypeId] Int,
-  [Signature] NVarChar(MAX),
+  [Signature] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Round] PRIMARY KEY ([Id])
   )
 GO
@@ -4646,6 +4646,8 @@ CREATE TABLE [dbo].[RunTrackerItem](
   [ResultIdentifier] NVarChar(MAX),
   [ResultIdentifierType] Int,
   [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.RunTrackerItem] PRIMARY KEY ([Id])
   )
 GO
@@ -4703,7 +4705,7 @@ CREATE TABLE [dbo].[ScheduleLegBin](
   [CreatedBy] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [Order] NVarChar(MAX),
+  [Order] Int,
   CONSTRAINT [PK_dbo.ScheduleLegBin] PRIMARY KEY ([Id])
   )
 GO
@@ -4742,8 +4744,6 @@ CREATE TABLE [dbo].[Schedule](
   [RoundTemplateId] Int,
   [Name] NVarChar(MAX),
   [TradeContractItemId] Int,
-  [GetDriverId] Int,
-  [GetVehicleId] Int,
   [ScheduleBinTypeWasteTypeId] Int,
   CONSTRAINT [PK_dbo.Schedule] PRIMARY KEY ([Id])
   )
@@ -5768,7 +5768,7 @@ CREATE TABLE [dbo].[TradeContractItem](
   [ReceiptRequired] Bit NOT NULL,
   [ScheduledDate] DateTime,
   [SignatureRequired] Bit NOT NULL,
-  [SingleRecordQty] Decimal(18,2),
+  [SingleRecordQty] Int,
   [WeekNo] NVarChar(MAX),
   [EmptyEnabled] Bit NOT NULL,
   [BeenScheduled] Bit NOT NULL,
@@ -5865,7 +5865,6 @@ CREATE TABLE [dbo].[TradeDisposal](
   [WasteTypeId] Int,
   [AddressId] Int,
   [Deleted] Bit NOT NULL,
-  [Round] DateTime,
   CONSTRAINT [PK_dbo.TradeDisposal] PRIMARY KEY ([Id])
   )
 GO
@@ -6258,7 +6257,7 @@ CREATE TABLE [dbo].[Transaction](
   [CertificateOfDestructionNo] NVarChar(MAX),
   [CollectionAddressType] NVarChar(MAX),
   [CollectionAddressTypeId] Int,
-  [CollectionId] Int,
+  [CollectionId] BigInt,
   [CollectionTown] NVarChar(MAX),
   [ConsignmentNoteCode] NVarChar(MAX),
   [ContactEmail] NVarChar(MAX),
@@ -8775,6 +8774,9 @@ ALTER TABLE [dbo].[TradeDisposal]
 GO
 ALTER TABLE [dbo].[TradeDisposal]
   ADD CONSTRAINT [Vehicle_TradeDisposal] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[TradeDisposal]
+  ADD CONSTRAINT [Round_TradeDisposal] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
 GO
 ALTER TABLE [dbo].[TradeImportReassignRunItem]
   ADD CONSTRAINT [TradeImportReassignRun_TradeImportReassignRunItem] FOREIGN KEY ([TradeImportReassignRunId]) REFERENCES [dbo].[TradeImportReassignRun]([Id])
