@@ -8,5 +8,9 @@ namespace Zalronia.Core
         Contract = 0,
         Skip = 1,
         Address = 2,
+        ContractGeneratedCharge = 3,
+        SiteHazardChargeRecurring = 4,
+        Trade = Contract,
+        Site = Address,
     }
 }

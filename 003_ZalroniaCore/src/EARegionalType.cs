@@ -16,5 +16,13 @@ namespace Zalronia.Core
 
         [StringValue("Wales")]
         NRW = 3,
+
+        [StringValue("England and Scotland")]
+        EnglandScotland = 4,
+
+        England = EA,
+        Scotland = SEPA,
+        NorthernIreland = NIEA,
+        Wales = NRW,
     }
 }

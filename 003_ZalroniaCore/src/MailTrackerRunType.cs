@@ -12,5 +12,6 @@ namespace Zalronia.Core
         Transaction = 4,
         Letter = 5,
         Credit = 6,
+        DocEmail = DutyOfCare,
     }
 }

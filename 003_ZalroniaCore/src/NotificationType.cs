@@ -6,6 +6,7 @@ namespace Zalronia.Core
     public enum NotificationType
     {
         CRMEvent = 1,
+        CRM = CRMEvent,
         General = 2,
         MobileCollectionException = 3,
         MobileWasteDiffException = 4,

@@ -30,6 +30,9 @@ namespace Zalronia.Core
         /// AddressDOC and RMCJobDeAssign follow PeriodicCharge, so their numbers are 19 and 20.
         /// </summary>
         AddressDOC,
-        RMCJobDeAssign
+        RMCJobDeAssign,
+        DutyOfCareCharge,
+        DutyOfCareSkipCharge = SkipDOC,
+        DutyOfCareAddressCharge = AddressDOC
     }
 }

@@ -19,6 +19,7 @@ namespace Zalronia.Core.Transaction
         BinCompletionOverweight,
         BinCompletionCharge,
         DutyofCare,
+        DutyOfCareCharge = DutyofCare,
         EmptyBinCharge,
         DisposalTicket,
         RMCTicket,

@@ -6,6 +6,8 @@ namespace Zalronia.Core.Modules.Weighbridge
     public enum Direction
     {
         In,
-        Out
+        Out,
+        Inwards = In,
+        Outwards = Out
     }
 }
