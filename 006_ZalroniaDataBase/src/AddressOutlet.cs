@@ -15,7 +15,7 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private System.Nullable<int> _OutletId;
+		private int _OutletId;
 		
 		private EntityRef<Outlet> _Outlet;
 		
@@ -89,8 +89,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> OutletId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int OutletId
 		{
 			get
 			{
@@ -178,7 +178,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._OutletId = default(System.Nullable<int>);
+						this._OutletId = default(int);
 					}
 					this.SendPropertyChanged("Outlet");
 				}

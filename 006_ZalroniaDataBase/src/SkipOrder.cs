@@ -227,9 +227,9 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _DutyOfCareCharge;
 		
-		private string _DutyOfCareDue;
+		private System.Nullable<System.DateTime> _DutyOfCareDue;
 		
-		private string _DutyOfCarePaymentDue;
+		private System.Nullable<System.DateTime> _DutyOfCarePaymentDue;
 		
 		private string _DutyOfCarePaymentRequired;
 		
@@ -2602,8 +2602,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareDue", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string DutyOfCareDue
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareDue", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> DutyOfCareDue
 		{
 			get
 			{
@@ -2620,8 +2620,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCarePaymentDue", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string DutyOfCarePaymentDue
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCarePaymentDue", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> DutyOfCarePaymentDue
 		{
 			get
 			{
