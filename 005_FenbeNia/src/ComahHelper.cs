@@ -19,7 +19,7 @@ namespace FenbeNia
         private static readonly Func<ZalroniaDataContext, string, int?> GetCompiledComahIdFromCode =
         CompiledQuery.Compile((ZalroniaDataContext dc, string value) => (from i in dc.HazCOMAHs
                                               where (i.Deleted == false) && (i.COMAH == value)
-                                              select i.Id).FirstOrDefault());
+                                              select (int?)i.Id).FirstOrDefault());
 
 
     public static int? GetComahIdFromCode(string value, ZalroniaDataContext dc)

@@ -11,7 +11,6 @@ using FenbeNia.Lookups;
 using FenbeNia.Modules.Materials;
 using FenbeNia.Messaging;
 using Zalronia.Core;
-using static FenbeNia.Sites.Lookups.SiteLookupsHelper;
 using ZalroniaStoreDatabase;
 
 namespace FenbeNia.Modules

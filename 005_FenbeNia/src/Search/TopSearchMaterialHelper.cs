@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using LinqKit;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using DataBase = Zalronia.DataBase;

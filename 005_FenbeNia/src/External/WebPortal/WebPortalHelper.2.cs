@@ -4,7 +4,6 @@ using FenbeNia.Prices;
 using Zalronia.Core.External;
 using Zalronia.DataBase;
 using LanbeZo;
-using Account = LanbeZo.Account;
 using PaymentType = Zalronia.DataBase.PaymentType;
 
 namespace FenbeNia.External.WebPortal

@@ -6,8 +6,6 @@ using Zalronia.Core.External;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
 using DataType = Zalronia.Core.External.DataType;
-using ReleasedTransaction = Zalronia.DataBase.ReleasedTransaction;
-using ReleasedTransactionItem = Zalronia.DataBase.ReleasedTransactionItem;
 using Transaction = Zalronia.DataBase.Transaction;
 
 namespace FenbeNia.External.WebPortal

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zalronia.Core.External;
 using ZalroniaStoreDatabase;
-using ZalroniaStoreDatabase.Model.Data;
 
 namespace FenbeNia.External.WebPortal
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Web;
 using Zalronia.DataBase;
 using Zalronia.Core;
+using Type = Zalronia.Core.ModuleType;
 
 
 namespace FenbeNia.Modules.DutyOfCare

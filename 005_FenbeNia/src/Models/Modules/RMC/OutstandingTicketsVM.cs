@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zalronia.Core;
 using LanbeZo;
-using static FenbeNia.Database.DataBases;
 
 namespace FenbeNia.Models.Modules.RMC
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Web.Mvc;
 using Zalronia.DataBase;
-using static FenbeNia.Helpers.OutletHelper;
+using static FenbeNia.OutletHelper;
 
 namespace FenbeNia.Models.Reporting.Finance.Pricing
 {
