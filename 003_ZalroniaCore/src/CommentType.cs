@@ -12,5 +12,7 @@ namespace Zalronia.Core
         SkipOrder = 2,
 
         MaterialOrder = 3,
+
+        AccountAddress = Address,
     }
 }

@@ -7,6 +7,7 @@ namespace Zalronia.Core
     {
         Skip = 0,
         Material = 1,
-        Collection = 2
+        Collection = 2,
+        LoadAndHaul = Material
     }
 }
