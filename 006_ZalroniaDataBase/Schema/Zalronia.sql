@@ -6558,8 +6558,8 @@ CREATE TABLE [dbo].[WasteOperationCode](
   [Deleted] Bit NOT NULL,
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
-  [IncInEA] NVarChar(MAX),
-  [IncInNIEA] NVarChar(MAX),
+  [IncInEA] Bit NOT NULL,
+  [IncInNIEA] Bit NOT NULL,
   [IncInNRW] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WasteOperationCode] PRIMARY KEY ([Id])
   )

@@ -29,9 +29,9 @@ namespace Zalronia.DataBase
 		
 		private string _CreatedBy;
 		
-		private string _IncInEA;
+		private bool _IncInEA;
 		
-		private string _IncInNIEA;
+		private bool _IncInNIEA;
 		
 		private string _IncInNRW;
 		
@@ -171,8 +171,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IncInEA", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string IncInEA
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IncInEA", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IncInEA
 		{
 			get
 			{
@@ -189,8 +189,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IncInNIEA", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string IncInNIEA
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IncInNIEA", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IncInNIEA
 		{
 			get
 			{
