@@ -15,5 +15,6 @@ namespace Zalronia.Core
         BulkLetter = 7,
         BulkMail = 8,
         BulkMailEmailOnly = 9,
+        DocEmail = DutyOfCare,
     }
 }

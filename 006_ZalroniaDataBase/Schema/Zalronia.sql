@@ -208,7 +208,7 @@ CREATE TABLE [dbo].[AddressOutlet](
   [Id] Int NOT NULL IDENTITY,
   [Created] DateTime NOT NULL,
   [CreatedBy] NVarChar(MAX),
-  [OutletId] Int,
+  [OutletId] Int NOT NULL,
   [AddressId] Int NOT NULL,
   [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.AddressOutlet] PRIMARY KEY ([Id])
@@ -5078,8 +5078,8 @@ CREATE TABLE [dbo].[SkipOrder](
   [Date] DateTime,
   [Directions] NVarChar(MAX),
   [DutyOfCareCharge] Decimal(18,2),
-  [DutyOfCareDue] NVarChar(MAX),
-  [DutyOfCarePaymentDue] NVarChar(MAX),
+  [DutyOfCareDue] DateTime,
+  [DutyOfCarePaymentDue] DateTime,
   [DutyOfCarePaymentRequired] NVarChar(MAX),
   [DutyOfCareRequired] NVarChar(MAX),
   [ExcludeFromSiteLevelDOC] Bit NOT NULL,
@@ -6687,8 +6687,8 @@ CREATE TABLE [dbo].[WasteOperationCode](
   [Deleted] Bit NOT NULL,
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
-  [IncInEA] NVarChar(MAX),
-  [IncInNIEA] NVarChar(MAX),
+  [IncInEA] Bit NOT NULL,
+  [IncInNIEA] Bit NOT NULL,
   [IncInNRW] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WasteOperationCode] PRIMARY KEY ([Id])
   )
