@@ -31,6 +31,8 @@ namespace Zalronia.Core
         /// </summary>
         AddressDOC,
         RMCJobDeAssign,
+        None,
+        NotCharge,
         DutyOfCareCharge,
         DutyOfCareSkipCharge = SkipDOC,
         DutyOfCareAddressCharge = AddressDOC

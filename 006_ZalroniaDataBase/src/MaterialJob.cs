@@ -141,6 +141,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _Longitude;
 		
+		private System.Nullable<int> _MobileCancellationTypeId;
+		
 		private string _MobileCollectionNotes;
 		
 		private string _MobileDeliveryNotes;
@@ -193,7 +195,7 @@ namespace Zalronia.DataBase
 		
 		private bool _CompletionOnHold;
 		
-		private string _CreatedByWeighbridge;
+		private bool _CreatedByWeighbridge;
 		
 		private string _CustOrderNo;
 		
@@ -227,7 +229,7 @@ namespace Zalronia.DataBase
 		
 		private string _ToBeLabTested;
 		
-		private string _VehicleScheduleOrder;
+		private int _VehicleScheduleOrder;
 		
 		private string _BulkyItem;
 		
@@ -1542,6 +1544,24 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileCancellationTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> MobileCancellationTypeId
+		{
+			get
+			{
+				return this._MobileCancellationTypeId;
+			}
+			set
+			{
+				if ((this._MobileCancellationTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileCancellationTypeId = value;
+					this.SendPropertyChanged("MobileCancellationTypeId");
+				}
+			}
+		}
+		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileCollectionNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
 		public string MobileCollectionNotes
 		{
@@ -2038,8 +2058,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedByWeighbridge", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CreatedByWeighbridge
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedByWeighbridge", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CreatedByWeighbridge
 		{
 			get
 			{
@@ -2344,8 +2364,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string VehicleScheduleOrder
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleScheduleOrder", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int VehicleScheduleOrder
 		{
 			get
 			{

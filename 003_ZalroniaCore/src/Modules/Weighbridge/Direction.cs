@@ -7,6 +7,10 @@ namespace Zalronia.Core.Modules.Weighbridge
     {
         In,
         Out,
+
+        InBound = In,
+        OutBound = Out,
+        Outgoing = Out,
         Inwards = In,
         Outwards = Out
     }
