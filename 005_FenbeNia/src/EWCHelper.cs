@@ -3,8 +3,7 @@ using System.Linq;
 using System.Web;
 using Zalronia.DataBase;
 using System.Data.Linq;
-using static Zalronia.Controllers.DebugController;
-using static Zalronia.HelperClasses.AccountHelper;
+using static FenbeNia.AccountHelper;
 
 
 
@@ -16,7 +15,7 @@ namespace FenbeNia
     /// </summary>
     public class EWCHelper
     {
-        private static readonly Func<ZalroniaDataContext, string, int?> GetCompiledEWCIdFromCode = CompiledQuery.Compile((ZalroniaDataContext dc, string value) =>
+        private static readonly Func<ZalroniaDataContext, string, int?> GetCompiledEWCIdFromCode = CompiledQuery.Compile<ZalroniaDataContext, string, int?>((ZalroniaDataContext dc, string value) =>
             (from i in dc.EWCCodes
              where i.Deleted == false && i.Code == value
              select i.Id)
@@ -321,7 +320,7 @@ namespace FenbeNia
         /// <summary>
         /// Same filter as GetCompiledEWCIdFromCode, compiled once and reused for every call.
         /// </summary>
-        private static readonly Func<ZalroniaDataContext, string, int?> cq_getEWCCodeId_ByCode = CompiledQuery.Compile((ZalroniaDataContext dc, string ewcCode) =>
+        private static readonly Func<ZalroniaDataContext, string, int?> cq_getEWCCodeId_ByCode = CompiledQuery.Compile<ZalroniaDataContext, string, int?>((ZalroniaDataContext dc, string ewcCode) =>
             (from i in dc.EWCCodes
              where (i.Code == ewcCode) && (i.Deleted == false)
              select i.Id)

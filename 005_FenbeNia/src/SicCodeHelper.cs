@@ -17,7 +17,7 @@ namespace FenbeNia
         #region Compiled queries
         // ReSharper disable once InconsistentNaming
         private static readonly Func<ZalroniaDataContext, string, int?>
-            GetCompiledSicCodeIdFromCode = CompiledQuery.Compile((ZalroniaDataContext dc, string value) => dc.SicCodes.Where(i => i.Code==value).Select(i => i.Id).FirstOrDefault());
+            GetCompiledSicCodeIdFromCode = CompiledQuery.Compile<ZalroniaDataContext, string, int?>((ZalroniaDataContext dc, string value) => dc.SicCodes.Where(i => i.Code==value).Select(i => i.Id).FirstOrDefault());
 
         #endregion Compiled queries
 
@@ -129,7 +129,7 @@ namespace FenbeNia
         #region  Mobile queries
 
         private static readonly Func<ZalroniaDataContext, string, int?>
-            cq_GetSicCodeId = CompiledQuery.Compile((ZalroniaDataContext dc, string sicCode) => dc.SicCodes.Where(x => x.Code==sicCode).Select(x => x.Id).FirstOrDefault());
+            cq_GetSicCodeId = CompiledQuery.Compile<ZalroniaDataContext, string, int?>((ZalroniaDataContext dc, string sicCode) => dc.SicCodes.Where(x => x.Code==sicCode).Select(x => x.Id).FirstOrDefault());
 
         /// <summary>
         /// Unlike GetSicCodeIdFromCode, a non-blank code with no match returns 0, not null.

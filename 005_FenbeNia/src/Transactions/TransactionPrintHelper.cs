@@ -6,6 +6,7 @@ using Zalronia.Core;
 using Zalronia.Core.Transaction;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
+using Image = System.Drawing.Image;
 
 namespace FenbeNia.Transactions
 {
