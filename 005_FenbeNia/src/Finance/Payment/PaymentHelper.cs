@@ -72,6 +72,19 @@ namespace FenbeNia.Finance.Payment
         }
 
         /// <summary>
+        /// A payment as a ledger export posts it to the customer's account.
+        /// </summary>
+        public class PaymentDetailPosting
+        {
+            public long Id { get; set; }
+            public int? AccountId { get; set; }
+            public string AccountCode { get; set; }
+            public DateTime? PaymentDate { get; set; }
+            public string Description { get; set; }
+            public decimal? Value { get; set; }
+        }
+
+        /// <summary>
         /// Gets the name of a payment method from its id, e.g. "Cash" for 2.
         /// </summary>
         public static string GetPaymentType(int paymentTypeId)
