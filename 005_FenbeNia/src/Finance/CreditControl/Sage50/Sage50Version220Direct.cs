@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Odbc;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using static FenbeNia.Finance.Sage50;
 using SageDataObject220;
 using Zalronia.DataBase;
 
