@@ -37,6 +37,8 @@ namespace Zalronia.Core
         NoMovementAlert,
         HazTicket,
         HazFrequency,
+        WelteBexCommunicationFailure,
+        VehicleGreyListStoppedWarningEmail,
         OpsSkipJobCreditLimitAction,
         OpsMaterialJobCreditLimitAction,
         OpsGeneratorJobCreditLimitAction,

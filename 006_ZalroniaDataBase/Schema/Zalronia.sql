@@ -6,6 +6,8 @@ CREATE TABLE [dbo].[AccountAddress](
   [Id] Int NOT NULL IDENTITY,
   [AccountId] Int,
   [AddressId] Int,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [EndDate] DateTime,
   [StartDate] DateTime NOT NULL,
   [Deleted] Bit NOT NULL,
@@ -204,6 +206,8 @@ CREATE TABLE [dbo].[AddressOutletZone](
 GO
 CREATE TABLE [dbo].[AddressOutlet](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [OutletId] Int,
   [AddressId] Int NOT NULL,
   [Deleted] Bit NOT NULL,
@@ -227,6 +231,8 @@ GO
 CREATE TABLE [dbo].[AddressReportGroup](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
@@ -256,6 +262,7 @@ CREATE TABLE [dbo].[AddressType](
 GO
 CREATE TABLE [dbo].[Address](
   [Id] Int NOT NULL IDENTITY,
+  [ShowCashValuesOnTicket] Bit NOT NULL,
   [ZoneId] Int,
   [RMCMargin] Int,
   [Active] Bit NOT NULL,
@@ -356,8 +363,11 @@ GO
 CREATE TABLE [dbo].[AreaCode](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AreaCode] PRIMARY KEY ([Id])
   )
 GO
@@ -365,7 +375,10 @@ CREATE TABLE [dbo].[AreaPostcode](
   [Id] Int NOT NULL IDENTITY,
   [AreaCode] NVarChar(MAX),
   [AreaId] Int,
+  [Created] DateTime NOT NULL,
   [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedUser] NVarChar(MAX),
   [Postcode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AreaPostcode] PRIMARY KEY ([Id])
   )
@@ -658,6 +671,8 @@ CREATE TABLE [dbo].[CollectionPrice](
   [CollectionId] BigInt,
   [OverridePrice] Decimal(18,2),
   [Price] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.CollectionPrice] PRIMARY KEY ([Id])
   )
 GO
@@ -678,7 +693,6 @@ CREATE TABLE [dbo].[Collection](
   [BinId] Int,
   [Collected] Bit NOT NULL,
   [Completed] Bit NOT NULL,
-  [CompletedCollection] NVarChar(MAX),
   [CompletedCollectionId] Int,
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
@@ -730,7 +744,7 @@ CREATE TABLE [dbo].[Collection](
   [StatusButtons] NVarChar(MAX),
   [StreetName] NVarChar(MAX),
   [TareWeight] Decimal(18,2),
-  [TimeSlotId] Int NOT NULL,
+  [TimeSlotId] Int,
   [Timestamp] DateTime,
   [TradeContractItemId] Int,
   [TransferNotes] NVarChar(MAX),
@@ -834,7 +848,7 @@ CREATE TABLE [dbo].[Company](
   [SagePostSaType] Bit NOT NULL,
   [SelfBillNo] NVarChar(MAX),
   [Telephone] NVarChar(MAX),
-  [ThirdPartyFinance_AllAccountsEnabled] NVarChar(MAX),
+  [ThirdPartyFinance_AllAccountsEnabled] Bit NOT NULL,
   [ThirdPartyFinance_DefaultContractNo] NVarChar(MAX),
   [ThirdPartyFinance_StartDate] DateTime,
   [ThirdPartyFinance_Type] Int,
@@ -872,6 +886,13 @@ CREATE TABLE [dbo].[Competitor](
   CONSTRAINT [PK_dbo.Competitor] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[CompletedCollection](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  CONSTRAINT [PK_dbo.CompletedCollection] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[CongestionPostcode](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
@@ -897,6 +918,8 @@ GO
 CREATE TABLE [dbo].[ContactType](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
@@ -1177,6 +1200,8 @@ CREATE TABLE [dbo].[DataCleanRun](
 GO
 CREATE TABLE [dbo].[DocRunTracker](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [OutletId] Int,
   [Completed] Bit NOT NULL,
   [Deleted] Bit NOT NULL,
@@ -1222,6 +1247,8 @@ CREATE TABLE [dbo].[Driver](
 GO
 CREATE TABLE [dbo].[DutyOfCareItem](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [DOCId] Int,
   [ContractId] Int,
   [Deleted] Bit NOT NULL,
@@ -1370,6 +1397,21 @@ CREATE TABLE [dbo].[EmailRule](
 GO
 CREATE TABLE [dbo].[Email](
   [Id] Int NOT NULL IDENTITY,
+  [BCC] NVarChar(MAX),
+  [CC] NVarChar(MAX),
+  [EmailTo] NVarChar(MAX),
+  [FailedMessage] NVarChar(MAX),
+  [FromAddress] NVarChar(250),
+  [InvoiceId] BigInt,
+  [LookupId] NVarChar(250),
+  [MaterialJobId] BigInt,
+  [Message] NVarChar(MAX),
+  [Sent] Bit NOT NULL,
+  [SentTimestamp] DateTime NOT NULL,
+  [SkipJobId] BigInt,
+  [Subject] NVarChar(MAX),
+  [Type] Int NOT NULL,
+  [UserSent] NVarChar(250),
   CONSTRAINT [PK_dbo.Email] PRIMARY KEY ([Id])
   )
 GO
@@ -1541,6 +1583,8 @@ GO
 CREATE TABLE [dbo].[FacilityType](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [Description] NVarChar(MAX),
   [WRTypeId] Int NOT NULL,
   [LastModified] DateTime NOT NULL,
@@ -1628,7 +1672,11 @@ GO
 CREATE TABLE [dbo].[HazConsignmentNote](
   [Id] Int NOT NULL IDENTITY,
   [CollectionId] Int,
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   [MaterialJobId] Int,
   [Number] NVarChar(MAX),
   [SkipJobId] Int,
@@ -2365,6 +2413,9 @@ CREATE TABLE [dbo].[LoggedTableData](
   [Id] Int NOT NULL IDENTITY,
   [After] NVarChar(MAX),
   [Before] NVarChar(MAX),
+  [TableName] NVarChar(250),
+  [Timestamp] DateTime NOT NULL,
+  [Username] NVarChar(250),
   CONSTRAINT [PK_dbo.LoggedTableData] PRIMARY KEY ([Id])
   )
 GO
@@ -2552,6 +2603,7 @@ CREATE TABLE [dbo].[MaterialJob](
   [LoadingLastModified] NVarChar(MAX),
   [LoadingNotes] NVarChar(MAX),
   [Longitude] Decimal(18,2),
+  [MobileCancellationTypeId] Int,
   [MobileCollectionNotes] NVarChar(MAX),
   [MobileDeliveryNotes] NVarChar(MAX),
   [MobileReceived] Bit NOT NULL,
@@ -2576,7 +2628,7 @@ CREATE TABLE [dbo].[MaterialJob](
   [WithinPercentQtyTolerance] Bit NOT NULL,
   [WeighbridgeJobId] BigInt,
   [CompletionOnHold] Bit NOT NULL,
-  [CreatedByWeighbridge] NVarChar(MAX),
+  [CreatedByWeighbridge] Bit NOT NULL,
   [CustOrderNo] NVarChar(MAX),
   [GuidString] NVarChar(MAX),
   [JobStates] NVarChar(MAX),
@@ -2593,7 +2645,7 @@ CREATE TABLE [dbo].[MaterialJob](
   [TimeEstZoneRate] NVarChar(MAX),
   [TimeType] Int,
   [ToBeLabTested] NVarChar(MAX),
-  [VehicleScheduleOrder] NVarChar(MAX),
+  [VehicleScheduleOrder] Int NOT NULL,
   [BulkyItem] NVarChar(MAX),
   [WasteAllocation] NVarChar(MAX),
   [WasteAnalysisNotes] NVarChar(MAX),
@@ -2707,10 +2759,10 @@ CREATE TABLE [dbo].[MaterialOrder](
   [CashReCalc] NVarChar(MAX),
   [CommissionNo] NVarChar(MAX),
   [ContactEmail] NVarChar(MAX),
-  [ContactEmailSend] NVarChar(MAX),
+  [ContactEmailSend] Bit NOT NULL,
   [ContactId] Int,
   [ContactMobile] NVarChar(MAX),
-  [ContactSMSSend] NVarChar(MAX),
+  [ContactSMSSend] Bit NOT NULL,
   [ContactSurname] NVarChar(MAX),
   [ContactTypeId] Int,
   [ContractNo] NVarChar(MAX),
@@ -2730,8 +2782,8 @@ CREATE TABLE [dbo].[MaterialOrder](
   [FromAccessTimeId] Int,
   [FromAddressAccessTime] DateTime,
   [FromImport] NVarChar(MAX),
-  [HaulageDirection] NVarChar(MAX),
-  [HaulageRequired] NVarChar(MAX),
+  [HaulageDirection] Bit NOT NULL,
+  [HaulageRequired] NChar(1),
   [HaulierId] Int,
   [HaulierPayCode] NVarChar(MAX),
   [HaulierUnitCost] Decimal(18,2),
@@ -2748,9 +2800,9 @@ CREATE TABLE [dbo].[MaterialOrder](
   [OrderedByContactSurname] NVarChar(MAX),
   [OrderedByContactTypeId] Int,
   [OrderedByEmail] NVarChar(MAX),
-  [OrderedByEmailSend] NVarChar(MAX),
+  [OrderedByEmailSend] Bit NOT NULL,
   [OrderedById] Int,
-  [OrderedBySMSSend] NVarChar(MAX),
+  [OrderedBySMSSend] Bit NOT NULL,
   [OrderedByTel] NVarChar(MAX),
   [OutletOverrideAddressCounty] NVarChar(MAX),
   [OutletOverrideAddressLine1] NVarChar(MAX),
@@ -2887,10 +2939,11 @@ CREATE TABLE [dbo].[NominalParamater](
 GO
 CREATE TABLE [dbo].[Note](
   [Id] Int NOT NULL IDENTITY,
+  [Name] NVarChar(MAX),
   [PaymentId] BigInt,
   [ScheduleLegId] Int,
   [Deleted] Bit NOT NULL,
-  [HazardousNote] NVarChar(MAX),
+  [HazardousNote] Bit,
   CONSTRAINT [PK_dbo.Note] PRIMARY KEY ([Id])
   )
 GO
@@ -2910,16 +2963,48 @@ CREATE TABLE [dbo].[NotificationMobileResponse](
   CONSTRAINT [PK_dbo.NotificationMobileResponse] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[NotificationParam](
+  [Id] Int NOT NULL IDENTITY,
+  [NotificationId] Int NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Function] NVarChar(MAX),
+  [Key] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Value] NVarChar(MAX),
+  CONSTRAINT [PK_dbo.NotificationParam] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[NotificationUser](
   [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Enabled] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Username] NVarChar(MAX),
   CONSTRAINT [PK_dbo.NotificationUser] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Notification](
   [Id] Int NOT NULL IDENTITY,
   [Guid] UniqueIdentifier,
-  [NotificationParams] NVarChar(MAX),
   [ConfirmedDateTime] DateTime,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [LookupId] NVarChar(MAX),
+  [NotifyDateTime] DateTime,
+  [NotifyDescription] NVarChar(MAX),
+  [NotifyTitle] NVarChar(MAX),
+  [TargetDevice] Int NOT NULL,
+  [TargetUser] NVarChar(MAX),
+  [Type] Int NOT NULL,
   CONSTRAINT [PK_dbo.Notification] PRIMARY KEY ([Id])
   )
 GO
@@ -3283,6 +3368,8 @@ CREATE TABLE [dbo].[PriceBanding](
   [BandingPeriodId] Int,
   [FromQuantity] Decimal(18,2),
   [ToQuantity] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.PriceBanding] PRIMARY KEY ([Id])
   )
 GO
@@ -3505,6 +3592,9 @@ CREATE TABLE [dbo].[ProductContract](
   [TradeContractItemId] Int,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  [FromAddressId] Int,
   CONSTRAINT [PK_dbo.ProductContract] PRIMARY KEY ([Id])
   )
 GO
@@ -4137,7 +4227,7 @@ CREATE TABLE [dbo].[RMCJob](
   [Time] DateTime,
   [TimeEstZoneRate] NVarChar(MAX),
   [TimeType] Int,
-  [VehicleScheduleOrder] NVarChar(MAX),
+  [VehicleScheduleOrder] Int NOT NULL,
   [BatchPlantId] Int,
   [WeighbridgeJobId] BigInt,
   CONSTRAINT [PK_dbo.RMCJob] PRIMARY KEY ([Id])
@@ -4264,9 +4354,9 @@ CREATE TABLE [dbo].[RMCOrder](
   [ContactTel] NVarChar(MAX),
   [Latitude] Decimal(18,2),
   [Longitude] Decimal(18,2),
-  [CashSale] NVarChar(MAX),
+  [CashSale] Bit NOT NULL,
   [ContactEmail] NVarChar(MAX),
-  [ContactEmailSend] NVarChar(MAX),
+  [ContactEmailSend] Bit NOT NULL,
   [Date] DateTime,
   [Deleted] Bit NOT NULL,
   [DeliveryAddressCounty] NVarChar(MAX),
@@ -4277,7 +4367,7 @@ CREATE TABLE [dbo].[RMCOrder](
   [DeliveryAddressPostcode] NVarChar(MAX),
   [FromAddressAccessTime] DateTime,
   [OrderedByEmail] NVarChar(MAX),
-  [OrderedByEmailSend] NVarChar(MAX),
+  [OrderedByEmailSend] Bit NOT NULL,
   [Status] Int,
   [ToAddressAccessTime] DateTime,
   [AddressTypeId] Int,
@@ -4425,6 +4515,8 @@ CREATE TABLE [dbo].[RoundPending](
   [Deleted] Bit NOT NULL,
   [Scheduled] NVarChar(MAX),
   [CollectionId] BigInt,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.RoundPending] PRIMARY KEY ([Id])
   )
 GO
@@ -4633,6 +4725,8 @@ CREATE TABLE [dbo].[SelfContainedChargeItem](
   [Deleted] Bit NOT NULL,
   [TrackerId] Int,
   [TradeContractItemId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.SelfContainedChargeItem] PRIMARY KEY ([Id])
   )
 GO
@@ -4752,11 +4846,13 @@ CREATE TABLE [dbo].[SkipJob](
   [CollectedContainerNumberId] Int,
   [CustomerFeedbackRating] Int,
   [DeliveredContainerNumberId] Int,
+  [DisposalNotes] NVarChar(MAX),
   [Driver] NVarChar(MAX),
   [DriverFeedback] NVarChar(MAX),
   [EWCConfCode] NVarChar(MAX),
   [Latitude] Decimal(18,2),
   [Longitude] Decimal(18,2),
+  [MobileCancellationTypeId] Int,
   [MobileReceived] Bit NOT NULL,
   [NotesMobile] NVarChar(MAX),
   [OnboardGross] Decimal(18,2),
@@ -4774,6 +4870,8 @@ CREATE TABLE [dbo].[SkipJob](
   [TimeCollated] Time,
   [TimeComplete] NVarChar(MAX),
   [TimeOnSite] NVarChar(MAX),
+  [TipGrossWeight] Decimal(18,2),
+  [TipTareWeight] Decimal(18,2),
   [TradeCollectedQty] Decimal(18,2),
   [VehicleOverride] NVarChar(MAX),
   [WaitingTime] NVarChar(MAX),
@@ -4788,6 +4886,7 @@ CREATE TABLE [dbo].[SkipJob](
   [CHRepositionPrice] Decimal(18,2),
   [CHWaitandLoadPrice] Decimal(18,2),
   [CancellationNotes] NVarChar(MAX),
+  [CancellationTypeId] Int,
   [Cancelled] Bit NOT NULL,
   [ConsignmentNoteCode] NVarChar(MAX),
   [DeliveryPrice] Decimal(18,2),
@@ -5457,6 +5556,7 @@ CREATE TABLE [dbo].[SuspensionByDate](
   [SuspensionId] Int,
   [Date] DateTime,
   [Deleted] Bit NOT NULL,
+  [Day] Int,
   CONSTRAINT [PK_dbo.SuspensionByDate] PRIMARY KEY ([Id])
   )
 GO
@@ -5620,24 +5720,43 @@ CREATE TABLE [dbo].[TradeContractItem](
   [VatCodeId] Int,
   [WasteTypeId] Int,
   [CertificateOfDestructionRequired] Bit NOT NULL,
-  [EmptyMinCount] NVarChar(MAX),
-  [EmptyMinCountBy] NVarChar(MAX),
+  [EmptyMinCount] Int,
+  [EmptyMinCountBy] Int,
   [HaulPrice] Decimal(18,2),
   [LastRentalDate] DateTime,
   [MaxPrice] Decimal(18,2),
-  [OverridePricePerUnit] NVarChar(MAX),
-  [OverridePricePerUnitFrequency] NVarChar(MAX),
+  [OverridePricePerUnit] Decimal(18,2),
+  [OverridePricePerUnitFrequency] Int,
   [PBWByCompletedBins] Bit,
   [PBWChargeUpToDate] DateTime,
   [PBWIncludeZeroWeightCollections] Bit NOT NULL,
-  [PBWPayPerTon] NVarChar(MAX),
-  [PBWTimePeriod] NVarChar(MAX),
-  [ReceiptRequired] NVarChar(MAX),
+  [PBWPayPerTon] Bit NOT NULL,
+  [PBWTimePeriod] Int,
+  [ReceiptRequired] Bit NOT NULL,
   [ScheduledDate] DateTime,
-  [SignatureRequired] NVarChar(MAX),
+  [SignatureRequired] Bit NOT NULL,
   [SingleRecordQty] Decimal(18,2),
   [WeekNo] NVarChar(MAX),
   [EmptyEnabled] Bit NOT NULL,
+  [BeenScheduled] Bit NOT NULL,
+  [CreateZeroValueInvoiceData] Bit NOT NULL,
+  [EmptyPPU] Decimal(18,2),
+  [EmptyPPUAsPercentage] Bit NOT NULL,
+  [ExcludeAutoAgencyCompletion] Bit NOT NULL,
+  [GroupedImport] Bit NOT NULL,
+  [InternalNotes] NVarChar(MAX),
+  [LinkedBuildType] Int,
+  [MaxCollections] Int,
+  [ModifiedFlag] Bit NOT NULL,
+  [PBWEmail] NVarChar(250),
+  [PriceCHId] Int,
+  [ProductCompleteId] Int,
+  [ProductCompletePPU] Decimal(18,2),
+  [ReimburseLevel] Int,
+  [ReimburseUncollected] Bit NOT NULL,
+  [Revenue] Decimal(18,2),
+  [VATCode] NVarChar(50),
+  [WeeklyValue] Decimal(18,2),
   CONSTRAINT [PK_dbo.TradeContractItem] PRIMARY KEY ([Id])
   )
 GO
@@ -6742,6 +6861,7 @@ CREATE TABLE [dbo].[WeighbridgeJobItem](
   [NettWeight] Decimal(18,2),
   [ProductId] Int,
   [ProductPrice] Decimal(18,2),
+  [ProductPriceBuyOrSell] char DEFAULT 'S',
   [QtyUnits] NVarChar(MAX),
   [RequestedQty] Decimal(18,2),
   [TareTally] NVarChar(MAX),
@@ -7142,6 +7262,9 @@ ALTER TABLE [dbo].[CollectionPrice]
   ADD CONSTRAINT [Collection_CollectionPrice] FOREIGN KEY ([CollectionId]) REFERENCES [dbo].[Collection]([Id])
 GO
 ALTER TABLE [dbo].[Collection]
+  ADD CONSTRAINT [CompletedCollection_Collection] FOREIGN KEY ([CompletedCollectionId]) REFERENCES [dbo].[CompletedCollection]([Id])
+GO
+ALTER TABLE [dbo].[Collection]
   ADD CONSTRAINT [EWCCode_Collection] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
 GO
 ALTER TABLE [dbo].[Collection]
@@ -7266,6 +7389,12 @@ ALTER TABLE [dbo].[EmailRule]
 GO
 ALTER TABLE [dbo].[EmailRule]
   ADD CONSTRAINT [Address_EmailRule] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[Email]
+  ADD CONSTRAINT [MaterialJob_Email] FOREIGN KEY ([MaterialJobId]) REFERENCES [dbo].[MaterialJob]([Id])
+GO
+ALTER TABLE [dbo].[Email]
+  ADD CONSTRAINT [SkipJob_Email] FOREIGN KEY ([SkipJobId]) REFERENCES [dbo].[SkipJob]([Id])
 GO
 ALTER TABLE [dbo].[EventAssignee]
   ADD CONSTRAINT [Event_EventAssignee] FOREIGN KEY ([EventId]) REFERENCES [dbo].[Event]([Id])
@@ -7624,6 +7753,9 @@ GO
 ALTER TABLE [dbo].[NotificationMobileResponse]
   ADD CONSTRAINT [Notification_NotificationMobileResponse] FOREIGN KEY ([NotificationId]) REFERENCES [dbo].[Notification]([Id])
 GO
+ALTER TABLE [dbo].[NotificationParam]
+  ADD CONSTRAINT [Notification_NotificationParam] FOREIGN KEY ([NotificationId]) REFERENCES [dbo].[Notification]([Id])
+GO
 ALTER TABLE [dbo].[OutletLicence]
   ADD CONSTRAINT [License_OutletLicence] FOREIGN KEY ([LicenceId]) REFERENCES [dbo].[License]([Id])
 GO
@@ -7815,6 +7947,9 @@ ALTER TABLE [dbo].[ProductContract]
 GO
 ALTER TABLE [dbo].[ProductContract]
   ADD CONSTRAINT [Address_ProductContract] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[ProductContract]
+  ADD CONSTRAINT [Product_ProductContract] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[ProductEstimatedWeight]
   ADD CONSTRAINT [Product_ProductEstimatedWeight] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
@@ -8265,6 +8400,9 @@ ALTER TABLE [dbo].[SkipJob]
 GO
 ALTER TABLE [dbo].[SkipJob]
   ADD CONSTRAINT [SolderiaJob_SkipJob] FOREIGN KEY ([SolderiaJobId]) REFERENCES [dbo].[SolderiaJob]([Id])
+GO
+ALTER TABLE [dbo].[SkipJob]
+  ADD CONSTRAINT [CancellationType_SkipJob] FOREIGN KEY ([CancellationTypeId]) REFERENCES [dbo].[CancellationType]([Id])
 GO
 ALTER TABLE [dbo].[SkipJob]
   ADD CONSTRAINT [TimeSlot_SkipJob] FOREIGN KEY ([TimeSlotId]) REFERENCES [dbo].[TimeSlot]([Id])
