@@ -5,6 +5,7 @@ using System.Linq.Expressions;
 using System.Data.Linq.SqlClient;
 using System.ServiceModel.Security;
 using System.Data.Entity;
+using LinqKit;
 using FenbeNia.Models.Transactions;
 using Zalronia.DataBase;
 using Zalronia.Core;
