@@ -1,0 +1,15 @@
+namespace Zalronia.Core
+{
+    /// <summary>
+    /// Status of a skip job as stored in SkipJob.Status. The codes are those of JobStatusType, which
+    /// the skip job screens read from the same column; Invoiced is the code the material jobs use.
+    /// </summary>
+    public enum SkipJobStatus
+    {
+        Active = JobStatusType.Active,
+        Complete = JobStatusType.Complete,
+        Completed = JobStatusType.Complete,
+        Cancelled = JobStatusType.Cancelled,
+        Invoiced = 16
+    }
+}
