@@ -1134,6 +1134,13 @@ CREATE TABLE [dbo].[CreditReason](
   CONSTRAINT [PK_dbo.CreditReason] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[Currency](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [CultureCode] NVarChar(MAX),
+  CONSTRAINT [PK_dbo.Currency] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[DataCleanRunTracker](
   [Id] Int NOT NULL IDENTITY,
   [Description] NVarChar(MAX) NOT NULL,

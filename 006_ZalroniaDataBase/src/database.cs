@@ -508,6 +508,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<Currency> Currencies
+		{
+			get
+			{
+				return this.GetTable<Currency>();
+			}
+		}
+		
 		public System.Data.Linq.Table<DataCleanRunTracker> DataCleanRunTrackers
 		{
 			get
