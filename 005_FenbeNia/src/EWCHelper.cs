@@ -3,8 +3,7 @@ using System.Linq;
 using System.Web;
 using Zalronia.DataBase;
 using System.Data.Linq;
-using static Zalronia.Controllers.DebugController;
-using static Zalronia.HelperClasses.AccountHelper;
+using static FenbeNia.AccountHelper;
 
 
 
@@ -17,7 +16,7 @@ namespace FenbeNia
     public class EWCHelper
     {
         private static readonly Func<ZalroniaDataContext, string, int?> GetCompiledEWCIdFromCode = CompiledQuery.Compile((ZalroniaDataContext dc, string value) =>
-            (from i in dc.EWCCodes
+            (int?)(from i in dc.EWCCodes
              where i.Deleted == false && i.Code == value
              select i.Id)
                 .FirstOrDefault());
@@ -322,7 +321,7 @@ namespace FenbeNia
         /// Same filter as GetCompiledEWCIdFromCode, compiled once and reused for every call.
         /// </summary>
         private static readonly Func<ZalroniaDataContext, string, int?> cq_getEWCCodeId_ByCode = CompiledQuery.Compile((ZalroniaDataContext dc, string ewcCode) =>
-            (from i in dc.EWCCodes
+            (int?)(from i in dc.EWCCodes
              where (i.Code == ewcCode) && (i.Deleted == false)
              select i.Id)
                 .FirstOrDefault());

@@ -650,8 +650,8 @@ namespace FenbeNia
                                     {
                                         // Convert.ToString turns null into "", so the helper
                                         // receives a null id rather than 0.
-                                        original = ExternalPostingHelper.Get_ExternalFeedName(Convert.ToString(field.OriginalValue).ToNullInt32(), dc);
-                                        current = ExternalPostingHelper.Get_ExternalFeedName(Convert.ToString(field.CurrentValue).ToNullInt32(), dc);
+                                        original = XmlFeedHelper.Get_ExternalFeedName(Convert.ToString(field.OriginalValue).ToNullInt32(), dc);
+                                        current = XmlFeedHelper.Get_ExternalFeedName(Convert.ToString(field.CurrentValue).ToNullInt32(), dc);
                                         break;
                                     }
                                 case "thirdpartyfinance_type":

@@ -53,6 +53,23 @@ namespace FenbeNia
             // Read after SubmitChanges so an inserted row's key is available.
             return xmlPostingTemplate.Id;
         }
+
+        /// <summary>
+        /// The name of the posting template (external feed); no id or an unknown id gives an
+        /// empty string.
+        /// </summary>
+        public static string Get_ExternalFeedName(int? id, ZalroniaDataContext dc)
+        {
+            if (id.HasValue)
+            {
+                XmlPostingTemplate xmlPostingTemplate = dc.XmlPostingTemplates.FirstOrDefault(a => a.Id == id.Value);
+                if (xmlPostingTemplate != null)
+                {
+                    return xmlPostingTemplate.Name ?? "";
+                }
+            }
+            return "";
+        }
         #endregion
     }
 }

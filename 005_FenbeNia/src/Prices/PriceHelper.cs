@@ -9,7 +9,7 @@ namespace FenbeNia.Prices
     /// Price lookups for products: the arguments of a lookup, the price found, and the unit
     /// price of a material from its product and haulage prices.
     /// </summary>
-    public class PriceHelper
+    public partial class PriceHelper
     {
         /// <summary>
         /// What a product price is looked up for. IsSupplierId is the supplier whose price is
