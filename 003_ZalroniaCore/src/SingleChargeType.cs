@@ -32,6 +32,9 @@ namespace Zalronia.Core
         AddressDOC,
         RMCJobDeAssign,
         None,
-        NotCharge
+        NotCharge,
+        DutyOfCareCharge,
+        DutyOfCareSkipCharge = SkipDOC,
+        DutyOfCareAddressCharge = AddressDOC,
     }
 }

@@ -208,7 +208,7 @@ CREATE TABLE [dbo].[AddressOutlet](
   [Id] Int NOT NULL IDENTITY,
   [Created] DateTime NOT NULL,
   [CreatedBy] NVarChar(MAX),
-  [OutletId] Int,
+  [OutletId] Int NOT NULL,
   [AddressId] Int NOT NULL,
   [Deleted] Bit NOT NULL,
   CONSTRAINT [PK_dbo.AddressOutlet] PRIMARY KEY ([Id])
@@ -2896,7 +2896,7 @@ GO
 CREATE TABLE [dbo].[MobileSetting](
   [Id] Int NOT NULL IDENTITY,
   [Key] NVarChar(MAX),
-  [Value] Decimal(18,2),
+  [Value] NVarChar(MAX),
   CONSTRAINT [PK_dbo.MobileSetting] PRIMARY KEY ([Id])
   )
 GO
@@ -3707,11 +3707,11 @@ CREATE TABLE [dbo].[Product](
   [MaxPrice] Decimal(18,2),
   [MobileSignatureIfCollectedGreaterThanQty] Decimal(18,2),
   [MoisturePercent] NVarChar(MAX),
-  [Multiplier] NVarChar(MAX),
+  [Multiplier] Decimal(18,2),
   [NominalCostCentreCode] NVarChar(MAX),
   [Notes] NVarChar(MAX),
   [NotesPrivate] NVarChar(MAX),
-  [Order] NVarChar(MAX),
+  [Order] Int,
   [PortalImage] NVarChar(MAX),
   [PortalOrder] NVarChar(MAX),
   [PortalProductDescription] NVarChar(MAX),
@@ -4166,6 +4166,21 @@ CREATE TABLE [dbo].[RMCJobItem](
   CONSTRAINT [PK_dbo.RMCJobItem] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[RMCJobItemItem](
+  [Id] Int NOT NULL IDENTITY,
+  [JobItemId] BigInt,
+  [UnitId] Int,
+  [Deleted] Bit NOT NULL,
+  [IsProductionCost] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [Qty] Decimal(18,2),
+  [QtyRecorded] Decimal(18,2),
+  [QtyRecordedUnit] Decimal(18,2),
+  [ProductId] Int,
+  CONSTRAINT [PK_dbo.RMCJobItemItem] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[RMCJob](
   [Id] BigInt NOT NULL IDENTITY,
   [OutletId] Int,
@@ -4346,6 +4361,24 @@ CREATE TABLE [dbo].[RMCOrderItem](
   CONSTRAINT [PK_dbo.RMCOrderItem] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[RMCOrderItemItem](
+  [Id] BigInt NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [OrderItemId] BigInt,
+  [ProductId] Int,
+  [UnitId] Int,
+  [Qty] Decimal(18,3),
+  [Value] Money,
+  [PolynomialItemId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [Deleted] Bit NOT NULL,
+  [IsProductionCost] bit,
+  [WaterAdjustmentAdded] bit,
+  CONSTRAINT [PK_dbo.RMCOrderItemItem] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[RMCOrder](
   [Id] BigInt NOT NULL IDENTITY,
   [OutletId] Int,
@@ -4470,7 +4503,7 @@ CREATE TABLE [dbo].[RiskIcon](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
-  [ImageData] NVarChar(MAX),
+  [ImageData] VarBinary(MAX),
   [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RiskIcon] PRIMARY KEY ([Id])
   )
@@ -4520,7 +4553,7 @@ CREATE TABLE [dbo].[RoundPending](
   [RoundTemplateId] Int,
   [Date] DateTime,
   [Deleted] Bit NOT NULL,
-  [Scheduled] NVarChar(MAX),
+  [Scheduled] DateTime,
   [CollectionId] BigInt,
   [Created] DateTime,
   [CreatedBy] NVarChar(50),
@@ -4597,7 +4630,7 @@ CREATE TABLE [dbo].[Round](
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [RoundTypeId] Int,
-  [Signature] NVarChar(MAX),
+  [Signature] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Round] PRIMARY KEY ([Id])
   )
 GO
@@ -4620,6 +4653,8 @@ CREATE TABLE [dbo].[RunTrackerItem](
   [ResultIdentifier] NVarChar(MAX),
   [ResultIdentifierType] Int,
   [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(50),
   CONSTRAINT [PK_dbo.RunTrackerItem] PRIMARY KEY ([Id])
   )
 GO
@@ -4677,7 +4712,7 @@ CREATE TABLE [dbo].[ScheduleLegBin](
   [CreatedBy] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [Order] NVarChar(MAX),
+  [Order] Int,
   CONSTRAINT [PK_dbo.ScheduleLegBin] PRIMARY KEY ([Id])
   )
 GO
@@ -4716,8 +4751,6 @@ CREATE TABLE [dbo].[Schedule](
   [RoundTemplateId] Int,
   [Name] NVarChar(MAX),
   [TradeContractItemId] Int,
-  [GetDriverId] Int,
-  [GetVehicleId] Int,
   [ScheduleBinTypeWasteTypeId] Int,
   CONSTRAINT [PK_dbo.Schedule] PRIMARY KEY ([Id])
   )
@@ -5052,8 +5085,8 @@ CREATE TABLE [dbo].[SkipOrder](
   [Date] DateTime,
   [Directions] NVarChar(MAX),
   [DutyOfCareCharge] Decimal(18,2),
-  [DutyOfCareDue] NVarChar(MAX),
-  [DutyOfCarePaymentDue] NVarChar(MAX),
+  [DutyOfCareDue] DateTime,
+  [DutyOfCarePaymentDue] DateTime,
   [DutyOfCarePaymentRequired] NVarChar(MAX),
   [DutyOfCareRequired] NVarChar(MAX),
   [ExcludeFromSiteLevelDOC] Bit NOT NULL,
@@ -5742,7 +5775,7 @@ CREATE TABLE [dbo].[TradeContractItem](
   [ReceiptRequired] Bit NOT NULL,
   [ScheduledDate] DateTime,
   [SignatureRequired] Bit NOT NULL,
-  [SingleRecordQty] Decimal(18,2),
+  [SingleRecordQty] Int,
   [WeekNo] NVarChar(MAX),
   [EmptyEnabled] Bit NOT NULL,
   [BeenScheduled] Bit NOT NULL,
@@ -5839,7 +5872,6 @@ CREATE TABLE [dbo].[TradeDisposal](
   [WasteTypeId] Int,
   [AddressId] Int,
   [Deleted] Bit NOT NULL,
-  [Round] DateTime,
   CONSTRAINT [PK_dbo.TradeDisposal] PRIMARY KEY ([Id])
   )
 GO
@@ -6232,7 +6264,7 @@ CREATE TABLE [dbo].[Transaction](
   [CertificateOfDestructionNo] NVarChar(MAX),
   [CollectionAddressType] NVarChar(MAX),
   [CollectionAddressTypeId] Int,
-  [CollectionId] Int,
+  [CollectionId] BigInt,
   [CollectionTown] NVarChar(MAX),
   [ConsignmentNoteCode] NVarChar(MAX),
   [ContactEmail] NVarChar(MAX),
@@ -6662,8 +6694,8 @@ CREATE TABLE [dbo].[WasteOperationCode](
   [Deleted] Bit NOT NULL,
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
-  [IncInEA] NVarChar(MAX),
-  [IncInNIEA] NVarChar(MAX),
+  [IncInEA] Bit NOT NULL,
+  [IncInNIEA] Bit NOT NULL,
   [IncInNRW] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WasteOperationCode] PRIMARY KEY ([Id])
   )
@@ -8144,6 +8176,15 @@ GO
 ALTER TABLE [dbo].[RMCJobItem]
   ADD CONSTRAINT [RMCSlump_RMCJobItem] FOREIGN KEY ([SlumpId]) REFERENCES [dbo].[RMCSlump]([Id])
 GO
+ALTER TABLE [dbo].[RMCJobItemItem]
+  ADD CONSTRAINT [RMCJobItem_RMCJobItemItem] FOREIGN KEY ([JobItemId]) REFERENCES [dbo].[RMCJobItem]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItemItem]
+  ADD CONSTRAINT [UnitOfSale_RMCJobItemItem] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[RMCJobItemItem]
+  ADD CONSTRAINT [Product_RMCJobItemItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
 ALTER TABLE [dbo].[RMCJob]
   ADD CONSTRAINT [Outlet_RMCJob] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -8224,6 +8265,18 @@ ALTER TABLE [dbo].[RMCOrderItem]
 GO
 ALTER TABLE [dbo].[RMCOrderItem]
   ADD CONSTRAINT [Outlet_RMCOrderItem] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItemItem]
+  ADD CONSTRAINT [RMCOrderItem_RMCOrderItemItem] FOREIGN KEY ([OrderItemId]) REFERENCES [dbo].[RMCOrderItem]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItemItem]
+  ADD CONSTRAINT [RMCPolynomialItem_RMCOrderItemItem] FOREIGN KEY ([PolynomialItemId]) REFERENCES [dbo].[RMCPolynomialItem]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItemItem]
+  ADD CONSTRAINT [Product_RMCOrderItemItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrderItemItem]
+  ADD CONSTRAINT [UnitOfSale_RMCOrderItemItem] FOREIGN KEY ([UnitId]) REFERENCES [dbo].[UnitOfSale]([Id])
 GO
 ALTER TABLE [dbo].[RMCOrder]
   ADD CONSTRAINT [Outlet_RMCOrder] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
@@ -8728,6 +8781,9 @@ ALTER TABLE [dbo].[TradeDisposal]
 GO
 ALTER TABLE [dbo].[TradeDisposal]
   ADD CONSTRAINT [Vehicle_TradeDisposal] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
+GO
+ALTER TABLE [dbo].[TradeDisposal]
+  ADD CONSTRAINT [Round_TradeDisposal] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
 GO
 ALTER TABLE [dbo].[TradeImportReassignRunItem]
   ADD CONSTRAINT [TradeImportReassignRun_TradeImportReassignRunItem] FOREIGN KEY ([TradeImportReassignRunId]) REFERENCES [dbo].[TradeImportReassignRun]([Id])

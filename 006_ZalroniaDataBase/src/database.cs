@@ -1676,6 +1676,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<RMCJobItemItem> RMCJobItemItems
+		{
+			get
+			{
+				return this.GetTable<RMCJobItemItem>();
+			}
+		}
+		
 		public System.Data.Linq.Table<RMCJob> RMCJobs
 		{
 			get
@@ -1713,6 +1721,14 @@ namespace Zalronia.DataBase
 			get
 			{
 				return this.GetTable<RMCOrderItem>();
+			}
+		}
+		
+		public System.Data.Linq.Table<RMCOrderItemItem> RMCOrderItemItems
+		{
+			get
+			{
+				return this.GetTable<RMCOrderItemItem>();
 			}
 		}
 		
