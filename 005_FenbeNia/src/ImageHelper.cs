@@ -27,6 +27,17 @@ namespace FenbeNia
         }
 
         /// <summary>
+        /// A stored image as listed against a record, without its data.
+        /// </summary>
+        public class ImageItem
+        {
+            public long Id { get; set; }
+            public string Name { get; set; }
+            public long LookupId { get; set; }
+            public long Size { get; set; }
+        }
+
+        /// <summary>
         /// Makes an image from stored image data (a photo or a signature); null when there is no
         /// data.
         /// </summary>
@@ -65,6 +76,26 @@ namespace FenbeNia
                 })
                 .ToList();
         }
+        /// <summary>
+        /// Lists the live images stored against a record, oldest first. Internal images are left
+        /// out unless includeInternal is set.
+        /// </summary>
+        public static List<ImageItem> GetImages(long lookupId, StoreType storeType, bool includeInternal, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcImage)
+        {
+            int type = (int)storeType;
+            return dcImage.Images
+                .Where(a => a.Deleted == false && a.LookupId == lookupId && a.Type == type && (includeInternal || a.Internal == false))
+                .OrderBy(a => a.Created)
+                .Select(a => new ImageItem
+                {
+                    Id = a.Id,
+                    Name = a.Name,
+                    LookupId = a.LookupId,
+                    Size = a.Size
+                })
+                .ToList();
+        }
+
         /// <summary>
         /// Stores an image against a record and returns its id. The data comes from fileData, or
         /// else from the upload control or the posted file. It is re-encoded to the format ext

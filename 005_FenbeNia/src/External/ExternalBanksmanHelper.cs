@@ -8,6 +8,7 @@ using Zalronia.Core.External;
 using FenbeNia.Messaging;
 using FenbeNia.Messaging.ZalroniaLive;
 using ZalroniaStoreDatabase;
+using FenbeNia.Messaging.ZalroniaLive.Banksman;
 using System.Web;
 
 namespace FenbeNia.External

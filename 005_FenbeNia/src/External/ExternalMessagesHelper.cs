@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Zalronia.DataBase;
 using System.Linq.Expressions;
+using FenbeNia.Models.External;
 
 namespace FenbeNia.External
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Zalronia.Core;
 using Zalronia.Core.MobileNotifications;
+using Filter = FenbeNia.Messaging.Shared.RemoteNotice.Filter;
 
 namespace FenbeNia.External
 {

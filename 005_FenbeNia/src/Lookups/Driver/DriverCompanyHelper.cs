@@ -5,8 +5,7 @@ using System.Web;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
-using static FenbeNia.Lookups.Customers.CompanyHelper;
-using static FenbeNia.Lookups.Customers.Address.HaulierOperatorHelper;
+using static FenbeNia.CompanyHelper;
 using static FenbeNia.LogHelper;
 
 namespace FenbeNia.Lookups.Driver

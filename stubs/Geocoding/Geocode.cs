@@ -1,0 +1,21 @@
+namespace Geocoding
+{
+    /// <summary>
+    /// A point on the earth: latitude and longitude in degrees.
+    /// </summary>
+    public class Geocode
+    {
+        public Geocode()
+        {
+        }
+
+        public Geocode(double latitude, double longitude)
+        {
+            Latitude = latitude;
+            Longitude = longitude;
+        }
+
+        public double Latitude { get; set; }
+        public double Longitude { get; set; }
+    }
+}
