@@ -922,11 +922,83 @@ namespace SqlServerStandIn
             }
             if (last == end - 1 && tokens[last].IsName)
             {
+                SqlType derived = last > start ? DerivedColumnHint(list, tokens[last - 2].Text, tokens[last].Text, tables) : null;
+                tokens = list;
+                if (derived != null)
+                {
+                    return derived;
+                }
                 return SqlType.FromTypeName(engine.ColumnTypeName(tokens[last].Text, tables));
             }
             if (end - start == 1 && first.Kind == TokenKind.String)
             {
                 return new SqlType(SqlKind.String);
+            }
+            return null;
+        }
+
+        private int derivedLevels;
+
+        /// <summary>The type of a derived table's column ("(SELECT ... x AS [name] ...) AS [alias]"), or null.</summary>
+        private SqlType DerivedColumnHint(List<Token> list, string alias, string column, List<string> tables)
+        {
+            for (int k = 1; k < list.Count; k++)
+            {
+                if (!list[k].IsName || !string.Equals(list[k].Text, alias, StringComparison.OrdinalIgnoreCase))
+                {
+                    continue;
+                }
+                int close = list[k - 1].Is("AS") ? k - 2 : k - 1;
+                if (close < 1 || !list[close].IsSymbol(")"))
+                {
+                    continue;
+                }
+                int open = close;
+                for (int depth = 0; open >= 0; open--)
+                {
+                    depth += list[open].IsSymbol(")") ? 1 : list[open].IsSymbol("(") ? -1 : 0;
+                    if (depth == 0)
+                    {
+                        break;
+                    }
+                }
+                if (open < 0 || !list[open + 1].Is("SELECT"))
+                {
+                    continue;
+                }
+                int itemStart = open + 2;
+                for (int i = itemStart, depth = 0; i < close; i++)
+                {
+                    depth += list[i].IsSymbol("(") ? 1 : list[i].IsSymbol(")") ? -1 : 0;
+                    bool stop = depth == 0 && list[i].Is("FROM");
+                    if (depth == 0 && (stop || list[i].IsSymbol(",")))
+                    {
+                        bool named = i - itemStart >= 3 && list[i - 2].Is("AS");
+                        bool bare = i - itemStart == 1 || (i - itemStart == 3 && list[i - 2].IsSymbol("."));
+                        if ((named || bare) && list[i - 1].IsName && string.Equals(list[i - 1].Text, column, StringComparison.OrdinalIgnoreCase))
+                        {
+                            // A derived table may reuse an inner alias: follow at most a few levels.
+                            if (derivedLevels > 8)
+                            {
+                                return null;
+                            }
+                            derivedLevels++;
+                            try
+                            {
+                                return TypeHint(list, itemStart, i, tables);
+                            }
+                            finally
+                            {
+                                derivedLevels--;
+                            }
+                        }
+                        itemStart = i + 1;
+                    }
+                    if (stop)
+                    {
+                        break;
+                    }
+                }
             }
             return null;
         }
