@@ -6,6 +6,7 @@ namespace Zalronia.Core.External
     public enum TargetType
     {
         Mobile,
-        Website
+        Website,
+        Webhook
     }
 }
