@@ -3,6 +3,8 @@ using System.Linq;
 using Zalronia.DataBase;
 using System.Linq.Expressions;
 using FenbeNia.Models.External;
+using ExternalMsgDirection = Zalronia.Core.External.TrafficDirection;
+using ExternalMsgTargetType = Zalronia.Core.External.TargetType;
 
 namespace FenbeNia.External
 {
