@@ -8,6 +8,7 @@ using System.Web;
 
 using Zalronia.DataBase;
 using Zalronia.Core;
+using Zalronia.Core.Charts;
 
 #endregion
 

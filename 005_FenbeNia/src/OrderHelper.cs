@@ -121,6 +121,34 @@ namespace FenbeNia
             public List<String> TicketNosWithoutPayment { get; set; }
         }
 
+        public class OrderOut
+        {
+            public Int64 Id { get; set; }
+            public String OrderNo { get; set; }
+            public String OrderNoUrl { get; set; }
+            public Int32? AccountId { get; set; }
+            public Int32? AddressId { get; set; }
+            public String AccountCode { get; set; }
+            public String AccountName { get; set; }
+            public String DeliveryName { get; set; }
+            public String DeliveryLine1 { get; set; }
+            public String Product { get; set; }
+            public String WasteType { get; set; }
+            public String Outlet { get; set; }
+            public DateTime? Created { get; set; }
+            public Int32 JobCount { get; set; }
+            public Boolean EnableDelete { get; set; }
+            public String Type { get; set; }
+            public String Supplier { get; set; }
+            public String EnableCreate { get; set; }
+            public String CreateLink { get; set; }
+            public String ShowTradeLive { get; set; }
+            public String OnSite { get; set; }
+            public String Flagged { get; set; }
+            public Boolean ContractLive { get; set; }
+            public ZalroniaDataContext dc { get; set; }
+        }
+
         
 
         public static List<OrderOut> GetOrders(OrderArguments args, ZalroniaDataContext dc)

@@ -10,6 +10,15 @@ namespace FenbeNia
 
   public class SingleChargeHelper
   {
+    public class AccountData
+    {
+      public int? AddressId { get; set; }
+      public int? AccountId { get; set; }
+      public int Bins { get; set; }
+      public decimal? PPU { get; set; }
+      public decimal? OverridePPU { get; set; }
+    }
+
     /// <summary>
     /// Creates one charge per entry. The message counts addresses.Count, so an empty list reports 0
     /// charges. It carries HTML for display on a page.

@@ -18,7 +18,6 @@ using System.Web.UI.WebControls;
 using System.Web.Mvc;
 using Zalronia.Core.Modules.Skip;
 using FenbeNia.Modules.RMC;
-using Resource = FenbeNia.Resources.Resource;
 
 namespace FenbeNia.Prices
 {

@@ -9,7 +9,7 @@ namespace FenbeNia.Transactions
 {
    public class TransactionDisposalHelper : TransactionBase
     {
-       public static void Create(bool updateMode, Zalronia.DataBase.Transaction transNew, long? ticketId, Transaction.EventType type, SingleChargeType schType, TransactionHelper.TransactionParamaters paramaters, string user, DataBase.ZalroniaDataContext dc)
+       public static void Create(bool updateMode, Zalronia.DataBase.Transaction transNew, long? ticketId, Zalronia.Core.Transaction.EventType type, SingleChargeType schType, TransactionHelper.TransactionParamaters paramaters, string user, DataBase.ZalroniaDataContext dc)
        {
            var singlequantity = 1;
            var unitToTonnes = 1000;

@@ -6,7 +6,7 @@ using Zalronia.DataBase;
 using FenbeNia.Models;
 using ZalroniaStoreDatabase;
 using DT = System.DateTime;
-using Utils = Zalronia.Core.Utilities;
+using Zalronia.Core.Transaction;
 using FenbeNia.Modules.Skips;
 using FenbeNia.Lookups;
 using FenbeNia.Modules.Haz;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Zalronia.DataBase;
-using Utils = Zalronia.Core.Utilities;
 
 namespace FenbeNia.Transactions
 {

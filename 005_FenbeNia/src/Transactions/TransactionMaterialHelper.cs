@@ -8,6 +8,7 @@ using Zalronia.Core.External;
 using FenbeNia.Lookups;
 using FenbeNia.Finance.Payment;
 using FenbeNia.Prices;
+using ZalroniaStoreDatabase;
 
 namespace FenbeNia.Transactions
 {
