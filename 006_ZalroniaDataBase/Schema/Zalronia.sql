@@ -6997,6 +6997,17 @@ CREATE TABLE [dbo].[WeighbridgeTemplate](
   CONSTRAINT [PK_dbo.WeighbridgeTemplate] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[XmlInvoiceProperty](
+  [Id] Int NOT NULL IDENTITY,
+  [ItemProperty] Bit NOT NULL,
+  [NominalsProperty] Bit,
+  [PropertyName] NVarChar(MAX),
+  [StringFormat] NVarChar(MAX),
+  [XmlPostingTemplateId] Int,
+  [XPathSelector] NVarChar(MAX),
+  CONSTRAINT [PK_dbo.XmlInvoiceProperty] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[XmlPostingTemplate](
   [Id] Int NOT NULL IDENTITY,
   [Created] DateTime,
@@ -7009,7 +7020,6 @@ CREATE TABLE [dbo].[XmlPostingTemplate](
   [ItemSelector] NVarChar(MAX),
   [NominalSelector] NVarChar(MAX),
   [TemplateXml] NVarChar(MAX),
-  [XmlInvoiceProperties] NVarChar(MAX),
   CONSTRAINT [PK_dbo.XmlPostingTemplate] PRIMARY KEY ([Id])
   )
 GO
@@ -9045,6 +9055,9 @@ ALTER TABLE [dbo].[WeighbridgeTemplate]
 GO
 ALTER TABLE [dbo].[WeighbridgeTemplate]
   ADD CONSTRAINT [AreaCode_WeighbridgeTemplate] FOREIGN KEY ([AreaCodeId]) REFERENCES [dbo].[AreaCode]([Id])
+GO
+ALTER TABLE [dbo].[XmlInvoiceProperty]
+  ADD CONSTRAINT [XmlPostingTemplate_XmlInvoiceProperty] FOREIGN KEY ([XmlPostingTemplateId]) REFERENCES [dbo].[XmlPostingTemplate]([Id])
 GO
 ALTER TABLE [dbo].[ZalroniaLiveDevice]
   ADD CONSTRAINT [Vehicle_ZalroniaLiveDevice] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])

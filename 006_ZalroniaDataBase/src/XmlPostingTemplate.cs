@@ -35,10 +35,11 @@ namespace Zalronia.DataBase
 		
 		private string _TemplateXml;
 		
-		private string _XmlInvoiceProperties;
+		private EntitySet<XmlInvoiceProperty> _XmlInvoiceProperties;
 		
 		public XmlPostingTemplate()
 		{
+			this._XmlInvoiceProperties = new EntitySet<XmlInvoiceProperty>(new Action<XmlInvoiceProperty>(this.attach_XmlInvoiceProperties), new Action<XmlInvoiceProperty>(this.detach_XmlInvoiceProperties));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -239,8 +240,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_XmlInvoiceProperties", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string XmlInvoiceProperties
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="XmlPostingTemplate_XmlInvoiceProperty", Storage="_XmlInvoiceProperties", ThisKey="Id", OtherKey="XmlPostingTemplateId")]
+		public EntitySet<XmlInvoiceProperty> XmlInvoiceProperties
 		{
 			get
 			{
@@ -248,12 +249,7 @@ namespace Zalronia.DataBase
 			}
 			set
 			{
-				if ((this._XmlInvoiceProperties != value))
-				{
-					this.SendPropertyChanging();
-					this._XmlInvoiceProperties = value;
-					this.SendPropertyChanged("XmlInvoiceProperties");
-				}
+				this._XmlInvoiceProperties.Assign(value);
 			}
 		}
 		
@@ -275,6 +271,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_XmlInvoiceProperties(XmlInvoiceProperty entity)
+		{
+			this.SendPropertyChanging();
+			entity.XmlPostingTemplate = this;
+		}
+		
+		private void detach_XmlInvoiceProperties(XmlInvoiceProperty entity)
+		{
+			this.SendPropertyChanging();
+			entity.XmlPostingTemplate = null;
 		}
 	}
 }

@@ -2652,6 +2652,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<XmlInvoiceProperty> XmlInvoiceProperties
+		{
+			get
+			{
+				return this.GetTable<XmlInvoiceProperty>();
+			}
+		}
+		
 		public System.Data.Linq.Table<XmlPostingTemplate> XmlPostingTemplates
 		{
 			get
