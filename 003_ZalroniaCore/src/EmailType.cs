@@ -42,5 +42,7 @@ namespace Zalronia.Core
         OpsSkipJobCreditLimitAction,
         OpsMaterialJobCreditLimitAction,
         OpsGeneratorJobCreditLimitAction,
+        ExternalSkipHireJobCreated,
+        ExternalJobCancel,
     }
 }
