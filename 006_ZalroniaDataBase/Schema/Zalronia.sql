@@ -2285,6 +2285,11 @@ CREATE TABLE [dbo].[JobAssociatedTicketNo](
 GO
 CREATE TABLE [dbo].[JobException](
   [Id] Int NOT NULL IDENTITY,
+  [CreatedBy] NVarChar(MAX),
+  [Feedback] NVarChar(MAX),
+  [JobExceptionTypeId] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   [ExceptionTypeId] Int,
   [Deleted] Bit NOT NULL,
   [JobId] BigInt NOT NULL,
@@ -2556,6 +2561,9 @@ CREATE TABLE [dbo].[MaterialJobItem](
 GO
 CREATE TABLE [dbo].[MaterialJob](
   [Id] BigInt NOT NULL IDENTITY,
+  [AcceptedFromPortal] DateTime,
+  [AcceptedFromPortalBy] NVarChar(MAX),
+  [CancellationNotes] NVarChar(MAX),
   [OutletId] Int,
   [TippOutletId] Int,
   [VehicleTypeId] Int,
@@ -4850,6 +4858,9 @@ CREATE TABLE [dbo].[SkipJobCharge](
 GO
 CREATE TABLE [dbo].[SkipJob](
   [Id] BigInt NOT NULL IDENTITY,
+  [AcceptedFromPortal] DateTime,
+  [AcceptedFromPortalBy] NVarChar(MAX),
+  [SupplierToContact] NVarChar(MAX),
   [TippOutletId] Int,
   [InQueryTypeId] Int,
   [VehicleScheduleId] BigInt,

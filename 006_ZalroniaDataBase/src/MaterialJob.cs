@@ -15,6 +15,12 @@ namespace Zalronia.DataBase
 		
 		private long _Id;
 		
+		private System.Nullable<System.DateTime> _AcceptedFromPortal;
+		
+		private string _AcceptedFromPortalBy;
+		
+		private string _CancellationNotes;
+		
 		private EntitySet<PaymentBreakdown> _PaymentBreakdowns;
 		
 		private System.Nullable<int> _OutletId;
@@ -278,6 +284,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AcceptedFromPortal", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> AcceptedFromPortal
+		{
+			get
+			{
+				return this._AcceptedFromPortal;
+			}
+			set
+			{
+				if ((this._AcceptedFromPortal != value))
+				{
+					this.SendPropertyChanging();
+					this._AcceptedFromPortal = value;
+					this.SendPropertyChanged("AcceptedFromPortal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AcceptedFromPortalBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AcceptedFromPortalBy
+		{
+			get
+			{
+				return this._AcceptedFromPortalBy;
+			}
+			set
+			{
+				if ((this._AcceptedFromPortalBy != value))
+				{
+					this.SendPropertyChanging();
+					this._AcceptedFromPortalBy = value;
+					this.SendPropertyChanged("AcceptedFromPortalBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancellationNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CancellationNotes
+		{
+			get
+			{
+				return this._CancellationNotes;
+			}
+			set
+			{
+				if ((this._CancellationNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._CancellationNotes = value;
+					this.SendPropertyChanged("CancellationNotes");
 				}
 			}
 		}

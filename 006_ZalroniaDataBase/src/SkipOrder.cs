@@ -25,6 +25,8 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<Permit> _Permits;
 		
+		private EntitySet<ProductComponent> _ProductComponents;
+		
 		private System.Nullable<int> _EWCCodeId;
 		
 		private EntityRef<EWCCode> _EWCCode;
@@ -351,6 +353,7 @@ namespace Zalronia.DataBase
 			this._SkipRentalChargeItems = new EntitySet<SkipRentalChargeItem>(new Action<SkipRentalChargeItem>(this.attach_SkipRentalChargeItems), new Action<SkipRentalChargeItem>(this.detach_SkipRentalChargeItems));
 			this._DutyofCares = new EntitySet<DutyofCare>(new Action<DutyofCare>(this.attach_DutyofCares), new Action<DutyofCare>(this.detach_DutyofCares));
 			this._Permits = new EntitySet<Permit>(new Action<Permit>(this.attach_Permits), new Action<Permit>(this.detach_Permits));
+			this._ProductComponents = new EntitySet<ProductComponent>(new Action<ProductComponent>(this.attach_ProductComponents), new Action<ProductComponent>(this.detach_ProductComponents));
 			this._EWCCode = default(EntityRef<EWCCode>);
 			this._Price = default(EntityRef<Price>);
 			this._Price1 = default(EntityRef<Price>);
@@ -705,6 +708,19 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._Permits.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipOrder_ProductComponent", Storage="_ProductComponents", ThisKey="Id", OtherKey="SkipOrderId")]
+		public EntitySet<ProductComponent> ProductComponents
+		{
+			get
+			{
+				return this._ProductComponents;
+			}
+			set
+			{
+				this._ProductComponents.Assign(value);
 			}
 		}
 		
@@ -3794,6 +3810,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_Permits(Permit entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipOrder = null;
+		}
+		
+		private void attach_ProductComponents(ProductComponent entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipOrder = this;
+		}
+		
+		private void detach_ProductComponents(ProductComponent entity)
 		{
 			this.SendPropertyChanging();
 			entity.SkipOrder = null;
