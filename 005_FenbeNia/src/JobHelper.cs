@@ -137,7 +137,7 @@ namespace FenbeNia
                     // The override number is looked up by the order's account and address. Null
                     // ids are passed on as null rather than converted.
                     var tel = ContactHelper.CheckForOverrideMobileTel(skipJob.SkipOrder.AccountId == null ? (long?)null : (long)skipJob.SkipOrder.AccountId,
-                        skipJob.SkipOrder.AddressId == null ? (long?)null : (long)skipJob.SkipOrder.AddressId, ModuleType.Hire, dc);
+                        skipJob.SkipOrder.AddressId == null ? (long?)null : (long)skipJob.SkipOrder.AddressId, ModuleType.Skip, dc);
 
                     // An override mobile number wins over the chosen SMS contacts: when one is
                     // found, only that number is texted. The override also allows an SMS when no
@@ -164,7 +164,7 @@ namespace FenbeNia
                     if (matJob == null) break;
 
                     matJob.Date = job.Date;
-                    matJob.Time = job.Time;
+                    matJob.Time = job.Time.ToNullDateTime();
                     matJob.CustOrderNo = job.CustomerOrderNo;
                     matJob.Notes = job.JobNotes;
                     matJob.ShortNotes = job.JobShortNotes;
@@ -180,7 +180,7 @@ namespace FenbeNia
                     dc.SubmitChanges();
 
                     var matTel = ContactHelper.CheckForOverrideMobileTel(matJob.MaterialOrder.AccountId == null ? (long?)null : (long)matJob.MaterialOrder.AccountId,
-                        matJob.MaterialOrder.AddressId == null ? (long?)null : (long)matJob.MaterialOrder.AddressId, ModuleType.Materials, dc);
+                        matJob.MaterialOrder.AddressId == null ? (long?)null : (long)matJob.MaterialOrder.AddressId, ModuleType.Material, dc);
 
                     if (job.SendSMS && (job.SMSContacts.Any() || !String.IsNullOrEmpty(matTel)))
                     {
@@ -235,7 +235,7 @@ namespace FenbeNia
                     skipJob.LastModified = DateTime.Now;
                     skipJob.LastModifiedBy = user;
                     skipJob.Cancelled = true;
-                    skipJob.Status = (int)JobStatus.Cancelled;
+                    skipJob.Status = (int)JobStatusType.Cancelled;
                     skipJob.CancellationNotes = cancellationReason;
                     dc.SubmitChanges();
 
@@ -519,7 +519,7 @@ namespace FenbeNia
         /// </summary>
         public static bool OrderNumberExistsForAddress(int? addressId, string custOrderNumber, ZalroniaDataContext dc)
         {
-            if (dc.SkipJobs.Any(a => !a.Deleted && a.Status != (int)JobStatus.Cancelled && a.Status != (int)JobStatus.Deleted
+            if (dc.SkipJobs.Any(a => !a.Deleted && a.Status != (int)JobStatusType.Cancelled && a.Status != (int)JobStatusType.Deleted
                 && a.CustOrderNo == custOrderNumber && a.SkipOrder.AddressId == addressId)) return true;
 
             if (dc.MaterialJobs.Any(a => !a.Deleted && a.Status != (int)MaterialJobStatus.Cancelled && a.Status != (int)MaterialJobStatus.Deleted
@@ -533,9 +533,9 @@ namespace FenbeNia
         /// </summary>
         internal static string SetJobStatusColour(int statusColorIn, bool mobileReceived, int? statusMobileIn, Boolean isConcrete = false)
         {
-            // Mobile_Complete in statusColorIn takes priority over any mobile status and over
+            // MobileComplete in statusColorIn takes priority over any mobile status and over
             // mobileReceived.
-            if (statusColorIn == (int)JobStatusType.Mobile_Complete)
+            if (statusColorIn == (int)JobStatusType.MobileComplete)
             {
                 return "background-color:" + AppConfig.Value.Operation.MobileCompleteStatusColor;
             }
@@ -606,7 +606,7 @@ namespace FenbeNia
                         case JobStatusType.White:
                         case JobStatusType.Yellow:
                         case JobStatusType.Purple:
-                        case JobStatusType.to_be_confirmed:
+                        case JobStatusType.TBC:
                         case JobStatusType.to_be_tipped_back_conf:
                         default:
                             //if we have received a mobile update and no mobile status colour... we must update the colour to the mobile colour
@@ -616,17 +616,17 @@ namespace FenbeNia
                             }
                             return "";
 
-                        case JobStatusType.En_Route:
+                        case JobStatusType.EnRoute:
                             return "background-color:" + AppConfig.Value.Operation.OnRouteStatusColor;
 
-                        case JobStatusType.On_Site:
+                        case JobStatusType.OnSite:
                             return "background-color:" + AppConfig.Value.Operation.OnSiteStatusColor;
 
                         case JobStatusType.Red:
                             return "background-color:" + AppConfig.Value.Operation.MobileCompleteStatusColor;
 
                         case JobStatusType.Cancelled:
-                        case JobStatusType.M_Cancelled:
+                        case JobStatusType.MobileCancelled:
                             return "background-color:" + AppConfig.Value.Operation.CancelledStatusColor;
                     }
                 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using FenbeNia.Modules.RMC;
+using RMCDispatchOverviewHelper = FenbeNia.Modules.Materials.DispatchOverviewHelper;
 using Core = Zalronia.Core;
 
 namespace FenbeNia.Models.Modules.RMC
@@ -395,5 +396,51 @@ namespace FenbeNia.Models.Modules.RMC
         public List<long> JobIds { get; set; }
 
         public string VehicleType { get; set; }
+    }
+
+    /// <summary>
+    /// Data for creating an order with a single line straight from a price list entry; the
+    /// account, address, product, outlet and unit are taken from the price.
+    /// </summary>
+    public class CreateOrderFromPriceVM : BaseVM
+    {
+        public CreateOrderFromPriceVM()
+        {
+        }
+
+        public long PriceId { get; set; }
+        public long? OrderId { get; set; }
+        public string DateOrder { get; set; }
+
+        //Account Invoice Info
+        public int? AccountId { get; set; }
+        public string AccountCode { get; set; }
+        public string AccountName { get; set; }
+
+        //Account Delivery Address Info
+        public int? AddressId { get; set; }
+        public string AddressNo { get; set; }
+        public string AddressName { get; set; }
+        public string AddressLine1 { get; set; }
+        public string AddressPostcode { get; set; }
+        public string Address { get; set; }
+
+        //Product Info
+        public int? ProductId { get; set; }
+        public string ProductDescription { get; set; }
+        public int? OutletId { get; set; }
+        public string Outlet { get; set; }
+        public int? UnitId { get; set; }
+        public string Unit { get; set; }
+        public decimal? Qty { get; set; }
+        public int? CustSpecMCC { get; set; }
+
+        //More Info
+        public string CustomerOrderNo { get; set; }
+        public string HaulageCode { get; set; }
+        public string PrivateNotes { get; set; }
+        public string Notes { get; set; }
+
+        public List<AngularRMCMixWizardHelper.SearchResults> SubItemProducts { get; set; }
     }
 }
