@@ -1,3 +1,5 @@
+// Stands for the geocoding library's Geocode type (not served on NuGet): a latitude/longitude
+// pair, holding only what GeographyHelper uses.
 namespace Geocoding
 {
     /// <summary>
