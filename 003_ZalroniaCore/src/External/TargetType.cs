@@ -7,6 +7,7 @@ namespace Zalronia.Core.External
     {
         Mobile,
         Website,
+        WebPortal = Website,
         Webhook
     }
 }
