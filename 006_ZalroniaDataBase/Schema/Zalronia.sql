@@ -6370,6 +6370,14 @@ CREATE TABLE [dbo].[Transaction](
   [ProjectPhaseId] Int,
   [RoundId] Int,
   [SicCodeId] Int,
+  [AccountManagerCode] NVarChar(MAX),
+  [AccountManagerName] NVarChar(MAX),
+  [AddressReportGroupCode] NVarChar(MAX),
+  [AddressReportGroupDescription] NVarChar(MAX),
+  [AddressReportGroupId] Int,
+  [Broker] Bit NOT NULL,
+  [SalesRepId] Int,
+  [WebEnabled] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Transaction] PRIMARY KEY ([Id])
   )
 GO

@@ -335,6 +335,22 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<SicCode> _SicCode;
 		
+		private string _AccountManagerCode;
+		
+		private string _AccountManagerName;
+		
+		private string _AddressReportGroupCode;
+		
+		private string _AddressReportGroupDescription;
+		
+		private System.Nullable<int> _AddressReportGroupId;
+		
+		private bool _Broker;
+		
+		private System.Nullable<int> _SalesRepId;
+		
+		private bool _WebEnabled;
+		
 		public Transaction()
 		{
 			this._ExternalTickets = new EntitySet<ExternalTicket>(new Action<ExternalTicket>(this.attach_ExternalTickets), new Action<ExternalTicket>(this.detach_ExternalTickets));
@@ -3320,6 +3336,150 @@ namespace Zalronia.DataBase
 						this._SicCodeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("SicCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountManagerCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountManagerCode
+		{
+			get
+			{
+				return this._AccountManagerCode;
+			}
+			set
+			{
+				if ((this._AccountManagerCode != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountManagerCode = value;
+					this.SendPropertyChanged("AccountManagerCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountManagerName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccountManagerName
+		{
+			get
+			{
+				return this._AccountManagerName;
+			}
+			set
+			{
+				if ((this._AccountManagerName != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountManagerName = value;
+					this.SendPropertyChanged("AccountManagerName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressReportGroupCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AddressReportGroupCode
+		{
+			get
+			{
+				return this._AddressReportGroupCode;
+			}
+			set
+			{
+				if ((this._AddressReportGroupCode != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressReportGroupCode = value;
+					this.SendPropertyChanged("AddressReportGroupCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressReportGroupDescription", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AddressReportGroupDescription
+		{
+			get
+			{
+				return this._AddressReportGroupDescription;
+			}
+			set
+			{
+				if ((this._AddressReportGroupDescription != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressReportGroupDescription = value;
+					this.SendPropertyChanged("AddressReportGroupDescription");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressReportGroupId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AddressReportGroupId
+		{
+			get
+			{
+				return this._AddressReportGroupId;
+			}
+			set
+			{
+				if ((this._AddressReportGroupId != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressReportGroupId = value;
+					this.SendPropertyChanged("AddressReportGroupId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Broker", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Broker
+		{
+			get
+			{
+				return this._Broker;
+			}
+			set
+			{
+				if ((this._Broker != value))
+				{
+					this.SendPropertyChanging();
+					this._Broker = value;
+					this.SendPropertyChanged("Broker");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SalesRepId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SalesRepId
+		{
+			get
+			{
+				return this._SalesRepId;
+			}
+			set
+			{
+				if ((this._SalesRepId != value))
+				{
+					this.SendPropertyChanging();
+					this._SalesRepId = value;
+					this.SendPropertyChanged("SalesRepId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WebEnabled", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool WebEnabled
+		{
+			get
+			{
+				return this._WebEnabled;
+			}
+			set
+			{
+				if ((this._WebEnabled != value))
+				{
+					this.SendPropertyChanging();
+					this._WebEnabled = value;
+					this.SendPropertyChanged("WebEnabled");
 				}
 			}
 		}
