@@ -3733,6 +3733,7 @@ CREATE TABLE [dbo].[Product](
   [TypeOfWaste] NVarChar(MAX),
   [LinkWeighbridgeQuantity] Bit NOT NULL,
   [StockLower] Decimal(18,2),
+  [SingleInvoiceType] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Product] PRIMARY KEY ([Id])
   )
 GO
@@ -4680,6 +4681,8 @@ CREATE TABLE [dbo].[RunTracker](
 GO
 CREATE TABLE [dbo].[SageAccountStatus](
   [Id] Int NOT NULL IDENTITY,
+  [SageId] Int NOT NULL,
+  [SageStatus] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SageAccountStatus] PRIMARY KEY ([Id])
   )
 GO

@@ -215,6 +215,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _StockLower;
 		
+		private bool _SingleInvoiceType;
+		
 		public Product()
 		{
 			this._RMCJobItems = new EntitySet<RMCJobItem>(new Action<RMCJobItem>(this.attach_RMCJobItems), new Action<RMCJobItem>(this.detach_RMCJobItems));
@@ -2193,6 +2195,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._StockLower = value;
 					this.SendPropertyChanged("StockLower");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SingleInvoiceType", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SingleInvoiceType
+		{
+			get
+			{
+				return this._SingleInvoiceType;
+			}
+			set
+			{
+				if ((this._SingleInvoiceType != value))
+				{
+					this.SendPropertyChanging();
+					this._SingleInvoiceType = value;
+					this.SendPropertyChanged("SingleInvoiceType");
 				}
 			}
 		}

@@ -15,6 +15,10 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private int _SageId;
+		
+		private string _SageStatus;
+		
 		public SageAccountStatus()
 		{
 		}
@@ -33,6 +37,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SageId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int SageId
+		{
+			get
+			{
+				return this._SageId;
+			}
+			set
+			{
+				if ((this._SageId != value))
+				{
+					this.SendPropertyChanging();
+					this._SageId = value;
+					this.SendPropertyChanged("SageId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SageStatus", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SageStatus
+		{
+			get
+			{
+				return this._SageStatus;
+			}
+			set
+			{
+				if ((this._SageStatus != value))
+				{
+					this.SendPropertyChanging();
+					this._SageStatus = value;
+					this.SendPropertyChanged("SageStatus");
 				}
 			}
 		}
