@@ -9,5 +9,7 @@ namespace Zalronia.Core
     {
         [StringValue("Send an email when a trade collection has an exception")]
         TradeCollectionException = 0,
+        [StringValue("Unknown")]
+        Unknown = 1,
     }
 }

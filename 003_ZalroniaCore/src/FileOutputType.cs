@@ -12,5 +12,7 @@ namespace Zalronia.Core
         DOCX = 4,
         XLSX = 5,
         DUMP = 6,
+        Csv = CSV,
+        EXCEL = XLSX,
     }
 }

@@ -624,7 +624,7 @@ namespace FenbeNia
                         // transaction of the same skip job replaces Quantity and all three payment
                         // figures. Quantity becomes the skip job's SurchargeActualOver to two
                         // places, so 1.5 prints "1.50".
-                        var torlaliaTransactionItem = dc.TransactionItems.FirstOrDefault(x => x.EventItemTypeId == (int)Core.Transaction.ItemType.Surchage && x.Deleted == false
+                        var torlaliaTransactionItem = dc.TransactionItems.FirstOrDefault(x => x.EventItemTypeId == (int)Core.Transaction.ItemType.Surcharge && x.Deleted == false
                                             && x.Transaction.Deleted == false && x.Transaction.SkipTicketId == transaction.SkipTicketId);
                         if (torlaliaTransactionItem != null)
                         {

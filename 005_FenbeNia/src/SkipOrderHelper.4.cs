@@ -8,6 +8,7 @@ using System.Drawing.Imaging;
 using Zalronia.Core;
 using System.Web;
 using LanbeZo;
+using EventType = Zalronia.Core.Transaction.EventType;
 
 namespace FenbeNia
 {

@@ -11,6 +11,7 @@ namespace Zalronia.Core.External
         TRADEWASTE,
         CONCRETE,
         ROROTIPPER,
-        COMBINED
+        COMBINED,
+        Collection = TRADEWASTE
     }
 }

@@ -7,6 +7,10 @@ namespace Zalronia.Core.Invoice
     {
         Account,
         Site,
-        Contract
+        Contract,
+        Skip,
+        Undefined,
+        Address = Site,
+        NONE = Undefined
     }
 }

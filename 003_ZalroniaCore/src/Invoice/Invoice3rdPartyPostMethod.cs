@@ -6,6 +6,7 @@ namespace Zalronia.Core.Invoice
     public enum Invoice3rdPartyPostMethod
     {
         FTP,
-        Service
+        Service,
+        XmlFile = FTP
     }
 }

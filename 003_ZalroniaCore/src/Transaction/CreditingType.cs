@@ -7,6 +7,9 @@ namespace Zalronia.Core.Transaction
     {
         Both,
         Money,
-        Quantity
+        Quantity,
+        GOODS_RETURNED = Both,
+        MONEY_ONLY = Money,
+        Units = Quantity
     }
 }

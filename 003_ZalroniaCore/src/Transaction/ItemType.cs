@@ -16,6 +16,18 @@ namespace Zalronia.Core.Transaction
         Rebate,
         Disposal,
         PeriodicCharge,
-        HazWaste
+        HazWaste,
+        PRODUCT = Product,
+        SURCHARGE = Surcharge,
+        EXTRA_CHARGE = ExtraCharge,
+        CANCELLATION_CHARGE = CancellationCharge,
+        DEASSIGN_CHARGE = DeAssignCharge,
+        ADDITIONAL_TRANSACTION = AdditionalTransactionItem,
+        ADDRESS_CREDIT = AddressCreditNote,
+        SELF_CONTAINED_CHARGE = SelfContainedCharge,
+        REBATE = Rebate,
+        DISPOSAL = Disposal,
+        HAZARDOUS_WASTE = HazWaste,
+        Tonnage = Product
     }
 }

@@ -7,6 +7,8 @@ namespace Zalronia.Core.Modules.Haz
     {
         None,
         HazLight,
-        HazFull
+        HazFull,
+        Light = HazLight,
+        Full = HazFull
     }
 }

@@ -6,6 +6,7 @@ namespace Zalronia.Core.Modules.RMC
     public enum BatchPlantConnectType
     {
         PIL,
-        CommandSeries
+        CommandSeries,
+        PILFile = PIL
     }
 }

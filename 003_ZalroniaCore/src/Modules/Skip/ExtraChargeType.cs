@@ -7,6 +7,8 @@ namespace Zalronia.Core.Modules.Skip
     {
         Standard = 1,
         Permit,
-        PermitExtension
+        PermitExtension,
+        Charge = Standard,
+        Extension = PermitExtension
     }
 }

@@ -12,5 +12,8 @@ namespace Zalronia.Core.Modules.Weighbridge
         Outgoing = Out,
         Inwards = In,
         Outwards = Out,
+        IN = In,
+        OUT = Out,
+        Off = In,
     }
 }

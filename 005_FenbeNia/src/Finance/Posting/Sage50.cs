@@ -10,6 +10,7 @@ using Zalronia.Core;
 using FenbeNia.Finance.CreditControl;
 using FenbeNia.Finance.CreditControl.Sage50;
 using FenbeNia.Invoice;
+using EventType = Zalronia.Core.Transaction.EventType;
 
 namespace FenbeNia.Finance.Posting
 {

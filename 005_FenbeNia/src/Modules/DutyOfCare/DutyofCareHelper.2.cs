@@ -4,6 +4,7 @@ using System.Linq;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
+using EventType = Zalronia.Core.Transaction.EventType;
 
 namespace FenbeNia.Modules.DutyOfCare
 {

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZalroniaStoreDatabase;
+using EventType = Zalronia.Core.Transaction.EventType;
 
 namespace FenbeNia.Modules.Trade
 {

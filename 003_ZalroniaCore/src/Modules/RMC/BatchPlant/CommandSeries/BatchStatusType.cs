@@ -14,6 +14,8 @@ namespace Zalronia.Core.Modules.RMC.BatchPlant.CommandSeries
         AcceptedAtBatchPlant,
         [StringValue("Data rc from plant")]
         DataReceievedFromBatchPlant,
+        [StringValue("Awaiting delete")]
+        AwaitingDelete,
         [StringValue("Sent delete")]
         SentDeleteRequest,
         [StringValue("Plant deleted")]
@@ -30,6 +32,8 @@ namespace Zalronia.Core.Modules.RMC.BatchPlant.CommandSeries
         [StringValue("Ticket already on Queue")]
         TicketAllreadyOnQueue,
         [StringValue("Err on Results")]
-        DataReceievedErrorFromBatchPlant
+        DataReceievedErrorFromBatchPlant,
+        [StringValue("Flagged for send")]
+        AwaitingSend = FlaggedToSendToBatchPlant
     }
 }
