@@ -49,6 +49,9 @@ namespace Zalronia.Core.Transaction
         C_CollectionCompletedEvent,
         D_CollectionLiftEvent,
         E_CollectionOnSiteEvent,
+        Cost,
+        RecordGross,
+        RecordNet,
         BATCH = BatchTicket,
         SINGLE_CHARGE = SingleCharge,
         CREDIT_NOTE = CreditNote,
@@ -88,6 +91,9 @@ namespace Zalronia.Core.Transaction
         TradeAdminCharge = BinCompletionCharge,
         TradePriceByWeight = BinCompletionOverweight,
         Duty_Of_Care = DutyofCare,
-        RMCTransaction = RMCTicket
+        RMCTransaction = RMCTicket,
+        Completion = HazTicket,
+        Filled = SkipTicket,
+        MaterialJob = MaterialTicket
     }
 }

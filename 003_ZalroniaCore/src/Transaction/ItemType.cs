@@ -17,6 +17,7 @@ namespace Zalronia.Core.Transaction
         Disposal,
         PeriodicCharge,
         HazWaste,
+        CodedContainer,
         PRODUCT = Product,
         SURCHARGE = Surcharge,
         EXTRA_CHARGE = ExtraCharge,

@@ -11,6 +11,7 @@ using Zalronia.Core;
 using Zalronia.DataBase;
 using Zalronia.Reporting.Modules.Trade.Tickets;
 using ZalroniaStoreDatabase;
+using EventType = Zalronia.Core.Transaction.EventType;
 
 namespace Zalronia.Reporting.Modules.Trade
 {

@@ -15,6 +15,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Web;
 using FenbeNia.External;
+using Zalronia.Core;
 using Core = Zalronia.Core;
 
 namespace FenbeNia.Modules.RMC.BatchPlants
