@@ -11,7 +11,6 @@ using iTextSharp.text.pdf;
 using FenbeNia;
 using FenbeNia.Transactions;
 using static FenbeNia.WeighbridgeHelper;
-using WSDB = Zalronia.Data.ZalroNiaDataBase;
 using Font = iTextSharp.text.Font;
 
 namespace Zalronia.Reporting.Finance.Invoice
@@ -549,7 +548,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // This checks every record in the run, not only the current one. If any of them
                 // has a DepositReturn line, every invoice number in the document gets the "C"
                 // prefix.
-                if (_reportItems.Any(b => b.Products.Any(c => c.EventTypeId == (int)WSDB.Enums.EventType.DepositReturn)))
+                if (_reportItems.Any(b => b.Products.Any(c => c.EventTypeId == (int)Zalronia.Core.Transaction.EventType.DepositReturn)))
                 {
                     ct.SetSimpleColumn(new Phrase("C" + _reportItems[CurrentRecord].InvoiceId.ToString(), TableDataFontLarger), 465, 650, 590, 665, 10, Element.ALIGN_LEFT);
                 }
@@ -615,11 +614,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                             // The "T" prefix is drawn only when the invoice has no waiting,
                             // deposit-return or skip-hire lines. The check covers all products on
                             // the invoice, not only this page's chunk.
-                            if (!_reportItems[CurrentRecord].Products.Where(a => a.EventTypeId == (int)WSDB.Enums.EventType.Waiting ||
-                                a.EventTypeId == (int)WSDB.Enums.EventType.Waiting2 ||
-                                a.EventTypeId == (int)WSDB.Enums.EventType.Waiting3 ||
-                                a.EventTypeId == (int)WSDB.Enums.EventType.DepositReturn ||
-                                a.EventTypeId == (int)WSDB.Enums.EventType.SkipHire)
+                            if (!_reportItems[CurrentRecord].Products.Where(a => a.EventTypeId == (int)Zalronia.Core.Transaction.EventType.Waiting ||
+                                a.EventTypeId == (int)Zalronia.Core.Transaction.EventType.Waiting2 ||
+                                a.EventTypeId == (int)Zalronia.Core.Transaction.EventType.Waiting3 ||
+                                a.EventTypeId == (int)Zalronia.Core.Transaction.EventType.DepositReturn ||
+                                a.EventTypeId == (int)Zalronia.Core.Transaction.EventType.SkipHire)
         .Any())
                             {
                                 Phrase t = new Phrase("T", TableDataFontLarger);
@@ -1652,11 +1651,11 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 // The excluded event types get no ticket or price lines, so their description
                 // stays at two lines.
-                if (!(itemProduct.EventTypeId == (int)WSDB.Enums.EventType.Waiting ||
-                                            itemProduct.EventTypeId == (int)WSDB.Enums.EventType.Waiting2 ||
-                                            itemProduct.EventTypeId == (int)WSDB.Enums.EventType.Waiting3 ||
-                                            itemProduct.EventTypeId == (int)WSDB.Enums.EventType.DepositReturn ||
-                                            itemProduct.EventTypeId == (int)WSDB.Enums.EventType.SkipHire))
+                if (!(itemProduct.EventTypeId == (int)Zalronia.Core.Transaction.EventType.Waiting ||
+                                            itemProduct.EventTypeId == (int)Zalronia.Core.Transaction.EventType.Waiting2 ||
+                                            itemProduct.EventTypeId == (int)Zalronia.Core.Transaction.EventType.Waiting3 ||
+                                            itemProduct.EventTypeId == (int)Zalronia.Core.Transaction.EventType.DepositReturn ||
+                                            itemProduct.EventTypeId == (int)Zalronia.Core.Transaction.EventType.SkipHire))
                 {
                     var localTransaction = _reportItems[CurrentRecord].TicketDetails.Where(a => a.TicketNo == itemProduct.TicketNo).FirstOrDefault();
 
