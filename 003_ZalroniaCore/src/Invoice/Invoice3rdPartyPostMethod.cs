@@ -7,6 +7,6 @@ namespace Zalronia.Core.Invoice
     {
         FTP,
         Service,
-        XmlFile = FTP
+        XmlFile
     }
 }
