@@ -76,6 +76,7 @@ namespace Zalronia.Core
         [StringValue("Dispatched")] Dispatched = 66,
         [StringValue("Started Loading")] StartedLoading = 67,
         [StringValue("Delivered")] Delivered = 68,
+        [StringValue("Credit Note")] CreditNote = 69,
         [StringValue("Complete")] Completed = Complete,
         [StringValue("Complete")] JobCompleted = Complete,
         [StringValue("Complete")] COMPLETED = Complete,

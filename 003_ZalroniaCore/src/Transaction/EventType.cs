@@ -57,6 +57,8 @@ namespace Zalronia.Core.Transaction
         Waiting3,
         DepositReturn,
         SkipHire,
+        TipOut,
+        SKIP_WEIGHBRIDGE,
         BATCH = BatchTicket,
         SINGLE_CHARGE = SingleCharge,
         CREDIT_NOTE = CreditNote,
@@ -99,6 +101,7 @@ namespace Zalronia.Core.Transaction
         RMCTransaction = RMCTicket,
         Completion = HazTicket,
         Filled = SkipTicket,
-        MaterialJob = MaterialTicket
+        MaterialJob = MaterialTicket,
+        ConcreteSale = RMCTicket
     }
 }

@@ -28,6 +28,7 @@ namespace Zalronia.Core.Transaction
         SELF_CONTAINED_CHARGE = SelfContainedCharge,
         REBATE = Rebate,
         DISPOSAL = Disposal,
+        DISPOSALR = Disposal,
         HAZARDOUS_WASTE = HazWaste,
         Tonnage = Product
     }
