@@ -11,6 +11,7 @@ using FenbeNia.Modules;
 using FenbeNia.Modules.Weighbridge.LoadAnalysis;
 using FenbeNia.Transactions;
 using FenbeNia.External;
+using EventType = Zalronia.Core.Transaction.EventType;
 
 namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive
 {
