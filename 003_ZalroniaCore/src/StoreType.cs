@@ -65,6 +65,7 @@ namespace Zalronia.Core
         ImageRMCOrderItem,
         MaterialOrderSignature,
         StockControlEntity,
+        TransactionDispatchQrCode,
 
         Skip = SkipJob,
         Material = MaterialJob,

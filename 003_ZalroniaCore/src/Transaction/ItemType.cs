@@ -30,6 +30,7 @@ namespace Zalronia.Core.Transaction
         DISPOSAL = Disposal,
         DISPOSALR = Disposal,
         HAZARDOUS_WASTE = HazWaste,
-        Tonnage = Product
+        Tonnage = Product,
+        TicketTotal = Product
     }
 }
