@@ -12,6 +12,8 @@ namespace Zalronia.Core
         MobileSite = MOBILE_SITE,
         Mobile_Site_Delivery = MOBILE_SITE,
         Mobile_Site_Loading = MOBILE_SITE_ON_MATJOB_SCHEDULE,
-        MobileWeighbridgeScheduled = MOBILE_SITE_ON_MATJOB_SCHEDULE
+        MobileWeighbridgeScheduled = MOBILE_SITE_ON_MATJOB_SCHEDULE,
+        MaterialHandHeld = 3,
+        ZalroniaSiteHandHeld = MOBILE_SITE
     }
 }

@@ -2,7 +2,8 @@ namespace Zalronia.Core
 {
     /// <summary>
     /// Status of a material job as stored in MaterialJob.Status: the codes of JobStatusType, and
-    /// Invoiced as FenbeNia.MaterialJobHelper.Statuses has it.
+    /// Invoiced as FenbeNia.MaterialJobHelper.Statuses has it. The statuses JobStatusType lacks
+    /// take the codes after Invoiced, shared with SkipJobStatus and RMCJobStatus.
     /// </summary>
     public enum MaterialJobStatus
     {
@@ -10,6 +11,13 @@ namespace Zalronia.Core
         Completed = JobStatusType.Complete,
         Deleted = JobStatusType.Deleted,
         Cancelled = JobStatusType.Cancelled,
-        Invoiced = 16
+        Invoiced = 16,
+        OnDeliveryRoute = JobStatusType.EnRoute,
+        SentToWeighbridge = 17,
+        SentToApp = 18,
+        Waiting = 19,
+        COMPLETED = Complete,
+        INVOICED = Invoiced,
+        Paid = 23
     }
 }

@@ -16,5 +16,14 @@ namespace Zalronia.Core
         , Cancelled = 7
         , OnHold = 8
         , Deleted = 9
+        , OnRouteToLoad = OnRouteToCollect
+        , OnSiteToLoad = OnCollectSite
+        , OnRouteToUnload = OnRouteToDeliver
+        , OnSiteToUnload = OnDeliverSite
+        , Loaded = 10
+        , InTransit = 11
+        , Rejected = 12
+        , CancelledPaid = 13
+        , ReturnLoad = 14
     }
 }

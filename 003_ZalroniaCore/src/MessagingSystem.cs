@@ -16,6 +16,8 @@ namespace Zalronia.Core
         ZalroniaLiveInHouse = XmlMessages,
         Sql = XmlMessages,
         ZalroniaLive = XmlMessages,
-        ZalroniaMessaging = XmlMessages
+        ZalroniaMessaging = XmlMessages,
+        Handheld = ExternalMessages,
+        HandHeld = ExternalMessages
     }
 }

@@ -9,6 +9,12 @@ namespace Zalronia.Core
         Material = 1,
         Trade = 2,
         RMC = 3,
-        HAZ = 4
+        HAZ = 4,
+        Waste = Skip,
+        Materials = Material,
+        TradeInvoices = Trade,
+        Rmc = RMC,
+        Haz = HAZ,
+        HazWaste = HAZ
     }
 }

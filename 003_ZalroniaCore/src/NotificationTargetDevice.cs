@@ -7,5 +7,7 @@ namespace Zalronia.Core
     {
         Website = 0,
         Mobile = 1,
+        Web = Website,
+        MobileDevice = Mobile
     }
 }

@@ -39,5 +39,10 @@ namespace Zalronia.Core
         MobileDevice_MobileLogonCausesVehicleToHaveNoHandheldButHasWork = NoMobileAssignedToVehicleWithWorkNotification,
         NoOneOnSite = NoOneOnSiteNotification,
         HandheldWorkRejected_InInboundQueue = ReceivedHandheldWorkErrorNotification,
+        PedalBowserAlert = 22,
+        SolderiaJobReceived = 23,
+        Cases = CRMEvent,
+        Info = General,
+        TimeOnSiteExceeded = WeighbridgeTimeOnSiteNotification
     }
 }

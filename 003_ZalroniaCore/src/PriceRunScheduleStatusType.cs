@@ -9,6 +9,9 @@ namespace Zalronia.Core
         Scheduled = 1,
         InProgress = 2,
         Completed = 3,
-        Failed = 4
+        Failed = 4,
+        CheckQueued = 5,
+        Complete = Completed,
+        Failure = Failed
     }
 }

@@ -7,5 +7,8 @@ namespace Zalronia.Core
     {
         Weighbridge = 0,
         MaterialOrder = 1,
+        Live = 2,
+        MATERIAL_ORDER = MaterialOrder,
+        MaterialOrderTicket = MaterialOrder
     }
 }

@@ -8,6 +8,7 @@ namespace Zalronia.Core
         None = 0,
         Margin = 1,
         SellPrice = 2,
-        Qty = 3
+        Qty = 3,
+        FirstAlternative = SellPrice
     }
 }

@@ -13,7 +13,9 @@ namespace Zalronia.Core
         {
             TransactionNoInvoice = 0,
             Transaction = 1,
-            CreditNote = 2
+            CreditNote = 2,
+            Matrix = 3,
+            Purchasing = 4
         }
 
         /// <summary>

@@ -6,6 +6,8 @@ namespace Zalronia.Core
     public enum SelfbillRunType
     {
         Haulage,
-        Spreader
+        Spreader,
+        SpreaderSelfbill = Spreader,
+        SpreadType = Spreader
     }
 }

@@ -6,6 +6,10 @@ namespace Zalronia.Core
     public enum StockAdditionType
     {
         Total,
-        Addition
+        Addition,
+        Manual,
+        Process,
+        ADDITION = Addition,
+        DEDUCTION = Total
     }
 }

@@ -13,6 +13,15 @@ namespace Zalronia.Core
         BanksmanHandheld,
         Scanner = BanksmanHandheld,
         AdminImport,
-        Process
+        Process,
+        ADJUSTMENT,
+        DISPATCHED,
+        HAZDocket,
+        Manual,
+        MANUAL_ADDITION,
+        MANUAL_CORRECTION,
+        Other,
+        RECEIVED,
+        SYSTEM
     }
 }

@@ -7,6 +7,7 @@ namespace Zalronia.Core
     {
         Active,
         Closed,
-        InQuery
+        InQuery,
+        New
     }
 }

@@ -9,5 +9,8 @@ namespace Zalronia.Core
         Out,
         Move,
         Update,
+        Incoming = In,
+        OutGoing = Out,
+        StockTransfer = Move
     }
 }

@@ -9,6 +9,10 @@ namespace Zalronia.Core
         ZalronialiveSkip = 2,
         ZalronialiveMaterials = 3,
         ZalronialiveTradeWaste = 4,
-        ZalroniaLiveRMC = 5
+        ZalroniaLiveRMC = 5,
+        Weighbridge = 6,
+        WeighbridgeSkip = 7,
+        WeighbridgeMaterial = 8,
+        WeighbridgeRMC = 9
     }
 }

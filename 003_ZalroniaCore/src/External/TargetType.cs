@@ -8,6 +8,22 @@ namespace Zalronia.Core.External
         Mobile,
         Website,
         WebPortal = Website,
-        Webhook
+        Webhook,
+        ChapiTable,
+        External,
+        External_Excalibur_Questionnaire,
+        External_Excalibur_QuestionnaireQuestion,
+        External_Excalibur_Questionnaire_Result,
+        External_Excalibur_Questionnaire_ResultItem,
+        Tracking,
+        Handheld = Mobile,
+        WasteAnalyser = Mobile,
+        WeightbridgeDataType = Mobile,
+        Portal = Website,
+        PORTAL = Website,
+        PortalSite = Website,
+        WEBPORTAL = Website,
+        WPfromWL = Website,
+        ZalroniaPlatform = Website
     }
 }

@@ -9,6 +9,11 @@ namespace Zalronia.Core.Invoice
         Merged,
         MergedByDate,
         Global,
-        MergedByAddressProductUnitOfSaleUnitPrice
+        MergedByAddressProductUnitOfSaleUnitPrice,
+        Invoice,
+        LinePerTicket,
+        LinePerTicketSplit,
+        VatPerTicket,
+        VatPerTicketSplit
     }
 }

@@ -6,6 +6,11 @@ namespace Zalronia.Core.Invoice
     public enum PaymentEventType
     {
         ContractAdvanceArrears,
-        Arrears
+        Arrears,
+        Date,
+        Individual,
+        Payment,
+        SKIP,
+        Weighbridge
     }
 }

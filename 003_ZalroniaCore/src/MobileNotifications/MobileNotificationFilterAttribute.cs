@@ -22,6 +22,20 @@ namespace Zalronia.Core.MobileNotifications
         [StringValue("ZalroniaRoundTemplateId"), DescriptionStringValue("Round Template")]
         RoundTemplateId,
         [StringValue("ZalroniaUserId"), DescriptionStringValue("User")]
-        UserId
+        UserId,
+        [StringValue("Event"), DescriptionStringValue("Event")]
+        Event,
+        [StringValue("LinkedId")]
+        LinkedId,
+        [StringValue("ZalroniaVehicleId"), DescriptionStringValue("Vehicle")]
+        VehicleRegistration = VehicleId,
+        [StringValue("ZalroniaRoundId"), DescriptionStringValue("Round")]
+        Round = RoundId,
+        [StringValue("ZalroniaDriverId"), DescriptionStringValue("Driver")]
+        Driver = DriverId,
+        [StringValue("ZalroniaRoundTemplateId"), DescriptionStringValue("Round Template")]
+        TradeTemplate = RoundTemplateId,
+        [StringValue("ZalroniaUserId"), DescriptionStringValue("User")]
+        MachineOrHandheldUserName = UserId
     }
 }

@@ -128,5 +128,9 @@ namespace Zalronia.Core.MobileNotifications
         WASTE_TYPE,
         [DescriptionStringValue("Weight"), StringValue("dialog_icon_weight.png")]
         WEIGHT,
+        [DescriptionStringValue("Round"), StringValue("dialog_icon_round.png")]
+        Round,
+        [DescriptionStringValue("Unknown"), StringValue("dialog_icon_additional_notes.png")]
+        NotificationIcon = UNKNOWN
     }
 }

@@ -7,6 +7,7 @@ namespace Zalronia.Core.Settings
     {
         Off,
         Warn,
-        Stop
+        Stop,
+        None = Off
     }
 }

@@ -7,5 +7,8 @@ namespace Zalronia.Core.SmartWaste
     {
         None,
         CompanyIsBusinessUnit,
+        UNAUTHORISED,
+        OK = None,
+        IncorrectLevel = CompanyIsBusinessUnit
     }
 }

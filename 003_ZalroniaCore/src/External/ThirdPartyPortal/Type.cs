@@ -8,6 +8,8 @@ namespace Zalronia.Core.External.ThirdPartyPortal
     public enum Type
     {
         [Display(Name = "skip.ie")]
-        SkipIE
+        SkipIE,
+        [Display(Name = "skip.ie")]
+        External_SkipIE = SkipIE
     }
 }

@@ -8,6 +8,7 @@ namespace Zalronia.Core.Modules.Material
         None,
         Band1,
         Band2,
-        Band3
+        Band3,
+        Unset = None
     }
 }

@@ -6,6 +6,8 @@ namespace Zalronia.Core.Modules.RMC
     public enum PolinomialConsistancyType
     {
         Dry,
-        Wet
+        Wet,
+        Basic,
+        Standard
     }
 }

@@ -11,6 +11,11 @@ namespace Zalronia.Core.Modules.RMC
         [StringValue("Add Mix")]
         AddMix,
         [StringValue("Production Cost")]
-        ProductionCost
+        ProductionCost,
+        Materials,
+        [StringValue("Add Mix")]
+        CombinedProduct = AddMix,
+        [StringValue("Production Cost")]
+        Other = ProductionCost
     }
 }

@@ -8,6 +8,8 @@ namespace Zalronia.Core.Modules.Skip
         Active,
         Complete,
         Hidden,
-        Closed
+        Closed,
+        WithPermit = Hidden,
+        End = Closed
     }
 }

@@ -10,5 +10,13 @@ namespace Zalronia.Core.Modules.Weighbridge
         Manual = 'M',
         TareFile = 'T',
         PartLoadTare = 'P',
+        Load = 'L',
+        OverallWeight = 'O',
+        Auto = Automatic,
+        KeyboardEntry = Manual,
+        ManualWithBalance = Manual,
+        NotUsed = NotSet,
+        Tare = TareFile,
+        TransactionPos = PartLoadTare
     }
 }

@@ -37,6 +37,24 @@ namespace Zalronia.Core.Modules.RMC.BatchPlant.CommandSeries
         RequestNextDelivery,
         NextDelivery,
         NextDeliverySuccess,
-        NextDeliveryFailure
+        NextDeliveryFailure,
+        Other,
+        DeleteJob,
+        EditJob,
+        ReceiveResults,
+        ResultsPurgedByAccount,
+        TransactionAcknowledged,
+        CheckStatus,
+        AreYouAlive,
+        TransactionError,
+        WakeUpReceived,
+        WakeUpAcknowledged,
+        WakeUpError,
+        [StringValue("  1")]
+        WakeUp = Wakeup,
+        [StringValue("T002")]
+        SendJob = TicketBlock,
+        [StringValue("T006")]
+        TicketDeleted = DeleteTicket
     }
 }

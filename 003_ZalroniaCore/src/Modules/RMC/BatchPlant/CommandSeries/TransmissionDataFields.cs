@@ -48,6 +48,22 @@ namespace Zalronia.Core.Modules.RMC.BatchPlant.CommandSeries
         MixExtendedAmount,
         LocalTicketChange,
         MixCode,
+        Transport,
+        TruckId,
+        Mix,
+        RefBookMix,
+        MixShortCode,
+        SequenceNo,
+        Time,
+        AccountNumber,
+        AddressName,
+        AddressLine1,
+        AddressLine2,
+        AddressLine3,
+        AddressPostcode,
+        IsDesignatedMix,
+        DesignatedMixId,
+        Quantity,
         Null
     }
 }
