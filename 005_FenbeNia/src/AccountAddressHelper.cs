@@ -563,8 +563,8 @@ namespace FenbeNia
                     return job.SkipOrder.ExchangePrice ?? 0;
                 case JobType.Reposition:
                     return job.SkipOrder.RepositionPrice ?? 0;
-                case JobType.Wait:
-                case JobType.Load:
+                case JobType.WaitNLoad:
+                case JobType.TippNReturn:
                     return job.SkipOrder.WaitandLoadPrice ?? 0;
             }
 
@@ -586,8 +586,8 @@ namespace FenbeNia
                     return job.CHExchangePrice ?? 0;
                 case JobType.Reposition:
                     return job.CHRepositionPrice ?? 0;
-                case JobType.Wait:
-                case JobType.Load:
+                case JobType.WaitNLoad:
+                case JobType.TippNReturn:
                     return job.CHWaitandLoadPrice ?? 0;
             }
 

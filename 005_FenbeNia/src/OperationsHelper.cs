@@ -1850,7 +1850,7 @@ namespace FenbeNia
                     {
                         // The test-mode flag is read from stored settings on every assignment,
                         // with false as the fallback given to CastAsBool.
-                        FenbeNia.Solderia.SolderiaHelper.SendStatusUpdate(jobId, Core.Solderia.SolderiaStatusCode.DriverAssigned, user, dc, null, SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("solderia_testmodeenabled", dc), false));
+                        FenbeNia.Solderia.SolderiaHelper.SendStatusUpdate(jobId, Core.Solderia.SolderiaStatusCode.AllocatedToDriver, user, dc, null, SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("solderia_testmodeenabled", dc), false));
                     }
                     break;
                 case OperationJobType.Material:

@@ -157,7 +157,7 @@ namespace FenbeNia
                         switch (chargeType)
                         {
                             //DAILY
-                            case PeriodicChargeType.Daily:
+                            case PeriodicChargeType.Day:
                                 frequency = "daily";
                                 daysReport = $", days: {days.ToString()}";
 
@@ -166,7 +166,7 @@ namespace FenbeNia
 
                                 break;
                             //WEEKLY
-                            case PeriodicChargeType.Weekly:
+                            case PeriodicChargeType.Week:
                                 frequency = "weekly";
                                 daysReport = $", days: {days.ToString()}";
 
@@ -175,7 +175,7 @@ namespace FenbeNia
 
                                 break;
                             //MONTHLY
-                            case PeriodicChargeType.Monthly:
+                            case PeriodicChargeType.Month:
                                 frequency = "monthly";
                                 // Monthly and quarterly charge exactly one period per call
                                 // whatever the elapsed days. How many periods get billed therefore
@@ -192,7 +192,7 @@ namespace FenbeNia
                                 break;
 
                             //YEARLY
-                            case PeriodicChargeType.Yearly:
+                            case PeriodicChargeType.Year:
                                 frequency = "yearly";
                                 if (createFullYear)
                                 {

@@ -354,10 +354,10 @@ namespace FenbeNia
             // FromDate null.
             switch (bandPeriod)
             {
-                case  PriceBandingPeriod.Month:
+                case  PriceBandingPeriod.Monthly:
                     FromDate = DateTime.Now.AddMonths(-1);
                     break;
-                case  PriceBandingPeriod.Year:
+                case  PriceBandingPeriod.Annually:
                     FromDate = DateTime.Now.AddYears(-1);
                     break;
                 default:

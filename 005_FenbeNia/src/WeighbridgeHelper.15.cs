@@ -130,7 +130,7 @@ namespace FenbeNia
                             {
                                 // Loads leaving the site go on the From signatures, and all other
                                 // directions go on the To signatures.
-                                if (materialOrder.TrafficDirection == TrafficDirection.FromSite)
+                                if (materialOrder.TrafficDirection == TrafficDirection.Outbound)
                                 {
                                     //tonnage from the site, save to from signature
                                     if (saveOps && transaction.FromEmployeeSignature == null)

@@ -113,7 +113,7 @@ namespace FenbeNia
                     var buyOrSell = param.ProductPriceBuyOrSell.ToDefaultedChar('S');
 
                     job = dc.WeighbridgeJobItems.FirstOrDefault(a => a.WeighbridgeJobId == param.WeighbridgeJobId && a.ProductId == param.ProductId && a.UnitId == param.UnitId &&
-                      a.ProductPriceBuyOrSell == buyOrSell && !a.Deleted && a.WeighbridgeJob.WeighbridgeJobType != (Int32)WeighbridgeJobType.WasteAnalysis);
+                      a.ProductPriceBuyOrSell == buyOrSell && !a.Deleted && a.WeighbridgeJob.WeighbridgeJobType != (Int32)WeighbridgeJobType.LoadAnalysis);
                 }
 
                 if (job == null)
@@ -780,7 +780,7 @@ namespace FenbeNia
             // only sent when a ticket was raised and the account is not excluded.
             if (
                 (GenerateAndSendWasteAnalyserTicketToAndroidBanksman == true && job.WeighbridgeJob != null && job.WeighbridgeJob.Account != null && job.WeighbridgeJob.Account.ExcludeFromBanksmanWasteAnalysis == false) ||
-                (withCode == "2" && job.WeighbridgeJob.WeighbridgeJobType == (int)WeighbridgeJobType.WasteAnalysis)
+                (withCode == "2" && job.WeighbridgeJob.WeighbridgeJobType == (int)WeighbridgeJobType.LoadAnalysis)
             )
             {
                 SendAWasteAnalyserTicketToAndroidBanksman(job.WeighbridgeJob, job.WeighbridgeDeviceId, user, dc, mc);

@@ -234,7 +234,7 @@ namespace FenbeNia
             Zalronia.Core.Modules.Weighbridge.WeighbridgeJobType weighbridgeJobType;
             if (!Enum.TryParse(Id.ToString(), out weighbridgeJobType))
             {
-                weighbridgeJobType = WeighbridgeJobType.Unknown;
+                weighbridgeJobType = WeighbridgeJobType.Undefined;
             }
             return weighbridgeJobType;
         }

@@ -78,7 +78,7 @@ namespace FenbeNia
                 accountNo, addCode, addName, add1, add2, add3, add4, county, postcode, zone, area, carrierReg,
                 haulerRef, contactName, contactTel, contactEmail, signOperator, signDriver, customerOrderRef, ttbc, pcv,
                 notes, notesPrivate, batchTicketNo, paymentOutType, overrideDateTime, templateId, isNonFerrous, ref1, ref2,
-                ref3, ref4, ref5, wasteInConfirmedItems, null, sicCodeId, user, "", "", WeighbridgeJobType.InboundJob, direction, MaybeSendingALoadingList, dc);
+                ref3, ref4, ref5, wasteInConfirmedItems, null, sicCodeId, user, "", "", WeighbridgeJobType.General, direction, MaybeSendingALoadingList, dc);
         }
         /// <summary>
         /// Like the first overload, but it also accepts a consignment note number and the driver
@@ -148,7 +148,7 @@ namespace FenbeNia
                 haulerRef, contactName, contactTel, contactEmail, signOperator, signDriver, customerOrderRef, ttbc, pcv,
                 notes, notesPrivate, batchTicketNo, paymentOutType, overrideDateTime, templateId, isNonFerrous, ref1, ref2,
                 ref3, ref4, ref5, wasteInConfirmedItems, null, sicCodeId, user, driverSignatureName, operatorSignatureName,
-                WeighbridgeJobType.InboundJob, direction, MaybeSendingALoadingList, dc);
+                WeighbridgeJobType.General, direction, MaybeSendingALoadingList, dc);
         }
         /// <summary>
         /// Like the first overload, but it also accepts overrideTicketNo.
@@ -212,7 +212,7 @@ namespace FenbeNia
                     accountNo, addCode, addName, add1, add2, add3, add4, county, postcode, zone, area, carrierReg,
                     haulerRef, contactName, contactTel, contactEmail, signOperator, signDriver, customerOrderRef, ttbc, pcv,
                     notes, notesPrivate, batchTicketNo, paymentOutType, overrideDateTime, templateId, isNonFerrous, ref1, ref2,
-                    ref3, ref4, ref5, wasteInConfirmedItems, overrideTicketNo, sicCodeId, user, "", "", WeighbridgeJobType.InboundJob, direction, MaybeSendingALoadingList, dc);
+                    ref3, ref4, ref5, wasteInConfirmedItems, overrideTicketNo, sicCodeId, user, "", "", WeighbridgeJobType.General, direction, MaybeSendingALoadingList, dc);
         }
         /// <summary>
         /// The only overload here that lets the caller choose the WeighbridgeJobType. It does not

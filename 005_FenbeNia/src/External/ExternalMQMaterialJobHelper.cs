@@ -1,6 +1,7 @@
 namespace FenbeNia.External
 {
     using Zalronia.DataBase;
+    using Zalronia.Core;
     using FenbeNia.Messaging;
     using System;
     using System.Linq;

@@ -359,7 +359,7 @@ namespace FenbeNia.External
                                 // Don't think we have anything to say on the matter for mobile right now
                                 break;
 
-                            case PaymentMethodType.Card:
+                            case PaymentMethodType.CardPayment:
 
                                 item.Items.Add(new ExchangeRecordItem() { Name = "amountreceivedcard", Value = job.PaymentTotal.ToString() });
 

@@ -334,7 +334,7 @@ namespace FenbeNia.External
                             // message, and ticketno is always "" because ct_ticketno is ignored.
                             // jobId may come back null, and then nothing below touches a job.
                             var jobId = MaterialJobHelper.CreateUpdateJob(
-                                            PaymentMethodType.CustomerAccount,
+                                            PaymentMethodType.Account,
                                             null,
                                             materialOrderItem.MaterialOrderId,
                                             null,

@@ -149,7 +149,7 @@ namespace FenbeNia.External
 
         public static void SendSlaveMaste(string user, ZalroniaDataContext dc)
         {
-            int id = AppConfig.Value.SystemType == SystemType.MainSystem ? 0 : 1;
+            int id = AppConfig.Value.SystemType == SystemType.Master ? 0 : 1;
 
             ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(id, "lookuptableslavemaster", DataType.Lookup);
             exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "clientcode", Value = AppConfig.Value.ClientCode.ToString() });

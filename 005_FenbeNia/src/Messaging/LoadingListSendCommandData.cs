@@ -56,7 +56,7 @@ namespace FenbeNia.Messaging
                         this.wbJobOutboundJobLocationId = wbj.Outlet.LocationId;
                     }
                     // Reading matJob here may pull the material job from the weighbridge job.
-                    if (matJob != null && matJob.TrafficDirection == TrafficDirection.out_)
+                    if (matJob != null && matJob.TrafficDirection == TrafficDirection.Outbound)
                     {
                         OutBoundLocationIdsPresent = true;
                         this.matJobOutboundLocationId = matJob.Outlet.LocationId;

@@ -1757,7 +1757,7 @@ namespace FenbeNia.Prices
             {
                 switch ((PriceBandingPeriod)System.Enum.Parse(typeof(PriceBandingPeriod), Convert.ToString(bandingPeriodId)))
                 {
-                    case PriceBandingPeriod.Day:
+                    case PriceBandingPeriod.Monthly:
                         if (jobDate != null)
                         {
                             FromDate = ((DateTime)jobDate).AddDays(-Convert.ToDouble(((DateTime)jobDate).Day) + 1);
@@ -1768,7 +1768,7 @@ namespace FenbeNia.Prices
                         }
 
                         break;
-                    case PriceBandingPeriod.Month:
+                    case PriceBandingPeriod.Annually:
                         if (jobDate != null)
                         {
                             FromDate = Convert.ToDateTime("01 Jan " + ((DateTime)jobDate).Year.ToString());

@@ -188,7 +188,7 @@ namespace FenbeNia.Prices
                         }
                         break;
 
-                    case JobType.Collect:
+                    case JobType.Collection:
                         if (skipJob.SkipOrder.CollectionPrice != skipJob.CollectionPrice)
                         {
                             oldPrice = skipJob.CollectionPrice;
@@ -206,7 +206,7 @@ namespace FenbeNia.Prices
                             updated = true;
                         }
                         break;
-                    case JobType.WaitAndLoad:
+                    case JobType.WaitNLoad:
                         if (skipJob.SkipOrder.WaitandLoadPrice != skipJob.WaitandLoadPrice)
                         {
                             oldPrice = skipJob.WaitandLoadPrice;

@@ -89,10 +89,10 @@ namespace FenbeNia.Prices
                                                 UpdateSkipOrderPriceValue(priceEntry, skipOrder, JobType.Collection, runStamp, user, dc);
                                                 break;
                                             case "rep":
-                                                UpdateSkipOrderPriceValue(priceEntry, skipOrder, JobType.Repositioning, runStamp, user, dc);
+                                                UpdateSkipOrderPriceValue(priceEntry, skipOrder, JobType.Reposition, runStamp, user, dc);
                                                 break;
                                             case "wnl":
-                                                UpdateSkipOrderPriceValue(priceEntry, skipOrder, JobType.WasteObservation, runStamp, user, dc);
+                                                UpdateSkipOrderPriceValue(priceEntry, skipOrder, JobType.WaitNLoad, runStamp, user, dc);
                                                 break;
                                         }
                                     }
@@ -104,8 +104,8 @@ namespace FenbeNia.Prices
                                 UpdateSkipOrderPriceValue(priceEntry, skipOrder, JobType.Delivery, runStamp, user, dc);
                                 UpdateSkipOrderPriceValue(priceEntry, skipOrder, JobType.Exchange, runStamp, user, dc);
                                 UpdateSkipOrderPriceValue(priceEntry, skipOrder, JobType.Collection, runStamp, user, dc);
-                                UpdateSkipOrderPriceValue(priceEntry, skipOrder, JobType.WasteObservation, runStamp, user, dc);
-                                UpdateSkipOrderPriceValue(priceEntry, skipOrder, JobType.Repositioning, runStamp, user, dc);
+                                UpdateSkipOrderPriceValue(priceEntry, skipOrder, JobType.WaitNLoad, runStamp, user, dc);
+                                UpdateSkipOrderPriceValue(priceEntry, skipOrder, JobType.Reposition, runStamp, user, dc);
                             }
 
                             // This comes after the unit-rate updates above, so any job update that

@@ -53,19 +53,19 @@ namespace FenbeNia.Prices
             // Job types not listed here leave oldPrice null, and the order is left untouched.
             switch (jobType)
             {
-                case JobType.SkipDelivery:
+                case JobType.Delivery:
                     oldPrice = order.DeliveryPrice;
                     break;
-                case JobType.SkipExchange:
+                case JobType.Exchange:
                     oldPrice = order.ExchangePrice;
                     break;
-                case JobType.SkipCollection:
+                case JobType.Collection:
                     oldPrice = order.CollectionPrice;
                     break;
-                case JobType.SkipReposition:
+                case JobType.Reposition:
                     oldPrice = order.RepositionPrice;
                     break;
-                case JobType.SkipWaitAndLoad:
+                case JobType.WaitNLoad:
                     oldPrice = order.WaitandLoadPrice;
                     break;
             }
@@ -89,19 +89,19 @@ namespace FenbeNia.Prices
                         oldPrice.ToString(), newPriceVal.ToString(), user, dc);
                     switch (jobType)
                     {
-                        case JobType.SkipDelivery:
+                        case JobType.Delivery:
                             order.DeliveryPrice = newPriceVal;
                             break;
-                        case JobType.SkipExchange:
+                        case JobType.Exchange:
                             order.ExchangePrice = newPriceVal;
                             break;
-                        case JobType.SkipCollection:
+                        case JobType.Collection:
                             order.CollectionPrice = newPriceVal;
                             break;
-                        case JobType.SkipReposition:
+                        case JobType.Reposition:
                             order.RepositionPrice = newPriceVal;
                             break;
-                        case JobType.SkipWaitAndLoad:
+                        case JobType.WaitNLoad:
                             order.WaitandLoadPrice = newPriceVal;
                             break;
                         default:

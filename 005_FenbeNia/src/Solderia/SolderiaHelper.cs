@@ -743,7 +743,7 @@ namespace FenbeNia.Solderia
 
             switch (type)
             {
-                case SolderiaStatusCode.ASSIGNED:
+                case SolderiaStatusCode.AllocatedToDriver:
                     rp = new SolderiaUpdateParams
                     {
                         TicketNo = job.SolderiaJob.BookingRef,
@@ -755,7 +755,7 @@ namespace FenbeNia.Solderia
 
                     return ExternalSolderiaHelper.SendUpdateJobDetails(job, rp, user, dc);
 
-                case SolderiaStatusCode.ENROUTE:
+                case SolderiaStatusCode.EnRoute:
                     rp = new SolderiaUpdateParams
                     {
                         TicketNo = job.SolderiaJob.BookingRef,
@@ -767,7 +767,7 @@ namespace FenbeNia.Solderia
 
                     return ExternalSolderiaHelper.SendUpdateJobDetails(job, rp, user, dc);
 
-                case SolderiaStatusCode.COMPLETE_WEIGH_REQ:
+                case SolderiaStatusCode.WeightRequired:
                     rp = new SolderiaUpdateParams
                     {
                         TicketNo = job.SolderiaJob.BookingRef,
@@ -778,7 +778,7 @@ namespace FenbeNia.Solderia
 
                     return ExternalSolderiaHelper.SendUpdateJobDetails(job, rp, user, dc);
 
-                case SolderiaStatusCode.COMPLETE:
+                case SolderiaStatusCode.ServiceComplete:
                     rp = new SolderiaUpdateParams
                     {
                         TicketNo = job.SolderiaJob.BookingRef,
@@ -912,7 +912,7 @@ namespace FenbeNia.Solderia
             SkipOrder order = null;
             long? newJobId = null;
 
-            if (jobType == (int)JobType.DELIVER)
+            if (jobType == (int)JobType.Delivery)
             {
                 order = CreateOrder(param.Username, job, param.CompanyId, param.DefaultTimeType, dc);
                 newJobId = CreateJob(param.Username, order, job, param.DefaultVatRate, param.DefaultTimeType, dc);
@@ -925,7 +925,7 @@ namespace FenbeNia.Solderia
 
                 if (skipOrders == null || skipOrders.Count() == 0)
                 {
-                    if (jobType == (int)JobType.WAIT)
+                    if (jobType == (int)JobType.WaitNLoad)
                     {
                         // A wait and load with no order on file may create its own order only when
                         // one-off wait and loads are enabled.
@@ -1042,45 +1042,45 @@ namespace FenbeNia.Solderia
             // reach this method, because AcceptJob always gives them a new order.
             switch (jobType)
             {
-                case (int)Core.Modules.Skip.JobType.EXCHANGE:
-                case (int)Core.Modules.Skip.JobType.COLLECT:
-                case (int)Core.Modules.Skip.JobType.REPOSITION:
+                case (int)Core.Modules.Skip.JobType.Exchange:
+                case (int)Core.Modules.Skip.JobType.Collection:
+                case (int)Core.Modules.Skip.JobType.Reposition:
 
-                    validLastJob = new List<int> { (int)Core.Modules.Skip.JobType.DELIVER, (int)Core.Modules.Skip.JobType.EXCHANGE, (int)Core.Modules.Skip.JobType.REPOSITION };
+                    validLastJob = new List<int> { (int)Core.Modules.Skip.JobType.Delivery, (int)Core.Modules.Skip.JobType.Exchange, (int)Core.Modules.Skip.JobType.Reposition };
 
                     // Settings widen the rules. A SERVICE may precede a COLLECT or an EXCHANGE
                     // only when the matching flag is set. A WAIT may follow a DELIVER or an
                     // EXCHANGE only when its flags are set.
-                    if (jobType == (int)Core.Modules.Skip.JobType.COLLECT && param.AcceptCollectionAfterService)
+                    if (jobType == (int)Core.Modules.Skip.JobType.Collection && param.AcceptCollectionAfterService)
                     {
-                        validLastJob.Add((int)Core.Modules.Skip.JobType.SERVICE);
+                        validLastJob.Add((int)Core.Modules.Skip.JobType.Service);
                     }
 
-                    if (jobType == (int)Core.Modules.Skip.JobType.EXCHANGE && param.AcceptExchangeAfterService)
+                    if (jobType == (int)Core.Modules.Skip.JobType.Exchange && param.AcceptExchangeAfterService)
                     {
-                        validLastJob.Add((int)Core.Modules.Skip.JobType.SERVICE);
+                        validLastJob.Add((int)Core.Modules.Skip.JobType.Service);
                     }
 
                     break;
 
-                case (int)Core.Modules.Skip.JobType.WAIT:
+                case (int)Core.Modules.Skip.JobType.WaitNLoad:
 
-                    validLastJob = new List<int> { (int)Core.Modules.Skip.JobType.COLLECT, (int)Core.Modules.Skip.JobType.WAIT };
+                    validLastJob = new List<int> { (int)Core.Modules.Skip.JobType.Collection, (int)Core.Modules.Skip.JobType.WaitNLoad };
 
                     if (param.AcceptWaitNLoadAfterDelivery)
                     {
-                        validLastJob.Add((int)Core.Modules.Skip.JobType.DELIVER);
+                        validLastJob.Add((int)Core.Modules.Skip.JobType.Delivery);
                     }
 
                     if (param.AcceptWaitNLoadAfterExchange)
                     {
-                        validLastJob.Add((int)Core.Modules.Skip.JobType.EXCHANGE);
+                        validLastJob.Add((int)Core.Modules.Skip.JobType.Exchange);
                     }
 
                     break;
 
-                case (int)Core.Modules.Skip.JobType.SERVICE:
-                    validLastJob = new List<int> { (int)Core.Modules.Skip.JobType.DELIVER, (int)Core.Modules.Skip.JobType.REPOSITION, (int)Core.Modules.Skip.JobType.WAIT };
+                case (int)Core.Modules.Skip.JobType.Service:
+                    validLastJob = new List<int> { (int)Core.Modules.Skip.JobType.Delivery, (int)Core.Modules.Skip.JobType.Reposition, (int)Core.Modules.Skip.JobType.WaitNLoad };
                     break;
             }
             #endregion
@@ -1309,19 +1309,19 @@ namespace FenbeNia.Solderia
 
             switch (jobType)
             {
-                case JobType.DELIVER:
+                case JobType.Delivery:
                     order.DeliveryPrice = solderiaJob.DeliveryPrice;
                     break;
-                case JobType.COLLECT:
+                case JobType.Collection:
                     order.CollectionPrice = solderiaJob.DeliveryPrice;
                     break;
-                case JobType.EXCHANGE:
+                case JobType.Exchange:
                     order.ExchangePrice = solderiaJob.DeliveryPrice;
                     break;
-                case JobType.WAIT:
+                case JobType.WaitNLoad:
                     order.WaitandLoadPrice = solderiaJob.DeliveryPrice;
                     break;
-                case JobType.REPOSITION:
+                case JobType.Reposition:
                     order.RepositionPrice = solderiaJob.DeliveryPrice;
                     break;
             }
@@ -1525,20 +1525,20 @@ namespace FenbeNia.Solderia
                 case "SI":
                 case "SN":
                 case "SX":
-                    return (int)JobType.DELIVER;
+                    return (int)JobType.Delivery;
                 case "EA":
                 case "EX":
-                    return (int)JobType.EXCHANGE;
+                    return (int)JobType.Exchange;
                 case "OC":
                 case "OH":
                 case "SA":
-                    return (int)JobType.COLLECT;
+                    return (int)JobType.Collection;
                 case "RE":
-                    return (int)JobType.REPOSITION;
+                    return (int)JobType.Reposition;
                 case "WL":
-                    return (int)JobType.WAIT;
+                    return (int)JobType.WaitNLoad;
 				case "LA":
-					return (int)JobType.SERVICE;
+					return (int)JobType.Service;
                 default:
                     return -1;
             }
@@ -1552,17 +1552,17 @@ namespace FenbeNia.Solderia
         {
             switch (type)
             {
-                case (int)JobType.DELIVER:
+                case (int)JobType.Delivery:
                     return new string[] { "SI", "SN", "SX" };
-                case (int)JobType.EXCHANGE:
+                case (int)JobType.Exchange:
                     return new string[] { "EA", "EX" };
-                case (int)JobType.COLLECT:
+                case (int)JobType.Collection:
                     return new string[] { "OC", "OH", "SA" };
-                case (int)JobType.REPOSITION:
+                case (int)JobType.Reposition:
                     return new string[] { "RE" };
-                case (int)JobType.WAIT:
+                case (int)JobType.WaitNLoad:
                     return new string[] { "WL" };
-				case (int)JobType.SERVICE:
+				case (int)JobType.Service:
 					return new string[] { "LA" };
 				default:
                     return new string[] { };
@@ -2486,16 +2486,16 @@ namespace FenbeNia.Solderia
 				if(ETA == "300")
 				{
 					timeslotId = TimeSlotHelper.GetTimeSlotIdBySlotCodeOrCreateTimeSlot("Anytime", dc, "appservice");
-					timetype = (int)TimeType.APPOINTMENT;
+					timetype = (int)TimeType.Slot;
 
 				}
 				else if (ETA == "200")
 				{
-					timetype = (int)TimeType.NOON;
+					timetype = (int)TimeType.PM;
 				}
 				else if (ETA == "100")
 				{
-					timetype = (int)TimeType.MORNING;
+					timetype = (int)TimeType.AM;
 				}
 				else
 				{
@@ -2517,7 +2517,7 @@ namespace FenbeNia.Solderia
 					string slotcode = from.ToString() + ":00" + "-" + to.ToString() + ":00";
 
 					timeslotId = TimeSlotHelper.GetTimeSlotIdBySlotCodeOrCreateTimeSlot(slotcode, dc, "appservice");
-					timetype = (int)TimeType.APPOINTMENT;
+					timetype = (int)TimeType.Slot;
 				}
 
                 return new Tuple<int?, int>(timeslotId, timetype);

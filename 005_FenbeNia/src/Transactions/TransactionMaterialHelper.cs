@@ -303,7 +303,7 @@ namespace FenbeNia.Transactions
                 {
                     if (materialJob.StatusMobile != null)
                     {
-                        if (materialJob.TrafficDirection == TrafficDirection.Delivery)
+                        if (materialJob.TrafficDirection == TrafficDirection.Outbound)
                         {
                             transNew.TimeOnSite = Convert.ToString(materialJob.TimeOnDeliverSite);
                         }
@@ -361,7 +361,7 @@ namespace FenbeNia.Transactions
                 // On a delivery, weighbridge signatures fill the From side and the job supplies
                 // the To side. On a collection, this is reversed. Job signatures are used where
                 // the job has not been through a weighbridge.
-                if (materialJob.TrafficDirection == TrafficDirection.Delivery)
+                if (materialJob.TrafficDirection == TrafficDirection.Outbound)
                 {
                     if (transNew.HasParsedThroughWeighbridge && materialJob.WeighbridgeJob != null)
                     {
@@ -481,7 +481,7 @@ namespace FenbeNia.Transactions
                     // collection takes the unloading reference.
                     if(SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("materials_portexternalreferencetoticketno", dc), false))
                     {
-                        if (materialJob.TrafficDirection == TrafficDirection.Delivery)
+                        if (materialJob.TrafficDirection == TrafficDirection.Outbound)
                         {
                             
                             transNew.SupplierFromTicketNo = transNew.LoadingAdditionalJobReference;

@@ -806,8 +806,8 @@ namespace FenbeNia.Transactions
                                 tranSkipLift.UnitPrice = _skipTicket.RepositionPrice;
                                 tranSkipLift.CHUnitPrice = _skipTicket.CHRepositionPrice;
                                 break;
-                            case Zalronia.Core.Modules.Skip.JobType.WaitAndLoad:
-                            case Zalronia.Core.Modules.Skip.JobType.CollectByExchange:
+                            case Zalronia.Core.Modules.Skip.JobType.WaitNLoad:
+                            case Zalronia.Core.Modules.Skip.JobType.TippNReturn:
                                 tranSkipLift.UnitPrice = _skipTicket.WaitandLoadPrice;
                                 tranSkipLift.CHUnitPrice = _skipTicket.CHWaitandLoadPrice;
                                 break;

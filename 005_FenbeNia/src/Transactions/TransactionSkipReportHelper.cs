@@ -263,7 +263,7 @@ namespace FenbeNia.Transactions
                     trans.PaymentVatt = skip.PaymentVatt ?? 0;
                     trans.PaymentTotal = skip.PaymentTotal ?? 0;
 
-                    if (skip.PaymentType.HasValue && skip.PaymentType == (int)PaymentMethodType.CreditCard)
+                    if (skip.PaymentType.HasValue && skip.PaymentType == (int)PaymentMethodType.CardPayment)
                     {
                         // Takes the auth number of the first non-deleted card transaction on the
                         // first successful, non-deleted payment for this skip job. It is null when

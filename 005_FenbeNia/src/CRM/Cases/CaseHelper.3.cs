@@ -109,7 +109,7 @@ namespace FenbeNia.CRM.Cases
 
             switch (type)
             {
-                case Types.CollectionAccount:
+                case Types.Account:
                     caseInfo = dc.Accounts.Where(x => x.AccountNo == reference && x.Deleted == false)
                         .Select(x => new CaseTypeData()
                         {
@@ -119,7 +119,7 @@ namespace FenbeNia.CRM.Cases
                             LookupId = x.Id.ToString()
                         }).FirstOrDefault();
                     break;
-                case Types.CollectionAddress:
+                case Types.Address:
                     caseInfo = dc.Addresses.Where(x => x.AddressNo == reference && x.Deleted == false)
                          .Select(x => new CaseTypeData()
                          {
@@ -130,7 +130,7 @@ namespace FenbeNia.CRM.Cases
                              LookupId = x.Id.ToString()
                          }).FirstOrDefault();
                     break;
-                case Types.CollectionMaterialOrder:
+                case Types.MaterialOrder:
                     // If the reference is not numeric, TryParse leaves the value at 0, so the
                     // query looks for order number 0 rather than failing.
                     long orderNo = 0;
@@ -145,7 +145,7 @@ namespace FenbeNia.CRM.Cases
                              LookupId = x.Id.ToString()
                          }).FirstOrDefault();
                     break;
-                case Types.CollectionMaterialJob:
+                case Types.MaterialJob:
                     caseInfo = dc.MaterialJobs.Where(x => x.TicketNo == reference && x.Deleted == false)
                            .Select(x => new CaseTypeData()
                            {
@@ -157,7 +157,7 @@ namespace FenbeNia.CRM.Cases
                            }).FirstOrDefault();
 
                     break;
-                case Types.CollectionSkipOrder:
+                case Types.SkipOrder:
                     caseInfo = dc.SkipOrders.Where(x => x.OrderNo == reference && x.Deleted == false)
                           .Select(x => new CaseTypeData()
                           {
@@ -168,7 +168,7 @@ namespace FenbeNia.CRM.Cases
                               LookupId = x.Id.ToString()
                           }).FirstOrDefault();
                     break;
-                case Types.CollectionSkipJob:
+                case Types.SkipJob:
                     // Unlike the TryParse branches, a non-numeric reference here makes the
                     // conversion fail instead of returning null.
                     caseInfo = dc.SkipJobs.Where(x => x.Id == Convert.ToInt64(reference) && x.Deleted == false)
@@ -221,7 +221,7 @@ namespace FenbeNia.CRM.Cases
                           LookupId = x.Id.ToString()
                       }).FirstOrDefault();
                     break;
-                case Types.Collection:
+                case Types.TradeCollection:
                     // When the account or address is missing, this branch sets its numbers to an
                     // empty string, where the other branches would give null.
                     caseInfo = dc.Collections.Where(x => x.Id == Convert.ToInt64(reference) && x.Deleted == false)
@@ -251,7 +251,7 @@ namespace FenbeNia.CRM.Cases
 
             switch (type)
             {
-                case Types.CollectionAccount:
+                case Types.Account:
                     Account acc = AccountHelper.GetAccountFromAccountId(Convert.ToInt32(id), dc);
                     if (acc != null)
                     {
@@ -263,7 +263,7 @@ namespace FenbeNia.CRM.Cases
                         caseInfo.Priority = acc.CasePriorityDefaultId.HasValue ? acc.CasePriorityDefaultId.Value : 0;
                     }
                     break;
-                case Types.CollectionAddress:
+                case Types.Address:
                     Address addr = AddressHelper.GetAddressFromAddressId(Convert.ToInt32(id), dc);
                     if (addr != null)
                     {
@@ -282,7 +282,7 @@ namespace FenbeNia.CRM.Cases
                         caseInfo.Reference = addr.AddressNo;
                     }
                     break;
-                case Types.CollectionMaterialOrder:
+                case Types.MaterialOrder:
                     MaterialOrder MatOrder = dc.MaterialOrders.FirstOrDefault(x => x.Id == Convert.ToInt32(id) && x.Deleted == false);
                     if (MatOrder != null)
                     {
@@ -303,7 +303,7 @@ namespace FenbeNia.CRM.Cases
                         }
                     }
                     break;
-                case Types.CollectionMaterialJob:
+                case Types.MaterialJob:
                     MaterialJob MatJob = dc.MaterialJobs.FirstOrDefault(x => x.Id == Convert.ToInt32(id) && x.Deleted == false);
                     if (MatJob != null)
                     {
@@ -322,7 +322,7 @@ namespace FenbeNia.CRM.Cases
                         }
                     }
                     break;
-                case Types.CollectionSkipOrder:
+                case Types.SkipOrder:
                     SkipOrder SkipOrder = dc.SkipOrders.FirstOrDefault(x => x.Id == Convert.ToInt32(id) && x.Deleted == false);
                     if (SkipOrder != null)
                     {
@@ -341,7 +341,7 @@ namespace FenbeNia.CRM.Cases
                         }
                     }
                     break;
-                case Types.CollectionSkipJob:
+                case Types.SkipJob:
                     SkipJob SkipJob = dc.SkipJobs.FirstOrDefault(x => x.Id == Convert.ToInt32(id) && x.Deleted == false);
                     if (SkipJob != null)
                     {

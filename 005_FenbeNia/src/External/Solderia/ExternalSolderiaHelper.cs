@@ -222,7 +222,7 @@ namespace FenbeNia.External.Solderia
         {
             switch (statusToUpdate)
             {
-                case SolderiaStatusCode.Assigned:
+                case SolderiaStatusCode.AllocatedToDriver:
                     job.SolderiaJob.AssignedTime = job.SolderiaJob.AssignedTime.HasValue ? job.SolderiaJob.AssignedTime : DateTime.Now;
                     job.SolderiaJob.AssignedTimeReceived = received;
                     break;
@@ -230,11 +230,11 @@ namespace FenbeNia.External.Solderia
                     job.SolderiaJob.EnRouteTime = job.SolderiaJob.EnRouteTime.HasValue ? job.SolderiaJob.EnRouteTime : DateTime.Now;
                     job.SolderiaJob.EnRouteTimeReceived = received;
                     break;
-                case SolderiaStatusCode.MobileComplete:
+                case SolderiaStatusCode.WeightRequired:
                     job.SolderiaJob.MobileCompleteTime = job.SolderiaJob.MobileCompleteTime.HasValue ? job.SolderiaJob.MobileCompleteTime : DateTime.Now;
                     job.SolderiaJob.MobileCompleteTimeReceived = received;
                     break;
-                case SolderiaStatusCode.Complete:
+                case SolderiaStatusCode.ServiceComplete:
                     job.SolderiaJob.CompleteTime = job.SolderiaJob.CompleteTime.HasValue ? job.SolderiaJob.CompleteTime : DateTime.Now;
                     job.SolderiaJob.CompleteTimeReceived = received;
                     // Unlike the other times, this one is refreshed on every Complete attempt, so

@@ -2193,7 +2193,7 @@ namespace FenbeNia.Modules.Weighbridge
 
                             // The job total passed is the VAT-inclusive amount plus tax. TimeIn
                             // goes in as a short date, or the current time when blank.
-                            long? jobId = MaterialJobHelper.CreateUpdateJob(PaymentMethodType.Invoice, null, matOrder.Id, TicketNo, null, JobItemList, JobStatusType.New,
+                            long? jobId = MaterialJobHelper.CreateUpdateJob(PaymentMethodType.Account, null, matOrder.Id, TicketNo, null, JobItemList, JobStatusType.New,
                                 !string.IsNullOrEmpty(winWeighData.TimeIn) ? Convert.ToDateTime(winWeighData.TimeIn).ToShortDateString() : DateTime.Now.ToString(), null,
                                 winWeighData.Notes, null, winWeighData.Quantity, null, taxAmount, amountExclVat, vatAmount, amountInlVat + taxAmount, priceWasAdjustedByMinMax,
                                 winWeighData.OutletCode, winWeighData.HaulierCode, user, matOrder.CustOrderNo, orderItem.VehicleTypeId == null ? "" : orderItem.VehicleType.Code, null, null, null, dc);

@@ -215,7 +215,7 @@ namespace FenbeNia.Modules.Weighbridge
                     "",
                     "",
                     null,
-                    null, user, "", "", WeighbridgeJobType.SkipCollection, Direction.IN, null, dc);
+                    null, user, "", "", WeighbridgeJobType.General, Direction.IN, null, dc);
 
                 var updateParams = new WeighbridgeHelper.UpdateJobItemParams();
                 updateParams.WeighbridgeJobItemId = null;
@@ -357,7 +357,7 @@ namespace FenbeNia.Modules.Weighbridge
                     "",
                     "",
                     null,
-                    null, user, "", "", WeighbridgeJobType.SkipCollection, Direction.OUT, loadingDevice, dc);
+                    null, user, "", "", WeighbridgeJobType.General, Direction.OUT, loadingDevice, dc);
 
                 var updateParams = new WeighbridgeHelper.UpdateJobItemParams();
                 updateParams.WeighbridgeJobId = weighbridgeId.Value;

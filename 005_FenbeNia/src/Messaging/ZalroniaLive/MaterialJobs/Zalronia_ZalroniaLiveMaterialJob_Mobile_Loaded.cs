@@ -86,7 +86,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.MaterialJobs
             // direction says the vehicle has left the customer's site.
             switch(materialJob.TrafficDirection)
             {
-                case TrafficDirection.Loaded___WS_CALLS_COMPLETED___DriverStartedRouteToUnloadingAddress01:
+                case TrafficDirection.Inbound:
                     {
                         // Without a route start time OutcomeDescription is left as it was, so the
                         // message carries no new status line.
@@ -107,7 +107,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.MaterialJobs
                     }
                 // Unloaded jobs and any other direction share one status line that says the
                 // vehicle is heading for the customer.
-                case TrafficDirection.Unloaded___WS_CALLS_COMPLETED___DriverStartedRouteToUnloadingAddress01:
+                case TrafficDirection.Outbound:
                 default:
                     {
                         if (TimeOnRouteToUnloading.HasValue)

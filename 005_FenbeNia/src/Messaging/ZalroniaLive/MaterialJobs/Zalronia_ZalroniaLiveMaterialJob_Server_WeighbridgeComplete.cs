@@ -42,7 +42,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.MaterialJobs
                 rtn.MaterialJobId = MatJob.Id;
                 rtn.TicketNumber = MatJob.TicketNo;
                 rtn.MaterialJobGUID = new Guid(MatJob.GuidString(dc));
-                rtn.IsALoadingWeighbridgeMessage = MatJob.TrafficDirection == Zalronia.Core.External.TrafficDirection.Incoming;
+                rtn.IsALoadingWeighbridgeMessage = MatJob.TrafficDirection == Zalronia.Core.External.TrafficDirection.Inbound;
             }
 
             if( wbJob!= null)

@@ -43,7 +43,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.MaterialJobs
             {
                 rtn.MaterialJobId = MatJob.Id;
                 rtn.TicketNumber = MatJob.TicketNo;
-                rtn.IsALoadingWeighbridgeMessage = MatJob.TrafficDirection == TrafficDirection.Incoming;
+                rtn.IsALoadingWeighbridgeMessage = MatJob.TrafficDirection == TrafficDirection.Inbound;
 
             }
             if (MatJobItem != null)
