@@ -211,6 +211,8 @@ CREATE TABLE [dbo].[AddressOutlet](
   [OutletId] Int NOT NULL,
   [AddressId] Int NOT NULL,
   [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AddressOutlet] PRIMARY KEY ([Id])
   )
 GO
@@ -418,6 +420,8 @@ CREATE TABLE [dbo].[BatchPlant](
   [Name] NVarChar(MAX),
   [Notes] NVarChar(MAX),
   [Version] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.BatchPlant] PRIMARY KEY ([Id])
   )
 GO
@@ -987,6 +991,8 @@ CREATE TABLE [dbo].[ContainerMovement](
   [ModuleType] NVarChar(MAX),
   [SkipOrderId] BigInt,
   [TicketNo] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ContainerMovement] PRIMARY KEY ([Id])
   )
 GO
@@ -1230,6 +1236,8 @@ CREATE TABLE [dbo].[DriverCompany](
   [Deleted] Bit NOT NULL,
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.DriverCompany] PRIMARY KEY ([Id])
   )
 GO
@@ -2280,6 +2288,7 @@ CREATE TABLE [dbo].[JobAssociatedTicketNo](
   [MaterialJobItemId] Int,
   [Qty] Int,
   [Value] NVarChar(MAX),
+  [Created] DateTime,
   CONSTRAINT [PK_dbo.JobAssociatedTicketNo] PRIMARY KEY ([Id])
   )
 GO
@@ -2667,6 +2676,29 @@ CREATE TABLE [dbo].[MaterialJob](
   [Created] DateTime,
   [Miles] Decimal(18,2),
   [PaymentId] BigInt,
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [BatchNumber] NVarChar(MAX),
+  [CancelledMobileReason] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [CustomField] NVarChar(MAX),
+  [EstTimeOverride] NVarChar(MAX),
+  [EstTimeToSiteOverride] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [TimeScheduled] NVarChar(MAX),
+  [TippTicketNo] NVarChar(MAX),
+  [WaitingTimeCharge] NVarChar(MAX),
+  [CancellationProductId] Int,
+  [CancellationTypeId] Int,
+  [CancelledMobileTime] DateTime,
+  [IsMerchant] Bit NOT NULL,
+  [WeighbridgeRequired_OnCollectMaterial] Bit NOT NULL,
+  [WeighbridgeRequired_OnDeliverMaterial] Bit NOT NULL,
+  [PaymentMobileTotal] Decimal(18,2),
+  [PaymentMobileType] Int,
+  [PaymentTax] Decimal(18,2),
+  [HaulierId] Int,
   CONSTRAINT [PK_dbo.MaterialJob] PRIMARY KEY ([Id])
   )
 GO
@@ -2898,6 +2930,9 @@ CREATE TABLE [dbo].[MobileDevice](
   [InitialisedApplicationType] NVarChar(MAX),
   [AssetNumber] NVarChar(MAX),
   [LogonAlias] NVarChar(MAX),
+  [LastVehicleCheckFailureCount] Int,
+  [LastVehicleCheckTime] DateTime,
+  [OldestQueuedMessage] DateTime,
   CONSTRAINT [PK_dbo.MobileDevice] PRIMARY KEY ([Id])
   )
 GO
@@ -4032,6 +4067,9 @@ CREATE TABLE [dbo].[RMCAggregateSize](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProductId] Int,
   CONSTRAINT [PK_dbo.RMCAggregateSize] PRIMARY KEY ([Id])
   )
 GO
@@ -4042,6 +4080,8 @@ CREATE TABLE [dbo].[RMCAggregateType](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCAggregateType] PRIMARY KEY ([Id])
   )
 GO
@@ -4313,6 +4353,11 @@ GO
 CREATE TABLE [dbo].[RMCNewtonStrength](
   [Id] Int NOT NULL IDENTITY,
   [Description] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCNewtonStrength] PRIMARY KEY ([Id])
   )
 GO
@@ -4429,11 +4474,30 @@ CREATE TABLE [dbo].[RMCOrder](
 GO
 CREATE TABLE [dbo].[RMCPolynomialItem](
   [Id] Int NOT NULL IDENTITY,
+  [K1] Decimal(18,2),
+  [K2] Decimal(18,2),
+  [K3] Decimal(18,2),
+  [K4] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProductId] Int,
+  [RMCPolynomialId] Int,
   CONSTRAINT [PK_dbo.RMCPolynomialItem] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RMCPolynomial](
   [Id] Int NOT NULL IDENTITY,
+  [Base] Int NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [KgIncrease] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCPolynomial] PRIMARY KEY ([Id])
   )
 GO
@@ -4446,6 +4510,8 @@ CREATE TABLE [dbo].[RMCSlump](
   [Slump] Int,
   [WaterAdjustment] Decimal(18,2),
   [Description] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCSlump] PRIMARY KEY ([Id])
   )
 GO
@@ -4460,6 +4526,10 @@ CREATE TABLE [dbo].[RMCWaterCementRatio](
   [AggregateTypeId] Int,
   [SlumpId] Int,
   [WaterCementRatio] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCWaterCementRatio] PRIMARY KEY ([Id])
   )
 GO
@@ -4566,6 +4636,9 @@ CREATE TABLE [dbo].[RoundPending](
   [CollectionId] BigInt,
   [Created] DateTime,
   [CreatedBy] NVarChar(50),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [RoundId] Int,
   CONSTRAINT [PK_dbo.RoundPending] PRIMARY KEY ([Id])
   )
 GO
@@ -4856,6 +4929,7 @@ CREATE TABLE [dbo].[SkipJobCharge](
   [PortalCreated] Bit NOT NULL,
   [PortalId] Int,
   [Ref] NVarChar(MAX),
+  [CHPPU] Decimal(18,2),
   CONSTRAINT [PK_dbo.SkipJobCharge] PRIMARY KEY ([Id])
   )
 GO
@@ -5153,6 +5227,9 @@ CREATE TABLE [dbo].[SkipOrder](
   [AreaCodeId] Int,
   [HazTypeId] Int,
   [SalesRepId] Int,
+  [AlternativeBillingAddressId] Int,
+  [CertificateOfDestructionRequired] Bit NOT NULL,
+  [ExtraRef1] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SkipOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -6882,6 +6959,7 @@ CREATE TABLE [dbo].[WeighbridgeDevice](
   [Id] Int NOT NULL IDENTITY,
   [LocationId] Int,
   [Deleted] Bit NOT NULL,
+  [Connected] Bit NOT NULL,
   CONSTRAINT [PK_dbo.WeighbridgeDevice] PRIMARY KEY ([Id])
   )
 GO
@@ -7725,6 +7803,9 @@ GO
 ALTER TABLE [dbo].[MaterialJob]
   ADD CONSTRAINT [Payment_MaterialJob] FOREIGN KEY ([PaymentId]) REFERENCES [dbo].[Payment]([Id])
 GO
+ALTER TABLE [dbo].[MaterialJob]
+  ADD CONSTRAINT [Supplier_MaterialJob] FOREIGN KEY ([HaulierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
 ALTER TABLE [dbo].[MaterialOrderItem]
   ADD CONSTRAINT [EWCCode_MaterialOrderItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
 GO
@@ -7799,6 +7880,12 @@ ALTER TABLE [dbo].[MaterialOrder]
 GO
 ALTER TABLE [dbo].[MaterialOrder]
   ADD CONSTRAINT [SicCode_MaterialOrder] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [SalesRep_MaterialOrder] FOREIGN KEY ([RepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [Source_MaterialOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
 GO
 ALTER TABLE [dbo].[MobileDevice]
   ADD CONSTRAINT [Vehicle_MobileDevice] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
@@ -8403,6 +8490,9 @@ GO
 ALTER TABLE [dbo].[Round]
   ADD CONSTRAINT [Schedule_Round] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])
 GO
+ALTER TABLE [dbo].[Round]
+  ADD CONSTRAINT [RoundType_Round] FOREIGN KEY ([RoundTypeId]) REFERENCES [dbo].[RoundType]([Id])
+GO
 ALTER TABLE [dbo].[RoyaltyPercentage]
   ADD CONSTRAINT [Outlet_RoyaltyPercentage] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -8570,6 +8660,9 @@ ALTER TABLE [dbo].[SkipOrder]
 GO
 ALTER TABLE [dbo].[SkipOrder]
   ADD CONSTRAINT [SalesRep_SkipOrder] FOREIGN KEY ([SalesRepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Source_SkipOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
 GO
 ALTER TABLE [dbo].[SkipRentalChargeItem]
   ADD CONSTRAINT [SkipOrder_SkipRentalChargeItem] FOREIGN KEY ([OrderId]) REFERENCES [dbo].[SkipOrder]([Id])
@@ -8790,6 +8883,9 @@ GO
 ALTER TABLE [dbo].[TradeContractItem]
   ADD CONSTRAINT [Product_TradeContractItem1] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
 GO
+ALTER TABLE [dbo].[TradeContractItem]
+  ADD CONSTRAINT [SalesRep_TradeContractItem] FOREIGN KEY ([SalesRepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
 ALTER TABLE [dbo].[TradeContract]
   ADD CONSTRAINT [Account_TradeContract] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
 GO
@@ -8816,6 +8912,9 @@ ALTER TABLE [dbo].[TradeDisposal]
 GO
 ALTER TABLE [dbo].[TradeDisposal]
   ADD CONSTRAINT [Round_TradeDisposal] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
+GO
+ALTER TABLE [dbo].[TradeDisposal]
+  ADD CONSTRAINT [Product_TradeDisposal] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[TradeImportReassignRunItem]
   ADD CONSTRAINT [TradeImportReassignRun_TradeImportReassignRunItem] FOREIGN KEY ([TradeImportReassignRunId]) REFERENCES [dbo].[TradeImportReassignRun]([Id])

@@ -29,6 +29,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Address> _Address;
 		
+		private System.DateTime _LastModified;
+		
+		private string _LastModifiedBy;
+		
 		public AddressOutlet()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -207,6 +211,42 @@ namespace Zalronia.DataBase
 						this._AddressId = default(int);
 					}
 					this.SendPropertyChanged("Address");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public System.DateTime LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
 				}
 			}
 		}

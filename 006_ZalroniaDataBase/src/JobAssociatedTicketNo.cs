@@ -31,6 +31,8 @@ namespace Zalronia.DataBase
 		
 		private string _Value;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
 		public JobAssociatedTicketNo()
 		{
 		}
@@ -193,6 +195,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Value = value;
 					this.SendPropertyChanged("Value");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
 				}
 			}
 		}

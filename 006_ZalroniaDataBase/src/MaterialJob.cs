@@ -253,6 +253,56 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Payment> _Payment;
 		
+		private string _Analysis1;
+		
+		private string _Analysis2;
+		
+		private string _Analysis3;
+		
+		private string _BatchNumber;
+		
+		private string _CancelledMobileReason;
+		
+		private string _CreatedBy;
+		
+		private string _CustomField;
+		
+		private string _EstTimeOverride;
+		
+		private string _EstTimeToSiteOverride;
+		
+		private string _NotesPrivate;
+		
+		private string _TimeScheduled;
+		
+		private string _TippTicketNo;
+		
+		private string _WaitingTimeCharge;
+		
+		private System.Nullable<int> _CancellationProductId;
+		
+		private System.Nullable<int> _CancellationTypeId;
+		
+		private System.Nullable<System.DateTime> _CancelledMobileTime;
+		
+		private bool _IsMerchant;
+		
+		private bool _WeighbridgeRequired_OnCollectMaterial;
+		
+		private bool _WeighbridgeRequired_OnDeliverMaterial;
+		
+		private System.Nullable<decimal> _PaymentMobileTotal;
+		
+		private System.Nullable<int> _PaymentMobileType;
+		
+		private System.Nullable<decimal> _PaymentTax;
+		
+		private System.Nullable<int> _HaulierId;
+		
+		private EntityRef<Supplier> _Supplier;
+		
+		private EntitySet<WeighbridgeJob> _WeighbridgeJobs;
+		
 		public MaterialJob()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -268,6 +318,8 @@ namespace Zalronia.DataBase
 			this._WeighbridgeJob = default(EntityRef<WeighbridgeJob>);
 			this._Payments = new EntitySet<Payment>(new Action<Payment>(this.attach_Payments), new Action<Payment>(this.detach_Payments));
 			this._Payment = default(EntityRef<Payment>);
+			this._Supplier = default(EntityRef<Supplier>);
+			this._WeighbridgeJobs = new EntitySet<WeighbridgeJob>(new Action<WeighbridgeJob>(this.attach_WeighbridgeJobs), new Action<WeighbridgeJob>(this.detach_WeighbridgeJobs));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -2599,6 +2651,469 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis1
+		{
+			get
+			{
+				return this._Analysis1;
+			}
+			set
+			{
+				if ((this._Analysis1 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis1 = value;
+					this.SendPropertyChanged("Analysis1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis2
+		{
+			get
+			{
+				return this._Analysis2;
+			}
+			set
+			{
+				if ((this._Analysis2 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis2 = value;
+					this.SendPropertyChanged("Analysis2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis3
+		{
+			get
+			{
+				return this._Analysis3;
+			}
+			set
+			{
+				if ((this._Analysis3 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis3 = value;
+					this.SendPropertyChanged("Analysis3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchNumber", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BatchNumber
+		{
+			get
+			{
+				return this._BatchNumber;
+			}
+			set
+			{
+				if ((this._BatchNumber != value))
+				{
+					this.SendPropertyChanging();
+					this._BatchNumber = value;
+					this.SendPropertyChanged("BatchNumber");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancelledMobileReason", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CancelledMobileReason
+		{
+			get
+			{
+				return this._CancelledMobileReason;
+			}
+			set
+			{
+				if ((this._CancelledMobileReason != value))
+				{
+					this.SendPropertyChanging();
+					this._CancelledMobileReason = value;
+					this.SendPropertyChanged("CancelledMobileReason");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomField", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CustomField
+		{
+			get
+			{
+				return this._CustomField;
+			}
+			set
+			{
+				if ((this._CustomField != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomField = value;
+					this.SendPropertyChanged("CustomField");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EstTimeOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EstTimeOverride
+		{
+			get
+			{
+				return this._EstTimeOverride;
+			}
+			set
+			{
+				if ((this._EstTimeOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._EstTimeOverride = value;
+					this.SendPropertyChanged("EstTimeOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EstTimeToSiteOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EstTimeToSiteOverride
+		{
+			get
+			{
+				return this._EstTimeToSiteOverride;
+			}
+			set
+			{
+				if ((this._EstTimeToSiteOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._EstTimeToSiteOverride = value;
+					this.SendPropertyChanged("EstTimeToSiteOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotesPrivate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotesPrivate
+		{
+			get
+			{
+				return this._NotesPrivate;
+			}
+			set
+			{
+				if ((this._NotesPrivate != value))
+				{
+					this.SendPropertyChanging();
+					this._NotesPrivate = value;
+					this.SendPropertyChanged("NotesPrivate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeScheduled
+		{
+			get
+			{
+				return this._TimeScheduled;
+			}
+			set
+			{
+				if ((this._TimeScheduled != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeScheduled = value;
+					this.SendPropertyChanged("TimeScheduled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippTicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TippTicketNo
+		{
+			get
+			{
+				return this._TippTicketNo;
+			}
+			set
+			{
+				if ((this._TippTicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TippTicketNo = value;
+					this.SendPropertyChanged("TippTicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTimeCharge", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WaitingTimeCharge
+		{
+			get
+			{
+				return this._WaitingTimeCharge;
+			}
+			set
+			{
+				if ((this._WaitingTimeCharge != value))
+				{
+					this.SendPropertyChanging();
+					this._WaitingTimeCharge = value;
+					this.SendPropertyChanged("WaitingTimeCharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancellationProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CancellationProductId
+		{
+			get
+			{
+				return this._CancellationProductId;
+			}
+			set
+			{
+				if ((this._CancellationProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._CancellationProductId = value;
+					this.SendPropertyChanged("CancellationProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancellationTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CancellationTypeId
+		{
+			get
+			{
+				return this._CancellationTypeId;
+			}
+			set
+			{
+				if ((this._CancellationTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._CancellationTypeId = value;
+					this.SendPropertyChanged("CancellationTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancelledMobileTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> CancelledMobileTime
+		{
+			get
+			{
+				return this._CancelledMobileTime;
+			}
+			set
+			{
+				if ((this._CancelledMobileTime != value))
+				{
+					this.SendPropertyChanging();
+					this._CancelledMobileTime = value;
+					this.SendPropertyChanged("CancelledMobileTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsMerchant", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsMerchant
+		{
+			get
+			{
+				return this._IsMerchant;
+			}
+			set
+			{
+				if ((this._IsMerchant != value))
+				{
+					this.SendPropertyChanging();
+					this._IsMerchant = value;
+					this.SendPropertyChanged("IsMerchant");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeRequired_OnCollectMaterial", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool WeighbridgeRequired_OnCollectMaterial
+		{
+			get
+			{
+				return this._WeighbridgeRequired_OnCollectMaterial;
+			}
+			set
+			{
+				if ((this._WeighbridgeRequired_OnCollectMaterial != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeRequired_OnCollectMaterial = value;
+					this.SendPropertyChanged("WeighbridgeRequired_OnCollectMaterial");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeRequired_OnDeliverMaterial", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool WeighbridgeRequired_OnDeliverMaterial
+		{
+			get
+			{
+				return this._WeighbridgeRequired_OnDeliverMaterial;
+			}
+			set
+			{
+				if ((this._WeighbridgeRequired_OnDeliverMaterial != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeRequired_OnDeliverMaterial = value;
+					this.SendPropertyChanged("WeighbridgeRequired_OnDeliverMaterial");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentMobileTotal", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentMobileTotal
+		{
+			get
+			{
+				return this._PaymentMobileTotal;
+			}
+			set
+			{
+				if ((this._PaymentMobileTotal != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentMobileTotal = value;
+					this.SendPropertyChanged("PaymentMobileTotal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentMobileType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PaymentMobileType
+		{
+			get
+			{
+				return this._PaymentMobileType;
+			}
+			set
+			{
+				if ((this._PaymentMobileType != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentMobileType = value;
+					this.SendPropertyChanged("PaymentMobileType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentTax", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentTax
+		{
+			get
+			{
+				return this._PaymentTax;
+			}
+			set
+			{
+				if ((this._PaymentTax != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentTax = value;
+					this.SendPropertyChanged("PaymentTax");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HaulierId
+		{
+			get
+			{
+				return this._HaulierId;
+			}
+			set
+			{
+				if ((this._HaulierId != value))
+				{
+					if (this._Supplier.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._HaulierId = value;
+					this.SendPropertyChanged("HaulierId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Supplier_MaterialJob", Storage="_Supplier", ThisKey="HaulierId", OtherKey="Id", IsForeignKey=true)]
+		public Supplier Supplier
+		{
+			get
+			{
+				return this._Supplier.Entity;
+			}
+			set
+			{
+				Supplier previousValue = this._Supplier.Entity;
+				if (((previousValue != value) 
+							|| (this._Supplier.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Supplier.Entity = null;
+					}
+					this._Supplier.Entity = value;
+					if ((value != null))
+					{
+						this._HaulierId = value.Id;
+					}
+					else
+					{
+						this._HaulierId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Supplier");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="MaterialJob_WeighbridgeJob", Storage="_WeighbridgeJobs", ThisKey="Id", OtherKey="MaterialJobId")]
+		public EntitySet<WeighbridgeJob> WeighbridgeJobs
+		{
+			get
+			{
+				return this._WeighbridgeJobs;
+			}
+			set
+			{
+				this._WeighbridgeJobs.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -2660,6 +3175,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_Payments(Payment entity)
+		{
+			this.SendPropertyChanging();
+			entity.MaterialJob = null;
+		}
+		
+		private void attach_WeighbridgeJobs(WeighbridgeJob entity)
+		{
+			this.SendPropertyChanging();
+			entity.MaterialJob = this;
+		}
+		
+		private void detach_WeighbridgeJobs(WeighbridgeJob entity)
 		{
 			this.SendPropertyChanging();
 			entity.MaterialJob = null;

@@ -253,6 +253,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<SicCode> _SicCode;
 		
+		private EntityRef<SalesRep> _SalesRep;
+		
+		private EntityRef<Source> _Source;
+		
 		public MaterialOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -267,6 +271,8 @@ namespace Zalronia.DataBase
 			this._AreaCode = default(EntityRef<AreaCode>);
 			this._Recurrence = default(EntityRef<Recurrence>);
 			this._SicCode = default(EntityRef<SicCode>);
+			this._SalesRep = default(EntityRef<SalesRep>);
+			this._Source = default(EntityRef<Source>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -2189,6 +2195,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._RepId != value))
 				{
+					if (this._SalesRep.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._RepId = value;
 					this.SendPropertyChanged("RepId");
@@ -2265,6 +2275,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._SourceId != value))
 				{
+					if (this._Source.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._SourceId = value;
 					this.SendPropertyChanged("SourceId");
@@ -2615,6 +2629,70 @@ namespace Zalronia.DataBase
 						this._SicCodeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("SicCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SalesRep_MaterialOrder", Storage="_SalesRep", ThisKey="RepId", OtherKey="Id", IsForeignKey=true)]
+		public SalesRep SalesRep
+		{
+			get
+			{
+				return this._SalesRep.Entity;
+			}
+			set
+			{
+				SalesRep previousValue = this._SalesRep.Entity;
+				if (((previousValue != value) 
+							|| (this._SalesRep.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SalesRep.Entity = null;
+					}
+					this._SalesRep.Entity = value;
+					if ((value != null))
+					{
+						this._RepId = value.Id;
+					}
+					else
+					{
+						this._RepId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("SalesRep");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Source_MaterialOrder", Storage="_Source", ThisKey="SourceId", OtherKey="Id", IsForeignKey=true)]
+		public Source Source
+		{
+			get
+			{
+				return this._Source.Entity;
+			}
+			set
+			{
+				Source previousValue = this._Source.Entity;
+				if (((previousValue != value) 
+							|| (this._Source.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Source.Entity = null;
+					}
+					this._Source.Entity = value;
+					if ((value != null))
+					{
+						this._SourceId = value.Id;
+					}
+					else
+					{
+						this._SourceId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Source");
 				}
 			}
 		}

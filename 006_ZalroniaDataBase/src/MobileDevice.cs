@@ -87,6 +87,12 @@ namespace Zalronia.DataBase
 		
 		private string _LogonAlias;
 		
+		private System.Nullable<int> _LastVehicleCheckFailureCount;
+		
+		private System.Nullable<System.DateTime> _LastVehicleCheckTime;
+		
+		private System.Nullable<System.DateTime> _OldestQueuedMessage;
+		
 		public MobileDevice()
 		{
 			this._Vehicle = default(EntityRef<Vehicle>);
@@ -772,6 +778,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._LogonAlias = value;
 					this.SendPropertyChanged("LogonAlias");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastVehicleCheckFailureCount", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LastVehicleCheckFailureCount
+		{
+			get
+			{
+				return this._LastVehicleCheckFailureCount;
+			}
+			set
+			{
+				if ((this._LastVehicleCheckFailureCount != value))
+				{
+					this.SendPropertyChanging();
+					this._LastVehicleCheckFailureCount = value;
+					this.SendPropertyChanged("LastVehicleCheckFailureCount");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastVehicleCheckTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastVehicleCheckTime
+		{
+			get
+			{
+				return this._LastVehicleCheckTime;
+			}
+			set
+			{
+				if ((this._LastVehicleCheckTime != value))
+				{
+					this.SendPropertyChanging();
+					this._LastVehicleCheckTime = value;
+					this.SendPropertyChanged("LastVehicleCheckTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OldestQueuedMessage", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> OldestQueuedMessage
+		{
+			get
+			{
+				return this._OldestQueuedMessage;
+			}
+			set
+			{
+				if ((this._OldestQueuedMessage != value))
+				{
+					this.SendPropertyChanging();
+					this._OldestQueuedMessage = value;
+					this.SendPropertyChanged("OldestQueuedMessage");
 				}
 			}
 		}

@@ -91,6 +91,8 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<RoundNote> _RoundNotes;
 		
+		private EntityRef<RoundType> _RoundType;
+		
 		public Round()
 		{
 			this._Driver = default(EntityRef<Driver>);
@@ -104,6 +106,7 @@ namespace Zalronia.DataBase
 			this._Products = new EntitySet<Product>(new Action<Product>(this.attach_Products), new Action<Product>(this.detach_Products));
 			this._RoundLegs = new EntitySet<RoundLeg>(new Action<RoundLeg>(this.attach_RoundLegs), new Action<RoundLeg>(this.detach_RoundLegs));
 			this._RoundNotes = new EntitySet<RoundNote>(new Action<RoundNote>(this.attach_RoundNotes), new Action<RoundNote>(this.detach_RoundNotes));
+			this._RoundType = default(EntityRef<RoundType>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -818,6 +821,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._RoundTypeId != value))
 				{
+					if (this._RoundType.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._RoundTypeId = value;
 					this.SendPropertyChanged("RoundTypeId");
@@ -892,6 +899,38 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._RoundNotes.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RoundType_Round", Storage="_RoundType", ThisKey="RoundTypeId", OtherKey="Id", IsForeignKey=true)]
+		public RoundType RoundType
+		{
+			get
+			{
+				return this._RoundType.Entity;
+			}
+			set
+			{
+				RoundType previousValue = this._RoundType.Entity;
+				if (((previousValue != value) 
+							|| (this._RoundType.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._RoundType.Entity = null;
+					}
+					this._RoundType.Entity = value;
+					if ((value != null))
+					{
+						this._RoundTypeId = value.Id;
+					}
+					else
+					{
+						this._RoundTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("RoundType");
+				}
 			}
 		}
 		

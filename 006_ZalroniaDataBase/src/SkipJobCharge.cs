@@ -47,6 +47,8 @@ namespace Zalronia.DataBase
 		
 		private string _Ref;
 		
+		private System.Nullable<decimal> _CHPPU;
+		
 		public SkipJobCharge()
 		{
 			this._Permit = default(EntityRef<Permit>);
@@ -404,6 +406,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Ref = value;
 					this.SendPropertyChanged("Ref");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CHPPU", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CHPPU
+		{
+			get
+			{
+				return this._CHPPU;
+			}
+			set
+			{
+				if ((this._CHPPU != value))
+				{
+					this.SendPropertyChanging();
+					this._CHPPU = value;
+					this.SendPropertyChanged("CHPPU");
 				}
 			}
 		}

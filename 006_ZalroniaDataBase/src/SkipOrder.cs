@@ -347,6 +347,14 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<SalesRep> _SalesRep;
 		
+		private System.Nullable<int> _AlternativeBillingAddressId;
+		
+		private bool _CertificateOfDestructionRequired;
+		
+		private string _ExtraRef1;
+		
+		private EntityRef<Source> _Source;
+		
 		public SkipOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -376,6 +384,7 @@ namespace Zalronia.DataBase
 			this._HazType = default(EntityRef<HazType>);
 			this._Recurrence = default(EntityRef<Recurrence>);
 			this._SalesRep = default(EntityRef<SalesRep>);
+			this._Source = default(EntityRef<Source>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -3245,6 +3254,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._SourceId != value))
 				{
+					if (this._Source.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._SourceId = value;
 					this.SendPropertyChanged("SourceId");
@@ -3755,6 +3768,92 @@ namespace Zalronia.DataBase
 						this._SalesRepId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("SalesRep");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AlternativeBillingAddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AlternativeBillingAddressId
+		{
+			get
+			{
+				return this._AlternativeBillingAddressId;
+			}
+			set
+			{
+				if ((this._AlternativeBillingAddressId != value))
+				{
+					this.SendPropertyChanging();
+					this._AlternativeBillingAddressId = value;
+					this.SendPropertyChanged("AlternativeBillingAddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CertificateOfDestructionRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CertificateOfDestructionRequired
+		{
+			get
+			{
+				return this._CertificateOfDestructionRequired;
+			}
+			set
+			{
+				if ((this._CertificateOfDestructionRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._CertificateOfDestructionRequired = value;
+					this.SendPropertyChanged("CertificateOfDestructionRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraRef1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExtraRef1
+		{
+			get
+			{
+				return this._ExtraRef1;
+			}
+			set
+			{
+				if ((this._ExtraRef1 != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtraRef1 = value;
+					this.SendPropertyChanged("ExtraRef1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Source_SkipOrder", Storage="_Source", ThisKey="SourceId", OtherKey="Id", IsForeignKey=true)]
+		public Source Source
+		{
+			get
+			{
+				return this._Source.Entity;
+			}
+			set
+			{
+				Source previousValue = this._Source.Entity;
+				if (((previousValue != value) 
+							|| (this._Source.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Source.Entity = null;
+					}
+					this._Source.Entity = value;
+					if ((value != null))
+					{
+						this._SourceId = value.Id;
+					}
+					else
+					{
+						this._SourceId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Source");
 				}
 			}
 		}

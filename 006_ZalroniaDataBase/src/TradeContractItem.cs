@@ -201,6 +201,8 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _WeeklyValue;
 		
+		private EntityRef<SalesRep> _SalesRep;
+		
 		public TradeContractItem()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -219,6 +221,7 @@ namespace Zalronia.DataBase
 			this._Product1 = default(EntityRef<Product>);
 			this._Suspensions = new EntitySet<Suspension>(new Action<Suspension>(this.attach_Suspensions), new Action<Suspension>(this.detach_Suspensions));
 			this._TradeContractItemLinks1 = new EntitySet<TradeContractItemLink>(new Action<TradeContractItemLink>(this.attach_TradeContractItemLinks1), new Action<TradeContractItemLink>(this.detach_TradeContractItemLinks1));
+			this._SalesRep = default(EntityRef<SalesRep>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1116,6 +1119,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._SalesRepId != value))
 				{
+					if (this._SalesRep.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._SalesRepId = value;
 					this.SendPropertyChanged("SalesRepId");
@@ -2075,6 +2082,38 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._WeeklyValue = value;
 					this.SendPropertyChanged("WeeklyValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SalesRep_TradeContractItem", Storage="_SalesRep", ThisKey="SalesRepId", OtherKey="Id", IsForeignKey=true)]
+		public SalesRep SalesRep
+		{
+			get
+			{
+				return this._SalesRep.Entity;
+			}
+			set
+			{
+				SalesRep previousValue = this._SalesRep.Entity;
+				if (((previousValue != value) 
+							|| (this._SalesRep.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SalesRep.Entity = null;
+					}
+					this._SalesRep.Entity = value;
+					if ((value != null))
+					{
+						this._SalesRepId = value.Id;
+					}
+					else
+					{
+						this._SalesRepId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("SalesRep");
 				}
 			}
 		}

@@ -41,11 +41,14 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Round> _Round;
 		
+		private EntityRef<Product> _Product;
+		
 		public TradeDisposal()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
 			this._Vehicle = default(EntityRef<Vehicle>);
 			this._Round = default(EntityRef<Round>);
+			this._Product = default(EntityRef<Product>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -279,6 +282,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._WasteTypeId != value))
 				{
+					if (this._Product.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._WasteTypeId = value;
 					this.SendPropertyChanged("WasteTypeId");
@@ -350,6 +357,38 @@ namespace Zalronia.DataBase
 						this._RoundId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Round");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Product_TradeDisposal", Storage="_Product", ThisKey="WasteTypeId", OtherKey="Id", IsForeignKey=true)]
+		public Product Product
+		{
+			get
+			{
+				return this._Product.Entity;
+			}
+			set
+			{
+				Product previousValue = this._Product.Entity;
+				if (((previousValue != value) 
+							|| (this._Product.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Product.Entity = null;
+					}
+					this._Product.Entity = value;
+					if ((value != null))
+					{
+						this._WasteTypeId = value.Id;
+					}
+					else
+					{
+						this._WasteTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Product");
 				}
 			}
 		}

@@ -21,6 +21,8 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
+		private bool _Connected;
+		
 		public WeighbridgeDevice()
 		{
 			this._Location = default(EntityRef<Location>);
@@ -114,6 +116,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Deleted = value;
 					this.SendPropertyChanged("Deleted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Connected", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Connected
+		{
+			get
+			{
+				return this._Connected;
+			}
+			set
+			{
+				if ((this._Connected != value))
+				{
+					this.SendPropertyChanging();
+					this._Connected = value;
+					this.SendPropertyChanged("Connected");
 				}
 			}
 		}

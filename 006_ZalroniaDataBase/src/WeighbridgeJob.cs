@@ -1316,10 +1316,12 @@ namespace Zalronia.DataBase
 					if ((previousValue != null))
 					{
 						this._MaterialJob.Entity = null;
+						previousValue.WeighbridgeJobs.Remove(this);
 					}
 					this._MaterialJob.Entity = value;
 					if ((value != null))
 					{
+						value.WeighbridgeJobs.Add(this);
 						this._MaterialJobId = value.Id;
 					}
 					else
