@@ -2284,11 +2284,12 @@ CREATE TABLE [dbo].[JobAssociatedTicketNo](
   [Deleted] Bit NOT NULL,
   [Location] Bit NOT NULL,
   [LocationType] NVarChar(MAX),
-  [MaterialJobId] BigInt NOT NULL,
+  [MaterialJobId] BigInt,
   [MaterialJobItemId] Int,
   [Qty] Int,
   [Value] NVarChar(MAX),
   [Created] DateTime,
+  [SkipJobId] BigInt,
   CONSTRAINT [PK_dbo.JobAssociatedTicketNo] PRIMARY KEY ([Id])
   )
 GO
@@ -4245,7 +4246,7 @@ CREATE TABLE [dbo].[RMCJob](
   [Status] Int,
   [TicketNo] NVarChar(MAX),
   [Notes] NVarChar(MAX),
-  [ActuallyDelivered] NVarChar(MAX),
+  [ActuallyDelivered] Decimal(18,2),
   [CustomerFeedbackRating] Int,
   [CustomerSignature] VarBinary(MAX),
   [CustomerSignedBy] NVarChar(MAX),
@@ -4301,6 +4302,34 @@ CREATE TABLE [dbo].[RMCJob](
   [VehicleScheduleOrder] Int NOT NULL,
   [BatchPlantId] Int,
   [WeighbridgeJobId] BigInt,
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [CancellationNotes] NVarChar(MAX),
+  [CancelledMobileReason] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [EstTimeOverride] NVarChar(MAX),
+  [FromOtherSignatureSignedBy] NVarChar(MAX),
+  [ToOtherSignatureSignedBy] NVarChar(MAX),
+  [MobileCollectionNotes] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [OriginalTicketNo] NVarChar(MAX),
+  [PlantError] NVarChar(MAX),
+  [TimeScheduled] NVarChar(MAX),
+  [TippTicketNo] NVarChar(MAX),
+  [CancelledMobileTime] DateTime,
+  [Created] DateTime,
+  [TimeDelivered] DateTime,
+  [TimeOnCollectSite] DateTime,
+  [TimeOnRouteToCollect] DateTime,
+  [CreatedByWeighbridge] Bit NOT NULL,
+  [HandheldCalcPrices] Bit NOT NULL,
+  [MinMaxPriceAdjusted] Bit NOT NULL,
+  [HaulierIdSetOnVehicleAssign] Int,
+  [Miles] Decimal(18,2),
+  [PaymentTax] Decimal(18,2),
+  [PaymentType] Int,
+  [Qty] Decimal(18,2),
   CONSTRAINT [PK_dbo.RMCJob] PRIMARY KEY ([Id])
   )
 GO
@@ -4469,6 +4498,37 @@ CREATE TABLE [dbo].[RMCOrder](
   [CustOrderNo] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [ContactSurname] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [OrderedBy] NVarChar(MAX),
+  [OrderedByContactSurname] NVarChar(MAX),
+  [OrderedByTel] NVarChar(MAX),
+  [Reference1] NVarChar(MAX),
+  [Reference2] NVarChar(MAX),
+  [Reference3] NVarChar(MAX),
+  [ContactSMSSend] Bit NOT NULL,
+  [Flagged] Bit NOT NULL,
+  [MoneyOutstanding] Bit NOT NULL,
+  [OrderedBySMSSend] Bit NOT NULL,
+  [Pinned] Bit NOT NULL,
+  [SplitJobsInGrouping] Bit NOT NULL,
+  [TTBC] Bit NOT NULL,
+  [Created] DateTime,
+  [CustOrderNoExpires] DateTime,
+  [Expires] DateTime,
+  [AlternativeBillingAddressId] Int,
+  [ContactId] Int,
+  [CustOrderNoExpiresJobCount] Int,
+  [LoadSize] Int,
+  [OrderedById] Int,
+  [RepId] Int,
+  [SourceId] Int,
+  [HaulageRequired] NChar(1),
   CONSTRAINT [PK_dbo.RMCOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -5052,6 +5112,18 @@ CREATE TABLE [dbo].[SkipJob](
   [TippPrice] Decimal(18,2),
   [TippUnitOfSaleId] Int,
   [TippWasteTypeId] Int,
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [SupplierFromInvoiceNo] NVarChar(MAX),
+  [SurchargeCustOrderNo] NVarChar(MAX),
+  [TimeScheduled] NVarChar(MAX),
+  [TimeStop] NVarChar(MAX),
+  [CancellationProductId] Int,
+  [CreatedFromPortal] Bit NOT NULL,
+  [UsePreSetWasteBreakdown] Bit NOT NULL,
+  [TimeStart] DateTime,
+  [IsActionEventWithTotalPrice] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SkipJob] PRIMARY KEY ([Id])
   )
 GO
@@ -6934,6 +7006,20 @@ CREATE TABLE [dbo].[WeighbridgeJob](
   [WeighbridgeTemplateId] Int,
   [AveryCompletedSync] DateTime,
   [AveryCreated] DateTime,
+  [BadDebtContact] NVarChar(MAX),
+  [BadDebtNotes] NVarChar(MAX),
+  [BadDebtTel] NVarChar(MAX),
+  [PaymentOutAccountNo] NVarChar(MAX),
+  [PaymentOutAccountSortCode] NVarChar(MAX),
+  [PaymentOutChequeNo] NVarChar(MAX),
+  [PaymentOutValue] NVarChar(MAX),
+  [ThirdPartyContractNo] NVarChar(MAX),
+  [BadDebt] Bit NOT NULL,
+  [PaymentOutRequired] Bit NOT NULL,
+  [PaymentOutCompletedDate] DateTime,
+  [PaymentOutDate] DateTime,
+  [TareWeight] Decimal(18,2),
+  [ActivityCodeId] Int,
   CONSTRAINT [PK_dbo.WeighbridgeJob] PRIMARY KEY ([Id])
   )
 GO
@@ -7013,6 +7099,30 @@ CREATE TABLE [dbo].[WeighbridgeJobItem](
   [GrossWeighbridgeTallyNo] NVarChar(MAX),
   [LoadingStarted] DateTime,
   [TareWeighbridgeTallyNo] NVarChar(MAX),
+  [BatchBookRef] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [NetWeightWarningEmailed] NVarChar(MAX),
+  [Created] DateTime,
+  [NetWeightWarningFlagged] DateTime,
+  [TimeOnSiteNotificationSent] DateTime,
+  [FlatRate] Bit NOT NULL,
+  [HaulagePartLoadFromPrice] Bit NOT NULL,
+  [PricePerUnitModifiedAtWeighbridge] Bit NOT NULL,
+  [HaulCost] Decimal(18,2),
+  [HaulSell] Decimal(18,2),
+  [HaulUnitCost] Decimal(18,2),
+  [HaulUnitSell] Decimal(18,2),
+  [MaxPrice] Decimal(18,2),
+  [MinPrice] Decimal(18,2),
+  [OriginalUnitPrice] Decimal(18,2),
+  [Tax] Decimal(18,2),
+  [PriceBandingId] Int,
+  [PriceLevel] Int,
+  [WeighbridgeContractId] Int,
+  [WeighbridgeDeviceId] Int,
+  [LoadingPointId] Int,
+  [SlumpId] Int,
+  [VehicleLoadPositionId] Int,
   CONSTRAINT [PK_dbo.WeighbridgeJobItem] PRIMARY KEY ([Id])
   )
 GO
@@ -8418,6 +8528,15 @@ GO
 ALTER TABLE [dbo].[RMCOrder]
   ADD CONSTRAINT [AddressType_RMCOrder] FOREIGN KEY ([AddressTypeId]) REFERENCES [dbo].[AddressType]([Id])
 GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [AreaCode_RMCOrder] FOREIGN KEY ([AreaId]) REFERENCES [dbo].[AreaCode]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [SalesRep_RMCOrder] FOREIGN KEY ([RepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [Source_RMCOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
+GO
 ALTER TABLE [dbo].[RMCWaterCementRatio]
   ADD CONSTRAINT [Outlet_RMCWaterCementRatio] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -9093,6 +9212,12 @@ GO
 ALTER TABLE [dbo].[WeighbridgeJob]
   ADD CONSTRAINT [RMCJob_WeighbridgeJob] FOREIGN KEY ([RMCJobId]) REFERENCES [dbo].[RMCJob]([Id])
 GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [ActivityCode_WeighbridgeJob] FOREIGN KEY ([ActivityCodeId]) REFERENCES [dbo].[ActivityCode]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [SicCode_WeighbridgeJob] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+GO
 ALTER TABLE [dbo].[WeighbridgeContract]
   ADD CONSTRAINT [Outlet_WeighbridgeContract] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -9131,6 +9256,15 @@ ALTER TABLE [dbo].[WeighbridgeJobItem]
 GO
 ALTER TABLE [dbo].[WeighbridgeJobItem]
   ADD CONSTRAINT [Product_WeighbridgeJobItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [LoadingPoint_WeighbridgeJobItem] FOREIGN KEY ([LoadingPointId]) REFERENCES [dbo].[LoadingPoint]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [RMCSlump_WeighbridgeJobItem] FOREIGN KEY ([SlumpId]) REFERENCES [dbo].[RMCSlump]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [VehicleLoadPosition_WeighbridgeJobItem] FOREIGN KEY ([VehicleLoadPositionId]) REFERENCES [dbo].[VehicleLoadPosition]([Id])
 GO
 ALTER TABLE [dbo].[WeighbridgeTemplateItem]
   ADD CONSTRAINT [EWCCode_WeighbridgeTemplateItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])

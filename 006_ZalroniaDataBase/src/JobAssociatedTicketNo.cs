@@ -23,7 +23,7 @@ namespace Zalronia.DataBase
 		
 		private string _LocationType;
 		
-		private long _MaterialJobId;
+		private System.Nullable<long> _MaterialJobId;
 		
 		private System.Nullable<int> _MaterialJobItemId;
 		
@@ -32,6 +32,8 @@ namespace Zalronia.DataBase
 		private string _Value;
 		
 		private System.Nullable<System.DateTime> _Created;
+		
+		private System.Nullable<long> _SkipJobId;
 		
 		public JobAssociatedTicketNo()
 		{
@@ -127,8 +129,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long MaterialJobId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> MaterialJobId
 		{
 			get
 			{
@@ -213,6 +215,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Created = value;
 					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipJobId
+		{
+			get
+			{
+				return this._SkipJobId;
+			}
+			set
+			{
+				if ((this._SkipJobId != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipJobId = value;
+					this.SendPropertyChanged("SkipJobId");
 				}
 			}
 		}

@@ -57,7 +57,7 @@ namespace Zalronia.DataBase
 		
 		private string _Notes;
 		
-		private string _ActuallyDelivered;
+		private System.Nullable<decimal> _ActuallyDelivered;
 		
 		private System.Nullable<int> _CustomerFeedbackRating;
 		
@@ -175,6 +175,64 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<WeighbridgeJob> _WeighbridgeJob;
 		
+		private string _Analysis1;
+		
+		private string _Analysis2;
+		
+		private string _Analysis3;
+		
+		private string _CancellationNotes;
+		
+		private string _CancelledMobileReason;
+		
+		private string _CreatedBy;
+		
+		private string _EstTimeOverride;
+		
+		private string _FromOtherSignatureSignedBy;
+		
+		private string _ToOtherSignatureSignedBy;
+		
+		private string _MobileCollectionNotes;
+		
+		private string _NotesPrivate;
+		
+		private string _OriginalTicketNo;
+		
+		private string _PlantError;
+		
+		private string _TimeScheduled;
+		
+		private string _TippTicketNo;
+		
+		private System.Nullable<System.DateTime> _CancelledMobileTime;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private System.Nullable<System.DateTime> _TimeDelivered;
+		
+		private System.Nullable<System.DateTime> _TimeOnCollectSite;
+		
+		private System.Nullable<System.DateTime> _TimeOnRouteToCollect;
+		
+		private bool _CreatedByWeighbridge;
+		
+		private bool _HandheldCalcPrices;
+		
+		private bool _MinMaxPriceAdjusted;
+		
+		private System.Nullable<int> _HaulierIdSetOnVehicleAssign;
+		
+		private System.Nullable<decimal> _Miles;
+		
+		private System.Nullable<decimal> _PaymentTax;
+		
+		private System.Nullable<int> _PaymentType;
+		
+		private System.Nullable<decimal> _Qty;
+		
+		private EntitySet<WeighbridgeJob> _WeighbridgeJobs;
+		
 		public RMCJob()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -188,6 +246,7 @@ namespace Zalronia.DataBase
 			this._Payments = new EntitySet<Payment>(new Action<Payment>(this.attach_Payments), new Action<Payment>(this.detach_Payments));
 			this._BatchPlant = default(EntityRef<BatchPlant>);
 			this._WeighbridgeJob = default(EntityRef<WeighbridgeJob>);
+			this._WeighbridgeJobs = new EntitySet<WeighbridgeJob>(new Action<WeighbridgeJob>(this.attach_WeighbridgeJobs), new Action<WeighbridgeJob>(this.detach_WeighbridgeJobs));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -688,8 +747,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ActuallyDelivered", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ActuallyDelivered
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ActuallyDelivered", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ActuallyDelivered
 		{
 			get
 			{
@@ -1781,6 +1840,523 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis1
+		{
+			get
+			{
+				return this._Analysis1;
+			}
+			set
+			{
+				if ((this._Analysis1 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis1 = value;
+					this.SendPropertyChanged("Analysis1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis2
+		{
+			get
+			{
+				return this._Analysis2;
+			}
+			set
+			{
+				if ((this._Analysis2 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis2 = value;
+					this.SendPropertyChanged("Analysis2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis3
+		{
+			get
+			{
+				return this._Analysis3;
+			}
+			set
+			{
+				if ((this._Analysis3 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis3 = value;
+					this.SendPropertyChanged("Analysis3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancellationNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CancellationNotes
+		{
+			get
+			{
+				return this._CancellationNotes;
+			}
+			set
+			{
+				if ((this._CancellationNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._CancellationNotes = value;
+					this.SendPropertyChanged("CancellationNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancelledMobileReason", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CancelledMobileReason
+		{
+			get
+			{
+				return this._CancelledMobileReason;
+			}
+			set
+			{
+				if ((this._CancelledMobileReason != value))
+				{
+					this.SendPropertyChanging();
+					this._CancelledMobileReason = value;
+					this.SendPropertyChanged("CancelledMobileReason");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EstTimeOverride", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EstTimeOverride
+		{
+			get
+			{
+				return this._EstTimeOverride;
+			}
+			set
+			{
+				if ((this._EstTimeOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._EstTimeOverride = value;
+					this.SendPropertyChanged("EstTimeOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromOtherSignatureSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string FromOtherSignatureSignedBy
+		{
+			get
+			{
+				return this._FromOtherSignatureSignedBy;
+			}
+			set
+			{
+				if ((this._FromOtherSignatureSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._FromOtherSignatureSignedBy = value;
+					this.SendPropertyChanged("FromOtherSignatureSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToOtherSignatureSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ToOtherSignatureSignedBy
+		{
+			get
+			{
+				return this._ToOtherSignatureSignedBy;
+			}
+			set
+			{
+				if ((this._ToOtherSignatureSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._ToOtherSignatureSignedBy = value;
+					this.SendPropertyChanged("ToOtherSignatureSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileCollectionNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string MobileCollectionNotes
+		{
+			get
+			{
+				return this._MobileCollectionNotes;
+			}
+			set
+			{
+				if ((this._MobileCollectionNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._MobileCollectionNotes = value;
+					this.SendPropertyChanged("MobileCollectionNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotesPrivate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotesPrivate
+		{
+			get
+			{
+				return this._NotesPrivate;
+			}
+			set
+			{
+				if ((this._NotesPrivate != value))
+				{
+					this.SendPropertyChanging();
+					this._NotesPrivate = value;
+					this.SendPropertyChanged("NotesPrivate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OriginalTicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OriginalTicketNo
+		{
+			get
+			{
+				return this._OriginalTicketNo;
+			}
+			set
+			{
+				if ((this._OriginalTicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._OriginalTicketNo = value;
+					this.SendPropertyChanged("OriginalTicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantError", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PlantError
+		{
+			get
+			{
+				return this._PlantError;
+			}
+			set
+			{
+				if ((this._PlantError != value))
+				{
+					this.SendPropertyChanging();
+					this._PlantError = value;
+					this.SendPropertyChanged("PlantError");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeScheduled
+		{
+			get
+			{
+				return this._TimeScheduled;
+			}
+			set
+			{
+				if ((this._TimeScheduled != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeScheduled = value;
+					this.SendPropertyChanged("TimeScheduled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippTicketNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TippTicketNo
+		{
+			get
+			{
+				return this._TippTicketNo;
+			}
+			set
+			{
+				if ((this._TippTicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._TippTicketNo = value;
+					this.SendPropertyChanged("TippTicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancelledMobileTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> CancelledMobileTime
+		{
+			get
+			{
+				return this._CancelledMobileTime;
+			}
+			set
+			{
+				if ((this._CancelledMobileTime != value))
+				{
+					this.SendPropertyChanging();
+					this._CancelledMobileTime = value;
+					this.SendPropertyChanged("CancelledMobileTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeDelivered", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeDelivered
+		{
+			get
+			{
+				return this._TimeDelivered;
+			}
+			set
+			{
+				if ((this._TimeDelivered != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeDelivered = value;
+					this.SendPropertyChanged("TimeDelivered");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnCollectSite", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeOnCollectSite
+		{
+			get
+			{
+				return this._TimeOnCollectSite;
+			}
+			set
+			{
+				if ((this._TimeOnCollectSite != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnCollectSite = value;
+					this.SendPropertyChanged("TimeOnCollectSite");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnRouteToCollect", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeOnRouteToCollect
+		{
+			get
+			{
+				return this._TimeOnRouteToCollect;
+			}
+			set
+			{
+				if ((this._TimeOnRouteToCollect != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnRouteToCollect = value;
+					this.SendPropertyChanged("TimeOnRouteToCollect");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedByWeighbridge", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CreatedByWeighbridge
+		{
+			get
+			{
+				return this._CreatedByWeighbridge;
+			}
+			set
+			{
+				if ((this._CreatedByWeighbridge != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedByWeighbridge = value;
+					this.SendPropertyChanged("CreatedByWeighbridge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HandheldCalcPrices", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool HandheldCalcPrices
+		{
+			get
+			{
+				return this._HandheldCalcPrices;
+			}
+			set
+			{
+				if ((this._HandheldCalcPrices != value))
+				{
+					this.SendPropertyChanging();
+					this._HandheldCalcPrices = value;
+					this.SendPropertyChanged("HandheldCalcPrices");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MinMaxPriceAdjusted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MinMaxPriceAdjusted
+		{
+			get
+			{
+				return this._MinMaxPriceAdjusted;
+			}
+			set
+			{
+				if ((this._MinMaxPriceAdjusted != value))
+				{
+					this.SendPropertyChanging();
+					this._MinMaxPriceAdjusted = value;
+					this.SendPropertyChanged("MinMaxPriceAdjusted");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierIdSetOnVehicleAssign", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HaulierIdSetOnVehicleAssign
+		{
+			get
+			{
+				return this._HaulierIdSetOnVehicleAssign;
+			}
+			set
+			{
+				if ((this._HaulierIdSetOnVehicleAssign != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulierIdSetOnVehicleAssign = value;
+					this.SendPropertyChanged("HaulierIdSetOnVehicleAssign");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Miles", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Miles
+		{
+			get
+			{
+				return this._Miles;
+			}
+			set
+			{
+				if ((this._Miles != value))
+				{
+					this.SendPropertyChanging();
+					this._Miles = value;
+					this.SendPropertyChanged("Miles");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentTax", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PaymentTax
+		{
+			get
+			{
+				return this._PaymentTax;
+			}
+			set
+			{
+				if ((this._PaymentTax != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentTax = value;
+					this.SendPropertyChanged("PaymentTax");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PaymentType
+		{
+			get
+			{
+				return this._PaymentType;
+			}
+			set
+			{
+				if ((this._PaymentType != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentType = value;
+					this.SendPropertyChanged("PaymentType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Qty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Qty
+		{
+			get
+			{
+				return this._Qty;
+			}
+			set
+			{
+				if ((this._Qty != value))
+				{
+					this.SendPropertyChanging();
+					this._Qty = value;
+					this.SendPropertyChanged("Qty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCJob_WeighbridgeJob", Storage="_WeighbridgeJobs", ThisKey="Id", OtherKey="RMCJobId")]
+		public EntitySet<WeighbridgeJob> WeighbridgeJobs
+		{
+			get
+			{
+				return this._WeighbridgeJobs;
+			}
+			set
+			{
+				this._WeighbridgeJobs.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -1832,6 +2408,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_Payments(Payment entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCJob = null;
+		}
+		
+		private void attach_WeighbridgeJobs(WeighbridgeJob entity)
+		{
+			this.SendPropertyChanging();
+			entity.RMCJob = this;
+		}
+		
+		private void detach_WeighbridgeJobs(WeighbridgeJob entity)
 		{
 			this.SendPropertyChanging();
 			entity.RMCJob = null;

@@ -101,6 +101,74 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
+		private string _Analysis1;
+		
+		private string _Analysis2;
+		
+		private string _Analysis3;
+		
+		private string _ContactSurname;
+		
+		private string _CreatedBy;
+		
+		private string _Notes;
+		
+		private string _NotesPrivate;
+		
+		private string _OrderedBy;
+		
+		private string _OrderedByContactSurname;
+		
+		private string _OrderedByTel;
+		
+		private string _Reference1;
+		
+		private string _Reference2;
+		
+		private string _Reference3;
+		
+		private bool _ContactSMSSend;
+		
+		private bool _Flagged;
+		
+		private bool _MoneyOutstanding;
+		
+		private bool _OrderedBySMSSend;
+		
+		private bool _Pinned;
+		
+		private bool _SplitJobsInGrouping;
+		
+		private bool _TTBC;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private System.Nullable<System.DateTime> _CustOrderNoExpires;
+		
+		private System.Nullable<System.DateTime> _Expires;
+		
+		private System.Nullable<int> _AlternativeBillingAddressId;
+		
+		private System.Nullable<int> _ContactId;
+		
+		private System.Nullable<int> _CustOrderNoExpiresJobCount;
+		
+		private System.Nullable<int> _LoadSize;
+		
+		private System.Nullable<int> _OrderedById;
+		
+		private EntityRef<AreaCode> _AreaCode;
+		
+		private System.Nullable<int> _RepId;
+		
+		private EntityRef<SalesRep> _SalesRep;
+		
+		private System.Nullable<int> _SourceId;
+		
+		private EntityRef<Source> _Source;
+		
+		private System.Nullable<char> _HaulageRequired;
+		
 		public RMCOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -112,6 +180,9 @@ namespace Zalronia.DataBase
 			this._Address = default(EntityRef<Address>);
 			this._RMCJobs = new EntitySet<RMCJob>(new Action<RMCJob>(this.attach_RMCJobs), new Action<RMCJob>(this.detach_RMCJobs));
 			this._AddressType = default(EntityRef<AddressType>);
+			this._AreaCode = default(EntityRef<AreaCode>);
+			this._SalesRep = default(EntityRef<SalesRep>);
+			this._Source = default(EntityRef<Source>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -969,6 +1040,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._AreaId != value))
 				{
+					if (this._AreaCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._AreaId = value;
 					this.SendPropertyChanged("AreaId");
@@ -1026,6 +1101,668 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._LastModifiedBy = value;
 					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis1
+		{
+			get
+			{
+				return this._Analysis1;
+			}
+			set
+			{
+				if ((this._Analysis1 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis1 = value;
+					this.SendPropertyChanged("Analysis1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis2
+		{
+			get
+			{
+				return this._Analysis2;
+			}
+			set
+			{
+				if ((this._Analysis2 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis2 = value;
+					this.SendPropertyChanged("Analysis2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis3
+		{
+			get
+			{
+				return this._Analysis3;
+			}
+			set
+			{
+				if ((this._Analysis3 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis3 = value;
+					this.SendPropertyChanged("Analysis3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactSurname", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContactSurname
+		{
+			get
+			{
+				return this._ContactSurname;
+			}
+			set
+			{
+				if ((this._ContactSurname != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactSurname = value;
+					this.SendPropertyChanged("ContactSurname");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Notes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Notes
+		{
+			get
+			{
+				return this._Notes;
+			}
+			set
+			{
+				if ((this._Notes != value))
+				{
+					this.SendPropertyChanging();
+					this._Notes = value;
+					this.SendPropertyChanged("Notes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotesPrivate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotesPrivate
+		{
+			get
+			{
+				return this._NotesPrivate;
+			}
+			set
+			{
+				if ((this._NotesPrivate != value))
+				{
+					this.SendPropertyChanging();
+					this._NotesPrivate = value;
+					this.SendPropertyChanged("NotesPrivate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderedBy
+		{
+			get
+			{
+				return this._OrderedBy;
+			}
+			set
+			{
+				if ((this._OrderedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedBy = value;
+					this.SendPropertyChanged("OrderedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedByContactSurname", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderedByContactSurname
+		{
+			get
+			{
+				return this._OrderedByContactSurname;
+			}
+			set
+			{
+				if ((this._OrderedByContactSurname != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedByContactSurname = value;
+					this.SendPropertyChanged("OrderedByContactSurname");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedByTel", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderedByTel
+		{
+			get
+			{
+				return this._OrderedByTel;
+			}
+			set
+			{
+				if ((this._OrderedByTel != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedByTel = value;
+					this.SendPropertyChanged("OrderedByTel");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Reference1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Reference1
+		{
+			get
+			{
+				return this._Reference1;
+			}
+			set
+			{
+				if ((this._Reference1 != value))
+				{
+					this.SendPropertyChanging();
+					this._Reference1 = value;
+					this.SendPropertyChanged("Reference1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Reference2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Reference2
+		{
+			get
+			{
+				return this._Reference2;
+			}
+			set
+			{
+				if ((this._Reference2 != value))
+				{
+					this.SendPropertyChanging();
+					this._Reference2 = value;
+					this.SendPropertyChanged("Reference2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Reference3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Reference3
+		{
+			get
+			{
+				return this._Reference3;
+			}
+			set
+			{
+				if ((this._Reference3 != value))
+				{
+					this.SendPropertyChanging();
+					this._Reference3 = value;
+					this.SendPropertyChanged("Reference3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactSMSSend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ContactSMSSend
+		{
+			get
+			{
+				return this._ContactSMSSend;
+			}
+			set
+			{
+				if ((this._ContactSMSSend != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactSMSSend = value;
+					this.SendPropertyChanged("ContactSMSSend");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Flagged", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Flagged
+		{
+			get
+			{
+				return this._Flagged;
+			}
+			set
+			{
+				if ((this._Flagged != value))
+				{
+					this.SendPropertyChanging();
+					this._Flagged = value;
+					this.SendPropertyChanged("Flagged");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MoneyOutstanding", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MoneyOutstanding
+		{
+			get
+			{
+				return this._MoneyOutstanding;
+			}
+			set
+			{
+				if ((this._MoneyOutstanding != value))
+				{
+					this.SendPropertyChanging();
+					this._MoneyOutstanding = value;
+					this.SendPropertyChanged("MoneyOutstanding");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedBySMSSend", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool OrderedBySMSSend
+		{
+			get
+			{
+				return this._OrderedBySMSSend;
+			}
+			set
+			{
+				if ((this._OrderedBySMSSend != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedBySMSSend = value;
+					this.SendPropertyChanged("OrderedBySMSSend");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Pinned", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Pinned
+		{
+			get
+			{
+				return this._Pinned;
+			}
+			set
+			{
+				if ((this._Pinned != value))
+				{
+					this.SendPropertyChanging();
+					this._Pinned = value;
+					this.SendPropertyChanged("Pinned");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SplitJobsInGrouping", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SplitJobsInGrouping
+		{
+			get
+			{
+				return this._SplitJobsInGrouping;
+			}
+			set
+			{
+				if ((this._SplitJobsInGrouping != value))
+				{
+					this.SendPropertyChanging();
+					this._SplitJobsInGrouping = value;
+					this.SendPropertyChanged("SplitJobsInGrouping");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TTBC", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool TTBC
+		{
+			get
+			{
+				return this._TTBC;
+			}
+			set
+			{
+				if ((this._TTBC != value))
+				{
+					this.SendPropertyChanging();
+					this._TTBC = value;
+					this.SendPropertyChanged("TTBC");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNoExpires", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> CustOrderNoExpires
+		{
+			get
+			{
+				return this._CustOrderNoExpires;
+			}
+			set
+			{
+				if ((this._CustOrderNoExpires != value))
+				{
+					this.SendPropertyChanging();
+					this._CustOrderNoExpires = value;
+					this.SendPropertyChanged("CustOrderNoExpires");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Expires", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Expires
+		{
+			get
+			{
+				return this._Expires;
+			}
+			set
+			{
+				if ((this._Expires != value))
+				{
+					this.SendPropertyChanging();
+					this._Expires = value;
+					this.SendPropertyChanged("Expires");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AlternativeBillingAddressId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> AlternativeBillingAddressId
+		{
+			get
+			{
+				return this._AlternativeBillingAddressId;
+			}
+			set
+			{
+				if ((this._AlternativeBillingAddressId != value))
+				{
+					this.SendPropertyChanging();
+					this._AlternativeBillingAddressId = value;
+					this.SendPropertyChanged("AlternativeBillingAddressId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ContactId
+		{
+			get
+			{
+				return this._ContactId;
+			}
+			set
+			{
+				if ((this._ContactId != value))
+				{
+					this.SendPropertyChanging();
+					this._ContactId = value;
+					this.SendPropertyChanged("ContactId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNoExpiresJobCount", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CustOrderNoExpiresJobCount
+		{
+			get
+			{
+				return this._CustOrderNoExpiresJobCount;
+			}
+			set
+			{
+				if ((this._CustOrderNoExpiresJobCount != value))
+				{
+					this.SendPropertyChanging();
+					this._CustOrderNoExpiresJobCount = value;
+					this.SendPropertyChanged("CustOrderNoExpiresJobCount");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadSize", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LoadSize
+		{
+			get
+			{
+				return this._LoadSize;
+			}
+			set
+			{
+				if ((this._LoadSize != value))
+				{
+					this.SendPropertyChanging();
+					this._LoadSize = value;
+					this.SendPropertyChanged("LoadSize");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedById", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> OrderedById
+		{
+			get
+			{
+				return this._OrderedById;
+			}
+			set
+			{
+				if ((this._OrderedById != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedById = value;
+					this.SendPropertyChanged("OrderedById");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AreaCode_RMCOrder", Storage="_AreaCode", ThisKey="AreaId", OtherKey="Id", IsForeignKey=true)]
+		public AreaCode AreaCode
+		{
+			get
+			{
+				return this._AreaCode.Entity;
+			}
+			set
+			{
+				AreaCode previousValue = this._AreaCode.Entity;
+				if (((previousValue != value) 
+							|| (this._AreaCode.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._AreaCode.Entity = null;
+					}
+					this._AreaCode.Entity = value;
+					if ((value != null))
+					{
+						this._AreaId = value.Id;
+					}
+					else
+					{
+						this._AreaId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("AreaCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RepId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RepId
+		{
+			get
+			{
+				return this._RepId;
+			}
+			set
+			{
+				if ((this._RepId != value))
+				{
+					if (this._SalesRep.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._RepId = value;
+					this.SendPropertyChanged("RepId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SalesRep_RMCOrder", Storage="_SalesRep", ThisKey="RepId", OtherKey="Id", IsForeignKey=true)]
+		public SalesRep SalesRep
+		{
+			get
+			{
+				return this._SalesRep.Entity;
+			}
+			set
+			{
+				SalesRep previousValue = this._SalesRep.Entity;
+				if (((previousValue != value) 
+							|| (this._SalesRep.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SalesRep.Entity = null;
+					}
+					this._SalesRep.Entity = value;
+					if ((value != null))
+					{
+						this._RepId = value.Id;
+					}
+					else
+					{
+						this._RepId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("SalesRep");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SourceId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SourceId
+		{
+			get
+			{
+				return this._SourceId;
+			}
+			set
+			{
+				if ((this._SourceId != value))
+				{
+					if (this._Source.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SourceId = value;
+					this.SendPropertyChanged("SourceId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Source_RMCOrder", Storage="_Source", ThisKey="SourceId", OtherKey="Id", IsForeignKey=true)]
+		public Source Source
+		{
+			get
+			{
+				return this._Source.Entity;
+			}
+			set
+			{
+				Source previousValue = this._Source.Entity;
+				if (((previousValue != value) 
+							|| (this._Source.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Source.Entity = null;
+					}
+					this._Source.Entity = value;
+					if ((value != null))
+					{
+						this._SourceId = value.Id;
+					}
+					else
+					{
+						this._SourceId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Source");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulageRequired", DbType="NChar(1)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<char> HaulageRequired
+		{
+			get
+			{
+				return this._HaulageRequired;
+			}
+			set
+			{
+				if ((this._HaulageRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulageRequired = value;
+					this.SendPropertyChanged("HaulageRequired");
 				}
 			}
 		}

@@ -279,6 +279,36 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _TippWasteTypeId;
 		
+		private string _Analysis1;
+		
+		private string _Analysis2;
+		
+		private string _Analysis3;
+		
+		private string _SupplierFromInvoiceNo;
+		
+		private string _SurchargeCustOrderNo;
+		
+		private string _TimeScheduled;
+		
+		private string _TimeStop;
+		
+		private System.Nullable<int> _CancellationProductId;
+		
+		private bool _CreatedFromPortal;
+		
+		private bool _UsePreSetWasteBreakdown;
+		
+		private System.Nullable<System.DateTime> _TimeStart;
+		
+		private EntitySet<JobAssociatedTicketNo> _JobAssociatedTicketNos;
+		
+		private EntitySet<ProductComponent> _ProductComponents;
+		
+		private EntitySet<WeighbridgeJob> _WeighbridgeJobs;
+		
+		private bool _IsActionEventWithTotalPrice;
+		
 		public SkipJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -296,6 +326,9 @@ namespace Zalronia.DataBase
 			this._SolderiaJob = default(EntityRef<SolderiaJob>);
 			this._TimeSlot = default(EntityRef<TimeSlot>);
 			this._CancellationType = default(EntityRef<CancellationType>);
+			this._JobAssociatedTicketNos = new EntitySet<JobAssociatedTicketNo>(new Action<JobAssociatedTicketNo>(this.attach_JobAssociatedTicketNos), new Action<JobAssociatedTicketNo>(this.detach_JobAssociatedTicketNos));
+			this._ProductComponents = new EntitySet<ProductComponent>(new Action<ProductComponent>(this.attach_ProductComponents), new Action<ProductComponent>(this.detach_ProductComponents));
+			this._WeighbridgeJobs = new EntitySet<WeighbridgeJob>(new Action<WeighbridgeJob>(this.attach_WeighbridgeJobs), new Action<WeighbridgeJob>(this.detach_WeighbridgeJobs));
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -2905,6 +2938,261 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis1
+		{
+			get
+			{
+				return this._Analysis1;
+			}
+			set
+			{
+				if ((this._Analysis1 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis1 = value;
+					this.SendPropertyChanged("Analysis1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis2
+		{
+			get
+			{
+				return this._Analysis2;
+			}
+			set
+			{
+				if ((this._Analysis2 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis2 = value;
+					this.SendPropertyChanged("Analysis2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Analysis3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Analysis3
+		{
+			get
+			{
+				return this._Analysis3;
+			}
+			set
+			{
+				if ((this._Analysis3 != value))
+				{
+					this.SendPropertyChanging();
+					this._Analysis3 = value;
+					this.SendPropertyChanged("Analysis3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SupplierFromInvoiceNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SupplierFromInvoiceNo
+		{
+			get
+			{
+				return this._SupplierFromInvoiceNo;
+			}
+			set
+			{
+				if ((this._SupplierFromInvoiceNo != value))
+				{
+					this.SendPropertyChanging();
+					this._SupplierFromInvoiceNo = value;
+					this.SendPropertyChanged("SupplierFromInvoiceNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeCustOrderNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SurchargeCustOrderNo
+		{
+			get
+			{
+				return this._SurchargeCustOrderNo;
+			}
+			set
+			{
+				if ((this._SurchargeCustOrderNo != value))
+				{
+					this.SendPropertyChanging();
+					this._SurchargeCustOrderNo = value;
+					this.SendPropertyChanged("SurchargeCustOrderNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeScheduled
+		{
+			get
+			{
+				return this._TimeScheduled;
+			}
+			set
+			{
+				if ((this._TimeScheduled != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeScheduled = value;
+					this.SendPropertyChanged("TimeScheduled");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeStop", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeStop
+		{
+			get
+			{
+				return this._TimeStop;
+			}
+			set
+			{
+				if ((this._TimeStop != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeStop = value;
+					this.SendPropertyChanged("TimeStop");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CancellationProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CancellationProductId
+		{
+			get
+			{
+				return this._CancellationProductId;
+			}
+			set
+			{
+				if ((this._CancellationProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._CancellationProductId = value;
+					this.SendPropertyChanged("CancellationProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedFromPortal", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CreatedFromPortal
+		{
+			get
+			{
+				return this._CreatedFromPortal;
+			}
+			set
+			{
+				if ((this._CreatedFromPortal != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedFromPortal = value;
+					this.SendPropertyChanged("CreatedFromPortal");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UsePreSetWasteBreakdown", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool UsePreSetWasteBreakdown
+		{
+			get
+			{
+				return this._UsePreSetWasteBreakdown;
+			}
+			set
+			{
+				if ((this._UsePreSetWasteBreakdown != value))
+				{
+					this.SendPropertyChanging();
+					this._UsePreSetWasteBreakdown = value;
+					this.SendPropertyChanged("UsePreSetWasteBreakdown");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeStart", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeStart
+		{
+			get
+			{
+				return this._TimeStart;
+			}
+			set
+			{
+				if ((this._TimeStart != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeStart = value;
+					this.SendPropertyChanged("TimeStart");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJob_JobAssociatedTicketNo", Storage="_JobAssociatedTicketNos", ThisKey="Id", OtherKey="SkipJobId")]
+		public EntitySet<JobAssociatedTicketNo> JobAssociatedTicketNos
+		{
+			get
+			{
+				return this._JobAssociatedTicketNos;
+			}
+			set
+			{
+				this._JobAssociatedTicketNos.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJob_ProductComponent", Storage="_ProductComponents", ThisKey="Id", OtherKey="SkipJobId")]
+		public EntitySet<ProductComponent> ProductComponents
+		{
+			get
+			{
+				return this._ProductComponents;
+			}
+			set
+			{
+				this._ProductComponents.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SkipJob_WeighbridgeJob", Storage="_WeighbridgeJobs", ThisKey="Id", OtherKey="SkipJobId")]
+		public EntitySet<WeighbridgeJob> WeighbridgeJobs
+		{
+			get
+			{
+				return this._WeighbridgeJobs;
+			}
+			set
+			{
+				this._WeighbridgeJobs.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsActionEventWithTotalPrice", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsActionEventWithTotalPrice
+		{
+			get
+			{
+				return this._IsActionEventWithTotalPrice;
+			}
+			set
+			{
+				if ((this._IsActionEventWithTotalPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._IsActionEventWithTotalPrice = value;
+					this.SendPropertyChanged("IsActionEventWithTotalPrice");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -2956,6 +3244,38 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_SkipJobCharges(SkipJobCharge entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipJob = null;
+		}
+		
+		private void attach_JobAssociatedTicketNos(JobAssociatedTicketNo entity)
+		{
+			this.SendPropertyChanging();
+		}
+		
+		private void detach_JobAssociatedTicketNos(JobAssociatedTicketNo entity)
+		{
+			this.SendPropertyChanging();
+		}
+		
+		private void attach_ProductComponents(ProductComponent entity)
+		{
+			this.SendPropertyChanging();
+		}
+		
+		private void detach_ProductComponents(ProductComponent entity)
+		{
+			this.SendPropertyChanging();
+		}
+		
+		private void attach_WeighbridgeJobs(WeighbridgeJob entity)
+		{
+			this.SendPropertyChanging();
+			entity.SkipJob = this;
+		}
+		
+		private void detach_WeighbridgeJobs(WeighbridgeJob entity)
 		{
 			this.SendPropertyChanging();
 			entity.SkipJob = null;

@@ -225,6 +225,38 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _AveryCreated;
 		
+		private string _BadDebtContact;
+		
+		private string _BadDebtNotes;
+		
+		private string _BadDebtTel;
+		
+		private string _PaymentOutAccountNo;
+		
+		private string _PaymentOutAccountSortCode;
+		
+		private string _PaymentOutChequeNo;
+		
+		private string _PaymentOutValue;
+		
+		private string _ThirdPartyContractNo;
+		
+		private bool _BadDebt;
+		
+		private bool _PaymentOutRequired;
+		
+		private System.Nullable<System.DateTime> _PaymentOutCompletedDate;
+		
+		private System.Nullable<System.DateTime> _PaymentOutDate;
+		
+		private System.Nullable<decimal> _TareWeight;
+		
+		private System.Nullable<int> _ActivityCodeId;
+		
+		private EntityRef<ActivityCode> _ActivityCode;
+		
+		private EntityRef<SicCode> _SicCode;
+		
 		public WeighbridgeJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -244,6 +276,8 @@ namespace Zalronia.DataBase
 			this._Address = default(EntityRef<Address>);
 			this._CancellationType = default(EntityRef<CancellationType>);
 			this._RMCJob = default(EntityRef<RMCJob>);
+			this._ActivityCode = default(EntityRef<ActivityCode>);
+			this._SicCode = default(EntityRef<SicCode>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1350,10 +1384,12 @@ namespace Zalronia.DataBase
 					if ((previousValue != null))
 					{
 						this._SkipJob.Entity = null;
+						previousValue.WeighbridgeJobs.Remove(this);
 					}
 					this._SkipJob.Entity = value;
 					if ((value != null))
 					{
+						value.WeighbridgeJobs.Add(this);
 						this._SkipJobId = value.Id;
 					}
 					else
@@ -2104,6 +2140,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._SicCodeId != value))
 				{
+					if (this._SicCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._SicCodeId = value;
 					this.SendPropertyChanged("SicCodeId");
@@ -2381,10 +2421,12 @@ namespace Zalronia.DataBase
 					if ((previousValue != null))
 					{
 						this._RMCJob.Entity = null;
+						previousValue.WeighbridgeJobs.Remove(this);
 					}
 					this._RMCJob.Entity = value;
 					if ((value != null))
 					{
+						value.WeighbridgeJobs.Add(this);
 						this._RMCJobId = value.Id;
 					}
 					else
@@ -2428,6 +2470,326 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._AveryCreated = value;
 					this.SendPropertyChanged("AveryCreated");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BadDebtContact", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BadDebtContact
+		{
+			get
+			{
+				return this._BadDebtContact;
+			}
+			set
+			{
+				if ((this._BadDebtContact != value))
+				{
+					this.SendPropertyChanging();
+					this._BadDebtContact = value;
+					this.SendPropertyChanged("BadDebtContact");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BadDebtNotes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BadDebtNotes
+		{
+			get
+			{
+				return this._BadDebtNotes;
+			}
+			set
+			{
+				if ((this._BadDebtNotes != value))
+				{
+					this.SendPropertyChanging();
+					this._BadDebtNotes = value;
+					this.SendPropertyChanged("BadDebtNotes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BadDebtTel", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BadDebtTel
+		{
+			get
+			{
+				return this._BadDebtTel;
+			}
+			set
+			{
+				if ((this._BadDebtTel != value))
+				{
+					this.SendPropertyChanging();
+					this._BadDebtTel = value;
+					this.SendPropertyChanged("BadDebtTel");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentOutAccountNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PaymentOutAccountNo
+		{
+			get
+			{
+				return this._PaymentOutAccountNo;
+			}
+			set
+			{
+				if ((this._PaymentOutAccountNo != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentOutAccountNo = value;
+					this.SendPropertyChanged("PaymentOutAccountNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentOutAccountSortCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PaymentOutAccountSortCode
+		{
+			get
+			{
+				return this._PaymentOutAccountSortCode;
+			}
+			set
+			{
+				if ((this._PaymentOutAccountSortCode != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentOutAccountSortCode = value;
+					this.SendPropertyChanged("PaymentOutAccountSortCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentOutChequeNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PaymentOutChequeNo
+		{
+			get
+			{
+				return this._PaymentOutChequeNo;
+			}
+			set
+			{
+				if ((this._PaymentOutChequeNo != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentOutChequeNo = value;
+					this.SendPropertyChanged("PaymentOutChequeNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentOutValue", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PaymentOutValue
+		{
+			get
+			{
+				return this._PaymentOutValue;
+			}
+			set
+			{
+				if ((this._PaymentOutValue != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentOutValue = value;
+					this.SendPropertyChanged("PaymentOutValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ThirdPartyContractNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ThirdPartyContractNo
+		{
+			get
+			{
+				return this._ThirdPartyContractNo;
+			}
+			set
+			{
+				if ((this._ThirdPartyContractNo != value))
+				{
+					this.SendPropertyChanging();
+					this._ThirdPartyContractNo = value;
+					this.SendPropertyChanged("ThirdPartyContractNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BadDebt", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool BadDebt
+		{
+			get
+			{
+				return this._BadDebt;
+			}
+			set
+			{
+				if ((this._BadDebt != value))
+				{
+					this.SendPropertyChanging();
+					this._BadDebt = value;
+					this.SendPropertyChanged("BadDebt");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentOutRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PaymentOutRequired
+		{
+			get
+			{
+				return this._PaymentOutRequired;
+			}
+			set
+			{
+				if ((this._PaymentOutRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentOutRequired = value;
+					this.SendPropertyChanged("PaymentOutRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentOutCompletedDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> PaymentOutCompletedDate
+		{
+			get
+			{
+				return this._PaymentOutCompletedDate;
+			}
+			set
+			{
+				if ((this._PaymentOutCompletedDate != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentOutCompletedDate = value;
+					this.SendPropertyChanged("PaymentOutCompletedDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentOutDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> PaymentOutDate
+		{
+			get
+			{
+				return this._PaymentOutDate;
+			}
+			set
+			{
+				if ((this._PaymentOutDate != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentOutDate = value;
+					this.SendPropertyChanged("PaymentOutDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TareWeight
+		{
+			get
+			{
+				return this._TareWeight;
+			}
+			set
+			{
+				if ((this._TareWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._TareWeight = value;
+					this.SendPropertyChanged("TareWeight");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ActivityCodeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ActivityCodeId
+		{
+			get
+			{
+				return this._ActivityCodeId;
+			}
+			set
+			{
+				if ((this._ActivityCodeId != value))
+				{
+					if (this._ActivityCode.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ActivityCodeId = value;
+					this.SendPropertyChanged("ActivityCodeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="ActivityCode_WeighbridgeJob", Storage="_ActivityCode", ThisKey="ActivityCodeId", OtherKey="Id", IsForeignKey=true)]
+		public ActivityCode ActivityCode
+		{
+			get
+			{
+				return this._ActivityCode.Entity;
+			}
+			set
+			{
+				ActivityCode previousValue = this._ActivityCode.Entity;
+				if (((previousValue != value) 
+							|| (this._ActivityCode.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._ActivityCode.Entity = null;
+					}
+					this._ActivityCode.Entity = value;
+					if ((value != null))
+					{
+						this._ActivityCodeId = value.Id;
+					}
+					else
+					{
+						this._ActivityCodeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("ActivityCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SicCode_WeighbridgeJob", Storage="_SicCode", ThisKey="SicCodeId", OtherKey="Id", IsForeignKey=true)]
+		public SicCode SicCode
+		{
+			get
+			{
+				return this._SicCode.Entity;
+			}
+			set
+			{
+				SicCode previousValue = this._SicCode.Entity;
+				if (((previousValue != value) 
+							|| (this._SicCode.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._SicCode.Entity = null;
+					}
+					this._SicCode.Entity = value;
+					if ((value != null))
+					{
+						this._SicCodeId = value.Id;
+					}
+					else
+					{
+						this._SicCodeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("SicCode");
 				}
 			}
 		}

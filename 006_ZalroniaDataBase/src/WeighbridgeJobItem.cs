@@ -119,6 +119,60 @@ namespace Zalronia.DataBase
 		
 		private string _TareWeighbridgeTallyNo;
 		
+		private string _BatchBookRef;
+		
+		private string _CreatedBy;
+		
+		private string _NetWeightWarningEmailed;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private System.Nullable<System.DateTime> _NetWeightWarningFlagged;
+		
+		private System.Nullable<System.DateTime> _TimeOnSiteNotificationSent;
+		
+		private bool _FlatRate;
+		
+		private bool _HaulagePartLoadFromPrice;
+		
+		private bool _PricePerUnitModifiedAtWeighbridge;
+		
+		private System.Nullable<decimal> _HaulCost;
+		
+		private System.Nullable<decimal> _HaulSell;
+		
+		private System.Nullable<decimal> _HaulUnitCost;
+		
+		private System.Nullable<decimal> _HaulUnitSell;
+		
+		private System.Nullable<decimal> _MaxPrice;
+		
+		private System.Nullable<decimal> _MinPrice;
+		
+		private System.Nullable<decimal> _OriginalUnitPrice;
+		
+		private System.Nullable<decimal> _Tax;
+		
+		private System.Nullable<int> _PriceBandingId;
+		
+		private System.Nullable<int> _PriceLevel;
+		
+		private System.Nullable<int> _WeighbridgeContractId;
+		
+		private System.Nullable<int> _WeighbridgeDeviceId;
+		
+		private System.Nullable<int> _LoadingPointId;
+		
+		private EntityRef<LoadingPoint> _LoadingPoint;
+		
+		private System.Nullable<int> _SlumpId;
+		
+		private EntityRef<RMCSlump> _RMCSlump;
+		
+		private System.Nullable<int> _VehicleLoadPositionId;
+		
+		private EntityRef<VehicleLoadPosition> _VehicleLoadPosition;
+		
 		public WeighbridgeJobItem()
 		{
 			this._RMCJobItem = default(EntityRef<RMCJobItem>);
@@ -134,6 +188,9 @@ namespace Zalronia.DataBase
 			this._WeighbridgeJob = default(EntityRef<WeighbridgeJob>);
 			this._WeighbridgeJobItemCustomerLinks = new EntitySet<WeighbridgeJobItemCustomerLink>(new Action<WeighbridgeJobItemCustomerLink>(this.attach_WeighbridgeJobItemCustomerLinks), new Action<WeighbridgeJobItemCustomerLink>(this.detach_WeighbridgeJobItemCustomerLinks));
 			this._Product = default(EntityRef<Product>);
+			this._LoadingPoint = default(EntityRef<LoadingPoint>);
+			this._RMCSlump = default(EntityRef<RMCSlump>);
+			this._VehicleLoadPosition = default(EntityRef<VehicleLoadPosition>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1269,6 +1326,546 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TareWeighbridgeTallyNo = value;
 					this.SendPropertyChanged("TareWeighbridgeTallyNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchBookRef", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BatchBookRef
+		{
+			get
+			{
+				return this._BatchBookRef;
+			}
+			set
+			{
+				if ((this._BatchBookRef != value))
+				{
+					this.SendPropertyChanging();
+					this._BatchBookRef = value;
+					this.SendPropertyChanged("BatchBookRef");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NetWeightWarningEmailed", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NetWeightWarningEmailed
+		{
+			get
+			{
+				return this._NetWeightWarningEmailed;
+			}
+			set
+			{
+				if ((this._NetWeightWarningEmailed != value))
+				{
+					this.SendPropertyChanging();
+					this._NetWeightWarningEmailed = value;
+					this.SendPropertyChanged("NetWeightWarningEmailed");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NetWeightWarningFlagged", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> NetWeightWarningFlagged
+		{
+			get
+			{
+				return this._NetWeightWarningFlagged;
+			}
+			set
+			{
+				if ((this._NetWeightWarningFlagged != value))
+				{
+					this.SendPropertyChanging();
+					this._NetWeightWarningFlagged = value;
+					this.SendPropertyChanged("NetWeightWarningFlagged");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnSiteNotificationSent", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeOnSiteNotificationSent
+		{
+			get
+			{
+				return this._TimeOnSiteNotificationSent;
+			}
+			set
+			{
+				if ((this._TimeOnSiteNotificationSent != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeOnSiteNotificationSent = value;
+					this.SendPropertyChanged("TimeOnSiteNotificationSent");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FlatRate", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool FlatRate
+		{
+			get
+			{
+				return this._FlatRate;
+			}
+			set
+			{
+				if ((this._FlatRate != value))
+				{
+					this.SendPropertyChanging();
+					this._FlatRate = value;
+					this.SendPropertyChanged("FlatRate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulagePartLoadFromPrice", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool HaulagePartLoadFromPrice
+		{
+			get
+			{
+				return this._HaulagePartLoadFromPrice;
+			}
+			set
+			{
+				if ((this._HaulagePartLoadFromPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulagePartLoadFromPrice = value;
+					this.SendPropertyChanged("HaulagePartLoadFromPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PricePerUnitModifiedAtWeighbridge", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PricePerUnitModifiedAtWeighbridge
+		{
+			get
+			{
+				return this._PricePerUnitModifiedAtWeighbridge;
+			}
+			set
+			{
+				if ((this._PricePerUnitModifiedAtWeighbridge != value))
+				{
+					this.SendPropertyChanging();
+					this._PricePerUnitModifiedAtWeighbridge = value;
+					this.SendPropertyChanged("PricePerUnitModifiedAtWeighbridge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulCost", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> HaulCost
+		{
+			get
+			{
+				return this._HaulCost;
+			}
+			set
+			{
+				if ((this._HaulCost != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulCost = value;
+					this.SendPropertyChanged("HaulCost");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulSell", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> HaulSell
+		{
+			get
+			{
+				return this._HaulSell;
+			}
+			set
+			{
+				if ((this._HaulSell != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulSell = value;
+					this.SendPropertyChanged("HaulSell");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulUnitCost", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> HaulUnitCost
+		{
+			get
+			{
+				return this._HaulUnitCost;
+			}
+			set
+			{
+				if ((this._HaulUnitCost != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulUnitCost = value;
+					this.SendPropertyChanged("HaulUnitCost");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulUnitSell", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> HaulUnitSell
+		{
+			get
+			{
+				return this._HaulUnitSell;
+			}
+			set
+			{
+				if ((this._HaulUnitSell != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulUnitSell = value;
+					this.SendPropertyChanged("HaulUnitSell");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaxPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> MaxPrice
+		{
+			get
+			{
+				return this._MaxPrice;
+			}
+			set
+			{
+				if ((this._MaxPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._MaxPrice = value;
+					this.SendPropertyChanged("MaxPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MinPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> MinPrice
+		{
+			get
+			{
+				return this._MinPrice;
+			}
+			set
+			{
+				if ((this._MinPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._MinPrice = value;
+					this.SendPropertyChanged("MinPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OriginalUnitPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OriginalUnitPrice
+		{
+			get
+			{
+				return this._OriginalUnitPrice;
+			}
+			set
+			{
+				if ((this._OriginalUnitPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._OriginalUnitPrice = value;
+					this.SendPropertyChanged("OriginalUnitPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Tax", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Tax
+		{
+			get
+			{
+				return this._Tax;
+			}
+			set
+			{
+				if ((this._Tax != value))
+				{
+					this.SendPropertyChanging();
+					this._Tax = value;
+					this.SendPropertyChanged("Tax");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PriceBandingId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PriceBandingId
+		{
+			get
+			{
+				return this._PriceBandingId;
+			}
+			set
+			{
+				if ((this._PriceBandingId != value))
+				{
+					this.SendPropertyChanging();
+					this._PriceBandingId = value;
+					this.SendPropertyChanged("PriceBandingId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PriceLevel", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> PriceLevel
+		{
+			get
+			{
+				return this._PriceLevel;
+			}
+			set
+			{
+				if ((this._PriceLevel != value))
+				{
+					this.SendPropertyChanging();
+					this._PriceLevel = value;
+					this.SendPropertyChanged("PriceLevel");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeContractId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> WeighbridgeContractId
+		{
+			get
+			{
+				return this._WeighbridgeContractId;
+			}
+			set
+			{
+				if ((this._WeighbridgeContractId != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeContractId = value;
+					this.SendPropertyChanged("WeighbridgeContractId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeDeviceId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> WeighbridgeDeviceId
+		{
+			get
+			{
+				return this._WeighbridgeDeviceId;
+			}
+			set
+			{
+				if ((this._WeighbridgeDeviceId != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeDeviceId = value;
+					this.SendPropertyChanged("WeighbridgeDeviceId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadingPointId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LoadingPointId
+		{
+			get
+			{
+				return this._LoadingPointId;
+			}
+			set
+			{
+				if ((this._LoadingPointId != value))
+				{
+					if (this._LoadingPoint.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._LoadingPointId = value;
+					this.SendPropertyChanged("LoadingPointId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="LoadingPoint_WeighbridgeJobItem", Storage="_LoadingPoint", ThisKey="LoadingPointId", OtherKey="Id", IsForeignKey=true)]
+		public LoadingPoint LoadingPoint
+		{
+			get
+			{
+				return this._LoadingPoint.Entity;
+			}
+			set
+			{
+				LoadingPoint previousValue = this._LoadingPoint.Entity;
+				if (((previousValue != value) 
+							|| (this._LoadingPoint.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._LoadingPoint.Entity = null;
+					}
+					this._LoadingPoint.Entity = value;
+					if ((value != null))
+					{
+						this._LoadingPointId = value.Id;
+					}
+					else
+					{
+						this._LoadingPointId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("LoadingPoint");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SlumpId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SlumpId
+		{
+			get
+			{
+				return this._SlumpId;
+			}
+			set
+			{
+				if ((this._SlumpId != value))
+				{
+					if (this._RMCSlump.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._SlumpId = value;
+					this.SendPropertyChanged("SlumpId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RMCSlump_WeighbridgeJobItem", Storage="_RMCSlump", ThisKey="SlumpId", OtherKey="Id", IsForeignKey=true)]
+		public RMCSlump RMCSlump
+		{
+			get
+			{
+				return this._RMCSlump.Entity;
+			}
+			set
+			{
+				RMCSlump previousValue = this._RMCSlump.Entity;
+				if (((previousValue != value) 
+							|| (this._RMCSlump.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._RMCSlump.Entity = null;
+					}
+					this._RMCSlump.Entity = value;
+					if ((value != null))
+					{
+						this._SlumpId = value.Id;
+					}
+					else
+					{
+						this._SlumpId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("RMCSlump");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleLoadPositionId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> VehicleLoadPositionId
+		{
+			get
+			{
+				return this._VehicleLoadPositionId;
+			}
+			set
+			{
+				if ((this._VehicleLoadPositionId != value))
+				{
+					if (this._VehicleLoadPosition.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._VehicleLoadPositionId = value;
+					this.SendPropertyChanged("VehicleLoadPositionId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="VehicleLoadPosition_WeighbridgeJobItem", Storage="_VehicleLoadPosition", ThisKey="VehicleLoadPositionId", OtherKey="Id", IsForeignKey=true)]
+		public VehicleLoadPosition VehicleLoadPosition
+		{
+			get
+			{
+				return this._VehicleLoadPosition.Entity;
+			}
+			set
+			{
+				VehicleLoadPosition previousValue = this._VehicleLoadPosition.Entity;
+				if (((previousValue != value) 
+							|| (this._VehicleLoadPosition.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._VehicleLoadPosition.Entity = null;
+					}
+					this._VehicleLoadPosition.Entity = value;
+					if ((value != null))
+					{
+						this._VehicleLoadPositionId = value.Id;
+					}
+					else
+					{
+						this._VehicleLoadPositionId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("VehicleLoadPosition");
 				}
 			}
 		}
