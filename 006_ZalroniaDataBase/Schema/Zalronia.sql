@@ -23,6 +23,8 @@ CREATE TABLE [dbo].[AccountManager](
   [Deleted] Bit NOT NULL,
   [Name] NVarChar(MAX),
   [Mobile] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountManager] PRIMARY KEY ([Id])
   )
 GO
@@ -43,6 +45,8 @@ CREATE TABLE [dbo].[AccountSyncConflict](
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
   [LastSyncFail] DateTime NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountSyncConflict] PRIMARY KEY ([Id])
   )
 GO
@@ -142,6 +146,7 @@ CREATE TABLE [dbo].[Account](
   [InvoiceIncludeOverride] Bit NOT NULL,
   [RMCMargin] Int,
   [UseIndustryStandardWeights] Bit NOT NULL,
+  [SendOneInvoicePerEmail] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Account] PRIMARY KEY ([Id])
   )
 GO
@@ -589,6 +594,8 @@ CREATE TABLE [dbo].[CaseFlowItem](
   [PrivateNotes] NVarChar(MAX),
   [Subject] NVarChar(MAX),
   [Type] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseFlowItem] PRIMARY KEY ([Id])
   )
 GO
@@ -600,6 +607,8 @@ CREATE TABLE [dbo].[CaseFlow](
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
   [Title] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseFlow] PRIMARY KEY ([Id])
   )
 GO
@@ -632,6 +641,8 @@ CREATE TABLE [dbo].[CaseUserLastViewed](
   [User] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseUserLastViewed] PRIMARY KEY ([Id])
   )
 GO
@@ -1061,6 +1072,11 @@ CREATE TABLE [dbo].[CreditCardTransaction](
   [ValidationErrors] NVarChar(MAX),
   [VendorTxCode] NVarChar(MAX),
   [CreditCardId] Int,
+  [CardEndDate] NVarChar(MAX),
+  [CardNumber] NVarChar(MAX),
+  [CardStartDate] NVarChar(MAX),
+  [CardType] NVarChar(MAX),
+  [NameOnCard] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CreditCardTransaction] PRIMARY KEY ([Id])
   )
 GO
@@ -1131,6 +1147,8 @@ CREATE TABLE [dbo].[CreditReason](
   [Description] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CreditReason] PRIMARY KEY ([Id])
   )
 GO
@@ -1544,6 +1562,9 @@ CREATE TABLE [dbo].[ExternalImportException](
   [ThirdPartySystemVersion] Int NOT NULL,
   [TicketNo] BigInt,
   [ImportStatus] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [SiteName] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ExternalImportException] PRIMARY KEY ([Id])
   )
 GO
@@ -1559,6 +1580,9 @@ CREATE TABLE [dbo].[ExternalMsg](
   [Sent] DateTime,
   [Table] NVarChar(MAX),
   [TargetType] TinyInt NOT NULL,
+  [Application] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [Type] TinyInt NOT NULL,
   CONSTRAINT [PK_dbo.ExternalMsg] PRIMARY KEY ([Id])
   )
 GO
@@ -1660,6 +1684,10 @@ CREATE TABLE [dbo].[HazComponentStatementLink](
   [HazComponentId] Int,
   [HazStatementId] Int,
   [Deleted] Bit NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazComponentStatementLink] PRIMARY KEY ([Id])
   )
 GO
@@ -1850,6 +1878,16 @@ CREATE TABLE [dbo].[HazJobWasteStreamOffShore](
   [Id] Int NOT NULL IDENTITY,
   [DeliverySiteId] Int,
   [UnitOfMeasurementId] Int,
+  [Amount] Decimal(18,2),
+  [ContainerTypeId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [DeliveryNote] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProductId] Int,
+  [SkipJobId] BigInt,
+  [TicketNo] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazJobWasteStreamOffShore] PRIMARY KEY ([Id])
   )
 GO
@@ -1905,6 +1943,8 @@ CREATE TABLE [dbo].[HazOrderItem](
   [VATCodeId] Int,
   [WasteOperationCodeId] Int,
   [HazTechnicalAssessorId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazOrderItem] PRIMARY KEY ([Id])
   )
 GO
@@ -2021,6 +2061,8 @@ CREATE TABLE [dbo].[HazTypeLink](
   [HazWasteStreamId] Int NOT NULL,
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazTypeLink] PRIMARY KEY ([Id])
   )
 GO
@@ -2042,6 +2084,8 @@ CREATE TABLE [dbo].[HazWasteStream](
   [LastModifiedBy] NVarChar(MAX),
   [OrderItemId] Int,
   [ProductId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazWasteStream] PRIMARY KEY ([Id])
   )
 GO
@@ -2494,6 +2538,8 @@ CREATE TABLE [dbo].[MailTemplate](
   [TemplateType] Int,
   [CompanyId] Int,
   [InvoiceType] Int,
+  [Content] NVarChar(MAX),
+  [Subject] NVarChar(MAX),
   CONSTRAINT [PK_dbo.MailTemplate] PRIMARY KEY ([Id])
   )
 GO
@@ -3327,6 +3373,13 @@ CREATE TABLE [dbo].[PortalRequest](
 GO
 CREATE TABLE [dbo].[PortalStatsAccount](
   [Id] BigInt NOT NULL IDENTITY,
+  [AccountId] Int NOT NULL,
+  [AccountName] NVarChar(MAX),
+  [AccountNo] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [TransactionCount] Int NOT NULL,
+  [TransactionItemComponentCount] Int NOT NULL,
+  [TransactionItemCount] Int NOT NULL,
   CONSTRAINT [PK_dbo.PortalStatsAccount] PRIMARY KEY ([Id])
   )
 GO
@@ -3385,6 +3438,7 @@ CREATE TABLE [dbo].[PriceBanding](
   [ToQuantity] Decimal(18,2),
   [Created] DateTime,
   [CreatedBy] NVarChar(50),
+  [TempKey] UniqueIdentifier,
   CONSTRAINT [PK_dbo.PriceBanding] PRIMARY KEY ([Id])
   )
 GO
@@ -3734,6 +3788,11 @@ CREATE TABLE [dbo].[Product](
   [LinkWeighbridgeQuantity] Bit NOT NULL,
   [StockLower] Decimal(18,2),
   [SingleInvoiceType] Bit NOT NULL,
+  [EstWeight] Decimal(18,2),
+  [ExcludeHaulageCalculations] Bit NOT NULL,
+  [InvoiceIncludeOverride] Bit NOT NULL,
+  [OpsDriverSheetColour] NVarChar(MAX),
+  [WeighbridgeNetWeightWarningLevel] Decimal(18,2),
   CONSTRAINT [PK_dbo.Product] PRIMARY KEY ([Id])
   )
 GO
@@ -3788,6 +3847,23 @@ GO
 CREATE TABLE [dbo].[PurchaseOrder](
   [Id] Int NOT NULL IDENTITY,
   [SupplierId] Int,
+  [CollectionId] BigInt,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Emailed] Bit NOT NULL,
+  [EmailedTo] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [MaterialJobId] BigInt,
+  [Printed] Bit NOT NULL,
+  [SkipJobId] BigInt,
+  [SupplierResponse] NVarChar(MAX),
+  [SupplierResponseDescription] NVarChar(MAX),
+  [SupplierResponseUser] NVarChar(MAX),
+  [SupplierResponseWebTime] DateTime,
+  [SupplierResponseZalroniaReceivedTime] DateTime,
+  [TicketNo] NVarChar(MAX),
   CONSTRAINT [PK_dbo.PurchaseOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -4683,6 +4759,7 @@ CREATE TABLE [dbo].[SageAccountStatus](
   [Id] Int NOT NULL IDENTITY,
   [SageId] Int NOT NULL,
   [SageStatus] NVarChar(MAX),
+  [IsCash] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SageAccountStatus] PRIMARY KEY ([Id])
   )
 GO
@@ -5956,6 +6033,12 @@ CREATE TABLE [dbo].[TransactionAssociatedTicketNo](
   [Location] Bit NOT NULL,
   [TransactionId] BigInt,
   [Value] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [LocationType] NVarChar(MAX),
+  [MaterialJobItemId] Int,
   CONSTRAINT [PK_dbo.TransactionAssociatedTicketNo] PRIMARY KEY ([Id])
   )
 GO
@@ -6206,6 +6289,9 @@ CREATE TABLE [dbo].[TransactionItem](
 GO
 CREATE TABLE [dbo].[TransactionModified](
   [Id] Int NOT NULL IDENTITY,
+  [Date] DateTime,
+  [TransactionItemId] BigInt,
+  [User] NVarChar(MAX),
   CONSTRAINT [PK_dbo.TransactionModified] PRIMARY KEY ([Id])
   )
 GO
@@ -6381,6 +6467,51 @@ CREATE TABLE [dbo].[Transaction](
   [Broker] Bit NOT NULL,
   [SalesRepId] Int,
   [WebEnabled] Bit NOT NULL,
+  [BatchNo] NVarChar(MAX),
+  [ConcreteTiemStopPour] DateTime,
+  [ConcreteTimeStartPour] DateTime,
+  [ConcreteUnauthorisedWater] NVarChar(MAX),
+  [ConcreteUncarriedQuantity] Decimal(18,2),
+  [ContractInvoiceTypeId] Int,
+  [Day] NVarChar(MAX),
+  [ExtraWaterSignature] VarBinary(MAX),
+  [ExtraWaterSignedBy] NVarChar(MAX),
+  [FirstPaymentDate] DateTime,
+  [HaulageDirection] Bit NOT NULL,
+  [IsConcreteThroughMaterials] Bit NOT NULL,
+  [LicenceNumber] NVarChar(MAX),
+  [ManualContractNo] NVarChar(MAX),
+  [Miles] Decimal(18,2),
+  [NotesWeighbridge] NVarChar(MAX),
+  [OnboardGross] Decimal(18,2),
+  [OnboardNet] Decimal(18,2),
+  [OnboardTare] Decimal(18,2),
+  [OutletOverrideAddressCounty] NVarChar(MAX),
+  [OutletOverrideAddressLine1] NVarChar(MAX),
+  [OutletOverrideAddressLine2] NVarChar(MAX),
+  [OutletOverrideAddressLine3] NVarChar(MAX),
+  [OutletOverrideAddressLine4] NVarChar(MAX),
+  [OutletOverrideAddressName] NVarChar(MAX),
+  [OutletOverrideAddressNo] NVarChar(MAX),
+  [OutletOverrideAddressPostcode] NVarChar(MAX),
+  [ProjectPhaseCode] NVarChar(MAX),
+  [ProjectPhaseDescription] NVarChar(MAX),
+  [ProjectPhaseSmartWasteId] NVarChar(MAX),
+  [RFID] NVarChar(MAX),
+  [RoundType] NVarChar(MAX),
+  [RoundTypeCode] NVarChar(MAX),
+  [SkipTicketNo] BigInt,
+  [SourceCode] NVarChar(MAX),
+  [SourceDescription] NVarChar(MAX),
+  [SupplierFromInvoiceNo] NVarChar(MAX),
+  [TimeRequired] NVarChar(MAX),
+  [TippPrice] Decimal(18,2),
+  [TippUnitOfSale] NVarChar(MAX),
+  [WasteAnalysisViaSkipJobSystem] Bit NOT NULL,
+  [WasteAnalysisViaStandaloneSystem] Bit NOT NULL,
+  [Week] NVarChar(MAX),
+  [WeighbridgeWasteInConfirmationCodes] NVarChar(MAX),
+  [HazTypeId] Int,
   CONSTRAINT [PK_dbo.Transaction] PRIMARY KEY ([Id])
   )
 GO
@@ -6719,6 +6850,10 @@ CREATE TABLE [dbo].[WasteOperationCode](
   [IncInEA] Bit NOT NULL,
   [IncInNIEA] Bit NOT NULL,
   [IncInNRW] NVarChar(MAX),
+  [Description] NVarChar(MAX),
+  [ExtraDescription] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WasteOperationCode] PRIMARY KEY ([Id])
   )
 GO
@@ -7893,6 +8028,9 @@ GO
 ALTER TABLE [dbo].[Payment]
   ADD CONSTRAINT [Account_Payment] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
 GO
+ALTER TABLE [dbo].[Payment]
+  ADD CONSTRAINT [PaymentType_Payment] FOREIGN KEY ([PaymentTypeId]) REFERENCES [dbo].[PaymentType]([Id])
+GO
 ALTER TABLE [dbo].[PeriodicChargeItem]
   ADD CONSTRAINT [TransactionItem_PeriodicChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
 GO
@@ -8835,6 +8973,9 @@ GO
 ALTER TABLE [dbo].[TradeSingleCharge]
   ADD CONSTRAINT [Address_TradeSingleCharge] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
+ALTER TABLE [dbo].[TransactionAssociatedTicketNo]
+  ADD CONSTRAINT [Transaction_TransactionAssociatedTicketNo] FOREIGN KEY ([TransactionId]) REFERENCES [dbo].[Transaction]([Id])
+GO
 ALTER TABLE [dbo].[TransactionItemComponent]
   ADD CONSTRAINT [TransactionItem_TransactionItemComponent] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
 GO
@@ -8870,6 +9011,12 @@ ALTER TABLE [dbo].[Transaction]
 GO
 ALTER TABLE [dbo].[Transaction]
   ADD CONSTRAINT [SicCode_Transaction] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+GO
+ALTER TABLE [dbo].[Transaction]
+  ADD CONSTRAINT [HazType_Transaction] FOREIGN KEY ([HazTypeId]) REFERENCES [dbo].[HazType]([Id])
+GO
+ALTER TABLE [dbo].[Transaction]
+  ADD CONSTRAINT [TimeSlot_Transaction] FOREIGN KEY ([TimeSlotId]) REFERENCES [dbo].[TimeSlot]([Id])
 GO
 ALTER TABLE [dbo].[UserCompany]
   ADD CONSTRAINT [Company_UserCompany] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])

@@ -229,6 +229,8 @@ namespace Zalronia.DataBase
 		
 		private bool _UseIndustryStandardWeights;
 		
+		private bool _SendOneInvoicePerEmail;
+		
 		public Account()
 		{
 			this._Outlets = new EntitySet<Outlet>(new Action<Outlet>(this.attach_Outlets), new Action<Outlet>(this.detach_Outlets));
@@ -2251,6 +2253,24 @@ namespace Zalronia.DataBase
 						this._AccountTermId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("AccountTerm");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SendOneInvoicePerEmail", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SendOneInvoicePerEmail
+		{
+			get
+			{
+				return this._SendOneInvoicePerEmail;
+			}
+			set
+			{
+				if ((this._SendOneInvoicePerEmail != value))
+				{
+					this.SendPropertyChanging();
+					this._SendOneInvoicePerEmail = value;
+					this.SendPropertyChanged("SendOneInvoicePerEmail");
 				}
 			}
 		}

@@ -87,6 +87,16 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<CreditCard> _CreditCard;
 		
+		private string _CardEndDate;
+		
+		private string _CardNumber;
+		
+		private string _CardStartDate;
+		
+		private string _CardType;
+		
+		private string _NameOnCard;
+		
 		public CreditCardTransaction()
 		{
 			this._Account = default(EntityRef<Account>);
@@ -779,6 +789,96 @@ namespace Zalronia.DataBase
 						this._CreditCardId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("CreditCard");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CardEndDate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CardEndDate
+		{
+			get
+			{
+				return this._CardEndDate;
+			}
+			set
+			{
+				if ((this._CardEndDate != value))
+				{
+					this.SendPropertyChanging();
+					this._CardEndDate = value;
+					this.SendPropertyChanged("CardEndDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CardNumber", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CardNumber
+		{
+			get
+			{
+				return this._CardNumber;
+			}
+			set
+			{
+				if ((this._CardNumber != value))
+				{
+					this.SendPropertyChanging();
+					this._CardNumber = value;
+					this.SendPropertyChanged("CardNumber");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CardStartDate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CardStartDate
+		{
+			get
+			{
+				return this._CardStartDate;
+			}
+			set
+			{
+				if ((this._CardStartDate != value))
+				{
+					this.SendPropertyChanging();
+					this._CardStartDate = value;
+					this.SendPropertyChanged("CardStartDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CardType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CardType
+		{
+			get
+			{
+				return this._CardType;
+			}
+			set
+			{
+				if ((this._CardType != value))
+				{
+					this.SendPropertyChanging();
+					this._CardType = value;
+					this.SendPropertyChanged("CardType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NameOnCard", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NameOnCard
+		{
+			get
+			{
+				return this._NameOnCard;
+			}
+			set
+			{
+				if ((this._NameOnCard != value))
+				{
+					this.SendPropertyChanging();
+					this._NameOnCard = value;
+					this.SendPropertyChanged("NameOnCard");
 				}
 			}
 		}

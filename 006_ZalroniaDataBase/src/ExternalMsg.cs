@@ -37,6 +37,12 @@ namespace Zalronia.DataBase
 		
 		private byte _TargetType;
 		
+		private string _Application;
+		
+		private string _CreatedBy;
+		
+		private byte _Type;
+		
 		public ExternalMsg()
 		{
 			this._ExternalMsgItems = new EntitySet<ExternalMsgItem>(new Action<ExternalMsgItem>(this.attach_ExternalMsgItems), new Action<ExternalMsgItem>(this.detach_ExternalMsgItems));
@@ -250,6 +256,60 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._ExternalMsgItems.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Application", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Application
+		{
+			get
+			{
+				return this._Application;
+			}
+			set
+			{
+				if ((this._Application != value))
+				{
+					this.SendPropertyChanging();
+					this._Application = value;
+					this.SendPropertyChanged("Application");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="TinyInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public byte Type
+		{
+			get
+			{
+				return this._Type;
+			}
+			set
+			{
+				if ((this._Type != value))
+				{
+					this.SendPropertyChanging();
+					this._Type = value;
+					this.SendPropertyChanged("Type");
+				}
 			}
 		}
 		

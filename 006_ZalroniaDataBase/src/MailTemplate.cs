@@ -23,6 +23,10 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _InvoiceType;
 		
+		private string _Content;
+		
+		private string _Subject;
+		
 		public MailTemplate()
 		{
 		}
@@ -113,6 +117,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._InvoiceType = value;
 					this.SendPropertyChanged("InvoiceType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Content", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Content
+		{
+			get
+			{
+				return this._Content;
+			}
+			set
+			{
+				if ((this._Content != value))
+				{
+					this.SendPropertyChanging();
+					this._Content = value;
+					this.SendPropertyChanged("Content");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Subject", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Subject
+		{
+			get
+			{
+				return this._Subject;
+			}
+			set
+			{
+				if ((this._Subject != value))
+				{
+					this.SendPropertyChanging();
+					this._Subject = value;
+					this.SendPropertyChanged("Subject");
 				}
 			}
 		}

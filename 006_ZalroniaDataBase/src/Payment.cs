@@ -77,8 +77,11 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
+		private EntityRef<PaymentType> _PaymentType;
+		
 		public Payment()
 		{
+			this._PaymentType = default(EntityRef<PaymentType>);
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
 			this._MaterialJob = default(EntityRef<MaterialJob>);
 			this._RMCJob = default(EntityRef<RMCJob>);
@@ -420,6 +423,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._PaymentTypeId != value))
 				{
+					if (this._PaymentType.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._PaymentTypeId = value;
 					this.SendPropertyChanged("PaymentTypeId");
@@ -720,6 +727,38 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._LastModifiedBy = value;
 					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="PaymentType_Payment", Storage="_PaymentType", ThisKey="PaymentTypeId", OtherKey="Id", IsForeignKey=true)]
+		public PaymentType PaymentType
+		{
+			get
+			{
+				return this._PaymentType.Entity;
+			}
+			set
+			{
+				PaymentType previousValue = this._PaymentType.Entity;
+				if (((previousValue != value) 
+							|| (this._PaymentType.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._PaymentType.Entity = null;
+					}
+					this._PaymentType.Entity = value;
+					if ((value != null))
+					{
+						this._PaymentTypeId = value.Id;
+					}
+					else
+					{
+						this._PaymentTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("PaymentType");
 				}
 			}
 		}

@@ -47,6 +47,8 @@ namespace Zalronia.DataBase
 		
 		private string _CreatedBy;
 		
+		private System.Nullable<System.Guid> _TempKey;
+		
 		public PriceBanding()
 		{
 			this._MaterialOrderItem = default(EntityRef<MaterialOrderItem>);
@@ -416,6 +418,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._CreatedBy = value;
 					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TempKey", DbType="UniqueIdentifier", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.Guid> TempKey
+		{
+			get
+			{
+				return this._TempKey;
+			}
+			set
+			{
+				if ((this._TempKey != value))
+				{
+					this.SendPropertyChanging();
+					this._TempKey = value;
+					this.SendPropertyChanged("TempKey");
 				}
 			}
 		}

@@ -217,6 +217,16 @@ namespace Zalronia.DataBase
 		
 		private bool _SingleInvoiceType;
 		
+		private System.Nullable<decimal> _EstWeight;
+		
+		private bool _ExcludeHaulageCalculations;
+		
+		private bool _InvoiceIncludeOverride;
+		
+		private string _OpsDriverSheetColour;
+		
+		private System.Nullable<decimal> _WeighbridgeNetWeightWarningLevel;
+		
 		public Product()
 		{
 			this._RMCJobItems = new EntitySet<RMCJobItem>(new Action<RMCJobItem>(this.attach_RMCJobItems), new Action<RMCJobItem>(this.detach_RMCJobItems));
@@ -2213,6 +2223,96 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._SingleInvoiceType = value;
 					this.SendPropertyChanged("SingleInvoiceType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EstWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> EstWeight
+		{
+			get
+			{
+				return this._EstWeight;
+			}
+			set
+			{
+				if ((this._EstWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._EstWeight = value;
+					this.SendPropertyChanged("EstWeight");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExcludeHaulageCalculations", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ExcludeHaulageCalculations
+		{
+			get
+			{
+				return this._ExcludeHaulageCalculations;
+			}
+			set
+			{
+				if ((this._ExcludeHaulageCalculations != value))
+				{
+					this.SendPropertyChanging();
+					this._ExcludeHaulageCalculations = value;
+					this.SendPropertyChanged("ExcludeHaulageCalculations");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceIncludeOverride", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool InvoiceIncludeOverride
+		{
+			get
+			{
+				return this._InvoiceIncludeOverride;
+			}
+			set
+			{
+				if ((this._InvoiceIncludeOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._InvoiceIncludeOverride = value;
+					this.SendPropertyChanged("InvoiceIncludeOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OpsDriverSheetColour", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OpsDriverSheetColour
+		{
+			get
+			{
+				return this._OpsDriverSheetColour;
+			}
+			set
+			{
+				if ((this._OpsDriverSheetColour != value))
+				{
+					this.SendPropertyChanging();
+					this._OpsDriverSheetColour = value;
+					this.SendPropertyChanged("OpsDriverSheetColour");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeNetWeightWarningLevel", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> WeighbridgeNetWeightWarningLevel
+		{
+			get
+			{
+				return this._WeighbridgeNetWeightWarningLevel;
+			}
+			set
+			{
+				if ((this._WeighbridgeNetWeightWarningLevel != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeNetWeightWarningLevel = value;
+					this.SendPropertyChanged("WeighbridgeNetWeightWarningLevel");
 				}
 			}
 		}

@@ -19,6 +19,8 @@ namespace Zalronia.DataBase
 		
 		private string _SageStatus;
 		
+		private bool _IsCash;
+		
 		public SageAccountStatus()
 		{
 		}
@@ -73,6 +75,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._SageStatus = value;
 					this.SendPropertyChanged("SageStatus");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsCash", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsCash
+		{
+			get
+			{
+				return this._IsCash;
+			}
+			set
+			{
+				if ((this._IsCash != value))
+				{
+					this.SendPropertyChanging();
+					this._IsCash = value;
+					this.SendPropertyChanged("IsCash");
 				}
 			}
 		}

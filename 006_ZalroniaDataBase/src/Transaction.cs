@@ -351,8 +351,107 @@ namespace Zalronia.DataBase
 		
 		private bool _WebEnabled;
 		
+		private string _BatchNo;
+		
+		private System.Nullable<System.DateTime> _ConcreteTiemStopPour;
+		
+		private System.Nullable<System.DateTime> _ConcreteTimeStartPour;
+		
+		private string _ConcreteUnauthorisedWater;
+		
+		private System.Nullable<decimal> _ConcreteUncarriedQuantity;
+		
+		private System.Nullable<int> _ContractInvoiceTypeId;
+		
+		private string _Day;
+		
+		private System.Data.Linq.Binary _ExtraWaterSignature;
+		
+		private string _ExtraWaterSignedBy;
+		
+		private System.Nullable<System.DateTime> _FirstPaymentDate;
+		
+		private bool _HaulageDirection;
+		
+		private bool _IsConcreteThroughMaterials;
+		
+		private string _LicenceNumber;
+		
+		private string _ManualContractNo;
+		
+		private System.Nullable<decimal> _Miles;
+		
+		private string _NotesWeighbridge;
+		
+		private System.Nullable<decimal> _OnboardGross;
+		
+		private System.Nullable<decimal> _OnboardNet;
+		
+		private System.Nullable<decimal> _OnboardTare;
+		
+		private string _OutletOverrideAddressCounty;
+		
+		private string _OutletOverrideAddressLine1;
+		
+		private string _OutletOverrideAddressLine2;
+		
+		private string _OutletOverrideAddressLine3;
+		
+		private string _OutletOverrideAddressLine4;
+		
+		private string _OutletOverrideAddressName;
+		
+		private string _OutletOverrideAddressNo;
+		
+		private string _OutletOverrideAddressPostcode;
+		
+		private string _ProjectPhaseCode;
+		
+		private string _ProjectPhaseDescription;
+		
+		private string _ProjectPhaseSmartWasteId;
+		
+		private string _RFID;
+		
+		private string _RoundType;
+		
+		private string _RoundTypeCode;
+		
+		private System.Nullable<long> _SkipTicketNo;
+		
+		private string _SourceCode;
+		
+		private string _SourceDescription;
+		
+		private string _SupplierFromInvoiceNo;
+		
+		private string _TimeRequired;
+		
+		private System.Nullable<decimal> _TippPrice;
+		
+		private string _TippUnitOfSale;
+		
+		private bool _WasteAnalysisViaSkipJobSystem;
+		
+		private bool _WasteAnalysisViaStandaloneSystem;
+		
+		private string _Week;
+		
+		private string _WeighbridgeWasteInConfirmationCodes;
+		
+		private System.Nullable<int> _HazTypeId;
+		
+		private EntityRef<HazType> _HazType;
+		
+		private EntityRef<TimeSlot> _TimeSlot;
+		
+		private EntitySet<TransactionAssociatedTicketNo> _TransactionAssociatedTicketNos;
+		
 		public Transaction()
 		{
+			this._TransactionAssociatedTicketNos = new EntitySet<TransactionAssociatedTicketNo>(new Action<TransactionAssociatedTicketNo>(this.attach_TransactionAssociatedTicketNos), new Action<TransactionAssociatedTicketNo>(this.detach_TransactionAssociatedTicketNos));
+			this._TimeSlot = default(EntityRef<TimeSlot>);
+			this._HazType = default(EntityRef<HazType>);
 			this._ExternalTickets = new EntitySet<ExternalTicket>(new Action<ExternalTicket>(this.attach_ExternalTickets), new Action<ExternalTicket>(this.detach_ExternalTickets));
 			this._TransactionItems = new EntitySet<TransactionItem>(new Action<TransactionItem>(this.attach_TransactionItems), new Action<TransactionItem>(this.detach_TransactionItems));
 			this._Account = default(EntityRef<Account>);
@@ -2765,6 +2864,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._TimeSlotId != value))
 				{
+					if (this._TimeSlot.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._TimeSlotId = value;
 					this.SendPropertyChanged("TimeSlotId");
@@ -3484,6 +3587,897 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BatchNo
+		{
+			get
+			{
+				return this._BatchNo;
+			}
+			set
+			{
+				if ((this._BatchNo != value))
+				{
+					this.SendPropertyChanging();
+					this._BatchNo = value;
+					this.SendPropertyChanged("BatchNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteTiemStopPour", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ConcreteTiemStopPour
+		{
+			get
+			{
+				return this._ConcreteTiemStopPour;
+			}
+			set
+			{
+				if ((this._ConcreteTiemStopPour != value))
+				{
+					this.SendPropertyChanging();
+					this._ConcreteTiemStopPour = value;
+					this.SendPropertyChanged("ConcreteTiemStopPour");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteTimeStartPour", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ConcreteTimeStartPour
+		{
+			get
+			{
+				return this._ConcreteTimeStartPour;
+			}
+			set
+			{
+				if ((this._ConcreteTimeStartPour != value))
+				{
+					this.SendPropertyChanging();
+					this._ConcreteTimeStartPour = value;
+					this.SendPropertyChanged("ConcreteTimeStartPour");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUnauthorisedWater", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConcreteUnauthorisedWater
+		{
+			get
+			{
+				return this._ConcreteUnauthorisedWater;
+			}
+			set
+			{
+				if ((this._ConcreteUnauthorisedWater != value))
+				{
+					this.SendPropertyChanging();
+					this._ConcreteUnauthorisedWater = value;
+					this.SendPropertyChanged("ConcreteUnauthorisedWater");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUncarriedQuantity", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ConcreteUncarriedQuantity
+		{
+			get
+			{
+				return this._ConcreteUncarriedQuantity;
+			}
+			set
+			{
+				if ((this._ConcreteUncarriedQuantity != value))
+				{
+					this.SendPropertyChanging();
+					this._ConcreteUncarriedQuantity = value;
+					this.SendPropertyChanged("ConcreteUncarriedQuantity");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContractInvoiceTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ContractInvoiceTypeId
+		{
+			get
+			{
+				return this._ContractInvoiceTypeId;
+			}
+			set
+			{
+				if ((this._ContractInvoiceTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._ContractInvoiceTypeId = value;
+					this.SendPropertyChanged("ContractInvoiceTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Day", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Day
+		{
+			get
+			{
+				return this._Day;
+			}
+			set
+			{
+				if ((this._Day != value))
+				{
+					this.SendPropertyChanging();
+					this._Day = value;
+					this.SendPropertyChanged("Day");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraWaterSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public System.Data.Linq.Binary ExtraWaterSignature
+		{
+			get
+			{
+				return this._ExtraWaterSignature;
+			}
+			set
+			{
+				if ((this._ExtraWaterSignature != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtraWaterSignature = value;
+					this.SendPropertyChanged("ExtraWaterSignature");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraWaterSignedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExtraWaterSignedBy
+		{
+			get
+			{
+				return this._ExtraWaterSignedBy;
+			}
+			set
+			{
+				if ((this._ExtraWaterSignedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtraWaterSignedBy = value;
+					this.SendPropertyChanged("ExtraWaterSignedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FirstPaymentDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> FirstPaymentDate
+		{
+			get
+			{
+				return this._FirstPaymentDate;
+			}
+			set
+			{
+				if ((this._FirstPaymentDate != value))
+				{
+					this.SendPropertyChanging();
+					this._FirstPaymentDate = value;
+					this.SendPropertyChanged("FirstPaymentDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulageDirection", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool HaulageDirection
+		{
+			get
+			{
+				return this._HaulageDirection;
+			}
+			set
+			{
+				if ((this._HaulageDirection != value))
+				{
+					this.SendPropertyChanging();
+					this._HaulageDirection = value;
+					this.SendPropertyChanged("HaulageDirection");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsConcreteThroughMaterials", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IsConcreteThroughMaterials
+		{
+			get
+			{
+				return this._IsConcreteThroughMaterials;
+			}
+			set
+			{
+				if ((this._IsConcreteThroughMaterials != value))
+				{
+					this.SendPropertyChanging();
+					this._IsConcreteThroughMaterials = value;
+					this.SendPropertyChanged("IsConcreteThroughMaterials");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LicenceNumber", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LicenceNumber
+		{
+			get
+			{
+				return this._LicenceNumber;
+			}
+			set
+			{
+				if ((this._LicenceNumber != value))
+				{
+					this.SendPropertyChanging();
+					this._LicenceNumber = value;
+					this.SendPropertyChanged("LicenceNumber");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ManualContractNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ManualContractNo
+		{
+			get
+			{
+				return this._ManualContractNo;
+			}
+			set
+			{
+				if ((this._ManualContractNo != value))
+				{
+					this.SendPropertyChanging();
+					this._ManualContractNo = value;
+					this.SendPropertyChanged("ManualContractNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Miles", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Miles
+		{
+			get
+			{
+				return this._Miles;
+			}
+			set
+			{
+				if ((this._Miles != value))
+				{
+					this.SendPropertyChanging();
+					this._Miles = value;
+					this.SendPropertyChanged("Miles");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NotesWeighbridge", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string NotesWeighbridge
+		{
+			get
+			{
+				return this._NotesWeighbridge;
+			}
+			set
+			{
+				if ((this._NotesWeighbridge != value))
+				{
+					this.SendPropertyChanging();
+					this._NotesWeighbridge = value;
+					this.SendPropertyChanged("NotesWeighbridge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnboardGross", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OnboardGross
+		{
+			get
+			{
+				return this._OnboardGross;
+			}
+			set
+			{
+				if ((this._OnboardGross != value))
+				{
+					this.SendPropertyChanging();
+					this._OnboardGross = value;
+					this.SendPropertyChanged("OnboardGross");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnboardNet", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OnboardNet
+		{
+			get
+			{
+				return this._OnboardNet;
+			}
+			set
+			{
+				if ((this._OnboardNet != value))
+				{
+					this.SendPropertyChanging();
+					this._OnboardNet = value;
+					this.SendPropertyChanged("OnboardNet");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnboardTare", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OnboardTare
+		{
+			get
+			{
+				return this._OnboardTare;
+			}
+			set
+			{
+				if ((this._OnboardTare != value))
+				{
+					this.SendPropertyChanging();
+					this._OnboardTare = value;
+					this.SendPropertyChanged("OnboardTare");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletOverrideAddressCounty", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OutletOverrideAddressCounty
+		{
+			get
+			{
+				return this._OutletOverrideAddressCounty;
+			}
+			set
+			{
+				if ((this._OutletOverrideAddressCounty != value))
+				{
+					this.SendPropertyChanging();
+					this._OutletOverrideAddressCounty = value;
+					this.SendPropertyChanged("OutletOverrideAddressCounty");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletOverrideAddressLine1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OutletOverrideAddressLine1
+		{
+			get
+			{
+				return this._OutletOverrideAddressLine1;
+			}
+			set
+			{
+				if ((this._OutletOverrideAddressLine1 != value))
+				{
+					this.SendPropertyChanging();
+					this._OutletOverrideAddressLine1 = value;
+					this.SendPropertyChanged("OutletOverrideAddressLine1");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletOverrideAddressLine2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OutletOverrideAddressLine2
+		{
+			get
+			{
+				return this._OutletOverrideAddressLine2;
+			}
+			set
+			{
+				if ((this._OutletOverrideAddressLine2 != value))
+				{
+					this.SendPropertyChanging();
+					this._OutletOverrideAddressLine2 = value;
+					this.SendPropertyChanged("OutletOverrideAddressLine2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletOverrideAddressLine3", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OutletOverrideAddressLine3
+		{
+			get
+			{
+				return this._OutletOverrideAddressLine3;
+			}
+			set
+			{
+				if ((this._OutletOverrideAddressLine3 != value))
+				{
+					this.SendPropertyChanging();
+					this._OutletOverrideAddressLine3 = value;
+					this.SendPropertyChanged("OutletOverrideAddressLine3");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletOverrideAddressLine4", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OutletOverrideAddressLine4
+		{
+			get
+			{
+				return this._OutletOverrideAddressLine4;
+			}
+			set
+			{
+				if ((this._OutletOverrideAddressLine4 != value))
+				{
+					this.SendPropertyChanging();
+					this._OutletOverrideAddressLine4 = value;
+					this.SendPropertyChanged("OutletOverrideAddressLine4");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletOverrideAddressName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OutletOverrideAddressName
+		{
+			get
+			{
+				return this._OutletOverrideAddressName;
+			}
+			set
+			{
+				if ((this._OutletOverrideAddressName != value))
+				{
+					this.SendPropertyChanging();
+					this._OutletOverrideAddressName = value;
+					this.SendPropertyChanged("OutletOverrideAddressName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletOverrideAddressNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OutletOverrideAddressNo
+		{
+			get
+			{
+				return this._OutletOverrideAddressNo;
+			}
+			set
+			{
+				if ((this._OutletOverrideAddressNo != value))
+				{
+					this.SendPropertyChanging();
+					this._OutletOverrideAddressNo = value;
+					this.SendPropertyChanged("OutletOverrideAddressNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OutletOverrideAddressPostcode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OutletOverrideAddressPostcode
+		{
+			get
+			{
+				return this._OutletOverrideAddressPostcode;
+			}
+			set
+			{
+				if ((this._OutletOverrideAddressPostcode != value))
+				{
+					this.SendPropertyChanging();
+					this._OutletOverrideAddressPostcode = value;
+					this.SendPropertyChanged("OutletOverrideAddressPostcode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProjectPhaseCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProjectPhaseCode
+		{
+			get
+			{
+				return this._ProjectPhaseCode;
+			}
+			set
+			{
+				if ((this._ProjectPhaseCode != value))
+				{
+					this.SendPropertyChanging();
+					this._ProjectPhaseCode = value;
+					this.SendPropertyChanged("ProjectPhaseCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProjectPhaseDescription", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProjectPhaseDescription
+		{
+			get
+			{
+				return this._ProjectPhaseDescription;
+			}
+			set
+			{
+				if ((this._ProjectPhaseDescription != value))
+				{
+					this.SendPropertyChanging();
+					this._ProjectPhaseDescription = value;
+					this.SendPropertyChanged("ProjectPhaseDescription");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProjectPhaseSmartWasteId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProjectPhaseSmartWasteId
+		{
+			get
+			{
+				return this._ProjectPhaseSmartWasteId;
+			}
+			set
+			{
+				if ((this._ProjectPhaseSmartWasteId != value))
+				{
+					this.SendPropertyChanging();
+					this._ProjectPhaseSmartWasteId = value;
+					this.SendPropertyChanged("ProjectPhaseSmartWasteId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RFID", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RFID
+		{
+			get
+			{
+				return this._RFID;
+			}
+			set
+			{
+				if ((this._RFID != value))
+				{
+					this.SendPropertyChanging();
+					this._RFID = value;
+					this.SendPropertyChanged("RFID");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RoundType
+		{
+			get
+			{
+				return this._RoundType;
+			}
+			set
+			{
+				if ((this._RoundType != value))
+				{
+					this.SendPropertyChanging();
+					this._RoundType = value;
+					this.SendPropertyChanged("RoundType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundTypeCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string RoundTypeCode
+		{
+			get
+			{
+				return this._RoundTypeCode;
+			}
+			set
+			{
+				if ((this._RoundTypeCode != value))
+				{
+					this.SendPropertyChanging();
+					this._RoundTypeCode = value;
+					this.SendPropertyChanged("RoundTypeCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipTicketNo", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipTicketNo
+		{
+			get
+			{
+				return this._SkipTicketNo;
+			}
+			set
+			{
+				if ((this._SkipTicketNo != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipTicketNo = value;
+					this.SendPropertyChanged("SkipTicketNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SourceCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SourceCode
+		{
+			get
+			{
+				return this._SourceCode;
+			}
+			set
+			{
+				if ((this._SourceCode != value))
+				{
+					this.SendPropertyChanging();
+					this._SourceCode = value;
+					this.SendPropertyChanged("SourceCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SourceDescription", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SourceDescription
+		{
+			get
+			{
+				return this._SourceDescription;
+			}
+			set
+			{
+				if ((this._SourceDescription != value))
+				{
+					this.SendPropertyChanging();
+					this._SourceDescription = value;
+					this.SendPropertyChanged("SourceDescription");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SupplierFromInvoiceNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SupplierFromInvoiceNo
+		{
+			get
+			{
+				return this._SupplierFromInvoiceNo;
+			}
+			set
+			{
+				if ((this._SupplierFromInvoiceNo != value))
+				{
+					this.SendPropertyChanging();
+					this._SupplierFromInvoiceNo = value;
+					this.SendPropertyChanged("SupplierFromInvoiceNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeRequired
+		{
+			get
+			{
+				return this._TimeRequired;
+			}
+			set
+			{
+				if ((this._TimeRequired != value))
+				{
+					this.SendPropertyChanging();
+					this._TimeRequired = value;
+					this.SendPropertyChanged("TimeRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TippPrice
+		{
+			get
+			{
+				return this._TippPrice;
+			}
+			set
+			{
+				if ((this._TippPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._TippPrice = value;
+					this.SendPropertyChanged("TippPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TippUnitOfSale", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TippUnitOfSale
+		{
+			get
+			{
+				return this._TippUnitOfSale;
+			}
+			set
+			{
+				if ((this._TippUnitOfSale != value))
+				{
+					this.SendPropertyChanging();
+					this._TippUnitOfSale = value;
+					this.SendPropertyChanged("TippUnitOfSale");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteAnalysisViaSkipJobSystem", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool WasteAnalysisViaSkipJobSystem
+		{
+			get
+			{
+				return this._WasteAnalysisViaSkipJobSystem;
+			}
+			set
+			{
+				if ((this._WasteAnalysisViaSkipJobSystem != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteAnalysisViaSkipJobSystem = value;
+					this.SendPropertyChanged("WasteAnalysisViaSkipJobSystem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WasteAnalysisViaStandaloneSystem", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool WasteAnalysisViaStandaloneSystem
+		{
+			get
+			{
+				return this._WasteAnalysisViaStandaloneSystem;
+			}
+			set
+			{
+				if ((this._WasteAnalysisViaStandaloneSystem != value))
+				{
+					this.SendPropertyChanging();
+					this._WasteAnalysisViaStandaloneSystem = value;
+					this.SendPropertyChanged("WasteAnalysisViaStandaloneSystem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Week", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Week
+		{
+			get
+			{
+				return this._Week;
+			}
+			set
+			{
+				if ((this._Week != value))
+				{
+					this.SendPropertyChanging();
+					this._Week = value;
+					this.SendPropertyChanged("Week");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeWasteInConfirmationCodes", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string WeighbridgeWasteInConfirmationCodes
+		{
+			get
+			{
+				return this._WeighbridgeWasteInConfirmationCodes;
+			}
+			set
+			{
+				if ((this._WeighbridgeWasteInConfirmationCodes != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeWasteInConfirmationCodes = value;
+					this.SendPropertyChanged("WeighbridgeWasteInConfirmationCodes");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HazTypeId
+		{
+			get
+			{
+				return this._HazTypeId;
+			}
+			set
+			{
+				if ((this._HazTypeId != value))
+				{
+					if (this._HazType.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._HazTypeId = value;
+					this.SendPropertyChanged("HazTypeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazType_Transaction", Storage="_HazType", ThisKey="HazTypeId", OtherKey="Id", IsForeignKey=true)]
+		public HazType HazType
+		{
+			get
+			{
+				return this._HazType.Entity;
+			}
+			set
+			{
+				HazType previousValue = this._HazType.Entity;
+				if (((previousValue != value) 
+							|| (this._HazType.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._HazType.Entity = null;
+					}
+					this._HazType.Entity = value;
+					if ((value != null))
+					{
+						this._HazTypeId = value.Id;
+					}
+					else
+					{
+						this._HazTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("HazType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TimeSlot_Transaction", Storage="_TimeSlot", ThisKey="TimeSlotId", OtherKey="Id", IsForeignKey=true)]
+		public TimeSlot TimeSlot
+		{
+			get
+			{
+				return this._TimeSlot.Entity;
+			}
+			set
+			{
+				TimeSlot previousValue = this._TimeSlot.Entity;
+				if (((previousValue != value) 
+							|| (this._TimeSlot.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._TimeSlot.Entity = null;
+					}
+					this._TimeSlot.Entity = value;
+					if ((value != null))
+					{
+						this._TimeSlotId = value.Id;
+					}
+					else
+					{
+						this._TimeSlotId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("TimeSlot");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Transaction_TransactionAssociatedTicketNo", Storage="_TransactionAssociatedTicketNos", ThisKey="Id", OtherKey="TransactionId")]
+		public EntitySet<TransactionAssociatedTicketNo> TransactionAssociatedTicketNos
+		{
+			get
+			{
+				return this._TransactionAssociatedTicketNos;
+			}
+			set
+			{
+				this._TransactionAssociatedTicketNos.Assign(value);
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -3523,6 +4517,18 @@ namespace Zalronia.DataBase
 		}
 		
 		private void detach_TransactionItems(TransactionItem entity)
+		{
+			this.SendPropertyChanging();
+			entity.Transaction = null;
+		}
+		
+		private void attach_TransactionAssociatedTicketNos(TransactionAssociatedTicketNo entity)
+		{
+			this.SendPropertyChanging();
+			entity.Transaction = this;
+		}
+		
+		private void detach_TransactionAssociatedTicketNos(TransactionAssociatedTicketNo entity)
 		{
 			this.SendPropertyChanging();
 			entity.Transaction = null;

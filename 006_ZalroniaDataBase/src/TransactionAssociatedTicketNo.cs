@@ -23,8 +23,23 @@ namespace Zalronia.DataBase
 		
 		private string _Value;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
+		private string _LocationType;
+		
+		private System.Nullable<int> _MaterialJobItemId;
+		
+		private EntityRef<Transaction> _Transaction;
+		
 		public TransactionAssociatedTicketNo()
 		{
+			this._Transaction = default(EntityRef<Transaction>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -92,6 +107,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._TransactionId != value))
 				{
+					if (this._Transaction.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._TransactionId = value;
 					this.SendPropertyChanged("TransactionId");
@@ -113,6 +132,148 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Value = value;
 					this.SendPropertyChanged("Value");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LocationType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LocationType
+		{
+			get
+			{
+				return this._LocationType;
+			}
+			set
+			{
+				if ((this._LocationType != value))
+				{
+					this.SendPropertyChanging();
+					this._LocationType = value;
+					this.SendPropertyChanged("LocationType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> MaterialJobItemId
+		{
+			get
+			{
+				return this._MaterialJobItemId;
+			}
+			set
+			{
+				if ((this._MaterialJobItemId != value))
+				{
+					this.SendPropertyChanging();
+					this._MaterialJobItemId = value;
+					this.SendPropertyChanged("MaterialJobItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Transaction_TransactionAssociatedTicketNo", Storage="_Transaction", ThisKey="TransactionId", OtherKey="Id", IsForeignKey=true)]
+		public Transaction Transaction
+		{
+			get
+			{
+				return this._Transaction.Entity;
+			}
+			set
+			{
+				Transaction previousValue = this._Transaction.Entity;
+				if (((previousValue != value) 
+							|| (this._Transaction.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Transaction.Entity = null;
+						previousValue.TransactionAssociatedTicketNos.Remove(this);
+					}
+					this._Transaction.Entity = value;
+					if ((value != null))
+					{
+						value.TransactionAssociatedTicketNos.Add(this);
+						this._TransactionId = value.Id;
+					}
+					else
+					{
+						this._TransactionId = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("Transaction");
 				}
 			}
 		}

@@ -15,6 +15,12 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
+		private System.Nullable<System.DateTime> _Date;
+		
+		private System.Nullable<long> _TransactionItemId;
+		
+		private string _User;
+		
 		public TransactionModified()
 		{
 		}
@@ -33,6 +39,60 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Date
+		{
+			get
+			{
+				return this._Date;
+			}
+			set
+			{
+				if ((this._Date != value))
+				{
+					this.SendPropertyChanging();
+					this._Date = value;
+					this.SendPropertyChanged("Date");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TransactionItemId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> TransactionItemId
+		{
+			get
+			{
+				return this._TransactionItemId;
+			}
+			set
+			{
+				if ((this._TransactionItemId != value))
+				{
+					this.SendPropertyChanging();
+					this._TransactionItemId = value;
+					this.SendPropertyChanged("TransactionItemId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_User", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string User
+		{
+			get
+			{
+				return this._User;
+			}
+			set
+			{
+				if ((this._User != value))
+				{
+					this.SendPropertyChanging();
+					this._User = value;
+					this.SendPropertyChanged("User");
 				}
 			}
 		}

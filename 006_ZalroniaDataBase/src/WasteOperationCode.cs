@@ -35,6 +35,14 @@ namespace Zalronia.DataBase
 		
 		private string _IncInNRW;
 		
+		private string _Description;
+		
+		private string _ExtraDescription;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
+		
 		public WasteOperationCode()
 		{
 			this._EWCCodes = new EntitySet<EWCCode>(new Action<EWCCode>(this.attach_EWCCodes), new Action<EWCCode>(this.detach_EWCCodes));
@@ -221,6 +229,78 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._IncInNRW = value;
 					this.SendPropertyChanged("IncInNRW");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraDescription", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExtraDescription
+		{
+			get
+			{
+				return this._ExtraDescription;
+			}
+			set
+			{
+				if ((this._ExtraDescription != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtraDescription = value;
+					this.SendPropertyChanged("ExtraDescription");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
 				}
 			}
 		}
