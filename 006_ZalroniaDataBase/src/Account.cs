@@ -59,7 +59,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _AccountSegmentId;
 		
-		private System.Nullable<bool> _Active;
+		private bool _Active;
 		
 		private System.Nullable<int> _AddressId;
 		
@@ -446,8 +446,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Active", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<bool> Active
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Active", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Active
 		{
 			get
 			{

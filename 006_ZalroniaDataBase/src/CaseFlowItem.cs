@@ -15,7 +15,7 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _ActionDate;
+		private System.Nullable<int> _ActionDate;
 		
 		private string _Assignee;
 		
@@ -68,8 +68,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ActionDate", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int ActionDate
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ActionDate", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ActionDate
 		{
 			get
 			{

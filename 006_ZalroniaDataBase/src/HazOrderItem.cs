@@ -59,7 +59,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _DisposalRate;
 		
-		private string _EHSRequired;
+		private bool _EHSRequired;
 		
 		private string _Form;
 		
@@ -79,9 +79,9 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _LastTechnicalAssessmentAssessorId;
 		
-		private string _MSDSRecieved;
+		private bool _MSDSRecieved;
 		
-		private string _MSDSRequired;
+		private bool _MSDSRequired;
 		
 		private System.Nullable<decimal> _Margin;
 		
@@ -479,8 +479,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EHSRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string EHSRequired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EHSRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool EHSRequired
 		{
 			get
 			{
@@ -641,8 +641,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MSDSRecieved", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MSDSRecieved
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MSDSRecieved", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MSDSRecieved
 		{
 			get
 			{
@@ -659,8 +659,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MSDSRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MSDSRequired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MSDSRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MSDSRequired
 		{
 			get
 			{

@@ -25,7 +25,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _FromDate;
 		
-		private System.Nullable<int> _InvoiceEndId;
+		private System.Nullable<long> _InvoiceEndId;
 		
 		private EntitySet<InvoiceRunParam> _InvoiceRunParams;
 		
@@ -37,7 +37,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _ToDate;
 		
-		private System.Nullable<System.DateTime> _UserStarted;
+		private string _UserStarted;
 		
 		public InvoiceRunTracker()
 		{
@@ -140,8 +140,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceEndId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> InvoiceEndId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceEndId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> InvoiceEndId
 		{
 			get
 			{
@@ -212,8 +212,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UserStarted", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> UserStarted
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UserStarted", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string UserStarted
 		{
 			get
 			{

@@ -51,7 +51,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _Value;
 		
-		private string _Bounced;
+		private bool _Bounced;
 		
 		private System.Nullable<decimal> _BouncedValue;
 		
@@ -488,8 +488,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Bounced", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Bounced
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Bounced", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Bounced
 		{
 			get
 			{

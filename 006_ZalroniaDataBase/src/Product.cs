@@ -135,13 +135,13 @@ namespace Zalronia.DataBase
 		
 		private string _ABPCategory;
 		
-		private string _AppendNotesToOrders;
+		private bool _AppendNotesToOrders;
 		
 		private bool _AutoQuote;
 		
 		private System.Nullable<decimal> _CancelCharge;
 		
-		private string _Capacity;
+		private System.Nullable<int> _Capacity;
 		
 		private string _CreatedBy;
 		
@@ -179,7 +179,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _Order;
 		
-		private string _PortalImage;
+		private byte[] _PortalImage;
 		
 		private string _PortalOrder;
 		
@@ -191,15 +191,15 @@ namespace Zalronia.DataBase
 		
 		private string _RepGroup;
 		
-		private string _RequiresContainerNo;
+		private System.Nullable<bool> _RequiresContainerNo;
 		
-		private string _SmartWasteWasteManagementRoute;
+		private System.Nullable<int> _SmartWasteWasteManagementRoute;
 		
 		private string _SpreaderRequired;
 		
 		private System.Nullable<int> _TaxCodeId;
 		
-		private string _TypeOfWaste;
+		private System.Nullable<int> _TypeOfWaste;
 		
 		private EntitySet<OutletProduct> _OutletProducts;
 		
@@ -1472,8 +1472,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AppendNotesToOrders", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string AppendNotesToOrders
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AppendNotesToOrders", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool AppendNotesToOrders
 		{
 			get
 			{
@@ -1526,8 +1526,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Capacity", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Capacity
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Capacity", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Capacity
 		{
 			get
 			{
@@ -1868,8 +1868,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalImage", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PortalImage
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalImage", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public byte[] PortalImage
 		{
 			get
 			{
@@ -1976,8 +1976,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RequiresContainerNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string RequiresContainerNo
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RequiresContainerNo", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> RequiresContainerNo
 		{
 			get
 			{
@@ -1994,8 +1994,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteWasteManagementRoute", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SmartWasteWasteManagementRoute
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteWasteManagementRoute", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SmartWasteWasteManagementRoute
 		{
 			get
 			{
@@ -2052,8 +2052,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TypeOfWaste", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TypeOfWaste
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TypeOfWaste", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TypeOfWaste
 		{
 			get
 			{

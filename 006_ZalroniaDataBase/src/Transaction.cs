@@ -59,7 +59,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _MaterialOrderId;
 		
-		private System.Nullable<int> _MaterialTicketId;
+		private System.Nullable<long> _MaterialTicketId;
 		
 		private string _Notes;
 		
@@ -109,9 +109,9 @@ namespace Zalronia.DataBase
 		
 		private string _AccountTown;
 		
-		private string _AddressInvoiceGroupType;
+		private System.Nullable<char> _AddressInvoiceGroupType;
 		
-		private string _BadDebt;
+		private bool _BadDebt;
 		
 		private string _BadDebtContact;
 		
@@ -127,9 +127,9 @@ namespace Zalronia.DataBase
 		
 		private string _CancelledReason;
 		
-		private System.Nullable<int> _CarrierId;
+		private string _CarrierId;
 		
-		private string _CertificateOfDestructionNo;
+		private System.Nullable<long> _CertificateOfDestructionNo;
 		
 		private string _CollectionAddressType;
 		
@@ -161,7 +161,7 @@ namespace Zalronia.DataBase
 		
 		private string _EWCCode;
 		
-		private string _Entry;
+		private System.Nullable<bool> _Entry;
 		
 		private string _EventType;
 		
@@ -181,11 +181,11 @@ namespace Zalronia.DataBase
 		
 		private string _ExtraRef1;
 		
-		private string _FromEmployeeSignature;
+		private byte[] _FromEmployeeSignature;
 		
 		private string _FromEmployeeSignatureSignedBy;
 		
-		private string _FromOtherSignature;
+		private byte[] _FromOtherSignature;
 		
 		private string _FromOtherSignatureSignedBy;
 		
@@ -201,11 +201,11 @@ namespace Zalronia.DataBase
 		
 		private bool _HaulierSelfBilled;
 		
-		private System.Nullable<int> _HaulierSelfBilledDocId;
+		private System.Nullable<long> _HaulierSelfBilledDocId;
 		
-		private string _InSuspension;
+		private System.Nullable<bool> _InSuspension;
 		
-		private string _InSuspensionStillInvoice;
+		private System.Nullable<bool> _InSuspensionStillInvoice;
 		
 		private bool _IsInCongestionCharge;
 		
@@ -221,7 +221,7 @@ namespace Zalronia.DataBase
 		
 		private string _NotesMobile;
 		
-		private string _OnStop;
+		private System.Nullable<bool> _OnStop;
 		
 		private string _OrderEWCCode;
 		
@@ -229,9 +229,9 @@ namespace Zalronia.DataBase
 		
 		private string _ParkingTicket;
 		
-		private System.Nullable<decimal> _ParkingTicketValue;
+		private string _ParkingTicketValue;
 		
-		private string _PermitRequired;
+		private bool _PermitRequired;
 		
 		private bool _PortalCreated;
 		
@@ -239,7 +239,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _RMCOrderId;
 		
-		private System.Nullable<int> _RMCTicketId;
+		private System.Nullable<long> _RMCTicketId;
 		
 		private string _SealNo;
 		
@@ -265,17 +265,17 @@ namespace Zalronia.DataBase
 		
 		private string _TicketOrderedFor;
 		
-		private string _TimeDelivered;
+		private System.Nullable<System.DateTime> _TimeDelivered;
 		
 		private string _TimeOffSite;
 		
-		private string _TimeOnRouteToCollect;
+		private System.Nullable<System.DateTime> _TimeOnRouteToCollect;
 		
-		private string _TimeOnRouteToDeliver;
+		private System.Nullable<System.DateTime> _TimeOnRouteToDeliver;
 		
 		private string _TimeOnSite;
 		
-		private string _TimeScheduled;
+		private System.Nullable<System.DateTime> _TimeScheduled;
 		
 		private string _TimeSlotCode;
 		
@@ -285,17 +285,17 @@ namespace Zalronia.DataBase
 		
 		private string _TimeStop;
 		
-		private string _TimeType;
+		private System.Nullable<int> _TimeType;
 		
 		private System.Nullable<int> _TipOutletId;
 		
 		private string _TippLocation;
 		
-		private string _ToEmployeeSignature;
+		private byte[] _ToEmployeeSignature;
 		
 		private string _ToEmployeeSignatureSignedBy;
 		
-		private string _ToOtherSignature;
+		private byte[] _ToOtherSignature;
 		
 		private string _ToOtherSignatureSignedBy;
 		
@@ -307,7 +307,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _VehicleId;
 		
-		private System.Nullable<System.DateTime> _WaitingTime;
+		private bool _WaitingTime;
 		
 		private System.Nullable<decimal> _WaitingTimeValue;
 		
@@ -317,7 +317,7 @@ namespace Zalronia.DataBase
 		
 		private string _WeighbridgeBatchTicketNo;
 		
-		private System.Nullable<int> _WeighbridgeTicketId;
+		private System.Nullable<long> _WeighbridgeTicketId;
 		
 		private EntityRef<Account> _Account;
 		
@@ -329,11 +329,11 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _RoundId;
 		
-		private EntityRef<Round> _Round;
+		private string _Round;
 		
 		private System.Nullable<int> _SicCodeId;
 		
-		private EntityRef<SicCode> _SicCode;
+		private string _SicCode;
 		
 		private string _AccountManagerCode;
 		
@@ -457,8 +457,6 @@ namespace Zalronia.DataBase
 			this._Account = default(EntityRef<Account>);
 			this._Address = default(EntityRef<Address>);
 			this._ProjectPhase = default(EntityRef<ProjectPhase>);
-			this._Round = default(EntityRef<Round>);
-			this._SicCode = default(EntityRef<SicCode>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -873,8 +871,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialTicketId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> MaterialTicketId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialTicketId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> MaterialTicketId
 		{
 			get
 			{
@@ -1323,8 +1321,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressInvoiceGroupType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string AddressInvoiceGroupType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressInvoiceGroupType", DbType="Char(1)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<char> AddressInvoiceGroupType
 		{
 			get
 			{
@@ -1341,8 +1339,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BadDebt", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string BadDebt
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BadDebt", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool BadDebt
 		{
 			get
 			{
@@ -1485,8 +1483,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CarrierId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> CarrierId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CarrierId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CarrierId
 		{
 			get
 			{
@@ -1503,8 +1501,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CertificateOfDestructionNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CertificateOfDestructionNo
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CertificateOfDestructionNo", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> CertificateOfDestructionNo
 		{
 			get
 			{
@@ -1791,8 +1789,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Entry", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Entry
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Entry", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> Entry
 		{
 			get
 			{
@@ -1971,8 +1969,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromEmployeeSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string FromEmployeeSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromEmployeeSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public byte[] FromEmployeeSignature
 		{
 			get
 			{
@@ -2007,8 +2005,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromOtherSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string FromOtherSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromOtherSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public byte[] FromOtherSignature
 		{
 			get
 			{
@@ -2151,8 +2149,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierSelfBilledDocId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> HaulierSelfBilledDocId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HaulierSelfBilledDocId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> HaulierSelfBilledDocId
 		{
 			get
 			{
@@ -2169,8 +2167,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InSuspension", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string InSuspension
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InSuspension", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> InSuspension
 		{
 			get
 			{
@@ -2187,8 +2185,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InSuspensionStillInvoice", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string InSuspensionStillInvoice
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InSuspensionStillInvoice", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> InSuspensionStillInvoice
 		{
 			get
 			{
@@ -2331,8 +2329,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnStop", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string OnStop
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OnStop", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> OnStop
 		{
 			get
 			{
@@ -2403,8 +2401,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicketValue", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> ParkingTicketValue
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParkingTicketValue", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ParkingTicketValue
 		{
 			get
 			{
@@ -2421,8 +2419,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PermitRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PermitRequired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PermitRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool PermitRequired
 		{
 			get
 			{
@@ -2493,8 +2491,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCTicketId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> RMCTicketId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RMCTicketId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> RMCTicketId
 		{
 			get
 			{
@@ -2727,8 +2725,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeDelivered", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeDelivered
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeDelivered", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeDelivered
 		{
 			get
 			{
@@ -2763,8 +2761,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnRouteToCollect", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeOnRouteToCollect
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnRouteToCollect", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeOnRouteToCollect
 		{
 			get
 			{
@@ -2781,8 +2779,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnRouteToDeliver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeOnRouteToDeliver
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeOnRouteToDeliver", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeOnRouteToDeliver
 		{
 			get
 			{
@@ -2817,8 +2815,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeScheduled
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> TimeScheduled
 		{
 			get
 			{
@@ -2911,8 +2909,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeType
 		{
 			get
 			{
@@ -2965,8 +2963,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToEmployeeSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ToEmployeeSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToEmployeeSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public byte[] ToEmployeeSignature
 		{
 			get
 			{
@@ -3001,8 +2999,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToOtherSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ToOtherSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToOtherSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public byte[] ToOtherSignature
 		{
 			get
 			{
@@ -3109,8 +3107,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> WaitingTime
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTime", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool WaitingTime
 		{
 			get
 			{
@@ -3199,8 +3197,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeTicketId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> WeighbridgeTicketId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeTicketId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> WeighbridgeTicketId
 		{
 			get
 			{
@@ -3346,10 +3344,6 @@ namespace Zalronia.DataBase
 			{
 				if ((this._RoundId != value))
 				{
-					if (this._Round.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
 					this.SendPropertyChanging();
 					this._RoundId = value;
 					this.SendPropertyChanged("RoundId");
@@ -3357,33 +3351,19 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Round_Transaction", Storage="_Round", ThisKey="RoundId", OtherKey="Id", IsForeignKey=true)]
-		public Round Round
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Round", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Round
 		{
 			get
 			{
-				return this._Round.Entity;
+				return this._Round;
 			}
 			set
 			{
-				Round previousValue = this._Round.Entity;
-				if (((previousValue != value) 
-							|| (this._Round.HasLoadedOrAssignedValue == false)))
+				if ((this._Round != value))
 				{
 					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._Round.Entity = null;
-					}
-					this._Round.Entity = value;
-					if ((value != null))
-					{
-						this._RoundId = value.Id;
-					}
-					else
-					{
-						this._RoundId = default(Nullable<int>);
-					}
+					this._Round = value;
 					this.SendPropertyChanged("Round");
 				}
 			}
@@ -3400,10 +3380,6 @@ namespace Zalronia.DataBase
 			{
 				if ((this._SicCodeId != value))
 				{
-					if (this._SicCode.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
 					this.SendPropertyChanging();
 					this._SicCodeId = value;
 					this.SendPropertyChanged("SicCodeId");
@@ -3411,33 +3387,19 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SicCode_Transaction", Storage="_SicCode", ThisKey="SicCodeId", OtherKey="Id", IsForeignKey=true)]
-		public SicCode SicCode
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SicCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SicCode
 		{
 			get
 			{
-				return this._SicCode.Entity;
+				return this._SicCode;
 			}
 			set
 			{
-				SicCode previousValue = this._SicCode.Entity;
-				if (((previousValue != value) 
-							|| (this._SicCode.HasLoadedOrAssignedValue == false)))
+				if ((this._SicCode != value))
 				{
 					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._SicCode.Entity = null;
-					}
-					this._SicCode.Entity = value;
-					if ((value != null))
-					{
-						this._SicCodeId = value.Id;
-					}
-					else
-					{
-						this._SicCodeId = default(Nullable<int>);
-					}
+					this._SicCode = value;
 					this.SendPropertyChanged("SicCode");
 				}
 			}

@@ -33,7 +33,7 @@ namespace Zalronia.DataBase
 		
 		private bool _IncInNIEA;
 		
-		private string _IncInNRW;
+		private bool _IncInNRW;
 		
 		private string _Description;
 		
@@ -215,8 +215,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IncInNRW", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string IncInNRW
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IncInNRW", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IncInNRW
 		{
 			get
 			{
