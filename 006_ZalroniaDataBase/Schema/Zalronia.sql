@@ -23,6 +23,8 @@ CREATE TABLE [dbo].[AccountManager](
   [Deleted] Bit NOT NULL,
   [Name] NVarChar(MAX),
   [Mobile] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountManager] PRIMARY KEY ([Id])
   )
 GO
@@ -43,6 +45,8 @@ CREATE TABLE [dbo].[AccountSyncConflict](
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
   [LastSyncFail] DateTime NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountSyncConflict] PRIMARY KEY ([Id])
   )
 GO
@@ -67,7 +71,7 @@ CREATE TABLE [dbo].[Account](
   [AccountNoLedger] NVarChar(MAX),
   [AccountSegment] NVarChar(MAX),
   [AccountSegmentId] Int,
-  [Active] Bit,
+  [Active] Bit NOT NULL,
   [AddressId] Int,
   [AdvancedWasteReportFormat] NVarChar(MAX),
   [AttachImagesToInvoices] Int,
@@ -142,6 +146,7 @@ CREATE TABLE [dbo].[Account](
   [InvoiceIncludeOverride] Bit NOT NULL,
   [RMCMargin] Int,
   [UseIndustryStandardWeights] Bit NOT NULL,
+  [SendOneInvoicePerEmail] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Account] PRIMARY KEY ([Id])
   )
 GO
@@ -581,7 +586,7 @@ CREATE TABLE [dbo].[CaseCategory](
 GO
 CREATE TABLE [dbo].[CaseFlowItem](
   [Id] Int NOT NULL IDENTITY,
-  [ActionDate] Int NOT NULL,
+  [ActionDate] Int,
   [Assignee] NVarChar(MAX),
   [CaseFlowId] Int,
   [Deleted] Bit NOT NULL,
@@ -593,6 +598,8 @@ CREATE TABLE [dbo].[CaseFlowItem](
   [PrivateNotes] NVarChar(MAX),
   [Subject] NVarChar(MAX),
   [Type] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseFlowItem] PRIMARY KEY ([Id])
   )
 GO
@@ -604,6 +611,8 @@ CREATE TABLE [dbo].[CaseFlow](
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
   [Title] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseFlow] PRIMARY KEY ([Id])
   )
 GO
@@ -636,6 +645,8 @@ CREATE TABLE [dbo].[CaseUserLastViewed](
   [User] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseUserLastViewed] PRIMARY KEY ([Id])
   )
 GO
@@ -1067,6 +1078,11 @@ CREATE TABLE [dbo].[CreditCardTransaction](
   [ValidationErrors] NVarChar(MAX),
   [VendorTxCode] NVarChar(MAX),
   [CreditCardId] Int,
+  [CardEndDate] NVarChar(MAX),
+  [CardNumber] NVarChar(MAX),
+  [CardStartDate] NVarChar(MAX),
+  [CardType] NVarChar(MAX),
+  [NameOnCard] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CreditCardTransaction] PRIMARY KEY ([Id])
   )
 GO
@@ -1137,6 +1153,8 @@ CREATE TABLE [dbo].[CreditReason](
   [Description] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CreditReason] PRIMARY KEY ([Id])
   )
 GO
@@ -1552,13 +1570,16 @@ CREATE TABLE [dbo].[ExternalImportException](
   [ThirdPartySystemVersion] Int NOT NULL,
   [TicketNo] BigInt,
   [ImportStatus] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [SiteName] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ExternalImportException] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ExternalMsg](
   [Id] Int NOT NULL IDENTITY,
   [Applied] DateTime NOT NULL,
-  [Created] DateTime NOT NULL,
+  [Created] DateTime,
   [Deleted] Bit NOT NULL,
   [Failed] DateTime NOT NULL,
   [FailedReason] NVarChar(MAX),
@@ -1567,6 +1588,9 @@ CREATE TABLE [dbo].[ExternalMsg](
   [Sent] DateTime,
   [Table] NVarChar(MAX),
   [TargetType] TinyInt NOT NULL,
+  [Application] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [Type] TinyInt NOT NULL,
   CONSTRAINT [PK_dbo.ExternalMsg] PRIMARY KEY ([Id])
   )
 GO
@@ -1668,6 +1692,10 @@ CREATE TABLE [dbo].[HazComponentStatementLink](
   [HazComponentId] Int,
   [HazStatementId] Int,
   [Deleted] Bit NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazComponentStatementLink] PRIMARY KEY ([Id])
   )
 GO
@@ -1858,6 +1886,16 @@ CREATE TABLE [dbo].[HazJobWasteStreamOffShore](
   [Id] Int NOT NULL IDENTITY,
   [DeliverySiteId] Int,
   [UnitOfMeasurementId] Int,
+  [Amount] Decimal(18,2),
+  [ContainerTypeId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [DeliveryNote] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProductId] Int,
+  [SkipJobId] BigInt,
+  [TicketNo] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazJobWasteStreamOffShore] PRIMARY KEY ([Id])
   )
 GO
@@ -1879,7 +1917,7 @@ CREATE TABLE [dbo].[HazOrderItem](
   [CostCentre] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [DisposalRate] Decimal(18,2),
-  [EHSRequired] NVarChar(MAX),
+  [EHSRequired] Bit NOT NULL,
   [Form] NVarChar(MAX),
   [HaulageBuy] Decimal(18,2),
   [HaulageBuyUnitOfSaleId] Int,
@@ -1888,8 +1926,8 @@ CREATE TABLE [dbo].[HazOrderItem](
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
   [LastTechnicalAssessmentAssessorId] Int,
-  [MSDSRecieved] NVarChar(MAX),
-  [MSDSRequired] NVarChar(MAX),
+  [MSDSRecieved] Bit NOT NULL,
+  [MSDSRequired] Bit NOT NULL,
   [Margin] Decimal(18,2),
   [MaxTypeUnitOfSaleId] Int,
   [Maximum] Decimal(18,2),
@@ -1913,6 +1951,8 @@ CREATE TABLE [dbo].[HazOrderItem](
   [VATCodeId] Int,
   [WasteOperationCodeId] Int,
   [HazTechnicalAssessorId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazOrderItem] PRIMARY KEY ([Id])
   )
 GO
@@ -2029,6 +2069,8 @@ CREATE TABLE [dbo].[HazTypeLink](
   [HazWasteStreamId] Int NOT NULL,
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazTypeLink] PRIMARY KEY ([Id])
   )
 GO
@@ -2050,6 +2092,8 @@ CREATE TABLE [dbo].[HazWasteStream](
   [LastModifiedBy] NVarChar(MAX),
   [OrderItemId] Int,
   [ProductId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazWasteStream] PRIMARY KEY ([Id])
   )
 GO
@@ -2208,11 +2252,11 @@ CREATE TABLE [dbo].[InvoiceRunTracker](
   [Completed] Bit NOT NULL,
   [CompletedDateTime] DateTime NOT NULL,
   [FromDate] DateTime,
-  [InvoiceEndId] Int,
+  [InvoiceEndId] BigInt,
   [InvoiceStartId] BigInt,
   [RunType] NVarChar(MAX),
   [ToDate] DateTime,
-  [UserStarted] DateTime,
+  [UserStarted] NVarChar(MAX),
   CONSTRAINT [PK_dbo.InvoiceRunTracker] PRIMARY KEY ([Id])
   )
 GO
@@ -2504,6 +2548,8 @@ CREATE TABLE [dbo].[MailTemplate](
   [TemplateType] Int,
   [CompanyId] Int,
   [InvoiceType] Int,
+  [Content] NVarChar(MAX),
+  [Subject] NVarChar(MAX),
   CONSTRAINT [PK_dbo.MailTemplate] PRIMARY KEY ([Id])
   )
 GO
@@ -3241,7 +3287,7 @@ CREATE TABLE [dbo].[Payment](
   [Reference] NVarChar(MAX),
   [Success] Bit NOT NULL,
   [Value] Decimal(18,2),
-  [Bounced] NVarChar(MAX),
+  [Bounced] Bit NOT NULL,
   [BouncedValue] Decimal(18,2),
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
@@ -3363,6 +3409,13 @@ CREATE TABLE [dbo].[PortalRequest](
 GO
 CREATE TABLE [dbo].[PortalStatsAccount](
   [Id] BigInt NOT NULL IDENTITY,
+  [AccountId] Int NOT NULL,
+  [AccountName] NVarChar(MAX),
+  [AccountNo] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [TransactionCount] Int NOT NULL,
+  [TransactionItemComponentCount] Int NOT NULL,
+  [TransactionItemCount] Int NOT NULL,
   CONSTRAINT [PK_dbo.PortalStatsAccount] PRIMARY KEY ([Id])
   )
 GO
@@ -3421,6 +3474,7 @@ CREATE TABLE [dbo].[PriceBanding](
   [ToQuantity] Decimal(18,2),
   [Created] DateTime,
   [CreatedBy] NVarChar(50),
+  [TempKey] UniqueIdentifier,
   CONSTRAINT [PK_dbo.PriceBanding] PRIMARY KEY ([Id])
   )
 GO
@@ -3734,10 +3788,10 @@ CREATE TABLE [dbo].[Product](
   [Volume] Decimal(18,2),
   [WasteType] Bit NOT NULL,
   [ABPCategory] NVarChar(MAX),
-  [AppendNotesToOrders] NVarChar(MAX),
+  [AppendNotesToOrders] Bit NOT NULL,
   [AutoQuote] Bit NOT NULL,
   [CancelCharge] Decimal(18,2),
-  [Capacity] NVarChar(MAX),
+  [Capacity] Int,
   [CreatedBy] NVarChar(MAX),
   [DefaultBayId] Int,
   [ExcludeFromWasteReport] Bit NOT NULL,
@@ -3756,20 +3810,25 @@ CREATE TABLE [dbo].[Product](
   [Notes] NVarChar(MAX),
   [NotesPrivate] NVarChar(MAX),
   [Order] Int,
-  [PortalImage] NVarChar(MAX),
+  [PortalImage] VarBinary(MAX),
   [PortalOrder] NVarChar(MAX),
   [PortalProductDescription] NVarChar(MAX),
   [PushToHandheld] Bit NOT NULL,
   [QuoteOrder] NVarChar(MAX),
   [RepGroup] NVarChar(MAX),
-  [RequiresContainerNo] NVarChar(MAX),
-  [SmartWasteWasteManagementRoute] NVarChar(MAX),
+  [RequiresContainerNo] Bit,
+  [SmartWasteWasteManagementRoute] Int,
   [SpreaderRequired] NVarChar(MAX),
   [TaxCodeId] Int,
-  [TypeOfWaste] NVarChar(MAX),
+  [TypeOfWaste] Int,
   [LinkWeighbridgeQuantity] Bit NOT NULL,
   [StockLower] Decimal(18,2),
   [SingleInvoiceType] Bit NOT NULL,
+  [EstWeight] Decimal(18,2),
+  [ExcludeHaulageCalculations] Bit NOT NULL,
+  [InvoiceIncludeOverride] Bit NOT NULL,
+  [OpsDriverSheetColour] NVarChar(MAX),
+  [WeighbridgeNetWeightWarningLevel] Decimal(18,2),
   CONSTRAINT [PK_dbo.Product] PRIMARY KEY ([Id])
   )
 GO
@@ -3824,6 +3883,23 @@ GO
 CREATE TABLE [dbo].[PurchaseOrder](
   [Id] Int NOT NULL IDENTITY,
   [SupplierId] Int,
+  [CollectionId] BigInt,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Emailed] Bit NOT NULL,
+  [EmailedTo] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [MaterialJobId] BigInt,
+  [Printed] Bit NOT NULL,
+  [SkipJobId] BigInt,
+  [SupplierResponse] NVarChar(MAX),
+  [SupplierResponseDescription] NVarChar(MAX),
+  [SupplierResponseUser] NVarChar(MAX),
+  [SupplierResponseWebTime] DateTime,
+  [SupplierResponseZalroniaReceivedTime] DateTime,
+  [TicketNo] NVarChar(MAX),
   CONSTRAINT [PK_dbo.PurchaseOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -4816,6 +4892,7 @@ CREATE TABLE [dbo].[SageAccountStatus](
   [Id] Int NOT NULL IDENTITY,
   [SageId] Int NOT NULL,
   [SageStatus] NVarChar(MAX),
+  [IsCash] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SageAccountStatus] PRIMARY KEY ([Id])
   )
 GO
@@ -6105,6 +6182,12 @@ CREATE TABLE [dbo].[TransactionAssociatedTicketNo](
   [Location] Bit NOT NULL,
   [TransactionId] BigInt,
   [Value] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [LocationType] NVarChar(MAX),
+  [MaterialJobItemId] Int,
   CONSTRAINT [PK_dbo.TransactionAssociatedTicketNo] PRIMARY KEY ([Id])
   )
 GO
@@ -6355,6 +6438,9 @@ CREATE TABLE [dbo].[TransactionItem](
 GO
 CREATE TABLE [dbo].[TransactionModified](
   [Id] Int NOT NULL IDENTITY,
+  [Date] DateTime,
+  [TransactionItemId] BigInt,
+  [User] NVarChar(MAX),
   CONSTRAINT [PK_dbo.TransactionModified] PRIMARY KEY ([Id])
   )
 GO
@@ -6389,7 +6475,7 @@ CREATE TABLE [dbo].[Transaction](
   [EventTypeId] Int,
   [HaulierName] NVarChar(MAX),
   [MaterialOrderId] BigInt,
-  [MaterialTicketId] Int,
+  [MaterialTicketId] BigInt,
   [Notes] NVarChar(MAX),
   [OriginalTicketNo] NVarChar(MAX),
   [SalesRepCode] NVarChar(MAX),
@@ -6414,8 +6500,8 @@ CREATE TABLE [dbo].[Transaction](
   [AccountSegmentDescription] NVarChar(MAX),
   [AccountSegmentId] Int,
   [AccountTown] NVarChar(MAX),
-  [AddressInvoiceGroupType] NVarChar(MAX),
-  [BadDebt] NVarChar(MAX),
+  [AddressInvoiceGroupType] Char(1),
+  [BadDebt] Bit NOT NULL,
   [BadDebtContact] NVarChar(MAX),
   [BadDebtNotes] NVarChar(MAX),
   [BadDebtTel] NVarChar(MAX),
@@ -6423,8 +6509,8 @@ CREATE TABLE [dbo].[Transaction](
   [BatchTicketId] Int,
   [Cancelled] Bit NOT NULL,
   [CancelledReason] NVarChar(MAX),
-  [CarrierId] Int,
-  [CertificateOfDestructionNo] NVarChar(MAX),
+  [CarrierId] NVarChar(MAX),
+  [CertificateOfDestructionNo] BigInt,
   [CollectionAddressType] NVarChar(MAX),
   [CollectionAddressTypeId] Int,
   [CollectionId] BigInt,
@@ -6440,7 +6526,7 @@ CREATE TABLE [dbo].[Transaction](
   [DriverFeedback] NVarChar(MAX),
   [DriverHandheldActual] NVarChar(MAX),
   [EWCCode] NVarChar(MAX),
-  [Entry] NVarChar(MAX),
+  [Entry] Bit,
   [EventType] NVarChar(MAX),
   [ExcemptNo] NVarChar(MAX),
   [ExceptionText] NVarChar(MAX),
@@ -6450,9 +6536,9 @@ CREATE TABLE [dbo].[Transaction](
   [ExternalRef4] NVarChar(MAX),
   [ExternalRef5] NVarChar(MAX),
   [ExtraRef1] NVarChar(MAX),
-  [FromEmployeeSignature] NVarChar(MAX),
+  [FromEmployeeSignature] VarBinary(MAX),
   [FromEmployeeSignatureSignedBy] NVarChar(MAX),
-  [FromOtherSignature] NVarChar(MAX),
+  [FromOtherSignature] VarBinary(MAX),
   [FromOtherSignatureSignedBy] NVarChar(MAX),
   [HasParsedThroughWeighbridge] Bit NOT NULL,
   [HaulierCode] NVarChar(MAX),
@@ -6460,9 +6546,9 @@ CREATE TABLE [dbo].[Transaction](
   [HaulierInternal] Bit NOT NULL,
   [HaulierRef] NVarChar(MAX),
   [HaulierSelfBilled] Bit NOT NULL,
-  [HaulierSelfBilledDocId] Int,
-  [InSuspension] NVarChar(MAX),
-  [InSuspensionStillInvoice] NVarChar(MAX),
+  [HaulierSelfBilledDocId] BigInt,
+  [InSuspension] Bit,
+  [InSuspensionStillInvoice] Bit,
   [IsInCongestionCharge] Bit NOT NULL,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
@@ -6470,16 +6556,16 @@ CREATE TABLE [dbo].[Transaction](
   [LoadingAdditionalJobReference] NVarChar(MAX),
   [Longitude] Decimal(18,2),
   [NotesMobile] NVarChar(MAX),
-  [OnStop] NVarChar(MAX),
+  [OnStop] Bit,
   [OrderEWCCode] NVarChar(MAX),
   [OriginalTransactionId] BigInt,
   [ParkingTicket] NVarChar(MAX),
-  [ParkingTicketValue] Decimal(18,2),
-  [PermitRequired] NVarChar(MAX),
+  [ParkingTicketValue] NVarChar(MAX),
+  [PermitRequired] Bit NOT NULL,
   [PortalCreated] Bit NOT NULL,
   [PortalId] Int,
   [RMCOrderId] BigInt,
-  [RMCTicketId] Int,
+  [RMCTicketId] BigInt,
   [SealNo] NVarChar(MAX),
   [SkipOrderId] BigInt,
   [SmallNotes] NVarChar(MAX),
@@ -6492,36 +6578,38 @@ CREATE TABLE [dbo].[Transaction](
   [TicketCreatedBy] NVarChar(MAX),
   [TicketOrderedBy] NVarChar(MAX),
   [TicketOrderedFor] NVarChar(MAX),
-  [TimeDelivered] NVarChar(MAX),
+  [TimeDelivered] DateTime,
   [TimeOffSite] NVarChar(MAX),
-  [TimeOnRouteToCollect] NVarChar(MAX),
-  [TimeOnRouteToDeliver] NVarChar(MAX),
+  [TimeOnRouteToCollect] DateTime,
+  [TimeOnRouteToDeliver] DateTime,
   [TimeOnSite] NVarChar(MAX),
-  [TimeScheduled] NVarChar(MAX),
+  [TimeScheduled] DateTime,
   [TimeSlotCode] NVarChar(MAX),
   [TimeSlotId] Int,
   [TimeStart] DateTime,
   [TimeStop] NVarChar(MAX),
-  [TimeType] NVarChar(MAX),
+  [TimeType] Int,
   [TipOutletId] Int,
   [TippLocation] NVarChar(MAX),
-  [ToEmployeeSignature] NVarChar(MAX),
+  [ToEmployeeSignature] VarBinary(MAX),
   [ToEmployeeSignatureSignedBy] NVarChar(MAX),
-  [ToOtherSignature] NVarChar(MAX),
+  [ToOtherSignature] VarBinary(MAX),
   [ToOtherSignatureSignedBy] NVarChar(MAX),
   [TradeContractId] Int,
   [TradeContractRef] NVarChar(MAX),
   [UnloadingAdditionalJobReference] NVarChar(MAX),
   [VehicleId] Int,
-  [WaitingTime] DateTime,
+  [WaitingTime] Bit NOT NULL,
   [WaitingTimeValue] Decimal(18,2),
   [WasteTypeConfCode] NVarChar(MAX),
   [WasteTypeConfDesc] NVarChar(MAX),
   [WeighbridgeBatchTicketNo] NVarChar(MAX),
-  [WeighbridgeTicketId] Int,
+  [WeighbridgeTicketId] BigInt,
   [ProjectPhaseId] Int,
   [RoundId] Int,
+  [Round] NVarChar(MAX),
   [SicCodeId] Int,
+  [SicCode] NVarChar(MAX),
   [AccountManagerCode] NVarChar(MAX),
   [AccountManagerName] NVarChar(MAX),
   [AddressReportGroupCode] NVarChar(MAX),
@@ -6530,6 +6618,51 @@ CREATE TABLE [dbo].[Transaction](
   [Broker] Bit NOT NULL,
   [SalesRepId] Int,
   [WebEnabled] Bit NOT NULL,
+  [BatchNo] NVarChar(MAX),
+  [ConcreteTiemStopPour] DateTime,
+  [ConcreteTimeStartPour] DateTime,
+  [ConcreteUnauthorisedWater] NVarChar(MAX),
+  [ConcreteUncarriedQuantity] Decimal(18,2),
+  [ContractInvoiceTypeId] Int,
+  [Day] NVarChar(MAX),
+  [ExtraWaterSignature] VarBinary(MAX),
+  [ExtraWaterSignedBy] NVarChar(MAX),
+  [FirstPaymentDate] DateTime,
+  [HaulageDirection] Bit NOT NULL,
+  [IsConcreteThroughMaterials] Bit NOT NULL,
+  [LicenceNumber] NVarChar(MAX),
+  [ManualContractNo] NVarChar(MAX),
+  [Miles] Decimal(18,2),
+  [NotesWeighbridge] NVarChar(MAX),
+  [OnboardGross] Decimal(18,2),
+  [OnboardNet] Decimal(18,2),
+  [OnboardTare] Decimal(18,2),
+  [OutletOverrideAddressCounty] NVarChar(MAX),
+  [OutletOverrideAddressLine1] NVarChar(MAX),
+  [OutletOverrideAddressLine2] NVarChar(MAX),
+  [OutletOverrideAddressLine3] NVarChar(MAX),
+  [OutletOverrideAddressLine4] NVarChar(MAX),
+  [OutletOverrideAddressName] NVarChar(MAX),
+  [OutletOverrideAddressNo] NVarChar(MAX),
+  [OutletOverrideAddressPostcode] NVarChar(MAX),
+  [ProjectPhaseCode] NVarChar(MAX),
+  [ProjectPhaseDescription] NVarChar(MAX),
+  [ProjectPhaseSmartWasteId] NVarChar(MAX),
+  [RFID] NVarChar(MAX),
+  [RoundType] NVarChar(MAX),
+  [RoundTypeCode] NVarChar(MAX),
+  [SkipTicketNo] BigInt,
+  [SourceCode] NVarChar(MAX),
+  [SourceDescription] NVarChar(MAX),
+  [SupplierFromInvoiceNo] NVarChar(MAX),
+  [TimeRequired] NVarChar(MAX),
+  [TippPrice] Decimal(18,2),
+  [TippUnitOfSale] NVarChar(MAX),
+  [WasteAnalysisViaSkipJobSystem] Bit NOT NULL,
+  [WasteAnalysisViaStandaloneSystem] Bit NOT NULL,
+  [Week] NVarChar(MAX),
+  [WeighbridgeWasteInConfirmationCodes] NVarChar(MAX),
+  [HazTypeId] Int,
   CONSTRAINT [PK_dbo.Transaction] PRIMARY KEY ([Id])
   )
 GO
@@ -6867,7 +7000,11 @@ CREATE TABLE [dbo].[WasteOperationCode](
   [CreatedBy] NVarChar(MAX),
   [IncInEA] Bit NOT NULL,
   [IncInNIEA] Bit NOT NULL,
-  [IncInNRW] NVarChar(MAX),
+  [IncInNRW] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [ExtraDescription] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WasteOperationCode] PRIMARY KEY ([Id])
   )
 GO
@@ -8090,6 +8227,9 @@ GO
 ALTER TABLE [dbo].[Payment]
   ADD CONSTRAINT [Account_Payment] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
 GO
+ALTER TABLE [dbo].[Payment]
+  ADD CONSTRAINT [PaymentType_Payment] FOREIGN KEY ([PaymentTypeId]) REFERENCES [dbo].[PaymentType]([Id])
+GO
 ALTER TABLE [dbo].[PeriodicChargeItem]
   ADD CONSTRAINT [TransactionItem_PeriodicChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
 GO
@@ -9053,6 +9193,9 @@ GO
 ALTER TABLE [dbo].[TradeSingleCharge]
   ADD CONSTRAINT [Address_TradeSingleCharge] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
+ALTER TABLE [dbo].[TransactionAssociatedTicketNo]
+  ADD CONSTRAINT [Transaction_TransactionAssociatedTicketNo] FOREIGN KEY ([TransactionId]) REFERENCES [dbo].[Transaction]([Id])
+GO
 ALTER TABLE [dbo].[TransactionItemComponent]
   ADD CONSTRAINT [TransactionItem_TransactionItemComponent] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
 GO
@@ -9084,10 +9227,10 @@ ALTER TABLE [dbo].[Transaction]
   ADD CONSTRAINT [ProjectPhase_Transaction] FOREIGN KEY ([ProjectPhaseId]) REFERENCES [dbo].[ProjectPhase]([Id])
 GO
 ALTER TABLE [dbo].[Transaction]
-  ADD CONSTRAINT [Round_Transaction] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
+  ADD CONSTRAINT [HazType_Transaction] FOREIGN KEY ([HazTypeId]) REFERENCES [dbo].[HazType]([Id])
 GO
 ALTER TABLE [dbo].[Transaction]
-  ADD CONSTRAINT [SicCode_Transaction] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+  ADD CONSTRAINT [TimeSlot_Transaction] FOREIGN KEY ([TimeSlotId]) REFERENCES [dbo].[TimeSlot]([Id])
 GO
 ALTER TABLE [dbo].[UserCompany]
   ADD CONSTRAINT [Company_UserCompany] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])

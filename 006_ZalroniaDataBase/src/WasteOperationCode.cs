@@ -33,7 +33,15 @@ namespace Zalronia.DataBase
 		
 		private bool _IncInNIEA;
 		
-		private string _IncInNRW;
+		private bool _IncInNRW;
+		
+		private string _Description;
+		
+		private string _ExtraDescription;
+		
+		private System.Nullable<System.DateTime> _LastModified;
+		
+		private string _LastModifiedBy;
 		
 		public WasteOperationCode()
 		{
@@ -207,8 +215,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IncInNRW", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string IncInNRW
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IncInNRW", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool IncInNRW
 		{
 			get
 			{
@@ -221,6 +229,78 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._IncInNRW = value;
 					this.SendPropertyChanged("IncInNRW");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraDescription", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ExtraDescription
+		{
+			get
+			{
+				return this._ExtraDescription;
+			}
+			set
+			{
+				if ((this._ExtraDescription != value))
+				{
+					this.SendPropertyChanging();
+					this._ExtraDescription = value;
+					this.SendPropertyChanged("ExtraDescription");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
+		{
+			get
+			{
+				return this._LastModified;
+			}
+			set
+			{
+				if ((this._LastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModified = value;
+					this.SendPropertyChanged("LastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string LastModifiedBy
+		{
+			get
+			{
+				return this._LastModifiedBy;
+			}
+			set
+			{
+				if ((this._LastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._LastModifiedBy = value;
+					this.SendPropertyChanged("LastModifiedBy");
 				}
 			}
 		}
