@@ -77,6 +77,21 @@ namespace FenbeNia
                 .ToList();
         }
         /// <summary>
+        /// Gets the data of the newest live image of this name stored against a record (no record
+        /// is stored as 0, as AddImage does); null when there is none.
+        /// </summary>
+        public static byte[] GetImage(string name, long? lookupId, StoreType storeType, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcImage)
+        {
+            int type = (int)storeType;
+            long id = lookupId ?? 0;
+            return dcImage.Images
+                .Where(a => a.Deleted == false && a.Name == name && a.LookupId == id && a.Type == type)
+                .OrderByDescending(a => a.Created)
+                .Select(a => a.ImageData)
+                .FirstOrDefault();
+        }
+
+        /// <summary>
         /// Lists the live images stored against a record, oldest first. Internal images are left
         /// out unless includeInternal is set.
         /// </summary>

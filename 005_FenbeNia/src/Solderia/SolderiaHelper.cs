@@ -6,6 +6,7 @@ using System.Data.SqlTypes;
 using System.Linq;
 using System.Web;
 using Zalronia.Core;
+using Zalronia.Core.Modules;
 using Zalronia.Core.Modules.Skip;
 using Zalronia.Core.Solderia;
 using Zalronia.DataBase;
@@ -514,7 +515,7 @@ namespace FenbeNia.Solderia
             {
 
                 Message = !String.IsNullOrEmpty(response.Message) ? response.Message : null,
-                Type = response.Success ? PageHeaderMessageType.SUCCESS : PageHeaderMessageType.ERROR
+                Type = response.Success ? PageHeaderMessageType.Success : PageHeaderMessageType.Error
             };
         }
 
@@ -524,7 +525,7 @@ namespace FenbeNia.Solderia
             {
 
                 Message = !String.IsNullOrEmpty(response.Message) ? response.Message : null,
-                Type = PageHeaderMessageType.SUCCESS
+                Type = PageHeaderMessageType.Success
             };
         }
 
@@ -533,7 +534,7 @@ namespace FenbeNia.Solderia
             return new PageHeaderMessageVM
             {
                 Message = !String.IsNullOrEmpty(response.Error) ? response.Error : null,
-                Type = PageHeaderMessageType.ERROR
+                Type = PageHeaderMessageType.Error
             };
         }
         #endregion
@@ -808,7 +809,7 @@ namespace FenbeNia.Solderia
         /// </summary>
         private static void SendWebsiteNotifications(List<SolderiaJob> notificationList, string user, ZalroniaDataContext dc)
         {
-            var targets = SettingsHelper.LoadSetting("solderiausernotification", dc).ConvertToList(',');
+            var targets = StringHelper.ConvertToList(SettingsHelper.LoadSetting("solderiausernotification", dc), ',');
 
             if (notificationList.Count() <= 5)
             {

@@ -516,7 +516,7 @@ namespace FenbeNia.Transactions
             // This overload has no account, outlet or product. The product price is 0 and the
             // crediting type is left null, which credit notes treat as goods returned.
             return CreateTransactionItem(transactionId, ticketId, type,
-            itemType, user, null, addressId, overrideNotes, overrideEventTimestamp, null, null, null, null, null, null, "", 0, unitPrice ?? 0, unitPriceOverride, null, null, null, null, null
+            itemType, user, null, addressId, overrideNotes, overrideEventTimestamp, null, null, null, null, null, null, "", 0, unitPrice ?? 0, unitPriceOverride, null, null, null, null
             , null, (qty ?? 0), overridePrice, null, null, invoiceId, null, false, false, null, null, "", null, null, null, dc);
         }
         public static long? CreateTransactionItem(long? transactionId, long? ticketId, Transaction.EventType type,
@@ -526,7 +526,7 @@ namespace FenbeNia.Transactions
         {
 
             return CreateTransactionItem(transactionId, ticketId, type,
-            itemType, user, null, addressId, overrideNotes, overrideEventTimestamp, null, null, outletId, null, null, null, "", 0, unitPrice ?? 0, unitPriceOverride, null, null, null, null, null
+            itemType, user, null, addressId, overrideNotes, overrideEventTimestamp, null, null, outletId, null, null, null, "", 0, unitPrice ?? 0, unitPriceOverride, null, null, null, null
             , null, (qty ?? 0), overridePrice, null, null, invoiceId, null, false, false, null, null, "", null, null, null, dc);
         }
         public static long? CreateTransactionItem(long? transactionId, long? ticketId, Transaction.EventType type,

@@ -231,7 +231,7 @@ namespace FenbeNia.Transactions
                 {
                     if (_skipTicket.TippWasteTypeId != null)
                     {
-                        var prod = _skipTicket.TippWasteTypeId.Value.GetProductFromId(dc);
+                        var prod = ProductHelper.GetProductFromId(_skipTicket.TippWasteTypeId.Value, dc);
                         if (prod != null)
                         {
                             transNew.WasteTypeConfCode = prod.Code;
@@ -270,7 +270,7 @@ namespace FenbeNia.Transactions
 
                 if (_skipTicket.TippOutletId != null)
                 {
-                    var outlet = _skipTicket.TippOutletId.Value.GetOutletFromId(dc);
+                    var outlet = OutletHelper.GetOutletFromId(_skipTicket.TippOutletId.Value, dc);
 
                     if (outlet != null)
                     {
@@ -326,7 +326,7 @@ namespace FenbeNia.Transactions
                         // previous value.
                         if (_skipTicket.TippWasteTypeId != null)
                         {
-                            var prod = _skipTicket.TippWasteTypeId.Value.GetProductFromId(dc);
+                            var prod = ProductHelper.GetProductFromId(_skipTicket.TippWasteTypeId.Value, dc);
                             if (prod != null)
                             {
                                 transNew.EWCCode = (prod.EWCCode == null) ? _skipTicket.EWCConfCode ?? "" : prod.EWCCode.Code;
@@ -362,7 +362,7 @@ namespace FenbeNia.Transactions
                 // Weighbridge details are copied only for an internal supplier and an internal tip
                 // outlet. The weighbridge job is matched on its ticket number as text against
                 // TippTicketNo, and the first non-deleted match is taken.
-                if (_skipTicket.TippOutletId != null && _skipTicket.TicketNo != null && !isSupplierExternal && _skipTicket.TippOutletId.Value.IsOutletInternal(dc))
+                if (_skipTicket.TippOutletId != null && _skipTicket.TicketNo != null && !isSupplierExternal && OutletHelper.IsOutletInternal(_skipTicket.TippOutletId.Value, dc))
                 {
                     var wbJob = dc.WeighbridgeJobs.Where(a => a.TicketNo.ToString() == _skipTicket.TippTicketNo && a.Deleted == false).FirstOrDefault();
                     if (wbJob != null)
@@ -400,7 +400,7 @@ namespace FenbeNia.Transactions
 
                         if (wbJob.HualierId != null)
                         {
-                            var haulier = wbJob.HualierId.Value.GetHaulierFromId(dc);
+                            var haulier = SupplierHelper.GetHaulierFromId(wbJob.HualierId.Value, dc);
                             if (haulier != null)
                             {
                                 transNew.HaulierId = haulier.Id;
@@ -713,7 +713,7 @@ namespace FenbeNia.Transactions
                         decimal? wbNetWeight = null;
                         bool wbSuccessful = false;
 
-                        if (_skipTicket.TippOutletId != null && _skipTicket.TippTicketNo != null && !isSupplierExternal && _skipTicket.TippOutletId.Value.IsOutletInternal(dc))
+                        if (_skipTicket.TippOutletId != null && _skipTicket.TippTicketNo != null && !isSupplierExternal && OutletHelper.IsOutletInternal(_skipTicket.TippOutletId.Value, dc))
                         {
                             // For an exchange, the weighbridge container is matched against the
                             // exchange product instead of the job's product.
@@ -1658,7 +1658,7 @@ namespace FenbeNia.Transactions
                             // setting means no job type qualifies and no waiting time is charged.
                             string[] targetJobs = allowedJobTypes.Split(',');
 
-                            var thisJobType = _skipTicket.Type.GetJobTypeAsString();
+                            var thisJobType = SkipJobHelper.GetJobTypeAsString(_skipTicket.Type);
                             if ((targetJobs.Count() > 0) && targetJobs.Contains(thisJobType))
                             {
                                 var timeStart = _skipTicket.TimeOnSite;
@@ -1873,7 +1873,7 @@ namespace FenbeNia.Transactions
                 return;
             }
 
-            if (_skipTicket.TippOutletId != null && _skipTicket.TicketNo != null && !isSupplierExternal && _skipTicket.TippOutletId.Value.IsOutletInternal(dc))
+            if (_skipTicket.TippOutletId != null && _skipTicket.TicketNo != null && !isSupplierExternal && OutletHelper.IsOutletInternal(_skipTicket.TippOutletId.Value, dc))
             {
                 // The weighbridge job is found by SkipJobId here, not by tipping ticket number as
                 // in Create. Clear_WasteBreakdown clears the allocation on this same record.
@@ -2174,7 +2174,7 @@ namespace FenbeNia.Transactions
 
                 if (outletId != null)
                 {
-                    var outlet = outletId.Value.GetOutletFromId(dc);
+                    var outlet = OutletHelper.GetOutletFromId(outletId.Value, dc);
                     if (outlet != null)
                     {
                         tranDutyofCare.OutletId = outlet.Id;
