@@ -6,11 +6,11 @@ namespace FenbeNia
     public class InvoiceItemForeignKeys
     {
         /// <summary>
-        /// How haulage is charged: L is once per load (per line), whatever the quantity.
+        /// How haulage is charged: L is once per load (per line), whatever the quantity (HaulageUnit.Load).
         /// </summary>
         public enum HaulCode
         {
-            L = 'L'
+            L = Zalronia.Core.External.HaulageUnit.Load
         }
     }
 }

@@ -295,6 +295,20 @@ namespace FenbeNia
         }
 
         /// <summary>
+        /// The ticket as above, with its associated images only when includeImages is set (the
+        /// "invoiceoutputimagesonweighbridgejob" setting of the invoice output).
+        /// </summary>
+        public static WeighbridgePdfTicket GetTicketReportFromTransaction(long id, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage, bool includeImages)
+        {
+            WeighbridgePdfTicket ticket = GetTicketReportFromTransaction(id, dc, dcImage);
+            if (!includeImages)
+            {
+                ticket.AssociatedImages = null;
+            }
+            return ticket;
+        }
+
+        /// <summary>
         /// Suppliers and Unknown both look the expiry up by the haulier code. A carrierIdFrom value
         /// that no case handles returns DateTime.MinValue, not null.
         /// </summary>

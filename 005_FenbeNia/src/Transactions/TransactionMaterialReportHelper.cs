@@ -14,6 +14,8 @@ using Zalronia.Core;
 using System.Drawing;
 using System.Drawing.Imaging;
 using Image = System.Drawing.Image;
+using JobTypes = Zalronia.Core.Transaction.EventType;
+using TransactionItemTypes = Zalronia.Core.Transaction.ItemType;
 
 namespace FenbeNia.Transactions
 {

@@ -7,6 +7,7 @@ using Zalronia.Core.Transaction;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
 using Image = System.Drawing.Image;
+using TransactionEventType = Zalronia.Core.Transaction.EventType;
 
 namespace FenbeNia.Transactions
 {

@@ -387,7 +387,7 @@ namespace FenbeNia.Transactions
                     var weighbridgeJob = dc.WeighbridgeJobs.Where(a => a.SkipJobId == query.SkipTicketId).FirstOrDefault();
                     if (weighbridgeJob != null)
                     {
-                        trans.WeighbridgeTicket = WeighbridgeHelper.GetTicketReportFromTransaction(weighbridgeJob.Id, dc, dcImage, invoiceOutputImagesOnWeighbridgeJob); // For when new method is in place
+                        trans.WeighbridgeTicket = WeighbridgeHelper.GetTicketReportFromTransaction(weighbridgeJob.Id, dc, dcImage, invoiceOutputImagesOnWeighbridgeJob);
                     }
                     // FILE UPLOADS
                     var imgData = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.SkipJob && a.LookupId == query.SkipTicketId
@@ -410,7 +410,7 @@ namespace FenbeNia.Transactions
                     var weighbridgeJob = dc.WeighbridgeJobs.Where(a => a.MaterialJobId == query.MaterialTicketId).FirstOrDefault();
                     if (weighbridgeJob != null)
                     {
-                        trans.WeighbridgeTicket = WeighbridgeHelper.GetTicketReportFromTransaction(weighbridgeJob.Id, dc, dcImage, invoiceOutputImagesOnWeighbridgeJob); // For when new method is in place
+                        trans.WeighbridgeTicket = WeighbridgeHelper.GetTicketReportFromTransaction(weighbridgeJob.Id, dc, dcImage, invoiceOutputImagesOnWeighbridgeJob);
                     }
                     // FILE UPLOADS
                     var imgData = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.MaterialJob && a.LookupId == query.MaterialTicketId && a.Internal == false).Select(a => a.ImageData).ToList();
@@ -559,7 +559,7 @@ namespace FenbeNia.Transactions
                      var weighbridgeJob = dc.WeighbridgeJobs.Where(a => a.Id == query.WeighbridgeTicketId && a.Deleted == false).FirstOrDefault();
                     if (weighbridgeJob != null)
                     {
-                        trans.WeighbridgeTicket = WeighbridgeHelper.GetTicketReportFromTransaction(weighbridgeJob.Id, dc, dcImage, invoiceOutputImagesOnWeighbridgeJob); // For when new method is in place
+                        trans.WeighbridgeTicket = WeighbridgeHelper.GetTicketReportFromTransaction(weighbridgeJob.Id, dc, dcImage, invoiceOutputImagesOnWeighbridgeJob);
                     }
 
                 }
