@@ -10,6 +10,7 @@ using Zalronia.Core.Transaction;
 using FenbeNia.Modules.Skips;
 using FenbeNia.Lookups;
 using FenbeNia.Modules.Haz;
+using FenbeNia.Models.Modules.Haz;
 
 namespace FenbeNia.Transactions
 {
@@ -128,7 +129,7 @@ namespace FenbeNia.Transactions
                     trItem.Outlet = hazItem.OutletDesc;
 
                     //Get the license for material or skip from 
-                    var license = LicenceHelper.FindLicense(transNew.EventTimestamp, _skipTicket.TippOutletId, trItem.ProductId, dc);
+                    var license = Lookups.LicenceHelper.FindLicense(transNew.EventTimestamp, _skipTicket.TippOutletId, trItem.ProductId, dc);
 
                     // If no licence is found, the licence fields are left as they were, so a
                     // reused item keeps its old licence.

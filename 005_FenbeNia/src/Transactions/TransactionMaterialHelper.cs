@@ -873,7 +873,7 @@ namespace FenbeNia.Transactions
                         // The licence lookup uses the event time and the item's final outlet and
                         // product. It must stay after the product switch at 572 and the outlet
                         // copy at 648.
-                        License jobItemLicense = LicenceHelper.FindLicense(transNew.EventTimestamp, transItem.OutletId, transItem.ProductId, dc);
+                        License jobItemLicense = Lookups.LicenceHelper.FindLicense(transNew.EventTimestamp, transItem.OutletId, transItem.ProductId, dc);
 
                         if (jobItemLicense != null)
                         {

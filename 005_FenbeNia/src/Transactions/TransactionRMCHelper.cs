@@ -460,7 +460,7 @@ namespace FenbeNia.Transactions
                         // Credit-note jobs never create an invoice for lines that have none yet.
                         // TBC lines never create one either. All other lines follow the account's
                         // CreateInvoices flag, which counts as true when there is no account.
-                        if (rmcTicket.Status == (int)Enums.RMCStatus.CreditNote && transItem.InvoiceId == null)
+                        if (rmcTicket.Status == (int)JobStatusType.CreditNote && transItem.InvoiceId == null)
                         {
                             transItem.CreateInvoice = false;
                         }
@@ -704,7 +704,7 @@ namespace FenbeNia.Transactions
 
                         // The licence is looked up with the final ProductId, which is the
                         // haul-only product when that substitution applied.
-                        var license = LicenceHelper.FindLicense(transNew.EventTimestamp, transItem.OutletId, transItem.ProductId, dc);
+                        var license = Lookups.LicenceHelper.FindLicense(transNew.EventTimestamp, transItem.OutletId, transItem.ProductId, dc);
                         if (license != null)
                         {
                             transItem.License = license;
@@ -894,7 +894,7 @@ namespace FenbeNia.Transactions
                         {
                             if (item.WeighbridgeJobItem != null && item.WeighbridgeJobItem.HaulagePartLoadFromPrice)
                             {
-                                transItem.UnitPrice = PriceHelper.GetMaterialUnitPrice(ExtensionMethods.ToDefaultedString((object)item.WeighbridgeJobItem.ProductPriceBuyOrSell), item.WeighbridgeJobItem.ProductPrice.GetValueOrDefault(), transItem.HaulSellUnitPrice.GetValueOrDefault(), "");
+                                transItem.UnitPrice = PriceHelper.GetMaterialUnitPrice(ExtensionMethods.ToDefaultedString((object)item.WeighbridgeJobItem.ProductPriceBuyOrSell), item.WeighbridgeJobItem.ProductPrice.GetValueOrDefault(), transItem.HaulSellUnitPrice.GetValueOrDefault(), "", false);
                                 // Part-load lines round the total to 2 places, not to
                                 // decimalRounding.
                                 transItem.TotalPrice = Math.Round((transItem.UnitPrice ?? 0) * (transItem.Quantity ?? 0), 2, MidpointRounding.AwayFromZero);
@@ -902,7 +902,7 @@ namespace FenbeNia.Transactions
                             else
                             {
                                 if (sw && item.WeighbridgeJobItem != null && item.WeighbridgeJobItem.WeighbridgeJob != null 
-                                    && item.WeighbridgeJobItem.WeighbridgeJob.Type == (int)Enums.WeighbridgeType.Canteen)
+                                    && item.WeighbridgeJobItem.WeighbridgeJob.Type == (int)Zalronia.Core.Modules.Weighbridge.WeighbridgeJobType.Canteen)
                                 {
                                     //for canteen get rates from item!
                                     transItem.UnitPrice = item.UnitPrice;
@@ -961,7 +961,7 @@ namespace FenbeNia.Transactions
                                     if (transItem.MinMaxPriceAdjusted)
                                     {
                                         transItem.UnitPrice = Math.Round(PriceHelper.GetMaterialUnitPrice(item.ProductPriceBuyOrSell.ToDefaultedString(),
-                                            transItem.ProductPrice ?? 0.0m, transItem.HaulSellUnitPrice ?? 0, transItem.HaulSellUnit.ToDefaultedString()), decimalRounding, MidpointRounding.AwayFromZero);
+                                            transItem.ProductPrice ?? 0.0m, transItem.HaulSellUnitPrice ?? 0, transItem.HaulSellUnit.ToDefaultedString(), false), decimalRounding, MidpointRounding.AwayFromZero);
                                     }
                                     else
                                     {

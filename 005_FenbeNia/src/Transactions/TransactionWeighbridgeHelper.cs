@@ -654,7 +654,7 @@ namespace FenbeNia.Transactions
                         transactionItem.Netweight = item.NettWeight;
 
                         //License
-                        var lb = LicenceHelper.FindLicense(transNew.EventTimestamp, transactionItem.OutletId, transactionItem.ProductId, dc);
+                        var lb = Lookups.LicenceHelper.FindLicense(transNew.EventTimestamp, transactionItem.OutletId, transactionItem.ProductId, dc);
                         // The licence is matched by event time, outlet and product, so it must run
                         // after EventTimestamp is final.
                         if (lb != null)
