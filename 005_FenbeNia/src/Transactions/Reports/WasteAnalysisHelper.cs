@@ -562,6 +562,232 @@ namespace FenbeNia.Transactions.Reports
             return sqlResult;
         }
 
+        /// <summary>
+        /// The report's rows: one per live component of a live transaction item on a live
+        /// transaction, with its product's recycling data, the item's outlet and the transaction's
+        /// carrier. Empty text filters and a list without address ids filter nothing; the dates
+        /// take whole days. hazardous is 0 for all, 1 for hazardous products only, 2 for the
+        /// others; accountType is "internal", "external" or anything else for both.
+        /// </summary>
+        public static IQueryable<WasteData> FilterReportData(
+            string _CompanyCode,
+            string _TicketNo,
+            DateTime? _FromDate,
+            DateTime? _ToDate,
+            string _AccountCode,
+            List<int?> _AddressIds,
+            string _OutletCode,
+            string _SupplierCode,
+            bool ExcludeNonRecyclables,
+            string _ProductCode,
+            string _AreaCode,
+            int _Hazardous,
+            string _AccountType,
+            EventType? reportOnEventType,
+            ZalroniaDataContext dc
+            )
+        {
+            var rows = from tic in dc.TransactionItemComponents
+                       join p in dc.Products on tic.ProductId equals p.Id
+                       join container in dc.Products on tic.TransactionItem.ProductId equals (int?)container.Id into containers
+                       from container in containers.DefaultIfEmpty()
+                       join o in dc.Outlets on tic.TransactionItem.OutletId equals (int?)o.Id into outlets
+                       from o in outlets.DefaultIfEmpty()
+                       join s in dc.Suppliers on tic.TransactionItem.Transaction.HaulierId equals (int?)s.Id into suppliers
+                       from s in suppliers.DefaultIfEmpty()
+                       where tic.Deleted == false && tic.TransactionItem.Deleted == false && tic.TransactionItem.Transaction.Deleted == false
+                       select new { tic, ti = tic.TransactionItem, t = tic.TransactionItem.Transaction, p, container, o, s };
+
+            if (!string.IsNullOrEmpty(_CompanyCode))
+            {
+                rows = rows.Where(r => r.ti.CompanyCode == _CompanyCode);
+            }
+            if (!string.IsNullOrEmpty(_TicketNo))
+            {
+                rows = rows.Where(r => r.t.TicketNo == _TicketNo);
+            }
+            if (_FromDate.HasValue)
+            {
+                DateTime from = _FromDate.Value.Date;
+                rows = rows.Where(r => r.t.EventTimestamp >= from);
+            }
+            if (_ToDate.HasValue)
+            {
+                DateTime to = _ToDate.Value.Date.AddDays(1);
+                rows = rows.Where(r => r.t.EventTimestamp < to);
+            }
+            if (!string.IsNullOrEmpty(_AccountCode))
+            {
+                rows = rows.Where(r => r.t.AccountCode == _AccountCode);
+            }
+            List<int?> addressIds = (_AddressIds ?? new List<int?>()).Where(a => a.HasValue).ToList();
+            if (addressIds.Count > 0)
+            {
+                rows = rows.Where(r => addressIds.Contains(r.t.AddressId));
+            }
+            if (!string.IsNullOrEmpty(_OutletCode))
+            {
+                rows = rows.Where(r => r.ti.OutletCode == _OutletCode);
+            }
+            if (!string.IsNullOrEmpty(_SupplierCode))
+            {
+                rows = rows.Where(r => r.t.HaulierCode == _SupplierCode);
+            }
+            if (ExcludeNonRecyclables)
+            {
+                rows = rows.Where(r => r.p.Recycled == true);
+            }
+            if (!string.IsNullOrEmpty(_ProductCode))
+            {
+                rows = rows.Where(r => r.ti.ProductCode == _ProductCode);
+            }
+            if (!string.IsNullOrEmpty(_AreaCode))
+            {
+                rows = rows.Where(r => r.ti.AreaCode == _AreaCode);
+            }
+            if (_Hazardous == 1)
+            {
+                rows = rows.Where(r => r.p.Hazardous);
+            }
+            else if (_Hazardous == 2)
+            {
+                rows = rows.Where(r => !r.p.Hazardous);
+            }
+            if ((_AccountType ?? "").ToLower() == "internal")
+            {
+                rows = rows.Where(r => r.t.Account != null && r.t.Account.Internal);
+            }
+            else if ((_AccountType ?? "").ToLower() == "external")
+            {
+                rows = rows.Where(r => r.t.Account == null || !r.t.Account.Internal);
+            }
+            if (reportOnEventType.HasValue)
+            {
+                int eventTypeId = (int)reportOnEventType.Value;
+                rows = rows.Where(r => r.t.EventTypeId == eventTypeId);
+            }
+
+            return rows.Select(r => new WasteData
+            {
+                TIId = r.ti.Id,
+                TICId = r.tic.Id,
+                ContainerCode = r.ti.ProductCode,
+                ProductCode = r.p.Code,
+                ProductEWC = r.p.EWCCode != null ? r.p.EWCCode.Code : r.ti.EWCCode,
+                AreaCode = r.ti.AreaCode,
+                UnitOfSaleCode = r.ti.UnitOfSaleCode,
+                UnitOfSaleDescription = r.ti.UnitOfSaleDescription,
+                MapColour = r.p.MapColour,
+                ProductDescription = r.p.Description,
+                ProductRecycled = r.p.Recycled,
+                ProductRecyclePercentage = r.tic.RecycledPercentage,
+                ProductConversion = r.p.Conversion,
+                EnergyRecovery = r.tic.EnergyRecovered,
+                EnergyRecoveryPercentage = r.tic.EnergyRecoveredPercentage ?? 0,
+                EnergyRecoveryAmount = r.tic.EnergyRecoveredAmount ?? 0,
+                LandfilledAmount = r.tic.LandfilledAmount ?? 0,
+                RecycleAmount = r.tic.RecycledAmount,
+                NettWeight = r.tic.Quantity,
+                TransactionId = r.t.Id,
+                TransactionItemId = r.ti.Id,
+                AddressId = r.t.AddressId,
+                AccountId = r.t.AccountId,
+                EventTimeStamp = r.t.EventTimestamp,
+                EventTypeId = r.t.EventTypeId,
+                TicketNo = r.t.TicketNo,
+                CompanyCode = r.ti.CompanyCode,
+                AccountCode = r.t.AccountCode,
+                CollectionAddressNo = r.t.CollectionAddressNo,
+                CollectionAddresssName = r.t.CollectionAddressName,
+                CollectionAddress1 = r.t.CollectionAddress1,
+                WasteType = r.ti.WasteType,
+                TippTicketNo = r.t.TippTicketNo,
+                IsContainer = r.container != null ? (bool?)r.container.Container : null,
+                ActivityType = r.ti.ActivityCode,
+                OutletExternal = r.o != null && r.o.ExternalOutlet == true,
+                OutletCode = r.ti.OutletCode,
+                OutletName = r.o != null ? r.o.Name : r.ti.Outlet,
+                OutletAddressLine1 = r.o != null ? r.o.Address1 : null,
+                OutletAddressLine2 = r.o != null ? r.o.Address2 : null,
+                OutletAddressLine3 = r.o != null ? r.o.Address3 : null,
+                OutletPostcode = r.o != null ? r.o.Postcode : null,
+                FacilityNo = r.o != null ? r.o.WasteCode : null,
+                CarrierCode = r.t.HaulierCode,
+                CarrierName = r.t.HaulierName,
+                CarrierLicenseNo = r.s != null ? r.s.WasteCarriersId : null,
+                CarrierExpiryDate = r.s != null ? r.s.WCIdExpiry : null,
+                SupplierId = r.t.HaulierId,
+                CustOrderNo = r.t.CustomerOrderNo,
+                EstRatio = r.ti.EstimatedWeight,
+                RecyledProduct = r.p.Recycled == true,
+                ContainerVolume = r.container != null ? (r.container.Volume ?? 0) : 0,
+                Hazardous = r.p.Hazardous,
+                AccountInternal = r.t.Account != null && r.t.Account.Internal,
+                QtyMultiplier = r.ti.HasQtyMultiplier ? r.ti.Quantity : null,
+                OriginalTransactionItemId = r.ti.OriginalTransactionItemId,
+                CreditingTransactionItemId = r.ti.CreditTransactionItemId
+            });
+        }
+
+        /// <summary>
+        /// Keeps the rows of one split value set, by the same rules as the summaries.
+        /// </summary>
+        private static List<WasteData> FilterBySplit(List<WasteData> wasteData, SplitByItem splitByItem)
+        {
+            if (splitByItem != null)
+            {
+                if (splitByItem.ByCustOrderNo)
+                {
+                    wasteData = wasteData.Where(x => splitByItem.Value1 == "" ? x.CustOrderNo == null || x.CustOrderNo == "" : x.CustOrderNo == splitByItem.Value1).ToList();
+                }
+                if (splitByItem.ByAddressNo)
+                {
+                    wasteData = wasteData.Where(x => x.AddressId == splitByItem.AddressId).ToList();
+                }
+                if (splitByItem.ByAddressCustOrderNo)
+                {
+                    wasteData = wasteData.Where(x => x.AddressId == splitByItem.AddressId && x.CustOrderNo == splitByItem.Value2).ToList();
+                }
+                if (splitByItem.ByAccountAddressCustOrderNo)
+                {
+                    wasteData = wasteData.Where(x => x.AccountId == splitByItem.AccountId && x.AddressId == splitByItem.AddressId && x.CustOrderNo == splitByItem.Value3).ToList();
+                }
+            }
+            return wasteData;
+        }
+
+        /// <summary>
+        /// The report's rows for one split value set, components of one item together.
+        /// </summary>
+        private static List<WasteData> GetSplitRows(string _CompanyCode, string _TicketNo, DateTime? _FromDate, DateTime? _ToDate, string _AccountCode, List<int?> _AddressIds,
+            string _OutletCode, string _SupplierCode, bool _ExcludeNonRecyclables, SplitByItem splitByItem, string _ProductCode, string _AreaCode, int _Hazardous,
+            string _AccountType, EventType? reportOnEventType, ZalroniaDataContext dc)
+        {
+            var rows = GetReportData(_CompanyCode, _TicketNo, _FromDate, _ToDate, _AccountCode, _AddressIds, _OutletCode, _SupplierCode,
+                _ExcludeNonRecyclables, _ProductCode, _AreaCode, _Hazardous, _AccountType, reportOnEventType, dc);
+            return FilterBySplit(rows, splitByItem);
+        }
+
+        private static List<WasteMovementComponent> GetComponents(IEnumerable<WasteData> itemRows)
+        {
+            return itemRows.Select(x => new WasteMovementComponent
+            {
+                EWCCode = x.ProductEWC,
+                Unit = x.UnitOfSaleCode,
+                NettWeight = x.NettWeight ?? 0,
+                ProductCode = x.ProductCode,
+                ProductName = x.ProductDescription,
+                Conversion = x.ProductConversion ?? 0,
+                RecyclePercentage = x.ProductRecyclePercentage ?? 0,
+                WeightRecycled = x.RecycleAmount ?? 0,
+                EstRatio = x.EstRatio,
+                EnergyRecoveryPercentage = x.EnergyRecoveryPercentage,
+                WeightEnergyRecovered = x.EnergyRecoveryAmount,
+                EnergyRecoveryAmount = x.EnergyRecoveryAmount
+            }).ToList();
+        }
+
+
         public static List<WasteDataWrapper> WrapEachReport(
             string templateId, 
             string groupBy,             
@@ -831,6 +1057,50 @@ namespace FenbeNia.Transactions.Reports
         }
 
         /// <summary>
+        /// The containers lifted for one split value set: per container product, unit of sale,
+        /// account, site and customer order number, the lifts (times their quantity multiplier),
+        /// their volume and the tonnes of their components.
+        /// </summary>
+        public static List<ContainerUsed> GetContainers(
+            string _CompanyCode, 
+            string _TicketNo, 
+            DateTime? _FromDate, 
+            DateTime? _ToDate, 
+            string _AccountCode,
+            List<int?> _AddressIds,
+            string _OutletCode, 
+            string _SupplierCode, 
+            bool _ExcludeNonRecyclables, 
+            SplitByItem splitByItem,
+            string _ProductCode, 
+            string _AreaCode, 
+            int _Hazardous, 
+            string _AccountType, 
+            EventType? reportOnEventType,
+            ZalroniaDataContext dc)
+        {
+            var items = GetSplitRows(_CompanyCode, _TicketNo, _FromDate, _ToDate, _AccountCode, _AddressIds, _OutletCode, _SupplierCode,
+                    _ExcludeNonRecyclables, splitByItem, _ProductCode, _AreaCode, _Hazardous, _AccountType, reportOnEventType, dc)
+                .GroupBy(x => x.TIId)
+                .Select(grp => new { Item = grp.First(), Weight = grp.Sum(x => x.NettWeight ?? 0) });
+
+            return items.GroupBy(x => new { x.Item.ContainerCode, x.Item.UnitOfSaleCode, x.Item.AccountCode, x.Item.CollectionAddressNo, x.Item.CustOrderNo, x.Item.AccountId, x.Item.AddressId })
+                .Select(grp => new ContainerUsed
+                {
+                    ProductCode = grp.Key.ContainerCode,
+                    UnitOfSaleCode = grp.Key.UnitOfSaleCode,
+                    Account = grp.Key.AccountCode,
+                    AddressNo = grp.Key.CollectionAddressNo,
+                    CustOrderNo = grp.Key.CustOrderNo,
+                    AccountId = grp.Key.AccountId,
+                    AddressId = grp.Key.AddressId,
+                    Quantity = grp.Sum(x => x.Item.QtyMultiplier ?? 1),
+                    Volume = grp.Sum(x => x.Item.ContainerVolume * (x.Item.QtyMultiplier ?? 1)),
+                    ComponentTonnes = grp.Sum(x => x.Weight) / 1000
+                }).ToList();
+        }
+
+        /// <summary>
         /// Lists distinct products with their recycle percentage only; no weights are summed. The
         /// result is deferred until enumerated.
         /// </summary>
@@ -966,6 +1236,80 @@ namespace FenbeNia.Transactions.Reports
                 _ExcludeNonRecyclables, splitByItem, _ProductCode, _AreaCode, _Hazardous, _AccountType, reportOnEventType, groupWasteMovement, dc);
         }
 
+        /// <summary>
+        /// The waste movements of one split value set: one per transaction item, with its
+        /// components. With groupWasteMovement, movements of one day, site, container and
+        /// movement type are put together, their weights summed and their tickets counted.
+        /// </summary>
+        public static List<WasteMovement> GetWasteMovement(
+            string _CompanyCode, 
+            string _TicketNo, 
+            DateTime? _FromDate, 
+            DateTime? _ToDate, 
+            string _AccountCode, 
+            List<int?> _AddressIds, 
+            string _OutletCode, 
+            string _SupplierCode, 
+            bool _ExcludeNonRecyclables, 
+            SplitByItem splitByItem,
+            string _ProductCode, 
+            string _AreaCode, 
+            int _Hazardous, 
+            string _AccountType, 
+            EventType? reportOnEventType,
+            bool groupWasteMovement,
+            ZalroniaDataContext dc)
+        {
+            var movements = GetSplitRows(_CompanyCode, _TicketNo, _FromDate, _ToDate, _AccountCode, _AddressIds, _OutletCode, _SupplierCode,
+                    _ExcludeNonRecyclables, splitByItem, _ProductCode, _AreaCode, _Hazardous, _AccountType, reportOnEventType, dc)
+                .GroupBy(x => x.TIId)
+                .Select(grp =>
+                {
+                    var item = grp.First();
+                    return new WasteMovement
+                    {
+                        TransactionItemId = item.TransactionItemId,
+                        AccountId = item.AccountId,
+                        AddressId = item.AddressId,
+                        AddressNo = item.CollectionAddressNo,
+                        Date = item.EventTimeStamp,
+                        TicketNo = item.TicketNo,
+                        CustomerOrderNo = item.CustOrderNo,
+                        Account = item.AccountCode,
+                        Address = item.CollectionAddress1,
+                        AddressName = item.CollectionAddresssName,
+                        ContainerType = item.ContainerCode,
+                        MovementType = item.ActivityType,
+                        Material = item.WasteType,
+                        EWC = item.ProductEWC,
+                        TippTicketNo = item.TippTicketNo,
+                        NettWeight = grp.Sum(x => x.NettWeight ?? 0),
+                        QtyMultiplier = item.QtyMultiplier,
+                        TicketCount = 1,
+                        Components = GetComponents(grp)
+                    };
+                })
+                .OrderBy(x => x.Date)
+                .ToList();
+
+            if (!groupWasteMovement)
+            {
+                return movements;
+            }
+
+            return movements.GroupBy(x => new { Day = x.Date.HasValue ? x.Date.Value.Date : (DateTime?)null, x.AccountId, x.AddressId, x.ContainerType, x.MovementType })
+                .Select(grp =>
+                {
+                    var first = grp.First();
+                    first.NettWeight = grp.Sum(x => x.NettWeight ?? 0);
+                    first.QtyMultiplier = grp.Sum(x => x.QtyMultiplier ?? 1);
+                    first.TicketCount = grp.Count();
+                    first.Components = grp.SelectMany(x => x.Components).ToList();
+                    return first;
+                })
+                .ToList();
+        }
+
         public static IEnumerable<WasteMovementDetailed> GetWasteMovementDetailed(
             string _CompanyCode, 
             string _TicketNo, 
@@ -987,6 +1331,57 @@ namespace FenbeNia.Transactions.Reports
             // A null _AddressId becomes a one-element list holding null.
             return GetWasteMovementDetailed(_CompanyCode, _TicketNo, _FromDate, _ToDate, _AccountCode, new List<int?> { _AddressId }, _OutletCode, _SupplierCode, 
                 _ExcludeNonRecyclables, splitByItem, _ProductCode, _AreaCode, _Hazardous, _AccountType, reportOnEventType, dc);
+        }
+
+        /// <summary>
+        /// The waste movements of one split value set, one per transaction item, with the
+        /// container's volume (one container and all lifted), cubic metres and weight in tonnes.
+        /// </summary>
+        public static IEnumerable<WasteMovementDetailed> GetWasteMovementDetailed(
+            string _CompanyCode, 
+            string _TicketNo, 
+            DateTime? _FromDate,
+            DateTime? _ToDate, 
+            string _AccountCode, 
+            List<int?> _AddressIds, 
+            string _OutletCode,
+            string _SupplierCode, 
+            bool _ExcludeNonRecyclables, 
+            SplitByItem splitByItem,
+            string _ProductCode,
+            string _AreaCode, 
+            int _Hazardous, 
+            string _AccountType, 
+            EventType? reportOnEventType,
+            ZalroniaDataContext dc)
+        {
+            return GetSplitRows(_CompanyCode, _TicketNo, _FromDate, _ToDate, _AccountCode, _AddressIds, _OutletCode, _SupplierCode,
+                    _ExcludeNonRecyclables, splitByItem, _ProductCode, _AreaCode, _Hazardous, _AccountType, reportOnEventType, dc)
+                .GroupBy(x => x.TIId)
+                .Select(grp =>
+                {
+                    var item = grp.First();
+                    var components = GetComponents(grp);
+                    decimal quantity = item.QtyMultiplier ?? 1;
+                    return new WasteMovementDetailed
+                    {
+                        TransItemId = item.TIId,
+                        Date = item.EventTimeStamp,
+                        Container = item.ContainerCode,
+                        SingleContainerVolume = item.ContainerVolume,
+                        ContainerVolume = item.ContainerVolume * quantity,
+                        ContainerEWC = item.ProductEWC,
+                        Movement = item.ActivityType,
+                        TicketNo = item.TicketNo,
+                        M3 = components.Sum(x => x.CM3Total),
+                        Weight = components.Sum(x => x.NettWeight) / 1000,
+                        Quantity = quantity,
+                        CustomerOrderNo = item.CustOrderNo,
+                        Components = components
+                    };
+                })
+                .OrderBy(x => x.Date)
+                .ToList();
         }
 
         /// <summary>
