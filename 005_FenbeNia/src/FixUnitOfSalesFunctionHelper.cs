@@ -486,5 +486,110 @@ namespace FenbeNia
             return "";
         }
 
+        static IQueryable<ActionEvent> GetActionEvents(ZalroniaDataContext dc)
+        {
+            return dc.GetTable<ActionEvent>().Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<Batch> GetBatches(ZalroniaDataContext dc)
+        {
+            return dc.Batches.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<BatchTicket> GetBatchTickets(ZalroniaDataContext dc)
+        {
+            return dc.BatchTickets.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<Collection> GetCollections(ZalroniaDataContext dc)
+        {
+            return dc.Collections.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<MaterialOrderItem> GetMaterialOrderItems(ZalroniaDataContext dc)
+        {
+            return dc.MaterialOrderItems.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<MaterialJobItem> GetMaterialJobItems(ZalroniaDataContext dc)
+        {
+            return dc.MaterialJobItems.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<Price> GetPrices(ZalroniaDataContext dc)
+        {
+            return dc.Prices.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<Product> GetProducts(ZalroniaDataContext dc)
+        {
+            return dc.Products.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<ProductComponent> GetProductComponents(ZalroniaDataContext dc)
+        {
+            return dc.ProductComponents.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<QuoteItem> GetQuoteItems(ZalroniaDataContext dc)
+        {
+            return dc.QuoteItems.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<QuotePriceItem> GetQuotePrices(ZalroniaDataContext dc)
+        {
+            return dc.GetTable<QuotePriceItem>().Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<RMCOrderItem> GetRMCOrderItems(ZalroniaDataContext dc)
+        {
+            return dc.RMCOrderItems.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<RMCOrderItemItem> GetRMCOrderItemItems(ZalroniaDataContext dc)
+        {
+            return dc.RMCOrderItemItems.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<RMCJobItem> GetRMCJobItems(ZalroniaDataContext dc)
+        {
+            return dc.RMCJobItems.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<RMCJobItemItem> GetRMCJobItemItems(ZalroniaDataContext dc)
+        {
+            return dc.RMCJobItemItems.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<SkipOrderCharge> GetSkipOrderCharges(ZalroniaDataContext dc)
+        {
+            return dc.SkipOrderCharges.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<TaxExcemptionCertificate> GetTaxExcemptionCertificates(ZalroniaDataContext dc)
+        {
+            return dc.TaxExcemptionCertificates.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<TradeContractItem> GetTradeContractItems(ZalroniaDataContext dc)
+        {
+            return dc.TradeContractItems.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<TradeSingleCharge> GetTradeSingleCharges(ZalroniaDataContext dc)
+        {
+            return dc.TradeSingleCharges.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<WeighbridgeJobItem> GetWeighbridgeJobItems(ZalroniaDataContext dc)
+        {
+            return dc.WeighbridgeJobItems.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
+        static IQueryable<WeighbridgeTemplateItem> GetWeighbridgeTemplateItems(ZalroniaDataContext dc)
+        {
+            return dc.WeighbridgeTemplateItems.Where(x => x.UnitOfSale != null && x.UnitOfSale.Deleted);
+        }
+
     }
 }

@@ -17,7 +17,7 @@ namespace FenbeNia.Prices
         /// </summary>
         public class ProductPriceArguments
         {
-            public int ProductId { get; set; }
+            public int? ProductId { get; set; }
             public int? UnitId { get; set; }
             public int? OutletId { get; set; }
             public int? ZoneId { get; set; }
@@ -45,7 +45,7 @@ namespace FenbeNia.Prices
 
         /// <summary>
         /// A price found by a lookup. Id is the price's id, 0 when none was found; Level is the
-        /// level it was found at (account, address, outlet ...).
+        /// level it was found at (PriceLevelAddress ... PriceLevelSystem).
         /// </summary>
         public class PriceResult
         {
@@ -58,7 +58,7 @@ namespace FenbeNia.Prices
             public decimal? TonnageMaxQty { get; set; }
             public bool FlatRate { get; set; }
             public bool InclusiveOfTax { get; set; }
-            public string Level { get; set; }
+            public int Level { get; set; }
             public string BuyOrSell { get; set; }
             public string CustomerOrderNo { get; set; }
             public string Reference { get; set; }
@@ -169,6 +169,399 @@ namespace FenbeNia.Prices
             public string StartDate { get; set; }
             public decimal? AccountValue { get; set; }
             public decimal? CashValue { get; set; }
+        }
+
+        public const int PriceLevelAddress = 1;
+        public const int PriceLevelAccount = 2;
+        public const int PriceLevelPriceGroup = 3;
+        public const int PriceLevelSystem = 4;
+
+        private readonly bool applyBandPricing;
+
+        /// <summary>
+        /// The parameters of the last lookup, as text for the price lookup log.
+        /// </summary>
+        public string ParametersUsed { get; private set; }
+
+        public PriceHelper()
+            : this(false)
+        {
+        }
+
+        /// <summary>
+        /// With applyBandPricing a price with bands gives the band that holds the job quantity.
+        /// </summary>
+        public PriceHelper(bool applyBandPricing)
+        {
+            this.applyBandPricing = applyBandPricing;
+            ParametersUsed = "";
+        }
+
+        /// <summary>
+        /// Looks up the current price of a product. The product, unit and supplier must match;
+        /// outlet, zone, waste type and container match where the price names one and a price
+        /// naming them comes before one that does not. With CheckOnlyAccAddValues only the price
+        /// of the address (or, with no address, of the account) is looked at; otherwise account,
+        /// address and price group prices of the lookup and system prices all count, the most
+        /// particular first, then the latest start. No price gives null.
+        /// </summary>
+        public PriceResult GetProductPrice(ProductPriceArguments args, ZalroniaDataContext dc)
+        {
+            DateTime date = args.JobDate ?? DateTime.Now;
+
+            ParametersUsed = string.Format("Product: {0} Unit: {1} Outlet: {2} Zone: {3} Waste type: {4} Container: {5} Account: {6} Address: {7} Price group: {8} Supplier: {9} Account/address only: {10} Date: {11} Quantity: {12}",
+                args.ProductId, args.UnitId, args.OutletId, args.ZoneId, args.WasteTypeId, args.ContainerId, args.AccountId, args.AddressId,
+                args.PriceGroupId, args.IsSupplierId, args.CheckOnlyAccAddValues, date, args.JobQuantity);
+
+            var prices = dc.Prices.Where(p => !p.Deleted && p.Available != false
+                && p.ProductId == args.ProductId
+                && p.SupplierId == args.IsSupplierId
+                && (p.DateFrom == null || p.DateFrom <= date)
+                && (p.ToDate == null || p.ToDate >= date)
+                && (p.OutletId == null || p.OutletId == args.OutletId)
+                && (p.ZoneId == null || p.ZoneId == args.ZoneId)
+                && (p.WasteTypeId == null || p.WasteTypeId == args.WasteTypeId)
+                && (p.ContainerId == null || p.ContainerId == args.ContainerId));
+
+            if (args.UnitId.HasValue)
+            {
+                prices = prices.Where(p => p.UnitId == args.UnitId);
+            }
+
+            if (args.CheckOnlyAccAddValues)
+            {
+                if (args.AddressId.HasValue)
+                {
+                    prices = prices.Where(p => p.AddressId == args.AddressId);
+                }
+                else if (args.AccountId.HasValue)
+                {
+                    prices = prices.Where(p => p.AccountId == args.AccountId && p.AddressId == null);
+                }
+                else
+                {
+                    return null;
+                }
+            }
+            else
+            {
+                prices = prices.Where(p => (p.AccountId == null || p.AccountId == args.AccountId)
+                    && (p.AddressId == null || p.AddressId == args.AddressId)
+                    && (p.PriceGroupId == null || p.PriceGroupId == args.PriceGroupId));
+            }
+
+            Price price = prices
+                .OrderByDescending(p => p.AddressId != null)
+                .ThenByDescending(p => p.AccountId != null)
+                .ThenByDescending(p => p.PriceGroupId != null)
+                .ThenByDescending(p => p.OutletId != null)
+                .ThenByDescending(p => p.ZoneId != null)
+                .ThenByDescending(p => p.WasteTypeId != null)
+                .ThenByDescending(p => p.ContainerId != null)
+                .ThenByDescending(p => p.DateFrom)
+                .ThenByDescending(p => p.Id)
+                .FirstOrDefault();
+
+            if (price == null)
+            {
+                return null;
+            }
+
+            var result = new PriceResult()
+            {
+                Id = price.Id,
+                PriceCash = price.PriceCash,
+                PriceAccount = price.PriceAccount,
+                MinPrice = price.MinPrice,
+                MaxPrice = price.MaxPrice,
+                TonnageMinQty = price.TonnageMinQty,
+                TonnageMaxQty = price.TonnageMaxQty,
+                FlatRate = price.FlatRate,
+                InclusiveOfTax = price.InclusiveOfTax,
+                Level = price.AddressId.HasValue ? PriceLevelAddress : price.AccountId.HasValue ? PriceLevelAccount : price.PriceGroupId.HasValue ? PriceLevelPriceGroup : PriceLevelSystem,
+                BuyOrSell = price.BuyOrSell.ToString(),
+                CustomerOrderNo = price.CustomerOrderNo,
+                Reference = price.TonnageSurchargeGreaterThan.HasValue ? price.TonnageSurchargeGreaterThan.ToString() : "",
+                StartDate = price.DateFrom,
+            };
+            result.HaulageSell.PriceBand1 = price.HaulageSellBand1;
+            result.HaulageSell.PriceBand2 = price.HaulageSellBand2;
+            result.HaulageSell.PriceBand3 = price.HaulageSellBand3;
+            result.HaulageCost.PriceBand1 = price.HaulageCostBand1;
+            result.HaulageCost.PriceBand2 = price.HaulageCostBand2;
+            result.HaulageCost.PriceBand3 = price.HaulageCostBand3;
+
+            if (applyBandPricing && args.JobQuantity.HasValue)
+            {
+                var band = dc.PriceBandings
+                    .Where(b => !b.Deleted && b.PriceId == price.Id && b.MaterialOrderItemId == null && b.TradeContractItemId == null
+                        && (b.FromQuantity == null || b.FromQuantity <= args.JobQuantity)
+                        && (b.ToQuantity == null || b.ToQuantity >= args.JobQuantity))
+                    .OrderByDescending(b => b.FromQuantity)
+                    .FirstOrDefault();
+                if (band != null)
+                {
+                    result.PriceCash = band.CashPrice;
+                    result.PriceAccount = band.AccountPrice;
+                    result.PriceBandingId = band.Id;
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The price with this id; none gives null.
+        /// </summary>
+        public static Price GetPriceById(int? priceId, ZalroniaDataContext dc)
+        {
+            if (!priceId.HasValue)
+            {
+                return null;
+            }
+            return dc.Prices.FirstOrDefault(p => p.Id == priceId);
+        }
+
+        /// <summary>
+        /// The id of the current price (started, not ended, not deleted) with exactly these key
+        /// fields, the latest started first; none gives null.
+        /// </summary>
+        public static int? GetCurrentPriceId(int? productId, int? unitId, int? wasteTypeId, int? addressId, int? accountId, int? outletId, int? zoneId,
+            int? priceGroupId = null, int? supplierId = null, char buyOrSell = 'S', ZalroniaDataContext dc = null)
+        {
+            DateTime now = DateTime.Now;
+            return dc.Prices
+                .Where(p => !p.Deleted && p.ProductId == productId && p.UnitId == unitId && p.WasteTypeId == wasteTypeId
+                    && p.AddressId == addressId && p.AccountId == accountId && p.OutletId == outletId && p.ZoneId == zoneId
+                    && p.PriceGroupId == priceGroupId && p.SupplierId == supplierId && p.BuyOrSell == buyOrSell
+                    && (p.DateFrom == null || p.DateFrom <= now) && (p.ToDate == null || p.ToDate >= now))
+                .OrderByDescending(p => p.DateFrom)
+                .ThenByDescending(p => p.Id)
+                .Select(p => (int?)p.Id)
+                .FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Saves a price: the price with priceId when there is one, else a new price. Returns its id.
+        /// </summary>
+        public static int CreateUpdatePrice(int? priceId, DateTime startDate, decimal? priceCash, decimal? priceAccount, int? productId, int? unitId, int? wasteTypeId,
+            int? addressId, int? accountId, int? outletId, int? zoneId, int? priceGroupId, int? supplierId, string user, ZalroniaDataContext dc)
+        {
+            return CreateUpdatePrice(priceId, startDate, priceCash, priceAccount, productId, unitId, wasteTypeId, addressId, accountId, outletId, zoneId, priceGroupId, supplierId,
+                null, null, 'S', null, false, user, dc);
+        }
+
+        /// <summary>
+        /// Saves a price with its buy or sell flag, tax flag and min and max prices.
+        /// </summary>
+        public static int CreateUpdatePrice(int? priceId, DateTime startDate, decimal? priceCash, decimal? priceAccount, int? productId, int? unitId, int? wasteTypeId,
+            int? addressId, int? accountId, int? outletId, int? zoneId, char buyOrSell, bool taxInclusive, decimal? minPrice, decimal? maxPrice, string user, ZalroniaDataContext dc)
+        {
+            return CreateUpdatePrice(priceId, startDate, priceCash, priceAccount, productId, unitId, wasteTypeId, addressId, accountId, outletId, zoneId, null, null,
+                minPrice, maxPrice, buyOrSell, null, taxInclusive, user, dc);
+        }
+
+        /// <summary>
+        /// Saves a price with every field a price import gives; endDate ends the price.
+        /// </summary>
+        public static int CreateUpdatePrice(int? priceId, DateTime startDate, decimal? priceCash, decimal? priceAccount, int? productId, int? unitId, int? wasteTypeId,
+            int? addressId, int? accountId, int? outletId, int? zoneId, int? priceGroupId, int? supplierId,
+            decimal? minPrice, decimal? maxPrice, char buyOrSell, DateTime? endDate, bool taxInclusive, string user, ZalroniaDataContext dc)
+        {
+            Price price = priceId.HasValue ? dc.Prices.FirstOrDefault(p => p.Id == priceId) : null;
+            if (price == null)
+            {
+                price = new Price()
+                {
+                    Created = DateTime.Now,
+                    CreatedBy = user,
+                    Available = true,
+                };
+                dc.Prices.InsertOnSubmit(price);
+            }
+
+            price.DateFrom = startDate;
+            price.ToDate = endDate;
+            price.PriceCash = priceCash;
+            price.PriceAccount = priceAccount;
+            price.ProductId = productId;
+            price.UnitId = unitId;
+            price.WasteTypeId = wasteTypeId;
+            price.AddressId = addressId;
+            price.AccountId = accountId;
+            price.OutletId = outletId;
+            price.ZoneId = zoneId;
+            price.PriceGroupId = priceGroupId;
+            price.SupplierId = supplierId;
+            price.MinPrice = minPrice;
+            price.MaxPrice = maxPrice;
+            price.BuyOrSell = buyOrSell;
+            price.InclusiveOfTax = taxInclusive;
+            price.LastModified = DateTime.Now;
+            price.LastModifiedUser = user;
+            dc.SubmitChanges();
+
+            return price.Id;
+        }
+
+        /// <summary>
+        /// Gives a price new values from startDate: the price ends at endDate (or the day before
+        /// startDate) and a copy with the new values starts at startDate; with updateExisting the
+        /// price itself takes the new values. A price of an excluded account or address is left
+        /// as it is. Returns the id of the price saved, null when none was.
+        /// </summary>
+        public static int? IncreasePrice(int priceId, DateTime startDate, DateTime? endDate, decimal? priceCash, decimal? priceAccount,
+            List<int> accountExclusions, List<int> addressExclusions,
+            decimal? haulageSellBand1, decimal? haulageSellBand2, decimal? haulageSellBand3,
+            decimal? haulageCostBand1, decimal? haulageCostBand2, decimal? haulageCostBand3,
+            bool updateExisting, char buyOrSell, decimal? minPrice, decimal? maxPrice, string user, ZalroniaDataContext dc)
+        {
+            Price price = dc.Prices.FirstOrDefault(p => p.Id == priceId && !p.Deleted);
+            if (price == null)
+            {
+                return null;
+            }
+            if ((price.AccountId.HasValue && accountExclusions != null && accountExclusions.Contains(price.AccountId.Value))
+                || (price.AddressId.HasValue && addressExclusions != null && addressExclusions.Contains(price.AddressId.Value)))
+            {
+                return null;
+            }
+
+            Price saved = price;
+            if (!updateExisting)
+            {
+                price.ToDate = endDate ?? startDate.Date.AddDays(-1);
+                price.LastModified = DateTime.Now;
+                price.LastModifiedUser = user;
+
+                saved = new Price()
+                {
+                    ProductId = price.ProductId,
+                    UnitId = price.UnitId,
+                    AccountId = price.AccountId,
+                    AddressId = price.AddressId,
+                    OutletId = price.OutletId,
+                    ZoneId = price.ZoneId,
+                    PriceGroupId = price.PriceGroupId,
+                    SupplierId = price.SupplierId,
+                    WasteTypeId = price.WasteTypeId,
+                    ContainerId = price.ContainerId,
+                    Available = price.Available,
+                    TonnageSurcharge = price.TonnageSurcharge,
+                    TonnageSurchargeGreaterThan = price.TonnageSurchargeGreaterThan,
+                    TonnageMinQty = price.TonnageMinQty,
+                    TonnageMaxQty = price.TonnageMaxQty,
+                    ExternalRef1 = price.ExternalRef1,
+                    ExternalRef2 = price.ExternalRef2,
+                    ExternalRef3 = price.ExternalRef3,
+                    InclusiveOfTax = price.InclusiveOfTax,
+                    CustomerOrderNo = price.CustomerOrderNo,
+                    FlatRate = price.FlatRate,
+                    Created = DateTime.Now,
+                    CreatedBy = user,
+                };
+                dc.Prices.InsertOnSubmit(saved);
+            }
+
+            saved.DateFrom = startDate;
+            if (updateExisting)
+            {
+                saved.ToDate = endDate;
+            }
+            saved.PriceCash = priceCash;
+            saved.PriceAccount = priceAccount;
+            saved.HaulageSellBand1 = haulageSellBand1;
+            saved.HaulageSellBand2 = haulageSellBand2;
+            saved.HaulageSellBand3 = haulageSellBand3;
+            saved.HaulageCostBand1 = haulageCostBand1;
+            saved.HaulageCostBand2 = haulageCostBand2;
+            saved.HaulageCostBand3 = haulageCostBand3;
+            saved.BuyOrSell = buyOrSell;
+            saved.MinPrice = minPrice;
+            saved.MaxPrice = maxPrice;
+            saved.LastModified = DateTime.Now;
+            saved.LastModifiedUser = user;
+            dc.SubmitChanges();
+
+            return saved.Id;
+        }
+
+        /// <summary>
+        /// The current tonnage price (per KG) of these key fields, the latest started first; none
+        /// gives null.
+        /// </summary>
+        public static Price GetTonnagePrice(int? productId, int? accountId, int? addressId, int? wasteTypeId, int? supplierId, int? priceGroupId, DateTime date, ZalroniaDataContext dc)
+        {
+            int? kgUnitId = GetKgUnitId(dc);
+            return dc.Prices
+                .Where(p => !p.Deleted && p.TonnageSurcharge && p.UnitId == kgUnitId && p.ProductId == productId && p.AccountId == accountId
+                    && p.AddressId == addressId && p.WasteTypeId == wasteTypeId && p.SupplierId == supplierId && p.PriceGroupId == priceGroupId
+                    && (p.DateFrom == null || p.DateFrom <= date) && (p.ToDate == null || p.ToDate >= date))
+                .OrderByDescending(p => p.DateFrom)
+                .ThenByDescending(p => p.Id)
+                .FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The id of the current tonnage price of these key fields that already charges this value
+        /// over this weight; 0 when there is none.
+        /// </summary>
+        public static int GetTonnagePrice(int? accountId, int? addressId, int? productId, int? wasteTypeId, int? supplierId, int? priceGroupId,
+            decimal? value, decimal? overTonnes, DateTime? date, string user, ZalroniaDataContext dc)
+        {
+            Price price = GetTonnagePrice(productId, accountId, addressId, wasteTypeId, supplierId, priceGroupId, date ?? DateTime.Now, dc);
+            if (price != null && (price.PriceAccount == value || price.PriceCash == value) && price.TonnageSurchargeGreaterThan == overTonnes)
+            {
+                return price.Id;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Saves a tonnage price (per KG, charged over overTonnes): the price with priceId when
+        /// there is one, else a new price. Returns the price saved.
+        /// </summary>
+        public static Price CreateUpdateTonnagePrice(int? priceId, int? accountId, int? addressId, int? productId, int? wasteTypeId, int? supplierId, int? priceGroupId,
+            decimal? value, decimal? overTonnes, DateTime? startDate, decimal? minQty, decimal? maxQty, char buyOrSell, string customerOrderNo, string user, ZalroniaDataContext dc)
+        {
+            Price price = priceId > 0 ? dc.Prices.FirstOrDefault(p => p.Id == priceId) : null;
+            if (price == null)
+            {
+                price = new Price()
+                {
+                    Created = DateTime.Now,
+                    CreatedBy = user,
+                    Available = true,
+                };
+                dc.Prices.InsertOnSubmit(price);
+            }
+
+            price.UnitId = GetKgUnitId(dc);
+            price.TonnageSurcharge = true;
+            price.TonnageSurchargeGreaterThan = overTonnes;
+            price.AccountId = accountId;
+            price.AddressId = addressId;
+            price.ProductId = productId;
+            price.WasteTypeId = wasteTypeId;
+            price.SupplierId = supplierId;
+            price.PriceGroupId = priceGroupId;
+            price.PriceCash = value;
+            price.PriceAccount = value;
+            price.DateFrom = startDate ?? DateTime.Today;
+            price.TonnageMinQty = minQty;
+            price.TonnageMaxQty = maxQty;
+            price.BuyOrSell = buyOrSell;
+            price.CustomerOrderNo = customerOrderNo;
+            price.LastModified = DateTime.Now;
+            price.LastModifiedUser = user;
+            dc.SubmitChanges();
+
+            return price;
+        }
+
+        private static int? GetKgUnitId(ZalroniaDataContext dc)
+        {
+            return dc.UnitOfSales.Where(u => u.Code == "KG" && !u.Deleted).Select(u => (int?)u.Id).FirstOrDefault();
         }
 
         /// <summary>
