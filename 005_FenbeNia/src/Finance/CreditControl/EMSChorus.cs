@@ -17,7 +17,7 @@ namespace FenbeNia.Finance.CreditControl
         {
             // inv is used below without a null check, so an invoiceId with no matching invoice
             // fails at the first access to inv.
-            var inv = (from Invoice i in dc.Invoices
+            var inv = (from Zalronia.DataBase.Invoice i in dc.Invoices
                        where i.Id == invoiceId
                        select new
                        {

@@ -123,6 +123,14 @@ namespace FenbeNia.Finance.CreditControl
 		static string InvoiceFilename = "Invoices.csv";
 		static string CreditNotesFilename = "CreditNotes.csv";
 
+		/// <summary>
+		/// A VAT amount as the export writes it: two decimal places, a point as separator.
+		/// </summary>
+		static string FormatVat(decimal vat)
+		{
+			return vat.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+		}
+
 		public static void BuildInvoiceData(int? runId, long invoiceId, FinanceSetting fSetting, ZalroniaDataContext dc)
 		{
 			// Sign applied only to the internal customers' "TOTAL CREDIT" row.

@@ -278,8 +278,8 @@ namespace FenbeNia.Finance.CreditControl
             bool UseSpaceInNominalCodeJoin = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("ccincludespacebetweensalesanalysisnominalcodes", dc), true);
             bool UsePostingGridNominals = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("postingusegridnominals", dc), false);
 
-            Table<Invoice> db_Invoice = dc.Invoices;
-            Table<InvoiceItem> db_InvoiceItem = dc.InvoiceItems;
+            Table<Zalronia.DataBase.Invoice> db_Invoice = dc.Invoices;
+            Table<Zalronia.DataBase.InvoiceItem> db_InvoiceItem = dc.InvoiceItems;
             var QueryForInvoiceItemsNominalCodes = db_Invoice
                      .Join(db_InvoiceItem,
                          inv => inv.Id,
@@ -332,7 +332,7 @@ namespace FenbeNia.Finance.CreditControl
                     // Only the first product analysis code line is used.
                     if (AdvCodes.ProductSales.Codes.Count > 0)
                     {
-                        AnalysisCodes AdvCodeProdLine1 = AdvCodes.ProductSales.Codes[0];
+                        AnalysisCode AdvCodeProdLine1 = AdvCodes.ProductSales.Codes[0];
                         if (AdvCodeProdLine1 != null)
                         {
                             if (!string.IsNullOrEmpty(AdvCodeProdLine1.NominalCode)) { InvNominalCode = AdvCodeProdLine1.NominalCode.Trim(); }
@@ -344,7 +344,7 @@ namespace FenbeNia.Finance.CreditControl
                         // first tax code line; unlike the product codes they are not trimmed.
                         if (AdvCodes.TaxSales.Codes.Count() > 0)
                         {
-                            AnalysisCodes AdvCodeTaxLine1 = AdvCodes.TaxSales.Codes[0];
+                            AnalysisCode AdvCodeTaxLine1 = AdvCodes.TaxSales.Codes[0];
                             if (AdvCodeTaxLine1 != null)
                             {
                                 if (!string.IsNullOrEmpty(AdvCodeTaxLine1.NominalCode)) { InvTaxCode = AdvCodeTaxLine1.NominalCode; }
@@ -389,7 +389,7 @@ namespace FenbeNia.Finance.CreditControl
 
                 // Each item is reloaded and saved on its own, so the posted codes of earlier items
                 // stay stored even if a later item or the file write fails.
-                Table<InvoiceItem> db_Invoiceitem = dc.InvoiceItems;
+                Table<Zalronia.DataBase.InvoiceItem> db_Invoiceitem = dc.InvoiceItems;
                 InvoiceItem invoiceItem = db_Invoiceitem.Where(a => a.Id == i.InvoiceItemId).FirstOrDefault();
                 if (invoiceItem != null)
                 {

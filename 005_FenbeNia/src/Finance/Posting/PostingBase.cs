@@ -55,6 +55,45 @@ namespace FenbeNia.Finance.Posting
         }
 
         /// <summary>
+        /// An invoice item as a ledger export posts it: its amounts, what its analysis codes are
+        /// found from, and the codes found (sales, costs, haulage and tax).
+        /// </summary>
+        public class InvoiceItem
+        {
+            public long InvoiceId { get; set; }
+            public string InvoicePurchaseId { get; set; }
+            public long ItemId { get; set; }
+            public DateTime? InvoiceDate { get; set; }
+            public decimal? Nett { get; set; }
+            public decimal? Vat { get; set; }
+            public decimal? VatRate { get; set; }
+            public string VatCode { get; set; }
+            public decimal Tax { get; set; }
+            public decimal HaulagePriceTotal { get; set; }
+            public int? ProductId { get; set; }
+            public string ProductCode { get; set; }
+            public int? OutletId { get; set; }
+            public int? AccountId { get; set; }
+            public int? VehicleId { get; set; }
+            public bool CashSale { get; set; }
+            public string NominalCode { get; set; }
+            public string CostCentreCode { get; set; }
+            public string DepartmentCode { get; set; }
+            public string NominalCostCode { get; set; }
+            public string CostCentreCostCode { get; set; }
+            public string DepartmentCostCode { get; set; }
+            public string HaulageNominalCode { get; set; }
+            public string HaulageCostCentreCode { get; set; }
+            public string HaulageDepartmentCode { get; set; }
+            public string HaulageNominalCostCode { get; set; }
+            public string HaulageCostCentreCostCode { get; set; }
+            public string HaulageDepartmentCostCode { get; set; }
+            public string TaxNominalCode { get; set; }
+            public string TaxCostCentreCode { get; set; }
+            public string TaxDepartmentCode { get; set; }
+        }
+
+        /// <summary>
         /// The analysis codes of an invoice item, one set for each analysis: product sales and
         /// costs, haulage sales and costs, tax sales.
         /// </summary>
@@ -97,6 +136,16 @@ namespace FenbeNia.Finance.Posting
             public string NominalCode { get; set; }
             public string CostCentreCode { get; set; }
             public string DepartmentCode { get; set; }
+        }
+
+        /// <summary>
+        /// Puts the date (ddMMMyyyy) in place of @date and the time (hhmmss) in place of @time in
+        /// a configured file name.
+        /// </summary>
+        public static string ReplaceFilenamePlaceholder(string fileName)
+        {
+            DateTime now = DateTime.Now;
+            return fileName.Replace("@date", string.Format("{0:ddMMMyyyy}", now)).Replace("@time", string.Format("{0:hhmmss}", now));
         }
 
         /// <summary>

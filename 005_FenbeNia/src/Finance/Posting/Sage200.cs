@@ -21,6 +21,26 @@ namespace FenbeNia.Finance.Posting
     {
         private static List<string> TempNomFileHeadings;
         private static List<string> TempTaxFileHeadings;
+        private static List<string> NomFileHeadings = new List<string>();
+        private static List<string> TaxFileHeadings = new List<string>();
+        private static List<PostItem> PostItems = new List<PostItem>();
+
+        /// <summary>
+        /// One invoice's row of the posting file, with the number of nominal and tax blocks it holds.
+        /// </summary>
+        private class PostItem
+        {
+            public List<string> Item { get; set; }
+            public int NomCount { get; set; }
+            public int TaxCount { get; set; }
+
+            public PostItem(List<string> item, int nomCount, int taxCount)
+            {
+                Item = item;
+                NomCount = nomCount;
+                TaxCount = taxCount;
+            }
+        }
 
         public Sage200()
         {
@@ -147,7 +167,7 @@ namespace FenbeNia.Finance.Posting
                         _postingAccountNotes = !string.IsNullOrEmpty(transaction.CollectionAddressName) ? transaction.CollectionAddressName : (!string.IsNullOrEmpty(transaction.CollectionAddress1) ? transaction.CollectionAddress1 : _postingNotes);
 
                         // Override notes field with contract address if required
-                        if ((Invoice.InvoiceBase.IsContractInvoice(item.InvoiceFrequencyId)) && transaction.TradeContractId != null)
+                        if ((FenbeNia.Invoice.InvoiceBase.IsContractInvoice(item.InvoiceFrequencyId)) && transaction.TradeContractId != null)
                         {
                             var tradeContract = dc.TradeContracts.Where(a => !a.Deleted && a.Id == transaction.TradeContractId.Value).FirstOrDefault();
                             if (tradeContract != null && tradeContract.AddressId != null)
@@ -164,7 +184,7 @@ namespace FenbeNia.Finance.Posting
                         _postingAccountNotes = !string.IsNullOrEmpty(transaction.CollectionAddress1) ? transaction.CollectionAddress1 : (!string.IsNullOrEmpty(transaction.CollectionAddressName) ? transaction.CollectionAddressName : _postingNotes);
 
                         // Override notes field with contract address line 1 if required
-                        if ((Invoice.InvoiceBase.IsContractInvoice(item.InvoiceFrequencyId)) && transaction.TradeContractId != null)
+                        if ((FenbeNia.Invoice.InvoiceBase.IsContractInvoice(item.InvoiceFrequencyId)) && transaction.TradeContractId != null)
                         {
                             var tradeContract = dc.TradeContracts.Where(a => !a.Deleted && a.Id == transaction.TradeContractId.Value).FirstOrDefault();
                             if (tradeContract != null && tradeContract.AddressId != null)
@@ -189,7 +209,7 @@ namespace FenbeNia.Finance.Posting
                         }
 
                         // Override notes field with contract short address name if required
-                        if ((Invoice.InvoiceBase.IsContractInvoice(item.InvoiceFrequencyId)) && transaction.TradeContractId != null)
+                        if ((FenbeNia.Invoice.InvoiceBase.IsContractInvoice(item.InvoiceFrequencyId)) && transaction.TradeContractId != null)
                         {
                             var tradeContract = dc.TradeContracts.Where(a => !a.Deleted && a.Id == transaction.TradeContractId.Value).FirstOrDefault();
                             if (tradeContract != null && tradeContract.AddressId != null)
@@ -360,8 +380,8 @@ namespace FenbeNia.Finance.Posting
                 // get the nominals before using them in the data groupings
                 foreach (var i in invoiceItems)
                 {
-                    AnalysisCodes productCodes = new AnalysisCodes();
-                    AnalysisCodes taxCodes = new AnalysisCodes();
+                    AnalysisCode productCodes = new AnalysisCode();
+                    AnalysisCode taxCodes = new AnalysisCode();
                     string haulageNominalCode = "";
                     string haulageCostCentreCode = "";
                     string haulageDepartmentCode = "";

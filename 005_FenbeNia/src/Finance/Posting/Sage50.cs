@@ -712,7 +712,7 @@ namespace FenbeNia.Finance.Posting
                     }
                     // Records how many posting items the run holds at the point of failure, before
                     // the exception stops the run.
-                    Posting postingToUpdate = dc.Postings.FirstOrDefault(a => a.Id == postingRunId);
+                    Zalronia.DataBase.Posting postingToUpdate = dc.Postings.FirstOrDefault(a => a.Id == postingRunId);
                     if (postingToUpdate != null)
                     {
                         postingToUpdate.ItemCount = postingToUpdate.PostingItems.Count();

@@ -324,7 +324,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                                 // before any field on it is read or set.
                                 if (account.CreditControl == null)
                                 {
-                                    account.CreditControl = new CreditControl()
+                                    account.CreditControl = new Zalronia.DataBase.CreditControl()
                                     {
                                         Created = DateTime.Now,
                                         CreatedBy = string.Format("SageVersion230 by {0}", fSetting.Username)
