@@ -17,6 +17,17 @@ namespace FenbeNia.Finance.CreditControl
 {
     public class BAAN : PostingBase
     {
+        static System.Collections.Generic.List<string> TXTOutput = new System.Collections.Generic.List<string>();
+
+        /// <summary>
+        /// Writes the text into the folder under the file name, creating the folder when missing.
+        /// </summary>
+        static void WriteTXTFile(string path, string text, string fileName)
+        {
+            CheckDirectoryExists(path);
+            File.WriteAllText(Path.Combine(path, fileName), text);
+        }
+
         public static void SyncAccountBalances(string fromPath, string toPath, FinanceSetting fSetting, ZalroniaDataContext dc)
         {
             int iTotal = 0;
@@ -94,12 +105,12 @@ namespace FenbeNia.Finance.CreditControl
                         }
                         else
                         {
-                            SaveServiceStatus(BackendServiceStatusType.Request, "Failed", string.Concat(fromPath, file, " not found. "), CalcTime(w), dc);
+                            Navision.SaveServiceStatus(BackendServiceStatusType.Request, "Failed", string.Concat(fromPath, file, " not found. "), Navision.CalcTime(w), dc);
                         }
 
                         w.Stop();
 
-                        SaveServiceStatus(BackendServiceStatusType.Request, string.Format("{0} {1}", iTotal, "Complete"), "", CalcTime(w), dc);
+                        Navision.SaveServiceStatus(BackendServiceStatusType.Request, string.Format("{0} {1}", iTotal, "Complete"), "", Navision.CalcTime(w), dc);
                     }
 
 
@@ -108,7 +119,7 @@ namespace FenbeNia.Finance.CreditControl
             catch (Exception ex)
             {
                 w.Stop();
-                SaveServiceStatus(BackendServiceStatusType.Request, "Failed", ex.Message, CalcTime(w), dc);
+                Navision.SaveServiceStatus(BackendServiceStatusType.Request, "Failed", ex.Message, Navision.CalcTime(w), dc);
             }
 
         }

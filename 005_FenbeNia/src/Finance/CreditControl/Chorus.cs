@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Odbc;
 using System.Linq;
@@ -19,6 +20,8 @@ namespace FenbeNia.Finance.CreditControl
 {
     public partial class Chorus : PostingBase
     {
+        static int invoiceIndex = 0;
+
         static string PostingFileName = "chorus_invoices_@date_@time.csv";
 
         public static void BuildInvoiceData(long invoiceId, FinanceSetting fSetting, ZalroniaDataContext dc)
@@ -220,7 +223,7 @@ namespace FenbeNia.Finance.CreditControl
 
                             LogHelper.LogEventTo4Net("Chorus.SyncAccountsViaODBC() " + accCode + " " + terms);
 
-                            string clientCode = ClientCodeHelper.GetClientCode(SettingsHelper.LoadSetting("companycode", dc));
+                            var clientCode = ClientCodeHelper.GetClientCode(SettingsHelper.LoadSetting("companycode", dc));
 
                             bool differenceFound = false;
 
@@ -325,6 +328,47 @@ namespace FenbeNia.Finance.CreditControl
                     conn2.Close();
                 }
             }
+        }
+
+        /// <summary>
+        /// The undeleted items of an invoice with the codes they are posted under: the product's
+        /// nominal and cost centre codes, the outlet's cost centre code, and the tax and haulage
+        /// of the transaction item invoiced.
+        /// </summary>
+        static List<InvoiceItemData> GetInvoiceItemData(long invoiceId, ZalroniaDataContext dc)
+        {
+            return (from ii in dc.InvoiceItems
+                    where ii.InvoiceId == invoiceId && !ii.Deleted
+                    let p = dc.Products.FirstOrDefault(a => a.Id == ii.ProductId)
+                    let o = dc.Outlets.FirstOrDefault(a => a.Id == ii.OutletId)
+                    let ti = ii.TransactionItem
+                    orderby ii.Id
+                    select new InvoiceItemData
+                    {
+                        Id = ii.Id,
+                        NominalAccountCode = p == null ? null : p.NominalAccountCode,
+                        ProductCode = ii.ProductCode,
+                        UnitPrice = ii.UnitPrice,
+                        TotalPrice = ii.TotalPrice,
+                        VatCode = ii.VatCode,
+                        VatRate = ii.VatRate,
+                        Vat = ii.Vat,
+                        Quantity = ii.Quantity,
+                        ProductDescription = ii.ProductDescription,
+                        NetWeight = ii.Netweight,
+                        ProductNomCostCode = p == null ? null : p.NominalCostCentreCode,
+                        OutletNomCostCode = o == null ? null : o.NominalCostCentreCode,
+                        TaxCodeId = ti == null ? null : ti.TaxCodeId,
+                        TaxLiable = ti == null ? null : ti.TaxLiable,
+                        TaxRate = ti == null ? null : ti.TaxRate,
+                        TaxInclusive = ti == null ? null : ti.TaxInclusive,
+                        HaulUnitCode = ti == null ? null : ti.HaulSellUnit,
+                        HaulUnitPrice = ti == null ? null : ti.HaulSellUnitPrice,
+                        HaulPriceTotal = ii.HaulPriceTotal,
+                        OutletId = ii.OutletId,
+                        CompanyCode = ii.CompanyCode,
+                        AddressId = ii.AddressId,
+                    }).ToList();
         }
 
         public class InvoiceItemData

@@ -408,6 +408,47 @@ namespace FenbeNia.Finance.CreditControl
         }
 
         /// <summary>
+        /// The undeleted items of an invoice with the codes they are posted under: the product's
+        /// nominal and cost centre codes, the outlet's cost centre code, and the tax and haulage
+        /// of the transaction item invoiced.
+        /// </summary>
+        static List<InvoiceItemData> GetInvoiceItemData(long invoiceId, ZalroniaDataContext dc)
+        {
+            return (from ii in dc.InvoiceItems
+                    where ii.InvoiceId == invoiceId && !ii.Deleted
+                    let p = dc.Products.FirstOrDefault(a => a.Id == ii.ProductId)
+                    let o = dc.Outlets.FirstOrDefault(a => a.Id == ii.OutletId)
+                    let ti = ii.TransactionItem
+                    orderby ii.Id
+                    select new InvoiceItemData
+                    {
+                        Id = ii.Id,
+                        NominalAccountCode = p == null ? null : p.NominalAccountCode,
+                        ProductCode = ii.ProductCode,
+                        UnitPrice = ii.UnitPrice,
+                        TotalPrice = ii.TotalPrice,
+                        VatCode = ii.VatCode,
+                        VatRate = ii.VatRate,
+                        Vat = ii.Vat,
+                        Quantity = ii.Quantity,
+                        ProductDescription = ii.ProductDescription,
+                        NetWeight = ii.Netweight,
+                        ProductNomCostCode = p == null ? null : p.NominalCostCentreCode,
+                        OutletNomCostCode = o == null ? null : o.NominalCostCentreCode,
+                        TaxCodeId = ti == null ? null : ti.TaxCodeId,
+                        TaxLiable = ti == null ? null : ti.TaxLiable,
+                        TaxRate = ti == null ? null : ti.TaxRate,
+                        TaxInclusive = ti == null ? null : ti.TaxInclusive,
+                        HaulUnitCode = ti == null ? null : ti.HaulSellUnit,
+                        HaulUnitPrice = ti == null ? null : ti.HaulSellUnitPrice,
+                        HaulPriceTotal = ii.HaulPriceTotal,
+                        OutletId = ii.OutletId,
+                        CompanyCode = ii.CompanyCode,
+                        AddressId = ii.AddressId,
+                    }).ToList();
+        }
+
+        /// <summary>
         /// One invoice item as loaded by GetInvoiceItemData. Nullable amounts are passed straight
         /// into the line arithmetic and formatting.
         /// </summary>

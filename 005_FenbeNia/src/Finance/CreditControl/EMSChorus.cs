@@ -2,6 +2,7 @@ using LumenWorks.Framework.IO.Csv;
 using Newtonsoft.Json;
 using OfficeOpenXml;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using FenbeNia.Finance.Posting;
@@ -11,6 +12,8 @@ namespace FenbeNia.Finance.CreditControl
 {
     public partial class EMSChorus : PostingBase
     {
+        static int invoiceIndex = 0;
+
         static string PostingFileName = "chorus_invoices_@date_@time.csv";
 
         public static void BuildInvoiceData(long invoiceId, FinanceSetting fSetting, ZalroniaDataContext dc)
@@ -99,11 +102,11 @@ namespace FenbeNia.Finance.CreditControl
                     //split haulage codes on a separate line
                     if (splitHaulageNominalOpera)
                     {
-                        if (nominals.Haulage.Codes.Count > 0)
+                        if (nominals.HaulageSales.Codes.Count > 0)
                         {
-                            if (nominals.Haulage.Codes.Count > 0)
+                            if (nominals.HaulageSales.Codes.Count > 0)
                             {
-                                var haulageAmount = nominals.Haulage.Codes[0];
+                                var haulageAmount = nominals.HaulageSales.Codes[0];
 
                                 // Haulage and tax lines are written only for amounts above zero. A
                                 // zero or negative amount adds no extra line. All lines of one
@@ -120,9 +123,9 @@ namespace FenbeNia.Finance.CreditControl
 
                     if (splitTaxNominal)
                     {
-                        if (nominals.Tax.Codes.Count > 0)
+                        if (nominals.TaxSales.Codes.Count > 0)
                         {
-                            var taxAmount = nominals.Tax.Codes[0];
+                            var taxAmount = nominals.TaxSales.Codes[0];
 
                             if (taxAmount.Amount > 0)
                             {
@@ -519,6 +522,47 @@ namespace FenbeNia.Finance.CreditControl
                 // distinct files.
                 WriteFile(localPath, CsvCreator, fName + "-" + postingRunId.ToString() + ".csv", true, dc);
             }
+        }
+
+        /// <summary>
+        /// The undeleted items of an invoice with the codes they are posted under: the product's
+        /// nominal and cost centre codes, the outlet's cost centre code, and the tax and haulage
+        /// of the transaction item invoiced.
+        /// </summary>
+        static List<InvoiceItemData> GetInvoiceItemData(long invoiceId, ZalroniaDataContext dc)
+        {
+            return (from ii in dc.InvoiceItems
+                    where ii.InvoiceId == invoiceId && !ii.Deleted
+                    let p = dc.Products.FirstOrDefault(a => a.Id == ii.ProductId)
+                    let o = dc.Outlets.FirstOrDefault(a => a.Id == ii.OutletId)
+                    let ti = ii.TransactionItem
+                    orderby ii.Id
+                    select new InvoiceItemData
+                    {
+                        Id = ii.Id,
+                        NominalAccountCode = p == null ? null : p.NominalAccountCode,
+                        ProductCode = ii.ProductCode,
+                        UnitPrice = ii.UnitPrice,
+                        TotalPrice = ii.TotalPrice,
+                        VatCode = ii.VatCode,
+                        VatRate = ii.VatRate,
+                        Vat = ii.Vat,
+                        Quantity = ii.Quantity,
+                        ProductDescription = ii.ProductDescription,
+                        NetWeight = ii.Netweight,
+                        ProductNomCostCode = p == null ? null : p.NominalCostCentreCode,
+                        OutletNomCostCode = o == null ? null : o.NominalCostCentreCode,
+                        TaxCodeId = ti == null ? null : ti.TaxCodeId,
+                        TaxLiable = ti == null ? null : ti.TaxLiable,
+                        TaxRate = ti == null ? null : ti.TaxRate,
+                        TaxInclusive = ti == null ? null : ti.TaxInclusive,
+                        HaulUnitCode = ti == null ? null : ti.HaulSellUnit,
+                        HaulUnitPrice = ti == null ? null : ti.HaulSellUnitPrice,
+                        HaulPriceTotal = ii.HaulPriceTotal,
+                        OutletId = ii.OutletId,
+                        CompanyCode = ii.CompanyCode,
+                        AddressId = ii.AddressId,
+                    }).ToList();
         }
 
         public class InvoiceItemData

@@ -390,7 +390,7 @@ namespace FenbeNia.Finance.CreditControl
                 // Each item is reloaded and saved on its own, so the posted codes of earlier items
                 // stay stored even if a later item or the file write fails.
                 Table<Zalronia.DataBase.InvoiceItem> db_Invoiceitem = dc.InvoiceItems;
-                InvoiceItem invoiceItem = db_Invoiceitem.Where(a => a.Id == i.InvoiceItemId).FirstOrDefault();
+                Zalronia.DataBase.InvoiceItem invoiceItem = db_Invoiceitem.Where(a => a.Id == i.InvoiceItemId).FirstOrDefault();
                 if (invoiceItem != null)
                 {
                     invoiceItem.PostedNominalCode = InvNominalCode;

@@ -70,7 +70,7 @@ namespace FenbeNia.Finance.CreditControl
                                     account.CreditControl.LastUpdated = DateTime.Now;
                                     account.CreditControl.LastUpdatedBy = "KHEOPS EXPORT";
                                     //If the optional on stop field is there use it
-                                    if (Zalronia.SettingsHelper.CastAsBool(Zalronia.SettingsHelper.LoadSetting("ccaccountonstopexternal", dc), true))
+                                    if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("ccaccountonstopexternal", dc), true))
                                     {
                                         // Convert.ToInt16 treats any non-zero value as on stop
                                         // here, but only the exact text "1" sets OnStop below. The
@@ -104,16 +104,16 @@ namespace FenbeNia.Finance.CreditControl
                     }
                     else
                     {
-                        SaveServiceStatus(BackendServiceStatusType.Kheops, "Failed", localPath + AccountBalancesFilename + " not found. ", CalcTime(sw), dc);
+                        Navision.SaveServiceStatus(BackendServiceStatusType.Kheops, "Failed", localPath + AccountBalancesFilename + " not found. ", Navision.CalcTime(sw), dc);
                     }
 
                     sw.Stop();
-                    SaveServiceStatus(BackendServiceStatusType.Kheops, syncedAccountsCount + " " + "Complete", "", CalcTime(sw), dc);
+                    Navision.SaveServiceStatus(BackendServiceStatusType.Kheops, syncedAccountsCount + " " + "Complete", "", Navision.CalcTime(sw), dc);
                 }
                 catch (Exception ex)
                 {
                     sw.Stop();
-                    SaveServiceStatus(BackendServiceStatusType.Kheops, "Failed", ex.Message, CalcTime(sw), dc);
+                    Navision.SaveServiceStatus(BackendServiceStatusType.Kheops, "Failed", ex.Message, Navision.CalcTime(sw), dc);
                 }
             }
         }
@@ -125,7 +125,7 @@ namespace FenbeNia.Finance.CreditControl
         private static void MoveAccBalancesFile(string localPath, ZalroniaDataContext dc)
         {
             // Archiving and pruning happen only when this setting is present and true.
-            if (SettingsHelper.CastAsBool(Zalronia.SettingsHelper.LoadSetting("ccmovecustbalacefileafterimport", dc), false))
+            if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("ccmovecustbalacefileafterimport", dc), false))
             {
                 string pastImports = localPath + "PastImports";
 

@@ -186,7 +186,7 @@ namespace FenbeNia.Finance.CreditControl
         /// <param name="value">The status value - Complete, Failed or a status message, example: Success</param>
         /// <param name="errorMessage">Error message, example: 'There was no data to process' or 'No such file found'</param>
         /// <param name="duration">The duration of processing, example: '2' (seconds)</param>
-        private static void SaveServiceStatus(BackendServiceStatusType type, string value, string errorMessage, string duration, ZalroniaDataContext dc)
+        public static void SaveServiceStatus(BackendServiceStatusType type, string value, string errorMessage, string duration, ZalroniaDataContext dc)
         {
             // There is one status row per type, and it is overwritten on each run.
             BackendServiceStatus s = dc.BackendServiceStatus.FirstOrDefault(a => a.Key == type.ToString());

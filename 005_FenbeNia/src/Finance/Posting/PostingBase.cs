@@ -129,13 +129,16 @@ namespace FenbeNia.Finance.Posting
         }
 
         /// <summary>
-        /// One analysis: nominal account, cost centre and department.
+        /// One analysis: nominal account, cost centre and department, with the item's amount for
+        /// that analysis and its VAT code.
         /// </summary>
         public class AnalysisCode
         {
             public string NominalCode { get; set; }
             public string CostCentreCode { get; set; }
             public string DepartmentCode { get; set; }
+            public decimal Amount { get; set; }
+            public string VatCode { get; set; }
         }
 
         /// <summary>

@@ -53,7 +53,9 @@ namespace FenbeNia.Finance.Posting
 
         /// <summary>
         /// The grid codes of an invoice item: every grid line (in its order) whose parameters the
-        /// item meets gives its codes to each analysis that has a nominal code on the line. A
+        /// item meets gives its codes to each analysis that has a nominal code on the line, with
+        /// the item's amount for that analysis (product sales net of haulage, product costs,
+        /// haulage sales and costs, tax) and its VAT code. A
         /// line's parameters of one type are alternatives (product A or B), of different types all
         /// apply; a line marked for account or cash sales applies to those only.
         /// </summary>
@@ -98,11 +100,11 @@ namespace FenbeNia.Finance.Posting
                     continue;
                 }
 
-                AddCode(codes.ProductSales, line.ProdSaleNomAc, line.ProdSaleNomCC, line.ProdSaleNomDep);
-                AddCode(codes.ProductCosts, line.ProdCostNomAc, line.ProdCostNomCC, line.ProdCostNomDep);
-                AddCode(codes.HaulageSales, line.HaulSellNomAc, line.HaulSellNomCC, line.HaulSellNomDep);
-                AddCode(codes.HaulageCosts, line.HaulCostNomAc, line.HaulCostNomCC, line.HaulCostNomDep);
-                AddCode(codes.TaxSales, line.TaxSellNomAc, line.TaxSellNomCC, line.TaxSellNomDep);
+                AddCode(codes.ProductSales, line.ProdSaleNomAc, line.ProdSaleNomCC, line.ProdSaleNomDep, (item.TotalPrice ?? 0) - (item.HaulPriceTotal ?? 0), item.VatCode);
+                AddCode(codes.ProductCosts, line.ProdCostNomAc, line.ProdCostNomCC, line.ProdCostNomDep, item.CHTotalPrice ?? 0, item.VatCode);
+                AddCode(codes.HaulageSales, line.HaulSellNomAc, line.HaulSellNomCC, line.HaulSellNomDep, item.HaulPriceTotal ?? 0, item.VatCode);
+                AddCode(codes.HaulageCosts, line.HaulCostNomAc, line.HaulCostNomCC, line.HaulCostNomDep, item.TransactionItem == null ? 0 : (item.TransactionItem.HaulBuyPrice ?? 0), item.VatCode);
+                AddCode(codes.TaxSales, line.TaxSellNomAc, line.TaxSellNomCC, line.TaxSellNomDep, item.TransactionItem == null ? 0 : (item.TransactionItem.Tax ?? 0), item.VatCode);
             }
 
             return codes;
@@ -117,7 +119,7 @@ namespace FenbeNia.Finance.Posting
             return code == null ? "" : (code.NominalCode ?? "");
         }
 
-        private static void AddCode(PostingBase.AnalysisCodes codes, string nominalCode, string costCentreCode, string departmentCode)
+        private static void AddCode(PostingBase.AnalysisCodes codes, string nominalCode, string costCentreCode, string departmentCode, decimal amount, string vatCode)
         {
             if (!string.IsNullOrWhiteSpace(nominalCode))
             {
@@ -126,6 +128,8 @@ namespace FenbeNia.Finance.Posting
                     NominalCode = nominalCode,
                     CostCentreCode = costCentreCode ?? "",
                     DepartmentCode = departmentCode ?? "",
+                    Amount = amount,
+                    VatCode = vatCode,
                 });
             }
         }
