@@ -41,6 +41,19 @@ namespace FenbeNia
         }
 
         /// <summary>
+        /// The same format for a date held as text (the weighbridge job's times); text that is
+        /// empty or no date gives "".
+        /// </summary>
+        public static string GetDateStringAsSqlFormattedString(string date)
+        {
+            DateTime parsed;
+            if (string.IsNullOrWhiteSpace(date) || !DateTime.TryParse(date, out parsed))
+                return "";
+
+            return GetDateAsSQLFormattedString(parsed);
+        }
+
+        /// <summary>
         /// Digits only, so the text can go into a file name and sorts in date order.
         /// </summary>
         public static string GetDateAsFormattedStringForFileNaming(DateTime date)

@@ -175,7 +175,7 @@ namespace FenbeNia
                     // Only the MaterialDelivery transaction for the same material ticket supplies
                     // the address and signatures. If there is none, the account and delivery
                     // fields stay unset.
-                    var materialTrans = dc.Transactions.Where(a => a.MaterialTicketId == transItem.Transaction.MaterialTicketId && a.EventTypeId == (int)TransactionType.MaterialDelivery && a.Deleted == false).FirstOrDefault();
+                    var materialTrans = dc.Transactions.Where(a => a.MaterialTicketId == transItem.Transaction.MaterialTicketId && a.EventTypeId == (int)Zalronia.Core.Transaction.EventType.MaterialTicket && a.Deleted == false).FirstOrDefault();
                     if (materialTrans != null)
                     {
                         ticket.MaterialTicketNo = materialTrans.TicketNo;

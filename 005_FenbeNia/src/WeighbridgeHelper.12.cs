@@ -383,8 +383,8 @@ namespace FenbeNia
                                 FenbeNia.Modules.RMC.RMCJobHelper.RMCJobComplete rmcJobComplete = FenbeNia.Modules.RMC.RMCJobHelper.Complete(weighbridgeJob.RMCJob, user, dc, dcImage);
                                 if (rmcJobComplete != null)
                                 {
-                                    weighbridgeJobComplete.SendEmail = rmcJobComplete.Email.Send;
-                                    weighbridgeJobComplete.EmailAddress = rmcJobComplete.Email.To;
+                                    weighbridgeJobComplete.SendEmail = rmcJobComplete.SendEmail;
+                                    weighbridgeJobComplete.EmailAddress = rmcJobComplete.EmailAddress;
                                     weighbridgeJobComplete.InvoiceId = rmcJobComplete.InvoiceId;
                                 }
                             }
@@ -556,7 +556,7 @@ namespace FenbeNia
                         }
                         // Nothing is posted when no item qualified.
                         if (stockItems.Count > 0)
-                            StockControlHelper.AddStockItems(weighbridgeJob.OutletId.Value, weighbridgeJob.TicketNo.ToString(), stockItems, Zalronia.Core.StockEnteredAt.Weighbridge, new long?(weighbridgeJob.Id), new long?(), user, dc);
+                            StockControlHelper.AddStockItems(weighbridgeJob.OutletId.Value, weighbridgeJob.TicketNo.ToString(), stockItems, Zalronia.Core.StockEnteredAt.Weighbridge, new long?(weighbridgeJob.Id), null, user, dc);
                     }
                 }
             }

@@ -12,6 +12,7 @@ namespace FenbeNia
     using System.Web;
     using FenbeNia.Messaging;
     using FenbeNia.Transactions;
+    using FenbeNia.Prices;
     using Core = Zalronia.Core;
     
     public partial class WeighbridgeHelper
@@ -26,7 +27,7 @@ namespace FenbeNia
             foreach (var job in jobs)
             {
                 job.Deleted = true;
-                job.Status = (int)WeighbridgeStatus.Deleted;
+                job.Status = (int)WeighbridgeJobStatus.Deleted;
                 // Items are marked too, so lines of a deleted job do not show up in item-level
                 // queries that filter on Deleted.
                 foreach (var jobItem in job.WeighbridgeJobItems)

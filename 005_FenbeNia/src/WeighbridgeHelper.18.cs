@@ -158,7 +158,7 @@ namespace FenbeNia
         /// <summary>
         /// Either job id may be null.
         /// </summary>
-        public class WeighbridgeJobType
+        public class WeighbridgeJobTypeIds
         {
             public long? MaterialJobId { get; set; }
             public long? SkipJobId { get; set; }

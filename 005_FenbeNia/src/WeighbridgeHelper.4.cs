@@ -351,7 +351,7 @@ namespace FenbeNia
 
                     if (param.ProductId != null)
                     {
-                        Product = ProductHelper.GetProductDescriptionFromId((long)param.ProductId, dc);
+                        Product = ProductHelper.GetProductDescriptionFromId((int)param.ProductId, dc);
                     }
 
                     SendManualOverrideWeightEmail(new ManualWeightDetail(m.Account.AccountNo, 
@@ -408,7 +408,7 @@ namespace FenbeNia
             // Create log after the save.
             if (job.UnitPrice != previousPrice && param.WeighbridgeJobItemId != null)
             {
-                LoggedDataHelper.Log(LogAction.Update, String.Format("Weighbridge Job Item {0} ppu Changed from {1} to {2} TicketNo: {3}", job.Product != null ? job.Product.Code : "", String.Format("{0:C}", previousPrice), String.Format("{0:C}", job.UnitPrice), job.WeighbridgeJob.TicketNo), (int?)job.WeighbridgeJob.AccountId, (long?)job.WeighbridgeJob.AddressId, job.Id.ToString(), LogType.WeighbridgeJobItem, dc, true);
+                LoggedDataHelper.Log(LogAction.Update, String.Format("Weighbridge Job Item {0} ppu Changed from {1} to {2} TicketNo: {3}", job.Product != null ? job.Product.Code : "", String.Format("{0:C}", previousPrice), String.Format("{0:C}", job.UnitPrice), job.WeighbridgeJob.TicketNo), (int?)job.WeighbridgeJob.AccountId, (int?)job.WeighbridgeJob.AddressId, job.Id.ToString(), LogType.WeighbridgeJobItem, dc, true);
             }
 
             // A price id of "0" is ignored, and an empty id or level leaves the stored value as it
@@ -585,11 +585,11 @@ namespace FenbeNia
 
             if (param.WeighbridgeJobItemId != null)
             {
-                LoggedDataHelper.Log(LogAction.Update, "Weighbridge Job Item Updated TicketNo: " + job.WeighbridgeJob.TicketNo, (int?)job.WeighbridgeJob.AccountId, (long?)job.WeighbridgeJob.AddressId, job.Id.ToString(), LogType.WeighbridgeJobItem, dc, true);
+                LoggedDataHelper.Log(LogAction.Update, "Weighbridge Job Item Updated TicketNo: " + job.WeighbridgeJob.TicketNo, (int?)job.WeighbridgeJob.AccountId, (int?)job.WeighbridgeJob.AddressId, job.Id.ToString(), LogType.WeighbridgeJobItem, dc, true);
             }
             else
             {
-                LoggedDataHelper.Log(LogAction.Create, "Weighbridge Job Item Created TicketNo: " + job.WeighbridgeJob.TicketNo, (int?)job.WeighbridgeJob.AccountId, (long?)job.WeighbridgeJob.AddressId, job.Id.ToString(), LogType.WeighbridgeJobItem, dc, true);
+                LoggedDataHelper.Log(LogAction.Create, "Weighbridge Job Item Created TicketNo: " + job.WeighbridgeJob.TicketNo, (int?)job.WeighbridgeJob.AccountId, (int?)job.WeighbridgeJob.AddressId, job.Id.ToString(), LogType.WeighbridgeJobItem, dc, true);
             }
 
             //Calculate the total and vat fields from the weighbridge job item
@@ -667,7 +667,7 @@ namespace FenbeNia
             // address is configured.
             if (job.ContainerId != null && job.NetWeightWarningFlagged == null && job.NettWeight != null)
             {
-                var Product = ProductHelper.GetProductFromId((long)job.ContainerId, dc);
+                var Product = ProductHelper.GetProductFromId((int)job.ContainerId, dc);
 
                 if (Product != null && Product.WeighbridgeNetWeightWarningLevel != null &&
                     Product.WeighbridgeNetWeightWarningLevel < job.NettWeight)

@@ -7,6 +7,7 @@ using System.Data.SqlClient;
 using System.Data.Linq.SqlClient;
 using Zalronia.Core;
 using System.Web.UI;
+using SkipJobType = Zalronia.Core.Modules.Skip.JobType;
 
 namespace FenbeNia
 {

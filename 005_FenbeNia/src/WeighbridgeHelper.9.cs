@@ -5,6 +5,7 @@ using Zalronia.Core;
 using FenbeNia;
 using System;
 using FenbeNia.Modules.RMC;
+using SkipJobType = Zalronia.Core.Modules.Skip.JobType;
 
 namespace FenbeNia
 {
@@ -98,14 +99,14 @@ namespace FenbeNia
 		{
 			return dc.WeighbridgeJobs.Where(a => a.Id == weighbridgeId && a.Deleted == false).Select(a => a.RMCJobId).FirstOrDefault();
 		}
-		public static WeighbridgeJobType GetWBType(long id, ZalroniaDataContext dc)
+		public static WeighbridgeJobTypeIds GetWBType(long id, ZalroniaDataContext dc)
 		{
-			var wb = dc.WeighbridgeJobs.Where(a => a.Id == id && a.Deleted == false).Select(a => new WeighbridgeJobType() {
+			var wb = dc.WeighbridgeJobs.Where(a => a.Id == id && a.Deleted == false).Select(a => new WeighbridgeJobTypeIds() {
 				MaterialJobId = a.MaterialJobId,
 				SkipJobId = a.SkipJobId
 			}).FirstOrDefault();
 			// Never returns null. If no live job matches, both ids are left unset.
-			return (wb!=null) ? wb : new WeighbridgeJobType();
+			return (wb!=null) ? wb : new WeighbridgeJobTypeIds();
 		}
 
 

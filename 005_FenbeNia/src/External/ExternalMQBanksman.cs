@@ -173,6 +173,33 @@ namespace FenbeNia.External
             }
         }
 
+        /// <summary>
+        /// The weighbridge tickets at a location, dated from FromDate on, whose waste analysis is
+        /// not yet saved; accounts excluded from banksman waste analysis are left out.
+        /// </summary>
+        private static Zalronia_Banksman_Server_WasteToAnalyseTickets GetOutstandingWasteAnalyserTickets(DateTime FromDate,
+                                                                                                        int LocationId,
+                                                                                                        ZalroniaDataContext dc)
+        {
+            Zalronia_Banksman_Server_WasteToAnalyseTickets a = new Zalronia_Banksman_Server_WasteToAnalyseTickets();
+
+            List<WeighbridgeJob> jobs = dc.WeighbridgeJobs.Where(j => j.Deleted == false
+                                                                    && j.Date != null && j.Date.Value >= FromDate
+                                                                    && (j.WasteAllocationSaved == null || j.WasteAllocationSaved == "")
+                                                                    && (j.Account == null || j.Account.ExcludeFromBanksmanWasteAnalysis == false)
+                                                                    && ((j.OutletId != null && j.Outlet.LocationId == LocationId)
+                                                                        || ((j.OutletId == null || j.Outlet.LocationId == null) && j.LocationId == LocationId)))
+                                                          .OrderBy(j => j.Date)
+                                                          .ToList();
+
+            foreach (WeighbridgeJob job in jobs)
+            {
+                a.Tickets.Add(GetWasteAnalysisTicketData(job, dc));
+            }
+
+            return a;
+        }
+
         public static void SendTicket(WeighbridgeJob wbJob, 
                                         string user, 
                                         ZalroniaDataContext dc, 
@@ -304,7 +331,7 @@ namespace FenbeNia.External
             ticket.Date = wbJob.Date.HasValue ? wbJob.Date.Value : DateTime.Now;
             ticket.TicketNo = wbJob.TicketNo.HasValue ? wbJob.TicketNo.ToString() : "";
             ticket.TicketType = WasteAnalysisTicketTypes.Weighbridge.ToString();
-            ticket.WeighbridgeJobType = WeighbridgeHelper.GetWeighbridgeJobTypeIdAsEnum(wbJob.WeighbridgeJobType).ToString();
+            ticket.WeighbridgeJobType = WeighbridgeHelper.GetWeighbridgeJobTypeIdAsEnum(wbJob.WeighbridgeJobType ?? (int)WeighbridgeJobType.Undefined).ToString();
 
             if (wbJob.Vehicle != null)
             {

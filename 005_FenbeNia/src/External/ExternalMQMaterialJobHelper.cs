@@ -5,6 +5,10 @@ namespace FenbeNia.External
     using System;
     using System.Linq;
     using static RoundHelper;
+    using FenbeNia.Messaging.Shared;
+    using FenbeNia.Messaging.ZalroniaLive;
+    using FenbeNia.Messaging.ZalroniaLive.MaterialJobs;
+    using Zalronia.Core;
 
     /// <summary>
     /// Static helpers that push material-job changes to vehicles, handhelds and the banksman
@@ -151,7 +155,7 @@ namespace FenbeNia.External
                     MaterialJob MatJob = dc.MaterialJobs.FirstOrDefault(a => a.Id == JobId);
 
                     if (MatJob != null)
-                        if (MatJob.VehicleSchedule != null && MatJob.VehicleSchedule.Vehicle != null && !MatJob.VehicleSchedule.Vehicle.Registration.IsNullOrEmpty())
+                        if (MatJob.VehicleSchedule != null && MatJob.VehicleSchedule.Vehicle != null && !string.IsNullOrEmpty(MatJob.VehicleSchedule.Vehicle.Registration))
                         {
                             Zalronia_ZalroniaLiveMaterialJob_Server_UpdateStatus m = new Zalronia_ZalroniaLiveMaterialJob_Server_UpdateStatus
                             {
@@ -196,7 +200,7 @@ namespace FenbeNia.External
                     MaterialJob MatJob = dc.MaterialJobs.FirstOrDefault(a => a.Id == jobid);
 
                     if (MatJob != null)
-                        if (MatJob.VehicleSchedule != null && MatJob.VehicleSchedule.Vehicle != null && !MatJob.VehicleSchedule.Vehicle.Registration.IsNullOrEmpty())
+                        if (MatJob.VehicleSchedule != null && MatJob.VehicleSchedule.Vehicle != null && !string.IsNullOrEmpty(MatJob.VehicleSchedule.Vehicle.Registration))
                         {
                             var deliveryTimeUpdate = new Zalronia_ZalroniaLiveMaterialJob_Server_DeliveryTimeUpdate
                             {
@@ -221,7 +225,7 @@ namespace FenbeNia.External
                     MaterialJob MatJob = dc.MaterialJobs.FirstOrDefault(a => a.Id == jobId);
 
                     if (MatJob != null)
-                        if (MatJob.VehicleSchedule != null && MatJob.VehicleSchedule.Vehicle != null && !MatJob.VehicleSchedule.Vehicle.Registration.IsNullOrEmpty())
+                        if (MatJob.VehicleSchedule != null && MatJob.VehicleSchedule.Vehicle != null && !string.IsNullOrEmpty(MatJob.VehicleSchedule.Vehicle.Registration))
                         {
                             var reOrder = new Zalronia_ZalroniaLiveMaterialJob_Server_ReOrder
                             {

@@ -9,5 +9,13 @@ namespace FenbeNia.Models.Modules
     {
         public string Message { get; set; }
         public PageHeaderMessageType Type { get; set; }
+
+        /// <summary>
+        /// True when there is a message to show.
+        /// </summary>
+        public bool Show
+        {
+            get { return !string.IsNullOrEmpty(Message); }
+        }
     }
 }

@@ -1395,7 +1395,7 @@ namespace FenbeNia.Modules.RMC
 
                 // The customer order number is cleaned of characters that are not allowed before
                 // it is stored.
-                OrderHeader.CustOrderNo = model.CustomerOrderNo.RemoveInvalidChrs();
+                OrderHeader.CustOrderNo = StringHelper.RemoveInvalidChrs(model.CustomerOrderNo);
                 if (string.IsNullOrEmpty(model.CustOrderExpiresDate) == false)
                 {
                     OrderHeader.CustOrderNoExpires = Convert.ToDateTime(model.CustOrderExpiresDate);
@@ -2734,7 +2734,7 @@ namespace FenbeNia.Modules.RMC
                 orderHeader.HaulageRequired = Convert.ToChar(model.HaulageCode);
             }
 
-            orderHeader.CustOrderNo = model.CustomerOrderNo.RemoveInvalidChrs();
+            orderHeader.CustOrderNo = StringHelper.RemoveInvalidChrs(model.CustomerOrderNo);
 
             // The cash sale flag follows the account and is false when there is no account.
             orderHeader.CashSale = account != null ? account.CashSalesAc : false;

@@ -390,7 +390,7 @@ namespace FenbeNia.Modules.RMC {
 
                 if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("cashticketscompletionrequirefullpayment", dc), false)
                     && !paramaters.CompleteWithoutPayment
-                    && (job.PaymentType == (int)JobPaymentType.Cash || job.PaymentType == (int)JobPaymentType.PaymentPoint)) {
+                    && (job.PaymentType == (int)PaymentMethodType.Cash || job.PaymentType == (int)PaymentMethodType.PaymentPoint)) {
                     if (!RMCJobHelper.IsCashJobFullPaid(job.Id, dc)) {
                         msgs.Add("Job cannot be completed until payment is taken");
                     }
@@ -570,7 +570,7 @@ namespace FenbeNia.Modules.RMC {
             result.WarningText = warningText.ToString();
 
             if (job.SelectedBatchPlantId.HasValue) {
-                var batchPlant = BatchPlantHelper.GetBatchPlant(job.SelectedBatchPlantId.Value, dc);
+                var batchPlant = FenbeNia.Modules.RMC.BatchPlants.BatchPlantHelper.GetBatchPlant(job.SelectedBatchPlantId.Value, dc);
 
                 if (batchPlant != null) {
                     result.BatchPlantCode = batchPlant.Code;

@@ -2314,9 +2314,9 @@ namespace FenbeNia.Modules.Weighbridge
 
                                 // The completion result becomes the return value. If completion
                                 // fails, the job stays open and the ticket stays at Processing.
-                                WeighbridgeHelper.WeighbridgeJobComplete weighbridgeJobComplete = WeighbridgeHelper.CompleteTicket(weighbridgeId.Value, null, null, null, user, false, null, null, null, null, false, wbSettings, dc);
+                                WeighbridgeHelper.WeighbridgeJobComplete weighbridgeJobComplete = WeighbridgeHelper.CompleteTicket(weighbridgeId.Value, null, null, null, user, false, null, null, null, null, false, wbSettings, dc, dcImage, mc);
 
-                                TransactionItem materialTransItem = dc.TransactionItems.Where(x => x.Transaction.MaterialTicketId == jobId && x.Deleted == false && x.Transaction.EventTypeId == (int)TransactionSource.MaterialOrder).FirstOrDefault();
+                                TransactionItem materialTransItem = dc.TransactionItems.Where(x => x.Transaction.MaterialTicketId == jobId && x.Deleted == false && x.Transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.MaterialTicket).FirstOrDefault();
                                 if (materialTransItem != null)
                                 {
                                     materialTransItem.Transaction.OriginalTicketNo = Convert.ToString(winWeighData.OriginalTicketNo);
@@ -2352,7 +2352,7 @@ namespace FenbeNia.Modules.Weighbridge
                                     dc.SubmitChanges();
                                 }
 
-                                TransactionItem ti = dc.TransactionItems.Where(x => x.Transaction.WeighbridgeTicketId == weighbridgeId && x.Deleted == false && x.Transaction.EventTypeId == (int)TransactionSource.WeighbridgeJob).FirstOrDefault();
+                                TransactionItem ti = dc.TransactionItems.Where(x => x.Transaction.WeighbridgeTicketId == weighbridgeId && x.Deleted == false && x.Transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.WeighbridgeTicket).FirstOrDefault();
                                 if (ti != null)
                                 {
                                     ti.Transaction.OriginalTicketNo = Convert.ToString(winWeighData.OriginalTicketNo);
@@ -2623,7 +2623,7 @@ namespace FenbeNia.Modules.Weighbridge
 
                         // The job is created as New and completed here. If completion fails, it
                         // stays for manual completion and the ticket stays at Processing.
-                        WeighbridgeHelper.WeighbridgeJobComplete weighbridgeJobComplete = WeighbridgeHelper.CompleteTicket(WeigbridgeId.Value, null, null, "carrier reg", user, false, null, null, null, null, false, wbSettings, dc, dcImage);
+                        WeighbridgeHelper.WeighbridgeJobComplete weighbridgeJobComplete = WeighbridgeHelper.CompleteTicket(WeigbridgeId.Value, null, null, "carrier reg", user, false, null, null, null, null, false, wbSettings, dc, dcImage, mc);
 
                         if (weighbridgeJobComplete.Complete)
                         {

@@ -291,7 +291,7 @@ namespace FenbeNia.Modules.Weighbridge
                 if (canAutoComplete)
                 {
                     var completeAt = WeighbridgeHelper.GetWeighbridgeCompleteSettings(dc);
-                    var complete = WeighbridgeHelper.CompleteTicket(weighbridgeId.Value, null, null, null, user, false, null, null, null, null, false, completeAt, dc);
+                    var complete = WeighbridgeHelper.CompleteTicket(weighbridgeId.Value, null, null, null, user, false, null, null, null, null, false, completeAt, dc, null, mc);
                     LogHelper.Log(LogAction.Errored, $"Weightron SkipJob/Weighbridge {(complete.Complete == true ? "Complete" : "Not Complete")} weightronId {weightronId}, Skip TicketNo {job.TicketNo}", null, null, job.Id.ToString(), LogType.SkipRequest, dc);
                 } else
                 {
