@@ -453,7 +453,7 @@ namespace FenbeNia
                     job.LastModifiedBy = user;
                     job.Deleted = true;
                     // Deleted jobs are also marked Cancelled.
-                    job.Status = (int)DataBase.JobStatus.Cancelled;
+                    job.Status = (int)MaterialJobStatus.Cancelled;
                 }
 
                 // Images live in the store context and are removed through it, apart from the
@@ -526,7 +526,7 @@ namespace FenbeNia
         public static bool IsOrderDeletable(long orderId, ZalroniaDataContext dc)
         {
             bool isDeletable = false;
-            var enableDeleteJobTypes = new List<int> { (int)DataBase.JobStatus.Complete, (int)DataBase.JobStatus.Cancelled, (int)DataBase.JobStatus.Incomplete };
+            var enableDeleteJobTypes = new List<int> { (int)MaterialJobStatus.Complete, (int)MaterialJobStatus.Cancelled, (int)MaterialJobStatus.Incomplete };
             var order = dc.MaterialOrders.FirstOrDefault(o => o.Id == orderId);
             isDeletable = !order.MaterialJobs.Any(j => !j.Deleted && !enableDeleteJobTypes.Contains(j.Status.Value));
             return isDeletable;

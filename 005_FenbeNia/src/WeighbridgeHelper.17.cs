@@ -22,7 +22,7 @@ namespace FenbeNia
         /// as zero.
         /// </summary>
         public static Func<ZalroniaDataContext, long, string, decimal?> GetMaterialJobTonnesSum =
-            CompiledQuery.Compile((ZalroniaDataContext ctx, long orderId, string productCode) => ctx.MaterialOrderItems.Where(oi => oi.MaterialOrderId == orderId && oi.Deleted == false && oi.ProductId.HasValue && oi.Product.Code == productCode).Sum(t => t.QtyReqd ?? 0));
+            CompiledQuery.Compile((ZalroniaDataContext ctx, long orderId, string productCode) => (decimal?)ctx.MaterialOrderItems.Where(oi => oi.MaterialOrderId == orderId && oi.Deleted == false && oi.ProductId.HasValue && oi.Product.Code == productCode).Sum(t => t.QtyReqd ?? 0));
 
         #region Reporting functions
 
@@ -42,7 +42,7 @@ namespace FenbeNia
         /// filter is applied again so only those items' Qty is summed, not every item on the job.
         /// </summary>
         public static Func<ZalroniaDataContext, long, string, decimal?> GetMaterialTonnesOrderedToday =
-         CompiledQuery.Compile((ZalroniaDataContext ctx, long orderId, string productCode) => ctx.MaterialJobs.Where(j => j.MaterialOrderId == orderId && j.Deleted == false &&
+         CompiledQuery.Compile((ZalroniaDataContext ctx, long orderId, string productCode) => (decimal?)ctx.MaterialJobs.Where(j => j.MaterialOrderId == orderId && j.Deleted == false &&
                                                                                            j.MaterialJobItems.Any(ji => ji.Deleted == false && ji.RebateHidden == false && ji.ProductId.HasValue && ji.Product.Code == productCode) &&
                                                                                            (j.VehicleScheduleId != null ?
                                                                                             ((j.VehicleSchedule.Date ?? j.Date ?? DateTime.Today.AddDays(-1)).Date == DateTime.Today) : ((j.Date ?? DateTime.Today.AddDays(-1)).Date == DateTime.Today))).SelectMany(j => j.MaterialJobItems.Where(ji => ji.Deleted == false && ji.RebateHidden == false && ji.ProductId.HasValue && ji.Product.Code == productCode)).Sum(ji => ji.Qty ?? 0));
@@ -60,7 +60,7 @@ namespace FenbeNia
         /// products add nothing.
         /// </summary>
         public static Func<ZalroniaDataContext, long, string, decimal?> GetMaterialTonnesCompleteToday =
-          CompiledQuery.Compile((ZalroniaDataContext dc, long orderId, string productCode) => dc.Transactions.Where(t => t.MaterialOrderId == orderId && !t.Deleted && t.TransactionItems.Any(ti => ti.Deleted == false && ti.ProductCode == productCode) && t.EventTimestamp.HasValue && t.EventTimestamp.Value.Date == DateTime.Today).SelectMany(j => j.TransactionItems.Where(ti => ti.Deleted == false && ti.ProductCode == productCode)).Sum(ji => (ji.Netweight ?? 0) / 1000));
+          CompiledQuery.Compile((ZalroniaDataContext dc, long orderId, string productCode) => (decimal?)dc.Transactions.Where(t => t.MaterialOrderId == orderId && !t.Deleted && t.TransactionItems.Any(ti => ti.Deleted == false && ti.ProductCode == productCode) && t.EventTimestamp.HasValue && t.EventTimestamp.Value.Date == DateTime.Today).SelectMany(j => j.TransactionItems.Where(ti => ti.Deleted == false && ti.ProductCode == productCode)).Sum(ji => (ji.Netweight ?? 0) / 1000));
 
         /// <summary>
         /// Same as the product-code version but matched on the order line id, so lines with the
@@ -73,7 +73,7 @@ namespace FenbeNia
                                                                                             ((j.VehicleSchedule.Date ?? j.Date ?? DateTime.Today.AddDays(-1)).Date == DateTime.Today) : ((j.Date ?? DateTime.Today.AddDays(-1)).Date == DateTime.Today))).Count());
 
         public static Func<ZalroniaDataContext, long, long, decimal?> GetMaterialTonnesOrderedTodayWithItemId =
-         CompiledQuery.Compile((ZalroniaDataContext dc, long orderId, long materialOrderItemId) => dc.MaterialJobs.Where(j => j.MaterialOrderId == orderId && j.Deleted == false &&
+         CompiledQuery.Compile((ZalroniaDataContext dc, long orderId, long materialOrderItemId) => (decimal?)dc.MaterialJobs.Where(j => j.MaterialOrderId == orderId && j.Deleted == false &&
                                                                                            j.MaterialJobItems.Any(ji => ji.Deleted == false && ji.RebateHidden == false && ji.MaterialOrderItemId == materialOrderItemId) &&
                                                                                            (j.VehicleScheduleId != null ?
                                                                                             ((j.VehicleSchedule.Date ?? j.Date ?? DateTime.Today.AddDays(-1)).Date == DateTime.Today) : ((j.Date ?? DateTime.Today.AddDays(-1)).Date == DateTime.Today))).SelectMany(j => j.MaterialJobItems.Where(ji => ji.Deleted == false && ji.RebateHidden == false && ji.MaterialOrderItemId == materialOrderItemId)).Sum(ji => ji.Qty ?? 0));
@@ -96,7 +96,7 @@ namespace FenbeNia
         /// Unlike the product-code total above, this also leaves out rebate-hidden order lines.
         /// </summary>
         public static Func<ZalroniaDataContext, long, long, decimal?> GetMaterialJobTonnesSumWithItemId =
-           CompiledQuery.Compile((ZalroniaDataContext dc, long orderId, long materialOrderItemId) => dc.MaterialOrderItems.Where(oi => oi.MaterialOrderId == orderId && oi.Deleted == false && oi.RebateHidden == false && oi.Id == materialOrderItemId).Sum(ji => ji.QtyReqd ?? 0));
+           CompiledQuery.Compile((ZalroniaDataContext dc, long orderId, long materialOrderItemId) => (decimal?)dc.MaterialOrderItems.Where(oi => oi.MaterialOrderId == orderId && oi.Deleted == false && oi.RebateHidden == false && oi.Id == materialOrderItemId).Sum(ji => ji.QtyReqd ?? 0));
 
         #endregion
     }

@@ -163,7 +163,7 @@ namespace FenbeNia.Modules.Materials
 				{
 					// The portal is told only when both the account and the application have the
 					// web portal enabled.
-					WebPortalHelper.SendMaterialJob(job.Id, user, cancel: true, dc: dc);
+					WebPortalHelper.SendMaterialJob(job.Id, user, true, false, dc);
 				}
 
 				// Delete the weighbridgejob also, if user selected to do so - let user check high risk standing data
@@ -385,7 +385,7 @@ namespace FenbeNia.Modules.Materials
 
 				if (job.MaterialOrder != null && job.MaterialOrder.Account != null && job.MaterialOrder.Account.WebEnabled && AppConfig.Value.WebPortalEnabled)
 				{
-					WebPortalHelper.SendMaterialJob(jobId, user, cancel: true, dc: dc);
+					WebPortalHelper.SendMaterialJob(jobId, user, true, false, dc);
 				}
 
 				StringBuilder sbNote = new StringBuilder();

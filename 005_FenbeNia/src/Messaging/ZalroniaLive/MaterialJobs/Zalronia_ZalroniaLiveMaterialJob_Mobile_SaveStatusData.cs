@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 using DataBase = Zalronia.DataBase;
 using FenbeNia.External;
 using Zalronia.Core;
+using Core = Zalronia.Core;
 
 namespace FenbeNia.Messaging.ZalroniaLive.MaterialJobs
 {
@@ -161,7 +162,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.MaterialJobs
         /// </summary>
         public override void PopulateMissing_MetaData_ThenSetIZalroniaInboundMessageOutcome(DataBase.ZalroniaDataContext dc)
         {
-            LoggedDataHelper.Log(LogAction.Info, "PopulateMissing_MetaData_ThenSetIZalroniaInboundMessageOutcome start", null, null, HostId.ToString(), logType: LogType.External, processName: DriverActual, dc:dc, toDatabase:true);
+            LoggedDataHelper.Log(LogAction.Info, "PopulateMissing_MetaData_ThenSetIZalroniaInboundMessageOutcome start", null, null, HostId.ToString(), LogType.External, DriverActual, dc);
             // TicketId is HostId, the same id passed to SetMaterialBase, and Created is the
             // message Timestamp.
             MetaData = new MetaData_MessageProperty
@@ -180,7 +181,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.MaterialJobs
                 CurrentLoggedInTypeId = null
             };
             SetIZalroniaInboundMessageOutcome(dc);
-            LoggedDataHelper.Log(LogAction.Info, "PopulateMissing_MetaData_ThenSetIZalroniaInboundMessageOutcome end", null, null, HostId.ToString(), logType: LogType.External, processName: DriverActual, dc: dc, toDatabase: true);
+            LoggedDataHelper.Log(LogAction.Info, "PopulateMissing_MetaData_ThenSetIZalroniaInboundMessageOutcome end", null, null, HostId.ToString(), LogType.External, DriverActual, dc);
         }
     }
 }

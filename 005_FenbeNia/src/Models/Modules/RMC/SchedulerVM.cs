@@ -99,7 +99,7 @@ namespace FenbeNia.Models.Modules.RMC
                 {
                     get
                     {
-                        return FenbeNia.Models.Helpers.Modules.RMC.JobHelper.GetStatusTypeText(StatusId);
+                        return FenbeNia.JobHelper.GetStatusTypeText(StatusId);
                     }
                 }
 
@@ -144,7 +144,7 @@ namespace FenbeNia.Models.Modules.RMC
                 {
                     get
                     {
-                        var res = FenbeNia.Models.Helpers.Modules.RMC.JobHelper.SetJobStatusColour(this.StatusId.GetValueOrDefault(), this.MobileReceived, this.StatusMobileIn, true);
+                        var res = FenbeNia.JobHelper.SetJobStatusColour(this.StatusId.GetValueOrDefault(), this.MobileReceived, this.StatusMobileIn, true);
                         if (!string.IsNullOrEmpty(res))
                         {
                             return res.Replace("background-color:", "");
@@ -275,7 +275,7 @@ namespace FenbeNia.Models.Modules.RMC
             {
                 get
                 {
-                    return FenbeNia.Models.Helpers.Modules.RMC.JobHelper.GetStatusTypeText(StatusId);
+                    return FenbeNia.JobHelper.GetStatusTypeText(StatusId);
                 }
             }
             public int? StatusId { get; set; }
@@ -376,7 +376,7 @@ namespace FenbeNia.Models.Modules.RMC
             {
                 get
                 {
-                    return FenbeNia.Models.Helpers.Modules.RMC.JobHelper.GetStatusTypeText(StatusId);
+                    return FenbeNia.JobHelper.GetStatusTypeText(StatusId);
                 }
             }
             public int? StatusId { get; set; }

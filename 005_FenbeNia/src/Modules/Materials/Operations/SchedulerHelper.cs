@@ -468,7 +468,7 @@ namespace FenbeNia.Modules.Materials.Operations
                 var dbItem = dc.MaterialJobs.FirstOrDefault(a => a.Id == id);
                 if (dbItem != null)
                 {
-                    var preValue = dbItem.Date.ToShortDateString();
+                    var preValue = dbItem.Date.Value.ToShortDateString();
                     // The whole DateTime is replaced, so a date-only string sets midnight while
                     // the Time column keeps its old value.
                     dbItem.Date = System.Convert.ToDateTime(date);
@@ -476,7 +476,7 @@ namespace FenbeNia.Modules.Materials.Operations
                     dbItem.LastModifiedBy = user;
                     dc.SubmitChanges();
 
-                    LoggedDataHelper.Log(LogAction.WeighingTickets, $"Material Ticket No: {dbItem.TicketNo} Date switched from '{preValue}' to '{dbItem.Date.ToShortDateString()}'", dbItem.MaterialOrder.AccountId, dbItem.MaterialOrder.AddressId, dbItem.Id.ToString(), LogType.MATERIALSBOOKING, dc);
+                    LoggedDataHelper.Log(LogAction.WeighingTickets, $"Material Ticket No: {dbItem.TicketNo} Date switched from '{preValue}' to '{dbItem.Date.Value.ToShortDateString()}'", dbItem.MaterialOrder.AccountId, dbItem.MaterialOrder.AddressId, dbItem.Id.ToString(), LogType.MATERIALSBOOKING, dc);
                 }
             }
 

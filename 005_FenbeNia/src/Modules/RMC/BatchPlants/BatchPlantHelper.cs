@@ -565,7 +565,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 		/// </summary>
 		public static void SendBatchPlantNotifications(long jobId, string status, bool success, ZalroniaDataContext dc)
 		{
-			List<string> users = SettingsHelper.LoadSetting("rmcBatchPlantMessageUsers", dc).ConvertToList(',');
+			List<string> users = StringHelper.ConvertToList(SettingsHelper.LoadSetting("rmcBatchPlantMessageUsers", dc), ',');
 			if (users.Any())
 			{
 				var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId);
@@ -598,7 +598,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 		}
 		public static void SendBatchPlantNotifications(string ticketNo, string status, bool success, ZalroniaDataContext dc)
 		{
-			List<string> users = SettingsHelper.LoadSetting("rmcBatchPlantMessageUsers", dc).ConvertToList(',');
+			List<string> users = StringHelper.ConvertToList(SettingsHelper.LoadSetting("rmcBatchPlantMessageUsers", dc), ',');
 			if (users.Any())
 			{				
 				string title = string.Format("Batch Plant Notification");
