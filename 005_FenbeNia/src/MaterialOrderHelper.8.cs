@@ -12,7 +12,7 @@ namespace FenbeNia
         public virtual System.Nullable<decimal> TotalGross(MaterialOrder _im)
         {
             // Get Material Jobs
-            System.Nullable<decimal> columnValue = _im.MaterialJobs.Where(r => !r.Deleted && r.Status != (int)MaterialJob.MaterialJobStatus.Invoiced && r.Status != (int)MaterialJob.MaterialJobStatus.Paid).Sum(r => r.PaymentTotal.HasValue ? r.PaymentTotal.Value : 0);
+            System.Nullable<decimal> columnValue = _im.MaterialJobs.Where(r => !r.Deleted && r.Status != (int)Zalronia.Core.MaterialJobStatus.Invoiced && r.Status != (int)Zalronia.Core.MaterialJobStatus.Paid).Sum(r => r.PaymentTotal.HasValue ? r.PaymentTotal.Value : 0);
             return columnValue;
         }
     }

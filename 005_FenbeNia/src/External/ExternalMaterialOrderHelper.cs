@@ -1,4 +1,5 @@
 using FenbeNia.Messaging;
+using FenbeNia.Messaging.ZalroniaSite;
 using Zalronia.DataBase;
 
 namespace FenbeNia.External
@@ -17,7 +18,7 @@ namespace FenbeNia.External
             if (VehicleHelper.IsAnyVehicleMobile(dc) && mc != null)
             {
                 // all we need is one zalronia live to be there
-                if (ExternalDeviceHelper.IsAnyDeviceZalroniaLive(dc))
+                if (MobileDeviceHelper.MobileDeviceLiveMessagebasedCommsExists(dc))
                 {
                     Zalronia_ZalroniaSite_MaterialOrderItemList msgMaterialOrderItemList = ZalroniaSiteMessageHelper.CreateMaterialOrderItemListMessage(materialOrderId, dc);
 

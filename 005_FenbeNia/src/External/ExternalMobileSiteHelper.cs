@@ -276,7 +276,7 @@ namespace FenbeNia.External
                                         regNo = item.Value;
 
                                         //mmp_145406
-                                        if (VehicleScheduleHelperSettings.GetSettingsInstance(isCacheEnabled: false, dataAccess: dc).ShowMobileSiteJobsOnMaterialHandhelds == true)
+                                        if (VehicleScheduleHelperSettings.GetSettingsInstance(false, dc).ShowMobileSiteJobsOnMaterialHandhelds == true)
                                         {
                                             var veh = VehicleHelper.GetVehicleFromReg(item.Value, dc);
 

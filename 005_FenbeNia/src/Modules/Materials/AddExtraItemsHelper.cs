@@ -167,7 +167,7 @@ namespace FenbeNia.Modules.Materials
                     AddressNo = (mJob.MaterialOrder.Address != null ? mJob.MaterialOrder.Address.AddressNo : ""),
                     Address = AddressHelper.GetAddressStringFromAddressDetails(mJob.MaterialOrder.DeliveryAddressName, mJob.MaterialOrder.DeliveryAddressLine1,
                                                                                mJob.MaterialOrder.DeliveryAddressLine2, mJob.MaterialOrder.DeliveryAddressLine3,
-                                                                               mJob.MaterialOrder.DeliveryAddressLine4, "", mJob.MaterialOrder.DeliveryAddressPostcode, ", "),
+                                                                               mJob.MaterialOrder.DeliveryAddressLine4, "", mJob.MaterialOrder.DeliveryAddressPostcode, ", ", null),
                     Vehicle = (mJob.VehicleSchedule != null && mJob.VehicleSchedule.Vehicle != null ? mJob.VehicleSchedule.Vehicle.Registration : ""),
                     Outlet = (mJob.Outlet != null ? mJob.Outlet.Code : ""),
                     OrderNo = mJob.MaterialOrder.OrderNo.ToString(),

@@ -90,7 +90,7 @@ namespace FenbeNia.Modules.RMC
 		/// </summary>
 		public static IEnumerable<OrderHistoryOut> GetInnerTransactionHistoryData(long id, bool showDeleted, ZalroniaDataContext dc)
 		{
-			return dc.TransactionItems.Where(a => (showDeleted ? true : !a.Deleted) && (showDeleted ? true : !a.Transaction.Deleted) && a.Transaction.RMCOrderId == id && a.Transaction.EventTypeId == (int)TransactionEventType.ConcreteSale).OrderByDescending(a => a.Transaction.EventTimestamp).ThenBy(a => a.Id).Select(a => new OrderHistoryOut()
+			return dc.TransactionItems.Where(a => (showDeleted ? true : !a.Deleted) && (showDeleted ? true : !a.Transaction.Deleted) && a.Transaction.RMCOrderId == id && a.Transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.RMCTicket).OrderByDescending(a => a.Transaction.EventTimestamp).ThenBy(a => a.Id).Select(a => new OrderHistoryOut()
 			{
                 Id = a.Id,
 				TicketNo = a.Transaction.TicketNo,

@@ -207,7 +207,7 @@ namespace FenbeNia.Modules.Weighbridge
             item.LastModified = DateTime.Now;
             item.LastModifiedBy = user;
             item.Product = ProductHelper.GetProductFromCode(data.Product, dc);
-            item.UnitOfSale = UnitOfSaleHelper.GetUnitOfSaleFromCode(data.Unit, dc, useCache: true);
+            item.UnitOfSale = UnitOfSaleHelper.GetUnitOfSaleFromCode(data.Unit, dc);
             item.EWCCode = EWCHelper.GetEWCFromCode(data.EWC, dc);
             // The container is resolved through the product lookup, so its code must be a product
             // code.
