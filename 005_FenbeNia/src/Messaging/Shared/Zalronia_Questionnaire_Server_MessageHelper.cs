@@ -110,6 +110,82 @@ namespace FenbeNia.Messaging.Shared
 
         #endregion
 
+        #region Create_Zalronia_Questionnaire_Server_ResultList
+
+        /// <summary>
+        /// Builds the result list for one questionnaire: the one result QuestionaireResultId names,
+        /// or, without it, every result recorded for the questionnaire.
+        /// </summary>
+        public static Zalronia_Questionnaire_Server_ResultList Create_Zalronia_Questionnaire_Server_ResultList(string user, ZalroniaDataContext dc, ZalroniaMessageContext mc,
+            Server_UPDATE_MODES List_UpdateMode, Server_UPDATE_MODES Item_UpdateMode, int? QuestionnaireId, long? QuestionaireResultId)
+        {
+            var results = dc.QuestionnaireResults.Where(r => r.QuestionnaireId == QuestionnaireId);
+            if (QuestionaireResultId.HasValue)
+            {
+                results = results.Where(r => r.Id == QuestionaireResultId.Value);
+            }
+
+            return CreateResultList(results, List_UpdateMode, Item_UpdateMode);
+        }
+
+        /// <summary>
+        /// Builds the result list of the live results of the given lookup type recorded against
+        /// the material orders of the jobs scheduled on the vehicle from today on.
+        /// </summary>
+        public static Zalronia_Questionnaire_Server_ResultList Create_Zalronia_Questionnaire_Server_ResultList_ForScheduledVehicleTickets(string user, ZalroniaDataContext dc, ZalroniaMessageContext mc,
+            Server_UPDATE_MODES List_UpdateMode, QuestionnaireType LookupType, string VehicleReg, int VehicleId)
+        {
+            int systemType = (int)LookupType;
+            var orderIds = dc.MaterialJobs.Where(j => j.Deleted == false
+                                                    && j.MaterialOrderId != null
+                                                    && j.VehicleSchedule != null
+                                                    && j.VehicleSchedule.Deleted == false
+                                                    && j.VehicleSchedule.VehicleId == VehicleId
+                                                    && j.VehicleSchedule.Date >= System.DateTime.Today)
+                                          .Select(j => j.MaterialOrderId)
+                                          .Distinct();
+
+            var results = dc.QuestionnaireResults.Where(r => r.Deleted == false && r.SystemType == systemType && orderIds.Contains((long?)r.SystemId));
+
+            return CreateResultList(results, List_UpdateMode, List_UpdateMode);
+        }
+
+        private static Zalronia_Questionnaire_Server_ResultList CreateResultList(IQueryable<QuestionnaireResult> results, Server_UPDATE_MODES List_UpdateMode, Server_UPDATE_MODES Item_UpdateMode)
+        {
+            Zalronia_Questionnaire_Server_ResultList wsl = new Zalronia_Questionnaire_Server_ResultList();
+
+            wsl.Results = results.Select(r => new QuestionnaireResultData
+            {
+                QuestionnaireResultId = r.Id,
+                QuestionnaireId = r.QuestionnaireId,
+                SystemType = r.SystemType,
+                SystemId = r.SystemId,
+                ItemUpdateMode = Item_UpdateMode.ToString(),
+                Deleted = r.Deleted,
+                Items = r.QuestionnaireResultItems.Select(i => new QuestionnaireResultItemData
+                {
+                    QuestionnaireResultItemId = i.Id,
+                    QuestionnaireResultId = r.Id,
+                    QuestionId = i.QuestionnaireQuestionId ?? 0,
+                    QuestionnaireId = r.QuestionnaireId ?? 0,
+                    Question = i.Question,
+                    QuestionType = i.QuestionType,
+                    Answer = i.Anwser,
+                    QuestionPrint = i.QuestionPrint,
+                    SortOrder = i.Order,
+                    Deleted = i.Deleted,
+                    ShowQuestionNumber = i.QuestionnaireQuestion != null && i.QuestionnaireQuestion.ShowQuestionNumber,
+                    CSS = i.QuestionnaireQuestion != null ? i.QuestionnaireQuestion.CSS : null
+                }).ToList()
+            }).ToList();
+
+            wsl.ListUpdateMode = List_UpdateMode.ToString();
+
+            return wsl;
+        }
+
+        #endregion
+
 
     }
 }
