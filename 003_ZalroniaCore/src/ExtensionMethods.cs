@@ -74,6 +74,16 @@ namespace Zalronia.Core
             return Int32.TryParse(AsText(value), NumberStyles.Integer, CultureInfo.CurrentCulture, out result) ? result : (int?)null;
         }
 
+        public static int? ToNullInt32(this object value, int? defaultValue)
+        {
+            return value.ToNullInt32() ?? defaultValue;
+        }
+
+        public static short ToInt16(this object value)
+        {
+            return Convert.ToInt16(value);
+        }
+
         public static long? ToNullInt64(this object value)
         {
             long result;
@@ -186,6 +196,27 @@ namespace Zalronia.Core
 
             decimal number;
             return Decimal.TryParse(Convert.ToString(value, CultureInfo.CurrentCulture), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out number) && number == 0;
+        }
+
+        public static bool IsNullOrEmpty(this string value)
+        {
+            return String.IsNullOrEmpty(value);
+        }
+
+        /// <summary>
+        /// The short date of the value; no date gives an empty string.
+        /// </summary>
+        public static string ToShortDateString(this DateTime? value)
+        {
+            return value.HasValue ? value.Value.ToShortDateString() : "";
+        }
+
+        /// <summary>
+        /// Seconds since 1970-01-01 UTC, as local time.
+        /// </summary>
+        public static DateTime ToDateTimeFromUnix(this int value)
+        {
+            return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(value).ToLocalTime();
         }
 
         public static DateTime StartOfWeek(this DateTime date, DayOfWeek startOfWeek)

@@ -10,13 +10,13 @@ namespace FenbeNia
     /// Text clean-up and conversion for imported, posted and printed values: user lists kept in
     /// settings, numbers from form boxes, fixed-width batch plant fields.
     /// </summary>
-    public class StringHelper
+    public static class StringHelper
     {
         /// <summary>
         /// Splits a list setting such as "anna,bob" into trimmed entries. Empty entries and an
         /// empty or null setting give no entries.
         /// </summary>
-        public static List<string> ConvertToList(string value, char separator)
+        public static List<string> ConvertToList(this string value, char separator)
         {
             if (string.IsNullOrEmpty(value))
                 return new List<string>();

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Web;
 using FenbeNia.SmartWaste;
 using Zalronia.Core;
+using static FenbeNia.HttpPost;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Zalronia.DataBase;
 using LanbeZo;
+using Transaction = Zalronia.DataBase.Transaction;
 using ZalroniaStoreDatabase;
 using FenbeNia.Encryption;
 

@@ -1,6 +1,8 @@
 using Zalronia.Core;
 using Zalronia.DataBase;
 using LanbeZo;
+using InvoiceItem = Zalronia.DataBase.InvoiceItem;
+using TransactionItem = Zalronia.DataBase.TransactionItem;
 using ZalroniaStoreDatabase;
 using System;
 using System.Collections.Generic;

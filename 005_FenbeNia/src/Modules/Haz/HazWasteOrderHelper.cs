@@ -4,6 +4,7 @@ using Zalronia.DataBase;
 using FenbeNia.Models;
 using System.Linq.Expressions;
 using Zalronia.Core;
+using HazJobType = Zalronia.Core.HazJobType;
 using ZalroniaStoreDatabase;
 using System;
 using System.Collections.Generic;
