@@ -270,7 +270,7 @@ namespace FenbeNia
             // is given.
             if (invoiceId != null)
             {
-                Invoice invoice = dc.Invoices.FirstOrDefault(a => a.Id == invoiceId && a.Deleted == false);
+                Zalronia.DataBase.Invoice invoice = dc.Invoices.FirstOrDefault(a => a.Id == invoiceId && a.Deleted == false);
                 if (invoice != null)
                 {
                     invoice.IsSetForEmail = true;
@@ -347,7 +347,7 @@ namespace FenbeNia
                 queItem.ErrorReason = failedReason;
                 if (queItem.InvoiceId != null)
                 {
-                    Invoice invoice = dc.Invoices.Where(a => a.Id == queItem.InvoiceId && a.Deleted == false).FirstOrDefault();
+                    Zalronia.DataBase.Invoice invoice = dc.Invoices.Where(a => a.Id == queItem.InvoiceId && a.Deleted == false).FirstOrDefault();
                     if (invoice != null)
                     {
                         invoice.IsEmailed = true;

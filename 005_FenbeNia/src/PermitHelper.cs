@@ -260,7 +260,7 @@ namespace FenbeNia
 
 
 
-                long? transId = TransactionHelper.CreateTransaction(permitId, Transaction.EventType.Cost, SingleChargeType.PermitHire, new TransactionHelper.TransactionParamaters()
+                long? transId = TransactionHelper.CreateTransaction(permitId, Zalronia.Core.Transaction.EventType.Cost, SingleChargeType.PermitHire, new TransactionHelper.TransactionParamaters()
                 {
                     OverridePrice = 0,
                     OverrideNotes = notes,
@@ -307,7 +307,7 @@ namespace FenbeNia
             {
                 String notes = "Transaction created for permit id " + p.Id.ToString() + " on " + DateTime.Now.ToString() + " by " + user;
 
-                long? transId = TransactionHelper.CreateTransaction(permitId, Transaction.EventType.Cost, SingleChargeType.PermitHire, new TransactionHelper.TransactionParamaters()
+                long? transId = TransactionHelper.CreateTransaction(permitId, Zalronia.Core.Transaction.EventType.Cost, SingleChargeType.PermitHire, new TransactionHelper.TransactionParamaters()
                 {
                     OverridePrice = 0,
                     AccountId = p.AccountId,
@@ -369,7 +369,7 @@ namespace FenbeNia
                             // (which must then be non-null), else 0.
                             decimal price = p.OverridePrice.HasValue ? p.OverridePrice.Value : p.PPU.HasValue ? p.PPU.Value : p.SkipOrderCharge != null ? p.SkipOrderCharge.PPU.Value : 0; 
 
-                            transId = TransactionHelper.CreateTransaction(p.Id, Transaction.EventType.Cost, SingleChargeType.PermitCollection, new TransactionHelper.TransactionParamaters()
+                            transId = TransactionHelper.CreateTransaction(p.Id, Zalronia.Core.Transaction.EventType.Cost, SingleChargeType.PermitCollection, new TransactionHelper.TransactionParamaters()
                             {
                                 OverridePrice = price, // paid for at office, without doing job (so don't multiple by count)
                                 OverrideNotes = notes,
@@ -536,7 +536,7 @@ namespace FenbeNia
                     {
                         // The transaction is priced at ppu, the per-unit value, and timestamped
                         // with the payment's creation time.
-                        var transId = TransactionHelper.CreateTransaction(extensionPermitId, Transaction.EventType.Cost, SingleChargeType.PermitExtension, new TransactionHelper.TransactionParamaters()
+                        var transId = TransactionHelper.CreateTransaction(extensionPermitId, Zalronia.Core.Transaction.EventType.Cost, SingleChargeType.PermitExtension, new TransactionHelper.TransactionParamaters()
                         {
                             OverridePrice = ppu,
                             OverrideNotes = invoiceNotes,
@@ -603,7 +603,7 @@ namespace FenbeNia
                 else if(createJustTransaction)
                 {
                     // create a transaction for the permit 
-                    var transId = TransactionHelper.CreateTransaction(extensionPermitId, Transaction.EventType.Cost, SingleChargeType.PermitExtension, new TransactionHelper.TransactionParamaters()
+                    var transId = TransactionHelper.CreateTransaction(extensionPermitId, Zalronia.Core.Transaction.EventType.Cost, SingleChargeType.PermitExtension, new TransactionHelper.TransactionParamaters()
                     {
                         OverridePrice = ppu,
                         OverrideNotes = invoiceNotes,

@@ -6,6 +6,7 @@ using System.Linq;
 using Zalronia.DataBase;
 using System.Drawing.Imaging;
 using Zalronia.Core;
+using Zalronia.Core.Transaction;
 using System.Web;
 using LanbeZo;
 
@@ -127,7 +128,7 @@ namespace FenbeNia
 						 && a.Transaction != null
 						 && a.Transaction.SkipOrderId == item.Id
 						 && a.Transaction.EventTypeId == (int)EventType.DeliveryTicket
-						 && a.EventItemTypeId == (int)EventItemType.Product
+						 && a.EventItemTypeId == (int)ItemType.Product
 						 && (a.UnitOfSaleCode == "RENTD" || a.UnitOfSaleCode == "RENTW" || a.UnitOfSaleCode == "RENTM")
 						 && a.Deleted == false && a.Transaction.Deleted == false).OrderByDescending(a => a.Transaction.EventTimestamp).FirstOrDefault();
 

@@ -361,7 +361,7 @@ namespace FenbeNia.Modules
                 }
 
                 //Default
-                var skipTimeCollatedSetNullIfEmpty = Modules.SettingsHelper.CastAsBool(Modules.SettingsHelper.LoadSetting("skiptimecollatedsetnullifempty", dc), false);
+                var skipTimeCollatedSetNullIfEmpty = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("skiptimecollatedsetnullifempty", dc), false);
                 if (skipTimeCollatedSetNullIfEmpty)
                 {
                     return null;

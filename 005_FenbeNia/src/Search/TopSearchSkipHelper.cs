@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LinqKit;
 using System.Web;
 using Zalronia.DataBase;
 using Zalronia.DataBase.SProcs;

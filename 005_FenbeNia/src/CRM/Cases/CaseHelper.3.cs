@@ -384,7 +384,7 @@ namespace FenbeNia.CRM.Cases
                     }
                     break;
                 case Types.Invoice:
-                    Invoice Inv = dc.Invoices.FirstOrDefault(x => x.Id == Convert.ToInt32(id) && x.Deleted == false);
+                    Zalronia.DataBase.Invoice Inv = dc.Invoices.FirstOrDefault(x => x.Id == Convert.ToInt32(id) && x.Deleted == false);
                     if (Inv != null)
                     {
                         caseInfo.LookupId = Inv.Id.ToString();

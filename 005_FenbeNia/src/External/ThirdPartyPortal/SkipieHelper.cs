@@ -381,7 +381,7 @@ namespace FenbeNia.External.ThirdPartyPortal
             {
                 int? productVatCodeId = ProductHelper.GetProductVATCodeIdFromId(productId, dc);
 
-                decimal vatRate = Finance.VAT.VATCodeHelper.GetVATRate(null, productVatCodeId, null, skipJob.Date, defaultVATRate, dc);
+                decimal vatRate = VATCodeHelper.GetVATRate(null, productVatCodeId, null, skipJob.Date, defaultVATRate, dc);
 
                 // The net is the gross divided by (1 + rate/100), and the VAT is the remainder.
                 // For example, 99.99 at 23% gives net 81.293 (3 dp), total 99.99 and VAT 18.697.

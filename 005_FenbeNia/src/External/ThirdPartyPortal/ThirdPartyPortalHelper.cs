@@ -81,7 +81,7 @@ namespace FenbeNia.External.ThirdPartyPortal
             {
                 // Account - create or get
 
-                ent.AccountId = Helpers.AccountHelper.GetOrCreateAccountIdFromAccountNo(model.AccountNo, model.AccountNo, model.AddressName, true, null, type.ToString(), dc);
+                ent.AccountId = AccountHelper.GetOrCreateAccountIdFromAccountNo(model.AccountNo, model.AccountNo, model.AddressName, true, null, type.ToString(), dc);
 
                 if (ent.AccountId == null)
                 {
@@ -100,7 +100,7 @@ namespace FenbeNia.External.ThirdPartyPortal
                         null,
                         ent.AccountId,
                         model.AddressName,
-                        Helpers.SettingsHelper.GetNextAddressNo(dc).ToString(),
+                        SettingsHelper.GetNextAddressNo(dc).ToString(),
                         model.AddressLine1,
                         model.AddressLine2,
                         model.AddressLine3,

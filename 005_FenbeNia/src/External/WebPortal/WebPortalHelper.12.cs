@@ -211,10 +211,10 @@ namespace FenbeNia.External.WebPortal
                                 thePayment.PortalCreated = true;
                                 break;
                             case "skipjobid":
-                                thePayment.SkipJobId = Helpers.SkipJobHelper.GetJobIdFromJobPortalId(Convert.ToInt64(itm.Value), dc);
+                                thePayment.SkipJobId = SkipJobHelper.GetJobIdFromJobPortalId(Convert.ToInt64(itm.Value), dc);
                                 break;
                             case "accountid":
-                                thePayment.AccountId = Helpers.AccountHelper.GetAccountIdFromPortalId(Convert.ToInt32(itm.Value), dc);
+                                thePayment.AccountId = AccountHelper.GetAccountIdFromPortalId(Convert.ToInt32(itm.Value), dc);
                                 break;
                             case "date":
                                 // Empty values are skipped here, so an existing payment keeps its
@@ -423,7 +423,7 @@ namespace FenbeNia.External.WebPortal
                                 // message.
                                 if (theCCT.PortalCreated)
                                 {
-                                    theCCT.AccountId = Helpers.AccountHelper.GetAccountIdFromPortalId(Convert.ToInt32(itm.Value), dc);
+                                    theCCT.AccountId = AccountHelper.GetAccountIdFromPortalId(Convert.ToInt32(itm.Value), dc);
                                 }
                                 break;
                             case "paymentid":

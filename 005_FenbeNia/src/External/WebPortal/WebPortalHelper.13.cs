@@ -107,7 +107,7 @@ namespace FenbeNia.External.WebPortal
             }
             catch (Exception ex)
             {
-                Zalronia.Core.LogHelper.LogErrorTo4Net(string.Format("An unexpected error occurred in the inbound Website updater. Message: {0}, Stack: {1}", ex.Message, ex.StackTrace));
+                LogHelper.LogErrorTo4Net(string.Format("An unexpected error occurred in the inbound Website updater. Message: {0}, Stack: {1}", ex.Message, ex.StackTrace));
             }
         }
 

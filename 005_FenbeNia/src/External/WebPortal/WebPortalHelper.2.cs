@@ -110,7 +110,7 @@ namespace FenbeNia.External.WebPortal
             // different values still gives several entries.
             var settings = dc.Settings
                 .Where(a => (a.Username == "" || a.Username == null) && settingsKeys.Contains(a.Key))
-                .Select(a => new Portal.Shared.Setting()
+                .Select(a => new LanbeZo.Setting()
                 {
                     Key = a.Key,
                     Value = a.Value
@@ -124,7 +124,7 @@ namespace FenbeNia.External.WebPortal
             // Otherwise each setting becomes its own item named by its key.
             if (sendAsItem)
             {
-                var setts = new Portal.Shared.Settings();
+                var setts = new LanbeZo.Settings();
                 setts.SettingsArray = settings;
                 info.Items.Add(new ExchangeRecordItem() { Name = "singledata", Value = SerializationHelper.ConvertClassToString(setts) });
             }

@@ -389,7 +389,7 @@ namespace FenbeNia.External.WebPortal
         /// </summary>
         private static LanbeZo.TransactionItemComponents GetTransactionCompoents(long transactionId, ZalroniaDataContext dc)
         {
-            LanbeZo.TransactionItemComponents TransactionItemComponents = new Portal.Shared.TransactionItemComponents();
+            LanbeZo.TransactionItemComponents TransactionItemComponents = new LanbeZo.TransactionItemComponents();
 
 
             // The rows are read in one query and materialized once. Without an OrderBy, their
@@ -399,7 +399,7 @@ namespace FenbeNia.External.WebPortal
             {
                 // Each component is copied field by field into the portal's lower-case members. A
                 // column added to TransactionItemComponent is not sent until it is mapped here.
-                LanbeZo.TransactionItemComponents.Component component = new Portal.Shared.TransactionItemComponents.Component();
+                LanbeZo.TransactionItemComponents.Component component = new LanbeZo.TransactionItemComponents.Component();
                 component.wid = transactionItemComponent.Id;
                 component.Deleted = transactionItemComponent.Deleted;
                 component.transitemwid = transactionItemComponent.TransactionItemId;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zalronia.Core;
+using Zalronia.Core.Transaction;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
 

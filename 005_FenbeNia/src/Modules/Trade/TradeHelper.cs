@@ -1,5 +1,6 @@
 using iTextSharp.text;
 using Zalronia.Core;
+using Zalronia.Core.Transaction;
 using Zalronia.DataBase;
 using System;
 using System.Collections.Generic;
