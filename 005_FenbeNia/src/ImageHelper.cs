@@ -77,6 +77,35 @@ namespace FenbeNia
                 .ToList();
         }
         /// <summary>
+        /// The data of the newest live image of this name stored against the record; with no
+        /// lookupId, of the newest of this name and store type. Null when there is none.
+        /// </summary>
+        public static byte[] GetImage(string name, long? lookupId, StoreType storeType, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcImage)
+        {
+            int type = (int)storeType;
+            return dcImage.Images
+                .Where(a => a.Deleted == false && a.Name == name && a.Type == type && (lookupId == null || a.LookupId == lookupId.Value))
+                .OrderByDescending(a => a.Created)
+                .Select(a => a.ImageData)
+                .FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The name and data of a live image; null when there is none with this id.
+        /// </summary>
+        public static ImageData GetImageById(long id, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcImage)
+        {
+            return dcImage.Images
+                .Where(a => a.Deleted == false && a.Id == id)
+                .Select(a => new ImageData
+                {
+                    Name = a.Name,
+                    Data = a.ImageData
+                })
+                .FirstOrDefault();
+        }
+
+        /// <summary>
         /// Lists the live images stored against a record, oldest first. Internal images are left
         /// out unless includeInternal is set.
         /// </summary>
