@@ -77,17 +77,31 @@ namespace FenbeNia
                 .ToList();
         }
         /// <summary>
-        /// Gets the data of the newest live image of this name stored against a record (no record
-        /// is stored as 0, as AddImage does); null when there is none.
+        /// The data of the newest live image of this name stored against the record; with no
+        /// lookupId, of the newest of this name and store type. Null when there is none.
         /// </summary>
         public static byte[] GetImage(string name, long? lookupId, StoreType storeType, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcImage)
         {
             int type = (int)storeType;
-            long id = lookupId ?? 0;
             return dcImage.Images
-                .Where(a => a.Deleted == false && a.Name == name && a.LookupId == id && a.Type == type)
+                .Where(a => a.Deleted == false && a.Name == name && a.Type == type && (lookupId == null || a.LookupId == lookupId.Value))
                 .OrderByDescending(a => a.Created)
                 .Select(a => a.ImageData)
+                .FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The name and data of a live image; null when there is none with this id.
+        /// </summary>
+        public static ImageData GetImageById(long id, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcImage)
+        {
+            return dcImage.Images
+                .Where(a => a.Deleted == false && a.Id == id)
+                .Select(a => new ImageData
+                {
+                    Name = a.Name,
+                    Data = a.ImageData
+                })
                 .FirstOrDefault();
         }
 
