@@ -23,6 +23,8 @@ CREATE TABLE [dbo].[AccountManager](
   [Deleted] Bit NOT NULL,
   [Name] NVarChar(MAX),
   [Mobile] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountManager] PRIMARY KEY ([Id])
   )
 GO
@@ -43,6 +45,8 @@ CREATE TABLE [dbo].[AccountSyncConflict](
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
   [LastSyncFail] DateTime NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountSyncConflict] PRIMARY KEY ([Id])
   )
 GO
@@ -67,7 +71,7 @@ CREATE TABLE [dbo].[Account](
   [AccountNoLedger] NVarChar(MAX),
   [AccountSegment] NVarChar(MAX),
   [AccountSegmentId] Int,
-  [Active] Bit,
+  [Active] Bit NOT NULL,
   [AddressId] Int,
   [AdvancedWasteReportFormat] NVarChar(MAX),
   [AttachImagesToInvoices] Int,
@@ -142,6 +146,7 @@ CREATE TABLE [dbo].[Account](
   [InvoiceIncludeOverride] Bit NOT NULL,
   [RMCMargin] Int,
   [UseIndustryStandardWeights] Bit NOT NULL,
+  [SendOneInvoicePerEmail] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Account] PRIMARY KEY ([Id])
   )
 GO
@@ -211,6 +216,8 @@ CREATE TABLE [dbo].[AddressOutlet](
   [OutletId] Int NOT NULL,
   [AddressId] Int NOT NULL,
   [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AddressOutlet] PRIMARY KEY ([Id])
   )
 GO
@@ -418,6 +425,8 @@ CREATE TABLE [dbo].[BatchPlant](
   [Name] NVarChar(MAX),
   [Notes] NVarChar(MAX),
   [Version] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.BatchPlant] PRIMARY KEY ([Id])
   )
 GO
@@ -577,7 +586,7 @@ CREATE TABLE [dbo].[CaseCategory](
 GO
 CREATE TABLE [dbo].[CaseFlowItem](
   [Id] Int NOT NULL IDENTITY,
-  [ActionDate] Int NOT NULL,
+  [ActionDate] Int,
   [Assignee] NVarChar(MAX),
   [CaseFlowId] Int,
   [Deleted] Bit NOT NULL,
@@ -589,6 +598,8 @@ CREATE TABLE [dbo].[CaseFlowItem](
   [PrivateNotes] NVarChar(MAX),
   [Subject] NVarChar(MAX),
   [Type] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseFlowItem] PRIMARY KEY ([Id])
   )
 GO
@@ -600,6 +611,8 @@ CREATE TABLE [dbo].[CaseFlow](
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
   [Title] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseFlow] PRIMARY KEY ([Id])
   )
 GO
@@ -632,6 +645,8 @@ CREATE TABLE [dbo].[CaseUserLastViewed](
   [User] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseUserLastViewed] PRIMARY KEY ([Id])
   )
 GO
@@ -987,6 +1002,8 @@ CREATE TABLE [dbo].[ContainerMovement](
   [ModuleType] NVarChar(MAX),
   [SkipOrderId] BigInt,
   [TicketNo] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ContainerMovement] PRIMARY KEY ([Id])
   )
 GO
@@ -1061,6 +1078,11 @@ CREATE TABLE [dbo].[CreditCardTransaction](
   [ValidationErrors] NVarChar(MAX),
   [VendorTxCode] NVarChar(MAX),
   [CreditCardId] Int,
+  [CardEndDate] NVarChar(MAX),
+  [CardNumber] NVarChar(MAX),
+  [CardStartDate] NVarChar(MAX),
+  [CardType] NVarChar(MAX),
+  [NameOnCard] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CreditCardTransaction] PRIMARY KEY ([Id])
   )
 GO
@@ -1131,6 +1153,8 @@ CREATE TABLE [dbo].[CreditReason](
   [Description] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CreditReason] PRIMARY KEY ([Id])
   )
 GO
@@ -1230,6 +1254,8 @@ CREATE TABLE [dbo].[DriverCompany](
   [Deleted] Bit NOT NULL,
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.DriverCompany] PRIMARY KEY ([Id])
   )
 GO
@@ -1544,13 +1570,16 @@ CREATE TABLE [dbo].[ExternalImportException](
   [ThirdPartySystemVersion] Int NOT NULL,
   [TicketNo] BigInt,
   [ImportStatus] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [SiteName] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ExternalImportException] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ExternalMsg](
   [Id] Int NOT NULL IDENTITY,
   [Applied] DateTime NOT NULL,
-  [Created] DateTime NOT NULL,
+  [Created] DateTime,
   [Deleted] Bit NOT NULL,
   [Failed] DateTime NOT NULL,
   [FailedReason] NVarChar(MAX),
@@ -1559,6 +1588,9 @@ CREATE TABLE [dbo].[ExternalMsg](
   [Sent] DateTime,
   [Table] NVarChar(MAX),
   [TargetType] TinyInt NOT NULL,
+  [Application] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [Type] TinyInt NOT NULL,
   CONSTRAINT [PK_dbo.ExternalMsg] PRIMARY KEY ([Id])
   )
 GO
@@ -1660,6 +1692,10 @@ CREATE TABLE [dbo].[HazComponentStatementLink](
   [HazComponentId] Int,
   [HazStatementId] Int,
   [Deleted] Bit NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazComponentStatementLink] PRIMARY KEY ([Id])
   )
 GO
@@ -1850,6 +1886,16 @@ CREATE TABLE [dbo].[HazJobWasteStreamOffShore](
   [Id] Int NOT NULL IDENTITY,
   [DeliverySiteId] Int,
   [UnitOfMeasurementId] Int,
+  [Amount] Decimal(18,2),
+  [ContainerTypeId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [DeliveryNote] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProductId] Int,
+  [SkipJobId] BigInt,
+  [TicketNo] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazJobWasteStreamOffShore] PRIMARY KEY ([Id])
   )
 GO
@@ -1871,7 +1917,7 @@ CREATE TABLE [dbo].[HazOrderItem](
   [CostCentre] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [DisposalRate] Decimal(18,2),
-  [EHSRequired] NVarChar(MAX),
+  [EHSRequired] Bit NOT NULL,
   [Form] NVarChar(MAX),
   [HaulageBuy] Decimal(18,2),
   [HaulageBuyUnitOfSaleId] Int,
@@ -1880,8 +1926,8 @@ CREATE TABLE [dbo].[HazOrderItem](
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
   [LastTechnicalAssessmentAssessorId] Int,
-  [MSDSRecieved] NVarChar(MAX),
-  [MSDSRequired] NVarChar(MAX),
+  [MSDSRecieved] Bit NOT NULL,
+  [MSDSRequired] Bit NOT NULL,
   [Margin] Decimal(18,2),
   [MaxTypeUnitOfSaleId] Int,
   [Maximum] Decimal(18,2),
@@ -1905,6 +1951,8 @@ CREATE TABLE [dbo].[HazOrderItem](
   [VATCodeId] Int,
   [WasteOperationCodeId] Int,
   [HazTechnicalAssessorId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazOrderItem] PRIMARY KEY ([Id])
   )
 GO
@@ -2021,6 +2069,8 @@ CREATE TABLE [dbo].[HazTypeLink](
   [HazWasteStreamId] Int NOT NULL,
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazTypeLink] PRIMARY KEY ([Id])
   )
 GO
@@ -2042,6 +2092,8 @@ CREATE TABLE [dbo].[HazWasteStream](
   [LastModifiedBy] NVarChar(MAX),
   [OrderItemId] Int,
   [ProductId] Int,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.HazWasteStream] PRIMARY KEY ([Id])
   )
 GO
@@ -2200,11 +2252,11 @@ CREATE TABLE [dbo].[InvoiceRunTracker](
   [Completed] Bit NOT NULL,
   [CompletedDateTime] DateTime NOT NULL,
   [FromDate] DateTime,
-  [InvoiceEndId] Int,
+  [InvoiceEndId] BigInt,
   [InvoiceStartId] BigInt,
   [RunType] NVarChar(MAX),
   [ToDate] DateTime,
-  [UserStarted] DateTime,
+  [UserStarted] NVarChar(MAX),
   CONSTRAINT [PK_dbo.InvoiceRunTracker] PRIMARY KEY ([Id])
   )
 GO
@@ -2276,10 +2328,12 @@ CREATE TABLE [dbo].[JobAssociatedTicketNo](
   [Deleted] Bit NOT NULL,
   [Location] Bit NOT NULL,
   [LocationType] NVarChar(MAX),
-  [MaterialJobId] BigInt NOT NULL,
+  [MaterialJobId] BigInt,
   [MaterialJobItemId] Int,
   [Qty] Int,
   [Value] NVarChar(MAX),
+  [Created] DateTime,
+  [SkipJobId] BigInt,
   CONSTRAINT [PK_dbo.JobAssociatedTicketNo] PRIMARY KEY ([Id])
   )
 GO
@@ -2494,6 +2548,8 @@ CREATE TABLE [dbo].[MailTemplate](
   [TemplateType] Int,
   [CompanyId] Int,
   [InvoiceType] Int,
+  [Content] NVarChar(MAX),
+  [Subject] NVarChar(MAX),
   CONSTRAINT [PK_dbo.MailTemplate] PRIMARY KEY ([Id])
   )
 GO
@@ -2667,6 +2723,29 @@ CREATE TABLE [dbo].[MaterialJob](
   [Created] DateTime,
   [Miles] Decimal(18,2),
   [PaymentId] BigInt,
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [BatchNumber] NVarChar(MAX),
+  [CancelledMobileReason] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [CustomField] NVarChar(MAX),
+  [EstTimeOverride] NVarChar(MAX),
+  [EstTimeToSiteOverride] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [TimeScheduled] NVarChar(MAX),
+  [TippTicketNo] NVarChar(MAX),
+  [WaitingTimeCharge] NVarChar(MAX),
+  [CancellationProductId] Int,
+  [CancellationTypeId] Int,
+  [CancelledMobileTime] DateTime,
+  [IsMerchant] Bit NOT NULL,
+  [WeighbridgeRequired_OnCollectMaterial] Bit NOT NULL,
+  [WeighbridgeRequired_OnDeliverMaterial] Bit NOT NULL,
+  [PaymentMobileTotal] Decimal(18,2),
+  [PaymentMobileType] Int,
+  [PaymentTax] Decimal(18,2),
+  [HaulierId] Int,
   CONSTRAINT [PK_dbo.MaterialJob] PRIMARY KEY ([Id])
   )
 GO
@@ -2898,6 +2977,9 @@ CREATE TABLE [dbo].[MobileDevice](
   [InitialisedApplicationType] NVarChar(MAX),
   [AssetNumber] NVarChar(MAX),
   [LogonAlias] NVarChar(MAX),
+  [LastVehicleCheckFailureCount] Int,
+  [LastVehicleCheckTime] DateTime,
+  [OldestQueuedMessage] DateTime,
   CONSTRAINT [PK_dbo.MobileDevice] PRIMARY KEY ([Id])
   )
 GO
@@ -3205,7 +3287,7 @@ CREATE TABLE [dbo].[Payment](
   [Reference] NVarChar(MAX),
   [Success] Bit NOT NULL,
   [Value] Decimal(18,2),
-  [Bounced] NVarChar(MAX),
+  [Bounced] Bit NOT NULL,
   [BouncedValue] Decimal(18,2),
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
@@ -3327,6 +3409,13 @@ CREATE TABLE [dbo].[PortalRequest](
 GO
 CREATE TABLE [dbo].[PortalStatsAccount](
   [Id] BigInt NOT NULL IDENTITY,
+  [AccountId] Int NOT NULL,
+  [AccountName] NVarChar(MAX),
+  [AccountNo] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [TransactionCount] Int NOT NULL,
+  [TransactionItemComponentCount] Int NOT NULL,
+  [TransactionItemCount] Int NOT NULL,
   CONSTRAINT [PK_dbo.PortalStatsAccount] PRIMARY KEY ([Id])
   )
 GO
@@ -3385,6 +3474,7 @@ CREATE TABLE [dbo].[PriceBanding](
   [ToQuantity] Decimal(18,2),
   [Created] DateTime,
   [CreatedBy] NVarChar(50),
+  [TempKey] UniqueIdentifier,
   CONSTRAINT [PK_dbo.PriceBanding] PRIMARY KEY ([Id])
   )
 GO
@@ -3698,10 +3788,10 @@ CREATE TABLE [dbo].[Product](
   [Volume] Decimal(18,2),
   [WasteType] Bit NOT NULL,
   [ABPCategory] NVarChar(MAX),
-  [AppendNotesToOrders] NVarChar(MAX),
+  [AppendNotesToOrders] Bit NOT NULL,
   [AutoQuote] Bit NOT NULL,
   [CancelCharge] Decimal(18,2),
-  [Capacity] NVarChar(MAX),
+  [Capacity] Int,
   [CreatedBy] NVarChar(MAX),
   [DefaultBayId] Int,
   [ExcludeFromWasteReport] Bit NOT NULL,
@@ -3720,20 +3810,25 @@ CREATE TABLE [dbo].[Product](
   [Notes] NVarChar(MAX),
   [NotesPrivate] NVarChar(MAX),
   [Order] Int,
-  [PortalImage] NVarChar(MAX),
+  [PortalImage] VarBinary(MAX),
   [PortalOrder] NVarChar(MAX),
   [PortalProductDescription] NVarChar(MAX),
   [PushToHandheld] Bit NOT NULL,
   [QuoteOrder] NVarChar(MAX),
   [RepGroup] NVarChar(MAX),
-  [RequiresContainerNo] NVarChar(MAX),
-  [SmartWasteWasteManagementRoute] NVarChar(MAX),
+  [RequiresContainerNo] Bit,
+  [SmartWasteWasteManagementRoute] Int,
   [SpreaderRequired] NVarChar(MAX),
   [TaxCodeId] Int,
-  [TypeOfWaste] NVarChar(MAX),
+  [TypeOfWaste] Int,
   [LinkWeighbridgeQuantity] Bit NOT NULL,
   [StockLower] Decimal(18,2),
   [SingleInvoiceType] Bit NOT NULL,
+  [EstWeight] Decimal(18,2),
+  [ExcludeHaulageCalculations] Bit NOT NULL,
+  [InvoiceIncludeOverride] Bit NOT NULL,
+  [OpsDriverSheetColour] NVarChar(MAX),
+  [WeighbridgeNetWeightWarningLevel] Decimal(18,2),
   CONSTRAINT [PK_dbo.Product] PRIMARY KEY ([Id])
   )
 GO
@@ -3788,6 +3883,23 @@ GO
 CREATE TABLE [dbo].[PurchaseOrder](
   [Id] Int NOT NULL IDENTITY,
   [SupplierId] Int,
+  [CollectionId] BigInt,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Emailed] Bit NOT NULL,
+  [EmailedTo] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [MaterialJobId] BigInt,
+  [Printed] Bit NOT NULL,
+  [SkipJobId] BigInt,
+  [SupplierResponse] NVarChar(MAX),
+  [SupplierResponseDescription] NVarChar(MAX),
+  [SupplierResponseUser] NVarChar(MAX),
+  [SupplierResponseWebTime] DateTime,
+  [SupplierResponseZalroniaReceivedTime] DateTime,
+  [TicketNo] NVarChar(MAX),
   CONSTRAINT [PK_dbo.PurchaseOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -4032,6 +4144,9 @@ CREATE TABLE [dbo].[RMCAggregateSize](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProductId] Int,
   CONSTRAINT [PK_dbo.RMCAggregateSize] PRIMARY KEY ([Id])
   )
 GO
@@ -4042,6 +4157,8 @@ CREATE TABLE [dbo].[RMCAggregateType](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCAggregateType] PRIMARY KEY ([Id])
   )
 GO
@@ -4205,7 +4322,7 @@ CREATE TABLE [dbo].[RMCJob](
   [Status] Int,
   [TicketNo] NVarChar(MAX),
   [Notes] NVarChar(MAX),
-  [ActuallyDelivered] NVarChar(MAX),
+  [ActuallyDelivered] Decimal(18,2),
   [CustomerFeedbackRating] Int,
   [CustomerSignature] VarBinary(MAX),
   [CustomerSignedBy] NVarChar(MAX),
@@ -4261,6 +4378,34 @@ CREATE TABLE [dbo].[RMCJob](
   [VehicleScheduleOrder] Int NOT NULL,
   [BatchPlantId] Int,
   [WeighbridgeJobId] BigInt,
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [CancellationNotes] NVarChar(MAX),
+  [CancelledMobileReason] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [EstTimeOverride] NVarChar(MAX),
+  [FromOtherSignatureSignedBy] NVarChar(MAX),
+  [ToOtherSignatureSignedBy] NVarChar(MAX),
+  [MobileCollectionNotes] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [OriginalTicketNo] NVarChar(MAX),
+  [PlantError] NVarChar(MAX),
+  [TimeScheduled] NVarChar(MAX),
+  [TippTicketNo] NVarChar(MAX),
+  [CancelledMobileTime] DateTime,
+  [Created] DateTime,
+  [TimeDelivered] DateTime,
+  [TimeOnCollectSite] DateTime,
+  [TimeOnRouteToCollect] DateTime,
+  [CreatedByWeighbridge] Bit NOT NULL,
+  [HandheldCalcPrices] Bit NOT NULL,
+  [MinMaxPriceAdjusted] Bit NOT NULL,
+  [HaulierIdSetOnVehicleAssign] Int,
+  [Miles] Decimal(18,2),
+  [PaymentTax] Decimal(18,2),
+  [PaymentType] Int,
+  [Qty] Decimal(18,2),
   CONSTRAINT [PK_dbo.RMCJob] PRIMARY KEY ([Id])
   )
 GO
@@ -4313,6 +4458,11 @@ GO
 CREATE TABLE [dbo].[RMCNewtonStrength](
   [Id] Int NOT NULL IDENTITY,
   [Description] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCNewtonStrength] PRIMARY KEY ([Id])
   )
 GO
@@ -4424,16 +4574,66 @@ CREATE TABLE [dbo].[RMCOrder](
   [CustOrderNo] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [ContactSurname] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [OrderedBy] NVarChar(MAX),
+  [OrderedByContactSurname] NVarChar(MAX),
+  [OrderedByTel] NVarChar(MAX),
+  [Reference1] NVarChar(MAX),
+  [Reference2] NVarChar(MAX),
+  [Reference3] NVarChar(MAX),
+  [ContactSMSSend] Bit NOT NULL,
+  [Flagged] Bit NOT NULL,
+  [MoneyOutstanding] Bit NOT NULL,
+  [OrderedBySMSSend] Bit NOT NULL,
+  [Pinned] Bit NOT NULL,
+  [SplitJobsInGrouping] Bit NOT NULL,
+  [TTBC] Bit NOT NULL,
+  [Created] DateTime,
+  [CustOrderNoExpires] DateTime,
+  [Expires] DateTime,
+  [AlternativeBillingAddressId] Int,
+  [ContactId] Int,
+  [CustOrderNoExpiresJobCount] Int,
+  [LoadSize] Int,
+  [OrderedById] Int,
+  [RepId] Int,
+  [SourceId] Int,
+  [HaulageRequired] NChar(1),
   CONSTRAINT [PK_dbo.RMCOrder] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RMCPolynomialItem](
   [Id] Int NOT NULL IDENTITY,
+  [K1] Decimal(18,2),
+  [K2] Decimal(18,2),
+  [K3] Decimal(18,2),
+  [K4] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProductId] Int,
+  [RMCPolynomialId] Int,
   CONSTRAINT [PK_dbo.RMCPolynomialItem] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RMCPolynomial](
   [Id] Int NOT NULL IDENTITY,
+  [Base] Int NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [KgIncrease] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCPolynomial] PRIMARY KEY ([Id])
   )
 GO
@@ -4446,6 +4646,8 @@ CREATE TABLE [dbo].[RMCSlump](
   [Slump] Int,
   [WaterAdjustment] Decimal(18,2),
   [Description] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCSlump] PRIMARY KEY ([Id])
   )
 GO
@@ -4460,6 +4662,10 @@ CREATE TABLE [dbo].[RMCWaterCementRatio](
   [AggregateTypeId] Int,
   [SlumpId] Int,
   [WaterCementRatio] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCWaterCementRatio] PRIMARY KEY ([Id])
   )
 GO
@@ -4566,6 +4772,9 @@ CREATE TABLE [dbo].[RoundPending](
   [CollectionId] BigInt,
   [Created] DateTime,
   [CreatedBy] NVarChar(50),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [RoundId] Int,
   CONSTRAINT [PK_dbo.RoundPending] PRIMARY KEY ([Id])
   )
 GO
@@ -4683,6 +4892,7 @@ CREATE TABLE [dbo].[SageAccountStatus](
   [Id] Int NOT NULL IDENTITY,
   [SageId] Int NOT NULL,
   [SageStatus] NVarChar(MAX),
+  [IsCash] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SageAccountStatus] PRIMARY KEY ([Id])
   )
 GO
@@ -4856,6 +5066,7 @@ CREATE TABLE [dbo].[SkipJobCharge](
   [PortalCreated] Bit NOT NULL,
   [PortalId] Int,
   [Ref] NVarChar(MAX),
+  [CHPPU] Decimal(18,2),
   CONSTRAINT [PK_dbo.SkipJobCharge] PRIMARY KEY ([Id])
   )
 GO
@@ -4978,6 +5189,18 @@ CREATE TABLE [dbo].[SkipJob](
   [TippPrice] Decimal(18,2),
   [TippUnitOfSaleId] Int,
   [TippWasteTypeId] Int,
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [SupplierFromInvoiceNo] NVarChar(MAX),
+  [SurchargeCustOrderNo] NVarChar(MAX),
+  [TimeScheduled] NVarChar(MAX),
+  [TimeStop] NVarChar(MAX),
+  [CancellationProductId] Int,
+  [CreatedFromPortal] Bit NOT NULL,
+  [UsePreSetWasteBreakdown] Bit NOT NULL,
+  [TimeStart] DateTime,
+  [IsActionEventWithTotalPrice] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SkipJob] PRIMARY KEY ([Id])
   )
 GO
@@ -5153,6 +5376,9 @@ CREATE TABLE [dbo].[SkipOrder](
   [AreaCodeId] Int,
   [HazTypeId] Int,
   [SalesRepId] Int,
+  [AlternativeBillingAddressId] Int,
+  [CertificateOfDestructionRequired] Bit NOT NULL,
+  [ExtraRef1] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SkipOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -5956,6 +6182,12 @@ CREATE TABLE [dbo].[TransactionAssociatedTicketNo](
   [Location] Bit NOT NULL,
   [TransactionId] BigInt,
   [Value] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [LocationType] NVarChar(MAX),
+  [MaterialJobItemId] Int,
   CONSTRAINT [PK_dbo.TransactionAssociatedTicketNo] PRIMARY KEY ([Id])
   )
 GO
@@ -6206,6 +6438,9 @@ CREATE TABLE [dbo].[TransactionItem](
 GO
 CREATE TABLE [dbo].[TransactionModified](
   [Id] Int NOT NULL IDENTITY,
+  [Date] DateTime,
+  [TransactionItemId] BigInt,
+  [User] NVarChar(MAX),
   CONSTRAINT [PK_dbo.TransactionModified] PRIMARY KEY ([Id])
   )
 GO
@@ -6240,7 +6475,7 @@ CREATE TABLE [dbo].[Transaction](
   [EventTypeId] Int,
   [HaulierName] NVarChar(MAX),
   [MaterialOrderId] BigInt,
-  [MaterialTicketId] Int,
+  [MaterialTicketId] BigInt,
   [Notes] NVarChar(MAX),
   [OriginalTicketNo] NVarChar(MAX),
   [SalesRepCode] NVarChar(MAX),
@@ -6265,8 +6500,8 @@ CREATE TABLE [dbo].[Transaction](
   [AccountSegmentDescription] NVarChar(MAX),
   [AccountSegmentId] Int,
   [AccountTown] NVarChar(MAX),
-  [AddressInvoiceGroupType] NVarChar(MAX),
-  [BadDebt] NVarChar(MAX),
+  [AddressInvoiceGroupType] Char(1),
+  [BadDebt] Bit NOT NULL,
   [BadDebtContact] NVarChar(MAX),
   [BadDebtNotes] NVarChar(MAX),
   [BadDebtTel] NVarChar(MAX),
@@ -6274,8 +6509,8 @@ CREATE TABLE [dbo].[Transaction](
   [BatchTicketId] Int,
   [Cancelled] Bit NOT NULL,
   [CancelledReason] NVarChar(MAX),
-  [CarrierId] Int,
-  [CertificateOfDestructionNo] NVarChar(MAX),
+  [CarrierId] NVarChar(MAX),
+  [CertificateOfDestructionNo] BigInt,
   [CollectionAddressType] NVarChar(MAX),
   [CollectionAddressTypeId] Int,
   [CollectionId] BigInt,
@@ -6291,7 +6526,7 @@ CREATE TABLE [dbo].[Transaction](
   [DriverFeedback] NVarChar(MAX),
   [DriverHandheldActual] NVarChar(MAX),
   [EWCCode] NVarChar(MAX),
-  [Entry] NVarChar(MAX),
+  [Entry] Bit,
   [EventType] NVarChar(MAX),
   [ExcemptNo] NVarChar(MAX),
   [ExceptionText] NVarChar(MAX),
@@ -6301,9 +6536,9 @@ CREATE TABLE [dbo].[Transaction](
   [ExternalRef4] NVarChar(MAX),
   [ExternalRef5] NVarChar(MAX),
   [ExtraRef1] NVarChar(MAX),
-  [FromEmployeeSignature] NVarChar(MAX),
+  [FromEmployeeSignature] VarBinary(MAX),
   [FromEmployeeSignatureSignedBy] NVarChar(MAX),
-  [FromOtherSignature] NVarChar(MAX),
+  [FromOtherSignature] VarBinary(MAX),
   [FromOtherSignatureSignedBy] NVarChar(MAX),
   [HasParsedThroughWeighbridge] Bit NOT NULL,
   [HaulierCode] NVarChar(MAX),
@@ -6311,9 +6546,9 @@ CREATE TABLE [dbo].[Transaction](
   [HaulierInternal] Bit NOT NULL,
   [HaulierRef] NVarChar(MAX),
   [HaulierSelfBilled] Bit NOT NULL,
-  [HaulierSelfBilledDocId] Int,
-  [InSuspension] NVarChar(MAX),
-  [InSuspensionStillInvoice] NVarChar(MAX),
+  [HaulierSelfBilledDocId] BigInt,
+  [InSuspension] Bit,
+  [InSuspensionStillInvoice] Bit,
   [IsInCongestionCharge] Bit NOT NULL,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
@@ -6321,16 +6556,16 @@ CREATE TABLE [dbo].[Transaction](
   [LoadingAdditionalJobReference] NVarChar(MAX),
   [Longitude] Decimal(18,2),
   [NotesMobile] NVarChar(MAX),
-  [OnStop] NVarChar(MAX),
+  [OnStop] Bit,
   [OrderEWCCode] NVarChar(MAX),
   [OriginalTransactionId] BigInt,
   [ParkingTicket] NVarChar(MAX),
-  [ParkingTicketValue] Decimal(18,2),
-  [PermitRequired] NVarChar(MAX),
+  [ParkingTicketValue] NVarChar(MAX),
+  [PermitRequired] Bit NOT NULL,
   [PortalCreated] Bit NOT NULL,
   [PortalId] Int,
   [RMCOrderId] BigInt,
-  [RMCTicketId] Int,
+  [RMCTicketId] BigInt,
   [SealNo] NVarChar(MAX),
   [SkipOrderId] BigInt,
   [SmallNotes] NVarChar(MAX),
@@ -6343,36 +6578,38 @@ CREATE TABLE [dbo].[Transaction](
   [TicketCreatedBy] NVarChar(MAX),
   [TicketOrderedBy] NVarChar(MAX),
   [TicketOrderedFor] NVarChar(MAX),
-  [TimeDelivered] NVarChar(MAX),
+  [TimeDelivered] DateTime,
   [TimeOffSite] NVarChar(MAX),
-  [TimeOnRouteToCollect] NVarChar(MAX),
-  [TimeOnRouteToDeliver] NVarChar(MAX),
+  [TimeOnRouteToCollect] DateTime,
+  [TimeOnRouteToDeliver] DateTime,
   [TimeOnSite] NVarChar(MAX),
-  [TimeScheduled] NVarChar(MAX),
+  [TimeScheduled] DateTime,
   [TimeSlotCode] NVarChar(MAX),
   [TimeSlotId] Int,
   [TimeStart] DateTime,
   [TimeStop] NVarChar(MAX),
-  [TimeType] NVarChar(MAX),
+  [TimeType] Int,
   [TipOutletId] Int,
   [TippLocation] NVarChar(MAX),
-  [ToEmployeeSignature] NVarChar(MAX),
+  [ToEmployeeSignature] VarBinary(MAX),
   [ToEmployeeSignatureSignedBy] NVarChar(MAX),
-  [ToOtherSignature] NVarChar(MAX),
+  [ToOtherSignature] VarBinary(MAX),
   [ToOtherSignatureSignedBy] NVarChar(MAX),
   [TradeContractId] Int,
   [TradeContractRef] NVarChar(MAX),
   [UnloadingAdditionalJobReference] NVarChar(MAX),
   [VehicleId] Int,
-  [WaitingTime] DateTime,
+  [WaitingTime] Bit NOT NULL,
   [WaitingTimeValue] Decimal(18,2),
   [WasteTypeConfCode] NVarChar(MAX),
   [WasteTypeConfDesc] NVarChar(MAX),
   [WeighbridgeBatchTicketNo] NVarChar(MAX),
-  [WeighbridgeTicketId] Int,
+  [WeighbridgeTicketId] BigInt,
   [ProjectPhaseId] Int,
   [RoundId] Int,
+  [Round] NVarChar(MAX),
   [SicCodeId] Int,
+  [SicCode] NVarChar(MAX),
   [AccountManagerCode] NVarChar(MAX),
   [AccountManagerName] NVarChar(MAX),
   [AddressReportGroupCode] NVarChar(MAX),
@@ -6381,6 +6618,51 @@ CREATE TABLE [dbo].[Transaction](
   [Broker] Bit NOT NULL,
   [SalesRepId] Int,
   [WebEnabled] Bit NOT NULL,
+  [BatchNo] NVarChar(MAX),
+  [ConcreteTiemStopPour] DateTime,
+  [ConcreteTimeStartPour] DateTime,
+  [ConcreteUnauthorisedWater] NVarChar(MAX),
+  [ConcreteUncarriedQuantity] Decimal(18,2),
+  [ContractInvoiceTypeId] Int,
+  [Day] NVarChar(MAX),
+  [ExtraWaterSignature] VarBinary(MAX),
+  [ExtraWaterSignedBy] NVarChar(MAX),
+  [FirstPaymentDate] DateTime,
+  [HaulageDirection] Bit NOT NULL,
+  [IsConcreteThroughMaterials] Bit NOT NULL,
+  [LicenceNumber] NVarChar(MAX),
+  [ManualContractNo] NVarChar(MAX),
+  [Miles] Decimal(18,2),
+  [NotesWeighbridge] NVarChar(MAX),
+  [OnboardGross] Decimal(18,2),
+  [OnboardNet] Decimal(18,2),
+  [OnboardTare] Decimal(18,2),
+  [OutletOverrideAddressCounty] NVarChar(MAX),
+  [OutletOverrideAddressLine1] NVarChar(MAX),
+  [OutletOverrideAddressLine2] NVarChar(MAX),
+  [OutletOverrideAddressLine3] NVarChar(MAX),
+  [OutletOverrideAddressLine4] NVarChar(MAX),
+  [OutletOverrideAddressName] NVarChar(MAX),
+  [OutletOverrideAddressNo] NVarChar(MAX),
+  [OutletOverrideAddressPostcode] NVarChar(MAX),
+  [ProjectPhaseCode] NVarChar(MAX),
+  [ProjectPhaseDescription] NVarChar(MAX),
+  [ProjectPhaseSmartWasteId] NVarChar(MAX),
+  [RFID] NVarChar(MAX),
+  [RoundType] NVarChar(MAX),
+  [RoundTypeCode] NVarChar(MAX),
+  [SkipTicketNo] BigInt,
+  [SourceCode] NVarChar(MAX),
+  [SourceDescription] NVarChar(MAX),
+  [SupplierFromInvoiceNo] NVarChar(MAX),
+  [TimeRequired] NVarChar(MAX),
+  [TippPrice] Decimal(18,2),
+  [TippUnitOfSale] NVarChar(MAX),
+  [WasteAnalysisViaSkipJobSystem] Bit NOT NULL,
+  [WasteAnalysisViaStandaloneSystem] Bit NOT NULL,
+  [Week] NVarChar(MAX),
+  [WeighbridgeWasteInConfirmationCodes] NVarChar(MAX),
+  [HazTypeId] Int,
   CONSTRAINT [PK_dbo.Transaction] PRIMARY KEY ([Id])
   )
 GO
@@ -6718,7 +7000,11 @@ CREATE TABLE [dbo].[WasteOperationCode](
   [CreatedBy] NVarChar(MAX),
   [IncInEA] Bit NOT NULL,
   [IncInNIEA] Bit NOT NULL,
-  [IncInNRW] NVarChar(MAX),
+  [IncInNRW] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [ExtraDescription] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WasteOperationCode] PRIMARY KEY ([Id])
   )
 GO
@@ -6857,6 +7143,20 @@ CREATE TABLE [dbo].[WeighbridgeJob](
   [WeighbridgeTemplateId] Int,
   [AveryCompletedSync] DateTime,
   [AveryCreated] DateTime,
+  [BadDebtContact] NVarChar(MAX),
+  [BadDebtNotes] NVarChar(MAX),
+  [BadDebtTel] NVarChar(MAX),
+  [PaymentOutAccountNo] NVarChar(MAX),
+  [PaymentOutAccountSortCode] NVarChar(MAX),
+  [PaymentOutChequeNo] NVarChar(MAX),
+  [PaymentOutValue] NVarChar(MAX),
+  [ThirdPartyContractNo] NVarChar(MAX),
+  [BadDebt] Bit NOT NULL,
+  [PaymentOutRequired] Bit NOT NULL,
+  [PaymentOutCompletedDate] DateTime,
+  [PaymentOutDate] DateTime,
+  [TareWeight] Decimal(18,2),
+  [ActivityCodeId] Int,
   CONSTRAINT [PK_dbo.WeighbridgeJob] PRIMARY KEY ([Id])
   )
 GO
@@ -6882,6 +7182,7 @@ CREATE TABLE [dbo].[WeighbridgeDevice](
   [Id] Int NOT NULL IDENTITY,
   [LocationId] Int,
   [Deleted] Bit NOT NULL,
+  [Connected] Bit NOT NULL,
   CONSTRAINT [PK_dbo.WeighbridgeDevice] PRIMARY KEY ([Id])
   )
 GO
@@ -6935,6 +7236,30 @@ CREATE TABLE [dbo].[WeighbridgeJobItem](
   [GrossWeighbridgeTallyNo] NVarChar(MAX),
   [LoadingStarted] DateTime,
   [TareWeighbridgeTallyNo] NVarChar(MAX),
+  [BatchBookRef] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [NetWeightWarningEmailed] NVarChar(MAX),
+  [Created] DateTime,
+  [NetWeightWarningFlagged] DateTime,
+  [TimeOnSiteNotificationSent] DateTime,
+  [FlatRate] Bit NOT NULL,
+  [HaulagePartLoadFromPrice] Bit NOT NULL,
+  [PricePerUnitModifiedAtWeighbridge] Bit NOT NULL,
+  [HaulCost] Decimal(18,2),
+  [HaulSell] Decimal(18,2),
+  [HaulUnitCost] Decimal(18,2),
+  [HaulUnitSell] Decimal(18,2),
+  [MaxPrice] Decimal(18,2),
+  [MinPrice] Decimal(18,2),
+  [OriginalUnitPrice] Decimal(18,2),
+  [Tax] Decimal(18,2),
+  [PriceBandingId] Int,
+  [PriceLevel] Int,
+  [WeighbridgeContractId] Int,
+  [WeighbridgeDeviceId] Int,
+  [LoadingPointId] Int,
+  [SlumpId] Int,
+  [VehicleLoadPositionId] Int,
   CONSTRAINT [PK_dbo.WeighbridgeJobItem] PRIMARY KEY ([Id])
   )
 GO
@@ -7725,6 +8050,9 @@ GO
 ALTER TABLE [dbo].[MaterialJob]
   ADD CONSTRAINT [Payment_MaterialJob] FOREIGN KEY ([PaymentId]) REFERENCES [dbo].[Payment]([Id])
 GO
+ALTER TABLE [dbo].[MaterialJob]
+  ADD CONSTRAINT [Supplier_MaterialJob] FOREIGN KEY ([HaulierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
 ALTER TABLE [dbo].[MaterialOrderItem]
   ADD CONSTRAINT [EWCCode_MaterialOrderItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
 GO
@@ -7799,6 +8127,12 @@ ALTER TABLE [dbo].[MaterialOrder]
 GO
 ALTER TABLE [dbo].[MaterialOrder]
   ADD CONSTRAINT [SicCode_MaterialOrder] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [SalesRep_MaterialOrder] FOREIGN KEY ([RepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [Source_MaterialOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
 GO
 ALTER TABLE [dbo].[MobileDevice]
   ADD CONSTRAINT [Vehicle_MobileDevice] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
@@ -7892,6 +8226,9 @@ ALTER TABLE [dbo].[Payment]
 GO
 ALTER TABLE [dbo].[Payment]
   ADD CONSTRAINT [Account_Payment] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
+GO
+ALTER TABLE [dbo].[Payment]
+  ADD CONSTRAINT [PaymentType_Payment] FOREIGN KEY ([PaymentTypeId]) REFERENCES [dbo].[PaymentType]([Id])
 GO
 ALTER TABLE [dbo].[PeriodicChargeItem]
   ADD CONSTRAINT [TransactionItem_PeriodicChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
@@ -8331,6 +8668,15 @@ GO
 ALTER TABLE [dbo].[RMCOrder]
   ADD CONSTRAINT [AddressType_RMCOrder] FOREIGN KEY ([AddressTypeId]) REFERENCES [dbo].[AddressType]([Id])
 GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [AreaCode_RMCOrder] FOREIGN KEY ([AreaId]) REFERENCES [dbo].[AreaCode]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [SalesRep_RMCOrder] FOREIGN KEY ([RepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [Source_RMCOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
+GO
 ALTER TABLE [dbo].[RMCWaterCementRatio]
   ADD CONSTRAINT [Outlet_RMCWaterCementRatio] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -8402,6 +8748,9 @@ ALTER TABLE [dbo].[Round]
 GO
 ALTER TABLE [dbo].[Round]
   ADD CONSTRAINT [Schedule_Round] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])
+GO
+ALTER TABLE [dbo].[Round]
+  ADD CONSTRAINT [RoundType_Round] FOREIGN KEY ([RoundTypeId]) REFERENCES [dbo].[RoundType]([Id])
 GO
 ALTER TABLE [dbo].[RoyaltyPercentage]
   ADD CONSTRAINT [Outlet_RoyaltyPercentage] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
@@ -8570,6 +8919,9 @@ ALTER TABLE [dbo].[SkipOrder]
 GO
 ALTER TABLE [dbo].[SkipOrder]
   ADD CONSTRAINT [SalesRep_SkipOrder] FOREIGN KEY ([SalesRepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Source_SkipOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
 GO
 ALTER TABLE [dbo].[SkipRentalChargeItem]
   ADD CONSTRAINT [SkipOrder_SkipRentalChargeItem] FOREIGN KEY ([OrderId]) REFERENCES [dbo].[SkipOrder]([Id])
@@ -8790,6 +9142,9 @@ GO
 ALTER TABLE [dbo].[TradeContractItem]
   ADD CONSTRAINT [Product_TradeContractItem1] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
 GO
+ALTER TABLE [dbo].[TradeContractItem]
+  ADD CONSTRAINT [SalesRep_TradeContractItem] FOREIGN KEY ([SalesRepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
 ALTER TABLE [dbo].[TradeContract]
   ADD CONSTRAINT [Account_TradeContract] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
 GO
@@ -8817,6 +9172,9 @@ GO
 ALTER TABLE [dbo].[TradeDisposal]
   ADD CONSTRAINT [Round_TradeDisposal] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
 GO
+ALTER TABLE [dbo].[TradeDisposal]
+  ADD CONSTRAINT [Product_TradeDisposal] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
+GO
 ALTER TABLE [dbo].[TradeImportReassignRunItem]
   ADD CONSTRAINT [TradeImportReassignRun_TradeImportReassignRunItem] FOREIGN KEY ([TradeImportReassignRunId]) REFERENCES [dbo].[TradeImportReassignRun]([Id])
 GO
@@ -8834,6 +9192,9 @@ ALTER TABLE [dbo].[TradeSingleCharge]
 GO
 ALTER TABLE [dbo].[TradeSingleCharge]
   ADD CONSTRAINT [Address_TradeSingleCharge] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
+GO
+ALTER TABLE [dbo].[TransactionAssociatedTicketNo]
+  ADD CONSTRAINT [Transaction_TransactionAssociatedTicketNo] FOREIGN KEY ([TransactionId]) REFERENCES [dbo].[Transaction]([Id])
 GO
 ALTER TABLE [dbo].[TransactionItemComponent]
   ADD CONSTRAINT [TransactionItem_TransactionItemComponent] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
@@ -8866,10 +9227,10 @@ ALTER TABLE [dbo].[Transaction]
   ADD CONSTRAINT [ProjectPhase_Transaction] FOREIGN KEY ([ProjectPhaseId]) REFERENCES [dbo].[ProjectPhase]([Id])
 GO
 ALTER TABLE [dbo].[Transaction]
-  ADD CONSTRAINT [Round_Transaction] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
+  ADD CONSTRAINT [HazType_Transaction] FOREIGN KEY ([HazTypeId]) REFERENCES [dbo].[HazType]([Id])
 GO
 ALTER TABLE [dbo].[Transaction]
-  ADD CONSTRAINT [SicCode_Transaction] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+  ADD CONSTRAINT [TimeSlot_Transaction] FOREIGN KEY ([TimeSlotId]) REFERENCES [dbo].[TimeSlot]([Id])
 GO
 ALTER TABLE [dbo].[UserCompany]
   ADD CONSTRAINT [Company_UserCompany] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
@@ -8994,6 +9355,12 @@ GO
 ALTER TABLE [dbo].[WeighbridgeJob]
   ADD CONSTRAINT [RMCJob_WeighbridgeJob] FOREIGN KEY ([RMCJobId]) REFERENCES [dbo].[RMCJob]([Id])
 GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [ActivityCode_WeighbridgeJob] FOREIGN KEY ([ActivityCodeId]) REFERENCES [dbo].[ActivityCode]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [SicCode_WeighbridgeJob] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+GO
 ALTER TABLE [dbo].[WeighbridgeContract]
   ADD CONSTRAINT [Outlet_WeighbridgeContract] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -9032,6 +9399,15 @@ ALTER TABLE [dbo].[WeighbridgeJobItem]
 GO
 ALTER TABLE [dbo].[WeighbridgeJobItem]
   ADD CONSTRAINT [Product_WeighbridgeJobItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [LoadingPoint_WeighbridgeJobItem] FOREIGN KEY ([LoadingPointId]) REFERENCES [dbo].[LoadingPoint]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [RMCSlump_WeighbridgeJobItem] FOREIGN KEY ([SlumpId]) REFERENCES [dbo].[RMCSlump]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [VehicleLoadPosition_WeighbridgeJobItem] FOREIGN KEY ([VehicleLoadPositionId]) REFERENCES [dbo].[VehicleLoadPosition]([Id])
 GO
 ALTER TABLE [dbo].[WeighbridgeTemplateItem]
   ADD CONSTRAINT [EWCCode_WeighbridgeTemplateItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])

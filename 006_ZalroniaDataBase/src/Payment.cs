@@ -51,7 +51,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _Value;
 		
-		private string _Bounced;
+		private bool _Bounced;
 		
 		private System.Nullable<decimal> _BouncedValue;
 		
@@ -77,8 +77,11 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
+		private EntityRef<PaymentType> _PaymentType;
+		
 		public Payment()
 		{
+			this._PaymentType = default(EntityRef<PaymentType>);
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
 			this._MaterialJob = default(EntityRef<MaterialJob>);
 			this._RMCJob = default(EntityRef<RMCJob>);
@@ -420,6 +423,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._PaymentTypeId != value))
 				{
+					if (this._PaymentType.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._PaymentTypeId = value;
 					this.SendPropertyChanged("PaymentTypeId");
@@ -481,8 +488,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Bounced", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Bounced
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Bounced", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Bounced
 		{
 			get
 			{
@@ -720,6 +727,38 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._LastModifiedBy = value;
 					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="PaymentType_Payment", Storage="_PaymentType", ThisKey="PaymentTypeId", OtherKey="Id", IsForeignKey=true)]
+		public PaymentType PaymentType
+		{
+			get
+			{
+				return this._PaymentType.Entity;
+			}
+			set
+			{
+				PaymentType previousValue = this._PaymentType.Entity;
+				if (((previousValue != value) 
+							|| (this._PaymentType.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._PaymentType.Entity = null;
+					}
+					this._PaymentType.Entity = value;
+					if ((value != null))
+					{
+						this._PaymentTypeId = value.Id;
+					}
+					else
+					{
+						this._PaymentTypeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("PaymentType");
 				}
 			}
 		}

@@ -276,7 +276,7 @@ namespace FenbeNia.External
                                         regNo = item.Value;
 
                                         //mmp_145406
-                                        if (VehicleScheduleHelperSettings.GetSettingsInstance(isCacheEnabled: false, dataAccess: dc).ShowMobileSiteJobsOnMaterialHandhelds == true)
+                                        if (VehicleScheduleHelperSettings.GetSettingsInstance(false, dc).ShowMobileSiteJobsOnMaterialHandhelds == true)
                                         {
                                             var veh = VehicleHelper.GetVehicleFromReg(item.Value, dc);
 
@@ -334,7 +334,7 @@ namespace FenbeNia.External
                             // message, and ticketno is always "" because ct_ticketno is ignored.
                             // jobId may come back null, and then nothing below touches a job.
                             var jobId = MaterialJobHelper.CreateUpdateJob(
-                                            PaymentMethodType.CustomerAccount,
+                                            PaymentMethodType.Account,
                                             null,
                                             materialOrderItem.MaterialOrderId,
                                             null,
