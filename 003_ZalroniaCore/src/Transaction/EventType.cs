@@ -59,6 +59,7 @@ namespace Zalronia.Core.Transaction
         SkipHire,
         TipOut,
         SKIP_WEIGHBRIDGE,
+        StandingWeight,
         BATCH = BatchTicket,
         SINGLE_CHARGE = SingleCharge,
         CREDIT_NOTE = CreditNote,
