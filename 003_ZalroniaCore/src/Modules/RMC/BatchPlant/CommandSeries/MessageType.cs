@@ -49,12 +49,6 @@ namespace Zalronia.Core.Modules.RMC.BatchPlant.CommandSeries
         TransactionError,
         WakeUpReceived,
         WakeUpAcknowledged,
-        WakeUpError,
-        [StringValue("  1")]
-        WakeUp = Wakeup,
-        [StringValue("T002")]
-        SendJob = TicketBlock,
-        [StringValue("T006")]
-        TicketDeleted = DeleteTicket
+        WakeUpError
     }
 }

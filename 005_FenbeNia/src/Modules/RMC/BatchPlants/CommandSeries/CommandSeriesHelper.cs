@@ -79,8 +79,8 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
         {
             if (!String.IsNullOrEmpty(run.Plant.Server) && !String.IsNullOrEmpty(run.Plant.Server))
             {
-                run.RunType = MessageType.WakeUp;
-                run.Actions.Add(MessageType.SendJob);
+                run.RunType = MessageType.Wakeup;
+                run.Actions.Add(MessageType.TicketBlock);
                 SendWakeUp(run, dc, dcImage);
             }
             return true;
@@ -94,7 +94,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
         {
             if (!String.IsNullOrEmpty(run.Plant.Server) && !String.IsNullOrEmpty(run.Plant.Server))
             {
-                run.RunType = MessageType.WakeUp;
+                run.RunType = MessageType.Wakeup;
                 run.Actions.Add(MessageType.RequestExtendedResults);
                 SendWakeUp(run, dc, dcImage);
             }
@@ -109,7 +109,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
         {
             if (!String.IsNullOrEmpty(run.Plant.Server) && !String.IsNullOrEmpty(run.Plant.Server))
             {
-                run.RunType = MessageType.WakeUp;
+                run.RunType = MessageType.Wakeup;
                 run.Actions.Add(MessageType.ResultsPurgedByAccount);
                 SendWakeUp(run, dc, dcImage);
             }
@@ -122,7 +122,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
                     "\u0016" +
                     "\u0016" +
                     "\u0005" +
-                    MessageType.WakeUp.GetStringValue() +
+                    MessageType.Wakeup.GetStringValue() +
                     "\u0004";
             SendMessage(packet, run, dc, dcImage);
         }
@@ -394,7 +394,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
 
         /// <summary>
         /// Sends a delete frame directly, without a wake-up. The T017 reply marks the ticket
-        /// deleted only if the caller set RunType to TicketDeleted.
+        /// deleted only if the caller set RunType to DeleteTicket.
         /// </summary>
         public static void SendDeleteJob(CallProperties run, string user, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
         {
@@ -518,7 +518,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
 
                             switch (nextAction)
                             {
-                                case MessageType.SendJob:
+                                case MessageType.TicketBlock:
                                     SendJob(run, dc, dcImage);
                                     break;
 
@@ -550,12 +550,12 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
                     {
                         switch (run.RunType)
                         {
-                            case MessageType.SendJob:
+                            case MessageType.TicketBlock:
                                 RMCJobHelper.MarkAsAcceptedInBatchPlant(run.Job.TicketId, "BatchPlant", dc);
                                 BatchPlantHelper.SendBatchPlantNotifications(run.Job.TicketId, "Batch Plant Accepted Ticket", true, dc);
                                 break;
 
-                            case MessageType.TicketDeleted:
+                            case MessageType.DeleteTicket:
                                 RMCJobHelper.MarkAsDeleteAtBatchPlant(run.Job.TicketId, "BatchPlant", dc);
                                 BatchPlantHelper.SendBatchPlantNotifications(run.Job.TicketId, "Batch Plant Deleted Ticket", true, dc);
                                 break;
@@ -815,11 +815,11 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
             switch (typeAsString.ToUpper())
             {
                 case "T002":
-                    type = MessageType.SendJob;
+                    type = MessageType.TicketBlock;
                     break;
 
                 case "T006":
-                    type = MessageType.TicketDeleted;
+                    type = MessageType.DeleteTicket;
                     break;
 
                 case "T011":
