@@ -78,6 +78,7 @@ namespace Zalronia.Core
         Weighbridge = 68,
         Weighing = 69,
         WeighOut = 70,
+        Canteen = 71,
         MATERIAL = Material,
         material = Material,
         MaterialJob = Material,

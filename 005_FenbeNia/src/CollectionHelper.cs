@@ -227,7 +227,7 @@ namespace FenbeNia
                             ExternalNotificationHelper.AddMobileNotification(new MobileNotification()
                             {
                                 Filters = new List<Messaging.Shared.RemoteNotice.Filter>() {
-                                    NotificationHelper.NewFilter(Core.MobileNotifications.MobileNotificationFilterAttribute.LinkedId, Core.MobileNotifications.MobileNotificationAttributeFunction.Equals, r.Id.ToString())
+                                    NotificationHelper.NewFilter(Core.MobileNotifications.MobileNotificationFilterAttribute.LinkedId, Core.MobileNotifications.MobileNotificationAttributeFunction.EqualToAny, r.Id.ToString())
                                 },
                                 User = user,
                                 Title = "Round Item Deleted",

@@ -47,7 +47,7 @@ namespace FenbeNia.External
                     CreatedBy = mobileNotificationDetails.User,
                     Notification = note,
                     Key = "Icon Ordinal",
-                    Function = MobileNotificationAttributeFunction.Equals.GetStringValue(),
+                    Function = MobileNotificationAttributeFunction.EqualToAny.GetStringValue(),
                     Value = mobileNotificationDetails.NotificationIcon.ToString()
                 });
 
@@ -59,7 +59,7 @@ namespace FenbeNia.External
                         CreatedBy = mobileNotificationDetails.User,
                         Notification = note,
                         Key = "Target Device",
-                        Function = MobileNotificationAttributeFunction.Equals.GetStringValue(),
+                        Function = MobileNotificationAttributeFunction.EqualToAny.GetStringValue(),
                         Value = mobileNotificationDetails.TargetDevices
                     });
                 }
