@@ -59,7 +59,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _AccountSegmentId;
 		
-		private System.Nullable<bool> _Active;
+		private bool _Active;
 		
 		private System.Nullable<int> _AddressId;
 		
@@ -228,6 +228,8 @@ namespace Zalronia.DataBase
 		private System.Nullable<int> _RMCMargin;
 		
 		private bool _UseIndustryStandardWeights;
+		
+		private bool _SendOneInvoicePerEmail;
 		
 		public Account()
 		{
@@ -444,8 +446,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Active", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<bool> Active
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Active", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Active
 		{
 			get
 			{
@@ -2251,6 +2253,24 @@ namespace Zalronia.DataBase
 						this._AccountTermId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("AccountTerm");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SendOneInvoicePerEmail", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SendOneInvoicePerEmail
+		{
+			get
+			{
+				return this._SendOneInvoicePerEmail;
+			}
+			set
+			{
+				if ((this._SendOneInvoicePerEmail != value))
+				{
+					this.SendPropertyChanging();
+					this._SendOneInvoicePerEmail = value;
+					this.SendPropertyChanged("SendOneInvoicePerEmail");
 				}
 			}
 		}

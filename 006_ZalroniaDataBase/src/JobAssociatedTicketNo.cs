@@ -23,13 +23,17 @@ namespace Zalronia.DataBase
 		
 		private string _LocationType;
 		
-		private long _MaterialJobId;
+		private System.Nullable<long> _MaterialJobId;
 		
 		private System.Nullable<int> _MaterialJobItemId;
 		
 		private System.Nullable<int> _Qty;
 		
 		private string _Value;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private System.Nullable<long> _SkipJobId;
 		
 		public JobAssociatedTicketNo()
 		{
@@ -125,8 +129,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long MaterialJobId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> MaterialJobId
 		{
 			get
 			{
@@ -193,6 +197,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Value = value;
 					this.SendPropertyChanged("Value");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> SkipJobId
+		{
+			get
+			{
+				return this._SkipJobId;
+			}
+			set
+			{
+				if ((this._SkipJobId != value))
+				{
+					this.SendPropertyChanging();
+					this._SkipJobId = value;
+					this.SendPropertyChanged("SkipJobId");
 				}
 			}
 		}
