@@ -18,6 +18,7 @@ namespace Zalronia.Core
         Waiting = 19,
         COMPLETED = Complete,
         INVOICED = Invoiced,
-        Paid = 23
+        Paid = 23,
+        Incomplete = JobStatusType.NotComplete
     }
 }

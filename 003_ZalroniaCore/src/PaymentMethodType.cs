@@ -19,5 +19,6 @@ namespace Zalronia.Core
         Bank = 12,
         Other = 13,
         InternetPayment = 14,
+        PaymentPoint = 15
     }
 }

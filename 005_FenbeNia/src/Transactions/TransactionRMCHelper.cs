@@ -902,7 +902,7 @@ namespace FenbeNia.Transactions
                             else
                             {
                                 if (sw && item.WeighbridgeJobItem != null && item.WeighbridgeJobItem.WeighbridgeJob != null 
-                                    && item.WeighbridgeJobItem.WeighbridgeJob.Type == (int)Zalronia.Core.Modules.Weighbridge.WeighbridgeJobType.Canteen)
+                                    && item.WeighbridgeJobItem.WeighbridgeJob.Type == (int)OperationJobType.Canteen)
                                 {
                                     //for canteen get rates from item!
                                     transItem.UnitPrice = item.UnitPrice;

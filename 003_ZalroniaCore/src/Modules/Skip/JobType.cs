@@ -12,6 +12,7 @@ namespace Zalronia.Core.Modules.Skip
         Reposition,
         WaitNLoad,
         Service,
-        TippNReturn
+        TippNReturn,
+        Custom
     }
 }
