@@ -286,7 +286,7 @@ namespace FenbeNia
 
             if (order != null)
             {
-                d.OrderNo = order.OrderNo.HasValue ? order.OrderNo.Value.ToString() : "";
+                d.OrderNo = order.OrderNo ?? "";
                 d.CashSale = order.CashSale;
                 d.DelliveryAddressNo = order.DeliveryAddressNo;
                 d.DeliveryAddressName = order.DeliveryAddressName;

@@ -415,8 +415,8 @@ CREATE TABLE [dbo].[BatchPlant](
   [ExtReference4] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
-  [LastReceivedIn] DateTime NOT NULL,
-  [LastSentOut] DateTime NOT NULL,
+  [LastReceivedIn] DateTime,
+  [LastSentOut] DateTime,
   [Name] NVarChar(MAX),
   [Notes] NVarChar(MAX),
   [Version] NVarChar(MAX),
@@ -2797,7 +2797,7 @@ CREATE TABLE [dbo].[MaterialOrder](
   [ContactName] NVarChar(MAX),
   [ContactTel] NVarChar(MAX),
   [CustOrderNo] NVarChar(MAX),
-  [LoadSize] Decimal(18,2),
+  [LoadSize] Int,
   [AddressTypeId] Int,
   [AlternativeBillingAddressId] Int,
   [Analysis1] NVarChar(MAX),
@@ -2816,19 +2816,18 @@ CREATE TABLE [dbo].[MaterialOrder](
   [ContractNo] NVarChar(MAX),
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
-  [CustOrderNoExpires] NVarChar(MAX),
-  [CustOrderNoExpiresJobCount] NVarChar(MAX),
+  [CustOrderNoExpires] DateTime,
+  [CustOrderNoExpiresJobCount] Int,
   [CutOffTime] DateTime,
   [Date] DateTime,
   [DeliveryAddressNo] NVarChar(MAX),
   [Directions] NVarChar(MAX),
   [DisableJobCreation] NVarChar(MAX),
   [EmailUpdates] NVarChar(MAX),
-  [Expires] NVarChar(MAX),
+  [Expires] DateTime,
   [FixedOutlet] NVarChar(MAX),
-  [Flagged] NVarChar(MAX),
+  [Flagged] Bit NOT NULL,
   [FromAccessTimeId] Int,
-  [FromAddressAccessTime] DateTime,
   [FromImport] NVarChar(MAX),
   [HaulageDirection] Bit NOT NULL,
   [HaulageRequired] NChar(1),
@@ -2840,10 +2839,10 @@ CREATE TABLE [dbo].[MaterialOrder](
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [LicenceNumber] NVarChar(MAX),
-  [MoneyOutstanding] NVarChar(MAX),
+  [MoneyOutstanding] Bit NOT NULL,
   [Notes] NVarChar(MAX),
   [NotesPrivate] NVarChar(MAX),
-  [OrderSpend] NVarChar(MAX),
+  [OrderSpend] Decimal(18,2),
   [OrderedBy] NVarChar(MAX),
   [OrderedByContactSurname] NVarChar(MAX),
   [OrderedByContactTypeId] Int,
@@ -2860,7 +2859,7 @@ CREATE TABLE [dbo].[MaterialOrder](
   [OutletOverrideAddressName] NVarChar(MAX),
   [OutletOverrideAddressNo] NVarChar(MAX),
   [OutletOverrideAddressPostcode] NVarChar(MAX),
-  [Pinned] NVarChar(MAX),
+  [Pinned] Bit NOT NULL,
   [QuestionnaireId] Int,
   [RecurrenceScheduleVehicleId] Int,
   [Reference1] NVarChar(MAX),
@@ -2873,13 +2872,12 @@ CREATE TABLE [dbo].[MaterialOrder](
   [SicCodeId] Int,
   [SourceId] Int,
   [SpecialInstructions] NVarChar(MAX),
-  [SplitJobsInGrouping] NVarChar(MAX),
+  [SplitJobsInGrouping] Bit NOT NULL,
   [SpreaderNo] NVarChar(MAX),
   [Status] Int,
-  [TTBC] NVarChar(MAX),
+  [TTBC] Bit NOT NULL,
   [ThirdPartyContractNo] NVarChar(MAX),
   [ToAccessTimeId] Int,
-  [ToAddressAccessTime] DateTime,
   [Type] NVarChar(MAX),
   [AreaCodeId] Int,
   [RecurrenceId] Int,
@@ -4273,12 +4271,12 @@ CREATE TABLE [dbo].[RMCJob](
   [TimeOnRouteToDeliver] DateTime,
   [TimeStartPour] DateTime,
   [TimeStopPour] DateTime,
-  [UnauthorisedWater] NVarChar(MAX),
+  [UnauthorisedWater] Decimal(18,2),
   [UncarriedQuantity] Decimal(18,2),
   [Vehicle] NVarChar(MAX),
   [WaitingTime] NVarChar(MAX),
   [WaitingTimeTicks] BigInt,
-  [ColdIndicator] NVarChar(MAX),
+  [ColdIndicator] Bit NOT NULL,
   [CompletionOnHold] Bit NOT NULL,
   [CustOrderNo] NVarChar(MAX),
   [HaulierRef] NVarChar(MAX),
@@ -4288,7 +4286,7 @@ CREATE TABLE [dbo].[RMCJob](
   [PlantBatchRef] NVarChar(MAX),
   [PlantCompleted] DateTime,
   [PlantLastMessage] NVarChar(MAX),
-  [PlantLoadTime] DateTime,
+  [PlantLoadTime] NVarChar(MAX),
   [PlantQty] Decimal(18,2),
   [PlantSlump] NVarChar(MAX),
   [RecievedFromPlant] DateTime,
@@ -4488,11 +4486,9 @@ CREATE TABLE [dbo].[RMCOrder](
   [DeliveryAddressLine4] NVarChar(MAX),
   [DeliveryAddressNo] NVarChar(MAX),
   [DeliveryAddressPostcode] NVarChar(MAX),
-  [FromAddressAccessTime] DateTime,
   [OrderedByEmail] NVarChar(MAX),
   [OrderedByEmailSend] Bit NOT NULL,
   [Status] Int,
-  [ToAddressAccessTime] DateTime,
   [AddressTypeId] Int,
   [AreaId] Int,
   [CustOrderNo] NVarChar(MAX),
@@ -4529,6 +4525,8 @@ CREATE TABLE [dbo].[RMCOrder](
   [RepId] Int,
   [SourceId] Int,
   [HaulageRequired] NChar(1),
+  [FromAccessTimeId] Int,
+  [ToAccessTimeId] Int,
   CONSTRAINT [PK_dbo.RMCOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -4581,7 +4579,7 @@ CREATE TABLE [dbo].[RMCWaterCementRatio](
   [MixTypeId] Int,
   [CementTypeId] Int,
   [Deleted] Bit NOT NULL,
-  [MinimumCemContent] NVarChar(MAX),
+  [MinimumCemContent] Int,
   [AggregateSizeId] Int,
   [AggregateTypeId] Int,
   [SlumpId] Int,
@@ -4987,7 +4985,7 @@ CREATE TABLE [dbo].[SkipJobCharge](
   [OverrideQty] Decimal(18,2),
   [PPU] Decimal(18,2),
   [PortalCreated] Bit NOT NULL,
-  [PortalId] Int,
+  [PortalId] BigInt,
   [Ref] NVarChar(MAX),
   [CHPPU] Decimal(18,2),
   CONSTRAINT [PK_dbo.SkipJobCharge] PRIMARY KEY ([Id])
@@ -5188,7 +5186,7 @@ CREATE TABLE [dbo].[SkipOrder](
   [LastModifiedBy] NVarChar(MAX),
   [Latitude] Decimal(18,2),
   [Longitude] Decimal(18,2),
-  [OrderNo] Int,
+  [OrderNo] NVarChar(50),
   [PortalCreated] Bit,
   [RepositionPrice] Decimal(18,2),
   [Status] Int,
@@ -5240,7 +5238,7 @@ CREATE TABLE [dbo].[SkipOrder](
   [CrossHired] NVarChar(MAX),
   [CustOrderNo] NVarChar(MAX),
   [CustOrderNoExpiresDate] DateTime,
-  [CustOrderNoExpiresJobCount] NVarChar(MAX),
+  [CustOrderNoExpiresJobCount] Int,
   [CustomerOrderNo] NVarChar(MAX),
   [Date] DateTime,
   [Directions] NVarChar(MAX),
@@ -5252,7 +5250,6 @@ CREATE TABLE [dbo].[SkipOrder](
   [ExcludeFromSiteLevelDOC] Bit NOT NULL,
   [ExternalRef1] NVarChar(MAX),
   [ExternalRef2] NVarChar(MAX),
-  [FromAddressAccessTime] DateTime,
   [FromImport] Bit NOT NULL,
   [HazOrderId] BigInt,
   [ImportJobType] NVarChar(MAX),
@@ -5263,7 +5260,7 @@ CREATE TABLE [dbo].[SkipOrder](
   [NotesPrivate] NVarChar(MAX),
   [OrderReference] NVarChar(MAX),
   [OutletCode] NVarChar(MAX),
-  [PortalId] Int,
+  [PortalId] BigInt,
   [Postcode] NVarChar(MAX),
   [PrivateNotes] NVarChar(MAX),
   [ProductCode] NVarChar(MAX),
@@ -5280,14 +5277,13 @@ CREATE TABLE [dbo].[SkipOrder](
   [SicCodeOverrideId] Int,
   [SolderiaRef] NVarChar(MAX),
   [SourceId] Int,
-  [TTBC] NVarChar(MAX),
+  [TTBC] Bit NOT NULL,
   [TempPEProductId] Int,
   [ThirdPartyContractNo] NVarChar(MAX),
-  [Time] DateTime,
+  [Time] NVarChar(MAX),
   [TimeSlotId] Int,
-  [TimeType] NVarChar(MAX),
+  [TimeType] Int,
   [TipOutletId] Int,
-  [ToAddressAccessTime] DateTime,
   [TonnageBuySell] NVarChar(MAX),
   [TonnageChargeValue] Decimal(18,2),
   [TonnageCustOrderNo] NVarChar(MAX),
@@ -5302,6 +5298,8 @@ CREATE TABLE [dbo].[SkipOrder](
   [AlternativeBillingAddressId] Int,
   [CertificateOfDestructionRequired] Bit NOT NULL,
   [ExtraRef1] NVarChar(MAX),
+  [FromAccessTimeId] Int,
+  [ToAccessTimeId] Int,
   CONSTRAINT [PK_dbo.SkipOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -6956,7 +6954,7 @@ CREATE TABLE [dbo].[WeighbridgeJob](
   [WasteAnalysisNotes] NVarChar(MAX),
   [WeighbridgeJobType] Int,
   [AreaId] Int,
-  [AveryGUI] NVarChar(MAX),
+  [AveryGUI] UniqueIdentifier,
   [BatchPlantCreated] DateTime,
   [BatchPlantExternalId] NVarChar(MAX),
   [BatchTicketNo] NVarChar(MAX),
@@ -7046,6 +7044,8 @@ CREATE TABLE [dbo].[WeighbridgeDevice](
   [LocationId] Int,
   [Deleted] Bit NOT NULL,
   [Connected] Bit NOT NULL,
+  [Config] NVarChar(MAX),
+  [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WeighbridgeDevice] PRIMARY KEY ([Id])
   )
 GO
@@ -7078,7 +7078,7 @@ CREATE TABLE [dbo].[WeighbridgeJobItem](
   [ContainerId] Int,
   [GrossTally] NVarChar(MAX),
   [GrossWeightDateTime] DateTime,
-  [GrossWeightType] NVarChar(MAX),
+  [GrossWeightType] Int,
   [GrossWeightUser] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
@@ -7087,11 +7087,11 @@ CREATE TABLE [dbo].[WeighbridgeJobItem](
   [ProductId] Int,
   [ProductPrice] Decimal(18,2),
   [ProductPriceBuyOrSell] char DEFAULT 'S',
-  [QtyUnits] NVarChar(MAX),
+  [QtyUnits] Decimal(18,2),
   [RequestedQty] Decimal(18,2),
   [TareTally] NVarChar(MAX),
   [TareWeightDateTime] DateTime,
-  [TareWeightType] NVarChar(MAX),
+  [TareWeightType] Int,
   [TareWeightUser] NVarChar(MAX),
   [Total] Decimal(18,2),
   [UnitPrice] Decimal(18,2),
@@ -7997,6 +7997,12 @@ GO
 ALTER TABLE [dbo].[MaterialOrder]
   ADD CONSTRAINT [Source_MaterialOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
 GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [AddressAccessTime_MaterialOrder_FromAddressAccessTime] FOREIGN KEY ([FromAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [AddressAccessTime_MaterialOrder_ToAddressAccessTime] FOREIGN KEY ([ToAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
 ALTER TABLE [dbo].[MobileDevice]
   ADD CONSTRAINT [Vehicle_MobileDevice] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
 GO
@@ -8537,6 +8543,12 @@ GO
 ALTER TABLE [dbo].[RMCOrder]
   ADD CONSTRAINT [Source_RMCOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
 GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [AddressAccessTime_RMCOrder_FromAddressAccessTime] FOREIGN KEY ([FromAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [AddressAccessTime_RMCOrder_ToAddressAccessTime] FOREIGN KEY ([ToAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
 ALTER TABLE [dbo].[RMCWaterCementRatio]
   ADD CONSTRAINT [Outlet_RMCWaterCementRatio] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -8782,6 +8794,12 @@ ALTER TABLE [dbo].[SkipOrder]
 GO
 ALTER TABLE [dbo].[SkipOrder]
   ADD CONSTRAINT [Source_SkipOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [AddressAccessTime_SkipOrder_FromAddressAccessTime] FOREIGN KEY ([FromAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [AddressAccessTime_SkipOrder_ToAddressAccessTime] FOREIGN KEY ([ToAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
 GO
 ALTER TABLE [dbo].[SkipRentalChargeItem]
   ADD CONSTRAINT [SkipOrder_SkipRentalChargeItem] FOREIGN KEY ([OrderId]) REFERENCES [dbo].[SkipOrder]([Id])

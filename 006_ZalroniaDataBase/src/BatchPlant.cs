@@ -37,9 +37,9 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
-		private System.DateTime _LastReceivedIn;
+		private System.Nullable<System.DateTime> _LastReceivedIn;
 		
-		private System.DateTime _LastSentOut;
+		private System.Nullable<System.DateTime> _LastSentOut;
 		
 		private string _Name;
 		
@@ -258,8 +258,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastReceivedIn", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime LastReceivedIn
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastReceivedIn", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastReceivedIn
 		{
 			get
 			{
@@ -276,8 +276,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastSentOut", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime LastSentOut
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastSentOut", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastSentOut
 		{
 			get
 			{

@@ -217,7 +217,7 @@ namespace Zalronia.DataBase
 		
 		private string _MaterialJobStatus;
 		
-		private string _MaterialJobWorkflowStatus;
+		private System.Nullable<Zalronia.Core.MaterialJobWorkflowState> _MaterialJobWorkflowStatus;
 		
 		private string _MobileStates;
 		
@@ -2315,7 +2315,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobWorkflowStatus", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MaterialJobWorkflowStatus
+		public System.Nullable<Zalronia.Core.MaterialJobWorkflowState> MaterialJobWorkflowStatus
 		{
 			get
 			{

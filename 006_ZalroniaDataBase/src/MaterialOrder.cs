@@ -71,7 +71,7 @@ namespace Zalronia.DataBase
 		
 		private string _CustOrderNo;
 		
-		private System.Nullable<decimal> _LoadSize;
+		private System.Nullable<int> _LoadSize;
 		
 		private System.Nullable<int> _AddressTypeId;
 		
@@ -109,9 +109,9 @@ namespace Zalronia.DataBase
 		
 		private string _CreatedBy;
 		
-		private string _CustOrderNoExpires;
+		private System.Nullable<System.DateTime> _CustOrderNoExpires;
 		
-		private string _CustOrderNoExpiresJobCount;
+		private System.Nullable<int> _CustOrderNoExpiresJobCount;
 		
 		private System.Nullable<System.DateTime> _CutOffTime;
 		
@@ -125,15 +125,13 @@ namespace Zalronia.DataBase
 		
 		private string _EmailUpdates;
 		
-		private string _Expires;
+		private System.Nullable<System.DateTime> _Expires;
 		
 		private string _FixedOutlet;
 		
-		private string _Flagged;
+		private bool _Flagged;
 		
 		private System.Nullable<int> _FromAccessTimeId;
-		
-		private System.Nullable<System.DateTime> _FromAddressAccessTime;
 		
 		private string _FromImport;
 		
@@ -157,13 +155,13 @@ namespace Zalronia.DataBase
 		
 		private string _LicenceNumber;
 		
-		private string _MoneyOutstanding;
+		private bool _MoneyOutstanding;
 		
 		private string _Notes;
 		
 		private string _NotesPrivate;
 		
-		private string _OrderSpend;
+		private System.Nullable<decimal> _OrderSpend;
 		
 		private string _OrderedBy;
 		
@@ -197,7 +195,7 @@ namespace Zalronia.DataBase
 		
 		private string _OutletOverrideAddressPostcode;
 		
-		private string _Pinned;
+		private bool _Pinned;
 		
 		private System.Nullable<int> _QuestionnaireId;
 		
@@ -223,19 +221,17 @@ namespace Zalronia.DataBase
 		
 		private string _SpecialInstructions;
 		
-		private string _SplitJobsInGrouping;
+		private bool _SplitJobsInGrouping;
 		
 		private string _SpreaderNo;
 		
 		private System.Nullable<int> _Status;
 		
-		private string _TTBC;
+		private bool _TTBC;
 		
 		private string _ThirdPartyContractNo;
 		
 		private System.Nullable<int> _ToAccessTimeId;
-		
-		private System.Nullable<System.DateTime> _ToAddressAccessTime;
 		
 		private string _Type;
 		
@@ -257,6 +253,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Source> _Source;
 		
+		private EntityRef<AddressAccessTime> _FromAddressAccessTime;
+		
+		private EntityRef<AddressAccessTime> _ToAddressAccessTime;
+		
 		public MaterialOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -273,6 +273,8 @@ namespace Zalronia.DataBase
 			this._SicCode = default(EntityRef<SicCode>);
 			this._SalesRep = default(EntityRef<SalesRep>);
 			this._Source = default(EntityRef<Source>);
+			this._FromAddressAccessTime = default(EntityRef<AddressAccessTime>);
+			this._ToAddressAccessTime = default(EntityRef<AddressAccessTime>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -908,8 +910,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadSize", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> LoadSize
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LoadSize", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LoadSize
 		{
 			get
 			{
@@ -1254,8 +1256,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNoExpires", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CustOrderNoExpires
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNoExpires", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> CustOrderNoExpires
 		{
 			get
 			{
@@ -1272,8 +1274,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNoExpiresJobCount", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CustOrderNoExpiresJobCount
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNoExpiresJobCount", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CustOrderNoExpiresJobCount
 		{
 			get
 			{
@@ -1398,8 +1400,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Expires", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Expires
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Expires", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Expires
 		{
 			get
 			{
@@ -1434,8 +1436,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Flagged", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Flagged
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Flagged", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Flagged
 		{
 			get
 			{
@@ -1463,27 +1465,13 @@ namespace Zalronia.DataBase
 			{
 				if ((this._FromAccessTimeId != value))
 				{
+					if (this._FromAddressAccessTime.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._FromAccessTimeId = value;
 					this.SendPropertyChanged("FromAccessTimeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromAddressAccessTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> FromAddressAccessTime
-		{
-			get
-			{
-				return this._FromAddressAccessTime;
-			}
-			set
-			{
-				if ((this._FromAddressAccessTime != value))
-				{
-					this.SendPropertyChanging();
-					this._FromAddressAccessTime = value;
-					this.SendPropertyChanged("FromAddressAccessTime");
 				}
 			}
 		}
@@ -1686,8 +1674,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MoneyOutstanding", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MoneyOutstanding
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MoneyOutstanding", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MoneyOutstanding
 		{
 			get
 			{
@@ -1740,8 +1728,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderSpend", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string OrderSpend
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderSpend", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> OrderSpend
 		{
 			get
 			{
@@ -2046,8 +2034,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Pinned", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Pinned
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Pinned", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Pinned
 		{
 			get
 			{
@@ -2304,8 +2292,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SplitJobsInGrouping", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SplitJobsInGrouping
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SplitJobsInGrouping", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SplitJobsInGrouping
 		{
 			get
 			{
@@ -2358,8 +2346,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TTBC", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TTBC
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TTBC", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool TTBC
 		{
 			get
 			{
@@ -2405,27 +2393,13 @@ namespace Zalronia.DataBase
 			{
 				if ((this._ToAccessTimeId != value))
 				{
+					if (this._ToAddressAccessTime.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._ToAccessTimeId = value;
 					this.SendPropertyChanged("ToAccessTimeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToAddressAccessTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> ToAddressAccessTime
-		{
-			get
-			{
-				return this._ToAddressAccessTime;
-			}
-			set
-			{
-				if ((this._ToAddressAccessTime != value))
-				{
-					this.SendPropertyChanging();
-					this._ToAddressAccessTime = value;
-					this.SendPropertyChanged("ToAddressAccessTime");
 				}
 			}
 		}
@@ -2693,6 +2667,70 @@ namespace Zalronia.DataBase
 						this._SourceId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Source");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AddressAccessTime_MaterialOrder_FromAddressAccessTime", Storage="_FromAddressAccessTime", ThisKey="FromAccessTimeId", OtherKey="Id", IsForeignKey=true)]
+		public AddressAccessTime FromAddressAccessTime
+		{
+			get
+			{
+				return this._FromAddressAccessTime.Entity;
+			}
+			set
+			{
+				AddressAccessTime previousValue = this._FromAddressAccessTime.Entity;
+				if (((previousValue != value) 
+							|| (this._FromAddressAccessTime.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._FromAddressAccessTime.Entity = null;
+					}
+					this._FromAddressAccessTime.Entity = value;
+					if ((value != null))
+					{
+						this._FromAccessTimeId = value.Id;
+					}
+					else
+					{
+						this._FromAccessTimeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("FromAddressAccessTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AddressAccessTime_MaterialOrder_ToAddressAccessTime", Storage="_ToAddressAccessTime", ThisKey="ToAccessTimeId", OtherKey="Id", IsForeignKey=true)]
+		public AddressAccessTime ToAddressAccessTime
+		{
+			get
+			{
+				return this._ToAddressAccessTime.Entity;
+			}
+			set
+			{
+				AddressAccessTime previousValue = this._ToAddressAccessTime.Entity;
+				if (((previousValue != value) 
+							|| (this._ToAddressAccessTime.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._ToAddressAccessTime.Entity = null;
+					}
+					this._ToAddressAccessTime.Entity = value;
+					if ((value != null))
+					{
+						this._ToAccessTimeId = value.Id;
+					}
+					else
+					{
+						this._ToAccessTimeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("ToAddressAccessTime");
 				}
 			}
 		}

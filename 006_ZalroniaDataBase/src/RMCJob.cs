@@ -111,7 +111,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _TimeStopPour;
 		
-		private string _UnauthorisedWater;
+		private System.Nullable<decimal> _UnauthorisedWater;
 		
 		private System.Nullable<decimal> _UncarriedQuantity;
 		
@@ -121,7 +121,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _WaitingTimeTicks;
 		
-		private string _ColdIndicator;
+		private bool _ColdIndicator;
 		
 		private bool _CompletionOnHold;
 		
@@ -141,7 +141,7 @@ namespace Zalronia.DataBase
 		
 		private string _PlantLastMessage;
 		
-		private System.Nullable<System.DateTime> _PlantLoadTime;
+		private string _PlantLoadTime;
 		
 		private System.Nullable<decimal> _PlantQty;
 		
@@ -1233,8 +1233,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnauthorisedWater", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string UnauthorisedWater
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnauthorisedWater", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> UnauthorisedWater
 		{
 			get
 			{
@@ -1323,8 +1323,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ColdIndicator", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ColdIndicator
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ColdIndicator", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ColdIndicator
 		{
 			get
 			{
@@ -1503,8 +1503,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantLoadTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> PlantLoadTime
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantLoadTime", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PlantLoadTime
 		{
 			get
 			{

@@ -77,15 +77,11 @@ namespace Zalronia.DataBase
 		
 		private string _DeliveryAddressPostcode;
 		
-		private System.Nullable<System.DateTime> _FromAddressAccessTime;
-		
 		private string _OrderedByEmail;
 		
 		private bool _OrderedByEmailSend;
 		
 		private System.Nullable<int> _Status;
-		
-		private System.Nullable<System.DateTime> _ToAddressAccessTime;
 		
 		private EntitySet<RMCJob> _RMCJobs;
 		
@@ -169,6 +165,14 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<char> _HaulageRequired;
 		
+		private System.Nullable<int> _FromAccessTimeId;
+		
+		private EntityRef<AddressAccessTime> _FromAddressAccessTime;
+		
+		private System.Nullable<int> _ToAccessTimeId;
+		
+		private EntityRef<AddressAccessTime> _ToAddressAccessTime;
+		
 		public RMCOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -183,6 +187,8 @@ namespace Zalronia.DataBase
 			this._AreaCode = default(EntityRef<AreaCode>);
 			this._SalesRep = default(EntityRef<SalesRep>);
 			this._Source = default(EntityRef<Source>);
+			this._FromAddressAccessTime = default(EntityRef<AddressAccessTime>);
+			this._ToAddressAccessTime = default(EntityRef<AddressAccessTime>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -872,24 +878,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromAddressAccessTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> FromAddressAccessTime
-		{
-			get
-			{
-				return this._FromAddressAccessTime;
-			}
-			set
-			{
-				if ((this._FromAddressAccessTime != value))
-				{
-					this.SendPropertyChanging();
-					this._FromAddressAccessTime = value;
-					this.SendPropertyChanged("FromAddressAccessTime");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedByEmail", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
 		public string OrderedByEmail
 		{
@@ -940,24 +928,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Status = value;
 					this.SendPropertyChanged("Status");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToAddressAccessTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> ToAddressAccessTime
-		{
-			get
-			{
-				return this._ToAddressAccessTime;
-			}
-			set
-			{
-				if ((this._ToAddressAccessTime != value))
-				{
-					this.SendPropertyChanging();
-					this._ToAddressAccessTime = value;
-					this.SendPropertyChanged("ToAddressAccessTime");
 				}
 			}
 		}
@@ -1763,6 +1733,114 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._HaulageRequired = value;
 					this.SendPropertyChanged("HaulageRequired");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromAccessTimeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> FromAccessTimeId
+		{
+			get
+			{
+				return this._FromAccessTimeId;
+			}
+			set
+			{
+				if ((this._FromAccessTimeId != value))
+				{
+					if (this._FromAddressAccessTime.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._FromAccessTimeId = value;
+					this.SendPropertyChanged("FromAccessTimeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AddressAccessTime_RMCOrder_FromAddressAccessTime", Storage="_FromAddressAccessTime", ThisKey="FromAccessTimeId", OtherKey="Id", IsForeignKey=true)]
+		public AddressAccessTime FromAddressAccessTime
+		{
+			get
+			{
+				return this._FromAddressAccessTime.Entity;
+			}
+			set
+			{
+				AddressAccessTime previousValue = this._FromAddressAccessTime.Entity;
+				if (((previousValue != value) 
+							|| (this._FromAddressAccessTime.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._FromAddressAccessTime.Entity = null;
+					}
+					this._FromAddressAccessTime.Entity = value;
+					if ((value != null))
+					{
+						this._FromAccessTimeId = value.Id;
+					}
+					else
+					{
+						this._FromAccessTimeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("FromAddressAccessTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToAccessTimeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ToAccessTimeId
+		{
+			get
+			{
+				return this._ToAccessTimeId;
+			}
+			set
+			{
+				if ((this._ToAccessTimeId != value))
+				{
+					if (this._ToAddressAccessTime.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ToAccessTimeId = value;
+					this.SendPropertyChanged("ToAccessTimeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AddressAccessTime_RMCOrder_ToAddressAccessTime", Storage="_ToAddressAccessTime", ThisKey="ToAccessTimeId", OtherKey="Id", IsForeignKey=true)]
+		public AddressAccessTime ToAddressAccessTime
+		{
+			get
+			{
+				return this._ToAddressAccessTime.Entity;
+			}
+			set
+			{
+				AddressAccessTime previousValue = this._ToAddressAccessTime.Entity;
+				if (((previousValue != value) 
+							|| (this._ToAddressAccessTime.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._ToAddressAccessTime.Entity = null;
+					}
+					this._ToAddressAccessTime.Entity = value;
+					if ((value != null))
+					{
+						this._ToAccessTimeId = value.Id;
+					}
+					else
+					{
+						this._ToAccessTimeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("ToAddressAccessTime");
 				}
 			}
 		}

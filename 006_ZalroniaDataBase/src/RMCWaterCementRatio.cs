@@ -29,7 +29,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private string _MinimumCemContent;
+		private System.Nullable<int> _MinimumCemContent;
 		
 		private System.Nullable<int> _AggregateSizeId;
 		
@@ -258,8 +258,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MinimumCemContent", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MinimumCemContent
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MinimumCemContent", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> MinimumCemContent
 		{
 			get
 			{

@@ -103,7 +103,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _Longitude;
 		
-		private System.Nullable<int> _OrderNo;
+		private string _OrderNo;
 		
 		private System.Nullable<bool> _PortalCreated;
 		
@@ -219,7 +219,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _CustOrderNoExpiresDate;
 		
-		private string _CustOrderNoExpiresJobCount;
+		private System.Nullable<int> _CustOrderNoExpiresJobCount;
 		
 		private string _CustomerOrderNo;
 		
@@ -243,8 +243,6 @@ namespace Zalronia.DataBase
 		
 		private string _ExternalRef2;
 		
-		private System.Nullable<System.DateTime> _FromAddressAccessTime;
-		
 		private bool _FromImport;
 		
 		private System.Nullable<long> _HazOrderId;
@@ -265,7 +263,7 @@ namespace Zalronia.DataBase
 		
 		private string _OutletCode;
 		
-		private System.Nullable<int> _PortalId;
+		private System.Nullable<long> _PortalId;
 		
 		private string _Postcode;
 		
@@ -299,21 +297,19 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _SourceId;
 		
-		private string _TTBC;
+		private bool _TTBC;
 		
 		private System.Nullable<int> _TempPEProductId;
 		
 		private string _ThirdPartyContractNo;
 		
-		private System.Nullable<System.DateTime> _Time;
+		private string _Time;
 		
 		private System.Nullable<int> _TimeSlotId;
 		
-		private string _TimeType;
+		private System.Nullable<int> _TimeType;
 		
 		private System.Nullable<int> _TipOutletId;
-		
-		private System.Nullable<System.DateTime> _ToAddressAccessTime;
 		
 		private string _TonnageBuySell;
 		
@@ -355,6 +351,14 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Source> _Source;
 		
+		private System.Nullable<int> _FromAccessTimeId;
+		
+		private EntityRef<AddressAccessTime> _FromAddressAccessTime;
+		
+		private System.Nullable<int> _ToAccessTimeId;
+		
+		private EntityRef<AddressAccessTime> _ToAddressAccessTime;
+		
 		public SkipOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -385,6 +389,8 @@ namespace Zalronia.DataBase
 			this._Recurrence = default(EntityRef<Recurrence>);
 			this._SalesRep = default(EntityRef<SalesRep>);
 			this._Source = default(EntityRef<Source>);
+			this._FromAddressAccessTime = default(EntityRef<AddressAccessTime>);
+			this._ToAddressAccessTime = default(EntityRef<AddressAccessTime>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1408,8 +1414,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderNo", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> OrderNo
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderNo", DbType="NVarChar(50)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderNo
 		{
 			get
 			{
@@ -2537,8 +2543,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNoExpiresJobCount", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CustOrderNoExpiresJobCount
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNoExpiresJobCount", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CustOrderNoExpiresJobCount
 		{
 			get
 			{
@@ -2753,24 +2759,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromAddressAccessTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> FromAddressAccessTime
-		{
-			get
-			{
-				return this._FromAddressAccessTime;
-			}
-			set
-			{
-				if ((this._FromAddressAccessTime != value))
-				{
-					this.SendPropertyChanging();
-					this._FromAddressAccessTime = value;
-					this.SendPropertyChanged("FromAddressAccessTime");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromImport", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
 		public bool FromImport
 		{
@@ -2951,8 +2939,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> PortalId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> PortalId
 		{
 			get
 			{
@@ -3265,8 +3253,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TTBC", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TTBC
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TTBC", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool TTBC
 		{
 			get
 			{
@@ -3319,8 +3307,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> Time
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Time
 		{
 			get
 			{
@@ -3355,8 +3343,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeType
 		{
 			get
 			{
@@ -3387,24 +3375,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._TipOutletId = value;
 					this.SendPropertyChanged("TipOutletId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToAddressAccessTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> ToAddressAccessTime
-		{
-			get
-			{
-				return this._ToAddressAccessTime;
-			}
-			set
-			{
-				if ((this._ToAddressAccessTime != value))
-				{
-					this.SendPropertyChanging();
-					this._ToAddressAccessTime = value;
-					this.SendPropertyChanged("ToAddressAccessTime");
 				}
 			}
 		}
@@ -3854,6 +3824,114 @@ namespace Zalronia.DataBase
 						this._SourceId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Source");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromAccessTimeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> FromAccessTimeId
+		{
+			get
+			{
+				return this._FromAccessTimeId;
+			}
+			set
+			{
+				if ((this._FromAccessTimeId != value))
+				{
+					if (this._FromAddressAccessTime.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._FromAccessTimeId = value;
+					this.SendPropertyChanged("FromAccessTimeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AddressAccessTime_SkipOrder_FromAddressAccessTime", Storage="_FromAddressAccessTime", ThisKey="FromAccessTimeId", OtherKey="Id", IsForeignKey=true)]
+		public AddressAccessTime FromAddressAccessTime
+		{
+			get
+			{
+				return this._FromAddressAccessTime.Entity;
+			}
+			set
+			{
+				AddressAccessTime previousValue = this._FromAddressAccessTime.Entity;
+				if (((previousValue != value) 
+							|| (this._FromAddressAccessTime.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._FromAddressAccessTime.Entity = null;
+					}
+					this._FromAddressAccessTime.Entity = value;
+					if ((value != null))
+					{
+						this._FromAccessTimeId = value.Id;
+					}
+					else
+					{
+						this._FromAccessTimeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("FromAddressAccessTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToAccessTimeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ToAccessTimeId
+		{
+			get
+			{
+				return this._ToAccessTimeId;
+			}
+			set
+			{
+				if ((this._ToAccessTimeId != value))
+				{
+					if (this._ToAddressAccessTime.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ToAccessTimeId = value;
+					this.SendPropertyChanged("ToAccessTimeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AddressAccessTime_SkipOrder_ToAddressAccessTime", Storage="_ToAddressAccessTime", ThisKey="ToAccessTimeId", OtherKey="Id", IsForeignKey=true)]
+		public AddressAccessTime ToAddressAccessTime
+		{
+			get
+			{
+				return this._ToAddressAccessTime.Entity;
+			}
+			set
+			{
+				AddressAccessTime previousValue = this._ToAddressAccessTime.Entity;
+				if (((previousValue != value) 
+							|| (this._ToAddressAccessTime.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._ToAddressAccessTime.Entity = null;
+					}
+					this._ToAddressAccessTime.Entity = value;
+					if ((value != null))
+					{
+						this._ToAccessTimeId = value.Id;
+					}
+					else
+					{
+						this._ToAccessTimeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("ToAddressAccessTime");
 				}
 			}
 		}

@@ -23,6 +23,10 @@ namespace Zalronia.DataBase
 		
 		private bool _Connected;
 		
+		private string _Config;
+		
+		private string _Name;
+		
 		public WeighbridgeDevice()
 		{
 			this._Location = default(EntityRef<Location>);
@@ -134,6 +138,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Connected = value;
 					this.SendPropertyChanged("Connected");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Config", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Config
+		{
+			get
+			{
+				return this._Config;
+			}
+			set
+			{
+				if ((this._Config != value))
+				{
+					this.SendPropertyChanging();
+					this._Config = value;
+					this.SendPropertyChanged("Config");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Name
+		{
+			get
+			{
+				return this._Name;
+			}
+			set
+			{
+				if ((this._Name != value))
+				{
+					this.SendPropertyChanging();
+					this._Name = value;
+					this.SendPropertyChanged("Name");
 				}
 			}
 		}

@@ -115,7 +115,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _AreaId;
 		
-		private string _AveryGUI;
+		private System.Nullable<System.Guid> _AveryGUI;
 		
 		private System.Nullable<System.DateTime> _BatchPlantCreated;
 		
@@ -1419,8 +1419,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AveryGUI", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string AveryGUI
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AveryGUI", DbType="UniqueIdentifier", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.Guid> AveryGUI
 		{
 			get
 			{

@@ -73,7 +73,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _GrossWeightDateTime;
 		
-		private string _GrossWeightType;
+		private System.Nullable<int> _GrossWeightType;
 		
 		private string _GrossWeightUser;
 		
@@ -91,7 +91,7 @@ namespace Zalronia.DataBase
 		
 		private char _ProductPriceBuyOrSell;
 		
-		private string _QtyUnits;
+		private System.Nullable<decimal> _QtyUnits;
 		
 		private System.Nullable<decimal> _RequestedQty;
 		
@@ -99,7 +99,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _TareWeightDateTime;
 		
-		private string _TareWeightType;
+		private System.Nullable<int> _TareWeightType;
 		
 		private string _TareWeightUser;
 		
@@ -903,8 +903,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeightType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string GrossWeightType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeightType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> GrossWeightType
 		{
 			get
 			{
@@ -1069,8 +1069,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QtyUnits", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string QtyUnits
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QtyUnits", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> QtyUnits
 		{
 			get
 			{
@@ -1141,8 +1141,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeightType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TareWeightType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeightType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TareWeightType
 		{
 			get
 			{
