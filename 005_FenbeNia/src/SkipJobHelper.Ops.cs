@@ -73,7 +73,7 @@ namespace FenbeNia
 
             if (order != null)
             {
-                d.OrderNo = order.OrderNo.HasValue ? order.OrderNo.Value.ToString() : "";
+                d.OrderNo = order.OrderNo ?? "";
                 d.OrderDate = order.Date.HasValue ? order.Date.Value.ToShortDateString() : "";
                 d.IsCash = order.CashSale;
                 d.ContactEmail = order.ContactEmail;

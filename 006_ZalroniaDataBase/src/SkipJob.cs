@@ -221,13 +221,13 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _RepositionPrice;
 		
-		private string _Surcharge;
+		private System.Nullable<decimal> _Surcharge;
 		
-		private string _SurchargeAmountOver;
+		private System.Nullable<decimal> _SurchargeAmountOver;
 		
-		private string _SurchargeMax;
+		private System.Nullable<decimal> _SurchargeMax;
 		
-		private string _SurchargeMin;
+		private System.Nullable<decimal> _SurchargeMin;
 		
 		private System.Nullable<int> _TimeSlotId;
 		
@@ -2348,8 +2348,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Surcharge", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Surcharge
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Surcharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Surcharge
 		{
 			get
 			{
@@ -2366,8 +2366,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeAmountOver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SurchargeAmountOver
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeAmountOver", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> SurchargeAmountOver
 		{
 			get
 			{
@@ -2384,8 +2384,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeMax", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SurchargeMax
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeMax", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> SurchargeMax
 		{
 			get
 			{
@@ -2402,8 +2402,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeMin", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SurchargeMin
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeMin", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> SurchargeMin
 		{
 			get
 			{

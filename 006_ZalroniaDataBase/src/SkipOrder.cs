@@ -235,7 +235,7 @@ namespace Zalronia.DataBase
 		
 		private string _DutyOfCarePaymentRequired;
 		
-		private string _DutyOfCareRequired;
+		private bool _DutyOfCareRequired;
 		
 		private bool _ExcludeFromSiteLevelDOC;
 		
@@ -247,7 +247,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _HazOrderId;
 		
-		private string _ImportJobType;
+		private System.Nullable<int> _ImportJobType;
 		
 		private string _Jobs;
 		
@@ -277,7 +277,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _RecurrenceScheduleVehicleId;
 		
-		private string _RentalDayAllowance;
+		private System.Nullable<int> _RentalDayAllowance;
 		
 		private System.Nullable<int> _RepId;
 		
@@ -311,15 +311,15 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _TipOutletId;
 		
-		private string _TonnageBuySell;
+		private System.Nullable<char> _TonnageBuySell;
 		
 		private System.Nullable<decimal> _TonnageChargeValue;
 		
 		private string _TonnageCustOrderNo;
 		
-		private string _TonnageMax;
+		private System.Nullable<decimal> _TonnageMax;
 		
-		private string _TonnageMin;
+		private System.Nullable<decimal> _TonnageMin;
 		
 		private string _Town;
 		
@@ -2687,8 +2687,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string DutyOfCareRequired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool DutyOfCareRequired
 		{
 			get
 			{
@@ -2795,8 +2795,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImportJobType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ImportJobType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImportJobType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ImportJobType
 		{
 			get
 			{
@@ -3069,8 +3069,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RentalDayAllowance", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string RentalDayAllowance
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RentalDayAllowance", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RentalDayAllowance
 		{
 			get
 			{
@@ -3379,8 +3379,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageBuySell", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TonnageBuySell
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageBuySell", DbType="NChar(1)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<char> TonnageBuySell
 		{
 			get
 			{
@@ -3433,8 +3433,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageMax", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TonnageMax
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageMax", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TonnageMax
 		{
 			get
 			{
@@ -3451,8 +3451,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageMin", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TonnageMin
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageMin", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TonnageMin
 		{
 			get
 			{

@@ -151,7 +151,7 @@ namespace Zalronia.DataBase
 		
 		private string _Direction;
 		
-		private string _DriverSignature;
+		private byte[] _DriverSignature;
 		
 		private string _DriverSignatureName;
 		
@@ -173,7 +173,7 @@ namespace Zalronia.DataBase
 		
 		private string _NotesPrivate;
 		
-		private string _OperatorSignature;
+		private byte[] _OperatorSignature;
 		
 		private string _OperatorSignatureName;
 		
@@ -256,6 +256,8 @@ namespace Zalronia.DataBase
 		private EntityRef<ActivityCode> _ActivityCode;
 		
 		private EntityRef<SicCode> _SicCode;
+		
+		private string _AveryResponseData;
 		
 		public WeighbridgeJob()
 		{
@@ -1747,8 +1749,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string DriverSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public byte[] DriverSignature
 		{
 			get
 			{
@@ -1945,8 +1947,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OperatorSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string OperatorSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OperatorSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public byte[] OperatorSignature
 		{
 			get
 			{
@@ -2790,6 +2792,24 @@ namespace Zalronia.DataBase
 						this._SicCodeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("SicCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AveryResponseData", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AveryResponseData
+		{
+			get
+			{
+				return this._AveryResponseData;
+			}
+			set
+			{
+				if ((this._AveryResponseData != value))
+				{
+					this.SendPropertyChanging();
+					this._AveryResponseData = value;
+					this.SendPropertyChanged("AveryResponseData");
 				}
 			}
 		}
