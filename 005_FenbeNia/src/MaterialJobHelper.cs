@@ -406,7 +406,7 @@ namespace FenbeNia
                 ZoneCode = order != null && order.Zone != null ? order.Zone.Code : "",
                 ZoneDesc = order != null && order.Zone != null ? order.Zone.Description : "",
                 Date = job.Date.HasValue ? job.Date.Value.ToShortDateString() : "",
-                Time = job.Time.HasValue ? job.Time.Value.ToShortTimeString() : "",
+                Time = job.Time ?? "",
                 DateIn = job.Date,
                 TimeEstimate = job.TimeEstZoneRate,
                 DeliveryAddressName = order != null ? order.DeliveryAddressName : "",
@@ -461,7 +461,7 @@ namespace FenbeNia
 
             if (job.Date != null && job.Time != null)
             {
-                details.DateIn = job.Date.Value.Date.Add(job.Time.Value.TimeOfDay);
+                details.DateIn = job.Date.Value.Date.Add(Convert.ToDateTime(job.Time).TimeOfDay);
             }
 
             details.JobItems = job.MaterialJobItems.Where(a => a.Deleted == false).Select(mji => new MaterialJobItemOut

@@ -223,9 +223,9 @@ namespace FenbeNia
 
             decimal rate = ParseDecimal(surcharge) ?? 0;
             decimal? units = !string.IsNullOrEmpty(qty) ? ParseDecimal(qty) : ParseDecimal(weight);
-            decimal over = ParseDecimal(job.SurchargeAmountOver) ?? 0;
-            decimal min = ParseDecimal(job.SurchargeMin) ?? 0;
-            decimal max = ParseDecimal(job.SurchargeMax) ?? 0;
+            decimal over = job.SurchargeAmountOver ?? 0;
+            decimal min = job.SurchargeMin ?? 0;
+            decimal max = job.SurchargeMax ?? 0;
             decimal chOver = job.CHTonnageOverTNS ?? 0;
 
             decimal actualOver = 0;

@@ -227,13 +227,13 @@ namespace Zalronia.DataBase
 		
 		private string _ShortNotes;
 		
-		private System.Nullable<System.DateTime> _Time;
+		private string _Time;
 		
 		private string _TimeEstZoneRate;
 		
 		private System.Nullable<int> _TimeType;
 		
-		private string _ToBeLabTested;
+		private bool _ToBeLabTested;
 		
 		private int _VehicleScheduleOrder;
 		
@@ -2404,8 +2404,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> Time
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Time
 		{
 			get
 			{
@@ -2458,8 +2458,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToBeLabTested", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ToBeLabTested
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToBeLabTested", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ToBeLabTested
 		{
 			get
 			{

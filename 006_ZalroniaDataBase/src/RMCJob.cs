@@ -157,7 +157,7 @@ namespace Zalronia.DataBase
 		
 		private string _ShortNotes;
 		
-		private System.Nullable<System.DateTime> _Time;
+		private string _Time;
 		
 		private string _TimeEstZoneRate;
 		
@@ -1647,8 +1647,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> Time
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Time
 		{
 			get
 			{

@@ -149,7 +149,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _Date;
 		
-		private string _Direction;
+		private System.Nullable<int> _Direction;
 		
 		private byte[] _DriverSignature;
 		
@@ -195,13 +195,13 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _SicCodeId;
 		
-		private string _TTBC;
+		private bool _TTBC;
 		
 		private string _TimeOffSite;
 		
 		private string _TimeOnSite;
 		
-		private string _ToBeLabTested;
+		private bool _ToBeLabTested;
 		
 		private System.Nullable<int> _Type;
 		
@@ -1731,8 +1731,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Direction", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Direction
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Direction", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Direction
 		{
 			get
 			{
@@ -2153,8 +2153,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TTBC", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TTBC
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TTBC", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool TTBC
 		{
 			get
 			{
@@ -2207,8 +2207,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToBeLabTested", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ToBeLabTested
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToBeLabTested", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ToBeLabTested
 		{
 			get
 			{

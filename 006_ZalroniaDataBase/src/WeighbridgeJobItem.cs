@@ -73,7 +73,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _GrossWeightDateTime;
 		
-		private System.Nullable<int> _GrossWeightType;
+		private System.Nullable<char> _GrossWeightType;
 		
 		private string _GrossWeightUser;
 		
@@ -99,7 +99,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _TareWeightDateTime;
 		
-		private System.Nullable<int> _TareWeightType;
+		private System.Nullable<char> _TareWeightType;
 		
 		private string _TareWeightUser;
 		
@@ -903,8 +903,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeightType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> GrossWeightType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeightType", DbType="NChar(1)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<char> GrossWeightType
 		{
 			get
 			{
@@ -1141,8 +1141,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeightType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> TareWeightType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeightType", DbType="NChar(1)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<char> TareWeightType
 		{
 			get
 			{

@@ -25,7 +25,7 @@ namespace FenbeNia.Modules.RMC
             output.TicketNo = job.TicketNo;
             output.Type = OperationJobType.RMC;
             output.DeliveryDate = job.Date;
-            output.Time = job.Time.HasValue ? job.Time.Value.ToShortTimeString() : "";
+            output.Time = job.Time ?? "";
             output.ShortNotes = job.ShortNotes;
             output.Notes = job.Notes;
             output.CustOrderNo = !string.IsNullOrEmpty(job.CustOrderNo) ? job.CustOrderNo : (order != null ? order.CustOrderNo : "");
