@@ -5377,6 +5377,7 @@ CREATE TABLE [dbo].[SkipOrder](
   [ExtraRef1] NVarChar(MAX),
   [FromAccessTimeId] Int,
   [ToAccessTimeId] Int,
+  [HazType] Int NOT NULL,
   CONSTRAINT [PK_dbo.SkipOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -7208,26 +7209,26 @@ CREATE TABLE [dbo].[WeighbridgeJobItem](
   [TippingLocationId] Int,
   [WeighbridgeJobId] BigInt,
   [Deleted] Bit NOT NULL,
-  [GrossWeight] Decimal(18,2),
+  [GrossWeight] Int,
   [LoadingItemExceptionId] Int,
   [LoadingItemNotes] NVarChar(MAX),
   [LoadingQuantity] Decimal(18,2),
-  [TareWeight] Decimal(18,2),
+  [TareWeight] Int,
   [ContainerId] Int,
-  [GrossTally] NVarChar(MAX),
+  [GrossTally] Int,
   [GrossWeightDateTime] DateTime,
   [GrossWeightType] NChar(1),
   [GrossWeightUser] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [NettTotal] Decimal(18,2),
-  [NettWeight] Decimal(18,2),
+  [NettWeight] Int,
   [ProductId] Int,
   [ProductPrice] Decimal(18,2),
   [ProductPriceBuyOrSell] char DEFAULT 'S',
   [QtyUnits] Decimal(18,2),
   [RequestedQty] Decimal(18,2),
-  [TareTally] NVarChar(MAX),
+  [TareTally] Int,
   [TareWeightDateTime] DateTime,
   [TareWeightType] NChar(1),
   [TareWeightUser] NVarChar(MAX),
@@ -8923,9 +8924,6 @@ ALTER TABLE [dbo].[SkipOrder]
 GO
 ALTER TABLE [dbo].[SkipOrder]
   ADD CONSTRAINT [AreaCode_SkipOrder] FOREIGN KEY ([AreaCodeId]) REFERENCES [dbo].[AreaCode]([Id])
-GO
-ALTER TABLE [dbo].[SkipOrder]
-  ADD CONSTRAINT [HazType_SkipOrder] FOREIGN KEY ([HazTypeId]) REFERENCES [dbo].[HazType]([Id])
 GO
 ALTER TABLE [dbo].[SkipOrder]
   ADD CONSTRAINT [Recurrence_SkipOrder] FOREIGN KEY ([RecurrenceId]) REFERENCES [dbo].[Recurrence]([Id])

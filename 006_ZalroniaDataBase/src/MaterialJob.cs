@@ -83,11 +83,11 @@ namespace Zalronia.DataBase
 		
 		private string _ConcreteActuallyDelivered;
 		
-		private System.Data.Linq.Binary _ConcreteDeclarationSignature;
+		private byte[] _ConcreteDeclarationSignature;
 		
 		private string _ConcreteDeclarationSignedBy;
 		
-		private System.Data.Linq.Binary _ConcreteExtraWaterSignature;
+		private byte[] _ConcreteExtraWaterSignature;
 		
 		private string _ConcreteExtraWaterSignedBy;
 		
@@ -117,11 +117,11 @@ namespace Zalronia.DataBase
 		
 		private string _ExternalRef5;
 		
-		private System.Data.Linq.Binary _FromEmployeeSignature;
+		private byte[] _FromEmployeeSignature;
 		
 		private string _FromEmployeeSignatureSignedBy;
 		
-		private System.Data.Linq.Binary _FromOtherSignature;
+		private byte[] _FromOtherSignature;
 		
 		private string _FromOtherSignatureSignedBy;
 		
@@ -177,11 +177,11 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _TimeJobSelected;
 		
-		private System.Data.Linq.Binary _ToEmployeeSignature;
+		private byte[] _ToEmployeeSignature;
 		
 		private string _ToEmployeeSignatureSignedBy;
 		
-		private System.Data.Linq.Binary _ToOtherSignature;
+		private byte[] _ToOtherSignature;
 		
 		private string _ToOtherSignatureSignedBy;
 		
@@ -1081,7 +1081,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteDeclarationSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary ConcreteDeclarationSignature
+		public byte[] ConcreteDeclarationSignature
 		{
 			get
 			{
@@ -1117,7 +1117,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteExtraWaterSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary ConcreteExtraWaterSignature
+		public byte[] ConcreteExtraWaterSignature
 		{
 			get
 			{
@@ -1387,7 +1387,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromEmployeeSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary FromEmployeeSignature
+		public byte[] FromEmployeeSignature
 		{
 			get
 			{
@@ -1423,7 +1423,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromOtherSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary FromOtherSignature
+		public byte[] FromOtherSignature
 		{
 			get
 			{
@@ -1927,7 +1927,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToEmployeeSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary ToEmployeeSignature
+		public byte[] ToEmployeeSignature
 		{
 			get
 			{
@@ -1963,7 +1963,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToOtherSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary ToOtherSignature
+		public byte[] ToOtherSignature
 		{
 			get
 			{

@@ -61,11 +61,11 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _CustomerFeedbackRating;
 		
-		private System.Data.Linq.Binary _CustomerSignature;
+		private byte[] _CustomerSignature;
 		
 		private string _CustomerSignedBy;
 		
-		private System.Data.Linq.Binary _DeclarationSignature;
+		private byte[] _DeclarationSignature;
 		
 		private string _DeclarationSignedBy;
 		
@@ -75,11 +75,11 @@ namespace Zalronia.DataBase
 		
 		private string _DriverHandheldActual;
 		
-		private System.Data.Linq.Binary _DriverSignature;
+		private byte[] _DriverSignature;
 		
 		private string _DriverSignedBy;
 		
-		private System.Data.Linq.Binary _ExtraWaterSignature;
+		private byte[] _ExtraWaterSignature;
 		
 		private string _ExtraWaterSignedBy;
 		
@@ -784,7 +784,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary CustomerSignature
+		public byte[] CustomerSignature
 		{
 			get
 			{
@@ -820,7 +820,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeclarationSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary DeclarationSignature
+		public byte[] DeclarationSignature
 		{
 			get
 			{
@@ -910,7 +910,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary DriverSignature
+		public byte[] DriverSignature
 		{
 			get
 			{
@@ -946,7 +946,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraWaterSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary ExtraWaterSignature
+		public byte[] ExtraWaterSignature
 		{
 			get
 			{

@@ -143,11 +143,11 @@ namespace Zalronia.DataBase
 		
 		private string _ParkingTicketValue;
 		
-		private System.Data.Linq.Binary _Signature1;
+		private byte[] _Signature1;
 		
 		private string _Signature1SignedBy;
 		
-		private System.Data.Linq.Binary _Signature2;
+		private byte[] _Signature2;
 		
 		private string _Signature2SignedBy;
 		
@@ -1643,7 +1643,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature1", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary Signature1
+		public byte[] Signature1
 		{
 			get
 			{
@@ -1679,7 +1679,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature2", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary Signature2
+		public byte[] Signature2
 		{
 			get
 			{

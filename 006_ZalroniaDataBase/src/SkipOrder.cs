@@ -335,8 +335,6 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _HazTypeId;
 		
-		private EntityRef<HazType> _HazType;
-		
 		private EntityRef<Recurrence> _Recurrence;
 		
 		private System.Nullable<int> _SalesRepId;
@@ -358,6 +356,8 @@ namespace Zalronia.DataBase
 		private System.Nullable<int> _ToAccessTimeId;
 		
 		private EntityRef<AddressAccessTime> _ToAddressAccessTime;
+		
+		private int _HazType;
 		
 		public SkipOrder()
 		{
@@ -385,7 +385,6 @@ namespace Zalronia.DataBase
 			this._SicCode = default(EntityRef<SicCode>);
 			this._SkipOrderCharges = new EntitySet<SkipOrderCharge>(new Action<SkipOrderCharge>(this.attach_SkipOrderCharges), new Action<SkipOrderCharge>(this.detach_SkipOrderCharges));
 			this._AreaCode = default(EntityRef<AreaCode>);
-			this._HazType = default(EntityRef<HazType>);
 			this._Recurrence = default(EntityRef<Recurrence>);
 			this._SalesRep = default(EntityRef<SalesRep>);
 			this._Source = default(EntityRef<Source>);
@@ -3613,45 +3612,9 @@ namespace Zalronia.DataBase
 			{
 				if ((this._HazTypeId != value))
 				{
-					if (this._HazType.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
 					this.SendPropertyChanging();
 					this._HazTypeId = value;
 					this.SendPropertyChanged("HazTypeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazType_SkipOrder", Storage="_HazType", ThisKey="HazTypeId", OtherKey="Id", IsForeignKey=true)]
-		public HazType HazType
-		{
-			get
-			{
-				return this._HazType.Entity;
-			}
-			set
-			{
-				HazType previousValue = this._HazType.Entity;
-				if (((previousValue != value) 
-							|| (this._HazType.HasLoadedOrAssignedValue == false)))
-				{
-					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._HazType.Entity = null;
-					}
-					this._HazType.Entity = value;
-					if ((value != null))
-					{
-						this._HazTypeId = value.Id;
-					}
-					else
-					{
-						this._HazTypeId = default(Nullable<int>);
-					}
-					this.SendPropertyChanged("HazType");
 				}
 			}
 		}
@@ -3932,6 +3895,24 @@ namespace Zalronia.DataBase
 						this._ToAccessTimeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("ToAddressAccessTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazType", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int HazType
+		{
+			get
+			{
+				return this._HazType;
+			}
+			set
+			{
+				if ((this._HazType != value))
+				{
+					this.SendPropertyChanging();
+					this._HazType = value;
+					this.SendPropertyChanged("HazType");
 				}
 			}
 		}

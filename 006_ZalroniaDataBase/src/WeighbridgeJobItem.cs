@@ -57,7 +57,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private System.Nullable<decimal> _GrossWeight;
+		private System.Nullable<int> _GrossWeight;
 		
 		private System.Nullable<int> _LoadingItemExceptionId;
 		
@@ -65,11 +65,11 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _LoadingQuantity;
 		
-		private System.Nullable<decimal> _TareWeight;
+		private System.Nullable<int> _TareWeight;
 		
 		private System.Nullable<int> _ContainerId;
 		
-		private string _GrossTally;
+		private System.Nullable<int> _GrossTally;
 		
 		private System.Nullable<System.DateTime> _GrossWeightDateTime;
 		
@@ -83,7 +83,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _NettTotal;
 		
-		private System.Nullable<decimal> _NettWeight;
+		private System.Nullable<int> _NettWeight;
 		
 		private System.Nullable<int> _ProductId;
 		
@@ -95,7 +95,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _RequestedQty;
 		
-		private string _TareTally;
+		private System.Nullable<int> _TareTally;
 		
 		private System.Nullable<System.DateTime> _TareWeightDateTime;
 		
@@ -759,8 +759,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> GrossWeight
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeight", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> GrossWeight
 		{
 			get
 			{
@@ -831,8 +831,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> TareWeight
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeight", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TareWeight
 		{
 			get
 			{
@@ -867,8 +867,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossTally", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string GrossTally
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossTally", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> GrossTally
 		{
 			get
 			{
@@ -993,8 +993,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NettWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> NettWeight
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NettWeight", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> NettWeight
 		{
 			get
 			{
@@ -1105,8 +1105,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareTally", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TareTally
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareTally", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TareTally
 		{
 			get
 			{
