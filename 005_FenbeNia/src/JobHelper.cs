@@ -164,7 +164,7 @@ namespace FenbeNia
                     if (matJob == null) break;
 
                     matJob.Date = job.Date;
-                    matJob.Time = job.Time.ToNullDateTime();
+                    matJob.Time = job.Time;
                     matJob.CustOrderNo = job.CustomerOrderNo;
                     matJob.Notes = job.JobNotes;
                     matJob.ShortNotes = job.JobShortNotes;

@@ -57,7 +57,7 @@ namespace FenbeNia
             if (!string.IsNullOrEmpty(date) && DateTime.TryParse(date, out jobDate))
             {
                 job.Date = jobDate.Date;
-                job.Time = jobDate;
+                job.Time = jobDate.ToShortTimeString();
             }
             else if (job.Date == null)
             {

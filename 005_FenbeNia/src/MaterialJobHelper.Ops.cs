@@ -31,7 +31,7 @@ namespace FenbeNia
             output.TicketNo = job.TicketNo;
             output.Type = OperationJobType.Materials;
             output.DeliveryDate = job.Date;
-            output.Time = job.Time.HasValue ? job.Time.Value.ToShortTimeString() : "";
+            output.Time = job.Time ?? "";
             output.CreatedByWeighbridge = job.CreatedByWeighbridge;
             output.ShortNotes = job.ShortNotes;
             output.Notes = job.Notes;

@@ -4404,6 +4404,7 @@ CREATE TABLE [dbo].[RMCJob](
   [PaymentTax] Decimal(18,2),
   [PaymentType] Int,
   [Qty] Decimal(18,2),
+  [VehicleTypeId] Int,
   CONSTRAINT [PK_dbo.RMCJob] PRIMARY KEY ([Id])
   )
 GO

@@ -233,6 +233,8 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<WeighbridgeJob> _WeighbridgeJobs;
 		
+		private System.Nullable<int> _VehicleTypeId;
+		
 		public RMCJob()
 		{
 			this._PaymentBreakdowns = new EntitySet<PaymentBreakdown>(new Action<PaymentBreakdown>(this.attach_PaymentBreakdowns), new Action<PaymentBreakdown>(this.detach_PaymentBreakdowns));
@@ -2354,6 +2356,24 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._WeighbridgeJobs.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> VehicleTypeId
+		{
+			get
+			{
+				return this._VehicleTypeId;
+			}
+			set
+			{
+				if ((this._VehicleTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._VehicleTypeId = value;
+					this.SendPropertyChanged("VehicleTypeId");
+				}
 			}
 		}
 		
