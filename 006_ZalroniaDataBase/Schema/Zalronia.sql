@@ -5200,6 +5200,7 @@ CREATE TABLE [dbo].[SkipJob](
   [UsePreSetWasteBreakdown] Bit NOT NULL,
   [TimeStart] DateTime,
   [IsActionEventWithTotalPrice] Bit NOT NULL,
+  [CollectionPrice] Decimal(18,2),
   CONSTRAINT [PK_dbo.SkipJob] PRIMARY KEY ([Id])
   )
 GO
@@ -8850,9 +8851,6 @@ ALTER TABLE [dbo].[SkipJob]
 GO
 ALTER TABLE [dbo].[SkipJob]
   ADD CONSTRAINT [Product_SkipJob1] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
-GO
-ALTER TABLE [dbo].[SkipJob]
-  ADD CONSTRAINT [CollectionPrice_SkipJob] FOREIGN KEY ([CollectionPriceId]) REFERENCES [dbo].[CollectionPrice]([Id])
 GO
 ALTER TABLE [dbo].[SkipJob]
   ADD CONSTRAINT [SolderiaJob_SkipJob] FOREIGN KEY ([SolderiaJobId]) REFERENCES [dbo].[SolderiaJob]([Id])

@@ -245,8 +245,6 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _CollectionPriceId;
 		
-		private EntityRef<CollectionPrice> _CollectionPrice;
-		
 		private System.Nullable<int> _SolderiaJobId;
 		
 		private EntityRef<SolderiaJob> _SolderiaJob;
@@ -309,6 +307,8 @@ namespace Zalronia.DataBase
 		
 		private bool _IsActionEventWithTotalPrice;
 		
+		private System.Nullable<decimal> _CollectionPrice;
+		
 		public SkipJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -322,7 +322,6 @@ namespace Zalronia.DataBase
 			this._SkipOrder = default(EntityRef<SkipOrder>);
 			this._Product = default(EntityRef<Product>);
 			this._Product1 = default(EntityRef<Product>);
-			this._CollectionPrice = default(EntityRef<CollectionPrice>);
 			this._SolderiaJob = default(EntityRef<SolderiaJob>);
 			this._TimeSlot = default(EntityRef<TimeSlot>);
 			this._CancellationType = default(EntityRef<CancellationType>);
@@ -2561,45 +2560,9 @@ namespace Zalronia.DataBase
 			{
 				if ((this._CollectionPriceId != value))
 				{
-					if (this._CollectionPrice.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
 					this.SendPropertyChanging();
 					this._CollectionPriceId = value;
 					this.SendPropertyChanged("CollectionPriceId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CollectionPrice_SkipJob", Storage="_CollectionPrice", ThisKey="CollectionPriceId", OtherKey="Id", IsForeignKey=true)]
-		public CollectionPrice CollectionPrice
-		{
-			get
-			{
-				return this._CollectionPrice.Entity;
-			}
-			set
-			{
-				CollectionPrice previousValue = this._CollectionPrice.Entity;
-				if (((previousValue != value) 
-							|| (this._CollectionPrice.HasLoadedOrAssignedValue == false)))
-				{
-					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._CollectionPrice.Entity = null;
-					}
-					this._CollectionPrice.Entity = value;
-					if ((value != null))
-					{
-						this._CollectionPriceId = value.Id;
-					}
-					else
-					{
-						this._CollectionPriceId = default(Nullable<int>);
-					}
-					this.SendPropertyChanged("CollectionPrice");
 				}
 			}
 		}
@@ -3189,6 +3152,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._IsActionEventWithTotalPrice = value;
 					this.SendPropertyChanged("IsActionEventWithTotalPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CollectionPrice
+		{
+			get
+			{
+				return this._CollectionPrice;
+			}
+			set
+			{
+				if ((this._CollectionPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CollectionPrice = value;
+					this.SendPropertyChanged("CollectionPrice");
 				}
 			}
 		}
