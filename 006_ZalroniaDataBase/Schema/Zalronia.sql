@@ -403,8 +403,8 @@ GO
 CREATE TABLE [dbo].[BatchPlantOutlet](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
-  [BatchPlant] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
+  [BatchPlantId] Int,
   CONSTRAINT [PK_dbo.BatchPlantOutlet] PRIMARY KEY ([Id])
   )
 GO
@@ -7141,7 +7141,7 @@ CREATE TABLE [dbo].[WeighbridgeJob](
   [Type] Int,
   [WasteCarrierRegNo] NVarChar(MAX),
   [WasteInConfirmationProductIds] NVarChar(MAX),
-  [WeighbridgeTemplateId] Int,
+  [WeighbridgeTemplateId] BigInt,
   [AveryCompletedSync] DateTime,
   [AveryCreated] DateTime,
   [BadDebtContact] NVarChar(MAX),
@@ -7555,6 +7555,9 @@ ALTER TABLE [dbo].[Address]
 GO
 ALTER TABLE [dbo].[BatchPlantOutlet]
   ADD CONSTRAINT [Outlet_BatchPlantOutlet] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[BatchPlantOutlet]
+  ADD CONSTRAINT [BatchPlant_BatchPlantOutlet] FOREIGN KEY ([BatchPlantId]) REFERENCES [dbo].[BatchPlant]([Id])
 GO
 ALTER TABLE [dbo].[BatchPlant]
   ADD CONSTRAINT [Outlet_BatchPlant] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])

@@ -19,13 +19,16 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
-		private string _BatchPlant;
-		
 		private bool _Deleted;
+		
+		private System.Nullable<int> _BatchPlantId;
+		
+		private EntityRef<BatchPlant> _BatchPlant;
 		
 		public BatchPlantOutlet()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
+			this._BatchPlant = default(EntityRef<BatchPlant>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -64,24 +67,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._OutletId = value;
 					this.SendPropertyChanged("OutletId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchPlant", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string BatchPlant
-		{
-			get
-			{
-				return this._BatchPlant;
-			}
-			set
-			{
-				if ((this._BatchPlant != value))
-				{
-					this.SendPropertyChanging();
-					this._BatchPlant = value;
-					this.SendPropertyChanged("BatchPlant");
 				}
 			}
 		}
@@ -134,6 +119,60 @@ namespace Zalronia.DataBase
 						this._OutletId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Outlet");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BatchPlantId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> BatchPlantId
+		{
+			get
+			{
+				return this._BatchPlantId;
+			}
+			set
+			{
+				if ((this._BatchPlantId != value))
+				{
+					if (this._BatchPlant.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._BatchPlantId = value;
+					this.SendPropertyChanged("BatchPlantId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="BatchPlant_BatchPlantOutlet", Storage="_BatchPlant", ThisKey="BatchPlantId", OtherKey="Id", IsForeignKey=true)]
+		public BatchPlant BatchPlant
+		{
+			get
+			{
+				return this._BatchPlant.Entity;
+			}
+			set
+			{
+				BatchPlant previousValue = this._BatchPlant.Entity;
+				if (((previousValue != value) 
+							|| (this._BatchPlant.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._BatchPlant.Entity = null;
+					}
+					this._BatchPlant.Entity = value;
+					if ((value != null))
+					{
+						this._BatchPlantId = value.Id;
+					}
+					else
+					{
+						this._BatchPlantId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("BatchPlant");
 				}
 			}
 		}

@@ -209,7 +209,7 @@ namespace Zalronia.DataBase
 		
 		private string _WasteInConfirmationProductIds;
 		
-		private System.Nullable<int> _WeighbridgeTemplateId;
+		private System.Nullable<long> _WeighbridgeTemplateId;
 		
 		private EntitySet<Payment> _Payments;
 		
@@ -2279,8 +2279,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeTemplateId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> WeighbridgeTemplateId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeTemplateId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> WeighbridgeTemplateId
 		{
 			get
 			{
