@@ -403,8 +403,8 @@ GO
 CREATE TABLE [dbo].[BatchPlantOutlet](
   [Id] Int NOT NULL IDENTITY,
   [OutletId] Int,
-  [BatchPlant] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
+  [BatchPlantId] Int,
   CONSTRAINT [PK_dbo.BatchPlantOutlet] PRIMARY KEY ([Id])
   )
 GO
@@ -420,8 +420,8 @@ CREATE TABLE [dbo].[BatchPlant](
   [ExtReference4] NVarChar(MAX),
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
-  [LastReceivedIn] DateTime NOT NULL,
-  [LastSentOut] DateTime NOT NULL,
+  [LastReceivedIn] DateTime,
+  [LastSentOut] DateTime,
   [Name] NVarChar(MAX),
   [Notes] NVarChar(MAX),
   [Version] NVarChar(MAX),
@@ -2712,10 +2712,10 @@ CREATE TABLE [dbo].[MaterialJob](
   [Notes] NVarChar(MAX),
   [Qty] Decimal(18,2),
   [ShortNotes] NVarChar(MAX),
-  [Time] DateTime,
+  [Time] NVarChar(MAX),
   [TimeEstZoneRate] NVarChar(MAX),
   [TimeType] Int,
-  [ToBeLabTested] NVarChar(MAX),
+  [ToBeLabTested] Bit NOT NULL,
   [VehicleScheduleOrder] Int NOT NULL,
   [BulkyItem] NVarChar(MAX),
   [WasteAllocation] NVarChar(MAX),
@@ -2843,7 +2843,7 @@ CREATE TABLE [dbo].[MaterialOrder](
   [ContactName] NVarChar(MAX),
   [ContactTel] NVarChar(MAX),
   [CustOrderNo] NVarChar(MAX),
-  [LoadSize] Decimal(18,2),
+  [LoadSize] Int,
   [AddressTypeId] Int,
   [AlternativeBillingAddressId] Int,
   [Analysis1] NVarChar(MAX),
@@ -2862,19 +2862,18 @@ CREATE TABLE [dbo].[MaterialOrder](
   [ContractNo] NVarChar(MAX),
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
-  [CustOrderNoExpires] NVarChar(MAX),
-  [CustOrderNoExpiresJobCount] NVarChar(MAX),
+  [CustOrderNoExpires] DateTime,
+  [CustOrderNoExpiresJobCount] Int,
   [CutOffTime] DateTime,
   [Date] DateTime,
   [DeliveryAddressNo] NVarChar(MAX),
   [Directions] NVarChar(MAX),
   [DisableJobCreation] NVarChar(MAX),
   [EmailUpdates] NVarChar(MAX),
-  [Expires] NVarChar(MAX),
+  [Expires] DateTime,
   [FixedOutlet] NVarChar(MAX),
-  [Flagged] NVarChar(MAX),
+  [Flagged] Bit NOT NULL,
   [FromAccessTimeId] Int,
-  [FromAddressAccessTime] DateTime,
   [FromImport] NVarChar(MAX),
   [HaulageDirection] Bit NOT NULL,
   [HaulageRequired] NChar(1),
@@ -2886,10 +2885,10 @@ CREATE TABLE [dbo].[MaterialOrder](
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [LicenceNumber] NVarChar(MAX),
-  [MoneyOutstanding] NVarChar(MAX),
+  [MoneyOutstanding] Bit NOT NULL,
   [Notes] NVarChar(MAX),
   [NotesPrivate] NVarChar(MAX),
-  [OrderSpend] NVarChar(MAX),
+  [OrderSpend] Decimal(18,2),
   [OrderedBy] NVarChar(MAX),
   [OrderedByContactSurname] NVarChar(MAX),
   [OrderedByContactTypeId] Int,
@@ -2906,7 +2905,7 @@ CREATE TABLE [dbo].[MaterialOrder](
   [OutletOverrideAddressName] NVarChar(MAX),
   [OutletOverrideAddressNo] NVarChar(MAX),
   [OutletOverrideAddressPostcode] NVarChar(MAX),
-  [Pinned] NVarChar(MAX),
+  [Pinned] Bit NOT NULL,
   [QuestionnaireId] Int,
   [RecurrenceScheduleVehicleId] Int,
   [Reference1] NVarChar(MAX),
@@ -2919,13 +2918,12 @@ CREATE TABLE [dbo].[MaterialOrder](
   [SicCodeId] Int,
   [SourceId] Int,
   [SpecialInstructions] NVarChar(MAX),
-  [SplitJobsInGrouping] NVarChar(MAX),
+  [SplitJobsInGrouping] Bit NOT NULL,
   [SpreaderNo] NVarChar(MAX),
   [Status] Int,
-  [TTBC] NVarChar(MAX),
+  [TTBC] Bit NOT NULL,
   [ThirdPartyContractNo] NVarChar(MAX),
   [ToAccessTimeId] Int,
-  [ToAddressAccessTime] DateTime,
   [Type] NVarChar(MAX),
   [AreaCodeId] Int,
   [RecurrenceId] Int,
@@ -4349,12 +4347,12 @@ CREATE TABLE [dbo].[RMCJob](
   [TimeOnRouteToDeliver] DateTime,
   [TimeStartPour] DateTime,
   [TimeStopPour] DateTime,
-  [UnauthorisedWater] NVarChar(MAX),
+  [UnauthorisedWater] Decimal(18,2),
   [UncarriedQuantity] Decimal(18,2),
   [Vehicle] NVarChar(MAX),
   [WaitingTime] NVarChar(MAX),
   [WaitingTimeTicks] BigInt,
-  [ColdIndicator] NVarChar(MAX),
+  [ColdIndicator] Bit NOT NULL,
   [CompletionOnHold] Bit NOT NULL,
   [CustOrderNo] NVarChar(MAX),
   [HaulierRef] NVarChar(MAX),
@@ -4364,7 +4362,7 @@ CREATE TABLE [dbo].[RMCJob](
   [PlantBatchRef] NVarChar(MAX),
   [PlantCompleted] DateTime,
   [PlantLastMessage] NVarChar(MAX),
-  [PlantLoadTime] DateTime,
+  [PlantLoadTime] NVarChar(MAX),
   [PlantQty] Decimal(18,2),
   [PlantSlump] NVarChar(MAX),
   [RecievedFromPlant] DateTime,
@@ -4372,7 +4370,7 @@ CREATE TABLE [dbo].[RMCJob](
   [SendingToPlant] DateTime,
   [SentToPlant] DateTime,
   [ShortNotes] NVarChar(MAX),
-  [Time] DateTime,
+  [Time] NVarChar(MAX),
   [TimeEstZoneRate] NVarChar(MAX),
   [TimeType] Int,
   [VehicleScheduleOrder] Int NOT NULL,
@@ -4406,6 +4404,7 @@ CREATE TABLE [dbo].[RMCJob](
   [PaymentTax] Decimal(18,2),
   [PaymentType] Int,
   [Qty] Decimal(18,2),
+  [VehicleTypeId] Int,
   CONSTRAINT [PK_dbo.RMCJob] PRIMARY KEY ([Id])
   )
 GO
@@ -4564,11 +4563,9 @@ CREATE TABLE [dbo].[RMCOrder](
   [DeliveryAddressLine4] NVarChar(MAX),
   [DeliveryAddressNo] NVarChar(MAX),
   [DeliveryAddressPostcode] NVarChar(MAX),
-  [FromAddressAccessTime] DateTime,
   [OrderedByEmail] NVarChar(MAX),
   [OrderedByEmailSend] Bit NOT NULL,
   [Status] Int,
-  [ToAddressAccessTime] DateTime,
   [AddressTypeId] Int,
   [AreaId] Int,
   [CustOrderNo] NVarChar(MAX),
@@ -4605,6 +4602,8 @@ CREATE TABLE [dbo].[RMCOrder](
   [RepId] Int,
   [SourceId] Int,
   [HaulageRequired] NChar(1),
+  [FromAccessTimeId] Int,
+  [ToAccessTimeId] Int,
   CONSTRAINT [PK_dbo.RMCOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -4657,7 +4656,7 @@ CREATE TABLE [dbo].[RMCWaterCementRatio](
   [MixTypeId] Int,
   [CementTypeId] Int,
   [Deleted] Bit NOT NULL,
-  [MinimumCemContent] NVarChar(MAX),
+  [MinimumCemContent] Int,
   [AggregateSizeId] Int,
   [AggregateTypeId] Int,
   [SlumpId] Int,
@@ -5064,7 +5063,7 @@ CREATE TABLE [dbo].[SkipJobCharge](
   [OverrideQty] Decimal(18,2),
   [PPU] Decimal(18,2),
   [PortalCreated] Bit NOT NULL,
-  [PortalId] Int,
+  [PortalId] BigInt,
   [Ref] NVarChar(MAX),
   [CHPPU] Decimal(18,2),
   CONSTRAINT [PK_dbo.SkipJobCharge] PRIMARY KEY ([Id])
@@ -5164,10 +5163,10 @@ CREATE TABLE [dbo].[SkipJob](
   [NotesPrivate] NVarChar(MAX),
   [PortalSkipJobId] BigInt,
   [RepositionPrice] Decimal(18,2),
-  [Surcharge] NVarChar(MAX),
-  [SurchargeAmountOver] NVarChar(MAX),
-  [SurchargeMax] NVarChar(MAX),
-  [SurchargeMin] NVarChar(MAX),
+  [Surcharge] Decimal(18,2),
+  [SurchargeAmountOver] Decimal(18,2),
+  [SurchargeMax] Decimal(18,2),
+  [SurchargeMin] Decimal(18,2),
   [TimeSlotId] Int,
   [TimeType] Int,
   [TippQty] Decimal(18,2),
@@ -5201,6 +5200,7 @@ CREATE TABLE [dbo].[SkipJob](
   [UsePreSetWasteBreakdown] Bit NOT NULL,
   [TimeStart] DateTime,
   [IsActionEventWithTotalPrice] Bit NOT NULL,
+  [CollectionPrice] Decimal(18,2),
   CONSTRAINT [PK_dbo.SkipJob] PRIMARY KEY ([Id])
   )
 GO
@@ -5265,7 +5265,7 @@ CREATE TABLE [dbo].[SkipOrder](
   [LastModifiedBy] NVarChar(MAX),
   [Latitude] Decimal(18,2),
   [Longitude] Decimal(18,2),
-  [OrderNo] Int,
+  [OrderNo] NVarChar(50),
   [PortalCreated] Bit,
   [RepositionPrice] Decimal(18,2),
   [Status] Int,
@@ -5317,7 +5317,7 @@ CREATE TABLE [dbo].[SkipOrder](
   [CrossHired] NVarChar(MAX),
   [CustOrderNo] NVarChar(MAX),
   [CustOrderNoExpiresDate] DateTime,
-  [CustOrderNoExpiresJobCount] NVarChar(MAX),
+  [CustOrderNoExpiresJobCount] Int,
   [CustomerOrderNo] NVarChar(MAX),
   [Date] DateTime,
   [Directions] NVarChar(MAX),
@@ -5325,14 +5325,13 @@ CREATE TABLE [dbo].[SkipOrder](
   [DutyOfCareDue] DateTime,
   [DutyOfCarePaymentDue] DateTime,
   [DutyOfCarePaymentRequired] NVarChar(MAX),
-  [DutyOfCareRequired] NVarChar(MAX),
+  [DutyOfCareRequired] Bit NOT NULL,
   [ExcludeFromSiteLevelDOC] Bit NOT NULL,
   [ExternalRef1] NVarChar(MAX),
   [ExternalRef2] NVarChar(MAX),
-  [FromAddressAccessTime] DateTime,
   [FromImport] Bit NOT NULL,
   [HazOrderId] BigInt,
-  [ImportJobType] NVarChar(MAX),
+  [ImportJobType] Int,
   [Jobs] NVarChar(MAX),
   [LastRentalChargeDate] DateTime,
   [LockType] NVarChar(MAX),
@@ -5340,14 +5339,14 @@ CREATE TABLE [dbo].[SkipOrder](
   [NotesPrivate] NVarChar(MAX),
   [OrderReference] NVarChar(MAX),
   [OutletCode] NVarChar(MAX),
-  [PortalId] Int,
+  [PortalId] BigInt,
   [Postcode] NVarChar(MAX),
   [PrivateNotes] NVarChar(MAX),
   [ProductCode] NVarChar(MAX),
   [QuoteItemId] Int,
   [RecurrenceId] Int,
   [RecurrenceScheduleVehicleId] Int,
-  [RentalDayAllowance] NVarChar(MAX),
+  [RentalDayAllowance] Int,
   [RepId] Int,
   [SICCode] NVarChar(MAX),
   [SalesRepCode] NVarChar(MAX),
@@ -5357,19 +5356,18 @@ CREATE TABLE [dbo].[SkipOrder](
   [SicCodeOverrideId] Int,
   [SolderiaRef] NVarChar(MAX),
   [SourceId] Int,
-  [TTBC] NVarChar(MAX),
+  [TTBC] Bit NOT NULL,
   [TempPEProductId] Int,
   [ThirdPartyContractNo] NVarChar(MAX),
-  [Time] DateTime,
+  [Time] NVarChar(MAX),
   [TimeSlotId] Int,
-  [TimeType] NVarChar(MAX),
+  [TimeType] Int,
   [TipOutletId] Int,
-  [ToAddressAccessTime] DateTime,
-  [TonnageBuySell] NVarChar(MAX),
+  [TonnageBuySell] NChar(1),
   [TonnageChargeValue] Decimal(18,2),
   [TonnageCustOrderNo] NVarChar(MAX),
-  [TonnageMax] NVarChar(MAX),
-  [TonnageMin] NVarChar(MAX),
+  [TonnageMax] Decimal(18,2),
+  [TonnageMin] Decimal(18,2),
   [Town] NVarChar(MAX),
   [WasteTypeCode] NVarChar(MAX),
   [ZoneCode] NVarChar(MAX),
@@ -5379,6 +5377,9 @@ CREATE TABLE [dbo].[SkipOrder](
   [AlternativeBillingAddressId] Int,
   [CertificateOfDestructionRequired] Bit NOT NULL,
   [ExtraRef1] NVarChar(MAX),
+  [FromAccessTimeId] Int,
+  [ToAccessTimeId] Int,
+  [HazType] Int NOT NULL,
   CONSTRAINT [PK_dbo.SkipOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -7093,7 +7094,7 @@ CREATE TABLE [dbo].[WeighbridgeJob](
   [WasteAnalysisNotes] NVarChar(MAX),
   [WeighbridgeJobType] Int,
   [AreaId] Int,
-  [AveryGUI] NVarChar(MAX),
+  [AveryGUI] UniqueIdentifier,
   [BatchPlantCreated] DateTime,
   [BatchPlantExternalId] NVarChar(MAX),
   [BatchTicketNo] NVarChar(MAX),
@@ -7110,8 +7111,8 @@ CREATE TABLE [dbo].[WeighbridgeJob](
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
   [Date] DateTime,
-  [Direction] NVarChar(MAX),
-  [DriverSignature] NVarChar(MAX),
+  [Direction] Int,
+  [DriverSignature] VarBinary(MAX),
   [DriverSignatureName] NVarChar(MAX),
   [ExternalRef1] NVarChar(MAX),
   [ExternalRef2] NVarChar(MAX),
@@ -7122,7 +7123,7 @@ CREATE TABLE [dbo].[WeighbridgeJob](
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [NotesPrivate] NVarChar(MAX),
-  [OperatorSignature] NVarChar(MAX),
+  [OperatorSignature] VarBinary(MAX),
   [OperatorSignatureName] NVarChar(MAX),
   [OverrideDate] DateTime,
   [PaymentNett] Decimal(18,2),
@@ -7133,14 +7134,14 @@ CREATE TABLE [dbo].[WeighbridgeJob](
   [RMCJobId] BigInt,
   [RoundId] Int,
   [SicCodeId] Int,
-  [TTBC] NVarChar(MAX),
+  [TTBC] Bit NOT NULL,
   [TimeOffSite] NVarChar(MAX),
   [TimeOnSite] NVarChar(MAX),
-  [ToBeLabTested] NVarChar(MAX),
+  [ToBeLabTested] Bit NOT NULL,
   [Type] Int,
   [WasteCarrierRegNo] NVarChar(MAX),
   [WasteInConfirmationProductIds] NVarChar(MAX),
-  [WeighbridgeTemplateId] Int,
+  [WeighbridgeTemplateId] BigInt,
   [AveryCompletedSync] DateTime,
   [AveryCreated] DateTime,
   [BadDebtContact] NVarChar(MAX),
@@ -7157,6 +7158,7 @@ CREATE TABLE [dbo].[WeighbridgeJob](
   [PaymentOutDate] DateTime,
   [TareWeight] Decimal(18,2),
   [ActivityCodeId] Int,
+  [AveryResponseData] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WeighbridgeJob] PRIMARY KEY ([Id])
   )
 GO
@@ -7183,6 +7185,8 @@ CREATE TABLE [dbo].[WeighbridgeDevice](
   [LocationId] Int,
   [Deleted] Bit NOT NULL,
   [Connected] Bit NOT NULL,
+  [Config] NVarChar(MAX),
+  [Name] NVarChar(MAX),
   CONSTRAINT [PK_dbo.WeighbridgeDevice] PRIMARY KEY ([Id])
   )
 GO
@@ -7207,28 +7211,28 @@ CREATE TABLE [dbo].[WeighbridgeJobItem](
   [TippingLocationId] Int,
   [WeighbridgeJobId] BigInt,
   [Deleted] Bit NOT NULL,
-  [GrossWeight] Decimal(18,2),
+  [GrossWeight] Int,
   [LoadingItemExceptionId] Int,
   [LoadingItemNotes] NVarChar(MAX),
   [LoadingQuantity] Decimal(18,2),
-  [TareWeight] Decimal(18,2),
+  [TareWeight] Int,
   [ContainerId] Int,
-  [GrossTally] NVarChar(MAX),
+  [GrossTally] Int,
   [GrossWeightDateTime] DateTime,
-  [GrossWeightType] NVarChar(MAX),
+  [GrossWeightType] NChar(1),
   [GrossWeightUser] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [NettTotal] Decimal(18,2),
-  [NettWeight] Decimal(18,2),
+  [NettWeight] Int,
   [ProductId] Int,
   [ProductPrice] Decimal(18,2),
   [ProductPriceBuyOrSell] char DEFAULT 'S',
-  [QtyUnits] NVarChar(MAX),
+  [QtyUnits] Decimal(18,2),
   [RequestedQty] Decimal(18,2),
-  [TareTally] NVarChar(MAX),
+  [TareTally] Int,
   [TareWeightDateTime] DateTime,
-  [TareWeightType] NVarChar(MAX),
+  [TareWeightType] NChar(1),
   [TareWeightUser] NVarChar(MAX),
   [Total] Decimal(18,2),
   [UnitPrice] Decimal(18,2),
@@ -7551,6 +7555,9 @@ ALTER TABLE [dbo].[Address]
 GO
 ALTER TABLE [dbo].[BatchPlantOutlet]
   ADD CONSTRAINT [Outlet_BatchPlantOutlet] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[BatchPlantOutlet]
+  ADD CONSTRAINT [BatchPlant_BatchPlantOutlet] FOREIGN KEY ([BatchPlantId]) REFERENCES [dbo].[BatchPlant]([Id])
 GO
 ALTER TABLE [dbo].[BatchPlant]
   ADD CONSTRAINT [Outlet_BatchPlant] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
@@ -8134,6 +8141,12 @@ GO
 ALTER TABLE [dbo].[MaterialOrder]
   ADD CONSTRAINT [Source_MaterialOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
 GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [AddressAccessTime_MaterialOrder_FromAddressAccessTime] FOREIGN KEY ([FromAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [AddressAccessTime_MaterialOrder_ToAddressAccessTime] FOREIGN KEY ([ToAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
 ALTER TABLE [dbo].[MobileDevice]
   ADD CONSTRAINT [Vehicle_MobileDevice] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
 GO
@@ -8677,6 +8690,12 @@ GO
 ALTER TABLE [dbo].[RMCOrder]
   ADD CONSTRAINT [Source_RMCOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
 GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [AddressAccessTime_RMCOrder_FromAddressAccessTime] FOREIGN KEY ([FromAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [AddressAccessTime_RMCOrder_ToAddressAccessTime] FOREIGN KEY ([ToAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
 ALTER TABLE [dbo].[RMCWaterCementRatio]
   ADD CONSTRAINT [Outlet_RMCWaterCementRatio] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -8837,9 +8856,6 @@ ALTER TABLE [dbo].[SkipJob]
   ADD CONSTRAINT [Product_SkipJob1] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[SkipJob]
-  ADD CONSTRAINT [CollectionPrice_SkipJob] FOREIGN KEY ([CollectionPriceId]) REFERENCES [dbo].[CollectionPrice]([Id])
-GO
-ALTER TABLE [dbo].[SkipJob]
   ADD CONSTRAINT [SolderiaJob_SkipJob] FOREIGN KEY ([SolderiaJobId]) REFERENCES [dbo].[SolderiaJob]([Id])
 GO
 ALTER TABLE [dbo].[SkipJob]
@@ -8912,9 +8928,6 @@ ALTER TABLE [dbo].[SkipOrder]
   ADD CONSTRAINT [AreaCode_SkipOrder] FOREIGN KEY ([AreaCodeId]) REFERENCES [dbo].[AreaCode]([Id])
 GO
 ALTER TABLE [dbo].[SkipOrder]
-  ADD CONSTRAINT [HazType_SkipOrder] FOREIGN KEY ([HazTypeId]) REFERENCES [dbo].[HazType]([Id])
-GO
-ALTER TABLE [dbo].[SkipOrder]
   ADD CONSTRAINT [Recurrence_SkipOrder] FOREIGN KEY ([RecurrenceId]) REFERENCES [dbo].[Recurrence]([Id])
 GO
 ALTER TABLE [dbo].[SkipOrder]
@@ -8922,6 +8935,12 @@ ALTER TABLE [dbo].[SkipOrder]
 GO
 ALTER TABLE [dbo].[SkipOrder]
   ADD CONSTRAINT [Source_SkipOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [AddressAccessTime_SkipOrder_FromAddressAccessTime] FOREIGN KEY ([FromAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [AddressAccessTime_SkipOrder_ToAddressAccessTime] FOREIGN KEY ([ToAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
 GO
 ALTER TABLE [dbo].[SkipRentalChargeItem]
   ADD CONSTRAINT [SkipOrder_SkipRentalChargeItem] FOREIGN KEY ([OrderId]) REFERENCES [dbo].[SkipOrder]([Id])

@@ -61,11 +61,11 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _CustomerFeedbackRating;
 		
-		private System.Data.Linq.Binary _CustomerSignature;
+		private byte[] _CustomerSignature;
 		
 		private string _CustomerSignedBy;
 		
-		private System.Data.Linq.Binary _DeclarationSignature;
+		private byte[] _DeclarationSignature;
 		
 		private string _DeclarationSignedBy;
 		
@@ -75,11 +75,11 @@ namespace Zalronia.DataBase
 		
 		private string _DriverHandheldActual;
 		
-		private System.Data.Linq.Binary _DriverSignature;
+		private byte[] _DriverSignature;
 		
 		private string _DriverSignedBy;
 		
-		private System.Data.Linq.Binary _ExtraWaterSignature;
+		private byte[] _ExtraWaterSignature;
 		
 		private string _ExtraWaterSignedBy;
 		
@@ -111,7 +111,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _TimeStopPour;
 		
-		private string _UnauthorisedWater;
+		private System.Nullable<decimal> _UnauthorisedWater;
 		
 		private System.Nullable<decimal> _UncarriedQuantity;
 		
@@ -121,7 +121,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _WaitingTimeTicks;
 		
-		private string _ColdIndicator;
+		private bool _ColdIndicator;
 		
 		private bool _CompletionOnHold;
 		
@@ -141,7 +141,7 @@ namespace Zalronia.DataBase
 		
 		private string _PlantLastMessage;
 		
-		private System.Nullable<System.DateTime> _PlantLoadTime;
+		private string _PlantLoadTime;
 		
 		private System.Nullable<decimal> _PlantQty;
 		
@@ -157,7 +157,7 @@ namespace Zalronia.DataBase
 		
 		private string _ShortNotes;
 		
-		private System.Nullable<System.DateTime> _Time;
+		private string _Time;
 		
 		private string _TimeEstZoneRate;
 		
@@ -232,6 +232,8 @@ namespace Zalronia.DataBase
 		private System.Nullable<decimal> _Qty;
 		
 		private EntitySet<WeighbridgeJob> _WeighbridgeJobs;
+		
+		private System.Nullable<int> _VehicleTypeId;
 		
 		public RMCJob()
 		{
@@ -784,7 +786,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary CustomerSignature
+		public byte[] CustomerSignature
 		{
 			get
 			{
@@ -820,7 +822,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DeclarationSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary DeclarationSignature
+		public byte[] DeclarationSignature
 		{
 			get
 			{
@@ -910,7 +912,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary DriverSignature
+		public byte[] DriverSignature
 		{
 			get
 			{
@@ -946,7 +948,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExtraWaterSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary ExtraWaterSignature
+		public byte[] ExtraWaterSignature
 		{
 			get
 			{
@@ -1233,8 +1235,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnauthorisedWater", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string UnauthorisedWater
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UnauthorisedWater", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> UnauthorisedWater
 		{
 			get
 			{
@@ -1323,8 +1325,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ColdIndicator", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ColdIndicator
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ColdIndicator", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ColdIndicator
 		{
 			get
 			{
@@ -1503,8 +1505,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantLoadTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> PlantLoadTime
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PlantLoadTime", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string PlantLoadTime
 		{
 			get
 			{
@@ -1647,8 +1649,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> Time
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Time
 		{
 			get
 			{
@@ -2354,6 +2356,24 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._WeighbridgeJobs.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_VehicleTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> VehicleTypeId
+		{
+			get
+			{
+				return this._VehicleTypeId;
+			}
+			set
+			{
+				if ((this._VehicleTypeId != value))
+				{
+					this.SendPropertyChanging();
+					this._VehicleTypeId = value;
+					this.SendPropertyChanged("VehicleTypeId");
+				}
 			}
 		}
 		
