@@ -1475,6 +1475,8 @@ CREATE TABLE [dbo].[EventAssignee](
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
   [Username] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.EventAssignee] PRIMARY KEY ([Id])
   )
 GO
@@ -2258,7 +2260,7 @@ CREATE TABLE [dbo].[Invoice](
   [CompanyCode] NVarChar(MAX),
   [CompanyId] Int,
   [CreatedBy] NVarChar(MAX),
-  [CreatedDate] DateTime NOT NULL,
+  [CreatedDate] DateTime,
   [CreditNoteAuthorized] DateTime NOT NULL,
   [CreditNoteAuthorizedBy] NVarChar(MAX),
   [CreditReason] NVarChar(MAX),
@@ -2283,7 +2285,7 @@ CREATE TABLE [dbo].[Invoice](
   [IsAuthorized] Bit NOT NULL,
   [IsAuthorizedRejected] Bit NOT NULL,
   [IsEmailed] Bit NOT NULL,
-  [IsPosted] Bit NOT NULL,
+  [IsPosted] Bit,
   [IsPrinted] Bit NOT NULL,
   [IsSetForEmail] Bit NOT NULL,
   [LastModified] DateTime NOT NULL,
@@ -3280,7 +3282,7 @@ CREATE TABLE [dbo].[Pen](
 GO
 CREATE TABLE [dbo].[PeriodicChargeItem](
   [Id] Int NOT NULL IDENTITY,
-  [TransactionItemId] BigInt,
+  [TransactionItemId] BigInt NOT NULL,
   [PeriodicChargeRunTrackerId] Int,
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
@@ -3299,7 +3301,7 @@ CREATE TABLE [dbo].[PeriodicChargeRunTracker](
   [Deleted] Bit NOT NULL,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [PeriodicChargeType] NVarChar(MAX),
+  [PeriodicChargeType] SmallInt,
   [UpToDate] DateTime,
   CONSTRAINT [PK_dbo.PeriodicChargeRunTracker] PRIMARY KEY ([Id])
   )
@@ -3761,14 +3763,14 @@ CREATE TABLE [dbo].[Product](
   [ExcludeFromWasteReport] Bit NOT NULL,
   [ExternalRef3] NVarChar(MAX),
   [ExtraDescription] NVarChar(MAX),
-  [Hazardous] NVarChar(MAX),
+  [Hazardous] Bit NOT NULL,
   [IncluOfTax] Bit NOT NULL,
   [IsAdditionalWeighbridge] Bit NOT NULL,
   [MapColour] NVarChar(MAX),
-  [MaterialInboundSwitchType] NVarChar(MAX),
+  [MaterialInboundSwitchType] Bit NOT NULL,
   [MaxPrice] Decimal(18,2),
   [MobileSignatureIfCollectedGreaterThanQty] Decimal(18,2),
-  [MoisturePercent] NVarChar(MAX),
+  [MoisturePercent] Decimal(18,2),
   [Multiplier] Decimal(18,2),
   [NominalCostCentreCode] NVarChar(MAX),
   [Notes] NVarChar(MAX),
@@ -3778,11 +3780,11 @@ CREATE TABLE [dbo].[Product](
   [PortalOrder] NVarChar(MAX),
   [PortalProductDescription] NVarChar(MAX),
   [PushToHandheld] Bit NOT NULL,
-  [QuoteOrder] NVarChar(MAX),
+  [QuoteOrder] Int,
   [RepGroup] NVarChar(MAX),
   [RequiresContainerNo] Bit,
   [SmartWasteWasteManagementRoute] Int,
-  [SpreaderRequired] NVarChar(MAX),
+  [SpreaderRequired] Bit NOT NULL,
   [TaxCodeId] Int,
   [TypeOfWaste] Int,
   [LinkWeighbridgeQuantity] Bit NOT NULL,
@@ -4845,7 +4847,7 @@ CREATE TABLE [dbo].[Schedule](
 GO
 CREATE TABLE [dbo].[SelfContainedChargeItem](
   [Id] Int NOT NULL IDENTITY,
-  [TransactionItemId] BigInt,
+  [TransactionItemId] BigInt NOT NULL,
   [SelfContainedChargeRunTrackerId] Int,
   [ContractItemId] Int,
   [Created] DateTime,
@@ -4869,6 +4871,14 @@ CREATE TABLE [dbo].[SelfContainedChargeRunTracker](
   [LastModifiedBy] NVarChar(MAX),
   [UpToDate] DateTime,
   CONSTRAINT [PK_dbo.SelfContainedChargeRunTracker] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Service](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Colour] NVarChar(MAX),
+  [Description] NVarChar(MAX),
+  CONSTRAINT [PK_dbo.Service] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Setting](
@@ -5078,7 +5088,7 @@ CREATE TABLE [dbo].[SkipOrderCharge](
   [Hidden] Bit NOT NULL,
   [LookupCode] NVarChar(MAX),
   [OrderId] Int,
-  [PeriodicChargeType] NVarChar(MAX),
+  [PeriodicChargeType] SmallInt,
   [PortalCreated] Bit NOT NULL,
   [PortalId] Int,
   [PreviousSystemPermit] Bit NOT NULL,
@@ -8836,6 +8846,9 @@ ALTER TABLE [dbo].[StockLog]
 GO
 ALTER TABLE [dbo].[SupplierService]
   ADD CONSTRAINT [Supplier_SupplierService] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[SupplierService]
+  ADD CONSTRAINT [Service_SupplierService] FOREIGN KEY ([ServiceId]) REFERENCES [dbo].[Service]([Id])
 GO
 ALTER TABLE [dbo].[Supplier]
   ADD CONSTRAINT [VATCode_Supplier] FOREIGN KEY ([VatCodeId]) REFERENCES [dbo].[VATCode]([Id])

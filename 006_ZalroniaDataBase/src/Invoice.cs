@@ -29,7 +29,7 @@ namespace Zalronia.DataBase
 		
 		private string _CreatedBy;
 		
-		private System.DateTime _CreatedDate;
+		private System.Nullable<System.DateTime> _CreatedDate;
 		
 		private System.DateTime _CreditNoteAuthorized;
 		
@@ -83,7 +83,7 @@ namespace Zalronia.DataBase
 		
 		private bool _IsEmailed;
 		
-		private bool _IsPosted;
+		private System.Nullable<bool> _IsPosted;
 		
 		private bool _IsPrinted;
 		
@@ -251,8 +251,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedDate", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime CreatedDate
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> CreatedDate
 		{
 			get
 			{
@@ -709,8 +709,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsPosted", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool IsPosted
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsPosted", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> IsPosted
 		{
 			get
 			{

@@ -25,7 +25,7 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
-		private string _PeriodicChargeType;
+		private System.Nullable<short> _PeriodicChargeType;
 		
 		private System.Nullable<System.DateTime> _UpToDate;
 		
@@ -144,8 +144,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PeriodicChargeType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PeriodicChargeType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PeriodicChargeType", DbType="SmallInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<short> PeriodicChargeType
 		{
 			get
 			{

@@ -153,7 +153,7 @@ namespace Zalronia.DataBase
 		
 		private string _ExtraDescription;
 		
-		private string _Hazardous;
+		private bool _Hazardous;
 		
 		private bool _IncluOfTax;
 		
@@ -161,13 +161,13 @@ namespace Zalronia.DataBase
 		
 		private string _MapColour;
 		
-		private string _MaterialInboundSwitchType;
+		private bool _MaterialInboundSwitchType;
 		
 		private System.Nullable<decimal> _MaxPrice;
 		
 		private System.Nullable<decimal> _MobileSignatureIfCollectedGreaterThanQty;
 		
-		private string _MoisturePercent;
+		private System.Nullable<decimal> _MoisturePercent;
 		
 		private System.Nullable<decimal> _Multiplier;
 		
@@ -187,7 +187,7 @@ namespace Zalronia.DataBase
 		
 		private bool _PushToHandheld;
 		
-		private string _QuoteOrder;
+		private System.Nullable<int> _QuoteOrder;
 		
 		private string _RepGroup;
 		
@@ -195,7 +195,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _SmartWasteWasteManagementRoute;
 		
-		private string _SpreaderRequired;
+		private bool _SpreaderRequired;
 		
 		private System.Nullable<int> _TaxCodeId;
 		
@@ -1634,8 +1634,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Hazardous", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Hazardous
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Hazardous", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Hazardous
 		{
 			get
 			{
@@ -1706,8 +1706,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialInboundSwitchType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MaterialInboundSwitchType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialInboundSwitchType", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MaterialInboundSwitchType
 		{
 			get
 			{
@@ -1760,8 +1760,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MoisturePercent", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MoisturePercent
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MoisturePercent", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> MoisturePercent
 		{
 			get
 			{
@@ -1940,8 +1940,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QuoteOrder", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string QuoteOrder
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QuoteOrder", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> QuoteOrder
 		{
 			get
 			{
@@ -2012,8 +2012,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SpreaderRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SpreaderRequired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SpreaderRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool SpreaderRequired
 		{
 			get
 			{

@@ -15,7 +15,7 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private System.Nullable<long> _TransactionItemId;
+		private long _TransactionItemId;
 		
 		private EntityRef<TransactionItem> _TransactionItem;
 		
@@ -66,8 +66,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TransactionItemId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<long> TransactionItemId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TransactionItemId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long TransactionItemId
 		{
 			get
 			{
@@ -137,7 +137,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._TransactionItemId = default(System.Nullable<long>);
+						this._TransactionItemId = default(long);
 					}
 					this.SendPropertyChanged("TransactionItem");
 				}

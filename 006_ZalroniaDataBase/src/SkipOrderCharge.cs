@@ -61,7 +61,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _OrderId;
 		
-		private string _PeriodicChargeType;
+		private System.Nullable<short> _PeriodicChargeType;
 		
 		private bool _PortalCreated;
 		
@@ -586,8 +586,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PeriodicChargeType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PeriodicChargeType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PeriodicChargeType", DbType="SmallInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<short> PeriodicChargeType
 		{
 			get
 			{

@@ -31,8 +31,11 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
+		private EntityRef<Service> _Service;
+		
 		public SupplierService()
 		{
+			this._Service = default(EntityRef<Service>);
 			this._Supplier = default(EntityRef<Supplier>);
 		}
 		
@@ -175,6 +178,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._ServiceId != value))
 				{
+					if (this._Service.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._ServiceId = value;
 					this.SendPropertyChanged("ServiceId");
@@ -214,6 +221,38 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._LastModifiedBy = value;
 					this.SendPropertyChanged("LastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Service_SupplierService", Storage="_Service", ThisKey="ServiceId", OtherKey="Id", IsForeignKey=true)]
+		public Service Service
+		{
+			get
+			{
+				return this._Service.Entity;
+			}
+			set
+			{
+				Service previousValue = this._Service.Entity;
+				if (((previousValue != value) 
+							|| (this._Service.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Service.Entity = null;
+					}
+					this._Service.Entity = value;
+					if ((value != null))
+					{
+						this._ServiceId = value.Id;
+					}
+					else
+					{
+						this._ServiceId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Service");
 				}
 			}
 		}

@@ -1964,6 +1964,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<Service> Services
+		{
+			get
+			{
+				return this.GetTable<Service>();
+			}
+		}
+		
 		public System.Data.Linq.Table<Setting> Settings
 		{
 			get
