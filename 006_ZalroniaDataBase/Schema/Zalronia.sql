@@ -6424,7 +6424,7 @@ CREATE TABLE [dbo].[Transaction](
   [ParkingTicketValue] NVarChar(MAX),
   [PermitRequired] Bit NOT NULL,
   [PortalCreated] Bit NOT NULL,
-  [PortalId] Int,
+  [PortalId] BigInt,
   [RMCOrderId] BigInt,
   [RMCTicketId] BigInt,
   [SealNo] NVarChar(MAX),

@@ -235,7 +235,7 @@ namespace Zalronia.DataBase
 		
 		private bool _PortalCreated;
 		
-		private System.Nullable<int> _PortalId;
+		private System.Nullable<long> _PortalId;
 		
 		private System.Nullable<long> _RMCOrderId;
 		
@@ -2455,8 +2455,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> PortalId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> PortalId
 		{
 			get
 			{
