@@ -175,7 +175,7 @@ namespace FenbeNia
                     // Only the MaterialDelivery transaction for the same material ticket supplies
                     // the address and signatures. If there is none, the account and delivery
                     // fields stay unset.
-                    var materialTrans = dc.Transactions.Where(a => a.MaterialTicketId == transItem.Transaction.MaterialTicketId && a.EventTypeId == (int)TransactionType.MaterialDelivery && a.Deleted == false).FirstOrDefault();
+                    var materialTrans = dc.Transactions.Where(a => a.MaterialTicketId == transItem.Transaction.MaterialTicketId && a.EventTypeId == (int)Zalronia.Core.Transaction.EventType.MaterialTicket && a.Deleted == false).FirstOrDefault();
                     if (materialTrans != null)
                     {
                         ticket.MaterialTicketNo = materialTrans.TicketNo;
@@ -291,6 +291,20 @@ namespace FenbeNia
                 ticket = GetTicketReport(id,dc);
             }
 
+            return ticket;
+        }
+
+        /// <summary>
+        /// The ticket as above, with its associated images only when includeImages is set (the
+        /// "invoiceoutputimagesonweighbridgejob" setting of the invoice output).
+        /// </summary>
+        public static WeighbridgePdfTicket GetTicketReportFromTransaction(long id, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage, bool includeImages)
+        {
+            WeighbridgePdfTicket ticket = GetTicketReportFromTransaction(id, dc, dcImage);
+            if (!includeImages)
+            {
+                ticket.AssociatedImages = null;
+            }
             return ticket;
         }
 

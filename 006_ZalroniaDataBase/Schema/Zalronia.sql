@@ -216,6 +216,8 @@ CREATE TABLE [dbo].[AddressOutlet](
   [OutletId] Int NOT NULL,
   [AddressId] Int NOT NULL,
   [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AddressOutlet] PRIMARY KEY ([Id])
   )
 GO
@@ -423,6 +425,8 @@ CREATE TABLE [dbo].[BatchPlant](
   [Name] NVarChar(MAX),
   [Notes] NVarChar(MAX),
   [Version] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.BatchPlant] PRIMARY KEY ([Id])
   )
 GO
@@ -998,6 +1002,8 @@ CREATE TABLE [dbo].[ContainerMovement](
   [ModuleType] NVarChar(MAX),
   [SkipOrderId] BigInt,
   [TicketNo] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ContainerMovement] PRIMARY KEY ([Id])
   )
 GO
@@ -1248,6 +1254,8 @@ CREATE TABLE [dbo].[DriverCompany](
   [Deleted] Bit NOT NULL,
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
+  [Created] DateTime NOT NULL,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.DriverCompany] PRIMARY KEY ([Id])
   )
 GO
@@ -2322,10 +2330,12 @@ CREATE TABLE [dbo].[JobAssociatedTicketNo](
   [Deleted] Bit NOT NULL,
   [Location] Bit NOT NULL,
   [LocationType] NVarChar(MAX),
-  [MaterialJobId] BigInt NOT NULL,
+  [MaterialJobId] BigInt,
   [MaterialJobItemId] Int,
   [Qty] Int,
   [Value] NVarChar(MAX),
+  [Created] DateTime,
+  [SkipJobId] BigInt,
   CONSTRAINT [PK_dbo.JobAssociatedTicketNo] PRIMARY KEY ([Id])
   )
 GO
@@ -2715,6 +2725,29 @@ CREATE TABLE [dbo].[MaterialJob](
   [Created] DateTime,
   [Miles] Decimal(18,2),
   [PaymentId] BigInt,
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [BatchNumber] NVarChar(MAX),
+  [CancelledMobileReason] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [CustomField] NVarChar(MAX),
+  [EstTimeOverride] NVarChar(MAX),
+  [EstTimeToSiteOverride] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [TimeScheduled] NVarChar(MAX),
+  [TippTicketNo] NVarChar(MAX),
+  [WaitingTimeCharge] NVarChar(MAX),
+  [CancellationProductId] Int,
+  [CancellationTypeId] Int,
+  [CancelledMobileTime] DateTime,
+  [IsMerchant] Bit NOT NULL,
+  [WeighbridgeRequired_OnCollectMaterial] Bit NOT NULL,
+  [WeighbridgeRequired_OnDeliverMaterial] Bit NOT NULL,
+  [PaymentMobileTotal] Decimal(18,2),
+  [PaymentMobileType] Int,
+  [PaymentTax] Decimal(18,2),
+  [HaulierId] Int,
   CONSTRAINT [PK_dbo.MaterialJob] PRIMARY KEY ([Id])
   )
 GO
@@ -2946,6 +2979,9 @@ CREATE TABLE [dbo].[MobileDevice](
   [InitialisedApplicationType] NVarChar(MAX),
   [AssetNumber] NVarChar(MAX),
   [LogonAlias] NVarChar(MAX),
+  [LastVehicleCheckFailureCount] Int,
+  [LastVehicleCheckTime] DateTime,
+  [OldestQueuedMessage] DateTime,
   CONSTRAINT [PK_dbo.MobileDevice] PRIMARY KEY ([Id])
   )
 GO
@@ -4110,6 +4146,9 @@ CREATE TABLE [dbo].[RMCAggregateSize](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProductId] Int,
   CONSTRAINT [PK_dbo.RMCAggregateSize] PRIMARY KEY ([Id])
   )
 GO
@@ -4120,6 +4159,8 @@ CREATE TABLE [dbo].[RMCAggregateType](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCAggregateType] PRIMARY KEY ([Id])
   )
 GO
@@ -4283,7 +4324,7 @@ CREATE TABLE [dbo].[RMCJob](
   [Status] Int,
   [TicketNo] NVarChar(MAX),
   [Notes] NVarChar(MAX),
-  [ActuallyDelivered] NVarChar(MAX),
+  [ActuallyDelivered] Decimal(18,2),
   [CustomerFeedbackRating] Int,
   [CustomerSignature] VarBinary(MAX),
   [CustomerSignedBy] NVarChar(MAX),
@@ -4339,6 +4380,34 @@ CREATE TABLE [dbo].[RMCJob](
   [VehicleScheduleOrder] Int NOT NULL,
   [BatchPlantId] Int,
   [WeighbridgeJobId] BigInt,
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [CancellationNotes] NVarChar(MAX),
+  [CancelledMobileReason] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [EstTimeOverride] NVarChar(MAX),
+  [FromOtherSignatureSignedBy] NVarChar(MAX),
+  [ToOtherSignatureSignedBy] NVarChar(MAX),
+  [MobileCollectionNotes] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [OriginalTicketNo] NVarChar(MAX),
+  [PlantError] NVarChar(MAX),
+  [TimeScheduled] NVarChar(MAX),
+  [TippTicketNo] NVarChar(MAX),
+  [CancelledMobileTime] DateTime,
+  [Created] DateTime,
+  [TimeDelivered] DateTime,
+  [TimeOnCollectSite] DateTime,
+  [TimeOnRouteToCollect] DateTime,
+  [CreatedByWeighbridge] Bit NOT NULL,
+  [HandheldCalcPrices] Bit NOT NULL,
+  [MinMaxPriceAdjusted] Bit NOT NULL,
+  [HaulierIdSetOnVehicleAssign] Int,
+  [Miles] Decimal(18,2),
+  [PaymentTax] Decimal(18,2),
+  [PaymentType] Int,
+  [Qty] Decimal(18,2),
   CONSTRAINT [PK_dbo.RMCJob] PRIMARY KEY ([Id])
   )
 GO
@@ -4391,6 +4460,11 @@ GO
 CREATE TABLE [dbo].[RMCNewtonStrength](
   [Id] Int NOT NULL IDENTITY,
   [Description] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCNewtonStrength] PRIMARY KEY ([Id])
   )
 GO
@@ -4502,16 +4576,66 @@ CREATE TABLE [dbo].[RMCOrder](
   [CustOrderNo] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [ContactSurname] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [Notes] NVarChar(MAX),
+  [NotesPrivate] NVarChar(MAX),
+  [OrderedBy] NVarChar(MAX),
+  [OrderedByContactSurname] NVarChar(MAX),
+  [OrderedByTel] NVarChar(MAX),
+  [Reference1] NVarChar(MAX),
+  [Reference2] NVarChar(MAX),
+  [Reference3] NVarChar(MAX),
+  [ContactSMSSend] Bit NOT NULL,
+  [Flagged] Bit NOT NULL,
+  [MoneyOutstanding] Bit NOT NULL,
+  [OrderedBySMSSend] Bit NOT NULL,
+  [Pinned] Bit NOT NULL,
+  [SplitJobsInGrouping] Bit NOT NULL,
+  [TTBC] Bit NOT NULL,
+  [Created] DateTime,
+  [CustOrderNoExpires] DateTime,
+  [Expires] DateTime,
+  [AlternativeBillingAddressId] Int,
+  [ContactId] Int,
+  [CustOrderNoExpiresJobCount] Int,
+  [LoadSize] Int,
+  [OrderedById] Int,
+  [RepId] Int,
+  [SourceId] Int,
+  [HaulageRequired] NChar(1),
   CONSTRAINT [PK_dbo.RMCOrder] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RMCPolynomialItem](
   [Id] Int NOT NULL IDENTITY,
+  [K1] Decimal(18,2),
+  [K2] Decimal(18,2),
+  [K3] Decimal(18,2),
+  [K4] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [ProductId] Int,
+  [RMCPolynomialId] Int,
   CONSTRAINT [PK_dbo.RMCPolynomialItem] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RMCPolynomial](
   [Id] Int NOT NULL IDENTITY,
+  [Base] Int NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [Description] NVarChar(MAX),
+  [KgIncrease] Int,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCPolynomial] PRIMARY KEY ([Id])
   )
 GO
@@ -4524,6 +4648,8 @@ CREATE TABLE [dbo].[RMCSlump](
   [Slump] Int,
   [WaterAdjustment] Decimal(18,2),
   [Description] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCSlump] PRIMARY KEY ([Id])
   )
 GO
@@ -4538,6 +4664,10 @@ CREATE TABLE [dbo].[RMCWaterCementRatio](
   [AggregateTypeId] Int,
   [SlumpId] Int,
   [WaterCementRatio] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCWaterCementRatio] PRIMARY KEY ([Id])
   )
 GO
@@ -4644,6 +4774,9 @@ CREATE TABLE [dbo].[RoundPending](
   [CollectionId] BigInt,
   [Created] DateTime,
   [CreatedBy] NVarChar(50),
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(MAX),
+  [RoundId] Int,
   CONSTRAINT [PK_dbo.RoundPending] PRIMARY KEY ([Id])
   )
 GO
@@ -4943,6 +5076,7 @@ CREATE TABLE [dbo].[SkipJobCharge](
   [PortalCreated] Bit NOT NULL,
   [PortalId] Int,
   [Ref] NVarChar(MAX),
+  [CHPPU] Decimal(18,2),
   CONSTRAINT [PK_dbo.SkipJobCharge] PRIMARY KEY ([Id])
   )
 GO
@@ -5065,6 +5199,18 @@ CREATE TABLE [dbo].[SkipJob](
   [TippPrice] Decimal(18,2),
   [TippUnitOfSaleId] Int,
   [TippWasteTypeId] Int,
+  [Analysis1] NVarChar(MAX),
+  [Analysis2] NVarChar(MAX),
+  [Analysis3] NVarChar(MAX),
+  [SupplierFromInvoiceNo] NVarChar(MAX),
+  [SurchargeCustOrderNo] NVarChar(MAX),
+  [TimeScheduled] NVarChar(MAX),
+  [TimeStop] NVarChar(MAX),
+  [CancellationProductId] Int,
+  [CreatedFromPortal] Bit NOT NULL,
+  [UsePreSetWasteBreakdown] Bit NOT NULL,
+  [TimeStart] DateTime,
+  [IsActionEventWithTotalPrice] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SkipJob] PRIMARY KEY ([Id])
   )
 GO
@@ -5240,6 +5386,9 @@ CREATE TABLE [dbo].[SkipOrder](
   [AreaCodeId] Int,
   [HazTypeId] Int,
   [SalesRepId] Int,
+  [AlternativeBillingAddressId] Int,
+  [CertificateOfDestructionRequired] Bit NOT NULL,
+  [ExtraRef1] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SkipOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -7004,6 +7153,20 @@ CREATE TABLE [dbo].[WeighbridgeJob](
   [WeighbridgeTemplateId] Int,
   [AveryCompletedSync] DateTime,
   [AveryCreated] DateTime,
+  [BadDebtContact] NVarChar(MAX),
+  [BadDebtNotes] NVarChar(MAX),
+  [BadDebtTel] NVarChar(MAX),
+  [PaymentOutAccountNo] NVarChar(MAX),
+  [PaymentOutAccountSortCode] NVarChar(MAX),
+  [PaymentOutChequeNo] NVarChar(MAX),
+  [PaymentOutValue] NVarChar(MAX),
+  [ThirdPartyContractNo] NVarChar(MAX),
+  [BadDebt] Bit NOT NULL,
+  [PaymentOutRequired] Bit NOT NULL,
+  [PaymentOutCompletedDate] DateTime,
+  [PaymentOutDate] DateTime,
+  [TareWeight] Decimal(18,2),
+  [ActivityCodeId] Int,
   CONSTRAINT [PK_dbo.WeighbridgeJob] PRIMARY KEY ([Id])
   )
 GO
@@ -7029,6 +7192,7 @@ CREATE TABLE [dbo].[WeighbridgeDevice](
   [Id] Int NOT NULL IDENTITY,
   [LocationId] Int,
   [Deleted] Bit NOT NULL,
+  [Connected] Bit NOT NULL,
   CONSTRAINT [PK_dbo.WeighbridgeDevice] PRIMARY KEY ([Id])
   )
 GO
@@ -7082,6 +7246,30 @@ CREATE TABLE [dbo].[WeighbridgeJobItem](
   [GrossWeighbridgeTallyNo] NVarChar(MAX),
   [LoadingStarted] DateTime,
   [TareWeighbridgeTallyNo] NVarChar(MAX),
+  [BatchBookRef] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [NetWeightWarningEmailed] NVarChar(MAX),
+  [Created] DateTime,
+  [NetWeightWarningFlagged] DateTime,
+  [TimeOnSiteNotificationSent] DateTime,
+  [FlatRate] Bit NOT NULL,
+  [HaulagePartLoadFromPrice] Bit NOT NULL,
+  [PricePerUnitModifiedAtWeighbridge] Bit NOT NULL,
+  [HaulCost] Decimal(18,2),
+  [HaulSell] Decimal(18,2),
+  [HaulUnitCost] Decimal(18,2),
+  [HaulUnitSell] Decimal(18,2),
+  [MaxPrice] Decimal(18,2),
+  [MinPrice] Decimal(18,2),
+  [OriginalUnitPrice] Decimal(18,2),
+  [Tax] Decimal(18,2),
+  [PriceBandingId] Int,
+  [PriceLevel] Int,
+  [WeighbridgeContractId] Int,
+  [WeighbridgeDeviceId] Int,
+  [LoadingPointId] Int,
+  [SlumpId] Int,
+  [VehicleLoadPositionId] Int,
   CONSTRAINT [PK_dbo.WeighbridgeJobItem] PRIMARY KEY ([Id])
   )
 GO
@@ -7872,6 +8060,9 @@ GO
 ALTER TABLE [dbo].[MaterialJob]
   ADD CONSTRAINT [Payment_MaterialJob] FOREIGN KEY ([PaymentId]) REFERENCES [dbo].[Payment]([Id])
 GO
+ALTER TABLE [dbo].[MaterialJob]
+  ADD CONSTRAINT [Supplier_MaterialJob] FOREIGN KEY ([HaulierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
 ALTER TABLE [dbo].[MaterialOrderItem]
   ADD CONSTRAINT [EWCCode_MaterialOrderItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
 GO
@@ -7946,6 +8137,12 @@ ALTER TABLE [dbo].[MaterialOrder]
 GO
 ALTER TABLE [dbo].[MaterialOrder]
   ADD CONSTRAINT [SicCode_MaterialOrder] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [SalesRep_MaterialOrder] FOREIGN KEY ([RepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
+ALTER TABLE [dbo].[MaterialOrder]
+  ADD CONSTRAINT [Source_MaterialOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
 GO
 ALTER TABLE [dbo].[MobileDevice]
   ADD CONSTRAINT [Vehicle_MobileDevice] FOREIGN KEY ([VehicleId]) REFERENCES [dbo].[Vehicle]([Id])
@@ -8481,6 +8678,15 @@ GO
 ALTER TABLE [dbo].[RMCOrder]
   ADD CONSTRAINT [AddressType_RMCOrder] FOREIGN KEY ([AddressTypeId]) REFERENCES [dbo].[AddressType]([Id])
 GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [AreaCode_RMCOrder] FOREIGN KEY ([AreaId]) REFERENCES [dbo].[AreaCode]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [SalesRep_RMCOrder] FOREIGN KEY ([RepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
+ALTER TABLE [dbo].[RMCOrder]
+  ADD CONSTRAINT [Source_RMCOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
+GO
 ALTER TABLE [dbo].[RMCWaterCementRatio]
   ADD CONSTRAINT [Outlet_RMCWaterCementRatio] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -8552,6 +8758,9 @@ ALTER TABLE [dbo].[Round]
 GO
 ALTER TABLE [dbo].[Round]
   ADD CONSTRAINT [Schedule_Round] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])
+GO
+ALTER TABLE [dbo].[Round]
+  ADD CONSTRAINT [RoundType_Round] FOREIGN KEY ([RoundTypeId]) REFERENCES [dbo].[RoundType]([Id])
 GO
 ALTER TABLE [dbo].[RoyaltyPercentage]
   ADD CONSTRAINT [Outlet_RoyaltyPercentage] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
@@ -8720,6 +8929,9 @@ ALTER TABLE [dbo].[SkipOrder]
 GO
 ALTER TABLE [dbo].[SkipOrder]
   ADD CONSTRAINT [SalesRep_SkipOrder] FOREIGN KEY ([SalesRepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
+ALTER TABLE [dbo].[SkipOrder]
+  ADD CONSTRAINT [Source_SkipOrder] FOREIGN KEY ([SourceId]) REFERENCES [dbo].[Source]([Id])
 GO
 ALTER TABLE [dbo].[SkipRentalChargeItem]
   ADD CONSTRAINT [SkipOrder_SkipRentalChargeItem] FOREIGN KEY ([OrderId]) REFERENCES [dbo].[SkipOrder]([Id])
@@ -8943,6 +9155,9 @@ GO
 ALTER TABLE [dbo].[TradeContractItem]
   ADD CONSTRAINT [Product_TradeContractItem1] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
 GO
+ALTER TABLE [dbo].[TradeContractItem]
+  ADD CONSTRAINT [SalesRep_TradeContractItem] FOREIGN KEY ([SalesRepId]) REFERENCES [dbo].[SalesRep]([Id])
+GO
 ALTER TABLE [dbo].[TradeContract]
   ADD CONSTRAINT [Account_TradeContract] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
 GO
@@ -8969,6 +9184,9 @@ ALTER TABLE [dbo].[TradeDisposal]
 GO
 ALTER TABLE [dbo].[TradeDisposal]
   ADD CONSTRAINT [Round_TradeDisposal] FOREIGN KEY ([RoundId]) REFERENCES [dbo].[Round]([Id])
+GO
+ALTER TABLE [dbo].[TradeDisposal]
+  ADD CONSTRAINT [Product_TradeDisposal] FOREIGN KEY ([WasteTypeId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[TradeImportReassignRunItem]
   ADD CONSTRAINT [TradeImportReassignRun_TradeImportReassignRunItem] FOREIGN KEY ([TradeImportReassignRunId]) REFERENCES [dbo].[TradeImportReassignRun]([Id])
@@ -9150,6 +9368,12 @@ GO
 ALTER TABLE [dbo].[WeighbridgeJob]
   ADD CONSTRAINT [RMCJob_WeighbridgeJob] FOREIGN KEY ([RMCJobId]) REFERENCES [dbo].[RMCJob]([Id])
 GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [ActivityCode_WeighbridgeJob] FOREIGN KEY ([ActivityCodeId]) REFERENCES [dbo].[ActivityCode]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJob]
+  ADD CONSTRAINT [SicCode_WeighbridgeJob] FOREIGN KEY ([SicCodeId]) REFERENCES [dbo].[SicCode]([Id])
+GO
 ALTER TABLE [dbo].[WeighbridgeContract]
   ADD CONSTRAINT [Outlet_WeighbridgeContract] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -9188,6 +9412,15 @@ ALTER TABLE [dbo].[WeighbridgeJobItem]
 GO
 ALTER TABLE [dbo].[WeighbridgeJobItem]
   ADD CONSTRAINT [Product_WeighbridgeJobItem] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [LoadingPoint_WeighbridgeJobItem] FOREIGN KEY ([LoadingPointId]) REFERENCES [dbo].[LoadingPoint]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [RMCSlump_WeighbridgeJobItem] FOREIGN KEY ([SlumpId]) REFERENCES [dbo].[RMCSlump]([Id])
+GO
+ALTER TABLE [dbo].[WeighbridgeJobItem]
+  ADD CONSTRAINT [VehicleLoadPosition_WeighbridgeJobItem] FOREIGN KEY ([VehicleLoadPositionId]) REFERENCES [dbo].[VehicleLoadPosition]([Id])
 GO
 ALTER TABLE [dbo].[WeighbridgeTemplateItem]
   ADD CONSTRAINT [EWCCode_WeighbridgeTemplateItem] FOREIGN KEY ([EWCCodeId]) REFERENCES [dbo].[EWCCode]([Id])
