@@ -291,7 +291,7 @@ CREATE TABLE [dbo].[Address](
   [DutyOfCareMonthyPrice] Int,
   [DutyOfCarePaymentDue] DateTime,
   [DutyOfCarePaymentRequired] Bit NOT NULL,
-  [ExpiresOn] Int,
+  [ExpiresOn] DateTime,
   [ExternalReference1] NVarChar(MAX),
   [ExternalReference2] NVarChar(MAX),
   [ExternalReference3] NVarChar(MAX),
@@ -5674,10 +5674,10 @@ CREATE TABLE [dbo].[StockEntity](
   [ProductId] Int,
   [Reference] NVarChar(MAX),
   [ScanReference] NVarChar(MAX),
-  [ScanType] NVarChar(MAX),
+  [ScanType] Int,
   [Status] Int,
   [StockItemId] Int,
-  [Type] NVarChar(MAX),
+  [Type] Int,
   [Value] Decimal(18,2),
   CONSTRAINT [PK_dbo.StockEntity] PRIMARY KEY ([Id])
   )
@@ -5719,7 +5719,7 @@ CREATE TABLE [dbo].[StockLog](
   [NextProductId] Int,
   [Notes] NVarChar(MAX),
   [PreviousEntityId] Int,
-  [PreviousLevel] Int,
+  [PreviousLevel] Decimal(18,2),
   [PreviousLocationId] Int,
   [PreviousProductId] Int,
   [ProcessCode] NVarChar(MAX),
@@ -5741,7 +5741,7 @@ CREATE TABLE [dbo].[StockProcessType](
   [Code] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
-  [IsMove] Bit NOT NULL,
+  [IsMove] Bit,
   CONSTRAINT [PK_dbo.StockProcessType] PRIMARY KEY ([Id])
   )
 GO

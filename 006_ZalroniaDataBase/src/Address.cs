@@ -93,7 +93,7 @@ namespace Zalronia.DataBase
 		
 		private bool _DutyOfCarePaymentRequired;
 		
-		private System.Nullable<int> _ExpiresOn;
+		private System.Nullable<System.DateTime> _ExpiresOn;
 		
 		private string _ExternalReference1;
 		
@@ -690,8 +690,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExpiresOn", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> ExpiresOn
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExpiresOn", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ExpiresOn
 		{
 			get
 			{

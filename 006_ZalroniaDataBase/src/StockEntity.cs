@@ -51,13 +51,13 @@ namespace Zalronia.DataBase
 		
 		private string _ScanReference;
 		
-		private string _ScanType;
+		private System.Nullable<int> _ScanType;
 		
 		private System.Nullable<int> _Status;
 		
 		private System.Nullable<int> _StockItemId;
 		
-		private string _Type;
+		private System.Nullable<int> _Type;
 		
 		private System.Nullable<decimal> _Value;
 		
@@ -480,8 +480,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScanType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ScanType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ScanType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ScanType
 		{
 			get
 			{
@@ -534,8 +534,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Type
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Type
 		{
 			get
 			{

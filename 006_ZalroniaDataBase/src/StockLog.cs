@@ -65,7 +65,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _PreviousEntityId;
 		
-		private System.Nullable<int> _PreviousLevel;
+		private System.Nullable<decimal> _PreviousLevel;
 		
 		private System.Nullable<int> _PreviousLocationId;
 		
@@ -678,8 +678,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PreviousLevel", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> PreviousLevel
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PreviousLevel", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PreviousLevel
 		{
 			get
 			{

@@ -21,7 +21,7 @@ namespace Zalronia.DataBase
 		
 		private string _Description;
 		
-		private bool _IsMove;
+		private System.Nullable<bool> _IsMove;
 		
 		public StockProcessType()
 		{
@@ -99,8 +99,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsMove", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool IsMove
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsMove", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> IsMove
 		{
 			get
 			{
