@@ -6593,7 +6593,7 @@ CREATE TABLE [dbo].[Transaction](
   [TimeOnRouteToCollect] DateTime,
   [TimeOnRouteToDeliver] DateTime,
   [TimeOnSite] NVarChar(MAX),
-  [TimeScheduled] DateTime,
+  [TimeScheduled] NVarChar(MAX),
   [TimeSlotCode] NVarChar(MAX),
   [TimeSlotId] Int,
   [TimeStart] DateTime,

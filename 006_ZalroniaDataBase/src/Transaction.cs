@@ -275,7 +275,7 @@ namespace Zalronia.DataBase
 		
 		private string _TimeOnSite;
 		
-		private System.Nullable<System.DateTime> _TimeScheduled;
+		private string _TimeScheduled;
 		
 		private string _TimeSlotCode;
 		
@@ -2815,8 +2815,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> TimeScheduled
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeScheduled
 		{
 			get
 			{
