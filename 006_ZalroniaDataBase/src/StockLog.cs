@@ -73,7 +73,7 @@ namespace Zalronia.DataBase
 		
 		private string _ProcessCode;
 		
-		private string _ProcessMovementType;
+		private System.Nullable<int> _ProcessMovementType;
 		
 		private System.Nullable<int> _SourceHaulierId;
 		
@@ -83,7 +83,7 @@ namespace Zalronia.DataBase
 		
 		private string _SourceTicketNo;
 		
-		private string _Status;
+		private System.Nullable<int> _Status;
 		
 		private string _TicketNo;
 		
@@ -750,8 +750,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProcessMovementType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ProcessMovementType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProcessMovementType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProcessMovementType
 		{
 			get
 			{
@@ -840,8 +840,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Status
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Status
 		{
 			get
 			{
