@@ -74,7 +74,7 @@ CREATE TABLE [dbo].[Account](
   [Active] Bit NOT NULL,
   [AddressId] Int,
   [AdvancedWasteReportFormat] NVarChar(MAX),
-  [AttachImagesToInvoices] Int,
+  [AttachImagesToInvoices] Bit,
   [Broker] Bit NOT NULL,
   [ByPassCreditLimitCheck] Bit NOT NULL,
   [ByPassCreditLimitCheckExtention] DateTime NOT NULL,
@@ -5654,6 +5654,7 @@ CREATE TABLE [dbo].[Source](
   [Deleted] Bit NOT NULL,
   [LastModified] DateTime,
   [LastModifiedUser] NVarChar(MAX),
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Source] PRIMARY KEY ([Id])
   )
 GO

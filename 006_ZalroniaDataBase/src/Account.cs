@@ -67,7 +67,7 @@ namespace Zalronia.DataBase
 		
 		private string _AdvancedWasteReportFormat;
 		
-		private System.Nullable<int> _AttachImagesToInvoices;
+		private System.Nullable<bool> _AttachImagesToInvoices;
 		
 		private bool _Broker;
 		
@@ -504,8 +504,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AttachImagesToInvoices", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> AttachImagesToInvoices
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AttachImagesToInvoices", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> AttachImagesToInvoices
 		{
 			get
 			{

@@ -23,6 +23,8 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedUser;
 		
+		private string _Description;
+		
 		public Source()
 		{
 		}
@@ -113,6 +115,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._LastModifiedUser = value;
 					this.SendPropertyChanged("LastModifiedUser");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
 				}
 			}
 		}
