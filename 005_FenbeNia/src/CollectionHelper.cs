@@ -2128,5 +2128,33 @@ namespace FenbeNia
             ).Select(c => c.Id).ToList();
             return collectionsToDelete;
         }
+
+        /// <summary>
+        /// Caps a collection's lift line at its contract item's maximum price: where the line
+        /// total (price × quantity) is above it, the total becomes the maximum, the price the
+        /// maximum over the quantity, and the line is marked adjusted. A collection without a
+        /// contract item or maximum, or a line without quantity, is left as it is.
+        /// </summary>
+        public static void CheckMaxPrice(Collection collection, TransactionItem transItem, ZalroniaDataContext dc)
+        {
+            if (collection == null || transItem == null || collection.TradeContractItemId == null)
+            {
+                return;
+            }
+
+            decimal? maxPrice = dc.TradeContractItems.Where(a => a.Id == collection.TradeContractItemId).Select(a => a.MaxPrice).FirstOrDefault();
+            if (maxPrice == null || maxPrice <= 0 || transItem.Quantity.GetValueOrDefault() == 0)
+            {
+                return;
+            }
+
+            transItem.MaxPrice = maxPrice;
+            if (transItem.TotalPrice > maxPrice)
+            {
+                transItem.ProductPrice = maxPrice / transItem.Quantity.Value;
+                transItem.TotalPrice = maxPrice;
+                transItem.MinMaxPriceAdjusted = true;
+            }
+        }
     }
 }
