@@ -53,6 +53,39 @@ namespace FenbeNia.Transactions
         }
 
         /// <summary>
+        /// One customer's waste type on the daily customer transactions report, with its tonnes
+        /// and its tickets.
+        /// </summary>
+        public class DailyCustomerTransactions
+        {
+            public string AccountName { get; set; }
+            public string WasteType { get; set; }
+            public string EwcCode { get; set; }
+            public decimal? TotalTonnes { get; set; }
+            public List<DailyCustomerTransaction> Transactions { get; set; }
+
+            public DailyCustomerTransactions()
+            {
+                Transactions = new List<DailyCustomerTransaction>();
+            }
+        }
+
+        /// <summary>
+        /// One ticket of the daily customer transactions report.
+        /// </summary>
+        public class DailyCustomerTransaction
+        {
+            public DateTime? Date { get; set; }
+            public string Ticket { get; set; }
+            public string RegNo { get; set; }
+            public string Container { get; set; }
+            public string Product { get; set; }
+            public decimal? Tonnes { get; set; }
+            public decimal? UnitPrice { get; set; }
+            public decimal? TotalPrice { get; set; }
+        }
+
+        /// <summary>
         /// One transaction item as a report row.
         /// </summary>
         public class TransactionItemOut
