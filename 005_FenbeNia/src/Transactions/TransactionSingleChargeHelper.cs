@@ -2435,7 +2435,7 @@ namespace FenbeNia.Transactions
                         var collection = dc.Collections.FirstOrDefault(a => a.Id == paramaters.CollectionId);
                         if (collection != null)
                         {
-                            transNew.RoundId = collection.RoundId == null ? (long?)null : collection.RoundId.Value;
+                            transNew.RoundId = collection.RoundId == null ? (int?)null : collection.RoundId.Value;
                             if (collection.Round != null)
                             {
                                 transNew.Round = collection.Round.Description;
