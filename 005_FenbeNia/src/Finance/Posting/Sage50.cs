@@ -10,6 +10,7 @@ using Zalronia.Core;
 using FenbeNia.Finance.CreditControl;
 using FenbeNia.Finance.CreditControl.Sage50;
 using FenbeNia.Invoice;
+using EventType = Zalronia.Core.Transaction.EventType;
 
 namespace FenbeNia.Finance.Posting
 {
@@ -712,7 +713,7 @@ namespace FenbeNia.Finance.Posting
                     }
                     // Records how many posting items the run holds at the point of failure, before
                     // the exception stops the run.
-                    Posting postingToUpdate = dc.Postings.FirstOrDefault(a => a.Id == postingRunId);
+                    Zalronia.DataBase.Posting postingToUpdate = dc.Postings.FirstOrDefault(a => a.Id == postingRunId);
                     if (postingToUpdate != null)
                     {
                         postingToUpdate.ItemCount = postingToUpdate.PostingItems.Count();

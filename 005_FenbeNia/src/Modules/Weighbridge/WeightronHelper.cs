@@ -215,7 +215,7 @@ namespace FenbeNia.Modules.Weighbridge
                     "",
                     "",
                     null,
-                    null, user, "", "", WeighbridgeJobType.SkipCollection, Direction.IN, null, dc);
+                    null, user, "", "", WeighbridgeJobType.General, Direction.IN, null, dc);
 
                 var updateParams = new WeighbridgeHelper.UpdateJobItemParams();
                 updateParams.WeighbridgeJobItemId = null;
@@ -291,7 +291,7 @@ namespace FenbeNia.Modules.Weighbridge
                 if (canAutoComplete)
                 {
                     var completeAt = WeighbridgeHelper.GetWeighbridgeCompleteSettings(dc);
-                    var complete = WeighbridgeHelper.CompleteTicket(weighbridgeId.Value, null, null, null, user, false, null, null, null, null, false, completeAt, dc);
+                    var complete = WeighbridgeHelper.CompleteTicket(weighbridgeId.Value, null, null, null, user, false, null, null, null, null, false, completeAt, dc, null, mc);
                     LogHelper.Log(LogAction.Errored, $"Weightron SkipJob/Weighbridge {(complete.Complete == true ? "Complete" : "Not Complete")} weightronId {weightronId}, Skip TicketNo {job.TicketNo}", null, null, job.Id.ToString(), LogType.SkipRequest, dc);
                 } else
                 {
@@ -357,7 +357,7 @@ namespace FenbeNia.Modules.Weighbridge
                     "",
                     "",
                     null,
-                    null, user, "", "", WeighbridgeJobType.SkipCollection, Direction.OUT, loadingDevice, dc);
+                    null, user, "", "", WeighbridgeJobType.General, Direction.OUT, loadingDevice, dc);
 
                 var updateParams = new WeighbridgeHelper.UpdateJobItemParams();
                 updateParams.WeighbridgeJobId = weighbridgeId.Value;
