@@ -141,7 +141,7 @@ namespace FenbeNia.Transactions
 
             public string Type { get; set; }
 
-            public String TimeStart { get; set; }
+            public DateTime? TimeStart { get; set; }
 
             public String TimeStop { get; set; }
 

@@ -1402,7 +1402,7 @@ namespace FenbeNia.Transactions
                         if (extra.Permit != null)
                         {
                             tranSkipCharge.Quantity = extra.Permit.Qty;
-                            var ppu                 = extra.Permit.GetPermitPPUExVat(dc);
+                            var ppu                 = PermitHelper.GetPermitPPUExVat(extra.Permit, dc);
                             tranSkipCharge.UnitPrice = ppu; 
 
                             if (skipsQtyMultiplerIncludesExtraCharges && _skipTicket.TradeCollectedQty > 0)

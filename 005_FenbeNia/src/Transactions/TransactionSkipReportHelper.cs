@@ -136,7 +136,7 @@ namespace FenbeNia.Transactions
                 trans.Cancelled = query.Cancelled;
                 trans.CancelledReason = query.CancelledReason;
                 trans.WaitingTime = query.WaitingTime;
-                trans.WaitingTimeCharge = query.WaitingTimeValue;
+                trans.WaitingTimeCharge = Convert.ToString(query.WaitingTimeValue);
                 trans.CustomerOrderNo = query.CustomerOrderNo;
                 trans.AccountId = query.AccountId;
                 trans.AccountNo = query.AccountCode;
@@ -1038,7 +1038,7 @@ namespace FenbeNia.Transactions
         public class TransactionOut : TransactionItemOut
         {
             public string Type { get; set; }
-            public string TimeStart { get; set; }
+            public DateTime? TimeStart { get; set; }
             public string TimeStop { get; set; }
             public string TimeComplete { get; set; }
             public string WasteTypeConfCode { get; set; }
