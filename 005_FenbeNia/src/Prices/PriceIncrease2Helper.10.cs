@@ -34,7 +34,7 @@ namespace FenbeNia.Prices
 
                 dc.SubmitChanges();
 
-                LoggedDataHelper.Log(LogAction.Delete, string.Format("Price update 2 row {0} deleted", id), logValue: id.ToString(), logType: LogType.PriceUpdate2, resultDc: dc);
+                LoggedDataHelper.Log(LogAction.Delete, string.Format("Price update 2 row {0} deleted", id), null, null, id.ToString(), LogType.PriceUpdate2, dc);
             }
         }
 
@@ -84,7 +84,7 @@ namespace FenbeNia.Prices
                 dc.SubmitChanges();
 
 
-                LoggedDataHelper.Log(LogAction.Insert, string.Format("Price update 2 row copied old id: {0}, new id {1}", id, newEntry.Id), logValue: id.ToString(), logType: LogType.PriceUpdate2, resultDc: dc);
+                LoggedDataHelper.Log(LogAction.Insert, string.Format("Price update 2 row copied old id: {0}, new id {1}", id, newEntry.Id), null, null, id.ToString(), LogType.PriceUpdate2, dc);
 
                 return newEntry.Id;
             }
@@ -106,7 +106,7 @@ namespace FenbeNia.Prices
                 entry.ScheduledStatus = (int)PriceRunScheduleStatusType.Scheduled;
                 dc.SubmitChanges();
 
-                LoggedDataHelper.Log(LogAction.Update, string.Format("Price update 2 run {0} scheduled", id), logValue: id.ToString(), logType: LogType.PriceUpdate2, resultDc: dc);
+                LoggedDataHelper.Log(LogAction.Update, string.Format("Price update 2 run {0} scheduled", id), null, null, id.ToString(), LogType.PriceUpdate2, dc);
             }
         }
         public static void DeleteSchedule(int id, string user, ZalroniaDataContext dc)
@@ -119,7 +119,7 @@ namespace FenbeNia.Prices
             entry.ScheduledStatus = (int)PriceRunScheduleStatusType.NotScheduled;
             dc.SubmitChanges();
 
-            LoggedDataHelper.Log(LogAction.Update, string.Format("Price update 2 run {0} removed its schedule", id), logValue: id.ToString(), logType: LogType.PriceUpdate2, resultDc: dc);
+            LoggedDataHelper.Log(LogAction.Update, string.Format("Price update 2 run {0} removed its schedule", id), null, null, id.ToString(), LogType.PriceUpdate2, dc);
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace FenbeNia.Prices
                         }
                     }
 
-                    LoggedDataHelper.Log(LogAction.Update, "SS Price Update: " + skipJob.TicketNo + " " + skipJob.Type + " Was: " + oldPrice + ", New: " + newPrice, skipJob.SkipOrder.AccountId, skipJob.SkipOrder.AddressId, logValue: skipJob.Id.ToString(), logType: LogType.SkipJob, resultDc: dc);
+                    LoggedDataHelper.Log(LogAction.Update, "SS Price Update: " + skipJob.TicketNo + " " + skipJob.Type + " Was: " + oldPrice + ", New: " + newPrice, skipJob.SkipOrder.AccountId, skipJob.SkipOrder.AddressId, skipJob.Id.ToString(), LogType.SkipJob, dc);
 
                     // Soft-deleted charges count towards neither the net total nor the VAT.
                     var jobCharges = skipJob.SkipJobCharges.Where(a => !a.Deleted);

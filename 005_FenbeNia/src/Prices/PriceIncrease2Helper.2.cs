@@ -372,19 +372,19 @@ namespace FenbeNia.Prices
                 pricEntry.NewPriceValue3 = null;
             }
 
-            pricEntry.NewPriceValue4 = priceEntry.Price4.ToNullDecimal(); 
-            pricEntry.NewPriceValue5 = priceEntry.Price5.ToNullDecimal(); 
-            pricEntry.NewPriceValue6 = priceEntry.Price6.ToNullDecimal();
-            pricEntry.NewPriceValue7 = priceEntry.Price7.ToNullDecimal();
-            pricEntry.NewPriceValue8 = priceEntry.Price8.ToNullDecimal();
-            pricEntry.NewPriceValue9 = priceEntry.Price9.ToNullDecimal();
-            pricEntry.NewPriceValue10 = priceEntry.Price10.ToNullDecimal(); 
+            pricEntry.NewPriceValue4 = priceEntry.Price4.CastAsDecimal(null); 
+            pricEntry.NewPriceValue5 = priceEntry.Price5.CastAsDecimal(null); 
+            pricEntry.NewPriceValue6 = priceEntry.Price6.CastAsDecimal(null);
+            pricEntry.NewPriceValue7 = priceEntry.Price7.CastAsDecimal(null);
+            pricEntry.NewPriceValue8 = priceEntry.Price8.CastAsDecimal(null);
+            pricEntry.NewPriceValue9 = priceEntry.Price9.CastAsDecimal(null);
+            pricEntry.NewPriceValue10 = priceEntry.Price10.CastAsDecimal(null); 
 
             pricEntry.IncludePriceBands = priceEntry.IncludePriceBands;
-            pricEntry.PBWAboveKGChange = priceEntry.PBWAboveKGChange.ToNullDecimal();
+            pricEntry.PBWAboveKGChange = priceEntry.PBWAboveKGChange.CastAsDecimal(null);
 
-            pricEntry.SkipOrderChargesPPU = priceEntry.SkipOrderChargesPPU.ToNullDecimal();
-            pricEntry.SkipOrderChargesQty = priceEntry.SkipOrderChargesQty.ToNullDecimal();
+            pricEntry.SkipOrderChargesPPU = priceEntry.SkipOrderChargesPPU.CastAsDecimal(null);
+            pricEntry.SkipOrderChargesQty = priceEntry.SkipOrderChargesQty.CastAsDecimal(null);
 
             pricEntry.EmailTo = priceEntry.EmailTo;
             if (!string.IsNullOrEmpty(priceEntry.OrdersGreaterThanDate))

@@ -72,19 +72,19 @@ namespace FenbeNia.Prices
                 // Codes are turned into ids before the query runs. Each lookup opens its own
                 // database call, separate from the context below.
                 if (!string.IsNullOrEmpty(parameters.ProductCode))
-                    productId = ZalroniaDataBase.GetProductIdFromCode(parameters.ProductCode);
+                    productId = ProductHelper.GetProductIdFromCode(parameters.ProductCode, new ZalroniaDataContext());
 
                 if (!string.IsNullOrEmpty(parameters.UnitOfSaleCode))
-                    unitId = ZalroniaDataBase.GetUnitIdFromCode(parameters.UnitOfSaleCode);
+                    unitId = UnitOfSaleHelper.GetUnitOfSaleIdFromCode(parameters.UnitOfSaleCode, new ZalroniaDataContext());
 
                 if (!string.IsNullOrEmpty(parameters.OutletCode))
-                    outletId = ZalroniaDataBase.GetOutletIdFromCode(parameters.OutletCode);
+                    outletId = OutletHelper.GetOutletIdFromCode(parameters.OutletCode, new ZalroniaDataContext());
 
                 if (!string.IsNullOrEmpty(parameters.ZoneCode))
-                    zoneId = ZalroniaDataBase.GetZoneIdFromCode(parameters.ZoneCode);
+                    zoneId = ZoneHelper.GetZoneIdFromCode(parameters.ZoneCode, new ZalroniaDataContext());
 
                 if (!string.IsNullOrEmpty(parameters.WasteTypeCode))
-                    wasteTypeId = ZalroniaDataBase.GetWasteTypeIdFromCode(parameters.WasteTypeCode);
+                    wasteTypeId = ProductHelper.GetProductIdFromCode(parameters.WasteTypeCode, new ZalroniaDataContext());
 
                 using (ZalroniaDataContext dc = new ZalroniaDataContext())
                 {

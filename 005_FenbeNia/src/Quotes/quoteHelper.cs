@@ -15,6 +15,7 @@ using Zalronia.Core;
 using Zalronia.Core.CRM;
 using Zalronia.DataBase;
 using DataBase = Zalronia.DataBase;
+using Case = Zalronia.Core.CRM.Case;
 
 namespace FenbeNia.Quotes
 {
