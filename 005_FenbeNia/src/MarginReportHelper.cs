@@ -682,6 +682,55 @@ namespace FenbeNia
 		}
 
 		/// <summary>
+		/// The items the margin reports total: transaction items not yet invoiced, by transaction
+		/// date, and invoice items, by invoice date, within the range and of the account, product,
+		/// supplier (purchase supplier), site (outlet) and vehicle where given. With a margin
+		/// filter only items whose margin (sell less buy) is at least the filter (marginAboveBelow
+		/// true) or at most it (false) are kept; excludeInactiveAccs leaves out inactive accounts.
+		/// Both queries are deferred.
+		/// </summary>
+		public static MarginReportData GetMarginReportBegin(DateTime? fromDate, DateTime? toDate, decimal? marginFilter, bool? marginAboveBelow, int? accountId, int? productId, int? supplierId, int? siteId, int? vehicleId, bool excludeInactiveAccs, ZalroniaDataContext dc)
+		{
+			DateTime? endDate = toDate.HasValue ? toDate.Value.Date.AddDays(1) : (DateTime?)null;
+
+			var uninvoiced = dc.TransactionItems.Where(ti => !ti.Deleted && !ti.Transaction.Deleted && ti.InvoiceId == null
+				&& (fromDate == null || ti.Transaction.EventTimestamp >= fromDate)
+				&& (endDate == null || ti.Transaction.EventTimestamp < endDate)
+				&& (accountId == null || ti.Transaction.AccountId == accountId)
+				&& (productId == null || ti.ProductId == productId)
+				&& (supplierId == null || ti.PurchaseSupplierId == supplierId)
+				&& (siteId == null || ti.OutletId == siteId)
+				&& (vehicleId == null || ti.Transaction.VehicleId == vehicleId)
+				&& (!excludeInactiveAccs || ti.Transaction.Account.Active != false));
+
+			var invoiced = dc.InvoiceItems.Where(ii => !ii.Deleted && !ii.Invoice.Deleted
+				&& (fromDate == null || ii.Invoice.InvoiceDate >= fromDate)
+				&& (endDate == null || ii.Invoice.InvoiceDate < endDate)
+				&& (accountId == null || ii.Invoice.AccountId == accountId)
+				&& (productId == null || ii.ProductId == productId)
+				&& (supplierId == null || ii.TransactionItem.PurchaseSupplierId == supplierId)
+				&& (siteId == null || ii.OutletId == siteId)
+				&& (vehicleId == null || ii.TransactionItem.Transaction.VehicleId == vehicleId)
+				&& (!excludeInactiveAccs || ii.Invoice.Account.Active != false));
+
+			if (marginFilter.HasValue)
+			{
+				if (marginAboveBelow != false)
+				{
+					uninvoiced = uninvoiced.Where(ti => (ti.TotalPrice ?? 0) - (ti.CHUnitPrice ?? 0) * (ti.CHQuantity ?? ti.Quantity ?? 0) >= marginFilter);
+					invoiced = invoiced.Where(ii => (ii.TotalPrice ?? 0) - (ii.CHTotalPrice ?? 0) >= marginFilter);
+				}
+				else
+				{
+					uninvoiced = uninvoiced.Where(ti => (ti.TotalPrice ?? 0) - (ti.CHUnitPrice ?? 0) * (ti.CHQuantity ?? ti.Quantity ?? 0) <= marginFilter);
+					invoiced = invoiced.Where(ii => (ii.TotalPrice ?? 0) - (ii.CHTotalPrice ?? 0) <= marginFilter);
+				}
+			}
+
+			return new MarginReportData(uninvoiced, invoiced);
+		}
+
+		/// <summary>
 		/// Holds two deferred queries. Every Any and Sum in the period loops runs a separate
 		/// database query against them.
 		/// </summary>

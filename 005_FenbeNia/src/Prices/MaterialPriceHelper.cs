@@ -1671,7 +1671,6 @@ namespace FenbeNia.Prices
                 Account = x.AccountPrice,
                 Cash = x.CashPrice,
                 CashSale = cashSale,
-                Price = cashSale ? x.CashPrice : x.AccountPrice,
                 PriceBandingId = id,
             }).FirstOrDefault();
         }

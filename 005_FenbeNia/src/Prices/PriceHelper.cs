@@ -559,6 +559,133 @@ namespace FenbeNia.Prices
             return price;
         }
 
+        /// <summary>
+        /// A price band to save: the price, material order item or trade contract item it belongs
+        /// to, its period, quantity range and prices. With Id the band of that id is updated.
+        /// </summary>
+        public class CreatePriceBandingArguments
+        {
+            public int? Id { get; set; }
+            public int? PriceId { get; set; }
+            public long? MaterialOrderItemId { get; set; }
+            public int? TradeContractItemId { get; set; }
+            public Zalronia.Core.PriceBandingPeriod BandingPeriod { get; set; }
+            public decimal? FromQuantity { get; set; }
+            public decimal? ToQuantity { get; set; }
+            public decimal? AccountPrice { get; set; }
+            public decimal? CashPrice { get; set; }
+        }
+
+        /// <summary>
+        /// One price band as lists show it.
+        /// </summary>
+        public class PriceBand
+        {
+            public int Id { get; set; }
+            public int Period { get; set; }
+            public decimal? FromQuantity { get; set; }
+            public decimal? ToQuantity { get; set; }
+            public decimal? AccountPrice { get; set; }
+            public decimal? CashPrice { get; set; }
+        }
+
+        /// <summary>
+        /// Saves a price band and returns its id.
+        /// </summary>
+        public static int? CreateUpdatePriceBanding(CreatePriceBandingArguments args, string user, ZalroniaDataContext dc)
+        {
+            PriceBanding band = args.Id.HasValue ? dc.PriceBandings.FirstOrDefault(b => b.Id == args.Id) : null;
+            if (band == null)
+            {
+                band = new PriceBanding()
+                {
+                    Created = DateTime.Now,
+                    CreatedBy = user,
+                };
+                dc.PriceBandings.InsertOnSubmit(band);
+            }
+
+            band.PriceId = args.PriceId;
+            band.MaterialOrderItemId = args.MaterialOrderItemId;
+            band.TradeContractItemId = args.TradeContractItemId;
+            band.BandingPeriodId = (int)args.BandingPeriod;
+            band.FromQuantity = args.FromQuantity;
+            band.ToQuantity = args.ToQuantity;
+            band.AccountPrice = args.AccountPrice;
+            band.CashPrice = args.CashPrice;
+            band.LastModified = DateTime.Now;
+            band.LastModifiedBy = user;
+            dc.SubmitChanges();
+
+            return band.Id;
+        }
+
+        /// <summary>
+        /// The undeleted bands of a price, material order item or trade contract item, lowest
+        /// quantity first; a kind of item bands are not kept for has none.
+        /// </summary>
+        public static List<PriceBand> GetPriceBands(long itemId, Zalronia.Core.PriceBandingType type, ZalroniaDataContext dc)
+        {
+            IQueryable<PriceBanding> bands;
+            switch (type)
+            {
+                case Zalronia.Core.PriceBandingType.Price:
+                    bands = dc.PriceBandings.Where(b => b.PriceId == itemId);
+                    break;
+                case Zalronia.Core.PriceBandingType.MaterialOrderItem:
+                    bands = dc.PriceBandings.Where(b => b.MaterialOrderItemId == itemId);
+                    break;
+                case Zalronia.Core.PriceBandingType.TradeContractItem:
+                    bands = dc.PriceBandings.Where(b => b.TradeContractItemId == itemId);
+                    break;
+                default:
+                    return new List<PriceBand>();
+            }
+
+            return bands.Where(b => !b.Deleted)
+                .OrderBy(b => b.FromQuantity)
+                .Select(b => new PriceBand()
+                {
+                    Id = b.Id,
+                    Period = b.BandingPeriodId ?? 0,
+                    FromQuantity = b.FromQuantity,
+                    ToQuantity = b.ToQuantity,
+                    AccountPrice = b.AccountPrice,
+                    CashPrice = b.CashPrice,
+                })
+                .ToList();
+        }
+
+        /// <summary>
+        /// The quantity of the price's product and unit that the price's account (and address,
+        /// where the price is an address price) has had since the start of the banding period
+        /// of the price's bands (this month, or this year for annual bands). No price gives null.
+        /// </summary>
+        public static decimal? GetCurrentAddressAccountQuantityForPriceBand(int? priceId, DateTime? jobDate, ZalroniaDataContext dc)
+        {
+            Price price = priceId.HasValue ? dc.Prices.FirstOrDefault(p => p.Id == priceId) : null;
+            if (price == null)
+            {
+                return null;
+            }
+
+            DateTime date = (jobDate ?? DateTime.Today).Date;
+            int? bandingPeriodId = dc.PriceBandings.Where(b => b.PriceId == priceId && !b.Deleted).Select(b => b.BandingPeriodId).FirstOrDefault();
+            DateTime fromDate = bandingPeriodId == (int)Zalronia.Core.PriceBandingPeriod.Annually
+                ? new DateTime(date.Year, 1, 1)
+                : new DateTime(date.Year, date.Month, 1);
+            string unitCode = price.UnitId.HasValue ? dc.UnitOfSales.Where(u => u.Id == price.UnitId).Select(u => u.Code).FirstOrDefault() : null;
+
+            var items = dc.TransactionItems.Where(x => !x.Deleted && !x.Transaction.Deleted
+                && x.ProductId == price.ProductId
+                && (unitCode == null || x.UnitOfSaleCode == unitCode)
+                && x.Transaction.EventTimestamp >= fromDate
+                && x.Transaction.AccountId == price.AccountId
+                && (price.AddressId == null || x.Transaction.AddressId == price.AddressId));
+
+            return items.Select(x => x.Quantity ?? 0).ToList().Sum();
+        }
+
         private static int? GetKgUnitId(ZalroniaDataContext dc)
         {
             return dc.UnitOfSales.Where(u => u.Code == "KG" && !u.Deleted).Select(u => (int?)u.Id).FirstOrDefault();
