@@ -46,7 +46,7 @@ namespace FenbeNia.Finance.Posting
             public string AddressName { get; set; }
             public string AddressLine1 { get; set; }
             public string CompanyCode { get; set; }
-            public string PurchaseDocumentId { get; set; }
+            public long? PurchaseDocumentId { get; set; }
             public int? SupplierId { get; set; }
             public string SupplierCode { get; set; }
             public bool CashSale { get; set; }
@@ -61,7 +61,7 @@ namespace FenbeNia.Finance.Posting
         public class InvoiceItem
         {
             public long InvoiceId { get; set; }
-            public string InvoicePurchaseId { get; set; }
+            public long? InvoicePurchaseId { get; set; }
             public long ItemId { get; set; }
             public DateTime? InvoiceDate { get; set; }
             public decimal? Nett { get; set; }

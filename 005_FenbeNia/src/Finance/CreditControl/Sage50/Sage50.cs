@@ -995,7 +995,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 // ignored. Any non-deleted company with external credit control on this ledger
                 // counts.
                 return dc.Companies.Any(a => a.Deleted == false && a.CreditControlEnableExternal &&
-                a.CreditControlSystem.Value == LedgerSystem.Sage50);
+                a.CreditControlSystem.Value == (int)LedgerSystem.Sage50);
             }
             else
             {
