@@ -1,10 +1,12 @@
 using iTextSharp.text;
 using Zalronia.Core;
+using Zalronia.Core.Transaction;
 using Zalronia.DataBase;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZalroniaStoreDatabase;
+using EventType = Zalronia.Core.Transaction.EventType;
 
 namespace FenbeNia.Modules.Trade
 {

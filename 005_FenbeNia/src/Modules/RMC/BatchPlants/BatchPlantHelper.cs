@@ -15,6 +15,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Web;
 using FenbeNia.External;
+using Zalronia.Core;
 using Core = Zalronia.Core;
 
 namespace FenbeNia.Modules.RMC.BatchPlants
@@ -565,7 +566,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 		/// </summary>
 		public static void SendBatchPlantNotifications(long jobId, string status, bool success, ZalroniaDataContext dc)
 		{
-			List<string> users = SettingsHelper.LoadSetting("rmcBatchPlantMessageUsers", dc).ConvertToList(',');
+			List<string> users = StringHelper.ConvertToList(SettingsHelper.LoadSetting("rmcBatchPlantMessageUsers", dc), ',');
 			if (users.Any())
 			{
 				var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId);
@@ -598,7 +599,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 		}
 		public static void SendBatchPlantNotifications(string ticketNo, string status, bool success, ZalroniaDataContext dc)
 		{
-			List<string> users = SettingsHelper.LoadSetting("rmcBatchPlantMessageUsers", dc).ConvertToList(',');
+			List<string> users = StringHelper.ConvertToList(SettingsHelper.LoadSetting("rmcBatchPlantMessageUsers", dc), ',');
 			if (users.Any())
 			{				
 				string title = string.Format("Batch Plant Notification");

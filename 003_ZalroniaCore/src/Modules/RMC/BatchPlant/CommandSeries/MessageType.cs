@@ -37,6 +37,18 @@ namespace Zalronia.Core.Modules.RMC.BatchPlant.CommandSeries
         RequestNextDelivery,
         NextDelivery,
         NextDeliverySuccess,
-        NextDeliveryFailure
+        NextDeliveryFailure,
+        Other,
+        DeleteJob,
+        EditJob,
+        ReceiveResults,
+        ResultsPurgedByAccount,
+        TransactionAcknowledged,
+        CheckStatus,
+        AreYouAlive,
+        TransactionError,
+        WakeUpReceived,
+        WakeUpAcknowledged,
+        WakeUpError
     }
 }
