@@ -323,6 +323,34 @@ namespace FenbeNia.Prices
         }
 
         /// <summary>
+        /// The id of a price in force on the date that has exactly these key fields and values
+        /// (a null matches only an empty field), the latest started first; 0 when there is none.
+        /// </summary>
+        public static int? GetPrice(int? accountId, int? addressId, DateTime? date,
+            decimal? haulageCostBand1, decimal? haulageCostBand2, decimal? haulageCostBand3,
+            decimal? haulageSellBand1, decimal? haulageSellBand2, decimal? haulageSellBand3,
+            bool inclusiveOfTax, decimal? maxPrice, decimal? minPrice, int? outletId, decimal? priceCash, decimal? priceAccount,
+            int? priceGroupId, int? productId, int? supplierId, DateTime? toDate, bool tonnageSurcharge, decimal? tonnageSurchargeGreaterThan,
+            int? unitId, int? wasteTypeId, int? zoneId, ZalroniaDataContext dc)
+        {
+            DateTime onDate = date ?? DateTime.Now;
+            return dc.Prices
+                .Where(p => !p.Deleted && p.AccountId == accountId && p.AddressId == addressId
+                    && (p.DateFrom == null || p.DateFrom <= onDate) && (p.ToDate == null || p.ToDate >= onDate)
+                    && p.HaulageCostBand1 == haulageCostBand1 && p.HaulageCostBand2 == haulageCostBand2 && p.HaulageCostBand3 == haulageCostBand3
+                    && p.HaulageSellBand1 == haulageSellBand1 && p.HaulageSellBand2 == haulageSellBand2 && p.HaulageSellBand3 == haulageSellBand3
+                    && p.InclusiveOfTax == inclusiveOfTax && p.MaxPrice == maxPrice && p.MinPrice == minPrice && p.OutletId == outletId
+                    && p.PriceCash == priceCash && p.PriceAccount == priceAccount && p.PriceGroupId == priceGroupId && p.ProductId == productId
+                    && p.SupplierId == supplierId && (toDate == null || p.ToDate == toDate) && p.TonnageSurcharge == tonnageSurcharge
+                    && p.TonnageSurchargeGreaterThan == tonnageSurchargeGreaterThan && p.UnitId == unitId && p.WasteTypeId == wasteTypeId
+                    && p.ZoneId == zoneId)
+                .OrderByDescending(p => p.DateFrom)
+                .ThenByDescending(p => p.Id)
+                .Select(p => p.Id)
+                .FirstOrDefault();
+        }
+
+        /// <summary>
         /// The id of the current price (started, not ended, not deleted) with exactly these key
         /// fields, the latest started first; none gives null.
         /// </summary>
@@ -654,6 +682,92 @@ namespace FenbeNia.Prices
                     CashPrice = b.CashPrice,
                 })
                 .ToList();
+        }
+
+        /// <summary>
+        /// Prices a quantity over an item's bands cumulatively: each band prices the part of the
+        /// quantity that falls within it (the first 10 at the first band's price, the next 10 at
+        /// the second's ...). The product prices are the totals over the quantity. Without bands
+        /// covering the quantity the given account and cash prices apply to all of it.
+        /// </summary>
+        public static PriceBandingData GetCumulativeBandsQuantityProductPrice(Zalronia.Core.PriceBandingType type, long itemId, decimal? quantity, decimal? accountPrice, decimal? cashPrice,
+            List<long> bandLogIds, string user, ZalroniaDataContext dc)
+        {
+            decimal qty = quantity ?? 0;
+            decimal covered = 0;
+            decimal accountTotal = 0;
+            decimal cashTotal = 0;
+            bool found = false;
+
+            foreach (var band in GetPriceBands(itemId, type, dc))
+            {
+                if (covered >= qty)
+                {
+                    break;
+                }
+                decimal upper = band.ToQuantity.HasValue ? Math.Min(qty, band.ToQuantity.Value) : qty;
+                decimal take = upper - covered;
+                if (take > 0)
+                {
+                    accountTotal += take * (band.AccountPrice ?? 0);
+                    cashTotal += take * (band.CashPrice ?? 0);
+                    covered += take;
+                    found = true;
+                }
+            }
+
+            if (!found)
+            {
+                return BandingData(accountPrice, cashPrice, qty, false, bandLogIds);
+            }
+            if (covered < qty)
+            {
+                accountTotal += (qty - covered) * (accountPrice ?? 0);
+                cashTotal += (qty - covered) * (cashPrice ?? 0);
+            }
+
+            return new PriceBandingData()
+            {
+                AccountTotal = accountTotal,
+                CashTotal = cashTotal,
+                AccountProductPrice = qty != 0 ? accountTotal / qty : accountPrice,
+                CashProductPrice = qty != 0 ? cashTotal / qty : cashPrice,
+                BandPriceFound = true,
+                BandLogIds = bandLogIds ?? new List<long>(),
+            };
+        }
+
+        /// <summary>
+        /// Prices a quantity at the one band of an item that holds it; without such a band the
+        /// given account and cash prices apply.
+        /// </summary>
+        public static PriceBandingData GetFixedBandsQuantityProductPrice(Zalronia.Core.PriceBandingType type, long itemId, decimal? quantity, decimal? accountPrice, decimal? cashPrice,
+            List<long> bandLogIds, string user, ZalroniaDataContext dc)
+        {
+            decimal qty = quantity ?? 0;
+            var band = GetPriceBands(itemId, type, dc)
+                .Where(b => (b.FromQuantity ?? 0) <= qty && (!b.ToQuantity.HasValue || b.ToQuantity.Value >= qty))
+                .OrderByDescending(b => b.FromQuantity)
+                .FirstOrDefault();
+
+            if (band == null)
+            {
+                return BandingData(accountPrice, cashPrice, qty, false, bandLogIds);
+            }
+            return BandingData(band.AccountPrice, band.CashPrice, qty, true, bandLogIds);
+        }
+
+        private static PriceBandingData BandingData(decimal? accountPrice, decimal? cashPrice, decimal qty, bool found, List<long> bandLogIds)
+        {
+            return new PriceBandingData()
+            {
+                AccountProductPrice = accountPrice,
+                CashProductPrice = cashPrice,
+                AccountTotal = accountPrice * qty,
+                CashTotal = cashPrice * qty,
+                BandPriceFound = found,
+                BandLogIds = bandLogIds ?? new List<long>(),
+            };
         }
 
         /// <summary>

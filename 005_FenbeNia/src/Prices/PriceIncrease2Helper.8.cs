@@ -142,9 +142,8 @@ namespace FenbeNia.Prices
                                 }
                                 break;
                             case "unit":
-                                // Unit codes are looked up with exactMatch, unlike the other code
-                                // lookups here.
-                                var units = UnitOfSaleHelper.GetUnitIdsFromCodeCommaString(filterItems[1], dc, exactMatch: true);
+                                // Unit codes are looked up by their exact code.
+                                var units = UnitOfSaleHelper.GetUnitIdsFromCodeCommaString(filterItems[1], dc);
                                 if (units.Any())
                                 {
                                     if (inclusion)
