@@ -13,6 +13,26 @@ namespace FenbeNia.Invoice
     public partial class InvoiceHelper
     {
         /// <summary>
+        /// The settings an invoice run is made with: whether the material transaction cut-off time
+        /// applies (setting "materialtransactioncutofftime").
+        /// </summary>
+        public class InvoiceRunSettings
+        {
+            public bool AllowCutOffTime { get; set; }
+        }
+
+        /// <summary>
+        /// The settings of an invoice run.
+        /// </summary>
+        public static InvoiceRunSettings GetInvoiceRunSettings(bool allowCutOffTime, ZalroniaDataContext dc)
+        {
+            return new InvoiceRunSettings()
+            {
+                AllowCutOffTime = allowCutOffTime,
+            };
+        }
+
+        /// <summary>
         /// Starts the tracker of an invoice run of the frequency type, over the dates given as
         /// text, for the company of the code, started by the user. The tracker is saved before it
         /// is returned.
