@@ -235,7 +235,7 @@ namespace FenbeNia
             if ((args.MaterialInstalled == true) && (args.Type == "all" || args.Type == "material"))
             {
                 orders.AddRange(
-                    dc.MaterialOrders.Where(et => et.Deleted == false && ((args.GetClosedOrders == true ? et.Status == (int)OrderStatus.COMPLETE : et.Status != (int)OrderStatus.COMPLETE)) && et.Account.Active == true && et.Address.Deleted == false && (addressId.HasValue ? et.AddressId == addressId : true) && (accountId.HasValue ? et.AccountId == accountId : true) && (args.SupplierId.HasValue ? et.SupplierId == args.SupplierId : true) && (fromDate != null ? et.Date >= fromDate : true) && (toDate != null ? et.Date <= toDate : true) && (productId.HasValue ? et.MaterialOrderItems.Any(oi => oi.ProductId == productId) : true)
+                    dc.MaterialOrders.Where(et => et.Deleted == false && ((args.GetClosedOrders == true ? et.Status == (int)Zalronia.Core.Modules.Material.OrderStatusType.Complete : et.Status != (int)Zalronia.Core.Modules.Material.OrderStatusType.Complete)) && et.Account.Active == true && et.Address.Deleted == false && (addressId.HasValue ? et.AddressId == addressId : true) && (accountId.HasValue ? et.AccountId == accountId : true) && (args.SupplierId.HasValue ? et.SupplierId == args.SupplierId : true) && (fromDate != null ? et.Date >= fromDate : true) && (toDate != null ? et.Date <= toDate : true) && (productId.HasValue ? et.MaterialOrderItems.Any(oi => oi.ProductId == productId) : true)
                             && (wasteTypeId.HasValue ? false : true)
                         ).Select(et => new OrderOut()
                         {
@@ -266,7 +266,7 @@ namespace FenbeNia
             if ((args.RMCInstalled == true) && (args.Type == "all" || args.Type == "rmc"))
             {
                 orders.AddRange(
-                    dc.RMCOrders.Where(et => et.Deleted == false && ((args.GetClosedOrders == true ? et.Status == (int)OrderStatus.COMPLETE : et.Status != (int)OrderStatus.COMPLETE)) && et.Account.Active == true && et.Address.Deleted == false && (addressId.HasValue ? et.AddressId == addressId : true) && (accountId.HasValue ? et.AccountId == accountId : true) && (args.SupplierId.HasValue ? et.SupplierId == args.SupplierId : true) && (fromDate != null ? et.Date >= fromDate : true) && (toDate != null ? et.Date <= toDate : true) && (productId.HasValue ? et.RMCOrderItems.Any(oi => oi.ProductId == productId) : true)
+                    dc.RMCOrders.Where(et => et.Deleted == false && ((args.GetClosedOrders == true ? et.Status == (int)Zalronia.Core.Modules.RMC.OrderStatusType.Complete : et.Status != (int)Zalronia.Core.Modules.RMC.OrderStatusType.Complete)) && et.Account.Active == true && et.Address.Deleted == false && (addressId.HasValue ? et.AddressId == addressId : true) && (accountId.HasValue ? et.AccountId == accountId : true) && (args.SupplierId.HasValue ? et.SupplierId == args.SupplierId : true) && (fromDate != null ? et.Date >= fromDate : true) && (toDate != null ? et.Date <= toDate : true) && (productId.HasValue ? et.RMCOrderItems.Any(oi => oi.ProductId == productId) : true)
                     && (wasteTypeId.HasValue ? false : true)
                         ).Select(et => new OrderOut()
                         {

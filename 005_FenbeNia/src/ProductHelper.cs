@@ -1552,9 +1552,9 @@ namespace FenbeNia
         /// </summary>
         public static void CheckSystemDefaultsExist(ZalroniaDataContext dc)
         {
-            GetOrCreateProductFromCode("PERMIT", "Permit", EnumUnitsOfMeasurement.EACH.ToString(), "Zalronia StartupChecks", dc);
-            GetOrCreateProductFromCode("PE", "Permit Extension", EnumUnitsOfMeasurement.EACH.ToString(), "Zalronia StartupChecks", dc);
-            GetOrCreateProductFromCode("MULTILOAD", "Multiload Charge", EnumUnitsOfMeasurement.EACH.ToString(), "Zalronia StartupChecks", dc);
+            GetOrCreateProductFromCode("PERMIT", "Permit", "EACH", "Zalronia StartupChecks", dc);
+            GetOrCreateProductFromCode("PE", "Permit Extension", "EACH", "Zalronia StartupChecks", dc);
+            GetOrCreateProductFromCode("MULTILOAD", "Multiload Charge", "EACH", "Zalronia StartupChecks", dc);
             GetOrCreateProductFromCode("RENTAL", "Rental Charge", "RENTD", "Zalronia StartupChecks", dc);
         }
 

@@ -1030,7 +1030,7 @@ namespace FenbeNia.Prices
                                             MaterialOrderItem orderItem = dc.MaterialOrderItems.FirstOrDefault(a => a.Id == itemId);
                                             if (orderItem != null)
                                             {
-                                                orderItem.Status = (int)MaterialsStatus.Complete;
+                                                orderItem.Status = (int)Zalronia.Core.Modules.Material.OrderItemStatusType.Complete;
                                                 orderItem.LastModifiedBy = "Price Sys Order Update Complete " + user;
                                                 orderItem.LastModified = DateTime.Now;
                                             }
@@ -1326,7 +1326,7 @@ namespace FenbeNia.Prices
                                             var rmco = dc.RMCOrderItems.FirstOrDefault(a => a.Id == itemId);
                                             if (rmco != null)
                                             {
-                                                rmco.Status = (int)RMCOrderItemStatus.Complete;
+                                                rmco.Status = (int)Zalronia.Core.Modules.RMC.OrderItemStatusType.Complete;
                                                 rmco.LastModifiedBy = "Price Sys Order Update Complete " + user;
                                                 rmco.LastModified = DateTime.Now;
                                             }
