@@ -5,6 +5,7 @@ using Zalronia.DataBase;
 using Zalronia.Core.Modules;
 using System.Net.Mail;
 using Zalronia.Core;
+using Material = Zalronia.Core.Modules.Material;
 
 namespace FenbeNia
 {
@@ -108,8 +109,8 @@ namespace FenbeNia
                     orderItem.QuantityOrdered = moi.QtyReqd;
                     // Dispatched counts the ordered Qty on pending jobs, while completed counts
                     // QtyRecorded on completed jobs. Items on deleted jobs count in neither.
-                    orderItem.QuantityDispatched = moi.MaterialJobItems.Where(ji => ji.MaterialJob.Status == (int)MaterialJob.JobStatusType.Pending && !ji.MaterialJob.Deleted).Sum(ji => ji.Qty);
-                    orderItem.QuantityCompleted = moi.MaterialJobItems.Where(ji => ji.MaterialJob.Status == (int)MaterialJob.JobStatusType.JobCompleted && !ji.MaterialJob.Deleted).Sum(ji => ji.QtyRecorded);
+                    orderItem.QuantityDispatched = moi.MaterialJobItems.Where(ji => ji.MaterialJob.Status == (int)JobStatusType.Pending && !ji.MaterialJob.Deleted).Sum(ji => ji.Qty);
+                    orderItem.QuantityCompleted = moi.MaterialJobItems.Where(ji => ji.MaterialJob.Status == (int)JobStatusType.JobCompleted && !ji.MaterialJob.Deleted).Sum(ji => ji.QtyRecorded);
                     orderItem.PPU = moi.UnitPrice;
                     orderItem.Net = moi.Nett;
                     orderItem.Vat = moi.Vat;
@@ -328,7 +329,7 @@ namespace FenbeNia
         {
             // This sums the order's loaded jobs in memory, and a job with no PaymentTotal counts
             // as 0.
-            decimal pmtTotal = order.MaterialJobs.Where(r => r.Deleted == false && r.Status != (int)MaterialJob.JobStatusType.JobConverted && r.Status != (int)MaterialJob.JobStatusType.Pending).Sum(r => r.PaymentTotal.HasValue ? r.PaymentTotal.Value : 0);
+            decimal pmtTotal = order.MaterialJobs.Where(r => r.Deleted == false && r.Status != (int)JobStatusType.JobConverted && r.Status != (int)JobStatusType.Pending).Sum(r => r.PaymentTotal.HasValue ? r.PaymentTotal.Value : 0);
             // The cast to decimal? is needed because a SQL SUM over no refund rows returns NULL,
             // which a non-nullable Sum cannot take. Null refunds count as 0, and refundTotal
             // itself is null when the order has no successful payments.

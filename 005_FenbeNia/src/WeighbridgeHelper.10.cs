@@ -262,7 +262,7 @@ namespace FenbeNia
                 }
 
                 //associated images
-                var imagesList = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)Images.TransactionDispatchQrCode && a.LookupId == ticket.Id).Select(a => a.ImageData).ToList();
+                var imagesList = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.TransactionDispatchQrCode && a.LookupId == ticket.Id).Select(a => a.ImageData).ToList();
                 if (imagesList != null)
                 {
                     ticket.AssociatedImages = new List<System.Drawing.Image>();
