@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zalronia.Core.External;
+using ExternalMsgDirection = Zalronia.Core.External.TrafficDirection;
 using Zalronia.DataBase;
 
 namespace FenbeNia.External

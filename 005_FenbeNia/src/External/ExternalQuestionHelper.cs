@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Zalronia.DataBase;
 using Zalronia.Core;
@@ -14,6 +15,15 @@ namespace FenbeNia.External
     /// </summary>
     public class ExternalQuestionHelper: ExternalBase
     {
+        /// <summary>
+        /// A questionnaire with the query of its questions.
+        /// </summary>
+        public class QuestionnaireQuestions
+        {
+            public Questionnaire Questionnaire { get; set; }
+            public IEnumerable<QuestionnaireQuestion> Questions { get; set; }
+        }
+
         public static void SendQuestionnaireAndQuestions(string user, ZalroniaDataContext dc, ZalroniaMessageContext mc, int? QuestionnaireId, Zalronia_Questionnaire_Server_MessageHelper.Server_UPDATE_MODES List_UpdateMode, Zalronia_Questionnaire_Server_MessageHelper.Server_UPDATE_MODES Item_UpdateMode)
         {
             // A missing or unreadable setting counts as off, because false is passed as the

@@ -878,6 +878,70 @@ namespace FenbeNia.Modules.StockControl
         }
 
         /// <summary>
+        /// Where the stock came from, read from its first live stock log: the entity's when an
+        /// entity id is given, else the stock item's. The weighbridge job gives the account and
+        /// address, the log's source outlet and supplier the rest. Null when there is no log.
+        /// </summary>
+        private static EntityVM.OriginatorDetails GetOriginatorDetails(int? entityId, int? stockItemId, ZalroniaDataContext dc)
+        {
+            var logs = dc.StockLogs.Where(s => s.Deleted == false);
+            if (entityId != null)
+            {
+                logs = logs.Where(s => s.StockEntityId == entityId);
+            }
+            else if (stockItemId != null)
+            {
+                logs = logs.Where(s => s.StockItemId == stockItemId);
+            }
+            else
+            {
+                return null;
+            }
+
+            StockLog firstLog = logs.OrderBy(s => s.Created).ThenBy(s => s.Id).FirstOrDefault();
+            if (firstLog == null)
+            {
+                return null;
+            }
+
+            var output = new EntityVM.OriginatorDetails
+            {
+                Created = firstLog.Created,
+                CreatedBy = firstLog.CreatedBy,
+                TicketNo = !string.IsNullOrEmpty(firstLog.SourceTicketNo) ? firstLog.SourceTicketNo : firstLog.TicketNo
+            };
+
+            WeighbridgeJob wb = firstLog.WeighbridgeJob;
+            if (wb != null)
+            {
+                output.AccountId = wb.AccountId;
+                output.AccountNo = wb.Account != null ? wb.Account.AccountNo : "";
+                output.AddressId = wb.AddressId;
+                output.AddressNo = wb.Address != null ? wb.Address.AddressNo : "";
+                output.AddressName = wb.Address != null ? wb.Address.Name : "";
+            }
+
+            int? outletId = firstLog.SourceOutletId ?? firstLog.OutletId;
+            if (outletId != null)
+            {
+                Outlet outlet = dc.Outlets.FirstOrDefault(o => o.Id == outletId);
+                output.OutletId = outletId;
+                output.OutletCode = outlet != null ? outlet.Code : "";
+                output.OutletName = outlet != null ? outlet.Name : "";
+            }
+
+            if (firstLog.SourceSupplierId != null)
+            {
+                Supplier supplier = dc.Suppliers.FirstOrDefault(o => o.Id == firstLog.SourceSupplierId);
+                output.SupplierId = firstLog.SourceSupplierId;
+                output.SupplierCode = supplier != null ? supplier.Code : "";
+                output.SupplierName = supplier != null ? supplier.Name : "";
+            }
+
+            return output;
+        }
+
+        /// <summary>
         /// GetStockItemDetailsForEntity, gets the item details and creates the entity details for the view, 
         /// </summary>
         public static EntityVM GetStockItemDetailsForEntity(int? stockItemId, ZalroniaDataContext dc)

@@ -131,7 +131,7 @@ namespace FenbeNia.Models.Modules.RMC
             {
                 get
                 {
-                    return FenbeNia.Models.Helpers.Modules.RMC.JobHelper.GetStatusTypeText(StatusId);
+                    return FenbeNia.JobHelper.GetStatusTypeText(StatusId);
                 }
             }
            public int? StatusId { get; set; }
