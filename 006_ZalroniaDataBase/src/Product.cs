@@ -135,13 +135,13 @@ namespace Zalronia.DataBase
 		
 		private string _ABPCategory;
 		
-		private string _AppendNotesToOrders;
+		private bool _AppendNotesToOrders;
 		
 		private bool _AutoQuote;
 		
 		private System.Nullable<decimal> _CancelCharge;
 		
-		private string _Capacity;
+		private System.Nullable<int> _Capacity;
 		
 		private string _CreatedBy;
 		
@@ -179,7 +179,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _Order;
 		
-		private string _PortalImage;
+		private byte[] _PortalImage;
 		
 		private string _PortalOrder;
 		
@@ -191,15 +191,15 @@ namespace Zalronia.DataBase
 		
 		private string _RepGroup;
 		
-		private string _RequiresContainerNo;
+		private System.Nullable<bool> _RequiresContainerNo;
 		
-		private string _SmartWasteWasteManagementRoute;
+		private System.Nullable<int> _SmartWasteWasteManagementRoute;
 		
 		private string _SpreaderRequired;
 		
 		private System.Nullable<int> _TaxCodeId;
 		
-		private string _TypeOfWaste;
+		private System.Nullable<int> _TypeOfWaste;
 		
 		private EntitySet<OutletProduct> _OutletProducts;
 		
@@ -216,6 +216,16 @@ namespace Zalronia.DataBase
 		private System.Nullable<decimal> _StockLower;
 		
 		private bool _SingleInvoiceType;
+		
+		private System.Nullable<decimal> _EstWeight;
+		
+		private bool _ExcludeHaulageCalculations;
+		
+		private bool _InvoiceIncludeOverride;
+		
+		private string _OpsDriverSheetColour;
+		
+		private System.Nullable<decimal> _WeighbridgeNetWeightWarningLevel;
 		
 		public Product()
 		{
@@ -1462,8 +1472,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AppendNotesToOrders", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string AppendNotesToOrders
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AppendNotesToOrders", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool AppendNotesToOrders
 		{
 			get
 			{
@@ -1516,8 +1526,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Capacity", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Capacity
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Capacity", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Capacity
 		{
 			get
 			{
@@ -1858,8 +1868,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalImage", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string PortalImage
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalImage", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public byte[] PortalImage
 		{
 			get
 			{
@@ -1966,8 +1976,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RequiresContainerNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string RequiresContainerNo
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RequiresContainerNo", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> RequiresContainerNo
 		{
 			get
 			{
@@ -1984,8 +1994,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteWasteManagementRoute", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SmartWasteWasteManagementRoute
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteWasteManagementRoute", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SmartWasteWasteManagementRoute
 		{
 			get
 			{
@@ -2042,8 +2052,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TypeOfWaste", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TypeOfWaste
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TypeOfWaste", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TypeOfWaste
 		{
 			get
 			{
@@ -2213,6 +2223,96 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._SingleInvoiceType = value;
 					this.SendPropertyChanged("SingleInvoiceType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EstWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> EstWeight
+		{
+			get
+			{
+				return this._EstWeight;
+			}
+			set
+			{
+				if ((this._EstWeight != value))
+				{
+					this.SendPropertyChanging();
+					this._EstWeight = value;
+					this.SendPropertyChanged("EstWeight");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ExcludeHaulageCalculations", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ExcludeHaulageCalculations
+		{
+			get
+			{
+				return this._ExcludeHaulageCalculations;
+			}
+			set
+			{
+				if ((this._ExcludeHaulageCalculations != value))
+				{
+					this.SendPropertyChanging();
+					this._ExcludeHaulageCalculations = value;
+					this.SendPropertyChanged("ExcludeHaulageCalculations");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceIncludeOverride", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool InvoiceIncludeOverride
+		{
+			get
+			{
+				return this._InvoiceIncludeOverride;
+			}
+			set
+			{
+				if ((this._InvoiceIncludeOverride != value))
+				{
+					this.SendPropertyChanging();
+					this._InvoiceIncludeOverride = value;
+					this.SendPropertyChanged("InvoiceIncludeOverride");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OpsDriverSheetColour", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OpsDriverSheetColour
+		{
+			get
+			{
+				return this._OpsDriverSheetColour;
+			}
+			set
+			{
+				if ((this._OpsDriverSheetColour != value))
+				{
+					this.SendPropertyChanging();
+					this._OpsDriverSheetColour = value;
+					this.SendPropertyChanged("OpsDriverSheetColour");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeNetWeightWarningLevel", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> WeighbridgeNetWeightWarningLevel
+		{
+			get
+			{
+				return this._WeighbridgeNetWeightWarningLevel;
+			}
+			set
+			{
+				if ((this._WeighbridgeNetWeightWarningLevel != value))
+				{
+					this.SendPropertyChanging();
+					this._WeighbridgeNetWeightWarningLevel = value;
+					this.SendPropertyChanged("WeighbridgeNetWeightWarningLevel");
 				}
 			}
 		}
