@@ -9,7 +9,6 @@ namespace FenbeNia.External
     using FenbeNia.Messaging.Shared;
     using FenbeNia.Messaging.ZalroniaLive;
     using FenbeNia.Messaging.ZalroniaLive.MaterialJobs;
-    using Zalronia.Core;
 
     /// <summary>
     /// Static helpers that push material-job changes to vehicles, handhelds and the banksman
