@@ -19,6 +19,7 @@ using FenbeNia.Lookups.Customers.Address;
 using FenbeNia.Modules.Weighbridge;
 using FenbeNia.External;
 using FenbeNia.Finance.CreditControl;
+using Geocoding;
 
 namespace FenbeNia.Modules.RMC
 {

@@ -2136,11 +2136,11 @@ namespace FenbeNia.Modules.Weighbridge
                             // haulage a tonne and 20 t: unit 15.50, net 310.00, VAT at 20% 62.00,
                             // total 372.00. A 45.00 per-load charge instead gives 250.00 + 45.00 =
                             // 295.00 net.
-                            if (orderItem.HaulierSellCode != (int)Zalronia.Core.UnitOfSale.Load)
+                            if (orderItem.HaulierSellCode != (int)Zalronia.Core.External.HaulageUnit.Load)
                                 unitAmount = unitAmount + orderItem.HaulierUnitSell.GetValueOrDefault();
                             amountExclVat = unitAmount * winWeighData.Quantity;
                             // Haulage charged per load is added once to the whole amount
-                            if (orderItem.HaulierSellCode == (int)Zalronia.Core.UnitOfSale.Load)
+                            if (orderItem.HaulierSellCode == (int)Zalronia.Core.External.HaulageUnit.Load)
                                 amountExclVat = amountExclVat + orderItem.HaulierUnitSell.GetValueOrDefault();
                             // Math.Round defaults to banker's rounding, so 0.125 becomes 0.12 and
                             // 0.135 becomes 0.14.
@@ -2496,11 +2496,11 @@ namespace FenbeNia.Modules.Weighbridge
                     // Same haulage rule as the order path. A null HaulageSellUnitPrice makes the
                     // lifted arithmetic null, so every amount becomes null and the check below
                     // depends on priceId alone.
-                    if (priceResult.PriceItems[0].HaulageSellUnitCode != (char)Zalronia.Core.UnitOfSale.Load)
+                    if (priceResult.PriceItems[0].HaulageSellUnitCode != (char)Zalronia.Core.External.HaulageUnit.Load)
                         unitAmount = unitAmount + priceResult.PriceItems[0].HaulageSellUnitPrice;
                     
                     amountExclVat = unitAmount * winWeighData.Quantity;
-                    if (priceResult.PriceItems[0].HaulageSellUnitCode == (char)Zalronia.Core.UnitOfSale.Load)
+                    if (priceResult.PriceItems[0].HaulageSellUnitCode == (char)Zalronia.Core.External.HaulageUnit.Load)
                         amountExclVat = amountExclVat + priceResult.PriceItems[0].HaulageSellUnitPrice;
 
                     vatAmount = Math.Round((vatRate / 100).GetValueOrDefault() * (amountExclVat).GetValueOrDefault(), 2);
