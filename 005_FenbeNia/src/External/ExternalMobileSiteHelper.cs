@@ -420,24 +420,10 @@ namespace FenbeNia.External
                                     // scheduled and the job keeps the ZalroniaSiteHandHeld source.
                                     if (vehic != null)
                                     {
-                                        // saveData is false, so this call is not asked to save the
-                                        // scheduling itself.
-                                        var res = OperationsHelper.ScheduleJob(
-                                                            jobId: materialJob.Id,
-                                                            vehicleScheduleId: vehic.Id,
-                                                            jobType: jobType,
-                                                            customerOutletId: materialJob.TippOutletId,
-                                                            forcedJob: false,
-                                                            portalSchedule: null,
-                                                            esrScheduled: null,
-                                                            userName: sigby,
-                                                            showSupplierId: AppConfig.Value.Material.LinkSupplierOnAssignVehicle,
-                                                            supIdField: AppConfig.Value.Material.LinkSupplierIdFieldOnAssignVehicle,
-                                                            dataAccess: dc,
-                                                            messageContext: mc,
-                                                            setJobAsNotCompleteIfProductFinalStockItem: true,
-                                                            saveData: false
-                                                           );
+                                        var res = OperationsHelper.ScheduleJob(materialJob.Id, vehic.Id, jobType, materialJob.TippOutletId, false, null, null, sigby,
+                                                            AppConfig.Value.Material.LinkSupplierOnAssignVehicle,
+                                                            AppConfig.Value.Material.LinkSupplierIdFieldOnAssignVehicle,
+                                                            dc, mc);
                                         // When the job is not assigned to the vehicle, its source
                                         // goes back to MaterialHandHeld and its mobile status is
                                         // set to Complete.
