@@ -73,7 +73,7 @@ namespace FenbeNia
         {
             if (statusId != null)
             {
-                if (statusId.Value == (int)JobStatus.pending)
+                if (statusId.Value == (int)JobStatusType.Pending)
                     return "/Transactions/Transactions.aspx?ticketNo=" + ticketNo;
             }
 

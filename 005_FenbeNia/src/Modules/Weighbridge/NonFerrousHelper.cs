@@ -167,7 +167,7 @@ namespace FenbeNia.Modules.Weighbridge
 
                 // Type is compared as a number via Convert.ToInt16. Any type other than BUY,
                 // including null, prints as Sell.
-                if (weighbridgeJob.Type != null && Convert.ToInt16(weighbridgeJob.Type) == (int)WeighbridgeJobType.BUY)
+                if (weighbridgeJob.Type != null && Convert.ToInt16(weighbridgeJob.Type) == (int)Zalronia.Core.Modules.Weighbridge.WeighbridgeJobType.BUY)
                 {
                     ticket.PaymentType = "Buy";
 
@@ -194,7 +194,7 @@ namespace FenbeNia.Modules.Weighbridge
 
                 // For buy jobs the invoice and delivery addresses are swapped, after both have
                 // been filled from either source.
-                if (weighbridgeJob.Type != null && Convert.ToInt16(weighbridgeJob.Type) == (int)WeighbridgeJobType.BUY)
+                if (weighbridgeJob.Type != null && Convert.ToInt16(weighbridgeJob.Type) == (int)Zalronia.Core.Modules.Weighbridge.WeighbridgeJobType.BUY)
                 {
                     var name = ticket.InvoiceAddress.Name;
                     var address1 = ticket.InvoiceAddress.Address1;

@@ -36,7 +36,7 @@ namespace FenbeNia.Modules.Materials.Transactions {
             // are never offered for editing.
             var data = from a in dc.TransactionItems
                        where a.Deleted == false && a.Transaction.Deleted == false && a.HaulierSelfBilledDocId == null
-                       && a.Transaction.EventTypeId != (int)TransactionType.StandingWeight
+                       && a.Transaction.EventTypeId != (int)Zalronia.Core.Transaction.EventType.StandingWeight
                        select a;
             
             if (hasUserOutlets)
