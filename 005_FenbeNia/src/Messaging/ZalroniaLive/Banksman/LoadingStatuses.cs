@@ -4,7 +4,8 @@ namespace FenbeNia.Messaging.ZalroniaLive.Banksman
 {
     /// <summary>
     /// Job statuses as the loading ticket lists read MaterialJob.Status: the codes of
-    /// JobStatusType; statuses it has no code for take the numbers after those of RMCJobStatus.
+    /// JobStatusType; statuses it has no code for take numbers after the job status codes in use
+    /// (JobStatusType and the job kinds' own statuses).
     /// </summary>
     public enum ZalroniaStatus
     {
@@ -13,14 +14,14 @@ namespace FenbeNia.Messaging.ZalroniaLive.Banksman
         JobDeleted = JobStatusType.Deleted,
         JobCancelled = JobStatusType.Cancelled,
         Cancelled = JobStatusType.Cancelled,
-        JobBilled = MaterialJobStatus.Invoiced,
-        JobClosed = 19,
-        JobDone = 20,
-        JobNotRequired = 21,
-        UnScheduled = 22,
-        RoundDone = 23,
-        AwayAndWaiting = 24,
-        AcceptedAtSite = 25
+        JobBilled = JobStatusType.Invoiced,
+        JobClosed = 73,
+        JobDone = 74,
+        JobNotRequired = 75,
+        UnScheduled = 76,
+        RoundDone = 77,
+        AwayAndWaiting = 78,
+        AcceptedAtSite = 79
     }
 
     /// <summary>
