@@ -1401,7 +1401,7 @@ namespace FenbeNia.Lookups
                 var feedback = "";
                 
                 StreamReader readFile = new StreamReader(data);
-                var config = new CsvConfiguration()
+                var config = new CsvConfiguration(System.Globalization.CultureInfo.CurrentCulture)
                 {
                     HasHeaderRecord = true
                 };
@@ -1655,7 +1655,7 @@ namespace FenbeNia.Lookups
 
 
                 StreamReader readFile = new StreamReader(data);
-                var config = new CsvConfiguration()
+                var config = new CsvConfiguration(System.Globalization.CultureInfo.CurrentCulture)
                 {
                     HasHeaderRecord = true
                 };

@@ -74,7 +74,7 @@ namespace FenbeNia.SystemFunctions
                 }
             }
             //Save Log
-            LogHelper.Log(LogAction.Record_Manually_Actioned, successLog.ToString(), removedBinFromScheduleLog: LogType.Removed_Bins_From_Schedules, dc: dc);
+            LogHelper.Log(LogAction.Record_Manually_Actioned, successLog.ToString(), type: LogType.Removed_Bins_From_Schedules, dc: dc);
         }
     }
 }

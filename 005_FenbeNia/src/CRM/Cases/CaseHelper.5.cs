@@ -302,7 +302,7 @@ namespace FenbeNia.CRM.Cases
                                         // message.
                                         if (imageId > 0)
                                         {
-                                            LoggedDataHelper.Log(Zalronia.Core.LogAction.Create, String.Format("Case image {0} uploaded by {1}", fileName, user), caseId: caseId.ToString(), type: LogType.Case, dc: dc);
+                                            LogHelper.Log(Zalronia.Core.LogAction.Create, String.Format("Case image {0} uploaded by {1}", fileName, user), lookupId: caseId.ToString(), type: LogType.Case, dc: dc);
                                         }
                                     }
                                 }
@@ -339,7 +339,7 @@ namespace FenbeNia.CRM.Cases
                                         long documentId = DocumentHelper.AddDocument(fileName, blank, caseId.ToString(), (ft == UploadFileType.Document ? StoreType.CRMCase : StoreType.CaseFlowDocument), docNo, false, false, upload: null, fileData: theData, blob: false, documentTargetType: DocumentTargetType.TIFF, user: user, dc: dc, dcImage: dcImage);
                                         if (documentId != 0)
                                         {
-                                            LoggedDataHelper.Log(Zalronia.Core.LogAction.Create, String.Format("Case document {0} uploaded by {1}", fileName, user), caseId: caseId.ToString(), type: (ft == UploadFileType.Document ? LogType.Case : LogType.CaseFlowDocument), dc: dc);
+                                            LogHelper.Log(Zalronia.Core.LogAction.Create, String.Format("Case document {0} uploaded by {1}", fileName, user), lookupId: caseId.ToString(), type: (ft == UploadFileType.Document ? LogType.Case : LogType.CaseFlowDocument), dc: dc);
                                         }
                                     }
                                 }

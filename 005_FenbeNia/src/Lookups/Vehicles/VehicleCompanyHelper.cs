@@ -31,7 +31,7 @@ namespace FenbeNia.Lookups.Vehicles
             if (removedCompanies.Any())
             {
                 LogHelper.Log(LogAction.Deleted, string.Format("Companies {0} removed from vehicle", string.Join(", ", removedCompanies)),
-                    logType: LogType.Vehicle, dc: dc, source: vehicleId.ToString());
+                    type: LogType.Vehicle, dc: dc, lookupId: vehicleId.ToString());
 
                 dc.SubmitChanges();
             }
@@ -62,7 +62,7 @@ namespace FenbeNia.Lookups.Vehicles
                 // Nothing is submitted or logged when every requested company was already linked.
                 dc.SubmitChanges();
                 LogHelper.Log(LogAction.Created, string.Format("Companies {0} added to vehicle", string.Join(", ", addedCompanies)),
-                    logType: LogType.Vehicle, dc: dc, source: vehicleId.ToString());
+                    type: LogType.Vehicle, dc: dc, lookupId: vehicleId.ToString());
             }
         }
 

@@ -121,7 +121,7 @@ namespace FenbeNia.Modules.Trade.Rounds
                         // in the log comments.
                         RoundHelper.AddBinToRound(bin.BinId, roundId, bin.TimeSlotId, user, dc, mc);
                         var addressId = BinHelper.GetAddressIdFromBinId(bin.BinId, dc);
-                        LoggedDataHelper.Log(LogAction.Create, $"Update Rounds run for {dateString} {round.Description}, bin id {bin.BinId} added", logType: LogType.VisitedBinHistory, dc: dc, accountId: addressId, comments: bin.BinId.ToString());
+                        LogHelper.Log(LogAction.Create, $"Update Rounds run for {dateString} {round.Description}, bin id {bin.BinId} added", type: LogType.VisitedBinHistory, dc: dc, accountId: addressId, lookupId: bin.BinId.ToString());
                     }
 
                     // only set a message if we have actually added any bins to the round.
