@@ -153,14 +153,14 @@ namespace FenbeNia
                         // Deleted orders are included only when asked for. Closed orders are
                         // dropped when excluded. A FromDate also drops any order with no date.
                         List<long> skipOrders = quote.SkipOrders.Where(x => (param.IncludeDeleted || !x.Deleted) && 
-                            (!param.ExcludeClosedSkipOrders || x.Status != (int)SkipOrderStatuses.Closed) &&
+                            (!param.ExcludeClosedSkipOrders || x.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed) &&
                             (param.FromDate == null || (x.Date != null && x.Date >= param.FromDate))).Select(x => x.Id).ToList(); 
                         
                         MoveSkipOrders(toAddress, toAccount, skipOrders, webPortalEnabled, user, dc);
 
                         //converted material orders
                         List<long> materialOrders = quote.MaterialOrders.Where(x => (param.IncludeDeleted || !x.Deleted) &&
-                            (!param.ExcludeCompletedMaterialOrders || x.Status != (int)MaterialOrderStatuses.Complete) &&
+                            (!param.ExcludeCompletedMaterialOrders || x.Status != (int)Zalronia.Core.Modules.Material.OrderStatusType.Complete) &&
                             (param.FromDate == null || (x.Date != null && x.Date >= param.FromDate))).Select(x => x.Id).ToList();
                         MoveMaterialOrders(toAddress, toAccount, materialOrders, webPortalEnabled, user, dc);
                     }

@@ -218,7 +218,7 @@ namespace FenbeNia
 
 
             // if ppu changed then update the SkipJob.PaymentPrice
-            if (ppuBeforeSave != ppu && permit.SkipJobChargeId.HasValue && permit.SkipJobCharge.SkipJob.Status == (int)SkipJobStatusType.Created)
+            if (ppuBeforeSave != ppu && permit.SkipJobChargeId.HasValue && permit.SkipJobCharge.SkipJob.Status == (int)SkipJobStatus.Created)
             {
                 // Only an existing permit can reach this, because a new one has no SkipJobChargeId
                 // yet. The job must still be in Created status.
@@ -947,7 +947,7 @@ namespace FenbeNia
                     // Picks the latest completed job by schedule date, falling back to the job
                     // date, with ties broken by the higher Id.
                     var job = s.SkipJobs
-                                    .Where(j => j.Deleted == false && j.Status == (int)SkipJobStatusType.Completed)
+                                    .Where(j => j.Deleted == false && j.Status == (int)SkipJobStatus.Completed)
                                     .OrderByDescending(j => j.VehicleSchedule != null ? j.VehicleSchedule.Date : j.Date)
                                     .ThenByDescending(j => j.Id)
                                     .FirstOrDefault();
@@ -961,7 +961,7 @@ namespace FenbeNia
                         // if setting set - filter for last completed job  (after permit expiry date check)
                         if(!showCompletedPermits)
                         {
-                            if (job.Type == (int)SkipJobType.Collection && jobDate <= permit.ToDate)
+                            if (job.Type == (int)JobType.Collection && jobDate <= permit.ToDate)
                             {
                                 // collection job completed on or before permit end date - so do not show permit
                                 addToList = false;

@@ -1,4 +1,5 @@
 using Zalronia.Core;
+using Zalronia.Core.Modules.Skip;
 using Zalronia.Core.Transaction;
 using Zalronia.DataBase;
 using FenbeNia.Transactions;
@@ -21,7 +22,7 @@ namespace FenbeNia
             // Orders are charged only once LastRentalChargeDate has a value, and they need an
             // active account and at least one live, uncancelled job.
             var orders = dc.SkipOrders.Where(a => a.Deleted == false && a.Account != null && a.Account.Active == true
-                && (excludeClosedOrders ? a.Status == (int)SkipOrderStatus.Open : true)
+                && (excludeClosedOrders ? a.Status == (int)OrderStatusType.Active : true)
                 && (orderId != null ? (a.Id == orderId) : true)
                 && (a.SkipJobs.Any(b => b.Deleted == false && b.Cancelled == false)) && (a.LastRentalChargeDate.HasValue)); //Wait for the user to do the initianl rental calc
 
@@ -113,7 +114,7 @@ namespace FenbeNia
                         //Set the dt to the collection if there is one pending completion
                         //and rentPpu is more than 0
 
-                        if (lastJob != null && lastJob.Type == (int)SkipJobType.Collection)
+                        if (lastJob != null && lastJob.Type == (int)JobType.Collection)
                         {
                             DateTime? lastCollection = null;
 

@@ -1,5 +1,6 @@
 using Zalronia.DataBase;
 using Zalronia.Core;
+using Zalronia.Core.Modules.Weighbridge;
 
 using System;
 using System.Collections.Generic;
@@ -362,7 +363,7 @@ namespace FenbeNia
                 // job's TimeOnSite is used, reached first through the weighbridge item and then
                 // through the material job.
                 if (item.TareWeightType.HasValue &&
-                    item.TareWeightType.GetValueOrDefault() != (int) TareWeightType.notweighed)
+                    item.TareWeightType.GetValueOrDefault() != (int)WeightInputType.NotSet)
                 {
                     tareWeightTime = wbJobitem != null && wbJobitem.TareWeightDateTime.HasValue
                         ? wbJobitem.TareWeightDateTime
@@ -416,7 +417,7 @@ namespace FenbeNia
                 // When the gross type is notweighed, the time the vehicle left site stands in for
                 // the gross time. Otherwise the weighbridge item's gross time is used, falling
                 // back to the job item's.
-                if (item.GrossWeightType.HasValue && item.GrossWeightType.GetValueOrDefault() == (int)TareWeightType.notweighed
+                if (item.GrossWeightType.HasValue && item.GrossWeightType.GetValueOrDefault() == (int)WeightInputType.NotSet
                     && wbJobitem != null && wbJobitem.WeighbridgeJob.TimeOffSite.ToNullDateTime().HasValue)
                 {
                     grossWeightTime = wbJobitem.WeighbridgeJob.TimeOffSite.ToNullDateTime();
@@ -1130,7 +1131,7 @@ namespace FenbeNia
                 // TARE WEIGHT
                 DateTime? tareWeightTime = null;
                 if (item.TareWeightType.HasValue &&
-                    item.TareWeightType.GetValueOrDefault() != (int)TareWeightType.notweighed)
+                    item.TareWeightType.GetValueOrDefault() != (int)WeightInputType.NotSet)
                 {
                     tareWeightTime = wbJobitem != null && wbJobitem.TareWeightDateTime.HasValue
                         ? wbJobitem.TareWeightDateTime
@@ -1179,7 +1180,7 @@ namespace FenbeNia
                 // GROSS WEIGHT
                 DateTime? grossWeightTime = null;
 
-                if (item.GrossWeightType.HasValue && item.GrossWeightType.GetValueOrDefault() == (int)TareWeightType.notweighed
+                if (item.GrossWeightType.HasValue && item.GrossWeightType.GetValueOrDefault() == (int)WeightInputType.NotSet
                     && wbJobitem != null && wbJobitem.WeighbridgeJob.TimeOffSite.ToNullDateTime().HasValue)
                 {
                     grossWeightTime = wbJobitem.WeighbridgeJob.TimeOffSite.ToNullDateTime();

@@ -249,7 +249,7 @@ namespace FenbeNia
 
             switch (regionTypeId)
             {
-                case (int)RegionType.EA:
+                case (int)EARegionalType.EA:
                     switch (worksheet)
                     {
                         case WasteReturnWorksheets.EAFrontSheet:
@@ -303,7 +303,7 @@ namespace FenbeNia
                             break;
                     }
                     break;
-                case (int)RegionType.SEPA:
+                case (int)EARegionalType.SEPA:
                     switch (worksheet)
                     {
                         case WasteReturnWorksheets.SEPAFrontSheet:
@@ -385,7 +385,7 @@ namespace FenbeNia
                             break;
                     }
                     break;
-                case (int)RegionType.NIEA:
+                case (int)EARegionalType.NIEA:
                     switch (worksheet)
                     {
                         case WasteReturnWorksheets.NIEAFrontSheet:
@@ -437,7 +437,7 @@ namespace FenbeNia
                             break;
                     }
                     break;
-                case (int)RegionType.NRW:
+                case (int)EARegionalType.NRW:
                     switch (worksheet)
                     {
 

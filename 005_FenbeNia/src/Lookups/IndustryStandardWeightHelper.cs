@@ -5,6 +5,7 @@ using System.Web;
 using System.Web.UI.WebControls;
 using FenbeNia.Transactions;
 using Zalronia.Core;
+using Zalronia.Core.Modules.Skip;
 using Zalronia.Core.Transaction;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
@@ -133,7 +134,7 @@ namespace FenbeNia.Lookups
             // With both range ends given, the range is inclusive. Otherwise only jobs older than
             // the days setting qualify. Jobs without a product are skipped.
             var data = dc.SkipJobs.Where(sj => !sj.Deleted && !sj.SkipOrder.Deleted && !sj.TippWeight.HasValue &&
-                                           sj.Type != (int)SkipType.Delivery && sj.Status != (int)SkipStatus.Cancelled &&
+                                           sj.Type != (int)JobType.Delivery && sj.Status != (int)SkipJobStatus.Cancelled &&
                                                    (accountId.HasValue ? sj.SkipOrder.AccountId == accountId : true) && 
                                                     (sj.SkipOrder.Account != null && sj.SkipOrder.Account.UseIndustryStandardWeights) &&
                                                     (useDateFilters ? (sj.VehicleSchedule != null && sj.VehicleSchedule.Date != null ? sj.VehicleSchedule.Date : sj.Date) >= fromDate && (sj.VehicleSchedule != null && sj.VehicleSchedule.Date != null ? sj.VehicleSchedule.Date : sj.Date) <= toDate
@@ -162,7 +163,7 @@ namespace FenbeNia.Lookups
 
                     if(completeJob)
                     {
-                        if(job.Status == (int)SkipStatus.Pending)
+                        if(job.Status == (int)SkipJobStatus.Pending)
                         {
                             // Pending jobs keep the filled weight but are never completed by this
                             // batch.

@@ -358,7 +358,7 @@ namespace FenbeNia.Recurrences
                 // The method returns an empty list when the type is empty, the order is missing or
                 // has no account, or the account is on stop or not active. The same happens when
                 // the order is closed or deleted, or its recurrence is missing or disabled.
-                if (order != null && order.Account != null && !order.Account.OnStop && order.Account.Active == true && order.Status != (int)SkipOrderStatus.Closed)
+                if (order != null && order.Account != null && !order.Account.OnStop && order.Account.Active == true && order.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed)
                 {
                     if (order.Recurrence != null)
                     {
@@ -1159,7 +1159,7 @@ namespace FenbeNia.Recurrences
             // string.
             returnval.AddRange(dc.SkipOrders.Where(et => et.Deleted == false && et.Recurrence != null &&
                (param.ShowOnlyEnabled ? et.Recurrence.Enabled : true) &&
-               (param.ShowClosedOrders ? et.Status == (int)SkipOrderStatus.Closed : et.Status != (int)SkipOrderStatus.Closed) &&
+               (param.ShowClosedOrders ? et.Status == (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed : et.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed) &&
                (param.AddressId != null ? et.AddressId == param.AddressId : true) &&
                (param.AccountId != null ? et.AccountId == param.AccountId : true))
              .Select(et => new OrderRecurrenceOut
@@ -1197,7 +1197,7 @@ namespace FenbeNia.Recurrences
             // StartDate.
             returnval.AddRange(dc.MaterialOrders.Where(et => et.Deleted == false && et.Recurrence != null &&
                 (param.ShowOnlyEnabled ? et.Recurrence.Enabled : true) &&
-               (param.ShowClosedOrders ? et.Status == (int)MaterialOrderStatus.Closed : et.Status != (int)MaterialOrderStatus.Closed) &&
+               (param.ShowClosedOrders ? et.Status == (int)Zalronia.Core.Modules.Material.OrderStatusType.Closed : et.Status != (int)Zalronia.Core.Modules.Material.OrderStatusType.Closed) &&
                (param.AddressId != null ? et.AddressId == param.AddressId : true) &&
                (param.AccountId != null ? et.AccountId == param.AccountId : true))
             .Select(et => new OrderRecurrenceOut

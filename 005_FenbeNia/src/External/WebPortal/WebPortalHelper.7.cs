@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZalroniaStoreDatabase;
+using Zalronia.Core;
 using Zalronia.Core.External;
 using LanbeZo;
 
