@@ -843,7 +843,7 @@ namespace FenbeNia
                 if (transaction.EventTypeId == (int)TransactionHelper.TransactionType.CashTicket)
                 {
                     var associatedImages = dcImage.Images
-                        .Where(a => a.Deleted == false && a.Internal == false && a.Type == (long)ImageDatabase.ImageReferenceType.SkipJob && a.LookupId == transaction.SkipTicketId)
+                        .Where(a => a.Deleted == false && a.Internal == false && a.Type == (long)StoreType.SkipJob && a.LookupId == transaction.SkipTicketId)
                         .Select(a => a.ImageData).ToList();
 
                     if (associatedImages != null)
@@ -858,7 +858,7 @@ namespace FenbeNia
                 else if (transaction.EventTypeId == (int)TransactionHelper.TransactionType.MaterialTicket)
                 {
                     var associatedImages = dcImage.Images
-                        .Where(a => a.Deleted == false && a.Internal == false && a.Type == (long)ImageDatabase.ImageReferenceType.Materials && a.LookupId == transaction.MaterialTicketId)
+                        .Where(a => a.Deleted == false && a.Internal == false && a.Type == (long)StoreType.MaterialJob && a.LookupId == transaction.MaterialTicketId)
                         .Select(a => a.ImageData).ToList();
 
                     if (associatedImages != null)
@@ -873,7 +873,7 @@ namespace FenbeNia
                 else if (transaction.EventTypeId == (int)TransactionHelper.TransactionType.EmptyTicket)
                 {
                     var associatedImages = dcImage.Images
-                        .Where(a => a.Deleted == false && a.Internal == false && a.Type == (long)ImageDatabase.ImageReferenceType.BatchJob && a.LookupId == transaction.BatchTicketId)
+                        .Where(a => a.Deleted == false && a.Internal == false && a.Type == (long)StoreType.BatchTicket && a.LookupId == transaction.BatchTicketId)
                         .Select(a => a.ImageData).ToList();
 
                     if (associatedImages != null)
@@ -888,7 +888,7 @@ namespace FenbeNia
                 else if (transaction.EventTypeId == (int)TransactionHelper.TransactionType.ComplaintTicket)
                 {
                     var associatedImages = dcImage.Images
-                        .Where(a => a.Deleted == false && a.Internal == false && a.Type == (long)ImageDatabase.ImageReferenceType.Weighbridge && a.LookupId == transaction.WeighbridgeTicketId)
+                        .Where(a => a.Deleted == false && a.Internal == false && a.Type == (long)StoreType.WeighbridgeJob && a.LookupId == transaction.WeighbridgeTicketId)
                         .Select(a => a.ImageData).ToList();
 
                     if (associatedImages != null)

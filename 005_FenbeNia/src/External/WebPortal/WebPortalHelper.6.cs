@@ -146,7 +146,7 @@ namespace FenbeNia.External.WebPortal
         {
             // Only non-deleted skip-job images linked to this job are read. They come from the
             // image store context, not the main one.
-            var imageIds = dcImage.Images.Where(i => !i.Deleted && i.Type == (int)ImageType.SkipJob && i.LookupId == skipJobId)
+            var imageIds = dcImage.Images.Where(i => !i.Deleted && i.Type == (int)Zalronia.Core.StoreType.SkipJob && i.LookupId == skipJobId)
                         .Select(i => i.Id).ToList();
             int skipCount = 2;
             int totalCount = imageIds.Count();
@@ -169,7 +169,7 @@ namespace FenbeNia.External.WebPortal
 
         public static void SendMaterialJobImages(long materialJobId, string wscreatedby, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
         {
-            var imageIds = dcImage.Images.Where(i => !i.Deleted && i.Type == (int)ImageType.MaterialJob && i.LookupId == materialJobId)
+            var imageIds = dcImage.Images.Where(i => !i.Deleted && i.Type == (int)Zalronia.Core.StoreType.MaterialJob && i.LookupId == materialJobId)
                         .Select(i => i.Id).ToList();
             int skipCount = 2;
             int totalCount = imageIds.Count();

@@ -431,7 +431,7 @@ namespace FenbeNia.External.WebPortal {
                         // Ticket photos are matched by LookupId against the skip ticket and
                         // filtered by image type. The material query below works the same way with
                         // the material ticket id and its own type.
-                        var imageIds = dcStore.Images.Where(a => a.LookupId == transaction.SkipTicketId && a.Type == (int)Zalronia.Core.BusinessLogicHelpers.ImageType.WEIGHBRIDGE_TICKET).Select(a => a.Id);
+                        var imageIds = dcStore.Images.Where(a => a.LookupId == transaction.SkipTicketId && a.Type == (int)StoreType.SkipJob).Select(a => a.Id);
                         // A batch size of 1 queues images one at a time. Each Skip/Take re-runs
                         // the query against dcStore, so images added or removed mid-loop can shift
                         // the window.
@@ -446,7 +446,7 @@ namespace FenbeNia.External.WebPortal {
                             }
                         }
 
-                        var imageIds2 = dcStore.Images.Where(a => a.LookupId == transaction.MaterialTicketId && a.Type == (int)Zalronia.Core.BusinessLogicHelpers.ImageType.MATERIAL_TICKET).Select(a => a.Id);
+                        var imageIds2 = dcStore.Images.Where(a => a.LookupId == transaction.MaterialTicketId && a.Type == (int)StoreType.MaterialJob).Select(a => a.Id);
 
                         data2 = imageIds2.Count();
                         int iterations3 = (int)(data2 / iteratorBatchSize) + (data2 % iteratorBatchSize != 0 ? 1 : 0);
@@ -462,7 +462,7 @@ namespace FenbeNia.External.WebPortal {
                         if (transaction.SkipTicketId == null && transaction.MaterialTicketId == null && transaction.RMCTicketId == null && transaction.CollectionId == null && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("webportal_includeweighbridgeimages", dc), false)) {
                             // The images are looked up by WeighbridgeTicketId, not by the
                             // weighbridge job found through the skip ticket above.
-                            var wbImageIds = dcStore.Images.Where(a => a.LookupId == transaction.WeighbridgeTicketId && a.Type == (int)Zalronia.Core.BusinessLogicHelpers.ImageType.WEIGHBRIDGE_JOB).Select(a => a.Id);
+                            var wbImageIds = dcStore.Images.Where(a => a.LookupId == transaction.WeighbridgeTicketId && a.Type == (int)StoreType.WeighbridgeJob).Select(a => a.Id);
                             data2 = wbImageIds.Count();
                             int iterations4 = (int)(data2 / iteratorBatchSize) + (data2 % iteratorBatchSize != 0 ? 1 : 0);
                             for (int i = 0; i <= iterations4 - 1; i++) {
