@@ -9,6 +9,7 @@ using Zalronia.Core;
 using Zalronia.Core.Transaction;
 using System.Web;
 using LanbeZo;
+using EventType = Zalronia.Core.Transaction.EventType;
 
 namespace FenbeNia
 {

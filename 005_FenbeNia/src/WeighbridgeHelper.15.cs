@@ -130,7 +130,7 @@ namespace FenbeNia
                             {
                                 // Loads leaving the site go on the From signatures, and all other
                                 // directions go on the To signatures.
-                                if (materialOrder.TrafficDirection == TrafficDirection.FromSite)
+                                if (materialOrder.TrafficDirection == TrafficDirection.Outbound)
                                 {
                                     //tonnage from the site, save to from signature
                                     if (saveOps && transaction.FromEmployeeSignature == null)
@@ -212,7 +212,7 @@ namespace FenbeNia
                     // only the first one found.
                     var transaction = dc.TransactionItems.FirstOrDefault(ti =>
                         ti.Deleted == false &&
-                        ti.EventItemTypeId == (int)EventItemTypeType.TicketTotal &&
+                        ti.EventItemTypeId == (int)Zalronia.Core.Transaction.ItemType.TicketTotal &&
                         ti.Transaction.WeighbridgeTicketId == id);
                     if (transaction != null)
                     {

@@ -59,7 +59,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _DisposalRate;
 		
-		private string _EHSRequired;
+		private bool _EHSRequired;
 		
 		private string _Form;
 		
@@ -79,9 +79,9 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _LastTechnicalAssessmentAssessorId;
 		
-		private string _MSDSRecieved;
+		private bool _MSDSRecieved;
 		
-		private string _MSDSRequired;
+		private bool _MSDSRequired;
 		
 		private System.Nullable<decimal> _Margin;
 		
@@ -134,6 +134,10 @@ namespace Zalronia.DataBase
 		private System.Nullable<int> _HazTechnicalAssessorId;
 		
 		private EntityRef<HazTechnicalAssessor> _HazTechnicalAssessor;
+		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
 		
 		public HazOrderItem()
 		{
@@ -475,8 +479,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EHSRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string EHSRequired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EHSRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool EHSRequired
 		{
 			get
 			{
@@ -637,8 +641,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MSDSRecieved", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MSDSRecieved
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MSDSRecieved", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MSDSRecieved
 		{
 			get
 			{
@@ -655,8 +659,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MSDSRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MSDSRequired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MSDSRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MSDSRequired
 		{
 			get
 			{
@@ -1374,6 +1378,42 @@ namespace Zalronia.DataBase
 						this._HazTechnicalAssessorId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("HazTechnicalAssessor");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
 				}
 			}
 		}

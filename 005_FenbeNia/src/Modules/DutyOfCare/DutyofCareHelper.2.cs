@@ -5,6 +5,7 @@ using Zalronia.Core;
 using Zalronia.Core.Transaction;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;
+using EventType = Zalronia.Core.Transaction.EventType;
 
 namespace FenbeNia.Modules.DutyOfCare
 {
