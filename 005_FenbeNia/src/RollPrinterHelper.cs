@@ -1297,7 +1297,7 @@ namespace FenbeNia
 										// The surcharge VAT rate comes from the exemption check on
 										// the order address and product. For example, a surcharge
 										// of 40 at rate 20 gives VAT 8 and gross 48.
-										var vatRate = VATCodeHelper.GetVatRateFromCode(VATCodeHelper.VatCodeExemptChecker(job.SkipJob.SkipOrder.Address, job.SkipJob.Product, (int?)null), dc);
+										var vatRate = VATCodeHelper.GetVatRateFromCode(VATCodeHelper.VatCodeExemptChecker(job.SkipJob.SkipOrder.Address, job.SkipJob.Product, null), dc);
 										ticket.PaymentNett = string.Format("{0:C2}", job.SkipJob.Surcharge);
 										if (vatRate != null)
 										{

@@ -548,7 +548,7 @@ namespace FenbeNia.CRM.Cases
 
             List<CaseEvent> newEvents = events.OrderByDescending(x => x.Created).Select(x => new CaseEvent
             {
-                Case = GetCaseData(x.Case, user, dc),
+                Case = GetCaseData(x.Case, user, dc, null),
                 Id = x.Id,
                 ParentId = x.ParentId,
                 ActionTypeId = x.ActionTypeId,

@@ -88,6 +88,20 @@ namespace FenbeNia.CRM.Cases
             };
         }
 
+        /// <summary>
+        /// The filter GetSummary's query reads: the case type and lookup id, the statuses and the
+        /// user. Id is a field, so it can be filled by int.TryParse.
+        /// </summary>
+        private class dhc
+        {
+            public string type;
+            public int[] statuses;
+            public string user;
+            public int Id;
+            public bool isAccount;
+            public bool isAddress;
+        }
+
         public static CaseSummaryData GetSummary(string typeLookupId, string type, int[] statuses, int? currentPage, int? itemsPerPage, string user, ZalroniaDataContext dc)
         {
             dhc d = new dhc();
