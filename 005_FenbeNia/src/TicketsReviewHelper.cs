@@ -170,9 +170,9 @@ namespace FenbeNia
                 && mji.MaterialJob.Deleted == false
                 && mji.MaterialJob.MaterialOrder != null
                 && mji.MaterialJob.MaterialOrder.Account != null
-                && mji.MaterialJob.Status != (int)OperationJobStatus.awaitingrematerial
-                && mji.MaterialJob.Status != (int)OperationJobStatus.open
-                && mji.MaterialJob.Status != (int)OperationJobStatus.rejected
+                && mji.MaterialJob.Status != (int)JobStatusType.awaitingrematerial
+                && mji.MaterialJob.Status != (int)JobStatusType.Open
+                && mji.MaterialJob.Status != (int)JobStatusType.rejected
             );
 
             // DATE
@@ -295,7 +295,7 @@ namespace FenbeNia
                     ticket.TicketNo = wbJobitem.WeighbridgeJob.TicketNo.ToString();
                     // Completed weighbridge jobs open with status=complete placed before the id.
                     ticket.JobURL = string.Format("/Modules/Weighbridge/InputScreens/WeighbridgeInputScreen0.aspx?{0}weighbridgeId={1}",
-                        wbJobitem.WeighbridgeJob.Status == (int)OperationJobStatus.completed ? "status=complete&" : "",
+                        wbJobitem.WeighbridgeJob.Status == (int)JobStatusType.Completed ? "status=complete&" : "",
                         wbJobitem.WeighbridgeJob.Id);
                 }
                 else
@@ -542,9 +542,9 @@ namespace FenbeNia
             var joblist = dc.SkipJobs.Where(sj => sj.Deleted == false && sj.Deleted == false
                 && sj.SkipOrder != null
                 && sj.SkipOrder.Account != null
-                && sj.Status != (int)OperationJobStatus.awaitingrematerial
-                && sj.Status != (int)OperationJobStatus.open
-                && sj.Status != (int)OperationJobStatus.rejected
+                && sj.Status != (int)JobStatusType.awaitingrematerial
+                && sj.Status != (int)JobStatusType.Open
+                && sj.Status != (int)JobStatusType.rejected
             );
 
             // DATE
@@ -659,7 +659,7 @@ namespace FenbeNia
                     {
                         ticket.TicketNo = wbJobitem.WeighbridgeJob.TicketNo.ToString();
                         ticket.JobURL = string.Format("/Modules/Weighbridge/InputScreens/WeighbridgeInputScreen0.aspx?{0}weighbridgeId={1}",
-                            wbJobitem.WeighbridgeJob.Status == (int)OperationJobStatus.completed ? "status=complete&" : "",
+                            wbJobitem.WeighbridgeJob.Status == (int)JobStatusType.Completed ? "status=complete&" : "",
                             wbJobitem.WeighbridgeJob.Id);
                     } else
                     {
@@ -755,9 +755,9 @@ namespace FenbeNia
             // Only vehicle-type weighbridge jobs count as ad hoc.
             var joblist = dc.WeighbridgeJobs.Where(wj => wj.Deleted == false && wj.Deleted == false
                  && wj.Type == (int)WeighbridgeJobType.vehicle
-                && wj.Status != (int)OperationJobStatus.awaitingrematerial
-                && wj.Status != (int)OperationJobStatus.open
-                && wj.Status != (int)OperationJobStatus.rejected
+                && wj.Status != (int)JobStatusType.awaitingrematerial
+                && wj.Status != (int)JobStatusType.Open
+                && wj.Status != (int)JobStatusType.rejected
             );
 
             // DATE
@@ -860,7 +860,7 @@ namespace FenbeNia
                     {
                         ticket.TicketNo = job.TicketNo.ToString();
                         ticket.JobURL = string.Format("/Modules/Weighbridge/InputScreens/WeighbridgeInputScreen0.aspx?{0}weighbridgeId={1}",
-                            job.Status == (int)OperationJobStatus.completed ? "status=complete&" : "",
+                            job.Status == (int)JobStatusType.Completed ? "status=complete&" : "",
                             job.Id);
                     }
                     else
@@ -960,9 +960,9 @@ namespace FenbeNia
                 && mji.RMCJob.Deleted == false
                 && mji.RMCJob.RMCOrder != null
                 && mji.RMCJob.RMCOrder.Account != null
-                && mji.RMCJob.Status != (int)OperationJobStatus.awaitingrematerial
-                && mji.RMCJob.Status != (int)OperationJobStatus.open
-                && mji.RMCJob.Status != (int)OperationJobStatus.rejected
+                && mji.RMCJob.Status != (int)JobStatusType.awaitingrematerial
+                && mji.RMCJob.Status != (int)JobStatusType.Open
+                && mji.RMCJob.Status != (int)JobStatusType.rejected
             );
 
             // DATE
@@ -1070,7 +1070,7 @@ namespace FenbeNia
                 {
                     ticket.TicketNo = wbJobitem.WeighbridgeJob.TicketNo.ToString();
                     ticket.JobURL = string.Format("/Modules/Weighbridge/InputScreens/WeighbridgeInputScreen0.aspx?{0}weighbridgeId={1}",
-                        wbJobitem.WeighbridgeJob.Status == (int)OperationJobStatus.completed ? "status=complete&" : "",
+                        wbJobitem.WeighbridgeJob.Status == (int)JobStatusType.Completed ? "status=complete&" : "",
                         wbJobitem.WeighbridgeJob.Id);
                 }
                 else

@@ -311,7 +311,7 @@ namespace FenbeNia.Modules
 
                     // Mobiles are resent the job only when it is not dispatched or planned and not
                     // already on screen. Even then, it is sent only to a mobile vehicle.
-                    if (_matJob.Status != (int)OperationJobStatus.Dispatched && _matJob.Status != (int)OperationJobStatus.Planned && _matJob.StatusMobile != (int)OperationJobStatus.OnScreen)
+                    if (_matJob.Status != (int)Zalronia.Core.JobStatusType.Dispatched && _matJob.Status != (int)Zalronia.Core.JobStatusType.Planned && _matJob.StatusMobile != (int)Zalronia.Core.JobStatusType.OnScreen)
                     {
                         if (_matJob.VehicleSchedule != null && _matJob.VehicleSchedule.Vehicle != null && _matJob.VehicleSchedule.Vehicle.IsMobile )
 						{

@@ -28,7 +28,7 @@ namespace FenbeNia.Modules.DutyOfCare
                 DutyofCare doc = dc.DutyofCares.FirstOrDefault(a => a.Id == id);
 
                 // create header addresses and product lists
-                if (doc.RunType == (int)DutyOfCareType.Address)
+                if (doc.RunType == (int)Zalronia.Core.DutyOfCareType.Address)
                 {
                     Address headeraddress = doc.Address;
                     // When the document has no address, the item is still added with no id or

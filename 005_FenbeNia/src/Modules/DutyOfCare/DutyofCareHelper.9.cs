@@ -293,7 +293,7 @@ namespace FenbeNia.Modules.DutyOfCare
             {
                 switch (moduleType)
                 {
-                    case (int)DutyOfCareType.Trade:
+                    case (int)Zalronia.Core.DutyOfCareType.Trade:
                         if (retrieveCompanyViaOutletForTrade)
                         {
                             docQuery = docQuery.Where(d => d.TradeContract.TradeContractItems.Any(a => a.Deleted == false && a.Outlet != null && a.Outlet.CompanyId.HasValue ? a.Outlet.CompanyId == userCompanyId : true) || (enableSiteLevelDOC && d.TradeContract == null));
@@ -302,7 +302,7 @@ namespace FenbeNia.Modules.DutyOfCare
                             docQuery = docQuery.Where(d => d.TradeContract.Account != null ? d.TradeContract.Account.CompanyId == userCompanyId : true || (enableSiteLevelDOC && d.TradeContract == null));
                         }
                         break;
-                    case (int)DutyOfCareType.Skip:
+                    case (int)Zalronia.Core.DutyOfCareType.Skip:
 
                         if (retrieveCompanyViaOutletForSkip)
                         {
