@@ -170,9 +170,9 @@ namespace FenbeNia
                 && mji.MaterialJob.Deleted == false
                 && mji.MaterialJob.MaterialOrder != null
                 && mji.MaterialJob.MaterialOrder.Account != null
-                && mji.MaterialJob.Status != (int)JobStatusType.awaitingrematerial
+                && mji.MaterialJob.Status != (int)JobStatusType.AwaitingRematerial
                 && mji.MaterialJob.Status != (int)JobStatusType.Open
-                && mji.MaterialJob.Status != (int)JobStatusType.rejected
+                && mji.MaterialJob.Status != (int)JobStatusType.Rejected
             );
 
             // DATE
@@ -542,9 +542,9 @@ namespace FenbeNia
             var joblist = dc.SkipJobs.Where(sj => sj.Deleted == false && sj.Deleted == false
                 && sj.SkipOrder != null
                 && sj.SkipOrder.Account != null
-                && sj.Status != (int)JobStatusType.awaitingrematerial
+                && sj.Status != (int)JobStatusType.AwaitingRematerial
                 && sj.Status != (int)JobStatusType.Open
-                && sj.Status != (int)JobStatusType.rejected
+                && sj.Status != (int)JobStatusType.Rejected
             );
 
             // DATE
@@ -755,9 +755,9 @@ namespace FenbeNia
             // Only vehicle-type weighbridge jobs count as ad hoc.
             var joblist = dc.WeighbridgeJobs.Where(wj => wj.Deleted == false && wj.Deleted == false
                  && wj.Type == (int)WeighbridgeJobType.vehicle
-                && wj.Status != (int)JobStatusType.awaitingrematerial
+                && wj.Status != (int)JobStatusType.AwaitingRematerial
                 && wj.Status != (int)JobStatusType.Open
-                && wj.Status != (int)JobStatusType.rejected
+                && wj.Status != (int)JobStatusType.Rejected
             );
 
             // DATE
@@ -960,9 +960,9 @@ namespace FenbeNia
                 && mji.RMCJob.Deleted == false
                 && mji.RMCJob.RMCOrder != null
                 && mji.RMCJob.RMCOrder.Account != null
-                && mji.RMCJob.Status != (int)JobStatusType.awaitingrematerial
+                && mji.RMCJob.Status != (int)JobStatusType.AwaitingRematerial
                 && mji.RMCJob.Status != (int)JobStatusType.Open
-                && mji.RMCJob.Status != (int)JobStatusType.rejected
+                && mji.RMCJob.Status != (int)JobStatusType.Rejected
             );
 
             // DATE
