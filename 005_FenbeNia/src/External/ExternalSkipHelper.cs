@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using FenbeNia.Messaging;
 using Zalronia.Core;
@@ -83,6 +84,151 @@ namespace FenbeNia.External
             {
                 return MessagingSystem.None;
             }
+        }
+
+        /// <summary>
+        /// The exception's detail as an HTML table: ticket, date, vehicle, driver, exception,
+        /// account and address, the weighbridge ticket where the exception came from one, and
+        /// (not in mails) links to the order and the address.
+        /// </summary>
+        public static string GetSkipJobWasteAnalysisExceptionDetail(SkipJob job, WeighbridgeJob wbJob, ExceptionType exceptionType, ZalroniaDataContext dc, bool forMail)
+        {
+            string exceptionDescription = exceptionType != null ? exceptionType.Description : "";
+
+            string title = "Skip job waste analysis exception";
+            string linksRow = "";
+
+            if (!forMail)
+            {
+                linksRow = "<tr><td colspan='2'><a href='/Modules/Skip/InputScreens/SkipInputScreen1.aspx?orderId=" + job.OrderId.ToString() + "'>Order</a> | <a href='/Customers/Addresses/AddressDetails.aspx?AddressId=" + job.SkipOrder.AddressId.ToString() + "'>Address</a></td></tr>";
+            }
+
+            string weighbridgeRow = "";
+
+            if (wbJob != null)
+            {
+                title += " (from weighbridge job)";
+
+                if (wbJob.TicketNo != null)
+                {
+                    weighbridgeRow = "<tr><td>Weighbridge Ticket</td><td>" + wbJob.TicketNo.ToString() + "</td ></tr>";
+                }
+            }
+
+            return string.Format(title + " :<br/><br/><table class='genericTable'><tr><td>Ticket No</td><td>{0}</td></tr><tr><td>Date</td><td>{1}</td></tr><tr><td>Vehicle</td><td>{2}</td></tr><tr><td>Driver</td><td>{3}</td></tr><tr><td>Exception Description</td><td class='highlight'>{7}</td></tr><tr><td>Account</td><td>{4}</td></tr><tr><td>Address</td><td>{5}, {6}</td></tr><tr><td><br/></td><td></td></tr>" + weighbridgeRow + linksRow + "</table>",
+                                 job.TicketNo,
+                                 job.VehicleSchedule != null ? job.VehicleSchedule.Date : job.Date,
+                                 job.VehicleSchedule != null ? (job.VehicleSchedule.Vehicle != null ? job.VehicleSchedule.Vehicle.Registration : "") : "",
+                                 job.VehicleSchedule != null ? (job.VehicleSchedule.Driver != null ? job.VehicleSchedule.Driver.Name : "") : "",
+                                 job.SkipOrder.Account != null ? (object)job.SkipOrder.Account.AccountNo : "",
+                                 job.SkipOrder.Address != null ? job.SkipOrder.Address.Name : "",
+                                 job.SkipOrder.Address != null ? job.SkipOrder.Address.Line1 : "",
+                                 exceptionDescription);
+        }
+
+        /// <summary>
+        /// Mails the exception to wasteanalysisexceptionemails where the exception type mails and
+        /// wasteanalysisexceptionemailenable is on, and notifies wasteanalysisexceptionusers where
+        /// it raises a notification and notifications are on.
+        /// </summary>
+        public static void SendMobileWasteAnalysisExceptionNotification(SkipJob job, WeighbridgeJob wbJob, ExceptionType exceptionType, string user, ZalroniaDataContext dc)
+        {
+            if (exceptionType.EmailCustomer && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("wasteanalysisexceptionemailenable", dc), false))
+            {
+                string exceptionEmails = SettingsHelper.LoadSetting("wasteanalysisexceptionemails", dc);
+
+                if (!string.IsNullOrEmpty(exceptionEmails))
+                {
+                    MailHelper.EmailParameters myEmailParameters = new MailHelper.EmailParameters()
+                    {
+                        Type = EmailType.NoAddress,
+                        ToAddressString = exceptionEmails,
+                        User = user,
+                        SkipJobId = job.Id,
+                        LogMailSend = true,
+                        MailMessage = new System.Net.Mail.MailMessage()
+                        {
+                            Subject = "Waste Analysis Exception",
+                            Body = GetSkipJobWasteAnalysisExceptionDetail(job, wbJob, exceptionType, dc, true),
+                            Priority = System.Net.Mail.MailPriority.High
+                        }
+                    };
+
+                    MailHelper.SendMail(myEmailParameters, MailHelper.GetEmailSettings(SkipJobHelper.GetCompanyCodeForJob(job, dc), dc), dc);
+                }
+            }
+
+            if (exceptionType.RaiseNotification && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("nottificationsenabled", dc), false))
+            {
+                List<string> notifyUsers = StringHelper.ConvertToList(SettingsHelper.LoadSetting("wasteanalysisexceptionusers", dc), ',');
+
+                if (notifyUsers.Count > 0)
+                {
+                    string notificationMessage = GetSkipJobWasteAnalysisExceptionDetail(job, wbJob, exceptionType, dc, false);
+
+                    foreach (string notifyUser in notifyUsers)
+                    {
+                        NotificationHelper.Add(NotificationType.WasteAnalysisException, job.Id.ToString(), (DateTime?)null, "Waste Analysis Exception", notificationMessage, notifyUser, user, dc);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Mails mobilewaitingtimealertemailto when the driver flagged waiting time or the time
+        /// waited reaches mobilewaitingtimealertthreshold minutes (10 when unset). The body is
+        /// mobilewaitingtimealertemailcontent with the job's fields put in, else a summary of the
+        /// job. The caller checks mobilewaitingtimealertenable.
+        /// </summary>
+        public static void SendMobileWaintingTimeAlert(SkipJob job, ZalroniaDataContext dc)
+        {
+            string alertEmailTo = SettingsHelper.LoadSetting("mobilewaitingtimealertemailto", dc);
+
+            if (job == null || string.IsNullOrEmpty(alertEmailTo)) return;
+
+            bool driverIndicatedWaitingTime = ParseHelper.ParseBool(job.WaitingTime);
+            double thresholdMinutes = ParseHelper.TryParseDouble(SettingsHelper.LoadSetting("mobilewaitingtimealertthreshold", dc), 10);
+
+            double? waitingMinutes = job.WaitingTimeTicks != null ? TimeSpan.FromTicks(job.WaitingTimeTicks.Value).TotalMinutes : ParseHelper.TryParseDouble(job.WaitingTime);
+            bool thresholdExceeded = waitingMinutes != null && waitingMinutes.Value >= thresholdMinutes;
+
+            if (!driverIndicatedWaitingTime && !thresholdExceeded) return;
+
+            string content = SettingsHelper.LoadSetting("mobilewaitingtimealertemailcontent", dc);
+            string emailBody;
+
+            if (!string.IsNullOrEmpty(content))
+            {
+                emailBody = SkipJobHelper.SubstituteSkipJobFields(content, job, null, 0, "", dc);
+            }
+            else
+            {
+                emailBody = "Ticket: " + job.TicketNo + "<br/>Vehicle: " + (job.VehicleSchedule != null && job.VehicleSchedule.Vehicle != null ? job.VehicleSchedule.Vehicle.Registration : "") + "<br/>"
+                            + string.Format("Order: {0}<br/><br/>", job.SkipOrder != null ? job.SkipOrder.OrderNo.ToString() : "")
+                            + string.Format("On Site Time: {0}<br/>", job.TimeOnSite)
+                            + string.Format("Complete Time: {0}<br/><br/>", job.TimeComplete);
+
+                if (driverIndicatedWaitingTime) emailBody += "The Driver has indicated there was a waiting time<br /><br />";
+
+                if (thresholdExceeded) emailBody += "The Job time on site exceeded the given threshold";
+            }
+
+            MailHelper.EmailParameters myEmailParameters = new MailHelper.EmailParameters()
+            {
+                Type = EmailType.NoAddress,
+                SkipJobId = job.Id,
+                LogMailSend = true,
+                MailMessage = new System.Net.Mail.MailMessage()
+                {
+                    Subject = "Mobile Time on Site Alert",
+                    Body = emailBody,
+                    Priority = System.Net.Mail.MailPriority.Normal
+                }
+            };
+
+            MailHelper.AddAddresses(myEmailParameters.MailMessage.To, alertEmailTo);
+
+            MailHelper.SendMail(myEmailParameters, MailHelper.GetEmailSettings(SkipJobHelper.GetCompanyCodeForJob(job, dc), dc), dc);
         }
 
         /// <summary>
