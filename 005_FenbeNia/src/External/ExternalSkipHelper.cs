@@ -232,6 +232,70 @@ namespace FenbeNia.External
         }
 
         /// <summary>
+        /// Mails incorrectcontainerdeliveredemailto, where incorrectcontainerdeliveredenabled is
+        /// on, that the handheld delivered another container than the job holds. The body is
+        /// incorrectcontainerdeliveredemailcontent with the job's fields put in, else a summary.
+        /// </summary>
+        public static void SendIncorrectContainerDeliveredAlert(SkipJob job, string deliveredContainerNo, ZalroniaDataContext dc)
+        {
+            string emailTo = SettingsHelper.LoadSetting("incorrectcontainerdeliveredemailto", dc);
+            if (job == null || string.IsNullOrEmpty(emailTo) || !SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("incorrectcontainerdeliveredenabled", dc), false))
+            {
+                return;
+            }
+
+            string content = SettingsHelper.LoadSetting("incorrectcontainerdeliveredemailcontent", dc);
+            string body = !string.IsNullOrEmpty(content)
+                ? SkipJobHelper.SubstituteSkipJobFields(content, job, null, 0, "", dc)
+                : string.Format("Ticket: {0}<br/>Container on the job: {1}<br/>Container delivered: {2}<br/>", job.TicketNo, job.SkipDeliveredNo, deliveredContainerNo);
+
+            SendAlert(job, "Incorrect Container Delivered", body, emailTo, dc);
+        }
+
+        /// <summary>
+        /// Mails unexpectedcontainernoalertemail, where unexpectedcontainernoalertenable is on,
+        /// that the container delivered on the job is held by another live order; removed tells
+        /// whether that order's reference to it was cleared. The body is
+        /// unexpectedcontainernoalertemailcontent with the job's fields put in, else a summary.
+        /// </summary>
+        public static void SendUnexpectedContainerNoAlert(SkipJob job, string containerNo, SkipOrder otherOrder, bool removed, ZalroniaDataContext dc)
+        {
+            string emailTo = SettingsHelper.LoadSetting("unexpectedcontainernoalertemail", dc);
+            if (job == null || string.IsNullOrEmpty(emailTo) || !SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("unexpectedcontainernoalertenable", dc), false))
+            {
+                return;
+            }
+
+            string content = SettingsHelper.LoadSetting("unexpectedcontainernoalertemailcontent", dc);
+            string body = !string.IsNullOrEmpty(content)
+                ? SkipJobHelper.SubstituteSkipJobFields(content, job, null, 0, "", dc)
+                : string.Format("Ticket: {0}<br/>Container: {1}<br/>Also held by order: {2}<br/>{3}", job.TicketNo, containerNo, otherOrder != null ? Convert.ToString(otherOrder.OrderNo) : "",
+                    removed ? "The container has been removed from that order." : "The container has been left on that order.");
+
+            SendAlert(job, "Unexpected Container Number", body, emailTo, dc);
+        }
+
+        private static void SendAlert(SkipJob job, string subject, string body, string emailTo, ZalroniaDataContext dc)
+        {
+            MailHelper.EmailParameters emailParameters = new MailHelper.EmailParameters()
+            {
+                Type = EmailType.NoAddress,
+                SkipJobId = job.Id,
+                LogMailSend = true,
+                MailMessage = new System.Net.Mail.MailMessage()
+                {
+                    Subject = subject,
+                    Body = body,
+                    Priority = System.Net.Mail.MailPriority.Normal
+                }
+            };
+
+            MailHelper.AddAddresses(emailParameters.MailMessage.To, emailTo);
+
+            MailHelper.SendMail(emailParameters, MailHelper.GetEmailSettings(SkipJobHelper.GetCompanyCodeForJob(job, dc), dc), dc);
+        }
+
+        /// <summary>
         /// Time type 0 sends "AM", 1 sends "PM" and 2 sends the job's time text. Any other value
         /// gives an empty string.
         /// </summary>
