@@ -236,7 +236,7 @@ namespace FenbeNia
                     }
 
                     //get all skip orders linked to this account and address
-                    var orders = dc.SkipOrders.Where(a => a.Deleted == false && a.Status != (int)OrderStatus.Completed && a.AddressId == addressId && a.AccountId == fromAccount.Id && (fromDate != null ? a.Date >= fromDate : true));
+                    var orders = dc.SkipOrders.Where(a => a.Deleted == false && a.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Complete && a.AddressId == addressId && a.AccountId == fromAccount.Id && (fromDate != null ? a.Date >= fromDate : true));
                     foreach (var s in orders)
                     { 
                         //change the account id
@@ -268,7 +268,7 @@ namespace FenbeNia
                     }
 
                     //get material orders
-                    var mOrders = dc.MaterialOrders.Where(a => a.Deleted == false && a.Status != (int)OrderStatus.Completed && a.AddressId == addressId && a.AccountId == fromAccount.Id && (fromDate != null ? a.Date >= fromDate : true));
+                    var mOrders = dc.MaterialOrders.Where(a => a.Deleted == false && a.Status != (int)Zalronia.Core.Modules.Material.OrderStatusType.Complete && a.AddressId == addressId && a.AccountId == fromAccount.Id && (fromDate != null ? a.Date >= fromDate : true));
                     foreach (var m in mOrders)
                     {
                         m.AccountId = toAccount.Id;

@@ -122,7 +122,7 @@ namespace FenbeNia.External.WebPortal
                 skip.Notes = skipOrder.Notes;
                 // Every message puts the order back to PROVISIONAL, even when it updates an order
                 // already stored.
-                skip.Status = (int)(OrdStatus.PROVISIONAL);
+                skip.Status = (int)(Zalronia.Core.Modules.Skip.OrderStatusType.UnacceptedPortal);
                 if (isNewObject)
                 {
                     skip.Created = DateTime.Now;

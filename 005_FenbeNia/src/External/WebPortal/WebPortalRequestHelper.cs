@@ -188,7 +188,7 @@ namespace FenbeNia.External.WebPortal
 
         public static int GetCountNewPortalOrders(ZalroniaDataContext dc)
         {
-            return dc.SkipOrders.Count(so => so.Deleted == false && so.PortalCreated == true && so.Status == (int)WebPortalOrderStatusType.New);
+            return dc.SkipOrders.Count(so => so.Deleted == false && so.PortalCreated == true && so.Status == (int)Zalronia.Core.Modules.Skip.OrderStatusType.UnacceptedPortal);
         }
 
         public static List<PortalRequestDisplay> GetAmendmentRequests(bool showDelete, ZalroniaDataContext dc)
