@@ -197,7 +197,7 @@ namespace FenbeNia.Modules.Haz
                     this.JobType = haz.JobType;
                     // JobType is stored as the int value of HazJobType and is shown through the
                     // enum's description.
-                    this.JobTypeDesc = haz.JobType.HasValue ? ((HazJobType)haz.JobType.Value).GetEnumDescription().ToString() : "";
+                    this.JobTypeDesc = haz.JobType.HasValue ? EnumHelper.GetEnumDescription((HazJobType)haz.JobType.Value) : "";
                     this.VehicleType = haz.VehicleTypeId.HasValue ? VehicleTypeHelper.GetVehicleTypeCodeFromId(haz.VehicleTypeId.Value, dc) : "";
                     this.VehicleTypeId = haz.VehicleTypeId;
                     this.PortOfLanding = haz.PortOfLanding;

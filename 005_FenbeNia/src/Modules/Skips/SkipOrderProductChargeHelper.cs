@@ -145,7 +145,7 @@ namespace FenbeNia.Modules.Skips
                                 TotalPrice = ((price ?? 0) * (charge.Quantity ?? 0))
                             };
                             item.AutoSelect = charge.IsDefaultSelected;
-                            HazWasteOrderHelper.CreateUpdateChargeItem(item, user, dc);
+                            Haz.HazWasteOrderHelper.CreateUpdateChargeItem(item, user, dc);
                         }
 
                         // Logs one entry for each charge added.
