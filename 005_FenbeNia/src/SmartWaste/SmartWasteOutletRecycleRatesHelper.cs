@@ -45,7 +45,7 @@ namespace FenbeNia.SmartWaste
                         .ToList();
                     foreach (var prodId in prodIds)
                     {
-                        var prod = prodId.GetProductFromId(dc);
+                        var prod = ProductHelper.GetProductFromId(prodId, dc);
                         if (prod!=null)
                         {
                             ExternalSmartWasteHelper.productRate productRate =

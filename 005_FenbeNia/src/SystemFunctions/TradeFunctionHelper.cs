@@ -53,7 +53,7 @@ namespace FenbeNia.SystemFunctions
             foreach (var scheduleGrouping in groupedSchedules) //Try to remove together so make logging easier
             {
                 int tradeContractItemId = scheduleGrouping.Key.CurrentContractItemId.Value;
-                var contractItem = tradeContractItemId.GetContractItem(dc);
+                var contractItem = TradeContractHelper.GetContractItem(tradeContractItemId, dc);
                 // If the contract item can't be loaded, the group's bins are neither removed nor
                 // logged.
                 if (contractItem != null)

@@ -27,7 +27,7 @@ namespace FenbeNia.Models.Modules.Haz
         /// </summary>
         public void SetDocumentDetails(ZalroniaStoreDatabase.ZalroniaStoreDataContext dcDoc)
         {
-            Documents = new DocumentsVM() { JobId = JobId ?? 0, Type = Zalronia.Core.StoreType.Haz, DocumentItems = JobId == null ? new List<DocumentHelper.DocumentItem>() : DocumentHelper.GetDocuments(JobId.Value.ToString(), Zalronia.Core.StoreType.Haz_Job, dcDoc: dcDoc) };
+            Documents = new DocumentsVM() { JobId = JobId ?? 0, Type = Zalronia.Core.StoreType.Haz, DocumentItems = JobId == null ? new List<DocumentHelper.DocumentItem>() : DocumentHelper.GetDocuments(JobId.Value.ToString(), Zalronia.Core.StoreType.Haz_Job, true, null, dcDoc) };
         }
 
         [DisplayName("Search Text")]
