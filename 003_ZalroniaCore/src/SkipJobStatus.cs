@@ -16,6 +16,8 @@ namespace Zalronia.Core
         SentToApp = 18,
         AwaitingQty = 20,
         HOLDINGAREA = 21,
-        SkipReturned = 22
+        SkipReturned = 22,
+        Created = JobStatusType.Created,
+        Pending = JobStatusType.Pending
     }
 }
