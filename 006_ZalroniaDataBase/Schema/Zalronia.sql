@@ -2701,7 +2701,6 @@ CREATE TABLE [dbo].[MaterialJob](
   [CompletionOnHold] Bit NOT NULL,
   [CreatedByWeighbridge] Bit NOT NULL,
   [CustOrderNo] NVarChar(MAX),
-  [GuidString] NVarChar(MAX),
   [JobStates] NVarChar(MAX),
   [JobStatusType] NVarChar(MAX),
   [LastModified] DateTime,

@@ -205,8 +205,6 @@ namespace Zalronia.DataBase
 		
 		private string _CustOrderNo;
 		
-		private string _GuidString;
-		
 		private string _JobStates;
 		
 		private string _JobStatusType;
@@ -2202,24 +2200,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._CustOrderNo = value;
 					this.SendPropertyChanged("CustOrderNo");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GuidString", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string GuidString
-		{
-			get
-			{
-				return this._GuidString;
-			}
-			set
-			{
-				if ((this._GuidString != value))
-				{
-					this.SendPropertyChanging();
-					this._GuidString = value;
-					this.SendPropertyChanged("GuidString");
 				}
 			}
 		}
