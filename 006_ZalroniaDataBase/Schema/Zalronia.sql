@@ -74,7 +74,7 @@ CREATE TABLE [dbo].[Account](
   [Active] Bit NOT NULL,
   [AddressId] Int,
   [AdvancedWasteReportFormat] NVarChar(MAX),
-  [AttachImagesToInvoices] Int,
+  [AttachImagesToInvoices] Bit,
   [Broker] Bit NOT NULL,
   [ByPassCreditLimitCheck] Bit NOT NULL,
   [ByPassCreditLimitCheckExtention] DateTime NOT NULL,
@@ -291,7 +291,7 @@ CREATE TABLE [dbo].[Address](
   [DutyOfCareMonthyPrice] Int,
   [DutyOfCarePaymentDue] DateTime,
   [DutyOfCarePaymentRequired] Bit NOT NULL,
-  [ExpiresOn] Int,
+  [ExpiresOn] DateTime,
   [ExternalReference1] NVarChar(MAX),
   [ExternalReference2] NVarChar(MAX),
   [ExternalReference3] NVarChar(MAX),
@@ -1483,6 +1483,8 @@ CREATE TABLE [dbo].[EventAssignee](
   [LastModified] DateTime NOT NULL,
   [LastModifiedBy] NVarChar(MAX),
   [Username] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.EventAssignee] PRIMARY KEY ([Id])
   )
 GO
@@ -2266,7 +2268,7 @@ CREATE TABLE [dbo].[Invoice](
   [CompanyCode] NVarChar(MAX),
   [CompanyId] Int,
   [CreatedBy] NVarChar(MAX),
-  [CreatedDate] DateTime NOT NULL,
+  [CreatedDate] DateTime,
   [CreditNoteAuthorized] DateTime NOT NULL,
   [CreditNoteAuthorizedBy] NVarChar(MAX),
   [CreditReason] NVarChar(MAX),
@@ -2291,7 +2293,7 @@ CREATE TABLE [dbo].[Invoice](
   [IsAuthorized] Bit NOT NULL,
   [IsAuthorizedRejected] Bit NOT NULL,
   [IsEmailed] Bit NOT NULL,
-  [IsPosted] Bit NOT NULL,
+  [IsPosted] Bit,
   [IsPrinted] Bit NOT NULL,
   [IsSetForEmail] Bit NOT NULL,
   [LastModified] DateTime NOT NULL,
@@ -3313,7 +3315,7 @@ CREATE TABLE [dbo].[Pen](
 GO
 CREATE TABLE [dbo].[PeriodicChargeItem](
   [Id] Int NOT NULL IDENTITY,
-  [TransactionItemId] BigInt,
+  [TransactionItemId] BigInt NOT NULL,
   [PeriodicChargeRunTrackerId] Int,
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
@@ -3332,7 +3334,7 @@ CREATE TABLE [dbo].[PeriodicChargeRunTracker](
   [Deleted] Bit NOT NULL,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [PeriodicChargeType] NVarChar(MAX),
+  [PeriodicChargeType] SmallInt,
   [UpToDate] DateTime,
   CONSTRAINT [PK_dbo.PeriodicChargeRunTracker] PRIMARY KEY ([Id])
   )
@@ -3794,14 +3796,14 @@ CREATE TABLE [dbo].[Product](
   [ExcludeFromWasteReport] Bit NOT NULL,
   [ExternalRef3] NVarChar(MAX),
   [ExtraDescription] NVarChar(MAX),
-  [Hazardous] NVarChar(MAX),
+  [Hazardous] Bit NOT NULL,
   [IncluOfTax] Bit NOT NULL,
   [IsAdditionalWeighbridge] Bit NOT NULL,
   [MapColour] NVarChar(MAX),
-  [MaterialInboundSwitchType] NVarChar(MAX),
+  [MaterialInboundSwitchType] Bit NOT NULL,
   [MaxPrice] Decimal(18,2),
   [MobileSignatureIfCollectedGreaterThanQty] Decimal(18,2),
-  [MoisturePercent] NVarChar(MAX),
+  [MoisturePercent] Decimal(18,2),
   [Multiplier] Decimal(18,2),
   [NominalCostCentreCode] NVarChar(MAX),
   [Notes] NVarChar(MAX),
@@ -3811,11 +3813,11 @@ CREATE TABLE [dbo].[Product](
   [PortalOrder] NVarChar(MAX),
   [PortalProductDescription] NVarChar(MAX),
   [PushToHandheld] Bit NOT NULL,
-  [QuoteOrder] NVarChar(MAX),
+  [QuoteOrder] Int,
   [RepGroup] NVarChar(MAX),
   [RequiresContainerNo] Bit,
   [SmartWasteWasteManagementRoute] Int,
-  [SpreaderRequired] NVarChar(MAX),
+  [SpreaderRequired] Bit NOT NULL,
   [TaxCodeId] Int,
   [TypeOfWaste] Int,
   [LinkWeighbridgeQuantity] Bit NOT NULL,
@@ -4976,7 +4978,7 @@ CREATE TABLE [dbo].[Schedule](
 GO
 CREATE TABLE [dbo].[SelfContainedChargeItem](
   [Id] Int NOT NULL IDENTITY,
-  [TransactionItemId] BigInt,
+  [TransactionItemId] BigInt NOT NULL,
   [SelfContainedChargeRunTrackerId] Int,
   [ContractItemId] Int,
   [Created] DateTime,
@@ -5000,6 +5002,14 @@ CREATE TABLE [dbo].[SelfContainedChargeRunTracker](
   [LastModifiedBy] NVarChar(MAX),
   [UpToDate] DateTime,
   CONSTRAINT [PK_dbo.SelfContainedChargeRunTracker] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[Service](
+  [Id] Int NOT NULL IDENTITY,
+  [Code] NVarChar(MAX),
+  [Colour] NVarChar(MAX),
+  [Description] NVarChar(MAX),
+  CONSTRAINT [PK_dbo.Service] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Setting](
@@ -5223,7 +5233,7 @@ CREATE TABLE [dbo].[SkipOrderCharge](
   [Hidden] Bit NOT NULL,
   [LookupCode] NVarChar(MAX),
   [OrderId] Int,
-  [PeriodicChargeType] NVarChar(MAX),
+  [PeriodicChargeType] SmallInt,
   [PortalCreated] Bit NOT NULL,
   [PortalId] Int,
   [PreviousSystemPermit] Bit NOT NULL,
@@ -5644,6 +5654,7 @@ CREATE TABLE [dbo].[Source](
   [Deleted] Bit NOT NULL,
   [LastModified] DateTime,
   [LastModifiedUser] NVarChar(MAX),
+  [Description] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Source] PRIMARY KEY ([Id])
   )
 GO
@@ -5664,10 +5675,10 @@ CREATE TABLE [dbo].[StockEntity](
   [ProductId] Int,
   [Reference] NVarChar(MAX),
   [ScanReference] NVarChar(MAX),
-  [ScanType] NVarChar(MAX),
+  [ScanType] Int,
   [Status] Int,
   [StockItemId] Int,
-  [Type] NVarChar(MAX),
+  [Type] Int,
   [Value] Decimal(18,2),
   CONSTRAINT [PK_dbo.StockEntity] PRIMARY KEY ([Id])
   )
@@ -5709,16 +5720,16 @@ CREATE TABLE [dbo].[StockLog](
   [NextProductId] Int,
   [Notes] NVarChar(MAX),
   [PreviousEntityId] Int,
-  [PreviousLevel] Int,
+  [PreviousLevel] Decimal(18,2),
   [PreviousLocationId] Int,
   [PreviousProductId] Int,
   [ProcessCode] NVarChar(MAX),
-  [ProcessMovementType] NVarChar(MAX),
+  [ProcessMovementType] Int,
   [SourceHaulierId] Int,
   [SourceOutletId] Int,
   [SourceSupplierId] Int,
   [SourceTicketNo] NVarChar(MAX),
-  [Status] NVarChar(MAX),
+  [Status] Int,
   [TicketNo] NVarChar(MAX),
   [Value] Decimal(18,2),
   [WeighbridgeJobId] BigInt,
@@ -5731,7 +5742,7 @@ CREATE TABLE [dbo].[StockProcessType](
   [Code] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
-  [IsMove] Bit NOT NULL,
+  [IsMove] Bit,
   CONSTRAINT [PK_dbo.StockProcessType] PRIMARY KEY ([Id])
   )
 GO
@@ -6563,7 +6574,7 @@ CREATE TABLE [dbo].[Transaction](
   [ParkingTicketValue] NVarChar(MAX),
   [PermitRequired] Bit NOT NULL,
   [PortalCreated] Bit NOT NULL,
-  [PortalId] Int,
+  [PortalId] BigInt,
   [RMCOrderId] BigInt,
   [RMCTicketId] BigInt,
   [SealNo] NVarChar(MAX),
@@ -6583,7 +6594,7 @@ CREATE TABLE [dbo].[Transaction](
   [TimeOnRouteToCollect] DateTime,
   [TimeOnRouteToDeliver] DateTime,
   [TimeOnSite] NVarChar(MAX),
-  [TimeScheduled] DateTime,
+  [TimeScheduled] NVarChar(MAX),
   [TimeSlotCode] NVarChar(MAX),
   [TimeSlotId] Int,
   [TimeStart] DateTime,
@@ -9066,6 +9077,9 @@ ALTER TABLE [dbo].[StockLog]
 GO
 ALTER TABLE [dbo].[SupplierService]
   ADD CONSTRAINT [Supplier_SupplierService] FOREIGN KEY ([SupplierId]) REFERENCES [dbo].[Supplier]([Id])
+GO
+ALTER TABLE [dbo].[SupplierService]
+  ADD CONSTRAINT [Service_SupplierService] FOREIGN KEY ([ServiceId]) REFERENCES [dbo].[Service]([Id])
 GO
 ALTER TABLE [dbo].[Supplier]
   ADD CONSTRAINT [VATCode_Supplier] FOREIGN KEY ([VatCodeId]) REFERENCES [dbo].[VATCode]([Id])

@@ -65,7 +65,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _PreviousEntityId;
 		
-		private System.Nullable<int> _PreviousLevel;
+		private System.Nullable<decimal> _PreviousLevel;
 		
 		private System.Nullable<int> _PreviousLocationId;
 		
@@ -73,7 +73,7 @@ namespace Zalronia.DataBase
 		
 		private string _ProcessCode;
 		
-		private string _ProcessMovementType;
+		private System.Nullable<int> _ProcessMovementType;
 		
 		private System.Nullable<int> _SourceHaulierId;
 		
@@ -83,7 +83,7 @@ namespace Zalronia.DataBase
 		
 		private string _SourceTicketNo;
 		
-		private string _Status;
+		private System.Nullable<int> _Status;
 		
 		private string _TicketNo;
 		
@@ -678,8 +678,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PreviousLevel", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> PreviousLevel
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PreviousLevel", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> PreviousLevel
 		{
 			get
 			{
@@ -750,8 +750,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProcessMovementType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ProcessMovementType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProcessMovementType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ProcessMovementType
 		{
 			get
 			{
@@ -840,8 +840,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Status
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Status", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Status
 		{
 			get
 			{

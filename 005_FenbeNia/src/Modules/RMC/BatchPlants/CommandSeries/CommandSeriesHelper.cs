@@ -394,7 +394,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
 
         /// <summary>
         /// Sends a delete frame directly, without a wake-up. The T017 reply marks the ticket
-        /// deleted only if the caller set RunType to TicketDeleted.
+        /// deleted only if the caller set RunType to DeleteTicket.
         /// </summary>
         public static void SendDeleteJob(CallProperties run, string user, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
         {
