@@ -271,7 +271,7 @@ namespace Zalronia.DataBase
 		
 		private string _NotesPrivate;
 		
-		private System.Nullable<System.DateTime> _TimeScheduled;
+		private string _TimeScheduled;
 		
 		private string _TippTicketNo;
 		
@@ -2811,8 +2811,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> TimeScheduled
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeScheduled
 		{
 			get
 			{

@@ -201,7 +201,7 @@ namespace Zalronia.DataBase
 		
 		private string _PlantError;
 		
-		private System.Nullable<System.DateTime> _TimeScheduled;
+		private string _TimeScheduled;
 		
 		private string _TippTicketNo;
 		
@@ -2076,8 +2076,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> TimeScheduled
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeScheduled
 		{
 			get
 			{

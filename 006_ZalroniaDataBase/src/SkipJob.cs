@@ -287,7 +287,7 @@ namespace Zalronia.DataBase
 		
 		private string _SurchargeCustOrderNo;
 		
-		private System.Nullable<System.DateTime> _TimeScheduled;
+		private string _TimeScheduled;
 		
 		private string _TimeStop;
 		
@@ -2991,8 +2991,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> TimeScheduled
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeScheduled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TimeScheduled
 		{
 			get
 			{
