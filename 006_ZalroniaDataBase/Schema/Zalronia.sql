@@ -2515,7 +2515,7 @@ CREATE TABLE [dbo].[MailQue](
   [EmailContentOverride] NVarChar(MAX),
   [EmailSubjectOverride] NVarChar(MAX),
   [ErrorReason] NVarChar(MAX),
-  [InvoiceDocId] Int,
+  [InvoiceDocId] BigInt,
   [InvoiceId] BigInt,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
@@ -3245,7 +3245,7 @@ CREATE TABLE [dbo].[PBWRunTracker](
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [StartDate] DateTime,
-  [TimePeriod] NVarChar(MAX),
+  [TimePeriod] Int NOT NULL,
   [UpToDate] DateTime,
   CONSTRAINT [PK_dbo.PBWRunTracker] PRIMARY KEY ([Id])
   )
@@ -3347,7 +3347,7 @@ CREATE TABLE [dbo].[PermitArea](
   [AuthorizedBy] NVarChar(MAX),
   [Description] NVarChar(MAX),
   [CashPortalEnabled] NVarChar(MAX),
-  [Charge1] NVarChar(MAX),
+  [Charge1] Decimal(18,2),
   [Charge2] NVarChar(MAX),
   [Days] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
@@ -5240,7 +5240,7 @@ CREATE TABLE [dbo].[SkipOrderCharge](
   [PreviousSystemPermit] Bit NOT NULL,
   [ProductDescriptionOverride] NVarChar(MAX),
   [Ref] NVarChar(MAX),
-  [RequiredCharge] Decimal(18,2),
+  [RequiredCharge] Bit NOT NULL,
   [UseOnRecurrenceJobCreation] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SkipOrderCharge] PRIMARY KEY ([Id])
   )
@@ -5595,7 +5595,7 @@ CREATE TABLE [dbo].[SolderiaJob](
   [Address4] NVarChar(MAX),
   [AddressName] NVarChar(MAX),
   [AssignedTime] DateTime,
-  [AssignedTimeReceived] NVarChar(MAX),
+  [AssignedTimeReceived] Bit NOT NULL,
   [BookingRef] NVarChar(MAX),
   [CompleteMessageLastSentTime] DateTime,
   [CompleteTime] DateTime,
@@ -5609,14 +5609,14 @@ CREATE TABLE [dbo].[SolderiaJob](
   [ETA] NVarChar(MAX),
   [EWCCodeFromSolderia] NVarChar(MAX),
   [EnRouteTime] DateTime,
-  [EnRouteTimeReceived] NVarChar(MAX),
+  [EnRouteTimeReceived] Bit NOT NULL,
   [ExternaRef1] NVarChar(MAX),
   [ExternaRef2] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [LastUpdatedByAPI] DateTime,
   [MobileCompleteTime] DateTime,
-  [MobileCompleteTimeReceived] NVarChar(MAX),
+  [MobileCompleteTimeReceived] Bit NOT NULL,
   [MovementCode] NVarChar(MAX),
   [MovementItem] NVarChar(MAX),
   [Notes] NVarChar(MAX),
@@ -5643,7 +5643,7 @@ CREATE TABLE [dbo].[SolderiaJob](
   [ThirdPartyProduct] NVarChar(MAX),
   [ThirdPartyWasteType] NVarChar(MAX),
   [WasteTypeId] Int,
-  [CompleteTimeReceived] DateTime,
+  [CompleteTimeReceived] Bit NOT NULL,
   [InQuery] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SolderiaJob] PRIMARY KEY ([Id])
   )
@@ -5917,7 +5917,7 @@ CREATE TABLE [dbo].[TaxExcemptionCertificate](
   [Deleted] Bit NOT NULL,
   [IssuedBy] NVarChar(MAX),
   [ValidFrom] DateTime,
-  [ValidTo] NVarChar(MAX),
+  [ValidTo] DateTime,
   CONSTRAINT [PK_dbo.TaxExcemptionCertificate] PRIMARY KEY ([Id])
   )
 GO
@@ -7054,10 +7054,10 @@ CREATE TABLE [dbo].[WebPortalUser](
   [FromDate] DateTime,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [MayUploadDocs] NVarChar(MAX),
-  [MayViewInvoices] NVarChar(MAX),
+  [MayUploadDocs] Bit NOT NULL,
+  [MayViewInvoices] Bit NOT NULL,
   [Password] NVarChar(MAX),
-  [RestrictDates] NVarChar(MAX),
+  [RestrictDates] Bit NOT NULL,
   [ToDate] DateTime,
   [Type] Int,
   [Username] NVarChar(MAX),

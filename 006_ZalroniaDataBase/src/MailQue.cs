@@ -45,7 +45,7 @@ namespace Zalronia.DataBase
 		
 		private string _ErrorReason;
 		
-		private System.Nullable<int> _InvoiceDocId;
+		private System.Nullable<long> _InvoiceDocId;
 		
 		private System.Nullable<long> _InvoiceId;
 		
@@ -403,8 +403,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceDocId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> InvoiceDocId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceDocId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> InvoiceDocId
 		{
 			get
 			{

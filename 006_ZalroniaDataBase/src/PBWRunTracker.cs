@@ -29,7 +29,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _StartDate;
 		
-		private string _TimePeriod;
+		private int _TimePeriod;
 		
 		private System.Nullable<System.DateTime> _UpToDate;
 		
@@ -184,8 +184,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimePeriod", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimePeriod
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimePeriod", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int TimePeriod
 		{
 			get
 			{

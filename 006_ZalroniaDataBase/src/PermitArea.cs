@@ -23,7 +23,7 @@ namespace Zalronia.DataBase
 		
 		private string _CashPortalEnabled;
 		
-		private string _Charge1;
+		private System.Nullable<decimal> _Charge1;
 		
 		private string _Charge2;
 		
@@ -123,8 +123,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Charge1", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Charge1
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Charge1", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Charge1
 		{
 			get
 			{

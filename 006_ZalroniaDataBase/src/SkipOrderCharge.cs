@@ -73,7 +73,7 @@ namespace Zalronia.DataBase
 		
 		private string _Ref;
 		
-		private System.Nullable<decimal> _RequiredCharge;
+		private bool _RequiredCharge;
 		
 		private bool _UseOnRecurrenceJobCreation;
 		
@@ -694,8 +694,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RequiredCharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> RequiredCharge
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RequiredCharge", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool RequiredCharge
 		{
 			get
 			{

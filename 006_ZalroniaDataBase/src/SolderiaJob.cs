@@ -43,7 +43,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _AssignedTime;
 		
-		private string _AssignedTimeReceived;
+		private bool _AssignedTimeReceived;
 		
 		private string _BookingRef;
 		
@@ -71,7 +71,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _EnRouteTime;
 		
-		private string _EnRouteTimeReceived;
+		private bool _EnRouteTimeReceived;
 		
 		private string _ExternaRef1;
 		
@@ -85,7 +85,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _MobileCompleteTime;
 		
-		private string _MobileCompleteTimeReceived;
+		private bool _MobileCompleteTimeReceived;
 		
 		private string _MovementCode;
 		
@@ -145,7 +145,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<SkipJob> _SkipJob;
 		
-		private System.Nullable<System.DateTime> _CompleteTimeReceived;
+		private bool _CompleteTimeReceived;
 		
 		private bool _InQuery;
 		
@@ -471,8 +471,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AssignedTimeReceived", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string AssignedTimeReceived
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AssignedTimeReceived", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool AssignedTimeReceived
 		{
 			get
 			{
@@ -723,8 +723,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EnRouteTimeReceived", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string EnRouteTimeReceived
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EnRouteTimeReceived", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool EnRouteTimeReceived
 		{
 			get
 			{
@@ -849,8 +849,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileCompleteTimeReceived", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MobileCompleteTimeReceived
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileCompleteTimeReceived", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MobileCompleteTimeReceived
 		{
 			get
 			{
@@ -1447,8 +1447,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompleteTimeReceived", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> CompleteTimeReceived
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompleteTimeReceived", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CompleteTimeReceived
 		{
 			get
 			{

@@ -33,7 +33,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _ValidFrom;
 		
-		private string _ValidTo;
+		private System.Nullable<System.DateTime> _ValidTo;
 		
 		private EntityRef<Address> _Address;
 		
@@ -268,8 +268,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ValidTo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ValidTo
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ValidTo", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ValidTo
 		{
 			get
 			{

@@ -35,13 +35,13 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
-		private string _MayUploadDocs;
+		private bool _MayUploadDocs;
 		
-		private string _MayViewInvoices;
+		private bool _MayViewInvoices;
 		
 		private string _Password;
 		
-		private string _RestrictDates;
+		private bool _RestrictDates;
 		
 		private System.Nullable<System.DateTime> _ToDate;
 		
@@ -282,8 +282,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MayUploadDocs", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MayUploadDocs
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MayUploadDocs", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MayUploadDocs
 		{
 			get
 			{
@@ -300,8 +300,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MayViewInvoices", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MayViewInvoices
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MayViewInvoices", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool MayViewInvoices
 		{
 			get
 			{
@@ -336,8 +336,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RestrictDates", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string RestrictDates
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RestrictDates", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool RestrictDates
 		{
 			get
 			{
