@@ -5058,7 +5058,7 @@ GO
 CREATE TABLE [dbo].[SiteStyleIcon](
   [Id] Int NOT NULL IDENTITY,
   [Description] NVarChar(MAX),
-  [ImageData] NVarChar(MAX),
+  [ImageData] VarBinary(MAX),
   CONSTRAINT [PK_dbo.SiteStyleIcon] PRIMARY KEY ([Id])
   )
 GO
@@ -5428,7 +5428,7 @@ CREATE TABLE [dbo].[SkipRentalRunTracker](
 GO
 CREATE TABLE [dbo].[SmartWasteCompany](
   [Id] Int NOT NULL IDENTITY,
-  [CompanyId] Int,
+  [CompanyId] NVarChar(MAX),
   [CompanyName] NVarChar(MAX),
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
@@ -5495,7 +5495,7 @@ CREATE TABLE [dbo].[SmartWasteProduct](
   [SmartWasteDescription] NVarChar(MAX),
   [SmartWasteEWCCode] NVarChar(MAX),
   [SmartWasteId] NVarChar(MAX),
-  [SmartWasteVolume] Decimal(18,2),
+  [SmartWasteVolume] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteProduct] PRIMARY KEY ([Id])
   )
 GO
@@ -5519,7 +5519,7 @@ CREATE TABLE [dbo].[SmartWasteProject](
   [Deleted] Bit NOT NULL,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [ProjectId] Int,
+  [ProjectId] NVarChar(MAX),
   [Reference] NVarChar(MAX),
   [Name] NVarChar(MAX),
   [Postcode] NVarChar(MAX),

@@ -17,7 +17,7 @@ namespace Zalronia.DataBase
 		
 		private string _Description;
 		
-		private string _ImageData;
+		private byte[] _ImageData;
 		
 		public SiteStyleIcon()
 		{
@@ -59,8 +59,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImageData", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ImageData
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImageData", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public byte[] ImageData
 		{
 			get
 			{

@@ -17,7 +17,7 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<SmartWasteWasteDestination> _SmartWasteWasteDestinations;
 		
-		private System.Nullable<int> _CompanyId;
+		private string _CompanyId;
 		
 		private string _CompanyName;
 		
@@ -92,8 +92,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompanyId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> CompanyId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompanyId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CompanyId
 		{
 			get
 			{

@@ -39,7 +39,7 @@ namespace Zalronia.DataBase
 		
 		private string _SmartWasteId;
 		
-		private System.Nullable<decimal> _SmartWasteVolume;
+		private string _SmartWasteVolume;
 		
 		private EntitySet<SmartWasteProductMapping> _SmartWasteProductMappings;
 		
@@ -303,8 +303,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteVolume", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> SmartWasteVolume
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteVolume", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SmartWasteVolume
 		{
 			get
 			{

@@ -29,7 +29,7 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
-		private System.Nullable<int> _ProjectId;
+		private string _ProjectId;
 		
 		private string _Reference;
 		
@@ -206,8 +206,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProjectId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> ProjectId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProjectId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProjectId
 		{
 			get
 			{
