@@ -53,6 +53,20 @@ namespace Zalronia.DataBase
 		
 		private string _Postcode;
 		
+		private string _Address2;
+		
+		private string _BusinessUnitCompanyId;
+		
+		private string _City;
+		
+		private string _CompanySize;
+		
+		private string _CompanyType;
+		
+		private string _County;
+		
+		private string _Web;
+		
 		public SmartWasteCompany()
 		{
 			this._SmartWasteWasteDestinations = new EntitySet<SmartWasteWasteDestination>(new Action<SmartWasteWasteDestination>(this.attach_SmartWasteWasteDestinations), new Action<SmartWasteWasteDestination>(this.detach_SmartWasteWasteDestinations));
@@ -397,6 +411,132 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Postcode = value;
 					this.SendPropertyChanged("Postcode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Address2", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Address2
+		{
+			get
+			{
+				return this._Address2;
+			}
+			set
+			{
+				if ((this._Address2 != value))
+				{
+					this.SendPropertyChanging();
+					this._Address2 = value;
+					this.SendPropertyChanged("Address2");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BusinessUnitCompanyId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BusinessUnitCompanyId
+		{
+			get
+			{
+				return this._BusinessUnitCompanyId;
+			}
+			set
+			{
+				if ((this._BusinessUnitCompanyId != value))
+				{
+					this.SendPropertyChanging();
+					this._BusinessUnitCompanyId = value;
+					this.SendPropertyChanged("BusinessUnitCompanyId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_City", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string City
+		{
+			get
+			{
+				return this._City;
+			}
+			set
+			{
+				if ((this._City != value))
+				{
+					this.SendPropertyChanging();
+					this._City = value;
+					this.SendPropertyChanged("City");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompanySize", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CompanySize
+		{
+			get
+			{
+				return this._CompanySize;
+			}
+			set
+			{
+				if ((this._CompanySize != value))
+				{
+					this.SendPropertyChanging();
+					this._CompanySize = value;
+					this.SendPropertyChanged("CompanySize");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompanyType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CompanyType
+		{
+			get
+			{
+				return this._CompanyType;
+			}
+			set
+			{
+				if ((this._CompanyType != value))
+				{
+					this.SendPropertyChanging();
+					this._CompanyType = value;
+					this.SendPropertyChanged("CompanyType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_County", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string County
+		{
+			get
+			{
+				return this._County;
+			}
+			set
+			{
+				if ((this._County != value))
+				{
+					this.SendPropertyChanging();
+					this._County = value;
+					this.SendPropertyChanged("County");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Web", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Web
+		{
+			get
+			{
+				return this._Web;
+			}
+			set
+			{
+				if ((this._Web != value))
+				{
+					this.SendPropertyChanging();
+					this._Web = value;
+					this.SendPropertyChanged("Web");
 				}
 			}
 		}

@@ -43,6 +43,54 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Location> _Location;
 		
+		private string _BreeamScheme;
+		
+		private string _Classification;
+		
+		private string _ClientType;
+		
+		private string _ConstructionType;
+		
+		private string _ContractualAgreement;
+		
+		private string _DescriptionOfSiteLocation;
+		
+		private string _EndDate;
+		
+		private string _EnvironmentalManager;
+		
+		private string _FloorArea;
+		
+		private string _ProjectEnvironmentChampion;
+		
+		private string _ProjectType;
+		
+		private string _ProjectUseClass;
+		
+		private string _ProjectValue;
+		
+		private string _SiteManager;
+		
+		private string _SmartWasteCreated;
+		
+		private string _SmartWasteCreatedBy;
+		
+		private string _SmartWasteLastModified;
+		
+		private string _SmartWasteLastModifiedBy;
+		
+		private string _SmartWasteProjectType;
+		
+		private string _StartDate;
+		
+		private string _TotalFloorArea;
+		
+		private bool _Archived;
+		
+		private bool _LinkedProject;
+		
+		private bool _TestProject;
+		
 		public SmartWasteProject()
 		{
 			this._SmartWasteCompany = default(EntityRef<SmartWasteCompany>);
@@ -341,6 +389,438 @@ namespace Zalronia.DataBase
 						this._LocationId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Location");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BreeamScheme", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string BreeamScheme
+		{
+			get
+			{
+				return this._BreeamScheme;
+			}
+			set
+			{
+				if ((this._BreeamScheme != value))
+				{
+					this.SendPropertyChanging();
+					this._BreeamScheme = value;
+					this.SendPropertyChanged("BreeamScheme");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Classification", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Classification
+		{
+			get
+			{
+				return this._Classification;
+			}
+			set
+			{
+				if ((this._Classification != value))
+				{
+					this.SendPropertyChanging();
+					this._Classification = value;
+					this.SendPropertyChanged("Classification");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ClientType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ClientType
+		{
+			get
+			{
+				return this._ClientType;
+			}
+			set
+			{
+				if ((this._ClientType != value))
+				{
+					this.SendPropertyChanging();
+					this._ClientType = value;
+					this.SendPropertyChanged("ClientType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConstructionType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ConstructionType
+		{
+			get
+			{
+				return this._ConstructionType;
+			}
+			set
+			{
+				if ((this._ConstructionType != value))
+				{
+					this.SendPropertyChanging();
+					this._ConstructionType = value;
+					this.SendPropertyChanged("ConstructionType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContractualAgreement", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ContractualAgreement
+		{
+			get
+			{
+				return this._ContractualAgreement;
+			}
+			set
+			{
+				if ((this._ContractualAgreement != value))
+				{
+					this.SendPropertyChanging();
+					this._ContractualAgreement = value;
+					this.SendPropertyChanged("ContractualAgreement");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DescriptionOfSiteLocation", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string DescriptionOfSiteLocation
+		{
+			get
+			{
+				return this._DescriptionOfSiteLocation;
+			}
+			set
+			{
+				if ((this._DescriptionOfSiteLocation != value))
+				{
+					this.SendPropertyChanging();
+					this._DescriptionOfSiteLocation = value;
+					this.SendPropertyChanged("DescriptionOfSiteLocation");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EndDate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EndDate
+		{
+			get
+			{
+				return this._EndDate;
+			}
+			set
+			{
+				if ((this._EndDate != value))
+				{
+					this.SendPropertyChanging();
+					this._EndDate = value;
+					this.SendPropertyChanged("EndDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EnvironmentalManager", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string EnvironmentalManager
+		{
+			get
+			{
+				return this._EnvironmentalManager;
+			}
+			set
+			{
+				if ((this._EnvironmentalManager != value))
+				{
+					this.SendPropertyChanging();
+					this._EnvironmentalManager = value;
+					this.SendPropertyChanged("EnvironmentalManager");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FloorArea", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string FloorArea
+		{
+			get
+			{
+				return this._FloorArea;
+			}
+			set
+			{
+				if ((this._FloorArea != value))
+				{
+					this.SendPropertyChanging();
+					this._FloorArea = value;
+					this.SendPropertyChanged("FloorArea");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProjectEnvironmentChampion", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProjectEnvironmentChampion
+		{
+			get
+			{
+				return this._ProjectEnvironmentChampion;
+			}
+			set
+			{
+				if ((this._ProjectEnvironmentChampion != value))
+				{
+					this.SendPropertyChanging();
+					this._ProjectEnvironmentChampion = value;
+					this.SendPropertyChanged("ProjectEnvironmentChampion");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProjectType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProjectType
+		{
+			get
+			{
+				return this._ProjectType;
+			}
+			set
+			{
+				if ((this._ProjectType != value))
+				{
+					this.SendPropertyChanging();
+					this._ProjectType = value;
+					this.SendPropertyChanged("ProjectType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProjectUseClass", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProjectUseClass
+		{
+			get
+			{
+				return this._ProjectUseClass;
+			}
+			set
+			{
+				if ((this._ProjectUseClass != value))
+				{
+					this.SendPropertyChanging();
+					this._ProjectUseClass = value;
+					this.SendPropertyChanged("ProjectUseClass");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProjectValue", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string ProjectValue
+		{
+			get
+			{
+				return this._ProjectValue;
+			}
+			set
+			{
+				if ((this._ProjectValue != value))
+				{
+					this.SendPropertyChanging();
+					this._ProjectValue = value;
+					this.SendPropertyChanged("ProjectValue");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SiteManager", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SiteManager
+		{
+			get
+			{
+				return this._SiteManager;
+			}
+			set
+			{
+				if ((this._SiteManager != value))
+				{
+					this.SendPropertyChanging();
+					this._SiteManager = value;
+					this.SendPropertyChanged("SiteManager");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteCreated", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SmartWasteCreated
+		{
+			get
+			{
+				return this._SmartWasteCreated;
+			}
+			set
+			{
+				if ((this._SmartWasteCreated != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteCreated = value;
+					this.SendPropertyChanged("SmartWasteCreated");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteCreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SmartWasteCreatedBy
+		{
+			get
+			{
+				return this._SmartWasteCreatedBy;
+			}
+			set
+			{
+				if ((this._SmartWasteCreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteCreatedBy = value;
+					this.SendPropertyChanged("SmartWasteCreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteLastModified", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SmartWasteLastModified
+		{
+			get
+			{
+				return this._SmartWasteLastModified;
+			}
+			set
+			{
+				if ((this._SmartWasteLastModified != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteLastModified = value;
+					this.SendPropertyChanged("SmartWasteLastModified");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteLastModifiedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SmartWasteLastModifiedBy
+		{
+			get
+			{
+				return this._SmartWasteLastModifiedBy;
+			}
+			set
+			{
+				if ((this._SmartWasteLastModifiedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteLastModifiedBy = value;
+					this.SendPropertyChanged("SmartWasteLastModifiedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteProjectType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SmartWasteProjectType
+		{
+			get
+			{
+				return this._SmartWasteProjectType;
+			}
+			set
+			{
+				if ((this._SmartWasteProjectType != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteProjectType = value;
+					this.SendPropertyChanged("SmartWasteProjectType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StartDate", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string StartDate
+		{
+			get
+			{
+				return this._StartDate;
+			}
+			set
+			{
+				if ((this._StartDate != value))
+				{
+					this.SendPropertyChanging();
+					this._StartDate = value;
+					this.SendPropertyChanged("StartDate");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TotalFloorArea", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string TotalFloorArea
+		{
+			get
+			{
+				return this._TotalFloorArea;
+			}
+			set
+			{
+				if ((this._TotalFloorArea != value))
+				{
+					this.SendPropertyChanging();
+					this._TotalFloorArea = value;
+					this.SendPropertyChanged("TotalFloorArea");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Archived", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Archived
+		{
+			get
+			{
+				return this._Archived;
+			}
+			set
+			{
+				if ((this._Archived != value))
+				{
+					this.SendPropertyChanging();
+					this._Archived = value;
+					this.SendPropertyChanged("Archived");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LinkedProject", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool LinkedProject
+		{
+			get
+			{
+				return this._LinkedProject;
+			}
+			set
+			{
+				if ((this._LinkedProject != value))
+				{
+					this.SendPropertyChanging();
+					this._LinkedProject = value;
+					this.SendPropertyChanged("LinkedProject");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TestProject", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool TestProject
+		{
+			get
+			{
+				return this._TestProject;
+			}
+			set
+			{
+				if ((this._TestProject != value))
+				{
+					this.SendPropertyChanging();
+					this._TestProject = value;
+					this.SendPropertyChanged("TestProject");
 				}
 			}
 		}
