@@ -1,5 +1,6 @@
 using Zalronia.DataBase;
 using Zalronia.Core;
+using Zalronia.Core.Modules.Weighbridge;
 
 using System;
 using System.Collections.Generic;
@@ -169,9 +170,9 @@ namespace FenbeNia
                 && mji.MaterialJob.Deleted == false
                 && mji.MaterialJob.MaterialOrder != null
                 && mji.MaterialJob.MaterialOrder.Account != null
-                && mji.MaterialJob.Status != (int)OperationJobStatus.awaitingrematerial
-                && mji.MaterialJob.Status != (int)OperationJobStatus.open
-                && mji.MaterialJob.Status != (int)OperationJobStatus.rejected
+                && mji.MaterialJob.Status != (int)JobStatusType.AwaitingRematerial
+                && mji.MaterialJob.Status != (int)JobStatusType.Open
+                && mji.MaterialJob.Status != (int)JobStatusType.Rejected
             );
 
             // DATE
@@ -294,7 +295,7 @@ namespace FenbeNia
                     ticket.TicketNo = wbJobitem.WeighbridgeJob.TicketNo.ToString();
                     // Completed weighbridge jobs open with status=complete placed before the id.
                     ticket.JobURL = string.Format("/Modules/Weighbridge/InputScreens/WeighbridgeInputScreen0.aspx?{0}weighbridgeId={1}",
-                        wbJobitem.WeighbridgeJob.Status == (int)OperationJobStatus.completed ? "status=complete&" : "",
+                        wbJobitem.WeighbridgeJob.Status == (int)JobStatusType.Completed ? "status=complete&" : "",
                         wbJobitem.WeighbridgeJob.Id);
                 }
                 else
@@ -362,7 +363,7 @@ namespace FenbeNia
                 // job's TimeOnSite is used, reached first through the weighbridge item and then
                 // through the material job.
                 if (item.TareWeightType.HasValue &&
-                    item.TareWeightType.GetValueOrDefault() != (int) TareWeightType.notweighed)
+                    item.TareWeightType.GetValueOrDefault() != (int)WeightInputType.NotSet)
                 {
                     tareWeightTime = wbJobitem != null && wbJobitem.TareWeightDateTime.HasValue
                         ? wbJobitem.TareWeightDateTime
@@ -416,7 +417,7 @@ namespace FenbeNia
                 // When the gross type is notweighed, the time the vehicle left site stands in for
                 // the gross time. Otherwise the weighbridge item's gross time is used, falling
                 // back to the job item's.
-                if (item.GrossWeightType.HasValue && item.GrossWeightType.GetValueOrDefault() == (int)TareWeightType.notweighed
+                if (item.GrossWeightType.HasValue && item.GrossWeightType.GetValueOrDefault() == (int)WeightInputType.NotSet
                     && wbJobitem != null && wbJobitem.WeighbridgeJob.TimeOffSite.ToNullDateTime().HasValue)
                 {
                     grossWeightTime = wbJobitem.WeighbridgeJob.TimeOffSite.ToNullDateTime();
@@ -541,9 +542,9 @@ namespace FenbeNia
             var joblist = dc.SkipJobs.Where(sj => sj.Deleted == false && sj.Deleted == false
                 && sj.SkipOrder != null
                 && sj.SkipOrder.Account != null
-                && sj.Status != (int)OperationJobStatus.awaitingrematerial
-                && sj.Status != (int)OperationJobStatus.open
-                && sj.Status != (int)OperationJobStatus.rejected
+                && sj.Status != (int)JobStatusType.AwaitingRematerial
+                && sj.Status != (int)JobStatusType.Open
+                && sj.Status != (int)JobStatusType.Rejected
             );
 
             // DATE
@@ -658,7 +659,7 @@ namespace FenbeNia
                     {
                         ticket.TicketNo = wbJobitem.WeighbridgeJob.TicketNo.ToString();
                         ticket.JobURL = string.Format("/Modules/Weighbridge/InputScreens/WeighbridgeInputScreen0.aspx?{0}weighbridgeId={1}",
-                            wbJobitem.WeighbridgeJob.Status == (int)OperationJobStatus.completed ? "status=complete&" : "",
+                            wbJobitem.WeighbridgeJob.Status == (int)JobStatusType.Completed ? "status=complete&" : "",
                             wbJobitem.WeighbridgeJob.Id);
                     } else
                     {
@@ -754,9 +755,9 @@ namespace FenbeNia
             // Only vehicle-type weighbridge jobs count as ad hoc.
             var joblist = dc.WeighbridgeJobs.Where(wj => wj.Deleted == false && wj.Deleted == false
                  && wj.Type == (int)WeighbridgeJobType.vehicle
-                && wj.Status != (int)OperationJobStatus.awaitingrematerial
-                && wj.Status != (int)OperationJobStatus.open
-                && wj.Status != (int)OperationJobStatus.rejected
+                && wj.Status != (int)JobStatusType.AwaitingRematerial
+                && wj.Status != (int)JobStatusType.Open
+                && wj.Status != (int)JobStatusType.Rejected
             );
 
             // DATE
@@ -859,7 +860,7 @@ namespace FenbeNia
                     {
                         ticket.TicketNo = job.TicketNo.ToString();
                         ticket.JobURL = string.Format("/Modules/Weighbridge/InputScreens/WeighbridgeInputScreen0.aspx?{0}weighbridgeId={1}",
-                            job.Status == (int)OperationJobStatus.completed ? "status=complete&" : "",
+                            job.Status == (int)JobStatusType.Completed ? "status=complete&" : "",
                             job.Id);
                     }
                     else
@@ -959,9 +960,9 @@ namespace FenbeNia
                 && mji.RMCJob.Deleted == false
                 && mji.RMCJob.RMCOrder != null
                 && mji.RMCJob.RMCOrder.Account != null
-                && mji.RMCJob.Status != (int)OperationJobStatus.awaitingrematerial
-                && mji.RMCJob.Status != (int)OperationJobStatus.open
-                && mji.RMCJob.Status != (int)OperationJobStatus.rejected
+                && mji.RMCJob.Status != (int)JobStatusType.AwaitingRematerial
+                && mji.RMCJob.Status != (int)JobStatusType.Open
+                && mji.RMCJob.Status != (int)JobStatusType.Rejected
             );
 
             // DATE
@@ -1069,7 +1070,7 @@ namespace FenbeNia
                 {
                     ticket.TicketNo = wbJobitem.WeighbridgeJob.TicketNo.ToString();
                     ticket.JobURL = string.Format("/Modules/Weighbridge/InputScreens/WeighbridgeInputScreen0.aspx?{0}weighbridgeId={1}",
-                        wbJobitem.WeighbridgeJob.Status == (int)OperationJobStatus.completed ? "status=complete&" : "",
+                        wbJobitem.WeighbridgeJob.Status == (int)JobStatusType.Completed ? "status=complete&" : "",
                         wbJobitem.WeighbridgeJob.Id);
                 }
                 else
@@ -1130,7 +1131,7 @@ namespace FenbeNia
                 // TARE WEIGHT
                 DateTime? tareWeightTime = null;
                 if (item.TareWeightType.HasValue &&
-                    item.TareWeightType.GetValueOrDefault() != (int)TareWeightType.notweighed)
+                    item.TareWeightType.GetValueOrDefault() != (int)WeightInputType.NotSet)
                 {
                     tareWeightTime = wbJobitem != null && wbJobitem.TareWeightDateTime.HasValue
                         ? wbJobitem.TareWeightDateTime
@@ -1179,7 +1180,7 @@ namespace FenbeNia
                 // GROSS WEIGHT
                 DateTime? grossWeightTime = null;
 
-                if (item.GrossWeightType.HasValue && item.GrossWeightType.GetValueOrDefault() == (int)TareWeightType.notweighed
+                if (item.GrossWeightType.HasValue && item.GrossWeightType.GetValueOrDefault() == (int)WeightInputType.NotSet
                     && wbJobitem != null && wbJobitem.WeighbridgeJob.TimeOffSite.ToNullDateTime().HasValue)
                 {
                     grossWeightTime = wbJobitem.WeighbridgeJob.TimeOffSite.ToNullDateTime();

@@ -143,11 +143,11 @@ namespace Zalronia.DataBase
 		
 		private string _ParkingTicketValue;
 		
-		private System.Data.Linq.Binary _Signature1;
+		private byte[] _Signature1;
 		
 		private string _Signature1SignedBy;
 		
-		private System.Data.Linq.Binary _Signature2;
+		private byte[] _Signature2;
 		
 		private string _Signature2SignedBy;
 		
@@ -221,13 +221,13 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _RepositionPrice;
 		
-		private string _Surcharge;
+		private System.Nullable<decimal> _Surcharge;
 		
-		private string _SurchargeAmountOver;
+		private System.Nullable<decimal> _SurchargeAmountOver;
 		
-		private string _SurchargeMax;
+		private System.Nullable<decimal> _SurchargeMax;
 		
-		private string _SurchargeMin;
+		private System.Nullable<decimal> _SurchargeMin;
 		
 		private System.Nullable<int> _TimeSlotId;
 		
@@ -244,8 +244,6 @@ namespace Zalronia.DataBase
 		private System.Nullable<decimal> _WaitingTimeCharge;
 		
 		private System.Nullable<int> _CollectionPriceId;
-		
-		private EntityRef<CollectionPrice> _CollectionPrice;
 		
 		private System.Nullable<int> _SolderiaJobId;
 		
@@ -309,6 +307,8 @@ namespace Zalronia.DataBase
 		
 		private bool _IsActionEventWithTotalPrice;
 		
+		private System.Nullable<decimal> _CollectionPrice;
+		
 		public SkipJob()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -322,7 +322,6 @@ namespace Zalronia.DataBase
 			this._SkipOrder = default(EntityRef<SkipOrder>);
 			this._Product = default(EntityRef<Product>);
 			this._Product1 = default(EntityRef<Product>);
-			this._CollectionPrice = default(EntityRef<CollectionPrice>);
 			this._SolderiaJob = default(EntityRef<SolderiaJob>);
 			this._TimeSlot = default(EntityRef<TimeSlot>);
 			this._CancellationType = default(EntityRef<CancellationType>);
@@ -1643,7 +1642,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature1", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary Signature1
+		public byte[] Signature1
 		{
 			get
 			{
@@ -1679,7 +1678,7 @@ namespace Zalronia.DataBase
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signature2", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public System.Data.Linq.Binary Signature2
+		public byte[] Signature2
 		{
 			get
 			{
@@ -2348,8 +2347,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Surcharge", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Surcharge
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Surcharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Surcharge
 		{
 			get
 			{
@@ -2366,8 +2365,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeAmountOver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SurchargeAmountOver
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeAmountOver", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> SurchargeAmountOver
 		{
 			get
 			{
@@ -2384,8 +2383,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeMax", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SurchargeMax
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeMax", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> SurchargeMax
 		{
 			get
 			{
@@ -2402,8 +2401,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeMin", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SurchargeMin
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeMin", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> SurchargeMin
 		{
 			get
 			{
@@ -2561,45 +2560,9 @@ namespace Zalronia.DataBase
 			{
 				if ((this._CollectionPriceId != value))
 				{
-					if (this._CollectionPrice.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
 					this.SendPropertyChanging();
 					this._CollectionPriceId = value;
 					this.SendPropertyChanged("CollectionPriceId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CollectionPrice_SkipJob", Storage="_CollectionPrice", ThisKey="CollectionPriceId", OtherKey="Id", IsForeignKey=true)]
-		public CollectionPrice CollectionPrice
-		{
-			get
-			{
-				return this._CollectionPrice.Entity;
-			}
-			set
-			{
-				CollectionPrice previousValue = this._CollectionPrice.Entity;
-				if (((previousValue != value) 
-							|| (this._CollectionPrice.HasLoadedOrAssignedValue == false)))
-				{
-					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._CollectionPrice.Entity = null;
-					}
-					this._CollectionPrice.Entity = value;
-					if ((value != null))
-					{
-						this._CollectionPriceId = value.Id;
-					}
-					else
-					{
-						this._CollectionPriceId = default(Nullable<int>);
-					}
-					this.SendPropertyChanged("CollectionPrice");
 				}
 			}
 		}
@@ -3189,6 +3152,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._IsActionEventWithTotalPrice = value;
 					this.SendPropertyChanged("IsActionEventWithTotalPrice");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CollectionPrice", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> CollectionPrice
+		{
+			get
+			{
+				return this._CollectionPrice;
+			}
+			set
+			{
+				if ((this._CollectionPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._CollectionPrice = value;
+					this.SendPropertyChanged("CollectionPrice");
 				}
 			}
 		}

@@ -103,7 +103,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _Longitude;
 		
-		private System.Nullable<int> _OrderNo;
+		private string _OrderNo;
 		
 		private System.Nullable<bool> _PortalCreated;
 		
@@ -219,7 +219,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _CustOrderNoExpiresDate;
 		
-		private string _CustOrderNoExpiresJobCount;
+		private System.Nullable<int> _CustOrderNoExpiresJobCount;
 		
 		private string _CustomerOrderNo;
 		
@@ -235,7 +235,7 @@ namespace Zalronia.DataBase
 		
 		private string _DutyOfCarePaymentRequired;
 		
-		private string _DutyOfCareRequired;
+		private bool _DutyOfCareRequired;
 		
 		private bool _ExcludeFromSiteLevelDOC;
 		
@@ -243,13 +243,11 @@ namespace Zalronia.DataBase
 		
 		private string _ExternalRef2;
 		
-		private System.Nullable<System.DateTime> _FromAddressAccessTime;
-		
 		private bool _FromImport;
 		
 		private System.Nullable<long> _HazOrderId;
 		
-		private string _ImportJobType;
+		private System.Nullable<int> _ImportJobType;
 		
 		private string _Jobs;
 		
@@ -265,7 +263,7 @@ namespace Zalronia.DataBase
 		
 		private string _OutletCode;
 		
-		private System.Nullable<int> _PortalId;
+		private System.Nullable<long> _PortalId;
 		
 		private string _Postcode;
 		
@@ -279,7 +277,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _RecurrenceScheduleVehicleId;
 		
-		private string _RentalDayAllowance;
+		private System.Nullable<int> _RentalDayAllowance;
 		
 		private System.Nullable<int> _RepId;
 		
@@ -299,31 +297,29 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _SourceId;
 		
-		private string _TTBC;
+		private bool _TTBC;
 		
 		private System.Nullable<int> _TempPEProductId;
 		
 		private string _ThirdPartyContractNo;
 		
-		private System.Nullable<System.DateTime> _Time;
+		private string _Time;
 		
 		private System.Nullable<int> _TimeSlotId;
 		
-		private string _TimeType;
+		private System.Nullable<int> _TimeType;
 		
 		private System.Nullable<int> _TipOutletId;
 		
-		private System.Nullable<System.DateTime> _ToAddressAccessTime;
-		
-		private string _TonnageBuySell;
+		private System.Nullable<char> _TonnageBuySell;
 		
 		private System.Nullable<decimal> _TonnageChargeValue;
 		
 		private string _TonnageCustOrderNo;
 		
-		private string _TonnageMax;
+		private System.Nullable<decimal> _TonnageMax;
 		
-		private string _TonnageMin;
+		private System.Nullable<decimal> _TonnageMin;
 		
 		private string _Town;
 		
@@ -339,8 +335,6 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _HazTypeId;
 		
-		private EntityRef<HazType> _HazType;
-		
 		private EntityRef<Recurrence> _Recurrence;
 		
 		private System.Nullable<int> _SalesRepId;
@@ -354,6 +348,16 @@ namespace Zalronia.DataBase
 		private string _ExtraRef1;
 		
 		private EntityRef<Source> _Source;
+		
+		private System.Nullable<int> _FromAccessTimeId;
+		
+		private EntityRef<AddressAccessTime> _FromAddressAccessTime;
+		
+		private System.Nullable<int> _ToAccessTimeId;
+		
+		private EntityRef<AddressAccessTime> _ToAddressAccessTime;
+		
+		private int _HazType;
 		
 		public SkipOrder()
 		{
@@ -381,10 +385,11 @@ namespace Zalronia.DataBase
 			this._SicCode = default(EntityRef<SicCode>);
 			this._SkipOrderCharges = new EntitySet<SkipOrderCharge>(new Action<SkipOrderCharge>(this.attach_SkipOrderCharges), new Action<SkipOrderCharge>(this.detach_SkipOrderCharges));
 			this._AreaCode = default(EntityRef<AreaCode>);
-			this._HazType = default(EntityRef<HazType>);
 			this._Recurrence = default(EntityRef<Recurrence>);
 			this._SalesRep = default(EntityRef<SalesRep>);
 			this._Source = default(EntityRef<Source>);
+			this._FromAddressAccessTime = default(EntityRef<AddressAccessTime>);
+			this._ToAddressAccessTime = default(EntityRef<AddressAccessTime>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -1408,8 +1413,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderNo", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> OrderNo
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderNo", DbType="NVarChar(50)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderNo
 		{
 			get
 			{
@@ -2537,8 +2542,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNoExpiresJobCount", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CustOrderNoExpiresJobCount
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustOrderNoExpiresJobCount", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CustOrderNoExpiresJobCount
 		{
 			get
 			{
@@ -2681,8 +2686,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string DutyOfCareRequired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCareRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool DutyOfCareRequired
 		{
 			get
 			{
@@ -2753,24 +2758,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromAddressAccessTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> FromAddressAccessTime
-		{
-			get
-			{
-				return this._FromAddressAccessTime;
-			}
-			set
-			{
-				if ((this._FromAddressAccessTime != value))
-				{
-					this.SendPropertyChanging();
-					this._FromAddressAccessTime = value;
-					this.SendPropertyChanged("FromAddressAccessTime");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromImport", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
 		public bool FromImport
 		{
@@ -2807,8 +2794,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImportJobType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ImportJobType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ImportJobType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ImportJobType
 		{
 			get
 			{
@@ -2951,8 +2938,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> PortalId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> PortalId
 		{
 			get
 			{
@@ -3081,8 +3068,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RentalDayAllowance", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string RentalDayAllowance
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RentalDayAllowance", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RentalDayAllowance
 		{
 			get
 			{
@@ -3265,8 +3252,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TTBC", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TTBC
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TTBC", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool TTBC
 		{
 			get
 			{
@@ -3319,8 +3306,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> Time
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Time", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Time
 		{
 			get
 			{
@@ -3355,8 +3342,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TimeType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TimeType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TimeType
 		{
 			get
 			{
@@ -3391,26 +3378,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToAddressAccessTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<System.DateTime> ToAddressAccessTime
-		{
-			get
-			{
-				return this._ToAddressAccessTime;
-			}
-			set
-			{
-				if ((this._ToAddressAccessTime != value))
-				{
-					this.SendPropertyChanging();
-					this._ToAddressAccessTime = value;
-					this.SendPropertyChanged("ToAddressAccessTime");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageBuySell", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TonnageBuySell
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageBuySell", DbType="NChar(1)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<char> TonnageBuySell
 		{
 			get
 			{
@@ -3463,8 +3432,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageMax", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TonnageMax
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageMax", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TonnageMax
 		{
 			get
 			{
@@ -3481,8 +3450,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageMin", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TonnageMin
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TonnageMin", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> TonnageMin
 		{
 			get
 			{
@@ -3643,45 +3612,9 @@ namespace Zalronia.DataBase
 			{
 				if ((this._HazTypeId != value))
 				{
-					if (this._HazType.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
 					this.SendPropertyChanging();
 					this._HazTypeId = value;
 					this.SendPropertyChanged("HazTypeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazType_SkipOrder", Storage="_HazType", ThisKey="HazTypeId", OtherKey="Id", IsForeignKey=true)]
-		public HazType HazType
-		{
-			get
-			{
-				return this._HazType.Entity;
-			}
-			set
-			{
-				HazType previousValue = this._HazType.Entity;
-				if (((previousValue != value) 
-							|| (this._HazType.HasLoadedOrAssignedValue == false)))
-				{
-					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._HazType.Entity = null;
-					}
-					this._HazType.Entity = value;
-					if ((value != null))
-					{
-						this._HazTypeId = value.Id;
-					}
-					else
-					{
-						this._HazTypeId = default(Nullable<int>);
-					}
-					this.SendPropertyChanged("HazType");
 				}
 			}
 		}
@@ -3854,6 +3787,132 @@ namespace Zalronia.DataBase
 						this._SourceId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Source");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FromAccessTimeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> FromAccessTimeId
+		{
+			get
+			{
+				return this._FromAccessTimeId;
+			}
+			set
+			{
+				if ((this._FromAccessTimeId != value))
+				{
+					if (this._FromAddressAccessTime.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._FromAccessTimeId = value;
+					this.SendPropertyChanged("FromAccessTimeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AddressAccessTime_SkipOrder_FromAddressAccessTime", Storage="_FromAddressAccessTime", ThisKey="FromAccessTimeId", OtherKey="Id", IsForeignKey=true)]
+		public AddressAccessTime FromAddressAccessTime
+		{
+			get
+			{
+				return this._FromAddressAccessTime.Entity;
+			}
+			set
+			{
+				AddressAccessTime previousValue = this._FromAddressAccessTime.Entity;
+				if (((previousValue != value) 
+							|| (this._FromAddressAccessTime.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._FromAddressAccessTime.Entity = null;
+					}
+					this._FromAddressAccessTime.Entity = value;
+					if ((value != null))
+					{
+						this._FromAccessTimeId = value.Id;
+					}
+					else
+					{
+						this._FromAccessTimeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("FromAddressAccessTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToAccessTimeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ToAccessTimeId
+		{
+			get
+			{
+				return this._ToAccessTimeId;
+			}
+			set
+			{
+				if ((this._ToAccessTimeId != value))
+				{
+					if (this._ToAddressAccessTime.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ToAccessTimeId = value;
+					this.SendPropertyChanged("ToAccessTimeId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AddressAccessTime_SkipOrder_ToAddressAccessTime", Storage="_ToAddressAccessTime", ThisKey="ToAccessTimeId", OtherKey="Id", IsForeignKey=true)]
+		public AddressAccessTime ToAddressAccessTime
+		{
+			get
+			{
+				return this._ToAddressAccessTime.Entity;
+			}
+			set
+			{
+				AddressAccessTime previousValue = this._ToAddressAccessTime.Entity;
+				if (((previousValue != value) 
+							|| (this._ToAddressAccessTime.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._ToAddressAccessTime.Entity = null;
+					}
+					this._ToAddressAccessTime.Entity = value;
+					if ((value != null))
+					{
+						this._ToAccessTimeId = value.Id;
+					}
+					else
+					{
+						this._ToAccessTimeId = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("ToAddressAccessTime");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazType", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int HazType
+		{
+			get
+			{
+				return this._HazType;
+			}
+			set
+			{
+				if ((this._HazType != value))
+				{
+					this.SendPropertyChanging();
+					this._HazType = value;
+					this.SendPropertyChanged("HazType");
 				}
 			}
 		}

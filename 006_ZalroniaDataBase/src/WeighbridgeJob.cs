@@ -115,7 +115,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _AreaId;
 		
-		private string _AveryGUI;
+		private System.Nullable<System.Guid> _AveryGUI;
 		
 		private System.Nullable<System.DateTime> _BatchPlantCreated;
 		
@@ -149,9 +149,9 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _Date;
 		
-		private string _Direction;
+		private System.Nullable<int> _Direction;
 		
-		private string _DriverSignature;
+		private byte[] _DriverSignature;
 		
 		private string _DriverSignatureName;
 		
@@ -173,7 +173,7 @@ namespace Zalronia.DataBase
 		
 		private string _NotesPrivate;
 		
-		private string _OperatorSignature;
+		private byte[] _OperatorSignature;
 		
 		private string _OperatorSignatureName;
 		
@@ -195,13 +195,13 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _SicCodeId;
 		
-		private string _TTBC;
+		private bool _TTBC;
 		
 		private string _TimeOffSite;
 		
 		private string _TimeOnSite;
 		
-		private string _ToBeLabTested;
+		private bool _ToBeLabTested;
 		
 		private System.Nullable<int> _Type;
 		
@@ -209,7 +209,7 @@ namespace Zalronia.DataBase
 		
 		private string _WasteInConfirmationProductIds;
 		
-		private System.Nullable<int> _WeighbridgeTemplateId;
+		private System.Nullable<long> _WeighbridgeTemplateId;
 		
 		private EntitySet<Payment> _Payments;
 		
@@ -256,6 +256,8 @@ namespace Zalronia.DataBase
 		private EntityRef<ActivityCode> _ActivityCode;
 		
 		private EntityRef<SicCode> _SicCode;
+		
+		private string _AveryResponseData;
 		
 		public WeighbridgeJob()
 		{
@@ -1419,8 +1421,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AveryGUI", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string AveryGUI
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AveryGUI", DbType="UniqueIdentifier", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.Guid> AveryGUI
 		{
 			get
 			{
@@ -1729,8 +1731,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Direction", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Direction
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Direction", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Direction
 		{
 			get
 			{
@@ -1747,8 +1749,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string DriverSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DriverSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public byte[] DriverSignature
 		{
 			get
 			{
@@ -1945,8 +1947,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OperatorSignature", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string OperatorSignature
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OperatorSignature", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public byte[] OperatorSignature
 		{
 			get
 			{
@@ -2151,8 +2153,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TTBC", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TTBC
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TTBC", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool TTBC
 		{
 			get
 			{
@@ -2205,8 +2207,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToBeLabTested", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ToBeLabTested
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ToBeLabTested", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool ToBeLabTested
 		{
 			get
 			{
@@ -2277,8 +2279,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeTemplateId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> WeighbridgeTemplateId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WeighbridgeTemplateId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> WeighbridgeTemplateId
 		{
 			get
 			{
@@ -2790,6 +2792,24 @@ namespace Zalronia.DataBase
 						this._SicCodeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("SicCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AveryResponseData", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AveryResponseData
+		{
+			get
+			{
+				return this._AveryResponseData;
+			}
+			set
+			{
+				if ((this._AveryResponseData != value))
+				{
+					this.SendPropertyChanging();
+					this._AveryResponseData = value;
+					this.SendPropertyChanged("AveryResponseData");
 				}
 			}
 		}
