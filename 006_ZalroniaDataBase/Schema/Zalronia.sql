@@ -2515,7 +2515,7 @@ CREATE TABLE [dbo].[MailQue](
   [EmailContentOverride] NVarChar(MAX),
   [EmailSubjectOverride] NVarChar(MAX),
   [ErrorReason] NVarChar(MAX),
-  [InvoiceDocId] Int,
+  [InvoiceDocId] BigInt,
   [InvoiceId] BigInt,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
@@ -3242,7 +3242,7 @@ CREATE TABLE [dbo].[PBWRunTracker](
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [StartDate] DateTime,
-  [TimePeriod] NVarChar(MAX),
+  [TimePeriod] Int NOT NULL,
   [UpToDate] DateTime,
   CONSTRAINT [PK_dbo.PBWRunTracker] PRIMARY KEY ([Id])
   )
@@ -3344,7 +3344,7 @@ CREATE TABLE [dbo].[PermitArea](
   [AuthorizedBy] NVarChar(MAX),
   [Description] NVarChar(MAX),
   [CashPortalEnabled] NVarChar(MAX),
-  [Charge1] NVarChar(MAX),
+  [Charge1] Decimal(18,2),
   [Charge2] NVarChar(MAX),
   [Days] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
@@ -5056,7 +5056,7 @@ GO
 CREATE TABLE [dbo].[SiteStyleIcon](
   [Id] Int NOT NULL IDENTITY,
   [Description] NVarChar(MAX),
-  [ImageData] NVarChar(MAX),
+  [ImageData] VarBinary(MAX),
   CONSTRAINT [PK_dbo.SiteStyleIcon] PRIMARY KEY ([Id])
   )
 GO
@@ -5239,7 +5239,7 @@ CREATE TABLE [dbo].[SkipOrderCharge](
   [PreviousSystemPermit] Bit NOT NULL,
   [ProductDescriptionOverride] NVarChar(MAX),
   [Ref] NVarChar(MAX),
-  [RequiredCharge] Decimal(18,2),
+  [RequiredCharge] Bit NOT NULL,
   [UseOnRecurrenceJobCreation] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SkipOrderCharge] PRIMARY KEY ([Id])
   )
@@ -5428,7 +5428,7 @@ CREATE TABLE [dbo].[SkipRentalRunTracker](
 GO
 CREATE TABLE [dbo].[SmartWasteCompany](
   [Id] Int NOT NULL IDENTITY,
-  [CompanyId] Int,
+  [CompanyId] NVarChar(MAX),
   [CompanyName] NVarChar(MAX),
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
@@ -5443,6 +5443,13 @@ CREATE TABLE [dbo].[SmartWasteCompany](
   [Email] NVarChar(MAX),
   [Phone] NVarChar(MAX),
   [Postcode] NVarChar(MAX),
+  [Address2] NVarChar(MAX),
+  [BusinessUnitCompanyId] NVarChar(MAX),
+  [City] NVarChar(MAX),
+  [CompanySize] NVarChar(MAX),
+  [CompanyType] NVarChar(MAX),
+  [County] NVarChar(MAX),
+  [Web] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteCompany] PRIMARY KEY ([Id])
   )
 GO
@@ -5495,7 +5502,7 @@ CREATE TABLE [dbo].[SmartWasteProduct](
   [SmartWasteDescription] NVarChar(MAX),
   [SmartWasteEWCCode] NVarChar(MAX),
   [SmartWasteId] NVarChar(MAX),
-  [SmartWasteVolume] Decimal(18,2),
+  [SmartWasteVolume] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteProduct] PRIMARY KEY ([Id])
   )
 GO
@@ -5519,11 +5526,35 @@ CREATE TABLE [dbo].[SmartWasteProject](
   [Deleted] Bit NOT NULL,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [ProjectId] Int,
+  [ProjectId] NVarChar(MAX),
   [Reference] NVarChar(MAX),
   [Name] NVarChar(MAX),
   [Postcode] NVarChar(MAX),
   [LocationId] Int,
+  [BreeamScheme] NVarChar(MAX),
+  [Classification] NVarChar(MAX),
+  [ClientType] NVarChar(MAX),
+  [ConstructionType] NVarChar(MAX),
+  [ContractualAgreement] NVarChar(MAX),
+  [DescriptionOfSiteLocation] NVarChar(MAX),
+  [EndDate] NVarChar(MAX),
+  [EnvironmentalManager] NVarChar(MAX),
+  [FloorArea] NVarChar(MAX),
+  [ProjectEnvironmentChampion] NVarChar(MAX),
+  [ProjectType] NVarChar(MAX),
+  [ProjectUseClass] NVarChar(MAX),
+  [ProjectValue] NVarChar(MAX),
+  [SiteManager] NVarChar(MAX),
+  [SmartWasteCreated] NVarChar(MAX),
+  [SmartWasteCreatedBy] NVarChar(MAX),
+  [SmartWasteLastModified] NVarChar(MAX),
+  [SmartWasteLastModifiedBy] NVarChar(MAX),
+  [SmartWasteProjectType] NVarChar(MAX),
+  [StartDate] NVarChar(MAX),
+  [TotalFloorArea] NVarChar(MAX),
+  [Archived] Bit NOT NULL,
+  [LinkedProject] Bit NOT NULL,
+  [TestProject] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SmartWasteProject] PRIMARY KEY ([Id])
   )
 GO
@@ -5595,7 +5626,7 @@ CREATE TABLE [dbo].[SolderiaJob](
   [Address4] NVarChar(MAX),
   [AddressName] NVarChar(MAX),
   [AssignedTime] DateTime,
-  [AssignedTimeReceived] NVarChar(MAX),
+  [AssignedTimeReceived] Bit NOT NULL,
   [BookingRef] NVarChar(MAX),
   [CompleteMessageLastSentTime] DateTime,
   [CompleteTime] DateTime,
@@ -5609,14 +5640,14 @@ CREATE TABLE [dbo].[SolderiaJob](
   [ETA] NVarChar(MAX),
   [EWCCodeFromSolderia] NVarChar(MAX),
   [EnRouteTime] DateTime,
-  [EnRouteTimeReceived] NVarChar(MAX),
+  [EnRouteTimeReceived] Bit NOT NULL,
   [ExternaRef1] NVarChar(MAX),
   [ExternaRef2] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [LastUpdatedByAPI] DateTime,
   [MobileCompleteTime] DateTime,
-  [MobileCompleteTimeReceived] NVarChar(MAX),
+  [MobileCompleteTimeReceived] Bit NOT NULL,
   [MovementCode] NVarChar(MAX),
   [MovementItem] NVarChar(MAX),
   [Notes] NVarChar(MAX),
@@ -5643,7 +5674,7 @@ CREATE TABLE [dbo].[SolderiaJob](
   [ThirdPartyProduct] NVarChar(MAX),
   [ThirdPartyWasteType] NVarChar(MAX),
   [WasteTypeId] Int,
-  [CompleteTimeReceived] DateTime,
+  [CompleteTimeReceived] Bit NOT NULL,
   [InQuery] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SolderiaJob] PRIMARY KEY ([Id])
   )
@@ -5917,7 +5948,7 @@ CREATE TABLE [dbo].[TaxExcemptionCertificate](
   [Deleted] Bit NOT NULL,
   [IssuedBy] NVarChar(MAX),
   [ValidFrom] DateTime,
-  [ValidTo] NVarChar(MAX),
+  [ValidTo] DateTime,
   CONSTRAINT [PK_dbo.TaxExcemptionCertificate] PRIMARY KEY ([Id])
   )
 GO
@@ -7054,10 +7085,10 @@ CREATE TABLE [dbo].[WebPortalUser](
   [FromDate] DateTime,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [MayUploadDocs] NVarChar(MAX),
-  [MayViewInvoices] NVarChar(MAX),
+  [MayUploadDocs] Bit NOT NULL,
+  [MayViewInvoices] Bit NOT NULL,
   [Password] NVarChar(MAX),
-  [RestrictDates] NVarChar(MAX),
+  [RestrictDates] Bit NOT NULL,
   [ToDate] DateTime,
   [Type] Int,
   [Username] NVarChar(MAX),
