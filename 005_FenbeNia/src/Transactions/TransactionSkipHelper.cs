@@ -1240,7 +1240,7 @@ namespace FenbeNia.Transactions
                                 TBC = _skipTicket.SkipOrder.TTBC,
                                 SkipOrderChargeId = extra.SkipOrderChargeId,
                                 InvoiceIncludeOverride = invoiceIncludeOverride,
-                                ProductPriceBuyOrSell = extra.SkipOrderCharge.BuyOrSell
+                                ProductPriceBuyOrSell = extra.SkipOrderCharge.BuyOrSell ?? 'S'
                             };
                         }
 
