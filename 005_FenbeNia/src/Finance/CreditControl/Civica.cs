@@ -212,7 +212,7 @@ namespace FenbeNia.Finance.CreditControl
                     // only for other haul units. For example, unit 50, haul 10 per unit, quantity
                     // 3 and total 150 give a main line of 40 each and 120. The haulage line then
                     // shows 3 at 10, which is 30.
-                    itemData.UnitPrice = invoiceItem.UnitPrice - (invoiceItem.HaulUnitCode == (char)HaulUnit.Load ? 0 : invoiceItem.HaulUnitPrice);
+                    itemData.UnitPrice = invoiceItem.UnitPrice - (invoiceItem.HaulUnitCode == (char)Zalronia.Core.External.HaulageUnit.Load ? 0 : invoiceItem.HaulUnitPrice);
                     // A null HaulPriceTotal compares unequal to 0, so it also takes this path. The
                     // lifted subtraction then yields a null ItemTotal, which is written as an
                     // empty amount.
@@ -260,7 +260,7 @@ namespace FenbeNia.Finance.CreditControl
                         VatCode = invoiceItem.VatCode,
                         ProductDescription = "Haulage",
                         InvoiceTotal = invoiceTotal,
-                        Quantity = invoiceItem.HaulUnitCode == (char)HaulUnit.Load ? ps : invoiceItem.Quantity,
+                        Quantity = invoiceItem.HaulUnitCode == (char)Zalronia.Core.External.HaulageUnit.Load ? ps : invoiceItem.Quantity,
                         UnitPrice = invoiceItem.HaulUnitPrice,
                         ItemTotal = invoiceItem.HaulPriceTotal,
                         LineNumber = itemCount,

@@ -3,6 +3,7 @@ using System.Linq;
 
 
 using Zalronia.DataBase;
+using Zalronia.Core.Finance;
 using Zalronia.Core.Invoice;
 using FenbeNia.Transactions;
 
