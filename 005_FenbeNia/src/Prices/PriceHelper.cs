@@ -311,6 +311,124 @@ namespace FenbeNia.Prices
         }
 
         /// <summary>
+        /// Which latest prices are wanted: with CashPortalPricesOnly only the cash prices open to
+        /// everyone (no account, address or price group, a cash price set).
+        /// </summary>
+        public class LatestPricesArgs
+        {
+            public bool CashPortalPricesOnly { get; set; }
+        }
+
+        /// <summary>
+        /// A latest price with the codes and names of what it is for, as the price lists and the
+        /// price increase filters read it.
+        /// </summary>
+        public class LatestPrice
+        {
+            public int id { get; set; }
+            public decimal? pricecash { get; set; }
+            public decimal? priceaccount { get; set; }
+            public DateTime? Start_Date { get; set; }
+            public DateTime? ToDate { get; set; }
+            public int? ProductId { get; set; }
+            public string Product_Code { get; set; }
+            public int? ProductTypeId { get; set; }
+            public int? UnitId { get; set; }
+            public string Unit { get; set; }
+            public int? WasteTypeId { get; set; }
+            public string Waste_Type { get; set; }
+            public int? ZoneId { get; set; }
+            public string Zone { get; set; }
+            public int? OutletId { get; set; }
+            public string Outlet { get; set; }
+            public string Activity_Code { get; set; }
+            public int? SupplierId { get; set; }
+            public string Supplier { get; set; }
+            public int? PriceGroupId { get; set; }
+            public int? AccountId { get; set; }
+            public string Acc_No { get; set; }
+            public string Account_Name { get; set; }
+            public bool? Broker { get; set; }
+            public bool? CashSalesAc { get; set; }
+            public int? AddressId { get; set; }
+            public string Address_Name { get; set; }
+            public string Address_Line1 { get; set; }
+            public bool TonnageSurcharge { get; set; }
+            public decimal? MinPrice { get; set; }
+            public decimal? MaxPrice { get; set; }
+            public string CustomerOrderNo { get; set; }
+            public decimal? HaulageSellBand1 { get; set; }
+            public decimal? HaulageSellBand2 { get; set; }
+            public decimal? HaulageSellBand3 { get; set; }
+            public decimal? HaulageCostBand1 { get; set; }
+            public decimal? HaulageCostBand2 { get; set; }
+            public decimal? HaulageCostBand3 { get; set; }
+        }
+
+        /// <summary>
+        /// The prices in force now that no later started price of the same product, unit, waste
+        /// type, container, zone, outlet, supplier, price group, account, address and kind
+        /// (tonnage or not) replaces.
+        /// </summary>
+        public static IQueryable<LatestPrice> GetLatestPrices(LatestPricesArgs args, ZalroniaDataContext dc)
+        {
+            DateTime now = DateTime.Now;
+            var current = dc.Prices.Where(p => !p.Deleted && (p.DateFrom == null || p.DateFrom <= now) && (p.ToDate == null || p.ToDate >= now));
+
+            var latest = current.Where(p => !current.Any(n => n.Id != p.Id && n.DateFrom > p.DateFrom
+                && n.ProductId == p.ProductId && n.UnitId == p.UnitId && n.WasteTypeId == p.WasteTypeId && n.ContainerId == p.ContainerId
+                && n.ZoneId == p.ZoneId && n.OutletId == p.OutletId && n.SupplierId == p.SupplierId && n.PriceGroupId == p.PriceGroupId
+                && n.AccountId == p.AccountId && n.AddressId == p.AddressId && n.TonnageSurcharge == p.TonnageSurcharge));
+
+            if (args != null && args.CashPortalPricesOnly)
+            {
+                latest = latest.Where(p => p.AccountId == null && p.AddressId == null && p.PriceGroupId == null && p.PriceCash != null);
+            }
+
+            return latest.Select(p => new LatestPrice()
+            {
+                id = p.Id,
+                pricecash = p.PriceCash,
+                priceaccount = p.PriceAccount,
+                Start_Date = p.DateFrom,
+                ToDate = p.ToDate,
+                ProductId = p.ProductId,
+                Product_Code = p.Product == null ? null : p.Product.Code,
+                ProductTypeId = p.Product == null ? null : p.Product.ProductTypeId,
+                UnitId = p.UnitId,
+                Unit = p.UnitOfSale == null ? null : p.UnitOfSale.Code,
+                WasteTypeId = p.WasteTypeId,
+                Waste_Type = dc.Products.Where(w => w.Id == p.WasteTypeId).Select(w => w.Code).FirstOrDefault(),
+                ZoneId = p.ZoneId,
+                Zone = p.Zone == null ? null : p.Zone.Code,
+                OutletId = p.OutletId,
+                Outlet = p.Outlet == null ? null : p.Outlet.Code,
+                Activity_Code = p.Outlet == null || p.Outlet.ActivityCode == null ? null : p.Outlet.ActivityCode.Code,
+                SupplierId = p.SupplierId,
+                Supplier = p.Supplier == null ? null : p.Supplier.Code,
+                PriceGroupId = p.PriceGroupId,
+                AccountId = p.AccountId,
+                Acc_No = p.Account == null ? null : p.Account.AccountNo,
+                Account_Name = p.Account == null ? null : p.Account.Name,
+                Broker = p.Account == null ? (bool?)null : p.Account.Broker,
+                CashSalesAc = p.Account == null ? (bool?)null : p.Account.CashSalesAc,
+                AddressId = p.AddressId,
+                Address_Name = p.Address == null ? null : p.Address.Name,
+                Address_Line1 = p.Address == null ? null : p.Address.Line1,
+                TonnageSurcharge = p.TonnageSurcharge,
+                MinPrice = p.MinPrice,
+                MaxPrice = p.MaxPrice,
+                CustomerOrderNo = p.CustomerOrderNo,
+                HaulageSellBand1 = p.HaulageSellBand1,
+                HaulageSellBand2 = p.HaulageSellBand2,
+                HaulageSellBand3 = p.HaulageSellBand3,
+                HaulageCostBand1 = p.HaulageCostBand1,
+                HaulageCostBand2 = p.HaulageCostBand2,
+                HaulageCostBand3 = p.HaulageCostBand3,
+            });
+        }
+
+        /// <summary>
         /// The price with this id; none gives null.
         /// </summary>
         public static Price GetPriceById(int? priceId, ZalroniaDataContext dc)
