@@ -278,6 +278,28 @@ namespace FenbeNia.Quotes
     }
 
     /// <summary>
+    /// The live, undeleted items of a quote as the quote API lists them. The item's permit is
+    /// not held on the item, so permitID and permit stay empty.
+    /// </summary>
+    public static List<QuoteItemObject> GetQuoteItemObjectsByQuoteID(int quoteId, ZalroniaDataContext dc)
+    {
+      return dc.QuoteItems.Where(qi => qi.QuoteId == quoteId && qi.Deleted == false && qi.LiveOnQuote)
+        .Select(qi => new QuoteItemObject
+        {
+          quoteItemId = qi.Id,
+          description = qi.Product == null ? "" : qi.Product.Description,
+          wasteType = dc.Products.Where(w => w.Id == qi.WasteTypeProductId).Select(w => w.Description).FirstOrDefault() ?? "",
+          quantity = qi.Quantity ?? 0,
+          unit = qi.UnitOfSale == null ? "" : qi.UnitOfSale.Code,
+          productPrice = qi.ProductPrice,
+          vatCode = qi.VATCode,
+          vatAmount = qi.VATAmount,
+          taxAmount = qi.TaxAmount,
+          total = qi.Total,
+        }).ToList();
+    }
+
+    /// <summary>
     /// Deleted quotes are excluded. A missing quote number becomes an empty string.
     /// </summary>
     public static QuoteObject GetQuoteObjectByID(int quoteId, ZalroniaDataContext dc)
