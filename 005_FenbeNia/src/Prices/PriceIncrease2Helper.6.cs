@@ -21,11 +21,11 @@ namespace FenbeNia.Prices
             // Initial filtering
             var accountIds = GetAccountExclusionList(dc);
             var addressIds = GetAddressExclusionList(dc);
-            // Every line must be undeleted, Processing and not hidden, on an undeleted order whose
+            // Every line must be undeleted, live and not hidden, on an undeleted order whose
             // account and address are set and not on the exclusion lists. The int casts are
             // reached only after the null checks in the same && chain.
             var data = dc.MaterialOrderItems
-                .Where(a => !a.Deleted && (a.MaterialOrder != null && !a.MaterialOrder.Deleted) && a.Status == Enums.OrderItemStatus.Processing && a.Hidden == false 
+                .Where(a => !a.Deleted && (a.MaterialOrder != null && !a.MaterialOrder.Deleted) && a.Status == (int)Zalronia.Core.Modules.Material.OrderItemStatusType.Live && a.Hidden == false 
                         && (a.MaterialOrder.AccountId != null && a.MaterialOrder.AddressId != null 
                         && !accountIds.Contains((int)a.MaterialOrder.AccountId) && !addressIds.Contains((int)a.MaterialOrder.AddressId)));
 
