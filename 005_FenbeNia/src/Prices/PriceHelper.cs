@@ -429,6 +429,50 @@ namespace FenbeNia.Prices
         }
 
         /// <summary>
+        /// The price of a product and unit looked up level by level: the address's price, then
+        /// the account's, then the price group's and system prices; the first found is given,
+        /// with the band that holds the quantity where the price has bands. None gives null.
+        /// </summary>
+        public static PriceResult GetPriceWithLevels(int productId, int unitId, int? outletId, int? zoneId, int? accountId, int? addressId, decimal? quantity, ZalroniaDataContext dc)
+        {
+            int? priceGroupId = accountId.HasValue ? dc.Accounts.Where(a => a.Id == accountId).Select(a => a.PriceGroupId).FirstOrDefault() : null;
+            var helper = new PriceHelper(true);
+            var args = new ProductPriceArguments()
+            {
+                ProductId = productId,
+                UnitId = unitId,
+                OutletId = outletId,
+                ZoneId = zoneId,
+                PriceGroupId = priceGroupId,
+                JobDate = DateTime.Now,
+                JobQuantity = quantity,
+            };
+
+            PriceResult result = null;
+            if (addressId.HasValue)
+            {
+                args.AddressId = addressId;
+                args.CheckOnlyAccAddValues = true;
+                result = helper.GetProductPrice(args, dc);
+            }
+            if ((result == null || result.Id == 0) && accountId.HasValue)
+            {
+                args.AddressId = null;
+                args.AccountId = accountId;
+                args.CheckOnlyAccAddValues = true;
+                result = helper.GetProductPrice(args, dc);
+            }
+            if (result == null || result.Id == 0)
+            {
+                args.AddressId = null;
+                args.AccountId = null;
+                args.CheckOnlyAccAddValues = false;
+                result = helper.GetProductPrice(args, dc);
+            }
+            return result;
+        }
+
+        /// <summary>
         /// The price with this id; none gives null.
         /// </summary>
         public static Price GetPriceById(int? priceId, ZalroniaDataContext dc)
