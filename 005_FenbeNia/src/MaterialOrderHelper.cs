@@ -5,6 +5,7 @@ using Zalronia.DataBase;
 using Zalronia.Core.Modules;
 using System.Net.Mail;
 using Zalronia.Core;
+using Material = Zalronia.Core.Modules.Material;
 
 namespace FenbeNia
 {
