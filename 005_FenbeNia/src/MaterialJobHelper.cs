@@ -522,7 +522,7 @@ namespace FenbeNia
         /// code and quantity from the weighbridge item, prices from the order item when there is
         /// one (an order item id of 0 or null ties it to no order item).
         /// </summary>
-        public static MaterialJobItem CreateJobItemFromWeighbridge(long jobId, long? materialOrderItemId, long weighbridgeJobItemId, string qtyUnits, string user, ZalroniaDataContext dc)
+        public static MaterialJobItem CreateJobItemFromWeighbridge(long jobId, long? materialOrderItemId, long weighbridgeJobItemId, decimal? qtyUnits, string user, ZalroniaDataContext dc)
         {
             var wbItem = dc.WeighbridgeJobItems.FirstOrDefault(a => a.Id == weighbridgeJobItemId);
             if (wbItem == null)
@@ -552,7 +552,7 @@ namespace FenbeNia
                 EWCCodeId = wbItem.EWCCodeId,
                 PenId = wbItem.PenId,
                 PriceId = wbItem.PriceId,
-                Qty = ParseHelper.TryParseDecimal(qtyUnits),
+                Qty = qtyUnits,
                 ProductPrice = wbItem.ProductPrice,
                 UnitPrice = wbItem.UnitPrice,
                 ProductPriceBuyOrSell = wbItem.ProductPriceBuyOrSell,

@@ -120,7 +120,7 @@ namespace FenbeNia
                     // completed items are built and then dropped.
                     if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("materialprintorderincompleteitemsonly", dc), true))
                     {
-                        if (moi.Status == (int)Material.OrderStatusType.Completed)
+                        if (moi.Status == (int)Material.OrderStatusType.Complete)
                         {
                             continue;
                         }

@@ -154,7 +154,7 @@ namespace FenbeNia.External
 
             RemoteNotice notice = new RemoteNotice
             {
-                Guid = note.Guid,
+                Guid = note.Guid.Value,
                 Filters = mobileNotificationDetails.Filters,
                 Author = mobileNotificationDetails.User,
                 StartDate = DateTime.Now,

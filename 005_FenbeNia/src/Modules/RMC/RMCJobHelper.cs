@@ -83,7 +83,7 @@ namespace FenbeNia.Modules.RMC
         /// Adds to the job an item for a weighbridge job item that has none, as
         /// MaterialJobHelper.CreateJobItemFromWeighbridge does for material jobs.
         /// </summary>
-        public static RMCJobItem CreateJobItemFromWeighbridge(long jobId, long? rmcOrderItemId, long weighbridgeJobItemId, string qtyUnits, string user, ZalroniaDataContext dc)
+        public static RMCJobItem CreateJobItemFromWeighbridge(long jobId, long? rmcOrderItemId, long weighbridgeJobItemId, decimal? qtyUnits, string user, ZalroniaDataContext dc)
         {
             var wbItem = dc.WeighbridgeJobItems.FirstOrDefault(a => a.Id == weighbridgeJobItemId);
             if (wbItem == null)
@@ -111,7 +111,7 @@ namespace FenbeNia.Modules.RMC
                 EWCCodeId = wbItem.EWCCodeId,
                 PenId = wbItem.PenId,
                 PriceId = wbItem.PriceId,
-                Qty = ParseHelper.TryParseDecimal(qtyUnits),
+                Qty = qtyUnits,
                 ProductPrice = wbItem.ProductPrice,
                 UnitPrice = wbItem.UnitPrice,
                 ProductPriceBuyOrSell = 'S',
