@@ -32,7 +32,7 @@ namespace FenbeNia.SmartWaste
             if (!string.IsNullOrWhiteSpace(tipOutletCode))
             {
                 //Get the outlet
-                var outlet = tipOutletCode.cq_GetOutletId_ByCode(dc);
+                var outlet = OutletHelper.cq_GetOutletId_ByCode(tipOutletCode, dc);
                 if (outlet != null)
                 {
                     List<ProductWasteDestinationHelper.ProductDiversionPercentagesWithDates> rateHelpers =

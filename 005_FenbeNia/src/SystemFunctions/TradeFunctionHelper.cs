@@ -59,8 +59,8 @@ namespace FenbeNia.SystemFunctions
                 if (contractItem != null)
                 {
                     //The bins are on a schedule for a different contract item
-                    successLog.AppendLine($"Trade Contract {contractItem.TradeContract.ContractNo}, Product {contractItem.ProductId.GetProductCode(dc)}, " +
-                        $"Waste Type {contractItem.WasteTypeId.GetProductCode(dc)}, Qty {contractItem.QtyOfBins}, Days {scheduleGrouping.Key.Days}, Weeks {scheduleGrouping.Key.Weeks}, BinIds {string.Join(", ", scheduleGrouping.Select(a => a.BinId))}<br />");
+                    successLog.AppendLine($"Trade Contract {contractItem.TradeContract.ContractNo}, Product {ProductHelper.GetProductCode(contractItem.ProductId, dc)}, " +
+                        $"Waste Type {ProductHelper.GetProductCode(contractItem.WasteTypeId, dc)}, Qty {contractItem.QtyOfBins}, Days {scheduleGrouping.Key.Days}, Weeks {scheduleGrouping.Key.Weeks}, BinIds {string.Join(", ", scheduleGrouping.Select(a => a.BinId))}<br />");
 
                     foreach (var schedule in scheduleGrouping)
                     {
