@@ -32,7 +32,7 @@ namespace FenbeNia
                     job.LastModified = DateTime.Now;
                     job.LastModifiedBy = user;
                     job.Deleted = true;
-                    job.Status = JobStatus.Hold;
+                    job.Status = (int)JobStatusType.OnHold;
                 }
                 // Saved per order, before the web-portal sends and image deletes for that order.
                 dc.SubmitChanges();
@@ -71,14 +71,14 @@ namespace FenbeNia
             {
                 // Jobs on closed orders are ignored, so completing a job never closes an order a
                 // second time.
-                var job = dc.SkipJobs.FirstOrDefault(a => a.Id == completedJobId && a.SkipOrder.Status != OrderStatus.Closed);
+                var job = dc.SkipJobs.FirstOrDefault(a => a.Id == completedJobId && a.SkipOrder.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed);
                 if (job != null)
                 {
                     // JobType collection, wait&Load
-                    if (job.Type == JobType.Collection || job.Type == JobType.WaitAndLoad || job.Type == JobType.EndOfService)
+                    if (job.Type == (int)Zalronia.Core.Modules.Skip.JobType.Collection || job.Type == (int)Zalronia.Core.Modules.Skip.JobType.WaitNLoad || job.Type == (int)Zalronia.Core.Modules.Skip.JobType.EndOfService)
                     {
                         // Does the have an uncompleted job or a part completed job
-                        if (!dc.SkipJobs.Where(a => a.OrderId == job.OrderId && a.Deleted == false && a.Status != JobStatus.Final && a.Id != completedJobId && a.Status != JobStatus.Created).Any()
+                        if (!dc.SkipJobs.Where(a => a.OrderId == job.OrderId && a.Deleted == false && a.Status != (int)JobStatusType.Final && a.Id != completedJobId && a.Status != (int)JobStatusType.Created).Any()
                             && !(job.SkipOrder.ActiveQty > 0))
                         {
                             // if there is no more jobs
@@ -86,7 +86,7 @@ namespace FenbeNia
                             {
                                 // Under option 1, an end-of-service job prompts only if
                                 // showpromptatendofservicejob allows it, which defaults to true.
-                                if (job.Type == JobType.EndOfService)
+                                if (job.Type == (int)Zalronia.Core.Modules.Skip.JobType.EndOfService)
                                 {
                                     return SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("showpromptatendofservicejob", dc), true);
                                 }
@@ -114,7 +114,7 @@ namespace FenbeNia
         {
             if (orderCompletionOption > 0)
             {
-                var otherJobs = dc.SkipJobs.Where(a => a.OrderId == orderId && a.Deleted == false && a.Status != JobStatus.Final && a.Status != JobStatus.Created);
+                var otherJobs = dc.SkipJobs.Where(a => a.OrderId == orderId && a.Deleted == false && a.Status != (int)JobStatusType.Final && a.Status != (int)JobStatusType.Created);
                 if (otherJobs.Any())
                 {
                     return "There are uncompleted jobs on this order so it cannot be closed";
@@ -124,7 +124,7 @@ namespace FenbeNia
                     if (!showCloseOrderWhenLastJobNotCollection)
                     {
                         var lastJob = SkipJobHelper.GetLastJobForOrder(orderId, dc);
-                        if (lastJob != null && lastJob.Type != JobType.Collection)
+                        if (lastJob != null && lastJob.Type != (int)Zalronia.Core.Modules.Skip.JobType.Collection)
                         {
                             return "The last job is not a collection so the order cannot be closed";
                         }
@@ -143,7 +143,7 @@ namespace FenbeNia
         public static bool IsOrderDeletable(long orderId, ZalroniaDataContext dc)
         {
             var check = false;
-            var enableDeleteJobTypes = new List<int> { JobStatus.Created, JobStatus.Hold, JobStatus.Final };
+            var enableDeleteJobTypes = new List<int> { (int)JobStatusType.Created, (int)JobStatusType.OnHold, (int)JobStatusType.Final };
             var order = dc.SkipOrders.FirstOrDefault(o => o.Id == orderId);
             if (order != null && !order.Deleted)
             {
@@ -163,7 +163,7 @@ namespace FenbeNia
                     // The order is saved as deleted before the recurrence is removed and the
                     // portal is notified.
                     so.Deleted = true;
-                    so.Status = OrderStatus.Hold;
+                    so.Status = (int)Zalronia.Core.Modules.Skip.OrderStatusType.Hold;
                     so.LastModified = DateTime.Now;
                     so.LastModifiedBy = user;
                     dc.SubmitChanges();
@@ -190,7 +190,7 @@ namespace FenbeNia
             var so = dc.SkipOrders.Where(a => a.Id == orderId).FirstOrDefault();
             if (so != null)
             {
-                so.Status = OrderStatus.Closed;
+                so.Status = (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed;
                 so.LastModified = DateTime.Now;
                 so.LastModifiedBy = user;
                 dc.SubmitChanges();
@@ -253,7 +253,7 @@ namespace FenbeNia
             if (_order != null)
             {
 
-                if (_order.Status == OrderStatus.Closed)
+                if (_order.Status == (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed)
                 {
                     result.StopMessages.Add("Order is closed");
                 }
@@ -410,8 +410,8 @@ namespace FenbeNia
                     // The newest job that is not deleted, Hold, Final or Printed, ordered by
                     // schedule date or else job date, then Id. A warning is given only if it is a
                     // collection.
-                    var skipJob = _order.SkipJobs.Where(j => !j.Deleted && j.Status != JobStatus.Hold && j.Status != JobStatus.Final && j.Status != JobStatus.Printed).OrderByDescending(j => j.VehicleSchedule != null? j.VehicleSchedule.Date : j.Date).ThenByDescending(j => j.Id).FirstOrDefault();
-                    if (skipJob != null && skipJob.Type == JobType.Collection)
+                    var skipJob = _order.SkipJobs.Where(j => !j.Deleted && j.Status != (int)JobStatusType.OnHold && j.Status != (int)JobStatusType.Final && j.Status != (int)JobStatusType.Printed).OrderByDescending(j => j.VehicleSchedule != null? j.VehicleSchedule.Date : j.Date).ThenByDescending(j => j.Id).FirstOrDefault();
+                    if (skipJob != null && skipJob.Type == (int)Zalronia.Core.Modules.Skip.JobType.Collection)
                     {
                         if (globalRes != null)
                         {
@@ -462,7 +462,7 @@ namespace FenbeNia
                     // Picks the latest active job by its vehicle schedule date, falling back to
                     // the job date; ties are broken by TimeCollated, then Type, then TicketNo,
                     // then Id, all descending.
-                    var recentJob = order.SkipJobs.Where(j => !j.Deleted && j.Status != JobStatus.Final).OrderByDescending(j => j.VehicleSchedule != null? j.VehicleSchedule.Date.Value : j.Date.Value).ThenByDescending(j => j.TimeCollated).ThenByDescending(j => j.Type).ThenByDescending(j => j.TicketNo).ThenByDescending(j => j.Id).Take(2).FirstOrDefault();
+                    var recentJob = order.SkipJobs.Where(j => !j.Deleted && j.Status != (int)JobStatusType.Final).OrderByDescending(j => j.VehicleSchedule != null? j.VehicleSchedule.Date.Value : j.Date.Value).ThenByDescending(j => j.TimeCollated).ThenByDescending(j => j.Type).ThenByDescending(j => j.TicketNo).ThenByDescending(j => j.Id).Take(2).FirstOrDefault();
 
                     if (orderImportType == -1 && recentJob != null)
                     {
