@@ -796,7 +796,7 @@ namespace FenbeNia
                 // Complaint tickets always take the from-employee and from-other signatures. For
                 // other tickets, "In" makes the to-employee the operator. Any other Direction,
                 // including null when no activity code was found, takes the "Out" pairing.
-                if (transaction.EventTypeId == (int)TransactionHelper.TransactionType.ComplaintTicket)
+                if (transaction.EventTypeId == (int)Core.Transaction.EventType.ComplaintTicket)
                 {
                     ticket.OperatorSignature = ImageHelper.CreateImage(transaction.FromEmployeeSignature);
                     ticket.DriverSignature = ImageHelper.CreateImage(transaction.FromOtherSignature);
@@ -840,7 +840,7 @@ namespace FenbeNia
                 // keyed by the matching ticket id, and internal images are left out. ToList never
                 // yields null, so a matching type with no images gives an empty list. Other event
                 // types leave AssociatedImagesRaw null.
-                if (transaction.EventTypeId == (int)TransactionHelper.TransactionType.CashTicket)
+                if (transaction.EventTypeId == (int)Core.Transaction.EventType.CashTicket)
                 {
                     var associatedImages = dcImage.Images
                         .Where(a => a.Deleted == false && a.Internal == false && a.Type == (long)StoreType.SkipJob && a.LookupId == transaction.SkipTicketId)
@@ -855,7 +855,7 @@ namespace FenbeNia
                         }
                     }
                 }
-                else if (transaction.EventTypeId == (int)TransactionHelper.TransactionType.MaterialTicket)
+                else if (transaction.EventTypeId == (int)Core.Transaction.EventType.MaterialTicket)
                 {
                     var associatedImages = dcImage.Images
                         .Where(a => a.Deleted == false && a.Internal == false && a.Type == (long)StoreType.MaterialJob && a.LookupId == transaction.MaterialTicketId)
@@ -870,7 +870,7 @@ namespace FenbeNia
                         }
                     }
                 }
-                else if (transaction.EventTypeId == (int)TransactionHelper.TransactionType.EmptyTicket)
+                else if (transaction.EventTypeId == (int)Core.Transaction.EventType.EmptyTicket)
                 {
                     var associatedImages = dcImage.Images
                         .Where(a => a.Deleted == false && a.Internal == false && a.Type == (long)StoreType.BatchTicket && a.LookupId == transaction.BatchTicketId)
@@ -885,7 +885,7 @@ namespace FenbeNia
                         }
                     }
                 }
-                else if (transaction.EventTypeId == (int)TransactionHelper.TransactionType.ComplaintTicket)
+                else if (transaction.EventTypeId == (int)Core.Transaction.EventType.ComplaintTicket)
                 {
                     var associatedImages = dcImage.Images
                         .Where(a => a.Deleted == false && a.Internal == false && a.Type == (long)StoreType.WeighbridgeJob && a.LookupId == transaction.WeighbridgeTicketId)

@@ -228,7 +228,7 @@ namespace FenbeNia
         public static void UpdateRoundsAtWeighbridge(int? roundTemplateId, int? outletId, int? locationId, string user, ZalroniaDataContext dc)
         {
             // Only weighbridge jobs still at New status, and not deleted, are moved.
-            var rounds = dc.WeighbridgeJobs.Where(x => x.Deleted == false && x.RoundTemplateId == roundTemplateId && x.Status == (int)WeighbridgeJobStateTypes.JobStatus.New);
+            var rounds = dc.WeighbridgeJobs.Where(x => x.Deleted == false && x.RoundTemplateId == roundTemplateId && x.Status == (int)JobStatusType.New);
             foreach (var round in rounds)
             {
                 // Nullable comparison treats two nulls as equal. A job with no outlet and no
