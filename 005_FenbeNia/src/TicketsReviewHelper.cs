@@ -1490,7 +1490,7 @@ namespace FenbeNia
         private static long GetTransationItemId(SkipJob job, ZalroniaDataContext dc)
         {
             // Finds the haul-type transaction item for the skip job's product, or 0 when none.
-            return dc.TransactionItems.Where(a => a.Transaction.SkipTicketId == job.Id && a.EventItemTypeId == (int)TransactionEventItemType.haul
+            return dc.TransactionItems.Where(a => a.Transaction.SkipTicketId == job.Id && a.EventItemTypeId == (int)Zalronia.Core.Transaction.ItemType.Haul
                             && a.ProductId == job.ProductId).Select(a => a.Id).FirstOrDefault();
         }
 
@@ -1498,7 +1498,7 @@ namespace FenbeNia
         {
             // Finds the haul-type transaction item on the weighbridge job's transaction, or 0 when
             // none.
-            return dc.TransactionItems.Where(a => a.Transaction.WeighbridgeTicketId == job.Id && a.EventItemTypeId == (int)TransactionEventItemType.haul).Select(a => a.Id).FirstOrDefault();
+            return dc.TransactionItems.Where(a => a.Transaction.WeighbridgeTicketId == job.Id && a.EventItemTypeId == (int)Zalronia.Core.Transaction.ItemType.Haul).Select(a => a.Id).FirstOrDefault();
         }
 
         private static long GetTransationItemId(RMCJobItem item, ZalroniaDataContext dc)

@@ -35,7 +35,7 @@ namespace FenbeNia.External.SmartWaste
             if (trans != null)
             {
                 var daysAfterInvoiceToPost = SettingsHelper.LoadSetting("smartwaste_postdaysafterinvoice", dc).ToDefaultedInt32(3);
-                var transactionItem = trans.TransactionItems.FirstOrDefault(ti => !ti.Deleted && ti.EventItemTypeId == (int)EventItemTypes.WasteOut && ti.Invoice != null && ti.Invoice.InvoiceDate.HasValue);
+                var transactionItem = trans.TransactionItems.FirstOrDefault(ti => !ti.Deleted && ti.EventItemTypeId == (int)Zalronia.Core.Transaction.ItemType.WasteOut && ti.Invoice != null && ti.Invoice.InvoiceDate.HasValue);
                 // Posting waits until the invoice is the configured number of days old, 3 by
                 // default, so an invoice dated the 10th is first posted on the 13th. Only the
                 // first non-deleted waste-out item with an invoice date is posted.
