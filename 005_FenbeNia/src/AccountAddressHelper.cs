@@ -199,8 +199,8 @@ namespace FenbeNia
                         add.InvoiceGroupLevel3 = acc.InvoiceGroupLevel3;
                         // An account-level grouping of Address is not copied down; the address
                         // gets 0 instead. Any other value is copied as is.
-                        add.InvoiceOutputGrouping = acc.InvoiceOutputGrouping != (int)InvoiceOutputGroupings.Address ? acc.InvoiceOutputGrouping : 0;
-                        add.InvoiceOutputGroupingTrade = (acc.InvoiceOutputGroupingTrade != null && acc.InvoiceOutputGroupingTrade != (int)InvoiceOutputGroupings.Address) ? acc.InvoiceOutputGroupingTrade : (int?)0;
+                        add.InvoiceOutputGrouping = acc.InvoiceOutputGrouping != (int)Zalronia.Core.Invoice.OutputGrouping.Address ? acc.InvoiceOutputGrouping : 0;
+                        add.InvoiceOutputGroupingTrade = (acc.InvoiceOutputGroupingTrade != null && acc.InvoiceOutputGroupingTrade != (int)Zalronia.Core.Invoice.OutputGrouping.Address) ? acc.InvoiceOutputGroupingTrade : (int?)0;
                         add.PaymentTypeOutDefaultId = acc.PaymentTypeOutDefaultId ?? 0;
                         dc.SubmitChanges();
                     }

@@ -492,7 +492,7 @@ namespace FenbeNia
                 priceFileId = Convert.ToInt64(sdc.Documents.Where(x =>
                 x.Deleted == false &&
                 x.LookupId == id.ToString() &&
-                x.Type == (int)ZalroniaStoreDatabase.DocumentType.PriceFile &&
+                x.Type == (int)Zalronia.Core.StoreType.PriceFile &&
                 x.VirtualPath != null && x.VirtualPath.ToLower() == priceFilesVirtualPath.ToLower()
                 ).OrderByDescending(x => x.Version).Select(x => x.Id).FirstOrDefault());
             }

@@ -320,7 +320,7 @@ namespace FenbeNia.External.SmartWaste
                     List<HttpFile> files = new List<HttpFile>();
                     // Only non-deleted supplier licence documents flagged SendToSmartWaste are
                     // sent.
-                    var documents = dcStore.Documents.Where(d => d.Deleted == false && d.SendToSmartWaste == true && d.Type == (int)Zalronia.Core.DocumentType.SupplierLicense && d.LookupId == supplier.Id.ToString());
+                    var documents = dcStore.Documents.Where(d => d.Deleted == false && d.SendToSmartWaste == true && d.Type == (int)Zalronia.Core.StoreType.SupplierLicense && d.LookupId == supplier.Id.ToString());
                     foreach (var document in documents)
                     {
                         // Each licence uses the file name as its number, today as issue date and
