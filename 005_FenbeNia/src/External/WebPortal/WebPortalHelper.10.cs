@@ -149,7 +149,7 @@ namespace FenbeNia.External.WebPortal
                         // The whole line travels as one "singledata" field. Its format is whatever
                         // ConvertClassToString produces, not the named fields used in the other
                         // branch.
-                        exIitem.Items.Add(new ExchangeRecordItem { Name = "singledata", Value = Core.External.WebPortal.SerializationHelper.ConvertClassToString(localInvoice) });
+                        exIitem.Items.Add(new ExchangeRecordItem { Name = "singledata", Value = SerializationHelper.ConvertClassToString(localInvoice) });
                     }
                 }
                 else {
