@@ -57,7 +57,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private System.Nullable<decimal> _GrossWeight;
+		private System.Nullable<int> _GrossWeight;
 		
 		private System.Nullable<int> _LoadingItemExceptionId;
 		
@@ -65,15 +65,15 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _LoadingQuantity;
 		
-		private System.Nullable<decimal> _TareWeight;
+		private System.Nullable<int> _TareWeight;
 		
 		private System.Nullable<int> _ContainerId;
 		
-		private string _GrossTally;
+		private System.Nullable<int> _GrossTally;
 		
 		private System.Nullable<System.DateTime> _GrossWeightDateTime;
 		
-		private string _GrossWeightType;
+		private System.Nullable<char> _GrossWeightType;
 		
 		private string _GrossWeightUser;
 		
@@ -83,7 +83,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _NettTotal;
 		
-		private System.Nullable<decimal> _NettWeight;
+		private System.Nullable<int> _NettWeight;
 		
 		private System.Nullable<int> _ProductId;
 		
@@ -91,15 +91,15 @@ namespace Zalronia.DataBase
 		
 		private char _ProductPriceBuyOrSell;
 		
-		private string _QtyUnits;
+		private System.Nullable<decimal> _QtyUnits;
 		
 		private System.Nullable<decimal> _RequestedQty;
 		
-		private string _TareTally;
+		private System.Nullable<int> _TareTally;
 		
 		private System.Nullable<System.DateTime> _TareWeightDateTime;
 		
-		private string _TareWeightType;
+		private System.Nullable<char> _TareWeightType;
 		
 		private string _TareWeightUser;
 		
@@ -759,8 +759,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> GrossWeight
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeight", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> GrossWeight
 		{
 			get
 			{
@@ -831,8 +831,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> TareWeight
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeight", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TareWeight
 		{
 			get
 			{
@@ -867,8 +867,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossTally", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string GrossTally
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossTally", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> GrossTally
 		{
 			get
 			{
@@ -903,8 +903,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeightType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string GrossWeightType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GrossWeightType", DbType="NChar(1)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<char> GrossWeightType
 		{
 			get
 			{
@@ -993,8 +993,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NettWeight", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> NettWeight
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NettWeight", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> NettWeight
 		{
 			get
 			{
@@ -1069,8 +1069,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QtyUnits", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string QtyUnits
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_QtyUnits", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> QtyUnits
 		{
 			get
 			{
@@ -1105,8 +1105,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareTally", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TareTally
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareTally", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> TareTally
 		{
 			get
 			{
@@ -1141,8 +1141,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeightType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string TareWeightType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TareWeightType", DbType="NChar(1)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<char> TareWeightType
 		{
 			get
 			{
