@@ -35,7 +35,7 @@ namespace FenbeNia.External.SmartWaste
             if (trans != null)
             {
                 var daysAfterInvoiceToPost = SettingsHelper.LoadSetting("smartwaste_postdaysafterinvoice", dc).ToDefaultedInt32(3);
-                var transactionItem = trans.TransactionItems.FirstOrDefault(ti => !ti.Deleted && ti.EventItemTypeId == (int)EventItemTypes.WasteOut && ti.Invoice != null && ti.Invoice.InvoiceDate.HasValue);
+                var transactionItem = trans.TransactionItems.FirstOrDefault(ti => !ti.Deleted && ti.EventItemTypeId == (int)Zalronia.Core.Transaction.ItemType.WasteOut && ti.Invoice != null && ti.Invoice.InvoiceDate.HasValue);
                 // Posting waits until the invoice is the configured number of days old, 3 by
                 // default, so an invoice dated the 10th is first posted on the 13th. Only the
                 // first non-deleted waste-out item with an invoice date is posted.
@@ -320,7 +320,7 @@ namespace FenbeNia.External.SmartWaste
                     List<HttpFile> files = new List<HttpFile>();
                     // Only non-deleted supplier licence documents flagged SendToSmartWaste are
                     // sent.
-                    var documents = dcStore.Documents.Where(d => d.Deleted == false && d.SendToSmartWaste == true && d.Type == (int)Zalronia.Core.DocumentType.SupplierLicense && d.LookupId == supplier.Id.ToString());
+                    var documents = dcStore.Documents.Where(d => d.Deleted == false && d.SendToSmartWaste == true && d.Type == (int)Zalronia.Core.StoreType.SupplierLicense && d.LookupId == supplier.Id.ToString());
                     foreach (var document in documents)
                     {
                         // Each licence uses the file name as its number, today as issue date and
