@@ -3133,7 +3133,7 @@ CREATE TABLE [dbo].[OutletWasteRatio](
   [ProductId] Int,
   [EnergyRecoveryRatio] Decimal(18,2),
   [RecycleRatio] Decimal(18,2),
-  [SmartWasteWasteManagementRoute] NVarChar(MAX),
+  [SmartWasteWasteManagementRoute] Int,
   CONSTRAINT [PK_dbo.OutletWasteRatio] PRIMARY KEY ([Id])
   )
 GO
@@ -5670,8 +5670,8 @@ CREATE TABLE [dbo].[SolderiaJob](
   [SiteContactPhone] NVarChar(MAX),
   [SkipJobId] BigInt,
   [SkipOrderId] BigInt,
-  [Surcharge] NVarChar(MAX),
-  [SurchargeAmountOver] NVarChar(MAX),
+  [Surcharge] Decimal(18,2),
+  [SurchargeAmountOver] Decimal(18,2),
   [ThirdPartyProduct] NVarChar(MAX),
   [ThirdPartyWasteType] NVarChar(MAX),
   [WasteTypeId] Int,
@@ -6664,7 +6664,7 @@ CREATE TABLE [dbo].[Transaction](
   [BatchNo] NVarChar(MAX),
   [ConcreteTiemStopPour] DateTime,
   [ConcreteTimeStartPour] DateTime,
-  [ConcreteUnauthorisedWater] NVarChar(MAX),
+  [ConcreteUnauthorisedWater] Decimal(18,2),
   [ConcreteUncarriedQuantity] Decimal(18,2),
   [ContractInvoiceTypeId] Int,
   [Day] NVarChar(MAX),
@@ -6705,7 +6705,7 @@ CREATE TABLE [dbo].[Transaction](
   [WasteAnalysisViaStandaloneSystem] Bit NOT NULL,
   [Week] NVarChar(MAX),
   [WeighbridgeWasteInConfirmationCodes] NVarChar(MAX),
-  [HazTypeId] Int,
+  [HazType] Int NOT NULL,
   CONSTRAINT [PK_dbo.Transaction] PRIMARY KEY ([Id])
   )
 GO
@@ -9289,9 +9289,6 @@ ALTER TABLE [dbo].[Transaction]
 GO
 ALTER TABLE [dbo].[Transaction]
   ADD CONSTRAINT [ProjectPhase_Transaction] FOREIGN KEY ([ProjectPhaseId]) REFERENCES [dbo].[ProjectPhase]([Id])
-GO
-ALTER TABLE [dbo].[Transaction]
-  ADD CONSTRAINT [HazType_Transaction] FOREIGN KEY ([HazTypeId]) REFERENCES [dbo].[HazType]([Id])
 GO
 ALTER TABLE [dbo].[Transaction]
   ADD CONSTRAINT [TimeSlot_Transaction] FOREIGN KEY ([TimeSlotId]) REFERENCES [dbo].[TimeSlot]([Id])

@@ -31,7 +31,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _RecycleRatio;
 		
-		private string _SmartWasteWasteManagementRoute;
+		private System.Nullable<int> _SmartWasteWasteManagementRoute;
 		
 		public OutletWasteRatio()
 		{
@@ -241,8 +241,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteWasteManagementRoute", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SmartWasteWasteManagementRoute
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteWasteManagementRoute", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SmartWasteWasteManagementRoute
 		{
 			get
 			{

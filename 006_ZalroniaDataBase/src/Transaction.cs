@@ -357,7 +357,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _ConcreteTimeStartPour;
 		
-		private string _ConcreteUnauthorisedWater;
+		private System.Nullable<decimal> _ConcreteUnauthorisedWater;
 		
 		private System.Nullable<decimal> _ConcreteUncarriedQuantity;
 		
@@ -439,9 +439,7 @@ namespace Zalronia.DataBase
 		
 		private string _WeighbridgeWasteInConfirmationCodes;
 		
-		private System.Nullable<int> _HazTypeId;
-		
-		private EntityRef<HazType> _HazType;
+		private int _HazType;
 		
 		private EntityRef<TimeSlot> _TimeSlot;
 		
@@ -451,7 +449,6 @@ namespace Zalronia.DataBase
 		{
 			this._TransactionAssociatedTicketNos = new EntitySet<TransactionAssociatedTicketNo>(new Action<TransactionAssociatedTicketNo>(this.attach_TransactionAssociatedTicketNos), new Action<TransactionAssociatedTicketNo>(this.detach_TransactionAssociatedTicketNos));
 			this._TimeSlot = default(EntityRef<TimeSlot>);
-			this._HazType = default(EntityRef<HazType>);
 			this._ExternalTickets = new EntitySet<ExternalTicket>(new Action<ExternalTicket>(this.attach_ExternalTickets), new Action<ExternalTicket>(this.detach_ExternalTickets));
 			this._TransactionItems = new EntitySet<TransactionItem>(new Action<TransactionItem>(this.attach_TransactionItems), new Action<TransactionItem>(this.detach_TransactionItems));
 			this._Account = default(EntityRef<Account>);
@@ -3603,8 +3600,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUnauthorisedWater", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ConcreteUnauthorisedWater
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUnauthorisedWater", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ConcreteUnauthorisedWater
 		{
 			get
 			{
@@ -4341,55 +4338,19 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> HazTypeId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazType", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public int HazType
 		{
 			get
 			{
-				return this._HazTypeId;
+				return this._HazType;
 			}
 			set
 			{
-				if ((this._HazTypeId != value))
-				{
-					if (this._HazType.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
-					this.SendPropertyChanging();
-					this._HazTypeId = value;
-					this.SendPropertyChanged("HazTypeId");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="HazType_Transaction", Storage="_HazType", ThisKey="HazTypeId", OtherKey="Id", IsForeignKey=true)]
-		public HazType HazType
-		{
-			get
-			{
-				return this._HazType.Entity;
-			}
-			set
-			{
-				HazType previousValue = this._HazType.Entity;
-				if (((previousValue != value) 
-							|| (this._HazType.HasLoadedOrAssignedValue == false)))
+				if ((this._HazType != value))
 				{
 					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._HazType.Entity = null;
-					}
-					this._HazType.Entity = value;
-					if ((value != null))
-					{
-						this._HazTypeId = value.Id;
-					}
-					else
-					{
-						this._HazTypeId = default(Nullable<int>);
-					}
+					this._HazType = value;
 					this.SendPropertyChanged("HazType");
 				}
 			}
