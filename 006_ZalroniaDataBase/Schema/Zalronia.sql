@@ -3947,6 +3947,8 @@ CREATE TABLE [dbo].[Questionnaire](
   [FooterMsg] NVarChar(MAX),
   [Name] NVarChar(MAX),
   [Title] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Questionnaire] PRIMARY KEY ([Id])
   )
 GO
@@ -5532,6 +5534,7 @@ CREATE TABLE [dbo].[SmartWasteProject](
   [Name] NVarChar(MAX),
   [Postcode] NVarChar(MAX),
   [LocationId] Int,
+  [Location] NVarChar(MAX),
   [BreeamScheme] NVarChar(MAX),
   [Classification] NVarChar(MAX),
   [ClientType] NVarChar(MAX),
@@ -9022,9 +9025,6 @@ ALTER TABLE [dbo].[SmartWasteProjectAddress]
 GO
 ALTER TABLE [dbo].[SmartWasteProject]
   ADD CONSTRAINT [SmartWasteCompany_SmartWasteProject] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
-GO
-ALTER TABLE [dbo].[SmartWasteProject]
-  ADD CONSTRAINT [Location_SmartWasteProject] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
 GO
 ALTER TABLE [dbo].[SmartWasteUserAccount]
   ADD CONSTRAINT [Account_SmartWasteUserAccount] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])

@@ -29,6 +29,10 @@ namespace Zalronia.DataBase
 		
 		private string _Title;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
 		public Questionnaire()
 		{
 			this._QuestionnaireQuestions = new EntitySet<QuestionnaireQuestion>(new Action<QuestionnaireQuestion>(this.attach_QuestionnaireQuestions), new Action<QuestionnaireQuestion>(this.detach_QuestionnaireQuestions));
@@ -165,6 +169,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Title = value;
 					this.SendPropertyChanged("Title");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
 				}
 			}
 		}

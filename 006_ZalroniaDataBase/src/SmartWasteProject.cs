@@ -41,7 +41,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _LocationId;
 		
-		private EntityRef<Location> _Location;
+		private string _Location;
 		
 		private string _BreeamScheme;
 		
@@ -95,7 +95,6 @@ namespace Zalronia.DataBase
 		{
 			this._SmartWasteCompany = default(EntityRef<SmartWasteCompany>);
 			this._SmartWasteProjectAddresses = new EntitySet<SmartWasteProjectAddress>(new Action<SmartWasteProjectAddress>(this.attach_SmartWasteProjectAddresses), new Action<SmartWasteProjectAddress>(this.detach_SmartWasteProjectAddresses));
-			this._Location = default(EntityRef<Location>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -350,10 +349,6 @@ namespace Zalronia.DataBase
 			{
 				if ((this._LocationId != value))
 				{
-					if (this._Location.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
 					this.SendPropertyChanging();
 					this._LocationId = value;
 					this.SendPropertyChanged("LocationId");
@@ -361,33 +356,19 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Location_SmartWasteProject", Storage="_Location", ThisKey="LocationId", OtherKey="Id", IsForeignKey=true)]
-		public Location Location
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Location", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Location
 		{
 			get
 			{
-				return this._Location.Entity;
+				return this._Location;
 			}
 			set
 			{
-				Location previousValue = this._Location.Entity;
-				if (((previousValue != value) 
-							|| (this._Location.HasLoadedOrAssignedValue == false)))
+				if ((this._Location != value))
 				{
 					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._Location.Entity = null;
-					}
-					this._Location.Entity = value;
-					if ((value != null))
-					{
-						this._LocationId = value.Id;
-					}
-					else
-					{
-						this._LocationId = default(Nullable<int>);
-					}
+					this._Location = value;
 					this.SendPropertyChanged("Location");
 				}
 			}
