@@ -3132,7 +3132,7 @@ CREATE TABLE [dbo].[OutletWasteRatio](
   [ProductId] Int,
   [EnergyRecoveryRatio] Decimal(18,2),
   [RecycleRatio] Decimal(18,2),
-  [SmartWasteWasteManagementRoute] NVarChar(MAX),
+  [SmartWasteWasteManagementRoute] Int,
   CONSTRAINT [PK_dbo.OutletWasteRatio] PRIMARY KEY ([Id])
   )
 GO
@@ -3946,6 +3946,8 @@ CREATE TABLE [dbo].[Questionnaire](
   [FooterMsg] NVarChar(MAX),
   [Name] NVarChar(MAX),
   [Title] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Questionnaire] PRIMARY KEY ([Id])
   )
 GO
@@ -5531,6 +5533,7 @@ CREATE TABLE [dbo].[SmartWasteProject](
   [Name] NVarChar(MAX),
   [Postcode] NVarChar(MAX),
   [LocationId] Int,
+  [Location] NVarChar(MAX),
   [BreeamScheme] NVarChar(MAX),
   [Classification] NVarChar(MAX),
   [ClientType] NVarChar(MAX),
@@ -5669,8 +5672,8 @@ CREATE TABLE [dbo].[SolderiaJob](
   [SiteContactPhone] NVarChar(MAX),
   [SkipJobId] BigInt,
   [SkipOrderId] BigInt,
-  [Surcharge] NVarChar(MAX),
-  [SurchargeAmountOver] NVarChar(MAX),
+  [Surcharge] Decimal(18,2),
+  [SurchargeAmountOver] Decimal(18,2),
   [ThirdPartyProduct] NVarChar(MAX),
   [ThirdPartyWasteType] NVarChar(MAX),
   [WasteTypeId] Int,
@@ -6663,7 +6666,7 @@ CREATE TABLE [dbo].[Transaction](
   [BatchNo] NVarChar(MAX),
   [ConcreteTiemStopPour] DateTime,
   [ConcreteTimeStartPour] DateTime,
-  [ConcreteUnauthorisedWater] NVarChar(MAX),
+  [ConcreteUnauthorisedWater] Decimal(18,2),
   [ConcreteUncarriedQuantity] Decimal(18,2),
   [ContractInvoiceTypeId] Int,
   [Day] NVarChar(MAX),
@@ -6704,7 +6707,7 @@ CREATE TABLE [dbo].[Transaction](
   [WasteAnalysisViaStandaloneSystem] Bit NOT NULL,
   [Week] NVarChar(MAX),
   [WeighbridgeWasteInConfirmationCodes] NVarChar(MAX),
-  [HazTypeId] Int,
+  [HazType] Int NOT NULL,
   CONSTRAINT [PK_dbo.Transaction] PRIMARY KEY ([Id])
   )
 GO
@@ -9022,9 +9025,6 @@ GO
 ALTER TABLE [dbo].[SmartWasteProject]
   ADD CONSTRAINT [SmartWasteCompany_SmartWasteProject] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
 GO
-ALTER TABLE [dbo].[SmartWasteProject]
-  ADD CONSTRAINT [Location_SmartWasteProject] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
-GO
 ALTER TABLE [dbo].[SmartWasteUserAccount]
   ADD CONSTRAINT [Account_SmartWasteUserAccount] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
 GO
@@ -9288,9 +9288,6 @@ ALTER TABLE [dbo].[Transaction]
 GO
 ALTER TABLE [dbo].[Transaction]
   ADD CONSTRAINT [ProjectPhase_Transaction] FOREIGN KEY ([ProjectPhaseId]) REFERENCES [dbo].[ProjectPhase]([Id])
-GO
-ALTER TABLE [dbo].[Transaction]
-  ADD CONSTRAINT [HazType_Transaction] FOREIGN KEY ([HazTypeId]) REFERENCES [dbo].[HazType]([Id])
 GO
 ALTER TABLE [dbo].[Transaction]
   ADD CONSTRAINT [TimeSlot_Transaction] FOREIGN KEY ([TimeSlotId]) REFERENCES [dbo].[TimeSlot]([Id])
