@@ -45,7 +45,7 @@ namespace FenbeNia.Quotes
 
             if (!string.IsNullOrWhiteSpace(so.DeliveryAddressPostcode))
             {
-                Geocode g = GeocodeHelper.GetPositionFromAddress(SettingsHelper.LoadSetting("geocodeurl", dc), so.DeliveryAddressName, so.DeliveryAddressLine1, so.DeliveryAddressLine2, so.DeliveryAddressLine3, so.DeliveryAddressLine4, so.DeliveryAddressPostcode, "", SettingsHelper.LoadSetting("mapsearchcountry", dc), GeocodeHelper.GetType(SettingsHelper.LoadSetting("geocodetype", dc)), SettingsHelper.LoadSetting("mapkey", dc));
+                Geocoding.Geocode g = GeocodeHelper.GetPositionFromAddress(SettingsHelper.LoadSetting("geocodeurl", dc), so.DeliveryAddressName, so.DeliveryAddressLine1, so.DeliveryAddressLine2, so.DeliveryAddressLine3, so.DeliveryAddressLine4, so.DeliveryAddressPostcode, "", SettingsHelper.LoadSetting("mapsearchcountry", dc), GeocodeHelper.GetType(SettingsHelper.LoadSetting("geocodetype", dc)), SettingsHelper.LoadSetting("mapkey", dc));
                 if (g != null)
                 {
                     so.Latitude = Convert.ToDecimal(g.Latitude);

@@ -133,11 +133,11 @@ namespace FenbeNia.Quotes
             // position unchanged.
             if (!String.IsNullOrWhiteSpace(o.DeliveryAddressPostcode))
             {
-                var gc = Geocoding.GeocodeHelper.GetPositionFromAddress(
+                var gc = GeocodeHelper.GetPositionFromAddress(
                     SettingsHelper.LoadSetting("geocodeurl", dc),
                     o.DeliveryAddressName, o.DeliveryAddressLine1, o.DeliveryAddressLine2, o.DeliveryAddressLine3, o.DeliveryAddressLine4, o.DeliveryAddressPostcode, "",
                     SettingsHelper.LoadSetting("mapsearchcountry", dc),
-                    Geocoding.GeocodeHelper.GetType(SettingsHelper.LoadSetting("geocodetype", dc)),
+                    GeocodeHelper.GetType(SettingsHelper.LoadSetting("geocodetype", dc)),
                     SettingsHelper.LoadSetting("mapkey", dc));
 
                 if (gc != null)
