@@ -408,7 +408,7 @@ namespace FenbeNia.Finance
                     // Only material jobs with at least one item that is not a sell price are
                     // matched. A sell-only job leaves the wrapper unfilled, with Errored still
                     // false.
-                    mjob = dc.MaterialJobs.Where(a => a.Id == jobId && a.Deleted == false && a.MaterialJobItems.Any(ji => ji.ProductPriceBuyOrSell != (int)BuyOrSell.Sell)).FirstOrDefault();
+                    mjob = dc.MaterialJobs.Where(a => a.Id == jobId && a.Deleted == false && a.MaterialJobItems.Any(ji => ji.ProductPriceBuyOrSell != 'S')).FirstOrDefault();
                     if (mjob != null)
                     {
                         wrap.Type = opsType;
