@@ -945,19 +945,4 @@ namespace FenbeNia
         public List<string> TargetUsers { get; set; }
         public string User { get; set; }
     }
-
-    /// <summary>
-    /// A notice for handhelds: TargetDevices is a pipe-separated list of device identifiers,
-    /// empty for every device; the filters pick the devices that show it.
-    /// </summary>
-    public class MobileNotification
-    {
-        public string LookupId { get; set; }
-        public string Title { get; set; }
-        public string Message { get; set; }
-        public string User { get; set; }
-        public List<Filter> Filters { get; set; }
-        public Core.MobileNotifications.MobileNotificationIconType NotificationIcon { get; set; }
-        public string TargetDevices { get; set; }
-    }
 }

@@ -134,7 +134,7 @@ namespace FenbeNia
                             wt1 = wt1.DefaultIfEmpty()
                         }).SelectMany(a => a.wt1, (a, wasteType) => new
                         {
-                            a,
+                            a = a.a,
                             wasteType
                         }).Where(a => a.a.Deleted == false && a.a.Product != null)
                         .OrderBy(a => a.a.Product.QuoteOrder ?? -1).ThenBy(a => a.wasteType == null ? -1 : (a.wasteType.QuoteOrder ?? -1)).ThenBy(a => a.a.OrderingNumber ?? -1).ThenBy(a => a.a.Id).Select(a => a.a).ToList();

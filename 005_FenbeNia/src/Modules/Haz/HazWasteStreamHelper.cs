@@ -536,7 +536,7 @@ namespace FenbeNia.Modules.Haz
             {
                 // This is null when the skip order is missing or deleted, or when it has no haz
                 // order.
-                hazOrderId = dc.SkipOrders.Where(a => !a.Deleted && a.Id == model.SkipOrderId).Select(a => a.HazOrderId).FirstOrDefault();
+                hazOrderId = dc.SkipOrders.Where(a => !a.Deleted && a.Id == model.SkipOrderId).Select(a => (int?)a.HazOrderId).FirstOrDefault();
                 if (!hazOrderId.HasValue)
                 {
                     model.Message = new Models.Modules.PageHeaderMessageVM { Message = "Haz Order Not Found via Skip Order", Type = Core.Modules.PageHeaderMessageType.Error };
@@ -1701,7 +1701,7 @@ namespace FenbeNia.Modules.Haz
             };
 
             // 0 is passed when the stream has no order item.
-            returnvm.SetIndexingForArrows(wasteStreamItem.OrderItemId != null ? dc.HazOrderItems.Where(a => a.Id == wasteStreamItem.OrderItemId).Select(a => a.OrderId).FirstOrDefault() : 0, dc);
+            returnvm.SetIndexingForArrows(wasteStreamItem.OrderItemId != null ? dc.HazOrderItems.Where(a => a.Id == wasteStreamItem.OrderItemId).Select(a => a.OrderId).FirstOrDefault() ?? 0 : 0, dc);
 
             return returnvm;
         }
