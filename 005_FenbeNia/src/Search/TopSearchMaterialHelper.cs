@@ -55,7 +55,7 @@ namespace FenbeNia.Search
             /// <summary>
             /// These four are filled only on the procedure path. On the query path they stay null.
             /// </summary>
-            public int? AddressNo { get; internal set; }
+            public string AddressNo { get; internal set; }
             public string DeliveryLine2 { get; internal set; }
             public string DeliveryLine3 { get; internal set; }
             public string Town { get; internal set; }
