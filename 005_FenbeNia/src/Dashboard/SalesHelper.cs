@@ -232,6 +232,56 @@ namespace FenbeNia.Dashboard
         }
 
         /// <summary>
+        /// The completed collections and exchanges (each collects a bin) from the start of last
+        /// month to the overall end date, of the product types param.ProductType names (the skip or
+        /// RoRo codes above, or that one code), with the totals per account segment or location
+        /// and overall.
+        /// </summary>
+        private static CollectedSkipAnalysisBase GetCollectedSkipAnalysisBase(CollectedSkipAnalysisParam param, ZalroniaDataContext dc)
+        {
+            var dates = param.Dates;
+            var jobs = dc.SkipJobs.Where(a => a.Deleted == false && a.Cancelled == false
+                && a.Status == (int)Zalronia.Core.JobStatusType.Complete
+                && (a.Type == (int)Zalronia.Core.Modules.Skip.JobType.Collection || a.Type == (int)Zalronia.Core.Modules.Skip.JobType.Exchange)
+                && a.Date >= dates.OverallStartDate && a.Date < dates.OverallEndDate);
+
+            if (!string.IsNullOrEmpty(param.ProductType))
+            {
+                var productType = param.ProductType.ToLower();
+                var productTypes = skipTypes.Contains(productType) ? skipTypes : roroTypes.Contains(productType) ? roroTypes : new List<string> { productType };
+                jobs = jobs.Where(a => productTypes.Contains((a.Product != null ? a.Product.ProductType.Code : a.SkipOrder.Product.ProductType.Code).ToLower()));
+            }
+
+            var baseData = jobs.Select(a => new BaseData
+            {
+                Type = a.Type,
+                Price = a.Type == (int)Zalronia.Core.Modules.Skip.JobType.Exchange ? a.ExchangePrice : a.CollectionPrice,
+                JobDate = a.Date.Value,
+                ProductTypeCode = a.Product != null ? a.Product.ProductType.Code : a.SkipOrder.Product.ProductType.Code,
+                ProductTypeDescription = a.Product != null ? a.Product.ProductType.Description : a.SkipOrder.Product.ProductType.Description,
+                AccountSegmentDescription = dc.AccountSegments.Where(s => s.Id == a.SkipOrder.Account.AccountSegmentId).Select(s => s.Description).FirstOrDefault(),
+                OutletLocationCode = a.SkipOrder.Outlet.Location.Code,
+                OutletLocationDescription = a.SkipOrder.Outlet.Location.Description,
+                AccountNo = a.SkipOrder.Account.AccountNo,
+                AccountName = a.SkipOrder.Account.Name,
+                AddressNo = a.SkipOrder.Address.AddressNo,
+                AddressName = a.SkipOrder.DeliveryAddressName,
+                AddressLine1 = a.SkipOrder.DeliveryAddressLine1,
+                AddressPostcode = a.SkipOrder.DeliveryAddressPostcode,
+                TicketNo = a.TicketNo,
+                ProductCode = a.Product != null ? a.Product.Code : a.SkipOrder.Product.Code,
+                WasteTypeCode = dc.Products.Where(p => p.Id == a.WasteTypeId).Select(p => p.Code).FirstOrDefault(),
+                OutletCode = a.SkipOrder.Outlet.Code
+            }).ToList();
+
+            var result = new CollectedSkipAnalysisBase { Base = baseData };
+            result.GroupTotals = baseData.GroupBy(a => (param.IsAccountSegment ? a.AccountSegmentDescription : a.OutletLocationDescription) ?? "")
+                .Select(g => GetTotals(g.Key, g.ToList(), dates)).OrderBy(a => a.Group).ToList();
+            result.Totals = GetTotals("Total", baseData, dates);
+            return result;
+        }
+
+        /// <summary>
         /// Returns one row per group and product type for the previous day, the current month and
         /// the previous month, together with the overall and per-group totals.
         /// </summary>
