@@ -5333,7 +5333,7 @@ CREATE TABLE [dbo].[SkipOrder](
   [DutyOfCareCharge] Decimal(18,2),
   [DutyOfCareDue] DateTime,
   [DutyOfCarePaymentDue] DateTime,
-  [DutyOfCarePaymentRequired] NVarChar(MAX),
+  [DutyOfCarePaymentRequired] Bit NOT NULL,
   [DutyOfCareRequired] Bit NOT NULL,
   [ExcludeFromSiteLevelDOC] Bit NOT NULL,
   [ExternalRef1] NVarChar(MAX),

@@ -233,7 +233,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _DutyOfCarePaymentDue;
 		
-		private string _DutyOfCarePaymentRequired;
+		private bool _DutyOfCarePaymentRequired;
 		
 		private bool _DutyOfCareRequired;
 		
@@ -2668,8 +2668,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCarePaymentRequired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string DutyOfCarePaymentRequired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DutyOfCarePaymentRequired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool DutyOfCarePaymentRequired
 		{
 			get
 			{
