@@ -83,6 +83,8 @@ namespace Zalronia.Core
         [StringValue("Awaiting Rematerial")] AwaitingRematerial = 154,
         [StringValue("Planned")] Planned = 155,
         [StringValue("On Screen")] OnScreen = 156,
+        [StringValue("Final")] Final = 157,
+        [StringValue("Printed")] Printed = 158,
         [StringValue("Complete")] Completed = Complete,
         [StringValue("Complete")] JobCompleted = Complete,
         [StringValue("Complete")] COMPLETED = Complete,

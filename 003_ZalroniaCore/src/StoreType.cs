@@ -66,6 +66,8 @@ namespace Zalronia.Core
         MaterialOrderSignature,
         StockControlEntity,
         TransactionDispatchQrCode,
+        PriceFile,
+        SupplierLicense,
 
         Skip = SkipJob,
         Material = MaterialJob,

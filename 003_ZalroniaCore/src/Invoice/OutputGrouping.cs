@@ -14,6 +14,7 @@ namespace Zalronia.Core.Invoice
         LinePerTicket,
         LinePerTicketSplit,
         VatPerTicket,
-        VatPerTicketSplit
+        VatPerTicketSplit,
+        Address
     }
 }

@@ -18,6 +18,8 @@ namespace Zalronia.Core.Transaction
         PeriodicCharge,
         HazWaste,
         CodedContainer,
+        Haul,
+        WasteOut,
         PRODUCT = Product,
         SURCHARGE = Surcharge,
         EXTRA_CHARGE = ExtraCharge,

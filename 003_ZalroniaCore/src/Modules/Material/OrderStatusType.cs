@@ -8,6 +8,7 @@ namespace Zalronia.Core.Modules.Material
         Live,
         OnHold,
         Complete,
-        Deleted
+        Deleted,
+        Closed
     }
 }

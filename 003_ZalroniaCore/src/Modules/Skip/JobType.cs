@@ -13,6 +13,7 @@ namespace Zalronia.Core.Modules.Skip
         WaitNLoad,
         Service,
         TippNReturn,
-        Custom
+        Custom,
+        EndOfService
     }
 }

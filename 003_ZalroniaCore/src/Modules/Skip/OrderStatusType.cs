@@ -10,6 +10,8 @@ namespace Zalronia.Core.Modules.Skip
         Complete,
         Deleted,
         Closed,
-        UnacceptedPortal
+        UnacceptedPortal,
+        Hold,
+        Cancelled
     }
 }

@@ -9,5 +9,6 @@ namespace Zalronia.Core.Modules.Weighbridge
         General,
         NonFerrous,
         LoadAnalysis,
+        vehicle,
     }
 }
