@@ -380,7 +380,6 @@ CREATE TABLE [dbo].[AreaCode](
 GO
 CREATE TABLE [dbo].[AreaPostcode](
   [Id] Int NOT NULL IDENTITY,
-  [AreaCode] NVarChar(MAX),
   [AreaId] Int,
   [Created] DateTime NOT NULL,
   [Deleted] Bit NOT NULL,
@@ -633,7 +632,7 @@ CREATE TABLE [dbo].[CaseUserAssignedDefault](
   [CaseTypeId] Int NOT NULL,
   [Deleted] Bit NOT NULL,
   [ExceptionTypeId] Int,
-  [User] Bit NOT NULL,
+  [User] NVarChar(MAX),
   CONSTRAINT [PK_dbo.CaseUserAssignedDefault] PRIMARY KEY ([Id])
   )
 GO
@@ -3346,7 +3345,7 @@ CREATE TABLE [dbo].[PermitArea](
   [CashPortalEnabled] NVarChar(MAX),
   [Charge1] Decimal(18,2),
   [Charge2] NVarChar(MAX),
-  [Days] NVarChar(MAX),
+  [Days] Int,
   [Deleted] Bit NOT NULL,
   [Group] NVarChar(MAX),
   CONSTRAINT [PK_dbo.PermitArea] PRIMARY KEY ([Id])
@@ -5232,10 +5231,10 @@ CREATE TABLE [dbo].[SkipOrderCharge](
   [Deleted] Bit NOT NULL,
   [Hidden] Bit NOT NULL,
   [LookupCode] NVarChar(MAX),
-  [OrderId] Int,
+  [OrderId] BigInt,
   [PeriodicChargeType] SmallInt,
   [PortalCreated] Bit NOT NULL,
-  [PortalId] Int,
+  [PortalId] BigInt,
   [PreviousSystemPermit] Bit NOT NULL,
   [ProductDescriptionOverride] NVarChar(MAX),
   [Ref] NVarChar(MAX),
@@ -7593,6 +7592,9 @@ ALTER TABLE [dbo].[Address]
 GO
 ALTER TABLE [dbo].[Address]
   ADD CONSTRAINT [Leg_Address] FOREIGN KEY ([LegId]) REFERENCES [dbo].[Leg]([Id])
+GO
+ALTER TABLE [dbo].[AreaPostcode]
+  ADD CONSTRAINT [AreaCode_AreaPostcode] FOREIGN KEY ([AreaId]) REFERENCES [dbo].[AreaCode]([Id])
 GO
 ALTER TABLE [dbo].[BatchPlantOutlet]
   ADD CONSTRAINT [Outlet_BatchPlantOutlet] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])

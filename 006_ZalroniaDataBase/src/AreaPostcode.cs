@@ -15,7 +15,7 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private string _AreaCode;
+		private EntityRef<AreaCode> _AreaCode;
 		
 		private System.Nullable<int> _AreaId;
 		
@@ -31,6 +31,7 @@ namespace Zalronia.DataBase
 		
 		public AreaPostcode()
 		{
+			this._AreaCode = default(EntityRef<AreaCode>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -47,24 +48,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Id = value;
 					this.SendPropertyChanged("Id");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AreaCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string AreaCode
-		{
-			get
-			{
-				return this._AreaCode;
-			}
-			set
-			{
-				if ((this._AreaCode != value))
-				{
-					this.SendPropertyChanging();
-					this._AreaCode = value;
-					this.SendPropertyChanged("AreaCode");
 				}
 			}
 		}
@@ -173,6 +156,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Postcode = value;
 					this.SendPropertyChanged("Postcode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AreaCode_AreaPostcode", Storage="_AreaCode", ThisKey="AreaId", OtherKey="Id", IsForeignKey=true)]
+		public AreaCode AreaCode
+		{
+			get
+			{
+				return this._AreaCode.Entity;
+			}
+			set
+			{
+				if ((this._AreaCode.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._AreaCode.Entity = value;
+					this.SendPropertyChanged("AreaCode");
 				}
 			}
 		}

@@ -23,7 +23,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _ExceptionTypeId;
 		
-		private bool _User;
+		private string _User;
 		
 		public CaseUserAssignedDefault()
 		{
@@ -119,8 +119,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_User", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool User
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_User", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string User
 		{
 			get
 			{

@@ -27,7 +27,7 @@ namespace Zalronia.DataBase
 		
 		private string _Charge2;
 		
-		private string _Days;
+		private System.Nullable<int> _Days;
 		
 		private bool _Deleted;
 		
@@ -159,8 +159,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Days", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Days
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Days", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Days
 		{
 			get
 			{

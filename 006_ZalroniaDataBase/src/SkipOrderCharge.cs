@@ -59,13 +59,13 @@ namespace Zalronia.DataBase
 		
 		private string _LookupCode;
 		
-		private System.Nullable<int> _OrderId;
+		private System.Nullable<long> _OrderId;
 		
 		private System.Nullable<short> _PeriodicChargeType;
 		
 		private bool _PortalCreated;
 		
-		private System.Nullable<int> _PortalId;
+		private System.Nullable<long> _PortalId;
 		
 		private bool _PreviousSystemPermit;
 		
@@ -568,8 +568,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> OrderId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> OrderId
 		{
 			get
 			{
@@ -622,8 +622,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> PortalId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> PortalId
 		{
 			get
 			{
