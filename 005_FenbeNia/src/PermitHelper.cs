@@ -908,7 +908,7 @@ namespace FenbeNia
             var skips = dc.SkipOrders
                 .Where(a => a.Deleted == false && 
                     a.SkipJobs.Any(j => j.Deleted == false) && 
-                    a.Status != (int)SkipOrderStatusType.Cancelled &&  
+                    a.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Cancelled &&  
                     a.Permits.Any(p => p.ToDate.HasValue && p.ToDate.Value.AddDays(-expiringDays) < DateTime.Now && p.ExtensionPermitId.HasValue == false && p.ExcludeFromAlerts == false && p.Deleted == false && (searchViaGroup ? permitGroup.Split(';').Contains(p.PermitArea.Group) : true)))
                 .OrderBy(a => a.Permits.Select(b => b.ToDate.Value).FirstOrDefault());
 

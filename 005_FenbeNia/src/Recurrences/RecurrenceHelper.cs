@@ -1181,7 +1181,7 @@ namespace FenbeNia.Recurrences
                  StartDate = et.Recurrence.StartDate,
                  GenerationStartDate = et.Recurrence.GenerationStartDate,
                  DayOffset = et.Recurrence.DayOffset,
-                 OrderStatus = et.Status,
+                 OrderStatus = et.Status.GetValueOrDefault(),
                  ScheduleJobId = et.Recurrence.ScheduleJobId,
                  DailyDay = et.Recurrence.DailyDay,
                  MonthlyDay = et.Recurrence.MonthlyDay,

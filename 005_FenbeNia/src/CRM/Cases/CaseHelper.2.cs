@@ -194,7 +194,7 @@ namespace FenbeNia.CRM.Cases
                     if (!string.IsNullOrEmpty(username) && !currentAssignees.Contains(username))
                     {
                         //ADD
-                        Event.EventAssignees.Add(new EventAssignee { Username = username, Created = DateTime.Now, CreatedBy = user, LastModified = DateTime.Now, LastModifiedBy = user });
+                        Event.EventAssignees.Add(new Zalronia.DataBase.EventAssignee { Username = username, Created = DateTime.Now, CreatedBy = user, LastModified = DateTime.Now, LastModifiedBy = user });
 
                         // Only assignees added in this call are emailed and notified. Existing
                         // ones are not re-notified.
@@ -570,7 +570,7 @@ namespace FenbeNia.CRM.Cases
                                              .Select(y => new EventAssignee
                                              {
                                                  Id = y.Id,
-                                                 EventId = y.EventId,
+                                                 EventId = y.EventId ?? 0,
                                                  Username = y.Username,
                                                  Email = MembershipHelper.GetUserEmail(y.Username)
                                              }).ToList(),

@@ -52,7 +52,7 @@ namespace FenbeNia.CRM.Cases
                                 StatusDescription = EventHelper.GetEventStatusDescriptionFromId(x.StatusId, dc),
                                 ActionDateVal = x.ActionDate,
                                 DateClosed = x.EndDate,
-                                Assignees = x.EventAssignees.OrderBy(y => y.Username).Where(y=>!y.Deleted).Select(y => new EventAssignee { Id = y.Id, EventId = y.EventId, Username = y.Username, Email = MembershipHelper.GetUserEmail(y.Username) }).ToList(),
+                                Assignees = x.EventAssignees.OrderBy(y => y.Username).Where(y=>!y.Deleted).Select(y => new EventAssignee { Id = y.Id, EventId = y.EventId ?? 0, Username = y.Username, Email = MembershipHelper.GetUserEmail(y.Username) }).ToList(),
                                 Created = x.Created,
                                 CreatedBy = x.CreatedBy,
                                 LastModifiedBy = x.LastModifiedBy,

@@ -87,7 +87,7 @@ namespace FenbeNia.CRM.Cases
                 //Images linked to the type of case when if we have one
                 if (storeTypeForType != Core.StoreType.ImageStoreDefaults)
                 {
-                    List<ImageHelper.ImageItem> images = ImageHelper.GetImages(caseData.TypeLookupId, storeTypeForType, false, dcImage);
+                    List<ImageHelper.ImageItem> images = ImageHelper.GetImages(caseData.TypeLookupId.GetValueOrDefault(), storeTypeForType, false, dcImage);
                     foreach (ImageHelper.ImageItem img in images)
                     {
                         // Only Id, Name, LookupId and Size are copied into the returned items.

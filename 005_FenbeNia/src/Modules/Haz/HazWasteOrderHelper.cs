@@ -555,9 +555,9 @@ namespace FenbeNia.Modules.Haz
                 {
                     foreach (HazPPEGroupItem item in ppeGroup.HazPPEGroupItems)
                     {
-                        if (!PPETypeInHazOrder(item.HazPPETypeId, hazId, dc))
+                        if (!PPETypeInHazOrder(item.HazPPETypeId.GetValueOrDefault(), hazId, dc))
                         {
-                            AddPPETypeToHazOrder(item.HazPPETypeId, hazId, username, dc);
+                            AddPPETypeToHazOrder(item.HazPPETypeId.GetValueOrDefault(), hazId, username, dc);
                         }
                     }
                 }
