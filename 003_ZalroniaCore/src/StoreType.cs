@@ -97,11 +97,9 @@ namespace Zalronia.Core
         MATERIAL = MaterialJob,
         MaterialOrderImage = MaterialOrder,
         Order = SkipOrder,
-        PriceFile = Supplier,
         QuoteImage = Quote,
         StockEntity = StockControlEntity,
         StockEntityItem = StockControlEntity,
-        SupplierLicense = Supplier,
         TradeContract = Contract,
         WEIGHBRIDGE = WeighbridgeJob,
         Weighbridge = WeighbridgeJob
