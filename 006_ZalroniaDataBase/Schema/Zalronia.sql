@@ -1733,7 +1733,7 @@ CREATE TABLE [dbo].[HazCustomLabel](
   [Id] Int NOT NULL IDENTITY,
   [Created] DateTime NOT NULL,
   [CreatedBy] NVarChar(MAX),
-  [Date] DateTime NOT NULL,
+  [Date] DateTime,
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
   [DisposalOutletCode] NVarChar(MAX),

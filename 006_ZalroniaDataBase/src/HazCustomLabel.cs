@@ -19,7 +19,7 @@ namespace Zalronia.DataBase
 		
 		private string _CreatedBy;
 		
-		private System.DateTime _Date;
+		private System.Nullable<System.DateTime> _Date;
 		
 		private bool _Deleted;
 		
@@ -115,8 +115,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime Date
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Date", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Date
 		{
 			get
 			{
