@@ -1732,7 +1732,7 @@ CREATE TABLE [dbo].[HazCustomLabel](
   [Id] Int NOT NULL IDENTITY,
   [Created] DateTime NOT NULL,
   [CreatedBy] NVarChar(MAX),
-  [Date] DateTime NOT NULL,
+  [Date] DateTime,
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
   [DisposalOutletCode] NVarChar(MAX),
@@ -5593,7 +5593,7 @@ CREATE TABLE [dbo].[SmartWasteWasteCarrier](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [SmartWasteCompanyId] Int,
-  [CarrierId] Int,
+  [CarrierId] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteWasteCarrier] PRIMARY KEY ([Id])
