@@ -5590,7 +5590,7 @@ CREATE TABLE [dbo].[SmartWasteWasteCarrier](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [SmartWasteCompanyId] Int,
-  [CarrierId] Int,
+  [CarrierId] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteWasteCarrier] PRIMARY KEY ([Id])

@@ -27,7 +27,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _SmartWasteCompanyId;
 		
-		private System.Nullable<int> _CarrierId;
+		private string _CarrierId;
 		
 		private System.Nullable<System.DateTime> _LastModified;
 		
@@ -191,8 +191,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CarrierId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> CarrierId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CarrierId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CarrierId
 		{
 			get
 			{

@@ -129,9 +129,9 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _SkipOrderId;
 		
-		private string _Surcharge;
+		private System.Nullable<decimal> _Surcharge;
 		
-		private string _SurchargeAmountOver;
+		private System.Nullable<decimal> _SurchargeAmountOver;
 		
 		private string _ThirdPartyProduct;
 		
@@ -1261,8 +1261,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Surcharge", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Surcharge
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Surcharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Surcharge
 		{
 			get
 			{
@@ -1279,8 +1279,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeAmountOver", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SurchargeAmountOver
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SurchargeAmountOver", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> SurchargeAmountOver
 		{
 			get
 			{
