@@ -70,7 +70,7 @@ namespace FenbeNia.External.WebPortal
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "portalskipjobid", Value = job.PortalSkipJobId.ToString() });
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "timecomplete", Value = job.TimeComplete });
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "waitingtime", Value = job.WaitingTime });
-                    exchangeItem.Items.Add(new ExchangeRecordItem { Name = "waitingtimecharge", Value = job.WaitingTimeCharge });
+                    exchangeItem.Items.Add(new ExchangeRecordItem { Name = "waitingtimecharge", Value = GetString(job.WaitingTimeCharge) });
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "wasteallocation", Value = job.WasteAllocation });
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "createdby", Value = job.CreatedBy });
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "cancellednotes", Value = job.CancellationNotes });

@@ -112,7 +112,7 @@ namespace FenbeNia.External.WebPortal {
                             newData.Items.Add(new ExchangeRecordItem { Name = "ticketcreatedby", Value = transaction.TicketCreatedBy });
                             newData.Items.Add(new ExchangeRecordItem { Name = "ticketorderedby", Value = transaction.TicketOrderedBy });
                             newData.Items.Add(new ExchangeRecordItem { Name = "ticketorderedfor", Value = transaction.TicketOrderedFor });
-                            newData.Items.Add(new ExchangeRecordItem { Name = "timestart", Value = transaction.TimeStart });
+                            newData.Items.Add(new ExchangeRecordItem { Name = "timestart", Value = GetString(transaction.TimeStart) });
                             newData.Items.Add(new ExchangeRecordItem { Name = "timestop", Value = transaction.TimeStop });
                             newData.Items.Add(new ExchangeRecordItem { Name = "driverfeedback", Value = transaction.DriverFeedback });
                             newData.Items.Add(new ExchangeRecordItem { Name = "notesmobile", Value = transaction.NotesMobile });
@@ -303,7 +303,7 @@ namespace FenbeNia.External.WebPortal {
                         portalTransaction.TicketCreatedBy = transaction.TicketCreatedBy;
                         portalTransaction.TicketOrderedBy = transaction.TicketOrderedBy;
                         portalTransaction.TicketOrderedFor = transaction.TicketOrderedFor;
-                        portalTransaction.TimeStart = transaction.TimeStart;
+                        portalTransaction.TimeStart = GetString(transaction.TimeStart);
                         portalTransaction.TimeStop = transaction.TimeStop;
                         portalTransaction.DriverFeedback = transaction.DriverFeedback;
                         portalTransaction.NotesMobile = transaction.NotesMobile;
@@ -379,7 +379,7 @@ namespace FenbeNia.External.WebPortal {
                         portalTransaction.externalSupplier = externalSupplier;
 
                         portalTransaction.WaitingTime = transaction.WaitingTime;
-                        portalTransaction.WaitingTimeValue = transaction.WaitingTimeValue;
+                        portalTransaction.WaitingTimeValue = GetString(transaction.WaitingTimeValue);
                         portalTransaction.OriginalTransactionId = transaction.OriginalTransactionId;
                         if (transaction.WeighbridgeTicketId.HasValue) {
                             var wbj = dc.WeighbridgeJobs.Where(a => a.Id == transaction.WeighbridgeTicketId).FirstOrDefault();
@@ -439,9 +439,9 @@ namespace FenbeNia.External.WebPortal {
                         decimal data2 = imageIds.Count();
                         int iterations2 = (int)(data2 / iteratorBatchSize) + (data2 % iteratorBatchSize != 0 ? 1 : 0);
                         for (int i = 0; i <= iterations2 - 1; i++) {
-                            List<int> listOfImageId = imageIds.Skip(i * iteratorBatchSize).Take(iteratorBatchSize).ToList();
+                            List<long> listOfImageId = imageIds.Skip(i * iteratorBatchSize).Take(iteratorBatchSize).ToList();
 
-                            foreach (int imageId in listOfImageId) {
+                            foreach (long imageId in listOfImageId) {
                                 SendImage(imageId, wscreatedby, dc, dcStore);
                             }
                         }
@@ -451,9 +451,9 @@ namespace FenbeNia.External.WebPortal {
                         data2 = imageIds2.Count();
                         int iterations3 = (int)(data2 / iteratorBatchSize) + (data2 % iteratorBatchSize != 0 ? 1 : 0);
                         for (int i = 0; i <= iterations3 - 1; i++) {
-                            List<int> listOfImageId = imageIds2.Skip(i * iteratorBatchSize).Take(iteratorBatchSize).ToList();
+                            List<long> listOfImageId = imageIds2.Skip(i * iteratorBatchSize).Take(iteratorBatchSize).ToList();
 
-                            foreach (int imageId in listOfImageId) {
+                            foreach (long imageId in listOfImageId) {
                                 SendImage(imageId, wscreatedby, dc, dcStore);
                             }
                         }
@@ -466,9 +466,9 @@ namespace FenbeNia.External.WebPortal {
                             data2 = wbImageIds.Count();
                             int iterations4 = (int)(data2 / iteratorBatchSize) + (data2 % iteratorBatchSize != 0 ? 1 : 0);
                             for (int i = 0; i <= iterations4 - 1; i++) {
-                                List<int> listOfImageId = wbImageIds.Skip(i * iteratorBatchSize).Take(iteratorBatchSize).ToList();
+                                List<long> listOfImageId = wbImageIds.Skip(i * iteratorBatchSize).Take(iteratorBatchSize).ToList();
 
-                                foreach (int imageId in listOfImageId) {
+                                foreach (long imageId in listOfImageId) {
                                     SendImage(imageId, wscreatedby, dc, dcStore);
                                 }
                             }
