@@ -5668,8 +5668,8 @@ CREATE TABLE [dbo].[SolderiaJob](
   [SiteContactPhone] NVarChar(MAX),
   [SkipJobId] BigInt,
   [SkipOrderId] BigInt,
-  [Surcharge] NVarChar(MAX),
-  [SurchargeAmountOver] NVarChar(MAX),
+  [Surcharge] Decimal(18,2),
+  [SurchargeAmountOver] Decimal(18,2),
   [ThirdPartyProduct] NVarChar(MAX),
   [ThirdPartyWasteType] NVarChar(MAX),
   [WasteTypeId] Int,
@@ -6704,6 +6704,7 @@ CREATE TABLE [dbo].[Transaction](
   [Week] NVarChar(MAX),
   [WeighbridgeWasteInConfirmationCodes] NVarChar(MAX),
   [HazTypeId] Int,
+  [SmartWasteId] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Transaction] PRIMARY KEY ([Id])
   )
 GO

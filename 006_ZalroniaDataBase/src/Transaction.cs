@@ -447,6 +447,8 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<TransactionAssociatedTicketNo> _TransactionAssociatedTicketNos;
 		
+		private string _SmartWasteId;
+		
 		public Transaction()
 		{
 			this._TransactionAssociatedTicketNos = new EntitySet<TransactionAssociatedTicketNo>(new Action<TransactionAssociatedTicketNo>(this.attach_TransactionAssociatedTicketNos), new Action<TransactionAssociatedTicketNo>(this.detach_TransactionAssociatedTicketNos));
@@ -4437,6 +4439,24 @@ namespace Zalronia.DataBase
 			set
 			{
 				this._TransactionAssociatedTicketNos.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string SmartWasteId
+		{
+			get
+			{
+				return this._SmartWasteId;
+			}
+			set
+			{
+				if ((this._SmartWasteId != value))
+				{
+					this.SendPropertyChanging();
+					this._SmartWasteId = value;
+					this.SendPropertyChanged("SmartWasteId");
+				}
 			}
 		}
 		
