@@ -1216,7 +1216,7 @@ namespace FenbeNia.Recurrences
                 HasMultipleItems = et.MaterialOrderItems.Where(r => r.Deleted == false && r.IsRecurrence == true).Count() > 1 ? "block" : "none",
                 Type = OperationJobType.MATERIAL.ToString(),
                 DayOffset = et.Recurrence.DayOffset,
-                OrderStatus = et.Status,
+                OrderStatus = et.Status.GetValueOrDefault(),
                 GenerationStartDate = et.Recurrence.StartDate,
                 RecurrenceId = et.Recurrenceid,
                 StartDate = et.Recurrence.StartDate,
