@@ -6707,6 +6707,7 @@ CREATE TABLE [dbo].[Transaction](
   [Week] NVarChar(MAX),
   [WeighbridgeWasteInConfirmationCodes] NVarChar(MAX),
   [HazType] Int NOT NULL,
+  [SmartWasteId] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Transaction] PRIMARY KEY ([Id])
   )
 GO
