@@ -3131,7 +3131,7 @@ CREATE TABLE [dbo].[OutletWasteRatio](
   [ProductId] Int,
   [EnergyRecoveryRatio] Decimal(18,2),
   [RecycleRatio] Decimal(18,2),
-  [SmartWasteWasteManagementRoute] NVarChar(MAX),
+  [SmartWasteWasteManagementRoute] Int,
   CONSTRAINT [PK_dbo.OutletWasteRatio] PRIMARY KEY ([Id])
   )
 GO
@@ -3945,6 +3945,8 @@ CREATE TABLE [dbo].[Questionnaire](
   [FooterMsg] NVarChar(MAX),
   [Name] NVarChar(MAX),
   [Title] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Questionnaire] PRIMARY KEY ([Id])
   )
 GO
@@ -5332,7 +5334,7 @@ CREATE TABLE [dbo].[SkipOrder](
   [DutyOfCareCharge] Decimal(18,2),
   [DutyOfCareDue] DateTime,
   [DutyOfCarePaymentDue] DateTime,
-  [DutyOfCarePaymentRequired] NVarChar(MAX),
+  [DutyOfCarePaymentRequired] Bit NOT NULL,
   [DutyOfCareRequired] Bit NOT NULL,
   [ExcludeFromSiteLevelDOC] Bit NOT NULL,
   [ExternalRef1] NVarChar(MAX),
@@ -5530,6 +5532,7 @@ CREATE TABLE [dbo].[SmartWasteProject](
   [Name] NVarChar(MAX),
   [Postcode] NVarChar(MAX),
   [LocationId] Int,
+  [Location] NVarChar(MAX),
   [BreeamScheme] NVarChar(MAX),
   [Classification] NVarChar(MAX),
   [ClientType] NVarChar(MAX),
@@ -6662,7 +6665,7 @@ CREATE TABLE [dbo].[Transaction](
   [BatchNo] NVarChar(MAX),
   [ConcreteTiemStopPour] DateTime,
   [ConcreteTimeStartPour] DateTime,
-  [ConcreteUnauthorisedWater] NVarChar(MAX),
+  [ConcreteUnauthorisedWater] Decimal(18,2),
   [ConcreteUncarriedQuantity] Decimal(18,2),
   [ContractInvoiceTypeId] Int,
   [Day] NVarChar(MAX),
@@ -6703,7 +6706,7 @@ CREATE TABLE [dbo].[Transaction](
   [WasteAnalysisViaStandaloneSystem] Bit NOT NULL,
   [Week] NVarChar(MAX),
   [WeighbridgeWasteInConfirmationCodes] NVarChar(MAX),
-  [HazTypeId] Int,
+  [HazType] Int NOT NULL,
   [SmartWasteId] NVarChar(MAX),
   CONSTRAINT [PK_dbo.Transaction] PRIMARY KEY ([Id])
   )
@@ -9025,9 +9028,6 @@ GO
 ALTER TABLE [dbo].[SmartWasteProject]
   ADD CONSTRAINT [SmartWasteCompany_SmartWasteProject] FOREIGN KEY ([SmartWasteCompanyId]) REFERENCES [dbo].[SmartWasteCompany]([Id])
 GO
-ALTER TABLE [dbo].[SmartWasteProject]
-  ADD CONSTRAINT [Location_SmartWasteProject] FOREIGN KEY ([LocationId]) REFERENCES [dbo].[Location]([Id])
-GO
 ALTER TABLE [dbo].[SmartWasteUserAccount]
   ADD CONSTRAINT [Account_SmartWasteUserAccount] FOREIGN KEY ([AccountId]) REFERENCES [dbo].[Account]([Id])
 GO
@@ -9291,9 +9291,6 @@ ALTER TABLE [dbo].[Transaction]
 GO
 ALTER TABLE [dbo].[Transaction]
   ADD CONSTRAINT [ProjectPhase_Transaction] FOREIGN KEY ([ProjectPhaseId]) REFERENCES [dbo].[ProjectPhase]([Id])
-GO
-ALTER TABLE [dbo].[Transaction]
-  ADD CONSTRAINT [HazType_Transaction] FOREIGN KEY ([HazTypeId]) REFERENCES [dbo].[HazType]([Id])
 GO
 ALTER TABLE [dbo].[Transaction]
   ADD CONSTRAINT [TimeSlot_Transaction] FOREIGN KEY ([TimeSlotId]) REFERENCES [dbo].[TimeSlot]([Id])
