@@ -108,7 +108,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.TradeWaste
                     var address = dc.Addresses.FirstOrDefault(a => a.Id == addressGroup.Key.AddressId.Value);
                     if (address != null)
                     {
-                        var jd = JobDataHelper.CreateJobData(round, address, addressGroup.Key.TimeSlotId, addressGroup.Key.TimeSlotDescription, addressGroup.ToList(), dc);
+                        var jd = JobDataHelper.CreateJobData(round, address, addressGroup.Key.TimeSlotId, addressGroup.Key.TimeSlotDescription, addressGroup.ToList(), dc, false);
                         message.Jobs.Add(jd);
                     }
                 }
@@ -148,7 +148,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.TradeWaste
             {
                 // The ordered query runs again here, so the job's collections keep the same order
                 // as in the full replace.
-                var jd = JobDataHelper.CreateJobData(round, col.Address, col.TimeSlotId, TimeSlotHelper.GetTimeSlotCodeFromId(col.TimeSlotId, dc), k2.ToList(), dc);
+                var jd = JobDataHelper.CreateJobData(round, col.Address, col.TimeSlotId, col.TimeSlotId.HasValue ? TimeSlotHelper.GetTimeSlotCodeFromId(col.TimeSlotId.Value, dc) : "", k2.ToList(), dc, false);
                 message.Jobs.Add(jd);
             }
             #endregion
