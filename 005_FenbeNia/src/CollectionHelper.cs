@@ -1097,11 +1097,11 @@ namespace FenbeNia
                         //does PBW setting have any banding setup
                         int? bandingPeriod = productContract.TradeContractItem.PriceBandings.Where(x => !x.Deleted)?.Select(x => x.BandingPeriodId)?.FirstOrDefault();
 
-                        if (bandingPeriod == (int)Zalronia.Core.PriceHelper.BandingPeriod.Cumulative)
+                        if (bandingPeriod == (int)Zalronia.Core.PriceBandingPeriod.CumulativeJob)
                         {
                             pbData = Prices.PriceHelper.GetCumulativeBandsQuantityProductPrice(Core.PriceBandingType.TradeContractItem, productContract.TradeContractItem.Id, bincharge, productContract.TradeContractItem.PBWRate, productContract.TradeContractItem.PBWRate, null, user, dc);
                         }
-                        else if (bandingPeriod == (int)Zalronia.Core.PriceHelper.BandingPeriod.Fixed)
+                        else if (bandingPeriod == (int)Zalronia.Core.PriceBandingPeriod.FixedJob)
                         {
                             pbData = Prices.PriceHelper.GetFixedBandsQuantityProductPrice(Core.PriceBandingType.TradeContractItem, productContract.TradeContractItem.Id, bincharge, productContract.TradeContractItem.PBWRate, productContract.TradeContractItem.PBWRate, null, user, dc);
                         }
