@@ -347,7 +347,7 @@ CREATE TABLE [dbo].[Address](
   [ConsignmentNoPrefix] NVarChar(MAX),
   [PaymentTypeOutDefaultId] Int,
   [RestrictedOrderNo] Bit NOT NULL,
-  [WaitingTimeCharge] NVarChar(MAX),
+  [WaitingTimeCharge] Decimal(18,2),
   [LegId] Int,
   CONSTRAINT [PK_dbo.Address] PRIMARY KEY ([Id])
   )
@@ -2721,7 +2721,7 @@ CREATE TABLE [dbo].[MaterialJob](
   [WasteAllocation] NVarChar(MAX),
   [WasteAnalysisNotes] NVarChar(MAX),
   [Created] DateTime,
-  [Miles] Decimal(18,2),
+  [Miles] Int,
   [PaymentId] BigInt,
   [Analysis1] NVarChar(MAX),
   [Analysis2] NVarChar(MAX),
@@ -5929,7 +5929,7 @@ CREATE TABLE [dbo].[TareWeight](
   [InputType] NChar(1),
   [ProductId] Int,
   [TallyNo] NVarChar(MAX),
-  [Value] Decimal(18,2),
+  [Value] Int,
   CONSTRAINT [PK_dbo.TareWeight] PRIMARY KEY ([Id])
   )
 GO

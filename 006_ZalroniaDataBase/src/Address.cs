@@ -221,7 +221,7 @@ namespace Zalronia.DataBase
 		
 		private bool _RestrictedOrderNo;
 		
-		private string _WaitingTimeCharge;
+		private System.Nullable<decimal> _WaitingTimeCharge;
 		
 		private System.Nullable<int> _LegId;
 		
@@ -1722,8 +1722,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTimeCharge", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string WaitingTimeCharge
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WaitingTimeCharge", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> WaitingTimeCharge
 		{
 			get
 			{

@@ -243,7 +243,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _Created;
 		
-		private System.Nullable<decimal> _Miles;
+		private System.Nullable<int> _Miles;
 		
 		private EntitySet<Payment> _Payments;
 		
@@ -2546,8 +2546,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Miles", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> Miles
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Miles", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Miles
 		{
 			get
 			{

@@ -31,7 +31,7 @@ namespace Zalronia.DataBase
 		
 		private string _TallyNo;
 		
-		private System.Nullable<decimal> _Value;
+		private System.Nullable<int> _Value;
 		
 		public TareWeight()
 		{
@@ -220,8 +220,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Value", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> Value
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Value", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Value
 		{
 			get
 			{
