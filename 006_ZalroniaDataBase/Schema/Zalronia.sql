@@ -2649,7 +2649,7 @@ CREATE TABLE [dbo].[MaterialJob](
   [ConcreteExtraWaterSignedBy] NVarChar(MAX),
   [ConcreteTimeStartPour] DateTime,
   [ConcreteTimeStopPour] DateTime,
-  [ConcreteUnauthorisedWater] NVarChar(MAX),
+  [ConcreteUnauthorisedWater] Decimal(18,2),
   [ConcreteUncarriedQuantity] Decimal(18,2),
   [CustomerFeedbackRating] Int,
   [Driver] NVarChar(MAX),

@@ -95,7 +95,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _ConcreteTimeStopPour;
 		
-		private string _ConcreteUnauthorisedWater;
+		private System.Nullable<decimal> _ConcreteUnauthorisedWater;
 		
 		private System.Nullable<decimal> _ConcreteUncarriedQuantity;
 		
@@ -1186,8 +1186,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUnauthorisedWater", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ConcreteUnauthorisedWater
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUnauthorisedWater", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ConcreteUnauthorisedWater
 		{
 			get
 			{
