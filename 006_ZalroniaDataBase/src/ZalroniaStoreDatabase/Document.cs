@@ -17,7 +17,7 @@ namespace ZalroniaStoreDatabase
 		
 		private string _ContentType;
 		
-		private System.DateTime _Created;
+		private System.Nullable<System.DateTime> _Created;
 		
 		private string _CreatedBy;
 		
@@ -47,7 +47,7 @@ namespace ZalroniaStoreDatabase
 		
 		private int _Target;
 		
-		private int _Type;
+		private System.Nullable<int> _Type;
 		
 		private bool _UploadedViaPortal;
 		
@@ -95,8 +95,8 @@ namespace ZalroniaStoreDatabase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime Created
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
 		{
 			get
 			{
@@ -365,8 +365,8 @@ namespace ZalroniaStoreDatabase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int Type
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Type", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> Type
 		{
 			get
 			{
