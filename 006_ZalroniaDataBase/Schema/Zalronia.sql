@@ -4891,7 +4891,7 @@ CREATE TABLE [dbo].[RunTracker](
 GO
 CREATE TABLE [dbo].[SageAccountStatus](
   [Id] Int NOT NULL IDENTITY,
-  [SageId] Int NOT NULL,
+  [SageId] Int,
   [SageStatus] NVarChar(MAX),
   [IsCash] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SageAccountStatus] PRIMARY KEY ([Id])
@@ -5581,7 +5581,6 @@ CREATE TABLE [dbo].[SmartWasteUser](
   [LastModifiedBy] NVarChar(MAX),
   [PrivateKey] NVarChar(MAX),
   [PublicKey] NVarChar(MAX),
-  [SmartWasteCompanyUsers] NVarChar(MAX),
   [Username] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SmartWasteUser] PRIMARY KEY ([Id])
   )

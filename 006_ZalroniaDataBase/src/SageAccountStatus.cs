@@ -15,7 +15,7 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _SageId;
+		private System.Nullable<int> _SageId;
 		
 		private string _SageStatus;
 		
@@ -43,8 +43,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SageId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int SageId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SageId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SageId
 		{
 			get
 			{

@@ -29,14 +29,15 @@ namespace Zalronia.DataBase
 		
 		private string _PublicKey;
 		
-		private string _SmartWasteCompanyUsers;
-		
 		private string _Username;
+		
+		private EntitySet<SmartWasteCompanyUser> _SmartWasteCompanyUsers;
 		
 		private EntitySet<SmartWasteUserAccount> _SmartWasteUserAccounts;
 		
 		public SmartWasteUser()
 		{
+			this._SmartWasteCompanyUsers = new EntitySet<SmartWasteCompanyUser>(new Action<SmartWasteCompanyUser>(this.attach_SmartWasteCompanyUsers), new Action<SmartWasteCompanyUser>(this.detach_SmartWasteCompanyUsers));
 			this._SmartWasteUserAccounts = new EntitySet<SmartWasteUserAccount>(new Action<SmartWasteUserAccount>(this.attach_SmartWasteUserAccounts), new Action<SmartWasteUserAccount>(this.detach_SmartWasteUserAccounts));
 		}
 		
@@ -184,24 +185,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteCompanyUsers", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string SmartWasteCompanyUsers
-		{
-			get
-			{
-				return this._SmartWasteCompanyUsers;
-			}
-			set
-			{
-				if ((this._SmartWasteCompanyUsers != value))
-				{
-					this.SendPropertyChanging();
-					this._SmartWasteCompanyUsers = value;
-					this.SendPropertyChanged("SmartWasteCompanyUsers");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Username", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
 		public string Username
 		{
@@ -217,6 +200,19 @@ namespace Zalronia.DataBase
 					this._Username = value;
 					this.SendPropertyChanged("Username");
 				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SmartWasteUser_SmartWasteCompanyUser", Storage="_SmartWasteCompanyUsers", ThisKey="Id", OtherKey="SmartWasteUserId")]
+		public EntitySet<SmartWasteCompanyUser> SmartWasteCompanyUsers
+		{
+			get
+			{
+				return this._SmartWasteCompanyUsers;
+			}
+			set
+			{
+				this._SmartWasteCompanyUsers.Assign(value);
 			}
 		}
 		
@@ -251,6 +247,18 @@ namespace Zalronia.DataBase
 			{
 				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
+		}
+		
+		private void attach_SmartWasteCompanyUsers(SmartWasteCompanyUser entity)
+		{
+			this.SendPropertyChanging();
+			entity.SmartWasteUser = this;
+		}
+		
+		private void detach_SmartWasteCompanyUsers(SmartWasteCompanyUser entity)
+		{
+			this.SendPropertyChanging();
+			entity.SmartWasteUser = null;
 		}
 		
 		private void attach_SmartWasteUserAccounts(SmartWasteUserAccount entity)
