@@ -154,7 +154,7 @@ namespace FenbeNia.Finance.CreditControl
 										  Vat = inv.TotalVat,
 										  InvoiceDate = inv.InvoiceDate,
 										  RunType = inv.RunType != null ? inv.RunType : "D",
-										  IECustomer = inv.Account.Internal.HasValue && inv.Account.Internal.Value == true ? "I" : "E",
+										  IECustomer = inv.Account.Internal == true ? "I" : "E",
 										  TotalGross = inv.TotalGross,
 
 										  CompanyCode = inv.InvoiceRunTracker.Company != null ? inv.InvoiceRunTracker.Company.CompanyCode : ""

@@ -251,7 +251,7 @@ namespace FenbeNia.Finance.Posting
                 HaulagePriceTotal = (r.HaulPriceTotal.HasValue ? r.HaulPriceTotal.Value : 0) * creditNoteMultiplier,
                 CashSale =  r.TransactionItem != null && r.TransactionItem.Transaction != null && r.TransactionItem.Transaction.CashSale != null ? r.TransactionItem.Transaction.CashSale.Value : false
                                //For non cash sale on a cash account ignore the cash only nominals 
-                               && (r.Invoice.Account == null ? false : !r.Invoice.Account.CashSalesAc.HasValue || r.Invoice.Account.CashSalesAc.Value == false),
+                               && (r.Invoice.Account == null ? false : r.Invoice.Account.CashSalesAc == false),
             })
             .ToList();        
         }
