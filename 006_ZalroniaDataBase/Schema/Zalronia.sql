@@ -5324,7 +5324,7 @@ CREATE TABLE [dbo].[SkipOrder](
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
   [CreatedUserDate] DateTime,
-  [CrossHired] NVarChar(MAX),
+  [CrossHired] Bit NOT NULL,
   [CustOrderNo] NVarChar(MAX),
   [CustOrderNoExpiresDate] DateTime,
   [CustOrderNoExpiresJobCount] Int,

@@ -213,7 +213,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _CreatedUserDate;
 		
-		private string _CrossHired;
+		private bool _CrossHired;
 		
 		private string _CustOrderNo;
 		
@@ -2488,8 +2488,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CrossHired", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string CrossHired
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CrossHired", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CrossHired
 		{
 			get
 			{
