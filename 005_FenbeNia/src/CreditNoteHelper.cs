@@ -177,7 +177,7 @@ namespace FenbeNia
 
                     foreach (var tiId in newTransactionItemIds)
                     {
-                        var newTransactionId = TransactionHelper.CreateTransaction(tiId, Transaction.EventType.Credit, SingleChargeType.DailyPrice, new TransactionHelper.TransactionParamaters()
+                        var newTransactionId = TransactionHelper.CreateTransaction(tiId, Transaction.EventType.CreditNote, SingleChargeType.DailyPrice, new TransactionHelper.TransactionParamaters()
                         {
                             CustomerOrderNo = customerOrderNo
                         }, currentUser, dc, dcImage);
@@ -398,7 +398,7 @@ namespace FenbeNia
                                     {
                                         transactionId = newTransactionId.Value,
                                         ticketId = oldItem.TransactionItemId,
-                                        type = Transaction.EventType.Credit,
+                                        type = Transaction.EventType.CreditNote,
                                         itemType = Transaction.ItemType.Tonnage,
                                         overridePrice = invoiceItem.NettValue,
                                         overrideNotes = "Original Transaction: " + oldItem.TransactionItemId,
@@ -440,7 +440,7 @@ namespace FenbeNia
                                     _invItem.TransactionItemId = TransactionHelper.CreateTransactionItem(
                                         newTransactionId,
                                         null,
-                                        Transaction.EventType.Credit,
+                                        Transaction.EventType.CreditNote,
                                         Transaction.ItemType.Tonnage,
                                         invoiceItem.NettValue,
                                         "No original transaction, From Invoice: " + invoiceId + ", Credit Reason: " + creditReason,
@@ -678,7 +678,7 @@ namespace FenbeNia
 
                 foreach (var taId in transactionIds)
                 {
-                    var newTransactionId = WSTransactionHelper.CreateTransaction(taId, Zalronia.Core.Transaction.EventType.Credit, SingleChargeType.DailyPrice, new WSTransactionHelper.TransactionParamaters()
+                    var newTransactionId = WSTransactionHelper.CreateTransaction(taId, Zalronia.Core.Transaction.EventType.CreditNote, SingleChargeType.DailyPrice, new WSTransactionHelper.TransactionParamaters()
                     {
                         OverrideNotes = "Original Transaction: ",
                         CustomerOrderNo = customerOrderNo
@@ -735,7 +735,7 @@ namespace FenbeNia
                             var transItemId = WSTransactionHelper.CreateTransactionItem(
                              newTransactionId,
                              oldItem.Id,
-                             Zalronia.Core.Transaction.EventType.Credit,
+                             Zalronia.Core.Transaction.EventType.CreditNote,
                             Zalronia.Core.Transaction.ItemType.Tonnage,
                             creditItem.NettValue,
                             "Original Transaction: " + oldItem.Id,
@@ -865,13 +865,13 @@ namespace FenbeNia
                     {
                         switch ((Zalronia.Core.Transaction.EventType)oldTransItem.Transaction.EventTypeId)
                         {
-                            case Zalronia.Core.Transaction.EventType.Skip:
+                            case Zalronia.Core.Transaction.EventType.SkipTicket:
                                 TransactionSkipHelper.GenerateTransItemComponents(dc.SkipJobs.FirstOrDefault(x => x.Id == transItem.Transaction.SkipTicketId), transItem, transItem.Transaction, currentUser, dc);
                                 break;
-                            case Zalronia.Core.Transaction.EventType.WasteAnalysis:
+                            case Zalronia.Core.Transaction.EventType.HazTicket:
                                 TransactionWeighbridgeHelper.CreateWasteAnalysisComponentsByTransItem(transItem, currentUser, dc);
                                 break;
-                            case Zalronia.Core.Transaction.EventType.Material:
+                            case Zalronia.Core.Transaction.EventType.MaterialTicket:
                                 if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("wastereportincludematerialcomponents", dc), false))
                                 {
                                     FenbeNia.Transactions.TransactionMaterialHelper.GenerateTransItemComponents(transItem, transItem.Transaction, currentUser, dc);
@@ -904,7 +904,7 @@ namespace FenbeNia
         {
             var surchargePerVehicle = -1;
             var vatPercVal = 100;
-            var transactionId = FenbeNia.Transactions.TransactionHelper.CreateTransaction(null, Zalronia.Core.Transaction.EventType.Credit, (Zalronia.Core.SingleChargeType)SingleChargeType.DailyPrice, new TransactionHelper.TransactionParamaters() { OverridePrice = -nett, OverrideNotes = creditReason, AddressId = addressId, OverrideEventTimestamp = date, TicketNo = ticketNo }, currentUser, dc, dcImage);
+            var transactionId = FenbeNia.Transactions.TransactionHelper.CreateTransaction(null, Zalronia.Core.Transaction.EventType.CreditNote, (Zalronia.Core.SingleChargeType)SingleChargeType.DailyPrice, new TransactionHelper.TransactionParamaters() { OverridePrice = -nett, OverrideNotes = creditReason, AddressId = addressId, OverrideEventTimestamp = date, TicketNo = ticketNo }, currentUser, dc, dcImage);
 
 
             string invoiceVatDecimalPlaces = SettingsHelper.LoadSetting("invoicevatdecimalplaces", dc);
@@ -961,7 +961,7 @@ namespace FenbeNia
             decimal? totalNett = 0.00M;
             decimal? totalVat = 0.00M;
 
-            var transactionItemId = TransactionHelper.CreateTransactionItem(transactionId, null, Zalronia.Core.Transaction.EventType.Credit, Zalronia.Core.Transaction.ItemType.Tonnage, -nett, creditReason, currentUser, addressId, date, null, qty * surchargePerVehicle, ppu, null, outletId, dc);
+            var transactionItemId = TransactionHelper.CreateTransactionItem(transactionId, null, Zalronia.Core.Transaction.EventType.CreditNote, Zalronia.Core.Transaction.ItemType.Tonnage, -nett, creditReason, currentUser, addressId, date, null, qty * surchargePerVehicle, ppu, null, outletId, dc);
 
             var item = new InvoiceItem()
             {
@@ -1225,7 +1225,7 @@ namespace FenbeNia
 
                 foreach (var taId in transactionIds)
                 {
-                    var newTransactionId = WSTransactionHelper.CreateTransaction(taId, Zalronia.Core.Transaction.EventType.Credit, (Zalronia.Core.SingleChargeType)SingleChargeType.DailyPrice, new WSTransactionHelper.TransactionParamaters()
+                    var newTransactionId = WSTransactionHelper.CreateTransaction(taId, Zalronia.Core.Transaction.EventType.CreditNote, (Zalronia.Core.SingleChargeType)SingleChargeType.DailyPrice, new WSTransactionHelper.TransactionParamaters()
                     {
                         OverrideNotes = "Original Transaction: "
                     }, user, dc, dcImage);
@@ -1260,7 +1260,7 @@ namespace FenbeNia
                         { 
                             ticketId = originalTransItem.Id,
                             transactionId = newTrasID,
-                            type = Zalronia.Core.Transaction.EventType.Credit,
+                            type = Zalronia.Core.Transaction.EventType.CreditNote,
                             itemType = Zalronia.Core.Transaction.ItemType.Product,
                             invoiceId = newInv.Id,
                             accountId = accountId,

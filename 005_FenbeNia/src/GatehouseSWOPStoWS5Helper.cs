@@ -108,7 +108,7 @@ namespace FenbeNia
 
                                         if (transaction == null)
                                         {
-                                            var eventTypeId = Core.Transaction.EventType.Collection;
+                                            var eventTypeId = Core.Transaction.EventType.TradeCollection;
                                             transaction = new Zalronia.DataBase.Transaction();
                                             transaction.Created = DateTime.Now;
                                             transaction.CreatedBy = user;

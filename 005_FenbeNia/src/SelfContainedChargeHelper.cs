@@ -261,7 +261,7 @@ namespace FenbeNia
                                 {
                                     long? transactionId = TransactionHelper.CreateTransaction(
                                         dq.Id,
-                                        Core.Transaction.EventType.Trade,
+                                        Core.Transaction.EventType.TradeCollection,
                                         Core.SingleChargeType.SCC,
                                         new TransactionHelper.TransactionParamaters()
                                         {

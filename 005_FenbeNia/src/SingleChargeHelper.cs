@@ -110,10 +110,10 @@ namespace FenbeNia
         dc.SubmitChanges();
 
         //  log the action
-        TransactionHelper.CreateTransaction(_charge.Id, EventType.SingleChargeCreated, SingleChargeType.Standard, new TransactionHelper.TransactionParamaters(), currentUser, dc, dcImage);
+        TransactionHelper.CreateTransaction(_charge.Id, EventType.SingleCharge, SingleChargeType.Standard, new TransactionHelper.TransactionParamaters(), currentUser, dc, dcImage);
 
         // the above call to CreateTransaction buried our Transaction Id away in the ZalroniaGateway, so get it back to save into the waste_sc table
-        var transactionIdRaw = dc.Transactions.Where(t => t.EventTypeId == (int)EventType.SingleChargeGenerated && t.AddressId == _charge.AddressId).OrderByDescending(t => t.Created).Select(t => t.Id).FirstOrDefault();
+        var transactionIdRaw = dc.Transactions.Where(t => t.EventTypeId == (int)EventType.SingleCharge && t.AddressId == _charge.AddressId).OrderByDescending(t => t.Created).Select(t => t.Id).FirstOrDefault();
         // If no transaction matches, FirstOrDefault gives 0, so TransactionId is stored as 0
         // rather than null.
         long? transactionId = new long?(transactionIdRaw);

@@ -128,7 +128,7 @@ namespace FenbeNia
 						var lastRentalCharge = dc.TransactionItems.Where(a => a.Deleted == false
 						 && a.Transaction != null
 						 && a.Transaction.SkipOrderId == item.Id
-						 && a.Transaction.EventTypeId == (int)EventType.DeliveryTicket
+						 && a.Transaction.EventTypeId == (int)EventType.SkipTicket
 						 && a.EventItemTypeId == (int)ItemType.Product
 						 && (a.UnitOfSaleCode == "RENTD" || a.UnitOfSaleCode == "RENTW" || a.UnitOfSaleCode == "RENTM")
 						 && a.Deleted == false && a.Transaction.Deleted == false).OrderByDescending(a => a.Transaction.EventTimestamp).FirstOrDefault();

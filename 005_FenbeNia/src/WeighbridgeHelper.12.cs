@@ -153,7 +153,7 @@ namespace FenbeNia
                         if (!hazFull)
                         {
                             WeighbridgeHelper.FillSkipTicketDetails(weighbridgeJob, dc, user);
-                            FenbeNia.Transactions.TransactionHelper.CreateTransaction(new long?(weighbridgeJob.Id), Zalronia.Core.Transaction.EventType.Weighbridge, Zalronia.Core.SingleChargeType.None, new FenbeNia.Transactions.TransactionHelper.TransactionParamaters(), user, dc, dcImage);
+                            FenbeNia.Transactions.TransactionHelper.CreateTransaction(new long?(weighbridgeJob.Id), Zalronia.Core.Transaction.EventType.WeighbridgeTicket, Zalronia.Core.SingleChargeType.None, new FenbeNia.Transactions.TransactionHelper.TransactionParamaters(), user, dc, dcImage);
                             if (badDebt)
                             {
                                 weighbridgeJob.SkipJob.Status = 8;
@@ -296,7 +296,7 @@ namespace FenbeNia
                             || (weighbridgeJob.Outlet != null && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("wbgeneratematerialrecyclingintransaction", dc), false) && OutletHelper.IsRecyclingWasteIn(weighbridgeJob.Outlet.Code, dc))
                             || weighbridgeJob.Type == 7;
                         if (createTransaction)
-                            FenbeNia.Transactions.TransactionHelper.CreateTransaction(new long?(weighbridgeJob.Id), Zalronia.Core.Transaction.EventType.Weighbridge, Zalronia.Core.SingleChargeType.None, new FenbeNia.Transactions.TransactionHelper.TransactionParamaters(), user, dc, dcImage);
+                            FenbeNia.Transactions.TransactionHelper.CreateTransaction(new long?(weighbridgeJob.Id), Zalronia.Core.Transaction.EventType.WeighbridgeTicket, Zalronia.Core.SingleChargeType.None, new FenbeNia.Transactions.TransactionHelper.TransactionParamaters(), user, dc, dcImage);
                         if (extendedLogging)
                             LoggedDataHelper.Log(Zalronia.Core.LogAction.Update, "P4-6 Weighbridge, ticketno " + weighbridgeJob.TicketNo.ToString(), weighbridgeJob.AccountId, weighbridgeJob.AddressId, id.ToString(), Zalronia.Core.LogType.Weighbridge, dc, true);
                         weighbridgeJobComplete.SendMaterialEmail = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("MaterialJobWeighbridgeCompleteEmailEnable", dc), false);
@@ -409,7 +409,7 @@ namespace FenbeNia
                         }
                         else
                         {
-                            long? transId = FenbeNia.Transactions.TransactionHelper.CreateTransaction(new long?(weighbridgeJob.Id), Zalronia.Core.Transaction.EventType.Weighbridge, Zalronia.Core.SingleChargeType.None, new FenbeNia.Transactions.TransactionHelper.TransactionParamaters(), user, dc, dcImage);
+                            long? transId = FenbeNia.Transactions.TransactionHelper.CreateTransaction(new long?(weighbridgeJob.Id), Zalronia.Core.Transaction.EventType.WeighbridgeTicket, Zalronia.Core.SingleChargeType.None, new FenbeNia.Transactions.TransactionHelper.TransactionParamaters(), user, dc, dcImage);
                             // An invoice is made only for cash sales that got a transaction, are
                             // not type 4 or 5, have the setting on (on by default), and whose
                             // account allows invoices or who have no account. Date must have a

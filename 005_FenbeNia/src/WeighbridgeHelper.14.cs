@@ -291,7 +291,7 @@ namespace FenbeNia
 
                 if (trans)
                 {
-                    long? transactionId = TransactionHelper.CreateTransaction(weighbridgeJob.Id, Core.Transaction.EventType.WeighbridgeJob, Core.SingleChargeType.Standard, new TransactionHelper.TransactionParamaters(), user, dc, dcImage);
+                    long? transactionId = TransactionHelper.CreateTransaction(weighbridgeJob.Id, Core.Transaction.EventType.WeighbridgeTicket, Core.SingleChargeType.Standard, new TransactionHelper.TransactionParamaters(), user, dc, dcImage);
                 }
             }
         }

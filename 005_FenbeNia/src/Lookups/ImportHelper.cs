@@ -1513,7 +1513,7 @@ namespace FenbeNia.Lookups
                                                 activity = "B";
                                                 break;
                                             case "6":
-                                                record = EventType.INVOICE;
+                                                record = EventType.Invoice;
                                                 activity = "B";
                                                 break;
                                             case "7":

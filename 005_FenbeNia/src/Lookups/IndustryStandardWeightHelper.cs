@@ -169,7 +169,7 @@ namespace FenbeNia.Lookups
                             // batch.
                             continue;
                         }
-                        var transactionId = TransactionHelper.CreateTransaction(job.Id, EventType.Skip, SingleChargeType.ChargeDate, new TransactionHelper.TransactionParamaters(), user, dc, dcImage);                        
+                        var transactionId = TransactionHelper.CreateTransaction(job.Id, EventType.SkipTicket, SingleChargeType.ChargeDate, new TransactionHelper.TransactionParamaters(), user, dc, dcImage);                        
                         int? companyId = null;
                         if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("multicompany_enableusercompanies", dc), false))
                         {

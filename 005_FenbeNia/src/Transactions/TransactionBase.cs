@@ -484,7 +484,7 @@ namespace FenbeNia.Transactions
         {
             return dc.TransactionItems.Where(a => a.Deleted == false
                                             && a.Transaction.TicketNo != null && a.Transaction.TicketNo.ToString() == tipTicketNo
-                                            && a.Transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.AttendedWeighbridge).FirstOrDefault();
+                                            && a.Transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.WeighbridgeTicket).FirstOrDefault();
         }
 
         /// <summary>
@@ -504,7 +504,7 @@ namespace FenbeNia.Transactions
             return dc.Transactions.Where(a => a.Deleted == false &&
                                               (a.SkipTicketId == skipTicketId)
                                               && (invoiceId != null ? a.TransactionItems.Any(i => i.InvoiceId == invoiceId && i.Deleted == false) : true)
-                                              && (a.EventTypeId == (int)Core.Transaction.EventType.SkipReport || a.EventTypeId == (int)Core.Transaction.EventType.DailyReport
+                                              && (a.EventTypeId == (int)Core.Transaction.EventType.SkipTicket || a.EventTypeId == (int)Core.Transaction.EventType.DailyReport
                                                     || a.EventTypeId == (int)Core.Transaction.EventType.Flytip || a.EventTypeId == (int)Core.Transaction.EventType.BatchTicket)
                                               ).FirstOrDefault();
         }
@@ -517,7 +517,7 @@ namespace FenbeNia.Transactions
             return dc.Transactions.Where(a => a.Deleted == false &&
                                               (a.MaterialTicketId == materialTicketId)
                                               && (invoiceId != null ? a.TransactionItems.Any(i => i.InvoiceId == invoiceId && i.Deleted == false) : true)
-                                              && (a.EventTypeId == (int)Core.Transaction.EventType.MaterialRecycling 
+                                              && (a.EventTypeId == (int)Core.Transaction.EventType.MaterialTicket 
                                                   || a.EventTypeId == (int)Core.Transaction.EventType.DailyReport 
                                                   || a.EventTypeId == (int)Core.Transaction.EventType.BatchTicket)
                                               ).FirstOrDefault();

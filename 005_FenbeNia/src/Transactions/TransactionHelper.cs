@@ -57,26 +57,26 @@ namespace FenbeNia.Transactions
                 // DiscountIfPossbile and BinCompletion still run it. Credit notes, disposals and
                 // other single charges always get a new header. Every type that runs the lookup
                 // must be given a ticketId, or the method returns null before anything is built.
-                if (!((type == Transaction.EventType.SINGLE_CHARGE || type == Transaction.EventType.CREDIT_NOTE || type == Transaction.EventType.DISPOSAL)
-                    && !(type == Transaction.EventType.SINGLE_CHARGE && schType == SingleChargeType.RebateIfPossible)
-                    && !(type == Transaction.EventType.SINGLE_CHARGE && schType == SingleChargeType.DiscountIfPossbile)
-                    && !(type == Transaction.EventType.SINGLE_CHARGE && schType == SingleChargeType.BinCompletion)))
+                if (!((type == Transaction.EventType.SingleCharge || type == Transaction.EventType.CreditNote || type == Transaction.EventType.DisposalTicket)
+                    && !(type == Transaction.EventType.SingleCharge && schType == SingleChargeType.RebateIfPossible)
+                    && !(type == Transaction.EventType.SingleCharge && schType == SingleChargeType.DiscountIfPossbile)
+                    && !(type == Transaction.EventType.SingleCharge && schType == SingleChargeType.BinCompletion)))
                 {
                     if (ticketId != null)
                     {
                         transOld = null;
                         switch (type)
                         {
-                            case Transaction.EventType.BATCH:
+                            case Transaction.EventType.BatchTicket:
                                 transOld = dc.Transactions.FirstOrDefault(a => a.Deleted == false && a.EventTypeId == (int)type && a.BatchTicketId == ticketId);
                                 break;
-                            case Transaction.EventType.SKIP:
+                            case Transaction.EventType.SkipTicket:
                                 transOld = dc.Transactions.FirstOrDefault(a => a.Deleted == false && a.EventTypeId == (int)type && a.SkipTicketId == ticketId);
                                 break;
-                            case Transaction.EventType.MATERIAL:
+                            case Transaction.EventType.MaterialTicket:
                                 transOld = dc.Transactions.FirstOrDefault(a => a.Deleted == false && a.EventTypeId == (int)type && a.MaterialTicketId == ticketId);
                                 break;
-                            case Transaction.EventType.WEIGHBRIDGE:
+                            case Transaction.EventType.WeighbridgeTicket:
                                 // In item separation mode a weighbridge ticket can have one header
                                 // per address, so the address is part of the match.
                                 if (paramaters != null && paramaters.WeighbridgeItemSeperationMode)
@@ -88,14 +88,14 @@ namespace FenbeNia.Transactions
                                     transOld = dc.Transactions.FirstOrDefault(a => a.Deleted == false && a.EventTypeId == (int)type && a.WeighbridgeTicketId == ticketId);
                                 }
                                 break;
-                            case Transaction.EventType.TRADE:
-                            case Transaction.EventType.BIN_COMPLETION:
-                            case Transaction.EventType.BIN_COMPLETION_OVERWEIGHT:
-                            case Transaction.EventType.BIN_COMPLETION_CHARGE:
-                            case Transaction.EventType.RE_SCHEDULE:
+                            case Transaction.EventType.SingleCollectionCompletion:
+                            case Transaction.EventType.BinCompletion:
+                            case Transaction.EventType.BinCompletionOverweight:
+                            case Transaction.EventType.BinCompletionCharge:
+                            case Transaction.EventType.EmptyBinCharge:
                                 transOld = dc.Transactions.FirstOrDefault(a => a.Deleted == false && a.EventTypeId == (int)type && a.CollectionId == ticketId);
                                 break;
-                            case Transaction.EventType.SINGLE_CHARGE:
+                            case Transaction.EventType.SingleCharge:
                                 // For these single charges the ticket Id is matched against a
                                 // different ticket column: MaterialTicketId for rebates,
                                 // SkipTicketId for discounts, and RMCTicketId for bin completions.
@@ -112,7 +112,7 @@ namespace FenbeNia.Transactions
                                     transOld = dc.Transactions.FirstOrDefault(a => a.Deleted == false && a.EventTypeId == (int)type && a.RMCTicketId == ticketId);
                                 }
                                 break;
-                            case Transaction.EventType.RMC:
+                            case Transaction.EventType.RMCTicket:
                                 transOld = dc.Transactions.FirstOrDefault(a => a.Deleted == false && a.EventTypeId == (int)type && a.RMCTicketId == ticketId);
                                 break;
                             default:
@@ -138,10 +138,10 @@ namespace FenbeNia.Transactions
                 }
                 switch (type)
                 {
-                    case Transaction.EventType.BATCH:
+                    case Transaction.EventType.BatchTicket:
                         TransactionBatchHelper.Create(updateMode, transNew, ticketId, type, schType, paramaters, user, dc);
                         break;
-                    case Transaction.EventType.CREDIT_NOTE:
+                    case Transaction.EventType.CreditNote:
                         // paramaters must not be null for credit notes, because it is dereferenced
                         // throughout this branch. The event time is the override when given, and
                         // now otherwise.
@@ -207,31 +207,31 @@ namespace FenbeNia.Transactions
                             transNew.CustomerOrderNo = paramaters.CustomerOrderNo;
                         }
                         break;
-                    case Transaction.EventType.SINGLE_CHARGE:
+                    case Transaction.EventType.SingleCharge:
                         TransactionSingleChargeHelper.Create(updateMode, transNew, ticketId, type, schType, paramaters, user, dc);
                         break;
-                    case Transaction.EventType.SKIP:
+                    case Transaction.EventType.SkipTicket:
                         TransactionSkipHelper.Create(updateMode, transNew, ticketId, type, schType, paramaters, user, dc, dcImage);
                         break;
-                    case Transaction.EventType.MATERIAL:
+                    case Transaction.EventType.MaterialTicket:
                         TransactionMaterialHelper.Create(updateMode, transNew, ticketId, type, schType, paramaters, user, dc, dcImage);
                         break;
-                    case Transaction.EventType.WEIGHBRIDGE:
+                    case Transaction.EventType.WeighbridgeTicket:
                         TransactionWeighbridgeHelper.Create(updateMode, transNew, ticketId, type, schType, paramaters, logBenchMarks, user, dc);
                         break;
 
 
                     // Trade
-                    case Transaction.EventType.TRADE:
-                    case Transaction.EventType.BIN_COMPLETION:
-                    case Transaction.EventType.BIN_COMPLETION_OVERWEIGHT:
-                    case Transaction.EventType.BIN_COMPLETION_CHARGE:
-                    case Transaction.EventType.RE_SCHEDULE:
+                    case Transaction.EventType.SingleCollectionCompletion:
+                    case Transaction.EventType.BinCompletion:
+                    case Transaction.EventType.BinCompletionOverweight:
+                    case Transaction.EventType.BinCompletionCharge:
+                    case Transaction.EventType.EmptyBinCharge:
                         TransactionTradeHelper.CreateBinCompletion(updateMode, transNew, ticketId, type, schType, paramaters, user, dc);
                         break;
 
                     // Duty
-                    case Transaction.EventType.DUTY_OF_CARE:
+                    case Transaction.EventType.DutyofCare:
                         // schType chooses the duty-of-care builder. Any other value builds
                         // nothing, and a header with only its initial fields is still inserted.
                         switch (schType)
@@ -251,10 +251,10 @@ namespace FenbeNia.Transactions
                         break;
 
                     // Disposal
-                    case Transaction.EventType.DISPOSAL:
+                    case Transaction.EventType.DisposalTicket:
                         TransactionDisposalHelper.Create(updateMode, transNew, ticketId, type, schType, paramaters, user, dc);
                         break;
-                    case Transaction.EventType.RMC:
+                    case Transaction.EventType.RMCTicket:
                         TransactionRMCHelper.Create(updateMode, transNew, ticketId, type, schType, paramaters, user, dc, dcImage);
                         break;
 
@@ -450,19 +450,19 @@ namespace FenbeNia.Transactions
             string ticketNo = "";
             switch (type)
             {
-                case Transaction.EventType.SKIP:
+                case Transaction.EventType.SkipTicket:
                     ticketNo = SkipJobHelper.GetTicketNoFromJobId(ticketId, dc);
                     break;
-                case Transaction.EventType.MATERIAL:
+                case Transaction.EventType.MaterialTicket:
                     ticketNo = MaterialJobHelper.GetTicketNoFromJobId(ticketId, dc);
                     break;
-                case Transaction.EventType.WEIGHBRIDGE:
+                case Transaction.EventType.WeighbridgeTicket:
                     ticketNo = WeighbridgeHelper.GetTicketNoFromJobId(ticketId, dc);
                     break;
-                case Transaction.EventType.TRADE:
-                case Transaction.EventType.BIN_COMPLETION:
-                case Transaction.EventType.BIN_COMPLETION_OVERWEIGHT:
-                case Transaction.EventType.BIN_COMPLETION_CHARGE:
+                case Transaction.EventType.SingleCollectionCompletion:
+                case Transaction.EventType.BinCompletion:
+                case Transaction.EventType.BinCompletionOverweight:
+                case Transaction.EventType.BinCompletionCharge:
                     ticketNo = ticketId.ToString();
                     break;
                 default:
@@ -623,9 +623,9 @@ namespace FenbeNia.Transactions
 
                 switch (param.type)
                 {
-                    case Transaction.EventType.BATCH:
+                    case Transaction.EventType.BatchTicket:
                         break;
-                    case Transaction.EventType.CREDIT_NOTE:
+                    case Transaction.EventType.CreditNote:
                         if (param.ticketId != null)
                         {
                             // For credit notes, ticketId is the Id of the transaction item being
@@ -819,11 +819,11 @@ namespace FenbeNia.Transactions
                         // This links the credit back to the item it credits.
                         transItem.CreditTransactionItemId = param.ticketId;
                         break;
-                    case Transaction.EventType.SKIP:
+                    case Transaction.EventType.SkipTicket:
                         break;
                     // For additional collected items, ticketId is the Id of an existing item.
                     // Zone, invoicing flags, area and purchase supplier are inherited from it.
-                    case Transaction.EventType.COLLECTED_ITEM:
+                    case Transaction.EventType.AdditionalTransactionItem:
                         transItem.EventItemTypeId = (int)param.itemType;
                         var oldTransItem = dc.TransactionItems.FirstOrDefault(a => a.Id == param.ticketId);
                         if (oldTransItem != null)
@@ -954,7 +954,7 @@ namespace FenbeNia.Transactions
                         // This is null when either the product price or the quantity is null.
                         transItem.TotalProductPrice = transItem.ProductPrice * transItem.Quantity;
                         break;
-                    case Transaction.EventType.SINGLE_CHARGE:
+                    case Transaction.EventType.SingleCharge:
                         transItem.Quantity = param.quantity;
                         // For single charges, the product price is the unit price. The
                         // productPrice argument is not used in this branch.
@@ -1709,41 +1709,41 @@ namespace FenbeNia.Transactions
             switch (type)
             {
                 case "Batch Ticket":
-                    return Transaction.EventType.BATCH;
+                    return Transaction.EventType.BatchTicket;
                 case "Single Charge":
-                    return Transaction.EventType.SINGLE_CHARGE;
+                    return Transaction.EventType.SingleCharge;
                 case "Credit Note":
-                    return Transaction.EventType.CREDIT_NOTE;
+                    return Transaction.EventType.CreditNote;
                 case "Skip Ticket":
-                    return Transaction.EventType.SKIP;
+                    return Transaction.EventType.SkipTicket;
                 case "Material Ticket":
-                    return Transaction.EventType.MATERIAL;
+                    return Transaction.EventType.MaterialTicket;
                 case "Trade Collection":
-                    return Transaction.EventType.TRADE_COLLECTION;
+                    return Transaction.EventType.TradeCollection;
                 case "Weighbridge Ticket":
-                    return Transaction.EventType.WEIGHBRIDGE;
+                    return Transaction.EventType.WeighbridgeTicket;
                 case "Additional Transaction Item":
-                    return Transaction.EventType.COLLECTED_ITEM;
+                    return Transaction.EventType.AdditionalTransactionItem;
                 case "Single Collection Completion":
-                    return Transaction.EventType.TRADE;
+                    return Transaction.EventType.SingleCollectionCompletion;
                 case "Bin Completion":
-                    return Transaction.EventType.BIN_COMPLETION;
+                    return Transaction.EventType.BinCompletion;
                 case "Bin Completion Overweight":
-                    return Transaction.EventType.BIN_COMPLETION_OVERWEIGHT;
+                    return Transaction.EventType.BinCompletionOverweight;
                 case "Bin Completion Charge":
-                    return Transaction.EventType.BIN_COMPLETION_CHARGE;
+                    return Transaction.EventType.BinCompletionCharge;
                 case "Duty of Care":
-                    return Transaction.EventType.DUTY_OF_CARE;
+                    return Transaction.EventType.DutyofCare;
                 case "Empty Bin Charge":
-                    return Transaction.EventType.RE_SCHEDULE;
+                    return Transaction.EventType.EmptyBinCharge;
                 case "Disposal Ticket":
-                    return Transaction.EventType.DISPOSAL;
+                    return Transaction.EventType.DisposalTicket;
                 case "Rmc Ticket":
-                    return Transaction.EventType.RMC;
+                    return Transaction.EventType.RMCTicket;
                 case "Haz Ticket":
-                    return Transaction.EventType.WASTE_ANALYSIS;
+                    return Transaction.EventType.HazTicket;
                 default:
-                    return Transaction.EventType.BATCH;
+                    return Transaction.EventType.BatchTicket;
             }
         }
         public static string GetItemTypeAsString(Transaction.ItemType itemType)
@@ -1825,13 +1825,13 @@ namespace FenbeNia.Transactions
             {
                 switch ((Transaction.EventType)item.Transaction.EventTypeId.Value)
                 {
-                    case Transaction.EventType.TRADE:
-                    case Transaction.EventType.BIN_COMPLETION:
+                    case Transaction.EventType.SingleCollectionCompletion:
+                    case Transaction.EventType.BinCompletion:
                         item.ProductPrice = unitPrice;
                         item.UnitPrice = unitPrice;
                         item.UnitPriceOverride = unitPriceOverride;
                         break;
-                    case Transaction.EventType.BIN_COMPLETION_OVERWEIGHT:
+                    case Transaction.EventType.BinCompletionOverweight:
                         #region Poundbywweight 
                         // The overweight charge applies only to the weight above the threshold.
                         // For example, net 120, threshold 100 and rate 0.5 give 20 times 0.5,
@@ -1849,7 +1849,7 @@ namespace FenbeNia.Transactions
                         #endregion
 
                         break;
-                    case Transaction.EventType.BIN_COMPLETION_CHARGE:
+                    case Transaction.EventType.BinCompletionCharge:
                         #region Bin Completion
                         // A missing completion price charges 0.
                         var pbc = completePPU.HasValue ? completePPU.Value : 0;
@@ -1859,7 +1859,7 @@ namespace FenbeNia.Transactions
                         item.UnitPriceOverride = pbc;
                         #endregion
                         break;
-                    case Transaction.EventType.RE_SCHEDULE:
+                    case Transaction.EventType.EmptyBinCharge:
                         item.ProductPrice = emptyPPU;
                         item.UnitPrice = emptyPPU;
                         item.UnitPriceOverride = emptyPPU;

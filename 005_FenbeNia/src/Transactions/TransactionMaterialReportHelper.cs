@@ -462,7 +462,7 @@ namespace FenbeNia.Transactions
                     (accountId.HasValue ? c.Transaction.AccountId == accountId : true) && 
                     (addressId.HasValue ? c.Transaction.AddressId == addressId : true) && 
                  c.Transaction.AccountId.HasValue == true &&
-                    c.Transaction.EventTypeId == (int)JobTypes.MATERIAL &&
+                    c.Transaction.EventTypeId == (int)JobTypes.MaterialTicket &&
                     c.EventItemTypeId == 0 && 
                     c.ProductId.HasValue).OrderBy(c => c.ProductId).Select(c => c.ProductId.Value).Distinct().ToList();
 
@@ -485,7 +485,7 @@ namespace FenbeNia.Transactions
                  (accountId.HasValue ? c.Transaction.AccountId == accountId : true) && 
                  (addressId.HasValue ? c.Transaction.AddressId == addressId : true) &&
                  c.Transaction.AccountId.HasValue == true 
-                 && c.Transaction.EventTypeId == (int)JobTypes.WEIGHBRIDGE 
+                 && c.Transaction.EventTypeId == (int)JobTypes.WeighbridgeTicket 
                  && c.EventItemTypeId == 0).OrderBy(c => c.UnitOfSaleCode).Select(c => c.UnitOfSaleCode).Distinct().ToList();
 
                 foreach (String unit in unitsOfSale)
@@ -503,7 +503,7 @@ namespace FenbeNia.Transactions
                         (accountId.HasValue ? c.Transaction.AccountId == accountId : true) && 
                         (addressId.HasValue ? c.Transaction.AddressId == addressId : true) && 
                         c.Transaction.AccountId.HasValue == true && 
-                        c.Transaction.EventTypeId == (int)JobTypes.WEIGHBRIDGE && 
+                        c.Transaction.EventTypeId == (int)JobTypes.WeighbridgeTicket && 
                         c.EventItemTypeId == 0).OrderBy(c => c.ProductId).Select(c => new TransactionItemOut()
                     {
                         TicketId = c.Id,
@@ -774,7 +774,7 @@ namespace FenbeNia.Transactions
 
                 // Only one of the event type branches below can run, because they test the same
                 // value.
-                if(transaction.EventTypeId == (int)JobTypes.WEIGHBRIDGE)
+                if(transaction.EventTypeId == (int)JobTypes.WeighbridgeTicket)
                 {
                     //WEIGHBRIDGE JOB 
 
@@ -799,7 +799,7 @@ namespace FenbeNia.Transactions
                     }
                 }
 
-                if(transaction.EventTypeId == (int)JobTypes.MATERIAL)
+                if(transaction.EventTypeId == (int)JobTypes.MaterialTicket)
                 {
                     //Associated images 
                     List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.MATERIAL && a.LookupId == transaction.MaterialTicketId).Select(a => a.ImageData).ToList();
@@ -815,7 +815,7 @@ namespace FenbeNia.Transactions
                     }
                 }
 
-                if (transaction.EventTypeId == (int)JobTypes.BATCH)
+                if (transaction.EventTypeId == (int)JobTypes.BatchTicket)
                 {
                     //Associated images 
                     List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.BATCH && a.LookupId == transaction.BatchTicketId).Select(a => a.ImageData).ToList();

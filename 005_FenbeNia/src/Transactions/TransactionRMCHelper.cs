@@ -1025,7 +1025,7 @@ namespace FenbeNia.Transactions
                             && rmcTicket.PaymentNett > transNew.TotalPrice)
                     {
                         var overrideTransId = new long?(rmcTicket.Id);
-                        var overrideTransaction = EventType.RMCTransaction;
+                        var overrideTransaction = EventType.RMCTicket;
                         var singleChargeType = SingleChargeType.RmcCash;
                         var override1 = new TransactionHelper.TransactionParamaters()
                         {

@@ -1827,7 +1827,7 @@ namespace FenbeNia.Transactions
                     if (transNew.CashSale == true && transNew.TotalPrice < _skipTicket.PaymentNett && (_skipTicket.PaymentNett - transNew.TotalPrice) > 0)
                     {
                         TransactionHelper.CreateTransaction(_skipTicket.Id,
-                                                Core.Transaction.EventType.Additional,
+                                                Core.Transaction.EventType.AdditionalTransactionItem,
                                                 SingleChargeType.BACSPayment,
                                                 new TransactionHelper.TransactionParamaters
                                                 {
@@ -2308,7 +2308,7 @@ namespace FenbeNia.Transactions
         /// </summary>
         public static long? GetSkipProductTransactionItemId(long skipJobId, ZalroniaDataContext dc)
         {
-            return dc.TransactionItems.Where(a=>a.Deleted == false && a.Transaction.Deleted ==false && a.Transaction.SkipTicketId == skipJobId && a.Transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.Delivery && a.EventItemTypeId == (int)Zalronia.Core.Transaction.EventItemType.Collection).Select(a=>a.Id).FirstOrDefault();
+            return dc.TransactionItems.Where(a=>a.Deleted == false && a.Transaction.Deleted ==false && a.Transaction.SkipTicketId == skipJobId && a.Transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.SkipTicket && a.EventItemTypeId == (int)Zalronia.Core.Transaction.EventItemType.Collection).Select(a=>a.Id).FirstOrDefault();
         }
     }
 }

@@ -370,7 +370,7 @@ namespace FenbeNia.Transactions
                     }
                     tranLift.ContractItemId = contractItem.Id;
                     tranLift.CertificateOfDestructionReqd = contractItem.CertificateOfDestructionRequired;
-                    if (type == Core.Transaction.EventType.TradeCompletion || type == Core.Transaction.EventType.TradeConsolidatedInvoice)
+                    if (type == Core.Transaction.EventType.SingleCollectionCompletion || type == Core.Transaction.EventType.TradeConsolidatedInvoice)
                     {
                         // Revenue comes from a non-deleted collection price if any. Otherwise it
                         // is the contract Revenue, then PricePerUnit.
@@ -452,7 +452,7 @@ namespace FenbeNia.Transactions
                     tranLift.UnitPrice = paramaters.OverridePrice != null ? paramaters.OverridePrice.Value : contractItem.PricePerUnit;
                     tranLift.UnitPriceOverride = paramaters.OverridePrice != null ? null : contractItem.OverridePricePerUnit;
 
-                    if (type == Core.Transaction.EventType.TradeAdminCharge)
+                    if (type == Core.Transaction.EventType.BinCompletionCharge)
                     {
                         if (contractItem.EmptyPPUAsPercentage)
                         {
@@ -510,7 +510,7 @@ namespace FenbeNia.Transactions
                         tranLift.UnitOfSaleCode = "";
                         tranLift.UnitOfSaleDescription = "";
                     }
-                    else if (type == Core.Transaction.EventType.TradePriceByWeight)
+                    else if (type == Core.Transaction.EventType.BinCompletionOverweight)
                     {
                         // This branch applies only when an override weight is passed and the
                         // contract has a PBWAbove threshold.
@@ -678,11 +678,11 @@ namespace FenbeNia.Transactions
                     }
                     // Price-by-weight lines get CHPBWRate only with agency enabled. Without agency
                     // they keep no charge-unit price from the contract.
-                    if (agencyEnabled && type == Core.Transaction.EventType.TradePriceByWeight)
+                    if (agencyEnabled && type == Core.Transaction.EventType.BinCompletionOverweight)
                     {
                         tranLift.CHUnitPrice = contractItem.CHPBWRate;
                     }
-                    else if (type != Core.Transaction.EventType.TradePriceByWeight)
+                    else if (type != Core.Transaction.EventType.BinCompletionOverweight)
                     {
                         tranLift.CHUnitPrice = contractItem.ProductPriceCH;
                     }
@@ -701,7 +701,7 @@ namespace FenbeNia.Transactions
 
                 // Runs after the contract block, so a stored collection price replaces contract
                 // prices for plain completions. An OverridePrice still wins.
-                if (type == Core.Transaction.EventType.TradeCompletion)
+                if (type == Core.Transaction.EventType.SingleCollectionCompletion)
                 {
                     if (paramaters.OverridePrice == null)
                     {
@@ -743,7 +743,7 @@ namespace FenbeNia.Transactions
                 {
                     estimatedNetweight = (dc.ProductEstimatedWeights.Where(a => a.ProductId == _collection.ProductId && a.WasteTypeId == _collection.WasteTypeId && a.Deleted == false).Select(a => a.EstimatedWeight).FirstOrDefault());
                 }
-                if ((type == Core.Transaction.EventType.TradeCompletion || type == Core.Transaction.EventType.TradeConsolidatedInvoice)
+                if ((type == Core.Transaction.EventType.SingleCollectionCompletion || type == Core.Transaction.EventType.TradeConsolidatedInvoice)
                     &&
                   estimatedNetweight != null && (estimatedNetweight > 0))
                 {
@@ -800,7 +800,7 @@ namespace FenbeNia.Transactions
                     tranLift.TotalPrice = (tranLift.UnitPriceOverride == null ? tranLift.UnitPrice : tranLift.UnitPriceOverride) * (tranLift.Quantity ?? 0);
                 }
 
-                if (type == Core.Transaction.EventType.TradeCompletion || type == Core.Transaction.EventType.TradeConsolidatedInvoice)
+                if (type == Core.Transaction.EventType.SingleCollectionCompletion || type == Core.Transaction.EventType.TradeConsolidatedInvoice)
                 {
                     // Runs after the line totals are set and before they are added to the header
                     // total.
@@ -854,7 +854,7 @@ namespace FenbeNia.Transactions
                     tranLift.Analysis1 = String.Format("{0}-{1}-{2}-{3}-{4}", tranLift.Transaction.EventTimestamp.Value.ToString("yyyyMMdd"), tranLift.Transaction.AccountCode, tranLift.Transaction.CollectionAddressNo, tranLift.ProductCode, tranLift.UnitOfSaleCode);
                 }
 
-                if (type == Core.Transaction.EventType.TradeCompletion || type == Core.Transaction.EventType.TradeConsolidatedInvoice)
+                if (type == Core.Transaction.EventType.SingleCollectionCompletion || type == Core.Transaction.EventType.TradeConsolidatedInvoice)
                 {
                     GenerateComponents(_collection, tranLift, transNew, user, dc);
                 }

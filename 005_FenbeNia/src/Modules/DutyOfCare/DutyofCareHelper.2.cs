@@ -381,7 +381,7 @@ namespace FenbeNia.Modules.DutyOfCare
 
                   // The charge for a record is the Duty_Of_Care transaction whose CollectionId is
                   // the record's Id.
-                  Zalronia.DataBase.Transaction t = dc.Transactions.FirstOrDefault(a => a.EventTypeId == (int)EventType.Duty_Of_Care && a.CollectionId == doc.Id);
+                  Zalronia.DataBase.Transaction t = dc.Transactions.FirstOrDefault(a => a.EventTypeId == (int)EventType.DutyofCare && a.CollectionId == doc.Id);
                   if (t != null)//transaction for charge
                   {
                       Zalronia.DataBase.TransactionItem ti = t.TransactionItems.FirstOrDefault(a => !a.Deleted);

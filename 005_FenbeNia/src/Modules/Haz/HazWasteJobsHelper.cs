@@ -1141,7 +1141,7 @@ namespace FenbeNia.Modules.Haz
             // The transaction is created before SkipJobHelper.Complete because its id is passed in
             // there.
             response.TransactionId =
-                TransactionHelper.CreateTransaction(jobdata.JobId.Value, Zalronia.Core.Transaction.EventType.Completion,
+                TransactionHelper.CreateTransaction(jobdata.JobId.Value, Zalronia.Core.Transaction.EventType.HazTicket,
                     SingleChargeType.ExtraCharge,
                     new TransactionHelper.TransactionParamaters() { IsHaz = true }, username, dc, dcStore);
 

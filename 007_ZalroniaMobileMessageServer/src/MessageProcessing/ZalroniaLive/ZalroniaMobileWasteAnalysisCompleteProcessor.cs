@@ -233,7 +233,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive
                 {
                     // Only the undeleted Filled transaction of the skip ticket receives the waste
                     // components.
-                    Transaction theTran = dc.Transactions.FirstOrDefault(a => a.SkipTicketId == weighbridgeJob.SkipJobId && a.Deleted == false && a.EventTypeId == (int)EventType.Filled);
+                    Transaction theTran = dc.Transactions.FirstOrDefault(a => a.SkipTicketId == weighbridgeJob.SkipJobId && a.Deleted == false && a.EventTypeId == (int)EventType.SkipTicket);
                     if (theTran != null)
                     {
                         TransactionSkipHelper.CreateWasteAnalysisComponents(theTran, weighbridgeJob.SkipJob, message.UserName, dc);
@@ -243,7 +243,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive
                 {
                     // Only the undeleted MaterialJob transaction of the material ticket receives
                     // the waste components.
-                    Transaction theTran = dc.Transactions.FirstOrDefault(a => a.MaterialTicketId == weighbridgeJob.MaterialJobId && a.Deleted == false && a.EventTypeId == (int)EventType.MaterialJob);
+                    Transaction theTran = dc.Transactions.FirstOrDefault(a => a.MaterialTicketId == weighbridgeJob.MaterialJobId && a.Deleted == false && a.EventTypeId == (int)EventType.MaterialTicket);
                     if (theTran != null)
                         TransactionMaterialHelper.CreateWasteAnalysisComponents(theTran, weighbridgeJob.MaterialJob, message.UserName, dc);
                 }
