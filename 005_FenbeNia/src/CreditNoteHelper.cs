@@ -399,7 +399,7 @@ namespace FenbeNia
                                         transactionId = newTransactionId.Value,
                                         ticketId = oldItem.TransactionItemId,
                                         type = Transaction.EventType.CreditNote,
-                                        itemType = Transaction.ItemType.Tonnage,
+                                        itemType = Transaction.ItemType.Product,
                                         overridePrice = invoiceItem.NettValue,
                                         overrideNotes = "Original Transaction: " + oldItem.TransactionItemId,
                                         user = currentUser,
@@ -441,7 +441,7 @@ namespace FenbeNia
                                         newTransactionId,
                                         null,
                                         Transaction.EventType.CreditNote,
-                                        Transaction.ItemType.Tonnage,
+                                        Transaction.ItemType.Product,
                                         invoiceItem.NettValue,
                                         "No original transaction, From Invoice: " + invoiceId + ", Credit Reason: " + creditReason,
                                         currentUser,
@@ -736,7 +736,7 @@ namespace FenbeNia
                              newTransactionId,
                              oldItem.Id,
                              Zalronia.Core.Transaction.EventType.CreditNote,
-                            Zalronia.Core.Transaction.ItemType.Tonnage,
+                            Zalronia.Core.Transaction.ItemType.Product,
                             creditItem.NettValue,
                             "Original Transaction: " + oldItem.Id,
                             currentUser,
@@ -961,7 +961,7 @@ namespace FenbeNia
             decimal? totalNett = 0.00M;
             decimal? totalVat = 0.00M;
 
-            var transactionItemId = TransactionHelper.CreateTransactionItem(transactionId, null, Zalronia.Core.Transaction.EventType.CreditNote, Zalronia.Core.Transaction.ItemType.Tonnage, -nett, creditReason, currentUser, addressId, date, null, qty * surchargePerVehicle, ppu, null, outletId, dc);
+            var transactionItemId = TransactionHelper.CreateTransactionItem(transactionId, null, Zalronia.Core.Transaction.EventType.CreditNote, Zalronia.Core.Transaction.ItemType.Product, -nett, creditReason, currentUser, addressId, date, null, qty * surchargePerVehicle, ppu, null, outletId, dc);
 
             var item = new InvoiceItem()
             {

@@ -212,7 +212,7 @@ namespace FenbeNia
                     // only the first one found.
                     var transaction = dc.TransactionItems.FirstOrDefault(ti =>
                         ti.Deleted == false &&
-                        ti.EventItemTypeId == (int)Zalronia.Core.Transaction.ItemType.TicketTotal &&
+                        ti.EventItemTypeId == (int)Zalronia.Core.Transaction.ItemType.Product &&
                         ti.Transaction.WeighbridgeTicketId == id);
                     if (transaction != null)
                     {

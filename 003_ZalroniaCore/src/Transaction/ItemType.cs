@@ -19,20 +19,6 @@ namespace Zalronia.Core.Transaction
         HazWaste,
         CodedContainer,
         Haul,
-        WasteOut,
-        PRODUCT = Product,
-        SURCHARGE = Surcharge,
-        EXTRA_CHARGE = ExtraCharge,
-        CANCELLATION_CHARGE = CancellationCharge,
-        DEASSIGN_CHARGE = DeAssignCharge,
-        ADDITIONAL_TRANSACTION = AdditionalTransactionItem,
-        ADDRESS_CREDIT = AddressCreditNote,
-        SELF_CONTAINED_CHARGE = SelfContainedCharge,
-        REBATE = Rebate,
-        DISPOSAL = Disposal,
-        DISPOSALR = Disposal,
-        HAZARDOUS_WASTE = HazWaste,
-        Tonnage = Product,
-        TicketTotal = Product
+        WasteOut
     }
 }

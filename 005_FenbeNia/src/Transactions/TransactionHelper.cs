@@ -354,7 +354,7 @@ namespace FenbeNia.Transactions
                         Created = DateTime.Now,
                         CreatedBy = user,
                         Quantity = itemQty,
-                        EventItemTypeId = (int)Transaction.ItemType.PRODUCT,
+                        EventItemTypeId = (int)Transaction.ItemType.Product,
                         CreateInvoice = transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false) == null
                                         || transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account == null 
                                         || transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account.CreateInvoices
@@ -635,9 +635,9 @@ namespace FenbeNia.Transactions
                         }
                         // The copy takes the source EventItemTypeId, so a requested REBATE type
                         // must be put back after it.
-                        if (param.itemType == Transaction.ItemType.REBATE)
+                        if (param.itemType == Transaction.ItemType.Rebate)
                         {
-                            transItem.EventItemTypeId = (int)Transaction.ItemType.REBATE;
+                            transItem.EventItemTypeId = (int)Transaction.ItemType.Rebate;
                         }
 
                         transItem.InvoiceId = param.invoiceId;
@@ -1750,27 +1750,27 @@ namespace FenbeNia.Transactions
         {
             switch (itemType)
             {
-                case Transaction.ItemType.PRODUCT:
+                case Transaction.ItemType.Product:
                     return "Product";
-                case Transaction.ItemType.SURCHARGE:
+                case Transaction.ItemType.Surcharge:
                     return "Surcharge";
-                case Transaction.ItemType.EXTRA_CHARGE:
+                case Transaction.ItemType.ExtraCharge:
                     return "Extra Charge";
-                case Transaction.ItemType.CANCELLATION_CHARGE:
+                case Transaction.ItemType.CancellationCharge:
                     return "Cancellation Charge";
-                case Transaction.ItemType.DEASSIGN_CHARGE:
+                case Transaction.ItemType.DeAssignCharge:
                     return "De-Assign Charge";
-                case Transaction.ItemType.ADDITIONAL_TRANSACTION:
+                case Transaction.ItemType.AdditionalTransactionItem:
                     return "Additional Transaction Item";
-                case Transaction.ItemType.ADDRESS_CREDIT:
+                case Transaction.ItemType.AddressCreditNote:
                     return "Address Credit Note";
-                case Transaction.ItemType.SELF_CONTAINED_CHARGE:
+                case Transaction.ItemType.SelfContainedCharge:
                     return "Self Contained Charge";
-                case Transaction.ItemType.REBATE:
+                case Transaction.ItemType.Rebate:
                     return "Rebate";
-                case Transaction.ItemType.DISPOSAL:
+                case Transaction.ItemType.Disposal:
                     return "Disposal";
-                case Transaction.ItemType.HAZARDOUS_WASTE:
+                case Transaction.ItemType.HazWaste:
                     return "Hazardous Waste";
                 default:
                     return "";
@@ -1785,29 +1785,29 @@ namespace FenbeNia.Transactions
             switch (itemType)
             {
                 case "Product":
-                    return Transaction.ItemType.PRODUCT;
+                    return Transaction.ItemType.Product;
                 case "Surcharge":
-                    return Transaction.ItemType.SURCHARGE;
+                    return Transaction.ItemType.Surcharge;
                 case "Extra Charge":
-                    return Transaction.ItemType.EXTRA_CHARGE;
+                    return Transaction.ItemType.ExtraCharge;
                 case "Cancellation Charge":
-                    return Transaction.ItemType.CANCELLATION_CHARGE;
+                    return Transaction.ItemType.CancellationCharge;
                 case "De-Assign Charge":
-                    return Transaction.ItemType.DEASSIGN_CHARGE;
+                    return Transaction.ItemType.DeAssignCharge;
                 case "Additional Transaction Item":
-                    return Transaction.ItemType.ADDITIONAL_TRANSACTION;
+                    return Transaction.ItemType.AdditionalTransactionItem;
                 case "Address Credit Note":
-                    return Transaction.ItemType.ADDRESS_CREDIT;
+                    return Transaction.ItemType.AddressCreditNote;
                 case "Self Contained Charge":
-                    return Transaction.ItemType.SELF_CONTAINED_CHARGE;
+                    return Transaction.ItemType.SelfContainedCharge;
                 case "Rebate":
-                    return Transaction.ItemType.REBATE;
+                    return Transaction.ItemType.Rebate;
                 case "Disposal":
-                    return Transaction.ItemType.DISPOSAL;
+                    return Transaction.ItemType.Disposal;
                 case "Hazardous Waste":
-                    return Transaction.ItemType.HAZARDOUS_WASTE;
+                    return Transaction.ItemType.HazWaste;
                 default:
-                    return Transaction.ItemType.PRODUCT;
+                    return Transaction.ItemType.Product;
             }
         }
 

@@ -521,7 +521,7 @@ namespace FenbeNia.Transactions
                         Product = c.ProductCode,
                         PPU = String.Format("{0:C}", c.UnitPriceOverride.HasValue ? c.UnitPriceOverride : c.UnitPrice),
                         PPUValue = (c.UnitPriceOverride.HasValue ? c.UnitPriceOverride : c.UnitPrice),
-                        DispRValue = c.Transaction.TransactionItems.Where(i => i.EventItemTypeId == (int)TransactionItemTypes.DISPOSALR && i.Deleted == false).Select(i => i.TotalPrice).Sum(),
+                        DispRValue = c.Transaction.TransactionItems.Where(i => i.EventItemTypeId == (int)TransactionItemTypes.Disposal && i.Deleted == false).Select(i => i.TotalPrice).Sum(),
                         DispCValue = c.TippNett
                     }).ToList();
 
