@@ -84,19 +84,6 @@ namespace Zalronia.Core
         [StringValue("Planned")] Planned = 155,
         [StringValue("On Screen")] OnScreen = 156,
         [StringValue("Final")] Final = 157,
-        [StringValue("Printed")] Printed = 158,
-        [StringValue("Complete")] Completed = Complete,
-        [StringValue("Complete")] JobCompleted = Complete,
-        [StringValue("Complete")] COMPLETED = Complete,
-        [StringValue("Cancelled")] CANCELLED = Cancelled,
-        [StringValue("Cancelled")] Cancel = Cancelled,
-        [StringValue("De-Assigned")] Deassigned = DeAssigned,
-        [StringValue("Transferred")] Allocated = Transferred,
-        [StringValue("On Route")] ENROUTE = EnRoute,
-        [StringValue("On Route")] OnRoute = EnRoute,
-        [StringValue("On Site")] AtSite = OnSite,
-        [StringValue("M Complete")] MOBILE_COMPLETED = MobileComplete,
-        [StringValue("M Complete")] RMCJobMobileComplete = MobileComplete,
-        [StringValue("Pending")] PENDING = Pending
+        [StringValue("Printed")] Printed = 158
     }
 }

@@ -110,7 +110,7 @@ namespace FenbeNia
                     // Dispatched counts the ordered Qty on pending jobs, while completed counts
                     // QtyRecorded on completed jobs. Items on deleted jobs count in neither.
                     orderItem.QuantityDispatched = moi.MaterialJobItems.Where(ji => ji.MaterialJob.Status == (int)JobStatusType.Pending && !ji.MaterialJob.Deleted).Sum(ji => ji.Qty);
-                    orderItem.QuantityCompleted = moi.MaterialJobItems.Where(ji => ji.MaterialJob.Status == (int)JobStatusType.JobCompleted && !ji.MaterialJob.Deleted).Sum(ji => ji.QtyRecorded);
+                    orderItem.QuantityCompleted = moi.MaterialJobItems.Where(ji => ji.MaterialJob.Status == (int)JobStatusType.Complete && !ji.MaterialJob.Deleted).Sum(ji => ji.QtyRecorded);
                     orderItem.PPU = moi.UnitPrice;
                     orderItem.Net = moi.Nett;
                     orderItem.Vat = moi.Vat;

@@ -423,10 +423,10 @@ namespace FenbeNia
                         case JobStatusType.Scheduled:
                             break;
 
-                        case JobStatusType.OnRoute:
+                        case JobStatusType.EnRoute:
                             return "background-color:" + AppConfig.Value.Operation.OnRouteStatusColor;
 
-                        case JobStatusType.AtSite:
+                        case JobStatusType.OnSite:
                             return "background-color:" + AppConfig.Value.Operation.OnSiteStatusColor;
 
                         case JobStatusType.AtRoadPoint:
@@ -458,10 +458,10 @@ namespace FenbeNia
                         case JobStatusType.Scheduled:
                             break;
 
-                        case JobStatusType.OnRoute:
+                        case JobStatusType.EnRoute:
                             return AppConfig.Value.Operation.OnRouteStatusColor;
 
-                        case JobStatusType.AtSite:
+                        case JobStatusType.OnSite:
                             return AppConfig.Value.Operation.OnSiteStatusColor;
 
                         case JobStatusType.AtRoadPoint:

@@ -262,7 +262,7 @@ namespace FenbeNia
             // subtracted, each net of its successful non-deleted refunds. For example, jobs of 100
             // and 50 with one payment of 120 refunded 20 give 150 - 100 = 50. The result is
             // negative when more has been paid than charged.
-            decimal jobtotal = order.SkipJobs.Where(r => r.Deleted == false && r.Status != (int)JobStatusType.CANCELLED && r.Status != (int)JobStatusType.UNCONFIRMED).Select(r => (r.PaymentTotal == null) ? 0 : r.PaymentTotal.Value).Sum();
+            decimal jobtotal = order.SkipJobs.Where(r => r.Deleted == false && r.Status != (int)JobStatusType.Cancelled && r.Status != (int)JobStatusType.UNCONFIRMED).Select(r => (r.PaymentTotal == null) ? 0 : r.PaymentTotal.Value).Sum();
 
             // LINQ to SQL returns null for a Sum with no rows, hence the nullable total and the
             // null checks on refunds and on the result.

@@ -295,7 +295,7 @@ namespace FenbeNia
                     ticket.TicketNo = wbJobitem.WeighbridgeJob.TicketNo.ToString();
                     // Completed weighbridge jobs open with status=complete placed before the id.
                     ticket.JobURL = string.Format("/Modules/Weighbridge/InputScreens/WeighbridgeInputScreen0.aspx?{0}weighbridgeId={1}",
-                        wbJobitem.WeighbridgeJob.Status == (int)JobStatusType.Completed ? "status=complete&" : "",
+                        wbJobitem.WeighbridgeJob.Status == (int)JobStatusType.Complete ? "status=complete&" : "",
                         wbJobitem.WeighbridgeJob.Id);
                 }
                 else
@@ -659,7 +659,7 @@ namespace FenbeNia
                     {
                         ticket.TicketNo = wbJobitem.WeighbridgeJob.TicketNo.ToString();
                         ticket.JobURL = string.Format("/Modules/Weighbridge/InputScreens/WeighbridgeInputScreen0.aspx?{0}weighbridgeId={1}",
-                            wbJobitem.WeighbridgeJob.Status == (int)JobStatusType.Completed ? "status=complete&" : "",
+                            wbJobitem.WeighbridgeJob.Status == (int)JobStatusType.Complete ? "status=complete&" : "",
                             wbJobitem.WeighbridgeJob.Id);
                     } else
                     {
@@ -860,7 +860,7 @@ namespace FenbeNia
                     {
                         ticket.TicketNo = job.TicketNo.ToString();
                         ticket.JobURL = string.Format("/Modules/Weighbridge/InputScreens/WeighbridgeInputScreen0.aspx?{0}weighbridgeId={1}",
-                            job.Status == (int)JobStatusType.Completed ? "status=complete&" : "",
+                            job.Status == (int)JobStatusType.Complete ? "status=complete&" : "",
                             job.Id);
                     }
                     else
@@ -1070,7 +1070,7 @@ namespace FenbeNia
                 {
                     ticket.TicketNo = wbJobitem.WeighbridgeJob.TicketNo.ToString();
                     ticket.JobURL = string.Format("/Modules/Weighbridge/InputScreens/WeighbridgeInputScreen0.aspx?{0}weighbridgeId={1}",
-                        wbJobitem.WeighbridgeJob.Status == (int)JobStatusType.Completed ? "status=complete&" : "",
+                        wbJobitem.WeighbridgeJob.Status == (int)JobStatusType.Complete ? "status=complete&" : "",
                         wbJobitem.WeighbridgeJob.Id);
                 }
                 else

@@ -355,7 +355,7 @@ namespace FenbeNia
                             // carries two meanings depending on whether StatusMobileIn is set.
                             switch ((Zalronia.Core.JobStatusType)StatusColorIn)
                             {
-                                case Zalronia.Core.JobStatusType.OnRoute:
+                                case Zalronia.Core.JobStatusType.EnRoute:
                                     return "background-color:" + AppConfig.Value.Operation.OnRouteStatusColor;
                                 case Zalronia.Core.JobStatusType.OnSite:
                                     return "background-color:" + AppConfig.Value.Operation.OnSiteStatusColor;

@@ -30,7 +30,7 @@ namespace FenbeNia
 									a.MaterialOrderId == orderId &&
 									a.Date.Value.Date == _date &&
 									a.VehicleScheduleId == null &&
-									(a.Status != (int)JobStatusType.Completed && a.Status != (int)JobStatusType.InternalyComplete && a.Status != (int)JobStatusType.UnDispatched && a.Status != (int)JobStatusType.Locked) &&
+									(a.Status != (int)JobStatusType.Complete && a.Status != (int)JobStatusType.InternalyComplete && a.Status != (int)JobStatusType.UnDispatched && a.Status != (int)JobStatusType.Locked) &&
 									a.WeighbridgeJobs.Any(j => j.Deleted == false) == false &&
 									a.MaterialJobItems.Any(t => t.ProductId == productId && a.Deleted == false) == true
 							 select a);
@@ -73,7 +73,7 @@ namespace FenbeNia
 								(a.TippTicketNo == null || a.TippTicketNo == "") &&
 								(a.IsProductExchange == false ? a.ProductId == productId : a.SkipOrder.ProductId == productId) &&
 								a.WeighbridgeJobs.Any(j => j.Deleted == false) == false &&
-								(a.Status != (int)JobStatusType.Completed && a.Status != (int)JobStatusType.InternalyComplete && a.Status != (int)JobStatusType.UnDispatched && a.Status != (int)JobStatusType.Locked) &&
+								(a.Status != (int)JobStatusType.Complete && a.Status != (int)JobStatusType.InternalyComplete && a.Status != (int)JobStatusType.UnDispatched && a.Status != (int)JobStatusType.Locked) &&
 								(a.Type != (int)SkipJobType.Service && a.Type != (int)SkipJobType.Custom)
 						 orderby a.Date, a.TicketNo
 						 select a);

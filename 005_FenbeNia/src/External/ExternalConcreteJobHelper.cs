@@ -86,7 +86,7 @@ namespace FenbeNia.External
                 // variables
                 ExternalEventArgs args = new ExternalEventArgs();
                 // What notification is it
-                args.EmailJobStatusType = JobStatusType.RMCJobMobileComplete;
+                args.EmailJobStatusType = JobStatusType.MobileComplete;
                 args.JobId = Job.Id;
                 // the base email subject
                 string subj = SettingsHelper.LoadSetting("rmcjobhandheldcompletesubject", dc);

@@ -73,7 +73,7 @@ namespace FenbeNia.External
                     case Core.JobStatusType.Transferred: // Allocated
                         exchangeItem.Items.Add(new ExchangeRecordItem { Name = "status", Value = "2" }); // In System ie Vehicle outboard
                         break;
-                    case Core.JobStatusType.Completed:
+                    case Core.JobStatusType.Complete:
                         exchangeItem.Items.Add(new ExchangeRecordItem { Name = "status", Value = "3" }); // In system Complete
                         break;
                     case Core.JobStatusType.Deleted:
@@ -131,7 +131,7 @@ namespace FenbeNia.External
                     case Core.JobStatusType.Transferred: // Allocated
                         exchangeItem.Items.Add(new ExchangeRecordItem { Name = "status", Value = "2" }); // In System ie Vehicle outboard
                         break;
-                    case Core.JobStatusType.Completed:
+                    case Core.JobStatusType.Complete:
                         exchangeItem.Items.Add(new ExchangeRecordItem { Name = "status", Value = "3" }); // In system Complete
                         break;
                     case Core.JobStatusType.Skipped:

@@ -278,7 +278,7 @@ namespace FenbeNia.Solderia
                 {
                     // Once the job is scheduled or past PENDING, reverting is refused and falls
                     // through to the error at the end of this block.
-                    if (solderiaJob.SkipJob.VehicleScheduleId == null && solderiaJob.SkipJob.Status == (int)JobStatusType.PENDING)
+                    if (solderiaJob.SkipJob.VehicleScheduleId == null && solderiaJob.SkipJob.Status == (int)JobStatusType.Pending)
                     {
                         StringBuilder s = new StringBuilder();
                         s.AppendLine("Solderia Job " + bookingRef + " successfully reverted.");
@@ -624,7 +624,7 @@ namespace FenbeNia.Solderia
         /// </summary>
         public static string GetTotalClosedJobs(ZalroniaDataContext dc)
         {
-            return dc.SolderiaJobs.Where(a => a.Deleted == false && (a.Rejected == true || (a.SkipJob != null ? a.SkipJob.Status == (int)JobStatusType.COMPLETED : false))).Count().ToString();
+            return dc.SolderiaJobs.Where(a => a.Deleted == false && (a.Rejected == true || (a.SkipJob != null ? a.SkipJob.Status == (int)JobStatusType.Complete : false))).Count().ToString();
         }
 
         /// <summary>
@@ -632,7 +632,7 @@ namespace FenbeNia.Solderia
         /// </summary>
         public static string GetTotalOpenJobs(ZalroniaDataContext dc)
         {
-            return dc.SolderiaJobs.Where(a => a.Deleted == false && (a.Accepted == true && (a.SkipJob != null ? a.SkipJob.Status != (int)JobStatusType.COMPLETED : true))).Count().ToString();
+            return dc.SolderiaJobs.Where(a => a.Deleted == false && (a.Accepted == true && (a.SkipJob != null ? a.SkipJob.Status != (int)JobStatusType.Complete : true))).Count().ToString();
         }
 
         public static string GetTotalJobs(ZalroniaDataContext dc)
@@ -1793,11 +1793,11 @@ namespace FenbeNia.Solderia
                 EnRouteTime = rj.EnRouteTime != null ? rj.EnRouteTime.Value.ToString("HH:mm") : "",
                 EnRouteDate = rj.EnRouteTime != null ? rj.EnRouteTime.Value.ToString("dd/MM/yyyy") : "",
                 EnRoute = rj.EnRouteTime != null,
-                SkipJobAtLeastEnroute = rj.SkipJob != null ? rj.SkipJob.Status == (int)JobStatusType.ENROUTE || rj.SkipJob.Status == (int)JobStatusType.COMPLETED || rj.SkipJob.Status == (int)JobStatusType.MOBILE_COMPLETED : false,
+                SkipJobAtLeastEnroute = rj.SkipJob != null ? rj.SkipJob.Status == (int)JobStatusType.EnRoute || rj.SkipJob.Status == (int)JobStatusType.Complete || rj.SkipJob.Status == (int)JobStatusType.MobileComplete : false,
                 MobileCompleteTime = rj.MobileCompleteTime != null ? rj.MobileCompleteTime.Value.ToString("HH:mm") : "",
                 MobileCompleteDate = rj.MobileCompleteTime != null ? rj.MobileCompleteTime.Value.ToString("dd/MM/yyyy") : "",
                 MobileCompleted = rj.MobileCompleteTime != null,
-                SkipJobAtLeastMobileCompleted = rj.SkipJob != null ? rj.SkipJob.Status == (int)JobStatusType.MOBILE_COMPLETED || rj.SkipJob.Status == (int)JobStatusType.COMPLETED : false,
+                SkipJobAtLeastMobileCompleted = rj.SkipJob != null ? rj.SkipJob.Status == (int)JobStatusType.MobileComplete || rj.SkipJob.Status == (int)JobStatusType.Complete : false,
                 CompleteTime = rj.CompleteTime != null ? rj.CompleteTime.Value.ToString("HH:mm") : "",
                 CompleteDate = rj.CompleteTime != null ? rj.CompleteTime.Value.ToString("dd/MM/yyyy") : "",
                 Completed = rj.CompleteTime != null,

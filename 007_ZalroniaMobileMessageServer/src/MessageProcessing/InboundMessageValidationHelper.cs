@@ -212,9 +212,9 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                         {
                             alreadyDeassignedOrNothingMatches = true;
                         }
-                        else if (job.Status == Convert.ToInt32(JobStatusType.Deassigned.ToString("d")))
+                        else if (job.Status == Convert.ToInt32(JobStatusType.DeAssigned.ToString("d")))
                         {
-                            ProcessedResultsOut.ErrorScenario = string.Format("The {7} ticket {0} has been set to a status of {1} and therefore should not be being processed\non vehicle {2} for a message of type {3} created at {4}.\nFor driver {5}.\n Using device{6}", ProcessedResultsOut.MetaData.TicketNumber, JobStatusType.Deassigned.ToString(), ProcessedResultsOut.MetaData.VehicleRegistration, message.Label, ProcessedResultsOut.MetaData.Created, ProcessedResultsOut.MetaData.DriverName, ProcessedResultsOut.DeviceIdentifier, ProcessedResultsOut.TicketTypeName);
+                            ProcessedResultsOut.ErrorScenario = string.Format("The {7} ticket {0} has been set to a status of {1} and therefore should not be being processed\non vehicle {2} for a message of type {3} created at {4}.\nFor driver {5}.\n Using device{6}", ProcessedResultsOut.MetaData.TicketNumber, JobStatusType.DeAssigned.ToString(), ProcessedResultsOut.MetaData.VehicleRegistration, message.Label, ProcessedResultsOut.MetaData.Created, ProcessedResultsOut.MetaData.DriverName, ProcessedResultsOut.DeviceIdentifier, ProcessedResultsOut.TicketTypeName);
                             AllowMessageToGetReprocessedAfterAll(ProcessedResultsOut, message, Log, dc, mc);
                         }
                     }

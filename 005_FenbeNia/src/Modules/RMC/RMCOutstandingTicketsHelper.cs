@@ -78,7 +78,7 @@ namespace FenbeNia.Modules.RMC {
             }
 
             if (string.IsNullOrEmpty(paramaters.Status) && string.IsNullOrEmpty(paramaters.SearchText)) {
-                data = data.Where(a => a.Status != (int)JobStatusType.Completed &&
+                data = data.Where(a => a.Status != (int)JobStatusType.Complete &&
                                         a.Status != (int)JobStatusType.Cancelled &&
                                         a.Status != (int)JobStatusType.InProgress &&
                                         a.Status != (int)JobStatusType.OutsideTransferToProductionComplete);
@@ -473,8 +473,8 @@ namespace FenbeNia.Modules.RMC {
 
                     result.TimeOnDeliverSiteFor = Math.Round(timeDeliverFor.TotalMinutes, 2).ToString() + " m";
                 }
-                result.DisplayEditableDates = job.Status != (int)JobStatusType.Completed ? "inline-block" : "none";
-                result.DisplayNonEditableDates = job.Status == (int)JobStatusType.Completed ? "table-row" : "none";
+                result.DisplayEditableDates = job.Status != (int)JobStatusType.Complete ? "inline-block" : "none";
+                result.DisplayNonEditableDates = job.Status == (int)JobStatusType.Complete ? "table-row" : "none";
                 result.AccessFrom = job.RMCOrder.FromAddressAccessTime != null ? job.RMCOrder.FromAddressAccessTime.Value : "";
                 result.AccessTo = job.RMCOrder.ToAddressAccessTime != null ? job.RMCOrder.ToAddressAccessTime.Value : "";
                 result.TimeStartPour = job.TimeStartPour.HasValue ? job.TimeStartPour.Value.ToString("hh:mm:ss") : "";

@@ -48,7 +48,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                 // Allocated or Dispatched jobs are completed here only when the
                 // "wbautocompletematerialticket" setting is on (default false); any other status
                 // always proceeds.
-                if (job != null && ((job.Status != (int)JobStatusType.Allocated && job.Status != (int)JobStatusType.Dispatched) || autoCompleteTickets))
+                if (job != null && ((job.Status != (int)JobStatusType.Transferred && job.Status != (int)JobStatusType.Dispatched) || autoCompleteTickets))
                 {
                     job.DriverHandheldActual = message.DriverActualName;
                     job.MobileReceived = true;
@@ -61,7 +61,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                     {
                         throw new Exception(String.Format("MaterialJobUnloadedMessageProcessor Unexpected StatusMobile {0}", message.StatusMobile));
                     }
-                    job.Status = (int)JobStatusType.Completed;
+                    job.Status = (int)JobStatusType.Complete;
                     // Completion is saved before the rest of the processing, so if a later step
                     // throws, the job still stays Completed and a resent message is skipped by the
                     // first check.
@@ -399,7 +399,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                 {
                     switch (e.EmailJobStatusType)
                     {
-                        case JobStatusType.Completed:
+                        case JobStatusType.Complete:
                             MemoryStream ms = null;
                             // When attachment is off or no PDF can be built, the stream stays null
                             // and the email is sent without a ticket.

@@ -35,7 +35,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
         // Mobile Complete and Complete jobs are already completed.
         // Cancelled jobs must not be processed, as completing a cancelled job could cause further problems.
         // Deleted jobs must be in this list as well.
-        static readonly int[] prohibitedStatuses = new int[] {(int)JobStatusType.MobileComplete, (int)JobStatusType.Complete, (int)JobStatusType.Cancel, (int)JobStatusType.Deleted};
+        static readonly int[] prohibitedStatuses = new int[] {(int)JobStatusType.MobileComplete, (int)JobStatusType.Complete, (int)JobStatusType.Cancelled, (int)JobStatusType.Deleted};
 
         /// <summary>
         /// This method handles a single completion message. A missing job, or a job in a completed,
@@ -57,7 +57,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                     // This second check uses the office-side Status, and its list also includes
                     // PartialComplete, which prohibitedStatuses leaves out. A job needs to pass
                     // both checks before anything on it changes.
-                    if ((skipJob.Status != (int)JobStatusType.Complete) && (skipJob.Status != (int)JobStatusType.Cancel) && (skipJob.Status != (int)JobStatusType.Deleted) && (skipJob.Status != (int)JobStatusType.MobileComplete) && (skipJob.Status != (int)JobStatusType.PartialComplete))
+                    if ((skipJob.Status != (int)JobStatusType.Complete) && (skipJob.Status != (int)JobStatusType.Cancelled) && (skipJob.Status != (int)JobStatusType.Deleted) && (skipJob.Status != (int)JobStatusType.MobileComplete) && (skipJob.Status != (int)JobStatusType.PartialComplete))
                     {
                         // Amendments to MobileReceived can be made throughout the whole mobile processing of Complete Ticket messages.
                         // Before contributing further changes, it is the responsibility of the developer to make sure that the change does not conflict with the prohibited job statuses.

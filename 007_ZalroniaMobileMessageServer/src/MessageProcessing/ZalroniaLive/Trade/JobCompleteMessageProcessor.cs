@@ -288,7 +288,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
                                        coll.Status != (int)JobStatusType.ValidatingInert &&
                                        coll.Status != (int)JobStatusType.ValidationFailed &&
                                        coll.Status != (int)JobStatusType.ValidationRequired &&
-                                       coll.Status != (int)JobStatusType.Completed;
+                                       coll.Status != (int)JobStatusType.Complete;
 
                     if (isValidStatus)
                     {
@@ -494,7 +494,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
                         // The catch below puts the old status back if that call fails.
                         coll.Completed = true;
                         var oldStatus = coll.Status;
-                        coll.Status = (int)JobStatusType.Completed;
+                        coll.Status = (int)JobStatusType.Complete;
 
                         dc.SubmitChanges();
 
