@@ -16,8 +16,6 @@ namespace Zalronia.Core
         SentToWeighbridge = 17,
         SentToApp = 18,
         Waiting = 19,
-        COMPLETED = Complete,
-        INVOICED = Invoiced,
         Paid = 23,
         Incomplete = JobStatusType.NotComplete
     }

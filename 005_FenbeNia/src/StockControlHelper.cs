@@ -759,7 +759,7 @@ namespace FenbeNia
                     decimal? curVal = (decimal)((stockItem.Value == null) ? 0 : stockItem.Value);
                     if (estimated)
                     {
-                        decimal? estimatedValue = dc.MaterialJobItems.Where(a => a.Deleted == false && a.MaterialJob != null && a.MaterialJob.Deleted == false && a.MaterialJob.Status != (int)MaterialJobStatus.INVOICED && a.MaterialJob.Status != (int)MaterialJobStatus.COMPLETED
+                        decimal? estimatedValue = dc.MaterialJobItems.Where(a => a.Deleted == false && a.MaterialJob != null && a.MaterialJob.Deleted == false && a.MaterialJob.Status != (int)MaterialJobStatus.Invoiced && a.MaterialJob.Status != (int)MaterialJobStatus.Complete
                             && a.ProductId == stockItem.ProductId && a.UnitId == stockItem.UnitId && a.MaterialJob.Outlet != null && a.MaterialJob.Outlet.LocationId == outlet.LocationId).Select(a => a.Qty).Sum();
                         decimal? nCheck = (curVal - estimatedValue);
                         curVal = nCheck;
