@@ -125,7 +125,7 @@ namespace FenbeNia
           return string.Format("{0} {1}", (Math.Sign(Size.GetValueOrDefault()) * readable).ToString(), sizes[order]);
         }
       }
-      public bool IsGlobal { get { if (Type.HasValue && Type.Value == (int)StoreType.GlobalDocuments) { return true; } return false; } }
+      public bool IsGlobal { get { if (Type.HasValue && Type.Value == (int)StoreType.Global) { return true; } return false; } }
       public bool SendToPortal { get; set; }
       public string STPString { get; set; }
       public bool SendToSmartWaste { get; set; }
@@ -411,7 +411,7 @@ namespace FenbeNia
       // with Target None are added only when DocumentType is 3 and excludeGlobalWithTarget is
       // false.
       IQueryable<Document> q = dcImage.Documents.Where(i => i.Deleted == false
-        && ((i.LookupId != null ? i.LookupId == LookupId && i.Type.Value == (int)DocumentType : true) || (!excludeGlobalWithTarget && (int)DocumentType == 3 ? i.Type.Value == (int)StoreType.GlobalDocuments && i.Target == (int)DocumentTargetType.None : false)));
+        && ((i.LookupId != null ? i.LookupId == LookupId && i.Type.Value == (int)DocumentType : true) || (!excludeGlobalWithTarget && (int)DocumentType == 3 ? i.Type.Value == (int)StoreType.Global && i.Target == (int)DocumentTargetType.None : false)));
 
       if (sendToSmartWaste.HasValue)
       {
@@ -448,12 +448,12 @@ namespace FenbeNia
       bool hasLookupId = !string.IsNullOrWhiteSpace(LookupId);
       // Global documents are not narrowed to Target None when the global list itself is being
       // shown.
-      bool excludeGlobalWhenNoTarget = excludeGlobalWithTarget && DocumentType != StoreType.GlobalDocuments;
+      bool excludeGlobalWhenNoTarget = excludeGlobalWithTarget && DocumentType != StoreType.Global;
       // With no lookup id the first branch is true for every row, so all non-deleted documents are
       // returned. With one, the second branch still adds global documents, limited to Target None
       // when excludeGlobalWhenNoTarget holds.
       IQueryable<Document> q = dcImage.Documents.Where(i => i.Deleted == false
-       && ((hasLookupId ? i.LookupId == LookupId && i.Type.Value == (int)DocumentType : true) || (excludeGlobalWhenNoTarget ? i.Type.Value == (int)StoreType.GlobalDocuments && i.Target == (int)DocumentTargetType.None : i.Type.Value == (int)StoreType.GlobalDocuments)));
+       && ((hasLookupId ? i.LookupId == LookupId && i.Type.Value == (int)DocumentType : true) || (excludeGlobalWhenNoTarget ? i.Type.Value == (int)StoreType.Global && i.Target == (int)DocumentTargetType.None : i.Type.Value == (int)StoreType.Global)));
 
       if (sendToSmartWaste.HasValue)
       {
@@ -495,10 +495,10 @@ namespace FenbeNia
           Version = i.Version,
           UploadedViaPortal = i.UploadedViaPortal,
           FPUrl = string.Format("~/images/ticks/{0}.png", i.UploadedViaPortal),
-          ShowDelete = (d.Key.Type != (int)StoreType.GlobalDocuments)
+          ShowDelete = (d.Key.Type != (int)StoreType.Global)
             ? "inline-block"
             : (d.Key.Type == (int)DocumentType ? "inline-block" : "none"),
-          ShowSTP = (d.Key.Type == (int)StoreType.Account || d.Key.Type == (int)StoreType.Address || d.Key.Type == (int)StoreType.Supplier || d.Key.Type == (int)StoreType.GlobalDocuments)
+          ShowSTP = (d.Key.Type == (int)StoreType.Account || d.Key.Type == (int)StoreType.Address || d.Key.Type == (int)StoreType.Supplier || d.Key.Type == (int)StoreType.Global)
             ? "inline-block"
             : "none",
           Target = DocumentHelper.ConvertTargetType((DocumentTargetType)i.Target),
@@ -535,10 +535,10 @@ namespace FenbeNia
                                  Version = i.Version,
                                  UploadedViaPortal = i.UploadedViaPortal,
                                  FPUrl = string.Format("~/images/ticks/{0}.png", i.UploadedViaPortal),
-                                 ShowDelete = (i.Type != (int)StoreType.GlobalDocuments)
+                                 ShowDelete = (i.Type != (int)StoreType.Global)
                                    ? "inline-block"
                                    : (i.Type == (int)targetType ? "inline-block" : "none"),
-                                 ShowSTP = (i.Type == (int)StoreType.Account || i.Type == (int)StoreType.Address || i.Type == (int)StoreType.Supplier || i.Type == (int)StoreType.GlobalDocuments)
+                                 ShowSTP = (i.Type == (int)StoreType.Account || i.Type == (int)StoreType.Address || i.Type == (int)StoreType.Supplier || i.Type == (int)StoreType.Global)
                                     ? "inline-block"
                                     : "none",
                                  Target = DocumentHelper.ConvertTargetType((DocumentTargetType)i.Target)
@@ -579,7 +579,7 @@ namespace FenbeNia
           }
           // A supplier only has to exist, while accounts and addresses also need WebEnabled.
           return true;
-        case (int)StoreType.GlobalDocuments:
+        case (int)StoreType.Global:
           return true;
       }
       // Any other type, quotes included, stays off the portal.
@@ -725,7 +725,7 @@ namespace FenbeNia
     /// </summary>
     public static void CopyAddressDocumentFromGlobal(DocumentTargetType targetType, int toAddressId, string user, ZalroniaDataContext dc, ZalroniaStoreDataContext dcDocument)
     {
-      var q = dcDocument.Documents.Where(a => a.Deleted == false && a.Type == (int)StoreType.GlobalDocuments && a.Target == (int)targetType);
+      var q = dcDocument.Documents.Where(a => a.Deleted == false && a.Type == (int)StoreType.Global && a.Target == (int)targetType);
       foreach (var doc in q)
       {
         if (!DocumentExists(doc.LookupId, doc.Name, StoreType.Address, dcDocument))
@@ -791,7 +791,7 @@ namespace FenbeNia
     public static List<MailHelper.EmailAttachment> GetDocumentsForEmail(DocumentTargetType targetType, string user, ZalroniaDataContext dc, ZalroniaStoreDataContext dcDocument)
     {
       List<MailHelper.EmailAttachment> atts = new List<MailHelper.EmailAttachment>();
-      var q = dcDocument.Documents.Where(a => a.Deleted == false && a.Type == (int)StoreType.GlobalDocuments && a.Target == (int)targetType);
+      var q = dcDocument.Documents.Where(a => a.Deleted == false && a.Type == (int)StoreType.Global && a.Target == (int)targetType);
       foreach (var doc in q)
       {
         // Every version of each matching global document is attached. The streams are left for the

@@ -458,7 +458,7 @@ namespace FenbeNia
 
                 // Images live in the store context and are removed through it, apart from the
                 // order data.
-                ImageHelper.DeleteImages((long?)order.Id, StoreType.MaterialOrderImage, user, wdc);
+                ImageHelper.DeleteImages((long?)order.Id, StoreType.MaterialOrder, user, wdc);
                 ImageHelper.DeleteImages((long?)order.Id, StoreType.MaterialOrderSignature, user, wdc);
 
                 // Each order is saved before the portal send, so the portal gets its deleted

@@ -49,7 +49,7 @@ namespace FenbeNia
                     }
                 }
 
-                ImageHelper.DeleteImages(so.Id, StoreType.Order, user, wdc);
+                ImageHelper.DeleteImages(so.Id, StoreType.SkipOrder, user, wdc);
                 ImageHelper.DeleteImages(so.Id, StoreType.OrderDetails, user, wdc);
             }
 

@@ -207,9 +207,9 @@ namespace FenbeNia.External
                                             // the existing one kept.
                                             if (item.ImageData != null)
                                             {
-                                                if (!ImageHelper.DoesExist("WA_Alone_1", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, job.SkipJobId.HasValue ? StoreType.Job : StoreType.Weighbridge, dcImage))
+                                                if (!ImageHelper.DoesExist("WA_Alone_1", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, job.SkipJobId.HasValue ? StoreType.SkipJob : StoreType.WeighbridgeJob, dcImage))
                                                 {
-                                                    ImageHelper.AddImage("WA_Alone_1", "", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, null, item.ImageData, job.SkipJobId.HasValue ? StoreType.Job : StoreType.Weighbridge, user, dc, dcImage);
+                                                    ImageHelper.AddImage("WA_Alone_1", "", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, null, item.ImageData, job.SkipJobId.HasValue ? StoreType.SkipJob : StoreType.WeighbridgeJob, user, dc, dcImage);
                                                 }
                                             }
 
@@ -217,9 +217,9 @@ namespace FenbeNia.External
                                         case "photo2":
                                             if (item.ImageData != null)
                                             {
-                                                if (!ImageHelper.DoesExist("WA_Alone_2", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, job.SkipJobId.HasValue ? StoreType.Job : StoreType.Weighbridge, dcImage))
+                                                if (!ImageHelper.DoesExist("WA_Alone_2", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, job.SkipJobId.HasValue ? StoreType.SkipJob : StoreType.WeighbridgeJob, dcImage))
                                                 {
-                                                    ImageHelper.AddImage("WA_Alone_2", "", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, null, item.ImageData, job.SkipJobId.HasValue ? StoreType.Job : StoreType.Weighbridge, user, dc, dcImage);
+                                                    ImageHelper.AddImage("WA_Alone_2", "", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, null, item.ImageData, job.SkipJobId.HasValue ? StoreType.SkipJob : StoreType.WeighbridgeJob, user, dc, dcImage);
                                                 }
                                             }
                                             break;

@@ -82,16 +82,16 @@ namespace FenbeNia.External
                                 // The existence check is keyed on the key name, so a message that
                                 // arrives again adds no second copy, but it is still stamped as
                                 // applied.
-                                if (!ImageHelper.DoesExist(PhotoOrSignatureName, collection.Id, StoreType.Collections, dcImage))
+                                if (!ImageHelper.DoesExist(PhotoOrSignatureName, collection.Id, StoreType.TradeCollection, dcImage))
                                 {
-                                    ImageHelper.AddImage(PhotoOrSignatureName, "ci1", collection.Id, null, ImageData, StoreType.Collections, user, dc, dcImage);
+                                    ImageHelper.AddImage(PhotoOrSignatureName, "ci1", collection.Id, null, ImageData, StoreType.TradeCollection, user, dc, dcImage);
                                 }
                             }
                             else
                             {
-                                if (!ImageHelper.DoesExist(PhotoOrSignatureName, collection.Id, StoreType.Collections, dcImage))
+                                if (!ImageHelper.DoesExist(PhotoOrSignatureName, collection.Id, StoreType.TradeCollection, dcImage))
                                 {
-                                    ImageHelper.AddImage(PhotoOrSignatureName, "ci2", collection.Id, null, ImageData, StoreType.Collections, user, dc, dcImage);
+                                    ImageHelper.AddImage(PhotoOrSignatureName, "ci2", collection.Id, null, ImageData, StoreType.TradeCollection, user, dc, dcImage);
                                 }
                             }
                             break;

@@ -560,7 +560,7 @@ namespace FenbeNia.Quotes
               qi.Deleted = true;
             });
 
-          ImageHelper.DeleteImages(q.Id, StoreType.QuoteImage, user, wdc);
+          ImageHelper.DeleteImages(q.Id, StoreType.Quote, user, wdc);
         });
 
       dc.SubmitChanges();

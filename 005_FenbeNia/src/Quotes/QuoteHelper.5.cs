@@ -551,13 +551,13 @@ namespace FenbeNia.Quotes
                         break;
                     case "Order":
 
-                        StoreType storeType = StoreType.Order;
+                        StoreType storeType = StoreType.SkipOrder;
                         string targetId = "";
 
                         //copy to the order
                         if (skipOrderId != null)
                         {
-                            storeType = StoreType.Order;
+                            storeType = StoreType.SkipOrder;
                             targetId = skipOrderId.ToString();
                         }
                         else if (materialOrderId != null)
@@ -567,7 +567,7 @@ namespace FenbeNia.Quotes
                         }
                         else if (tradeContractId != null)
                         {
-                            storeType = StoreType.TradeContract;
+                            storeType = StoreType.Contract;
                             targetId = tradeContractId.ToString();
                         }
                         else if (rmcOrderId != null)

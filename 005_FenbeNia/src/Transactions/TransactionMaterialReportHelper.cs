@@ -724,9 +724,9 @@ namespace FenbeNia.Transactions
 
                 // Photos are looked up by skip ticket id in the weighbridge image store. Without a
                 // skip ticket id, they stay null.
-                transOut.Photo1 = transaction.SkipTicketId == null ? null : ImageHelper.GetImage("Photo1", transaction.SkipTicketId.Value, StoreType.WEIGHBRIDGE, dcImage);
+                transOut.Photo1 = transaction.SkipTicketId == null ? null : ImageHelper.GetImage("Photo1", transaction.SkipTicketId.Value, StoreType.WeighbridgeJob, dcImage);
 
-                transOut.Photo2 = transaction.SkipTicketId == null ? null : ImageHelper.GetImage("Photo2", transaction.SkipTicketId.Value, StoreType.WEIGHBRIDGE, dcImage);
+                transOut.Photo2 = transaction.SkipTicketId == null ? null : ImageHelper.GetImage("Photo2", transaction.SkipTicketId.Value, StoreType.WeighbridgeJob, dcImage);
 
                 transOut.HaulierRef = transaction.HaulierRef;
 
@@ -784,7 +784,7 @@ namespace FenbeNia.Transactions
                         transOut.WeighbridgeTicket = WeighbridgeHelper.GetTicketReportFromTransaction(wJob.Id, dc, dcImage);
 
                     //Associated images 
-                    List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.WEIGHBRIDGE && a.LookupId == transaction.SkipTicketId).Select(a => a.ImageData).ToList();
+                    List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.WeighbridgeJob && a.LookupId == transaction.SkipTicketId).Select(a => a.ImageData).ToList();
 
                     // ToList never returns null, so AssociatedImages is always created in this
                     // branch and is empty when there are no images.
@@ -802,7 +802,7 @@ namespace FenbeNia.Transactions
                 if(transaction.EventTypeId == (int)JobTypes.MaterialTicket)
                 {
                     //Associated images 
-                    List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.MATERIAL && a.LookupId == transaction.MaterialTicketId).Select(a => a.ImageData).ToList();
+                    List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.MaterialJob && a.LookupId == transaction.MaterialTicketId).Select(a => a.ImageData).ToList();
 
                     if (imageBytes != null)
                     {
@@ -818,7 +818,7 @@ namespace FenbeNia.Transactions
                 if (transaction.EventTypeId == (int)JobTypes.BatchTicket)
                 {
                     //Associated images 
-                    List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.BATCH && a.LookupId == transaction.BatchTicketId).Select(a => a.ImageData).ToList();
+                    List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.BatchTicket && a.LookupId == transaction.BatchTicketId).Select(a => a.ImageData).ToList();
 
                     if (imageBytes != null)
                     {

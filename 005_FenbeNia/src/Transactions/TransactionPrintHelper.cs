@@ -420,8 +420,8 @@ namespace FenbeNia.Transactions
 
                 if (_trans.CollectionId != null)
                 {
-                    output.TradePhoto1 = ImageHelper.GetImage("Photo1", _trans.CollectionId, StoreType.OrderCollection, dcImage);
-                    output.TradePhoto2 = ImageHelper.GetImage("Photo2", _trans.CollectionId, StoreType.OrderCollection, dcImage);
+                    output.TradePhoto1 = ImageHelper.GetImage("Photo1", _trans.CollectionId, StoreType.TradeCollection, dcImage);
+                    output.TradePhoto2 = ImageHelper.GetImage("Photo2", _trans.CollectionId, StoreType.TradeCollection, dcImage);
                 }
 
                 // Signatures are stored as bytes and turned into images here for printing.

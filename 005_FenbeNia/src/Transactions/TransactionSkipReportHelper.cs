@@ -526,7 +526,7 @@ namespace FenbeNia.Transactions
                 }
                 else if (trans.EventTypeId == 0)
                 {
-                    var imgData = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.Batch && a.LookupId == query.BatchTicketId && a.Internal == false).Select(a => a.ImageData).ToList();
+                    var imgData = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.BatchTicket && a.LookupId == query.BatchTicketId && a.Internal == false).Select(a => a.ImageData).ToList();
                     if (imgData != null)
                     {
                         trans.AssociatedImages = new List<System.Drawing.Image>();

@@ -149,7 +149,7 @@ namespace FenbeNia.CRM.Cases
 
                 // Documents come from the separate store context, keyed by the flow id as text
                 // under the EventFlow store type.
-                data.Documents = DocumentHelper.GetDocumentsNotGroupedExcludesGlobal(data.FlowId.ToString(), StoreType.EventFlow, dcImage);
+                data.Documents = DocumentHelper.GetDocumentsNotGroupedExcludesGlobal(data.FlowId.ToString(), StoreType.CaseFlow, dcImage);
             }
 
             return data;

@@ -333,12 +333,12 @@ namespace FenbeNia.CRM.Cases
 
 
                 //COPY DOCUMENTS FROM CASE FLOW TO CASE
-                List<DocumentHelper.DocumentItem> documents = DocumentHelper.GetDocumentsNotGroupedExcludesGlobal(caseFlow.Id.ToString(), StoreType.CaseFlows, dcStore);
+                List<DocumentHelper.DocumentItem> documents = DocumentHelper.GetDocumentsNotGroupedExcludesGlobal(caseFlow.Id.ToString(), StoreType.CaseFlow, dcStore);
                 // Only runs when a flow matched. It copies the flow's non-global documents into
                 // the case's store.
                 foreach (DocumentHelper.DocumentItem doc in documents)
                 {
-                    DocumentHelper.CopyDocument(doc.Id, caseData.Id.ToString(), StoreType.Cases, "", false, false, user, dc, dcStore);
+                    DocumentHelper.CopyDocument(doc.Id, caseData.Id.ToString(), StoreType.Case, "", false, false, user, dc, dcStore);
                 }
             }
 

@@ -74,13 +74,13 @@ namespace FenbeNia.CRM.Cases
                     switch (caseData.Type)
                     {
                         case Core.CRM.Case.Types.Address:
-                            storeTypeForType = Core.StoreType.ImageStoreAddress;
+                            storeTypeForType = Core.StoreType.Address;
                             break;
                         case Core.CRM.Case.Types.Product:
-                            storeTypeForType = Core.StoreType.ImageStoreProduct;
+                            storeTypeForType = Core.StoreType.Product;
                             break;
                         case Core.CRM.Case.Types.Waste:
-                            storeTypeForType = Core.StoreType.ImageStoreWasteType;
+                            storeTypeForType = Core.StoreType.Product;
                             break;
                     }
                 }
@@ -100,7 +100,7 @@ namespace FenbeNia.CRM.Cases
                     }
                 }
                 //Images linked to the case
-                List<ImageHelper.ImageItem> cImages = ImageHelper.GetImages(caseData.Id, Core.StoreType.ImageStoreCases, false, dcImage);
+                List<ImageHelper.ImageItem> cImages = ImageHelper.GetImages(caseData.Id, Core.StoreType.Case, false, dcImage);
                 foreach (ImageHelper.ImageItem img in cImages)
                 {
                     ImageHelper.ImageItem ii = new ImageHelper.ImageItem();
@@ -116,7 +116,7 @@ namespace FenbeNia.CRM.Cases
 
         public static List<DocumentHelper.DocumentItem> GetDocuments(CaseData caseData, ZalroniaDataContext dc, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcImage)
         {
-            List<DocumentHelper.DocumentItem> caseDocuments = DocumentHelper.GetDocumentsNotGroupedExcludesGlobal(caseData.Id.ToString(), Core.StoreType.DocumentStoreCases, dcImage);
+            List<DocumentHelper.DocumentItem> caseDocuments = DocumentHelper.GetDocumentsNotGroupedExcludesGlobal(caseData.Id.ToString(), Core.StoreType.Case, dcImage);
             return caseDocuments;
         }
 

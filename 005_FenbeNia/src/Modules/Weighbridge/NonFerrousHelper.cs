@@ -224,7 +224,7 @@ namespace FenbeNia.Modules.Weighbridge
             
             // Only non-internal, non-deleted images of weighbridge-job type for this job id are
             // attached.
-            var imageList = dcImage.Images.Where(a => a.Deleted == false && a.Internal == false && a.Type == (int)StoreType.Weighbridge && a.LookupId == weighbridgeJobId).Select(a => a.ImageData).ToList();
+            var imageList = dcImage.Images.Where(a => a.Deleted == false && a.Internal == false && a.Type == (int)StoreType.WeighbridgeJob && a.LookupId == weighbridgeJobId).Select(a => a.ImageData).ToList();
             if (imageList != null)
             {
                 ticket.AssociatedImages = new List<Image>();

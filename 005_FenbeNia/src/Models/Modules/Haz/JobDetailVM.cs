@@ -22,12 +22,12 @@ namespace FenbeNia.Models.Modules.Haz
 
         /// <summary>
         /// With no JobId there is nothing to look up, so Documents gets JobId 0 and an empty list
-        /// without touching dcDoc. The model is tagged StoreType.Haz, while the lookup uses Haz_Job
+        /// without touching dcDoc. The model is tagged StoreType.HazJob, while the lookup uses Haz_Job
         /// keyed by the id as text, e.g. 42 becomes "42".
         /// </summary>
         public void SetDocumentDetails(ZalroniaStoreDatabase.ZalroniaStoreDataContext dcDoc)
         {
-            Documents = new DocumentsVM() { JobId = JobId ?? 0, Type = Zalronia.Core.StoreType.Haz, DocumentItems = JobId == null ? new List<DocumentHelper.DocumentItem>() : DocumentHelper.GetDocuments(JobId.Value.ToString(), Zalronia.Core.StoreType.Haz_Job, true, null, dcDoc) };
+            Documents = new DocumentsVM() { JobId = JobId ?? 0, Type = Zalronia.Core.StoreType.HazJob, DocumentItems = JobId == null ? new List<DocumentHelper.DocumentItem>() : DocumentHelper.GetDocuments(JobId.Value.ToString(), Zalronia.Core.StoreType.HazJob, true, null, dcDoc) };
         }
 
         [DisplayName("Search Text")]

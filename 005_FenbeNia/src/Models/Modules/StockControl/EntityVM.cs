@@ -62,8 +62,8 @@ namespace FenbeNia.Models.Modules.StockControl
             this.Documents = new DocumentsVM
             {
                 JobId = this.Id.GetValueOrDefault(),
-                Type = StoreType.StockEntity,
-                DocumentItems = (this.Id == null) ? new List<DocumentHelper.DocumentItem>() : DocumentHelper.GetDocuments(Id.ToString(), StoreType.StockEntityItem, true, null, dcDoc)
+                Type = StoreType.StockControlEntity,
+                DocumentItems = (this.Id == null) ? new List<DocumentHelper.DocumentItem>() : DocumentHelper.GetDocuments(Id.ToString(), StoreType.StockControlEntity, true, null, dcDoc)
             };
 
         }
