@@ -15,15 +15,6 @@ namespace Zalronia.Core.External
         External_Excalibur_QuestionnaireQuestion,
         External_Excalibur_Questionnaire_Result,
         External_Excalibur_Questionnaire_ResultItem,
-        Tracking,
-        Handheld = Mobile,
-        WasteAnalyser = Mobile,
-        WeightbridgeDataType = Mobile,
-        Portal = Website,
-        PORTAL = Website,
-        PortalSite = Website,
-        WEBPORTAL = Website,
-        WPfromWL = Website,
-        ZalroniaPlatform = Website
+        Tracking
     }
 }

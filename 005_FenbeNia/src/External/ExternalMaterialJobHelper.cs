@@ -598,7 +598,7 @@ namespace FenbeNia.External
 
                     SetHaulierName(item, job, dc);
 
-                    SaveToQue(TargetType.Handheld, item, job.TicketNo, user, dc);
+                    SaveToQue(TargetType.Mobile, item, job.TicketNo, user, dc);
 
                     if (job.MaterialJobItems != null)
                     {
@@ -888,7 +888,7 @@ namespace FenbeNia.External
 
                     item.Items.Add(new ExchangeRecordItem() { Name = "vatrate", Value = vatRate.ToString() });
 
-                    SaveToQue(TargetType.Handheld, item, Job.TicketNo.ToString(), user, dc);
+                    SaveToQue(TargetType.Mobile, item, Job.TicketNo.ToString(), user, dc);
                 }
             }
         }
@@ -925,7 +925,7 @@ namespace FenbeNia.External
                     item.Items.Add(new ExchangeRecordItem() { Name = "vehid", Value = "" });
                     item.Items.Add(new ExchangeRecordItem() { Name = "mobilereceived", Value = "false" });
 
-                    SaveToQue(TargetType.Handheld, item, myJob.TicketNo.ToString(), user, dc);
+                    SaveToQue(TargetType.Mobile, item, myJob.TicketNo.ToString(), user, dc);
 
                     myJob.MobileReceived = false;
                     dc.SubmitChanges();
@@ -963,7 +963,7 @@ namespace FenbeNia.External
                     item.Items.Add(new ExchangeRecordItem() { Name = "amountreceivedcard", Value = "" });
                     item.Items.Add(new ExchangeRecordItem() { Name = "cardauthcode", Value = "" });
 
-                    SaveToQue(TargetType.Handheld, item, myJob.TicketNo.ToString(), user, dc);
+                    SaveToQue(TargetType.Mobile, item, myJob.TicketNo.ToString(), user, dc);
                 }
 
             }
@@ -1009,7 +1009,7 @@ namespace FenbeNia.External
                         }
                     }
 
-                    SaveToQue(TargetType.Handheld, item, myJob.TicketNo.ToString(), user, dc);
+                    SaveToQue(TargetType.Mobile, item, myJob.TicketNo.ToString(), user, dc);
                 }
             }
         }
@@ -1041,7 +1041,7 @@ namespace FenbeNia.External
                     item.Items.Add(new ExchangeRecordItem() { Name = "ticketno", Value = myJob.TicketNo.ToString() });
                     item.Items.Add(new ExchangeRecordItem() { Name = "sortorder", Value = myJob.VehicleScheduleOrder.ToString() });
 
-                    SaveToQue(TargetType.Handheld, item, myJob.TicketNo.ToString(), user, dc);
+                    SaveToQue(TargetType.Mobile, item, myJob.TicketNo.ToString(), user, dc);
                 }
             }
         }
@@ -1094,7 +1094,7 @@ namespace FenbeNia.External
                             break;
                     }
 
-                    SaveToQue(TargetType.Handheld, item, myJob.TicketNo.ToString(), user, dc);
+                    SaveToQue(TargetType.Mobile, item, myJob.TicketNo.ToString(), user, dc);
                 }
             }
         }
@@ -1131,7 +1131,7 @@ namespace FenbeNia.External
                     item.Items.Add(new ExchangeRecordItem() { Name = "status", Value = MobileMaterialOrderJobStatusTypes.Deleted.ToString("d") });
                     item.Items.Add(new ExchangeRecordItem() { Name = "hostsystemid", Value = myJob.Id.ToString() });
 
-                    SaveToQue(TargetType.Handheld, item, myJob.TicketNo.ToString(), user, dc);
+                    SaveToQue(TargetType.Mobile, item, myJob.TicketNo.ToString(), user, dc);
                 }
             }
         }
@@ -1185,7 +1185,7 @@ namespace FenbeNia.External
                         item.Items.Add(new ExchangeRecordItem() { Name = "ticketoutletname", Value = myJob.Outlet.Name });
 
                     }
-                    SaveToQue(TargetType.Handheld, item, myJob.TicketNo.ToString(), user, dc);
+                    SaveToQue(TargetType.Mobile, item, myJob.TicketNo.ToString(), user, dc);
                 }
             }
         }
@@ -1306,7 +1306,7 @@ namespace FenbeNia.External
                     item.Items.Add(new ExchangeRecordItem() { Name = "vat", Value = wbJobItem.VatTotal.ToString() });
                     item.Items.Add(new ExchangeRecordItem() { Name = "total", Value = wbJobItem.Total.ToString() });
 
-                    SaveToQue(TargetType.Handheld, item, wbJobItem.MaterialJobItem.MaterialJob.TicketNo.ToString(), user, dc);
+                    SaveToQue(TargetType.Mobile, item, wbJobItem.MaterialJobItem.MaterialJob.TicketNo.ToString(), user, dc);
                 }
             }
         }
@@ -1356,7 +1356,7 @@ namespace FenbeNia.External
                         // on the weighbridge job.
                         SetHaulierName(item, job, dc);
 
-                        SaveToQue(TargetType.Handheld, item, MatJob.TicketNo.ToString(), user, dc);
+                        SaveToQue(TargetType.Mobile, item, MatJob.TicketNo.ToString(), user, dc);
                     }
                 }
             }
@@ -2585,7 +2585,7 @@ namespace FenbeNia.External
                     item.Items.Add(new ExchangeRecordItem() { Name = "date", Value = (myJob.VehicleSchedule != null && myJob.VehicleSchedule.Date != null ? myJob.VehicleSchedule.Date.Value.ToString(DATE_FORMAT) : (myJob.Date == null ? "" : myJob.Date.Value.ToString(DATE_FORMAT))) });
                     item.Items.Add(new ExchangeRecordItem() { Name = "eta", Value = myJob.Time });
 
-                    SaveToQue(TargetType.Handheld, item, myJob.TicketNo.ToString(), user, dc);
+                    SaveToQue(TargetType.Mobile, item, myJob.TicketNo.ToString(), user, dc);
                 }
             }
         }

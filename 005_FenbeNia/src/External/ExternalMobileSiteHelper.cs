@@ -37,7 +37,7 @@ namespace FenbeNia.External
                 // bool.ToString gives "True" or "False".
                 itemheader.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = outlet.Deleted.ToString() });
 
-                SaveToQue(TargetType.WeightbridgeDataType, itemheader, outlet.Id.ToString(), "zalroniasite", user, dc);
+                SaveToQue(TargetType.Mobile, itemheader, outlet.Id.ToString(), "zalroniasite", user, dc);
             }
         }
         public static void SendVehicles(string user, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
@@ -61,7 +61,7 @@ namespace FenbeNia.External
                 itemheader.Items.Add(new ExchangeRecordItem { Name = "v_driver", Value = vehicle.Driver != null ? vehicle.Driver.Code : "" });
                 itemheader.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = vehicle.Deleted.ToString() });
 
-                SaveToQue(TargetType.WeightbridgeDataType, itemheader, vehicle.Id.ToString(), "zalroniasite", user, dc);
+                SaveToQue(TargetType.Mobile, itemheader, vehicle.Id.ToString(), "zalroniasite", user, dc);
             }
         }
         public static void SendSuppliers(string user, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
@@ -97,7 +97,7 @@ namespace FenbeNia.External
 
                 itemheader.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = supplier.Deleted.ToString() });
 
-                SaveToQue(TargetType.WeightbridgeDataType, itemheader, supplier.Id.ToString(), "zalroniasite", user, dc);
+                SaveToQue(TargetType.Mobile, itemheader, supplier.Id.ToString(), "zalroniasite", user, dc);
             }
         }
         public static void SendUsers(string user, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
@@ -118,7 +118,7 @@ namespace FenbeNia.External
                 // fullname repeats the username.
                 itemheader.Items.Add(new ExchangeRecordItem { Name = "fullname", Value = mUser.UserName });
 
-                SaveToQue(TargetType.WeightbridgeDataType, itemheader, "0", "zalroniasite", user, dc);
+                SaveToQue(TargetType.Mobile, itemheader, "0", "zalroniasite", user, dc);
             }
         }
         public static void SendDrivers(string user, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
@@ -134,7 +134,7 @@ namespace FenbeNia.External
                 itemheader.Items.Add(new ExchangeRecordItem { Name = "driver_name", Value = driver.Name });
                 itemheader.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = driver.Deleted.ToString() });
 
-                SaveToQue(TargetType.WeightbridgeDataType, itemheader, driver.Id.ToString(), "zalroniasite", user, dc);
+                SaveToQue(TargetType.Mobile, itemheader, driver.Id.ToString(), "zalroniasite", user, dc);
             }
         }
         public static void SendLocations(string user, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
@@ -153,7 +153,7 @@ namespace FenbeNia.External
                 itemheader.Items.Add(new ExchangeRecordItem { Name = "location_name", Value = location.Name });
                 itemheader.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = location.Deleted.ToString() });
 
-                SaveToQue(TargetType.WeightbridgeDataType, itemheader, location.Id.ToString(), "zalroniasite", user, dc);
+                SaveToQue(TargetType.Mobile, itemheader, location.Id.ToString(), "zalroniasite", user, dc);
             }
         }
         public static void SendMaterialOrderItems(string user, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
@@ -183,7 +183,7 @@ namespace FenbeNia.External
                 itemheader.Items.Add(new ExchangeRecordItem { Name = "ppu", Value = materialorderitem.UnitPrice.ToString() });
                 itemheader.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = materialorderitem.Deleted.ToString() });
 
-                SaveToQue(TargetType.WeightbridgeDataType, itemheader, materialorderitem.Id.ToString(), "zalroniasite", user, dc);
+                SaveToQue(TargetType.Mobile, itemheader, materialorderitem.Id.ToString(), "zalroniasite", user, dc);
             }
         }        
 

@@ -33,7 +33,7 @@ namespace FenbeNia.External
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "password", Value = SettingsHelper.LoadSetting("mobilepassword", membershipUser.UserName, dc) });
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "fullname", Value = membershipUser.UserName });
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = "0" });
-                    SaveToQue(TargetType.WasteAnalyser, exchangeItem, "0", "zalroniawasteanalyser", user, dc);
+                    SaveToQue(TargetType.Mobile, exchangeItem, "0", "zalroniawasteanalyser", user, dc);
                 }
             }
         }
@@ -48,7 +48,7 @@ namespace FenbeNia.External
             {
                 ExchangeItem exchangeItem = CreateHeaderSection(0, "user", DataType.Update);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "username", Value = membershipUser.UserName });
-                SaveToQue(TargetType.WasteAnalyser, exchangeItem, "0", "zalroniawasteanalyser", user, dc);
+                SaveToQue(TargetType.Mobile, exchangeItem, "0", "zalroniawasteanalyser", user, dc);
             }
         }
 
@@ -62,7 +62,7 @@ namespace FenbeNia.External
                 ExchangeItem exchangeItem = CreateHeaderSection(location.Id, "location", DataType.Create);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "location_code", Value = location.Code });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "location_name", Value = location.Description });
-                SaveToQue(TargetType.WasteAnalyser, exchangeItem, location.Id.ToString(), "zalroniawasteanalyser", user, dc);
+                SaveToQue(TargetType.Mobile, exchangeItem, location.Id.ToString(), "zalroniawasteanalyser", user, dc);
             }
         }
 
@@ -74,7 +74,7 @@ namespace FenbeNia.External
         public static void SendProductComponents(string user, ZalroniaDataContext dc)
         {
             ExchangeItem exchangeItemx = CreateHeaderSection(0, "wbclearcomponents", DataType.Create);
-            SaveToQue(TargetType.WasteAnalyser, exchangeItemx, "0", user, dc);
+            SaveToQue(TargetType.Mobile, exchangeItemx, "0", user, dc);
 
             foreach (Product product in dc.Products.Where(a => a.ProductComponent == true))
             {
@@ -83,7 +83,7 @@ namespace FenbeNia.External
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "description", Value = product.Description });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "bulkyitem", Value = product.BulkyItem.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = product.Deleted.ToString() });
-                SaveToQue(TargetType.WasteAnalyser, exchangeItem, product.Id.ToString(), "zalroniawasteanalyser", user, dc);
+                SaveToQue(TargetType.Mobile, exchangeItem, product.Id.ToString(), "zalroniawasteanalyser", user, dc);
             }
         }
 
@@ -133,7 +133,7 @@ namespace FenbeNia.External
                     }
                 }
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = job.Deleted.ToString() });
-                SaveToQue(TargetType.WasteAnalyser, exchangeItem, job.Id.ToString(), "zalroniawasteanalyser", user, dc);
+                SaveToQue(TargetType.Mobile, exchangeItem, job.Id.ToString(), "zalroniawasteanalyser", user, dc);
             }
             
         }
@@ -149,7 +149,7 @@ namespace FenbeNia.External
                 ExchangeItem exchangeItem = CreateHeaderSection(job.Id, "wasteanalyserticket", DataType.Update);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "ticketnumber", Value = job.TicketNo.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = job.Deleted.ToString() });
-                SaveToQue(TargetType.WasteAnalyser, exchangeItem, job.Id.ToString(), "zalroniawasteanalyser", user, dc);
+                SaveToQue(TargetType.Mobile, exchangeItem, job.Id.ToString(), "zalroniawasteanalyser", user, dc);
             }
         }
 

@@ -159,7 +159,7 @@ namespace FenbeNia.External.WebPortal
                 }
                 // The invoice line is queued before its transaction is resent, so the delete
                 // notice is saved first. The queue key is the item id as text.
-                SaveToQue(Core.External.TargetType.PortalSite, exIitem, invoiceItem.Id.ToString(), wscreatedby, dc);
+                SaveToQue(Core.External.TargetType.Website, exIitem, invoiceItem.Id.ToString(), wscreatedby, dc);
                 // The linked transaction is resent only when deleteOnPortal is true. An item that
                 // is merely flagged Deleted still sends a delete notice, but its transaction is
                 // not resent.
@@ -182,7 +182,7 @@ namespace FenbeNia.External.WebPortal
         {
             ExchangeItem exSSI = CreateHeaderSection(0, "clearsitestyleicon", DataType.InsertOrUpdate);
             exSSI.Items.Add(new ExchangeRecordItem { Name = "clear", Value = "yes" });
-            SaveToQue(Core.External.TargetType.PortalSite, exSSI, "0", wscreatedby, dc);
+            SaveToQue(Core.External.TargetType.Website, exSSI, "0", wscreatedby, dc);
         }
 
         /// <summary>
@@ -199,7 +199,7 @@ namespace FenbeNia.External.WebPortal
                 exSSI.Items.Add(new ExchangeRecordItem { Name = "description", Value = item.Description });
                 exSSI.Items.Add(new ExchangeRecordItem { Name = "imagedata", ImageDataField = item.ImageData });
 
-                SaveToQue(Core.External.TargetType.PortalSite, exSSI, item.Id.ToString(), wscreatedby, dc);
+                SaveToQue(Core.External.TargetType.Website, exSSI, item.Id.ToString(), wscreatedby, dc);
             }
         }
 
@@ -241,7 +241,7 @@ namespace FenbeNia.External.WebPortal
                 else {
                     exIitem.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = Image.Deleted.ToString() });
                 }
-                SaveToQue(Core.External.TargetType.PortalSite, exIitem, Image.Id.ToString(), wscreatedby, dc);
+                SaveToQue(Core.External.TargetType.Website, exIitem, Image.Id.ToString(), wscreatedby, dc);
             }
         }
 
@@ -254,7 +254,7 @@ namespace FenbeNia.External.WebPortal
             var exIitem = CreateHeaderSection(imageId, "imageinternalswitch", DataType.InsertOrUpdate);
             exIitem.Items.Add(new ExchangeRecordItem { Name = "wid", Value = imageId.ToString() });
             exIitem.Items.Add(new ExchangeRecordItem { Name = "internal", Value = value.ToString() });
-            SaveToQue(Core.External.TargetType.PortalSite, exIitem, imageId.ToString(), wscreatedby, dc);
+            SaveToQue(Core.External.TargetType.Website, exIitem, imageId.ToString(), wscreatedby, dc);
         }
 
         #endregion

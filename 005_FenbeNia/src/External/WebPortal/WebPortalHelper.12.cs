@@ -63,7 +63,7 @@ namespace FenbeNia.External.WebPortal
             ei.Items.Add(new ExchangeRecordItem { Name = "ref1", Value = supplier.Ref1 });
             ei.Items.Add(new ExchangeRecordItem { Name = "ref2", Value = supplier.Ref2 });
             ei.Items.Add(new ExchangeRecordItem { Name = "ref3", Value = supplier.Ref3 });
-            SaveToQue(TargetType.WEBPORTAL, ei, supplier.Id.ToString(), wscreatedby, dc);
+            SaveToQue(TargetType.Website, ei, supplier.Id.ToString(), wscreatedby, dc);
 
         }
 
@@ -89,7 +89,7 @@ namespace FenbeNia.External.WebPortal
                 ei.Items.Add(new ExchangeRecordItem { Name = "todate", Value = user.ToDate == null ? "" : user.ToDate.ToString() });
                 ei.Items.Add(new ExchangeRecordItem { Name = "supplierid", Value = user.SupplierId == null ? null : user.SupplierId.Value.ToString() });
 
-                SaveToQue(TargetType.WEBPORTAL, ei, user.Id.ToString(), wscreatedby, dc);
+                SaveToQue(TargetType.Website, ei, user.Id.ToString(), wscreatedby, dc);
             }
         }
 
@@ -107,7 +107,7 @@ namespace FenbeNia.External.WebPortal
             // present.
             ei.Items.Add(new ExchangeRecordItem { Name = "areacode", Value = userAccount.AreaId == null ? "" : userAccount.AreaCode.Code });
             ei.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = userAccount.Deleted.ToString() });
-            SaveToQue(TargetType.WEBPORTAL, ei, userAccount.Id.ToString(), wscreatedby, dc);
+            SaveToQue(TargetType.Website, ei, userAccount.Id.ToString(), wscreatedby, dc);
         }
 
         public static void SendFile(ZalroniaStoreDatabase.Document document, bool sendNotificationEmail, string wscreatedby, ZalroniaDataContext dc)
@@ -129,7 +129,7 @@ namespace FenbeNia.External.WebPortal
                 ei.Items.Add(new ExchangeRecordItem { Name = "sendnotificationemail", Value = "true" });
             }
 
-            SaveToQue(TargetType.WEBPORTAL, ei, document.Id.ToString(), wscreatedby, dc);
+            SaveToQue(TargetType.Website, ei, document.Id.ToString(), wscreatedby, dc);
         }
 
         public static void SendFileIDLink(long portalId, long zalroniaId, string wscreatedby, ZalroniaDataContext dc)
@@ -139,7 +139,7 @@ namespace FenbeNia.External.WebPortal
             var ei = CreateHeaderSection(portalId, "documentsaveconfirmation", DataType.NOACTION);
             ei.Items.Add(new ExchangeRecordItem { Name = "portalid", Value = portalId.ToString() });
             ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = zalroniaId.ToString() });
-            SaveToQue(TargetType.WEBPORTAL, ei, portalId.ToString(), wscreatedby, dc);
+            SaveToQue(TargetType.Website, ei, portalId.ToString(), wscreatedby, dc);
         }
 
 
@@ -148,14 +148,14 @@ namespace FenbeNia.External.WebPortal
             // A delete sends only the id, with the DELETE data type in the header.
             var ei = CreateHeaderSection(id, "document", DataType.DELETE);
             ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = id.ToString() });
-            SaveToQue(TargetType.WEBPORTAL, ei, id.ToString(), wscreatedby, dc);
+            SaveToQue(TargetType.Website, ei, id.ToString(), wscreatedby, dc);
         }
 
         public static void DeleteImage(int id, string wscreatedby, ZalroniaDataContext dc)
         {
             var ei = CreateHeaderSection(id, "image", DataType.DELETE);
             ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = id.ToString() });
-            SaveToQue(TargetType.WEBPORTAL, ei, id.ToString(), wscreatedby, dc);
+            SaveToQue(TargetType.Website, ei, id.ToString(), wscreatedby, dc);
         }
 
 

@@ -86,7 +86,7 @@ namespace FenbeNia.External.WebPortal
                             Value = true.ToString()
                         });
                     }
-                    SaveToQue(TargetType.WPfromWL, item, wid.ToString(), user, dc);
+                    SaveToQue(TargetType.Website, item, wid.ToString(), user, dc);
 
                     // Bins are queued after their leg and with the same DataType, so a leg delete
                     // also queues a delete for each of its bins. Callers that send bins themselves
@@ -166,7 +166,7 @@ namespace FenbeNia.External.WebPortal
                             Value = true.ToString()
                         });
                     }
-                    SaveToQue(TargetType.WPfromWL, item, wid.ToString(), user, dc);
+                    SaveToQue(TargetType.Website, item, wid.ToString(), user, dc);
                 }
             }
         }
@@ -233,7 +233,7 @@ namespace FenbeNia.External.WebPortal
 
                 // The product is queued before its mappings, so the portal receives the product a
                 // mapping refers to first.
-                SaveToQue(TargetType.WPfromWL, item, smartWasteProduct.Id.ToString(), user, dc);
+                SaveToQue(TargetType.Website, item, smartWasteProduct.Id.ToString(), user, dc);
 
                 //Send the mapping to portal.
                 foreach(var mapping in smartWasteProduct.SmartWasteProductMappings)
@@ -284,7 +284,7 @@ namespace FenbeNia.External.WebPortal
                     Value = mapping.Deleted.ToString()
                 });
 
-                SaveToQue(TargetType.WPfromWL, item, mapping.Id.ToString(), user, dc);
+                SaveToQue(TargetType.Website, item, mapping.Id.ToString(), user, dc);
             }
         }
 
@@ -780,7 +780,7 @@ namespace FenbeNia.External.WebPortal
                 Value = wscreatedby
             });
 
-            SaveToQue(TargetType.WPfromWL, item, portalUserId.ToString(), wscreatedby, dc);
+            SaveToQue(TargetType.Website, item, portalUserId.ToString(), wscreatedby, dc);
         }
 
         /// <summary>

@@ -205,7 +205,7 @@ namespace FenbeNia.External.WebPortal
                 exchangeLine.Items.Add(new ExchangeRecordItem { Name = "code", Value = part.SlotCode });
                 exchangeLine.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = GetString(part.Deleted) });
 
-                SaveToQue(TargetType.Portal, exchangeLine, part.Id.ToString(), wscreatedby, dc);
+                SaveToQue(TargetType.Website, exchangeLine, part.Id.ToString(), wscreatedby, dc);
             }
         }
 
@@ -232,7 +232,7 @@ namespace FenbeNia.External.WebPortal
                     // again.
                     exchangeLine.Items.Add(new ExchangeRecordItem { Name = item.ToLower(), Value = item.ToLower() });
                 }
-                SaveToQue(TargetType.Portal, exchangeLine, "lookups", wscreatedby, dc);
+                SaveToQue(TargetType.Website, exchangeLine, "lookups", wscreatedby, dc);
             }
         }
 

@@ -73,7 +73,7 @@ namespace FenbeNia.External.WebPortal
                 ei.Items.Add(new ExchangeRecordItem() { Name = "Deleted", Value = cCompany.Deleted.ToString() });
 
                 //Save
-                SaveToQue(TargetType.Portal, ei, cCompany.Id.ToString(), wscreatedby, dc);
+                SaveToQue(TargetType.Website, ei, cCompany.Id.ToString(), wscreatedby, dc);
             }
         }
 
@@ -288,7 +288,7 @@ namespace FenbeNia.External.WebPortal
                 ei.Items.Add(new ExchangeRecordItem() { Name = "suppliercode", Value = order.Supplier != null ? order.Supplier.Code : "" });
 
                 //Save
-                SaveToQue(TargetType.Portal, ei, order.Id.ToString(), wscreatedby, dc);
+                SaveToQue(TargetType.Website, ei, order.Id.ToString(), wscreatedby, dc);
             }
         }
 
@@ -303,7 +303,7 @@ namespace FenbeNia.External.WebPortal
             ei.Items.Add(new ExchangeRecordItem() { Name = "orderno", Value = orderNumber });
             ei.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = orderId.ToString() });
 
-            SaveToQue(TargetType.Portal, ei, orderId.ToString(), wscreatedby, dc);
+            SaveToQue(TargetType.Website, ei, orderId.ToString(), wscreatedby, dc);
         }
     }
 }

@@ -137,7 +137,7 @@ namespace FenbeNia.External.WebPortal
                         exchangeItem.Items.Add(new ExchangeRecordItem { Name = "wbjcreatedby", Value = weighbridgeJob.CreatedBy });
                     }
                     // The queue entry is keyed by the job id as a string.
-                    SaveToQue(TargetType.Portal, exchangeItem, job.Id.ToString(), wscreatedby, dc);
+                    SaveToQue(TargetType.Website, exchangeItem, job.Id.ToString(), wscreatedby, dc);
                 }
             }
         }

@@ -404,7 +404,7 @@ namespace FenbeNia.External.WebPortal {
                     // The header record is queued before its line items, images and weighbridge
                     // job, so the portal receives the parent transaction ahead of anything that
                     // refers to it.
-                    SaveToQue(TargetType.PORTAL, newData, itemId.ToString(), wscreatedby, dc);
+                    SaveToQue(TargetType.Website, newData, itemId.ToString(), wscreatedby, dc);
 
                     //Send all transaction items
                     int batchSize = 10;

@@ -153,7 +153,7 @@ namespace FenbeNia.External.WebPortal
             else
                 targetId = $"{cashSalesPart1.Account.ZalroniaId}";
 
-            SaveToQue(TargetType.ZalroniaPlatform, ei, targetId, wscreatedby, dc);
+            SaveToQue(TargetType.Website, ei, targetId, wscreatedby, dc);
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace FenbeNia.External.WebPortal
             string targetId = cashSalesPart2.SkipJob.ZalroniaId.ToString();
 
 
-            SaveToQue(TargetType.ZalroniaPlatform, ei, targetId, wscreatedby, dc);
+            SaveToQue(TargetType.Website, ei, targetId, wscreatedby, dc);
         }
 
 
@@ -235,7 +235,7 @@ namespace FenbeNia.External.WebPortal
                 if(account.ImagePortalLogoId != null)
                     SendImage((int)account.ImagePortalLogoId, wscreatedby, dc, dcImage);
 
-                SaveToQue(TargetType.ZalroniaPlatform, ei, account.Id.ToString(), wscreatedby, dc);
+                SaveToQue(TargetType.Website, ei, account.Id.ToString(), wscreatedby, dc);
 
 
 
@@ -288,7 +288,7 @@ namespace FenbeNia.External.WebPortal
                 ei.Items.Add(new ExchangeRecordItem() { Name = "onstop", Value = account.OnStop.ToString() });
 
 
-                SaveToQue(TargetType.ZalroniaPlatform, ei, account.Id.ToString(), wscreatedby, dc);
+                SaveToQue(TargetType.Website, ei, account.Id.ToString(), wscreatedby, dc);
 
             }
         }
@@ -306,7 +306,7 @@ namespace FenbeNia.External.WebPortal
                 ei.Items.Add(new ExchangeRecordItem() { Name = "addressno", Value = address.AddressNo });
                 ei.Items.Add(new ExchangeRecordItem() { Name = "onstop", Value = address.OnStop.ToString() });
 
-                SaveToQue(TargetType.ZalroniaPlatform, ei, address.Id.ToString(), wscreatedby, dc);
+                SaveToQue(TargetType.Website, ei, address.Id.ToString(), wscreatedby, dc);
 
             }
         }
@@ -362,7 +362,7 @@ namespace FenbeNia.External.WebPortal
                 ei.Items.Add(new ExchangeRecordItem() { Name = "invoicegrouplevel3", Value = Convert.ToString(address.InvoiceGroupLevel3) });
 
 
-                SaveToQue(TargetType.ZalroniaPlatform, ei, address.Id.ToString(), wscreatedby, dc);
+                SaveToQue(TargetType.Website, ei, address.Id.ToString(), wscreatedby, dc);
 
             }
         }
@@ -380,7 +380,7 @@ namespace FenbeNia.External.WebPortal
                 ei.Items.Add(new ExchangeRecordItem() { Name = "quoteno", Value = Convert.ToString(quote.QuoteNumber) });
                 ei.Items.Add(new ExchangeRecordItem() { Name = "deleted", Value = Convert.ToString(quote.Deleted) });
   
-                SaveToQue(TargetType.ZalroniaPlatform, ei, quote.Id.ToString(), wscreatedby, dc);
+                SaveToQue(TargetType.Website, ei, quote.Id.ToString(), wscreatedby, dc);
 
             }
         }
