@@ -60,12 +60,6 @@ namespace Zalronia.Core
         Plain,
         PriceIncrease2Complete,
         Process,
-        Text,
-        Default = General,
-        Normal = General,
-        QuickQuote = Quote,
-        SKIP_CONFIRMATION = SkipOrder,
-        TEXT = Text,
-        WBToBeTested = ToBeTested
+        Text
     }
 }

@@ -159,7 +159,7 @@ namespace FenbeNia
 
                 MailHelper.EmailParameters emailParams = new MailHelper.EmailParameters
                 {
-                    Type = Zalronia.Core.EmailType.SKIP_CONFIRMATION,
+                    Type = Zalronia.Core.EmailType.SkipOrder,
                     ToAddressString = totalAddress,
                     User = username,
                     LookupId = order.Id.ToString(),

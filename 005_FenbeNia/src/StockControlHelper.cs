@@ -471,7 +471,7 @@ namespace FenbeNia
             string message = String.Format("{0}{3} has reached its stock lower value of {1}, current stock level is {2}", product.Code, stockLower, currentLevel, bay != null ? " at bay " + bay.Code : "");
             MailHelper.EmailParameters parameters = new MailHelper.EmailParameters
             {
-                Type = EmailType.TEXT,
+                Type = EmailType.Text,
                 ToAddressString = SettingsHelper.LoadSetting("stocklimitexceededemailto", dc),
                 MailMessage = new MailMessage
                 {

@@ -197,7 +197,7 @@ namespace FenbeNia
                                 {
                                     MailHelper.EmailParameters eParams = new MailHelper.EmailParameters
                                     {
-                                        Type = EmailType.WBToBeTested,
+                                        Type = EmailType.ToBeTested,
                                         User = user,
                                         ToAddressString = addresses,
                                         LogMailSend = true,

@@ -574,7 +574,7 @@ namespace FenbeNia.Finance
             MailHelper.EmailParameters parameters = new MailHelper.EmailParameters
             {
                 LogMailSend = true,
-                Type = EmailType.Default,
+                Type = EmailType.General,
                 ToAddressString = wrapper.ContactEmail,
                 CCAddressString = wrapper.ContactEmailCC,
                 MailMessage = new MailMessage

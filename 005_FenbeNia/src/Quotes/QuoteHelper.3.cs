@@ -350,7 +350,7 @@ namespace FenbeNia.Quotes
                     }
 
                     MailHelper.EmailParameters ep = new MailHelper.EmailParameters();
-                    ep.Type = EmailType.QuickQuote;
+                    ep.Type = EmailType.Quote;
                     ep.ToAddressString = toAddress;
                     ep.SendAsync = true;
                     ep.MailMessage = new System.Net.Mail.MailMessage();

@@ -415,7 +415,7 @@ namespace FenbeNia.External.Solderia
                 {
                     MailHelper.EmailParameters mailParams = new MailHelper.EmailParameters()
                     {
-                        Type = EmailType.Normal,
+                        Type = EmailType.General,
                         ToAddressString = emailAddress,
                         User = username,
                         MailMessage = new System.Net.Mail.MailMessage()
