@@ -205,7 +205,7 @@ namespace FenbeNia
                 LogBinScheduleChange(BinScheduleChangeType.Added, binId, scheduleLegBin.ScheduleLeg.Schedule.Id, dc);
                 var webPortalEnabled = SettingsHelper.LoadSetting("webportalenabled", dc).CastAsBool(false);
                 if (webPortalEnabled)
-                    WebPortalHelper.SendScheduleLegBin(scheduleLegBin.Id, user, Zalronia.Core.External.DataType.Insert, dc);
+                    WebPortalHelper.SendScheduleLegBin(scheduleLegBin.Id, user, Zalronia.Core.External.DataType.Normal, dc);
             }
 
             // -1 means "take the stop order from another bin at the same address". It copies the

@@ -50,7 +50,7 @@ namespace FenbeNia
                     var webPortalEnabled = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("webportalenabled", dc), false);
                     if (webPortalEnabled)
                     {
-                        WebPortalHelper.SendScheduleLegBin(scheduleBin.Id, user, DataType.New, dc);
+                        WebPortalHelper.SendScheduleLegBin(scheduleBin.Id, user, DataType.Normal, dc);
                     }
                 }
 
@@ -81,7 +81,7 @@ namespace FenbeNia
                     var webPortalEnabled = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("webportalenabled", dc), false);
                     if (webPortalEnabled)
                     {
-                        WebPortalHelper.SendScheduleLeg(scheduleLeg.Id, user, DataType.New, dc, true);
+                        WebPortalHelper.SendScheduleLeg(scheduleLeg.Id, user, DataType.Normal, dc, true);
                     }
 
                     return scheduleLeg;
@@ -123,7 +123,7 @@ namespace FenbeNia
                 var webPortalEnabled = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("webportalenabled", dc), false);
                 if (webPortalEnabled)
                 {
-                    WebPortalHelper.SendScheduleLegBin(scheduleLegBin.Id, user, DataType.New, dc);
+                    WebPortalHelper.SendScheduleLegBin(scheduleLegBin.Id, user, DataType.Normal, dc);
                 }
             }
         }
@@ -144,7 +144,7 @@ namespace FenbeNia
                 var webPortalEnabled = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("webportalenabled", dc), false);
                 if (webPortalEnabled)
                 {
-                    WebPortalHelper.SendSchedule(schedule.Id, user, DataType.New, dc, true);
+                    WebPortalHelper.SendSchedule(schedule.Id, user, DataType.Normal, dc, true);
                 }
             }
         }

@@ -318,7 +318,7 @@ namespace FenbeNia
             if (hasWebPortalEvents)
             {
                 //add web events
-                WebPortalHelper.SendSchedule(newSchedule.Id, user, DataType.Create, dc, true);
+                WebPortalHelper.SendSchedule(newSchedule.Id, user, DataType.Normal, dc, true);
             }
 
             return newSchedule;
@@ -403,7 +403,7 @@ namespace FenbeNia
                 if (hasWebPortalEvents)
                 {
                     //add portal events
-                    WebPortalHelper.SendScheduleLeg(newLeg.Id, user, DataType.Create, dc, true);
+                    WebPortalHelper.SendScheduleLeg(newLeg.Id, user, DataType.Normal, dc, true);
                 }            
 
                 return newLeg.Id;

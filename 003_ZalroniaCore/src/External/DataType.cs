@@ -20,26 +20,6 @@ namespace Zalronia.Core.External
         /// <summary>
         /// Used to update the zalroniaStatus for a ticket.
         /// </summary>
-        UpdateStatus,
-        Add = Normal,
-        Bulk = Normal,
-        Create = Normal,
-        DataTypeInsert = Normal,
-        FlatFile = Normal,
-        Insert = Normal,
-        InsertOrUpdate = Normal,
-        Lookup = Normal,
-        Lookups = Normal,
-        New = Normal,
-        NOACTION = Normal,
-        NormalRecord = Normal,
-        Object = Normal,
-        OutBound = Normal,
-        Save = Normal,
-        SET = Normal,
-        TradeEntity = Normal,
-        UPDATE = Update,
-        DELETE = Delete,
-        Status = UpdateStatus
+        UpdateStatus
     }
 }

@@ -223,7 +223,7 @@ namespace FenbeNia.External
 
                     // The job header is queued before its items in the loop at the end, which
                     // refer back to it by ticket number.
-                    ExchangeItem item = CreateHeaderSection(job.Id, TableName_matjob, DataType.Add);
+                    ExchangeItem item = CreateHeaderSection(job.Id, TableName_matjob, DataType.Normal);
 
                     item.Items.Add(new ExchangeRecordItem() { Name = "createdby", Value = job.CreatedBy });
                     item.Items.Add(new ExchangeRecordItem() { Name = "createddatetime", Value = job.Created.ToString() });
@@ -811,7 +811,7 @@ namespace FenbeNia.External
             {
                 if(!JobItem.RebateHidden)
                 {
-                    ExchangeItem item = CreateHeaderSection(JobItem.Id, TableName_matjobitem, DataType.Add);
+                    ExchangeItem item = CreateHeaderSection(JobItem.Id, TableName_matjobitem, DataType.Normal);
 
                     #region Basic_Material_Job_Items_Data
                     item.Items.Add(new ExchangeRecordItem() { Name = "ticketno", Value = Job.TicketNo.ToString() });
@@ -917,7 +917,7 @@ namespace FenbeNia.External
                 }
                 else if (messagingSystem == MessagingSystem.Mobile)
                 {
-                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Add);
+                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Normal);
 
                     item.Items.Add(new ExchangeRecordItem() { Name = "ticketno", Value = myJob.TicketNo.ToString() });
                     item.Items.Add(new ExchangeRecordItem() { Name = "hostsystemid", Value = myJob.Id.ToString() });
@@ -955,7 +955,7 @@ namespace FenbeNia.External
                 }
                 else if (MessageSystemEnum == MessagingSystem.Mobile)
                 {
-                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Add);
+                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Normal);
 
 
                     item.Items.Add(new ExchangeRecordItem() { Name = "ticketno", Value = myJob.TicketNo.ToString() });
@@ -990,7 +990,7 @@ namespace FenbeNia.External
                 }
                 else if (MessageSystemEnum == Zalronia.Core.MessagingSystem.Mobile)
                 {
-                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Add);
+                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Normal);
 
 
                     item.Items.Add(new ExchangeRecordItem() { Name = "ticketno", Value = myJob.TicketNo.ToString() });
@@ -1036,7 +1036,7 @@ namespace FenbeNia.External
                 }
                 else if (MessageSystemEnum == MessagingSystem.Mobile)
                 {
-                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Add);
+                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Normal);
 
                     item.Items.Add(new ExchangeRecordItem() { Name = "ticketno", Value = myJob.TicketNo.ToString() });
                     item.Items.Add(new ExchangeRecordItem() { Name = "sortorder", Value = myJob.VehicleScheduleOrder.ToString() });
@@ -1071,7 +1071,7 @@ namespace FenbeNia.External
                 }
                 else if (messageSystem == MessagingSystem.Mobile)
                 {
-                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Add);
+                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Normal);
 
                     item.Items.Add(new ExchangeRecordItem() { Name = "ticketno", Value = myJob.TicketNo.ToString() });
                     item.Items.Add(new ExchangeRecordItem() { Name = "hostsystemid", Value = myJob.Id.ToString() });
@@ -1162,7 +1162,7 @@ namespace FenbeNia.External
                 }
                 else if (MessageSystemEnum == MessagingSystem.Mobile)
                 {
-                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Add);
+                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Normal);
 
                     item.Items.Add(new ExchangeRecordItem() { Name = "ticketno", Value = myJob.TicketNo.ToString() });
                     item.Items.Add(new ExchangeRecordItem() { Name = "hostsystemid", Value = myJob.Id.ToString() });
@@ -2579,7 +2579,7 @@ namespace FenbeNia.External
                 }
                 else if (MessageSystemEnum == MessagingSystem.Mobile)
                 {
-                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Add);
+                    ExchangeItem item = CreateHeaderSection(jobId, TableName_matjob, DataType.Normal);
 
                     item.Items.Add(new ExchangeRecordItem() { Name = "ticketno", Value = myJob.TicketNo.ToString() });
                     item.Items.Add(new ExchangeRecordItem() { Name = "date", Value = (myJob.VehicleSchedule != null && myJob.VehicleSchedule.Date != null ? myJob.VehicleSchedule.Date.Value.ToString(DATE_FORMAT) : (myJob.Date == null ? "" : myJob.Date.Value.ToString(DATE_FORMAT))) });

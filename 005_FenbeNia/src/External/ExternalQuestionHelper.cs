@@ -88,7 +88,7 @@ namespace FenbeNia.External
 
                 if (k != null)
                 {
-                    ExchangeItem ei_QuestionnaireHeaderSection = CreateHeaderSection(QuestionnaireId, TableNameQuestionnaire, Zalronia.Core.External.DataType.NormalRecord);
+                    ExchangeItem ei_QuestionnaireHeaderSection = CreateHeaderSection(QuestionnaireId, TableNameQuestionnaire, Zalronia.Core.External.DataType.Normal);
                     ei_QuestionnaireHeaderSection.Items.Add(new ExchangeRecordItem() { Name = "ZalroniaQuestionnaireId", Value = k.Questionnaire.Id.ToString() });
                     // ToString without a format follows the server's current culture, so the date
                     // text depends on that culture.
@@ -122,7 +122,7 @@ namespace FenbeNia.External
                 var q = dc.QuestionnaireQuestions.Where(a => a.Id == questionId).FirstOrDefault();
                 if (q != null)
                 {
-                    ExchangeItem ei_QuestionnaireQuestion = CreateHeaderSection(q.Id, TableNameQuestion, Zalronia.Core.External.DataType.NormalRecord);
+                    ExchangeItem ei_QuestionnaireQuestion = CreateHeaderSection(q.Id, TableNameQuestion, Zalronia.Core.External.DataType.Normal);
                     ei_QuestionnaireQuestion.Items.Add(new ExchangeRecordItem() { Name = "zalroniaquestionnaireId", Value = q.QuestionnaireId.ToString() });
                     ei_QuestionnaireQuestion.Items.Add(new ExchangeRecordItem() { Name = "zalroniaquestionnairequestionId", Value = q.Id.ToString() });
                     ei_QuestionnaireQuestion.Items.Add(new ExchangeRecordItem() { Name = "createdby", Value = q.CreatedBy });
@@ -211,7 +211,7 @@ namespace FenbeNia.External
             {
                 if (result != null)
                 {
-                    ExchangeItem ei_QuestionnaireResult = CreateHeaderSection(result.Id, TableNameResult, Zalronia.Core.External.DataType.NormalRecord);
+                    ExchangeItem ei_QuestionnaireResult = CreateHeaderSection(result.Id, TableNameResult, Zalronia.Core.External.DataType.Normal);
 
                     ei_QuestionnaireResult.Items.Add(new ExchangeRecordItem() { Name = "ZalroniaQuestionnaireResultId", Value = result.Id.ToString() });
                     ei_QuestionnaireResult.Items.Add(new ExchangeRecordItem() { Name = "ZalroniaQuestionnaireId", Value = result.QuestionnaireId.ToString() });
@@ -231,7 +231,7 @@ namespace FenbeNia.External
             {
                 if (resultItem != null)
                 {
-                    ExchangeItem ei_QuestionnaireResultItem = CreateHeaderSection(resultItem.Id, TableNameResultItem, Zalronia.Core.External.DataType.NormalRecord);
+                    ExchangeItem ei_QuestionnaireResultItem = CreateHeaderSection(resultItem.Id, TableNameResultItem, Zalronia.Core.External.DataType.Normal);
 
                     // The questionnaire id is read through the linked question, so the item must
                     // have a QuestionnaireQuestion.

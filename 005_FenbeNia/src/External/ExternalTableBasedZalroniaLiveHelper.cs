@@ -111,13 +111,13 @@ namespace FenbeNia.External
         public static void SendProductComponentsAsLookups(string user, ZalroniaDataContext dc)
         {
             // first call to clear
-            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptablecomponentclear", DataType.Lookup);
+            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptablecomponentclear", DataType.Normal);
             ExternalBase.SaveToQue(TargetType.ChapiTable, item, "0", user, dc);
 
             // now add all components
             foreach (Product p in dc.Products.Where(a => a.ProductComponent == true && a.PushToHandheld == true && a.Deleted == false))
             {
-                ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(p.Id, "lookuptablecomponent", DataType.Lookup);
+                ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(p.Id, "lookuptablecomponent", DataType.Normal);
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "code", Value = p.Code });
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "description", Value = p.Description });
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "bulkyitem", Value = p.BulkyItem.ToString() });
@@ -131,13 +131,13 @@ namespace FenbeNia.External
         public static void SendWasteTypesAsLookups(string user, ZalroniaDataContext dc)
         {
             // first call to clear
-            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptablewastetypeclear", DataType.Lookup);
+            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptablewastetypeclear", DataType.Normal);
             ExternalBase.SaveToQue(TargetType.ChapiTable, item, "0", user, dc);
 
             // now add all waste types
             foreach (Product p in dc.Products.Where(a => a.WasteType == true && a.PushToHandheld == true && a.Deleted == false))
             {
-                ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(p.Id, "lookuptablewastetype", DataType.Lookup);
+                ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(p.Id, "lookuptablewastetype", DataType.Normal);
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "code", Value = p.Code });
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "description", Value = p.Description });
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "order", Value = p.Order.ToString() });
@@ -151,7 +151,7 @@ namespace FenbeNia.External
         {
             int id = AppConfig.Value.SystemType == SystemType.Master ? 0 : 1;
 
-            ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(id, "lookuptableslavemaster", DataType.Lookup);
+            ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(id, "lookuptableslavemaster", DataType.Normal);
             exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "clientcode", Value = AppConfig.Value.ClientCode.ToString() });
             exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "value", Value = AppConfig.Value.SystemType.ToString() });
 
@@ -161,13 +161,13 @@ namespace FenbeNia.External
         public static void SendWasteTypeEWCAsLookups(string user, ZalroniaDataContext dc)
         {
             // first call to clear
-            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptablewastetypeewcclear", DataType.Lookup);
+            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptablewastetypeewcclear", DataType.Normal);
             ExternalBase.SaveToQue(TargetType.ChapiTable, item, "0", user, dc);
 
             // now add all waste types
             foreach (Product p in dc.Products.Where(a => a.WasteType == true && a.PushToHandheld == true && a.Deleted == false))
             {
-                ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(p.Id, "lookuptablewastetypeewc", DataType.Lookup);
+                ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(p.Id, "lookuptablewastetypeewc", DataType.Normal);
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "code", Value = p.Code });
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "description", Value = p.EWCCode != null ? p.EWCCode.Code : "" });
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "order", Value = p.Order.ToString() });
@@ -179,7 +179,7 @@ namespace FenbeNia.External
 
         public static void SendEwcCodesAsLookups(string user, ZalroniaDataContext dc)
         {
-            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptableewccodeclear", DataType.Lookup);
+            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptableewccodeclear", DataType.Normal);
             ExternalBase.SaveToQue(TargetType.ChapiTable, item, "0", user, dc);
 
             // now add all EWC codes
@@ -191,7 +191,7 @@ namespace FenbeNia.External
 
         public static void SaveEwcCodeAsLookup(EWCCode com, string user, ZalroniaDataContext dc)
         {
-            ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(com.Id, "lookuptableewccode", DataType.Lookup);
+            ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(com.Id, "lookuptableewccode", DataType.Normal);
             exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "code", Value = com.Code });
             exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "description", Value = com.Description });
             exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "deleted", Value = com.Deleted.ToString() });
@@ -224,13 +224,13 @@ namespace FenbeNia.External
         public static void SendOutletsAsLookups(string user, ZalroniaDataContext dc)
         {
             // first call to clear
-            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptableoutletclear", DataType.Lookup);
+            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptableoutletclear", DataType.Normal);
             ExternalBase.SaveToQue(TargetType.ChapiTable, item, "0", user, dc);
 
             // now add all outlets
             foreach (Outlet p in dc.Outlets.Where(a => a.PushToHandheld == true && a.Deleted == false))
             {
-                ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(p.Id, "lookuptableoutlet", DataType.Lookup);
+                ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(p.Id, "lookuptableoutlet", DataType.Normal);
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "code", Value = p.Code });
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "name", Value = p.Name });
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "order", Value = p.Order.ToString() });
@@ -251,13 +251,13 @@ namespace FenbeNia.External
         public static void SendCancellationTypeAsLookups(string user, ZalroniaDataContext dc)
         {
             // first call to clear
-            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptablecancellationclear", DataType.Lookup);
+            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptablecancellationclear", DataType.Normal);
             ExternalBase.SaveToQue(TargetType.ChapiTable, item, "0", user, dc);
 
             // now add all cancellation types
             foreach (CancellationType p in dc.CancellationTypes.Where(a => a.Deleted == false))
             {
-                ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(p.Id, "lookuptablecancellation", DataType.Lookup);
+                ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(p.Id, "lookuptablecancellation", DataType.Normal);
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "code", Value = p.Description });
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "name", Value = p.Description });
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "deleted", Value = p.Deleted.ToString() });
@@ -268,13 +268,13 @@ namespace FenbeNia.External
 
         public static void SendLookupSettingsClear(string user, ZalroniaDataContext dc)
         {
-            ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(0, "lookuptablesettingclear", DataType.Lookup);
+            ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(0, "lookuptablesettingclear", DataType.Normal);
             ExternalBase.SaveToQue(TargetType.ChapiTable, exItem, "0", user, dc);
         }
 
         public static void SendLookupSettings(string user, string key, string setting, bool deleted, ZalroniaDataContext dc, bool clear = false)
         {
-            ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(0, "lookuptablesetting", DataType.Lookup);
+            ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(0, "lookuptablesetting", DataType.Normal);
             exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "code", Value = key });
             exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "value", Value = setting });
             exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "deleted", Value = deleted.ToString() });
@@ -285,13 +285,13 @@ namespace FenbeNia.External
         public static void SendExceptionTypeAsLookups(string user, ZalroniaDataContext dc)
         {
             // first call to clear
-            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptableexceptionsclear", DataType.Lookup);
+            ExternalBase.ExchangeItem item = ExternalBase.CreateHeaderSection(0, "lookuptableexceptionsclear", DataType.Normal);
             ExternalBase.SaveToQue(TargetType.ChapiTable, item, "0", user, dc);
 
             // now add all exception types
             foreach (ExceptionType p in dc.ExceptionTypes.Where(a => a.Deleted == false))
             {
-                ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(p.Id, "lookuptableexceptions", DataType.Lookup);
+                ExternalBase.ExchangeItem exItem = ExternalBase.CreateHeaderSection(p.Id, "lookuptableexceptions", DataType.Normal);
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "code", Value = p.Id.ToString() });
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "value", Value = p.Description });
                 exItem.Items.Add(new ExternalBase.ExchangeRecordItem { Name = "order", Value = p.Description });

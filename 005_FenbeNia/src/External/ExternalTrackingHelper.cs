@@ -28,7 +28,7 @@ namespace FenbeNia.External
             SkipJob job = dc.SkipJobs.FirstOrDefault(a => a.Id == jobId);
             if (job != null)
             {
-                ExchangeItem exchangeItem = CreateHeaderSection(jobId, TableName, DataType.Create);
+                ExchangeItem exchangeItem = CreateHeaderSection(jobId, TableName, DataType.Normal);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "ticketno", Value = job.TicketNo.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "order", Value = job.VehicleScheduleOrder.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "date", Value = job.VehicleSchedule != null ? job.VehicleSchedule.Date.ToString() : job.Date.ToString() }); // As Required when allocated or Date 
@@ -117,7 +117,7 @@ namespace FenbeNia.External
             SkipJob job = dc.SkipJobs.FirstOrDefault(a => a.Id == jobId);
             if (job != null)
             {
-                ExchangeItem exchangeItem = CreateHeaderSection(jobId, TableName, DataType.Status);
+                ExchangeItem exchangeItem = CreateHeaderSection(jobId, TableName, DataType.UpdateStatus);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "ticketno", Value = job.TicketNo.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "ref", Value = job.TicketNo.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "vehid", Value = job.VehicleSchedule != null ? job.VehicleSchedule.Vehicle != null ? job.VehicleSchedule.Vehicle.Registration : "":"" });

@@ -26,7 +26,7 @@ namespace FenbeNia.External
             {
                 if (Roles.IsUserInRole(membershipUser.UserName, "MobileLogin"))
                 {
-                    ExchangeItem exchangeItem = CreateHeaderSection(0, "user", DataType.Create);
+                    ExchangeItem exchangeItem = CreateHeaderSection(0, "user", DataType.Normal);
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "username", Value = membershipUser.UserName });
                     // The password is the per-user "mobilepassword" setting, not the membership
                     // password.
@@ -59,7 +59,7 @@ namespace FenbeNia.External
         {
             foreach (Location location in dc.Locations.Select(a => a))
             {
-                ExchangeItem exchangeItem = CreateHeaderSection(location.Id, "location", DataType.Create);
+                ExchangeItem exchangeItem = CreateHeaderSection(location.Id, "location", DataType.Normal);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "location_code", Value = location.Code });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "location_name", Value = location.Description });
                 SaveToQue(TargetType.Mobile, exchangeItem, location.Id.ToString(), "zalroniawasteanalyser", user, dc);
@@ -73,12 +73,12 @@ namespace FenbeNia.External
         /// </summary>
         public static void SendProductComponents(string user, ZalroniaDataContext dc)
         {
-            ExchangeItem exchangeItemx = CreateHeaderSection(0, "wbclearcomponents", DataType.Create);
+            ExchangeItem exchangeItemx = CreateHeaderSection(0, "wbclearcomponents", DataType.Normal);
             SaveToQue(TargetType.Mobile, exchangeItemx, "0", user, dc);
 
             foreach (Product product in dc.Products.Where(a => a.ProductComponent == true))
             {
-                ExchangeItem exchangeItem = CreateHeaderSection(product.Id, "wbcomponenttype", DataType.Create);
+                ExchangeItem exchangeItem = CreateHeaderSection(product.Id, "wbcomponenttype", DataType.Normal);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "code", Value = product.Code });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "description", Value = product.Description });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "bulkyitem", Value = product.BulkyItem.ToString() });
@@ -96,7 +96,7 @@ namespace FenbeNia.External
             WeighbridgeJob job = dc.WeighbridgeJobs.FirstOrDefault(a => a.Id == jobId);
             if( job != null)
             {
-                ExchangeItem exchangeItem = CreateHeaderSection(job.Id, "wasteanalyserticket", DataType.Create);
+                ExchangeItem exchangeItem = CreateHeaderSection(job.Id, "wasteanalyserticket", DataType.Normal);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "ticketnumber", Value = job.TicketNo.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "date", Value = job.Date == null ? "" : job.Date.Value.ToShortDateString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "outletcode", Value = job.Outlet != null ? job.Outlet.Code : "" });

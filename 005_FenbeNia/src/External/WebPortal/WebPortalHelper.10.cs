@@ -27,7 +27,7 @@ namespace FenbeNia.External.WebPortal
             if (invoiceItem != null) {
                 // The header type is InsertOrUpdate even for a delete notice. Deletion is
                 // signalled only by the "deleted" field added below.
-                ExchangeItem exIitem = CreateHeaderSection(invoiceItem.Id, "invoiceitem", DataType.InsertOrUpdate);
+                ExchangeItem exIitem = CreateHeaderSection(invoiceItem.Id, "invoiceitem", DataType.Normal);
                 // "wid" is added on every path so the portal can match the record, including for a
                 // delete notice.
                 exIitem.Items.Add(new ExchangeRecordItem { Name = "wid", Value = invoiceItem.Id.ToString() });
@@ -180,7 +180,7 @@ namespace FenbeNia.External.WebPortal
         /// </summary>
         public static void SendSiteStyleIconClear(string wscreatedby, Zalronia.DataBase.ZalroniaDataContext dc)
         {
-            ExchangeItem exSSI = CreateHeaderSection(0, "clearsitestyleicon", DataType.InsertOrUpdate);
+            ExchangeItem exSSI = CreateHeaderSection(0, "clearsitestyleicon", DataType.Normal);
             exSSI.Items.Add(new ExchangeRecordItem { Name = "clear", Value = "yes" });
             SaveToQue(Core.External.TargetType.Website, exSSI, "0", wscreatedby, dc);
         }
@@ -194,7 +194,7 @@ namespace FenbeNia.External.WebPortal
             var safetystyleIcons = (from c in dc.SiteStyleIcons select c);
             foreach (Zalronia.DataBase.SiteStyleIcon item in safetystyleIcons)
             {
-                ExchangeItem exSSI = CreateHeaderSection(item.Id, "sitestyleicon", DataType.InsertOrUpdate);
+                ExchangeItem exSSI = CreateHeaderSection(item.Id, "sitestyleicon", DataType.Normal);
                 exSSI.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 exSSI.Items.Add(new ExchangeRecordItem { Name = "description", Value = item.Description });
                 exSSI.Items.Add(new ExchangeRecordItem { Name = "imagedata", ImageDataField = item.ImageData });
@@ -216,7 +216,7 @@ namespace FenbeNia.External.WebPortal
 
             if (Image != null)
             {
-                var exIitem = CreateHeaderSection(Image.Id, "image", DataType.InsertOrUpdate);
+                var exIitem = CreateHeaderSection(Image.Id, "image", DataType.Normal);
                 exIitem.Items.Add(new ExchangeRecordItem { Name = "wid", Value = Image.Id.ToString() });
                 // A live image sends all fields. A deleted one sends only "wid" and "deleted" as
                 // "True".
@@ -251,7 +251,7 @@ namespace FenbeNia.External.WebPortal
         /// </summary>
         public static void SendImageInternalFlag(long imageId, bool value, string wscreatedby, Zalronia.DataBase.ZalroniaDataContext dc, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcImage)
         {
-            var exIitem = CreateHeaderSection(imageId, "imageinternalswitch", DataType.InsertOrUpdate);
+            var exIitem = CreateHeaderSection(imageId, "imageinternalswitch", DataType.Normal);
             exIitem.Items.Add(new ExchangeRecordItem { Name = "wid", Value = imageId.ToString() });
             exIitem.Items.Add(new ExchangeRecordItem { Name = "internal", Value = value.ToString() });
             SaveToQue(Core.External.TargetType.Website, exIitem, imageId.ToString(), wscreatedby, dc);

@@ -30,7 +30,7 @@ namespace FenbeNia.External.WebPortal
                 // is already ahead of it in the queue.
                 if (order.Address != null)
                     SendAddress(order.AddressId.Value, wscreatedby, dc, order.Address);
-                ExchangeItem ei = CreateHeaderSection(order.Id, "matorder", DataType.Insert);
+                ExchangeItem ei = CreateHeaderSection(order.Id, "matorder", DataType.Normal);
                 ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = order.Id.ToString() });
                 ei.Items.Add(new ExchangeRecordItem { Name = "orderno", Value = order.OrderNo.ToString() });
                 ei.Items.Add(new ExchangeRecordItem { Name = "accountwid", Value = order.AccountId.ToString() });
@@ -103,7 +103,7 @@ namespace FenbeNia.External.WebPortal
             }
             if (oi != null)
             {
-                ExchangeItem ei = CreateHeaderSection(oi.Id, "matorderitem", DataType.Insert);
+                ExchangeItem ei = CreateHeaderSection(oi.Id, "matorderitem", DataType.Normal);
                 ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = oi.Id.ToString() });
                 ei.Items.Add(new ExchangeRecordItem { Name = "materialorderwid", Value = oi.MaterialOrderId.ToString() });
                 ei.Items.Add(new ExchangeRecordItem { Name = "productwid", Value = oi.ProductId.ToString() });
@@ -153,7 +153,7 @@ namespace FenbeNia.External.WebPortal
                 }
                 else
                 {
-                    ExchangeItem ei = CreateHeaderSection(job.Id, "matjob", DataType.Insert);
+                    ExchangeItem ei = CreateHeaderSection(job.Id, "matjob", DataType.Normal);
                     ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = job.Id.ToString() });
                     ei.Items.Add(new ExchangeRecordItem { Name = "orderwid", Value = job.MaterialOrderId.ToString() });
                     ei.Items.Add(new ExchangeRecordItem { Name = "ticketno", Value = job.TicketNo.ToString() });
@@ -218,7 +218,7 @@ namespace FenbeNia.External.WebPortal
             }
             if (job != null)
             {
-                ExchangeItem ei = CreateHeaderSection(job.Id, "matjobitem", DataType.Insert);
+                ExchangeItem ei = CreateHeaderSection(job.Id, "matjobitem", DataType.Normal);
                 ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = job.Id.ToString() });
                 ei.Items.Add(new ExchangeRecordItem { Name = "matjobwid", Value = job.MaterialJobId.ToString() });
                 ei.Items.Add(new ExchangeRecordItem { Name = "matorderitemwid", Value = job.MaterialOrderItemId.ToString() });

@@ -18,7 +18,7 @@ namespace FenbeNia.External.WebPortal
         /// </summary>
         public static void SendSupplier(Supplier supplier, string wscreatedby, ZalroniaDataContext dc)
         {
-            var ei = CreateHeaderSection(supplier.Id, "w5portalsupplier", DataType.UPDATE);
+            var ei = CreateHeaderSection(supplier.Id, "w5portalsupplier", DataType.Update);
             ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = supplier.Id.ToString() });
             ei.Items.Add(new ExchangeRecordItem { Name = "code", Value = supplier.Code });
             ei.Items.Add(new ExchangeRecordItem { Name = "name", Value = supplier.Name });
@@ -72,7 +72,7 @@ namespace FenbeNia.External.WebPortal
             // Users without a username are not sent at all, so nothing reaches the queue for them.
             if (!string.IsNullOrWhiteSpace(user.Username))
             {
-                var ei = CreateHeaderSection(user.Id, "w5portaluser", DataType.UPDATE);
+                var ei = CreateHeaderSection(user.Id, "w5portaluser", DataType.Update);
                 ei.Items.Add(new ExchangeRecordItem { Name = "id", Value = user.Id.ToString() });
                 ei.Items.Add(new ExchangeRecordItem { Name = "username", Value = user.Username });
                 ei.Items.Add(new ExchangeRecordItem { Name = "password", Value = user.Password });
@@ -95,7 +95,7 @@ namespace FenbeNia.External.WebPortal
 
         public static void SendPortalUserAccountLink(WebPortalUserAccount userAccount, string wscreatedby, ZalroniaDataContext dc)
         {
-            var ei = CreateHeaderSection(userAccount.Id, "w5portaluseraccount", DataType.UPDATE);
+            var ei = CreateHeaderSection(userAccount.Id, "w5portaluseraccount", DataType.Update);
             ei.Items.Add(new ExchangeRecordItem { Name = "id", Value = userAccount.Id.ToString() });
             // The WebPortalUser association must be set, or reading its Id throws.
             ei.Items.Add(new ExchangeRecordItem { Name = "userwid", Value = userAccount.WebPortalUser.Id.ToString() });
@@ -112,7 +112,7 @@ namespace FenbeNia.External.WebPortal
 
         public static void SendFile(ZalroniaStoreDatabase.Document document, bool sendNotificationEmail, string wscreatedby, ZalroniaDataContext dc)
         {
-            var ei = CreateHeaderSection(document.Id, "document", DataType.UPDATE);
+            var ei = CreateHeaderSection(document.Id, "document", DataType.Update);
             ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = document.Id.ToString() });
             ei.Items.Add(new ExchangeRecordItem { Name = "type", Value = document.Type.ToString() });
             ei.Items.Add(new ExchangeRecordItem { Name = "lookupwid", Value = document.LookupId });
@@ -136,7 +136,7 @@ namespace FenbeNia.External.WebPortal
         {
             // This confirmation pairs the portal's document id with the local id. The queue entry
             // is keyed on the portal id, because that is the id the portal knows.
-            var ei = CreateHeaderSection(portalId, "documentsaveconfirmation", DataType.NOACTION);
+            var ei = CreateHeaderSection(portalId, "documentsaveconfirmation", DataType.Normal);
             ei.Items.Add(new ExchangeRecordItem { Name = "portalid", Value = portalId.ToString() });
             ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = zalroniaId.ToString() });
             SaveToQue(TargetType.Website, ei, portalId.ToString(), wscreatedby, dc);
@@ -146,14 +146,14 @@ namespace FenbeNia.External.WebPortal
         public static void DeleteFile(int id, string wscreatedby, ZalroniaDataContext dc)
         {
             // A delete sends only the id, with the DELETE data type in the header.
-            var ei = CreateHeaderSection(id, "document", DataType.DELETE);
+            var ei = CreateHeaderSection(id, "document", DataType.Delete);
             ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = id.ToString() });
             SaveToQue(TargetType.Website, ei, id.ToString(), wscreatedby, dc);
         }
 
         public static void DeleteImage(int id, string wscreatedby, ZalroniaDataContext dc)
         {
-            var ei = CreateHeaderSection(id, "image", DataType.DELETE);
+            var ei = CreateHeaderSection(id, "image", DataType.Delete);
             ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = id.ToString() });
             SaveToQue(TargetType.Website, ei, id.ToString(), wscreatedby, dc);
         }

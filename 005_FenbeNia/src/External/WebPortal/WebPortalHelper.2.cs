@@ -14,7 +14,7 @@ namespace FenbeNia.External.WebPortal
         {
             // Company info is a single record with no row id, so the header uses 0 and the queue
             // key is "0".
-            var info = CreateHeaderSection(0, "companyinfo", DataType.Create);
+            var info = CreateHeaderSection(0, "companyinfo", DataType.Normal);
             info.Items.Add(new ExchangeRecordItem { Name = "name", Value = AppConfig.Value.CompanyInformation.Name });
             info.Items.Add(new ExchangeRecordItem { Name = "add1", Value = AppConfig.Value.CompanyInformation.Address1 });
             info.Items.Add(new ExchangeRecordItem { Name = "add2", Value = AppConfig.Value.CompanyInformation.Address2 });
@@ -42,7 +42,7 @@ namespace FenbeNia.External.WebPortal
         public static void SendSettings(string wscreatedby, ZalroniaDataContext dc)
         {
             // Settings are sent as one record with id 0, just like company info.
-            var info = CreateHeaderSection(0, "setting", DataType.Create);
+            var info = CreateHeaderSection(0, "setting", DataType.Normal);
             var settings = new Dictionary<string, string>();
             var list = dc.Settings.OrderBy(a => a.Id).ToList();
             list.ForEach(a =>
@@ -103,7 +103,7 @@ namespace FenbeNia.External.WebPortal
         public static void SendPortalSettings(string wscreatedby, ZalroniaDataContext dc)
         {
             // This is the same single-record pattern, with header id 0 and queue key "0".
-            var info = CreateHeaderSection(0, "portalsetting", DataType.Create);
+            var info = CreateHeaderSection(0, "portalsetting", DataType.Normal);
             var settingsKeys = new List<string>() { "webportal_ticketsearchfromdate" };
             // Only rows with an empty or null Username are read, and only for the keys listed
             // above. Distinct collapses rows whose key and value both match. The same key with
@@ -145,7 +145,7 @@ namespace FenbeNia.External.WebPortal
             {
                 // The payment id serves as both the header id and the queue key, so each payment
                 // is its own queued record.
-                var info = CreateHeaderSection(payment.Id, "payment", DataType.Create);
+                var info = CreateHeaderSection(payment.Id, "payment", DataType.Normal);
 
                 info.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = payment.Id.ToString() });
                 // Date and decimal values are formatted with the current culture. A missing value
@@ -175,7 +175,7 @@ namespace FenbeNia.External.WebPortal
             var types = dc.PaymentTypes.Select(a => a);
             foreach (var type in types)
             {
-                var info = CreateHeaderSection(type.Id, "paymenttype", DataType.Create);
+                var info = CreateHeaderSection(type.Id, "paymenttype", DataType.Normal);
                 info.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = type.Id.ToString() });
                 info.Items.Add(new ExchangeRecordItem() { Name = "code", Value = type.Type });
                 info.Items.Add(new ExchangeRecordItem() { Name = "description", Value = type.Description });
@@ -201,7 +201,7 @@ namespace FenbeNia.External.WebPortal
             var record = dc.CreditCardTransactions.Where(a => a.Id == id).FirstOrDefault();
             if (record != null)
             {
-                var info = CreateHeaderSection(record.Id, "creditcardtransaction", DataType.Create);
+                var info = CreateHeaderSection(record.Id, "creditcardtransaction", DataType.Normal);
 
                 info.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = record.Id.ToString() });
                 info.Items.Add(new ExchangeRecordItem() { Name = "success", Value = record.Success.ToString() });
@@ -239,7 +239,7 @@ namespace FenbeNia.External.WebPortal
             var permitareas = dc.PermitAreas.Select(a => a);
             foreach (var permitarea in permitareas)
             {
-                var info = CreateHeaderSection(permitarea.Id, "permitarea", DataType.Create);
+                var info = CreateHeaderSection(permitarea.Id, "permitarea", DataType.Normal);
                 info.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = permitarea.Id.ToString() });
                 info.Items.Add(new ExchangeRecordItem() { Name = "authorizedby", Value = permitarea.AuthorizedBy });
                 info.Items.Add(new ExchangeRecordItem() { Name = "description", Value = permitarea.Description });
@@ -257,7 +257,7 @@ namespace FenbeNia.External.WebPortal
             var projectphase = dc.AddressProjectPhases.Where(a => a.Id == phaseId).FirstOrDefault();
             // The header and queue key use the address-phase link id. The code and description
             // below come from the linked ProjectPhase.
-            var info = CreateHeaderSection(projectphase.Id, "addressprojectphase", DataType.Create);
+            var info = CreateHeaderSection(projectphase.Id, "addressprojectphase", DataType.Normal);
             info.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = projectphase.Id.ToString() });
             info.Items.Add(new ExchangeRecordItem() { Name = "addressid", Value = projectphase.AddressId.ToString() });
             info.Items.Add(new ExchangeRecordItem() { Name = "code", Value = projectphase.ProjectPhase.Code });

@@ -431,7 +431,7 @@ namespace FenbeNia.External.WebPortal
         /// </summary>
         public static void SendRowConfirmationReceived(string table, long portalId, long zalroniaId, string wscreatedby, ZalroniaDataContext dc)
         {
-            ExchangeItem rec = ExternalBase.CreateHeaderSection(portalId, "rowconfirmation", DataType.OutBound);
+            ExchangeItem rec = ExternalBase.CreateHeaderSection(portalId, "rowconfirmation", DataType.Normal);
             rec.Items.Add(new ExchangeRecordItem() { Name = "table", Value = table });
             rec.Items.Add(new ExchangeRecordItem() { Name = "portalid", Value = portalId.ToString() });
             rec.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = zalroniaId.ToString() });
@@ -461,7 +461,7 @@ namespace FenbeNia.External.WebPortal
                 // The local id is the header id, the "wid" item and the queue key, so the portal
                 // matches every update to the same job.
                 long wid = rec.Id;
-                ExchangeItem item = ExternalBase.CreateHeaderSection(wid, "collection", DataType.OutBound);
+                ExchangeItem item = ExternalBase.CreateHeaderSection(wid, "collection", DataType.Normal);
                 item.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = wid.ToString() });
                 if (!rec.Deleted)
                 {

@@ -39,7 +39,7 @@ namespace FenbeNia.External.WebPortal
             else
             {
                 //Send Electronic App Support new roundtemplate
-                ExchangeItem ei = CreateHeaderSection(identifier, "roundtemplate", DataType.TradeEntity);
+                ExchangeItem ei = CreateHeaderSection(identifier, "roundtemplate", DataType.Normal);
                 // wid is added before the branch, so both the full message and the delete message
                 // carry it.
                 ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = identifier.ToString() });
@@ -85,7 +85,7 @@ namespace FenbeNia.External.WebPortal
 
             int identifier = dutyOfCare.Id;
             //Send Electronic app support new dutyofcare
-            ExchangeItem ei = CreateHeaderSection(identifier, "dutyofcare", DataType.TradeEntity);
+            ExchangeItem ei = CreateHeaderSection(identifier, "dutyofcare", DataType.Normal);
             ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = identifier.ToString() });
             ei.Items.Add(new ExchangeRecordItem { Name = "tradecontractwid", Value = GetString(dutyOfCare.ContractId) });
             ei.Items.Add(new ExchangeRecordItem { Name = "datefrom", Value = GetString(dutyOfCare.DateFrom) });
@@ -112,7 +112,7 @@ namespace FenbeNia.External.WebPortal
             // Send External support new TradeSuspension
             int identifier = suspension.Id;
 
-            ExchangeItem ei = CreateHeaderSection(identifier, "tradesuspension", DataType.TradeEntity);
+            ExchangeItem ei = CreateHeaderSection(identifier, "tradesuspension", DataType.Normal);
             ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = identifier.ToString() });
             ei.Items.Add(new ExchangeRecordItem { Name = "tradecontractwid", Value = GetString(suspension.TradeContractId) });
             ei.Items.Add(new ExchangeRecordItem { Name = "tradecontractitemwid", Value = GetString(suspension.TradeContractItemId) });
@@ -185,7 +185,7 @@ namespace FenbeNia.External.WebPortal
             else
             {
                 //Send Electronic App Support new tradecontract
-                ExchangeItem ei = CreateHeaderSection(identifier, "tradecontract", DataType.TradeEntity);
+                ExchangeItem ei = CreateHeaderSection(identifier, "tradecontract", DataType.Normal);
                 // wid is added before the branch, so both the full message and the delete message
                 // carry it.
                 ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = identifier.ToString() });
@@ -259,7 +259,7 @@ namespace FenbeNia.External.WebPortal
             else
             {
                 //Send Electronic app support new tradecontractitem
-                ExchangeItem ei = CreateHeaderSection(identifier, "tradecontractitem", DataType.TradeEntity);
+                ExchangeItem ei = CreateHeaderSection(identifier, "tradecontractitem", DataType.Normal);
                 ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = identifier.ToString() });
 
                 if (!_tcItem.Deleted)
@@ -347,7 +347,7 @@ namespace FenbeNia.External.WebPortal
                 SendBin(_pc.BinId.Value, user, dc); 
 
                 //Send External Support new productContract
-                ExchangeItem ei = CreateHeaderSection(identifier, "productcontract", DataType.TradeEntity);
+                ExchangeItem ei = CreateHeaderSection(identifier, "productcontract", DataType.Normal);
                 ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = identifier.ToString() });
 
                 if (!_pc.Deleted)
@@ -376,7 +376,7 @@ namespace FenbeNia.External.WebPortal
             // the product contract itself was sent or only queued.
             foreach (var sLBin in _pc.Bin.ScheduleLegBins.ToList())
             {
-                SendScheduleLegBin(sLBin.Id, user, DataType.TradeEntity, dc);
+                SendScheduleLegBin(sLBin.Id, user, DataType.Normal, dc);
             }            
         }
 
@@ -405,7 +405,7 @@ namespace FenbeNia.External.WebPortal
             else
             {
                 // Send External Support new Bin
-                ExchangeItem ei = CreateHeaderSection(identifier, "bin", DataType.TradeEntity);
+                ExchangeItem ei = CreateHeaderSection(identifier, "bin", DataType.Normal);
                 ei.Items.Add(new ExchangeRecordItem { Name = "wid", Value = identifier.ToString() });
 
                 if (!bin.Deleted)

@@ -181,7 +181,7 @@ namespace FenbeNia.External.WebPortal
 
             if (smartWasteProduct != null)
             {
-                var item = CreateHeaderSection(smartWasteProduct.Id, "smartwasteproduct", DataType.Create);
+                var item = CreateHeaderSection(smartWasteProduct.Id, "smartwasteproduct", DataType.Normal);
 
                 item.Items.Add(new ExchangeRecordItem
                 {
@@ -258,7 +258,7 @@ namespace FenbeNia.External.WebPortal
             
             if (mapping != null)
             {
-                var item = CreateHeaderSection(mapping.Id, "smartwasteproductmapping", DataType.Create);
+                var item = CreateHeaderSection(mapping.Id, "smartwasteproductmapping", DataType.Normal);
 
                 item.Items.Add(new ExchangeRecordItem
                 {
@@ -766,7 +766,7 @@ namespace FenbeNia.External.WebPortal
         /// </summary>
         public static void SendPortalUserPasswordReset(int portalUserId, string wscreatedby, ZalroniaDataContext dc)
         {
-            var item = CreateHeaderSection(portalUserId, "w5portaluserpr", DataType.Create);
+            var item = CreateHeaderSection(portalUserId, "w5portaluserpr", DataType.Normal);
 
             item.Items.Add(new ExchangeRecordItem
             {

@@ -200,7 +200,7 @@ namespace FenbeNia.External.WebPortal
             var parts = dc.TimeSlots.Select(a => a);
             foreach (var part in parts)
             {
-                var exchangeLine = CreateHeaderSection(part.Id, "timeslot", DataType.Lookups);
+                var exchangeLine = CreateHeaderSection(part.Id, "timeslot", DataType.Normal);
                 exchangeLine.Items.Add(new ExchangeRecordItem { Name = "wid", Value = part.Id.ToString() });
                 exchangeLine.Items.Add(new ExchangeRecordItem { Name = "code", Value = part.SlotCode });
                 exchangeLine.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = GetString(part.Deleted) });
@@ -225,7 +225,7 @@ namespace FenbeNia.External.WebPortal
             // A null list queues nothing, while an empty list still queues a header with no items.
             if (list != null)
             {
-                var exchangeLine = CreateHeaderSection(0, "lookups", DataType.Lookups);
+                var exchangeLine = CreateHeaderSection(0, "lookups", DataType.Normal);
                 foreach (string item in list)
                 {
                     // Name and value are the same lower-cased text, and repeated entries are added

@@ -36,7 +36,7 @@ namespace FenbeNia.External.WebPortal
         {
             // Every record is queued as an insert, even when the portal may already hold it.
             // Deletion is sent as the deleted field's value, not as a separate message type.
-            var eiHeader = CreateHeaderSection(price.Id, "price", EI.DataType.DataTypeInsert);
+            var eiHeader = CreateHeaderSection(price.Id, "price", EI.DataType.Normal);
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = price.Id.ToString() });
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "accountid", Value = price.AccountId.ToString() });
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "addressid", Value = price.AddressId.ToString() });
@@ -76,7 +76,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.ZonePostcodes.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "zonepostcode", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "zonepostcode", EI.DataType.Normal);
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "zoneid", Value = item.ZoneId.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "postcode", Value = item.Postcode });
@@ -93,7 +93,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.OutletPostcodes.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "outletpostcode", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "outletpostcode", EI.DataType.Normal);
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "outletid", Value = item.OutletId.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "postcode", Value = item.Postcode });
@@ -110,7 +110,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.ProductZones.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "productzone", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "productzone", EI.DataType.Normal);
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "productid", Value = item.ProductId.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "zoneid", Value = item.ZoneId.ToString() });
@@ -128,7 +128,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.AreaPostcodes.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "areapostcode", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "areapostcode", EI.DataType.Normal);
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "areaid", Value = GetString(item.AreaId) });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "postcode", Value = GetString(item.Postcode) });
@@ -145,7 +145,7 @@ namespace FenbeNia.External.WebPortal
             // A setting has no record of its own. The header id and queue key are both 0, and the
             // setting name becomes the single field name. Each call therefore carries exactly one
             // name/value pair.
-            var eiHeader = CreateHeaderSection(0, "setting", EI.DataType.DataTypeInsert);
+            var eiHeader = CreateHeaderSection(0, "setting", EI.DataType.Normal);
             eiHeader.Items.Add(new ExchangeRecordItem { Name = settingName, Value = settingValue });
             SaveToQue(EI.TargetType.WebPortal, eiHeader, "0", wscreatedby, dc);
         }
@@ -158,7 +158,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.Zones.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "zone", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "zone", EI.DataType.Normal);
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "code", Value = item.Code });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "description", Value = item.Description });
@@ -175,7 +175,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.AreaCodes.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "area", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "area", EI.DataType.Normal);
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = Convert.ToString(item.Id) });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "code", Value = item.Code });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "description", Value = item.Description });
@@ -192,7 +192,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.AddressTypes.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "addresstype", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "addresstype", EI.DataType.Normal);
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "code", Value = item.Code });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "description", Value = item.Description });
@@ -208,7 +208,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.AccountTerms.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "accountterm", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "accountterm", EI.DataType.Normal);
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "description", Value = item.Description });
                 // A null Days is sent as an empty string, so the portal can tell "no term length"
@@ -228,7 +228,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.ContactTypes.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "contacttype", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "contacttype", EI.DataType.Normal);
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "code", Value = item.Code });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "description", Value = item.Description });
@@ -244,7 +244,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.ActivityCodes.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "activitycode", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "activitycode", EI.DataType.Normal);
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "code", Value = item.Code });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "description", Value = item.Description });
@@ -260,7 +260,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.EWCCodes.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "ewccode", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "ewccode", EI.DataType.Normal);
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "code", Value = item.Code });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "description", Value = item.Description });
@@ -277,7 +277,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.ProductTypes.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "producttype", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "producttype", EI.DataType.Normal);
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "code", Value = item.Code });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "description", Value = item.Description });
@@ -293,7 +293,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.SicCodes.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "siccode", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "siccode", EI.DataType.Normal);
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "code", Value = item.Code });
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "description", Value = item.Description });
@@ -330,7 +330,7 @@ namespace FenbeNia.External.WebPortal
         /// </summary>
         public static void SendSkipOrderCharge(SkipOrderCharge record, string wscreatedby, ZalroniaDataContext dc, bool sendJobCharges = true)
         {
-            var eiHeader = CreateHeaderSection(record.Id, "skipordercharge", EI.DataType.DataTypeInsert);
+            var eiHeader = CreateHeaderSection(record.Id, "skipordercharge", EI.DataType.Normal);
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = record.Id.ToString() });
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "orderid", Value = record.OrderId.ToString() });
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "productid", Value = record.ProductId.ToString() });
@@ -359,7 +359,7 @@ namespace FenbeNia.External.WebPortal
         /// </summary>
         public static void SendSkipJobCharge(SkipJobCharge record, string wscreatedby, ZalroniaDataContext dc)
         {
-            var eiHeader = CreateHeaderSection(record.Id, "skipjobcharge", EI.DataType.DataTypeInsert);
+            var eiHeader = CreateHeaderSection(record.Id, "skipjobcharge", EI.DataType.Normal);
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = record.Id.ToString() });
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "skipjobid", Value = record.SkipJobId.ToString() });
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "skiporderchargeid", Value = record.SkipOrderChargeId.ToString() });
@@ -378,7 +378,7 @@ namespace FenbeNia.External.WebPortal
             var query = dc.TaxCodes.Select(a => a);
             foreach (var item in query)
             {
-                var eiHeader = CreateHeaderSection(item.Id, "taxcode", EI.DataType.DataTypeInsert);
+                var eiHeader = CreateHeaderSection(item.Id, "taxcode", EI.DataType.Normal);
                 // This message has no wid field. The record id travels only in the header and the
                 // queue key.
                 eiHeader.Items.Add(new ExchangeRecordItem { Name = "code", Value = item.Code });

@@ -32,7 +32,7 @@ namespace FenbeNia.External.WebPortal
             {
                 // The record type labels and field names are lowercase literals. Renaming any of
                 // them changes what is queued for the portal.
-                var exportDataHeader = CreateHeaderSection(x.Id, "vatcode", DataType.FlatFile);
+                var exportDataHeader = CreateHeaderSection(x.Id, "vatcode", DataType.Normal);
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "code", Value = x.Code});
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "description", Value = x.Description});
 
@@ -57,7 +57,7 @@ namespace FenbeNia.External.WebPortal
             foreach (var x in vatRates)
             {
 
-                var exportDataHeader = CreateHeaderSection(x.Id, "vatrates", DataType.FlatFile);
+                var exportDataHeader = CreateHeaderSection(x.Id, "vatrates", DataType.Normal);
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "wid", Value = $"{x.Id}"});
                 // Reading a related row through a navigation property can cost one extra query per
                 // record under LINQ to SQL's deferred loading. A missing relation is sent as "".
@@ -86,7 +86,7 @@ namespace FenbeNia.External.WebPortal
 
             foreach (var x in unitOfSale)
             {
-                var exportDataHeader = CreateHeaderSection(x.Id, "unitofsale", DataType.FlatFile);
+                var exportDataHeader = CreateHeaderSection(x.Id, "unitofsale", DataType.Normal);
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "wid", Value = $"{x.Id}"});
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "code", Value = x.Code});
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "description", Value = x.Description});
@@ -115,7 +115,7 @@ namespace FenbeNia.External.WebPortal
 
             if (vehicle != null)
             {
-                var exportDataHeader = CreateHeaderSection(vehicle.Id, "vehicle", DataType.FlatFile);
+                var exportDataHeader = CreateHeaderSection(vehicle.Id, "vehicle", DataType.Normal);
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "wid", Value = $"{vehicle.Id}"});
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "registration", Value = vehicle.Registration});
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "description", Value = vehicle.Description});
@@ -176,7 +176,7 @@ namespace FenbeNia.External.WebPortal
 
             foreach (var x in vehicles)
             {
-                var exportDataHeader = CreateHeaderSection(x.Id, "vehicletype", DataType.FlatFile);
+                var exportDataHeader = CreateHeaderSection(x.Id, "vehicletype", DataType.Normal);
                 exportDataHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = $"{x.Id}" });
                 exportDataHeader.Items.Add(new ExchangeRecordItem { Name = "code", Value = x.Code });
                 exportDataHeader.Items.Add(new ExchangeRecordItem { Name = "description", Value = x.Description });
@@ -217,7 +217,7 @@ namespace FenbeNia.External.WebPortal
             if (outlet != null)
             {
                 
-                var exportDataHeader = CreateHeaderSection(outlet.Id, "outlet", DataType.FlatFile);
+                var exportDataHeader = CreateHeaderSection(outlet.Id, "outlet", DataType.Normal);
                 exportDataHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = $"{outlet.Id}" });
                 exportDataHeader.Items.Add(new ExchangeRecordItem { Name = "code", Value = outlet.Code });
                 exportDataHeader.Items.Add(new ExchangeRecordItem { Name = "name", Value = outlet.Name });
@@ -271,7 +271,7 @@ namespace FenbeNia.External.WebPortal
             foreach (var x in roundType)
             {
                
-                var exportDataHeader = CreateHeaderSection(x.Id, "roundtype", DataType.FlatFile);
+                var exportDataHeader = CreateHeaderSection(x.Id, "roundtype", DataType.Normal);
                 exportDataHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = $"{x.Id}" });
                 exportDataHeader.Items.Add(new ExchangeRecordItem { Name = "code", Value = x.Code });
                 exportDataHeader.Items.Add(new ExchangeRecordItem { Name = "description", Value = x.Name });
@@ -295,7 +295,7 @@ namespace FenbeNia.External.WebPortal
             foreach (var x in roundType)
             {
 
-                var exportDataHeader = CreateHeaderSection(x.Id, "salesrep", DataType.FlatFile);
+                var exportDataHeader = CreateHeaderSection(x.Id, "salesrep", DataType.Normal);
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "wid", Value = $"{x.Id}"});
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "code", Value = x.Code});
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "name", Value = x.Name});
@@ -356,7 +356,7 @@ namespace FenbeNia.External.WebPortal
            
 
             
-                var exportDataHeader = CreateHeaderSection(record.Id, "product", DataType.FlatFile);
+                var exportDataHeader = CreateHeaderSection(record.Id, "product", DataType.Normal);
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "wid", Value = $"{record.Id}"});
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "code", Value = record.Code});
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "description", Value = record.Description});
@@ -412,7 +412,7 @@ namespace FenbeNia.External.WebPortal
 
             if (contact != null)
             {
-                var exportDataHeader = CreateHeaderSection(contact.Id, "contact", DataType.FlatFile);
+                var exportDataHeader = CreateHeaderSection(contact.Id, "contact", DataType.Normal);
                 exportDataHeader.Items.Add(new ExchangeRecordItem {Name = "wid", Value = $"{contact.Id}"});
                 // A null id interpolates to an empty string, so these fields are "" rather than
                 // "0" when the link is missing.

@@ -22,7 +22,7 @@ namespace FenbeNia.External.WebPortal
 
             if (cCompany != null)
             {
-                ExchangeItem ei = CreateHeaderSection(cCompany.Id, "company", DataType.Object);
+                ExchangeItem ei = CreateHeaderSection(cCompany.Id, "company", DataType.Normal);
 
                 // wid carries the local id, the same value passed as the queue key below.
                 ei.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = cCompany.Id.ToString() });
@@ -236,7 +236,7 @@ namespace FenbeNia.External.WebPortal
                     SendAddress(order.AddressId.Value, wscreatedby, dc);
                 }
 
-                ExchangeItem ei = CreateHeaderSection(order.Id, "skiporder", DataType.Object);
+                ExchangeItem ei = CreateHeaderSection(order.Id, "skiporder", DataType.Normal);
 
                 ei.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = order.Id.ToString() });
                 ei.Items.Add(new ExchangeRecordItem() { Name = "orderno", Value = order.OrderNo });
@@ -298,7 +298,7 @@ namespace FenbeNia.External.WebPortal
         /// </summary>
         public static void SendOrderNumberToPortal(long orderId, string wscreatedby, ZalroniaDataContext dc, string orderNumber)
         {
-            ExchangeItem ei = CreateHeaderSection(orderId, "skiporder", DataType.Object);
+            ExchangeItem ei = CreateHeaderSection(orderId, "skiporder", DataType.Normal);
 
             ei.Items.Add(new ExchangeRecordItem() { Name = "orderno", Value = orderNumber });
             ei.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = orderId.ToString() });

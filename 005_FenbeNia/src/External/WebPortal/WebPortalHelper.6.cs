@@ -43,7 +43,7 @@ namespace FenbeNia.External.WebPortal
                     dc.SubmitChanges();
                 } else
                 {
-                    var exchangeItem = CreateHeaderSection(job.Id, "skipjob", DataType.New);
+                    var exchangeItem = CreateHeaderSection(job.Id, "skipjob", DataType.Normal);
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "wid", Value = job.Id.ToString() });
                     // An optional field is left out of the record entirely when it is null, rather
                     // than sent as an empty value.

@@ -21,9 +21,9 @@ namespace FenbeNia.External.WebPortal {
             if (transaction != null) {
                 String itemId = transaction.Id.ToString();
                 if (!itemId.IsNullOrEmpty()) {
-                    // The header is built with DataType.SET and the "transaction" type. Every
+                    // The header is built with DataType.Normal and the "transaction" type. Every
                     // field below is appended to this one exchange item.
-                    ExchangeItem newData = CreateHeaderSection(Convert.ToInt64(itemId), "transaction", DataType.SET);
+                    ExchangeItem newData = CreateHeaderSection(Convert.ToInt64(itemId), "transaction", DataType.Normal);
                     newData.Items.Add(new ExchangeRecordItem { Name = "wid", Value = transaction.Id.ToString() });
 
                     // This setting chooses between one serialized "singledata" field and many

@@ -52,9 +52,9 @@ namespace FenbeNia.External.WebPortal
                  // the header gives the same number, for example Id 4711 becomes "4711" and then
                  // 4711 again.
                  var send_key_value = transactionItem.Id.ToString();
-                 // The header is always DataType.Insert, even for a deletion notice. Removal is
+                 // The header is always DataType.Normal, even for a deletion notice. Removal is
                  // signalled by the "deleted" record, not by the header type.
-                 ExchangeItem exchangeItem = CreateHeaderSection(Convert.ToInt64(send_key_value), "transactionitem", DataType.Insert);
+                 ExchangeItem exchangeItem = CreateHeaderSection(Convert.ToInt64(send_key_value), "transactionitem", DataType.Normal);
                  // "wid" is added before the format branch, so every payload for the item carries
                  // it, whether full record set, deletion notice or serialized object.
                  exchangeItem.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = transactionItem.Id.ToString() });
@@ -346,7 +346,7 @@ namespace FenbeNia.External.WebPortal
                      // item's key. It names the item only through its "wid" record. It is saved
                      // before the item itself is queued, so in queue order the clear-down comes
                      // ahead of the serialized item that carries the full component list.
-                     ExchangeItem exchangeComponentItem = CreateHeaderSection(0, "transactionitemcomponentcleardown", DataType.Insert);
+                     ExchangeItem exchangeComponentItem = CreateHeaderSection(0, "transactionitemcomponentcleardown", DataType.Normal);
                      // This uses the transactionItemId argument, while the item header and queue
                      // key use transactionItem.Id. When a caller passes an already loaded item,
                      // the two values must refer to the same row.

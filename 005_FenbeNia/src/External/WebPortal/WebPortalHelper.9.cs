@@ -17,7 +17,7 @@ namespace FenbeNia.External.WebPortal
             // The cleardown is queued before any component record, with header id 0 and key "0".
             // Per-field or single-data records for this transaction item therefore always follow
             // it in the queue.
-            ExchangeItem exi = CreateHeaderSection(0, "transactionitemcomponentcleardown", DataType.Bulk);
+            ExchangeItem exi = CreateHeaderSection(0, "transactionitemcomponentcleardown", DataType.Normal);
             exi.Items.Add(new ExchangeRecordItem { Name = "wid", Value = transactionItemId.ToString() });
             SaveToQue(TargetType.WebPortal, exi, "0", wscreatedby, dc);
             // When there are no components, per-field mode queues only the cleardown.
@@ -38,7 +38,7 @@ namespace FenbeNia.External.WebPortal
             {
                 // The single-data record is keyed by the transaction item id, while per-field
                 // records are keyed by each component id.
-                ExchangeItem exSingle = CreateHeaderSection(transactionItemId, "transactionitemcomponentsingledata", DataType.Bulk);
+                ExchangeItem exSingle = CreateHeaderSection(transactionItemId, "transactionitemcomponentsingledata", DataType.Normal);
                 exSingle.Items.Add(new ExchangeRecordItem { Name = "singledata", Value = SerializationHelper.ConvertClassToString(GetTransactionCompoents(transactionItemId, dc)) });
                 SaveToQue(TargetType.WebPortal, exSingle, transactionItemId.ToString(), wscreatedby, dc);
             }
@@ -57,7 +57,7 @@ namespace FenbeNia.External.WebPortal
             // An unknown id queues nothing.
             if (transactionItemCom != null)
             {
-                ExchangeItem exi = CreateHeaderSection(transactionItemCom.Id, "transactionitemcomponent", DataType.Bulk);
+                ExchangeItem exi = CreateHeaderSection(transactionItemCom.Id, "transactionitemcomponent", DataType.Normal);
                 exi.Items.Add(new ExchangeRecordItem { Name = "wid", Value = transactionItemCom.Id.ToString() });
                 exi.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = transactionItemCom.Deleted.ToString() });
                 exi.Items.Add(new ExchangeRecordItem { Name = "transitemwid", Value = GetString(transactionItemCom.TransactionItemId) });
@@ -94,7 +94,7 @@ namespace FenbeNia.External.WebPortal
             }
             if (invoice != null)
             {
-                ExchangeItem exi = CreateHeaderSection(invoice.Id, "invoice", DataType.Bulk);
+                ExchangeItem exi = CreateHeaderSection(invoice.Id, "invoice", DataType.Normal);
                 exi.Items.Add(new ExchangeRecordItem { Name = "wid", Value = invoice.Id.ToString() });
 
                 // получим родительский документ, если есть и обработаем

@@ -136,7 +136,7 @@ namespace FenbeNia.External.WebPortal
             // A null response queues nothing.
             if (cashSalesPart1 == null) return;
             // The header id is 0 because the response is not a local record.
-            ExchangeItem ei = CreateHeaderSection(0, "cashsalespart1response", DataType.Save);
+            ExchangeItem ei = CreateHeaderSection(0, "cashsalespart1response", DataType.Normal);
 
             ei.Items.Add(new ExchangeRecordItem()
             {
@@ -163,7 +163,7 @@ namespace FenbeNia.External.WebPortal
         public static void SendCashSalesPart2Response(CashSalesPart2Response cashSalesPart2, string wscreatedby, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
         {
             if (cashSalesPart2 == null) return;
-            ExchangeItem ei = CreateHeaderSection(0, "cashsalespart2response", DataType.Save);
+            ExchangeItem ei = CreateHeaderSection(0, "cashsalespart2response", DataType.Normal);
 
             ei.Items.Add(new ExchangeRecordItem()
             {
@@ -195,7 +195,7 @@ namespace FenbeNia.External.WebPortal
 
             if (account != null)
             {
-                ExchangeItem ei = CreateHeaderSection(account.Id, "account", DataType.Save);
+                ExchangeItem ei = CreateHeaderSection(account.Id, "account", DataType.Normal);
                 ei.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = account.Id.ToString() });
                 ei.Items.Add(new ExchangeRecordItem() { Name = "accountNo", Value = account.AccountNo });
                 ei.Items.Add(new ExchangeRecordItem() { Name = "accountName", Value = account.Name });
@@ -282,7 +282,7 @@ namespace FenbeNia.External.WebPortal
             var account = dc.Accounts.Where(a => a.Id == accountId).FirstOrDefault();
             if (account != null)
             {
-                ExchangeItem ei = CreateHeaderSection(account.Id, "accountonstop", DataType.Save);
+                ExchangeItem ei = CreateHeaderSection(account.Id, "accountonstop", DataType.Normal);
                 ei.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = account.Id.ToString() });
                 ei.Items.Add(new ExchangeRecordItem() { Name = "accountno", Value = account.AccountNo });
                 ei.Items.Add(new ExchangeRecordItem() { Name = "onstop", Value = account.OnStop.ToString() });
@@ -301,7 +301,7 @@ namespace FenbeNia.External.WebPortal
             var address = dc.Addresses.Where(a => a.Id == addressId).FirstOrDefault();
             if (address != null)
             {
-                ExchangeItem ei = CreateHeaderSection(address.Id, "addressonstop", DataType.Save);
+                ExchangeItem ei = CreateHeaderSection(address.Id, "addressonstop", DataType.Normal);
                 ei.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = address.Id.ToString() });
                 ei.Items.Add(new ExchangeRecordItem() { Name = "addressno", Value = address.AddressNo });
                 ei.Items.Add(new ExchangeRecordItem() { Name = "onstop", Value = address.OnStop.ToString() });
@@ -322,7 +322,7 @@ namespace FenbeNia.External.WebPortal
 
             if (address != null)
             {
-                ExchangeItem ei = CreateHeaderSection(address.Id, "address", DataType.Save);
+                ExchangeItem ei = CreateHeaderSection(address.Id, "address", DataType.Normal);
                 ei.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = address.Id.ToString() });
 
                 //load the next link in the chain
@@ -373,7 +373,7 @@ namespace FenbeNia.External.WebPortal
 
             if (quote != null)
             {
-                ExchangeItem ei = CreateHeaderSection(quote.Id, "quote", DataType.Save);
+                ExchangeItem ei = CreateHeaderSection(quote.Id, "quote", DataType.Normal);
                 ei.Items.Add(new ExchangeRecordItem() { Name = "wid", Value = quote.Id.ToString() });
                 // A quote with no portal id sends an empty string.
                 ei.Items.Add(new ExchangeRecordItem() { Name = "portalid", Value = Convert.ToString(quote.PortalId) });
