@@ -28,7 +28,7 @@ namespace FenbeNia.External
             SkipJob job = dc.SkipJobs.FirstOrDefault(a => a.Id == jobId);
             if (job != null)
             {
-                ExchangeItem exchangeItem = CreateHeaderSection(jobId, TableName, DataType.Create);
+                ExchangeItem exchangeItem = CreateHeaderSection(jobId, TableName, DataType.Normal);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "ticketno", Value = job.TicketNo.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "order", Value = job.VehicleScheduleOrder.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "date", Value = job.VehicleSchedule != null ? job.VehicleSchedule.Date.ToString() : job.Date.ToString() }); // As Required when allocated or Date 
@@ -73,7 +73,7 @@ namespace FenbeNia.External
                     case Core.JobStatusType.Transferred: // Allocated
                         exchangeItem.Items.Add(new ExchangeRecordItem { Name = "status", Value = "2" }); // In System ie Vehicle outboard
                         break;
-                    case Core.JobStatusType.Completed:
+                    case Core.JobStatusType.Complete:
                         exchangeItem.Items.Add(new ExchangeRecordItem { Name = "status", Value = "3" }); // In system Complete
                         break;
                     case Core.JobStatusType.Deleted:
@@ -117,7 +117,7 @@ namespace FenbeNia.External
             SkipJob job = dc.SkipJobs.FirstOrDefault(a => a.Id == jobId);
             if (job != null)
             {
-                ExchangeItem exchangeItem = CreateHeaderSection(jobId, TableName, DataType.Status);
+                ExchangeItem exchangeItem = CreateHeaderSection(jobId, TableName, DataType.UpdateStatus);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "ticketno", Value = job.TicketNo.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "ref", Value = job.TicketNo.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "vehid", Value = job.VehicleSchedule != null ? job.VehicleSchedule.Vehicle != null ? job.VehicleSchedule.Vehicle.Registration : "":"" });
@@ -131,7 +131,7 @@ namespace FenbeNia.External
                     case Core.JobStatusType.Transferred: // Allocated
                         exchangeItem.Items.Add(new ExchangeRecordItem { Name = "status", Value = "2" }); // In System ie Vehicle outboard
                         break;
-                    case Core.JobStatusType.Completed:
+                    case Core.JobStatusType.Complete:
                         exchangeItem.Items.Add(new ExchangeRecordItem { Name = "status", Value = "3" }); // In system Complete
                         break;
                     case Core.JobStatusType.Skipped:

@@ -26,14 +26,14 @@ namespace FenbeNia.External
             {
                 if (Roles.IsUserInRole(membershipUser.UserName, "MobileLogin"))
                 {
-                    ExchangeItem exchangeItem = CreateHeaderSection(0, "user", DataType.Create);
+                    ExchangeItem exchangeItem = CreateHeaderSection(0, "user", DataType.Normal);
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "username", Value = membershipUser.UserName });
                     // The password is the per-user "mobilepassword" setting, not the membership
                     // password.
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "password", Value = SettingsHelper.LoadSetting("mobilepassword", membershipUser.UserName, dc) });
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "fullname", Value = membershipUser.UserName });
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = "0" });
-                    SaveToQue(TargetType.WasteAnalyser, exchangeItem, "0", "zalroniawasteanalyser", user, dc);
+                    SaveToQue(TargetType.Mobile, exchangeItem, "0", "zalroniawasteanalyser", user, dc);
                 }
             }
         }
@@ -48,7 +48,7 @@ namespace FenbeNia.External
             {
                 ExchangeItem exchangeItem = CreateHeaderSection(0, "user", DataType.Update);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "username", Value = membershipUser.UserName });
-                SaveToQue(TargetType.WasteAnalyser, exchangeItem, "0", "zalroniawasteanalyser", user, dc);
+                SaveToQue(TargetType.Mobile, exchangeItem, "0", "zalroniawasteanalyser", user, dc);
             }
         }
 
@@ -59,10 +59,10 @@ namespace FenbeNia.External
         {
             foreach (Location location in dc.Locations.Select(a => a))
             {
-                ExchangeItem exchangeItem = CreateHeaderSection(location.Id, "location", DataType.Create);
+                ExchangeItem exchangeItem = CreateHeaderSection(location.Id, "location", DataType.Normal);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "location_code", Value = location.Code });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "location_name", Value = location.Description });
-                SaveToQue(TargetType.WasteAnalyser, exchangeItem, location.Id.ToString(), "zalroniawasteanalyser", user, dc);
+                SaveToQue(TargetType.Mobile, exchangeItem, location.Id.ToString(), "zalroniawasteanalyser", user, dc);
             }
         }
 
@@ -73,17 +73,17 @@ namespace FenbeNia.External
         /// </summary>
         public static void SendProductComponents(string user, ZalroniaDataContext dc)
         {
-            ExchangeItem exchangeItemx = CreateHeaderSection(0, "wbclearcomponents", DataType.Create);
-            SaveToQue(TargetType.WasteAnalyser, exchangeItemx, "0", user, dc);
+            ExchangeItem exchangeItemx = CreateHeaderSection(0, "wbclearcomponents", DataType.Normal);
+            SaveToQue(TargetType.Mobile, exchangeItemx, "0", user, dc);
 
             foreach (Product product in dc.Products.Where(a => a.ProductComponent == true))
             {
-                ExchangeItem exchangeItem = CreateHeaderSection(product.Id, "wbcomponenttype", DataType.Create);
+                ExchangeItem exchangeItem = CreateHeaderSection(product.Id, "wbcomponenttype", DataType.Normal);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "code", Value = product.Code });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "description", Value = product.Description });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "bulkyitem", Value = product.BulkyItem.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = product.Deleted.ToString() });
-                SaveToQue(TargetType.WasteAnalyser, exchangeItem, product.Id.ToString(), "zalroniawasteanalyser", user, dc);
+                SaveToQue(TargetType.Mobile, exchangeItem, product.Id.ToString(), "zalroniawasteanalyser", user, dc);
             }
         }
 
@@ -96,7 +96,7 @@ namespace FenbeNia.External
             WeighbridgeJob job = dc.WeighbridgeJobs.FirstOrDefault(a => a.Id == jobId);
             if( job != null)
             {
-                ExchangeItem exchangeItem = CreateHeaderSection(job.Id, "wasteanalyserticket", DataType.Create);
+                ExchangeItem exchangeItem = CreateHeaderSection(job.Id, "wasteanalyserticket", DataType.Normal);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "ticketnumber", Value = job.TicketNo.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "date", Value = job.Date == null ? "" : job.Date.Value.ToShortDateString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "outletcode", Value = job.Outlet != null ? job.Outlet.Code : "" });
@@ -133,7 +133,7 @@ namespace FenbeNia.External
                     }
                 }
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = job.Deleted.ToString() });
-                SaveToQue(TargetType.WasteAnalyser, exchangeItem, job.Id.ToString(), "zalroniawasteanalyser", user, dc);
+                SaveToQue(TargetType.Mobile, exchangeItem, job.Id.ToString(), "zalroniawasteanalyser", user, dc);
             }
             
         }
@@ -149,7 +149,7 @@ namespace FenbeNia.External
                 ExchangeItem exchangeItem = CreateHeaderSection(job.Id, "wasteanalyserticket", DataType.Update);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "ticketnumber", Value = job.TicketNo.ToString() });
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = job.Deleted.ToString() });
-                SaveToQue(TargetType.WasteAnalyser, exchangeItem, job.Id.ToString(), "zalroniawasteanalyser", user, dc);
+                SaveToQue(TargetType.Mobile, exchangeItem, job.Id.ToString(), "zalroniawasteanalyser", user, dc);
             }
         }
 
@@ -207,9 +207,9 @@ namespace FenbeNia.External
                                             // the existing one kept.
                                             if (item.ImageData != null)
                                             {
-                                                if (!ImageHelper.DoesExist("WA_Alone_1", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, job.SkipJobId.HasValue ? StoreType.Job : StoreType.Weighbridge, dcImage))
+                                                if (!ImageHelper.DoesExist("WA_Alone_1", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, job.SkipJobId.HasValue ? StoreType.SkipJob : StoreType.WeighbridgeJob, dcImage))
                                                 {
-                                                    ImageHelper.AddImage("WA_Alone_1", "", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, null, item.ImageData, job.SkipJobId.HasValue ? StoreType.Job : StoreType.Weighbridge, user, dc, dcImage);
+                                                    ImageHelper.AddImage("WA_Alone_1", "", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, null, item.ImageData, job.SkipJobId.HasValue ? StoreType.SkipJob : StoreType.WeighbridgeJob, user, dc, dcImage);
                                                 }
                                             }
 
@@ -217,9 +217,9 @@ namespace FenbeNia.External
                                         case "photo2":
                                             if (item.ImageData != null)
                                             {
-                                                if (!ImageHelper.DoesExist("WA_Alone_2", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, job.SkipJobId.HasValue ? StoreType.Job : StoreType.Weighbridge, dcImage))
+                                                if (!ImageHelper.DoesExist("WA_Alone_2", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, job.SkipJobId.HasValue ? StoreType.SkipJob : StoreType.WeighbridgeJob, dcImage))
                                                 {
-                                                    ImageHelper.AddImage("WA_Alone_2", "", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, null, item.ImageData, job.SkipJobId.HasValue ? StoreType.Job : StoreType.Weighbridge, user, dc, dcImage);
+                                                    ImageHelper.AddImage("WA_Alone_2", "", job.SkipJobId.HasValue ? job.SkipJobId.Value : job.Id, null, item.ImageData, job.SkipJobId.HasValue ? StoreType.SkipJob : StoreType.WeighbridgeJob, user, dc, dcImage);
                                                 }
                                             }
                                             break;

@@ -462,7 +462,7 @@ namespace FenbeNia.Transactions
                     (accountId.HasValue ? c.Transaction.AccountId == accountId : true) && 
                     (addressId.HasValue ? c.Transaction.AddressId == addressId : true) && 
                  c.Transaction.AccountId.HasValue == true &&
-                    c.Transaction.EventTypeId == (int)JobTypes.MATERIAL &&
+                    c.Transaction.EventTypeId == (int)JobTypes.MaterialTicket &&
                     c.EventItemTypeId == 0 && 
                     c.ProductId.HasValue).OrderBy(c => c.ProductId).Select(c => c.ProductId.Value).Distinct().ToList();
 
@@ -485,7 +485,7 @@ namespace FenbeNia.Transactions
                  (accountId.HasValue ? c.Transaction.AccountId == accountId : true) && 
                  (addressId.HasValue ? c.Transaction.AddressId == addressId : true) &&
                  c.Transaction.AccountId.HasValue == true 
-                 && c.Transaction.EventTypeId == (int)JobTypes.WEIGHBRIDGE 
+                 && c.Transaction.EventTypeId == (int)JobTypes.WeighbridgeTicket 
                  && c.EventItemTypeId == 0).OrderBy(c => c.UnitOfSaleCode).Select(c => c.UnitOfSaleCode).Distinct().ToList();
 
                 foreach (String unit in unitsOfSale)
@@ -503,7 +503,7 @@ namespace FenbeNia.Transactions
                         (accountId.HasValue ? c.Transaction.AccountId == accountId : true) && 
                         (addressId.HasValue ? c.Transaction.AddressId == addressId : true) && 
                         c.Transaction.AccountId.HasValue == true && 
-                        c.Transaction.EventTypeId == (int)JobTypes.WEIGHBRIDGE && 
+                        c.Transaction.EventTypeId == (int)JobTypes.WeighbridgeTicket && 
                         c.EventItemTypeId == 0).OrderBy(c => c.ProductId).Select(c => new TransactionItemOut()
                     {
                         TicketId = c.Id,
@@ -521,7 +521,7 @@ namespace FenbeNia.Transactions
                         Product = c.ProductCode,
                         PPU = String.Format("{0:C}", c.UnitPriceOverride.HasValue ? c.UnitPriceOverride : c.UnitPrice),
                         PPUValue = (c.UnitPriceOverride.HasValue ? c.UnitPriceOverride : c.UnitPrice),
-                        DispRValue = c.Transaction.TransactionItems.Where(i => i.EventItemTypeId == (int)TransactionItemTypes.DISPOSALR && i.Deleted == false).Select(i => i.TotalPrice).Sum(),
+                        DispRValue = c.Transaction.TransactionItems.Where(i => i.EventItemTypeId == (int)TransactionItemTypes.Disposal && i.Deleted == false).Select(i => i.TotalPrice).Sum(),
                         DispCValue = c.TippNett
                     }).ToList();
 
@@ -724,9 +724,9 @@ namespace FenbeNia.Transactions
 
                 // Photos are looked up by skip ticket id in the weighbridge image store. Without a
                 // skip ticket id, they stay null.
-                transOut.Photo1 = transaction.SkipTicketId == null ? null : ImageHelper.GetImage("Photo1", transaction.SkipTicketId.Value, StoreType.WEIGHBRIDGE, dcImage);
+                transOut.Photo1 = transaction.SkipTicketId == null ? null : ImageHelper.GetImage("Photo1", transaction.SkipTicketId.Value, StoreType.WeighbridgeJob, dcImage);
 
-                transOut.Photo2 = transaction.SkipTicketId == null ? null : ImageHelper.GetImage("Photo2", transaction.SkipTicketId.Value, StoreType.WEIGHBRIDGE, dcImage);
+                transOut.Photo2 = transaction.SkipTicketId == null ? null : ImageHelper.GetImage("Photo2", transaction.SkipTicketId.Value, StoreType.WeighbridgeJob, dcImage);
 
                 transOut.HaulierRef = transaction.HaulierRef;
 
@@ -774,7 +774,7 @@ namespace FenbeNia.Transactions
 
                 // Only one of the event type branches below can run, because they test the same
                 // value.
-                if(transaction.EventTypeId == (int)JobTypes.WEIGHBRIDGE)
+                if(transaction.EventTypeId == (int)JobTypes.WeighbridgeTicket)
                 {
                     //WEIGHBRIDGE JOB 
 
@@ -784,7 +784,7 @@ namespace FenbeNia.Transactions
                         transOut.WeighbridgeTicket = WeighbridgeHelper.GetTicketReportFromTransaction(wJob.Id, dc, dcImage);
 
                     //Associated images 
-                    List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.WEIGHBRIDGE && a.LookupId == transaction.SkipTicketId).Select(a => a.ImageData).ToList();
+                    List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.WeighbridgeJob && a.LookupId == transaction.SkipTicketId).Select(a => a.ImageData).ToList();
 
                     // ToList never returns null, so AssociatedImages is always created in this
                     // branch and is empty when there are no images.
@@ -799,10 +799,10 @@ namespace FenbeNia.Transactions
                     }
                 }
 
-                if(transaction.EventTypeId == (int)JobTypes.MATERIAL)
+                if(transaction.EventTypeId == (int)JobTypes.MaterialTicket)
                 {
                     //Associated images 
-                    List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.MATERIAL && a.LookupId == transaction.MaterialTicketId).Select(a => a.ImageData).ToList();
+                    List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.MaterialJob && a.LookupId == transaction.MaterialTicketId).Select(a => a.ImageData).ToList();
 
                     if (imageBytes != null)
                     {
@@ -815,10 +815,10 @@ namespace FenbeNia.Transactions
                     }
                 }
 
-                if (transaction.EventTypeId == (int)JobTypes.BATCH)
+                if (transaction.EventTypeId == (int)JobTypes.BatchTicket)
                 {
                     //Associated images 
-                    List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.BATCH && a.LookupId == transaction.BatchTicketId).Select(a => a.ImageData).ToList();
+                    List<byte[]> imageBytes = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.BatchTicket && a.LookupId == transaction.BatchTicketId).Select(a => a.ImageData).ToList();
 
                     if (imageBytes != null)
                     {

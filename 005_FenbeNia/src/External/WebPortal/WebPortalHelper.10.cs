@@ -27,7 +27,7 @@ namespace FenbeNia.External.WebPortal
             if (invoiceItem != null) {
                 // The header type is InsertOrUpdate even for a delete notice. Deletion is
                 // signalled only by the "deleted" field added below.
-                ExchangeItem exIitem = CreateHeaderSection(invoiceItem.Id, "invoiceitem", DataType.InsertOrUpdate);
+                ExchangeItem exIitem = CreateHeaderSection(invoiceItem.Id, "invoiceitem", DataType.Normal);
                 // "wid" is added on every path so the portal can match the record, including for a
                 // delete notice.
                 exIitem.Items.Add(new ExchangeRecordItem { Name = "wid", Value = invoiceItem.Id.ToString() });
@@ -159,7 +159,7 @@ namespace FenbeNia.External.WebPortal
                 }
                 // The invoice line is queued before its transaction is resent, so the delete
                 // notice is saved first. The queue key is the item id as text.
-                SaveToQue(Core.External.TargetType.PortalSite, exIitem, invoiceItem.Id.ToString(), wscreatedby, dc);
+                SaveToQue(Core.External.TargetType.Website, exIitem, invoiceItem.Id.ToString(), wscreatedby, dc);
                 // The linked transaction is resent only when deleteOnPortal is true. An item that
                 // is merely flagged Deleted still sends a delete notice, but its transaction is
                 // not resent.
@@ -180,9 +180,9 @@ namespace FenbeNia.External.WebPortal
         /// </summary>
         public static void SendSiteStyleIconClear(string wscreatedby, Zalronia.DataBase.ZalroniaDataContext dc)
         {
-            ExchangeItem exSSI = CreateHeaderSection(0, "clearsitestyleicon", DataType.InsertOrUpdate);
+            ExchangeItem exSSI = CreateHeaderSection(0, "clearsitestyleicon", DataType.Normal);
             exSSI.Items.Add(new ExchangeRecordItem { Name = "clear", Value = "yes" });
-            SaveToQue(Core.External.TargetType.PortalSite, exSSI, "0", wscreatedby, dc);
+            SaveToQue(Core.External.TargetType.Website, exSSI, "0", wscreatedby, dc);
         }
 
         /// <summary>
@@ -194,12 +194,12 @@ namespace FenbeNia.External.WebPortal
             var safetystyleIcons = (from c in dc.SiteStyleIcons select c);
             foreach (Zalronia.DataBase.SiteStyleIcon item in safetystyleIcons)
             {
-                ExchangeItem exSSI = CreateHeaderSection(item.Id, "sitestyleicon", DataType.InsertOrUpdate);
+                ExchangeItem exSSI = CreateHeaderSection(item.Id, "sitestyleicon", DataType.Normal);
                 exSSI.Items.Add(new ExchangeRecordItem { Name = "wid", Value = item.Id.ToString() });
                 exSSI.Items.Add(new ExchangeRecordItem { Name = "description", Value = item.Description });
                 exSSI.Items.Add(new ExchangeRecordItem { Name = "imagedata", ImageDataField = item.ImageData });
 
-                SaveToQue(Core.External.TargetType.PortalSite, exSSI, item.Id.ToString(), wscreatedby, dc);
+                SaveToQue(Core.External.TargetType.Website, exSSI, item.Id.ToString(), wscreatedby, dc);
             }
         }
 
@@ -216,7 +216,7 @@ namespace FenbeNia.External.WebPortal
 
             if (Image != null)
             {
-                var exIitem = CreateHeaderSection(Image.Id, "image", DataType.InsertOrUpdate);
+                var exIitem = CreateHeaderSection(Image.Id, "image", DataType.Normal);
                 exIitem.Items.Add(new ExchangeRecordItem { Name = "wid", Value = Image.Id.ToString() });
                 // A live image sends all fields. A deleted one sends only "wid" and "deleted" as
                 // "True".
@@ -241,7 +241,7 @@ namespace FenbeNia.External.WebPortal
                 else {
                     exIitem.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = Image.Deleted.ToString() });
                 }
-                SaveToQue(Core.External.TargetType.PortalSite, exIitem, Image.Id.ToString(), wscreatedby, dc);
+                SaveToQue(Core.External.TargetType.Website, exIitem, Image.Id.ToString(), wscreatedby, dc);
             }
         }
 
@@ -251,10 +251,10 @@ namespace FenbeNia.External.WebPortal
         /// </summary>
         public static void SendImageInternalFlag(long imageId, bool value, string wscreatedby, Zalronia.DataBase.ZalroniaDataContext dc, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcImage)
         {
-            var exIitem = CreateHeaderSection(imageId, "imageinternalswitch", DataType.InsertOrUpdate);
+            var exIitem = CreateHeaderSection(imageId, "imageinternalswitch", DataType.Normal);
             exIitem.Items.Add(new ExchangeRecordItem { Name = "wid", Value = imageId.ToString() });
             exIitem.Items.Add(new ExchangeRecordItem { Name = "internal", Value = value.ToString() });
-            SaveToQue(Core.External.TargetType.PortalSite, exIitem, imageId.ToString(), wscreatedby, dc);
+            SaveToQue(Core.External.TargetType.Website, exIitem, imageId.ToString(), wscreatedby, dc);
         }
 
         #endregion

@@ -43,7 +43,7 @@ namespace FenbeNia.External.WebPortal
                     dc.SubmitChanges();
                 } else
                 {
-                    var exchangeItem = CreateHeaderSection(job.Id, "skipjob", DataType.New);
+                    var exchangeItem = CreateHeaderSection(job.Id, "skipjob", DataType.Normal);
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "wid", Value = job.Id.ToString() });
                     // An optional field is left out of the record entirely when it is null, rather
                     // than sent as an empty value.
@@ -137,7 +137,7 @@ namespace FenbeNia.External.WebPortal
                         exchangeItem.Items.Add(new ExchangeRecordItem { Name = "wbjcreatedby", Value = weighbridgeJob.CreatedBy });
                     }
                     // The queue entry is keyed by the job id as a string.
-                    SaveToQue(TargetType.Portal, exchangeItem, job.Id.ToString(), wscreatedby, dc);
+                    SaveToQue(TargetType.Website, exchangeItem, job.Id.ToString(), wscreatedby, dc);
                 }
             }
         }

@@ -21,9 +21,9 @@ namespace FenbeNia.External.WebPortal {
             if (transaction != null) {
                 String itemId = transaction.Id.ToString();
                 if (!itemId.IsNullOrEmpty()) {
-                    // The header is built with DataType.SET and the "transaction" type. Every
+                    // The header is built with DataType.Normal and the "transaction" type. Every
                     // field below is appended to this one exchange item.
-                    ExchangeItem newData = CreateHeaderSection(Convert.ToInt64(itemId), "transaction", DataType.SET);
+                    ExchangeItem newData = CreateHeaderSection(Convert.ToInt64(itemId), "transaction", DataType.Normal);
                     newData.Items.Add(new ExchangeRecordItem { Name = "wid", Value = transaction.Id.ToString() });
 
                     // This setting chooses between one serialized "singledata" field and many
@@ -404,7 +404,7 @@ namespace FenbeNia.External.WebPortal {
                     // The header record is queued before its line items, images and weighbridge
                     // job, so the portal receives the parent transaction ahead of anything that
                     // refers to it.
-                    SaveToQue(TargetType.PORTAL, newData, itemId.ToString(), wscreatedby, dc);
+                    SaveToQue(TargetType.Website, newData, itemId.ToString(), wscreatedby, dc);
 
                     //Send all transaction items
                     int batchSize = 10;
