@@ -123,6 +123,21 @@ namespace FenbeNia.Modules.RMC
         }
 
         /// <summary>
+        /// The operations screen colour of the job, from its office and mobile statuses.
+        /// </summary>
+        public static OperationsHelper.ScheduleItemStatusOut GetJobStatus(string jobId, ZalroniaDataContext dc)
+        {
+            long id = Convert.ToInt64(jobId);
+            var status = new OperationsHelper.ScheduleItemStatusOut { JobId = jobId };
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == id);
+            if (job != null)
+            {
+                status.BackgroundColor = JobHelper.SetJobStatusColour(job.Status ?? 0, job.MobileReceived, job.StatusMobile, true);
+            }
+            return status;
+        }
+
+        /// <summary>
         /// What the operations screen shows before a job is deleted.
         /// </summary>
         public static OperationsHelper.JobDeleteDetailsOut GetDeleteJobDetails(long jobId, ZalroniaDataContext dc)
@@ -220,6 +235,26 @@ namespace FenbeNia.Modules.RMC
                 job.RMCOrder != null ? job.RMCOrder.AccountId : null, job.RMCOrder != null ? job.RMCOrder.AddressId : null, job.Id.ToString(), LogType.RMCJob, user, dc, false);
 
             return result;
+        }
+
+        /// <summary>
+        /// Unassigns every job still to be done on the schedule the job is on.
+        /// </summary>
+        public static void UnassignAllJobs(long jobId, string reason, string user, ZalroniaDataContext dc, ZalroniaMessageContext mc)
+        {
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId);
+            if (job == null || !job.VehicleScheduleId.HasValue)
+            {
+                return;
+            }
+
+            var ids = dc.RMCJobs.Where(a => a.VehicleScheduleId == job.VehicleScheduleId && a.Deleted == false
+                    && (a.Status == (int)JobStatusType.Active || a.Status == (int)JobStatusType.EnRoute || a.Status == (int)JobStatusType.OnSite || a.Status == (int)JobStatusType.TBC))
+                .Select(a => a.Id).ToList();
+            foreach (long id in ids)
+            {
+                UnassignJobFromVehicle(id, reason, user, dc);
+            }
         }
 
         /// <summary>
