@@ -237,7 +237,7 @@ namespace FenbeNia
             {
                 // On the Off direction Value1 is the gross and Value2 the tare. In the other
                 // direction the two are swapped, along with their input types and tally numbers.
-                if (param.Direction == Direction.Off)
+                if (param.Direction == Direction.In)
                 {
                     // Gross fields, and the waste analyser flags below, only change when the new
                     // value differs, so re-saving the same weight keeps the original time and

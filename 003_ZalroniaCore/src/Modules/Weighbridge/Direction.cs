@@ -12,8 +12,5 @@ namespace Zalronia.Core.Modules.Weighbridge
         Outgoing = Out,
         Inwards = In,
         Outwards = Out,
-        IN = In,
-        OUT = Out,
-        Off = In,
     }
 }

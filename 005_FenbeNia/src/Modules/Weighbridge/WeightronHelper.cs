@@ -215,7 +215,7 @@ namespace FenbeNia.Modules.Weighbridge
                     "",
                     "",
                     null,
-                    null, user, "", "", WeighbridgeJobType.General, Direction.IN, null, dc);
+                    null, user, "", "", WeighbridgeJobType.General, Direction.In, null, dc);
 
                 var updateParams = new WeighbridgeHelper.UpdateJobItemParams();
                 updateParams.WeighbridgeJobItemId = null;
@@ -263,7 +263,7 @@ namespace FenbeNia.Modules.Weighbridge
                         canAutoComplete = autoCompleteWeighbrideJob;
                     }
                 }
-                updateParams.Direction = Direction.IN;
+                updateParams.Direction = Direction.In;
                 updateParams.Type = OperationJobType.SkipCollection;
                 var itemId = WeighbridgeHelper.CreateUpdateJobItem(updateParams, user, null, dc, mc);
 
@@ -357,7 +357,7 @@ namespace FenbeNia.Modules.Weighbridge
                     "",
                     "",
                     null,
-                    null, user, "", "", WeighbridgeJobType.General, Direction.OUT, loadingDevice, dc);
+                    null, user, "", "", WeighbridgeJobType.General, Direction.Out, loadingDevice, dc);
 
                 var updateParams = new WeighbridgeHelper.UpdateJobItemParams();
                 updateParams.WeighbridgeJobId = weighbridgeId.Value;
@@ -396,7 +396,7 @@ namespace FenbeNia.Modules.Weighbridge
                     }
                 }
 
-                updateParams.Direction = Direction.OUT;
+                updateParams.Direction = Direction.Out;
                 updateParams.Type = OperationJobType.MaterialDelivery;
                 var itemId = WeighbridgeHelper.CreateUpdateJobItem(updateParams, user, loadingDevice, dc, mc);
 
