@@ -62,7 +62,7 @@ namespace FenbeNia
                 {
                     long[] transactionIds = dc.TransactionItems.Where(a => a.TransactionId == transId).Select(a => a.Id).ToArray();
 
-                    GroupingLevel1 invoiceGrouping = GroupingLevel1.NONE;
+                    GroupingLevel1 invoiceGrouping = GroupingLevel1.Undefined;
 
                     AddressHelper.GroupingLevel1SubStrings sub = AddressHelper.Get_GroupingLevel1SubStrings(skip.SkipOrder.Address,null);
 

@@ -9,8 +9,6 @@ namespace Zalronia.Core.Invoice
         Site,
         Contract,
         Skip,
-        Undefined,
-        Address = Site,
-        NONE = Undefined
+        Undefined
     }
 }

@@ -675,7 +675,7 @@ namespace FenbeNia.Transactions
                 {
                     invoiceId = InvoiceHelper.CreateInvoiceWithTracker(transItemIds.ToArray(), null, id, earliestTimeStampDate, latestTimeStampDate, invoiceDate.Value,
                         PaymentEventType.Individual, null,
-                        GroupingLevel1.Address, stringsLevel1, false, false, OutputGrouping.Invoice, companyCode, "", username, settings, dc, dc, dcStore);
+                        GroupingLevel1.Site, stringsLevel1, false, false, OutputGrouping.Invoice, companyCode, "", username, settings, dc, dc, dcStore);
 
 
                 }
