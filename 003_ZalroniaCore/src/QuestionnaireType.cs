@@ -7,8 +7,6 @@ namespace Zalronia.Core
     {
         Weighbridge = 0,
         MaterialOrder = 1,
-        Live = 2,
-        MATERIAL_ORDER = MaterialOrder,
-        MaterialOrderTicket = MaterialOrder
+        Live = 2
     }
 }

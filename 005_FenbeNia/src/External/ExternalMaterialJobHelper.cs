@@ -183,7 +183,7 @@ namespace FenbeNia.External
                                                                 job.Vehicle,
                                                                 job.VehicleSchedule == null ? (int?)null : job.VehicleSchedule.VehicleId,
                                                                 job.MaterialOrderId,
-                                                                QuestionnaireType.MaterialOrderTicket,
+                                                                QuestionnaireType.MaterialOrder,
                                                                 job.MaterialOrder.QuestionnaireId,
                                                                 questionnaireResultId,
                                                                 user,

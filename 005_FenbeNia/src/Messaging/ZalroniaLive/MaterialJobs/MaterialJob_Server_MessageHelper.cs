@@ -398,7 +398,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.MaterialJobs
             if (matJob.MaterialOrder != null)
             {
                 ADelivery.QuestionnaireId = matJob.MaterialOrder.QuestionnaireId;
-                Int32 questionnaireTypeMaterialOrder = Convert.ToInt32(QuestionnaireType.MATERIAL_ORDER.ToString("d"));
+                Int32 questionnaireTypeMaterialOrder = Convert.ToInt32(QuestionnaireType.MaterialOrder.ToString("d"));
                 // Only the first non-deleted result recorded against this order as a
                 // MATERIAL_ORDER questionnaire is sent. With none, QuestionnaireResultId stays
                 // unset.
