@@ -16,8 +16,6 @@ namespace Zalronia.Core
         ZalroniaLiveInHouse = XmlMessages,
         Sql = XmlMessages,
         ZalroniaLive = XmlMessages,
-        ZalroniaMessaging = XmlMessages,
-        Handheld = ExternalMessages,
-        HandHeld = ExternalMessages
+        ZalroniaMessaging = XmlMessages
     }
 }

@@ -2043,7 +2043,7 @@ namespace FenbeNia
             {
                 // The enum is turned into its underlying number because Vehicle_MessagingSystem is
                 // compared as an integer. Header lights appear only for handheld vehicles.
-                int MessagingSystem_HandHeld = Convert.ToInt32(MessagingSystem.HandHeld.ToString("d"));
+                int MessagingSystem_HandHeld = Convert.ToInt32(MessagingSystem.ExternalMessages.ToString("d"));
                 if (vhhcs.Vehicle_MessagingSystem == MessagingSystem_HandHeld)
                 {
                     string OutboundBackgroundColor;

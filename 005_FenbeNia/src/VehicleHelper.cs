@@ -468,7 +468,7 @@ namespace FenbeNia
             string GetMobileOutboundStatusColor = "";
             if (vehicle != null &&
                 vehicle.IsMobile &&
-                vehicle.MessagingSystem == Convert.ToInt32(MessagingSystem.Handheld) &&
+                vehicle.MessagingSystem == Convert.ToInt32(MessagingSystem.ExternalMessages) &&
                 !String.IsNullOrEmpty(vehicle.HandheldDeviceIdentifier) &&
                 theVehicleSchedule != null &&
                 ((vehicle.HandheldLastLogin != null && vehicle.HandheldLastLogin.Value.Date == DateTime.Today) ||
@@ -519,7 +519,7 @@ namespace FenbeNia
         public static string GetMobileInboundStatusColor(Vehicle vehicle, VehicleSchedule theVehicleSchedule, ZalroniaDataContext dc)
         {
             string GetMobileInboundStatusColor = "";
-            if (vehicle != null && vehicle.IsMobile && vehicle.MessagingSystem == Convert.ToInt32(MessagingSystem.Handheld) && !String.IsNullOrEmpty(vehicle.HandheldDeviceIdentifier))
+            if (vehicle != null && vehicle.IsMobile && vehicle.MessagingSystem == Convert.ToInt32(MessagingSystem.ExternalMessages) && !String.IsNullOrEmpty(vehicle.HandheldDeviceIdentifier))
             {
                 int HumanBrainMessagesCountStillToBeReceived = (vehicle.HBMessagesCountStillTobeReceived != null ? (int)vehicle.HBMessagesCountStillTobeReceived : 0);
                 DateTime? HumanBrainMQBridgeRequestTimestamp = vehicle.HBMQBridgeRequestTimestamp;
