@@ -38,10 +38,6 @@ namespace Zalronia.Core.Modules.RMC.BatchPlant.CommandSeries
         [StringValue("Receive error")]
         R,
         [StringValue("Time-out")]
-        T,
-        [StringValue("All ok")]
-        None = A,
-        [StringValue("All ok, data ready to retrieve")]
-        Ok_TicketAcknowledgementStillSent = a
+        T
     }
 }

@@ -496,11 +496,11 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
                     // SendMessage catches only ArgumentNullException and SocketException, so that
                     // exception reaches the caller.
                     var e = (StatusCode)Enum.Parse(typeof(StatusCode), status);
-                    if (e == StatusCode.None || e == StatusCode.Ok_TicketAcknowledgementStillSent)
+                    if (e == StatusCode.A || e == StatusCode.a)
                     {
                         // This status appends a results request to the end of the queue. After an
                         // acknowledged job send, the plant is asked for results next.
-                        if (e == StatusCode.Ok_TicketAcknowledgementStillSent)
+                        if (e == StatusCode.a)
                         {
                             run.Actions.Add(MessageType.RequestExtendedResults);
                         }
