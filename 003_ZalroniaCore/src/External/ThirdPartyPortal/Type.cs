@@ -8,8 +8,6 @@ namespace Zalronia.Core.External.ThirdPartyPortal
     public enum Type
     {
         [Display(Name = "skip.ie")]
-        SkipIE,
-        [Display(Name = "skip.ie")]
-        External_SkipIE = SkipIE
+        SkipIE
     }
 }

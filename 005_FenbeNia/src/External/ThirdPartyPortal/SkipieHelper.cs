@@ -298,7 +298,7 @@ namespace FenbeNia.External.ThirdPartyPortal
 
                         // Finally, create order, and jobs
 
-                        long? skipOrderId = ThirdPartyPortalHelper.CreateUpdateSkipOrder(skipOrder, Type.External_SkipIE, dc);
+                        long? skipOrderId = ThirdPartyPortalHelper.CreateUpdateSkipOrder(skipOrder, Type.SkipIE, dc);
 
                         // Null means the account or address could not be made. Then no jobs are
                         // created and the fail messages are not logged.
@@ -315,7 +315,7 @@ namespace FenbeNia.External.ThirdPartyPortal
                                     ThirdPartyPortalHelper.CreateSkipJob(
                                         skipOrderId.Value,
                                         job,
-                                        Type.External_SkipIE,
+                                        Type.SkipIE,
                                         dc,
                                         dcStore);
                                 }

@@ -32,7 +32,7 @@ namespace FenbeNia.External.ThirdPartyPortal
                 // Only skip.ie is handled. Any other type just logs its start and finish.
                 switch (settings.Type)
                 {
-                    case Type.External_SkipIE:
+                    case Type.SkipIE:
                         SkipieHelper.Run(settings, dc, dcStore);
                         break;
                 }
