@@ -11,7 +11,6 @@ namespace Zalronia.Core.External
         TRADEWASTE,
         CONCRETE,
         ROROTIPPER,
-        COMBINED,
-        Collection = TRADEWASTE
+        COMBINED
     }
 }

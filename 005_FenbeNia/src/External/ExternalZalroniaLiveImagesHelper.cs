@@ -72,7 +72,7 @@ namespace FenbeNia.External
                     }
                     switch (AppType)
                     {
-                        case HandheldApplicationTypes.Collection:
+                        case HandheldApplicationTypes.TRADEWASTE:
                             // Collection App
                             var collection = dc.Collections.Where(a => a.Deleted == false && a.Id == Convert.ToInt64(ID)).FirstOrDefault();
                             // A key name of "collectionimage1" or "photo1" is stored with the
