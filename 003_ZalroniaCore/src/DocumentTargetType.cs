@@ -10,13 +10,5 @@ namespace Zalronia.Core
         Account,
         EmailJobCreation,
         Order,
-        Job = EmailJobCreation,
-        Skip = Order,
-        SkipRequest = Order,
-        Default = None,
-        Save = None,
-        SourceExpress = None,
-        TIFF = None,
-        Web = None,
     }
 }

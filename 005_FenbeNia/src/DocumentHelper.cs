@@ -693,7 +693,7 @@ namespace FenbeNia
         case "2":
           return DocumentTargetType.Account;
         case "3":
-          return DocumentTargetType.Job;
+          return DocumentTargetType.EmailJobCreation;
         case "4":
           return DocumentTargetType.Order;
       }
@@ -712,7 +712,7 @@ namespace FenbeNia
           return "Order";
         case (int)DocumentTargetType.Account:
           return "Account";
-        case (int)DocumentTargetType.Job:
+        case (int)DocumentTargetType.EmailJobCreation:
           // Job is shown to users as "Email Job Creation".
           return "Email Job Creation";
       }

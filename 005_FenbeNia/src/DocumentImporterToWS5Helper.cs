@@ -234,7 +234,7 @@ namespace FenbeNia
                 // number.
                 var version = GetVersion(filename, skipjob.Id.ToString(), path, StoreType.FileCompletion, dcDocument);
                 var documentId = DocumentHelper.AddDocument(filename, string.Empty, skipjob.Id.ToString(), StoreType.FileCompletion, path,
-                webPortalEnabled, sendToSmartWaste, filenamewithext, documentLength, fileBytes, "App Service", false, 0, version, true, DocumentTargetType.SourceExpress, dc, dcDocument);
+                webPortalEnabled, sendToSmartWaste, filenamewithext, documentLength, fileBytes, "App Service", false, 0, version, true, DocumentTargetType.None, dc, dcDocument);
 
                 return true;
             }

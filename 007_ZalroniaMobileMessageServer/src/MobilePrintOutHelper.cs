@@ -25,7 +25,7 @@ namespace Zalronia.MobileMessageServer
                 bool printOutAlreadyExists = documents.Any(d => d.Name == name);
                 if (!printOutAlreadyExists)
                 {
-                    long documentId = DocumentHelper.AddDocument(name, $"Copy of print out from mobile.", lookupId, storeType, "", false, false, null, System.Text.Encoding.UTF8.GetBytes(printOut), false, DocumentTargetType.Default, user, dc, wsc);
+                    long documentId = DocumentHelper.AddDocument(name, $"Copy of print out from mobile.", lookupId, storeType, "", false, false, null, System.Text.Encoding.UTF8.GetBytes(printOut), false, DocumentTargetType.None, user, dc, wsc);
                     WelteBexLogHelper.Log.InfoFormat("{0} from mobile has been stored as document Id {1} in the ZalroniaStore database.", name, documentId);
                 }
                 else

@@ -108,12 +108,12 @@ namespace FenbeNia.Quotes
 
             if (AppConfig.Value.Documents.OrderCreationMoveGlobal && so.AddressId.HasValue)
             {
-                DocumentHelper.CopyAddressDocumentFromGlobal(DocumentTargetType.SkipRequest, so.AddressId.Value, userName, dc, dcDocument);
+                DocumentHelper.CopyAddressDocumentFromGlobal(DocumentTargetType.Order, so.AddressId.Value, userName, dc, dcDocument);
             }
 
             if (AppConfig.Value.Documents.OrderCreationMoveSupplier && so.SupplierId.HasValue && so.AddressId.HasValue)
             {
-                DocumentHelper.CopyAddressDocumentFromSupplier(DocumentTargetType.SkipRequest, so.SupplierId.Value, so.AddressId.Value, userName, dc, dcDocument);
+                DocumentHelper.CopyAddressDocumentFromSupplier(DocumentTargetType.Order, so.SupplierId.Value, so.AddressId.Value, userName, dc, dcDocument);
             }
 
             if (so.Account != null && so.Account.WebEnabled && AppConfig.Value.WebPortalEnabled)

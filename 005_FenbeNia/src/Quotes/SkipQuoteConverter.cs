@@ -286,14 +286,14 @@ namespace FenbeNia.Quotes
 
             if (AppConfig.Value.Documents.OrderCreationMoveGlobal && o.AddressId.HasValue)
             {
-                DocumentHelper.CopyAddressDocumentFromGlobal(Core.DocumentTargetType.Skip, o.AddressId.Value, userName, dc, dcDocument);
+                DocumentHelper.CopyAddressDocumentFromGlobal(Core.DocumentTargetType.Order, o.AddressId.Value, userName, dc, dcDocument);
             }
 
             // Copying supplier documents needs both a supplier and a delivery address on the
             // order.
             if (AppConfig.Value.Documents.OrderCreationMoveSupplier && o.SupplierId.HasValue && o.AddressId.HasValue)
             {
-                DocumentHelper.CopyAddressDocumentFromSupplier(Core.DocumentTargetType.Skip, o.SupplierId.Value, o.AddressId.Value, userName, dc, dcDocument);
+                DocumentHelper.CopyAddressDocumentFromSupplier(Core.DocumentTargetType.Order, o.SupplierId.Value, o.AddressId.Value, userName, dc, dcDocument);
             }
 
             // The order is sent to the web portal only when the account is web-enabled and the

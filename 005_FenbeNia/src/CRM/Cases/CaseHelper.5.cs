@@ -336,7 +336,7 @@ namespace FenbeNia.CRM.Cases
 
                                         // Plain documents and case-flow documents differ only in
                                         // the store type used here and in the log type below.
-                                        long documentId = DocumentHelper.AddDocument(fileName, blank, caseId.ToString(), (ft == UploadFileType.Document ? StoreType.Case : StoreType.CaseFlow), docNo, false, false, fup: null, otherDataSource: theData, sendNotificationEmail: false, targetType: DocumentTargetType.TIFF, user: user, dc: dc, dcDocument: dcImage);
+                                        long documentId = DocumentHelper.AddDocument(fileName, blank, caseId.ToString(), (ft == UploadFileType.Document ? StoreType.Case : StoreType.CaseFlow), docNo, false, false, fup: null, otherDataSource: theData, sendNotificationEmail: false, targetType: DocumentTargetType.None, user: user, dc: dc, dcDocument: dcImage);
                                         if (documentId != 0)
                                         {
                                             LogHelper.Log(Zalronia.Core.LogAction.Create, String.Format("Case document {0} uploaded by {1}", fileName, user), lookupId: caseId.ToString(), type: (ft == UploadFileType.Document ? LogType.Case : LogType.CaseFlowDocument), dc: dc);

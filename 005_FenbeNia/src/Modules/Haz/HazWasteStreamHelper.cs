@@ -953,7 +953,7 @@ namespace FenbeNia.Modules.Haz
                 byte[] data = target.ToArray();
 
 
-                DocumentHelper.AddDocument(model.Documents.Upload.FileName, null, model.Documents.LookupId.ToString(), Core.StoreType.HazOrderItem, !string.IsNullOrEmpty(model.Documents.Upload.VirtualPath) ? model.Documents.Upload.VirtualPath : "", false, false, null, data, false, Core.DocumentTargetType.Default, username, dc, dcDoc);
+                DocumentHelper.AddDocument(model.Documents.Upload.FileName, null, model.Documents.LookupId.ToString(), Core.StoreType.HazOrderItem, !string.IsNullOrEmpty(model.Documents.Upload.VirtualPath) ? model.Documents.Upload.VirtualPath : "", false, false, null, data, false, Core.DocumentTargetType.None, username, dc, dcDoc);
                 return new WasteStreamOut { ProductId = model.ProductId, OrderItemId = model.OrderItemId, Success = true, Message = "Successfully Uploaded Document", LoadDocuments = true };
             }
             catch (Exception e)

@@ -1074,7 +1074,7 @@ namespace FenbeNia.Modules.StockControl
                 DocumentHelper.AddDocument(model.Documents.Upload.FileName, null,
                     model.Id.HasValue ? model.Id.ToString() : "", StoreType.StockControlEntity,
                     !string.IsNullOrEmpty(model.Documents.Upload.VirtualPath) ? model.Documents.Upload.VirtualPath : "",
-                    false, false, null, data, false, DocumentTargetType.Save,
+                    false, false, null, data, false, DocumentTargetType.None,
                     username, dc, dcStore);
                 return new StockOut { Success = true, Message = "Successfully Uploaded Document" };
 

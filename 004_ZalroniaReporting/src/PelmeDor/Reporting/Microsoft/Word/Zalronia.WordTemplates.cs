@@ -163,7 +163,7 @@ namespace PelmeDor.Reporting.Microsoft.Word
 
                 // Parts 3 and 2 are passed exactly as split. If there are fewer than four parts,
                 // nothing is stored and no error is raised.
-                FenbeNia.DocumentHelper.AddDocument(refSplit[3], "", refSplit[2], fileUploadStoreKind, "", false, false, null, SourceFile, false, Zalronia.Core.DocumentTargetType.Web, "PDF Converter", dc, dcImage);
+                FenbeNia.DocumentHelper.AddDocument(refSplit[3], "", refSplit[2], fileUploadStoreKind, "", false, false, null, SourceFile, false, Zalronia.Core.DocumentTargetType.None, "PDF Converter", dc, dcImage);
 
                 try{
                     // The caller's output file is removed only after the store call returns. A
