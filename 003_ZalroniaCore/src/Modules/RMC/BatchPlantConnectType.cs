@@ -6,7 +6,6 @@ namespace Zalronia.Core.Modules.RMC
     public enum BatchPlantConnectType
     {
         PIL,
-        CommandSeries,
-        PILFile = PIL
+        CommandSeries
     }
 }

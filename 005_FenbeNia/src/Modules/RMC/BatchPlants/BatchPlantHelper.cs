@@ -120,7 +120,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 				{
 					// Queue this up for batch plant extension for below action
 					t.SendingToPlant = DateTime.Now;
-					t.PlantLastMessage = Core.Modules.RMC.BatchPlant.CommandSeries.BatchStatusType.AwaitingSend.GetStringValue();
+					t.PlantLastMessage = Core.Modules.RMC.BatchPlant.CommandSeries.BatchStatusType.FlaggedToSendToBatchPlant.GetStringValue();
 					dc.SubmitChanges();
 				}
 				else
@@ -129,7 +129,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 					{
 						switch ((BatchPlantConnectType)plant.ConnectType)
 						{
-							case BatchPlantConnectType.PILFile:
+							case BatchPlantConnectType.PIL:
 								SendJobViaPILFile(t, plant, false, user, dc);
 								break;
 							case BatchPlantConnectType.CommandSeries:
@@ -165,7 +165,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 					switch ((BatchPlantConnectType)plant.ConnectType)
 					{
 						// File plants have no delete action; only the status changes.
-						case BatchPlantConnectType.PILFile:
+						case BatchPlantConnectType.PIL:
 
 							break;
 						case BatchPlantConnectType.CommandSeries:
@@ -188,7 +188,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 				// Queue this up for batch plant extension for below action
 				t.SendingToPlant = DateTime.Now;
 				t.SentToPlant = null;
-				t.PlantLastMessage = Core.Modules.RMC.BatchPlant.CommandSeries.BatchStatusType.AwaitingSend.GetStringValue();
+				t.PlantLastMessage = Core.Modules.RMC.BatchPlant.CommandSeries.BatchStatusType.FlaggedToSendToBatchPlant.GetStringValue();
 				dc.SubmitChanges(); 
 				
 				LogHelper.Log(Core.LogAction.Created, string.Format("{0} reset to resend to batch plant", t.TicketNo), t.RMCOrder.AccountId, t.RMCOrder.AddressId, t.Id.ToString(), Core.LogType.RMCOperation, dc);
@@ -209,7 +209,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 				{
 					switch ((BatchPlantConnectType)plant.ConnectType)
 					{
-						case BatchPlantConnectType.PILFile:
+						case BatchPlantConnectType.PIL:
 							return SendJobViaPILFile(t, plant, true, user, dc);
 						case BatchPlantConnectType.CommandSeries:
 							SendJobViaCommandSeries(t, plant, user, dc, dcImage);
@@ -233,7 +233,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 					BatchPlant plant = t.BatchPlant;
 					switch ((BatchPlantConnectType)plant.ConnectType.Value)
 					{
-						case BatchPlantConnectType.PILFile:
+						case BatchPlantConnectType.PIL:
 							break;
 						case BatchPlantConnectType.CommandSeries:
 							CommandSeriesHelper.SendGetData(BatchPlantHelper.GetCommandSeriesRun(jobId.Value, user, dc), user, dc, dcImage);
@@ -249,7 +249,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 				{
 					switch ((BatchPlantConnectType)plant.ConnectType)
 					{
-						case BatchPlantConnectType.PILFile:
+						case BatchPlantConnectType.PIL:
 							RecieveJobViaPILFile(plant, user, dc);
 							break;
 						case BatchPlantConnectType.CommandSeries:							
@@ -629,7 +629,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 			{
 				switch ((BatchPlantConnectType)plant.ConnectType)
 				{
-					case BatchPlantConnectType.PILFile:
+					case BatchPlantConnectType.PIL:
 						break;
 					case BatchPlantConnectType.CommandSeries:
 						CommandSeriesHelper.SendPurgeResults(BatchPlantHelper.GetCommandSeriesRunWithoutJob(plantId, user, dc), user, dc, dcImage);
@@ -650,7 +650,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 			{
 				switch ((BatchPlantConnectType)plant.ConnectType)
 				{
-					case BatchPlantConnectType.PILFile:
+					case BatchPlantConnectType.PIL:
 						break;
 					case BatchPlantConnectType.CommandSeries:
 						if (string.IsNullOrEmpty(plant.ExtReference2))
