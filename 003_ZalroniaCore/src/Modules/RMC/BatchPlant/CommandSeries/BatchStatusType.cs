@@ -32,8 +32,6 @@ namespace Zalronia.Core.Modules.RMC.BatchPlant.CommandSeries
         [StringValue("Ticket already on Queue")]
         TicketAllreadyOnQueue,
         [StringValue("Err on Results")]
-        DataReceievedErrorFromBatchPlant,
-        [StringValue("Flagged for send")]
-        AwaitingSend = FlaggedToSendToBatchPlant
+        DataReceievedErrorFromBatchPlant
     }
 }
