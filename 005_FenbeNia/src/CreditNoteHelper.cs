@@ -220,7 +220,7 @@ namespace FenbeNia
                             _invItem.CreditingType = (int)invoiceItem.CreditingType;
                             // Unit credits and self-bill or purchase credits carry zero weights.
                             // Other credits carry the original weights negated.
-                            if (invoiceItem.CreditingType == Zalronia.Core.Transaction.CreditingType.Units || isSelfBillCredit || isPurchaseCredit)
+                            if (invoiceItem.CreditingType == Zalronia.Core.Transaction.CreditingType.Quantity || isSelfBillCredit || isPurchaseCredit)
                             {
                                 _invItem.Netweight = 0;
                                 _invItem.Tareweight = 0;
@@ -370,13 +370,13 @@ namespace FenbeNia
                                 // currentSelfbillRunType is null for sales and purchase credits,
                                 // and null != SpreaderSelfbill, so those credits do get haul
                                 // amounts.
-                                if (currentSelfbillRunType != SelfbillRunType.SpreaderSelfbill)
+                                if (currentSelfbillRunType != SelfbillRunType.Spreader)
                                     haulBuyAmount = isSelfBillCredit
                                                         ? (invoiceItem.HaulBuyCode == (char)InvoiceItemForeignKeys.HaulCode.L ? _invItem.UnitPrice * chQuantityMultiplier : _invItem.UnitPrice * _invItem.Quantity)
                                                         : (invoiceItem.HaulSellCode == (char)InvoiceItemForeignKeys.HaulCode.L ? invoiceItem.HaulageCost * chQuantityMultiplier : invoiceItem.HaulageCost * -invoiceItem.Qty);
 
                                 decimal? haulSellAmount = null;
-                                if (currentSelfbillRunType != SelfbillRunType.SpreaderSelfbill)
+                                if (currentSelfbillRunType != SelfbillRunType.Spreader)
                                     haulSellAmount = invoiceItem.HaulSellCode == (char)InvoiceItemForeignKeys.HaulCode.L ? invoiceItem.HaulageSell * chQuantityMultiplier : invoiceItem.HaulageSell * _invItem.Quantity;
 
 
@@ -410,11 +410,11 @@ namespace FenbeNia
                                         unitPrice = _invItem.UnitPrice.GetValueOrDefault(),
                                         unitPriceOverride = _invItem.UnitPriceOverride,
                                         hualBuyUnitPrice =
-                                          currentSelfbillRunType != SelfbillRunType.SpreaderSelfbill
+                                          currentSelfbillRunType != SelfbillRunType.Spreader
                                               ? (isSelfBillCredit ? _invItem.UnitPrice : invoiceItem.HaulageCost)
                                               : (decimal?)null,
                                         hualSellUnitPrice =
-                                         currentSelfbillRunType != SelfbillRunType.SpreaderSelfbill
+                                         currentSelfbillRunType != SelfbillRunType.Spreader
                                               ? _invItem.HaulPrice
                                               : (decimal?)null,
                                         creditingType = invoiceItem.CreditingType,
@@ -422,7 +422,7 @@ namespace FenbeNia
                                         isPurchaseCredit = isPurchaseCredit,
                                         chUnitPrice = invoiceItem.CHUnitPrice,
                                         haulBuyPrice =
-                                          currentSelfbillRunType != SelfbillRunType.SpreaderSelfbill
+                                          currentSelfbillRunType != SelfbillRunType.Spreader
                                                ? haulBuyAmount
                                               : (decimal?)null,
 
@@ -460,7 +460,7 @@ namespace FenbeNia
                                         isSelfBillCredit,
                                         isPurchaseCredit,
                                         invoiceItem.CHUnitPrice,
-                                         currentSelfbillRunType != SelfbillRunType.SpreaderSelfbill
+                                         currentSelfbillRunType != SelfbillRunType.Spreader
                                                ? haulBuyAmount
                                               : (decimal?)null,
                                          haulSellAmount,
@@ -501,7 +501,7 @@ namespace FenbeNia
                                 if (_invItem.TransactionItemId != null && currentSelfbillRunType != null)
                                 {
                                     var transactionItem = dc.TransactionItems.Where(x => x.Id == _invItem.TransactionItemId).FirstOrDefault();
-                                    if (currentSelfbillRunType == SelfbillRunType.SpreaderSelfbill)
+                                    if (currentSelfbillRunType == SelfbillRunType.Spreader)
                                         transactionItem.SpreadingSelfBilledDocId = _inv.SelfBillDocId;
                                     else
                                         transactionItem.HaulierSelfBilledDocId = _inv.SelfBillDocId;
@@ -1267,7 +1267,7 @@ namespace FenbeNia
                             addressId = originalTransItem.Transaction.AddressId,
                             containedInProductCode = originalTransItem.ContainedInProductCode,
                             containedInProductDescription = originalTransItem.ContainedInProductDescription,
-                            creditingType = Zalronia.Core.Transaction.CreditingType.Units,
+                            creditingType = Zalronia.Core.Transaction.CreditingType.Quantity,
                             customerOrderNo = originalTransItem.CustomerOrderNo,
                             eventTimestamp = invoiceDate,
                             outletId = originalTransItem.OutletId,

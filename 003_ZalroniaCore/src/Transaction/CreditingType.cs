@@ -7,9 +7,6 @@ namespace Zalronia.Core.Transaction
     {
         Both,
         Money,
-        Quantity,
-        GOODS_RETURNED = Both,
-        MONEY_ONLY = Money,
-        Units = Quantity
+        Quantity
     }
 }

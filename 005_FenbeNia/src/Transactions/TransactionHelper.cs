@@ -236,13 +236,13 @@ namespace FenbeNia.Transactions
                         // nothing, and a header with only its initial fields is still inserted.
                         switch (schType)
                         {
-                            case SingleChargeType.DutyOfCare:
+                            case SingleChargeType.DutyOfCareCharge:
                                 TransactionTradeHelper.CreateDutyOfCare(updateMode, transNew, ticketId, type, schType, paramaters, user, dc);
                                 break;
-                            case SingleChargeType.DutyOfCareSkipCollection:
+                            case SingleChargeType.SkipDOC:
                                 TransactionSkipHelper.CreateDutyOfCare(updateMode, transNew, ticketId, type, schType, paramaters, user, dc);
                                 break;
-                            case SingleChargeType.DutyOfCareTradeCollection:
+                            case SingleChargeType.AddressDOC:
                                 CreateDutyOfCare(updateMode, transNew, ticketId, type, schType, paramaters, user, dc);
                                 break;
                             default:
@@ -644,7 +644,7 @@ namespace FenbeNia.Transactions
                         // If no crediting type is given, the credit is treated as goods returned.
                         if (param.creditingType == null)
                         {
-                            transItem.CreditingType = (int)Transaction.CreditingType.GOODS_RETURNED;
+                            transItem.CreditingType = (int)Transaction.CreditingType.Both;
                         }
                         else
                         {
@@ -664,7 +664,7 @@ namespace FenbeNia.Transactions
                         // Quantity and CreditedQuantity and is marked as a buy. A self-bill credit
                         // sets Quantity only. A money-only credit sets CreditedQuantity and leaves
                         // Quantity at 0.
-                        if (param.creditingType == Transaction.CreditingType.MONEY_ONLY || param.isSelfBillCredit || param.isPurchaseCredit)
+                        if (param.creditingType == Transaction.CreditingType.Money || param.isSelfBillCredit || param.isPurchaseCredit)
                         {
                             transItem.Tareweight = 0;
                             transItem.Grossweight = 0;
@@ -760,7 +760,7 @@ namespace FenbeNia.Transactions
                             }
                             // For spread-type self-bill runs the haul buy prices are cleared, and
                             // the passed unit price is stored as the spreading rate instead.
-                            if (param.isSelfBillCredit && param.SBRunType == SelfbillRunType.SpreadType)
+                            if (param.isSelfBillCredit && param.SBRunType == SelfbillRunType.Spreader)
                             {
                                 transItem.HaulBuyUnitPrice = null;
                                 transItem.HaulBuyPrice = null;
@@ -798,7 +798,7 @@ namespace FenbeNia.Transactions
                             // CreditedQuantity. For example, a price of 10 and a credited quantity
                             // of 3 give 30. Other credits use Quantity, which is negative for
                             // goods returned: 10 times -3 gives -30.
-                            if (param.creditingType == Transaction.CreditingType.MONEY_ONLY)
+                            if (param.creditingType == Transaction.CreditingType.Money)
                             {
                                 transItem.TotalProductPrice = (transItem.ProductPrice ?? 0) * (transItem.CreditedQuantity ?? 0);
                             }
