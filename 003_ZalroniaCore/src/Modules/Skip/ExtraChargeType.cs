@@ -7,8 +7,6 @@ namespace Zalronia.Core.Modules.Skip
     {
         Standard = 1,
         Permit,
-        PermitExtension,
-        Charge = Standard,
-        Extension = PermitExtension
+        PermitExtension
     }
 }

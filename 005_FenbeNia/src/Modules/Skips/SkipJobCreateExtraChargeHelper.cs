@@ -74,7 +74,7 @@ namespace FenbeNia.Modules.Skips
                     {
                         Id = charge.Id,
                         PermitId = permit.Id,
-                        Type = (permit.ExtensionPermitId.HasValue) ? (int)ExtraChargeType.Extension : (int)ExtraChargeType.Permit,
+                        Type = (permit.ExtensionPermitId.HasValue) ? (int)ExtraChargeType.PermitExtension : (int)ExtraChargeType.Permit,
                         Checked = true,
                         ProductCode = (charge.Product != null) ? charge.Product.Code : "",
                         ProductDescription = (isHaz && !string.IsNullOrEmpty(charge.ProductDescriptionOverride)) ? charge.ProductDescriptionOverride : (permit.ExtensionPermitId.HasValue ? "Extension" : ""),
@@ -96,7 +96,7 @@ namespace FenbeNia.Modules.Skips
                 result.Add(new Item()
                 {
                     Id = charge.Id,
-                    Type = (int)ExtraChargeType.Charge,
+                    Type = (int)ExtraChargeType.Standard,
                     ProductCode = (charge.Product != null) ? charge.Product.Code : "",
                     ProductDescription = (isHaz && !string.IsNullOrEmpty(charge.ProductDescriptionOverride)) ? charge.ProductDescriptionOverride : ((charge.Product != null) ? charge.Product.Description : ""),
                     UnitCode = (charge.UnitOfSale != null) ? charge.UnitOfSale.Code : "",
@@ -130,11 +130,11 @@ namespace FenbeNia.Modules.Skips
         {
             switch (id)
             {
-                case "1": return ExtraChargeType.Charge;
+                case "1": return ExtraChargeType.Standard;
                 case "2": return ExtraChargeType.Permit;
-                case "3": return ExtraChargeType.Extension;
+                case "3": return ExtraChargeType.PermitExtension;
             }
-            return ExtraChargeType.Charge;
+            return ExtraChargeType.Standard;
         }
     }
 }
