@@ -12,7 +12,5 @@ namespace Zalronia.Core
         DOCX = 4,
         XLSX = 5,
         DUMP = 6,
-        Csv = CSV,
-        EXCEL = XLSX,
     }
 }

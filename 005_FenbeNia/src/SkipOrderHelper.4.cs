@@ -114,7 +114,7 @@ namespace FenbeNia
 			TsvBuilder tsvBldr = new TsvBuilder();
 
             // Any type other than Csv falls through to the tab-separated branch.
-            if (type == FileOutputType.Csv)
+            if (type == FileOutputType.CSV)
             {
                 csvBldr.AppendRecord(columnsCSVHeader);
 
@@ -298,7 +298,7 @@ namespace FenbeNia
 			CsvBuilder csvBldr = new CsvBuilder();
 			TsvBuilder tsvBldr = new TsvBuilder();
 
-			if (type == FileOutputType.Csv)
+			if (type == FileOutputType.CSV)
 			{
 				csvBldr.AppendRecord(columnsCSVHeader);
 

@@ -59,11 +59,11 @@ namespace FenbeNia.Transactions
                 // Any format other than Csv, PDF or EXCEL leaves model null, and null is returned.
                 switch (exportFormat)
                 {
-                    case FileOutputType.Csv:
+                    case FileOutputType.CSV:
                         model = query.Select(s => new SkipTransactions { DateIn = s.DateIn, Product = s.Product, WasteType = s.WasteType, UnitofSale = s.UnitofSale, AccountNo = s.AccountNo, AddressName = s.AddressName, AddressLine1 = s.AddressLine1, TicketNo = s.TicketNo, Quantity = s.Quantity, DispRValue = s.DispRValue, DispCValue = s.DispCValue, NetValue = s.NetValue, PPU = s.PPUValue, NetWeight = s.NetWeight, PaymentType = s.PaymentType, TonnageCharge = s.TonnageCharge, TonnageOver = s.TonnageOver, TonnageMin=s.TonnageMin, DispC_PT = s.DispC_PTValue, TipOutletCode= s.TipOutletCode }).ToList();
                         break;
                     case FileOutputType.PDF:
-                    case FileOutputType.EXCEL:
+                    case FileOutputType.XLSX:
                         model = query.Select(s => new SkipTransactions { DateIn = s.DateIn, Product = s.Product, WasteType = s.WasteType, UnitofSale = s.UnitofSale, AccountNo = s.AccountNo, AddressName = s.AddressName, AddressLine1 = s.AddressLine1, TicketNo = s.TicketNo, TicketId = s.TicketId, Quantity = s.Quantity, DispRValue = s.DispRValue, DispCValue = s.DispCValue, NetValue = s.NetValue, PPU = s.PPUValue, NetWeight = s.NetWeight, PaymentType = s.PaymentType, Vehicle = s.Vehicle, VehicleId = s.VehicleId, TippedProduct = s.TippedProduct, TipOutletCode = s.TipOutletCode, EwcCode = s.EwcCode, AccountName = s.AccountName, AccountAddressLine1 = s.AccountAddressLine1, AccountAddressLine2 = s.AccountAddressLine2, AccountAddressLine3 = s.AccountAddressLine3, AccountAddressLine4 = s.AccountAddressLine4, AccountAddressPostcode = s.AccountAddressPostcode, AddressNo = s.AddressNo, AddressLine2 = s.AddressLine2, AddressLine3 = s.AddressLine3, AddressLine4 = s.AddressLine4, AddressPostcode = s.AddressPostcode, Area = s.Area, Zone = s.Zone, Rep = s.Rep, Outlet = s.Outlet, InvoiceNo = s.InvoiceNo, InvoiceDate = s.InvoiceDate, Posted = s.Posted, NominalAccCode = s.NominalAccCode, NominalCostCode = s.NominalCostCode, NominalDeptCode = s.NominalDeptCode }).ToList();
                         break;
                 }
