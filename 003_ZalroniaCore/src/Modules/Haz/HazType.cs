@@ -7,8 +7,6 @@ namespace Zalronia.Core.Modules.Haz
     {
         None,
         HazLight,
-        HazFull,
-        Light = HazLight,
-        Full = HazFull
+        HazFull
     }
 }

@@ -385,15 +385,15 @@ namespace FenbeNia.Modules.Haz
             {
                 if (outlet != null && outlet.AcceptHazardousWaste)
                 {
-                    return Zalronia.Core.Modules.Haz.HazType.Full;
+                    return Zalronia.Core.Modules.Haz.HazType.HazFull;
                 }
                 if (!string.IsNullOrWhiteSpace(outletCode) && OutletHelper.DoesOutletAcceptHazardousWaste(outletCode, dc))
                 {
-                    return Zalronia.Core.Modules.Haz.HazType.Full;
+                    return Zalronia.Core.Modules.Haz.HazType.HazFull;
                 }
                 if (!string.IsNullOrWhiteSpace(wasteTypeCode) && ProductHelper.IsProductHazardous(wasteTypeCode, dc))
                 {
-                    return Zalronia.Core.Modules.Haz.HazType.Light;
+                    return Zalronia.Core.Modules.Haz.HazType.HazLight;
                 }
             }
             return Zalronia.Core.Modules.Haz.HazType.None;
