@@ -678,7 +678,7 @@ namespace FenbeNia.Solderia
             int numUpdates = 0;
             foreach (var job in solderiaJobs)
             {
-                var rJobProductId = ThirdPartyLookupHelper.GetIdFromThirdPartyCode(job.ThirdPartyProduct, LookupType.PRODUCT, dc);
+                var rJobProductId = ThirdPartyLookupHelper.GetIdFromThirdPartyCode(job.ThirdPartyProduct, LookupType.Product, dc);
                 if (rJobProductId != null && job.ProductId == null)
                 {
                     job.ProductId = rJobProductId;
@@ -697,7 +697,7 @@ namespace FenbeNia.Solderia
 
                 // Waste types are stored as products (WasteTypeId is read through ProductHelper),
                 // so the PRODUCT lookup type is used here too.
-                var rJobWasteTypeId = ThirdPartyLookupHelper.GetIdFromThirdPartyCode(job.ThirdPartyWasteType, LookupType.PRODUCT, dc);
+                var rJobWasteTypeId = ThirdPartyLookupHelper.GetIdFromThirdPartyCode(job.ThirdPartyWasteType, LookupType.Product, dc);
                 if (rJobWasteTypeId != null && job.WasteTypeId == null)
                 {
                     job.WasteTypeId = rJobWasteTypeId;
