@@ -14,6 +14,5 @@ namespace Zalronia.Core
         Mobile_Site_Loading = MOBILE_SITE_ON_MATJOB_SCHEDULE,
         MobileWeighbridgeScheduled = MOBILE_SITE_ON_MATJOB_SCHEDULE,
         MaterialHandHeld = 3,
-        ZalroniaSiteHandHeld = MOBILE_SITE
     }
 }

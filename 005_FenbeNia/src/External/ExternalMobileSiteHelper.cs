@@ -282,7 +282,7 @@ namespace FenbeNia.External
 
                                             if (veh != null && veh.IsMobile && veh.ScheduleMaterials == true)
                                             {
-                                                jobSource = MaterialJobSources.ZalroniaSiteHandHeld;
+                                                jobSource = MaterialJobSources.MOBILE_SITE;
                                                 // vehicKeyId is set only here, paired with the job
                                                 // source change.
                                                 vehicKeyId = veh.Id;// Assign if scheduling enabled.
@@ -406,7 +406,7 @@ namespace FenbeNia.External
                             {
                                 #region Schedule for shownAsVisualStockItem
                                 //Schedule after it's been committed to avoid a possible race condition
-                                if (jobSource == MaterialJobSources.ZalroniaSiteHandHeld)
+                                if (jobSource == MaterialJobSources.MOBILE_SITE)
                                 {
                                     var jobType = OperationJobType.Waste;
 
