@@ -152,7 +152,7 @@ namespace FenbeNia.Prices
                             case MaterialPriceBand.Band3:
                                 priceResult.HaulageSell.PriceBand1 = zrr.PriceBand3;
                                 break;
-                            case MaterialPriceBand.Unset:
+                            case MaterialPriceBand.None:
                                 break;
                         }
                     }

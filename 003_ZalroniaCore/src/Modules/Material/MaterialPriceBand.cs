@@ -8,7 +8,6 @@ namespace Zalronia.Core.Modules.Material
         None,
         Band1,
         Band2,
-        Band3,
-        Unset = None
+        Band3
     }
 }
