@@ -27,15 +27,5 @@ namespace Zalronia.Core.MobileNotifications
         Event,
         [StringValue("LinkedId")]
         LinkedId,
-        [StringValue("ZalroniaVehicleId"), DescriptionStringValue("Vehicle")]
-        VehicleRegistration = VehicleId,
-        [StringValue("ZalroniaRoundId"), DescriptionStringValue("Round")]
-        Round = RoundId,
-        [StringValue("ZalroniaDriverId"), DescriptionStringValue("Driver")]
-        Driver = DriverId,
-        [StringValue("ZalroniaRoundTemplateId"), DescriptionStringValue("Round Template")]
-        TradeTemplate = RoundTemplateId,
-        [StringValue("ZalroniaUserId"), DescriptionStringValue("User")]
-        MachineOrHandheldUserName = UserId
     }
 }

@@ -83,7 +83,7 @@ namespace FenbeNia.External
                     string updatedValue = "";
                     switch (attribute)
                     {
-                        case MobileNotificationFilterAttribute.MachineOrHandheldUserName:
+                        case MobileNotificationFilterAttribute.UserId:
                             var user = System.Web.Security.Membership.GetUser(val);
                             if (user != null)
                             {
@@ -93,7 +93,7 @@ namespace FenbeNia.External
                                 validFilter = true;
                             }
                             break;
-                        case MobileNotificationFilterAttribute.VehicleRegistration:
+                        case MobileNotificationFilterAttribute.VehicleId:
                             var vehicleId = VehicleHelper.GetVehicleIdFromCode(val, dc);
                             if (vehicleId != null)
                             {
@@ -101,7 +101,7 @@ namespace FenbeNia.External
                                 validFilter = true;
                             }
                             break;
-                        case MobileNotificationFilterAttribute.Round:
+                        case MobileNotificationFilterAttribute.RoundId:
                             var roundId = RoundHelper.GetRoundIdFromDescription(val, dc);
                             if (roundId != null)
                             {
@@ -109,7 +109,7 @@ namespace FenbeNia.External
                                 validFilter = true;
                             }
                             break;
-                        case MobileNotificationFilterAttribute.Driver:
+                        case MobileNotificationFilterAttribute.DriverId:
                             var driverId = DriverHelper.GetDriverIdFromCode(val, dc);
                             if (driverId != null)
                             {
@@ -117,7 +117,7 @@ namespace FenbeNia.External
                                 validFilter = true;
                             }
                             break;
-                        case MobileNotificationFilterAttribute.TradeTemplate:
+                        case MobileNotificationFilterAttribute.RoundTemplateId:
                             var roundTemplateId = TradeRoundTemplateHelper.GetRoundTemplateIdFromDesc(val, dc);
                             if (roundTemplateId != null)
                             {
