@@ -37,7 +37,7 @@ namespace FenbeNia
 
                     if (!users.Contains(user.ToLower()))
                     {
-                        AddNotificationRecord(webNotificationDetails.Type, webNotificationDetails.LookupId, webNotificationDetails.NotifyDateTime, webNotificationDetails.Title, webNotificationDetails.Description, user, webNotificationDetails.User, NotificationTargetDevice.Web, dc);
+                        AddNotificationRecord(webNotificationDetails.Type, webNotificationDetails.LookupId, webNotificationDetails.NotifyDateTime, webNotificationDetails.Title, webNotificationDetails.Description, user, webNotificationDetails.User, NotificationTargetDevice.Website, dc);
                     }
                 }
             }
@@ -77,7 +77,7 @@ namespace FenbeNia
             {
                 switch (setting)
                 {
-                    case NotificationTargetDevice.Web:
+                    case NotificationTargetDevice.Website:
                         AddWebsiteNotification(webNotificationDetails, dc);
                         break;
                     case NotificationTargetDevice.Mobile:
@@ -138,7 +138,7 @@ namespace FenbeNia
         public static void AddNotificationRecord(NotificationType type, string lookupId, DateTime? notifyDateTime, string title, string description, string targetUser, string user, ZalroniaDataContext dc)
         {
             // This is the web-only overload; the created entity is discarded.
-            AddNotificationRecord(type, lookupId, notifyDateTime, title, description, targetUser, user, NotificationTargetDevice.Web, dc);
+            AddNotificationRecord(type, lookupId, notifyDateTime, title, description, targetUser, user, NotificationTargetDevice.Website, dc);
         }
 
         public static Notification AddNotificationRecord(NotificationType type, string lookupId, DateTime? notifyDateTime, string title, string description, string targetUser, string user, NotificationTargetDevice targetDevice, ZalroniaDataContext dc)
@@ -281,7 +281,7 @@ namespace FenbeNia
                             User = item.CreatedBy,
                             Title = item.NotifyTitle,
                             Message = item.NotifyDescription,
-                            NotificationIcon = iconParam != null ? (Core.MobileNotifications.MobileNotificationIconType)Enum.Parse(typeof(Core.MobileNotifications.MobileNotificationIconType), iconParam.Value) : Core.MobileNotifications.MobileNotificationIconType.NotificationIcon,
+                            NotificationIcon = iconParam != null ? (Core.MobileNotifications.MobileNotificationIconType)Enum.Parse(typeof(Core.MobileNotifications.MobileNotificationIconType), iconParam.Value) : Core.MobileNotifications.MobileNotificationIconType.UNKNOWN,
                             Filters = filters,
                             TargetDevices = targetDeviceParam != null ? targetDeviceParam.Value : "",
                         }, dc, mc);

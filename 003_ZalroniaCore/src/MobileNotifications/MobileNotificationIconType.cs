@@ -130,7 +130,5 @@ namespace Zalronia.Core.MobileNotifications
         WEIGHT,
         [DescriptionStringValue("Round"), StringValue("dialog_icon_round.png")]
         Round,
-        [DescriptionStringValue("Unknown"), StringValue("dialog_icon_additional_notes.png")]
-        NotificationIcon = UNKNOWN
     }
 }
