@@ -9,12 +9,6 @@ namespace Zalronia.Core
         Material = 1,
         Trade = 2,
         RMC = 3,
-        HAZ = 4,
-        Waste = Skip,
-        Materials = Material,
-        TradeInvoices = Trade,
-        Rmc = RMC,
-        Haz = HAZ,
-        HazWaste = HAZ
+        HAZ = 4
     }
 }

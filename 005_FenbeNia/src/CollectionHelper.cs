@@ -729,7 +729,7 @@ namespace FenbeNia
 
             if (tradeContractItem != null && enable)
             {
-                string overrideEmail = ContactHelper.CheckForOverrideEmail(tradeContractItem.TradeContract.AccountId, tradeContractItem.TradeContract.AddressId, ModuleType.TradeInvoices, dc);
+                string overrideEmail = ContactHelper.CheckForOverrideEmail(tradeContractItem.TradeContract.AccountId, tradeContractItem.TradeContract.AddressId, ModuleType.Trade, dc);
 
                 // override email first
                 var to = !string.IsNullOrEmpty(overrideEmail) ? overrideEmail : tradeContractItem.PBWEmail; 

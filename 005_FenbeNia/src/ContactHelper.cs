@@ -628,7 +628,7 @@ namespace FenbeNia
 
             switch (moduleType)
             {
-                case ModuleType.Waste:
+                case ModuleType.Skip:
                     moduleOverrideContact = contactQry.Where(x => x.SkipEmailOverride).Select(x => new ContactContactInfo {
                         Email = x.Email,
                         MobileTel = x.MobileTel,
@@ -652,7 +652,7 @@ namespace FenbeNia
                         MobileTel = x.MobileTel,
                     }).FirstOrDefault();
                     break;
-                case ModuleType.HazWaste:
+                case ModuleType.HAZ:
                     moduleOverrideContact = contactQry.Where(x => x.HazEmailOverride).Select(x => new ContactContactInfo {
                         Email = x.Email,
                         MobileTel = x.MobileTel

@@ -25,11 +25,11 @@ public class ModuleTypeHelper
                 case "material":
                     return Zalronia.Core.ModuleType.Material;
                 case "rmc":
-                    return Zalronia.Core.ModuleType.Rmc;
+                    return Zalronia.Core.ModuleType.RMC;
                 case "trade":
                     return Zalronia.Core.ModuleType.Trade;
                 case "haz":
-                    return Zalronia.Core.ModuleType.Haz;
+                    return Zalronia.Core.ModuleType.HAZ;
                 default:
                     return Zalronia.Core.ModuleType.Skip;
             }

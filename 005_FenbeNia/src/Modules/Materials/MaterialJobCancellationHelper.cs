@@ -82,7 +82,7 @@ namespace FenbeNia.Modules.Materials
 				{
 					// The fee is dated to the scheduled day when the job is on a schedule, and
 					// otherwise to the job date.
-					TransactionHelper.CreateTransaction(job.Id, Zalronia.Core.Transaction.EventType.Material_Cancellation, SingleChargeType.Material_CancellationCharge, new TransactionHelper.TransactionParamaters()
+					TransactionHelper.CreateTransaction(job.Id, Zalronia.Core.Transaction.EventType.Material_Cancellation, SingleChargeType.CancellationCharge, new TransactionHelper.TransactionParamaters()
 					{
 						OverridePrice = chargeValue,
 						OverrideNotes = chargeNotes,
@@ -183,7 +183,7 @@ namespace FenbeNia.Modules.Materials
 		public static void SendMaterialJobCancelledEmail(MaterialJob job, List<long> multiJobIds, string username, string cancelCode, ZalroniaDataContext dc, ZalroniaStoreDataContext dcDocument)
 		{
 			List<string> addresses = new List<string>();
-            var emailAddress = ContactHelper.CheckForOverrideEmail(job.MaterialOrder.AccountId, job.MaterialOrder.AddressId, ModuleType.Materials, dc);
+            var emailAddress = ContactHelper.CheckForOverrideEmail(job.MaterialOrder.AccountId, job.MaterialOrder.AddressId, ModuleType.Material, dc);
 			// An override address replaces both order contacts, but only while at least one send
 			// flag is set.
 			if (!String.IsNullOrEmpty(emailAddress) && (job.MaterialOrder.ContactEmailSend || job.MaterialOrder.OrderedByEmailSend))
