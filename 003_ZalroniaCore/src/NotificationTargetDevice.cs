@@ -7,7 +7,5 @@ namespace Zalronia.Core
     {
         Website = 0,
         Mobile = 1,
-        Web = Website,
-        MobileDevice = Mobile
     }
 }

@@ -31,7 +31,7 @@ namespace FenbeNia.External
             // Add the Notification to the database
             Notification note = NotificationHelper.AddNotificationRecord(NotificationType.MOBILE,
                                     mobileNotificationDetails.LookupId, DateTime.Now, mobileNotificationDetails.Title, mobileNotificationDetails.Message, "",
-                                                         mobileNotificationDetails.User, NotificationTargetDevice.MobileDevice, dc);
+                                                         mobileNotificationDetails.User, NotificationTargetDevice.Mobile, dc);
             // Sending only happens after a record was stored, so a null result from
             // AddNotificationRecord means nothing reaches the device. The timestamp is local time
             // from DateTime.Now.
