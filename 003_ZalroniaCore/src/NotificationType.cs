@@ -41,8 +41,5 @@ namespace Zalronia.Core
         HandheldWorkRejected_InInboundQueue = ReceivedHandheldWorkErrorNotification,
         PedalBowserAlert = 22,
         SolderiaJobReceived = 23,
-        Cases = CRMEvent,
-        Info = General,
-        TimeOnSiteExceeded = WeighbridgeTimeOnSiteNotification
     }
 }

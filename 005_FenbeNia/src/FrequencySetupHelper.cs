@@ -597,7 +597,7 @@ namespace FenbeNia
             s.AppendLine("</div>");
 
             List<string> users = SettingsHelper.LoadSetting("MaterialItemFrequency-" + freqSetup.LookUpId.ToString(), dc).ConvertToList(',');
-            NotificationHelper.Add(NotificationType.Info, freqSetup.LookUpId.ToString(), null, "Frequency Limit Reached", s.ToString(), users, username, dc);
+            NotificationHelper.Add(NotificationType.General, freqSetup.LookUpId.ToString(), null, "Frequency Limit Reached", s.ToString(), users, username, dc);
         }
 
         private static void CreateNotification(HazJobItem hazJobItem, FrequencySetup freqSetup, string username, ZalroniaDataContext dc)
@@ -635,7 +635,7 @@ namespace FenbeNia
             // The key matches the one written by SaveFrequencySetupUsers for HazOrderItem setups.
             // The stored comma list is split back into user names.
             List<string> users = SettingsHelper.LoadSetting("HazOrderItemFrequency-" + freqSetup.LookUpId.ToString(), dc).ConvertToList(',');
-            NotificationHelper.Add(NotificationType.Info, freqSetup.LookUpId.ToString(), null, "Frequency Limit Reached", s.ToString(), users, username, dc);
+            NotificationHelper.Add(NotificationType.General, freqSetup.LookUpId.ToString(), null, "Frequency Limit Reached", s.ToString(), users, username, dc);
         }
         private static int GetMonthDifference(DateTime startDate, DateTime endDate)
         {

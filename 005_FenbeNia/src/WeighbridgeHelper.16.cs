@@ -191,7 +191,7 @@ namespace FenbeNia
                     // Each configured user gets their own notification with the same title and
                     // message.
                     NotificationHelper.Add(
-                        NotificationType.TimeOnSiteExceeded,
+                        NotificationType.WeighbridgeTimeOnSiteNotification,
                         null,
                         now,
                         title,

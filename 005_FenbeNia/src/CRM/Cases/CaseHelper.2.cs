@@ -240,7 +240,7 @@ namespace FenbeNia.CRM.Cases
                     {
                         // The recipients are only the newly added assignees, which may be an empty
                         // list.
-                        NotificationHelper.Add(NotificationType.Cases,
+                        NotificationHelper.Add(NotificationType.CRMEvent,
                                                 caseEvent.Id.ToString(),
                                                 Event.Created,
                                                 caseEvent.Subject,
