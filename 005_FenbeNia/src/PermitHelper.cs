@@ -1116,9 +1116,9 @@ namespace FenbeNia
                     case "complete":
                         return PermitStatusType.Complete;
                     case "hidden":
-                        return PermitStatusType.WithPermit;
+                        return PermitStatusType.Hidden;
                     case "closed":
-                        return PermitStatusType.End;
+                        return PermitStatusType.Closed;
                     default:
                         return PermitStatusType.Active;
                 }

@@ -8,8 +8,6 @@ namespace Zalronia.Core.Modules.Skip
         Active,
         Complete,
         Hidden,
-        Closed,
-        WithPermit = Hidden,
-        End = Closed
+        Closed
     }
 }
