@@ -12,14 +12,5 @@ namespace Zalronia.Core
         MaterialJobItem = 4,
         QuoteItem = 5,
         BatchTicketItem = 6,
-        Cash = Price,
-        WastePrice = Price,
-        MaterialOrder = MaterialOrderItem,
-        Materials = MaterialOrderItem,
-        Order = MaterialOrderItem,
-        SkipOrder = TradeContractItem,
-        TradeData = TradeContractItem,
-        TradePayByWeight = TradeContractItem,
-        Material = MaterialJobItem
     }
 }

@@ -508,10 +508,10 @@ namespace FenbeNia.Prices
 
             switch (pbType)
             {
-                case PriceBandingType.TradePayByWeight:
+                case PriceBandingType.TradeContractItem:
                     PriceBandingTypeName = "Trade Pay By Weight";
                     break;
-                case PriceBandingType.Order:
+                case PriceBandingType.MaterialOrderItem:
                     PriceBandingTypeName = "Material order";
                     break;
 

@@ -271,7 +271,7 @@ namespace FenbeNia.Prices
                             }, user, dc);
 
                             // Increase banding price
-                            IncreasePriceBand(priceEntry, PriceBandingType.Cash, newBandingId.Value, savedAccountAddress, savedId.ToString(), runStamp, user, dc);
+                            IncreasePriceBand(priceEntry, PriceBandingType.Price, newBandingId.Value, savedAccountAddress, savedId.ToString(), runStamp, user, dc);
                         }
                     }
                 }

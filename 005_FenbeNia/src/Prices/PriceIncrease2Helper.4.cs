@@ -685,7 +685,7 @@ namespace FenbeNia.Prices
                                     // same entry and tagged with the contract number.
                                     foreach (int bandId in contractItem.PriceBandings.Where(b => !b.Deleted).Select(b => b.Id))
                                     {
-                                        IncreasePriceBand(priceEntry, PriceBandingType.TradeData, bandId, oldString, contractItem.TradeContract.ContractNo, runStamp, user, dc);
+                                        IncreasePriceBand(priceEntry, PriceBandingType.TradeContractItem, bandId, oldString, contractItem.TradeContract.ContractNo, runStamp, user, dc);
                                     }
                                 }
                             }
@@ -1139,7 +1139,7 @@ namespace FenbeNia.Prices
 
                                                     // The increased band is tagged with the parent order
                                                     // number.
-                                                    IncreasePriceBand(priceEntry, PriceBandingType.Materials, newBandingId.Value, oldString, Convert.ToString(moi.MaterialOrder.OrderNo), runStamp2, user, dc);
+                                                    IncreasePriceBand(priceEntry, PriceBandingType.MaterialOrderItem, newBandingId.Value, oldString, Convert.ToString(moi.MaterialOrder.OrderNo), runStamp2, user, dc);
                                                 }
                                             }
                                         }

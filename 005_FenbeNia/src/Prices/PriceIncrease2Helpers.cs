@@ -147,7 +147,7 @@ namespace FenbeNia.Prices
 
                             if (price.IncludePriceBands)
                             {
-                                var priceBands = PriceHelper.GetPriceBands(item.Id, PriceBandingType.SkipOrder, dc);
+                                var priceBands = PriceHelper.GetPriceBands(item.Id, PriceBandingType.TradeContractItem, dc);
                                 // An item with no bands gets no blank rows and no band heading, so
                                 // rows without bands stay together.
                                 if (priceBands.Count() > 0)
@@ -162,7 +162,7 @@ namespace FenbeNia.Prices
                                     csv.AppendRecord(null, null, null, null, null, null, null, null, null, null,
                                         null, null, null, null, null, null, null, null, null, null,
                                         null, "Price Bands", "Period", "From Quantity", "To Quantity", "Account Price", "Cash Price");
-                                    foreach (var band in PriceHelper.GetPriceBands(item.Id, PriceBandingType.SkipOrder, dc))
+                                    foreach (var band in PriceHelper.GetPriceBands(item.Id, PriceBandingType.TradeContractItem, dc))
                                     {
                                         csv.AppendRecord(null, null, null, null, null, null, null, null, null, null,
                                             null, null, null, null, null, null, null, null, null, null,
@@ -205,7 +205,7 @@ namespace FenbeNia.Prices
 
                         if (price.IncludePriceBands)
                         {
-                            var priceBands = PriceHelper.GetPriceBands(item.Id, PriceBandingType.WastePrice, dc);
+                            var priceBands = PriceHelper.GetPriceBands(item.Id, PriceBandingType.Price, dc);
                             if (priceBands.Count() > 0)
                             {
                                 csv.AppendRecord(new String[] { });
@@ -272,7 +272,7 @@ namespace FenbeNia.Prices
                                 // Bands are read per order item (OrderItemId), not per order. An
                                 // order with several items can therefore get a separate band block
                                 // after each item row.
-                                var priceBands = PriceHelper.GetPriceBands(item.OrderItemId, PriceBandingType.MaterialOrder, dc);
+                                var priceBands = PriceHelper.GetPriceBands(item.OrderItemId, PriceBandingType.MaterialOrderItem, dc);
                                 if (priceBands.Count() > 0)
                                 {
                                     csv.AppendRecord(new String[] { });

@@ -1353,7 +1353,7 @@ namespace FenbeNia.Transactions
 
                         if (priceEnablePriceBanding)
                         {
-                            PriceHelper.LinkPriceBandWithTransactionItem(transItem, item.Id, PriceBandingType.Material, false, dc);
+                            PriceHelper.LinkPriceBandWithTransactionItem(transItem, item.Id, PriceBandingType.MaterialJobItem, false, dc);
                         }
                     }
                     else if (transItem != null && transItem.Transaction.CashSale == true && transItem.InvoiceId != null)
