@@ -11,7 +11,5 @@ namespace Zalronia.Core
         Completed = 3,
         Failed = 4,
         CheckQueued = 5,
-        Complete = Completed,
-        Failure = Failed
     }
 }

@@ -241,7 +241,7 @@ namespace FenbeNia.Prices
                         }
 
                         // Price run is complete - mark schedule as being complete so that the schedule does not run again on our next check
-                        pu.ScheduledStatus = (int)PriceRunScheduleStatusType.Complete;
+                        pu.ScheduledStatus = (int)PriceRunScheduleStatusType.Completed;
                         pu.ScheduledFinished = DateTime.Now;
                         pu.LastModified = DateTime.Now;
                         pu.LastModifiedBy = user;
@@ -255,7 +255,7 @@ namespace FenbeNia.Prices
                     catch (Exception ex)
                     {
                         // Mark price update as a failure so that it is not picked up as an additional price run to do
-                        pu.ScheduledStatus = (int)PriceRunScheduleStatusType.Failure;
+                        pu.ScheduledStatus = (int)PriceRunScheduleStatusType.Failed;
                         pu.ScheduledFinished = DateTime.Now;
                         pu.LastModified = DateTime.Now;
                         pu.LastModifiedBy = user;
