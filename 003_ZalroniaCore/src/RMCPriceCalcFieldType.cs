@@ -8,7 +8,6 @@ namespace Zalronia.Core
         None = 0,
         Margin = 1,
         SellPrice = 2,
-        Qty = 3,
-        FirstAlternative = SellPrice
+        Qty = 3
     }
 }

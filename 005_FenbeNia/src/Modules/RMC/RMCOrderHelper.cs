@@ -383,7 +383,7 @@ namespace FenbeNia.Modules.RMC
                         Product = a.Product != null ? a.Product.Code : "",
                         ProductDescription = a.Product != null ? a.Product.Description : "",
                         PlantProductCode = a.Product != null && a.Product.RMCProduct != null ? a.Product.RMCProduct.PlantProductCode : "",
-                        Type = a.IsProductionCost ? ((RMCProductType)RMCProductType.Other).GetStringValue() : a.Product != null && a.Product.RMCProduct != null ? ((RMCProductType)a.Product.RMCProduct.Type).GetStringValue() : "",
+                        Type = a.IsProductionCost ? ((RMCProductType)RMCProductType.ProductionCost).GetStringValue() : a.Product != null && a.Product.RMCProduct != null ? ((RMCProductType)a.Product.RMCProduct.Type).GetStringValue() : "",
                         UnitId = a.Product != null ? a.Product.UnitOfSaleId : null,
                         Unit = a.Product != null ? a.Product.UnitOfSale != null ? a.Product.UnitOfSale.Code : "" : "",
                         Value = a.Value,
@@ -997,7 +997,7 @@ namespace FenbeNia.Modules.RMC
                 // When the user changed the sell price (FirstAlternative), the margin follows the
                 // sell price and the sell price is left alone. For example, a sell of 80 and a
                 // cost of 62.50 give a margin of 17.50.
-                if (orderModel.CalculationChangeField == RMCPriceCalcFieldType.FirstAlternative && model.ProductSellUnit != null && model.ProductCostUnit != null)
+                if (orderModel.CalculationChangeField == RMCPriceCalcFieldType.SellPrice && model.ProductSellUnit != null && model.ProductCostUnit != null)
                 {
                     model.Margin = Math.Round((model.ProductSellUnit.Value - model.ProductCostUnit.Value), 2);
                 }
