@@ -13,9 +13,5 @@ namespace Zalronia.Core.Modules.RMC
         [StringValue("Production Cost")]
         ProductionCost,
         Materials,
-        [StringValue("Add Mix")]
-        CombinedProduct = AddMix,
-        [StringValue("Production Cost")]
-        Other = ProductionCost
     }
 }

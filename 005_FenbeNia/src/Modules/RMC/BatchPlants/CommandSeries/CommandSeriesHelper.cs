@@ -279,7 +279,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
                                     }
                                     water += 1;
                                     break;
-                                case RMCProductType.CombinedProduct:
+                                case RMCProductType.AddMix:
                                     // Admixture quantities are not rounded. With a conversion the
                                     // text is Qty × conversion, so 1.5 with "1000" gives "1500.0".
                                     // Convert.ToDecimal parses the conversion with the current
@@ -729,7 +729,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
                                                 }
                                             }
                                             break;
-                                        case RMCProductType.CombinedProduct:
+                                        case RMCProductType.AddMix:
                                             for (int ad = 0; ad < 6; ad++)
                                             {
                                                 var productCode = lines[48 + (4 * ad)];
