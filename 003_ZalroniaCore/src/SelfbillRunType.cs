@@ -6,8 +6,6 @@ namespace Zalronia.Core
     public enum SelfbillRunType
     {
         Haulage,
-        Spreader,
-        SpreaderSelfbill = Spreader,
-        SpreadType = Spreader
+        Spreader
     }
 }
