@@ -65,13 +65,5 @@ namespace Zalronia.Core
         RmcCash,
         DutyOfCareSkipCharge = SkipDOC,
         DutyOfCareAddressCharge = AddressDOC,
-        DEFAULT = Generic,
-        Standard = Generic,
-        SCC = SelfContainedCharge,
-        SkipService = PeriodicCharge,
-        Material_CancellationCharge = CancellationCharge,
-        DutyOfCare = DutyOfCareCharge,
-        DutyOfCareSkipCollection = SkipDOC,
-        DutyOfCareTradeCollection = AddressDOC,
     }
 }

@@ -229,7 +229,7 @@ namespace FenbeNia
                             transactionParameters.OverrideUnitPrice = ppu;
                             transactionParameters.OverrideQty = quantity;
 
-                            long? transactionId = TransactionHelper.CreateTransaction(charge.Id, Zalronia.Core.Transaction.EventType.SkipPeriodic, SingleChargeType.SkipService, transactionParameters, user, dc, dcStore);
+                            long? transactionId = TransactionHelper.CreateTransaction(charge.Id, Zalronia.Core.Transaction.EventType.SkipPeriodic, SingleChargeType.PeriodicCharge, transactionParameters, user, dc, dcStore);
 
                             if (transactionId.HasValue)
                             {

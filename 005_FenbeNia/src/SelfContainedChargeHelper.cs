@@ -262,7 +262,7 @@ namespace FenbeNia
                                     long? transactionId = TransactionHelper.CreateTransaction(
                                         dq.Id,
                                         Core.Transaction.EventType.TradeCollection,
-                                        Core.SingleChargeType.SCC,
+                                        Core.SingleChargeType.SelfContainedCharge,
                                         new TransactionHelper.TransactionParamaters()
                                         {
                                             OverridePrice = totalCost,

@@ -110,7 +110,7 @@ namespace FenbeNia
         dc.SubmitChanges();
 
         //  log the action
-        TransactionHelper.CreateTransaction(_charge.Id, EventType.SingleCharge, SingleChargeType.Standard, new TransactionHelper.TransactionParamaters(), currentUser, dc, dcImage);
+        TransactionHelper.CreateTransaction(_charge.Id, EventType.SingleCharge, SingleChargeType.Generic, new TransactionHelper.TransactionParamaters(), currentUser, dc, dcImage);
 
         // the above call to CreateTransaction buried our Transaction Id away in the ZalroniaGateway, so get it back to save into the waste_sc table
         var transactionIdRaw = dc.Transactions.Where(t => t.EventTypeId == (int)EventType.SingleCharge && t.AddressId == _charge.AddressId).OrderByDescending(t => t.Created).Select(t => t.Id).FirstOrDefault();

@@ -56,7 +56,7 @@ namespace FenbeNia
             if (skip != null)
             {
 
-                long? transId = TransactionHelper.CreateTransaction(skip.Id, eventType, SingleChargeType.DEFAULT, new TransactionHelper.TransactionParamaters(), user, dc,dcImage);
+                long? transId = TransactionHelper.CreateTransaction(skip.Id, eventType, SingleChargeType.Generic, new TransactionHelper.TransactionParamaters(), user, dc,dcImage);
 
                 if (transId != null)
                 {

@@ -126,7 +126,7 @@ namespace FenbeNia
         {
             switch (type)
             {
-                case WeightInputType.Auto:
+                case WeightInputType.Automatic:
                     return "Automatic";
                 case WeightInputType.Manual:
                     return "Manual";
@@ -144,13 +144,13 @@ namespace FenbeNia
             switch (Convert.ToString(abbr))
             {
                 case "A":
-                    return WeightInputType.Auto;
+                    return WeightInputType.Automatic;
                 case "M":
                     return WeightInputType.Manual;
                 case "T":
                     return WeightInputType.TareFile;
                 case "P":
-                    return WeightInputType.TransactionPos;
+                    return WeightInputType.PartLoadTare;
                 default:
                     return WeightInputType.Manual;
             }
@@ -291,7 +291,7 @@ namespace FenbeNia
 
                 if (trans)
                 {
-                    long? transactionId = TransactionHelper.CreateTransaction(weighbridgeJob.Id, Core.Transaction.EventType.WeighbridgeTicket, Core.SingleChargeType.Standard, new TransactionHelper.TransactionParamaters(), user, dc, dcImage);
+                    long? transactionId = TransactionHelper.CreateTransaction(weighbridgeJob.Id, Core.Transaction.EventType.WeighbridgeTicket, Core.SingleChargeType.Generic, new TransactionHelper.TransactionParamaters(), user, dc, dcImage);
                 }
             }
         }

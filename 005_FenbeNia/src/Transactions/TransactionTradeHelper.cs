@@ -938,7 +938,7 @@ namespace FenbeNia.Transactions
         {
             int quantityValue = 1;
             // Only duty-of-care charges are handled; other types return without changes.
-            if (schType != Zalronia.Core.SingleChargeType.DutyOfCare)
+            if (schType != Zalronia.Core.SingleChargeType.DutyOfCareCharge)
             {
                 return;
             }
