@@ -9,7 +9,5 @@ namespace Zalronia.Core
         Addition,
         Manual,
         Process,
-        ADDITION = Addition,
-        DEDUCTION = Total
     }
 }

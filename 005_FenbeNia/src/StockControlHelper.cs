@@ -66,8 +66,8 @@ namespace FenbeNia
 
             foreach (StockEntry item in stockEntries)
             {
-                StockAdditionType additionType = StockAdditionType.ADDITION;
-                if (!item.Addition) additionType = StockAdditionType.DEDUCTION;
+                StockAdditionType additionType = StockAdditionType.Addition;
+                if (!item.Addition) additionType = StockAdditionType.Total;
                 // savedTime is not reset for each entry. An entry without DateTime takes the date
                 // of the last earlier entry that had one, or the time of the call.
                 if (item.DateTime != null) savedTime = item.DateTime.Value;
@@ -107,7 +107,7 @@ namespace FenbeNia
                 // stored figure is null or zero, the given value, or 0, is kept.
                 if(ClientCodeHelper.GetClientCode(SettingsHelper.LoadSetting("companycode", dc)) == ClientCode.PRIVAFEN)
                 {
-                    if(financialValue == 0 || ((!IsProductInbound(outlet) && additionType != StockAdditionType.DEDUCTION)))
+                    if(financialValue == 0 || ((!IsProductInbound(outlet) && additionType != StockAdditionType.Total)))
                     {
                         if (stockItem.FinancialValue != null && stockItem.FinancialValue != 0 && stockItem.Value != null && stockItem.Value != 0)
                         {
@@ -121,7 +121,7 @@ namespace FenbeNia
                 // earlier log with PreviousLevel 40 and Value 10 gives 50: a count of 45 logs -5
                 // and a count of 60 logs +10. The money value is worked out the same way against
                 // that log's FinancialValueTotal.
-                if (additionType == StockAdditionType.DEDUCTION)
+                if (additionType == StockAdditionType.Total)
                 {
                     StockLog previousEntry = dc.StockLogs.Where(a => a.Deleted == false && a.Created < item.DateTime && a.StockItemId == stockItem.Id).OrderByDescending(a => a.Created).FirstOrDefault();
                     if (previousEntry != null)
@@ -204,7 +204,7 @@ namespace FenbeNia
                 // total below zero is capped. For outbound, non-manual entries it takes off
                 // exactly the current total. If the stored total is null the sum is null, the
                 // comparison is false and nothing is capped.
-                if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("stockdontallownegativestock", dc), false) && additionType != StockAdditionType.DEDUCTION && (stockItem.FinancialValue + financialValue) < 0)
+                if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("stockdontallownegativestock", dc), false) && additionType != StockAdditionType.Total && (stockItem.FinancialValue + financialValue) < 0)
                 {
                     if (!IsProductInbound(outlet) && enteredAt != StockEnteredAt.MANUAL_ADDITION) financialValue = (stockItem.FinancialValue.Value * -1);
                     else financialValue = stockItem.FinancialValue.Value;
@@ -356,7 +356,7 @@ namespace FenbeNia
                     value = prevLog.PreviousLevel.Value;
                     financialTotal = prevLog.FinancialValueTotal != null ? prevLog.FinancialValueTotal.Value : 0;
                 }
-                AdjustAnyFutureStockLogs(stockLog.Id, stockLog.StockItemId.Value, stockLog.Created.Value, previouslevel, value, financialTotal, StockAdditionType.ADDITION, user, dc);
+                AdjustAnyFutureStockLogs(stockLog.Id, stockLog.StockItemId.Value, stockLog.Created.Value, previouslevel, value, financialTotal, StockAdditionType.Addition, user, dc);
                 UpdateTotalStockValue(stockLog.StockItemId.Value, user, dc);
             }
         }
@@ -391,7 +391,7 @@ namespace FenbeNia
                 // is rebuilt below.
                 if(ClientCodeHelper.GetClientCode(SettingsHelper.LoadSetting("companycode", dc)) == ClientCode.PRIVAFEN)
                 {
-                    if(stockLogItem.FinancialValue == 0 || (IsProductInbound(stockLogItem.Outlet) == false && stockLogItem.AdditionType != (int)StockAdditionType.DEDUCTION))
+                    if(stockLogItem.FinancialValue == 0 || (IsProductInbound(stockLogItem.Outlet) == false && stockLogItem.AdditionType != (int)StockAdditionType.Total))
                     {
                         if(financialTotal != 0 && stockLogItem.PreviousLevel != 0)
                         {
@@ -409,7 +409,7 @@ namespace FenbeNia
 
                                 // This switch comes from AppConfig, whereas AddStockItems reads
                                 // the stockdontallownegativestock setting.
-                                if(AppConfig.Value.StockControl.DontAllowNegativeStock && stockLogItem.AdditionType != (int)StockAdditionType.DEDUCTION)
+                                if(AppConfig.Value.StockControl.DontAllowNegativeStock && stockLogItem.AdditionType != (int)StockAdditionType.Total)
                                 {
                                     if((financialTotal + stockLogItem.FinancialValue) < 0)
                                     {
@@ -435,7 +435,7 @@ namespace FenbeNia
                 value = stockLogItem.Value.Value;
                 previousLevel = stockLogItem.PreviousLevel.Value;
 
-                AdjustAnyFutureStockLogs(stockLogItem.Id, stockLogItem.StockItemId.Value, stockLogItem.Created.Value, value, previousLevel, stockLogItem.FinancialValueTotal, StockAdditionType.ADDITION, user, dc);
+                AdjustAnyFutureStockLogs(stockLogItem.Id, stockLogItem.StockItemId.Value, stockLogItem.Created.Value, value, previousLevel, stockLogItem.FinancialValueTotal, StockAdditionType.Addition, user, dc);
                 UpdateTotalStockValue(stockLogItem.StockItemId.Value, user, dc);
             }
         }
@@ -576,7 +576,7 @@ namespace FenbeNia
             StockLog previousStockLog = dc.StockLogs.Where(a => a.Deleted == false && a.Created <= stockLog.Created && a.Id < stockLog.Id && a.StockItemId == stockLog.StockItemId).OrderByDescending(a => a.Created).ThenByDescending(a => a.Id).FirstOrDefault();
             if(previousStockLog != null)
             {
-                if (additionType == StockAdditionType.ADDITION) stockLog.FinancialValueTotal = (previousStockLog.FinancialValueTotal ?? 0) + (stockLog.FinancialValue ?? 0);
+                if (additionType == StockAdditionType.Addition) stockLog.FinancialValueTotal = (previousStockLog.FinancialValueTotal ?? 0) + (stockLog.FinancialValue ?? 0);
                 else stockLog.FinancialValueTotal = financialValue;
 
                 dc.SubmitChanges();
@@ -592,7 +592,7 @@ namespace FenbeNia
                 decimal previousLevel = 0;
                 decimal financialTotal = 0;
                 StockLog prevLog = dc.StockLogs.Where(a => a.Deleted == false && a.Id != stockLog.Id && a.StockItemId == stockLog.StockItemId &&
-                (additionType == StockAdditionType.DEDUCTION ? a.Created < stockLog.Created : a.Created <= stockLog.Created)).OrderByDescending(a => a.Created).ThenByDescending(a => a.AdditionType).FirstOrDefault();
+                (additionType == StockAdditionType.Total ? a.Created < stockLog.Created : a.Created <= stockLog.Created)).OrderByDescending(a => a.Created).ThenByDescending(a => a.AdditionType).FirstOrDefault();
                 if (prevLog != null)
                 {
                     previousLevel = ((prevLog.PreviousLevel.HasValue ? prevLog.PreviousLevel.Value : 0) + (prevLog.Value.HasValue ? prevLog.Value.Value : 0));
@@ -724,7 +724,7 @@ namespace FenbeNia
                     stockItem.Modified = savedTime;
                     stockItem.ModifiedBy = user;
                     decimal value = 0;
-                    AddStockLog(stockItem.Id, savedTime, user, outlet.Id, outlet.LocationId, stockItem.BayId, StockEnteredAt.ADJUSTMENT, (level * -1), (value * -1), notes, "", "", null, null, null, null, prevVal, StockAdditionType.ADDITION, null, null, null, dc);
+                    AddStockLog(stockItem.Id, savedTime, user, outlet.Id, outlet.LocationId, stockItem.BayId, StockEnteredAt.ADJUSTMENT, (level * -1), (value * -1), notes, "", "", null, null, null, null, prevVal, StockAdditionType.Addition, null, null, null, dc);
 
                     if(newStockItem != null)
                     {
@@ -732,7 +732,7 @@ namespace FenbeNia
                         newStockItem.Value += level;
                         newStockItem.Modified = savedTime;
                         newStockItem.ModifiedBy = user;
-                        AddStockLog(newStockItem.Id, savedTime, user, outlet.Id, outlet.LocationId, newStockItem.BayId, StockEnteredAt.ADJUSTMENT, level, value, notes, "", "", null, null, null, null, prevVal2, StockAdditionType.ADDITION, null, null, null, dc);
+                        AddStockLog(newStockItem.Id, savedTime, user, outlet.Id, outlet.LocationId, newStockItem.BayId, StockEnteredAt.ADJUSTMENT, level, value, notes, "", "", null, null, null, null, prevVal2, StockAdditionType.Addition, null, null, null, dc);
                     }
                     
                     dc.SubmitChanges();
@@ -808,7 +808,7 @@ namespace FenbeNia
                 IOrderedEnumerable<StockLog> stockLogs = stockItem.StockLogs.Where(a => a.Deleted == false).OrderBy(a => a.Created);
                 foreach(StockLog stockLog in stockLogs)
                 {
-                    if(stockLog.AdditionType == (int)StockAdditionType.DEDUCTION)
+                    if(stockLog.AdditionType == (int)StockAdditionType.Total)
                     {
                         stockLog.FinancialValueTotal = stockLog.FinancialValue;
                     }
@@ -875,8 +875,8 @@ namespace FenbeNia
                         }
 
                         // If the product is not found, value stays null.
-                        AddStockLog(stockControlLog.StockItemId.Value, stockControlLog.Created.Value, user, stockControlLog.OutletId.Value, stockControlLog.LocationId, stockControlLog.BayId, StockEnteredAt.MANUAL_CORRECTION, value, 0, "", stockControlLog.TicketNo, "", null, null, null, null, stockControlLog.PreviousLevel + stockControlLog.Value, StockAdditionType.ADDITION, transactionItem.Transaction.WeighbridgeTicketId, null,null, dc);
-                        AdjustAnyFutureStockLogs(stockControlLog.Id, stockControlLog.StockItemId.Value, stockControlLog.Created.Value, stockControlLog.Value.GetValueOrDefault(), stockControlLog.PreviousLevel.GetValueOrDefault(), null, StockAdditionType.ADDITION, user, dc);
+                        AddStockLog(stockControlLog.StockItemId.Value, stockControlLog.Created.Value, user, stockControlLog.OutletId.Value, stockControlLog.LocationId, stockControlLog.BayId, StockEnteredAt.MANUAL_CORRECTION, value, 0, "", stockControlLog.TicketNo, "", null, null, null, null, stockControlLog.PreviousLevel + stockControlLog.Value, StockAdditionType.Addition, transactionItem.Transaction.WeighbridgeTicketId, null,null, dc);
+                        AdjustAnyFutureStockLogs(stockControlLog.Id, stockControlLog.StockItemId.Value, stockControlLog.Created.Value, stockControlLog.Value.GetValueOrDefault(), stockControlLog.PreviousLevel.GetValueOrDefault(), null, StockAdditionType.Addition, user, dc);
                     }
                 }
             }
