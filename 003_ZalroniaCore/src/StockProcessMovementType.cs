@@ -9,8 +9,5 @@ namespace Zalronia.Core
         Out,
         Move,
         Update,
-        Incoming = In,
-        OutGoing = Out,
-        StockTransfer = Move
     }
 }

@@ -435,7 +435,7 @@ namespace FenbeNia.Modules.StockControl
                                            outboundItem.EntityId.GetValueOrDefault(),
                                            processCode,
                                            processingStockEntity.LocationId,
-                                           StockProcessMovementType.OutGoing,
+                                           StockProcessMovementType.Out,
                                            dc);
 
                     // The target is credited with the source entity's value as it stood before the
@@ -485,7 +485,7 @@ namespace FenbeNia.Modules.StockControl
                                            outboundItem.EntityId.GetValueOrDefault(),
                                            processCode,
                                            outboundItem.LocationId,
-                                           StockProcessMovementType.Incoming,
+                                           StockProcessMovementType.In,
                                            dc);
         }
 
@@ -606,7 +606,7 @@ namespace FenbeNia.Modules.StockControl
                                            entity.Id,
                                            processCode,
                                            oldLocationId,
-                                           StockProcessMovementType.StockTransfer,
+                                           StockProcessMovementType.Move,
                                            dc);
                     }
                 }
@@ -1249,7 +1249,7 @@ namespace FenbeNia.Modules.StockControl
                                                stockEntity.Id,
                                                "",
                                                stockEntity.CurrentLocationId,
-                                               StockProcessMovementType.Incoming,
+                                               StockProcessMovementType.In,
                                                dc);
 
                 return stockEntity.Id;
@@ -1344,7 +1344,7 @@ namespace FenbeNia.Modules.StockControl
                                                    stockEntity.Id,
                                                    "",
                                                    entity.CurrentLocationId,
-                                                   entity.New ? StockProcessMovementType.Incoming : StockProcessMovementType.Update,
+                                                   entity.New ? StockProcessMovementType.In : StockProcessMovementType.Update,
                                                    dc);
                 }
                 else
