@@ -8,7 +8,5 @@ namespace Zalronia.Core.SmartWaste
         None,
         CompanyIsBusinessUnit,
         UNAUTHORISED,
-        OK = None,
-        IncorrectLevel = CompanyIsBusinessUnit
     }
 }

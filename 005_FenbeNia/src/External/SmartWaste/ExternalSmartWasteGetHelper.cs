@@ -71,7 +71,7 @@ namespace FenbeNia.External.SmartWaste{
                 if (pageResponse == "This is not a business unit company, therefore, there are no projects under it."){
                     // Projects stays as created, so callers have to check Error rather than treat
                     // an empty list as "no projects".
-                    response.Error = SyncErrorType.IncorrectLevel;
+                    response.Error = SyncErrorType.CompanyIsBusinessUnit;
                 }
                 else{
                     var xml = new XmlDocument();

@@ -543,7 +543,7 @@ namespace FenbeNia.External.SmartWaste
         {
             public GetProjectsResponse()
             {
-                Error = SyncErrorType.OK;
+                Error = SyncErrorType.None;
                 Projects = new List<project>();
             }
             public SyncErrorType Error { get; set; }
