@@ -1567,7 +1567,7 @@ namespace FenbeNia
             if (product != null)
             {
                 WarnStop outletRestriction = (WarnStop)SettingsHelper.CastAsInt(SettingsHelper.LoadSetting("prodstopwarnrestrictedoutlet", dc), 0);
-                if (outletRestriction != WarnStop.None)
+                if (outletRestriction != WarnStop.Off)
                 {
                     // A product with no active outlet rows is available everywhere. Once it has
                     // any, it needs a row for this outlet. For example, rows for outlets 2 and 5

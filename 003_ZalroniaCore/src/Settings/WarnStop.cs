@@ -7,7 +7,6 @@ namespace Zalronia.Core.Settings
     {
         Off,
         Warn,
-        Stop,
-        None = Off
+        Stop
     }
 }
