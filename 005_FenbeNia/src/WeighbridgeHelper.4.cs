@@ -651,7 +651,7 @@ namespace FenbeNia
             // Keyboard and Load entries never become the vehicle's default tare. Only a weighed
             // tare on a job with a vehicle is stored.
             if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("wbdontsavetare", dc), defaultValue: false) == false &&
-               job.TareWeight != null && inputType != WeightInputType.KeyboardEntry && inputType != WeightInputType.Load && job.WeighbridgeJob.Vehicle != null)
+               job.TareWeight != null && inputType != WeightInputType.Manual && inputType != WeightInputType.Load && job.WeighbridgeJob.Vehicle != null)
             {
                 //Needs to use the lower (closest to zero) value.
                 var tareWeight = dc.WeighbridgeJobItems.Where(a => !a.Deleted && a.WeighbridgeJobId == job.WeighbridgeJobId && a.TareWeight != null).OrderBy(a => a.TareWeight).Select(a => a.TareWeight).FirstOrDefault();

@@ -12,11 +12,5 @@ namespace Zalronia.Core.Modules.Weighbridge
         PartLoadTare = 'P',
         Load = 'L',
         OverallWeight = 'O',
-        Auto = Automatic,
-        KeyboardEntry = Manual,
-        ManualWithBalance = Manual,
-        NotUsed = NotSet,
-        Tare = TareFile,
-        TransactionPos = PartLoadTare
     }
 }

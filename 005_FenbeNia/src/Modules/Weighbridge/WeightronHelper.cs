@@ -249,7 +249,7 @@ namespace FenbeNia.Modules.Weighbridge
                     if (lastTareWeight != null && lastTareWeight.Value != null)
                     {
                         updateParams.Value2 = lastTareWeight.Value.ToString();
-                        updateParams.InputTypeValue2 = WeightInputType.Tare;
+                        updateParams.InputTypeValue2 = WeightInputType.TareFile;
                         // The terminal weight is the gross (Value1) and the last recorded tare is
                         // Value2. Quantity is the net in tonnes, rounded to 3 places. For example,
                         // 12450 - 8200 = 4250 kg gives a Quantity of 4.25. A non-numeric weight
@@ -385,7 +385,7 @@ namespace FenbeNia.Modules.Weighbridge
                     if (lastTareWeight != null && lastTareWeight.Value != null)
                     {
                         updateParams.Value1 = lastTareWeight.Value.ToString();
-                        updateParams.InputTypeValue1 = WeightInputType.Tare;
+                        updateParams.InputTypeValue1 = WeightInputType.TareFile;
                         // This is the reverse of skips: the terminal weight is Value2 and the tare
                         // is Value1, direction OUT. For example, 14300 - 9100 = 5200 kg gives a
                         // Quantity of 5.2.
