@@ -297,5 +297,102 @@ namespace FenbeNia.Modules.RMC
             result.IsDeleted = true;
             return result;
         }
+
+        /// <summary>
+        /// Puts the job last on the vehicle schedule, unless the settings stop it (a schedule in
+        /// the past, an account or address on stop). A job date other than the schedule's asks
+        /// first (Question), unless overridden, already confirmed or answered. With
+        /// linkSupplierOnAssignVehicle the vehicle's supplier becomes the job's haulier.
+        /// </summary>
+        public static OperationsHelper.JobScheduleOut AssignJobToVehicle(long jobId, long scheduleId, int? tippOutletId, string user, bool overrideQuestion, string eta, bool linkSupplierOnAssignVehicle, bool dateChangeConfirmed, OperationsHelper.JobScheduleQuestionAnswers answers, ZalroniaDataContext dc, ZalroniaMessageContext mc)
+        {
+            var result = new OperationsHelper.JobScheduleOut { JobType = OperationJobType.RMC.ToString(), Assigned = false };
+            var settings = OperationsHelper.GetScheduleJobSettings(false, dc);
+
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId && a.Deleted == false);
+            var schedule = dc.VehicleSchedules.FirstOrDefault(a => a.Id == scheduleId);
+            if (job == null || schedule == null)
+            {
+                result.Message = job == null ? "The RMC job could not be found" : "The vehicle schedule could not be found";
+                return result;
+            }
+
+            var order = job.RMCOrder;
+            result.VehicleReg = schedule.Vehicle != null ? schedule.Vehicle.Registration : "";
+
+            if (!settings.AllowAssignToVehicleInPast && schedule.Date.HasValue && schedule.Date.Value.Date < DateTime.Today)
+            {
+                result.Message = "You cannot assign a job to a vehicle in the past";
+                return result;
+            }
+            if (settings.StopAccountOnstopAssign && order != null && order.Account != null && order.Account.OnStop)
+            {
+                result.Message = "The account is on stop";
+                return result;
+            }
+            if (settings.StopAddressOnstopAssign && order != null && order.Address != null && order.Address.OnStop)
+            {
+                result.Message = "The address is on stop";
+                return result;
+            }
+
+            DateTime? jobDate = job.Date;
+            bool answered = answers != null && answers.Answers != null && answers.Answers.Count > 0;
+            if (!overrideQuestion && !dateChangeConfirmed && !answered && !settings.HideAssignDateDiffQuestion
+                && jobDate.HasValue && schedule.Date.HasValue && jobDate.Value.Date != schedule.Date.Value.Date)
+            {
+                result.Question = true;
+                result.Message = string.Format("The job is for {0} but the schedule is for {1}. Assign it anyway?", jobDate.Value.ToShortDateString(), schedule.Date.Value.ToShortDateString());
+                return result;
+            }
+
+            int last = dc.RMCJobs.Where(a => a.VehicleScheduleId == schedule.Id && a.Deleted == false).Select(a => (int?)a.VehicleScheduleOrder).Max() ?? 0;
+            job.VehicleScheduleId = schedule.Id;
+            job.VehicleScheduleOrder = last + 1;
+            job.MobileReceived = false;
+            job.StatusMobile = null;
+            if (tippOutletId.HasValue)
+            {
+                job.TippOutletId = tippOutletId;
+            }
+            if (linkSupplierOnAssignVehicle && schedule.Vehicle != null)
+            {
+                job.HaulierId = schedule.Vehicle.SupplierId;
+            }
+            if (settings.SwitchJobDateToScheduled && schedule.Date.HasValue)
+            {
+                job.Date = jobDate.HasValue ? schedule.Date.Value.Date + jobDate.Value.TimeOfDay : schedule.Date.Value.Date;
+            }
+            job.LastModified = DateTime.Now;
+            job.LastModifiedBy = user;
+            dc.SubmitChanges();
+
+            LoggedDataHelper.Log(LogAction.Assigned, string.Format("RMC job {0} assigned to {1} on {2}", job.TicketNo, result.VehicleReg, schedule.Date.HasValue ? schedule.Date.Value.ToShortDateString() : ""),
+                order != null ? order.AccountId : null, order != null ? order.AddressId : null, job.Id.ToString(), LogType.RMCJob, user, dc, false);
+
+            result.Assigned = true;
+            result.TipOutletId = job.TippOutletId;
+            result.IsMobile = schedule.Vehicle != null && schedule.Vehicle.IsMobile;
+            return result;
+        }
+
+        /// <summary>
+        /// Moves an assigned job to another vehicle's schedule: off the old one, onto the new one,
+        /// and, with updateTask, sent to the new vehicle's handheld.
+        /// </summary>
+        public static OperationsHelper.JobScheduleOut ReassignJobToNewVehicle(long jobId, string reason, long newScheduleId, bool linkSupplierOnAssignVehicle, bool updateTask, string user, ZalroniaDataContext dc, ZalroniaMessageContext mc)
+        {
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId && a.Deleted == false);
+            int? tipOutletId = job != null ? job.TippOutletId : null;
+
+            UnassignJobFromVehicle(jobId, reason, user, dc);
+            var result = AssignJobToVehicle(jobId, newScheduleId, tipOutletId, user, true, "", linkSupplierOnAssignVehicle, true, null, dc, mc);
+
+            if (updateTask && result.Assigned && result.IsMobile)
+            {
+                FenbeNia.External.ExternalMQConcreteHelper.SendJob(jobId, null, user, dc, mc);
+            }
+            return result;
+        }
     }
 }
