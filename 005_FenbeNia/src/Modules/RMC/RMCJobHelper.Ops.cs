@@ -394,5 +394,127 @@ namespace FenbeNia.Modules.RMC
             }
             return result;
         }
+
+        /// <summary>
+        /// The job as the operations screen's edit dialog shows it.
+        /// </summary>
+        public static OperationsHelper.JobUpdateOut GetUpdateDataForOpsScreen(string type, long jobId, ZalroniaDataContext dc)
+        {
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId);
+            if (job == null)
+            {
+                return null;
+            }
+
+            var order = job.RMCOrder;
+            return new OperationsHelper.JobUpdateOut
+            {
+                Type = type,
+                OpsType = OperationJobType.RMC.ToString(),
+                Id = job.Id,
+                TicketNo = job.TicketNo,
+                Date = job.Date.HasValue ? job.Date.Value.ToShortDateString() : "",
+                Time = job.Time,
+                TimeType = job.TimeType.HasValue ? job.TimeType.Value.ToString() : "",
+                Outlet = job.Outlet != null ? job.Outlet.Code : "",
+                Vehicle = job.VehicleSchedule != null && job.VehicleSchedule.Vehicle != null ? job.VehicleSchedule.Vehicle.Registration : job.Vehicle,
+                Qty = job.Qty.HasValue ? job.Qty.Value.ToString() : "",
+                ShortNotes = job.ShortNotes,
+                Notes = job.Notes,
+                NotesPrivate = job.NotesPrivate,
+                AccountId = order != null && order.AccountId.HasValue ? order.AccountId.Value : 0,
+                CustOrderNo = job.CustOrderNo,
+                Status = JobHelper.GetStatusTypeText(job.Status),
+                CanSetTBC = job.Status == (int)JobStatusType.Active || job.Status == (int)JobStatusType.TBC
+            };
+        }
+
+        /// <summary>
+        /// Saves the operations screen's edit of the job: date and time, tip outlet, notes and
+        /// order number. Changes holds the id of the job changed.
+        /// </summary>
+        public static JobHelper.UpdateStatus UpdateOpsJob(OperationsHelper.JobUpdateOut data, string user, ZalroniaDataContext dc, ZalroniaMessageContext mc)
+        {
+            var status = new JobHelper.UpdateStatus { Success = false, SkipJobId = data.Id };
+            var job = dc.RMCJobs.FirstOrDefault(a => a.Id == data.Id && a.Deleted == false);
+            if (job == null)
+            {
+                status.Message = "The RMC job could not be found";
+                return status;
+            }
+            if (job.Status == (int)JobStatusType.Complete)
+            {
+                status.Message = "The RMC job has been completed";
+                return status;
+            }
+
+            var changes = new System.Collections.Generic.List<string>();
+
+            DateTime date;
+            if (!string.IsNullOrEmpty(data.Date) && DateTime.TryParse(data.Date, System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.None, out date)
+                && (!job.Date.HasValue || job.Date.Value.Date != date.Date))
+            {
+                changes.Add(string.Format("Date {0} to {1}", job.Date.HasValue ? job.Date.Value.ToShortDateString() : "", date.ToShortDateString()));
+                job.Date = job.Date.HasValue ? date.Date + job.Date.Value.TimeOfDay : date.Date;
+            }
+
+            int timeType;
+            if (int.TryParse(data.TimeType, out timeType) && job.TimeType != timeType)
+            {
+                changes.Add(string.Format("Time type {0} to {1}", job.TimeType, timeType));
+                job.TimeType = timeType;
+            }
+            if (data.Time != job.Time && data.Time != null)
+            {
+                changes.Add(string.Format("Time {0} to {1}", job.Time, data.Time));
+                job.Time = data.Time;
+            }
+
+            if (!string.IsNullOrEmpty(data.Outlet))
+            {
+                var outlet = dc.Outlets.FirstOrDefault(a => a.Code == data.Outlet && a.Deleted == false);
+                if (outlet != null && outlet.Id != job.TippOutletId)
+                {
+                    changes.Add(string.Format("Tip outlet {0} to {1}", job.Outlet != null ? job.Outlet.Code : "", outlet.Code));
+                    job.TippOutletId = outlet.Id;
+                }
+            }
+
+            if (data.ShortNotes != job.ShortNotes)
+            {
+                changes.Add("Short notes");
+                job.ShortNotes = data.ShortNotes;
+            }
+            if (data.Notes != job.Notes)
+            {
+                changes.Add("Notes");
+                job.Notes = data.Notes;
+            }
+            if (data.NotesPrivate != job.NotesPrivate)
+            {
+                changes.Add("Private notes");
+                job.NotesPrivate = data.NotesPrivate;
+            }
+            if (data.CustOrderNo != job.CustOrderNo)
+            {
+                changes.Add(string.Format("Customer order no {0} to {1}", job.CustOrderNo, data.CustOrderNo));
+                job.CustOrderNo = data.CustOrderNo;
+            }
+
+            if (changes.Count > 0)
+            {
+                job.LastModified = DateTime.Now;
+                job.LastModifiedBy = user;
+                dc.SubmitChanges();
+
+                var order = job.RMCOrder;
+                LoggedDataHelper.Log(LogAction.Updated, string.Format("RMC job {0} updated on the operations screen: {1}", job.TicketNo, string.Join(", ", changes)),
+                    order != null ? order.AccountId : null, order != null ? order.AddressId : null, job.Id.ToString(), LogType.RMCJob, user, dc, false);
+            }
+
+            status.Success = true;
+            status.Changes = job.Id.ToString();
+            return status;
+        }
     }
 }
