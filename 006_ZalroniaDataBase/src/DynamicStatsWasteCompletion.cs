@@ -31,6 +31,24 @@ namespace Zalronia.DataBase
 		
 		private System.DateTime _Created;
 		
+		private string _AccCode;
+		
+		private string _AccName;
+		
+		private string _AddressNo;
+		
+		private string _AddressName;
+		
+		private string _AddressPostcode;
+		
+		private string _CreatedBy;
+		
+		private string _OrderedWasteTypeCode;
+		
+		private string _OrderedWasteTypeDesc;
+		
+		private string _CompletedWasteTypeCode;
+		
 		public DynamicStatsWasteCompletion()
 		{
 		}
@@ -193,6 +211,168 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Created = value;
 					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccCode
+		{
+			get
+			{
+				return this._AccCode;
+			}
+			set
+			{
+				if ((this._AccCode != value))
+				{
+					this.SendPropertyChanging();
+					this._AccCode = value;
+					this.SendPropertyChanged("AccCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AccName
+		{
+			get
+			{
+				return this._AccName;
+			}
+			set
+			{
+				if ((this._AccName != value))
+				{
+					this.SendPropertyChanging();
+					this._AccName = value;
+					this.SendPropertyChanged("AccName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressNo", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AddressNo
+		{
+			get
+			{
+				return this._AddressNo;
+			}
+			set
+			{
+				if ((this._AddressNo != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressNo = value;
+					this.SendPropertyChanged("AddressNo");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressName", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AddressName
+		{
+			get
+			{
+				return this._AddressName;
+			}
+			set
+			{
+				if ((this._AddressName != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressName = value;
+					this.SendPropertyChanged("AddressName");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AddressPostcode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string AddressPostcode
+		{
+			get
+			{
+				return this._AddressPostcode;
+			}
+			set
+			{
+				if ((this._AddressPostcode != value))
+				{
+					this.SendPropertyChanging();
+					this._AddressPostcode = value;
+					this.SendPropertyChanged("AddressPostcode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedWasteTypeCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderedWasteTypeCode
+		{
+			get
+			{
+				return this._OrderedWasteTypeCode;
+			}
+			set
+			{
+				if ((this._OrderedWasteTypeCode != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedWasteTypeCode = value;
+					this.SendPropertyChanged("OrderedWasteTypeCode");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderedWasteTypeDesc", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string OrderedWasteTypeDesc
+		{
+			get
+			{
+				return this._OrderedWasteTypeDesc;
+			}
+			set
+			{
+				if ((this._OrderedWasteTypeDesc != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderedWasteTypeDesc = value;
+					this.SendPropertyChanged("OrderedWasteTypeDesc");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompletedWasteTypeCode", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string CompletedWasteTypeCode
+		{
+			get
+			{
+				return this._CompletedWasteTypeCode;
+			}
+			set
+			{
+				if ((this._CompletedWasteTypeCode != value))
+				{
+					this.SendPropertyChanging();
+					this._CompletedWasteTypeCode = value;
+					this.SendPropertyChanged("CompletedWasteTypeCode");
 				}
 			}
 		}

@@ -21,19 +21,21 @@ namespace Zalronia.DataBase
 		
 		private bool _Location;
 		
-		private string _LocationType;
+		private System.Nullable<int> _LocationType;
 		
 		private System.Nullable<long> _MaterialJobId;
 		
-		private System.Nullable<int> _MaterialJobItemId;
+		private System.Nullable<long> _MaterialJobItemId;
 		
-		private System.Nullable<int> _Qty;
+		private System.Nullable<decimal> _Qty;
 		
 		private string _Value;
 		
 		private System.Nullable<System.DateTime> _Created;
 		
 		private System.Nullable<long> _SkipJobId;
+		
+		private bool _InternalRefName;
 		
 		public JobAssociatedTicketNo()
 		{
@@ -111,8 +113,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LocationType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string LocationType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LocationType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LocationType
 		{
 			get
 			{
@@ -147,8 +149,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> MaterialJobItemId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobItemId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> MaterialJobItemId
 		{
 			get
 			{
@@ -165,8 +167,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Qty", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> Qty
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Qty", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> Qty
 		{
 			get
 			{
@@ -233,6 +235,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._SkipJobId = value;
 					this.SendPropertyChanged("SkipJobId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InternalRefName", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool InternalRefName
+		{
+			get
+			{
+				return this._InternalRefName;
+			}
+			set
+			{
+				if ((this._InternalRefName != value))
+				{
+					this.SendPropertyChanging();
+					this._InternalRefName = value;
+					this.SendPropertyChanged("InternalRefName");
 				}
 			}
 		}

@@ -81,7 +81,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<MaterialOrder> _MaterialOrder;
 		
-		private string _ConcreteActuallyDelivered;
+		private System.Nullable<decimal> _ConcreteActuallyDelivered;
 		
 		private byte[] _ConcreteDeclarationSignature;
 		
@@ -97,9 +97,9 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _ConcreteUnauthorisedWater;
 		
-		private System.Nullable<decimal> _ConcreteUncarriedQuantity;
+		private string _ConcreteUncarriedQuantity;
 		
-		private System.Nullable<int> _CustomerFeedbackRating;
+		private System.Nullable<double> _CustomerFeedbackRating;
 		
 		private string _Driver;
 		
@@ -1060,8 +1060,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteActuallyDelivered", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ConcreteActuallyDelivered
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteActuallyDelivered", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ConcreteActuallyDelivered
 		{
 			get
 			{
@@ -1204,8 +1204,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUncarriedQuantity", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> ConcreteUncarriedQuantity
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUncarriedQuantity", DbType="NVarChar(50)", UpdateCheck=UpdateCheck.Never)]
+		public string ConcreteUncarriedQuantity
 		{
 			get
 			{
@@ -1222,8 +1222,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerFeedbackRating", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> CustomerFeedbackRating
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerFeedbackRating", DbType="Float", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<double> CustomerFeedbackRating
 		{
 			get
 			{

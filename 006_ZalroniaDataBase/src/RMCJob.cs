@@ -59,7 +59,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _ActuallyDelivered;
 		
-		private System.Nullable<int> _CustomerFeedbackRating;
+		private System.Nullable<double> _CustomerFeedbackRating;
 		
 		private byte[] _CustomerSignature;
 		
@@ -113,7 +113,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _UnauthorisedWater;
 		
-		private System.Nullable<decimal> _UncarriedQuantity;
+		private string _UncarriedQuantity;
 		
 		private string _Vehicle;
 		
@@ -767,8 +767,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerFeedbackRating", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> CustomerFeedbackRating
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerFeedbackRating", DbType="Float", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<double> CustomerFeedbackRating
 		{
 			get
 			{
@@ -1253,8 +1253,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UncarriedQuantity", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> UncarriedQuantity
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UncarriedQuantity", DbType="NVarChar(50)", UpdateCheck=UpdateCheck.Never)]
+		public string UncarriedQuantity
 		{
 			get
 			{

@@ -111,7 +111,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _CollectedContainerNumberId;
 		
-		private System.Nullable<int> _CustomerFeedbackRating;
+		private System.Nullable<double> _CustomerFeedbackRating;
 		
 		private System.Nullable<int> _DeliveredContainerNumberId;
 		
@@ -1353,8 +1353,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerFeedbackRating", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> CustomerFeedbackRating
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerFeedbackRating", DbType="Float", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<double> CustomerFeedbackRating
 		{
 			get
 			{

@@ -359,7 +359,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _ConcreteUnauthorisedWater;
 		
-		private System.Nullable<decimal> _ConcreteUncarriedQuantity;
+		private string _ConcreteUncarriedQuantity;
 		
 		private System.Nullable<int> _ContractInvoiceTypeId;
 		
@@ -3620,8 +3620,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUncarriedQuantity", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> ConcreteUncarriedQuantity
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUncarriedQuantity", DbType="NVarChar(50)", UpdateCheck=UpdateCheck.Never)]
+		public string ConcreteUncarriedQuantity
 		{
 			get
 			{

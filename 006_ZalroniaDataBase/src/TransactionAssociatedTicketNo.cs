@@ -31,9 +31,9 @@ namespace Zalronia.DataBase
 		
 		private string _LastModifiedBy;
 		
-		private string _LocationType;
+		private System.Nullable<int> _LocationType;
 		
-		private System.Nullable<int> _MaterialJobItemId;
+		private System.Nullable<long> _MaterialJobItemId;
 		
 		private EntityRef<Transaction> _Transaction;
 		
@@ -208,8 +208,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LocationType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string LocationType
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LocationType", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> LocationType
 		{
 			get
 			{
@@ -226,8 +226,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobItemId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> MaterialJobItemId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaterialJobItemId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> MaterialJobItemId
 		{
 			get
 			{

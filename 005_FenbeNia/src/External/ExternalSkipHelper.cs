@@ -275,6 +275,102 @@ namespace FenbeNia.External
             SendAlert(job, "Unexpected Container Number", body, emailTo, dc);
         }
 
+        /// <summary>
+        /// Sets the job's customer charges from the weighbridge tonnages: the tipping net at the
+        /// tipping price for the quantity tipped, and, where the job has a tonnage surcharge rate,
+        /// the surcharge for the weight (or quantity) tipped.
+        /// </summary>
+        public static void ApplyTippingAndSurcharge(SkipJob job, ZalroniaDataContext dc)
+        {
+            if (job.TippPrice != null && job.TippQty != null)
+            {
+                job.TippNet = job.TippPrice * job.TippQty;
+            }
+
+            if (job.Surcharge != null)
+            {
+                SkipJobHelper.CalculateSurcharge(new SkipJobHelper.PriceCalcsOut(), job.Id, Convert.ToString(job.Surcharge), Convert.ToString(job.TippWeight), Convert.ToString(job.TippQty), dc);
+            }
+
+            dc.SubmitChanges();
+        }
+
+        /// <summary>
+        /// Notifies mobileWasteDiffNotificationUsers, where notifications are on, that the driver
+        /// confirmed another waste type than the job was booked with.
+        /// </summary>
+        public static void SendWasteDifferenceNotification(SkipJob job, string confirmedWasteTypeCode, string user, ZalroniaDataContext dc, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcStore)
+        {
+            if (!SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("nottificationsenabled", dc), false))
+            {
+                return;
+            }
+
+            string message = string.Format("Ticket: {0}<br/>Booked waste type: {1}<br/>Confirmed waste type: {2}<br/>Driver: {3}", job.TicketNo, job.WasteTypeConfCode, confirmedWasteTypeCode, job.Driver);
+            foreach (string targetUser in StringHelper.ConvertToList(SettingsHelper.LoadSetting("mobileWasteDiffNotificationUsers", dc), ','))
+            {
+                NotificationHelper.Add(NotificationType.MobileWasteDiff, job.Id.ToString(), null, "Mobile Waste Difference", message, targetUser, user, dc);
+            }
+        }
+
+        /// <summary>
+        /// Notifies mobileCancelledNotificationUsers, where notifications are on, that the driver
+        /// cancelled the job on the handheld, with the cancellation type given.
+        /// </summary>
+        public static void SendMobileCancelledNotification(SkipJob job, string user, ZalroniaDataContext dc, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcStore)
+        {
+            if (!SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("nottificationsenabled", dc), false))
+            {
+                return;
+            }
+
+            var cancellationType = dc.CancellationTypes.FirstOrDefault(c => c.Id == job.MobileCancellationTypeId);
+            string message = string.Format("Ticket: {0}<br/>Cancellation: {1}<br/>Driver: {2}", job.TicketNo, cancellationType != null ? cancellationType.Description : "", job.Driver);
+            foreach (string targetUser in StringHelper.ConvertToList(SettingsHelper.LoadSetting("mobileCancelledNotificationUsers", dc), ','))
+            {
+                NotificationHelper.Add(NotificationType.Cancellation, job.Id.ToString(), null, "Mobile Cancelled", message, targetUser, user, dc);
+            }
+        }
+
+        /// <summary>
+        /// Mails vehiclefewjobsremainemailto when the vehicle's skip and material jobs still open
+        /// on the date come down to vehiclefewjobsremaincount (unset or 0: no mail).
+        /// </summary>
+        public static void SendVehicleFewJobsRemainNotification(int vehicleId, string registration, string driver, DateTime date, ZalroniaDataContext dc)
+        {
+            string emailTo = SettingsHelper.LoadSetting("vehiclefewjobsremainemailto", dc);
+            int fewJobs = (int)ParseHelper.TryParseDouble(SettingsHelper.LoadSetting("vehiclefewjobsremaincount", dc), 0);
+            if (string.IsNullOrEmpty(emailTo) || fewJobs <= 0)
+            {
+                return;
+            }
+
+            int[] open = { (int)JobStatusType.Active, (int)JobStatusType.EnRoute, (int)JobStatusType.OnSite };
+            var schedules = dc.VehicleSchedules.Where(s => s.VehicleId == vehicleId && s.Date == date.Date && s.Active);
+            int remaining = schedules.SelectMany(s => s.SkipJobs).Count(j => !j.Deleted && open.Contains(j.Status))
+                            + schedules.SelectMany(s => s.MaterialJobs).Count(j => !j.Deleted && j.Status != null && open.Contains(j.Status.Value));
+            if (remaining != fewJobs)
+            {
+                return;
+            }
+
+            MailHelper.EmailParameters emailParameters = new MailHelper.EmailParameters()
+            {
+                Type = EmailType.NoAddress,
+                LogMailSend = true,
+                MailMessage = new System.Net.Mail.MailMessage()
+                {
+                    Subject = "Few Jobs Remain: " + registration,
+                    Body = string.Format("Vehicle: {0}<br/>Driver: {1}<br/>Date: {2:d}<br/>Jobs remaining: {3}", registration, driver, date, remaining),
+                    Priority = System.Net.Mail.MailPriority.Normal
+                }
+            };
+
+            MailHelper.AddAddresses(emailParameters.MailMessage.To, emailTo);
+
+            MailHelper.SendMail(emailParameters, dc);
+        }
+
         private static void SendAlert(SkipJob job, string subject, string body, string emailTo, ZalroniaDataContext dc)
         {
             MailHelper.EmailParameters emailParameters = new MailHelper.EmailParameters()

@@ -84,7 +84,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                 mailMessage.Body = content.ToString();
                 WelteBexLogHelper.Log.InfoFormat("Sending mobile error report email to {0}", GetMailAddressCollectionAsString(mailMessage.To));
 
-                var emailAck = MailHelper.SendMail(new MailHelper.EmailParameters { Type = EmailType.HandheldErrorLog, MailMessage = mailMessage, LogMailSend = true, User = user }, dc);
+                var emailAck = MailHelper.SendMail(new MailHelper.EmailParameters { Type = EmailType.Error, MailMessage = mailMessage, LogMailSend = true, User = user }, dc);
 
                 if (emailAck.Sent)
                 {

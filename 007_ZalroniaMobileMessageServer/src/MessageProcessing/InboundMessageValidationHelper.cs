@@ -273,7 +273,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
 
                 if (ProcessedResultsOut.HasMetaData)
                 {
-                    LoggedDataHelper.Log(LogAction.Processed, string.Format("Reprocessing Attempt Requested For {0} Job {1} ({2}) '{3}' ", ProcessedResultsOut.MetaData.TicketTypeIdAsEnum.ToString(), ProcessedResultsOut.MetaData.TicketNumber, ProcessedResultsOut.MetaData.Created, ProcessedResultsOut.OutcomeDescription), messageId: ProcessedResultsOut.MetaData.TicketId, typeOfLogData: ProcessedResultsOut.MessageTypeToLog, user: "WS5User", dc: dc);
+                    LoggedDataHelper.Log(LogAction.Processed, string.Format("Reprocessing Attempt Requested For {0} Job {1} ({2}) '{3}' ", ProcessedResultsOut.MetaData.TicketTypeIdAsEnum.ToString(), ProcessedResultsOut.MetaData.TicketNumber, ProcessedResultsOut.MetaData.Created, ProcessedResultsOut.OutcomeDescription), accountId: null, addressId: null, lookupId: ProcessedResultsOut.MetaData.TicketId, type: ProcessedResultsOut.MessageTypeToLog, user: "WS5User", dc: dc);
                 }
             }
         }
@@ -314,8 +314,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                 LoggedDataHelper.Log(
                     LogAction.MobileMessageFailedEmail,
                     logComment,
-                    messageId: ProcessedResultsOut.MetaData.TicketId,
-                    typeOfLogData: ProcessedResultsOut.MetaData.LogType,
+                    accountId: null, addressId: null, lookupId: ProcessedResultsOut.MetaData.TicketId,
+                    type: ProcessedResultsOut.MetaData.LogType,
                     user: ProcessedResultsOut.MetaData.DriverName, dc: dc);
             }
             else
@@ -323,8 +323,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                 LoggedDataHelper.Log(
                     LogAction.MobileMessageFailedEmail,
                     logComment,
-                    messageId: ProcessedResultsOut.DeviceIdentifier,
-                    typeOfLogData: LogType.DeviceUnknown,
+                    accountId: null, addressId: null, lookupId: ProcessedResultsOut.DeviceIdentifier,
+                    type: LogType.DeviceUnknown,
                     user: ProcessedResultsOut.MetaData.DriverName,
                     dc: dc);
             }

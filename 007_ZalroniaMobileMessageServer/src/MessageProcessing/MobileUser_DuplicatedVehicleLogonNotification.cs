@@ -105,11 +105,11 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                 // The filter restricts delivery to devices on CurrentLoggedOnVehicleId.
                 var mn = new MobileNotification
                 {
-                        Filters = new List<RemoteNotice.Filter> { NotificationHelper.NewFilter(MobileNotificationFilterAttribute.Vehicle, MobileNotificationAttributeFunction.EqualToAny, CurrentLoggedOnVehicleId.ToString()) },
+                        Filters = new List<RemoteNotice.Filter> { NotificationHelper.NewFilter(MobileNotificationFilterAttribute.VehicleId, MobileNotificationAttributeFunction.EqualToAny, CurrentLoggedOnVehicleId.ToString()) },
                         User = NewLoggedOnUser,
                         Title = "Duplicated Logon",
                         Message = MessageBody,
-                        NotificationIcon = MobileNotificationIconType.Egg,
+                        NotificationIcon = MobileNotificationIconType.WARNING,
                         TargetDevices = TargetedDevices.ToString()
 
                 };

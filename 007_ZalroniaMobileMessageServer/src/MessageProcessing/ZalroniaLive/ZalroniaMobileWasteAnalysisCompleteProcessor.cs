@@ -57,11 +57,11 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive
                 {
                     switch (theTicketType)
                     {
-                        case WasteAnalysisTicketTypes.SkipJob:
+                        case WasteAnalysisTicketTypes.ZalronialiveSkip:
                             WasteAnalysisComplete_FromASkipTicket(m, dc, mc);
                             break;
                         
-                        case WasteAnalysisTicketTypes.WeighbridgeTicket:
+                        case WasteAnalysisTicketTypes.Weighbridge:
                             WasteAnalysisComplete_FromAWeighbridgeTicket(m, dc, mc);
                             break;
                     }
@@ -225,11 +225,11 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive
             }
 
             //if the job is still active change transactions - this is not always the case, for example, if this is a returned load
-            if (weighbridgeJob.Status == (int)ModelLocalJobStatus.Active && (!string.IsNullOrEmpty(weighbridgeJob.WasteAllocation) || !string.IsNullOrEmpty(weighbridgeJob.BulkyItem)))
+            if (weighbridgeJob.Status == (int)JobStatusType.Active && (!string.IsNullOrEmpty(weighbridgeJob.WasteAllocation) || !string.IsNullOrEmpty(weighbridgeJob.BulkyItem)))
             {
                 TransactionWeighbridgeHelper.AssociateWeighbridgeWasteAnalyzerComponents(weighbridgeJob.Id, message.UserName, dc);
 
-                if (weighbridgeJob.SkipJob != null && weighbridgeJob.SkipJob.Status == (int)ModelLocalJobStatus.Active)
+                if (weighbridgeJob.SkipJob != null && weighbridgeJob.SkipJob.Status == (int)JobStatusType.Active)
                 {
                     // Only the undeleted Filled transaction of the skip ticket receives the waste
                     // components.
@@ -239,7 +239,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive
                         TransactionSkipHelper.CreateWasteAnalysisComponents(theTran, weighbridgeJob.SkipJob, message.UserName, dc);
                     }
                 }
-                else if (weighbridgeJob.MaterialJob != null && weighbridgeJob.MaterialJob.Status == (int)ModelLocalJobStatus.Active)
+                else if (weighbridgeJob.MaterialJob != null && weighbridgeJob.MaterialJob.Status == (int)JobStatusType.Active)
                 {
                     // Only the undeleted MaterialJob transaction of the material ticket receives
                     // the waste components.

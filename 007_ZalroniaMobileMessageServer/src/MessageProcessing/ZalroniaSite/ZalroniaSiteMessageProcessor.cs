@@ -172,26 +172,26 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                         ,   items:                  items
                         ,   status:                 JobStatusType.Complete
                         ,   date:                   date
+                        ,   shortNotes:             ""
+                        ,   notes:                  ""
                         ,   vehicle:                ""
-                        ,   driver:                 ""
-                        ,   loadsOrdered:           ""
                         ,   loadSize:               order.MaterialOrder.LoadSize
-                        ,   totalQty:               null
-                        ,   orderedQty:             null
-                        ,   deliveredQty:           null
-                        ,   collectedQty:           null
-                        ,   plotAreaIds:            null
-                        ,   qtyDelivered:           false
+                        ,   qty:                    null
+                        ,   tax:                    null
+                        ,   nett:                   null
+                        ,   vatt:                   null
+                        ,   total:                  null
+                        ,   minMaxPriceAdjusted:    false
                         ,   outletCode:             m.OutletCode
-                        ,   supplierCode:           haulier != null ? haulier.Code : ""
-                        ,   username:               m.Username
-                        ,   supplierDeliveryDocket: order.CustomerOrderNo
-                        ,   haulierOrderNo:         ""
-                        ,   supplierRef:            ""
+                        ,   haulierCode:            haulier != null ? haulier.Code : ""
+                        ,   user:                   m.Username
+                        ,   custOrderNo:            order.CustomerOrderNo
+                        ,   vehicleTypeCode:        null
                         ,   haulierRef:             ""
-                        ,   driverID:                 null
-                        ,   zalroniaDataContext:   dc
-                        ,   priceBandingData:       null
+                        ,   driver:                 ""
+                        ,   driverId:               null
+                        ,   dc:                     dc
+                        ,   priceBandingId:         null
                         );
 
                 // Loaded again by the returned id so the times, signatures and source set below
@@ -251,26 +251,26 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                             {
                                 //Do not schedule, just set status to link to the mobile site handheld.
                                 job2.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
-                                job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Delivered.ToInt32();
+                                job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete.ToInt32();
                             }
                             else
                             {
                                 if (mobileVehicle.ScheduleMaterials)
                                 {
                                     job2.Source = Zalronia.Core.MaterialJobSources.MobileWeighbridgeScheduled.ToInt32();
-                                    job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.CollectedDespatched.ToInt32();
+                                    job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnRouteToDeliver.ToInt32();
                                 }
                                 else
                                 {
                                     job2.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
-                                    job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Delivered.ToInt32();
+                                    job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete.ToInt32();
                                 }
                             }
                         }
                         else
                         {
                             job2.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
-                            job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Delivered.ToInt32();
+                            job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete.ToInt32();
                         }
                     }
                     else
@@ -331,7 +331,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                     {
                         //It was not scheduled succsfully.
                         job2.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
-                        job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Delivered.ToInt32();
+                        job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete.ToInt32();
                     }
                 }
 

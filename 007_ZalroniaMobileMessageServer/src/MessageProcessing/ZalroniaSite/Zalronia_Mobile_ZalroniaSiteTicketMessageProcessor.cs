@@ -361,26 +361,26 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                                 else
                                 {
                                     job.Source = (int)MaterialJobSources.Mobile_Site_Delivery;
-                                    job.StatusMobile = (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.AwaitingReturn;
+                                    job.StatusMobile = (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnDeliverSite;
                                 }
                             }
                             else
                             {
                                 job.Source = (int)MaterialJobSources.Mobile_Site_Delivery;
-                                job.StatusMobile = (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.AwaitingReturn;
+                                job.StatusMobile = (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnDeliverSite;
                             }
                         }
                         else
                         {
                             //Continue as before with MobileSiteDelivery
                             job.Source = (int)MaterialJobSources.Mobile_Site_Delivery;
-                            job.StatusMobile = (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.AwaitingReturn;
+                            job.StatusMobile = (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnDeliverSite;
                         }
                     }
                     else
                     {
                         job.Source = (int)MaterialJobSources.Mobile_Site_Delivery;
-                        job.StatusMobile = (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.AwaitingReturn;
+                        job.StatusMobile = (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnDeliverSite;
                     }
 
                     //Add this to the job
@@ -419,7 +419,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                         if (jobSchedule == null || jobSchedule.Assigned == false)
                         {
                             job.Source = (int)MaterialJobSources.Mobile_Site_Delivery;
-                            job.StatusMobile = (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.AwaitingReturn;
+                            job.StatusMobile = (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnDeliverSite;
                         }
                         // Saves either the scheduling result or the fallback source and status.
                         dc.SubmitChanges();

@@ -21,7 +21,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.Banksman
         public long? MaterialJobId { get; set; }
         public long? WeighbridgeJobId { get; set; }
 
-        public DateTime? CompletionTimestamp { get; set; }
+        public DateTime CompletionTimestamp { get; set; }
 
         /// <summary>
         /// Comma-separated exception ids; where given, the first one is recorded in place of

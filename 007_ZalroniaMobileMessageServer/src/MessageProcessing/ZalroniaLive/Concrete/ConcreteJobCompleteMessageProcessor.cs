@@ -487,7 +487,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
                     // No SubmitChanges follows directly. The new status is persisted by whatever
                     // submits next, which is either the audit log call or the notification helper,
                     // both given dc.
-                    concreteJob.StatusMobile = (int)Common.External.ExternalConcreteJobHelper.ConcreteHandheldStatus.MobileComplete;
+                    concreteJob.StatusMobile = (int)Common.External.ExternalConcreteJobHelper.ConcreteHandheldStatus.Complete;
 
                     // Audit Change to StatusMobile...
                     string newStatusMobile = Enum.GetName(typeof(Common.External.ExternalConcreteJobHelper.ConcreteHandheldStatus), concreteJob.StatusMobile);
@@ -542,8 +542,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
                 // StatusMobile must have a value, because .Value throws InvalidOperationException
                 // when it is null. The gate uses the handheld status, unlike the material path,
                 // which uses Status.
-                if (rmcJob.StatusMobile.Value != (int)Common.External.ExternalConcreteJobHelper.ConcreteHandheldStatus.Delivered
-                && rmcJob.StatusMobile.Value != (int)Common.External.ExternalConcreteJobHelper.ConcreteHandheldStatus.MobileComplete
+                if (rmcJob.StatusMobile.Value != (int)Common.External.ExternalConcreteJobHelper.ConcreteHandheldStatus.Complete
+                && rmcJob.StatusMobile.Value != (int)Common.External.ExternalConcreteJobHelper.ConcreteHandheldStatus.Complete
                 && rmcJob.StatusMobile.Value != (int)Common.External.ExternalConcreteJobHelper.ConcreteHandheldStatus.Cancelled
                 )
                 {
@@ -927,7 +927,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
                     // StatusMobile is MobileComplete, which the gate at the top rejects, so a
                     // repeat completion is ignored.
                     rmcJob.Status = (int)Zalronia.Core.JobStatusType.Delivered;
-                    rmcJob.StatusMobile = (int)Common.External.ExternalConcreteJobHelper.ConcreteHandheldStatus.MobileComplete;
+                    rmcJob.StatusMobile = (int)Common.External.ExternalConcreteJobHelper.ConcreteHandheldStatus.Complete;
 
                     // Audit Change to StatusMobile...
                     string newStatusMobile = Enum.GetName(typeof(Common.External.ExternalConcreteJobHelper.ConcreteHandheldStatus), rmcJob.StatusMobile);
@@ -1081,7 +1081,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
                                 // Build Email and Send it....
                                 FenbeNia.MailHelper.EmailParameters eParams = new FenbeNia.MailHelper.EmailParameters()
                                 {
-                                    Type = Zalronia.Core.EmailType.RMCJobMobileComplete,
+                                    Type = Zalronia.Core.EmailType.RMCTicket,
                                     ToAddressString = FenbeNia.MailHelper.GetMailAddressCollectionAsString(e.EmailAddresses),
                                     User = "Zalronia External App Service",
                                     LogMailSend = true,
@@ -1173,7 +1173,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
                                 // Build Email and Send it....
                                 FenbeNia.MailHelper.EmailParameters eParams = new FenbeNia.MailHelper.EmailParameters()
                                 {
-                                    Type = Zalronia.Core.EmailType.MaterialJobDelivered,
+                                    Type = Zalronia.Core.EmailType.MaterialTicket,
                                     ToAddressString = FenbeNia.MailHelper.GetMailAddressCollectionAsString(e.EmailAddresses),
                                     User = "Zalronia External App Service",
                                     LogMailSend = true,

@@ -54,8 +54,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
                             s.VehicleId == requestedVehicle.Id && s.Date >= System.DateTime.Today && s.Active);
                 foreach (var schedule in schedulesToProcess)
                 {
-                    var rmcJobs = schedule.RMCJobs.Where(s => !s.Deleted && (s.Status == (int)ZalroniaConstants.JobStatus.Pending || s.Status == ScheduledJobStatus || s.Status == (int)ZalroniaConstants.JobStatus.OnRoute || s.Status == (int)ZalroniaConstants.JobStatus.InProgress)).ToList();
-                    var materialJobs = schedule.MaterialJobs.Where(s => !s.Deleted && (s.Status == (int)ZalroniaConstants.JobStatus.Pending || s.Status == ScheduledJobStatus || s.Status == (int)ZalroniaConstants.JobStatus.OnRoute || s.Status == (int)ZalroniaConstants.JobStatus.InProgress) && s.MaterialJobItems.Any(a => !a.Deleted && a.Product != null && a.Product.RMCProduct != null && a.Product.RMCProduct.AggregateTypeId != null)).ToList();
+                    var rmcJobs = schedule.RMCJobs.Where(s => !s.Deleted && (s.Status == (int)Zalronia.Core.JobStatusType.Pending || s.Status == ScheduledJobStatus || s.Status == (int)Zalronia.Core.JobStatusType.EnRoute || s.Status == (int)Zalronia.Core.JobStatusType.InProgress)).ToList();
+                    var materialJobs = schedule.MaterialJobs.Where(s => !s.Deleted && (s.Status == (int)Zalronia.Core.JobStatusType.Pending || s.Status == ScheduledJobStatus || s.Status == (int)Zalronia.Core.JobStatusType.EnRoute || s.Status == (int)Zalronia.Core.JobStatusType.InProgress) && s.MaterialJobItems.Any(a => !a.Deleted && a.Product != null && a.Product.RMCProduct != null && a.Product.RMCProduct.AggregateTypeId != null)).ToList();
                     if (rmcJobs.Count > 0 || materialJobs.Count > 0)
                     {
                         WelteBexLogHelper.Log.InfoFormat("Sending Concrete Jobs for vehicle {0} on {1:dd/MM/yyyy} to device {2}. (VehicleScheduleId: {3})",

@@ -35,7 +35,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
                     case MessageBase.InboundMessageBase_Concrete.MatOrRMCDBStorageType.RMC:
                         ProcessIfRMCJob(message, user, dc, dcStore, mc);
                         break;
-                    case MessageBase.InboundMessageBase_Concrete.MatOrRMCDBStorageType.Material:
+                    case MessageBase.InboundMessageBase_Concrete.MatOrRMCDBStorageType.Materials:
                         ProcessIfMaterialJob(message, user, dc, dcStore, mc);
                         break;
                     default:
@@ -55,7 +55,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
             message.rmcJob.MobileReceived = true;
             if (message.rmcJob.Status != CompletedJobStatus && message.rmcJob.Status != CancelledJobStatus)
             {
-                if (!message.rmcJob.StatusMobile.HasValue || message.rmcJob.StatusMobile.Value != LockedHandheldStatus || (message.rmcJob.Status.Value == (int)ZalroniaConstants.JobStatus.InProgress && (int)message.ConcreteHandheldStatus == LockedHandheldStatus))
+                if (!message.rmcJob.StatusMobile.HasValue || message.rmcJob.StatusMobile.Value != LockedHandheldStatus || (message.rmcJob.Status.Value == (int)Zalronia.Core.JobStatusType.InProgress && (int)message.ConcreteHandheldStatus == LockedHandheldStatus))
                 {
                     if (!string.IsNullOrEmpty(message.DriverName))
                     {
@@ -67,28 +67,28 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
                     {
                         switch (message.ConcreteHandheldStatus)
                         {
-                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.Pending:
-                                message.rmcJob.Status = (int)ZalroniaConstants.JobStatus.Pending;
+                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.NEW:
+                                message.rmcJob.Status = (int)Zalronia.Core.JobStatusType.Pending;
                                 break;
-                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.OnRoute:
-                                message.rmcJob.Status = (int)ZalroniaConstants.JobStatus.OnRoute;
+                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.ENROUTETOFILL:
+                                message.rmcJob.Status = (int)Zalronia.Core.JobStatusType.EnRoute;
                                 if (message.Timestamp.HasValue) message.rmcJob.TimeOnRouteToCollect = message.Timestamp.Value;
                                 break;
-                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.Loaded:
-                                message.rmcJob.Status = (int)ZalroniaConstants.JobStatus.InProgress;
+                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.ATPLANT:
+                                message.rmcJob.Status = (int)Zalronia.Core.JobStatusType.InProgress;
                                 if (message.Timestamp.HasValue) message.rmcJob.TimeOnCollectSite = message.Timestamp.Value;
                                 break;
-                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.On_Route_Deliver:
-                                message.rmcJob.Status = (int)ZalroniaConstants.JobStatus.OnRoute;
+                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.ENROUTE:
+                                message.rmcJob.Status = (int)Zalronia.Core.JobStatusType.EnRoute;
                                 if (message.Timestamp.HasValue) message.rmcJob.TimeOnRouteToDeliver = message.Timestamp.Value;
                                 RMCJobHelper.SendJobHandheldOnRouteEmail(message.rmcJob, dc);
                                 break;
-                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.At_Pump:
-                                message.rmcJob.Status = (int)ZalroniaConstants.JobStatus.InProgress;
+                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.NotUsed:
+                                message.rmcJob.Status = (int)Zalronia.Core.JobStatusType.InProgress;
                                 if (message.Timestamp.HasValue) message.rmcJob.TimeOnDeliverSite = message.Timestamp.Value;
                                 break;
-                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.Pouring:
-                                message.rmcJob.Status = (int)ZalroniaConstants.JobStatus.InProgress;
+                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.POURING:
+                                message.rmcJob.Status = (int)Zalronia.Core.JobStatusType.InProgress;
                                 if (message.Timestamp.HasValue) message.rmcJob.TimeStartPour = message.Timestamp.Value;
                                 break;
                             case ExternalConcreteJobHelper.ConcreteHandheldStatus.Cancelled:
@@ -143,28 +143,28 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
                     {
                         switch (handheldStatus)
                         {
-                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.Pending:
-                                message.materialJob.Status = (int)ZalroniaConstants.JobStatus.Pending;
+                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.NEW:
+                                message.materialJob.Status = (int)Zalronia.Core.JobStatusType.Pending;
                                 break;
-                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.OnRoute:
-                                message.materialJob.Status = (int)ZalroniaConstants.JobStatus.OnRoute;
+                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.ENROUTETOFILL:
+                                message.materialJob.Status = (int)Zalronia.Core.JobStatusType.EnRoute;
                                 if (message.Timestamp.HasValue) message.materialJob.TimeOnRouteToCollect = message.Timestamp.Value;
                                 break;
-                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.Loaded:
-                                message.materialJob.Status = (int)ZalroniaConstants.JobStatus.InProgress;
+                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.ATPLANT:
+                                message.materialJob.Status = (int)Zalronia.Core.JobStatusType.InProgress;
                                 if (message.Timestamp.HasValue) message.materialJob.TimeOnCollectSite = message.Timestamp.Value;
                                 break;
-                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.On_Route_Deliver:
-                                message.materialJob.Status = (int)ZalroniaConstants.JobStatus.OnRoute;
+                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.ENROUTE:
+                                message.materialJob.Status = (int)Zalronia.Core.JobStatusType.EnRoute;
                                 if (message.Timestamp.HasValue) message.materialJob.TimeOnRouteToDeliver = message.Timestamp.Value;
                                 Common.MaterialJobHelper.SendJobHandheldOnRouteEmail(message.materialJob, dc);
                                 break;
-                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.At_Pump:
-                                message.materialJob.Status = (int)ZalroniaConstants.JobStatus.InProgress;
+                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.NotUsed:
+                                message.materialJob.Status = (int)Zalronia.Core.JobStatusType.InProgress;
                                 if (message.Timestamp.HasValue) message.materialJob.TimeOnDeliverSite = message.Timestamp.Value;
                                 break;
-                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.Pouring:
-                                message.materialJob.Status = (int)ZalroniaConstants.JobStatus.InProgress;
+                            case ExternalConcreteJobHelper.ConcreteHandheldStatus.POURING:
+                                message.materialJob.Status = (int)Zalronia.Core.JobStatusType.InProgress;
                                 if (message.Timestamp.HasValue) message.materialJob.ConcreteTimeStartPour = message.Timestamp.Value;
                                 break;
                             case ExternalConcreteJobHelper.ConcreteHandheldStatus.Cancelled:

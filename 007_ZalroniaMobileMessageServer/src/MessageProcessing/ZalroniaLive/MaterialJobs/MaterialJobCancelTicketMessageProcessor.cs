@@ -44,9 +44,10 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                 switch (materialHandHeldStatus)
                 {
                     case ExternalMaterialJobHelper.MaterialHandHeldStatuses.New:
-                    case ExternalMaterialJobHelper.MaterialHandHeldStatuses.Active:
-                    case ExternalMaterialJobHelper.MaterialHandHeldStatuses.EnRoute:
-                    case ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnSite:
+                    case ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnRouteToCollect:
+                    case ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnCollectSite:
+                    case ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnRouteToDeliver:
+                    case ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnDeliverSite:
                         // Cancellation
 
                         var cancellationType = dc.CancellationTypes.SingleOrDefault(c => c.Id == message.CancellationTypeId);
@@ -127,7 +128,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                         // The enum's numeric value goes through its "d" string form back into an
                         // int, which gives the same number as a direct cast.
                         materialJob.Status = Convert.ToInt32((JobStatusType.MobileCancelled).ToString("d"));
-                        materialJob.StatusMobile = Convert.ToInt32((ExternalMaterialJobHelper.MaterialHandHeldStatuses.MobileCancelled).ToString("d"));
+                        materialJob.StatusMobile = Convert.ToInt32((ExternalMaterialJobHelper.MaterialHandHeldStatuses.Cancelled).ToString("d"));
                         // The cancellation time and completion time are both set to the device's
                         // TimeComplete.
                         materialJob.CancelledMobileTime = message.TimeComplete;
@@ -162,7 +163,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                 deassignmessage.VehicleRegistration = "";
                 deassignmessage.TicketNumber = materialJob.TicketNo;
 
-                MobileDeviceHelper.SendMessageToDevices(deassignmessage, dc, mc, ApplicationType.Mobile);
+                MobileDeviceHelper.SendMessageToDevices(deassignmessage, dc, mc, ApplicationType.ZalroniaLiveMaterials);
             }
             else
             {

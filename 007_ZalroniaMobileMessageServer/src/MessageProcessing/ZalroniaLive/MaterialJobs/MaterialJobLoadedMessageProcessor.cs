@@ -31,13 +31,13 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
             bool bAutoCompleteMaterialTicket = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("wbautocompletematerialticket", dc));
             // A job whose handheld status is already Loaded is skipped entirely, so a resent
             // message does not add payments, exceptions or ticket references a second time.
-            if (aMaterialJob != null && aMaterialJob.StatusMobile != Convert.ToInt32(ExternalMaterialJobHelper.MaterialHandHeldStatuses.Loaded.ToString("d")))
+            if (aMaterialJob != null && aMaterialJob.StatusMobile != Convert.ToInt32(ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnCollectSite.ToString("d")))
             {
                 // Jobs that are still Scheduled or InField are processed only when the
                 // auto-complete setting is on. Every other status is always processed. A null job
                 // is never processed.
-                if (aMaterialJob != null && ((aMaterialJob.Status != Convert.ToInt32(MaterialJobStatus.Scheduled.ToString("d"))
-                                              && aMaterialJob.Status != Convert.ToInt32(MaterialJobStatus.InField.ToString("d")))
+                if (aMaterialJob != null && ((aMaterialJob.Status != Convert.ToInt32(JobStatusType.Scheduled.ToString("d"))
+                                              && aMaterialJob.Status != Convert.ToInt32(MaterialJobStatus.OnDeliveryRoute.ToString("d")))
                                              || bAutoCompleteMaterialTicket))
                 {
                     aMaterialJob.DriverHandheldActual = message.DriverActualName;
@@ -48,9 +48,9 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                     aMaterialJob.StatusMobile = Convert.ToInt32(ExternalMaterialJobHelper.GetMaterialHandHeldStatuses(message.StatusMobile).ToString("d"));
                     switch (aMaterialJob.StatusMobile)
                     {
-                        case (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.Loaded:  //Loaded
+                        case (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnCollectSite:  //Loaded
                             {
-                                aMaterialJob.Status = Convert.ToInt32(MaterialJobStatus.Loaded.ToString("d"));
+                                aMaterialJob.Status = Convert.ToInt32(JobStatusType.Loaded.ToString("d"));
                                 // This first submit saves the Loaded status before the exceptions,
                                 // log entry, signatures and payments are handled. A later failure
                                 // therefore does not roll the status back.
@@ -179,7 +179,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                                                         ? aMaterialJob.MaterialJobItems[0].Id
                                                         : (long?)null,
                                                     Location = false,
-                                                    LocationType = LocationType.None.ToInt32(),
+                                                    LocationType = LocationType._Null.ToInt32(),
                                                     Created = DateTime.Now,
                                                     CreatedBy = "Handheld",
                                                     Value = reference,
@@ -270,7 +270,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                                     // non-deleted items with a product whose code is not empty and
                                     // is not "partload" (compared lowercase) are summed. Items
                                     // with a null quantity add nothing to Sum.
-                                    aAllowedDifferenceDecimal = SettingsHelper.LoadSetting("materialweightdiffwarningpercent", dc).ToDecimal().Value / 100;
+                                    aAllowedDifferenceDecimal = SettingsHelper.LoadSetting("materialweightdiffwarningpercent", dc).ToNullDecimal().Value / 100;
                                     aOriginalQty = aMaterialJob.MaterialJobItems.Where(x => x.Deleted == false && x.ProductId.HasValue && ((!string.IsNullOrEmpty(x.Product.Code) && x.Product.Code.ToLower() != "partload"))).Sum(a => a.QtyRecorded);
                                     aNewQty = aMaterialJob.MaterialJobItems.Where(x => x.Deleted == false && x.ProductId.HasValue && ((!string.IsNullOrEmpty(x.Product.Code) && x.Product.Code.ToLower() != "partload"))).Sum(a => a.Qty);
                                 }
@@ -327,7 +327,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
             // Each exception is saved as a Loading exception, attributed to "AppService".
             foreach (JobExceptionData aJobException in jobExceptionList)
             {
-                JobHelper.SaveJobExceptionData(id, aJobException.ExceptionTypeId, aJobException.Feedback, JobExceptionType.Loading, jobType, "AppService", dc);
+                JobHelper.SaveJobExceptionData(id, aJobException.ExceptionTypeId, aJobException.Feedback, JobExceptionType.Zalronia_ZalroniaLiveMaterialJob_Mobile_Loaded, jobType, "AppService", dc);
             }
         }
 
@@ -398,7 +398,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                         MaterialJobId = aMaterialItem.MaterialJob.Id,
                         MaterialJobItemId = aMaterialItem.Id,
                         Location = false,
-                        LocationType = LocationType.None.ToInt32(),
+                        LocationType = LocationType._Null.ToInt32(),
                         Created = (DateTime)message.TimeOnRouteToUnloading,
                         CreatedBy = "Handheld",
                         Value = aValue,
@@ -470,8 +470,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                     // their original prices.
                     if (!aMaterialItem.MaterialJob.MaterialOrder.CashSale && aMaterialItem.Qty != aMaterialItem.QtyRecorded)
                     {
-                        MaterialItemPriceHelper.CalculateMaterialJobItem(aMaterialItem, dc: dc);
-                        LogHelper.Log(LogAction.Edit, "Prices recalculated when message received from handheld as qty recorded is different", id: aMaterialItem.Id.ToString(), type: LogType.MaterialJobItemPriceRecalc, dc: dc);
+                        MaterialItemPriceHelper.CalculateMaterialJobItem(aMaterialItem, null, dc);
+                        LogHelper.Log(LogAction.Edit, "Prices recalculated when message received from handheld as qty recorded is different", lookupId: aMaterialItem.Id.ToString(), type: LogType.MaterialJobItemPriceRecalc, dc: dc);
                     }
                 }
             }

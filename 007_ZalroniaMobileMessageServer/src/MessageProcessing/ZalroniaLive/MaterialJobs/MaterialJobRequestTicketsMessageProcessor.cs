@@ -45,7 +45,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
 
                     if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("MobileMaterialSendQuestonaireResults", dc), false))
                     {
-                        ExternalMQQuestionnaireHelper.SendAllCurrent_QuestionaireResultAndResultItems(requestedVehicle.Registration, requestedVehicle.Id, QuestionnaireType.BEFORE_WEIGH, "", dc, mc);
+                        ExternalMQQuestionnaireHelper.SendAllCurrent_QuestionaireResultAndResultItems(requestedVehicle.Registration, requestedVehicle.Id, QuestionnaireType.Weighbridge, "", dc, mc);
                     }
                 }
 

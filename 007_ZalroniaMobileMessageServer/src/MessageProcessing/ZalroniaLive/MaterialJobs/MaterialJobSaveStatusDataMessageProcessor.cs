@@ -40,7 +40,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                     materialJob.Status != (int)MaterialJobHelper.Statuses.Invoiced) || wbautocompletematerialticket)) //Exclude Jobs no longer pending anyway
                 {
                     //UPDATE MATERIAL JOB STATUS
-                    var mobileStatus = ExternalMaterialJobHelper.MaterialHandHeldStatuses.unknown;
+                    var mobileStatus = ExternalMaterialJobHelper.MaterialHandHeldStatuses.Unknown;
 
                     if (!string.IsNullOrWhiteSpace(message.StatusMobile))
                     {
@@ -53,17 +53,17 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                         }
                         catch
                         {
-                            mobileStatus = ExternalMaterialJobHelper.MaterialHandHeldStatuses.unknown;
+                            mobileStatus = ExternalMaterialJobHelper.MaterialHandHeldStatuses.Unknown;
                         }
                     }
                     else
                     {
-                        mobileStatus = ExternalMaterialJobHelper.MaterialHandHeldStatuses.unknown;
+                        mobileStatus = ExternalMaterialJobHelper.MaterialHandHeldStatuses.Unknown;
                     }
 
                     //Only update if the Job has not been completed
-                    if ( !materialJob.StatusMobile.HasValue || (materialJob.StatusMobile.Value != (int) ExternalMaterialJobHelper.MaterialHandHeldStatuses.complete
-                                                                || (materialJob.StatusMobile.Value == (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.complete && mobileStatus == ExternalMaterialJobHelper.MaterialHandHeldStatuses.complete)))
+                    if ( !materialJob.StatusMobile.HasValue || (materialJob.StatusMobile.Value != (int) ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete
+                                                                || (materialJob.StatusMobile.Value == (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete && mobileStatus == ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete)))
                     {
                         materialJob.DriverHandheldActual = message.DriverActual;
                         materialJob.Driver = message.DriverActual;
@@ -78,21 +78,21 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                         {
                             switch (mobileStatus)
                             {
-                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.pending:
+                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.New:
                                     materialJob.Status = (int) MaterialJobHelper.Statuses.Open;
                                     break;
 
-                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.onSiteToCollect:
+                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnCollectSite:
                                     materialJob.Status = (int) MaterialJobHelper.Statuses.InProgress;
                                     materialJob.TimeOnCollectSite = message.StatusUpdatedTimestamp;
                                     break;
 
-                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.onSiteToDeliver:
+                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnDeliverSite:
                                     materialJob.Status = (int) MaterialJobHelper.Statuses.InProgress;
                                     materialJob.TimeOnDeliverSite = message.StatusUpdatedTimestamp;
                                     break;
 
-                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.onRouteToCollect:
+                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnRouteToCollect:
                                     materialJob.Status = (int) MaterialJobHelper.Statuses.Started;
                                     materialJob.TimeOnRouteToCollect = message.StatusUpdatedTimestamp;
 
@@ -103,12 +103,12 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                                     MaterialJobHelper.SendJobHandheldOnRouteEmail(materialJob, dc);
                                     break;
 
-                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.onRouteToDeliver:
+                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnRouteToDeliver:
                                     materialJob.Status = (int) MaterialJobHelper.Statuses.Started;
                                     materialJob.TimeOnRouteToDeliver = message.StatusUpdatedTimestamp;
                                     break;
 
-                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.cancelled:
+                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.Cancelled:
                                     materialJob.Status = (int) MaterialJobHelper.Statuses.Cancelled;
                                     materialJob.CancelledMobileTime = message.StatusUpdatedTimestamp;
 
@@ -118,7 +118,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
 
                                 // A handheld complete leaves the office status unchanged, and
                                 // unknown has no case, so it only updates StatusMobile.
-                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.complete:
+                                case ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete:
                                     break;
                             }
                         }

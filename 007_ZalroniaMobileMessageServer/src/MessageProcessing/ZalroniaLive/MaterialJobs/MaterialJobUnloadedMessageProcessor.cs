@@ -43,7 +43,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
 
             // A job already marked Completed or Deleted on the handheld is left untouched, so a
             // repeated unloaded message does not complete it again or resend notifications.
-            if (job.StatusMobile != (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.Completed && job.StatusMobile != (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.Deleted)
+            if (job.StatusMobile != (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete && job.StatusMobile != (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.Deleted)
             {
                 // Allocated or Dispatched jobs are completed here only when the
                 // "wbautocompletematerialticket" setting is on (default false); any other status
@@ -57,7 +57,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                     job.StatusMobile = Convert.ToInt32(ExternalMaterialJobHelper.GetMaterialHandHeldStatuses(message.StatusMobile).ToString("d"));
                     // This throw comes before the first SubmitChanges, so none of the changes made
                     // so far in this method reach the database from here.
-                    if (job.StatusMobile != Convert.ToInt32(ExternalMaterialJobHelper.MaterialHandHeldStatuses.Completed.ToString("d")))
+                    if (job.StatusMobile != Convert.ToInt32(ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete.ToString("d")))
                     {
                         throw new Exception(String.Format("MaterialJobUnloadedMessageProcessor Unexpected StatusMobile {0}", message.StatusMobile));
                     }
@@ -200,7 +200,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                                         MaterialJobId = job.Id,
                                         MaterialJobItemId = job.MaterialJobItems?.Count == 1 ? job.MaterialJobItems[0].Id : new long?(),
                                         Location = true,
-                                        LocationType = LocationType.MaterialJob.ToInt32(),
+                                        LocationType = LocationType.Unloading.ToInt32(),
                                         Created = DateTime.Now,
                                         CreatedBy = "Handheld",
                                         Value = reference,
@@ -329,7 +329,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                     if (!string.IsNullOrWhiteSpace(SettingsHelper.LoadSetting("materialweightdiffwarningpercent", dc)))
                     {
                         // The setting is a percentage, so 5 gives 0.05.
-                        threshold = SettingsHelper.LoadSetting("materialweightdiffwarningpercent", dc).ToDecimal().Value / 100;
+                        threshold = SettingsHelper.LoadSetting("materialweightdiffwarningpercent", dc).ToNullDecimal().Value / 100;
                         // Part-load lines, deleted lines and lines without a product code are left
                         // out of both totals.
                         totalQtyRecorded = job.MaterialJobItems.Where(x => !x.Deleted && (x.ProductId.HasValue && !string.IsNullOrEmpty(x.Product.Code) && x.Product.Code.ToLower() != "partload")).Sum(a => a.QtyRecorded);
@@ -373,7 +373,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
         {
             foreach (JobExceptionData aJobError in jobExceptionList)
             {
-                JobHelper.SaveJobExceptionData(id, aJobError.ExceptionTypeId, aJobError.Feedback, Core.JobExceptionType.End, jobType, "AppService", dc);
+                JobHelper.SaveJobExceptionData(id, aJobError.ExceptionTypeId, aJobError.Feedback, Core.JobExceptionType.Zalronia_ZalroniaLiveMaterialJob_Mobile_Unloaded, jobType, "AppService", dc);
             }
         }
 
@@ -441,7 +441,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
 
                             MailHelper.EmailParameters emailTemplate = new MailHelper.EmailParameters()
                             {
-                                Type = EmailType.External,
+                                Type = EmailType.Customer,
                                 ToAddressString = MailHelper.GetMailAddressCollectionAsString(e.EmailAddresses),
                                 User = "Zalronia External App Service",
                                 LogMailSend = true,
@@ -535,7 +535,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                             Qty = aUnloadedMaterialItem.UnloadedQuantity,
                             MaterialJobId = matJob.MaterialJobId,
                             MaterialJobItemId = matJob.Id,
-                            LocationType = LocationType.MaterialJob.ToInt32()
+                            LocationType = LocationType.Unloading.ToInt32()
                         };
                         dc.JobAssociatedTicketNos.InsertOnSubmit(jobAssTicket);
 

@@ -15,7 +15,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
         /// Jobs in these statuses keep their disposal outlet. Both Status and StatusMobile are
         /// checked, so a block on either one stops the change.
         /// </summary>
-        static readonly int[] prohibitedStatuses =  new int[] { (int)JobStatusType.Deleted, (int)JobStatusType.Cancelled, (int)JobStatusType.WeighbridgeComplete };
+        static readonly int?[] prohibitedStatuses = new int?[] { (int)JobStatusType.Deleted, (int)JobStatusType.Cancelled, (int)JobStatusType.WeighbridgeComplete };
 
         /// <summary>
         /// Sets the job's tipping outlet from the handheld. Each outcome is added to sb, which is

@@ -10,6 +10,7 @@ using Zalronia.Core;
 using Zalronia.DataBase;
 using Zalronia.Reporting;
 using ZalroniaStoreDatabase;
+using SkipJobType = Zalronia.Core.Modules.Skip.JobType;
 using System;
 using System.Collections.Generic;
 using System.Data.Linq;
@@ -35,7 +36,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
         // Mobile Complete and Complete jobs are already completed.
         // Cancelled jobs must not be processed, as completing a cancelled job could cause further problems.
         // Deleted jobs must be in this list as well.
-        static readonly int[] prohibitedStatuses = new int[] {(int)JobStatusType.MobileComplete, (int)JobStatusType.Complete, (int)JobStatusType.Cancelled, (int)JobStatusType.Deleted};
+        static readonly int?[] prohibitedStatuses = new int?[] {(int)JobStatusType.MobileComplete, (int)JobStatusType.Complete, (int)JobStatusType.Cancelled, (int)JobStatusType.Deleted};
 
         /// <summary>
         /// This method handles a single completion message. A missing job, or a job in a completed,
@@ -522,7 +523,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                         }
 
                         // Renumber all images added in mobile
-                        var images = from i in dcStore.Images where i.Type == (int)ImageType.Mobile && i.LookupId == skipJob.Id && !i.Internal && !i.AddedBySupplierPortal && !i.Deleted select i;
+                        var images = from i in dcStore.Images where i.Type == (int)StoreType.SkipJob && i.LookupId == skipJob.Id && !i.Internal && !i.AddedBySupplierPortal && !i.Deleted select i;
                         // Mobile photos for this job are renamed Photo1, Photo2 and so on,
                         // following the order in which the query returns them. The query sets no
                         // explicit ordering. Internal, supplier-portal and deleted images are left
@@ -560,7 +561,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                         // =============
 
                         // Required for these job types
-                        if (skipJob.Type == (int)SkipJobType.Collection || skipJob.Type == (int)SkipJobType.Exchange || skipJob.Type == (int)SkipJobType.WaitAndLoad)
+                        if (skipJob.Type == (int)SkipJobType.Collection || skipJob.Type == (int)SkipJobType.Exchange || skipJob.Type == (int)SkipJobType.WaitNLoad)
                         {
                             if (message.WasteTypeId != null)
                             {
@@ -746,7 +747,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                             if ((skipJob.Type == (int)SkipJobType.Collection && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("SkipMobileCompleteEmailOnCollection", dc), true))
                                 || (skipJob.Type == (int)SkipJobType.Delivery && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("SkipMobileCompleteEmailOnDelivery", dc), true))
                                 || (skipJob.Type == (int)SkipJobType.Exchange && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("SkipMobileCompleteEmailOnExchange", dc), true))
-                                || (skipJob.Type == (int)SkipJobType.Replace && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("SkipMobileCompleteEmailOnReplace", dc), true))
+                                || (skipJob.Type == (int)SkipJobType.Reposition && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("SkipMobileCompleteEmailOnReplace", dc), true))
                                 || (skipJob.Type == (int)SkipJobType.Service && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("SkipMobileCompleteEmailOnService", dc), true)))
                             {
                                 SendJobCompleteEmailToCustomer(skipJob, user, dc);
@@ -801,7 +802,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                         {
                             // This flag is true only for Delivery, Exchange and Replace jobs. It
                             // is passed to the helper, which creates the references.
-                            bool availableRefTypes = (skipJob.Type == (int)SkipJobType.Delivery || skipJob.Type == (int)SkipJobType.Exchange || skipJob.Type == (int)SkipJobType.Replace);
+                            bool availableRefTypes = (skipJob.Type == (int)SkipJobType.Delivery || skipJob.Type == (int)SkipJobType.Exchange || skipJob.Type == (int)SkipJobType.Reposition);
                             AssociatedTicketHelper.CreateAssociatedSkipReferences(skipJob, message.AssociatedReferences, availableRefTypes, user, dc);
                         }
 
@@ -820,7 +821,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                             // MobileComplete at this point.
                             if (skipJob.Status == (int)JobStatusType.MobileComplete)
                             {
-                                SolderiaHelper.SendStatusUpdate(skipJob, Zalronia.Core.Solderia.SolderiaStatusCode.Completed, user, dc);
+                                SolderiaHelper.SendStatusUpdate(skipJob, Zalronia.Core.Solderia.SolderiaStatusCode.ServiceComplete, user, dc);
                             }
                         }
                     }
@@ -942,7 +943,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                     MailAddressCollection mailAddressCollection = new MailAddressCollection();
 
                     // Check for "only send to this email if set on job" customer logic
-                    string onlySendIfSetOnJobEmailAddress = ContactHelper.CheckForOverrideEmail(skipJob.SkipOrder.AccountId, skipJob.SkipOrder.AddressId, ModuleType.SkipJob, dc);
+                    string onlySendIfSetOnJobEmailAddress = ContactHelper.CheckForOverrideEmail(skipJob.SkipOrder.AccountId, skipJob.SkipOrder.AddressId, ModuleType.Skip, dc);
 
                     // The override address is used only when at least one of the two email-send
                     // flags on the order is set. When the override is used, it replaces the
@@ -971,7 +972,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                     {
                         MailHelper.EmailParameters emailParamaters = new MailHelper.EmailParameters
                         {
-                            Type = EmailType.SkipJobMobileComplete,
+                            Type = EmailType.SkipTicket,
                             ToAddressString = MailHelper.GetMailAddressCollectionAsString(mailAddressCollection),
                             User = user,
                             LogMailSend = true,
@@ -1089,7 +1090,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                     {
                         MailHelper.EmailParameters emailParamaters = new MailHelper.EmailParameters
                         {
-                            Type = EmailType.SkipJobMobileComplete,
+                            Type = EmailType.SkipTicket,
                             ToAddressString = MailHelper.GetMailAddressCollectionAsString(mailAddressCollection),
                             User = user,
                             LogMailSend = true,
@@ -1208,7 +1209,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                 // If this setting is missing, it is treated as true, so collection jobs get no "no
                 // one on site" email by default.
                 bool isCollection = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("SkipNooneonsiteExcludecoll", dc), true);
-                if (skipJob.Type == (int)Zalronia.Core.SkipJobType.Collection && isCollection)
+                if (skipJob.Type == (int)SkipJobType.Collection && isCollection)
                 {
                     WelteBexLogHelper.Log.InfoFormat("A \"no one on site\" email was not sent because this job is a collection, and the 'SkipNoOneOnSiteExcludeColl' setting is 'true'.");
                 }
@@ -1246,7 +1247,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                         // Send the email                        
                         WelteBexLogHelper.Log.InfoFormat("Sending \"no one on site\" email to: {0}", MailHelper.GetMailAddressCollectionAsString(mailMessage.To));
 
-                        MailHelper.EmailAcknowlegment emailResult = MailHelper.SendMail(new MailHelper.EmailParameters { Type = EmailType.SkipJobMobileComplete, SkipJobId = skipJob.Id, LogMailSend = true, User = user, MailMessage = mailMessage }, dc);
+                        MailHelper.EmailAcknowlegment emailResult = MailHelper.SendMail(new MailHelper.EmailParameters { Type = EmailType.SkipTicket, SkipJobId = skipJob.Id, LogMailSend = true, User = user, MailMessage = mailMessage }, dc);
 
                         if (emailResult.Sent)
                         {
@@ -1316,7 +1317,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                     // Send the email                        
                     WelteBexLogHelper.Log.InfoFormat("Sending \"Job Waste Difference\" email to: {0}", MailHelper.GetMailAddressCollectionAsString(mailMessage.To));
 
-                    MailHelper.EmailAcknowlegment emailResult = MailHelper.SendMail(new MailHelper.EmailParameters { Type = Zalronia.Core.EmailType.SkipJobMobileComplete, SkipJobId = job.Id, LogMailSend = true, User = user, MailMessage = mailMessage }, dc);
+                    MailHelper.EmailAcknowlegment emailResult = MailHelper.SendMail(new MailHelper.EmailParameters { Type = Zalronia.Core.EmailType.SkipTicket, SkipJobId = job.Id, LogMailSend = true, User = user, MailMessage = mailMessage }, dc);
 
                     if (emailResult.Sent)
                     {

@@ -161,9 +161,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                 }
 
                 string kgCode = "KG";
-                // With throwException set, a missing KG unit may throw here, so the else branch
-                // below may never be reached.
-                var unitOfSaleIdKG = UnitOfSaleHelper.GetUnitOfSaleIdFromCode(kgCode, dc, throwException: true);
+                var unitOfSaleIdKG = UnitOfSaleHelper.GetUnitOfSaleIdFromCode(kgCode, dc);
                 if (unitOfSaleIdKG.HasValue)
                 {
                     // Only writes when different, so repeated messages do not produce repeated

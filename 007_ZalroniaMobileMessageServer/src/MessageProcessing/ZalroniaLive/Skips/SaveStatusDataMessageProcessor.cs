@@ -109,7 +109,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                         {
                             case "complete":
 
-                                skipJob.Status = (int)SkipStatusTypes.Completed;
+                                skipJob.Status = (int)JobStatusType.Complete;
                                 skipJob.StatusMobile = skipJob.Status;
                                 // The status is saved before any e-mail or text goes out, so a
                                 // failure while sending does not roll back the completion.
@@ -152,7 +152,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
 
                                         MailHelper.SendMail(new MailHelper.EmailParameters
                                         {
-                                            Type = EmailType.LowStockHandheldCompletion,
+                                            Type = EmailType.Alert,
                                             SkipJobId = skipJob.Id,
                                             LogMailSend = true,
                                             User = "mobile",
@@ -189,7 +189,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
 
                             case "enroute":
 
-                                skipJob.Status = (int)SkipStatusTypes.EnRoute;
+                                skipJob.Status = (int)JobStatusType.EnRoute;
                                 skipJob.StatusMobile = skipJob.Status;
                                 dc.SubmitChanges();
                                 // The en-route e-mail is sent with no setting check here, and the
@@ -210,14 +210,14 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
 
                             case "active":
                             case "new":
-                                skipJob.Status = (int)SkipStatusTypes.Active;
+                                skipJob.Status = (int)JobStatusType.Active;
                                 skipJob.StatusMobile = skipJob.Status;
                                 dc.SubmitChanges();
                                 break;
 
                             case "onsite":
 
-                                skipJob.Status = (int)SkipStatusTypes.OnSite;
+                                skipJob.Status = (int)JobStatusType.OnSite;
                                 skipJob.StatusMobile = skipJob.Status;
 
                                 // With no TimeOnSite in the message, the status still changes to
@@ -254,7 +254,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                                 dc.SubmitChanges();
                                 break;
                             case "cancelled":
-                                skipJob.Status = (int)SkipStatusTypes.MobileCancelled;
+                                skipJob.Status = (int)JobStatusType.MobileCancelled;
                                 skipJob.StatusMobile = skipJob.Status;
                                 dc.SubmitChanges();
 
@@ -316,11 +316,11 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                     if (SolderiaHelper.IsSolderiaJob(skipJob.Id, dc))
                     {
                         // update status
-                        if (skipJob.Status == (int)SkipStatusTypes.Completed)
+                        if (skipJob.Status == (int)JobStatusType.Complete)
                         {
-                            SolderiaHelper.SendStatusUpdate(skipJob, SolderiaStatusCode.Completed, user, dc);
+                            SolderiaHelper.SendStatusUpdate(skipJob, SolderiaStatusCode.ServiceComplete, user, dc);
                         }
-                        if (skipJob.Status == (int)SkipStatusTypes.EnRoute)
+                        if (skipJob.Status == (int)JobStatusType.EnRoute)
                         {
                             SolderiaHelper.SendStatusUpdate(skipJob, SolderiaStatusCode.EnRoute, user, dc);
                         }
@@ -334,6 +334,6 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
         /// <summary>
         /// A job with any of these status codes cannot be changed from the handheld.
         /// </summary>
-        private static readonly int[] prohibitedStatuses = new int[] { 7, 9, 1, 4, 2, 10 };
+        private static readonly int?[] prohibitedStatuses = new int?[] { 7, 9, 1, 4, 2, 10 };
     }
 }

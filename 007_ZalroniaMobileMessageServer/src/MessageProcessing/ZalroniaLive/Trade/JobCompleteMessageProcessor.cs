@@ -238,8 +238,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
                         bool alreadyExists = dc.Collections.Any(c => c.Guid == completeCollectionGuid.Value);
                         if (!alreadyExists)
                         {
-                            coll = CollectionHelper.CopyCollection(transferNotes: false, collectionId: completeCollection.ParentCollectionId.Value,
-                                extendJob: false, printJobCard: true, printTicket: true, outputNonPrintedTickets: true, user: user, dc: dc, sdc: sdc, mc: mc);
+                            coll = CollectionHelper.CopyCollection(SendToMobile: false, originalCollectionId: completeCollection.ParentCollectionId.Value,
+                                completed: false, markoneOffCollection: false, mobileComplete: false, markMobileOneOff: false, user: user, dc: dc, dcStore: sdc, mc: mc);
                             if (coll != null)
                             {
                                 // The copy is forced to Scheduled so that it passes the status
@@ -448,7 +448,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
                         // lower-case entries also count. Any one collection sets the flag for the
                         // whole job.
                         if (!string.IsNullOrEmpty(jobCompleteMessage.CustomerSignedBy) &&
-                            jobCompleteMessage.CustomerSignedBy.Trim().ToUpperNullString() == "NOOS")
+                            jobCompleteMessage.CustomerSignedBy.Trim().ToUpper() == "NOOS")
                         {
                             //Notification about this collection
                             noOneOnSite = true;

@@ -54,7 +54,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
                                                                      roundDateString,
                                                                      requestRoundMessage.DeviceIdentifier);
 
-                var roundInfoMsg = TradeWasteMessageHelper.CreateRoundInfoMessage(round, dc, TradeWasteMessageHelper.Server_UPDATE_MODES.CFR, null);
+                var roundInfoMsg = TradeWasteMessageHelper.CreateRoundInfoMessage(round, dc, TradeWasteMessageHelper.Server_UPDATE_MODES.Replace, null);
 
                 // Send to device.
                 MobileDeviceHelper.SendMessageToDevice(roundInfoMsg, requestRoundMessage.DeviceIdentifier, dc, mc);
