@@ -3904,6 +3904,12 @@ GO
 CREATE TABLE [dbo].[PurchaseRunTracker](
   [Id] BigInt NOT NULL IDENTITY,
   [CompanyId] Int,
+  [Completed] Bit NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [RunType] NVarChar(MAX),
+  [UpToDate] DateTime,
   CONSTRAINT [PK_dbo.PurchaseRunTracker] PRIMARY KEY ([Id])
   )
 GO
