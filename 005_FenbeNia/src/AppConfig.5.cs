@@ -1229,6 +1229,20 @@ namespace FenbeNia
                     }
                 }
             }
+
+            public int VatDecimalPlaces
+            {
+                get {
+                    return _vatDecimalPlaces;
+                }
+                set {
+                    if (value != _vatDecimalPlaces)
+                    {
+                        SettingsHelper.SaveSetting("invoicevatdecimalplaces", value.ToString(), dc);
+                        _vatDecimalPlaces = value;
+                    }
+                }
+            }
         }
         #endregion
 

@@ -616,6 +616,7 @@ namespace FenbeNia
                 _templateId = SettingsHelper.CastAsInt(SettingsHelper.LoadSetting("invoicetemplateid", dc), _templateId);
                 _defaultVatRate = SettingsHelper.CastAsDecimal(SettingsHelper.LoadSetting("invoicedefaultvatrate", dc), _defaultVatRate);
                 _useVatCode = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("invoiceusevatcode", dc), _useVatCode);
+                _vatDecimalPlaces = SettingsHelper.CastAsInt(SettingsHelper.LoadSetting("invoicevatdecimalplaces", dc), 3);
             }
         }
 

@@ -17,8 +17,6 @@ using System.Data.Linq;
 
 namespace FenbeNia.Finance
 {
-    using Invoice = Zalronia.DataBase.Invoice;
-
     public class PurchasingHelper
     {
         
@@ -247,7 +245,7 @@ namespace FenbeNia.Finance
                         decimal? nett = 0;
                         decimal? totalVat = 0;
 
-                        Invoice invoice = new Invoice
+                        Zalronia.DataBase.Invoice invoice = new Zalronia.DataBase.Invoice
                         {
                             CreatedBy = user,
                             CreatedDate = DateTime.Now,
@@ -471,7 +469,7 @@ namespace FenbeNia.Finance
 
         public static string GeneratePurchasingEntriesForMail(int invoiceRunTrackerId, string trackerRunType, string username, ZalroniaDataContext dc)
         {
-            MailTrackerRunType mailRunType = MailTrackerRunType.PurchaseInvoice;
+            MailTrackerRunType mailRunType = MailTrackerRunType.Purchasing;
             int? paymentType = FenbeNia.Invoice.InvoiceBase.GetInvoiceFrequencyType(trackerRunType);
             string messageResult;
 
@@ -511,7 +509,7 @@ namespace FenbeNia.Finance
                 {
                     if (runTrackerId == null)
                     {
-                        runTrackerId = MailRunTrackerHelper.CreateRunTracker(invoiceRunTrackerId, null, templateId, username, MailTrackerRunType.PurchaseInvoice, dc);
+                        runTrackerId = MailRunTrackerHelper.CreateRunTracker(invoiceRunTrackerId, null, templateId, username, MailTrackerRunType.Purchasing, dc);
                     }
                     foreach (InvoiceEmailDataItem inv in invoicesForEmail)
                     {
@@ -550,7 +548,7 @@ namespace FenbeNia.Finance
                 {
                     hasMailedInvoices = dc.MailQues.Any(a => a.MailRunTracker.InvoiceRunTrackerId == trackerId && a.MailRunTracker.Deleted == false && a.Deleted == false
                     && a.Status != 0
-                    && a.MailRunTracker.RunType == (int)MailTrackerRunType.PurchaseInvoice);
+                    && a.MailRunTracker.RunType == (int)MailTrackerRunType.Purchasing);
                 }
 
                 bool hasPostedInvoices = tracker.Invoices.Any(a => a.Deleted == false && a.IsPosted == true);
@@ -566,12 +564,12 @@ namespace FenbeNia.Finance
 
                 if (enableEmailInvoices)
                 {
-                    MailRunTrackerHelper.DeleteRun(trackerId, user, MailTrackerRunType.PurchaseInvoice, dc);
+                    MailRunTrackerHelper.DeleteRun(trackerId, user, MailTrackerRunType.Purchasing, dc);
                 }
 
                 // Each invoice is saved before its portal call, so the portal receives the deleted
                 // state.
-                foreach (Invoice p in tracker.Invoices.OrderByDescending(a => a.PurchaseDocId))
+                foreach (Zalronia.DataBase.Invoice p in tracker.Invoices.OrderByDescending(a => a.PurchaseDocId))
                 {
                     p.Deleted = true;
                     
@@ -598,13 +596,13 @@ namespace FenbeNia.Finance
 
         public static string DeletePurchaseInvoice(long invoiceId, string user, bool enableEmailInvoices, ZalroniaDataContext dc, ZalroniaStoreDataContext dcStore)
         {
-            Invoice invoice = dc.Invoices.FirstOrDefault(a => a.Id == invoiceId);
+            Zalronia.DataBase.Invoice invoice = dc.Invoices.FirstOrDefault(a => a.Id == invoiceId);
             if (invoice != null)
             {
                 // Unlike the run delete, the e-mailed check here runs whether or not e-mail
                 // invoicing is enabled.
                 bool hasMailedInvoices = dc.MailQues.Any(a => a.InvoiceId == invoiceId && a.Deleted == false && a.Status != 0
-                && a.MailRunTracker.RunType == (int)MailTrackerRunType.PurchaseInvoice);
+                && a.MailRunTracker.RunType == (int)MailTrackerRunType.Purchasing);
 
                 bool hasPostedInvoices = invoice.IsPosted == true;
 
@@ -619,7 +617,7 @@ namespace FenbeNia.Finance
 
                 //Delete any email entries that were attached to the purchase run                       
                 if (enableEmailInvoices)
-                    MailRunTrackerHelper.DeleteInvoice(invoiceId, user, MailTrackerRunType.PurchaseInvoice, dc);
+                    MailRunTrackerHelper.DeleteInvoice(invoiceId, user, MailTrackerRunType.Purchasing, dc);
 
                 // A PC invoice owns the transactions linked through InvoiceId, so those
                 // transactions are deleted with it rather than released.
@@ -822,7 +820,7 @@ namespace FenbeNia.Finance
             TransactionItem item = dc.TransactionItems.SingleOrDefault(ti => ti.Id == id);
             if (item != null)
             {
-                item.ProductPrice = details.PPU.ToNullDecimal(null);                 
+                item.ProductPrice = details.PPU.ToNullDecimal();                 
                 item.TotalProductPrice = details.Net;	
                 item.LastModified = DateTime.Now;
                 item.LastModifiedBy = username;
