@@ -189,6 +189,8 @@ namespace FenbeNia.Invoice
             {
                 CreatedDate = DateTime.Now,
                 CreatedBy = user,
+                LastModified = DateTime.Now,
+                LastModifiedBy = user,
                 IsAuthorized = runType != "C",
                 RunType = runType,
                 TrackerId = tracker.Id,
@@ -321,7 +323,7 @@ namespace FenbeNia.Invoice
 
         /// <summary>
         /// The transaction items waiting to be invoiced (live, not invoiced, flagged to invoice, not
-        /// in query) whose event falls between the dates given as text, narrowed by every filter
+        /// in query, of an account that takes invoices or of none) whose event falls between the dates given as text, narrowed by every filter
         /// given. Address types listed are left out; letter ranges ("A-F,T") select accounts by
         /// the first letter of their name; credit controllers are a comma list of ids.
         /// </summary>
@@ -335,6 +337,7 @@ namespace FenbeNia.Invoice
                                                                   ti.Transaction.EventTypeId != 2 &&
                                                                   ti.InvoiceId == null &&
                                                                   ti.CreateInvoice &&
+                                                                  (ti.Transaction.Account == null || ti.Transaction.Account.CreateInvoices) &&
                                                                   ti.InQueryTypeId == null &&
                                                                   ti.TBC == onHold &&
                                                                   ti.Transaction.EventTimestamp != null);
@@ -459,8 +462,8 @@ namespace FenbeNia.Invoice
         }
 
         /// <summary>
-        /// Queues for email every live invoice of the run whose account has a contact receiving
-        /// email invoices, in one mail run made with the template of the run's frequency and
+        /// Queues for email every live invoice of the run whose account takes email invoices and has
+        /// a contact receiving them, in one mail run made with the template of the run's frequency and
         /// company. Message tells how many emails are scheduled; without a template nothing is
         /// queued and Message is empty.
         /// </summary>
@@ -478,7 +481,7 @@ namespace FenbeNia.Invoice
             }
 
             var invoicesForEmail = dc.Invoices
-                .Where(i => !i.Deleted && i.TrackerId == invoiceRunTrackerId && i.Account != null && !i.Account.Deleted &&
+                .Where(i => !i.Deleted && i.TrackerId == invoiceRunTrackerId && i.Account != null && !i.Account.Deleted && i.Account.EmailInvoices &&
                             i.Account.Contacts.Any(e => e.Deleted == false && e.ReceiveEmailInvoices == true && e.Email != ""))
                 .Select(i => new
                 {
@@ -506,7 +509,7 @@ namespace FenbeNia.Invoice
                 if (!dc.MailQues.Any(a => a.InvoiceId == inv.InvoiceId && a.MailRunTrackerId == runTrackerId && a.Deleted == false && a.AccountId == inv.AccountId))
                 {
                     MailRunTrackerHelper.AddMailItem(runTrackerId.Value, inv.InvoiceId, inv.AccountId, null, null, null, null, inv.Email, inv.EmailCc, "",
-                        "/Finance/Invoicing/ViewInvoice.aspx?id=" + inv.InvoiceId, dc);
+                        "/Finance/Invoicing/ViewInvoice.ashx?id=" + inv.InvoiceId, dc);
                 }
             }
 
