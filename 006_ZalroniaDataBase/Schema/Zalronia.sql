@@ -3296,6 +3296,7 @@ CREATE TABLE [dbo].[Payment](
   [PortalId] Int,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
+  [IsPosted] Bit,
   CONSTRAINT [PK_dbo.Payment] PRIMARY KEY ([Id])
   )
 GO
@@ -4668,6 +4669,17 @@ CREATE TABLE [dbo].[RMCWaterCementRatio](
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCWaterCementRatio] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RebatePercentage](
+  [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int,
+  [Deleted] Bit NOT NULL,
+  [FromDate] DateTime,
+  [Percentage] Decimal(18,4),
+  [ProductId] Int,
+  [ToDate] DateTime,
+  CONSTRAINT [PK_dbo.RebatePercentage] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Recurrence](

@@ -79,6 +79,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<PaymentType> _PaymentType;
 		
+		private System.Nullable<bool> _IsPosted;
+		
 		public Payment()
 		{
 			this._PaymentType = default(EntityRef<PaymentType>);
@@ -759,6 +761,24 @@ namespace Zalronia.DataBase
 						this._PaymentTypeId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("PaymentType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsPosted", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> IsPosted
+		{
+			get
+			{
+				return this._IsPosted;
+			}
+			set
+			{
+				if ((this._IsPosted != value))
+				{
+					this.SendPropertyChanging();
+					this._IsPosted = value;
+					this.SendPropertyChanged("IsPosted");
 				}
 			}
 		}

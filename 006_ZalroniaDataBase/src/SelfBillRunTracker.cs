@@ -21,6 +21,12 @@ namespace Zalronia.DataBase
 		
 		private string _RunType;
 		
+		private System.Nullable<System.DateTime> _Created;
+		
+		private string _CreatedBy;
+		
+		private System.Nullable<System.DateTime> _UpToDate;
+		
 		public SelfBillRunTracker()
 		{
 			this._Company = default(EntityRef<Company>);
@@ -106,6 +112,60 @@ namespace Zalronia.DataBase
 						this._CompanyId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("Company");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Created", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Created
+		{
+			get
+			{
+				return this._Created;
+			}
+			set
+			{
+				if ((this._Created != value))
+				{
+					this.SendPropertyChanging();
+					this._Created = value;
+					this.SendPropertyChanged("Created");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreatedBy", DbType="NVarChar(50)", UpdateCheck=UpdateCheck.Never)]
+		public string CreatedBy
+		{
+			get
+			{
+				return this._CreatedBy;
+			}
+			set
+			{
+				if ((this._CreatedBy != value))
+				{
+					this.SendPropertyChanging();
+					this._CreatedBy = value;
+					this.SendPropertyChanged("CreatedBy");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UpToDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> UpToDate
+		{
+			get
+			{
+				return this._UpToDate;
+			}
+			set
+			{
+				if ((this._UpToDate != value))
+				{
+					this.SendPropertyChanging();
+					this._UpToDate = value;
+					this.SendPropertyChanged("UpToDate");
 				}
 			}
 		}

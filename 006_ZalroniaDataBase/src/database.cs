@@ -1772,6 +1772,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<RebatePercentage> RebatePercentages
+		{
+			get
+			{
+				return this.GetTable<RebatePercentage>();
+			}
+		}
+		
 		public System.Data.Linq.Table<Recurrence> Recurrences
 		{
 			get
