@@ -4989,6 +4989,16 @@ CREATE TABLE [dbo].[Schedule](
   CONSTRAINT [PK_dbo.Schedule] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[SelfBillRunTracker](
+  [Id] Int NOT NULL IDENTITY,
+  [CompanyId] Int,
+  [RunType] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  [UpToDate] DateTime,
+  CONSTRAINT [PK_dbo.SelfBillRunTracker] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[SelfContainedChargeItem](
   [Id] Int NOT NULL IDENTITY,
   [TransactionItemId] BigInt NOT NULL,
@@ -8870,6 +8880,9 @@ ALTER TABLE [dbo].[Schedule]
 GO
 ALTER TABLE [dbo].[Schedule]
   ADD CONSTRAINT [TradeContractItem_Schedule] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
+GO
+ALTER TABLE [dbo].[SelfBillRunTracker]
+  ADD CONSTRAINT [Company_SelfBillRunTracker] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
 GO
 ALTER TABLE [dbo].[SelfContainedChargeItem]
   ADD CONSTRAINT [TransactionItem_SelfContainedChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])

@@ -1956,6 +1956,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<SelfBillRunTracker> SelfBillRunTrackers
+		{
+			get
+			{
+				return this.GetTable<SelfBillRunTracker>();
+			}
+		}
+		
 		public System.Data.Linq.Table<SelfContainedChargeItem> SelfContainedChargeItems
 		{
 			get
