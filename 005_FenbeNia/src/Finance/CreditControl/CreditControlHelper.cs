@@ -943,7 +943,7 @@ namespace FenbeNia.Finance.CreditControl
                         // return a response message.
                         if (!string.IsNullOrEmpty(setting.LocalPath1))
                         {
-                            responseMsg = Sage200.GetAccounts(tempAC, setting, dc);
+                            responseMsg = Posting.Sage200.GetAccounts(tempAC, setting, dc);
                         }
                         break;
 

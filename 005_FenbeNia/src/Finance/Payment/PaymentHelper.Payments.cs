@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using FenbeNia.Messaging;
+using FenbeNia.Finance.CreditControl;
 
 namespace FenbeNia.Finance.Payment
 {
@@ -203,6 +205,100 @@ namespace FenbeNia.Finance.Payment
             }
 
             return SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("paymentusetokensystem", dc), false);
+        }
+
+        /// <summary>
+        /// Gets the live, successful payments not yet posted to the ledger, oldest first. Only
+        /// accounts that post are taken, and in multi-company mode only the setting's company's
+        /// accounts. Payments dated before the posting start date wait unless all payments are
+        /// posted. The account code is the one the ledger knows, as for invoices.
+        /// </summary>
+        public static List<PaymentDetailPosting> GetPaymentsForPosting(FinanceSetting setting, ZalroniaDataContext dc)
+        {
+            var query = dc.Payments.Where(a => a.Deleted == false && a.Success && a.Bounced == false && a.IsPosted != true
+                && a.AccountId != null && a.Account.NoPost == false);
+
+            if (setting.MultiCompanyEnabled)
+            {
+                query = query.Where(a => a.Account.CompanyId == setting.CompanyId);
+            }
+
+            if (!setting.PostAllPayments && setting.PostingStartDate.HasValue)
+            {
+                query = query.Where(a => a.Date >= setting.PostingStartDate.Value);
+            }
+
+            var payments = query.OrderBy(a => a.Date).ThenBy(a => a.Id)
+                .Select(a => new PaymentDetailPosting()
+                {
+                    Id = a.Id,
+                    AccountId = a.AccountId,
+                    AccountCode = a.Account.AccountNoAlternative != null && a.Account.AccountNoAlternative != "" ? a.Account.AccountNoAlternative : (a.Account.AccountNoLedger != null && a.Account.AccountNoLedger != "" ? a.Account.AccountNoLedger : a.Account.AccountNo),
+                    PaymentDate = a.Date,
+                    Description = a.Description,
+                    Value = a.Value
+                }).ToList();
+
+            if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("multicompanyenablelinkedaccounts", dc), false))
+            {
+                foreach (var payment in payments)
+                {
+                    payment.AccountCode = AccountHelper.GetLinkedAccountNo(payment.AccountCode, payment.AccountId, setting.CompanyId, dc);
+                }
+            }
+
+            return payments;
+        }
+
+        /// <summary>
+        /// Marks a payment as posted to the ledger, recording the user who posted it, so it is not
+        /// posted again.
+        /// </summary>
+        public static void ConfirmPaymentIsPosted(long paymentId, string userId, ZalroniaDataContext dc)
+        {
+            var payment = dc.Payments.FirstOrDefault(a => a.Id == paymentId);
+            if (payment == null)
+            {
+                return;
+            }
+
+            payment.IsPosted = true;
+            payment.LastModified = DateTime.Now;
+            payment.LastModifiedBy = userId;
+            dc.SubmitChanges();
+        }
+
+        /// <summary>
+        /// Gets the payout bank details last saved on a weighbridge ticket of the account (and of
+        /// the address, when one is given), decrypted; null when no ticket holds any.
+        /// </summary>
+        public static PayOutDetails RetrievePayOutDetails(string accountId, string addressId, ZalroniaDataContext dc)
+        {
+            int account;
+            if (!int.TryParse(accountId, out account))
+            {
+                return null;
+            }
+
+            int address;
+            bool byAddress = int.TryParse(addressId, out address);
+
+            var job = dc.WeighbridgeJobs.Where(a => a.Deleted == false && a.AccountId == account && (!byAddress || a.AddressId == address)
+                    && ((a.PaymentOutAccountNo != null && a.PaymentOutAccountNo != "") || (a.PaymentOutAccountSortCode != null && a.PaymentOutAccountSortCode != "")))
+                .OrderByDescending(a => a.Id)
+                .Select(a => new { a.PaymentOutAccountNo, a.PaymentOutAccountSortCode })
+                .FirstOrDefault();
+
+            if (job == null)
+            {
+                return null;
+            }
+
+            return new PayOutDetails()
+            {
+                PaymentOutAccountNo = Encryption.RijndaelHelper.Decrypt(job.PaymentOutAccountNo),
+                PaymentOutSortCode = Encryption.RijndaelHelper.Decrypt(job.PaymentOutAccountSortCode)
+            };
         }
     }
 }

@@ -85,6 +85,15 @@ namespace FenbeNia.Finance.Payment
         }
 
         /// <summary>
+        /// The bank details a buy ticket's payout is paid to, as plain text.
+        /// </summary>
+        public class PayOutDetails
+        {
+            public string PaymentOutAccountNo { get; set; }
+            public string PaymentOutSortCode { get; set; }
+        }
+
+        /// <summary>
         /// Gets the name of a payment method from its id, e.g. "Cash" for 2.
         /// </summary>
         public static string GetPaymentType(int paymentTypeId)

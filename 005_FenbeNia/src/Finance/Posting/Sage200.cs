@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Data.Linq.SqlClient;
 using System.IO;
 using System.Linq;
@@ -46,6 +47,66 @@ namespace FenbeNia.Finance.Posting
         {
         }
 
+
+        /// <summary>
+        /// Reads one customer account from the Sage 200 database (the connection string in
+        /// LocalPath1) into the account's credit control values: the balance always, the credit
+        /// limit and on-hold only where the ledger owns them. Returns a message when the account
+        /// is not in Sage 200 or the read fails, otherwise an empty string.
+        /// </summary>
+        public static string GetAccounts(string accountCode, FinanceSetting fSetting, ZalroniaDataContext dc)
+        {
+            var account = dc.Accounts.FirstOrDefault(a => a.Deleted == false && (a.AccountNoLedger == accountCode || ((a.AccountNoLedger == null || a.AccountNoLedger == "") && a.AccountNo == accountCode)));
+            if (account == null)
+            {
+                return "Account " + accountCode + " not found";
+            }
+
+            try
+            {
+                using (SqlConnection connection = new SqlConnection(fSetting.LocalPath1))
+                using (SqlCommand command = new SqlCommand("select CustomerAccountNumber, CreditLimit, AccountBalance, AccountIsOnHold from dbo.SLCustomerAccount where CustomerAccountNumber = @accountCode", connection))
+                {
+                    command.Parameters.AddWithValue("@accountCode", accountCode);
+                    connection.Open();
+                    using (SqlDataReader reader = command.ExecuteReader())
+                    {
+                        if (!reader.Read())
+                        {
+                            return "Account " + accountCode + " not found in Sage 200";
+                        }
+
+                        if (account.CreditControl == null)
+                        {
+                            account.CreditControl = new Zalronia.DataBase.CreditControl() { AccountId = account.Id, Created = DateTime.Now, CreatedBy = "Sage200.GetAccounts" };
+                        }
+
+                        if (fSetting.CreditLimitExternal && reader["CreditLimit"] != DBNull.Value)
+                        {
+                            account.CreditControl.CreditLimit = Convert.ToDecimal(reader["CreditLimit"]);
+                        }
+                        if (reader["AccountBalance"] != DBNull.Value)
+                        {
+                            account.CreditControl.SalesLedgerBalance = Convert.ToDecimal(reader["AccountBalance"]);
+                        }
+                        if (fSetting.OnStopExternal && reader["AccountIsOnHold"] != DBNull.Value)
+                        {
+                            account.OnStop = Convert.ToBoolean(reader["AccountIsOnHold"]);
+                        }
+                        account.CreditControl.LastUpdated = DateTime.Now;
+                        account.CreditControl.LastUpdatedBy = "Sage200";
+                    }
+                }
+                dc.SubmitChanges();
+            }
+            catch (Exception ex)
+            {
+                LogHelper.LogEventTo4Net("Sage200 GetAccounts() failed message: " + ex.Message);
+                return "Sage 200 read failed: " + ex.Message;
+            }
+
+            return "";
+        }
 
         public static void Process(long invoiceId, FinanceSetting fSetting, int postingRunId, ZalroniaDataContext dc)
         {
