@@ -3306,6 +3306,7 @@ CREATE TABLE [dbo].[Payment](
   [PortalId] Int,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
+  [IsPosted] Bit,
   CONSTRAINT [PK_dbo.Payment] PRIMARY KEY ([Id])
   )
 GO
@@ -4686,6 +4687,17 @@ CREATE TABLE [dbo].[RMCWaterCementRatio](
   CONSTRAINT [PK_dbo.RMCWaterCementRatio] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[RebatePercentage](
+  [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int,
+  [Deleted] Bit NOT NULL,
+  [FromDate] DateTime,
+  [Percentage] Decimal(18,4),
+  [ProductId] Int,
+  [ToDate] DateTime,
+  CONSTRAINT [PK_dbo.RebatePercentage] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[Recurrence](
   [Id] Int NOT NULL IDENTITY,
   [Cc] NVarChar(MAX),
@@ -4991,6 +5003,16 @@ CREATE TABLE [dbo].[Schedule](
   [TradeContractItemId] Int,
   [ScheduleBinTypeWasteTypeId] Int,
   CONSTRAINT [PK_dbo.Schedule] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SelfBillRunTracker](
+  [Id] Int NOT NULL IDENTITY,
+  [CompanyId] Int,
+  [RunType] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  [UpToDate] DateTime,
+  CONSTRAINT [PK_dbo.SelfBillRunTracker] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SelfContainedChargeItem](
@@ -8874,6 +8896,9 @@ ALTER TABLE [dbo].[Schedule]
 GO
 ALTER TABLE [dbo].[Schedule]
   ADD CONSTRAINT [TradeContractItem_Schedule] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
+GO
+ALTER TABLE [dbo].[SelfBillRunTracker]
+  ADD CONSTRAINT [Company_SelfBillRunTracker] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
 GO
 ALTER TABLE [dbo].[SelfContainedChargeItem]
   ADD CONSTRAINT [TransactionItem_SelfContainedChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])

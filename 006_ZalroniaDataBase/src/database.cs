@@ -1772,6 +1772,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<RebatePercentage> RebatePercentages
+		{
+			get
+			{
+				return this.GetTable<RebatePercentage>();
+			}
+		}
+		
 		public System.Data.Linq.Table<Recurrence> Recurrences
 		{
 			get
@@ -1945,6 +1953,14 @@ namespace Zalronia.DataBase
 			get
 			{
 				return this.GetTable<Schedule>();
+			}
+		}
+		
+		public System.Data.Linq.Table<SelfBillRunTracker> SelfBillRunTrackers
+		{
+			get
+			{
+				return this.GetTable<SelfBillRunTracker>();
 			}
 		}
 		
