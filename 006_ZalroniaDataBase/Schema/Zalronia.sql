@@ -3476,6 +3476,19 @@ CREATE TABLE [dbo].[PriceBanding](
   CONSTRAINT [PK_dbo.PriceBanding] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[PriceBandingLog](
+  [Id] BigInt NOT NULL IDENTITY,
+  [PriceBandingId] Int,
+  [TransactionItemId] BigInt,
+  [Quantity] Decimal(18,2),
+  [AccountPrice] Decimal(18,2),
+  [CashPrice] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.PriceBandingLog] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[PriceGroup](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
@@ -3637,6 +3650,8 @@ CREATE TABLE [dbo].[Price](
   [FlatRate] Bit NOT NULL,
   [ContainerId] int,
   [BuyOrSell] char DEFAULT 'S',
+  [CreateZoneCharge] Bit NOT NULL,
+  [DisposalTicketProductId] Int,
   CONSTRAINT [PK_dbo.Price] PRIMARY KEY ([Id])
   )
 GO
@@ -4636,6 +4651,49 @@ CREATE TABLE [dbo].[RMCPolynomial](
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCPolynomial] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RMCProduct](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [ConrceteGradeId] Int,
+  [FullDescription] NVarChar(MAX),
+  [ConformDescription] NVarChar(MAX),
+  [AggregateSizeId] Int,
+  [AggregateTypeId] Int,
+  [CementTypeId] Int,
+  [MinimumCemContent] Int,
+  [ClassId] Int,
+  [SlumpId] Int,
+  [MixTypeId] Int,
+  [WaterCemRatio] decimal(9,2),
+  [BatchBookRef] NVarChar(500),
+  [DynamicMix] Bit NOT NULL,
+  [BatchId] Int,
+  [LastCalculated] DateTime,
+  [SpecialRequirements] NVarChar(MAX),
+  [WRA] Bit NOT NULL,
+  [AirE] Bit NOT NULL,
+  [PumpMix] Bit NOT NULL,
+  [CostPrice] Money,
+  [SellPrice] Money,
+  [NewtonStrength] decimal(18,3),
+  [Category] NVarChar(250),
+  [CategoryPick] Bit NOT NULL,
+  [FileId] NVarChar(MAX),
+  [Chloride] Int,
+  [DC] Int,
+  [Density] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [FixedMix] bit,
+  [Type] int,
+  [ParentProductId] int,
+  [PlantProductCode] nvarchar(500),
+  [PlantUnitConversion] nvarchar(50),
+  CONSTRAINT [PK_dbo.RMCProduct] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[RMCSlump](
@@ -5950,6 +6008,8 @@ CREATE TABLE [dbo].[TaxExcemptionCertificate](
   [IssuedBy] NVarChar(MAX),
   [ValidFrom] DateTime,
   [ValidTo] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(MAX),
   CONSTRAINT [PK_dbo.TaxExcemptionCertificate] PRIMARY KEY ([Id])
   )
 GO
@@ -8343,6 +8403,12 @@ GO
 ALTER TABLE [dbo].[PriceBanding]
   ADD CONSTRAINT [TradeContractItem_PriceBanding] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
 GO
+ALTER TABLE [dbo].[PriceBandingLog]
+  ADD CONSTRAINT [PriceBanding_PriceBandingLog] FOREIGN KEY ([PriceBandingId]) REFERENCES [dbo].[PriceBanding]([Id])
+GO
+ALTER TABLE [dbo].[PriceBandingLog]
+  ADD CONSTRAINT [TransactionItem_PriceBandingLog] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
+GO
 ALTER TABLE [dbo].[PriceUpdate2RunItem]
   ADD CONSTRAINT [PriceUpdate2_PriceUpdate2RunItem] FOREIGN KEY ([PriceUpdate2Id]) REFERENCES [dbo].[PriceUpdate2]([Id])
 GO
@@ -8741,6 +8807,30 @@ ALTER TABLE [dbo].[RMCOrder]
 GO
 ALTER TABLE [dbo].[RMCOrder]
   ADD CONSTRAINT [AddressAccessTime_RMCOrder_ToAddressAccessTime] FOREIGN KEY ([ToAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCAggregateSize_RMCProduct] FOREIGN KEY ([AggregateSizeId]) REFERENCES [dbo].[RMCAggregateSize]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCAggregateType_RMCProduct] FOREIGN KEY ([AggregateTypeId]) REFERENCES [dbo].[RMCAggregateType]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCCementType_RMCProduct] FOREIGN KEY ([CementTypeId]) REFERENCES [dbo].[RMCCementType]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCClass_RMCProduct] FOREIGN KEY ([ClassId]) REFERENCES [dbo].[RMCClass]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCConcreteGrade_RMCProduct] FOREIGN KEY ([ConrceteGradeId]) REFERENCES [dbo].[RMCConcreteGrade]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCMixType_RMCProduct] FOREIGN KEY ([MixTypeId]) REFERENCES [dbo].[RMCMixType]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCSlump_RMCProduct] FOREIGN KEY ([SlumpId]) REFERENCES [dbo].[RMCSlump]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [Product_RMCProduct] FOREIGN KEY ([ParentProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[RMCWaterCementRatio]
   ADD CONSTRAINT [Outlet_RMCWaterCementRatio] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])

@@ -148,6 +148,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<Outlet> _Outlet;
 		
+		private bool _CreateZoneCharge;
+		
+		private System.Nullable<int> _DisposalTicketProductId;
+		
 		/// <summary>
 		/// Each EntitySet gets attach/detach callbacks, so adding or removing a child also repoints
 		/// that child's reference. The EntityRefs start unloaded, which lets key setters such as
@@ -1514,6 +1518,42 @@ namespace Zalronia.DataBase
 						this._OutletId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("Outlet");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreateZoneCharge", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool CreateZoneCharge
+		{
+			get
+			{
+				return this._CreateZoneCharge;
+			}
+			set
+			{
+				if ((this._CreateZoneCharge != value))
+				{
+					this.SendPropertyChanging();
+					this._CreateZoneCharge = value;
+					this.SendPropertyChanged("CreateZoneCharge");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DisposalTicketProductId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> DisposalTicketProductId
+		{
+			get
+			{
+				return this._DisposalTicketProductId;
+			}
+			set
+			{
+				if ((this._DisposalTicketProductId != value))
+				{
+					this.SendPropertyChanging();
+					this._DisposalTicketProductId = value;
+					this.SendPropertyChanged("DisposalTicketProductId");
 				}
 			}
 		}

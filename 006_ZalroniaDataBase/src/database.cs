@@ -1412,6 +1412,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<PriceBandingLog> PriceBandingLogs
+		{
+			get
+			{
+				return this.GetTable<PriceBandingLog>();
+			}
+		}
+		
 		public System.Data.Linq.Table<PriceGroup> PriceGroups
 		{
 			get
@@ -1753,6 +1761,14 @@ namespace Zalronia.DataBase
 			get
 			{
 				return this.GetTable<RMCPolynomial>();
+			}
+		}
+		
+		public System.Data.Linq.Table<RMCProduct> RMCProducts
+		{
+			get
+			{
+				return this.GetTable<RMCProduct>();
 			}
 		}
 		

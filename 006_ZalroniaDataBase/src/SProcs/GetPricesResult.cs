@@ -6,9 +6,9 @@ namespace Zalronia.DataBase.SProcs
     {
         public System.Nullable<int> AccountId { get; set; }
         public System.Nullable<int> AddressId { get; set; }
-        public System.Nullable<int> AddressLive { get; set; }
+        public System.Nullable<bool> AddressLive { get; set; }
         public string AddressName { get; set; }
-        public string BuyOrSell { get; set; }
+        public char BuyOrSell { get; set; }
         public System.Nullable<System.DateTime> DateFrom { get; set; }
         public bool FlatRate { get; set; }
         public System.Nullable<decimal> HaulageCostBand1 { get; set; }
