@@ -444,7 +444,7 @@ namespace FenbeNia
 		{
 			int? productIdChanged = null;
 			int? qtyBinsRequiresChangeFrom = null;
-			int? liftsPerWeekChangedFrom = null;
+			decimal? liftsPerWeekChangedFrom = null;
 			int? overrideFreqChangedFrom = null;
 			string frequencyChangeFrom = "";
 			decimal? overridePPUChangedFrom = null;

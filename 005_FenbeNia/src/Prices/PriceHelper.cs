@@ -595,6 +595,26 @@ namespace FenbeNia.Prices
         }
 
         /// <summary>
+        /// Saves a price from a price import row: as the full save above, with the import's flag
+        /// telling the price to create a zone charge and the product of its disposal ticket kept
+        /// on the price. The price is saved as not inclusive of tax.
+        /// </summary>
+        public static int CreateUpdatePrice(int? priceId, DateTime startDate, decimal? priceCash, decimal? priceAccount, int? productId, int? unitId, int? wasteTypeId,
+            int? addressId, int? accountId, int? outletId, int? zoneId, int? priceGroupId, int? supplierId, bool createZoneCharge,
+            decimal? minPrice, decimal? maxPrice, char buyOrSell, int? disposalTicketProductId, DateTime? endDate, string user, ZalroniaDataContext dc)
+        {
+            int id = CreateUpdatePrice(priceId, startDate, priceCash, priceAccount, productId, unitId, wasteTypeId, addressId, accountId, outletId, zoneId, priceGroupId, supplierId,
+                minPrice, maxPrice, buyOrSell, endDate, false, user, dc);
+
+            Price price = dc.Prices.First(p => p.Id == id);
+            price.CreateZoneCharge = createZoneCharge;
+            price.DisposalTicketProductId = disposalTicketProductId;
+            dc.SubmitChanges();
+
+            return id;
+        }
+
+        /// <summary>
         /// Gives a price new values from startDate: the price ends at endDate (or the day before
         /// startDate) and a copy with the new values starts at startDate; with updateExisting the
         /// price itself takes the new values. A price of an excluded account or address is left
@@ -750,6 +770,22 @@ namespace FenbeNia.Prices
         }
 
         /// <summary>
+        /// Saves a tonnage price as above that also ends at endDate and is for a zone.
+        /// </summary>
+        public static Price CreateUpdateTonnagePrice(int? priceId, int? accountId, int? addressId, int? productId, int? wasteTypeId, int? supplierId, int? priceGroupId,
+            decimal? value, decimal? overTonnes, DateTime? startDate, DateTime? endDate, decimal? minQty, decimal? maxQty, char buyOrSell, string customerOrderNo, int? zoneId,
+            string user, ZalroniaDataContext dc)
+        {
+            Price price = CreateUpdateTonnagePrice(priceId, accountId, addressId, productId, wasteTypeId, supplierId, priceGroupId, value, overTonnes, startDate, minQty, maxQty,
+                buyOrSell, customerOrderNo, user, dc);
+            price.ToDate = endDate;
+            price.ZoneId = zoneId;
+            dc.SubmitChanges();
+
+            return price;
+        }
+
+        /// <summary>
         /// A price band to save: the price, material order item or trade contract item it belongs
         /// to, its period, quantity range and prices. With Id the band of that id is updated.
         /// </summary>
@@ -860,6 +896,7 @@ namespace FenbeNia.Prices
             decimal accountTotal = 0;
             decimal cashTotal = 0;
             bool found = false;
+            var bandsUsed = new List<PriceBandingLog>();
 
             foreach (var band in GetPriceBands(itemId, type, dc))
             {
@@ -875,6 +912,7 @@ namespace FenbeNia.Prices
                     cashTotal += take * (band.CashPrice ?? 0);
                     covered += take;
                     found = true;
+                    bandsUsed.Add(BandLog(band, take, user));
                 }
             }
 
@@ -882,6 +920,7 @@ namespace FenbeNia.Prices
             {
                 return BandingData(accountPrice, cashPrice, qty, false, bandLogIds);
             }
+            bandLogIds = SaveBandLogs(bandsUsed, bandLogIds, dc);
             if (covered < qty)
             {
                 accountTotal += (qty - covered) * (accountPrice ?? 0);
@@ -916,7 +955,100 @@ namespace FenbeNia.Prices
             {
                 return BandingData(accountPrice, cashPrice, qty, false, bandLogIds);
             }
+            bandLogIds = SaveBandLogs(new List<PriceBandingLog>() { BandLog(band, qty, user) }, bandLogIds, dc);
             return BandingData(band.AccountPrice, band.CashPrice, qty, true, bandLogIds);
+        }
+
+        private static PriceBandingLog BandLog(PriceBand band, decimal quantity, string user)
+        {
+            return new PriceBandingLog()
+            {
+                PriceBandingId = band.Id,
+                Quantity = quantity,
+                AccountPrice = band.AccountPrice,
+                CashPrice = band.CashPrice,
+                Created = DateTime.Now,
+                CreatedBy = user,
+            };
+        }
+
+        /// <summary>
+        /// Saves the logs of the bands a quantity was priced at and adds their ids to the ids
+        /// already gathered; the transaction item charged is linked to them later.
+        /// </summary>
+        private static List<long> SaveBandLogs(List<PriceBandingLog> logs, List<long> bandLogIds, ZalroniaDataContext dc)
+        {
+            dc.PriceBandingLogs.InsertAllOnSubmit(logs);
+            dc.SubmitChanges();
+
+            var ids = bandLogIds ?? new List<long>();
+            ids.AddRange(logs.Select(l => l.Id));
+            return ids;
+        }
+
+        /// <summary>
+        /// Links the band logs of a banded price to the transaction item that charged it.
+        /// </summary>
+        public static void LinkPriceBandWithTransactionItem(long transactionItemId, List<long> bandLogIds, ZalroniaDataContext dc)
+        {
+            foreach (var log in dc.PriceBandingLogs.Where(l => bandLogIds.Contains(l.Id) && !l.Deleted))
+            {
+                log.TransactionItemId = transactionItemId;
+            }
+            dc.SubmitChanges();
+        }
+
+        /// <summary>
+        /// Links the band a weighbridge or material job item was priced at to the transaction item
+        /// made from it: the item's band log is made, or updated when the transaction item is
+        /// made again. A job item priced at no band links nothing. The link is saved with the
+        /// transaction item unless submitChanges is set.
+        /// </summary>
+        public static void LinkPriceBandWithTransactionItem(TransactionItem transactionItem, long jobItemId, Zalronia.Core.PriceBandingType type, bool submitChanges, ZalroniaDataContext dc)
+        {
+            int? bandId;
+            switch (type)
+            {
+                case Zalronia.Core.PriceBandingType.WeighbridgeJobItem:
+                    var weighbridgeItem = dc.WeighbridgeJobItems.FirstOrDefault(i => i.Id == jobItemId);
+                    bandId = weighbridgeItem?.PriceBandingId;
+                    break;
+                case Zalronia.Core.PriceBandingType.MaterialJobItem:
+                    var materialItem = dc.MaterialJobItems.FirstOrDefault(i => i.Id == jobItemId);
+                    bandId = materialItem?.PriceBandingId;
+                    break;
+                default:
+                    return;
+            }
+
+            PriceBanding band = bandId.HasValue ? dc.PriceBandings.FirstOrDefault(b => b.Id == bandId) : null;
+            if (band == null)
+            {
+                return;
+            }
+
+            PriceBandingLog log = transactionItem.Id != 0
+                ? dc.PriceBandingLogs.FirstOrDefault(l => l.TransactionItemId == transactionItem.Id && !l.Deleted)
+                : null;
+            if (log == null)
+            {
+                log = new PriceBandingLog()
+                {
+                    Created = DateTime.Now,
+                    CreatedBy = transactionItem.CreatedBy ?? transactionItem.LastModifiedBy,
+                };
+                dc.PriceBandingLogs.InsertOnSubmit(log);
+            }
+            log.PriceBandingId = band.Id;
+            log.Quantity = transactionItem.Quantity;
+            log.AccountPrice = band.AccountPrice;
+            log.CashPrice = band.CashPrice;
+            log.TransactionItem = transactionItem;
+
+            if (submitChanges)
+            {
+                dc.SubmitChanges();
+            }
         }
 
         private static PriceBandingData BandingData(decimal? accountPrice, decimal? cashPrice, decimal qty, bool found, List<long> bandLogIds)

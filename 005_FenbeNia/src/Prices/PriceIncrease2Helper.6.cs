@@ -252,6 +252,249 @@ namespace FenbeNia.Prices
             return returnArray;
         }
 
+        /// <summary>
+        /// Returns the active skip orders that match the price entry's date, job, value and field
+        /// filters, as GetMaterialOrderData does for material order lines. withTonnages keeps only
+        /// orders with a tonnage charge.
+        /// </summary>
+        public static List<SkipOrderIncreaseData> GetSkipOrderData(PriceUpdate2 priceEntry, bool withTonnages, string user, ZalroniaDataContext dc)
+        {
+            var data = GetSkipOrders(priceEntry, withTonnages, dc);
+
+            return data.Select(a => new SkipOrderIncreaseData
+            {
+                Id = a.Id,
+                OrderNo = a.OrderNo,
+                Created = a.Created,
+                CashSale = a.CashSale,
+                AccountNo = a.AccountId != null ? a.Account.AccountNo : "",
+                AccountName = a.AccountId != null ? a.Account.Name : "",
+                DeliveryAddressName = a.DeliveryAddressName,
+                DeliveryAddressLine1 = a.DeliveryAddressLine1,
+                DeliveryAddressLine2 = a.DeliveryAddressLine2,
+                DeliveryAddressLine3 = a.DeliveryAddressLine3,
+                DeliveryAddressLine4 = a.DeliveryAddressLine4,
+                DeliveryAddressPostcode = a.DeliveryAddressPostcode,
+                Product = a.ProductId != null ? a.Product.Code : "",
+                WasteType = a.WasteTypeId != null ? a.Product1.Code : "",
+                Zone = a.Zone != null ? a.Zone.Code : "",
+                Outlet = a.Outlet != null ? a.Outlet.Code : "",
+                CustOrderNo = a.CustOrderNo,
+                DeliveryPrice = a.DeliveryPrice,
+                ExchangePrice = a.ExchangePrice,
+                CollectionPrice = a.CollectionPrice,
+                WaitandLoadPrice = a.WaitandLoadPrice,
+                RepPrice = a.RepositionPrice,
+                TonnageCharge = a.TonnageCharge,
+                TonnageChargeValue = a.TonnageChargeValue,
+                TonnageMin = a.TonnageMin,
+                TonnageMax = a.TonnageMax,
+                TonnageOverTNS = a.TonnageOverTNS,
+                AddressType = a.Address.AddressType != null ? a.Address.AddressType.Code : "",
+                Broker = a.Account.Broker,
+            }).ToList();
+        }
+
+        /// <summary>
+        /// Returns the undeleted, visible charges of the skip orders GetSkipOrderData selects, one
+        /// row per charge with its order's details; Id is the order's id.
+        /// </summary>
+        public static List<SkipOrderChargesData> GetSkipOrderItemData(PriceUpdate2 priceEntry, bool withTonnages, string user, ZalroniaDataContext dc)
+        {
+            var orders = GetSkipOrders(priceEntry, withTonnages, dc);
+
+            return (from c in dc.SkipOrderCharges
+                    join a in orders on c.OrderId equals a.Id
+                    where !c.Deleted && !c.Hidden
+                    select new SkipOrderChargesData
+                    {
+                        Id = a.Id,
+                        OrderNo = a.OrderNo,
+                        Created = a.Created,
+                        CashSale = a.CashSale,
+                        AccountNo = a.AccountId != null ? a.Account.AccountNo : "",
+                        AccountName = a.AccountId != null ? a.Account.Name : "",
+                        DeliveryAddressName = a.DeliveryAddressName,
+                        DeliveryAddressLine1 = a.DeliveryAddressLine1,
+                        DeliveryAddressLine2 = a.DeliveryAddressLine2,
+                        DeliveryAddressLine3 = a.DeliveryAddressLine3,
+                        DeliveryAddressLine4 = a.DeliveryAddressLine4,
+                        DeliveryAddressPostcode = a.DeliveryAddressPostcode,
+                        Product = a.ProductId != null ? a.Product.Code : "",
+                        WasteType = a.WasteTypeId != null ? a.Product1.Code : "",
+                        Zone = a.Zone != null ? a.Zone.Code : "",
+                        Outlet = a.Outlet != null ? a.Outlet.Code : "",
+                        CustOrderNo = a.CustOrderNo,
+                        AddressType = a.Address.AddressType != null ? a.Address.AddressType.Code : "",
+                        Broker = a.Account.Broker,
+                        ProductItem = c.Product != null ? c.Product.Code : "",
+                        UnitItem = c.UnitOfSale != null ? c.UnitOfSale.Code : "",
+                        OutletItem = c.Outlet != null ? c.Outlet.Code : "",
+                        PPU = c.PPU,
+                        Ref = c.Ref,
+                        Date = c.AssociatedDate,
+                        Qty = c.Qty,
+                        Total = c.Total,
+                        BuySell = c.BuyOrSell ?? 'S',
+                        CustomerOrderNumber = c.CustOrderNo,
+                    }).ToList();
+        }
+
+        /// <summary>
+        /// The undeleted active skip orders, with account and address set and not excluded, that
+        /// pass the entry's filters (the same fields and "$$"/"&&" form as the material orders).
+        /// </summary>
+        private static IQueryable<SkipOrder> GetSkipOrders(PriceUpdate2 priceEntry, bool withTonnages, ZalroniaDataContext dc)
+        {
+            var accountIds = GetAccountExclusionList(dc);
+            var addressIds = GetAddressExclusionList(dc);
+            var data = dc.SkipOrders
+                .Where(a => !a.Deleted && a.Status == (int)Zalronia.Core.Modules.Skip.OrderStatusType.Active
+                        && a.AccountId != null && a.AddressId != null
+                        && !accountIds.Contains((int)a.AccountId) && !addressIds.Contains((int)a.AddressId));
+
+            if (withTonnages)
+            {
+                data = data.Where(a => a.TonnageCharge && a.TonnageChargeValue != null && a.TonnageChargeValue > 0);
+            }
+
+            if (priceEntry.OrdersGreaterThanDate != null)
+            {
+                data = data.Where(a => a.Date != null ? a.Date >= priceEntry.OrdersGreaterThanDate : true);
+            }
+
+            if (priceEntry.OrderMustHaveJob)
+            {
+                data = data.Where(a => a.SkipJobs.Any(j => !j.Deleted && j.Date > DateTime.Now.AddMonths(-2)));
+            }
+
+            if (priceEntry.OrderMustHaveValue)
+            {
+                data = data.Where(a => a.DeliveryPrice > 0 || a.ExchangePrice > 0 || a.CollectionPrice > 0 || a.WaitandLoadPrice > 0 || a.RepositionPrice > 0
+                    || a.TonnageChargeValue > 0);
+            }
+
+            string[] filters = (priceEntry.Filters ?? "").Split(new string[] { "$$" }, StringSplitOptions.None);
+            foreach (string filterString in filters)
+            {
+                string[] filter = filterString.Split(new string[] { "&&" }, StringSplitOptions.None);
+                Boolean includeFilter = true;
+                if (filter.Length == 3)
+                {
+                    includeFilter = Convert.ToBoolean(filter[2]);
+                }
+                if (filter.Length >= 2 && !string.IsNullOrEmpty(filter[1]))
+                {
+                    switch (filter[0].ToLower())
+                    {
+                        case "product":
+                            var products = ProductHelper.GetProductIdsFromCodeCommaString(filter[1], dc);
+                            if (products.Any())
+                                data = data.Where(a => includeFilter ? (a.ProductId != null ? products.Contains((int)a.ProductId) : false) : (a.ProductId != null ? !products.Contains((int)a.ProductId) : true));
+                            break;
+
+                        case "waste type":
+                            var wasteTypes = ProductHelper.GetProductIdsFromCodeCommaString(filter[1], dc);
+                            if (wasteTypes.Any())
+                                data = data.Where(a => includeFilter ? (a.WasteTypeId != null ? wasteTypes.Contains((int)a.WasteTypeId) : false) : (a.WasteTypeId != null ? !wasteTypes.Contains((int)a.WasteTypeId) : true));
+                            break;
+
+                        case "outlet":
+                            var outlets = OutletHelper.GetOutletIdsFromCodeCommaString(filter[1], dc);
+                            if (outlets.Any())
+                                data = data.Where(a => includeFilter ? (a.OutletId != null ? outlets.Contains((int)a.OutletId) : false) : (a.OutletId != null ? !outlets.Contains((int)a.OutletId) : true));
+                            break;
+
+                        case "zone":
+                            var zones = ZoneHelper.GetZoneIdsFromCodeCommaString(filter[1], dc);
+                            if (zones.Any())
+                                data = data.Where(a => includeFilter ? (a.ZoneId != null ? zones.Contains((int)a.ZoneId) : false) : (a.ZoneId != null ? !zones.Contains((int)a.ZoneId) : true));
+                            break;
+
+                        case "area":
+                            var areas = AreaHelper.GetAreaIdsFromCodeCommaString(filter[1], dc);
+                            if (areas.Any())
+                                data = data.Where(a => includeFilter ? (a.AreaId != null ? areas.Contains((int)a.AreaId) : false) : (a.AreaId != null ? !areas.Contains((int)a.AreaId) : true));
+                            break;
+
+                        case "supplier":
+                            var suppliers = SupplierHelper.GetSupplierIdsFromCodeCommaString(filter[1], dc);
+                            if (suppliers.Any())
+                                data = data.Where(a => includeFilter ? (a.SupplierId != null ? suppliers.Contains((int)a.SupplierId) : false) : (a.SupplierId != null ? !suppliers.Contains((int)a.SupplierId) : true));
+                            break;
+
+                        case "cash sale":
+                            if (filter[1] == "Yes")
+                                data = data.Where(a => a.CashSale == true);
+                            else
+                                data = data.Where(a => a.CashSale == false);
+                            break;
+
+                        case "account sale":
+                            if (filter[1] == "Yes")
+                                data = data.Where(a => a.CashSale == false);
+                            else
+                                data = data.Where(a => a.CashSale == true);
+                            break;
+
+                        case "account":
+                            var accounts = AccountHelper.GetAccountIdsFromCodeCommaString(filter[1], dc);
+                            if (accounts.Any())
+                                data = data.Where(a => includeFilter ? accounts.Contains((int)a.AccountId) : !accounts.Contains((int)a.AccountId));
+                            break;
+
+                        case "address":
+                            var address = AddressHelper.GetAddressIdsFromCodeCommaString(filter[1], dc);
+                            if (address.Any())
+                                data = data.Where(a => includeFilter ? address.Contains((int)a.AddressId) : !address.Contains((int)a.AddressId));
+                            break;
+
+                        case "price group":
+                            var priceGroups = PriceGroupHelper.GetPriceGroupIdsFromCodeCommaString(filter[1], dc);
+                            if (priceGroups.Any())
+                                data = data.Where(a => includeFilter ? (a.Account.PriceGroupId != null ? priceGroups.Contains((int)a.Account.PriceGroupId) : false) : (a.Account.PriceGroupId != null ? !priceGroups.Contains((int)a.Account.PriceGroupId) : true));
+                            break;
+
+                        case "broker":
+                            if (filter[1] == "Yes")
+                                data = data.Where(a => a.Account.Broker == true);
+                            else
+                                data = data.Where(a => a.Account.Broker == false);
+                            break;
+
+                        case "product group":
+                            var productGroups = ProductTypeHelper.GetProductGroupIdsFromCodeCommaString(filter[1], dc);
+                            if (productGroups.Any())
+                                data = data.Where(a => a.Product != null && (includeFilter ? (a.Product.ProductTypeId != null ? productGroups.Contains((int)a.Product.ProductTypeId) : false) : (a.Product.ProductTypeId != null ? !productGroups.Contains((int)a.Product.ProductTypeId) : true)));
+                            break;
+
+                        case "address type":
+                            var addressTypes = AddressTypeHelper.GetAddressTypeIdsFromCodeCommaString(filter[1], dc);
+                            if (addressTypes.Any())
+                                data = data.Where(a => a.Address != null && (includeFilter ? (a.Address.AddressTypeId != null ? addressTypes.Contains((int)a.Address.AddressTypeId) : false) : (a.Address.AddressTypeId != null ? !addressTypes.Contains((int)a.Address.AddressTypeId) : true)));
+                            break;
+
+                        case "location":
+                            var locations = LocationHelper.GetLocationIdsFromCodeCommaString(filter[1], dc);
+                            if (locations.Any())
+                                data = data.Where(a => a.Outlet != null && (includeFilter ? (a.Outlet.LocationId != null ? locations.Contains((int)a.Outlet.LocationId) : false) : (a.Outlet.LocationId != null ? !locations.Contains((int)a.Outlet.LocationId) : true)));
+                            break;
+
+                        case "account name like":
+                            var accountNameLike = filter[1].ToLower();
+                            data = data.Where(a => a.Account.Name != null && (includeFilter ? a.Account.Name.ToLower().Contains(accountNameLike) : !a.Account.Name.ToLower().Contains(accountNameLike)));
+                            break;
+
+                        case "address name like":
+                            var addressNameLike = filter[1].ToLower();
+                            data = data.Where(a => a.DeliveryAddressName != null && (includeFilter ? a.DeliveryAddressName.ToLower().Contains(addressNameLike) : !a.DeliveryAddressName.ToLower().Contains(addressNameLike)));
+                            break;
+                    }
+                }
+            }
+
+            return data;
+        }
     }
 
 }

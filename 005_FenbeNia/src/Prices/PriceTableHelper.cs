@@ -96,7 +96,7 @@ namespace FenbeNia.Prices
                         mSig.HideCreateOrderWhenNotLive.HasValue && mSig.HideCreateOrderWhenNotLive.Value;
                     // This number becomes part of the input screen page name, for example template
                     // 3 gives MaterialInputScreen3.aspx.
-                    var materialInputTemplate = mSig != null ? mSig.MaterialInputScreenTemplate : 3;
+                    var materialInputTemplate = mSig != null && mSig.MaterialInputScreenTemplate.HasValue ? mSig.MaterialInputScreenTemplate.Value : 3;
 
                     var result = dc.GetPrices(
                         addressId,

@@ -212,7 +212,8 @@ namespace FenbeNia.Modules.Trade
                                 {
                                     Created = DateTime.Now,
                                     CreatedBy = username,
-                                    TrackerId = runTrackerId,
+                                    TrackerId = (int)runTrackerId,
+                                    PBWRunTrackerId = (int)runTrackerId,
                                     TransactionItemId = transItem.Id,
                                     TradeContractItemId = contractItem.Id
                                 });
@@ -285,7 +286,7 @@ namespace FenbeNia.Modules.Trade
                         FromDate = r.StartDate,
                         ToDate = r.UpToDate,
                         TimePeriod = Enum.GetName(typeof (PBWTimePeriod), r.TimePeriod),
-                        Completed = r.Completed,
+                        Completed = r.Completed.HasValue,
                         ItemCount = r.PBWRunTrackerItems.Where(i => !i.Deleted).Count()
                     })
                     .OrderByDescending(a => a.Id);

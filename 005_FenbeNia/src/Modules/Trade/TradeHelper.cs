@@ -811,7 +811,7 @@ namespace FenbeNia.Modules.Trade
                         a.Deleted == false && a.Round != null && a.Round.Date >= fromDate &&
                         a.Round.Date < toDate.AddDays(1) && a.Round.RoundTemplateId == tWaste.TemplateId)
                       .GroupBy(a => a.Product != null ? a.Product.Code : "none")
-                      .Select(g => new TonnageTipped { WasteType = g.Key, Weight = g.Sum(p => p.NetWeight) })
+                      .Select(g => new TonnageTipped { WasteType = g.Key, Weight = g.Sum(p => p.NetWeight) ?? 0 })
                       .ToList();
             }
 

@@ -121,12 +121,12 @@ namespace FenbeNia.Modules.Weighbridge.LoadAnalysis
                 return;
             }
 
-            decimal analysed = dc.WeighbridgeJobItems
+            int analysed = dc.WeighbridgeJobItems
                 .Where(a => a.WeighbridgeJobId == loadItem.WeighbridgeJobId && a.Id != loadItem.Id && a.Deleted == false)
                 .Sum(a => a.NettWeight) ?? 0;
 
-            decimal load = (loadItem.GrossWeight ?? 0) - (loadItem.TareWeight ?? 0);
-            decimal remaining = Math.Max(load - analysed, 0);
+            int load = (loadItem.GrossWeight ?? 0) - (loadItem.TareWeight ?? 0);
+            int remaining = Math.Max(load - analysed, 0);
 
             loadItem.NettWeight = remaining;
             loadItem.LastModified = DateTime.Now;
