@@ -886,7 +886,8 @@ namespace FenbeNia.Prices
         /// Prices a quantity over an item's bands cumulatively: each band prices the part of the
         /// quantity that falls within it (the first 10 at the first band's price, the next 10 at
         /// the second's ...). The product prices are the totals over the quantity. Without bands
-        /// covering the quantity the given account and cash prices apply to all of it.
+        /// covering the quantity the given account and cash prices apply to all of it. The bands
+        /// used are logged and their log ids added to bandLogIds.
         /// </summary>
         public static PriceBandingData GetCumulativeBandsQuantityProductPrice(Zalronia.Core.PriceBandingType type, long itemId, decimal? quantity, decimal? accountPrice, decimal? cashPrice,
             List<long> bandLogIds, string user, ZalroniaDataContext dc)
@@ -940,7 +941,8 @@ namespace FenbeNia.Prices
 
         /// <summary>
         /// Prices a quantity at the one band of an item that holds it; without such a band the
-        /// given account and cash prices apply.
+        /// given account and cash prices apply. The band used is logged and its log id added to
+        /// bandLogIds.
         /// </summary>
         public static PriceBandingData GetFixedBandsQuantityProductPrice(Zalronia.Core.PriceBandingType type, long itemId, decimal? quantity, decimal? accountPrice, decimal? cashPrice,
             List<long> bandLogIds, string user, ZalroniaDataContext dc)
