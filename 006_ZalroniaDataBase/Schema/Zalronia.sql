@@ -5340,7 +5340,7 @@ CREATE TABLE [dbo].[SkipOrder](
   [ExternalRef1] NVarChar(MAX),
   [ExternalRef2] NVarChar(MAX),
   [FromImport] Bit NOT NULL,
-  [HazOrderId] BigInt,
+  [HazOrderId] Int,
   [ImportJobType] Int,
   [Jobs] NVarChar(MAX),
   [LastRentalChargeDate] DateTime,
@@ -5468,7 +5468,7 @@ CREATE TABLE [dbo].[SmartWasteCompanyAccount](
 GO
 CREATE TABLE [dbo].[SmartWasteCompanyUser](
   [Id] Int NOT NULL IDENTITY,
-  [SmartWasteCompanyId] Int NOT NULL,
+  [SmartWasteCompanyId] Int,
   [SmartWasteUserId] Int NOT NULL,
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),

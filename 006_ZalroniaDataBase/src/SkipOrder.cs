@@ -245,7 +245,7 @@ namespace Zalronia.DataBase
 		
 		private bool _FromImport;
 		
-		private System.Nullable<long> _HazOrderId;
+		private System.Nullable<int> _HazOrderId;
 		
 		private System.Nullable<int> _ImportJobType;
 		
@@ -2776,8 +2776,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<long> HazOrderId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazOrderId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HazOrderId
 		{
 			get
 			{

@@ -15,7 +15,7 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private int _SmartWasteCompanyId;
+		private System.Nullable<int> _SmartWasteCompanyId;
 		
 		private EntityRef<SmartWasteCompany> _SmartWasteCompany;
 		
@@ -57,8 +57,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteCompanyId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int SmartWasteCompanyId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SmartWasteCompanyId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> SmartWasteCompanyId
 		{
 			get
 			{
@@ -120,7 +120,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._SmartWasteCompanyId = default(int);
+						this._SmartWasteCompanyId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("SmartWasteCompany");
 				}
