@@ -490,6 +490,21 @@ namespace FenbeNia
         }
 
         /// <summary>
+        /// Only a live product that has an EWC code is found, so the ticket's EWC code can be
+        /// checked against it.
+        /// </summary>
+        public static int? GetProductIdFromCodeForEWCValidityCheck(string value, ZalroniaDataContext dc)
+        {
+            if (!string.IsNullOrEmpty(value))
+            {
+                var p = dc.Products.FirstOrDefault(a => a.Code == value && a.Deleted == false && a.EWCCode != null);
+                if (p != null)
+                    return p.Id;
+            }
+            return null;
+        }
+
+        /// <summary>
         /// The value must not be null. Entries are not trimmed. Blank and unknown entries are
         /// skipped, and duplicates are kept.
         /// </summary>

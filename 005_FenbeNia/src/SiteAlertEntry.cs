@@ -6,7 +6,7 @@ namespace FenbeNia
     /// </summary>
     public class SiteAlertEntry
     {
-        public int Id { get; set; }
+        public long Id { get; set; }
         public string Text { get; set; }
         public string OverrideText { get; set; }
     }

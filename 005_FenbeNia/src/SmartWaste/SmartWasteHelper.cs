@@ -2043,4 +2043,52 @@ namespace FenbeNia.SmartWaste
         #endregion Get Project Phase Functions
         #endregion Waste Carriers
     }
+
+    public class SmartWasteTransactionHelper
+    {
+        /// <summary>
+        /// Filters for Get_Transactions. The state flags narrow the list: ToBePosted are unposted
+        /// items whose invoice is old enough to post, Waiting are unposted items not yet invoiced or
+        /// invoiced too recently, Failed are items whose post was recorded without a SmartWaste id.
+        /// </summary>
+        public class TransactionSearchParams
+        {
+            public bool ToBePosted { get; set; }
+            public bool Waiting { get; set; }
+            public bool Failed { get; set; }
+            public int? CompanyId { get; set; }
+            public int? ProjectId { get; set; }
+        }
+
+        /// <summary>
+        /// Live waste-out transaction items whose transaction address is linked to a SmartWaste
+        /// project with a company, as PostTransaction posts them. The query is deferred.
+        /// </summary>
+        public static IQueryable<TransactionItem> Get_Transactions(TransactionSearchParams searchParams, ZalroniaDataContext dc)
+        {
+            var items = dc.TransactionItems.Where(ti => !ti.Deleted && ti.EventItemTypeId == (int)Zalronia.Core.Transaction.ItemType.WasteOut
+                && ti.Transaction.Address.SmartWasteProjectAddresses.Any(a => !a.Deleted && a.SmartWasteProjectId != null && a.SmartWasteProject.SmartWasteCompanyId != null
+                    && (searchParams.CompanyId == null || a.SmartWasteProject.SmartWasteCompanyId == searchParams.CompanyId)
+                    && (searchParams.ProjectId == null || a.SmartWasteProjectId == searchParams.ProjectId)));
+
+            // Same wait as PostTransaction: an invoice dated the 10th is first due on the 13th.
+            var daysAfterInvoiceToPost = SettingsHelper.LoadSetting("smartwaste_postdaysafterinvoice", dc).ToDefaultedInt32(3);
+            DateTime latestInvoiceDate = DateTime.Today.AddDays(-daysAfterInvoiceToPost);
+
+            if (searchParams.ToBePosted)
+            {
+                items = items.Where(ti => ti.Transaction.SmartWastePosted == null && ti.Invoice != null && ti.Invoice.InvoiceDate.HasValue && ti.Invoice.InvoiceDate.Value <= latestInvoiceDate);
+            }
+            if (searchParams.Waiting)
+            {
+                items = items.Where(ti => ti.Transaction.SmartWastePosted == null && (ti.Invoice == null || !ti.Invoice.InvoiceDate.HasValue || ti.Invoice.InvoiceDate.Value > latestInvoiceDate));
+            }
+            if (searchParams.Failed)
+            {
+                items = items.Where(ti => ti.Transaction.SmartWastePosted != null && (ti.Transaction.SmartWasteId == null || ti.Transaction.SmartWasteId == ""));
+            }
+
+            return items;
+        }
+    }
 }

@@ -212,7 +212,7 @@ namespace FenbeNia.External.SmartWaste
                             List<HttpFile> files = new List<HttpFile>();
                             // Only non-deleted, non-internal weighing imagesheets for the skip
                             // ticket are sent. With none, the item goes without a file.
-                            var images = dcStore.Images.Where(i => i.Deleted == false && i.Internal == false && i.LookupId == trans.SkipTicketId && i.Type == (int)ImagesheetTypes.WeighingImagesheet);
+                            var images = dcStore.Images.Where(i => i.Deleted == false && i.Internal == false && i.LookupId == trans.SkipTicketId && i.Type == (int)StoreType.WeighingLoadingTicket);
                             if (images != null && images.Any())
                             {
                                 using (var memoryStream = new System.IO.MemoryStream())

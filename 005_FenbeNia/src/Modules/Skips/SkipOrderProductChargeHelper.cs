@@ -101,7 +101,7 @@ namespace FenbeNia.Modules.Skips
 
                         // Haz waste orders get haz charge items instead of order charges; chPrice
                         // is not used on that path.
-                        if (order.HazType != (int)Zalronia.Core.HazSchemeType.HazWaste)
+                        if (order.HazType != (int)Zalronia.Core.Modules.Haz.HazType.HazFull)
                         {
                             // Values are passed as strings. Convert.ToString gives an empty string
                             // for null and uses the current culture.
