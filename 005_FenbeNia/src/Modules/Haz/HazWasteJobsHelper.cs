@@ -1246,6 +1246,129 @@ namespace FenbeNia.Modules.Haz
         }
 
         /// <summary>
+        /// The order lines of a skip order's haz order, hazardous and charge lines alike, each with
+        /// the quantity still to be put on a job (the order quantity less every live job item's).
+        /// Deleted lines are left out.
+        /// </summary>
+        private static List<OrderItemsVM> GetHazOrderItems(long skipOrderId, string username, ZalroniaDataContext dc)
+        {
+            var items = dc.HazOrderItems.Where(a => !a.Deleted && a.HazOrder != null && a.HazOrder.SkipOrderId == skipOrderId)
+                .OrderBy(a => a.Id)
+                .Select(a => new OrderItemsVM()
+                {
+                    HazOrderItemId = a.Id,
+                    ProductId = a.ProductId,
+                    ProductCode = a.Product != null ? a.Product.Code : "",
+                    ProductDescription = !string.IsNullOrEmpty(a.ProductDescription) ? a.ProductDescription : (a.Product != null ? a.Product.Description : ""),
+                    EWCId = a.EWCId,
+                    EWCCode = a.EWCCode != null ? a.EWCCode.Code : "",
+                    EWCDescription = a.EWCCode != null ? a.EWCCode.Description : "",
+                    Deleted = a.Deleted,
+                    Qty = a.Quantity,
+                    Price = a.Price ?? 0,
+                    TotalPrice = a.TotalPrice ?? 0,
+                    Reference = a.Reference,
+                    UnitOfSaleId = a.UnitId,
+                    UnitOfSale = a.UnitOfSale != null ? a.UnitOfSale.Code : "",
+                    UnitDescription = a.UnitOfSale != null ? a.UnitOfSale.Description : "",
+                    Form = a.Form,
+                    CostCentre = a.CostCentre,
+                    ChargeItem = a.ChargeItem,
+                    ChargeAutoSelect = a.ChargeAutoSelect,
+                    OutletCode = a.Outlet != null ? a.Outlet.Code : "",
+                    OutletDescription = a.Outlet != null ? a.Outlet.Name : ""
+                }).ToList();
+
+            foreach (var item in items)
+            {
+                item.RemainingQty = item.Qty.GetValueOrDefault() - GetHazJobQuantity(item.HazOrderItemId.Value, dc);
+            }
+
+            return items;
+        }
+
+        /// <summary>
+        /// Pairs each live weighbridge job item with a product to one live, selected haz job item
+        /// of the ticket's skip job with the same product, both taken in entry order, so two lines
+        /// of one product on the ticket meet two job items.
+        /// </summary>
+        private static Dictionary<long, HazJobItem> PairWeighbridgeJobItemsWithHazJobItems(WeighbridgeJob weighbridgeJob, ZalroniaDataContext dc)
+        {
+            var pairs = new Dictionary<long, HazJobItem>();
+            if (weighbridgeJob == null || !weighbridgeJob.SkipJobId.HasValue)
+                return pairs;
+
+            var hazJobItems = dc.HazJobItems.Where(a => !a.Deleted && a.Selected == true && a.SkipJobId == weighbridgeJob.SkipJobId && a.HazOrderItem != null)
+                .OrderBy(a => a.Id).ToList();
+
+            foreach (var wbItem in weighbridgeJob.WeighbridgeJobItems.Where(a => !a.Deleted && a.ProductId.HasValue).OrderBy(a => a.Id))
+            {
+                var hazJobItem = hazJobItems.FirstOrDefault(a => a.HazOrderItem.ProductId == wbItem.ProductId);
+                if (hazJobItem != null)
+                {
+                    pairs.Add(wbItem.Id, hazJobItem);
+                    hazJobItems.Remove(hazJobItem);
+                }
+            }
+
+            return pairs;
+        }
+
+        /// <summary>
+        /// The haz job item that a weighbridge job item weighed, with what stock needs of it; an
+        /// empty list when the ticket has no haz job item for it.
+        /// </summary>
+        public static List<HazJobItemWeighbridgeDetails> GetHazJobsByWeighbridgeJobItemId(long weighbridgeJobItemId, ZalroniaDataContext dc)
+        {
+            var output = new List<HazJobItemWeighbridgeDetails>();
+
+            var wbItem = dc.WeighbridgeJobItems.FirstOrDefault(a => a.Id == weighbridgeJobItemId && !a.Deleted);
+            if (wbItem == null)
+                return output;
+
+            HazJobItem hazJobItem;
+            if (PairWeighbridgeJobItemsWithHazJobItems(wbItem.WeighbridgeJob, dc).TryGetValue(wbItem.Id, out hazJobItem))
+            {
+                output.Add(new HazJobItemWeighbridgeDetails
+                {
+                    JobItemId = hazJobItem.Id,
+                    ProductId = hazJobItem.HazOrderItem.ProductId,
+                    UnitId = hazJobItem.UnitOfSaleId ?? hazJobItem.HazOrderItem.UnitId,
+                    ContainerId = hazJobItem.HazOrderItem.ContainerId,
+                    NetWeight = hazJobItem.NetWeight,
+                    Qty = hazJobItem.Qty.GetValueOrDefault()
+                });
+            }
+
+            return output;
+        }
+
+        /// <summary>
+        /// Copies the weights of a completed hazardous weighbridge ticket onto the waste stream
+        /// lines (haz job items) of its skip job, one ticket line to one job item.
+        /// </summary>
+        public static void UpdateHazWasteStreamItems(WeighbridgeJob weighbridgeJob, string username, ZalroniaDataContext dc)
+        {
+            var pairs = PairWeighbridgeJobItemsWithHazJobItems(weighbridgeJob, dc);
+            if (!pairs.Any())
+                return;
+
+            foreach (var wbItem in weighbridgeJob.WeighbridgeJobItems.Where(a => pairs.ContainsKey(a.Id)))
+            {
+                var hazJobItem = pairs[wbItem.Id];
+                hazJobItem.GrossWeight = wbItem.GrossWeight;
+                hazJobItem.TareWeight = wbItem.TareWeight;
+                hazJobItem.NetWeight = wbItem.NettWeight;
+                hazJobItem.LastModified = DateTime.Now;
+                hazJobItem.LastModifiedBy = username;
+            }
+            dc.SubmitChanges();
+
+            LoggedDataHelper.Log(LogAction.Update, $"Haz job items weights updated from weighbridge ticket {weighbridgeJob.TicketNo}", weighbridgeJob.AccountId, weighbridgeJob.AddressId,
+                weighbridgeJob.SkipJobId.ToString(), LogType.HazardousWasteSkipJobs, username, dc);
+        }
+
+        /// <summary>
         /// Creates one job item per quantity entry, with the entry's unit code overriding the order
         /// line's unit. A null list does nothing.
         /// </summary>

@@ -12,6 +12,7 @@ using FenbeNia.Modules.Haz;
 using FenbeNia.Models.Modules.StockControl;
 using StockLog = Zalronia.DataBase.StockLog;
 using System.Linq.Expressions;
+using PagedList;
 
 namespace FenbeNia.Modules.StockControl
 {
@@ -122,6 +123,62 @@ namespace FenbeNia.Modules.StockControl
         }
 
         /// <summary>
+        /// What stock booking needs of a product: whether it is stock controlled and its
+        /// components.
+        /// </summary>
+        public class ProductStockDetails
+        {
+            public int? ProductId { get; set; }
+            public bool StockControl { get; set; }
+            public List<ProductComponent> ProductComponents { get; set; }
+        }
+
+        /// <summary>
+        /// The product of the haz order line that a weighbridge job item weighed, or the item's
+        /// own product when the ticket has no haz job item for it. Null for a missing item or
+        /// product.
+        /// </summary>
+        private static ProductStockDetails GetProductFromHazOrderItem(long weighbridgeJobItemId, ZalroniaDataContext dc)
+        {
+            var jobItem = HazWasteJobsHelper.GetHazJobsByWeighbridgeJobItemId(weighbridgeJobItemId, dc).FirstOrDefault();
+            int? productId = jobItem != null
+                ? jobItem.ProductId
+                : dc.WeighbridgeJobItems.Where(w => w.Id == weighbridgeJobItemId && !w.Deleted).Select(w => w.ProductId).FirstOrDefault();
+
+            Product product = dc.Products.FirstOrDefault(p => p.Id == productId);
+            if (product == null)
+            {
+                return null;
+            }
+
+            return new ProductStockDetails
+            {
+                ProductId = product.Id,
+                StockControl = product.StockControl,
+                ProductComponents = product.ProductComponents.ToList()
+            };
+        }
+
+        /// <summary>
+        /// The unit of the haz job items that the weighbridge job weighed: the first one's unit,
+        /// else its order line's. 0 when the job has none.
+        /// </summary>
+        private static int GetHazUnitIdFromWeighbridgeJobId(long? weighbridgeJobId, ZalroniaDataContext dc)
+        {
+            long? skipJobId = dc.WeighbridgeJobs.Where(w => w.Id == weighbridgeJobId).Select(w => w.SkipJobId).FirstOrDefault();
+            if (!skipJobId.HasValue)
+            {
+                return 0;
+            }
+
+            int? unitId = dc.HazJobItems.Where(h => !h.Deleted && h.Selected == true && h.SkipJobId == skipJobId)
+                .OrderBy(h => h.Id)
+                .Select(h => h.UnitOfSaleId ?? (h.HazOrderItem != null ? h.HazOrderItem.UnitId : null))
+                .FirstOrDefault();
+            return unitId.GetValueOrDefault();
+        }
+
+        /// <summary>
         /// The description goes to ProcessCode for display and the code to hdnProcessCode. A
         /// missing outbound id becomes 0.
         /// </summary>
@@ -156,6 +213,77 @@ namespace FenbeNia.Modules.StockControl
             return model;
         }
 
+
+        /// <summary>
+        /// The stock items of the selected entities (comma-separated entity ids), each holding only
+        /// its selected live entities, all on one page. Blank and non-numeric ids are skipped.
+        /// </summary>
+        private static IPagedList<StockItemVM> GetSelectedStockEntities(string ids, ZalroniaDataContext dc)
+        {
+            var entityIds = new List<int>();
+            if (!string.IsNullOrWhiteSpace(ids))
+            {
+                foreach (string id in ids.Split(','))
+                {
+                    int entityId;
+                    if (int.TryParse(id.Trim(), out entityId))
+                    {
+                        entityIds.Add(entityId);
+                    }
+                }
+            }
+
+            var output = new List<StockItemVM>();
+            var entities = dc.StockEntities.Where(se => se.Deleted == false && entityIds.Contains(se.Id)).ToList();
+            foreach (var group in entities.GroupBy(se => se.StockItemId))
+            {
+                StockItemVM stockItem = GetStockItemDetails(group.Key, dc);
+                if (stockItem == null)
+                {
+                    continue;
+                }
+                var selected = group.Select(se => se.Id).ToList();
+                stockItem.Entities = stockItem.Entities.Where(e => e.Id.HasValue && selected.Contains(e.Id.Value)).ToList();
+                stockItem.Quantity = stockItem.Entities.Count;
+                output.Add(stockItem);
+            }
+
+            return output.ToPagedList(1, Math.Max(1, output.Count));
+        }
+
+        /// <summary>
+        /// The outbound side of a process: one outbound line filled from the outbound entity, or a
+        /// blank line when the id is 0 or finds no live entity.
+        /// </summary>
+        private static ProcessStockVM SetProcessStockData(int outboundId, string processDesc, string processCode, ZalroniaDataContext dc)
+        {
+            var outbound = (from se in dc.StockEntities
+                            where se.Id == outboundId && se.Deleted == false
+                            select new OutboundProcess
+                            {
+                                EntityId = se.Id,
+                                ProductId = se.ProductId,
+                                ProductCode = se.Product != null ? se.Product.Code : "",
+                                UnitId = se.UnitId,
+                                UnitCode = se.UnitOfSale != null ? se.UnitOfSale.Code : "",
+                                LocationId = se.CurrentLocationId,
+                                LocationCode = se.Location != null ? se.Location.Code : "",
+                                BayId = se.CurrentBayId,
+                                BayCode = se.Bay != null ? se.Bay.Code : "",
+                                ContainerId = se.ContainerId,
+                                ContainerCode = dc.Products.Where(p => p.Id == se.ContainerId).Select(p => p.Code).FirstOrDefault(),
+                                StockItemId = se.StockItemId,
+                                Qty = se.Value
+                            }).FirstOrDefault();
+
+            return new ProcessStockVM
+            {
+                ProcessCode = processCode,
+                OutboundProcesses = new List<OutboundProcess> { outbound ?? new OutboundProcess() },
+                AddedStockItems = new List<AddedStockItem>(),
+                SelectedStockItems = new List<SelectedStockItem>()
+            };
+        }
 
         public static string AddLinkToMessage(string message)
         {
@@ -875,6 +1003,79 @@ namespace FenbeNia.Modules.StockControl
             }
             return output;
 
+        }
+
+        /// <summary>
+        /// A live entity for view and edit, with its codes, container, image count and, when
+        /// loadLogs, its live log newest first. Null when the entity is missing or deleted.
+        /// </summary>
+        private static EntityVM GetStockEntity(int? id, int? stockItemId, ZalroniaDataContext dc, ZalroniaStoreDataContext dcStore, bool loadLogs)
+        {
+            var output = (from se in dc.StockEntities
+                          where se.Id == id && se.Deleted == false
+                          select new EntityVM
+                          {
+                              Id = se.Id,
+                              CurrentBayId = se.CurrentBayId,
+                              CurrentBayCode = se.Bay != null ? se.Bay.Code : "",
+                              CurrentBayDesc = se.Bay != null ? se.Bay.Description : "",
+                              CurrentLocationId = se.CurrentLocationId,
+                              CurrentLocationCode = se.Location != null ? se.Location.Code : "",
+                              CurrentLocationDesc = se.Location != null ? se.Location.Description : "",
+                              ProductId = se.ProductId,
+                              ProductCode = se.Product != null ? se.Product.Code : "",
+                              ProductDesc = se.Product != null ? se.Product.Description : "",
+                              UnitId = se.UnitId,
+                              UnitCode = se.UnitOfSale != null ? se.UnitOfSale.Code : "",
+                              UnitDesc = se.UnitOfSale != null ? se.UnitOfSale.Description : "",
+                              ContainerId = se.ContainerId,
+                              ContainerCode = dc.Products.Where(p => p.Id == se.ContainerId).Select(p => p.Code).FirstOrDefault(),
+                              ContainerDesc = dc.Products.Where(p => p.Id == se.ContainerId).Select(p => p.Description).FirstOrDefault(),
+                              FinancialValue = se.FinancialValue,
+                              Value = se.Value,
+                              Name = se.Name,
+                              Notes = se.Notes,
+                              Reference = se.Reference,
+                              ScanReference = se.ScanReference,
+                              ScanType = (ScanType?)se.ScanType,
+                              Status = (StockEntityStatus?)se.Status,
+                              Type = (StockEntityType?)se.Type,
+                              StockItemId = se.StockItemId ?? stockItemId,
+                              BackUrl = "/StockControl/StockEntity"
+                          }).FirstOrDefault();
+
+            if (output == null)
+            {
+                return null;
+            }
+
+            long lookupId = output.Id.Value;
+            output.ImageCount = dcStore.Images.Count(i => i.Deleted == false && i.LookupId == lookupId && i.Type == (int)StoreType.StockControlEntity).ToString();
+
+            if (loadLogs)
+            {
+                var logs = dc.StockLogs.Where(l => l.Deleted == false && l.StockEntityId == id)
+                    .OrderByDescending(l => l.Created).ThenByDescending(l => l.Id).ToList();
+                output.Logs = new StockEntityLogsVM
+                {
+                    EntityId = id,
+                    EntityLogs = logs.Select(l => new StockLogOut
+                    {
+                        Id = l.Id,
+                        Created = l.Created,
+                        CreatedBy = l.CreatedBy,
+                        ProcessCode = l.ProcessCode,
+                        ProcessMovementType = l.ProcessMovementType.HasValue ? ((StockProcessMovementType)l.ProcessMovementType.Value).ToString() : "",
+                        Status = l.Status.HasValue ? ((StockEntityStatus)l.Status.Value).ToString() : "",
+                        TicketNo = l.TicketNo,
+                        Notes = l.Notes,
+                        Value = l.Value,
+                        FinancialValue = l.FinancialValue
+                    }).ToList()
+                };
+            }
+
+            return output;
         }
 
         /// <summary>
