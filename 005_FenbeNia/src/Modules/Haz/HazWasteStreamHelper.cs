@@ -1648,6 +1648,146 @@ namespace FenbeNia.Modules.Haz
         }
 
         /// <summary>
+        /// The page model of an order item's waste stream, or of a product's default stream when
+        /// there is no order item; a new stream is created when there is none yet. It carries the
+        /// stream's types, statements, components and UN number and, for an order item, the item's
+        /// details and pricing. The TA date counts as expired TADateExpiryLength months after it.
+        /// Documents load only with LoadDocuments and the log links are set only with ViewLogs,
+        /// opened as admin when Admin.
+        /// </summary>
+        private static Common.Models.Modules.Haz.WasteStreamVM GetCreateHazWasteStreamItem(int? productId, int? orderItemId, string username, bool Admin, bool ViewLogs, int TADateExpiryLength, bool LoadDocuments, ZalroniaDataContext dc, ZalroniaStoreDataContext dcDoc)
+        {
+            HazOrderItem orderItem = null;
+            long? skipOrderId = null;
+            HazWasteStream wasteStream;
+            if (orderItemId.HasValue)
+            {
+                orderItem = dc.HazOrderItems.Where(a => !a.Deleted && a.Id == orderItemId.Value).FirstOrDefault();
+                skipOrderId = HazWasteOrderHelper.GetSkipOrderIdByOrderItemId(orderItemId, dc);
+                if (orderItem != null && orderItem.ProductId.HasValue)
+                {
+                    productId = orderItem.ProductId;
+                }
+                wasteStream = dc.HazWasteStreams.Where(a => !a.Deleted && a.OrderItemId == orderItemId.Value).FirstOrDefault();
+            }
+            else
+            {
+                wasteStream = GetDefaultHazWasteStreamForProduct(productId, dc);
+            }
+
+            var model = wasteStream == null
+                ? CreateHazWasteStreamItem(productId, orderItemId, username, skipOrderId, dc, dcDoc)
+                : GetHazWasteStreamItemVM(wasteStream, skipOrderId, wasteStream.ProductId, dc, dcDoc);
+
+            Product product = productId.HasValue ? ProductHelper.GetProductFromId(productId.Value, dc) : null;
+            if (product != null)
+            {
+                model.ProductId = product.Id;
+                model.ProductCode = product.Code;
+                model.ProductDescription = product.Description;
+            }
+
+            model.HazTypeInput = new Models.Modules.Haz.HazType();
+            model.HazTypeList = new List<Models.Modules.Haz.HazType>();
+            model.Statements = new List<HazStatementDetails>();
+            model.ComponentList = new List<HazComponentDetails>();
+            var details = GetTypesStatementsComponenetsFromWasteStream(model.Id.ToString(), dc);
+            if (details != null)
+            {
+                foreach (var type in details.HazTypeList)
+                {
+                    model.HazTypeList.Add(new Models.Modules.Haz.HazType { Id = type.Id, Code = type.Code, Deleted = type.Deleted, Description = type.Description });
+                }
+                foreach (var statement in details.HazStatementList)
+                {
+                    model.Statements.Add(new HazStatementDetails { Id = statement.Id, Code = statement.Code, Description = statement.Description });
+                }
+                model.ComponentList = details.ComponentList;
+                model.UNNumber = details.UNNumber;
+            }
+            model.HazTypeString = string.Join(", ", model.HazTypeList.Select(a => a.Code));
+            model.HazStatementString = string.Join(", ", model.Statements.Select(a => a.Code));
+
+            model.DisplayOrderItemSections = orderItem != null;
+            if (orderItem != null)
+            {
+                var defaultStream = GetDefaultHazWasteStreamForProduct(productId, dc);
+                model.WasteStreamDefaultProductId = defaultStream != null ? defaultStream.Id.ToString() : "";
+                model.HazOrderId = orderItem.OrderId ?? 0;
+                if (!string.IsNullOrEmpty(orderItem.ProductDescription))
+                {
+                    model.ProductDescription = orderItem.ProductDescription;
+                }
+                model.EWCId = orderItem.EWCId;
+                model.EWCCode = orderItem.EWCCode != null ? orderItem.EWCCode.Code : "";
+                model.EWCCodeDes = orderItem.EWCCode != null ? orderItem.EWCCode.Description : "";
+                model.UnitCode = orderItem.UnitOfSale != null ? orderItem.UnitOfSale.Code : "";
+                model.UnitDescription = orderItem.UnitOfSale != null ? orderItem.UnitOfSale.Description : "";
+                model.ContainerId = orderItem.ContainerId;
+                model.ContainerCode = orderItem.ContainerId.HasValue ? ProductHelper.cq_GetProductCode_ById(orderItem.ContainerId.Value, dc) : "";
+                model.ToTif = orderItem.TIF;
+                model.EHSRequired = orderItem.EHSRequired;
+                model.MSDSRequired = orderItem.MSDSRequired;
+                model.MSDSRecieved = orderItem.MSDSRecieved;
+                var comah = dc.HazCOMAHs.FirstOrDefault(a => a.Id == orderItem.COMAHId);
+                model.COMAH = comah != null ? comah.COMAH : "";
+                var taxCode = dc.TaxCodes.FirstOrDefault(a => a.Id == orderItem.TaxCodeId);
+                model.TaxCodeId = orderItem.TaxCodeId;
+                model.TaxCode = taxCode != null ? taxCode.Code : "";
+                model.TaxCodeDes = taxCode != null ? taxCode.Description : "";
+                var vatCode = dc.VATCodes.FirstOrDefault(a => a.Id == orderItem.VATCodeId);
+                model.VATCodeId = orderItem.VATCodeId;
+                model.VatCode = vatCode != null ? vatCode.Code : "";
+                model.VatCodeDes = vatCode != null ? vatCode.Description : "";
+                model.DisposalSite = orderItem.Outlet != null ? orderItem.Outlet.Code : "";
+                model.DisposalSiteName = orderItem.Outlet != null ? orderItem.Outlet.Name : "";
+                var treatment = dc.WasteOperationCodes.FirstOrDefault(a => a.Id == orderItem.TreatmentMethodId);
+                model.TreatmentMethodCode = treatment != null ? treatment.Code : "";
+                model.TreatmentMethodDes = treatment != null ? treatment.Description : "";
+                model.TAAuthorizationCode = orderItem.HazTechnicalAssessor != null ? orderItem.HazTechnicalAssessor.Code : "";
+                model.TAAuthorizationName = orderItem.HazTechnicalAssessor != null ? orderItem.HazTechnicalAssessor.Name : "";
+                model.TAAuthorizationLastDate = orderItem.TAAuthorizationLastDate.HasValue ? orderItem.TAAuthorizationLastDate.Value.ToShortDateString() : "";
+                model.TADateExpired = orderItem.TAAuthorizationLastDate.HasValue && orderItem.TAAuthorizationLastDate.Value.AddMonths(TADateExpiryLength) < DateTime.Now;
+                model.SampleRequired = orderItem.SampleRequired;
+                model.SampleReceived = orderItem.SampleReceived.HasValue ? orderItem.SampleReceived.Value.ToShortDateString() : "";
+                model.Analysis1 = orderItem.Analysis1;
+                model.Analysis2 = orderItem.Analysis2;
+                model.Analysis3 = orderItem.Analysis3;
+                model.Created = orderItem.Created.HasValue ? FormatDateTime(orderItem.Created.Value) : "";
+                model.CreatedBy = orderItem.CreatedBy;
+                model.LastModified = FormatDateTime(orderItem.LastModified);
+                model.LastModifiedBy = orderItem.LastModifiedBy;
+                model.PricingDetails = new HazPricingDetails(orderItem, GetUnitCode(orderItem.PriceUnitId ?? orderItem.UnitId, dc),
+                    GetUnitCode(orderItem.HaulageBuyUnitOfSaleId, dc), GetUnitCode(orderItem.HaulageSellUnitOfSaleId, dc),
+                    GetUnitCode(orderItem.MinTypeUnitOfSaleId, dc), GetUnitCode(orderItem.MaxTypeUnitOfSaleId, dc));
+                model.OtherHazOrderItems = dc.HazOrderItems.Where(a => !a.Deleted && !a.ChargeItem && a.OrderId == orderItem.OrderId && a.Id != orderItem.Id)
+                    .Select(a => a.Id).ToList();
+            }
+
+            if (ViewLogs)
+            {
+                string logUrl = "/Transactions/LoggedData.aspx?admin={0}&type={1}&LookupId={2}";
+                string admin = Admin ? "true" : "false";
+                model.ViewLogUrl = string.Format(logUrl, admin, ((int)Core.LogType.Edit_HazWasteStream).ToString("d"), model.Id);
+                model.SampleLogsUrl = string.Format(logUrl, admin, ((int)Core.LogType.Edit_HazWasteStream).ToString("d"), model.Id);
+                model.TALogsUrl = string.Format(logUrl, admin, ((int)Core.LogType.Edit_HazOrderItem).ToString("d"), model.Id);
+            }
+
+            model.DisplayDocuments = LoadDocuments;
+            if (LoadDocuments)
+            {
+                model.SetDocumentDetails(dcDoc);
+            }
+
+            return model;
+        }
+
+        private static string GetUnitCode(int? unitId, ZalroniaDataContext dc)
+        {
+            return unitId.HasValue ? dc.UnitOfSales.Where(a => a.Id == unitId.Value).Select(a => a.Code).FirstOrDefault() : "";
+        }
+
+        /// <summary>
         /// Submits the new stream so its Id is assigned before the view model is built from it.
         /// </summary>
         public static Common.Models.Modules.Haz.WasteStreamVM CreateHazWasteStreamItem(int? productId, int? orderItemId, string username, long? skipOrderId, ZalroniaDataContext dc, ZalroniaStoreDataContext dcDoc)
