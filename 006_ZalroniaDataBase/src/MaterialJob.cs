@@ -205,8 +205,6 @@ namespace Zalronia.DataBase
 		
 		private string _CustOrderNo;
 		
-		private string _JobStates;
-		
 		private string _JobStatusType;
 		
 		private System.Nullable<System.DateTime> _LastModified;
@@ -216,8 +214,6 @@ namespace Zalronia.DataBase
 		private string _MaterialJobStatus;
 		
 		private System.Nullable<Zalronia.Core.MaterialJobWorkflowState> _MaterialJobWorkflowStatus;
-		
-		private string _MobileStates;
 		
 		private string _Notes;
 		
@@ -2204,24 +2200,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_JobStates", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string JobStates
-		{
-			get
-			{
-				return this._JobStates;
-			}
-			set
-			{
-				if ((this._JobStates != value))
-				{
-					this.SendPropertyChanging();
-					this._JobStates = value;
-					this.SendPropertyChanged("JobStates");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_JobStatusType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
 		public string JobStatusType
 		{
@@ -2308,24 +2286,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._MaterialJobWorkflowStatus = value;
 					this.SendPropertyChanged("MaterialJobWorkflowStatus");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileStates", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MobileStates
-		{
-			get
-			{
-				return this._MobileStates;
-			}
-			set
-			{
-				if ((this._MobileStates != value))
-				{
-					this.SendPropertyChanging();
-					this._MobileStates = value;
-					this.SendPropertyChanged("MobileStates");
 				}
 			}
 		}
