@@ -45,8 +45,6 @@ namespace Zalronia.DataBase
 		
 		private string _Line3;
 		
-		private System.Nullable<int> _Payment;
-		
 		private System.Nullable<long> _PaymentId;
 		
 		private bool _PortalCreated;
@@ -87,6 +85,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<CreditCard> _CreditCard;
 		
+		private EntityRef<Payment> _Payment;
+		
 		private string _CardEndDate;
 		
 		private string _CardNumber;
@@ -101,6 +101,7 @@ namespace Zalronia.DataBase
 		{
 			this._Account = default(EntityRef<Account>);
 			this._CreditCard = default(EntityRef<CreditCard>);
+			this._Payment = default(EntityRef<Payment>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -373,24 +374,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._Line3 = value;
 					this.SendPropertyChanged("Line3");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Payment", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> Payment
-		{
-			get
-			{
-				return this._Payment;
-			}
-			set
-			{
-				if ((this._Payment != value))
-				{
-					this.SendPropertyChanging();
-					this._Payment = value;
-					this.SendPropertyChanged("Payment");
 				}
 			}
 		}
@@ -789,6 +772,40 @@ namespace Zalronia.DataBase
 						this._CreditCardId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("CreditCard");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Payment_CreditCardTransaction", Storage="_Payment", ThisKey="PaymentId", OtherKey="Id", IsForeignKey=true)]
+		public Payment Payment
+		{
+			get
+			{
+				return this._Payment.Entity;
+			}
+			set
+			{
+				Payment previousValue = this._Payment.Entity;
+				if (((previousValue != value) 
+							|| (this._Payment.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Payment.Entity = null;
+						previousValue.CreditCardTransactions.Remove(this);
+					}
+					this._Payment.Entity = value;
+					if ((value != null))
+					{
+						value.CreditCardTransactions.Add(this);
+						this._PaymentId = value.Id;
+					}
+					else
+					{
+						this._PaymentId = default(System.Nullable<long>);
+					}
+					this.SendPropertyChanged("Payment");
 				}
 			}
 		}

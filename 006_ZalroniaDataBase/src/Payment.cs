@@ -798,11 +798,13 @@ namespace Zalronia.DataBase
 		private void attach_CreditCardTransactions(CreditCardTransaction entity)
 		{
 			this.SendPropertyChanging();
+			entity.Payment = this;
 		}
 		
 		private void detach_CreditCardTransactions(CreditCardTransaction entity)
 		{
 			this.SendPropertyChanging();
+			entity.Payment = null;
 		}
 		
 		private void attach_LedgerActivities(LedgerActivity entity)
