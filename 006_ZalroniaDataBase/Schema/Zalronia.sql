@@ -1057,7 +1057,6 @@ CREATE TABLE [dbo].[CreditCardTransaction](
   [Line1] NVarChar(MAX),
   [Line2] NVarChar(MAX),
   [Line3] NVarChar(MAX),
-  [Payment] Int,
   [PaymentId] BigInt,
   [PortalCreated] Bit NOT NULL,
   [PortalId] BigInt,
@@ -2702,13 +2701,11 @@ CREATE TABLE [dbo].[MaterialJob](
   [CompletionOnHold] Bit NOT NULL,
   [CreatedByWeighbridge] Bit NOT NULL,
   [CustOrderNo] NVarChar(MAX),
-  [JobStates] NVarChar(MAX),
   [JobStatusType] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [MaterialJobStatus] NVarChar(MAX),
   [MaterialJobWorkflowStatus] NVarChar(MAX),
-  [MobileStates] NVarChar(MAX),
   [Notes] NVarChar(MAX),
   [Qty] Decimal(18,2),
   [ShortNotes] NVarChar(MAX),
@@ -5390,6 +5387,7 @@ CREATE TABLE [dbo].[SkipOrder](
   [FromAccessTimeId] Int,
   [ToAccessTimeId] Int,
   [HazType] Int NOT NULL,
+  [Flagged] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SkipOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -7778,6 +7776,9 @@ ALTER TABLE [dbo].[CreditCardTransaction]
 GO
 ALTER TABLE [dbo].[CreditCardTransaction]
   ADD CONSTRAINT [CreditCard_CreditCardTransaction] FOREIGN KEY ([CreditCardId]) REFERENCES [dbo].[CreditCard]([Id])
+GO
+ALTER TABLE [dbo].[CreditCardTransaction]
+  ADD CONSTRAINT [Payment_CreditCardTransaction] FOREIGN KEY ([PaymentId]) REFERENCES [dbo].[Payment]([Id])
 GO
 ALTER TABLE [dbo].[DataCleanRun]
   ADD CONSTRAINT [DataCleanRunTracker_DataCleanRun] FOREIGN KEY ([TrackerId]) REFERENCES [dbo].[DataCleanRunTracker]([Id])

@@ -359,6 +359,8 @@ namespace Zalronia.DataBase
 		
 		private int _HazType;
 		
+		private bool _Flagged;
+		
 		public SkipOrder()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -3913,6 +3915,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._HazType = value;
 					this.SendPropertyChanged("HazType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Flagged", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Flagged
+		{
+			get
+			{
+				return this._Flagged;
+			}
+			set
+			{
+				if ((this._Flagged != value))
+				{
+					this.SendPropertyChanging();
+					this._Flagged = value;
+					this.SendPropertyChanged("Flagged");
 				}
 			}
 		}
