@@ -2177,6 +2177,52 @@ namespace FenbeNia
 
             return res;
         }
+        /// <summary>
+        /// The state of one vehicle schedule for the operations screen: the colours of its jobs
+        /// (scheduleJobs in the "id|type" form of GetScheduleJobsArray) and its vehicle's handheld
+        /// link, with the schedule header and the vehicle list's traffic lights as HTML. With
+        /// getScheduleItemStatusesAfterADelay the job colours are left out, for the screen to ask
+        /// GetScheduleItemStatuses for them later.
+        /// </summary>
+        public static OperationsHelper.ScheduleStatusOut GetScheduleStatusOut(long vehicleScheduleId, string[] scheduleJobs, OperationJobType opsType, int? userCompanyId, List<int> allUserCompanyIds, bool hideTrafficLightInfo, bool getScheduleItemStatusesAfterADelay, bool showLastKnownJobDetails, ZalroniaDataContext dc, bool GetFromAppConfig, bool UseVehicleFleetNo, bool hideRMCJobs)
+        {
+            OperationsHelper.ScheduleStatusOut res;
+            if (getScheduleItemStatusesAfterADelay)
+            {
+                res = new OperationsHelper.ScheduleStatusOut { Items = new List<OperationsHelper.ScheduleItemStatusOut>() };
+            }
+            else
+            {
+                res = GetScheduleItemStatuses(scheduleJobs, opsType, dc);
+            }
+
+            var schedule = dc.VehicleSchedules.FirstOrDefault(a => a.Id == vehicleScheduleId && a.Deleted == false);
+            var vhhcs = new VehicleHandheldConnectivityStatus { VehicleIsScheduled = schedule != null };
+            if (schedule != null && schedule.Vehicle != null)
+            {
+                var vehicle = schedule.Vehicle;
+                vhhcs.VehicleId = vehicle.Id;
+                vhhcs.VehicleRegistration = UseVehicleFleetNo && !string.IsNullOrEmpty(vehicle.FleetNo) ? vehicle.FleetNo : vehicle.Registration;
+                vhhcs.IsMobile = vehicle.IsMobile;
+                vhhcs.BitFieldInboundState = vehicle.MobileConnectivityInboundStatus;
+                vhhcs.BitFieldOutboundState = vehicle.MobileConnectivityOutboundStatus;
+                vhhcs.OutboundQueuedQuantity = vehicle.QueuedOutboundMessageCount;
+                vhhcs.Vehicle_InboundQueueComment = vehicle.InboundQueueComment;
+                vhhcs.Vehicle_InboundQueueTraficLightColour = vehicle.InboundQueueTraficLightColour;
+                vhhcs.Vehicle_OutboundQueueComment = vehicle.OutboundQueueComment;
+                vhhcs.Vehicle_OutboundQueueTraficLightColour = vehicle.OutboundQueueTraficLightColour;
+                vhhcs.Vehicle_TypeDescription = vehicle.VehicleType != null ? vehicle.VehicleType.Description : "";
+                vhhcs.Vehicle_MessagingSystem = vehicle.MessagingSystem;
+                vhhcs.Vehicle_ScheduleDate = schedule.Date;
+                vhhcs.LastBinDetails = VehicleScheduleHelper.GetLastBinDetails(schedule.Date, vehicle.Id, showLastKnownJobDetails, dc);
+            }
+
+            vhhcs.ScheduleHeaderSummary = Get_VehiclesToMobiles_HtmlFrag_ScheduleHeaderSummary(schedule != null ? schedule.Date : null, vehicleScheduleId, opsType, showLastKnownJobDetails, vhhcs, hideTrafficLightInfo, dc);
+            vhhcs.VehiclesToMobiles_ConnectivityStatusesPopupHtml = Get_VehiclesToMobiles_HtmlFrags(hideTrafficLightInfo, vehicleScheduleId, opsType, vhhcs, userCompanyId, allUserCompanyIds, UseVehicleFleetNo, hideRMCJobs, dc);
+
+            res.VehicleConnectivityStatus = vhhcs;
+            return res;
+        }
         public static int? GetScheduleItemStatus(long jobId, OperationJobType opsType, ZalroniaDataContext dc)
         {
             switch (opsType)
@@ -2288,7 +2334,7 @@ namespace FenbeNia
         public static void ForceHandheldLogoutAndDeassignFromVehicle(int VehicleScheduleId, string DeviceIdentifer, int VehicleId, string VehicleRegistration, string DriverName, string UserName, ZalroniaDataContext dc, FenbeNia.Messaging.ZalroniaMessageContext mc)
         {
             // Notify the handheld it's being forced offline...
-            FenbeNia.External.ExternalDeviceHelper.ForceHandheldLogoutAndDeassignFromVehicle(UserName, DeviceIdentifer, VehicleId, VehicleRegistration, DriverName, dc, mc);
+            FenbeNia.External.ExternalMQMobileDeviceHelper.ForceHandheldLogout(UserName, DeviceIdentifer, VehicleId, VehicleRegistration, DriverName, dc, mc);
 
             // Deassign from vehicle...
             var md = dc.MobileDevices.FirstOrDefault(md_item => md_item.DeviceIdentifier == DeviceIdentifer && md_item.Deleted == false);

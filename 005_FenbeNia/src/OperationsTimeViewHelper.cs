@@ -355,7 +355,7 @@ namespace FenbeNia
                                             // both TimeType and Time are updated, since
                                             // WorkOutTime takes both.
                                             skipJob.TimeType = 2;
-                                            skipJob.TimeCollated = Modules.UpdateJobsForOrderHelper.WorkOutTime(skipJob.TimeType, skipJob.TimeOnSite, skipJob.Time, dc);
+                                            skipJob.TimeCollated = Modules.UpdateJobsForOrderHelper.WorkOutTime(skipJob.TimeType.Value, skipJob.TimeOnSite, skipJob.Time, dc);
 
                                             // The time change is saved before the portal and
                                             // mobile sends, so a failure in a send does not undo

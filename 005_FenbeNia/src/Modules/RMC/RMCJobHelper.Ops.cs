@@ -516,5 +516,40 @@ namespace FenbeNia.Modules.RMC
             status.Changes = job.Id.ToString();
             return status;
         }
+
+        /// <summary>
+        /// Works out the job's time estimates from its time and its order's zone, as for material
+        /// jobs: the dispatch time (TimeEstZoneRate) is the time less the zone rate's travel time
+        /// to site, and the zone rate's miles are kept on the job. time and zoneCode, when given,
+        /// stand in for the job's time and its order's zone. Without a time or a zone the job is
+        /// left as it is. The job is not saved.
+        /// </summary>
+        public static RMCJob CalculateTimeEstimateFields(RMCJob job, string time, string zoneCode, ZalroniaDataContext dc)
+        {
+            if (string.IsNullOrEmpty(time))
+            {
+                time = job.Time;
+            }
+
+            int? zoneId = job.RMCOrder != null ? job.RMCOrder.ZoneId : null;
+            if (!string.IsNullOrEmpty(zoneCode))
+            {
+                zoneId = dc.Zones.Where(a => a.Code == zoneCode && a.Deleted == false).Select(a => (int?)a.Id).FirstOrDefault() ?? zoneId;
+            }
+
+            if (string.IsNullOrEmpty(time) || zoneId == null)
+            {
+                return job;
+            }
+
+            var timeDetails = ZoneRateHelper.AddZoneToSite(time, zoneId.Value, job.OutletId, dc);
+            job.TimeEstZoneRate = timeDetails.EstDispatchTime;
+            if (timeDetails.Miles.HasValue)
+            {
+                job.Miles = timeDetails.Miles;
+            }
+
+            return job;
+        }
     }
 }
