@@ -296,5 +296,100 @@ namespace FenbeNia
 
             return result;
         }
+
+        /// <summary>
+        /// The purchase order for the material job's outlet supplier: the order is raised (or the
+        /// one already raised is taken), to the supplier, for the delivery site, with a line for
+        /// each of the job's bought items at the supplier's unit cost. An unknown job, or one
+        /// whose outlet has no supplier, gives an empty order.
+        /// </summary>
+        public static FenbeNia.Finance.PurchaseOrderHelper.PurchaseOrderDetails GeneratePOData(long jobId, bool setAsPrinted, string user, ZalroniaDataContext dc)
+        {
+            var poData = new FenbeNia.Finance.PurchaseOrderHelper.PurchaseOrderDetails();
+            MaterialJob job = dc.MaterialJobs.FirstOrDefault(a => a.Id == jobId && a.Deleted == false);
+            if (job == null || job.Outlet == null || job.Outlet.Supplier == null)
+            {
+                return poData;
+            }
+
+            MaterialOrder order = job.MaterialOrder;
+            Supplier supplier = job.Outlet.Supplier;
+            poData.POId = FenbeNia.Finance.PurchaseOrderHelper.CreatePurchaseOrder(supplier.Id, job.Id, job.TicketNo, setAsPrinted, OperationJobType.RawMaterial, user, dc);
+            poData.JobCreatedBy = job.CreatedBy;
+            poData.PORaisedBy = user;
+            poData.SupplierToContact = supplier.Code;
+            poData.SiteContactName = order != null ? order.ContactName : "";
+            poData.SiteContactNo = order != null ? order.ContactTel : "";
+            poData.CustomerOrderNo = !string.IsNullOrEmpty(job.CustOrderNo) ? job.CustOrderNo : (order != null ? order.CustOrderNo : "");
+            poData.Status = job.Status.HasValue ? (JobStatusType)job.Status.Value : JobStatusType.Active;
+
+            string contactName = "";
+            string contactNumber = "";
+            string contactEmail = "";
+            string contactFax = "";
+            var contact = supplier.Contacts.Where(a => !a.Deleted && a.Email != "" && a.ReceiveEmailInvoices).FirstOrDefault();
+            if (contact != null)
+            {
+                contactName = contact.FirstName + " " + contact.Surname;
+                contactNumber = contact.OfficeTel;
+                contactEmail = contact.Email;
+                contactFax = contact.Fax;
+            }
+            poData.CompanyTo = new CompanyInformation
+            {
+                Name = supplier.Name,
+                Address1 = supplier.Address1,
+                Address2 = supplier.Address2,
+                Address3 = supplier.Address3,
+                Town = supplier.Town,
+                County = supplier.County,
+                Postcode = supplier.Postcode,
+                ContactName = contactName,
+                Phone = contactNumber,
+                Email = contactEmail,
+                Fax = contactFax
+            };
+
+            poData.Date = job.Date.HasValue ? job.Date.Value.ToShortDateString() : "";
+            poData.Time = job.Time;
+            poData.PONumber = job.TicketNo;
+            poData.Notes = job.Notes;
+            if (order != null)
+            {
+                poData.EndCompany = new CompanyInformation
+                {
+                    Name = order.DeliveryAddressName,
+                    Address1 = order.DeliveryAddressLine1,
+                    Address2 = order.DeliveryAddressLine2,
+                    Address3 = order.DeliveryAddressLine3,
+                    County = order.DeliveryAddressCounty,
+                    Postcode = order.DeliveryAddressPostcode,
+                    ContactName = order.ContactName,
+                    Phone = order.ContactTel,
+                    PremisesCode = "",
+                    SicCode = ""
+                };
+            }
+
+            foreach (var item in job.MaterialJobItems.Where(a => !a.Deleted && a.ProductPriceBuyOrSell != 'S'))
+            {
+                decimal? unitCost = item.SupplierUnitCost ?? item.SupplierBuy;
+                poData.Items.Add(new FenbeNia.Finance.PurchaseOrderHelper.PurchaseOrderItemDetails
+                {
+                    Product = item.Product != null ? item.Product.Description : "",
+                    WasteType = "",
+                    Qty = Convert.ToString(item.Qty ?? 0),
+                    Unit = item.UnitOfSale != null ? item.UnitOfSale.Code : "",
+                    UnitLong = item.UnitOfSale != null ? item.UnitOfSale.Description : "",
+                    EWCCode = "",
+                    TonnageCharge = "",
+                    Price = unitCost.HasValue ? unitCost.ToString() : "",
+                    Nett = (unitCost ?? 0) * (item.Qty ?? 0)
+                });
+            }
+            poData.TotalNett = poData.Items.Sum(a => a.Nett);
+
+            return poData;
+        }
     }
 }

@@ -349,5 +349,117 @@ namespace FenbeNia
         }
 
         #endregion
+
+        /// <summary>
+        /// The purchase order for the skip job's supplier (haulier), as the trade collections'
+        /// GeneratePOData gives it: the order is raised (or the one already raised is taken), from
+        /// companyInfo to the supplier, for the delivery site, with the job as its one line at the
+        /// supplier's price for the job type. An unknown job, or one with no supplier, gives an
+        /// empty order.
+        /// </summary>
+        public static FenbeNia.Finance.PurchaseOrderHelper.PurchaseOrderDetails GeneratePOData(long jobId, bool setAsPrinted, string user, CompanyInformation companyInfo, ZalroniaDataContext dc)
+        {
+            var poData = new FenbeNia.Finance.PurchaseOrderHelper.PurchaseOrderDetails();
+            SkipJob job = dc.SkipJobs.FirstOrDefault(a => a.Id == jobId && a.Deleted == false);
+            if (job == null || job.Supplier == null)
+            {
+                return poData;
+            }
+
+            SkipOrder order = job.SkipOrder;
+            Supplier supplier = job.Supplier;
+            poData.POId = FenbeNia.Finance.PurchaseOrderHelper.CreatePurchaseOrder(job.SupplierId, job.Id, job.TicketNo, setAsPrinted, OperationJobType.Skip, user, dc);
+            poData.JobCreatedBy = job.CreatedBy;
+            poData.PORaisedBy = user;
+            poData.SupplierToContact = supplier.Code;
+            poData.SiteContactName = order != null ? order.ContactName : "";
+            poData.SiteContactNo = order != null ? order.ContactTel : "";
+            poData.CustomerOrderNo = !string.IsNullOrEmpty(job.CustOrderNo) ? job.CustOrderNo : (order != null ? order.CustOrderNo : "");
+            poData.CompanyFrom = companyInfo;
+            poData.Status = (JobStatusType)job.Status;
+
+            string contactName = "";
+            string contactNumber = "";
+            string contactEmail = "";
+            string contactFax = "";
+            var contact = supplier.Contacts.Where(a => !a.Deleted && a.Email != "" && a.ReceiveEmailInvoices).FirstOrDefault();
+            if (contact != null)
+            {
+                contactName = contact.FirstName + " " + contact.Surname;
+                contactNumber = contact.OfficeTel;
+                contactEmail = contact.Email;
+                contactFax = contact.Fax;
+            }
+            poData.CompanyTo = new CompanyInformation
+            {
+                Name = supplier.Name,
+                Address1 = supplier.Address1,
+                Address2 = supplier.Address2,
+                Address3 = supplier.Address3,
+                Town = supplier.Town,
+                County = supplier.County,
+                Postcode = supplier.Postcode,
+                ContactName = contactName,
+                Phone = contactNumber,
+                Email = contactEmail,
+                Fax = contactFax
+            };
+
+            poData.Date = job.Date.HasValue ? job.Date.Value.ToShortDateString() : "";
+            poData.Time = job.Time;
+            poData.PONumber = job.TicketNo;
+            poData.Notes = job.Notes;
+            if (order != null)
+            {
+                poData.EndCompany = new CompanyInformation
+                {
+                    Name = order.DeliveryAddressName,
+                    Address1 = order.DeliveryAddressLine1,
+                    Address2 = order.DeliveryAddressLine2,
+                    Address3 = order.DeliveryAddressLine3,
+                    Address4 = order.DeliveryAddressLine4,
+                    County = order.DeliveryAddressCounty,
+                    Postcode = order.DeliveryAddressPostcode,
+                    ContactName = order.ContactName,
+                    Phone = order.ContactTel,
+                    PremisesCode = "",
+                    SicCode = ""
+                };
+            }
+
+            decimal? price = null;
+            switch ((JobType)job.Type)
+            {
+                case JobType.Collection:
+                    price = job.CHCollectionPrice;
+                    break;
+                case JobType.Delivery:
+                    price = job.CHDeliveryPrice;
+                    break;
+                case JobType.Exchange:
+                    price = job.CHExchangePrice;
+                    break;
+                case JobType.Reposition:
+                    price = job.CHRepositionPrice;
+                    break;
+                case JobType.WaitNLoad:
+                case JobType.TippNReturn:
+                    price = job.CHWaitandLoadPrice;
+                    break;
+            }
+            poData.Items.Add(new FenbeNia.Finance.PurchaseOrderHelper.PurchaseOrderItemDetails
+            {
+                Product = job.Product != null ? job.Product.Description : "",
+                WasteType = job.WasteTypeId.HasValue ? ProductHelper.GetProductDescriptionFromId(job.WasteTypeId.Value, dc) : "",
+                Qty = "1",
+                Unit = GetJobTypeAsString(job.Type),
+                UnitLong = GetJobTypeAsLongString(job.Type),
+                EWCCode = job.EWCConfCode ?? "",
+                TonnageCharge = job.CHTonnageChargeValue.HasValue ? job.CHTonnageChargeValue.ToString() : "",
+                Price = price.HasValue ? price.ToString() : ""
+            });
+
+            return poData;
+        }
     }
 }

@@ -306,5 +306,162 @@ namespace FenbeNia
         }
 
         #endregion
+
+        // The skip jobs still to be put on a vehicle, for the operations screen's ticket list,
+        // found by every filter given (an empty or null list, or an empty string, filters
+        // nothing): the job date range, the job statuses (productStatus), the order statuses, the
+        // order's zone and area, the product, product type and tip outlet, the job types, the
+        // ticket number, postcode, free text (ticket, order or customer order number), address and
+        // account. With includeAssigned, jobs already on a vehicle are listed too; with
+        // includeComplete, completed jobs. Jobs of a type in blockedOrderTypeActive are left out
+        // unless their status is in excludeBlockingJobsByStatus. companyId keeps the jobs of that
+        // company: by the tip outlet's company with retrieveCompanyViaOutlet, else by the
+        // account's. vehicleIds, when given, keeps the jobs on those vehicles. With
+        // excludeDeletedOrders, jobs of deleted orders are left out. Sorted by orderItems, else by
+        // date and ticket number.
+        public static List<OperationsHelper.JobItem> GetJobsMultiSearch(string fromDate, string toDate, List<int> productStatus, List<int> statusIds, List<int> zoneIds, List<int> areaIds,
+            List<int> productIds, List<int> productTypeIds, List<int> outletIds, List<int> vehicleIds, List<int> orderTypeIds, List<OperationsHelper.OrderByItem> orderItems, string ticketNo,
+            string postcode, string searchText, string address, string account, bool includeAssigned, List<int> blockedOrderTypeActive, int? companyId, bool retrieveCompanyViaOutlet,
+            bool includeComplete, bool excludeDeletedOrders, ZalroniaDataContext dc, List<int> excludeBlockingJobsByStatus)
+        {
+            IQueryable<SkipJob> jobs = dc.SkipJobs.Where(a => a.Deleted == false && a.SkipOrder != null);
+
+            DateTime? from = fromDate.ToNullDateTime();
+            DateTime? to = toDate.ToNullDateTime();
+            if (from.HasValue)
+            {
+                DateTime day = from.Value.Date;
+                jobs = jobs.Where(a => a.Date >= day);
+            }
+            if (to.HasValue)
+            {
+                DateTime dayAfter = to.Value.Date.AddDays(1);
+                jobs = jobs.Where(a => a.Date < dayAfter);
+            }
+            if (!includeAssigned)
+            {
+                jobs = jobs.Where(a => a.VehicleScheduleId == null);
+            }
+            if (!includeComplete)
+            {
+                jobs = jobs.Where(a => a.Status != (int)JobStatusType.Complete && a.Status != (int)JobStatusType.MobileComplete);
+            }
+            if (excludeDeletedOrders)
+            {
+                jobs = jobs.Where(a => a.SkipOrder.Deleted == false);
+            }
+            if (productStatus != null && productStatus.Count > 0)
+            {
+                jobs = jobs.Where(a => productStatus.Contains(a.Status));
+            }
+            if (statusIds != null && statusIds.Count > 0)
+            {
+                jobs = jobs.Where(a => a.SkipOrder.Status.HasValue && statusIds.Contains(a.SkipOrder.Status.Value));
+            }
+            if (zoneIds != null && zoneIds.Count > 0)
+            {
+                jobs = jobs.Where(a => a.SkipOrder.ZoneId.HasValue && zoneIds.Contains(a.SkipOrder.ZoneId.Value));
+            }
+            if (areaIds != null && areaIds.Count > 0)
+            {
+                jobs = jobs.Where(a => a.SkipOrder.AreaId.HasValue && areaIds.Contains(a.SkipOrder.AreaId.Value));
+            }
+            if (productIds != null && productIds.Count > 0)
+            {
+                jobs = jobs.Where(a => a.ProductId.HasValue && productIds.Contains(a.ProductId.Value));
+            }
+            if (productTypeIds != null && productTypeIds.Count > 0)
+            {
+                jobs = jobs.Where(a => a.ProductId.HasValue && a.Product.ProductTypeId.HasValue && productTypeIds.Contains(a.Product.ProductTypeId.Value));
+            }
+            if (outletIds != null && outletIds.Count > 0)
+            {
+                jobs = jobs.Where(a => a.TippOutletId.HasValue && outletIds.Contains(a.TippOutletId.Value));
+            }
+            if (vehicleIds != null && vehicleIds.Count > 0)
+            {
+                jobs = jobs.Where(a => a.VehicleSchedule != null && a.VehicleSchedule.VehicleId.HasValue && vehicleIds.Contains(a.VehicleSchedule.VehicleId.Value));
+            }
+            if (orderTypeIds != null && orderTypeIds.Count > 0)
+            {
+                jobs = jobs.Where(a => orderTypeIds.Contains(a.Type));
+            }
+            if (blockedOrderTypeActive != null && blockedOrderTypeActive.Count > 0)
+            {
+                List<int> allowedStatuses = excludeBlockingJobsByStatus ?? new List<int>();
+                jobs = jobs.Where(a => !blockedOrderTypeActive.Contains(a.Type) || allowedStatuses.Contains(a.Status));
+            }
+            if (!string.IsNullOrEmpty(ticketNo))
+            {
+                jobs = jobs.Where(a => a.TicketNo.Contains(ticketNo));
+            }
+            if (!string.IsNullOrEmpty(postcode))
+            {
+                jobs = jobs.Where(a => a.SkipOrder.DeliveryAddressPostcode.Contains(postcode));
+            }
+            if (!string.IsNullOrEmpty(searchText))
+            {
+                jobs = jobs.Where(a => a.TicketNo.Contains(searchText) || a.SkipOrder.OrderNo.Contains(searchText) || a.CustOrderNo.Contains(searchText) || a.SkipOrder.CustOrderNo.Contains(searchText));
+            }
+            if (!string.IsNullOrEmpty(address))
+            {
+                jobs = jobs.Where(a => a.SkipOrder.DeliveryAddressName.Contains(address) || a.SkipOrder.DeliveryAddressLine1.Contains(address) || a.SkipOrder.DeliveryAddressPostcode.Contains(address) || a.SkipOrder.DeliveryAddressNo.Contains(address));
+            }
+            if (!string.IsNullOrEmpty(account))
+            {
+                jobs = jobs.Where(a => a.SkipOrder.Account != null && (a.SkipOrder.Account.AccountNo.Contains(account) || a.SkipOrder.Account.Name.Contains(account)));
+            }
+            if (companyId.HasValue)
+            {
+                jobs = retrieveCompanyViaOutlet
+                    ? jobs.Where(a => a.Outlet == null || a.Outlet.CompanyId == null || a.Outlet.CompanyId == companyId)
+                    : jobs.Where(a => a.SkipOrder.Account == null || a.SkipOrder.Account.CompanyId == null || a.SkipOrder.Account.CompanyId == companyId);
+            }
+
+            List<OperationsHelper.JobItem> items = jobs.Select(a => new OperationsHelper.JobItem
+            {
+                Id = a.Id,
+                OrderId = a.OrderId,
+                JobType = OperationJobType.Skip,
+                OrderNo = a.SkipOrder.OrderNo,
+                CustomerOrderNo = !string.IsNullOrEmpty(a.CustOrderNo) ? a.CustOrderNo : a.SkipOrder.CustOrderNo,
+                AccountId = a.SkipOrder.AccountId,
+                AddressId = a.SkipOrder.AddressId,
+                AccountCode = a.SkipOrder.Account != null ? a.SkipOrder.Account.AccountNo : "",
+                AccountName = a.SkipOrder.Account != null ? a.SkipOrder.Account.Name : "",
+                DeliveryAddressName = a.SkipOrder.DeliveryAddressName,
+                DeliveryAddressLine1 = a.SkipOrder.DeliveryAddressLine1,
+                DeliveryAddressLine2 = a.SkipOrder.DeliveryAddressLine2,
+                DeliveryAddressLine3 = a.SkipOrder.DeliveryAddressLine3,
+                DeliveryAddressLine4 = a.SkipOrder.DeliveryAddressLine4,
+                DeliveryAddressPostcode = a.SkipOrder.DeliveryAddressPostcode,
+                Zone = a.SkipOrder.Zone != null ? a.SkipOrder.Zone.Code : "",
+                Product = a.Product != null ? a.Product.Code : "",
+                ProductDescription = a.Product != null ? a.Product.Description : "",
+                OutletId = a.TippOutletId,
+                Outlet = a.Outlet != null ? a.Outlet.Code : "",
+                TicketNo = a.TicketNo,
+                TypeIn = a.Type,
+                DateIn = a.Date,
+                TimeType = a.TimeType ?? 0,
+                TimeRawField = a.Time,
+                TimeCollated = a.TimeCollated,
+                ShortNotes = a.ShortNotes,
+                Notes = a.Notes,
+                StatusColorIn = a.Status,
+                BackgroundColor = JobHelper.SetJobStatusColour(a.Status, a.MobileReceived, a.StatusMobile, false)
+            }).ToList();
+
+            if (orderItems != null && orderItems.Count > 0)
+            {
+                foreach (OperationsHelper.OrderByItem orderItem in orderItems.AsEnumerable().Reverse())
+                {
+                    items = OperationsHelper.SortMaterialRMCData(items, orderItem.Way, orderItem.By);
+                }
+                return items;
+            }
+
+            return items.OrderBy(a => a.DateIn).ThenBy(a => a.TicketNo).ToList();
+        }
     }
 }

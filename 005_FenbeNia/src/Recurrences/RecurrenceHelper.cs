@@ -1151,6 +1151,119 @@ namespace FenbeNia.Recurrences
         /// Returns skip orders first, then material orders, unsorted. ShowClosedOrders true selects
         /// only closed orders; false selects only non-closed ones.
         /// </summary>
+        /// <summary>
+        /// The skip and material jobs that recurrences made (created by "Recurrence" or by an
+        /// "AUTO" user, on an order with a recurrence), narrowed by the search: account, address,
+        /// the date range on the job date (DateType 0) or the created date (any other DateType),
+        /// the free text in the ticket or order number, and the active or cancelled jobs when
+        /// either is asked for.
+        /// </summary>
+        public static List<RecurrenceJobOut> GetJobsCreatedViaRecurrence(RecurrenceSearchParams param, ZalroniaDataContext dc)
+        {
+            List<RecurrenceJobOut> returnval = new List<RecurrenceJobOut>();
+            bool byJobDate = param.DateType == 0;
+            string freeText = param.FreeText ?? "";
+            bool byStatus = param.SearchActive || param.SearchCancelled;
+
+            returnval.AddRange(dc.SkipJobs.Where(a => a.Deleted == false && a.SkipOrder.RecurrenceId != null
+                && (a.CreatedBy == "Recurrence" || a.CreatedBy.StartsWith("AUTO"))
+                && (param.AccountId != null ? a.SkipOrder.AccountId == param.AccountId : true)
+                && (param.AddressId != null ? a.SkipOrder.AddressId == param.AddressId : true)
+                && (param.FromDate != null ? (byJobDate ? a.Date : a.Created) >= param.FromDate : true)
+                && (param.ToDate != null ? (byJobDate ? a.Date : a.Created) <= param.ToDate : true)
+                && (freeText != "" ? a.TicketNo.Contains(freeText) || a.SkipOrder.OrderNo.Contains(freeText) : true)
+                && (byStatus ? (param.SearchActive && a.Status == (int)JobStatusType.Active) || (param.SearchCancelled && a.Status == (int)JobStatusType.Cancelled) : true))
+                .Select(a => new
+                {
+                    a.Id,
+                    a.TicketNo,
+                    a.SkipOrder.OrderNo,
+                    a.OrderId,
+                    a.Created,
+                    a.CreatedBy,
+                    a.Date,
+                    a.SkipOrder.AccountId,
+                    AccountCode = a.SkipOrder.AccountId.HasValue ? a.SkipOrder.Account.AccountNo : "",
+                    a.SkipOrder.AddressId,
+                    a.SkipOrder.DeliveryAddressName,
+                    a.SkipOrder.DeliveryAddressLine1,
+                    Product = a.ProductId.HasValue ? a.Product.Code : "",
+                    a.Status,
+                    a.MobileReceived,
+                    a.StatusMobile
+                })
+                .ToList()
+                .Select(a => new RecurrenceJobOut
+                {
+                    Id = a.Id,
+                    Type = OperationJobType.SKIP.ToString(),
+                    TicketNo = a.TicketNo,
+                    OrderNo = a.OrderNo,
+                    OrderNoUrl = param.SkipInputScreenUrl + "?orderId=" + a.OrderId,
+                    Created = a.Created,
+                    CreatedBy = a.CreatedBy,
+                    Delivery = a.Date,
+                    AccountId = a.AccountId,
+                    AccountCode = a.AccountCode,
+                    AddressId = a.AddressId,
+                    DeliveryName = a.DeliveryAddressName,
+                    DeliveryLine1 = a.DeliveryAddressLine1,
+                    Product = a.Product,
+                    Status = JobHelper.GetStatusTypeText(a.Status),
+                    JobStatusColor = JobHelper.SetJobStatusColour(a.Status, a.MobileReceived, a.StatusMobile)
+                }));
+
+            returnval.AddRange(dc.MaterialJobs.Where(a => a.Deleted == false && a.MaterialOrder.Recurrenceid != null
+                && (a.CreatedBy == "Recurrence" || a.CreatedBy.StartsWith("AUTO"))
+                && (param.AccountId != null ? a.MaterialOrder.AccountId == param.AccountId : true)
+                && (param.AddressId != null ? a.MaterialOrder.AddressId == param.AddressId : true)
+                && (param.FromDate != null ? (byJobDate ? a.Date : a.Created) >= param.FromDate : true)
+                && (param.ToDate != null ? (byJobDate ? a.Date : a.Created) <= param.ToDate : true)
+                && (freeText != "" ? a.TicketNo.Contains(freeText) || a.MaterialOrder.OrderNo.ToString().Contains(freeText) : true)
+                && (byStatus ? (param.SearchActive && a.Status == (int)JobStatusType.Active) || (param.SearchCancelled && a.Status == (int)JobStatusType.Cancelled) : true))
+                .Select(a => new
+                {
+                    a.Id,
+                    a.TicketNo,
+                    a.MaterialOrder.OrderNo,
+                    OrderId = a.MaterialOrder.Id,
+                    a.Created,
+                    a.CreatedBy,
+                    a.Date,
+                    a.MaterialOrder.AccountId,
+                    AccountCode = a.MaterialOrder.AccountId.HasValue ? a.MaterialOrder.Account.AccountNo : "",
+                    a.MaterialOrder.AddressId,
+                    a.MaterialOrder.DeliveryAddressName,
+                    a.MaterialOrder.DeliveryAddressLine1,
+                    Product = a.MaterialJobItems.Where(i => i.Deleted == false && i.ProductId.HasValue).Select(i => i.Product.Code).FirstOrDefault(),
+                    a.Status,
+                    a.MobileReceived,
+                    a.StatusMobile
+                })
+                .ToList()
+                .Select(a => new RecurrenceJobOut
+                {
+                    Id = a.Id,
+                    Type = OperationJobType.MATERIAL.ToString(),
+                    TicketNo = a.TicketNo,
+                    OrderNo = a.OrderNo.HasValue ? a.OrderNo.Value.ToString() : "",
+                    OrderNoUrl = param.MaterialInputScreenUrl + "?orderId=" + a.OrderId,
+                    Created = a.Created,
+                    CreatedBy = a.CreatedBy,
+                    Delivery = a.Date,
+                    AccountId = a.AccountId,
+                    AccountCode = a.AccountCode,
+                    AddressId = a.AddressId,
+                    DeliveryName = a.DeliveryAddressName,
+                    DeliveryLine1 = a.DeliveryAddressLine1,
+                    Product = a.Product ?? "",
+                    Status = JobHelper.GetStatusTypeText(a.Status),
+                    JobStatusColor = JobHelper.SetJobStatusColour(a.Status ?? 0, a.MobileReceived, a.StatusMobile)
+                }));
+
+            return returnval;
+        }
+
         public static List<OrderRecurrenceOut> GetOrderRecurrences(RecurrenceSearchParams param, ZalroniaDataContext dc)
         {
             List<OrderRecurrenceOut> returnval = new List<OrderRecurrenceOut>();
