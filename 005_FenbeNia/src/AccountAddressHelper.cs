@@ -548,6 +548,127 @@ namespace FenbeNia
         }
 
         /// <summary>
+        /// The skip and material jobs of the account and address (either may be null) for export,
+        /// narrowed by the job date range, the ticket type ("skip" or "material"; anything else
+        /// gives both), the completion ("complete" or "incomplete"), the job status, the customer
+        /// order number, internal accounts (left out with excInternalAccs) and cancelled jobs
+        /// (kept with includeCancelled). With enhancedCalcs the skip jobs also carry the customer's
+        /// unit price, the buy price and the cost. The totals are the sums of the jobs' nett values.
+        /// </summary>
+        public static AccountAddressJobsOut GetAllJobsForExport(int? accountId, int? addressId, DateTime? fromDate, DateTime? toDate, string ticketType, string completion, int? statusId, bool excInternalAccs, string customerOrderNo, bool includeCancelled, bool enhancedCalcs, ZalroniaDataContext dc)
+        {
+            var output = new AccountAddressJobsOut { Jobs = new List<AccountAddressJobs>() };
+            ticketType = (ticketType ?? "").ToLower();
+            completion = (completion ?? "").ToLower();
+            DateTime? toDay = toDate.HasValue ? toDate.Value.Date.AddDays(1) : (DateTime?)null;
+
+            if (ticketType != "material")
+            {
+                var skipJobs = dc.SkipJobs.Where(a => a.Deleted == false && a.SkipOrder != null
+                    && (accountId.HasValue ? a.SkipOrder.AccountId == accountId : true)
+                    && (addressId.HasValue ? a.SkipOrder.AddressId == addressId : true)
+                    && (fromDate.HasValue ? a.Date >= fromDate.Value.Date : true)
+                    && (toDay.HasValue ? a.Date < toDay : true)
+                    && (statusId.HasValue ? a.Status == statusId.Value : true)
+                    && (includeCancelled ? true : a.Status != (int)JobStatusType.Cancelled)
+                    && (excInternalAccs ? a.SkipOrder.Account == null || a.SkipOrder.Account.Internal == false : true)
+                    && (!string.IsNullOrEmpty(customerOrderNo) ? a.CustOrderNo == customerOrderNo || a.SkipOrder.CustOrderNo == customerOrderNo : true)
+                    && (completion == "complete" ? a.Status == (int)JobStatusType.Complete : true)
+                    && (completion == "incomplete" ? a.Status != (int)JobStatusType.Complete : true)).ToList();
+
+                foreach (SkipJob job in skipJobs)
+                {
+                    SkipOrder order = job.SkipOrder;
+                    var item = new AccountAddressJobs
+                    {
+                        Type = OperationJobType.Skip.ToString(),
+                        Id = job.Id,
+                        AccountNo = order.Account != null ? order.Account.AccountNo : "",
+                        AccountName = order.Account != null ? order.Account.Name : "",
+                        AddressNo = order.DeliveryAddressNo,
+                        AddressName = order.DeliveryAddressName,
+                        AddressLine1 = order.DeliveryAddressLine1,
+                        AreaCode = order.AreaCode != null ? order.AreaCode.Code : "",
+                        ZoneCode = order.Zone != null ? order.Zone.Code : "",
+                        TicketNo = job.TicketNo,
+                        OriginalTicketNo = job.OriginalTicketNo,
+                        JobDate = job.Date,
+                        OrderNo = order.OrderNo,
+                        CustOrdNo = !string.IsNullOrEmpty(job.CustOrderNo) ? job.CustOrderNo : order.CustOrderNo,
+                        ProductCode = job.Product != null ? job.Product.Code : "",
+                        ProductDescription = job.Product != null ? job.Product.Description : "",
+                        WasteTypeCode = job.Product1 != null ? job.Product1.Code : "",
+                        WasteTypeDescription = job.Product1 != null ? job.Product1.Description : "",
+                        Supplier = job.Supplier != null ? job.Supplier.Code : "",
+                        SupplierInvoiceNo = job.SupplierFromInvoiceNo,
+                        NetWeight = job.TippWeight,
+                        Quantity = 1,
+                        Total = job.PaymentNett,
+                        TotalIncVAT = job.PaymentTotal ?? 0,
+                        Status = JobHelper.GetStatusTypeText(job.Status),
+                        VehicleReg = job.VehicleSchedule != null && job.VehicleSchedule.Vehicle != null ? job.VehicleSchedule.Vehicle.Registration : ""
+                    };
+                    if (enhancedCalcs)
+                    {
+                        item.CHUnitPrice = GetSkipJobPricePrice(job);
+                        item.CHBuyPrice = CalcSkipCHBuyPrice(null, null, GetCHBuyPrice(job), 1, new List<decimal?>(), new List<decimal?>());
+                        item.TotalCost = item.CHBuyPrice;
+                    }
+                    output.Jobs.Add(item);
+                }
+                output.SkipsTotal = output.Jobs.Where(a => a.Type == OperationJobType.Skip.ToString()).Sum(a => a.Total ?? 0);
+            }
+
+            if (ticketType != "skip")
+            {
+                var materialJobs = dc.MaterialJobs.Where(a => a.Deleted == false && a.MaterialOrder != null
+                    && (accountId.HasValue ? a.MaterialOrder.AccountId == accountId : true)
+                    && (addressId.HasValue ? a.MaterialOrder.AddressId == addressId : true)
+                    && (fromDate.HasValue ? a.Date >= fromDate.Value.Date : true)
+                    && (toDay.HasValue ? a.Date < toDay : true)
+                    && (statusId.HasValue ? a.Status == statusId.Value : true)
+                    && (includeCancelled ? true : a.Status != (int)JobStatusType.Cancelled)
+                    && (excInternalAccs ? a.MaterialOrder.Account == null || a.MaterialOrder.Account.Internal == false : true)
+                    && (!string.IsNullOrEmpty(customerOrderNo) ? a.CustOrderNo == customerOrderNo || a.MaterialOrder.CustOrderNo == customerOrderNo : true)
+                    && (completion == "complete" ? a.Status == (int)JobStatusType.Complete : true)
+                    && (completion == "incomplete" ? a.Status != (int)JobStatusType.Complete : true)).ToList();
+
+                foreach (MaterialJob job in materialJobs)
+                {
+                    MaterialOrder order = job.MaterialOrder;
+                    var firstItem = job.MaterialJobItems.FirstOrDefault(a => a.Deleted == false && a.Product != null);
+                    output.Jobs.Add(new AccountAddressJobs
+                    {
+                        Type = OperationJobType.Material.ToString(),
+                        Id = job.Id,
+                        AccountNo = order.Account != null ? order.Account.AccountNo : "",
+                        AccountName = order.Account != null ? order.Account.Name : "",
+                        AddressNo = order.DeliveryAddressNo,
+                        AddressName = order.DeliveryAddressName,
+                        AddressLine1 = order.DeliveryAddressLine1,
+                        AreaCode = order.AreaCode != null ? order.AreaCode.Code : "",
+                        ZoneCode = order.Zone != null ? order.Zone.Code : "",
+                        TicketNo = job.TicketNo,
+                        JobDate = job.Date,
+                        OrderNo = order.OrderNo.HasValue ? order.OrderNo.Value.ToString() : "",
+                        CustOrdNo = !string.IsNullOrEmpty(job.CustOrderNo) ? job.CustOrderNo : order.CustOrderNo,
+                        ProductCode = firstItem != null ? firstItem.Product.Code : "",
+                        ProductDescription = firstItem != null ? firstItem.Product.Description : "",
+                        UnitOfSale = firstItem != null && firstItem.UnitOfSale != null ? firstItem.UnitOfSale.Code : "",
+                        Quantity = job.Qty,
+                        Total = job.PaymentNett,
+                        TotalIncVAT = job.PaymentTotal ?? 0,
+                        Status = JobHelper.GetStatusTypeText(job.Status),
+                        VehicleReg = job.VehicleSchedule != null && job.VehicleSchedule.Vehicle != null ? job.VehicleSchedule.Vehicle.Registration : ""
+                    });
+                }
+                output.MaterialTotal = output.Jobs.Where(a => a.Type == OperationJobType.Material.ToString()).Sum(a => a.Total ?? 0);
+            }
+
+            return output;
+        }
+
+        /// <summary>
         /// Picks the customer price for the job type. Unknown types and null prices give 0.
         /// SkipOrder must be loaded.
         /// </summary>

@@ -3,7 +3,7 @@ using Zalronia.DataBase;
 
 namespace FenbeNia.Modules.RMC
 {
-    public class RMCHelper
+    public partial class RMCHelper
     {
         /// <summary>
         /// The code of the outlet marked as the default for RMC orders, or "" when there is none.

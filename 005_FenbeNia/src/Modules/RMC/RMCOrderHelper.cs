@@ -2887,4 +2887,64 @@ namespace FenbeNia.Modules.RMC
         }
         #endregion
     }
+
+    public partial class RMCHelper
+    {
+        /// <summary>
+        /// The mix of a polynomial at a cement content: one line for each live item, its quantity
+        /// K1 + K2·d + K3·d² + K4·d³, where d is the cement content's steps of KgIncrease above the
+        /// polynomial's Base (with useSimplePolyRoute, d is the kilos above Base and only K1 + K2·d
+        /// is taken), valued at the item product's cost at the outlet. The consistency and slump
+        /// the mix is worked out for are shown as the line's adjustment. An unknown polynomial
+        /// gives no lines.
+        /// </summary>
+        public static List<PolynomialItem> GetPolynomialItems(long polynomialId, decimal cementContent, int? outletId, bool useSimplePolyRoute, PolinomialConsistancyType consistancyType, string slump, ZalroniaDataContext dc)
+        {
+            List<PolynomialItem> items = new List<PolynomialItem>();
+            RMCPolynomial polynomial = dc.RMCPolynomials.FirstOrDefault(a => a.Id == polynomialId && a.Deleted == false);
+            if (polynomial == null)
+            {
+                return items;
+            }
+
+            decimal steps = cementContent - polynomial.Base;
+            if (!useSimplePolyRoute && polynomial.KgIncrease.HasValue && polynomial.KgIncrease.Value > 0)
+            {
+                steps = steps / polynomial.KgIncrease.Value;
+            }
+
+            string adjustment = string.IsNullOrEmpty(slump) ? consistancyType.ToString() : string.Format("{0} {1}", consistancyType, slump);
+            foreach (RMCPolynomialItem item in dc.RMCPolynomialItems.Where(a => a.RMCPolynomialId == polynomial.Id && a.Deleted == false && a.ProductId.HasValue).ToList())
+            {
+                decimal qty = (item.K1 ?? 0) + (item.K2 ?? 0) * steps;
+                if (!useSimplePolyRoute)
+                {
+                    qty += (item.K3 ?? 0) * steps * steps + (item.K4 ?? 0) * steps * steps * steps;
+                }
+
+                Product product = dc.Products.FirstOrDefault(a => a.Id == item.ProductId.Value);
+                if (product == null)
+                {
+                    continue;
+                }
+
+                items.Add(new PolynomialItem
+                {
+                    Id = item.Id,
+                    ProductId = product.Id,
+                    Product = product.Code,
+                    ProductDescription = product.Description,
+                    UnitId = product.UnitOfSaleId,
+                    Unit = product.UnitOfSale != null ? product.UnitOfSale.Code : "",
+                    TypeId = product.ProductTypeId,
+                    Type = product.ProductType != null ? product.ProductType.Description : "",
+                    Adjustment = adjustment,
+                    Qty = qty,
+                    Value = RMCOrderHelper.CalculatePrice(qty, product.Id, product.UnitOfSaleId, outletId, dc) ?? 0
+                });
+            }
+
+            return items;
+        }
+    }
 }
