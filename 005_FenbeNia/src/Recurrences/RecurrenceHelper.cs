@@ -1164,6 +1164,8 @@ namespace FenbeNia.Recurrences
             bool byJobDate = param.DateType == 0;
             string freeText = param.FreeText ?? "";
             bool byStatus = param.SearchActive || param.SearchCancelled;
+            long freeNo;
+            bool freeTextIsNo = long.TryParse(freeText, out freeNo);
 
             returnval.AddRange(dc.SkipJobs.Where(a => a.Deleted == false && a.SkipOrder.RecurrenceId != null
                 && (a.CreatedBy == "Recurrence" || a.CreatedBy.StartsWith("AUTO"))
@@ -1219,7 +1221,7 @@ namespace FenbeNia.Recurrences
                 && (param.AddressId != null ? a.MaterialOrder.AddressId == param.AddressId : true)
                 && (param.FromDate != null ? (byJobDate ? a.Date : a.Created) >= param.FromDate : true)
                 && (param.ToDate != null ? (byJobDate ? a.Date : a.Created) <= param.ToDate : true)
-                && (freeText != "" ? a.TicketNo.Contains(freeText) || a.MaterialOrder.OrderNo.ToString().Contains(freeText) : true)
+                && (freeText != "" ? a.TicketNo.Contains(freeText) || (freeTextIsNo && a.MaterialOrder.OrderNo == freeNo) : true)
                 && (byStatus ? (param.SearchActive && a.Status == (int)JobStatusType.Active) || (param.SearchCancelled && a.Status == (int)JobStatusType.Cancelled) : true))
                 .Select(a => new
                 {
