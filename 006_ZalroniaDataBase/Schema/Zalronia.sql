@@ -150,6 +150,17 @@ CREATE TABLE [dbo].[Account](
   CONSTRAINT [PK_dbo.Account] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[ActionEvent](
+  [Id] Int NOT NULL IDENTITY,
+  [UnitOfSaleId] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [TradeContractItemId] Int,
+  [RoundId] Int,
+  CONSTRAINT [PK_dbo.ActionEvent] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[ActivityCode](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
@@ -4858,6 +4869,8 @@ CREATE TABLE [dbo].[RoyaltyPercentage](
   [OutletId] Int,
   [Deleted] Bit NOT NULL,
   [ProductId] Int,
+  [RoyaltyPercent] Decimal(18,4),
+  [RoyaltyUnitPrice] Money,
   CONSTRAINT [PK_dbo.RoyaltyPercentage] PRIMARY KEY ([Id])
   )
 GO
@@ -7517,6 +7530,12 @@ ALTER TABLE [dbo].[Account]
 GO
 ALTER TABLE [dbo].[Account]
   ADD CONSTRAINT [AccountTerm_Account] FOREIGN KEY ([AccountTermId]) REFERENCES [dbo].[AccountTerm]([Id])
+GO
+ALTER TABLE [dbo].[ActionEvent]
+  ADD CONSTRAINT [UnitOfSale_ActionEvent] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[ActionEvent]
+  ADD CONSTRAINT [TradeContractItem_ActionEvent] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
 GO
 ALTER TABLE [dbo].[AddressHaulageRate]
   ADD CONSTRAINT [Address_AddressHaulageRate] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])

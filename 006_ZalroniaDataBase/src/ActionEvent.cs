@@ -29,6 +29,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<TradeContractItem> _TradeContractItem;
 		
+		private System.Nullable<int> _RoundId;
+		
 		public ActionEvent()
 		{
 			this._UnitOfSale = default(EntityRef<UnitOfSale>);
@@ -207,6 +209,24 @@ namespace Zalronia.DataBase
 						this._TradeContractItemId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("TradeContractItem");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoundId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> RoundId
+		{
+			get
+			{
+				return this._RoundId;
+			}
+			set
+			{
+				if ((this._RoundId != value))
+				{
+					this.SendPropertyChanging();
+					this._RoundId = value;
+					this.SendPropertyChanged("RoundId");
 				}
 			}
 		}

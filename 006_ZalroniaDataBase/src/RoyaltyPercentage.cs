@@ -23,6 +23,10 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _ProductId;
 		
+		private System.Nullable<decimal> _RoyaltyPercent;
+		
+		private System.Nullable<decimal> _RoyaltyUnitPrice;
+		
 		public RoyaltyPercentage()
 		{
 			this._Outlet = default(EntityRef<Outlet>);
@@ -134,6 +138,42 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._ProductId = value;
 					this.SendPropertyChanged("ProductId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoyaltyPercent", DbType="Decimal(18,4)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> RoyaltyPercent
+		{
+			get
+			{
+				return this._RoyaltyPercent;
+			}
+			set
+			{
+				if ((this._RoyaltyPercent != value))
+				{
+					this.SendPropertyChanging();
+					this._RoyaltyPercent = value;
+					this.SendPropertyChanged("RoyaltyPercent");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RoyaltyUnitPrice", DbType="Money", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> RoyaltyUnitPrice
+		{
+			get
+			{
+				return this._RoyaltyUnitPrice;
+			}
+			set
+			{
+				if ((this._RoyaltyUnitPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._RoyaltyUnitPrice = value;
+					this.SendPropertyChanged("RoyaltyUnitPrice");
 				}
 			}
 		}

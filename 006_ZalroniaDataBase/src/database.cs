@@ -108,6 +108,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<ActionEvent> ActionEvents
+		{
+			get
+			{
+				return this.GetTable<ActionEvent>();
+			}
+		}
+		
 		public System.Data.Linq.Table<ActivityCode> ActivityCodes
 		{
 			get
