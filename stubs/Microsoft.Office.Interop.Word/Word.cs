@@ -46,6 +46,20 @@ namespace Microsoft.Office.Interop.Word
         wdExportCreateWordBookmarks = 2
     }
 
+    public enum WdSaveOptions
+    {
+        wdDoNotSaveChanges = 0,
+        wdPromptToSaveChanges = -2,
+        wdSaveChanges = -1
+    }
+
+    public enum WdOriginalFormat
+    {
+        wdWordDocument = 0,
+        wdOriginalDocumentFormat = 1,
+        wdPromptUser = 2
+    }
+
     public class Application
     {
         public Application()
@@ -80,6 +94,16 @@ namespace Microsoft.Office.Interop.Word
             bool BitmapMissingFonts, bool UseISO19005_1, ref object FixedFormatExtClassPtr)
         {
             throw new NotSupportedException("Microsoft Word is not installed.");
+        }
+
+        public void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, bool OpenAfterExport,
+            WdExportOptimizeFor OptimizeFor, WdExportRange Range, int From, int To, WdExportItem Item,
+            bool IncludeDocProps, bool KeepIRM, WdExportCreateBookmarks CreateBookmarks, bool DocStructureTags,
+            bool BitmapMissingFonts, bool UseISO19005_1)
+        {
+            object FixedFormatExtClassPtr = Type.Missing;
+            ExportAsFixedFormat(OutputFileName, ExportFormat, OpenAfterExport, OptimizeFor, Range, From, To, Item,
+                IncludeDocProps, KeepIRM, CreateBookmarks, DocStructureTags, BitmapMissingFonts, UseISO19005_1, ref FixedFormatExtClassPtr);
         }
 
         public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
