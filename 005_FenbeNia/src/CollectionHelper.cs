@@ -1647,7 +1647,7 @@ namespace FenbeNia
                 text += "<span class=\"alertSpnItem2\">" + r.Code + "</span>";
 
 
-                rows.Add(new SiteAlertEntry { Id = r.contractItemId, Text = text });
+                rows.Add(new SiteAlertEntry { Id = r.contractItemId.Value, Text = text });
             }
 
             return rows;
@@ -1902,6 +1902,24 @@ namespace FenbeNia
                 }
             }
             return productContract;
+        }
+
+        /// <summary>
+        /// True while the contract item of the collection has no more completed, undeleted
+        /// collections (this one included) than its MaxCollections. Collections count for the item
+        /// when they name it, or when their bin's product contract does. An item without a
+        /// maximum, or a collection with no item, is always under.
+        /// </summary>
+        public static bool IsUnderMaxCollections(Collection coll, ZalroniaDataContext dc)
+        {
+            TradeContractItem tci = GetTradeContractItem(coll.Id, dc);
+            if (tci == null || !tci.MaxCollections.HasValue || tci.MaxCollections.Value <= 0)
+            {
+                return true;
+            }
+            int completed = dc.Collections.Count(c => c.Deleted == false && c.CompletedCollectionId != null &&
+                (c.TradeContractItemId == tci.Id || dc.ProductContracts.Any(pc => pc.Deleted == false && pc.BinId == c.BinId && pc.TradeContractItemId == tci.Id)));
+            return completed <= tci.MaxCollections.Value;
         }
 
         /// <summary>

@@ -17,6 +17,128 @@ namespace FenbeNia
     public partial class OutletTonnageHelper
     {
         /// <summary>
+        ///     Static helper method to fetch the live transaction items of the outlet tonnage report.
+        /// </summary>
+        /// <param name="fromDate">Date - search from</param>
+        /// <param name="toDate">Date - search to, the whole day included</param>
+        /// <param name="AccountId">Int - Account</param>
+        /// <param name="AddressId">Int - Address</param>
+        /// <param name="OutletIds">List[Int] - Outlets, the tip outlet when searchTipOutlet</param>
+        /// <param name="ProductIds">List[Int] - Products</param>
+        /// <param name="InternalAccount">Bool - internal accounts only, or external only</param>
+        /// <param name="includeLoads">Bool - include items sold by the load</param>
+        /// <param name="unitCode">Str - only this unit of sale</param>
+        /// <param name="internalHauler">Bool - internal hauliers only, or external only</param>
+        /// <param name="useWeighbridgeOnlyData">Bool - only transactions from weighbridge tickets</param>
+        /// <param name="excludeAccountIds">List[Int] - accounts left out</param>
+        /// <param name="searchTipOutlet">Bool - OutletIds are matched against the tip outlet</param>
+        /// <param name="fromTime">Time of day on fromDate the search starts at</param>
+        /// <param name="toTime">Time of day on toDate the search ends at</param>
+        /// <param name="userCompanyId">Int - only items of this company</param>
+        /// <param name="dc">Zalronia datacontext</param>
+        /// <returns>A list of OutletTonnageReportData rows, one per transaction item</returns>
+        public static List<OutletTonnageReportData> GetData(DateTime fromDate, DateTime toDate, int? AccountId, int? AddressId, List<int> OutletIds, List<int> ProductIds,
+                                                            bool? InternalAccount, bool includeLoads, string unitCode, bool? internalHauler, bool useWeighbridgeOnlyData,
+                                                            List<int> excludeAccountIds, bool searchTipOutlet, DateTime? fromTime, DateTime? toTime, int? userCompanyId,
+                                                            ZalroniaDataContext dc)
+        {
+            DateTime start = fromTime.HasValue ? fromDate.Date.Add(fromTime.Value.TimeOfDay) : fromDate.Date;
+            DateTime end = toTime.HasValue ? toDate.Date.Add(toTime.Value.TimeOfDay) : toDate.Date.AddDays(1);
+
+            var items = dc.TransactionItems.Where(a => a.Deleted == false && a.Transaction.Deleted == false && a.Transaction.Cancelled == false &&
+                                                       a.Transaction.EventTimestamp >= start && a.Transaction.EventTimestamp < end);
+
+            if (AccountId.HasValue)
+            {
+                items = items.Where(a => a.Transaction.AccountId == AccountId);
+            }
+            if (AddressId.HasValue)
+            {
+                items = items.Where(a => a.Transaction.AddressId == AddressId);
+            }
+            if (OutletIds != null && OutletIds.Count > 0)
+            {
+                items = searchTipOutlet ? items.Where(a => a.Transaction.TipOutletId.HasValue && OutletIds.Contains(a.Transaction.TipOutletId.Value))
+                                        : items.Where(a => a.OutletId.HasValue && OutletIds.Contains(a.OutletId.Value));
+            }
+            if (ProductIds != null && ProductIds.Count > 0)
+            {
+                items = items.Where(a => a.ProductId.HasValue && ProductIds.Contains(a.ProductId.Value));
+            }
+            if (InternalAccount.HasValue)
+            {
+                items = items.Where(a => a.Transaction.Account != null && a.Transaction.Account.Internal == InternalAccount.Value);
+            }
+            if (!includeLoads)
+            {
+                items = items.Where(a => a.UnitOfSaleCode != "LOAD" && !dc.UnitOfSales.Any(u => u.Code == a.UnitOfSaleCode && u.IsLoad));
+            }
+            if (!string.IsNullOrEmpty(unitCode))
+            {
+                items = items.Where(a => a.UnitOfSaleCode == unitCode);
+            }
+            if (internalHauler.HasValue)
+            {
+                items = items.Where(a => a.Transaction.HaulierInternal == internalHauler.Value);
+            }
+            if (useWeighbridgeOnlyData)
+            {
+                items = items.Where(a => a.Transaction.WeighbridgeTicketId != null);
+            }
+            if (excludeAccountIds != null && excludeAccountIds.Count > 0)
+            {
+                items = items.Where(a => !a.Transaction.AccountId.HasValue || !excludeAccountIds.Contains(a.Transaction.AccountId.Value));
+            }
+            if (userCompanyId.HasValue)
+            {
+                items = items.Where(a => a.CompanyId == userCompanyId);
+            }
+
+            return items.Select(a => new OutletTonnageReportData
+            {
+                TicketNo = a.Transaction.TicketNo,
+                EventTimestamp = a.Transaction.EventTimestamp,
+                AccountNo = a.Transaction.AccountCode,
+                AccountName = a.Transaction.AccountName,
+                CollectionAddressName = a.Transaction.CollectionAddressName,
+                CollectionAddressLine1 = a.Transaction.CollectionAddress1,
+                UnitOfSaleCode = a.UnitOfSaleCode,
+                UnitIsLoad = dc.UnitOfSales.Any(u => u.Code == a.UnitOfSaleCode && u.IsLoad),
+                OutletId = a.OutletId,
+                OutletCode = a.OutletCode,
+                TipOutletCode = a.Transaction.TipOutletCode,
+                ProductGroupCode = a.ProductGroupCode,
+                ProductGroupDescription = a.ProductGroupDesc,
+                ActivityCode = a.ActivityCode,
+                AreaCode = a.AreaCode,
+                VehicleRegistration = a.Transaction.VehicleReg,
+                ProductId = a.ProductId,
+                ProductCode = a.ProductCode,
+                ProductDescription = a.ProductDescription,
+                Quantity = a.Quantity,
+                NetWeight = a.Netweight,
+                ProductPrice = a.ProductPrice,
+                TotalProductPrice = a.TotalProductPrice,
+                HaulBuyPrice = a.HaulBuyPrice,
+                HaulSellPrice = a.HaulSellPrice,
+                UnitPrice = a.UnitPrice,
+                Tax = a.Tax,
+                TotalPrice = a.TotalPrice,
+                CashSale = a.Transaction.CashSale,
+                HaulierCode = a.Transaction.HaulierCode,
+                ContractOrderNo = a.Transaction.ContractOrderNo,
+                EWCCode = a.EWCCode,
+                PENCode = a.PenCode,
+                SupplierFromTicketNo = a.Transaction.SupplierFromTicketNo,
+                ItemCustomerOrderNo = a.CustomerOrderNo,
+                CustomerOrderNo = a.Transaction.CustomerOrderNo,
+                OutletName = a.Outlet,
+                WasteTypeCode = a.WasteType,
+                WasteTypeDescription = a.WasteTypeDescription
+            }).ToList();
+        }
+
+        /// <summary>
         ///     Static helper method to prduce DataSummaryRows from given data.
         /// </summary>
         /// <param name="data">Data to group</param>

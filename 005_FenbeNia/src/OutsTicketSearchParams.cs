@@ -52,4 +52,11 @@ namespace FenbeNia
         public OutsTicketSearchParams_Settings Settings { get; set; }
         public string InQueryReason { get; set; }
     }
+
+    /// <summary>
+    /// The search's settings; no search reads one yet, so it holds none.
+    /// </summary>
+    public class OutsTicketSearchParams_Settings
+    {
+    }
 }

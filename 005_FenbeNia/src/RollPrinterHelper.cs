@@ -916,7 +916,7 @@ namespace FenbeNia
 
                     // Only the first live questionnaire result for the weighbridge job is
                     // attached.
-                    var questionnaire = dc.QuestionnaireResults.Where(a => a.Deleted == false && a.SystemId == transaction.WeighbridgeTicketId && a.SystemType == (int)Questionnaire.SystemFolder.Weighbridge).FirstOrDefault();
+                    var questionnaire = dc.QuestionnaireResults.Where(a => a.Deleted == false && a.SystemId == transaction.WeighbridgeTicketId && a.SystemType == (int)QuestionnaireType.Weighbridge).FirstOrDefault();
                     if (questionnaire != null)
                     {
                         ticket.Questionnaire = QuestionnaireHelper.GetQuestionnaireAnswers(questionnaire.Id, dc);
@@ -1445,7 +1445,7 @@ namespace FenbeNia
 						}
 
 						// Only the first live questionnaire result for this job is attached.
-						var questionnaire = dc.QuestionnaireResults.Where(a => a.Deleted == false && a.SystemId == job.Id && a.SystemType == (int)Questionnaire.SystemFolder.Weighbridge).FirstOrDefault();
+						var questionnaire = dc.QuestionnaireResults.Where(a => a.Deleted == false && a.SystemId == job.Id && a.SystemType == (int)QuestionnaireType.Weighbridge).FirstOrDefault();
 						if (questionnaire != null)
 						{
 							ticket.Questionnaire = QuestionnaireHelper.GetQuestionnaireAnswers(questionnaire.Id, dc);

@@ -335,6 +335,33 @@ namespace FenbeNia
             ResetRound(roundId, null, user, dc);
         }
 
+        /// <summary>
+        /// Resets the round for the devices: the mobile completion and the last send are cleared
+        /// and every collection counts as changed, so the round goes out afresh. With a message
+        /// context, a round on a mobile vehicle is replaced on the devices at once.
+        /// </summary>
+        public static void ResetRound(int roundId, ZalroniaMessageContext mc, string user, ZalroniaDataContext dc)
+        {
+            Round round = dc.Rounds.FirstOrDefault(a => a.Id == roundId && a.Deleted == false);
+            if (round != null)
+            {
+                round.MobileComplete = null;
+                round.LastSentToMobile = null;
+                round.LastModified = DateTime.Now;
+                round.LastModifiedBy = user;
+                dc.SubmitChanges();
+
+                ResetLastModifiedDateOnCollections(roundId, dc);
+
+                LoggedDataHelper.Log(LogAction.Update, string.Format("Round {0} {1} has been reset", round.Date, round.Description), null, null, round.Id.ToString(), LogType.Round, dc);
+
+                if (mc != null && round.Vehicle != null && round.Vehicle.IsMobile)
+                {
+                    ExternalTradeHelper.RoundDataChanged_SuchAsVehicleDriverOrDateEtc(round.Id, user, dc, mc, "Round Reset");
+                }
+            }
+        }
+
         #region round functions
 
         /// <summary>

@@ -1093,5 +1093,31 @@ namespace FenbeNia.Transactions
                 transNew.TransactionItems.Add(tranLift);
             }
         }
+
+        /// <summary>
+        /// Records a trade disposal on the live collection transactions of its round: the tip
+        /// outlet and the disposal's ticket reference. The disposal's own transaction is left as
+        /// it is.
+        /// </summary>
+        public static void UpdateLinkedDisposalRecords(int tradeDisposalId, string user, ZalroniaDataContext dc)
+        {
+            TradeDisposal disposal = dc.TradeDisposals.FirstOrDefault(a => a.Id == tradeDisposalId);
+            if (disposal == null || !disposal.RoundId.HasValue)
+            {
+                return;
+            }
+
+            int disposalEventTypeId = (int)Core.Transaction.EventType.DisposalTicket;
+            var transactions = dc.Transactions.Where(t => t.RoundId == disposal.RoundId && t.Deleted == false && t.Cancelled == false && t.EventTypeId != disposalEventTypeId).ToList();
+            foreach (DataBase.Transaction transaction in transactions)
+            {
+                transaction.TipOutletId = disposal.DisposalOutletId;
+                transaction.TipOutletCode = disposal.Outlet != null ? disposal.Outlet.Code : null;
+                transaction.TippTicketNo = disposal.TicketReference;
+                transaction.LastModified = DateTime.Now;
+                transaction.LastModifiedBy = user;
+            }
+            dc.SubmitChanges();
+        }
     }
 }

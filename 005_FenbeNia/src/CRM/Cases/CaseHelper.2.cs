@@ -345,6 +345,71 @@ namespace FenbeNia.CRM.Cases
         }
 
         /// <summary>
+        /// Raises a case for a notice: the case is opened against the record the notice is about
+        /// (a trade collection for the collection notices), with one action holding the notice's
+        /// title and html, assigned to the users of the comma list. The users are already told by
+        /// the notice itself, so the action raises no notification of its own.
+        /// </summary>
+        public static CaseData CreateNotificationCase(NotificationType type, string lookupId, DateTime date, string title, string html, string users, string user, ZalroniaDataContext dc, ZalroniaStoreDataContext dcStore)
+        {
+            Zalronia.Core.CRM.Case.Types caseType;
+            switch (type)
+            {
+                case NotificationType.AdditionalCollection:
+                case NotificationType.PedalBowserAlert:
+                    caseType = Zalronia.Core.CRM.Case.Types.TradeCollection;
+                    break;
+                default:
+                    caseType = Zalronia.Core.CRM.Case.Types.General;
+                    break;
+            }
+
+            int typeLookupId;
+            int.TryParse(lookupId, out typeLookupId);
+            CaseTypeData typeData = GetCaseTypeInfo(caseType, lookupId, dc);
+
+            CaseData caseData = new CaseData
+            {
+                Type = caseType,
+                TypeLookupId = typeLookupId,
+                TypeLookupCode = lookupId,
+                AccountNo = typeData != null ? typeData.AccountNo : null,
+                AddressNo = typeData != null ? typeData.AddressNo : null,
+                StatusCode = "NEW",
+                Description = title,
+                Created = date,
+                CreatedBy = user,
+            };
+            caseData = CreateUpdateCase(caseData, typeData, user, dc);
+            if (caseData.Id == 0)
+            {
+                return caseData;
+            }
+
+            CaseEvent e = new CaseEvent
+            {
+                CaseId = caseData.Id,
+                Case = caseData,
+                ActionDateVal = date,
+                Subject = title,
+                Notes = html,
+                Status = "NEW",
+                Priority = typeData != null ? typeData.Priority : 1,
+                CreateNotification = false,
+            };
+            if (!string.IsNullOrEmpty(users))
+            {
+                foreach (string assignee in users.Split(','))
+                {
+                    e.Assignees.Add(new EventAssignee { Username = assignee });
+                }
+            }
+            CreateUpdateEvent(e, user, dc);
+
+            return caseData;
+        }
+
+        /// <summary>
         /// Usernames with no membership user are skipped. Resolved emails are joined with commas,
         /// and nothing is sent if none resolve. The link uses the current request's host, so this
         /// needs HttpContext.Current.

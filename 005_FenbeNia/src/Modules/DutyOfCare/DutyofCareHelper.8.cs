@@ -35,7 +35,7 @@ namespace FenbeNia.Modules.DutyOfCare
             List<TradeContract> TradeContractRecords = new List<TradeContract>();
             List<SkipOrder> SkipOrderRecords = new List<SkipOrder>();
 
-            if (moduleTypeEnumId == (int) ModuleComponentsTypeEnum.TradeContract)
+            if (moduleTypeEnumId == (int) Zalronia.Core.ModuleType.Trade)
             {
                 sb.AppendLine("<tr><td colspan='2'><h5>Contract Details</h5></td></tr>");
                 if (item.TradeContract != null)
@@ -58,7 +58,7 @@ namespace FenbeNia.Modules.DutyOfCare
                     sb.AppendLine(string.Format("</table></tr>"));
                 }
             }
-            else if (moduleTypeEnumId == (int) ModuleComponentsTypeEnum.SkipOrder)
+            else if (moduleTypeEnumId == (int) Zalronia.Core.ModuleType.Skip)
             {
                 sb.AppendLine("<tr><td colspan='2'><h5>Order Details</h5></td></tr>");
                 if (item.SkipOrder != null)
@@ -102,7 +102,7 @@ namespace FenbeNia.Modules.DutyOfCare
             var docProducts = new List<DoCProductData>();
             var docHelperProducts = new List<DoCProductData>();
 
-            if (moduleTypeEnumId == (int) ModuleComponentsTypeEnum.TradeContract)
+            if (moduleTypeEnumId == (int) Zalronia.Core.ModuleType.Trade)
             {
                 //loop through trade sites
                 if (item.RunType == 2)
@@ -146,7 +146,7 @@ namespace FenbeNia.Modules.DutyOfCare
                 }
 
             }
-            else if (moduleTypeEnumId == (int) ModuleComponentsTypeEnum.SkipOrder)
+            else if (moduleTypeEnumId == (int) Zalronia.Core.ModuleType.Skip)
             {
                 //loop through skip sites
                 if (item.RunType == 2)
