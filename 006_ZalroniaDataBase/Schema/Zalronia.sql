@@ -69,7 +69,6 @@ CREATE TABLE [dbo].[Account](
   [AccountNo] NVarChar(MAX),
   [AccountNoAlternative] NVarChar(MAX),
   [AccountNoLedger] NVarChar(MAX),
-  [AccountSegment] NVarChar(MAX),
   [AccountSegmentId] Int,
   [Active] Bit NOT NULL,
   [AddressId] Int,
@@ -948,7 +947,7 @@ CREATE TABLE [dbo].[Contact](
   [AccountSystemContact] NVarChar(MAX),
   [AddressId] Int,
   [ContactPreferencesByEmail] Bit NOT NULL,
-  [ContactTypeId] Int NOT NULL,
+  [ContactTypeId] Int,
   [Created] DateTime,
   [Deleted] Bit NOT NULL,
   [DisplayName] NVarChar(MAX),
@@ -1403,9 +1402,9 @@ CREATE TABLE [dbo].[EmailOpenRate](
   [Id] Int NOT NULL IDENTITY,
   [Browser] NVarChar(MAX),
   [Created] DateTime NOT NULL,
-  [InvoiceId] Int,
+  [InvoiceId] NVarChar(MAX),
   [IsMobile] Bit NOT NULL,
-  [UserAgent] Bit NOT NULL,
+  [UserAgent] NVarChar(MAX),
   [Version] NVarChar(MAX),
   CONSTRAINT [PK_dbo.EmailOpenRate] PRIMARY KEY ([Id])
   )
@@ -4907,6 +4906,7 @@ CREATE TABLE [dbo].[SalesRep](
   [Mobile] NVarChar(MAX),
   [Telephone] NVarChar(MAX),
   [EmailId] Int,
+  [Email] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SalesRep] PRIMARY KEY ([Id])
   )
 GO
@@ -5066,7 +5066,7 @@ CREATE TABLE [dbo].[SkipJobCharge](
   [PermitId] Int,
   [SkipOrderChargeId] BigInt NOT NULL,
   [Deleted] Bit NOT NULL,
-  [SkipJobId] BigInt,
+  [SkipJobId] BigInt NOT NULL,
   [CustOrderNo] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
@@ -6605,7 +6605,7 @@ CREATE TABLE [dbo].[Transaction](
   [ParkingTicket] NVarChar(MAX),
   [ParkingTicketValue] NVarChar(MAX),
   [PermitRequired] Bit NOT NULL,
-  [PortalCreated] Bit NOT NULL,
+  [PortalCreated] Bit,
   [PortalId] BigInt,
   [RMCOrderId] BigInt,
   [RMCTicketId] BigInt,
@@ -7083,7 +7083,7 @@ CREATE TABLE [dbo].[WebPortalUser](
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
-  [Enabled] NVarChar(MAX),
+  [Enabled] Bit NOT NULL,
   [FromDate] DateTime,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
@@ -7493,6 +7493,9 @@ ALTER TABLE [dbo].[Account]
 GO
 ALTER TABLE [dbo].[Account]
   ADD CONSTRAINT [AccountManager_Account] FOREIGN KEY ([AccountManagerId]) REFERENCES [dbo].[AccountManager]([Id])
+GO
+ALTER TABLE [dbo].[Account]
+  ADD CONSTRAINT [AccountSegment_Account] FOREIGN KEY ([AccountSegmentId]) REFERENCES [dbo].[AccountSegment]([Id])
 GO
 ALTER TABLE [dbo].[Account]
   ADD CONSTRAINT [Address_Account] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
@@ -8822,9 +8825,6 @@ ALTER TABLE [dbo].[RoyaltyPercentage]
 GO
 ALTER TABLE [dbo].[RunTrackerItem]
   ADD CONSTRAINT [RunTracker_RunTrackerItem] FOREIGN KEY ([RunTrackerId]) REFERENCES [dbo].[RunTracker]([Id])
-GO
-ALTER TABLE [dbo].[SalesRep]
-  ADD CONSTRAINT [Email_SalesRep] FOREIGN KEY ([EmailId]) REFERENCES [dbo].[Email]([Id])
 GO
 ALTER TABLE [dbo].[ScheduleBinTypeWasteType]
   ADD CONSTRAINT [Schedule_ScheduleBinTypeWasteType] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])

@@ -55,9 +55,9 @@ namespace Zalronia.DataBase
 		
 		private string _AccountNoLedger;
 		
-		private string _AccountSegment;
-		
 		private System.Nullable<int> _AccountSegmentId;
+		
+		private EntityRef<AccountSegment> _AccountSegment;
 		
 		private bool _Active;
 		
@@ -246,6 +246,7 @@ namespace Zalronia.DataBase
 			this._PriceGroup = default(EntityRef<PriceGroup>);
 			this._AccountAddresses = new EntitySet<AccountAddress>(new Action<AccountAddress>(this.attach_AccountAddresses), new Action<AccountAddress>(this.detach_AccountAddresses));
 			this._AccountManager = default(EntityRef<AccountManager>);
+			this._AccountSegment = default(EntityRef<AccountSegment>);
 			this._Address = default(EntityRef<Address>);
 			this._Company = default(EntityRef<Company>);
 			this._Contacts = new EntitySet<Contact>(new Action<Contact>(this.attach_Contacts), new Action<Contact>(this.detach_Contacts));
@@ -410,24 +411,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountSegment", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string AccountSegment
-		{
-			get
-			{
-				return this._AccountSegment;
-			}
-			set
-			{
-				if ((this._AccountSegment != value))
-				{
-					this.SendPropertyChanging();
-					this._AccountSegment = value;
-					this.SendPropertyChanged("AccountSegment");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AccountSegmentId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<int> AccountSegmentId
 		{
@@ -439,6 +422,10 @@ namespace Zalronia.DataBase
 			{
 				if ((this._AccountSegmentId != value))
 				{
+					if (this._AccountSegment.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
 					this.SendPropertyChanging();
 					this._AccountSegmentId = value;
 					this.SendPropertyChanged("AccountSegmentId");
@@ -2019,6 +2006,32 @@ namespace Zalronia.DataBase
 						this._AccountManagerId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("AccountManager");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="AccountSegment_Account", Storage="_AccountSegment", ThisKey="AccountSegmentId", OtherKey="Id", IsForeignKey=true)]
+		public AccountSegment AccountSegment
+		{
+			get
+			{
+				return this._AccountSegment.Entity;
+			}
+			set
+			{
+				if ((this._AccountSegment.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._AccountSegment.Entity = value;
+					if ((value != null))
+					{
+						this._AccountSegmentId = value.Id;
+					}
+					else
+					{
+						this._AccountSegmentId = default(System.Nullable<int>);
+					}
+					this.SendPropertyChanged("AccountSegment");
 				}
 			}
 		}

@@ -31,7 +31,7 @@ namespace Zalronia.DataBase
 		
 		private bool _ContactPreferencesByEmail;
 		
-		private int _ContactTypeId;
+		private System.Nullable<int> _ContactTypeId;
 		
 		private EntityRef<ContactType> _ContactType;
 		
@@ -229,8 +229,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactTypeId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int ContactTypeId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ContactTypeId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> ContactTypeId
 		{
 			get
 			{
@@ -950,7 +950,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._ContactTypeId = default(int);
+						this._ContactTypeId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("ContactType");
 				}

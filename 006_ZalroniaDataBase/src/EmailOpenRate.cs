@@ -19,11 +19,11 @@ namespace Zalronia.DataBase
 		
 		private System.DateTime _Created;
 		
-		private System.Nullable<int> _InvoiceId;
+		private string _InvoiceId;
 		
 		private bool _IsMobile;
 		
-		private bool _UserAgent;
+		private string _UserAgent;
 		
 		private string _Version;
 		
@@ -85,8 +85,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> InvoiceId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InvoiceId", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string InvoiceId
 		{
 			get
 			{
@@ -121,8 +121,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UserAgent", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool UserAgent
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_UserAgent", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string UserAgent
 		{
 			get
 			{

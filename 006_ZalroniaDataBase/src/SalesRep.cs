@@ -35,13 +35,12 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<int> _EmailId;
 		
-		private EntityRef<Email> _Email;
+		private string _Email;
 		
 		public SalesRep()
 		{
 			this._TradeContracts = new EntitySet<TradeContract>(new Action<TradeContract>(this.attach_TradeContracts), new Action<TradeContract>(this.detach_TradeContracts));
 			this._Quotes = new EntitySet<Quote>(new Action<Quote>(this.attach_Quotes), new Action<Quote>(this.detach_Quotes));
-			this._Email = default(EntityRef<Email>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
@@ -225,10 +224,6 @@ namespace Zalronia.DataBase
 			{
 				if ((this._EmailId != value))
 				{
-					if (this._Email.HasLoadedOrAssignedValue)
-					{
-						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
-					}
 					this.SendPropertyChanging();
 					this._EmailId = value;
 					this.SendPropertyChanged("EmailId");
@@ -236,33 +231,19 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Email_SalesRep", Storage="_Email", ThisKey="EmailId", OtherKey="Id", IsForeignKey=true)]
-		public Email Email
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Email", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
+		public string Email
 		{
 			get
 			{
-				return this._Email.Entity;
+				return this._Email;
 			}
 			set
 			{
-				Email previousValue = this._Email.Entity;
-				if (((previousValue != value) 
-							|| (this._Email.HasLoadedOrAssignedValue == false)))
+				if ((this._Email != value))
 				{
 					this.SendPropertyChanging();
-					if ((previousValue != null))
-					{
-						this._Email.Entity = null;
-					}
-					this._Email.Entity = value;
-					if ((value != null))
-					{
-						this._EmailId = value.Id;
-					}
-					else
-					{
-						this._EmailId = default(Nullable<int>);
-					}
+					this._Email = value;
 					this.SendPropertyChanged("Email");
 				}
 			}

@@ -27,7 +27,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private System.Nullable<long> _SkipJobId;
+		private long _SkipJobId;
 		
 		private EntityRef<SkipJob> _SkipJob;
 		
@@ -210,8 +210,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipJobId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<long> SkipJobId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SkipJobId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public long SkipJobId
 		{
 			get
 			{
@@ -259,7 +259,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._SkipJobId = default(Nullable<long>);
+						this._SkipJobId = default(long);
 					}
 					this.SendPropertyChanged("SkipJob");
 				}

@@ -233,7 +233,7 @@ namespace Zalronia.DataBase
 		
 		private bool _PermitRequired;
 		
-		private bool _PortalCreated;
+		private System.Nullable<bool> _PortalCreated;
 		
 		private System.Nullable<long> _PortalId;
 		
@@ -2436,8 +2436,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalCreated", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool PortalCreated
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalCreated", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> PortalCreated
 		{
 			get
 			{

@@ -27,7 +27,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private string _Enabled;
+		private bool _Enabled;
 		
 		private System.Nullable<System.DateTime> _FromDate;
 		
@@ -210,8 +210,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Enabled", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string Enabled
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Enabled", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Enabled
 		{
 			get
 			{
