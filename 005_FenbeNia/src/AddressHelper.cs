@@ -1485,7 +1485,7 @@ namespace FenbeNia
                 newObj.Created = DateTime.Now;
                 newObj.CreatedBy = user;
                 newObj.LastModifiedUser = "";
-                newObj.LastModified = null;
+                newObj.LastModified = DateTime.Now;
                 dc.Addresses.InsertOnSubmit(newObj);
                 dc.SubmitChanges();
                 return newObj;

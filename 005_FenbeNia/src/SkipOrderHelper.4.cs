@@ -313,7 +313,7 @@ namespace FenbeNia
 							// the current culture. A null Quantity or NetWeight becomes an empty
 							// field rather than causing a failure.
 							csvBldr.AppendRecord(
-                            trans.Date.ToShortDateString(),
+                            trans.Date,
 							trans.Product.ToString(),
 							trans.UnitofSale.ToString(),
 							trans.AccountNo.ToString(),
@@ -347,7 +347,7 @@ namespace FenbeNia
 
 							// Same fourteen columns, in the same order, as the CSV branch.
 							tsvBldr.AppendRecord(
-								trans.Date.ToShortDateString(),
+								trans.Date,
 								trans.Product.ToString(),
 								trans.UnitofSale.ToString(),
 								trans.AccountNo.ToString(),

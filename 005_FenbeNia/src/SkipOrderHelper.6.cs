@@ -240,7 +240,7 @@ namespace FenbeNia
             public decimal? Qty { get; set; }
             public string PPU { get; set; }
             public string CHPPU { get; set; }            
-            public char BuyOrSell { get; set; }
+            public char? BuyOrSell { get; set; }
             public decimal? TotalValue { get; set; }
             /// <summary>
             /// A null TotalValue formats as an empty string.

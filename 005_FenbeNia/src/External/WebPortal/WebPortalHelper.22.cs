@@ -51,7 +51,7 @@ namespace FenbeNia.External.WebPortal
                     }
                     // A new tracker is created for every message, even when an existing invoice is
                     // being updated. Its start and end ids are filled in after the save below.
-                    InvoiceRunTracker tracker = InvoiceHelper.CreateInoviceTracker(InvoiceRunTracker.InvoiceFlags.Manual, user, date, date, "", false, "", date.ToString(), companycode, dc);
+                    InvoiceRunTracker tracker = InvoiceHelper.CreateInoviceTracker((int)Zalronia.Core.Invoice.FrequencyType.Individual, user, date, date, "", false, "", date.ToString(), companycode, dc);
                     Zalronia.DataBase.Invoice rec = null;
                     // Matches an existing live invoice by portal id. Deleted invoices are never
                     // updated; a new one is created in their place.

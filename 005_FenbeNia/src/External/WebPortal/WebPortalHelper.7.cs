@@ -236,7 +236,7 @@ namespace FenbeNia.External.WebPortal {
                         portalTransaction.Created = transaction.Created;
                         portalTransaction.CreatedBy = transaction.CreatedBy;
                         portalTransaction.EventTimestamp = transaction.EventTimestamp;
-                        portalTransaction.TimeScheduled = transaction.TimeScheduled;
+                        portalTransaction.TimeScheduled = transaction.TimeScheduled.ToNullDateTime();
                         portalTransaction.TotalPrice = transaction.TotalPrice;
                         portalTransaction.AddressInvoiceGroupType = transaction.AddressInvoiceGroupType;
                         portalTransaction.CollectionAddressNo = transaction.CollectionAddressNo;

@@ -78,7 +78,7 @@ namespace FenbeNia.Models.Transactions
 
         public string VehicleReg { get; set; }
         public string VehicleDriver { get; set; }
-        public string PermitRequired { get; set; }
+        public bool PermitRequired { get; set; }
         public string ExtraRef1 { get; set; }
 
         /// <summary>
