@@ -148,6 +148,35 @@ namespace FenbeNia.Transactions
         }
 
         /// <summary>
+        /// One transaction item of the transactions page's PDF export: its account, address and
+        /// product ids (the export groups by them) and the values it prints.
+        /// </summary>
+        public class TransactionReportSlimOut
+        {
+            public string TicketNo { get; set; }
+            public DateTime? Date { get; set; }
+            public int? AccountId { get; set; }
+            public string AccountCode { get; set; }
+            public string AccountName { get; set; }
+            public int? AddressId { get; set; }
+            public string AddressNo { get; set; }
+            public string Address { get; set; }
+            public string Address1 { get; set; }
+            public string Address2 { get; set; }
+            public string Address3 { get; set; }
+            public int? ProductId { get; set; }
+            public string Product { get; set; }
+            public string Unit { get; set; }
+            public string Contents { get; set; }
+            public string Round { get; set; }
+            public string Vehicle { get; set; }
+            public decimal? Qty { get; set; }
+            public decimal? Weight { get; set; }
+            public decimal? PPU { get; set; }
+            public decimal? Total { get; set; }
+        }
+
+        /// <summary>
         /// One debit of the debits broken down by stage report.
         /// </summary>
         public class DebitItems

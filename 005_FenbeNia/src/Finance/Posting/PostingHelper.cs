@@ -10,7 +10,7 @@ namespace FenbeNia.Finance.Posting
     /// posted under: the legacy codes of the account, vehicle, outlet and product, or the codes
     /// of the posting grid.
     /// </summary>
-    public static class PostingHelper
+    public static partial class PostingHelper
     {
         /// <summary>
         /// The legacy codes of an item sold on account.
