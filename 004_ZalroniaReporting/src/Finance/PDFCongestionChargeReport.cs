@@ -7,7 +7,6 @@ using FenbeNia.Transactions;
 using FenbeNia;
 using System.IO;
 using FenbeNia.Prices;
-using StockHelper = FenbeNia.Stocks.StockHelper;
 
 namespace Zalronia.Reporting.Finance
 {

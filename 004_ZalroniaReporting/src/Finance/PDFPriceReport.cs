@@ -9,7 +9,6 @@ using FenbeNia;
 using System.IO;
 using FenbeNia.Prices;
 using System.Data;
-using StockHelper = FenbeNia.Stocks.StockHelper;
 
 namespace Zalronia.Reporting.Finance
 {

@@ -87,7 +87,7 @@ namespace Zalronia.Reporting.WebPortal
         /// Sender is static and is reassigned by every GeneratePDF call, so all instances share the
         /// latest value.
         /// </summary>
-        public static CompanyInformation Sender;
+        public static WebPortalBase.CompanyInformation Sender;
         
         public class InvoicePageFooter
         {
@@ -116,7 +116,7 @@ namespace Zalronia.Reporting.WebPortal
         /// </summary>
         public static InvoicePageFooter PageFooter;
 
-        public MemoryStream GeneratePDF(string reportTitle, List<PDFInvoice> reportItems, CompanyInformation sender, InvoicePageFooter pagefooter)
+        public MemoryStream GeneratePDF(string reportTitle, List<PDFInvoice> reportItems, WebPortalBase.CompanyInformation sender, InvoicePageFooter pagefooter)
         {
             PDFBase.ReportTitle = reportTitle;
             

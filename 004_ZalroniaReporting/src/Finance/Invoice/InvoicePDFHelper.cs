@@ -6,7 +6,6 @@ using FenbeNia.Finance.Invoice;
 using static FenbeNia.Modules.Trade.TradeHelper;
 using FenbeNia.Settings;
 using FenbeNia.Transactions;
-using static FenbeNia.Transactions.ContractHelper;
 using Zalronia.Core;
 using Zalronia.DataBase;
 using ZalroniaStoreDatabase;

@@ -13,7 +13,6 @@ using FenbeNia.Transactions.Reports;
 using System.Security.Claims;
 using Zalronia.Reporting;
 using static FenbeNia.Transactions.Reports.WasteAnalysisHelper;
-using static FenbeNia.Transactions.Mappings.Consts;
 using Common = FenbeNia;
 
 

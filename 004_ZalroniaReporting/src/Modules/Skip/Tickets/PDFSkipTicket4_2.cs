@@ -6,7 +6,6 @@ using System.IO;
 using System.Web;
 using FenbeNia;
 using static FenbeNia.JobHelper;
-using static FenbeNia.ModuleHelper;
 using static FenbeNia.SkipJobHelper;
 using Zalronia.DataBase;
 
