@@ -131,7 +131,7 @@ namespace Zalronia.Reporting.Finance.Pricing
                                 // Get Order no and the price for this tranItem based on event type
                                 switch (ti.Transaction.EventTypeId)
                                 {
-                                    case (int)Transaction.EventType.MaterialTicket:
+                                    case (int)Zalronia.Core.Transaction.EventType.MaterialTicket:
                                         {
                                             orderId = ti.Transaction.MaterialOrderId ?? null;
                                             if (orderId != null)
@@ -142,7 +142,7 @@ namespace Zalronia.Reporting.Finance.Pricing
                                             fr = GetMaterialUnitPrice(ti, defaultLoadSize, rebateCreditNotesEnabled, setPPUFromPriceLookup, purchasingEnabled, dc);
                                         }
                                         break;
-                                    case (int)Transaction.EventType.SkipTicket:
+                                    case (int)Zalronia.Core.Transaction.EventType.SkipTicket:
                                         {
                                             orderId = ti.Transaction.SkipOrderId ?? null;
                                             if (orderId != null)
@@ -153,7 +153,7 @@ namespace Zalronia.Reporting.Finance.Pricing
                                             fr = GetSkipUnitPrice(ti, allowZeroPrices, dc);
                                         }
                                         break;
-                                    case (int)Transaction.EventType.WeighbridgeTicket:
+                                    case (int)Zalronia.Core.Transaction.EventType.WeighbridgeTicket:
                                         {
                                             orderId = ti.Transaction.WeighbridgeTicketId;
 
@@ -434,7 +434,7 @@ namespace Zalronia.Reporting.Finance.Pricing
                             && a.InvoiceId == null
                             // Not a container line
                             && a.EventItemTypeId == 0
-                            && (a.Transaction.EventTypeId == (int)Transaction.EventType.WeighbridgeTicket ? a.Transaction.Account.Internal == false : true) // Discount internal accounts
+                            && (a.Transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.WeighbridgeTicket ? a.Transaction.Account.Internal == false : true) // Discount internal accounts
                         );
 
             if (param.FromDate.HasValue)
@@ -483,9 +483,9 @@ namespace Zalronia.Reporting.Finance.Pricing
             }
             else
             {
-                query = query.Where(a => a.Transaction.EventTypeId == (int)Transaction.EventType.MaterialTicket
-                    || a.Transaction.EventTypeId == (int)Transaction.EventType.SkipTicket
-                    || a.Transaction.EventTypeId == (int)Transaction.EventType.WeighbridgeTicket);
+                query = query.Where(a => a.Transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.MaterialTicket
+                    || a.Transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.SkipTicket
+                    || a.Transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.WeighbridgeTicket);
             }
 
             return query;
@@ -508,7 +508,7 @@ namespace Zalronia.Reporting.Finance.Pricing
                     results.Rows = data.DataTable.AsEnumerable().Select(a => new PriceExceptionsReportRowVM
                     {
                         TransactionItemId = a["TransactionItemId"].ToInt64(0).Value,
-                        EventType = TransactionReportHelper.GetTextTransactionType((Transaction.EventType)a["EventType"].ToInt32(0).Value),
+                        EventType = TransactionReportHelper.GetTextTransactionType((Zalronia.Core.Transaction.EventType)a["EventType"].ToInt32(0).Value),
                         TicketNo = Convert.ToString(a["TicketNo"]),
                         EventTimestamp = a["EventTimestamp"].ToShortDateString(),
                         ProductCode = Convert.ToString(a["ProductCode"]),
