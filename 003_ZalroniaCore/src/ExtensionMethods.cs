@@ -90,6 +90,11 @@ namespace Zalronia.Core
             return Int64.TryParse(AsText(value), NumberStyles.Integer, CultureInfo.CurrentCulture, out result) ? result : (long?)null;
         }
 
+        public static long? ToInt64(this object value, long? defaultValue)
+        {
+            return value.ToNullInt64() ?? defaultValue;
+        }
+
         /// <summary>
         /// The numbers among the texts, in order; texts that are not whole numbers are left out.
         /// </summary>
@@ -102,6 +107,11 @@ namespace Zalronia.Core
         {
             decimal result;
             return Decimal.TryParse(AsText(value), NumberStyles.Number, CultureInfo.CurrentCulture, out result) ? result : (decimal?)null;
+        }
+
+        public static decimal? ToDecimal(this object value, decimal? defaultValue)
+        {
+            return value.ToNullDecimal() ?? defaultValue;
         }
 
         public static double? ToNullDouble(this object value)
@@ -209,6 +219,15 @@ namespace Zalronia.Core
         public static string ToShortDateString(this DateTime? value)
         {
             return value.HasValue ? value.Value.ToShortDateString() : "";
+        }
+
+        /// <summary>
+        /// The short date of a date held as an object (e.g. a data row's cell); no date gives an
+        /// empty string.
+        /// </summary>
+        public static string ToShortDateString(this object value)
+        {
+            return value.ToNullDateTime().ToShortDateString();
         }
 
         /// <summary>
