@@ -36,7 +36,7 @@ namespace Zalronia.Reporting
             List<string> images = new List<string>(); ;
             if (SendImages)
             {
-                var imageData = ImageHelper.GetImagesData(job.Id, StoreType.SkipJob, null, dcImage, false);
+                var imageData = ImageHelper.GetImagesData(job.Id, StoreType.SkipJob, false, dcImage);
                 foreach (var image in imageData)
                 {
                     images.Add(Convert.ToBase64String(image.Data));

@@ -252,38 +252,38 @@ namespace Zalronia.Reporting.Transactions
                 // for hazard, and "both" for the account type. ToDate uses the defaulted bound
                 // rather than args.ToDate.
                 List<WasteAnalysisHelper.WasteData> data = WasteAnalysisHelper.GetReportData(
-                    coCode: args.CompanyCode, ticketNo: args.TicketNo, fromDate: args.FromDate, toDate: maxDateDeftd,
-                    acctNum: args.AccountNo, addressIds: args.AddressIds, outletCode: args.OutletCode,
-                    supCode: args.SupplierCode,
-                    exclNonRecycled: args.ExclNonRecycled ?? false, container: args.ContainerCode,
-                    area: args.AreaCode,
-                    hazardous: args.Hazardous ?? 0,
-                    internalAccount: args.InternalAccount != null
+                    args.CompanyCode, args.TicketNo, args.FromDate, maxDateDeftd,
+                    args.AccountNo, args.AddressIds, args.OutletCode,
+                    args.SupplierCode,
+                    args.ExclNonRecycled ?? false, args.ContainerCode,
+                    args.AreaCode,
+                    args.Hazardous ?? 0,
+                    args.InternalAccount != null
                         ? (args.InternalAccount == true ? "internal" : "external")
                         : "both",
-                    eventType: eventTypeTemp,
-                    dc: dc);
+                    eventTypeTemp,
+                    dc);
 
                 // The grouping pass receives the same filters as the data query. Keeping the two
                 // argument lists in step keeps the section headers consistent with the rows.
                 List<WasteAnalysisHelper.WasteDataWrapper> data2 =
                     WasteAnalysisHelper.WrapEachReport(
-                        templateId: args.TemplateId,
-                        groupBy: args.GroupBy,
+                        args.TemplateId,
+                        args.GroupBy,
                         data,
-                        companyCode: args.CompanyCode, ticketNo: args.TicketNo, fromDate: args.FromDate,
-                        toDate: maxDateDeftd,
-                        acctNum: args.AccountNo,
-                        addressIds: args.AddressIds, outletCode: args.OutletCode, supCode: args.SupplierCode,
-                        exclNonRecycled: args.ExclNonRecycled ?? false, container: args.ContainerCode,
-                        area: args.AreaCode,
-                        hazardous: args.Hazardous ?? 0,
-                        internalAccount: args.InternalAccount != null
+                        args.CompanyCode, args.TicketNo, args.FromDate,
+                        maxDateDeftd,
+                        args.AccountNo,
+                        args.AddressIds, args.OutletCode, args.SupplierCode,
+                        args.ExclNonRecycled ?? false, args.ContainerCode,
+                        args.AreaCode,
+                        args.Hazardous ?? 0,
+                        args.InternalAccount != null
                             ? (args.InternalAccount == true ? "internal" : "external")
                             : "both",
-                        eventType: eventTypeTemp, 
-                        groupWasteMovement : args.GroupWasteMovement,
-                        dc: dc);
+                        eventTypeTemp, 
+                        args.GroupWasteMovement,
+                        dc);
 
                 // An empty data set reports zero sections even if WrapEachReport returned
                 // wrappers. Otherwise the count is the number of wrapped report sections.
