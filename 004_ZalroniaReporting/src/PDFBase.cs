@@ -36,7 +36,19 @@ namespace Zalronia.Reporting
             Print,
             Email,
             PDF,
-            Pdf = PDF
+            Pdf = PDF,
+            A5landscape,
+            Direct,
+            DualPage,
+            Letter,
+            None,
+            Normal,
+            Plain,
+            Screen,
+            Staff,
+            Web,
+            WebPrint,
+            WordForWindows
         }
 
         #region Address Settings
@@ -138,6 +150,11 @@ namespace Zalronia.Reporting
         }
 
 
+        public static String standardFont
+        {
+            get { return _standardFont; }
+        }
+
         private static String _boldFont = "Helvetica-Bold";
         public static String BoldFont
         {
@@ -183,7 +200,24 @@ namespace Zalronia.Reporting
         public enum InvoiceType
         {
             ContractAdvance,
-            Arrears
+            Arrears,
+            Advance = ContractAdvance,
+            Almeren = ContractAdvance,
+            Contract = ContractAdvance,
+            ContractRegular = ContractAdvance,
+            Duplicate = ContractAdvance,
+            Monthly = ContractAdvance,
+            Service = ContractAdvance,
+            Standard = ContractAdvance,
+            StatementOfAccounts = ContractAdvance
+        }
+
+        /// <summary>
+        /// Values of PDFInvoiceItem.ItemGroupType for arrears invoices.
+        /// </summary>
+        public static class ArrearsGroupType
+        {
+            public const char Consolidated = 'C';
         }
         public enum InvoiceTitlePosition
         {
@@ -422,6 +456,16 @@ namespace Zalronia.Reporting
         protected Font TableContentFontLarger = FontFactory.GetFont(StandardFont, TableContentFontSize + 2, StandardFontStyle, TableFontColour);
         protected Font FooterContentFontMedium = FontFactory.GetFont(StandardFont, FooterContentFontSize + 1, StandardFontStyle, TableFontColour);
         protected Font FooterContentFontMediumWhite = FontFactory.GetFont(StandardFont, FooterContentFontSize + 1, StandardFontStyle, BaseColor.WHITE);
+        protected Font normal = FontFactory.GetFont(StandardFont, TableContentFontSize + 1, StandardFontStyle, TableFontColour);
+        protected Font ue = FontFactory.GetFont(BoldFont, TableHeaderFontSize, StandardFontStyle, TableFontColour);
+        protected Font ug = FontFactory.GetFont(StandardFont, TableContentFontSize, StandardFontStyle, TableFontColour);
+        protected Font uh = FontFactory.GetFont(BoldFont, TableContentFontSize, BoldFontStyle, TableFontColour);
+
+        public static Font ContentFont = FontFactory.GetFont(StandardFont, TableContentFontSize, StandardFontStyle, TableFontColour);
+        public static Font ContentFontBold = FontFactory.GetFont(BoldFont, TableContentFontSize, BoldFontStyle, TableFontColour);
+        public static Font TableRowFont = FontFactory.GetFont(StandardFont, TableContentFontSize, StandardFontStyle, TableFontColour);
+        public static Font TableRowFontSmaller = FontFactory.GetFont(StandardFont, TableContentFontSize - 1, StandardFontStyle, TableFontColour);
+        public static Font TableUltraHeaderFont = FontFactory.GetFont(BoldFont, TableHeaderFontSize + 2, BoldFontStyle, TableFontColour);
 
         // Tables
         public PdfPTable AddKeyValue(string key, string value, float keyWidth, float valueWidth, Font fontHead, Font fontValue)

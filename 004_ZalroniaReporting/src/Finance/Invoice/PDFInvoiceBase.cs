@@ -21,6 +21,18 @@ namespace Zalronia.Reporting.Finance.Invoice
         #region PDF invoice form items - constructs the list of invoice forms
 
         /// <summary>
+        /// Values of PDFInvoiceItem.OutputGrouping, the invoice's Zalronia.Core.Invoice.OutputGrouping.
+        /// </summary>
+        public static class OutputGroupingType
+        {
+            public const int None = (int)Zalronia.Core.Invoice.OutputGrouping.None;
+            public const int ProductOnly = (int)Zalronia.Core.Invoice.OutputGrouping.Merged;
+            public const int ProductAndDate = (int)Zalronia.Core.Invoice.OutputGrouping.MergedByDate;
+            public const int GroupByShowFirstTicketOnly = (int)Zalronia.Core.Invoice.OutputGrouping.Merged;
+            public const int GroupByDateAndShowFirstTicketOnly = (int)Zalronia.Core.Invoice.OutputGrouping.MergedByDate;
+        }
+
+        /// <summary>
         /// One printable invoice or credit note, holding header totals, the account, both
         /// addresses, product lines and the tickets attached to it.
         /// </summary>
