@@ -3293,6 +3293,7 @@ CREATE TABLE [dbo].[Payment](
   [MaterialJobId] BigInt,
   [RMCJobId] BigInt,
   [WeighbridgeJobId] BigInt,
+  [TransactionId] BigInt,
   [Deleted] Bit NOT NULL,
   [SkipJobId] BigInt,
   [AccountId] Int,
@@ -8400,6 +8401,9 @@ ALTER TABLE [dbo].[Payment]
 GO
 ALTER TABLE [dbo].[Payment]
   ADD CONSTRAINT [WeighbridgeJob_Payment] FOREIGN KEY ([WeighbridgeJobId]) REFERENCES [dbo].[WeighbridgeJob]([Id])
+GO
+ALTER TABLE [dbo].[Payment]
+  ADD CONSTRAINT [Transaction_Payment] FOREIGN KEY ([TransactionId]) REFERENCES [dbo].[Transaction]([Id])
 GO
 ALTER TABLE [dbo].[Payment]
   ADD CONSTRAINT [SkipJob_Payment] FOREIGN KEY ([SkipJobId]) REFERENCES [dbo].[SkipJob]([Id])

@@ -37,6 +37,10 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<SkipJob> _SkipJob;
 		
+		private System.Nullable<long> _TransactionId;
+		
+		private EntityRef<Transaction> _Transaction;
+		
 		private System.Nullable<int> _AccountId;
 		
 		private System.Nullable<System.DateTime> _Date;
@@ -90,6 +94,7 @@ namespace Zalronia.DataBase
 			this._WeighbridgeJob = default(EntityRef<WeighbridgeJob>);
 			this._CreditCardTransactions = new EntitySet<CreditCardTransaction>(new Action<CreditCardTransaction>(this.attach_CreditCardTransactions), new Action<CreditCardTransaction>(this.detach_CreditCardTransactions));
 			this._SkipJob = default(EntityRef<SkipJob>);
+			this._Transaction = default(EntityRef<Transaction>);
 			this._LedgerActivities = new EntitySet<LedgerActivity>(new Action<LedgerActivity>(this.attach_LedgerActivities), new Action<LedgerActivity>(this.detach_LedgerActivities));
 			this._Account = default(EntityRef<Account>);
 		}
@@ -265,6 +270,54 @@ namespace Zalronia.DataBase
 						this._WeighbridgeJobId = default(System.Nullable<long>);
 					}
 					this.SendPropertyChanged("WeighbridgeJob");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TransactionId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> TransactionId
+		{
+			get
+			{
+				return this._TransactionId;
+			}
+			set
+			{
+				if ((this._TransactionId != value))
+				{
+					if (this._Transaction.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._TransactionId = value;
+					this.SendPropertyChanged("TransactionId");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Transaction_Payment", Storage="_Transaction", ThisKey="TransactionId", OtherKey="Id", IsForeignKey=true)]
+		public Transaction Transaction
+		{
+			get
+			{
+				return this._Transaction.Entity;
+			}
+			set
+			{
+				if ((this._Transaction.Entity != value))
+				{
+					this.SendPropertyChanging();
+					this._Transaction.Entity = value;
+					if ((value != null))
+					{
+						this._TransactionId = value.Id;
+					}
+					else
+					{
+						this._TransactionId = default(System.Nullable<long>);
+					}
+					this.SendPropertyChanged("Transaction");
 				}
 			}
 		}
