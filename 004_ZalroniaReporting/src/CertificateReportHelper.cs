@@ -23,6 +23,31 @@ namespace Zalronia.Reporting
         }
 
         /// <summary>
+        /// One row per numbered trade transaction of the round (and address, when given) and per
+        /// address contact that takes e-mailed documents.
+        /// </summary>
+        public static List<CODData> GetCertsOfDestructionNos(long? roundId, int? addressId, bool includeDeleted, ZalroniaDataContext dc)
+        {
+            return (from t in dc.Transactions
+                    join c in dc.Contacts on t.AddressId equals c.AddressId
+                    where t.CertificateOfDestructionNo != null
+                          && t.RoundId == roundId
+                          && (addressId == null || t.AddressId == addressId)
+                          && (includeDeleted || t.Deleted == false)
+                          && c.Deleted == false && c.ReceiveEmailDocs
+                          && c.Email != null && c.Email != ""
+                    orderby t.CertificateOfDestructionNo
+                    select new CODData
+                    {
+                        CertificateOfDestructionNo = t.CertificateOfDestructionNo.Value,
+                        Email = c.Email,
+                        TicketNo = t.TicketNo,
+                        CompanyCode = t.Account.Company.CompanyCode,
+                        CompanyId = t.Account.CompanyId ?? 0
+                    }).ToList();
+        }
+
+        /// <summary>
         /// Returns null when Crystal reports are turned off or when certificates were found and
         /// processed, false when an exception was caught and logged, and true only when no
         /// certificates were found for the round and address.

@@ -201,6 +201,7 @@ namespace Zalronia.Reporting
         {
             ContractAdvance,
             Arrears,
+            Account = ContractAdvance,
             Advance = ContractAdvance,
             Almeren = ContractAdvance,
             Contract = ContractAdvance,

@@ -255,7 +255,7 @@ namespace Zalronia.Reporting.Transactions
                     // because an average price cannot be added up.
                     int[] subTotalColumns = new int[] { 0, 1, 2 };
                     int[] summaryColumns = new int[] { 5, 6, 7, 9, 10, 11, 12, 13 };
-                    DataTable dataSummaryWithSubTotals = TableOutputSubtotalHelper.AddSubTotals(summaryColumnTypes, DataTableListConverter.ToDataTable(dataSummary), subTotalColumns, summaryColumns);
+                    DataTable dataSummaryWithSubTotals = TableOutputSubtotalHelper.AddSubTotals(summaryColumnTypes, ParseHelper.ConvertToDataTable(dataSummary), subTotalColumns, summaryColumns);
 
 
             if (OutputFormat == "A" || OutputFormat =="E")
@@ -431,7 +431,7 @@ namespace Zalronia.Reporting.Transactions
                 // Detail subtotals sum positions 14, 15 and 17 of the outlet tonnage columns,
                 // which are shown under Qty, Net Weight and Total Gross.
                 int[] detailedSummaryColumns = new int[] { 14, 15, 17};
-                DataTable dataDetailedWithSubTotals = TableOutputSubtotalHelper.AddSubTotals(OutletTonnageHelper.GetOutletTonnageColumns(), DataTableListConverter.ToDataTable(dataDetailed), detailedSubTotalColumns, detailedSummaryColumns);
+                DataTable dataDetailedWithSubTotals = TableOutputSubtotalHelper.AddSubTotals(OutletTonnageHelper.GetOutletTonnageColumns(), ParseHelper.ConvertToDataTable(dataDetailed), detailedSubTotalColumns, detailedSummaryColumns);
 
                 for (int i = 0; i < dataDetailedWithSubTotals.Rows.Count; i++)
                 {

@@ -235,7 +235,7 @@ namespace Zalronia.Reporting.Transactions
 
             // Subtotal and total rows are marked by a prefix on the Outlet value, which the loop
             // below looks for.
-            System.Data.DataTable dataWithSubtotals = TableOutputSubtotalHelper.AddSubTotals(cols, DataTableListConverter.ToDataTable(dataSummary), keyIndex, indexRange);
+            System.Data.DataTable dataWithSubtotals = TableOutputSubtotalHelper.AddSubTotals(cols, ParseHelper.ConvertToDataTable(dataSummary), keyIndex, indexRange);
 
 
             for (int i = 0; i < dataWithSubtotals.Rows.Count; i++)
@@ -337,7 +337,7 @@ namespace Zalronia.Reporting.Transactions
 
             // The column schema comes from OutletTonnageHelper.GetOutletTonnageColumns rather than
             // a local list. The positions read below depend on its order.
-            System.Data.DataTable dataWithSubtotalsD = TableOutputSubtotalHelper.AddSubTotals(OutletTonnageHelper.GetOutletTonnageColumns(), DataTableListConverter.ToDataTable(dataDetailed), keyIndexD, indexRangeD);
+            System.Data.DataTable dataWithSubtotalsD = TableOutputSubtotalHelper.AddSubTotals(OutletTonnageHelper.GetOutletTonnageColumns(), ParseHelper.ConvertToDataTable(dataDetailed), keyIndexD, indexRangeD);
 
             for (int f = 0; f < dataWithSubtotalsD.Rows.Count; f++)
             {

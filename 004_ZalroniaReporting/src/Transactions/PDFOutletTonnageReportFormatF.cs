@@ -148,7 +148,7 @@ namespace Zalronia.Reporting.Transactions
             // from these positions.
             int[] indexRangeD = { 15, 16, 17 }; // This should always represent the columns to calc subtotals on, Transactions -> Net Total
 
-            System.Data.DataTable dataWithSubtotalsD = TableOutputSubtotalHelper.AddSubTotals(OutletTonnageHelper.GetOutletTonnageColumns(), DataTableListConverter.ToDataTable(dataDetailed), keyIndexD, indexRangeD);
+            System.Data.DataTable dataWithSubtotalsD = TableOutputSubtotalHelper.AddSubTotals(OutletTonnageHelper.GetOutletTonnageColumns(), ParseHelper.ConvertToDataTable(dataDetailed), keyIndexD, indexRangeD);
         
             for (int f = 0; f < dataWithSubtotalsD.Rows.Count; f++)
             {

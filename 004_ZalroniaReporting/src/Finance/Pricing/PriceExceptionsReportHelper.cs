@@ -70,7 +70,7 @@ namespace Zalronia.Reporting.Finance.Pricing
                         bool setPPUFromPriceLookup = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("pricesetppufrompricelookup", dc), false);
                         bool purchasingEnabled = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("purchasingenabled", dc), false);
                         // Rebate credit notes only apply when purchasing is disabled.
-                        bool rebateCreditNotesEnabled = !SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("purchasingenabled", dc), false) && RebateHelper.GetRebateType(SettingsHelper.LoadSetting("rebatetype", dc)) == RebateHelper.RebateType.CREDITNOTES;
+                        bool rebateCreditNotesEnabled = !SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("purchasingenabled", dc), false) && RebateHelper.GetRebateType(SettingsHelper.LoadSetting("rebatetype", dc)) == RebateHelper.RebateType.CreditNote;
                         bool allowZeroPrices = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("priceallowzeroprices", dc), false);
 
                         // Get results

@@ -137,7 +137,7 @@ namespace Zalronia.Reporting.Finance.SelfBilled
                 // three present a page holds 16 - 2 - 4 - 2 = 8 rows.
                 if ((CurrentRecord < _reportItems.Count)
                         && ((int)_reportItems[CurrentRecord].InvType
-                        == (int)PDFInvoiceItem.InvoiceType.Account) 
+                        == (int)InvoiceType.Account) 
                         && (!_reportItems[CurrentRecord].CreditNote))
                 {
                     maxNumCols -= 2;
@@ -425,7 +425,7 @@ namespace Zalronia.Reporting.Finance.SelfBilled
             // This account-only note matches the 2 rows reserved for it when the page budget was
             // worked out.
             if ((int)_reportItems[CurrentRecord].InvType
-                        == (int)PDFInvoiceItem.InvoiceType.Account 
+                        == (int)InvoiceType.Account 
                         && (!_reportItems[CurrentRecord].CreditNote))
             {
                 PDFDocument.Add(new Phrase("    footer note.", FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK)));

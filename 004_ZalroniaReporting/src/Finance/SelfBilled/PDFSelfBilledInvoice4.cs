@@ -7,7 +7,6 @@ using iTextSharp.text.html;
 using iTextSharp.text.pdf;
 using FenbeNia;
 using Zalronia.Reporting.Finance.Invoice;
-using Common = FenbeNia;
 
 namespace Zalronia.Reporting.Finance.SelfBilled
 {
@@ -29,6 +28,9 @@ namespace Zalronia.Reporting.Finance.SelfBilled
         public static CompanyInformation Sender;
 
         private ExtraSettings extraSettings;
+
+        private Font ITEM_TABLE_HEADER_PHRASE_FONT = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 7, Font.NORMAL, BaseColor.BLACK);
+        private Font ITEM_TABLE_ROW_PHRASE_FONT = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL, BaseColor.BLACK);
 
         /// <summary>
         /// Index of the invoice being rendered. The header, message, row and footer methods all
@@ -286,39 +288,39 @@ namespace Zalronia.Reporting.Finance.SelfBilled
             var itemsTable = PDFBase.CreateTable(new float[] { 8, 8, 8, 16, 20, 8, 8, 8 }, 2, 0.4f, "black");
             itemsTable.WidthPercentage = 98;
             itemsTable.DefaultCell.HorizontalAlignment = 1;
-            itemsTable.AddCell(new Phrase("Ticket No", Common.Common.ITEM_TABLE_HEADER_PHRASE_FONT));
-            itemsTable.AddCell(new Phrase("Conveyance Note", Common.Common.ITEM_TABLE_HEADER_PHRASE_FONT));
-            itemsTable.AddCell(new Phrase("Date", Common.Common.ITEM_TABLE_HEADER_PHRASE_FONT));
+            itemsTable.AddCell(new Phrase("Ticket No", ITEM_TABLE_HEADER_PHRASE_FONT));
+            itemsTable.AddCell(new Phrase("Conveyance Note", ITEM_TABLE_HEADER_PHRASE_FONT));
+            itemsTable.AddCell(new Phrase("Date", ITEM_TABLE_HEADER_PHRASE_FONT));
             itemsTable.DefaultCell.HorizontalAlignment = 1;
-            itemsTable.AddCell(new Phrase("Outlet", Common.Common.ITEM_TABLE_HEADER_PHRASE_FONT));
-            itemsTable.AddCell(new Phrase("Site", Common.Common.ITEM_TABLE_HEADER_PHRASE_FONT));
+            itemsTable.AddCell(new Phrase("Outlet", ITEM_TABLE_HEADER_PHRASE_FONT));
+            itemsTable.AddCell(new Phrase("Site", ITEM_TABLE_HEADER_PHRASE_FONT));
             itemsTable.DefaultCell.HorizontalAlignment = 1;
-            itemsTable.AddCell(new Phrase("Qty", Common.Common.ITEM_TABLE_HEADER_PHRASE_FONT));
-            itemsTable.AddCell(new Phrase("Rate", Common.Common.ITEM_TABLE_HEADER_PHRASE_FONT));
-            itemsTable.AddCell(new Phrase("Nett", Common.Common.ITEM_TABLE_HEADER_PHRASE_FONT));
+            itemsTable.AddCell(new Phrase("Qty", ITEM_TABLE_HEADER_PHRASE_FONT));
+            itemsTable.AddCell(new Phrase("Rate", ITEM_TABLE_HEADER_PHRASE_FONT));
+            itemsTable.AddCell(new Phrase("Nett", ITEM_TABLE_HEADER_PHRASE_FONT));
             while (from != to)
             {
                 var row = _reportItems[CurrentRecord].Products[from];
                 itemsTable.DefaultCell.HorizontalAlignment = 1;
-                itemsTable.AddCell(new Phrase(row.TicketNo, Common.Common.ITEM_TABLE_ROW_PHRASE_FONT));
-                itemsTable.AddCell(new Phrase(row.HaulierRef, Common.Common.ITEM_TABLE_ROW_PHRASE_FONT));
-                itemsTable.AddCell(new Phrase(row.Date.ToShortDateString(), Common.Common.ITEM_TABLE_ROW_PHRASE_FONT));
-                itemsTable.AddCell(new Phrase(row.HaulierFromName, Common.Common.ITEM_TABLE_ROW_PHRASE_FONT));
+                itemsTable.AddCell(new Phrase(row.TicketNo, ITEM_TABLE_ROW_PHRASE_FONT));
+                itemsTable.AddCell(new Phrase(row.HaulierRef, ITEM_TABLE_ROW_PHRASE_FONT));
+                itemsTable.AddCell(new Phrase(row.Date.ToShortDateString(), ITEM_TABLE_ROW_PHRASE_FONT));
+                itemsTable.AddCell(new Phrase(row.HaulierFromName, ITEM_TABLE_ROW_PHRASE_FONT));
                 // The Site column falls back to CollectionAddress1 when there is no collection
                 // name.
                 itemsTable.AddCell(new Phrase(string.IsNullOrEmpty(row.CollectionAddressName)
                                                   ? row.CollectionAddress1
                                                   : row.CollectionAddressName,
-                    Common.Common.ITEM_TABLE_ROW_PHRASE_FONT));
+                    ITEM_TABLE_ROW_PHRASE_FONT));
                 itemsTable.DefaultCell.HorizontalAlignment = 1;
 
                 // Quantities always show two decimals, so 12.5 prints as "12.50".
                 string qty = row.Qty.ToString("0.00");
-                itemsTable.AddCell(new Phrase(qty, Common.Common.ITEM_TABLE_ROW_PHRASE_FONT));
+                itemsTable.AddCell(new Phrase(qty, ITEM_TABLE_ROW_PHRASE_FONT));
                 // The {0:C} format uses the currency symbol and format of the current thread
                 // culture.
-                itemsTable.AddCell(new Phrase(string.Format("{0:C}", row.UnitPrice), Common.Common.ITEM_TABLE_ROW_PHRASE_FONT));
-                itemsTable.AddCell(new Phrase(string.Format("{0:C}", row.Net), Common.Common.ITEM_TABLE_ROW_PHRASE_FONT));
+                itemsTable.AddCell(new Phrase(string.Format("{0:C}", row.UnitPrice), ITEM_TABLE_ROW_PHRASE_FONT));
+                itemsTable.AddCell(new Phrase(string.Format("{0:C}", row.Net), ITEM_TABLE_ROW_PHRASE_FONT));
 
                 from++;
             }

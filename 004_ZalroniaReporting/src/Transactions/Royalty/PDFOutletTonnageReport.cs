@@ -216,7 +216,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
             // ProdRevenue, Tax, NetTotal and RoyaltyAmount.
             int[] groupByColArr = { 0 };
             int[] colSummaryArr = { 3,4,5,7,8,9,12 };
-            var result = TableOutputSubtotalHelper.AddSubTotals(columns, DataTableListConverter.ToDataTable<DataSummaryRoyaltyRow>(dataSummary), groupByColArr, colSummaryArr);
+            var result = TableOutputSubtotalHelper.AddSubTotals(columns, ParseHelper.ConvertToDataTable<DataSummaryRoyaltyRow>(dataSummary), groupByColArr, colSummaryArr);
             for (int i = 0; i < result.Rows.Count; i++)
             {
                 dataTable.DefaultCell.HorizontalAlignment = 0;
@@ -347,7 +347,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
             // Totals Qty, Netweight, TotalGross, ProductPrice, Nett, RoyaltyAmount and
             // TotalProductPrice per outlet.
             int[] colSummaryArrDetailed = { 12,13,15,18,19,24,25 };
-            var resultDetailed = TableOutputSubtotalHelper.AddSubTotals(columnsDetailed, DataTableListConverter.ToDataTable<DataDRowRoyaltyRow>(dataDetailed), groupByColArrDetailed, colSummaryArrDetailed);
+            var resultDetailed = TableOutputSubtotalHelper.AddSubTotals(columnsDetailed, ParseHelper.ConvertToDataTable<DataDRowRoyaltyRow>(dataDetailed), groupByColArrDetailed, colSummaryArrDetailed);
             for (int i = 0; i < resultDetailed.Rows.Count; i++)
             {
                 detailedTable.DefaultCell.HorizontalAlignment = 0;
