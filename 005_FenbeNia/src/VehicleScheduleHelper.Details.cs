@@ -24,6 +24,7 @@ namespace FenbeNia
             public string VehicleType { get; set; }
             public string VehicleColour { get; set; }
             public string Driver { get; set; }
+            public string HaulierRef { get; set; }
             public bool IsMobile { get; set; }
             public bool IsTracking { get; set; }
             public string MobileDeviceIdentifier { get; set; }
@@ -59,6 +60,7 @@ namespace FenbeNia
                 Vehicle = a.VehicleId.HasValue ? (UseVehicleFleetNo ? a.Vehicle.FleetNo != "" ? a.Vehicle.FleetNo : a.Vehicle.Registration : a.Vehicle.Registration) : "no vehicle",
                 VehicleId = a.VehicleId,
                 Driver = a.Driver != null ? a.Driver.Name : (a.VehicleId.HasValue && a.Vehicle.DefaultDriverId.HasValue ? a.Vehicle.Driver.Name : ""),
+                HaulierRef = a.VehicleId.HasValue && a.Vehicle.SupplierId.HasValue ? a.Vehicle.Supplier.Code : "",
                 IsMobile = a.Vehicle != null ? a.Vehicle.IsMobile : false,
                 IsTracking = a.Vehicle != null ? a.Vehicle.IsTracking : false,
                 MobileDeviceIdentifier = a.Vehicle.HandheldDeviceIdentifier,
