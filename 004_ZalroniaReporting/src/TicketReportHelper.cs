@@ -124,7 +124,7 @@ namespace Zalronia.Reporting {
 				
 					// The mail account is picked from the company code of the job, so each company
 					// sends from its own settings.
-					Common.MailHelper.SendMail(param, Common.MailHelper.GetEmailSettings(Common.MaterialJobHelper.GetCompanyCodeForJob(MaterialJobHelper.GetMaterialJobById(jobId, dc), dc), dc), reportStream, filename, dc);
+					Common.MailHelper.SendMail(param, Common.MailHelper.GetEmailSettings(Common.MaterialJobHelper.GetCompanyCodeForJob(MaterialJobHelper.GetMaterialJobById(jobId.Value, dc), dc), dc), reportStream, filename, dc);
 				}
 		}
 		

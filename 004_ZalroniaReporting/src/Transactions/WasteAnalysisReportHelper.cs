@@ -92,20 +92,20 @@ namespace Zalronia.Reporting.Transactions
                 rptParams.IgnoreSubReportParams = true;
 
                 retData.PDFStream = PDFBase.CrystalGenericLongIdReport(
-                    queue: null,
-                    rptParams: rptParams,
-                    storeType: StoreType.Infeed,
-                    item: null,
-                    format: "full",
-                    username: "",
-                    reportFilename: reportRPT,
-                    closeStream: args.CloseStream,
-                    formatType: (args.CloseStream
+                    null,
+                    rptParams,
+                    StoreType.Infeed,
+                    null,
+                    "full",
+                    "",
+                    reportRPT,
+                    args.CloseStream,
+                    (args.CloseStream
                         ? PDFBase.FormatType.Pdf
                         : PDFBase.FormatType.WordForWindows),
-                    subReports: new Dictionary<string, string>(),
-                    reportType: ReportType.WasteAnalysis,
-                    dc: dc
+                    new Dictionary<string, string>(),
+                    ReportType.WasteAnalysis,
+                    dc
                 );
                 // The template path always renders a single combined document, so the section
                 // count is fixed at one.

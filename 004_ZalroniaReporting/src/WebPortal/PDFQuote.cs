@@ -23,6 +23,8 @@ namespace Zalronia.Reporting.WebPortal
 
         List<QuoteHelper.QuoteObject> _reportItems;
 
+        static string _fonttype = FontFactory.HELVETICA;
+
         /// <summary>
         /// Static, so all PDFQuote instances in the process share these. The page event reads them
         /// without a reference to the instance, which means concurrent generations can overwrite

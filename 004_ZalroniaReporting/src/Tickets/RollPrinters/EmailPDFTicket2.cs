@@ -12,6 +12,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class EmailPDFTicket2 : PDFBase
     {
         iTextSharp.text.BaseColor textColor = iTextSharp.text.BaseColor.BLACK;
+        iTextSharp.text.Font normalFontNunito = FontFactory.GetFont("Nunito", 8, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
         Common.CompanyInformation CompanyInfo = null;
         /// <summary>
         /// Static so itsEvents can read it in OnStartPage. The constructor rebuilds it, and every

@@ -355,7 +355,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                             {
                                 // Coded containers skip their descriptive rows but still get the
                                 // Item Weight rows below.
-                                if (wasteItem.TransItemType != Transaction.ItemType.CodedContainer)
+                                if (wasteItem.TransItemType != Core.Transaction.ItemType.CodedContainer)
                                 {
                                     oddLines.AddCell(new Phrase("Container: ", headerFont));
                                     oddLines.AddCell(new Phrase(wasteItem.ProductDescription, valueFont));

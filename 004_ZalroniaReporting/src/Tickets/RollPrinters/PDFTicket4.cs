@@ -16,6 +16,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket4 : PDFBase
     {
         private BaseColor textColor = BaseColor.BLACK;
+        private Font SubHeaderStyle = FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK);
         /// <summary>
         /// Static, so the writer is shared by every PDFTicket4; a second instance built before
         /// GeneratePDF runs replaces the writer the first one passes to SetupPrint.

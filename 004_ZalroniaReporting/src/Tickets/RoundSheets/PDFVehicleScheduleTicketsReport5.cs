@@ -17,6 +17,8 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         /// recent instance apply to every instance.
         /// </summary>
         static PdfWriter pdfWrite = null;
+        private Font DefaultFont = FontFactory.GetFont(FontFactory.HELVETICA, 7f, Font.NORMAL, BaseColor.BLACK);
+        private Font FontNormalBlue = FontFactory.GetFont(FontFactory.HELVETICA, 7f, Font.NORMAL, new BaseColor(18, 117, 141));
         public PDFVehicleScheduleTicketsReport5(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen, CompanyInformation companyInfo)
         {
             // The page is landscape A4. Document takes its margins in the order left, right, top,
