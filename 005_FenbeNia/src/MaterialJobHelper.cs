@@ -215,6 +215,16 @@ namespace FenbeNia
             public int? GrossWeight { get; set; }
             public int? TareWeight { get; set; }
             public int? NetWeight { get; set; }
+            public DateTime? GrossDateTime { get; set; }
+            public DateTime? TareDateTime { get; set; }
+            public int? GrossTally { get; set; }
+            public int? TareTally { get; set; }
+            public decimal? QtyRecorded { get; set; }
+            public string Outlet { get; set; }
+            public string EwcCode { get; set; }
+            public string EwcDescription { get; set; }
+            public string SICCode { get; set; }
+            public string SICCodeDescription { get; set; }
             public decimal? Nett { get; set; }
             public decimal? Vatt { get; set; }
             public decimal? Total { get; set; }
@@ -476,6 +486,16 @@ namespace FenbeNia
                 GrossWeight = mji.GrossWeight,
                 TareWeight = mji.TareWeight,
                 NetWeight = mji.NetWeight,
+                GrossDateTime = mji.GrossWeightDateTime,
+                TareDateTime = mji.TareWeightDateTime,
+                GrossTally = mji.GrossTally,
+                TareTally = mji.TareTally,
+                QtyRecorded = mji.QtyRecorded,
+                Outlet = job.Outlet != null ? job.Outlet.Code : "",
+                EwcCode = mji.EWCCode != null ? mji.EWCCode.Code : "",
+                EwcDescription = mji.EWCCode != null ? mji.EWCCode.Description : "",
+                SICCode = order != null && order.SicCode != null ? order.SicCode.Code : "",
+                SICCodeDescription = order != null && order.SicCode != null ? order.SicCode.Description : "",
                 Nett = mji.Nett,
                 Vatt = mji.Vatt,
                 Total = mji.Total
