@@ -133,7 +133,10 @@ namespace FenbeNia
             public string OutletAddress1 { get; set; }
             public string OutletAddress2 { get; set; }
             public string OutletAddress3 { get; set; }
+            public string OutletTown { get; set; }
             public string OutletPostCode { get; set; }
+            public int OutletId { get; set; }
+            public string CreatedBy { get; set; }
             public string TrafficDirection { get; set; }
             public string PaymentCreditAuthNo { get; set; }
             public decimal? PaymentNett { get; set; }
@@ -193,12 +196,29 @@ namespace FenbeNia
             public System.Drawing.Image PdfToDriverSignature { get; set; }
             public System.Drawing.Image PdfToCustomerSignature { get; set; }
             public System.Drawing.Image PdfWaterAuthorisedSignature { get; set; }
+            public JobSignatures Signatures { get; set; }
             public System.Drawing.Image PdfPhoto1 { get; set; }
             public System.Drawing.Image PdfPhoto2 { get; set; }
             public byte[] Photo1 { get; set; }
             public byte[] Photo2 { get; set; }
             public List<byte[]> AssociatedImagesRaw { get; set; }
             public List<MaterialJobItemOut> JobItems { get; set; }
+        }
+
+        /// <summary>
+        /// The signatures captured on a job's collection (From) and delivery (To), by the driver
+        /// (Employee) and the customer (Other), with who signed.
+        /// </summary>
+        public class JobSignatures
+        {
+            public System.Drawing.Image PdfFromEmployeeSignature { get; set; }
+            public string FromEmployeeSignatureSignedBy { get; set; }
+            public System.Drawing.Image PdfFromOtherSignature { get; set; }
+            public string FromOtherSignatureSignedBy { get; set; }
+            public System.Drawing.Image PdfToEmployeeSignature { get; set; }
+            public string ToEmployeeSignatureSignedBy { get; set; }
+            public System.Drawing.Image PdfToOtherSignature { get; set; }
+            public string ToOtherSignatureSignedBy { get; set; }
         }
 
         public class MaterialJobItemOut
@@ -432,7 +452,10 @@ namespace FenbeNia
                 OutletAddress1 = job.Outlet != null ? job.Outlet.Address1 : "",
                 OutletAddress2 = job.Outlet != null ? job.Outlet.Address2 : "",
                 OutletAddress3 = job.Outlet != null ? job.Outlet.Address3 : "",
+                OutletTown = job.Outlet != null ? job.Outlet.Town : "",
                 OutletPostCode = job.Outlet != null ? job.Outlet.Postcode : "",
+                OutletId = job.OutletId ?? 0,
+                CreatedBy = job.CreatedBy,
                 TrafficDirection = job.TrafficDirection.ToString(),
                 PaymentNett = job.PaymentNett,
                 PaymentVatt = job.PaymentVatt,
@@ -467,6 +490,18 @@ namespace FenbeNia
                 PdfFromCustomerSignature = ToImage(job.FromOtherSignature),
                 PdfToDriverSignature = ToImage(job.ToEmployeeSignature),
                 PdfToCustomerSignature = ToImage(job.ToOtherSignature)
+            };
+
+            details.Signatures = new JobSignatures
+            {
+                PdfFromEmployeeSignature = details.PdfFromDriverSignature,
+                FromEmployeeSignatureSignedBy = details.FromDriverSignedBy,
+                PdfFromOtherSignature = details.PdfFromCustomerSignature,
+                FromOtherSignatureSignedBy = details.FromCustomerSignedBy,
+                PdfToEmployeeSignature = details.PdfToDriverSignature,
+                ToEmployeeSignatureSignedBy = details.ToDriverSignedBy,
+                PdfToOtherSignature = details.PdfToCustomerSignature,
+                ToOtherSignatureSignedBy = details.ToCustomerSignedBy
             };
 
             if (job.Date != null && job.Time != null)
