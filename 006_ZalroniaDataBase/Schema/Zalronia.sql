@@ -69,7 +69,6 @@ CREATE TABLE [dbo].[Account](
   [AccountNo] NVarChar(MAX),
   [AccountNoAlternative] NVarChar(MAX),
   [AccountNoLedger] NVarChar(MAX),
-  [AccountSegment] NVarChar(MAX),
   [AccountSegmentId] Int,
   [Active] Bit NOT NULL,
   [AddressId] Int,
@@ -148,6 +147,17 @@ CREATE TABLE [dbo].[Account](
   [UseIndustryStandardWeights] Bit NOT NULL,
   [SendOneInvoicePerEmail] Bit NOT NULL,
   CONSTRAINT [PK_dbo.Account] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ActionEvent](
+  [Id] Int NOT NULL IDENTITY,
+  [UnitOfSaleId] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime NOT NULL,
+  [LastModifiedBy] NVarChar(MAX),
+  [TradeContractItemId] Int,
+  [RoundId] Int,
+  CONSTRAINT [PK_dbo.ActionEvent] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ActivityCode](
@@ -948,7 +958,7 @@ CREATE TABLE [dbo].[Contact](
   [AccountSystemContact] NVarChar(MAX),
   [AddressId] Int,
   [ContactPreferencesByEmail] Bit NOT NULL,
-  [ContactTypeId] Int NOT NULL,
+  [ContactTypeId] Int,
   [Created] DateTime,
   [Deleted] Bit NOT NULL,
   [DisplayName] NVarChar(MAX),
@@ -1057,7 +1067,6 @@ CREATE TABLE [dbo].[CreditCardTransaction](
   [Line1] NVarChar(MAX),
   [Line2] NVarChar(MAX),
   [Line3] NVarChar(MAX),
-  [Payment] Int,
   [PaymentId] BigInt,
   [PortalCreated] Bit NOT NULL,
   [PortalId] BigInt,
@@ -1342,6 +1351,15 @@ CREATE TABLE [dbo].[DynamicStatsWasteCompletion](
   [OrderId] NVarChar(MAX),
   [TicketNo] NVarChar(MAX),
   [Created] DateTime NOT NULL,
+  [AccCode] NVarChar(MAX),
+  [AccName] NVarChar(MAX),
+  [AddressNo] NVarChar(MAX),
+  [AddressName] NVarChar(MAX),
+  [AddressPostcode] NVarChar(MAX),
+  [CreatedBy] NVarChar(MAX),
+  [OrderedWasteTypeCode] NVarChar(MAX),
+  [OrderedWasteTypeDesc] NVarChar(MAX),
+  [CompletedWasteTypeCode] NVarChar(MAX),
   CONSTRAINT [PK_dbo.DynamicStatsWasteCompletion] PRIMARY KEY ([Id])
   )
 GO
@@ -1403,9 +1421,9 @@ CREATE TABLE [dbo].[EmailOpenRate](
   [Id] Int NOT NULL IDENTITY,
   [Browser] NVarChar(MAX),
   [Created] DateTime NOT NULL,
-  [InvoiceId] Int,
+  [InvoiceId] NVarChar(MAX),
   [IsMobile] Bit NOT NULL,
-  [UserAgent] Bit NOT NULL,
+  [UserAgent] NVarChar(MAX),
   [Version] NVarChar(MAX),
   CONSTRAINT [PK_dbo.EmailOpenRate] PRIMARY KEY ([Id])
   )
@@ -2328,13 +2346,14 @@ CREATE TABLE [dbo].[JobAssociatedTicketNo](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Location] Bit NOT NULL,
-  [LocationType] NVarChar(MAX),
+  [LocationType] Int,
   [MaterialJobId] BigInt,
-  [MaterialJobItemId] Int,
-  [Qty] Int,
+  [MaterialJobItemId] BigInt,
+  [Qty] Decimal(18,2),
   [Value] NVarChar(MAX),
   [Created] DateTime,
   [SkipJobId] BigInt,
+  [InternalRefName] Bit NOT NULL,
   CONSTRAINT [PK_dbo.JobAssociatedTicketNo] PRIMARY KEY ([Id])
   )
 GO
@@ -2642,7 +2661,7 @@ CREATE TABLE [dbo].[MaterialJob](
   [TimeOnRouteToCollect] DateTime,
   [TimeOnRouteToDeliver] DateTime,
   [TimeUnloadingStarted] DateTime,
-  [ConcreteActuallyDelivered] NVarChar(MAX),
+  [ConcreteActuallyDelivered] Decimal(18,2),
   [ConcreteDeclarationSignature] VarBinary(MAX),
   [ConcreteDeclarationSignedBy] NVarChar(MAX),
   [ConcreteExtraWaterSignature] VarBinary(MAX),
@@ -2650,8 +2669,8 @@ CREATE TABLE [dbo].[MaterialJob](
   [ConcreteTimeStartPour] DateTime,
   [ConcreteTimeStopPour] DateTime,
   [ConcreteUnauthorisedWater] Decimal(18,2),
-  [ConcreteUncarriedQuantity] Decimal(18,2),
-  [CustomerFeedbackRating] Int,
+  [ConcreteUncarriedQuantity] NVarChar(50),
+  [CustomerFeedbackRating] Float,
   [Driver] NVarChar(MAX),
   [DriverFeedback] NVarChar(MAX),
   [DriverHandheldActual] NVarChar(MAX),
@@ -2702,13 +2721,11 @@ CREATE TABLE [dbo].[MaterialJob](
   [CompletionOnHold] Bit NOT NULL,
   [CreatedByWeighbridge] Bit NOT NULL,
   [CustOrderNo] NVarChar(MAX),
-  [JobStates] NVarChar(MAX),
   [JobStatusType] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [MaterialJobStatus] NVarChar(MAX),
   [MaterialJobWorkflowStatus] NVarChar(MAX),
-  [MobileStates] NVarChar(MAX),
   [Notes] NVarChar(MAX),
   [Qty] Decimal(18,2),
   [ShortNotes] NVarChar(MAX),
@@ -3296,6 +3313,7 @@ CREATE TABLE [dbo].[Payment](
   [PortalId] Int,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
+  [IsPosted] Bit,
   CONSTRAINT [PK_dbo.Payment] PRIMARY KEY ([Id])
   )
 GO
@@ -3476,6 +3494,19 @@ CREATE TABLE [dbo].[PriceBanding](
   CONSTRAINT [PK_dbo.PriceBanding] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[PriceBandingLog](
+  [Id] BigInt NOT NULL IDENTITY,
+  [PriceBandingId] Int,
+  [TransactionItemId] BigInt,
+  [Quantity] Decimal(18,2),
+  [AccountPrice] Decimal(18,2),
+  [CashPrice] Decimal(18,2),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  CONSTRAINT [PK_dbo.PriceBandingLog] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[PriceGroup](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
@@ -3637,6 +3668,8 @@ CREATE TABLE [dbo].[Price](
   [FlatRate] Bit NOT NULL,
   [ContainerId] int,
   [BuyOrSell] char DEFAULT 'S',
+  [CreateZoneCharge] Bit NOT NULL,
+  [DisposalTicketProductId] Int,
   CONSTRAINT [PK_dbo.Price] PRIMARY KEY ([Id])
   )
 GO
@@ -3904,6 +3937,12 @@ GO
 CREATE TABLE [dbo].[PurchaseRunTracker](
   [Id] BigInt NOT NULL IDENTITY,
   [CompanyId] Int,
+  [Completed] Bit NOT NULL,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(MAX),
+  [Deleted] Bit NOT NULL,
+  [RunType] NVarChar(MAX),
+  [UpToDate] DateTime,
   CONSTRAINT [PK_dbo.PurchaseRunTracker] PRIMARY KEY ([Id])
   )
 GO
@@ -4323,7 +4362,7 @@ CREATE TABLE [dbo].[RMCJob](
   [TicketNo] NVarChar(MAX),
   [Notes] NVarChar(MAX),
   [ActuallyDelivered] Decimal(18,2),
-  [CustomerFeedbackRating] Int,
+  [CustomerFeedbackRating] Float,
   [CustomerSignature] VarBinary(MAX),
   [CustomerSignedBy] NVarChar(MAX),
   [DeclarationSignature] VarBinary(MAX),
@@ -4350,7 +4389,7 @@ CREATE TABLE [dbo].[RMCJob](
   [TimeStartPour] DateTime,
   [TimeStopPour] DateTime,
   [UnauthorisedWater] Decimal(18,2),
-  [UncarriedQuantity] Decimal(18,2),
+  [UncarriedQuantity] NVarChar(50),
   [Vehicle] NVarChar(MAX),
   [WaitingTime] NVarChar(MAX),
   [WaitingTimeTicks] BigInt,
@@ -4638,6 +4677,49 @@ CREATE TABLE [dbo].[RMCPolynomial](
   CONSTRAINT [PK_dbo.RMCPolynomial] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[RMCProduct](
+  [Id] Int NOT NULL IDENTITY,
+  [Created] DateTime,
+  [CreatedBy] NVarChar(250),
+  [ConrceteGradeId] Int,
+  [FullDescription] NVarChar(MAX),
+  [ConformDescription] NVarChar(MAX),
+  [AggregateSizeId] Int,
+  [AggregateTypeId] Int,
+  [CementTypeId] Int,
+  [MinimumCemContent] Int,
+  [ClassId] Int,
+  [SlumpId] Int,
+  [MixTypeId] Int,
+  [WaterCemRatio] decimal(9,2),
+  [BatchBookRef] NVarChar(500),
+  [DynamicMix] Bit NOT NULL,
+  [BatchId] Int,
+  [LastCalculated] DateTime,
+  [SpecialRequirements] NVarChar(MAX),
+  [WRA] Bit NOT NULL,
+  [AirE] Bit NOT NULL,
+  [PumpMix] Bit NOT NULL,
+  [CostPrice] Money,
+  [SellPrice] Money,
+  [NewtonStrength] decimal(18,3),
+  [Category] NVarChar(250),
+  [CategoryPick] Bit NOT NULL,
+  [FileId] NVarChar(MAX),
+  [Chloride] Int,
+  [DC] Int,
+  [Density] Int,
+  [Deleted] Bit NOT NULL,
+  [LastModified] DateTime,
+  [LastModifiedBy] NVarChar(250),
+  [FixedMix] bit,
+  [Type] int,
+  [ParentProductId] int,
+  [PlantProductCode] nvarchar(500),
+  [PlantUnitConversion] nvarchar(50),
+  CONSTRAINT [PK_dbo.RMCProduct] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[RMCSlump](
   [Id] Int NOT NULL IDENTITY,
   [Code] NVarChar(MAX),
@@ -4668,6 +4750,17 @@ CREATE TABLE [dbo].[RMCWaterCementRatio](
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.RMCWaterCementRatio] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[RebatePercentage](
+  [Id] Int NOT NULL IDENTITY,
+  [AccountId] Int,
+  [Deleted] Bit NOT NULL,
+  [FromDate] DateTime,
+  [Percentage] Decimal(18,4),
+  [ProductId] Int,
+  [ToDate] DateTime,
+  CONSTRAINT [PK_dbo.RebatePercentage] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[Recurrence](
@@ -4858,6 +4951,8 @@ CREATE TABLE [dbo].[RoyaltyPercentage](
   [OutletId] Int,
   [Deleted] Bit NOT NULL,
   [ProductId] Int,
+  [RoyaltyPercent] Decimal(18,4),
+  [RoyaltyUnitPrice] Money,
   CONSTRAINT [PK_dbo.RoyaltyPercentage] PRIMARY KEY ([Id])
   )
 GO
@@ -4907,6 +5002,7 @@ CREATE TABLE [dbo].[SalesRep](
   [Mobile] NVarChar(MAX),
   [Telephone] NVarChar(MAX),
   [EmailId] Int,
+  [Email] NVarChar(MAX),
   CONSTRAINT [PK_dbo.SalesRep] PRIMARY KEY ([Id])
   )
 GO
@@ -4975,6 +5071,16 @@ CREATE TABLE [dbo].[Schedule](
   [TradeContractItemId] Int,
   [ScheduleBinTypeWasteTypeId] Int,
   CONSTRAINT [PK_dbo.Schedule] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[SelfBillRunTracker](
+  [Id] Int NOT NULL IDENTITY,
+  [CompanyId] Int,
+  [RunType] NVarChar(MAX),
+  [Created] DateTime,
+  [CreatedBy] NVarChar(50),
+  [UpToDate] DateTime,
+  CONSTRAINT [PK_dbo.SelfBillRunTracker] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[SelfContainedChargeItem](
@@ -5066,7 +5172,7 @@ CREATE TABLE [dbo].[SkipJobCharge](
   [PermitId] Int,
   [SkipOrderChargeId] BigInt NOT NULL,
   [Deleted] Bit NOT NULL,
-  [SkipJobId] BigInt,
+  [SkipJobId] BigInt NOT NULL,
   [CustOrderNo] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
@@ -5118,7 +5224,7 @@ CREATE TABLE [dbo].[SkipJob](
   [WasteTypeId] Int,
   [BulkyItem] NVarChar(MAX),
   [CollectedContainerNumberId] Int,
-  [CustomerFeedbackRating] Int,
+  [CustomerFeedbackRating] Float,
   [DeliveredContainerNumberId] Int,
   [DisposalNotes] NVarChar(MAX),
   [Driver] NVarChar(MAX),
@@ -5340,7 +5446,7 @@ CREATE TABLE [dbo].[SkipOrder](
   [ExternalRef1] NVarChar(MAX),
   [ExternalRef2] NVarChar(MAX),
   [FromImport] Bit NOT NULL,
-  [HazOrderId] BigInt,
+  [HazOrderId] Int,
   [ImportJobType] Int,
   [Jobs] NVarChar(MAX),
   [LastRentalChargeDate] DateTime,
@@ -5390,6 +5496,7 @@ CREATE TABLE [dbo].[SkipOrder](
   [FromAccessTimeId] Int,
   [ToAccessTimeId] Int,
   [HazType] Int NOT NULL,
+  [Flagged] Bit NOT NULL,
   CONSTRAINT [PK_dbo.SkipOrder] PRIMARY KEY ([Id])
   )
 GO
@@ -5468,7 +5575,7 @@ CREATE TABLE [dbo].[SmartWasteCompanyAccount](
 GO
 CREATE TABLE [dbo].[SmartWasteCompanyUser](
   [Id] Int NOT NULL IDENTITY,
-  [SmartWasteCompanyId] Int NOT NULL,
+  [SmartWasteCompanyId] Int,
   [SmartWasteUserId] Int NOT NULL,
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
@@ -5950,6 +6057,8 @@ CREATE TABLE [dbo].[TaxExcemptionCertificate](
   [IssuedBy] NVarChar(MAX),
   [ValidFrom] DateTime,
   [ValidTo] DateTime,
+  [LastModified] DateTime,
+  [LastModifiedUser] NVarChar(MAX),
   CONSTRAINT [PK_dbo.TaxExcemptionCertificate] PRIMARY KEY ([Id])
   )
 GO
@@ -6229,8 +6338,8 @@ CREATE TABLE [dbo].[TransactionAssociatedTicketNo](
   [CreatedBy] NVarChar(MAX),
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [LocationType] NVarChar(MAX),
-  [MaterialJobItemId] Int,
+  [LocationType] Int,
+  [MaterialJobItemId] BigInt,
   CONSTRAINT [PK_dbo.TransactionAssociatedTicketNo] PRIMARY KEY ([Id])
   )
 GO
@@ -6605,7 +6714,7 @@ CREATE TABLE [dbo].[Transaction](
   [ParkingTicket] NVarChar(MAX),
   [ParkingTicketValue] NVarChar(MAX),
   [PermitRequired] Bit NOT NULL,
-  [PortalCreated] Bit NOT NULL,
+  [PortalCreated] Bit,
   [PortalId] BigInt,
   [RMCOrderId] BigInt,
   [RMCTicketId] BigInt,
@@ -6665,7 +6774,7 @@ CREATE TABLE [dbo].[Transaction](
   [ConcreteTiemStopPour] DateTime,
   [ConcreteTimeStartPour] DateTime,
   [ConcreteUnauthorisedWater] Decimal(18,2),
-  [ConcreteUncarriedQuantity] Decimal(18,2),
+  [ConcreteUncarriedQuantity] NVarChar(50),
   [ContractInvoiceTypeId] Int,
   [Day] NVarChar(MAX),
   [ExtraWaterSignature] VarBinary(MAX),
@@ -7083,7 +7192,7 @@ CREATE TABLE [dbo].[WebPortalUser](
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
-  [Enabled] NVarChar(MAX),
+  [Enabled] Bit NOT NULL,
   [FromDate] DateTime,
   [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
@@ -7495,6 +7604,9 @@ ALTER TABLE [dbo].[Account]
   ADD CONSTRAINT [AccountManager_Account] FOREIGN KEY ([AccountManagerId]) REFERENCES [dbo].[AccountManager]([Id])
 GO
 ALTER TABLE [dbo].[Account]
+  ADD CONSTRAINT [AccountSegment_Account] FOREIGN KEY ([AccountSegmentId]) REFERENCES [dbo].[AccountSegment]([Id])
+GO
+ALTER TABLE [dbo].[Account]
   ADD CONSTRAINT [Address_Account] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
 ALTER TABLE [dbo].[Account]
@@ -7517,6 +7629,12 @@ ALTER TABLE [dbo].[Account]
 GO
 ALTER TABLE [dbo].[Account]
   ADD CONSTRAINT [AccountTerm_Account] FOREIGN KEY ([AccountTermId]) REFERENCES [dbo].[AccountTerm]([Id])
+GO
+ALTER TABLE [dbo].[ActionEvent]
+  ADD CONSTRAINT [UnitOfSale_ActionEvent] FOREIGN KEY ([UnitOfSaleId]) REFERENCES [dbo].[UnitOfSale]([Id])
+GO
+ALTER TABLE [dbo].[ActionEvent]
+  ADD CONSTRAINT [TradeContractItem_ActionEvent] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
 GO
 ALTER TABLE [dbo].[AddressHaulageRate]
   ADD CONSTRAINT [Address_AddressHaulageRate] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
@@ -7778,6 +7896,9 @@ ALTER TABLE [dbo].[CreditCardTransaction]
 GO
 ALTER TABLE [dbo].[CreditCardTransaction]
   ADD CONSTRAINT [CreditCard_CreditCardTransaction] FOREIGN KEY ([CreditCardId]) REFERENCES [dbo].[CreditCard]([Id])
+GO
+ALTER TABLE [dbo].[CreditCardTransaction]
+  ADD CONSTRAINT [Payment_CreditCardTransaction] FOREIGN KEY ([PaymentId]) REFERENCES [dbo].[Payment]([Id])
 GO
 ALTER TABLE [dbo].[DataCleanRun]
   ADD CONSTRAINT [DataCleanRunTracker_DataCleanRun] FOREIGN KEY ([TrackerId]) REFERENCES [dbo].[DataCleanRunTracker]([Id])
@@ -8343,6 +8464,12 @@ GO
 ALTER TABLE [dbo].[PriceBanding]
   ADD CONSTRAINT [TradeContractItem_PriceBanding] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
 GO
+ALTER TABLE [dbo].[PriceBandingLog]
+  ADD CONSTRAINT [PriceBanding_PriceBandingLog] FOREIGN KEY ([PriceBandingId]) REFERENCES [dbo].[PriceBanding]([Id])
+GO
+ALTER TABLE [dbo].[PriceBandingLog]
+  ADD CONSTRAINT [TransactionItem_PriceBandingLog] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])
+GO
 ALTER TABLE [dbo].[PriceUpdate2RunItem]
   ADD CONSTRAINT [PriceUpdate2_PriceUpdate2RunItem] FOREIGN KEY ([PriceUpdate2Id]) REFERENCES [dbo].[PriceUpdate2]([Id])
 GO
@@ -8742,6 +8869,30 @@ GO
 ALTER TABLE [dbo].[RMCOrder]
   ADD CONSTRAINT [AddressAccessTime_RMCOrder_ToAddressAccessTime] FOREIGN KEY ([ToAccessTimeId]) REFERENCES [dbo].[AddressAccessTime]([Id])
 GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCAggregateSize_RMCProduct] FOREIGN KEY ([AggregateSizeId]) REFERENCES [dbo].[RMCAggregateSize]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCAggregateType_RMCProduct] FOREIGN KEY ([AggregateTypeId]) REFERENCES [dbo].[RMCAggregateType]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCCementType_RMCProduct] FOREIGN KEY ([CementTypeId]) REFERENCES [dbo].[RMCCementType]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCClass_RMCProduct] FOREIGN KEY ([ClassId]) REFERENCES [dbo].[RMCClass]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCConcreteGrade_RMCProduct] FOREIGN KEY ([ConrceteGradeId]) REFERENCES [dbo].[RMCConcreteGrade]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCMixType_RMCProduct] FOREIGN KEY ([MixTypeId]) REFERENCES [dbo].[RMCMixType]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [RMCSlump_RMCProduct] FOREIGN KEY ([SlumpId]) REFERENCES [dbo].[RMCSlump]([Id])
+GO
+ALTER TABLE [dbo].[RMCProduct]
+  ADD CONSTRAINT [Product_RMCProduct] FOREIGN KEY ([ParentProductId]) REFERENCES [dbo].[Product]([Id])
+GO
 ALTER TABLE [dbo].[RMCWaterCementRatio]
   ADD CONSTRAINT [Outlet_RMCWaterCementRatio] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
 GO
@@ -8823,9 +8974,6 @@ GO
 ALTER TABLE [dbo].[RunTrackerItem]
   ADD CONSTRAINT [RunTracker_RunTrackerItem] FOREIGN KEY ([RunTrackerId]) REFERENCES [dbo].[RunTracker]([Id])
 GO
-ALTER TABLE [dbo].[SalesRep]
-  ADD CONSTRAINT [Email_SalesRep] FOREIGN KEY ([EmailId]) REFERENCES [dbo].[Email]([Id])
-GO
 ALTER TABLE [dbo].[ScheduleBinTypeWasteType]
   ADD CONSTRAINT [Schedule_ScheduleBinTypeWasteType] FOREIGN KEY ([ScheduleId]) REFERENCES [dbo].[Schedule]([Id])
 GO
@@ -8858,6 +9006,9 @@ ALTER TABLE [dbo].[Schedule]
 GO
 ALTER TABLE [dbo].[Schedule]
   ADD CONSTRAINT [TradeContractItem_Schedule] FOREIGN KEY ([TradeContractItemId]) REFERENCES [dbo].[TradeContractItem]([Id])
+GO
+ALTER TABLE [dbo].[SelfBillRunTracker]
+  ADD CONSTRAINT [Company_SelfBillRunTracker] FOREIGN KEY ([CompanyId]) REFERENCES [dbo].[Company]([Id])
 GO
 ALTER TABLE [dbo].[SelfContainedChargeItem]
   ADD CONSTRAINT [TransactionItem_SelfContainedChargeItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])

@@ -81,7 +81,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<MaterialOrder> _MaterialOrder;
 		
-		private string _ConcreteActuallyDelivered;
+		private System.Nullable<decimal> _ConcreteActuallyDelivered;
 		
 		private byte[] _ConcreteDeclarationSignature;
 		
@@ -97,9 +97,9 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _ConcreteUnauthorisedWater;
 		
-		private System.Nullable<decimal> _ConcreteUncarriedQuantity;
+		private string _ConcreteUncarriedQuantity;
 		
-		private System.Nullable<int> _CustomerFeedbackRating;
+		private System.Nullable<double> _CustomerFeedbackRating;
 		
 		private string _Driver;
 		
@@ -205,8 +205,6 @@ namespace Zalronia.DataBase
 		
 		private string _CustOrderNo;
 		
-		private string _JobStates;
-		
 		private string _JobStatusType;
 		
 		private System.Nullable<System.DateTime> _LastModified;
@@ -216,8 +214,6 @@ namespace Zalronia.DataBase
 		private string _MaterialJobStatus;
 		
 		private System.Nullable<Zalronia.Core.MaterialJobWorkflowState> _MaterialJobWorkflowStatus;
-		
-		private string _MobileStates;
 		
 		private string _Notes;
 		
@@ -1060,8 +1056,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteActuallyDelivered", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string ConcreteActuallyDelivered
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteActuallyDelivered", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<decimal> ConcreteActuallyDelivered
 		{
 			get
 			{
@@ -1204,8 +1200,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUncarriedQuantity", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> ConcreteUncarriedQuantity
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUncarriedQuantity", DbType="NVarChar(50)", UpdateCheck=UpdateCheck.Never)]
+		public string ConcreteUncarriedQuantity
 		{
 			get
 			{
@@ -1222,8 +1218,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerFeedbackRating", DbType="Int", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<int> CustomerFeedbackRating
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomerFeedbackRating", DbType="Float", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<double> CustomerFeedbackRating
 		{
 			get
 			{
@@ -2204,24 +2200,6 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_JobStates", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string JobStates
-		{
-			get
-			{
-				return this._JobStates;
-			}
-			set
-			{
-				if ((this._JobStates != value))
-				{
-					this.SendPropertyChanging();
-					this._JobStates = value;
-					this.SendPropertyChanged("JobStates");
-				}
-			}
-		}
-		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_JobStatusType", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
 		public string JobStatusType
 		{
@@ -2308,24 +2286,6 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._MaterialJobWorkflowStatus = value;
 					this.SendPropertyChanged("MaterialJobWorkflowStatus");
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MobileStates", DbType="NVarChar(MAX)", UpdateCheck=UpdateCheck.Never)]
-		public string MobileStates
-		{
-			get
-			{
-				return this._MobileStates;
-			}
-			set
-			{
-				if ((this._MobileStates != value))
-				{
-					this.SendPropertyChanging();
-					this._MobileStates = value;
-					this.SendPropertyChanged("MobileStates");
 				}
 			}
 		}

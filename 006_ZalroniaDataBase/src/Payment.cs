@@ -79,6 +79,8 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<PaymentType> _PaymentType;
 		
+		private System.Nullable<bool> _IsPosted;
+		
 		public Payment()
 		{
 			this._PaymentType = default(EntityRef<PaymentType>);
@@ -763,6 +765,24 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsPosted", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> IsPosted
+		{
+			get
+			{
+				return this._IsPosted;
+			}
+			set
+			{
+				if ((this._IsPosted != value))
+				{
+					this.SendPropertyChanging();
+					this._IsPosted = value;
+					this.SendPropertyChanged("IsPosted");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -798,11 +818,13 @@ namespace Zalronia.DataBase
 		private void attach_CreditCardTransactions(CreditCardTransaction entity)
 		{
 			this.SendPropertyChanging();
+			entity.Payment = this;
 		}
 		
 		private void detach_CreditCardTransactions(CreditCardTransaction entity)
 		{
 			this.SendPropertyChanging();
+			entity.Payment = null;
 		}
 		
 		private void attach_LedgerActivities(LedgerActivity entity)

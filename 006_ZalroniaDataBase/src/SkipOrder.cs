@@ -245,7 +245,7 @@ namespace Zalronia.DataBase
 		
 		private bool _FromImport;
 		
-		private System.Nullable<long> _HazOrderId;
+		private System.Nullable<int> _HazOrderId;
 		
 		private System.Nullable<int> _ImportJobType;
 		
@@ -358,6 +358,8 @@ namespace Zalronia.DataBase
 		private EntityRef<AddressAccessTime> _ToAddressAccessTime;
 		
 		private int _HazType;
+		
+		private bool _Flagged;
 		
 		public SkipOrder()
 		{
@@ -2776,8 +2778,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazOrderId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<long> HazOrderId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_HazOrderId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> HazOrderId
 		{
 			get
 			{
@@ -3913,6 +3915,24 @@ namespace Zalronia.DataBase
 					this.SendPropertyChanging();
 					this._HazType = value;
 					this.SendPropertyChanged("HazType");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Flagged", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+		public bool Flagged
+		{
+			get
+			{
+				return this._Flagged;
+			}
+			set
+			{
+				if ((this._Flagged != value))
+				{
+					this.SendPropertyChanging();
+					this._Flagged = value;
+					this.SendPropertyChanged("Flagged");
 				}
 			}
 		}

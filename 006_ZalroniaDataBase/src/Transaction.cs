@@ -233,7 +233,7 @@ namespace Zalronia.DataBase
 		
 		private bool _PermitRequired;
 		
-		private bool _PortalCreated;
+		private System.Nullable<bool> _PortalCreated;
 		
 		private System.Nullable<long> _PortalId;
 		
@@ -359,7 +359,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<decimal> _ConcreteUnauthorisedWater;
 		
-		private System.Nullable<decimal> _ConcreteUncarriedQuantity;
+		private string _ConcreteUncarriedQuantity;
 		
 		private System.Nullable<int> _ContractInvoiceTypeId;
 		
@@ -2436,8 +2436,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalCreated", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public bool PortalCreated
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PortalCreated", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<bool> PortalCreated
 		{
 			get
 			{
@@ -3620,8 +3620,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUncarriedQuantity", DbType="Decimal(18,2)", UpdateCheck=UpdateCheck.Never)]
-		public System.Nullable<decimal> ConcreteUncarriedQuantity
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ConcreteUncarriedQuantity", DbType="NVarChar(50)", UpdateCheck=UpdateCheck.Never)]
+		public string ConcreteUncarriedQuantity
 		{
 			get
 			{

@@ -108,6 +108,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<ActionEvent> ActionEvents
+		{
+			get
+			{
+				return this.GetTable<ActionEvent>();
+			}
+		}
+		
 		public System.Data.Linq.Table<ActivityCode> ActivityCodes
 		{
 			get
@@ -1412,6 +1420,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<PriceBandingLog> PriceBandingLogs
+		{
+			get
+			{
+				return this.GetTable<PriceBandingLog>();
+			}
+		}
+		
 		public System.Data.Linq.Table<PriceGroup> PriceGroups
 		{
 			get
@@ -1756,6 +1772,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<RMCProduct> RMCProducts
+		{
+			get
+			{
+				return this.GetTable<RMCProduct>();
+			}
+		}
+		
 		public System.Data.Linq.Table<RMCSlump> RMCSlumps
 		{
 			get
@@ -1769,6 +1793,14 @@ namespace Zalronia.DataBase
 			get
 			{
 				return this.GetTable<RMCWaterCementRatio>();
+			}
+		}
+		
+		public System.Data.Linq.Table<RebatePercentage> RebatePercentages
+		{
+			get
+			{
+				return this.GetTable<RebatePercentage>();
 			}
 		}
 		
@@ -1945,6 +1977,14 @@ namespace Zalronia.DataBase
 			get
 			{
 				return this.GetTable<Schedule>();
+			}
+		}
+		
+		public System.Data.Linq.Table<SelfBillRunTracker> SelfBillRunTrackers
+		{
+			get
+			{
+				return this.GetTable<SelfBillRunTracker>();
 			}
 		}
 		
