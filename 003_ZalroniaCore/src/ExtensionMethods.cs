@@ -214,11 +214,27 @@ namespace Zalronia.Core
         }
 
         /// <summary>
+        /// The text trimmed; no text gives an empty string.
+        /// </summary>
+        public static string NullTrim(this string value)
+        {
+            return value == null ? "" : value.Trim();
+        }
+
+        /// <summary>
         /// The short date of the value; no date gives an empty string.
         /// </summary>
         public static string ToShortDateString(this DateTime? value)
         {
             return value.HasValue ? value.Value.ToShortDateString() : "";
+        }
+
+        /// <summary>
+        /// The month's abbreviated name in the current culture, e.g. "Dec".
+        /// </summary>
+        public static string ShortNameOfMonth(this DateTime value)
+        {
+            return CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(value.Month);
         }
 
         /// <summary>
