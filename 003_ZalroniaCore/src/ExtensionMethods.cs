@@ -275,11 +275,6 @@ namespace Zalronia.Core
             return CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(date.Month);
         }
 
-        public static string ShortNameOfMonth(this DateTime date)
-        {
-            return CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(date.Month);
-        }
-
         public static int WeekNo(this DateTime date)
         {
             return CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(date, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
