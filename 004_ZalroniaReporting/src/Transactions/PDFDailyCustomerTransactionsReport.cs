@@ -20,6 +20,9 @@ namespace Zalronia.Reporting.Transactions
         /// </summary>
         private static PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
+        private iTextSharp.text.Font ph = FontFactory.GetFont(FontFactory.HELVETICA, 8, iTextSharp.text.Font.BOLD, BaseColor.BLACK);
+        private iTextSharp.text.Font phb = FontFactory.GetFont(FontFactory.HELVETICA, 10, iTextSharp.text.Font.BOLD, BaseColor.BLACK);
+        private iTextSharp.text.Font pf = FontFactory.GetFont(FontFactory.HELVETICA, 8, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }

@@ -3,6 +3,7 @@ using iTextSharp.text.pdf;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using FenbeNia;
 using Zalronia.Core;
 
 namespace Zalronia.Reporting.Finance.SelfBilled
