@@ -28,6 +28,122 @@ namespace Zalronia.Reporting.Finance.Invoice
             return GenerateInvoiceData(invoiceIds, showEmailedInvoices, includeAccountNoPrint, formatType, false, settings, user, dc, dcImage);
         }
 
+        /// <summary>
+        /// One printable item per invoice that passes PreInvoiceShowFilter, in the configured
+        /// printing order: header totals, account and address, and a product line per invoice
+        /// item and per transaction item invoiced on it.
+        /// </summary>
+        public static List<PDFInvoiceBase.PDFInvoiceItem> GenerateInvoiceData(List<long> invoiceIds, bool showEmailedInvoices, bool includeAccountNoPrint, PDFBase.FormatType formatType, bool setInvoiceAsPrintedOnView, GenerateInvoiceDataSettings settings, string user, DataBase.ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
+        {
+            var items = new List<PDFInvoiceBase.PDFInvoiceItem>();
+            var sortedIds = SortInvoiceIdsByLargeRange(invoiceIds, false, settings.InvoicePrintingOrder, dc);
+            foreach (var id in PreInvoiceShowFilter(sortedIds, showEmailedInvoices, includeAccountNoPrint, setInvoiceAsPrintedOnView, dc))
+            {
+                var invoice = dc.Invoices.FirstOrDefault(a => a.Id == id);
+                if (invoice == null)
+                {
+                    continue;
+                }
+
+                var item = new PDFInvoiceBase.PDFInvoiceItem
+                {
+                    Id = invoice.Id,
+                    InvoiceId = invoice.Id,
+                    InvoiceNo = invoice.DocumentId,
+                    OriginalInvoiceDocumentId = invoice.OriginalDocumentId,
+                    InvoiceDate = invoice.InvoiceDate ?? DateTime.Today,
+                    FromDate = invoice.FromDate ?? DateTime.Today,
+                    ToDate = invoice.ToDate ?? DateTime.Today,
+                    GroupingLevel1 = invoice.GroupingLevel1,
+                    GroupingLevel2 = invoice.GroupingLevel2,
+                    OutputGrouping = invoice.OutputGrouping ?? 0,
+                    OutputGroupingTrade = invoice.OutputGroupingTrade,
+                    ContractNo = invoice.ThirdPartyContractNo,
+                    CreditNote = invoice.RunType == "C",
+                    CreditReason = invoice.CreditReason,
+                    InvoiceRunMessage = invoice.UserMessage,
+                    Nett = invoice.TotalNett ?? 0,
+                    Vat = invoice.TotalVat ?? 0,
+                    Total = invoice.TotalGross ?? 0,
+                    VatRate = invoice.VatRate ?? settings.DefaultVATRate ?? 0,
+                    VatCode = invoice.VatCode,
+                    Products = new List<PDFInvoiceBase.PDFInvoiceItem.Product>()
+                };
+
+                var account = invoice.Account;
+                if (account != null)
+                {
+                    item.AccountNo = account.AccountNo;
+                    item.AccountName = account.Name;
+                    item.DirectDebit = account.DirectDebit;
+                    item.CashAccount = account.CashSalesAc;
+                    item.AddressName = account.Address != null ? account.Address.Name : account.Name;
+                    if (account.Address != null)
+                    {
+                        item.InvoiceAddress.Code = account.Address.AddressNo;
+                        item.InvoiceAddress.Name = account.Address.Name;
+                        item.InvoiceAddress.Address1 = account.Address.Address1;
+                        item.InvoiceAddress.Address2 = account.Address.Town;
+                        item.InvoiceAddress.Address3 = account.Address.County;
+                        item.InvoiceAddress.Postcode = account.Address.Postcode;
+                    }
+                }
+
+                foreach (var line in invoice.InvoiceItems)
+                {
+                    item.Products.Add(new PDFInvoiceBase.PDFInvoiceItem.Product
+                    {
+                        Id = line.Id.ToString(),
+                        Date = line.EventTimestamp ?? item.InvoiceDate,
+                        ProductName = line.ProductDescription,
+                        WasteType = line.WasteType,
+                        Unit = line.UnitOfSaleCode,
+                        UnitDesc = line.UnitOfSaleDescription,
+                        Qty = line.Quantity ?? 0,
+                        UnitPrice = line.UnitPriceOverride ?? line.UnitPrice ?? 0,
+                        Net = line.TotalPrice ?? 0,
+                        Tax = line.Vat ?? 0,
+                        Vehicle = line.VehicleReg,
+                        CollectionAddressName = line.CollectionAddressName
+                    });
+                }
+
+                foreach (var line in invoice.TransactionItems.Where(a => !a.Deleted))
+                {
+                    var transaction = line.Transaction;
+                    item.Products.Add(new PDFInvoiceBase.PDFInvoiceItem.Product
+                    {
+                        Id = line.Id.ToString(),
+                        TicketNo = transaction != null ? transaction.TicketNo : "",
+                        TippTicketNo = transaction != null ? transaction.TippTicketNo : null,
+                        TipOutletCode = transaction != null ? transaction.TipOutletCode : null,
+                        TransactionId = line.TransactionId.ToString(),
+                        EventTypeId = transaction != null ? transaction.EventTypeId : null,
+                        Date = transaction != null && transaction.EventTimestamp.HasValue ? transaction.EventTimestamp.Value : item.InvoiceDate,
+                        OrderNo = transaction != null ? transaction.ContractOrderNo : null,
+                        CustomerOrderNo = transaction != null ? transaction.CustomerOrderNo : null,
+                        Vehicle = transaction != null ? transaction.VehicleReg : null,
+                        ProductName = line.ProductDescription,
+                        ProductCode = line.ProductCode,
+                        WasteType = line.WasteType,
+                        WasteTypeDesc = line.WasteTypeDescription,
+                        Unit = line.UnitOfSaleCode,
+                        UnitDesc = line.UnitOfSaleDescription,
+                        Qty = line.Quantity ?? 0,
+                        NetWeight = line.Netweight,
+                        UnitPrice = line.UnitPriceOverride ?? line.UnitPrice ?? 0,
+                        Net = line.TotalPrice ?? 0,
+                        VatRate = line.VatRate ?? item.VatRate,
+                        CollectionAddressName = transaction != null && transaction.Address != null ? transaction.Address.Name : null
+                    });
+                }
+
+                items.Add(item);
+            }
+
+            return items;
+        }
+
         public class GenerateInvoiceDataSettings
         {
             public ClientCode ClientCode { get; set; }
