@@ -2487,7 +2487,7 @@ CREATE TABLE [dbo].[LoggedData](
   [LookupId] NVarChar(MAX),
   [Reason] NVarChar(MAX),
   [User] NVarChar(MAX),
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [AccountId] Int,
   [AddressId] Int,
