@@ -1875,7 +1875,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             //Table width of parent is 100%
             //Title table
-            if (this.PageFormatType == FormatType.DualPage)
+            if (PageFormatType == FormatType.DualPage)
             {
                 PdfPTable tTicketMasterTitle = CreateTable(new float[] { 70, 5, 25 }, 4f, 0f, "none");
                 tTicketMasterTitle.SetWidths(new float[] { 70, 5, 25 });

@@ -31,6 +31,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         private Font TableDataFont = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize - 1, iTextSharp.text.BaseColor.BLACK);
         private Font TableDataFontBold = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize - 1, Font.BOLD,  iTextSharp.text.BaseColor.BLACK);
         private Font TableDataFontLarger = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize + 1,  iTextSharp.text.BaseColor.BLACK);
+        private Font columnFont = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize, iTextSharp.text.BaseColor.BLACK);
+        private Font columnHeadingFont = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize, Font.BOLD, iTextSharp.text.BaseColor.BLACK);
         
         /// <summary>
         /// Footer image, loaded once per GeneratePDF from Sender.ImgFooterUrl and reused on every

@@ -26,6 +26,9 @@ namespace Zalronia.Reporting.Finance.Invoice
         private Font TableDataFont = FontFactory.GetFont("Helvetica", (PDFBase.TableContentFontSize - 1), BaseColor.BLACK);
         private Font TableDataFontBold = FontFactory.GetFont("Helvetica", (PDFBase.TableContentFontSize - 1), Font.BOLD, BaseColor.BLACK);
         private Font TableDataFontLarger = FontFactory.GetFont("Helvetica", (PDFBase.TableContentFontSize + 1), BaseColor.BLACK);
+        private Font boldFooter = FontFactory.GetFont("Helvetica", (PDFBase.TableContentFontSize - 1), Font.BOLD, BaseColor.BLACK);
+        private Font boldNormalContentFont = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, Font.BOLD, BaseColor.BLACK);
+        private Font unboldLargerContentFont = FontFactory.GetFont("Helvetica", (PDFBase.TableContentFontSize + 1), BaseColor.BLACK);
 
         public PdfWriter pdfWrite;
 

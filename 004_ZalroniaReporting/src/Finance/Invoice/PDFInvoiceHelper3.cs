@@ -30,6 +30,10 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         private string _advanceHighlightColor = "#E2E2E2";
 
+        private Font UniqueTableHeader = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
+        private Font UniqueSmallTableHeader = FontFactory.GetFont("Helvetica", 7, Font.BOLD, BaseColor.BLACK);
+        private Font UniqueTableValue = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
+
         public static CompanyInformation Sender;
         private ExtraSettings extraSettings;
         private string _invoiceTypeTitle = "Invoice";

@@ -37,6 +37,10 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         string _advanceHighlightColor = "#E2E2E2";
 
+        private Font Normal = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize, Font.NORMAL, BaseColor.BLACK);
+        private Font Small = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize - 1, Font.NORMAL, BaseColor.BLACK);
+        private Font BoldUnderlined = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize, Font.BOLD | Font.UNDERLINE, BaseColor.BLACK);
+
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
 

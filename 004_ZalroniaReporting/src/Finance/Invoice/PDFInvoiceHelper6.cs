@@ -22,6 +22,12 @@ namespace Zalronia.Reporting.Finance.Invoice
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
 
+        private Font lrg = FontFactory.GetFont("Helvetica", TableContentFontSize + 1, Font.NORMAL, BaseColor.BLACK);
+        private Font lrgBrandBld = FontFactory.GetFont("Helvetica", TableContentFontSize + 1, Font.BOLD, BaseColor.BLACK);
+        private Font regFont = FontFactory.GetFont("Helvetica", TableContentFontSize - 1, Font.NORMAL, BaseColor.BLACK);
+        private Font strongBlackFont = FontFactory.GetFont("Helvetica", TableContentFontSize + 4, Font.BOLD, BaseColor.BLACK);
+        private Font weightLabelFont = FontFactory.GetFont("Helvetica", TableContentFontSize, Font.BOLD, BaseColor.BLACK);
+
         public class itsEvents : PdfPageEventHelper
         {
 

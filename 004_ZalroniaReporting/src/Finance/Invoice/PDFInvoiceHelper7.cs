@@ -131,6 +131,28 @@ namespace Zalronia.Reporting.Finance.Invoice
         iTextSharp.text.Font TableDataFontBold = iTextSharp.text.FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize - 1, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
         iTextSharp.text.Font TableDataFontLarger = iTextSharp.text.FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, iTextSharp.text.BaseColor.BLACK);
         iTextSharp.text.Font TableDataFontLargerBold = iTextSharp.text.FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
+        iTextSharp.text.Font uf = iTextSharp.text.FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, iTextSharp.text.BaseColor.BLACK);
+        iTextSharp.text.Font ui = iTextSharp.text.FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
+
+        enum eEventType
+        {
+            SingleCharge = (int)Zalronia.Core.Transaction.EventType.SingleCharge,
+            Skip = (int)Zalronia.Core.Transaction.EventType.SkipTicket,
+            Material = (int)Zalronia.Core.Transaction.EventType.MaterialTicket,
+            Tonnage = (int)Zalronia.Core.Transaction.EventType.WeighbridgeTicket
+        }
+
+        enum eItemGroupType
+        {
+            Contract = 'C'
+        }
+
+        enum ePaymentType
+        {
+            Unknown = 0,
+            Cash = (int)Zalronia.Core.PaymentMethodType.Cash
+        }
+
        static public float BorderWidth;
        
 

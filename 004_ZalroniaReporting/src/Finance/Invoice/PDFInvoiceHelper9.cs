@@ -46,6 +46,9 @@ namespace Zalronia.Reporting.Finance.Invoice
         private readonly Font TableDataFontLarger = FontFactory.GetFont("Helvetica", TableContentFontSize + 3,
             BaseColor.BLACK);
 
+        private readonly Font TableContentHeaderFont = FontFactory.GetFont("Helvetica", TableContentFontSize + 3, Font.BOLD,
+            BaseColor.BLACK);
+
         public bool ShowSurchargeConfWaste = false;
 
         public PDFInvoiceHelper9(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom)
@@ -124,7 +127,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // A single-location arrears invoice changes the shared extraSettings object. The
                 // new address position and site message stay in place for every later record in
                 // the batch unless another record overwrites them.
-                if (_reportItems[CurrentRecord].ItemGroupType == (char) PDFInvoiceItem.GroupType.SingleLocation &&
+                if (_reportItems[CurrentRecord].ItemGroupType == 'C' &&
                     _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = AddressPosition.Left;
@@ -621,7 +624,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                         // Single-location arrears use the consolidated layout. It is the same as
                         // the arrears layout but without the weighbridge ticket number or
                         // waste-type swaps.
-                        if (_reportItems[CurrentRecord].ItemGroupType == (char) PDFInvoiceItem.GroupType.SingleLocation)
+                        if (_reportItems[CurrentRecord].ItemGroupType == 'C')
                         {
                             AddConsolidatedArrearsRows(from, to);
                         }
