@@ -2015,7 +2015,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     {
                         foreach (var qn in questionnaire.Questions)
                         {
-                            answersHeaderTable.AddCell(new Phrase(qn.QuestionText, titleFont));
+                            answersHeaderTable.AddCell(new Phrase(!string.IsNullOrEmpty(qn.QuestionPrint) ? qn.QuestionPrint : qn.QuestionRaw.Replace("<br/>", ""), titleFont));
 
                             // Answers are tested on their first character. Exactly "1", "YES" or
                             // "TRUE" (any case) print as Yes, and exactly "0", "NO" or "FALSE"

@@ -58,6 +58,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         private Font TableDataFontSmaller = FontFactory.GetFont("Helvetica", TableContentFontSize - 1, BaseColor.BLACK);
         private Font TableDataFontBold = FontFactory.GetFont("Helvetica", TableContentFontSize, Font.BOLD, BaseColor.BLACK);
         private Font TableDataFontLarger = FontFactory.GetFont("Helvetica", TableContentFontSize + 1, BaseColor.BLACK);
+        private Font MessageBoxFont = FontFactory.GetFont("Helvetica", TableContentFontSize, Font.BOLD, BaseColor.BLACK);
         private Font TableDataFontBoldLarger = FontFactory.GetFont("Helvetica", TableContentFontSize + 1, Font.BOLD, BaseColor.BLACK);
         private Font TableDataFontBoldBlue = FontFactory.GetFont("Helvetica", TableContentFontSize, Font.BOLD, new BaseColor(0, 68, 145));
         private Font TableDataFontBoldOrange = FontFactory.GetFont("Helvetica", TableContentFontSize, Font.BOLD, new BaseColor(248, 145, 27));

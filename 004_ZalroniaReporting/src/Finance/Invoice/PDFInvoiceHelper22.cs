@@ -14,6 +14,7 @@ using static FenbeNia.WeighbridgeHelper;
 using Zalronia.DataBase;
 using Image = iTextSharp.text.Image;
 using Font = iTextSharp.text.Font;
+using OutputGrouping = Zalronia.Core.Invoice.OutputGrouping;
 
 namespace Zalronia.Reporting.Finance.Invoice
 {
@@ -38,6 +39,10 @@ namespace Zalronia.Reporting.Finance.Invoice
         private Font TableDataFont = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize - 1, BaseColor.BLACK);
         private Font TableDataFontBold = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize - 1, 1, BaseColor.BLACK);
         private Font TableDataFontLarger = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, BaseColor.BLACK);
+        private Font titleFont = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
+        private Font subtitleFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
+        private Font lbHeading10 = FontFactory.GetFont("Helvetica", 10, Font.BOLD, BaseColor.BLACK);
+        private Font textFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
 
         public PDFInvoiceHelper22(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom)
         {
@@ -133,9 +138,9 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 // Grouping replaces the record's Products list in place. Every later step,
                 // including the row writers, sees the grouped lines.
-                if (_reportItems[CurrentRecord].Products.Any() && _reportItems[CurrentRecord].OutputGrouping != OutputGrouping.None)
+                if (_reportItems[CurrentRecord].Products.Any() && _reportItems[CurrentRecord].OutputGrouping != (int)OutputGrouping.None)
                 {
-                    if (_reportItems[CurrentRecord].OutputGrouping == OutputGrouping.Merged)
+                    if (_reportItems[CurrentRecord].OutputGrouping == (int)OutputGrouping.Merged)
                     {
                         // Lines with the same product, unit, unit description and unit price
                         // collapse into one. Qty and Net are summed, the first line's notes are
@@ -158,7 +163,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                                 BatchNotes = p.First().BatchNotes
                             }).ToList();
                     }
-                    else if (_reportItems[CurrentRecord].OutputGrouping == OutputGrouping.MergedByDate)
+                    else if (_reportItems[CurrentRecord].OutputGrouping == (int)OutputGrouping.MergedByDate)
                     {
                         // Same as above, but the date is part of the key, so each product gets one
                         // line per day rather than one for the whole period.
