@@ -28,6 +28,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         private Font TableDataFont = FontFactory.GetFont("Helvetica", (float)(PDFBase.TableContentFontSize + 1), BaseColor.BLACK);
         private Font TableDataFontBold = FontFactory.GetFont("Helvetica", (float)(PDFBase.TableContentFontSize + 1), Font.BOLD, BaseColor.BLACK);
         private Font TableDataFontLarger = FontFactory.GetFont("Helvetica", (float)(PDFBase.TableContentFontSize + 1), BaseColor.BLACK);
+        private Font DataFont = FontFactory.GetFont("Helvetica", (float)PDFBase.TableContentFontSize, BaseColor.BLACK);
+        private Font DataFontLarger = FontFactory.GetFont("Helvetica", (float)(PDFBase.TableContentFontSize + 2), BaseColor.BLACK);
 
         /// <summary>
         /// The page is landscape A4. The second and third margins are swapped here because Document

@@ -56,6 +56,12 @@ namespace Zalronia.Reporting.Finance.Invoice
         private const int ItemTypeProduct = 1;
         private const int ItemTypeHireTime = 7;
 
+        private static class CellBorderStyle
+        {
+            public const string NONE = "none";
+            public const string BLACK = "black";
+        }
+
         #region Initialisation
 
         /// <summary>
@@ -101,6 +107,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         Font TableDataFontLarger = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, BaseColor.BLACK);
         Font TableDataFontLargerBold = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, Font.BOLD, BaseColor.BLACK);
+        Font Font6 = FontFactory.GetFont("Helvetica", 6, BaseColor.BLACK);
+        Font Font6Bold = FontFactory.GetFont("Helvetica", 6, Font.BOLD, BaseColor.BLACK);
 
         string _advanceHighlightColor = "#E2E2E2";
 

@@ -58,6 +58,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         Font TableDataFontBold = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, Font.BOLD, BaseColor.BLACK);
         Font TableDataFontLarger = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 2, BaseColor.BLACK);
         Font TableDataFontLargerBold = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 2, Font.BOLD, BaseColor.BLACK);
+        Font smallCellFont = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, BaseColor.BLACK);
+        Font bodyCell = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, BaseColor.BLACK);
         int pageNo = 1;
 
         public MemoryStream GeneratePDF(string reportTitle, List<PDFInvoiceItem> reportItems, CompanyInformation sender, ExtraSettings _extraSettings, PDFBase.FormatType format)

@@ -19,6 +19,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         private Font TableDataFont = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize - 1, BaseColor.BLACK);
         private Font TableDataFontBold = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize - 1, Font.BOLD, BaseColor.BLACK);
         private Font TableDataFontLarger = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, BaseColor.BLACK);
+        private Font cr = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, BaseColor.RED);
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
 

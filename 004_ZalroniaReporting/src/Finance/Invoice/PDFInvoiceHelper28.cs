@@ -59,6 +59,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         private Font TableDataFontLarger = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 2, BaseColor.BLACK);
         private Font TableDataFontBoldLarger = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 2, Font.BOLD, BaseColor.BLACK);
         private Font TableDataFontBoldLargerGreen = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 3, Font.BOLD, new BaseColor(0, 204, 51));
+        private Font TableHighlightFont = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 2, Font.BOLD, BaseColor.BLACK);
 
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;

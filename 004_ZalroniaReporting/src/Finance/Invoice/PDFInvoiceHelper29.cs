@@ -40,6 +40,9 @@ namespace Zalronia.Reporting.Finance.Invoice
         iTextSharp.text.Font TableDataFontLarger = iTextSharp.text.FontFactory.GetFont("Helvetica", TableContentFontSize + 2, iTextSharp.text.BaseColor.BLACK);
         iTextSharp.text.Font TableDataFontLargerBold = iTextSharp.text.FontFactory.GetFont("Helvetica", TableContentFontSize + 2, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
 
+        iTextSharp.text.Font userHeaderFont = iTextSharp.text.FontFactory.GetFont("Helvetica", TableHeaderFontSize, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
+        iTextSharp.text.Font userTableContentFont = iTextSharp.text.FontFactory.GetFont("Helvetica", TableContentFontSize, iTextSharp.text.BaseColor.BLACK);
+
         iTextSharp.text.Image hi; 
 
         bool tradeRun = false;
@@ -163,7 +166,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                         // In a trade run the order number comes from the invoice, not the line,
                         // and is kept out of the description line; otherwise each line shows its
                         // own order number.
-                        var orderNo = this.tradeRun ? this._reportItems[CurrentRecord].OrderNo : reportItem.OrderNo;
+                        var orderNo = this.tradeRun ? _reportItems[CurrentRecord].OrderNo : reportItem.OrderNo;
                         // The text built here must match the description row built in
                         // AddArrearsRows, because its emptiness decides whether a row is counted.
                         var desc = $"{(!string.IsNullOrEmpty(reportItem.TipOutletAddress1) ? reportItem.TipOutletAddress1 + ", " : "")}{(!string.IsNullOrEmpty(reportItem.TipOutletAddress2) ? reportItem.TipOutletAddress2 : "")}{(!string.IsNullOrEmpty(reportItem.TipOutletAddress3) ? ", " + reportItem.TipOutletAddress3 : "")}{(!string.IsNullOrEmpty(reportItem.TipOutletPostcode) ? ", " + reportItem.TipOutletPostcode : "")}{(!(string.IsNullOrEmpty(orderNo.Trim()) || this.tradeRun)  ? " - Order No - " + orderNo : "")}";
@@ -203,7 +206,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     {
                         PDFInvoiceItem.Product reportItem = groupedProducts[i];
                         var text = this.tradeRun ? reportItem.ProductName : string.Format("{0}{1}", (!string.IsNullOrEmpty(reportItem.ProductName) ? reportItem.ProductName : ""), (!string.IsNullOrEmpty(reportItem.WasteTypeDesc) ? " - " + reportItem.WasteTypeDesc + " " + reportItem.WasteTypeConfirmed : ""));
-                        var orderNo = this.tradeRun ? this._reportItems[CurrentRecord].OrderNo : reportItem.OrderNo;
+                        var orderNo = this.tradeRun ? _reportItems[CurrentRecord].OrderNo : reportItem.OrderNo;
                         var desc = string.Format("{0}{1}{2}{3}{4}", (!string.IsNullOrEmpty(reportItem.TipOutletAddress1) ? reportItem.TipOutletAddress1 + ", " : ""), (!string.IsNullOrEmpty(reportItem.TipOutletAddress2) ? reportItem.TipOutletAddress2 : ""), (!string.IsNullOrEmpty(reportItem.TipOutletAddress3) ? ", " + reportItem.TipOutletAddress3 : ""), (!string.IsNullOrEmpty(reportItem.TipOutletPostcode) ? ", " + reportItem.TipOutletPostcode : ""), ( !(string.IsNullOrEmpty(orderNo.Trim()) || this.tradeRun) ? " - Order No - " + orderNo : ""));
 
                         if (text != "") tmp++;
@@ -1308,7 +1311,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // The description row spans every column but the last one, and an empty cell
                     // then fills the last column to complete the row.
                     var columnsToSpan = tradeRun ? 6 : 7;
-                    var orderNo = tradeRun ? this._reportItems[CurrentRecord].OrderNo : reportItem.OrderNo;
+                    var orderNo = tradeRun ? _reportItems[CurrentRecord].OrderNo : reportItem.OrderNo;
                     if (!string.IsNullOrEmpty(desc))
                     {
                         table.DefaultCell.Colspan = columnsToSpan;

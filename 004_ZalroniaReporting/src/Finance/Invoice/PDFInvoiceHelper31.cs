@@ -37,6 +37,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         Font TableDataFontBold = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, Font.BOLD, BaseColor.BLACK);
         Font TableDataFontLarger = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 2, BaseColor.BLACK);
         Font TableDataFontLargerBold = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 2, Font.BOLD, BaseColor.BLACK);
+        Font txt = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, BaseColor.BLACK);
+        Font txtBold = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, Font.BOLD, BaseColor.BLACK);
 
         List<PDFInvoiceItem.Product> _prods;
         int pageNo = 1;

@@ -44,6 +44,12 @@ namespace Zalronia.Reporting.Finance.Invoice
         private Image hi;
         private Image fi;
 
+        private Font GUI_FORCE_TINY = FontFactory.GetFont(FontFactory.HELVETICA, 4, Font.NORMAL, BaseColor.BLACK);
+        private Font GUI_FORCE_FOOTNOTE = FontFactory.GetFont(FontFactory.HELVETICA, 6, Font.NORMAL, BaseColor.BLACK);
+        private Font GUI_FORCE_SMALL = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL, BaseColor.BLACK);
+        private Font GUI_FORCE_BOLD = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.BOLD, BaseColor.BLACK);
+        private Font GUI_FORCE_LARGE_BOLD = FontFactory.GetFont(FontFactory.HELVETICA, 12, Font.BOLD, BaseColor.BLACK);
+
         /// <summary>
         /// Primary constructor; creates the document and initializes certain settings.
         /// </summary>
