@@ -214,6 +214,14 @@ namespace Zalronia.Core
         }
 
         /// <summary>
+        /// The value trimmed; null stays null.
+        /// </summary>
+        public static string NullTrim(this string value)
+        {
+            return value == null ? null : value.Trim();
+        }
+
+        /// <summary>
         /// The short date of the value; no date gives an empty string.
         /// </summary>
         public static string ToShortDateString(this DateTime? value)
