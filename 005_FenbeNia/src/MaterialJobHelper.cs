@@ -134,11 +134,29 @@ namespace FenbeNia
             public string OutletAddress2 { get; set; }
             public string OutletAddress3 { get; set; }
             public string OutletPostCode { get; set; }
+            public string OutletTown { get; set; }
+            public string OutletWasteCode { get; set; }
+            public int? OutletId { get; set; }
+            public string TipOutletCode { get; set; }
+            public string TipOutletName { get; set; }
+            public string TipOutletAddress1 { get; set; }
+            public string TipOutletAddress2 { get; set; }
+            public string TipOutletAddress3 { get; set; }
+            public string TipOutletTown { get; set; }
+            public string TipOutletPostcode { get; set; }
+            public string TipOutletWasteCode { get; set; }
+            public string TipOutletLicenceIssuedBy { get; set; }
+            public string TipLocation { get; set; }
+            public long? TipTicketNo { get; set; }
+            public int? TipGrossWeight { get; set; }
+            public int? TipNetWeight { get; set; }
             public string TrafficDirection { get; set; }
             public string PaymentCreditAuthNo { get; set; }
             public decimal? PaymentNett { get; set; }
             public decimal? PaymentVatt { get; set; }
             public decimal? PaymentGross { get; set; }
+            public int? PaymentType { get; set; }
+            public decimal? Price { get; set; }
             public bool Cancelled { get; set; }
             public string WaitingTime { get; set; }
             public string ParkingTicket { get; set; }
@@ -153,6 +171,7 @@ namespace FenbeNia
             public string DelliveryAddressNo { get; set; }
             public string DeliveryAddressLine3 { get; set; }
             public string DeliveryAddressLine4 { get; set; }
+            public string DeliveryAddressExternalRef2 { get; set; }
             public string Directions { get; set; }
             public string SiteContact { get; set; }
             public string SiteContactNo { get; set; }
@@ -168,6 +187,10 @@ namespace FenbeNia
             public string Haulier { get; set; }
             public string HaulierCode { get; set; }
             public string HaulierRef { get; set; }
+            public string CarrierReg { get; set; }
+            public bool Scheduled { get; set; }
+            public string CreatedBy { get; set; }
+            public string WeighbridgeUser { get; set; }
             public string HaulierAddLn1 { get; set; }
             public string HaulierAddLn2 { get; set; }
             public string HaulierAddLn3 { get; set; }
@@ -188,6 +211,11 @@ namespace FenbeNia
             public string ToDriverSignedBy { get; set; }
             public string ToCustomerSignedBy { get; set; }
             public string WaterAuthorisedBy { get; set; }
+            public byte[] FromDriverSignature { get; set; }
+            public byte[] FromCustomerSignature { get; set; }
+            public byte[] ToDriverSignature { get; set; }
+            public byte[] ToCustomerSignature { get; set; }
+            public JobSignatures Signatures { get; set; }
             public System.Drawing.Image PdfFromDriverSignature { get; set; }
             public System.Drawing.Image PdfFromCustomerSignature { get; set; }
             public System.Drawing.Image PdfToDriverSignature { get; set; }
@@ -198,6 +226,7 @@ namespace FenbeNia
             public byte[] Photo1 { get; set; }
             public byte[] Photo2 { get; set; }
             public List<byte[]> AssociatedImagesRaw { get; set; }
+            public QuestionnaireHelper.Questionnaire Questionnaire { get; set; }
             public List<MaterialJobItemOut> JobItems { get; set; }
         }
 
@@ -211,20 +240,73 @@ namespace FenbeNia
             public string Pen { get; set; }
             public string UnitOfSale { get; set; }
             public string UnitOfSaleDesc { get; set; }
-            public decimal Qty { get; set; }
+            public string VehicleTypeDescription { get; set; }
+            public int? ProductCapacity { get; set; }
+            public string Container { get; set; }
+            public string ContainerDescription { get; set; }
+            public string EwcCode { get; set; }
+            public string EwcDescription { get; set; }
+            public string SICCode { get; set; }
+            public string SICCodeDescription { get; set; }
+            public string AreaCode { get; set; }
+            public string AreaDescription { get; set; }
+            public string ZoneDistance { get; set; }
+            public string Outlet { get; set; }
+            public string Contact { get; set; }
+            public string ContactTel { get; set; }
+            public AccountContact AccountData { get; set; }
+            public string TimeOnSite { get; set; }
+            public string TimeOffSite { get; set; }
+            public decimal? Qty { get; set; }
+            public decimal? QtyRequested { get; set; }
+            public decimal? QtyRecorded { get; set; }
             public int? GrossWeight { get; set; }
+            public DateTime? GrossDateTime { get; set; }
+            public int? GrossTally { get; set; }
             public int? TareWeight { get; set; }
+            public DateTime? TareDateTime { get; set; }
+            public int? TareTally { get; set; }
             public int? NetWeight { get; set; }
+            public decimal? UnitPrice { get; set; }
             public decimal? Nett { get; set; }
             public decimal? Vatt { get; set; }
             public decimal? Total { get; set; }
+            public int? PaymentType { get; set; }
+            public decimal? PaymentAmount { get; set; }
+            public decimal? PaymentVAT { get; set; }
+            public decimal? PaymentTotal { get; set; }
             public string RMCMixDescription { get; set; }
             public string RMCAggregateSize { get; set; }
+            public string RMCAggregateTypeCode { get; set; }
             public string RMCMinCementContent { get; set; }
             public string RMCSlump { get; set; }
             public string RMCBatchCode { get; set; }
             public string RMCCementType { get; set; }
             public string RMCClassCode { get; set; }
+        }
+
+        /// <summary>
+        /// The signatures captured on a job, with who signed each.
+        /// </summary>
+        public class JobSignatures
+        {
+            public System.Drawing.Image PdfFromEmployeeSignature { get; set; }
+            public string FromEmployeeSignatureSignedBy { get; set; }
+            public System.Drawing.Image PdfFromOtherSignature { get; set; }
+            public string FromOtherSignatureSignedBy { get; set; }
+            public System.Drawing.Image PdfToEmployeeSignature { get; set; }
+            public string ToEmployeeSignatureSignedBy { get; set; }
+            public System.Drawing.Image PdfToOtherSignature { get; set; }
+            public string ToOtherSignatureSignedBy { get; set; }
+        }
+
+        /// <summary>
+        /// The account's contact who ordered the job.
+        /// </summary>
+        public class AccountContact
+        {
+            public string Firstname { get; set; }
+            public string Tel { get; set; }
         }
 
         /// <summary>
@@ -423,10 +505,25 @@ namespace FenbeNia
                 OutletAddress2 = job.Outlet != null ? job.Outlet.Address2 : "",
                 OutletAddress3 = job.Outlet != null ? job.Outlet.Address3 : "",
                 OutletPostCode = job.Outlet != null ? job.Outlet.Postcode : "",
+                OutletTown = job.Outlet != null ? job.Outlet.Town : "",
+                OutletWasteCode = job.Outlet != null ? job.Outlet.WasteCode : "",
+                OutletId = job.OutletId,
+                TipOutletCode = job.Outlet1 != null ? job.Outlet1.Code : "",
+                TipOutletName = job.Outlet1 != null ? job.Outlet1.Name : "",
+                TipOutletAddress1 = job.Outlet1 != null ? job.Outlet1.Address1 : "",
+                TipOutletAddress2 = job.Outlet1 != null ? job.Outlet1.Address2 : "",
+                TipOutletAddress3 = job.Outlet1 != null ? job.Outlet1.Address3 : "",
+                TipOutletTown = job.Outlet1 != null ? job.Outlet1.Town : "",
+                TipOutletPostcode = job.Outlet1 != null ? job.Outlet1.Postcode : "",
+                TipOutletWasteCode = job.Outlet1 != null ? job.Outlet1.WasteCode : "",
+                TipOutletLicenceIssuedBy = job.Outlet1 != null ? job.Outlet1.LicenseIssuedBy : "",
+                TipLocation = job.Outlet1 != null && job.Outlet1.Location != null ? job.Outlet1.Location.Code : "",
+                TipTicketNo = long.TryParse(job.TippTicketNo, out long tipTicketNo) ? tipTicketNo : (long?)null,
                 TrafficDirection = job.TrafficDirection.ToString(),
                 PaymentNett = job.PaymentNett,
                 PaymentVatt = job.PaymentVatt,
                 PaymentGross = job.PaymentTotal,
+                PaymentType = job.PaymentType,
                 PaymentCreditAuthNo = dc.Payments.Where(x => x.MaterialJobId == job.Id && x.Deleted == false && x.Success == true && x.Value > 0).Select(x => x.CreditCardTransactions.Select(c => c.TxAuthNo).FirstOrDefault()).FirstOrDefault(),
                 Cancelled = job.Cancelled || job.Status == (int)Statuses.Cancelled,
                 WaitingTime = job.WaitingTime,
@@ -439,6 +536,7 @@ namespace FenbeNia
                 ConcreteTimeStartPour = job.ConcreteTimeStartPour.HasValue ? job.ConcreteTimeStartPour.Value.ToShortTimeString() : "",
                 ConcreteTimeStopPour = job.ConcreteTimeStopPour.HasValue ? job.ConcreteTimeStopPour.Value.ToShortTimeString() : "",
                 DelliveryAddressNo = order != null ? order.DeliveryAddressNo : "",
+                DeliveryAddressExternalRef2 = order != null && order.Address != null ? order.Address.ExternalReference2 : "",
                 Directions = order != null ? order.Directions : "",
                 SiteContact = order != null ? order.ContactName : "",
                 SiteContactNo = order != null ? order.ContactTel : "",
@@ -446,6 +544,9 @@ namespace FenbeNia
                 OrderCustOrderNo = order != null ? order.CustOrderNo : "",
                 VehicleType = job.VehicleType != null ? job.VehicleType.Code : "",
                 HaulierRef = job.HaulierRef,
+                CarrierReg = job.WeighbridgeJob != null ? job.WeighbridgeJob.CarrierIdOverride : null,
+                Scheduled = job.VehicleScheduleId != null,
+                CreatedBy = job.CreatedBy,
                 OutletActivityCode = job.Outlet != null && job.Outlet.ActivityCode != null ? job.Outlet.ActivityCode.Code : "",
                 NotesCollMobile = job.MobileCollectionNotes,
                 NotesDellMobile = job.MobileDeliveryNotes,
@@ -456,8 +557,35 @@ namespace FenbeNia
                 PdfFromDriverSignature = ToImage(job.FromEmployeeSignature),
                 PdfFromCustomerSignature = ToImage(job.FromOtherSignature),
                 PdfToDriverSignature = ToImage(job.ToEmployeeSignature),
-                PdfToCustomerSignature = ToImage(job.ToOtherSignature)
+                PdfToCustomerSignature = ToImage(job.ToOtherSignature),
+                FromDriverSignature = job.FromEmployeeSignature != null ? job.FromEmployeeSignature.ToArray() : null,
+                FromCustomerSignature = job.FromOtherSignature != null ? job.FromOtherSignature.ToArray() : null,
+                ToDriverSignature = job.ToEmployeeSignature != null ? job.ToEmployeeSignature.ToArray() : null,
+                ToCustomerSignature = job.ToOtherSignature != null ? job.ToOtherSignature.ToArray() : null
             };
+
+            details.Signatures = new JobSignatures
+            {
+                PdfFromEmployeeSignature = details.PdfFromDriverSignature,
+                FromEmployeeSignatureSignedBy = details.FromDriverSignedBy,
+                PdfFromOtherSignature = details.PdfFromCustomerSignature,
+                FromOtherSignatureSignedBy = details.FromCustomerSignedBy,
+                PdfToEmployeeSignature = details.PdfToDriverSignature,
+                ToEmployeeSignatureSignedBy = details.ToDriverSignedBy,
+                PdfToOtherSignature = details.PdfToCustomerSignature,
+                ToOtherSignatureSignedBy = details.ToCustomerSignedBy
+            };
+
+            if (order != null)
+            {
+                var questionnaireResult = dc.QuestionnaireResults.FirstOrDefault(a => a.SystemId == order.Id && a.SystemType == (int)QuestionnaireType.MaterialOrder && a.Deleted == false);
+                if (questionnaireResult != null)
+                {
+                    details.Questionnaire = QuestionnaireHelper.GetQuestionnaireAnswers(questionnaireResult.Id, dc);
+                }
+            }
+
+            string zoneDistance = order != null && order.ZoneId != null && job.OutletId != null ? ZoneRateHelper.GetZoneRateDistanceToSite(order.ZoneId.Value, job.OutletId, dc) : "";
 
             if (job.Date != null && job.Time != null)
             {
@@ -472,14 +600,53 @@ namespace FenbeNia
                 Pen = mji.Pen != null ? mji.Pen.Code : "",
                 UnitOfSale = mji.UnitOfSale != null ? mji.UnitOfSale.Code : "",
                 UnitOfSaleDesc = mji.UnitOfSale != null ? mji.UnitOfSale.Description : "",
-                Qty = mji.Qty ?? 0,
+                VehicleTypeDescription = mji.VehicleType != null ? mji.VehicleType.Description : "",
+                ProductCapacity = mji.Product != null ? mji.Product.Capacity : null,
+                Container = mji.Product != null && mji.Product.Container ? mji.Product.Code : "",
+                ContainerDescription = mji.Product != null && mji.Product.Container ? mji.Product.Description : "",
+                EwcCode = mji.EWCCode != null ? mji.EWCCode.Code : "",
+                EwcDescription = mji.EWCCode != null ? mji.EWCCode.Description : "",
+                SICCode = order != null && order.SicCode != null ? order.SicCode.Code : "",
+                SICCodeDescription = order != null && order.SicCode != null ? order.SicCode.Description : "",
+                AreaCode = order != null && order.AreaCode != null ? order.AreaCode.Code : "",
+                AreaDescription = order != null && order.AreaCode != null ? order.AreaCode.Description : "",
+                ZoneDistance = zoneDistance,
+                Outlet = mji.MaterialOrderItem != null && mji.MaterialOrderItem.Outlet != null ? mji.MaterialOrderItem.Outlet.Code : details.OutletCode,
+                Contact = order != null ? order.ContactName : "",
+                ContactTel = order != null ? order.ContactTel : "",
+                AccountData = new AccountContact
+                {
+                    Firstname = order != null ? order.OrderedBy : "",
+                    Tel = order != null ? order.OrderedByTel : ""
+                },
+                TimeOnSite = job.TimeOnDeliverSite.HasValue ? job.TimeOnDeliverSite.Value.ToShortTimeString() : null,
+                TimeOffSite = job.TimeDelivered.HasValue ? job.TimeDelivered.Value.ToShortTimeString() : null,
+                Qty = mji.Qty,
+                QtyRequested = mji.MaterialOrderItem != null ? mji.MaterialOrderItem.QtyReqd : null,
+                QtyRecorded = mji.QtyRecorded,
                 GrossWeight = mji.GrossWeight,
+                GrossDateTime = mji.GrossWeightDateTime,
+                GrossTally = mji.GrossTally,
                 TareWeight = mji.TareWeight,
+                TareDateTime = mji.TareWeightDateTime,
+                TareTally = mji.TareTally,
                 NetWeight = mji.NetWeight,
+                UnitPrice = mji.UnitPrice,
                 Nett = mji.Nett,
                 Vatt = mji.Vatt,
-                Total = mji.Total
+                Total = mji.Total,
+                PaymentType = job.PaymentType,
+                PaymentAmount = mji.Nett,
+                PaymentVAT = mji.Vatt,
+                PaymentTotal = mji.Total,
+                RMCAggregateSize = mji.Product != null && mji.Product.RMCProduct != null && mji.Product.RMCProduct.RMCAggregateSize != null ? mji.Product.RMCProduct.RMCAggregateSize.Description : "",
+                RMCAggregateTypeCode = mji.Product != null && mji.Product.RMCProduct != null && mji.Product.RMCProduct.RMCAggregateType != null ? mji.Product.RMCProduct.RMCAggregateType.Code : ""
             }).ToList();
+
+            details.Price = details.JobItems.Any(a => a.Total.HasValue) ? details.JobItems.Sum(a => a.Total) : null;
+            details.TipGrossWeight = details.JobItems.Any(a => a.GrossWeight.HasValue) ? details.JobItems.Sum(a => a.GrossWeight) : null;
+            details.TipNetWeight = details.JobItems.Any(a => a.NetWeight.HasValue) ? details.JobItems.Sum(a => a.NetWeight) : null;
+            details.WeighbridgeUser = job.MaterialJobItems.Where(a => a.Deleted == false).Select(a => a.GrossWeightUser ?? a.TareWeightUser).FirstOrDefault(a => !string.IsNullOrEmpty(a));
 
             return details;
         }

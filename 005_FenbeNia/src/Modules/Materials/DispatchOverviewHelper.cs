@@ -440,6 +440,8 @@ namespace FenbeNia.Modules.Materials
                     ShortNotes = mj.ShortNotes,
                     OutletCode = mj.Outlet.Code,
                     OutletName = mj.Outlet.Name,
+                    OutletId = mj.OutletId,
+                    Scheduled = mj.VehicleScheduleId != null,
                     PaymentCreditAuthNo = dc.Payments.Where(x => x.MaterialJobId == mj.Id && x.Deleted == false && x.Success == true && x.Value > 0).Select(x => x.CreditCardTransactions.Select(c => c.TxAuthNo).FirstOrDefault()).FirstOrDefault(),
                     JobItems = mj.MaterialJobItems.Select(mji => new MaterialJobHelper.MaterialJobItemOut
                     {
@@ -451,7 +453,7 @@ namespace FenbeNia.Modules.Materials
                         Pen = (mji.Pen != null) ? mji.Pen.Code : "",
                         UnitOfSale = (mji.UnitOfSale != null) ? mji.UnitOfSale.Code : "",
                         UnitOfSaleDesc = (mji.UnitOfSale != null) ? mji.UnitOfSale.Description : "",
-                        Qty = mji.Qty ?? 0,
+                        Qty = mji.Qty,
                         RMCMixDescription = (mji.Product != null && mji.Product.RMCProduct != null) ? (mji.Product.RMCProduct.RMCMixType != null ? mji.Product.RMCProduct.RMCMixType.Description : "") : "",
                         RMCAggregateSize = (mji.Product != null && mji.Product.RMCProduct != null) ? (mji.Product.RMCProduct.RMCAggregateSize != null ? mji.Product.RMCProduct.RMCAggregateSize.Description : "") : "",
                         RMCMinCementContent = (mji.Product != null && mji.Product.RMCProduct != null) ? mji.Product.RMCProduct.MinimumCemContent.ToString() : "",
