@@ -24,6 +24,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         private Font TableDataFont = FontFactory.GetFont(BaseFont.HELVETICA, TableContentFontSize, BaseColor.BLACK);
         private Font TableDataFontBold = FontFactory.GetFont(BaseFont.HELVETICA, TableContentFontSize + 2, Font.BOLD, BaseColor.BLACK);
         private Font TableDataFontLarger = FontFactory.GetFont(BaseFont.HELVETICA, TableContentFontSize + 2, BaseColor.BLACK);
+        private Font labelNormal = FontFactory.GetFont(BaseFont.HELVETICA, TableContentFontSize, Font.NORMAL, BaseColor.BLACK);
+        private Font value = FontFactory.GetFont(BaseFont.HELVETICA, TableContentFontSize, Font.BOLD, BaseColor.BLACK);
         private Font TableQuestionnaireDataFont = FontFactory.GetFont(BaseFont.HELVETICA, TableContentFontSize - 1, Font.NORMAL, BaseColor.BLACK);
         private Font TableQuestionnaireDataFontBold = FontFactory.GetFont(BaseFont.HELVETICA, TableContentFontSize - 1, Font.BOLD, BaseColor.BLACK);
         private Font TableQuestionnaireInputDataFont = FontFactory.GetFont(BaseFont.HELVETICA, TableContentFontSize - 1, Font.ITALIC, BaseColor.BLACK);

@@ -12,6 +12,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     {
         static PdfWriter pdfWrite;
         iTextSharp.text.BaseColor textColor = BaseColor.BLACK;
+        iTextSharp.text.Font FONT = FontFactory.GetFont(FontFactory.HELVETICA, 10, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
 
 
         FenbeNia.CompanyInformation CompanyInfo = null;

@@ -16,6 +16,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         private CompanyInformation Sender;
         private Image imgLogo;
         BaseColor textColor = BaseColor.BLACK;
+        Font webHeaderFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
         /// <summary>
         /// Document takes margins as left, right, top, bottom, so the arguments are reordered here.
         /// </summary>

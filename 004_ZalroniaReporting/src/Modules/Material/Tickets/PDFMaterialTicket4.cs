@@ -16,6 +16,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     {
         static PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
+        Font cellNormal = FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.NORMAL, BaseColor.BLACK);
         CompanyInformation CompanyInfo = null;
         public PDFMaterialTicket4(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen, CompanyInformation compInfo)
         {

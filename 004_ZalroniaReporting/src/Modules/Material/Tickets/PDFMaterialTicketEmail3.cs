@@ -20,6 +20,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         
         iTextSharp.text.Image hi = null;
         BaseColor textColor = BaseColor.BLACK;
+        Font smallFontBold = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
+        Font tinyFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
 
         /// <summary>
         /// Page event hooks with empty bodies; they are attached to the writer but draw nothing.
