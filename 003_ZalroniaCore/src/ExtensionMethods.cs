@@ -214,11 +214,11 @@ namespace Zalronia.Core
         }
 
         /// <summary>
-        /// The value trimmed; null stays null.
+        /// The text trimmed; no text gives an empty string.
         /// </summary>
         public static string NullTrim(this string value)
         {
-            return value == null ? null : value.Trim();
+            return value == null ? "" : value.Trim();
         }
 
         /// <summary>
@@ -227,6 +227,14 @@ namespace Zalronia.Core
         public static string ToShortDateString(this DateTime? value)
         {
             return value.HasValue ? value.Value.ToShortDateString() : "";
+        }
+
+        /// <summary>
+        /// The month's abbreviated name in the current culture, e.g. "Dec".
+        /// </summary>
+        public static string ShortNameOfMonth(this DateTime value)
+        {
+            return CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(value.Month);
         }
 
         /// <summary>

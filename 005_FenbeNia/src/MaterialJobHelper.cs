@@ -133,10 +133,11 @@ namespace FenbeNia
             public string OutletAddress1 { get; set; }
             public string OutletAddress2 { get; set; }
             public string OutletAddress3 { get; set; }
-            public string OutletPostCode { get; set; }
             public string OutletTown { get; set; }
+            public string OutletPostCode { get; set; }
+            public int OutletId { get; set; }
+            public string CreatedBy { get; set; }
             public string OutletWasteCode { get; set; }
-            public int? OutletId { get; set; }
             public string TipOutletCode { get; set; }
             public string TipOutletName { get; set; }
             public string TipOutletAddress1 { get; set; }
@@ -189,7 +190,6 @@ namespace FenbeNia
             public string HaulierRef { get; set; }
             public string CarrierReg { get; set; }
             public bool Scheduled { get; set; }
-            public string CreatedBy { get; set; }
             public string WeighbridgeUser { get; set; }
             public string HaulierAddLn1 { get; set; }
             public string HaulierAddLn2 { get; set; }
@@ -215,12 +215,12 @@ namespace FenbeNia
             public byte[] FromCustomerSignature { get; set; }
             public byte[] ToDriverSignature { get; set; }
             public byte[] ToCustomerSignature { get; set; }
-            public JobSignatures Signatures { get; set; }
             public System.Drawing.Image PdfFromDriverSignature { get; set; }
             public System.Drawing.Image PdfFromCustomerSignature { get; set; }
             public System.Drawing.Image PdfToDriverSignature { get; set; }
             public System.Drawing.Image PdfToCustomerSignature { get; set; }
             public System.Drawing.Image PdfWaterAuthorisedSignature { get; set; }
+            public JobSignatures Signatures { get; set; }
             public System.Drawing.Image PdfPhoto1 { get; set; }
             public System.Drawing.Image PdfPhoto2 { get; set; }
             public byte[] Photo1 { get; set; }
@@ -228,6 +228,22 @@ namespace FenbeNia
             public List<byte[]> AssociatedImagesRaw { get; set; }
             public QuestionnaireHelper.Questionnaire Questionnaire { get; set; }
             public List<MaterialJobItemOut> JobItems { get; set; }
+        }
+
+        /// <summary>
+        /// The signatures captured on a job's collection (From) and delivery (To), by the driver
+        /// (Employee) and the customer (Other), with who signed.
+        /// </summary>
+        public class JobSignatures
+        {
+            public System.Drawing.Image PdfFromEmployeeSignature { get; set; }
+            public string FromEmployeeSignatureSignedBy { get; set; }
+            public System.Drawing.Image PdfFromOtherSignature { get; set; }
+            public string FromOtherSignatureSignedBy { get; set; }
+            public System.Drawing.Image PdfToEmployeeSignature { get; set; }
+            public string ToEmployeeSignatureSignedBy { get; set; }
+            public System.Drawing.Image PdfToOtherSignature { get; set; }
+            public string ToOtherSignatureSignedBy { get; set; }
         }
 
         public class MaterialJobItemOut
@@ -244,14 +260,9 @@ namespace FenbeNia
             public int? ProductCapacity { get; set; }
             public string Container { get; set; }
             public string ContainerDescription { get; set; }
-            public string EwcCode { get; set; }
-            public string EwcDescription { get; set; }
-            public string SICCode { get; set; }
-            public string SICCodeDescription { get; set; }
             public string AreaCode { get; set; }
             public string AreaDescription { get; set; }
             public string ZoneDistance { get; set; }
-            public string Outlet { get; set; }
             public string Contact { get; set; }
             public string ContactTel { get; set; }
             public AccountContact AccountData { get; set; }
@@ -259,14 +270,19 @@ namespace FenbeNia
             public string TimeOffSite { get; set; }
             public decimal? Qty { get; set; }
             public decimal? QtyRequested { get; set; }
-            public decimal? QtyRecorded { get; set; }
             public int? GrossWeight { get; set; }
-            public DateTime? GrossDateTime { get; set; }
-            public int? GrossTally { get; set; }
             public int? TareWeight { get; set; }
-            public DateTime? TareDateTime { get; set; }
-            public int? TareTally { get; set; }
             public int? NetWeight { get; set; }
+            public DateTime? GrossDateTime { get; set; }
+            public DateTime? TareDateTime { get; set; }
+            public int? GrossTally { get; set; }
+            public int? TareTally { get; set; }
+            public decimal? QtyRecorded { get; set; }
+            public string Outlet { get; set; }
+            public string EwcCode { get; set; }
+            public string EwcDescription { get; set; }
+            public string SICCode { get; set; }
+            public string SICCodeDescription { get; set; }
             public decimal? UnitPrice { get; set; }
             public decimal? Nett { get; set; }
             public decimal? Vatt { get; set; }
@@ -283,21 +299,6 @@ namespace FenbeNia
             public string RMCBatchCode { get; set; }
             public string RMCCementType { get; set; }
             public string RMCClassCode { get; set; }
-        }
-
-        /// <summary>
-        /// The signatures captured on a job, with who signed each.
-        /// </summary>
-        public class JobSignatures
-        {
-            public System.Drawing.Image PdfFromEmployeeSignature { get; set; }
-            public string FromEmployeeSignatureSignedBy { get; set; }
-            public System.Drawing.Image PdfFromOtherSignature { get; set; }
-            public string FromOtherSignatureSignedBy { get; set; }
-            public System.Drawing.Image PdfToEmployeeSignature { get; set; }
-            public string ToEmployeeSignatureSignedBy { get; set; }
-            public System.Drawing.Image PdfToOtherSignature { get; set; }
-            public string ToOtherSignatureSignedBy { get; set; }
         }
 
         /// <summary>
@@ -504,10 +505,11 @@ namespace FenbeNia
                 OutletAddress1 = job.Outlet != null ? job.Outlet.Address1 : "",
                 OutletAddress2 = job.Outlet != null ? job.Outlet.Address2 : "",
                 OutletAddress3 = job.Outlet != null ? job.Outlet.Address3 : "",
-                OutletPostCode = job.Outlet != null ? job.Outlet.Postcode : "",
                 OutletTown = job.Outlet != null ? job.Outlet.Town : "",
+                OutletPostCode = job.Outlet != null ? job.Outlet.Postcode : "",
+                OutletId = job.OutletId ?? 0,
+                CreatedBy = job.CreatedBy,
                 OutletWasteCode = job.Outlet != null ? job.Outlet.WasteCode : "",
-                OutletId = job.OutletId,
                 TipOutletCode = job.Outlet1 != null ? job.Outlet1.Code : "",
                 TipOutletName = job.Outlet1 != null ? job.Outlet1.Name : "",
                 TipOutletAddress1 = job.Outlet1 != null ? job.Outlet1.Address1 : "",
@@ -546,7 +548,6 @@ namespace FenbeNia
                 HaulierRef = job.HaulierRef,
                 CarrierReg = job.WeighbridgeJob != null ? job.WeighbridgeJob.CarrierIdOverride : null,
                 Scheduled = job.VehicleScheduleId != null,
-                CreatedBy = job.CreatedBy,
                 OutletActivityCode = job.Outlet != null && job.Outlet.ActivityCode != null ? job.Outlet.ActivityCode.Code : "",
                 NotesCollMobile = job.MobileCollectionNotes,
                 NotesDellMobile = job.MobileDeliveryNotes,
@@ -604,14 +605,9 @@ namespace FenbeNia
                 ProductCapacity = mji.Product != null ? mji.Product.Capacity : null,
                 Container = mji.Product != null && mji.Product.Container ? mji.Product.Code : "",
                 ContainerDescription = mji.Product != null && mji.Product.Container ? mji.Product.Description : "",
-                EwcCode = mji.EWCCode != null ? mji.EWCCode.Code : "",
-                EwcDescription = mji.EWCCode != null ? mji.EWCCode.Description : "",
-                SICCode = order != null && order.SicCode != null ? order.SicCode.Code : "",
-                SICCodeDescription = order != null && order.SicCode != null ? order.SicCode.Description : "",
                 AreaCode = order != null && order.AreaCode != null ? order.AreaCode.Code : "",
                 AreaDescription = order != null && order.AreaCode != null ? order.AreaCode.Description : "",
                 ZoneDistance = zoneDistance,
-                Outlet = mji.MaterialOrderItem != null && mji.MaterialOrderItem.Outlet != null ? mji.MaterialOrderItem.Outlet.Code : details.OutletCode,
                 Contact = order != null ? order.ContactName : "",
                 ContactTel = order != null ? order.ContactTel : "",
                 AccountData = new AccountContact
@@ -623,14 +619,19 @@ namespace FenbeNia
                 TimeOffSite = job.TimeDelivered.HasValue ? job.TimeDelivered.Value.ToShortTimeString() : null,
                 Qty = mji.Qty,
                 QtyRequested = mji.MaterialOrderItem != null ? mji.MaterialOrderItem.QtyReqd : null,
-                QtyRecorded = mji.QtyRecorded,
                 GrossWeight = mji.GrossWeight,
-                GrossDateTime = mji.GrossWeightDateTime,
-                GrossTally = mji.GrossTally,
                 TareWeight = mji.TareWeight,
-                TareDateTime = mji.TareWeightDateTime,
-                TareTally = mji.TareTally,
                 NetWeight = mji.NetWeight,
+                GrossDateTime = mji.GrossWeightDateTime,
+                TareDateTime = mji.TareWeightDateTime,
+                GrossTally = mji.GrossTally,
+                TareTally = mji.TareTally,
+                QtyRecorded = mji.QtyRecorded,
+                Outlet = job.Outlet != null ? job.Outlet.Code : "",
+                EwcCode = mji.EWCCode != null ? mji.EWCCode.Code : "",
+                EwcDescription = mji.EWCCode != null ? mji.EWCCode.Description : "",
+                SICCode = order != null && order.SicCode != null ? order.SicCode.Code : "",
+                SICCodeDescription = order != null && order.SicCode != null ? order.SicCode.Description : "",
                 UnitPrice = mji.UnitPrice,
                 Nett = mji.Nett,
                 Vatt = mji.Vatt,

@@ -440,7 +440,7 @@ namespace FenbeNia.Modules.Materials
                     ShortNotes = mj.ShortNotes,
                     OutletCode = mj.Outlet.Code,
                     OutletName = mj.Outlet.Name,
-                    OutletId = mj.OutletId,
+                    OutletId = mj.OutletId ?? 0,
                     Scheduled = mj.VehicleScheduleId != null,
                     PaymentCreditAuthNo = dc.Payments.Where(x => x.MaterialJobId == mj.Id && x.Deleted == false && x.Success == true && x.Value > 0).Select(x => x.CreditCardTransactions.Select(c => c.TxAuthNo).FirstOrDefault()).FirstOrDefault(),
                     JobItems = mj.MaterialJobItems.Select(mji => new MaterialJobHelper.MaterialJobItemOut
