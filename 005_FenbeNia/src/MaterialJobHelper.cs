@@ -137,11 +137,27 @@ namespace FenbeNia
             public string OutletPostCode { get; set; }
             public int OutletId { get; set; }
             public string CreatedBy { get; set; }
+            public string OutletWasteCode { get; set; }
+            public string TipOutletCode { get; set; }
+            public string TipOutletName { get; set; }
+            public string TipOutletAddress1 { get; set; }
+            public string TipOutletAddress2 { get; set; }
+            public string TipOutletAddress3 { get; set; }
+            public string TipOutletTown { get; set; }
+            public string TipOutletPostcode { get; set; }
+            public string TipOutletWasteCode { get; set; }
+            public string TipOutletLicenceIssuedBy { get; set; }
+            public string TipLocation { get; set; }
+            public long? TipTicketNo { get; set; }
+            public int? TipGrossWeight { get; set; }
+            public int? TipNetWeight { get; set; }
             public string TrafficDirection { get; set; }
             public string PaymentCreditAuthNo { get; set; }
             public decimal? PaymentNett { get; set; }
             public decimal? PaymentVatt { get; set; }
             public decimal? PaymentGross { get; set; }
+            public int? PaymentType { get; set; }
+            public decimal? Price { get; set; }
             public bool Cancelled { get; set; }
             public string WaitingTime { get; set; }
             public string ParkingTicket { get; set; }
@@ -156,6 +172,7 @@ namespace FenbeNia
             public string DelliveryAddressNo { get; set; }
             public string DeliveryAddressLine3 { get; set; }
             public string DeliveryAddressLine4 { get; set; }
+            public string DeliveryAddressExternalRef2 { get; set; }
             public string Directions { get; set; }
             public string SiteContact { get; set; }
             public string SiteContactNo { get; set; }
@@ -171,6 +188,9 @@ namespace FenbeNia
             public string Haulier { get; set; }
             public string HaulierCode { get; set; }
             public string HaulierRef { get; set; }
+            public string CarrierReg { get; set; }
+            public bool Scheduled { get; set; }
+            public string WeighbridgeUser { get; set; }
             public string HaulierAddLn1 { get; set; }
             public string HaulierAddLn2 { get; set; }
             public string HaulierAddLn3 { get; set; }
@@ -191,6 +211,10 @@ namespace FenbeNia
             public string ToDriverSignedBy { get; set; }
             public string ToCustomerSignedBy { get; set; }
             public string WaterAuthorisedBy { get; set; }
+            public byte[] FromDriverSignature { get; set; }
+            public byte[] FromCustomerSignature { get; set; }
+            public byte[] ToDriverSignature { get; set; }
+            public byte[] ToCustomerSignature { get; set; }
             public System.Drawing.Image PdfFromDriverSignature { get; set; }
             public System.Drawing.Image PdfFromCustomerSignature { get; set; }
             public System.Drawing.Image PdfToDriverSignature { get; set; }
@@ -202,6 +226,7 @@ namespace FenbeNia
             public byte[] Photo1 { get; set; }
             public byte[] Photo2 { get; set; }
             public List<byte[]> AssociatedImagesRaw { get; set; }
+            public QuestionnaireHelper.Questionnaire Questionnaire { get; set; }
             public List<MaterialJobItemOut> JobItems { get; set; }
         }
 
@@ -231,7 +256,20 @@ namespace FenbeNia
             public string Pen { get; set; }
             public string UnitOfSale { get; set; }
             public string UnitOfSaleDesc { get; set; }
-            public decimal Qty { get; set; }
+            public string VehicleTypeDescription { get; set; }
+            public int? ProductCapacity { get; set; }
+            public string Container { get; set; }
+            public string ContainerDescription { get; set; }
+            public string AreaCode { get; set; }
+            public string AreaDescription { get; set; }
+            public string ZoneDistance { get; set; }
+            public string Contact { get; set; }
+            public string ContactTel { get; set; }
+            public AccountContact AccountData { get; set; }
+            public string TimeOnSite { get; set; }
+            public string TimeOffSite { get; set; }
+            public decimal? Qty { get; set; }
+            public decimal? QtyRequested { get; set; }
             public int? GrossWeight { get; set; }
             public int? TareWeight { get; set; }
             public int? NetWeight { get; set; }
@@ -245,16 +283,31 @@ namespace FenbeNia
             public string EwcDescription { get; set; }
             public string SICCode { get; set; }
             public string SICCodeDescription { get; set; }
+            public decimal? UnitPrice { get; set; }
             public decimal? Nett { get; set; }
             public decimal? Vatt { get; set; }
             public decimal? Total { get; set; }
+            public int? PaymentType { get; set; }
+            public decimal? PaymentAmount { get; set; }
+            public decimal? PaymentVAT { get; set; }
+            public decimal? PaymentTotal { get; set; }
             public string RMCMixDescription { get; set; }
             public string RMCAggregateSize { get; set; }
+            public string RMCAggregateTypeCode { get; set; }
             public string RMCMinCementContent { get; set; }
             public string RMCSlump { get; set; }
             public string RMCBatchCode { get; set; }
             public string RMCCementType { get; set; }
             public string RMCClassCode { get; set; }
+        }
+
+        /// <summary>
+        /// The account's contact who ordered the job.
+        /// </summary>
+        public class AccountContact
+        {
+            public string Firstname { get; set; }
+            public string Tel { get; set; }
         }
 
         /// <summary>
@@ -456,10 +509,23 @@ namespace FenbeNia
                 OutletPostCode = job.Outlet != null ? job.Outlet.Postcode : "",
                 OutletId = job.OutletId ?? 0,
                 CreatedBy = job.CreatedBy,
+                OutletWasteCode = job.Outlet != null ? job.Outlet.WasteCode : "",
+                TipOutletCode = job.Outlet1 != null ? job.Outlet1.Code : "",
+                TipOutletName = job.Outlet1 != null ? job.Outlet1.Name : "",
+                TipOutletAddress1 = job.Outlet1 != null ? job.Outlet1.Address1 : "",
+                TipOutletAddress2 = job.Outlet1 != null ? job.Outlet1.Address2 : "",
+                TipOutletAddress3 = job.Outlet1 != null ? job.Outlet1.Address3 : "",
+                TipOutletTown = job.Outlet1 != null ? job.Outlet1.Town : "",
+                TipOutletPostcode = job.Outlet1 != null ? job.Outlet1.Postcode : "",
+                TipOutletWasteCode = job.Outlet1 != null ? job.Outlet1.WasteCode : "",
+                TipOutletLicenceIssuedBy = job.Outlet1 != null ? job.Outlet1.LicenseIssuedBy : "",
+                TipLocation = job.Outlet1 != null && job.Outlet1.Location != null ? job.Outlet1.Location.Code : "",
+                TipTicketNo = long.TryParse(job.TippTicketNo, out long tipTicketNo) ? tipTicketNo : (long?)null,
                 TrafficDirection = job.TrafficDirection.ToString(),
                 PaymentNett = job.PaymentNett,
                 PaymentVatt = job.PaymentVatt,
                 PaymentGross = job.PaymentTotal,
+                PaymentType = job.PaymentType,
                 PaymentCreditAuthNo = dc.Payments.Where(x => x.MaterialJobId == job.Id && x.Deleted == false && x.Success == true && x.Value > 0).Select(x => x.CreditCardTransactions.Select(c => c.TxAuthNo).FirstOrDefault()).FirstOrDefault(),
                 Cancelled = job.Cancelled || job.Status == (int)Statuses.Cancelled,
                 WaitingTime = job.WaitingTime,
@@ -472,6 +538,7 @@ namespace FenbeNia
                 ConcreteTimeStartPour = job.ConcreteTimeStartPour.HasValue ? job.ConcreteTimeStartPour.Value.ToShortTimeString() : "",
                 ConcreteTimeStopPour = job.ConcreteTimeStopPour.HasValue ? job.ConcreteTimeStopPour.Value.ToShortTimeString() : "",
                 DelliveryAddressNo = order != null ? order.DeliveryAddressNo : "",
+                DeliveryAddressExternalRef2 = order != null && order.Address != null ? order.Address.ExternalReference2 : "",
                 Directions = order != null ? order.Directions : "",
                 SiteContact = order != null ? order.ContactName : "",
                 SiteContactNo = order != null ? order.ContactTel : "",
@@ -479,6 +546,8 @@ namespace FenbeNia
                 OrderCustOrderNo = order != null ? order.CustOrderNo : "",
                 VehicleType = job.VehicleType != null ? job.VehicleType.Code : "",
                 HaulierRef = job.HaulierRef,
+                CarrierReg = job.WeighbridgeJob != null ? job.WeighbridgeJob.CarrierIdOverride : null,
+                Scheduled = job.VehicleScheduleId != null,
                 OutletActivityCode = job.Outlet != null && job.Outlet.ActivityCode != null ? job.Outlet.ActivityCode.Code : "",
                 NotesCollMobile = job.MobileCollectionNotes,
                 NotesDellMobile = job.MobileDeliveryNotes,
@@ -489,7 +558,11 @@ namespace FenbeNia
                 PdfFromDriverSignature = ToImage(job.FromEmployeeSignature),
                 PdfFromCustomerSignature = ToImage(job.FromOtherSignature),
                 PdfToDriverSignature = ToImage(job.ToEmployeeSignature),
-                PdfToCustomerSignature = ToImage(job.ToOtherSignature)
+                PdfToCustomerSignature = ToImage(job.ToOtherSignature),
+                FromDriverSignature = job.FromEmployeeSignature != null ? job.FromEmployeeSignature.ToArray() : null,
+                FromCustomerSignature = job.FromOtherSignature != null ? job.FromOtherSignature.ToArray() : null,
+                ToDriverSignature = job.ToEmployeeSignature != null ? job.ToEmployeeSignature.ToArray() : null,
+                ToCustomerSignature = job.ToOtherSignature != null ? job.ToOtherSignature.ToArray() : null
             };
 
             details.Signatures = new JobSignatures
@@ -504,6 +577,17 @@ namespace FenbeNia
                 ToOtherSignatureSignedBy = details.ToCustomerSignedBy
             };
 
+            if (order != null)
+            {
+                var questionnaireResult = dc.QuestionnaireResults.FirstOrDefault(a => a.SystemId == order.Id && a.SystemType == (int)QuestionnaireType.MaterialOrder && a.Deleted == false);
+                if (questionnaireResult != null)
+                {
+                    details.Questionnaire = QuestionnaireHelper.GetQuestionnaireAnswers(questionnaireResult.Id, dc);
+                }
+            }
+
+            string zoneDistance = order != null && order.ZoneId != null && job.OutletId != null ? ZoneRateHelper.GetZoneRateDistanceToSite(order.ZoneId.Value, job.OutletId, dc) : "";
+
             if (job.Date != null && job.Time != null)
             {
                 details.DateIn = job.Date.Value.Date.Add(Convert.ToDateTime(job.Time).TimeOfDay);
@@ -517,7 +601,24 @@ namespace FenbeNia
                 Pen = mji.Pen != null ? mji.Pen.Code : "",
                 UnitOfSale = mji.UnitOfSale != null ? mji.UnitOfSale.Code : "",
                 UnitOfSaleDesc = mji.UnitOfSale != null ? mji.UnitOfSale.Description : "",
-                Qty = mji.Qty ?? 0,
+                VehicleTypeDescription = mji.VehicleType != null ? mji.VehicleType.Description : "",
+                ProductCapacity = mji.Product != null ? mji.Product.Capacity : null,
+                Container = mji.Product != null && mji.Product.Container ? mji.Product.Code : "",
+                ContainerDescription = mji.Product != null && mji.Product.Container ? mji.Product.Description : "",
+                AreaCode = order != null && order.AreaCode != null ? order.AreaCode.Code : "",
+                AreaDescription = order != null && order.AreaCode != null ? order.AreaCode.Description : "",
+                ZoneDistance = zoneDistance,
+                Contact = order != null ? order.ContactName : "",
+                ContactTel = order != null ? order.ContactTel : "",
+                AccountData = new AccountContact
+                {
+                    Firstname = order != null ? order.OrderedBy : "",
+                    Tel = order != null ? order.OrderedByTel : ""
+                },
+                TimeOnSite = job.TimeOnDeliverSite.HasValue ? job.TimeOnDeliverSite.Value.ToShortTimeString() : null,
+                TimeOffSite = job.TimeDelivered.HasValue ? job.TimeDelivered.Value.ToShortTimeString() : null,
+                Qty = mji.Qty,
+                QtyRequested = mji.MaterialOrderItem != null ? mji.MaterialOrderItem.QtyReqd : null,
                 GrossWeight = mji.GrossWeight,
                 TareWeight = mji.TareWeight,
                 NetWeight = mji.NetWeight,
@@ -531,10 +632,22 @@ namespace FenbeNia
                 EwcDescription = mji.EWCCode != null ? mji.EWCCode.Description : "",
                 SICCode = order != null && order.SicCode != null ? order.SicCode.Code : "",
                 SICCodeDescription = order != null && order.SicCode != null ? order.SicCode.Description : "",
+                UnitPrice = mji.UnitPrice,
                 Nett = mji.Nett,
                 Vatt = mji.Vatt,
-                Total = mji.Total
+                Total = mji.Total,
+                PaymentType = job.PaymentType,
+                PaymentAmount = mji.Nett,
+                PaymentVAT = mji.Vatt,
+                PaymentTotal = mji.Total,
+                RMCAggregateSize = mji.Product != null && mji.Product.RMCProduct != null && mji.Product.RMCProduct.RMCAggregateSize != null ? mji.Product.RMCProduct.RMCAggregateSize.Description : "",
+                RMCAggregateTypeCode = mji.Product != null && mji.Product.RMCProduct != null && mji.Product.RMCProduct.RMCAggregateType != null ? mji.Product.RMCProduct.RMCAggregateType.Code : ""
             }).ToList();
+
+            details.Price = details.JobItems.Any(a => a.Total.HasValue) ? details.JobItems.Sum(a => a.Total) : null;
+            details.TipGrossWeight = details.JobItems.Any(a => a.GrossWeight.HasValue) ? details.JobItems.Sum(a => a.GrossWeight) : null;
+            details.TipNetWeight = details.JobItems.Any(a => a.NetWeight.HasValue) ? details.JobItems.Sum(a => a.NetWeight) : null;
+            details.WeighbridgeUser = job.MaterialJobItems.Where(a => a.Deleted == false).Select(a => a.GrossWeightUser ?? a.TareWeightUser).FirstOrDefault(a => !string.IsNullOrEmpty(a));
 
             return details;
         }
