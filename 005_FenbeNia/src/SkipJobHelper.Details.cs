@@ -203,6 +203,10 @@ namespace FenbeNia
         public class UserHeader
         {
             public string Username { get; set; }
+            public int Jobs
+            {
+                get { return Items == null ? 0 : Items.Count; }
+            }
             public List<SkipJobDetails> Items { get; set; }
         }
 

@@ -762,6 +762,13 @@ namespace FenbeNia.Transactions
 
         #region Classes Sub Items
 
+        public enum TransactionTypes
+        {
+            Skip = Zalronia.Core.Transaction.EventType.SkipTicket,
+            Material = Zalronia.Core.Transaction.EventType.MaterialTicket,
+            TonnageTransaction = Zalronia.Core.Transaction.EventType.WeighbridgeTicket
+        }
+
         public class SkipTransactionsBaseQuery
         {
             public TransactionItemOut TransactionItem { get; set; }
@@ -1080,6 +1087,11 @@ namespace FenbeNia.Transactions
             public TransactionItemOut()
             {
                 TradeJobList = new List<TradeHelper.TradeJobDetailContent>();
+            }
+            public enum ActivityCategory
+            {
+                ChargeLine = Zalronia.Core.Transaction.ItemType.Product,
+                Consignment = Zalronia.Core.Transaction.ItemType.Surcharge
             }
             public long TicketId { get; set; }
             public long? InvoiceId { get; set; }
