@@ -15,6 +15,8 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFMaterialTicketTran1 : PDFBase
     {
         private static PdfWriter pdfWrite;
+        private Font FmsF = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
+        private Font FmfM = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
 
         /// <summary>
         /// The padding values become the A4 page margins. Note that the Document constructor takes

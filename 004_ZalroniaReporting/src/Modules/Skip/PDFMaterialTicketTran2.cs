@@ -21,6 +21,8 @@ namespace Zalronia.Reporting.Modules.Skip
         /// and CloseStream setting apply to the writer created last.
         /// </summary>
         private static PdfWriter pdfWrite;
+        private Font PdfNormalFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
+        private new Font BoldFont = FontFactory.GetFont(PDFBase.BoldFont, 9, Font.NORMAL, BaseColor.BLACK);
 
         /// <summary>
         /// Static and assigned in GeneratePDF, so AddTicketGenericHeader reads whichever sender was

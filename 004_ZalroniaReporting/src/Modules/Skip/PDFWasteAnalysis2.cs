@@ -23,6 +23,7 @@ namespace Zalronia.Reporting.Modules.Skip
         public Dictionary<Int32, String> ReportDataFooters { get; set; }
         public string ReportDataHeader { get; set; }
         public bool IncludeCustOrderNo { get; set; }
+        private Font header1Font = FontFactory.GetFont("Helvetica", 12, Font.BOLD, BaseColor.BLACK);
         private Font _fontHeader = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
         private Font _fontBold = FontFactory.GetFont("Helvetica-Bold", 7, Font.NORMAL, BaseColor.BLACK);
         private Font _font = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);

@@ -32,6 +32,8 @@ namespace Zalronia.Reporting.Modules.Skip
 
         Font _fontBold = FontFactory.GetFont("Helvetica-Bold", 7, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
         Font _font = FontFactory.GetFont("Helvetica", 7, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
+        private Font fontBold = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 6, Font.NORMAL, BaseColor.BLACK);
+        private Font font = FontFactory.GetFont(FontFactory.HELVETICA, 6, Font.NORMAL, BaseColor.BLACK);
 
         public CompanyInformation CompanyInfo = null;
 

@@ -88,7 +88,7 @@ namespace Zalronia.Reporting.Modules.Skip
 
         private void PrintFilters()
         {
-            var headerTable = PDFBase.CreateTable(new float[] { 25, 25, 50 });
+            var headerTable = PDFBase.CreateTable(new float[] { 25, 25, 50 }, 2);
             if (hi != null)
             {
                 headerTable.AddCell(hi);
@@ -523,7 +523,7 @@ namespace Zalronia.Reporting.Modules.Skip
             landfilled.Name = "Landfilled - " + string.Format("{0:0}%", Convert.ToDecimal(landfilled.Value));
             overviewChart.Data.Add(landfilled);
 
-            var chart1 = ChartHelper.GenerateITextPie(overviewChart);
+            var chart1 = ChartHelper.GenerateITextPie(overviewChart, "");
             chart1.ScaleAbsolute(200, 200);
             tableCell = new PdfPCell(chart1);
             tableCell.Border = 0;

@@ -632,7 +632,7 @@ namespace Zalronia.Reporting.Modules.Skip
             }
             pieChart.Data = PieData;
 
-            Image pieChartImage = ChartHelper.GenerateITextPie(pieChart);
+            Image pieChartImage = ChartHelper.GenerateITextPie(pieChart, "");
             PdfPTable dataTable = CreateTable(new float[] { 40, 60 }, 4f, 0f, "none");
             cell = new PdfPCell(new Phrase("Total Waste Summary\r\r", BlueContentSubHead));
             cell.Border = 0;
@@ -834,7 +834,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 }
             }
 
-            Image pieChartImage = ChartHelper.GenerateITextPie(pieChart);
+            Image pieChartImage = ChartHelper.GenerateITextPie(pieChart, "");
             pieChartImage.ScaleAbsolute(140f, 140f);
 
             cell = new PdfPCell(pieChartImage);
@@ -995,7 +995,7 @@ namespace Zalronia.Reporting.Modules.Skip
             }
             pieChart.Data = PieData;
 
-            Image pieChartImage = ChartHelper.GenerateITextPie(pieChart);
+            Image pieChartImage = ChartHelper.GenerateITextPie(pieChart, "");
             pieChartImage.ScaleAbsolute(180f, 180f);
 
             
@@ -1243,7 +1243,7 @@ namespace Zalronia.Reporting.Modules.Skip
 
             foreach (Chart pie in pieCharts)
             {
-                Image pieChartImage = ChartHelper.GenerateColumnChart(pie, "", "Waste Type", "Weight (tonne)", "", isITextSharp: true, decimalPlaces:1);
+                Image pieChartImage = ChartHelper.GenerateColumnChart(pie, "", "Waste Type", "Weight (tonne)", "", true, 1);
                 pieChartImage.ScaleAbsolute(480f, 180f);
                 cell = new PdfPCell(pieChartImage);
                 cell.Border = 0;
@@ -1331,7 +1331,7 @@ namespace Zalronia.Reporting.Modules.Skip
             Chart pieChart = new Chart();
             pieChart.Data = PieData;
 
-            Image pieChartImage = ChartHelper.GenerateColumnChart(pieChart, "", "Containers", "Total", "", isITextSharp: true, decimalPlaces: 1);
+            Image pieChartImage = ChartHelper.GenerateColumnChart(pieChart, "", "Containers", "Total", "", true, 1);
             pieChartImage.ScaleAbsolute(480f, 180f);
             cell = new PdfPCell(pieChartImage);
             cell.HorizontalAlignment = Element.ALIGN_CENTER;

@@ -401,7 +401,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 }
             }
 
-            return ItextHelper.GenerateITextPie(pieData, "", width, height, true, Docking.Bottom);
+            return ItextHelper.GenerateITextPie(pieData, "", width, height, true, Docking.Bottom, true);
         }
 
         /// <summary>
@@ -734,7 +734,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 }
             ).ToList();
 
-            return ItextHelper.GenerateITextPie(pieData, "", width, height, true, Docking.Bottom);
+            return ItextHelper.GenerateITextPie(pieData, "", width, height, true, Docking.Bottom, true);
         }
         #endregion
         #region Containers Used
@@ -991,7 +991,7 @@ namespace Zalronia.Reporting.Modules.Skip
                      }
                  ).ToList();
 
-            return ItextHelper.GenerateITextPie(pieData, "", width, height, true, Docking.Bottom);
+            return ItextHelper.GenerateITextPie(pieData, "", width, height, true, Docking.Bottom, true);
         }
         #endregion
 

@@ -23,6 +23,13 @@ namespace Zalronia.Reporting.Modules.Trade
         private PdfPCell cellRightBottom;
 
         private List<PDFContractItem> _contract;
+        private static readonly string ReportFontFamily = StandardFont;
+        private enum HorizontalAlign
+        {
+            LEFT = Element.ALIGN_LEFT,
+            CENTER = Element.ALIGN_CENTER,
+            MIDDLE = Element.ALIGN_MIDDLE
+        }
         private Font TableDataFontBoldLargerGreen = FontFactory.GetFont(ReportFontFamily, (TableContentFontSize + 3), Font.BOLD, new BaseColor(0,204,51));
         /// <summary>
         /// This writer is static, so every instance shares it and each constructor call replaces

@@ -27,6 +27,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
         /// </summary>
         public static string CompanyDetails = "";
         public string DeclarationText = "";
+        private Font deleclationFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
         public PDFWeighbridgeTicket15Email(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen, CompanyInformation companyInfo)
         {
             //Portrait PDF

@@ -232,7 +232,7 @@ namespace Zalronia.Reporting.Modules.Haz.Consignment
         /// </summary>
         public MemoryStream PrintCrystalReport(string reportTitle, int? id, ZalroniaDataContext dc)
         {
-            return CrystalGenericLongIdReport(new List<long>(), new DateTime?(), StoreType.Scheduler, (DateTime?)null, (DateTime?) null, (string) null, Path.Combine("C:\\Development\\Welrobex\\Zalronia\\trunk\\DALMERO\\Zalronia5\\ZalroniaWebsite\\Reporting\\Haz", "ConsignmentNoteTest.rpt"), false, FormatType.Print, null, ReportType.Consignment, dc);
+            return CrystalGenericLongIdReport(new List<long>(), new CrystalReportParams(), StoreType.Scheduler, null, null, null, Path.Combine("C:\\Development\\Welrobex\\Zalronia\\trunk\\DALMERO\\Zalronia5\\ZalroniaWebsite\\Reporting\\Haz", "ConsignmentNoteTest.rpt"), false, FormatType.Print, null, ReportType.Consignment, dc);
         }
 
         /// <summary>

@@ -18,6 +18,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         private iTextSharp.text.Image imgLogo;
 
         BaseColor textColor = BaseColor.BLACK;
+        private Font headerFont = FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.BOLD, BaseColor.BLACK);
+        private Font bigButNotBoldFont = FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.NORMAL, BaseColor.BLACK);
 
         Common.CompanyInformation CompanyInfo = null;
         /// <summary>

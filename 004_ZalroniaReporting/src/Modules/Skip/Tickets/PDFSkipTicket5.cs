@@ -30,6 +30,10 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 
         private BaseColor textColor = BaseColor.BLACK;
 
+        private Font TitleFont = FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.BOLD, BaseColor.BLACK);
+
+        private Font ReportFont = FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK);
+
         private CompanyInformation CompanyInfo = null;
 
         public PDFSkipTicket5(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)

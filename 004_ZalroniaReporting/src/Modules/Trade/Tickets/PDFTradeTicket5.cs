@@ -24,6 +24,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
         private static PdfWriter pdfWrite;
         private Image imgLogo;
         private BaseColor textColor = BaseColor.BLACK;
+        private Font small = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL, BaseColor.BLACK);
         private CompanyInformation CompanyInfo = null;
 
         public PDFTradeTicket5(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen, CompanyInformation companyInfo)
