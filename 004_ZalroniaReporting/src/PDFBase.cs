@@ -459,6 +459,7 @@ namespace Zalronia.Reporting
         protected Font FooterContentFontMediumWhite = FontFactory.GetFont(StandardFont, FooterContentFontSize + 1, StandardFontStyle, BaseColor.WHITE);
         protected Font normal = FontFactory.GetFont(StandardFont, TableContentFontSize + 1, StandardFontStyle, TableFontColour);
         protected Font ue = FontFactory.GetFont(BoldFont, TableHeaderFontSize, StandardFontStyle, TableFontColour);
+        protected Font uf = FontFactory.GetFont(StandardFont, TableContentFontSize - 1, StandardFontStyle, TableFontColour);
         protected Font ug = FontFactory.GetFont(StandardFont, TableContentFontSize, StandardFontStyle, TableFontColour);
         protected Font uh = FontFactory.GetFont(BoldFont, TableContentFontSize, BoldFontStyle, TableFontColour);
 
