@@ -22,6 +22,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         static PdfWriter pdfWrite;
         private iTextSharp.text.Image logo;
         BaseColor textColor = BaseColor.BLACK;
+        iTextSharp.text.Font uf = iTextSharp.text.FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, iTextSharp.text.BaseColor.BLACK);
         FenbeNia.CompanyInformation CompanyInfo = null;
         string Declaration = "";
         /// <summary>
