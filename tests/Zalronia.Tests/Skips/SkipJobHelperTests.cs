@@ -18,7 +18,7 @@ namespace Zalronia.Tests.Skips
             this.standIn = standIn;
         }
 
-        private static void RunScript(string connection, string relativePath)
+        internal static void RunScript(string connection, string relativePath)
         {
             string folder = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(folder, "Zalronia.sln")))
