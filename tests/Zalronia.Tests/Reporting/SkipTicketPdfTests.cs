@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using System.Linq;
+using FenbeNia;
+using Xunit;
+using Zalronia.Core;
+using Zalronia.Reporting.Modules.Skip.Tickets;
+
+namespace Zalronia.Tests.Reporting
+{
+    public class SkipTicketPdfTests
+    {
+        private static SkipJobHelper.SkipJobDetails Job(string ticketNo)
+        {
+            return new SkipJobHelper.SkipJobDetails
+            {
+                Type = "Exchange",
+                OrderNo = "S-1187",
+                TicketNo = ticketNo,
+                Date = "13/12/2026",
+                ProductCode = "SK8",
+                CustomerOrderNo = "PO-5521",
+                AccountName = "Harrow Building Supplies",
+                AccountAddressLine1 = "4 Mill Lane",
+                AccountAddressPostcode = "HA1 2AB",
+                DeliveryAddressName = "Station Road Site",
+                DeliveryAddressPostcode = "HA2 7XY",
+                WasteTypeEWCCode = "17 09 04",
+                TipOutletName = "Northolt Transfer Station",
+                Vehicle = "WX19 KLM",
+                Driver = "D. Okafor",
+                SkipCollectedNo = "C-301",
+                SkipDeliveredNo = "D-302"
+            };
+        }
+
+        internal static byte[] Generate(params string[] ticketNos)
+        {
+            // PDFSkipTicket1 is the layout GetSkipTicketPDFStream falls back to for any company code.
+            var report = new PDFSkipTicket1(10, 15, 10, 0, false);
+            var company = new CompanyInformation { Name = "Zalronia Waste", VatNo = "GB 123 4567 89", PermitNo = "EPR/AB1234", WasteCarrierNo = "CBDU9876", ImgTicketUrl = "" };
+            return report.GeneratePDF("Skip Ticket", ticketNos.Select(Job).ToList(), company).ToArray();
+        }
+
+        [Fact]
+        public void SkipTicketShowsTicketOrderCustomerSkipsAndTheCompanyRegistrations()
+        {
+            var lines = PdfText.Lines(Generate("50231"));
+
+            Assert.Contains("Skip Ticket", lines);
+            Assert.Contains("Ticket No: 50231", lines);
+            Assert.Contains("Order No: S-1187", lines);
+            Assert.Contains("Product: SK8", lines);
+            Assert.Contains("Harrow Building Supplies", lines);
+            Assert.Contains("Station Road Site", lines);
+            Assert.Contains("Skip Col No: C-301", lines);
+            Assert.Contains("Disposal Site: Northolt Transfer Station", lines);
+            Assert.Contains(lines, l => l.Contains("VAT Registration No: GB 123 4567 89"));
+        }
+
+        [Fact]
+        public void EachSkipJobGetsAPageOfItsOwnWithNoBlankPageAfterTheLast()
+        {
+            var pdf = Generate("50231", "50232", "50233");
+
+            Assert.Equal(3, PdfText.PageCount(pdf));
+            Assert.Contains("Ticket No: 50233", PdfText.Lines(pdf));
+        }
+
+        [Fact]
+        public void CompanyCodeIsMatchedWhateverItsCaseAndAnyOtherCodeGetsTheDefaultLayout()
+        {
+            Assert.Equal(ClientCode.aws, ClientCodeHelper.GetClientCode("AWS"));
+            Assert.Equal(ClientCode.defaultCode, ClientCodeHelper.GetClientCode(" aws"));
+            Assert.Equal(ClientCode.defaultCode, ClientCodeHelper.GetClientCode(null));
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using Xunit;
+using Zalronia.Reporting.Tickets.RollPrinters;
+using static FenbeNia.RollPrinterHelper;
+
+namespace Zalronia.Tests.Reporting
+{
+    public class TextTicketTests
+    {
+        private static PdfTicket Ticket(bool printCashValues)
+        {
+            return new PdfTicket
+            {
+                TicketNo = "WB-7741",
+                OrderNo = "S-1187",
+                Date = new DateTime(2026, 12, 13),
+                OutletName = "Northolt Transfer",
+                AccountName = "Harrow Building Supplies",
+                DeliveryAddressName = "Station Road Site",
+                DeliveryAddressLine1 = "Station Road",
+                DeliveryAddressPostcode = "HA2 7XY",
+                Vehicle = "WX19 KLM",
+                Unit = "TONNE",
+                GrossWeight = "19.60",
+                TareWeight = "11.00",
+                NetWeight = "8.60",
+                Quantity = "1.000",
+                PrintCashValues = printCashValues,
+                PaymentNett = "£105.00",
+                PaymentVatt = "£21.00",
+                PaymentGross = "£126.00"
+            };
+        }
+
+        // The lines of the roll printer's textarea, as the printer gets them.
+        private static string[] Lines(PdfTicket ticket)
+        {
+            var html = new TXTTicket5().GetTicketText(new List<PdfTicket> { ticket });
+            var start = html.IndexOf("<textarea readonly=\"readonly\">", StringComparison.Ordinal) + 30;
+            var text = WebUtility.HtmlDecode(html.Substring(start, html.IndexOf("</textarea>", StringComparison.Ordinal) - start));
+            return text.Split(new[] { "\r\n" }, StringSplitOptions.None);
+        }
+
+        [Fact]
+        public void TextTicketPutsEachFieldInItsColumnAndTheCashValuesRightAligned()
+        {
+            var lines = Lines(Ticket(true));
+
+            Assert.Equal(new string(' ', 49) + "Northolt Transfer".PadRight(26), lines[5]);
+            Assert.Equal("Harrow Building Supplies".PadRight(35), lines[6]);
+            Assert.Equal("Station Road Site".PadRight(35) + new string(' ', 14) + "WB-7741".PadRight(20), lines[7]);
+            Assert.EndsWith("13-12-26", lines[9]);
+            Assert.Contains("WX19 KLM", lines[11]);
+            Assert.EndsWith("S-1187  ", lines[11]);
+            // A weight loses only a ".00", the quantity its trailing zeros.
+            Assert.Equal(new[] { "TONNE", "19.60", "11", "8.60", "1" },
+                         lines.Single(l => l.Contains("TONNE")).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+            // Nett, VAT and gross without the pound sign, right-aligned to column 72.
+            Assert.Equal(new[] { new string(' ', 60) + "      105.00", new string(' ', 60) + "       21.00", new string(' ', 60) + "      126.00" },
+                         lines.Where(l => l.Length == 72 && l.StartsWith(new string(' ', 60), StringComparison.Ordinal)));
+        }
+
+        [Fact]
+        public void WithoutCashValuesTheTicketKeepsTheSameNumberOfLines()
+        {
+            var withCash = Lines(Ticket(true));
+            var withoutCash = Lines(Ticket(false));
+
+            Assert.Equal(withCash.Length, withoutCash.Length);
+            Assert.DoesNotContain(withoutCash, l => l.Contains("105.00") || l.Contains("21.00") || l.Contains("126.00"));
+        }
+    }
+}
