@@ -1149,7 +1149,7 @@ CREATE TABLE [dbo].[CreditControl](
   [NotPosted] Decimal(18,2) NOT NULL,
   [OperationalBalance] Decimal(18,2) NOT NULL,
   [SalesLedgerBalance] Decimal(18,2) NOT NULL,
-  [SalesLedgerLastSync] DateTime NOT NULL,
+  [SalesLedgerLastSync] DateTime,
   [Status] NVarChar(MAX),
   [WorkInProgress] Decimal(18,2) NOT NULL,
   CONSTRAINT [PK_dbo.CreditControl] PRIMARY KEY ([Id])

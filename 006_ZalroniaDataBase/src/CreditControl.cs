@@ -47,7 +47,7 @@ namespace Zalronia.DataBase
 		
 		private decimal _SalesLedgerBalance;
 		
-		private System.DateTime _SalesLedgerLastSync;
+		private System.Nullable<System.DateTime> _SalesLedgerLastSync;
 		
 		private string _Status;
 		
@@ -363,8 +363,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SalesLedgerLastSync", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime SalesLedgerLastSync
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SalesLedgerLastSync", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> SalesLedgerLastSync
 		{
 			get
 			{
