@@ -8,6 +8,7 @@ using Zalronia.DataBase;
 using Zalronia.MobileMessageServer.MessageProcessing;
 using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
+using RequestTickets = FenbeNia.Messaging.ZalroniaLive.Skips.Zalronia_ZalroniaLiveSkip_Mobile_RequestTickets;
 
 namespace Zalronia.Tests.WelteBex
 {
@@ -66,6 +67,19 @@ namespace Zalronia.Tests.WelteBex
             string tickets = Encoding.UTF8.GetString(sent.Body);
             Assert.Contains("<TicketNumber>1001</TicketNumber>", tickets);
             Assert.DoesNotContain("1002", tickets);
+        }
+
+        [Fact]
+        public void InboundBodyGivesItsDeviceAndDeserialisesIntoTheLabelledType()
+        {
+            string body = "<Zalronia_ZalroniaLiveSkip_Mobile_RequestTickets><DeviceIdentifier>HANDHELD-7</DeviceIdentifier><VehicleId>42</VehicleId></Zalronia_ZalroniaLiveSkip_Mobile_RequestTickets>";
+
+            var processed = new InboundProcessedMessageOut(Encoding.UTF8.GetBytes(body));
+            var request = (RequestTickets)global::FenbeNia.Messaging.MessageHelper.DeserialiseMessage(processed.MessageString, typeof(RequestTickets));
+
+            Assert.Equal("HANDHELD-7", processed.DeviceIdentifier);
+            Assert.Equal(42, request.VehicleId);
+            Assert.Equal("", new InboundProcessedMessageOut(Encoding.UTF8.GetBytes("not xml")).DeviceIdentifier);
         }
     }
 }
