@@ -1,8 +1,11 @@
 // Stands for Xero's .NET SDK (Xero.Api; not served on NuGet): the accounting API's contacts,
-// searched with a where clause, with their receivable balances. There is no Xero organisation
-// to reach here, so the contacts endpoint finds no contact.
+// searched with a where clause, with their receivable balances, read over HttpClient from the
+// API address the caller gives (GET Contacts?where=...). Xero's answer, or its refusal, is what
+// the caller gets; no credentials are sent, as the callers give none.
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using Newtonsoft.Json;
 using Xero.Api.Core.Endpoints;
 
 namespace Xero.Api.Core
@@ -12,7 +15,7 @@ namespace Xero.Api.Core
         public XeroCoreApi(string baseUri)
         {
             BaseUri = baseUri;
-            Contacts = new ContactsEndpoint();
+            Contacts = new ContactsEndpoint(baseUri);
         }
 
         public string BaseUri { get; private set; }
@@ -25,7 +28,14 @@ namespace Xero.Api.Core.Endpoints
 {
     public class ContactsEndpoint
     {
+        private static readonly HttpClient Http = new HttpClient();
+        private readonly string _baseUri;
         private readonly List<string> _where = new List<string>();
+
+        public ContactsEndpoint(string baseUri)
+        {
+            _baseUri = baseUri;
+        }
 
         /// <summary>
         /// Adds a filter in Xero's where syntax, e.g. AccountNumber == "ACME01".
@@ -38,7 +48,16 @@ namespace Xero.Api.Core.Endpoints
 
         public IEnumerable<Xero.Api.Core.Model.Contact> Find()
         {
-            return new List<Xero.Api.Core.Model.Contact>();
+            var request = new HttpRequestMessage(HttpMethod.Get, _baseUri + "Contacts?where=" + Uri.EscapeDataString(string.Join(" AND ", _where)));
+            request.Headers.Add("Accept", "application/json");
+            HttpResponseMessage response = Http.SendAsync(request).Result;
+            response.EnsureSuccessStatusCode();
+            return JsonConvert.DeserializeObject<ContactsResponse>(response.Content.ReadAsStringAsync().Result).Contacts ?? new List<Xero.Api.Core.Model.Contact>();
+        }
+
+        private class ContactsResponse
+        {
+            public List<Xero.Api.Core.Model.Contact> Contacts { get; set; }
         }
     }
 }
@@ -47,6 +66,7 @@ namespace Xero.Api.Core.Model
 {
     public class Contact
     {
+        [JsonProperty("ContactID")]
         public Guid Id { get; set; }
         public string AccountNumber { get; set; }
         public string Name { get; set; }
