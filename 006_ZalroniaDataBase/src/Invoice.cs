@@ -37,11 +37,11 @@ namespace Zalronia.DataBase
 		
 		private string _CreditReason;
 		
-		private int _CreditReasonId;
+		private System.Nullable<int> _CreditReasonId;
 		
 		private EntityRef<CreditReason> _CreditReason1;
 		
-		private long _CreditingInvoiceId;
+		private System.Nullable<long> _CreditingInvoiceId;
 		
 		private bool _Deleted;
 		
@@ -109,7 +109,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _PurchaseDocId;
 		
-		private long _PurchaseRunTrackerId;
+		private System.Nullable<long> _PurchaseRunTrackerId;
 		
 		private EntityRef<PurchaseRunTracker> _PurchaseRunTracker;
 		
@@ -323,8 +323,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreditReasonId", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public int CreditReasonId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreditReasonId", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<int> CreditReasonId
 		{
 			get
 			{
@@ -345,8 +345,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreditingInvoiceId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long CreditingInvoiceId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreditingInvoiceId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> CreditingInvoiceId
 		{
 			get
 			{
@@ -925,8 +925,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PurchaseRunTrackerId", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public long PurchaseRunTrackerId
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PurchaseRunTrackerId", DbType="BigInt", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<long> PurchaseRunTrackerId
 		{
 			get
 			{
@@ -1292,7 +1292,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._CreditReasonId = default(int);
+						this._CreditReasonId = default(Nullable<int>);
 					}
 					this.SendPropertyChanged("CreditReason1");
 				}
@@ -1357,7 +1357,7 @@ namespace Zalronia.DataBase
 					}
 					else
 					{
-						this._PurchaseRunTrackerId = default(long);
+						this._PurchaseRunTrackerId = default(Nullable<long>);
 					}
 					this.SendPropertyChanged("PurchaseRunTracker");
 				}
