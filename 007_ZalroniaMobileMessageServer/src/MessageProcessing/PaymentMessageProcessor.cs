@@ -78,6 +78,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
 
                         if (basePayment != null)//We create a payment, but lets check that it is not null before proceeding
                         {
+                            basePayment.Guid = paymentGuid;
                             WelteBexLogHelper.Log.InfoFormat("Associating Payment Id {0} with {2}  Job Id {1}. (Calling PaymentHelper.AssociatedPaymentToJob)", basePayment.Id, JobId, thisOperationJobType.ToString());
                             // The job link is made before the ledger entry and the receipt. If the
                             // link finds nothing to update, the ledger entry and receipt still go
