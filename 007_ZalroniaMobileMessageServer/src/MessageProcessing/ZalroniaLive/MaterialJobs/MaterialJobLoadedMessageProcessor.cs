@@ -31,7 +31,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
             bool bAutoCompleteMaterialTicket = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("wbautocompletematerialticket", dc));
             // A job whose handheld status is already Loaded is skipped entirely, so a resent
             // message does not add payments, exceptions or ticket references a second time.
-            if (aMaterialJob != null && aMaterialJob.StatusMobile != Convert.ToInt32(ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnCollectSite.ToString("d")))
+            if (aMaterialJob != null && aMaterialJob.StatusMobile != Convert.ToInt32(ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnRouteToDeliver.ToString("d")))
             {
                 // Jobs that are still Scheduled or InField are processed only when the
                 // auto-complete setting is on. Every other status is always processed. A null job
@@ -48,7 +48,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                     aMaterialJob.StatusMobile = Convert.ToInt32(ExternalMaterialJobHelper.GetMaterialHandHeldStatuses(message.StatusMobile).ToString("d"));
                     switch (aMaterialJob.StatusMobile)
                     {
-                        case (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnCollectSite:  //Loaded
+                        case (int)ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnRouteToDeliver:  //Loaded
                             {
                                 aMaterialJob.Status = Convert.ToInt32(JobStatusType.Loaded.ToString("d"));
                                 // This first submit saves the Loaded status before the exceptions,
