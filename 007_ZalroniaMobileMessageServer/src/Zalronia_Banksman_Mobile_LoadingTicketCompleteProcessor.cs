@@ -74,6 +74,8 @@ namespace Zalronia.MobileMessageServer
 
             ProcessMe();
 
+            RunLoadedDataItemProcessor();
+
             CompleteProcessing();
 
             // Notifications go out only after SubmitChanges returns. If the submit throws, nothing
