@@ -59,7 +59,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.Banksman
                                    {
                                        WeighbridgeJobItemId = wji.Id,
                                        MaterialJobItemId = wji.MaterialJobItemId,
-                                       LoadingItemId = wbJob.Id,
+                                       LoadingItemId = wji.WeighbridgeJobId.Value,
                                        ProductId = wji.ProductId,
                                        ProductDescription = (wji.Product != null ? wji.Product.Description : null),
                                        EwcCode = (wji.EWCCodeId != null ? wji.EWCCode.Code : null),
