@@ -88,6 +88,7 @@ namespace FenbeNia.Transactions
                                     transOld = dc.Transactions.FirstOrDefault(a => a.Deleted == false && a.EventTypeId == (int)type && a.WeighbridgeTicketId == ticketId);
                                 }
                                 break;
+                            case Transaction.EventType.TradeCollection:
                             case Transaction.EventType.SingleCollectionCompletion:
                             case Transaction.EventType.BinCompletion:
                             case Transaction.EventType.BinCompletionOverweight:
@@ -222,6 +223,7 @@ namespace FenbeNia.Transactions
 
 
                     // Trade
+                    case Transaction.EventType.TradeCollection:
                     case Transaction.EventType.SingleCollectionCompletion:
                     case Transaction.EventType.BinCompletion:
                     case Transaction.EventType.BinCompletionOverweight:

@@ -27,12 +27,6 @@ namespace FenbeNia.Transactions
         /// <param name="type"></param>                                
         public static void CreateBinCompletion(bool updateMode, DataBase.Transaction transNew, long? ticketId, Zalronia.Core.Transaction.EventType type, Zalronia.Core.SingleChargeType schType, TransactionHelper.TransactionParamaters paramaters, string user, ZalroniaDataContext dc)
         {
-            // Non-trade charge types return at once and leave transNew untouched.
-            if (schType != Zalronia.Core.SingleChargeType.Trade)
-            {
-                return;
-            }
-
             // majorPrice divides for empty-price percentages, minorPrice divides NetWeight when
             // PBWPayPerTon is set, and quantityValue is the default quantity.
             int majorPrice = 100;
