@@ -1142,7 +1142,7 @@ CREATE TABLE [dbo].[CreditControl](
   [CreatedBy] NVarChar(MAX),
   [CreditLimit] Decimal(18,2) NOT NULL,
   [Deleted] Bit NOT NULL,
-  [LastUpdated] DateTime NOT NULL,
+  [LastUpdated] DateTime,
   [LastUpdatedBy] NVarChar(MAX),
   [NotAllocated] Decimal(18,2) NOT NULL,
   [NotInvoiced] Decimal(18,2) NOT NULL,
@@ -1597,10 +1597,10 @@ CREATE TABLE [dbo].[ExternalImportException](
 GO
 CREATE TABLE [dbo].[ExternalMsg](
   [Id] Int NOT NULL IDENTITY,
-  [Applied] DateTime NOT NULL,
+  [Applied] DateTime,
   [Created] DateTime,
   [Deleted] Bit NOT NULL,
-  [Failed] DateTime NOT NULL,
+  [Failed] DateTime,
   [FailedReason] NVarChar(MAX),
   [Identifier] NVarChar(MAX),
   [MsgDirection] TinyInt NOT NULL,
@@ -2269,7 +2269,7 @@ CREATE TABLE [dbo].[InvoiceRunTracker](
   [Id] Int NOT NULL IDENTITY,
   [CompanyId] Int,
   [Completed] Bit NOT NULL,
-  [CompletedDateTime] DateTime NOT NULL,
+  [CompletedDateTime] DateTime,
   [FromDate] DateTime,
   [InvoiceEndId] BigInt,
   [InvoiceStartId] BigInt,
@@ -2286,7 +2286,7 @@ CREATE TABLE [dbo].[Invoice](
   [CompanyId] Int,
   [CreatedBy] NVarChar(MAX),
   [CreatedDate] DateTime,
-  [CreditNoteAuthorized] DateTime NOT NULL,
+  [CreditNoteAuthorized] DateTime,
   [CreditNoteAuthorizedBy] NVarChar(MAX),
   [CreditReason] NVarChar(MAX),
   [CreditReasonId] Int,
@@ -3233,6 +3233,14 @@ CREATE TABLE [dbo].[Outlet](
   [ContactEmail] nvarchar(max),
   [AllowStockProcessing] bit,
   CONSTRAINT [PK_dbo.Outlet] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[OutletProduct](
+  [Id] Int NOT NULL IDENTITY,
+  [OutletId] Int,
+  [Deleted] Bit NOT NULL,
+  [ProductId] Int,
+  CONSTRAINT [PK_dbo.OutletProduct] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[PBWRunTrackerItem](
@@ -8371,6 +8379,12 @@ ALTER TABLE [dbo].[Outlet]
 GO
 ALTER TABLE [dbo].[Outlet]
   ADD CONSTRAINT [ActivityCode_Outlet] FOREIGN KEY ([ActivityId]) REFERENCES [dbo].[ActivityCode]([Id])
+GO
+ALTER TABLE [dbo].[OutletProduct]
+  ADD CONSTRAINT [Outlet_OutletProduct] FOREIGN KEY ([OutletId]) REFERENCES [dbo].[Outlet]([Id])
+GO
+ALTER TABLE [dbo].[OutletProduct]
+  ADD CONSTRAINT [Product_OutletProduct] FOREIGN KEY ([ProductId]) REFERENCES [dbo].[Product]([Id])
 GO
 ALTER TABLE [dbo].[PBWRunTrackerItem]
   ADD CONSTRAINT [TransactionItem_PBWRunTrackerItem] FOREIGN KEY ([TransactionItemId]) REFERENCES [dbo].[TransactionItem]([Id])

@@ -33,7 +33,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private System.DateTime _LastUpdated;
+		private System.Nullable<System.DateTime> _LastUpdated;
 		
 		private string _LastUpdatedBy;
 		
@@ -237,8 +237,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastUpdated", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime LastUpdated
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastUpdated", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastUpdated
 		{
 			get
 			{

@@ -15,7 +15,7 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private System.DateTime _Applied;
+		private System.Nullable<System.DateTime> _Applied;
 		
 		private System.Nullable<System.DateTime> _Created;
 		
@@ -23,7 +23,7 @@ namespace Zalronia.DataBase
 		
 		private EntitySet<ExternalMsgItem> _ExternalMsgItems;
 		
-		private System.DateTime _Failed;
+		private System.Nullable<System.DateTime> _Failed;
 		
 		private string _FailedReason;
 		
@@ -66,8 +66,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Applied", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime Applied
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Applied", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Applied
 		{
 			get
 			{
@@ -120,8 +120,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Failed", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime Failed
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Failed", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Failed
 		{
 			get
 			{

@@ -31,7 +31,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<System.DateTime> _CreatedDate;
 		
-		private System.DateTime _CreditNoteAuthorized;
+		private System.Nullable<System.DateTime> _CreditNoteAuthorized;
 		
 		private string _CreditNoteAuthorizedBy;
 		
@@ -269,8 +269,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreditNoteAuthorized", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime CreditNoteAuthorized
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CreditNoteAuthorized", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> CreditNoteAuthorized
 		{
 			get
 			{

@@ -21,7 +21,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Completed;
 		
-		private System.DateTime _CompletedDateTime;
+		private System.Nullable<System.DateTime> _CompletedDateTime;
 		
 		private System.Nullable<System.DateTime> _FromDate;
 		
@@ -104,8 +104,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompletedDateTime", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime CompletedDateTime
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CompletedDateTime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> CompletedDateTime
 		{
 			get
 			{

@@ -1292,6 +1292,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<OutletProduct> OutletProducts
+		{
+			get
+			{
+				return this.GetTable<OutletProduct>();
+			}
+		}
+		
 		public System.Data.Linq.Table<PBWRunTrackerItem> PBWRunTrackerItems
 		{
 			get
