@@ -38,6 +38,7 @@ CREATE TABLE [dbo].[Zalronia_Inbound_Failed](
   [Id_InTheServerInboundJournalMessageTable] [bigint] NULL,
   [SourceMQBridgeRequestId] [varchar](128) NULL,
   [DeviceIdentifier] [varchar](128) NULL,
+  [OutcomeDescription] [nvarchar](max) NULL,
   [ValidationError] [nvarchar](max) NULL,
   [ExceptionMessage] [nvarchar](max) NULL,
   [ExceptionDetail] [nvarchar](max) NULL,
