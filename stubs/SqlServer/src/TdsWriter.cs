@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -215,6 +216,10 @@ namespace SqlServerStandIn
                     Byte(0xA5);
                     UInt16(0xFFFF);
                     break;
+                case SqlKind.Time:
+                    Byte(0x29);
+                    Byte(type.Scale);
+                    break;
                 default:
                     Byte(0xE7);
                     UInt16(0xFFFF);
@@ -339,6 +344,21 @@ namespace SqlServerStandIn
                         return;
                     case SqlKind.Binary:
                         Plp(isNull ? null : Values.ToBytes(value));
+                        return;
+                    case SqlKind.Time:
+                        if (isNull)
+                        {
+                            Byte(0);
+                            return;
+                        }
+                        // Stored as text ("10:30:00"); sent as time(7), in 100-nanosecond units.
+                        TimeSpan time;
+                        if (!TimeSpan.TryParse(Values.ToText(value), CultureInfo.InvariantCulture, out time))
+                        {
+                            time = Values.ToDateTime(value).TimeOfDay;
+                        }
+                        Byte(5);
+                        buffer.Write(BitConverter.GetBytes(time.Ticks), 0, 5);
                         return;
                     default:
                         Plp(isNull ? null : Encoding.Unicode.GetBytes(Values.ToText(value)));

@@ -922,9 +922,10 @@ namespace SqlServerStandIn
             }
             if (last == end - 1 && tokens[last].IsName)
             {
-                SqlType derived = last > start ? DerivedColumnHint(list, tokens[last - 2].Text, tokens[last].Text, tables) : null;
+                bool defined = false;
+                SqlType derived = last > start ? DerivedColumnHint(list, tokens[last - 2].Text, tokens[last].Text, tables, out defined) : null;
                 tokens = list;
-                if (derived != null)
+                if (derived != null || defined)
                 {
                     return derived;
                 }
@@ -939,9 +940,14 @@ namespace SqlServerStandIn
 
         private int derivedLevels;
 
-        /// <summary>The type of a derived table's column ("(SELECT ... x AS [name] ...) AS [alias]"), or null.</summary>
-        private SqlType DerivedColumnHint(List<Token> list, string alias, string column, List<string> tables)
+        /// <summary>
+        /// The type of a derived table's column ("(SELECT ... x AS [name] ...) AS [alias]"), or null;
+        /// defined tells whether the derived table has the column, whose type then comes from its
+        /// expression alone, not from a table's column of the same name.
+        /// </summary>
+        private SqlType DerivedColumnHint(List<Token> list, string alias, string column, List<string> tables, out bool defined)
         {
+            defined = false;
             for (int k = 1; k < list.Count; k++)
             {
                 if (!list[k].IsName || !string.Equals(list[k].Text, alias, StringComparison.OrdinalIgnoreCase))
@@ -983,6 +989,7 @@ namespace SqlServerStandIn
                                 return null;
                             }
                             derivedLevels++;
+                            defined = true;
                             try
                             {
                                 return TypeHint(list, itemStart, i, tables);

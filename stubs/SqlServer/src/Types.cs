@@ -16,7 +16,8 @@ namespace SqlServerStandIn
         DateTime,
         Guid,
         String,
-        Binary
+        Binary,
+        Time
     }
 
     /// <summary>A SQL Server column type, as far as the reply needs it.</summary>
@@ -105,8 +106,9 @@ namespace SqlServerStandIn
                 case "ntext":
                 case "xml":
                 case "sysname":
-                case "time":
                     return new SqlType(SqlKind.String);
+                case "time":
+                    return new SqlType(SqlKind.Time, 5, 0, 7);
                 default:
                     return null;
             }

@@ -75,5 +75,29 @@ namespace Zalronia.Tests.Skips
                 Assert.Null(SkipJobHelper.GetLastColJobForOrder(orderId, day.AddDays(7), dc));
             }
         }
+
+        [Fact]
+        public void CompletedJobWithTimeCollatedLoadsAgain()
+        {
+            string connection = standIn.ConnectionString("SkipTimeCollated");
+            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            DateTime day = new DateTime(2026, 3, 2);
+            long orderId;
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                var order = new SkipOrder { Date = day, Created = day };
+                SkipJob job = Job("C1", JobType.Collection, day);
+                job.TimeCollated = new TimeSpan(14, 35, 10);
+                order.SkipJobs.Add(job);
+                dc.SkipOrders.InsertOnSubmit(order);
+                dc.SubmitChanges();
+                orderId = order.Id;
+            }
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                Assert.Equal(new TimeSpan(14, 35, 10), SkipJobHelper.GetLastJobForOrder(orderId, dc).TimeCollated);
+            }
+        }
     }
 }
