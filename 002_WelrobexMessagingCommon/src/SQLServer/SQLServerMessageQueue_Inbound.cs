@@ -209,7 +209,7 @@ namespace Welrobex.Messaging.Common.SQLServer
             {
                 using (var cmd = cn.CreateCommand())
                 {
-                    cmd.CommandText = string.Format("SELECT *, LEN([Body]) AS [Length] FROM {0}", tableName);
+                    cmd.CommandText = string.Format("SELECT *, LEN([Body]) AS [Length] FROM {0}", tableNameOfJournal);
                     if (!string.IsNullOrEmpty(searchText) ||
                         !string.IsNullOrEmpty(label) ||
                         !string.IsNullOrEmpty(CommaSeparatedDeviceIdentifiers) ||

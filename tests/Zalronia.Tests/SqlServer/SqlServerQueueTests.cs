@@ -128,6 +128,21 @@ namespace Zalronia.Tests.SqlServer
         }
 
         [Fact]
+        public void JournalSearchByDeviceFindsItsMessages()
+        {
+            var system = new SQLServerMessageQueuingSystem(standIn.ConnectionString("JournalSearch"));
+            var inbound = (SQLServerMessageQueue_Inbound)system.GetMessageQueueInbound("Zalronia_Inbound");
+            system.UpgradeSystemDataStorageSchemaOnStartUp();
+            inbound.Enqueue_AndJournalMessage(NewMessage("Zalronia_A", "<a/>"), "request-1", null, null, "DEVICE-A", false);
+            inbound.Enqueue_AndJournalMessage(NewMessage("Zalronia_B", "<b/>"), "request-2", null, null, "DEVICE-B", false);
+            inbound.Enqueue_AndJournalMessage(NewMessage("Zalronia_C", "<c/>"), "request-3", null, null, "DEVICE-A", false);
+
+            var found = inbound.Find_IMessagesInbound(null, null, null, null, "DEVICE-A", " ORDER BY [Id]");
+
+            Assert.Equal(new[] { "Zalronia_A", "Zalronia_C" }, found.Select(m => m.Label));
+        }
+
+        [Fact]
         public void OutboundMessageIsQueuedAndJournalled()
         {
             var system = new SQLServerMessageQueuingSystem(standIn.ConnectionString("Outbound"));
