@@ -215,7 +215,7 @@ namespace FenbeNia.Prices
 
             var prices = dc.Prices.Where(p => !p.Deleted && p.Available != false
                 && p.ProductId == args.ProductId
-                && p.SupplierId == args.IsSupplierId
+                && (p.SupplierId == args.IsSupplierId || (args.IsSupplierId == null && p.SupplierId == null))
                 && (p.DateFrom == null || p.DateFrom <= date)
                 && (p.ToDate == null || p.ToDate >= date)
                 && (p.OutletId == null || p.OutletId == args.OutletId)

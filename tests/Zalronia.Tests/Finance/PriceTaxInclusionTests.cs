@@ -41,6 +41,33 @@ namespace Zalronia.Tests.Finance
             }
         }
 
+        [Fact]
+        public void PriceWithLevelsGivesTheAccountsPriceOverTheSystemPrice()
+        {
+            string connection = standIn.ConnectionString("PriceLevels");
+            RunMainScript(connection);
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                var product = new Product { Code = "SOIL", Description = "Top soil" };
+                var unit = new UnitOfSale { Code = "T" };
+                var account = new Account { Name = "Acme Builders", LastModified = DateTime.Now, ByPassCreditLimitCheckExtention = DateTime.Now };
+                dc.Products.InsertOnSubmit(product);
+                dc.UnitOfSales.InsertOnSubmit(unit);
+                dc.Accounts.InsertOnSubmit(account);
+                dc.SubmitChanges();
+                DateTime start = DateTime.Today.AddDays(-1);
+                PriceHelper.CreateUpdatePrice(null, start, 30m, 28m, product.Id, unit.Id, null, null, null, null, null, null, null, "test", dc);
+                int accountPriceId = PriceHelper.CreateUpdatePrice(null, start, 25m, 22m, product.Id, unit.Id, null, null, account.Id, null, null, null, null, "test", dc);
+
+                PriceHelper.PriceResult price = PriceHelper.GetPriceWithLevels(product.Id, unit.Id, null, null, account.Id, null, null, dc);
+
+                Assert.Equal(accountPriceId, price.Id);
+                Assert.Equal(22m, price.PriceAccount);
+                Assert.Equal(30m, PriceHelper.GetPriceWithLevels(product.Id, unit.Id, null, null, null, null, null, dc).PriceCash);
+            }
+        }
+
         private static void RunMainScript(string connection)
         {
             string folder = AppDomain.CurrentDomain.BaseDirectory;
