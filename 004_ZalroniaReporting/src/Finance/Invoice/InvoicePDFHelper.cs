@@ -95,6 +95,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     {
                         Id = line.Id.ToString(),
                         Date = line.EventTimestamp ?? item.InvoiceDate,
+                        OrderNo = line.ContractOrderNo ?? "",
                         ProductName = line.ProductDescription,
                         WasteType = line.WasteType,
                         Unit = line.UnitOfSaleCode,
@@ -120,7 +121,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                         TransactionId = line.TransactionId.ToString(),
                         EventTypeId = transaction != null ? transaction.EventTypeId : null,
                         Date = transaction != null && transaction.EventTimestamp.HasValue ? transaction.EventTimestamp.Value : item.InvoiceDate,
-                        OrderNo = transaction != null ? transaction.ContractOrderNo : null,
+                        OrderNo = transaction != null ? transaction.ContractOrderNo ?? "" : "",
                         CustomerOrderNo = transaction != null ? transaction.CustomerOrderNo : null,
                         Vehicle = transaction != null ? transaction.VehicleReg : null,
                         ProductName = line.ProductDescription,
