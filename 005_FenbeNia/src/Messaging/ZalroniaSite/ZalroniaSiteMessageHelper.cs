@@ -55,7 +55,7 @@ namespace FenbeNia.Messaging.ZalroniaSite
                                               .Where(i => i.Deleted == false &&
                                                           i.Hidden == false &&
                                                           i.MaterialOrder.Deleted == false &&
-                                                          (materialOrderId == null || i.MaterialOrderId == materialOrderId.Value))
+                                                          (materialOrderId == null || i.MaterialOrderId == materialOrderId))
                                               .ToList();
 
             Zalronia_ZalroniaSite_MaterialOrderItemList message = new Zalronia_ZalroniaSite_MaterialOrderItemList();
