@@ -1,6 +1,7 @@
 -- Tables of the message queue database that WelteBex reads before anything in it makes them:
 -- the inbound queue, its journal with the columns of the messaging schema upgrade
--- (Welrobex.Messaging.Common's DatabaseUpgradeHelper), and the failed-inbound queue.
+-- (Welrobex.Messaging.Common's DatabaseUpgradeHelper), and the failed-inbound queue, which also holds the journal
+-- columns (Processed, OutcomeDescription, ReprocessWithoutValidation) that the journal's reader reads from its rows.
 -- WelteBex adds the journal's metadata columns itself at start (WS5MessagingSQLSchemaUpgrade),
 -- and each device's outbound queue and journal are made when first used.
 -- Run it on an empty database named as the appservicemessagequeconn setting says; for the
@@ -38,7 +39,9 @@ CREATE TABLE [dbo].[Zalronia_Inbound_Failed](
   [Id_InTheServerInboundJournalMessageTable] [bigint] NULL,
   [SourceMQBridgeRequestId] [varchar](128) NULL,
   [DeviceIdentifier] [varchar](128) NULL,
+  [Processed] [datetime] NULL,
   [OutcomeDescription] [nvarchar](max) NULL,
+  [ReprocessWithoutValidation] [bit] NULL DEFAULT 0,
   [ValidationError] [nvarchar](max) NULL,
   [ExceptionMessage] [nvarchar](max) NULL,
   [ExceptionDetail] [nvarchar](max) NULL,
