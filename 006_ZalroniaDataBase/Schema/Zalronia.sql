@@ -1613,6 +1613,16 @@ CREATE TABLE [dbo].[ExternalMsg](
   CONSTRAINT [PK_dbo.ExternalMsg] PRIMARY KEY ([Id])
   )
 GO
+CREATE TABLE [dbo].[ExternalMsgItem](
+  [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [ImageData] VarBinary(MAX),
+  [Key] NVarChar(MAX),
+  [Value] NVarChar(MAX),
+  [ExternalMsgId] Int,
+  CONSTRAINT [PK_dbo.ExternalMsgItem] PRIMARY KEY ([Id])
+  )
+GO
 CREATE TABLE [dbo].[ExternalTableReference](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
@@ -7989,6 +7999,9 @@ ALTER TABLE [dbo].[Event]
 GO
 ALTER TABLE [dbo].[Event]
   ADD CONSTRAINT [Case_Event] FOREIGN KEY ([CaseId]) REFERENCES [dbo].[Case]([Id])
+GO
+ALTER TABLE [dbo].[ExternalMsgItem]
+  ADD CONSTRAINT [ExternalMsg_ExternalMsgItem] FOREIGN KEY ([ExternalMsgId]) REFERENCES [dbo].[ExternalMsg]([Id])
 GO
 ALTER TABLE [dbo].[ExternalTicket]
   ADD CONSTRAINT [Transaction_ExternalTicket] FOREIGN KEY ([TransactionId]) REFERENCES [dbo].[Transaction]([Id])

@@ -732,6 +732,14 @@ namespace Zalronia.DataBase
 			}
 		}
 		
+		public System.Data.Linq.Table<ExternalMsgItem> ExternalMsgItems
+		{
+			get
+			{
+				return this.GetTable<ExternalMsgItem>();
+			}
+		}
+		
 		public System.Data.Linq.Table<ExternalTableReference> ExternalTableReferences
 		{
 			get
