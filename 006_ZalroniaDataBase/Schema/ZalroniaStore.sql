@@ -31,7 +31,7 @@ CREATE TABLE [dbo].[Document](
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
   [Filenname] NVarChar(MAX),
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [LookupId] NVarChar(MAX),
   [Name] NVarChar(MAX),

@@ -73,7 +73,7 @@ namespace Zalronia.DataBase
 		
 		private bool _ByPassCreditLimitCheck;
 		
-		private System.DateTime _ByPassCreditLimitCheckExtention;
+		private System.Nullable<System.DateTime> _ByPassCreditLimitCheckExtention;
 		
 		private System.Nullable<int> _CasePriorityDefaultId;
 		
@@ -545,8 +545,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ByPassCreditLimitCheckExtention", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime ByPassCreditLimitCheckExtention
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ByPassCreditLimitCheckExtention", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> ByPassCreditLimitCheckExtention
 		{
 			get
 			{

@@ -23,15 +23,15 @@ namespace Zalronia.DataBase
 		
 		private bool _IsSupplierRecord;
 		
-		private System.DateTime _Resolved;
+		private System.Nullable<System.DateTime> _Resolved;
 		
 		private string _ResolvedBy;
 		
-		private System.DateTime _LastModified;
+		private System.Nullable<System.DateTime> _LastModified;
 		
 		private string _LastModifiedBy;
 		
-		private System.DateTime _LastSyncFail;
+		private System.Nullable<System.DateTime> _LastSyncFail;
 		
 		private System.Nullable<System.DateTime> _Created;
 		
@@ -131,8 +131,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Resolved", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime Resolved
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Resolved", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Resolved
 		{
 			get
 			{
@@ -167,8 +167,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime LastModified
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
 		{
 			get
 			{
@@ -203,8 +203,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastSyncFail", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime LastSyncFail
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastSyncFail", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastSyncFail
 		{
 			get
 			{

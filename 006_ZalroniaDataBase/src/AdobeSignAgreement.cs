@@ -17,7 +17,7 @@ namespace Zalronia.DataBase
 		
 		private string _AgreementId;
 		
-		private System.DateTime _AgreementLastPolled;
+		private System.Nullable<System.DateTime> _AgreementLastPolled;
 		
 		private int _AgreementLastStatus;
 		
@@ -31,7 +31,7 @@ namespace Zalronia.DataBase
 		
 		private System.Nullable<long> _MailQueId;
 		
-		private System.DateTime _Signed;
+		private System.Nullable<System.DateTime> _Signed;
 		
 		private int _Type;
 		
@@ -75,8 +75,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AgreementLastPolled", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime AgreementLastPolled
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_AgreementLastPolled", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> AgreementLastPolled
 		{
 			get
 			{
@@ -201,8 +201,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signed", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime Signed
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Signed", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> Signed
 		{
 			get
 			{

@@ -45,7 +45,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Highlight;
 		
-		private System.DateTime _LastModified;
+		private System.Nullable<System.DateTime> _LastModified;
 		
 		private string _LastModifiedUser;
 		
@@ -59,7 +59,7 @@ namespace Zalronia.DataBase
 		
 		private string _RFID;
 		
-		private System.DateTime _RFIDAssignedDate;
+		private System.Nullable<System.DateTime> _RFIDAssignedDate;
 		
 		private System.Nullable<int> _StatusId;
 		
@@ -304,8 +304,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime LastModified
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
 		{
 			get
 			{
@@ -398,8 +398,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RFIDAssignedDate", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime RFIDAssignedDate
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RFIDAssignedDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> RFIDAssignedDate
 		{
 			get
 			{

@@ -21,7 +21,7 @@ namespace Zalronia.DataBase
 		
 		private string _Description;
 		
-		private System.DateTime _LastModified;
+		private System.Nullable<System.DateTime> _LastModified;
 		
 		private System.DateTime _Created;
 		
@@ -141,8 +141,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime LastModified
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
 		{
 			get
 			{

@@ -15,7 +15,7 @@ namespace Zalronia.DataBase
 		
 		private int _Id;
 		
-		private System.DateTime _EmailedClientUser;
+		private System.Nullable<System.DateTime> _EmailedClientUser;
 		
 		private System.Nullable<int> _AccId;
 		
@@ -23,7 +23,7 @@ namespace Zalronia.DataBase
 		
 		private bool _Deleted;
 		
-		private System.DateTime _EmailedZalroniaUser;
+		private System.Nullable<System.DateTime> _EmailedZalroniaUser;
 		
 		private string _OrderId;
 		
@@ -71,8 +71,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailedClientUser", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime EmailedClientUser
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailedClientUser", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> EmailedClientUser
 		{
 			get
 			{
@@ -143,8 +143,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailedZalroniaUser", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime EmailedZalroniaUser
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_EmailedZalroniaUser", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> EmailedZalroniaUser
 		{
 			get
 			{

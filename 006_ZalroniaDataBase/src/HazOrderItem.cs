@@ -73,7 +73,7 @@ namespace Zalronia.DataBase
 		
 		private EntityRef<HazWasteStream> _HazWasteStreams;
 		
-		private System.DateTime _LastModified;
+		private System.Nullable<System.DateTime> _LastModified;
 		
 		private string _LastModifiedBy;
 		
@@ -587,8 +587,8 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
-		public System.DateTime LastModified
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_LastModified", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+		public System.Nullable<System.DateTime> LastModified
 		{
 			get
 			{

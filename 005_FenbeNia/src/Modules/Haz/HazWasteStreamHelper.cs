@@ -1755,7 +1755,7 @@ namespace FenbeNia.Modules.Haz
                 model.Analysis3 = orderItem.Analysis3;
                 model.Created = orderItem.Created.HasValue ? FormatDateTime(orderItem.Created.Value) : "";
                 model.CreatedBy = orderItem.CreatedBy;
-                model.LastModified = FormatDateTime(orderItem.LastModified);
+                model.LastModified = orderItem.LastModified.HasValue ? FormatDateTime(orderItem.LastModified.Value) : "";
                 model.LastModifiedBy = orderItem.LastModifiedBy;
                 model.PricingDetails = new HazPricingDetails(orderItem, GetUnitCode(orderItem.PriceUnitId ?? orderItem.UnitId, dc),
                     GetUnitCode(orderItem.HaulageBuyUnitOfSaleId, dc), GetUnitCode(orderItem.HaulageSellUnitOfSaleId, dc),
