@@ -11,7 +11,7 @@ CREATE TABLE [dbo].[AccountAddress](
   [EndDate] DateTime,
   [StartDate] DateTime NOT NULL,
   [Deleted] Bit NOT NULL,
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountAddress] PRIMARY KEY ([Id])
   )
@@ -40,11 +40,11 @@ CREATE TABLE [dbo].[AccountSyncConflict](
   [CompanyId] Int,
   [Deleted] Bit NOT NULL,
   [IsSupplierRecord] Bit NOT NULL,
-  [Resolved] DateTime NOT NULL,
+  [Resolved] DateTime,
   [ResolvedBy] NVarChar(MAX),
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
-  [LastSyncFail] DateTime NOT NULL,
+  [LastSyncFail] DateTime,
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AccountSyncConflict] PRIMARY KEY ([Id])
@@ -76,7 +76,7 @@ CREATE TABLE [dbo].[Account](
   [AttachImagesToInvoices] Bit,
   [Broker] Bit NOT NULL,
   [ByPassCreditLimitCheck] Bit NOT NULL,
-  [ByPassCreditLimitCheckExtention] DateTime NOT NULL,
+  [ByPassCreditLimitCheckExtention] DateTime,
   [CasePriorityDefaultId] Int,
   [CashSalesAc] Bit NOT NULL,
   [CompanyId] Int,
@@ -226,7 +226,7 @@ CREATE TABLE [dbo].[AddressOutlet](
   [OutletId] Int NOT NULL,
   [AddressId] Int NOT NULL,
   [Deleted] Bit NOT NULL,
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   CONSTRAINT [PK_dbo.AddressOutlet] PRIMARY KEY ([Id])
   )
@@ -365,14 +365,14 @@ GO
 CREATE TABLE [dbo].[AdobeSignAgreement](
   [Id] Int NOT NULL IDENTITY,
   [AgreementId] NVarChar(MAX),
-  [AgreementLastPolled] DateTime NOT NULL,
+  [AgreementLastPolled] DateTime,
   [AgreementLastStatus] Int NOT NULL,
   [Created] DateTime NOT NULL,
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [LookupId] BigInt,
   [MailQueId] BigInt,
-  [Signed] DateTime NOT NULL,
+  [Signed] DateTime,
   [Type] Int NOT NULL,
   CONSTRAINT [PK_dbo.AdobeSignAgreement] PRIMARY KEY ([Id])
   )
@@ -565,12 +565,12 @@ CREATE TABLE [dbo].[Bin](
   [Deleted] Bit NOT NULL,
   [ExternalReference] NVarChar(MAX),
   [Highlight] Bit NOT NULL,
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedUser] NVarChar(MAX),
   [Notes] NVarChar(MAX),
   [ProductId] Int,
   [RFID] NVarChar(MAX),
-  [RFIDAssignedDate] DateTime NOT NULL,
+  [RFIDAssignedDate] DateTime,
   [StatusId] Int,
   [WasteTypeId] Int,
   [SuspensionByDateId] Int,
@@ -617,7 +617,7 @@ CREATE TABLE [dbo].[CaseFlow](
   [ExceptionId] Int,
   [LocationId] Int,
   [Deleted] Bit NOT NULL,
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [Title] NVarChar(MAX),
   [Created] DateTime,
@@ -689,7 +689,7 @@ GO
 CREATE TABLE [dbo].[CollectionPrice](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [CHPrice] Decimal(18,2),
   [CollectionId] BigInt,
@@ -731,7 +731,7 @@ CREATE TABLE [dbo].[Collection](
   [HasImage] Bit NOT NULL,
   [Highlight] Bit NOT NULL,
   [IsGroupSummaryRecord] Bit NOT NULL,
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [Latitude] Decimal(18,2),
   [Lifter] NVarChar(MAX),
@@ -946,7 +946,7 @@ CREATE TABLE [dbo].[ContactType](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Description] NVarChar(MAX),
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedUser] NVarChar(MAX),
   CONSTRAINT [PK_dbo.ContactType] PRIMARY KEY ([Id])
   )
@@ -1246,7 +1246,7 @@ CREATE TABLE [dbo].[DocRunTracker](
   [Deleted] Bit NOT NULL,
   [FromDate] DateTime NOT NULL,
   [LastModifedBy] NVarChar(MAX),
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [ModuleTypeId] Int NOT NULL,
   [PeriodType] NVarChar(MAX) NOT NULL,
   [RunDate] DateTime NOT NULL,
@@ -1260,7 +1260,7 @@ CREATE TABLE [dbo].[DriverCompany](
   [DriverId] Int,
   [CompanyId] Int NOT NULL,
   [Deleted] Bit NOT NULL,
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [Created] DateTime NOT NULL,
   [CreatedBy] NVarChar(MAX),
@@ -1343,11 +1343,11 @@ CREATE TABLE [dbo].[DutyofCare](
 GO
 CREATE TABLE [dbo].[DynamicStatsWasteCompletion](
   [Id] Int NOT NULL IDENTITY,
-  [EmailedClientUser] DateTime NOT NULL,
+  [EmailedClientUser] DateTime,
   [AccId] Int,
   [AddressId] Int,
   [Deleted] Bit NOT NULL,
-  [EmailedZalroniaUser] DateTime NOT NULL,
+  [EmailedZalroniaUser] DateTime,
   [OrderId] NVarChar(MAX),
   [TicketNo] NVarChar(MAX),
   [Created] DateTime NOT NULL,
@@ -1611,6 +1611,16 @@ CREATE TABLE [dbo].[ExternalMsg](
   [CreatedBy] NVarChar(MAX),
   [Type] TinyInt NOT NULL,
   CONSTRAINT [PK_dbo.ExternalMsg] PRIMARY KEY ([Id])
+  )
+GO
+CREATE TABLE [dbo].[ExternalMsgItem](
+  [Id] Int NOT NULL IDENTITY,
+  [Deleted] Bit NOT NULL,
+  [ImageData] VarBinary(MAX),
+  [Key] NVarChar(MAX),
+  [Value] NVarChar(MAX),
+  [ExternalMsgId] Int,
+  CONSTRAINT [PK_dbo.ExternalMsgItem] PRIMARY KEY ([Id])
   )
 GO
 CREATE TABLE [dbo].[ExternalTableReference](
@@ -1942,7 +1952,7 @@ CREATE TABLE [dbo].[HazOrderItem](
   [HaulageBuyUnitOfSaleId] Int,
   [HaulageSell] Decimal(18,2),
   [HaulageSellUnitOfSaleId] Int,
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [LastTechnicalAssessmentAssessorId] Int,
   [MSDSRecieved] Bit NOT NULL,
@@ -2086,7 +2096,7 @@ CREATE TABLE [dbo].[HazTypeLink](
   [Deleted] Bit NOT NULL,
   [HazTypeId] Int NOT NULL,
   [HazWasteStreamId] Int NOT NULL,
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [Created] DateTime,
   [CreatedBy] NVarChar(MAX),
@@ -2107,7 +2117,7 @@ CREATE TABLE [dbo].[HazWasteStream](
   [UNIdentificationNoId] Int,
   [Deleted] Bit NOT NULL,
   [HazOrderItemId] Int,
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [OrderItemId] Int,
   [ProductId] Int,
@@ -2133,7 +2143,7 @@ CREATE TABLE [dbo].[IndustryStandardWeight](
   [CreatedBy] NVarChar(MAX),
   [Deleted] Bit NOT NULL,
   [Enabled] Bit NOT NULL,
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [ProductId] Int,
   [WasteTypeId] Int,
@@ -2313,7 +2323,7 @@ CREATE TABLE [dbo].[Invoice](
   [IsPosted] Bit,
   [IsPrinted] Bit NOT NULL,
   [IsSetForEmail] Bit NOT NULL,
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [OriginalDocumentId] Int,
   [OutputGrouping] Int,
@@ -5679,7 +5689,7 @@ GO
 CREATE TABLE [dbo].[SmartWasteUserAccount](
   [Id] Int NOT NULL IDENTITY,
   [Deleted] Bit NOT NULL,
-  [LastModified] DateTime NOT NULL,
+  [LastModified] DateTime,
   [LastModifiedBy] NVarChar(MAX),
   [AccountId] Int,
   [SmartWasteUserId] Int,
@@ -7989,6 +7999,9 @@ ALTER TABLE [dbo].[Event]
 GO
 ALTER TABLE [dbo].[Event]
   ADD CONSTRAINT [Case_Event] FOREIGN KEY ([CaseId]) REFERENCES [dbo].[Case]([Id])
+GO
+ALTER TABLE [dbo].[ExternalMsgItem]
+  ADD CONSTRAINT [ExternalMsg_ExternalMsgItem] FOREIGN KEY ([ExternalMsgId]) REFERENCES [dbo].[ExternalMsg]([Id])
 GO
 ALTER TABLE [dbo].[ExternalTicket]
   ADD CONSTRAINT [Transaction_ExternalTicket] FOREIGN KEY ([TransactionId]) REFERENCES [dbo].[Transaction]([Id])
