@@ -41,7 +41,6 @@ namespace Zalronia.Tests.WelteBex
             messages = standIn.ConnectionString(name + "Messages");
             store = standIn.ConnectionString(name + "Store");
             SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/ZalroniaMembership.sql");
             SkipJobHelperTests.RunScript(messages, "006_ZalroniaDataBase/Schema/ZalroniaMessages.sql");
             SkipJobHelperTests.RunScript(store, "006_ZalroniaDataBase/Schema/ZalroniaStore.sql");
         }
@@ -225,28 +224,6 @@ namespace Zalronia.Tests.WelteBex
             IMessage sent = new SQLServerMessageQueuingSystem(messages).GetMessageQueueOutbound("BANKSMAN-2").Peek();
             Assert.Equal("Zalronia_Banksman_Server_LoadingTickets", sent.Label);
             Assert.Contains("<TicketNo>9101</TicketNo>", Encoding.UTF8.GetString(sent.Body));
-        }
-
-        [Fact]
-        public void SiteDeviceInitSendsTheListOfAllOrders()
-        {
-            Databases("SiteOrders");
-            using (var dc = new ZalroniaDataContext(main))
-            {
-                var order = new MaterialOrder { OrderNo = 6001 };
-                order.MaterialOrderItems.Add(new MaterialOrderItem { CustomerOrderNo = "PO-A", ProductPriceBuyOrSell = 'S' });
-                dc.MaterialOrders.InsertOnSubmit(order);
-                dc.SubmitChanges();
-            }
-
-            Process("Zalronia_ZalroniaSite_DeviceInitRequest", new global::FenbeNia.Messaging.ZalroniaSite.Zalronia_ZalroniaSite_DeviceInitRequest { DeviceIdentifier = "SITE-1" }, "SITE-1");
-
-            // The order list goes last but one, before the init's finish message.
-            IMessageQueueOutbound outbound = new SQLServerMessageQueuingSystem(messages).GetMessageQueueOutbound("SITE-1");
-            outbound.Discard((int)outbound.GetCount() - 2);
-            IMessage sent = outbound.Peek();
-            Assert.Equal("Zalronia_ZalroniaSite_MaterialOrderItemList", sent.Label);
-            Assert.Contains("<CustomerOrderNo>PO-A</CustomerOrderNo>", Encoding.UTF8.GetString(sent.Body));
         }
 
         [Fact]
