@@ -90,20 +90,6 @@ namespace Zalronia.Tests.WelteBex
         }
 
         [Fact]
-        public void SkipCompletionLinksItsPaymentToTheSkipJob()
-        {
-            Databases("SkipPaymentLink");
-            long jobId = SkipJobsWithPaymentType(1)[0];
-
-            Process("Zalronia_ZalroniaLiveSkip_Mobile_CompleteTicket", new Zalronia_ZalroniaLiveSkip_Mobile_CompleteTicket { DeviceIdentifier = "HANDHELD-7", SkipJobId = jobId, TimeComplete = DateTime.Now, AmountReceivedCash = 120.50m }, "HANDHELD-7");
-
-            using (var dc = new ZalroniaDataContext(main))
-            {
-                Assert.Equal(jobId, dc.Payments.Single().SkipJobId);
-            }
-        }
-
-        [Fact]
         public void PaymentSentAgainIsNotCreatedTwice()
         {
             Databases("SkipPaymentResent");

@@ -23,7 +23,7 @@ namespace Zalronia.Tests.WelteBex
         }
 
         [Fact]
-        public void ACashPaymentOnAnAccountWithoutCreditControlCompletesTheSkipJobOnce()
+        public void ACashPaymentOnAnAccountWithoutCreditControlCompletesTheSkipJobOnceAndIsLinkedToIt()
         {
             string main = standIn.ConnectionString("SkipCashPayment");
             string messages = standIn.ConnectionString("SkipCashPaymentMessages");
@@ -56,6 +56,7 @@ namespace Zalronia.Tests.WelteBex
             using (var dc = new ZalroniaDataContext(main))
             {
                 Assert.Equal(120.50m, dc.Payments.Single().Value);
+                Assert.Equal(jobId, dc.Payments.Single().SkipJobId);
                 Assert.Equal("CreditControlHelper.UpdateNotAllocated", dc.CreditControls.Single().CreatedBy);
                 Assert.Equal((int)Zalronia.Core.JobStatusType.MobileComplete, dc.SkipJobs.Select(j => j.Status).Single());
             }
