@@ -4,6 +4,8 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using Mono.Data.Sqlite;
 
@@ -795,7 +797,8 @@ namespace SqlServerStandIn
             }
             try
             {
-                return reader.GetValue(i);
+                object value = reader.GetValue(i);
+                return value is string ? ReadText(reader, i) : value;
             }
             catch (Exception)
             {
@@ -808,6 +811,29 @@ namespace SqlServerStandIn
                     return DBNull.Value;
                 }
             }
+        }
+
+        [DllImport("sqlite3")]
+        private static extern IntPtr sqlite3_column_text(IntPtr statement, int column);
+
+        [DllImport("sqlite3")]
+        private static extern int sqlite3_column_bytes(IntPtr statement, int column);
+
+        private static readonly FieldInfo ActiveStatement = typeof(SqliteDataReader).GetField("_activeStatement", BindingFlags.NonPublic | BindingFlags.Instance);
+        private static readonly FieldInfo StatementHandle = ActiveStatement.FieldType.GetField("_sqlite_stmt", BindingFlags.NonPublic | BindingFlags.Instance);
+        private static readonly FieldInfo Handle = typeof(CriticalHandle).GetField("handle", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        /// <summary>
+        /// A text value by its length in bytes: SQL Server keeps NUL characters in strings, and
+        /// Mono.Data.Sqlite reads text only up to the first.
+        /// </summary>
+        private static string ReadText(SqliteDataReader reader, int i)
+        {
+            var statement = (IntPtr)Handle.GetValue(StatementHandle.GetValue(ActiveStatement.GetValue(reader)));
+            IntPtr text = sqlite3_column_text(statement, i);
+            var bytes = new byte[sqlite3_column_bytes(statement, i)];
+            Marshal.Copy(text, bytes, 0, bytes.Length);
+            return Encoding.UTF8.GetString(bytes);
         }
 
         // ---- Statements ------------------------------------------------------------------

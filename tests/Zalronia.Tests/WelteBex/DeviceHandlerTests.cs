@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Xml.Serialization;
+using FenbeNia.Invoice;
 using FenbeNia.Messaging;
 using FenbeNia.Messaging.Shared;
 using FenbeNia.Messaging.ZalroniaLive.Banksman;
@@ -15,6 +16,7 @@ using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
 using Welrobex.Messaging.Common;
 using Welrobex.Messaging.Common.SQLServer;
 using Xunit;
+using Zalronia.Core.Invoice;
 using Zalronia.DataBase;
 using Zalronia.MobileMessageServer.MessageProcessing;
 using Zalronia.Tests.Skips;
@@ -60,6 +62,24 @@ namespace Zalronia.Tests.WelteBex
             inbound.Discard();
         }
 
+        // As Process, with the program's "Zalronia" connection on the main database: a payment's
+        // receipt opens the store through it.
+        private void ProcessWithPayments(string label, object body, string device)
+        {
+            var zalronia = ConfigurationManager.ConnectionStrings["Zalronia"];
+            string configured = zalronia.ConnectionString;
+            typeof(ConfigurationElement).GetField("readOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(zalronia, false);
+            zalronia.ConnectionString = main;
+            try
+            {
+                Process(label, body, device);
+            }
+            finally
+            {
+                zalronia.ConnectionString = configured;
+            }
+        }
+
         private static Account NewAccount()
         {
             return new Account { Name = "Hill Farm", Created = DateTime.Now, LastModified = DateTime.Now, ByPassCreditLimitCheckExtention = DateTime.Today };
@@ -101,20 +121,8 @@ namespace Zalronia.Tests.WelteBex
                 dc.SubmitChanges();
             }
 
-            // The payment's receipt opens the store through the program's "Zalronia" connection.
-            var zalronia = ConfigurationManager.ConnectionStrings["Zalronia"];
-            string configured = zalronia.ConnectionString;
-            typeof(ConfigurationElement).GetField("readOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(zalronia, false);
-            zalronia.ConnectionString = main;
-            try
-            {
-                Process("Zalronia_ZalroniaLiveSkip_Mobile_CompleteTicket", SkipCompletion(jobIds[0], paymentGuid), "HANDHELD-7");
-                Process("Zalronia_ZalroniaLiveSkip_Mobile_CompleteTicket", SkipCompletion(jobIds[1], paymentGuid), "HANDHELD-7");
-            }
-            finally
-            {
-                zalronia.ConnectionString = configured;
-            }
+            ProcessWithPayments("Zalronia_ZalroniaLiveSkip_Mobile_CompleteTicket", SkipCompletion(jobIds[0], paymentGuid), "HANDHELD-7");
+            ProcessWithPayments("Zalronia_ZalroniaLiveSkip_Mobile_CompleteTicket", SkipCompletion(jobIds[1], paymentGuid), "HANDHELD-7");
 
             using (var dc = new ZalroniaDataContext(main))
             {
@@ -146,6 +154,32 @@ namespace Zalronia.Tests.WelteBex
                 Assert.Equal(onRoute, saved.TimeOnRouteToDeliver);
                 Assert.Equal("Bay 2", saved.MobileCollectionNotes);
                 Assert.Equal(9.5m, saved.MaterialJobItems.Single().QtyRecorded);
+            }
+        }
+
+        [Fact]
+        public void MaterialLoadedLinksItsPaymentToTheJobAndFilesItsExceptionsUnderIt()
+        {
+            Databases("MaterialLoadedPayment");
+            var job = new MaterialJob { TicketNo = "8102", Date = DateTime.Today, StatusMobile = (int)global::FenbeNia.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnCollectSite, MaterialOrder = new MaterialOrder { Account = NewAccount() } };
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                dc.Settings.InsertOnSubmit(new Zalronia.DataBase.Setting { Key = "appservicezalroniastoreconn", Value = store, Created = DateTime.Now });
+                dc.PaymentTypes.InsertOnSubmit(new PaymentType { Type = "BACS" });
+                dc.PaymentTypes.InsertOnSubmit(new PaymentType { Type = "Cash" });
+                dc.MaterialJobs.InsertOnSubmit(job);
+                dc.SubmitChanges();
+            }
+            var loaded = new Zalronia_ZalroniaLiveMaterialJob_Mobile_Loaded { DeviceIdentifier = "HANDHELD-8", MaterialJobId = job.Id, LoadingExceptions = new JobExceptionList() };
+            loaded.LoadingExceptions.Add(new JobExceptionData { ExceptionTypeId = 2, Feedback = "Gate locked" });
+            loaded.Payments.Add(new PaymentData { PaymentGuid = Guid.NewGuid().ToString(), Method = "Cash", Amount = 60m, Timestamp = DateTime.Today });
+
+            ProcessWithPayments("Zalronia_ZalroniaLiveMaterialJob_Mobile_Loaded", loaded, "HANDHELD-8");
+
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                Assert.Equal(job.Id, dc.Payments.Single().MaterialJobId);
+                Assert.Equal("Gate locked", global::FenbeNia.JobHelper.GetJobExceptions(job.Id, Zalronia.Core.OperationJobType.Material, dc).Single().Feedback);
             }
         }
 
@@ -234,6 +268,39 @@ namespace Zalronia.Tests.WelteBex
                 Assert.Equal(collection.Id, transaction.CollectionId);
                 Assert.Equal(collection.AccountId, transaction.AccountId);
                 Assert.Equal("1100B", dc.TransactionItems.Where(i => i.TransactionId == transaction.Id).Select(i => i.ProductCode).Single());
+            }
+        }
+
+        [Fact]
+        public void TradeRoundCompletionIsInvoicedAtTheContractPrice()
+        {
+            Databases("TradeInvoice");
+            var round = new Round { Description = "Town round", Date = DateTime.Today };
+            var contractItem = new TradeContractItem { PricePerUnit = 25m, TradeContract = new TradeContract() };
+            var collection = new Collection { Guid = Guid.NewGuid(), Round = round, Account = NewAccount(), Address = new Address { Line1 = "1 High Street", Created = DateTime.Now, LastModified = DateTime.Now }, Product = new Product { Code = "1100B" }, TradeContractItem = contractItem, Qty = 2, Status = 0, LastModified = DateTime.Now };
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                dc.Collections.InsertOnSubmit(collection);
+                dc.SubmitChanges();
+            }
+            var complete = new Zalronia_ZalroniaLiveTrade_Mobile_JobComplete { DeviceIdentifier = "TRADE-1", RoundId = round.Id, SiteAddressId = collection.AddressId.Value, TimeComplete = DateTime.Now };
+            complete.CompleteCollections.Add(new CompleteCollection { CollectionId = collection.Id, Collected = true });
+
+            Process("Zalronia_ZalroniaLiveTrade_Mobile_JobComplete", complete, "TRADE-1");
+
+            long? invoiceId;
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                long[] itemIds = dc.TransactionItems.Select(i => i.Id).ToArray();
+                invoiceId = InvoiceHelper.CreateInvoiceWithTracker(itemIds, null, null, DateTime.Today, DateTime.Today, DateTime.Today, PaymentEventType.Date, null, GroupingLevel1.Undefined, null,
+                    false, false, (OutputGrouping)0, "", null, "tester", InvoiceHelper.GetInvoiceRunSettings(false, dc), dc, dc, null);
+            }
+
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                var invoice = dc.Invoices.Single(i => i.Id == invoiceId);
+                Assert.Equal(50m, invoice.InvoiceItems.Single().TotalPrice);
+                Assert.Equal(50m, invoice.TotalNett);
             }
         }
     }

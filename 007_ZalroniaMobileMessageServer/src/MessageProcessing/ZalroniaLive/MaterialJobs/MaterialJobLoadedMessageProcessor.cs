@@ -58,7 +58,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
 
                                 if (message != null && message.LoadingExceptions != null)
                                 {
-                                    SaveJobExceptions(aMaterialJob.Id, message.LoadingExceptions, OperationJobType.PurchaseOrder, dc);
+                                    SaveJobExceptions(aMaterialJob.Id, message.LoadingExceptions, OperationJobType.MaterialJob, dc);
                                 }
 
                                 string aLogDetails = "Material Job TicketNo " + aMaterialJob.TicketNo + " status updated to " + message.StatusMobile + " Via Mobile for Vehicle " + message.VehicleRegistration + ", dId '" + MobileDeviceHelper.GetDeviceIdentifierLast4Chars(message.DeviceIdentifier) + "'";
@@ -92,7 +92,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
 
                                     foreach (var aPaymentData in message.Payments)
                                     {
-                                        PaymentMessageProcessor.ProcessMobilePayment(aMaterialJob.Id, OperationJobType.PurchaseOrder,
+                                        PaymentMessageProcessor.ProcessMobilePayment(aMaterialJob.Id, OperationJobType.MaterialJob,
                                             aAccountId, aPaymentData, message.DriverActualName, dc, mc);
                                     }
                                 }
