@@ -247,34 +247,9 @@ namespace Zalronia.Tests.WelteBex
         }
 
         [Fact]
-        public void TradeRoundCompletionRaisesTheCollectionsTransaction()
+        public void TradeRoundCompletionRaisesTheCollectionsTransactionAndIsInvoicedAtTheContractPrice()
         {
             Databases("TradeCompletion");
-            var round = new Round { Description = "Town round", Date = DateTime.Today };
-            var collection = new Collection { Guid = Guid.NewGuid(), Round = round, Account = NewAccount(), Address = new Address { Line1 = "1 High Street", Created = DateTime.Now, LastModified = DateTime.Now }, Product = new Product { Code = "1100B" }, Qty = 1, Status = 0, LastModified = DateTime.Now };
-            using (var dc = new ZalroniaDataContext(main))
-            {
-                dc.Collections.InsertOnSubmit(collection);
-                dc.SubmitChanges();
-            }
-            var complete = new Zalronia_ZalroniaLiveTrade_Mobile_JobComplete { DeviceIdentifier = "TRADE-1", RoundId = round.Id, SiteAddressId = collection.AddressId.Value, TimeComplete = DateTime.Now };
-            complete.CompleteCollections.Add(new CompleteCollection { CollectionId = collection.Id, Collected = true });
-
-            Process("Zalronia_ZalroniaLiveTrade_Mobile_JobComplete", complete, "TRADE-1");
-
-            using (var dc = new ZalroniaDataContext(main))
-            {
-                var transaction = dc.Transactions.Single();
-                Assert.Equal(collection.Id, transaction.CollectionId);
-                Assert.Equal(collection.AccountId, transaction.AccountId);
-                Assert.Equal("1100B", dc.TransactionItems.Where(i => i.TransactionId == transaction.Id).Select(i => i.ProductCode).Single());
-            }
-        }
-
-        [Fact]
-        public void TradeRoundCompletionIsInvoicedAtTheContractPrice()
-        {
-            Databases("TradeInvoice");
             var round = new Round { Description = "Town round", Date = DateTime.Today };
             var contractItem = new TradeContractItem { PricePerUnit = 25m, TradeContract = new TradeContract() };
             var collection = new Collection { Guid = Guid.NewGuid(), Round = round, Account = NewAccount(), Address = new Address { Line1 = "1 High Street", Created = DateTime.Now, LastModified = DateTime.Now }, Product = new Product { Code = "1100B" }, TradeContractItem = contractItem, Qty = 2, Status = 0, LastModified = DateTime.Now };
@@ -291,8 +266,11 @@ namespace Zalronia.Tests.WelteBex
             long? invoiceId;
             using (var dc = new ZalroniaDataContext(main))
             {
-                long[] itemIds = dc.TransactionItems.Select(i => i.Id).ToArray();
-                invoiceId = InvoiceHelper.CreateInvoiceWithTracker(itemIds, null, null, DateTime.Today, DateTime.Today, DateTime.Today, PaymentEventType.Date, null, GroupingLevel1.Undefined, null,
+                var transaction = dc.Transactions.Single();
+                Assert.Equal(collection.Id, transaction.CollectionId);
+                Assert.Equal(collection.AccountId, transaction.AccountId);
+                Assert.Equal("1100B", transaction.TransactionItems.Single().ProductCode);
+                invoiceId = InvoiceHelper.CreateInvoiceWithTracker(transaction.TransactionItems.Select(i => i.Id).ToArray(), null, null, DateTime.Today, DateTime.Today, DateTime.Today, PaymentEventType.Date, null, GroupingLevel1.Undefined, null,
                     false, false, (OutputGrouping)0, "", null, "tester", InvoiceHelper.GetInvoiceRunSettings(false, dc), dc, dc, null);
             }
 
