@@ -30,12 +30,18 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         /// <summary>
         /// One printable item per invoice that passes PreInvoiceShowFilter, in the configured
-        /// printing order: header totals, account and address, and a product line per invoice
-        /// item and per transaction item invoiced on it.
+        /// printing order: header totals, account and address, a product line per invoice item
+        /// and per transaction item invoiced on it, and the tickets of its transactions. As the
+        /// setting of the format says, the tickets are attached one by one (PDFBase.AttachTickets)
+        /// or, with GenerateInvoiceTicketsAsOneItem, as one summary (PDFBase.AttachTicketsGlobal).
         /// </summary>
         public static List<PDFInvoiceBase.PDFInvoiceItem> GenerateInvoiceData(List<long> invoiceIds, bool showEmailedInvoices, bool includeAccountNoPrint, PDFBase.FormatType formatType, bool setInvoiceAsPrintedOnView, GenerateInvoiceDataSettings settings, string user, DataBase.ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
         {
             var items = new List<PDFInvoiceBase.PDFInvoiceItem>();
+            // Print and every format other than Email take the print setting.
+            var attachTickets = formatType == PDFBase.FormatType.Email ? settings.AttachTicketsToEmailInvoice : settings.AttachTicketsToPrintInvoice;
+            PDFBase.AttachTickets = attachTickets && !settings.GenerateInvoiceTicketsAsOneItem;
+            PDFBase.AttachTicketsGlobal = attachTickets && settings.GenerateInvoiceTicketsAsOneItem;
             var sortedIds = SortInvoiceIdsByLargeRange(invoiceIds, false, settings.InvoicePrintingOrder, dc);
             foreach (var id in PreInvoiceShowFilter(sortedIds, showEmailedInvoices, includeAccountNoPrint, setInvoiceAsPrintedOnView, dc))
             {
@@ -48,7 +54,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 var item = new PDFInvoiceBase.PDFInvoiceItem
                 {
                     Id = invoice.Id,
-                    InvoiceId = invoice.Id,
+                    InvoiceId = invoice.DocumentId ?? 0,
                     InvoiceNo = invoice.DocumentId,
                     OriginalInvoiceDocumentId = invoice.OriginalDocumentId,
                     InvoiceDate = invoice.InvoiceDate ?? DateTime.Today,
@@ -61,14 +67,26 @@ namespace Zalronia.Reporting.Finance.Invoice
                     ContractNo = invoice.ThirdPartyContractNo,
                     CreditNote = invoice.RunType == "C",
                     CreditReason = invoice.CreditReason,
+                    CreditReasonLookup = dc.CreditReasons.Where(a => a.Id == invoice.CreditReasonId).Select(a => a.Description).FirstOrDefault(),
                     InvoiceRunMessage = invoice.UserMessage,
                     Nett = invoice.TotalNett ?? 0,
                     Vat = invoice.TotalVat ?? 0,
                     Total = invoice.TotalGross ?? 0,
                     VatRate = invoice.VatRate ?? settings.DefaultVATRate ?? 0,
                     VatCode = invoice.VatCode,
-                    Products = new List<PDFInvoiceBase.PDFInvoiceItem.Product>()
+                    InvoiceFrequency = invoice.InvoiceFrequencyId,
+                    // Only the advance kinds of frequency bill ahead; every other kind is in arrears.
+                    InvType = invoice.InvoiceFrequencyId.HasValue && !((Zalronia.Core.Invoice.FrequencyType)invoice.InvoiceFrequencyId.Value).ToString().Contains("Advance") ? PDFBase.InvoiceType.Arrears : PDFBase.InvoiceType.ContractAdvance,
+                    Products = new List<PDFInvoiceBase.PDFInvoiceItem.Product>(),
+                    TicketDetails = new List<TransactionSkipReportHelper.TransactionOut>(),
+                    TicketsItems = new List<TransactionSkipReportHelper.TransactionItemOut>()
                 };
+
+                var creditedDocumentId = dc.Invoices.Where(a => a.Id == invoice.CreditingInvoiceId).Select(a => a.DocumentId).FirstOrDefault();
+                if (creditedDocumentId.HasValue)
+                {
+                    item.CreditingDocumentId = settings.PreFixZeroCount.HasValue ? PrefixZeroc(creditedDocumentId.ToString(), settings.PreFixZeroCount.Value) : creditedDocumentId.ToString();
+                }
 
                 var account = invoice.Account;
                 if (account != null)
@@ -77,6 +95,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                     item.AccountName = account.Name;
                     item.DirectDebit = account.DirectDebit;
                     item.CashAccount = account.CashSalesAc;
+                    item.AccountInvoiceTerms = AccountHelper.GetAccountTermDescFromId(account.InvoiceTermsId, dc);
+                    item.AccountInvoiceTermsDays = AccountHelper.GetAccountTerms(account.Id, dc) ?? 0;
+                    item.VatRegNo = account.Supplier != null ? account.Supplier.VatRegNo : null;
                     item.AddressName = account.Address != null ? account.Address.Name : account.Name;
                     if (account.Address != null)
                     {
@@ -96,16 +117,36 @@ namespace Zalronia.Reporting.Finance.Invoice
                         Id = line.Id.ToString(),
                         Date = line.EventTimestamp ?? item.InvoiceDate,
                         OrderNo = line.ContractOrderNo ?? "",
+                        // An invoice line keeps the customer's order number in ContractOrderNo.
+                        CustomerOrderNo = line.ContractOrderNo,
+                        ContractItemOrderNo = line.ContractItemOrderNo,
                         ProductName = line.ProductDescription,
+                        ProductCode = line.ProductCode,
                         WasteType = line.WasteType,
+                        WasteTypeDesc = line.WasteTypeDescription,
                         Unit = line.UnitOfSaleCode,
                         UnitDesc = line.UnitOfSaleDescription,
                         Qty = line.Quantity ?? 0,
+                        NetWeight = line.Netweight,
+                        GrossWeight = line.Grossweight,
                         UnitPrice = line.UnitPriceOverride ?? line.UnitPrice ?? 0,
                         Net = line.TotalPrice ?? 0,
-                        Tax = line.Vat ?? 0,
+                        Vat = line.Vat ?? 0,
+                        VatRate = line.VatRate ?? item.VatRate,
+                        VatCode = line.VatCode,
                         Vehicle = line.VehicleReg,
-                        CollectionAddressName = line.CollectionAddressName
+                        OutletName = line.Outlet,
+                        CollectionAddressName = line.CollectionAddressName,
+                        CollectionAddress1 = line.CollectionAddress1,
+                        CollectionAddress2 = line.CollectionAddress2,
+                        CollectionAddress3 = line.CollectionAddress3,
+                        CollectionAddress4 = line.CollectionAddress4,
+                        CollectionTown = line.CollectionTown,
+                        CollectionPostcode = line.CollectionPostcode,
+                        BinsOnSite = line.BinsOnSite,
+                        CollectionsPerFreq = line.CollectionsPerFreq,
+                        InvoiceNotes = line.InvoiceNotes,
+                        Notes = line.Notes
                     });
                 }
 
@@ -118,26 +159,68 @@ namespace Zalronia.Reporting.Finance.Invoice
                         TicketNo = transaction != null ? transaction.TicketNo : "",
                         TippTicketNo = transaction != null ? transaction.TippTicketNo : null,
                         TipOutletCode = transaction != null ? transaction.TipOutletCode : null,
+                        WeighbridgeBatchTicketNo = transaction != null ? transaction.WeighbridgeBatchTicketNo : null,
                         TransactionId = line.TransactionId.ToString(),
                         EventTypeId = transaction != null ? transaction.EventTypeId : null,
+                        EventItemTypeId = line.EventItemTypeId,
                         Date = transaction != null && transaction.EventTimestamp.HasValue ? transaction.EventTimestamp.Value : item.InvoiceDate,
                         OrderNo = transaction != null ? transaction.ContractOrderNo ?? "" : "",
                         CustomerOrderNo = transaction != null ? transaction.CustomerOrderNo : null,
+                        ItemCustomerOrderNo = line.CustomerOrderNo,
+                        ContractItemOrderNo = transaction != null ? transaction.ContractItemOrderNo : null,
                         Vehicle = transaction != null ? transaction.VehicleReg : null,
                         ProductName = line.ProductDescription,
                         ProductCode = line.ProductCode,
+                        IsProductExchange = line.IsProductExchange,
+                        IsProductNonFerrous = line.IsNonFerrous,
                         WasteType = line.WasteType,
                         WasteTypeDesc = line.WasteTypeDescription,
+                        WasteTypeConfirmed = transaction != null ? transaction.WasteTypeConfCode : null,
+                        WasteTypeConfirmedDesc = transaction != null ? transaction.WasteTypeConfDesc : null,
                         Unit = line.UnitOfSaleCode,
                         UnitDesc = line.UnitOfSaleDescription,
                         Qty = line.Quantity ?? 0,
                         NetWeight = line.Netweight,
+                        GrossWeight = line.Grossweight,
                         UnitPrice = line.UnitPriceOverride ?? line.UnitPrice ?? 0,
+                        OriginalUnitPrice = line.OriginalUnitPrice,
+                        PricePerUnitModifiedAtWeighbridge = line.PricePerUnitModifiedAtWeighbridge,
+                        TonnageOverTNS = line.TonnageOverTNS,
                         Net = line.TotalPrice ?? 0,
+                        Tax = line.Tax ?? 0,
                         VatRate = line.VatRate ?? item.VatRate,
-                        CollectionAddressName = transaction != null && transaction.Address != null ? transaction.Address.Name : null
+                        VatCode = line.VatCode,
+                        CashSale = transaction != null ? transaction.CashSale : null,
+                        HaulierRef = transaction != null ? transaction.HaulierRef : null,
+                        HaulierCode = transaction != null ? transaction.HaulierCode : null,
+                        OutletCode = line.OutletCode,
+                        OutletName = line.Outlet,
+                        ZoneCode = line.ZoneCode,
+                        LocationCode = line.LocationCode,
+                        CollectionAddressName = transaction != null && transaction.Address != null ? transaction.Address.Name : null,
+                        CollectionAddress1 = transaction != null ? transaction.CollectionAddress1 : null,
+                        CollectionAddress2 = transaction != null ? transaction.CollectionAddress2 : null,
+                        CollectionAddress3 = transaction != null ? transaction.CollectionAddress3 : null,
+                        CollectionAddress4 = transaction != null ? transaction.CollectionAddress4 : null,
+                        CollectionTown = transaction != null ? transaction.CollectionTown : null,
+                        CollectionPostcode = transaction != null ? transaction.CollectionPostcode : null,
+                        InvoiceNotes = line.InvoiceNotes,
+                        Notes = line.Notes
                     });
+                    item.TicketsItems.Add(TransactionSkipReportHelper.GetTicketItem(line.Id, dc, dcImage));
                 }
+
+                // One ticket per transaction, with its items on this invoice. A skip job's ticket
+                // is looked up by its job, which also brings the job's payment.
+                foreach (var transaction in invoice.TransactionItems.Where(a => !a.Deleted && a.Transaction != null).Select(a => a.Transaction).Distinct())
+                {
+                    var skipTicketId = transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.SkipTicket ? transaction.SkipTicketId : null;
+                    item.TicketDetails.Add(TransactionSkipReportHelper.GetTransactionDetailsComplete(skipTicketId, null, null, null, null, invoice.Id, transaction.Id, dc, dcImage));
+                }
+
+                // The order number of the first line that has one: the system's order number or
+                // the customer's, as the setting says.
+                item.OrderNo = item.Products.Select(a => settings.OrderNoIsSystemOrderNo ? a.OrderNo : a.CustomerOrderNo).FirstOrDefault(a => !string.IsNullOrEmpty(a)) ?? "";
 
                 items.Add(item);
             }
