@@ -110,7 +110,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                     }
                 }
 
-                foreach (var line in invoice.InvoiceItems)
+                // An invoice item made from a transaction item of this invoice is listed once,
+                // from its transaction item, which carries the ticket.
+                foreach (var line in invoice.InvoiceItems.Where(a => a.TransactionItem == null || a.TransactionItem.InvoiceId != invoice.Id))
                 {
                     item.Products.Add(new PDFInvoiceBase.PDFInvoiceItem.Product
                     {
@@ -188,6 +190,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                         TonnageOverTNS = line.TonnageOverTNS,
                         Net = line.TotalPrice ?? 0,
                         Tax = line.Tax ?? 0,
+                        Vat = line.InvoiceItems.Where(a => a.InvoiceId == invoice.Id).Select(a => a.Vat).FirstOrDefault() ?? 0,
                         VatRate = line.VatRate ?? item.VatRate,
                         VatCode = line.VatCode,
                         CashSale = transaction != null ? transaction.CashSale : null,
