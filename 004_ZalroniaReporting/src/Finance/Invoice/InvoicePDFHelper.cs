@@ -214,11 +214,13 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
 
                 // One ticket per transaction, with its items on this invoice. A skip job's ticket
-                // is looked up by its job, which also brings the job's payment.
+                // is looked up by its job, which also brings the job's payment; a trade
+                // collection's by its collection, which brings its jobs, times and signatures.
                 foreach (var transaction in invoice.TransactionItems.Where(a => !a.Deleted && a.Transaction != null).Select(a => a.Transaction).Distinct())
                 {
                     var skipTicketId = transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.SkipTicket ? transaction.SkipTicketId : null;
-                    item.TicketDetails.Add(TransactionSkipReportHelper.GetTransactionDetailsComplete(skipTicketId, null, null, null, null, invoice.Id, transaction.Id, dc, dcImage));
+                    var collectionId = transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.TradeCollection || transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.SingleCollectionCompletion || transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.BinCompletion ? transaction.CollectionId : null;
+                    item.TicketDetails.Add(TransactionSkipReportHelper.GetTransactionDetailsComplete(skipTicketId, null, null, null, collectionId, invoice.Id, transaction.Id, dc, dcImage));
                 }
 
                 // The order number of the first line that has one: the system's order number or

@@ -552,6 +552,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 messageBox.AddCell("");
                 messageBox.AddCell(cell);
                 messageBox.AddCell("");
+                messageBox.SetTotalWidth(new float[] { 5, 500f, 5 });
                 messageBox.WriteSelectedRows(0, messageBox.Rows.Count, 25, 250, cb);
 
                 // When the period box is present, the header message is raised to y 265 so it sits

@@ -477,6 +477,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 datesTable.AddCell("");
                 datesTable.AddCell(cell);
                 datesTable.AddCell("");
+                datesTable.SetTotalWidth(new float[] { 5f, 500f, 5f });
                 datesTable.WriteSelectedRows(0, datesTable.Rows.Count, 25, 250, contentByte);
 
                 if (!String.IsNullOrEmpty(extraSettings.ContractServicesHeaderMessage))
