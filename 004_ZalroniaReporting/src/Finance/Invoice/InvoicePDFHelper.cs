@@ -76,7 +76,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     VatCode = invoice.VatCode,
                     InvoiceFrequency = invoice.InvoiceFrequencyId,
                     // Only the advance kinds of frequency bill ahead; every other kind is in arrears.
-                    InvType = invoice.InvoiceFrequencyId.HasValue && !((Zalronia.Core.Invoice.FrequencyType)invoice.InvoiceFrequencyId.Value).ToString().Contains("Advance") ? PDFBase.InvoiceType.Arrears : PDFBase.InvoiceType.ContractAdvance,
+                    InvType = invoice.InvoiceFrequencyId.HasValue && ((Zalronia.Core.Invoice.FrequencyType)invoice.InvoiceFrequencyId.Value).ToString().Contains("Advance") ? PDFBase.InvoiceType.ContractAdvance : PDFBase.InvoiceType.Arrears,
                     Products = new List<PDFInvoiceBase.PDFInvoiceItem.Product>(),
                     TicketDetails = new List<TransactionSkipReportHelper.TransactionOut>(),
                     TicketsItems = new List<TransactionSkipReportHelper.TransactionItemOut>()
