@@ -6,7 +6,7 @@ namespace Welrobex.Messaging.Common.MSMQ
 {
     public class MsmqHelper
     {                       
-        private const string possibleQueuePrefix = @".\private$\";
+        private const string possibleQueuePrefix = @"private$\";
         private const string requiredQueuePrefix = @"DIRECT=OS:";
         private const string requiredQueuePrefixFormat = @"DIRECT=OS:{0}\private$\{1}";
         private const string QueuePathFormat = @".\private$\{0}";
@@ -105,9 +105,9 @@ namespace Welrobex.Messaging.Common.MSMQ
                 if (queuePath.Contains(possibleQueuePrefix))
                 {
                     int pos = queuePath.IndexOf(possibleQueuePrefix);
-                    if (pos > 0)
+                    if (pos >= 0)
                     {
-                        path = queuePath.Substring(pos);
+                        path = String.Format(QueuePathFormat, queuePath.Substring(pos + possibleQueuePrefix.Length));
                     }
                     else
                     {
