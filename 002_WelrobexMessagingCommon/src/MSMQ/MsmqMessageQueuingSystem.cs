@@ -91,7 +91,7 @@ namespace Welrobex.Messaging.Common.MSMQ
 
                     try
                     {
-                        newMQ.SetPermissions("Everyone", MessageQueueAccessRights.FullControl);
+                        newMQ.SetPermissions("Everyone", MessageQueueAccessRights.GenericRead | MessageQueueAccessRights.GenericWrite, AccessControlEntryType.Set);
                         newMQ.SetPermissions("Administrator", MessageQueueAccessRights.FullControl);           
                     }
                     catch (Exception ex)
