@@ -274,6 +274,10 @@ namespace Welrobex.Messaging.Common
         protected static Setting LoadMQBridgeSettings(XmlNode settingsNode, log4net.ILog thelog)
         {
             Setting theseSettings = new Setting();
+            if (settingsNode == null)
+            {
+                return theseSettings;
+            }
 
             // Each element needs both "key" and "value" attributes. A missing attribute or a bad
             // number is caught per element, so that setting keeps its default and the remaining
