@@ -41,7 +41,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
                                 WHERE Name = N'MessageUID'
                                 AND Object_ID = Object_ID(@journal_name))
 	                BEGIN
-							SET @SQL = 'ALTER TABLE [' + @journal_name + '] DROP COLUMN DestinationMQBridgeRequest'
+							SET @SQL = 'ALTER TABLE [' + @journal_name + '] DROP COLUMN MessageUID'
 		                    EXECUTE sp_executesql @SQL
 					END
 
@@ -49,7 +49,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
                                 WHERE Name = N'DeviceIdenifier'
                                 AND Object_ID = Object_ID(@journal_name))
 	                BEGIN
-							SET @SQL = 'ALTER TABLE [' + @journal_name + '] DROP COLUMN SourceMQBridgeRequestId'
+							SET @SQL = 'ALTER TABLE [' + @journal_name + '] DROP COLUMN DeviceIdenifier'
 		                    EXECUTE sp_executesql @SQL
 					END
                     if (lower(@journal_name) LIKE '%inbound%')
@@ -163,6 +163,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
                     )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, SORT_IN_TEMPDB = OFF, DROP_EXISTING = OFF, ONLINE = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
                     END'
 
+                    if (NOT(lower(@journal_name) LIKE '%tracking%'))
 	                EXECUTE sp_executesql @SQL
 
                     SET @SQL = 'if NOT exists(SELECT * FROM sys.indexes WHERE name='''  + @journal_name + '_Created'' AND object_id = OBJECT_ID(''' + @journal_name + '''))
@@ -212,6 +213,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
 
                     END 
                     ELSE
+                    if (NOT(lower(@journal_name) LIKE '%tracking%'))
                     BEGIN 
 
                         SET @SQL = 'if NOT exists(SELECT * FROM sys.indexes WHERE name='''  + @journal_name + '_Id_InTheServerOutboundMessageTable'' AND object_id = OBJECT_ID(''' + @journal_name + '''))
@@ -288,6 +290,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
                         EXECUTE sp_executesql @SQL
                     END 
                     ELSE
+                    if (NOT(lower(@journal_name) LIKE '%tracking%'))
                     BEGIN 
 
                         SET @SQL = 'if exists 
@@ -435,14 +438,16 @@ namespace Welrobex.Messaging.Common.SQLServer {
                     // The connection is opened here, once, before the first command runs. The
                     // commands after this reuse it while it stays open.
                     cn.Open();
-                    // SqlCommand keeps its default timeout of 30 seconds. Altering, indexing or
-                    // updating large journal tables can take longer than that and throw a timeout.
+                    // Altering, indexing or updating large journal tables can take longer than
+                    // the default timeout, so each command waits without a time limit.
+                    cmd.CommandTimeout = 0;
                     cmd.ExecuteNonQuery();
                 }
 
                 Console.WriteLine("Adding Indexes For Improved Speed.");
                 using (SqlCommand cmd = cn.CreateCommand()) {
                     cmd.CommandText = SQL2;
+                    cmd.CommandTimeout = 0;
                     cmd.ExecuteNonQuery();
                 }
 
@@ -453,6 +458,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
                     // column that the first batch adds. Running it before that batch makes the
                     // dynamic UPDATE fail on a missing column.
                     cmd.CommandText = SQL3;
+                    cmd.CommandTimeout = 0;
                     cmd.ExecuteNonQuery();
                 }
 
@@ -461,6 +467,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
                 using (SqlCommand cmd = cn.CreateCommand())
                 {
                     cmd.CommandText = SQL4;
+                    cmd.CommandTimeout = 0;
                     cmd.ExecuteNonQuery();
                 }
 
