@@ -342,7 +342,7 @@ namespace Welrobex.Messaging.Common.SQLServer
                             cmd.CommandText = string.Format(@"DECLARE @PurgeIDs varchar(max)
                                                               SELECT @PurgeIDs = 
                                                                 COALESCE(@PurgeIDs + ', ', '') +
-                                                                CAST(Id AS varchar(7))
+                                                                CAST(Id AS varchar(20))
                                                               FROM {0};
                                                               SELECT @PurgeIDs", tableName);
                             using (var dr = cmd.ExecuteReader())
@@ -639,11 +639,11 @@ namespace Welrobex.Messaging.Common.SQLServer
                 message.Expires = Convert.ToDateTime(dr["Expires"]);
             message.Label = dr["Label"].ToString();
             if (headerOnly)
-                message.Length = Convert.ToInt64(dr["Length"]);
+                message.Length = dr["Length"] != DBNull.Value ? Convert.ToInt64(dr["Length"]) : 0;
             else
             {
                 message.Body = dr["Body"] as byte[];
-                message.Length = message.Body.Length;
+                message.Length = message.Body != null ? message.Body.Length : 0;
             }
         }
         public static object GetValueOrDbNull(object o)
