@@ -204,20 +204,26 @@ namespace Welrobex.Messaging.Common
             try
             {
                 MessageQueingSystemHelper.MutexWaitOne("UpdateUnauthorisedClientListing");
-                using (StreamWriter listingStream = File.CreateText(UnauthorisedClientListing_FileFullPath))
+                try
                 {
-                    foreach (KeyValuePair<string, UnauthorisedClient> UnauthorisedClient in this.UnauthorisedClientListing)
+                    using (StreamWriter listingStream = File.CreateText(UnauthorisedClientListing_FileFullPath))
                     {
-                        listingStream.WriteLine(UnauthorisedClient.Value.ToString());
+                        foreach (KeyValuePair<string, UnauthorisedClient> UnauthorisedClient in this.UnauthorisedClientListing)
+                        {
+                            listingStream.WriteLine(UnauthorisedClient.Value.ToString());
+                        }
+                        listingStream.Close();
                     }
-                    listingStream.Close();
                 }
-                MessageQueingSystemHelper.ReleaseMutex("UpdateUnauthorisedClientListing");
+                finally
+                {
+                    MessageQueingSystemHelper.ReleaseMutex("UpdateUnauthorisedClientListing");
+                }
             }
             catch (Exception ex)
             {
-                // If writing fails, the lock is not released before this exception is thrown.
-                throw new Exception(string.Format("UnauthorisedClientListing: failed to write to {0} - MUTEX LOCKED", UnauthorisedClientListing_FileFullPath), ex);
+                // If writing fails, the lock is released before this exception is thrown.
+                throw new Exception(string.Format("UnauthorisedClientListing: failed to write to {0}", UnauthorisedClientListing_FileFullPath), ex);
             }
         }
 
@@ -243,15 +249,23 @@ namespace Welrobex.Messaging.Common
         {
             // The flag file is made in InstallDirectory, the same folder the getter checks.
             MessageQueingSystemHelper.MutexWaitOne("FlagForDeleteUnauthorisedClientListing");
-            if (!File.Exists(UnauthorisedClientListingDeleteFlagged_FileFullPath))
+            try
             {
-                FileStream DeleteFlag = File.Create(Path.Combine(thisServiceInstanceHelper.InstallDirectory, UnauthorisedClientListing.FILE_DELETE_FLAG_NAME));
-                // One byte written so the flag file is not empty.
-                Byte[] DeleteFlagData = new byte[] {32};
-                DeleteFlag.Write(DeleteFlagData, 0, 1);
-                DeleteFlag.Close();
+                if (!File.Exists(UnauthorisedClientListingDeleteFlagged_FileFullPath))
+                {
+                    using (FileStream DeleteFlag = File.Create(Path.Combine(thisServiceInstanceHelper.InstallDirectory, UnauthorisedClientListing.FILE_DELETE_FLAG_NAME)))
+                    {
+                        // One byte written so the flag file is not empty.
+                        Byte[] DeleteFlagData = new byte[] {32};
+                        DeleteFlag.Write(DeleteFlagData, 0, 1);
+                        DeleteFlag.Close();
+                    }
+                }
             }
-            MessageQueingSystemHelper.ReleaseMutex("FlagForDeleteUnauthorisedClientListing");
+            finally
+            {
+                MessageQueingSystemHelper.ReleaseMutex("FlagForDeleteUnauthorisedClientListing");
+            }
         }
 
 
@@ -268,17 +282,23 @@ namespace Welrobex.Messaging.Common
             try
             {
                 MessageQueingSystemHelper.MutexWaitOne("DeleteUnauthorisedClientListing_IfFlaggedForDelete");
-                if (File.Exists(UnauthorisedClientListingDeleteFlagged_FileFullPath))
+                try
                 {
-                    if (File.Exists(UnauthorisedClientListing_FileFullPath))
+                    if (File.Exists(UnauthorisedClientListingDeleteFlagged_FileFullPath))
                     {
-                        File.Delete(UnauthorisedClientListing_FileFullPath);
+                        if (File.Exists(UnauthorisedClientListing_FileFullPath))
+                        {
+                            File.Delete(UnauthorisedClientListing_FileFullPath);
+                        }
+                        File.Delete(UnauthorisedClientListingDeleteFlagged_FileFullPath);
+                        // Reloading after the delete gives an empty listing.
+                        this.UnauthorisedClientListing = new UnauthorisedClientListing(UnauthorisedClientListing_FileFullPath);
                     }
-                    File.Delete(UnauthorisedClientListingDeleteFlagged_FileFullPath);
-                    // Reloading after the delete gives an empty listing.
-                    this.UnauthorisedClientListing = new UnauthorisedClientListing(UnauthorisedClientListing_FileFullPath);
                 }
-                MessageQueingSystemHelper.ReleaseMutex("DeleteUnauthorisedClientListing_IfFlaggedForDelete");
+                finally
+                {
+                    MessageQueingSystemHelper.ReleaseMutex("DeleteUnauthorisedClientListing_IfFlaggedForDelete");
+                }
             }
             catch
             {
