@@ -19,8 +19,8 @@ namespace Zalronia.Core
         public string Get_Tag(HtmlTag tag)
         {
             // Each optional property already includes its own leading space, or is empty, so they
-            // can be placed side by side. Attributes has no leading space and is emitted as given.
-            return string.Format("<{0}{1}{2}{3}{4}{5}{6}>{7}</{0}>", tag.Tag, tag.Class, tag.Style, tag.Href, tag.Title, tag.Alt, tag.Attributes , tag.Content);
+            // can be placed side by side. Attributes has no leading space, so one is added when it is set.
+            return string.Format("<{0}{1}{2}{3}{4}{5}{6}>{7}</{0}>", tag.Tag, tag.Class, tag.Style, tag.Href, tag.Title, tag.Alt, !string.IsNullOrWhiteSpace(tag.Attributes) ? " " + tag.Attributes : "", tag.Content);
         }
 
         /// <summary>
