@@ -20,10 +20,10 @@ namespace Zalronia.Reporting.Batch
     {
         private BaseColor textColor = BaseColor.BLACK;
         /// <summary>
-        /// Static because itsEvents.OnStartPage draws the title through it. Every instance
-        /// overwrites it, so two reports built at once share one writer.
+        /// The writer for this instance's document. itsEvents.OnStartPage draws through the
+        /// writer it is given, so each report keeps its own writer.
         /// </summary>
-        private static iTextSharp.text.pdf.PdfWriter pdfWrite;
+        private iTextSharp.text.pdf.PdfWriter pdfWrite;
         public PDFBatchReport1(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
             // iTextSharp's Document takes margins in left, right, top, bottom order, which differs
@@ -47,8 +47,7 @@ namespace Zalronia.Reporting.Batch
                 PDFDocument.Add(new Paragraph(ReportDescription + "\n\n", FontFactory.GetFont(FontFactory.HELVETICA, 8, iTextSharp.text.Font.NORMAL)));
             }
 
-            // Any failure while building the content is swallowed, so the caller still gets a PDF
-            // that may have no table.
+            // Any failure while building the content is passed on to the caller.
             GenerateReportData(data);
 
             PDFDocument.Close();
@@ -154,6 +153,7 @@ namespace Zalronia.Reporting.Batch
             }
             catch (Exception)
             {
+                throw;
             }
           
         }
@@ -214,7 +214,7 @@ namespace Zalronia.Reporting.Batch
                 tableTitle.AddCell(new Phrase(ReportTitle, FontFactory.GetFont(FontFactory.HELVETICA, ReportTitleFontSize, iTextSharp.text.Font.NORMAL, WebColors.GetRgbColor("#ffffff"))));
                 // Written straight to the content layer at 10 below the page top, so it does not
                 // move the document flow.
-                tableTitle.WriteSelectedRows(0, 1, 10, (document.PageSize.Top - 10), pdfWrite.DirectContent);
+                tableTitle.WriteSelectedRows(0, 1, 10, (document.PageSize.Top - 10), writer.DirectContent);
 
                 // Spacer lines push the page's flowing content below the logos and title bar.
                 document.Add(new Paragraph("\n\n"));
