@@ -16,11 +16,9 @@ namespace Zalronia.Reporting.Finance.CreditControl
     {
 
         /// <summary>
-        /// Static, so it is shared by every instance of this class; the page event reads it, so
-        /// building a second report before the first closes sends header rendering to the newer
-        /// writer.
+        /// The writer of this instance's document; the page events use the writer they are given.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
@@ -96,8 +94,7 @@ namespace Zalronia.Reporting.Finance.CreditControl
 
 
         /// <summary>
-        /// Any exception while building the table is caught and dropped, so the PDF is still closed
-        /// and returned, possibly without the table.
+        /// Any exception while building the table is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<FenbeNia.Finance.CreditControl.CreditControlHelper.AccountOut> data)
         {
@@ -147,6 +144,7 @@ namespace Zalronia.Reporting.Finance.CreditControl
             catch (Exception ex)
             {
                 string message = ex.Message;
+                throw;
             }
 
 
@@ -154,14 +152,13 @@ namespace Zalronia.Reporting.Finance.CreditControl
 
 
         /// <summary>
-        /// Page events draw the shared header and footer on every page. OnStartPage passes the
-        /// static writer rather than the writer argument.
+        /// Page events draw the shared header and footer on every page, using the writer argument.
         /// </summary>
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
             public override void OnEndPage(PdfWriter writer, Document document)
             {
