@@ -17,10 +17,10 @@ namespace Zalronia.Reporting.Finance.CreditControl
     {
 
         /// <summary>
-        /// Static and shared across instances; the header event uses the writer from the most
-        /// recently built report.
+        /// The writer of this instance's document; the page events use the writer of their own
+        /// report.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
@@ -87,7 +87,7 @@ namespace Zalronia.Reporting.Finance.CreditControl
 
 
         /// <summary>
-        /// Any error is caught and discarded, and the document is still closed.
+        /// Any error is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<FenbeNia.AccountHelper.AccountOut> data)
         {
@@ -123,6 +123,7 @@ namespace Zalronia.Reporting.Finance.CreditControl
             catch (Exception ex)
             {
                 string message = ex.Message;
+                throw;
             }
 
 
@@ -133,7 +134,7 @@ namespace Zalronia.Reporting.Finance.CreditControl
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
             public override void OnEndPage(PdfWriter writer, Document document)
             {
