@@ -16,10 +16,10 @@ namespace Zalronia.Reporting.Finance.CreditControl
     {
 
         /// <summary>
-        /// Static, so it is shared by all instances; the page event renders headers through
-        /// whichever writer was created last.
+        /// The writer of this instance's document; the page event renders headers through
+        /// the writer it is given.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
@@ -90,7 +90,7 @@ namespace Zalronia.Reporting.Finance.CreditControl
 
 
         /// <summary>
-        /// Exceptions are swallowed, so a failure here still returns a PDF without the table.
+        /// Exceptions are passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<FenbeNia.Finance.CreditControl.CreditControlHelper.AccountOut> data, bool OwingIsSalesUnpostedInoicesAndUninvoicedTickets)
         {
@@ -157,6 +157,7 @@ namespace Zalronia.Reporting.Finance.CreditControl
             catch (Exception ex)
             {
                 string message = ex.Message;
+                throw;
             }
 
 
@@ -164,13 +165,13 @@ namespace Zalronia.Reporting.Finance.CreditControl
 
 
         /// <summary>
-        /// Adds the shared header and footer to every page; the header uses the static writer.
+        /// Adds the shared header and footer to every page; the header uses the page's own writer.
         /// </summary>
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
             public override void OnEndPage(PdfWriter writer, Document document)
             {
