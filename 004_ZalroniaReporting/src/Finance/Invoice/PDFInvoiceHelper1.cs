@@ -28,9 +28,9 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         /// <summary>
         /// Static so the nested page-event class can read it without a reference to this instance.
-        /// GeneratePDF overwrites it, so any instances used at the same time share the last sender
-        /// set.
+        /// It is kept per thread, so GeneratePDF overwrites it only for the thread that calls it.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private ExtraSettings extraSettings;
 
@@ -39,6 +39,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// it instead of taking a parameter, so it must point at the current item before any of
         /// them is called.
         /// </summary>
+        [ThreadStatic]
         public static int CurrentRecord = 0;
         public PdfWriter pdfWrite;
         public static bool ShowHeader = true;
@@ -195,6 +196,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             fi = TransalateImageUrlToImage(Sender.ImgFooterUrl);
 
             //Loop through each report group item to create report
+            var defaultAddressPosition = this.extraSettings.AddressPosition;
+            var defaultHeaderMessage = this.extraSettings.ContractServicesHeaderMessage;
             CurrentRecord = 0;
             // Uses != on the count, so the list must not change size while the loop runs.
             while (CurrentRecord != _reportItems.Count)
@@ -203,9 +206,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 //if this invoice is grouped by customer override header
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
                 {
-                    // This changes the shared ExtraSettings object and is never undone, so every
-                    // invoice after a customer-grouped arrears item also gets a left address and
-                    // this header message.
+                    // This changes the shared ExtraSettings object for this invoice only; the
+                    // original values are put back before the next item.
                     this.extraSettings.AddressPosition = PDFBase.AddressPosition.Left;
 
                     this.extraSettings.ContractServicesHeaderMessage = "Consolidated Invoice. Site: "
@@ -303,6 +305,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
 
                 CurrentRecord++;
+                this.extraSettings.AddressPosition = defaultAddressPosition;
+                this.extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
             }
         }
 
@@ -909,7 +913,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(this._advanceHighlightColor);
             // Drops ".00" from the collections count, so "4.00" shows as "4". Any other decimals
             // are left as they are.
-            table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), normalDataRow));
+            table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), normalDataRow));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.DefaultCell.HorizontalAlignment = 1;
             table.AddCell(new Phrase(String.Format("{0:C}", unitprice), normalDataRow));
@@ -940,7 +944,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     qty = qty.Replace(".000", "");
                 }
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                 {
                     qty = qty.Replace(".00", "");
                 }
@@ -973,7 +977,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     qty = qty.Replace(".000", "");
                 }
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                 {
                     qty = qty.Replace(".00", "");
                 }
@@ -1022,7 +1026,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// </summary>
         private void AddTickets()
         {
-            GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
+            if (_reportItems[CurrentRecord].TicketDetails != null)
+                GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
         }
 
         /// <summary>
@@ -1238,6 +1243,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
+                    table1.DefaultCell.Colspan = 4;
                     table1.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, fontTicketData));
                 }
                 this.PDFDocument.Add(table1);
@@ -1248,7 +1254,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table2.AddCell(new Phrase("Account Address:", fontTicketDataBold));
                 table2.AddCell(new Phrase("Delivery Address:", fontTicketDataBold));
 
-                table2.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}",
+                table2.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
                     ticket.AccountNo,
                     ticket.AccountAddressLine1,
                     ticket.AccountAddressLine2,
@@ -1256,7 +1262,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                      ticket.AccountAddressLine4,
                     ticket.AccountAddressPostcode
                     ), fontTicketData));
-                table2.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
+                table2.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                        ticket.AddressNo,
                        ticket.AddressName,
                        ticket.AddressLine1,
@@ -1397,7 +1403,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     ticket.AccountAddressLine4,
                     ticket.AccountAddressPostcode
                     ), TableDataFont));
-                table2.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
+                table2.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                    ticket.AddressNo,
                    ticket.AddressName,
                    ticket.AddressLine1,
@@ -1467,6 +1473,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
 
 
+                this.PDFDocument.Add(table9);
                 this.PDFDocument.NewPage();
             }
             catch (Exception ex)
@@ -1637,7 +1644,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     ticket.AccountAddressLine4,
                     ticket.AccountAddressPostcode
                     ), TableDataFont));
-                table2.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
+                table2.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                  ticket.AddressNo,
                  ticket.AddressName,
                  ticket.AddressLine1,
@@ -1704,6 +1711,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     table9.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
+                this.PDFDocument.Add(table9);
                 PDFDocument.NewPage();
 
                 // A tonnage ticket is added only when the items' net values sum to more than zero.
@@ -1745,7 +1753,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table2.SetWidths(new float[] { 50, 50 });
                 table2.AddCell(new Phrase("Account Address:", fontTicketDataBold));
                 table2.AddCell(new Phrase("Delivery Address:", fontTicketDataBold));
-                table2.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}",
+                table2.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
                     ticket.AccountName,
                     ticket.AccountAddressLine1,
                     ticket.AccountAddressLine2,
@@ -1753,7 +1761,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                      ticket.AccountAddressLine4,
                     ticket.AccountAddressPostcode
                     ), fontTicketData));
-                table2.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
+                table2.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                     ticket.AddressNo,
                     ticket.AddressName,
                     ticket.AddressLine1,
