@@ -17,14 +17,17 @@ namespace Zalronia.Reporting.Finance.Invoice
     public class PDFInvoiceHelper11 : PDFInvoiceBase
     {
         /// <summary>
-        /// Static, so every instance shares one value; GeneratePDF overwrites it on each call.
+        /// Static per thread, so every instance on a thread shares one value; GeneratePDF
+        /// overwrites it on each call.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
         ExtraSettings extraSettings;
         /// <summary>
         /// Static index of the invoice being rendered. The drawing helpers read it instead of
         /// taking a parameter, so it must point at the current record before any of them runs.
         /// </summary>
+        [ThreadStatic]
         public static int CurrentRecord;
         public PdfWriter pdfWrite;
 
@@ -103,12 +106,16 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             fi = TransalateImageUrlToImage(Sender.ImgFooterUrl);
 
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             CurrentRecord = 0;
             while (CurrentRecord != _reportItems.Count)
             {
                 // A consolidated arrears invoice moves the address to the left and sets a site
                 // header message. These changes are written into the shared settings object, so
-                // they are still in place for any later record.
+                // the original values are put back at the start of each record.
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C'  &&
                     _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
@@ -424,7 +431,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         private void AddTickets()
         {
-            GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
+            if (_reportItems[CurrentRecord].TicketDetails != null)
+                GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
         }
 
         /// <summary>
@@ -628,6 +636,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
+                    OrderDetailsTable.DefaultCell.Colspan = 4;
                     OrderDetailsTable.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, fontToUse));
                 }
 
@@ -951,6 +960,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                     Photos.AddCell(Image.GetInstance(ticket.Photo2));
                 else
                     Photos.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
+
+                PDFDocument.Add(Photos);
 
 
                 PDFDocument.NewPage();
