@@ -15,11 +15,13 @@ namespace Zalronia.Reporting.Finance.Invoice
     {
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
+        [ThreadStatic]
         public static CompanyInformation Sender;
         public int pageNo = 1;
 
         private ExtraSettings extraSettings;
 
+        [ThreadStatic]
         public static int CurrentRecord;
 
         private BaseColor _cellShadeColour = new BaseColor(220, 210, 255);
@@ -94,6 +96,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             // This is static, so it is reset on every run. Every helper below reads the current
             // item through it.
             CurrentRecord = 0;
+            var totalsOnLastPageRequested = showtotalsonlastpageonly;
 
             while (!(CurrentRecord == _reportItems.Count))
             {
@@ -101,14 +104,20 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // printing it.
                 pageNo = 1;
 
-                // A consolidated arrears item changes the shared extraSettings. The change is not
-                // undone, so later items in the same run inherit the left address position and the
-                // site message.
+                // A consolidated arrears item changes the shared extraSettings. The change is
+                // undone once the item is written, so later items keep their own address position
+                // and site message.
+                var savedAddressPosition = extraSettings.AddressPosition;
+                var savedHeaderMessage = extraSettings.ContractServicesHeaderMessage;
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = PDFBase.AddressPosition.Left;
                     extraSettings.ContractServicesHeaderMessage = "Consolidated Invoice. Site: " + _reportItems[CurrentRecord].AddressName;
                 }
+
+                // Each item starts from the caller's flag. Fewer products than the limit means a
+                // single page, which then carries the totals.
+                showtotalsonlastpageonly = totalsOnLastPageRequested && !(_reportItems[CurrentRecord].Products.Count() < imaxrecordcount);
 
                 if (PDFBase.PageFormatType == PDFBase.FormatType.Email)
                 {
@@ -205,6 +214,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     AddTickets();
                 }
+                extraSettings.AddressPosition = savedAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = savedHeaderMessage;
                 CurrentRecord++;
             }
         }
@@ -587,7 +598,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         }
         private void AddTickets()
         {
-            GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
+            if (_reportItems[CurrentRecord].TicketDetails != null)
+                GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
         }
         /// <summary>
         /// Event types handled: 3 prints a skip ticket, 4 prints nothing of its own, and 6 prints a
@@ -783,9 +795,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                     table.AddCell(new Paragraph(" ", font));
                 }
 
-                // This single cell leaves the row incomplete when notes exist.
+                // The notes cell spans all four columns, so its row is complete.
                 if (!String.IsNullOrEmpty(ticket.ShortNotes))
                 {
+                    table.DefaultCell.Colspan = 4;
                     table.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, font));
                 }
 
@@ -1069,6 +1082,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     table.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
+
+                PDFDocument.Add(table);
 
                 // Skip ticket content ends here. The weighbridge ticket follows on its own page.
                 PDFDocument.NewPage();
