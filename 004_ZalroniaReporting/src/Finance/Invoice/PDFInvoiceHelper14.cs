@@ -14,6 +14,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
     public class PDFInvoiceHelper14 : PDFInvoiceBase
     {
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         public static bool ShowHeader = true;
@@ -43,6 +44,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         ExtraSettings extraSettings;
 
+        [ThreadStatic]
         public static int CurrentRecord;
 
         public PdfWriter pdfWrite;
@@ -102,8 +104,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// <param name="format">Output format</param>
         public MemoryStream GeneratePDF(string reportTitle, List<PDFInvoiceItem> reportItems, CompanyInformation sender, ExtraSettings _extraSettings, PDFBase.FormatType format)
         {
-            // These are static fields shared by every instance. Building two PDFs at once on
-            // different threads would have them overwrite each other's title, items and sender.
+            // These are static fields. The sender is kept per thread; the title is shared by
+            // every instance.
             PDFBase.ReportTitle = reportTitle;
             PDFInvoiceBase._reportItems = reportItems;
             Sender = sender;
@@ -140,11 +142,17 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             hi = TransalateImageUrlToImage(Sender.ImgHeaderUrl);
 
+            // Settings changed for a consolidated invoice are put back before each record.
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
+
             // CurrentRecord is static and is the only link between this loop and the Add* methods.
             // Each of them reads the current invoice through it, so it must not change until the
             // invoice and its tickets are finished.
             for (CurrentRecord = 0; CurrentRecord != PDFInvoiceBase._reportItems.Count; CurrentRecord++)
             {
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 switch ((int?)PDFInvoiceBase._reportItems[CurrentRecord].ItemGroupType)
                 {
                     // Only item group 67 gets special handling here. Any other value, including
@@ -152,10 +160,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                     case 67:
                         if (PDFInvoiceBase._reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
                         {
-                            // This writes into the shared extraSettings object and never resets
-                            // it. The left address position and the consolidated message carry
-                            // over to every later invoice in the same run, including ones of other
-                            // types.
+                            // This writes into the shared extraSettings object. The values are
+                            // put back at the start of the next record, so they apply only to
+                            // this invoice.
                             extraSettings.AddressPosition = PDFBase.AddressPosition.Left;
                             extraSettings.ContractServicesHeaderMessage = "Consolidated Invoice. Site: " + PDFInvoiceBase._reportItems[CurrentRecord].AddressName;
                         }
@@ -433,8 +440,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 borderTable.AddCell(cell);
 
-                // Both this box and the run message box below are written with their top at (30,
-                // 195). When both are present they are drawn over each other.
+                // This box is written with its top at (30, 195). When the run message box below
+                // is also present, it is drawn directly above this one.
                 borderTable.WriteSelectedRows(0, 3, 30, 195, canvas);
             }
             else if (!(string.IsNullOrEmpty(extraSettings.ContractServicesHeaderMessage)))
@@ -460,13 +467,19 @@ namespace Zalronia.Reporting.Finance.Invoice
             {
                 var canvas = pdfWrite.DirectContent;
                 var borderTable = PDFBase.CreateTable(new float[] { 500 }, 5.0F, 0, "none");
+                borderTable.SetTotalWidth(new float[] { 500 });
 
                 var headerCell = new PdfPCell(
                     new Phrase(PDFInvoiceBase._reportItems[CurrentRecord].InvoiceRunMessage, ug));
                 headerCell.Padding = 5;
                 borderTable.AddCell(headerCell);
 
-                borderTable.WriteSelectedRows(0, 3, 30, 195, canvas);
+                float runMessageTop = 195;
+                if (PDFInvoiceBase._reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears && !PDFInvoiceBase._reportItems[CurrentRecord].CreditNote)
+                {
+                    runMessageTop += borderTable.TotalHeight;
+                }
+                borderTable.WriteSelectedRows(0, 3, 30, runMessageTop, canvas);
             }
 
             // This adds a blank phrase to the document flow. Everything else on the invoice page
@@ -1053,11 +1066,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                     t1.AddCell(new Paragraph(" ", ifont));
                     t1.AddCell(new Paragraph(" ", ifont));
                 }
-                // The notes cell fills only one of four columns. iTextSharp leaves an incomplete
-                // last row out of the table.
+                // The notes cell fills only one of four columns, so its row is completed, as
+                // iTextSharp leaves an incomplete last row out of the table.
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
                     t1.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, ifont));
+                    t1.CompleteRow();
                 }
                 PDFDocument.Add(t1);
                 PDFDocument.Add(new Paragraph(" "));
@@ -1367,6 +1381,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     t8.AddCell(new Phrase(string.Empty, FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 }
+
+                PDFDocument.Add(t8);
 
                 // This page break closes the skip ticket before any weighbridge ticket.
                 PDFDocument.NewPage();
