@@ -15,8 +15,10 @@ namespace Zalronia.Reporting.Finance.Invoice
 {
     public class PDFInvoiceHelper15 : PDFInvoiceBase
     {
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private ExtraSettings extraSettings;
+        [ThreadStatic]
         public static int CurrentRecord;
         public int pageNo = 1;
         private BaseColor _cellShadeColour = new BaseColor(220, 210, 255);
@@ -71,8 +73,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         /// <summary>
         /// Renders every report item into one PDF and returns the stream rewound to the start.
-        /// Sender and CurrentRecord are static, so two instances generating at the same time
-        /// overwrite each other's values. The format argument is not read here.
+        /// Sender and CurrentRecord are kept per thread, so two instances generating at the same
+        /// time on different threads keep their own values. The format argument is not read here.
         /// </summary>
         public System.IO.MemoryStream GeneratePDF(string reportTitle, List<PDFInvoiceItem> reportItems, CompanyInformation sender, ExtraSettings _extraSettings, FormatType format, bool? blnIncInternal)
         {
@@ -150,13 +152,17 @@ namespace Zalronia.Reporting.Finance.Invoice
             // index from an earlier run. If it started past the end, the != test at the loop head
             // would never be met.
             PDFInvoiceHelper15.CurrentRecord = 0;
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             // Walks every report item in turn, and each item becomes one invoice or credit note.
-            // CurrentRecord is static, so every instance of this class shares it. The helper
+            // CurrentRecord is static, so every instance on this thread shares it. The helper
             // methods read the current item through it, so it has to stay on the item being drawn
             // until that item's pages and tickets are finished.
             while (!(CurrentRecord == _reportItems.Count))
             {
                 pageNo = 1;
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 //Add and if all invoices are cosolidated invoices.
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
@@ -1799,16 +1805,16 @@ namespace Zalronia.Reporting.Finance.Invoice
                 headerOne.SetWidths(new float[] { 20, 20, 20, 20 });
                 // transactionItemTop is used as the fallback for SIC code, unit and SIC
                 // description. If the ticket's own value is empty and there are no transaction
-                // items, it is null and reading it throws.
+                // items, it is null and these cells are left empty.
                 var transactionItemTop = ticket.TransactionItems.FirstOrDefault();
 
                 headerOne.AddCell(new Phrase("SIC CODE", bold));
-                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).SicCode) ? ((TransactionItemOut)ticket).SicCode : transactionItemTop.SicCode, normal));
+                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).SicCode) ? ((TransactionItemOut)ticket).SicCode : transactionItemTop?.SicCode, normal));
                 headerOne.AddCell(new Phrase("UNIT", bold));
-                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).UnitofSale) ? ((TransactionItemOut)ticket).UnitofSale : transactionItemTop.UnitofSale, normal));
+                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).UnitofSale) ? ((TransactionItemOut)ticket).UnitofSale : transactionItemTop?.UnitofSale, normal));
 
                 headerOne.AddCell(new Phrase("SIC DESCRIPTION", bold));
-                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).SicDescription) ? ((TransactionItemOut)ticket).SicDescription : transactionItemTop.SicDescription, normal));
+                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).SicDescription) ? ((TransactionItemOut)ticket).SicDescription : transactionItemTop?.SicDescription, normal));
 
                 //hauliers
                 Paragraph p = new Paragraph("HAULIER NO", bold);
@@ -1830,14 +1836,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                 headerOne.AddCell(new Phrase(((TransactionItemOut)ticket).GrossWeight.HasValue ? Convert.ToDecimal(((TransactionItemOut)ticket).GrossWeight).ToString("0") : "0", normal));
 
                 headerOne.AddCell(new Paragraph("TIME ON SITE", bold));
-                // TimeOnSite and TimeOffSite are strings parsed with the current culture. "hh" is
-                // a 12-hour clock with no AM/PM marker.
-                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).TimeOnSite) ? Convert.ToDateTime(((TransactionItemOut)ticket).TimeOnSite).ToString("dd/MM/yyyy hh:mm") : "", normal));
+                // TimeOnSite and TimeOffSite are strings parsed with the current culture. "HH" is
+                // a 24-hour clock.
+                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).TimeOnSite) ? Convert.ToDateTime(((TransactionItemOut)ticket).TimeOnSite).ToString("dd/MM/yyyy HH:mm") : "", normal));
                 headerOne.AddCell(new Paragraph("TARE", grayBold));
                 headerOne.AddCell(new Phrase(((TransactionItemOut)ticket).TareWeight.HasValue ? Convert.ToDecimal(((TransactionItemOut)ticket).TareWeight).ToString("0") : "0", normal));
 
                 headerOne.AddCell(new Paragraph("TIME OFF SITE", bold));
-                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).TimeOffSite) ? Convert.ToDateTime(((TransactionItemOut)ticket).TimeOffSite).ToString("dd/MM/yyyy hh:mm") : "", normal));
+                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).TimeOffSite) ? Convert.ToDateTime(((TransactionItemOut)ticket).TimeOffSite).ToString("dd/MM/yyyy HH:mm") : "", normal));
                 headerOne.AddCell(new Paragraph("NET WEIGHT", grayBold));
                 headerOne.AddCell(new Phrase(((TransactionItemOut)ticket).NetWeight.HasValue ? Convert.ToDecimal(((TransactionItemOut)ticket).NetWeight).ToString("0") : "0", normal));
 
@@ -1937,7 +1943,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     cashsale2_Totals.AddCell(new Phrase("", normal));
 
                     cashsale2_Totals.DefaultCell.Colspan = 1;
-                    cashsale2_Totals.AddCell(new Phrase("Rate Per " + (!string.IsNullOrEmpty(((TransactionItemOut)ticket).UnitofSale) ? ((TransactionItemOut)ticket).UnitofSale : transactionItemTop.UnitofSale), titleFont));
+                    cashsale2_Totals.AddCell(new Phrase("Rate Per " + (!string.IsNullOrEmpty(((TransactionItemOut)ticket).UnitofSale) ? ((TransactionItemOut)ticket).UnitofSale : transactionItemTop?.UnitofSale), titleFont));
                     cashsale2_Totals.AddCell(new Phrase(""));
                     cashsale2_Totals.AddCell(new Phrase(""));
                     cashsale2_Totals.AddCell(new Phrase(""));
@@ -2290,7 +2296,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 headerleftTable.AddCell(VatHeader);
                 headerleftTable.AddCell(VatValue);
 
-                PdfPCell RatePer = new PdfPCell(new Phrase("RATE PER " + (!string.IsNullOrEmpty(((TransactionItemOut)ticket).UnitofSale) ? ((TransactionItemOut)ticket).UnitofSale : transactionItemTop.UnitofSale), bold));
+                PdfPCell RatePer = new PdfPCell(new Phrase("RATE PER " + (!string.IsNullOrEmpty(((TransactionItemOut)ticket).UnitofSale) ? ((TransactionItemOut)ticket).UnitofSale : transactionItemTop?.UnitofSale), bold));
                 RatePer.HorizontalAlignment = Element.ALIGN_LEFT;
                 RatePer.BorderWidth = 0;
                 headerleftTable.AddCell(RatePer);
@@ -2445,6 +2451,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // A single notes cell leaves that row short of four cells, and iText drops an
                     // incomplete last row unless the table is told to complete it.
                     firstTable.AddCell(new Paragraph("Notes: " + ((TransactionItemOut)ticket).ShortNotes, normal));
+                    firstTable.CompleteRow();
                 }
 
                 PDFDocument.Add(firstTable);
@@ -2455,7 +2462,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 thirdTable.SetWidths(new float[] { 50, 50 });
                 thirdTable.AddCell(new Phrase("Account Address:", bold));
                 thirdTable.AddCell(new Phrase("Delivery Address:", bold));
-                thirdTable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}", 
+                thirdTable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", 
                     ((TransactionItemOut)ticket).AccountNo, 
                     ((TransactionItemOut)ticket).AccountAddressLine1, 
                     ((TransactionItemOut)ticket).AccountAddressLine2, 
@@ -2464,7 +2471,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     ((TransactionItemOut)ticket).AccountAddressPostcode), 
                     normal));
 
-                thirdTable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", 
+                thirdTable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", 
                     ((TransactionItemOut)ticket).AddressNo, 
                     ((TransactionItemOut)ticket).AddressName, 
                     ((TransactionItemOut)ticket).AddressLine1, 
@@ -2744,7 +2751,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     ((TransactionItemOut)ticket).AccountAddressPostcode),
                     TableDataFont));
 
-                eighthTable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
+                eighthTable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                     ((TransactionItemOut)ticket).AddressNo,
                     ((TransactionItemOut)ticket).AddressName,
                     ((TransactionItemOut)ticket).AddressLine1,
@@ -2819,6 +2826,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     eleventhTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
+                PDFDocument.Add(eleventhTable);
                 PDFDocument.NewPage();
 
                 //Add a weighbridge ticket if anything is in the net value
