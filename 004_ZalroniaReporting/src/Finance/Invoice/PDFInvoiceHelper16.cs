@@ -20,15 +20,17 @@ namespace Zalronia.Reporting.Finance.Invoice
     {
         /// <summary>
         /// These members are static, so every instance shares them. Sender and CurrentRecord are
-        /// overwritten by each GeneratePDF call.
+        /// kept per thread and set by each GeneratePDF call on that thread.
         /// </summary>
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private string _advanceHighlightColor = "#E2E2E2";
 
         private iTextSharp.text.BaseColor _cellShadeColour = new iTextSharp.text.BaseColor(220, 210, 255);
         private PDFInvoiceBase.ExtraSettings extraSettings;
+        [ThreadStatic]
         public static int CurrentRecord;
         public PdfWriter pdfWrite;
 
@@ -129,13 +131,17 @@ namespace Zalronia.Reporting.Finance.Invoice
             // is null, no logo is drawn.
             hi = TransalateImageUrlToImage(Sender.ImgHeaderUrl);
             CurrentRecord = 0;
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             // CurrentRecord is the shared index that every Add... method reads. It has to stay in
             // step with this loop, and it is reset to 0 on each run.
             while (CurrentRecord != PDFInvoiceBase._reportItems.Count)
             {
                 // Consolidated arrears records change the shared extraSettings: the address goes
-                // left, and the header message names the site. These values stay set for every
-                // later record in the same run.
+                // left, and the header message names the site. Both are put back before each
+                // record, so they apply to that record only.
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 if (PDFInvoiceBase._reportItems[CurrentRecord].ItemGroupType == 'C' && PDFInvoiceBase._reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = AddressPosition.Left;
@@ -740,6 +746,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 if(!String.IsNullOrEmpty(ticket.ShortNotes))
                 {
                     mainDetailsTable.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, f2));
+                    mainDetailsTable.CompleteRow();
                 }
 
                 PDFDocument.Add(mainDetailsTable);
@@ -925,6 +932,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 else
                     tablePhoto.AddCell(new Phrase("",
                         iTextSharp.text.FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
+                PDFDocument.Add(tablePhoto);
                 PDFDocument.NewPage();
             }
             catch (Exception ex)
@@ -1240,8 +1248,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new iTextSharp.text.Phrase(binsonsite, font));
             table.AddCell(new iTextSharp.text.Phrase(visits, font));
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
-            // Collections per month drop a ".00" suffix, so "4.00" shows as "4".
-            table.AddCell(new iTextSharp.text.Phrase(collectionPerMonth.ToString().Replace(".00", ""), font));
+            // Whole collection counts drop their decimals, so "4.00" shows as "4".
+            table.AddCell(new iTextSharp.text.Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), font));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
 
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
@@ -1291,10 +1299,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // Whole quantities lose their decimal part, so "3.000" becomes "3" and "1.00"
                 // becomes "1". Values such as "1.50" are left as they are. The three-zero check
                 // runs first, so "3.000" is not cut down to "30".
-                if (qty.Contains(".000"))
-                    qty = qty.Replace(".000", "");
-                else if (qty.Contains(".00"))
-                    qty = qty.Replace(".00", "");
+                if (qty.EndsWith(".000"))
+                    qty = qty.Substring(0, qty.Length - 4);
+                else if (qty.EndsWith(".00"))
+                    qty = qty.Substring(0, qty.Length - 3);
 
                 productTable.AddCell(new Phrase(qty, PDFBase.TableRowFont));
                 productTable.AddCell(new Phrase("Site Address: " + product.CollectionAddressName, PDFBase.TableRowFont));
@@ -1351,10 +1359,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 productTable.AddCell(new Phrase(product.TicketNo, PDFBase.TableRowFont));
 
                 string qty = product.Qty.ToString();
-                if (qty.Contains(".000"))
-                    qty = qty.Replace(".000", "");
-                else if (qty.Contains(".00"))
-                    qty = qty.Replace(".00", "");
+                if (qty.EndsWith(".000"))
+                    qty = qty.Substring(0, qty.Length - 4);
+                else if (qty.EndsWith(".00"))
+                    qty = qty.Substring(0, qty.Length - 3);
 
                 productTable.AddCell(new Phrase(qty, PDFBase.TableRowFont));
                 productTable.AddCell(new Phrase("Site Address: " + product.CollectionAddressName, PDFBase.TableRowFont));
@@ -1405,10 +1413,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 productTable.AddCell(new Phrase(product.TicketNo, PDFBase.TableRowFont));
 
                 string qty = product.Qty.ToString();
-                if (qty.Contains(".000"))
-                    qty = qty.Replace(".000", "");
-                else if (qty.Contains(".00"))
-                    qty = qty.Replace(".00", "");
+                if (qty.EndsWith(".000"))
+                    qty = qty.Substring(0, qty.Length - 4);
+                else if (qty.EndsWith(".00"))
+                    qty = qty.Substring(0, qty.Length - 3);
 
                 productTable.AddCell(new Phrase(qty, PDFBase.TableRowFont));
                 productTable.AddCell(new Phrase("Site Address: " + product.CollectionAddressName, PDFBase.TableRowFont));
@@ -1460,10 +1468,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 productTable.AddCell(new Phrase(product.TicketNo, PDFBase.TableRowFont));
 
                 string qty = product.Qty.ToString();
-                if (qty.Contains(".000"))
-                    qty = qty.Replace(".000", "");
-                else if (qty.Contains(".00"))
-                    qty = qty.Replace(".00", "");
+                if (qty.EndsWith(".000"))
+                    qty = qty.Substring(0, qty.Length - 4);
+                else if (qty.EndsWith(".00"))
+                    qty = qty.Substring(0, qty.Length - 3);
 
                 productTable.AddCell(new Phrase(qty, PDFBase.TableRowFont));
                 productTable.AddCell(new Phrase("Site Address: " + product.CollectionAddressName, PDFBase.TableRowFont));
