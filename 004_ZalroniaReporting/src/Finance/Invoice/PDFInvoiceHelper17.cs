@@ -22,15 +22,17 @@ namespace Zalronia.Reporting.Finance.Invoice
     public class PDFInvoiceHelper17 : PDFInvoiceBase
     {
         /// <summary>
-        /// Sender and CurrentRecord are static, so every instance shares them. Generating two
-        /// documents at once would interleave their records and sender details.
+        /// Sender and CurrentRecord are kept per thread, so two documents generated at once on
+        /// different threads keep their own record index and sender details.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
         ExtraSettings extraSettings;
         /// <summary>
         /// CurrentRecord indexes _reportItems. Every Add* method reads the current record through
         /// it, so it must point at the record being drawn before any of them is called.
         /// </summary>
+        [ThreadStatic]
         public static int CurrentRecord = 0;
         public PdfWriter pdfWrite;
         /// <summary>
@@ -165,6 +167,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             // Starts at the first record. The loop ends when CurrentRecord equals the item count,
             // so an empty list produces a document with no pages written by this method.
             CurrentRecord = 0;
+            var originalAddressPosition = extraSettings.AddressPosition;
+            var originalContractServicesHeaderMessage = extraSettings.ContractServicesHeaderMessage;
 
             while (CurrentRecord != _reportItems.Count)
             {
@@ -172,8 +176,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // of every invoice in the batch.
                 pageNo = 1;
                 // For consolidated arrears records, the shared extraSettings object is changed
-                // here. The left address position and the site message then stay set for every
-                // later record in the same call, not just this one.
+                // here. The left address position and the site message are put back to their
+                // original values at the start of every record, so they apply to this one only.
+                extraSettings.AddressPosition = originalAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = originalContractServicesHeaderMessage;
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = AddressPosition.Left;
@@ -450,6 +456,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         private void AddMessageBoxes()
         {
             PdfContentByte cb = pdfWrite.DirectContent;
+            float invoiceMessageTop = 187;
 
             if (_reportItems[CurrentRecord].CreditNote && !string.IsNullOrEmpty(_reportItems[CurrentRecord].CreditReason))
             {
@@ -463,7 +470,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 // Only row 0, the single label/value row, is written, with its top-left corner at
                 // (40, 190).
-                message.WriteSelectedRows(0, 1, 40, 190, cb);
+                invoiceMessageTop = Math.Min(invoiceMessageTop, message.WriteSelectedRows(0, 1, 40, 190, cb));
             }
 
             // The contract box takes priority. The plain contract services message box is drawn
@@ -509,7 +516,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 message.AddCell(new Phrase("Invoice Message", TableContentFontBold));
                 message.AddCell(new Phrase(_reportItems[CurrentRecord].InvoiceRunMessage, TableContentFont));
 
-                message.WriteSelectedRows(0, 1, 40, 187, cb);
+                message.WriteSelectedRows(0, 1, 40, invoiceMessageTop, cb);
             }
 
             //Blank line to add between message boxes and column headers
@@ -844,6 +851,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
                     tablecolumns.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, CellFont));
+                    tablecolumns.CompleteRow();
                 }
 
                 PDFDocument.Add(tablecolumns);
