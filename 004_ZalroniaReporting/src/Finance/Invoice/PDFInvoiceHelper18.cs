@@ -24,9 +24,10 @@ namespace Zalronia.Reporting.Finance.Invoice
         #region "Variables"
 
         /// <summary>
-        /// Static, so every instance shares it. GeneratePDF overwrites it, and the ticket footers
-        /// read it back.
+        /// Static per thread, so every instance on the thread shares it. GeneratePDF overwrites it,
+        /// and the ticket footers read it back.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         private ExtraSettings extraSettings;
@@ -37,9 +38,10 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// <summary>
         /// Static index of the record being drawn. Every Add* method reads
         /// _reportItems[CurrentRecord], so it must only change at the end of each pass of the loop
-        /// in GenerateReportData. Being static, two helpers running at the same time would share
-        /// it.
+        /// in GenerateReportData. It is kept per thread, so two helpers running at the same time
+        /// on different threads do not share it.
         /// </summary>
+        [ThreadStatic]
         public static int CurrentRecord = 0;
         public PdfWriter pdfWrite;
         /// <summary>
@@ -143,13 +145,18 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             //Generate each individual data items.
             CurrentRecord = 0;
+            var startAddressPosition = extraSettings.AddressPosition;
+            var startHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             // Compares for equality rather than less-than. CurrentRecord starts at 0 and rises by
             // exactly 1 per pass, so it stops after the last record. An empty list draws nothing.
             while (!(CurrentRecord == _reportItems.Count))
             {
+                extraSettings.AddressPosition = startAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = startHeaderMessage;
+
                 // A consolidated arrears record (group type 'C') switches the address to the left
                 // and sets a site header message. Both are written onto the shared extraSettings
-                // object, so they carry over to every later record in the same run.
+                // object and are reset to their starting values at the start of each record.
                 if ((_reportItems[CurrentRecord].ItemGroupType ?? default(char)) == 'C' && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = AddressPosition.Left;
@@ -877,10 +884,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
 
                 // Notes add a single cell. iText leaves an incomplete last row unrendered unless
-                // it is completed, so the notes may not appear.
+                // it is completed, so the row is completed here.
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
                     tb.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, TableDataFont));
+                    tb.CompleteRow();
                 }
 
 
@@ -1120,8 +1128,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(tf);
 
                 PDFDocument.Add(new Paragraph(" "));
-                // The photo table is filled but not added to the document, so the photos do not
-                // print on this ticket.
+                // The photo table is filled and added to the document before the page break.
                 PdfPTable tg = CreateTable(new float[] { 50, 50, }, 4, 0, "none");
                 tg.SetWidths(new float[] { 50, 50 });
                 tg.AddCell(new Phrase("Photo 1: ", TableDataFontBold));
@@ -1143,6 +1150,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     tg.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
+                PDFDocument.Add(tg);
                 PDFDocument.NewPage();
             }
             catch (Exception ex)
@@ -1611,9 +1619,9 @@ namespace Zalronia.Reporting.Finance.Invoice
 
 
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
-            // Drops ".00" from the text, so 4.00 prints as "4". Other decimals keep their text,
+            // Whole counts drop their decimals, so 4.00 prints as "4". Other decimals keep their text,
             // for example 4.50.
-            table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), tableContentFont));
+            table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), tableContentFont));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
 
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
