@@ -16,8 +16,10 @@ namespace Zalronia.Reporting.Finance.Invoice
     /// </summary>
     public class PDFInvoiceHelper19 : PDFInvoiceBase
     {
+        [ThreadStatic]
         public static CompanyInformation Sender;  //SenderAddress
         private ExtraSettings extraSettings;
+        [ThreadStatic]
         public static int CurrentRecord;
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
@@ -106,16 +108,20 @@ namespace Zalronia.Reporting.Finance.Invoice
             hi = TransalateImageUrlToImage(Sender.ImgHeaderUrl);
             // CurrentRecord is a static field, and every Add* and row method reads
             // _reportItems[CurrentRecord]. It must stay on the current record until that record's
-            // pages and tickets are finished. Because it is static, all instances share it, so two
-            // helpers generating at once would overwrite each other's position.
+            // pages and tickets are finished. It is kept per thread, so two helpers generating at
+            // once on different threads keep their own position.
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             for (CurrentRecord = 0; CurrentRecord != _reportItems.Count; CurrentRecord++)
             {
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 //Checked for ConsolidatedArrears
                  if (_reportItems[CurrentRecord].ItemGroupType == (int)'C' && _reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
                 {
                     // This writes onto the shared extraSettings object, not onto the item. The
-                    // left address position and the header message therefore stay in force for
-                    // every later record in the same run, including ordinary invoices.
+                    // values are reset at the start of each record, so they apply to this record
+                    // only.
                     extraSettings.AddressPosition = PDFBase.AddressPosition.Left;
                     extraSettings.ContractServicesHeaderMessage = "Consolidated Invoice. Site: " + _reportItems[CurrentRecord].AddressName;                    
                 }
@@ -766,10 +772,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                     header.AddCell(new Paragraph(" ", fnt));
                     header.AddCell(new Paragraph(" ", fnt));
                 }
-                // The notes cell is a lone fifth cell, so it starts a row that is not completed.
+                // The notes cell is a lone fifth cell, so its row is completed with blank cells.
                 if (!String.IsNullOrEmpty(ticket.ShortNotes))
                 {
                     header.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, fnt));
+                    header.CompleteRow();
                 }
                 PDFDocument.Add(header);
 
@@ -788,7 +795,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                                                             ticket.AccountAddressLine3,
                                                             ticket.AccountAddressLine4,
                                                             ticket.AccountAddressPostcode), fnt));
-                toAndFrom.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
+                toAndFrom.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                                                             ticket.AddressNo,
                                                             ticket.AddressName,
                                                             ticket.AddressLine1,
@@ -936,7 +943,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                                                             ticket.AccountAddressLine3,
                                                             ticket.AccountAddressLine4,
                                                             ticket.AccountAddressPostcode), TableDataFont));
-                toAndFrom.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
+                toAndFrom.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                                                             ticket.AddressNo,
                                                             ticket.AddressName,
                                                             ticket.AddressLine1,
@@ -1183,7 +1190,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                                                             ticket.AccountAddressLine3,
                                                             ticket.AccountAddressLine4,
                                                             ticket.AccountAddressPostcode), TableDataFont));
-                toAndFrom.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
+                toAndFrom.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                                                             ticket.AddressNo,
                                                             ticket.AddressName,
                                                             ticket.AddressLine1,
@@ -1428,9 +1435,9 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(binsonsite, fnt1));
             table.AddCell(new Phrase(visits, fnt1));
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
-            // This drops a trailing ".00" from the string form. For example, 4.00 prints as "4",
+            // Whole counts drop their decimals. For example, 4.00 prints as "4",
             // while 4.50 stays "4.50".
-            table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), fnt1));
+            table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), fnt1));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
             table.AddCell(new Phrase(String.Format("{0:C}", unitprice), fnt1));
