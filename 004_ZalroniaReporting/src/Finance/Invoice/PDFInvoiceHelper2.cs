@@ -20,18 +20,20 @@ namespace Zalronia.Reporting.Finance.Invoice
     public class PDFInvoiceHelper2 : PDFInvoiceBase
     {
         /// <summary>
-        /// These static fields are shared by every instance in the process. Sender and
-        /// CurrentRecord are overwritten by each GeneratePDF call, so instances that run at the
-        /// same time see each other's values.
+        /// ShowHeader and ShowFooter are shared by every instance in the process. Sender and
+        /// CurrentRecord are kept per thread, so each GeneratePDF call overwrites them only for
+        /// its own thread.
         /// </summary>
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private ExtraSettings extraSettings;
         /// <summary>
         /// This indexes _reportItems for every drawing method. It is reset to 0 at the start of
         /// GenerateReportData and moves on only after a record's pages and tickets are complete.
         /// </summary>
+        [ThreadStatic]
         public static int CurrentRecord = 0;
         public PdfWriter pdfWrite;
         public static int maxRecordCount = 29;
@@ -98,6 +100,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             // The logo is loaded once per document and reused on every invoice page and ticket
             // header. When it is null, the logo is skipped on both.
             hi = TransalateImageUrlToImage(Sender.ImgHeaderUrl);
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             CurrentRecord = 0;
             while (CurrentRecord != _reportItems.Count)
             {
@@ -112,9 +116,10 @@ namespace Zalronia.Reporting.Finance.Invoice
 
 
 
-                // A consolidated arrears invoice changes the shared extraSettings. The changed
-                // values carry over to every later record in this run, because nothing shown
-                // restores them.
+                // A consolidated arrears invoice changes the shared extraSettings. The values
+                // are restored here for each record, so the changes apply to that record only.
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 if (item.ItemGroupType == 'C' && item.InvType == InvoiceType.Arrears)
                 {
 
@@ -162,11 +167,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                             // Each product costs one line per started ten characters of its order
                             // number, because the order number column wraps at about that width.
                             // An order number of 23 characters costs ceil(23 / 10) = 3 lines, and
-                            // an empty one costs 0. The check runs after the item is counted, so
+                            // an empty one still costs 1. The check runs after the item is counted, so
                             // the last item on a page can push the total past the budget. A page
                             // always takes at least one item, so the loop cannot stall on an item
                             // that is taller than the whole budget.
-                            extraLinesThisPage += (int)Math.Ceiling((double)mainPage[i].OrderNo.Length / width);
+                            extraLinesThisPage += Math.Max(1, (int)Math.Ceiling((double)mainPage[i].OrderNo.Length / width));
                             i = i + 1;
 
                             if (i == mainPage.Count())
@@ -708,7 +713,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         private void AddTickets()
         {
             var headerItems = _reportItems[CurrentRecord].TicketDetails;
-            GenerateTickets(headerItems);
+            if (headerItems != null)
+                GenerateTickets(headerItems);
 
         }
 
@@ -821,8 +827,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 partiesTable.AddCell(new Phrase("Account Address:", FontFactory.GetFont("Helvetica", 9f, Font.BOLD, BaseColor.BLACK)));
                 partiesTable.AddCell(new Phrase("Delivery Address:", FontFactory.GetFont("Helvetica", 9f, Font.BOLD, BaseColor.BLACK)));
-                partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}", ticket.AccountName, ticket.AccountAddressLine1, ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4, ticket.AccountAddressPostcode), FontFactory.GetFont("Helvetica", 9f, Font.NORMAL, BaseColor.BLACK)));
-                partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}", ticket.DeliveryAddressName, ticket.DeliveryAddressLine1, ticket.DeliveryAddressLine2, ticket.DeliveryAddressLine3, ticket.DeliveryAddressLine4, ticket.DeliveryAddressPostcode), FontFactory.GetFont("Helvetica", 9f, Font.NORMAL, BaseColor.BLACK)));
+                partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AccountName, ticket.AccountAddressLine1, ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4, ticket.AccountAddressPostcode), FontFactory.GetFont("Helvetica", 9f, Font.NORMAL, BaseColor.BLACK)));
+                partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.DeliveryAddressName, ticket.DeliveryAddressLine1, ticket.DeliveryAddressLine2, ticket.DeliveryAddressLine3, ticket.DeliveryAddressLine4, ticket.DeliveryAddressPostcode), FontFactory.GetFont("Helvetica", 9f, Font.NORMAL, BaseColor.BLACK)));
 
 
 
@@ -987,7 +993,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 partiesTable.AddCell(new Phrase("Account Address:", TableDataFontBold));
                 partiesTable.AddCell(new Phrase("Delivery Address:", TableDataFontBold));
                 partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AccountNo, ticket.AccountAddressLine1, ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4, ticket.AccountAddressPostcode), TableDataFont));
-                partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AddressNo,ticket.AddressName, ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), TableDataFont));
+                partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ticket.AddressNo,ticket.AddressName, ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), TableDataFont));
 
                 PDFDocument.Add(partiesTable);
 
@@ -1071,6 +1077,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
 
 
+                PDFDocument.Add(imagesTable);
                 PDFDocument.NewPage();
 
                 #endregion
@@ -1118,8 +1125,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 partiesTable.AddCell(new Phrase("Account Address:", normalFont));
                 partiesTable.AddCell(new Phrase("Delivery Address:", normalFont));
-                partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}", ticket.AccountNo, ticket.AccountAddressLine1, ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4, ticket.AccountAddressPostcode), contentFont));
-                partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",ticket.AddressNo, ticket.AddressName, ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), contentFont));
+                partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AccountNo, ticket.AccountAddressLine1, ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4, ticket.AccountAddressPostcode), contentFont));
+                partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",ticket.AddressNo, ticket.AddressName, ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), contentFont));
 
                 PDFDocument.Add(partiesTable);
 
@@ -1501,7 +1508,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 partiesTable.AddCell(new Phrase("Account Address:", TableDataFontBold));
                 partiesTable.AddCell(new Phrase("Delivery Address:", TableDataFontBold));
                 partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AccountNo, ticket.AccountAddressLine1, ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4, ticket.AccountAddressPostcode), TableDataFont));
-                partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AddressNo,ticket.AddressName, ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), TableDataFont));
+                partiesTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ticket.AddressNo,ticket.AddressName, ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), TableDataFont));
 
                 PDFDocument.Add(partiesTable);
 
