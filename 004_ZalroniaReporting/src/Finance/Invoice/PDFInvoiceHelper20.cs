@@ -15,9 +15,11 @@ namespace Zalronia.Reporting.Finance.Invoice
 {
     public class PDFInvoiceHelper20 : PDFInvoiceBase
     {
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private PDFInvoiceBase.ExtraSettings extraSettings;
 
+        [ThreadStatic]
         public static int CurrentRecord;
         public PdfWriter pdfWrite;
         public static bool ShowHeader = true;
@@ -98,6 +100,11 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             CurrentRecord = 0;
 
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
+            var defaultAttachTickets = PDFBase.AttachTickets;
+            var defaultAttachTicketsGlobal = PDFBase.AttachTicketsGlobal;
+
             // One pass of this loop writes one invoice or credit note. CurrentRecord is static and
             // is read by every helper in this class, so it must only move forward at the end of
             // the loop.
@@ -108,6 +115,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     extraSettings.AddressPosition = PDFBase.AddressPosition.Left;
                     extraSettings.ContractServicesHeaderMessage = "Consolidated Invoice. Site: " + _reportItems[CurrentRecord].AddressName;
+                }
+                else
+                {
+                    extraSettings.AddressPosition = defaultAddressPosition;
+                    extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 }
 
                 if (PDFBase.PageFormatType == PDFBase.FormatType.Email)
@@ -354,6 +366,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                     PDFBase.AttachTickets = false;
                     PDFBase.AttachTicketsGlobal = true;
                 }
+                else
+                {
+                    PDFBase.AttachTickets = defaultAttachTickets;
+                    PDFBase.AttachTicketsGlobal = defaultAttachTicketsGlobal;
+                }
 
                 //Work out the number of pages in before we output the data
                 while (maxsubrowLengthIndex < _items.Count)
@@ -511,6 +528,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                 if (PDFBase.AttachTickets || PDFBase.AttachTicketsGlobal) { AddTickets(); }
                 CurrentRecord++;
             }
+
+            PDFBase.AttachTickets = defaultAttachTickets;
+            PDFBase.AttachTicketsGlobal = defaultAttachTicketsGlobal;
 
         }
 
@@ -1125,10 +1145,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
 
                 // A notes cell makes the row incomplete. iTextSharp skips an incomplete last row
-                // unless it is completed.
+                // unless it is completed, so it is completed here.
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
                     tblTicket.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, font));
+                    tblTicket.CompleteRow();
                 }
 
                 PDFDocument.Add(tblTicket);
@@ -1442,7 +1463,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     tblDeliveryTo.SetWidths(new float[] { 50f, 50f });
 
 
-                    // The photo table is built but never added to the document.
+                    // The photo table is built and added to the document before the page break.
                     if (ticket.Photo1 != null)
                     {
                         tblDeliveryTo.AddCell(new Phrase("Photo 1: ", TableDataFontBold));
@@ -1457,6 +1478,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                     }
 
+                    PDFDocument.Add(tblDeliveryTo);
                     PDFDocument.NewPage();
                 }
             }
@@ -2234,9 +2256,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                         else { tempTicketNo = child.ItemNotes; }
 
 
-                        // TicketNo is read without a null check here, while the pagination pass
-                        // allows an empty one.
-                        if (!child.TicketNo.Contains("Tickets"))
+                        // A null or empty TicketNo takes the single-ticket layout here.
+                        if (string.IsNullOrEmpty(child.TicketNo) || !child.TicketNo.Contains("Tickets"))
                         {
                             MasterTable.AddCell(new Phrase(string.Format("{0}{1} - {2} - {3}\r\n{4}\r\n{5}\r\n{6}",
                               child.EventItemTypeId == 7 ? "" : "Ticket: " + child.TicketNo + ", ", child.UnitDesc, child.ProductName, child.WasteTypeDesc,
@@ -2255,7 +2276,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     else
                     {
                         //Normal Service charged line 
-                        if (!child.TicketNo.Contains("Tickets"))
+                        if (string.IsNullOrEmpty(child.TicketNo) || !child.TicketNo.Contains("Tickets"))
                         {
                             if (child.EventTypeId == 10 && !string.IsNullOrEmpty(extraSettings.ProductDescriptionTradePayByWeight))
                             {
