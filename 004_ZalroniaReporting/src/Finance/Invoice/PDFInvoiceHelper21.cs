@@ -13,10 +13,12 @@ namespace Zalronia.Reporting.Finance.Invoice
 {
     public class PDFInvoiceHelper21 : PDFInvoiceBase
     {
+        [ThreadStatic]
         public static CompanyInformation Sender = null;
 
         private ExtraSettings extraSettings;
 
+        [ThreadStatic]
         public static int CurrentRecord = 0;
 
         public PdfWriter pdfWrite;
@@ -82,8 +84,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// </summary>
         public MemoryStream GeneratePDF(string reportTitle, List<PDFInvoiceBase.PDFInvoiceItem> reportItems, CompanyInformation sender, ExtraSettings _extraSettings, PDFBase.FormatType format)
         {
-            // ReportTitle, Sender and CurrentRecord are static, so two helpers rendering at the
-            // same time share and overwrite them.
+            // ReportTitle is static, so two helpers rendering at the same time share and overwrite
+            // it; Sender and CurrentRecord are kept per thread.
             PDFBase.ReportTitle = reportTitle;
             _reportItems = reportItems;
             Sender = sender;
@@ -121,14 +123,18 @@ namespace Zalronia.Reporting.Finance.Invoice
             hi = TransalateImageUrlToImage(Sender.ImgHeaderUrl);
             ei = TransalateImageUrlToImage(Sender.ImgSubFooterUrl);
             CurrentRecord = 0;
+            var originalAddressPosition = extraSettings.AddressPosition;
+            var originalContractServicesHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             // CurrentRecord is the shared cursor that every Add* method reads to find the item it
             // is drawing, so it must only change at the end of this loop body.
             while (CurrentRecord != _reportItems.Count)
             {
                 invoiceNo = Convert.ToString(_reportItems[CurrentRecord].InvoiceId);
-                // A consolidated arrears item rewrites the shared settings; because extraSettings
-                // is not reset here, the left address position and this header message carry over
-                // to every later item in the same run.
+                extraSettings.AddressPosition = originalAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = originalContractServicesHeaderMessage;
+                // A consolidated arrears item rewrites the shared settings for that item only; the
+                // original address position and header message are put back before each item and
+                // at the end of the run.
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = PDFBase.AddressPosition.Left;
@@ -169,6 +175,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                             ProductName = p.Key.ProductName,
                             Qty = p.Sum(c => c.Qty),
                             Unit = p.Key.Unit,
+                            UnitPrice = p.Key.UnitPrice,
                             Net = p.Sum(c => c.Net),
                             ItemNotes = p.First().ItemNotes,
                             BatchNotes = p.First().BatchNotes
@@ -185,6 +192,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                             ProductName = p.Key.ProductName,
                             Qty = p.Sum(c => c.Qty),
                             Unit = p.Key.Unit,
+                            UnitPrice = p.Key.UnitPrice,
                             Net = p.Sum(c => c.Net),
                             ItemNotes = p.First().ItemNotes,
                             BatchNotes = p.First().BatchNotes
@@ -248,6 +256,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 CurrentRecord++;
             }
+            extraSettings.AddressPosition = originalAddressPosition;
+            extraSettings.ContractServicesHeaderMessage = originalContractServicesHeaderMessage;
         }
 
         /// <summary>
@@ -1592,12 +1602,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 miscInfo.AddCell(new Phrase(string.Format("{0}", itemExchangeQuantity), _font1));
 
                 miscInfo.AddCell(new Phrase("Time on site:", _font1Bold));
-                // Times are parsed and shown as dd/MM/yyyy with a 12-hour hh:mm; a value that does
+                // Times are parsed and shown as dd/MM/yyyy with a 24-hour HH:mm; a value that does
                 // not convert prints as blank.
-                miscInfo.AddCell(new Phrase(string.Format("{0:dd/MM/yyyy hh:mm}", ticket.TimeOnSite.ToNullDateTime()), _font1));
+                miscInfo.AddCell(new Phrase(string.Format("{0:dd/MM/yyyy HH:mm}", ticket.TimeOnSite.ToNullDateTime()), _font1));
 
                 miscInfo.AddCell(new Phrase("Time off site:", _font1Bold));
-                miscInfo.AddCell(new Phrase(string.Format("{0:dd/MM/yyyy hh:mm}", ticket.TimeComplete.ToNullDateTime()), _font1));
+                miscInfo.AddCell(new Phrase(string.Format("{0:dd/MM/yyyy HH:mm}", ticket.TimeComplete.ToNullDateTime()), _font1));
 
                 PdfPTable weightInfo = CreateTable(new float[] { 10f, 40f, 50f }, 4f, 0f, "none");
                 weightInfo.SetWidths(new float[] { 10f, 40f, 50f });
