@@ -21,15 +21,17 @@ namespace Zalronia.Reporting.Finance.Invoice
 	public class PDFInvoiceHelper22 : PDFInvoiceBase
 	{
         /// <summary>
-        /// Static, so every instance shares it. GeneratePDF overwrites it on each call, and the
-        /// ticket headers read it while the document is being built.
+        /// Static per thread, so a call on another thread does not overwrite it. GeneratePDF sets
+        /// it on each call, and the ticket headers read it while the document is being built.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 	    private ExtraSettings extraSettings;
         /// <summary>
         /// Static index of the record currently being drawn. The header, footer, message box and
         /// row methods all take their data through it.
         /// </summary>
+        [ThreadStatic]
         public static int CurrentRecord = 0;
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
@@ -111,13 +113,17 @@ namespace Zalronia.Reporting.Finance.Invoice
             // Reset because CurrentRecord is static. Every helper method reads the record through
             // it, so it must point at the current record for the whole pass.
             CurrentRecord = 0;
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             // Each record becomes one complete invoice or credit note, with its attached tickets,
             // inside the single output document.
             while (CurrentRecord != _reportItems.Count)
             {
                 // Consolidated arrears invoices move the address to the left and put the site name
                 // in the header message. These values are written to the shared settings object,
-                // so records processed later in the same run also see them.
+                // and are set back to the values passed in before each record.
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 if (_reportItems[CurrentRecord].ItemGroupType == (char)'C' && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = AddressPosition.Left;
@@ -158,6 +164,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                                 Qty = p.Sum(c => c.Qty),
                                 Unit = p.Key.Unit,
                                 UnitDesc = p.Key.UnitDesc,
+                                UnitPrice = p.Key.UnitPrice,
+                                OrderNo = p.First().OrderNo,
+                                ProductCode = p.First().ProductCode,
                                 Net = p.Sum(c => c.Net),
                                 ItemNotes = p.First().ItemNotes,
                                 BatchNotes = p.First().BatchNotes
@@ -180,6 +189,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                                     Qty = p.Sum(c => c.Qty),
                                     Unit = p.Key.Unit,
                                     UnitDesc = p.Key.UnitDesc,
+                                    UnitPrice = p.Key.UnitPrice,
+                                    OrderNo = p.First().OrderNo,
                                     Net = p.Sum(c => c.Net),
                                     ItemNotes = p.First().ItemNotes,
                                     BatchNotes = p.First().BatchNotes
@@ -399,13 +410,13 @@ namespace Zalronia.Reporting.Finance.Invoice
             var i = 0;
             while (i != data.Count)
             {
-                if (data[i].EventTypeId == (int)TransactionSkipReportHelper.TransactionTypes.Material)
+                if (data[i].EventTypeId == (int)TransactionSkipReportHelper.TransactionTypes.Skip)
                 {
                     PDFDocument.Add(new Phrase("\n\n", textFont));
                     GenerateSkipTicket(data[i]);
                     PDFDocument.NewPage();
                 }
-                else if (data[i].EventTypeId == (int)TransactionSkipReportHelper.TransactionTypes.Skip)
+                else if (data[i].EventTypeId == (int)TransactionSkipReportHelper.TransactionTypes.Material)
                 {
                     PDFDocument.Add(new Phrase("\n\n", textFont));
                     GenerateMaterialTicket(data[i]);
@@ -1224,7 +1235,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (!string.IsNullOrEmpty(adr.Address3)) myString.Add(adr.Address3);
             if (!string.IsNullOrEmpty(adr.Address4)) myString.Add(adr.Address4);
             if (!string.IsNullOrEmpty(adr.Address5)) myString.Add(adr.Address5);
-            if (!string.IsNullOrEmpty(adr.Postcode)) myString.Add(_reportItems[CurrentRecord].AccountInvoiceTerms);
+            if (!string.IsNullOrEmpty(adr.Postcode)) myString.Add(adr.Postcode);
             string address = string.Join("\r", myString.ToArray());
 
             var ct = new ColumnText(contentByte);
