@@ -18,9 +18,10 @@ namespace Zalronia.Reporting.Finance.Invoice
     public class PDFInvoiceHelper23 : PDFInvoiceBase
     {
         /// <summary>
-        /// This field is static, so every instance shares it and each GeneratePDF call replaces it.
-        /// AddBackground and the footer image read it while drawing.
+        /// This field is static per thread, so every instance on the thread shares it and each
+        /// GeneratePDF call replaces it. AddBackground and the footer image read it while drawing.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private ExtraSettings extraSettings;
 
@@ -102,10 +103,11 @@ namespace Zalronia.Reporting.Finance.Invoice
         }
 
         /// <summary>
-        /// This is the index of the record being drawn. It is static, so it is shared across
-        /// instances, and every drawing method reads _reportItems[CurrentRecord] rather than taking
-        /// the record as a parameter.
+        /// This is the index of the record being drawn. It is static per thread, so it is shared
+        /// across instances on the thread, and every drawing method reads
+        /// _reportItems[CurrentRecord] rather than taking the record as a parameter.
         /// </summary>
+        [ThreadStatic]
         public static int CurrentRecord;
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
@@ -114,6 +116,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         BaseColor cl;
         Image fi;
+        PDFInvoiceItem.Product[] _sortedProducts;
 
         /// <summary>
         /// Draws every invoice or credit note in _reportItems into one document. Each record starts
@@ -128,16 +131,24 @@ namespace Zalronia.Reporting.Finance.Invoice
             // may be null, and AddFooter then skips it.
             fi = TransalateImageUrlToImage(Sender.ImgFooterUrl);
 
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            string defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
+
             CurrentRecord = 0;
             while (CurrentRecord != _reportItems.Count)
             {
                 // A consolidated arrears record switches the address to the left and sets the
-                // header message. This changes the shared extraSettings object, so the change also
-                // stays in force for every later record in the same run.
+                // header message. This changes the shared extraSettings object, and other records
+                // get back the values it had at the start of the run.
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = AddressPosition.Left;
                     extraSettings.ContractServicesHeaderMessage = "Consolidated Invoice. Site: " + _reportItems[CurrentRecord].AddressName;
+                }
+                else
+                {
+                    extraSettings.AddressPosition = defaultAddressPosition;
+                    extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 }
 
 
@@ -160,8 +171,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                 int footerRows = 12;
 
                 // Products are sorted by name into this array, and from and to index into it. The
-                // row methods read the record's Products list at the same indices.
+                // row methods read the same array through _sortedProducts at the same indices.
                 PDFInvoiceItem.Product[] products = _reportItems[CurrentRecord].Products.OrderBy(a => a.ProductName).ToArray();
+                _sortedProducts = products;
                 int from = 0;
                 int to = 0;
                 while (to < products.Count())
@@ -879,10 +891,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                     innertable.AddCell(new Paragraph(" ", fontSmallNormal));
                 }
 
-                // The notes cell is added alone, so that row is only partly filled.
+                // The notes cell is added alone, so its row is completed with blank cells.
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
                     innertable.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, fontSmallNormal));
+                    innertable.CompleteRow();
                 }
 
                 PDFDocument.Add(innertable);
@@ -893,13 +906,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 innertable.AddCell(new Phrase("Account Address:", fontSmallBold));
                 innertable.AddCell(new Phrase("Delivery Address:", fontSmallBold));
 
-                // This format has five placeholders but six arguments are passed, so the last one
-                // is not printed. The same applies to the delivery block, which has six
-                // placeholders and seven arguments.
                 innertable.AddCell(
                     new Phrase(
                     string.Format(
-                    "{0}\n{1}\n{2}\n{3}\n{4}",
+                    "{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
                     ticket.AccountNo,
                     ticket.AccountAddressLine1,
                     ticket.AccountAddressLine2,
@@ -909,7 +919,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 innertable.AddCell(
                     new Phrase(
                     string.Format(
-                    "{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
+                    "{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                     ticket.AddressNo,
                     ticket.AddressName,
                     ticket.AddressLine1,
@@ -1143,10 +1153,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 innertable.SetWidths(new float[] { 50f, 50f });
                 innertable.AddCell(new Phrase("Account Address:", TableDataFontBold));
                 innertable.AddCell(new Phrase("Delivery Address:", TableDataFontBold));
-                // Like the material ticket, these formats have one fewer placeholder than
-                // arguments, so the final postcode argument is not printed.
                 innertable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AccountNo, ticket.AccountAddressLine1, ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4, ticket.AccountAddressPostcode), TableDataFont));
-                innertable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AddressNo, ticket.AddressName, ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), TableDataFont));
+                innertable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ticket.AddressNo, ticket.AddressName, ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), TableDataFont));
                 PDFDocument.Add(innertable);
                 PDFDocument.Add(new Paragraph(" "));
                 innertable = PDFBase.CreateTable(new float[] { 100f }, 4f, 0f, "none");
@@ -1178,8 +1186,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(innertable);
                 PDFDocument.Add(new Paragraph(" "));
 
-                // The photo table is filled here, but the new page below follows without it being
-                // added to the document.
+                // The photo table is filled here and added to the document before the new page
+                // below.
                 innertable = PDFBase.CreateTable(new float[] { 50f, 50f }, 4f, 0f, "none");
                 innertable.SetWidths(new float[] { 50f, 50f });
                 innertable.AddCell(new Phrase("Photo 1: ", TableDataFontBold));
@@ -1200,6 +1208,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     innertable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
+                PDFDocument.Add(innertable);
 
                 PDFDocument.NewPage();
 
@@ -1298,7 +1307,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             for (int i = from; i < to; i++)
             {
-                PDFInvoiceItem.Product line = _reportItems[CurrentRecord].Products[i];
+                PDFInvoiceItem.Product line = _sortedProducts[i];
 
                 // The alignment codes are 0 for left, 1 for centre and 2 for right. Each one
                 // applies to every cell added after it until it is changed again.
@@ -1352,7 +1361,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             int numRows = (to - from) + 1;
             for (int i = from; i < to; i++)
             {
-                PDFInvoiceItem.Product line = _reportItems[CurrentRecord].Products[i];
+                PDFInvoiceItem.Product line = _sortedProducts[i];
 
                 string associatedTicketNos = line.AssociatedTicketNos != null ? String.Join(", ", line.AssociatedTicketNos.Select(a => a.Value).ToArray()) : "";
                 string ticketNo = !String.IsNullOrEmpty(associatedTicketNos) ? associatedTicketNos : (!String.IsNullOrEmpty(line.WeighbridgeBatchTicketNo) ? line.WeighbridgeBatchTicketNo : line.TicketNo);
@@ -1412,7 +1421,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             int numRows = (to - from) + 1;
             for (int i = from; i < to; i++)
             {
-                PDFInvoiceItem.Product line = _reportItems[CurrentRecord].Products[i];
+                PDFInvoiceItem.Product line = _sortedProducts[i];
 
                 string associatedTicketNos = line.AssociatedTicketNos != null ? String.Join(", ", line.AssociatedTicketNos.Select(a => a.Value).ToArray()) : "";
                 string ticketNo = !String.IsNullOrEmpty(associatedTicketNos) ? associatedTicketNos : (!String.IsNullOrEmpty(line.WeighbridgeBatchTicketNo) ? line.WeighbridgeBatchTicketNo : line.TicketNo);
@@ -1470,7 +1479,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             int numRows = (to - from) + 1;
             for (int i = from; i < to; i++)
             {
-                PDFInvoiceItem.Product line = _reportItems[CurrentRecord].Products[i];
+                PDFInvoiceItem.Product line = _sortedProducts[i];
 
                 string associatedTicketNos = line.AssociatedTicketNos != null ? String.Join(", ", line.AssociatedTicketNos.Select(a => a.Value).ToArray()) : "";
                 string ticketNo = !String.IsNullOrEmpty(associatedTicketNos) ? associatedTicketNos : (!String.IsNullOrEmpty(line.WeighbridgeBatchTicketNo) ? line.WeighbridgeBatchTicketNo : line.TicketNo);
