@@ -27,18 +27,21 @@ namespace Zalronia.Reporting.Finance.Invoice
     public class PDFInvoiceHelper24 : PDFInvoiceBase
     {
         /// <summary>
-        /// This field is static, so every instance shares it. GeneratePDF sets it before any
-        /// drawing starts.
+        /// This field is static per thread, so every instance on the thread shares it.
+        /// GeneratePDF sets it before any drawing starts.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         private ExtraSettings extraSettings;
 
 
         /// <summary>
-        /// Index of the report item being drawn. It is static, so it is shared across instances,
-        /// and every drawing method reads it instead of taking the item as a parameter.
+        /// Index of the report item being drawn. It is static per thread, so it is shared across
+        /// instances on the thread, and every drawing method reads it instead of taking the item as
+        /// a parameter.
         /// </summary>
+        [ThreadStatic]
         public static int CurrentRecord;
 
         public iTextSharp.text.pdf.PdfWriter pdfWrite;
@@ -156,6 +159,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             //Output each account seperately.
             CurrentRecord = 0;
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             // Runs until CurrentRecord equals the item count. An empty list produces no pages,
             // only the Open/Close pair.
             while (CurrentRecord != _reportItems.Count())
@@ -164,11 +169,13 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // Page numbering restarts for each report item.
                 pageNo = 1;
                 //Account Details Block
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
 
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
                     // For a consolidated arrears item, this changes the shared extraSettings
-                    // object. Later items in the same run see these values too.
+                    // object. Both values are put back before the next item.
                     extraSettings.AddressPosition = AddressPosition.Left;
                     extraSettings.ContractServicesHeaderMessage = "Consolidated Invoice. Site: " + _reportItems[CurrentRecord].AddressName;
                 }
@@ -212,6 +219,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                                ProductName = p.Key.ProductName,
                                Qty = p.Sum(c => c.Qty),
                                WasteTypeDesc = p.Key.WasteTypeDesc,
+                               Vat = p.Sum(c => c.Vat),
+                               OutletName = p.FirstOrDefault().OutletName,
+                               CustomerOrderNo = p.FirstOrDefault().CustomerOrderNo,
+                               OrderNo = p.FirstOrDefault().OrderNo,
+                               WeighbridgeNetWeight = p.Sum(c => c.WeighbridgeNetWeight),
                                Unit = p.Key.Unit,
                                UnitDesc = p.Key.UnitDesc,
                                UnitPrice = p.Key.UnitPrice,
@@ -238,6 +250,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                             ProductName = p.Key.ProductName,
                             WasteTypeDesc = p.Key.WasteTypeDesc,
                             Qty = p.Sum(c => c.Qty),
+                            Vat = p.Sum(c => c.Vat),
+                            OutletName = p.FirstOrDefault().OutletName,
+                            CustomerOrderNo = p.FirstOrDefault().CustomerOrderNo,
+                            OrderNo = p.FirstOrDefault().OrderNo,
+                            WeighbridgeNetWeight = p.Sum(c => c.WeighbridgeNetWeight),
                             Unit = p.Key.Unit,
                             UnitDesc = p.Key.UnitDesc,
                             UnitPrice = p.Key.UnitPrice,
@@ -733,9 +750,10 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 if(!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
-                    // This adds a single cell. iTextSharp writes only complete rows, so this cell
-                    // appears only if later cells fill the row.
+                    // This adds a single cell. iTextSharp writes only complete rows, so the row is
+                    // completed.
                     table.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, goodsFont));
+                    table.CompleteRow();
                 }
 
 
@@ -753,10 +771,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table4.AddCell(new Phrase("Account Address:", boldFont));
                 table4.AddCell(new Phrase("Delivery Address:", boldFont));
 
-                // The format uses five placeholders, so the postcode argument is not printed.
-                table4.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}", ticket.AccountNo, ticket.AccountAddressLine1, ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4, ticket.AccountAddressPostcode), goodsFont));
-                // The format uses six placeholders, so the postcode argument is not printed.
-                table4.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AddressNo, ticket.AddressName, ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), goodsFont));
+                table4.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AccountNo, ticket.AccountAddressLine1, ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4, ticket.AccountAddressPostcode), goodsFont));
+                table4.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ticket.AddressNo, ticket.AddressName, ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), goodsFont));
 
                 PDFDocument.Add(table4);
 
@@ -1054,10 +1070,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table9.AddCell(new Phrase("Account Address:", TableDataFontBold));
                 table9.AddCell(new Phrase("Delivery Address:", TableDataFontBold));
                 
-                // Six placeholders for six values, including the postcode, unlike the material
-                // ticket.
                 table9.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AccountNo, ticket.AccountAddressLine1, ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4, ticket.AccountAddressPostcode), TableDataFont));
-                table9.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AddressNo, ticket.AddressName, ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), TableDataFont));
+                table9.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ticket.AddressNo, ticket.AddressName, ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), TableDataFont));
 
                 PDFDocument.Add(table9);
                 PDFDocument.Add(new Paragraph(" "));
@@ -1132,8 +1146,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 }
 
-                // This breaks the page after the signatures. The photo table above is never added
-                // to the document.
+                // The photo table is added, then the page breaks after the signatures and photos.
+                PDFDocument.Add(table2b);
                 PDFDocument.NewPage();
                 //Generate Weighbridge Ticket if required
                 if (ticket.WeighbridgeTicket != null && ticket.WeighbridgeTicket.Items.Sum(x=>x.NetValue) > 0)
