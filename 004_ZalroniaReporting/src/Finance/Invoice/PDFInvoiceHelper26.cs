@@ -15,11 +15,13 @@ namespace Zalronia.Reporting.Finance.Invoice
     {
         #region Public Properties
         /// <summary>
-        /// These statics are shared by every instance, so two helpers generating at once would
-        /// overwrite each other's sender and record index.
+        /// These statics are kept per thread, so two helpers generating at once on different
+        /// threads keep their own sender and record index.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private ExtraSettings extraSettings;
+        [ThreadStatic]
         public static int CurrentRecord;
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
@@ -97,13 +99,17 @@ namespace Zalronia.Reporting.Finance.Invoice
             // CurrentRecord is the index every Add* method reads to find the invoice being drawn,
             // so it must only move at the end of each record's pages.
             CurrentRecord = 0;
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             while (CurrentRecord != _reportItems.Count)
             {
                 // Page numbers restart for each invoice, and the hidden header text is written
                 // only when pageNo is 1.
                 pageNo = 1;
-                // This changes the shared extraSettings, so every later record in the same run
-                // also keeps the left address position and this site's header message.
+                // This changes the shared extraSettings for this record only; the values are put
+                // back before each record.
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = PDFBase.AddressPosition.Left;
@@ -527,9 +533,9 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(visits, textFont));
             
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
-            // Removes ".00" from the decimal text. For example, 4.00 becomes "4" and 4.50 stays
+            // Whole counts drop their decimals. For example, 4.00 becomes "4" and 4.50 stays
             // "4.50".
-            table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), textFont));
+            table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), textFont));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
 
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
@@ -584,10 +590,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 tableData.AddCell(new Phrase(item.Date.ToShortDateString(), smallCellFont));
                 string qty = item.Qty.ToString();
 
-                // ".000" is checked first. Removing ".00" from "2.000" would leave "20", while
-                // this order gives "2".
-                if (qty.Contains(".000")) qty = qty.Replace(".000", "");
-                else if (qty.Contains(".00")) qty = qty.Replace(".00", "");
+                // Only a trailing ".000" or ".00" is removed, so "2.000" gives "2" and other
+                // digits are kept as they are.
+                if (qty.EndsWith(".000")) qty = qty.Substring(0, qty.Length - 4);
+                else if (qty.EndsWith(".00")) qty = qty.Substring(0, qty.Length - 3);
 
                 tableData.AddCell(new Phrase(qty, smallCellFont));
                 tableData.AddCell(new Phrase(string.Format("{0}{1}{2}{3}{4}{5}{6}", (item.EventItemTypeId == 7 ? "" : "Ticket: " + item.TicketNo + ", "), item.UnitDesc,
@@ -646,8 +652,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 tableData.AddCell(new Phrase(item.Date.ToShortDateString(), smallCellFont));
 
                 string qty = item.Qty.ToString();
-                if (qty.Contains(".000")) qty = qty.Replace(".000", "");
-                else if (qty.Contains(".00")) qty = qty.Replace(".00", "");
+                if (qty.EndsWith(".000")) qty = qty.Substring(0, qty.Length - 4);
+                else if (qty.EndsWith(".00")) qty = qty.Substring(0, qty.Length - 3);
 
                 tableData.AddCell(new Phrase(qty, smallCellFont));
                 tableData.AddCell(new Phrase(string.Format("{0}{1}{2}{3}{4}{5}{6}", (item.EventItemTypeId == 7 ? "" : "Ticket: " + item.TicketNo + ", "), item.UnitDesc,
@@ -705,8 +711,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 tableData.AddCell(new Phrase(item.Date.ToShortDateString(), smallCellFont));
 
                 string qty = item.Qty.ToString();
-                if (qty.Contains(".000")) qty = qty.Replace(".000", "");
-                else if (qty.Contains(".00")) qty = qty.Replace(".00", "");
+                if (qty.EndsWith(".000")) qty = qty.Substring(0, qty.Length - 4);
+                else if (qty.EndsWith(".00")) qty = qty.Substring(0, qty.Length - 3);
 
                 tableData.AddCell(new Phrase(qty, smallCellFont));
 
@@ -770,13 +776,13 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // while other units show "2".
                 if (item.UnitDesc != "Tonne")
                 {
-                    if (qty.Contains(".000"))
+                    if (qty.EndsWith(".000"))
                     {
-                        qty = qty.Replace(".000", "");
+                        qty = qty.Substring(0, qty.Length - 4);
                     }
-                    else if (qty.Contains(".00"))
+                    else if (qty.EndsWith(".00"))
                     {
-                        qty = qty.Replace(".00", "");
+                        qty = qty.Substring(0, qty.Length - 3);
                     }
                 }
 
@@ -828,8 +834,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
 
                 PdfPTable documentListTable = PDFBase.CreateTable(new[] { 100f }, 10, 0f, "none");
-                // A new page is started only when the ticket has an images list, even if that list
-                // is empty. Tickets without one can share a page with the next ticket.
+                // A new page is started after every ticket, so tickets never share a page.
                 if (data[i].AssociatedImages != null)
                 {
                     foreach (System.Drawing.Image itm in data[i].AssociatedImages)
@@ -840,8 +845,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                     }
 
                     PDFDocument.Add(documentListTable);
-                    PDFDocument.NewPage();
                 }
+                PDFDocument.NewPage();
             }
         }
 
