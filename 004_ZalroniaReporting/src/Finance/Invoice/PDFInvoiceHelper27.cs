@@ -32,9 +32,11 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         #endregion
 
+        [ThreadStatic]
         public static CompanyInformation Sender;
         ExtraSettings extraSettings;
 
+        [ThreadStatic]
         public static int CurrentRecord;
         public PdfWriter pdfWrite;
         private Image hi;
@@ -150,18 +152,24 @@ namespace Zalronia.Reporting.Finance.Invoice
             #endregion
             CurrentRecord = 0;
 
+            var _defaultAddressPosition = extraSettings.AddressPosition;
+            var _defaultContractServicesHeaderMessage = extraSettings.ContractServicesHeaderMessage;
+
             // Processes every invoice in _reportItems in order; each one starts on a fresh page
             // and ends with a page break, followed by its tickets when PDFBase.AttachTickets is
             // set. CurrentRecord is static, so every helper below reads the current invoice
-            // through it. Two generators running at the same time in one process would share this
-            // index.
+            // through it. It is kept per thread, so two generators running at the same time on
+            // separate threads each keep their own index.
             while (CurrentRecord != _reportItems.Count)
             {
                 #region Styles
 
                 // A consolidated arrears invoice ('C') changes the shared extraSettings. The left
-                // address position and the header message are set here and never reset, so they
-                // stay in effect for every later record in the same run.
+                // address position and the header message are set back at the start of each
+                // record, so they apply only to that record.
+                extraSettings.AddressPosition = _defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = _defaultContractServicesHeaderMessage;
+
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = PDFBase.AddressPosition.Left;
@@ -1189,7 +1197,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 tblAccountAddress.SetWidths(new[] { 50f, 50f });
                 tblAccountAddress.AddCell(new Phrase("Account Address:", bigtext));
                 tblAccountAddress.AddCell(new Phrase("Delivery Address:", bigtext));
-                tblAccountAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}",
+                tblAccountAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
                                    ticket.AccountName,
                                    ticket.AccountAddressLine1,
                                    ticket.AccountAddressLine2,
@@ -1197,7 +1205,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                                    ticket.AccountAddressLine4,
                                    ticket.AccountAddressPostcode), normaltext));
 
-                tblAccountAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
+                tblAccountAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                      ticket.AddressNo,
                      ticket.AddressName,
                      ticket.AddressLine1,
@@ -1311,13 +1319,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                 tblProducts.AddCell(new Paragraph("Gross DT", bigtext));
                 tblProducts.AddCell(new Paragraph("G Tally", bigtext));
                 tblProducts.AddCell(new Paragraph("Net W", bigtext));
-                // Each item adds ten cells to an eleven-column table, so the cells wrap onto the
-                // next row. Items are not guaranteed to start at the first column.
+                // Each item adds eleven cells, one for each column, so every item starts a new
+                // row.
                 foreach (TransactionItemOut item in ticket.TransactionItems)
                 {
                     tblProducts.AddCell(new Paragraph((!string.IsNullOrEmpty(item.Product) ? item.Product : "") + "\n" + (!string.IsNullOrEmpty(item.EwcCode) ? item.EwcCode : ""), normaltext));
                     tblProducts.AddCell(new Paragraph(!string.IsNullOrEmpty(item.UnitofSale) ? item.UnitofSale : "", normaltext));
                     tblProducts.AddCell(new Paragraph((!string.IsNullOrEmpty(item.Outlet) ? item.Outlet : ""), normaltext));
+                    tblProducts.AddCell(new Paragraph(item.Quantity.HasValue ? item.Quantity.ToString() : "", normaltext));
                     tblProducts.AddCell(new Paragraph(item.TareWeight.HasValue ? item.TareWeight.ToString() : "", normaltext));
                     tblProducts.AddCell(new Paragraph(item.TareDateTime.HasValue ? item.TareDateTime.Value.ToShortDateString() : "", normaltext));
                     tblProducts.AddCell(new Paragraph(item.TareTally != null ? item.TareTally.ToString() : "", normaltext));
@@ -1495,7 +1504,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 tblAccountAddress.SetWidths(new[] { 50f, 50f });
                 tblAccountAddress.AddCell(new Phrase("Account Address:", FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.BOLD, BaseColor.BLACK)));
                 tblAccountAddress.AddCell(new Phrase("Delivery Address:", FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.BOLD, BaseColor.BLACK)));
-                tblAccountAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}",
+                tblAccountAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
                                    ticket.AccountName,
                                    ticket.AccountAddressLine1,
                                    ticket.AccountAddressLine2,
@@ -1503,7 +1512,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                                    ticket.AccountAddressLine4,
                                    ticket.AccountAddressPostcode), FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.NORMAL, BaseColor.BLACK)));
 
-                tblAccountAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
+                tblAccountAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                      ticket.AddressNo,
                      ticket.AddressName,
                      ticket.AddressLine1,
@@ -1600,7 +1609,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 tblAccountAddress.SetWidths(new[] { 50f, 50f });
                 tblAccountAddress.AddCell(new Phrase("Account Address:", bigtext));
                 tblAccountAddress.AddCell(new Phrase("Delivery Address:", bigtext));
-                tblAccountAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}",
+                tblAccountAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
                                    ticket.AccountName,
                                    ticket.AccountAddressLine1,
                                    ticket.AccountAddressLine2,
@@ -1608,7 +1617,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                                    ticket.AccountAddressLine4,
                                    ticket.AccountAddressPostcode), normaltext));
 
-                tblAccountAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
+                tblAccountAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                      ticket.AddressNo,
                      ticket.AddressName,
                      ticket.AddressLine1,
