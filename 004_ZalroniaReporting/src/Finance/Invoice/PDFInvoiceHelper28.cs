@@ -113,13 +113,19 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             CurrentRecord = 0;
 
+            var _defaultAddressPosition = extraSettings.AddressPosition;
+            var _defaultContractServicesHeaderMessage = extraSettings.ContractServicesHeaderMessage;
+
             // CurrentRecord is static and is used as the loop index by every helper below. A
             // second helper running at the same time in the process would move it under this loop.
             while (CurrentRecord != _reportItems.Count)
             {
                 // Consolidated arrears invoices change the shared extraSettings. The left address
-                // position and the site message therefore stay in effect for every later record in
-                // this run, not only this one.
+                // position and the site message are set back at the start of each record, so they
+                // apply only to that record.
+                extraSettings.AddressPosition = _defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = _defaultContractServicesHeaderMessage;
+
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = PDFBase.AddressPosition.Left;
@@ -384,6 +390,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // The totals footer goes only on the page that holds the last item. Earlier
                     // pages of the same invoice get no totals.
                     AddFooter(startPosition == _orderedItems.Count());
+
+                    if (startPosition < _orderedItems.Count())
+                    {
+                        PDFDocument.NewPage();
+                        AddBackground(false);
+                        AddHeader();
+                        AddMessageBoxes();
+                    }
                 }
 
                 // Each record ends with a page break, so the tickets or the next invoice always
@@ -1597,11 +1611,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                     generalTable.AddCell(new Paragraph(" ", pdfFont));
                 }
 
-                // The notes cell is added only when ShortNotes is set. iTextSharp leaves an
-                // incomplete last row out when the table is added, so a lone notes cell may not
-                // show.
+                // The notes cell is added only when ShortNotes is set. It spans all four columns,
+                // so it forms a complete row of its own.
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
+                    generalTable.DefaultCell.Colspan = 4;
                     generalTable.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, pdfFont));
                 }
 
@@ -1888,6 +1902,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                         footerTable2.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo2));
                     }
 
+                    PDFDocument.Add(footerTable2);
                     PDFDocument.NewPage();
                 }
             }
@@ -2081,9 +2096,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                 //Add total block at the end of the build
                 PdfPTable _totalsTable = PDFBase.CreateTable(new float[] { 55, 10, 6, 13, 6, 5 }, 4, 0, "none");
 
-                // The customer weight total sums GrossWeight over the weighted units, across all
+                // The customer weight total sums NetWeight over the weighted units, across all
                 // sites.
-                String customerTonnageTotal = data.Where(x => !ExcludeWeightsforUnits.Contains(x.UnitofSale)).Sum(a => a.GrossWeight).ToString();
+                String customerTonnageTotal = data.Where(x => !ExcludeWeightsforUnits.Contains(x.UnitofSale)).Sum(a => a.NetWeight).ToString();
                 String customerValueTotal = string.Format("{0:C}", data.Sum(a => a.NetValue));
 
                 _totalsTable.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_RIGHT;
