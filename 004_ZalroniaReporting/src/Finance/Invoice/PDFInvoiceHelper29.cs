@@ -112,21 +112,22 @@ namespace Zalronia.Reporting.Finance.Invoice
                 int rowsPerPage = 19;
 
                 List<PDFInvoiceItem.Product> groupedProducts = _reportItems[CurrentRecord].Products.OrderBy(a => a.CollectionAddressName).ToList();
+                tradeRun = false;
                 // A trade run is chosen when the account number starts with "z" (in any case) or
                 // any product has event type 8 or 9. Because the account test does not depend on
                 // p, a "z" account with no products leaves Any false and takes the ungrouped path.
                 if (groupedProducts.Any(p => (_reportItems[CurrentRecord].AccountNo ?? "").ToLower().StartsWith("z") || (p.EventTypeId.HasValue && (p.EventTypeId.Value == 9 || p.EventTypeId.Value == 8))))
                 {
-                    // tradeRun is never reset to false, so once one record sets it, every later
-                    // record in the same call is also laid out as a trade run.
+                    // tradeRun is reset to false for each record above, so only this record is
+                    // laid out as a trade run.
                     tradeRun = true;
-                    // Lines with the same address, tip outlet, date, product text, unit and price
-                    // are merged, and their Qty and Net are summed. For example, two 1.5 t lines
+                    // Lines with the same address, tip outlet, date, product text, unit, price and
+                    // customer order numbers are merged, and their Qty and Net are summed. For example, two 1.5 t lines
                     // at 40.00 become one 3 t line with a Net of 120.00. This grouping must
                     // produce the same count as the one in AddArrearsRows, because page ranges are
                     // indexes into it.
                     groupedProducts = _reportItems[CurrentRecord].Products
-                                                                .GroupBy(p => new { p.CollectionAddressName, p.TipOutletAddress1, p.TipOutletAddress2, p.TipOutletAddress3, p.TipOutletPostcode, p.Date, Product = (!string.IsNullOrEmpty(p.ProductName)?p.ProductName:"")+(!string.IsNullOrEmpty(p.WasteTypeDesc) ? " - " + p.WasteTypeDesc + " " + p.WasteTypeConfirmed : ""), p.Unit, p.UnitPrice })
+                                                                .GroupBy(p => new { p.CollectionAddressName, p.TipOutletAddress1, p.TipOutletAddress2, p.TipOutletAddress3, p.TipOutletPostcode, p.Date, Product = (!string.IsNullOrEmpty(p.ProductName)?p.ProductName:"")+(!string.IsNullOrEmpty(p.WasteTypeDesc) ? " - " + p.WasteTypeDesc + " " + p.WasteTypeConfirmed : ""), p.Unit, p.UnitPrice, CustOrderNo = p.CustomerOrderNo, ItemCustOrderNo = p.ItemCustomerOrderNo })
                                                                 .Select(p => new PDFInvoiceItem.Product()
                                                                 {
                                                                     CollectionAddressName = p.Key.CollectionAddressName,
@@ -1199,12 +1200,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table.AddCell(new Phrase("Price Per Lift", FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.BOLD, BaseColor.BLACK)));
                 table.AddCell(new Phrase("Net", FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.BOLD, BaseColor.BLACK)));
 
-                foreach (PDFInvoiceItem.Product reportItem in _reportItems[CurrentRecord].Products)
+                foreach (PDFInvoiceItem.Product reportItem in _reportItems[CurrentRecord].Products.Skip(from).Take(to - from))
                 {
                     AddProduct(reportItem.OrderNo, reportItem.ProductName, reportItem.QtyDivider.HasValue ? reportItem.QtyDivider.Value.ToString() : "", reportItem.BinsOnSite, reportItem.CollectionsPerFreq, reportItem.Qty, reportItem.UnitPrice, reportItem.Net, table);
                 }
-                // Every product is added to the table, but only rows from 0 up to to - from + 1
-                // are written, so this path always prints from the first product on each page.
+                // Only this page's products are added to the table, and the header row plus
+                // to - from product rows are written.
                 table.WriteSelectedRows(0, to - from + 1, 25, 575, cb);
             }
             //New Contract
@@ -1235,10 +1236,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table.AddCell(new Phrase("Nett", TableDataFontBold));
 
                 List<PDFInvoiceItem.Product> groupedProducts = _reportItems[CurrentRecord].Products.OrderBy(a => a.CollectionAddressName).ToList();
-                // This grouping also keys on the two customer order numbers, while the one in
-                // GenerateReportData does not. Two lines that differ only by customer order
-                // therefore stay separate here, and the from/to indexes from the page pass can
-                // point at different rows.
+                // This grouping keys on the same fields as the one in GenerateReportData,
+                // including the two customer order numbers, so the from/to indexes from the page
+                // pass point at the same rows.
                 if (tradeRun)
                     groupedProducts = _reportItems[CurrentRecord].Products
                                                         .GroupBy(p => new { p.CollectionAddressName, p.TipOutletAddress1, p.TipOutletAddress2, p.TipOutletAddress3, p.TipOutletPostcode, p.Date, Product = (!string.IsNullOrEmpty(p.ProductName)?p.ProductName:"")+(!string.IsNullOrEmpty(p.WasteTypeDesc) ? " - " + p.WasteTypeDesc + " " + p.WasteTypeConfirmed : ""), p.Unit, p.UnitPrice, CustOrderNo = p.CustomerOrderNo, ItemCustOrderNo = p.ItemCustomerOrderNo })
@@ -1295,9 +1295,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // This trims trailing zeros from the decimal text, so 2.000 becomes "2" and
                     // 2.00 becomes "2". 2.500 is left as is, and so is any culture that uses a
                     // comma as the decimal separator.
-                    if (qty.Contains(".000"))
+                    if (qty.EndsWith(".000"))
                         qty = qty.Replace(".000", "");
-                    else if (qty.Contains(".00"))
+                    else if (qty.EndsWith(".00"))
                         qty = qty.Replace(".00", "");
 
                     table.AddCell(new Phrase($"{qty}", userTableContentFont));
@@ -1322,6 +1322,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     {
                         table.DefaultCell.Colspan = columnsToSpan;
                         table.AddCell(new Phrase($"Order No - {orderNo}", userTableContentFont));
+                        table.AddCell(new Phrase($""));
                     }
                 }
                 // The row count allows one header row plus each product's data row and description
@@ -1346,8 +1347,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(binsonsite, productFont));
             table.AddCell(new Phrase(visits, productFont));
             table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(_advanceHighlightColor);
-            // Removing ".00" also affects the middle of a number, so 1.005 becomes "15".
-            table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), productFont));
+            // Whole quantities are printed without decimals; others are printed as they are.
+            table.AddCell(new Phrase((collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth) : collectionPerMonth).ToString(), productFont));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             // The "C" format uses the current thread culture, so the currency symbol depends on
