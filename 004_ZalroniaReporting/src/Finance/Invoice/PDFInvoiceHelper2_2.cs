@@ -29,9 +29,11 @@ namespace Zalronia.Reporting.Finance.Invoice
         PdfPCell cellLeftBottom;
         PdfPCell cellRightBottom;
 
+        [ThreadStatic]
         public static CompanyInformation Sender = null;
         ExtraSettings extraSettings;
 
+        [ThreadStatic]
         public static int CurrentRecord = 0;
         public PdfWriter pdfWrite;
 
@@ -62,8 +64,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         public MemoryStream GeneratePDF(string reportTitle, List<PDFInvoiceItem> reportItems, CompanyInformation sender, ExtraSettings _extraSettings, FormatType format)
         {
-            // Title, items, sender and format are stored in static fields. Two generations that
-            // run at the same time would overwrite each other's data.
+            // Title, items, sender and format are stored in static fields. Items and sender are
+            // kept per thread; title and format are shared by every generation.
             PDFBase.ReportTitle = reportTitle;
             PDFInvoiceBase._reportItems = reportItems;
             Sender = sender;
@@ -91,16 +93,23 @@ namespace Zalronia.Reporting.Finance.Invoice
             // CurrentRecord is static. Every helper below reads the current invoice through it
             // rather than through a parameter.
             CurrentRecord = 0;
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             while (CurrentRecord < PDFInvoiceBase._reportItems.Count)
             {
 
                 // Consolidated arrears invoices move the address block to the left and put the
-                // site name in the banner. The change is made on the shared settings object and is
-                // never undone, so later records in the same run keep these values.
+                // site name in the banner. The change is made on the shared settings object, and
+                // other records get the original values back.
                 if (PDFInvoiceBase._reportItems[CurrentRecord].ItemGroupType == 'C' && PDFInvoiceBase._reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = AddressPosition.Left;
                     extraSettings.ContractServicesHeaderMessage = "Consolidated Invoice. Site: " + PDFInvoiceBase._reportItems[CurrentRecord].AddressName;
+                }
+                else
+                {
+                    extraSettings.AddressPosition = defaultAddressPosition;
+                    extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 }
 
                 AddHeader();
@@ -669,7 +678,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         
         private void AddTickets()
         {
-            GenerateTickets(PDFInvoiceBase._reportItems[CurrentRecord].TicketDetails);
+            if (PDFInvoiceBase._reportItems[CurrentRecord].TicketDetails != null)
+                GenerateTickets(PDFInvoiceBase._reportItems[CurrentRecord].TicketDetails);
         }
 
         /// <summary>
@@ -1030,7 +1040,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     dtSub3.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
-                // The photo table dtSub3 is never added to the document before the page break.
+                this.PDFDocument.Add(dtSub3);
                 this.PDFDocument.NewPage();
 
             }
@@ -1754,7 +1764,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Removes ".00", so 4.00 collections show as "4". Other decimals keep their fraction.
-            table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), ccg));
+            table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), ccg));
 
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.DefaultCell.HorizontalAlignment = 1;
@@ -1794,9 +1804,15 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table.AddCell(new Phrase(unit, columnFont));
 
                 table.DefaultCell.HorizontalAlignment = 1;
-                // Only ".00" is removed here, so a quantity such as "2.000" keeps one trailing
-                // zero.
-                qty = qty.Replace(".00", "");
+                // ".000" is checked first so that "2.000" becomes "2" rather than "20".
+                if (qty.Contains(".000"))
+                {
+                    qty = qty.Replace(".000", "");
+                }
+                else if (qty.EndsWith(".00"))
+                {
+                    qty = qty.Replace(".00", "");
+                }
                 table.AddCell(new Phrase(qty, columnFont));
 
                 table.DefaultCell.HorizontalAlignment = 1;
@@ -1825,7 +1841,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     qty = qty.Replace(".000", "");
                 }
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                 {
                     qty = qty.Replace(".00", "");
                 }
