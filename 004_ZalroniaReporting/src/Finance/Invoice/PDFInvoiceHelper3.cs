@@ -22,8 +22,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         private PdfPCell cellRightBottom;
 
         /// <summary>
-        /// These are static, so every instance shares them; CurrentRecord and Sender are
-        /// overwritten by each GeneratePDF call.
+        /// These are static, so every instance shares them. CurrentRecord and Sender below are
+        /// kept per thread and overwritten by each GeneratePDF call on that thread.
         /// </summary>
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
@@ -34,9 +34,11 @@ namespace Zalronia.Reporting.Finance.Invoice
         private Font UniqueSmallTableHeader = FontFactory.GetFont("Helvetica", 7, Font.BOLD, BaseColor.BLACK);
         private Font UniqueTableValue = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
 
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private ExtraSettings extraSettings;
         private string _invoiceTypeTitle = "Invoice";
+        [ThreadStatic]
         public static int CurrentRecord;
 
         public PdfWriter pdfWrite;
@@ -114,9 +116,14 @@ namespace Zalronia.Reporting.Finance.Invoice
             hi = TransalateImageUrlToImage(Sender.ImgHeaderUrl);
             fi = TransalateImageUrlToImage(Sender.ImgFooterUrl);
 
+            var originalAddressPosition = extraSettings.AddressPosition;
+            string originalHeaderMessage = extraSettings.ContractServicesHeaderMessage;
+
             CurrentRecord = 0;
             while (CurrentRecord != _reportItems.Count)
             {
+                extraSettings.AddressPosition = originalAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = originalHeaderMessage;
                 // if arrear invoice and costs exist, override formatting of contract address
                 if ((PDFInvoiceBase._reportItems[CurrentRecord].ItemGroupType == 'C' )
                     && PDFInvoiceBase._reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
@@ -223,6 +230,9 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 CurrentRecord += 1;
             }
+
+            extraSettings.AddressPosition = originalAddressPosition;
+            extraSettings.ContractServicesHeaderMessage = originalHeaderMessage;
         }
 
         #region Sections
@@ -254,6 +264,10 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (PDFInvoiceBase._reportItems[CurrentRecord].CreditNote)
             {
                 _invoiceTypeTitle = "Credit";
+            }
+            else
+            {
+                _invoiceTypeTitle = "Invoice";
             }
 
             PdfPTable tableTop = new PdfPTable(new float[] { 50, 50 });
@@ -525,9 +539,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                         dt.AddCell(new Phrase("Price Per Lift", UniqueSmallTableHeader));
                         dt.AddCell(new Phrase("Net", UniqueSmallTableHeader));
 
-                        foreach (PDFInvoiceBase.PDFInvoiceItem.Product _pi in _reportItems[CurrentRecord].Products)
+                        while (from != to)
                         {
+                            PDFInvoiceBase.PDFInvoiceItem.Product _pi = _reportItems[CurrentRecord].Products[from];
                             AddProduct(_pi.CustomerOrderNo, _pi.ProductName, (_pi.QtyDivider.HasValue) ? _pi.QtyDivider.Value.ToString() : "", _pi.BinsOnSite, _pi.CollectionsPerFreq, _pi.Qty, _pi.UnitPrice, _pi.Net, dt);
+                            from++;
                         }
                         break;
                     case InvoiceType.Arrears:
@@ -773,6 +789,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                         }
 
                         dtn8.AddCell(dtn8b);
+                    }
+                    else
+                    {
+                        dtn8.AddCell("");
                     }
 
                     PDFDocument.Add(dtn8);
@@ -1048,7 +1068,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(visits, font));
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // A trailing ".00" is removed, so "4.00" shows as "4".
-            table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), font));
+            table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), font));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(string.Format("{0:C}", unitprice), font));
@@ -1074,7 +1094,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table.AddCell(new Phrase(unit, UniqueTableHeader));
                 table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 // Removes a trailing ".00", so "3.00" shows as "3".
-                qty = qty.Replace(".00", "");
+                if (qty.Contains(".000"))
+                {
+                    qty = qty.Replace(".000", "");
+                }
+                else if (qty.EndsWith(".00"))
+                {
+                    qty = qty.Replace(".00", "");
+                }
                 table.AddCell(new Phrase(qty, UniqueTableHeader));
                 table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(string.Format("{0:C}", price), UniqueTableHeader));
@@ -1090,7 +1117,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     qty = qty.Replace(".000", "");
                 }
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                 {
                     qty = qty.Replace(".00", "");
                 }
