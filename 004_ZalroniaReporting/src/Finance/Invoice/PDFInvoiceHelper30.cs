@@ -113,6 +113,9 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             CurrentRecord = 0;
 
+            var _defaultAddressPosition = extraSettings.AddressPosition;
+            var _defaultContractServicesHeaderMessage = extraSettings.ContractServicesHeaderMessage;
+
             // Renders one invoice per report item. Each one gets a background, header, paged line
             // table, footer totals and, optionally, attached tickets. CurrentRecord is static and
             // shared by all helper methods, so they read the current invoice through it.
@@ -171,8 +174,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
 
                 // Consolidated arrears invoices ('C') move the address to the left and set a site
-                // header message. The assignment changes the shared extraSettings, so the message
-                // also stays for every later invoice in this run.
+                // header message. The assignment changes the shared extraSettings, which is set
+                // back at the start of each invoice, so the message applies only to this one.
+                extraSettings.AddressPosition = _defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = _defaultContractServicesHeaderMessage;
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = AddressPosition.Left;
@@ -747,10 +752,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                     topPage.AddCell(new Paragraph(" ", f3));
                     topPage.AddCell(new Paragraph(" ", f3));
                 }
-                // Without notes the table row stays short by one cell. PdfPTable leaves an
-                // incomplete last row out of the output.
+                // The notes cell spans all four columns, so it forms a complete row of its own.
                 if (!string.IsNullOrEmpty(((TransactionItem)ticket).ShortNotes))
                 {
+                    topPage.DefaultCell.Colspan = 4;
                     topPage.AddCell(new Paragraph("Notes: " + ((TransactionItem)ticket).ShortNotes, f3));
                 }
                 PDFDocument.Add(topPage);
@@ -1057,8 +1062,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     l22.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
-                // The Photo table l22 is filled but never added to the document, so its photos do
-                // not appear.
+                PDFDocument.Add(l22);
                 PDFDocument.NewPage();
                 // The weighbridge ticket follows only when it exists and its net values add up to
                 // more than zero.
@@ -1440,14 +1444,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // four columns and the row layout would break.
                 table.DefaultCell.Colspan = 1;
                 table.AddCell(new Phrase("", TableDataFontBold));
+                table.AddCell(new Phrase("", TableDataFontBold));
                 table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(prodArray.Where(x => x.ProductCode == prodRecord.First().ProductCode).Sum(x => x.Qty).ToString(), TableDataFontBold));
                 table.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 table.AddCell(new Phrase("", TableDataFontBold));
                 table.AddCell(new Phrase(string.Format("{0:C2}", prodArray.Where(x => x.ProductCode == prodRecord.First().ProductCode).Sum(x => x.Net)), TableDataFontBold));
-                // This extra cell follows the Nett subtotal and carries no column of its own. Its
-                // cell goes into the next row instead.
-                table.AddCell(new Phrase("", TableDataFontBold));
                 total += count;
                 count = 0;
                 //pre-ordered array
