@@ -51,6 +51,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
+            pdfWrite.CloseStream = false;
         }
 
         public PDFInvoiceHelper31(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
@@ -113,6 +114,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             //======================================================================  Page Loop
             CurrentRecord = 0;
+            var _defaultAddressPosition = extraSettings.AddressPosition;
+            var _defaultContractServicesHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             // Every report item is written into the same PdfDocument one after another.
             // CurrentRecord is the index that AddHeader, AddFooter and the row writers read from.
             while (CurrentRecord != _reportItems.Count)
@@ -195,7 +198,9 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 // Consolidated arrears invoices move the address to the left and set a header
                 // message naming the site. These values are written into the ExtraSettings object
-                // that the caller passed in.
+                // that the caller passed in, and are set back at the start of each report item.
+                extraSettings.AddressPosition = _defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = _defaultContractServicesHeaderMessage;
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = PDFBase.AddressPosition.Left;
@@ -1450,14 +1455,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // 2.000 becomes "2.00" for tonnes and "2" for any other unit. A value like 1.500
                 // is not changed.
                 string quantity = p.Qty.ToString();
-                if (quantity.Contains(".000")) { quantity = quantity.Replace(".000", ".00"); }
+                if (quantity.EndsWith(".000")) { quantity = quantity.Replace(".000", ".00"); }
                 // Only tonnes keep two decimal places. For all other units, whole quantities lose
                 // their decimals.
                 if (p.UnitDesc != "Tonne")
                 {
-                    if (quantity.Contains(".000"))
+                    if (quantity.EndsWith(".000"))
                         quantity = quantity.Replace(".000", "");
-                    else if (quantity.Contains(".00"))
+                    else if (quantity.EndsWith(".00"))
                         quantity = quantity.Replace(".00", "");
                 }
 
@@ -1528,12 +1533,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // This uses the same quantity formatting as credit notes. For example, 3.000 shows
                 // as "3.00" for tonnes and "3" for any other unit.
                 string quantity = p.Qty.ToString();
-                if (quantity.Contains(".000")) { quantity = quantity.Replace(".000", ".00"); }
+                if (quantity.EndsWith(".000")) { quantity = quantity.Replace(".000", ".00"); }
                 if (p.UnitDesc != "Tonne")
                 {
-                    if (quantity.Contains(".000"))
+                    if (quantity.EndsWith(".000"))
                         quantity = quantity.Replace(".000", "");
-                    else if (quantity.Contains(".00"))
+                    else if (quantity.EndsWith(".00"))
                         quantity = quantity.Replace(".00", "");
                 }
 
@@ -1605,12 +1610,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // This uses the same quantity formatting as the other row writers. For example,
                 // 3.000 shows as "3.00" for tonnes and "3" otherwise.
                 string quantity = p.Qty.ToString();
-                if (quantity.Contains(".000")) { quantity = quantity.Replace(".000", ".00"); }
+                if (quantity.EndsWith(".000")) { quantity = quantity.Replace(".000", ".00"); }
                 if (p.UnitDesc != "Tonne")
                 {
-                    if (quantity.Contains(".000"))
+                    if (quantity.EndsWith(".000"))
                         quantity = quantity.Replace(".000", "");
-                    else if (quantity.Contains(".00"))
+                    else if (quantity.EndsWith(".00"))
                         quantity = quantity.Replace(".00", "");
                 }
 
@@ -1681,12 +1686,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // This uses the same quantity formatting as the other row writers. For example,
                 // 3.000 shows as "3.00" for tonnes and "3" otherwise.
                 string quantity = p.Qty.ToString();
-                if (quantity.Contains(".000")) { quantity = quantity.Replace(".000", ".00"); }
+                if (quantity.EndsWith(".000")) { quantity = quantity.Replace(".000", ".00"); }
                 if (p.UnitDesc != "Tonne")
                 {
-                    if (quantity.Contains(".000"))
+                    if (quantity.EndsWith(".000"))
                         quantity = quantity.Replace(".000", "");
-                    else if (quantity.Contains(".00"))
+                    else if (quantity.EndsWith(".00"))
                         quantity = quantity.Replace(".00", "");
                 }
 
