@@ -146,6 +146,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             #endregion
             // Reset because the field is static and may still hold the count from an earlier run.
             CurrentRecord = 0;
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            string defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             // Uses != rather than <, so CurrentRecord must only ever be increased by one, at the
             // bottom of this loop.
             while (CurrentRecord != PDFInvoiceBase._reportItems.Count)
@@ -156,8 +158,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 bool aFlag;
                 // Consolidated arrears invoices ('C') put the address on the left and show the
                 // site name in the header message. These changes are written into the shared
-                // extraSettings and are not reset, so they stay in effect for every later record
-                // in the same run.
+                // extraSettings, which is restored to its original values at the start of each
+                // record in the same run.
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 if (PDFInvoiceBase._reportItems[CurrentRecord].ItemGroupType == 'C' && PDFInvoiceBase._reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = AddressPosition.Left;
@@ -704,7 +708,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 dt.AddCell(new Phrase(obj.CollectionsPerFreq, font));
                 dt.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
                 // Drops a ".00" fraction, so 4.00 collections shows as "4".
-                dt.AddCell(new Phrase(obj.Qty.ToString().Replace(".00", ""), font));
+                dt.AddCell(new Phrase(TrimZeroFraction(obj.Qty.ToString()), font));
                 dt.DefaultCell.BackgroundColor = BaseColor.WHITE;
                 dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 dt.AddCell(new Phrase(string.Format("{0:C}", obj.UnitPrice), font));
@@ -753,7 +757,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 qty = obj.Qty.ToString();
                 // Tries ".000" first, then ".00", so both "2.000" and "2.00" become "2" while
                 // "2.5" is left alone.
-                qty = qty.Contains(".000") ? qty.Replace(".000", "") : (qty.Contains(".00")) ? qty.Replace(".00", "") : qty;
+                qty = TrimZeroFraction(qty);
                 dt.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 dt.AddCell(new Phrase(obj.OutletName, contentFont));
                 dt.AddCell(new Phrase(obj.TicketNo, contentFont));
@@ -780,6 +784,15 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             List<TransactionOut> dataList = PDFInvoiceBase._reportItems[CurrentRecord].TicketDetails;
             GenerateTickets(dataList);
+        }
+
+        private static string TrimZeroFraction(string qty)
+        {
+            if (qty.EndsWith(".000"))
+                return qty.Substring(0, qty.Length - 4);
+            if (qty.EndsWith(".00"))
+                return qty.Substring(0, qty.Length - 3);
+            return qty;
         }
 
         /// <summary>
@@ -996,10 +1009,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                     infoTable.AddCell(new Paragraph(" ", lightFont));
                     infoTable.AddCell(new Paragraph(" ", lightFont));
                 }
-                // Notes add a single cell. PdfPTable completes an unfinished last row only if the
-                // library does so on Add, so the row may come out short.
+                // Notes add a single cell spanning all four columns, so the row is complete.
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
+                    infoTable.DefaultCell.Colspan = 4;
                     infoTable.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, lightFont));
                 }
 
