@@ -24,11 +24,13 @@ namespace Zalronia.Reporting.Finance.Invoice
         private PdfPCell cellLeftBottom, cellRightBottom;
 
         /// <summary>
-        /// Static, so its value is shared by every instance of this class.
+        /// Static per thread, so its value is shared by every instance of this class on the same thread.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private ExtraSettings extraSettings;
 
+        [ThreadStatic]
         public static int CurrentRecord;
 
         public PdfWriter pdfWrite;
@@ -96,16 +98,19 @@ namespace Zalronia.Reporting.Finance.Invoice
             // Images are loaded once per run and reused on every page.
             hi = TransalateImageUrlToImage(Sender.ImgHeaderUrl);
             fi = TransalateImageUrlToImage(Sender.ImgFooterUrl);
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             CurrentRecord = 0;
 
             // Each record is one invoice or credit note. An empty list writes no pages.
-            // CurrentRecord is static, so it is shared by every instance and read by all the Add*
-            // methods below.
+            // CurrentRecord is static per thread, so it is shared by every instance on the same
+            // thread and read by all the Add* methods below.
             while (CurrentRecord != _reportItems.Count)
             {
-                // For consolidated arrears records, the shared extraSettings is changed here and
-                // nothing resets it. Later records in the same run see the left address position
-                // and this header message too.
+                // For consolidated arrears records, the shared extraSettings is changed here. It is
+                // set back to the values it had at the start of the run before each record.
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType==InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = AddressPosition.Left;
@@ -894,7 +899,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Hides whole-number decimals. For example, 4.00 shows as "4", while 4.50 stays
             // "4.50".
-            table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00",""), font));
+            table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), font));
             table.DefaultCell.BackgroundColor = iTextSharp.text.BaseColor.WHITE;
 
             table.DefaultCell.HorizontalAlignment = 1;
@@ -926,7 +931,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     qty = qty.Replace(".000", "");
                 }
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                 {
                     qty = qty.Replace(".00", "");
                 }
