@@ -62,7 +62,9 @@ namespace Zalronia.Reporting.Finance.Invoice
         PdfPTable dtMain; PdfPCell cellLeft, cellRight;
         PdfPTable dtMainBottom; PdfPCell cellLeftBottom, cellRightBottom;
 
+        [ThreadStatic]
         public static CompanyInformation Sender = null;
+        [ThreadStatic]
         public static int CurrentRecord = 0;
 
         public PdfWriter pdfWrite;
@@ -122,12 +124,12 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// <returns>MemoryStream of the PDF Invoice</returns>
         public MemoryStream GeneratePDF(string reportTitle, List<PDFInvoiceItem> reportItems, CompanyInformation sender, PDFInvoiceBase.ExtraSettings _extraSettings, PDFBase.FormatType format)
         {
-            // Report state goes into static members of the base classes, so it is shared by every
-            // helper in the process and a second call overwrites what the first one set.
+            // Report state goes into static members of the base classes. The title and format are
+            // shared by every helper in the process; the items are kept per thread.
             PDFBase.ReportTitle = reportTitle;  
             PDFInvoiceBase._reportItems = reportItems;
 
-            // Sender is static as well and is read by AddHeader on every page, so it must be set
+            // Sender is static per thread as well and is read by AddHeader on every page, so it must be set
             // before GenerateReportData runs.
             PDFInvoiceHelper6.Sender = sender;
  
@@ -167,6 +169,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             // CurrentRecord is static and every Add* method indexes _reportItems with it, so it
             // must always point at the record being drawn.
             CurrentRecord = 0;
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
 
             // There is one pass per report item, and the loop stops when CurrentRecord reaches the
             // item count.
@@ -176,8 +180,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                     break;
 
                 // A consignment ('C') arrears record moves the address to the left and sets the
-                // contract header text. Nothing resets extraSettings, so both values stay in place
-                // for every later record in the same call.
+                // contract header text. Both values go back to the caller's settings at the start
+                // of every record.
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 if (PDFInvoiceBase._reportItems[CurrentRecord].ItemGroupType == 'C' && PDFInvoiceBase._reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = PDFBase.AddressPosition.Left;
@@ -694,7 +700,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                       
 
-                        foreach (var row in PDFInvoiceBase._reportItems[CurrentRecord].Products)
+                        foreach (var row in PDFInvoiceBase._reportItems[CurrentRecord].Products.Skip(from).Take(to - from))
                         {
 
                                 AddProduct(row.OrderNo, row.ProductName, row.QtyDivider.HasValue ? row.QtyDivider.Value.ToString() : "",  row.BinsOnSite, row.CollectionsPerFreq, row.Qty, row.UnitPrice, row.Net, rowtable);
@@ -944,7 +950,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(visits, f));
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Example: a collection count of 4.00 is shown as "4".
-            table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), f));
+            table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), f));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
