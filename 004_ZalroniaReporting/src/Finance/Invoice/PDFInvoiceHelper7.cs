@@ -16,8 +16,8 @@ namespace Zalronia.Reporting.Finance.Invoice
    /// <summary>
    /// Renders invoices and credit notes onto A4 pages. Each page has a header block, paged product
    /// rows, and a footer drawn at fixed page positions. Ticket pages can follow each invoice.
-   /// Sender, BorderWidth, CurrentRecord, ShowHeader and ShowFooter are static, so every instance
-   /// in the process shares them.
+   /// BorderWidth, ShowHeader and ShowFooter are static, so every instance in the process shares
+   /// them. Sender and CurrentRecord are static per thread.
    /// </summary>
    public class PDFInvoiceHelper7 : PDFInvoiceBase
     {
@@ -66,8 +66,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             bool logHeaderImgURL = false)
         {
             // These are stored before the document opens because every Add* method reads them
-            // rather than taking parameters. Sender is static, so another instance rendering at
-            // the same time overwrites it.
+            // rather than taking parameters. Sender is static per thread, so an instance rendering
+            // at the same time on another thread keeps its own.
             ReportTitle = reportTitle;
             _reportItems = reportItems;
             Sender = sender;
@@ -115,6 +115,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         iTextSharp.text.pdf.PdfPTable dtMainBottom;
         iTextSharp.text.pdf.PdfPCell cellLeftBottom;
         iTextSharp.text.pdf.PdfPCell cellRightBottom;
+        [ThreadStatic]
         static public CompanyInformation Sender;
         /// <summary>
         /// Grey used behind the "weeks per month" and "collections" columns of contract advance
@@ -125,6 +126,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
+        [ThreadStatic]
         public static int CurrentRecord = 0;
 
         iTextSharp.text.Font TableDataFont = iTextSharp.text.FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize - 1, iTextSharp.text.BaseColor.BLACK);
@@ -173,15 +175,19 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (logHeaderImgURL)
                 LogHelper.LogEventTo4Net(string.Format("loaded invoice header URL {0}, Image {1}", Sender.ImgHeaderUrl, hi != null ? "HasValue" : "NoValue"));
 
+            var originalAddressPosition = extraSettings.AddressPosition;
+            var originalHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             // Reset because CurrentRecord is static and may still hold the count from an earlier
             // render. An empty list produces no pages at all.
             CurrentRecord = 0;
             while (CurrentRecord != _reportItems.Count)
             {
+                extraSettings.AddressPosition = originalAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = originalHeaderMessage;
 
                     // Consolidated contract invoices billed in arrears switch to the left address
                     // layout and a site banner. The change is made on the shared extraSettings
-                    // object and is not undone, so invoices later in the same run also see it.
+                    // object and is undone at the start of the next invoice.
                     if (
                         _reportItems[CurrentRecord].ItemGroupType == (char)eItemGroupType.Contract 
                         && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears
@@ -229,7 +235,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // Each pass writes the half-open range [i, s) of products. Only the final
                     // slice gets totals. For example, 14 products at 6 per page gives pages 0–6,
                     // 6–12 and 12–14.
-                    int rowsProcessed = rowsOnPage;
+                    int rowsProcessed = Math.Max(rowsOnPage, 1);
 
 
                     int i = 0;
@@ -653,8 +659,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 switch (_reportItems[CurrentRecord].InvType)
                 {
-                    // Advance rows ignore from and to and write every product. Paging in
-                    // GenerateReportData does not limit this layout.
+                    // Advance rows write the products from index from up to, but not including,
+                    // index to.
                     case InvoiceType.ContractAdvance:
 
                         objDataTableData.SetWidths(new int[] { 10, 45, 10, 10, 15, 15, 10, 10 });
@@ -678,7 +684,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                         objDataTableData.DefaultCell.PaddingTop = 2;
                         // A null QtyDivider shows as an empty cell, not as zero.
-                        foreach (var _product in _reportItems[CurrentRecord].Products)
+                        foreach (var _product in _reportItems[CurrentRecord].Products.Skip(from).Take(to - from))
                         {
 
                             AddProduct(
@@ -802,9 +808,9 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// </summary>
         private void AddTickets()
         {
-            GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
-            // The null checks apply only to the terms test. GenerateTickets above is already
-            // called with TicketDetails, and a null list makes its loop throw.
+            if (_reportItems[CurrentRecord].TicketDetails != null)
+                GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
+            // The terms test below checks for a null list as well.
             if (PageFormatType == FormatType.Email && _reportItems[CurrentRecord].TicketDetails != null
                 && _reportItems[CurrentRecord].TicketDetails.Any(x => x.TransactionItems != null
                 && x.TransactionItems.Any(y => y.EventItemTypeId == 0 && y.EventTypeId == (int)eEventType.Skip)))
@@ -1199,9 +1205,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                     ticketInfoTable.AddCell(new Paragraph(" ", tableFont));
                     ticketInfoTable.AddCell(new Paragraph(" ", tableFont));
                 }
-                // This adds a single cell to a 4-column table, so a notes row is left incomplete.
+                // The notes cell spans all four columns, so its row is complete.
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
+                    ticketInfoTable.DefaultCell.Colspan = 4;
                     ticketInfoTable.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, tableFont));
                 }
 
@@ -1749,7 +1756,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             table.DefaultCell.BackgroundColor = iTextSharp.text.html.WebColors.GetRgbColor(_advanceHighlightColor);
             // A trailing ".00" is removed from the collections figure, so 4.00 shows as 4.
-            table.AddCell(new iTextSharp.text.Phrase(collectionPerMonth.ToString().Replace(".00", ""), fontDefault));
+            table.AddCell(new iTextSharp.text.Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), fontDefault));
             table.DefaultCell.BackgroundColor = iTextSharp.text.BaseColor.WHITE;
 
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
@@ -1797,7 +1804,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 // Trailing zero decimals are removed: "5.000" shows as "5" and "3.00" shows as
                 // "3". Values with other decimals are left as they are.
-                qty = qty.Contains(".000") ? qty.Replace(".000", "") : (qty.Contains(".00") ? qty.Replace(".00", "") : qty);
+                qty = qty.EndsWith(".000") ? qty.Substring(0, qty.Length - 4) : (qty.EndsWith(".00") ? qty.Substring(0, qty.Length - 3) : qty);
                 table.AddCell(new iTextSharp.text.Phrase(qty, fontDefault));
 
                 table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
@@ -1808,7 +1815,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             {
                 table.DefaultCell.Border = 0;
 
-                qty = qty.Contains(".000") ? qty.Replace(".000", "") : (qty.Contains(".00") ? qty.Replace(".00", "") : qty);
+                qty = qty.EndsWith(".000") ? qty.Substring(0, qty.Length - 4) : (qty.EndsWith(".00") ? qty.Substring(0, qty.Length - 3) : qty);
 
                 table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new iTextSharp.text.Phrase(qty, fontDefault));
