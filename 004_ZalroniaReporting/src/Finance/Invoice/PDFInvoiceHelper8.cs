@@ -26,13 +26,15 @@ namespace Zalronia.Reporting.Finance.Invoice
         private readonly string _advanceHighlightColor = "#E2E2E2";
 
         private readonly BaseColor _cellShadeColour = new BaseColor(220, 210, 255);
+        [ThreadStatic]
         public static CompanyInformation Sender;
         /// <summary>
-        /// These flags are static, so every instance shares the same values. itsEvents reads
+        /// These flags are static; isInvoicePage is kept per thread. itsEvents reads
         /// isInvoicePage without a reference to the helper.
         /// </summary>
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
+        [ThreadStatic]
         public static bool isInvoicePage = true;
         private ExtraSettings extraSettings;
         /// <summary>
@@ -48,6 +50,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         private readonly iTextSharp.text.Font TableDataFontLarger =
             FontFactory.GetFont("Helvetica", TableContentFontSize + 1, BaseColor.BLACK);
 
+        [ThreadStatic]
         public static int CurrentRecord;
         public PdfWriter pdfWrite;
         private Image hi;
@@ -132,22 +135,25 @@ namespace Zalronia.Reporting.Finance.Invoice
             // AddTicketGenericHeader scales the same instance to fit 160 by 65. Each caller scales
             // it again before use because ScaleToFit changes the shared instance.
             hi = TransalateImageUrlToImage(Sender.ImgHeaderUrl);
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             CurrentRecord = 0;
 
             // The loop compares with != against the list count, so an empty list produces no pages
-            // at all. CurrentRecord is static, which makes every instance share this cursor, and
-            // every Add* method indexes _reportItems with it.
+            // at all. CurrentRecord is static per thread, so every instance on the thread shares
+            // this cursor, and every Add* method indexes _reportItems with it.
             while (CurrentRecord != _reportItems.Count)
             {
                 isInvoicePage = true;
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
 
                 //If it's arrear and consolidated invoice give it the right headers/msg.
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C'
                     && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
-                    // This writes into the shared extraSettings object, so the left address
-                    // position and the consolidated message carry over to every later record in
-                    // the same run.
+                    // This writes into the shared extraSettings object; the values it had at the
+                    // start of the run are put back before each record.
                     extraSettings.AddressPosition = AddressPosition.Left;
                     extraSettings.ContractServicesHeaderMessage = "Consolidated Invoice. Site: " + _reportItems[CurrentRecord].AddressName;
                 }
@@ -541,7 +547,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         private void AddTickets()
         {
             isInvoicePage = false;
-            GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
+            if (_reportItems[CurrentRecord].TicketDetails != null)
+                GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
         }
 
         /// <summary>
@@ -776,9 +783,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                     headerTable.AddCell(new Paragraph(" ", headerFont));
                 }
 
-                // Notes add a single cell, which starts a row that holds only this one cell.
+                // Notes add a single cell spanning all four columns, so its row is complete.
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
+                    headerTable.DefaultCell.Colspan = 4;
                     headerTable.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, headerFont));
                 }
 
@@ -796,7 +804,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4,
                     ticket.AccountAddressPostcode),
                     headerFont));
-                headerAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AddressNo, ticket.AddressName, ticket.AddressLine1,
+                headerAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ticket.AddressNo, ticket.AddressName, ticket.AddressLine1,
                     ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode),
                     headerFont));
 
@@ -951,7 +959,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4,
                     ticket.AccountAddressPostcode),
                     TableDataFont));
-                headerAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AddressNo, ticket.AddressName, ticket.AddressLine1,
+                headerAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ticket.AddressNo, ticket.AddressName, ticket.AddressLine1,
                     ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode),
                     TableDataFont));
 
@@ -1029,8 +1037,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                         FontFactory.GetFont("Helvetica", 8f, Font.NORMAL, BaseColor.BLACK)));
                 }
 
-                // The photo table is built but not added here. The page break ends the ticket
-                // either way.
+                PDFDocument.Add(photoTable);
                 PDFDocument.NewPage();
             }
             catch (Exception e)
@@ -1148,13 +1155,13 @@ namespace Zalronia.Reporting.Finance.Invoice
                     if (!string.IsNullOrEmpty(skipNoCollected) || !string.IsNullOrEmpty(skipNoDelivered))
                     {
                         var skipNo = PDFBase.CreateTable(new[] { 20f, 20f, 20f, 20f }, 4, 0f, "none");
-                        parking.SetWidths(new[] { 20f, 20f, 20f, 20f });
+                        skipNo.SetWidths(new[] { 20f, 20f, 20f, 20f });
                         //Add columns that are combined
-                        parking.AddCell(new Phrase("Skip Col No: " + skipNoCollected, headerFont));
-                        parking.AddCell(new Phrase("Skip Del No: " + skipNoDelivered, headerFont));
-                        parking.AddCell(new Phrase("", headerFont));
-                        parking.AddCell(new Phrase("", headerFont));
-                        PDFDocument.Add(parking);
+                        skipNo.AddCell(new Phrase("Skip Col No: " + skipNoCollected, headerFont));
+                        skipNo.AddCell(new Phrase("Skip Del No: " + skipNoDelivered, headerFont));
+                        skipNo.AddCell(new Phrase("", headerFont));
+                        skipNo.AddCell(new Phrase("", headerFont));
+                        PDFDocument.Add(skipNo);
                         PDFDocument.Add(new Paragraph(" "));
                     }
                 }
@@ -1234,7 +1241,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4,
                     ticket.AccountAddressPostcode),
                     TableDataFont));
-                headerAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AddressNo, ticket.AddressName, ticket.AddressLine1,
+                headerAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ticket.AddressNo, ticket.AddressName, ticket.AddressLine1,
                     ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode),
                     TableDataFont));
 
@@ -1537,7 +1544,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(visits, font7));
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // The per-month figure drops ".00", so "4.00" becomes "4".
-            table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), font7));
+            table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), font7));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(String.Format("{0:C}", unitprice), font7));
@@ -1632,7 +1639,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     qty = qty.Replace(".000", "");
                 }
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                 {
                     qty = qty.Replace(".00", "");
                 }
@@ -1712,7 +1719,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 tblDataRows.AddCell(new Phrase(product.WasteType, rowFont));
                 var qty = product.Qty.ToString();
                 if (qty.Contains(".000")) qty = qty.Replace(".000", "");
-                else if (qty.Contains(".00")) qty = qty.Replace(".00", "");
+                else if (qty.EndsWith(".00")) qty = qty.Replace(".00", "");
                 tblDataRows.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 tblDataRows.AddCell(new Phrase(qty,
                     rowFont));
