@@ -15,10 +15,12 @@ namespace Zalronia.Reporting.Finance.Invoice
     public class PDFInvoiceHelper9 : PDFInvoiceBase
     {
         /// <summary>
-        /// These four fields are static, so every instance shares them. Running two helpers at once
-        /// would mix up the current record and the sender.
+        /// These four fields are static. CurrentRecord and Sender are kept per thread, so helpers
+        /// running at once on separate threads do not mix up the current record and the sender.
         /// </summary>
+        [ThreadStatic]
         public static int CurrentRecord;
+        [ThreadStatic]
         public static CompanyInformation Sender;
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
@@ -120,13 +122,17 @@ namespace Zalronia.Reporting.Finance.Invoice
             fi = TransalateImageUrlToImage(Sender.ImgFooterUrl);
             fsi = TransalateImageUrlToImage(Sender.ImgSubFooterUrl);
 
+            var baseAddressPosition = extraSettings.AddressPosition;
+            var baseHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             // CurrentRecord is the index that every Add* method reads, so it must stay on the item
             // being rendered until that item's pages and tickets are finished.
             for (CurrentRecord = 0; CurrentRecord != _reportItems.Count; CurrentRecord++)
             {
+                extraSettings.AddressPosition = baseAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = baseHeaderMessage;
                 // A single-location arrears invoice changes the shared extraSettings object. The
-                // new address position and site message stay in place for every later record in
-                // the batch unless another record overwrites them.
+                // original address position and site message are put back at the start of each
+                // record.
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' &&
                     _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
@@ -643,7 +649,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// </summary>
         private void AddTickets()
         {
-            GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
+            if (_reportItems[CurrentRecord].TicketDetails != null)
+                GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
         }
 
         /// <summary>
@@ -885,10 +892,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                     mainTable.AddCell(new Paragraph(" ", sytle));
                 }
 
-                // Notes add a single cell. iText shows a row only once all four cells are filled,
-                // so a lone notes cell may not appear.
+                // Notes add a single cell spanning all four columns, so its row is complete.
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
+                {
+                    mainTable.DefaultCell.Colspan = 4;
                     mainTable.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, sytle));
+                }
                 PDFDocument.Add(mainTable);
 
                 PDFDocument.Add(new Paragraph(" "));
@@ -897,17 +906,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                 addressTable.SetWidths(new[] {50f, 50f});
                 addressTable.AddCell(new Phrase("Account Address:", sytleBold));
                 addressTable.AddCell(new Phrase("Delivery Address:", sytleBold));
-                // The format string has five placeholders for six arguments, so the postcode is
-                // not printed. The delivery format below has six placeholders for seven arguments,
-                // so its postcode is left out too.
                 addressTable.AddCell(
                     new Phrase(
-                        string.Format("{0}\n{1}\n{2}\n{3}\n{4}", ticket.AccountNo, ticket.AccountAddressLine1,
+                        string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AccountNo, ticket.AccountAddressLine1,
                             ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4,
                             ticket.AccountAddressPostcode), sytle));
                 addressTable.AddCell(
                     new Phrase(
-                        string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AddressNo, ticket.AddressName,
+                        string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ticket.AddressNo, ticket.AddressName,
                             ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4,
                             ticket.AddressPostcode), sytle));
                 PDFDocument.Add(addressTable);
@@ -1155,7 +1161,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                                 ticket.AccountAddressPostcode), TableDataFont));
                     addressTable.AddCell(
                         new Phrase(
-                            string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AddressNo, ticket.AddressName,
+                            string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ticket.AddressNo, ticket.AddressName,
                                 ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4,
                                 ticket.AddressPostcode), TableDataFont));
                     PDFDocument.Add(addressTable);
@@ -1237,6 +1243,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                             FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     }
 
+                    PDFDocument.Add(photoTable);
                     PDFDocument.NewPage();
                 }
 
@@ -1368,10 +1375,9 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(binsonsite, cellStyle));
             table.AddCell(new Phrase(visits, cellStyle));
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
-            // Whole quantities drop ".00", so 4.00 prints as "4" while 4.50 stays "4.50". Replace
-            // changes every occurrence of ".00", not just a trailing one.
+            // Whole quantities drop ".00", so 4.00 prints as "4" while 4.50 stays "4.50".
             table.AddCell(
-                new Phrase(collectionPerMonth.ToString().Replace(".00", ""), cellStyle));
+                new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), cellStyle));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(string.Format("{0:C}", unitprice), cellStyle));
@@ -1454,8 +1460,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase("Nett", TableDataFont));
             table.DefaultCell.VerticalAlignment = Element.ALIGN_BOTTOM;
             table.DefaultCell.PaddingTop = 2;
-            // This loop goes through every product, not only [from, to).
-            foreach (var item in _reportItems[CurrentRecord].Products)
+            // This loop goes through only the products in [from, to).
+            foreach (var item in _reportItems[CurrentRecord].Products.Skip(from).Take(to - from))
                 AddProduct(item.OrderNo, item.ProductName,
                     item.QtyDivider != null ? item.QtyDivider.Value.ToString() : "",
                     item.BinsOnSite, item.CollectionsPerFreq,
