@@ -24,17 +24,20 @@ namespace Zalronia.Reporting.Finance.Invoice
         private PdfPCell cellRightBottom;
 
         /// <summary>
-        /// These fields are static, so every instance in the process shares them. GeneratePDF sets
+        /// These fields are static. Sender and CurrentRecord are kept per thread, so runs on
+        /// separate threads do not share them. GeneratePDF sets
         /// Sender, and GenerateReportData resets CurrentRecord.
         /// </summary>
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
+        [ThreadStatic]
         public static CompanyInformation Sender;
         ExtraSettings extraSettings;
         /// <summary>
         /// This is the index of the invoice being rendered. Every Add* method reads
         /// _reportItems[CurrentRecord], so it must be set before any of them runs.
         /// </summary>
+        [ThreadStatic]
         public static int CurrentRecord;
 
         public PdfWriter pdfWrite;
@@ -594,8 +597,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             //Minimum
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
-            // This trims ".00" from the decimal's string form. For example, "12.00" becomes "12".
-            table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), f));
+            // Whole quantities are printed without decimals. For example, 12.00 becomes "12".
+            table.AddCell(new Phrase((collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth) : collectionPerMonth).ToString(), f));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
 
             //Amount
@@ -620,13 +623,13 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_LEFT;
                 table.AddCell(new Phrase(unit, f));
                 table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
-                // The longer suffix is checked first. Otherwise ".00" would match inside "3.000"
-                // and leave "30". For example, "3.000" becomes "3" and "3.00" becomes "3".
-                if (qty.Contains(".000"))
+                // Only a zero fraction at the end is dropped. For example, "3.000" becomes "3"
+                // and "3.00" becomes "3", while "1.005" is left as it is.
+                if (qty.EndsWith(".000"))
                 {
                     qty = qty.Replace(".000", "");
                 }
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                 {
                     qty = qty.Replace(".00", "");
                 }
@@ -656,12 +659,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table.AddCell(new Phrase(custOrderNo, f));
                 table.AddCell(new Phrase(vehicle, f));
 
-                if (qty.Contains(".000"))
+                if (qty.EndsWith(".000"))
                 {
                     qty = qty.Replace(".000", "");
 
                 }
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                 {
                     qty = qty.Replace(".00", "");
                 }
