@@ -10,12 +10,12 @@ using FenbeNia.Transactions;
 namespace Zalronia.Reporting.Finance
 {
     /// <summary>
-    /// The event class has no reference to a report instance, so it reaches the writer only through
-    /// this static field, which every new report replaces.
+    /// The event class has no reference to a report instance, so it uses the writer passed to each
+    /// page event; each report keeps its own writer.
     /// </summary>
     public class PDFAccountTurnoverReport : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private iTextSharp.text.Image Graph;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -24,9 +24,8 @@ namespace Zalronia.Reporting.Finance
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // The header is drawn with whatever writer the static field holds when the page
-                // starts, not the writer passed in.
-                RenderHeader(document, pdfWrite);
+                // The header is drawn with the writer passed in, which belongs to this document.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
