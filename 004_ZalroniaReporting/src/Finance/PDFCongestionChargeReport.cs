@@ -26,7 +26,7 @@ namespace Zalronia.Reporting.Finance
 
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -37,8 +37,7 @@ namespace Zalronia.Reporting.Finance
         }
 
         /// <summary>
-        /// Static and shared by every instance; the page event handler reads the header writer from
-        /// this field.
+        /// Static and shared by every instance; the page event handler uses the writer it is given.
         /// </summary>
         private static PdfWriter pdfWrite;
         private iTextSharp.text.BaseColor textColor = BaseColor.BLACK;
@@ -47,12 +46,13 @@ namespace Zalronia.Reporting.Finance
             PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
 
-            pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
+            var writer = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
+            pdfWrite = writer;
 
-            pdfWrite.PageEvent = new itsEvents();
+            writer.PageEvent = new itsEvents();
 
             CloseStream = closeWriterOpen;
-            pdfWrite.CloseStream = CloseStream;
+            writer.CloseStream = CloseStream;
         }
 
         /// <summary>
@@ -157,6 +157,7 @@ namespace Zalronia.Reporting.Finance
             catch (Exception ex)
             {
                 string mes = ex.Message;
+                throw;
             }
         }
     }
