@@ -14,10 +14,9 @@ namespace Zalronia.Reporting.Finance
     public class PDFDebitsBrokenDownByStageReport : PDFBase
     {
         /// <summary>
-        /// Shared across instances, and read by the page events, so only one report can be
-        /// generated at a time.
+        /// This report's own writer; the page events use the writer they are given.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -48,7 +47,7 @@ namespace Zalronia.Reporting.Finance
 
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -152,7 +151,7 @@ namespace Zalronia.Reporting.Finance
             }
             catch (Exception ex)
             {
-                ex.Message.ToString();
+                throw;
             }
         }
     }
