@@ -15,7 +15,7 @@ namespace Zalronia.Reporting.Finance
     /// </summary>
     public class PDFExternalTickets3Report : PDFBase
     {
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -48,7 +48,7 @@ namespace Zalronia.Reporting.Finance
             public override void OnStartPage(PdfWriter writer, Document document)
             {
                 // Uses its own header, which also writes the column heading row and a rule line.
-                RenderExternalTicket3Header(document, pdfWrite);
+                RenderExternalTicket3Header(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -134,6 +134,7 @@ namespace Zalronia.Reporting.Finance
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
