@@ -23,7 +23,7 @@ namespace Zalronia.Reporting.Finance
         private BaseColor textColor = BaseColor.BLACK;
         public string ReportDataHeader { get; set; }
         /// <summary>
-        /// Static writer shared by all instances, used by the header event.
+        /// Static writer shared by all instances; the header event uses the writer it is given.
         /// </summary>
         private static PdfWriter pdfWrite;
 
@@ -37,19 +37,20 @@ namespace Zalronia.Reporting.Finance
             // Initialization the memory stream
             DocumentMemoryStream = new MemoryStream();
             // PdfWriter 
-            pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
+            PdfWriter writer = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
+            pdfWrite = writer;
 
-            pdfWrite.PageEvent = new itsEvents();
+            writer.PageEvent = new itsEvents();
 
             CloseStream = closeWriterOpen;
-            pdfWrite.CloseStream = CloseStream;
+            writer.CloseStream = CloseStream;
         }
 
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
 
             }
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -265,6 +266,7 @@ namespace Zalronia.Reporting.Finance
             {
 
                 string temp = ex.Message;
+                throw;
             }
         }
         #endregion
