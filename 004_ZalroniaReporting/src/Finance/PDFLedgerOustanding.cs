@@ -55,10 +55,10 @@ namespace Zalronia.Reporting.Finance
         BaseColor textColor = BaseColor.BLACK;
         
         /// <summary>
-        /// Static so that the nested itsEvents class can reach it. OnStartPage always passes the
-        /// writer from the most recently constructed report.
+        /// This report's own writer. OnStartPage passes the writer it is given for the page being
+        /// started.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         
         /// <summary>
         /// The margins are passed to Document as left, right, top, bottom, which is a different
@@ -145,8 +145,8 @@ namespace Zalronia.Reporting.Finance
 
         /// <summary>
         /// Writes the banner, summary table, each data table with its heading and footnote, and the
-        /// closing table. Any exception is caught for the whole block, so output stops at the
-        /// failing element and the document is still closed by GeneratePDF.
+        /// closing table. Any exception in the block is passed on to the caller, so a PDF that
+        /// stops at the failing element is not returned.
         /// </summary>
         private void GenerateReportData()
         {
@@ -224,10 +224,10 @@ namespace Zalronia.Reporting.Finance
                         }
                         // Tagged text has the form "t:xx:text", where xx is read from characters 2
                         // and 3 and the shown text starts after the first ':' at or after index 2.
-                        // For example, "t:tl:Amount" gives tag "tl" and text "Amount". Because
-                        // Contains is used, the check also matches "t:" anywhere in the text, and
-                        // the tag is still taken from positions 2 and 3.
-                        if (cellValue.Contains("t:"))
+                        // For example, "t:tl:Amount" gives tag "tl" and text "Amount". Only text
+                        // that starts with "t:" and has at least four characters is tagged; any
+                        // other text is shown as it is.
+                        if (cellValue.StartsWith("t:", StringComparison.Ordinal) && cellValue.Length >= 4)
                         {
                             string tag = cellValue.Substring(2, 2).ToLower();
                             switch (tag)
@@ -304,7 +304,7 @@ namespace Zalronia.Reporting.Finance
                             // PdfPCell, which ignores DefaultCell styling, so its borders are set
                             // explicitly below.
                             int? colspan = null;
-                            if (cellValue.Contains("t:"))
+                            if (cellValue.StartsWith("t:", StringComparison.Ordinal) && cellValue.Length >= 4)
                             {
                                 string tag = cellValue.Substring(2, 2).ToLower();
                                 switch (tag)
@@ -463,13 +463,13 @@ namespace Zalronia.Reporting.Finance
                                             cellWithSpan.BorderWidthRight = 0;
                                             cellWithSpan.BorderWidthBottom = 0.4F;
                                             cellWithSpan.BorderColorBottom = BaseColor.LIGHT_GRAY;                                            
-                                            // Advances the source column past the merged span; the
-                                            // loop's own increment then adds one more. For
-                                            // example, a merge at column 0 means column 7 is read
-                                            // next. The table expects the row to fill exactly
+                                            // Advances the source column to the last column of the
+                                            // merged span; the loop's own increment then moves past
+                                            // it. For example, a merge at column 0 means column 6
+                                            // is read next. The table expects the row to fill exactly
                                             // `columns` cells, so merged rows must line up with
                                             // this.
-                                            cellIndex = cellIndex + colspan.Value;
+                                            cellIndex = cellIndex + colspan.Value - 1;
                                             table.AddCell(cellWithSpan);
                                         }
                                         else
@@ -525,6 +525,7 @@ namespace Zalronia.Reporting.Finance
             catch (Exception e)
             {
                 string s = e.Message;
+                throw;
             }
         }
 
@@ -551,7 +552,7 @@ namespace Zalronia.Reporting.Finance
                 table.DefaultCell.BorderColor = BaseColor.LIGHT_GRAY;
                 table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 string cellValue = cellHeaderValue;
-                if (cellValue.Contains("t:"))
+                if (cellValue.StartsWith("t:", StringComparison.Ordinal) && cellValue.Length >= 4)
                 {
                     string tag = cellValue.Substring(2, 2).ToLower();
                     switch (tag)
@@ -627,8 +628,10 @@ namespace Zalronia.Reporting.Finance
                     table.DefaultCell.BorderWidthRight = 0;
                     table.DefaultCell.BorderWidthLeft = 0;
                     table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
+                    table.DefaultCell.BackgroundColor = null;
+                    table.DefaultCell.BorderColorBottom = BaseColor.LIGHT_GRAY;
 
-                    if (cellValue.Contains("t:"))
+                    if (cellValue.StartsWith("t:", StringComparison.Ordinal) && cellValue.Length >= 4)
                     {
                         string tag = cellValue.Substring(2, 2).ToLower();
                         switch (tag)
@@ -765,7 +768,7 @@ namespace Zalronia.Reporting.Finance
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
