@@ -10,12 +10,12 @@ using iTextSharp.text.html;
 namespace Zalronia.Reporting.Finance
 {
     /// <summary>
-    /// Builds the whole report into an in-memory stream. The writer is kept in a static field so
-    /// the nested page-event class can reach it when it draws page headers.
+    /// Builds the whole report into an in-memory stream. Each report keeps its own writer, and
+    /// the nested page-event class draws page headers through the writer passed to it.
     /// </summary>
     public class PDFPostInvoicing : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -112,8 +112,8 @@ namespace Zalronia.Reporting.Finance
         }
 
         /// <summary>
-        /// Any exception thrown while building tables ends this method quietly. The document is
-        /// still closed afterwards, so the PDF holds only the content added before the failure.
+        /// Any exception thrown while building tables is passed on to the caller, so an
+        /// incomplete PDF is never returned as if generation had succeeded.
         /// </summary>
         private void GenerateReportData()
         {
@@ -209,12 +209,11 @@ namespace Zalronia.Reporting.Finance
                         {
                             holder = item;
                         }
-                        // A cell code is any text containing "t:", but the two code letters are
-                        // always read from positions 2 and 3. Codes therefore only work when the
-                        // text starts with the code, as in "t:tr:12.50", which gives a
-                        // right-aligned "12.50". Text shorter than four characters that contains
-                        // "t:" makes Substring throw outside the inner try.
-                        if (holder.Contains("t:"))
+                        // A cell code is text that starts with "t:" and has at least four
+                        // characters; the two code letters are read from positions 2 and 3, as in
+                        // "t:tr:12.50", which gives a right-aligned "12.50". Any other text is
+                        // shown as it is.
+                        if (holder.StartsWith("t:", StringComparison.Ordinal) && holder.Length >= 4)
                         {
                             switch (holder.Substring(2, 2).ToLower())
                             {
@@ -284,7 +283,7 @@ namespace Zalronia.Reporting.Finance
                             // A colspan is set only by the "m" codes. Any other code leaves the
                             // cell one column wide.
                             int? colSpan = null;
-                            if (holder.Contains("t:"))
+                            if (holder.StartsWith("t:", StringComparison.Ordinal) && holder.Length >= 4)
                             {
                                 switch (holder.Substring(2, 2).ToLower())
                                 {
@@ -504,6 +503,7 @@ namespace Zalronia.Reporting.Finance
             catch (Exception e)
             {
                 String error = e.Message;
+                throw;
             }
         }
 
@@ -536,11 +536,11 @@ namespace Zalronia.Reporting.Finance
                 theTable.DefaultCell.BorderColor = BaseColor.LIGHT_GRAY;
                 theTable.DefaultCell.HorizontalAlignment = 1;
 
-                // Unlike the main tables, a null title here throws on Contains. It is therefore a
+                // Unlike the main tables, a null title here throws on StartsWith. It is therefore a
                 // precondition that every HeaderTitles entry is non-null.
                 string holder = item;
 
-                if (holder.Contains("t:"))
+                if (holder.StartsWith("t:", StringComparison.Ordinal) && holder.Length >= 4)
                 {
                     switch (holder.Substring(2, 2).ToLower())
                     {
@@ -605,7 +605,8 @@ namespace Zalronia.Reporting.Finance
                     theTable.DefaultCell.BorderWidthRight = 0f;
                     theTable.DefaultCell.BorderWidthLeft = 0f;
                     theTable.DefaultCell.HorizontalAlignment = 1;
-                    if (holder.Contains("t:"))
+                    theTable.DefaultCell.BackgroundColor = null;
+                    if (holder.StartsWith("t:", StringComparison.Ordinal) && holder.Length >= 4)
                     {
                         // This table understands only the alignment, border, highlight and colour
                         // codes. Span and shading codes such as "m2" or "si" are not matched, but
@@ -733,13 +734,13 @@ namespace Zalronia.Reporting.Finance
 
         /// <summary>
         /// Draws the page header when each page starts and the footer when it ends. The header is
-        /// drawn through the static writer, which belongs to the most recently constructed report.
+        /// drawn through the writer passed with the event, which belongs to the report being built.
         /// </summary>
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
