@@ -43,7 +43,7 @@ namespace Zalronia.Reporting.Finance
             get;
             set;
         }
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         Boolean BreakOnAccount = false;
         BaseColor textColor = BaseColor.BLACK;
         //To add header and footer we have to Afix Header and Footer as shown below
@@ -78,7 +78,7 @@ namespace Zalronia.Reporting.Finance
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -429,8 +429,8 @@ namespace Zalronia.Reporting.Finance
                                         tableC.AddCell(new Phrase(transaction.Quantity, dataRowStyle));
                                         tableC.AddCell(new Phrase(transaction.VATCode, dataRowStyle));
                                         tableC.AddCell(new Phrase(transaction.VATRate, dataRowStyle));
-                                        tableC.AddCell(new Phrase(transaction.PPU, dataRowStyle));
-                                        tableC.AddCell(new Phrase(string.Format("{0:C}", transaction.Nett), dataRowStyle));
+                                        tableC.AddCell(new Phrase(MakeCurrencyString(transaction.PPUValue, transaction.CurrencySymbol), dataRowStyle));
+                                        tableC.AddCell(new Phrase(MakeCurrencyString(transaction.Nett, transaction.CurrencySymbol), dataRowStyle));
 
                                         break;
                                 }
@@ -753,7 +753,7 @@ namespace Zalronia.Reporting.Finance
                                 //Right Align
                                 tableG.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_RIGHT;
                                 tableG.AddCell(new Phrase(transaction.Quantity, dataRowStyle));
-                                tableG.AddCell(new Phrase(transaction.PPU, dataRowStyle));
+                                tableG.AddCell(new Phrase(MakeCurrencyString(transaction.PPUValue, transaction.CurrencySymbol), dataRowStyle));
                                 tableG.AddCell(new Phrase(MakeCurrencyString(transaction.Nett, transaction.CurrencySymbol), dataRowStyle));
                                 tableG.AddCell(new Phrase(MakeCurrencyString(transaction.Vat, transaction.CurrencySymbol), dataRowStyle));
                                 tableG.AddCell(new Phrase(MakeCurrencyString(transaction.Gross, transaction.CurrencySymbol), dataRowStyle));
@@ -802,6 +802,7 @@ namespace Zalronia.Reporting.Finance
             catch (Exception ex)
             {
                 string message = ex.Message;
+                throw;
             }
         }
 
