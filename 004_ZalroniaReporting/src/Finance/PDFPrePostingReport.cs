@@ -17,7 +17,7 @@ namespace Zalronia.Reporting.Finance
     /// </summary>
     public class PDFPrePostingReport : PDFBase
     {
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         /// <summary>
         /// Static, so concurrent reports overwrite each other's run type.
         /// </summary>
@@ -51,7 +51,7 @@ namespace Zalronia.Reporting.Finance
 
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
