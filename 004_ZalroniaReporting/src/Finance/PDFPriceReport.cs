@@ -23,8 +23,7 @@ namespace Zalronia.Reporting.Finance
         public Dictionary<int, string> ReportDataFooters { get; set; }
         public string ReportDataHeader { get; set; }
         /// <summary>
-        /// Page event handler; it reaches the writer only through the static field, so the header
-        /// uses whichever writer the latest constructor created.
+        /// Page event handler; it draws the header and footer with the writer passed to each event.
         /// </summary>
         public class itsEvents : PdfPageEventHelper
         {
@@ -32,9 +31,8 @@ namespace Zalronia.Reporting.Finance
 
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Passes the static writer rather than the writer argument, so if two reports are
-                // built at the same time, headers can go to the wrong document.
-                RenderHeader(document, pdfWrite);
+                // Uses the writer argument, so each header goes to the document being written.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -46,7 +44,7 @@ namespace Zalronia.Reporting.Finance
 
         /// <summary>
         /// Static, so every instance of this class shares one writer; creating a second report
-        /// replaces the one the page events read.
+        /// replaces it.
         /// </summary>
         private static PdfWriter pdfWrite;
         private iTextSharp.text.BaseColor textColor = BaseColor.BLACK;
@@ -61,14 +59,15 @@ namespace Zalronia.Reporting.Finance
             PDFDocument = new Document(PageSize.A4.Rotate(), paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
 
-            pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
+            var writer = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
+            pdfWrite = writer;
 
             // Must be set before Open(), or the first page's OnStartPage would run without this
             // handler.
-            pdfWrite.PageEvent = new itsEvents();
+            writer.PageEvent = new itsEvents();
 
             CloseStream = closeWriterOpen;
-            pdfWrite.CloseStream = CloseStream;
+            writer.CloseStream = CloseStream;
         }
 
         public MemoryStream GeneratePDF(string reportTitle, List<PriceHelper.PriceExportReport> data)
@@ -96,8 +95,8 @@ namespace Zalronia.Reporting.Finance
 
         private void GenerateReportData(List<PriceHelper.PriceExportReport> data)
         {
-            // Any exception ends the loop quietly; the document still closes with the pages done
-            // so far, and no error reaches the caller.
+            // Any exception ends the loop and is passed on to the caller, so a report with only
+            // the pages done so far is not returned.
             try
             {
                 iTextSharp.text.Font headerFont = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK);
@@ -190,7 +189,7 @@ namespace Zalronia.Reporting.Finance
                     pricetable.DefaultCell.BorderWidthBottom = 0f;
 
                     // Rows come out in ascending Order; if d.Prices is null the enumeration throws
-                    // and the outer catch stops the report.
+                    // and the outer catch passes the error on.
                     foreach (var item in d.Prices.OrderBy(a => a.Order))
                     {
                         pricetable.AddCell(new iTextSharp.text.Phrase(item.Product, headerFont));
@@ -224,6 +223,7 @@ namespace Zalronia.Reporting.Finance
             catch (Exception ex)
             {
                 string mes = ex.Message;
+                throw;
             }
         }
     }
