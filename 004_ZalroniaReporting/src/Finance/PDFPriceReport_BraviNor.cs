@@ -19,7 +19,7 @@ namespace Zalronia.Reporting.Finance
         public Dictionary<int, string> ReportDataFooters { get; set; }
         public string ReportDataHeader { get; set; }
 
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
 
         public PDFPriceReport_BraviNor(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
@@ -144,6 +144,7 @@ namespace Zalronia.Reporting.Finance
             catch (Exception ex)
             {
                 string message = ex.Message;
+                throw;
             }
         }
 
@@ -151,7 +152,7 @@ namespace Zalronia.Reporting.Finance
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                PDFBase.RenderHeader(document, PDFPriceReport_BraviNor.pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
