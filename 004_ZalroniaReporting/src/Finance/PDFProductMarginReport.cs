@@ -24,10 +24,9 @@ namespace Zalronia.Reporting.Finance
         private BaseColor textColor = BaseColor.BLACK;
         public string ReportDataHeader { get; set; }
         /// <summary>
-        /// Static, so every instance shares one writer; the page events below read this field, so a
-        /// second report built before the first finishes sends headers to the newer writer.
+        /// Each instance holds its own writer; the page events below use the writer passed to them.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private iTextSharp.text.Image Graph;
         public PDFProductMarginReport(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
@@ -53,9 +52,8 @@ namespace Zalronia.Reporting.Finance
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static writer rather than the writer argument, which is the same object
-                // only while one report exists at a time.
-                RenderHeader(document, pdfWrite);
+                // Uses the writer argument, which belongs to the document being rendered.
+                RenderHeader(document, writer);
 
             }
             public override void OnEndPage(PdfWriter writer, Document document)
