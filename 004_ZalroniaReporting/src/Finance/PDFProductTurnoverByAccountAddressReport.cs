@@ -24,10 +24,9 @@ namespace Zalronia.Reporting.Finance
         private BaseColor textColor = BaseColor.BLACK;
         public string ReportDataHeader { get; set; }
         /// <summary>
-        /// Shared across instances through the static field, like the other reports; only one
-        /// report can be built at a time.
+        /// Each report keeps its own writer, so several reports can be built at a time.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
 
         public PDFProductTurnoverByAccountAddressReport(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
@@ -51,8 +50,8 @@ namespace Zalronia.Reporting.Finance
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // The header uses the static writer, not the writer iText passes in.
-                RenderHeader(document, pdfWrite);
+                // The header uses the writer iText passes in.
+                RenderHeader(document, writer);
 
             }
             public override void OnEndPage(PdfWriter writer, Document document)
