@@ -12,10 +12,9 @@ namespace Zalronia.Reporting.Finance
     public class PDFProductTurnoverReport : PDFBase
     {
         /// <summary>
-        /// This is static so the nested page-event class can reach it, and each new instance
-        /// overwrites it.
+        /// Each instance keeps its own writer.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         iTextSharp.text.Image Graph;
         public Dictionary<string, string> ReportParamaters { get; set; }
 
@@ -145,7 +144,7 @@ namespace Zalronia.Reporting.Finance
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
