@@ -14,8 +14,8 @@ namespace Zalronia.Reporting.Finance
     public class PDFSalesReport : PDFBase
     {
         /// <summary>
-        /// This is static so the nested page-event class can reach it, and each new instance
-        /// replaces it.
+        /// This is static, and each new instance replaces it; the page events use the writer
+        /// they are given.
         /// </summary>
         static PdfWriter pdfWrite;
 
@@ -36,12 +36,13 @@ namespace Zalronia.Reporting.Finance
         {
             PDFDocument = new Document(PageSize.A4.Rotate(), paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
-            pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
-            pdfWrite.PageEvent = new itsEvents();
+            PdfWriter writer = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
+            pdfWrite = writer;
+            writer.PageEvent = new itsEvents();
             CloseStream = closeWriterOpen;
             // When this is false, the memory stream stays open after Close so it can be rewound
             // and returned.
-            pdfWrite.CloseStream = CloseStream;
+            writer.CloseStream = CloseStream;
         }
 
         /// <summary>
@@ -98,7 +99,7 @@ namespace Zalronia.Reporting.Finance
         }
 
         /// <summary>
-        /// Any exception is swallowed, so a failure leaves only the tables completed before it.
+        /// Any exception is passed on to the caller.
         /// </summary>
         void GenerateReportData(List<TransactionReportHelper.GroupedHeaderOut> data)
         {
@@ -207,6 +208,7 @@ namespace Zalronia.Reporting.Finance
             catch (Exception ex)
             {
                 var err = ex.Message;
+                throw;
             }
         }
 
@@ -219,7 +221,7 @@ namespace Zalronia.Reporting.Finance
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
