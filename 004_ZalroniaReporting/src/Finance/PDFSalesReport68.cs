@@ -14,11 +14,10 @@ namespace Zalronia.Reporting.Finance
     public class PDFSalesReport68 : PDFBase
     {
         /// <summary>
-        /// This is static so the nested page-event class can reach it. Every instance overwrites
-        /// it, so the header of any open report uses the writer of the most recently constructed
-        /// one.
+        /// Each instance keeps its own writer; the page header is rendered with the writer passed
+        /// to the page event.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
 
@@ -106,8 +105,8 @@ namespace Zalronia.Reporting.Finance
         }
 
         /// <summary>
-        /// Any exception here is swallowed, so a failure part-way leaves the document with only the
-        /// tables already added.
+        /// Any exception here is rethrown to the caller, so a failure part-way does not return a
+        /// document with only the tables already added.
         /// </summary>
         void GenerateReportData(List<TransactionReportHelper.GroupedHeaderOut> data)
         {
@@ -262,6 +261,7 @@ namespace Zalronia.Reporting.Finance
             catch (Exception ex)
             {
                 var err = ex.Message;
+                throw;
             }
         }
 
@@ -273,9 +273,8 @@ namespace Zalronia.Reporting.Finance
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static writer rather than the writer passed in, because the header
-                // renderer is given the field.
-                RenderHeader(document, pdfWrite);
+                // Uses the writer passed in, so each report's header goes to its own document.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
