@@ -16,15 +16,14 @@ namespace Zalronia.Reporting.Finance.Payment
         public Dictionary<int, string> ReportDataFooters { get; set; }
         public string ReportDataHeader { get; set; }
         BaseColor textColor = BaseColor.BLACK;
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public PDFCashTicketReport
         (int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
             PDFDocument = new Document(PageSize.A4.Rotate(), paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
-            // The writer is kept in a static field so the nested page-event class can reach it; a
-            // second report built before this one finishes replaces it, and headers then go to
-            // that writer.
+            // Each report keeps its own writer, and the page events use the writer passed to
+            // them, so each report's headers go to its own writer.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
             CloseStream = closeWriterOpen;
@@ -41,7 +40,7 @@ namespace Zalronia.Reporting.Finance.Payment
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
             public override void OnEndPage(PdfWriter writer, Document document)
             {
@@ -86,8 +85,8 @@ namespace Zalronia.Reporting.Finance.Payment
             return DocumentMemoryStream;
         }
         /// <summary>
-        /// Exceptions thrown while building the table are caught and not rethrown, so a failure
-        /// gives a PDF without the table rather than an error.
+        /// Exceptions thrown while building the table are passed on to the caller, so a failure
+        /// gives an error rather than a PDF without the table.
         /// </summary>
         private void GenerateReportData(List<GenericCashSaleItem> data)
         {
@@ -139,6 +138,7 @@ namespace Zalronia.Reporting.Finance.Payment
             catch (Exception ex)
             {
                 string exMes = ex.Message;
+                throw;
             }
         }
     }
