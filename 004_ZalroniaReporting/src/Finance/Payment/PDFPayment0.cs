@@ -17,14 +17,14 @@ namespace Zalronia.Reporting.Finance.Payment
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public string ReportDataHeader { get; set; }
         BaseColor textColor = BaseColor.BLACK;
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -150,6 +150,7 @@ namespace Zalronia.Reporting.Finance.Payment
             catch (Exception ex)
             {
                 var m = ex.Message;
+                throw;
             }
         }
 
