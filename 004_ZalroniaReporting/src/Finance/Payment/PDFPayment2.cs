@@ -16,7 +16,7 @@ namespace Zalronia.Reporting.Finance.Payment
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public string ReportDataHeader { get; set; }
         BaseColor textColor = BaseColor.BLACK;
         CompanyInformation CompanyInfo;
@@ -24,7 +24,7 @@ namespace Zalronia.Reporting.Finance.Payment
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -217,6 +217,7 @@ namespace Zalronia.Reporting.Finance.Payment
             catch (Exception ex)
             {
                 var m = ex.Message;
+                throw;
             }
         }
 
