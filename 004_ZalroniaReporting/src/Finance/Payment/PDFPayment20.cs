@@ -22,7 +22,7 @@ namespace Zalronia.Reporting.Finance.Payment
 
         private BaseColor textColor = BaseColor.BLACK;
 
-        static PdfWriter pdfWrite = null;
+        private PdfWriter pdfWrite = null;
         private CompanyInformation CompanyInfo;
         private Image hi = null;
         private bool Email;
@@ -90,7 +90,7 @@ namespace Zalronia.Reporting.Finance.Payment
 
                 if (Email)
                 {
-                    Image img = TransalateImageUrlToImage(CompanyInfo.ImgHeaderUrl);
+                    hi = TransalateImageUrlToImage(CompanyInfo.ImgHeaderUrl);
 
                     // ColumnText on DirectContent draws at absolute page coordinates outside the
                     // flow. It is drawn once here, so only the page current at this point receives
@@ -228,6 +228,7 @@ namespace Zalronia.Reporting.Finance.Payment
             catch (Exception objException)
             {
                 string e = objException.Message;
+                throw;
             }
         }
 
@@ -237,8 +238,8 @@ namespace Zalronia.Reporting.Finance.Payment
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // The outer static pdfWrite is passed here, not the writer argument.
-                RenderHeader(document, pdfWrite);
+                // The writer argument is passed here, matching the document being built.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
