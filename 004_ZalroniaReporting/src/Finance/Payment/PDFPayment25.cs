@@ -13,7 +13,7 @@ namespace Zalronia.Reporting.Finance.Payment
     public class PDFPayment25 : PDFBase
     {
         // Get the PdfWriter for page events
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         /// <summary>
         /// Report paramaters Dictionary
@@ -56,8 +56,7 @@ namespace Zalronia.Reporting.Finance.Payment
 
             // Assign the memorystream and Document Writer
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
-            // The handler reads the static pdfWrite in OnStartPage, so this assignment must come
-            // after pdfWrite is set above.
+            // This assignment goes through pdfWrite, so it must come after pdfWrite is set above.
             pdfWrite.PageEvent = new itsEvents();
 
             // Set the closeStream option to return as readable
@@ -114,8 +113,8 @@ namespace Zalronia.Reporting.Finance.Payment
         /// <param name="data"></param>
         private void GenerateReportData(List<PaymentHelper.PaymentOut> data)
         {
-            // Any exception here is caught and dropped, so a failure part way leaves a truncated
-            // document that still closes and returns normally.
+            // Any exception here is passed on to the caller, so a failure part way does not
+            // return a truncated document as if it succeeded.
             try
             {
                 Font headerFont = FontFactory.GetFont(FontFactory.HELVETICA, 9f, Font.BOLD, BaseColor.BLACK);
@@ -165,8 +164,7 @@ namespace Zalronia.Reporting.Finance.Payment
                     
                     PDFDocument.Add(table);
 
-                    // Throws if RefundTickets is null; the exception is caught below and the rest
-                    // of the report is lost.
+                    // Throws if RefundTickets is null; the exception is passed on to the caller.
                     if (pay.RefundTickets.Count > 0)
                     {
                         PDFDocument.Add(new Paragraph("Refunds:", headerFontBold));
@@ -198,6 +196,7 @@ namespace Zalronia.Reporting.Finance.Payment
             catch (Exception ex)
             {
                 string tst = ex.Message;
+                throw;
             }
         }
 
@@ -208,9 +207,8 @@ namespace Zalronia.Reporting.Finance.Payment
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static pdfWrite rather than the writer argument, so with several
-                // instances alive this refers to the most recently constructed one.
-                PDFBase.RenderHeader(document, pdfWrite);
+                // Uses the writer argument, which belongs to the document being written.
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
