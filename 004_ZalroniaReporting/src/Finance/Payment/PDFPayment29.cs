@@ -17,10 +17,9 @@ namespace Zalronia.Reporting.Finance.Payment
     {
 
         /// <summary>
-        /// Static and shared across instances; the page header uses the writer of the most recently
-        /// built receipt.
+        /// This receipt's own writer; the page header uses the writer passed to the page event.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         private CompanyInformation CompanyInfo;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
@@ -75,7 +74,7 @@ namespace Zalronia.Reporting.Finance.Payment
 
         /// <summary>
         /// The logo image is loaded once and reused in every payment's header. Any exception is
-        /// swallowed, so a failure partway leaves the earlier payments in the PDF.
+        /// passed on to the caller, so a failure partway does not return a truncated PDF.
         /// </summary>
         private void GenerateReportData(List<FenbeNia.Finance.Payment.PaymentHelper.PaymentOut> data)
         {
@@ -203,6 +202,7 @@ namespace Zalronia.Reporting.Finance.Payment
             catch (Exception ex)
             {
                 string message = ex.Message;
+                throw;
             }
 
 
@@ -213,7 +213,7 @@ namespace Zalronia.Reporting.Finance.Payment
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
             public override void OnEndPage(PdfWriter writer, Document document)
             {
