@@ -22,7 +22,7 @@ namespace Zalronia.Reporting.Finance.Payment
 
         private BaseColor textColor = BaseColor.BLACK;
 
-        static PdfWriter pdfWrite = null;
+        private PdfWriter pdfWrite = null;
         private CompanyInformation CompanyInfo;
 
         /// <summary>
@@ -212,6 +212,7 @@ namespace Zalronia.Reporting.Finance.Payment
             catch (Exception objException)
             {
                 string e = objException.Message;
+                throw;
             }
         }
 
@@ -221,8 +222,8 @@ namespace Zalronia.Reporting.Finance.Payment
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // The outer static pdfWrite is passed here rather than the writer argument.
-                RenderHeader(document, pdfWrite);
+                // The writer argument belongs to the document being rendered.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
