@@ -14,7 +14,7 @@ namespace Zalronia.Reporting.Finance.Payment
     public class PDFPayment4 : PDFBase
     {
         // Get the PdfWriter for page events
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         // Get the Company Information 
         private CompanyInformation CompanyInfo;
@@ -60,8 +60,8 @@ namespace Zalronia.Reporting.Finance.Payment
 
             // Assign the memorystream and Document Writer
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
-            // The handler reads the static pdfWrite in OnStartPage, so this assignment must come
-            // after pdfWrite is set above.
+            // The handler renders the header with the writer passed to OnStartPage, so this
+            // assignment must come after pdfWrite is set above.
             pdfWrite.PageEvent = new itsEvents();
 
             // Set the closeStream option to return as readable
@@ -118,8 +118,8 @@ namespace Zalronia.Reporting.Finance.Payment
         /// <param name="data"></param>
         private void GenerateReportData(List<PaymentHelper.PaymentOut> data)
         {
-            // Any exception here is caught and dropped, so a null compInfo or a bad image fails
-            // silently and yields a partial document.
+            // Any exception here is caught and rethrown, so a null compInfo or a bad image is
+            // reported to the caller.
             try
             {
                 Font headerFontBold = FontFactory.GetFont(FontFactory.HELVETICA, 8f, Font.BOLD, BaseColor.BLACK);
@@ -211,8 +211,8 @@ namespace Zalronia.Reporting.Finance.Payment
                     
                     PDFDocument.Add(table);
 
-                    // Throws if RefundTickets is null; the exception is caught below and the rest
-                    // of the report is lost.
+                    // Throws if RefundTickets is null; the exception is rethrown below to the
+                    // caller.
                     if (pay.RefundTickets.Count > 0)
                     {
                         PDFDocument.Add(new Paragraph("Refunds:", headerFontBold));
@@ -244,6 +244,7 @@ namespace Zalronia.Reporting.Finance.Payment
             catch (Exception ex)
             {
                 string tst = ex.Message;
+                throw;
             }
         }
 
@@ -254,9 +255,8 @@ namespace Zalronia.Reporting.Finance.Payment
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static pdfWrite rather than the writer argument, so with several
-                // instances alive this refers to the most recently constructed one.
-                PDFBase.RenderHeader(document, pdfWrite);
+                // Uses the writer argument, so each instance renders into its own document.
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
