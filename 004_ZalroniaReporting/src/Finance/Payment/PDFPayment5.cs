@@ -18,10 +18,9 @@ namespace Zalronia.Reporting.Finance.Payment
     public class PDFPayment5 : PDFBase
     {
         /// <summary>
-        /// This field is static, so it holds the writer from whichever instance of this class was
-        /// constructed last. The page-start event reads it.
+        /// This receipt's own writer. The page events use their writer argument.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private CompanyInformation CompanyInfo;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
@@ -82,8 +81,8 @@ namespace Zalronia.Reporting.Finance.Payment
         }
 
         /// <summary>
-        /// Renders one receipt per payment. Any exception stops rendering at that point and is not
-        /// rethrown. GeneratePDF then closes the document with whatever was already added.
+        /// Renders one receipt per payment. Any exception stops rendering at that point and is
+        /// rethrown to the caller.
         /// </summary>
         private void GenerateReportData(List<PaymentHelper.PaymentOut> data)
         {
@@ -133,7 +132,7 @@ namespace Zalronia.Reporting.Finance.Payment
                     {
                         // Only the first item supplies the product and job date. Amount and VAT
                         // below sum across all items. If the list is empty, the item is null and
-                        // the next property access throws.
+                        // product and job date are left blank.
                         PaymentHelper.ItemDetail i = r.ItemDetails.FirstOrDefault();
                         // The format "hh" is a 12-hour clock with no AM/PM marker, so 14:05 prints
                         // as 02:05.
@@ -142,8 +141,8 @@ namespace Zalronia.Reporting.Finance.Payment
                         this.AddDataRow(itemTable, "Date/Time :", paymentDate, true);
                         this.AddDataRow(itemTable, "Site/Company Name :", r.DeliveryAddressName, false);
                         this.AddDataRow(itemTable, "Site Address :", this.BuildDeliveryAddress(r), true);
-                        this.AddDataRow(itemTable, "Product :", i.ProductDescription, false);
-                        this.AddDataRow(itemTable, "Job Date :", i.Date, false);
+                        this.AddDataRow(itemTable, "Product :", i != null ? i.ProductDescription : string.Empty, false);
+                        this.AddDataRow(itemTable, "Job Date :", i != null ? i.Date : string.Empty, false);
                         this.AddDataRow(itemTable, "Ticket No :", r.TicketNo, true);
                         // The C format uses the current thread culture for the currency symbol.
                         // For example, 100.5 prints as £100.50 under en-GB.
@@ -189,6 +188,7 @@ namespace Zalronia.Reporting.Finance.Payment
             catch (Exception e)
             {
                 string msg = e.Message;
+                throw;
             }
         }
 
@@ -255,9 +255,8 @@ namespace Zalronia.Reporting.Finance.Payment
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // The header uses the static writer field rather than the writer argument. The
-                // footer uses the argument.
-                RenderHeader(document, pdfWrite);
+                // The header and footer both use the writer argument.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
