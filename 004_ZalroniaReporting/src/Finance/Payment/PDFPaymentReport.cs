@@ -23,10 +23,9 @@ namespace Zalronia.Reporting.Finance.Payment
         public string ReportDataHeader { get; set; }
         BaseColor textColor = BaseColor.BLACK;
         /// <summary>
-        /// This static writer is shared by every instance, so building reports at the same time
-        /// sends headers to the most recently created writer.
+        /// This writer belongs to this instance.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public PDFPaymentReport
         (int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
@@ -42,7 +41,7 @@ namespace Zalronia.Reporting.Finance.Payment
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
             public override void OnEndPage(PdfWriter writer, Document document)
             {
@@ -84,8 +83,8 @@ namespace Zalronia.Reporting.Finance.Payment
             return DocumentMemoryStream;
         }
         /// <summary>
-        /// Exceptions are caught and not rethrown, so a failure drops the tables instead of
-        /// stopping PDF generation.
+        /// Exceptions are passed on to the caller, so a failure stops PDF generation instead of
+        /// dropping the tables.
         /// </summary>
         private void GenerateReportData(List<PaymentOut> data,bool multiCompany)
         {
@@ -189,6 +188,7 @@ namespace Zalronia.Reporting.Finance.Payment
             catch (Exception ex)
             {
                 string exMes = ex.Message;
+                throw;
             }
         }
     }
