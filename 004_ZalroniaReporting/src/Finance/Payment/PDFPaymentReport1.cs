@@ -17,10 +17,9 @@ namespace Zalronia.Reporting.Finance.Payment
     public class PDFPaymentReport1 : PDFBase
     {
         /// <summary>
-        /// This field is static, so it holds the writer from the most recently constructed
-        /// instance. The page-start header reads it.
+        /// This field holds the writer for this instance.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
@@ -98,7 +97,7 @@ namespace Zalronia.Reporting.Finance.Payment
         }
 
         /// <summary>
-        /// Renders the listing and summary. An exception stops rendering where it occurs and is not
+        /// Renders the listing and summary. An exception stops rendering where it occurs and is
         /// rethrown.
         /// </summary>
         private void GenerateReportData(List<PaymentHelper.PaymentOut> data, bool multiCompany)
@@ -244,6 +243,7 @@ namespace Zalronia.Reporting.Finance.Payment
             catch (Exception e)
             {
                 string msg = e.Message;
+                throw;
             }
         }
 
@@ -254,8 +254,8 @@ namespace Zalronia.Reporting.Finance.Payment
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // The header uses the static writer field rather than the writer argument.
-                RenderHeader(document, pdfWrite);
+                // The header uses the writer argument for the page being rendered.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
