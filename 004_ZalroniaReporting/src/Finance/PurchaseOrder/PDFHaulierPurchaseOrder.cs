@@ -15,10 +15,10 @@ namespace Zalronia.Reporting.Finance.PurchaseOrder
     public class PDFHaulierPurchaseOrder : PDFBase
     {
         /// <summary>
-        /// The field is static, so every instance shares one writer. The most recently constructed
-        /// instance's writer is the one AddHeader, AddItems and AddFooter draw through.
+        /// Each instance has its own writer. AddHeader, AddItems and AddFooter draw through
+        /// the writer bound to this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         BaseColor textColor = BaseColor.BLACK;
         private Font TableDataFont = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize + 1, BaseColor.BLACK);
