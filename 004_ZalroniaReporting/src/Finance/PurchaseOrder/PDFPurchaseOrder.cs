@@ -178,6 +178,7 @@ namespace Zalronia.Reporting.Finance.PurchaseOrder
             catch (Exception ex)
             {
                 string error = ex.Message;
+                throw;
             }
         }
     }
