@@ -68,8 +68,8 @@ namespace Zalronia.Reporting.Finance.PurchaseOrder
         /// </summary>
         private void GenerateReportData(List<PurchaseOrderDetails> data, CompanyInformation companyInfo)
         {
-            // Any exception ends generation for the remaining orders. GeneratePDF still closes the
-            // document and returns whatever was written so far.
+            // Any exception ends generation for the remaining orders and is passed on to the
+            // caller.
             try
             {
                 // Each order is added to the document flow one after another, with no forced page
@@ -96,9 +96,9 @@ namespace Zalronia.Reporting.Finance.PurchaseOrder
 
                     PdfPTable dateTable = CreateTable(new float[] { 100f }, 4, 0, "none");
                     // The first item's UnitLong labels the date and time lines. An order with no
-                    // items makes FirstOrDefault return null, and that throws here.
-                    dateTable.AddCell(new Paragraph(rowData.Items.FirstOrDefault().UnitLong + " Date: " + rowData.Date,font));
-                    dateTable.AddCell(new Paragraph(rowData.Items.FirstOrDefault().UnitLong + " Time: " + rowData.Time, font));
+                    // items leaves the label empty.
+                    dateTable.AddCell(new Paragraph(rowData.Items.Select(i => i.UnitLong).FirstOrDefault() + " Date: " + rowData.Date,font));
+                    dateTable.AddCell(new Paragraph(rowData.Items.Select(i => i.UnitLong).FirstOrDefault() + " Time: " + rowData.Time, font));
                     dateTable.AddCell(new Paragraph("PO Number: " + rowData.PONumber, font));
                     dateTable.AddCell(new Paragraph("Notes: " + rowData.Notes, font));
                     PDFDocument.Add(dateTable);
@@ -136,9 +136,9 @@ namespace Zalronia.Reporting.Finance.PurchaseOrder
                     locationTable.SetWidths(new float[] { 50f, 50f });
                     locationTable.AddCell(new Phrase("Site Address:", FontFactory.GetFont(FontFactory.HELVETICA, 9.0f, Font.BOLD, BaseColor.BLACK)));
                     locationTable.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 9.0f, Font.BOLD, BaseColor.BLACK)));
-                    // The format has eight placeholders for nine arguments, so ContactName is
-                    // never printed.
-                    locationTable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}\n{7}", rowData.EndCompany.Name, rowData.EndCompany.Address1, rowData.EndCompany.Address2, rowData.EndCompany.Address3, rowData.EndCompany.Town, rowData.EndCompany.Postcode, rowData.EndCompany.Phone, rowData.EndCompany.Email, rowData.EndCompany.ContactName), FontFactory.GetFont(FontFactory.HELVETICA, 9.0f, Font.NORMAL, BaseColor.BLACK)));
+                    // The format has one placeholder for each of the nine arguments, so
+                    // ContactName is printed last.
+                    locationTable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}\n{7}\n{8}", rowData.EndCompany.Name, rowData.EndCompany.Address1, rowData.EndCompany.Address2, rowData.EndCompany.Address3, rowData.EndCompany.Town, rowData.EndCompany.Postcode, rowData.EndCompany.Phone, rowData.EndCompany.Email, rowData.EndCompany.ContactName), FontFactory.GetFont(FontFactory.HELVETICA, 9.0f, Font.NORMAL, BaseColor.BLACK)));
                     locationTable.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 9.0f, Font.NORMAL, BaseColor.BLACK)));
                     PDFDocument.Add(locationTable);
 
@@ -169,6 +169,7 @@ namespace Zalronia.Reporting.Finance.PurchaseOrder
             catch (Exception ex)
             {
                 string msg = ex.Message;
+                throw;
             }
         }
 
