@@ -29,10 +29,12 @@ namespace Zalronia.Reporting.Finance.SelfBilled
         private PdfPCell cellLeftBottom;
         private PdfPCell cellRightBottom;
 
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         private ExtraSettings extraSettings;
 
+        [ThreadStatic]
         public static int CurrentRecord;
 
         public PdfWriter pdfWrite;
@@ -54,6 +56,8 @@ namespace Zalronia.Reporting.Finance.SelfBilled
             pdfWrite = iTextSharp.text.pdf.PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
 
             pdfWrite.PageEvent = new itsEvents();
+
+            pdfWrite.CloseStream = false;
         }
         /// <summary>
         /// closeWriterOpen is assigned to CloseStream as given, so passing true lets closing the
@@ -88,8 +92,8 @@ namespace Zalronia.Reporting.Finance.SelfBilled
             // every page-building method reads them from fields.
             PDFBase.ReportTitle = reportTitle;
             _reportItems = reportItems;
-            // Sender is static and is overwritten by each call, so it holds the company of the
-            // most recent generation.
+            // Sender is static per thread and is overwritten by each call, so it holds the company
+            // of the most recent generation on this thread.
             Sender = sender;
             extraSettings = _extraSettings;
 
@@ -100,8 +104,7 @@ namespace Zalronia.Reporting.Finance.SelfBilled
             try
             {
                 // The stream is rewound so the caller reads the PDF from its start. Whether it is
-                // still usable after Close depends on CloseStream, which only the second
-                // constructor sets.
+                // still usable after Close depends on CloseStream, which both constructors set.
                 DocumentMemoryStream.Position = 0;
             }
             catch
@@ -117,9 +120,8 @@ namespace Zalronia.Reporting.Finance.SelfBilled
 
         private void GenerateReportData()
         {
-            // CurrentRecord is static, so it is shared by every instance; the header, rows and
-            // footer all read the current record through it and generating two documents at once
-            // would interleave their records.
+            // CurrentRecord is static per thread, so it is shared by every instance on a thread;
+            // the header, rows and footer all read the current record through it.
             CurrentRecord = 0;
             while (CurrentRecord < _reportItems.Count)
             {
