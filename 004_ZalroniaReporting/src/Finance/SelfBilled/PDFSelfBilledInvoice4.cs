@@ -25,6 +25,7 @@ namespace Zalronia.Reporting.Finance.SelfBilled
         private PdfPCell cellLeftBottom;
         private PdfPCell cellRightBottom;
 
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         private ExtraSettings extraSettings;
@@ -34,9 +35,10 @@ namespace Zalronia.Reporting.Finance.SelfBilled
 
         /// <summary>
         /// Index of the invoice being rendered. The header, message, row and footer methods all
-        /// read _reportItems through this index. It is static, so its value is shared by every
-        /// instance of this class.
+        /// read _reportItems through this index. It is thread-static, so its value is shared only
+        /// by instances of this class running on the same thread.
         /// </summary>
+        [ThreadStatic]
         public static int CurrentRecord = 0;
 
         public PdfWriter pdfWrite;
