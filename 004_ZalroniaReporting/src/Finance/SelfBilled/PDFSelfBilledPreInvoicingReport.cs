@@ -24,7 +24,7 @@ namespace Zalronia.Reporting.Finance.SelfBilled
         private Font HeaderFontBold = FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD);
         private Font NormalFont = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL, BaseColor.BLACK);
         private BaseColor textColor = BaseColor.BLACK;
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private SelfbillRunType SBTrackerType = SelfbillRunType.Haulage;
 
         public PDFSelfBilledPreInvoicingReport(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
@@ -172,18 +172,18 @@ namespace Zalronia.Reporting.Finance.SelfBilled
             catch (Exception ex)
             {
                 string message = ex.Message;
+                throw;
             }
         }
 
         public class itsEvents : PdfPageEventHelper
         {
             /// <summary>
-            /// The header is drawn from the class's writer, and the footer from the writer passed
-            /// to the event.
+            /// The header and the footer are both drawn from the writer passed to the event.
             /// </summary>
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                PDFBase.RenderHeader(document, PDFSelfBilledPreInvoicingReport.pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
