@@ -16,10 +16,10 @@ namespace Zalronia.Reporting.Generator
     public class PDFGeneratorReport : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer; the page events read this field, so
-        /// building two reports at once sends headers to the newest writer.
+        /// Per instance, so each report keeps its own writer; the page events use the writer
+        /// they are given.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
@@ -49,15 +49,15 @@ namespace Zalronia.Reporting.Generator
         }
 
         /// <summary>
-        /// Page hooks run inside iTextSharp; they are nested so they can reach the static writer
-        /// and the base render methods.
+        /// Page hooks run inside iTextSharp; they are nested so they can reach the base render
+        /// methods.
         /// </summary>
         public class itsEvents : PdfPageEventHelper
         {
 
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
