@@ -15,8 +15,7 @@ namespace Zalronia.Reporting
         #region CrystalReports
         /// <summary>
         /// Company details and the template come from the first id only, so every id is assumed to
-        /// belong to the same company. An empty list throws inside the try and gives an empty
-        /// stream.
+        /// belong to the same company. An empty list throws.
         /// </summary>
         public static MemoryStream GenerateHazardousPDF(List<long> Ids, string printInteraction, ReportType reportType, PDFBase.FormatType formatType, ZalroniaDataContext dc)
         {
@@ -48,9 +47,9 @@ namespace Zalronia.Reporting
             }
             catch (Exception)
             {
-                // Any failure returns an empty stream rather than null, so callers still attach a
-                // zero-length PDF instead of failing.
-                return new MemoryStream();
+                // Any failure is passed on to the caller, so no zero-length PDF is sent in its
+                // place.
+                throw;
             }
         }
 
