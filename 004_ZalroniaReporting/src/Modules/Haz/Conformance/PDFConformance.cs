@@ -17,8 +17,8 @@ namespace Zalronia.Reporting.Modules.Haz.Conformance
 
         public Dictionary<string, string> ReportParamaters { get; set; }
         /// <summary>
-        /// Static and shared by every instance. itsEvents uses it for the header, so it refers to
-        /// the last writer created.
+        /// Static and shared by every instance, so it refers to the last writer created. itsEvents
+        /// draws the header with the writer it is handed.
         /// </summary>
         static PdfWriter pdfWrite;
 
@@ -86,6 +86,7 @@ namespace Zalronia.Reporting.Modules.Haz.Conformance
                 Table.AddCell(new Phrase("Hazardous Waste Conformance Document", FontFactory.GetFont(standardFont, 10, Font.BOLD)));
                 Table.AddCell(new Phrase("Date", FontFactory.GetFont(standardFont, 8, Font.BOLD, BaseColor.BLACK)));
                 Table.DefaultCell.HorizontalAlignment = 0;
+                Table.CompleteRow();
 
                 PDFDocument.Add(Table);
                 PDFDocument.Add(new Paragraph(" "));
@@ -95,6 +96,7 @@ namespace Zalronia.Reporting.Modules.Haz.Conformance
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -102,7 +104,7 @@ namespace Zalronia.Reporting.Modules.Haz.Conformance
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
