@@ -18,8 +18,8 @@ namespace Zalronia.Reporting.Modules.Haz.Consignment
 
         public Dictionary<string, string> ReportParamaters { get; set; }
         /// <summary>
-        /// Static and shared by all instances. itsEvents draws the header with whichever writer the
-        /// latest constructor stored here.
+        /// Static and shared by all instances. itsEvents draws the header with the writer supplied
+        /// by iTextSharp rather than this field.
         /// </summary>
         static PdfWriter pdfWrite;
 
@@ -144,6 +144,7 @@ namespace Zalronia.Reporting.Modules.Haz.Consignment
                 DetailsTable3.AddCell(new Phrase("Hazard Property Codes", FontFactory.GetFont(standardFont, 10, Font.BOLD)));
                 DetailsTable3.AddCell(new Phrase("EHS", FontFactory.GetFont(standardFont, 10, Font.BOLD)));
                 DetailsTable3.AddCell(new Phrase("Container Type<br>No & Size", FontFactory.GetFont(standardFont, 10, Font.BOLD)));
+                DetailsTable3.CompleteRow();
                 PDFDocument.Add(DetailsTable3);
 
                 PDFDocument.Add(new Paragraph(" "));
@@ -222,6 +223,7 @@ namespace Zalronia.Reporting.Modules.Haz.Consignment
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -236,14 +238,14 @@ namespace Zalronia.Reporting.Modules.Haz.Consignment
         }
 
         /// <summary>
-        /// Page hooks. OnStartPage draws the header with the static writer, and OnEndPage draws the
-        /// footer with the writer supplied by iTextSharp.
+        /// Page hooks. OnStartPage draws the header and OnEndPage draws the footer, both with the
+        /// writer supplied by iTextSharp.
         /// </summary>
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
