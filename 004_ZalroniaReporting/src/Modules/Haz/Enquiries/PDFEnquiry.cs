@@ -17,10 +17,9 @@ namespace Zalronia.Reporting.Modules.Haz.Enquiries
 
         public Dictionary<string, string> ReportParamaters { get; set; }
         /// <summary>
-        /// Static, so it is shared by every instance. itsEvents reads it for the header, so it
-        /// holds the writer of the most recently constructed PDFEnquiry.
+        /// The writer bound to this instance's document.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
 
         public PDFEnquiry(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
@@ -92,6 +91,7 @@ namespace Zalronia.Reporting.Modules.Haz.Enquiries
                 Table.AddCell(new Phrase("Enquiry No", FontFactory.GetFont(standardFont, 8, Font.BOLD, BaseColor.BLACK)));
                 Table.AddCell(new Phrase("Date", FontFactory.GetFont(standardFont, 8, Font.BOLD, BaseColor.BLACK)));                
                 Table.DefaultCell.HorizontalAlignment = 0;
+                Table.CompleteRow();
 
                 PDFDocument.Add(Table);
                 PDFDocument.Add(new Paragraph(" "));
@@ -101,18 +101,19 @@ namespace Zalronia.Reporting.Modules.Haz.Enquiries
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
         /// <summary>
-        /// Header and footer hooks for every page. The header takes the static writer, while the
-        /// footer takes the writer iTextSharp passes in.
+        /// Header and footer hooks for every page. The header and footer both take the writer
+        /// iTextSharp passes in.
         /// </summary>
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
