@@ -17,7 +17,7 @@ namespace Zalronia.Reporting.Modules.Haz.Tickets
     {
         /// <summary>
         /// Shared across instances like the other report writers; the header event draws through
-        /// this field.
+        /// the writer it is handed.
         /// </summary>
         private static PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -88,6 +88,7 @@ namespace Zalronia.Reporting.Modules.Haz.Tickets
                 table.AddCell(new Phrase("Date", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
                 table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
+                table.CompleteRow();
 
                 PDFDocument.Add(table);
 
@@ -96,7 +97,7 @@ namespace Zalronia.Reporting.Modules.Haz.Tickets
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
 
@@ -105,7 +106,7 @@ namespace Zalronia.Reporting.Modules.Haz.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
