@@ -16,8 +16,7 @@ namespace Zalronia.Reporting.Modules.Haz.Tickets
     public class PDFTicket : PDFBase
     {
         /// <summary>
-        /// Static and shared, so the header event draws through the writer of the most recently
-        /// built instance.
+        /// Static and shared; holds the writer of the most recently built instance.
         /// </summary>
         private static PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -86,6 +85,7 @@ namespace Zalronia.Reporting.Modules.Haz.Tickets
                 table.AddCell(new Phrase("Date", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
                 table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
+                table.CompleteRow();
 
                 PDFDocument.Add(table);
 
@@ -94,7 +94,7 @@ namespace Zalronia.Reporting.Modules.Haz.Tickets
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
 
@@ -103,7 +103,7 @@ namespace Zalronia.Reporting.Modules.Haz.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
