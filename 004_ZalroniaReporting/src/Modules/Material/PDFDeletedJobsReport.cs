@@ -10,7 +10,7 @@ namespace Zalronia.Reporting.Modules.Material
 {
     public class PDFDeletedJobsReport : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
 
@@ -102,7 +102,7 @@ namespace Zalronia.Reporting.Modules.Material
             /// </summary>
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                PDFBase.RenderHeader(document, pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -158,7 +158,7 @@ namespace Zalronia.Reporting.Modules.Material
                     table.AddCell(new Phrase(item.TicketNo, dataFont));
 
                     table.DefaultCell.HorizontalAlignment = 0;
-                    table.AddCell(new Phrase(item.DeliveryAddressName.ToString(), dataFont));
+                    table.AddCell(new Phrase(Convert.ToString(item.DeliveryAddressName), dataFont));
                     table.AddCell(new Phrase(item.Product, dataFont));
                     table.AddCell(new Phrase(item.UnitOfSale, dataFont));
                     // A null price shows as "0.00". Otherwise it is fixed to two decimals, for
@@ -174,6 +174,7 @@ namespace Zalronia.Reporting.Modules.Material
             catch(Exception e)
             {
                 var msg = e.Message;
+                throw;
             }
             
         }
