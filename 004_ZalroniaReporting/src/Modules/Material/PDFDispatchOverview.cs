@@ -19,7 +19,7 @@ namespace Zalronia.Reporting.Modules.Material
 {
     public class PDFDispatchOverview : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
 
@@ -96,7 +96,7 @@ namespace Zalronia.Reporting.Modules.Material
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                PDFBase.RenderHeader(document, pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -270,6 +270,7 @@ namespace Zalronia.Reporting.Modules.Material
             catch (Exception ex)
             {
                 string msg = ex.Message;
+                throw;
             }
         }
     }
