@@ -18,8 +18,8 @@ namespace Zalronia.Reporting.Modules.Material
     public class PDFDispatchOverview11 : PDFBase
     {
         /// <summary>
-        /// The writer is static because the nested event class reads it directly; another instance
-        /// created while one is still rendering would replace it.
+        /// The writer is static; another instance created while one is still rendering would
+        /// replace it. The nested event class draws with the writer it is handed.
         /// </summary>
         private static PdfWriter pdfWrite;
 
@@ -202,7 +202,7 @@ namespace Zalronia.Reporting.Modules.Material
                     table.AddCell(new Phrase(job.UnitOfSaleDesc, font));
                     table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     // Qty.Value throws if a group's summed quantity is null. The catch below then
-                    // skips the whole table.
+                    // passes the error on to the caller.
                     table.AddCell(new Phrase(((double)job.Qty.Value).ToString(), font));
                     table.AddCell(new Phrase(job.Loads.ToString(), font));
                     table.AddCell(new Phrase(job.CashSale ? "Yes" : "No", font));
@@ -213,9 +213,9 @@ namespace Zalronia.Reporting.Modules.Material
             }
             catch (Exception e)
             {
-                // Errors are swallowed, so a failure leaves the report without the data table and
-                // without any message on the page.
+                // Errors are passed on, so the caller learns that the data table could not be built.
                 var exceptionmessage = e.Message;
+                throw;
             }
 
         } //GenerateReportData
@@ -225,9 +225,8 @@ namespace Zalronia.Reporting.Modules.Material
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // This uses the static writer rather than the writer argument, so it always draws
-                // with the writer created by the most recent instance.
-                RenderHeader(document, pdfWrite);
+                // This uses the writer argument, so it draws with the writer of the document being rendered.
+                RenderHeader(document, writer);
             } //events
 
             public override void OnEndPage(PdfWriter writer, Document document) { RenderFooter(document, writer); }
