@@ -288,6 +288,7 @@ namespace Zalronia.Reporting.Modules.Material
             catch (Exception ex)
             {
                 string x = ex.Message;
+                throw;
             }
         }
 
@@ -298,7 +299,7 @@ namespace Zalronia.Reporting.Modules.Material
             {                
                 // The header is drawn as each page starts, so content added afterwards sits below
                 // it on every page, including pages split mid-table.
-                PDFBase.RenderHeader(document, pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
