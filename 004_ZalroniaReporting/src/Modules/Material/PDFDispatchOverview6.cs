@@ -189,7 +189,7 @@ namespace Zalronia.Reporting.Modules.Material
                     pdfPTable.AddCell(new Phrase(obj.HaulageRequired ? "Yes" : "No", itemFont));
 
                     itemHeader = "Items:";
-                    // This holds ticket and order numbers for the trailing three columns of the
+                    // This holds ticket and order numbers for the trailing four columns of the
                     // job's first item row only.
                     itemValueFirstRow = string.Format("T: {0}    O: {1}", obj.TicketNo, obj.OrderNo);
 
@@ -265,10 +265,10 @@ namespace Zalronia.Reporting.Modules.Material
                         cellItemQty.BorderWidthLeft = 0;
                         pdfPTable.AddCell(cellItemQty);
 
-                        pdfPTable.DefaultCell.Colspan = 3;
+                        pdfPTable.DefaultCell.Colspan = 4;
                         pdfPTable.AddCell(new Phrase(itemValueFirstRow, itemFont));
                         // After it is cleared, later item rows of the same job still add an empty
-                        // three-column cell, so their layout matches the first row.
+                        // four-column cell, so their layout matches the first row.
                         itemValueFirstRow = "";
                         pdfPTable.DefaultCell.Colspan = 1;
                     }
@@ -287,6 +287,7 @@ namespace Zalronia.Reporting.Modules.Material
             catch (Exception ex)
             {
                 string x = ex.Message;
+                throw;
             }
         }
 
@@ -297,7 +298,7 @@ namespace Zalronia.Reporting.Modules.Material
             {                
                 // The header is drawn as each page starts, so content added afterwards sits below
                 // it on every page, including pages split mid-table.
-                PDFBase.RenderHeader(document, pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
