@@ -19,15 +19,15 @@ namespace Zalronia.Reporting.Modules.Material
 
         private PdfWriter pdfWrite;
         /// <summary>
-        /// Static so the nested page-event class can read it without a reference to this instance.
+        /// Read by the nested page-event class through its reference to this instance.
         /// Each GeneratePDF call overwrites it, and that call must come before the header is drawn.
         /// </summary>
-        private static CompanyInformation CompInfo;
+        private CompanyInformation CompInfo;
         /// <summary>
-        /// Static for the same reason as CompInfo. It is replaced by every constructor call, and
-        /// the page header reads whichever value was stored last.
+        /// Read the same way as CompInfo. It is set by the constructor, and the page header reads
+        /// the value stored for this instance.
         /// </summary>
-        private static iTextSharp.text.Image headerImage;
+        private iTextSharp.text.Image headerImage;
 
 
         #region Font Statics
@@ -54,9 +54,10 @@ namespace Zalronia.Reporting.Modules.Material
             headerImage = TransalateImageUrlToImage(headerImageUrl);
 
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
+            pdfWrite.CloseStream = false;
             // The page event draws the header and signature footer on every page. The margins
             // given to the constructor have to leave room for both bands.
-            pdfWrite.PageEvent = new itsEvents(user);
+            pdfWrite.PageEvent = new itsEvents(user) { Owner = this };
 
         }
 
@@ -74,8 +75,8 @@ namespace Zalronia.Reporting.Modules.Material
 
             PDFDocument.Close();
 
-            // By default iText closes the underlying stream on Close. Callers can still read the
-            // bytes with ToArray, but not with Read or Seek.
+            // The writer leaves the stream open on Close, so callers can read it with Read or Seek
+            // as well as ToArray.
             return DocumentMemoryStream;
         }
         
@@ -301,6 +302,8 @@ namespace Zalronia.Reporting.Modules.Material
         {
             private string _user { get; set; }
 
+            internal PDFLoadingList Owner { get; set; }
+
             public itsEvents (string user)
             {
                 _user = user;
@@ -310,6 +313,8 @@ namespace Zalronia.Reporting.Modules.Material
             public override void OnStartPage(PdfWriter writer, Document document)
             {
                 float top = document.PageSize.Top;
+                iTextSharp.text.Image headerImage = Owner.headerImage;
+                CompanyInformation CompInfo = Owner.CompInfo;
 
                 PdfPTable tableHead = new PdfPTable(2);
                 tableHead.DefaultCell.Border = 0;
