@@ -36,6 +36,7 @@ namespace Zalronia.Reporting.Modules.Material
         private static Font ErrorFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.RED);
         //end font defintions  
 
+        [ThreadStatic]
         private static CompanyInformation CompInfo;
 
         public PDFMaterialOrder(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom)
@@ -50,6 +51,7 @@ namespace Zalronia.Reporting.Modules.Material
             // The writer must be bound to the document before Open is called, otherwise page
             // events never fire and nothing is written to the stream.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
+            pdfWrite.CloseStream = false;
 
             //define the page event handler
             //for this report the page event
@@ -61,8 +63,8 @@ namespace Zalronia.Reporting.Modules.Material
         public MemoryStream GeneratePDF(MaterialOrderHelper.OrderDetailsOut data, CompanyInformation sender )
         {
             // The page event reads the company details through this static field, so it has to be
-            // set before Open, which starts the first page. Two orders generated at the same time
-            // on different threads would share it.
+            // set before Open, which starts the first page. The field is per thread, so orders
+            // generated at the same time on different threads each keep their own.
             CompInfo = sender;
             
             //open the document for writing
