@@ -17,8 +17,7 @@ namespace Zalronia.Reporting.Modules.Material
     {
 
         /// <summary>
-        /// Shared static writer, read by the page events below, so a newer instance replaces it for
-        /// all of them.
+        /// Shared static writer, so a newer instance replaces it for all of them.
         /// </summary>
         private static PdfWriter pdfWrite;
         iTextSharp.text.BaseColor textColor = BaseColor.BLACK;
@@ -166,9 +165,9 @@ namespace Zalronia.Reporting.Modules.Material
             }
             catch (System.Exception e)
             {
-                // Exceptions are discarded and nothing is written to the page, so tables already
-                // added stay but later users are missing.
+                // Exceptions are passed on to the caller rather than returning a partial report.
                 string u = e.Message;
+                throw;
             }
         }
 
@@ -181,9 +180,8 @@ namespace Zalronia.Reporting.Modules.Material
             public override void OnStartPage(PdfWriter writer, Document document)
             {
                
-                // Uses the static writer, not the writer parameter; the two match only while one
-                // report is being built at a time.
-                PDFBase.RenderHeader(document, pdfWrite);
+                // Uses the writer that raised the event.
+                PDFBase.RenderHeader(document, writer);
             }
            
             public override void OnEndPage(PdfWriter writer, Document document)
