@@ -16,8 +16,8 @@ namespace Zalronia.Reporting.Modules.Material
     {
 
         /// <summary>
-        /// Static and shared, so the page events read whichever writer was created most recently,
-        /// not necessarily this instance's.
+        /// Static and shared, so it holds whichever writer was created most recently, not
+        /// necessarily this instance's. The page events use the writer they are handed.
         /// </summary>
         private static PdfWriter pdfWrite;
 
@@ -160,9 +160,10 @@ namespace Zalronia.Reporting.Modules.Material
             }
             catch (System.Exception e)
             {
-                // Errors are swallowed without any output, so a failure leaves a PDF holding only
+                // Errors are passed on to the caller instead of returning a PDF holding only
                 // the header text and parameters.
                 string u = e.Message;
+                throw;
             }
         }
 
@@ -174,9 +175,8 @@ namespace Zalronia.Reporting.Modules.Material
 
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static writer rather than the writer passed in; they are the same only
-                // while a single report is being built.
-                PDFBase.RenderHeader(document, pdfWrite);
+                // Uses the writer passed in for the document being built.
+                PDFBase.RenderHeader(document, writer);
             }
            
             public override void OnEndPage(PdfWriter writer, Document document)
