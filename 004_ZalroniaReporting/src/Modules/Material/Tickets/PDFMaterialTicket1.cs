@@ -17,11 +17,9 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     public class PDFMaterialTicket1 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer; the page event reads this field, so
-        /// building two tickets at once would draw headers through whichever writer was created
-        /// last.
+        /// The writer for this instance's document; the page event uses the writer it is given.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
 
         public PDFMaterialTicket1(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
@@ -65,8 +63,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         private void GenerateReportData(List<MaterialJobDetails> data)
         {
 
-            // Any failure while laying out a job is swallowed, so the returned PDF holds only the
-            // content added before the exception.
+            // Any failure while laying out a job is passed on to the caller.
             try
             {
                 // Font Styles
@@ -152,7 +149,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 
                     // WaitingTime is a string; Convert.ToBoolean accepts only "True"/"False" in
                     // any case and null as false, and any other text throws.
-                    _table.AddCell(new Phrase("Waiting Time: " + (Convert.ToBoolean(d.WaitingTime) == true ? "Yes" : "No"), normalfont));
+                    _table.AddCell(new Phrase("Waiting Time: " + (!string.IsNullOrEmpty(d.WaitingTime) ? (Convert.ToBoolean(d.WaitingTime) == true ? "Yes" : "No") : "No"), normalfont));
                     // An empty or null charge prints as 0 in currency format; non-numeric text
                     // makes Convert.ToDecimal throw.
                     _table.AddCell(new Phrase("Waiting Time Charge: " + string.Format("{0:C}", (string.IsNullOrEmpty(d.WaitingTimeCharge) ? 0 : Convert.ToDecimal(d.WaitingTimeCharge))), normalfont));
@@ -324,6 +321,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (Exception ex)
             {
                 string s = ex.Message;
+                throw;
             }
         }
 
@@ -332,9 +330,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static writer rather than the passed one, so this depends on it having
-                // been set by the last constructor.
-                RenderHeader(document, pdfWrite);
+                // Uses the writer of the document being built.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
