@@ -24,7 +24,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
 
             }
 
@@ -44,9 +44,9 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         {
             this.PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             this.DocumentMemoryStream = new MemoryStream();
-            // The writer is kept in a static field because the nested event class reads it when
-            // drawing the header. The page event is attached before the document is opened, so the
-            // first page fires OnStartPage too.
+            // The writer is kept in a static field; the nested event class draws the header with
+            // the writer it is handed. The page event is attached before the document is opened,
+            // so the first page fires OnStartPage too.
             pdfWrite = PdfWriter.GetInstance(this.PDFDocument, this.DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
             this.CloseStream = closeWriterOpen;
@@ -173,7 +173,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     PdfPTable table5 = CreateTable(new float[] { 20, 20, 20, 20 }, 4f, 0f, "none");
                     table5.SetWidths(new float[] { 20, 20, 20, 20 });
 
-                    table5.AddCell(new Phrase("Waiting Time: " + (Convert.ToBoolean(d.WaitingTime) ? "Yes" : "No"), fontDetail));
+                    table5.AddCell(new Phrase("Waiting Time: " + (!string.IsNullOrEmpty(d.WaitingTime) ? (Convert.ToBoolean(d.WaitingTime) ? "Yes" : "No") : "No"), fontDetail));
                     // An empty or null charge prints as a zero amount. Any other text must parse
                     // as a decimal under the current culture, or Convert.ToDecimal throws.
                     table5.AddCell(new Phrase("Waiting Time Charge: " + string.Format("{0:C}", String.IsNullOrEmpty(d.WaitingTimeCharge) ? 0M : Convert.ToDecimal(d.WaitingTimeCharge)), fontDetail));
@@ -365,6 +365,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (Exception ex)
             {
                 string s = ex.Message;
+                throw;
             }
         }
 
