@@ -18,7 +18,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     /// </summary>
     public class PDFMaterialTicket15 : PDFBase
     {
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         Image hi;
         BaseColor textColor = BaseColor.BLACK;
         Font TableQuestionnaireDataFont = FontFactory.GetFont(FontFactory.HELVETICA, (float)TableContentFontSize, Font.NORMAL, BaseColor.BLACK);
