@@ -26,9 +26,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             // paddingTop swap places here.
             PDFDocument = new iTextSharp.text.Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
-            // The writer is kept in a static field, so all instances share it. The header handler
-            // reads it from there, which means it points at the writer made by the most recent
-            // constructor call.
+            // The writer is kept in a static field, so all instances share it. The page event
+            // handlers use the writer passed to them instead.
             pdfWrite = iTextSharp.text.pdf.PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             // The page events draw the header when each page starts and the footer when it ends.
             // Long tickets that break across pages still get both.
@@ -151,7 +150,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 
                     table4.SetWidths(new float[] { 20, 20, 20, 20 });
 
-                    table4.AddCell(new iTextSharp.text.Phrase("Waiting Time: " + (Convert.ToBoolean(row.WaitingTime) == true ? "Yes" : "No"), BodyFont));
+                    table4.AddCell(new iTextSharp.text.Phrase("Waiting Time: " + (!string.IsNullOrEmpty(row.WaitingTime) ? (Convert.ToBoolean(row.WaitingTime) == true ? "Yes" : "No") : "No"), BodyFont));
 
                     // A null or empty charge shows as a zero amount. Any other text is parsed as a
                     // decimal using the current culture.
@@ -389,15 +388,15 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (Exception ex)
             {
                 string message = ex.Message;
+                throw;
             }
         }
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // This uses the shared static writer, not the writer argument. The footer below
-                // uses the argument.
-                PDFBase.RenderHeader(document, pdfWrite);
+                // This uses the writer argument, as the footer below does.
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
