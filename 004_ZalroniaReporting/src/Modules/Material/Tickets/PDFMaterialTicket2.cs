@@ -22,8 +22,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
 
-            // itsEvents draws the page header from this static writer, not from its own writer
-            // argument. So it must be set before PDFDocument.Open fires the first OnStartPage.
+            // itsEvents draws the page header with the writer argument it is given. So the page
+            // event must be set before PDFDocument.Open fires the first OnStartPage.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
 
@@ -308,6 +308,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (System.Exception ex)
             {
                 string A = ex.Message;
+                throw;
             }
         }
 
@@ -322,7 +323,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             public override void OnStartPage(PdfWriter writer, Document document)
             {
                 //Render the Header
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             /// <param name="writer">The PDF Writer</param>
