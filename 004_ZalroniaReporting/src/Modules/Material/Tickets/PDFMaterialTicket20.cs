@@ -24,8 +24,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             PDFDocument = new Document(iTextSharp.text.PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
             CompanyInfo = companyInfo;
-            // pdfWrite is static and so shared by every instance. The page event handler reads it
-            // in OnStartPage, which means it uses whichever writer was created most recently.
+            // pdfWrite is static and so shared by every instance, holding whichever writer was
+            // created most recently. The page event handler draws with the writer it is handed.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
             CloseStream = closeWriterOpen;
@@ -153,11 +153,10 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     tableWaitingTime.AddCell(new Phrase("Waiting Time", f));
                     tableWaitingTime.AddCell(new Phrase("Waiting Time Charge", f));
                     tableWaitingTime.AddCell(new Phrase("Customer Order No", f));
-                    tableWaitingTime.AddCell(new Phrase(Convert.ToBoolean(string.IsNullOrEmpty(row.WaitingTime)) ? "Yes" : "No", f));
+                    tableWaitingTime.AddCell(new Phrase(!string.IsNullOrEmpty(row.WaitingTime) && row.WaitingTime != "False" ? "Yes" : "No", f));
                     // An empty or null charge prints as zero. Any other value must parse as a
-                    // decimal. A value that fails to parse throws, and the outer catch then ends
-                    // rendering for this ticket and all later ones, though the document is still
-                    // closed with whatever was already added. The C format uses the current
+                    // decimal. A value that fails to parse throws, and the outer catch passes
+                    // the exception on to the caller. The C format uses the current
                     // culture's currency symbol.
                     tableWaitingTime.AddCell(new Phrase(String.Format("{0:C}", string.IsNullOrEmpty(row.WaitingTimeCharge) ? 0M : Convert.ToDecimal(row.WaitingTimeCharge)), f));
                     tableWaitingTime.AddCell(new Phrase(row.CustomerOrderNo, f));
@@ -309,6 +308,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (Exception ex)
             {
                 var test = ex.Message;
+                throw;
             }
         }
 
@@ -320,9 +320,9 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // The header is drawn with the static pdfWrite, while the footer below uses the
-                // writer passed in by the event.
-                PDFBase.RenderHeader(document, pdfWrite);
+                // The header is drawn with the writer passed in by the event, as is the footer
+                // below.
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
