@@ -13,10 +13,9 @@ using iTextSharp.text.pdf;
 namespace Zalronia.Reporting.Modules.Material.Tickets {
 	public class PDFMaterialTicket21 : PDFBase {
 		/// <summary>
-		/// Static, so it is shared by every instance. Creating a second ticket generator repoints
-		/// it at the newest document and stream.
+		/// Per instance, so each ticket generator keeps the writer for its own document and stream.
 		/// </summary>
-		private static PdfWriter pdfWrite;
+		private PdfWriter pdfWrite;
 
 		public string MatDelStatement { get; set; }
 
