@@ -87,8 +87,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         }
 
         /// <summary>
-        /// Any exception ends processing of the remaining tickets. The document is still closed and
-        /// returned, holding whatever was added before the failure.
+        /// Any exception ends processing of the remaining tickets and is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<MaterialJobHelper.MaterialJobDetails> data)
         {
@@ -210,7 +209,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     var otherTicketInfo = CreateTable(new[] { 20f, 20, 20, 20 }, 4, 0f, "none");
                     otherTicketInfo.SetWidths(new[] { 20f, 20, 20, 20 });
 
-                    otherTicketInfo.AddCell(new Phrase("Waiting Time: " + (Convert.ToBoolean(TicketData.WaitingTime) ? "Yes" : "No"), _font1));
+                    otherTicketInfo.AddCell(new Phrase("Waiting Time: " + (!string.IsNullOrEmpty(TicketData.WaitingTime) ? (Convert.ToBoolean(TicketData.WaitingTime) ? "Yes" : "No") : "No"), _font1));
                     // A null or empty charge is shown as zero currency rather than being parsed.
                     otherTicketInfo.AddCell(new Phrase("Waiting Time Charge: " + string.Format("{0:C}", (string.IsNullOrEmpty(TicketData.WaitingTimeCharge) ? Convert.ToDecimal(0) : Convert.ToDecimal(TicketData.WaitingTimeCharge))), _font1));
                     otherTicketInfo.AddCell(new Phrase("Customer Order No: " + TicketData.CustomerOrderNo, _font1));
@@ -411,6 +410,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (Exception ex)
             {
                 var msg = ex.Message;
+                throw;
             }
         }
 
