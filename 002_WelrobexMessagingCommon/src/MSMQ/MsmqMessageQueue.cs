@@ -198,8 +198,9 @@ namespace Welrobex.Messaging.Common.MSMQ
             System.Messaging.Message mqm = new System.Messaging.Message();
             mqm.Label = mqbm.Label;
             mqm.Recoverable = true;
-            // Throws when Body is null.
-            mqm.BodyStream.Write(mqbm.Body, 0, mqbm.Body.Length);
+            // A null Body sends a message with an empty body.
+            if (mqbm.Body != null)
+                mqm.BodyStream.Write(mqbm.Body, 0, mqbm.Body.Length);
             return mqm;
         }
         #endregion
