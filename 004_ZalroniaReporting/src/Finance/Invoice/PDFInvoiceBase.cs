@@ -11,9 +11,10 @@ namespace Zalronia.Reporting.Finance.Invoice
     public class PDFInvoiceBase : PDFBase
     {
         /// <summary>
-        /// This field is static, so one list is shared by every PDFInvoiceBase instance and every
-        /// caller in the application domain. Setting or clearing it affects all of them.
+        /// This field is static per thread, so one list is shared by every PDFInvoiceBase instance
+        /// and every caller on the same thread. Setting or clearing it affects all of them.
         /// </summary>
+        [ThreadStatic]
         public static List<PDFInvoiceItem> _reportItems;
 
         public PDFInvoiceBase() : base() { }
