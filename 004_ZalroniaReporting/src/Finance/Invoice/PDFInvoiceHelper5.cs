@@ -253,8 +253,12 @@ namespace Zalronia.Reporting.Finance.Invoice
             // Each pass renders one invoice or credit note, then any tickets attached to it.
             // CurrentRecord is static and is also read by the page events, so it must point at the
             // record being drawn whenever a page starts or ends.
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             while (!(CurrentRecord == _reportItems.Count))
             {
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 // Margins are restored each time, because ticket pages switch them to 25, 30, 25,
                 // 10.
                 PDFDocument.SetMargins(_paddingLeft, _paddingTop, _paddingRight, _paddingBottom);
@@ -557,7 +561,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// </summary>
         private void AddTickets()
         {
-            GenerateTickets(_reportItems[CurrentRecord].TicketDetails.OrderBy(a => a.DateIn).ToList());
+            if (_reportItems[CurrentRecord].TicketDetails != null)
+                GenerateTickets(_reportItems[CurrentRecord].TicketDetails.OrderBy(a => a.DateIn).ToList());
         }
 
         private List<long> _processedCollectionIds { get; set; }
@@ -1376,6 +1381,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     table.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
+                PDFDocument.Add(table);
                 PDFDocument.NewPage();
 
                 //Weighbridge
@@ -1484,7 +1490,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Trims a two-decimal figure, e.g. "12.00" becomes "12". "12.50" is left as it is.
-            table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), tableContentFont));
+            table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), tableContentFont));
 
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
 
@@ -1521,7 +1527,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     qty = qty.Replace(".000", "");
                 }
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                 {
                     qty = qty.Replace(".00", "");
                 }
@@ -1571,7 +1577,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     qty = qty.Replace(".000", "");
                 }
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                 {
                     qty = qty.Replace(".00", "");
                 }
@@ -1966,8 +1972,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             {
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
                 {
-                    // This writes into the shared extraSettings. The changed position and message
-                    // stay in place for the rest of the render.
+                    // This writes into the shared extraSettings. GenerateReportData puts the
+                    // original position and message back before each record.
                     extraSettings.AddressPosition = PDFBase.AddressPosition.Left;
                     extraSettings.ContractServicesHeaderMessage = "Consolidated Invoice. Site: " + _reportItems[CurrentRecord].AddressName;
 
