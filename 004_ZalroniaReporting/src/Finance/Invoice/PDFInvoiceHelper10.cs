@@ -14,8 +14,10 @@ namespace Zalronia.Reporting.Finance.Invoice
 {
     public class PDFInvoiceHelper10 : PDFInvoiceBase
     {
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private ExtraSettings extraSettings;
+        [ThreadStatic]
         public static int CurrentRecord;
         public PdfWriter pdfWrite;
         public static bool ShowHeader = true;
@@ -86,17 +88,20 @@ namespace Zalronia.Reporting.Finance.Invoice
         private void GenerateReportData()
         {
             fi = TransalateImageUrlToImage(Sender.ImgFooterUrl);
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             CurrentRecord = 0;
 
-            // CurrentRecord is static, so every instance shares it. Every helper below reads the
-            // current invoice through it, so it must not change while a record is being drawn. It
-            // is reset to 0 here, and each pass of the loop ends by advancing it.
+            // CurrentRecord is static per thread, so every instance on the thread shares it. Every
+            // helper below reads the current invoice through it, so it must not change while a
+            // record is being drawn. It is reset to 0 here, and each pass of the loop ends by
+            // advancing it.
             while (CurrentRecord != _reportItems.Count)
             {
                 // Consolidated arrears invoices change the shared ExtraSettings object itself
-                // rather than a copy. The left address position and the site header message
-                // therefore stay in effect for every later record in the same run, including ones
-                // that are not consolidated.
+                // rather than a copy, so the original values are put back for every record first.
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = AddressPosition.Left;
@@ -602,7 +607,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         private void AddTickets()
         {
-            GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
+            if (_reportItems[CurrentRecord].TicketDetails != null)
+                GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
         }
 
         /// <summary>
@@ -802,6 +808,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 //row5
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
+                    generic_ticket_details_table.DefaultCell.Colspan = 4;
                     generic_ticket_details_table.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, order_form_font));
                 }
                 PDFDocument.Add(generic_ticket_details_table);
@@ -1103,6 +1110,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     photo_table.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
+                PDFDocument.Add(photo_table);
                 PDFDocument.NewPage();
                 // The weighbridge section is added only when its items have a positive net value
                 // in total. Zero or credit totals are left out.
@@ -1204,7 +1212,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Only an exact ".00" is removed. For example, 4.00 prints as "4" while 4.50 stays
             // "4.50".
-            table.AddCell(new Phrase(collectionPerMonth.ToString().Replace(".00", ""), frequency_box_font));
+            table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), frequency_box_font));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
 
             table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
@@ -1253,7 +1261,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // prints "12" and 12.50 is left unchanged.
                 if (qty.Contains(".000"))
                     qty = qty.Replace(".000", "");
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                     qty = qty.Replace(".00", "");
                 table1.AddCell(new Phrase(qty, td_font));
                 table1.AddCell(new Phrase(product.VatRate.ToString(), td_font));
@@ -1301,7 +1309,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 string qty = product.Qty.ToString();
                 if (qty.Contains(".000"))
                     qty = qty.Replace(".000", "");
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                     qty = qty.Replace(".00", "");
                 table1.AddCell(new Phrase(qty, td_font));
 
@@ -1349,7 +1357,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 string qty = product.Qty.ToString();
                 if (qty.Contains(".000"))
                     qty = qty.Replace(".000", "");
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                     qty = qty.Replace(".00", "");
                 table1.AddCell(new Phrase(qty, td_font));
 
@@ -1394,7 +1402,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 string qty = product.Qty.ToString();
                 if (qty.Contains(".000"))
                     qty = qty.Replace(".000", "");
-                else if (qty.Contains(".00"))
+                else if (qty.EndsWith(".00"))
                     qty = qty.Replace(".00", "");
                 table1.AddCell(new Phrase(qty, td_font));
 
