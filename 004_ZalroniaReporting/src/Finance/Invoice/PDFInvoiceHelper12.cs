@@ -19,14 +19,16 @@ namespace Zalronia.Reporting.Finance.Invoice
     public class PDFInvoiceHelper12 : PDFInvoiceBase
     {
         /// <summary>
-        /// These statics are shared across all instances, so two documents generated at once would
-        /// see each other's values.
+        /// ShowHeader and ShowFooter are shared across all instances. Sender and CurrentRecord are
+        /// kept per thread, so two documents generated at once on separate threads keep their own.
         /// </summary>
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
 
+        [ThreadStatic]
         public static CompanyInformation Sender;
         PDFInvoiceBase.ExtraSettings extraSettings;
+        [ThreadStatic]
         public static int CurrentRecord;
 
         public PdfWriter pdfWrite;
@@ -109,14 +111,18 @@ namespace Zalronia.Reporting.Finance.Invoice
             // AddBackground. A null result simply leaves the logo out.
             hi = TransalateImageUrlToImage(Sender.ImgHeaderUrl);
 
-            // CurrentRecord is static, so it is shared by every instance in the process. Every
-            // Add* and row method reads _reportItems[CurrentRecord], so they may only run inside
-            // this loop. The loop uses != against Count, so an empty list writes no invoice pages.
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
+            // CurrentRecord is static per thread, so it is shared by every instance on the thread.
+            // Every Add* and row method reads _reportItems[CurrentRecord], so they may only run
+            // inside this loop. The loop uses != against Count, so an empty list writes no invoice
+            // pages.
             for (CurrentRecord = 0; CurrentRecord != _reportItems.Count; CurrentRecord++)
             {
-                // This overwrites fields on the shared extraSettings object and nothing resets
-                // them. Every later record in the same run keeps the left address position and
-                // this header message, even if it is not a consolidated arrears item.
+                // This overwrites fields on the shared extraSettings object, so the original
+                // values are put back at the start of each record.
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
                 if (_reportItems[CurrentRecord].ItemGroupType == PDFBase.ArrearsGroupType.Consolidated &&
                 _reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
                 {
@@ -633,7 +639,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         private void AddTickets()
         {
-            GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
+            if (_reportItems[CurrentRecord].TicketDetails != null)
+                GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
         }
 
         /// <summary>
@@ -857,6 +864,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 if (!String.IsNullOrEmpty(ticket.ShortNotes))
                 {
+                    tableHeader1.DefaultCell.Colspan = 4;
                     tableHeader1.AddCell(
                         new Paragraph("Notes: " + ticket.ShortNotes, fontNormal));
                 }
@@ -1237,7 +1245,6 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(tableSignatures);
                 PDFDocument.Add(new Paragraph(" "));
 
-                // This photo table is built but never added to the document before the page break.
                 var tablePictures = PDFBase.CreateTable(new float[] { 50f, 50f }, 4, 0, "none");
                 tablePictures.SetWidths(new float[] { 50f, 50f });
                 tablePictures.AddCell(
@@ -1262,6 +1269,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     tablePictures.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, BaseColor.BLACK)));
                 }
 
+                PDFDocument.Add(tablePictures);
                 PDFDocument.NewPage();
 
                 //Generate tonnage ticket
@@ -1474,16 +1482,15 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table.DefaultCell.Colspan = 1;
 
                 // Trailing zero decimals are removed for the description only. Example: "3.000"
-                // becomes "3" and "2.00" becomes "2", but "2.50" stays as it is. Replace removes
-                // every match in the string, not only a trailing one. This only matches when the
-                // current culture uses "." as its decimal separator.
+                // becomes "3" and "2.00" becomes "2", but "2.50" stays as it is. This only matches
+                // when the current culture uses "." as its decimal separator.
                 string qtyValue = itemProduct.Qty.ToString();
 
                 if (qtyValue.Contains(".000"))
                 {
                     qtyValue = qtyValue.Replace(".000", "");
                 }
-                else if (qtyValue.Contains(".00"))
+                else if (qtyValue.EndsWith(".00"))
                 {
                     qtyValue = qtyValue.Replace(".00", "");
                 }
