@@ -25,13 +25,15 @@ namespace Zalronia.Reporting.Finance.Invoice
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
 
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private ExtraSettings extraSettings;
 
         /// <summary>
-        /// This static index names the document being drawn. All drawing helpers read it, so two
-        /// runs at once on separate instances would use the same value.
+        /// This static index names the document being drawn. All drawing helpers read it, so it is
+        /// kept per thread; runs at once on separate threads each use their own value.
         /// </summary>
+        [ThreadStatic]
         public static int CurrentRecord = 0;
 
         public PdfWriter pdfWrite;
@@ -178,6 +180,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             hi = TransalateImageUrlToImage(Sender.ImgHeaderUrl);
             fi = TransalateImageUrlToImage(Sender.ImgFooterUrl);         
 
+            var defaultAddressPosition = extraSettings.AddressPosition;
+            var defaultHeaderMessage = extraSettings.ContractServicesHeaderMessage;
             CurrentRecord = 0;
             // One pass per invoice or credit note. Every helper reads the current document through
             // the static CurrentRecord, so it must be the right value while that document is
@@ -187,6 +191,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 pageNo = 1;
                 int productIndex = 0;
                 int itemsNotOnPage = 0;
+                extraSettings.AddressPosition = defaultAddressPosition;
+                extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
 
                 //Consolidated arrears invoice
                 if (_reportItems[CurrentRecord].ItemGroupType == ConsolidatedItemGroupType && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
@@ -1399,7 +1405,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         private void AddTickets()
         {
-            GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
+            if (_reportItems[CurrentRecord].TicketDetails != null)
+                GenerateTickets(_reportItems[CurrentRecord].TicketDetails);
         }
 
         private void GenerateTickets(List<Common.Transactions.TransactionSkipReportHelper.TransactionOut> data)
