@@ -177,6 +177,7 @@ namespace Zalronia.Reporting.Finance.Payment
             catch (Exception objException)
             {
                 string e = objException.Message;
+                throw;
             }
         }
 
