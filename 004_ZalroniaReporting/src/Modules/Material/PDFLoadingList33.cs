@@ -22,7 +22,7 @@ namespace Zalronia.Reporting.Modules.Material
         private static Font ErrorFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.RED);
         private PdfWriter pdfWrite;
 
-        private static CompanyInformation CompInfo;
+        private CompanyInformation CompInfo;
         private string User = "";
 
         public PDFLoadingList33(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, string user)
@@ -30,10 +30,11 @@ namespace Zalronia.Reporting.Modules.Material
             PDFDocument = new iTextSharp.text.Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
+            pdfWrite.CloseStream = false;
 
             // The "Printed By" name in the page header comes from this constructor argument, not
             // from the user passed to GeneratePDF.
-            pdfWrite.PageEvent = new PDFLoadingList33.itsEvents(user);
+            pdfWrite.PageEvent = new PDFLoadingList33.itsEvents(user) { Owner = this };
         }
 
         public MemoryStream GeneratePDF(MaterialJobDetails data, CompanyInformation sender, string user)
@@ -47,9 +48,8 @@ namespace Zalronia.Reporting.Modules.Material
 
             GenerateReportData(data);
 
-            // Close writes the page end and finalises the PDF. By default it also closes the
-            // underlying stream, so callers can still read the returned MemoryStream through
-            // ToArray.
+            // Close writes the page end and finalises the PDF. The writer leaves the underlying
+            // stream open, so callers can read the returned MemoryStream.
             PDFDocument.Close();
 
             return DocumentMemoryStream;
@@ -253,6 +253,8 @@ namespace Zalronia.Reporting.Modules.Material
         {
             private string _user { get; set; }
 
+            internal PDFLoadingList33 Owner { get; set; }
+
             public itsEvents(string user)
         {
             _user = user;
@@ -262,6 +264,7 @@ namespace Zalronia.Reporting.Modules.Material
         {
             // Maintain save page top
             float top_ofpage = document.PageSize.Top;
+            CompanyInformation CompInfo = Owner.CompInfo;
 
             // Header Table
             PdfPTable HeaderTable = new PdfPTable(2);
