@@ -17,7 +17,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     public class PDFMaterialTicket15_2 : PDFBase
     {
         private BaseColor _cellShadeColour = new BaseColor(220, 210, 255);
-        public static CompanyInformation Sender;
+        public CompanyInformation Sender;
         public static int CurrentRecord;
 
         public PdfWriter pdfWrite;
@@ -62,8 +62,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             string printInteration)
         {
 
-            // ReportTitle and Sender are static. Every instance shares them, so two tickets
-            // generated at the same time can overwrite each other's title and company details.
+            // ReportTitle is static. Every instance shares it, so two tickets generated at the
+            // same time can overwrite each other's title.
             PDFBase.ReportTitle = reportTitle;
             Sender = sender;
             PDFDocument.Open();
