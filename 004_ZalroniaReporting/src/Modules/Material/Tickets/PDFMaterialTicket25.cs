@@ -13,9 +13,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     public class PDFMaterialTicket25 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer; constructing a second ticket replaces the
-        /// writer that itsEvents passes to RenderHeader, including for a document still being
-        /// built.
+        /// Static, so every instance shares one writer; constructing a second ticket replaces it.
+        /// itsEvents passes the writer it is handed to RenderHeader.
         /// </summary>
         private static PdfWriter pdfWrite;
         CompanyInformation Sender;
@@ -354,10 +353,9 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             }
             catch (Exception ex)
             {
-                // Any exception while building a job is caught here, so every job after the
-                // failing one is left out and the document is still closed and returned by
-                // GeneratePDF.
+                // Any exception while building a job is passed on to the caller.
                 var errorMsg = ex.Message;
+                throw;
             }
         }
 
@@ -418,9 +416,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static writer rather than the writer argument, so the header is
-                // rendered against whichever ticket instance was constructed last.
-                PDFBase.RenderHeader(document, PDFMaterialTicket25.pdfWrite);
+                // Uses the writer argument, so the header is rendered against this page's document.
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
