@@ -96,9 +96,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 
         private void GenerateReportData(List<MaterialJobHelper.MaterialJobDetails> data)
         {
-            // Any exception ends rendering silently, so a failure partway through leaves the notes
-            // added so far and the document still closes normally. A null Sender, TicketNo field
-            // or Vehicle ends the output here.
+            // Any exception ends rendering and is passed on to the caller. A null Sender, TicketNo
+            // field or Vehicle ends the output here.
             try
             {
 
@@ -275,7 +274,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     footer.AddCell(new Phrase(String.Format("Printed on: {0} at {1}", DateTime.Now.ToShortDateString(),
                         DateTime.Now.ToShortTimeString()), ticketContentFont));
                     // Vehicle.ToString() throws on a null Vehicle, and the surrounding catch then
-                    // stops all remaining notes.
+                    // passes the error on to the caller.
                     footer.AddCell(new Phrase(String.Format("by: {0} ({1})", j.CreatedBy, j.Vehicle.ToString()), ticketContentFont));
                     footer.AddCell(new Phrase(String.Format("Zalronia Live {0}", GetVersion()), ticketContentFont));
                     footer.AddCell(new Phrase(CopyRightText, ticketContentFont));
@@ -287,6 +286,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             }
             catch (Exception)
             {
+                throw;
             }
 
         }
