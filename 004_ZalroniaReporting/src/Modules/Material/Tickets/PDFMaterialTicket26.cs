@@ -16,10 +16,9 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     public class PDFMaterialTicket26 : PDFBase
     {
         /// <summary>
-        /// The writer is static, so it is shared by every instance. Constructing a second ticket
-        /// replaces the writer that ShowBorders draws on.
+        /// The writer for this instance's document, which ShowBorders draws on.
         /// </summary>
-        static iTextSharp.text.pdf.PdfWriter pdfWrite;
+        iTextSharp.text.pdf.PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         CompanyInformation CompanyInfo = null;
         /// <summary>
