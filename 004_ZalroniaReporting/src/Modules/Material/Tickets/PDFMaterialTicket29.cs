@@ -9,7 +9,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 {
     public class PDFMaterialTicket29 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         private CompanyInformation CompanyInfo = null;
 
@@ -192,7 +192,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     PdfPTable additionalTable = CreateTable(new float[] { 20f, 20f, 20f, 20f }, 4f, 0f, "none");
                     additionalTable.SetWidths(new float[] { 20f, 20f, 20f, 20f });
 
-                    additionalTable.AddCell(new Phrase("Waiting Time: " + (Convert.ToBoolean(t.WaitingTime) ? "Yes" : "No"), defaultFont));
+                    additionalTable.AddCell(new Phrase("Waiting Time: " + ((!String.IsNullOrEmpty(t.WaitingTime)) ? (Convert.ToBoolean(t.WaitingTime) ? "Yes" : "No") : "No"), defaultFont));
                     // A null or empty charge is shown as zero currency rather than being
                     // converted.
                     additionalTable.AddCell(new Phrase("Waiting Time Charge: " + String.Format("{0:C}", (String.IsNullOrEmpty(t.WaitingTimeCharge)) ? 0 : Convert.ToDecimal(t.WaitingTimeCharge)), defaultFont));
@@ -417,6 +417,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (Exception e)
             {
                 string msg = e.Message;
+                throw;
             }
         }
 
