@@ -372,6 +372,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (Exception ex)
             {
                 string e = ex.Message;
+                throw;
             }
         }
 
