@@ -63,8 +63,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 
         private void GenerateReportData(List<MaterialJobHelper.MaterialJobDetails> data)
         {
-            // Any exception while building the rows is caught and discarded. The document is still
-            // closed, so the content added before the failure is what gets returned.
+            // Any exception while building the rows is passed on to the caller.
             try
             {
                 foreach (MaterialJobHelper.MaterialJobDetails List in data)
@@ -156,8 +155,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     mainHeader.AddCell(AddKeyValue("Site Name: ", List.OutletName, 50, 50));
 
                     // An empty date prints blank. A non-empty value that cannot be parsed throws
-                    // FormatException, which the outer catch swallows, so the rest of the job and
-                    // later jobs are left out.
+                    // FormatException, which the outer catch passes on to the caller.
                     mainHeader.AddCell(AddKeyValue("Date: ", !String.IsNullOrEmpty(List.Date) ? Convert.ToDateTime(List.Date).ToShortDateString() : "", 50, 50));
 
                     // For inbound traffic the time on site is the delivered time. For any other
@@ -247,6 +245,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (Exception ex)
             {
                 string s = ex.Message;
+                throw;
             }
         }
 
