@@ -38,10 +38,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Page events read the writer from the static field, not the writer passed in. On
-                // every page start they render against whichever instance was constructed most
-                // recently.
-                RenderHeader(document, PDFMaterialTicket31Email.pdfWrite);
+                // Page events render against the writer passed in for the document being built.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -78,8 +76,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 
         /// <summary>
         /// Renders one ticket section per job, one after another in the same document. Any
-        /// exception stops the remaining jobs, and the document still closes with whatever was
-        /// added.
+        /// exception stops the remaining jobs and is passed on to the caller.
         /// </summary>
         void GenerateReportData(List<MaterialJobDetails> data)
         {
@@ -471,6 +468,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (System.Exception ex)
             {
                 string erorr = ex.Message;
+                throw;
             }
         }
 
