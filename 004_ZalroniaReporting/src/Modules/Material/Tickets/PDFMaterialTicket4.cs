@@ -221,6 +221,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (Exception ex)
             {
                 String msg = ex.Message;
+                throw;
             }
         }
         /// <summary>
