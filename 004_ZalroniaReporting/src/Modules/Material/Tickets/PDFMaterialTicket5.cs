@@ -83,8 +83,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         }
 
         /// <summary>
-        /// Every failure inside the loop is caught and discarded, so an error on one job stops
-        /// generation silently and the PDF holds only the pages written before it.
+        /// Every failure inside the loop is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<MaterialJobDetails> data)
         {
@@ -316,6 +315,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (Exception ex)
             {
                 var x = ex.Message;
+                throw;
             }
 
 
