@@ -130,9 +130,9 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     PdfPTable table2 = CreateTable(new float[] { 20f, 20f, 20f, 20f }, 4f, 0, "none"); ;
                     table2.SetWidths(new float[] { 20f, 20f, 20f, 20f });
 
-                    // Convert.ToBoolean on a string gives false for null and accepts "True" or
+                    // An empty value reads as "No"; otherwise Convert.ToBoolean accepts "True" or
                     // "False" in any letter case. Any other text throws FormatException.
-                    table2.AddCell(new Phrase("Waiting Time: " + (Convert.ToBoolean(tmpMaterialJobRecord.WaitingTime) ? "Yes" : "No"), fontNormal));
+                    table2.AddCell(new Phrase("Waiting Time: " + (!String.IsNullOrEmpty(tmpMaterialJobRecord.WaitingTime) ? (Convert.ToBoolean(tmpMaterialJobRecord.WaitingTime) ? "Yes" : "No") : "No"), fontNormal));
                     // A null or empty charge is shown as 0. Non-numeric text throws in
                     // Convert.ToDecimal. The currency symbol and format come from the current
                     // culture.
@@ -323,6 +323,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             {
                 String test;
                 test = ex.Message;
+                throw;
             }
         }
 
@@ -330,10 +331,9 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // The header is drawn with the static pdfWrite field rather than the writer
-                // argument. That field holds the writer of the most recently constructed
-                // PDFMaterialTicket7, so every instance's header goes through that last writer.
-                PDFBase.RenderHeader(document, pdfWrite);
+                // The header is drawn with the writer argument, so each instance's header goes
+                // through its own writer.
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
