@@ -340,6 +340,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (Exception ex)
             {
                 string message = ex.Message;
+                throw;
             }
 
         }
