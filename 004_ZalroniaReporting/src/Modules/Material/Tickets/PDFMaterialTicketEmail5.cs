@@ -15,8 +15,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     public class PDFMaterialTicketEmail5 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer; the page event handler reads it, and
-        /// building a second ticket object replaces the writer the first one's header uses.
+        /// Static, so every instance shares one writer; building a second ticket object replaces
+        /// it. The page event handler uses the writer it is handed.
         /// </summary>
         static PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
@@ -50,8 +50,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         }
 
         /// <summary>
-        /// Any exception stops output at that point and is swallowed, so the caller still gets a
-        /// document holding whatever was added before the failure.
+        /// Any exception stops output at that point and is passed on to the caller.
         /// </summary>
         void GenerateReportData(List<MaterialJobDetails> data)
         {
@@ -281,6 +280,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             catch (Exception ex)
             {
                 String msg = ex.Message;
+                throw;
             }
         }
         /// <summary>
@@ -291,9 +291,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static writer instead of the one passed in, so the header goes through
-                // whichever writer was created last.
-                RenderHeader(document, pdfWrite);
+                // Uses the writer passed in, so the header goes through this document's writer.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
