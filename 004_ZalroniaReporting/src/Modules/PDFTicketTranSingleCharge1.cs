@@ -11,8 +11,8 @@ namespace Zalronia.Reporting.Modules
     public class PDFTicketTranSingleCharge1 : PDFBase
     {
         /// <summary>
-        /// This field is static, so the page events below always use the writer from the most
-        /// recently constructed instance.
+        /// This field is static, so it holds the writer from the most recently constructed
+        /// instance; the page events below use the writer they are given.
         /// </summary>
         private static PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
@@ -200,18 +200,19 @@ namespace Zalronia.Reporting.Modules
             catch (System.Exception e)
             {
                 string Message = e.Message;
+                throw;
             }
         }
 
         /// <summary>
-        /// Draws the shared header on every page through the static writer, and the footer through
-        /// the writer iTextSharp passes in.
+        /// Draws the shared header and the footer on every page through the writer iTextSharp
+        /// passes in.
         /// </summary>
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
             public override void OnEndPage(PdfWriter writer, Document document)
             {
