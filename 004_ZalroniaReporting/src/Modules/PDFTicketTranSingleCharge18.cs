@@ -257,6 +257,7 @@ namespace Zalronia.Reporting.Modules
             catch (Exception ex)
             {
                 string error = ex.Message;
+                throw;
             }
         }
 
@@ -269,7 +270,7 @@ namespace Zalronia.Reporting.Modules
             //Page Evet to append header
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
