@@ -13,10 +13,9 @@ namespace Zalronia.Reporting.Modules
     public class PDFTicketTranSingleCharge21 : PDFBase
     {
         /// <summary>
-        /// This is static so the nested itsEvents class can reach it. It holds the writer of the
-        /// most recently constructed instance.
+        /// The writer for this instance's document; the page events use the writer they are given.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
 
         CompanyInformation CompanyInfo = null;
@@ -277,6 +276,7 @@ namespace Zalronia.Reporting.Modules
             catch (Exception ex)
             {
                 string x = ex.Message;
+                throw;
             }
         }
 
@@ -288,7 +288,7 @@ namespace Zalronia.Reporting.Modules
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
