@@ -17,11 +17,10 @@ namespace Zalronia.Reporting.Modules
         #region Private Variables
 
         /// <summary>
-        /// Static, so every instance shares one writer: building a second ticket generator replaces
-        /// the writer the first one draws its logo through, so two instances must not generate at
-        /// the same time.
+        /// Per instance, so each ticket generator draws its logo through the writer of its own
+        /// document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         /// <summary>
         /// Text Color
