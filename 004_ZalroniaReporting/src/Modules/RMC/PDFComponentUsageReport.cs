@@ -141,6 +141,7 @@ namespace Zalronia.Reporting.Modules.RMC
             catch (Exception ex)
             {
                 string somethin = ex.Message;
+                throw;
             }
         }
 
@@ -148,7 +149,7 @@ namespace Zalronia.Reporting.Modules.RMC
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                PDFBase.RenderHeader(document, pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
