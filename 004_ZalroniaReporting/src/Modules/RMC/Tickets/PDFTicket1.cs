@@ -24,8 +24,8 @@ namespace Zalronia.Reporting.Modules.RMC.Tickets
     public class PDFTicket1 : PDFBase
     {
         /// <summary>
-        /// Static so the nested page event class can reach the writer; the latest constructed
-        /// instance wins.
+        /// Static and shared; the latest constructed instance wins. The page events use the
+        /// writer they are given.
         /// </summary>
         static PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
@@ -108,8 +108,8 @@ namespace Zalronia.Reporting.Modules.RMC.Tickets
                     tableBody.AddCell(new Paragraph("Qty", fontBold));
 
 
-                    // A job with no items prints only the header row; a null JobItems throws and
-                    // ends output through the catch.
+                    // A job with no items prints only the header row; a null JobItems throws, and
+                    // the error is passed on to the caller.
                     foreach (var item in rmcOutstandingTicketsJobData.JobItems)
                     {
                         tableBody.AddCell(new Paragraph(item.Product, contentFont));
@@ -126,6 +126,7 @@ namespace Zalronia.Reporting.Modules.RMC.Tickets
             catch (Exception ex)
             {
                 string somethin = ex.Message;
+                throw;
 
             }
         }
@@ -134,7 +135,7 @@ namespace Zalronia.Reporting.Modules.RMC.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                PDFBase.RenderHeader(document, pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
