@@ -129,12 +129,11 @@ namespace Zalronia.Reporting.Modules.Skip
                     mainTable.AddCell(new Phrase(item.LastModifiedBy, cellFont));
                     mainTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     // The cast assumes every SkipJobItem is a SkipJobItemFewerFields. If it is
-                    // not, it throws, and the catch below drops the whole table.
+                    // not, it throws, and the error is passed on to the caller.
                     mainTable.AddCell(new Phrase(((SkipJobItemFewerFields)item).OrderNo, cellFont));
                     mainTable.AddCell(new Phrase(((SkipJobItemFewerFields)item).TicketNo, cellFont));
                     mainTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                    // A null DeliveryAddressName throws here, and the table is lost.
-                    mainTable.AddCell(new Phrase(((SkipJobItemFewerFields)item).DeliveryAddressName.ToString(), cellFont));                    
+                    mainTable.AddCell(new Phrase(Convert.ToString(((SkipJobItemFewerFields)item).DeliveryAddressName), cellFont));                    
                     mainTable.AddCell(new Phrase(((SkipJobItemFewerFields)item).Product, cellFont));
                     mainTable.AddCell(new Phrase(item.UnitOfSale, cellFont));
                     mainTable.AddCell(new Phrase(item.Price, cellFont));
@@ -150,6 +149,7 @@ namespace Zalronia.Reporting.Modules.Skip
             catch (Exception ex)
             {
                 string s = ex.Message;
+                throw;
             }
         }
 
@@ -160,7 +160,7 @@ namespace Zalronia.Reporting.Modules.Skip
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                PDFBase.RenderHeader(document, PDFDeletedJobsReport.pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
