@@ -38,6 +38,7 @@ namespace Zalronia.Reporting.Modules.Skip
             pdfWrite.CloseStream = CloseStream;
         }
 
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         private BaseColor textColor = BaseColor.BLACK;
@@ -111,9 +112,8 @@ namespace Zalronia.Reporting.Modules.Skip
                         ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AccountAddressLine4,
                         ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AccountAddressPostcode), HeaderFonttt));
 
-                    // The delivery block has seven fields, but the format string only has
-                    // placeholders {0} to {5}. AddressPostcode is therefore never printed.
-                    addresstables.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AddressNo,
+                    // The delivery block has seven fields, one line each.
+                    addresstables.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AddressNo,
                         ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AddressName,
                         ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AddressLine1,
                         ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AddressLine2,
