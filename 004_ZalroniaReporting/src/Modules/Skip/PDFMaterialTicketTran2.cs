@@ -25,9 +25,10 @@ namespace Zalronia.Reporting.Modules.Skip
         private new Font BoldFont = FontFactory.GetFont(PDFBase.BoldFont, 9, Font.NORMAL, BaseColor.BLACK);
 
         /// <summary>
-        /// Static and assigned in GeneratePDF, so AddTicketGenericHeader reads whichever sender was
-        /// passed most recently to any instance.
+        /// Static per thread and assigned in GeneratePDF, so AddTicketGenericHeader reads the
+        /// sender passed most recently on the same thread.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         private BaseColor textColor = BaseColor.BLACK;
