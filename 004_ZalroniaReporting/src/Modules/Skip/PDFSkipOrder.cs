@@ -28,9 +28,10 @@ namespace Zalronia.Reporting.Modules.Skip
 		private static Font fontLargerBold = FontFactory.GetFont("Helvetica", fontSizeLarge, 1, fontColour);
 		private static Font ErrorFont = FontFactory.GetFont("Helvetica", 8, 0, BaseColor.RED);
 		/// <summary>
-		/// Static so the nested page-event class can read it. It is shared by every instance, so
-		/// the last GeneratePDF call decides the letterhead drawn for all of them.
+		/// Static so the nested page-event class can read it. It is kept per thread, so the last
+		/// GeneratePDF call on a thread decides the letterhead drawn for that thread's document.
 		/// </summary>
+		[ThreadStatic]
 		private static CompanyInformation CompInfo;
 
 		public PDFSkipOrder(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom)
@@ -45,6 +46,7 @@ namespace Zalronia.Reporting.Modules.Skip
 			// The writer must exist before the document is opened. That way OnStartPage draws the
 			// letterhead on every page, including the first.
 			pdfWrite.PageEvent = new itsEvents();
+			pdfWrite.CloseStream = false;
 		}
 
 		public MemoryStream GeneratePDF(OrderDetailsOut data, CompanyInformation sender)
