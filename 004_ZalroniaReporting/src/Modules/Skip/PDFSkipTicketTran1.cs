@@ -16,8 +16,8 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFSkipTicketTran1 : PDFBase
     {
         /// <summary>
-        /// Static, so the page-event handler can reach it, but it holds only the most recent
-        /// writer. Building a second instance replaces it for every instance in the process.
+        /// Static, so it holds only the most recent writer. Building a second instance replaces it
+        /// for every instance in the process.
         /// </summary>
         private static PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
@@ -51,8 +51,7 @@ namespace Zalronia.Reporting.Modules.Skip
             ReportTitle = reportTitle;
             PDFDocument.Open();
 
-            // Errors inside are swallowed, so a bad item truncates the output without throwing.
-            // Close still runs, and a partial PDF is returned.
+            // Errors inside are passed on to the caller.
             GenerateReportData(data);
 
             // Close flushes the writer and fires the final end-page event. The stream holds a
@@ -228,9 +227,8 @@ namespace Zalronia.Reporting.Modules.Skip
             }
             catch(Exception ex)
             {
-                // The exception message is captured but not used, so generation continues
-                // silently.
                 string s= ex.Message;
+                throw;
             }
         }
 
@@ -241,9 +239,8 @@ namespace Zalronia.Reporting.Modules.Skip
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static writer field rather than the writer passed in, so it depends on
-                // the most recently constructed instance.
-                PDFBase.RenderHeader(document, PDFSkipTicketTran1.pdfWrite);                
+                // Uses the writer passed in, so it draws on the document being built.
+                PDFBase.RenderHeader(document, writer);                
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
