@@ -15,9 +15,8 @@ namespace Zalronia.Reporting.Modules.Skip
     {
 
         /// <summary>
-        /// Static, so every instance shares one writer, and the nested page-event class reads it
-        /// from here. Building a second report before the first is finished would point the header
-        /// of the first at the second writer.
+        /// Static, so every instance shares one writer; building a second report replaces it. The
+        /// nested page-event class uses the writer it is given.
         /// </summary>
         private static PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
@@ -65,8 +64,7 @@ namespace Zalronia.Reporting.Modules.Skip
         }
 
         /// <summary>
-        /// Any exception is caught below and dropped, so a failing ticket ends the loop silently
-        /// and the pages built so far are still closed and returned.
+        /// Any exception is passed on to the caller.
         /// </summary>
         public void GenerateReportData(List<FenbeNia.Transactions.TransactionSkipReportHelper.TransactionItemOut> data)
         {
@@ -209,6 +207,7 @@ namespace Zalronia.Reporting.Modules.Skip
             catch (Exception ex)
             {
                 var msg = ex.Message;
+                throw;
             }
         }
 
@@ -216,12 +215,11 @@ namespace Zalronia.Reporting.Modules.Skip
         public class itsEvents : PdfPageEventHelper
         {
             /// <summary>
-            /// Uses the static writer rather than the one passed in. These are the same only while
-            /// no other instance has replaced it.
+            /// Uses the writer passed in for the document being built.
             /// </summary>
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
