@@ -18,8 +18,8 @@ namespace Zalronia.Reporting.Modules.Skip
     {
 
         /// <summary>
-        /// Static and overwritten by each instance, so concurrent or overlapping instances share
-        /// the header writer.
+        /// Static and overwritten by each instance; the page events use the writer they are
+        /// given.
         /// </summary>
         private static PdfWriter pdfWrite;
 
@@ -112,8 +112,7 @@ namespace Zalronia.Reporting.Modules.Skip
 
         private void GenerateReportData(List<SkipJobHelper.SkipJobDetails> data, string outputFormat)
         {
-            // Exceptions are swallowed here, so a bad row produces a PDF without that table and no
-            // error reaches the caller.
+            // Exceptions are passed on to the caller.
             try
             {
 
@@ -232,6 +231,7 @@ namespace Zalronia.Reporting.Modules.Skip
             catch (Exception ex)
             {
                 string msg = ex.Message;
+                throw;
             }
 
 
@@ -284,13 +284,12 @@ namespace Zalronia.Reporting.Modules.Skip
         public class itsEvents : PdfPageEventHelper
         {
             /// <summary>
-            /// Uses the static writer rather than the writer parameter, so it follows the most
-            /// recently constructed instance.
+            /// Uses the writer parameter, so it draws on the document being built.
             /// </summary>
             public override void OnStartPage(PdfWriter writer, Document document)
             {
 
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
 
 
             }
