@@ -15,8 +15,7 @@ namespace Zalronia.Reporting.Modules.Skip
     {
 
         /// <summary>
-        /// Shared across instances like the ticket report's writer, and read by the nested event
-        /// class.
+        /// Shared across instances like the ticket report's writer.
         /// </summary>
         private static PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -89,8 +88,7 @@ namespace Zalronia.Reporting.Modules.Skip
         {
             try
             {
-                // An exception is caught and dropped, so a bad user group stops output at that
-                // point without an error reaching the caller.
+                // An exception from a bad user group is passed on to the caller.
                 foreach (var item in data)
                 {
                     Font headerStyle = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK);
@@ -151,6 +149,7 @@ namespace Zalronia.Reporting.Modules.Skip
             catch (Exception ex)
             {
                 var msg = ex.Message;
+                throw;
             }
         }
 
@@ -158,7 +157,7 @@ namespace Zalronia.Reporting.Modules.Skip
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
