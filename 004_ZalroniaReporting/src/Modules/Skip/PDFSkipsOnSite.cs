@@ -18,8 +18,8 @@ namespace Zalronia.Reporting.Modules.Skip
     {
 
         /// <summary>
-        /// Static, so the nested page-event class can reach it. Each new instance replaces it, so
-        /// the header of one report can be rendered with the writer of a later instance.
+        /// Static, so each new instance replaces it; the page events use the writer they are
+        /// given.
         /// </summary>
         private static PdfWriter pdfWrite;
 
@@ -110,8 +110,7 @@ namespace Zalronia.Reporting.Modules.Skip
 
         private void GenerateReportData(List<SkipOrderHelper.SkipOrderProductsOut> data)
         {
-            // Any failure here is swallowed. The document still closes and is returned with
-            // whatever tables were added before the error.
+            // Any failure here is passed on to the caller.
             try
             {
                 PDFDocument.Add(new Paragraph(" "));
@@ -209,21 +208,21 @@ namespace Zalronia.Reporting.Modules.Skip
             catch (Exception ex)
             {
                 string msg = ex.Message;
+                throw;
             }
 
         }
 
 
         /// <summary>
-        /// Renders through the static pdfWrite for the header but through the event's own writer
-        /// for the footer.
+        /// Renders the header and the footer through the event's own writer.
         /// </summary>
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
 
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
 
 
             }
