@@ -11,7 +11,7 @@ namespace Zalronia.Reporting.Modules.Skip
     {
         /// <summary>
         /// Static, so every instance shares one writer; constructing another report replaces it for
-        /// the page events of all of them.
+        /// all of them.
         /// </summary>
         private static PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -175,9 +175,9 @@ namespace Zalronia.Reporting.Modules.Skip
             }
             catch (Exception e)
             {
-                // Any failure while building the table is swallowed, so the document still closes
-                // and is returned without the table.
+                // Any failure while building the table is passed on to the caller.
                 string error = e.Message;
+                throw;
             }
             
 
@@ -194,9 +194,9 @@ namespace Zalronia.Reporting.Modules.Skip
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Draws the header through the static writer field, not the writer passed in, so
-                // it belongs to whichever instance was constructed most recently.
-                PDFBase.RenderHeader(document, pdfWrite);
+                // Draws the header through the writer passed in, so it belongs to the document
+                // being built.
+                PDFBase.RenderHeader(document, writer);
             }
             public override void OnEndPage(PdfWriter writer, Document document)
             {
