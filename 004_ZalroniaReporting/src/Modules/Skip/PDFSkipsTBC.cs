@@ -16,8 +16,8 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFSkipsTBC : PDFBase
 	{
 		/// <summary>
-		/// Static, so the most recently built instance's writer is the one the page events pass to
-		/// RenderHeader.
+		/// Static, so it holds the most recently built instance's writer. The page events pass
+		/// their own writer argument to RenderHeader.
 		/// </summary>
 		static PdfWriter pdfWrite;
 		public Dictionary<string, string> ReportParamaters { get; set; }
@@ -173,9 +173,9 @@ namespace Zalronia.Reporting.Modules.Skip
 			}
 			catch (Exception e)
 			{ 
-                // The exception is caught here and the rest of the document still closes normally,
-                // so any content added before the failure stays in the output.
+                // The exception is passed on to the caller.
                 string errorMessage = e.Message;
+                throw;
 			}
 		}
 
@@ -183,8 +183,7 @@ namespace Zalronia.Reporting.Modules.Skip
 		{
 			public override void OnStartPage(PdfWriter writer, Document document)
 			{
-				// pdfWrite is passed from the static field rather than from the writer argument.
-				RenderHeader(document, pdfWrite);
+				RenderHeader(document, writer);
 			}
 
 			public override void OnEndPage(PdfWriter writer, Document document)
