@@ -16,8 +16,8 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFTransactionReport : PDFBase
     {
         /// <summary>
-        /// This is static so the nested itsEvents class can reach the writer for the page header.
-        /// Each new instance replaces it, so two reports built at once share the last writer.
+        /// This is static; each new instance replaces it, so two reports built at once share the
+        /// last writer. The page header uses the writer given to itsEvents.
         /// </summary>
         static PdfWriter pdfWrite;
 
@@ -400,6 +400,7 @@ namespace Zalronia.Reporting.Modules.Skip
             catch (Exception ex)
             {
                 var test = ex.Message;
+                throw;
             }
         }
 
@@ -586,6 +587,7 @@ namespace Zalronia.Reporting.Modules.Skip
             catch (Exception ex)
             {
                 var test = ex.Message;
+                throw;
             }
         }
 
@@ -872,9 +874,8 @@ namespace Zalronia.Reporting.Modules.Skip
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // The header uses the static writer field instead of the writer parameter, so it
-                // follows whichever report instance was created last.
-                RenderHeader(document, pdfWrite);
+                // The header uses the writer parameter, so it goes to the report being built.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
