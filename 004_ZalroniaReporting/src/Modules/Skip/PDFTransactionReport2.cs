@@ -17,9 +17,8 @@ namespace Zalronia.Reporting.Modules.Skip
     {
 
         /// <summary>
-        /// The page event handler reads this static field to draw the header. Every instance
-        /// overwrites it in its constructor, so the header is drawn against the writer most
-        /// recently created.
+        /// Static; every instance overwrites it in its constructor. The page event handler draws
+        /// the header with the writer passed to it.
         /// </summary>
         private static PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -78,8 +77,7 @@ namespace Zalronia.Reporting.Modules.Skip
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // This uses the static pdfWrite rather than the writer argument passed in.
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -526,9 +524,9 @@ namespace Zalronia.Reporting.Modules.Skip
             }
             catch (Exception ex)
             {
-                // The exception is caught and only its message is kept, so a failure part way
-                // through leaves a partly built PDF and no error for the caller.
+                // The exception is passed on to the caller.
                 string cat = ex.Message;
+                throw;
             }
         }
         /// <summary>
@@ -757,6 +755,7 @@ namespace Zalronia.Reporting.Modules.Skip
             catch (Exception ex)
             {
                 string cat = ex.Message;
+                throw;
             }
         }
 
