@@ -22,8 +22,8 @@ namespace Zalronia.Reporting.Modules.Skip
         public bool IncludeCustOrderNo { get; set; }
 
         /// <summary>
-        /// Static so the nested page-event class can reach the writer; every new instance replaces
-        /// it, so two reports built at the same time would share whichever writer was created last.
+        /// Static; every new instance replaces it, so two reports built at the same time would
+        /// share whichever writer was created last. The page events use the writer they are given.
         /// </summary>
         static PdfWriter pdfWrite;
 
@@ -716,14 +716,14 @@ namespace Zalronia.Reporting.Modules.Skip
         }
 
         /// <summary>
-        /// Page event hook; the header is drawn through the static writer field rather than the
-        /// writer passed in, so it follows the most recently constructed report.
+        /// Page event hook; the header is drawn through the writer passed in, so it goes to the
+        /// report being built.
         /// </summary>
         public class itsEvents : iTextSharp.text.pdf.PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, iTextSharp.text.Document document)
             {
-                PDFBase.RenderHeader(document, PDFWasteAnalysis.pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, iTextSharp.text.Document document)
