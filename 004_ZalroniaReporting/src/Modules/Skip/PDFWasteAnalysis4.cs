@@ -40,9 +40,11 @@ namespace Zalronia.Reporting.Modules.Skip
         string WasteReportImage = "";
 
         /// <summary>
-        /// Static, so it is shared by every instance. GeneratePDF assigns it before any page is
-        /// drawn, and PrintFilters reads it for the company block on every page header.
+        /// Static per thread, so it is shared only by instances on the same thread. GeneratePDF
+        /// assigns it before any page is drawn, and PrintFilters reads it for the company block on
+        /// every page header.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation CompInfo;
 
         
