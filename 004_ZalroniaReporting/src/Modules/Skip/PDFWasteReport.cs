@@ -16,8 +16,7 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFWasteReport : PDFBase
     {
         /// <summary>
-        /// Static and shared across instances, and read by the header event, as in the weight
-        /// report.
+        /// Static and shared across instances, as in the weight report.
         /// </summary>
         static PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -212,7 +211,7 @@ namespace Zalronia.Reporting.Modules.Skip
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
