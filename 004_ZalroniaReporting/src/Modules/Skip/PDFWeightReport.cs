@@ -17,9 +17,8 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFWeightReport : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer; the page events read this field rather than
-        /// their own writer argument, so building two reports at once would stamp headers from
-        /// whichever writer was created last.
+        /// Static, so every instance shares one writer; the page events use their own writer
+        /// argument, so each report gets its own headers.
         /// </summary>
         static PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -101,8 +100,7 @@ namespace Zalronia.Reporting.Modules.Skip
         }
 
         /// <summary>
-        /// Any exception from building the tables is swallowed here, so a failure yields a PDF with
-        /// whatever tables were added before it.
+        /// Any exception from building the tables is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<TransactionReportHelper.GroupedHeaderOut> data, bool shotTransactionItems)
         {
@@ -216,6 +214,7 @@ namespace Zalronia.Reporting.Modules.Skip
             catch (Exception exc)
             {
                 string message = exc.Message;
+                throw;
             }
         }
 
@@ -227,9 +226,8 @@ namespace Zalronia.Reporting.Modules.Skip
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static writer, not the writer argument; the footer call below uses the
-                // argument.
-                RenderHeader(document, pdfWrite);
+                // Uses the writer argument, as the footer call below does.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
