@@ -17,7 +17,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -41,9 +41,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             emailTicket = email;
             PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
-            // The writer is held in a static field because the nested page-event class reads it
-            // when drawing the header, so every instance shares the writer of the most recently
-            // constructed ticket.
+            // The writer is held in a static field, so every instance shares the writer of the most
+            // recently constructed ticket. The page events use the writer they are given.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
 
