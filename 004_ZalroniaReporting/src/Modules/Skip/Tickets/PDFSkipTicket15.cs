@@ -17,10 +17,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket15 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer; creating a second ticket before the first
-        /// is generated repoints GenerateReportData of the first at the newer writer.
+        /// Per instance, so GenerateReportData draws through the writer of this ticket's document.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
 
         iTextSharp.text.Image hi;
         BaseColor textColor = BaseColor.BLACK;
