@@ -14,8 +14,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket18 : PDFBase
     {
         /// <summary>
-        /// This field is static so the nested itsEvents class can reach it without an instance.
-        /// Each new PDFSkipTicket18 overwrites it with its own writer.
+        /// This field is static. Each new PDFSkipTicket18 overwrites it with its own writer.
         /// </summary>
         static PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
@@ -56,8 +55,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         //Build data for each SO
         private void GenerateReportData(List<SkipJobDetails> data)
         {
-            // Any exception thrown while building a ticket ends the loop. GeneratePDF still closes
-            // the document, so the output holds only the tickets added before the failure.
+            // Any exception thrown while building a ticket is passed on to the caller.
             try
             {
                 // The logo is loaded once and the same image is placed in the header row of every
@@ -286,6 +284,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch (Exception err)
             {
                 string message = err.Message;
+                throw;
             }
         }
         /// <summary>
@@ -295,12 +294,11 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         public class itsEvents : PdfPageEventHelper
         {
             /// <summary>
-            /// The header uses the static writer, while the footer below uses the writer passed to
-            /// the event.
+            /// The header, like the footer below, uses the writer passed to the event.
             /// </summary>
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                PDFBase.RenderHeader(document, pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
