@@ -48,9 +48,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
 
             DocumentMemoryStream = new System.IO.MemoryStream();
-            // The writer is held in a static field so the nested page-event class can reach it;
-            // creating a second ticket object replaces the writer used by every instance's header
-            // rendering.
+            // The writer is held in a static field; the page events use the writer they are given.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             // Page events draw the header on each new page and the footer as each page ends, so
             // they fire for every page the tickets spill onto.
@@ -98,9 +96,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 
         private void GenerateReportData(List<SkipJobDetails> data)
         {
-            // Any exception thrown while building a ticket ends the loop, so tickets after the
-            // failing one are not rendered, but the document is still closed and returned by
-            // GeneratePDF with whatever was added before the failure.
+            // Any exception thrown while building a ticket is passed on to the caller.
             try
             {
 
@@ -372,6 +368,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch(Exception ex)
             {
                 string tex = ex.Message;
+                throw;
             }
         }
 
@@ -391,9 +388,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             /// <param name="document"></param>
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static writer rather than the one passed in, so the header is drawn
-                // through whichever writer was created last.
-                RenderHeader(document, pdfWrite);
+                // Uses the writer passed in, so the header is drawn on the document being built.
+                RenderHeader(document, writer);
             }
 
             /// <summary>
