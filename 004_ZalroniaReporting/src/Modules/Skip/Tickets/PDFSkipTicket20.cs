@@ -29,9 +29,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
 
             DocumentMemoryStream = new MemoryStream();
-            // pdfWrite is static, so every instance shares one writer field. The page events read
-            // this field through RenderHeader, so building two tickets at once can make headers go
-            // to the wrong writer.
+            // pdfWrite is static, so every instance shares one writer field. The page events use
+            // the writer they are given.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
 
@@ -387,9 +386,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // The header gets the static pdfWrite and not the writer parameter. It only
-                // matches because the constructor stores the same writer in both places.
-                RenderHeader(document, pdfWrite);
+                // The header gets the writer parameter of the document being built.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
