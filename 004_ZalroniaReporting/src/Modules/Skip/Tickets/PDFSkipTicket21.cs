@@ -11,7 +11,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 {
     public class PDFSkipTicket21 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         /// <summary>
         /// Document takes margins as left, right, top, bottom, so the top and right arguments are
