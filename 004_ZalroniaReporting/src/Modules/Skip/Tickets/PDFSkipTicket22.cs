@@ -62,16 +62,14 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         }
 
         /// <summary>
-        /// Any exception thrown here is caught and discarded, so a failure on one job ends output
-        /// for that job and for all later jobs, and Close still runs. The caller then receives a
-        /// partial document rather than an error.
+        /// Any exception thrown here is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<SkipJobHelper.SkipJobDetails> data)
         {
             try
             {
                 // The logo is loaded once and reused in the header of every job. A null
-                // CompanyInfo throws here and is swallowed by the catch.
+                // CompanyInfo throws here.
                 imgLogo = TransalateImageUrlToImage(CompanyInfo.ImgTicketUrl);
 
                 foreach (SkipJobHelper.SkipJobDetails reportData in data)
@@ -439,6 +437,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch (Exception ex)
             {
                 var test = ex.Message;
+                throw;
             }
         }
 
