@@ -13,9 +13,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket25 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer. The page events below read it, so building
-        /// a second ticket object before the first finishes points header rendering at the newer
-        /// writer.
+        /// Static, so every instance shares one writer; building a second ticket object replaces
+        /// it. The page events below use the writer they are given.
         /// </summary>
         private static PdfWriter pdfWrite;
 
@@ -26,9 +25,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         {
             public override void OnStartPage(PdfWriter writer, iTextSharp.text.Document document)
             {
-                // Passes the static writer rather than the writer argument that OnEndPage uses.
-                // The two are the same only while one instance is in use.
-                PDFBase.RenderHeader(document, pdfWrite);
+                // Passes the writer argument, as OnEndPage does.
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, iTextSharp.text.Document document)
@@ -87,9 +85,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             // Divisor that turns TipWeight into the tonnes figure printed below. For example, 2500
             // / 1000 is shown as 2.50.
             int brigadeQty = 1000;
-            // Any exception ends the loop, so tickets after a failing job are not written.
-            // GeneratePDF still closes the document, keeping whatever was added before the
-            // failure.
+            // Any exception is passed on to the caller.
             try
             {
                 // load the ticket image
@@ -371,6 +367,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch (Exception td)
             {
                 var t = td.Message;
+                throw;
             }
         }
     }
