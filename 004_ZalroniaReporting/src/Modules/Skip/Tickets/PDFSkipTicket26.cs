@@ -9,7 +9,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 {
     public class PDFSkipTicket26 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         private CompanyInformation CompanyInfo = null;
 
