@@ -547,6 +547,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch (Exception ex)
             {
                 string m = ex.Message;
+                throw;
             }
         }
 
