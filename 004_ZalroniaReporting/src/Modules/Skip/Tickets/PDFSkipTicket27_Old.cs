@@ -15,8 +15,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket27_Old : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer. Constructing another ticket replaces it,
-        /// and the page events of an earlier instance then draw with the newer writer.
+        /// Static, so every instance shares one writer. Constructing another ticket replaces it;
+        /// the page events draw with the writer they are given.
         /// </summary>
         static PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
@@ -30,9 +30,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             /// </summary>
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // This uses the shared static writer, not the one passed in, so it draws on
-                // whichever document was constructed last.
-                RenderHeader(document, pdfWrite);
+                // This uses the writer passed in, so it draws on the document being built.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, iTextSharp.text.Document document)
@@ -82,8 +81,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 
 
         /// <summary>
-        /// Any exception stops the output at the job that failed. The document is still closed and
-        /// returned with the tickets written so far.
+        /// Any exception is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<SkipJobDetails> data)
         {
@@ -315,6 +313,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch(Exception Ex)
             {
                 string check = Ex.Message;
+                throw;
             }
         }
     }
