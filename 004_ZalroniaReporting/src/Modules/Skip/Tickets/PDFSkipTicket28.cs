@@ -408,6 +408,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch (Exception ex)
             {
                 string ce = ex.Message;
+                throw;
             }
         }
 
