@@ -10,10 +10,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket29 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer. Constructing a second ticket object
-        /// replaces the writer used by GenerateReportData in any earlier instance.
+        /// Per instance, so GenerateReportData draws through the writer of this ticket's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         private CompanyInformation CompanyInfo = null;
         private Font fontLarge = FontFactory.GetFont("Helvetica", 9f, 0, BaseColor.BLACK);
