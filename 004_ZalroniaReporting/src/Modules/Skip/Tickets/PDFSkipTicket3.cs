@@ -228,8 +228,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             }
             catch (Exception ex)
             {
-                // Errors are swallowed in the same way as in the A4 layout.
+                // Errors are passed on in the same way as in the A4 layout.
                 string msg = ex.Message;
+                throw;
             }
         }
 
