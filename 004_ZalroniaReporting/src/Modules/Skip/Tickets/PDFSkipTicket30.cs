@@ -305,6 +305,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch (Exception Ex)
             {
                 string check = Ex.Message;
+                throw;
             }
         }
 
