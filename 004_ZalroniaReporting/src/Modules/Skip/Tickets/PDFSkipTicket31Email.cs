@@ -727,15 +727,14 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         #endregion
 
         /// <summary>
-        /// Renders the shared header on every new page and the footer on every finished page. A
-        /// nested class has no reference to the outer instance, so OnStartPage reaches the writer
-        /// through the static field.
+        /// Renders the shared header on every new page and the footer on every finished page, both
+        /// through the writer passed to the event.
         /// </summary>
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
