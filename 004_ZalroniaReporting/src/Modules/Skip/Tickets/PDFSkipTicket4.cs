@@ -64,8 +64,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         }
 
         /// <summary>
-        /// Any exception is caught and discarded. A job that fails part way leaves whatever was
-        /// already added, and the PDF still closes normally.
+        /// Any exception is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<SkipJobDetails> data)
         {
@@ -411,6 +410,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch (Exception ex)
             {
                 string msg = ex.Message;
+                throw;
             }
         }
 
