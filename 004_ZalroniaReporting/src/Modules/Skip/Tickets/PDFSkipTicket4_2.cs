@@ -18,8 +18,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket4_2 : PDFBase
     {
         /// <summary>
-        /// Static, so the header event below reads the writer of the most recently constructed
-        /// instance rather than the writer passed to the event.
+        /// Static, so it holds the writer of the most recently constructed instance. The header
+        /// event below uses the writer passed to the event.
         /// </summary>
         private static PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
@@ -344,6 +344,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch (Exception ex)
             {
                 string exx = ex.Message;
+                throw;
             }
         }
         /// <summary>
@@ -354,7 +355,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                PDFBase.RenderHeader(document, pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
             public override void OnEndPage(PdfWriter writer, Document document)
             {
