@@ -21,8 +21,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         private TicketReportHelper.TicketReportParams Param;
 
         /// <summary>
-        /// Static so that the nested page-event class can reach it. It holds the writer of the most
-        /// recently constructed instance.
+        /// Static. It holds the writer of the most recently constructed instance; the page events
+        /// use the writer they are given.
         /// </summary>
         private static PdfWriter pdfWrite;
 
@@ -715,9 +715,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // The header is drawn with the static writer field, not the writer passed to the
-                // event.
-                RenderHeader(document, pdfWrite);
+                // The header is drawn with the writer passed to the event.
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
