@@ -16,8 +16,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket7 : PDFBase
     {
         /// <summary>
-        /// This is static, so it is shared by every instance. OnStartPage reads this field, not its
-        /// writer argument, so it gets the writer of the most recently constructed ticket.
+        /// This is static, so it is shared by every instance and holds the writer of the most
+        /// recently constructed ticket. OnStartPage uses its writer argument.
         /// </summary>
         static PdfWriter pdfWrite;
         private iTextSharp.text.Image logo;
@@ -33,10 +33,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // The header is drawn from the static writer rather than the one passed in.
-                // Constructing another PDFSkipTicket7 before this document closes changes which
-                // writer the header uses.
-                PDFBase.RenderHeader(document, PDFSkipTicket7.pdfWrite);
+                // The header is drawn with the writer passed in, the one of this document.
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
