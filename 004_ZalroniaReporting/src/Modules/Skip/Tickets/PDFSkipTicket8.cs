@@ -21,7 +21,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             {
                 // The header is drawn as each page opens, so it sits above the ticket content.
                 // That includes the page forced by NewPage for the extra photos.
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -31,9 +31,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         }
 
         /// <summary>
-        /// The writer is static so that the nested page-event class, which has no reference to this
-        /// instance, can pass it to RenderHeader. Each new instance overwrites it, so two tickets
-        /// built at the same time would share the last writer.
+        /// The writer is static. Each new instance overwrites it, so two tickets built at the same
+        /// time would share the last writer; the page events use the writer they are given.
         /// </summary>
         private static iTextSharp.text.pdf.PdfWriter pdfWrite;
         private iTextSharp.text.BaseColor textColor = iTextSharp.text.BaseColor.BLACK;
