@@ -17,11 +17,13 @@ namespace Zalronia.Reporting.Modules.Weighbridge.NonFerrous
     {
         #region Properties
         /// <summary>
-        /// Static, so it is shared across instances; GeneratePDF overwrites it on each call and the
-        /// drawing methods read it from there.
+        /// Static per thread, so it is shared only by instances on the same thread; GeneratePDF
+        /// overwrites it on each call and the drawing methods read it from there.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private ExtraSettings extraSettings;
+        [ThreadStatic]
         public static int CurrentRecord;
         public iTextSharp.text.pdf.PdfWriter pdfWrite;
         private BaseColor _cellShadeColour = new BaseColor(220, 210, 255);
@@ -49,6 +51,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge.NonFerrous
             DocumentMemoryStream = new MemoryStream();
             pdfWrite = iTextSharp.text.pdf.PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
+            pdfWrite.CloseStream = false;
         }
 
         public PDFWeighbridgeTicketEmail1(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
@@ -87,8 +90,8 @@ namespace Zalronia.Reporting.Modules.Weighbridge.NonFerrous
             try
             {
                 // Rewinds the stream so the caller reads from the start. This only works if the
-                // writer left the stream open, which the second constructor controls through
-                // CloseStream.
+                // writer left the stream open, which the first constructor always does and the
+                // second controls through CloseStream.
                 DocumentMemoryStream.Position = 0;
             }
             catch
