@@ -18,10 +18,10 @@ namespace Zalronia.Reporting.Modules.Weighbridge
 
 
         /// <summary>
-        /// Static and reassigned by each constructor, so the page events always draw onto the
-        /// writer of the last instance.
+        /// The writer for this instance's document; the page events draw onto the writer they are
+        /// given.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         private BaseColor textColor = BaseColor.BLACK;
 
@@ -209,9 +209,9 @@ namespace Zalronia.Reporting.Modules.Weighbridge
             }
             catch (Exception ex)
             {
-                // On error the remaining tickets are dropped, but GeneratePDF still closes the
-                // document and returns it.
+                // An error is passed on to the caller.
                 var s = ex.Message;
+                throw;
             }
         }
 
@@ -279,7 +279,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
 
                 // The title bar sits 77pt below the page top, at a fixed position outside the
                 // flow.
-                tblTop.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, pdfWrite.DirectContent);
+                tblTop.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, writer.DirectContent);
 
                 Rectangle borderRect = new Rectangle(document.PageSize.Left + 10, document.PageSize.Top - 102, document.PageSize.Right - 10, document.PageSize.Top - 101);
 
