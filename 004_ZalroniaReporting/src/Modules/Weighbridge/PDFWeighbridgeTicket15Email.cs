@@ -14,18 +14,16 @@ namespace Zalronia.Reporting.Modules.Weighbridge
     public class PDFWeighbridgeTicket15Email : PDFBase
     {
         /// <summary>
-        /// Static so the nested page event can draw the title on this writer's DirectContent. Every
-        /// new instance replaces it, so the event always draws on the writer of the most recently
-        /// constructed instance.
+        /// The writer for this instance's document; the page event draws the title on the
+        /// DirectContent of the writer it is given.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
         private CompanyInformation CompanyInfo = null;
         /// <summary>
-        /// Static so the nested page event can read it. Like pdfWrite, the last constructor to run
-        /// sets the text for every instance.
+        /// Read by the nested page event through its reference to this instance.
         /// </summary>
-        public static string CompanyDetails = "";
+        public string CompanyDetails = "";
         public string DeclarationText = "";
         private Font deleclationFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
         public PDFWeighbridgeTicket15Email(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen, CompanyInformation companyInfo)
@@ -51,7 +49,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
             // GetInstance binds the writer to the document before Open. The page event must be
             // attached before Open as well, or the first page would miss its header and footer.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
-            pdfWrite.PageEvent = new itsEvents();
+            pdfWrite.PageEvent = new itsEvents() { Owner = this };
 
             // When this is false, Document.Close leaves the MemoryStream open so it can be
             // returned and read. GeneratePDF then rewinds it.
@@ -205,11 +203,14 @@ namespace Zalronia.Reporting.Modules.Weighbridge
             catch (Exception ex)
             {
                 var json = ex.Message;
+                throw;
             }
         }
 
         public class itsEvents : PdfPageEventHelper
         {
+            internal PDFWeighbridgeTicket15Email Owner { get; set; }
+
             public override void OnStartPage(PdfWriter writer, Document document)
             {
                 try
@@ -220,7 +221,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
                     iTextSharp.text.Image defaultLogoImage = iTextSharp.text.Image.GetInstance(new Uri(ReportClientImage.Url));
                     PdfPTable companyDetailsTable = new PdfPTable(new float[] { 50, 50 });
                     companyDetailsTable.DefaultCell.Border = Rectangle.NO_BORDER;
-                    companyDetailsTable.AddCell(new Phrase(CompanyDetails, FontFactory.GetFont("Helvetica", TableContentFontSize, Font.NORMAL, WebColors.GetRgbColor("#000000"))));
+                    companyDetailsTable.AddCell(new Phrase(Owner.CompanyDetails, FontFactory.GetFont("Helvetica", TableContentFontSize, Font.NORMAL, WebColors.GetRgbColor("#000000"))));
 
                     PdfPTable logoTable = new PdfPTable(new float[] { 25, 75 });
                     logoTable.DefaultCell.Border = Rectangle.NO_BORDER;
@@ -245,7 +246,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
                 table.AddCell(new Phrase(ReportTitle, FontFactory.GetFont("Helvetica", ReportTitleFontSize, Font.NORMAL, WebColors.GetRgbColor("#ffffff"))));
                 // Drawn at a fixed position 77pt below the top of the page. It sits outside the
                 // document flow, so it takes up no flow space.
-                table.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, PDFWeighbridgeTicket15Email.pdfWrite.DirectContent);
+                table.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, writer.DirectContent);
 
                 iTextSharp.text.Rectangle border = new iTextSharp.text.Rectangle(10, document.PageSize.Top - 102, document.PageSize.Right - 10, document.PageSize.Top - 101);
 
