@@ -17,17 +17,16 @@ namespace Zalronia.Reporting.Modules.Weighbridge
 
 
         /// <summary>
-        /// Static, so the page events can reach it; each new instance replaces it, so two tickets
-        /// built at once on different threads would share and overwrite one writer.
+        /// The writer for this instance's document; the page events use the writer they are given.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         private BaseColor textColor = BaseColor.BLACK;
         /// <summary>
-        /// Static because the nested page event class reads it while drawing the header; the last
-        /// constructed instance decides the text for every document.
+        /// Read by the nested page event class through its reference to this instance while
+        /// drawing the header.
         /// </summary>
-        public static string CompanyDetails = "";
+        public string CompanyDetails = "";
         Common.CompanyInformation CompanyInfo = null;
 
         public string DeclarationText = "";
@@ -56,7 +55,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
 
             // The page events draw the header on every new page and the footer on every page end,
             // including pages created by overflow.
-            pdfWrite.PageEvent = new itsEvents();
+            pdfWrite.PageEvent = new itsEvents() { Owner = this };
 
             CloseStream = closeWriterOpen;
             // When false, the memory stream stays open after the document closes so it can be
@@ -236,19 +235,21 @@ namespace Zalronia.Reporting.Modules.Weighbridge
             }
             catch (Exception ex)
             {
-                // An error stops the remaining tickets, but the document is still closed and
-                // returned with whatever was already added.
+                // An error is passed on to the caller.
                 var s = ex.Message;
+                throw;
             }
         }
 
 
 
         /// <summary>
-        /// Holds no state of its own; it reads the static members of the outer class and PDFBase.
+        /// Reads the members of its outer instance and the static members of PDFBase.
         /// </summary>
         public class itsEvents : PdfPageEventHelper
         {
+            internal PDFWeighbridgeTicket2 Owner { get; set; }
+
             public override void OnStartPage(PdfWriter writer, Document document)
             {
 
@@ -265,7 +266,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
                     tblTop1.DefaultCell.Border = 0;
                     // The company details fill the left half and the logo sits in the right
                     // three-quarters of the right half.
-                    tblTop1.AddCell(new Phrase(CompanyDetails, FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, Font.NORMAL, WebColors.GetRgbColor("#000000"))));
+                    tblTop1.AddCell(new Phrase(Owner.CompanyDetails, FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, Font.NORMAL, WebColors.GetRgbColor("#000000"))));
 
                     var tbl3 = new PdfPTable(new float[] { 25f, 75f });
                     tbl3.DefaultCell.Border = 0;
@@ -288,9 +289,8 @@ namespace Zalronia.Reporting.Modules.Weighbridge
                 tblTop.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#49a8d6");
                 tblTop.AddCell(new Phrase(PDFBase.ReportTitle, FontFactory.GetFont("Helvetica", PDFBase.ReportTitleFontSize, Font.NORMAL, WebColors.GetRgbColor("#ffffff"))));
 
-                // Written at an absolute position, so the title bar takes no space in the flow; it
-                // uses the static writer rather than the writer passed in.
-                tblTop.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, pdfWrite.DirectContent);
+                // Written at an absolute position, so the title bar takes no space in the flow.
+                tblTop.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, writer.DirectContent);
 
                 Rectangle borderRect = new Rectangle(document.PageSize.Left + 10, document.PageSize.Top - 102, document.PageSize.Right - 10, document.PageSize.Top - 101);
 
