@@ -15,8 +15,7 @@ namespace Zalronia.Reporting.Transactions
     public class PDFDailyCustomerTransactionsReport : PDFBase
     {
         /// <summary>
-        /// Static so that the nested page-event class can reach it; it holds the writer from the
-        /// most recently constructed report.
+        /// Static; it holds the writer from the most recently constructed report.
         /// </summary>
         private static PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
@@ -94,11 +93,11 @@ namespace Zalronia.Reporting.Transactions
           
 
             /// <summary>
-            /// Uses the static writer rather than the writer argument.
+            /// Uses the writer argument.
             /// </summary>
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-               RenderHeader(document, pdfWrite);
+               RenderHeader(document, writer);
 
             }
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -220,9 +219,9 @@ namespace Zalronia.Reporting.Transactions
             }
             catch (System.Exception ex)
             {
-                // The exception is kept only in a local variable. The table is then not added, and
-                // GeneratePDF still closes and returns the document.
+                // The exception is passed on to the caller.
                 var error = ex.Message;
+                throw;
             }
 
 
