@@ -72,9 +72,8 @@ namespace Zalronia.Reporting.Transactions
             PDFDocument = new Document(PageSize.A4.Rotate(), paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
 
-            // The writer is held in a static field so that the nested page event class can reach
-            // it. Every instance replaces it, so two reports built at once would share the last
-            // writer.
+            // The writer is held in a static field. Every instance replaces it, so two reports built
+            // at once would share the last writer; the page events use the writer they are given.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);            
             // Page events draw the shared header and footer on every page, including pages added
             // while the tables flow over.
@@ -169,9 +168,8 @@ namespace Zalronia.Reporting.Transactions
 
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // This uses the static writer, not the writer passed in, so the header is drawn on
-                // whichever report set that field last.
-                PDFBase.RenderHeader(document, pdfWrite);
+                // This uses the writer passed in, so the header is drawn on the report being built.
+                PDFBase.RenderHeader(document, writer);
             }
         }
 
