@@ -28,8 +28,8 @@ namespace Zalronia.Reporting.Transactions
         private BaseColor textColor = BaseColor.BLACK;
 
         /// <summary>
-        /// Static so the nested page-event class can reach the writer. Every instance overwrites
-        /// it, so the page header uses whichever writer was created last.
+        /// Static; every instance overwrites it. The page header uses the writer given to the page
+        /// event.
         /// </summary>
         private static PdfWriter pdfWrite;
         private bool DisplayFinanacialColumns = true;
@@ -400,9 +400,9 @@ namespace Zalronia.Reporting.Transactions
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static writer rather than the writer passed in. The header is drawn at
-                // the start of every page, including pages where a table breaks.
-                PDFBase.RenderHeader(document, PDFOutletTonnageReportFormatC.pdfWrite);
+                // Uses the writer passed in. The header is drawn at the start of every page,
+                // including pages where a table breaks.
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
