@@ -27,8 +27,8 @@ namespace Zalronia.Reporting.Transactions
         private BaseColor textColor = BaseColor.BLACK;
 
         /// <summary>
-        /// Static so the nested page-event class can reach the writer. Every instance overwrites
-        /// it, so the page header uses whichever writer was created last.
+        /// Static; every instance overwrites it. The page header uses the writer given to the page
+        /// event.
         /// </summary>
         private static PdfWriter pdfWrite;
         private bool DisplayFinanacialColumns = true;
@@ -213,7 +213,7 @@ namespace Zalronia.Reporting.Transactions
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                PDFBase.RenderHeader(document, PDFOutletTonnageReportFormatF.pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
