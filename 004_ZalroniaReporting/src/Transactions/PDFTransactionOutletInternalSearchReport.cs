@@ -15,8 +15,8 @@ namespace Zalronia.Reporting.Transactions
     {
 
         /// <summary>
-        /// Static and shared between instances, as in PDFTransactionsReport; the newest instance's
-        /// writer is the one page headers use.
+        /// Static and shared between instances, as in PDFTransactionsReport; it holds the newest
+        /// instance's writer.
         /// </summary>
         private static PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -97,8 +97,7 @@ namespace Zalronia.Reporting.Transactions
 
 
         /// <summary>
-        /// Exceptions are swallowed; the document is still closed and returned with whatever was
-        /// added.
+        /// Exceptions are passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<TransactionOutletOut> data)
         {
@@ -178,6 +177,7 @@ namespace Zalronia.Reporting.Transactions
             catch (Exception ex)
             {
                 var asd = ex.Message;
+                throw;
             }
 
 
@@ -189,7 +189,7 @@ namespace Zalronia.Reporting.Transactions
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
