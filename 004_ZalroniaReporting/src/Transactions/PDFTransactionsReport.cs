@@ -17,8 +17,8 @@ namespace Zalronia.Reporting.Transactions
     {
 
         /// <summary>
-        /// Static, so it is shared by every instance: a report built later replaces the writer that
-        /// the page events of an earlier one pass to RenderHeader.
+        /// Static, so it is shared by every instance: a report built later replaces it. The page
+        /// events pass their own writer to RenderHeader.
         /// </summary>
         private static PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -107,8 +107,7 @@ namespace Zalronia.Reporting.Transactions
 
 
         /// <summary>
-        /// Any exception is swallowed, so a failure part way leaves the tables added so far and
-        /// GeneratePDF still closes and returns the document.
+        /// Any exception is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<TransactionReportSlimOut> data)
         {
@@ -295,6 +294,7 @@ namespace Zalronia.Reporting.Transactions
             catch (Exception ex)
             {
                 var asd = ex.Message;
+                throw;
             }
 
 
@@ -303,14 +303,14 @@ namespace Zalronia.Reporting.Transactions
 
 
         /// <summary>
-        /// Page events run the base class's header and footer on every page; the header uses the
-        /// shared static writer, while the footer uses the writer passed in.
+        /// Page events run the base class's header and footer on every page; both use the writer
+        /// passed in.
         /// </summary>
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
