@@ -17,8 +17,8 @@ namespace Zalronia.Reporting.Transactions.Royalty
     public class PDFOutletTonnageReport : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer, and the page-start header handler reads
-        /// this field. Building a second report resets it for all instances.
+        /// Static, so every instance shares one writer. Building a second report resets it for all
+        /// instances.
         /// </summary>
         private static PdfWriter pdfWrite = null;
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -39,9 +39,8 @@ namespace Zalronia.Reporting.Transactions.Royalty
             // Override OnStartPage to print the header
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Passes the static writer rather than the writer argument, so the header goes to
-                // whichever report was constructed last.
-                Zalronia.Reporting.PDFBase.RenderHeader(document, pdfWrite);
+                // Passes the writer argument, so the header goes to the report being built.
+                Zalronia.Reporting.PDFBase.RenderHeader(document, writer);
             }
                   
             // Override OnEndPage to print the footer
