@@ -84,9 +84,10 @@ namespace Zalronia.Reporting.WebPortal
 
 
         /// <summary>
-        /// Sender is static and is reassigned by every GeneratePDF call, so all instances share the
-        /// latest value.
+        /// Sender is static per thread and is reassigned by every GeneratePDF call, so all instances
+        /// on a thread share the latest value.
         /// </summary>
+        [ThreadStatic]
         public static WebPortalBase.CompanyInformation Sender;
         
         public class InvoicePageFooter
@@ -111,9 +112,10 @@ namespace Zalronia.Reporting.WebPortal
 
         /// <summary>
         /// PageFooter is static so the nested itsEvents class can read it in OnEndPage. It is
-        /// shared by every instance and overwritten on each GeneratePDF call. It must not be null,
+        /// kept per thread and overwritten on each GeneratePDF call. It must not be null,
         /// because both GenerateReportData and OnEndPage read Used.
         /// </summary>
+        [ThreadStatic]
         public static InvoicePageFooter PageFooter;
 
         public MemoryStream GeneratePDF(string reportTitle, List<PDFInvoice> reportItems, WebPortalBase.CompanyInformation sender, InvoicePageFooter pagefooter)
