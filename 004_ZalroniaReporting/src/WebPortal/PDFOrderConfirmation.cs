@@ -25,9 +25,10 @@ namespace Zalronia.Reporting.WebPortal
         private List<PDFOrder> _reportItems;
         /// <summary>
         /// Static so the nested page event can read it. GeneratePDF sets it before the document
-        /// opens, so the footer on the first page already has a value. It is shared by every
-        /// instance, so the footer shows whichever sender was set last.
+        /// opens, so the footer on the first page already has a value. It is kept per thread, so
+        /// the footer shows the sender set last on the thread building the document.
         /// </summary>
+        [ThreadStatic]
         public static WebPortalBase.CompanyInformation Sender;
 
         /// <summary>
