@@ -26,11 +26,13 @@ namespace Zalronia.Reporting.WebPortal
         static string _fonttype = FontFactory.HELVETICA;
 
         /// <summary>
-        /// Static, so all PDFQuote instances in the process share these. The page event reads them
-        /// without a reference to the instance, which means concurrent generations can overwrite
-        /// each other's sender and footer.
+        /// Static per thread, so PDFQuote instances on the same thread share these. The page event
+        /// reads them without a reference to the instance; generations on other threads keep
+        /// their own sender and footer.
         /// </summary>
+        [System.ThreadStatic]
         public static WebPortalBase.CompanyInformation Sender;
+        [System.ThreadStatic]
         public static QuotePageFooter PageFooter;
 
         public PDFQuote(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen = false)
