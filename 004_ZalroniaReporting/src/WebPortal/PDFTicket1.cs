@@ -17,6 +17,7 @@ namespace Zalronia.Reporting.WebPortal
         private PdfPTable dtMainBottom;
         private PdfPCell cellLeftBottom;
         private PdfPCell cellRightBottom;
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private static PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
@@ -40,8 +41,8 @@ namespace Zalronia.Reporting.WebPortal
         public MemoryStream GeneratePDF(string reportTitle, List<PDFTicket> data, CompanyInformation comp)
         {
             ReportTitle = reportTitle;
-            // Sender is static, so every PDFTicket1 instance shares the company passed in by the
-            // latest call.
+            // Sender is static per thread, so every PDFTicket1 instance on a thread shares the
+            // company passed in by the latest call on that thread.
             Sender = comp;
             PDFDocument.Open();
             GenerateReportData(data);
@@ -404,6 +405,7 @@ namespace Zalronia.Reporting.WebPortal
             catch (Exception ex)
             {
                 string s = ex.Message;
+                throw;
             }
         }
 
