@@ -33,9 +33,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
 
             DocumentMemoryStream = new MemoryStream();
-            // The writer is kept in a static field so the nested page event class can reach it; a
-            // second instance built before the first finishes redirects the header of the first to
-            // the newer writer.
+            // The writer is kept in a static field; the page events use the writer they are given.
             pdfWrite = PdfWriter.GetInstance(this.PDFDocument, this.DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
             // When closeWriterOpen is false the writer leaves the memory stream open after the
@@ -145,8 +143,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     tb10.SetWidths(new float[] { 20, 20, 20, 20 });
 
                     // Only a non-empty value other than "false" shows the waiting time cells;
-                    // Convert.ToBoolean throws on any other text than "true" or "false", which
-                    // ends the whole run through the catch below.
+                    // Convert.ToBoolean throws on any other text than "true" or "false", and the
+                    // error is passed on to the caller.
                     if (!string.IsNullOrEmpty(item.WaitingTime) && !(item.WaitingTime.ToLower() == "false"))
                     {
                         tb10.AddCell(new Phrase("Waiting Time: " + (Convert.ToBoolean(item.WaitingTime) ? "Yes" : "No"), contentFont));
@@ -327,6 +325,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch (Exception ex)
             {
                 string somethin = ex.Message;
+                throw;
 
             }
         }
@@ -338,9 +337,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static writer rather than the one passed in, so it depends on the most
-                // recently constructed instance.
-                PDFBase.RenderHeader(document, pdfWrite);
+                // Uses the writer passed in, so it draws on the document being built.
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
