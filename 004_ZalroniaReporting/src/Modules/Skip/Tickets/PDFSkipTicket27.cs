@@ -139,9 +139,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     {
                         if (item.TipGross != null)
                         {
-                            // ".000" must be stripped before ".00". Reversed, "12.000" would
-                            // become "120". A value such as "12.500" passes through unchanged.
-                            string gross =  item.TipGross.ToString().Replace(".000","").Replace(".00","");
+                            // Only a trailing ".000" or ".00" is stripped, so "12.000" becomes "12".
+                            // A value such as "12.500" or "12.005" passes through unchanged.
+                            string gross =  TrimZeroFraction(item.TipGross.ToString());
                             PDFDocument.Add(AddKeyValue("Gross", gross, 40, 60, true));
                         }
                         else
@@ -150,7 +150,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                         }
                         if (item.TipTare != null)
                         {
-                            string tare = item.TipTare.ToString().Replace(".000", "").Replace(".00", "");
+                            string tare = TrimZeroFraction(item.TipTare.ToString());
                             PDFDocument.Add(AddKeyValue("Tare", tare, 40, 60, true));
                         }
                         else
@@ -160,7 +160,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 
                         if (item.TipWeight != null)
                         {
-                            string net = item.TipWeight.ToString().Replace(".000", "").Replace(".00", "");
+                            string net = TrimZeroFraction(item.TipWeight.ToString());
                             PDFDocument.Add(AddKeyValue("Net", net, 40, 60, true));
                         }
                         else
@@ -234,7 +234,17 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch (Exception ex)
             {
                 string str = ex.Message;
+                throw;
             }
+        }
+
+        private static string TrimZeroFraction(string value)
+        {
+            if (value.EndsWith(".000"))
+                return value.Substring(0, value.Length - 4);
+            if (value.EndsWith(".00"))
+                return value.Substring(0, value.Length - 3);
+            return value;
         }
         /// <summary>
         /// This is like AddKeyValue, but the value is set in 8-point bold to stand out.
