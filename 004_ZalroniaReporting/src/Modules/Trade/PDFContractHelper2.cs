@@ -32,10 +32,10 @@ namespace Zalronia.Reporting.Modules.Trade
         }
         private Font TableDataFontBoldLargerGreen = FontFactory.GetFont(ReportFontFamily, (TableContentFontSize + 3), Font.BOLD, new BaseColor(0,204,51));
         /// <summary>
-        /// This writer is static, so every instance shares it and each constructor call replaces
-        /// it. GenerateReportData draws the page footer through whichever writer was created last.
+        /// The writer for this instance's document. GenerateReportData draws the page footer
+        /// through it.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         /// <summary>
         /// Arguments arrive as left, top, right, bottom, but Document expects left, right, top,
