@@ -15,10 +15,10 @@ namespace Zalronia.Reporting.Modules.Trade
     public class PDFDutyOfCareHelper25 : PDFBase
     {
         /// <summary>
-        /// Static, because the nested itsEvents footer reads it through the type with no reference
-        /// to this instance. Two packs built at once with different senders would share the last
-        /// one assigned.
+        /// Static per thread, because the nested itsEvents footer reads it through the type with no
+        /// reference to this instance. Packs built at once on different threads each keep their own.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
         PdfWriter pdfWrite;
 
@@ -33,6 +33,7 @@ namespace Zalronia.Reporting.Modules.Trade
             // The page event draws the contact footer on every page; the 60pt bottom margin leaves
             // the room it needs below the body.
             pdfWrite.PageEvent = new itsEvents();
+            pdfWrite.CloseStream = false;
         }
         
         /// <summary>
