@@ -24,14 +24,15 @@ namespace Zalronia.Reporting.Modules.Trade
         PdfPCell cellRightBottom;
 
         /// <summary>
-        /// Static, so it is shared by every instance. The page event and the footer text read it,
-        /// so the last GeneratePDF call to set it decides what every document shows.
+        /// Static per thread, so it is shared by every instance on a thread. The page event and the
+        /// footer text read it, so each GeneratePDF call sets it before the document opens.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender = null;
 
         /// <summary>
-        /// The stream's CloseStream setting is left as iTextSharp sets it by default, so closing
-        /// the document also closes DocumentMemoryStream.
+        /// The writer leaves DocumentMemoryStream open when the document closes, so GeneratePDF
+        /// can rewind and return it.
         /// </summary>
         public PDFDutyofcareHelper0(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom)
         {
@@ -39,6 +40,7 @@ namespace Zalronia.Reporting.Modules.Trade
             DocumentMemoryStream = new MemoryStream();
             iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             writer.PageEvent = new itsEvents();
+            writer.CloseStream = false;
         }
 
         /// <summary>
