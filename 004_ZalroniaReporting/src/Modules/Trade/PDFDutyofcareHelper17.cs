@@ -23,8 +23,11 @@ namespace Zalronia.Reporting.Modules.Trade
         public static Font _smallBoldFont = FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, textColor);
         public static Font _smallUnderlinedFont = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.UNDERLINE, textColor);
 
+        [ThreadStatic]
         public static CompanyInformation Sender;
+        [ThreadStatic]
         public static Image _logo;
+        [ThreadStatic]
         public static Image _signature;
 
         public PDFDutyofcareHelper17(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom)
@@ -36,6 +39,7 @@ namespace Zalronia.Reporting.Modules.Trade
 
             PdfWriter writer = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             writer.PageEvent = new itsEvents();
+            writer.CloseStream = false;
         }
 
         public PDFDutyofcareHelper17(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
@@ -53,9 +57,8 @@ namespace Zalronia.Reporting.Modules.Trade
         public MemoryStream GeneratePDF(string reportTitle, List<PDFDutyofcareItem> reportItems, CompanyInformation sender)
         {
             ReportTitle = reportTitle;
-            // Sender, _logo and _signature are static and shared by every instance. The page event
-            // reads them, so they must be set before Open fires the first OnStartPage. Two
-            // documents built at the same time would overwrite each other's header data.
+            // Sender, _logo and _signature are static per thread. The page event reads them, so
+            // they must be set before Open fires the first OnStartPage.
             Sender = sender;
             _logo = TransalateImageUrlToImage(Sender.ImgHeaderUrl);
             _signature = TransalateImageUrlToImage(Sender.ImgDoCHeader);
