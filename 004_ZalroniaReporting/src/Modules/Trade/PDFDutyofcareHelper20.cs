@@ -12,14 +12,16 @@ using FenbeNia.Modules.DutyOfCare;
 namespace Zalronia.Reporting.Modules.Trade
 {
     /// <summary>
-    /// Sender, _logo and _signature are static, so every instance shares them. The page events read
-    /// them, so GeneratePDF must set them before the document opens. Running two reports at once
-    /// would mix their values.
+    /// Sender, _logo and _signature are static per thread, so every instance on a thread shares
+    /// them. The page events read them, so GeneratePDF must set them before the document opens.
     /// </summary>
     public class PDFDutyofcareHelper20 : PDFBase
     {
+        [ThreadStatic]
         public static CompanyInformation Sender;
+        [ThreadStatic]
         public static Image _logo;
+        [ThreadStatic]
         public static Image _signature;
 
         // Create Body Fonts
@@ -49,6 +51,7 @@ namespace Zalronia.Reporting.Modules.Trade
             // page.
             itsEvents pdfEvents = new itsEvents();
             writer.PageEvent = pdfEvents;
+            writer.CloseStream = false;
         }
 
         public PDFDutyofcareHelper20(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
@@ -61,8 +64,7 @@ namespace Zalronia.Reporting.Modules.Trade
             writer.PageEvent = pdfEvents;
 
             // A false value keeps the MemoryStream open after PDFDocument.Close, so GeneratePDF
-            // can rewind and return it. With true, and with the other constructor, the stream is
-            // closed when the document closes.
+            // can rewind and return it. With true the stream is closed when the document closes.
             writer.CloseStream = closeWriterOpen;
         }
 
