@@ -25,6 +25,7 @@ namespace Zalronia.Reporting.Modules.Trade
             DocumentMemoryStream = new MemoryStream();
             var writer = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             writer.PageEvent = new itsEvents();
+            writer.CloseStream = false;
         }
 
         public PDFDutyofcareHelper27(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
@@ -75,6 +76,7 @@ namespace Zalronia.Reporting.Modules.Trade
         private PdfPTable dtMainBottom = null;
         private PdfPCell cellLeftBottom = null;
         private PdfPCell cellRightBottom = null;
+        [ThreadStatic]
         public static Common.CompanyInformation Sender;
 
         /// <summary>
