@@ -20,6 +20,7 @@ namespace Zalronia.Reporting.Modules.Trade
         /// <value>
         /// The CompanyInformation (Sender).
         /// </value>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         /// <summary>
@@ -54,6 +55,7 @@ namespace Zalronia.Reporting.Modules.Trade
             // Every page start draws the sender header block from the static Sender, so Sender
             // must be assigned before the first content is added.
             writer.PageEvent = new itsEvents();
+            writer.CloseStream = false;
         }
 
          /// <summary>
@@ -89,8 +91,8 @@ namespace Zalronia.Reporting.Modules.Trade
         public MemoryStream GeneratePDF(string reportTitle, List<DutyofCareHelper.PDFDutyofcareItem> reportItems, CompanyInformation sender)
         {
             ReportTitle = reportTitle;
-            // Sender is static, so every instance and every page event reads the value assigned
-            // last. Two notes built at the same time share one sender.
+            // Sender is static per thread, so every instance and every page event on this thread
+            // reads the value assigned last.
             Sender = sender;
 
             // Invoice Page Open
