@@ -78,12 +78,11 @@ namespace Zalronia.Reporting.Modules.Trade
             ReportDataHeaderTable = new ReportData() { Report = new DataSet() };
             Data = new ReportData() { Report = new DataSet() };
 
-            // This writer is not stored. The page event below calls RenderHeader with the static
-            // pdfWrite, which only the five-argument constructor assigns. Building with this
-            // constructor therefore hands RenderHeader whatever writer the last five-argument
-            // instance set, or null.
+            // This writer is not stored. The page event below draws through the writer it is
+            // given.
             var writer = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             writer.PageEvent = new itsEvents();
+            writer.CloseStream = false;
         }
 
         public PDFRoundSheetHelper0(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
@@ -101,8 +100,8 @@ namespace Zalronia.Reporting.Modules.Trade
             ReportDataHeaderTable = new ReportData() { Report = new DataSet() };
             Data = new ReportData() { Report = new DataSet() };
 
-            // This is stored in a static field because the nested page-event class reads it. Two
-            // reports built at the same time overwrite each other's writer.
+            // This is stored in a static field, so two reports built at the same time overwrite
+            // each other's writer.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
             CloseStream = closeWriterOpen;
@@ -786,15 +785,13 @@ namespace Zalronia.Reporting.Modules.Trade
         #endregion
 
         /// <summary>
-        /// Draws the shared page header and footer on every page. OnStartPage passes the static
-        /// pdfWrite rather than the writer it receives, which ties it to the most recently built
-        /// five-argument instance.
+        /// Draws the shared page header and footer on every page through the writer it receives.
         /// </summary>
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                PDFBase.RenderHeader(document, pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
