@@ -33,14 +33,13 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
 
         #region Events
         /// <summary>
-        /// The page header is drawn through the static writer, so only the most recently
-        /// constructed instance's writer is used.
+        /// The page header is drawn through the writer the event receives.
         /// </summary>
         public class itsEvents : iTextSharp.text.pdf.PdfPageEventHelper
         {
             public override void OnStartPage(iTextSharp.text.pdf.PdfWriter writer, iTextSharp.text.Document document)
             {
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(iTextSharp.text.pdf.PdfWriter writer, Document document)
@@ -52,8 +51,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
 
         #region Constructors
         /// <summary>
-        /// Static so the nested event class can reach it; a newer instance replaces it for all page
-        /// events.
+        /// Static and shared; holds the writer of the most recently built instance.
         /// </summary>
         static PdfWriter pdfWrite;
         public PDFRoundSheet0(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
@@ -114,7 +112,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
 
         /// <summary>
         /// The column header row is added inside the table, so it appears once per round; an
-        /// exception discards the whole table.
+        /// exception is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<RoundSheetItem> data, CompanyInformation company)
         {
@@ -213,6 +211,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
             catch (Exception ex)
             {
                 string stop = ex.Message;
+                throw;
             }
         }
         #endregion
