@@ -46,9 +46,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
         {
             public override void OnStartPage(iTextSharp.text.pdf.PdfWriter writer, iTextSharp.text.Document document)
             {
-                // Uses the static writer rather than the writer argument, so only the most
-                // recently constructed instance's writer is drawn on.
-                AddTitle(document, pdfWrite);
+                AddTitle(document, writer);
             }
 
             public override void OnEndPage(iTextSharp.text.pdf.PdfWriter writer, Document document)
@@ -65,10 +63,9 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
         /// </summary>
         public static int CurrentRecord;
         /// <summary>
-        /// Static because the nested event class has no reference to the outer instance;
-        /// constructing a second sheet replaces the writer the page events use.
+        /// The writer for this instance's document.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         public PDFRoundSheet17(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
             PDFDocument = new iTextSharp.text.Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
@@ -177,8 +174,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
         }
 
         /// <summary>
-        /// Any exception stops the whole table from being added, so one failing item or icon fetch
-        /// leaves the round with only its header row.
+        /// Any exception, such as one failing item or icon fetch, is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<RoundSheetItem> data, CompanyInformation company)
         {
@@ -289,6 +285,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
             catch (Exception ex)
             {
                 string stop = ex.Message;
+                throw;
             }
         }
 
