@@ -13,8 +13,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
     public class PDFRoundSheet20 : PDFBase
     {
         /// <summary>
-        /// Static because the nested page event uses it to draw headers; every instance shares it,
-        /// so a newer instance's writer is what the header rendering receives.
+        /// Static and shared; holds the writer of the most recently built instance.
         /// </summary>
         private static PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -30,9 +29,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Draws the header through the shared static writer rather than the writer passed
-                // in, so it targets the most recently constructed sheet's writer.
-                PDFBase.RenderHeader(document, pdfWrite);
+                PDFBase.RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -107,8 +104,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
 
         /// <summary>
         /// Builds one eight-column table for all stops and adds it once at the end. Any exception
-        /// is caught and dropped, so a failure leaves that sheet without its table and gives no
-        /// error to the caller.
+        /// is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<RoundSheetItem> data, CompanyInformation company)
         {
@@ -191,8 +187,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                         th2.Colspan = 6;
                         container.AddCell(th2);
                     }
-                    // RiskIds must not be null; otherwise the exception stops the whole sheet's
-                    // table through the catch below.
+                    // RiskIds must not be null; otherwise the exception is passed on to the caller.
                     if (item.RiskIds.Count > 0)
                     {
                         container.AddCell(new Phrase("", singleTextFont));
@@ -220,6 +215,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
             {
 
                 var exMessage = ex.Message;
+                throw;
             }
         }
     }
