@@ -65,9 +65,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
             //Start page
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static pdfWrite rather than the writer argument, so it renders against
-                // whichever instance was constructed most recently.
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -78,8 +76,8 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
         #endregion
         #region Methods
         /// <summary>
-        /// Static, so it is shared by every instance of this class; constructing a second sheet
-        /// while another is still generating redirects the first one's header rendering.
+        /// Static, so it is shared by every instance of this class and holds the writer of the
+        /// most recently constructed sheet.
         /// </summary>
         private static PdfWriter pdfWrite;
 
@@ -147,8 +145,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
         /// <summary>
         /// Each stop spans several rows of the 8-column table: a data row, a driver notes row (1 +
         /// 6 = 7 cells, the table finishes the row), and optional office, suspension and risk rows
-        /// of 1 + 1 + 6 = 8 cells. Any exception is caught and discarded, so a failure leaves the
-        /// sheet without its table.
+        /// of 1 + 1 + 6 = 8 cells. Any exception is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<RoundSheetItem> data, CompanyInformation company)
         {
@@ -296,6 +293,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
             catch (Exception e)
             {
                 var el = e.Message;
+                throw;
             }
         }
         #endregion
