@@ -62,8 +62,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
             //Start page
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Renders through the shared static writer, not the writer argument.
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
@@ -74,8 +73,8 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
         #endregion
         #region Methods
         /// <summary>
-        /// Shared across every instance of this class; the last one constructed is the one the
-        /// header events use.
+        /// Shared across every instance of this class; holds the writer of the last one
+        /// constructed.
         /// </summary>
         private static PdfWriter pdfWrite;
 
@@ -138,8 +137,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
 
         #region Methods for making the PDF
         /// <summary>
-        /// Builds one table per sheet; exceptions are swallowed, so a failure yields a sheet with
-        /// no table.
+        /// Builds one table per sheet; exceptions are passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<RoundSheetItem> data, CompanyInformation company)
         {
@@ -261,6 +259,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
             catch (Exception e)
             {
                 var el = e.Message;
+                throw;
             }
         }
         #endregion
