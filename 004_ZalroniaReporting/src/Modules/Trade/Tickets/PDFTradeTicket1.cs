@@ -223,6 +223,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
             catch (Exception e)
             {
                 var message = e.Message;
+                throw;
             }
         }
 
