@@ -374,6 +374,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
