@@ -52,8 +52,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
             ReportTitle = reportTitle;
 
             PDFDocument.Open();
-            // This call swallows its own exceptions, so a bad job still ends in Close and gives
-            // back a partly written PDF rather than throwing.
+            // A bad job throws out of this call rather than giving back a partly written PDF.
             GenerateReportData(data);
             PDFDocument.Close();
 
@@ -284,6 +283,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
             catch (Exception ex)
             {
                 string e = ex.Message;
+                throw;
             }
         }
     
