@@ -56,8 +56,8 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
         }
 
         /// <summary>
-        /// Jobs are rendered in list order. An exception stops the remaining jobs, but GeneratePDF
-        /// still closes the document and returns what was already written.
+        /// Jobs are rendered in list order. An exception stops the remaining jobs and is passed on
+        /// to the caller.
         /// </summary>
         private void GenerateReportData(List<TradeJobDetails> data)
         {
@@ -393,6 +393,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
             catch (Exception e)
             {
                 var message = e.Message;
+                throw;
             }
         }
 
