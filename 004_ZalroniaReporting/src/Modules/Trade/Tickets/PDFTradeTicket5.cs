@@ -18,8 +18,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
     public class PDFTradeTicket5 : PDFBase
     {
         /// <summary>
-        /// Static and shared by all instances; the page-start handler reads this field, so it uses
-        /// whichever writer was created most recently.
+        /// Static and shared by all instances; holds whichever writer was created most recently.
         /// </summary>
         private static PdfWriter pdfWrite;
         private Image imgLogo;
@@ -243,8 +242,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
         {
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                // Uses the static writer field rather than the writer argument.
-                RenderHeader(document, pdfWrite);
+                RenderHeader(document, writer);
             }
 
             public override void OnEndPage(PdfWriter writer, Document document)
