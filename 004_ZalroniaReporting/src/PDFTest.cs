@@ -20,7 +20,7 @@ namespace Zalronia.Reporting
 
             /// <summary>
             /// Static, so every instance shares one writer; the newest constructor call replaces
-            /// it, and the page events read this field.
+            /// it.
             /// </summary>
             private static PdfWriter pdfWrite;
 
@@ -77,9 +77,7 @@ namespace Zalronia.Reporting
             {
                 public override void OnStartPage(iTextSharp.text.pdf.PdfWriter writer, Document document)
                 {
-                    // Uses the shared static writer rather than the writer argument, unlike the
-                    // footer.
-                    RenderHeader(document, pdfWrite);
+                    RenderHeader(document, writer);
                 }
 
                 public override void OnEndPage(iTextSharp.text.pdf.PdfWriter writer, Document document)
