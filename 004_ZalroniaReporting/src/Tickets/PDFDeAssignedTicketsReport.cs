@@ -15,8 +15,7 @@ namespace Zalronia.Reporting.Tickets
     public class PDFDeAssignedTicketsReport : Zalronia.Reporting.PDFBase
     {
         /// <summary>
-        /// Shared by all instances through the static header handler. The last constructed report
-        /// owns it.
+        /// Shared by all instances. The last constructed report owns it.
         /// </summary>
         private static PdfWriter pdfWrite = null;
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -34,7 +33,7 @@ namespace Zalronia.Reporting.Tickets
             // Override OnStartPage to print the header
             public override void OnStartPage(PdfWriter writer, Document document)
             {
-                Zalronia.Reporting.PDFBase.RenderHeader(document, pdfWrite);
+                Zalronia.Reporting.PDFBase.RenderHeader(document, writer);
             }
                   
             // Override OnEndPage to print the footer
@@ -195,7 +194,7 @@ namespace Zalronia.Reporting.Tickets
             catch (Exception ex)
             {
                 string error = ex.Message;
-                
+                throw;
             }
         }
     }
