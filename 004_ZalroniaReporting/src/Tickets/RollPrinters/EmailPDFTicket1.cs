@@ -13,14 +13,12 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class EmailPDFTicket1 : PDFBase
     {
         private BaseColor textColor = BaseColor.BLACK;
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
 
         public EmailPDFTicket1(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
             PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
-            // The page-event helper reaches this writer through the static field, so constructing
-            // a second instance redirects the header of any earlier instance still being written.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
             this.CloseStream = closeWriterOpen;
@@ -51,9 +49,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
 
         /// <summary>
-        /// Writes one ticket block per entry in data. Any exception stops the loop and is
-        /// swallowed, so the caller still gets the PDF with whatever was added before the failure,
-        /// and an empty list yields a document with only the page-event content.
+        /// Writes one ticket block per entry in data. Any exception stops the loop and is passed
+        /// on to the caller, and an empty list yields a document with only the page-event content.
         /// </summary>
         private void GenerateReportData(List<PdfTicket> data)
         {
@@ -203,6 +200,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception ex)
             {
                 var x = ex.Message;
+                throw;
             }
         }
 
@@ -265,7 +263,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 tableHeader.AddCell(new Phrase(ReportTitle, FontFactory.GetFont(FontFactory.HELVETICA, ReportTitleFontSize, Font.NORMAL, WebColors.GetRgbColor("#ffffff"))));
                 // The title bar is written straight to the page at 77 points below the top edge,
                 // outside normal flow, so it does not push body content down.
-                tableHeader.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, EmailPDFTicket1.pdfWrite.DirectContent);
+                tableHeader.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, writer.DirectContent);
 
                 Rectangle rect = new Rectangle(10, document.PageSize.Top - 102, document.PageSize.Right - 10, document.PageSize.Top - 101);
                 // Blank lines push the body content below the logo and title bar drawn above.
