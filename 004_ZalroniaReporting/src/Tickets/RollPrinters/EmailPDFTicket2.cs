@@ -21,10 +21,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         public static string CompanyDetails = "";
         public string DeclarationText = "";
         /// <summary>
-        /// Static so the nested itsEvents class can draw the title band on this writer's
-        /// DirectContent; each constructor call replaces it.
+        /// The writer for this instance's document; the page events draw on the writer they receive.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
 
         public EmailPDFTicket2(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen, Common.CompanyInformation companyInfo)
         {
@@ -245,6 +244,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception ex)
             {
                 string ErrorMessage = ex.Message;
+                throw;
             }
         }
 
@@ -297,7 +297,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     FontFactory.GetFont("Helvetica", ReportTitleFontSize, 0, WebColors.GetRgbColor("#ffffff"))));
                 // Drawn at a fixed spot 77 points below the page top. Drawing straight onto
                 // DirectContent does not move the document's text cursor.
-                wrapTableReportTitle.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, pdfWrite.DirectContent);
+                wrapTableReportTitle.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, writer.DirectContent);
 
 
                 //Report Space
