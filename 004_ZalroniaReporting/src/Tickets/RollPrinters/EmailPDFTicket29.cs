@@ -18,10 +18,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     {
         #region Variables
         /// <summary>
-        /// This field is static, so every instance shares whichever writer the most recent
-        /// constructor call created.
+        /// The writer created for this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
         Font fontLarge = FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK);
         Font fontLargeBold = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
@@ -308,6 +307,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception e)
             {
                 string test = e.Message;
+                throw;
             }
         }
         #endregion
