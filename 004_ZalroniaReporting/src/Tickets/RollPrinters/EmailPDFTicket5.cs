@@ -85,8 +85,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// <param name="data">Tickets</param>
         private void GenerateReportData(List<PdfTicket> data, CompanyInformation Sender)
         {
-            // Exceptions are swallowed. A failing ticket ends the loop and leaves a PDF with only
-            // the content written so far.
+            // A failing ticket ends the loop and its exception is passed on to the caller.
             try
             {
                 //Loop each ticket
@@ -250,6 +249,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception ex)
             {
                 string exxx = ex.Message;
+                throw;
             }
 
         }
