@@ -38,9 +38,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         {
             this.PDFDocument = new Document(PageSize.A4, (float)paddingLeft, (float)paddingRight, (float)paddingTop, (float)paddingBottom);
             this.DocumentMemoryStream = new MemoryStream();
-            // The writer is held in a static field so the nested page-event class can reach its
-            // DirectContent; a second instance built before the first finishes replaces it, and
-            // the title bar of the earlier document would then be drawn through the newer writer.
+            // The writer is held in a static field; a second instance built before the first
+            // finishes replaces it. The page events draw through the writer they receive.
             EmailPDFTicket6.pdfWrite = PdfWriter.GetInstance(this.PDFDocument, this.DocumentMemoryStream);
             EmailPDFTicket6.pdfWrite.PageEvent = new EmailPDFTicket6.itsEvents();
             this.CloseStream = closeWriterOpen;
@@ -70,8 +69,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             {
                 // Header, address and cash-job details all come from the first ticket; only the
                 // product rows use every entry in the list. An empty list makes this null, and the
-                // resulting exception is swallowed below, leaving a page with only the blank
-                // paragraph.
+                // resulting exception is passed on to the caller.
                 PdfTicket pdfTicket = data.FirstOrDefault<PdfTicket>();
                 this.PDFDocument.Add(new Paragraph(" "));
                 PdfPTable pdfPTable = PDFBase.CreateTable(new float[] { 20f, 20f, 20f, 20f }, 4f, 0f, "none");
@@ -201,6 +199,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -277,7 +276,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 // The bar is drawn 77 points below the page top, on A4 at about y = 765,
                 // independent of the document margins.
                 float height = document.PageSize.Top - 77f;
-                pdfPTable.WriteSelectedRows(0, 1, single, height, EmailPDFTicket6.pdfWrite.DirectContent);
+                pdfPTable.WriteSelectedRows(0, 1, single, height, writer.DirectContent);
                 // The blank lines push the first flowing content below the logos and title bar,
                 // which are drawn at absolute positions and do not advance the cursor.
                 document.Add(new Paragraph("\n\n\n\n\n"));
