@@ -18,9 +18,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
     public class PDFTicket1 : PDFBase
     {
         /// <summary>
-        /// Static, so creating another instance replaces the writer used by every instance.
+        /// The writer created for this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite = null;
+        private PdfWriter pdfWrite = null;
         /// <summary>
         /// Static and shared across instances; it is set again on each GeneratePDF call.
         /// </summary>
@@ -67,8 +67,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
         }
 
         /// <summary>
-        /// Exceptions are swallowed, so a failing ticket leaves a truncated PDF with no error
-        /// raised to the caller.
+        /// Exceptions are passed on, so a failing ticket raises an error to the caller.
         /// </summary>
         private void GenerateReportData(List<PdfTicket> tickets, bool useBatchTicketNo)
         {
@@ -242,6 +241,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
             catch (Exception ex1)
             {
                 String ssex1 = ex1.Message;
+                throw;
             }
         }
 
