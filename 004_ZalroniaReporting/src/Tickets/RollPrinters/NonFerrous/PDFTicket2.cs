@@ -18,10 +18,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
     public class PDFTicket2 : PDFBase
     {
         /// <summary>
-        /// Static, so a second instance built before the first finishes generating replaces the
-        /// writer that GeneratePDF passes to SetupPrint.
+        /// The writer created for this instance's document, which GeneratePDF passes to SetupPrint.
         /// </summary>
-        private static PdfWriter pdfWrite = null;
+        private PdfWriter pdfWrite = null;
         /// <summary>
         /// Static and reassigned on every GeneratePDF call, so concurrent generations share
         /// whichever sender was set last.
@@ -77,8 +76,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
         }
 
         /// <summary>
-        /// Any exception stops output at the failing element and is swallowed, so the caller still
-        /// receives a PDF that may hold only part of the tickets.
+        /// Any exception stops output at the failing element and is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<PdfTicket> tickets, bool useBatchTicketNo)
         {
@@ -274,6 +272,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
             catch (Exception ex1)
             {
                 String ssex1 = ex1.Message;
+                throw;
             }
         }
         
