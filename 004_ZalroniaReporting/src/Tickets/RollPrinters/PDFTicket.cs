@@ -30,10 +30,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
 
         /// <summary>
-        /// This field is static, so every PDFTicket20 shares one writer. Each constructor call
-        /// replaces it, and GeneratePDF uses whichever instance was built last.
+        /// The writer created for this PDFTicket20's document; GeneratePDF uses it.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         /// <summary>
         /// This is static and set on each GeneratePDF call. GenerateReportData reads VAT, licence
         /// and header image from it, so it must be assigned before the loop runs.
@@ -224,6 +223,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch(Exception ex)
             {
                 string temp = ex.Message;
+                throw;
             }
         }
 
@@ -296,10 +296,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
 
         /// <summary>
-        /// As in the wide ticket, this writer is shared by all PDFTicket5 instances and is replaced
-        /// by each constructor call.
+        /// As in the wide ticket, this writer belongs to this PDFTicket5's document.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         public static CompanyInformation Sender;
 
         BaseColor textColor = BaseColor.BLACK;
@@ -486,6 +485,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch(Exception ex)
             {
                 string s = ex.Message;
+                throw;
             }
         }
 
