@@ -67,8 +67,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
         private void GenerateReportData(List<PdfTicket> data)
         {
-            // Exceptions are caught here and the message is not passed on, so a failing ticket
-            // stops the rest and GeneratePDF still closes and returns the stream.
+            // A failing ticket stops the rest and its exception is passed on to the caller.
             try
             {
                 foreach (var item in data)
@@ -237,6 +236,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception ex)
             {
                 var message = ex.Message;
+                throw;
             }
         }
 
