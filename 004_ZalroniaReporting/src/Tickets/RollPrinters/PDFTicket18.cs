@@ -18,10 +18,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket18 : PDFBase
     {
         /// <summary>
-        /// Static, and it is shared by every instance, so overlapping generations overwrite each
-        /// other's writer.
+        /// The writer created for this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public static CompanyInformation Sender;
 
         BaseColor textColor = BaseColor.BLACK;
@@ -49,8 +48,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
             PDFDocument.Open();
 
-            // Errors inside are swallowed, so a failure gives a PDF holding only the tickets
-            // rendered before it.
+            // Errors inside are passed on to the caller.
             GenerateReportData(data);
 
             if (!string.IsNullOrEmpty(printInteration))
@@ -276,6 +274,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception ex)
             {
                 var msg = ex.Message;
+                throw;
             }
 
             return;
