@@ -82,9 +82,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
 
         /// <summary>
-        /// Lays out one page per ticket. Any exception stops the loop and is discarded, so a
-        /// failure part-way leaves only the pages added before it, and GeneratePDF still closes and
-        /// returns the document.
+        /// Lays out one page per ticket. Any exception stops the loop and is passed on to the
+        /// caller.
         /// </summary>
         private void GenerateReportData(List<PdfTicket> data)
         {
@@ -386,6 +385,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception ex)
             {
                 var tempMessage = ex.Message;
+                throw;
             }
 
 
