@@ -14,7 +14,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 {
     public class PDFTicket21 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         /// <summary>
         /// Static, so it is shared by all instances and set again on every GeneratePDF call.
@@ -32,8 +32,6 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         {
             this.PDFDocument = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             this.DocumentMemoryStream = new MemoryStream();
-            // The writer is static and is replaced by every new instance, so two tickets built at
-            // the same time would write through the last writer created.
             pdfWrite = iTextSharp.text.pdf.PdfWriter.GetInstance(this.PDFDocument, this.DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
 
@@ -88,8 +86,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
             string ticketNo = "";
 
-            // Any failure outside the per-ticket handler, such as a missing Sender, is swallowed
-            // here and the caller still gets whatever pages were already written.
+            // Any failure outside the per-ticket handler, such as a missing Sender, is passed on
+            // to the caller.
             try
             {
 
@@ -629,6 +627,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             }
             catch
             {
+                throw;
             }
         }
 
