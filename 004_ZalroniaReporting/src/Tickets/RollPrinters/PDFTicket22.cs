@@ -20,10 +20,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket22 : PDFBase
     {
         /// <summary>
-        /// Static, so it is shared by every instance; creating a second ticket before the first
-        /// finishes GeneratePDF points this at the newer document's writer.
+        /// The writer created for this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         /// <summary>
         /// Static and overwritten on each GeneratePDF call, so concurrent generations can print
         /// another call's company header.
@@ -62,8 +61,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
             PDFDocument.Open();
 
-            // Any exception while laying out tickets is swallowed inside, so the document still
-            // closes and the stream may hold only the tickets rendered before the failure.
+            // Any exception while laying out tickets is passed on to the caller.
             GenerateReportData(data, dc);
 
             // Print setup must come after the content and before Close, since the writer only
@@ -86,8 +84,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
         /// <summary>
         /// Builds the base URL used for site icons, then adds each ticket as its own page; a null
-        /// data list, null TicketItems or any rendering error ends in the catch with no output for
-        /// the remaining tickets.
+        /// data list, null TicketItems or any rendering error is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<PdfTicket> data, ZalroniaDataContext dc)
         {
@@ -357,6 +354,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception ex)
             {
                 var msg = ex.Message;
+                throw;
             }
 
             return;
