@@ -13,7 +13,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 {
     public class PDFTicket25 : PDFBase
     {
-        private static PdfWriter pdfWrite = null;
+        private PdfWriter pdfWrite = null;
 
         private BaseColor textColor = BaseColor.BLACK;
         private Font headerFont = FontFactory.GetFont("Helvetica", 7, Font.BOLD, BaseColor.BLACK);
@@ -107,6 +107,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception ex)
             {
                 string x = ex.Message;
+                throw;
             }
         }
 
