@@ -15,10 +15,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket27 : PDFBase
     {
         /// <summary>
-        /// This writer is static, so it is shared by every instance. Building a second ticket
-        /// before the first has finished generating replaces the writer the first one still uses.
+        /// The writer created for this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         /// <summary>
         /// Sender is also static and is overwritten on every GeneratePDF call. Tickets generated
@@ -112,9 +111,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// <param name="data">Tickets</param>
         private void GenerateReportData(List<PdfTicket> data)
         {
-            // Any exception, such as a null Sender or a bad image, is caught here and ignored. The
-            // loop stops at the failing ticket, so the returned PDF holds only the pages written
-            // before it.
+            // Any exception, such as a null Sender or a bad image, stops the loop at the failing
+            // ticket and is passed on to the caller.
             try
             {
                 //Loop each ticket
@@ -359,9 +357,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             }
             catch (Exception ex)
             {
-                // The message is captured but never surfaced, so failures produce a truncated PDF
-                // instead of an error.
                 string exxx = ex.Message;
+                throw;
             }
 
         }
