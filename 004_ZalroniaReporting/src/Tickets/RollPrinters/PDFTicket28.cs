@@ -16,10 +16,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket28 : PDFBase
     {
         /// <summary>
-        /// Static, so a second instance built before the first calls GeneratePDF replaces the
-        /// writer SetupPrint is given; instances should not run side by side.
+        /// The writer created for this instance's document, which SetupPrint is given.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         public static FenbeNia.CompanyInformation Sender;
 
         private BaseColor textColor = BaseColor.BLACK;
@@ -78,8 +77,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
 
         /// <summary>
-        /// Any exception stops the remaining tickets but is caught here, so the caller gets a PDF
-        /// holding only the pages written so far.
+        /// Any exception stops the remaining tickets and is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<FenbeNia.RollPrinterHelper.PdfTicket> data)
         {
@@ -240,6 +238,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception qw)
             {
                 string x = qw.Message;
+                throw;
             }
 
         }
