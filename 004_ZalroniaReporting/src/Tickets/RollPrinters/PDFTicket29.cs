@@ -16,10 +16,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket29 : PDFBase
     {
         /// <summary>
-        /// Static, so a later instance replaces the writer used by an earlier one; instances should
-        /// not overlap.
+        /// The writer created for this instance's document.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         public static FenbeNia.CompanyInformation Sender;
 
         private BaseColor textColor = BaseColor.BLACK;
@@ -69,8 +68,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
 
         /// <summary>
-        /// A failure on any ticket stops the loop and is caught, so the PDF ends at the last ticket
-        /// fully written.
+        /// A failure on any ticket stops the loop and is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<FenbeNia.RollPrinterHelper.PdfTicket> data)
         {
@@ -262,6 +260,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception qw)
             {
                 string x = qw.Message;
+                throw;
             }
         }
 
