@@ -71,8 +71,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
 
         /// <summary>
-        /// One page per ticket. Exceptions are swallowed, so later tickets are dropped silently and
-        /// the partial document is still returned.
+        /// One page per ticket. Exceptions are passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<PdfTicket> data)
         {
@@ -443,6 +442,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception ex)
             {
                 var tempMessage = ex.Message;
+                throw;
             }
 
 
