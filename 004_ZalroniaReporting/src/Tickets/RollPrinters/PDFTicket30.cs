@@ -13,7 +13,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 {
     public class PDFTicket30 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public static CompanyInformation Sender;
 
         //FONTS ETC
@@ -357,6 +357,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception ex)
             {
                 var hop = ex.Message;
+                throw;
             }
         }
 
