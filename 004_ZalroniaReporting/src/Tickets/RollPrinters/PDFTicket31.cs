@@ -13,7 +13,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 {
     public class PDFTicket31 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         #region Private Variables
 
@@ -33,8 +33,6 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             // the roll.
             PDFDocument = new Document(PageSize.GetRectangle("160 " + ticketHeight), paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
-            // pdfWrite is static, so a second PDFTicket31 replaces the writer used by every
-            // earlier instance; SetupPrint in GeneratePDF uses whichever writer was created last.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
             CloseStream = closeWriterOpen;
@@ -227,6 +225,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception ex)
             {
                 string s = ex.Message;
+                throw;
             }
         }
 
