@@ -20,10 +20,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     {
 
         /// <summary>
-        /// Static, so constructing a second instance replaces the writer that GeneratePDF on an
-        /// earlier instance would use for SetupPrint.
+        /// The writer created for this instance's document, which GeneratePDF uses for SetupPrint.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         /// <summary>
         /// Static and set on every GeneratePDF call, so concurrent generations share whichever
@@ -295,9 +294,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             }
             catch (Exception ex)
             {
-                // Any failure stops rendering at that point; tickets already added remain and
-                // GeneratePDF still closes and returns the stream.
+                // Any failure stops rendering at that point and is passed on to the caller.
                 var a = ex.Message;
+                throw;
             }
         }
 
