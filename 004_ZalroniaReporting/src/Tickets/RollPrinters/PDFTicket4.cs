@@ -18,10 +18,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         private BaseColor textColor = BaseColor.BLACK;
         private Font SubHeaderStyle = FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK);
         /// <summary>
-        /// Static, so the writer is shared by every PDFTicket4; a second instance built before
-        /// GeneratePDF runs replaces the writer the first one passes to SetupPrint.
+        /// The writer created for this PDFTicket4's document, which it passes to SetupPrint.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         /// <summary>
         /// Static and overwritten by each GeneratePDF call, so concurrent generations see whichever
@@ -178,9 +177,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                     PdfPTable ticketSummary = CreateTable(new float[] { 100f }, 0f, 0f, "none");
                     PdfPTable ticketSummaryDetail = CreateTable(new float[] { 15, 15, 30, 10, 10, 10, 10 }, 0, 0, "none");
-                    // "hh" is the 12-hour clock with no AM/PM marker, so 14:05:00 prints as
-                    // 02:05:00.
-                    string date = ticket.Date.HasValue ? ((DateTime)ticket.Date).ToString("dd-MM-yyyy") + "\r" + ((DateTime)ticket.Date).ToString("hh:mm:ss") : "";
+                    string date = ticket.Date.HasValue ? ((DateTime)ticket.Date).ToString("dd-MM-yyyy") + "\r" + ((DateTime)ticket.Date).ToString("HH:mm:ss") : "";
 
                     cell = new PdfPCell(new Phrase(date, normal));
                     cell.Border = 0;
@@ -275,8 +272,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
 
 
-                    // Any exception from here on is caught and dropped, so a failure leaves a
-                    // partial PDF with no ticket after the failing one.
+                    // Any exception from here on is passed on to the caller.
                     PDFDocument.Add(ticketHeader);
                     PDFDocument.NewPage();
                 }
@@ -284,6 +280,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception ex)
             {
                 string message = ex.Message;
+                throw;
             }
         }
 
