@@ -15,7 +15,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     /// </summary>
     public class PDFTicket7 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public static CompanyInformation Sender;
 
         private BaseColor textColor = BaseColor.BLACK;
@@ -210,6 +210,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception err)
             {
                 string erro = err.Message;
+                throw;
             }
         }
 
