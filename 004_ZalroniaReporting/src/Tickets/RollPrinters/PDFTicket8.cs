@@ -19,10 +19,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket8 : PDFBase
     {
         /// <summary>
-        /// Static, so constructing a second instance replaces the writer that an earlier instance
-        /// uses for SetupPrint.
+        /// The writer created for this instance's document, which it uses for SetupPrint.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         /// <summary>
         /// Static and overwritten by every GeneratePDF call, so concurrent generations share the
@@ -300,9 +299,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             }
             catch (Exception ex)
             {
-                // An exception ends rendering; completed tickets stay and GeneratePDF still closes
-                // and returns the stream.
+                // An exception ends rendering and is passed on to the caller.
                 var a = ex.Message;
+                throw;
             }
         }
 
