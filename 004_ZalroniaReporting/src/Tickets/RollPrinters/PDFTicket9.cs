@@ -13,7 +13,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     /// </summary>
     public class PDFTicket9 : PDFBase
     {
-        static iTextSharp.text.pdf.PdfWriter pdfWrite;
+        iTextSharp.text.pdf.PdfWriter pdfWrite;
         public static CompanyInformation Sender;
         iTextSharp.text.BaseColor textColor = iTextSharp.text.BaseColor.BLACK;
         iTextSharp.text.Font titleFontBold = iTextSharp.text.FontFactory.GetFont(iTextSharp.text.FontFactory.HELVETICA, 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
@@ -434,9 +434,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             }
             catch (Exception ex)
             {
-                // If an exception occurs, tickets already added stay in the document and the
-                // remaining ones are not rendered.
+                // If an exception occurs, the remaining tickets are not rendered and the
+                // exception is passed on to the caller.
                 string msg = ex.Message;
+                throw;
             }
         }
 
