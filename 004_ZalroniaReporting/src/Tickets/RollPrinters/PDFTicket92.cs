@@ -14,7 +14,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 {
     public class PDFTicket92 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public static CompanyInformation Sender;
 
         private BaseColor textColor = BaseColor.BLACK;
@@ -207,8 +207,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         if (!String.IsNullOrEmpty(item.NetWeight))
                         {
                             // Every non-empty NetWeight must parse as a decimal in the current
-                            // culture. Otherwise an exception ends the loop, and it is caught at
-                            // the bottom of this method.
+                            // culture. Otherwise an exception ends the loop and is passed on to
+                            // the caller.
                             CalculatedNetTotal = CalculatedNetTotal + Convert.ToDecimal(item.NetWeight);
                         }
                     }
@@ -365,6 +365,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             catch (Exception exMessage)
             {
                 var error = exMessage.Message;
+                throw;
             }
         }
 
