@@ -227,7 +227,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 ticket.Append(PadField(ticketData.Product, 30));
                 // The space inside the format item becomes part of the output, so the date starts
                 // with a space within its 25 columns.
-                ticket.Append(PadField(String.Format("{0: dd-MM-yyyy hh:mm:ss}", ticketData.GrossWeightDateTime), 25));
+                ticket.Append(PadField(String.Format("{0: dd-MM-yyyy HH:mm:ss}", ticketData.GrossWeightDateTime), 25));
                 ticket.Append(PadField("Gross", 8));
                 // Weights are right-aligned in 8 columns so the digits line up across Gross, Tare
                 // and Nett.
@@ -235,7 +235,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 ticket.Append(PadField(ticketData.Unit, 5, 'R'));
                 ticket.Append("\r\n");
                 ticket.Append(PadField(ticketData.ProductDescription, 30));
-                ticket.Append(PadField(String.Format("{0: dd-MM-yyyy hh:mm:ss}", ticketData.TareWeightDateTime), 25));
+                ticket.Append(PadField(String.Format("{0: dd-MM-yyyy HH:mm:ss}", ticketData.TareWeightDateTime), 25));
                 ticket.Append(PadField("Tare", 8));
                 ticket.Append(PadField(ticketData.TareWeight, 8, 'R'));
                 ticket.Append(PadField(ticketData.Unit, 5, 'R'));
