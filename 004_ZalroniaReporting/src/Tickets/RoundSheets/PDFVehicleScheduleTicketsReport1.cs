@@ -75,8 +75,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         }
 
         /// <summary>
-        /// Any exception ends the loop quietly, so the PDF closes with only the schedules written
-        /// before the failure.
+        /// Any exception ends the loop and is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<ScheduleDetails> schedules)
         {
@@ -187,6 +186,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception ex)
             {
                 string s = ex.Message;
+                throw;
             }
         }
 
