@@ -19,7 +19,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 {
     public class PDFVehicleScheduleTicketsReport10 : PDFBase
     {
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
 
         CompanyInformation Sender;
         ClientCode cc;
@@ -310,6 +310,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception ex)
             {
                 string s = ex.Message;
+                throw;
             }
         }
 
