@@ -290,6 +290,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception ex)
             {
                 string message = ex.Message;
+                throw;
             }
         }
 
