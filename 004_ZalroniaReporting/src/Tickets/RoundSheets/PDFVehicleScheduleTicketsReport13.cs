@@ -22,11 +22,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         public string ReportDataHeader { get; set; }
 
         /// <summary>
-        /// The writer is static because the nested page event handler reads it in OnEndPage. A
-        /// second instance replaces it for every instance, so two reports built at once would draw
-        /// footers through the wrong writer.
+        /// The writer for this instance's document; the page event handler draws footers through
+        /// the writer it receives.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         // Create a BaseColor for the text color
         private BaseColor textColor = BaseColor.BLACK;
@@ -310,7 +309,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
             public override void OnEndPage(PdfWriter writer, Document document)
             {
-                PdfContentByte cb = pdfWrite.DirectContent;
+                PdfContentByte cb = writer.DirectContent;
                 ColumnText ct = new ColumnText(cb);
 
                 ct = new ColumnText(cb);
