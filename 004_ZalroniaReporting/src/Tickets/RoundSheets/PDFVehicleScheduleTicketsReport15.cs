@@ -166,6 +166,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception ex)
             {
                 var error = ex.Message;
+                throw;
             }
         }
 
