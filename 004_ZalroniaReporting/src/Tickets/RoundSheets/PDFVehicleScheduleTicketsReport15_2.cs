@@ -12,7 +12,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 {
     public class PDFVehicleScheduleTicketsReport15_2 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
