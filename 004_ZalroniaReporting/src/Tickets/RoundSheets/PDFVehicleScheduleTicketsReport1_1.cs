@@ -447,9 +447,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             }
             catch (Exception ex)
             {
-                // Any exception ends the loop here. Pages added before it remain in the document,
-                // and GeneratePDF still closes the document and returns the stream.
+                // Any exception ends the loop here and is passed on to the caller.
                 var kk = ex.Message;
+                throw;
             }
         }
     }
