@@ -55,7 +55,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         }
 
         /// <summary>
-        /// Exceptions are swallowed, so a failure partway leaves a truncated but valid PDF.
+        /// Exceptions are passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<ScheduleDetails> schedules)
         {
@@ -156,6 +156,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception er)
             {
                 string err = er.Message;
+                throw;
             }
 
 
