@@ -13,11 +13,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         #region Variables
 
         /// <summary>
-        /// The writer is static, so every instance shares it; constructing a second report replaces
-        /// the writer the first one's GenerateReportData draws on, so instances must not be built
-        /// or generated concurrently or interleaved.
+        /// The writer for this instance's document, which GenerateReportData draws on.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         private BaseColor textColor = BaseColor.BLACK;
 
@@ -101,8 +99,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
         /// <summary>
         /// Writes one ticket per job in list order; an empty list produces a document with no
-        /// content added. Any exception is swallowed here, so a failure part way leaves the tickets
-        /// written so far and the caller still receives a stream.
+        /// content added. Any exception is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<JobItem> data, string user)
         {
@@ -150,7 +147,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                         JobInfoTable.AddCell(new Phrase("Date: ", _font1Bold));
                         // Convert.ToDateTime throws on a value it cannot parse, which aborts the
-                        // whole document through the outer catch; a null converts to
+                        // whole document; a null converts to
                         // DateTime.MinValue rather than failing.
                         JobInfoTable.AddCell(new Phrase(System.Convert.ToDateTime(item.Date).ToShortDateString(), _font1));
 
@@ -450,6 +447,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception e)
             {
                 var msg = e.Message;
+                throw;
             }
         }
 
