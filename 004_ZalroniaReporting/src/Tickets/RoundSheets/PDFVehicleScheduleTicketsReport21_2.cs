@@ -215,9 +215,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             }
             catch (System.Exception e)
             {
-                // Any exception stops the remaining schedules, and the document is still closed
-                // and returned with whatever was added before the failure.
+                // Any exception stops the remaining schedules and is passed on to the caller.
                 string error = e.Message;
+                throw;
             }
         }
 
