@@ -223,9 +223,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             }
             catch (Exception ex)
             {
-                // A failure is logged with its stack trace. Pages already added stay in the
-                // document, and GeneratePDF still closes it and returns the stream.
+                // A failure is logged with its stack trace and passed on to the caller.
                 FenbeNia.LogHelper.LogErrorTo4Net("Error: " + ex.Message + "\r\n" + ex.StackTrace);
+                throw;
             }
         }
 
