@@ -21,7 +21,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
         public Dictionary<int, string> ReportDataFooters { get; set; }
         public string ReportDataHeader { get; set; }
-        private static iTextSharp.text.pdf.PdfWriter pdfWrite;
+        private iTextSharp.text.pdf.PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
 
 
@@ -31,8 +31,6 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             // bottom, so the top and right arguments are passed in swapped order on purpose.
             PDFDocument = new iTextSharp.text.Document(PageSize.A4.Rotate(), paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new System.IO.MemoryStream();
-            // The writer is kept in a static field so the nested page-event class can reach its
-            // DirectContent. Every new instance replaces it for all instances.
             pdfWrite = iTextSharp.text.pdf.PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
             CloseStream = closeWriterOpen;
@@ -416,7 +414,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             public override void OnEndPage(PdfWriter writer, Document document)
             {
                 //first create a content byte object from the pdf doc and the pdf writer object
-                PdfContentByte cb = pdfWrite.DirectContent;
+                PdfContentByte cb = writer.DirectContent;
                 ColumnText ct = new ColumnText(cb);
                 ct = new ColumnText(cb);
                 
