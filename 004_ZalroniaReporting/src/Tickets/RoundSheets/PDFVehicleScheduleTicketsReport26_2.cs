@@ -19,7 +19,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
         public string ReportDataHeader { get; set; }
-        static pdf.PdfWriter pdfWrite;
+        pdf.PdfWriter pdfWrite;
         private FenbeNia.CompanyInformation CompanyInfo = null;
         private doc.BaseColor textColor = doc.BaseColor.BLACK;
 
@@ -67,8 +67,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         /// </summary>
         private void GenerateReportData(List<JobItem> data, string user)
         {
-            // Any exception ends the loop early. GeneratePDF still closes the document and returns
-            // whatever pages were already written.
+            // Any exception ends the loop early and is passed on to the caller.
             try
             {
                 // The logo is loaded once and reused in the header of every ticket.
@@ -453,6 +452,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception ex)
             {
                 var m = ex.Message;
+                throw;
             }
         }
     }
