@@ -455,6 +455,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception error)
             {
                 string errorIs = error.Message;
+                throw;
             }
         }
     }
