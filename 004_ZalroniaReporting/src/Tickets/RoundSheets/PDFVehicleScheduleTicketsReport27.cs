@@ -178,9 +178,8 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             }
             catch (Exception ex)
             {
-                // Any exception is swallowed here, so GeneratePDF still closes the document and
-                // returns whatever pages were written before the failure.
                 string err = ex.Message;
+                throw;
             }
         }
         #endregion
