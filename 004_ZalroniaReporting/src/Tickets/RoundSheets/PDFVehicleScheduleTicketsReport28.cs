@@ -415,6 +415,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception ex)
             {
                 string errMsg = ex.Message;
+                throw;
             }           
         }
         /// <summary>
