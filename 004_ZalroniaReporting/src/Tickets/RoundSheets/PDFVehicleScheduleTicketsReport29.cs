@@ -71,8 +71,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         }
 
         /// <summary>
-        /// Any exception ends the remaining schedules silently, so the returned PDF holds only the
-        /// pages built before the failure.
+        /// Any exception ends the remaining schedules and is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<ScheduleDetails> schedules)
         {
@@ -153,7 +152,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                      // null or one-character string counts as zero.
                      var _paymentRecieved = job.PaymentReceived != null ? job.PaymentReceived.Count() - 1 : 0;
                      // Convert.ToDecimal uses the current culture and throws on text that is not a
-                     // number, which ends the whole report through the catch below.
+                     // number, which ends the whole report.
                      var _paymentRecievedPrice = _paymentRecieved > 0 ? System.Convert.ToDecimal(job.PaymentReceived.Substring(1, _paymentRecieved)) : 0.00M;
 
                      var _paymentNet = job.PaymentNetString != null ? job.PaymentNetString.Count() - 1 : 0;
@@ -196,6 +195,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception ex)
             {
                 var error = ex.Message;
+                throw;
             }
         }
 
