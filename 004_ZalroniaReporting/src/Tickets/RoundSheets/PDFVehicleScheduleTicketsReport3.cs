@@ -63,8 +63,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         }
 
         /// <summary>
-        /// Any exception stops output at that point and is swallowed, so the caller still gets a
-        /// PDF containing the pages finished so far.
+        /// Any exception stops output at that point and is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<ScheduleDetails> schedules)
         {
@@ -218,6 +217,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception er)
             {
                 string err = er.Message;
+                throw;
             }
 
 
