@@ -128,7 +128,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
         /// <summary>
         /// One round per page set: each schedule gets its title, a summary row and a job table,
-        /// then a new page. Exceptions are swallowed, leaving whatever was added so far.
+        /// then a new page. Exceptions are passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<ScheduleDetails> schedules)
         {
@@ -242,6 +242,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception e)
             {
                 var msg = e.Message;
+                throw;
             }
         }
 
