@@ -206,6 +206,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
