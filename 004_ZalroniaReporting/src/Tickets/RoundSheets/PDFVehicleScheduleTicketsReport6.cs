@@ -72,7 +72,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         }
 
         /// <summary>
-        /// Any exception stops the loop silently; the PDF keeps only pages already added.
+        /// Any exception stops the loop and is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<ScheduleDetails> schedules)
         {
@@ -98,7 +98,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     tblTitle.AddCell(new Phrase("DAILY WORK SHEET", fontText));
                     tblTitle.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     // DateTime.Parse uses the current culture; a date string it cannot read throws
-                    // and ends the report through the catch.
+                    // and ends the report.
                     tblTitle.AddCell(new Phrase("DATE: " + DateTime.Parse(sched.Date).ToLongDateString(),fontText));
                     this.PDFDocument.Add(tblTitle);
 
@@ -163,6 +163,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception ex)
             {
                 var error = ex.Message;
+                throw;
             }
         }
 
