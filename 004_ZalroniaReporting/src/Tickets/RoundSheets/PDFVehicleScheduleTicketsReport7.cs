@@ -181,6 +181,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception ex)
             {
                 string message = ex.Message;
+                throw;
             }
         }
 
