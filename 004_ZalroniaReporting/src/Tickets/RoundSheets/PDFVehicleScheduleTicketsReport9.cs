@@ -72,7 +72,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         }
 
         /// <summary>
-        /// Any exception stops the loop silently, leaving only pages already added.
+        /// Any exception stops the loop and is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<ScheduleDetails> schedules)
         {
@@ -161,8 +161,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                         _Table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         _Table.AddCell(new Phrase(job.TicketNo.ToString(), fontTextData));
                         _Table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                        // ToUpper throws on a null full address, which ends the report through the
-                        // catch.
+                        // ToUpper throws on a null full address, which ends the report.
                         _Table.AddCell(new Phrase(job.DeliveryAddressFull.ToUpper(),  fontTextData));
                         _Table.AddCell(new Phrase((job.Product+ " - " + job.ProductDescription + "\r\n" + job.Type).ToUpper(),  fontTextData));
                         if (!string.IsNullOrEmpty(job.Notes))
@@ -185,6 +184,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             catch (Exception ex)
             {
                 var error = ex.Message;
+                throw;
             }
         }
 
