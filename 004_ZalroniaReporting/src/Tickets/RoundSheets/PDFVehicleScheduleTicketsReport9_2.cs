@@ -184,6 +184,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets {
                 }
             } catch (Exception ex) {
                 string err = ex.Message;
+                throw;
             }
         }
 
