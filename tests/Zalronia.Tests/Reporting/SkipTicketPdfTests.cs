@@ -67,6 +67,33 @@ namespace Zalronia.Tests.Reporting
         }
 
         [Fact]
+        public void ATicketBuiltWhileAnotherIsWaitingKeepsItsOwnHeader()
+        {
+            var first = new PDFSkipTicket1(10, 15, 10, 0, false);
+            new PDFSkipTicket1(10, 15, 10, 0, false);
+            var company = new CompanyInformation { Name = "Zalronia Waste", ImgTicketUrl = "" };
+
+            var lines = PdfText.Lines(first.GeneratePDF("Skip Ticket", new List<SkipJobHelper.SkipJobDetails> { Job("50231") }, company).ToArray());
+
+            Assert.Contains("Skip Ticket", lines);
+        }
+
+        [Fact]
+        public void RollTicketPrintsWeightsWithZerosAfterThePointUnchanged()
+        {
+            var job = Job("50231");
+            job.TipGross = 12.005m;
+            job.TipTare = 2.000m;
+            job.TipWeight = 10.005m;
+            var report = new PDFSkipTicket27(3, 0, 3, 0, false, "250");
+
+            var lines = PdfText.Lines(report.GeneratePDF("Skip Ticket", new List<SkipJobHelper.SkipJobDetails> { job }, new CompanyInformation { Name = "Zalronia Waste", ImgTicketUrl = "" }).ToArray());
+
+            Assert.Contains("12.005", lines);
+            Assert.Contains("10.005", lines);
+        }
+
+        [Fact]
         public void CompanyCodeIsMatchedWhateverItsCaseAndAnyOtherCodeGetsTheDefaultLayout()
         {
             Assert.Equal(ClientCode.aws, ClientCodeHelper.GetClientCode("AWS"));

@@ -72,5 +72,19 @@ namespace Zalronia.Tests.Reporting
             Assert.Equal(withCash.Length, withoutCash.Length);
             Assert.DoesNotContain(withoutCash, l => l.Contains("105.00") || l.Contains("21.00") || l.Contains("126.00"));
         }
+
+        [Fact]
+        public void RollTicketPrintsWeighingTimesOnTheTwentyFourHourClock()
+        {
+            var ticket = Ticket(false);
+            ticket.OutletActivityCode = "i";
+            ticket.GrossWeightDateTime = new DateTime(2026, 12, 13, 14, 5, 0);
+            ticket.TareWeightDateTime = new DateTime(2026, 12, 13, 13, 40, 0);
+
+            var html = new TXTTicket9().GetTicketText(new List<PdfTicket> { ticket }, new TextTicketSettings { FontSize = "10pt" });
+
+            Assert.Contains("13-12-2026 14:05:00", html);
+            Assert.Contains("13-12-2026 13:40:00", html);
+        }
     }
 }

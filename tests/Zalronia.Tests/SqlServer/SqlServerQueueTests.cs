@@ -157,6 +157,19 @@ namespace Zalronia.Tests.SqlServer
         }
 
         [Fact]
+        public void AMessageWithoutABodyIsPeekedLikeAnyOther()
+        {
+            var system = new SQLServerMessageQueuingSystem(standIn.ConnectionString("NoBody"));
+            IMessageQueueInbound inbound = system.GetMessageQueueInbound("Zalronia_Inbound");
+            inbound.Enqueue(new Message(DateTime.Now, "Zalronia_NoBody", null));
+
+            IMessage message = inbound.Peek();
+
+            Assert.Equal("Zalronia_NoBody", message.Label);
+            Assert.Equal(0, message.Length);
+        }
+
+        [Fact]
         public void FailedInboundMessageIsKeptUntilDequeuedByItsJournalId()
         {
             var system = new SQLServerMessageQueuingSystem(standIn.ConnectionString("Failed"));
@@ -285,6 +298,30 @@ namespace Zalronia.Tests.SqlServer
             {
                 var job = sdc.Jobs.Single(j => j.ReportName == "Daily tickets");
                 Assert.Equal("North", job.JobParams.Single().Value);
+            }
+        }
+
+        [Fact]
+        public void SchemaUpgradeOfAnOldOutboundJournalKeepsItsRequestIds()
+        {
+            string connection = standIn.ConnectionString("OldJournal");
+            var system = new SQLServerMessageQueuingSystem(connection);
+            system.GetMessageQueueInbound("Zalronia_Inbound");
+            var outbound = (SQLServerMessageQueue_Outbound)system.GetMessageQueueOutbound("Zalronia_Outbound_DEVICE4");
+            outbound.Enqueue_AndJournalMessage(NewMessage("Tickets", "<tickets/>"), TimeSpan.FromDays(1));
+            using (var cn = new System.Data.SqlClient.SqlConnection(connection))
+            using (var cmd = cn.CreateCommand())
+            {
+                cn.Open();
+                cmd.CommandText = "ALTER TABLE [Zalronia_Outbound_DEVICE4_Journal] ADD MessageUID varchar(128) NULL";
+                cmd.ExecuteNonQuery();
+                cmd.CommandText = "UPDATE [Zalronia_Outbound_DEVICE4_Journal] SET DestinationMQBridgeRequest = 'request-4'";
+                cmd.ExecuteNonQuery();
+
+                DatabaseUpgradeHelper.Run(connection);
+
+                cmd.CommandText = "SELECT DestinationMQBridgeRequest FROM [Zalronia_Outbound_DEVICE4_Journal]";
+                Assert.Equal("request-4", cmd.ExecuteScalar());
             }
         }
 
