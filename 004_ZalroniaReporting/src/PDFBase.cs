@@ -384,6 +384,19 @@ namespace Zalronia.Reporting
         }
 
         /// <summary>
+        /// Drops a trailing ".000" or ".00", so "12.000" prints as "12"; "12.500" and "12.005"
+        /// are left as they are.
+        /// </summary>
+        internal static string TrimZeroFraction(string value)
+        {
+            if (value.EndsWith(".000"))
+                return value.Substring(0, value.Length - 4);
+            if (value.EndsWith(".00"))
+                return value.Substring(0, value.Length - 3);
+            return value;
+        }
+
+        /// <summary>
         /// The column count comes from the length of the widths array. For example, { 30f, 70f }
         /// gives two columns in a 30:70 ratio.
         /// </summary>

@@ -786,15 +786,6 @@ namespace Zalronia.Reporting.Finance.Invoice
             GenerateTickets(dataList);
         }
 
-        private static string TrimZeroFraction(string qty)
-        {
-            if (qty.EndsWith(".000"))
-                return qty.Substring(0, qty.Length - 4);
-            if (qty.EndsWith(".00"))
-                return qty.Substring(0, qty.Length - 3);
-            return qty;
-        }
-
         /// <summary>
         /// Draws each ticket by EventTypeId: 3 skip, 4 material, 1 single charge, 6 weighbridge
         /// (only when ExternalSupplier is set) and 5 trade. Other ids draw no ticket body but still

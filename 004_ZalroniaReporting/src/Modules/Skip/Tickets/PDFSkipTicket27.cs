@@ -237,15 +237,6 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                 throw;
             }
         }
-
-        private static string TrimZeroFraction(string value)
-        {
-            if (value.EndsWith(".000"))
-                return value.Substring(0, value.Length - 4);
-            if (value.EndsWith(".00"))
-                return value.Substring(0, value.Length - 3);
-            return value;
-        }
         /// <summary>
         /// This is like AddKeyValue, but the value is set in 8-point bold to stand out.
         /// </summary>
