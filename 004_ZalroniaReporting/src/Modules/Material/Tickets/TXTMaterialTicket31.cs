@@ -168,7 +168,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     sb.Append(new string(' ', 9)); // 9
                     sb.Append(PadField(td.Time, 13, false));
                     sb.Append(new string(' ', 5)); // 5
-                    sb.Append(PadField(td.PaymentCreditAuthNo != null ? "AUTHORISATION CODE : " + td.PaymentCreditAuthNo : "", 25, false));
+                    sb.Append(PadField(!string.IsNullOrEmpty(td.PaymentCreditAuthNo) ? "AUTHORISATION CODE : " + td.PaymentCreditAuthNo : "", 60, false));
                     var item = td.JobItems.FirstOrDefault();
                     sb.Append("\r\n\r\n\r\n\r\n\r\n");
                     sb.Append(new string(' ', 3)); // 3
@@ -266,6 +266,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                         string[] vehicleTypeLines = SplitLines(td.VehicleType, 27, 2);
                         sb.Append(PadField(vehicleTypeLines[0], 27, false));
                         sb.Append("\r\n");
+                        sb.Append(new string(' ', 75)); // 75
                         sb.Append(PadField(vehicleTypeLines[1], 27, false));
                         sb.Append("\r\n");
                     }
