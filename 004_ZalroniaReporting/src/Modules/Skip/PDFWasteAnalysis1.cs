@@ -723,7 +723,7 @@ namespace Zalronia.Reporting.Modules.Skip
             tDesc.AddCell(new Phrase(TWeight.Value.ToString("0.00"), _font));
             tDesc.AddCell(new Phrase("Tonnes", _font));
 
-            if (!HideWasteSummaryM3TippedRow & HideM3)
+            if (!HideWasteSummaryM3TippedRow & !HideM3)
             {
                 tDesc.AddCell(new Phrase("Total m³ Tipped", _fontBold));
                 tDesc.AddCell(new Phrase(TCM3.Value.ToString("0.00"), _font));
@@ -1239,7 +1239,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 }
                 else
                 {
-                    t = CreateTable(new float[] { 28f, 12f, 12f}, 4f, 0f, "none");
+                    t = CreateTable(new float[] { 28f, 12f, 12f, 12f }, 4f, 0f, "none");
                 }
             }
 
@@ -1292,7 +1292,7 @@ namespace Zalronia.Reporting.Modules.Skip
                     t.AddCell(new Phrase(!wasteType.CM3.HasValue ? "0.00" : wasteType.CM3.Value.ToString("0.00"), _font));
                 t.AddCell(new Phrase(!wasteType.Weight.HasValue ? "0.00" : wasteType.Weight.Value.ToString("0.000"), _font));
                 if (HideM3 == false)
-                    t.AddCell(new Phrase(!wasteType.Recycled.HasValue ? "0.00" : wasteType.CM3Recycled.Value.ToString("0.00"), _font));
+                    t.AddCell(new Phrase(!wasteType.CM3Recycled.HasValue ? "0.00" : wasteType.CM3Recycled.Value.ToString("0.00"), _font));
                 if (ShowEnergyRecovery)
                 {
                     if (HideM3 == false)
