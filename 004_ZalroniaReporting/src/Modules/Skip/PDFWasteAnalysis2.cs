@@ -14,10 +14,9 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFWasteAnalysis2 : PDFBase
     {
         /// <summary>
-        /// Static, so every construction replaces the writer shared by all instances of this class,
-        /// and the last instance created owns it.
+        /// The writer of this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<Int32, String> ReportDataHeaders { get; set; }
         public Dictionary<Int32, String> ReportDataFooters { get; set; }
@@ -492,7 +491,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 AccountsTable.AddCell(new Phrase(item.CM3 == null ? "0.00" : item.CM3.Value.ToString("0.00"), _font));
                 // Weight is printed to three decimals, while the null placeholder shows two.
                 AccountsTable.AddCell(new Phrase(item.Weight == null ? "0.00" : item.Weight.Value.ToString("0.000"), _font));
-                AccountsTable.AddCell(new Phrase(item.Recycled == null ? "0.00" : item.CM3Recycled.Value.ToString("0.00"), _font));
+                AccountsTable.AddCell(new Phrase(item.CM3Recycled == null ? "0.00" : item.CM3Recycled.Value.ToString("0.00"), _font));
                 var landfilled = item.CM3 - item.CM3Recycled;
                 AccountsTable.AddCell(new Phrase(landfilled == null ? "0.00" : landfilled.Value.ToString("0.00"), _font));
 
@@ -591,7 +590,7 @@ namespace Zalronia.Reporting.Modules.Skip
                     headerCell.BackgroundColor = WebColors.GetRgbColor(item.MapColour);
                 DivertedFromLandfillTable.AddCell(headerCell);
                 DivertedFromLandfillTable.AddCell(new Phrase(" ", _font));
-                var value = (decimal)item.RecycledAmount;
+                var value = item.RecycledAmount.GetValueOrDefault();
                 headerCell = new PdfPCell(new Phrase(value.ToString("0.00"), _font));
                 headerCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 headerCell.Border = Rectangle.NO_BORDER;
@@ -602,7 +601,7 @@ namespace Zalronia.Reporting.Modules.Skip
             headerCell.Border = Rectangle.NO_BORDER;
             DivertedFromLandfillTable.AddCell(headerCell);
             DivertedFromLandfillTable.AddCell(new Phrase(" ", _font));
-            // Sum skips null amounts. The per-row cast above assumes every row has a value.
+            // Sum skips null amounts. The per-row values above show a null amount as 0.00.
             var allValue = DataStore.DivertedFromLandfill.Sum(x => x.RecycledAmount).Value;
             headerCell = new PdfPCell(new Phrase(allValue.ToString("0.00"), _font));
             headerCell.HorizontalAlignment = Element.ALIGN_LEFT;
