@@ -19,7 +19,7 @@ namespace Zalronia.Reporting.Modules.Skip
     /// </summary>
     public class PDFWasteAnalysis3 : PDFBase
     {
-        private static iTextSharp.text.pdf.PdfWriter pdfWrite;
+        private iTextSharp.text.pdf.PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, String> ReportDataHeaders { get; set; }
         public Dictionary<int, String> ReportDataFooters { get; set; }
