@@ -1207,15 +1207,15 @@ namespace Zalronia.Reporting.Modules.Skip
                 wasteTypeTable.AddCell(new Phrase(totals.EWCcode, _font));
                 wasteTypeTable.AddCell(new Phrase(totals.CM3 == null ? "0.00" : totals.CM3.Value.ToString("0.00"), _font));
                 wasteTypeTable.AddCell(new Phrase(totals.Weight == null ? "0.00" : Math.Round((decimal)totals.Weight, 2, MidpointRounding.AwayFromZero).ToString("0.00"), _font));
-                wasteTypeTable.AddCell(new Phrase(totals.Recycled == null ? "0.00" : totals.CM3Recycled.Value.ToString("0.00"), _font));
+                wasteTypeTable.AddCell(new Phrase(totals.CM3Recycled == null ? "0.00" : totals.CM3Recycled.Value.ToString("0.00"), _font));
                 if (ShowEnergyRecovery)
                 {
                     wasteTypeTable.AddCell(new Phrase(string.Format("{0:0.00}", totals.CM3RDF), _font));
                 }
 
-                // Nullable arithmetic makes the result null if any part is null, and null prints
-                // as 0.00; for example, 10 − 6 − 1 gives 3.00.
-                decimal? m3Landfilled = totals.CM3 - totals.CM3Recycled - totals.CM3RDF;
+                // Nullable arithmetic makes the result null if volume or recycled volume is null,
+                // and null prints as 0.00; a missing RDF counts as 0; for example, 10 − 6 − 1 gives 3.00.
+                decimal? m3Landfilled = totals.CM3 - totals.CM3Recycled - (totals.CM3RDF ?? 0);
                 wasteTypeTable.AddCell(new Phrase(m3Landfilled != null ? m3Landfilled.Value.ToString("0.00") : "0.00", _font));
                 wasteTypeTable.AddCell(new Phrase(totals.WastePercentage == null ? "0.00" : totals.WastePercentage.Value.ToString("0.00"), _font));
 
