@@ -19,11 +19,9 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFWasteAnalysis7 : PDFBase
     {
         /// <summary>
-        /// This field is static, so every instance shares one writer reference and each new
-        /// instance replaces it. Only the writer made by the most recent constructor is reachable
-        /// from here.
+        /// The writer of this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
         public string ReportDataHeader { get; set; }
@@ -714,9 +712,9 @@ namespace Zalronia.Reporting.Modules.Skip
         }
 
         /// <summary>
-        /// Each slice is a material's share of the diverted total, in percent. Because ?? binds
-        /// more loosely than +, RecycledAmount is used when present and RDFAmount otherwise; the
-        /// two are never added. With a total of zero or less, every slice is 0.
+        /// Each slice is a material's share of the diverted total, in percent. RecycledAmount and
+        /// RDFAmount are added, with a missing amount counted as 0. With a total of zero or less,
+        /// every slice is 0.
         /// </summary>
         public Image GenerateDivertedITextPie(int width, int height, IEnumerable<WasteDivertedFromLandfill> divertedFromLandfill, decimal dFLTotalDiverted)
         {
@@ -727,7 +725,7 @@ namespace Zalronia.Reporting.Modules.Skip
                     {
                         Name = d.Description,
                         Value = dFLTotalDiverted > 0
-                            ? (d.RecycledAmount ?? d.RDFAmount + 0).GetValueOrDefault() / dFLTotalDiverted * 100
+                            ? (d.RecycledAmount.GetValueOrDefault() + d.RDFAmount.GetValueOrDefault()) / dFLTotalDiverted * 100
                             : 0,
                         Colour = ColorTranslator.FromHtml(d.MapColour)
                     };
