@@ -15,9 +15,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket3 : PDFBase
     {
         /// <summary>
-        /// This field is static and shared across instances, as in the A4 class.
+        /// The writer of this instance's document, as in the A4 class.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private CompanyInformation CompanyInfo;
 
         BaseColor textColor = BaseColor.BLACK;
@@ -224,6 +224,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     table.AddCell(innertable4);
 
                     PDFDocument.Add(table);
+                    PDFDocument.NewPage();
                 }
             }
             catch (Exception ex)
