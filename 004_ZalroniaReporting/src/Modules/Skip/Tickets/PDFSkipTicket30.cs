@@ -18,9 +18,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket30 : PDFBase
     {
         /// <summary>
-        /// Static, so it is shared by every instance and replaced by each one constructed later.
+        /// The writer of this instance's document.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
         CompanyInformation Sender = null;
 
@@ -63,8 +63,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         }
 
         /// <summary>
-        /// An exception stops rendering at the job that failed. Earlier tickets are still kept in
-        /// the returned PDF.
+        /// An exception stops rendering at the job that failed and is passed on to the caller.
         /// </summary>
         private void GenerateReportData(List<SkipJobDetails> data)
         {
