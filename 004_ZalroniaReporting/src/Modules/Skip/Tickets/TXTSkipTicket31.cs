@@ -235,8 +235,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 
                 ticket.Append(new string(' ', 75));
                 // Product wraps like the description. On the short path, the two newlines start
-                // the delivery line. On the long path, the second product line shares its row with
-                // the first delivery line, so the row count stays the same.
+                // the delivery line. On the long path, the second product line takes the blank row
+                // before the first delivery line, so the row count stays the same.
                 if (job.Product == null || job.Product.Length <= 22)
                 {
                     ticket.Append(PadField(job.Product ?? "", 27, 'L'));
@@ -252,6 +252,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 ");
                     ticket.Append(new string(' ', 75));
                     ticket.Append(PadField(desc2[1], 22, 'L'));
+                    ticket.Append(@"
+");
                 }
                 ticket.Append(new string(' ', 2));
                 ticket.Append(PadField(" " + delLines[0], 55, 'L'));
