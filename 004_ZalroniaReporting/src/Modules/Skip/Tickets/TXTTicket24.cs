@@ -306,9 +306,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                 txt.Append("\r\n");
                 txt.Append("\r\n");
 
-                // Notes must not be null, since SplitLines calls StartsWith on it; lines are
-                // wrapped to 40 characters and padded to 45.
-                var arrNotes = SplitLines(ticket.Notes, 40, 3);
+                // Null notes are passed as empty, since SplitLines calls StartsWith on them; lines
+                // are wrapped to 40 characters and padded to 45.
+                var arrNotes = SplitLines(ticket.Notes ?? "", 40, 3);
 
                 txt.Append(new string(' ', 5));
                 txt.Append(PadField(arrNotes[0], 45));
