@@ -198,9 +198,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                 ticket.Append(PadField("SIC Codes: " + job.SICCode, 16, false));
                 ticket.Append("\r\n");
                 ticket.Append(new string(' ', 45));
-                // Throws if WasteTypeEWCCode is null. Spaces are stripped from the code so it fits
-                // in the 34 columns.
-                ticket.Append(PadField(job.Product + " (EWC " + job.WasteTypeEWCCode.Replace(" ", "") + ")", 34, false));
+                // A null WasteTypeEWCCode prints as empty. Spaces are stripped from the code so it
+                // fits in the 34 columns.
+                ticket.Append(PadField(job.Product + " (EWC " + (job.WasteTypeEWCCode ?? "").Replace(" ", "") + ")", 34, false));
 
 
                 // Column Titles [Index 27 and 28]
