@@ -244,7 +244,7 @@ namespace Zalronia.Reporting.Modules
                 sb.Append(new string(' ', 75));
                 // Both branches output the same number of line breaks, so the customer lines below
                 // start on the same row either way.
-                if (t.TicketItem.ProductDesc.Length <= 27)
+                if ((t.TicketItem.ProductDesc ?? "").Length <= 27)
                 {
                     sb.Append(PadField(t.TicketItem.ProductDesc ?? "", 27));
                     sb.Append("\r\n\r\n");
@@ -257,6 +257,7 @@ namespace Zalronia.Reporting.Modules
 
                     sb.Append(new string(' ', 75));
                     sb.Append(PadField(descLines[1], 27));
+                    sb.Append("\r\n");
 
                 }
 
