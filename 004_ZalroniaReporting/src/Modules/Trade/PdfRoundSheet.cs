@@ -30,7 +30,7 @@ namespace Zalronia.Reporting.Modules.Trade
                 pageSize = pageSize.Rotate();
             }
 
-            doc = new Document(PageSize.A4.Rotate(), 10, 10, 10, 10);
+            doc = new Document(pageSize, 10, 10, 10, 10);
 
             writer = PdfWriter.GetInstance(doc, outputStream);
             doc.Open();
