@@ -56,10 +56,9 @@ namespace Zalronia.Reporting.Modules.Trade
         PdfPCell cellRightBottom;
         private List<PDFContractItem> _contract;
         /// <summary>
-        /// Static, so every instance shares one writer; constructing a second helper replaces the
-        /// writer held for the first before that one is closed.
+        /// Each instance holds its own writer for its own document and stream.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public class itsEvents : PdfPageEventHelper
         {
             public override void OnStartPage(PdfWriter writer, Document document)
