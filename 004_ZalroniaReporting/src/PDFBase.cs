@@ -831,6 +831,9 @@ namespace Zalronia.Reporting
             StringBuilder profileTimings = new StringBuilder();
             profileTimings.AppendLine("starting " + stopwatch.ElapsedMilliseconds.ToString());
             ReportDocument rep = new ReportDocument();
+            ReportDocument repTickets = null;
+            try
+            {
             rep.Load(invoiceReportName);
             ProcessFormulaValues(rep, dict);
 
@@ -839,11 +842,11 @@ namespace Zalronia.Reporting
             // The ticket report is optional. If it fails to load, doingTickets stays false and
             // only invoices are exported.
             bool doingTickets = false;
-            ReportDocument repTickets = new ReportDocument();
-            ProcessFormulaValues(repTickets, dict);
+            repTickets = new ReportDocument();
             try
             {
                 repTickets.Load(ticketReportName);
+                ProcessFormulaValues(repTickets, dict);
                 doingTickets = true;
 
                 profileTimings.AppendLine("opened and loaded " + ticketReportName + " " + stopwatch.ElapsedMilliseconds.ToString());
@@ -1009,6 +1012,10 @@ namespace Zalronia.Reporting
             stopwatch.Stop();
             Debug.Write(profileTimings.ToString());
 
+            return finalData;
+            }
+            finally
+            {
             try
             {
                 rep.Close();
@@ -1017,7 +1024,18 @@ namespace Zalronia.Reporting
             catch
             {
             }
-            return finalData;
+            try
+            {
+                if (repTickets != null)
+                {
+                    repTickets.Close();
+                    repTickets.Dispose();
+                }
+            }
+            catch
+            {
+            }
+            }
         }
 
         #endregion
@@ -1248,8 +1266,8 @@ namespace Zalronia.Reporting
                 }
             }
 
-            // Every call writes to this same file, so concurrent calls share it.
-            string exportFileName = "c:\\Testing\\sample.txt";
+            // Each call writes to its own file, so concurrent calls do not share it.
+            string exportFileName = "c:\\Testing\\" + Guid.NewGuid().ToString() + ".txt";
 
             ExportOptions CrExportOptions = new ExportOptions();
 
@@ -1278,6 +1296,7 @@ namespace Zalronia.Reporting
                 finalData.SetLength(fileStream.Length);
                 fileStream.Read(finalData.GetBuffer(), 0, (int)fileStream.Length);
             }
+            File.Delete(exportFileName);
             finalData.Close();
 
             try
@@ -1862,7 +1881,7 @@ namespace Zalronia.Reporting
                     }
                     else
                     {
-                        s = s + lineStr + "\r\n";
+                        s = s + HttpUtility.HtmlEncode(lineStr) + "\r\n";
                     }
                 }
 
@@ -1890,7 +1909,7 @@ namespace Zalronia.Reporting
                     {
                         // Each non-blank line gets its own <pre> so its spacing is kept, and blank
                         // lines become <br />.
-                        s = s + "<pre>" + lineStr + "</pre>" + Environment.NewLine;
+                        s = s + "<pre>" + HttpUtility.HtmlEncode(lineStr) + "</pre>" + Environment.NewLine;
                     }
                 }
 
