@@ -85,11 +85,11 @@ namespace Zalronia.Reporting
             ReportFileParams rParams = PaymentHelper.GetCompanyCodeForPayment(paymentId, dc);
             var company = CompanyHelper.GetCompanyDetails("", rParams.CompanyCode, dc);
 
-            // Both subject and body are substituted before the null title fallback below, so
-            // SubstitutePaymentFields receives the raw setting values and relies on the payment
-            // having been found.
-            title = SubstitutePaymentFields(title, pay);
-            body = SubstitutePaymentFields(body, pay);
+            // Both subject and body are substituted before the empty title fallback below, so
+            // SubstitutePaymentFields receives the setting values (a missing one as empty) and
+            // relies on the payment having been found.
+            title = SubstitutePaymentFields(title ?? "", pay);
+            body = SubstitutePaymentFields(body ?? "", pay);
 
 
             MemoryStream memoryStream = null;
