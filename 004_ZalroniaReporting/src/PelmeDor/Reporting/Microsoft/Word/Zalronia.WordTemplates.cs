@@ -90,7 +90,8 @@ namespace PelmeDor.Reporting.Microsoft.Word
                 }
 
                 // Convert the DocX file to a PDF
-                ConvertDocxToPdf(tempDocxFilename, tempPdfFilename);
+                if (!ConvertDocxToPdf(tempDocxFilename, tempPdfFilename))
+                    return false;
 
                 // Open the temp PDF file
                 using (FileStream tempPdfStream = File.OpenRead(tempPdfFilename))
@@ -207,8 +208,8 @@ namespace PelmeDor.Reporting.Microsoft.Word
             }
             catch (Exception)
             {
-                // Failure returns false without throwing. The caller still goes on to open the PDF
-                // temp file.
+                // Failure returns false without throwing. The caller then stops before opening the
+                // PDF temp file.
                 return false;
             }
             finally
