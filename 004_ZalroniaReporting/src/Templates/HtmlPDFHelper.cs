@@ -17,6 +17,8 @@ namespace Zalronia.Reporting.Templates
     {
         private const string HtmlToPdfExePath = "wkhtmltopdf.exe";
 
+        private static readonly object HeaderFooterFilesLock = new object();
+
         public enum TemplateType
         {
             Letter = 0,
@@ -70,8 +72,12 @@ namespace Zalronia.Reporting.Templates
             switches += "--page-size A4 ";
 
             
+            bool headerFooterLockTaken = false;
+            try
+            {
             if (!_data.DataInHeadAndFoot)
             {
+                System.Threading.Monitor.Enter(HeaderFooterFilesLock, ref headerFooterLockTaken);
                 try
                 {
                     string[] fileNames = System.IO.Directory.GetFiles(UrlbaseStr1, "*.html");
@@ -205,6 +211,14 @@ namespace Zalronia.Reporting.Templates
             }
 
             return null;
+            }
+            finally
+            {
+                if (headerFooterLockTaken)
+                {
+                    System.Threading.Monitor.Exit(HeaderFooterFilesLock);
+                }
+            }
         }
     }
 }
