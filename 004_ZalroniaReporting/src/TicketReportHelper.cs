@@ -585,7 +585,11 @@ namespace Zalronia.Reporting {
 				}
 			
 				//update the completion record once the async send has finished
-				MailHelper.DoAsyncEmailSentTask += MailHelper_EmailSkipTicketAsycComplete;
+				lock (pendingSkipEmailLock) {
+					if (pendingSkipEmailJobIds.Count == 0)
+						MailHelper.DoAsyncEmailSentTask += MailHelper_EmailSkipTicketAsycComplete;
+					pendingSkipEmailJobIds.Add(jobId);
+				}
 				
 				// The handler must be subscribed before SendMail so it is in place when the async
 				// send finishes.
@@ -593,12 +597,29 @@ namespace Zalronia.Reporting {
 			}
 		}
         
+        private static readonly object pendingSkipEmailLock = new object();
+        private static readonly List<long?> pendingSkipEmailJobIds = new List<long?>();
+
         /// <summary>
-        /// This runs once per subscription. It stamps the newest live waste-completion record for
-        /// the ticket with the time the e-mail was sent, and then unsubscribes itself.
+        /// This runs once per pending skip send. It stamps the newest live waste-completion record
+        /// for the ticket with the time the e-mail was sent, and unsubscribes itself when no skip
+        /// sends remain pending.
         /// </summary>
         private static void MailHelper_EmailSkipTicketAsycComplete(object sender, MailHelper.AsyncEmailSentEventArgs args)
         {
+            // The handler unsubscribes whether or not the send worked, once no skip sends remain
+            // pending, so the next skip send does not trigger it twice.
+            bool pending;
+            lock (pendingSkipEmailLock)
+            {
+                pending = pendingSkipEmailJobIds.Remove(args.JobId);
+                if (pending && pendingSkipEmailJobIds.Count == 0)
+                    MailHelper.DoAsyncEmailSentTask -= MailHelper_EmailSkipTicketAsycComplete;
+            }
+
+            if (!pending)
+                return;
+
             // A failed send leaves the completion record unchanged.
             if (args.Sent)
             {
@@ -615,9 +636,6 @@ namespace Zalronia.Reporting {
                 }
             }
             
-            // The handler unsubscribes whether or not the send worked, so the next skip send does
-            // not trigger it twice.
-            MailHelper.DoAsyncEmailSentTask -= MailHelper_EmailSkipTicketAsycComplete;
         }
 		
 		/// <summary>
