@@ -11,8 +11,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 {
     /// <summary>
     /// Lays out an A4 conveyance note at fixed coordinates in PDF points, with the origin at the
-    /// bottom left. Header, background and footer are drawn once, while each ticket is drawn over
-    /// the same page.
+    /// bottom left. Each ticket is drawn on its own page with its own header, background and
+    /// footer.
     /// </summary>
     public class PDFTicket10 : PDFBase
     {
@@ -23,12 +23,13 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         BaseColor _cellShadeColour = new BaseColor(220, 210, 255);
 
         /// <summary>
-        /// These statics are shared by every instance, and GeneratePDF overwrites Sender, so
-        /// concurrent generations interfere.
+        /// These statics are shared by every instance. Sender is held per thread, so a
+        /// generation on another thread does not replace it.
         /// </summary>
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
 
+        [ThreadStatic]
         public static CompanyInformation Sender;
         public static int CurrentRecord = 0;
 
@@ -89,10 +90,20 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             PdfContentByte cb = pdfWrite.DirectContent;
             ColumnText ct = new ColumnText(cb);
 
-            // Nothing starts a new page, so several tickets print over each other at the same
-            // positions.
+            // Every ticket after the first starts a new page, so tickets do not print over each
+            // other.
+            var firstTicket = true;
             foreach (var item in data)
             {
+                if (!firstTicket)
+                {
+                    AddFooter();
+                    PDFDocument.NewPage();
+                    AddHeader();
+                    AddBackground();
+                }
+                firstTicket = false;
+
                 ct = new ColumnText(cb);
                 ct.SetSimpleColumn(new iTextSharp.text.Phrase(item.TicketNo, TableDataFontLarger), 475, 730, 550, 780, 10, Element.ALIGN_LEFT);
                 ct.Go();
