@@ -22,6 +22,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// Static, so shared by all instances and all threads; set only by GeneratePDF.
         /// </summary>
         public static CompanyInformation Sender;
+        private CompanyInformation _sender;
         /// <summary>
         /// Static counter shared by all instances, not changed in this class.
         /// </summary>
@@ -69,12 +70,13 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
 
         /// <summary>
-        /// Stores sender in the static Sender before any page is built; every ticket in data uses
-        /// that one sender, and a later call on any instance replaces it.
+        /// Stores sender in the static Sender and in this instance before any page is built; every
+        /// ticket in data uses this instance's copy, and a later call on any instance replaces the static one.
         /// </summary>
         public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, String printInteration)
         {
             Sender = sender;
+            _sender = sender;
 
             //Open Stream - needs to be before iterator
             PDFDocument.Open();
@@ -115,14 +117,14 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             foreach (var item in data)
             {
                 // HEADER
-                Image gif = TransalateImageUrlToImage(Sender.ImgRollPrinterHeaderUrl);
+                Image gif = TransalateImageUrlToImage(_sender.ImgRollPrinterHeaderUrl);
                 PdfPTable headerTable = CreateTable(new Single[] { 100 }, 3, 0, "none");
                 headerTable.WidthPercentage = 100;
                 headerTable.SetWidths(new Single[] { 100f });
                 headerTable.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
                 headerTable.AddCell(gif);
                 String outletAddress = "Example Quarry Ltd, Example Sand Pit, Example Road, Exampleton, EX1 1AA" + "\n" + "01000 000000" + "\n" + "enquiries@quarry.example" + "\n" + "Company Registration No. 0000000" + "\n";
-                outletAddress += String.Format("Site Permits {0}\nRegistered Waste Carrier No. {1}", Sender.PermitNo, Sender.WasteCarrierNo);
+                outletAddress += String.Format("Site Permits {0}\nRegistered Waste Carrier No. {1}", _sender.PermitNo, _sender.WasteCarrierNo);
                 headerTable.AddCell(new Phrase(outletAddress, TableDataFontBold));
                 var headerOutletCode = (item.OutletCode ?? "").ToLower();
                 // OutletCode is compared in lower case, and a null code counts as empty, so only
@@ -323,7 +325,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 if (item.PrintCashValues)
                 {
                     PDFDocument.Add(AddKeyValue("CASH SALE INVOICE/RECEIPT", "", 70, 30, TableDataFontBold, f12));
-                    PDFDocument.Add(AddKeyValue("VAT Number " + Sender.VatNo, "", 70, 30, f12, f12));
+                    PDFDocument.Add(AddKeyValue("VAT Number " + _sender.VatNo, "", 70, 30, f12, f12));
                     // UnitPrice is formatted with the current thread culture's currency symbol,
                     // with two decimals; a null UnitOfSaleDesc leaves the label as "RATE PER ".
                     PDFDocument.Add(AddKeyValue("RATE PER " + (String.IsNullOrEmpty(item.UnitOfSaleDesc) ? "" : item.UnitOfSaleDesc.ToUpper()), String.Format("{0:C2}", item.UnitPrice), 50, 50, TableDataFontBold, f12));
@@ -409,7 +411,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     // The default alignment carries on to later cells, so centring is set just
                     // before the image and reset to left before the next label.
                     footerTable.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
-                    footerTable.AddCell(Image.GetInstance(item.DriverSignature, BaseColor.RED));
+                    footerTable.AddCell(Image.GetInstance(item.DriverSignature, BaseColor.WHITE));
                 }
 
                 if (item.OperatorSignature != null)
@@ -425,7 +427,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         footerTable.AddCell(new Phrase(item.WeighbridgeOperator.ToUpper(), TableDataFont));
                     }
                     footerTable.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
-                    footerTable.AddCell(Image.GetInstance(item.OperatorSignature, BaseColor.RED));
+                    footerTable.AddCell(Image.GetInstance(item.OperatorSignature, BaseColor.WHITE));
                 }
                 PDFDocument.Add(footerTable);
 
