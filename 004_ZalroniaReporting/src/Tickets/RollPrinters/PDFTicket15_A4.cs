@@ -19,10 +19,11 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket15_A4 : PDFBase
     {
         /// <summary>
-        /// Sender is static, so every instance shares it. GeneratePDF assigns it before
-        /// GenerateReportData reads it, and two documents built at once on different threads would
-        /// overwrite each other's sender.
+        /// Sender is static and held per thread, so instances on one thread share it. GeneratePDF
+        /// assigns it before GenerateReportData reads it, and documents built at once on different
+        /// threads each keep their own sender.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
         public static Int32 CurrentRecord = 0;
         public static Boolean ShowHeader = true;
@@ -429,7 +430,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     // DefaultCell alignment applies only to cells added after it is set. The
                     // signature image is therefore centred while the labels stay left-aligned.
                     signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                    signatureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
+                    signatureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                 }
 
                 if (ticket.OperatorSignature != null)
@@ -445,7 +446,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     }
                     
                     signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                    signatureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.OperatorSignature, BaseColor.RED));
+                    signatureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.OperatorSignature, BaseColor.WHITE));
                 }
 
                 PDFDocument.Add(signatureTable);
