@@ -20,6 +20,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// </summary>
         public static CompanyInformation Sender;
 
+        private CompanyInformation _sender;
+
         /// <summary>
         /// Shows if we are rendering ticket
         /// </summary>
@@ -92,9 +94,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// <returns>It retuns a memory stream with byte array of the built PDF</returns>
         public MemoryStream GeneratePDF(List<RollPrinterHelper.PdfTicket> data, CompanyInformation sender, string printInteration, bool showImages)
         {
-            // The sender is static, so it is shared by every instance; the header reads it for
-            // each ticket, and a second generation on another instance replaces it.
+            // The static sender is still set for other readers, but this instance keeps its own
+            // copy, which the header reads for each ticket.
             Sender = sender;
+            _sender = sender;
             PageFormatType = FormatType.Email;
             PDFDocument.Open();
             this.GenerateReportData(data, showImages);
@@ -133,7 +136,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             
             // The header logo is loaded once per document and the same image is reused in every
             // ticket header.
-            hi = TransalateImageUrlToImage(Sender.ImgRollPrinterHeaderUrl);
+            hi = TransalateImageUrlToImage(_sender.ImgRollPrinterHeaderUrl);
             canvas = pdfWrite.DirectContent;
        
             bool isfirstpage = false;
@@ -337,9 +340,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 // three cells.
                 if (ticket.DriverSignature != null)
                 {
-                    // The signature is loaded from its raw data with red as the transparency
-                    // colour, as Image.GetInstance(Image, BaseColor) treats it.
-                    Image driverSignatureImage = Image.GetInstance(ticket.DriverSignature, BaseColor.RED);
+                    // Transparent pixels of the signature take white, the colour of the page, so
+                    // the signature prints on a clear background.
+                    Image driverSignatureImage = Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE);
                     leftTable6Inner1.AddCell(driverSignatureImage);
                 }
                 else
@@ -366,7 +369,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                 if (ticket.OperatorSignature != null)
                 {
-                    Image operatorSignatureImage = Image.GetInstance(ticket.OperatorSignature, BaseColor.RED);
+                    Image operatorSignatureImage = Image.GetInstance(ticket.OperatorSignature, BaseColor.WHITE);
                     rightTable6Inner1.AddCell(operatorSignatureImage);
                 }
                 else
@@ -463,9 +466,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             header.AddCell(new Phrase("Customer Copy", ui));
 
             header.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-            header.AddCell(new Phrase(Sender.Name + ", " + Sender.Address1 + ", " + Sender.Address2 + ", " + Sender.Postcode, TableContentFontLarger));
-            header.AddCell(new Phrase("Tel: " + Sender.Phone + " Fax: " + Sender.Fax + " Email: " + Sender.Email, TableContentFontLarger));
-            header.AddCell(new Phrase("Company No.: 01234567, VAT Reg No.:" + Sender.VatNo, TableContentFontLarger));
+            header.AddCell(new Phrase(_sender.Name + ", " + _sender.Address1 + ", " + _sender.Address2 + ", " + _sender.Postcode, TableContentFontLarger));
+            header.AddCell(new Phrase("Tel: " + _sender.Phone + " Fax: " + _sender.Fax + " Email: " + _sender.Email, TableContentFontLarger));
+            header.AddCell(new Phrase("Company No.: 01234567, VAT Reg No.:" + _sender.VatNo, TableContentFontLarger));
             header.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             header.AddCell(string.Empty);
 
