@@ -16,6 +16,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket26_2 : PDFBase
     {
         public static CompanyInformation Sender;
+        CompanyInformation _sender;
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
         public static int CurrentRecord;
@@ -43,11 +44,12 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
         /// <summary>
         /// Sender is static, so each call replaces the company used by every instance. AddHeader
-        /// reads it, so it must be assigned before GenerateReportData runs.
+        /// reads this instance's copy, which is assigned here before GenerateReportData runs.
         /// </summary>
         public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
         {
             Sender = sender;
+            _sender = sender;
             PageFormatType = FormatType.Email;
 
             // The document must be open before anything is drawn on DirectContent. SetupPrint runs
@@ -76,12 +78,12 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
 
         /// <summary>
-        /// The header and labels are drawn once per page. Every record is drawn at the same fixed
-        /// coordinates. An empty list gives a page with only the header, labels and footer.
+        /// The header and labels are drawn once per page. Each record gets its own page, drawn at
+        /// the same fixed coordinates. An empty list gives a page with only the header, labels and footer.
         /// </summary>
         void GenerateReportData(List<PdfTicket> data)
         {
-            hi = TransalateImageUrlToImage(Sender.ImgRollPrinterHeaderUrl);
+            hi = TransalateImageUrlToImage(_sender.ImgRollPrinterHeaderUrl);
             canvas = pdfWrite.DirectContent;
 
             AddHeader();
@@ -92,8 +94,17 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             // The arguments are the lower-left x and y, the upper-right x and y, the leading and
             // the alignment.
             ColumnText ct = new ColumnText(canvas);
+            bool firstRecord = true;
             foreach (var d in data)
             {
+                if (!firstRecord)
+                {
+                    AddFooter();
+                    PDFDocument.NewPage();
+                    AddHeader();
+                    AddBackground();
+                }
+                firstRecord = false;
 
 
                 ct.SetSimpleColumn(new Phrase(d.TicketNo, TableDataFontLarger), 460, 810, 580, 820, 10, Element.ALIGN_LEFT);
@@ -286,7 +297,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     // ScaleToFit keeps the aspect ratio inside a 160 by 100 box. The same Image
                     // object is added twice. AddImage uses the absolute position set just before
                     // each call, so the position must be set before each AddImage.
-                    iTextSharp.text.Image opSig = iTextSharp.text.Image.GetInstance(d.OperatorSignature, BaseColor.RED);
+                    iTextSharp.text.Image opSig = iTextSharp.text.Image.GetInstance(d.OperatorSignature, BaseColor.WHITE);
                     opSig.ScaleToFit(160, 100);
                     opSig.SetAbsolutePosition(50, 450);
                     canvas.AddImage(opSig);
@@ -295,7 +306,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 }
                 if (d.DriverSignature != null)
                 {
-                    iTextSharp.text.Image drSig = iTextSharp.text.Image.GetInstance(d.DriverSignature, BaseColor.RED);
+                    iTextSharp.text.Image drSig = iTextSharp.text.Image.GetInstance(d.DriverSignature, BaseColor.WHITE);
                     drSig.ScaleToFit(160, 100);
                     drSig.SetAbsolutePosition(400, 450);
                     canvas.AddImage(drSig);
@@ -312,6 +323,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// </summary>
         protected void AddHeader()
         {
+            var Sender = _sender;
             if (hi != null)
             {
                 // Position is set before scaling. ScaleToFit changes only the size, so the
@@ -388,7 +400,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
 
         /// <summary>
-        /// Drawn once after all records, at fixed positions in both halves of the page.
+        /// Drawn once per page after that page's record, at fixed positions in both halves of the page.
         /// </summary>
         protected void AddFooter()
         {
