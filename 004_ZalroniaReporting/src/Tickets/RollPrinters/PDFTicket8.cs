@@ -24,9 +24,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         private PdfWriter pdfWrite;
 
         /// <summary>
-        /// Static and overwritten by every GeneratePDF call, so concurrent generations share the
-        /// last sender assigned.
+        /// Static per thread and overwritten by every GeneratePDF call, so each generation uses
+        /// the sender assigned on its own thread.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         BaseColor textColor = BaseColor.BLACK;
@@ -275,9 +276,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         // Alignment switches to centred for the image and is reset to left before
                         // the next label row.
                         signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        // Signature bytes are decoded as an image, with red passed as the
-                        // transparency colour.
-                        signatureTable.AddCell(Image.GetInstance(item.DriverSignature, BaseColor.RED));
+                        // Signature bytes are decoded as an image, with white, the colour of the
+                        // page, passed as the transparency colour.
+                        signatureTable.AddCell(Image.GetInstance(item.DriverSignature, BaseColor.WHITE));
                     }
 
                     signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
@@ -288,7 +289,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                         signatureTable.AddCell(new Phrase("Operator's Signature", headerFont));
                         signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        signatureTable.AddCell(Image.GetInstance(item.OperatorSignature, BaseColor.RED));
+                        signatureTable.AddCell(Image.GetInstance(item.OperatorSignature, BaseColor.WHITE));
                     }
 
                     PDFDocument.Add(signatureTable);
