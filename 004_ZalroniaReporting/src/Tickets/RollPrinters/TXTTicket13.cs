@@ -128,8 +128,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                 dal[addressLine] = ticket.DeliveryAddressLine2 != "" ? ticket.DeliveryAddressLine2 : " ";
                 addressLine++;
-                var deladdLine3 = ticket.DeliveryAddressLine3 != "" ? ticket.DeliveryAddressLine3 : " ";
-                var DeliveryAddressLineAndPostCode = ticket.DeliveryAddressPostcode != "" ? ticket.DeliveryAddressPostcode : " ";
+                var deladdLine3 = !string.IsNullOrEmpty(ticket.DeliveryAddressLine3) ? ticket.DeliveryAddressLine3 : " ";
+                var DeliveryAddressLineAndPostCode = !string.IsNullOrEmpty(ticket.DeliveryAddressPostcode) ? ticket.DeliveryAddressPostcode : " ";
                 // When line 3 is blank only the trimmed postcode prints; otherwise line 3 and
                 // postcode share the slot, e.g. "Mill Lane" and "AB1 2CD" give "Mill Lane AB1
                 // 2CD".
