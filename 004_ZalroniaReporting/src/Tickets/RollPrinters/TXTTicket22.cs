@@ -309,7 +309,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                             ret.Append(@"
 ");
                             ret.Append(new String(' ', 3));
-                            ret.Append(PadField(desc[1], 40, 'L'));
+                            string descRest = ticketItem.ProductDescription.Replace("\n", " ");
+                            descRest = descRest.Substring(descRest.IndexOf(desc[0] ?? "", StringComparison.Ordinal) + (desc[0] ?? "").Length).Trim();
+                            ret.Append(PadField(descRest, 40, 'L'));
                             ln += 2;
                         }
                         else
