@@ -258,7 +258,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     input.Append(new string(' ', 10));
                 }
                 input.Append(new string(' ', 1));
-                input.Append(this.PadField(paymentType, 20));
+                input.Append(this.PadField(paymentType, 30));
                 input.Append("\r\n");
 
                 input.Append("\r\n");
