@@ -15,10 +15,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     public class PDFVehicleScheduleTicketsReport2 : PDFBase
     {
         /// <summary>
-        /// Static and shared across instances, so the last constructed report's writer is the one
-        /// left in this field.
+        /// The writer bound to this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
@@ -42,6 +41,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         public MemoryStream GeneratePDF(string reportTitle, List<ScheduleDetails> data)
         {
             PDFDocument.Open();
+
+            if (data.Count == 0)
+            {
+                PDFDocument.Add(new Phrase(" "));
+            }
 
             GenerateReportData(data);
 
