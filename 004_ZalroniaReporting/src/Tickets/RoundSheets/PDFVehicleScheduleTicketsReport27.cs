@@ -16,10 +16,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         #region Variables
 
         /// <summary>
-        /// Static, so every instance shares one writer: constructing a second report replaces the
-        /// writer the first instance's document was bound to.
+        /// The writer bound to this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         #endregion
 
@@ -43,6 +42,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         public MemoryStream GeneratePDF(string reportTitle, List<VehicleScheduleHelper.ScheduleDetails> data)
         {
             PDFDocument.Open();
+            pdfWrite.PageEmpty = false;
             GenerateReportData(data);
             PDFDocument.Close();
 
