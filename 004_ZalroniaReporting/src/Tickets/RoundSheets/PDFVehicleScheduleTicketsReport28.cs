@@ -31,7 +31,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             // rewound.
             pdfWrite.CloseStream = CloseStream;
         }
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
        
         public Dictionary<int, string> ReportDataHeaders { get; set; }
@@ -53,6 +53,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             PDFDocument.Open();
             //generate report data
             GenerateReportData(data, user);
+            if (data.Count == 0)
+            {
+                PDFDocument.Add(new Phrase(" "));
+            }
             PDFDocument.Close();  
             // When CloseStream is true the writer has already closed the MemoryStream inside
             // PDFDocument.Close(), and setting Position on a closed MemoryStream throws
@@ -229,7 +233,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     tb42.AddCell(new Phrase(ji.DeliveryAddressLine2.Length > 55 ? ji.DeliveryAddressLine2.Substring(0, 54) : ji.DeliveryAddressLine2, FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     tb42.AddCell(new Phrase("The holder of an environmental permit?", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     tb42.AddCell(tb3);
-                    tb42.AddCell(new Phrase(ji.DeliveryAddressLine3.Length > 55 ? ji.DeliveryAddressLine3.Substring(0, 54) : ji.DeliveryAddressTown, FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    tb42.AddCell(new Phrase(ji.DeliveryAddressLine3.Length > 55 ? ji.DeliveryAddressLine3.Substring(0, 54) : ji.DeliveryAddressLine3, FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     tb42.AddCell(new Phrase("Registered waste exemption?", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     tb42.AddCell(tb3);
 
