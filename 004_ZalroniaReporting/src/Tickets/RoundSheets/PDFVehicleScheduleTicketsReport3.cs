@@ -16,10 +16,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     public class PDFVehicleScheduleTicketsReport3 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer field and the last constructed report
-        /// overwrites it; the instance's own document and stream still hold their writer.
+        /// The writer bound to this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
@@ -50,6 +49,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             PDFDocument.Open();
 
             GenerateReportData(data);
+            if (data != null && data.Count == 0)
+            {
+                PDFDocument.Add(new Phrase(" "));
+            }
 
             //Close reportDocument and writer object before returning the memorystream
             PDFDocument.Close();
