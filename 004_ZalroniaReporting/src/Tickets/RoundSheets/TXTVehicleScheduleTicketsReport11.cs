@@ -99,9 +99,8 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                 Ticket.Append("\r\n");
 
                 Ticket.Append(new string(' ', 9));
-                // The argument is already a string, so the format pattern has no effect. The date
-                // prints as the result of Date.ToString().
-                Ticket.Append(PadField(string.Format("{0: dd-MM-yyyy}",j.Date.ToString()), 20, 'L'));
+                // The date prints as day-month-year.
+                Ticket.Append(PadField(string.Format("{0:dd-MM-yyyy}",j.DateIn), 20, 'L'));
                 Ticket.Append("\r\n\r\n");
 
                 // Only five sources fill this array, so slot 5 is always null and prints as a
@@ -345,7 +344,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             string[] lines = new string[maxLines];
             if (string.IsNullOrEmpty(field)) return lines;
             if (field.StartsWith(", ")) field = field.Substring(2);
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
             while (field.Length > 0 && lineCount < maxLines)
             {
                 string line = field.Substring(0, field.Length > maxLength ? maxLength : field.Length);
