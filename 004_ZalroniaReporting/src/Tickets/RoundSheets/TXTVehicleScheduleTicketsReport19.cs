@@ -125,12 +125,13 @@ namespace Zalronia.Reporting.Tickets.RoundSheets {
 
                 // Notes are cut at 49 characters without regard to words, and each part is padded
                 // or cut to 50. Anything beyond 99 characters is never printed. Notes must be
-                // non-null here.
-                if (item.Notes.Length > 49) {
-                    notesLine1 = item.Notes.Substring(0, 49);
-                    notesLine2 = item.Notes.Substring(49);
+                // non-null here. Line breaks become spaces so they add no rows.
+                string notes = item.Notes.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ");
+                if (notes.Length > 49) {
+                    notesLine1 = notes.Substring(0, 49);
+                    notesLine2 = notes.Substring(49);
                 } else {
-                    notesLine1 = item.Notes;
+                    notesLine1 = notes;
                 }
                 result.Append(PadField(notesLine1, 50));
                 result.Append("\r\n");
@@ -153,16 +154,16 @@ namespace Zalronia.Reporting.Tickets.RoundSheets {
                 result.Append("\r\n");
                 result.Append(new string(' ', 60));
                 // F2 prints the amount with two decimals and no currency symbol. PadField cuts the
-                // whole label and amount to 10 characters.
-                result.Append(PadField("Net " + String.Format("{0:F2}", item.PaymentNet), 10));
+                // whole label and amount to 20 characters.
+                result.Append(PadField("Net " + String.Format("{0:F2}", item.PaymentNet), 20));
 
                 result.Append("\r\n");
                 result.Append(new string(' ', 60));
-                result.Append(PadField("VAT " + String.Format("{0:F2}", item.PaymentVat), 10));
+                result.Append(PadField("VAT " + String.Format("{0:F2}", item.PaymentVat), 20));
 
                 result.Append("\r\n");
                 result.Append(new string(' ', 60));
-                result.Append(PadField("Total " + String.Format("{0:F2}", item.PaymentGross), 10));
+                result.Append(PadField("Total " + String.Format("{0:F2}", item.PaymentGross), 20));
 
                 result.Append("\r\n");
                 result.Append(new string(' ', 60));
