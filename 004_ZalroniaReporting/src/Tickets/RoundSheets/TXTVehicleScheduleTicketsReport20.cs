@@ -96,9 +96,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                 builder.Append(new string(' ', 5));
                 builder.Append(PadField(ticket.EwcCode, 10, 'L'));
                 builder.Append(new string(' ', 7));
-                builder.Append(PadField(ticket.Area + "test", 10, 'L'));
+                builder.Append(PadField(ticket.Area, 10, 'L'));
                 builder.Append(new string(' ', 7));
-                builder.Append(PadField(ticket.Driver + "test", 15, 'L'));
+                builder.Append(PadField(ticket.Driver, 15, 'L'));
                 builder.Append(new string(' ', 3));
                 builder.Append(PadField(ticket.Vehicle, 9, 'L'));
                 builder.Append(new string(' ', 8));
@@ -197,7 +197,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             if (field != null)
             {
                 if (field.StartsWith(", ")) field = field.Substring(2);
-                field = field.Replace("\n", " ").Trim();                
+                field = field.Replace("\r\n", " ").Replace("\n", " ").Replace("\r", " ").Trim();                
 
                 while (field.Length > 0 && count < maxLines)
                 {
