@@ -350,7 +350,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             if (field.StartsWith(", ")) field = field.Substring(2);
             // Newlines become spaces so a note never adds rows and shifts the rest of the fixed
             // layout.
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
             while (field.Length > 0 && lineCount < maxLines)
             {
                 string line = field.Substring(0, field.Length > maxLength ? maxLength : field.Length);
