@@ -245,8 +245,8 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                 // 20
                 ticket.Append(new string(' ', 45));
                 // Spaces are removed from the EWC code so that it fits in the 32-character cell.
-                // For example, "17 09 04" becomes "170904". If EwcCode is null, this call throws.
-                ticket.Append(PadField(job.ProductDescription + " (EWC " + job.EwcCode.Replace(" ", "") +")", 32));
+                // For example, "17 09 04" becomes "170904". A null EwcCode is treated as empty.
+                ticket.Append(PadField(job.ProductDescription + " (EWC " + (job.EwcCode ?? "").Replace(" ", "") +")", 32));
                 ticket.Append("\r\n");
                 
                 // 21
@@ -285,9 +285,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                 // 26
                 ticket.Append("\r\n\r\n\r\n");
                 ticket.Append(new string(' ', 2));
-                // Notes print on one row and are cut at 80 characters. Any line breaks in the
-                // notes are kept, so they would break the textarea layout below.
-                ticket.Append(PadField(job.Notes, 80));
+                // Notes print on one row and are cut at 80 characters. Line breaks in the notes
+                // become spaces, so they do not break the textarea layout below.
+                ticket.Append(PadField(job.Notes?.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " "), 80));
                 ticket.Append("\r\n");
 
                 // 27
