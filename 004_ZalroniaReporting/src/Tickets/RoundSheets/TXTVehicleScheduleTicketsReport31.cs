@@ -218,16 +218,15 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     (!string.IsNullOrEmpty(job.TippOutletCode) ? job.TippOutletCode.ToUpper() == "SVOL" : false))
                 {
                     // The first product supplies the mix details on rows 26 and 29. If Products is
-                    // empty, product is null and those rows throw.
-                    var product = job.Products.FirstOrDefault();
+                    // empty, product is null and those fields print blank.
+                    var product = job.Products?.FirstOrDefault();
 
                     // 11
                     ticket.Append(new string(' ', 70));
                     // A description of up to 27 characters takes one row. A longer one wraps onto
                     // two rows at 27 characters each. Any text past those two rows is dropped.
-                    // ProductDescription must not be null, because .Length is read before the ??
-                    // fallback.
-                    if (job.ProductDescription.Length <= 27)
+                    // A null ProductDescription is treated as empty.
+                    if ((job.ProductDescription ?? "").Length <= 27)
                     {
                         ticket.Append(PadField(job.ProductDescription ?? "", 27));
                         ticket.Append("\r\n");
@@ -306,15 +305,15 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                     // 26
                     ticket.Append(new string(' ', 3));
-                    ticket.Append(PadField(product.Code, 10));
+                    ticket.Append(PadField(product?.Code, 10));
                     ticket.Append(new string(' ', 5));
-                    ticket.Append(PadField(product.RMCAggregateSize, 10));
+                    ticket.Append(PadField(product?.RMCAggregateSize, 10));
                     ticket.Append(new string(' ', 6));
-                    ticket.Append(PadField(product.RMCCementType, 5));
+                    ticket.Append(PadField(product?.RMCCementType, 5));
                     ticket.Append(new string(' ', 6));
-                    ticket.Append(PadField(product.RMCMixDescription, 5));
+                    ticket.Append(PadField(product?.RMCMixDescription, 5));
                     ticket.Append(new string(' ', 5));
-                    ticket.Append(PadField(product.RMCClassCode, 10));
+                    ticket.Append(PadField(product?.RMCClassCode, 10));
                     ticket.Append("\r\n");
 
                     // 27
@@ -325,11 +324,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     
                     // 29
                     ticket.Append(new string(' ', 3));
-                    ticket.Append(PadField(product.RMCMinCementContent, 10));
+                    ticket.Append(PadField(product?.RMCMinCementContent, 10));
                     ticket.Append(new string(' ', 10));
                     ticket.Append(PadField("", 10));
                     ticket.Append(new string(' ', 10));
-                    ticket.Append(PadField(product.RMCBatchCode, 10));
+                    ticket.Append(PadField(product?.RMCBatchCode, 10));
                     ticket.Append(new string(' ', 35));
                     ticket.Append(PadField(job.Qty.ToString(), 7));
                     ticket.Append("\r\n");
@@ -387,12 +386,12 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     string desc = "";
                     // Regular jobs show the product description with the first product's EWC code.
                     // Other job types show the waste type with the job's own EWC code.
-                    // FirstOrDefault is assumed to return an item when Products is not null.
+                    // An empty Products list adds no EWC code.
                     if (job.JobType == OperationJobType.Regular)
                     {
                         desc = job.ProductDescription +
                                           (job.Products != null &&
-                                           !string.IsNullOrEmpty(job.Products.FirstOrDefault().EWCCode)
+                                           !string.IsNullOrEmpty(job.Products.FirstOrDefault()?.EWCCode)
                                               ? " - " + job.Products.FirstOrDefault().EWCCode : "");
                     }
                     else
@@ -442,7 +441,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                         // Short text is followed by two breaks, and wrapped text takes two rows
                         // with one break each. Both cases use the same two lines, so the delivery
                         // rows below stay in place.
-                        if (job.VehicleType.Length <= 27)
+                        if ((job.VehicleType ?? "").Length <= 27)
                         {
                             ticket.Append(PadField(job.VehicleType, 27));
                             ticket.Append("\r\n\r\n");
@@ -459,7 +458,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     }
                     else
                     {
-                        if (job.ProductDescription.Length <= 27)
+                        if ((job.ProductDescription ?? "").Length <= 27)
                         {
                             ticket.Append(PadField(job.ProductDescription, 27));
                             ticket.Append("\r\n\r\n");
@@ -521,7 +520,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                         // the middle and last chunks are cut to 70 by PadField, so text past 210
                         // characters never prints. Exactly 140 characters gives an empty third
                         // row.
-                        string text = job.Notes.Replace("\n", " ");
+                        string text = job.Notes.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ");
                         var quotient = Convert.ToInt32(text.Length / 70);
                         switch (quotient)
                         {
