@@ -247,6 +247,8 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             if (field.StartsWith(", "))
                 field = field.Substring(2);
 
+            field = field.Replace("\r\n", " ").Replace('\r', ' ').Replace('\n', ' ');
+
             field = field.Trim();
 
             while (field.Length > 0 && count < maxLines)
