@@ -213,9 +213,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                 bodySb.Append(Environment.NewLine);
 
-                // EwcCode is trimmed before padding, so a null EwcCode throws here, unlike the
+                // EwcCode is trimmed before padding; a null EwcCode prints as spaces, like the
                 // other fields.
-                bodySb.Append(PadField(job.EwcCode.Trim(), 73, 'R'));
+                bodySb.Append(PadField((job.EwcCode ?? "").Trim(), 73, 'R'));
                 bodySb.Append(Environment.NewLine);
 
                 // Payment marks are split over two rows: cash and cheque go on their own row, and
@@ -343,7 +343,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             // always builds a non null string.
             if (field.StartsWith(", "))
                 field = field.Substring(2);
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
             while (field.Length > 0 && count < maxLines)
             {
                 string newString = field.Substring(0, (field.Length > maxLength ? maxLength : field.Length));
