@@ -134,9 +134,7 @@ namespace Zalronia.Reporting.Finance.Payment
                         // below sum across all items. If the list is empty, the item is null and
                         // product and job date are left blank.
                         PaymentHelper.ItemDetail i = r.ItemDetails.FirstOrDefault();
-                        // The format "hh" is a 12-hour clock with no AM/PM marker, so 14:05 prints
-                        // as 02:05.
-                        string paymentDate = Convert.ToDateTime(r.DateCalender).ToString("dd/MM/yyyy hh:mm:ss");
+                        string paymentDate = Convert.ToDateTime(r.DateCalender).ToString("dd/MM/yyyy HH:mm:ss");
 
                         this.AddDataRow(itemTable, "Date/Time :", paymentDate, true);
                         this.AddDataRow(itemTable, "Site/Company Name :", r.DeliveryAddressName, false);
