@@ -13,10 +13,10 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     public class PDFMaterialTicket25 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer; constructing a second ticket replaces it.
-        /// itsEvents passes the writer it is handed to RenderHeader.
+        /// Each instance has its own writer; itsEvents passes the writer it is handed to
+        /// RenderHeader.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         CompanyInformation Sender;
         private Image imgLogo;
         BaseColor textColor = BaseColor.BLACK;
