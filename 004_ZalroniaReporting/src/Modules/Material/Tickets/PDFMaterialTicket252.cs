@@ -14,7 +14,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 
     public class PDFMaterialTicket252 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private CompanyInformation Sender;
 
         /// <summary>
@@ -53,8 +53,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             // Tables take this width less the left and right padding.
             PDFDocument = new iTextSharp.text.Document(PageSize.GetRectangle("160"+ " " + heightOfTicket), paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new System.IO.MemoryStream();
-            // The writer is held in a static field, so it is shared across instances; a second
-            // ticket built before the first one's GeneratePDF ends will replace it.
+            // The writer is held in an instance field, so each ticket keeps its own writer.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
             CloseStream = closeWriterOpen;
@@ -96,8 +95,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 
         private void GenerateReportData(List<MaterialJobHelper.MaterialJobDetails> data)
         {
-            // Any exception ends rendering and is passed on to the caller. A null Sender, TicketNo
-            // field or Vehicle ends the output here.
+            // Any exception ends rendering and is passed on to the caller. A null Sender or
+            // TicketNo field ends the output here.
             try
             {
 
@@ -164,31 +163,29 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     var sectionB = CreateTable(new float[] { 40f, 60f }, 4, 0, "none");
                     sectionB.SetWidths(new float[] { 40f, 60f });
                     sectionB.AddCell(new Phrase("EWC Code: ", headerFont));
-                    // In a two-column table each label takes one cell and each item the next, so
-                    // rows stay aligned only when there is exactly one item. With two items, the
-                    // second code moves to the next row's label column and every later row shifts
-                    // by one cell. With no items, the next label lands in the value column.
+                    // In a two-column table each label takes one cell and the values for all
+                    // items share the next cell, one per line, so rows stay aligned for any
+                    // number of items.
+                    var ewcCodes = new List<string>();
+                    var ewcDescriptions = new List<string>();
+                    var quantities = new List<string>();
+                    var containers = new List<string>();
                     foreach (var i in j.JobItems)
                     {
-                        sectionB.AddCell(new Phrase(i.EwcCode, ticketContentFont));
-                    }
-                    sectionB.AddCell(new Phrase("Waste Description: ", headerFont));
-                    foreach (var i in j.JobItems)
-                    {
-                        sectionB.AddCell(new Phrase(i.EwcDescription, ticketContentFont));
-                    }
-                    sectionB.AddCell(new Phrase("Waste Quantity: ", headerFont));
-                    foreach (var i in j.JobItems)
-                    {
+                        ewcCodes.Add(i.EwcCode);
+                        ewcDescriptions.Add(i.EwcDescription);
                         // Qty is joined directly, so it prints with its default string form, e.g.
                         // 3 items of "Skip 8yd" gives "3 x Skip 8yd".
-                        sectionB.AddCell(new Phrase(i.Qty + " x " + i.Product, ticketContentFont));
+                        quantities.Add(i.Qty + " x " + i.Product);
+                        containers.Add(i.Container);
                     }
+                    sectionB.AddCell(new Phrase(String.Join("\n", ewcCodes.ToArray()), ticketContentFont));
+                    sectionB.AddCell(new Phrase("Waste Description: ", headerFont));
+                    sectionB.AddCell(new Phrase(String.Join("\n", ewcDescriptions.ToArray()), ticketContentFont));
+                    sectionB.AddCell(new Phrase("Waste Quantity: ", headerFont));
+                    sectionB.AddCell(new Phrase(String.Join("\n", quantities.ToArray()), ticketContentFont));
                     sectionB.AddCell(new Phrase("Container Type: ", headerFont));
-                    foreach (var i in j.JobItems)
-                    {
-                        sectionB.AddCell(new Phrase(i.Container, ticketContentFont));
-                    }
+                    sectionB.AddCell(new Phrase(String.Join("\n", containers.ToArray()), ticketContentFont));
                     sectionB.AddCell(new Phrase("Notes: ", headerFont));
                     sectionB.AddCell(new Phrase(j.Notes, ticketContentFont));
                     PDFDocument.Add(sectionB);
@@ -273,9 +270,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     // the server's current culture.
                     footer.AddCell(new Phrase(String.Format("Printed on: {0} at {1}", DateTime.Now.ToShortDateString(),
                         DateTime.Now.ToShortTimeString()), ticketContentFont));
-                    // Vehicle.ToString() throws on a null Vehicle, and the surrounding catch then
-                    // passes the error on to the caller.
-                    footer.AddCell(new Phrase(String.Format("by: {0} ({1})", j.CreatedBy, j.Vehicle.ToString()), ticketContentFont));
+                    // A null Vehicle prints as empty brackets.
+                    footer.AddCell(new Phrase(String.Format("by: {0} ({1})", j.CreatedBy, j.Vehicle), ticketContentFont));
                     footer.AddCell(new Phrase(String.Format("Zalronia Live {0}", GetVersion()), ticketContentFont));
                     footer.AddCell(new Phrase(CopyRightText, ticketContentFont));
                     PDFDocument.Add(footer);
