@@ -73,6 +73,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                 // Loop through the tickets
                 foreach (var t in data)
                 {
+                    PDFDocument.NewPage();
 
                     if (companyLogo != null)
                     {
