@@ -18,7 +18,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         private BaseColor textColor = BaseColor.BLACK;
         private FenbeNia.CompanyInformation Sender;
         private iTextSharp.text.Image hi;
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
 
  
@@ -32,8 +32,6 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 
             PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
-            // pdfWrite is static, so creating a second instance replaces the writer held by every
-            // instance.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
 
 
@@ -65,13 +63,14 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 
         /// <summary>
         /// Produces one page per job in data and returns the stream holding the PDF. With an empty
-        /// list the document is opened and closed with nothing added.
+        /// list the document holds a single blank page.
         /// </summary>
         public MemoryStream GeneratePDF(string reportTitle, List<MaterialJobDetails> data)
         {
             ReportTitle = reportTitle;
             PDFDocument.Open();
             GenerateReportData(data);
+            pdfWrite.PageEmpty = false;
             PDFDocument.Close();
             if (!CloseStream)
             {
@@ -166,9 +165,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     AddressTable.SetWidths(new float[] { 50f, 50f });
                     AddressTable.AddCell(new Phrase("Account Address:", font2));
                     AddressTable.AddCell(new Phrase("Delivery Address:", font2));
-                    // The format has five placeholders but seven arguments, so AccountAddressLine4
-                    // and the postcode are never printed.
-                    AddressTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}",
+                    // One placeholder per argument, so every address line and the postcode print.
+                    AddressTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                         item.AccountNo,
                         item.AccountName,
                         item.AccountAddressLine1,
@@ -177,9 +175,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                         item.AccountAddressLine4,
                         item.AccountAddressPostcode), font));
 
-                    // Six placeholders for seven arguments, so the delivery postcode is never
-                    // printed.
-                    AddressTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
+                    // One placeholder per argument, so the delivery postcode prints too.
+                    AddressTable.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
                        item.DelliveryAddressNo,
                         item.DeliveryAddressName,
                         item.DeliveryAddressLine1,
