@@ -95,6 +95,8 @@ namespace Zalronia.Reporting.Modules
 
             foreach (var ticket in data)
             {
+                // Each ticket starts on its own page.
+                PDFDocument.NewPage();
 
                 #region Logo
                 // The logo is placed on the direct canvas at fixed page coordinates (280, 740),
