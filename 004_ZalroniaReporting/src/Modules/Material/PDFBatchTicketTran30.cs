@@ -16,10 +16,9 @@ namespace Zalronia.Reporting.Modules.Material
     public class PDFBatchTicketTran30 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer; building a second ticket replaces the
-        /// writer the first one holds.
+        /// The writer of this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         iTextSharp.text.BaseColor textColor = BaseColor.BLACK;
         private CompanyInformation Sender = null;
         Font headerFont = FontFactory.GetFont("Helvetica", 7, Font.BOLD, BaseColor.BLACK);
