@@ -18,10 +18,10 @@ namespace Zalronia.Reporting.Modules.Material
     public class PDFDispatchOverview11 : PDFBase
     {
         /// <summary>
-        /// The writer is static; another instance created while one is still rendering would
-        /// replace it. The nested event class draws with the writer it is handed.
+        /// The writer of this instance's document. The nested event class draws with the writer
+        /// it is handed.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         private BaseColor textColor = BaseColor.BLACK;
 
