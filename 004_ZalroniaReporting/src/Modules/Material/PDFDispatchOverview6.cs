@@ -13,7 +13,7 @@ namespace Zalronia.Reporting.Modules.Material
     {
         //Paramets passed through from the reporting form
 
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
 
