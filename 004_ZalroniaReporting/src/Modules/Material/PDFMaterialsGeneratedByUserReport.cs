@@ -17,9 +17,9 @@ namespace Zalronia.Reporting.Modules.Material
     {
 
         /// <summary>
-        /// Shared static writer, so a newer instance replaces it for all of them.
+        /// The writer of this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         iTextSharp.text.BaseColor textColor = BaseColor.BLACK;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
