@@ -16,10 +16,10 @@ namespace Zalronia.Reporting.Modules.Material
     {
 
         /// <summary>
-        /// Static and shared, so it holds whichever writer was created most recently, not
-        /// necessarily this instance's. The page events use the writer they are handed.
+        /// The writer of this instance's document. The page events use the writer they are
+        /// handed.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
 
