@@ -35,7 +35,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         }
         #endregion
 
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
 
         #region Constructor
@@ -44,7 +44,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
         {
             this.PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             this.DocumentMemoryStream = new MemoryStream();
-            // The writer is kept in a static field; the nested event class draws the header with
+            // The writer is kept in an instance field; the nested event class draws the header with
             // the writer it is handed. The page event is attached before the document is opened,
             // so the first page fires OnStartPage too.
             pdfWrite = PdfWriter.GetInstance(this.PDFDocument, this.DocumentMemoryStream);
