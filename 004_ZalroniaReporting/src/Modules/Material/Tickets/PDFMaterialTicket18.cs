@@ -14,7 +14,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     /// </summary>
     public class PDFMaterialTicket18 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
 
         private FenbeNia.CompanyInformation CompanyInfo = null;
@@ -26,8 +26,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             // paddingTop swap places here.
             PDFDocument = new iTextSharp.text.Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
-            // The writer is kept in a static field, so all instances share it. The page event
-            // handlers use the writer passed to them instead.
+            // Each instance keeps its own writer. The page event handlers use the writer passed
+            // to them.
             pdfWrite = iTextSharp.text.pdf.PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             // The page events draw the header when each page starts and the footer when it ends.
             // Long tickets that break across pages still get both.
