@@ -9,7 +9,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 {
     public class PDFMaterialTicket2 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         private BaseColor textColor = BaseColor.BLACK;
 
