@@ -10,7 +10,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 {
     public class PDFMaterialTicket20 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
 
         private CompanyInformation CompanyInfo = null;
@@ -24,8 +24,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             PDFDocument = new Document(iTextSharp.text.PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
             CompanyInfo = companyInfo;
-            // pdfWrite is static and so shared by every instance, holding whichever writer was
-            // created most recently. The page event handler draws with the writer it is handed.
+            // Each instance holds its own writer. The page event handler draws with the writer it
+            // is handed.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
             CloseStream = closeWriterOpen;
