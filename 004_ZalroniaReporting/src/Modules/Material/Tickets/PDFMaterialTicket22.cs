@@ -16,10 +16,9 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     {
 
         /// <summary>
-        /// This field is static, so constructing any further instance reassigns it to that
-        /// instance's writer.
+        /// The writer of this instance's document.
         /// </summary>
-        static iTextSharp.text.pdf.PdfWriter pdfWrite;
+        iTextSharp.text.pdf.PdfWriter pdfWrite;
 
         private CompanyInformation CompanyInfo;
 
