@@ -10,7 +10,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 
     public class PDFMaterialTicket3 : PDFBase
     {
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         iTextSharp.text.BaseColor textColor = BaseColor.BLACK;
         iTextSharp.text.Font FONT = FontFactory.GetFont(FontFactory.HELVETICA, 10, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
 
