@@ -18,9 +18,9 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     public class PDFMaterialTicket30 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares the writer created by the most recent constructor.
+        /// Each instance holds the writer of its own document.
         /// </summary>
-        static iTextSharp.text.pdf.PdfWriter pdfWrite;
+        iTextSharp.text.pdf.PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         FenbeNia.CompanyInformation Sender = null;
         Font headerFont = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.BOLD, BaseColor.BLACK);
