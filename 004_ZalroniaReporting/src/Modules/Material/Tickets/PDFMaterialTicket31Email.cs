@@ -12,7 +12,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 {
     public class PDFMaterialTicket31Email : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private CompanyInformation Sender;
         private Image imgLogo;
         BaseColor textColor = BaseColor.BLACK;
