@@ -14,7 +14,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     /// </summary>
     public class PDFMaterialTicket4 : PDFBase
     {
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
         Font cellNormal = FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.NORMAL, BaseColor.BLACK);
         CompanyInformation CompanyInfo = null;
