@@ -11,7 +11,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     public class PDFMaterialTicket7 : PDFBase
     {
         private BaseColor textColor = BaseColor.BLACK;
-        static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private FenbeNia.CompanyInformation Sender;
 
         public PDFMaterialTicket7(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen, FenbeNia.CompanyInformation sender)
