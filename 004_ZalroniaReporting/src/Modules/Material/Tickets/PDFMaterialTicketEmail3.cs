@@ -16,7 +16,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     /// </summary>
     public class PDFMaterialTicketEmail3 : PDFBase
     {
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         
         iTextSharp.text.Image hi = null;
         BaseColor textColor = BaseColor.BLACK;
