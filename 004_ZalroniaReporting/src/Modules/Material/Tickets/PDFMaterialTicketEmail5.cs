@@ -15,10 +15,10 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
     public class PDFMaterialTicketEmail5 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer; building a second ticket object replaces
-        /// it. The page event handler uses the writer it is handed.
+        /// Each instance holds its own writer. The page event handler uses the writer it is
+        /// handed.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
         CompanyInformation CompanyInfo = null;
         public PDFMaterialTicketEmail5(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen, CompanyInformation compInfo)
