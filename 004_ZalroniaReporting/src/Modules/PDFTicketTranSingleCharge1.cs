@@ -11,10 +11,10 @@ namespace Zalronia.Reporting.Modules
     public class PDFTicketTranSingleCharge1 : PDFBase
     {
         /// <summary>
-        /// This field is static, so it holds the writer from the most recently constructed
-        /// instance; the page events below use the writer they are given.
+        /// The writer of this instance's document; the page events below use the writer they are
+        /// given.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
         /// <summary>
         /// The margins are given in left, top, right, bottom order, but the Document constructor
