@@ -12,7 +12,7 @@ namespace Zalronia.Reporting.Modules
 {
     public class PDFTicketTranSingleCharge18 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         private CompanyInformation CompanyInfo = null;
         public PDFTicketTranSingleCharge18(int paddingLeft,
