@@ -24,7 +24,7 @@ namespace Zalronia.Reporting.Modules.RMC
     public class PDFComponentUsageReport : PDFBase
     {
 
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
