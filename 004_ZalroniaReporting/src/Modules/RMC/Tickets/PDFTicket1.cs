@@ -24,10 +24,9 @@ namespace Zalronia.Reporting.Modules.RMC.Tickets
     public class PDFTicket1 : PDFBase
     {
         /// <summary>
-        /// Static and shared; the latest constructed instance wins. The page events use the
-        /// writer they are given.
+        /// Each instance holds its own writer. The page events use the writer they are given.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
 
         public PDFTicket1(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom,
