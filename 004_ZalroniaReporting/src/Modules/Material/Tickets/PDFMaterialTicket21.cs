@@ -504,7 +504,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets {
 					}
 				}
 			} catch (Exception) {
-
+				throw;
 			}
 		}
 
