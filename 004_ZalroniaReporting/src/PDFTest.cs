@@ -19,10 +19,9 @@ namespace Zalronia.Reporting
             public string ReportDataHeader { get; set; }
 
             /// <summary>
-            /// Static, so every instance shares one writer; the newest constructor call replaces
-            /// it.
+            /// The writer created for this instance's document.
             /// </summary>
-            private static PdfWriter pdfWrite;
+            private PdfWriter pdfWrite;
 
             private BaseColor textColor = BaseColor.BLACK;
 
