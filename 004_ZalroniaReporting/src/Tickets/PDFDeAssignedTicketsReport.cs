@@ -15,9 +15,9 @@ namespace Zalronia.Reporting.Tickets
     public class PDFDeAssignedTicketsReport : Zalronia.Reporting.PDFBase
     {
         /// <summary>
-        /// Shared by all instances. The last constructed report owns it.
+        /// The writer created for this report's document.
         /// </summary>
-        private static PdfWriter pdfWrite = null;
+        private PdfWriter pdfWrite = null;
         public Dictionary<string, string> ReportParamaters { get; set; }
 
         public Dictionary<int, string> ReportDataHeaders { get; set; }
@@ -170,9 +170,9 @@ namespace Zalronia.Reporting.Tickets
                     DeAssignedTicketsHeaderTable.AddCell(new Phrase(item.TicketNo, dataFont));
 
                     DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = 0;
-                     // Calls ToString here, so a null DeliveryAddressName throws before the table
-                     // is added to the document.
-                     DeAssignedTicketsHeaderTable.AddCell(new Phrase(item.DeliveryAddressName.ToString(), dataFont));
+                     // A null DeliveryAddressName prints an empty cell, which keeps the row at 10
+                     // cells.
+                     DeAssignedTicketsHeaderTable.AddCell(new Phrase(item.DeliveryAddressName ?? "", dataFont));
                     DeAssignedTicketsHeaderTable.AddCell(new Phrase(item.Product, dataFont));
                      DeAssignedTicketsHeaderTable.AddCell(new Phrase(item.UnitOfSale, dataFont));
                     DeAssignedTicketsHeaderTable.AddCell(new Phrase(item.Price, dataFont));
