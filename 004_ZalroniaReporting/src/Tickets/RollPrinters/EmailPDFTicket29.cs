@@ -289,8 +289,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                     // Add the images in 
                     PdfPTable tbl7 = CreateTable(new float[] { 100f }, 10, 0, "none");
-                    // The image table and the page break are added only when there is at least one
-                    // photo. Each photo fills a full-width single-column row.
+                    // The image table is added only when there is at least one photo. Each photo
+                    // fills a full-width single-column row.
                     if (itm.AssociatedImagesRaw != null && itm.AssociatedImagesRaw.Count > 0)
                     {
                         foreach (byte[] x in itm.AssociatedImagesRaw)
@@ -298,10 +298,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                             tbl7.AddCell(Image.GetInstance(x));
                         }
                         PDFDocument.Add(tbl7);
-                        // A new page is started after the photos, so the next ticket begins on a
-                        // fresh page.
-                        PDFDocument.NewPage();
                     }
+                    // A new page is started after each ticket, so the next ticket begins on a
+                    // fresh page.
+                    PDFDocument.NewPage();
                 }
             }
             catch (Exception e)
