@@ -14,10 +14,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class EmailPDFTicket5 : PDFBase
     {
         /// <summary>
-        /// The static writer is shared by every instance. Creating another ticket while one is
-        /// still generating replaces it.
+        /// The writer created for this ticket's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private CompanyInformation Sender;
 
         //Setup Fonts
