@@ -12,7 +12,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 {
     public class EmailPDFTicket6 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         private CompanyInformation Sender;
 
@@ -38,12 +38,12 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         {
             this.PDFDocument = new Document(PageSize.A4, (float)paddingLeft, (float)paddingRight, (float)paddingTop, (float)paddingBottom);
             this.DocumentMemoryStream = new MemoryStream();
-            // The writer is held in a static field; a second instance built before the first
-            // finishes replaces it. The page events draw through the writer they receive.
-            EmailPDFTicket6.pdfWrite = PdfWriter.GetInstance(this.PDFDocument, this.DocumentMemoryStream);
-            EmailPDFTicket6.pdfWrite.PageEvent = new EmailPDFTicket6.itsEvents();
+            // Each instance holds its own writer, and the page events draw through the writer
+            // they receive.
+            this.pdfWrite = PdfWriter.GetInstance(this.PDFDocument, this.DocumentMemoryStream);
+            this.pdfWrite.PageEvent = new EmailPDFTicket6.itsEvents();
             this.CloseStream = closeWriterOpen;
-            EmailPDFTicket6.pdfWrite.CloseStream = this.CloseStream;
+            this.pdfWrite.CloseStream = this.CloseStream;
         }
 
         public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender)
