@@ -22,8 +22,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
         /// </summary>
         private PdfWriter pdfWrite = null;
         /// <summary>
-        /// Static and shared across instances; it is set again on each GeneratePDF call.
+        /// Static per thread; it is set again on each GeneratePDF call.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender = null;
         private BaseColor textColor = BaseColor.BLACK;
 
@@ -162,10 +163,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
 
                         if (!string.IsNullOrEmpty(lineItem.EWCCode) || !string.IsNullOrEmpty(lineItem.EWCDescription))
                         {
-                            // Both values are trimmed whenever either is present, so one being
-                            // null throws here.
-                            PDFDocument.Add(AddKeyValue("EWC Code", lineItem.EWCCode.Trim(), i, iWidth));
-                            PDFDocument.Add(AddKeyValue("EWC Desc", lineItem.EWCDescription.Trim(), i, iWidth));
+                            // Both values are trimmed whenever either is present; a null one
+                            // prints as empty.
+                            PDFDocument.Add(AddKeyValue("EWC Code", (lineItem.EWCCode ?? "").Trim(), i, iWidth));
+                            PDFDocument.Add(AddKeyValue("EWC Desc", (lineItem.EWCDescription ?? "").Trim(), i, iWidth));
                         }
 
                         if (!string.IsNullOrEmpty(lineItem.Container))
