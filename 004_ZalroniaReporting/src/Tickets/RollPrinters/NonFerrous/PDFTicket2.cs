@@ -22,9 +22,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
         /// </summary>
         private PdfWriter pdfWrite = null;
         /// <summary>
-        /// Static and reassigned on every GeneratePDF call, so concurrent generations share
-        /// whichever sender was set last.
+        /// Static per thread and reassigned on every GeneratePDF call, so concurrent generations
+        /// on other threads do not replace it.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender = null;
         private BaseColor textColor = BaseColor.BLACK;
 
@@ -160,13 +161,12 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
                     {
                         PDFDocument.Add(AddKeyValue("Product", lineItem.ProductDescription, i, iWidth));
 
-                        // Both values are trimmed when either one is present, so a null code or
-                        // description in that case throws inside the try block and ends the
-                        // output.
+                        // Both values are printed when either one is present; a null code or
+                        // description prints as empty.
                         if (!string.IsNullOrEmpty(lineItem.EWCCode) || !string.IsNullOrEmpty(lineItem.EWCDescription))
                         {
-                            PDFDocument.Add(AddKeyValue("EWC Code", lineItem.EWCCode.Trim(), i, iWidth));
-                            PDFDocument.Add(AddKeyValue("EWC Desc", lineItem.EWCDescription.Trim(), i, iWidth));
+                            PDFDocument.Add(AddKeyValue("EWC Code", (lineItem.EWCCode ?? "").Trim(), i, iWidth));
+                            PDFDocument.Add(AddKeyValue("EWC Desc", (lineItem.EWCDescription ?? "").Trim(), i, iWidth));
                         }
 
                         if (!string.IsNullOrEmpty(lineItem.Container))
