@@ -19,11 +19,12 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket1 : PDFBase
     {
         /// <summary>
-        /// The writer and Sender are static, so they are shared by every instance, and a newer
-        /// instance or call replaces them for all.
+        /// The writer belongs to this instance's document. Sender is static per thread, so a
+        /// call on another thread does not replace it.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
+        [ThreadStatic]
         public static CompanyInformation Sender;
         
         Font headerFont = FontFactory.GetFont("Helvetica", 7, Font.BOLD, BaseColor.BLACK);
