@@ -34,9 +34,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// </summary>
         PdfWriter pdfWrite;
         /// <summary>
-        /// This is static and set on each GeneratePDF call. GenerateReportData reads VAT, licence
-        /// and header image from it, so it must be assigned before the loop runs.
+        /// This is static per thread and set on each GeneratePDF call. GenerateReportData reads
+        /// VAT, licence and header image from it, so it must be assigned before the loop runs.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         BaseColor textColor = BaseColor.BLACK;
@@ -299,6 +300,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// As in the wide ticket, this writer belongs to this PDFTicket5's document.
         /// </summary>
         PdfWriter pdfWrite;
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         BaseColor textColor = BaseColor.BLACK;
