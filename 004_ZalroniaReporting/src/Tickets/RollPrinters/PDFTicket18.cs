@@ -21,6 +21,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// The writer created for this instance's document.
         /// </summary>
         private PdfWriter pdfWrite;
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         BaseColor textColor = BaseColor.BLACK;
@@ -248,9 +249,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                         customerSignatureTable.AddCell(new Phrase("Driver's Signature", headerFont));
                         customerSignatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        // Signature images are drawn with red as the colour argument to the image
-                        // conversion.
-                        customerSignatureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
+                        // Transparent pixels of the signature take white, the colour of the page.
+                        customerSignatureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                     }
 
                     // Resets alignment after a possible centred signature image, so the operator
@@ -262,7 +262,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                         customerSignatureTable.AddCell(new Phrase("Operator's Signature", headerFont));
                         customerSignatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        customerSignatureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.OperatorSignature, BaseColor.RED));
+                        customerSignatureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.OperatorSignature, BaseColor.WHITE));
                     }
 
                     PDFDocument.Add(customerSignatureTable);
