@@ -30,24 +30,23 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                                         paddingTop, paddingBottom);
             this.DocumentMemoryStream = new MemoryStream();
             
-            // The writer is static, so every PDFTicket2 instance shares it. Constructing a second
-            // ticket rebinds it to the newest document and stream, which matters if two instances
-            // are in use at once.
-            PDFTicket2.pdfWrite = PdfWriter.GetInstance(this.PDFDocument, this.DocumentMemoryStream);
-            PDFTicket2.pdfWrite.PageEvent = new PDFTicket2.itsEvents();
+            // Each instance has its own writer, bound to its own document and stream.
+            this.pdfWrite = PdfWriter.GetInstance(this.PDFDocument, this.DocumentMemoryStream);
+            this.pdfWrite.PageEvent = new PDFTicket2.itsEvents();
             this.CloseStream = closeWriterOpen;
             // When CloseStream is true, closing the document also closes the MemoryStream, and the
             // caller then receives a closed stream.
-            PDFTicket2.pdfWrite.CloseStream = this.CloseStream;
+            this.pdfWrite.CloseStream = this.CloseStream;
 
         }
 
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         /// <summary>
-        /// Static and set on every GeneratePDF call; the header and licence rows read it while
-        /// laying out each ticket.
+        /// Static per thread and set on every GeneratePDF call; the header and licence rows read it
+        /// while laying out each ticket.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         private iTextSharp.text.BaseColor textColor = iTextSharp.text.BaseColor.BLACK;
@@ -69,7 +68,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             // still open.
             if (!string.IsNullOrEmpty(printInteration))
             {
-                base.SetupPrint(printInteration, PDFTicket2.pdfWrite);
+                base.SetupPrint(printInteration, this.pdfWrite);
             }
             PDFDocument.Close();
             // The position is rewound only when the stream was left open; a closed stream cannot
@@ -358,10 +357,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                         signatureTable.AddCell(new Phrase("Driver's Signature", this.headerFont));
                         signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        // The second argument is the colour used for transparent areas. The
-                        // signature bytes must decode as an image, or the exception stops the
-                        // remaining tickets.
-                        signatureTable.AddCell(iTextSharp.text.Image.GetInstance(item.DriverSignature, BaseColor.RED));
+                        // The second argument is the colour used for transparent areas, white
+                        // like the page. The signature bytes must decode as an image, or the
+                        // exception stops the remaining tickets.
+                        signatureTable.AddCell(iTextSharp.text.Image.GetInstance(item.DriverSignature, BaseColor.WHITE));
                     }
 
                     // The alignment is reset to left because the driver block may have left the
@@ -371,7 +370,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         signatureTable.AddCell(new Phrase("Operator's Signature", this.headerFont));
                         signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        signatureTable.AddCell(iTextSharp.text.Image.GetInstance(item.OperatorSignature, BaseColor.RED));
+                        signatureTable.AddCell(iTextSharp.text.Image.GetInstance(item.OperatorSignature, BaseColor.WHITE));
                     }
 
                     PDFDocument.Add(signatureTable);
