@@ -17,8 +17,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         private PdfWriter pdfWrite;
 
         /// <summary>
-        /// Static, so it is shared by all instances and set again on every GeneratePDF call.
+        /// Static per thread, so it is shared by all instances on the same thread and set again on
+        /// every GeneratePDF call.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         BaseColor textColor = BaseColor.BLACK;
@@ -104,9 +106,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     // failed.
                     ticketNo = ticket.TicketNo;
 
-                    // A failure on one ticket is logged and the loop moves on to the next ticket,
-                    // so the output can silently lack that ticket's remaining pages while the rest
-                    // still print.
+                    // A failure on one ticket is logged with its ticket number and passed on to the
+                    // caller.
                     try
                     {
                         foreach (FenbeNia.RollPrinterHelper.PdfTicketItem ticketItem in ticket.TicketItems)
@@ -622,6 +623,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     catch (Exception e)
                     {
                         LogHelper.LogErrorTo4Net("Error printing Material Ticket " + ticketNo + ", error: " + e.Message);
+                        throw;
                     }
                 }
             }
