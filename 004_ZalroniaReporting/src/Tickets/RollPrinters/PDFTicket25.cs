@@ -23,6 +23,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         private bool deductions = false;
         private bool cashValues = false;
 
+         [ThreadStatic]
          public static CompanyInformation Sender;
 
         public PDFTicket25(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen, string ticketHeight)
@@ -43,8 +44,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
         public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
         {
-            // Sender is static. AddHeader reads it for every ticket, so it must be assigned before
-            // GenerateReportData runs.
+            // Sender is static per thread. AddHeader reads it for every ticket, so it must be
+            // assigned before GenerateReportData runs.
             Sender = sender;
 
             PDFDocument.Open();
@@ -445,9 +446,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                 signatureTable.AddCell(new Phrase("Driver Signature", headerFont));
                 signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                // Signature bitmaps are converted with red as the transparency colour argument to
-                // Image.GetInstance.
-                signatureTable.AddCell(Image.GetInstance(DriverSignature, BaseColor.RED));
+                // Signature bitmaps are converted with white, the colour of the page, as the
+                // transparency colour argument to Image.GetInstance.
+                signatureTable.AddCell(Image.GetInstance(DriverSignature, BaseColor.WHITE));
             }
 
             if (OutletIsAggregate(OutletCode) || OutletIsStarFarmAggregates(OutletCode))
@@ -482,7 +483,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 signatureTable.AddCell(new Phrase("Weighbridge Operator Signature", headerFont));
                 signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                signatureTable.AddCell(Image.GetInstance(OperatorSignature, BaseColor.RED));
+                signatureTable.AddCell(Image.GetInstance(OperatorSignature, BaseColor.WHITE));
                 if (OutletIsStarFarmAggregates(OutletCode))
                     signatureTable.AddCell(AddKeyValue("Date: ", !string.IsNullOrEmpty(TimeOnSite) ? Convert.ToDateTime(TimeOnSite).ToShortDateString() : "", 40f, 60f));
             }
