@@ -19,6 +19,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// The writer created for this instance's document, which SetupPrint is given.
         /// </summary>
         PdfWriter pdfWrite;
+        [ThreadStatic]
         public static FenbeNia.CompanyInformation Sender;
 
         private BaseColor textColor = BaseColor.BLACK;
@@ -51,8 +52,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// </summary>
         public MemoryStream GeneratePDF(List<FenbeNia.RollPrinterHelper.PdfTicket> data, FenbeNia.CompanyInformation sender, string printInteration)
         {
-            // Sender is static and set here before GenerateReportData reads VatNo, LicenceNo and
-            // the header image URL from it.
+            // Sender is static per thread and set here before GenerateReportData reads VatNo,
+            // LicenceNo and the header image URL from it.
             Sender = sender;
             PDFDocument.Open();
             GenerateReportData(data);
@@ -213,9 +214,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                         signature.AddCell(new Phrase("Driver's Signature", headerFont));
                         signature.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        // Each signature image is built from the ticket's drawing object with red
-                        // as the colour.
-                        signature.AddCell(iTextSharp.text.Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
+                        // Each signature image is built from the ticket's drawing object with
+                        // white, the colour of the page, for its transparent pixels.
+                        signature.AddCell(iTextSharp.text.Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                     }
 
                     if (ticket.OperatorSignature != null)
@@ -225,7 +226,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         signature.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         signature.AddCell(new Phrase("Operator's Signature", headerFont));
                         signature.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        signature.AddCell(iTextSharp.text.Image.GetInstance(ticket.OperatorSignature, BaseColor.RED));
+                        signature.AddCell(iTextSharp.text.Image.GetInstance(ticket.OperatorSignature, BaseColor.WHITE));
                     }
 
                     PDFDocument.Add(signature);
