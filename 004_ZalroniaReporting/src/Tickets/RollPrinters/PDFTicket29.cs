@@ -19,6 +19,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// The writer created for this instance's document.
         /// </summary>
         PdfWriter pdfWrite;
+        [ThreadStatic]
         public static FenbeNia.CompanyInformation Sender;
 
         private BaseColor textColor = BaseColor.BLACK;
@@ -237,7 +238,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                         signature.AddCell(new Phrase("Driver's Signature", headerFont));
                         signature.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        signature.AddCell(iTextSharp.text.Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
+                        signature.AddCell(iTextSharp.text.Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                     }
 
                     if (ticket.OperatorSignature != null)
@@ -247,7 +248,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         signature.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         signature.AddCell(new Phrase("Operator's Signature", headerFont));
                         signature.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        signature.AddCell(iTextSharp.text.Image.GetInstance(ticket.OperatorSignature, BaseColor.RED));
+                        signature.AddCell(iTextSharp.text.Image.GetInstance(ticket.OperatorSignature, BaseColor.WHITE));
                     }
 
                     PDFDocument.Add(signature);
