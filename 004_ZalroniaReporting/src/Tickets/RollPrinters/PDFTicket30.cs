@@ -14,6 +14,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket30 : PDFBase
     {
         private PdfWriter pdfWrite;
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         //FONTS ETC
@@ -298,7 +299,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         // added left-aligned and then alignment is switched to centre for the
                         // image.
                         sigTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        sigTable.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.RED));//data
+                        sigTable.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));//data
                     }
 
                     if (ticket.OperatorSignature != null)
@@ -308,7 +309,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         sigTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         sigTable.AddCell(new Phrase("Site Representative", headerFont));//title
                         sigTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        sigTable.AddCell(Image.GetInstance(ticket.OperatorSignature, BaseColor.RED));//data
+                        sigTable.AddCell(Image.GetInstance(ticket.OperatorSignature, BaseColor.WHITE));//data
                     }
                     
                     PDFDocument.Add(sigTable);
