@@ -25,9 +25,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         private PdfWriter pdfWrite;
 
         /// <summary>
-        /// Static and set on every GeneratePDF call, so concurrent generations share whichever
-        /// sender was assigned last.
+        /// Static per thread and set on every GeneratePDF call, so each generation uses the
+        /// sender assigned on its own thread.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         BaseColor textColor = BaseColor.BLACK;
@@ -272,9 +273,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         signatureTable.AddCell(new Phrase("Operator's Signature", headerFont));
                         signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        // Signature bytes are decoded as an image, and red is passed as the
-                        // transparency colour.
-                        signatureTable.AddCell(Image.GetInstance(item.OperatorSignature, BaseColor.RED));
+                        // Signature bytes are decoded as an image, and white, the colour of the
+                        // page, is passed as the transparency colour.
+                        signatureTable.AddCell(Image.GetInstance(item.OperatorSignature, BaseColor.WHITE));
                     }
 
                     if (item.DriverSignature != null)
@@ -282,7 +283,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         signatureTable.AddCell(new Phrase("Driver's Signature", headerFont));
                         signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        signatureTable.AddCell(Image.GetInstance(item.DriverSignature, BaseColor.RED));
+                        signatureTable.AddCell(Image.GetInstance(item.DriverSignature, BaseColor.WHITE));
                     }
 
                     PDFDocument.Add(signatureTable);
