@@ -16,6 +16,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket7 : PDFBase
     {
         private PdfWriter pdfWrite;
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         private BaseColor textColor = BaseColor.BLACK;
@@ -40,7 +41,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
         public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
         {
-            // Sender is static and is read by GenerateReportData for the logo and header fields.
+            // Sender is static per thread and is read by GenerateReportData for the logo and
+            // header fields.
             Sender = sender;
             PDFDocument.Open();
             GenerateReportData(data);
@@ -197,7 +199,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                         signPdfTable.AddCell(new Phrase("Driver's Signature", headerFont));
                         signPdfTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        signPdfTable.AddCell(iTextSharp.text.Image.GetInstance(pdfData.DriverSignature, BaseColor.RED));
+                        signPdfTable.AddCell(iTextSharp.text.Image.GetInstance(pdfData.DriverSignature, BaseColor.WHITE));
                     }
                     
                     PDFDocument.Add(signPdfTable);
