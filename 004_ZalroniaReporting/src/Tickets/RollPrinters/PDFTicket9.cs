@@ -14,6 +14,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket9 : PDFBase
     {
         iTextSharp.text.pdf.PdfWriter pdfWrite;
+        [ThreadStatic]
         public static CompanyInformation Sender;
         iTextSharp.text.BaseColor textColor = iTextSharp.text.BaseColor.BLACK;
         iTextSharp.text.Font titleFontBold = iTextSharp.text.FontFactory.GetFont(iTextSharp.text.FontFactory.HELVETICA, 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
@@ -62,8 +63,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// </summary>
         public MemoryStream GeneratePDF(List<RollPrinterHelper.PdfTicket> data, CompanyInformation sender, string printInteration)
         {
-            // Sender is static, so it holds the company of the latest call, and the page header
-            // reads it from there.
+            // Sender is static per thread, so it holds the company of the latest call on this
+            // thread, and the page header reads it from there.
             Sender = sender;
 
             PDFDocument.Open();
