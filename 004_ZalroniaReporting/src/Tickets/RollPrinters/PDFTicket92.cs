@@ -15,6 +15,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     public class PDFTicket92 : PDFBase
     {
         private PdfWriter pdfWrite;
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         private BaseColor textColor = BaseColor.BLACK;
@@ -58,8 +59,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
         public System.IO.MemoryStream GeneratePDF(List<Common.RollPrinterHelper.PdfTicket> data, CompanyInformation sender, string printInteration, bool email)
         {
-            // Sender is static, so the most recent GeneratePDF call sets the company details for
-            // every instance.
+            // Sender is static per thread, so the most recent GeneratePDF call on this thread sets
+            // the company details for every instance on it.
             Sender = sender;
             emailTicket = email;
 
@@ -190,8 +191,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         PDFDocument.Add(AddKeyValue("Product", item.ProductDescription, paddingLeft, paddingTop));
                         if (!String.IsNullOrEmpty(item.EWCCode) || !String.IsNullOrEmpty(item.EWCDescription))
                         {
-                            PDFDocument.Add(AddKeyValue("EWC Code", item.EWCCode.Trim(), paddingLeft, paddingTop));
-                            PDFDocument.Add(AddKeyValue("EWC Desc", item.EWCDescription.Trim(), paddingLeft, paddingTop));
+                            PDFDocument.Add(AddKeyValue("EWC Code", (item.EWCCode ?? "").Trim(), paddingLeft, paddingTop));
+                            PDFDocument.Add(AddKeyValue("EWC Desc", (item.EWCDescription ?? "").Trim(), paddingLeft, paddingTop));
                         }
                         PDFDocument.Add(AddKeyValue("Container", item.Container, paddingLeft, paddingTop));
                       
@@ -338,9 +339,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                     PDFDocument.Add(footerTable);
 
-                    if (emailTicket)
+                    if (emailTicket && ticket.AssociatedImagesRaw != null)
                     {
-                        // Attached photos are added only to emailed tickets, one per row, at half
+                        // Attached photos are added only to emailed tickets that carry a list of
+                        // them (tickets of other event types have none), one per row, at half
                         // the page width.
                         PdfPTable imagesTable = CreateTable(new float[] { 100 }, 4, 0, "none");
                         imagesTable.WidthPercentage = 50;
