@@ -24,9 +24,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// </summary>
         private PdfWriter pdfWrite;
         /// <summary>
-        /// Static and overwritten on each GeneratePDF call, so concurrent generations can print
-        /// another call's company header.
+        /// Static per thread and overwritten on each GeneratePDF call, so each generation prints
+        /// the company header set on its own thread.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         BaseColor textColor = BaseColor.BLACK;
