@@ -20,9 +20,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         private PdfWriter pdfWrite;
 
         /// <summary>
-        /// Sender is also static and is overwritten on every GeneratePDF call. Tickets generated
-        /// concurrently can print another site's header.
+        /// Sender is also static, held per thread, and is overwritten on every GeneratePDF call.
+        /// Tickets generated at the same time on other threads keep their own site's header.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         //Setup Fonts
@@ -334,7 +335,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                         signature_table.AddCell(new Phrase("Driver's Signature", headerFont));
                         signature_table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        signature_table.AddCell(iTextSharp.text.Image.GetInstance(header.DriverSignature, BaseColor.RED));
+                        signature_table.AddCell(iTextSharp.text.Image.GetInstance(header.DriverSignature, BaseColor.WHITE));
                     }
 
                     if (header.OperatorSignature != null)
@@ -344,7 +345,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         signature_table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         signature_table.AddCell(new Phrase("Operator's Signature", headerFont));
                         signature_table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        signature_table.AddCell(iTextSharp.text.Image.GetInstance(header.OperatorSignature, BaseColor.RED));
+                        signature_table.AddCell(iTextSharp.text.Image.GetInstance(header.OperatorSignature, BaseColor.WHITE));
                     }
 
                     PDFDocument.Add(signature_table);
