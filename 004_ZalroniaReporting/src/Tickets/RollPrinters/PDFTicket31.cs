@@ -23,6 +23,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         private Font textFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
         private Font textFontUnderlined = FontFactory.GetFont("Helvetica", 7, Font.UNDERLINE, BaseColor.BLACK);
 
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         #endregion
@@ -43,8 +44,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
         public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
         {
-            // Sender is static and is read for every ticket in GenerateReportData, so concurrent
-            // calls with different senders overwrite each other.
+            // Sender is static per thread and is read for every ticket in GenerateReportData, so
+            // calls on other threads with different senders do not overwrite it.
             Sender = sender;
 
             PDFDocument.Open();
@@ -211,9 +212,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         // Alignment is changed after the caption cell so only the signature image
                         // is centred.
                         bottom.DefaultCell.HorizontalAlignment = 1;
-                        // The signature bytes are read as an image with red as the transparent
-                        // colour.
-                        bottom.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
+                        // The signature bytes are read as an image with white, the colour of the
+                        // page, as the transparent colour.
+                        bottom.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                     }
 
                     PDFDocument.Add(bottom);
