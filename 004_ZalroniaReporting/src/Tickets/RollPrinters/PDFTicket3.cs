@@ -27,21 +27,22 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                                         paddingLeft, paddingRight,
                                         paddingTop, paddingBottom);
             this.DocumentMemoryStream = new MemoryStream();
-           // The writer is static and shared with every PDFTicket3 instance. The newest
-           // constructor call wins.
-           PDFTicket3.pdfWrite = PdfWriter.GetInstance(this.PDFDocument, this.DocumentMemoryStream);
-            PDFTicket3.pdfWrite.PageEvent = new PDFTicket3.itsEvents();
+           // Each instance has its own writer, bound to its own document and stream.
+           this.pdfWrite = PdfWriter.GetInstance(this.PDFDocument, this.DocumentMemoryStream);
+            this.pdfWrite.PageEvent = new PDFTicket3.itsEvents();
             this.CloseStream = closeWriterOpen;
             // If CloseStream is true, closing the document disposes the returned MemoryStream.
-            PDFTicket3.pdfWrite.CloseStream = this.CloseStream;
+            this.pdfWrite.CloseStream = this.CloseStream;
 
         }
 
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         /// <summary>
-        /// Set by each GeneratePDF call; VAT number and carrier licence rows read it.
+        /// Set by each GeneratePDF call and held per thread; VAT number and carrier licence rows
+        /// read it.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         private iTextSharp.text.BaseColor textColor = iTextSharp.text.BaseColor.BLACK;
@@ -59,7 +60,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             this.GenerateReportData(data);
             if (!string.IsNullOrEmpty(printInteration))
             {
-                base.SetupPrint(printInteration, PDFTicket3.pdfWrite);
+                base.SetupPrint(printInteration, this.pdfWrite);
             }
             PDFDocument.Close();
             // The stream is rewound only when it stays open, so callers can read it straight away.
@@ -417,7 +418,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                         signatureTable.AddCell(new Phrase("Driver's Signature", this.headerFont));
                         signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        signatureTable.AddCell(iTextSharp.text.Image.GetInstance(item.DriverSignature, BaseColor.RED));
+                        signatureTable.AddCell(iTextSharp.text.Image.GetInstance(item.DriverSignature, BaseColor.WHITE));
                     }
 
                     // Left alignment is restored for the label after the driver block may have
@@ -427,7 +428,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         signatureTable.AddCell(new Phrase("Operator's Signature", this.headerFont));
                         signatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        signatureTable.AddCell(iTextSharp.text.Image.GetInstance(item.OperatorSignature, BaseColor.RED));
+                        signatureTable.AddCell(iTextSharp.text.Image.GetInstance(item.OperatorSignature, BaseColor.WHITE));
                     }
 
                     PDFDocument.Add(signatureTable);
