@@ -331,7 +331,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             // with a comma when ShortNotes is empty.
             if (field.StartsWith(", "))
                 field = field.Substring(2);
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
             while (field.Length > 0 && count < maxLines)
             {
                 // Each pass takes up to maxLength characters and breaks at the last space in that
