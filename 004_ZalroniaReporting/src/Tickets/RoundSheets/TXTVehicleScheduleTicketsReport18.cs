@@ -103,15 +103,17 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                 string col1Note = "";
                 string col2Note = "";
                 // Notes over 49 characters are split at character 49 into two rows, with no regard
-                // for words. Anything past a further 50 characters is cut off by PadField.
-                if (ticket.Notes != null && ticket.Notes.Length > 49)
+                // for words. Anything past a further 50 characters is cut off by PadField. Line
+                // breaks become spaces so they add no rows.
+                string notes = ticket.Notes?.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ");
+                if (notes != null && notes.Length > 49)
                 {
-                    col1Note = ticket.Notes.Substring(0, 49);
-                    col2Note = ticket.Notes.Substring(49);
+                    col1Note = notes.Substring(0, 49);
+                    col2Note = notes.Substring(49);
                 }
                 else
                 {
-                    col1Note = ticket.Notes;
+                    col1Note = notes;
                 }
                 builder.Append(PadField(col1Note, 50, 'L'));
                 builder.Append("\r\n");
