@@ -18,10 +18,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     public class PDFVehicleScheduleTicketsReport29 : PDFBase
     {
         /// <summary>
-        /// Static, so it is shared by every instance of this class; each constructor call replaces
-        /// it with the writer for the newest document.
+        /// The writer bound to this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite = null;
+        private PdfWriter pdfWrite = null;
 
         public PDFVehicleScheduleTicketsReport29(int paddingLeft,
             int paddingTop,
@@ -58,6 +57,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         {
             this.PDFDocument.Open();
             this.GenerateReportData(data);
+            if (data.Count == 0)
+            {
+                pdfWrite.PageEmpty = false;
+            }
             this.PDFDocument.Close();
 
             if (!this.CloseStream)
