@@ -16,11 +16,12 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     /// </summary>
     public class PDFVehicleScheduleTicketsReport6 : PDFBase
     {
-        private static PdfWriter pdfWrite = null;
+        private PdfWriter pdfWrite = null;
         /// <summary>
-        /// Static, so every instance shares it: GeneratePDF sets it for the image lookup, and a
-        /// later call on any instance replaces it.
+        /// Static per thread: GeneratePDF sets it for the image lookup, so each generation uses
+        /// the sender assigned on its own thread.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
@@ -61,6 +62,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             Sender = sender;
             this.PDFDocument.Open();
             this.GenerateReportData(data);
+            if (data.Count == 0)
+            {
+                this.PDFDocument.Add(new Phrase(" "));
+            }
             this.PDFDocument.Close();
 
             if (!this.CloseStream)
