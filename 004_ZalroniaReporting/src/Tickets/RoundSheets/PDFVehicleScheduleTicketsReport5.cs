@@ -13,10 +13,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     public class PDFVehicleScheduleTicketsReport5 : PDFBase
     {
         /// <summary>
-        /// The writer is static, so it is shared by all instances, and the page events of the most
-        /// recent instance apply to every instance.
+        /// The writer bound to this instance's document.
         /// </summary>
-        static PdfWriter pdfWrite = null;
+        PdfWriter pdfWrite = null;
         private Font DefaultFont = FontFactory.GetFont(FontFactory.HELVETICA, 7f, Font.NORMAL, BaseColor.BLACK);
         private Font FontNormalBlue = FontFactory.GetFont(FontFactory.HELVETICA, 7f, Font.NORMAL, new BaseColor(18, 117, 141));
         public PDFVehicleScheduleTicketsReport5(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen, CompanyInformation companyInfo)
@@ -51,6 +50,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         {
             this.PDFDocument.Open();
             GenerateReportData(data);
+            if (data.Count == 0)
+            {
+                this.PDFDocument.Add(new Phrase(" "));
+            }
             this.PDFDocument.Close();
 
             // The stream is rewound only when it is left open; a closed stream cannot be read.
