@@ -29,7 +29,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
         #region Design Parameters
 
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         
         #endregion
@@ -59,6 +59,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             this.PDFDocument.Open();
             
             GenerateReportData(data);
+            if (data.Count == 0)
+            {
+                this.PDFDocument.Add(new Phrase(" "));
+            }
 
             this.PDFDocument.Close();
             if (this.CloseStream == false)
