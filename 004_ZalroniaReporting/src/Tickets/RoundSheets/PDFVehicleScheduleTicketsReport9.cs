@@ -17,10 +17,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     public class PDFVehicleScheduleTicketsReport9 : PDFBase
     {
         /// <summary>
-        /// Static, so shared by all instances; each construction replaces it with the newest
-        /// document's writer.
+        /// The writer bound to this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite = null;
+        private PdfWriter pdfWrite = null;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
@@ -61,6 +60,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         {
             this.PDFDocument.Open();
             this.GenerateReportData(data);
+            if (data.Count == 0)
+            {
+                this.PDFDocument.Add(new Phrase(" "));
+            }
             this.PDFDocument.Close();
 
             if (!this.CloseStream)
