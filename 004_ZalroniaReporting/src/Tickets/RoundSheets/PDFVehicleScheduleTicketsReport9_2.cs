@@ -9,7 +9,7 @@ using static FenbeNia.OperationsHelper;
 
 namespace Zalronia.Reporting.Tickets.RoundSheets {
     public class PDFVehicleScheduleTicketsReport9_2 : PDFBase {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
 
         private CompanyInformation CompanyInfo = null;
@@ -28,8 +28,6 @@ namespace Zalronia.Reporting.Tickets.RoundSheets {
             this.PDFDocument = new Document(PageSize.GetRectangle("190 1150"), 2.0f, 2.0f, 1.0f, 1.0f);
             this.DocumentMemoryStream = new MemoryStream();
 
-            // The writer is held in a static field, so each new instance replaces the writer that
-            // earlier instances refer to.
             pdfWrite = PdfWriter.GetInstance(this.PDFDocument, this.DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
             // When CloseStream is true, closing the document also closes the MemoryStream. The
@@ -43,6 +41,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets {
 
             this.PDFDocument.Open();
             GenerateReportData(data, user);
+            if (data.Count == 0) {
+                this.PDFDocument.Add(new Phrase(" "));
+            }
             this.PDFDocument.Close();
 
             // The position can only be rewound on a stream that is still open. Rewinding lets the
