@@ -14,10 +14,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         #region Variables
 
         /// <summary>
-        /// Static as in the other report: a later instance replaces the writer shared by all
-        /// instances.
+        /// The writer bound to this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
 
@@ -112,6 +111,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             PDFDocument.Open();
 
             GenerateReportData(data);
+            if (data.Count == 0)
+            {
+                PDFDocument.Add(new Phrase(" "));
+            }
 
             PDFDocument.Close();
 
