@@ -23,7 +23,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     /// </summary>
     public class PDFSkipTicket1 : PDFBase
     {
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
         Common.CompanyInformation CompanyInfo = null;
 
@@ -33,7 +33,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
 
             DocumentMemoryStream = new MemoryStream();
-            // The writer is kept in a static field; the page events use the writer they are given.
+            // The writer is kept per instance; the page events use the writer they are given.
             pdfWrite = PdfWriter.GetInstance(this.PDFDocument, this.DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
             // When closeWriterOpen is false the writer leaves the memory stream open after the
