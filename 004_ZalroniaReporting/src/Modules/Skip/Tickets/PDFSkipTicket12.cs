@@ -26,7 +26,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             }
         }
 
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         private CompanyInformation CompanyInfo = null;
         private bool emailTicket = false;
@@ -41,8 +41,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             emailTicket = email;
             PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
-            // The writer is held in a static field, so every instance shares the writer of the most
-            // recently constructed ticket. The page events use the writer they are given.
+            // The writer is held per instance; the page events use the writer they are given.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
 
