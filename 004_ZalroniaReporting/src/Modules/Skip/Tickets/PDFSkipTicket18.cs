@@ -14,9 +14,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket18 : PDFBase
     {
         /// <summary>
-        /// This field is static. Each new PDFSkipTicket18 overwrites it with its own writer.
+        /// The writer of this instance's document.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
         CompanyInformation CompanyInfo = null;
         /// <summary>
