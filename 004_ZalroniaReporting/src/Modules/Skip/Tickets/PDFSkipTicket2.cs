@@ -20,7 +20,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         /// <summary>
         /// Pdf Writer
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
 
         /// <summary>
         /// Company Information
@@ -48,7 +48,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
 
             DocumentMemoryStream = new System.IO.MemoryStream();
-            // The writer is held in a static field; the page events use the writer they are given.
+            // The writer is held per instance; the page events use the writer they are given.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             // Page events draw the header on each new page and the footer as each page ends, so
             // they fire for every page the tickets spill onto.
