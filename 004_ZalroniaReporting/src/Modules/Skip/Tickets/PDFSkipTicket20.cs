@@ -19,7 +19,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
            3. Paragraph
          */
 
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         BaseColor textColor = BaseColor.BLACK;
 
@@ -29,8 +29,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
 
             DocumentMemoryStream = new MemoryStream();
-            // pdfWrite is static, so every instance shares one writer field. The page events use
-            // the writer they are given.
+            // pdfWrite belongs to this instance. The page events use the writer they are given.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
 
