@@ -14,10 +14,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket22 : PDFBase
     {
         /// <summary>
-        /// This writer field is static, so every instance shares it and the most recently
-        /// constructed ticket replaces it for all others.
+        /// Per instance, so each ticket keeps the writer of its own document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         
         private Image imgLogo;
         private BaseColor textColor = BaseColor.BLACK;
