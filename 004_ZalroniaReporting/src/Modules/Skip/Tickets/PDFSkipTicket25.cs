@@ -13,10 +13,10 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket25 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer; building a second ticket object replaces
-        /// it. The page events below use the writer they are given.
+        /// Each instance keeps its own writer. The page events below use the writer they are
+        /// given.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         private BaseColor textColor = BaseColor.BLACK;
         private CompanyInformation CompanyInfo = null;
