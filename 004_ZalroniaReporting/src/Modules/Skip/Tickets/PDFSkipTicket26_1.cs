@@ -19,7 +19,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket26_1 : PDFBase
     {
 
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
         CompanyInformation CompanyInfo = null;
 
