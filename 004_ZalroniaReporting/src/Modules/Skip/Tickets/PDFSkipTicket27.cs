@@ -13,7 +13,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 {
     public class PDFSkipTicket27: PDFBase
     {
-         static PdfWriter pdfWrite;
+         PdfWriter pdfWrite;
        
         
         BaseColor textColor = BaseColor.BLACK;
