@@ -15,10 +15,10 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket27_Old : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer. Constructing another ticket replaces it;
-        /// the page events draw with the writer they are given.
+        /// The writer bound to this instance's document; the page events draw with the writer
+        /// they are given.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
         CompanyInformation CompanyInfo = null;
 
