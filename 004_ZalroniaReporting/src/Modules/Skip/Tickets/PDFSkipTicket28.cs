@@ -14,7 +14,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     /// </summary>
     public class PDFSkipTicket28 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         CompanyInformation CompanyInfo = null;
 
