@@ -16,10 +16,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket4 : PDFBase
     {
         /// <summary>
-        /// This field is static, so every instance shares one writer. Building a second ticket
-        /// object replaces the writer held for the first.
+        /// Per instance, so each ticket keeps the writer of its own document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private CompanyInformation CompanyInfo;
 
         BaseColor textColor = BaseColor.BLACK;
