@@ -18,10 +18,10 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket4_2 : PDFBase
     {
         /// <summary>
-        /// Static, so it holds the writer of the most recently constructed instance. The header
-        /// event below uses the writer passed to the event.
+        /// The writer of this instance's document. The header event below uses the writer
+        /// passed to the event.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         BaseColor textColor = BaseColor.BLACK;
         CompanyInformation CompanyInfo = null;
         public PDFSkipTicket4_2(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
