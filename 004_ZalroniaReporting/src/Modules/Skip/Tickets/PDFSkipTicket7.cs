@@ -16,10 +16,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
     public class PDFSkipTicket7 : PDFBase
     {
         /// <summary>
-        /// This is static, so it is shared by every instance and holds the writer of the most
-        /// recently constructed ticket. OnStartPage uses its writer argument.
+        /// The writer for this instance's document. OnStartPage uses its writer argument.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         private iTextSharp.text.Image logo;
         BaseColor textColor = BaseColor.BLACK;
         iTextSharp.text.Font uf = iTextSharp.text.FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, iTextSharp.text.BaseColor.BLACK);
