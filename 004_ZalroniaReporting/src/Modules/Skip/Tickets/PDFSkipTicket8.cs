@@ -31,10 +31,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         }
 
         /// <summary>
-        /// The writer is static. Each new instance overwrites it, so two tickets built at the same
-        /// time would share the last writer; the page events use the writer they are given.
+        /// The writer of this instance's document; the page events use the writer they are given.
         /// </summary>
-        private static iTextSharp.text.pdf.PdfWriter pdfWrite;
+        private iTextSharp.text.pdf.PdfWriter pdfWrite;
         private iTextSharp.text.BaseColor textColor = iTextSharp.text.BaseColor.BLACK;
         private CompanyInformation CompanyInfo = null;
 
