@@ -118,10 +118,16 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             // table does not overlap it.
             PDFDocument.Add(new Paragraph("\r\n\r\n\r\n\r\n\r\n\r\n\r\n\r\n"));
 
-            // The declaration and conditions blocks below use fixed coordinates, so with more than
-            // one job each iteration draws them again at the same place on the current page.
+            // The declaration and conditions blocks below use fixed coordinates, so each job after
+            // the first starts on a new page.
+            bool firstJob = true;
             foreach (SkipJobDetails d in data)
             {
+                if (!firstJob)
+                {
+                    PDFDocument.NewPage();
+                }
+                firstJob = false;
                 PdfPTable table = CreateTable(new float[4], 5, 0, "none");
                 // Column widths total 650 points, wider than the 550-point area the header uses;
                 // change them together with the page margins.
