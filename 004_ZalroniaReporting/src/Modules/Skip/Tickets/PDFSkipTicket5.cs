@@ -21,10 +21,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         private TicketReportHelper.TicketReportParams Param;
 
         /// <summary>
-        /// Static. It holds the writer of the most recently constructed instance; the page events
-        /// use the writer they are given.
+        /// The writer of this instance's document; the page events use the writer they are given.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         private iTextSharp.text.Image imgLogo;
 
@@ -702,6 +701,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch (Exception ex)
             {
                 String err = ex.Message;
+                throw;
             }
         }
 
