@@ -14,7 +14,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 {
     public class PDFSkipTicket31Email : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private iTextSharp.text.Image imgLogo;
 
         BaseColor textColor = BaseColor.BLACK;
@@ -592,6 +592,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch (Exception ex)
             {
                 var r = ex.Message;
+                throw;
             }
         }
 
@@ -722,6 +723,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             catch (Exception ex)
             {
                 var r = ex.Message;
+                throw;
             }
         }
         #endregion
