@@ -512,9 +512,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             }
             catch (Exception ex)
             {
-                // A failure is logged and stops the remaining jobs. Pages already added stay in
-                // the document, which GeneratePDF still closes and returns.
+                // A failure is logged with the ticket number and passed on to the caller.
                 LogHelper.LogErrorTo4Net("Error printing Skip Ticket " + ticketNoOutput + ", error: " + ex.Message);
+                throw;
             }
         }
         /// <summary>
