@@ -84,7 +84,7 @@ namespace Zalronia.Reporting.Modules.Trade
             {
                 var item = _reportItems[i];
                 // FirstOrDefault gives null when an item has no products. The frequency line
-                // further down would then throw a NullReferenceException.
+                // further down then shows empty values.
                 var mainProduct = item.Products.FirstOrDefault();
 
                 // These blank lines push the table below the header text and logo that OnStartPage
@@ -184,7 +184,7 @@ namespace Zalronia.Reporting.Modules.Trade
                 table.DefaultCell.BorderWidthBottom = 0;
                 table.DefaultCell.Colspan = 3;
                 table.AddCell(new Phrase("All wastes will be contained in pre-paid commercial waste sacks purchased from Northfield Waste or its agents.", _normFont));
-                table.AddCell(new Phrase(string.Format("\nFrequency of collection: {0}                   No. of lifts per frequency: {1}", mainProduct.FrequencyString, mainProduct.VisitsPerFrequency), _boldFont));
+                table.AddCell(new Phrase(string.Format("\nFrequency of collection: {0}                   No. of lifts per frequency: {1}", mainProduct != null ? mainProduct.FrequencyString : "", mainProduct != null ? mainProduct.VisitsPerFrequency : ""), _boldFont));
 
                 var p28 = new Phrase();
                 Chunk c30 = new Chunk("\nThis transfer note is valid for multiple collections from the date of completion until ", _normFont);
