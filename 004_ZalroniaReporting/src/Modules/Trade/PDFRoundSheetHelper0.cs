@@ -49,7 +49,7 @@ namespace Zalronia.Reporting.Modules.Trade
             set { _breakOnNewVehicles = value; }
         }
 
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         #region Public Methods
 
@@ -100,8 +100,7 @@ namespace Zalronia.Reporting.Modules.Trade
             ReportDataHeaderTable = new ReportData() { Report = new DataSet() };
             Data = new ReportData() { Report = new DataSet() };
 
-            // This is stored in a static field, so two reports built at the same time overwrite
-            // each other's writer.
+            // Each instance keeps its own writer.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
             CloseStream = closeWriterOpen;
@@ -214,10 +213,9 @@ namespace Zalronia.Reporting.Modules.Trade
                         // aligned. Only tl, tr and tc change anything here; any other code keeps
                         // the centred default.
                         string cel = headerTitle;
-                        // The test is Contains rather than StartsWith, so a title holding "t:"
-                        // anywhere is treated as a code. A title such as "Out:in" would be read as
-                        // code "in" and trimmed to the text after the colon that follows it.
-                        if (cel.Contains("t:"))
+                        // Only a title that starts with "t:" and has at least four characters is
+                        // treated as a code; any other title is shown as it is.
+                        if (cel.StartsWith("t:", StringComparison.Ordinal) && cel.Length >= 4)
                         {
                             switch (cel.Substring(2, 2).ToLower())
                             {
@@ -285,9 +283,10 @@ namespace Zalronia.Reporting.Modules.Trade
                             headerTable.DefaultCell.BorderWidthLeft = 0f;
                             headerTable.DefaultCell.BorderWidthBottom = 0.4f;
                             headerTable.DefaultCell.BorderColorBottom = BaseColor.LIGHT_GRAY;
+                            headerTable.DefaultCell.BackgroundColor = null;
                             headerTable.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
 
-                            if (rowCell.Contains("t:"))
+                            if (rowCell.StartsWith("t:", StringComparison.Ordinal) && rowCell.Length >= 4)
                             {
                                 switch (rowCell.Substring(2, 2).ToLower())
                                 {
@@ -416,7 +415,7 @@ namespace Zalronia.Reporting.Modules.Trade
                         table.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
 
                         string cel = headerTitle;
-                        if (cel.Contains("t:"))
+                        if (cel.StartsWith("t:", StringComparison.Ordinal) && cel.Length >= 4)
                         {
                             switch (cel.Substring(2, 2).ToLower())
                             {
@@ -480,7 +479,7 @@ namespace Zalronia.Reporting.Modules.Trade
                             table.DefaultCell.MinimumHeight = 15f;
                             table.DefaultCell.NoWrap = false;
 
-                            if (rowCell.Contains("t:"))
+                            if (rowCell.StartsWith("t:", StringComparison.Ordinal) && rowCell.Length >= 4)
                             {
                                 // These are per-cell overrides that only the span codes (m6-m9,
                                 // hd) set. Alignments use iTextSharp's integer constants: 0 is
@@ -664,11 +663,10 @@ namespace Zalronia.Reporting.Modules.Trade
                                             if (Rowspan != null) cell.FixedHeight = Rowspan.Value;
                                             cell.HorizontalAlignment = Columnalignment.Value;
                                             cell.VerticalAlignment = Rowalignment.Value;
-                                            // The loop's own ii++ adds one more, so a span of 6 at
-                                            // ii=0 next reads column 7, not 6. The source row
-                                            // therefore needs one extra placeholder column after
-                                            // the covered ones.
-                                            ii = ii + Colspan.Value;
+                                            // Moves ii to the last covered column; the loop's own
+                                            // ii++ then moves past it, so a span of 6 at ii=0 next
+                                            // reads column 6.
+                                            ii = ii + Colspan.Value - 1;
                                             table.AddCell(cell);
                                         }
                                         else
