@@ -51,9 +51,9 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
 
         #region Constructors
         /// <summary>
-        /// Static and shared; holds the writer of the most recently built instance.
+        /// The writer for this instance's document.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         public PDFRoundSheet0(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
             PDFDocument = new iTextSharp.text.Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
