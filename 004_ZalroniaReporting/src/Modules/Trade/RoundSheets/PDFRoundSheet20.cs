@@ -13,9 +13,9 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
     public class PDFRoundSheet20 : PDFBase
     {
         /// <summary>
-        /// Static and shared; holds the writer of the most recently built instance.
+        /// The writer for this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
 
         public Dictionary<int, string> ReportDataHeaders { get; set; }
