@@ -45,8 +45,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
             DocumentMemoryStream = new System.IO.MemoryStream();
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
 
-            // The page events call back into this writer through the static field, so it must be
-            // set before the document is opened.
+            // The page events must be set before the document is opened.
             pdfWrite.PageEvent = new itsEvents();
 
 
@@ -76,10 +75,9 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
         #endregion
         #region Methods
         /// <summary>
-        /// Static, so it is shared by every instance of this class and holds the writer of the
-        /// most recently constructed sheet.
+        /// The writer for this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
 
         /// <summary>
