@@ -73,10 +73,9 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
         #endregion
         #region Methods
         /// <summary>
-        /// Shared across every instance of this class; holds the writer of the last one
-        /// constructed.
+        /// The writer for this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
 
         /// <summary>
