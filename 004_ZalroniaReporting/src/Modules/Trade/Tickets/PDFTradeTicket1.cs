@@ -13,7 +13,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
     /// </summary>
     public class PDFTradeTicket1 : PDFBase
     {
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         iTextSharp.text.BaseColor textColor = iTextSharp.text.BaseColor.BLACK;
         FenbeNia.CompanyInformation CompanyInfo = null;
         public PDFTradeTicket1(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen, CompanyInformation companyInfo)
@@ -33,6 +33,9 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
             ReportTitle = reportTitle;
             PDFDocument.Open();
             GenerateReportData(data);
+            // A document with no content on its first page cannot be closed, so that page is kept.
+            if (pdfWrite.CurrentPageNumber == 1)
+                pdfWrite.PageEmpty = false;
             PDFDocument.Close();
 
             if (!CloseStream)
