@@ -18,9 +18,9 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
     public class PDFTradeTicket5 : PDFBase
     {
         /// <summary>
-        /// Static and shared by all instances; holds whichever writer was created most recently.
+        /// The writer for this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private Image imgLogo;
         private BaseColor textColor = BaseColor.BLACK;
         private Font small = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL, BaseColor.BLACK);
