@@ -14,7 +14,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
     /// </summary>
     public class PDFTradeTicket27 : PDFBase
     {
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         iTextSharp.text.BaseColor textColor = iTextSharp.text.BaseColor.BLACK;
         FenbeNia.CompanyInformation CompanyInfo = null;
         /// <summary>
@@ -44,6 +44,9 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
             ReportTitle = reportTitle;
             PDFDocument.Open();
             GenerateReportData(data);
+            // A document with no content on its first page cannot be closed, so that page is kept.
+            if (pdfWrite.CurrentPageNumber == 1)
+                pdfWrite.PageEmpty = false;
             PDFDocument.Close();
 
             // Only an open stream can be rewound. A closed MemoryStream can still be read with
