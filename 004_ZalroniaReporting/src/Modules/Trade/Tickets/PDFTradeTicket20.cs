@@ -12,7 +12,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
 {
     public class PDFTradeTicket20 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         private BaseColor textColor = BaseColor.BLACK;
 
@@ -46,6 +46,9 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
             PDFDocument.Open();
 
             GenerateReportData(data);
+            // A document with no content on its first page cannot be closed, so that page is kept.
+            if (pdfWrite.CurrentPageNumber == 1)
+                pdfWrite.PageEmpty = false;
 
             PDFDocument.Close();
 
@@ -82,6 +85,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
                     // logo falls into the next row.
                     DotTicket.AddCell(new Phrase("", smallFontBold));
                     DotTicket.AddCell(_globalLogoImage);
+                    DotTicket.AddCell(new Phrase("", smallFontBold));
 
                     // The date cell keeps a right edge and drops its bottom edge, while the blank
                     // cell has no border at all.
