@@ -18,10 +18,9 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
     public class PDFTradeTicket25 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer; building a second ticket replaces the
-        /// writer the earlier one used.
+        /// The writer for this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         private CompanyInformation CompanyInfo = null;
 
@@ -54,6 +53,9 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
             PDFDocument.Open();
             // A bad job throws out of this call rather than giving back a partly written PDF.
             GenerateReportData(data);
+            // A document with no content on its first page cannot be closed, so that page is kept.
+            if (pdfWrite.CurrentPageNumber == 1)
+                pdfWrite.PageEmpty = false;
             PDFDocument.Close();
 
             if (!CloseStream)
@@ -72,7 +74,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
                 Image imgLogo = TransalateImageUrlToImage(CompanyInfo.ImgTicketUrl);
 
 
-                // An empty list adds no content, so Close runs on a document with no pages added.
+                // An empty list adds no content; GeneratePDF then keeps the blank first page.
                 foreach (var item in data)
                 {
                    
