@@ -22,7 +22,7 @@ namespace Zalronia.Reporting.Modules.Trade
         private PdfPCell cellLeftBottom;
         private PdfPCell cellRightBottom;
         private List<PDFContractItem> _contract;
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public PDFContractHelper1(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
             this.PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
