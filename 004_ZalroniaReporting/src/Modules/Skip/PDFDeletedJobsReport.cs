@@ -15,10 +15,9 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFDeletedJobsReport : PDFBase
     {
         /// <summary>
-        /// Shared static state, with the same last-constructed-wins behaviour as in the ticket
-        /// class.
+        /// The writer of this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
