@@ -14,7 +14,7 @@ namespace Zalronia.Reporting.Modules.Skip
     /// </summary>
     public class PDFMaterialTicketTran1 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private Font FmsF = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
         private Font FmfM = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
 
