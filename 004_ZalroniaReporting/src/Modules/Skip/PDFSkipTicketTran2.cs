@@ -15,10 +15,10 @@ namespace Zalronia.Reporting.Modules.Skip
     {
 
         /// <summary>
-        /// Static, so every instance shares one writer; building a second report replaces it. The
-        /// nested page-event class uses the writer it is given.
+        /// The writer of this instance's document. The nested page-event class uses the writer it
+        /// is given.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         private CompanyInformation CompanyInfo = null;
 
