@@ -15,9 +15,9 @@ namespace Zalronia.Reporting.Modules.Skip
     {
 
         /// <summary>
-        /// Shared across instances like the ticket report's writer.
+        /// The writer of this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
