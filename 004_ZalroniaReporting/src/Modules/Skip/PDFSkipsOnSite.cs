@@ -18,10 +18,10 @@ namespace Zalronia.Reporting.Modules.Skip
     {
 
         /// <summary>
-        /// Static, so each new instance replaces it; the page events use the writer they are
+        /// The writer of this instance's document; the page events use the writer they are
         /// given.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
 
         public Dictionary<string, string> ReportParamaters { get; set; }
