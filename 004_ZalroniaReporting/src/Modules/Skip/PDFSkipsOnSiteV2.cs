@@ -10,10 +10,9 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFSkipsOnSiteV2 : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer; constructing another report replaces it for
-        /// all of them.
+        /// The writer of this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int,string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
