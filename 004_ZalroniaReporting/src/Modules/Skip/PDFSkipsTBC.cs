@@ -16,10 +16,10 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFSkipsTBC : PDFBase
 	{
 		/// <summary>
-		/// Static, so it holds the most recently built instance's writer. The page events pass
-		/// their own writer argument to RenderHeader.
+		/// The writer of this instance's document. The page events pass their own writer argument
+		/// to RenderHeader.
 		/// </summary>
-		static PdfWriter pdfWrite;
+		PdfWriter pdfWrite;
 		public Dictionary<string, string> ReportParamaters { get; set; }
 
 		public PDFSkipsTBC(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
