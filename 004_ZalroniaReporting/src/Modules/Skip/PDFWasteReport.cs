@@ -16,9 +16,9 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFWasteReport : PDFBase
     {
         /// <summary>
-        /// Static and shared across instances, as in the weight report.
+        /// Per instance; the header event uses the writer it is given.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
