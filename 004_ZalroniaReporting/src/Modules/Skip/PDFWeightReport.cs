@@ -17,10 +17,10 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFWeightReport : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer; the page events use their own writer
-        /// argument, so each report gets its own headers.
+        /// Each instance holds its own writer; the page events use the writer argument they are
+        /// given.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
