@@ -17,10 +17,10 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFMaterialTicketTran2 : PDFBase
     {
         /// <summary>
-        /// Static, so each new instance replaces the writer held by any earlier one; the page event
-        /// and CloseStream setting apply to the writer created last.
+        /// The writer of this instance's document; the page event and CloseStream setting apply
+        /// to it.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private Font PdfNormalFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
         private new Font BoldFont = FontFactory.GetFont(PDFBase.BoldFont, 9, Font.NORMAL, BaseColor.BLACK);
 
