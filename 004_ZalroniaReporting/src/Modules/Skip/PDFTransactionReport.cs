@@ -16,10 +16,10 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFTransactionReport : PDFBase
     {
         /// <summary>
-        /// This is static; each new instance replaces it, so two reports built at once share the
-        /// last writer. The page header uses the writer given to itsEvents.
+        /// The writer of this instance's document. The page header uses the writer given to
+        /// itsEvents.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
@@ -310,8 +310,8 @@ namespace Zalronia.Reporting.Modules.Skip
                             table.AddCell(new Phrase("Nett", tempFont));
                             table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             table.AddCell(new Phrase(subHeaderItem.Nett, tempFont));
-                            // This blank cell spans two columns to finish the footer row.
-                            table.DefaultCell.Colspan = 2;
+                            // This blank cell spans the remaining columns to finish the footer row.
+                            table.DefaultCell.Colspan = showWasteType ? 3 : 2;
                             table.AddCell(new Phrase(" ", tempFont));
                             table.DefaultCell.Colspan = 1;
                         }
@@ -342,7 +342,9 @@ namespace Zalronia.Reporting.Modules.Skip
                         table.AddCell(new Phrase("Nett", tempFont1));
                         table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         table.AddCell(new Phrase(headerItem.Nett, tempFont1));
+                        table.DefaultCell.Colspan = showWasteType ? 3 : 2;
                         table.AddCell(new Phrase(" ", tempFont1));
+                        table.DefaultCell.Colspan = 1;
 
                         PDFDocument.Add(table);
                         PDFDocument.Add(new Paragraph(" "));
@@ -529,7 +531,7 @@ namespace Zalronia.Reporting.Modules.Skip
                         table.AddCell(new Phrase("Nett", tempFont));
                         table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         table.AddCell(new Phrase(grouping.Level2.Nett.ToString("£0.00"), tempFont));
-                        table.DefaultCell.Colspan = 2;
+                        table.DefaultCell.Colspan = showWasteType ? 3 : 2;
                         table.AddCell(new Phrase(" ", tempFont));
                         table.DefaultCell.Colspan = 1;
                     }
@@ -571,6 +573,8 @@ namespace Zalronia.Reporting.Modules.Skip
                         table.AddCell(new Phrase("Nett", tempFont1));
                         table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         table.AddCell(new Phrase(grouping.Level1.Nett.ToString("£0.00"), tempFont1));
+                        if (showWasteType)
+                            table.AddCell(new Phrase(" ", tempFont1));
 
                         // The finished group table goes into the document here. A blank paragraph
                         // separates it from the next group's table.
@@ -830,7 +834,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 grouping.Level2.TotalPrice += Results[index].PPU.GetValueOrDefault();
                 grouping.Level2.AvgPrice = grouping.Level2.PriceJobs != 0 ? grouping.Level2.TotalPrice / grouping.Level2.PriceJobs : 0;
                 grouping.Level2.TotalWeight += Results[index].NetWeight.GetValueOrDefault();
-                grouping.Level2.AvgWeight = grouping.Level2.Jobs != 0 ? grouping.Level2.TotalWeight / grouping.Level2.Jobs : 0;
+                grouping.Level2.AvgWeight = grouping.Level2.WtJobs != 0 ? grouping.Level2.TotalWeight / grouping.Level2.WtJobs : 0;
                 grouping.Level2.Nett += Results[index].NetValue.GetValueOrDefault();
             }
             catch { }
