@@ -17,10 +17,10 @@ namespace Zalronia.Reporting.Modules.Skip
     {
 
         /// <summary>
-        /// Static; every instance overwrites it in its constructor. The page event handler draws
-        /// the header with the writer passed to it.
+        /// The writer of this instance's document. The page event handler draws the header with
+        /// the writer passed to it.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
 
         public Dictionary<int, string> ReportDataHeaders { get; set; }
@@ -969,9 +969,9 @@ namespace Zalronia.Reporting.Modules.Skip
                 grouping.Level2.TotalPrice += Results[index].PPU.HasValue ? Results[index].PPU.Value : 0;
                 grouping.Level2.AvgPrice = grouping.Level2.PriceJobs != 0 ? grouping.Level2.TotalPrice / grouping.Level2.PriceJobs : 0;
                 grouping.Level2.TotalWeight += Results[index].NetWeight.HasValue ? Results[index].NetWeight.Value : 0;
-                // The Level2 average weight divides by Jobs, which counts rows with no weight too.
-                // For example, weights of 4 and null give 2, where Level1 gives 4.
-                grouping.Level2.AvgWeight = grouping.Level2.Jobs != 0 ? grouping.Level2.TotalWeight / grouping.Level2.Jobs : 0;
+                // The Level2 average weight divides by WtJobs, the same as Level1.
+                // For example, weights of 4 and null give 4 at both levels.
+                grouping.Level2.AvgWeight = grouping.Level2.WtJobs != 0 ? grouping.Level2.TotalWeight / grouping.Level2.WtJobs : 0;
                 grouping.Level2.Nett += Results[index].NetValue.HasValue ? Results[index].NetValue.Value : 0;
             }
             catch { }
