@@ -22,10 +22,9 @@ namespace Zalronia.Reporting.Modules.Skip
         public bool IncludeCustOrderNo { get; set; }
 
         /// <summary>
-        /// Static; every new instance replaces it, so two reports built at the same time would
-        /// share whichever writer was created last. The page events use the writer they are given.
+        /// The writer of this instance's document. The page events use the writer they are given.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
 
         private iTextSharp.text.Font _fontHeader = FontFactory.GetFont("Helvetica", 9, iTextSharp.text.Font.BOLD, BaseColor.BLACK);
         private iTextSharp.text.Font _fontBold = FontFactory.GetFont("Helvetica-Bold", 7, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
@@ -183,8 +182,8 @@ namespace Zalronia.Reporting.Modules.Skip
 
                 innerRecOverviewTB.AddCell(IndivCell);
                 innerRecOverviewTB.AddCell(new Phrase(" ", _fontBold));
-                // RecyclePercentage is read with .Value, so a row with no percentage throws.
-                IndivCell = new PdfPCell(new Phrase(item.RecyclePercentage.Value.ToString("0.00") + "%", _font));
+                // A row with no percentage shows 0.00%.
+                IndivCell = new PdfPCell(new Phrase((item.RecyclePercentage ?? 0).ToString("0.00") + "%", _font));
                 IndivCell.HorizontalAlignment = 0;
                 IndivCell.Border = 0;
                 innerRecOverviewTB.AddCell(IndivCell);
@@ -275,9 +274,8 @@ namespace Zalronia.Reporting.Modules.Skip
                 innerWasteTypeTB.AddCell(new Phrase(item.EWCcode, _font));
                 innerWasteTypeTB.AddCell(new Phrase(item.CM3 == null ? "0.00" : item.CM3.Value.ToString("0.00"), _font));
                 innerWasteTypeTB.AddCell(new Phrase(item.Weight == null ? "0.00" : item.Weight.Value.ToString("0.000"), _font));
-                // The null check is on Recycled but the printed value is CM3Recycled.Value, so
-                // these two fields must be null together or this throws.
-                innerWasteTypeTB.AddCell(new Phrase(item.Recycled == null ? "0.00" : item.CM3Recycled.Value.ToString("0.00"), _font));
+                // A null CM3Recycled prints as 0.00.
+                innerWasteTypeTB.AddCell(new Phrase(item.CM3Recycled == null ? "0.00" : item.CM3Recycled.Value.ToString("0.00"), _font));
                 // Lifted decimal subtraction: if either CM3 or CM3Recycled is null the difference
                 // is null and prints as 0.00.
                 decimal? m3Landfilled = item.CM3 - item.CM3Recycled;
@@ -370,8 +368,8 @@ namespace Zalronia.Reporting.Modules.Skip
                 innerDivertedTB.AddCell(IndivCell);
                 innerDivertedTB.AddCell(new Phrase(" ", _font));
                 // The legend lists ungrouped rows, so the same material can appear more than once
-                // here while the pie shows it once; RecycledAmount must not be null.
-                IndivCell = new PdfPCell(new Phrase(item.RecycledAmount.Value.ToString("0.00"), _font));
+                // here while the pie shows it once; a null RecycledAmount shows as 0.00.
+                IndivCell = new PdfPCell(new Phrase((item.RecycledAmount ?? 0).ToString("0.00"), _font));
                 IndivCell.HorizontalAlignment = 0;
                 IndivCell.Border = 0;
                 innerDivertedTB.AddCell(IndivCell);
