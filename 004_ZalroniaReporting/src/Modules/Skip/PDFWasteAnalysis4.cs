@@ -25,7 +25,7 @@ namespace Zalronia.Reporting.Modules.Skip
     /// </summary>
     public class PDFWasteAnalysis4 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
@@ -473,12 +473,12 @@ namespace Zalronia.Reporting.Modules.Skip
                     }
                     else
                     {
-                        componentTable = PDFBase.CreateTable(new float[] { 35, 15, 12, 10, 10, 10, 10, 10, 10, 10 }, 4, 0.3f, "lightgrey");
+                        componentTable = PDFBase.CreateTable(new float[] { 35, 15, 12, 10, 10, 10, 10, 10, 10 }, 4, 0.3f, "lightgrey");
                     }
                 }
                 else
                 {
-                    componentTable = PDFBase.CreateTable(new float[] { 35, 15, 12, 10, 10, 10, 10, 10 }, 4, 0.3f, "lightgrey");
+                    componentTable = PDFBase.CreateTable(new float[] { 35, 15, 12, 10, 10, 10, 10 }, 4, 0.3f, "lightgrey");
                 }
 
                 componentTable.DefaultCell.BackgroundColor = new BaseColor(System.Drawing.Color.LightGray);
@@ -881,7 +881,6 @@ namespace Zalronia.Reporting.Modules.Skip
         /// </summary>
         private void GenerateWasteRemoved(Common.Transactions.Reports.WasteAnalysisHelper.WasteDataWrapper DataStore, PdfPCell container)
         {
-            int rowCountPerPage = 1;
             int scale = 100;
             PdfPTable table = null;
             if (ShowEnergyRecovery)
@@ -892,12 +891,12 @@ namespace Zalronia.Reporting.Modules.Skip
                 }
                 else
                 {
-                    table = PDFBase.CreateTable(new float[] { 40, 10, 10,10, 10, 10, 10, 10, 10, 10 }, 4, 0, "none");
+                    table = PDFBase.CreateTable(new float[] { 40, 10, 10,10, 10, 10, 10, 10, 10, 10, 10 }, 4, 0, "none");
                 }
             }
             else
             {
-                table = PDFBase.CreateTable(new float[] { 40, 10,10, 10, 10, 10, 10, 10 }, 4, 0, "none");
+                table = PDFBase.CreateTable(new float[] { 40, 10,10, 10, 10, 10, 10 }, 4, 0, "none");
             }
 
             table.DefaultCell.HorizontalAlignment = 0;
@@ -932,7 +931,7 @@ namespace Zalronia.Reporting.Modules.Skip
             
                 foreach(var val in DataStore.WasteTypesRemoved)
                 {
-                    var cm3 = DataStore.DetailedWasteMovement.Select(m => m.Components.Where(c => c.ProductName.ToLower().Trim() == val.Code.ToLower().Trim()).Sum(s => {
+                    var cm3 = DataStore.DetailedWasteMovement?.Select(m => m.Components.Where(c => c.ProductName.ToLower().Trim() == val.Code.ToLower().Trim()).Sum(s => {
                         // EstRatio is a percentage of the container volume. For example, 40
                         // against a 6 m³ container gives 2.4.
                         var ratio = s.EstRatio/scale;
@@ -946,18 +945,17 @@ namespace Zalronia.Reporting.Modules.Skip
                     // Each part of the waste volume is rounded to two places before summing, so
                     // the total matches the figures shown in the recycled, recovered and landfill
                     // volume columns.
-                    table.AddCell(new Phrase((Convert.ToDouble((val.CM3Recycled).Value.ToString("0.00")) + Convert.ToDouble((val.CM3RDF).Value.ToString("0.00")) + Convert.ToDouble((val.CM3Landfilled).Value.ToString("0.00"))).ToString("0.00"), TableContentFont));
+                    table.AddCell(new Phrase((Convert.ToDouble((val.CM3Recycled).GetValueOrDefault().ToString("0.00")) + Convert.ToDouble((val.CM3RDF).GetValueOrDefault().ToString("0.00")) + Convert.ToDouble((val.CM3.GetValueOrDefault() - (val.CM3Recycled.GetValueOrDefault() + val.CM3RDF.GetValueOrDefault())).ToString("0.00"))).ToString("0.00"), TableContentFont));
                     table.AddCell(new Phrase(((val.Weight) ?? 0).ToString("0.00"), TableContentFont));
 
                 if (ShowEnergyRecovery)
                     {
                         table.AddCell(new Phrase((val.CM3Recycled).GetValueOrDefault().ToString("0.00"), TableContentFont));
                         table.AddCell(new Phrase((val.Recycled).GetValueOrDefault().ToString("0.00"), TableContentFont));
-                        table.AddCell(new Phrase(((Convert.ToDouble((val.Recycled).Value.ToString("0.00"))/Convert.ToDouble(val.Weight.Value.ToString("0.00"))) * 100).ToString("0.00"), TableContentFont));
+                        table.AddCell(new Phrase(PercentOf(val.Recycled, val.Weight), TableContentFont));
                         table.AddCell(new Phrase((val.CM3RDF).GetValueOrDefault().ToString("0.00"), TableContentFont));
                         table.AddCell(new Phrase((val.RDF).GetValueOrDefault().ToString("0.00"), TableContentFont));
-                        decimal? rdf = val.RDF == 0 ? 0 : val.Weight ?? (rowCountPerPage / ((val.RDF ?? 1) == 0 ? 0 : val.RDF)) * scale;
-                        table.AddCell(new Phrase(rdf.Value.ToString("0.00"), TableContentFont));
+                        table.AddCell(new Phrase(PercentOf(val.RDF, val.Weight), TableContentFont));
                         if (ShowLandfilled)
                         {
                             // The landfill volume and weight are whatever is left after recycled
@@ -966,7 +964,7 @@ namespace Zalronia.Reporting.Modules.Skip
                             decimal weightLandfill = val.Weight.GetValueOrDefault() - (val.Recycled.GetValueOrDefault() + val.RDF.GetValueOrDefault());
                             table.AddCell(new Phrase(cm3Landfill.ToString("0.00"), TableContentFont));
                             table.AddCell(new Phrase(weightLandfill.ToString("0.00"), TableContentFont));
-                            table.AddCell(new Phrase(((Convert.ToDouble(weightLandfill.ToString("0.00"))/Convert.ToDouble(val.Weight.Value.ToString("0.00"))) * 100).ToString("0.00"), TableContentFont));
+                            table.AddCell(new Phrase(PercentOf(weightLandfill, val.Weight), TableContentFont));
                         }
                     }
                     else
@@ -980,6 +978,17 @@ namespace Zalronia.Reporting.Modules.Skip
             
 
             container.AddElement(table);
+        }
+
+        /// <summary>
+        /// The part as a percentage of the whole, both rounded to two places first as the other
+        /// columns show them; 0.00 when the whole is missing or zero.
+        /// </summary>
+        private static string PercentOf(decimal? part, decimal? whole)
+        {
+            double w = Convert.ToDouble(whole.GetValueOrDefault().ToString("0.00"));
+            double p = Convert.ToDouble(part.GetValueOrDefault().ToString("0.00"));
+            return (w == 0 ? 0 : (p / w) * 100).ToString("0.00");
         }
 
         /// <summary>
