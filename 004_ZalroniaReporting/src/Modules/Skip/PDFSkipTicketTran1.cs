@@ -16,10 +16,9 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFSkipTicketTran1 : PDFBase
     {
         /// <summary>
-        /// Static, so it holds only the most recent writer. Building a second instance replaces it
-        /// for every instance in the process.
+        /// The writer of this instance's document.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
 
         /// <summary>
