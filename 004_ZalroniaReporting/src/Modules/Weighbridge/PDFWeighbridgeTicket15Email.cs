@@ -175,7 +175,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
                     signatureTable.DefaultCell.FixedHeight = 100;
                     if (ticket.OperatorSignature != null)
                     {
-                        signatureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.OperatorSignature, BaseColor.RED));
+                        signatureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.OperatorSignature, BaseColor.WHITE));
                     }
                     else
                     {
@@ -186,7 +186,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
 
                     if (ticket.DriverSignature != null)
                     {
-                        signatureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
+                        signatureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                     }
                     else
                     {
