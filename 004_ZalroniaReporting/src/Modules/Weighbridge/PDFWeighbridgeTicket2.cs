@@ -201,9 +201,9 @@ namespace Zalronia.Reporting.Modules.Weighbridge
                     signatures.DefaultCell.FixedHeight = 100f;
                     if (datum.OperatorSignature != null)
                     {
-                        // Signature images are converted through System.Drawing with red as the
-                        // transparency colour.
-                        signatures.AddCell(iTextSharp.text.Image.GetInstance(datum.OperatorSignature, BaseColor.RED));
+                        // Signature images are converted through System.Drawing with white, the
+                        // colour of the page, where they are transparent.
+                        signatures.AddCell(iTextSharp.text.Image.GetInstance(datum.OperatorSignature, BaseColor.WHITE));
                     }
                     else
                     {
@@ -213,7 +213,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
 
                     if (datum.DriverSignature != null)
                     {
-                        signatures.AddCell(iTextSharp.text.Image.GetInstance(datum.DriverSignature, BaseColor.RED));
+                        signatures.AddCell(iTextSharp.text.Image.GetInstance(datum.DriverSignature, BaseColor.WHITE));
                     }
                     else
                     {
