@@ -23,6 +23,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         #region Properties
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
+        [ThreadStatic]
         public static CompanyInformation Sender;
         public static int CurrentRecord;
         #endregion
@@ -62,8 +63,6 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         public MemoryStream GeneratePDF(List<RollPrinterHelper.PdfTicket> data, CompanyInformation sender)
         {
            
-            // Sender is static, so it is shared by every instance. A later GeneratePDF call with
-            // another sender replaces the value for all of them.
             Sender = sender;
 
             // The document must be open before any content is added and closed afterwards to flush
@@ -394,7 +393,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     // DefaultCell alignment applies to every cell added after it is set, so the
                     // image cell is centred while its labels stay left-aligned.
                     sigTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                    sigTable.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
+                    sigTable.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                 }
 
                 if (ticket.OperatorSignature != null)
@@ -406,7 +405,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     sigTable.AddCell(new Phrase(ticket.WeighbridgeOperator, TableDataFont));
 
                     sigTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                    sigTable.AddCell(Image.GetInstance(ticket.OperatorSignature, BaseColor.RED));
+                    sigTable.AddCell(Image.GetInstance(ticket.OperatorSignature, BaseColor.WHITE));
                 }
                 PDFDocument.Add(sigTable);
             }
