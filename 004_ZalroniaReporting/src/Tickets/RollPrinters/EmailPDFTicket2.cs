@@ -209,7 +209,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                          // The second argument is the colour used where the source image is
                          // transparent.
-                         tblSignature.AddCell(Image.GetInstance(ticket.OperatorSignature, BaseColor.RED));
+                         tblSignature.AddCell(Image.GetInstance(ticket.OperatorSignature, BaseColor.WHITE));
                     }
                     else 
                     {
@@ -219,7 +219,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     }
                     if (ticket.DriverSignature != null)
                     {
-                         tblSignature.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
+                         tblSignature.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                     }
                     else 
                     {
