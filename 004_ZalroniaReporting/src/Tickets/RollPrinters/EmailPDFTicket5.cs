@@ -228,7 +228,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                         signature_table.AddCell(new Phrase("Driver's Signature", headerFont));
                         signature_table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        signature_table.AddCell(iTextSharp.text.Image.GetInstance(header.DriverSignature, BaseColor.RED));
+                        signature_table.AddCell(iTextSharp.text.Image.GetInstance(header.DriverSignature, BaseColor.WHITE));
                     }
 
                     if (header.OperatorSignature != null)
@@ -236,7 +236,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         signature_table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         signature_table.AddCell(new Phrase("Operator's Signature", headerFont));
                         signature_table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        signature_table.AddCell(iTextSharp.text.Image.GetInstance(header.OperatorSignature, BaseColor.RED));
+                        signature_table.AddCell(iTextSharp.text.Image.GetInstance(header.OperatorSignature, BaseColor.WHITE));
                     }
 
                     // No NewPage follows, so the next ticket continues on the same page or flows
