@@ -164,9 +164,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 pdfPTable3.DefaultCell.FixedHeight = 100f;
                 if (pdfTicket.OperatorSignature != null)
                 {
-                    // Red is passed as the transparency colour, so red pixels in the signature
-                    // image become transparent.
-                    Image instance = Image.GetInstance(pdfTicket.OperatorSignature, BaseColor.RED);
+                    // White, the colour of the page, is put where the signature image is
+                    // transparent.
+                    Image instance = Image.GetInstance(pdfTicket.OperatorSignature, BaseColor.WHITE);
                     pdfPTable3.AddCell(instance);
                 }
                 else
@@ -175,7 +175,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 }
                 if (pdfTicket.DriverSignature != null)
                 {
-                    Image image = Image.GetInstance(pdfTicket.DriverSignature, BaseColor.RED);
+                    Image image = Image.GetInstance(pdfTicket.DriverSignature, BaseColor.WHITE);
                     pdfPTable3.AddCell(image);
                 }
                 else
