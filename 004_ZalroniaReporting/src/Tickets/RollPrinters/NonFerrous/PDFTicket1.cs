@@ -224,8 +224,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
                             footer.AddCell(new Phrase("Driver's Signature", headerFont));
 
                             footer.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                            // Red pixels in the signature image become transparent.
-                            footer.AddCell(Image.GetInstance(data.DriverSignature, BaseColor.RED));
+                            // White, the colour of the page, is put where the signature is transparent.
+                            footer.AddCell(Image.GetInstance(data.DriverSignature, BaseColor.WHITE));
                         }
                         if (data.OperatorSignature != null)
                         {
@@ -233,7 +233,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
                             footer.AddCell(new Phrase("Operator's Signature", headerFont));
 
                             footer.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                            footer.AddCell(Image.GetInstance(data.OperatorSignature, BaseColor.RED));
+                            footer.AddCell(Image.GetInstance(data.OperatorSignature, BaseColor.WHITE));
                         }
                         PDFDocument.Add(footer);
                     }
