@@ -253,9 +253,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
                             // Alignment is read from DefaultCell when a cell is added, so it is
                             // switched before each AddCell.
                             footer.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                            // RED is passed as the transparency colour, so red pixels in the
-                            // signature image are rendered transparent.
-                            footer.AddCell(Image.GetInstance(data.DriverSignature, BaseColor.RED));
+                            // White, the colour of the page, is put where the signature image is
+                            // transparent.
+                            footer.AddCell(Image.GetInstance(data.DriverSignature, BaseColor.WHITE));
                         }
                         if (data.OperatorSignature != null)
                         {
@@ -263,7 +263,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
                             footer.AddCell(new Phrase("Operator's Signature", headerFont));
 
                             footer.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                            footer.AddCell(Image.GetInstance(data.OperatorSignature, BaseColor.RED));
+                            footer.AddCell(Image.GetInstance(data.OperatorSignature, BaseColor.WHITE));
                         }
                         PDFDocument.Add(footer);
                     }
