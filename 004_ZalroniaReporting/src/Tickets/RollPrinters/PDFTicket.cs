@@ -203,7 +203,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                         sigTable.AddCell(new Phrase("Driver's Signature", headerFont));
                         sigTable.DefaultCell.HorizontalAlignment = 1;
-                        sigTable.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
+                        sigTable.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                     }
                     if (ticket.OperatorSignature != null)
                     {
@@ -212,7 +212,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         sigTable.DefaultCell.HorizontalAlignment = 0;
                         sigTable.AddCell(new Phrase("Operator's Signature", headerFont));
                         sigTable.DefaultCell.HorizontalAlignment = 1;
-                        sigTable.AddCell(Image.GetInstance(ticket.OperatorSignature, BaseColor.RED));
+                        sigTable.AddCell(Image.GetInstance(ticket.OperatorSignature, BaseColor.WHITE));
                     }
                     PDFDocument.Add(sigTable);
                     // Each ticket in the list ends on its own page, so a list of three tickets
@@ -467,7 +467,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                         sigTable.AddCell(new Phrase("Driver's Signature", headerFont));
                         sigTable.DefaultCell.HorizontalAlignment = 1;
-                        sigTable.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
+                        sigTable.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                     }
                     if (ticket.OperatorSignature != null)
                     {
@@ -476,7 +476,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         sigTable.DefaultCell.HorizontalAlignment = 0;
                         sigTable.AddCell(new Phrase("Operator's Signature", headerFont));
                         sigTable.DefaultCell.HorizontalAlignment = 1;
-                        sigTable.AddCell(Image.GetInstance(ticket.OperatorSignature, BaseColor.RED));
+                        sigTable.AddCell(Image.GetInstance(ticket.OperatorSignature, BaseColor.WHITE));
                     }
                     PDFDocument.Add(sigTable);
                     // Each ticket starts a new page, so every input ticket becomes its own page.
