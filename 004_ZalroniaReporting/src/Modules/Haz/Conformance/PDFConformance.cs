@@ -17,10 +17,10 @@ namespace Zalronia.Reporting.Modules.Haz.Conformance
 
         public Dictionary<string, string> ReportParamaters { get; set; }
         /// <summary>
-        /// Static and shared by every instance, so it refers to the last writer created. itsEvents
-        /// draws the header with the writer it is handed.
+        /// Each instance has its own writer. itsEvents draws the header with the writer it is
+        /// handed.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
 
         public PDFConformance(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
