@@ -16,9 +16,9 @@ namespace Zalronia.Reporting.Modules.Haz.Labels
     public class PDFLabels : PDFBase
     {
         /// <summary>
-        /// Static like the other reports, though the page events here draw nothing.
+        /// Each instance has its own writer; the page events here draw nothing.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         public string LabelPath { get; set; }
         public string LabelName { get; set; }
