@@ -16,10 +16,10 @@ namespace Zalronia.Reporting.Modules.Haz.Tickets
     public class PDFJob : PDFBase
     {
         /// <summary>
-        /// Shared across instances like the other report writers; the header event draws through
-        /// the writer it is handed.
+        /// Each instance has its own writer; the header event draws through the writer it is
+        /// handed.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
 
         public PDFJob(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
