@@ -16,9 +16,9 @@ namespace Zalronia.Reporting.Modules.Haz.Tickets
     public class PDFTicket : PDFBase
     {
         /// <summary>
-        /// Static and shared; holds the writer of the most recently built instance.
+        /// The writer of this instance.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
 
         public PDFTicket(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
