@@ -18,10 +18,10 @@ namespace Zalronia.Reporting.Modules.Haz.Consignment
 
         public Dictionary<string, string> ReportParamaters { get; set; }
         /// <summary>
-        /// Static and shared by all instances. itsEvents draws the header with the writer supplied
+        /// Each instance has its own writer. itsEvents draws the header with the writer supplied
         /// by iTextSharp rather than this field.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
 
         public PDFConsignment(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
