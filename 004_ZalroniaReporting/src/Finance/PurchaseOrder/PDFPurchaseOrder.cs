@@ -15,7 +15,7 @@ namespace Zalronia.Reporting.Finance.PurchaseOrder
     //Use document class to generate PDF
     public class PDFPurchaseOrder : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         string UserRaised = "";
 
