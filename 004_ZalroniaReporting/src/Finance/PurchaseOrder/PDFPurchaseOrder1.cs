@@ -13,10 +13,9 @@ namespace Zalronia.Reporting.Finance.PurchaseOrder
     public class PDFPurchaseOrder1 : PDFBase
     {
         /// <summary>
-        /// The field is static, so every instance shares one writer. The most recently constructed
-        /// instance's writer is the one in use.
+        /// Each instance has its own writer.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         BaseColor textColor = BaseColor.BLACK;
 
