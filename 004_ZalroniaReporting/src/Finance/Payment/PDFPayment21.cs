@@ -23,11 +23,13 @@ namespace Zalronia.Reporting.Finance.Payment
         private BaseColor textColor = BaseColor.BLACK;
 
         /// <summary>
-        /// These are static because the nested itsEvents class has no reference to the outer
-        /// instance. Each new PDFPayment21 replaces them for every other instance.
+        /// The images are static because the nested itsEvents class has no reference to the outer
+        /// instance; they are kept per thread, so a payment built on another thread keeps its own.
         /// </summary>
-        static PdfWriter pdfWrite = null;
+        PdfWriter pdfWrite = null;
+        [ThreadStatic]
         static Image hi;
+        [ThreadStatic]
         static Image fi;
 
         /// <summary>
