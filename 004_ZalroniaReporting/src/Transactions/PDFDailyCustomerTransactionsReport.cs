@@ -15,9 +15,9 @@ namespace Zalronia.Reporting.Transactions
     public class PDFDailyCustomerTransactionsReport : PDFBase
     {
         /// <summary>
-        /// Static; it holds the writer from the most recently constructed report.
+        /// The writer of this report.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         private iTextSharp.text.Font ph = FontFactory.GetFont(FontFactory.HELVETICA, 8, iTextSharp.text.Font.BOLD, BaseColor.BLACK);
         private iTextSharp.text.Font phb = FontFactory.GetFont(FontFactory.HELVETICA, 10, iTextSharp.text.Font.BOLD, BaseColor.BLACK);
