@@ -17,7 +17,7 @@ namespace Zalronia.Reporting.Transactions
 
         private bool DisplayFinanacialColumns = true;
 
-        static PdfWriter pdfWrite = null;
+        PdfWriter pdfWrite = null;
 
         /// <summary>
         /// Gets or sets the report paramaters.
@@ -72,8 +72,7 @@ namespace Zalronia.Reporting.Transactions
             PDFDocument = new Document(PageSize.A4.Rotate(), paddingLeft, paddingRight, paddingTop, paddingBottom);
             DocumentMemoryStream = new MemoryStream();
 
-            // The writer is held in a static field. Every instance replaces it, so two reports built
-            // at once would share the last writer; the page events use the writer they are given.
+            // Each report has its own writer; the page events use the writer they are given.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);            
             // Page events draw the shared header and footer on every page, including pages added
             // while the tables flow over.
