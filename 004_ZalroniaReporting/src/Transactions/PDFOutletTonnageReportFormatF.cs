@@ -27,10 +27,10 @@ namespace Zalronia.Reporting.Transactions
         private BaseColor textColor = BaseColor.BLACK;
 
         /// <summary>
-        /// Static; every instance overwrites it. The page header uses the writer given to the page
+        /// Each instance has its own writer. The page header uses the writer given to the page
         /// event.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private bool DisplayFinanacialColumns = true;
 
         public PDFOutletTonnageReportFormatF(Int32 paddingLeft, Int32 paddingTop, Int32 paddingRight, Int32 paddingBottom, Boolean closeWriterOpen)
