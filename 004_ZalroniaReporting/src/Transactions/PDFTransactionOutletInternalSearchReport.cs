@@ -15,10 +15,9 @@ namespace Zalronia.Reporting.Transactions
     {
 
         /// <summary>
-        /// Static and shared between instances, as in PDFTransactionsReport; it holds the newest
-        /// instance's writer.
+        /// The writer of this instance, as in PDFTransactionsReport.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
