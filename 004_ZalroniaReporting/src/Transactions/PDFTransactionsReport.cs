@@ -17,10 +17,10 @@ namespace Zalronia.Reporting.Transactions
     {
 
         /// <summary>
-        /// Static, so it is shared by every instance: a report built later replaces it. The page
-        /// events pass their own writer to RenderHeader.
+        /// Each instance has its own writer. The page events pass their own writer to
+        /// RenderHeader.
         /// </summary>
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
