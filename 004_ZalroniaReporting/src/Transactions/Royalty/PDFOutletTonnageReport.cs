@@ -17,10 +17,9 @@ namespace Zalronia.Reporting.Transactions.Royalty
     public class PDFOutletTonnageReport : PDFBase
     {
         /// <summary>
-        /// Static, so every instance shares one writer. Building a second report resets it for all
-        /// instances.
+        /// Each instance has its own writer.
         /// </summary>
-        private static PdfWriter pdfWrite = null;
+        private PdfWriter pdfWrite = null;
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
