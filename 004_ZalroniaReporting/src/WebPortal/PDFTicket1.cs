@@ -19,7 +19,7 @@ namespace Zalronia.Reporting.WebPortal
         private PdfPCell cellRightBottom;
         [ThreadStatic]
         public static CompanyInformation Sender;
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
 
         /// <summary>
@@ -46,6 +46,7 @@ namespace Zalronia.Reporting.WebPortal
             Sender = comp;
             PDFDocument.Open();
             GenerateReportData(data);
+            pdfWrite.PageEmpty = false;
             PDFDocument.Close();
 
             // When CloseStream is true the writer closes the MemoryStream as the document closes,
