@@ -22,11 +22,13 @@ namespace Zalronia.Reporting.Finance.Invoice
     public class PDFInvoiceHelper28 : PDFInvoiceBase
     {
         /// <summary>
-        /// Sender is static. It is shared by all instances and is replaced on each GeneratePDF
-        /// call, and the ticket helpers read it as well.
+        /// Sender is static and kept per thread. It is set on each GeneratePDF call on that
+        /// thread, and the ticket helpers read it as well.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private ExtraSettings extraSettings;
+        [ThreadStatic]
         public static int CurrentRecord;
 
         public PDFInvoiceHelper28(Int32 paddingLeft, Int32 paddingTop, Int32 paddingRight, Int32 paddingBottom)
@@ -116,8 +118,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             var _defaultAddressPosition = extraSettings.AddressPosition;
             var _defaultContractServicesHeaderMessage = extraSettings.ContractServicesHeaderMessage;
 
-            // CurrentRecord is static and is used as the loop index by every helper below. A
-            // second helper running at the same time in the process would move it under this loop.
+            // CurrentRecord is static, kept per thread, and is used as the loop index by every
+            // helper below.
             while (CurrentRecord != _reportItems.Count)
             {
                 // Consolidated arrears invoices change the shared extraSettings. The left address
