@@ -19,6 +19,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         private PdfPCell cellLeftBottom;
         private PdfPCell cellRightBottom;
 
+        [ThreadStatic]
         public static CompanyInformation Sender;
 
         private ExtraSettings extraSettings;
@@ -27,6 +28,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         public static bool ShowFooter = true;
 
+        [ThreadStatic]
         public static int CurrentRecord;
 
         public PdfWriter pdfWrite;
@@ -104,8 +106,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             BaseColor baseColor = iTextSharp.text.BaseColor.BLACK;
             hi = TransalateImageUrlToImage(Sender.ImgHeaderUrl);
-            // CurrentRecord is static and shared by all instances, so two documents built at the
-            // same time on different threads would overwrite each other's position.
+            // CurrentRecord is static and kept per thread, so two documents built at the same time
+            // on different threads keep their own position.
             CurrentRecord = 0;
             while (CurrentRecord != _reportItems.Count)
             {
