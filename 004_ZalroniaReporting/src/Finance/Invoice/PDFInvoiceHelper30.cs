@@ -18,8 +18,10 @@ namespace Zalronia.Reporting.Finance.Invoice
         #region Private Variables
 
         private BaseColor _cellShadeColour = new BaseColor(220, 210, 255);
+        [ThreadStatic]
         public static CompanyInformation Sender;
         private ExtraSettings extraSettings;
+        [ThreadStatic]
         public static int CurrentRecord;
 
         private Font TableDataFont = FontFactory.GetFont(FontFactory.HELVETICA, PDFBase.TableContentFontSize + 1, BaseColor.BLACK);
@@ -117,8 +119,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             var _defaultContractServicesHeaderMessage = extraSettings.ContractServicesHeaderMessage;
 
             // Renders one invoice per report item. Each one gets a background, header, paged line
-            // table, footer totals and, optionally, attached tickets. CurrentRecord is static and
-            // shared by all helper methods, so they read the current invoice through it.
+            // table, footer totals and, optionally, attached tickets. CurrentRecord is kept per
+            // thread and shared by all helper methods, so they read the current invoice through it.
             while (CurrentRecord != _reportItems.Count)
             {
                 // First pass: it only counts layout lines to decide whether the first page can
