@@ -19,12 +19,14 @@ namespace Zalronia.Reporting.Finance.Invoice
         //======================================================================  Properties
         private TextInfo textInfo;
         /// <summary>
-        /// Sender and CurrentRecord are static, so they hold a single value shared by every
-        /// instance in the process. Two documents generated at the same time would share them.
+        /// Sender and CurrentRecord are static and kept per thread, so two documents generated at
+        /// the same time on different threads each keep their own.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender; 
 
         ExtraSettings extraSettings;
+        [ThreadStatic]
         public static int CurrentRecord;
         public PdfWriter pdfWrite;
         private Image hi;
