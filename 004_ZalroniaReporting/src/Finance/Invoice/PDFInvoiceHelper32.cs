@@ -15,17 +15,17 @@ namespace Zalronia.Reporting.Finance.Invoice
     /// <summary>
     /// Renders invoices and credit notes, one or more pages each, into an in-memory A4 PDF. When
     /// PDFBase.AttachTickets is set, the job tickets behind each invoice follow it. Several fields
-    /// are static, so every instance shares Sender, CurrentRecord and the header and footer flags.
-    /// Two helpers must not run at the same time.
+    /// are static: every instance shares the header and footer flags, and Sender and CurrentRecord
+    /// are kept per thread.
     /// </summary>
     public class PDFInvoiceHelper32 : PDFInvoiceBase
     {
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
         /// <summary>
-        /// Static and set on every GeneratePDF call, so the last caller's sender is used by all
-        /// instances.
+        /// Static, kept per thread, and set on every GeneratePDF call on that thread.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
         /// <summary>
         /// The footer table and its two column cells are rebuilt by GenerateMainBottomTable for
@@ -42,6 +42,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// method reads it instead of taking the item as a parameter, so it must point at the right
         /// record whenever a drawing method runs.
         /// </summary>
+        [ThreadStatic]
         public static int CurrentRecord = 0;
         public PdfWriter pdfWrite;
         private Font TableDataFont = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize - 1, BaseColor.BLACK);
@@ -93,8 +94,9 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             #region default settings
 
-            // These assignments go into static fields shared with PDFBase and PDFInvoiceBase, so
-            // they overwrite whatever any other generator set.
+            // These assignments go into static fields of PDFBase, PDFInvoiceBase and this class.
+            // ReportTitle and PageFormatType overwrite whatever any other generator set; the item
+            // list and Sender are kept per thread.
             PDFBase.ReportTitle = reportTitle;
             PDFInvoiceBase._reportItems = reportItems;
             PDFInvoiceHelper32.Sender = sender;
