@@ -27,10 +27,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         public Dictionary<int, string> ReportDataFooters { get; set; }
         public string ReportDataHeader { get; set; }
         /// <summary>
-        /// Static, so every instance shares one writer and building a second report replaces the
-        /// writer that earlier instances point to.
+        /// Each instance holds its own writer.
         /// </summary>
-        static PdfWriter pdfWrite;
+        PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         /// <summary>
         /// Padding values go to the Document constructor in left, right, top, bottom order, so
@@ -58,6 +57,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         public MemoryStream GeneratePDF(string reportTitle, List<ScheduleDetails> data)
         {
             PDFDocument.Open();
+            if (data.Count == 0)
+            {
+                PDFDocument.Add(new Phrase(" "));
+            }
             
 
             GenerateReportData(data);
@@ -106,7 +109,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     scheduleDetails.DefaultCell.BorderColor = iTextSharp.text.BaseColor.GRAY;
                     scheduleDetails.AddCell(new Phrase(" ",font2));
                     scheduleDetails.DefaultCell.BorderWidth = 0;
-                    scheduleDetails.AddCell(new Phrase("End Mileage", font2));
+                    scheduleDetails.AddCell(new Phrase("Start Mileage", font2));
                     scheduleDetails.DefaultCell.BorderWidth = 0.040f;
                     scheduleDetails.DefaultCell.BorderColor = iTextSharp.text.BaseColor.GRAY;
                     scheduleDetails.AddCell(new Phrase(" ",font2));
