@@ -19,7 +19,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         public Dictionary<int, string> ReportDataFooters { get; set; }
         public string ReportDataHeader { get; set; }
 
-        private static PdfWriter pdfWrite = null;
+        private PdfWriter pdfWrite = null;
 
         #region Properties
         CompanyInformation CompanyInfo = null;
@@ -37,8 +37,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             DocumentMemoryStream = new MemoryStream();
 
             // The writer has to be bound to the document and stream before PDFDocument.Open, or
-            // nothing is written into DocumentMemoryStream. The field is static, so it holds the
-            // writer of the most recently constructed instance.
+            // nothing is written into DocumentMemoryStream.
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
 
             CloseStream = closeWriterOpen;
