@@ -292,13 +292,13 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                         graph.LineTo(150, 80);
 
 
+                        // This single Stroke draws every path traced above, before any further
+                        // text is written.
+                        graph.Stroke();
                         ct = new ColumnText(graph);
                         phrase = new Phrase("TOP COPY WEIGHBRIDGE BOTTOM COPY DRIVER", FontFactory.GetFont(iTextSharp.text.FontFactory.HELVETICA, 10, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.RED));
                         ct.SetSimpleColumn(phrase, 176, 0, 425, 70, 10, Element.ALIGN_LEFT);
                         ct.Go();
-                        // This single Stroke draws every path traced above. A label rendered
-                        // through ColumnText in between does not clear those paths.
-                        graph.Stroke();
                         graph.RestoreState();
                     }
 
@@ -369,23 +369,24 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             sb.Append("<head>");
             sb.Append("\r\n");
             // Every literal brace is doubled because the text passes through string.Format.
-            // Removing the Format call would leave the doubled braces in the CSS.
+            // Removing the Format call would leave the doubled braces in the CSS. Line height and
+            // font size come from the settings; the text area keeps this layout's fixed size.
             string style =
 @"<style>
     body {{
         margin: 0;
         padding: 0;
-        line-height: 4.2mm;
+        line-height: {0}mm;
     }}
 
     textarea {{
         width: 216mm;
         height: 202mm;
-        line-height: 4.2mm;
+        line-height: {0}mm;
         background-color: white;
         color: black;
         border: none;
-        font-size: 10pt;
+        font-size: {3};
         margin: 0;
         padding: 0;
         overflow: auto;
@@ -394,7 +395,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     div {{
         margin: 0;
         padding: 0;
-        line-height: 4.2mm;
+        line-height: {0}mm;
         height: 202mm;
     }}
 </style>";
