@@ -20,7 +20,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     /// </summary>
     public class PDFVehicleScheduleTicketsReport15 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
@@ -52,6 +52,8 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         public MemoryStream GeneratePDF(string reportTitle, List<ScheduleDetails> data)
         {
             PDFDocument.Open();
+            if (data.Count == 0)
+                PDFDocument.Add(new Phrase(" "));
             GenerateReportData(data);
             PDFDocument.Close();
 
@@ -150,7 +152,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                         jobsTb.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         jobsTb.AddCell(new Phrase(job.Product + " " + job.ProductDescription
                                     + "\nLoad: " + job.Qty.ToString()
-                                    + "\nRate: " + string.Format("{0:0.00}", job.Products.FirstOrDefault().HaulierRate)
+                                    + "\nRate: " + (job.Products.Any() ? string.Format("{0:0.00}", job.Products.First().HaulierRate) : "")
                                     + "\nRadial: " + job.Zone
                                     + "\nNotes: " + job.ShortNotes, bigTableText));
 
