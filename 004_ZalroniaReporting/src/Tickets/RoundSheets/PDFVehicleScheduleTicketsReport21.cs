@@ -115,6 +115,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     {
                         var item = (JobItem)e.Current;
 
+                        // Each ticket starts on its own page; iText skips this on the still empty
+                        // first page.
+                        PDFDocument.NewPage();
+
                         // The same image instance is repositioned and drawn once per job at a
                         // fixed absolute point, near the top right of the A4 page, independent of
                         // the flowing content.
