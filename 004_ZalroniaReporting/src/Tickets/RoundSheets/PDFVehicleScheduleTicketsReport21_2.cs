@@ -14,10 +14,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     public class PDFVehicleScheduleTicketsReport21_2 : PDFBase
     {
         /// <summary>
-        /// The writer is static, so it is shared by every instance. Building a second report
-        /// replaces it for all of them.
+        /// The writer belongs to this instance, so each report keeps its own.
         /// </summary>
-        private static iTextSharp.text.pdf.PdfWriter pdfWrite;
+        private iTextSharp.text.pdf.PdfWriter pdfWrite;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
@@ -45,6 +44,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         public MemoryStream GeneratePDF(string reportTitle, List<VehicleScheduleHelper.ScheduleDetails> data)
         {
             PDFDocument.Open();
+            if (data.Count == 0)
+            {
+                PDFDocument.Add(new Phrase(" "));
+            }
 
             GenerateReportData(data);
 
