@@ -20,7 +20,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
     /// </summary>
     public class PDFVehicleScheduleTicketsReport25 : PDFBase
     {
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
@@ -54,6 +54,8 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         {
             OpsType = opsType;
             PDFDocument.Open();
+            if (data.Count == 0)
+                PDFDocument.Add(new Phrase(" "));
             GenerateReportData(data);
             PDFDocument.Close();
 
