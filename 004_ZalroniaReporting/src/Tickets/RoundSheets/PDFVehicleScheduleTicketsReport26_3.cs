@@ -22,7 +22,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         public string ReportDataHeader { get; set; }
 
         private CompanyInformation CompanyInfo = null;
-        private static PdfWriter pdfWrite;
+        private PdfWriter pdfWrite;
 
         private BaseColor textColor = BaseColor.BLACK;
 
