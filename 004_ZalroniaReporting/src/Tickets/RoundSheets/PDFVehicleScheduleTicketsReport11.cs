@@ -180,9 +180,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                         if (string.IsNullOrEmpty(product.GrossWeight) == false)
                         {
-                            // Removes every ".00" from the text. For example, "12500.00" prints as
-                            // "12500", and text without ".00" is unchanged.
-                            PDFDocument.Add(AddKeyValue("Gross", product.GrossWeight.Replace(".00",""), 40f, 60f));
+                            // Drops a trailing ".00" or ".000". For example, "12500.00" prints as
+                            // "12500", and "12.005" is unchanged.
+                            PDFDocument.Add(AddKeyValue("Gross", TrimZeroFraction(product.GrossWeight), 40f, 60f));
                         }
                         else
                         {
@@ -191,7 +191,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                         if (string.IsNullOrEmpty(product.TareWeight) == false)
                         {
-                            PDFDocument.Add(AddKeyValue("Tare", product.TareWeight.Replace(".00", ""), 40f, 60f));
+                            PDFDocument.Add(AddKeyValue("Tare", TrimZeroFraction(product.TareWeight), 40f, 60f));
                         }
                         else
                         {
@@ -200,7 +200,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                         if (string.IsNullOrEmpty(product.NettWeight) == false)
                         {
-                            PDFDocument.Add(AddKeyValue("Net", product.NettWeight.Replace(".00", ""), 40f, 60f));
+                            PDFDocument.Add(AddKeyValue("Net", TrimZeroFraction(product.NettWeight), 40f, 60f));
                         }
                         else
                         {
