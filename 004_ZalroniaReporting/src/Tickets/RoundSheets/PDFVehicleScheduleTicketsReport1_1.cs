@@ -60,6 +60,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             // Create report
             GenerateReportData(data, user);
 
+            // A document with no pages cannot be closed, so an empty list gets one blank page.
+            if (data.Count == 0)
+            {
+                PDFDocument.Add(new Phrase(" "));
+            }
             PDFDocument.Close();
 
             // The stream can only be rewound while it is still open. After writing, its position
