@@ -58,6 +58,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
             GenerateReportData(data, user);
 
+            // A document with no pages cannot be closed, so an empty list gets one blank page.
+            if (data.Count == 0)
+            {
+                PDFDocument.Add(new Phrase(" "));
+            }
             PDFDocument.Close();
 
             // A closed stream cannot be read, so the position is rewound only when the writer
