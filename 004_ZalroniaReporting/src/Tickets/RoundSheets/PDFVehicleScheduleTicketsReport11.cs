@@ -76,6 +76,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                 SetupPrint(printInteration, pdfWrite);
             }
 
+            // A document with no pages cannot be closed, so an empty list gets one blank page.
+            if (data.Count == 0)
+            {
+                this.PDFDocument.Add(new Phrase(" "));
+            }
             this.PDFDocument.Close();
             if (this.CloseStream == false)
             {
