@@ -45,6 +45,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         {
             PDFDocument.Open();
             GenerateReportData(data, compInfo);
+            // A document with no pages cannot be closed, so an empty list gets one blank page.
+            if (data.Count == 0)
+            {
+                PDFDocument.Add(new Phrase(" "));
+            }
             PDFDocument.Close();
             // Rewinding is only possible when the writer left the stream open; a closed
             // MemoryStream throws on Position.
