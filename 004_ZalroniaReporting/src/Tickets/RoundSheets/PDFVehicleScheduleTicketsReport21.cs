@@ -83,6 +83,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
             GenerateReportData(data, user);
 
+            // A document with no pages cannot be closed, so an empty list gets one blank page.
+            if (data.Count == 0)
+            {
+                PDFDocument.Add(new Phrase(" "));
+            }
             PDFDocument.Close();
 
             // Rewinds only a still-open stream so callers can read the PDF from the start; a
