@@ -55,6 +55,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             GenerateReportData(data, user);
 
             // Close Document, Save to Memory
+            // A document with no pages cannot be closed, so an empty list gets one blank page.
+            if (data.Count == 0)
+            {
+                PDFDocument.Add(new doc.Phrase(" "));
+            }
             PDFDocument.Close();
             // When the stream stays open, it is rewound so the caller reads the PDF from its first
             // byte.
