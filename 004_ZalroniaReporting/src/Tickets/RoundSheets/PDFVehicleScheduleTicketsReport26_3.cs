@@ -62,6 +62,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
             // PDF.
             PDFDocument.Open();
             GenerateReportData(data, user);
+            // A document with no pages cannot be closed, so an empty list gets one blank page.
+            if (data.Count == 0)
+            {
+                PDFDocument.Add(new Phrase(" "));
+            }
             PDFDocument.Close();
             // The stream is rewound only when it is still open. Setting Position on a closed
             // MemoryStream throws, and the writer leaves the position at the end, so without the
