@@ -389,7 +389,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             // The address builders prefix every part with ", ", so when the name is empty the text
             // starts with a separator. That separator is removed here.
             if (field.StartsWith(", ")) field = field.Substring(2);
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
             while (field.Length > 0 && i < maxLines)
             {
                 string segment = field.Substring(0, field.Length > maxLength ? maxLength : field.Length);
