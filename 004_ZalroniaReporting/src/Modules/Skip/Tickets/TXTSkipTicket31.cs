@@ -286,7 +286,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 
                 if (!string.IsNullOrEmpty(job.Notes))
                 {
-                    string notes = job.Notes.Replace("\n", " ");
+                    string notes = job.Notes.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ");
                     // Integer division sorts the notes into 70-character rows: 0–69 characters
                     // gives one row, 70–139 gives two, and 140 or more gives three. Case 0 adds
                     // two newlines to make up the missing row.
@@ -485,7 +485,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             if (field.StartsWith(", "))
                 field = field.Substring(2);
 
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
 
             while ((field.Length > 0) && (linesAssigned < maxLines))
             {
