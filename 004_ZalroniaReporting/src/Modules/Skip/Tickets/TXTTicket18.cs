@@ -255,7 +255,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             string[] lines = new string[maxLines];
             if (field.StartsWith(", "))
                 field = field.Substring(2);
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
             while (field.Length > 0 && line < maxLines) {
                 string part = field.Substring(0, field.Length > maxLength ? maxLength : field.Length);
                 if (field.Length <= maxLength) {
