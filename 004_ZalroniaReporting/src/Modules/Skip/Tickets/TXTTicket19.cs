@@ -268,7 +268,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 
             if (field.StartsWith(", "))
                 field = field.Substring(2);
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
             while (field.Length > 0 && i < maxLines)
             {
                 var str = field.Substring(0, field.Length > maxLength ? maxLength : field.Length);
