@@ -436,7 +436,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             // A leading ", " is removed before wrapping.
             if (field.StartsWith(", "))
                 field = field.Substring(2);
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
             while (field.Length > 0 && k < maxLines)
             {
                 var val = field.Substring(0, field.Length > maxLength ? maxLength : field.Length);
