@@ -317,7 +317,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             if (field.StartsWith(", "))
                 field = field.Substring(2);
 
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
 
             while ((field.Length > 0) && (linesAssigned < maxLines))
             {
