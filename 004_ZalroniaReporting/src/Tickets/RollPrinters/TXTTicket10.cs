@@ -347,7 +347,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             if (field.StartsWith(", "))
                 field = field.Substring(2);
 
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
             // Same wrapping as the note splitter: break at the last space inside maxLength, hard
             // cut when there is none, and stop after maxLines.
             while (field.Length > 0 && i < maxLines)
