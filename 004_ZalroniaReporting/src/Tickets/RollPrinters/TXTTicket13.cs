@@ -321,7 +321,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             if (field.StartsWith(", "))
                 field = field.Substring(2);
 
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
 
             // Stops after maxLines lines; any leftover text is lost and unfilled entries stay
             // null.
