@@ -227,7 +227,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             // A leading ", " is removed, as left by joining an empty first part.
             if (field.StartsWith(", "))
                 field = field.Substring(2);
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
 
             while (field.Length > 0 && lineIndex < maxLines)
             {
