@@ -213,7 +213,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 {
                     // This changes the caller's item. Newlines become spaces so the note stays on
                     // its two fixed lines.
-                    item.Notes = " " + item.Notes.Replace("\n", " ");
+                    item.Notes = " " + item.Notes.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ");
                 }
 
                 // The first 37 characters go on this line; lines 502–516 print the rest.
