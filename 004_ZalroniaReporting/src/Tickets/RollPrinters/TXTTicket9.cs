@@ -368,7 +368,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             if (field.StartsWith(", "))
                 field = field.Substring(2);
 
-            field = field.Replace("\n", " ").Trim();
+            field = field.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Trim();
 
             while (field.Length > 0 && lineCount < maxLines)
             {
