@@ -18,10 +18,20 @@ namespace Zalronia.Tests.Reporting
 
         public static List<string> Lines(byte[] pdf)
         {
+            return Lines(pdf, 0);
+        }
+
+        // The text of one page (numbered from 1), or of every page when page is 0.
+        public static List<string> Lines(byte[] pdf, int onlyPage)
+        {
             var reader = new PdfReader(pdf);
             var lines = new List<string>();
             for (int page = 1; page <= reader.NumberOfPages; page++)
             {
+                if (onlyPage != 0 && page != onlyPage)
+                {
+                    continue;
+                }
                 var parser = new PdfContentParser(new PrTokeniser(reader.GetPageContent(page)));
                 var operands = new List<PdfObject>();
                 while (parser.Parse(operands).Count > 0)

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using iTextSharp.text.pdf;
 using FenbeNia;
 using Xunit;
 using Zalronia.Core;
@@ -91,6 +93,42 @@ namespace Zalronia.Tests.Reporting
 
             Assert.Contains("12.005", lines);
             Assert.Contains("10.005", lines);
+        }
+
+        [Fact]
+        public void WasteTransferNoteGivesEachJobAPageOfItsOwn()
+        {
+            // PDFSkipTicket15 draws its declaration text at fixed places, so two jobs on one page overlap.
+            var report = new PDFSkipTicket15(10, 15, 10, 0, false);
+            var company = new CompanyInformation { Name = "Zalronia Waste", WasteCarrierNo = "CBDU9876", PermitNo = "EPR/AB1234", ImgTicketUrl = "" };
+
+            var pdf = report.GeneratePDF("Skip Ticket", new List<SkipJobHelper.SkipJobDetails> { Job("50231"), Job("50232") }, company).ToArray();
+
+            Assert.Equal(2, PdfText.PageCount(pdf));
+        }
+
+        [Fact]
+        public void LandscapeFormTicketStartsEachJobOnANewPage()
+        {
+            var report = new PDFSkipTicket3(10, 15, 10, 0, false);
+
+            var pdf = report.GeneratePDF("Skip Ticket", new List<SkipJobHelper.SkipJobDetails> { Job("50231"), Job("50232") }, new CompanyInformation { Name = "Zalronia Waste", ImgTicketUrl = "" }).ToArray();
+
+            Assert.Equal(2, PdfText.PageCount(pdf));
+            Assert.DoesNotContain("50232", PageLines(pdf, 1));
+            Assert.Contains("50232", PageLines(pdf, 2));
+            Assert.Contains("Northolt Transfer Station", PageLines(pdf, 2));
+        }
+
+        private static List<string> PageLines(byte[] pdf, int page)
+        {
+            var reader = new PdfReader(pdf);
+            reader.SelectPages(page.ToString());
+            using (var copy = new MemoryStream())
+            {
+                new PdfStamper(reader, copy).Close();
+                return PdfText.Lines(copy.ToArray());
+            }
         }
 
         [Fact]

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using FenbeNia;
 using Xunit;
 using Zalronia.Reporting.Tickets.RollPrinters;
+using Zalronia.Reporting.Tickets.RoundSheets;
 using static FenbeNia.RollPrinterHelper;
 
 namespace Zalronia.Tests.Reporting
@@ -85,6 +87,147 @@ namespace Zalronia.Tests.Reporting
 
             Assert.Contains("13-12-2026 14:05:00", html);
             Assert.Contains("13-12-2026 13:40:00", html);
+        }
+
+        [Fact]
+        public void TicketWithoutDeliveryAddressLine3PrintsThePostcodeInItsPlace()
+        {
+            var ticket = Ticket(false);
+            ticket.DeliveryAddressLine3 = null;
+
+            var html = new TXTTicket13().GetTicketText(new List<PdfTicket> { ticket }, new TextTicketSettings { FontSize = "10pt" });
+
+            Assert.Contains("HA2 7XY", html);
+        }
+
+        [Fact]
+        public void LongProductDescriptionIsPrintedWholeOnItsSecondRow()
+        {
+            var ticket = Ticket(false);
+            ticket.TicketItems = new List<PdfTicketItem>
+            {
+                new PdfTicketItem { ProductDescription = "Mixed Construction and Demolition Waste", Unit = "TONNE", NetWeight = "8.60", Quantity = "1" }
+            };
+
+            var html = new TXTTicket22().GetTicketText(new List<PdfTicket> { ticket }, new TextTicketSettings { FontSize = "10pt" });
+
+            Assert.Contains("Mixed", html);
+            Assert.Contains("Construction and Demolition Waste", html);
+        }
+
+        [Fact]
+        public void CashTicketPrintsThePaymentMethodInFull()
+        {
+            var ticket = Ticket(true);
+            ticket.PaymentMethod = "Cheque";
+
+            var html = new TXTTicket6().GetTicketText(new List<PdfTicket> { ticket }, new TextTicketSettings { FontSize = "10pt" });
+
+            Assert.Contains("Payment Type: Cheque", html);
+        }
+
+        private static OperationsHelper.JobItem ScheduledJob()
+        {
+            return new OperationsHelper.JobItem
+            {
+                TicketNo = "50231",
+                DateIn = new DateTime(2026, 12, 13),
+                AccountCode = "HARROW",
+                AccountName = "Harrow Building Supplies",
+                DeliveryAddressName = "Station Road Site",
+                DeliveryAddressLine1 = "Station Road",
+                DeliveryAddressPostcode = "HA2 7XY",
+                ProductDescription = "8 yard skip",
+                EwcCode = "17 09 04",
+                Area = "North",
+                Driver = "D. Okafor",
+                Vehicle = "WX19 KLM",
+                Notes = "Skip on drive",
+                PaymentNet = 105m,
+                PaymentVat = 21m,
+                PaymentGross = 126m
+            };
+        }
+
+        private static readonly CompanyInformation RoundSheetSender = new CompanyInformation { Name = "Zalronia Waste", WasteCarrierNo = "CBDU9876" };
+
+        private static readonly TextTicketSettings RoundSheetSettings = new TextTicketSettings { FontSize = "10pt" };
+
+        // The text of every textarea in a round sheet, split into the rows the printer gets.
+        private static string[] TextAreaLines(string html)
+        {
+            var lines = new List<string>();
+            var start = html.IndexOf("<textarea", StringComparison.Ordinal);
+            while (start >= 0)
+            {
+                start = html.IndexOf('>', start) + 1;
+                var end = html.IndexOf("</textarea>", start, StringComparison.Ordinal);
+                lines.AddRange(WebUtility.HtmlDecode(html.Substring(start, end - start)).Split(new[] { "\r\n" }, StringSplitOptions.None));
+                start = html.IndexOf("<textarea", end, StringComparison.Ordinal);
+            }
+            return lines.ToArray();
+        }
+
+        [Fact]
+        public void RoundSheetTicketPrintsTheJobDateAsDayMonthYear()
+        {
+            var lines = TextAreaLines(new TXTVehicleScheduleTicketsReport11().GetTicketText(new List<OperationsHelper.JobItem> { ScheduledJob() }, RoundSheetSender, RoundSheetSettings));
+
+            Assert.Contains(new string(' ', 9) + "13-12-2026".PadRight(20), lines);
+        }
+
+        [Fact]
+        public void RoundSheetTicketPrintsNotesWithWindowsLineBreaksOnTheirOwnRows()
+        {
+            var job = ScheduledJob();
+            job.Notes = "Skip on drive\r\nGate code 4411";
+
+            var lines = TextAreaLines(new TXTVehicleScheduleTicketsReport20().GetTicketText(new List<OperationsHelper.JobItem> { job }, RoundSheetSender, RoundSheetSettings));
+
+            Assert.Contains(lines, l => l.Contains("Skip on drive Gate code 4411"));
+            Assert.DoesNotContain(lines, l => l.Contains("\r") || l.Contains("\n"));
+        }
+
+        [Fact]
+        public void RoundSheetTicketPrintsAreaAndDriverAsEntered()
+        {
+            var lines = TextAreaLines(new TXTVehicleScheduleTicketsReport20().GetTicketText(new List<OperationsHelper.JobItem> { ScheduledJob() }, RoundSheetSender, RoundSheetSettings));
+
+            Assert.Contains(lines, l => l.Contains("North".PadRight(10) + new string(' ', 7) + "D. Okafor".PadRight(15)));
+        }
+
+        [Fact]
+        public void RoundSheetTicketPrintsAmountsOfTenPoundsOrMoreInFull()
+        {
+            var lines = TextAreaLines(new TXTVehicleScheduleTicketsReport19().GetTicketText(new List<OperationsHelper.JobItem> { ScheduledJob() }, RoundSheetSender, RoundSheetSettings));
+
+            Assert.Contains(new string(' ', 60) + "Net 105.00".PadRight(20), lines);
+            Assert.Contains(new string(' ', 60) + "Total 126.00".PadRight(20), lines);
+        }
+
+        [Fact]
+        public void RoundSheetTicketForAJobWithoutAnEwcCodeIsStillPrinted()
+        {
+            var job = ScheduledJob();
+            job.EwcCode = null;
+
+            var lines = TextAreaLines(new TXTVehicleScheduleTicketsReport29().GetTicketText(new List<OperationsHelper.JobItem> { job }, RoundSheetSender, RoundSheetSettings));
+
+            Assert.Contains(lines, l => l.Contains("8 yard skip (EWC )"));
+        }
+
+        [Fact]
+        public void RoundSheetTicketForAnOutletJobWithoutProductsOrDescriptionIsStillPrinted()
+        {
+            var job = ScheduledJob();
+            job.OutletCode = "PVOL";
+            job.ProductDescription = null;
+            job.Products = new List<OperationsHelper.JobProduct>();
+
+            var lines = TextAreaLines(new TXTVehicleScheduleTicketsReport31().GetTicketText(new List<OperationsHelper.JobItem> { job }, RoundSheetSender, RoundSheetSettings));
+
+            Assert.Contains(lines, l => l.Contains("50231"));
+            Assert.Contains(lines, l => l.Contains("D. Okafor"));
         }
     }
 }
