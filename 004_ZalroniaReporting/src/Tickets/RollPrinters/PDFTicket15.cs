@@ -19,10 +19,11 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
     {
         private BaseColor _cellShadeColour = new BaseColor(220, 210, 255);
         /// <summary>
-        /// Static, so shared by all instances and all threads; set only by GeneratePDF.
+        /// Per thread, so a ticket built on another thread keeps its own sender; set only by
+        /// GeneratePDF.
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
-        private CompanyInformation _sender;
         /// <summary>
         /// Static counter shared by all instances, not changed in this class.
         /// </summary>
@@ -70,13 +71,12 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
 
         /// <summary>
-        /// Stores sender in the static Sender and in this instance before any page is built; every
-        /// ticket in data uses this instance's copy, and a later call on any instance replaces the static one.
+        /// Stores sender in the static Sender before any page is built; every ticket in data uses
+        /// that one sender, and a later call on the same thread replaces it.
         /// </summary>
         public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, String printInteration)
         {
             Sender = sender;
-            _sender = sender;
 
             //Open Stream - needs to be before iterator
             PDFDocument.Open();
@@ -117,14 +117,14 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             foreach (var item in data)
             {
                 // HEADER
-                Image gif = TransalateImageUrlToImage(_sender.ImgRollPrinterHeaderUrl);
+                Image gif = TransalateImageUrlToImage(Sender.ImgRollPrinterHeaderUrl);
                 PdfPTable headerTable = CreateTable(new Single[] { 100 }, 3, 0, "none");
                 headerTable.WidthPercentage = 100;
                 headerTable.SetWidths(new Single[] { 100f });
                 headerTable.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
                 headerTable.AddCell(gif);
                 String outletAddress = "Example Quarry Ltd, Example Sand Pit, Example Road, Exampleton, EX1 1AA" + "\n" + "01000 000000" + "\n" + "enquiries@quarry.example" + "\n" + "Company Registration No. 0000000" + "\n";
-                outletAddress += String.Format("Site Permits {0}\nRegistered Waste Carrier No. {1}", _sender.PermitNo, _sender.WasteCarrierNo);
+                outletAddress += String.Format("Site Permits {0}\nRegistered Waste Carrier No. {1}", Sender.PermitNo, Sender.WasteCarrierNo);
                 headerTable.AddCell(new Phrase(outletAddress, TableDataFontBold));
                 var headerOutletCode = (item.OutletCode ?? "").ToLower();
                 // OutletCode is compared in lower case, and a null code counts as empty, so only
@@ -325,7 +325,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 if (item.PrintCashValues)
                 {
                     PDFDocument.Add(AddKeyValue("CASH SALE INVOICE/RECEIPT", "", 70, 30, TableDataFontBold, f12));
-                    PDFDocument.Add(AddKeyValue("VAT Number " + _sender.VatNo, "", 70, 30, f12, f12));
+                    PDFDocument.Add(AddKeyValue("VAT Number " + Sender.VatNo, "", 70, 30, f12, f12));
                     // UnitPrice is formatted with the current thread culture's currency symbol,
                     // with two decimals; a null UnitOfSaleDesc leaves the label as "RATE PER ".
                     PDFDocument.Add(AddKeyValue("RATE PER " + (String.IsNullOrEmpty(item.UnitOfSaleDesc) ? "" : item.UnitOfSaleDesc.ToUpper()), String.Format("{0:C2}", item.UnitPrice), 50, 50, TableDataFontBold, f12));

@@ -18,9 +18,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// <summary>
         /// Gets or sets sender object that is shown on all tickets
         /// </summary>
+        [ThreadStatic]
         public static CompanyInformation Sender;
-
-        private CompanyInformation _sender;
 
         /// <summary>
         /// Shows if we are rendering ticket
@@ -94,10 +93,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// <returns>It retuns a memory stream with byte array of the built PDF</returns>
         public MemoryStream GeneratePDF(List<RollPrinterHelper.PdfTicket> data, CompanyInformation sender, string printInteration, bool showImages)
         {
-            // The static sender is still set for other readers, but this instance keeps its own
-            // copy, which the header reads for each ticket.
+            // The sender is kept per thread; the header reads it for each ticket.
             Sender = sender;
-            _sender = sender;
             PageFormatType = FormatType.Email;
             PDFDocument.Open();
             this.GenerateReportData(data, showImages);
@@ -136,7 +133,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             
             // The header logo is loaded once per document and the same image is reused in every
             // ticket header.
-            hi = TransalateImageUrlToImage(_sender.ImgRollPrinterHeaderUrl);
+            hi = TransalateImageUrlToImage(Sender.ImgRollPrinterHeaderUrl);
             canvas = pdfWrite.DirectContent;
        
             bool isfirstpage = false;
@@ -466,9 +463,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             header.AddCell(new Phrase("Customer Copy", ui));
 
             header.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-            header.AddCell(new Phrase(_sender.Name + ", " + _sender.Address1 + ", " + _sender.Address2 + ", " + _sender.Postcode, TableContentFontLarger));
-            header.AddCell(new Phrase("Tel: " + _sender.Phone + " Fax: " + _sender.Fax + " Email: " + _sender.Email, TableContentFontLarger));
-            header.AddCell(new Phrase("Company No.: 01234567, VAT Reg No.:" + _sender.VatNo, TableContentFontLarger));
+            header.AddCell(new Phrase(Sender.Name + ", " + Sender.Address1 + ", " + Sender.Address2 + ", " + Sender.Postcode, TableContentFontLarger));
+            header.AddCell(new Phrase("Tel: " + Sender.Phone + " Fax: " + Sender.Fax + " Email: " + Sender.Email, TableContentFontLarger));
+            header.AddCell(new Phrase("Company No.: 01234567, VAT Reg No.:" + Sender.VatNo, TableContentFontLarger));
             header.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             header.AddCell(string.Empty);
 

@@ -15,8 +15,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 {
     public class PDFTicket26_2 : PDFBase
     {
+        [ThreadStatic]
         public static CompanyInformation Sender;
-        CompanyInformation _sender;
         public static bool ShowHeader = true;
         public static bool ShowFooter = true;
         public static int CurrentRecord;
@@ -43,13 +43,12 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
 
         /// <summary>
-        /// Sender is static, so each call replaces the company used by every instance. AddHeader
-        /// reads this instance's copy, which is assigned here before GenerateReportData runs.
+        /// Sender is kept per thread, and AddHeader reads it, so it must be assigned before
+        /// GenerateReportData runs.
         /// </summary>
         public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
         {
             Sender = sender;
-            _sender = sender;
             PageFormatType = FormatType.Email;
 
             // The document must be open before anything is drawn on DirectContent. SetupPrint runs
@@ -83,7 +82,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// </summary>
         void GenerateReportData(List<PdfTicket> data)
         {
-            hi = TransalateImageUrlToImage(_sender.ImgRollPrinterHeaderUrl);
+            hi = TransalateImageUrlToImage(Sender.ImgRollPrinterHeaderUrl);
             canvas = pdfWrite.DirectContent;
 
             AddHeader();
@@ -323,7 +322,6 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// </summary>
         protected void AddHeader()
         {
-            var Sender = _sender;
             if (hi != null)
             {
                 // Position is set before scaling. ScaleToFit changes only the size, so the
