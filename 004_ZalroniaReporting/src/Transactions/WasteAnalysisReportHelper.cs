@@ -153,6 +153,9 @@ namespace Zalronia.Reporting.Transactions
                     string address = "";
                     foreach (var addressId in args.AddressIds)
                     {
+                        if (!addressId.HasValue)
+                            continue;
+
                         // The first address starts the list and later ones are appended with a
                         // comma. For example, addresses A and B give "A, B".
                         if (address == "")
