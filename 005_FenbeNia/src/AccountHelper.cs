@@ -774,7 +774,7 @@ namespace FenbeNia
         public static int? GetAccountIdFromPortalId(int portalId, ZalroniaDataContext dc)
         {
             int? ret = dc.Accounts.Where(a => a.PortalId == portalId && a.Deleted == false)
-                                           .Select(a => a.Id)
+                                           .Select(a => (int?)a.Id)
                                            .FirstOrDefault();
             if (ret != null)
             {
