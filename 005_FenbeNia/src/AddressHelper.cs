@@ -53,11 +53,11 @@ namespace FenbeNia
         /// </summary>
         private static readonly Func<ZalroniaDataContext, string, int?> GetCompiledAddressIdFromAddressNo =
             CompiledQuery.Compile<ZalroniaDataContext, string, int?>((ZalroniaDataContext dc, string value) =>
-                (from i in dc.Addresses where i.Deleted == false && i.AddressNo == value select i.Id).FirstOrDefault());
+                (from i in dc.Addresses where i.Deleted == false && i.AddressNo == value select (int?)i.Id).FirstOrDefault());
 
         private static readonly Func<ZalroniaDataContext, string, int?> GetCompiledAddressIdFromAddressName =
             CompiledQuery.Compile<ZalroniaDataContext, string, int?>((ZalroniaDataContext dc, string value) =>
-                (from i in dc.Addresses where i.Deleted == false && i.Name == value select i.Id).FirstOrDefault());
+                (from i in dc.Addresses where i.Deleted == false && i.Name == value select (int?)i.Id).FirstOrDefault());
 
         private static readonly Func<ZalroniaDataContext, int, string> GetCompiledAddressNoFromAddressId =
              CompiledQuery.Compile<ZalroniaDataContext, int, string>((ZalroniaDataContext dc, int id) =>
@@ -275,7 +275,7 @@ namespace FenbeNia
 
         public static int? GetAddressIdFromPortalId(int portalId, ZalroniaDataContext dc)
         {
-            int? id = dc.Addresses.Where(a => a.PortalId == portalId && a.Deleted == false).Select(a => a.Id).FirstOrDefault();
+            int? id = dc.Addresses.Where(a => a.PortalId == portalId && a.Deleted == false).Select(a => (int?)a.Id).FirstOrDefault();
             if (id != null)
             {
                 return id;
@@ -885,7 +885,7 @@ namespace FenbeNia
                     Active = true,
                     Live = true,
                     ShowCashValuesOnTicket = true,
-                    Name = addressName.ToUpper(),
+                    Name = addressName != null ? addressName.ToUpper() : "",
                     AddressNo = no.ToUpper(),
                     Created = DateTime.Now,
                     CreatedBy = user,
@@ -937,7 +937,7 @@ namespace FenbeNia
                     else
                     {
                         address.InvoiceCategoryId = SettingsHelper.CastAsInt(SettingsHelper.LoadSetting("defaultcategory", dc), null);
-                        address.InvoiceGroupLevel1 = SettingsHelper.CastAsInt(SettingsHelper.LoadSetting("defaultinvoicegrouplevel1", dc), 0);
+                        address.InvoiceGroupLevel1 = (InvoiceGroupLevel1 == 1) ? 1 : SettingsHelper.CastAsInt(SettingsHelper.LoadSetting("defaultinvoicegrouplevel1", dc), 0);
                         address.InvoiceGroupLevel2 = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("defaultinvoicegrouplevel2", dc), false);
                         address.InvoiceGroupLevel3 = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("defaultinvoicegrouplevel3", dc), false);
                         address.InvoiceOutputGrouping = SettingsHelper.CastAsInt(SettingsHelper.LoadSetting("defaultinvoiceoutputgrouping", dc), 0);
@@ -1117,7 +1117,7 @@ namespace FenbeNia
                 && (a.Name != null ? a.Name.Trim().ToUpper() : "") == (addressName != null ? addressName.Trim().ToUpper() : "")
                 && (a.Line1 != null ? a.Line1.Trim().ToUpper() : "") == (line1 != null ? line1.Trim().ToUpper() : "")
                 && (a.Postcode != null ? a.Postcode.Trim().ToUpper() : "") == (postcode != null ? postcode.Trim().ToUpper() : "")
-                && (accountId != null ? a.AccountAddresses.Any(p => p.AccountId == accountId && p.EndDate == null) : true)).Select(a => a.Id).FirstOrDefault();
+                && (accountId != null ? a.AccountAddresses.Any(p => p.AccountId == accountId && p.EndDate == null) : true)).Select(a => (int?)a.Id).FirstOrDefault();
         }
 
         /// <summary>
@@ -1128,7 +1128,7 @@ namespace FenbeNia
         {
             return dc.Addresses.Where(a => a.Deleted == false
                 && a.Name == addressName
-                && a.Postcode == postcode).Select(a => a.Id).FirstOrDefault();
+                && a.Postcode == postcode).Select(a => (int?)a.Id).FirstOrDefault();
         }
 
         /// <summary>
