@@ -476,7 +476,7 @@ namespace FenbeNia
                     List<string> result = new List<string>();
                     if (!string.IsNullOrEmpty(EmailTo))
                     {
-                        return EmailTo.Replace(",", ";").Split(';').ToList();
+                        return EmailTo.Replace(",", ";").Split(';').Select(x => x.Trim()).Where(x => x.Length > 0).ToList();
                     }
                     else return result;
                 }
@@ -488,7 +488,7 @@ namespace FenbeNia
                     List<string> result = new List<string>();
                     if (!string.IsNullOrEmpty(CC))
                     {
-                        return CC.Replace(",", ";").Split(';').ToList();
+                        return CC.Replace(",", ";").Split(';').Select(x => x.Trim()).Where(x => x.Length > 0).ToList();
                     }
                     else
                         return result;
