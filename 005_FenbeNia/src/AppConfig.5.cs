@@ -445,20 +445,18 @@ namespace FenbeNia
             }
 
             /// <summary>
-            /// The getter below never returns this field. The setter uses it only for its change
-            /// check.
+            /// The getter below never returns this field. The setter only assigns it.
             /// </summary>
             bool _includeInternalTickets = false;
             public bool IncludeInternalTickets
             {
                 // Reads "includeinternalsupplier" from the store on every call and passes "false"
                 // as the default, so repeated reads can return different values. The setter
-                // compares against _includeInternalTickets, which starts false whatever the store
-                // holds, so the value it checks can differ from the one the getter returns.
+                // compares against the value this getter returns from the store.
                 get { return SettingsHelper.LoadSettingWithDefault("includeinternalsupplier", "false", dc).ToDefaultedBoolean(false); }
                 set
                 {
-                    if (value != _includeInternalTickets)
+                    if (value != IncludeInternalTickets)
                     {
                         SettingsHelper.SaveSetting("includeinternalsupplier", value.ToString(), dc);
                         _includeInternalTickets = value;
