@@ -173,6 +173,7 @@ namespace FenbeNia.CRM.Cases
                 // Saves the event first so a new one gets its Id before assignees are attached and
                 // the logs use it.
                 dc.SubmitChanges();
+                caseEvent.Id = Event.Id;
 
                 //CREATE NEW EVENT ASSIGNEES
                 string[] assignees = caseEvent.Assignees.Select(a => a.Username).ToArray<string>();
