@@ -169,9 +169,9 @@ namespace FenbeNia.CRM.Cases
                           }).FirstOrDefault();
                     break;
                 case Types.SkipJob:
-                    // Unlike the TryParse branches, a non-numeric reference here makes the
-                    // conversion fail instead of returning null.
-                    caseInfo = dc.SkipJobs.Where(x => x.Id == Convert.ToInt64(reference) && x.Deleted == false)
+                    // Like the material job branch, the reference here is matched against the
+                    // ticket number.
+                    caseInfo = dc.SkipJobs.Where(x => x.TicketNo == reference && x.Deleted == false)
                          .Select(x => new CaseTypeData()
                          {
                              AccountId = x.SkipOrder.AccountId,
