@@ -235,7 +235,7 @@ namespace FenbeNia.CRM.Cases
                 notes = notes.Replace("@createdtime", c.Created.ToString("HH:mm:ss"));
                 notes = notes.Replace("@caseno", c.Id.ToString());
                 notes = notes.Replace("@casereference", c.Description == null ? "" : c.Description);
-                notes = notes.Replace("@casestatus", c.Status.Description.ToString());
+                notes = notes.Replace("@casestatus", c.Status == null ? "" : c.Status.Description.ToString());
 
                 bool searchEventItem = data.Eventid != null ? true : false;
                 string tableNote = SettingsHelper.LoadSettingWithDefault("CRMEventEmailHead", EmailDefaultEventHeadHtml, dc);
@@ -247,7 +247,7 @@ namespace FenbeNia.CRM.Cases
                 {
                     string reminderNotes = string.IsNullOrEmpty(item.Notes) ? "" : item.Notes.Trim();
 
-                    if (reminderNotes.Contains("><a href="))
+                    if (reminderNotes.Contains("<tr><td colspan='2'><a href='") && reminderNotes.IndexOf("</tr>", reminderNotes.IndexOf("<tr><td colspan='2'><a href='")) != -1)
                     {
                         reminderNotes = item.Notes.Replace(reminderNotes.Substring(reminderNotes.IndexOf("<tr><td colspan='2'><a href='"), reminderNotes.IndexOf("</tr>", reminderNotes.IndexOf("<tr><td colspan='2'><a href='")) - reminderNotes.IndexOf("<tr><td colspan='2'><a href='")), "");
                     }
@@ -358,8 +358,13 @@ namespace FenbeNia.CRM.Cases
                 {
                     if (notes.Substring(i, 5) == "<span")
                     {
-                        lastElem = i - 5;
-                        return notes.Substring(0, lastElem - 1) + notes.Substring(endOfSpan + 7);
+                        lastElem = i;
+                        // A "&nbsp;" separator right before the span goes with it.
+                        if (lastElem >= 6 && notes.Substring(lastElem - 6, 6) == "&nbsp;")
+                        {
+                            lastElem -= 6;
+                        }
+                        return notes.Substring(0, lastElem) + notes.Substring(endOfSpan + 7);
                     }
 
 
