@@ -58,7 +58,7 @@ namespace FenbeNia.CRM.Cases
 
         public static int? GetCategoryIdByCode(string code, ZalroniaDataContext dc)
         {
-            return dc.CaseCategories.Where(x => x.Deleted == false && x.Code == code).Select(x => x.Id).FirstOrDefault();
+            return dc.CaseCategories.Where(x => x.Deleted == false && x.Code == code).Select(x => (int?)x.Id).FirstOrDefault();
         }
 
         public static List<ImageHelper.ImageItem> GetCaseImages(CaseData caseData, ZalroniaDataContext dc, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcImage)
@@ -197,7 +197,7 @@ namespace FenbeNia.CRM.Cases
                             if (slaData != null)
                             {
                                 //Set the SLADateTime to be this date/time plus the default for the customer, failing that for the system
-                                Case.SLADateTime = slaData.Created.Value.AddMinutes(slaData.Minutes);
+                                Case.SLADateTime = System.DateTime.Now.AddMinutes(slaData.Minutes);
                                 // Minutes is kept alongside the deadline, e.g. 240 is stored as a
                                 // 240-minute allowance.
                                 Case.SLAAllowedDuration = slaData.Minutes;
