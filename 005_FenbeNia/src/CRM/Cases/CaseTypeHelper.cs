@@ -72,6 +72,7 @@ namespace FenbeNia.CRM.Cases
                     return Case.Types.MaterialJob;
 
                 case "Trade Conrtact":
+                case "Trade Contract":
                     return Case.Types.TradeContract;
 
                 case "Credit Refund":
