@@ -255,16 +255,16 @@ namespace FenbeNia.CRM.Events
 
         public static List<EventItemTotal> ListAssigneeAverageDuration(List<string> assignees, string accountNo, int? addressId, string fromDate, string toDate,List<int> ActionTypes, ZalroniaDataContext dc)
         {
-            // Unlike ListAssigneeEventCnt, an empty ActionTypes list here matches no completed
-            // events rather than all of them.
+            // Unlike ListAssigneeEventCnt, an empty ActionTypes list here matches no completed or
+            // cancelled events rather than all of them.
             var filtered = (from e in dc.Events
                     join a in dc.Accounts on e.AccountId equals a.Id
-                    where (e.EventStatus.Code == "CAN" || (e.EventStatus.Code == "COM" && (e.ActionDate >= Convert.ToDateTime(fromDate + " 00:00:00") && e.ActionDate <= Convert.ToDateTime(toDate + " 23:59:59")
+                    where ((e.EventStatus.Code == "CAN" || e.EventStatus.Code == "COM") && (e.ActionDate >= Convert.ToDateTime(fromDate + " 00:00:00") && e.ActionDate <= Convert.ToDateTime(toDate + " 23:59:59")
                     && (addressId != null ? e.AddressId == addressId : true)
                     && ((accountNo != "") ? a.AccountNo == accountNo : true)
                     && assignees.Contains(e.Assignee) 
                     && ActionTypes.Contains(e.ActionTypeId)
-                    && e.Deleted != true)))
+                    && e.Deleted != true))
                     orderby e.Assignee
                     select new { Assignee = e.Assignee, Duration = SqlMethods.DateDiffDay(e.ActionDate, e.LastModified) });
                     
