@@ -41,12 +41,14 @@ namespace FenbeNia.ClientSpecificCode.BELREVIO
             int? leedsId = AccountHelper.GetAccountIdFromAccountNo("LEEDSMU", dc, false);
 
             // Sorting by ascending TrackerId writes invoices in export order. The query is
-            // deferred, so Count and the maximum below query the database again rather than reuse
-            // the rows already written.
+            // deferred, so the position saved below is taken from the last invoice written rather
+            // than from a second query.
             var invoices = dc.Invoices.Where(a => a.InvoiceFrequencyId == 10 && a.GroupingCategory == "Consolidated Monthly" && (a.AccountId == lccId || a.AccountId == leedsId) && a.RunType.ToString() == "C" && a.InvoiceDate <= uptoDate && a.TrackerId > _uptoId && a.Deleted == false).OrderBy(a => a.TrackerId);
 
+            Zalronia.DataBase.Invoice lastWritten = null;
             foreach (Zalronia.DataBase.Invoice inv in invoices)
             {
+                lastWritten = inv;
                 List<Common.Invoice.InvoiceHelper.InvoiceItemsReturn> invoiceItemsReturn = Common.Invoice.InvoiceHelper.GetBELREVIOCreditNoteArrearsBasedOnTransactions(inv.Id, dc);
 
                 foreach (var transaction in invoiceItemsReturn)
@@ -93,9 +95,9 @@ namespace FenbeNia.ClientSpecificCode.BELREVIO
 
             // The stored position only moves when some invoice matched. An empty run leaves it
             // unchanged.
-            if (invoices.Count() > 0)
+            if (lastWritten != null)
             {
-                var lastTrackerId = invoices.OrderByDescending(a => a.TrackerId).Select(a => a.TrackerId).FirstOrDefault();
+                var lastTrackerId = lastWritten.TrackerId;
                 SettingsHelper.SaveSetting("LCCCardSystemUpto", lastTrackerId.ToString(), dc);
             }
 
