@@ -156,6 +156,10 @@ namespace FenbeNia
             var result = "";
 
             Collection coll = dc.Collections.SingleOrDefault(c => c.Id == collectionId && (c.Status != 6 && c.Status != 1 && c.Status != 5 && c.Status != 7 || c.OneOff));
+            if (coll == null)
+            {
+                return "Cannot delete this collection in its current status";
+            }
             if (collected == null || coll.Collected == collected)
             {
                 //delete transaction if there is one - dont delete if invoiced
@@ -1928,10 +1932,12 @@ namespace FenbeNia
         /// </summary>
         public static void SetTradeCollectionsMobileReceivedValue(long RoundId, string CommaSeparatedCollectionIdString, bool MobileReceivedValue, string MessageToLog, string user, ZalroniaDataContext dc)
         {
-            if (!String.IsNullOrEmpty(CommaSeparatedCollectionIdString))
+            if (CommaSeparatedCollectionIdString != null)
             {
                 dc.Connection.Open();
                 var command = dc.Connection.CreateCommand();
+                try
+                {
 
                 //current situation is first desktop user not assigned to round yet - old collections we dont want to force back to transfer again 
                 //-assume there is same setting in mobile desktop for allowconnectmobiledevicetoroundsnotyourvehicle
@@ -1960,6 +1966,12 @@ namespace FenbeNia
 
                 command.CommandType = System.Data.CommandType.Text;
                 command.ExecuteNonQuery();
+                }
+                finally
+                {
+                    command.Dispose();
+                    dc.Connection.Close();
+                }
 
 
                 LogHelper.Log(LogAction.Update, string.Format("For Trade waste RoundId: {0} collections: {1} have been set to MobileReceived: {2} by {3}", RoundId, CommaSeparatedCollectionIdString, MobileReceivedValue, MessageToLog), null, null, null, LogType.SiteUsage, dc);
