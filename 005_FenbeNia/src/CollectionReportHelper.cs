@@ -83,7 +83,7 @@ namespace FenbeNia
                     TotalCollections = c.Count(),
                     Collected = c.Where(a=>a.Collected).Count(),
                     ExceptionsComplete = c.Where(a=> a.ExceptionType != null && a.Completed).Count(),
-                    ExceptionsNotComplete = c.Where(a=> a.ExceptionType != null).Count(),
+                    ExceptionsNotComplete = c.Where(a=> a.ExceptionType != null && !a.Completed).Count(),
                     OneOffs = c.Where(a=> a.OneOff).Count(),
                     MobileOneOffs = c.Where(a=> a.MobileOneOff).Count(),
                 }).ToList();
