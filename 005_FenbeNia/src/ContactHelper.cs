@@ -413,9 +413,11 @@ namespace FenbeNia
 
         public static void DeleteBulk(DateTime? fromDate, DateTime? toDate, string user, ZalroniaDataContext dc)
         {
-            // Every live contact in the table is flagged. ToList keeps the same set, so it can be
-            // pushed to the portal after the save.
-            var cont = dc.Contacts.Where(a => a.Deleted == false).ToList();
+            // Live contacts created within the given dates are flagged; a null date leaves that end
+            // open. ToList keeps the same set, so it can be pushed to the portal after the save.
+            var cont = dc.Contacts.Where(a => a.Deleted == false
+                && (fromDate == null || a.Created >= fromDate)
+                && (toDate == null || a.Created <= toDate)).ToList();
 
             foreach (var con in cont)
             {
