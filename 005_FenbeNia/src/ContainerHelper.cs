@@ -54,19 +54,6 @@ namespace FenbeNia
         {
             if (movement != null && (!string.IsNullOrEmpty(movement.ContainerNumber) || movement.ContainerId.HasValue))
             {
-                ContainerMovement cmdb = null;
-
-                if (movement.Id.HasValue)
-                {
-                    cmdb = dc.ContainerMovements.Where(x => x.Id == movement.Id).FirstOrDefault();
-                }
-
-                if (cmdb == null)
-                {
-                    cmdb = new ContainerMovement() { Created = DateTime.Now, CreatedBy = user };
-                    dc.ContainerMovements.InsertOnSubmit(cmdb);
-                }
-
                 Container container = null;
 
                 // The number takes precedence over the id. The caller's movement.ContainerId is
@@ -80,6 +67,22 @@ namespace FenbeNia
                 else if (movement.ContainerId.HasValue)
                 {
                     container = GetContainerFromId(movement.ContainerId, dc);
+                }
+
+                if (container == null)
+                    return null;
+
+                ContainerMovement cmdb = null;
+
+                if (movement.Id.HasValue)
+                {
+                    cmdb = dc.ContainerMovements.Where(x => x.Id == movement.Id).FirstOrDefault();
+                }
+
+                if (cmdb == null)
+                {
+                    cmdb = new ContainerMovement() { Created = DateTime.Now, CreatedBy = user };
+                    dc.ContainerMovements.InsertOnSubmit(cmdb);
                 }
 
                 cmdb.ContainerId = movement.ContainerId.Value;
