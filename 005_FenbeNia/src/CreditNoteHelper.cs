@@ -608,7 +608,7 @@ namespace FenbeNia
                                 selfbilledInvoice.OutputGrouping == (int)Zalronia.Core.Invoice.OutputGrouping.LinePerTicketSplit ||
                                 selfbilledInvoice.OutputGrouping == (int)Zalronia.Core.Invoice.OutputGrouping.VatPerTicketSplit))
                             {
-                                data.InvoiceItemId = i.TransactionItemId.Value;
+                                data.InvoiceItemId = i.Id;
                                 data.Qty = (i.TransactionItem.Quantity.GetValueOrDefault());
                                 data.UnitPrice = (i.TransactionItem.UnitPrice);
                                 // Tax is subtracted from the ticket total only when the self-bill
@@ -1457,7 +1457,7 @@ namespace FenbeNia
                 // runs.
                 var invoiceId = dc.Invoices.SingleOrDefault(a => a.DocumentId == Convert.ToInt64(id) && a.Deleted == false).Id;
 
-                var items = dc.InvoiceItems.Where(i => i.InvoiceId == invoiceId && i.Invoice.Deleted == false);
+                var items = dc.InvoiceItems.Where(i => i.InvoiceId == invoiceId && i.Deleted == false && i.Invoice.Deleted == false);
 
                 var test = items.Select(i => new CreditItemData
                 {
