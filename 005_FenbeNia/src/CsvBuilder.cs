@@ -48,7 +48,7 @@ namespace FenbeNia
                     }
                     // A comma forces the field into quotes. A field starting with = keeps its
                     // quotes, e.g. ="123" stays ="123".
-                    if (fld.Contains(','))
+                    if (fld.Contains(',') && !(fld.StartsWith("\"") && fld.EndsWith("\"")))
                     {
                         sbCsv.Append("\"" + fld + "\"");
                     }
@@ -72,7 +72,7 @@ namespace FenbeNia
 
         internal void InsertRecord(int position, params object[] fields)
         {
-            // Every insert uses the same position, so later pieces land in front of earlier ones.
+            // Each piece is inserted at an advancing position, so the fields keep their order.
             // This newline, inserted first, ends up after the record's text. Position must lie
             // within the current text or StringBuilder.Insert throws.
             sbCsv.Insert(position, Environment.NewLine);
@@ -102,16 +102,18 @@ namespace FenbeNia
                             fld = fld.Replace("\"", "");
                         }
                     }
-                    if (fld.Contains(','))
+                    if (fld.Contains(',') && !(fld.StartsWith("\"") && fld.EndsWith("\"")))
                     {
                         sbCsv.Insert(position,"\"" + fld + "\"");
+                        position += fld.Length + 2;
                     }
                     else
                     {
                         sbCsv.Insert(position,fld);
+                        position += fld.Length;
                     }
                 }
-                if (i < fields.Length - 1) sbCsv.Insert(position,",");
+                if (i < fields.Length - 1) { sbCsv.Insert(position,","); position++; }
             }
         }
     } 
