@@ -193,7 +193,8 @@ namespace FenbeNia
                 }
                 else
                 {
-                    driver.Code = code;
+                    if (!string.IsNullOrEmpty(code))
+                        driver.Code = code;
                     driver.Pin = pin;
                     driver.PayrollId = payrollId;
                     driver.LastModified = DateTime.Now;
