@@ -104,7 +104,7 @@ namespace FenbeNia.External
                     }
 
                     ZalroniaStoreDatabase.Document d = dcImage.Documents.SingleOrDefault(d1 => d1.Id == zalroniaId);
-                    if (d == null)
+                    if (d == null && portalFileId != 0)
                         d = dcImage.Documents.FirstOrDefault(d1 => d1.PortalId == portalFileId);
 
                     if (d != null)
