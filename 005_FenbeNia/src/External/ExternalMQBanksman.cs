@@ -264,12 +264,12 @@ namespace FenbeNia.External
                                                                                            applicationTypesToSendTo);
             }
 
-            // The condition is "outlet unknown, weighbridge known", so devices at the weighbridge
-            // location receive the ticket from the branch above and again from this all-devices
-            // send. Outlet 3 and weighbridge 3 give one send, outlet 3 and weighbridge 5 give two,
-            // and outlet null and weighbridge 5 give location 5 plus all devices. When both ids
-            // are null, nothing is sent.
-            if ((!OutletLocationId.HasValue) && WbLocationId.HasValue)
+            // The condition is "outlet unknown", so devices at the weighbridge location receive
+            // the ticket from the branch above and again from this all-devices send. Outlet 3 and
+            // weighbridge 3 give one send, outlet 3 and weighbridge 5 give two, and outlet null and
+            // weighbridge 5 give location 5 plus all devices. When both ids are null, all devices
+            // are sent to.
+            if (!OutletLocationId.HasValue)
             {
                 // just send to all devices if the location is not known
                 MobileDeviceHelper.SendMessageToLastSessionLoggedOnTypeDevices(a,
@@ -532,11 +532,13 @@ namespace FenbeNia.External
                                     if ((MaybeSendingALoadingList.wbJobOutboundJobLocationId.HasValue) && 
                                         (MaybeSendingALoadingList.matJobOutboundLocationId != MaybeSendingALoadingList.wbJobOutboundJobLocationId))
                                     {
-                                        // Index 0 throws if the helper returned no items. Only
-                                        // that first item is retargeted to the weighbridge
-                                        // location, and its name is blanked rather than looked up.
-                                        builtLoadingItems[0].LocationId = MaybeSendingALoadingList.wbJobOutboundJobLocationId.Value.ToString();
-                                        builtLoadingItems[0].LocationName = "";
+                                        // Every item is retargeted to the weighbridge location,
+                                        // and its name is blanked rather than looked up.
+                                        foreach (var loadingItem in builtLoadingItems)
+                                        {
+                                            loadingItem.LocationId = MaybeSendingALoadingList.wbJobOutboundJobLocationId.Value.ToString();
+                                            loadingItem.LocationName = "";
+                                        }
 
                                         Zalronia_Banksman_Server_LoadingTickets a = new Zalronia_Banksman_Server_LoadingTickets(builtLoadingItems);
 
