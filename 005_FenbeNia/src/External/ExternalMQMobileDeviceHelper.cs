@@ -144,7 +144,7 @@ namespace FenbeNia.External
                         Values = string.Join("|", updatedFilterValues)
                     };
 
-                    if(validFilter)validFilters.Add(filter);
+                    if(validFilter)validFilters.Add(updatedFilter);
                 }
             }
 
