@@ -375,12 +375,12 @@ namespace FenbeNia.External
                                     if (!string.IsNullOrEmpty(time_1))
                                     {
                                         //Using convert on time_1 and time_2 will fail if the time format is different in future
-                                        materialJob.TimeOnDeliverSite = Convert.ToDateTime(date + " " + time_1);
+                                        materialJob.TimeOnDeliverSite = Convert.ToDateTime(Convert.ToDateTime(date).ToShortDateString() + " " + time_1);
                                     }
 
                                     if (!string.IsNullOrEmpty(time_2))
                                     {
-                                        materialJob.TimeComplete = Convert.ToDateTime(date + " " + time_2);
+                                        materialJob.TimeComplete = Convert.ToDateTime(Convert.ToDateTime(date).ToShortDateString() + " " + time_2);
                                     }
                                     // ct_tick_id is signed by the submitting user and ct_62_id by
                                     // the driver. A missing key writes null over any stored
