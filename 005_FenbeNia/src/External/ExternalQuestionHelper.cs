@@ -233,9 +233,9 @@ namespace FenbeNia.External
                 {
                     ExchangeItem ei_QuestionnaireResultItem = CreateHeaderSection(resultItem.Id, TableNameResultItem, Zalronia.Core.External.DataType.Normal);
 
-                    // The questionnaire id is read through the linked question, so the item must
-                    // have a QuestionnaireQuestion.
-                    ei_QuestionnaireResultItem.Items.Add(new ExchangeRecordItem() { Name = "ZalroniaQuestionnaireid", Value = resultItem.QuestionnaireQuestion.QuestionnaireId.ToString() });                    
+                    // The questionnaire id is read through the linked question; an item without a
+                    // QuestionnaireQuestion sends an empty string.
+                    ei_QuestionnaireResultItem.Items.Add(new ExchangeRecordItem() { Name = "ZalroniaQuestionnaireid", Value = resultItem.QuestionnaireQuestion != null ? resultItem.QuestionnaireQuestion.QuestionnaireId.ToString() : "" });                    
                     ei_QuestionnaireResultItem.Items.Add(new ExchangeRecordItem() { Name = "ZalroniaQuestionnaireQuestionId", Value = resultItem.QuestionnaireQuestionId.HasValue ? resultItem.QuestionnaireQuestionId.Value.ToString() : "" });
                     
                     ei_QuestionnaireResultItem.Items.Add(new ExchangeRecordItem() { Name = "ZalroniaQuestionnaireResultId",Value=resultItem.QuestionnaireResultId.HasValue?resultItem.QuestionnaireResultId.Value.ToString():""});
