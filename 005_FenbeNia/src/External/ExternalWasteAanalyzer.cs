@@ -39,8 +39,8 @@ namespace FenbeNia.External
         }
 
         /// <summary>
-        /// Sends an Update carrying only the username for every membership user, whatever their
-        /// role.
+        /// Sends an Update carrying the username and a set deleted flag for every membership user,
+        /// whatever their role.
         /// </summary>
         public static void DeleteAllUsers(string user, ZalroniaDataContext dc)
         {
@@ -48,6 +48,7 @@ namespace FenbeNia.External
             {
                 ExchangeItem exchangeItem = CreateHeaderSection(0, "user", DataType.Update);
                 exchangeItem.Items.Add(new ExchangeRecordItem { Name = "username", Value = membershipUser.UserName });
+                exchangeItem.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = "1" });
                 SaveToQue(TargetType.Mobile, exchangeItem, "0", "zalroniawasteanalyser", user, dc);
             }
         }
