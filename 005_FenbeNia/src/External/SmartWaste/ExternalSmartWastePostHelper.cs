@@ -46,7 +46,7 @@ namespace FenbeNia.External.SmartWaste
                     // SmartWaste ids.
                     if (transactionCompany.Any(cc => cc.SmartWasteCompanyId.HasValue && cc.SmartWasteProjectId.HasValue))
                     {
-                        foreach (var company in transactionCompany)
+                        foreach (var company in transactionCompany.Where(cc => cc.SmartWasteCompanyId.HasValue && cc.SmartWasteProjectId.HasValue))
                         {
                             // One waste item is built and sent per company/project pair.
                             ExternalSmartWasteHelper.wasteItem w = new wasteItem();
