@@ -56,7 +56,7 @@ namespace FenbeNia.External.Solderia
                 // The password is masked in the log text but sent as given in the body below.
                 LogHelper.Log(LogAction.External, "Getting Authentication Token - URL: " + apiurl + " - Data: {\"username\": \"" + username + "\", \"password\": \"********\"}", null, null, "", LogType.Solderia, dc);
                 var response = HttpPost.PostJSONData(apiurl, "{\"username\": \"" + username + "\", \"password\": \"" + password + "\"}");
-                LogHelper.Log(LogAction.External, "RESULT - " + response, null, null, "", LogType.Solderia, dc);
+                LogHelper.Log(LogAction.External, "RESULT - " + System.Text.RegularExpressions.Regex.Replace(response, "(\"token\"\\s*:\\s*\")[^\"]*", "$1********"), null, null, "", LogType.Solderia, dc);
 
                 JObject data = JObject.Parse(response);
               
@@ -66,11 +66,11 @@ namespace FenbeNia.External.Solderia
                     // used as the bearer value.
                     string token = (data.SelectToken("data.token")).ToString().Trim(' ', '{', '}');
                     var sb = new StringBuilder();
-                    // The token is wrapped in HTML only so that a long token wraps in the log
+                    // The token is masked in the log text; the HTML wrapper only formats the log
                     // view.
                     sb.AppendLine("<blockquote style=\"word-wrap: break-word;max-width: 475px;\">");
                     sb.AppendLine("<span class=smallSideTextLeft>");
-                    sb.AppendLine(token);
+                    sb.AppendLine("********");
                     sb.AppendLine("</span>");
                     sb.AppendLine("</blockquote>");
                     string message = "Successfully Recieved Authentication Token " + sb.ToString();
