@@ -57,11 +57,14 @@ namespace FenbeNia.External.WebPortal
             #region Is this a new skip order.
 
             // A number is only generated when neither the portal nor the stored order has one. A
-            // number sent by the portal is never copied onto the order here, so an order that
-            // arrives with a number and has none stored keeps a null OrderNo.
+            // number sent by the portal is copied onto an order that has none stored.
             if (string.IsNullOrEmpty(cashSalesPart1.SkipOrder.OrderNo) && string.IsNullOrEmpty(skipOrder.OrderNo))
             {
                 skipOrder.OrderNo = Convert.ToString(SettingsHelper.GetNextSkipOrderNo(dc));
+            }
+            else if (string.IsNullOrEmpty(skipOrder.OrderNo))
+            {
+                skipOrder.OrderNo = cashSalesPart1.SkipOrder.OrderNo;
             }
 
             #endregion
@@ -126,10 +129,12 @@ namespace FenbeNia.External.WebPortal
             {
                 skipOrder.WasteTypeId = cashSalesPart1.SkipOrder.WasteTypeZalroniaId;
 
-                // AddressId is read here before the response address id is copied in further down.
-                // On a new order it is still null at this point, so the lookup runs without an
-                // address.
-                int? ewcId = EWCHelper.GetEWCCodeIdFromWasteStream(skipOrder.WasteTypeId, skipOrder.AddressId, dc);
+                // AddressId is read here before the response address id is copied in further down,
+                // so the response address id is used when none is stored yet.
+                int? addressId = skipOrder.AddressId.GetValueOrDefault() == 0 && cashSalesPart1Response.Address.ZalroniaId.HasValue
+                    ? Convert.ToInt32(cashSalesPart1Response.Address.ZalroniaId.Value)
+                    : skipOrder.AddressId;
+                int? ewcId = EWCHelper.GetEWCCodeIdFromWasteStream(skipOrder.WasteTypeId, addressId, dc);
                 if (!ewcId.HasValue)
                 {
                     // Falls back to the code held on the product when the waste stream gives none.
