@@ -601,20 +601,20 @@ namespace FenbeNia.External.WebPortal
                     if (PortalAccountId != null && PortalAccountId != 0)
                     {
                         Account account = dc.Accounts.Where(x => x.PortalId == PortalAccountId && x.Deleted == false).FirstOrDefault();
-                        if (account != null)
+                        if (account != null && contact.AddressId != null)
                         {
-                            account.AddressId = Convert.ToInt32(contact.Id);
-                        }
+                            account.AddressId = Convert.ToInt32(contact.AddressId);
                         AccountAddress accountAddress = new AccountAddress()
                         {
                             Created = DateTime.Now,
                             CreatedBy = user
                         };
                         accountAddress.AccountId = Convert.ToInt32(account.Id);
-                        accountAddress.AddressId = Convert.ToInt32(contact.Id);
+                        accountAddress.AddressId = Convert.ToInt32(contact.AddressId);
                         accountAddress.StartDate = DateTime.Now;
                         dc.AccountAddresses.InsertOnSubmit(accountAddress);
                         dc.SubmitChanges();
+                        }
                     }
 
                     SendContact(contact.Id, user, dc);
