@@ -120,7 +120,8 @@ namespace FenbeNia.External.WebPortal
                                 }
                                 break;
                             case "quoteno":
-                                quote.QuoteNumber = SettingsHelper.GetNextQuoteNumber(dc, true);
+                                if (isnew)
+                                    quote.QuoteNumber = SettingsHelper.GetNextQuoteNumber(dc, true);
                                 break;
                             case "quotetype":
                                 quote.QuoteType = tm.Value;
