@@ -532,10 +532,11 @@ namespace FenbeNia.External.WebPortal
                             case "skipjobid":
                                 if (skipJobCharge.PortalCreated == true)
                                 {
-                                    // If the helper returns null for an unknown job portal id,
-                                    // .Value throws InvalidOperationException. The message then
-                                    // ends in the catch with nothing saved.
-                                    skipJobCharge.SkipJobId = SkipJobHelper.GetJobIdFromJobPortalId(Convert.ToInt64(item.Value), dc).Value;
+                                    // The helper returns null for an unknown job portal id, and
+                                    // the current SkipJobId is then kept.
+                                    var jobId = SkipJobHelper.GetJobIdFromJobPortalId(Convert.ToInt64(item.Value), dc);
+                                    if (jobId.HasValue)
+                                        skipJobCharge.SkipJobId = jobId.Value;
                                 }
                                 break;
                             case "created":
