@@ -51,9 +51,9 @@ namespace FenbeNia.External.WebPortal
                     {
                         exchangeItem.Items.Add(new ExchangeRecordItem { Name = "orderwid", Value = job.OrderId.ToString() });
                     }
-                    // job.SkipOrder must not be null. Only a missing Account falls back to an
+                    // A missing SkipOrder or Account falls back to an
                     // empty account number.
-                    exchangeItem.Items.Add(new ExchangeRecordItem { Name = "accountno", Value = job.SkipOrder.Account != null ? job.SkipOrder.Account.AccountNo : "" });
+                    exchangeItem.Items.Add(new ExchangeRecordItem { Name = "accountno", Value = job.SkipOrder != null && job.SkipOrder.Account != null ? job.SkipOrder.Account.AccountNo : "" });
                     exchangeItem.Items.Add(new ExchangeRecordItem { Name = "ticketno", Value = job.TicketNo });
                     // The vehicle schedule's date takes priority. The job's own date is used only
                     // when no schedule is linked.
