@@ -33,8 +33,8 @@ namespace FenbeNia.External.WebPortal {
                     int? skipTicketId = null;
 
                     // The field-by-field format is the only one that strips a deleted record down
-                    // to a deletion flag. The single-object branch serializes the full record
-                    // whatever the values of Deleted and deleteOnPortal.
+                    // to a deletion flag. The single-object branch serializes the full record,
+                    // marked deleted when Deleted or deleteOnPortal is set.
                     if (!sendDataAsSingleObject) {
                         // A record counts as deleted for the portal if it is deleted locally or
                         // the caller asks for deletion. Either way, only wid and deleted=True are
@@ -296,7 +296,7 @@ namespace FenbeNia.External.WebPortal {
                         portalTransaction.ContactTel = transaction.ContactTel;
                         portalTransaction.LastModified = transaction.LastModified;
                         portalTransaction.LastModifiedBy = transaction.LastModifiedBy;
-                        portalTransaction.Deleted = transaction.Deleted;
+                        portalTransaction.Deleted = deleteOnPortal ? true : transaction.Deleted;
                         portalTransaction.TicketNo = transaction.TicketNo;
                         portalTransaction.WeighbridgeTicketId = transaction.WeighbridgeTicketId;
                         portalTransaction.TicketCreated = transaction.TicketCreated;
