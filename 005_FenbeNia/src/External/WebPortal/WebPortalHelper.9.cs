@@ -226,10 +226,10 @@ namespace FenbeNia.External.WebPortal
                 }
                 // This runs only after this invoice and its lines are queued. Each related invoice
                 // goes through this method again with deleteOnPortal set. It therefore gets only
-                // wid and deleted=true, its own lines, and its own related invoices found by the
-                // same rules.
+                // wid and deleted=true and its own lines; its own related invoices are not resent.
                 foreach (long id in newergenerationdoc)
                 {
+                    if (deleteOnPortal) break;
                     SendInvoice(id, wscreatedby, dc, dcStore, null, true);
                 }
             }
