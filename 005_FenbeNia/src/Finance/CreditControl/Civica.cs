@@ -206,16 +206,15 @@ namespace FenbeNia.Finance.CreditControl
                 };
 
                 //split haul from operator
-                if (ccsplithaulagenominalopera && invoiceItem.HaulPriceTotal != 0)
+                if (ccsplithaulagenominalopera && (invoiceItem.HaulPriceTotal ?? 0) != 0)
                 {
                     // Per-load haulage is charged as a flat amount, so the unit price is reduced
                     // only for other haul units. For example, unit 50, haul 10 per unit, quantity
                     // 3 and total 150 give a main line of 40 each and 120. The haulage line then
                     // shows 3 at 10, which is 30.
                     itemData.UnitPrice = invoiceItem.UnitPrice - (invoiceItem.HaulUnitCode == (char)Zalronia.Core.External.HaulageUnit.Load ? 0 : invoiceItem.HaulUnitPrice);
-                    // A null HaulPriceTotal compares unequal to 0, so it also takes this path. The
-                    // lifted subtraction then yields a null ItemTotal, which is written as an
-                    // empty amount.
+                    // A null HaulPriceTotal counts as 0, so it takes the else branch instead and
+                    // no haulage line is added.
                     itemData.ItemTotal = invoiceItem.TotalPrice - invoiceItem.HaulPriceTotal;
                 }
                 else
@@ -225,7 +224,7 @@ namespace FenbeNia.Finance.CreditControl
                 }
 
                 //split the tax
-                if(ccsplittaxnominal && invoiceItem.TaxLiable != 0)
+                if(ccsplittaxnominal && (invoiceItem.TaxLiable ?? 0) != 0)
                 {
                     // This step must come after the haulage branch, because both branches assign
                     // ItemTotal outright. With both splits, a total of 200 with 30 haulage and 40
@@ -237,7 +236,7 @@ namespace FenbeNia.Finance.CreditControl
                 CsvCreator.AppendRecord(GetItemLine(itemData).ToArray());
                 
                 //create a new split record if we have separate haulage to add
-                if (ccsplithaulagenominalopera && invoiceItem.HaulPriceTotal != 0)
+                if (ccsplithaulagenominalopera && (invoiceItem.HaulPriceTotal ?? 0) != 0)
                 {
                     itemData = new ItemLineParams()
                     {
@@ -268,7 +267,7 @@ namespace FenbeNia.Finance.CreditControl
                     CsvCreator.AppendRecord(GetItemLine(itemData).ToArray());
                 }
 
-                if (ccsplittaxnominal && invoiceItem.TaxLiable != 0)
+                if (ccsplittaxnominal && (invoiceItem.TaxLiable ?? 0) != 0)
                 {
                     // The tax SPT line takes the tax code's description when TaxCodeId is set and
                     // "Landfill Tax" otherwise, and shows the tax rate as its unit price.
