@@ -438,8 +438,9 @@ namespace FenbeNia.Finance.CreditControl
                             catch (Exception ex)
                             {
                                 // A row that throws is skipped and the loop carries on. The
-                                // exception is not logged, so a bad cell in one row only shows up
-                                // as that account not being updated.
+                                // exception is logged with the row number, so a bad cell in one
+                                // row can be traced to the account that was not updated.
+                                LogHelper.LogErrorTo4Net(string.Format("EMSChorus.GetAccountViaXls() {0} row {1} failed: {2}", filePath, row, ex));
                                 row++;
                             } 
                         }
