@@ -114,6 +114,10 @@ namespace FenbeNia.Finance.CreditControl
 				{
 					LogHelper.LogEventTo4Net("EvolutionM GetAccounts() failed message: " + ex.Message + ex.StackTrace + ex.Source + SQLText + "(" + Credit + "," + OnHold + "," + TotalBalance);
 				}
+				finally
+				{
+					myConnection.Dispose();
+				}
 				LogHelper.LogEventTo4Net("EvolutionM GetAccounts() Ended");
 
 			}
@@ -199,19 +203,19 @@ namespace FenbeNia.Finance.CreditControl
 				string vat0total = "0";
 				string vat2total = "0";
 				// The sum is null when no item matches, so the column keeps "0".
-				decimal? vat1 = dc.InvoiceItems.Where(r => r.InvoiceId == invoice.Id && r.TotalPrice != 0 && r.VatCode == "1").Sum(r => r.Vat * CreditMultiplier);
+				decimal? vat1 = dc.InvoiceItems.Where(r => r.InvoiceId == invoice.Id && r.Deleted == false && r.TotalPrice != 0 && r.VatCode == "1").Sum(r => r.Vat * CreditMultiplier);
 				if (vat1.HasValue)
 				{
 					vat1total = FormatVat(vat1.Value);
 				}
-				decimal? vat2 = dc.InvoiceItems.Where(r => r.InvoiceId == invoice.Id && (r.TotalPrice != 0 && r.VatCode == "2")).Sum(r => r.Vat * CreditMultiplier);
+				decimal? vat2 = dc.InvoiceItems.Where(r => r.InvoiceId == invoice.Id && r.Deleted == false && (r.TotalPrice != 0 && r.VatCode == "2")).Sum(r => r.Vat * CreditMultiplier);
 				if (vat2.HasValue)
 				{
 					// The VAT columns are ordered code 1, code 2, then all other codes, matching
 					// the header's Standard, Exempt and Else columns despite the variable names.
 					vat0total = FormatVat(vat2.Value);
 				}
-				decimal? vat0 = dc.InvoiceItems.Where(r => r.InvoiceId == invoice.Id && (r.TotalPrice != 0 && r.VatCode != "2") && r.VatCode != "1").Sum(r => r.Vat * CreditMultiplier);
+				decimal? vat0 = dc.InvoiceItems.Where(r => r.InvoiceId == invoice.Id && r.Deleted == false && (r.TotalPrice != 0 && r.VatCode != "2") && r.VatCode != "1").Sum(r => r.Vat * CreditMultiplier);
 				if (vat0.HasValue)
 				{
 					vat2total = FormatVat(vat0.Value);
