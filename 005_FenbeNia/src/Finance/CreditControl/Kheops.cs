@@ -134,9 +134,13 @@ namespace FenbeNia.Finance.CreditControl
                     Directory.CreateDirectory(pastImports);
                 }
 
-                // The archived name is prefixed with the number of files already in PastImports.
+                // The archived name is prefixed with the number of files already in PastImports,
+                // or the next number not yet in use.
                 // With three files present, custbals.csv is moved to "3custbals.csv".
-                File.Move(localPath + AccountBalancesFilename, pastImports + "\\" + Directory.GetFiles(pastImports).Count().ToString() + AccountBalancesFilename);
+                int archiveNo = Directory.GetFiles(pastImports).Count();
+                while (File.Exists(pastImports + "\\" + archiveNo.ToString() + AccountBalancesFilename))
+                    archiveNo++;
+                File.Move(localPath + AccountBalancesFilename, pastImports + "\\" + archiveNo.ToString() + AccountBalancesFilename);
 
                 //delete everything older than 14 days
 
@@ -183,10 +187,11 @@ namespace FenbeNia.Finance.CreditControl
 
             if (no < 0)
             {
-                // For negatives the padded absolute value has its first pad character swapped for
+                // For negatives the padded absolute value has its first pad character, if any, swapped for
                 // "-", so the sign sits at the left edge within the same width. With "0" and len
                 // 10, -12.3456 rounds to -12.346 and gives "000012.346", then "-00012.346".
-                builder.Remove(0, 1);
+                if (strNo.Length < len)
+                    builder.Remove(0, 1);
                 builder.Insert(0, "-");
             }
 
