@@ -511,10 +511,8 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 rowItems.Add((double)0.00);
                 csv.AppendRecord(rowItems.ToArray());
 
-                // Each payment is confirmed as posted here, while rows are still being built and
-                // before the file is written. If the write below fails, the error is only logged,
-                // so those payments stay confirmed with no row in any file.
-                PaymentHelper.ConfirmPaymentIsPosted(p.Id, userId, dc);
+                // Payments are confirmed as posted only after the file below has been written. If
+                // the write fails, the error is only logged and the payments stay unconfirmed.
             }
 
             string FromDate = DateHelper.GetDateAsFormattedStringForFileNaming(DateTime.Now);
@@ -530,6 +528,11 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 using (var sw = File.AppendText(filePath + "\\" + sFileName))
                 {
                     sw.Write(fileStr);
+                }
+
+                foreach (var p in payments)
+                {
+                    PaymentHelper.ConfirmPaymentIsPosted(p.Id, userId, dc);
                 }
             }
             catch (Exception ex)
