@@ -61,11 +61,13 @@ namespace FenbeNia.Finance.CreditControl.Sage50
             // Stays false unless Update succeeds, so a failed connect, a missing account or an
             // exception all return false.
             bool success = false;
+            bool connected = false;
 
             try
             {
                 //Connect to default workspace
-                if (Connect(engine, defaultWorkspace))
+                connected = Connect(engine, defaultWorkspace);
+                if (connected)
                 {
                     //Create a new invoice / purchase 
                     dynamic record = null;
@@ -168,6 +170,12 @@ namespace FenbeNia.Finance.CreditControl.Sage50
             {
                 //Error
                 LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() Error {0}, Account: {1} Invoice ID: {2} Error: {3} Type {4}", string.Format("{0}-{1}", engine.LastError.Code, engine.LastError.Text), accRef, invoiceNo, ex.Message, type));
+
+                //Disconnect
+                if (connected)
+                {
+                    Disconnect(defaultWorkspace);
+                }
             }
 
             return success;
