@@ -20,11 +20,13 @@ namespace FenbeNia.Finance.CreditControl.Sage50
             SageDataObject180.WorkSpace wSpace = (SageDataObject180.WorkSpace)sdoEngine.Workspaces.Add("Zalronia Demo Company");
 
             bool isSuccess = false;
+            bool isConnected = false;
 
             try
             {
                 if (Connect(sdoEngine, wSpace))
                 {
+                    isConnected = true;
                     SageDataObject180.TransType trasType = SageDataObject180.TransType.sdoSI;
 
                     // A null or unrecognised type code falls through to the default and posts as a
@@ -158,6 +160,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() cannot find account: {0}", accRef));
                     }
 
+                    isConnected = false;
                     Disconnect(wSpace);
                 }
             }
@@ -166,6 +169,10 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 // The engine's last error is logged alongside the exception message because the
                 // exception alone may not carry the package's error code.
                 LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() Error {0}, Account: {1} Invoice ID: {2} Error: {3} Type {4}", string.Format("{0}-{1}", sdoEngine.LastError.Code, sdoEngine.LastError.Text), accRef, invoiceNo, ex.Message, type));
+                if (isConnected)
+                {
+                    Disconnect(wSpace);
+                }
             }
             return isSuccess;
         }
