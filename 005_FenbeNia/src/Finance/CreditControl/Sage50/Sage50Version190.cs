@@ -654,7 +654,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 
                     // Header and Items are reached only through Write, Read and Add, which look up
                     // Fields by name at run time rather than through this cast's type.
-                    var journalObj = (SageDataObject150.TransactionPost)oWS.CreateObject("TransactionPost");
+                    var journalObj = (SageDataObject190.TransactionPost)oWS.CreateObject("TransactionPost");
                     var dataObj = (SageDataObject190.SalesRecord)oWS.CreateObject("SalesRecord");
                     dataObj.Fields["ACCOUNT_REF"].Value = item.AccountCode;
                     if (dataObj.Find(false))
