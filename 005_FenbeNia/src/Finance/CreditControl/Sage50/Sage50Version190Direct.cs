@@ -34,10 +34,12 @@ namespace FenbeNia.Finance.CreditControl.Sage50
             var Newsdo = new SageDataObject190.SDOEngine();
             SageDataObject190.WorkSpace Newwks = Newsdo.Workspaces.Add("Zalronia Demo Company"); 
             bool isSuccess = false;
+            bool connected = false;
 
             try
             {
-                if (Connect(Newsdo, Newwks))
+                connected = Connect(Newsdo, Newwks);
+                if (connected)
                 {
                     // Any type code other than the six listed posts as a sales invoice.
                     SageDataObject190.TransType newTransType = SageDataObject190.TransType.sdoSI;
@@ -165,8 +167,6 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     {
                         LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() cannot find account: {0}", accRef));
                     }
-
-                    Disconnect(Newwks);
                 }
             }
             catch (Exception ex)
@@ -176,6 +176,13 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() Error {0}, Account: {1} Invoice ID: {2} Error: {3} Type {4}",
                          string.Format("{0}-{1}", Newsdo.LastError.Code, Newsdo.LastError.Text),
                         accRef, invoiceNo, ex.Message, type));
+            }
+            finally
+            {
+                if (connected)
+                {
+                    Disconnect(Newwks);
+                }
             }
             // Returns false when the connection fails, the account is missing, Update fails or an
             // exception is thrown.
