@@ -61,8 +61,8 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                                 {
                                     oSalesrecord.Fields.Item("CONTACT_NAME").Value = con.FirstName + " " + con.Surname;
                                     oSalesrecord.Fields.Item("TELEPHONE").Value = con.OfficeTel;
-                                    oSalesrecord.Fields.Item("TELEPHONE2").Value = con.MobileTel;
-                                    oSalesrecord.Fields.Item("EMAIL").Value = con.Email;
+                                    oSalesrecord.Fields.Item("TELEPHONE_2").Value = con.MobileTel;
+                                    oSalesrecord.Fields.Item("E_MAIL").Value = con.Email;
                                     oSalesrecord.Fields.Item("FAX").Value = con.Fax;
                                 }
                                 if (oSalesrecord.Update())
@@ -706,7 +706,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 
                 if ((Connect(oSDO, oWS)))
                 {
-                    SageDataObject150.TransactionPost tr = (SageDataObject150.TransactionPost)oWS.CreateObject("TransactionPost");
+                    SageDataObject200.TransactionPost tr = (SageDataObject200.TransactionPost)oWS.CreateObject("TransactionPost");
 
 
 
