@@ -20,9 +20,11 @@ namespace FenbeNia.Finance.CreditControl.Sage50
             var workspace = (SageDataObject210.WorkSpace)engine.Workspaces.Add("Zalronia Demo Company");
             SageDataObject210.SplitData splitData;
             var success = false;
+            var connected = false;
             try
             {
-                if (Connect(engine, workspace))
+                connected = Connect(engine, workspace);
+                if (connected)
                 {
                     //v2.1.0.30 VN changed to SageDataObject210. due to Interop. and TransType to enum, recast as byte depending where used
                     SageDataObject210.TransType transType = SageDataObject210.TransType.sdoSI;
@@ -134,8 +136,6 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     {
                         LogHelper.LogEventTo4Net($"Sage 50 PostInvoiceItem() cannot find account: {accRef}");
                     }
-
-                    Disconnect(workspace);
                 }
             }
             catch (Exception ex)
@@ -143,6 +143,13 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 // Exceptions are logged and not rethrown, so callers learn of failure only from
                 // the returned false.
                 LogHelper.LogEventTo4Net($"Sage 50 PostInvoiceItem() Error {string.Format("{0}-{1}", engine.LastError.Code, engine.LastError.Text)}, Account: {accRef} Invoice ID: {invoiceNo} Error: {ex.Message} Type {type}");
+            }
+            finally
+            {
+                if (connected)
+                {
+                    Disconnect(workspace);
+                }
             }
             return success;
         }
