@@ -21,10 +21,12 @@ namespace FenbeNia.Finance.CreditControl.Sage50
             SplitData posRow;
 
             bool posted = false;
+            bool connected = false;
 
             try
             {
-                if (Connect(sdo, ws))
+                connected = Connect(sdo, ws);
+                if (connected)
                 {
                     // Any type other than the six codes below falls through and posts as a sales
                     // invoice.
@@ -126,13 +128,18 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     }
                     else
                         LogHelper.LogEventTo4Net(String.Format("Sage 50 PostInvoiceItem() cannot find account: {0}", accRef));
-
-                    Disconnect(ws);
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.LogEventTo4Net(String.Format("Sage 50 PostInvoiceItem() Error {0}, Account: {1} Invoice ID: {2} Error: {3} Type {4}", String.Format("{0}-{1}", sdo.LastError.Code, sdo.LastError.Text), accRef, invoiceNo, ex.Message, type));
+            }
+            finally
+            {
+                if (connected)
+                {
+                    Disconnect(ws);
+                }
             }
 
             // This is false when connecting fails, the account is missing, Update fails or any
