@@ -72,8 +72,8 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                                 {
                                     oSalesrecord.Fields["CONTACT_NAME"].Value = contact.FirstName + " " + contact.Surname;
                                     oSalesrecord.Fields["TELEPHONE"].Value = contact.OfficeTel;
-                                    oSalesrecord.Fields["TELEPHONE2"].Value = contact.MobileTel;
-                                    oSalesrecord.Fields["EMAIL"].Value = contact.Email;
+                                    oSalesrecord.Fields["TELEPHONE_2"].Value = contact.MobileTel;
+                                    oSalesrecord.Fields["E_MAIL"].Value = contact.Email;
                                     oSalesrecord.Fields["FAX"].Value = contact.Fax;
                                 }
 
@@ -96,6 +96,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 catch (Exception ex)
                 {
                     LoggedDataHelper.Log(LogAction.Error, "Sage 50 AddNew() failed on acc:" +  account.AccountNo + ", message:" + ex.Message, account.Id, null, account.Id.ToString(), LogType.Common, dc);
+                    Disconnect(oWS);
                     return "Sage 50 AddNew() failed on acc:" + account.AccountNo + ", message:" + ex.Message;
                 }
 
