@@ -28,10 +28,12 @@ namespace FenbeNia.Finance.CreditControl.Sage50
             WorkSpace workSpace = (WorkSpace)sdoEngine.Workspaces.Add("Zalronia Demo Company");
 
             bool ret = false;
+            bool connected = false;
 
             try
             {
-                if (Connect(sdoEngine, workSpace))
+                connected = Connect(sdoEngine, workSpace);
+                if (connected)
                 {
                     // DocType
                     TransType sType = TransType.sdoSI;
@@ -155,7 +157,6 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() cannot find account: {0}", accRef));
                     }
 
-                    Disconnect(workSpace);
                 }
             }
             catch (Exception exc)
@@ -163,6 +164,13 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 // Any exception ends the post and is logged with the engine's last error; ret
                 // keeps its earlier value, false unless Update had already succeeded.
                 LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() Error {0}, Account: {1} Invoice ID: {2} Error: {3} Type {4}", string.Format("{0}-{1}", sdoEngine.LastError.Code, sdoEngine.LastError.Text), accRef, invoiceNo, exc.Message, type));
+            }
+            finally
+            {
+                if (connected)
+                {
+                    Disconnect(workSpace);
+                }
             }
 
             // True only when the account was found and Update succeeded; a failed connect, a
