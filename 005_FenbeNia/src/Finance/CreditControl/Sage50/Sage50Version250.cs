@@ -733,7 +733,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 WorkSpace oWS = (WorkSpace)oSDO.Workspaces.Add("Zalronia Demo Company");
                 if (Connect(oSDO, oWS))
                 {
-                    SageDataObject150.TransactionPost oTP = (SageDataObject150.TransactionPost)oWS.CreateObject("TransactionPost");
+                    TransactionPost oTP = (TransactionPost)oWS.CreateObject("TransactionPost");
                     SplitData oITrans;
 
                     SalesRecord oPRecord = (SalesRecord)oWS.CreateObject("SalesRecord");
