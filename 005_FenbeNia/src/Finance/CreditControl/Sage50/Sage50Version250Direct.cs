@@ -25,9 +25,11 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 
             SageDataObject250.WorkSpace WS = (SageDataObject250.WorkSpace)SDOEngine.Workspaces.Add("Zalronia Demo Company");
             Boolean result = false;
+            Boolean connected = false;
             try
             {
-                if (Connect(SDOEngine, WS))
+                connected = Connect(SDOEngine, WS);
+                if (connected)
                 {
                     //Work out the correct transaction type
                     SageDataObject250.TransType transType = SageDataObject250.TransType.sdoSI;
@@ -79,7 +81,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         //Populate the Header part of the transaction with the values
                         Write(transactionPostRecord.Header, "ACCOUNT_REF", (string)Read(TransRS, "ACCOUNT_REF"));
                         Write(transactionPostRecord.Header, "DATE", date);
-                        Write(transactionPostRecord.Header, "POSTED_DATE", DateTime.Today);
+                        Write(transactionPostRecord.Header, "POSTED_DATE", postedDate.Date);
                         Write(transactionPostRecord.Header, "TYPE", (byte)transType);
                         Write(transactionPostRecord.Header, "DETAILS", postHeaderRef);
                         Write(transactionPostRecord.Header, "INV_REF", invoiceNo);
@@ -148,6 +150,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     {
                         LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() cannot find account: {0}", accRef));
                     }
+                    connected = false;
                     Disconnect(WS);
                 }
             }
@@ -156,6 +159,10 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 // The engine's LastError may not relate to the caught exception, so both are
                 // logged.
                 LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() Error {0}, Account: {1} Invoice ID: {2} Error: {3} Type {4}", string.Format("{0}-{1}", SDOEngine.LastError.Code, SDOEngine.LastError.Text), accRef, invoiceNo, ex.Message, type));
+                if (connected)
+                {
+                    Disconnect(WS);
+                }
             }
             return result;
         }
