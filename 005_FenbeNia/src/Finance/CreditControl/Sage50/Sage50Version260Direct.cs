@@ -27,9 +27,11 @@ namespace FenbeNia.Finance.CreditControl.Sage50
             SageDataObject260.SplitData sd;
 
             bool result = false;
+            bool connected = false;
             try
             {
-                if (Connect(engine, ws))
+                connected = Connect(engine, ws);
+                if (connected)
                 {
                     // Start posting
 
@@ -165,6 +167,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 
                     // Reached only after a successful connection, whether or not the account was
                     // found.
+                    connected = false;
                     Disconnect(ws);
                 }
             }
@@ -173,6 +176,13 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 LogHelper.LogEventTo4Net(String.Format("Sage 50 PostInvoiceItem() Error {0}, Account: {1} Invoice ID: {2} Error: {3} Type {4}",
                     String.Format("{0}-{1}", engine.LastError.Code, engine.LastError.Text), accRef, invoiceNo,
                     e.Message, type));
+            }
+            finally
+            {
+                if (connected)
+                {
+                    Disconnect(ws);
+                }
             }
             return result;
         }
