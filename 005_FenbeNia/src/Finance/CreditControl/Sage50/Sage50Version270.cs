@@ -670,7 +670,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
         SageDataObject270.WorkSpace oWS = oSDO.Workspaces.Add("Zalronia Demo Company");
         if (Connect(oSDO, oWS))
         {
-          SageDataObject150.TransactionPost cc = oWS.CreateObject("TransactionPost");
+          SageDataObject270.TransactionPost cc = oWS.CreateObject("TransactionPost");
           SageDataObject270.SplitData Splitdata;
           SageDataObject270.SalesRecord oSalesrecord = oWS.CreateObject("SalesRecord");
           oSalesrecord.Fields["ACCOUNT_REF"].Value = payment.AccountCode;
