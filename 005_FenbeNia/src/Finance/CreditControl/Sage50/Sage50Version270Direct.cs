@@ -17,9 +17,11 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 			SageDataObject270.SDOEngine sDOEngine = new SageDataObject270.SDOEngine();
 			SageDataObject270.WorkSpace workSpace = (SageDataObject270.WorkSpace)sDOEngine.Workspaces.Add("Zalronia Demo Company");
 			bool result = false;
+			bool connected = false;
 			try
 			{
-				if (Sage50Version270.Connect(sDOEngine, workSpace))
+				connected = Sage50Version270.Connect(sDOEngine, workSpace);
+				if (connected)
 				{
 					// Any type other than the six codes below posts as a sales invoice.
 					SageDataObject270.TransType transType = SageDataObject270.TransType.sdoSI;
@@ -143,6 +145,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 					{
 						LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() cannot find account: {0}", accRef));
 					}
+					connected = false;
 					Sage50Version270.Disconnect(workSpace);
 				}
 			}
@@ -157,6 +160,10 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 					ex.Message,
 					type
 				}));
+				if (connected)
+				{
+					Sage50Version270.Disconnect(workSpace);
+				}
 			}
 			return result;
 		}
