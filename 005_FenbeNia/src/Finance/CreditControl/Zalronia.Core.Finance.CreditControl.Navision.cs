@@ -151,9 +151,11 @@ namespace FenbeNia.Finance.CreditControl
                     Directory.CreateDirectory(pastImportsPath);
                 }
 
-                // The archive name is prefixed with the number of files already in PastImports, so
-                // with 3 files present the import becomes "3custbals.csv".
-                File.Move(localPath + AccountBalancesFilename, pastImportsPath + "\\" + Directory.GetFiles(pastImportsPath).Count().ToString() + AccountBalancesFilename);
+                // The archive name is prefixed with the number of files already in PastImports, or the
+                // next unused number above it, so with 3 files present the import becomes "3custbals.csv".
+                int archiveNo = Directory.GetFiles(pastImportsPath).Count();
+                while (File.Exists(pastImportsPath + "\\" + archiveNo.ToString() + AccountBalancesFilename)) archiveNo++;
+                File.Move(localPath + AccountBalancesFilename, pastImportsPath + "\\" + archiveNo.ToString() + AccountBalancesFilename);
 
                 foreach (string fileName in Directory.GetFiles(pastImportsPath))
                 {
