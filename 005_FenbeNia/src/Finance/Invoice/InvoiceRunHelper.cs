@@ -312,7 +312,7 @@ namespace FenbeNia.Finance.Invoice
 
             // Mail entries are generated only for a run that was not stopped. Their message is
             // placed in front of the counts in the result.
-            if (buildEmailRun && !runStopped)
+            if (buildEmailRun && !runStopped && invoiceTrackerObj != null)
             {
                 var res = InvoiceHelper.GenerateInvoiceEntriesForMail(invoiceTracker, invoiceTrackerObj.RunType, user, dc);
                 if (res != null)
@@ -501,18 +501,27 @@ namespace FenbeNia.Finance.Invoice
             int year = origDate.Year;
             for (int i = 0; i <= 3; i++)
             {
-                // When extendYear is set, the fourth range uses the year after the current clock
-                // year rather than the start date's year. The first three ranges always use the
-                // start date's year.
-                if (invYear == 3 && extendYear) year = DateTime.Now.AddYears(1).Year;
+                // When extendYear is set, the fourth range starts in the start date's year (or the
+                // year before, for a start early in the year) and ends in the following year. The
+                // first three ranges always use the start date's year.
+                int fromYear = year;
+                if (invYear == 3 && extendYear)
+                {
+                    fromYear = origDate.Month >= Convert.ToInt32(cycle[i, 0].Substring(3, 2)) ? origDate.Year : origDate.Year - 1;
+                    year = fromYear + 1;
+                }
 
-                string from = cycle[i, 0] + "/" + year.ToString();
-                string to = cycle[i, 1] + "/" + year.ToString();
+                // A day past the end of its month, such as 31/02, is taken as that month's last day.
+                int toMonth = Convert.ToInt32(cycle[i, 1].Substring(3, 2));
+                string toDayMonth = Math.Min(Convert.ToInt32(cycle[i, 1].Substring(0, 2)), DateTime.DaysInMonth(year, toMonth)).ToString("00") + "/" + cycle[i, 1].Substring(3, 2);
+
+                string from = cycle[i, 0] + "/" + fromYear.ToString();
+                string to = toDayMonth + "/" + year.ToString();
                 if (origDate >= Convert.ToDateTime(from) && origDate <= Convert.ToDateTime(to))
                 {
                     // The result is the table's zero-padded "dd/MM" plus the year. GetNewDate's
                     // own branches build an unpadded "d/M/yyyy" instead.
-                    return cycle[i, 1].ToString() + "/" + year.ToString();
+                    return toDayMonth + "/" + year.ToString();
                 }
                 invYear += 1;
             }
