@@ -109,7 +109,8 @@ namespace FenbeNia.Finance.Posting.CustomExternal
                 // Only the first property on each copy keeps leading slashes. Later properties
                 // have slashes trimmed from the element part. Text after '@' is the attribute
                 // name.
-                element = doc.XPathSelectElement( firstItem  ? pathSplit[0] : pathSplit[0].Trim('/'));
+                string elementPath = firstItem ? pathSplit[0].TrimEnd('/') : pathSplit[0].Trim('/');
+                element = doc.XPathSelectElement(elementPath.Length > 0 ? elementPath : ".");
                 attribute = element != null ? element.Attribute(pathSplit[1]) : null;
             }
             else
