@@ -274,7 +274,7 @@ namespace FenbeNia.Finance.Posting
                         {
                             var tradeContract = dc.TradeContracts.Where(a => !a.Deleted && a.Id == transaction.TradeContractId.Value).FirstOrDefault();
                             if (tradeContract != null && tradeContract.AddressId != null)
-                                siteActualShortName = tradeContract.Address.ShortName;
+                                siteActualShortName = tradeContract.Address.ShortName ?? "";
                         }
 
                         _postingAccountNotes = siteActualShortName;
@@ -739,7 +739,7 @@ namespace FenbeNia.Finance.Posting
         public static void GenerateTaxFields(Zalronia.DataBase.Invoice item, List<string> nomItems, List<InvoiceItem> invoiceItems, ref int itemCount, bool RoundMergedSubTotals, bool Sage200GroupPostingByProductDepCostCentres, int sage200postingdecimalround, int postingAnalysisRoundLevel, bool subtractTaxFromNet, decimal creditNoteMultiplier, ref decimal totalNomNet, string postingNoteColumn)
         {
             // output tax lines fields
-            var uniqueTaxNominalCodes = invoiceItems.Where(a => a.TaxNominalCode != "" && a.TaxNominalCode != null).Select(x => new { TaxNominalCode = x.TaxNominalCode, TaxCostCentreCode = x.TaxCostCentreCode, TaxDepartmentCode = x.TaxDepartmentCode }).GroupBy(a => new { TaxNominalCode = a.TaxNominalCode, TaxCostCentreCode = a.TaxCostCentreCode, TaxDepartmentCode = a.TaxDepartmentCode }).Select(a => new NominalData() { Product = a.Key.TaxNominalCode, CostCentre = a.Key.TaxCostCentreCode, Department = a.Key.TaxDepartmentCode }).ToList();
+            var uniqueTaxNominalCodes = invoiceItems.Where(a => a.TaxNominalCode != "" && a.TaxNominalCode != null).Select(x => new { TaxNominalCode = x.TaxNominalCode, TaxCostCentreCode = x.TaxCostCentreCode, TaxDepartmentCode = x.TaxDepartmentCode }).GroupBy(a => Sage200GroupPostingByProductDepCostCentres ? new { TaxNominalCode = a.TaxNominalCode, TaxCostCentreCode = a.TaxCostCentreCode, TaxDepartmentCode = a.TaxDepartmentCode } : new { TaxNominalCode = a.TaxNominalCode, TaxCostCentreCode = "", TaxDepartmentCode = "" }).Select(a => new NominalData() { Product = a.Key.TaxNominalCode, CostCentre = a.First().TaxCostCentreCode, Department = a.First().TaxDepartmentCode }).ToList();
 
             foreach (NominalData nominalCode in uniqueTaxNominalCodes)
             {
