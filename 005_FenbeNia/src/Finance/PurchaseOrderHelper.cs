@@ -229,7 +229,7 @@ namespace FenbeNia.Finance
                     md.TotalVAT = haulierItems.Sum(s => s.Vat);
                     md.TotalGross = haulierItems.Sum(s => (s.UnitPrice * s.QtyReqd) + s.Vat);
 
-                    MaterialOrder order = haulierItems.FirstOrDefault().MaterialOrder;
+                    MaterialOrder order = haulierItems.Select(s => s.MaterialOrder).FirstOrDefault();
                     if (order != null)
                     {
                         md.Date = order.Date.HasValue ? order.Date.Value.ToShortDateString() : "";
@@ -510,7 +510,7 @@ namespace FenbeNia.Finance
                                     if (!string.IsNullOrEmpty(supplierPOConfirmationUrl))
                                     {
                                         //Generate a portal link
-                                        string siteAddress = col.Address.AddressNo +
+                                        string siteAddress = col.Address == null ? "" : col.Address.AddressNo +
                                             (!string.IsNullOrEmpty(col.Address.Name) ? ", " + col.Address.Name : "") +
                                             (!string.IsNullOrEmpty(col.Address.Line1) ? ", " + col.Address.Line1 : "") +
                                             (!string.IsNullOrEmpty(col.Address.Line2) ? ", " + col.Address.Line2 : "") +
@@ -529,7 +529,7 @@ namespace FenbeNia.Finance
                                         // not from the collection Id used for @ticketno. This link
                                         // carries no wastetype parameter.
                                         string poConfirmUrl = supplierPOConfirmationUrl + "?ticketno=" + col.AssociatedTicketNo + "&id=" + wrap.PoId.ToString() + "&product=" + product +
-                                            "&date=" + col.RequestedDate.Value.ToShortDateString() + "&address=" + siteAddress.Replace("&", "");
+                                            "&date=" + (col.RequestedDate.HasValue ? col.RequestedDate.Value.ToShortDateString() : "") + "&address=" + siteAddress.Replace("&", "");
                                         wrap.Msg = wrap.Msg.Replace("@poconfirmurl", "<a href='" + poConfirmUrl + "'>Click here to confirm/reject job</a>");
                                     }
                                     else
@@ -538,7 +538,7 @@ namespace FenbeNia.Finance
                                     }
                                 }
 
-                                Contact primContact = proC.Bin.ProductContracts.FirstOrDefault(a => a.BinId == col.BinId).TradeContractItem.TradeContract.Supplier.Contacts.Where(a => !a.Deleted && a.Email != "" && a.ReceiveEmailInvoices).FirstOrDefault();
+                                Contact primContact = tp.Supplier.Contacts.Where(a => !a.Deleted && a.Email != "" && a.ReceiveEmailInvoices).FirstOrDefault();
                                 if (primContact != null)
                                 {
                                     wrap.ContactEmail = primContact.Email;
