@@ -345,7 +345,7 @@ namespace FenbeNia
                         // reached. A limit hit is handled by the block below instead.
                         // WithinPercentValue is a whole percent: with 80, a level at 85% warns and
                         // one at 75% does not.
-                        if (!isOver && freqSetup.EnableLimitWarning && freqSetup.WithinPercentValue != null)
+                        if (!isOver && freqSetup.EnableLimitWarning && freqSetup.WithinPercentValue != null && freqSetup.LimitWarningEmailSent != true)
                         {
                             if (percent >= (decimal)freqSetup.WithinPercentValue)
                             {
@@ -417,6 +417,10 @@ namespace FenbeNia
                             {
                                 // Reset back to zero
                                 freqSetup.CurrentLevel = 0;
+                                if (freqSetup.FrequencyType == (int)HazFrequencyType.Daily || freqSetup.FrequencyType == (int)HazFrequencyType.Monthly)
+                                {
+                                    freqSetup.PreviousLevelResetDateTime = DateTime.Now;
+                                }
                             }
 
 
