@@ -211,11 +211,13 @@ namespace FenbeNia
 
                                             transaction.TransactionItems.Add(item);
                                             // This SubmitChanges also saves the pending ticket
-                                            // header. A line saved here is never filled in later:
-                                            // if a following step throws, the next run finds it by
-                                            // ExternalRef1 and leaves it as it is.
+                                            // header. If a following step throws, the next run finds
+                                            // the line by ExternalRef1 and, as it has no total yet,
+                                            // fills it in then.
                                             dc.SubmitChanges(); // clear this down as a problem for some reason causing double items
-
+                                        }
+                                        if (item.TotalPrice == null)
+                                        {
                                             item.CreateInvoice = account.CreateInvoices;
                                             // These are defaults. They are replaced below when the
                                             // outlet has an activity code.
@@ -329,10 +331,10 @@ namespace FenbeNia
                                                 item.Netweight = SettingsHelper.CastAsDecimal(CT_WEIGHT, 0);
                                             }
                                         }
-                                        // The total adds up every line of the ticket, including
-                                        // lines imported in earlier runs. A missing line total
-                                        // counts as 0.
-                                        transaction.TotalPrice = transaction.TransactionItems.Sum(a => a.TotalPrice ?? 0);
+                                        // The total adds up every line of the ticket not marked
+                                        // deleted, including lines imported in earlier runs. A
+                                        // missing line total counts as 0.
+                                        transaction.TotalPrice = transaction.TransactionItems.Where(a => a.Deleted == false).Sum(a => a.TotalPrice ?? 0);
                                         dc.SubmitChanges();
                                         // This runs only after SubmitChanges succeeds, so a source
                                         // record is marked processed only once its ticket and line
@@ -360,6 +362,7 @@ namespace FenbeNia
                                 // identifiers start empty, so the log shows whatever was read
                                 // before the failure.
                                 LogHelper.LogEventTo4Net(String.Format("SWOPS to WS5 Insert Exception {0} {1} {2} reason, {3}", uniqueId, CT_TICKETNO, CT_ACNO, ee.Message + ee.Source));
+                                DiscardPendingChanges(dc);
                             }
                         }
                     }
@@ -406,6 +409,16 @@ namespace FenbeNia
                 LogHelper.LogEventTo4Net(String.Format("SWOPS to WS5 Insert Complete {0}", uniqueId));
             }
 
+        }
+
+        private static void DiscardPendingChanges(DataContext dc)
+        {
+            ChangeSet changes = dc.GetChangeSet();
+            dc.Refresh(RefreshMode.OverwriteCurrentValues, changes.Updates);
+            foreach (object inserted in changes.Inserts)
+                dc.GetTable(inserted.GetType()).DeleteOnSubmit(inserted);
+            foreach (object deleted in changes.Deletes)
+                dc.GetTable(deleted.GetType()).InsertOnSubmit(deleted);
         }
 
     }
