@@ -80,23 +80,23 @@ namespace FenbeNia
 			if (points.Count < 2)
 				return 0;
 
-			double minLatitude = 0;
-			double minLongitude = 0;
-			double maxLatitude = 0;
-			double maxLongitude = 0;
+			double minLatitude = double.MaxValue;
+			double minLongitude = double.MaxValue;
+			double maxLatitude = double.MinValue;
+			double maxLongitude = double.MinValue;
 
 			foreach (Geocode geocode in points)
 			{
-				if (minLatitude == 0 || geocode.Latitude < minLatitude)
+				if (geocode.Latitude < minLatitude)
 					minLatitude = geocode.Latitude;
 
-				if (minLongitude == 0 || geocode.Longitude < minLongitude)
+				if (geocode.Longitude < minLongitude)
 					minLongitude = geocode.Longitude;
 
-				if (maxLatitude == 0 || geocode.Latitude > maxLatitude)
+				if (geocode.Latitude > maxLatitude)
 					maxLatitude = geocode.Latitude;
 
-				if (maxLongitude == 0 || geocode.Longitude > maxLongitude)
+				if (geocode.Longitude > maxLongitude)
 					maxLongitude = geocode.Longitude;
 			}
 
