@@ -193,7 +193,7 @@ namespace FenbeNia
                     if (ededde > 0)
                     {
                         haulageSellReference = haulageSellReference / ededde;
-                        result.HaulageBuy = haulageSellReference;
+                        result.HaulageBuy = result.HaulageBuy / ededde;
                     }
                 }
                 result.HaulageSell = haulageSellReference;
