@@ -147,6 +147,8 @@ namespace FenbeNia
 			catch (WebException e)
 			{
 				// The body of an error response is returned as if it were a normal result.
+				if (e.Response == null)
+					throw;
 				using (var errorResponse = e.Response)
 				{
 					var httpResponse = (HttpWebResponse)errorResponse;
@@ -185,6 +187,8 @@ namespace FenbeNia
             }
             catch (WebException e)
             {
+                if (e.Response == null)
+                    throw;
                 using (var errorResponse = e.Response)
                 {
                     var httpResponse = (HttpWebResponse)errorResponse;
