@@ -206,6 +206,8 @@ namespace FenbeNia.Invoice
                 case Zalronia.Core.Invoice.FrequencyType.MonthlyArrearsDD:
                 case Zalronia.Core.Invoice.FrequencyType.MonthlyScheduledAdvance:
                 case Zalronia.Core.Invoice.FrequencyType.MonthlyScheduledArrears:
+                case Zalronia.Core.Invoice.FrequencyType.MonthlyScheduledAdvanceDD:
+                case Zalronia.Core.Invoice.FrequencyType.MonthlyScheduledArrearsDD:
                     // AddMonths clamps to the last day of a shorter month. For example, from the
                     // 31st of a month followed by a 30-day month, the next month lands on the
                     // 30th, so "to" must be the 29th.
@@ -214,6 +216,8 @@ namespace FenbeNia.Invoice
                 case Zalronia.Core.Invoice.FrequencyType.QuarterlyArrears:
 				case Zalronia.Core.Invoice.FrequencyType.QuarterlyScheduledAdvance:
 				case Zalronia.Core.Invoice.FrequencyType.QuarterlyScheduledAdvanceDD:
+				case Zalronia.Core.Invoice.FrequencyType.QuarterlyScheduledArrears:
+				case Zalronia.Core.Invoice.FrequencyType.QuarterlyScheduledArrearsDD:
                 case Zalronia.Core.Invoice.FrequencyType.QuarterlyAdvanceDD:
                     // This is the three-month version of the same check. From the 1st of a month,
                     // "to" must be the last day of the second month after it.
