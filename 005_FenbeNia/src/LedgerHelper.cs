@@ -170,7 +170,7 @@ namespace FenbeNia
         {
             if (invoiceId != null)
             {
-                var items = dc.LedgerActivities.Where(l => l.Deleted == false && l.InvoiceId == invoiceId);           
+                var items = dc.LedgerActivities.Where(l => l.Deleted == false && (l.InvoiceId == invoiceId || (l.LedgerActivityTypeId == (int)LedgerActType.CreditNotePartial && dc.LedgerActivities.Any(d => d.Id == l.AssociatedLedgerActivityId && d.InvoiceId == invoiceId && d.LedgerActivityTypeId == (int)LedgerActType.Debit))));           
                 foreach (LedgerActivity item in items)
                 {
                     switch ((LedgerActType)item.LedgerActivityTypeId)
@@ -345,12 +345,12 @@ namespace FenbeNia
 
         /// <summary>
         /// Sums the original amount, not what remains, of rows of this type that still have
-        /// something outstanding. Debit and BadDebts read the Debit column, and every other type
+        /// something outstanding. Debit reads the Debit column, and every other type
         /// reads Credit.
         /// </summary>
         public static decimal? GetActivityTypeBalance(LedgerActType type, int? accountId, DateTime? fromDate, DateTime? toDate, ZalroniaDataContext dc)
         {
-            if (type == LedgerActType.Debit || type == LedgerActType.BadDebts)
+            if (type == LedgerActType.Debit)
             {
                 return dc.LedgerActivities.Where(a => a.Deleted == false && a.LedgerActivityTypeId == (int)type && a.Oustanding > 0 && (a.Credit > 0 || a.Debit > 0)  &&
                      (fromDate != null ? a.Date >= fromDate : true) && (toDate != null ? a.Date <= toDate : true) && a.AccountId == accountId).Select(a => a.Debit).Sum();
@@ -385,7 +385,7 @@ namespace FenbeNia
             {
                 if (totalDebit != null)
                 {
-                    val = totalDebit;
+                    val = -totalDebit;
                 }
                 else
                 {
