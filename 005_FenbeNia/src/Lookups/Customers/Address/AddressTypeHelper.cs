@@ -142,7 +142,7 @@ namespace FenbeNia.Lookups.Customers.Address
         /// </summary>
         static readonly Func<ZalroniaDataContext, string, int?> cq_GetAddressTypeId =
             CompiledQuery.Compile<ZalroniaDataContext, string, int?>((dc, code) =>
-                dc.AddressTypes.Where(x => x.Code == code).Select(x => x.Id).FirstOrDefault());
+                dc.AddressTypes.Where(x => x.Code == code).Select(x => (int?)x.Id).FirstOrDefault());
 
         /// <summary>
         /// Returns "" when valid, otherwise a message. An edited type that keeps its own code
