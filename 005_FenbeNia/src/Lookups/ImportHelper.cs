@@ -163,7 +163,15 @@ namespace FenbeNia.Lookups
                                             // is read. A fall-through product code therefore
                                             // resolves to a product created on an earlier line of
                                             // the same file, but not to one on a later line.
-                                            dc.SubmitChanges();
+                                            try
+                                            {
+                                                dc.SubmitChanges();
+                                            }
+                                            catch
+                                            {
+                                                dc.Products.DeleteOnSubmit(newProduct);
+                                                throw;
+                                            }
                                             rowsLoaded++;
                                         }
                                         else
@@ -179,9 +187,9 @@ namespace FenbeNia.Lookups
                         }
                         catch (Exception ex)
                         {
-                            // If SubmitChanges throws, LINQ to SQL keeps the failed insert pending
-                            // on dc. The next SubmitChanges call in this loop sends it again along
-                            // with that row's own changes.
+                            // If SubmitChanges throws, the failed product insert is withdrawn from
+                            // dc before the exception reaches here, so later rows do not send it
+                            // again.
                             feedback += "<br/>row failed: " + row.ToString() + " ex: " + ex.Message;
                         }
                         row++;
@@ -1218,11 +1226,16 @@ namespace FenbeNia.Lookups
                                             sup.WCIdExpiry = SettingsHelper.CastAsDateTime(WCIdExpiry);
                                         if (!string.IsNullOrEmpty(WCIdIssuedBy))
                                             sup.WCIdIssuedBy = WCIdIssuedBy;
-                                        // A non-empty status code always builds a new
-                                        // SupplierStatus carrying that code and these audit
-                                        // values. Being reachable from a tracked supplier, it is
-                                        // inserted along with it at SubmitChanges.
-                                        if (!string.IsNullOrEmpty(supplierStatusCode))
+                                        // A non-empty status code uses the existing status with
+                                        // that code. Only when none exists is a new SupplierStatus
+                                        // built carrying that code and these audit values. Being
+                                        // reachable from a tracked supplier, it is inserted along
+                                        // with it at SubmitChanges.
+                                        var existingStatus = string.IsNullOrEmpty(supplierStatusCode) ? null
+                                            : dc.GetTable<SupplierStatus>().FirstOrDefault(s => s.Code == supplierStatusCode && s.Deleted == false);
+                                        if (existingStatus != null)
+                                            sup.SupplierStatus = existingStatus;
+                                        else if (!string.IsNullOrEmpty(supplierStatusCode))
                                         {
                                             sup.SupplierStatus = new SupplierStatus();
                                             sup.SupplierStatus.Code = supplierStatusCode;
