@@ -1033,7 +1033,7 @@ namespace FenbeNia.Lookups.Imports
                                                     RMCPolynomialItem polynomialItem = dc.RMCPolynomialItems.FirstOrDefault(
                                                         a => a.Deleted == false
                                                         && a.RMCPolynomialId == PNID
-                                                        && a.ProductId == iProduct && a.LastModified == dtLastMod);
+                                                        && a.ProductId == iProduct);
 
 
                                                     if (polynomialItem == null)
@@ -1562,10 +1562,10 @@ namespace FenbeNia.Lookups.Imports
                                         product.DefaultOutletId = OutletHelper.GetOutletIdFromCode(outletCode, dc);
 
                                         // create RMC product
-                                        product.RMCProduct = new RMCProduct { Created = DateTime.Now, CreatedBy = user, BatchBookRef = bacthBookRef };
-                                        // A new RMCProduct is attached and saved on every import,
-                                        // for new and existing products alike, before its fields
-                                        // are filled.
+                                        if (product.RMCProduct == null)
+                                            product.RMCProduct = new RMCProduct { Created = DateTime.Now, CreatedBy = user, BatchBookRef = bacthBookRef };
+                                        // A new RMCProduct is attached only when the product has
+                                        // none, and is saved before its fields are filled.
                                         dc.SubmitChanges();
 
                                         // Type references are copied from the batch book so the
