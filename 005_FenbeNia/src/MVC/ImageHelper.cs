@@ -64,7 +64,7 @@ namespace FenbeNia.MVC
 
                             if (!String.IsNullOrEmpty(upload.FileName))
                             {
-                                s = o.FileName;
+                                s = upload.FileName;
                             }
 
                             int intId = FenbeNia.ImageHelper.AddImage(s, upload.Description, model.LookupId, (FileUpload)null, (byte[])null, model.Type, upload.UploadFormat, upload.Percentage, user, (string)null, o, upload.PinToAddress, upload.PinToAccount, upload.Internal, dc, dcImage);
