@@ -320,7 +320,7 @@ namespace FenbeNia
 
                         client.SendCompleted += SendCompletedCallback;
 
-                        // The fields are joined with '|' and read back by position in
+                        // The fields are passed as an array and read back by position in
                         // SendCompletedCallback (type 0, user 1, lookup 2, invoice 3, skip job 4,
                         // material job 5, log flag 6, To 7, CC 8, Bcc 9, subject 10, body 11, from
                         // 12). Adding, removing or reordering one here means changing the indices
@@ -338,12 +338,12 @@ namespace FenbeNia
                             string.Join(";", email.MailMessage.Bcc),
                             email.MailMessage.Subject,
                             email.MailMessage.Body,
-                            string.Join(";", new string[] { email.MailMessage.From.Address })
+                            string.Join(";", new string[] { email.MailMessage.From?.Address })
                         };
 
 
 
-                        string callBack_arg = string.Join("|", args);
+                        string[] callBack_arg = args.ToArray();
 
 
                         if (email.MailMessage.To.Any())
@@ -532,17 +532,17 @@ namespace FenbeNia
         }
 
         /// <summary>
-        /// Runs when an async send finishes, with the client as sender and the '|'-joined fields as
+        /// Runs when an async send finishes, with the client as sender and the field array as
         /// UserState. It opens its own data context from the "Zalronia" connection string rather
         /// than using the caller's. It writes a log row only when field 6 parses as true. Any
         /// exception is only written to log4net.
         /// </summary>
         private static void SendCompletedCallback(object sender, AsyncCompletedEventArgs e)
         {
-            var log_callback_id = (string)e.UserState;
+            var log_callback_id = (string[])e.UserState;
             try
             {
-                string[] arr = log_callback_id.Split('|');
+                string[] arr = log_callback_id;
                 var dc = new ZalroniaDataContext(ConfigurationManager.ConnectionStrings["Zalronia"].ConnectionString);
 
                 bool log_mail_send = false;
