@@ -90,7 +90,7 @@ namespace FenbeNia
 					switch (chartTimeScale)
 					{
 						case "week":
-							toDate = fromDate.Value.AddDays(7);
+							toDate = fromDate.Value.AddDays(6);
 							break;
 						case "month":
 							toDate = fromDate.Value.AddMonths(1).AddDays(-1);
@@ -265,7 +265,7 @@ namespace FenbeNia
 				switch (chartTimeScale)
 				{
 					case "week":
-						toDate = fromDate.Value.AddDays(7);
+						toDate = fromDate.Value.AddDays(6);
 						break;
 					case "month":
 						toDate = fromDate.Value.AddMonths(1).AddDays(-1);
@@ -422,7 +422,7 @@ namespace FenbeNia
 				switch (chartTimeScale)
 				{
 					case "week":
-						toDate = fromDate.Value.AddDays(7);
+						toDate = fromDate.Value.AddDays(6);
 						break;
 					case "month":
 						toDate = fromDate.Value.AddMonths(1).AddDays(-1);
@@ -578,7 +578,7 @@ namespace FenbeNia
 				switch (chartTimeScale)
 				{
 					case "week":
-						toDate = fromDate.Value.AddDays(7);
+						toDate = fromDate.Value.AddDays(6);
 						break;
 					case "month":
 						toDate = fromDate.Value.AddMonths(1).AddDays(-1);
