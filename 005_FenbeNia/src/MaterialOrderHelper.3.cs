@@ -387,7 +387,7 @@ namespace FenbeNia
 
             // The first SubmitChanges gives a new order its Id and saves AddressId. The contact
             // creation, line copying and logging below all depend on them.
-            if (!param.OrderId.HasValue)
+            if (createNewOrder)
                 dc.MaterialOrders.InsertOnSubmit(order);
 
             dc.SubmitChanges();
