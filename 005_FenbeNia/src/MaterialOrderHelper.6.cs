@@ -68,6 +68,7 @@ namespace FenbeNia
                 moQuery = moQuery.Where(a => a.MaterialOrderItems.Any(x => !x.Deleted && x.OutletId.HasValue ? userOutlets.Contains(x.OutletId.Value) : false));
             }
             var moQueryRetrieved = moQuery;
+            var itemOutlets = userOutlets ?? new List<int>();
             // Item rows repeat the order-level filters above, so change both places together.
             // Miles is part of the address grouping key, so two orders to the same address land in
             // separate groups unless their mileage sums match. Times come from the earliest
@@ -89,7 +90,7 @@ namespace FenbeNia
                 ZoneCode = mo.Zone != null ? mo.Zone.Code : "",
                 ZoneName = mo.Zone != null ? mo.Zone.Description : "",
                 Miles = mo.MaterialOrderItems.Sum(a => a.MaterialJobItems.Sum(b => b.MaterialJob.Miles)),
-                Items = mo.MaterialOrderItems.Where(moi => !moi.Deleted && (string.IsNullOrEmpty(outletCode) || moi.OutletId.HasValue && moi.Outlet.Code == outletCode) && (string.IsNullOrEmpty(productCode) || moi.ProductId.HasValue && moi.Product.Code == productCode) && (string.IsNullOrEmpty(productTypeCode) || moi.ProductId.HasValue && moi.Product.ProductTypeId.HasValue && moi.Product.ProductType.Code == productTypeCode) && (string.IsNullOrEmpty(locationCode) || moi.OutletId.HasValue && moi.Outlet.LocationId.HasValue && moi.Outlet.Location.Code == locationCode) && moi.MaterialJobItems.Any(mji => mji.MaterialJob.Date.Value.Date == forDate && mji.Deleted == false) && ((userCompanyId.HasValue && retrieveCompanyViaOutletForMaterial && (moi.Outlet != null && moi.Outlet.CompanyId.HasValue)) ? moi.Outlet.CompanyId == userCompanyId : true)).Select(moi => new OrderStatusItem
+                Items = mo.MaterialOrderItems.Where(moi => !moi.Deleted && (string.IsNullOrEmpty(outletCode) || moi.OutletId.HasValue && moi.Outlet.Code == outletCode) && (string.IsNullOrEmpty(productCode) || moi.ProductId.HasValue && moi.Product.Code == productCode) && (string.IsNullOrEmpty(productTypeCode) || moi.ProductId.HasValue && moi.Product.ProductTypeId.HasValue && moi.Product.ProductType.Code == productTypeCode) && (string.IsNullOrEmpty(locationCode) || moi.OutletId.HasValue && moi.Outlet.LocationId.HasValue && moi.Outlet.Location.Code == locationCode) && moi.MaterialJobItems.Any(mji => mji.MaterialJob.Date.Value.Date == forDate && mji.Deleted == false) && ((userCompanyId.HasValue && retrieveCompanyViaOutletForMaterial && (moi.Outlet != null && moi.Outlet.CompanyId.HasValue)) ? moi.Outlet.CompanyId == userCompanyId : true) && (!hasUserOutlets || moi.OutletId.HasValue && itemOutlets.Contains(moi.OutletId.Value))).Select(moi => new OrderStatusItem
                 {
                     Id = mo.Id,
                     OrderNo = mo.OrderNo.Value.ToString(),
@@ -103,11 +104,11 @@ namespace FenbeNia
                     QtyReqd = moi.QtyReqd,
                     TotalOrderedForDate = moi.MaterialJobItems.Where(mji => !mji.Deleted && mji.MaterialJob.Date.Value.Date == forDate).Sum(mji => mji.Qty),
                     TotalScheduledForDate = moi.MaterialJobItems.Where(mji=> !mji.Deleted && mji.MaterialJob.Date.Value.Date == forDate && mji.MaterialJob.VehicleScheduleId.HasValue && mji.MaterialJob.Status != (int)MaterialJob.JobStates.DeliveryComplete).Sum(mji=> mji.Qty) ?? 0,
-                    TotalCompletedForDate = moi.MaterialJobItems.Where(mji => !mji.Deleted && mji.MaterialJob.Date.Value.Date == forDate && mji.MaterialJob.Status == (int)MaterialJob.JobStates.DeliveryComplete).Sum(mji => mji.QtyRecorded ?? mji.Qty),
+                    TotalCompletedForDate = moi.MaterialJobItems.Where(mji => !mji.Deleted && mji.MaterialJob.Date.Value.Date == forDate && mji.MaterialJob.Status == (int)MaterialJob.JobStates.DeliveryComplete).Sum(mji => mji.QtyRecorded ?? mji.Qty) ?? 0,
                     TotalCompletedForDateMobile = moi.MaterialJobItems.Where(mji => !mji.Deleted && mji.MaterialJob.Date.Value.Date == forDate && mji.MaterialJob.StatusMobile == (int)MaterialJob.MobileStates.Finished).Sum(mji => mji.QtyRecorded ?? mji.Qty),
                     TotalOrdered = moi.MaterialJobItems.Where(mji => mji.MaterialJob.Status != (int)MaterialJob.JobStates.Cancelled && mji.MaterialJob.Status != (int)MaterialJob.JobStates.UserCancelled && mji.MaterialJob.Status != (int)MaterialJob.JobStates.Completed && !mji.Deleted).Sum(mji => mji.Qty),
                     TotalScheduled = moi.MaterialJobItems.Where(mji => !mji.Deleted && mji.MaterialJob.VehicleScheduleId.HasValue && mji.MaterialJob.Status != (int)MaterialJob.JobStates.DeliveryComplete).Sum(mji => mji.Qty) ?? 0,
-                    TotalCompleted = moi.MaterialJobItems.Where(mji => !mji.Deleted && mji.MaterialJob.Status == (int)MaterialJob.JobStates.DeliveryComplete).Sum(mji => mji.QtyRecorded ?? mji.Qty)
+                    TotalCompleted = moi.MaterialJobItems.Where(mji => !mji.Deleted && mji.MaterialJob.Status == (int)MaterialJob.JobStates.DeliveryComplete).Sum(mji => mji.QtyRecorded ?? mji.Qty) ?? 0
 
                 }).ToList()
             }).GroupBy(d => new
