@@ -273,7 +273,7 @@ namespace FenbeNia
                 foreach (var item in order.MaterialOrderItems.Where(moi => moi.Deleted == false && moi.Hidden == false)
                                                              .OrderBy(moi => moi.Order ?? -1)
                                                              .ThenBy(moi => moi.Status)
-                                                             .ThenBy(moi => moi.Product.Code))
+                                                             .ThenBy(moi => moi.Product != null ? moi.Product.Code : ""))
                 {
                     sb.AppendLine(string.Format("<tr><td>{0}</td>" + 
                                                     "<td>{1}</td>" +
@@ -369,10 +369,9 @@ namespace FenbeNia
 
             // currentPage is zero-based. For example, page 2 with 25 per page skips 50 rows and
             // takes 25. A null itemsPerPage makes Take(0), which returns an empty Data list while
-            // Count still holds the full total. The descending sort by Id runs after Skip and
-            // Take. It orders only the rows already on the page and has no effect on which rows
-            // land on it.
-            retVal.Data = filteredOrderItems.Skip((currentPage ?? 0) * (itemsPerPage ?? 0))
+            // Count still holds the full total. The rows are sorted by Id, descending, before
+            // Skip and Take, so each page holds a fixed set of rows.
+            retVal.Data = filteredOrderItems.OrderByDescending(x => x.Id).Skip((currentPage ?? 0) * (itemsPerPage ?? 0))
                 .Take(itemsPerPage ?? 0)
                 .Select(x => new BasicOrderItem()
                 {
