@@ -187,8 +187,8 @@ namespace FenbeNia
         public static void SendMaterialOrderCreatedEmail(MaterialOrder order, string username, ZalroniaDataContext dc)
         {
             List<string> emailAddresses = new List<string>();
-            string orderEmail = order.OrderedByEmail.Trim();
-            string siteEmail = order.ContactEmail.Trim();
+            string orderEmail = (order.OrderedByEmail ?? "").Trim();
+            string siteEmail = (order.ContactEmail ?? "").Trim();
             bool sendGeneralEmail = AppConfig.Value.Email.SendMailOnMaterialOrderCreated;
             string emailAddressString = ContactHelper.CheckForOverrideEmail(order.AccountId, order.AddressId, ModuleType.Material, dc);
             // The override address replaces both contacts and ignores the general send switch. It
