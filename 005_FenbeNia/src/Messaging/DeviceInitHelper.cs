@@ -38,7 +38,7 @@ namespace FenbeNia.Messaging
                 //Prefer the initialised type to allow a device to connect to a different Site and retain its SCADAID setting
                 if (string.IsNullOrWhiteSpace(device.InitialisedApplicationType))
                 {
-                    ForApplicationTypeString = device.ApplicationType;
+                    ForApplicationTypeString = device.ApplicationType ?? string.Empty;
                 }
                 else
                 {
