@@ -24,7 +24,7 @@ namespace FenbeNia.Messaging
                 string AbsoluteURL = null;
 
                 MobileApplicationType TicketType;
-                if (Enum.TryParse<MobileApplicationType>(ProcessedResults.MetaData.TicketTypeId.ToString(), out TicketType))
+                if (Enum.TryParse<MobileApplicationType>(Convert.ToString(ProcessedResults.MetaData.TicketTypeId), out TicketType))
                 {
                     switch (TicketType)
                     {
