@@ -124,8 +124,8 @@ namespace FenbeNia.Messaging.ZalroniaLive.Banksman
                                    // Vehicle...
                                    VehicleGuid = (matJob.VehicleScheduleId != null && matJob.VehicleSchedule != null && matJob.VehicleSchedule.VehicleId != null ? matJob.VehicleSchedule.Vehicle.Guid.ToString() : null),
                                    VehicleRegistration = (matJob.VehicleScheduleId != null && matJob.VehicleSchedule != null && matJob.VehicleSchedule.VehicleId != null ? matJob.VehicleSchedule.Vehicle.Registration : null),
-                                   DriverGuid = (matJob.VehicleScheduleId != null && matJob.VehicleSchedule != null && matJob.VehicleSchedule.DriverId != null && matJob.VehicleSchedule.Vehicle.Driver != null ? matJob.VehicleSchedule.Vehicle.Driver.Guid.ToString() : null),
-                                   DriverName = (matJob.VehicleScheduleId != null && matJob.VehicleSchedule != null && matJob.VehicleSchedule.DriverId != null && matJob.VehicleSchedule.Vehicle.Driver != null ? matJob.VehicleSchedule.Vehicle.Driver.Name : null),
+                                   DriverGuid = (matJob.VehicleScheduleId != null && matJob.VehicleSchedule != null && matJob.VehicleSchedule.DriverId != null && matJob.VehicleSchedule.Driver != null ? matJob.VehicleSchedule.Driver.Guid.ToString() : null),
+                                   DriverName = (matJob.VehicleScheduleId != null && matJob.VehicleSchedule != null && matJob.VehicleSchedule.DriverId != null && matJob.VehicleSchedule.Driver != null ? matJob.VehicleSchedule.Driver.Name : null),
                                    // Site
                                    OutletId = matJob.OutletId,
                                    OutletDescription = (matJob.OutletId != null ? matJob.Outlet.Name : null),
