@@ -15,8 +15,8 @@ namespace FenbeNia.Messaging.ZalroniaLive.Banksman
             // Loading-finished time wins; the on-route time is used only when it is absent, and an
             // empty string results when neither is set.
             this.CompletionTimestamp = this.MatJob_LoadingCompletionTimestamp.HasValue ?
-                DateHelper.GetDateAsFormattedStringForFileNaming(this.MatJob_LoadingCompletionTimestamp.Value) : this.MatJob_TimeOnRouteToDeliver.HasValue ?
-                    DateHelper.GetDateAsFormattedStringForFileNaming(this.MatJob_TimeOnRouteToDeliver.Value) : "";
+                DateHelper.GetDateAsSQLFormattedString(this.MatJob_LoadingCompletionTimestamp.Value) : this.MatJob_TimeOnRouteToDeliver.HasValue ?
+                    DateHelper.GetDateAsSQLFormattedString(this.MatJob_TimeOnRouteToDeliver.Value) : "";
         }
 
         public DateTime? MatJob_TimeOnCollectSite { get; set; }
