@@ -75,6 +75,8 @@ namespace FenbeNia.Messaging.ZalroniaLive.Banksman
                 // CompletionTimestamp and TimeOnSite on this object.
                 SetCompletionTimestamp();
                 SetTimeOnSite();
+                if (SoonToBe_LoadingItems != null)
+                    this.LoadingItems = SoonToBe_LoadingItems;
                 return new LoadingTicketData(this);
             }
         }
