@@ -313,7 +313,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.MaterialJobs
 
             ADelivery.IsMerchant = matJob.IsMerchant;
 
-            if (matJob.MaterialOrder.Address != null)
+            if (matJob.MaterialOrder != null && matJob.MaterialOrder.Address != null)
             {
                 ADelivery.MaterialOrderAddressExternalReference1 = matJob.MaterialOrder.Address.ExternalReference1;
                 ADelivery.MaterialOrderAddressExternalReference2 = matJob.MaterialOrder.Address.ExternalReference2;
@@ -418,10 +418,13 @@ namespace FenbeNia.Messaging.ZalroniaLive.MaterialJobs
             ADelivery.ExternalReference2Label = ZalroniaMessageHelper.LoadExternalReference(dc, ExternalDataType.MaterialExtRef1Label, "Ref2");
             ADelivery.ExternalReference3Label = ZalroniaMessageHelper.LoadExternalReference(dc, ExternalDataType.MaterialExtRef2Label, "Ref3");
             ADelivery.ExternalReference4Label = ZalroniaMessageHelper.LoadExternalReference(dc, ExternalDataType.MaterialExtRef3Label, "Ref4");
-            ADelivery.ExternalReference1Value = matJob.MaterialOrder.Reference1;
-            ADelivery.ExternalReference2Value = matJob.MaterialOrder.Reference2;
-            ADelivery.ExternalReference3Value = matJob.MaterialOrder.Reference3;
-            ADelivery.ExternalReference4Value = matJob.MaterialOrder.Reference4;
+            if (matJob.MaterialOrder != null)
+            {
+                ADelivery.ExternalReference1Value = matJob.MaterialOrder.Reference1;
+                ADelivery.ExternalReference2Value = matJob.MaterialOrder.Reference2;
+                ADelivery.ExternalReference3Value = matJob.MaterialOrder.Reference3;
+                ADelivery.ExternalReference4Value = matJob.MaterialOrder.Reference4;
+            }
 
             if (matJob.MaterialJobItems != null)
             {
