@@ -97,7 +97,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.TradeWaste
                                     .Select(c => c.c);
             // One job per address and time slot. The slot code rides in the key so each job gets
             // its description without another lookup.
-            var addressGroupItems = from c in collections
+            var addressGroupItems = from c in collections.AsEnumerable()
                                     group c by new { c.AddressId, c.TimeSlotId, TimeSlotDescription = c.TimeSlot != null ? c.TimeSlot.SlotCode : null };
 
             foreach (var addressGroup in addressGroupItems)
