@@ -241,13 +241,14 @@ namespace FenbeNia.Messaging.ZalroniaLive.Skips
             // null, giving "A from ".
             if (job.IsProductExchange)
             {
-                var fromContainer = job.SkipOrder.Product != null ? job.SkipOrder.Product.Code : "";
+                var fromContainer = job.SkipOrder != null && job.SkipOrder.Product != null ? job.SkipOrder.Product.Code : "";
                 ticketData.ContainerCode = $"{ticketData.ContainerCode} from {fromContainer}";
             }
             ticketData.ContainerDescription = job.Product != null ? job.Product.Description : "";
             //END-CONTAINER INFO
             //PERMIT INFO
-            ticketData.PermitRequired = job.SkipOrder.PermitRequired;
+            if (job.SkipOrder != null)
+                ticketData.PermitRequired = job.SkipOrder.PermitRequired;
             // Takes the most recently created permit on the order. Deleted permits and extension
             // permits (those with an ExtensionPermitId) are skipped. With none, the permit fields
             // are left unset.
@@ -309,7 +310,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.Skips
             ticketData.HasExtraCharges = job.SkipJobCharges.Any(t => !t.Deleted);
             // Matches the product code "waiting" without regard to case. Only the first match sets
             // the waiting-time fields.
-            var WaitingTimeJobCharge = job.SkipJobCharges.FirstOrDefault(a => !a.Deleted && a.SkipOrderCharge.Product.Code.ToLower() == "waiting");
+            var WaitingTimeJobCharge = job.SkipJobCharges.FirstOrDefault(a => !a.Deleted && a.SkipOrderCharge != null && a.SkipOrderCharge.Product != null && a.SkipOrderCharge.Product.Code.ToLower() == "waiting");
             if (WaitingTimeJobCharge != null)
             {
                 ticketData.WaitingTimeChargeable = true;
