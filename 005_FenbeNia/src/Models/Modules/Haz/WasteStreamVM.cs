@@ -72,8 +72,8 @@ namespace FenbeNia.Models.Modules.Haz
                 FirstItemProductId = OrderItemsListRef[0].ProductId;
                 // Navigation wraps: from the first item Previous goes to the last. With 3 items
                 // and CurrentIndex 0, Previous is index 2.
-                PreviousItemId = CurrentIndex == 0 ? OrderItemsListRef[OrderItemsListRef.Count - 1].Id : OrderItemsListRef[CurrentIndex - 1].Id;
-                PreviousItemProductId = CurrentIndex == 0 ? OrderItemsListRef[OrderItemsListRef.Count - 1].ProductId : OrderItemsListRef[CurrentIndex - 1].ProductId;
+                PreviousItemId = CurrentIndex <= 0 ? OrderItemsListRef[OrderItemsListRef.Count - 1].Id : OrderItemsListRef[CurrentIndex - 1].Id;
+                PreviousItemProductId = CurrentIndex <= 0 ? OrderItemsListRef[OrderItemsListRef.Count - 1].ProductId : OrderItemsListRef[CurrentIndex - 1].ProductId;
                 // From the last item Next wraps to the first. With 3 items and CurrentIndex 2,
                 // Next is index 0.
                 NextItemId = CurrentIndex == LastIndex ? OrderItemsListRef[0].Id : OrderItemsListRef[CurrentIndex + 1].Id;
