@@ -33,7 +33,7 @@ namespace FenbeNia.Modules.DutyOfCare
                                                         sj.WasteTypeId != null &&
                                                         sj.SkipOrder != null &&
                                                         sj.SkipOrder.AddressId == skipOrder.AddressId &&
-                                                        sj.Deleted == true &&
+                                                        sj.Deleted == false &&
                                                         sj.SkipOrder.Deleted == false &&
                                                         sj.SkipOrder.Date <= dateTo).ToList();
 
@@ -78,9 +78,9 @@ namespace FenbeNia.Modules.DutyOfCare
         private static List<PDFDutyofcareItem.Product> SetSkipItemProducts(SkipOrder skipOrder, ZalroniaDataContext dc)
         {
             // The excludeProds filter applies only to jobs that are not deleted and have a
-            // product. Deleted jobs and jobs without a product always pass through to the
-            // grouping.
-            var grouped = skipOrder.SkipJobs.Where(p => !(p.Deleted || p.Product == null) ? !excludeProds.Contains(p.Product.Code) : true).GroupBy(p => new
+            // product. Deleted jobs are left out, and jobs without a product always pass through
+            // to the grouping.
+            var grouped = skipOrder.SkipJobs.Where(p => !p.Deleted && (p.Product == null || !excludeProds.Contains(p.Product.Code))).GroupBy(p => new
             {
                 Product = p.ProductId != null ? p.Product.Code : "",
                 EWCCode = p.SkipOrder.EWCCodeId != null ? p.SkipOrder.EWCCode.Code.Trim() : "",
@@ -240,7 +240,7 @@ namespace FenbeNia.Modules.DutyOfCare
                                                          AddressId = (doc.TradeContract != null ? doc.TradeContract.AddressId : doc.SkipOrder != null ? doc.SkipOrder.AddressId : doc.AddressId),
                                                          DutyOfCareId = doc.Id,
                                                          Contact = doc.TradeContract != null ? doc.TradeContract.Address.Contacts.FirstOrDefault(c => c.Deleted == false && c.ReceiveEmailDocs == true && c.Email != "") :
-                                                                   doc.SkipOrder != null ? doc.SkipOrder.Account.Contacts.FirstOrDefault(c => c.Deleted == false && c.ReceiveEmailDocs == true && c.Email != "") :
+                                                                   doc.SkipOrder != null ? doc.SkipOrder.Address.Contacts.FirstOrDefault(c => c.Deleted == false && c.ReceiveEmailDocs == true && c.Email != "") :
                                                                    doc.Address != null ? doc.Address.Contacts.FirstOrDefault() != null ? doc.Address.Contacts.FirstOrDefault(c => c.Deleted == false && c.ReceiveEmailDocs == true && c.Email != "") : null : null
                                                      }).Distinct();
 
