@@ -25,7 +25,7 @@ namespace FenbeNia.Modules.DutyOfCare
                     case (int)Type.Trade:
                         if (retrieveCompanyViaOutletForTrade)
                         {
-                            docUnsignedQuery = docUnsignedQuery.Where(d => d.DutyofCare.TradeContract.TradeContractItems.Any(a => !a.Deleted && a.Outlet != null && a.Outlet.CompanyId.HasValue ? a.Outlet.CompanyId == userCompanyId : true));
+                            docUnsignedQuery = docUnsignedQuery.Where(d => d.DutyofCare.TradeContract.TradeContractItems.Any(a => !a.Deleted && (a.Outlet != null && a.Outlet.CompanyId.HasValue ? a.Outlet.CompanyId == userCompanyId : true)));
                         }
                         else
                         {
