@@ -201,7 +201,7 @@ namespace FenbeNia.Modules.DutyOfCare
                  d.ContractId == referenceId && d.PeriodType == (int)periodType).OrderByDescending(d => d.DateTo).FirstOrDefault();
 
           //check for existing year - if they exist then extend to end of current year unless the setting in config is set to zalronia config === Rolling Year
-          if (existingDoc != null && (existingDoc.DateTo > toDate ||(!AppConfig.Value.Trade.RollingYear && !advance)))
+          if (existingDoc != null && (existingDoc.DateTo >= toDate ||(!AppConfig.Value.Trade.RollingYear && !advance)))
           {
               return new DOCReturnObject
               {
