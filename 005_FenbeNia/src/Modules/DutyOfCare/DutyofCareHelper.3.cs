@@ -41,9 +41,8 @@ namespace FenbeNia.Modules.DutyOfCare
                 if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("enablesiteleveldoc", dc), false) && doc.Address != null)
                 {
                     // A monthly record only moved the payment due date when it was created, so
-                    // only that date is restored. A monthly record with no previous payment date
-                    // falls to the else branch.
-                    if (doc.PreviousDutyOfCarePaymentDue != null && doc.PeriodType != null && doc.PeriodType.Value == (char)PeriodType.Month)
+                    // only that date is restored, even when no previous payment date was stored.
+                    if (doc.PeriodType != null && doc.PeriodType.Value == (char)PeriodType.Month)
                     {
                         doc.Address.DutyOfCarePaymentDue = doc.PreviousDutyOfCarePaymentDue;
                     }
@@ -217,7 +216,7 @@ namespace FenbeNia.Modules.DutyOfCare
                 }
                 dc.DutyofCares.InsertOnSubmit(documentOfCare);
                 // The record is saved before the dates and reference are set. If a later step
-                // throws, it stays in the database while the method returns null.
+                // throws, it stays in the database and the exception reaches the caller.
                 dc.SubmitChanges();
 
                 // Site Level Only
@@ -272,9 +271,9 @@ namespace FenbeNia.Modules.DutyOfCare
             }
             catch (Exception ex)
             {
-                // Every failure, including a missing address or contract, is reported only as a
-                // null result.
-                return null;
+                // Every failure, including a missing address or contract, is passed on to the
+                // caller.
+                throw;
             }
         }
 
@@ -294,8 +293,8 @@ namespace FenbeNia.Modules.DutyOfCare
                 switch (dOCType)
                 {
                     case DutyOfCareType.Site:
-                        // Convert.ToInt32 throws for an id outside the int range. The catch turns
-                        // that into a null result.
+                        // Convert.ToInt32 throws for an id outside the int range. The catch passes
+                        // that on to the caller.
                         documentOfCare.AddressId = Convert.ToInt32(referenceId);
                         documentOfCare.RunType = Convert.ToInt16(dOCType);
                         break;
@@ -352,8 +351,8 @@ namespace FenbeNia.Modules.DutyOfCare
                 {
                     // Site Level
                     case DutyOfCareType.Site:
-                        // An unknown id gives null here, so the next line throws and the method
-                        // returns null after the record was already saved.
+                        // An unknown id gives null here, so the next line throws after the record
+                        // was already saved.
                         var address = dc.Addresses.SingleOrDefault(a => a.Id == referenceId);
                         documentOfCare.DOCRef = address.AddressNo + "-" + GetYearIdentifier(fromDate, dc);
                         if (periodType == (char)PeriodType.Month)
@@ -369,6 +368,7 @@ namespace FenbeNia.Modules.DutyOfCare
                             documentOfCare.Address.DutyOfCareDue = documentOfCare.DateTo;
                             if (charge)
                             {
+                                documentOfCare.PreviousDutyOfCarePaymentDue = address.DutyOfCarePaymentDue;
                                 documentOfCare.Address.DutyOfCarePaymentDue = documentOfCare.DateTo;
                             }
                         }
@@ -389,6 +389,7 @@ namespace FenbeNia.Modules.DutyOfCare
                             documentOfCare.TradeContract.DutyOfCareDue = documentOfCare.DateTo;
                             if (charge)
                             {
+                                documentOfCare.PreviousDutyOfCarePaymentDue = contract.DutyOfCarePaymentDue;
                                 documentOfCare.TradeContract.DutyOfCarePaymentDue = documentOfCare.DateTo;
                             }
                         }
@@ -409,6 +410,7 @@ namespace FenbeNia.Modules.DutyOfCare
                             documentOfCare.SkipOrder.DutyOfCareDue = documentOfCare.DateTo;
                             if (charge)
                             {
+                                documentOfCare.PreviousDutyOfCarePaymentDue = skip.DutyOfCarePaymentDue;
                                 documentOfCare.SkipOrder.DutyOfCarePaymentDue = documentOfCare.DateTo;
                             }
                         }
@@ -430,7 +432,7 @@ namespace FenbeNia.Modules.DutyOfCare
                         }
 
                         //WEB
-                        if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("webportalenabled", dc), false) && documentOfCare.Address != null && documentOfCare.Address.AccountAddresses.FirstOrDefault(a => !a.EndDate.HasValue) != null && documentOfCare.Address.AccountAddresses.FirstOrDefault(a => !a.EndDate.HasValue).Account.WebEnabled)
+                        if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("webportalenabled", dc), false) && documentOfCare.Address != null && documentOfCare.Address.AccountAddresses.FirstOrDefault(a => !a.EndDate.HasValue) != null && documentOfCare.Address.AccountAddresses.FirstOrDefault(a => !a.EndDate.HasValue).Account != null && documentOfCare.Address.AccountAddresses.FirstOrDefault(a => !a.EndDate.HasValue).Account.WebEnabled)
                         {
                             WebPortalHelper.SendDutyOfCare(documentOfCare.Id, username, dc);
                             WebPortalHelper.SendAddress((int)documentOfCare.AddressId, username, dc);
@@ -490,7 +492,7 @@ namespace FenbeNia.Modules.DutyOfCare
             }
             catch (Exception ex)
             {
-                return null;
+                throw;
             }
         }
         /// <summary>
