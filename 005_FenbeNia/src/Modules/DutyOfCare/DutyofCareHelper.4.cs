@@ -104,9 +104,9 @@ namespace FenbeNia.Modules.DutyOfCare
 
 
             TimeSpan dateDiff = renDate.Subtract(dateFrom.Value);
-            // Integer division: whole days are counted in 31-day blocks and any remainder is
-            // dropped before rounding. With 200 days, 200 / 31 gives 6 months.
-            decimal days = dateDiff.Days / 31;
+            // Whole days are divided into 31-day blocks and the result is rounded to the nearest
+            // month. With 200 days, 200 / 31 gives about 6.45, so 6 months.
+            decimal days = dateDiff.Days / 31m;
             int months = Convert.ToInt32(Math.Round(days, 0));
             // The price is a twelfth of the yearly config price for each counted month. A yearly
             // price of 120.00 over 6 months gives 10.00 × 6 = 60.00.
