@@ -153,7 +153,7 @@ namespace FenbeNia.Modules.DutyOfCare
                                 outputItem.FromDate = doc.DateFrom.HasValue ? doc.DateFrom.Value : DateTime.Now;
                                 outputItem.ToDate = doc.DateTo.HasValue ? doc.DateTo.Value : DateTime.Now;
 
-                                outputItem.AddressRef = orderitem.Address.ExternalReference1;
+                                outputItem.AddressRef = orderitem.Address != null ? orderitem.Address.ExternalReference1 : outputItem.AddressRef;
                                 // Skip orders have no separate contract number, so both reference
                                 // fields carry the order number.
                                 outputItem.ContractRef = orderitem.OrderNo;
@@ -224,7 +224,7 @@ namespace FenbeNia.Modules.DutyOfCare
                                 outputItem.FromDate = doc.DateFrom.HasValue ? doc.DateFrom.Value : DateTime.Now;
                                 outputItem.ToDate = doc.DateTo.HasValue ? doc.DateTo.Value : DateTime.Now;
 
-                                outputItem.AddressRef = item.Address.ExternalReference1;
+                                outputItem.AddressRef = item.Address != null ? item.Address.ExternalReference1 : outputItem.AddressRef;
                                 // For trade contracts the reference shown is the customer's order
                                 // ref, kept apart from the contract number.
                                 outputItem.ContractRef = item.CustomerOrderRef;
@@ -339,9 +339,9 @@ namespace FenbeNia.Modules.DutyOfCare
                             wt = dc.Products.SingleOrDefault(p => p.Id == ci.WasteTypeId)
                         })
                         .Where(a =>
-                            (a.wt.RepGroup == docWasteTypeGroup.RepGroup)
-                            && (!excludeProds.Contains(a.ci.Product.Code))
-                            && (!excludeUnits.Contains(a.ci.UnitOfSale.Code))
+                            (a.wt != null && a.wt.RepGroup == docWasteTypeGroup.RepGroup)
+                            && (a.ci.Product != null ? !excludeProds.Contains(a.ci.Product.Code) : true)
+                            && (a.ci.UnitOfSale != null ? !excludeUnits.Contains(a.ci.UnitOfSale.Code) : true)
                         )
                         .Select(a => a.ci).ToList();
 
