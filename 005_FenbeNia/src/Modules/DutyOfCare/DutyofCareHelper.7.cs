@@ -126,8 +126,8 @@ namespace FenbeNia.Modules.DutyOfCare
                                             : doc.DutyofCare.AddressId,
                                          DutyOfCareId = doc.DutyofCareId.Value,
                                          DocUnassignedItem = doc,
-                                         Contact = doc.DutyofCare.ContractId.HasValue ? doc.DutyofCare.TradeContract.Account.Contacts.FirstOrDefault(c => !c.Deleted && c.ReceiveEmailDocs && c.Email != "") :
-                                                  doc.DutyofCare.SkipOrderId.HasValue ? doc.DutyofCare.SkipOrder.Account.Contacts.FirstOrDefault(c => !c.Deleted && c.ReceiveEmailDocs && c.Email != "") :
+                                         Contact = doc.DutyofCare.ContractId.HasValue && doc.DutyofCare.TradeContract.Address != null ? doc.DutyofCare.TradeContract.Address.Contacts.FirstOrDefault(c => !c.Deleted && c.ReceiveEmailDocs && c.Email != "") :
+                                                  doc.DutyofCare.SkipOrderId.HasValue ? doc.DutyofCare.SkipOrder.Address.Contacts.FirstOrDefault(c => !c.Deleted && c.ReceiveEmailDocs && c.Email != "") :
                                                     doc.DutyofCare.AddressId.HasValue ? doc.DutyofCare.Address.Contacts.FirstOrDefault(c => !c.Deleted && c.ReceiveEmailDocs && c.Email != "") : null
                                      }).Distinct();
                 if (docqueAddress.Count() > 0)
