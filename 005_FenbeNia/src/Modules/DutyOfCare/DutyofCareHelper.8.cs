@@ -160,7 +160,7 @@ namespace FenbeNia.Modules.DutyOfCare
                     foreach (var cols2 in skipsCols)
                     {
                         docProducts2 = (from p in cols2
-                                        where p.Deleted || p.Product == null || !excludeProds.Contains(p.Product.Code)
+                                        where !p.Deleted && (p.Product == null || !excludeProds.Contains(p.Product.Code))
                                         group p by new { Product = p.ProductId.HasValue ? p.Product.Code : "", EWCCode = p.SkipOrder.EWCCode != null ? p.SkipOrder.EWCCode.Code.Trim() : "", EWCDescription = p.SkipOrder.EWCCodeId.HasValue ? p.SkipOrder.EWCCode.Description : "", WasteType = ProductHelper.GetProductCode(p.WasteTypeId, sdc), WasteDescription = ProductHelper.GetProductDescriptionFromId(p.WasteTypeId, sdc), PrdContainer = p.ProductId.HasValue ? p.Product.Container : false } into g
                                         select new DoCProductData { ProductName = g.Key.Product, EWCCode = g.Key.EWCCode, EWCDescription = g.Key.EWCDescription, WasteType = g.Key.WasteType }).ToList();
 
@@ -170,7 +170,7 @@ namespace FenbeNia.Modules.DutyOfCare
                 else
                 {
                     docProducts = (from p in item.SkipOrder.SkipJobs
-                                   where p.Deleted || p.Product == null || !excludeProds.Contains(p.Product.Code)
+                                   where !p.Deleted && (p.Product == null || !excludeProds.Contains(p.Product.Code))
                                    group p by new { Product = p.ProductId.HasValue ? p.Product.Code : "", EWCCode = p.SkipOrder.EWCCode != null ? p.SkipOrder.EWCCode.Code.Trim() : "", EWCDescription = p.SkipOrder.EWCCodeId.HasValue ? p.SkipOrder.EWCCode.Description : "", WasteType = ProductHelper.GetProductCode(p.WasteTypeId, sdc), WasteDescription = ProductHelper.GetProductDescriptionFromId(p.WasteTypeId, sdc), PrdContainer = p.ProductId.HasValue ? p.Product.Container : false }
                                        into g
                                        select new DoCProductData { ProductName = g.Key.Product, EWCCode = g.Key.EWCCode, EWCDescription = g.Key.EWCDescription, WasteType = g.Key.WasteType }).ToList();
