@@ -299,7 +299,7 @@ namespace FenbeNia.Modules.DutyOfCare
                             docQuery = docQuery.Where(d => d.TradeContract.TradeContractItems.Any(a => a.Deleted == false && a.Outlet != null && a.Outlet.CompanyId.HasValue ? a.Outlet.CompanyId == userCompanyId : true) || (enableSiteLevelDOC && d.TradeContract == null));
                         }
                         else {
-                            docQuery = docQuery.Where(d => d.TradeContract.Account != null ? d.TradeContract.Account.CompanyId == userCompanyId : true || (enableSiteLevelDOC && d.TradeContract == null));
+                            docQuery = docQuery.Where(d => (d.TradeContract.Account != null ? d.TradeContract.Account.CompanyId == userCompanyId : false) || (enableSiteLevelDOC && d.TradeContract == null));
                         }
                         break;
                     case (int)Zalronia.Core.DutyOfCareType.Skip:
@@ -500,7 +500,6 @@ namespace FenbeNia.Modules.DutyOfCare
                 // The heading row is built only after every contract row, since the number of
                 // per-item column groups depends on the largest item count. It is then inserted at
                 // position 0 so it still comes first in the output.
-                headings.Reverse();
                 csvBuilder.InsertRecord(0, headings.ToArray());
 
                 return csvBuilder.ToString();
