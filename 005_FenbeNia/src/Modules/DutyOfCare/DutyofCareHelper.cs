@@ -93,7 +93,7 @@ namespace FenbeNia.Modules.DutyOfCare
                 // item's outlet company matches or no outlet company is recorded. Otherwise the
                 // contract account's company must match. Skip orders follow the same pattern. Docs
                 // with neither a contract nor a skip order always pass.
-                docsQuery = docsQuery.Where(a => (a.TradeContract != null ? (retrieveCompanyViaOutletForTrade ? a.TradeContract.TradeContractItems.Any(i =>i.Deleted == false && (i.Outlet != null && i.Outlet.CompanyId.HasValue) ? i.Outlet.CompanyId == userCompanyId : true) : a.TradeContract.Account != null ?  a.TradeContract.Account.CompanyId == userCompanyId : true) : 
+                docsQuery = docsQuery.Where(a => (a.TradeContract != null ? (retrieveCompanyViaOutletForTrade ? a.TradeContract.TradeContractItems.Any(i =>i.Deleted == false && ((i.Outlet != null && i.Outlet.CompanyId.HasValue) ? i.Outlet.CompanyId == userCompanyId : true)) : a.TradeContract.Account != null ?  a.TradeContract.Account.CompanyId == userCompanyId : true) : 
                     (a.SkipOrder != null ?
                     (retrieveCompanyViaOutletForSkip ? a.SkipOrder.Outlet != null && a.SkipOrder.Outlet.CompanyId.HasValue ? a.SkipOrder.Outlet.CompanyId == userCompanyId : true : a.SkipOrder.Account != null ? a.SkipOrder.Account.CompanyId == userCompanyId : true) : true)));
             }
