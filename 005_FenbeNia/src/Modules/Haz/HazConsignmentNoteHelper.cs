@@ -64,6 +64,10 @@ namespace FenbeNia.Modules.Haz
             }
 
             var address = dc.Addresses.Where(a => !a.Deleted && a.Id == AddressId.Value).FirstOrDefault();
+            if (address == null)
+            {
+                return LogAndReturn("Address " + AddressId.Value.ToString() + " not found", LogAction.Error, AddressId, skipJob.Id.ToString(), null, skipJob, dc);
+            }
 
             // Check consignmentNoPrefix is set
             if (String.IsNullOrEmpty(address.ConsignmentNoPrefix))
