@@ -152,6 +152,7 @@ namespace FenbeNia.Modules.Haz
 
             List<HazRiskPhrase> riskphrases = dc.HazRiskPhrases
                 .Where(hrk => hrk.Deleted != true)
+                .AsEnumerable()
                 .Select(hrk => new HazRiskPhrase { Id = hrk.Id, Code = hrk.Code })
                 .ToList();
 
@@ -181,14 +182,14 @@ namespace FenbeNia.Modules.Haz
                 consignmentRecord.CreatedBy = user;
                 // A null EnquiryNo is stored as a single space, and other values are trimmed.
                 consignmentRecord.EnquiryNo = consignment.EnquiryNo != null ? consignment.EnquiryNo.ToString().Trim() : " ";
-                // CompanyName, the four From address lines and the postcode must be non-null,
-                // since ToString is called on each.
-                consignmentRecord.CompanyName = consignment.CompanyName.ToString().Trim();
-                consignmentRecord.FromAddressLine1 = consignment.FromAddressLine1.ToString().Trim();
-                consignmentRecord.FromAddressLine2 = consignment.FromAddressLine2.ToString().Trim();
-                consignmentRecord.FromAddressLine3 = consignment.FromAddressLine3.ToString().Trim();
-                consignmentRecord.FromAddressLine4 = consignment.FromAddressLine4.ToString().Trim();
-                consignmentRecord.FromAddressPostCode = consignment.FromAddressPostCode.ToString().Trim();
+                // CompanyName, the four From address lines and the postcode are stored as empty
+                // strings when null, and trimmed otherwise.
+                consignmentRecord.CompanyName = (consignment.CompanyName ?? "").ToString().Trim();
+                consignmentRecord.FromAddressLine1 = (consignment.FromAddressLine1 ?? "").ToString().Trim();
+                consignmentRecord.FromAddressLine2 = (consignment.FromAddressLine2 ?? "").ToString().Trim();
+                consignmentRecord.FromAddressLine3 = (consignment.FromAddressLine3 ?? "").ToString().Trim();
+                consignmentRecord.FromAddressLine4 = (consignment.FromAddressLine4 ?? "").ToString().Trim();
+                consignmentRecord.FromAddressPostCode = (consignment.FromAddressPostCode ?? "").ToString().Trim();
                 // SelectedEWCCode must be set, and its Value is the EWC Id text taken from the
                 // drop-down.
                 consignmentRecord.EWCCode = consignment.SelectedEWCCode.Value;
