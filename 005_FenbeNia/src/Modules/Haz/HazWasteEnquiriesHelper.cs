@@ -52,21 +52,25 @@ namespace FenbeNia.Modules.Haz
 
             // AccountNo must match an existing account. The new row stores that account's Id.
             Account userAccount = dc.Accounts.FirstOrDefault(a => a.AccountNo == enquiriesModel.AccountNo);
+            if (userAccount == null)
+            {
+                throw new InvalidOperationException("No account found with AccountNo " + enquiriesModel.AccountNo + ".");
+            }
             int? accountId = userAccount.Id;
+            string shortName = TrimOrNull(enquiriesModel.ShortName);
 
             // An enquiry counts as already saved when a row with Deleted false matches on account,
             // enquiry number, UN numbers and ShortName.
             var existingEnquiry = dc.HazEnquiries.FirstOrDefault(x => x.Deleted == false 
-                                                                && x.AccountId == enquiriesModel.AccountId
+                                                                && x.AccountId == accountId
                                                                 && x.EnquiryNo == enquiriesModel.EnquiryNo
                                                                 && x.UNNo == enquiriesModel.UNNo 
                                                                 && x.UNShippingNo == enquiriesModel.UNShippingNo
-                                                                && x.ShortName == enquiriesModel.ShortName);
+                                                                && x.ShortName == shortName);
 
             if (existingEnquiry == null)
             {
-                // Every field passed to Trim must be non-null, because Trim on a null string
-                // throws before anything is saved.
+                // Trimmed fields that are null stay null.
                 existingEnquiry = new HazEnquiry
                 {
                     AccountId = accountId,
@@ -76,19 +80,19 @@ namespace FenbeNia.Modules.Haz
                     UNShippingNo = enquiriesModel.UNShippingNo,
                     SamplingRequired = enquiriesModel.SamplingRequired,
                     DateLastSampled = enquiriesModel.DateLastSampled,                    
-                    HazNotes = enquiriesModel.HazNotes.Trim(),
-                    Area = enquiriesModel.Area.Trim(),
-                    VehicleLoadNotes = enquiriesModel.VehicleLoadNotes.Trim(),
-                    Code = enquiriesModel.Code.Trim(),
-                    ShortName = enquiriesModel.ShortName.Trim(),
-                    Name = enquiriesModel.Name.Trim(),
-                    Address1 = enquiriesModel.Address1.Trim(),
-                    Address2 = enquiriesModel.Address2.Trim(),
-                    Address3 = enquiriesModel.Address3.Trim(),
-                    Address4 = enquiriesModel.Address4.Trim(),
-                    Postcode = enquiriesModel.Postcode.Trim(),
-                    TelephoneNo = enquiriesModel.TelephoneNo.Trim(),
-                    FaxNo = enquiriesModel.FaxNo.Trim(),
+                    HazNotes = TrimOrNull(enquiriesModel.HazNotes),
+                    Area = TrimOrNull(enquiriesModel.Area),
+                    VehicleLoadNotes = TrimOrNull(enquiriesModel.VehicleLoadNotes),
+                    Code = TrimOrNull(enquiriesModel.Code),
+                    ShortName = shortName,
+                    Name = TrimOrNull(enquiriesModel.Name),
+                    Address1 = TrimOrNull(enquiriesModel.Address1),
+                    Address2 = TrimOrNull(enquiriesModel.Address2),
+                    Address3 = TrimOrNull(enquiriesModel.Address3),
+                    Address4 = TrimOrNull(enquiriesModel.Address4),
+                    Postcode = TrimOrNull(enquiriesModel.Postcode),
+                    TelephoneNo = TrimOrNull(enquiriesModel.TelephoneNo),
+                    FaxNo = TrimOrNull(enquiriesModel.FaxNo),
                     Voided = enquiriesModel.Voided,
                     VoidDate = enquiriesModel.VoidDate,
                     VoidReason = enquiriesModel.VoidReason,
@@ -152,6 +156,11 @@ namespace FenbeNia.Modules.Haz
             dc.SubmitChanges();
         }
             
+        private static string TrimOrNull(string value)
+        {
+            return value == null ? null : value.Trim();
+        }
+
         public void CancelEnquiry(int EnquiryId, ZalroniaDataContext dc) { }
         public void ConvertEnquiryToAJob(int EnquiryId, bool? PrintConsignment, bool? PrintLabels, ZalroniaDataContext dc)
         {
