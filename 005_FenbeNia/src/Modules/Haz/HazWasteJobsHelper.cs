@@ -878,11 +878,11 @@ namespace FenbeNia.Modules.Haz
                             {
                                 if (orderDetails.CashSale)
                                 {
-                                    priceString = calcCost.PriceCash.Value.ToString("N");
+                                    priceString = calcCost.PriceCash.HasValue ? calcCost.PriceCash.Value.ToString("N") : "";
                                 }
                                 else
                                 {
-                                    priceString = calcCost.PriceAccount.Value.ToString("N");
+                                    priceString = calcCost.PriceAccount.HasValue ? calcCost.PriceAccount.Value.ToString("N") : "";
                                 }
                             }
                         }
