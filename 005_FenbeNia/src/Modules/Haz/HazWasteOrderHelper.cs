@@ -1078,13 +1078,18 @@ namespace FenbeNia.Modules.Haz
                 // create a new haz order if none exists
                 if (hazOrder == null)
                 {
-                    // An order created here carries the skip order id only.
+                    // An order created here carries the skip order id, or the quote id when there is
+                    // no skip order.
                     hazOrder = new HazOrder()
                     {
                         Created = DateTime.Now,
                         CreatedBy = username,
                         SkipOrderId = model.SkipOrderId,
                     };
+                    if (!model.SkipOrderId.HasValue)
+                    {
+                        hazOrder.QuoteId = model.QuoteId.Value;
+                    }
                     dc.HazOrders.InsertOnSubmit(hazOrder);
                     dc.SubmitChanges();
                 }
@@ -1330,7 +1335,7 @@ namespace FenbeNia.Modules.Haz
                 }
             }
 
-            return newHO.Id;
+            return newHO?.Id ?? 0;
         }
 
         /// <summary>
