@@ -27,6 +27,8 @@ namespace FenbeNia.Modules.Haz
         public bool CheckSampling(int? EnquiryId, ZalroniaDataContext dc)
         {
             HazEnquiry currenthazenq = dc.HazEnquiries.Where(e => e.Id == EnquiryId).FirstOrDefault();
+            if (currenthazenq == null)
+                return false;
             currenthazenq.AccountId.ToString();
             currenthazenq.Id.ToString();
             return true;
