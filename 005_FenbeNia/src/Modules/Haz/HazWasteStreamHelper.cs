@@ -227,6 +227,7 @@ namespace FenbeNia.Modules.Haz
 
                 //we remove any hazrds from teh current stream that may exist
                 DeleteAllTypesStatementsAndComponentsFromWasteStream( wasteStreamId,  username, dc);
+                dc.SubmitChanges();
 
                 //now we add the types statments and components, so long as the list isnt null for those
                 if (defaultWasteProduction != null)
@@ -247,7 +248,7 @@ namespace FenbeNia.Modules.Haz
                     foreach (var component in defaultWasteProduction.ComponentList)
                     {
 
-                        InsertHazComponent(component.Component, component.Concentration, component.HazCodeString, wasteStreamId, username, dc);
+                        InsertHazComponent(component.Component, component.Concentration, component.HazCodeString.Replace(", ", ","), wasteStreamId, username, dc);
                     }
                 }
 
@@ -264,7 +265,7 @@ namespace FenbeNia.Modules.Haz
                 var OrderItem = dc.HazOrderItems.Where(a => a.Id == orderItemId && a.Deleted == false).FirstOrDefault();
                 OrderItem.ProductId = ProductHelper.GetProductIdFromCode(newProductCode, dc);
 
-                // Commits the soft deletions together with the UN number and product changes.
+                // Commits the UN number and product changes.
                 dc.SubmitChanges();
             }
             catch (Exception e)
@@ -279,8 +280,7 @@ namespace FenbeNia.Modules.Haz
 
         /// <summary>
         /// Only sets flags on tracked objects. Nothing reaches the database until the caller's next
-        /// SubmitChanges, which is either one of the insert helpers or the final submit in
-        /// AddDetailsFromWasteStream. A missing or deleted stream is a no-op, and links that are
+        /// SubmitChanges. A missing or deleted stream is a no-op, and links that are
         /// already deleted are marked again with a new LastModified.
         /// </summary>
         private static void DeleteAllTypesStatementsAndComponentsFromWasteStream(int wasteStreamId, string username, ZalroniaDataContext dc)
@@ -754,13 +754,14 @@ namespace FenbeNia.Modules.Haz
                 if (!statements.Any(a => a.Code == statementCode))
                 {
                     var statementDetails = dc.HazStatements.Where(a => a.Deleted == false && a.Code == statementCode).FirstOrDefault();
-                    statements.Add(new HazStatementDetails
-                    {
-                        Id = statementDetails.Id,
-                        Code = statementDetails.Code,
-                        Description = statementDetails.Description
+                    if (statementDetails != null)
+                        statements.Add(new HazStatementDetails
+                        {
+                            Id = statementDetails.Id,
+                            Code = statementDetails.Code,
+                            Description = statementDetails.Description
 
-                    });
+                        });
                 }
             }
 
@@ -781,13 +782,14 @@ namespace FenbeNia.Modules.Haz
                 {
                     var hazType = dc.HazTypes.Where(a => a.Deleted == false && a.Code == HazTypeCode).FirstOrDefault();
 
-                    HazTypeList.Add(new Models.Modules.Haz.HazType
-                    {
-                        Id = hazType.Id,
-                        Code = hazType.Code,
-                        Deleted = hazType.Deleted,
-                        Description = hazType.Description
-                    });
+                    if (hazType != null)
+                        HazTypeList.Add(new Models.Modules.Haz.HazType
+                        {
+                            Id = hazType.Id,
+                            Code = hazType.Code,
+                            Deleted = hazType.Deleted,
+                            Description = hazType.Description
+                        });
                 }
             }
 
@@ -1296,7 +1298,7 @@ namespace FenbeNia.Modules.Haz
 
                 // Duplicates are removed before the lookup, so "A,B,A" produces links for A and B
                 // only. Unknown codes are skipped.
-                var statementsArray = hazardousStatementsForComponent.Split(',').Distinct().ToList();
+                var statementsArray = (hazardousStatementsForComponent ?? "").Split(',').Distinct().ToList();
 
 
                 List<Zalronia.DataBase.HazComponentStatementLink> statementLinks = new List<Zalronia.DataBase.HazComponentStatementLink>();
