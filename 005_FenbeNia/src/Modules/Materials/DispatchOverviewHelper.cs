@@ -359,7 +359,12 @@ namespace FenbeNia.Modules.Materials
                 bool isOverdue = false;
 
                 today = DateTime.Now.Date;
-                // Date is cast without a null check, so every row reaching here must carry a date.
+                // A row without a date is never overdue.
+                if (dispatchOverviewJobItem.Date == null)
+                {
+                    dispatchOverviewJobItem.Overdue = false;
+                    continue;
+                }
                 jobDate = (DateTime)dispatchOverviewJobItem.Date;
 
                 // If job date is earlier than today, it is overdue
@@ -423,7 +428,7 @@ namespace FenbeNia.Modules.Materials
             List<MaterialJobHelper.MaterialJobDetails> jobDetails = query.ToList().Select(mj => new MaterialJobHelper.MaterialJobDetails
                 {
                     Outlet = (mj.Outlet != null) ? mj.Outlet.Code : "",
-                    AccountNo = mj.MaterialOrder.Account.AccountNo,
+                    AccountNo = (mj.MaterialOrder.Account != null) ? mj.MaterialOrder.Account.AccountNo : "",
                     ZoneCode = (mj.MaterialOrder.Zone != null) ? mj.MaterialOrder.Zone.Code : "",
                     ZoneDesc = (mj.MaterialOrder.Zone != null) ? mj.MaterialOrder.Zone.Description : "",
                     DateIn = (mj.Date != null && !string.IsNullOrEmpty(mj.Time)) ? Convert.ToDateTime(mj.Date.Value.ToShortDateString() + " " + mj.Time) : mj.Date,
@@ -438,8 +443,8 @@ namespace FenbeNia.Modules.Materials
                     TicketNo = $"{mj.TicketNo}",
                     OrderNo = $"{mj.MaterialOrder.OrderNo}",
                     ShortNotes = mj.ShortNotes,
-                    OutletCode = mj.Outlet.Code,
-                    OutletName = mj.Outlet.Name,
+                    OutletCode = (mj.Outlet != null) ? mj.Outlet.Code : "",
+                    OutletName = (mj.Outlet != null) ? mj.Outlet.Name : "",
                     OutletId = mj.OutletId ?? 0,
                     Scheduled = mj.VehicleScheduleId != null,
                     PaymentCreditAuthNo = dc.Payments.Where(x => x.MaterialJobId == mj.Id && x.Deleted == false && x.Success == true && x.Value > 0).Select(x => x.CreditCardTransactions.Select(c => c.TxAuthNo).FirstOrDefault()).FirstOrDefault(),
