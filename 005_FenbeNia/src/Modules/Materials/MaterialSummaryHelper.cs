@@ -75,6 +75,10 @@ namespace FenbeNia.Modules.Materials
                     scheduledMj = scheduledMj.Where(mj => mj.MaterialOrder.Account != null && mj.MaterialOrder.Account.CompanyId == userCompanyId);
                 }
             }
+            if (hasUserOutlets)
+            {
+                scheduledMj = scheduledMj.Where(a => (a.OutletId.HasValue) ? userOutlets.Contains(a.OutletId.Value) : false);
+            }
             result.ScheduledSummary = new MaterialSummaryItems
             {
                 Loads = scheduledMj.Count(),
