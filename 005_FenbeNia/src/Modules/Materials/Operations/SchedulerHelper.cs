@@ -135,6 +135,11 @@ namespace FenbeNia.Modules.Materials.Operations
                 a.TicketNo.Contains(paramaters.SearchText));
             }
 
+            if (paramaters.HasUserOutlets)
+            {
+                database = database.Where(a => a.OutletId != null && paramaters.UserOutlets.Contains(a.OutletId.Value));
+            }
+
             var data = database;
 
             // Loads is always 1, so a group's TotalJobs equals its number of loads.
@@ -180,8 +185,8 @@ namespace FenbeNia.Modules.Materials.Operations
 
             }).Take(350).ToList();
 
-            // This filter runs in memory after the 350-row cap, so a capped page can come back
-            // with fewer rows even when more matching jobs exist. Jobs with no outlet are dropped
+            // The query above applies this filter before the 350-row cap, and it is repeated here
+            // in memory. Jobs with no outlet are dropped
             // here. UserOutlets must be set whenever HasUserOutlets is true.
             if (paramaters.HasUserOutlets)
             {
@@ -190,7 +195,7 @@ namespace FenbeNia.Modules.Materials.Operations
 
             // One group per order line and order details. Jobs of the same order land in separate
             // groups when their first product item, notes, depot or vehicle type differ.
-            var items = dbResults.GroupBy(a => new { a.OrderId, a.FirstItem.MaterialOrderItemId, a.AccountCode, a.DeliveryName, a.DeliveryLine1, a.DeliveryPostcode, a.OrderNo, a.Outlet, a.OutletId, a.Area, a.Zone, a.ZoneId, a.ShortNotes, a.Notes, a.AddressId, a.AccountId, a.IsCashJobValue, a.CustomerOrderNo, a.FirstItem.Product, a.FirstItem.ProductDescription, a.FirstItem.UnitOfSaleCode, a.VehicleTypeCode }).Select(g => new SchedulerVM.GroupItem
+            var items = dbResults.GroupBy(a => new { a.OrderId, a.FirstItem?.MaterialOrderItemId, a.AccountCode, a.DeliveryName, a.DeliveryLine1, a.DeliveryPostcode, a.OrderNo, a.Outlet, a.OutletId, a.Area, a.Zone, a.ZoneId, a.ShortNotes, a.Notes, a.AddressId, a.AccountId, a.IsCashJobValue, a.CustomerOrderNo, a.FirstItem?.Product, a.FirstItem?.ProductDescription, a.FirstItem?.UnitOfSaleCode, a.VehicleTypeCode }).Select(g => new SchedulerVM.GroupItem
             {
 
                 AccountCode = g.Key.AccountCode,
