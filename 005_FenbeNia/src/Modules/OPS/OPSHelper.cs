@@ -1015,7 +1015,7 @@ namespace FenbeNia.Modules.OPS
                 {
                     items.Add(new TrackingLastPosition()
                     {
-                        VehicleId = hb.VehicleId.Value,  Registration = hb.Registration,  Latitude = Convert.ToDouble(hb.Latitude),  Longtitude = Convert.ToDouble(hb.Longitude),  VehicleColor = hb.VehicleColor,  IsFromTracking = true
+                        VehicleId = hb.VehicleId.Value,  Registration = hb.Registration,  Latitude = Convert.ToDouble(hb.Latitude),  Longtitude = Convert.ToDouble(hb.Longitude),  VehicleColor = hb.VehicleColor,  IsFromHeartBeat = true
                     });
                 }
             }           
