@@ -41,7 +41,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 		}
 		public static List<BatchPlant> GetBatchPlants(int outletId, ZalroniaDataContext dc)
 		{
-			return dc.BatchPlantOutlets.Where(a => a.Deleted == false && a.BatchPlant != null && a.OutletId == outletId).Select(a => a.BatchPlant).ToList();
+			return dc.BatchPlantOutlets.Where(a => a.Deleted == false && a.BatchPlant != null && a.BatchPlant.Deleted == false && a.OutletId == outletId).Select(a => a.BatchPlant).ToList();
 		}
 		public static BatchPlant GetBatchPlant(int id, ZalroniaDataContext dc)
 		{
@@ -60,7 +60,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 				Outlet outlet = t.Outlet;
 				if (t.WeighbridgeJob != null && t.WeighbridgeJob.Outlet != null)
 				{
-					outlet = t.Outlet;
+					outlet = t.WeighbridgeJob.Outlet;
 				}
 
 				BatchPlant plant = null;
@@ -428,20 +428,22 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 									}
 
 									jobId = file.Substring(file.LastIndexOf(@"\") + 1).Split(new char[1] { '-' })[0];
-									if (!string.IsNullOrEmpty(jobId))
+									long parsedJobId;
+									if (!string.IsNullOrEmpty(jobId) && long.TryParse(jobId, out parsedJobId))
 									{
-										RMCJob t = dc.RMCJobs.FirstOrDefault(a => a.Id == Convert.ToInt64(jobId));
+										RMCJob t = dc.RMCJobs.FirstOrDefault(a => a.Id == parsedJobId);
 
 										if (t != null)
 										{
-											if (!string.IsNullOrEmpty(strQty) && !string.IsNullOrEmpty(strDateTime))
+											DateTime plantCompleted;
+											decimal plantQty;
+											if (!string.IsNullOrEmpty(strQty) && !string.IsNullOrEmpty(strDateTime) && DateTime.TryParse(strDateTime, out plantCompleted) && decimal.TryParse(strQty, out plantQty))
 											{
 												t.RecievedFromPlant = DateTime.Now;
-												// Convert parses with the current culture and throws
-												// on text it cannot read; nothing in this method
-												// catches that.
-												t.PlantCompleted = Convert.ToDateTime(strDateTime);
-												t.PlantQty = Convert.ToDecimal(strQty);
+												// Parsing uses the current culture; text it cannot
+												// read makes the row a logged failure.
+												t.PlantCompleted = plantCompleted;
+												t.PlantQty = plantQty;
 												t.PlantSlump = strSlump;
 												t.PlantBatchRef = strBatchRef;
 												plant.LastReceivedIn = DateTime.Now;
