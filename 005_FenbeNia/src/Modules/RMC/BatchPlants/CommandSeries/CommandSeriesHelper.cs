@@ -130,9 +130,9 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
         public static void SendJob(CallProperties run, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
         {
             // Nothing is sent for an unknown job, a job the plant has already completed, or one
-            // without undeleted items.
+            // without an undeleted item that has an undeleted sub-item.
             var task = dc.RMCJobs.FirstOrDefault(a => a.Id == run.Job.TicketId);
-            if (task != null && !task.PlantCompleted.HasValue && task.RMCJobItems.Any(t => !t.Deleted))
+            if (task != null && !task.PlantCompleted.HasValue && task.RMCJobItems.Any(t => !t.Deleted && t.RMCJobItemItems.Any(s => !s.Deleted)))
             {
                 // The job is marked as sent before the connection is attempted. A connection
                 // failure is only logged and does not undo the mark.
@@ -143,8 +143,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
                     "\u0002";
 
                 // This needs an undeleted item that has an undeleted sub-item. The guard above
-                // checks only for an undeleted item, and when no item qualifies rmcJobItem is null
-                // and the fields below dereference it.
+                // ensures one exists, so rmcJobItem is not null for the fields below.
                 var rmcJobItem = task.RMCJobItems.FirstOrDefault(a => !a.Deleted && a.RMCJobItemItems.Any(t => !t.Deleted));
                 var sb = new StringBuilder();
                 // The body is opened with T002 and closed with T003 (below), each followed by the
@@ -488,10 +487,11 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
                 // text reply is expected.
                 if (endIndex != -1 || startIndex != -1)
                 {
-                    // The status text lies between the last ACK and the last EOT. If only NAK is
-                    // present, startIndex is -1 and the text starts at position 0. An EOT missing
-                    // or placed before the ACK makes the length negative and Substring throws.
-                    var status = response.Substring(startIndex + 1, endOfTransmissionIndex - (startIndex + 1));
+                    // The status text lies between the later of the last ACK and the last NAK and
+                    // the last EOT. An EOT missing or placed before that marker makes the length
+                    // negative and Substring throws.
+                    var markerIndex = Math.Max(startIndex, endIndex);
+                    var status = response.Substring(markerIndex + 1, endOfTransmissionIndex - (markerIndex + 1));
                     // A status that is not a StatusCode name or number makes Enum.Parse throw.
                     // SendMessage catches only ArgumentNullException and SocketException, so that
                     // exception reaches the caller.
