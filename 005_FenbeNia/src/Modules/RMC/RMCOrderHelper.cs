@@ -1376,7 +1376,7 @@ namespace FenbeNia.Modules.RMC
 
                 // This replaces the date set from DateOrder above, so Date and Time win when both
                 // are given.
-                if (model.Date != "")
+                if (string.IsNullOrEmpty(model.Date) == false)
                 {
                     OrderHeader.Date = Convert.ToDateTime(model.Date + " " + model.Time);
                 }
@@ -1464,7 +1464,7 @@ namespace FenbeNia.Modules.RMC
                         // A chosen address whose first line no longer matches what was typed
                         // (ignoring case) is treated as a new site. It is matched or created like
                         // an address with no code.
-                        if ((address != null && address.Line1 != null ? address.Line1.ToLower() : "") != model.AddressAddress.Address1.ToLower())
+                        if ((address != null && address.Line1 != null ? address.Line1.ToLower() : "") != (model.AddressAddress.Address1 ?? "").ToLower())
                         {
                             //if the first lines changed then for an existing address this must therefore be a new address so create a new one
                             var existingAddress = AddressHelper.AddressExists(OrderHeader.AccountId, model.AddressName, model.AddressAddress.Address1, model.AddressAddress.Postcode, dc);//if address does not exist create new else use existing
@@ -2766,7 +2766,10 @@ namespace FenbeNia.Modules.RMC
                 item.Price.CustomerOrderRef = model.CustomerOrderNo;
 
                 item.Product.BatchBookRef = product.RMCProduct != null ? product.RMCProduct.BatchBookRef : "";
-                item.Product.NewtonStrength = product.RMCProduct.NewtonStrength;
+                if (product.RMCProduct != null)
+                {
+                    item.Product.NewtonStrength = product.RMCProduct.NewtonStrength;
+                }
 
                 // The margin starts at 0, because the sell price comes straight from the price
                 // list.
@@ -2774,13 +2777,16 @@ namespace FenbeNia.Modules.RMC
 
                 // Only the two minimums are set on this temporary model.
                 var rmcProduct = new OrderInputProductVM();
-                rmcProduct.CemContent.MixMCC = product.RMCProduct.MinimumCemContent;
+                if (product.RMCProduct != null)
+                {
+                    rmcProduct.CemContent.MixMCC = product.RMCProduct.MinimumCemContent;
+                }
                 rmcProduct.CemContent.CustSpecMCC = model.CustSpecMCC;
                 var cemCon = RMCOrderHelper.GetOrderCemContent(rmcProduct, dc);
                 if (cemCon != null)
                 {
                     item.Product.CemContent.AtualCemCont = cemCon.AtualCemCont;
-                    item.Product.CemContent.MixMCC = product.RMCProduct.MinimumCemContent;
+                    item.Product.CemContent.MixMCC = rmcProduct.CemContent.MixMCC;
                     item.Product.CemContent.CustSpecMCC = model.CustSpecMCC;
                 }
 
@@ -2815,6 +2821,7 @@ namespace FenbeNia.Modules.RMC
                 {
                     Price = new OrderInputPriceVM
                     {
+                        Product = item.Product.Product,
                         Qty = model.Qty != null ? (decimal?)model.Qty : null,
                         ProductPriceFixedMix = item.Price.PPU,
                         PPU = item.Price.PPU,
