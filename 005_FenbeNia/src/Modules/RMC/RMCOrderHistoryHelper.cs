@@ -135,8 +135,8 @@ namespace FenbeNia.Modules.RMC
 				AddressId = a.RMCOrder.AddressId,
 				Name = a.RMCOrder.DeliveryAddressName,
 				AddressLine1 = a.RMCOrder.DeliveryAddressLine1,
-				Product = GetFirstProduct(a.RMCJobItems.FirstOrDefault()),
-				Unit = GetFirstUnit(a.RMCJobItems.FirstOrDefault()),
+				Product = GetFirstProduct(a.RMCJobItems.Where(t => t.Deleted == false).FirstOrDefault()),
+				Unit = GetFirstUnit(a.RMCJobItems.Where(t => t.Deleted == false).FirstOrDefault()),
 				Deleted = a.Deleted,
 				FromTransaction = false
 		    });
@@ -159,14 +159,14 @@ namespace FenbeNia.Modules.RMC
 			    Name = a.RMCOrder.DeliveryAddressName,
 			    AddressLine1 = a.RMCOrder.DeliveryAddressLine1,
 			    CustOrderRef = a.RMCOrder.CustOrderNo,
-                Unit = GetFirstUnit(a.RMCJobItems.FirstOrDefault()),
+                Unit = GetFirstUnit(a.RMCJobItems.Where(t => t.Deleted == false).FirstOrDefault()),
                 Zone = a.RMCOrder.Zone.Code,
                 Created = a.Created,
 				ETA = a.Time,
 				Vehicle = a.VehicleSchedule != null ? a.VehicleSchedule.Vehicle != null ? a.VehicleSchedule.Vehicle.Registration : "" : "",
 				Driver = a.VehicleSchedule != null ? a.VehicleSchedule.Driver != null ? a.VehicleSchedule.Driver.Name : a.VehicleSchedule.Vehicle != null ? a.VehicleSchedule.Vehicle.Driver != null ?  a.VehicleSchedule.Vehicle.Driver.Name : "" : "" : "",
 				Notes = a.ShortNotes,
-				Product = GetFirstProduct(a.RMCJobItems.FirstOrDefault()),
+				Product = GetFirstProduct(a.RMCJobItems.Where(t => t.Deleted == false).FirstOrDefault()),
 				Outlet = a.Outlet != null ? a.Outlet.Code : GetJobCode(a.RMCJobItems.Where(t => t.Deleted == false).FirstOrDefault(), "outlet"),
 				FromTransaction = false,
                 Deleted = a.Deleted
