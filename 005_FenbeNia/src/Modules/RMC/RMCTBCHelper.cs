@@ -94,7 +94,7 @@ namespace FenbeNia.Modules.RMC
                 {
                     switch (sortBy)
                     {
-                        case "ticketno": query = query.OrderBy(a => a.TicketNo); break;
+                        case "ticketno": query = query.OrderBy(a => a.TicketNo).ThenByDescending(a => a.Date); break;
                     }
                     green = sortBy;
                 }
@@ -103,7 +103,7 @@ namespace FenbeNia.Modules.RMC
                     green = "";
                     switch (sortBy)
                     {
-                        case "ticketno": query = query.OrderByDescending(a => a.TicketNo); break;
+                        case "ticketno": query = query.OrderByDescending(a => a.TicketNo).ThenByDescending(a => a.Date); break;
                     }
                 }
             }
@@ -111,7 +111,7 @@ namespace FenbeNia.Modules.RMC
             // The query is deferred and runs only when enumerated, so dc must still be open then.
             // Filters use the job's own Date, but the output Date prefers the vehicle schedule
             // date.
-            var items = query.OrderByDescending(a => a.Date).Select(a => new JobOut
+            var items = (sortBy == "ticketno" ? query : query.OrderByDescending(a => a.Date)).Select(a => new JobOut
             {
                 Id = a.Id,
                 TicketNo = a.TicketNo,
