@@ -31,7 +31,7 @@ namespace FenbeNia.Modules.StockControl
 
             WeighbridgeJob wb = dc.WeighbridgeJobs.Where(w => !w.Deleted && w.Id == weighbrigeId).FirstOrDefault();
             // Stock is booked per outlet, so a job without an outlet changes no stock.
-            if (wb.OutletId.HasValue)
+            if (wb != null && wb.OutletId.HasValue)
             {
                 List<StockControlHelper.StockEntry> entries = new List<StockControlHelper.StockEntry>();  
                 // Only live items with a product, a unit and a quantity are considered.
@@ -443,15 +443,15 @@ namespace FenbeNia.Modules.StockControl
                     //check if we need to create a new entity (required if we are combining 2 entities together [here we combine with an existing entity] ot"
                     //       an entity is comming from another location
                     processesToProcess.EntityId = GetStockEntityIdByProductUnitLocationBayContainer(processesToProcess.ProductId, processesToProcess.UnitId, processesToProcess.LocationId, processesToProcess.BayId, processesToProcess.ContainerId, dc);
-                    // A new outbound entity is created when there is no matching entity at the
-                    // target, when the match is the first source entity itself (an entity cannot
-                    // absorb itself), or when the match is not loose. Only KG, LOAD or LTR
-                    // entities take other stock into their value; any other unit gets a fresh
-                    // entity.
-                    if (processesToProcess.EntityId == 0 || processesToProcess.EntityId == (stockLinks.FirstOrDefault().Id) || !EntityIsLoose(processesToProcess.EntityId, dc))
+                    // For a transfer (below), a new empty outbound entity is created when there is
+                    // no matching entity at the target, when the match is the first source entity
+                    // itself (an entity cannot absorb itself), or when the match is not loose.
+                    // Only KG, LOAD or LTR entities take other stock into their value; any other
+                    // unit gets a fresh entity.
+                    if (processValidAsMove == false && CreateAsLoose(processesToProcess.UnitCode) && (processesToProcess.EntityId == 0 || processesToProcess.EntityId == (stockLinks.FirstOrDefault().Id) || !EntityIsLoose(processesToProcess.EntityId, dc)))
                     {
                         processesToProcess.EntityId = CreateOutboundStockItem(processesToProcess.ProductId, processesToProcess.UnitId, processesToProcess.LocationId,
-                                                                                processesToProcess.BayId, processesToProcess.Qty, stockToProcess.ProcessCode, processesToProcess.ContainerId, username, dc);
+                                                                                processesToProcess.BayId, 0, stockToProcess.ProcessCode, processesToProcess.ContainerId, username, dc);
                         if (processesToProcess.EntityId == 0)
                         {
                             return new StockOut()
@@ -480,8 +480,7 @@ namespace FenbeNia.Modules.StockControl
 
                     
                     // Reached when the move check fails for a move process, or the unit is not
-                    // loose. An outbound entity may already have been created and submitted above
-                    // by this point.
+                    // loose. No outbound entity has been created above in that case.
                     return new StockOut()
                     {
                         Message = "The selected outbound process not available, stock not processed",
@@ -509,8 +508,7 @@ namespace FenbeNia.Modules.StockControl
                 var stockEntity = GetStockEntityById((processingStockEntity.Id.GetValueOrDefault()), dc);
                 if (stockEntity != null)
                 {
-                    // The value before deduction is kept for the log's old-value field and is also
-                    // what gets passed on to the target entity.
+                    // The value before deduction is kept for the log's old-value field.
                     decimal? stockEntityValue = stockEntity.Value;
                     JobInfo jobInfo;
                     // A quantity that covers the whole entity zeroes it and sets status 1
@@ -566,9 +564,8 @@ namespace FenbeNia.Modules.StockControl
                                            StockProcessMovementType.Out,
                                            dc);
 
-                    // The target is credited with the source entity's value as it stood before the
-                    // deduction above, not with the processed quantity.
-                    UpdateOutboundStockValue(outboundItem, processCode, processDesc, processingStockEntity.Id, stockEntityValue, username, dc);
+                    // The target is credited with the amount actually deducted above.
+                    UpdateOutboundStockValue(outboundItem, processCode, processDesc, processingStockEntity.Id, processingStockEntity.Qty >= stockEntityValue ? stockEntityValue : processingStockEntity.Qty, username, dc);
                 }
             }
         }
@@ -842,7 +839,7 @@ namespace FenbeNia.Modules.StockControl
 
         /// <summary>
         /// Returns 0 when no stock item is available. Otherwise it returns the new entity id,
-        /// logged as created with the outbound quantity.
+        /// logged as created with the given quantity.
         /// </summary>
         private static int CreateOutboundStockItem(int? productId, int? unitId,
                         int? locationId, int? bayId, decimal? qty, string processCode, int? containerId, string username, ZalroniaDataContext dc)
