@@ -172,7 +172,7 @@ namespace FenbeNia.Modules.Trade
         {
             List<Bin> returnBins = new List<Bin>();
             // Spaces are removed before splitting, so "A1, B2" gives "A1" and "B2".
-            List<String> rfidsString = (rfids ?? "").Replace(" ", "").Split(',').ToList();
+            List<String> rfidsString = (rfids ?? "").Replace(" ", "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
             // When this setting reads true, the product passes only take bins with a null or empty
             // RFID, so tagged bins are picked only when their RFID is listed.
             bool excludeBinsWithRFID = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("tradebinstockautoassignexcluderfid", dc), true);
