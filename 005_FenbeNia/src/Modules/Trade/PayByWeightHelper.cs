@@ -253,7 +253,7 @@ namespace FenbeNia.Modules.Trade
             {
                 setOverweight = true;
             }
-            else if (netWeight > pBWAbove.Value)
+            else if (!(pBWByCompletedBins.HasValue && pBWByCompletedBins.Value) && netWeight > pBWAbove.Value)
             {
                 setOverweight = true;
             }
