@@ -258,7 +258,7 @@ namespace FenbeNia.Modules
 									// from its order item's product (no replacement item was found
 									// above) makes the order lookup zero every price on the item
 									// instead of copying it.
-									var productCheckFailed = details.Settings.MaterialProductChangeRequiresOrderItem && _matJobItem.ProductId != _matJobItem.MaterialOrderItem.ProductId;
+									var productCheckFailed = details.Settings.MaterialProductChangeRequiresOrderItem && _matJobItem.MaterialOrderItem != null && _matJobItem.ProductId != _matJobItem.MaterialOrderItem.ProductId;
 
 									_matJobItem = MaterialsUpdateItemPriceFromOrder(_matJobItem, productCheckFailed, ref sbItem, dc);
 								}
@@ -440,7 +440,7 @@ namespace FenbeNia.Modules
 				var tbDefaultSellRate = new TextBox { Text = Convert.ToString(jobItem.HaulierSellUnitPrice) };
 				var tbCHHaulSell = new TextBox { Text = Convert.ToString(jobItem.SupplierHaulSell) };
 				var tbHaulageCostUnitPrice = new TextBox { Text = Convert.ToString(jobItem.HaulageCostUnitCost) };
-				var tbCHHaulBuy = new TextBox { Text = Convert.ToString(jobItem.SupplierUnitCost) };
+				var tbCHHaulBuy = new TextBox { Text = Convert.ToString(jobItem.SupplierHaulBuy) };
 
 				// NOTE: Set date, zone to sites and nullable account to job.
 				var priceDate = (jobItem.MaterialJob.VehicleScheduleId != null) ? jobItem.MaterialJob.VehicleSchedule.Date : jobItem.MaterialJob.Date;
@@ -543,7 +543,7 @@ namespace FenbeNia.Modules
 			// Recalculate item total
 			if (jobItem.Qty != null && jobItem.ProductPrice != null)
 			{
-				var data = MaterialOrderHelper.CalculateOrderItem(Convert.ToString(jobItem.Qty), Convert.ToString(jobItem.ProductPrice), Convert.ToString(jobItem.ProductPriceBuyOrSell), jobItem.MaterialJob.Supplier != null ? jobItem.MaterialJob.Supplier.Code : "", Convert.ToString(jobItem.HaulageCostUnitCost) as string, jobItem.HaulageCostUnitCode, Convert.ToString(jobItem.HaulierSellUnitPrice), Convert.ToString(jobItem.HaulierSellCode) as string, "", "", jobItem.TaxCode != null ? jobItem.TaxCode.Code : "", "", jobItem.VATCode != null ? jobItem.VATCode.Code : "", Convert.ToString(jobItem.SupplierUnitCost), Convert.ToString(jobItem.SupplierHaulBuy), Convert.ToString(jobItem.SupplierHaulSell), Convert.ToString(jobItem.SupplierBuy), Convert.ToString(jobItem.UnitPrice), null, true, Convert.ToString(jobItem.MaterialOrderItem.MinPrice), Convert.ToString(jobItem.MaterialOrderItem.MaxPrice), dc);
+				var data = MaterialOrderHelper.CalculateOrderItem(Convert.ToString(jobItem.Qty), Convert.ToString(jobItem.ProductPrice), Convert.ToString(jobItem.ProductPriceBuyOrSell), jobItem.MaterialJob.Supplier != null ? jobItem.MaterialJob.Supplier.Code : "", Convert.ToString(jobItem.HaulageCostUnitCost) as string, jobItem.HaulageCostUnitCode, Convert.ToString(jobItem.HaulierSellUnitPrice), Convert.ToString(jobItem.HaulierSellCode) as string, "", "", jobItem.TaxCode != null ? jobItem.TaxCode.Code : "", "", jobItem.VATCode != null ? jobItem.VATCode.Code : "", Convert.ToString(jobItem.SupplierUnitCost), Convert.ToString(jobItem.SupplierHaulBuy), Convert.ToString(jobItem.SupplierHaulSell), Convert.ToString(jobItem.SupplierBuy), Convert.ToString(jobItem.UnitPrice), null, true, Convert.ToString(jobItem.MaterialOrderItem?.MinPrice), Convert.ToString(jobItem.MaterialOrderItem?.MaxPrice), dc);
 				if (jobItem.UnitPrice != data.Output.UnitPrice)
 				{
 					sbItem.Add($"Unit Price: {jobItem.UnitPrice:C2} to {data.Output.UnitPrice:C2}<br />");
