@@ -215,7 +215,7 @@ namespace FenbeNia.Modules
 
             if (skipJob != null && skipJob.SkipOrder != null)
             {
-                if (calcPrice)
+                if (calcPrice || calHaulage)
                 {
                     if (skipJob.Product != null)
                     {
@@ -225,6 +225,9 @@ namespace FenbeNia.Modules
                             ((skipJob.Date == null) ? ((skipJob.SkipOrder.Date == null) ? DateTime.Today : skipJob.SkipOrder.Date.Value) : skipJob.Date.Value);
 
                         bool isCashSale = skipJob.SkipOrder.CashSale;
+
+                        if (calcPrice)
+                        {
 
                         // Each job type is priced only if that unit of sale is chargeable for this
                         // cash or account sale; otherwise its price is cleared.
@@ -270,6 +273,7 @@ namespace FenbeNia.Modules
                         }
 
                         skipJob.RepositionPrice = SkipCalculateCostForJobType(skipJob, "REP", null, jobDate, dc);
+                        }
 
                         //calculate tonnage charges
                         if (calHaulage)
@@ -323,9 +327,10 @@ namespace FenbeNia.Modules
                     decimal? dJobCost = SkipJobHelper.GetJobPrice(skipJob.Type, skipJob);
                     decimal? dJobPaymentChargesCost = 0;
                     decimal? dJobPaymentVatCost = 0;
-                    // This needs the job Date when there is no vehicle schedule, and the schedule
-                    // Date when there is one.
-                    var goalDate = Convert.ToDateTime(skipJob.VehicleSchedule == null ? (skipJob.Date.Value.ToShortDateString() + " 00:00:00") : skipJob.VehicleSchedule.Date.Value.ToShortDateString());
+                    // This uses the schedule Date when there is one, else the job Date, then the
+                    // order date, then today.
+                    var goalDate = (skipJob.VehicleSchedule != null && skipJob.VehicleSchedule.Date != null) ? skipJob.VehicleSchedule.Date.Value.Date :
+                        (skipJob.Date ?? skipJob.SkipOrder.Date ?? DateTime.Today).Date;
 
                     foreach (var charge in skipJob.SkipJobCharges.Where(a => !a.Deleted))
                     {
