@@ -174,7 +174,7 @@ namespace FenbeNia.Modules.Weighbridge
                         else
                         {
                             transDateTime = jobItem.TareWeightDateTime;
-                            weightTime = jobItem.TareWeightDateTime.Value.ToShortTimeString();
+                            weightTime = jobItem.TareWeightDateTime.HasValue ? jobItem.TareWeightDateTime.Value.ToShortTimeString() : "";
                             tallyNo = jobItem.TareWeighbridgeTallyNo;
                             quantityWeight = jobItem.TareWeight == null ? "" : jobItem.TareWeight.ToString();
                         }
@@ -256,7 +256,7 @@ namespace FenbeNia.Modules.Weighbridge
                                    "@UDF10," +
                                    "@UDF11," +
                                    "@UDF12," +
-                                   quantityWeight + ",0,cast(@FirstDate as datetime)," +
+                                   "@FirstWeight,0,cast(@FirstDate as datetime)," +
                                    "@FirstConsec,''," +
                                    "@CompanyDescription," +
                                    "@DestinationDescription,'',1,0,0," +
@@ -295,6 +295,7 @@ namespace FenbeNia.Modules.Weighbridge
                                     cmd.Parameters.AddWithValue("@UDF10", tonnes ?? "");
                                     cmd.Parameters.AddWithValue("@UDF11", customerCode ?? "");
                                     cmd.Parameters.AddWithValue("@UDF12", penCode ?? "");
+                                    cmd.Parameters.AddWithValue("@FirstWeight", (object)(jobItem.GrossWeightDateTime.HasValue ? jobItem.GrossWeight : jobItem.TareWeight) ?? DBNull.Value);
                                     cmd.Parameters.AddWithValue("@FirstDate", FormatDate(transDateTime, dc));
                                     cmd.Parameters.AddWithValue("@FirstConsec", tallyNo ?? "");
                                     cmd.Parameters.AddWithValue("@CompanyDescription", customerDescription ?? "");
@@ -333,14 +334,16 @@ namespace FenbeNia.Modules.Weighbridge
                                             }
                                         }
                                     }
-                                    catch (Exception)
+                                    catch (Exception ex)
                                     {
+                                        LogHelper.LogErrorTo4Net("Avery Insert Exception " + job.TicketNo.ToString() + " reason, " + ex.Message + ex.Source);
+                                        LogHelper.Log(LogAction.Add, "Avery Insert Exception " + job.TicketNo.ToString() + " reason, " + ex.Message + ex.Source, job.AccountId, null, job.Id.ToString(), LogType.Error, dc);
                                     }                                    
                                 }
                             }
                             catch (Exception ex)
                             {
-                                // The inner catch around the insert and ID lookup discards its
+                                // The inner catch around the insert and ID lookup logs its own
                                 // exceptions. This handler therefore only logs failures from
                                 // opening the connection or building the command.
                                 LogHelper.LogEventTo4Net("Avery Insert Exception " + job.TicketNo.ToString() + " reason, " + ex.Message + ex.Source);
@@ -557,6 +560,14 @@ namespace FenbeNia.Modules.Weighbridge
                                                     // 30000 puts 30000 in gross.
                                                     if (firstWeight < secondWeightDecimal)
                                                     {
+                                                        if (jobItem.GrossWeight != null)
+                                                        {
+                                                            // The lighter first weighing moves to tare.
+                                                            jobItem.TareWeightType = jobItem.GrossWeightType;
+                                                            jobItem.TareWeight = jobItem.GrossWeight;
+                                                            jobItem.TareWeightDateTime = jobItem.GrossWeightDateTime;
+                                                            jobItem.TareWeighbridgeTallyNo = jobItem.GrossWeighbridgeTallyNo;
+                                                        }
                                                         jobItem.GrossWeightType = 'M';
                                                         jobItem.GrossWeight = secondWeightDecimal;
                                                         // strSecondDate is the reader value's ToString,
