@@ -232,7 +232,7 @@ namespace FenbeNia.Modules.Weighbridge
             return "";
         }
         /// <summary>
-        /// Marks the batch plant ticket deleted for a job that was sent. Jobs without a stored
+        /// Marks the batch plant tickets deleted for a job that was sent. Jobs without a stored
         /// batch plant id are ignored. The complete flag only changes the note and the log text.
         /// </summary>
         public static void CancelJob(string connection, long weighbridgeJobId,bool complete,string user, ZalroniaDataContext dc)
@@ -249,7 +249,8 @@ namespace FenbeNia.Modules.Weighbridge
                         {
                             string note = string.Format("WS5 job {0} by {1}", complete ? "completed" : "cancelled", user);
 
-                            SqlCommand command = new SqlCommand("update [Ticket] set Deleted=1, LastModified=getdate(), LastModifiedBy=@ModifiedBy, Notes=@Notes where ID=@Id", db);
+                            SqlCommand command = new SqlCommand("update [Ticket] set Deleted=1, LastModified=getdate(), LastModifiedBy=@ModifiedBy, Notes=@Notes where ID=@Id or (Deleted=0 and ExternalId=@ExternalId)", db);
+                            command.Parameters.Add("@ExternalId", SqlDbType.BigInt).Value = jobByIdItem.Id;
                             // The stored id is a string. It is converted to a bigint at execution,
                             // and a non-numeric value fails there and is logged below.
                             command.Parameters.Add("@Id", SqlDbType.BigInt).Value = jobByIdItem.BatchPlantExternalId ;
