@@ -287,6 +287,7 @@ namespace FenbeNia.Modules.Weighbridge
                         {
                             Console.WriteLine("Command ready");
                             CsvBuilder csvExternalTickets = null;
+                            var externalTicketNos = new System.Collections.Generic.List<long>();
 
                             // Loaded once per run and shared by the validation and the email.
                             var toEmail = SettingsHelper.LoadSetting("wwinfotechextticketsdumpemail", dc);
@@ -364,7 +365,11 @@ namespace FenbeNia.Modules.Weighbridge
                                         }
                                     }
 
-                                    if (success)
+                                    if (success && fields.ImportType == ImportType.External)
+                                    {
+                                        externalTicketNos.Add(fields.InfoTechTicketNo);
+                                    }
+                                    else if (success)
                                     {
                                         UpdatedProcessedExportStatus(fields.InfoTechTicketNo, ImportStatus.Complete, null, user, infoTechConnStr, dc);
                                     }
@@ -376,7 +381,11 @@ namespace FenbeNia.Modules.Weighbridge
                                 }
                             }
 
-                            EmailExternalJobsFile(csvExternalTickets, toEmail, User, dc);
+                            if (!string.IsNullOrEmpty(toEmail) && EmailExternalJobsFile(csvExternalTickets, toEmail, User, dc))
+                            {
+                                foreach (var ticketNo in externalTicketNos)
+                                    UpdatedProcessedExportStatus(ticketNo, ImportStatus.Complete, null, user, infoTechConnStr, dc);
+                            }
                         }
                     }
 
@@ -783,6 +792,7 @@ namespace FenbeNia.Modules.Weighbridge
                                                                      Job.SkipOrder.ContactTel, null, imgSignature, Job.SkipOrder.CustOrderNo, Job.SkipOrder.TTBC, false, fields.Notes, null, null, "", null, null, false,
                                                                      fields.InfoTechTicketNo.ToString(), null, null, null, null, null, Job.SkipOrder.Address.SicCodeId,
                                                                      User, fields.Driver, null, dir, null, dc);
+                        importOk = jobId.HasValue;
                         if (jobId.HasValue)
                         {
                             var direction = fields.Status == 2 ? Direction.In : fields.Status == 5 ? Direction.Out : Direction.In; //Expecting 2 or 5 (2 is Weighing In, 5 is weighing out), but just in case set to 'In'.
@@ -827,6 +837,7 @@ namespace FenbeNia.Modules.Weighbridge
                             };
 
                             long? itemId = WeighbridgeHelper.CreateUpdateJobItem(itemParams, User, null, dc, dcMessage);
+                            importOk = itemId.HasValue;
 
                             if (itemId.HasValue)
                             {
@@ -840,9 +851,10 @@ namespace FenbeNia.Modules.Weighbridge
                 else
                 {
                     UpdatedProcessedExportStatus(fields.InfoTechTicketNo, ImportStatus.Errored, string.Format("Skip job {0} not found", fields.WS5TicketReference), User, infoTechConnStr, dc);
+                    importOk = false;
                 }
 
-                return true;
+                return importOk;
             }
             catch (Exception exp)
             {
