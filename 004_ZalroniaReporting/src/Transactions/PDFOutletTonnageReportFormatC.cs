@@ -229,9 +229,9 @@ namespace Zalronia.Reporting.Transactions
             // Subtotal groups break on columns 0 to 2 (Outlet, ProductGroup, ActivityCode), even
             // though only Outlet is printed.
             int[] keyIndex = { 0, 1, 2 }; // Outlet, Product Group, Activity Code if also displayed
-            // Positions 5 to 12 are summed into the subtotal rows. Position 13 is not in this
-            // range.
-            int[] indexRange = { 5, 6, 7, 8, 9, 10, 11, 12 }; // This should always represent the columns to calc subtotals on, Transactions -> Net Total  
+            // Positions 5 to 13 are summed into the subtotal rows, except position 8 (the
+            // average price).
+            int[] indexRange = { 5, 6, 7, 9, 10, 11, 12, 13 }; // This should always represent the columns to calc subtotals on, Transactions -> Net Total  
 
             // Subtotal and total rows are marked by a prefix on the Outlet value, which the loop
             // below looks for.
@@ -276,17 +276,17 @@ namespace Zalronia.Reporting.Transactions
                 summaryTable.AddCell(new Phrase(Convert.ToString(dataWithSubtotals.Rows[i][4]), tableFont));// 2
                 summaryTable.AddCell(new Phrase(Convert.ToString(dataWithSubtotals.Rows[i][5]), tableFont));// 5                
                 // "{0:0}" prints a whole number with no decimals, e.g. 12.6 prints as "13".
-                summaryTable.AddCell(new Phrase(String.Format("{0:0}", dataWithSubtotals.Rows[i][6]), tableFont));  // 6
+                summaryTable.AddCell(new Phrase(String.Format("{0:0}", dataWithSubtotals.Rows[i][7]), tableFont));  // 6
 
                 if (DisplayFinanacialColumns)
                 {
                     // "{0:C}" uses the current thread culture's currency symbol and format.
-                    summaryTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotals.Rows[i][7]), tableFont));  // 7
-                    summaryTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotals.Rows[i][8]), tableFont));  // 8
-                    summaryTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotals.Rows[i][9]), tableFont)); // 9
-                    summaryTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotals.Rows[i][10]), tableFont)); // 10
-                    // Position 11 is not printed; the last cell reads position 12.
-                    summaryTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotals.Rows[i][12]), tableFont)); // 12                    
+                    summaryTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotals.Rows[i][8]), tableFont));  // 7
+                    summaryTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotals.Rows[i][9]), tableFont));  // 8
+                    summaryTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotals.Rows[i][10]), tableFont)); // 9
+                    summaryTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotals.Rows[i][11]), tableFont)); // 10
+                    // Position 12 is not printed; the last cell reads position 13.
+                    summaryTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotals.Rows[i][13]), tableFont)); // 12                    
                 }
             }
 
