@@ -205,8 +205,8 @@ namespace Zalronia.Reporting.Transactions.Royalty
                 columns.Add(new TableOutputSubtotalHelper.Column { ColumnName = "ProdRevenue", ColumnType = "System.Decimal" });
                 columns.Add(new TableOutputSubtotalHelper.Column { ColumnName = "Tax", ColumnType = "System.Decimal" });
                 columns.Add(new TableOutputSubtotalHelper.Column { ColumnName = "NetTotal", ColumnType = "System.Decimal" });
-                columns.Add(new TableOutputSubtotalHelper.Column { ColumnName = "RoyaltyUnitPrice", ColumnType = "System.Decimal" });
                 columns.Add(new TableOutputSubtotalHelper.Column { ColumnName = "RoyaltyPercent", ColumnType = "System.Decimal" });
+                columns.Add(new TableOutputSubtotalHelper.Column { ColumnName = "RoyaltyUnitPrice", ColumnType = "System.Decimal" });
                 columns.Add(new TableOutputSubtotalHelper.Column { ColumnName = "RoyaltyAmount", ColumnType = "System.Decimal" });
             }
             
@@ -253,17 +253,17 @@ namespace Zalronia.Reporting.Transactions.Royalty
                 dataTable.AddCell(new Phrase(result.Rows[i][4].ToString(), dataFont));
                 dataTable.AddCell(new Phrase(result.Rows[i][5].ToString(), dataFont));
                 // Column 6 (AvProdPrice) prints as currency but is not summed, so subtotal rows
-                // show only whatever the helper leaves there. Column 8 is Tax, printed under the
-                // "Net Total" header, while column 9 (NetTotal) is never printed.
+                // show only whatever the helper leaves there. Column 9 (NetTotal) is printed under
+                // the "Net Total" header, while column 8 (Tax) is not printed.
                 if (this.DisplayFinanacialColumns)
                 {
                     dataTable.AddCell(new Phrase(string.Format("{0:C}", result.Rows[i][6]), dataFont));
                     dataTable.AddCell(new Phrase(string.Format("{0:C}", result.Rows[i][7]), dataFont));
-                    dataTable.AddCell(new Phrase(string.Format("{0:C}", result.Rows[i][8]), dataFont));
+                    dataTable.AddCell(new Phrase(string.Format("{0:C}", result.Rows[i][9]), dataFont));
                 }
-                // Column 10 is RoyaltyUnitPrice and 11 is RoyaltyPercent. Index 9 is skipped.
-                dataTable.AddCell(new Phrase(result.Rows[i][10].ToString(), dataFont));
+                // Column 10 is RoyaltyPercent and 11 is RoyaltyUnitPrice. Index 8 is skipped.
                 dataTable.AddCell(new Phrase(result.Rows[i][11].ToString(), dataFont));
+                dataTable.AddCell(new Phrase(result.Rows[i][10].ToString(), dataFont));
                 dataTable.AddCell(new Phrase(string.Format("{0:C}",result.Rows[i][12]), dataFont));
             }
             
@@ -335,8 +335,8 @@ namespace Zalronia.Reporting.Transactions.Royalty
                 columnsDetailed.Add(new TableOutputSubtotalHelper.Column { ColumnName = "CustomerOrderNo", ColumnType = "System.String" });
                 columnsDetailed.Add(new TableOutputSubtotalHelper.Column { ColumnName = "EWCCode", ColumnType = "System.String" });
                 
-                columnsDetailed.Add(new TableOutputSubtotalHelper.Column { ColumnName = "RoyaltyUnitPrice", ColumnType = "System.Decimal" });
                 columnsDetailed.Add(new TableOutputSubtotalHelper.Column { ColumnName = "RoyaltyPercent", ColumnType = "System.Decimal" });
+                columnsDetailed.Add(new TableOutputSubtotalHelper.Column { ColumnName = "RoyaltyUnitPrice", ColumnType = "System.Decimal" });
                 columnsDetailed.Add(new TableOutputSubtotalHelper.Column { ColumnName = "RoyaltyAmount", ColumnType = "System.Decimal" });
                 columnsDetailed.Add(new TableOutputSubtotalHelper.Column { ColumnName = "TotalProductPrice", ColumnType = "System.Decimal" });
             }
@@ -392,8 +392,8 @@ namespace Zalronia.Reporting.Transactions.Royalty
                     // summed columns, so it carries a value on total rows.
                     detailedTable.AddCell(new Phrase(string.Format("{0:C}", resultDetailed.Rows[i][25]), dataFont));
                 }
-                detailedTable.AddCell(new Phrase(resultDetailed.Rows[i][22].ToString(), dataFont));
                 detailedTable.AddCell(new Phrase(resultDetailed.Rows[i][23].ToString(), dataFont));
+                detailedTable.AddCell(new Phrase(resultDetailed.Rows[i][22].ToString(), dataFont));
                 detailedTable.AddCell(new Phrase(string.Format("{0:C}", resultDetailed.Rows[i][24]), dataFont));
             }
 
