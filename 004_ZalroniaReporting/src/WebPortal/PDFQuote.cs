@@ -52,7 +52,7 @@ namespace Zalronia.Reporting.WebPortal
             // CloseStream is false only when closeWriterOpen is true. In that case closing the
             // document leaves DocumentMemoryStream readable, so GeneratePDF can rewind and return
             // it. With the default false the writer closes the stream on Close.
-            writer.CloseStream = closeWriterOpen;
+            writer.CloseStream = !closeWriterOpen;
         }
 
         /// <summary>
