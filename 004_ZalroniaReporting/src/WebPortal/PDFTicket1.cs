@@ -339,10 +339,9 @@ namespace Zalronia.Reporting.WebPortal
                         var completeWeightsTon = item.TransactionComponents.Sum(a => a.Weight);
                         var completeWeightsTonRecycle = item.TransactionComponents.Where(a => a.CanRecyle).Select(a => a.Weight).Sum();
                         // The recycled share is the recycled weight over the total weight, times
-                        // 100. For example, 300 kg recyclable out of 1200 kg gives 25. The Count
-                        // check above only proves the list has entries, not that their weights add
-                        // up to more than zero.
-                        var recyclePercentage = completeWeightsTonRecycle / completeWeightsTon * 100;
+                        // 100. For example, 300 kg recyclable out of 1200 kg gives 25. Components
+                        // whose weights add up to zero give 0.
+                        var recyclePercentage = completeWeightsTon != 0 ? completeWeightsTonRecycle / completeWeightsTon * 100 : 0;
                         // Each figure is rounded to two decimals for display only. The values in
                         // the table below are printed unrounded.
                         var textPercentage = "Total Recycled: " + Math.Round(recyclePercentage, 2).ToString() + "% - "
