@@ -221,6 +221,11 @@ namespace Zalronia.Reporting.Transactions
 		            {
 		                ColumnName = "NetTotal",
 		                ColumnType = "System.Decimal"
+		            },
+		            new TableOutputSubtotalHelper.Column
+		            {
+		                ColumnName = "OutletName",
+		                ColumnType = "System.String"
 		            }
 
             };
