@@ -74,6 +74,8 @@ namespace FenbeNia
             }
             catch (WebException webex)
             {
+                if (webex.Response == null)
+                    throw;
                 using (WebResponse response = webex.Response)
                 {
                     HttpWebResponse httpResponse = (HttpWebResponse) response;
