@@ -534,9 +534,11 @@ namespace FenbeNia.External.WebPortal
             quote.StartDate = cashSalesPart1.Quote.JobDate;
 
             // A quote number is generated only when the portal sent none and the quote has none. A
-            // QuoteNo sent by the portal is not stored on the quote.
+            // QuoteNo sent by the portal is copied onto a quote that has none stored.
             if (cashSalesPart1.Quote.QuoteNo == null && quote.QuoteNumber == null)
                 quote.QuoteNumber = SettingsHelper.GetNextQuoteNumber(dc, true);
+            else if (quote.QuoteNumber == null)
+                quote.QuoteNumber = cashSalesPart1.Quote.QuoteNo;
 
             quote.QuoteType = cashSalesPart1.Quote.QuoteType;
 
