@@ -71,8 +71,8 @@ namespace FenbeNia.External.WebPortal
                  {
                      // Field-record mode only. An item deleted locally, or one the caller asks to
                      // remove with deleteOnPortal, goes out as a deletion notice instead of its
-                     // data. In single-object mode deleteOnPortal is not consulted, and the
-                     // serialized object carries only the item's own Deleted flag.
+                     // data. In single-object mode the serialized object is marked deleted
+                     // when the item is deleted or deleteOnPortal is set.
                      if (!transactionItem.Deleted && !deleteOnPortal)
                      {
                          // Each Name is the key the portal receives, so renaming or reordering a
@@ -265,7 +265,7 @@ namespace FenbeNia.External.WebPortal
                          Notes = transactionItem.Notes,
                          LastModified = transactionItem.LastModified,
                          LastModifiedBy = transactionItem.LastModifiedBy,
-                         Deleted = transactionItem.Deleted,
+                         Deleted = deleteOnPortal ? true : transactionItem.Deleted,
                          TippNett = transactionItem.TippNett,
                          EWCCode = transactionItem.EWCCode,
                          CreateInvoice = transactionItem.CreateInvoice,
