@@ -1345,12 +1345,15 @@ namespace FenbeNia
         }
 
         /// <summary>
-        /// Soft-deletes every non-deleted address in one SubmitChanges. Portal updates are sent
-        /// afterwards, one per address that has a web-enabled account.
+        /// Soft-deletes every non-deleted address created within the given dates in one
+        /// SubmitChanges; a null date leaves that end open. Portal updates are sent afterwards, one
+        /// per address that has a web-enabled account.
         /// </summary>
         public static void DeleteBulk(DateTime? fromDate, DateTime? toDate, string user, ZalroniaDataContext dc)
         {
-            var addressList = dc.Addresses.Where(a => a.Deleted == false).ToList();
+            var addressList = dc.Addresses.Where(a => a.Deleted == false
+                && (fromDate == null || a.Created >= fromDate)
+                && (toDate == null || a.Created <= toDate)).ToList();
 
             foreach (Address a in addressList)
             {
