@@ -310,7 +310,15 @@ namespace FenbeNia.Lookups
                                             var unNo = HazWasteStreamHelper.CreateUNNumber(rnParams, user, dc);
 
                                             dc.UNNumbers.InsertOnSubmit(unNo);
-                                            dc.SubmitChanges();
+                                            try
+                                            {
+                                                dc.SubmitChanges();
+                                            }
+                                            catch
+                                            {
+                                                dc.UNNumbers.DeleteOnSubmit(unNo);
+                                                throw;
+                                            }
                                             rowsLoaded++;
                                         }
                                         else
@@ -416,7 +424,15 @@ namespace FenbeNia.Lookups
                                                     Postcode = postcode,
                                                 };
                                                 dc.AreaPostcodes.InsertOnSubmit(newAreaPostcode);
-                                                dc.SubmitChanges();
+                                                try
+                                                {
+                                                    dc.SubmitChanges();
+                                                }
+                                                catch
+                                                {
+                                                    dc.AreaPostcodes.DeleteOnSubmit(newAreaPostcode);
+                                                    throw;
+                                                }
                                                 rowsLoaded++;
                                             }
                                             else
@@ -506,7 +522,15 @@ namespace FenbeNia.Lookups
                                                 };
 
                                                 dc.ZonePostcodes.InsertOnSubmit(newZonePostcode);
-                                                dc.SubmitChanges();
+                                                try
+                                                {
+                                                    dc.SubmitChanges();
+                                                }
+                                                catch
+                                                {
+                                                    dc.ZonePostcodes.DeleteOnSubmit(newZonePostcode);
+                                                    throw;
+                                                }
                                                 rowsLoaded++;
                                             }
                                             else
@@ -1944,7 +1968,15 @@ namespace FenbeNia.Lookups
                                         {
                                             var stransferNote = HazConsignmentNoteHelper.CreateScottishConsignmentNote(noteNumber, user, dc);
                                             dc.HazConsignmentNotes.InsertOnSubmit(stransferNote);
-                                            dc.SubmitChanges();
+                                            try
+                                            {
+                                                dc.SubmitChanges();
+                                            }
+                                            catch
+                                            {
+                                                dc.HazConsignmentNotes.DeleteOnSubmit(stransferNote);
+                                                throw;
+                                            }
                                             rowsLoaded++;
                                         }
                                         else
