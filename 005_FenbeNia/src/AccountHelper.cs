@@ -1120,12 +1120,14 @@ namespace FenbeNia
         }
 
         /// <summary>
-        /// Every live account is soft-deleted in one SubmitChanges. Portal messages go out only
-        /// after that save.
+        /// Every live account created within the given dates is soft-deleted in one SubmitChanges;
+        /// a null date leaves that end open. Portal messages go out only after that save.
         /// </summary>
         public static void DeleteBulk(DateTime? fromDate, DateTime? toDate, string user, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
         {
-            var accounts = dc.Accounts.Where(a => a.Deleted == false).ToList();
+            var accounts = dc.Accounts.Where(a => a.Deleted == false
+                && (fromDate == null || a.Created >= fromDate)
+                && (toDate == null || a.Created <= toDate)).ToList();
             foreach (var account in accounts)
             {
                 account.Deleted = true;
