@@ -136,7 +136,7 @@ namespace FenbeNia
                     // amend address - legacy
                     newAddress = AddressHelper.GetAddressFromAddressNo(param.OrderAddressDetail.AddressNo, dc);
                     // if primary address has changed create a new address
-                    if ((newAddress != null && newAddress.Line1 != null ? newAddress.Line1.ToLower() : "") != param.OrderAddressDetail.Address1.ToLower())
+                    if ((newAddress != null && newAddress.Line1 != null ? newAddress.Line1.ToLower() : "") != (param.OrderAddressDetail.Address1 ?? "").ToLower())
                     {
                         //create new address
                         var AddressExists = AddressHelper.AddressExists(order.AccountId, param.OrderAddressDetail.AddressName, param.OrderAddressDetail.Address1, param.OrderAddressDetail.PostCode, dc);
@@ -322,7 +322,7 @@ namespace FenbeNia
             // A blank time means midnight. A blank date clears Date, and in that case the time is
             // ignored.
             if (param.Time == "") { param.Time = "00:00"; }
-            if (param.Date != "")
+            if (string.IsNullOrEmpty(param.Date) == false)
             {
                 order.Date = Convert.ToDateTime(param.Date + " " + param.Time);
             }
