@@ -95,7 +95,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         // copied from accRef.
                         Write(inv.Header, "ACCOUNT_REF", (string)Read(record, "ACCOUNT_REF"));
                         Write(inv.Header, "DATE", date);
-                        Write(inv.Header, "POSTED_DATE", DateTime.Today);
+                        Write(inv.Header, "POSTED_DATE", postedDate.Date);
                         Write(inv.Header, "TYPE", (byte)transType);
                         Write(inv.Header, "DETAILS", postHeaderRef);
                         Write(inv.Header, "INV_REF", invoiceNo);
