@@ -95,7 +95,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         //Save the header
                         Write(thePost.Header, "ACCOUNT_REF", (string)Read(accRecord, "ACCOUNT_REF"));
                         Write(thePost.Header, "DATE", date);
-                        Write(thePost.Header, "POSTED_DATE", DateTime.Today);
+                        Write(thePost.Header, "POSTED_DATE", postedDate.Date);
                         Write(thePost.Header, "TYPE", (byte)trasType);
 
                         Write(thePost.Header, "DETAILS", postHeaderRef);
