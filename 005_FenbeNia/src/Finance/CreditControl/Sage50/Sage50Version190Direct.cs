@@ -88,7 +88,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         //write the invoice date.
                         Write(newHeader.Header, "DATE", date);
 
-                        Write(newHeader.Header, "POSTED_DATE", DateTime.Today);
+                        Write(newHeader.Header, "POSTED_DATE", postedDate.Date);
 
                         //Setup transaction type.
                         Write(newHeader.Header, "TYPE", (byte)newTransType);
