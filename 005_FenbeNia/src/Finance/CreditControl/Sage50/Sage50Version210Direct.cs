@@ -71,9 +71,8 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     {
                         Write(harder.Header, "ACCOUNT_REF", (string)Read(recordset, "ACCOUNT_REF"));//VN 2.1.0.27 because fields are linked, this will write all linked fields
                         Write(harder.Header, "DATE", date); //Transaction date
-                        // POSTED_DATE is always set to today's date, whatever the date arguments
-                        // hold.
-                        Write(harder.Header, "POSTED_DATE", DateTime.Today); // Invoice date
+                        // POSTED_DATE takes the day of the postedDate argument.
+                        Write(harder.Header, "POSTED_DATE", postedDate.Date); // Invoice date
                         Write(harder.Header, "TYPE", (byte) transType);        // Transaction Type
                         Write(harder.Header, "DETAILS", postHeaderRef); // Reference
                         Write(harder.Header, "INV_REF", invoiceNo);    // Invoice
