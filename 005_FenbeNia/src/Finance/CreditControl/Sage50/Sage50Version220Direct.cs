@@ -72,7 +72,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         // taken from accRef.
                         Write(posInv.Header, "ACCOUNT_REF", (string)Read(LedgerRec, "ACCOUNT_REF"));
                         Write(posInv.Header, "DATE", date);
-                        Write(posInv.Header, "POSTED_DATE", DateTime.Today);
+                        Write(posInv.Header, "POSTED_DATE", postedDate.Date);
                         Write(posInv.Header, "TYPE", (byte)transType);
                         Write(posInv.Header, "DETAILS", postHeaderRef);
                         Write(posInv.Header, "INV_REF", invoiceNo);
