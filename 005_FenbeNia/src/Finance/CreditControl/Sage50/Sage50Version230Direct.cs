@@ -85,7 +85,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         // accRef argument.
                         Write(oTrans.Header, "ACCOUNT_REF", (string)Read(oHeader, "ACCOUNT_REF"));
                         Write(oTrans.Header, "DATE", date);
-                        Write(oTrans.Header, "POSTED_DATE", DateTime.Today);
+                        Write(oTrans.Header, "POSTED_DATE", postedDate.Date);
                         // The header field takes the enum's byte value, not its name.
                         Write(oTrans.Header, "TYPE", (byte)sType);
                         Write(oTrans.Header, "DETAILS", postHeaderRef);
