@@ -85,7 +85,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     {
                         Write(tp.Header, "ACCOUNT_REF", (string)Read(record, "ACCOUNT_REF"));
                         Write(tp.Header, "DATE", date);
-                        Write(tp.Header, "POSTED_DATE", DateTime.Today);
+                        Write(tp.Header, "POSTED_DATE", postedDate.Date);
 
                         Write(tp.Header, "TYPE", (byte)st);
                         Write(tp.Header, "DETAILS", postHeaderRef);
