@@ -64,7 +64,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 					{
 						Sage50Version270.Write(transactionPost.Header, "ACCOUNT_REF", (string)Sage50Version270.Read(obj, "ACCOUNT_REF"));
 						Sage50Version270.Write(transactionPost.Header, "DATE", date);
-						Sage50Version270.Write(transactionPost.Header, "POSTED_DATE", DateTime.Today);
+						Sage50Version270.Write(transactionPost.Header, "POSTED_DATE", postedDate.Date);
 						Sage50Version270.Write(transactionPost.Header, "TYPE", (byte)transType);
 						Sage50Version270.Write(transactionPost.Header, "DETAILS", postHeaderRef);
 						Sage50Version270.Write(transactionPost.Header, "INV_REF", invoiceNo);
