@@ -25,9 +25,11 @@ namespace FenbeNia.Finance.CreditControl.Sage50
             SageDataObject200.SplitData mySDOSplitdata;
 
             bool save = false;
+            bool connected = false;
             try
             {
-                if (Connect(mySDOEngine, mySDOWorkspace))
+                connected = Connect(mySDOEngine, mySDOWorkspace);
+                if (connected)
                 {
                     // Any type string not listed below leaves this default, so it posts as a sales
                     // invoice.
@@ -77,7 +79,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     {
                         Write(mySDOTranspost.Header, "ACCOUNT_REF", (string)Read(mySDOTransHeader, "ACCOUNT_REF"));
                         Write(mySDOTranspost.Header, "DATE", date);
-                        Write(mySDOTranspost.Header, "POSTED_DATE", DateTime.Today);
+                        Write(mySDOTranspost.Header, "POSTED_DATE", postedDate.Date);
                         Write(mySDOTranspost.Header, "TYPE", (byte)sdotype);
                         Write(mySDOTranspost.Header, "DETAILS", postHeaderRef);
                         Write(mySDOTranspost.Header, "INV_REF", invoiceNo);
@@ -137,7 +139,6 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     {
                         LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() cannot find account: {0}", accRef));
                     }
-                    Disconnect(mySDOWorkspace);
                 }
 
             }
@@ -146,6 +147,13 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 // The exception is logged with the engine's last error and not rethrown, so
                 // callers see only the returned flag.
                 LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() Error {0}, Account: {1} Invoice ID: {2} Error: {3} Type {4}", string.Format("{0}-{1}", mySDOEngine.LastError.Code, mySDOEngine.LastError.Text), accRef, invoiceNo, ex.Message, type));
+            }
+            finally
+            {
+                if (connected)
+                {
+                    Disconnect(mySDOWorkspace);
+                }
             }
             return save;
         }
