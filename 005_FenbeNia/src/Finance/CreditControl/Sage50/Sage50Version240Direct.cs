@@ -21,9 +21,11 @@ namespace FenbeNia.Finance.CreditControl.Sage50
             var workspace = (SageDataObject240.WorkSpace) sdoEngine.Workspaces.Add("Zalronia Demo Company");
             SageDataObject240.SplitData split;
             var updated = false;
+            var connected = false;
             try
             {
-                if (Connect(sdoEngine, workspace))
+                connected = Connect(sdoEngine, workspace);
+                if (connected)
                 {
                     // A type code outside the six below keeps this default, so it posts as a sales
                     // invoice.
@@ -72,7 +74,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         // Takes the reference from the found record, not from the accRef argument.
                         Write(post.Header, "ACCOUNT_REF", (string) Read(account, "ACCOUNT_REF"));
                         Write(post.Header, "DATE", date);
-                        Write(post.Header, "POSTED_DATE", DateTime.Today);
+                        Write(post.Header, "POSTED_DATE", postedDate.Date);
                         Write(post.Header, "TYPE", (byte) transType);
                         Write(post.Header, "DETAILS", postHeaderRef);
                         Write(post.Header, "INV_REF", invoiceNo);
@@ -137,14 +139,19 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     {
                         LogHelper.LogEventTo4Net($"Sage 50 PostInvoiceItem() cannot find account: {accRef}");
                     }
-
-                    Disconnect(workspace);
                 }
             }
             catch (Exception e)
             {
                 LogHelper.LogEventTo4Net(
                     $"Sage 50 PostInvoiceItem() Error {sdoEngine.LastError.Code}-{sdoEngine.LastError.Text}, Account: {accRef} Invoice ID: {invoiceNo} Error: {e.Message} Type {type}");
+            }
+            finally
+            {
+                if (connected)
+                {
+                    Disconnect(workspace);
+                }
             }
 
             return updated;
