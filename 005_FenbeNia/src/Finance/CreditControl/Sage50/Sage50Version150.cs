@@ -96,6 +96,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     // An exception returns the message at once, and the account record is named in
                     // both the log and the returned text.
                     LoggedDataHelper.Log(LogAction.Error, "Sage 50 AddNew() failed on acc:" + account.AccountNo + ", message:" + ex.Message, account.Id, null, account.Id.ToString(), Zalronia.Core.LogType.AccountFinance, dc);
+                    Disconnect(oWS);
                     return "Sage 50 AddNew() failed on acc:" + account.AccountNo + ", message:" + ex.Message;
 
                 }
