@@ -88,6 +88,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 catch (Exception ex)
                 {
                     LoggedDataHelper.Log(LogAction.General, "Sage 50 AddNew() failed on acc:" + acc.AccountNo + ", message:" + ex.Message, acc.Id, null, acc.Id.ToString(), LogType.Accounting, dc, true);
+                    Disconnect(oWS);
                     return "Sage 50 AddNew() failed on acc:" + acc.AccountNo + ", message:" + ex.Message;
                 }
 
