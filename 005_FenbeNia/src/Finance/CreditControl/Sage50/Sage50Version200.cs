@@ -84,6 +84,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 catch (System.Exception ex)
                 {
                     LoggedDataHelper.Log(LogAction.Error, "Sage 50 AddNew() failed on acc:" + account.AccountNo + ", message:" + ex.Message, account.Id, null, account.Id.ToString(), LogType.Account, dc, true);
+                    Disconnect(oWS);
                     return "Sage 50 AddNew() failed on acc:" + account.AccountNo + ", message:" + ex.Message;
                 }
                 Disconnect(oWS);
