@@ -103,6 +103,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         acc.Id, null, acc.Id.ToString(),
                         LogType.Account, dc, true);
 
+                    Sage50Version220.Disconnect(oWS);
                     return "Sage 50 AddNew() failed on acc:" + acc.AccountNo+", message:"+ex.Message;
 
                 }
