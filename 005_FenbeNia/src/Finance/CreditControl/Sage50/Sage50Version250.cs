@@ -97,6 +97,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     // Errors are logged against the account and their text is returned as the
                     // result in place of the status strings.
                     LoggedDataHelper.Log(LogAction.Insert, "Sage 50 AddNew() failed on acc:" + account.AccountNo + ", message:" + ex.Message, account.Id, null, account.Id.ToString(), LogType.Finance, dc, true);
+                    Disconnect(oWS);
                     return "Sage 50 AddNew() failed on acc:" + account.AccountNo + ", message:" + ex.Message;
                 }
                 Disconnect(oWS);
