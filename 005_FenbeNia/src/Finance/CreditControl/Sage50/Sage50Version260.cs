@@ -109,6 +109,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 catch(Exception ex)
                 {
                     LoggedDataHelper.Log(LogAction.Created, "Sage 50 AddNew() failed on acc:" + account.AccountNo + ", message:" + ex.Message, account.Id, null, account.Id.ToString(), LogType.Account, dc, true);
+                    Disconnect(oWS);
                     // On an exception the caller gets the error text as the result, and the
                     // failure is also logged against the account.
                     return "Sage 50 AddNew() failed on acc:" + account.AccountNo + ", message:" + ex.Message;
