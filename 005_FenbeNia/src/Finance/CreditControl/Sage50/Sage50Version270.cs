@@ -88,6 +88,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
         catch (Exception ex)
         {
           LoggedDataHelper.Log(LogAction.Create, "Sage 50 AddNew() failed on acc:" + oAcct.AccountNo + ", message:" + ex.Message, oAcct.Id, null, oAcct.Id.ToString(), LogType.Sync, dc, true);
+          Disconnect(oWS);
           return "Sage 50 AddNew() failed on acc:" + oAcct.AccountNo + ", message:" + ex.Message;
         }
  
