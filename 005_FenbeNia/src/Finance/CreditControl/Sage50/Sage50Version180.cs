@@ -94,6 +94,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     // An exception returns the message at once, and the account record is named in
                     // both the log and the returned text.
                     LoggedDataHelper.Log(LogAction.Error, "Sage 50 AddNew() failed on acc:" + account.AccountNo + ", message:" + ex.Message, account.Id, null, account.Id.ToString(), Zalronia.Core.LogType.AccountFinance, dc);
+                    Disconnect(oWS);
                     return "Sage 50 AddNew() failed on acc:" + account.AccountNo + ", message:" + ex.Message;
 
                 }
@@ -706,7 +707,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 if (Connect(oSDO, oWS))
                 {
                     // Two main classes we want a sales as default
-                    SageDataObject150.TransactionPost ledger = (SageDataObject150.TransactionPost)oWS.CreateObject("TransactionPost");
+                    SageDataObject180.TransactionPost ledger = (SageDataObject180.TransactionPost)oWS.CreateObject("TransactionPost");
                     SalesRecord oSalesrecord = (SalesRecord)oWS.CreateObject("SalesRecord");
                     SplitData oAnalysis;
                     oSalesrecord.Fields["ACCOUNT_REF"].Value = item.AccountCode;
