@@ -71,8 +71,8 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                                 {
                                     oSalesrecord.Fields["CONTACT_NAME"].Value = contact.FirstName + " " + contact.Surname;
                                     oSalesrecord.Fields["TELEPHONE"].Value = contact.OfficeTel;
-                                    oSalesrecord.Fields["TELEPHONE2"].Value = contact.MobileTel;
-                                    oSalesrecord.Fields["EMAIL"].Value = contact.Email;
+                                    oSalesrecord.Fields["TELEPHONE_2"].Value = contact.MobileTel;
+                                    oSalesrecord.Fields["E_MAIL"].Value = contact.Email;
                                     oSalesrecord.Fields["FAX"].Value = contact.Fax;
                                 }
 
@@ -103,6 +103,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         acc.Id, null, acc.Id.ToString(),
                         LogType.Account, dc, true);
 
+                    Sage50Version210.Disconnect(oWS);
                     return "Sage 50 AddNew() failed on acc:" + acc.AccountNo+", message:"+ex.Message;
 
                 }
@@ -741,7 +742,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 
                 if (Sage50Version210.Connect(oSDO, oWS))
                 {
-                    SageDataObject150.TransactionPost oPostSalesrecord = oWS.CreateObject("TransactionPost");
+                    SageDataObject210.TransactionPost oPostSalesrecord = oWS.CreateObject("TransactionPost");
                     SageDataObject210.SalesRecord oSalesrecord = oWS.CreateObject("SalesRecord");
                     oSalesrecord.Fields["ACCOUNT_REF"].Value = payment.AccountCode;
 
