@@ -114,6 +114,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     // The error is logged against the local account and returned as the result
                     // text instead of being thrown.
                     LoggedDataHelper.Log(LogAction.AccountingError, "Sage 50 AddNew() failed on acc:" + account.AccountNo + ", message:" + err.Message, account.Id, null, account.Id.ToString(), LogType.Account, dc, true);
+                    Disconnect(oWS);
                     return "Sage 50 AddNew() failed on acc:" + account.AccountNo + ", message:" + err.Message;
                 }
 
@@ -866,8 +867,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 if (Connect(oSDO, oWS))
                 {
 
-                    //For older type library SageDataObject150!
-                    SageDataObject150.TransactionPost tp = (SageDataObject150.TransactionPost)oWS.CreateObject("TransactionPost");
+                    TransactionPost tp = (TransactionPost)oWS.CreateObject("TransactionPost");
 
                     //Get Record
                     SalesRecord oSalesrecord = (SalesRecord)oWS.CreateObject("SalesRecord");
