@@ -296,7 +296,7 @@ namespace FenbeNia.Modules.DutyOfCare
                     case (int)Zalronia.Core.DutyOfCareType.Trade:
                         if (retrieveCompanyViaOutletForTrade)
                         {
-                            docQuery = docQuery.Where(d => d.TradeContract.TradeContractItems.Any(a => a.Deleted == false && a.Outlet != null && a.Outlet.CompanyId.HasValue ? a.Outlet.CompanyId == userCompanyId : true) || (enableSiteLevelDOC && d.TradeContract == null));
+                            docQuery = docQuery.Where(d => d.TradeContract.TradeContractItems.Any(a => a.Deleted == false && (a.Outlet != null && a.Outlet.CompanyId.HasValue ? a.Outlet.CompanyId == userCompanyId : true)) || (enableSiteLevelDOC && d.TradeContract == null));
                         }
                         else {
                             docQuery = docQuery.Where(d => (d.TradeContract.Account != null ? d.TradeContract.Account.CompanyId == userCompanyId : false) || (enableSiteLevelDOC && d.TradeContract == null));
