@@ -1546,6 +1546,41 @@ namespace SqlServerStandIn
             {
                 AddIdentity(table, identityColumn);
             }
+            AddToSchema(table, identityColumn);
+        }
+
+        /// <summary>
+        /// Puts a new table into the known schema, so that a script of many CREATE TABLE batches
+        /// does not read every table again after each one.
+        /// </summary>
+        private void AddToSchema(string table, string identityColumn)
+        {
+            if (schema == null)
+            {
+                return;
+            }
+            var columns = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            using (var command = new SqliteCommand("SELECT name, type FROM pragma_table_info(@table)", connection))
+            {
+                command.Parameters.Add(new SqliteParameter("@table", table));
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        columns[reader.GetString(0)] = reader.IsDBNull(1) ? "" : reader.GetString(1);
+                    }
+                }
+            }
+            schema[table] = columns;
+            if (identityColumn != null)
+            {
+                identityColumns[table] = identityColumn;
+            }
+            using (var command = new SqliteCommand("PRAGMA schema_version", connection))
+            {
+                schemaVersion = Convert.ToInt64(command.ExecuteScalar());
+            }
+            schemaChecked = true;
         }
 
         private void AddIdentity(string table, string column)
