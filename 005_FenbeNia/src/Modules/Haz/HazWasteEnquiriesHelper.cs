@@ -57,7 +57,7 @@ namespace FenbeNia.Modules.Haz
                 throw new InvalidOperationException("No account found with AccountNo " + enquiriesModel.AccountNo + ".");
             }
             int? accountId = userAccount.Id;
-            string shortName = TrimOrNull(enquiriesModel.ShortName);
+            string shortName = enquiriesModel.ShortName?.Trim();
 
             // An enquiry counts as already saved when a row with Deleted false matches on account,
             // enquiry number, UN numbers and ShortName.
@@ -80,19 +80,19 @@ namespace FenbeNia.Modules.Haz
                     UNShippingNo = enquiriesModel.UNShippingNo,
                     SamplingRequired = enquiriesModel.SamplingRequired,
                     DateLastSampled = enquiriesModel.DateLastSampled,                    
-                    HazNotes = TrimOrNull(enquiriesModel.HazNotes),
-                    Area = TrimOrNull(enquiriesModel.Area),
-                    VehicleLoadNotes = TrimOrNull(enquiriesModel.VehicleLoadNotes),
-                    Code = TrimOrNull(enquiriesModel.Code),
+                    HazNotes = enquiriesModel.HazNotes?.Trim(),
+                    Area = enquiriesModel.Area?.Trim(),
+                    VehicleLoadNotes = enquiriesModel.VehicleLoadNotes?.Trim(),
+                    Code = enquiriesModel.Code?.Trim(),
                     ShortName = shortName,
-                    Name = TrimOrNull(enquiriesModel.Name),
-                    Address1 = TrimOrNull(enquiriesModel.Address1),
-                    Address2 = TrimOrNull(enquiriesModel.Address2),
-                    Address3 = TrimOrNull(enquiriesModel.Address3),
-                    Address4 = TrimOrNull(enquiriesModel.Address4),
-                    Postcode = TrimOrNull(enquiriesModel.Postcode),
-                    TelephoneNo = TrimOrNull(enquiriesModel.TelephoneNo),
-                    FaxNo = TrimOrNull(enquiriesModel.FaxNo),
+                    Name = enquiriesModel.Name?.Trim(),
+                    Address1 = enquiriesModel.Address1?.Trim(),
+                    Address2 = enquiriesModel.Address2?.Trim(),
+                    Address3 = enquiriesModel.Address3?.Trim(),
+                    Address4 = enquiriesModel.Address4?.Trim(),
+                    Postcode = enquiriesModel.Postcode?.Trim(),
+                    TelephoneNo = enquiriesModel.TelephoneNo?.Trim(),
+                    FaxNo = enquiriesModel.FaxNo?.Trim(),
                     Voided = enquiriesModel.Voided,
                     VoidDate = enquiriesModel.VoidDate,
                     VoidReason = enquiriesModel.VoidReason,
@@ -156,11 +156,6 @@ namespace FenbeNia.Modules.Haz
             dc.SubmitChanges();
         }
             
-        private static string TrimOrNull(string value)
-        {
-            return value == null ? null : value.Trim();
-        }
-
         public void CancelEnquiry(int EnquiryId, ZalroniaDataContext dc) { }
         public void ConvertEnquiryToAJob(int EnquiryId, bool? PrintConsignment, bool? PrintLabels, ZalroniaDataContext dc)
         {
