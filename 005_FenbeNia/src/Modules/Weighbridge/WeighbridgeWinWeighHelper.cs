@@ -497,11 +497,13 @@ namespace FenbeNia.Modules.Weighbridge
                 }
 
                 // winweighrunning is the same key the version 4 import uses, so a run of either
-                // blocks the other. It is set to "1" here and reset only after the ticket import
-                // returns.
+                // blocks the other. It is set to "1" here and reset when the import ends, also
+                // when it throws.
                 if (transferNow && !SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("winweighrunning", dc), false))
                 {
                     SettingsHelper.SaveSetting("winweighrunning", "1", dc);
+                    try
+                    {
 
                     // When winweightransonly is set, master data is skipped and only tickets are
                     // imported.
@@ -519,8 +521,11 @@ namespace FenbeNia.Modules.Weighbridge
 
                     // Lastly, Get All WeighbridgeJobs Completed on Winweigh from the last FetchDate ....
                     GetWeighbridgeJobsVer3(dbConnStr, user, dc, dcImage, mc);
-
+                    }
+                    finally
+                    {
                     SettingsHelper.SaveSetting("winweighrunning", "0", dc);
+                    }
                 }
             }
         }
@@ -1326,6 +1331,8 @@ namespace FenbeNia.Modules.Weighbridge
                 {
 
                     SettingsHelper.SaveSetting("winweighrunning", "1", dc);
+                    try
+                    {
 
                     if (!SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("winweigh4transonly", dc), false))
                     {
@@ -1340,8 +1347,11 @@ namespace FenbeNia.Modules.Weighbridge
 
                     // Lastly, Get All WeighbridgeJobs Completed on Winweigh from the last FetchDate ....
                     GetWeighbridgeJobsVer4(dbConnStr, user, dc, dcImage, mc);
-
+                    }
+                    finally
+                    {
                     SettingsHelper.SaveSetting("winweighrunning", "0", dc);
+                    }
 
                 }
             }
@@ -2084,8 +2094,8 @@ namespace FenbeNia.Modules.Weighbridge
                                 dc.SubmitChanges();
                                 // Before we exit out , we should resolve the weighbridge Job 
                                 // with the MaterialJob
-                                if (matJob.WeighbridgeJob != null)
-                                    DeletePreExistingWeighbridgeJob(winWeighData, matJob.WeighbridgeJob, version, user, dbConnStr, dc);
+                                if (matJob.WeighbridgeJob != null && DeletePreExistingWeighbridgeJob(winWeighData, matJob.WeighbridgeJob, version, user, dbConnStr, dc))
+                                    return true;
                             }
 
 
@@ -2579,7 +2589,7 @@ namespace FenbeNia.Modules.Weighbridge
                             PPUPriceLevel = null,
                             ProductPrice = Convert.ToString(unitPrice),
                             HaulSellUnit = Convert.ToString(haulSellUnit),
-                            HaulSell = Convert.ToString(haulSellCode),
+                            HaulSell = Convert.ToString(haulSellUnit * winWeighData.Quantity),
                             HaulBuy = Convert.ToString(""),
                             HaulBuyUnit = Convert.ToString(""),
                             PPUModified = null,
@@ -2603,7 +2613,7 @@ namespace FenbeNia.Modules.Weighbridge
 
                         long wbItemId = WeighbridgeHelper.CreateUpdateJobItem(jobItemParams, user, sendCommandData, dc, mc);
 
-                        if (weighbridgeJob == null)
+                        if (weighbridgeJob == null || weighbridgeJob.Id != WeigbridgeId)
                             weighbridgeJob = dc.WeighbridgeJobs.Where(x => x.Id == WeigbridgeId).FirstOrDefault();
                         WeighbridgeJobItem jobItem = dc.WeighbridgeJobItems.Where(x => x.Id == wbItemId).FirstOrDefault();
                         weighbridgeJob.WeighbridgeJobItems.Add(jobItem);
