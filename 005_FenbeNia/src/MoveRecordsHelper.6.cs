@@ -100,7 +100,7 @@ namespace FenbeNia
         #region suspensions
         /// <summary>
         /// Moves suspensions to toAddress and/or toAccount. The portal is updated only when both
-        /// webPortalEnabled is set and the destination account is web-enabled.
+        /// webPortalEnabled is set and the current or destination account is web-enabled.
         /// </summary>
         public static void MoveSuspensions(Address toAddress, Account toAccount, List<long> suspensions, bool webPortalEnabled, string user, ZalroniaDataContext dc)
         {
@@ -109,9 +109,10 @@ namespace FenbeNia
                 Suspension suspension = dc.Suspensions.FirstOrDefault(s => s.Id == id);
                 if (suspension is not null)
                 {
-                    // A null toAccount leaves this false, so only suspensions moved into a
-                    // web-enabled account reach the portal.
-                    bool sendWebPortalUpdate = toAccount is not null ? toAccount.WebEnabled : false;
+                    // This is seeded from the suspension's current account. Moving out of a
+                    // web-enabled account therefore triggers a portal update, as does moving into
+                    // one.
+                    bool sendWebPortalUpdate = suspension.Account is not null ? suspension.Account.WebEnabled : false;
 
                     // Unlike the other moves, there is no same-target check here. The log entry
                     // and edit stamp are written even when the suspension already sits at
