@@ -247,10 +247,10 @@ namespace FenbeNia
             var data = GetData(fromDate, toDate, AccountId, AddressId, OutletIds, ProductIds, InternalAccount, includeLoads, unitCode, internalHaulier, useWeighbridgeOnlyData,
                 excludeAccountIds, searchTipOutlet, null, null, null, dc);
 
-            // Each transaction is paired with every non-deleted royalty record for the same outlet
-            // and product, and DefaultIfEmpty keeps an unmatched transaction as a single row. A
-            // transaction with two matching records therefore enters its group twice, doubling its
-            // share of Transactions, Qty, Tonnes and the totals. Percent and UnitPrice are read
+            // Each transaction is matched with the non-deleted royalty records for the same outlet
+            // and product and enters its group once, whether it has no matching record or
+            // several, so Transactions, Qty, Tonnes and the totals count it once. Percent and
+            // UnitPrice are read
             // from the first matching record; the Any checks only decide whether that first record
             // is read at all. Both fall back to 0 when nothing matches. Because both rates are
             // part of the key, the same outlet and product splits into separate lines per rate
@@ -259,7 +259,7 @@ namespace FenbeNia
             return data.GroupJoin(dc.RoyaltyPercentages.Where(t => t.Deleted == false),
                                                           a => new { outletId = a.OutletId, productId = a.ProductId },
                                                           r => new { outletId = r.OutletId, productId = r.ProductId },
-                                                          (a, recycledPercentages) => new { a, recycledPercentages }).SelectMany(a => a.recycledPercentages.DefaultIfEmpty(), (a, j2) => new { a, j2 }).GroupBy(a => new
+                                                          (a, recycledPercentages) => new { a, recycledPercentages }).Select(a => new { a, j2 = a.recycledPercentages.FirstOrDefault() }).GroupBy(a => new
                                                           {
                                                               UnitCode = a.a.a.UnitOfSaleCode,
                                                               UnitIsLoad = a.a.a.UnitIsLoad,
@@ -281,9 +281,8 @@ namespace FenbeNia
 
                                                              retRow.Product = tonnesIsNetWeightForLoads && g.Key.UnitCode != "LOAD" && !g.Key.UnitIsLoad ? g.Key.Product + " - LOAD" : g.Key.Product;
 
-                                                             // This counts joined rows, so a transaction matched
-                                                             // by more than one royalty record is counted once
-                                                             // per match.
+                                                             // This counts transactions, each once however many
+                                                             // royalty records match it.
                                                              retRow.Transactions = g.Count();
                                                              retRow.Qty = g.Sum(t => t.Quantity);
                                                              // This is the same tonnes rule as in GetSummaryData;
@@ -377,8 +376,7 @@ namespace FenbeNia
         }
 
         /// <summary>
-        /// This fetches the transactions itself and returns one royalty detail row per transaction
-        /// and matching royalty record.
+        /// This fetches the transactions itself and returns one royalty detail row per transaction.
         /// </summary>
         public static List<DataDRowRoyaltyRow> GetDetailedDataRoyalties(DateTime fromDate, DateTime toDate, int? AccountId,
                                                                         int? AddressId, List<int> OutletIds, List<int> ProductIds,
@@ -390,15 +388,14 @@ namespace FenbeNia
                                 useWeighbridgeOnlyData, excludeAccountIds, searchTipOutlet, null, null, null , dc);
 
             // This uses the same outlet and product join as the royalty summary. It gives one
-            // detail row per matching non-deleted royalty record, or one row with zero rates when
-            // there is none. Rates come from the first match for the transaction, not from the
-            // record paired on that row, so duplicated rows carry identical rates. Unlike the
-            // plain detail list, the ordering is by outlet, product, account name and time, with
-            // no product group or activity level.
+            // detail row per transaction, however many non-deleted royalty records match it, with
+            // zero rates when there is none. Rates come from the first match for the transaction.
+            // Unlike the plain detail list, the ordering is by outlet, product, account name and
+            // time, with no product group or activity level.
             return data.GroupJoin(dc.RoyaltyPercentages.Where(t => t.Deleted == false),
                                                           a => new { outletId = a.OutletId, productId = a.ProductId },
                                                           r => new { outletId = r.OutletId, productId = r.ProductId },
-                                                          (a, recycledPercentages) => new { a, recycledPercentages }).SelectMany(a => a.recycledPercentages.DefaultIfEmpty(), (a, j2) => new { a, j2 }).OrderBy(a => a.a.a.OutletCode)
+                                                          (a, recycledPercentages) => new { a, recycledPercentages }).Select(a => new { a, j2 = a.recycledPercentages.FirstOrDefault() }).OrderBy(a => a.a.a.OutletCode)
                                             .ThenBy(a => a.a.a.ProductCode)
                                             .ThenBy(a => a.a.a.AccountName)
                                             .ThenBy(a => a.a.a.EventTimestamp)
@@ -635,6 +632,7 @@ namespace FenbeNia
                     "Product Code",
                     "Product",
                     "Transactions",
+                    "Qty",
                     "Tonnes",
                 };
 
@@ -1029,7 +1027,7 @@ namespace FenbeNia
                             }
                             break;
                         // In the default layout the summary rows carry OutletName and Qty, which
-                        // format e and the TSV default leave out.
+                        // formats e and g leave out.
                         default:
                             if (!excludesummary)
                             {
@@ -1085,6 +1083,7 @@ namespace FenbeNia
                                                                                     builder.AppendRecord(new object[]
                                                                                     {
                                                                                         row.Outlet,
+                                                                                        row.OutletName,
                                                                                         row.ProductGroup,
                                                                                         row.ActivityCode,
                                                                                         row.ProductCode,
@@ -1106,6 +1105,7 @@ namespace FenbeNia
                                                                                     builder.AppendRecord(new object[]
                                                                                     {
                                                                                         row.Outlet,
+                                                                                        row.OutletName,
                                                                                         row.ProductGroup,
                                                                                         row.ActivityCode,
                                                                                         row.ProductCode,
@@ -1127,6 +1127,7 @@ namespace FenbeNia
                                                                                     builder.AppendRecord(new object[]
                                                                                     {
                                                                                         row.Outlet,
+                                                                                        row.OutletName,
                                                                                         row.ProductGroup,
                                                                                         row.ActivityCode,
                                                                                         row.ProductCode,
@@ -1343,22 +1344,26 @@ namespace FenbeNia
                                         builder2.AppendRecord(new object[]
                                         {
                                         row.Outlet,
+                                        row.OutletName,
                                         row.ProductGroup,
                                         row.ActivityCode,
                                         row.ProductCode,
                                         row.Product,
                                         row.Transactions,
+                                        row.Qty,
                                         row.Tonnes
                                         });
                                     else
                                         builder2.AppendRecord(new object[]
                                         {
                                         row.Outlet,
+                                        row.OutletName,
                                         row.ProductGroup,
                                         row.ActivityCode,
                                         row.ProductCode,
                                         row.Product,
                                         row.Transactions,
+                                        row.Qty,
                                         row.Tonnes,
                                         row.AvProdPrice,
                                         row.ProdRevenue,
@@ -1372,13 +1377,37 @@ namespace FenbeNia
                             builder2.AppendRecord(dataDetailedHeaders);
                             foreach (DataDRow row in dataDetailed)
                             {
-                                // There is no client switch for rows without financial values, so
-                                // every client gets the general layout here.
-                                if (ExcludeFinancialValues)
+                                // Rows without financial values follow the detail headers:
+                                // GALBERO adds AccountName, every other client gets the general
+                                // layout.
+                                if (ExcludeFinancialValues && client == ClientCode.GALBERO)
                                 {
                                     builder2.AppendRecord(new object[]
                                                                 {
                                                                     row.Outlet,
+                                                                    row.OutletName,
+                                                                    row.ProductGroup,
+                                                                    row.ActivityCode,
+                                                                    row.ProductCode,
+                                                                    row.Product,
+                                                                    row.Date,
+                                                                    row.TicketNo,
+                                                                    row.AccountCode,
+                                                                    row.AccountName,
+                                                                    row.Address,
+                                                                    row.Unit,
+                                                                    row.Area,
+                                                                    row.PEN,
+                                                                    row.Qty,
+                                                                    row.Netweight
+                                                                });
+                                }
+                                else if (ExcludeFinancialValues)
+                                {
+                                    builder2.AppendRecord(new object[]
+                                                                {
+                                                                    row.Outlet,
+                                                                    row.OutletName,
                                                                     row.ProductGroup,
                                                                     row.ActivityCode,
                                                                     row.ProductCode,
@@ -1405,6 +1434,7 @@ namespace FenbeNia
                                                 builder2.AppendRecord(new object[]
                                                 {
                                                     row.Outlet,
+                                                    row.OutletName,
                                                     row.ProductGroup,
                                                     row.ActivityCode,
                                                     row.ProductCode,
@@ -1440,6 +1470,7 @@ namespace FenbeNia
                                                 builder2.AppendRecord(new object[]
                                                 {
                                                     row.Outlet,
+                                                    row.OutletName,
                                                     row.ProductGroup,
                                                     row.ActivityCode,
                                                     row.ProductCode,
