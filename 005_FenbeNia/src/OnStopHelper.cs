@@ -92,6 +92,10 @@ namespace FenbeNia
                 }
                 return false;
             }
+            if (accountId.HasValue)
+            {
+                return IsAccountOnStopDirect(accountId.Value, dc);
+            }
             return false;
         }
     }
