@@ -1685,10 +1685,10 @@ namespace FenbeNia
                 #region Multi Tenant
                 if (searchParams != null && searchParams.UserCompanyId.HasValue)
                 {
-                    // The same flag and rules as the skip branch apply.
-                    // RetrieveCompanyViaOutletForSkip picks outlet company or account company, and
+                    // The same rules as the skip branch apply.
+                    // RetrieveCompanyViaOutletForMaterial picks outlet company or account company, and
                     // the outlet rule keeps jobs whose outlet has no company.
-                    if (searchParams.RetrieveCompanyViaOutletForSkip)
+                    if (searchParams.RetrieveCompanyViaOutletForMaterial)
                         materials = materials.Where(a => a.Outlet != null && a.Outlet.CompanyId.HasValue ? a.Outlet.CompanyId == searchParams.UserCompanyId : true);
                     else
                         materials = materials.Where(a => a.MaterialOrder.Account != null && a.MaterialOrder.Account.CompanyId == searchParams.UserCompanyId);
@@ -1772,9 +1772,9 @@ namespace FenbeNia
                     #region Multi Tenant
                     if (searchParams != null && searchParams.UserCompanyId.HasValue)
                     {
-                        // The same flag and rules as the skip branch pick outlet company or
-                        // account company for RMC jobs.
-                        if (searchParams.RetrieveCompanyViaOutletForSkip)
+                        // RetrieveCompanyViaOutletForRMC picks outlet company or account company
+                        // for RMC jobs, with the same rules as the skip branch.
+                        if (searchParams.RetrieveCompanyViaOutletForRMC)
                             rmc = rmc.Where(a => a.Outlet != null && a.Outlet.CompanyId.HasValue ? a.Outlet.CompanyId == searchParams.UserCompanyId : true);
                         else
                             rmc = rmc.Where(a => a.RMCOrder.Account != null && a.RMCOrder.Account.CompanyId == searchParams.UserCompanyId);
