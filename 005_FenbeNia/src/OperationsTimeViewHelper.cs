@@ -322,6 +322,7 @@ namespace FenbeNia
                                         // for a vehicle-only move.
                                         if (skipJob.Time != timeConverted.Value.ToShortTimeString())
                                         {
+                                            string oldSkipTime = skipJob.Time;
                                             skipJob.Time = timeConverted.Value.ToShortTimeString();
                                             // This rebuilds Date from its own date part plus the
                                             // new time, so the day is kept. Date must have a
@@ -347,7 +348,7 @@ namespace FenbeNia
                                                 }
                                                 else
                                                 {
-                                                    LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", skipJob.Time, timeConverted), skipJob.SkipOrder.AccountId, skipJob.SkipOrder.AddressId, skipJob.Id.ToString(), LogType.SKIP, dc, true);
+                                                    LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", oldSkipTime, timeConverted), skipJob.SkipOrder.AccountId, skipJob.SkipOrder.AddressId, skipJob.Id.ToString(), LogType.SKIP, dc, true);
                                                 }
                                             }
                                             // TimeType 2 marks the job as having an exact time set
@@ -404,6 +405,7 @@ namespace FenbeNia
                                     {
                                         if (materialJob.Time != timeConverted.Value.ToShortTimeString())
                                         {
+                                            string oldMaterialTime = materialJob.Time;
                                             materialJob.Time = timeConverted.Value.ToShortTimeString();
                                             materialJob.Date = Convert.ToDateTime(string.Format("{0} {1}", materialJob.Date.Value.ToShortDateString(), materialJob.Time));
 
@@ -416,7 +418,7 @@ namespace FenbeNia
                                             }
                                             else
                                             {
-                                                LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", materialJob.Time, timeConverted), materialJob.MaterialOrder.AccountId, materialJob.MaterialOrder.AddressId, materialJob.Id.ToString(), LogType.MATERIAL, dc, true);
+                                                LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", oldMaterialTime, timeConverted), materialJob.MaterialOrder.AccountId, materialJob.MaterialOrder.AddressId, materialJob.Id.ToString(), LogType.MATERIAL, dc, true);
                                             }
 
                                             materialJob.TimeType = 2;
@@ -482,6 +484,7 @@ namespace FenbeNia
                                     {
                                         if (rmcJob.Time != timeConverted.Value.ToShortTimeString())
                                         {
+                                            string oldRmcTime = rmcJob.Time;
                                             rmcJob.Time = timeConverted.Value.ToShortTimeString();
                                             rmcJob.Date = Convert.ToDateTime(string.Format("{0} {1}", rmcJob.Date.Value.ToShortDateString(), rmcJob.Time));
 
@@ -491,7 +494,7 @@ namespace FenbeNia
                                             }
                                             else
                                             {
-                                                LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", rmcJob.Time, timeConverted), rmcJob.RMCOrder.AccountId, rmcJob.RMCOrder.AddressId, rmcJob.Id.ToString(), LogType.RMC, dc, true);
+                                                LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", oldRmcTime, timeConverted), rmcJob.RMCOrder.AccountId, rmcJob.RMCOrder.AddressId, rmcJob.Id.ToString(), LogType.RMC, dc, true);
                                             }
 
                                             rmcJob.TimeType = 2;
