@@ -375,7 +375,7 @@ namespace FenbeNia
                         var str = "<div id='orderPopDetails' class='orderPopDetailsHeader'><span class='popProduct'>Product</span><span class='popUnitPrice'>Unit Price</span><span class='popQty'>Qty</span><span class='popUnit'>Unit</span><span class='popOutlet'>Outlet</span></div>";
                         foreach (var i in items.OrderBy(a => a.Product.Description).ThenBy(a => a.Outlet != null ? a.Outlet.Code : "").ThenBy(a => a.UnitOfSale != null ? a.UnitOfSale.Code : ""))
                         {
-                            str += "<div id='orderPopDetails'><span class='popProduct'>" + i.Product.Description + "</span>" +
+                            str += "<div id='orderPopDetails'><span class='popProduct'>" + System.Net.WebUtility.HtmlEncode(i.Product.Description) + "</span>" +
                             "<span class='popUnitPrice'>" + String.Format("{0:C}", i.UnitPrice) + "</span>" +
                             "<span class='popQty'>" + i.QtyReqd.ToString() + "</span>" +
                             "<span class='popUnit'>" + (i.UnitOfSale != null ? i.UnitOfSale.Code : "&nbsp;") + "</span>" +
@@ -387,7 +387,7 @@ namespace FenbeNia
                         }
                         else
                         {
-                            return @"<i class='fa fa-info-circle prodqtip' aria-hidden='true' title=""" + str + @"""></i>";
+                            return @"<i class='fa fa-info-circle prodqtip' aria-hidden='true' title=""" + System.Net.WebUtility.HtmlEncode(str) + @"""></i>";
                         }
                     }
                 else
@@ -420,7 +420,7 @@ namespace FenbeNia
                             "</div>";
                         foreach (var i in items.OrderBy(a => a.Product.Description).ThenBy(a => a.Outlet != null ? a.Outlet.Code : "").ThenBy(a => a.UnitOfSale != null ? a.UnitOfSale.Code : ""))
                         {
-                            str += "<div id='orderPopDetails'><span class='popProduct'>" + (i.Product != null ? i.Product.Description : "&nbsp;") + " </span>" +
+                            str += "<div id='orderPopDetails'><span class='popProduct'>" + (i.Product != null ? System.Net.WebUtility.HtmlEncode(i.Product.Description) : "&nbsp;") + " </span>" +
                             "<span class='popUnitPrice'>" + String.Format("{0:C}", i.PricePerUnit) + "</span>" +
                             "<span class='popQty'>" + i.QtyOfBins.ToString() + "</span>" +
                             "<span class='popUnit'>" + (i.UnitOfSale != null ? i.UnitOfSale.Code : "&nbsp;") + "</span>" +
@@ -433,7 +433,7 @@ namespace FenbeNia
                         }
                         else
                         {
-                            return @"<i class='fa fa-info-circle prodqtip' aria-hidden='true' title=""" + str + @"""></i>";
+                            return @"<i class='fa fa-info-circle prodqtip' aria-hidden='true' title=""" + System.Net.WebUtility.HtmlEncode(str) + @"""></i>";
                         }
                     }
                 else
