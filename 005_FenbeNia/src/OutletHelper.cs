@@ -717,7 +717,7 @@ namespace FenbeNia
         {
             if (!string.IsNullOrEmpty(outletCode) && !string.IsNullOrEmpty(ewcCode))
             {
-                var wasteActivitieCount = dc.Outlets.Where(a => a.Code == outletCode && a.Deleted == false).Select(a => a.WasteActivities.Count(p => p.Deleted == false)).Sum();
+                var wasteActivitieCount = dc.Outlets.Where(a => a.Code == outletCode && a.Deleted == false).Select(a => (int?)a.WasteActivities.Count(p => p.Deleted == false)).Sum() ?? 0;
                 
                 if (wasteActivitieCount == 0)
                 {
