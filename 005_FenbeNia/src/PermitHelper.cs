@@ -361,7 +361,7 @@ namespace FenbeNia
                         long? transId = null;
                         if(p.BilledTransactionItemId.HasValue)
                         {
-                            transId = p.BilledTransactionItemId; // This permit is associated with a job 
+                            transId = dc.TransactionItems.Where(a => a.Id == p.BilledTransactionItemId).Select(a => (long?)a.TransactionId).FirstOrDefault(); // This permit is associated with a job 
                         }
                         else
                         {
