@@ -11,10 +11,9 @@ namespace FenbeNia
     public class PriceLookup
     {
         /// <summary>
-        /// This field is static, so every instance saves through the context passed to the most
-        /// recent constructor.
+        /// Each instance saves through the context passed to its own constructor.
         /// </summary>
-        static Zalronia.DataBase.ZalroniaDataContext _dc;
+        Zalronia.DataBase.ZalroniaDataContext _dc;
 
         /// <summary>
         /// The fields start at these defaults. Nothing in this class reads stored settings back, so
