@@ -263,7 +263,8 @@ namespace FenbeNia.Prices
                 RecordedQuantity = quantity,
                 TaxRate = TaxCodeHelper.GetTaxRateFromId(orderItem.TaxCodeId, dc) ?? 0,
                 VATRate = vat ?? 0,
-                ProductPriceIncludesTax = PriceHelper.GetInclusiveOfTax(orderItem.PriceId, orderItem.ProductId, dc)
+                ProductPriceIncludesTax = PriceHelper.GetInclusiveOfTax(orderItem.PriceId, orderItem.ProductId, dc),
+                Settings = null
             };
 
             if (param.Settings == null)
