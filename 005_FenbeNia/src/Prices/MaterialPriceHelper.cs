@@ -507,7 +507,7 @@ namespace FenbeNia.Prices
                         }
 
                         decimal prcMinCheck = prePayDetected ? qty ?? 0 : item.Quantity;
-                        if (result.MinPrice.HasValue && prcMinCheck > 0)
+                        if (result != null && result.MinPrice.HasValue && prcMinCheck > 0)
                         {
                             decimal? totalPrice = item.ProductPrice * (prcMinCheck);
                             if (totalPrice < result.MinPrice)
@@ -519,7 +519,7 @@ namespace FenbeNia.Prices
                             }
                         }
                         decimal prcMaxCheck = prePayDetected ? qty ?? 0 : item.Quantity;
-                        if (result.MaxPrice.HasValue && prcMaxCheck > 0)
+                        if (result != null && result.MaxPrice.HasValue && prcMaxCheck > 0)
                         {
                             decimal? totalPrice = (item.ProductPrice) * (prcMaxCheck);
                             if (totalPrice > result.MaxPrice)
@@ -538,7 +538,7 @@ namespace FenbeNia.Prices
 
                             if (outputItem.HaulageSellUnitCode != 'L')
                             {
-                                outputItem.HaulageSellUnitPrice = CheckFlatRate(outputItem.HaulageSellUnitPrice, (decimal)matproductQty, result.FlatRate) ?? 0;
+                                outputItem.HaulageSellUnitPrice = CheckFlatRate(outputItem.HaulageSellUnitPrice, (decimal)matproductQty, result != null && result.FlatRate) ?? 0;
                             }
 
                             item.UnitPrice = PriceHelper.GetMaterialUnitPrice(item.ProductPriceBuyOrSell, item.ProductPrice ?? 0, orderItem.HaulierUnitSell ?? 0, outputItem.HaulageSellUnitCode.ToDefaultedString(), purchasingApplicable);
@@ -550,7 +550,7 @@ namespace FenbeNia.Prices
 
                             if (outputItem.HaulageSellUnitCode != 'L')
                             {
-                                outputItem.HaulageSellUnitPrice = CheckFlatRate(outputItem.HaulageSellUnitPrice, (decimal)matproductQty, result.FlatRate) ?? 0;
+                                outputItem.HaulageSellUnitPrice = CheckFlatRate(outputItem.HaulageSellUnitPrice, (decimal)matproductQty, result != null && result.FlatRate) ?? 0;
                             }
 
                             item.UnitPrice = PriceHelper.GetMaterialUnitPrice(item.ProductPriceBuyOrSell, item.ProductPrice ?? 0, jobItem.HaulierSellUnitPrice ?? 0, outputItem.HaulageSellUnitCode.ToDefaultedString(), purchasingApplicable);
@@ -1129,14 +1129,14 @@ namespace FenbeNia.Prices
                     _result = CaclCostBase(productId, unitId, outletId, supplierId, zoneId, accCode, addCode, false, false, tempAccountChoosen, jobDate, applyBandPricing, jobQuantity, bandLogIds, dc);
                 }
             }
-            if (deliverySitesEnabled && outletId.HasValue)
+            if (deliverySitesEnabled && outletId.HasValue && _result != null)
             {
                 _result.RadialZoneId = zoneId;
             }
 
             decimal conversion;
             //if product is fabricated
-            if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("material_applypriceconversionforfabricated", dc)) && ProductHelper.IsProductFabricated(productId, dc))
+            if (_result != null && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("material_applypriceconversionforfabricated", dc)) && ProductHelper.IsProductFabricated(productId, dc))
             {
                 //Return price should be original price if it's a credit. Should return calculated price if it's a sales invoice/credit
                 conversion = ProductHelper.GetProductConversionFromId(productId, dc);
@@ -1362,7 +1362,7 @@ namespace FenbeNia.Prices
                             CalcHaulageCosts(crossHireResult, addressId, product.Id, unitCode, outletId, zoneId, haulierId, cHHaulageSell, haulageSellUnit, cHHaulageBuy, haulageBuyUnit, crossHirePrice.Value, defaultLoadSize, productQty, null, null, null, vehicleType, forceHaulage, dc);
                             if (setPpuFromPriceLookup)
                             {
-                                crossHirePrice = MaterialOrderHelper.PPUEdited(crossHirePrice.GetValueOrDefault(), !string.IsNullOrEmpty(haulageSell.Text) ? Convert.ToDecimal(haulageSell.Text) : 0, haulageSellUnit);
+                                crossHirePrice = MaterialOrderHelper.PPUEdited(crossHirePrice.GetValueOrDefault(), !string.IsNullOrEmpty(cHHaulageSell.Text) ? Convert.ToDecimal(cHHaulageSell.Text) : 0, haulageSellUnit);
                                 costDetail.CHProductPrice = crossHirePrice;
                             }
                         }
@@ -1502,6 +1502,13 @@ namespace FenbeNia.Prices
             decimal conversion = ProductHelper.GetProductConversionFromId(orderItem.ProductId.Value, dc);
             decimal totalQuantity = totalPackNeeded * conversion;
 
+            int? haulageLoadSize = orderItem.MaterialOrder.LoadSize ?? orderItem.MaterialOrder.Address?.LoadSize;
+            if (haulageLoadSize == null)
+            {
+                string loadSizeSetting = SettingsHelper.LoadSetting("defaultorderloadsize", dc);
+                haulageLoadSize = Convert.ToInt32(string.IsNullOrEmpty(loadSizeSetting) ? "20" : loadSizeSetting);
+            }
+
             HaulageHelper.HaulagePriceResult haulageResult = HaulageHelper.CalculateHaulageSellPrice(
                 new PriceHelper.PriceResult(),
                 orderItem.MaterialOrder.AddressId,
@@ -1509,7 +1516,7 @@ namespace FenbeNia.Prices
                 orderItem.OutletId,
                 orderItem.MaterialOrder.ZoneId,
                 orderItem.MaterialOrder.SupplierId,
-                orderItem.MaterialOrder.LoadSize.Value,
+                haulageLoadSize.Value,
                 totalQuantity,
                 orderItem.ProductPrice.Value,
                 orderItem.HaulierCostCode,
