@@ -77,6 +77,9 @@ namespace FenbeNia.Prices
                 newEntry.NewPriceValue7 = entry.NewPriceValue7;
                 newEntry.NewPriceValue8 = entry.NewPriceValue8;
                 newEntry.PBWAboveKGChange = entry.PBWAboveKGChange;
+                newEntry.NewPriceValue9 = entry.NewPriceValue9;
+                newEntry.NewPriceValue10 = entry.NewPriceValue10;
+                newEntry.IncludePriceBands = entry.IncludePriceBands;
                 dc.PriceUpdate2s.InsertOnSubmit(newEntry);
 
                 // The identity Id is only filled in after SubmitChanges, so the log below must
@@ -227,7 +230,7 @@ namespace FenbeNia.Prices
                     decimal? vatAmount = vem;
                     decimal? vatTotal = vem;
 
-                    if (newPrice.Value > 0)
+                    if (newPrice.GetValueOrDefault() > 0)
                     {
                         var vatCode = VATCodeHelper.VatCodeExemptChecker(skipJob.SkipOrder.Address, skipJob.Product);
 
@@ -291,7 +294,7 @@ namespace FenbeNia.Prices
 
                     // For example, a price of 150 and charges of 20 and 30 at 20% give Nett 200,
                     // Vatt 30 + 4 + 6 = 40 and Total 240.
-                    skipJob.PaymentNett = threeVatTotal + newPrice.Value;
+                    skipJob.PaymentNett = threeVatTotal + newPrice.GetValueOrDefault();
                     skipJob.PaymentVatt = vatTotal;
 
                     skipJob.PaymentTotal = skipJob.PaymentNett + skipJob.PaymentVatt;
@@ -432,6 +435,8 @@ namespace FenbeNia.Prices
         /// </summary>
         public static void RollbackPriceBandPriceChange(PriceBanding pb, long priceUpdate2Id, string runStamp, string description, string user, ZalroniaDataContext dc)
         {
+            if (pb == null) return;
+
             var log = dc.PriceUpdate2RunItems.Where(a => a.Deleted == false && a.PriceUpdate2Id == priceUpdate2Id && a.RunStamp == runStamp
                 && a.OrderId == pb.Id.ToString() && a.IsPriceBandItem == true).FirstOrDefault();
 
@@ -444,12 +449,12 @@ namespace FenbeNia.Prices
             // OldPrice9 holds the cash price and OldPrice10 the account price, matching
             // NewPriceValue9/10 in IncreasePriceBand. A null value means that side was not
             // changed, and it is left as it is.
-            if (log.OldPrice9.HasValue)
+            if (log != null && log.OldPrice9.HasValue)
             {
                 rollbackCashPrice = log.OldPrice9.Value;
             }
 
-            if (log.OldPrice10.HasValue)
+            if (log != null && log.OldPrice10.HasValue)
             {
                 rollbackAccountPrice = log.OldPrice10.Value;
             }
