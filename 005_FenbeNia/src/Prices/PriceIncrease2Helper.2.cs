@@ -235,12 +235,15 @@ namespace FenbeNia.Prices
                             decimal? oldTotal = soc.Total;
 
                             bool dataChanged = false;
-                            // The charge changes only when a PPU was recorded and it differs from
-                            // the current one. Total is then set to OldTotal even if that is null.
-                            if (newPpu != null && newPpu != oldPpu)
+                            // The charge changes only when a PPU or quantity was recorded and it
+                            // differs from the current one. Total is then set to OldTotal even if that is null.
+                            if ((newPpu != null && newPpu != oldPpu) || (newQty != null && newQty != oldQty))
                             {
                                 // update skip order charges
-                                soc.PPU = newPpu;
+                                if (newPpu != null)
+                                    soc.PPU = newPpu;
+                                if (newQty != null)
+                                    soc.Qty = newQty.Value;
                                 soc.Total = item.OldTotal;
 
                                 LoggedDataHelper.LogValue(Zalronia.Core.LogTableType.SkipOrder, soc.Id.ToString(), "PPU Price Rollback", oldPpu.ToString(), newPpu.ToString(), dc);
