@@ -79,7 +79,7 @@ namespace FenbeNia.Prices
                         {
                             csv.AppendRecord(item.Id, item.OrderNo, item.Created, item.CashSale, item.AccountNo, item.AccountName, item.DeliveryAddressName,
                                 item.DeliveryAddressLine1, item.DeliveryAddressLine2, item.DeliveryAddressLine3, item.DeliveryAddressLine4, item.DeliveryAddressPostcode,
-                                item.Product, item.WasteType, item.Zone, item.Outlet, item.CustOrderNo, item.TonnageChargeValue, item.TonnageOverTNS, item.TonnageMin, item.TonnageMax);
+                                item.Product, item.WasteType, item.Zone, item.Outlet, item.CustOrderNo, item.TonnageChargeValue, item.TonnageOverTNS, item.TonnageMin, item.WaitandLoadPrice, item.TonnageMax);
                         }
                     }
                     else
