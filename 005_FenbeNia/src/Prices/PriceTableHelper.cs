@@ -403,8 +403,7 @@ namespace FenbeNia.Prices
             }
 
             /// <summary>
-            /// The parameterless constructor leaves every flag false, so ShowCreateOrder always
-            /// returns false for such a row.
+            /// The parameterless constructor leaves every flag false and every date and id unset.
             /// </summary>
             public RowOut()
             {
@@ -464,8 +463,8 @@ namespace FenbeNia.Prices
 
             /// <summary>
             /// This getter has a side effect: it assigns CreateOrderUrl, so CreateOrderUrl is only
-            /// valid after ShowCreateOrder has been read. With the hide flag off, it always returns
-            /// false.
+            /// valid after ShowCreateOrder has been read. With the hide flag on, it returns false
+            /// when the address is not live.
             /// </summary>
             public bool ShowCreateOrder
             {
@@ -474,7 +473,7 @@ namespace FenbeNia.Prices
                     // A price counts as current if it starts within the next two months and ends
                     // after today. For example, on 10 Jan a price starting 9 Mar qualifies, and
                     // one starting 10 Mar does not.
-                    if ( this._hideCreateOrderWhenNotLive && _addressLive &&
+                    if ( ( !this._hideCreateOrderWhenNotLive || _addressLive ) &&
                         ( !this._dateFrom.HasValue || this._dateFrom < DateTime.Today.AddMonths(2) ) &&
                         ( !this._toDate.HasValue || this._toDate > DateTime.Today ) 
                         )
