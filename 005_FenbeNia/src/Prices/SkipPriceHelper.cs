@@ -478,7 +478,7 @@ namespace FenbeNia.Prices
                         // positive, or when replaceWithZero lets a zero overwrite it. A unit that
                         // is not chargeable for this sale type leaves cost null, so the stored
                         // price is untouched.
-                        if (cost != null && (cost.Value != order.DeliveryPrice) && (replaceWithZero || (cost.Value > 0)))
+                        if (cost != null && cost.Value.HasValue && (cost.Value != order.DeliveryPrice) && (replaceWithZero || (cost.Value > 0)))
                         {
                             sb.Append(string.Format(", DEL old {0}, DEL new {1}", order.DeliveryPrice, cost.Value));
                             order.DeliveryPrice = cost.Value;
@@ -490,7 +490,7 @@ namespace FenbeNia.Prices
                         {
                             cost = SkipPriceHelper.CalcValue(order, "EXC", "EACH", date, false, allowZeroValue, dc);
                         }
-                        if (cost != null && (cost.Value != order.ExchangePrice) && (replaceWithZero || (cost.Value>0)))
+                        if (cost != null && cost.Value.HasValue && (cost.Value != order.ExchangePrice) && (replaceWithZero || (cost.Value>0)))
                         {
                             sb.Append(string.Format(", EXC old {0}, EXC new {1}", order.ExchangePrice, cost.Value));
                             order.ExchangePrice = cost.Value;
@@ -502,7 +502,7 @@ namespace FenbeNia.Prices
                         {
                             cost = SkipPriceHelper.CalcValue(order, "COL", "EACH", date, false, allowZeroValue, dc);
                         }
-                        if (cost != null && (cost.Value != order.CollectionPrice) && (replaceWithZero || (cost.Value>0)))
+                        if (cost != null && cost.Value.HasValue && (cost.Value != order.CollectionPrice) && (replaceWithZero || (cost.Value>0)))
                         {
                             sb.Append(string.Format(", COL old {0}, COL new {1}", order.CollectionPrice, cost.Value));
                             order.CollectionPrice = cost.Value;
@@ -519,7 +519,7 @@ namespace FenbeNia.Prices
                         else
                             cost = SkipPriceHelper.CalcValue(order, "WL", "", date, false, allowZeroValue, dc);
 
-                        if (cost != null && (cost.Value != order.WaitandLoadPrice) && (replaceWithZero || (cost.Value>0)))
+                        if (cost != null && cost.Value.HasValue && (cost.Value != order.WaitandLoadPrice) && (replaceWithZero || (cost.Value>0)))
                         {
                             sb.Append(string.Format(", WL old {0}, WL new {1}", order.WaitandLoadPrice, cost.Value));
                             order.WaitandLoadPrice = cost.Value;
@@ -527,7 +527,7 @@ namespace FenbeNia.Prices
                         }
                         cost = null;
                         cost = SkipPriceHelper.CalcValue(order, "REP", "", date, false, allowZeroValue, dc);
-                        if (cost != null && (cost.Value != order.RepositionPrice) && (replaceWithZero || (cost.Value>0)))
+                        if (cost != null && cost.Value.HasValue && (cost.Value != order.RepositionPrice) && (replaceWithZero || (cost.Value>0)))
                         {
                             sb.Append(string.Format(", REP old {0}, REP new {1}", order.RepositionPrice, cost.Value));
                             order.RepositionPrice = cost.Value;
