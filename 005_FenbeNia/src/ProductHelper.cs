@@ -1390,9 +1390,9 @@ namespace FenbeNia
             {
                 pd.EwcCode = ewc;
             }
-            // This overwrites the value set above with the product flag alone, without the
-            // materialenablelimespreading setting.
-            pd.SpreaderRequired = IsSpreaderRequired(code, dc);
+            // This re-reads the product flag, gated by the materialenablelimespreading setting as
+            // above.
+            pd.SpreaderRequired = IsSpreaderRequired(code, dc) && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("materialenablelimespreading", dc), false);
             return pd;
         }
 
@@ -1803,7 +1803,7 @@ namespace FenbeNia
                     return productcode.Trim();
             }
             else
-                return productcode.Trim();
+                return productcode;
         }
         #endregion
     }
