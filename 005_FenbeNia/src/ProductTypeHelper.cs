@@ -97,7 +97,7 @@ namespace FenbeNia
             if (!string.IsNullOrWhiteSpace(value))
             {
                 ProductType productType = dc.ProductTypes
-                  .Where(a => a.Code.Trim() == value.Trim())
+                  .Where(a => a.Code.Trim() == value.Trim() && a.Deleted == false)
                   .FirstOrDefault();
 
                 if (productType != null)
@@ -121,7 +121,7 @@ namespace FenbeNia
             if (!string.IsNullOrWhiteSpace(value))
             {
                 ProductType productType = dc.ProductTypes
-                  .Where(a => a.Code.Trim() == value.Trim())
+                  .Where(a => a.Code.Trim() == value.Trim() && a.Deleted == false)
                   .FirstOrDefault();
 
                 if (productType != null)
