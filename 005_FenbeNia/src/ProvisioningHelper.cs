@@ -25,7 +25,7 @@ namespace FenbeNia
 		/// <returns>the provisioning response</returns>
 		public static ProvisioningResponse ProvisionDeviceInSoftwareUpdater(string deviceIdentifier, string softwareGroup)
 		{
-			String provisionUrl = string.Format("http://softwareupdate.fleetupdates.example/provisioning.ashx?DeviceId={0}&SoftwareGroup={1}", deviceIdentifier, softwareGroup);
+			String provisionUrl = string.Format("http://softwareupdate.fleetupdates.example/provisioning.ashx?DeviceId={0}&SoftwareGroup={1}", Uri.EscapeDataString(deviceIdentifier ?? string.Empty), Uri.EscapeDataString(softwareGroup ?? string.Empty));
 
 			using (Stream stream = WebRequest.Create(provisionUrl).GetResponse().GetResponseStream())
 			{
