@@ -101,8 +101,8 @@ namespace FenbeNia.Quotes
             order.CustOrderNoExpires = masterItem.CustOrderNoExpiresDate;
             order.CustOrderNoExpiresJobCount = masterItem.CustOrderNoExpiresJobCount;
 
-            order.Latitude = materialQuote.Address.Latitude;
-            order.Longitude = materialQuote.Address.Longitude;
+            order.Latitude = order.Latitude ?? materialQuote.Address.Latitude;
+            order.Longitude = order.Longitude ?? materialQuote.Address.Longitude;
 
             order.CashSale = materialQuote.CashQuote;
 
