@@ -142,7 +142,7 @@ namespace FenbeNia.Quotes
       // Amounts are recalculated from the values just set, before saving, so stored totals match
       // the inputs.
       ReCalculateAmounts(toReturn, quoteType, loadSize, dc);
-      if (itemId == null)
+      if (itemId == null || itemId == 0)
       {
         dc.QuoteItems.InsertOnSubmit(toReturn);
       }
@@ -220,6 +220,7 @@ namespace FenbeNia.Quotes
         newQi.Notes = qi.Notes;
         newQi.TableName = qi.TableName;
         newQi.Frequency = qi.Frequency;
+        newQi.LiftsPerWeek = qi.LiftsPerWeek;
         newQi.CreateBinsForAddress = qi.CreateBinsForAddress;
         newQi.SelfContainedCharge = qi.SelfContainedCharge;
         newQi.SelfChargeUptoDate = qi.SelfChargeUptoDate;
@@ -323,7 +324,8 @@ namespace FenbeNia.Quotes
                         Id = quote.Id,
                         QuoteNo = quote.QuoteNumber == null ? "" : quote.QuoteNumber.Value.ToString()                       
                       }).FirstOrDefault();
-      qo.items = GetQuoteItemObjectsByQuoteID(quoteId, dc);
+      if (qo != null)
+        qo.items = GetQuoteItemObjectsByQuoteID(quoteId, dc);
       return qo;
     }
 
