@@ -31,6 +31,11 @@ namespace FenbeNia.Quotes
 
             if (addFromAcc)
             {
+                newAddress.AddressNo = SettingsHelper.GetNextAddressNo(dc).ToString();
+                if (quote.Account?.Address != null)
+                {
+                    newAddress.AddressTypeId = quote.Account.Address.AddressTypeId;
+                }
                 newAddress.Name = quote.AccountAddressName;
                 newAddress.Line1 = quote.AccountAddressLine1;
                 newAddress.Line2 = quote.AccountAddressLine2;
@@ -40,8 +45,8 @@ namespace FenbeNia.Quotes
             }
             else
             {
-                // Only the delivery branch draws a new address number and an address type. The
-                // account branch leaves both unset.
+                // Each branch draws a new address number. The account branch takes its address
+                // type from the account's main address, when there is one.
                 newAddress.AddressNo = SettingsHelper.GetNextAddressNo(dc).ToString();
                 newAddress.Name = quote.DeliveryAddressName;
                 newAddress.Line1 = quote.DeliveryAddressLine1;
