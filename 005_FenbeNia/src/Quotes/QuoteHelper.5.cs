@@ -596,7 +596,7 @@ namespace FenbeNia.Quotes
             return dc.QuoteItems.Any(qi =>
                         qi.Deleted == false &&
                         qi.Quote.Deleted == false &&
-                        (qi.Quote.ExpiryDate.HasValue ? qi.Quote.ExpiryDate <= DateTime.Now : true) &&
+                        (qi.Quote.ExpiryDate.HasValue ? qi.Quote.ExpiryDate > DateTime.Now : true) &&
                         (qi.Quote.DeliveryAddressPostcode != null ? qi.Quote.DeliveryAddressPostcode.ToLower() == postCode : false) &&
                         (qi.ProductId != null ? qi.Product.Code == productCode : false));
         }
