@@ -224,8 +224,8 @@ namespace FenbeNia.Quotes
             #endregion
             #region Setup Tracking
 
-            o.Latitude = skipQuote.Address.Latitude;
-            o.Longitude = skipQuote.Address.Longitude;
+            o.Latitude = o.Latitude ?? skipQuote.Address.Latitude;
+            o.Longitude = o.Longitude ?? skipQuote.Address.Longitude;
             o.OrderedBy = skipQuote.QuoteContactName;
             o.OrderedByTel = skipQuote.QuoteContactTel;
             o.OrderedBySMSSend = skipQuote.QuoteContactReceiveSMS;
