@@ -201,6 +201,7 @@ namespace FenbeNia.Quotes
                 tradeContractItem.PBWBuyOrSell = quoteItemToConvert.ProductPriceBuyOrSell;
                 tradeContractItem.CHPBWRate = quoteItemToConvert.TonnageChargeValueCH;
                 tradeContractItem.CHPBWAbove = quoteItemToConvert.TonnageOverTNSCH;
+                tradeContractItem.ScheduledFor = quoteItemToConvert.StartDate;
                 tradeContractItem.CreateInvoiceData = true;
                 tradeContractItem.SalesRepId = salesRepId;
                 tradeContractItem.ZoneId = zoneId;
