@@ -311,8 +311,8 @@ namespace FenbeNia.Recurrences
         }
 
         /// <summary>
-        /// For a weekday inside the window, finds the date with that weekday among currentDay and
-        /// the six days after it. It creates jobs for that date unless a listed job date matches. A
+        /// For a weekday inside the window, finds the date with that weekday among the seven days
+        /// after currentDay. It creates jobs for that date unless a listed job date matches. A
         /// weekday occurs exactly once in 7 days, so there is at most one date per call.
         /// </summary>
         public static List<RecurrenceSkipJob> CheckOffsetIsDayInRange(long orderId, string type, List<DayOfWeek> withinRangeDays, DateTime currentDay, DayOfWeek dayOfWeek, List<DateTime> JobDatesOfExistingReccurnceJobsCreatedForOrder, string user, ZalroniaDataContext dc, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcImage, ZalroniaMessageContext mc)
@@ -321,10 +321,10 @@ namespace FenbeNia.Recurrences
 
             if (withinRangeDays.Contains(dayOfWeek))
             {
-                for (int i = 0; i < 7; i++)
+                for (int i = 1; i <= 7; i++)
                 {
-                    // The scan starts at currentDay itself, so when dayOfWeek is today's weekday
-                    // the date chosen is today. _d keeps currentDay's time of day, which is why
+                    // The scan starts the day after currentDay, so the date chosen lies in the
+                    // window. _d keeps currentDay's time of day, which is why
                     // the comparison uses .Date.
                     DateTime _d = currentDay.AddDays(i);
 
@@ -848,10 +848,10 @@ namespace FenbeNia.Recurrences
                     case (int)RecurrenceType.DAILY:
                         {
                             // The loop steps by this many days: 3 from 1 Mar gives 1, 4 and 7 Mar.
-                            // A stored 0 never advances i.
+                            // A stored value below 1 steps by 1.
                             int dailyJobIntervalsDays = recurrence.DailyDay != null ? recurrence.DailyDay.GetValueOrDefault() : 1;
 
-                            for (int i = 0; i <= diffDays; i += dailyJobIntervalsDays)
+                            for (int i = 0; i <= diffDays; i += Math.Max(1, dailyJobIntervalsDays))
                             {
                                 var tempDate = recurrence.StartDate.Value.AddDays(i);
 
@@ -928,19 +928,15 @@ namespace FenbeNia.Recurrences
 
                             for (int i = 0; i <= diffDays; i++)
                             {
-                                // This scan is shifted one day back. The first date checked is the
-                                // day before StartDate and the last is two days before EndDate,
-                                // unlike the daily and weekly scans, which start on StartDate.
-                                var tempDate = recurrence.StartDate.Value.AddDays(i - 1);
+                                // Like the daily and weekly scans, this one starts on StartDate
+                                // and ends the day before EndDate.
+                                var tempDate = recurrence.StartDate.Value.AddDays(i);
 
                                 if (currentMonthLogged != tempDate.Month)
                                 {
-                                    // Only relative mode advances the month count. In absolute
-                                    // mode monthsConsumed stays equal to the factor, so every
-                                    // month passes the factor test and the day number alone
-                                    // decides.
-                                    if (!absoluteMonth)
-                                        monthsConsumed = monthsConsumed + 1;
+                                    // Both modes advance the month count, so the factor picks
+                                    // the months and the day rule picks the day.
+                                    monthsConsumed = monthsConsumed + 1;
 
                                     currentMonthLogged = tempDate.Month;
                                 }
@@ -967,9 +963,9 @@ namespace FenbeNia.Recurrences
                                         //Day special case
                                         if (monthlyIntervalDay == 8)
                                         {
-                                            // When MonthlyDay is 8, the relative interval is
-                                            // compared directly with the day of the month.
-                                            if (tempDate.Day == relativeInterval)
+                                            // When MonthlyDay is 8, the relative interval picks
+                                            // the first, second, third, fourth or last day of the month.
+                                            if (tempDate.Day == (relativeInterval == 16 ? DateTime.DaysInMonth(tempDate.Year, tempDate.Month) : relativeInterval == 8 ? 4 : relativeInterval == 4 ? 3 : relativeInterval))
                                             {
                                                 DaysWithJobsOfTheYear.Add(new DayWithJob
                                                 {
