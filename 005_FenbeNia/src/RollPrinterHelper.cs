@@ -34,7 +34,7 @@ namespace FenbeNia
                 var doNotPrintPartLoad = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("wbdonotprintpartload", dc), false);
                 foreach (var jobItem in jobItems)
                 {
-                    if (doNotPrintPartLoad && jobItem.Product.Code == "PARTLOAD")
+                    if (doNotPrintPartLoad && jobItem.Product != null && jobItem.Product.Code == "PARTLOAD")
                     {
                         continue;
                     }
@@ -1088,7 +1088,7 @@ namespace FenbeNia
 							}
 							else
 							{
-								var estTimeToSiteDetail = ZoneRateHelper.GetZoneRateEstimatedTimeToSite(job.ZoneId.Value, job.OutletId.Value, dc);
+								var estTimeToSiteDetail = ZoneRateHelper.GetZoneRateEstimatedTimeToSite(job.ZoneId.Value, job.OutletId, dc);
 								if (estTimeToSiteDetail != null)
 									estTimeToSite = estTimeToSiteDetail.EstTimeToSite;
 							}
@@ -1222,7 +1222,7 @@ namespace FenbeNia
 									GrossWeightDateTime = a.GrossWeightDateTime,
 									TareWeightDateTime = a.TareWeightDateTime,
                                     NetWeight = a.NettWeight == null ? "" : a.NettWeight.ToString(),
-                                    ProductActivityCode = ProductHelper.GetProductActivityCode(a.Product.Code, dc),
+                                    ProductActivityCode = a.Product != null ? ProductHelper.GetProductActivityCode(a.Product.Code, dc) : "",
                                     NetWeightValue = a.NettWeight == null ? (decimal?)null : (decimal)a.NettWeight,
 									TareWeightValue = a.TareWeight == null ? (decimal?)null : (decimal)a.TareWeight,
 									GrossWeightValue = a.GrossWeight == null ? (decimal?)null : (decimal)a.GrossWeight,
