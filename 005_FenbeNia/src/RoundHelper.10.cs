@@ -17,11 +17,12 @@ namespace FenbeNia
             Round round = dc.Rounds.FirstOrDefault(r => r.Id == roundId);
 
             // Runs in memory over the round's loaded collections. Each live-address collection is
-            // paired with every product on the round, so a round with no products yields no rows.
+            // paired with its own product on the round, so a round with no products yields no rows.
             var collections = from o in round.Collections
                               let address = o.Address
                               where address != null && address.Live
                               from product in round.Products
+                              where product.Id == o.ProductId
                               group o by new {
                                     // OneOff is part of the key, so one-off and regular
                                     // collections for the same address and product give separate
@@ -34,10 +35,10 @@ namespace FenbeNia
                                     Line2 = address.Line2,
                                     Postcode = address.Postcode,
                                     Code = product.Code,
-                                    Order = templateOrderAdvanced ? round.Collections.Where(c => c.AddressId == o.AddressId && c.ProductId == o.ProductId && c.WasteTypeId == o.WasteTypeId && c.Order != null).OrderBy(c => c.Order).Select(c => c.Order).FirstOrDefault() : round.Collections.Where(c => c.AddressId == o.AddressId).OrderBy(c => c.Order).Select(c => c.Order).FirstOrDefault(),
+                                    Order = templateOrderAdvanced ? round.Collections.Where(c => c.AddressId == o.AddressId && c.ProductId == o.ProductId && c.WasteTypeId == o.WasteTypeId && c.Order != null).OrderBy(c => c.Order).Select(c => c.Order).FirstOrDefault() : round.Collections.Where(c => c.AddressId == o.AddressId && c.Order != null).OrderBy(c => c.Order).Select(c => c.Order).FirstOrDefault(),
                                     OnStop = OnStopHelper.IsOnStop(o.AddressId, dc),
-                                    InSusp = SuspensionHelper.IsAddressProductSuspended(o.AddressId.Value, o.ProductId, o.Round.Date, o.Bin == null ? (int?)null : o.Bin.ProductContracts.Where(v => v.ToDate == null && v.Deleted == false && v.ContractItemId.HasValue).Select(v => v.TradeContractItem.ContractId).FirstOrDefault(), dc),
-                                    InvoiceType = !o.OneOff ? (o.BinId == null ? (int?)null : o.Bin.ProductContracts.Where(p => p.ToDate == null).Select(p => p.TradeContractItem.TradeContract.InvoiceTypeId).FirstOrDefault()) : 999,
+                                    InSusp = SuspensionHelper.IsAddressProductSuspended(o.AddressId.Value, o.ProductId, o.Round.Date, o.Bin == null ? (int?)null : o.Bin.ProductContracts.Where(v => v.ToDate == null && v.Deleted == false && v.ContractItemId.HasValue && v.TradeContractItem != null).Select(v => v.TradeContractItem.ContractId).FirstOrDefault(), dc),
+                                    InvoiceType = !o.OneOff ? (o.BinId == null ? (int?)null : o.Bin.ProductContracts.Where(p => p.ToDate == null && p.TradeContractItem != null).Select(p => p.TradeContractItem.TradeContract.InvoiceTypeId).FirstOrDefault()) : 999,
                                     o.RoundId,
                                     o.WasteTypeId,
                                     Code1 = ProductHelper.GetProductCode(o.WasteTypeId, dc),
