@@ -312,6 +312,7 @@ namespace FenbeNia
                 c.Deleted = true;
                 c.LastModified = DateTime.Now;
                 c.LastModifiedBy = "RemoveBinFromRound()";
+                deletedIds.Add(c.Id);
                 // Each deletion is saved before the vehicle is told about it, one collection at a
                 // time.
                 dc.SubmitChanges();
