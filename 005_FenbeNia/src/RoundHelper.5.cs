@@ -153,7 +153,7 @@ namespace FenbeNia
                                     DateTime? endDate = null;
                                     int? contractId = null;
                                     int? contractItemId = null;
-                                    if (productContract != null)
+                                    if (productContract != null && productContract.TradeContractItem != null)
                                     {
                                         if (productContract.TradeContractItem != null)
                                         {
