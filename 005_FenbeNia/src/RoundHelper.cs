@@ -460,7 +460,7 @@ namespace FenbeNia
                     }
                     else
                     {
-                        r.DriverId = null;
+                        r.Driver = null;
                     }
 
                     r.LastModified = DateTime.Now;
