@@ -53,6 +53,10 @@ namespace FenbeNia
                 {
                     WebPortalHelper.SendScheduleLeg(scheduleLeg.Id, user, Zalronia.Core.External.DataType.Delete, dc);
                 }
+                foreach (var bin in scheduleLeg.ScheduleLegBins)
+                {
+                    dc.RoundTemplateOrders.DeleteAllOnSubmit(bin.RoundTemplateOrders);
+                }
                 // Leg bins go first because they reference the leg being deleted.
                 dc.ScheduleLegBins.DeleteAllOnSubmit(scheduleLeg.ScheduleLegBins);
                 dc.ScheduleLegs.DeleteOnSubmit(scheduleLeg);
@@ -257,6 +261,7 @@ namespace FenbeNia
                         }
                     }
                 }
+                dc.SubmitChanges();
             }
             else
             {
