@@ -18,8 +18,8 @@ namespace FenbeNia {
             // Both ends are inclusive, so 1st to 7th visits 7 days.
             while (fromDate <= toDate) {
                 int dayCount = 0;
-                // A day covered by any suspension adds no count and gets no log rows.
-                if (_suspensions.Any(x => x.IsInPeriod(fromDate)) == false) {
+                // A day covered by a suspension with no legs and no by-date counts adds no count and gets no log rows.
+                if (_suspensions.Any(x => x.IsInPeriod(fromDate) && RoundHelper.AsInt32(x.LogRoundLegId) == 0 && !x.SuspensionByDates.Any()) == false) {
                     int week = 0;
                     // The item's own week rotation is used only when both its start date and week
                     // count are set.
@@ -61,7 +61,7 @@ namespace FenbeNia {
                         if (log.ScheduleLeg.Schedule.RoundTemplate.RoundType != null) {
                             roundTypeCode = log.ScheduleLeg.Schedule.RoundTemplate.RoundType.Code;
                             roundTypeDesc = log.ScheduleLeg.Schedule.RoundTemplate.RoundType.Description;
-                            roundTypeId = log.ScheduleLeg.Schedule.RoundTemplateId.Value;
+                            roundTypeId = log.ScheduleLeg.Schedule.RoundTemplate.RoundType.Id;
                         }
                     }
                     // Runs even when dayCount is 0, so every unsuspended day ends in a submit.
