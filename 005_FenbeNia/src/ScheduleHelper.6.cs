@@ -17,8 +17,8 @@ namespace FenbeNia
 
         /// <summary>
         /// For each day in the range, clipped to the contract dates, adds round template entries; a
-        /// day inside any suspension adds nothing. Returns an empty list when the clipped range is
-        /// empty.
+        /// day inside a suspension with no bin count and no by-date counts adds nothing. Returns an
+        /// empty list when the clipped range is empty.
         /// </summary>
         public static List<ScheduledRoundTemplateData> GetScheduledCollectionDataOverPeriod(TradeContractItem contractItem, DateTime fromDate, DateTime toDate,List<Suspension> _suspensions, ZalroniaDataContext dc)
         {
@@ -49,8 +49,8 @@ namespace FenbeNia
             while (fromDate <= toDate)
             {
                 // A suspension with a null EndDate is open-ended: every day from its StartDate
-                // onward is skipped.
-                if (!_suspensions.Any(a => fromDate >= a.StartDate && (fromDate <= a.EndDate || a.EndDate == null)))
+                // onward is skipped, unless it only suspends a count of bins.
+                if (!_suspensions.Any(a => fromDate >= a.StartDate && (fromDate <= a.EndDate || a.EndDate == null) && (a.Bins ?? 0) == 0 && !a.SuspensionByDates.Any()))
                 {
                     int week = 0;
 
@@ -77,7 +77,7 @@ namespace FenbeNia
 
                     var binsOnRoundLegIds = templatesLegBins.Select(a => a.BinId.Value).ToList();
 
-                    var suspensionsCount =  _suspensions.Where(a => a.AddressId != null && a.ContractItemId == contractItem.Id && a.AddressId == null).Select(a => a.Bins ?? 0).Sum();
+                    var suspensionsCount =  _suspensions.Where(a => a.ContractItemId == contractItem.Id && a.AddressId == null && fromDate >= a.StartDate && (fromDate <= a.EndDate || a.EndDate == null)).Select(a => a.Bins ?? 0).Sum();
 
                     var suspensions = _suspensions.Where(a => a.AddressId != null && a.StartDate <= fromDate && a.EndDate >= fromDate).Select(a => a.SuspensionByDates.Where(b => b.Day == fromDate.DayOfWeek)).ToList();
 
@@ -100,9 +100,11 @@ namespace FenbeNia
                         loopCount = templatesLegBins.Count();
                     }
 
+                    var templatesLegBinList = templatesLegBins.ToList();
+
                     for (int i = 0; i < loopCount; i++)
                     {
-                        var bin = templatesLegBins.FirstOrDefault();
+                        var bin = templatesLegBinList.ElementAtOrDefault(i);
 
                         if (bin != null)
                         {
@@ -217,7 +219,7 @@ namespace FenbeNia
                     }
 
                     Schedule before = dc.Schedules.FirstOrDefault(a => a.Id == item.ScheduleIdBefore);
-                    if (before != null)
+                    if (before != null && item.BinId != null && before.ScheduleLegs.Any())
                     {
                         // The bin is put back on the first leg of its before schedule at order 0.
                         AddBinToScheduleLegWithOrder(Convert.ToInt32(item.BinId), before.ScheduleLegs[0].Id, 0, user, dc, false);
