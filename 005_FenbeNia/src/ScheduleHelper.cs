@@ -179,6 +179,7 @@ namespace FenbeNia
             if (multiPatternSchedule)
             {
                 //Create one schedule per day per week
+                int? defaultDriverId = driverId, defaultVehicleId = vehicleId, defaultWasteTypeId = wasteTypeId;
 
                 for (int w = 0; w < weeksInCycle; w++)
                 {
@@ -220,14 +221,19 @@ namespace FenbeNia
                             if(iwsImportParams.Any())
                             {
                                 // A matching import row overwrites driverId, vehicleId and
-                                // wasteTypeId and nothing restores them, so the values carry on
-                                // into later days and weeks that have no matching row.
+                                // wasteTypeId; days with no matching row use the caller's values.
                                 var importparam = iwsImportParams.FirstOrDefault(a => a.DayOfWeek.ToLower() == dayString.ToLower());
                                 if(importparam != null)
                                 {
                                     driverId = DriverHelper.GetDriverIdFromName(importparam.Driver, dc);
                                     vehicleId = VehicleHelper.GetVehicleIdFromCode(importparam.VehicleReg, dc);
                                     wasteTypeId = ProductHelper.GetProductIdFromCode(importparam.WasteType,dc);
+                                }
+                                else
+                                {
+                                    driverId = defaultDriverId;
+                                    vehicleId = defaultVehicleId;
+                                    wasteTypeId = defaultWasteTypeId;
                                 }
                             }
                         }
