@@ -15,6 +15,7 @@ namespace FenbeNia
         /// Shared by all threads in the process and used only while GetNewInvoiceDocId runs.
         /// </summary>
         public static long? NewDocId = null;
+        private static readonly object InvoiceDocIdLock = new object();
         public static long GetNextSkipOrderNo(ZalroniaDataContext dc)
         {
             string extractionMethod = LoadSetting("SkipOrderNoExtractionType", dc);
@@ -131,6 +132,10 @@ namespace FenbeNia
 
         public static long GetNewInvoiceDocId(String companyCode, ZalroniaDataContext dc)
         {
+            lock (InvoiceDocIdLock)
+            {
+            try
+            {
             string lastDocId = LoadSetting("InvoiceDocId",dc);
             Company company = null;
             int? companyId = null;
@@ -168,8 +173,8 @@ namespace FenbeNia
             if (storedDocId > 0 && storedDocId >= NewDocId) //get the last invoice number from invoice table and check it's lower than getting back from settings/companytable incase of settings/companytable not corrected
             {
                 // Worked numbers: stored 100 with highest invoice 90 returns 101. Stored 100 with
-                // highest invoice 120 gives 121 here and 122 after the increment below.
-                newDocId = storedDocId + 1;
+                // highest invoice 120 gives 120 here and 121 after the increment below.
+                newDocId = storedDocId;
                 NewDocId = newDocId;
             }
 
@@ -190,6 +195,13 @@ namespace FenbeNia
             NewDocId = null;
 
             return newDocId;
+            }
+            catch
+            {
+                NewDocId = null;
+                throw;
+            }
+            }
         }
 
         public static void SetInvoiceDocId(long docId, ZalroniaDataContext dc)
@@ -494,6 +506,10 @@ namespace FenbeNia
             }
             else
             {
+                lock (TicketNoLock)
+                {
+                try
+                {
                 // Ticket numbers are kept above every issued ticket. Skip and material jobs count
                 // only original tickets (empty or null OriginalTicketNo), while weighbridge jobs
                 // count any non-null TicketNo. With no jobs each maximum becomes 0.
@@ -529,8 +545,8 @@ namespace FenbeNia
                     {
 
                         SaveSetting("SystemTicketNo", lastDocId.ToString(), dc);
-                        // Cleared only on this successful return, so a pass that ends any other
-                        // way leaves the candidate for the next call.
+                        // Cleared on this successful return or when a pass throws. The recursive
+                        // path keeps the candidate for the next pass.
                         NextTicketNo = null;
                         return lastDocId;
                     }
@@ -552,6 +568,13 @@ namespace FenbeNia
                         }
                         return GetNextSystemTicketNo(dc);
                     }
+                }
+                }
+                catch
+                {
+                    NextTicketNo = null;
+                    throw;
+                }
                 }
             }
         }
@@ -1031,5 +1054,6 @@ namespace FenbeNia
         /// recurses.
         /// </summary>
         public static long? NextTicketNo = null;
+        private static readonly object TicketNoLock = new object();
     }
 }
