@@ -230,8 +230,61 @@ namespace FenbeNia
 
                 foreach (var item in data)
                 {
-                    // The TSV rows use one value list for every client and do not branch on the
-                    // client code.
+                    // The TSV rows use the same value layout as the CSV rows for the client code,
+                    // so they line up with the chosen header.
+                    if (clientCode == ClientCode.VALNENIX)
+                    {
+                        var lastRentalCharge = dc.TransactionItems.Where(a => a.Deleted == false
+                         && a.Transaction != null
+                         && a.Transaction.SkipOrderId == item.Id
+                         && a.Transaction.EventTypeId == (int)EventType.SkipTicket
+                         && a.EventItemTypeId == (int)ItemType.Product
+                         && (a.UnitOfSaleCode == "RENTD" || a.UnitOfSaleCode == "RENTW" || a.UnitOfSaleCode == "RENTM")
+                         && a.Deleted == false && a.Transaction.Deleted == false).OrderByDescending(a => a.Transaction.EventTimestamp).FirstOrDefault();
+
+                        var DeliveryJob = SkipJobHelper.GetLastDelJobForOrder(item.Id, DateTime.Now, dc);
+
+                        var Order = GetOrderFromId(item.Id, dc);
+
+                        tsvBldr.AppendRecord(item.Id,
+                                        item.OrderNo,
+                                        item.LastJobTicketNo,
+                                        item.LastJobDateTaken,
+                                        item.DaysOld,
+                                        item.LastJobType,
+                                        item.LastJobStatus,
+                                        item.AccountCode,
+                                        item.AccountName,
+                                        item.AddressNo,
+                                        item.DeliveryName,
+                                        item.DeliveryLine1,
+                                        item.DeliveryPostCode,
+                                        item.Product,
+                                        item.WasteTypeCode,
+                                        item.Price,
+                                        Order?.DeliveryPrice,
+                                        Order?.ExchangePrice,
+                                        Order?.CollectionPrice,
+                                        Order?.WaitandLoadPrice,
+                                        Order?.RepositionPrice,
+                                        Order?.TonnageChargeValue,
+                                        Order?.TonnageOverTNS,
+                                        Order?.TonnageMin,
+                                        Order?.TonnageMax,
+                                        item.Area,
+                                        item.Supplier,
+                                        item.RentalChargeLastDate,
+                                        lastRentalCharge?.TotalPrice,
+                                        DeliveryJob?.VehicleSchedule != null ? DeliveryJob?.VehicleSchedule.Date : DeliveryJob?.Date,
+                                        item.ContainerNo,
+                                        item.ExtRef1,
+                                        item.ExtRef2,
+                                        item.ExtRef3,
+                                        item.Outlet
+                                        );
+                    }
+                    else
+                    {
                     tsvBldr.AppendRecord(item.Id,
                                     item.OrderNo,
                                     item.LastJobTicketNo,
@@ -247,10 +300,12 @@ namespace FenbeNia
                                     item.DeliveryPostCode,
                                     item.Product,
                                     item.WasteTypeCode,
+                                    item.PriceExVat,
+                                    item.VatAmount,
                                     item.Price,
-                                    item.RentalChargeLastDate,
                                     item.Area,
                                     item.Supplier,
+                                    item.RentalChargeLastDate,
                                     item.ContainerNo,
                                     item.ExtRef1,
                                     item.ExtRef2,
@@ -261,6 +316,7 @@ namespace FenbeNia
 									item.Outlet,
 									item.SalesRep
                                     );
+                    }
                 }
 
                 return tsvBldr.ToString();
