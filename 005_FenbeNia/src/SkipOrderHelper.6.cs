@@ -90,9 +90,8 @@ namespace FenbeNia
                     }
                 }
 
-                // The cast requires TonnageCharge to have a value. A null here throws
-                // InvalidOperationException.
-                if ((bool)order.TonnageCharge)
+                // A null TonnageCharge is treated as not set.
+                if (order.TonnageCharge == true)
                 {                
                     if (viewPricesInAccountAddressOrders)
                     {
@@ -344,7 +343,7 @@ namespace FenbeNia
             {
                 //if surchart nett not null we calc surchage nett with vat
                 var chargeWithVat = job.SurchargeNett != null ?
-                        job.PaymentTotal + (job.SurchargeNett + ((job.SurchargeNett * job.VATRate) / ex)) :
+                        job.SurchargeNett + ((job.SurchargeNett * job.VATRate) / ex) :
                         job.PaymentTotal;
 
 
