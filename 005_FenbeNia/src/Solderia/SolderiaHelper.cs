@@ -1345,7 +1345,7 @@ namespace FenbeNia.Solderia
         {
             try
             {
-                var solderiaJob = dc.SolderiaJobs.Where(a => a.BookingRef == bookingRef && a.Accepted == false && a.Rejected == false).FirstOrDefault();
+                var solderiaJob = dc.SolderiaJobs.Where(a => a.Deleted == false && a.BookingRef == bookingRef && a.Accepted == false && a.Rejected == false).FirstOrDefault();
 
                 if (solderiaJob != null)
                 {
