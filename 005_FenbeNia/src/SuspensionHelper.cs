@@ -221,9 +221,11 @@ namespace FenbeNia
 				//Now determine whether it is suspended given the criteria above
 				int blanketSuspCount = (from i2 in dc.TradeContractItemLinks
 										  where i2.Deleted == false && i2.TradeContractItem.Deleted==false && i2.TradeContractItem1.Deleted==false
-										  && i2.TradeContractItem.Suspensions.Any(a => date >= a.From && date <= a.To && a.Deleted == false) == true
+										  && (tradeContractId == null || i2.TradeContractItem.ContractId == tradeContractId)
+										  && (i2.TradeContractItem.ProductId == productId || i2.TradeContractItem1.ProductId == productId)
+										  && i2.TradeContractItem.Suspensions.Any(a => date >= a.From && date <= a.To && a.Deleted == false && a.AddressId == addressId) == true
 										  orderby i2.Id
-										  select (from s in i2.TradeContractItem.Suspensions where date >= s.From && date <= s.To && s.Deleted==false select s)
+										  select (from s in i2.TradeContractItem.Suspensions where date >= s.From && date <= s.To && s.Deleted==false && s.AddressId == addressId select s)
 									  ).Count();
 
 
