@@ -22,7 +22,7 @@ namespace FenbeNia
 
                 if (!string.IsNullOrEmpty(tallyNo))
                 {
-                    t = dc.TareWeights.FirstOrDefault(a => a.Deleted == false && a.TallyNo == tallyNo && a.VehicleId == vehicleId && a.Value == value && a.ProductId == containerId);
+                    t = dc.TareWeights.FirstOrDefault(a => a.Deleted == false && a.TallyNo == tallyNo && a.VehicleId == vehicleId && a.Value == value && ((containerId == null && a.ProductId == null) || a.ProductId == containerId));
                 }
                 else
                 {
