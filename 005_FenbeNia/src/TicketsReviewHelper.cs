@@ -1483,8 +1483,10 @@ namespace FenbeNia
         /// </summary>
         private static long GetTransationItemId(MaterialJobItem item, ZalroniaDataContext dc)
         {
+            string unitOfSale = item.UnitOfSale != null ? item.UnitOfSale.Code : "";
+
             return dc.TransactionItems.Where(a => a.Transaction.MaterialTicketId == item.MaterialJobId
-                            && a.ProductId == item.ProductId && a.UnitOfSaleCode == item.UnitOfSale.Code).Select(a => a.Id).FirstOrDefault();
+                            && a.ProductId == item.ProductId && a.UnitOfSaleCode == unitOfSale).Select(a => a.Id).FirstOrDefault();
         }
 
         private static long GetTransationItemId(SkipJob job, ZalroniaDataContext dc)
