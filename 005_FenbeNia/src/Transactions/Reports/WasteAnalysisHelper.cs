@@ -936,13 +936,12 @@ namespace FenbeNia.Transactions.Reports
             foreach (SplitByValueSet rec in recs)
             {
                 SplitByItem splitByItem = new SplitByItem();
-                // These comparisons do not lower-case groupBy, while the switch above does. Only a
-                // lower-case groupBy sets a By flag; any other casing ends in SplitNothing even
-                // when the switch has split the rows.
-                if ((groupBy ?? "") == "custorderno") { splitByItem.ByCustOrderNo = true; }
-                else if ((groupBy ?? "") == "siteaddressno") { splitByItem.ByAddressNo = true; }
-                else if ((groupBy ?? "") == "siteaddresscustorderno") { splitByItem.ByAddressCustOrderNo = true; }
-                else if ((groupBy ?? "") == "accountaddressorderno") { splitByItem.ByAccountAddressCustOrderNo = true; }
+                // These comparisons lower-case groupBy, as the switch above does. A groupBy that
+                // matches no case ends in SplitNothing.
+                if ((groupBy ?? "").ToLower() == "custorderno") { splitByItem.ByCustOrderNo = true; }
+                else if ((groupBy ?? "").ToLower() == "siteaddressno") { splitByItem.ByAddressNo = true; }
+                else if ((groupBy ?? "").ToLower() == "siteaddresscustorderno") { splitByItem.ByAddressCustOrderNo = true; }
+                else if ((groupBy ?? "").ToLower() == "accountaddressorderno") { splitByItem.ByAccountAddressCustOrderNo = true; }
                 else { splitByItem.SplitNothing = true; }
                 splitByItem.Value1 = rec.Value1;
                 splitByItem.Value2 = rec.Value2;
@@ -1414,8 +1413,7 @@ namespace FenbeNia.Transactions.Reports
                 .Select(grp => {
                     // NettWeight, RecycleAmount and EnergyRecoveryAmount are divided by 1000 to
                     // give tonnes, and the tonnes are divided by ProductConversion to give CM3. A
-                    // null ProductConversion makes every CM3 value null. A zero one throws
-                    // DivideByZeroException.
+                    // null ProductConversion makes every CM3 value null. A zero one gives 0.
                     int kgConversionFactor = 1000;
                     int percentageFactor = 100;
                     WasteTypeRemoved ret = new WasteTypeRemoved 
@@ -1424,12 +1422,12 @@ namespace FenbeNia.Transactions.Reports
                         Description = grp.Key.ProductDescription,
                         MapColour = grp.Key.MapColour,
                         EWCcode = grp.Key.ProductEWC,
-                        CM3 = grp.Sum(x => (x.NettWeight / kgConversionFactor)) / grp.Key.ProductConversion,
+                        CM3 = grp.Key.ProductConversion == 0 ? 0m : grp.Sum(x => (x.NettWeight / kgConversionFactor)) / grp.Key.ProductConversion,
                         Weight = grp.Sum(x => (x.NettWeight / kgConversionFactor)),
                         RDF = grp.Sum(x => x.EnergyRecoveryAmount) / 1000,
-                        CM3RDF = grp.Sum(x => x.EnergyRecoveryAmount) / 1000 / grp.Key.ProductConversion,
+                        CM3RDF = grp.Key.ProductConversion == 0 ? 0m : grp.Sum(x => x.EnergyRecoveryAmount) / 1000 / grp.Key.ProductConversion,
                         Recycled = grp.Sum(x => x.RecycleAmount) / kgConversionFactor,
-                        CM3Recycled = (grp.Sum(x => x.RecycleAmount) / kgConversionFactor) / grp.Key.ProductConversion,
+                        CM3Recycled = grp.Key.ProductConversion == 0 ? 0m : (grp.Sum(x => x.RecycleAmount) / kgConversionFactor) / grp.Key.ProductConversion,
                         WastePercentage = wasteData.Sum(x => x.NettWeight) == 0 ? 0 : ((grp.Sum(x => x.RecycleAmount + x.EnergyRecoveryAmount + x.LandfilledAmount) / wasteData.Sum(x => x.NettWeight)) * percentageFactor),
                     };
 
@@ -1479,7 +1477,7 @@ namespace FenbeNia.Transactions.Reports
                         MapColour = grp.Key.MapColour,
                         RecycledAmount = grp.Sum(x => x.RecycleAmount / conversionFactor),
                         RDFAmount = grp.Sum(x => x.EnergyRecoveryAmount / conversionFactor),
-                        DivertedAmount = grp.Sum(x => x.EnergyRecoveryAmount + x.RecycleAmount) / conversionFactor
+                        DivertedAmount = grp.Sum(x => x.EnergyRecoveryAmount + (x.RecycleAmount ?? 0)) / conversionFactor
                     };
 
                     return ret;
@@ -1512,9 +1510,9 @@ namespace FenbeNia.Transactions.Reports
                 }
                 else if (splitByItem.ByAccountAddressCustOrderNo)
                 {
-                    // Matches on account code and address number strings, not on the ids used by
-                    // the other summaries.
-                    wasteData = wasteData.Where(x => x.AccountCode == splitByItem.Value1 && x.CollectionAddressNo == splitByItem.Value2 && x.CustOrderNo == splitByItem.Value3).ToList();
+                    // Matches on account code and address number and name strings, not on the ids
+                    // used by the other summaries.
+                    wasteData = wasteData.Where(x => x.AccountCode == splitByItem.Value1 && x.CollectionAddressNo + " " + x.CollectionAddresssName == splitByItem.Value2 && x.CustOrderNo == splitByItem.Value3).ToList();
                 }
             }
 
