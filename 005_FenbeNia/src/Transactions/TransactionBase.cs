@@ -615,7 +615,13 @@ namespace FenbeNia.Transactions
                         // code, and the first match wins. Example: ValueOf 60 and 40 with
                         // conversions 1 and 2 give 60 and 80, a sum of 140. A net weight of 700
                         // then splits into 300 and 400.
-                        decimal? value = ti.Netweight / sumProducts * productsVolume.FirstOrDefault(x => x.ProductCode == tic.Name).Value;
+                        var relativeWeight = productsVolume.FirstOrDefault(x => x.ProductCode == tic.Name);
+                        if (relativeWeight == null)
+                        {
+                            continue;
+                        }
+
+                        decimal? value = ti.Netweight / sumProducts * relativeWeight.Value;
 
                         tic.Quantity = value;
 
