@@ -19,9 +19,8 @@ namespace FenbeNia.Transactions
 
            transNew.TicketNo = SettingsHelper.GetNextSystemTicketNo(dc).ToString();
            // This is set early so the project phase lookup below can use it. When no override is
-           // given it is null, no project phase is looked up, and the timestamp falls back to now
-           // at the end.
-           transNew.EventTimestamp = paramaters.OverrideEventTimestamp;
+           // given the current time is used, and the timestamp falls back to now again at the end.
+           transNew.EventTimestamp = paramaters.OverrideEventTimestamp ?? DateTime.Now;
 
            if (paramaters.AccountId != null)
            {
