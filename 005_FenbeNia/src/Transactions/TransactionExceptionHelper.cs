@@ -78,6 +78,10 @@ namespace FenbeNia.Transactions
         public static List<TransactionException> GetData(int[] processableEventTypeIds, TransactionExceptionHelper.TransactionExceptionParams param, ZalroniaDataContext dc)
         {
             var query = dc.TransactionExceptions.Where(t => t.Confirmed == null);
+            if (processableEventTypeIds != null)
+            {
+                query = query.Where(a => a.EventTypeId.HasValue && processableEventTypeIds.Contains(a.EventTypeId.Value));
+            }
 
 
             if (param.ResolvedOptions == "1")
