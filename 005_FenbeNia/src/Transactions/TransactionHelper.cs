@@ -298,7 +298,7 @@ namespace FenbeNia.Transactions
             }
             catch (Exception ex)
             {
-                LogTransactionException((long)ticketId, type, ex, paramaters.OverrideNotes, dc);
+                LogTransactionException(ticketId ?? 0, type, ex, paramaters != null ? paramaters.OverrideNotes : null, dc);
             }
             return retValue;
         }
@@ -345,8 +345,8 @@ namespace FenbeNia.Transactions
                         transOld.Address != null ? transOld.Address.Line2 : "",
                         transOld.Address != null ? transOld.Address.Line3 : "",
                         transOld.Address != null ? transOld.Address.Town : "", 
-                        transOld.Address != null ? transOld.Address.Postcode : "",
                         transOld.Address != null ? transOld.Address.County : "", 
+                        transOld.Address != null ? transOld.Address.Postcode : "",
                         transOld.Address != null ? (transOld.Address.AddressType != null ? transOld.Address.AddressType.Code : "") : "", 
                         transOld.Address != null ? transOld.Address.AddressTypeId : null);
 
@@ -1150,7 +1150,7 @@ namespace FenbeNia.Transactions
                 // are needed for the header update and the portal send that follow.
                 dc.SubmitChanges();
                 // Update transaction Header with extra Cost
-                transItem.Transaction.TotalPrice = transItem.Transaction.TotalPrice + param.totalPrice;
+                transItem.Transaction.TotalPrice = (transItem.Transaction.TotalPrice ?? 0) + (param.totalPrice ?? 0);
                 dc.SubmitChanges();
 
 
@@ -1176,8 +1176,9 @@ namespace FenbeNia.Transactions
                 exLog.EventTypeId = (int)param.type;
                 exLog.Exception = ex.Message + ex.Source;
                 exLog.Notes = param.notes;
-                dc.TransactionExceptions.InsertOnSubmit(exLog);
-                dc.SubmitChanges();
+                var dc2 = new ZalroniaDataContext(dc.Connection);
+                dc2.TransactionExceptions.InsertOnSubmit(exLog);
+                dc2.SubmitChanges();
             }
             return retValue;
         }
