@@ -145,7 +145,7 @@ namespace FenbeNia.Transactions
                     transNew.VehicleId = VehicleHelper.GetVehicleIdFromCode(materialJob.Vehicle, dc);
                     transNew.VehicleReg = materialJob.Vehicle;
                 }
-                else if (materialJob.VehicleScheduleId != null)
+                else if (materialJob.VehicleScheduleId != null && materialJob.VehicleSchedule.Vehicle != null)
                 {
                     transNew.VehicleId = materialJob.VehicleSchedule.Vehicle.Id;
                     transNew.VehicleReg = materialJob.VehicleSchedule.Vehicle.Registration;
@@ -1480,8 +1480,8 @@ namespace FenbeNia.Transactions
                 analysisTwoItemNetWeightTotal = transNew.TransactionItems.Where(a => !a.Deleted && a.UnitOfSaleCode.ToLower() == "kg" && a.Netweight != null).Select(a => a.Netweight).Sum();
             }
 
-            // The address is read with .Value at 1247, so the transaction must have an address by
-            // this point.
+            // The component lookup does not use the address id, so a transaction without an
+            // address passes 0 and still gets its analysis.
             if (transNew.TransactionItems.Count(a => !a.Deleted) > 0 && analysisTwoItemNetWeightTotal > 0 && (!string.IsNullOrEmpty(_materialTicket.WasteAllocation) || !string.IsNullOrEmpty(_materialTicket.BulkyItem)))
             {
                 transNew.WasteAnalysisViaStandaloneSystem = true;
@@ -1494,7 +1494,7 @@ namespace FenbeNia.Transactions
                     {
                         // Each code's count is weighed against the total net weight. Codes that
                         // the lookup does not know are logged and skipped.
-                        TransactionItemComponent tic = TransactionBase.GenerateTransactionItemComponentFromHandheld(wasteItem.Key, transNew.TransactionItems[0].OutletId, transNew.AddressId.Value, Convert.ToDecimal(wasteItem.Value), analysisTwoItemNetWeightTotal.Value, transNew.EventTimestamp, user, dc);
+                        TransactionItemComponent tic = TransactionBase.GenerateTransactionItemComponentFromHandheld(wasteItem.Key, transNew.TransactionItems[0].OutletId, transNew.AddressId ?? 0, Convert.ToDecimal(wasteItem.Value), analysisTwoItemNetWeightTotal.Value, transNew.EventTimestamp, user, dc);
 
                         if(tic != null)
                             transNew.TransactionItems[0].TransactionItemComponents.Add(tic);
@@ -1510,7 +1510,12 @@ namespace FenbeNia.Transactions
                 {
                     if (!string.IsNullOrEmpty(bulkyItem.Value.ToString()) && !string.IsNullOrEmpty(bulkyItem.Key))
                     {
-                        transNew.TransactionItems[0].TransactionItemComponents.Add(TransactionBase.GenerateTransactionItemComponentFromHandheld(bulkyItem.Key, transNew.TransactionItems[0].OutletId, transNew.AddressId.Value, Convert.ToDecimal(bulkyItem.Value), analysisTwoItemNetWeightTotal.Value, transNew.EventTimestamp, user, dc));
+                        TransactionItemComponent bulkyTic = TransactionBase.GenerateTransactionItemComponentFromHandheld(bulkyItem.Key, transNew.TransactionItems[0].OutletId, transNew.AddressId ?? 0, Convert.ToDecimal(bulkyItem.Value), analysisTwoItemNetWeightTotal.Value, transNew.EventTimestamp, user, dc);
+
+                        if (bulkyTic != null)
+                            transNew.TransactionItems[0].TransactionItemComponents.Add(bulkyTic);
+                        else
+                            LogHelper.LogErrorTo4Net("Missing product code " + bulkyItem.Key + " from lookup.");
                     }
                 }
 
