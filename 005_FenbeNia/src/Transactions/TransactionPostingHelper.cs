@@ -231,13 +231,14 @@ namespace FenbeNia.Transactions
                                     break;
 
                                 case "varchar":
-                                    if (dr[i].ToString().Trim().Length > 5 && dr[i].ToString()[2].ToString() == "-" && dr[i].ToString()[5].ToString() == "-")
+                                    if (dr[i].ToString().Trim().Length >= 10 && dr[i].ToString()[2].ToString() == "-" && dr[i].ToString()[5].ToString() == "-")
                                     {
                                         string dt = dr[i].ToString().Substring(3,2).ToString() + "/" + dr[i].ToString().Substring(0,2).ToString() + "/" + dr[i].ToString().Substring(6,4).ToString();
                                         DateTime dtTest;
-                                        DateTime.TryParse(dt, out dtTest);
-
-                                        data.Add(dtTest.ToString("dd/MM/yyyy"));
+                                        if (DateTime.TryParse(dt, out dtTest))
+                                            data.Add(dtTest.ToString("dd/MM/yyyy"));
+                                        else
+                                            data.Add(dr[i]);
                                     }
                                     else
                                         data.Add(dr[i]);
@@ -418,6 +419,11 @@ namespace FenbeNia.Transactions
 
             if (csvReturn.TransactionItemIds != null && csvReturn.TransactionItemIds.Count > 0)
             {
+                using (StreamWriter sw = File.AppendText(networkPath + fileName))
+                {
+                    sw.Write(csvReturn.CsvBuilder);
+                }
+
                 // Split list into chunks of 250, update external posted date
 
                 int totalCount = csvReturn.TransactionItemIds.Count();
@@ -439,11 +445,6 @@ namespace FenbeNia.Transactions
                     }
 
                     dc.SubmitChanges();
-                }
-
-                using (StreamWriter sw = File.AppendText(networkPath + fileName))
-                {
-                    sw.Write(csvReturn.CsvBuilder);
                 }
 
                 LogHelper.Log(LogAction.Action, string.Format("Last Run {0}, {1} items posted", DateTime.Now, csvReturn.TransactionItemIds.Count), null, null, config.CompanyCode, LogType.ExternalExportPosting, dc);
