@@ -272,7 +272,7 @@ namespace FenbeNia.Transactions
 
                 var getWeighbridgeIsSicCode = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("wbshowanduseweighbridgesiccode", dc), false);
                 transNew.SicCode = getWeighbridgeIsSicCode && rmcTicket.WeighbridgeJob != null && rmcTicket.WeighbridgeJob.SicCode != null ? rmcTicket.WeighbridgeJob.SicCode.Code
-                             : rmcTicket.RMCOrder.Address.SicCode != null ? rmcTicket.RMCOrder.Address.SicCode.Code : "";
+                             : rmcTicket.RMCOrder.Address != null && rmcTicket.RMCOrder.Address.SicCode != null ? rmcTicket.RMCOrder.Address.SicCode.Code : "";
                 
                 transNew.SalesRepId = rmcTicket.RMCOrder.RepId;
                 transNew.SalesRepCode = rmcTicket.RMCOrder.SalesRep != null
@@ -1084,7 +1084,8 @@ namespace FenbeNia.Transactions
                 component.UnitOfSaleCode = rmcJobItemItem.UnitOfSale != null ? rmcJobItemItem.UnitOfSale.Code : "";
                 component.UnitOfSaleDescription = rmcJobItemItem.UnitOfSale != null ? rmcJobItemItem.UnitOfSale.Description : "";
 
-                component.ProductId = rmcJobItemItem.Product.Id;
+                if (rmcJobItemItem.Product != null)
+                    component.ProductId = rmcJobItemItem.Product.Id;
 
                 tranItem.TransactionItemComponents.Add(component);
             }
