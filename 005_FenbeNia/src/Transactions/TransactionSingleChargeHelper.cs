@@ -188,9 +188,9 @@ namespace FenbeNia.Transactions
                             transItem.SingleInvoiceType = product.SingleInvoiceType;
                             if (product.ProductType != null)
                             {
-                                transItem.ProductGroupCode = skipTicket.SkipOrder.Product.ProductType.Code;
-                                transItem.ProductGroupDesc = skipTicket.SkipOrder.Product.ProductType.Description;
-                                transItem.ProductGroupId = skipTicket.SkipOrder.Product.ProductType.Id;
+                                transItem.ProductGroupCode = product.ProductType.Code;
+                                transItem.ProductGroupDesc = product.ProductType.Description;
+                                transItem.ProductGroupId = product.ProductType.Id;
                             }
 
                         }
@@ -558,7 +558,7 @@ namespace FenbeNia.Transactions
 
                             // Holds an Outlet: the job's outlet when set, else the order item's
                             // outlet.
-                            var materialOrderItem = materialTicketSelf.Outlet != null ? materialTicketSelf.Outlet : materialJobItem.MaterialOrderItem.Outlet;
+                            var materialOrderItem = materialTicketSelf.Outlet != null ? materialTicketSelf.Outlet : materialJobItem.MaterialOrderItem != null ? materialJobItem.MaterialOrderItem.Outlet : null;
 
                             if (materialOrderItem != null)
                             {
@@ -905,7 +905,7 @@ namespace FenbeNia.Transactions
 
                             // Holds an Outlet: the job's outlet when set, else the order item's
                             // outlet.
-                            var materialOrderItem = materialTicket2.Outlet != null ? materialTicket2.Outlet : materialJobItem.MaterialOrderItem.Outlet;
+                            var materialOrderItem = materialTicket2.Outlet != null ? materialTicket2.Outlet : materialJobItem.MaterialOrderItem != null ? materialJobItem.MaterialOrderItem.Outlet : null;
 
                             if (materialOrderItem != null)
                             {
@@ -1078,9 +1078,12 @@ namespace FenbeNia.Transactions
                             transItem.ZoneCode = permitMaster.Address != null ? permitMaster.Address.Zone != null ? permitMaster.Address.Zone.Code : "" : "";
                             transItem.ZoneDescription = permitMaster.Address != null ? permitMaster.Address.Zone != null ? permitMaster.Address.Zone.Description : "" : "";
 
-                            transNew.SalesRepId = permitMaster.Address.SalesRepId;
-                            transNew.SalesRepCode = permitMaster.Address.SalesRep != null ? permitMaster.Address.SalesRep.Code : "";
-                            transNew.SalesRepName = permitMaster.Address.SalesRep != null ? permitMaster.Address.SalesRep.Name : "";
+                            if (permitMaster.Address != null)
+                            {
+                                transNew.SalesRepId = permitMaster.Address.SalesRepId;
+                                transNew.SalesRepCode = permitMaster.Address.SalesRep != null ? permitMaster.Address.SalesRep.Code : "";
+                                transNew.SalesRepName = permitMaster.Address.SalesRep != null ? permitMaster.Address.SalesRep.Name : "";
+                            }
 
                             // Quantity 1 and every price field equal to OverridePrice. Example:
                             // 45.00 gives product, unit, total and total product price all 45.00.
@@ -1233,9 +1236,12 @@ namespace FenbeNia.Transactions
                             transItem.ZoneCode = permitMasterParent.Address != null ? permitMasterParent.Address.Zone != null ? permitMasterParent.Address.Zone.Code : "" : "";
                             transItem.ZoneDescription = permitMasterParent.Address != null ? permitMasterParent.Address.Zone != null ? permitMasterParent.Address.Zone.Description : "" : "";
 
-                            transNew.SalesRepId = permitMasterParent.Address.SalesRepId;
-                            transNew.SalesRepCode = permitMasterParent.Address.SalesRep != null ? permitMasterParent.Address.SalesRep.Code : "";
-                            transNew.SalesRepName = permitMasterParent.Address.SalesRep != null ? permitMasterParent.Address.SalesRep.Name : "";
+                            if (permitMasterParent.Address != null)
+                            {
+                                transNew.SalesRepId = permitMasterParent.Address.SalesRepId;
+                                transNew.SalesRepCode = permitMasterParent.Address.SalesRep != null ? permitMasterParent.Address.SalesRep.Code : "";
+                                transNew.SalesRepName = permitMasterParent.Address.SalesRep != null ? permitMasterParent.Address.SalesRep.Name : "";
+                            }
 
                             transItem.Quantity = permitMaster.Qty;
                             // The unit price is whatever PermitHelper returns for the matched
@@ -1383,9 +1389,12 @@ namespace FenbeNia.Transactions
                             transItem.ZoneCode = permit.Address != null ? permit.Address.Zone != null ? permit.Address.Zone.Code : "" : "";
                             transItem.ZoneDescription = permit.Address != null ? permit.Address.Zone != null ? permit.Address.Zone.Description : "" : "";
 
-                            transNew.SalesRepId = permit.Address.SalesRepId;
-                            transNew.SalesRepCode = permit.Address.SalesRep != null ? permit.Address.SalesRep.Code : "";
-                            transNew.SalesRepName = permit.Address.SalesRep != null ? permit.Address.SalesRep.Name : "";
+                            if (permit.Address != null)
+                            {
+                                transNew.SalesRepId = permit.Address.SalesRepId;
+                                transNew.SalesRepCode = permit.Address.SalesRep != null ? permit.Address.SalesRep.Code : "";
+                                transNew.SalesRepName = permit.Address.SalesRep != null ? permit.Address.SalesRep.Name : "";
+                            }
 
                             transItem.Quantity = permit.Qty;
                             transItem.ProductPrice = permit.PPU;
@@ -1757,9 +1766,12 @@ namespace FenbeNia.Transactions
                             transItem.ZoneCode = tc.Address != null ? tc.Address.Zone != null ? tc.Address.Zone.Code : "" : "";
                             transItem.ZoneDescription = tc.Address != null ? tc.Address.Zone != null ? tc.Address.Zone.Description : "" : "";
 
-                            transNew.SalesRepId = tc.Address.SalesRepId;
-                            transNew.SalesRepCode = tc.Address.SalesRep != null ? tc.Address.SalesRep.Code : "";
-                            transNew.SalesRepName = tc.Address.SalesRep != null ? tc.Address.SalesRep.Name : "";
+                            if (tc.Address != null)
+                            {
+                                transNew.SalesRepId = tc.Address.SalesRepId;
+                                transNew.SalesRepCode = tc.Address.SalesRep != null ? tc.Address.SalesRep.Code : "";
+                                transNew.SalesRepName = tc.Address.SalesRep != null ? tc.Address.SalesRep.Name : "";
+                            }
 
 
                             transItem.ProductPrice = paramaters.OverridePrice;
@@ -1815,7 +1827,7 @@ namespace FenbeNia.Transactions
 
                         // Replaced again near the end of this branch by a value that checks the
                         // contract and account for null first.
-                        transNew.CashSale = tci.TradeContract.Account.CashSalesAc;
+                        transNew.CashSale = tci.TradeContract.Account != null ? tci.TradeContract.Account.CashSalesAc : false;
 
                         if (tci.TradeContract.Address != null)
                         {
@@ -1887,7 +1899,7 @@ namespace FenbeNia.Transactions
                         transItem.ProductCode = tci.Product != null ? tci.Product.Code : "";
                         transItem.ProductDescription = tci.Product != null ? tci.Product.Description : "";
                         transItem.SingleInvoiceType = tci.Product != null ? tci.Product.SingleInvoiceType : false;
-                        if (tci.Product.ProductType != null)
+                        if (tci.Product != null && tci.Product.ProductType != null)
                         {
                             transItem.ProductGroupCode = tci.Product.ProductType.Code;
                             transItem.ProductGroupDesc = tci.Product.ProductType.Description;
