@@ -258,7 +258,7 @@ namespace FenbeNia.Transactions
                 // The congestion flag is set if the address is flagged, or if any non-deleted job
                 // charge uses a product coded CONCHARGE, compared without regard to case.
                 transNew.IsInCongestionCharge =
-                    (_skipTicket.SkipOrder.Address.CongestionCharge
+                    ((_skipTicket.SkipOrder.Address != null && _skipTicket.SkipOrder.Address.CongestionCharge)
                     || (_skipTicket.SkipJobCharges.Any(p => (p.SkipOrderCharge.Product != null ? p.SkipOrderCharge.Product.Code.ToUpper() : "") == "CONCHARGE" && !p.Deleted)));
 
                 transNew.SupplierFromId = _skipTicket.SupplierId;
@@ -530,8 +530,9 @@ namespace FenbeNia.Transactions
                     {
                         // The existing lift is matched by the job's container product and the
                         // Collection item type. If the container product has changed since the
-                        // last run, no match is found.
-                        tranSkipLift = transNew.TransactionItems.FirstOrDefault(a => a.ProductId == _skipTicket.ProductId && a.Deleted == false && a.EventItemTypeId == (int)Core.Transaction.EventItemType.Collection);
+                        // last run, the transaction's other Collection lift is reused.
+                        tranSkipLift = transNew.TransactionItems.FirstOrDefault(a => a.ProductId == _skipTicket.ProductId && a.Deleted == false && a.EventItemTypeId == (int)Core.Transaction.EventItemType.Collection)
+                            ?? transNew.TransactionItems.FirstOrDefault(a => a.Deleted == false && a.EventItemTypeId == (int)Core.Transaction.EventItemType.Collection);
 
                         if (tranSkipLift != null)
                         {
@@ -855,7 +856,7 @@ namespace FenbeNia.Transactions
 
                         tranSkipLift.CertificateOfDestructionReqd = _skipTicket.SkipOrder.CertificateOfDestructionRequired;
 
-                        if (!updateMode)
+                        if (tranSkipLift.Id == 0)
                         {
                             transNew.TransactionItems.Add(tranSkipLift);
                         }
@@ -1343,7 +1344,7 @@ namespace FenbeNia.Transactions
 
                         // Product codes are compared in lower case, so "PERMIT" and "Permit" both
                         // take the permit branch.
-                        switch (extra.SkipOrderCharge.Product.Code.ToLower())
+                        switch (extra.SkipOrderCharge.Product != null ? extra.SkipOrderCharge.Product.Code.ToLower() : "")
                         {
                             case "permit":
 
@@ -2040,7 +2041,11 @@ namespace FenbeNia.Transactions
                 {
                     if (!String.IsNullOrEmpty(item.Value.ToString()) && !String.IsNullOrEmpty(item.Key))
                     {
-                        transNew.TransactionItems[0].TransactionItemComponents.Add(TransactionBase.GenerateTransactionItemComponentFromHandheld(item.Key, transNew.TransactionItems[0].OutletId, (int)transNew.AddressId, Convert.ToDecimal(item.Value), (decimal)netWeight, transNew.EventTimestamp, user, dc));
+                        var tic = TransactionBase.GenerateTransactionItemComponentFromHandheld(item.Key, transNew.TransactionItems[0].OutletId, (int)transNew.AddressId, Convert.ToDecimal(item.Value), (decimal)netWeight, transNew.EventTimestamp, user, dc);
+                        if (tic != null)
+                        {
+                            transNew.TransactionItems[0].TransactionItemComponents.Add(tic);
+                        }
                     }
                 }
 
@@ -2121,8 +2126,8 @@ namespace FenbeNia.Transactions
                                                             _dutyOfCare.SkipOrder.Address != null ? _dutyOfCare.SkipOrder.Address.Line2 : "",
                                                             _dutyOfCare.SkipOrder.Address != null ? _dutyOfCare.SkipOrder.Address.Line3 : "",
                                                             _dutyOfCare.SkipOrder.Address != null ? _dutyOfCare.SkipOrder.Address.Town : "",
-                                                            _dutyOfCare.SkipOrder.Address != null ? _dutyOfCare.SkipOrder.Address.Postcode : "",
                                                             _dutyOfCare.SkipOrder.Address != null ? _dutyOfCare.SkipOrder.Address.County : "",
+                                                            _dutyOfCare.SkipOrder.Address != null ? _dutyOfCare.SkipOrder.Address.Postcode : "",
                                                             _dutyOfCare.SkipOrder.Address != null ? _dutyOfCare.SkipOrder.Address.AddressType != null ? _dutyOfCare.SkipOrder.Address.AddressType.Code : "" : "",
                                                             _dutyOfCare.SkipOrder.Address != null ? _dutyOfCare.SkipOrder.Address.AddressTypeId : default(int?)
                                                             );
