@@ -396,10 +396,10 @@ namespace FenbeNia.Transactions
                         if (price != null && price.Id != 0)
                         {
                             var netWeight = tranLift.Netweight;
-                            if (netWeight == null)
+                            if (netWeight == null && _collection.ProductId != null)
                             {
                                 // Without a net weight, the estimated weight for product, waste
-                                // type and account is used, so ProductId must be set on this path.
+                                // type and account is used when a product is set.
                                 var productEstWeight = ProductEstimatedWeightHelper.GetEstimatedWeight(_collection.ProductId.Value, _collection.WasteTypeId.Value, _collection.AccountId, dc);
                                 if (productEstWeight != null)
                                 {
@@ -541,7 +541,7 @@ namespace FenbeNia.Transactions
                         if (agencyEnabled)
                         {
                             if (productContract != null && _collection.NetWeight != null && productContract.TradeContractItem != null && productContract.TradeContractItem.CHPBWAbove != null
-                                && _collection.NetWeight > productContract.TradeContractItem.CHPBWAbove)
+                                && (productContract.TradeContractItem.PBWPayPerTon == true ? _collection.NetWeight / minorPrice : _collection.NetWeight) > productContract.TradeContractItem.CHPBWAbove)
                             {
                                 if (productContract.TradeContractItem.PBWPayPerTon == true)
                                 {
@@ -959,8 +959,8 @@ namespace FenbeNia.Transactions
                             _docRun.TradeContract.Address != null ? _docRun.TradeContract.Address.Line2 : "",
                             _docRun.TradeContract.Address != null ? _docRun.TradeContract.Address.Line3 : "",
                             _docRun.TradeContract.Address != null ? _docRun.TradeContract.Address.Town : "",
-                            _docRun.TradeContract.Address != null ? _docRun.TradeContract.Address.Postcode : "",
                             _docRun.TradeContract.Address != null ? _docRun.TradeContract.Address.County : "",
+                            _docRun.TradeContract.Address != null ? _docRun.TradeContract.Address.Postcode : "",
                             _docRun.TradeContract.Address != null ? (_docRun.TradeContract.Address.AddressType != null ? _docRun.TradeContract.Address.AddressType.Code : "") : "",
                             _docRun.TradeContract.Address == null ? null : _docRun.TradeContract.Address.AddressTypeId);
 
