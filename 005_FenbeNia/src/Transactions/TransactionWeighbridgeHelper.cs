@@ -794,7 +794,7 @@ namespace FenbeNia.Transactions
                             priceObj.PriceLookupParams.OutletId = item.WeighbridgeJob.OutletId;
                             priceObj.PriceLookupParams.ProductId = item.ProductId;
                             priceObj.PriceLookupParams.UnitId = item.UnitId;
-                            priceObj.PriceLookupParams.ZoneId = item.UnitId;
+                            priceObj.PriceLookupParams.ZoneId = zoneId;
                             priceObj.PriceLookupParams.HaulierId = item.WeighbridgeJob.HualierId;
                             priceObj.PriceLookupParams.HaulierCode = item.WeighbridgeJob.HaulierRef;
 
@@ -1007,7 +1007,9 @@ namespace FenbeNia.Transactions
                 {
                     if (!string.IsNullOrEmpty(analysisItem.Value.ToString()) && !string.IsNullOrEmpty(analysisItem.Key))
                     {
-                        item.TransactionItemComponents.Add(GenerateTransactionItemComponentFromHandheld(analysisItem.Key, item.OutletId, transNew.AddressId.Value, Convert.ToDecimal(analysisItem.Value), TippNetTotal.Value, transNew.EventTimestamp, _weighbridgeTicket.WasteAllocationUser, dc));
+                        var itemComp = GenerateTransactionItemComponentFromHandheld(analysisItem.Key, item.OutletId, transNew.AddressId.Value, Convert.ToDecimal(analysisItem.Value), TippNetTotal.Value, transNew.EventTimestamp, _weighbridgeTicket.WasteAllocationUser, dc);
+                        if (itemComp != null) item.TransactionItemComponents.Add(itemComp);
+                        else LogHelper.LogErrorTo4Net("Missing product code " + analysisItem.Key + " from lookup.");
                     }
                 }
 
