@@ -474,7 +474,7 @@ namespace FenbeNia.Users
         {
             // The payload is a JSON array of TreeNode objects, and every node must carry
             // attributes. Group nodes are soft-deleted only when their status is "2". Url nodes
-            // are soft-deleted whatever their status. UrlInGroup and User nodes are not acted on
+            // are soft-deleted only when their status is "2" too. UrlInGroup and User nodes are not acted on
             // here. Each node is submitted on its own, so a failure partway keeps the nodes
             // already processed.
             var userUrlAndGroupData = JsonConvert.DeserializeObject<List<TreeNode>>(prohibitedUsersUrlAndUrlGroupsData);
@@ -512,7 +512,7 @@ namespace FenbeNia.Users
                     }
 
                     // This is the url...
-                    if (treeNode.attributes.ProhibitedType == ProhibitedUrlUrlGroupTypes.Url)
+                    if (treeNode.attributes.ProhibitedType == ProhibitedUrlUrlGroupTypes.Url && treeNode.status == "2")
                     {
                         // Find the prohibited url m2m record...
                         var prohibitedUrlUrlGroups = dc.UserProhibitedUrlUrlGroups
