@@ -138,7 +138,7 @@ namespace FenbeNia
             {
                 // Takes the latest non-deleted rate starting on or before the job date. A null
                 // Rate is read as 0 and so forces a zero result below.
-                supplier_vat_rate = dc.VATRates.Where(r => r.VatCodeId == supplierVATCodeId && r.Deleted == false && r.DateFrom <= jobDate).OrderByDescending(r => r.DateFrom).Select(r => r.Rate ?? 0).FirstOrDefault();
+                supplier_vat_rate = dc.VATRates.Where(r => r.VatCodeId == supplierVATCodeId && r.Deleted == false && r.DateFrom <= jobDate).OrderByDescending(r => r.DateFrom).Select(r => (decimal?)(r.Rate ?? 0)).FirstOrDefault();
             }
 
             // All three zero checks run before any non-zero rate is used, so a zero from any
@@ -152,7 +152,7 @@ namespace FenbeNia
             decimal? address_vat_rate = null;
             if (addressVATCodeId.HasValue)
             {
-                address_vat_rate = dc.VATRates.Where(r => r.VatCodeId == addressVATCodeId && r.Deleted == false && r.DateFrom <= jobDate).OrderByDescending(r => r.DateFrom).Select(r => r.Rate ?? 0).FirstOrDefault();
+                address_vat_rate = dc.VATRates.Where(r => r.VatCodeId == addressVATCodeId && r.Deleted == false && r.DateFrom <= jobDate).OrderByDescending(r => r.DateFrom).Select(r => (decimal?)(r.Rate ?? 0)).FirstOrDefault();
             }
 
             //If address vatcode ia 0.
@@ -164,7 +164,7 @@ namespace FenbeNia
             decimal? product_vat_rate = null;
             if (productVATCodeId.HasValue)
             {
-                product_vat_rate = dc.VATRates.Where(r => r.VatCodeId == productVATCodeId && r.Deleted == false && r.DateFrom <= jobDate).OrderByDescending(r => r.DateFrom).Select(r => r.Rate ?? 0).FirstOrDefault();
+                product_vat_rate = dc.VATRates.Where(r => r.VatCodeId == productVATCodeId && r.Deleted == false && r.DateFrom <= jobDate).OrderByDescending(r => r.DateFrom).Select(r => (decimal?)(r.Rate ?? 0)).FirstOrDefault();
             }
 
             if (product_vat_rate == 0)
@@ -183,8 +183,7 @@ namespace FenbeNia
             if (product_vat_rate.HasValue)
                 return product_vat_rate.Value;
 
-            // Reached only when all three ids are null, since every lookup that runs yields a
-            // value.
+            // Reached only when no source has a rate in force on the job date.
             return defaultVATRate.Value;
         }
 
