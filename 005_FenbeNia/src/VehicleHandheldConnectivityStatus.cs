@@ -51,7 +51,7 @@ namespace FenbeNia
                         (
                             (BitFieldOutboundState != null)
                         )
-                        && (BitFieldOutboundState <= Convert.ToInt32(MobileConnectivityStatus.Connected.ToString("d")))
+                        && (BitFieldOutboundState == Convert.ToInt32(MobileConnectivityStatus.Connected.ToString("d")))
                     )
                 )
                 {
