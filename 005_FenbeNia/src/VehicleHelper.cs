@@ -61,7 +61,7 @@ namespace FenbeNia
         /// </summary>
         private static readonly Func<ZalroniaDataContext, string, int?>
             GetCompiledVehicleIdFromCode = CompiledQuery.Compile<ZalroniaDataContext, string, int?>((dc, reg) =>
-                dc.Vehicles.Where(a => a.Deleted == false && a.Registration == reg).Select(a => a.Id).FirstOrDefault()
+                dc.Vehicles.Where(a => a.Deleted == false && a.Registration == reg).Select(a => (int?)a.Id).FirstOrDefault()
             );
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace FenbeNia
         /// </summary>
         private static readonly Func<ZalroniaDataContext, string, int?>
             GetCompiledVehicleIdFromCodeRegReplaceEmptyString = CompiledQuery.Compile<ZalroniaDataContext, string, int?>((dc, reg) =>
-                dc.Vehicles.Where(a => a.Deleted == false && a.Registration.Replace(" ", "") == reg).Select(a => a.Id).FirstOrDefault()
+                dc.Vehicles.Where(a => a.Deleted == false && a.Registration.Replace(" ", "") == reg).Select(a => (int?)a.Id).FirstOrDefault()
             );
 
         public static int? GetVehicleIdFromCode(String reg, ZalroniaDataContext dc)
@@ -574,7 +574,7 @@ namespace FenbeNia
             StringBuilder sb = new StringBuilder();
             foreach (var vehicleSchedule in vs)
             {
-                sb.Append(",\"" + vehicleSchedule.Vehicle.Registration + "\"");
+                sb.Append(",\"" + System.Web.HttpUtility.JavaScriptStringEncode(vehicleSchedule.Vehicle.Registration) + "\"");
             }
 
             // Substring(1) drops the leading comma. For example, registrations AB1 and CD2 give
