@@ -12,10 +12,12 @@ namespace FenbeNia
     public class VehicleScheduleHelperSettings
     {
         /// <summary>
-        /// Cache used only by the Settings-table path of GetSettingsInstance. Once set, it lives
-        /// for the rest of the process and is never cleared here.
+        /// Cache used only by the Settings-table path of GetSettingsInstance. Once fully loaded, it
+        /// lives for the rest of the process and is never cleared here.
         /// </summary>
         private static VehicleScheduleHelperSettings Instance { get; set; }
+
+        private static readonly object InstanceLock = new object();
 
         public bool BlockAssignPaymentVerified { get; set; }
 
@@ -167,11 +169,12 @@ namespace FenbeNia
             {
                 // The Settings table is read only once per process. Later edits to the stored
                 // settings are not picked up until restart.
+                lock (InstanceLock)
                 if (Instance == null)
+                try
                 {
                     // Instance is assigned before the query runs. If reading the Settings table
-                    // throws, later calls return this object, still holding the defaults below or
-                    // partly filled, and never query again.
+                    // throws, Instance is cleared again so a later call queries once more.
                     Instance = new VehicleScheduleHelperSettings();
                     Instance.ShowCompletedOnVehicles = false;
                     Instance.ScheduledSwapZoneForTown = false;
@@ -413,6 +416,11 @@ namespace FenbeNia
                                 break;
                         }
                     }
+                }
+                catch
+                {
+                    Instance = null;
+                    throw;
                 }
 
                 return Instance;
