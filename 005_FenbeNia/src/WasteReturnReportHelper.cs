@@ -79,7 +79,8 @@ namespace FenbeNia
                 if (isFrontSheet)
                 {
                     //Front sheet requires only one list item
-                    AddExcelData(worksheet, GenerateDataTemplateData(workSheetName, null, data[0], regionTypeId));                   
+                    if (data.Count > 0)
+                        AddExcelData(worksheet, GenerateDataTemplateData(workSheetName, null, data[0], regionTypeId));                   
                 }
                 else
                 {
