@@ -205,7 +205,7 @@ namespace FenbeNia
             var sepaAreas = dc.EAAreas.Where(ea => ea.Deleted == false && ea.SEPAArea != "" && ea.SEPAArea != null && ea.WRTypeId == (int)EARegionalType.SEPA).ToList();
             var nieaAreas = dc.EAAreas.Where(ea => ea.Deleted == false && ea.NIEAArea != "" && ea.NIEAArea != null && ea.WRTypeId == (int)EARegionalType.NIEA).ToList();
             var nrwAreas = dc.EAAreas.Where(ea => ea.Deleted == false && ea.NRWArea != "" && ea.NRWArea != null && ea.WRTypeId == (int)EARegionalType.NRW).ToList();
-            if (!eaAreas.Any() && !sepaAreas.Any() && !nieaAreas.Any() || nrwAreas.Any())
+            if (eaAreas.Any() || sepaAreas.Any() || nieaAreas.Any() || nrwAreas.Any())
             {
                 var allareas = dc.AreaCodes.Where(a => a.Deleted == false).Select(a => new { Id = a.Id, Code = a.Code, Description = a.Description }).ToList();
                 foreach (var area in allareas)
@@ -232,7 +232,7 @@ namespace FenbeNia
                     {
                         // SEPA matches on the area code or the raw lowercased description, not on
                         // the normalised areaDesc used by the other regions.
-                        var seaparea = sepaAreas.FirstOrDefault(a => a.SEPAArea.Trim().ToLower() == area.Code.ToLower() || a.SEPAAreaDesc.Trim().ToLower() == area.Description.ToLower());
+                        var seaparea = sepaAreas.FirstOrDefault(a => a.SEPAArea.Trim().ToLower() == area.Code.ToLower() || (a.SEPAAreaDesc != null && area.Description != null && a.SEPAAreaDesc.Trim().ToLower() == area.Description.ToLower()));
                         if (seaparea != null)
                         {
                             seaparea.AreaCodeId = area.Id;
@@ -268,6 +268,8 @@ namespace FenbeNia
                     {
                         foreach (var r in settings.EnabledRegions)
                         {
+                            if (dc.EAAreas.Any(e => e.AreaCodeId == area.Id && e.WRTypeId == (int)r && e.Deleted == false))
+                                continue;
                             dc.EAAreas.InsertOnSubmit(new EAArea
                             {
                                 AreaCodeId = area.Id,
