@@ -123,7 +123,7 @@ namespace FenbeNia
 
                             if (!string.IsNullOrEmpty(lastskipitem.OutletCode))
                             {
-                                Outlet outlet = OutletHelper.GetOutletFromCode(transItem.OutletCode, dc);
+                                Outlet outlet = OutletHelper.GetOutletFromCode(lastskipitem.OutletCode, dc);
                                 if (outlet != null)
                                 {
                                     ticket.OutletCode = outlet.Code;
