@@ -83,11 +83,11 @@ namespace FenbeNia
                     check.NettValue = weighbridge.WeighbridgeJobItems.Where(a => !a.Deleted).Select(a => a.NettTotal).Sum() ?? decimal.Zero;
 
                     Product product = null;
-                    if (weighbridge.WeighbridgeJobItems.Count > 0)
+                    if (weighbridge.WeighbridgeJobItems.Any(a => !a.Deleted))
                     {
-                        // VAT exemption is decided by the first item's product only; with no
-                        // items, null is passed.
-                        product = weighbridge.WeighbridgeJobItems.First().Product;
+                        // VAT exemption is decided by the first non-deleted item's product only;
+                        // with no non-deleted items, null is passed.
+                        product = weighbridge.WeighbridgeJobItems.First(a => !a.Deleted).Product;
                     }
                     var vatCode = VATCodeHelper.VatCodeExemptChecker(weighbridge.Address, product);
 
