@@ -302,7 +302,7 @@ namespace FenbeNia
 
             if (job != null && job.Vehicle != null && job.Vehicle.Loadsize.HasValue && job.MaterialJob != null)
             {
-                decimal materialQty = dc.MaterialJobItems.Where(a => a.Deleted == false && a.MaterialJobId == job.MaterialJobId && a.Product != null && a.Product.Code != "PARTLOAD").Sum(a => a.Qty.Value);
+                decimal materialQty = dc.MaterialJobItems.Where(a => a.Deleted == false && a.MaterialJobId == job.MaterialJobId && a.Product != null && a.Product.Code != "PARTLOAD").Sum(a => a.Qty) ?? 0;
                 decimal weighbridgeQty = job.WeighbridgeJobItems.Where(a => a.Deleted == false && a.Product != null && a.Product.Code != "PARTLOAD").Sum(a => a.QtyUnits.HasValue ? a.QtyUnits.Value : 0);
 
                 // Ordered quantity minus weighed quantity, both leaving out PARTLOAD lines. E.g.
