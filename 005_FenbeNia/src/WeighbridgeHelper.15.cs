@@ -228,7 +228,7 @@ namespace FenbeNia
                     job.LastModified = DateTime.Now;
                     job.LastModifiedBy = user;
 
-                    foreach (var item in job.WeighbridgeJobItems.Where(a => a.Deleted == false))
+                    foreach (var item in job.WeighbridgeJobItems.Where(a => a.Deleted == true))
                     {
                         item.Deleted = false;
                         item.LastModified = DateTime.Now;
