@@ -178,9 +178,9 @@ namespace FenbeNia
                 var sb = new StringBuilder();
                 sb.Append("Time On Site Notification:<br/><br/>");
                 sb.Append("<table class='genericTable'>");
-                sb.Append($"<tr><td>Vehicle Reg: </td><td>{vehicleReg} has been on site for more then {waitingTimeThreshold} minutes</td></tr>");
+                sb.Append($"<tr><td>Vehicle Reg: </td><td>{HttpUtility.HtmlEncode(vehicleReg)} has been on site for more then {waitingTimeThreshold} minutes</td></tr>");
                 sb.Append($"<tr><td>Ticket No</td><td>{ticketNo}</td></tr>");
-                sb.Append($"<tr><td>Driver</td><td>{driverName}</td></tr>");
+                sb.Append($"<tr><td>Driver</td><td>{HttpUtility.HtmlEncode(driverName)}</td></tr>");
                 sb.Append($"<tr><td>Time on site</td><td>{timeOnSiteStr}</td></tr>");
                 sb.Append("</table>");
                 string message = sb.ToString();
