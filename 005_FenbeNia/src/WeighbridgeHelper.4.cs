@@ -73,9 +73,13 @@ namespace FenbeNia
 
             if (param.WeighbridgeJobItemId != null)
             {
-                // This lookup can return null for a deleted or unknown id, and the next line reads
-                // job.WeighbridgeJob without checking, so a stale id throws here.
+                // This lookup can return null for a deleted or unknown id, which is reported as an
+                // argument error before the item is read.
                 job = dc.WeighbridgeJobItems.FirstOrDefault(a => a.Id == param.WeighbridgeJobItemId && !a.Deleted);
+                if (job == null)
+                {
+                    throw new ArgumentException("Weighbridge job item " + param.WeighbridgeJobItemId + " was not found.", "param");
+                }
                 // A status of 1 treats the weighbridge job as closed. The item is returned
                 // unchanged, and only the loading list context is filled in for the caller.
                 if (job.WeighbridgeJob.Status == 1)
@@ -354,8 +358,8 @@ namespace FenbeNia
                         Product = ProductHelper.GetProductDescriptionFromId((int)param.ProductId, dc);
                     }
 
-                    SendManualOverrideWeightEmail(new ManualWeightDetail(m.Account.AccountNo, 
-                                                                         m.Account.Name, 
+                    SendManualOverrideWeightEmail(new ManualWeightDetail((m.Account != null ? m.Account.AccountNo : ""), 
+                                                                         (m.Account != null ? m.Account.Name : ""), 
                                                                          (m.VehicleId != null?m.Vehicle.Registration : ""),
                                                                          m.TicketNo, 
                                                                          Product, 
