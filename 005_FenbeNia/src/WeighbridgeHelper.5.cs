@@ -29,7 +29,7 @@ namespace FenbeNia
                 IQueryable<int> locationSortOrder = dc.WeighbridgeDevices.Where(wbd => wbd.Id == WeighbrdgeDeviceId.Value && wbd.Deleted == false).Select(wbd => wbd.Id);
                 if (locationSortOrder.Count() == 1)
                 {
-                    int? weighbridgeDeviceId = locationSortOrder.ElementAt(0);
+                    int? weighbridgeDeviceId = locationSortOrder.First();
                     Common.External.ExternalBanksmanHelper.SendAWasteAnalyserTicketToBanksman(wbjob, weighbridgeDeviceId, null, user, dc, mc);
                 }
             }
