@@ -32,7 +32,7 @@ namespace FenbeNia
 									a.VehicleScheduleId == null &&
 									(a.Status != (int)JobStatusType.Complete && a.Status != (int)JobStatusType.InternalyComplete && a.Status != (int)JobStatusType.UnDispatched && a.Status != (int)JobStatusType.Locked) &&
 									a.WeighbridgeJobs.Any(j => j.Deleted == false) == false &&
-									a.MaterialJobItems.Any(t => t.ProductId == productId && a.Deleted == false) == true
+									a.MaterialJobItems.Any(t => t.ProductId == productId && t.Deleted == false) == true
 							 select a);
 
 				// The setting defaults to false when it is unset, and then only jobs at outlets
@@ -69,6 +69,7 @@ namespace FenbeNia
 								a.SkipOrder.Account.Deleted == false &&
 								a.SkipOrder.Address.Deleted == false &&
 								a.OrderId == orderId &&
+								a.Date >= _date.Date && a.Date < _date.Date.AddDays(1) &&
 								a.VehicleScheduleId == null &&
 								(a.TippTicketNo == null || a.TippTicketNo == "") &&
 								(a.IsProductExchange == false ? a.ProductId == productId : a.SkipOrder.ProductId == productId) &&
