@@ -528,8 +528,15 @@ namespace FenbeNia
                 {
                     SelectCmd.CommandText += " AND ";
                 }
-                SelectCmd.CommandText += "wij.[DeviceIdentifier] IN ( @DeviceIdentifierCSV ) ";
-                SelectCmd.Parameters.AddWithValue("@DeviceIdentifierCSV", DeviceIdentifierCSV);
+                string[] DeviceIdentifiers = DeviceIdentifierCSV.Split(',');
+                List<string> DeviceIdentifierParams = new List<string>();
+                for (int i = 0; i < DeviceIdentifiers.Length; i++)
+                {
+                    string ParamName = "@DeviceIdentifier" + i;
+                    DeviceIdentifierParams.Add(ParamName);
+                    SelectCmd.Parameters.AddWithValue(ParamName, DeviceIdentifiers[i].Trim().Trim('\''));
+                }
+                SelectCmd.CommandText += "wij.[DeviceIdentifier] IN ( " + string.Join(", ", DeviceIdentifierParams.ToArray()) + " ) ";
                 FilterAlreadyAdded = true;
             }
 
