@@ -8,7 +8,7 @@ namespace FenbeNia
     {
         public static ZonePostcode GetZoneCodeFromZoneAndPostcode(string zone, string postcode, ZalroniaDataContext dc)
         {
-            return dc.ZonePostcodes.FirstOrDefault(a => a.Postcode.ToLower().Trim() == postcode.ToLower().Trim() && a.Zone != null && a.Zone.Code.ToLower().Trim() == zone.ToLower().Trim());
+            return dc.ZonePostcodes.FirstOrDefault(a => a.Deleted == false && a.Postcode.ToLower().Trim() == postcode.ToLower().Trim() && a.Zone != null && a.Zone.Code.ToLower().Trim() == zone.ToLower().Trim());
         }
 
         public static string GetZoneCodeFromPostcode(string value, ZalroniaDataContext dc)
