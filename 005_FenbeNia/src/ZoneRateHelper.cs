@@ -256,8 +256,7 @@ namespace FenbeNia
             if (zoneRate != null)
             {
                 // The copy keeps the source FromDate, so it competes equally with the source row
-                // in the date-ordered lookups. Deleted and SupplierGroupId are left at their
-                // defaults.
+                // in the date-ordered lookups. Deleted is left at its default.
                 var zoneRateNew = new ZoneRate
                 {
                     Created = DateTime.Now,
@@ -274,6 +273,7 @@ namespace FenbeNia
                     HaulierId = zoneRate.HaulierId,
                     OutletId = zoneRate.OutletId,
                     PayCode = zoneRate.PayCode,
+                    SupplierGroupId = zoneRate.SupplierGroupId,
                     Sell1 = zoneRate.Sell1,
                     Sell2 = zoneRate.Sell2,
                     Sell3 = zoneRate.Sell3,
