@@ -2341,6 +2341,14 @@ namespace Zalronia.DataBase {
                 {
                     this.SendPropertyChanging();
                     this._Zone.Entity = value;
+                    if ((value != null))
+                    {
+                        this._ZoneId = value.Id;
+                    }
+                    else
+                    {
+                        this._ZoneId = default(Nullable<int>);
+                    }
                     this.SendPropertyChanged("Zone");
                 }
             }
@@ -2442,6 +2450,14 @@ namespace Zalronia.DataBase {
                 {
                     this.SendPropertyChanging();
                     this._SpreadingSupplier.Entity = value;
+                    if ((value != null))
+                    {
+                        this._SpreadingSupplierId = value.Id;
+                    }
+                    else
+                    {
+                        this._SpreadingSupplierId = default(Nullable<int>);
+                    }
                     this.SendPropertyChanged("SpreadingSupplier");
                 }
             }
