@@ -83,6 +83,7 @@ namespace Zalronia.DataBase
 		{
 			this._NominalParamaters = new EntitySet<NominalParamater>(new Action<NominalParamater>(this.attach_NominalParamaters), new Action<NominalParamater>(this.detach_NominalParamaters));
 			this._Company = default(EntityRef<Company>);
+			this._ACorCS = false;
 		}
 
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Id", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true, UpdateCheck=UpdateCheck.Never)]
