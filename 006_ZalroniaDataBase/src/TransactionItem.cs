@@ -4435,6 +4435,14 @@ namespace Zalronia.DataBase
 				{
 					this.SendPropertyChanging();
 					this._Bay.Entity = value;
+					if ((value != null))
+					{
+						this._BayId = value.Id;
+					}
+					else
+					{
+						this._BayId = default(Nullable<int>);
+					}
 					this.SendPropertyChanged("Bay");
 				}
 			}
@@ -4503,6 +4511,14 @@ namespace Zalronia.DataBase
 				{
 					this.SendPropertyChanging();
 					this._SpreadingSupplier.Entity = value;
+					if ((value != null))
+					{
+						this._SpreadingSupplierId = value.Id;
+					}
+					else
+					{
+						this._SpreadingSupplierId = default(Nullable<int>);
+					}
 					this.SendPropertyChanged("SpreadingSupplier");
 				}
 			}
