@@ -108,8 +108,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
 
         /// <summary>
         /// Writes the heartbeat fields to the non-deleted MobileDevice whose identifier matches. It
-        /// also copies the outstanding-message count to the vehicle the device points at, but only
-        /// when that vehicle has no handheld recorded or records this same device.
+        /// also copies the outstanding-message count to lastUsedVehicle, but only when that vehicle
+        /// has no handheld recorded or records this same device.
         /// </summary>
         public static void UpdateInboundDeviceContact(Vehicle lastUsedVehicle, string deviceIdentifier, ZalroniaDataContext dc, ZalroniaMessageContext mc, IMessage message, MQBM_Client_Notification client_Notification)
         {
@@ -157,11 +157,11 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                     handheld.Msisdn = client_Notification.Heartbeat.Msisdn;
 
                     //### With the current logged on vehicle being always updated, store the heartbeat data against the Vehicle as well.
-                    if (handheld.VehicleId.HasValue)
+                    if (lastUsedVehicle != null)
                     {
-                        // This uses handheld.VehicleId and not the lastUsedVehicle parameter. The
-                        // vehicle chosen by the caller is therefore not what gets updated here.
-                        Vehicle loggedOnVehicle = dc.Vehicles.FirstOrDefault(v => v.Id == handheld.VehicleId);
+                        // This uses the lastUsedVehicle parameter, so the vehicle chosen by the
+                        // caller is what gets updated here.
+                        Vehicle loggedOnVehicle = dc.Vehicles.FirstOrDefault(v => v.Id == lastUsedVehicle.Id);
                         if (loggedOnVehicle != null)
                         {
                             // The count is zeroed before the branches. If another device is
@@ -241,7 +241,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                             }
                         }
                     }
-                    // This commits the device fields even when VehicleId is empty or no vehicle
+                    // This commits the device fields even when no vehicle was given or no vehicle
                     // row was found.
                     dc.SubmitChanges();
                 }
