@@ -103,11 +103,10 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                 {
                     foreach (VehicleScheduleHelper.ScheduleItem si in WorkToday)
                     {
-                        // The date column uses NewVehicleLoggedOnTime.Value. Any previous-vehicle
-                        // work therefore requires that value to be non-null, or
-                        // InvalidOperationException is thrown.
+                        // The date column uses NewVehicleLoggedOnTime, or today's date when
+                        // that value is null.
                         PreviousVehicleScheduleForToday.AppendFormat(TemplatePreviousVehicleScheduleForToday,
-                                                                            NewVehicleLoggedOnTime.Value.ToShortDateString(),
+                                                                            (NewVehicleLoggedOnTime ?? NOW).ToShortDateString(),
                                                                             Encode(si.JobTypeString),
                                                                             Encode(si.TicketNo));
                     }
