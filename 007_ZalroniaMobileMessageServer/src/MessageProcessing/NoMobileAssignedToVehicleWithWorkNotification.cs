@@ -58,17 +58,17 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                                                                                 dc,
                                                                                 false);
 
-            // A null schedule gives the no-work line. A non-null but empty schedule gives only the
-            // header row.
+            // A null schedule gives the no-work line. A non-null but empty schedule gives no rows.
             if (PreviousVehicleWork != null)
             {
-                PreviousVehicleScheduleForToday.Append("<tr><td colspan='3'>Scheduled Work</td></tr>");
+                if (PreviousVehicleWork.Count > 0)
+                    PreviousVehicleScheduleForToday.Append("<tr><td colspan='3'>Scheduled Work</td></tr>");
                 foreach (VehicleScheduleHelper.ScheduleItem si in PreviousVehicleWork)
                 {
-                    // Rows are dated from NewVehicleLoggedOnTime.Value, so scheduled items require
-                    // that value to be non-null.
+                    // Rows are dated from NewVehicleLoggedOnTime, or from today's schedule date when
+                    // that value is null.
                     PreviousVehicleScheduleForToday.AppendFormat(TemplatePreviousVehicleScheduleForToday,
-                                                                        NewVehicleLoggedOnTime.Value.ToShortDateString(),
+                                                                        (NewVehicleLoggedOnTime ?? DateTime.Today).ToShortDateString(),
                                                                         Encode(si.JobTypeString),
                                                                         Encode(si.TicketNo));
                 }
@@ -78,8 +78,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                 PreviousVehicleScheduleForToday.Append("<tr><td colspan='3'>No Work Scheduled For This Vehicle Today</td></tr>");
             }
 
-            // Both branches above append a row, so ps is never empty here. Whether anything is
-            // sent depends only on the recipient setting.
+            // ps is empty only when the schedule is an empty list, and then nothing is sent.
+            // Otherwise whether anything is sent depends on the recipient setting.
             string ps = PreviousVehicleScheduleForToday.ToString() ?? "";
             if (ps.Length > 0)
             {
