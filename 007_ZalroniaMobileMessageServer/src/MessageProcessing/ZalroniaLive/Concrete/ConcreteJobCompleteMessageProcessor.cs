@@ -79,13 +79,12 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
                     statusParsed = Enum.TryParse(concreteJob.Status.Value.ToString(), out statusType);
                 }
 
-                // Only jobs that are past Loaded are completed here. A job still Scheduled,
-                // StartedLoading or Loaded is left untouched and only the warning at the end is
-                // logged.
+                // Jobs already Delivered, Complete or Cancelled are left untouched and only the
+                // warning at the end is logged.
                 if (statusParsed
-                && statusType != Zalronia.Core.JobStatusType.Scheduled
-                && statusType != Zalronia.Core.JobStatusType.StartedLoading
-                && statusType != Zalronia.Core.JobStatusType.Loaded
+                && statusType != Zalronia.Core.JobStatusType.Delivered
+                && statusType != Zalronia.Core.JobStatusType.Complete
+                && statusType != Zalronia.Core.JobStatusType.Cancelled
                 )
                 {
                     // Ensure MobileReceived is True
@@ -481,8 +480,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
 
                     WelteBexLogHelper.Log.InfoFormat("Changing status from {0} to MobileComplete", oldStatusMobile);
                     // Status and StatusMobile are set together. Status becomes Delivered, which is
-                    // not one of the three excluded values, so a repeat message passes the check
-                    // at the top again. Write-once fields are still protected by their own checks.
+                    // one of the three excluded values, so a repeat message is ignored by the check
+                    // at the top. Write-once fields are also protected by their own checks.
                     concreteJob.Status = (int)Zalronia.Core.JobStatusType.Delivered;
                     // No SubmitChanges follows directly. The new status is persisted by whatever
                     // submits next, which is either the audit log call or the notification helper,
