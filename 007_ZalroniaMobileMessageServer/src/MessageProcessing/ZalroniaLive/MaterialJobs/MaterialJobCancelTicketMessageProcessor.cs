@@ -75,9 +75,9 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                                 "Defaulting customer signed by (Signature1SignedBy) to 'No one on site', because the 'NoOneOnSite' flag is set in the message."
                                 );
 
-                            // The 'No one on site' name is written to the employee signed-by
-                            // field, while a real signature goes to the ToOther fields.
-                            materialJob.ToEmployeeSignatureSignedBy = "No one on site";
+                            // The 'No one on site' name is written to the customer signed-by
+                            // field, as is the signer of a real signature (the ToOther fields).
+                            materialJob.ToOtherSignatureSignedBy = "No one on site";
                         }
                         else
                         {
