@@ -399,7 +399,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                         MaterialJobItemId = aMaterialItem.Id,
                         Location = false,
                         LocationType = LocationType._Null.ToInt32(),
-                        Created = (DateTime)message.TimeOnRouteToUnloading,
+                        Created = message.TimeOnRouteToUnloading ?? DateTime.Now,
                         CreatedBy = "Handheld",
                         Value = aValue,
                         Qty = RoundNullableDecimal(aLoadedMaterialItem.LoadedQuantity)
