@@ -70,11 +70,11 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
 
                         materialJob.StatusMobile = Convert.ToInt32(mobileStatus.ToString("d"));
 
-                        // Only the handheld status is recorded for a Completed job; its office
-                        // status and site/route timestamps stay as they are. An Invoiced job that
-                        // reached here through the auto-complete setting still goes through the
-                        // switch.
-                        if (materialJob.Status != (int) MaterialJobHelper.Statuses.Completed)
+                        // Only the handheld status is recorded for a Completed or Invoiced job; its
+                        // office status and site/route timestamps stay as they are, including an
+                        // Invoiced job that reached here through the auto-complete setting.
+                        if (materialJob.Status != (int) MaterialJobHelper.Statuses.Completed &&
+                            materialJob.Status != (int) MaterialJobHelper.Statuses.Invoiced)
                         {
                             switch (mobileStatus)
                             {
