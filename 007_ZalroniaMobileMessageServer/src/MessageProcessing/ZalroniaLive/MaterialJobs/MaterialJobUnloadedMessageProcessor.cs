@@ -351,7 +351,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                         }
                         else
                         {
-                            if (!job.WithinPercentQtyTolerance)
+                            if (!job.WithinPercentQtyTolerance && !(totalQtyRecorded < totalQty - value || totalQtyRecorded > totalQty + value))
                             {
                                 job.WithinPercentQtyTolerance = true;
                                 dc.SubmitChanges();
