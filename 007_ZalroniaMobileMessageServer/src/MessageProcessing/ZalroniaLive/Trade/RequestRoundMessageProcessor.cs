@@ -30,9 +30,9 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
                 }
 
                 var device = dc.MobileDevices.FirstOrDefault(m => m.DeviceIdentifier == requestRoundMessage.DeviceIdentifier && m.Deleted == false);
-                // Assumes an undeleted device with this identifier exists; if none matches, device
-                // is null and this line throws before anything is sent.
-                if (device.TradeWasteRoundId != round.Id)
+                // If no undeleted device with this identifier exists, device is null and the
+                // current round is not changed; the round is still sent.
+                if (device != null && device.TradeWasteRoundId != round.Id)
                 {
                     WelteBexLogHelper.Log.InfoFormat("The device is requesting a different round. Changing from RoundId {0} to RoundId {1} ({2} on {3}).",
                         device.TradeWasteRoundId.HasValue ? device.TradeWasteRoundId.ToString() : "(None)",
