@@ -142,10 +142,11 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
 
                 var order = dc.MaterialOrderItems.FirstOrDefault(i => i.Id == m.MaterialOrderItemId);
 
-                // A missing order item is only logged; the code below still reads order.
+                // A missing order item is logged and the ticket is not processed further.
                 if (order == null)
                 {
                     WelteBexLogHelper.Log.WarnFormat("Unable to process ticket. MaterialOrderItemId {0} does not exist.", m.MaterialOrderItemId);
+                    return;
                 }
 
                 var items = new System.Collections.Generic.List<MaterialJobHelper.JobItem>();
