@@ -45,11 +45,28 @@ namespace Zalronia.MobileMessageServer
         public void ProcessInboundMessages()
         {
             ZalroniaMessageContext.NewDefaultCommandTimeout = Properties.Settings.Default.MQBridgeDbCommandTimeoutOverride;
-            ZalroniaMessageContext mc = MessageContextHelper.GetMessageContext();
+            ZalroniaMessageContext mc = null;
+            while (mc == null && !cancel)
+            {
+                try
+                {
+                    mc = MessageContextHelper.GetMessageContext();
 
-            //These are called to make sure the zalronia messaging tables are present in the messaging database and have the required columns.
-            //These are calls of pass through and exit unless the relevant changes are detected.
-            MessageProcessing.WS5MessagingSQLSchemaUpgrade.Run(mc.MessageQueueDatabaseConnectionString);
+                    //These are called to make sure the zalronia messaging tables are present in the messaging database and have the required columns.
+                    //These are calls of pass through and exit unless the relevant changes are detected.
+                    MessageProcessing.WS5MessagingSQLSchemaUpgrade.Run(mc.MessageQueueDatabaseConnectionString);
+                }
+                catch (Exception ex)
+                {
+                    mc = null;
+                    WelteBexLogHelper.Log.Warn("Error preparing the messaging database.", ex);
+                    Thread.Sleep(5000);
+                }
+            }
+            if (mc == null)
+            {
+                return;
+            }
 
             while (!cancel)
             {
