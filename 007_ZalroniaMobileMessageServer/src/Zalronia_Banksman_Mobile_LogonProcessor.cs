@@ -110,12 +110,12 @@ namespace Zalronia.MobileMessageServer
             // FirstLogonToday is copied only when an earlier live row exists for this device.
             if (latestZalroniaLiveDevice != null)
             {
-                // md is null when the device was not found, so this line and the next throw in
-                // that case.
-                live.FirstLogonToday = md.FirstLogonToday;
+                // md is null when the device was not found, so this line and the next leave the
+                // values empty in that case.
+                live.FirstLogonToday = md?.FirstLogonToday;
             }
 
-            live.LastLoginTime = md.LastLoginTime;
+            live.LastLoginTime = md?.LastLoginTime;
             live.UserName = m.UserName;
             dc.ZalroniaLiveDevices.InsertOnSubmit(live);
 
