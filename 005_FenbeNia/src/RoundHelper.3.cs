@@ -31,7 +31,7 @@ namespace FenbeNia
                     var pc = dc.ProductContracts.FirstOrDefault(a => a.BinId == binId && a.ToDate == null && a.Deleted == false && a.ContractItemId.HasValue);
                     int? contractId = null;
                     int? contractItemId = null;
-                    if (pc != null)
+                    if (pc != null && pc.TradeContractItem != null)
                     {
                         contractId = pc.TradeContractItem.ContractId;
                         contractItemId = pc.ContractItemId;
