@@ -78,8 +78,8 @@ namespace FenbeNia.Quotes
             else
                 so.CashSale = quote.CashQuote;
 
-            so.Latitude = quote.Address.Latitude;
-            so.Longitude = quote.Address.Longitude;
+            so.Latitude = so.Latitude ?? quote.Address.Latitude;
+            so.Longitude = so.Longitude ?? quote.Address.Longitude;
 
             so.OrderedBy = quote.QuoteContactName;
             so.OrderedByTel = quote.QuoteContactTel;
