@@ -1428,7 +1428,7 @@ namespace FenbeNia.Transactions.Reports
                         CM3RDF = grp.Key.ProductConversion == 0 ? 0m : grp.Sum(x => x.EnergyRecoveryAmount) / 1000 / grp.Key.ProductConversion,
                         Recycled = grp.Sum(x => x.RecycleAmount) / kgConversionFactor,
                         CM3Recycled = grp.Key.ProductConversion == 0 ? 0m : (grp.Sum(x => x.RecycleAmount) / kgConversionFactor) / grp.Key.ProductConversion,
-                        WastePercentage = wasteData.Sum(x => x.NettWeight) == 0 ? 0 : ((grp.Sum(x => x.RecycleAmount + x.EnergyRecoveryAmount + x.LandfilledAmount) / wasteData.Sum(x => x.NettWeight)) * percentageFactor),
+                        WastePercentage = wasteData.Sum(x => x.NettWeight) == 0 ? 0 : ((grp.Sum(x => (x.RecycleAmount ?? 0) + x.EnergyRecoveryAmount + x.LandfilledAmount) / wasteData.Sum(x => x.NettWeight)) * percentageFactor),
                     };
 
                     // Summed per group across all rows, with no division.
