@@ -638,6 +638,14 @@ namespace Zalronia.DataBase
 				{
 					this.SendPropertyChanging();
 					this._Company.Entity = value;
+					if ((value != null))
+					{
+						this._CompanyId = value.Id;
+					}
+					else
+					{
+						this._CompanyId = default(Nullable<int>);
+					}
 					this.SendPropertyChanged("Company");
 				}
 			}
