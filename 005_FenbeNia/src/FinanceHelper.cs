@@ -18,7 +18,7 @@ namespace FenbeNia
             {
                 // Rate is read as decimal? so FirstOrDefault yields null rather than zero when
                 // nothing matches, letting the default apply.
-                vatRate = dc.VATRates.Where(r => r.DateFrom < timestamp && r.VatCodeId == vatCodeId && !r.Deleted).OrderByDescending(r => (DateTime?)r.DateFrom).Select(r => r.Rate).FirstOrDefault();
+                vatRate = dc.VATRates.Where(r => r.DateFrom < timestamp && r.VATCodeId == vatCodeId && !r.Deleted).OrderByDescending(r => (DateTime?)r.DateFrom).Select(r => r.Rate).FirstOrDefault();
             }
             else
             {

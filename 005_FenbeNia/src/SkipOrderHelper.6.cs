@@ -332,7 +332,7 @@ namespace FenbeNia
                     //for payment overdue charge, we use value from surcharge nett, if not, get payment total
                     PaymentTotal = sj.SurchargeNett ?? sj.PaymentTotal,
                     SurchargeNett = sj.SurchargeNett,
-                    VATRate = dc.VATRates.Where(a => a.VatCodeId == sj.Product.VATCodeId).FirstOrDefault().Rate ?? 0
+                    VATRate = dc.VATRates.Where(a => a.VATCodeId == sj.Product.VATCodeId).FirstOrDefault().Rate ?? 0
                 })
                 .ToList();
 

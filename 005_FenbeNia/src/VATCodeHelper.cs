@@ -108,7 +108,7 @@ namespace FenbeNia
 
             // Takes any live rate for the code whatever its DateFrom. GetVATRate is the method
             // that picks the rate in force on a date.
-            return dc.VATRates.Where(r => r.VatCodeId == VatCodeId && r.Deleted == false).Select(r => r.Rate).FirstOrDefault();
+            return dc.VATRates.Where(r => r.VATCodeId == VatCodeId && r.Deleted == false).Select(r => r.Rate).FirstOrDefault();
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace FenbeNia
             {
                 // Takes the latest non-deleted rate starting on or before the job date. A null
                 // Rate is read as 0 and so forces a zero result below.
-                supplier_vat_rate = dc.VATRates.Where(r => r.VatCodeId == supplierVATCodeId && r.Deleted == false && r.DateFrom <= jobDate).OrderByDescending(r => r.DateFrom).Select(r => (decimal?)(r.Rate ?? 0)).FirstOrDefault();
+                supplier_vat_rate = dc.VATRates.Where(r => r.VATCodeId == supplierVATCodeId && r.Deleted == false && r.DateFrom <= jobDate).OrderByDescending(r => r.DateFrom).Select(r => (decimal?)(r.Rate ?? 0)).FirstOrDefault();
             }
 
             // All three zero checks run before any non-zero rate is used, so a zero from any
@@ -152,7 +152,7 @@ namespace FenbeNia
             decimal? address_vat_rate = null;
             if (addressVATCodeId.HasValue)
             {
-                address_vat_rate = dc.VATRates.Where(r => r.VatCodeId == addressVATCodeId && r.Deleted == false && r.DateFrom <= jobDate).OrderByDescending(r => r.DateFrom).Select(r => (decimal?)(r.Rate ?? 0)).FirstOrDefault();
+                address_vat_rate = dc.VATRates.Where(r => r.VATCodeId == addressVATCodeId && r.Deleted == false && r.DateFrom <= jobDate).OrderByDescending(r => r.DateFrom).Select(r => (decimal?)(r.Rate ?? 0)).FirstOrDefault();
             }
 
             //If address vatcode ia 0.
@@ -164,7 +164,7 @@ namespace FenbeNia
             decimal? product_vat_rate = null;
             if (productVATCodeId.HasValue)
             {
-                product_vat_rate = dc.VATRates.Where(r => r.VatCodeId == productVATCodeId && r.Deleted == false && r.DateFrom <= jobDate).OrderByDescending(r => r.DateFrom).Select(r => (decimal?)(r.Rate ?? 0)).FirstOrDefault();
+                product_vat_rate = dc.VATRates.Where(r => r.VATCodeId == productVATCodeId && r.Deleted == false && r.DateFrom <= jobDate).OrderByDescending(r => r.DateFrom).Select(r => (decimal?)(r.Rate ?? 0)).FirstOrDefault();
             }
 
             if (product_vat_rate == 0)

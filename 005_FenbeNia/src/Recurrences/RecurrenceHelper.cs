@@ -1211,7 +1211,7 @@ namespace FenbeNia.Recurrences
                     JobStatusColor = JobHelper.SetJobStatusColour(a.Status, a.MobileReceived, a.StatusMobile)
                 }));
 
-            returnval.AddRange(dc.MaterialJobs.Where(a => a.Deleted == false && a.MaterialOrder.Recurrenceid != null
+            returnval.AddRange(dc.MaterialJobs.Where(a => a.Deleted == false && a.MaterialOrder.RecurrenceId != null
                 && (a.CreatedBy == "Recurrence" || a.CreatedBy.StartsWith("AUTO"))
                 && (param.AccountId != null ? a.MaterialOrder.AccountId == param.AccountId : true)
                 && (param.AddressId != null ? a.MaterialOrder.AddressId == param.AddressId : true)
@@ -1329,7 +1329,7 @@ namespace FenbeNia.Recurrences
                 DayOffset = et.Recurrence.DayOffset,
                 OrderStatus = et.Status.GetValueOrDefault(),
                 GenerationStartDate = et.Recurrence.StartDate,
-                RecurrenceId = et.Recurrenceid,
+                RecurrenceId = et.RecurrenceId,
                 StartDate = et.Recurrence.StartDate,
                 ScheduleJobId = et.Recurrence.ScheduleJobId,
                 DailyDay = et.Recurrence.DailyDay,
