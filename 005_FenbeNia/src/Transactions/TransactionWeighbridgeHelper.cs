@@ -993,8 +993,7 @@ namespace FenbeNia.Transactions
                 {
                     if (!string.IsNullOrEmpty(analysisItem.Value.ToString()) && !string.IsNullOrEmpty(analysisItem.Key))
                     {
-                        // AddressId.Value throws when the transaction has no address.
-                        var itemComp = GenerateTransactionItemComponentFromHandheld(analysisItem.Key, item.OutletId, transNew.AddressId.Value, Convert.ToDecimal(analysisItem.Value), TippNetTotal.Value, transNew.EventTimestamp, _weighbridgeTicket.WasteAllocationUser, dc);
+                        var itemComp = GenerateTransactionItemComponentFromHandheld(analysisItem.Key, item.OutletId, transNew.AddressId ?? 0, Convert.ToDecimal(analysisItem.Value), TippNetTotal.Value, transNew.EventTimestamp, _weighbridgeTicket.WasteAllocationUser, dc);
                         // Unknown product codes are logged and skipped so the rest of the
                         // allocation is still saved.
                         if (itemComp != null) item.TransactionItemComponents.Add(itemComp);
@@ -1007,7 +1006,7 @@ namespace FenbeNia.Transactions
                 {
                     if (!string.IsNullOrEmpty(analysisItem.Value.ToString()) && !string.IsNullOrEmpty(analysisItem.Key))
                     {
-                        var itemComp = GenerateTransactionItemComponentFromHandheld(analysisItem.Key, item.OutletId, transNew.AddressId.Value, Convert.ToDecimal(analysisItem.Value), TippNetTotal.Value, transNew.EventTimestamp, _weighbridgeTicket.WasteAllocationUser, dc);
+                        var itemComp = GenerateTransactionItemComponentFromHandheld(analysisItem.Key, item.OutletId, transNew.AddressId ?? 0, Convert.ToDecimal(analysisItem.Value), TippNetTotal.Value, transNew.EventTimestamp, _weighbridgeTicket.WasteAllocationUser, dc);
                         if (itemComp != null) item.TransactionItemComponents.Add(itemComp);
                         else LogHelper.LogErrorTo4Net("Missing product code " + analysisItem.Key + " from lookup.");
                     }
