@@ -170,7 +170,9 @@ namespace FenbeNia
                 // The Settings table is read only once per process. Later edits to the stored
                 // settings are not picked up until restart.
                 lock (InstanceLock)
+                {
                 if (Instance == null)
+                {
                 try
                 {
                     // Instance is assigned before the query runs. If reading the Settings table
@@ -421,6 +423,8 @@ namespace FenbeNia
                 {
                     Instance = null;
                     throw;
+                }
+                }
                 }
 
                 return Instance;
