@@ -1,5 +1,5 @@
 // Stands for SageDataObject260, the COM type library of Sage 50's Data Objects (SDO) version
-// 260 (a Windows host, not served; 005 holds the other versions' interop types). The members are
+// 260 (a Windows host, not served; FenbeNia holds the other versions' interop types). The members are
 // those the Sage50Version* classes call. No Sage 50 is installed here: creating an SDOEngine fails
 // as it does on any machine without SDO 260, with COMException "Class not registered".
 using System.Collections;

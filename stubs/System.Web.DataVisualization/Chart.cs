@@ -1,5 +1,5 @@
 // Stands for System.Web.DataVisualization's chart control (Mono does not ship it, no registry
-// serves it): it holds the chart areas, series, legends and titles that 004's charts set, and
+// serves it): it holds the chart areas, series, legends and titles that Zalronia.Reporting's charts set, and
 // SaveImage writes a blank PNG of the chart's size (300 x 300 pixels unless set), so the reports
 // that place a chart in their PDF make it. Nothing is drawn.
 using System.Collections.Generic;

@@ -46,7 +46,7 @@ namespace Zalronia.Tests.DutyOfCare
         private string NewDatabase(string name)
         {
             string connection = standIn.ConnectionString(name);
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             return connection;
         }
 

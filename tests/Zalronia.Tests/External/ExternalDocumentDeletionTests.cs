@@ -23,8 +23,8 @@ namespace Zalronia.Tests.External
         {
             string main = standIn.ConnectionString("ExternalDocumentDeletion");
             string store = standIn.ConnectionString("ExternalDocumentDeletionStore");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
-            SkipJobHelperTests.RunScript(store, "006_ZalroniaDataBase/Schema/ZalroniaStore.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(store, "Zalronia.DataBase/Schema/ZalroniaStore.sql");
             using (var dcStore = new ZalroniaStoreDataContext(store))
             {
                 dcStore.Documents.InsertOnSubmit(new Document { Name = "Site plan", Created = DateTime.Now, PortalId = 0 });

@@ -34,7 +34,7 @@ namespace Zalronia.Tests.External
         public void AnUpdateOfAPortalQuoteKeepsItsQuoteNumber()
         {
             string main = standIn.ConnectionString("WebPortalQuoteUpdate");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
             long msgId;
             using (var dc = new ZalroniaDataContext(main))
             {
@@ -63,7 +63,7 @@ namespace Zalronia.Tests.External
         public void AContactMessageLinksTheAccountToTheContactsAddressNotToTheContactId()
         {
             string main = standIn.ConnectionString("WebPortalContactAccount");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
             long msgId;
             int siteId;
             using (var dc = new ZalroniaDataContext(main))
@@ -95,7 +95,7 @@ namespace Zalronia.Tests.External
         public void AJobChargeNamingAnUnknownJobIsStillUpdated()
         {
             string main = standIn.ConnectionString("WebPortalJobChargeUnknownJob");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
             long msgId;
             long jobId;
             using (var dc = new ZalroniaDataContext(main))

@@ -22,7 +22,7 @@ namespace Zalronia.Tests.External
         public void ASkipJobWithoutAnOrderIsQueuedWithAnEmptyAccountNumber()
         {
             string main = standIn.ConnectionString("WebPortalJobWithoutOrder");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
             long jobId;
             using (var dc = new ZalroniaDataContext(main))
             {
@@ -49,7 +49,7 @@ namespace Zalronia.Tests.External
         public void ATransactionDeletedOnThePortalGoesOutMarkedDeletedAsOneObject()
         {
             string main = standIn.ConnectionString("WebPortalTransactionDelete");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
             long transactionId;
             using (var dc = new ZalroniaDataContext(main))
             {

@@ -30,7 +30,7 @@ namespace Zalronia.Tests.FenbeNia
         public void TheHeadingRowOfTheDutyOfCareExportKeepsItsColumnOrder()
         {
             string main = standIn.ConnectionString("CsvDutyOfCareHeadings");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(main))
             {
                 string csv = DutyofCareHelper.ExportToCSV(new long[] { 4711 }, "01/03/2026", "31/03/2026", dc);

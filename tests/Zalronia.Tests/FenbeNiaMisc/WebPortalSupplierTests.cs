@@ -20,7 +20,7 @@ namespace Zalronia.Tests.FenbeNiaMisc
         public void ASupplierIsQueuedForTheWebPortal()
         {
             string main = standIn.ConnectionString("WebPortalSupplier");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
 
             using (var dc = new ZalroniaDataContext(main))
             {

@@ -24,7 +24,7 @@ namespace Zalronia.Tests.Finance
             {
                 folder = Path.GetDirectoryName(folder.TrimEnd(Path.DirectorySeparatorChar));
             }
-            string script = File.ReadAllText(Path.Combine(folder, "006_ZalroniaDataBase/Schema/Zalronia.sql"));
+            string script = File.ReadAllText(Path.Combine(folder, "Zalronia.DataBase/Schema/Zalronia.sql"));
             using (var cn = new System.Data.SqlClient.SqlConnection(connection))
             {
                 cn.Open();

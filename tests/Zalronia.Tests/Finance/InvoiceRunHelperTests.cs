@@ -50,7 +50,7 @@ namespace Zalronia.Tests.Finance
         public void CompletingARunOfAnUnknownTrackerWithEmailsStillResetsTheInProgressSetting()
         {
             string main = standIn.ConnectionString("InvoiceRunUnknownTracker");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(main))
             {
                 SettingsHelper.SaveSetting("invoiceruninprogress", "1", dc);

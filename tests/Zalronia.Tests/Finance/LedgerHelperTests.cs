@@ -20,7 +20,7 @@ namespace Zalronia.Tests.Finance
 
         private static int NewAccount(string connection)
         {
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var account = new Account { Name = "Hill Farm", Created = DateTime.Now, LastModified = DateTime.Now };

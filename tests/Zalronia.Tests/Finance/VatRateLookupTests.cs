@@ -20,7 +20,7 @@ namespace Zalronia.Tests.Finance
         public void AddressCodeWithNoRateInForceGivesWayToTheProductRate()
         {
             string connection = standIn.ConnectionString("VatRateNotYetInForce");
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             DateTime jobDate = new DateTime(2026, 3, 2);
             using (var dc = new ZalroniaDataContext(connection))
             {

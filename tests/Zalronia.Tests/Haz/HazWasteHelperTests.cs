@@ -45,7 +45,7 @@ namespace Zalronia.Tests.Haz
         private string NewDatabase(string name)
         {
             string connection = standIn.ConnectionString(name);
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             return connection;
         }
 

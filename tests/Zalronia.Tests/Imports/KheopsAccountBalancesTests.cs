@@ -51,7 +51,7 @@ namespace Zalronia.Tests.Imports
         public void CustomerBalancesFileSetsCreditControlOfEachMatchedAccount()
         {
             string connection = standIn.ConnectionString("KheopsCustBals");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             string folder = Path.Combine(Path.GetTempPath(), "zalronia-kheops-" + Guid.NewGuid().ToString("N"));
             // The import joins the file name straight onto the path, which ends in a backslash.
             string localPath = Path.Combine(folder, "Kheops") + "\\";

@@ -20,7 +20,7 @@ namespace Zalronia.Tests.Invoicing
         public void TheNextInvoiceNumberFollowsTheLastIssuedOneWithoutAGap()
         {
             string connection = standIn.ConnectionString("InvoiceDocIdNoGap");
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var tracker = new InvoiceRunTracker();

@@ -22,7 +22,7 @@ namespace Zalronia.Tests.Invoicing
         public void AnInvoiceIsRaisedFromTwoTransactionItemsOnANewTracker()
         {
             string main = standIn.ConnectionString("InvoiceWithTracker");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
             DateTime day = new DateTime(2026, 3, 2);
             long[] itemIds;
             using (var dc = new ZalroniaDataContext(main))

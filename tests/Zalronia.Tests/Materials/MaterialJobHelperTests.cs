@@ -51,7 +51,7 @@ namespace Zalronia.Tests.Materials
         public void LastCompletedJobOfAnOrderIsTheLatestLiveCompleteOne()
         {
             string connection = standIn.ConnectionString("MaterialLastCompleted");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             DateTime day = new DateTime(2026, 3, 2, 9, 0, 0);
             long orderId;
             using (var dc = new ZalroniaDataContext(connection))

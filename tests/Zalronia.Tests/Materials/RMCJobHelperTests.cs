@@ -45,7 +45,7 @@ namespace Zalronia.Tests.Materials
         public void MixOfALoadIsTheOrderMixPerUnitTimesTheLoadAndReplacesTheOldMix()
         {
             string connection = standIn.ConnectionString("RMCMix");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             long jobId;
             using (var dc = new ZalroniaDataContext(connection))
             {

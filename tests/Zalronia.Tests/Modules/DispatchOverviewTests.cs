@@ -46,7 +46,7 @@ namespace Zalronia.Tests.Modules
         private string NewJob(string database, Action<MaterialJob> shape)
         {
             string connection = standIn.ConnectionString(database);
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var order = new MaterialOrder();

@@ -45,7 +45,7 @@ namespace Zalronia.Tests.Modules
         public void TicketsToBeConfirmedSortByTicketNumberWhenAsked()
         {
             string connection = standIn.ConnectionString("RMCTicketSort");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var order = new RMCOrder();
@@ -83,7 +83,7 @@ namespace Zalronia.Tests.Modules
         public void OutstandingJobShowsTheProductOfItsLiveItem()
         {
             string connection = standIn.ConnectionString("RMCHistoryOutstanding");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 long orderId = NewOrderWithReplacedItem(dc, false);
@@ -98,7 +98,7 @@ namespace Zalronia.Tests.Modules
         public void ScheduledJobShowsTheProductOfItsLiveItem()
         {
             string connection = standIn.ConnectionString("RMCHistoryScheduled");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 long orderId = NewOrderWithReplacedItem(dc, true);

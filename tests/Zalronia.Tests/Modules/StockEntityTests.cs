@@ -49,7 +49,7 @@ namespace Zalronia.Tests.Modules
         private string NewYard(string database, out int sourceEntityId)
         {
             string connection = standIn.ConnectionString(database);
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var source = new Product { Code = "SRC", Description = "Source" };

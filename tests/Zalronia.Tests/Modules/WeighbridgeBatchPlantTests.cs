@@ -58,7 +58,7 @@ namespace Zalronia.Tests.Modules
         public void CancellingASentJobDeletesTheTicketRowOfEveryItem()
         {
             string connection = standIn.ConnectionString("WeighbridgePlantMain");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             long jobId;
             using (var dc = new ZalroniaDataContext(connection))
             {

@@ -20,7 +20,7 @@ namespace Zalronia.Tests.Prices
         public void BoughtInItemIsRecalculatedAsAPurchaseWhenPurchasingIsOn()
         {
             string connection = standIn.ConnectionString("MaterialRecalcPurchasing");
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 dc.Settings.InsertOnSubmit(new Setting { Key = "purchasingenabled", Value = "True", Created = DateTime.Now });

@@ -21,7 +21,7 @@ namespace Zalronia.Tests.Prices
         public void ProductWithNoPriceStillGivesALineAndTheLinesAfterIt()
         {
             string connection = standIn.ConnectionString("MaterialLookupNoPrice");
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var sand = new Product { Code = "SAND", Description = "Sharp sand" };

@@ -21,7 +21,7 @@ namespace Zalronia.Tests.Rounds
         private RecurrenceHelper.RecurrenceOverview Overview(string database, Recurrence recurrence)
         {
             string connection = standIn.ConnectionString(database);
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 recurrence.Enabled = true;

@@ -20,7 +20,7 @@ namespace Zalronia.Tests.Skips
         public void PayingABilledPermitInvoicesTheTransactionOfItsItem()
         {
             string connection = standIn.ConnectionString("PermitPaymentBilledItem");
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             DateTime day = new DateTime(2026, 3, 2);
             int permitId;
             long paymentId;

@@ -51,7 +51,7 @@ namespace Zalronia.Tests.Skips
         public void RentalStartIsTheLastLiveDeliveryOrCountedExchangeUpToTheDate()
         {
             string connection = standIn.ConnectionString("SkipRentalStart");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             DateTime day = new DateTime(2026, 3, 2);
             long orderId;
             using (var dc = new ZalroniaDataContext(connection))
@@ -80,7 +80,7 @@ namespace Zalronia.Tests.Skips
         public void CompletedJobWithTimeCollatedLoadsAgain()
         {
             string connection = standIn.ConnectionString("SkipTimeCollated");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             DateTime day = new DateTime(2026, 3, 2);
             long orderId;
             using (var dc = new ZalroniaDataContext(connection))

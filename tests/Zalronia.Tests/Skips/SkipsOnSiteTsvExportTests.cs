@@ -21,7 +21,7 @@ namespace Zalronia.Tests.Skips
         public void TabSeparatedRowsLineUpWithTheHeader()
         {
             string connection = standIn.ConnectionString("SkipsOnSiteTsvLayout");
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var item = new SkipOrderHelper.SkipOrderProduct { Id = 7, OrderNo = "SO7", Product = "8YD", PriceExVat = 100m, VatAmount = 20m, Price = 120m, Area = "North", Supplier = "OWN" };

@@ -242,7 +242,7 @@ namespace Zalronia.Tests.SqlServer
         public void MessageDatabaseScriptHoldsWhatWelteBexJournalsAtStart()
         {
             string connection = standIn.ConnectionString("Messages");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/ZalroniaMessages.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/ZalroniaMessages.sql");
 
             Zalronia.MobileMessageServer.MessageProcessing.WS5MessagingSQLSchemaUpgrade.Run(connection);
             var system = new SQLServerMessageQueuingSystem(connection);
@@ -261,7 +261,7 @@ namespace Zalronia.Tests.SqlServer
         public void MainDatabaseScriptHoldsEveryTableTheDataContextMaps()
         {
             string connection = standIn.ConnectionString("Main");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
 
             using (var dc = new Zalronia.DataBase.ZalroniaDataContext(connection))
             {
@@ -285,7 +285,7 @@ namespace Zalronia.Tests.SqlServer
         public void SchedulerDatabaseScriptTakesAJobWithItsParameters()
         {
             string connection = standIn.ConnectionString("Scheduler");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/ZalroniaScheduler.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/ZalroniaScheduler.sql");
 
             using (var sdc = new RenbeTix.ZalroniaSchedulerDataContext(connection))
             {

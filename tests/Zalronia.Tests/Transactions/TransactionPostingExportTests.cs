@@ -40,7 +40,7 @@ namespace Zalronia.Tests.Transactions
             folder = Path.Combine(Path.GetTempPath(), "zalronia-posting-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             string connection = standIn.ConnectionString(name);
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             return connection;
         }
 

@@ -25,7 +25,7 @@ namespace Zalronia.Tests.Transactions
         public void ALiftRebuiltAfterTheContainerChangesReplacesTheOldLift()
         {
             string connection = standIn.ConnectionString("SkipLiftContainerChange");
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             DateTime day = new DateTime(2026, 3, 2);
             long jobId;
             int bigSkipId;

@@ -23,7 +23,7 @@ namespace Zalronia.Tests.Transactions
         public void AgencyQuantityOfAPayPerTonneBinUnderItsThresholdIsOneBin()
         {
             string connection = standIn.ConnectionString("TradeAgencyUnderThreshold");
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var contractItem = new TradeContractItem { TradeContract = new TradeContract(), PBWBuyOrSell = 'S', PBWPayPerTon = true, PBWAbove = 2m, CHPBWAbove = 2m };

@@ -22,7 +22,7 @@ namespace Zalronia.Tests.WasteReturns
         public void SyncLinksMatchingAreasAndAddsOnePlaceholderPerUnmatchedAreaOverTwoRuns()
         {
             string connection = standIn.ConnectionString("WasteReturnAreaSyncTwice");
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var bristol = new AreaCode { Code = "BRI", Description = "Bristol", Created = DateTime.Now, LastModified = DateTime.Now };

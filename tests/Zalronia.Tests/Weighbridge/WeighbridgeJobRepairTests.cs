@@ -20,7 +20,7 @@ namespace Zalronia.Tests.Weighbridge
         private string Database(string name)
         {
             string connection = standIn.ConnectionString(name);
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             return connection;
         }
 

@@ -42,9 +42,9 @@ namespace Zalronia.Tests.WelteBex
             main = standIn.ConnectionString(name);
             messages = standIn.ConnectionString(name + "Messages");
             store = standIn.ConnectionString(name + "Store");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
-            SkipJobHelperTests.RunScript(messages, "006_ZalroniaDataBase/Schema/ZalroniaMessages.sql");
-            SkipJobHelperTests.RunScript(store, "006_ZalroniaDataBase/Schema/ZalroniaStore.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(messages, "Zalronia.DataBase/Schema/ZalroniaMessages.sql");
+            SkipJobHelperTests.RunScript(store, "Zalronia.DataBase/Schema/ZalroniaStore.sql");
         }
 
         // Puts the device message on the inbound queue, hands it to the message processor as

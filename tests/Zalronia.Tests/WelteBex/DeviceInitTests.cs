@@ -25,9 +25,9 @@ namespace Zalronia.Tests.WelteBex
         {
             string main = standIn.ConnectionString(database);
             string messages = standIn.ConnectionString(database + "Messages");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/ZalroniaMembership.sql");
-            SkipJobHelperTests.RunScript(messages, "006_ZalroniaDataBase/Schema/ZalroniaMessages.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/ZalroniaMembership.sql");
+            SkipJobHelperTests.RunScript(messages, "Zalronia.DataBase/Schema/ZalroniaMessages.sql");
             using (var dc = new ZalroniaDataContext(main))
             {
                 var outlet = new Outlet { Name = "Tip 1", Type = "S", Created = DateTime.Now, LastModified = DateTime.Now };

@@ -25,8 +25,8 @@ namespace Zalronia.Tests.WelteBex
         {
             string main = standIn.ConnectionString("InboundFailed");
             string messages = standIn.ConnectionString("InboundFailedMessages");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
-            SkipJobHelperTests.RunScript(messages, "006_ZalroniaDataBase/Schema/ZalroniaMessages.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(messages, "Zalronia.DataBase/Schema/ZalroniaMessages.sql");
             var mc = new ZalroniaMessageContext(messages);
             var inbound = (SQLServerMessageQueue_Inbound)new SQLServerMessageQueuingSystem(messages).GetMessageQueueInbound("Zalronia_Inbound");
             inbound.Enqueue_AndJournalMessage(new Message(DateTime.Now, "Zalronia_Mobile_SavePhoto", Encoding.UTF8.GetBytes("<Zalronia_Mobile_SavePhoto/>")), null, null, null, "HANDHELD-1", false);

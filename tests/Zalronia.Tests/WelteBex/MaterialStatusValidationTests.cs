@@ -27,8 +27,8 @@ namespace Zalronia.Tests.WelteBex
         {
             string main = standIn.ConnectionString("MaterialStatusValidation");
             string messages = standIn.ConnectionString("MaterialStatusValidationMessages");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
-            SkipJobHelperTests.RunScript(messages, "006_ZalroniaDataBase/Schema/ZalroniaMessages.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(messages, "Zalronia.DataBase/Schema/ZalroniaMessages.sql");
             MaterialJob job;
             int vehicleId;
             using (var dc = new ZalroniaDataContext(main))

@@ -29,7 +29,7 @@ namespace Zalronia.Tests.WelteBex
         private string NewDatabase(string name)
         {
             string conn = standIn.ConnectionString(name);
-            SkipJobHelperTests.RunScript(conn, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(conn, "Zalronia.DataBase/Schema/Zalronia.sql");
             return conn;
         }
 

@@ -34,8 +34,8 @@ namespace Zalronia.Tests.WelteBex
         {
             string main = standIn.ConnectionString("RequestTickets");
             string messages = standIn.ConnectionString("RequestTicketsMessages");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
-            SkipJobHelperTests.RunScript(messages, "006_ZalroniaDataBase/Schema/ZalroniaMessages.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(messages, "Zalronia.DataBase/Schema/ZalroniaMessages.sql");
             int vehicleId;
             using (var dc = new ZalroniaDataContext(main))
             {

@@ -31,9 +31,9 @@ namespace Zalronia.Tests.WelteBex
             string main = standIn.ConnectionString("SavePhoto");
             string messages = standIn.ConnectionString("SavePhotoMessages");
             string store = standIn.ConnectionString("SavePhotoStore");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
-            SkipJobHelperTests.RunScript(messages, "006_ZalroniaDataBase/Schema/ZalroniaMessages.sql");
-            SkipJobHelperTests.RunScript(store, "006_ZalroniaDataBase/Schema/ZalroniaStore.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(messages, "Zalronia.DataBase/Schema/ZalroniaMessages.sql");
+            SkipJobHelperTests.RunScript(store, "Zalronia.DataBase/Schema/ZalroniaStore.sql");
             string photo;
             using (var bitmap = new Bitmap(4, 4))
             using (var stream = new MemoryStream())

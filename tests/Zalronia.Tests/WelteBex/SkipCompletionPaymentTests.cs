@@ -28,9 +28,9 @@ namespace Zalronia.Tests.WelteBex
             string main = standIn.ConnectionString("SkipCashPayment");
             string messages = standIn.ConnectionString("SkipCashPaymentMessages");
             string store = standIn.ConnectionString("SkipCashPaymentStore");
-            SkipJobHelperTests.RunScript(main, "006_ZalroniaDataBase/Schema/Zalronia.sql");
-            SkipJobHelperTests.RunScript(messages, "006_ZalroniaDataBase/Schema/ZalroniaMessages.sql");
-            SkipJobHelperTests.RunScript(store, "006_ZalroniaDataBase/Schema/ZalroniaStore.sql");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(messages, "Zalronia.DataBase/Schema/ZalroniaMessages.sql");
+            SkipJobHelperTests.RunScript(store, "Zalronia.DataBase/Schema/ZalroniaStore.sql");
             long jobId;
             using (var dc = new ZalroniaDataContext(main))
             {

@@ -3,18 +3,18 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using FenbeNia;
-using FenbeNia.Lookups.Imports;
+using FenbeNia.Lookups;
 using Xunit;
 using Zalronia.DataBase;
 using Zalronia.Tests.SqlServer;
 
-namespace Zalronia.Tests.FenbeNia2
+namespace Zalronia.Tests.FenbeNia
 {
-    public class ImportRMCHelperTests : IClassFixture<StandInFixture>
+    public class ImportHelperTests : IClassFixture<StandInFixture>
     {
         private readonly StandInFixture standIn;
 
-        public ImportRMCHelperTests(StandInFixture standIn)
+        public ImportHelperTests(StandInFixture standIn)
         {
             this.standIn = standIn;
         }
@@ -48,31 +48,36 @@ namespace Zalronia.Tests.FenbeNia2
             return new MemoryStream(Encoding.UTF8.GetBytes(string.Join("\r\n", lines) + "\r\n"));
         }
 
-        [Fact]
-        public void ImportingAPolynomialAgainUpdatesItsItems()
+        private static string SupplierRow(string code, string statusCode)
         {
-            string connection = standIn.ConnectionString("ImportPolynomialAgain");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            string[] values = Enumerable.Repeat("", 32).ToArray();
+            values[2] = code;
+            values[3] = code + " LTD";
+            values[28] = statusCode;
+            return string.Join(",", values);
+        }
+
+        [Fact]
+        public void SuppliersWithAKnownStatusCodeShareThatStatus()
+        {
+            string connection = standIn.ConnectionString("ImportSupplierStatus");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
+            var status = new SupplierStatus { Code = "APPROVED" };
             using (var dc = new ZalroniaDataContext(connection))
             {
-                dc.Products.InsertOnSubmit(new Product { Code = "CEM1", Description = "CEMENT", Created = DateTime.Now, LastModified = DateTime.Now });
+                dc.SupplierStatus.InsertOnSubmit(status);
                 dc.SubmitChanges();
             }
 
-            const string heading = "Description,Base,KgIncrease,Deleted,Product,K1,K2,K3,K4,ItemDeleted";
             using (var dc = new ZalroniaDataContext(connection))
             {
-                RMCImportHelper.ImportPolynomial(Csv(heading, "MIX A,300,10,0,CEM1,1,2,0,0,0"), "tester", dc);
-            }
-            using (var dc = new ZalroniaDataContext(connection))
-            {
-                RMCImportHelper.ImportPolynomial(Csv(heading, "MIX A,300,10,0,CEM1,5,2,0,0,0"), "tester", dc);
+                ImportHelper.ImportSuppliers(Csv(string.Join(",", Enumerable.Repeat("H", 32)), SupplierRow("S1", "APPROVED"), SupplierRow("S2", "APPROVED")), "tester", dc);
             }
 
             using (var dc = new ZalroniaDataContext(connection))
             {
-                Assert.Equal(1, dc.RMCPolynomials.Count());
-                Assert.Equal(5m, dc.RMCPolynomialItems.Single().K1);
+                Assert.Equal(1, dc.SupplierStatus.Count());
+                Assert.Equal(new int?[] { status.Id, status.Id }, dc.Suppliers.OrderBy(a => a.Code).Select(a => a.SupplierStatusId).ToArray());
             }
         }
     }

@@ -6,7 +6,7 @@ using Xunit;
 using Zalronia.DataBase;
 using Zalronia.Tests.SqlServer;
 
-namespace Zalronia.Tests.FenbeNia2
+namespace Zalronia.Tests.FenbeNia
 {
     public class CollectionHelperTests : IClassFixture<StandInFixture>
     {
@@ -55,7 +55,7 @@ namespace Zalronia.Tests.FenbeNia2
         public void MobileReceivedCanBeSetTwiceOnOneContext()
         {
             string connection = standIn.ConnectionString("CollectionMobileReceivedTwice");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             var first = new Collection();
             var second = new Collection();
             Round round = RoundWithCollections(new DateTime(2026, 3, 2), first, second);
@@ -81,7 +81,7 @@ namespace Zalronia.Tests.FenbeNia2
         public void AnEmptyIdListMarksTheWholeRound()
         {
             string connection = standIn.ConnectionString("CollectionMobileReceivedRound");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             Round round = RoundWithCollections(new DateTime(2026, 3, 2), new Collection(), new Collection());
             Round otherRound = RoundWithCollections(new DateTime(2026, 3, 2), new Collection());
             using (var dc = new ZalroniaDataContext(connection))
@@ -107,7 +107,7 @@ namespace Zalronia.Tests.FenbeNia2
         public void ACollectionInAStatusThatCannotBeDeletedGivesAReason()
         {
             string connection = standIn.ConnectionString("CollectionDeleteStatus");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             var collection = new Collection { Status = 5 };
             using (var dc = new ZalroniaDataContext(connection))
             {
@@ -130,7 +130,7 @@ namespace Zalronia.Tests.FenbeNia2
         public void CompletedExceptionsAreNotCountedAsOutstanding()
         {
             string connection = standIn.ConnectionString("CollectionExtraLifts");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var exception = new ExceptionType { Description = "Bin not out" };

@@ -13,7 +13,7 @@ using Welrobex.Messaging.Common.SQLServer;
 using Xunit;
 using Zalronia.Tests.SqlServer;
 
-namespace Zalronia.Tests.Messaging005
+namespace Zalronia.Tests.Messaging
 {
     /// <summary>
     /// Welrobex's SQL Server queues share one queuing system per process, so these tests run

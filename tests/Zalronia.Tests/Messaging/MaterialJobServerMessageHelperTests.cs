@@ -6,7 +6,7 @@ using Zalronia.DataBase;
 using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
 
-namespace Zalronia.Tests.Messaging005
+namespace Zalronia.Tests.Messaging
 {
     public class MaterialJobServerMessageHelperTests : IClassFixture<StandInFixture>
     {
@@ -21,7 +21,7 @@ namespace Zalronia.Tests.Messaging005
         public void MaterialJobWithoutAnOrderGoesOnTheTicketList()
         {
             string connection = standIn.ConnectionString("MaterialJobServerNoOrder");
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var job = new MaterialJob { TicketNo = "M1", Status = (int)JobStatusType.Open, Date = DateTime.Today, Created = DateTime.Today, PaymentNett = 0, PaymentVatt = 0, PaymentTotal = 0 };

@@ -6,7 +6,7 @@ using Xunit;
 using Zalronia.DataBase;
 using Zalronia.Tests.SqlServer;
 
-namespace Zalronia.Tests.FenbeNia2
+namespace Zalronia.Tests.FenbeNia
 {
     public class ContainerHelperTests : IClassFixture<StandInFixture>
     {
@@ -45,7 +45,7 @@ namespace Zalronia.Tests.FenbeNia2
         public void AMovementForAnUnknownContainerNumberIsNotRecorded()
         {
             string connection = standIn.ConnectionString("ContainerUnknownNumber");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var movement = new Movement { ContainerNumber = "C404", AccountName = "ACME", AddressName = "YARD" };
@@ -58,7 +58,7 @@ namespace Zalronia.Tests.FenbeNia2
         public void AMovementForAnUnknownContainerIdIsNotRecorded()
         {
             string connection = standIn.ConnectionString("ContainerUnknownId");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var movement = new Movement { ContainerId = 404, AccountName = "ACME", AddressName = "YARD" };

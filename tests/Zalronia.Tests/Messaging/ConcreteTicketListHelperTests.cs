@@ -2,7 +2,7 @@ using FenbeNia.Messaging.ZalroniaLive.Concrete;
 using Xunit;
 using Zalronia.DataBase;
 
-namespace Zalronia.Tests.Messaging005
+namespace Zalronia.Tests.Messaging
 {
     public class ConcreteTicketListHelperTests
     {

@@ -1,7 +1,7 @@
 using FenbeNia.Prices;
 using Xunit;
 
-namespace Zalronia.Tests.FenbeNia2
+namespace Zalronia.Tests.FenbeNia
 {
     public class MaterialUnitPriceTests
     {

@@ -6,7 +6,7 @@ using Zalronia.DataBase;
 using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
 
-namespace Zalronia.Tests.Messaging005
+namespace Zalronia.Tests.Messaging
 {
     public class LoadingTicketDataHelperTests : IClassFixture<StandInFixture>
     {
@@ -21,7 +21,7 @@ namespace Zalronia.Tests.Messaging005
         public void MaterialJobTicketNamesTheScheduledDriver()
         {
             string connection = standIn.ConnectionString("LoadingTicketScheduledDriver");
-            SkipJobHelperTests.RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             long jobId;
             using (var dc = new ZalroniaDataContext(connection))
             {

@@ -6,7 +6,7 @@ using Xunit;
 using Zalronia.DataBase;
 using Zalronia.Tests.SqlServer;
 
-namespace Zalronia.Tests.FenbeNia2
+namespace Zalronia.Tests.FenbeNia
 {
     public class AddressHelperTests : IClassFixture<StandInFixture>
     {
@@ -45,7 +45,7 @@ namespace Zalronia.Tests.FenbeNia2
         public void UnknownAddressNumbersFindNoAddress()
         {
             string connection = standIn.ConnectionString("AddressUnknownNo");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             var address = new Address { AddressNo = "1001", Name = "YARD", Postcode = "AB1 2CD", Created = DateTime.Now, LastModified = DateTime.Now };
             using (var dc = new ZalroniaDataContext(connection))
             {
@@ -65,7 +65,7 @@ namespace Zalronia.Tests.FenbeNia2
         public void ANewAddressWithNoNameIsCreated()
         {
             string connection = standIn.ConnectionString("AddressNoName");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 Address address = AddressHelper.CreateUpdateAddress(null, null, null, "1002", "1 HIGH ST", "", "", "", "", "", "", "", "", "", "", "tester", dc);
@@ -82,7 +82,7 @@ namespace Zalronia.Tests.FenbeNia2
         public void AnImportedFirstInvoiceGroupingIsKeptForANewAccountAddress()
         {
             string connection = standIn.ConnectionString("AddressInvoiceGroup");
-            RunScript(connection, "006_ZalroniaDataBase/Schema/Zalronia.sql");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             var account = new Account { AccountNo = "ACME", Name = "ACME LTD", LastModified = DateTime.Now };
             using (var dc = new ZalroniaDataContext(connection))
             {
