@@ -1,6 +1,0 @@
-namespace FenbeNia
-{
-    public partial class WeighbridgeHelper
-    {
-    }
-}
