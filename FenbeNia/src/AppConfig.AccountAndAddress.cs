@@ -881,7 +881,7 @@ namespace FenbeNia
         /// Convert.ToString(value) instead of value.ToString(), and OAuthUrl is trimmed when it is
         /// read.
         /// </summary>
-        public partial class AdobbeSignObject
+        public partial class AdobeSignObject
         {
             private string _oAuthUrl = "";
             public string OAuthUrl

@@ -1293,7 +1293,7 @@ namespace FenbeNia
             get { return _address; }
             set { if (value != _address) _address = value; }
         }
-        public AdobbeSignObject AdobeSign
+        public AdobeSignObject AdobeSign
         {
             get { return _adobeSign; }
             set { if (value != _adobeSign) _adobeSign = value; }

@@ -107,7 +107,7 @@ namespace FenbeNia
             _account = new AccountObject();
             _activeUsers = new ActiveUsersObject();
             _address = new AddressObject();
-            _adobeSign = new AdobbeSignObject();
+            _adobeSign = new AdobeSignObject();
             _database = new DataBaseObject();
             _finance = new FinanceObject();
             _support = new SupportObject();
@@ -275,7 +275,7 @@ namespace FenbeNia
             }
         }
 
-        public partial class AdobbeSignObject
+        public partial class AdobeSignObject
         {
             internal void LoadSettings()
             {

@@ -169,7 +169,7 @@ namespace FenbeNia
         private AccountObject _account;
         private ActiveUsersObject _activeUsers;
         private AddressObject _address;
-        private AdobbeSignObject _adobeSign;
+        private AdobeSignObject _adobeSign;
         private DataBaseObject _database;
         private FinanceObject _finance;
         private SupportObject _support;
