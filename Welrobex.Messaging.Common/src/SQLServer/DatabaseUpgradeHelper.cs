@@ -21,7 +21,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
             // "tracking" gets none, and every other name gets the outbound columns. Each column is
             // added only if sys.columns lacks it, so a rerun skips tables that were already
             // upgraded.
-            string SQL = @"SET NOCOUNT ON;  
+            string journalColumnsSql = @"SET NOCOUNT ON;  
 
                 DECLARE @journal_name nvarchar(256)
                 DECLARE @SQL nvarchar(max)
@@ -129,7 +129,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
             // after it. It is a separate command, and each CREATE runs through sp_executesql,
             // because SQL Server compiles a whole batch up front. A column added earlier in the
             // same batch would not be visible to a statement that names it directly.
-            string SQL2 = @"
+            string journalIndexesSql = @"
                 DECLARE @journal_name nvarchar(256)
                 DECLARE @SQL nvarchar(max)
     
@@ -253,7 +253,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
             // Processed set, nothing changes. Rows above the first processed Id are left
             // untouched, even where Processed is NULL. On a second run the stamped rows become the
             // lowest processed Ids, so nothing more is updated.
-            string SQL3 = @"
+            string markPreUpgradeProcessedSql = @"
                 DECLARE @journal_name nvarchar(256)
                 DECLARE @SQL nvarchar(max)
     
@@ -326,7 +326,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
             // ALTER raises an error. ReprocessWithoutValidation has a default of 0, but the column
             // is nullable and the ALTER adds no WITH VALUES, so rows that already exist keep NULL;
             // only new rows get 0.
-            string SQL4 = @"DECLARE @SQL nvarchar(max)
+            string inboundFailedTableSql = @"DECLARE @SQL nvarchar(max)
 
                 IF NOT EXISTS(SELECT 1 FROM sysobjects WHERE Name = N'Zalronia_Inbound_Failed' and xtype='U')                    
                     BEGIN
@@ -434,7 +434,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
             using (SqlConnection cn = new SqlConnection(ConnectionString)) {
                 Console.WriteLine("Adding Improved Journalling Support.");
                 using (SqlCommand cmd = cn.CreateCommand()) {
-                    cmd.CommandText = SQL;
+                    cmd.CommandText = journalColumnsSql;
                     // The connection is opened here, once, before the first command runs. The
                     // commands after this reuse it while it stays open.
                     cn.Open();
@@ -446,7 +446,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
 
                 Console.WriteLine("Adding Indexes For Improved Speed.");
                 using (SqlCommand cmd = cn.CreateCommand()) {
-                    cmd.CommandText = SQL2;
+                    cmd.CommandText = journalIndexesSql;
                     cmd.CommandTimeout = 0;
                     cmd.ExecuteNonQuery();
                 }
@@ -457,7 +457,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
                     // This step depends on the Processed column and on the source or destination
                     // column that the first batch adds. Running it before that batch makes the
                     // dynamic UPDATE fail on a missing column.
-                    cmd.CommandText = SQL3;
+                    cmd.CommandText = markPreUpgradeProcessedSql;
                     cmd.CommandTimeout = 0;
                     cmd.ExecuteNonQuery();
                 }
@@ -466,7 +466,7 @@ namespace Welrobex.Messaging.Common.SQLServer {
                 Console.WriteLine("Upgrade to JIRA WSFIVE_8383 Schema. Upgrade the  Inbound failed queue.");
                 using (SqlCommand cmd = cn.CreateCommand())
                 {
-                    cmd.CommandText = SQL4;
+                    cmd.CommandText = inboundFailedTableSql;
                     cmd.CommandTimeout = 0;
                     cmd.ExecuteNonQuery();
                 }

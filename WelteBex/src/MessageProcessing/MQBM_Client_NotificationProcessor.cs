@@ -246,13 +246,13 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                     dc.SubmitChanges();
                 }
             }
-            catch (Exception lie)
+            catch (Exception ex)
             {
                 // Logs on the first failure and then again only when more than an hour has passed
                 // since the last logged one.
                 if (UQUSLastLogged.Equals(default(DateTime)) || (UQUSLastLogged.AddHours(1) < DateTime.Now))
                 {
-                    FenbeNia.LogHelper.LogEventTo4Net("UpdateInboundDeviceContact  Exception=" + lie.Message);
+                    FenbeNia.LogHelper.LogEventTo4Net("UpdateInboundDeviceContact  Exception=" + ex.Message);
                     UQUSLastLogged = DateTime.Now;
                 }
             }

@@ -59,7 +59,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                 string Delimiter = "";
                 foreach (MobileDevice md in HandheldsWithTheSameVehicleList)
                 {
-                    string ow = "";
+                    string lastLogin = "";
                     string hd = "";
                     // TargetDevices becomes a pipe-separated list, for example "H1|H2". An empty
                     // device list gives an empty string.
@@ -70,7 +70,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                     {
                         if (md.LastLoginTime.Value.Date == DateTime.Today)
                         {
-                            ow = string.Format("at {0} Today", md.LastLoginTime.Value.ToString("HH:mm"));
+                            lastLogin = string.Format("at {0} Today", md.LastLoginTime.Value.ToString("HH:mm"));
                         }
                         else
                         {
@@ -79,20 +79,20 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                             var ts = DateTime.Today - md.LastLoginTime.Value.Date;
                             if (ts.TotalDays == 1)
                             {
-                                ow = string.Format("{0} day ago", ts.TotalDays);
+                                lastLogin = string.Format("{0} day ago", ts.TotalDays);
                             }
                             else
                             {
-                                ow = string.Format("{0} days ago", ts.TotalDays);
+                                lastLogin = string.Format("{0} days ago", ts.TotalDays);
                             }
                         }
                     }
                     else
                     {
-                        ow = "Unknown";
+                        lastLogin = "Unknown";
                     }
 
-                    ExistingLoggedOnUsers.AppendFormat("{0} Logon: {1}@NEWLINE", md.UserName, ow);
+                    ExistingLoggedOnUsers.AppendFormat("{0} Logon: {1}@NEWLINE", md.UserName, lastLogin);
 
                 }
 

@@ -77,18 +77,18 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                 StringBuilder ExistingLoggedOnVehicles = new StringBuilder();
                 StringBuilder LoggedOnVehiclesScheduleForToday = new StringBuilder();
 
-                string hp;
-                string hq;
+                string lastLogin;
+                string lastContact;
                 foreach (MobileDevice md in HandheldsWithTheSameVehicleList)
                 {
-                    hp = "";
-                    hq = "";
+                    lastLogin = "";
+                    lastContact = "";
 
                     if (md.LastLoginTime != null)
                     {
                         if (md.LastLoginTime.Value.Date == DateTime.Today)
                         {
-                            hp = string.Format("at {0} Today", md.LastLoginTime.Value.ToString("HH:mm"));
+                            lastLogin = string.Format("at {0} Today", md.LastLoginTime.Value.ToString("HH:mm"));
                         }
                         else
                         {
@@ -97,19 +97,19 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                             var ts = DateTime.Today - md.LastLoginTime.Value.Date;
                             if (ts.TotalDays == 1)
                             {
-                                hp = string.Format("{0} day ago", ts.TotalDays);
+                                lastLogin = string.Format("{0} day ago", ts.TotalDays);
 
                             }
                             else
                             {
 
-                                hp = string.Format("{0} days ago", ts.TotalDays);
+                                lastLogin = string.Format("{0} days ago", ts.TotalDays);
                             }
                         }
                     }
                     else
                     {
-                        hp = "Unknown";
+                        lastLogin = "Unknown";
                     }
 
                     //HB Last Contact
@@ -117,30 +117,30 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                     {
                         if (md.HBMQBridgeRequestTimestamp.Value.Date == DateTime.Today)
                         {
-                            hq = string.Format("at {0} Today", md.HBMQBridgeRequestTimestamp.Value.ToString("HH:mm"));
+                            lastContact = string.Format("at {0} Today", md.HBMQBridgeRequestTimestamp.Value.ToString("HH:mm"));
                         }
                         else
                         {
                             var ts = DateTime.Today - md.HBMQBridgeRequestTimestamp.Value.Date;
                             if (ts.TotalDays == 1)
                             {
-                                hq = string.Format("1 day ago");
+                                lastContact = string.Format("1 day ago");
                             }
                             else
                             {
 
-                                hq = string.Format("{0} days ago", ts.TotalDays);
+                                lastContact = string.Format("{0} days ago", ts.TotalDays);
                             }
                         }
                     }
                     else
                     {
-                        hq = "Unknown";
+                        lastContact = "Unknown";
                     }
 
 
                     ExistingLoggedOnVehicles.AppendFormat(TemplateWarning, Encode(md.UserName));
-                    ExistingLoggedOnVehicles.AppendFormat("<tr><td colspan='3'>Last Login: {0}.  Last Contact: {1}</td></tr>", hp, hq);
+                    ExistingLoggedOnVehicles.AppendFormat("<tr><td colspan='3'>Last Login: {0}.  Last Contact: {1}</td></tr>", lastLogin, lastContact);
                     ExistingLoggedOnVehicles.AppendFormat("<tr><td colspan='3'>Device: {0}</td></tr>", Encode(md.DeviceIdentifier));
                 }
                 // The spacer row is added even when the device list is empty.

@@ -15,7 +15,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
         {
             // SingleOrDefault gives null for an id with no match, and each null is handled below.
             // It throws if an id matches more than one row.
-            Round flt = dc.Rounds.SingleOrDefault(r => r.Id == disposalCompleteMessage.RoundId);
+            Round round = dc.Rounds.SingleOrDefault(r => r.Id == disposalCompleteMessage.RoundId);
             Vehicle vh = dc.Vehicles.SingleOrDefault(v => v.Id == disposalCompleteMessage.VehicleId);
             Driver dr = dc.Drivers.SingleOrDefault(d => d.Id == disposalCompleteMessage.DriverId);
             Outlet dispOutlet = dc.Outlets.SingleOrDefault(o => o.Id == disposalCompleteMessage.DisposalOutletId);
@@ -24,7 +24,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
             // Missing lookups print as empty text, so logging never fails on an unknown id.
             WelteBexLogHelper.Log.InfoFormat(
                 "{0} / {1} / {2} has completed a trade waste disposal at {3}", 
-                (flt != null) ? flt.Description : "", 
+                (round != null) ? round.Description : "", 
                 (vh != null) ? vh.Registration : "", 
                 (dr != null) ? dr.Name : "", 
                 (dispOutlet != null ? dispOutlet.Name: ""));
@@ -46,8 +46,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
 
                 // An unknown id leaves the field at its default and only logs a warning. The
                 // disposal is still saved.
-                if (flt != null)
-                    newDisposal.RoundId = flt.Id;
+                if (round != null)
+                    newDisposal.RoundId = round.Id;
                 else
                     WelteBexLogHelper.Log.WarnFormat("RoundId {0} does not exist.", disposalCompleteMessage.RoundId);
 
