@@ -142,8 +142,6 @@ namespace Welrobex.Messaging.Common
                 UriBuilder uri = new UriBuilder(codeBase);
                 string path = Uri.UnescapeDataString(uri.Path);
 
-                string d3 = System.IO.Path.GetDirectoryName(path);
-
                 return System.IO.Path.GetDirectoryName(path);
             }
         }

@@ -121,8 +121,7 @@ namespace Welrobex.Messaging.Common.MSMQ
                 DiscardById(messageId);
             }
 
-            int result = messageIds.Count;
-            return result;
+            return messageIds.Count;
         }
 
         public int DequeueForJournalledMessageQueueID(string JournalledMessageQueueID)

@@ -312,8 +312,7 @@ namespace Welrobex.Messaging.Common.SQLServer
                     SqlDataReader dr = cmd.ExecuteReader();
                     if (dr.Read())
                     {
-                        IJournalledMessageInbound message = CreateJournalledMessageInboundFromDataReader(dr, false);
-                        return message;
+                        return CreateJournalledMessageInboundFromDataReader(dr, false);
                     }
                     else
                     {
@@ -339,8 +338,7 @@ namespace Welrobex.Messaging.Common.SQLServer
                     SqlDataReader dr = cmd.ExecuteReader();
                     if (dr.Read())
                     {
-                        IJournalledMessageInbound message = CreateJournalledMessageInboundFromDataReader(dr, false);
-                        return message;
+                        return CreateJournalledMessageInboundFromDataReader(dr, false);
                     }
                     else
                     {

@@ -299,8 +299,7 @@ namespace Welrobex.Messaging.Common.SQLServer
                     cmd.CommandText = string.Format("DELETE FROM {0} WHERE Id_InTheServerInboundJournalMessageTable IN ({1})", tableName, string.Join(", ", JournalledMessageQueueIDs));
 
                     cn.Open();
-                    int result = cmd.ExecuteNonQuery();
-                    return result;
+                    return cmd.ExecuteNonQuery();
                 }
             }
         }
@@ -315,8 +314,7 @@ namespace Welrobex.Messaging.Common.SQLServer
                     cmd.Parameters.AddWithValue("@Id_InTheServerInboundJournalMessageTable", long.Parse(JournalledMessageQueueID));
 
                     cn.Open();
-                    int result = cmd.ExecuteNonQuery();
-                    return result;
+                    return cmd.ExecuteNonQuery();
                 }
             }
 

@@ -60,7 +60,6 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                 foreach (MobileDevice md in HandheldsWithTheSameVehicleList)
                 {
                     string lastLogin = "";
-                    string hd = "";
                     // TargetDevices becomes a pipe-separated list, for example "H1|H2". An empty
                     // device list gives an empty string.
                     TargetedDevices.AppendFormat("{0}{1}", Delimiter, md.DeviceIdentifier);

@@ -28,8 +28,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                     else
                     {
                         // New notes go in front of the existing ones, separated by a single space.
-                        var processed = notesFromMessage +" "+ existing;
-                        return processed;
+                        return notesFromMessage +" "+ existing;
                     }
                 }
             }
