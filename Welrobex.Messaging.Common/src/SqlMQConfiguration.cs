@@ -22,7 +22,7 @@ namespace Welrobex.Messaging.Common
         /// Takes the connection string from the first queue, so at least one queue must be
         /// configured and it must be a SqlServerQueue.
         /// </summary>
-        public string ConnectionString { get { return ((SqlServerQueue)(object)Queues.ElementAt(0).Value).ConnectionString; } }
+        public string ConnectionString { get { return ((SqlServerQueue)Queues.ElementAt(0).Value).ConnectionString; } }
 
         public Dictionary<string, Client> Clients
         {

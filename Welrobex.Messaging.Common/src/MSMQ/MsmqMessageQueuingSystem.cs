@@ -240,17 +240,17 @@ namespace Welrobex.Messaging.Common.MSMQ
 
         string Welrobex.Messaging.Common.API_MessageQueingSystem.IISYSMQBridgeAPI.WindowsService_DisplayName
         {
-            get { return (string)_ThisServiceHelper.WindowsService_DisplayName; }
+            get { return _ThisServiceHelper.WindowsService_DisplayName; }
         }
 
         List<IISYSUnauthorisedDevice> Welrobex.Messaging.Common.API_MessageQueingSystem.IISYSMQBridgeAPI.ListOfUnauthorisedDevices
         {
-            get { return (List<IISYSUnauthorisedDevice>)_UnauthorisedClientListManager.API_MessageQueingSystem_IISYSUnauthorisedDeviceListView; }
+            get { return _UnauthorisedClientListManager.API_MessageQueingSystem_IISYSUnauthorisedDeviceListView; }
         }
 
         string Welrobex.Messaging.Common.API_MessageQueingSystem.IISYSMQBridgeAPI.InstalledFullPath
         {
-            get { return (string)_ThisServiceHelper.InstalledFullPath; }
+            get { return _ThisServiceHelper.InstalledFullPath; }
         }
 
         void Welrobex.Messaging.Common.API_MessageQueingSystem.IISYSMQBridgeAPI.DeleteUnauthorisedDeviceListing()

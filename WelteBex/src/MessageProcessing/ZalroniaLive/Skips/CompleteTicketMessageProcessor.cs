@@ -893,7 +893,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
 
                         // The payment is linked to the job and only after that written to the
                         // ledger. Neither step runs when CreateBasePayment returns null.
-                        PaymentMessageProcessor.AssociatedPaymentToJob((long)skipJob.Id, (long)payment.Id, OperationJobType.SkipJob, dc);
+                        PaymentMessageProcessor.AssociatedPaymentToJob(skipJob.Id, payment.Id, OperationJobType.SkipJob, dc);
 
                         // Add an entry into the ledger for the payment.
                         WelteBexLogHelper.Log.InfoFormat("Inserting payment activity into ledger. Date: {0} Payment Id: {1} Account Id: {2} Value: {3} Reference: {4} User: {5}", payment.Date, payment.Id, payment.AccountId, payment.Value, payment.Reference, user);
