@@ -364,13 +364,13 @@ namespace Zalronia.DataBase {
         /// </summary>
         public int TraficDirectionAsInt {
             get {
-                int o = 0;
+                int o = (int)Zalronia.Core.External.TrafficDirection.Outbound;
 
                 if (this.OutletId.HasValue && this.Outlet != null) {
                     if (this.Outlet.ActivityCode != null) {
                         // Same condition as in TraficDirection. Keep the two identical.
                         if (this.Outlet.ActivityCode.Code.Trim().ToUpper() == "I" || this.Outlet.ActivityCode.Code.Trim().ToUpper() == "W") {
-                            o = 1;
+                            o = (int)Zalronia.Core.External.TrafficDirection.Inbound;
                         }
                     }
                 }

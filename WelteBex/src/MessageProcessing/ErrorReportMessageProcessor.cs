@@ -20,7 +20,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
 		/// <summary>
 		/// Reports with a severity level of 2 or higher are emailed; lower levels are only logged.
 		/// </summary>
-		private const int ErrorReportEmailSeverityLevelThreshold = 2;
+		private const int ErrorReportEmailSeverityLevelThreshold = (int)ErrorReportSeverityLevel.Medium;
 
 		// Static so it can run independently in unit tests.
         public static void Zalronia_Mobile_ErrorReport(Zalronia_Mobile_ErrorReport errorReportMessage, string user, ZalroniaDataContext dc)
