@@ -221,7 +221,6 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                         logStopWatch.CheckPoint("Material Job unloaded. SendMobileWaitingTimeAlert completed");
                     }
 
-                       //**** REQS ofc-4319 ******** important -
                         if (!
                             job.MaterialOrder.CashSale && //--- Only do for NON-cash sales
                             job.MaterialJobItems.Any(a => a.Qty != a.QtyRecorded)) // --- If at least ONE item's recorded qty differs
@@ -635,7 +634,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                         // and 9.5 recorded.
                         if ((!matJob.MaterialJob.MaterialOrder.CashSale) && (matJob.Qty != matJob.QtyRecorded))
                         {
-                            //***** REQS ofc-4319 - recalc prices when manually edited - Not cash sale obviously
+                            // recalc prices when manually edited - Not cash sale obviously
                             MaterialItemPriceHelper.CalculateMaterialJobItem(matJob, null, dc);
                             LogHelper.Log(LogAction.Update, "Prices recalculated when message received from handheld as qty recorded is different", null, null, matJob.Id.ToString(), LogType.MaterialTicketEditTotals, dc);
                         }
