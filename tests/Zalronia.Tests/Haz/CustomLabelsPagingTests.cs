@@ -5,7 +5,7 @@ using Xunit;
 using Zalronia.DataBase;
 using Zalronia.Tests.SqlServer;
 
-namespace Zalronia.Tests.FenbeNiaMisc
+namespace Zalronia.Tests.Haz
 {
     public class CustomLabelsPagingTests : IClassFixture<StandInFixture>
     {

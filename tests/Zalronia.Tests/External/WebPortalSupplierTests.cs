@@ -5,7 +5,7 @@ using Zalronia.DataBase;
 using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
 
-namespace Zalronia.Tests.FenbeNiaMisc
+namespace Zalronia.Tests.External
 {
     public class WebPortalSupplierTests : IClassFixture<StandInFixture>
     {
