@@ -197,12 +197,12 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
 
                 // Loaded again by the returned id so the times, signatures and source set below
                 // apply to the stored job.
-                MaterialJob job2 = dc.MaterialJobs.FirstOrDefault(a => a.Id == jobId);
+                MaterialJob storedJob = dc.MaterialJobs.FirstOrDefault(a => a.Id == jobId);
 
-                if (job2 != null)
+                if (storedJob != null)
                 {
-                    var logResult = string.Format("Material Job Ticket No {0} created by MOBILE SITE handheld dId '{1}' using Guid message {2} ", job2.TicketNo, FenbeNia.Messaging.MobileDeviceHelper.GetDeviceIdentifierLast4Chars(m.DeviceIdentifier), m.TicketGuid);
-                    LoggedDataHelper.Log(LogAction.Create, logResult, Convert.ToInt32(m.AccountId), Convert.ToInt32(m.AddressId), job2.Id.ToString(), LogType.MaterialJob, m.DriverName, dc, false);
+                    var logResult = string.Format("Material Job Ticket No {0} created by MOBILE SITE handheld dId '{1}' using Guid message {2} ", storedJob.TicketNo, FenbeNia.Messaging.MobileDeviceHelper.GetDeviceIdentifierLast4Chars(m.DeviceIdentifier), m.TicketGuid);
+                    LoggedDataHelper.Log(LogAction.Create, logResult, Convert.ToInt32(m.AccountId), Convert.ToInt32(m.AddressId), storedJob.Id.ToString(), LogType.MaterialJob, m.DriverName, dc, false);
 
                     //Set jobs times.
                     var direction = (order.Outlet != null && order.Outlet.ActivityCode != null) ? Common.Lookups.ActivityCodeHelper.GetDirectionFromActivityCode(order.Outlet.ActivityCode.Code) : null;
@@ -210,38 +210,38 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                     // it stays null and only TimeComplete is set.
                     if (direction == Zalronia.Core.Modules.Weighbridge.Direction.OutBound)
                     {
-                        job2.TimeOnDeliverSite                  = m.TimeOnSite;
-                        job2.TimeDelivered                      = m.TimeOffSite;
+                        storedJob.TimeOnDeliverSite             = m.TimeOnSite;
+                        storedJob.TimeDelivered                 = m.TimeOffSite;
                     }
                     else if (direction == Zalronia.Core.Modules.Weighbridge.Direction.InBound)
                     {
-                        job2.TimeOnCollectSite                  = m.TimeOnSite;
-                        job2.TimeOnRouteToDeliver               = m.TimeOffSite;
+                        storedJob.TimeOnCollectSite             = m.TimeOnSite;
+                        storedJob.TimeOnRouteToDeliver          = m.TimeOffSite;
                     }
-                    job2.TimeComplete                           = m.TimeOffSite;
+                    storedJob.TimeComplete                      = m.TimeOffSite;
 
                     // A signature image is replaced only when data was sent, while its SignedBy
                     // name is always overwritten.
                     if (m.UserSignatureData != null)
-                        job2.FromEmployeeSignature = ImageHelper.RemoveTransparency(m.UserSignatureData);
-                    job2.FromEmployeeSignatureSignedBy          = m.UserSignedBy;
+                        storedJob.FromEmployeeSignature = ImageHelper.RemoveTransparency(m.UserSignatureData);
+                    storedJob.FromEmployeeSignatureSignedBy     = m.UserSignedBy;
 
 
                     if (m.DriverSignatureData != null)
-                        job2.FromOtherSignature                 = ImageHelper.RemoveTransparency(m.DriverSignatureData);
-                    job2.FromOtherSignatureSignedBy             = m.DriverSignedBy;
+                        storedJob.FromOtherSignature            = ImageHelper.RemoveTransparency(m.DriverSignatureData);
+                    storedJob.FromOtherSignatureSignedBy        = m.DriverSignedBy;
 
                     // job_haulierOrderNo is obsolete from v6.0.  Use job_haulierRef instead.                    
                     if (haulier != null)
-                        job2.HaulierIdSetOnVehicleAssign        = haulier.Id;
-                    job2.HaulierRef                             = m.IncomingReferenceNumber;
+                        storedJob.HaulierIdSetOnVehicleAssign   = haulier.Id;
+                    storedJob.HaulierRef                        = m.IncomingReferenceNumber;
 
-                    job2.Vehicle                                = m.VehicleRegistration;
+                    storedJob.Vehicle                           = m.VehicleRegistration;
                     // With the setting off, only Source is set and StatusMobile is left as the job
                     // helper created it.
                     if (FenbeNia.VehicleScheduleHelperSettings.GetSettingsInstance(false, dc).ShowMobileSiteJobsOnMaterialHandhelds)
                     {
-                        Vehicle mobileVehicle = Common.VehicleHelper.GetVehicleFromReg(job2.Vehicle, dc);
+                        Vehicle mobileVehicle = Common.VehicleHelper.GetVehicleFromReg(storedJob.Vehicle, dc);
                         
                         // Only mobile vehicles with ScheduleMaterials on an inbound or undirected
                         // job are marked MobileWeighbridgeScheduled; all other cases count as
@@ -251,34 +251,34 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                             if (direction == Zalronia.Core.Modules.Weighbridge.Direction.OutBound)
                             {
                                 //Do not schedule, just set status to link to the mobile site handheld.
-                                job2.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
-                                job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete.ToInt32();
+                                storedJob.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
+                                storedJob.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete.ToInt32();
                             }
                             else
                             {
                                 if (mobileVehicle.ScheduleMaterials)
                                 {
-                                    job2.Source = Zalronia.Core.MaterialJobSources.MobileWeighbridgeScheduled.ToInt32();
-                                    job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnRouteToDeliver.ToInt32();
+                                    storedJob.Source = Zalronia.Core.MaterialJobSources.MobileWeighbridgeScheduled.ToInt32();
+                                    storedJob.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnRouteToDeliver.ToInt32();
                                 }
                                 else
                                 {
-                                    job2.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
-                                    job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete.ToInt32();
+                                    storedJob.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
+                                    storedJob.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete.ToInt32();
                                 }
                             }
                         }
                         else
                         {
-                            job2.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
-                            job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete.ToInt32();
+                            storedJob.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
+                            storedJob.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete.ToInt32();
                         }
                     }
                     else
-                        job2.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
+                        storedJob.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
                     //End of if setting is on.
 
-                    job2.Driver                                 = m.DriverName;
+                    storedJob.Driver                            = m.DriverName;
 
                     // Job fields are saved before the images, which go to the separate
                     // ZalroniaStore database with their own context.
@@ -292,14 +292,14 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
 
                         if (null != m.Photo1)
                         {
-                            WelteBexLogHelper.Log.InfoFormat("Saving Photo1 in ZalroniaStore database. JobId: {0}", job2.Id);
-                            ImageHelper.AddImage("Photo1", "", job2.Id, m.Photo1, Zalronia.Core.StoreType.Job_Image, m.Username, ds);
+                            WelteBexLogHelper.Log.InfoFormat("Saving Photo1 in ZalroniaStore database. JobId: {0}", storedJob.Id);
+                            ImageHelper.AddImage("Photo1", "", storedJob.Id, m.Photo1, Zalronia.Core.StoreType.Job_Image, m.Username, ds);
                         }
 
                         if (null != m.Photo2)
                         {
-                            WelteBexLogHelper.Log.InfoFormat("Saving Photo2 in ZalroniaStore database. JobId: {0}", job2.Id);
-                            ImageHelper.AddImage("Photo2", "", job2.Id, m.Photo2, Zalronia.Core.StoreType.Job_Image, m.Username, ds);
+                            WelteBexLogHelper.Log.InfoFormat("Saving Photo2 in ZalroniaStore database. JobId: {0}", storedJob.Id);
+                            ImageHelper.AddImage("Photo2", "", storedJob.Id, m.Photo2, Zalronia.Core.StoreType.Job_Image, m.Username, ds);
                         }
                     }
 
@@ -313,7 +313,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
 
                 // Scheduling is tried only for jobs marked MobileWeighbridgeScheduled above, on
                 // the vehicle's schedule for today.
-                if (job2 != null && job2.Source == Zalronia.Core.MaterialJobSources.MobileWeighbridgeScheduled.ToInt32())
+                if (storedJob != null && storedJob.Source == Zalronia.Core.MaterialJobSources.MobileWeighbridgeScheduled.ToInt32())
                 {
                     var modules = ConfigHelper.GetInstalledModules(dc);
 
@@ -323,7 +323,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
 
                     if (schedule != null)
                     {
-                        scheduled = Common.OperationsHelper.ScheduleJob(job2.Id, schedule.Id, OperationJobType.MaterialJob, job2.TippOutletId, false, null, null, m.Username, false, false, dc, mc, false);
+                        scheduled = Common.OperationsHelper.ScheduleJob(storedJob.Id, schedule.Id, OperationJobType.MaterialJob, storedJob.TippOutletId, false, null, null, m.Username, false, false, dc, mc, false);
                     }
 
                     // With no schedule for today or no assignment, the job falls back to a
@@ -331,8 +331,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                     if (scheduled == null || !scheduled.Assigned)
                     {
                         //It was not scheduled succsfully.
-                        job2.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
-                        job2.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete.ToInt32();
+                        storedJob.Source = Zalronia.Core.MaterialJobSources.MobileSite.ToInt32();
+                        storedJob.StatusMobile = Common.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.Complete.ToInt32();
                     }
                 }
 

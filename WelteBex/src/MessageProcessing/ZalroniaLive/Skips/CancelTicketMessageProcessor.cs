@@ -29,7 +29,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                 {
                     // Before the job's fields change, every skip handheld is told to drop the job,
                     // using an empty vehicle registration.
-                    var v = new Zalronia_ZalroniaLiveSkip_Server_DeAssign
+                    var deAssign = new Zalronia_ZalroniaLiveSkip_Server_DeAssign
                     {
                         CreatedBy = "PDA cancellation",
                         HostId = message.skipJob.Id,
@@ -38,7 +38,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                         TicketNo = message.skipJob.TicketNo,
                     };
 
-                    MobileDeviceHelper.SendMessageToDevices(v, dc, mc, new ApplicationType[] { ApplicationType.ZalroniaLiveSkips });
+                    MobileDeviceHelper.SendMessageToDevices(deAssign, dc, mc, new ApplicationType[] { ApplicationType.ZalroniaLiveSkips });
 
                     var cancellationType = dc.CancellationTypes.SingleOrDefault(c => c.Id == message.CancellationTypeId);
                     // An unknown cancellation type is logged, and the cancellation goes ahead with

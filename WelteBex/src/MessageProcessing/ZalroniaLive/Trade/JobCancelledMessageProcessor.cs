@@ -18,7 +18,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
         {
             Vehicle vh = dc.Vehicles.SingleOrDefault(v => v.Id == jobCancelledMessage.VehicleId);
             Driver dr = dc.Drivers.SingleOrDefault(d => d.Id == jobCancelledMessage.DriverId);
-            Round flt = dc.Rounds.SingleOrDefault(r => r.Id == jobCancelledMessage.RoundId);
+            Round round = dc.Rounds.SingleOrDefault(r => r.Id == jobCancelledMessage.RoundId);
             Address address = dc.Addresses.SingleOrDefault(a => a.Id == jobCancelledMessage.SiteAddressId);
 
             // The raw RoundId and SiteAddressId are logged as well, so they stay visible even when
@@ -28,8 +28,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
                 (dr != null) ? dr.Name : "",
                 (vh != null) ? vh.Registration : "",
                 jobCancelledMessage.RoundId,
-                (flt != null) ? flt.Description : "",
-                (flt != null && flt.Date != null) ? flt.Date.Value.ToShortDateString() : "",
+                (round != null) ? round.Description : "",
+                (round != null && round.Date != null) ? round.Date.Value.ToShortDateString() : "",
                 jobCancelledMessage.SiteAddressId,
                 (address != null) ? address.Line1 : "");
 
