@@ -53,36 +53,36 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
             try
             {
                 var lastLoggedOnVehicle = VehicleHelper.GetTodaysLastLoggedOnVehicleForHandheldDevice(client_Notification.DeviceIdentifier, dc);
-                var vehicleOfMobileDevice = MobileDeviceHelper.GetDeviceForDeviceIdentifier(client_Notification.DeviceIdentifier, dc);
+                var mobileDevice = MobileDeviceHelper.GetDeviceForDeviceIdentifier(client_Notification.DeviceIdentifier, dc);
 
                 // With no vehicle logged on today and no vehicle linked to the device, nothing is
                 // updated and the heartbeat is dropped.
                 if (lastLoggedOnVehicle == null)
                 {
                     // no one is logged on today, so use the vehicle the device is currently associated with
-                    if (vehicleOfMobileDevice != null && vehicleOfMobileDevice.Vehicle != null)
+                    if (mobileDevice != null && mobileDevice.Vehicle != null)
                     {
-                        UpdateInboundDeviceContact(vehicleOfMobileDevice.Vehicle, client_Notification.DeviceIdentifier, dc, mc, message, client_Notification);
+                        UpdateInboundDeviceContact(mobileDevice.Vehicle, client_Notification.DeviceIdentifier, dc, mc, message, client_Notification);
                     }
                 }
                 else
                 {
-                    if (vehicleOfMobileDevice != null && vehicleOfMobileDevice.Vehicle != null)
+                    if (mobileDevice != null && mobileDevice.Vehicle != null)
                     {
                         // The comparison is by id, so the device's own vehicle and the last
                         // logged-on vehicle count as the same even when they are loaded as
                         // separate objects.
-                        if (lastLoggedOnVehicle.Id == vehicleOfMobileDevice.VehicleId)
+                        if (lastLoggedOnVehicle.Id == mobileDevice.VehicleId)
                         {
                             UpdateInboundDeviceContact(lastLoggedOnVehicle, client_Notification.DeviceIdentifier, dc, mc, message, client_Notification);
                         }
                         else
                         {
                             // check mobiledevice.lastseen is later than the last logged on vehicle was modified - use the device's vehicle
-                            if (vehicleOfMobileDevice.LastSeen != null && vehicleOfMobileDevice.LastSeen > lastLoggedOnVehicle.LastModified)
+                            if (mobileDevice.LastSeen != null && mobileDevice.LastSeen > lastLoggedOnVehicle.LastModified)
                             {
                                 // was associated with the handheld after the last logged on vehicle
-                                UpdateInboundDeviceContact(vehicleOfMobileDevice.Vehicle, client_Notification.DeviceIdentifier, dc, mc, message, client_Notification);
+                                UpdateInboundDeviceContact(mobileDevice.Vehicle, client_Notification.DeviceIdentifier, dc, mc, message, client_Notification);
                             }
                             else
                             {
