@@ -1608,7 +1608,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         private void AddArrearsRows(int from, int to)
         {
             // Net weight is divided by this value to show tonnes. Example: 2500 becomes 2.5.
-            int litresToKilos = 1000;
+            int kilogramsPerTonne = 1000;
 
             PdfContentByte cb = pdfWrite.DirectContent;
             PdfPTable table = PDFBase.CreateTable(new float[5], 5, 0, "none");
@@ -1688,7 +1688,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                             if (itemProduct.EventItemTypeId == (int)TransactionSkipReportHelper.TransactionItemOut.ActivityCategory.Consignment &&
                                 netWeight > 0)
                             {
-                                detailsTonnage = string.Format("per tonne - actual weight {0} tonnes", Convert.ToString(netWeight / litresToKilos));
+                                detailsTonnage = string.Format("per tonne - actual weight {0} tonnes", Convert.ToString(netWeight / kilogramsPerTonne));
                             }
                         }
                     }

@@ -512,7 +512,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             // Divisor for LOAD quantities: the net weight is shown divided by 1000 to three
             // decimals.
-            int dev = 1000;
+            int kilogramsPerTonne = 1000;
             try
             {
                 if (hi != null)
@@ -735,7 +735,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 if (ticket.UnitOfSaleCode == "LOAD" && !qty.IsNullOrZero())
                 {
                     miscInfo.AddCell(new Phrase(
-                        string.Format("{0:N3}", Convert.ToDecimal(qty / dev)),
+                        string.Format("{0:N3}", Convert.ToDecimal(qty / kilogramsPerTonne)),
                         _font1));
                 }
                 else
@@ -943,7 +943,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// </summary>
         private void GenerateMaterialTicket(TransactionSkipReportHelper.TransactionOut ticket)
         {
-            int dev = 1000;
+            int kilogramsPerTonne = 1000;
             var invoiceTicket = ticket.TicketNo;
             try
             {
@@ -1148,7 +1148,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     if (subTicket != null && subTicket.UnitofSale == "LOAD" && !subTicket.NetWeight.IsNullOrZero())
                     {
                         miscInfo.AddCell(new Phrase(
-                            string.Format("{0:N3}", Convert.ToDecimal(subTicket.NetWeight/dev)),
+                            string.Format("{0:N3}", Convert.ToDecimal(subTicket.NetWeight/kilogramsPerTonne)),
                             _font1));
                     }
                     else

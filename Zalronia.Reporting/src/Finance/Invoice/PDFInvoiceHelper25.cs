@@ -1197,7 +1197,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             // Divisor for the Qty column of product-type lines: gross weight over 1000. Example:
             // GrossWeight 2450 shows Qty 2.45 and Weight 2450.00.
-            int DdW = 1000;
+            int kilogramsPerTonne = 1000;
             
             // GroupingLevel1 == 0 is the same test the pager uses. Site headings and subtotals are
             // drawn only then, matching the lines it counted.
@@ -1342,7 +1342,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     }
                     else
                     {
-                        ProductSummary.AddCell(new Phrase(String.Format("{0:f2}", product.GrossWeight / DdW), gFont));
+                        ProductSummary.AddCell(new Phrase(String.Format("{0:f2}", product.GrossWeight / kilogramsPerTonne), gFont));
                         ProductSummary.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         ProductSummary.AddCell(new Phrase((!String.IsNullOrEmpty(product.GrossWeight.ToString())) ? String.Format("{0:f2}", product.GrossWeight) : "0.00", gFont));
                     }
@@ -1968,7 +1968,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         private void GenerateSkipTicket(Common.Transactions.TransactionSkipReportHelper.TransactionOut ticket)
         {
             // NetWeight is divided by this to show tonnes. Example: 1850 gives "1.85 (tonnes)".
-            int amtCalc = 1000;
+            int kilogramsPerTonne = 1000;
 
             try
             {
@@ -2034,7 +2034,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 detailTable.AddCell(new Phrase($"EWC Code: {ticket.EwcCode}", normalFont));
                 detailTable.AddCell(new Phrase($"Description of Waste: {ticket.WasteTypeConfCode + "/" + ticket.WasteTypeConfDesc}", normalFont));
                 detailTable.AddCell(new Phrase($"Type of Container: {(ticket.IsProductExchange ? ticket.ColProduct + " for " + ticket.SkipProductCode : ticket.SkipProductCode)}", normalFont));
-                detailTable.AddCell(new Phrase($"Quantity: {(ticket.NetWeight / amtCalc):0.00} (tonnes)", normalFont));
+                detailTable.AddCell(new Phrase($"Quantity: {(ticket.NetWeight / kilogramsPerTonne):0.00} (tonnes)", normalFont));
 
                 detailTable.DefaultCell.Colspan = 4;
                 detailTable.AddCell(new Phrase($" ", normalFont));

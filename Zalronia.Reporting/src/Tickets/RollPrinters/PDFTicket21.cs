@@ -84,7 +84,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         {
             // Divisor for the LOAD quantity below: the net weight value is divided by this before
             // display, so a net weight of 12340 prints as 12.340.
-            int dfc = 1000;
+            int kilogramsPerTonne = 1000;
 
             string ticketNo = "";
 
@@ -402,7 +402,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                                 // divided by 1000 and shown to three decimals, e.g. 12340 becomes
                                 // 12.340; otherwise the item's own Quantity text is printed as
                                 // given.
-                                orderTable.AddCell(new Phrase(string.Format("{0:N3}", Convert.ToDecimal(ticketItem.NetWeightValue / dfc)), _font1));
+                                orderTable.AddCell(new Phrase(string.Format("{0:N3}", Convert.ToDecimal(ticketItem.NetWeightValue / kilogramsPerTonne)), _font1));
                             }
                             else
                             {

@@ -53,7 +53,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets {
 		private void GenerateReportData(List<MaterialJobHelper.MaterialJobDetails> data, CompanyInformation Sender) {
 			// Divisor for the LOAD quantity below. It is an int, so the division follows
 			// NetWeight's type: 12500 / 1000 gives 12.5 for a decimal but 12 for an integer.
-			int dhj = 1000;
+			int kilogramsPerTonne = 1000;
 			try {
 				var backgroundImage = TransalateImageUrlToImage(Sender.ImgTicketUrl);
 				PdfContentByte cb = pdfWrite.DirectContent;
@@ -232,12 +232,12 @@ namespace Zalronia.Reporting.Modules.Material.Tickets {
 							}
 							tbl1.AddCell(new Phrase("Quantity:", _font1Bold));
 							// For LOAD sales with a recorded net weight, Quantity shows the net
-							// weight divided by dhj (1000) to three decimals, so a net weight of
+							// weight divided by kilogramsPerTonne (1000) to three decimals, so a net weight of
 							// 12500 prints as 12.500. Otherwise the raw Qty is shown. jobItem is
 							// dereferenced here without a null check, so a null job item throws
 							// and the catch below skips the rest of the ticket.
 							if (jobItem.UnitOfSale == "LOAD" && !jobItem.NetWeight.IsNullOrZero()) {
-								tbl1.AddCell(new Phrase(jobItem != null ? string.Format("{0:N3}", Convert.ToDecimal(jobItem.NetWeight / dhj)) : "", _font1));
+								tbl1.AddCell(new Phrase(jobItem != null ? string.Format("{0:N3}", Convert.ToDecimal(jobItem.NetWeight / kilogramsPerTonne)) : "", _font1));
 							} else {
 								tbl1.AddCell(new Phrase(jobItem != null ? Convert.ToString(jobItem.Qty) : "", _font1));
 							}

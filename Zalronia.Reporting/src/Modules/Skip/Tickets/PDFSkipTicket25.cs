@@ -84,7 +84,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         {
             // Divisor that turns TipWeight into the tonnes figure printed below. For example, 2500
             // / 1000 is shown as 2.50.
-            int brigadeQty = 1000;
+            int kilogramsPerTonne = 1000;
             // Any exception is passed on to the caller.
             try
             {
@@ -195,7 +195,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     }
                     else
                     {
-                        details.AddCell(new Phrase(String.Format("Quantity: {0:0.00} (tonnes)", (SkipDetails.TipWeight / brigadeQty)), fRow));
+                        details.AddCell(new Phrase(String.Format("Quantity: {0:0.00} (tonnes)", (SkipDetails.TipWeight / kilogramsPerTonne)), fRow));
                     }
 
                     // spacer
