@@ -50,12 +50,12 @@ namespace Zalronia.Reporting.Finance.Invoice
             /// </summary>
             private void AddTextBlock(PdfWriter writer, string text, float left, float top, float fontSize)
             {
-                var MyCbd = writer.DirectContent;
-                MyCbd.BeginText();
-                MyCbd.SetTextMatrix(left, top);
-                MyCbd.SetFontAndSize(iTextSharp.text.pdf.BaseFont.CreateFont("Helvetica", "Cp1252", false), fontSize);
-                MyCbd.ShowText(text);
-                MyCbd.EndText();
+                var contentByte = writer.DirectContent;
+                contentByte.BeginText();
+                contentByte.SetTextMatrix(left, top);
+                contentByte.SetFontAndSize(iTextSharp.text.pdf.BaseFont.CreateFont("Helvetica", "Cp1252", false), fontSize);
+                contentByte.ShowText(text);
+                contentByte.EndText();
             }
         }
 
@@ -1052,11 +1052,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(new Paragraph("Feedback: " + ticket.DriverNotes, f2));
                 PDFDocument.Add(new Paragraph(" "));
 
-                PdfPTable gcl = PDFBase.CreateTable(new float[]{100f}, 4, 0, "none");
-                gcl.AddCell(new Phrase(
+                PdfPTable wasteHierarchyDeclaration = PDFBase.CreateTable(new float[]{100f}, 4, 0, "none");
+                wasteHierarchyDeclaration.AddCell(new Phrase(
                         @"‘I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulations 12 of the waste (England and Wales) Regulations 2011’",
                         f2));
-                PDFDocument.Add(gcl);
+                PDFDocument.Add(wasteHierarchyDeclaration);
 
                 
                 PDFDocument.Add(new Paragraph(" "));

@@ -566,20 +566,20 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // above the box at 250.
                 if (!string.IsNullOrEmpty(extraSettings.ContractServicesHeaderMessage))
                 {
-                    PdfPTable essb = CreateTable(new float[] { 475f }, 5, 0, "none");
-                    essb.SetTotalWidth(new float[] { 475 });
-                    essb.AddCell(new Phrase(extraSettings.ContractServicesHeaderMessage, MessageBoxFont));
-                    essb.WriteSelectedRows(0, essb.Rows.Count, 25, 265, cb);
+                    PdfPTable headerMessageTable = CreateTable(new float[] { 475f }, 5, 0, "none");
+                    headerMessageTable.SetTotalWidth(new float[] { 475 });
+                    headerMessageTable.AddCell(new Phrase(extraSettings.ContractServicesHeaderMessage, MessageBoxFont));
+                    headerMessageTable.WriteSelectedRows(0, headerMessageTable.Rows.Count, 25, 265, cb);
                 }
             }
             else
             {
                 if (!string.IsNullOrEmpty(extraSettings.ContractServicesHeaderMessage))
                 {
-                    PdfPTable essb = CreateTable(new float[] { 475f }, 5, 0, "none");
-                    essb.SetTotalWidth(new float[] { 475 });
-                    essb.AddCell(new Phrase(extraSettings.ContractServicesHeaderMessage, MessageBoxFont));
-                    essb.WriteSelectedRows(0, essb.Rows.Count, 25, 250, cb);
+                    PdfPTable headerMessageTable = CreateTable(new float[] { 475f }, 5, 0, "none");
+                    headerMessageTable.SetTotalWidth(new float[] { 475 });
+                    headerMessageTable.AddCell(new Phrase(extraSettings.ContractServicesHeaderMessage, MessageBoxFont));
+                    headerMessageTable.WriteSelectedRows(0, headerMessageTable.Rows.Count, 25, 250, cb);
                 }
             }
 

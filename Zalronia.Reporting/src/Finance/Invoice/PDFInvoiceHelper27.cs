@@ -1426,15 +1426,15 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 var normaltext = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL, BaseColor.BLACK);
 
-                PdfPTable tblsssss = PDFBase.CreateTable(new[] { 20f, 20f, 20f, 20f }, 4, 0, "none");
-                tblsssss.SetWidths(new[] { 20f, 20f, 20f, 20f });
-                tblsssss.AddCell(new Phrase("Cash Sale: " + (ticket.CashSale == true ? "Yes" : "No"), normaltext));
-                tblsssss.AddCell(new Phrase("Date: " + ((!string.IsNullOrEmpty(ticket.Date)) ? ticket.Date : ""), normaltext));
+                PdfPTable saleDetailsTable = PDFBase.CreateTable(new[] { 20f, 20f, 20f, 20f }, 4, 0, "none");
+                saleDetailsTable.SetWidths(new[] { 20f, 20f, 20f, 20f });
+                saleDetailsTable.AddCell(new Phrase("Cash Sale: " + (ticket.CashSale == true ? "Yes" : "No"), normaltext));
+                saleDetailsTable.AddCell(new Phrase("Date: " + ((!string.IsNullOrEmpty(ticket.Date)) ? ticket.Date : ""), normaltext));
                 // FirstOrDefault returns null when there are no items, and reading Product then
                 // throws. The ticket then stops after the header table.
-                tblsssss.AddCell(new Phrase("Product: " + ((!string.IsNullOrEmpty(ticket.TransactionItems.FirstOrDefault().Product)) ? ticket.TransactionItems.FirstOrDefault().Product : ""), normaltext));
-                tblsssss.AddCell(new Phrase("Customer Order No: " + ((!string.IsNullOrEmpty(ticket.CustomerOrderNo)) ? ticket.CustomerOrderNo : ""), normaltext));
-                PDFDocument.Add(tblsssss);
+                saleDetailsTable.AddCell(new Phrase("Product: " + ((!string.IsNullOrEmpty(ticket.TransactionItems.FirstOrDefault().Product)) ? ticket.TransactionItems.FirstOrDefault().Product : ""), normaltext));
+                saleDetailsTable.AddCell(new Phrase("Customer Order No: " + ((!string.IsNullOrEmpty(ticket.CustomerOrderNo)) ? ticket.CustomerOrderNo : ""), normaltext));
+                PDFDocument.Add(saleDetailsTable);
 
                 PDFDocument.Add(new Paragraph(" "));
 
@@ -1482,21 +1482,21 @@ namespace Zalronia.Reporting.Finance.Invoice
                     PDFDocument.Add(new Paragraph(" "));
                 }
 
-                PdfPTable tbl4sss = PDFBase.CreateTable(new[] { 20f, 20f, 20f, 20f }, 4, 0, "none");
-                tbl4sss.SetWidths(new[] { 20f, 20f, 20f, 20f });
-                tbl4sss.AddCell(new Phrase("SIC Code: " + ((TransactionItemOut)ticket).SicCode, normaltext));
-                tbl4sss.AddCell(new Phrase("EWC Code: " + ((TransactionItemOut)ticket).EwcCode, normaltext));
+                PdfPTable codesTable = PDFBase.CreateTable(new[] { 20f, 20f, 20f, 20f }, 4, 0, "none");
+                codesTable.SetWidths(new[] { 20f, 20f, 20f, 20f });
+                codesTable.AddCell(new Phrase("SIC Code: " + ((TransactionItemOut)ticket).SicCode, normaltext));
+                codesTable.AddCell(new Phrase("EWC Code: " + ((TransactionItemOut)ticket).EwcCode, normaltext));
                 // After the two code cells, the colspan of 2 makes one blank cell fill the rest of
                 // the four-column row.
-                tbl4sss.DefaultCell.Colspan = 2;
-                tbl4sss.AddCell(new Phrase(" ", normaltext));
-                PDFDocument.Add(tbl4sss);
+                codesTable.DefaultCell.Colspan = 2;
+                codesTable.AddCell(new Phrase(" ", normaltext));
+                PDFDocument.Add(codesTable);
 
                 PDFDocument.Add(new Paragraph(" "));
 
-                PdfPTable samenessdec = PDFBase.CreateTable(new[] { 100f }, 4, 0, "none");
-                samenessdec.AddCell(new Phrase("‘I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulations 12 of the waste (England and Wales ) Regulations 2011’", normaltext));
-                PDFDocument.Add(samenessdec);
+                PdfPTable wasteHierarchyDeclaration = PDFBase.CreateTable(new[] { 100f }, 4, 0, "none");
+                wasteHierarchyDeclaration.AddCell(new Phrase("‘I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulations 12 of the waste (England and Wales ) Regulations 2011’", normaltext));
+                PDFDocument.Add(wasteHierarchyDeclaration);
 
                 PDFDocument.Add(new Paragraph(" "));
 
@@ -1557,8 +1557,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(tbl7);
                 PDFDocument.Add(new Paragraph(" "));
 
-                var tbljhjkhjkhjk = PDFBase.CreateTable(new[] { 50f, 50f }, 4, 0, "none");
-                tbljhjkhjkhjk.SetWidths(new[] { 50f, 50f });
+                var companyLineTable = PDFBase.CreateTable(new[] { 50f, 50f }, 4, 0, "none");
+                companyLineTable.SetWidths(new[] { 50f, 50f });
                 var abnText =
                         "\r\r\r\r\r"
                         + Sender.Name + ". Company Registration: " + Sender.LicenceNo + "  VAT Registration No: " + Sender.VatNo + " SIC Code 38.11\r" +
@@ -1572,9 +1572,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                 cell118.Border = Rectangle.NO_BORDER;
                 cell118.HorizontalAlignment = Element.ALIGN_CENTER;
 
-                tbljhjkhjkhjk.AddCell(cell118);
+                companyLineTable.AddCell(cell118);
 
-                PDFDocument.Add(tbljhjkhjkhjk);
+                PDFDocument.Add(companyLineTable);
 
             }
             catch (Exception e)

@@ -820,19 +820,19 @@ namespace Zalronia.Reporting.Finance.Invoice
                 dtSub11.AddCell(new Paragraph("PPU", ch1));
                 dtSub11.AddCell(new Paragraph("Net Total", ch1));
 
-                Font ycel1 = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
+                Font itemFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
 
                 foreach (WeighbridgePdfTicketItem item in ticket.Items)
                 {
-                    dtSub11.AddCell(new Paragraph(item.Product, ycel1));
-                    dtSub11.AddCell(new Paragraph(item.Unit, ycel1));
-                    dtSub11.AddCell(new Paragraph(item.Container, ycel1));
-                    dtSub11.AddCell(new Paragraph(item.Qty.ToString(), ycel1));
-                    dtSub11.AddCell(new Paragraph(item.WeightTare.ToString(), ycel1));
-                    dtSub11.AddCell(new Paragraph(item.WeightGross.ToString(), ycel1));
-                    dtSub11.AddCell(new Paragraph(item.WeightNett.ToString(), ycel1));
-                    dtSub11.AddCell(new Paragraph(item.PPU, ycel1));
-                    dtSub11.AddCell(new Paragraph(item.Net, ycel1));
+                    dtSub11.AddCell(new Paragraph(item.Product, itemFont));
+                    dtSub11.AddCell(new Paragraph(item.Unit, itemFont));
+                    dtSub11.AddCell(new Paragraph(item.Container, itemFont));
+                    dtSub11.AddCell(new Paragraph(item.Qty.ToString(), itemFont));
+                    dtSub11.AddCell(new Paragraph(item.WeightTare.ToString(), itemFont));
+                    dtSub11.AddCell(new Paragraph(item.WeightGross.ToString(), itemFont));
+                    dtSub11.AddCell(new Paragraph(item.WeightNett.ToString(), itemFont));
+                    dtSub11.AddCell(new Paragraph(item.PPU, itemFont));
+                    dtSub11.AddCell(new Paragraph(item.Net, itemFont));
                 }
 
                 this.PDFDocument.Add(dtSub11);
@@ -841,13 +841,13 @@ namespace Zalronia.Reporting.Finance.Invoice
                 this.PDFDocument.Add(new iTextSharp.text.Paragraph(" "));
                 this.PDFDocument.Add(new iTextSharp.text.Paragraph(" "));
 
-                PdfPTable aaa = PDFBase.CreateTable(new float[] { 50, 50 }, 4, 0, "none");
-                aaa.SetWidths(new float[] { 50, 50 });
-                aaa.AddCell(new Phrase("Operator Signature: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
-                aaa.AddCell(new Phrase("Driver Signature: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
+                PdfPTable signaturesTable = PDFBase.CreateTable(new float[] { 50, 50 }, 4, 0, "none");
+                signaturesTable.SetWidths(new float[] { 50, 50 });
+                signaturesTable.AddCell(new Phrase("Operator Signature: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
+                signaturesTable.AddCell(new Phrase("Driver Signature: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
                 // Only the signature row is fixed at 100 points high. The caption row above is
                 // added before this setting takes effect.
-                aaa.DefaultCell.FixedHeight = 100;
+                signaturesTable.DefaultCell.FixedHeight = 100;
 
                 if (ticket.OperatorSignature != null)
                 {
@@ -856,14 +856,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                     Bitmap bmp = new Bitmap(image);
                     Bitmap bmp2 = bmp.Clone(new System.Drawing.Rectangle(0, 0, bmp.Width, bmp.Height), PixelFormat.Format32bppArgb);
                     iTextSharp.text.Image wz = iTextSharp.text.Image.GetInstance(bmp2, ImageFormat.Gif);
-                    aaa.AddCell(wz);
+                    signaturesTable.AddCell(wz);
 
                     bmp.Dispose();
                     bmp2.Dispose();
                 }
                 else
                 {
-                    aaa.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    signaturesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 if (ticket.DriverSignature != null)
@@ -874,17 +874,17 @@ namespace Zalronia.Reporting.Finance.Invoice
                     Bitmap bmp = new Bitmap(image);
                     Bitmap bmp2 = bmp.Clone(new System.Drawing.Rectangle(0, 0, bmp.Width, bmp.Height), PixelFormat.Format32bppArgb);
                     iTextSharp.text.Image wz = iTextSharp.text.Image.GetInstance(bmp2, ImageFormat.Gif);
-                    aaa.AddCell(wz);
+                    signaturesTable.AddCell(wz);
 
                     bmp.Dispose();
                     bmp2.Dispose();
                 }
                 else
                 {
-                    aaa.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    signaturesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
-                this.PDFDocument.Add(aaa);
+                this.PDFDocument.Add(signaturesTable);
 
                 #endregion
             }
@@ -1267,11 +1267,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                 if (ticket.AssociatedImages != null && ticket.AssociatedImages.Count > 0)
                 {
                     this.PDFDocument.Add(new iTextSharp.text.Paragraph(" "));
-                    PdfPTable sadf3 = PDFBase.CreateTable(new float[] { 50, 50 }, 4, 0, "none");
-                    sadf3.SetWidths(new float[] { 50, 50 });
+                    PdfPTable photosTable = PDFBase.CreateTable(new float[] { 50, 50 }, 4, 0, "none");
+                    photosTable.SetWidths(new float[] { 50, 50 });
 
-                    sadf3.AddCell(new Phrase("Photo 1: ", columnFont));
-                    sadf3.AddCell(new Phrase("Photo 2: ", columnFont));
+                    photosTable.AddCell(new Phrase("Photo 1: ", columnFont));
+                    photosTable.AddCell(new Phrase("Photo 2: ", columnFont));
 
                     if (ticket.Photo1 != null)
                     {
@@ -1282,25 +1282,25 @@ namespace Zalronia.Reporting.Finance.Invoice
                         wz2.ScaleAbsolute(30, 30);
 
 
-                        sadf3.AddCell(wz2);
+                        photosTable.AddCell(wz2);
                     }
                     else
                     {
-                        sadf3.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                        photosTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     }
 
                     if (ticket.Photo2 != null)
                     {
                         iTextSharp.text.Image wz2 = iTextSharp.text.Image.GetInstance(ticket.Photo2);
                         wz2.ScalePercent(30);
-                        sadf3.AddCell(wz2);
+                        photosTable.AddCell(wz2);
                     }
                     else
                     {
-                        sadf3.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                        photosTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     }
 
-                    this.PDFDocument.Add(sadf3);
+                    this.PDFDocument.Add(photosTable);
                 }
 
                 this.PDFDocument.NewPage();
@@ -1746,30 +1746,30 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             // Adds one row of eight cells that matches the ContractAdvance header layout column
             // for column.
-            Font ccg = uh;
+            Font rowFont = uh;
 
             table.DefaultCell.HorizontalAlignment = 1;
-            table.AddCell(new Phrase(orderNo, ccg));
+            table.AddCell(new Phrase(orderNo, rowFont));
 
             table.DefaultCell.HorizontalAlignment = 0;
-            table.AddCell(new Phrase(product, ccg));
+            table.AddCell(new Phrase(product, rowFont));
 
             table.DefaultCell.HorizontalAlignment = 1;
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
-            table.AddCell(new Phrase(baseDivider, ccg));
+            table.AddCell(new Phrase(baseDivider, rowFont));
 
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
-            table.AddCell(new Phrase(binsonsite, ccg));
-            table.AddCell(new Phrase(visits, ccg));
+            table.AddCell(new Phrase(binsonsite, rowFont));
+            table.AddCell(new Phrase(visits, rowFont));
 
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             // Removes ".00", so 4.00 collections show as "4". Other decimals keep their fraction.
-            table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), ccg));
+            table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), rowFont));
 
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
             table.DefaultCell.HorizontalAlignment = 1;
-            table.AddCell(new Phrase(string.Format("{0:C}", unitprice), ccg));
-            table.AddCell(new Phrase(string.Format("{0:C}", price), ccg));
+            table.AddCell(new Phrase(string.Format("{0:C}", unitprice), rowFont));
+            table.AddCell(new Phrase(string.Format("{0:C}", price), rowFont));
 
         }
 

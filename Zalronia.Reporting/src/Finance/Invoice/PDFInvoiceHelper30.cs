@@ -906,14 +906,14 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PDFDocument.Add(new Paragraph(" "));
 
-                var waitqug = ticket.TransactionItems.FirstOrDefault(x => x.Product.Trim() == "WAITING TIME");
+                var waitingTimeItem = ticket.TransactionItems.FirstOrDefault(x => x.Product.Trim() == "WAITING TIME");
 
                 PdfPTable l2 = PDFBase.CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
                 l2.SetWidths(new float[] { 20, 20, 20, 20 });
-                l2.AddCell(new Phrase("Waiting Time: " + (waitqug != null ? "Yes" : "No"), f3));
+                l2.AddCell(new Phrase("Waiting Time: " + (waitingTimeItem != null ? "Yes" : "No"), f3));
                 // The waiting-time charge comes from the first item whose product is exactly
                 // "WAITING TIME" after trimming. With no such item, it is 0.00.
-                l2.AddCell(new Phrase("Waiting Time Charge: " + (waitqug == null ? 0 : Convert.ToDecimal(waitqug.PaymentTotal)).ToString("0.00"), f3));
+                l2.AddCell(new Phrase("Waiting Time Charge: " + (waitingTimeItem == null ? 0 : Convert.ToDecimal(waitingTimeItem.PaymentTotal)).ToString("0.00"), f3));
                 l2.AddCell(new Phrase("Waste Type Code/Confirmed:", f3));
                 l2.AddCell(new Phrase(ticket.WasteTypeConfCode + "/" + ticket.WasteTypeConfDesc, f3));
                 PDFDocument.Add(l2);

@@ -840,50 +840,50 @@ namespace Zalronia.Reporting.Finance.Invoice
                     PDFDocument.Add(AddKeyValue("Net", ticket.NetWeight, 40f, 60f));
                 }
 
-                PdfPTable ttt = PDFBase.CreateTable(new float[] { 35f, 10f, 15f, 35f }, 0f, 0f, "none");
-                ttt.WidthPercentage = 98f;
-                ttt.SetWidths(new float[] { 35f, 10f, 15f, 35f });
-                ttt.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
+                PdfPTable declarationTable = PDFBase.CreateTable(new float[] { 35f, 10f, 15f, 35f }, 0f, 0f, "none");
+                declarationTable.WidthPercentage = 98f;
+                declarationTable.SetWidths(new float[] { 35f, 10f, 15f, 35f });
+                declarationTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
-                ttt.AddCell(" ");
-                ttt.DefaultCell.Colspan = 2;
-                ttt.AddCell(new Phrase("ALL RECYCLED AGGREGATES & SOILS ARE PROCESSED IN ACCORDANCE WITH THE WRAP PROTOCOL", txt));
-                ttt.DefaultCell.Colspan = 1;
-                ttt.AddCell(" ");
-                ttt.DefaultCell.Colspan = 4;
-                ttt.AddCell(" ");
-                ttt.DefaultCell.Colspan = 1;
-                ttt.AddCell(" ");
-                ttt.DefaultCell.Colspan = 2;
-                ttt.AddCell(new Phrase("I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulation 12 of the Waste (England and Wales) Regulations 2011.", txt));
-                ttt.DefaultCell.Colspan = 1;
-                ttt.AddCell(" ");
+                declarationTable.AddCell(" ");
+                declarationTable.DefaultCell.Colspan = 2;
+                declarationTable.AddCell(new Phrase("ALL RECYCLED AGGREGATES & SOILS ARE PROCESSED IN ACCORDANCE WITH THE WRAP PROTOCOL", txt));
+                declarationTable.DefaultCell.Colspan = 1;
+                declarationTable.AddCell(" ");
+                declarationTable.DefaultCell.Colspan = 4;
+                declarationTable.AddCell(" ");
+                declarationTable.DefaultCell.Colspan = 1;
+                declarationTable.AddCell(" ");
+                declarationTable.DefaultCell.Colspan = 2;
+                declarationTable.AddCell(new Phrase("I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulation 12 of the Waste (England and Wales) Regulations 2011.", txt));
+                declarationTable.DefaultCell.Colspan = 1;
+                declarationTable.AddCell(" ");
 
-                PDFDocument.Add(ttt);
+                PDFDocument.Add(declarationTable);
 
                 //======================================================================  Driver Signature
-                PdfPTable tmm = PDFBase.CreateTable(new float[] { 35f, 10f, 15f, 35f }, 4f, 0f, "none");
-                tmm.WidthPercentage = 98f;
-                tmm.SetWidths(new float[] { 35f, 10f, 15f, 35f });
-                tmm.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
+                PdfPTable driverSignatureTable = PDFBase.CreateTable(new float[] { 35f, 10f, 15f, 35f }, 4f, 0f, "none");
+                driverSignatureTable.WidthPercentage = 98f;
+                driverSignatureTable.SetWidths(new float[] { 35f, 10f, 15f, 35f });
+                driverSignatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
                 if (ticket.DriverSignature != null)
                 {
-                    tmm.AddCell(" ");
-                    tmm.DefaultCell.Colspan = 2;
-                    tmm.AddCell(new Phrase("Driver's Signature", txtBold));
-                    tmm.DefaultCell.Colspan = 1;
-                    tmm.AddCell(" ");
-                    tmm.AddCell(" ");
+                    driverSignatureTable.AddCell(" ");
+                    driverSignatureTable.DefaultCell.Colspan = 2;
+                    driverSignatureTable.AddCell(new Phrase("Driver's Signature", txtBold));
+                    driverSignatureTable.DefaultCell.Colspan = 1;
+                    driverSignatureTable.AddCell(" ");
+                    driverSignatureTable.AddCell(" ");
 
-                    tmm.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                    tmm.DefaultCell.Colspan = 2;
-                    tmm.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
-                    tmm.DefaultCell.Colspan = 1;
-                    tmm.AddCell(" ");
+                    driverSignatureTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
+                    driverSignatureTable.DefaultCell.Colspan = 2;
+                    driverSignatureTable.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
+                    driverSignatureTable.DefaultCell.Colspan = 1;
+                    driverSignatureTable.AddCell(" ");
                 }
 
-                PDFDocument.Add(tmm);
+                PDFDocument.Add(driverSignatureTable);
 
                 PDFDocument.NewPage();
             }

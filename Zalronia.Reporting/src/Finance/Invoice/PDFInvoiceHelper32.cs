@@ -230,22 +230,22 @@ namespace Zalronia.Reporting.Finance.Invoice
                     {
                         // Extra line units for this row: 0 when the outlet name is empty or at
                         // most 7 characters, 1 for 8 to 16 characters, 2 for more.
-                        int peish = 0;
+                        int extraLines = 0;
                         PDFInvoiceItem.Product obj = PDFInvoiceBase._reportItems[CurrentRecord].Products[iter];
                         if (!string.IsNullOrEmpty(obj.OutletName))
                         {
                             if (obj.OutletName.Length > 16)
-                                peish = 2;
+                                extraLines = 2;
                             else if (obj.OutletName.Length > 7)
-                                peish = 1;
+                                extraLines = 1;
                         }
                         // Strict comparison, so a row that would bring the total exactly to
                         // recordMax * 2 goes to the next page. The effective recordMax must stay
                         // at least 2 so the first row always fits. If actualMax stayed 0,
                         // currentFrom would never advance and the outer loop would not end.
-                        if (realMax + peish + 1 < recordMax * 2)
+                        if (realMax + extraLines + 1 < recordMax * 2)
                         {
-                            realMax += peish + 1;
+                            realMax += extraLines + 1;
                             actualMax++;
                         }
                         else

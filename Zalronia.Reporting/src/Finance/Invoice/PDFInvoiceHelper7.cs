@@ -754,7 +754,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                             PDFInvoiceItem.Product _product = _reportItems[CurrentRecord].Products[from];
                             // The collection address is flattened onto one line. Empty parts leave
                             // bare commas, for example "1 High St, , AB1 2CD".
-                            string customerPez = string.Format("{0}, {1}, {2}"
+                            string collectionAddress = string.Format("{0}, {1}, {2}"
                                 , _product.CollectionAddress1
                                 , _product.CollectionAddress2
                                 , _product.CollectionPostcode
@@ -772,7 +772,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                                 , _product.Net
                                 , _product.VatRate
                                 , _product.Vat
-                                , customerPez
+                                , collectionAddress
                                 , objDataTableData
                                 , _reportItems[CurrentRecord].Products.Any(x => !string.IsNullOrEmpty(x.HaulierRef))
                                 , _product.ItemNotes

@@ -15,8 +15,8 @@ namespace Zalronia.Reporting.Modules.Skip
     public class PDFMaterialTicketTran1 : PDFBase
     {
         private PdfWriter pdfWrite;
-        private Font FmsF = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
-        private Font FmfM = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
+        private Font addressFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
+        private Font headingFont = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
 
         /// <summary>
         /// The padding values become the A4 page margins. Note that the Document constructor takes
@@ -82,8 +82,8 @@ namespace Zalronia.Reporting.Modules.Skip
                     // The header is only written when PageFormatType is not None. Otherwise the
                     // ticket starts directly with the order details.
                     AddTicketGenericHeader();
-                    Font HeaderFonttt = FmsF;
-                    Font HeaderFont = FmfM;
+                    Font HeaderFonttt = addressFont;
+                    Font HeaderFont = headingFont;
 
                     var innerheadertable = CreateTable(new float[] { 20f, 20f, 20f, 20f }, 4f, 0f, "none");
                     // The four relative widths are equal, so each column takes a quarter of the

@@ -72,7 +72,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                 // Each schedule ends with NewPage below, so every vehicle starts on a fresh page.
                 foreach (var schedule in schedules)
                 {
-                    Font callu9GStyle = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK);
+                    Font labelFont = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK);
                     Font bigTableData = FontFactory.GetFont("Helvetica", 12, Font.BOLD, BaseColor.BLACK);
                     // The widths passed to SetWidths on the next lines decide the final column
                     // proportions, here three equal columns.
@@ -80,9 +80,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     headerTb.WidthPercentage = 98;
                     headerTb.SetWidths(new float[] { 30, 30, 30 });
                     headerTb.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                    headerTb.AddCell(new Phrase("Example Haulage Ltd", callu9GStyle));
-                    headerTb.AddCell(new Phrase("** Scheduling : Driver Schedule **", callu9GStyle));
-                    headerTb.AddCell(new Phrase("Date   " + schedule.Date, callu9GStyle));
+                    headerTb.AddCell(new Phrase("Example Haulage Ltd", labelFont));
+                    headerTb.AddCell(new Phrase("** Scheduling : Driver Schedule **", labelFont));
+                    headerTb.AddCell(new Phrase("Date   " + schedule.Date, labelFont));
 
                     PDFDocument.Add(headerTb);
                     // A 2-point blank phrase gives a thin vertical gap between the tables.
@@ -94,15 +94,15 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     scheduleTb.WidthPercentage = 98;
                     scheduleTb.SetWidths(new float[] { 10, 20, 10, 20, 10, 20 });
                     scheduleTb.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
-                    scheduleTb.AddCell(new Phrase("Vehicle: ", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase("Vehicle: ", labelFont));
                     scheduleTb.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     scheduleTb.AddCell(new Phrase(schedule.Vehicle, bigTableData));
                     scheduleTb.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
-                    scheduleTb.AddCell(new Phrase("Driver: ", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase("Driver: ", labelFont));
                     scheduleTb.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     scheduleTb.AddCell(new Phrase(schedule.Driver, bigTableData));
                     scheduleTb.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
-                    scheduleTb.AddCell(new Phrase("Haulier: ", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase("Haulier: ", labelFont));
                     scheduleTb.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     scheduleTb.AddCell(new Phrase(schedule.HaulierRef, bigTableData));
 
@@ -119,11 +119,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     // Cells fill the table row by row, so these three headings form the first row
                     // and every job must add exactly three cells to keep the columns aligned.
                     jobsTb.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                    jobsTb.AddCell(new Phrase("Ticket No", callu9GStyle));
+                    jobsTb.AddCell(new Phrase("Ticket No", labelFont));
                     jobsTb.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                    jobsTb.AddCell(new Phrase("Pick Up", callu9GStyle));
+                    jobsTb.AddCell(new Phrase("Pick Up", labelFont));
                     jobsTb.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                    jobsTb.AddCell(new Phrase("Product", callu9GStyle));
+                    jobsTb.AddCell(new Phrase("Product", labelFont));
                     
 
                     foreach (var job in schedule.Jobs)

@@ -74,7 +74,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                 // Each schedule ends with NewPage below, so every vehicle starts on a fresh page.
                 foreach (var schedule in schedules)
                 {
-                    Font callu9GStyle = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK);
+                    Font labelFont = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK);
 
                     PDFDocument.Add(new Phrase("Vehicle Schedule", FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
 
@@ -84,47 +84,47 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     scheduleTb.WidthPercentage = 98;
                     scheduleTb.SetWidths(new float[] { 10, 10, 10, 10, 10, 10 });
                     scheduleTb.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                    scheduleTb.AddCell(new Phrase("Date", callu9GStyle));
-                    scheduleTb.AddCell(new Phrase(schedule.Date, callu9GStyle));
-                    scheduleTb.AddCell(new Phrase("Vehicle", callu9GStyle));
-                    scheduleTb.AddCell(new Phrase(schedule.Vehicle, callu9GStyle));
-                    scheduleTb.AddCell(new Phrase("Driver", callu9GStyle));
-                    scheduleTb.AddCell(new Phrase(schedule.Driver, callu9GStyle));
+                    scheduleTb.AddCell(new Phrase("Date", labelFont));
+                    scheduleTb.AddCell(new Phrase(schedule.Date, labelFont));
+                    scheduleTb.AddCell(new Phrase("Vehicle", labelFont));
+                    scheduleTb.AddCell(new Phrase(schedule.Vehicle, labelFont));
+                    scheduleTb.AddCell(new Phrase("Driver", labelFont));
+                    scheduleTb.AddCell(new Phrase(schedule.Driver, labelFont));
 
-                    scheduleTb.AddCell(new Phrase("Start Time", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase("Start Time", labelFont));
                     // Each blank cell gets a thin grey border to form a write-in box. The border
                     // is reset to 0 straight after it so the next label has no border. Keep that
                     // reset whenever a pair is added or reordered.
                     scheduleTb.DefaultCell.BorderWidth = 0.04F;
                     scheduleTb.DefaultCell.BorderColor = BaseColor.GRAY;
                     // A single space keeps the empty write-in cell at a normal row height.
-                    scheduleTb.AddCell(new Phrase(" ", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase(" ", labelFont));
                     scheduleTb.DefaultCell.BorderWidth = 0;
-                    scheduleTb.AddCell(new Phrase("Start Mileage", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase("Start Mileage", labelFont));
                     scheduleTb.DefaultCell.BorderWidth = 0.04F;
                     scheduleTb.DefaultCell.BorderColor = BaseColor.GRAY;
-                    scheduleTb.AddCell(new Phrase(" ", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase(" ", labelFont));
                     scheduleTb.DefaultCell.BorderWidth = 0;
-                    scheduleTb.AddCell(new Phrase("Defects Completed", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase("Defects Completed", labelFont));
                     scheduleTb.DefaultCell.BorderWidth = 0.04F;
                     scheduleTb.DefaultCell.BorderColor = BaseColor.GRAY;
-                    scheduleTb.AddCell(new Phrase(" ", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase(" ", labelFont));
                     scheduleTb.DefaultCell.BorderWidth = 0;
 
-                    scheduleTb.AddCell(new Phrase("End Time", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase("End Time", labelFont));
                     scheduleTb.DefaultCell.BorderWidth = 0.04F;
                     scheduleTb.DefaultCell.BorderColor = BaseColor.GRAY;
-                    scheduleTb.AddCell(new Phrase(" ", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase(" ", labelFont));
                     scheduleTb.DefaultCell.BorderWidth = 0;
-                    scheduleTb.AddCell(new Phrase("End Mileage", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase("End Mileage", labelFont));
                     scheduleTb.DefaultCell.BorderWidth = 0.04F;
                     scheduleTb.DefaultCell.BorderColor = BaseColor.GRAY;
-                    scheduleTb.AddCell(new Phrase(" ", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase(" ", labelFont));
                     scheduleTb.DefaultCell.BorderWidth = 0;
-                    scheduleTb.AddCell(new Phrase("Fuel Used", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase("Fuel Used", labelFont));
                     scheduleTb.DefaultCell.BorderWidth = 0.04F;
                     scheduleTb.DefaultCell.BorderColor = BaseColor.GRAY;
-                    scheduleTb.AddCell(new Phrase(" ", callu9GStyle));
+                    scheduleTb.AddCell(new Phrase(" ", labelFont));
                     scheduleTb.DefaultCell.BorderWidth = 0;
 
                     PDFDocument.Add(scheduleTb);
@@ -137,26 +137,26 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     jobsTb.WidthPercentage = 98;
                     jobsTb.SetWidths(new float[] { 15, 35, 20, 10, 15, 20, 15, 15 });
                     jobsTb.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                    jobsTb.AddCell(new Phrase("Ticket No", callu9GStyle));
+                    jobsTb.AddCell(new Phrase("Ticket No", labelFont));
                     jobsTb.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                    jobsTb.AddCell(new Phrase("Address", callu9GStyle));
+                    jobsTb.AddCell(new Phrase("Address", labelFont));
                     jobsTb.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     // Skip jobs show the vehicle type in the third column, while other jobs show
                     // the container; the job cells below follow the same split.
                     if (OpsType == OperationJobType.Skip)
-                        jobsTb.AddCell(new Phrase("Vehicle Type", callu9GStyle));
+                        jobsTb.AddCell(new Phrase("Vehicle Type", labelFont));
                     else
-                        jobsTb.AddCell(new Phrase("Container", callu9GStyle));
-                    jobsTb.AddCell(new Phrase("Unit", callu9GStyle));
-                    jobsTb.AddCell(new Phrase("Tip No", callu9GStyle));
-                    jobsTb.AddCell(new Phrase("Disposal Site", callu9GStyle));
-                    jobsTb.AddCell(new Phrase("Tonnage Tipped", callu9GStyle));
+                        jobsTb.AddCell(new Phrase("Container", labelFont));
+                    jobsTb.AddCell(new Phrase("Unit", labelFont));
+                    jobsTb.AddCell(new Phrase("Tip No", labelFont));
+                    jobsTb.AddCell(new Phrase("Disposal Site", labelFont));
+                    jobsTb.AddCell(new Phrase("Tonnage Tipped", labelFont));
                     // The last column holds the product for skip jobs and the waste type for other
                     // jobs, matching the job cells below.
                     if (OpsType == OperationJobType.Skip)
-                        jobsTb.AddCell(new Phrase("Product", callu9GStyle));
+                        jobsTb.AddCell(new Phrase("Product", labelFont));
                     else
-                        jobsTb.AddCell(new Phrase("Waste Type", callu9GStyle));
+                        jobsTb.AddCell(new Phrase("Waste Type", labelFont));
 
 
                     foreach (var job in schedule.Jobs)

@@ -257,17 +257,17 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
                         // with 3 items only the third row gets a bottom border that closes the
                         // grid.
                         int count = 1;
-                        foreach (var ajdc in item.TradeJobList)
+                        foreach (var tradeJob in item.TradeJobList)
                         {
                             // A missing lift weight prints "0.0 KG's". A value of 12.34 prints
                             // "12.3 KG's". The complete time is shown only for lifted items.
                             PdfPCell[] cells = new PdfPCell[] {
-                        new PdfPCell(new Phrase(ajdc.WastType, acctdetailsfont)) ,
-                        new PdfPCell(new Phrase(ajdc.EWC, acctdetailsfont)) ,
-                        new PdfPCell(new Phrase(ajdc.Product, acctdetailsfont)) ,
-                        new PdfPCell(new Phrase(ajdc.LiftWeight.HasValue? ajdc.LiftWeight.Value.ToString("0.0") +" KG's" : "0.0 KG's", acctdetailsfont)),
-                        new PdfPCell(new Phrase(ajdc.ExceptionType, acctdetailsfont)) ,
-                        new PdfPCell(new Phrase(ajdc.Lifted ? ajdc.MobileCompleteTime.ToString() : "", acctdetailsfont)) };
+                        new PdfPCell(new Phrase(tradeJob.WastType, acctdetailsfont)) ,
+                        new PdfPCell(new Phrase(tradeJob.EWC, acctdetailsfont)) ,
+                        new PdfPCell(new Phrase(tradeJob.Product, acctdetailsfont)) ,
+                        new PdfPCell(new Phrase(tradeJob.LiftWeight.HasValue? tradeJob.LiftWeight.Value.ToString("0.0") +" KG's" : "0.0 KG's", acctdetailsfont)),
+                        new PdfPCell(new Phrase(tradeJob.ExceptionType, acctdetailsfont)) ,
+                        new PdfPCell(new Phrase(tradeJob.Lifted ? tradeJob.MobileCompleteTime.ToString() : "", acctdetailsfont)) };
                             for (int i = 0; i < 6; i++)
                             {
                                 cells[i].HorizontalAlignment = Element.ALIGN_CENTER;
