@@ -1255,7 +1255,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // Counts the site heading and subtotal rows added to this page's table, so the
                 // write below can reach past the item rows. Example: 5 items over 2 sites add 2
                 // headings and 2 subtotals, giving 4.
-                int testsPageBreakBugFix = 0;
+                int siteRowsAdded = 0;
                 for (int i = from; i < to; i++)
                 {
                     PDFInvoiceItem.Product product = _reportItems[CurrentRecord].Products[i];
@@ -1279,7 +1279,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                             }
                             else ProductSummary.DefaultCell.BorderWidthTop = 0.3f;
 
-                            testsPageBreakBugFix++;
+                            siteRowsAdded++;
                           
                             //heading for site address name
                             ProductSummary.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
@@ -1370,7 +1370,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                         if (currentAddress != nextAddress)
                         {
-                            testsPageBreakBugFix++;
+                            siteRowsAdded++;
                             
 
                             // The subtotal sums every line in the document with this address, not
@@ -1400,7 +1400,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 // The write starts at row 0 (the header) and the end index allows for the header,
                 // the items and the extra site rows.
-                ProductSummary.WriteSelectedRows(0, to + 1 + testsPageBreakBugFix, 20, 570, cb);
+                ProductSummary.WriteSelectedRows(0, to + 1 + siteRowsAdded, 20, 570, cb);
         }
 
         private void AddTickets()
