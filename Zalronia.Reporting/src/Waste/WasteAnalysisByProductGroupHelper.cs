@@ -170,7 +170,7 @@ namespace Zalronia.Reporting.Waste
                         worksheet.Cells[row, 7].Value = "Total";
                         // The total is rounded to 3 decimals in tonnes to match the ticket rows,
                         // while the summary below rounds the same weight to 2 decimals.
-                        worksheet.Cells[row, 8].Value = Math.Round((wt.Sum(a => (decimal)a.Netweight) == null ? 0 : (decimal)(wt.Sum(a => (decimal)a.Netweight)) / KilogramsInTonnes), 3);
+                        worksheet.Cells[row, 8].Value = Math.Round((wt.Sum(a => (decimal)a.Netweight) == null ? 0 : wt.Sum(a => (decimal)a.Netweight) / KilogramsInTonnes), 3);
                         // The total row sits directly under the data; skipping 3 leaves two blank
                         // rows before the next waste type's header.
                         row += 3;
@@ -187,7 +187,7 @@ namespace Zalronia.Reporting.Waste
 
                     foreach (var wt in month.WasteTypeGroups)
                     {
-                        var netWeightInTonnes = Math.Round(wt.Sum(a => (decimal)a.Netweight) == null ? 0 : (decimal)(wt.Sum(a => (decimal)a.Netweight)) / KilogramsInTonnes, 2);
+                        var netWeightInTonnes = Math.Round(wt.Sum(a => (decimal)a.Netweight) == null ? 0 : wt.Sum(a => (decimal)a.Netweight) / KilogramsInTonnes, 2);
                         worksheet.Cells[row, 1].Value = wt.Key.Description;
                         worksheet.Cells[row, 2].Value = netWeightInTonnes;
                         row++;

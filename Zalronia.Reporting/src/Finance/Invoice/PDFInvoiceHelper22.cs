@@ -124,7 +124,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // and are set back to the values passed in before each record.
                 extraSettings.AddressPosition = defaultAddressPosition;
                 extraSettings.ContractServicesHeaderMessage = defaultHeaderMessage;
-                if (_reportItems[CurrentRecord].ItemGroupType == (char)'C' && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
+                if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                 {
                     extraSettings.AddressPosition = AddressPosition.Left;
                     extraSettings.ContractServicesHeaderMessage = "Consolidated Invoice. Site: " + _reportItems[CurrentRecord].AddressName;
@@ -1204,7 +1204,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                         AddContractAdvanceRows(from, to);
                         break;
                     case InvoiceType.Arrears:
-                        if (_reportItems[CurrentRecord].ItemGroupType == (char)'C')
+                        if (_reportItems[CurrentRecord].ItemGroupType == 'C')
                         {
                             AddConsolidatedArrearsRows(from, to);
                         }

@@ -63,13 +63,13 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// Row text is one point smaller than TableContentFontSize. The cast to int drops any
         /// fraction first, so a size of 9.5 gives 8.
         /// </summary>
-        private Font TableDataFont = FontFactory.GetFont(FontFactory.HELVETICA, ((int)TableContentFontSize) - 1, BaseColor.BLACK);
-        private Font TableDataFontBold = FontFactory.GetFont(FontFactory.HELVETICA, ((int)TableContentFontSize) - 1, Font.BOLD, BaseColor.BLACK);
+        private Font TableDataFont = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize - 1, BaseColor.BLACK);
+        private Font TableDataFontBold = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize - 1, Font.BOLD, BaseColor.BLACK);
         /// <summary>
         /// Header values and totals use a size one point larger than TableContentFontSize.
         /// </summary>
-        private Font TableDataFontLarger = FontFactory.GetFont(FontFactory.HELVETICA, ((int)TableContentFontSize) + 1, BaseColor.BLACK);
-        private Font TableDataFontLargerBold = FontFactory.GetFont(FontFactory.HELVETICA, ((int)TableContentFontSize) + 1, Font.BOLD, BaseColor.BLACK);
+        private Font TableDataFontLarger = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize + 1, BaseColor.BLACK);
+        private Font TableDataFontLargerBold = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize + 1, Font.BOLD, BaseColor.BLACK);
         private string _advanceHighlightColor = "#E2E2E2";
 
         /// <summary>

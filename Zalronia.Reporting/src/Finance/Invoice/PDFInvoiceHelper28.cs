@@ -1340,7 +1340,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // The signature is cloned into 32bpp ARGB before conversion. It is encoded
                     // into the iText image at GetInstance, so both bitmaps can be disposed
                     // immediately after.
-                    Bitmap cloned1 = (Bitmap)original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                    Bitmap cloned1 = original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                     footerTable.AddCell(iTextSharp.text.Image.GetInstance(cloned1, ImageFormat.Gif));
                     original1.Dispose();
                     cloned1.Dispose();
@@ -1354,7 +1354,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     var img1 = ticket.DriverSignature;
                     Bitmap original1 = new Bitmap(img1);
-                    Bitmap cloned1 = (Bitmap)original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                    Bitmap cloned1 = original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                     footerTable.AddCell(iTextSharp.text.Image.GetInstance(cloned1, ImageFormat.Gif));
                     original1.Dispose();
                     cloned1.Dispose();
@@ -1525,7 +1525,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     var img1 = ticket.OperatorSignature;
                     Bitmap original1 = new Bitmap(img1);
-                    Bitmap cloned1 = (Bitmap)original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                    Bitmap cloned1 = original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                     footerTable.AddCell(iTextSharp.text.Image.GetInstance(cloned1, ImageFormat.Gif));
                     original1.Dispose();
                     cloned1.Dispose();
@@ -1539,7 +1539,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     var img1 = ticket.DriverSignature;
                     Bitmap original1 = new Bitmap(img1);
-                    Bitmap cloned1 = (Bitmap)original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                    Bitmap cloned1 = original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                     footerTable.AddCell(iTextSharp.text.Image.GetInstance(cloned1, ImageFormat.Gif));
                     original1.Dispose();
                     cloned1.Dispose();
@@ -1687,7 +1687,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     var img1 = ticket.FromOtherSignature;
                     Bitmap original1 = new Bitmap(img1);
-                    Bitmap cloned1 = (Bitmap)original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                    Bitmap cloned1 = original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                     footerTable.AddCell(iTextSharp.text.Image.GetInstance(cloned1, ImageFormat.Gif));
                     original1.Dispose();
                     cloned1.Dispose();
@@ -1701,7 +1701,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     var img1 = ticket.DriverSignature;
                     Bitmap original1 = new Bitmap(img1);
-                    Bitmap cloned1 = (Bitmap)original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                    Bitmap cloned1 = original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                     footerTable.AddCell(iTextSharp.text.Image.GetInstance(cloned1, ImageFormat.Gif));
                     original1.Dispose();
                     cloned1.Dispose();
@@ -1718,7 +1718,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     var img2 = ticket.ToOtherSignature;
                     Bitmap original2 = new Bitmap(img2);
-                    Bitmap cloned2 = (Bitmap)original2.Clone(new System.Drawing.Rectangle(0, 0, original2.Width, original2.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                    Bitmap cloned2 = original2.Clone(new System.Drawing.Rectangle(0, 0, original2.Width, original2.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                     footerTable.AddCell(iTextSharp.text.Image.GetInstance(cloned2, ImageFormat.Gif));
                     original2.Dispose();
                     cloned2.Dispose();
@@ -1732,7 +1732,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     var img2 = ticket.ToEmployeeSigniture;
                     Bitmap original2 = new Bitmap(img2);
-                    Bitmap cloned2 = (Bitmap)original2.Clone(new System.Drawing.Rectangle(0, 0, original2.Width, original2.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                    Bitmap cloned2 = original2.Clone(new System.Drawing.Rectangle(0, 0, original2.Width, original2.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                     footerTable.AddCell(iTextSharp.text.Image.GetInstance(cloned2, ImageFormat.Gif));
                     original2.Dispose();
                     cloned2.Dispose();
@@ -1862,7 +1862,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     {
                         var img1 = ticket.FromOtherSignature;
                         Bitmap original1 = new Bitmap(img1);
-                        Bitmap cloned1 = (Bitmap)original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                        Bitmap cloned1 = original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                         footerTable.AddCell(iTextSharp.text.Image.GetInstance(cloned1, ImageFormat.Gif));
                         original1.Dispose();
                         cloned1.Dispose();
@@ -1876,7 +1876,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     {
                         var img1 = ticket.DriverSignature;
                         Bitmap original1 = new Bitmap(img1);
-                        Bitmap cloned1 = (Bitmap)original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                        Bitmap cloned1 = original1.Clone(new System.Drawing.Rectangle(0, 0, original1.Width, original1.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                         footerTable.AddCell(iTextSharp.text.Image.GetInstance(cloned1, ImageFormat.Gif));
                         original1.Dispose();
                         cloned1.Dispose();

@@ -62,7 +62,7 @@ namespace Zalronia.Reporting.Modules.Material
         {
 
             //define the report 
-            ReportTitle = (string)reportTitle;
+            ReportTitle = reportTitle;
             ReportParamaters = paramsValues;
 
             //open the document for writing

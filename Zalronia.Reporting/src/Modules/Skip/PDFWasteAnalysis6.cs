@@ -1307,7 +1307,7 @@ namespace Zalronia.Reporting.Modules.Skip
 
                 foreach (var UnitOfSale in UnitOfSaleArray)
                 {
-                    Total =(decimal) templist.Where(c => c.ProductCode == Container && c.UnitOfSaleCode == UnitOfSale).Select(c => c.Quantity).Sum();
+                    Total = templist.Where(c => c.ProductCode == Container && c.UnitOfSaleCode == UnitOfSale).Select(c => c.Quantity).Sum();
                     Total2 = (Total2 + Total);
 
                     // Quantities print with no decimal places, so fractional amounts are rounded

@@ -123,7 +123,7 @@ namespace Zalronia.Reporting.Modules.Trade
             Chunk chk = new Chunk("Annual Waste Transfer Note (Duty of Care) Renewal", boldFont);
             // Thickness 1, drawn 2 points below the baseline.
             chk.SetUnderline(1.0f, -2);
-            PDFDocument.Add(GetParagraphFromChunk(chk, (int)Element.ALIGN_CENTER));
+            PDFDocument.Add(GetParagraphFromChunk(chk, Element.ALIGN_CENTER));
 
             PDFDocument.Add(new Chunk(Environment.NewLine));
             PDFDocument.Add(new Chunk(Environment.NewLine));
@@ -137,7 +137,7 @@ namespace Zalronia.Reporting.Modules.Trade
 
             chk = new Chunk("ACTION REQUIRED BY YOU IMMEDIATELY", boldRedFont);
             chk.SetUnderline(1.0f, -2);
-            PDFDocument.Add(GetParagraphFromChunk(chk, (int)Element.ALIGN_CENTER));
+            PDFDocument.Add(GetParagraphFromChunk(chk, Element.ALIGN_CENTER));
 
             PDFDocument.Add(new Chunk(Environment.NewLine));
             PDFDocument.Add(new Paragraph("1. Add/check your Standard Industrial Classification (SIC) Code 2007", boldFont));
@@ -596,7 +596,7 @@ namespace Zalronia.Reporting.Modules.Trade
             PDFDocument.Add(new Paragraph(Environment.NewLine + Environment.NewLine + Environment.NewLine));
             Chunk heading = new Chunk("Secondary External Tipping Facilities", boldBigFont);
             heading.SetUnderline(1.0f, -2);
-            PDFDocument.Add(GetParagraphFromChunk(heading, (int)Element.ALIGN_CENTER));
+            PDFDocument.Add(GetParagraphFromChunk(heading, Element.ALIGN_CENTER));
             PDFDocument.Add(new Chunk(Environment.NewLine));
 
             PdfPTable cell3R3_Table = CreateTable();

@@ -117,7 +117,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             else {
                 // Any align other than 'L' or 'R' centres; for example, "AB" in 7 gets 2 trailing
                 // spaces, then 3 leading spaces.
-                var halfValue = (int)((padding - field.Length) / 2);
+                var halfValue = (padding - field.Length) / 2;
                 field = field + new string(' ', halfValue);
                 return WebUtility.HtmlEncode(new string(' ', padding - field.Length) + field);
             }

@@ -277,7 +277,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             else if (align == 'R') return WebUtility.HtmlEncode(new string(' ', padding - field.Length) + field);
             else
             {
-                var halfValue = (int)((padding - field.Length) / 2);
+                var halfValue = (padding - field.Length) / 2;
                 field = field + new string(' ', halfValue);
                 return WebUtility.HtmlEncode(new string(' ', padding - field.Length) + field);
             }

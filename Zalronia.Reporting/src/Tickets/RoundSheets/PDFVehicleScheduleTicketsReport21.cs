@@ -118,7 +118,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                 {
                     while (e.MoveNext())
                     {
-                        var item = (JobItem)e.Current;
+                        var item = e.Current;
 
                         // Each ticket starts on its own page; iText skips this on the still empty
                         // first page.

@@ -161,17 +161,17 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                 #region headers
                 #region main headers
 
-                rsTable.DefaultCell.HorizontalAlignment = (int)itextsharp.Element.ALIGN_CENTER;
+                rsTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_CENTER;
                 rsTable.AddCell(new Phrase("Order", headerText));
 
-                rsTable.DefaultCell.HorizontalAlignment = (int)itextsharp.Element.ALIGN_LEFT;
+                rsTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_LEFT;
                 rsTable.AddCell(new Phrase("Acc Code", headerText));
 
                 rsTable.AddCell(new Phrase("Account", headerText));
 
                 rsTable.AddCell(new Phrase("Address", headerText));
 
-                rsTable.DefaultCell.HorizontalAlignment = (int)itextsharp.Element.ALIGN_CENTER;
+                rsTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_CENTER;
                 rsTable.AddCell(new Phrase("Product", headerText));
 
                 rsTable.AddCell(new Phrase("Bin Qty", headerText));
@@ -184,13 +184,13 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                 #region data
                 foreach (var dataObject in data)
                 {
-                    rsTable.DefaultCell.HorizontalAlignment = (int)itextsharp.Element.ALIGN_CENTER;
+                    rsTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_CENTER;
                     rsTable.AddCell(new Phrase((dataObject.Order != null) ? dataObject.Order.Value.ToString() : "", dataText));
-                    rsTable.DefaultCell.HorizontalAlignment = (int)itextsharp.Element.ALIGN_LEFT;
+                    rsTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_LEFT;
                     rsTable.AddCell(new Phrase(dataObject.AccountCode, dataText));
                     rsTable.AddCell(new Phrase(dataObject.AccountName, dataText));
                     rsTable.AddCell(new Phrase(dataObject.AddressFull, dataText));
-                    rsTable.DefaultCell.HorizontalAlignment = (int)itextsharp.Element.ALIGN_CENTER;
+                    rsTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_CENTER;
                     rsTable.AddCell(new Phrase(dataObject.Product + "\r\n\r\n" + dataObject.WasteTypeDesc, dataText));
                     rsTable.AddCell(new Phrase(dataObject.BinQty.ToString(), dataText));
                     // Only the exact string "Yes" marks the stop; any other case prints nothing.
@@ -273,7 +273,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                 var summaryTable = CreateTable(new float[] { (float)20, (float)20, (float)20, (float)20 }, 4, 0, "black");
                 summaryTable.WidthPercentage = 98;
                 summaryTable.SetWidths(new float[] { (float)20, (float)20, (float)20, (float)20 });
-                summaryTable.DefaultCell.HorizontalAlignment = (int)itextsharp.Element.ALIGN_CENTER;
+                summaryTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_CENTER;
                 summaryTable.AddCell(new Phrase(""));
                 summaryTable.AddCell(new Phrase("\n"));
                 summaryTable.AddCell(new Phrase(""));

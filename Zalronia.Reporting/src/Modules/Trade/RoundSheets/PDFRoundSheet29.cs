@@ -153,17 +153,17 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                 #region headers
                 #region main headers
 
-                rsTable.DefaultCell.HorizontalAlignment = (int)itextsharp.Element.ALIGN_CENTER;
+                rsTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_CENTER;
                 rsTable.AddCell(new Phrase("Order", headerText));
 
-                rsTable.DefaultCell.HorizontalAlignment = (int)itextsharp.Element.ALIGN_LEFT;
+                rsTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_LEFT;
                 rsTable.AddCell(new Phrase("Acc Code", headerText));
 
                 rsTable.AddCell(new Phrase("Account", headerText));
 
                 rsTable.AddCell(new Phrase("Address", headerText));
 
-                rsTable.DefaultCell.HorizontalAlignment = (int)itextsharp.Element.ALIGN_CENTER;
+                rsTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_CENTER;
                 rsTable.AddCell(new Phrase("Product", headerText));
 
                 rsTable.AddCell(new Phrase("Bin Qty", headerText));
@@ -176,16 +176,16 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                 #region data
                 foreach (var dataObject in data)
                 {
-                    rsTable.DefaultCell.HorizontalAlignment = (int)itextsharp.Element.ALIGN_CENTER;
+                    rsTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_CENTER;
                     rsTable.AddCell(new Phrase((dataObject.Order != null) ? dataObject.Order.Value.ToString() : "", dataText));
-                    rsTable.DefaultCell.HorizontalAlignment = (int)itextsharp.Element.ALIGN_LEFT;
+                    rsTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_LEFT;
                     rsTable.AddCell(new Phrase(dataObject.AccountCode, dataText));
                     rsTable.AddCell(new Phrase(dataObject.AccountName, dataText));
                     // The comparisons are case-insensitive but call ToLower on both fields, so a
                     // null KeyCustomer or OnStop throws and drops the whole table. The two flags
                     // are separated by two spaces even when either is empty.
                     rsTable.AddCell(new Phrase(dataObject.AddressFull + "\r\n\r\n"  + ((dataObject.KeyCustomer.ToLower() == "keycustomer" ? "Key Customer: Yes" : "")) + "  " + ((dataObject.OnStop.ToLower() == "yes" ? "On Stop: Yes" : "")), dataText));                    
-                    rsTable.DefaultCell.HorizontalAlignment = (int)itextsharp.Element.ALIGN_CENTER;
+                    rsTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_CENTER;
                     rsTable.AddCell(new Phrase(dataObject.Product + "\r\n\r\n" + dataObject.WasteTypeDesc, dataText));
                     rsTable.AddCell(new Phrase(dataObject.BinQty.ToString(), dataText));
                     rsTable.AddCell(new Phrase("", dataText));
