@@ -69,18 +69,18 @@ namespace Zalronia.Reporting.WebPortal
                 {
                     // A blank line before each ticket separates it from the previous ticket's
                     // statement.
-                    PDFDocument.Add(new Phrase("\r\n", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    PDFDocument.Add(new Phrase("\r\n", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
                     GenerateMainTable();
 
-                    cellLeft.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, (int)Font.NORMAL, BaseColor.BLACK)));
+                    cellLeft.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, Font.NORMAL, BaseColor.BLACK)));
                     var tableLeft = new PdfPCell();
                     tableLeft.BorderWidth = 0;
                     // A single \r breaks lines inside one phrase. The \r\n before the postcode
                     // leaves an extra gap above it.
                     tableLeft.AddElement(new Phrase(string.Format("{0}\r{1}\r{2}\r{3}\r{4}\r\n{5}", 
                         Sender.Name, Sender.Address1, Sender.Address2, Sender.Address3, Sender.Town, Sender.Postcode),
-                        FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.DARK_GRAY)));
+                        FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.DARK_GRAY)));
 
 
                     if (Sender.Img != null)
@@ -112,7 +112,7 @@ namespace Zalronia.Reporting.WebPortal
 
                     cellRight.HorizontalAlignment = 2;
 
-                    PDFDocument.Add(new Phrase("\r\n\r\nTicket Details\r\n", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    PDFDocument.Add(new Phrase("\r\n\r\nTicket Details\r\n", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
                     GenerateTicketDetailsTable();
 
@@ -123,47 +123,47 @@ namespace Zalronia.Reporting.WebPortal
                     // the wrong column.
                     var m = CreateTable(new float[] {16, 16, 16, 16, 16, 16 }, 3, 1, "none");
 
-                    m.AddCell(new Phrase("Ticket No:", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    m.AddCell(new Phrase(item.TicketNo, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    m.AddCell(new Phrase("Date:", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("Ticket No:", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase(item.TicketNo, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("Date:", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     // A missing date prints as an empty cell. Otherwise the date uses the current
                     // culture's short format.
-                    m.AddCell(new Phrase(item.Date.HasValue ? item.Date.Value.ToShortDateString() : "", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    m.AddCell(new Phrase("Outlet:", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    m.AddCell(new Phrase(item.OutletCode, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                    m.AddCell(new Phrase(item.Date.HasValue ? item.Date.Value.ToShortDateString() : "", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("Outlet:", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase(item.OutletCode, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
 
                     m.AddCell(new Phrase(""));
                     m.AddCell(new Phrase(""));
                     m.AddCell(new Phrase(""));
                     m.AddCell(new Phrase(""));
 
-                    m.AddCell(new Phrase(item.OutletName, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                    m.AddCell(new Phrase(item.OutletName, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     m.AddCell(new Phrase(""));
-                    m.AddCell(new Phrase("Product Code:", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    m.AddCell(new Phrase(item.ProductCode, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    m.AddCell(new Phrase(item.ProductDescription, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("Product Code:", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase(item.ProductCode, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    m.AddCell(new Phrase(item.ProductDescription, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
 
                     m.AddCell(new Phrase(""));
                     m.AddCell(new Phrase(""));
                     m.AddCell(new Phrase(""));
-                    m.AddCell(new Phrase("Quantity", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    m.AddCell(new Phrase(item.Qty, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    m.AddCell(new Phrase("Unit of Sale", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    m.AddCell(new Phrase(item.UnitOfSaleCode, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("Quantity", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase(item.Qty, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("Unit of Sale", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase(item.UnitOfSaleCode, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
 
                     m.AddCell(new Phrase(""));
                     m.AddCell(new Phrase(""));
-                    m.AddCell(new Phrase("Vehicle", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    m.AddCell(new Phrase(item.Vehicle, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    m.AddCell(new Phrase("Haulier", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    m.AddCell(new Phrase(item.Haulier, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    m.AddCell(new Phrase(item.HaulierDescription, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("Vehicle", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase(item.Vehicle, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("Haulier", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase(item.Haulier, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    m.AddCell(new Phrase(item.HaulierDescription, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
 
                     m.AddCell(new Phrase(""));
-                    m.AddCell(new Phrase("Waste Carrier ID", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    m.AddCell(new Phrase(item.WasteCarrierId, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    m.AddCell(new Phrase("Sic Code", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    var sic = new PdfPCell(new Phrase(item.SicCode, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                    m.AddCell(new Phrase("Waste Carrier ID", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase(item.WasteCarrierId, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("Sic Code", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    var sic = new PdfPCell(new Phrase(item.SicCode, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                     sic.Colspan = 3;
                     sic.BorderWidth = 0;
                     m.AddCell(sic);
@@ -172,12 +172,12 @@ namespace Zalronia.Reporting.WebPortal
                     // appended to the same table afterwards.
                     cellCenter.AddElement(m);
 
-                    m.AddCell(new Phrase("Driver", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    m.AddCell(new Phrase(item.Driver, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    m.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    m.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    m.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    m.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("Driver", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase(item.Driver, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    m.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     
 
                     dtDetails.AddCell(" ");
@@ -185,16 +185,16 @@ namespace Zalronia.Reporting.WebPortal
                     dtDetails.AddCell(" ");
                     PDFDocument.Add(dtDetails);
 
-                    PDFDocument.Add(new Phrase("\r\n", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    PDFDocument.Add(new Phrase("\r\n", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
                     // Column widths are relative weights, not points. Here the two 500 columns
                     // share almost all of the page width, with thin spacers at the edges and in
                     // the middle.
                     var address = CreateTable(new float[] { 10, 500, 10, 500, 10 }, 3, 1, "none");
                     address.AddCell(new Phrase(""));
-                    address.AddCell(new Phrase("Service Address:", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    address.AddCell(new Phrase("Service Address:", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     address.AddCell(new Phrase(""));
-                    address.AddCell(new Phrase("Account Address:", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    address.AddCell(new Phrase("Account Address:", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     address.AddCell(new Phrase(""));
                     PDFDocument.Add(address);
 
@@ -208,7 +208,7 @@ namespace Zalronia.Reporting.WebPortal
                         // lines and both address blocks keep the same height.
                         serviceaddress.AddElement(new Phrase(string.Format("{0}\r{1}\r{2}\r{3}\r{4}\r{5}",
                            item.SiteAddress.Address1, item.SiteAddress.Address2, item.SiteAddress.Address3, item.SiteAddress.Address4, item.SiteAddress.Address5, item.SiteAddress.Postcode),
-                            FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                            FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                         address2.AddCell(serviceaddress);
                         
                         address2.AddCell(new Phrase(""));
@@ -217,79 +217,79 @@ namespace Zalronia.Reporting.WebPortal
                         accountaddress.BorderWidth = 0;
                         accountaddress.AddElement(new Phrase(string.Format("{0}\r{1}\r{2}\r{3}\r{4}\r{5}",
                             item.AccountAddress.Address1, item.AccountAddress.Address2, item.AccountAddress.Address3, item.AccountAddress.Address4, item.AccountAddress.Address5, item.AccountAddress.Postcode),
-                            FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                            FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                         address2.AddCell(accountaddress);
 
                         address2.AddCell(new Phrase(""));
                     };
                     PDFDocument.Add(address2);
 
-                    PDFDocument.Add(new Phrase("\r", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    PDFDocument.Add(new Phrase("\r", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
                     // Seven cells fill the seven columns: spacer, label and value, spacer, label
                     // and value, spacer.
                     var order = CreateTable(new float[] { 10, 250, 250, 10, 250, 250, 10 }, 3, 1, "none");
                     {
                         order.AddCell(new Phrase(""));
-                        order.AddCell(new Phrase("Customer Order No", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                        order.AddCell(new Phrase(item.CustomerOrderNo, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                        order.AddCell(new Phrase("Customer Order No", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                        order.AddCell(new Phrase(item.CustomerOrderNo, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                         order.AddCell(new Phrase(""));
-                        order.AddCell(new Phrase("Site Ref Code", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                        order.AddCell(new Phrase(item.SiteRefCode, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                        order.AddCell(new Phrase("Site Ref Code", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                        order.AddCell(new Phrase(item.SiteRefCode, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                         order.AddCell(new Phrase(""));
                     };
                     PDFDocument.Add(order);
                     
-                    PDFDocument.Add(new Phrase("\r", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    PDFDocument.Add(new Phrase("\r", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
                     // The six columns take blank, Notes label and Notes text, then blank, the
                     // packaging table and blank. The last three are added after the packaging
                     // table is built further down, so the order of the adds decides the layout.
                     var notes = CreateTable(new float[] { 10, 100, 400, 10, 500, 10 }, 3, 1, "none");
                     notes.AddCell(new Phrase(""));
-                    notes.AddCell(new Phrase("Notes", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    notes.AddCell(new Phrase(item.Notes, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                    notes.AddCell(new Phrase("Notes", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    notes.AddCell(new Phrase(item.Notes, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     notes.AddCell(new Phrase(""));
 
                     // Two columns hold label and value pairs. Each pair makes one row.
                     var packaging = CreateTable(new float[] { 50, 50 }, 3, 1, "none");
-                    packaging.AddCell(new Phrase("Contents", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase(item.Contents, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase("Gross Weight", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase("Contents", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase(item.Contents, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase("Gross Weight", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     // Null weights and times print as empty cells instead of text.
-                    packaging.AddCell(new Phrase(item.WeightGross.HasValue ? item.WeightGross.ToString() : "", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase("Nett Weight", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase(item.WeightNett.HasValue ? item.WeightNett.ToString() : "", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase("Tare Weight", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase(item.WeightTare.HasValue ? item.WeightTare.ToString() : "", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase("Gross DateTime", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase(item.GrossDateTime.HasValue ? item.GrossDateTime.ToString() : "", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase("Tare DateTime", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase(item.TareDateTime.HasValue ? item.TareDateTime.ToString() : "", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase("Tipped At", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase(item.TippedAt, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase("EWC", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    packaging.AddCell(new Phrase(item.Ewc, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase(item.WeightGross.HasValue ? item.WeightGross.ToString() : "", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase("Nett Weight", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase(item.WeightNett.HasValue ? item.WeightNett.ToString() : "", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase("Tare Weight", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase(item.WeightTare.HasValue ? item.WeightTare.ToString() : "", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase("Gross DateTime", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase(item.GrossDateTime.HasValue ? item.GrossDateTime.ToString() : "", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase("Tare DateTime", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase(item.TareDateTime.HasValue ? item.TareDateTime.ToString() : "", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase("Tipped At", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase(item.TippedAt, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase("EWC", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    packaging.AddCell(new Phrase(item.Ewc, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
 
                     notes.AddCell(packaging);
                     notes.AddCell(new Phrase(""));
                     PDFDocument.Add(notes);
 
-                    PDFDocument.Add(new Phrase("\r\n", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    PDFDocument.Add(new Phrase("\r\n", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
                     // Eight cells fill the eight columns in one row: a heading, a narrow gap, then
                     // three label and amount pairs.
                     var dtSignature = CreateTable(new float[] { 15, 3, 10, 10, 10, 10, 10, 10 }, 3, 1, "none");
-                    dtSignature.AddCell(new Phrase("Cash Sale Invoice", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    dtSignature.AddCell(new Phrase("Cash Sale Invoice", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     dtSignature.AddCell(new Phrase(""));
-                    dtSignature.AddCell(new Phrase("Nett", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    dtSignature.AddCell(new Phrase("Nett", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     // The C format uses the current thread culture for the currency symbol and
                     // decimals.
-                    dtSignature.AddCell(new Phrase(String.Format("{0:C}", item.Nett), FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    dtSignature.AddCell(new Phrase("Vatt", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    dtSignature.AddCell(new Phrase(String.Format("{0:C}", item.Vatt), FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                    dtSignature.AddCell(new Phrase("Total", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                    dtSignature.AddCell(new Phrase(String.Format("{0:C}", item.Total), FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                    dtSignature.AddCell(new Phrase(String.Format("{0:C}", item.Nett), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    dtSignature.AddCell(new Phrase("Vatt", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    dtSignature.AddCell(new Phrase(String.Format("{0:C}", item.Vatt), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    dtSignature.AddCell(new Phrase("Total", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                    dtSignature.AddCell(new Phrase(String.Format("{0:C}", item.Total), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
 
                     PDFDocument.Add(dtSignature);
 
@@ -300,14 +300,14 @@ namespace Zalronia.Reporting.WebPortal
                     // Together with the blanks, each row stays at exactly five cells, so a name
                     // never sits over the wrong signature.
                     if (item.Signature1 != null)
-                        sign.AddCell(new Phrase("Signature 1: " + item.SignedBy1, FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                        sign.AddCell(new Phrase("Signature 1: " + item.SignedBy1, FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     else
                         sign.AddCell(new Phrase(""));
 
                     sign.AddCell(new Phrase(""));
 
                     if (item.Signature2 != null)
-                        sign.AddCell(new Phrase("Signature 2: " + item.SignedBy2, FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                        sign.AddCell(new Phrase("Signature 2: " + item.SignedBy2, FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     else
                         sign.AddCell(new Phrase(""));                    
 
@@ -354,7 +354,7 @@ namespace Zalronia.Reporting.WebPortal
                         var table = CreateTable(new float[] { 30, 20, 20, 20 }, 3, 1, "none");
                         // The summary spans all four columns. The next four blank cells make a
                         // spacer row above the column headings.
-                        var tableCell = new PdfPCell(new Phrase("\r" + textPercentage, FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                        var tableCell = new PdfPCell(new Phrase("\r" + textPercentage, FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                         tableCell.BorderWidth = 0;
                         tableCell.Colspan = 4;
                         table.AddCell(tableCell);
@@ -362,21 +362,21 @@ namespace Zalronia.Reporting.WebPortal
                         table.AddCell(new Phrase(""));
                         table.AddCell(new Phrase(""));
                         table.AddCell(new Phrase(""));
-                        table.AddCell(new Phrase("Product", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                        table.AddCell(new Phrase("Weight", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                        table.AddCell(new Phrase("%", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
-                        table.AddCell(new Phrase("Recycle?", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                        table.AddCell(new Phrase("Product", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                        table.AddCell(new Phrase("Weight", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                        table.AddCell(new Phrase("%", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
+                        table.AddCell(new Phrase("Recycle?", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                         // Each component adds exactly four cells, one full row: product, weight,
                         // percentage, and Yes or No.
                         foreach (var ele in item.TransactionComponents)
                         {
-                            table.AddCell(new Phrase(ele.Product, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                            table.AddCell(new Phrase(ele.Weight.ToString(), FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
-                            table.AddCell(new Phrase(ele.Percentage.ToString(), FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                            table.AddCell(new Phrase(ele.Product, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                            table.AddCell(new Phrase(ele.Weight.ToString(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                            table.AddCell(new Phrase(ele.Percentage.ToString(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                             if (ele.CanRecyle)
-                                table.AddCell(new Phrase("Yes", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                                table.AddCell(new Phrase("Yes", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                             else
-                                table.AddCell(new Phrase("No", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.BLACK)));
+                                table.AddCell(new Phrase("No", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                         }
                         recycle.AddCell(table);
                         recycle.AddCell(new Phrase(""));
@@ -396,9 +396,9 @@ namespace Zalronia.Reporting.WebPortal
                         PDFDocument.Add(recycle);
                     }
 
-                    PDFDocument.Add(new Phrase("\r\n", FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.BLACK)));
+                    PDFDocument.Add(new Phrase("\r\n", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     // This statement closes every ticket, after the optional recycling section.
-                    PDFDocument.Add(new Phrase("I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulation 12 of the waste (England and Wales) Regulation 2011.", FontFactory.GetFont("Helvetica", 7, (int)Font.NORMAL, BaseColor.BLACK)));
+                    PDFDocument.Add(new Phrase("I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulation 12 of the waste (England and Wales) Regulation 2011.", FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK)));
                 }
 
             }

@@ -97,8 +97,8 @@ namespace Zalronia.Reporting.Modules.Trade
 
                 #region Billing Address
 
-                cellLeft.AddElement(new Phrase("INVOICE ADDRESS", FontFactory.GetFont("Helvetica", 9, (int)Font.BOLD, BaseColor.BLACK)));
-                cellLeft.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, (int)Font.BOLD, BaseColor.BLACK))); //Spacing
+                cellLeft.AddElement(new Phrase("INVOICE ADDRESS", FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                cellLeft.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, Font.BOLD, BaseColor.BLACK))); //Spacing
 
                 {
                     List<string> champs = new List<string>();
@@ -117,7 +117,7 @@ namespace Zalronia.Reporting.Modules.Trade
                     // For example, the parts Name, Address1 and Postcode become
                     // "NAME\rADDRESS1\rPOSTCODE" once ToUpper is applied.
                     string totalString = String.Join("\r", champs.ToArray());
-                    Phrase result = new Phrase(totalString.ToUpper(), FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY));
+                    Phrase result = new Phrase(totalString.ToUpper(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY));
 
                     var tableCutomer = this.CreateTable();
                     tableCutomer.DefaultCell.PaddingTop = 5f;
@@ -128,8 +128,8 @@ namespace Zalronia.Reporting.Modules.Trade
 
                 #region Service Address
 
-                cellLeft.AddElement(new Phrase("SERVICE ADDRESS", FontFactory.GetFont("Helvetica", 9, (int)Font.BOLD, BaseColor.BLACK)));
-                cellLeft.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, (int)Font.BOLD, BaseColor.BLACK))); //Spacing
+                cellLeft.AddElement(new Phrase("SERVICE ADDRESS", FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                cellLeft.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, Font.BOLD, BaseColor.BLACK))); //Spacing
 
                 {
                     List<string> champs = new List<string>();
@@ -144,7 +144,7 @@ namespace Zalronia.Reporting.Modules.Trade
 
 
                     string totalString = String.Join("\r", champs.ToArray());
-                    Phrase result = new Phrase(totalString.ToUpper(), FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY));
+                    Phrase result = new Phrase(totalString.ToUpper(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY));
 
                     var tableCutomer = this.CreateTable();
                     tableCutomer.DefaultCell.PaddingTop = 5f;
@@ -153,23 +153,23 @@ namespace Zalronia.Reporting.Modules.Trade
                 }
                 #endregion 
            
-                cellLeft.AddElement(new Phrase("REFERENCE", FontFactory.GetFont("Helvetica", 9, (int)Font.BOLD, BaseColor.BLACK)));
-                cellLeft.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, (int)Font.BOLD, BaseColor.BLACK))); //Spacing
+                cellLeft.AddElement(new Phrase("REFERENCE", FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                cellLeft.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, Font.BOLD, BaseColor.BLACK))); //Spacing
 
                 PdfPTable tableAddress = this.CreateTable();               
                 // The three carriage returns leave blank lines in the reference box, giving space
                 // to write by hand.
-                tableAddress.AddCell(new Phrase("\r\r\r", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                tableAddress.AddCell(new Phrase("\r\r\r", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 cellLeft.AddElement(tableAddress);
 
-                cellRight.AddElement(new Phrase("SUMMARY", FontFactory.GetFont("Helvetica", 9, (int)Font.BOLD, BaseColor.BLACK)));
-                cellRight.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, (int)Font.BOLD, BaseColor.BLACK))); //Spacing
+                cellRight.AddElement(new Phrase("SUMMARY", FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                cellRight.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, Font.BOLD, BaseColor.BLACK))); //Spacing
                 #region Services Summary
 
                 PdfPTable tableCrystal = this.CreateTable();
                 {
-                    Font font = FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.DARK_GRAY);
-                    Font fontSmall = FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY);
+                    Font font = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.DARK_GRAY);
+                    Font fontSmall = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY);
 
                     PdfPTable summaryTable = CreateTable(new float[] { 10, 10, 8, 12 }, 1, 0, "#fff");
                     summaryTable.AddCell(new Phrase("Date: ", font));
@@ -189,13 +189,13 @@ namespace Zalronia.Reporting.Modules.Trade
                 cellRight.AddElement(tableCrystal);
                 #endregion
 
-                cellRight.AddElement(new Phrase("PERIOD OF TRANSFER", FontFactory.GetFont("Helvetica", 9, (int)Font.BOLD, BaseColor.BLACK)));
-                cellRight.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, (int)Font.BOLD, BaseColor.BLACK))); //Spacing
+                cellRight.AddElement(new Phrase("PERIOD OF TRANSFER", FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                cellRight.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, Font.BOLD, BaseColor.BLACK))); //Spacing
                 //Period of transfer block
                 #region Period Of Transfer
 
                 PdfPTable dutyOfCareTable = this.CreateTable();
-                dutyOfCareTable.AddCell(new Phrase(String.Format("FROM: {0} - {1}", reportItem.FromDate.ToShortDateString(), reportItem.ToDate.ToShortDateString()), FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                dutyOfCareTable.AddCell(new Phrase(String.Format("FROM: {0} - {1}", reportItem.FromDate.ToShortDateString(), reportItem.ToDate.ToShortDateString()), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 #endregion
                
                 cellRight.AddElement(dutyOfCareTable);
@@ -217,8 +217,8 @@ namespace Zalronia.Reporting.Modules.Trade
 
                 }
                 //Description of Waste block
-                cellRight.AddElement(new Phrase("CONTAINED IN                 LIFTS " + tickList.ToString(), FontFactory.GetFont("Helvetica", 9, (int)Font.BOLD, BaseColor.BLACK)));
-                cellRight.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, (int)Font.BOLD, BaseColor.BLACK))); //Spacing
+                cellRight.AddElement(new Phrase("CONTAINED IN                 LIFTS " + tickList.ToString(), FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                cellRight.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, Font.BOLD, BaseColor.BLACK))); //Spacing
                 PdfPTable description = this.CreateTable();
                 PdfPTable descriptionTable = PDFBase.CreateTable(new float[] { 30, 20 }, 1, 0,"#fff");
 
@@ -236,7 +236,7 @@ namespace Zalronia.Reporting.Modules.Trade
                     else
                         listofNames.Append(", " + waste.Name);
                 }
-                descriptionTable.AddCell(new Phrase(listofNames.ToString(), FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                descriptionTable.AddCell(new Phrase(listofNames.ToString(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
 
                 StringBuilder occurencesCount = new StringBuilder();
                 bool firstocc = true;
@@ -250,13 +250,13 @@ namespace Zalronia.Reporting.Modules.Trade
                     else
                         occurencesCount.Append(", " + waste.VisitsPerFrequency);
                 }
-                descriptionTable.AddCell(new Phrase(occurencesCount.ToString(), FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                descriptionTable.AddCell(new Phrase(occurencesCount.ToString(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
 
                 description.AddCell(descriptionTable);
                 cellRight.AddElement(description);
 
-                cellRight.AddElement(new Phrase("DESCRIPTION OF WASTE / WASTE CODE (EWC)", FontFactory.GetFont("Helvetica", 9, (int)Font.BOLD, BaseColor.BLACK)));
-                cellRight.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, (int)Font.BOLD, BaseColor.BLACK))); //Spacing
+                cellRight.AddElement(new Phrase("DESCRIPTION OF WASTE / WASTE CODE (EWC)", FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                cellRight.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, Font.BOLD, BaseColor.BLACK))); //Spacing
 
                 PdfPTable descriptionOfWaste = this.CreateTable();
                 // Sets a minimum height so the box keeps room for handwritten additions even when
@@ -277,7 +277,7 @@ namespace Zalronia.Reporting.Modules.Trade
                         wasteEwc.Append(", " + waste.WasteType + " / " + waste.EWCCode);
                 }
 
-                descriptionOfWaste.AddCell(new Phrase(wasteEwc.ToString(), FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                descriptionOfWaste.AddCell(new Phrase(wasteEwc.ToString(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
 
                 cellRight.AddElement(descriptionOfWaste);
 
@@ -306,8 +306,8 @@ namespace Zalronia.Reporting.Modules.Trade
                 examples.BorderWidth = 0f;
                 examples.Padding = 0;
                 examples.AddElement(new Chunk("\nNOTE: EXAMPLES OF WASTE   (can be several) Please Tick" +
-                    "            NON HAZARDOUS, NON TOXIC WASTE ONLY", FontFactory.GetFont("Helvetica", 9, (int)Font.BOLD, BaseColor.BLACK)));
-                examples.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, (int)Font.BOLD, BaseColor.BLACK))); //Spacing
+                    "            NON HAZARDOUS, NON TOXIC WASTE ONLY", FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                examples.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, Font.BOLD, BaseColor.BLACK))); //Spacing
 
                 
                 // Each label is paired with a narrow empty cell that serves as a tick box. The
@@ -316,43 +316,43 @@ namespace Zalronia.Reporting.Modules.Trade
                 // multiple of six.
                 var wasteExampleTable = PDFBase.CreateTable(new float[] { 33, 5, 33, 5, 33, 5 }, 3, 1, "lightgrey");
 
-                wasteExampleTable.AddCell(new Phrase("PAPER", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("PAPER", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("WOOD", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("WOOD", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("WOOL / COTTON", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("WOOL / COTTON", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("CARDBOARD", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("CARDBOARD", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("METAL", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("METAL", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("LEATHER", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("LEATHER", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("PLASTIC", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("PLASTIC", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("RUBBER", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("RUBBER", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("NYLON", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("NYLON", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("BOTTLES / GLASS", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("BOTTLES / GLASS", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("CHINA / CERAMICS", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("CHINA / CERAMICS", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("ELECTRICAL FITTINGS", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("ELECTRICAL FITTINGS", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("CANS", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("CANS", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("FOOD", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("FOOD", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
-                wasteExampleTable.AddCell(new Phrase("OTHER (Specify)", FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                wasteExampleTable.AddCell(new Phrase("OTHER (Specify)", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                 wasteExampleTable.AddCell(new Phrase(""));
 
                 examples.AddElement(wasteExampleTable);
-                examples.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, (int)Font.BOLD, BaseColor.BLACK))); //Spacing
+                examples.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, Font.BOLD, BaseColor.BLACK))); //Spacing
                 PdfPTable typeOfBusiness = CreateTable();
                 var typeOfBusinessTable = PDFBase.CreateTable(new float[] { 300 }, 1, 0, "#fff");
-                typeOfBusinessTable.AddCell(new Phrase("TYPE OF BUSINESS: " + reportItem.ServiceAddress.AddressType, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
-                typeOfBusinessTable.AddCell(new Phrase("STANDARD INDUSTRY CODE (SIC): " + reportItem.ServiceAddress.SicCode, FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY)));
+                typeOfBusinessTable.AddCell(new Phrase("TYPE OF BUSINESS: " + reportItem.ServiceAddress.AddressType, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
+                typeOfBusinessTable.AddCell(new Phrase("STANDARD INDUSTRY CODE (SIC): " + reportItem.ServiceAddress.SicCode, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
 
                 typeOfBusiness.AddCell(typeOfBusinessTable);
 
@@ -371,9 +371,9 @@ namespace Zalronia.Reporting.Modules.Trade
 
                 #region BisableLayout
 
-                PDFDocument.Add(new Phrase("\nTHIS FORM MUST BE RETURNED TO THE ADDRESS ABOVE OR SCANNED AND EMAILED TO DOC@disposal-site.example", FontFactory.GetFont("Helvetica", 9, (int)Font.BOLD, BaseColor.BLACK)));
+                PDFDocument.Add(new Phrase("\nTHIS FORM MUST BE RETURNED TO THE ADDRESS ABOVE OR SCANNED AND EMAILED TO DOC@disposal-site.example", FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
                 PDFDocument.Add(new Phrase("\nShould advice be required on the completion of this form, telephone 01234 567890",
-                    FontFactory.GetFont("Helvetica", 7, (int)iTextSharp.text.Font.BOLD, BaseColor.BLACK)));
+                    FontFactory.GetFont("Helvetica", 7, iTextSharp.text.Font.BOLD, BaseColor.BLACK)));
 
                 // Recreates the bottom table and cells for this item, for the same reason as the
                 // main table above.
@@ -381,12 +381,12 @@ namespace Zalronia.Reporting.Modules.Trade
                 #endregion
 
                 #region Layout
-                cellLeftBottom.AddElement(new Phrase("DISPOSAL POINT", FontFactory.GetFont("Helvetica", 9, (int)Font.BOLD, BaseColor.BLACK)));
-                cellLeftBottom.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, (int)Font.BOLD, BaseColor.BLACK))); //Spacing
+                cellLeftBottom.AddElement(new Phrase("DISPOSAL POINT", FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                cellLeftBottom.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, Font.BOLD, BaseColor.BLACK))); //Spacing
                 PdfPTable descriptionOfTransfer = this.CreateTable();
                 {
-                    Font font = FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.DARK_GRAY);
-                    Font fontSmall = FontFactory.GetFont("Helvetica", 8, (int)Font.NORMAL, BaseColor.DARK_GRAY);
+                    Font font = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.DARK_GRAY);
+                    Font fontSmall = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY);
                     PdfPTable summaryTable = CreateTable(new float[] { 20, 20, 10 , 10}, 1, 0, "#fff");
                     // The heading spans all four columns. Colspan is then set back to 1, so that
                     // every following row has four separate cells.
@@ -445,8 +445,8 @@ namespace Zalronia.Reporting.Modules.Trade
                 }
                 cellLeftBottom.AddElement(descriptionOfTransfer);
 
-                cellRightBottom.AddElement(new Phrase("DECLARATION", FontFactory.GetFont("Helvetica", 9, (int)Font.BOLD, BaseColor.BLACK)));
-                cellRightBottom.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, (int)Font.BOLD, BaseColor.BLACK))); //Spacing
+                cellRightBottom.AddElement(new Phrase("DECLARATION", FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                cellRightBottom.AddElement(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, Font.BOLD, BaseColor.BLACK))); //Spacing
 
                 #region Terms
 
@@ -461,7 +461,7 @@ namespace Zalronia.Reporting.Modules.Trade
                     "\rCUSTOMER SIGNATURE:  ................................................................\r\r" +
                     "\rPRINT NAME:  .....................................................................................",
 
-                    FontFactory.GetFont("Helvetica", 8, (int)Font.BOLD, BaseColor.DARK_GRAY)));
+                    FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.DARK_GRAY)));
 
 
                 cellRightBottom.AddElement(customerSignTable);

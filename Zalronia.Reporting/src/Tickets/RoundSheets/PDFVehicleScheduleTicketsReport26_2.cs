@@ -78,7 +78,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                 // The logo is loaded once and reused in the header of every ticket.
                 var imgPhoto = TransalateImageUrlToImage(CompanyInfo.ImgTicketUrl);
 
-                var nFont = iTextSharp.text.FontFactory.GetFont("Helvetica", 7, (int)doc.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
+                var nFont = iTextSharp.text.FontFactory.GetFont("Helvetica", 7, doc.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
 
                 foreach (var t in data)
                 {
@@ -211,12 +211,12 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     tableHeading.SetWidths(new float[] { 20, 40, 20 });
                     tableHeading.DefaultCell.VerticalAlignment = doc.Rectangle.BOTTOM_BORDER;
 
-                    var cellHeaderNo = new doc.Phrase("Date: " + t.Date, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                    var cellHeaderNo = new doc.Phrase("Date: " + t.Date, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.BOLD, doc.BaseColor.BLACK));
                     tableHeading.AddCell(cellHeaderNo);
 
                     tableHeading.AddCell(imgPhoto);
 
-                    var cellHeaderDate = new iTextSharp.text.Phrase("Ticket No: " + t.TicketNo, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                    var cellHeaderDate = new iTextSharp.text.Phrase("Ticket No: " + t.TicketNo, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.BOLD, doc.BaseColor.BLACK));
                     tableHeading.AddCell(cellHeaderDate);
 
                     PDFDocument.Add(tableHeading);
@@ -228,10 +228,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                     accountTable.SetWidths(new float[] { 50, 50 });
 
-                    var cellHeaderAccAdd = new iTextSharp.text.Phrase("Account Address:", iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                    var cellHeaderAccAdd = new iTextSharp.text.Phrase("Account Address:", iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.BOLD, doc.BaseColor.BLACK));
                     accountTable.AddCell(cellHeaderAccAdd);
 
-                    var cellHeaderSiteAdd = new iTextSharp.text.Phrase("Site Address:", iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                    var cellHeaderSiteAdd = new iTextSharp.text.Phrase("Site Address:", iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.BOLD, doc.BaseColor.BLACK));
                     accountTable.AddCell(cellHeaderSiteAdd);
 
                     // Each of the first five lines is cut to 50 characters so that it fits its
@@ -244,7 +244,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                         !string.IsNullOrEmpty(t.AccountAddressLine3) ? (t.AccountAddressLine3.Length > 50 ? t.AccountAddressLine3.Substring(0, 50) : t.AccountAddressLine3) : "",
                         !string.IsNullOrEmpty(t.AccountAddressLine4) ? (t.AccountAddressLine4.Length > 50 ? t.AccountAddressLine4.Substring(0, 50) : t.AccountAddressLine4) : "",
                         !string.IsNullOrEmpty(t.AccountAddressPostcode) ? t.AccountAddressPostcode : " "
-                        ), iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.NORMAL, doc.BaseColor.BLACK));
+                        ), iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.NORMAL, doc.BaseColor.BLACK));
                     accountTable.AddCell(cellHeaderAccAddVal);
 
                     var cellHeaderSiteAddVal = new iTextSharp.text.Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", !string.IsNullOrEmpty(t.DeliveryAddressShort) ? (t.DeliveryAddressShort.Length > 50 ? t.DeliveryAddressShort.Substring(0, 50) : t.DeliveryAddressShort) : "",
@@ -252,14 +252,14 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                          !string.IsNullOrEmpty(t.DeliveryAddressLine2) ? (t.DeliveryAddressLine2.Length > 50 ? t.DeliveryAddressLine2.Substring(0, 50) : t.DeliveryAddressLine2) : "",
                          !string.IsNullOrEmpty(t.DeliveryAddressLine3) ? (t.DeliveryAddressLine3.Length > 50 ? t.DeliveryAddressLine3.Substring(0, 50) : t.DeliveryAddressLine3) : "",
                          !string.IsNullOrEmpty(t.DeliveryAddressLine4) ? (t.DeliveryAddressLine4.Length > 50 ? t.DeliveryAddressLine4.Substring(0, 50) : t.DeliveryAddressLine4) : "",
-                         !string.IsNullOrEmpty(t.DeliveryAddressPostcode) ? t.DeliveryAddressPostcode : " "), iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.NORMAL, doc.BaseColor.BLACK));
+                         !string.IsNullOrEmpty(t.DeliveryAddressPostcode) ? t.DeliveryAddressPostcode : " "), iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.NORMAL, doc.BaseColor.BLACK));
                     accountTable.AddCell(cellHeaderSiteAddVal);
 
                     // This empty cell fills the left column so that the SIC code lands in the
                     // right column, under the site address.
-                    accountTable.AddCell(new iTextSharp.text.Phrase("", iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.NORMAL, doc.BaseColor.BLACK)));
+                    accountTable.AddCell(new iTextSharp.text.Phrase("", iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.NORMAL, doc.BaseColor.BLACK)));
 
-                    var cellHeaderSICCode = new iTextSharp.text.Phrase("SIC Code: " + t.SicCode, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.NORMAL, doc.BaseColor.BLACK));
+                    var cellHeaderSICCode = new iTextSharp.text.Phrase("SIC Code: " + t.SicCode, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.NORMAL, doc.BaseColor.BLACK));
                     accountTable.AddCell(cellHeaderSICCode);
 
                     PDFDocument.Add(accountTable);
@@ -273,25 +273,25 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                     iHeaderTable1.SetWidths(new float[] { 20, 30, 50 });
 
-                    var iJobHeaderVal = new iTextSharp.text.Phrase("Job: " + t.Type, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                    var iJobHeaderVal = new iTextSharp.text.Phrase("Job: " + t.Type, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.BOLD, doc.BaseColor.BLACK));
                     iHeaderTable1.AddCell(iJobHeaderVal);
 
-                    var iContainerHeaderVal = new iTextSharp.text.Phrase("Container: " + t.Product, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                    var iContainerHeaderVal = new iTextSharp.text.Phrase("Container: " + t.Product, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.BOLD, doc.BaseColor.BLACK));
                     iHeaderTable1.AddCell(iContainerHeaderVal);
 
-                    var iWasteTypeHeaderVal = new iTextSharp.text.Phrase("Waste Type: " + (!string.IsNullOrEmpty(t.WasteTypeDescription) ? (t.EwcDesc.Length > 45 ? t.EwcDesc.Substring(0, 45) : t.EwcDesc.Substring(0, t.EwcDesc.Length)) : ""), iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                    var iWasteTypeHeaderVal = new iTextSharp.text.Phrase("Waste Type: " + (!string.IsNullOrEmpty(t.WasteTypeDescription) ? (t.EwcDesc.Length > 45 ? t.EwcDesc.Substring(0, 45) : t.EwcDesc.Substring(0, t.EwcDesc.Length)) : ""), iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.BOLD, doc.BaseColor.BLACK));
                     iHeaderTable1.AddCell(iWasteTypeHeaderVal);
 
                     // Spaces are removed from the EWC code, so "20 03 01" prints as "200301". A
                     // null code prints as an empty value.
-                    var iEwcHeaderVal = new iTextSharp.text.Phrase("E.W.C: " + (t.EwcCode != null ? t.EwcCode.Replace(" ", "") : ""), iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                    var iEwcHeaderVal = new iTextSharp.text.Phrase("E.W.C: " + (t.EwcCode != null ? t.EwcCode.Replace(" ", "") : ""), iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.BOLD, doc.BaseColor.BLACK));
                     iHeaderTable1.AddCell(iEwcHeaderVal);
 
 
-                    var iVehicleRegHeaderVal = new iTextSharp.text.Phrase("Vehicle Reg: " + t.Vehicle, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                    var iVehicleRegHeaderVal = new iTextSharp.text.Phrase("Vehicle Reg: " + t.Vehicle, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.BOLD, doc.BaseColor.BLACK));
                     iHeaderTable1.AddCell(iVehicleRegHeaderVal);
 
-                    var iNetWeightHeaderVal = new iTextSharp.text.Phrase("Nett Weight: ", iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                    var iNetWeightHeaderVal = new iTextSharp.text.Phrase("Nett Weight: ", iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.BOLD, doc.BaseColor.BLACK));
                     iHeaderTable1.AddCell(iNetWeightHeaderVal);
 
 
@@ -314,62 +314,62 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     // two-column layout therefore stays aligned whether or not prices are shown.
                     if (t.bIsCashJob)
                     {
-                        var iCommentsHeaderVal = new iTextSharp.text.Phrase(" Comments: " + t.ShortNotes, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.NORMAL, doc.BaseColor.BLACK));
+                        var iCommentsHeaderVal = new iTextSharp.text.Phrase(" Comments: " + t.ShortNotes, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.NORMAL, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iCommentsHeaderVal);
 
-                        var iPriceHeaderVal = new iTextSharp.text.Phrase("Price: " + (!string.IsNullOrEmpty(t.PaymentGrossString) ? string.Format("{0:C}", t.PaymentGrossString) : "£0.00"), iTextSharp.text.FontFactory.GetFont("Helvetica", 8, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                        var iPriceHeaderVal = new iTextSharp.text.Phrase("Price: " + (!string.IsNullOrEmpty(t.PaymentGrossString) ? string.Format("{0:C}", t.PaymentGrossString) : "£0.00"), iTextSharp.text.FontFactory.GetFont("Helvetica", 8, doc.Font.BOLD, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iPriceHeaderVal);
 
                         // Notes are cut to at most 85 characters, so they stay on one line of the
                         // 75% column.
-                        var iCommentsHeaderValFull = new iTextSharp.text.Phrase(t.Notes.Substring(0, t.Notes.Length <= 85 ? t.Notes.Length : 85), iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.NORMAL, doc.BaseColor.BLACK));
+                        var iCommentsHeaderValFull = new iTextSharp.text.Phrase(t.Notes.Substring(0, t.Notes.Length <= 85 ? t.Notes.Length : 85), iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.NORMAL, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iCommentsHeaderValFull);
 
-                        var iVatHeaderVal = new iTextSharp.text.Phrase("VAT: " + (!string.IsNullOrEmpty(t.PaymentVatString) ? string.Format("{0:C}", t.PaymentVatString) : "£0.00"), iTextSharp.text.FontFactory.GetFont("Helvetica", 8, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                        var iVatHeaderVal = new iTextSharp.text.Phrase("VAT: " + (!string.IsNullOrEmpty(t.PaymentVatString) ? string.Format("{0:C}", t.PaymentVatString) : "£0.00"), iTextSharp.text.FontFactory.GetFont("Helvetica", 8, doc.Font.BOLD, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iVatHeaderVal);
 
                         // A comma is added only when an outlet name exists, so an address with no
                         // name does not start with ", ".
-                        var iDisposalSiteHeaderVal = new iTextSharp.text.Phrase(" Disposal Site: " + t.OutletName + (!string.IsNullOrEmpty(t.OutletName) ? ", " : "") + t.OutletAddressLine1, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.NORMAL, doc.BaseColor.BLACK));
+                        var iDisposalSiteHeaderVal = new iTextSharp.text.Phrase(" Disposal Site: " + t.OutletName + (!string.IsNullOrEmpty(t.OutletName) ? ", " : "") + t.OutletAddressLine1, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.NORMAL, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iDisposalSiteHeaderVal);
 
-                        var iTotalHeaderVal = new iTextSharp.text.Phrase("Total: " + (!string.IsNullOrEmpty(t.PaymentNetString) ? string.Format("{0:C}", t.PaymentNetString) : "£0.00"), iTextSharp.text.FontFactory.GetFont("Helvetica", 8, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                        var iTotalHeaderVal = new iTextSharp.text.Phrase("Total: " + (!string.IsNullOrEmpty(t.PaymentNetString) ? string.Format("{0:C}", t.PaymentNetString) : "£0.00"), iTextSharp.text.FontFactory.GetFont("Helvetica", 8, doc.Font.BOLD, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iTotalHeaderVal);
 
                         // Each outlet part is followed by ", " only when that part is non-empty.
                         // The waste code always comes last, with no trailing separator.
-                        var iDisposalSiteHeaderValFull = new iTextSharp.text.Phrase("    " + t.OutletAddressLine2 + (!string.IsNullOrEmpty(t.OutletAddressLine2) ? ", " : "") + t.OutletAddressLine3 + (!string.IsNullOrEmpty(t.OutletAddressLine3) ? ", " : "") + t.OutletAddressTown + (!string.IsNullOrEmpty(t.OutletAddressTown) ? ", " : "") + t.OutletAddressPostcode + (!string.IsNullOrEmpty(t.OutletAddressPostcode) ? ", " : "") + t.OutletWasteCode, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.NORMAL, doc.BaseColor.BLACK));
+                        var iDisposalSiteHeaderValFull = new iTextSharp.text.Phrase("    " + t.OutletAddressLine2 + (!string.IsNullOrEmpty(t.OutletAddressLine2) ? ", " : "") + t.OutletAddressLine3 + (!string.IsNullOrEmpty(t.OutletAddressLine3) ? ", " : "") + t.OutletAddressTown + (!string.IsNullOrEmpty(t.OutletAddressTown) ? ", " : "") + t.OutletAddressPostcode + (!string.IsNullOrEmpty(t.OutletAddressPostcode) ? ", " : "") + t.OutletWasteCode, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.NORMAL, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iDisposalSiteHeaderValFull);
 
-                        var iTotalHeaderValNull = new iTextSharp.text.Phrase("", iTextSharp.text.FontFactory.GetFont("Helvetica", 8, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                        var iTotalHeaderValNull = new iTextSharp.text.Phrase("", iTextSharp.text.FontFactory.GetFont("Helvetica", 8, doc.Font.BOLD, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iTotalHeaderValNull);
                     }
                     else
                     {
-                        var iCommentsHeaderVal = new iTextSharp.text.Phrase(" Comments: " + t.ShortNotes, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.NORMAL, doc.BaseColor.BLACK));
+                        var iCommentsHeaderVal = new iTextSharp.text.Phrase(" Comments: " + t.ShortNotes, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.NORMAL, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iCommentsHeaderVal);
 
                         // The non-cash branch uses single-space placeholders so that the price
                         // column keeps its row height while showing nothing.
-                        var iPriceHeaderVal = new iTextSharp.text.Phrase(" ", iTextSharp.text.FontFactory.GetFont("Helvetica", 8, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                        var iPriceHeaderVal = new iTextSharp.text.Phrase(" ", iTextSharp.text.FontFactory.GetFont("Helvetica", 8, doc.Font.BOLD, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iPriceHeaderVal);
 
-                        var iCommentsHeaderValFull = new iTextSharp.text.Phrase(t.Notes.Substring(0, t.Notes.Length <= 85 ? t.Notes.Length : 85), iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.NORMAL, doc.BaseColor.BLACK));
+                        var iCommentsHeaderValFull = new iTextSharp.text.Phrase(t.Notes.Substring(0, t.Notes.Length <= 85 ? t.Notes.Length : 85), iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.NORMAL, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iCommentsHeaderValFull);
 
-                        var iVatHeaderVal = new iTextSharp.text.Phrase(" ", iTextSharp.text.FontFactory.GetFont("Helvetica", 8, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                        var iVatHeaderVal = new iTextSharp.text.Phrase(" ", iTextSharp.text.FontFactory.GetFont("Helvetica", 8, doc.Font.BOLD, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iVatHeaderVal);
 
-                        var iDisposalSiteHeaderVal = new iTextSharp.text.Phrase(" Disposal Site: " + t.OutletName + (!string.IsNullOrEmpty(t.OutletName) ? ", " : "") + t.OutletAddressLine1, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.NORMAL, doc.BaseColor.BLACK));
+                        var iDisposalSiteHeaderVal = new iTextSharp.text.Phrase(" Disposal Site: " + t.OutletName + (!string.IsNullOrEmpty(t.OutletName) ? ", " : "") + t.OutletAddressLine1, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.NORMAL, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iDisposalSiteHeaderVal);
 
-                        var iTotalHeaderVal = new iTextSharp.text.Phrase(" ", iTextSharp.text.FontFactory.GetFont("Helvetica", 8, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                        var iTotalHeaderVal = new iTextSharp.text.Phrase(" ", iTextSharp.text.FontFactory.GetFont("Helvetica", 8, doc.Font.BOLD, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iTotalHeaderVal);
 
-                        var iDisposalSiteHeaderValFull = new iTextSharp.text.Phrase("    " + t.OutletAddressLine2 + (!string.IsNullOrEmpty(t.OutletAddressLine2) ? ", " : "") + t.OutletAddressLine3 + (!string.IsNullOrEmpty(t.OutletAddressLine3) ? ", " : "") + t.OutletAddressTown + (!string.IsNullOrEmpty(t.OutletAddressTown) ? ", " : "") + t.OutletAddressPostcode + (!string.IsNullOrEmpty(t.OutletAddressPostcode) ? ", " : "") + t.OutletWasteCode, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, (int)doc.Font.NORMAL, doc.BaseColor.BLACK));
+                        var iDisposalSiteHeaderValFull = new iTextSharp.text.Phrase("    " + t.OutletAddressLine2 + (!string.IsNullOrEmpty(t.OutletAddressLine2) ? ", " : "") + t.OutletAddressLine3 + (!string.IsNullOrEmpty(t.OutletAddressLine3) ? ", " : "") + t.OutletAddressTown + (!string.IsNullOrEmpty(t.OutletAddressTown) ? ", " : "") + t.OutletAddressPostcode + (!string.IsNullOrEmpty(t.OutletAddressPostcode) ? ", " : "") + t.OutletWasteCode, iTextSharp.text.FontFactory.GetFont("Helvetica", 9, doc.Font.NORMAL, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iDisposalSiteHeaderValFull);
 
-                        var iTotalHeaderValNull = new iTextSharp.text.Phrase(" ", iTextSharp.text.FontFactory.GetFont("Helvetica", 8, (int)doc.Font.BOLD, doc.BaseColor.BLACK));
+                        var iTotalHeaderValNull = new iTextSharp.text.Phrase(" ", iTextSharp.text.FontFactory.GetFont("Helvetica", 8, doc.Font.BOLD, doc.BaseColor.BLACK));
                         iCommentsPriceTable.AddCell(iTotalHeaderValNull);
                     }
 
