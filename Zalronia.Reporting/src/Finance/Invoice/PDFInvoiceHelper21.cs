@@ -59,10 +59,9 @@ namespace Zalronia.Reporting.Finance.Invoice
             base.PDFDocument = new Document(PageSize.A4, (float)paddingLeft, (float)paddingRight, (float)paddingTop, (float)paddingBottom);
             base.DocumentMemoryStream = new MemoryStream();
             pdfWrite = PdfWriter.GetInstance(base.PDFDocument, base.DocumentMemoryStream);
-            PdfWriter pdfWrite2 = pdfWrite;
             // Both page event handlers are empty, so attaching them changes no output; page
             // decoration is drawn explicitly by AddBackground and AddHeader instead.
-            pdfWrite2.PageEvent = new itsEvents();
+            pdfWrite.PageEvent = new itsEvents();
         }
 
         public PDFInvoiceHelper21(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
@@ -70,8 +69,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             base.PDFDocument = new Document(PageSize.A4, (float)paddingLeft, (float)paddingRight, (float)paddingTop, (float)paddingBottom);
             base.DocumentMemoryStream = new MemoryStream();
             pdfWrite = PdfWriter.GetInstance(base.PDFDocument, base.DocumentMemoryStream);
-            PdfWriter pdfWrite2 = pdfWrite;
-            pdfWrite2.PageEvent = new itsEvents();
+            pdfWrite.PageEvent = new itsEvents();
             // When false, closing the document leaves the memory stream open so GeneratePDF can
             // rewind it and hand it back; when true, the writer closes the stream together with
             // the document.

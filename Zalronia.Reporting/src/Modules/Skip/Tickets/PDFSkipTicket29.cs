@@ -461,23 +461,20 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                         }
                         table17.AddCell(new Phrase(" "));
                         table17.AddCell(new Phrase("NET:", this.fontLarge));
-                        iTextSharp.text.pdf.PdfPTable table18 = table17;
                         decimal? paymentNetIncExtraChrgs = current.PaymentNetIncExtraChrgs;
                         // A missing amount prints a fixed "£0.00", but present amounts go through
                         // {0:C}, which uses the current culture's currency. On a server that is
                         // not set to a UK culture, the two cases would show different currency
                         // symbols.
-                        table18.AddCell(new Phrase(paymentNetIncExtraChrgs.HasValue ? string.Format("{0:C}", current.PaymentNetIncExtraChrgs) : "£0.00", this.fontLarge));
+                        table17.AddCell(new Phrase(paymentNetIncExtraChrgs.HasValue ? string.Format("{0:C}", current.PaymentNetIncExtraChrgs) : "£0.00", this.fontLarge));
                         table17.AddCell(new Phrase(" "));
                         table17.AddCell(new Phrase("VAT:", this.fontLarge));
-                        iTextSharp.text.pdf.PdfPTable table19 = table17;
                         paymentNetIncExtraChrgs = current.PaymentVATIncExtraChrgs;
-                        table19.AddCell(new Phrase(paymentNetIncExtraChrgs.HasValue ? string.Format("{0:C}", current.PaymentVATIncExtraChrgs) : "£0.00", this.fontLarge));
+                        table17.AddCell(new Phrase(paymentNetIncExtraChrgs.HasValue ? string.Format("{0:C}", current.PaymentVATIncExtraChrgs) : "£0.00", this.fontLarge));
                         table17.AddCell(new Phrase(" "));
                         table17.AddCell(new Phrase("TOTAL:", this.fontLarge));
-                        iTextSharp.text.pdf.PdfPTable table20 = table17;
                         paymentNetIncExtraChrgs = current.PaymentTotalIncExtraChrgs;
-                        table20.AddCell(new Phrase(paymentNetIncExtraChrgs.HasValue ? string.Format("{0:C}", current.PaymentTotalIncExtraChrgs) : "£0.00", this.fontLarge));
+                        table17.AddCell(new Phrase(paymentNetIncExtraChrgs.HasValue ? string.Format("{0:C}", current.PaymentTotalIncExtraChrgs) : "£0.00", this.fontLarge));
                         PDFDocument.Add((IElement)table17);
                     }
                     else

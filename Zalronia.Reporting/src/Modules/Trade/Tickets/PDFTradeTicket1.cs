@@ -72,8 +72,7 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
                     celled.AddElement(new Phrase("\r", FontFactory.GetFont(FontFactory.HELVETICA, 9f, iTextSharp.text.Font.BOLD, BaseColor.BLACK)));
                     PdfPTable headerTable1 = CreateTable(new float[] { 80F }, 0, 0, "none");
 
-                    Image jpg = ticketHeaderimage;
-                    headerTable1.AddCell(jpg);
+                    headerTable1.AddCell(ticketHeaderimage);
                     celled.AddElement(headerTable1);
                     headerTable.AddCell(new Phrase("", ticketdetailsfont));
                     headerTable.AddCell(new Phrase("", ticketdetailsfont));

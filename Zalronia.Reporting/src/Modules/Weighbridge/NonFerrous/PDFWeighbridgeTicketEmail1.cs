@@ -194,11 +194,10 @@ namespace Zalronia.Reporting.Modules.Weighbridge.NonFerrous
 
                     foreach (System.Drawing.Image img in reportItems[CurrentRecord].AssociatedImages)
                     {
-                        System.Drawing.Image im = img;
                         // Each photo is copied to a 32-bit ARGB bitmap before it is handed to
                         // iTextSharp, and both copies are disposed once the cell holds the encoded
                         // image; the source images in AssociatedImages are left as they are.
-                        System.Drawing.Bitmap imBitMap = new System.Drawing.Bitmap(im);
+                        System.Drawing.Bitmap imBitMap = new System.Drawing.Bitmap(img);
 
                         System.Drawing.Bitmap clone = imBitMap.Clone(new System.Drawing.Rectangle(0, 0, imBitMap.Width, imBitMap.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
