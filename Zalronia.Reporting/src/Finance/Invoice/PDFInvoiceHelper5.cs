@@ -1635,14 +1635,14 @@ namespace Zalronia.Reporting.Finance.Invoice
             dtMain = new PdfPTable(widths);
             dtMain.DefaultCell.Padding = 0;
             dtMain.WidthPercentage = 100;
-            ((Rectangle)dtMain.DefaultCell).BorderWidth = 0;
+            dtMain.DefaultCell.BorderWidth = 0;
 
             cellLeft = new PdfPCell();
-            ((Rectangle)cellLeft).BorderWidth = 0;
+            cellLeft.BorderWidth = 0;
             cellLeft.Padding = 0;
 
             cellRight = new PdfPCell();
-            ((Rectangle)cellRight).BorderWidth = 0;
+            cellRight.BorderWidth = 0;
             cellRight.Padding = 0;
         }
 
@@ -1657,13 +1657,13 @@ namespace Zalronia.Reporting.Finance.Invoice
             cellLeftBottom = new PdfPCell();
             if (PageFormatType == PDFBase.FormatType.Email)
             {
-                ((Rectangle)cellLeftBottom).BorderWidth = 1;
-                ((Rectangle)cellLeftBottom).BorderColor = BaseColor.BLACK;
+                cellLeftBottom.BorderWidth = 1;
+                cellLeftBottom.BorderColor = BaseColor.BLACK;
 
             }
             else
             {
-                ((Rectangle)cellLeftBottom).BorderWidth = 0;
+                cellLeftBottom.BorderWidth = 0;
 
             }
             cellLeftBottom.Padding = 5;
@@ -1671,13 +1671,13 @@ namespace Zalronia.Reporting.Finance.Invoice
             cellRightBottom = new PdfPCell();
             if (PageFormatType == PDFBase.FormatType.Email)
             {
-                ((Rectangle)cellRightBottom).BorderWidth = 1;
-                ((Rectangle)cellRightBottom).BorderColor = BaseColor.BLACK;
+                cellRightBottom.BorderWidth = 1;
+                cellRightBottom.BorderColor = BaseColor.BLACK;
 
             }
             else
             {
-                ((Rectangle)cellRightBottom).BorderWidth = 0;
+                cellRightBottom.BorderWidth = 0;
 
             }
             cellRightBottom.Padding = 5;
@@ -1697,7 +1697,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 dtHeadTable.SetWidths(new float[] { 100 });
                 dtHeadTable.WidthPercentage = 100;
                 dtHeadTable.TotalWidth = document.PageSize.Width - 20f;
-                ((Rectangle)dtHeadTable.DefaultCell).BorderWidth = 0f;
+                dtHeadTable.DefaultCell.BorderWidth = 0f;
 
                 PdfPCell headertitleCell = null;
 
@@ -1761,7 +1761,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     dtHeadTable2.DefaultCell.Padding = 0;
                     dtHeadTable2.DefaultCell.VerticalAlignment = Element.ALIGN_TOP;
                     dtHeadTable2.WidthPercentage = 100;
-                    ((Rectangle)dtHeadTable2.DefaultCell).BorderWidth = 0;
+                    dtHeadTable2.DefaultCell.BorderWidth = 0;
 
 
                     var senderAddress = "\r" +
@@ -1798,7 +1798,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     PdfPTable Heading = new PdfPTable(new float[] { 50, 50 });
                     Heading.DefaultCell.MinimumHeight = 100f;
-                    ((Rectangle)Heading.DefaultCell).Border = 0;
+                    Heading.DefaultCell.Border = 0;
                     Heading.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     Heading.AddCell(new Phrase(" ", TableContentFont));
                     Heading.AddCell(new Phrase(invoiceTitle.ToUpper(), TableContentFontBoldLarger));

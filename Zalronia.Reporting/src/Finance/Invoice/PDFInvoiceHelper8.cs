@@ -92,7 +92,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             {
                 pdfWrite.PageEvent = new itsEvents(null);
             }
-            ((DocWriter)pdfWrite).CloseStream = closeWriterOpen.Equals(true);
+            pdfWrite.CloseStream = closeWriterOpen.Equals(true);
         }
 
         /// <summary>

@@ -161,8 +161,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     table4.AddCell(new Phrase("Time Complete: " + current.TimeComplete, this.font));
                     table4.AddCell(new Phrase("  ", this.font));
                     table4.AddCell(new Phrase("  ", this.font));
-                    PDFDocument.Add((IElement)table4);
-                    PDFDocument.Add((IElement)new Paragraph(""));
+                    PDFDocument.Add(table4);
+                    PDFDocument.Add(new Paragraph(""));
                     PdfPTable table5 = PDFBase.CreateTable(new float[]
                     {
                         20f,
@@ -211,8 +211,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     // that follows completes the four-column row so the table is emitted.
                     table8.AddCell(new Phrase(netLabel + weight.ToString(), this.font));
                     table5.AddCell(new Phrase(""));
-                    PDFDocument.Add((IElement)table5);
-                    PDFDocument.Add((IElement)new Paragraph(""));
+                    PDFDocument.Add(table5);
+                    PDFDocument.Add(new Paragraph(""));
                     // The waiting-time row appears only when the string is non-empty and not
                     // "false" in any casing. Convert.ToBoolean below throws FormatException for
                     // anything other than "true" or "false", so a value such as "1" or "yes"
@@ -240,8 +240,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                         table9.AddCell(new Phrase("Waiting Time Charge: " + (string.IsNullOrEmpty(current.WaitingTimeCharge) ? 0M : Convert.ToDecimal(current.WaitingTimeCharge)), this.font));
                         table9.AddCell(new Phrase(""));
                         table9.AddCell(new Phrase(""));
-                        PDFDocument.Add((IElement)table9);
-                        PDFDocument.Add((IElement)new Paragraph(""));
+                        PDFDocument.Add(table9);
+                        PDFDocument.Add(new Paragraph(""));
                     }
                     iTextSharp.text.pdf.PdfPTable table10 = PDFBase.CreateTable(new float[]
                     {
@@ -265,8 +265,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     // Null codes or descriptions concatenate as empty text, so this can print as
                     // just "/".
                     table10.AddCell(new Phrase("Waste Type Code/Confirmed: " + current.WasteTypeConfCode + "/" + current.WasteTypeConfDesc, this.font));
-                    PDFDocument.Add((IElement)table10);
-                    PDFDocument.Add((IElement)new Paragraph(""));
+                    PDFDocument.Add(table10);
+                    PDFDocument.Add(new Paragraph(""));
                     string skipCollectedNo = current.SkipCollectedNo;
                     string skipDeliveredNo = current.SkipDeliveredNo;
                     // The skip numbers row appears when either number exists. A missing one prints
@@ -291,8 +291,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                         table11.AddCell(new Phrase("Skip Del No: " + skipDeliveredNo, this.font));
                         table11.AddCell(new Phrase("", this.font));
                         table11.AddCell(new Phrase("", this.font));
-                        PDFDocument.Add((IElement)table11);
-                        PDFDocument.Add((IElement)new Paragraph(""));
+                        PDFDocument.Add(table11);
+                        PDFDocument.Add(new Paragraph(""));
                     }
                     iTextSharp.text.pdf.PdfPTable table12 = PDFBase.CreateTable(new float[]
                     {
@@ -312,8 +312,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     table12.AddCell(new Phrase("EWC Code: " + current.WasteTypeEWCCode, this.font));
                     table12.DefaultCell.Colspan = 2;
                     table12.AddCell(new Phrase("Disposal Site: " + current.TipOutletName, this.font));
-                    PDFDocument.Add((IElement)table12);
-                    PDFDocument.Add((IElement)new Paragraph(" "));
+                    PDFDocument.Add(table12);
+                    PDFDocument.Add(new Paragraph(" "));
                     iTextSharp.text.pdf.PdfPTable table14 = PDFBase.CreateTable(new float[]
                     {
                         50f,
@@ -404,8 +404,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                         list2.Add(current.DeliveryAddressPostcode);
                     }
                     table14.AddCell(new Phrase(string.Join("\r", list2.ToArray()), this.fontLarge));
-                    PDFDocument.Add((IElement)table14);
-                    PDFDocument.Add((IElement)new Paragraph(" "));
+                    PDFDocument.Add(table14);
+                    PDFDocument.Add(new Paragraph(" "));
                     iTextSharp.text.pdf.PdfPTable table15 = PDFBase.CreateTable(new float[]
                     {
                         50f,
@@ -415,8 +415,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     // to CreateTable.
                     table15.AddCell(new Paragraph("Vehicle: " + current.Vehicle, this.font));
                     table15.AddCell(new Paragraph("Driver: " + current.Driver, this.font));
-                    PDFDocument.Add((IElement)table15);
-                    PDFDocument.Add((IElement)new Paragraph(" "));
+                    PDFDocument.Add(table15);
+                    PDFDocument.Add(new Paragraph(" "));
                     // The notes block appears only when there is text. The label and the notes
                     // share one cell, so long notes wrap within the full width.
                     if (!string.IsNullOrEmpty(current.Notes))
@@ -426,8 +426,8 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                             100f,
                         }, 4f, 0f, "none");
                         table16.AddCell(new Paragraph("Notes\r\n" + current.Notes, this.font));
-                        PDFDocument.Add((IElement)table16);
-                        PDFDocument.Add((IElement)new Paragraph(" "));
+                        PDFDocument.Add(table16);
+                        PDFDocument.Add(new Paragraph(" "));
                     }
                     // Only these two account numbers get the charges block, and they are compared
                     // exactly, so case or trailing spaces in AccountNo will skip it. Every other
