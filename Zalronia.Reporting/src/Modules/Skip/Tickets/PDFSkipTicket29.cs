@@ -461,20 +461,20 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                         }
                         table17.AddCell(new Phrase(" "));
                         table17.AddCell(new Phrase("NET:", this.fontLarge));
-                        decimal? paymentNetIncExtraChrgs = current.PaymentNetIncExtraChrgs;
+                        decimal? paymentAmount = current.PaymentNetIncExtraChrgs;
                         // A missing amount prints a fixed "£0.00", but present amounts go through
                         // {0:C}, which uses the current culture's currency. On a server that is
                         // not set to a UK culture, the two cases would show different currency
                         // symbols.
-                        table17.AddCell(new Phrase(paymentNetIncExtraChrgs.HasValue ? string.Format("{0:C}", current.PaymentNetIncExtraChrgs) : "£0.00", this.fontLarge));
+                        table17.AddCell(new Phrase(paymentAmount.HasValue ? string.Format("{0:C}", current.PaymentNetIncExtraChrgs) : "£0.00", this.fontLarge));
                         table17.AddCell(new Phrase(" "));
                         table17.AddCell(new Phrase("VAT:", this.fontLarge));
-                        paymentNetIncExtraChrgs = current.PaymentVATIncExtraChrgs;
-                        table17.AddCell(new Phrase(paymentNetIncExtraChrgs.HasValue ? string.Format("{0:C}", current.PaymentVATIncExtraChrgs) : "£0.00", this.fontLarge));
+                        paymentAmount = current.PaymentVATIncExtraChrgs;
+                        table17.AddCell(new Phrase(paymentAmount.HasValue ? string.Format("{0:C}", current.PaymentVATIncExtraChrgs) : "£0.00", this.fontLarge));
                         table17.AddCell(new Phrase(" "));
                         table17.AddCell(new Phrase("TOTAL:", this.fontLarge));
-                        paymentNetIncExtraChrgs = current.PaymentTotalIncExtraChrgs;
-                        table17.AddCell(new Phrase(paymentNetIncExtraChrgs.HasValue ? string.Format("{0:C}", current.PaymentTotalIncExtraChrgs) : "£0.00", this.fontLarge));
+                        paymentAmount = current.PaymentTotalIncExtraChrgs;
+                        table17.AddCell(new Phrase(paymentAmount.HasValue ? string.Format("{0:C}", current.PaymentTotalIncExtraChrgs) : "£0.00", this.fontLarge));
                         PDFDocument.Add((IElement)table17);
                     }
                     else
