@@ -887,11 +887,11 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PDFDocument.Add(new Paragraph(" "));
 
-                PdfPTable PrivacyPolicy = CreateTable(new float[] { 100 }, 4, 0, "none");
+                PdfPTable wasteHierarchyDeclaration = CreateTable(new float[] { 100 }, 4, 0, "none");
 
-                PrivacyPolicy.AddCell(new Phrase("‘I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulations 12 of the waste (England and Wales ) Regulations 2011’", fontToUse));
+                wasteHierarchyDeclaration.AddCell(new Phrase("‘I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulations 12 of the waste (England and Wales ) Regulations 2011’", fontToUse));
 
-                PDFDocument.Add(PrivacyPolicy);
+                PDFDocument.Add(wasteHierarchyDeclaration);
 
                 PDFDocument.Add(new Paragraph(" "));
 

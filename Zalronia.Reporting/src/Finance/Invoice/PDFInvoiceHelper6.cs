@@ -23,7 +23,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         public static bool ShowFooter = true;
 
         private Font lrg = FontFactory.GetFont("Helvetica", TableContentFontSize + 1, Font.NORMAL, BaseColor.BLACK);
-        private Font lrgBrandBld = FontFactory.GetFont("Helvetica", TableContentFontSize + 1, Font.BOLD, BaseColor.BLACK);
+        private Font lrgBold = FontFactory.GetFont("Helvetica", TableContentFontSize + 1, Font.BOLD, BaseColor.BLACK);
         private Font regFont = FontFactory.GetFont("Helvetica", TableContentFontSize - 1, Font.NORMAL, BaseColor.BLACK);
         private Font strongBlackFont = FontFactory.GetFont("Helvetica", TableContentFontSize + 4, Font.BOLD, BaseColor.BLACK);
         private Font weightLabelFont = FontFactory.GetFont("Helvetica", TableContentFontSize, Font.BOLD, BaseColor.BLACK);
@@ -731,34 +731,34 @@ namespace Zalronia.Reporting.Finance.Invoice
                         {
                             #region Normal configuration
                             rowtable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                            rowtable.AddCell(new Phrase("DATE", lrgBrandBld));
+                            rowtable.AddCell(new Phrase("DATE", lrgBold));
 
                             rowtable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                            rowtable.AddCell(new Phrase("TICKET", lrgBrandBld));
+                            rowtable.AddCell(new Phrase("TICKET", lrgBold));
 
                             rowtable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                            rowtable.AddCell(new Phrase("PRODUCT", lrgBrandBld));
+                            rowtable.AddCell(new Phrase("PRODUCT", lrgBold));
 
                             // The column count here must match the widths chosen in the first
                             // switch. Both branches use the same HaulierRef test.
                             if (PDFInvoiceBase._reportItems[CurrentRecord].Products.Any(x => !string.IsNullOrEmpty(x.HaulierRef)))
                             {
                                 rowtable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                                rowtable.AddCell(new Phrase("CONV.", lrgBrandBld));
+                                rowtable.AddCell(new Phrase("CONV.", lrgBold));
                             }
 
-                            rowtable.AddCell(new Phrase("YOUR ORDER NO", lrgBrandBld));
-                            rowtable.AddCell(new Phrase("REG NO", lrgBrandBld));
+                            rowtable.AddCell(new Phrase("YOUR ORDER NO", lrgBold));
+                            rowtable.AddCell(new Phrase("REG NO", lrgBold));
 
                             rowtable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                            rowtable.AddCell(new Phrase("QNTY", lrgBrandBld));
+                            rowtable.AddCell(new Phrase("QNTY", lrgBold));
                             rowtable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                            rowtable.AddCell(new Phrase("UNITS", lrgBrandBld));
+                            rowtable.AddCell(new Phrase("UNITS", lrgBold));
 
                             rowtable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                            rowtable.AddCell(new Phrase("PRICE", lrgBrandBld));
+                            rowtable.AddCell(new Phrase("PRICE", lrgBold));
                             rowtable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                            rowtable.AddCell(new Phrase("TOTAL", lrgBrandBld));
+                            rowtable.AddCell(new Phrase("TOTAL", lrgBold));
                             #endregion
                         }
 

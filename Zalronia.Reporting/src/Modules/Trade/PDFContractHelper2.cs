@@ -209,7 +209,7 @@ namespace Zalronia.Reporting.Modules.Trade
 
                 PDFDocument.Add(new Phrase(" ", FontFactory.GetFont(ReportFontFamily, 12, Font.NORMAL, BaseColor.BLACK)));
 
-                Font mathHeadingBlackFont = FontFactory.GetFont(ReportFontFamily, 7, Font.NORMAL, BaseColor.BLACK);
+                Font columnHeadingFont = FontFactory.GetFont(ReportFontFamily, 7, Font.NORMAL, BaseColor.BLACK);
                 Font phraseFontActual = FontFactory.GetFont(ReportFontFamily, 7, Font.NORMAL, BaseColor.BLACK);
 
                 // Nine equal columns. Every row must add exactly nine cells, or iText holds back
@@ -223,19 +223,19 @@ namespace Zalronia.Reporting.Modules.Trade
 
                 tableService.DefaultCell.HorizontalAlignment = (int)HorizontalAlign.LEFT;
 
-                tableService.AddCell(new Phrase("Product", mathHeadingBlackFont));
-                tableService.AddCell(new Phrase("Waste Type", mathHeadingBlackFont));
+                tableService.AddCell(new Phrase("Product", columnHeadingFont));
+                tableService.AddCell(new Phrase("Waste Type", columnHeadingFont));
                 // Product and Waste Type headings stay left-aligned. The remaining headings are
                 // centred.
                 tableService.DefaultCell.HorizontalAlignment = (int)HorizontalAlign.CENTER;
 
-                tableService.AddCell(new Phrase("EWC Code", mathHeadingBlackFont));
-                tableService.AddCell(new Phrase("Qty", mathHeadingBlackFont));
-                tableService.AddCell(new Phrase("Frequency", mathHeadingBlackFont));
-                tableService.AddCell(new Phrase("Lifts Per Freq", mathHeadingBlackFont));
-                tableService.AddCell(new Phrase("Assumed Weight", mathHeadingBlackFont));
-                tableService.AddCell(new Phrase("Unit", mathHeadingBlackFont));
-                tableService.AddCell(new Phrase("Product Price", mathHeadingBlackFont));
+                tableService.AddCell(new Phrase("EWC Code", columnHeadingFont));
+                tableService.AddCell(new Phrase("Qty", columnHeadingFont));
+                tableService.AddCell(new Phrase("Frequency", columnHeadingFont));
+                tableService.AddCell(new Phrase("Lifts Per Freq", columnHeadingFont));
+                tableService.AddCell(new Phrase("Assumed Weight", columnHeadingFont));
+                tableService.AddCell(new Phrase("Unit", columnHeadingFont));
+                tableService.AddCell(new Phrase("Product Price", columnHeadingFont));
 
                 //add table rows here~
                 foreach (PDFContractItem.TradeItem item in contract.ContractItems)
