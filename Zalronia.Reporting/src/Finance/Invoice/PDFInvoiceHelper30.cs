@@ -197,8 +197,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // Second pass: this sets the real page breaks. A row takes ceil(name length / 60)
                 // lines. For example, a 130-character "code - name" takes 3 lines, plus 1 when a
                 // new product group starts.
-                int product = 60;
-                int product2 = 29;
+                int charsPerLine = 60;
+                int linesPerPage = 29;
 
                 var products = _reportItems[CurrentRecord].Products.OrderBy(a => a.ProductCode)
                     .ThenBy(a => a.TicketNoNumeric)
@@ -218,12 +218,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // Fills a page until its line budget of 29 is reached. lines indexes products,
                     // while total accumulates the layout lines that become row indexes in
                     // AddDataRows.
-                    while (product2 > templines2)
+                    while (linesPerPage > templines2)
                     {
 
                         var rowname = $"{products[lines].ProductCode} - {products[lines].ProductName}";
 
-                        var count = (int)Math.Ceiling(rowname.Length / (double)product);
+                        var count = (int)Math.Ceiling(rowname.Length / (double)charsPerLine);
                         templines2 += count;
                         if (rowname != prevrowname)
                         {
@@ -257,7 +257,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                         PDFDocument.NewPage();
                         pageNo += 1;
                         if (PDFBase.PageFormatType == PDFBase.FormatType.Email)
-                            AddBackground(total1 - (product2 * (pageNo - 1)) < product2); // need to prevent moving the background down and pushing the add out
+                            AddBackground(total1 - (linesPerPage * (pageNo - 1)) < linesPerPage); // need to prevent moving the background down and pushing the add out
 
                         AddHeader();
                     }

@@ -664,7 +664,7 @@ namespace Zalronia.Reporting.Modules.Skip
 
         private void GenerateWasteSummary(WasteAnalysisHelper.WasteDataWrapper DataStore, PdfPCell container, bool HideM3)
         {
-            int deb = 100;
+            int hundredPercent = 100;
             PdfPCell cell = null;
             Chart.ItemData item = null;
             List<Chart.ItemData> items = new List<Chart.ItemData>();
@@ -786,7 +786,7 @@ namespace Zalronia.Reporting.Modules.Skip
                     tDesc.AddCell(new Phrase("Refuse Derived Fuel", _fontBold));
                     // The RDF share is the RDF m³ over the total m³, times 100. For example, 1 out
                     // of 10 gives 10.00. It is zero when the total is not positive.
-                    tDesc.AddCell(new Phrase(string.Format("{0:0.00}",(TCM3 > 0 ? DataStore.RecyclingSummary.Sum(x => x.RDFAmountM3) / TCM3 : 0)*deb), _font));                    
+                    tDesc.AddCell(new Phrase(string.Format("{0:0.00}",(TCM3 > 0 ? DataStore.RecyclingSummary.Sum(x => x.RDFAmountM3) / TCM3 : 0)*hundredPercent), _font));                    
                     tDesc.AddCell(new Phrase("% m³", _font));
                 }
             }
@@ -800,7 +800,7 @@ namespace Zalronia.Reporting.Modules.Skip
         /// </summary>
         private void GenerateOverview(WasteAnalysisHelper.WasteDataWrapper DataStore, PdfPCell container)
         {
-            int deb = 100;
+            int hundredPercent = 100;
             PdfPCell cell = null;
 
             PdfPTable t = CreateTable(new float[] { 50f, 50f }, 4f, 0f, "none");
@@ -831,7 +831,7 @@ namespace Zalronia.Reporting.Modules.Skip
                         DataStore.RecycleOverview.Sum(x => (x.TotalRecycleAmount ?? 0) + x.TotalEnergyRecoveryAmount);
                     if (totRcyAmount != 0)
                     {
-                        totRcy = (totRcyAmount / totQty) * deb;
+                        totRcy = (totRcyAmount / totQty) * hundredPercent;
                     }
                 }
 
@@ -847,7 +847,7 @@ namespace Zalronia.Reporting.Modules.Skip
                     Chart.ItemData item = new Chart.ItemData();
                     // The landfilled slice is whatever remains of 100 after the diverted share, so
                     // the two slices always add up to 100.
-                    item.Value = (deb) - (totRcy ?? 0);
+                    item.Value = (hundredPercent) - (totRcy ?? 0);
 
 
                     string LandfilledName = string.IsNullOrEmpty(AlternativeLandfilledName) ? "Landfilled" : AlternativeLandfilledName;
@@ -873,13 +873,13 @@ namespace Zalronia.Reporting.Modules.Skip
                 if (totalAmount != 0)
                 {
                     var totPowerAmount = DataStore.RecycleOverview.Sum(x => x.TotalEnergyRecoveryAmount);
-                    totPower = (totPowerAmount != 0) ? (totPowerAmount / totalAmount) * deb : 0;
+                    totPower = (totPowerAmount != 0) ? (totPowerAmount / totalAmount) * hundredPercent : 0;
 
                     var totRcyAmount = DataStore.RecycleOverview.Sum(x => x.TotalRecycleAmount ?? 0);
-                    totRcy = (totRcyAmount != 0) ? (totRcyAmount / totalAmount) * deb : 0;
+                    totRcy = (totRcyAmount != 0) ? (totRcyAmount / totalAmount) * hundredPercent : 0;
 
                     var totLandAmount = DataStore.RecycleOverview.Sum(x => x.LandfilledAmount ?? 0);
-                    totLand = (totLandAmount != 0) ? (totLandAmount / totalAmount) * deb : 0;
+                    totLand = (totLandAmount != 0) ? (totLandAmount / totalAmount) * hundredPercent : 0;
                 }
 
                 item2 = new Chart.ItemData();
