@@ -530,9 +530,9 @@ namespace Zalronia.Reporting.Modules.Skip
             tableCell.HorizontalAlignment = Element.ALIGN_CENTER;
             notesTable.AddCell(tableCell);
 
-            var destinationOfWaste = 4;
+            var cellPadding = 4;
 
-            var resultTable = PDFBase.CreateTable(new float[] { 45, 20, 20, 20, 20 }, destinationOfWaste, 0.5f, "black");
+            var resultTable = PDFBase.CreateTable(new float[] { 45, 20, 20, 20, 20 }, cellPadding, 0.5f, "black");
             resultTable.WidthPercentage = 98;
             resultTable.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
             // A blank top-left cell sits above the Description column. The two spanning group
@@ -540,17 +540,17 @@ namespace Zalronia.Reporting.Modules.Skip
             resultTable.AddCell(new PdfPCell() { Border = 0 });
 
 
-            resultTable.AddCell(AddHeaderCell("Recycled / Recovered", green, Element.ALIGN_CENTER, 2, destinationOfWaste));
+            resultTable.AddCell(AddHeaderCell("Recycled / Recovered", green, Element.ALIGN_CENTER, 2, cellPadding));
             resultTable.AddCell(AddHeaderCell("Landfilled", green, Element.ALIGN_CENTER, 2));
             // The second header row holds Description followed by a Tonnes and % pair for each
             // destination.
-            resultTable.AddCell(AddHeaderCell("Description", green, Element.ALIGN_LEFT, 1, destinationOfWaste));
+            resultTable.AddCell(AddHeaderCell("Description", green, Element.ALIGN_LEFT, 1, cellPadding));
 
             resultTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
-            resultTable.AddCell(AddHeaderCell("Tonnes", BaseColor.LIGHT_GRAY, Element.ALIGN_RIGHT, 1, destinationOfWaste));
-            resultTable.AddCell(AddHeaderCell("%", BaseColor.LIGHT_GRAY, Element.ALIGN_RIGHT, 1, destinationOfWaste));
-            resultTable.AddCell(AddHeaderCell("Tonnes", BaseColor.LIGHT_GRAY, Element.ALIGN_RIGHT, 1, destinationOfWaste));
-            resultTable.AddCell(AddHeaderCell("%", BaseColor.LIGHT_GRAY, Element.ALIGN_RIGHT, 1, destinationOfWaste));
+            resultTable.AddCell(AddHeaderCell("Tonnes", BaseColor.LIGHT_GRAY, Element.ALIGN_RIGHT, 1, cellPadding));
+            resultTable.AddCell(AddHeaderCell("%", BaseColor.LIGHT_GRAY, Element.ALIGN_RIGHT, 1, cellPadding));
+            resultTable.AddCell(AddHeaderCell("Tonnes", BaseColor.LIGHT_GRAY, Element.ALIGN_RIGHT, 1, cellPadding));
+            resultTable.AddCell(AddHeaderCell("%", BaseColor.LIGHT_GRAY, Element.ALIGN_RIGHT, 1, cellPadding));
 
             foreach (var item in DataStore.RecycleOverview)
             {
