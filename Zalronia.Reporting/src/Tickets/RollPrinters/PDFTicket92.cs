@@ -103,33 +103,33 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         PDFDocument.Add(imgInfo);
                     }
 
-                    // These two values are not page padding. AddKeyValue uses them as relative
+                    // AddKeyValue uses these two values as relative
                     // column widths, so on a roll the key column takes 40 of 100 parts and in an
                     // email 10 of 70 parts (about 14%), which leaves more room for values on A4.
-                    int paddingLeft = (emailTicket == true) ? 10 : 40;
-                    float paddingTop = 60;
+                    int keyWidth = (emailTicket == true) ? 10 : 40;
+                    float valueWidth = 60;
 
                     PdfPTable table = CreateTable(new float[] { 100 }, 0, 0, "none");
                     table.HorizontalAlignment = 0;
                     table.WidthPercentage = (emailTicket == true) ? 30 : 98;
 
 
-                    PDFDocument.Add(AddKeyValue("Ticket No", ticket.OutletCode + ticket.TicketNo, paddingLeft, paddingTop, headerFont, textFontBold));
+                    PDFDocument.Add(AddKeyValue("Ticket No", ticket.OutletCode + ticket.TicketNo, keyWidth, valueWidth, headerFont, textFontBold));
                   
-                    PDFDocument.Add(AddKeyValue("VAT Reg", Sender.VatNo, paddingLeft, paddingTop));
-                    PDFDocument.Add(AddKeyValue("Waste Carrier", Sender.WasteCarrierNo, paddingLeft, paddingTop));
-                    PDFDocument.Add(AddKeyValue("Site Licence", ticket.OutletWasteCode, paddingLeft, paddingTop));
-                    PDFDocument.Add(AddKeyValue("SIC Code", ticket.SICCode, paddingLeft, paddingTop));
-                    PDFDocument.Add(AddKeyValue("Date", ticket.Date.HasValue ? ticket.Date.ToString() : "", paddingLeft, paddingTop));
-                    PDFDocument.Add(AddKeyValue("In / Out", ticket.Direction, paddingLeft, paddingTop));
+                    PDFDocument.Add(AddKeyValue("VAT Reg", Sender.VatNo, keyWidth, valueWidth));
+                    PDFDocument.Add(AddKeyValue("Waste Carrier", Sender.WasteCarrierNo, keyWidth, valueWidth));
+                    PDFDocument.Add(AddKeyValue("Site Licence", ticket.OutletWasteCode, keyWidth, valueWidth));
+                    PDFDocument.Add(AddKeyValue("SIC Code", ticket.SICCode, keyWidth, valueWidth));
+                    PDFDocument.Add(AddKeyValue("Date", ticket.Date.HasValue ? ticket.Date.ToString() : "", keyWidth, valueWidth));
+                    PDFDocument.Add(AddKeyValue("In / Out", ticket.Direction, keyWidth, valueWidth));
 
                     if (ticket.Type == Core.OperationJobType.Delivery)
                     {
-                        PDFDocument.Add(AddKeyValue("Skip Ticket", ticket.SkipTicketNo, paddingLeft, paddingTop));
+                        PDFDocument.Add(AddKeyValue("Skip Ticket", ticket.SkipTicketNo, keyWidth, valueWidth));
                     }
                     else if (ticket.Type == Core.OperationJobType.Collection && ticket.MaterialTicketNo != ticket.TicketNo)
                     {
-                        PDFDocument.Add(AddKeyValue("Material Ticket", ticket.MaterialTicketNo, paddingLeft, paddingTop));
+                        PDFDocument.Add(AddKeyValue("Material Ticket", ticket.MaterialTicketNo, keyWidth, valueWidth));
                     }
 
                     // Only non-empty address parts are added, each followed by a newline. An
@@ -168,42 +168,42 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     // in either case, and only when it is present.
                     if (ticket.OutletType != null && ticket.OutletType.ToUpper() == "B" && !String.IsNullOrEmpty(ticket.DeliveryAddressExtRef1))
                     {
-                        PDFDocument.Add(AddKeyValue("Vat Number", ticket.DeliveryAddressExtRef1, paddingLeft, paddingTop));
+                        PDFDocument.Add(AddKeyValue("Vat Number", ticket.DeliveryAddressExtRef1, keyWidth, valueWidth));
                     }
 
-                    PDFDocument.Add(AddKeyValue("Delivery", deliveryAddress.ToString(), paddingLeft, paddingTop));
+                    PDFDocument.Add(AddKeyValue("Delivery", deliveryAddress.ToString(), keyWidth, valueWidth));
 
                     // Tare weight jobs have no order, so that row is left out for them.
                     if (ticket.Type != Zalronia.Core.OperationJobType.TareWeight)
                     {
-                        PDFDocument.Add(AddKeyValue("Order Number", ticket.OrderNo, (int)paddingLeft, (int)paddingTop));
+                        PDFDocument.Add(AddKeyValue("Order Number", ticket.OrderNo, (int)keyWidth, (int)valueWidth));
                     }
 
 
-                    PDFDocument.Add(AddKeyValue("Vehicle Reg", ticket.Vehicle, paddingLeft, paddingTop));
-                    PDFDocument.Add(AddKeyValue("Carrier Reg", ticket.CarrierReg, paddingLeft, paddingTop));
-                    PDFDocument.Add(AddKeyValue("Haulier Ref", ticket.HaulierRef, paddingLeft, paddingTop));
-                    PDFDocument.Add(AddKeyValue("Cust Order No", ticket.CustomerOrderNo, paddingLeft, paddingTop));
+                    PDFDocument.Add(AddKeyValue("Vehicle Reg", ticket.Vehicle, keyWidth, valueWidth));
+                    PDFDocument.Add(AddKeyValue("Carrier Reg", ticket.CarrierReg, keyWidth, valueWidth));
+                    PDFDocument.Add(AddKeyValue("Haulier Ref", ticket.HaulierRef, keyWidth, valueWidth));
+                    PDFDocument.Add(AddKeyValue("Cust Order No", ticket.CustomerOrderNo, keyWidth, valueWidth));
 
                     decimal CalculatedNetTotal = 0;
                     foreach (Common.RollPrinterHelper.PdfTicketItem item in ticket.TicketItems)
                     {
-                        PDFDocument.Add(AddKeyValue("Product", item.ProductDescription, paddingLeft, paddingTop));
+                        PDFDocument.Add(AddKeyValue("Product", item.ProductDescription, keyWidth, valueWidth));
                         if (!String.IsNullOrEmpty(item.EWCCode) || !String.IsNullOrEmpty(item.EWCDescription))
                         {
-                            PDFDocument.Add(AddKeyValue("EWC Code", (item.EWCCode ?? "").Trim(), paddingLeft, paddingTop));
-                            PDFDocument.Add(AddKeyValue("EWC Desc", (item.EWCDescription ?? "").Trim(), paddingLeft, paddingTop));
+                            PDFDocument.Add(AddKeyValue("EWC Code", (item.EWCCode ?? "").Trim(), keyWidth, valueWidth));
+                            PDFDocument.Add(AddKeyValue("EWC Desc", (item.EWCDescription ?? "").Trim(), keyWidth, valueWidth));
                         }
-                        PDFDocument.Add(AddKeyValue("Container", item.Container, paddingLeft, paddingTop));
+                        PDFDocument.Add(AddKeyValue("Container", item.Container, keyWidth, valueWidth));
                       
 	                        // Unit price is hidden for outlets MIN and MOU.
 	                        if (ticket.OutletCode != "MIN" && ticket.OutletCode != "MOU")
                             {
-                        PDFDocument.Add(AddKeyValue("Unit Price", item.PPU, paddingLeft, paddingTop));
+                        PDFDocument.Add(AddKeyValue("Unit Price", item.PPU, keyWidth, valueWidth));
                             }
                         // Removing ".00" turns "1250.00" into "1250 kg". Other fractional parts
                         // are printed unchanged.
-                        PDFDocument.Add(AddKeyValue("Net", !String.IsNullOrEmpty(item.NetWeight) ? item.NetWeight.Replace(".00", "") + " kg" : "", paddingLeft, paddingTop, headerFont, valueFont, 0.5f));
+                        PDFDocument.Add(AddKeyValue("Net", !String.IsNullOrEmpty(item.NetWeight) ? item.NetWeight.Replace(".00", "") + " kg" : "", keyWidth, valueWidth, headerFont, valueFont, 0.5f));
 
                         if (!String.IsNullOrEmpty(item.NetWeight))
                         {
@@ -213,16 +213,16 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                             CalculatedNetTotal = CalculatedNetTotal + Convert.ToDecimal(item.NetWeight);
                         }
                     }
-                    PDFDocument.Add(AddKeyValue("Total Gross", ticket.GrossWeight.Replace(".00", "") + " kg", paddingLeft, paddingTop, headerFont, headerFont, 0f));
-                    PDFDocument.Add(AddKeyValue("", ticket.GrossWeightDateTime.HasValue ? ticket.GrossWeightDateTime.Value.ToString() : "", (int)paddingLeft, (int)paddingTop, valueFont, valueFont, 0.5f));
+                    PDFDocument.Add(AddKeyValue("Total Gross", ticket.GrossWeight.Replace(".00", "") + " kg", keyWidth, valueWidth, headerFont, headerFont, 0f));
+                    PDFDocument.Add(AddKeyValue("", ticket.GrossWeightDateTime.HasValue ? ticket.GrossWeightDateTime.Value.ToString() : "", (int)keyWidth, (int)valueWidth, valueFont, valueFont, 0.5f));
 
-                    PDFDocument.Add(AddKeyValue("Total Tare", ticket.TareWeight.Replace(".00", "") + " kg", paddingLeft, paddingTop, headerFont, headerFont, 0f));
-                    PDFDocument.Add(AddKeyValue("", ticket.TareWeightDateTime.HasValue ? ticket.TareWeightDateTime.Value.ToString() : "", (int)paddingLeft, (int)paddingTop, valueFont, valueFont, 0.5f));
+                    PDFDocument.Add(AddKeyValue("Total Tare", ticket.TareWeight.Replace(".00", "") + " kg", keyWidth, valueWidth, headerFont, headerFont, 0f));
+                    PDFDocument.Add(AddKeyValue("", ticket.TareWeightDateTime.HasValue ? ticket.TareWeightDateTime.Value.ToString() : "", (int)keyWidth, (int)valueWidth, valueFont, valueFont, 0.5f));
 
                     // Decimal addition keeps the scale of its inputs, so "100.00" plus "50.00"
                     // gives 150.00, which prints as "150". A sum such as 150.50 keeps its
                     // decimals.
-                    PDFDocument.Add(AddKeyValue("Total Net", CalculatedNetTotal.ToString().Replace(".00", "")+" kg", paddingLeft, paddingTop, headerFont, headerFont, 0.5f));
+                    PDFDocument.Add(AddKeyValue("Total Net", CalculatedNetTotal.ToString().Replace(".00", "")+" kg", keyWidth, valueWidth, headerFont, headerFont, 0.5f));
 
 
                     // Deduction items are picked out by the words "deductible" or "deduction" in
@@ -235,8 +235,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     // no deduction items.
                     if (DeductibleTotal > 0)
                     {
-                        PDFDocument.Add(AddKeyValue("Deduction", "-" + DeductibleTotal.ToString().Replace(".00", "")+" kg", paddingLeft, paddingTop, headerFont, headerFont, 0.5f));
-                        PDFDocument.Add(AddKeyValue("Net", (CalculatedNetTotal - (DeductibleTotal.HasValue ? DeductibleTotal.Value : 0)).ToString()+" kg", paddingLeft, paddingTop, headerFont, headerFont, 0.5f));
+                        PDFDocument.Add(AddKeyValue("Deduction", "-" + DeductibleTotal.ToString().Replace(".00", "")+" kg", keyWidth, valueWidth, headerFont, headerFont, 0.5f));
+                        PDFDocument.Add(AddKeyValue("Net", (CalculatedNetTotal - (DeductibleTotal.HasValue ? DeductibleTotal.Value : 0)).ToString()+" kg", keyWidth, valueWidth, headerFont, headerFont, 0.5f));
                     }
 
                     // Outlet RGI always shows net, VAT and gross payment values, but never
@@ -245,28 +245,28 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     if (ticket.OutletCode == "RGI")
                     {
                         //always print cash prices for this outlet.
-                        PDFDocument.Add(AddKeyValue("Net", ticket.PaymentNett, paddingLeft, paddingTop));
-                        PDFDocument.Add(AddKeyValue("VAT", ticket.PaymentVatt, paddingLeft, paddingTop));
-                        PDFDocument.Add(AddKeyValue("Gross", ticket.PaymentGross, paddingLeft, paddingTop));
+                        PDFDocument.Add(AddKeyValue("Net", ticket.PaymentNett, keyWidth, valueWidth));
+                        PDFDocument.Add(AddKeyValue("VAT", ticket.PaymentVatt, keyWidth, valueWidth));
+                        PDFDocument.Add(AddKeyValue("Gross", ticket.PaymentGross, keyWidth, valueWidth));
                     }
                     else
                     {
                         if (ticket.PrintCashValues)
                         {
-                            PDFDocument.Add(AddKeyValue("Net", ticket.PaymentNett, paddingLeft, paddingTop));
-                            PDFDocument.Add(AddKeyValue("VAT", ticket.PaymentVatt, paddingLeft, paddingTop));
-                            PDFDocument.Add(AddKeyValue("Gross", ticket.PaymentGross, paddingLeft, paddingTop));
-                            PDFDocument.Add(AddKeyValue("Received", ticket.PaymentReceived, paddingLeft, paddingTop));
-                            PDFDocument.Add(AddKeyValue("Method", ticket.PaymentMethod, paddingLeft, paddingTop));
+                            PDFDocument.Add(AddKeyValue("Net", ticket.PaymentNett, keyWidth, valueWidth));
+                            PDFDocument.Add(AddKeyValue("VAT", ticket.PaymentVatt, keyWidth, valueWidth));
+                            PDFDocument.Add(AddKeyValue("Gross", ticket.PaymentGross, keyWidth, valueWidth));
+                            PDFDocument.Add(AddKeyValue("Received", ticket.PaymentReceived, keyWidth, valueWidth));
+                            PDFDocument.Add(AddKeyValue("Method", ticket.PaymentMethod, keyWidth, valueWidth));
                             if (!String.IsNullOrEmpty(ticket.PaymentCreditAuthNo))
                             {
-                                PDFDocument.Add(AddKeyValue("Auth No", ticket.PaymentCreditAuthNo, paddingLeft, paddingTop));
+                                PDFDocument.Add(AddKeyValue("Auth No", ticket.PaymentCreditAuthNo, keyWidth, valueWidth));
                             }
                         }
                     }
                     if(!String.IsNullOrEmpty(ticket.PenCode))
                     {
-                        PDFDocument.Add(AddKeyValue("Pen",ticket.PenCode,paddingLeft, paddingTop));
+                        PDFDocument.Add(AddKeyValue("Pen",ticket.PenCode,keyWidth, valueWidth));
                     }
 
                     PDFDocument.Add(AddSingleText("\r\nInwards", textFontBold));
