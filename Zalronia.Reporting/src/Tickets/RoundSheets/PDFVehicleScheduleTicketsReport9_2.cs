@@ -71,7 +71,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets {
 
                     // These are the offsets passed to AddKeyValue for every row. Keeping them the
                     // same lines up the label and value columns across all tickets.
-                    int padLeft = 40;
+                    int keyWidth = 40;
                     int valueWidth = 60;
                     // Non-empty delivery lines are packed upwards into five slots, and unused
                     // slots stay null. Example: if line 2 is empty, line 3 is printed directly
@@ -131,38 +131,38 @@ namespace Zalronia.Reporting.Tickets.RoundSheets {
                     //NOTE: Add space to start the rest of the content a few lines lower
                     PDFDocument.Add(new Phrase(" "));
 
-                    PDFDocument.Add(AddKeyValue("Ticket No", item.TicketNo, padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("Waste Broker", item.AccountName, padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("Holder of waste", item.DeliveryAddressShort, padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("Address", addr[0], padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("", addr[1], padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("", addr[2], padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("", addr[3], padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("", addr[4], padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("SIC", item.SicCode, padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("Date of Transfer", item.Date, padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("Container", item.Product + "-" + item.ProductDescription, padLeft, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Ticket No", item.TicketNo, keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Waste Broker", item.AccountName, keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Holder of waste", item.DeliveryAddressShort, keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Address", addr[0], keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("", addr[1], keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("", addr[2], keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("", addr[3], keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("", addr[4], keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("SIC", item.SicCode, keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Date of Transfer", item.Date, keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Container", item.Product + "-" + item.ProductDescription, keyWidth, valueWidth, headerFont, valueFont));
                     // The "Product " prefix only appears when an exchange delivered product is
                     // set. Example: "Product Exchange (On)".
-                    PDFDocument.Add(AddKeyValue("Service Type", (!string.IsNullOrEmpty(item.ExchangeDeliveredProduct) ? "Product " : "") + item.Type + " (" + item.OnOffRoad + ")", padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("EWC", item.EwcCode, padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("Waste", item.WasteTypeDescription, padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("Order No", item.OrderNo, padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("Disposal Site", item.Outlet, padLeft, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Service Type", (!string.IsNullOrEmpty(item.ExchangeDeliveredProduct) ? "Product " : "") + item.Type + " (" + item.OnOffRoad + ")", keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("EWC", item.EwcCode, keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Waste", item.WasteTypeDescription, keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Order No", item.OrderNo, keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Disposal Site", item.Outlet, keyWidth, valueWidth, headerFont, valueFont));
                     // SplitLines always returns two slots here. A slot with no text is null, so
                     // its row is printed with an empty value. The notes are split twice with
                     // identical arguments, and both calls give the same result.
-                    PDFDocument.Add(AddKeyValue("Comments", SplitLines(item.Notes, 25, 2)[0], padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("", SplitLines(item.Notes, 25, 2)[1], padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("Method of Payment", usePaymentType, padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("Vehicle Reg", item.Vehicle, padLeft, valueWidth, headerFont, valueFont));
-                    PDFDocument.Add(AddKeyValue("Driver", item.Driver, padLeft, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Comments", SplitLines(item.Notes, 25, 2)[0], keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("", SplitLines(item.Notes, 25, 2)[1], keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Method of Payment", usePaymentType, keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Vehicle Reg", item.Vehicle, keyWidth, valueWidth, headerFont, valueFont));
+                    PDFDocument.Add(AddKeyValue("Driver", item.Driver, keyWidth, valueWidth, headerFont, valueFont));
                     // Money rows appear only on cash jobs. {0:C} uses the current thread culture
                     // for the currency symbol and separators.
                     if (item.bIsCashJob) {
-                        PDFDocument.Add(AddKeyValue("Landfill / Haulage", string.Format("{0:C}", item.PaymentNet), padLeft, valueWidth, headerFont, valueFont));
-                        PDFDocument.Add(AddKeyValue("VAT", string.Format("{0:C}", item.PaymentVat), padLeft, valueWidth, headerFont, valueFont));
-                        PDFDocument.Add(AddKeyValue("Total", string.Format("{0:C}", item.PaymentGross), padLeft, valueWidth, headerFont, valueFont));
+                        PDFDocument.Add(AddKeyValue("Landfill / Haulage", string.Format("{0:C}", item.PaymentNet), keyWidth, valueWidth, headerFont, valueFont));
+                        PDFDocument.Add(AddKeyValue("VAT", string.Format("{0:C}", item.PaymentVat), keyWidth, valueWidth, headerFont, valueFont));
+                        PDFDocument.Add(AddKeyValue("Total", string.Format("{0:C}", item.PaymentGross), keyWidth, valueWidth, headerFont, valueFont));
                     }
 
                     PdfPTable tableFooter = new PdfPTable(1);
