@@ -755,7 +755,7 @@ namespace FenbeNia
                     message = message.Replace("@ticketno", collectionId.ToString());
                     // use the override weight when supplied, else the stored weight from database
                     message = message.Replace("@binweight",
-                        "" + string.Format("{0:0.00}", (overrideNetWeight != null ? overrideNetWeight : (decimal?)coll.NetWeight)) + "");
+                        "" + string.Format("{0:0.00}", (overrideNetWeight != null ? overrideNetWeight : coll.NetWeight)) + "");
                     // The "00" format pads to two digits with no decimals. For example, 5 becomes
                     // "05" and 250.4 becomes "250".
                     message = message.Replace("@allowanceweight",

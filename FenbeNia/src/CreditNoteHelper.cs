@@ -201,7 +201,7 @@ namespace FenbeNia
                         // dictionary lookup cannot miss, because the same filter built its keys.
                         if (transactionId > 0)
                         {
-                            newTransactionId = transactionIdOrg[(long)transactionId];                      
+                            newTransactionId = transactionIdOrg[transactionId];                      
                         }
 
                         var oldItem = dc.InvoiceItems.SingleOrDefault(a => a.Id == invoiceItem.InvoiceItemId);
@@ -297,7 +297,7 @@ namespace FenbeNia
                                 // unlike the line totals. Example: TotalPrice -120.00 at VatRate
                                 // 20 gives (-120 / 100) * 20 = -24, kept to
                                 // invoiceVatDecimalPlaces places (default 3).
-                                _invItem.Vat = Math.Round(Convert.ToDecimal((_invItem.TotalPrice / vatPercVal) * oldItem.VatRate), (int)invoiceVatDecimalPlaces);
+                                _invItem.Vat = Math.Round(Convert.ToDecimal((_invItem.TotalPrice / vatPercVal) * oldItem.VatRate), invoiceVatDecimalPlaces);
                                 totalVatNullable = totalVatNullable + _invItem.Vat;
                             }
                             else
@@ -700,7 +700,7 @@ namespace FenbeNia
                     long? newTransactionId = null;
                     if (transactionId > 0)
                     {
-                        newTransactionId = transactionIdOrg[(long)transactionId];                        
+                        newTransactionId = transactionIdOrg[transactionId];                        
                     }
 
                     var oldItem = dc.TransactionItems.SingleOrDefault(a => a.Id == creditItem.TransactionItemId);
@@ -904,7 +904,7 @@ namespace FenbeNia
         {
             var surchargePerVehicle = -1;
             var vatPercVal = 100;
-            var transactionId = FenbeNia.Transactions.TransactionHelper.CreateTransaction(null, Zalronia.Core.Transaction.EventType.CreditNote, (Zalronia.Core.SingleChargeType)SingleChargeType.DailyPrice, new TransactionHelper.TransactionParamaters() { OverridePrice = -nett, OverrideNotes = creditReason, AddressId = addressId, OverrideEventTimestamp = date, TicketNo = ticketNo }, currentUser, dc, dcImage);
+            var transactionId = FenbeNia.Transactions.TransactionHelper.CreateTransaction(null, Zalronia.Core.Transaction.EventType.CreditNote, SingleChargeType.DailyPrice, new TransactionHelper.TransactionParamaters() { OverridePrice = -nett, OverrideNotes = creditReason, AddressId = addressId, OverrideEventTimestamp = date, TicketNo = ticketNo }, currentUser, dc, dcImage);
 
 
             string invoiceVatDecimalPlaces = SettingsHelper.LoadSetting("invoicevatdecimalplaces", dc);
@@ -1225,7 +1225,7 @@ namespace FenbeNia
 
                 foreach (var taId in transactionIds)
                 {
-                    var newTransactionId = WSTransactionHelper.CreateTransaction(taId, Zalronia.Core.Transaction.EventType.CreditNote, (Zalronia.Core.SingleChargeType)SingleChargeType.DailyPrice, new WSTransactionHelper.TransactionParamaters()
+                    var newTransactionId = WSTransactionHelper.CreateTransaction(taId, Zalronia.Core.Transaction.EventType.CreditNote, SingleChargeType.DailyPrice, new WSTransactionHelper.TransactionParamaters()
                     {
                         OverrideNotes = "Original Transaction: "
                     }, user, dc, dcImage);

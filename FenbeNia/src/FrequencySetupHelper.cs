@@ -218,7 +218,7 @@ namespace FenbeNia
                                     {
                                         // The level before the addition is kept so the log can
                                         // record the before, amount and after values.
-                                        decimal currentLevel = (decimal)(freqSetup.CurrentLevel ?? 0);
+                                        decimal currentLevel = freqSetup.CurrentLevel ?? 0;
                                         freqSetup.CurrentLevel = currentLevel + weighbridgeJobItem.NettWeight;
 
                                         decimal runningTotal = (freqSetup.RunningTotal ?? 0);
@@ -236,7 +236,7 @@ namespace FenbeNia
                                 }
                                 break;
                             case HazFrequencyType.NewLift:
-                                decimal levelBefore = (decimal)(freqSetup.CurrentLevel ?? 0);
+                                decimal levelBefore = freqSetup.CurrentLevel ?? 0;
                                 freqSetup.CurrentLevel = levelBefore + 1;
 
                                 decimal runningTotalBefore = (freqSetup.RunningTotal ?? 0);

@@ -163,19 +163,19 @@ namespace FenbeNia
                 if (band == MaterialPriceBand.Band1)
                 {
                     //Set Haulage cost
-                    if (haulageSellValue1 != null) { haulageSellPerfectReference = haulageLookupPerfect; haulageSellReference = (decimal)haulageSellValue1.Value; }
+                    if (haulageSellValue1 != null) { haulageSellPerfectReference = haulageLookupPerfect; haulageSellReference = haulageSellValue1.Value; }
                     result.HaulageBuy = haulageCostValue1;
                 }
                 else if (band == MaterialPriceBand.Band2)
                 {
                     //Set Haulage cost
-                    if (haulageSellValue2 != null) { haulageSellPerfectReference = haulageLookupPerfect2; haulageSellReference = (decimal)haulageSellValue2.Value; }
+                    if (haulageSellValue2 != null) { haulageSellPerfectReference = haulageLookupPerfect2; haulageSellReference = haulageSellValue2.Value; }
                     result.HaulageBuy = haulageCostValue2;
                 }
                 else if (band == MaterialPriceBand.Band3)
                 {
                     //Set Haulage cost
-                    if (haulageSellValue3 != null) { haulageSellPerfectReference = haulageLookupPerfect3; haulageSellReference = (decimal)haulageSellValue3.Value; }
+                    if (haulageSellValue3 != null) { haulageSellPerfectReference = haulageLookupPerfect3; haulageSellReference = haulageSellValue3.Value; }
                     result.HaulageBuy = haulageCostValue3;
                 }
 

@@ -1298,7 +1298,7 @@ namespace FenbeNia
             {
                 var isTaxable = dc.Outlets.Where(a => a.Id == outletId && a.Deleted == false).Select(a => a.Taxable).FirstOrDefault();
 
-                return (isTaxable != null) ? (bool)isTaxable : true;
+                return (isTaxable != null) ? isTaxable : true;
             }
             return true;
         }

@@ -330,7 +330,7 @@ namespace FenbeNia
                                                   .Select(x => (decimal?)x.TotalPrice).FirstOrDefault() ?? 0;
 
                     var vatRate = transaction.TransactionItems.Select(x => x.VatRate).FirstOrDefault();
-                    var vatMultiplier = (decimal?)(vatRate / _vatValue);
+                    var vatMultiplier = vatRate / _vatValue;
 
                     vat = (paymentNet * vatMultiplier) ?? 0;
                     paymentGross = (paymentNet + vat) ?? 0;

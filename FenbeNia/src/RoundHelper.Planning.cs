@@ -332,7 +332,7 @@ namespace FenbeNia
 
 			// The round is sent only after all collections and summary flags are saved, in Replace
 			// mode, so the trade system receives the full round.
-			ExternalTradeHelper.SendRound((int)newRound.Id, "CreateRoundBase()", dc, mc, TradeWasteMessageHelper.Server_UPDATE_MODES.Replace);
+			ExternalTradeHelper.SendRound(newRound.Id, "CreateRoundBase()", dc, mc, TradeWasteMessageHelper.Server_UPDATE_MODES.Replace);
 
 			// Weighbridge jobs are created last, once the round and its collections exist.
 			GenerateInternalWeighbridgeJobs(newRound.Id, user, dc, mc);

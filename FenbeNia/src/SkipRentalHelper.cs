@@ -51,10 +51,10 @@ namespace FenbeNia
                     
                 {
                     DateTime dt = generateUpToDate;
-                    var lastJob = SkipJobHelper.GetLastColJobForOrder(o.Id, dt, (ZalroniaDataContext)dc);
+                    var lastJob = SkipJobHelper.GetLastColJobForOrder(o.Id, dt, dc);
                     SkipJob lastDelJob = null;
                     
-                    lastDelJob = SkipJobHelper.GetLastDelorExcJobForOrder(o.Id, includeExcAsStart, rentalIncludeWandLandServiceAsStart, dt, (ZalroniaDataContext)dc);
+                    lastDelJob = SkipJobHelper.GetLastDelorExcJobForOrder(o.Id, includeExcAsStart, rentalIncludeWandLandServiceAsStart, dt, dc);
                     // Only the first live rental charge with a positive price is used. When the
                     // job-completion flag is set, daily (RENTD) charges are left out here.
                     var rentPpu = o.SkipOrderCharges.FirstOrDefault(c => !c.Deleted && c.UnitOfSale != null
@@ -168,13 +168,13 @@ namespace FenbeNia
                             // charged.
                             if (dt >= lastDelivery)
                             {
-                                long? transId = CalculateRental(trackerId, o.Id, o.LastRentalChargeDate, lastDelivery.Value, dt, rentPpu.PPU.Value, rentPpu.Qty.HasValue ? rentPpu.Qty.Value : 1, rentPpu.UnitOfSale.Code, null, rentPpu.Id, o.CustOrderNo, user, (ZalroniaDataContext)dc, dcImage);
+                                long? transId = CalculateRental(trackerId, o.Id, o.LastRentalChargeDate, lastDelivery.Value, dt, rentPpu.PPU.Value, rentPpu.Qty.HasValue ? rentPpu.Qty.Value : 1, rentPpu.UnitOfSale.Code, null, rentPpu.Id, o.CustOrderNo, user, dc, dcImage);
                                 // The order's charged-up-to date moves to the day after the last
                                 // charged day. The round trip through a short date string drops
                                 // the time of day and uses the current culture both ways.
                                 string mydate = dt.AddDays(1).ToShortDateString();
                                 o.LastRentalChargeDate = Convert.ToDateTime(mydate);
-                                ((ZalroniaDataContext)dc).SubmitChanges();
+                                dc.SubmitChanges();
                                 // Each order is saved on its own, so a failure part way leaves
                                 // earlier orders charged under a tracker that is never marked
                                 // complete.
@@ -203,7 +203,7 @@ namespace FenbeNia
             {
                 // This expects the ticket to have an order and a delivery job on or before its
                 // date. A later charged-up-to date still overrides the delivery.
-                var lastDelJob = SkipJobHelper.GetLastDelJobForOrder(skipJob.OrderId.Value, skipJob.VehicleSchedule != null ? skipJob.VehicleSchedule.Date : skipJob.Date, (ZalroniaDataContext)dc);
+                var lastDelJob = SkipJobHelper.GetLastDelJobForOrder(skipJob.OrderId.Value, skipJob.VehicleSchedule != null ? skipJob.VehicleSchedule.Date : skipJob.Date, dc);
                 DateTime lastDelivery = lastDelJob.VehicleSchedule != null ? lastDelJob.VehicleSchedule.Date.Value : lastDelJob.Date.Value;
                 DateTime dt = skipJob.VehicleSchedule != null ? skipJob.VehicleSchedule.Date.Value : skipJob.Date.Value;
 
@@ -225,7 +225,7 @@ namespace FenbeNia
                 && (c.UnitOfSale.Code == "RENTD" || c.UnitOfSale.Code == "RENTW" || c.UnitOfSale.Code == "RENTM" || c.UnitOfSale.Code == "RENTY") && c.PPU != null && c.PPU > 0);
                 if (rentPpu != null)
                 {
-                    long? transId = CalculateRental(trackerId, skipJob.OrderId.Value, skipJob.SkipOrder.LastRentalChargeDate, lastDelivery, dt, rentPpu.PPU.Value, rentPpu.Qty.HasValue ? rentPpu.Qty.Value : 1, rentPpu.UnitOfSale.Code, ticketId, null, skipJob.SkipOrder.CustOrderNo, user, (ZalroniaDataContext)dc, dcImage);
+                    long? transId = CalculateRental(trackerId, skipJob.OrderId.Value, skipJob.SkipOrder.LastRentalChargeDate, lastDelivery, dt, rentPpu.PPU.Value, rentPpu.Qty.HasValue ? rentPpu.Qty.Value : 1, rentPpu.UnitOfSale.Code, ticketId, null, skipJob.SkipOrder.CustOrderNo, user, dc, dcImage);
 
                     //We dont set the lastrental date to allow you to change the items 
                 }
@@ -368,7 +368,7 @@ namespace FenbeNia
                 // The order's allowance wins over the setting. An empty setting means 0, and a
                 // non-numeric one throws.
                 int rentDayAllowance = orderRentDAllowance.HasValue ? orderRentDAllowance.Value : (String.IsNullOrEmpty(rentdDayAllowance) ? 0 : Convert.ToInt32(rentdDayAllowance));
-                Zalronia.DataBase.SkipJob lastJob = FenbeNia.SkipJobHelper.GetLastJobForOrderLessThan(skipOrderId, skipJobId,(ZalroniaDataContext)dc);
+                Zalronia.DataBase.SkipJob lastJob = FenbeNia.SkipJobHelper.GetLastJobForOrderLessThan(skipOrderId, skipJobId,dc);
                 if (lastJob != null) {
                     DateTime lastJobDate = lastJob.VehicleSchedule != null ? lastJob.VehicleSchedule.Date.Value : lastJob.Date.Value;
                     // Add days allowance
@@ -380,10 +380,10 @@ namespace FenbeNia
                     {
                         // _generateUpToDate is also passed as the previous up-to date, so deleting
                         // this item sets the order's charged-up-to date to it.
-                        long? transId = CalculateRental(trackerId, skipOrderId, _generateUpToDate, lastJobDate, _generateUpToDate, skipOrderCharge.PPU.Value, skipOrderCharge.Qty.HasValue ? skipOrderCharge.Qty.Value : 1, skipOrderCharge.UnitOfSale.Code, null, skipOrderCharge.Id, skipOrderCharge.SkipOrder.CustOrderNo, user, (ZalroniaDataContext)dc, dcImage);
+                        long? transId = CalculateRental(trackerId, skipOrderId, _generateUpToDate, lastJobDate, _generateUpToDate, skipOrderCharge.PPU.Value, skipOrderCharge.Qty.HasValue ? skipOrderCharge.Qty.Value : 1, skipOrderCharge.UnitOfSale.Code, null, skipOrderCharge.Id, skipOrderCharge.SkipOrder.CustOrderNo, user, dc, dcImage);
                         string mydate = _generateUpToDate.AddDays(1).ToShortDateString();
                         skipOrderCharge.SkipOrder.LastRentalChargeDate = Convert.ToDateTime(mydate);
-                        ((ZalroniaDataContext)dc).SubmitChanges();
+                        dc.SubmitChanges();
                     }
                 }
             }
@@ -410,7 +410,7 @@ namespace FenbeNia
             newRentalUpToDateTrackerItem.Total = total;
             newRentalUpToDateTrackerItem.Type = unit;
             dc.SkipRentalChargeItems.InsertOnSubmit(newRentalUpToDateTrackerItem);
-            ((ZalroniaDataContext)dc).SubmitChanges();
+            dc.SubmitChanges();
 
         }
 
@@ -441,7 +441,7 @@ namespace FenbeNia
                 rentalChargesTrackerItem.LastModified = DateTime.Now;
                 rentalChargesTrackerItem.LastModifiedBy = user;              
 
-                ((ZalroniaDataContext)dc).SubmitChanges();
+                dc.SubmitChanges();
 
                 return true;
 
@@ -460,7 +460,7 @@ namespace FenbeNia
             trackerRun.ExlcudeClosedOrders = excludeClosedOrders;
 
             dc.SkipRentalRunTrackers.InsertOnSubmit(trackerRun);
-            ((ZalroniaDataContext)dc).SubmitChanges();
+            dc.SubmitChanges();
 
             // The identity is filled in by SubmitChanges, so the Id is valid only after the save
             // above.
@@ -479,7 +479,7 @@ namespace FenbeNia
                 tracker.Completed = true;
                 tracker.LastModifiedBy = user;
                 tracker.LastModified = DateTime.Now;
-                ((ZalroniaDataContext)dc).SubmitChanges();
+                dc.SubmitChanges();
             }
         }
 
@@ -504,7 +504,7 @@ namespace FenbeNia
                 }
                 tracker.LastModifiedBy = user;
                 tracker.LastModified = DateTime.Now;
-                ((ZalroniaDataContext)dc).SubmitChanges();
+                dc.SubmitChanges();
             }
         }
 
@@ -524,7 +524,7 @@ namespace FenbeNia
                 if (skipOrderCharge != null && skipOrderCharge.PPU.HasValue)
                 {
                     DateTime dt = skipJob.VehicleSchedule != null ? skipJob.VehicleSchedule.Date.Value : skipJob.Date.Value;
-                    var lastJob = SkipJobHelper.GetLastJobForOrderLessThan((long)skipJob.OrderId, skipJob.Id, (ZalroniaDataContext)dc);
+                    var lastJob = SkipJobHelper.GetLastJobForOrderLessThan((long)skipJob.OrderId, skipJob.Id, dc);
                     var rentPpu = skipOrderCharge.PPU;
                     // A null or zero ActiveQty means nothing is charged.
                     var numItems = skipJob.SkipOrder.ActiveQty != null ? (decimal?)((int)skipJob.SkipOrder.ActiveQty) : null;
@@ -536,10 +536,10 @@ namespace FenbeNia
                         if (dt > lastDelivery)
                         {
                             int newTrackerId = CreateTracker(dt, false, user, dc);
-                            long? transId = CalculateRental(newTrackerId, (long)skipJob.OrderId, dt, lastDelivery, dt, rentPpu.Value, numItems.Value, skipOrderCharge.UnitOfSale.Code, null, skipOrderCharge.Id, skipJob.SkipOrder.CustOrderNo, user, (ZalroniaDataContext)dc, dcImage);
+                            long? transId = CalculateRental(newTrackerId, (long)skipJob.OrderId, dt, lastDelivery, dt, rentPpu.Value, numItems.Value, skipOrderCharge.UnitOfSale.Code, null, skipOrderCharge.Id, skipJob.SkipOrder.CustOrderNo, user, dc, dcImage);
                             string mydate = dt.AddDays(1).ToShortDateString();
                             skipJob.SkipOrder.LastRentalChargeDate = Convert.ToDateTime(mydate);
-                            ((ZalroniaDataContext)dc).SubmitChanges();
+                            dc.SubmitChanges();
                             CompleteRun(newTrackerId, user, dc);
                         }
                     }

@@ -300,9 +300,9 @@ namespace FenbeNia
 
                 // Sent on every entry that leaves the level at or below StockLower, not only when
                 // the level first crosses it. Nothing is sent when the recipient setting is empty.
-                if (stockItem.Product != null && stockItem.Product.StockLower != null && ((decimal?)stockItem.Product.StockLower >= stockItem.Value) && !string.IsNullOrEmpty(SettingsHelper.LoadSetting("stocklimitexceededemailto", dc)))
+                if (stockItem.Product != null && stockItem.Product.StockLower != null && (stockItem.Product.StockLower >= stockItem.Value) && !string.IsNullOrEmpty(SettingsHelper.LoadSetting("stocklimitexceededemailto", dc)))
                 {
-                    EmailStockLower(stockItem.Product, (decimal?)stockItem.Product.StockLower, stockItem.Value, stockItem.Bay, dc);
+                    EmailStockLower(stockItem.Product, stockItem.Product.StockLower, stockItem.Value, stockItem.Bay, dc);
                 }
 
                 stockItemIds.Add(stockItem.Id);
@@ -507,9 +507,9 @@ namespace FenbeNia
                 AddStockLog(stockItem.Id, savedTime, user, outletId, locationId, bayId, enteredAt, value, 0, "", "", "",
                     null, null, null, null, prevValue, additionType, weighbridgeJobId, null, null, dc);
 
-                if (stockItem.Product != null && stockItem.Product.StockLower != null && ((decimal?)stockItem.Product.StockLower >= stockItem.Value) && !string.IsNullOrEmpty(SettingsHelper.LoadSetting("stocklimitexceededemailto", dc)))
+                if (stockItem.Product != null && stockItem.Product.StockLower != null && (stockItem.Product.StockLower >= stockItem.Value) && !string.IsNullOrEmpty(SettingsHelper.LoadSetting("stocklimitexceededemailto", dc)))
                 {
-                    EmailStockLower(stockItem.Product, (decimal?)stockItem.Product.StockLower, stockItem.Value, stockItem.Bay, dc);
+                    EmailStockLower(stockItem.Product, stockItem.Product.StockLower, stockItem.Value, stockItem.Bay, dc);
                 }
 
                 ExternalBanksmanHelper.SendStockItem(stockItem.Id, user, dc, new ZalroniaMessageContext(SettingsHelper.LoadSetting("appservicemessagequeconn", dc)));

@@ -69,8 +69,8 @@ namespace FenbeNia
                     int? categoryId = skip.SkipOrder.Account?.InvoiceCategoryId;
                     // Without an account, the grouping flags fall back to false and the output
                     // grouping to 0.
-                    bool level2 = (bool)(skip.SkipOrder.Account != null ? skip.SkipOrder.Account.InvoiceGroupLevel2 : false);
-                    bool level3 = (bool)(skip.SkipOrder.Account != null ? skip.SkipOrder.Account.InvoiceGroupLevel3 : false);
+                    bool level2 = skip.SkipOrder.Account != null ? skip.SkipOrder.Account.InvoiceGroupLevel2 : false;
+                    bool level3 = skip.SkipOrder.Account != null ? skip.SkipOrder.Account.InvoiceGroupLevel3 : false;
                     OutputGrouping output = (OutputGrouping)(skip.SkipOrder.Account != null ? skip.SkipOrder.Account.InvoiceOutputGrouping : 0);
 
                     string companyCode = "";

@@ -412,7 +412,7 @@ namespace FenbeNia
             // Create log after the save.
             if (job.UnitPrice != previousPrice && param.WeighbridgeJobItemId != null)
             {
-                LoggedDataHelper.Log(LogAction.Update, String.Format("Weighbridge Job Item {0} ppu Changed from {1} to {2} TicketNo: {3}", job.Product != null ? job.Product.Code : "", String.Format("{0:C}", previousPrice), String.Format("{0:C}", job.UnitPrice), job.WeighbridgeJob.TicketNo), (int?)job.WeighbridgeJob.AccountId, (int?)job.WeighbridgeJob.AddressId, job.Id.ToString(), LogType.WeighbridgeJobItem, dc, true);
+                LoggedDataHelper.Log(LogAction.Update, String.Format("Weighbridge Job Item {0} ppu Changed from {1} to {2} TicketNo: {3}", job.Product != null ? job.Product.Code : "", String.Format("{0:C}", previousPrice), String.Format("{0:C}", job.UnitPrice), job.WeighbridgeJob.TicketNo), job.WeighbridgeJob.AccountId, job.WeighbridgeJob.AddressId, job.Id.ToString(), LogType.WeighbridgeJobItem, dc, true);
             }
 
             // A price id of "0" is ignored, and an empty id or level leaves the stored value as it
@@ -589,11 +589,11 @@ namespace FenbeNia
 
             if (param.WeighbridgeJobItemId != null)
             {
-                LoggedDataHelper.Log(LogAction.Update, "Weighbridge Job Item Updated TicketNo: " + job.WeighbridgeJob.TicketNo, (int?)job.WeighbridgeJob.AccountId, (int?)job.WeighbridgeJob.AddressId, job.Id.ToString(), LogType.WeighbridgeJobItem, dc, true);
+                LoggedDataHelper.Log(LogAction.Update, "Weighbridge Job Item Updated TicketNo: " + job.WeighbridgeJob.TicketNo, job.WeighbridgeJob.AccountId, job.WeighbridgeJob.AddressId, job.Id.ToString(), LogType.WeighbridgeJobItem, dc, true);
             }
             else
             {
-                LoggedDataHelper.Log(LogAction.Create, "Weighbridge Job Item Created TicketNo: " + job.WeighbridgeJob.TicketNo, (int?)job.WeighbridgeJob.AccountId, (int?)job.WeighbridgeJob.AddressId, job.Id.ToString(), LogType.WeighbridgeJobItem, dc, true);
+                LoggedDataHelper.Log(LogAction.Create, "Weighbridge Job Item Created TicketNo: " + job.WeighbridgeJob.TicketNo, job.WeighbridgeJob.AccountId, job.WeighbridgeJob.AddressId, job.Id.ToString(), LogType.WeighbridgeJobItem, dc, true);
             }
 
             //Calculate the total and vat fields from the weighbridge job item

@@ -47,8 +47,8 @@ namespace FenbeNia
                 TransactionHelper.TransactionParamaters transParams = new TransactionHelper.TransactionParamaters();
 
                 transParams.WeighbridgeItemSeperationMode = true;
-                transParams.AddressId = (int)customerLink.AddressId;
-                transParams.AccountId = (int)customerLink.AccountId;
+                transParams.AddressId = customerLink.AddressId;
+                transParams.AccountId = customerLink.AccountId;
                 // Items are picked by AddressId alone, not by the account/address pair.
                 transParams.WeighbridgeJobItemIds = dc.WeighbridgeJobItemCustomerLinks.Where(a => a.WeighbridgeJobItem != null
                         && a.WeighbridgeJobItem.WeighbridgeJobId == id
@@ -75,8 +75,8 @@ namespace FenbeNia
                 TransactionHelper.TransactionParamaters transParams = new TransactionHelper.TransactionParamaters();
 
                 transParams.WeighbridgeItemSeperationMode = true;
-                transParams.AddressId = (int)UniqueAccountAddress_noLinks.First().AddressId;
-                transParams.AccountId = (int)UniqueAccountAddress_noLinks.First().AccountId;
+                transParams.AddressId = UniqueAccountAddress_noLinks.First().AddressId;
+                transParams.AccountId = UniqueAccountAddress_noLinks.First().AccountId;
                 transParams.WeighbridgeJobItemIds = UniqueAccountAddress_noLinks.Select(a => a.Id).Distinct().ToList();
                 var newTransId = TransactionHelper.CreateTransaction(id, EventType.WeighbridgeLoadAnalysis, SingleChargeType.Invoice, transParams, user, dc, dcImage);
             }

@@ -140,7 +140,7 @@ namespace FenbeNia.External
                     var updatedFilter = new RemoteNotice.Filter
                     {
                         Attribute = filter.Attribute,
-                        Function = ((MobileNotificationAttributeFunction)filter.Function.GetEnumValueFromDescriptionStringValue<MobileNotificationAttributeFunction>()).ToString(),
+                        Function = filter.Function.GetEnumValueFromDescriptionStringValue<MobileNotificationAttributeFunction>().ToString(),
                         Values = string.Join("|", updatedFilterValues)
                     };
 

@@ -2207,7 +2207,7 @@ namespace FenbeNia.External
                             {
                                 // The quantity is rounded to two places away from zero, so 2.345
                                 // becomes 2.35 and -2.345 becomes -2.35.
-                                JobItem.QtyRecorded = (decimal)Math.Round(Convert.ToDecimal(item.Value), 2, MidpointRounding.AwayFromZero);
+                                JobItem.QtyRecorded = Math.Round(Convert.ToDecimal(item.Value), 2, MidpointRounding.AwayFromZero);
                             }
                         }
                         break;
@@ -2230,7 +2230,7 @@ namespace FenbeNia.External
                                 }
                                 else
                                 {
-                                    JobItem.QtyRecorded = (decimal)Math.Round(Convert.ToDecimal(item.Value), 2, MidpointRounding.AwayFromZero);
+                                    JobItem.QtyRecorded = Math.Round(Convert.ToDecimal(item.Value), 2, MidpointRounding.AwayFromZero);
                                 }
 
                                

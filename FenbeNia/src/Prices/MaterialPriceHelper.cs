@@ -1012,7 +1012,7 @@ namespace FenbeNia.Prices
             //if it's a flat price then work out what the individual product price will be
             if (itemPrice.HasValue && flatRate && quantity != 0)
             {
-                return Math.Round((decimal)itemPrice.Value / quantity, 2, MidpointRounding.AwayFromZero);
+                return Math.Round(itemPrice.Value / quantity, 2, MidpointRounding.AwayFromZero);
             }
             return itemPrice;
         }

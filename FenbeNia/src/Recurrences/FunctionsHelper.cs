@@ -59,7 +59,7 @@ namespace FenbeNia.Recurrences
                 // If really there, delete it
                 if (foundOnSQLAgent == true)
                 {
-                    sdc.DeleteJob((int)id);
+                    sdc.DeleteJob(id);
 
                     LogHelper.Log(LogAction.Remove, string.Format("SQL Agent Job id {0} deleted by function", id), type: LogType.Scheduler, dc: dc);
                 }

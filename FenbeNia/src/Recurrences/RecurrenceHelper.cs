@@ -375,7 +375,7 @@ namespace FenbeNia.Recurrences
 
                                 decimal vatPrice = 0;
                                 decimal? vatValue = new decimal?(vatPrice);
-                                decimal? orderPrice = SkipJobHelper.GetJobPriceFromOrder((int)typeid, order);
+                                decimal? orderPrice = SkipJobHelper.GetJobPriceFromOrder(typeid, order);
 
                                 // VAT code precedence is the order address's code, then the
                                 // product's code, then "1" when neither exists.

@@ -547,7 +547,7 @@ namespace FenbeNia.Transactions
                                     ? haulOnlyProduct.RMCProduct.RMCConcreteGrade.Code : "";
                                 // The job item's slump value wins over the product's standard
                                 // slump.
-                                transItem.RMCSlumpValue = (int?)item.SlumpValue ?? (haulOnlyProduct.RMCProduct.RMCSlump == null ? null : haulOnlyProduct.RMCProduct.RMCSlump.Slump);
+                                transItem.RMCSlumpValue = item.SlumpValue ?? (haulOnlyProduct.RMCProduct.RMCSlump == null ? null : haulOnlyProduct.RMCProduct.RMCSlump.Slump);
                             }
                         }
                         else
@@ -591,7 +591,7 @@ namespace FenbeNia.Transactions
                                         ? item.Product.RMCProduct.RMCSlump.Code : "";
                                     transItem.RMCSlumpDescription = item.Product.RMCProduct.RMCSlump != null
                                         ? item.Product.RMCProduct.RMCSlump.Description : "";
-                                    transItem.RMCSlumpValue = (int?)item.SlumpValue ?? (item.Product.RMCProduct.RMCSlump == null ? null : item.Product.RMCProduct.RMCSlump.Slump);
+                                    transItem.RMCSlumpValue = item.SlumpValue ?? (item.Product.RMCProduct.RMCSlump == null ? null : item.Product.RMCProduct.RMCSlump.Slump);
                                     transItem.RMCConcreteGradeCode = item.Product.RMCProduct.RMCConcreteGrade != null
                                         ? item.Product.RMCProduct.RMCConcreteGrade.Code : "";
                                     transItem.RMCConcreteGradeDescription = item.Product.RMCProduct.RMCConcreteGrade != null

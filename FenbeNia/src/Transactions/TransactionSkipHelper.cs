@@ -1984,22 +1984,22 @@ namespace FenbeNia.Transactions
 
                     if (_skipTicket.ProductComponents.Any(a => a.Deleted == false) && netweight != null && _skipTicket.UsePreSetWasteBreakdown == true && _skipTicket.SkipOrder != null && _skipTicket.SkipOrder.AddressId != null)
                     {
-                        tranSkipLift.TransactionItemComponents.AddRange(TransactionBase.GenerateTransactionItemComponents(null, _skipTicket.Id, (int)_skipTicket.SkipOrder.AddressId, (int?)tranSkipLift.OutletId, (decimal)netweight, transNew.EventTimestamp, user, dc));
+                        tranSkipLift.TransactionItemComponents.AddRange(TransactionBase.GenerateTransactionItemComponents(null, _skipTicket.Id, (int)_skipTicket.SkipOrder.AddressId, tranSkipLift.OutletId, (decimal)netweight, transNew.EventTimestamp, user, dc));
                     }
                     else if (_skipTicket.SkipOrder != null && _skipTicket.UsePreSetWasteBreakdown == true && _skipTicket.SkipOrder.ProductComponents.Any(a => a.Deleted == false) && netweight != null)
                     {
-                        tranSkipLift.TransactionItemComponents.AddRange(TransactionBase.GenerateTransactionItemComponentsFromSkipOrder(_skipTicket.SkipOrder.Id, (int)_skipTicket.SkipOrder.AddressId, (int?)tranSkipLift.OutletId, (decimal)netweight, transNew.EventTimestamp, user, dc));
+                        tranSkipLift.TransactionItemComponents.AddRange(TransactionBase.GenerateTransactionItemComponentsFromSkipOrder(_skipTicket.SkipOrder.Id, (int)_skipTicket.SkipOrder.AddressId, tranSkipLift.OutletId, (decimal)netweight, transNew.EventTimestamp, user, dc));
                     }
                     else if (_skipTicket.SkipOrder != null && _skipTicket.SkipOrder.AddressId != null && pr.ProductComponents.Any(a => a.Deleted == false && a.AddressId == null) && netweight != null)
                     {
-                        tranSkipLift.TransactionItemComponents.AddRange(TransactionBase.GenerateTransactionItemComponents(pr.Id, null, (int)_skipTicket.SkipOrder.AddressId, (int?)tranSkipLift.OutletId, (decimal)netweight, transNew.EventTimestamp, user, dc));
+                        tranSkipLift.TransactionItemComponents.AddRange(TransactionBase.GenerateTransactionItemComponents(pr.Id, null, (int)_skipTicket.SkipOrder.AddressId, tranSkipLift.OutletId, (decimal)netweight, transNew.EventTimestamp, user, dc));
                     }
                     else if ((_skipTicket.SkipOrder != null) && (_skipTicket.SkipOrder.AddressId != null) &&
                             (netweight != null || (netweight == null && _skipTicket.SkipOrder.SupplierId != null)))
                     {
                         if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("autocreatecomponentsforcomponentproducts", dc), false) && pr.ProductComponent)
                         {
-                            tranSkipLift.TransactionItemComponents.AddRange(TransactionBase.GenerateTransactionItemComponentsFromComponentProduct(pr, (int)_skipTicket.SkipOrder.AddressId, (int?)tranSkipLift.OutletId, netweight != null ? (decimal)netweight : decimal.Zero, transNew.EventTimestamp, user, dc));
+                            tranSkipLift.TransactionItemComponents.AddRange(TransactionBase.GenerateTransactionItemComponentsFromComponentProduct(pr, (int)_skipTicket.SkipOrder.AddressId, tranSkipLift.OutletId, netweight != null ? (decimal)netweight : decimal.Zero, transNew.EventTimestamp, user, dc));
                         }
                     }
 

@@ -129,7 +129,7 @@ namespace FenbeNia.Transactions
                     //Add on haulier details.
                     if (weighbridgeTicket.HualierId.HasValue)
                     {
-                        var sup = SupplierHelper.GetHaulierFromId((int)weighbridgeTicket.HualierId.Value, dc);
+                        var sup = SupplierHelper.GetHaulierFromId(weighbridgeTicket.HualierId.Value, dc);
                         if (sup != null)
                         {
                             transNew.HaulierId = sup.Id;

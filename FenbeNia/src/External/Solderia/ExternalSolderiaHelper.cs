@@ -663,7 +663,7 @@ namespace FenbeNia.External.Solderia
                 if (!this._date.HasValue)
                 {
                     System.DateTime myDate = new System.DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc);
-                    myDate = myDate.AddSeconds((double)this.dateunixtimestamp);
+                    myDate = myDate.AddSeconds(this.dateunixtimestamp);
                     return myDate.ToLocalTime();
                 }
                 else

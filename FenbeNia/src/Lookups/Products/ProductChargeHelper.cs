@@ -93,7 +93,7 @@ namespace FenbeNia.Lookups.Products
                     {
                         Created = DateTime.Now,
                         CreatedBy = user,
-                        ParentProductId = (int)param.ParentProductId,
+                        ParentProductId = param.ParentProductId,
                     };
                     dc.ProductCharges.InsertOnSubmit(productCharge);
                     #endregion

@@ -200,7 +200,7 @@ namespace FenbeNia.Modules.DutyOfCare
                             b.DutyOfCarePaymentRequired, true, false, username, dOCType, dc, dcImage);
                 }
                 // Module types not handled above get an empty reference and a zero price.
-                return CreateDutyofCare((long)referenceId, fromDate, toDate, refNo, charge2, true, trackerId, periodType, charge, advance, existingDocsChargeUptoEndDate, username, dOCType, dc, dcImage);
+                return CreateDutyofCare(referenceId, fromDate, toDate, refNo, charge2, true, trackerId, periodType, charge, advance, existingDocsChargeUptoEndDate, username, dOCType, dc, dcImage);
             }
         }
 

@@ -383,7 +383,7 @@ namespace FenbeNia.Modules.RMC
                         Product = a.Product != null ? a.Product.Code : "",
                         ProductDescription = a.Product != null ? a.Product.Description : "",
                         PlantProductCode = a.Product != null && a.Product.RMCProduct != null ? a.Product.RMCProduct.PlantProductCode : "",
-                        Type = a.IsProductionCost ? ((RMCProductType)RMCProductType.ProductionCost).GetStringValue() : a.Product != null && a.Product.RMCProduct != null ? ((RMCProductType)a.Product.RMCProduct.Type).GetStringValue() : "",
+                        Type = a.IsProductionCost ? RMCProductType.ProductionCost.GetStringValue() : a.Product != null && a.Product.RMCProduct != null ? ((RMCProductType)a.Product.RMCProduct.Type).GetStringValue() : "",
                         UnitId = a.Product != null ? a.Product.UnitOfSaleId : null,
                         Unit = a.Product != null ? a.Product.UnitOfSale != null ? a.Product.UnitOfSale.Code : "" : "",
                         Value = a.Value,
@@ -1073,7 +1073,7 @@ namespace FenbeNia.Modules.RMC
                 {
                     // The rate is treated as a percentage. For example, a Nett of 250 at a rate of
                     // 20 gives 250 / 100 * 20 = 50.00, rounded to 2 places.
-                    model.Vat = Math.Round(Convert.ToDecimal((((decimal?)model.Nett / (decimal)unitConversion) * vatRate)), 2);//round to 2dp
+                    model.Vat = Math.Round(Convert.ToDecimal(((model.Nett / (decimal)unitConversion) * vatRate)), 2);//round to 2dp
                 }
                 // Total is VAT plus Nett. For example, 250 + 50 = 300.
                 model.Total = model.Vat.GetValueOrDefault() + model.Nett.GetValueOrDefault();
@@ -2794,7 +2794,7 @@ namespace FenbeNia.Modules.RMC
                 item.Price.PPU = orderHeader.CashSale ? price.PriceCash : price.PriceAccount;
 
                 //haulage
-                item.Price.Qty = model.Qty != null ? (decimal?)model.Qty : null;
+                item.Price.Qty = model.Qty != null ? model.Qty : null;
 
                 PriceHelper.PriceResult haulageUnitCost = new PriceHelper.PriceResult();
 
@@ -2807,7 +2807,7 @@ namespace FenbeNia.Modules.RMC
                 }
 
                 // Haulage is looked up for a quantity of 1 when no quantity is given.
-                var haulageSellResult = HaulageHelper.CalculateHaulageSellPrice(haulageUnitCost, model.AddressId, (int)product.Id, price.OutletId, price.ZoneId, null, loadSize, model.Qty != null ? (decimal)model.Qty : (decimal)1, item.Price.PPU.GetValueOrDefault(), 'U', 'U', item.Price.Unit, "", dc);
+                var haulageSellResult = HaulageHelper.CalculateHaulageSellPrice(haulageUnitCost, model.AddressId, product.Id, price.OutletId, price.ZoneId, null, loadSize, model.Qty != null ? (decimal)model.Qty : (decimal)1, item.Price.PPU.GetValueOrDefault(), 'U', 'U', item.Price.Unit, "", dc);
                 if (haulageSellResult != null)
                 {
                     item.Price.HaulageCostUnit = haulageSellResult.HaulageBuy;
@@ -2822,7 +2822,7 @@ namespace FenbeNia.Modules.RMC
                     Price = new OrderInputPriceVM
                     {
                         Product = item.Product.Product,
-                        Qty = model.Qty != null ? (decimal?)model.Qty : null,
+                        Qty = model.Qty != null ? model.Qty : null,
                         ProductPriceFixedMix = item.Price.PPU,
                         PPU = item.Price.PPU,
                         HaulageCostUnit = item.Price.HaulageCostUnit,

@@ -45,7 +45,7 @@ namespace FenbeNia.Modules.StockControl
                     if (product != null && product.ProductId.HasValue && product.StockControl)
                     {
                         //Component stock to be updated
-                        if (product.ProductComponents.Any(a => a.Deleted == false && (bool) a.IsStockControl))
+                        if (product.ProductComponents.Any(a => a.Deleted == false && a.IsStockControl))
                         {
                             // Components lacking ValueOf, a component product or a unit are
                             // skipped. If every stock-controlled component lacks one, the item
@@ -54,7 +54,7 @@ namespace FenbeNia.Modules.StockControl
                                 ProductComponent component in
                                 product.ProductComponents.Where(
                                     a =>
-                                    a.Deleted == false && (bool) a.IsStockControl && a.ValueOf.HasValue &&
+                                    a.Deleted == false && a.IsStockControl && a.ValueOf.HasValue &&
                                     a.ProductComponentId.HasValue && a.UnitOfSaleId.HasValue))
                             {
                                 decimal? stockNo = 0;

@@ -508,7 +508,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 
                 rowItems.Add((short)9);
 
-                rowItems.Add((double)0.00);
+                rowItems.Add(0.00);
                 csv.AppendRecord(rowItems.ToArray());
 
                 // Payments are confirmed as posted only after the file below has been written. If

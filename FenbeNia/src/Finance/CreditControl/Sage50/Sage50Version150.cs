@@ -545,12 +545,12 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         if (transType == TransType.sdoSI || transType == TransType.sdoSC || transType == TransType.sdoPI || transType == TransType.sdoPC)
                         {
                             Write(oAnalysis, "TAX_CODE", (short)vatCode);
-                            Write(oAnalysis, "NET_AMOUNT", (double)nett);
+                            Write(oAnalysis, "NET_AMOUNT", nett);
                             // TAX_AMOUNT is written only when vat text is given. The text is
                             // parsed with the current culture.
                             if (!string.IsNullOrEmpty(vat))
                             {
-                                Write(oAnalysis, "TAX_AMOUNT", (double)Convert.ToDouble(vat));
+                                Write(oAnalysis, "TAX_AMOUNT", Convert.ToDouble(vat));
                             }
                         }
                         else
@@ -561,11 +561,11 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                                 // amount.
                                 case TransType.sdoJD:
                                     Write(oAnalysis, "TAX_CODE", (short)vatCode);
-                                    Write(oAnalysis, "NET_AMOUNT", (double)nett);
+                                    Write(oAnalysis, "NET_AMOUNT", nett);
                                 break;
                                 case TransType.sdoJC:
                                     Write(oAnalysis, "TAX_CODE", (short)vatCode);
-                                    Write(oAnalysis, "NET_AMOUNT", (double)nett);
+                                    Write(oAnalysis, "NET_AMOUNT", nett);
                                 break;
                                 default:
                                     // unknown

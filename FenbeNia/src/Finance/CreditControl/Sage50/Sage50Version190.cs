@@ -503,16 +503,16 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                             case SageDataObject190.TransType.sdoPI:
                             case SageDataObject190.TransType.sdoPC:
                                 Write(SageData, "TAX_CODE", (short)vatCode);
-                                Write(SageData, "NET_AMOUNT", (double)nett);
+                                Write(SageData, "NET_AMOUNT", nett);
                                 if (!String.IsNullOrEmpty(vat))
                                 {
-                                    Write(SageData, "TAX_AMOUNT", (double)Convert.ToDouble(vat));
+                                    Write(SageData, "TAX_AMOUNT", Convert.ToDouble(vat));
                                 }
                                 break;
                             case SageDataObject190.TransType.sdoJC:
                             case SageDataObject190.TransType.sdoJD:
                                 Write(SageData, "TAX_CODE", (short)vatCode);
-                                Write(SageData, "NET_AMOUNT", (double)nett);
+                                Write(SageData, "NET_AMOUNT", nett);
                                 break;
                         }
 

@@ -601,18 +601,18 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                             case SageDataObject200.TransType.sdoSC:
                             case SageDataObject200.TransType.sdoPC:
                                 Write(ln, "TAX_CODE", (short)vatCode);
-                                Write(ln, "NET_AMOUNT", (double)nett);
+                                Write(ln, "NET_AMOUNT", nett);
 
                                 if (!string.IsNullOrEmpty(vat))
                                 {
-                                    Write(ln, "TAX_AMOUNT", (double)System.Convert.ToDouble(vat));
+                                    Write(ln, "TAX_AMOUNT", System.Convert.ToDouble(vat));
                                 }
                                 break;
 
                             case SageDataObject200.TransType.sdoJC:
                             case SageDataObject200.TransType.sdoJD:
                                 Write(ln, "TAX_CODE", (short)vatCode);
-                                Write(ln, "NET_AMOUNT", (double)nett);
+                                Write(ln, "NET_AMOUNT", nett);
                                 break;
                             default:
 

@@ -539,19 +539,19 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                             case TransType.sdoSC:
                             case TransType.sdoPC:
                                 Write(splitData, "TAX_CODE", (short)vatCode);
-                                Write(splitData, "NET_AMOUNT", (double)nett);
+                                Write(splitData, "NET_AMOUNT", nett);
                                 // An empty vat leaves TAX_AMOUNT unset. A non-numeric vat throws,
                                 // is logged by the catch, and the method returns false.
                                 if (!string.IsNullOrEmpty(vat))
                                 {
-                                    Write(splitData, "TAX_AMOUNT", (double)Convert.ToDouble(vat));
+                                    Write(splitData, "TAX_AMOUNT", Convert.ToDouble(vat));
                                 }
                                 break;
                             // Journal types take a tax code and net amount but never a tax amount.
                             case TransType.sdoJC:
                             case TransType.sdoJD:
                                 Write(splitData, "TAX_CODE", (short)vatCode);                                
-                                Write(splitData, "NET_AMOUNT", (double)nett);
+                                Write(splitData, "NET_AMOUNT", nett);
 
                                 break;
                         }

@@ -132,7 +132,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                                     {
                                         // A non-numeric VATAmount throws here, before Update, so
                                         // nothing is saved and the catch below logs it.
-                                        Write(split, "TAX_AMOUNT", (double)Convert.ToDouble(item.VATAmount));
+                                        Write(split, "TAX_AMOUNT", Convert.ToDouble(item.VATAmount));
                                     }
                                     break;
                             }

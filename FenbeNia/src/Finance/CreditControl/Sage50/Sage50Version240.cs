@@ -658,11 +658,11 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                                     // when vat is non-empty. "17.5" becomes 17.5; text that isn't
                                     // a number throws and the post fails.
                                     Write(oSplit, "TAX_CODE", (short)vatCode);
-                                    Write(oSplit, "NET_AMOUNT", (double)nett);
+                                    Write(oSplit, "NET_AMOUNT", nett);
 
                                     if (!string.IsNullOrEmpty(vat))
                                     {
-                                        Write(oSplit, "TAX_AMOUNT", (double)Convert.ToDouble(vat));
+                                        Write(oSplit, "TAX_AMOUNT", Convert.ToDouble(vat));
                                     }
 
                                     break;
@@ -673,7 +673,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                                     // Journal lines carry only tax code and net amount, and vat is
                                     // ignored.
                                     Write(oSplit, "TAX_CODE", (short)vatCode);
-                                    Write(oSplit, "NET_AMOUNT", (double)nett);
+                                    Write(oSplit, "NET_AMOUNT", nett);
                                     
                                     break;
                                 }

@@ -649,19 +649,19 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                             case SageDataObject260.TransType.sdoSC:
                             case SageDataObject260.TransType.sdoPC:
                                 Write(oSplit, "TAX_CODE", (Int16)vatCode);
-                                Write(oSplit, "NET_AMOUNT", (Double)nett);
+                                Write(oSplit, "NET_AMOUNT", nett);
                                 // Empty vat text leaves TAX_AMOUNT unset. Non-numeric text throws,
                                 // is caught below, and leaves the result false.
                                 if (!string.IsNullOrEmpty(vat))
                                 {
-                                    Write(oSplit, "TAX_AMOUNT", (Double)Convert.ToDouble(vat));
+                                    Write(oSplit, "TAX_AMOUNT", Convert.ToDouble(vat));
                                 }
                                 break;
                             // Journals carry a tax code and a net amount but no tax amount.
                             case SageDataObject260.TransType.sdoJC:
                             case SageDataObject260.TransType.sdoJD:
                                 Write(oSplit, "TAX_CODE", (Int16)vatCode);
-                                Write(oSplit, "NET_AMOUNT", (Double)nett);
+                                Write(oSplit, "NET_AMOUNT", nett);
                                 break;
                         }
 

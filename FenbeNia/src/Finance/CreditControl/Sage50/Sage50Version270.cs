@@ -518,7 +518,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
               case SageDataObject270.TransType.sdoPI:
               case SageDataObject270.TransType.sdoPC:
                 Write(Splitdata, "TAX_CODE", (short)vatCode);
-                Write(Splitdata, "NET_AMOUNT", (double)nett);
+                Write(Splitdata, "NET_AMOUNT", nett);
                 // VAT is written only for invoice and credit types, and only when a value is
                 // given. The journal types below take just the tax code and net amount.
                 if (!string.IsNullOrEmpty(vat))
@@ -529,7 +529,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
               case SageDataObject270.TransType.sdoJC:
               case SageDataObject270.TransType.sdoJD:
                 Write(Splitdata, "TAX_CODE", (short)vatCode);
-                Write(Splitdata, "NET_AMOUNT", (double)nett);
+                Write(Splitdata, "NET_AMOUNT", nett);
                 break;
               default:
                 break;

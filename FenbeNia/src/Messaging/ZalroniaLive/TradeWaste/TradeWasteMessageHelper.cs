@@ -160,7 +160,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.TradeWaste
         public static IQueryable<T> ApplyOrdering<T, U>(IQueryable<T> query, System.Linq.Expressions.Expression expression)
         {
             // Throws InvalidCastException unless the expression is an Expression<Func<T, U>>.
-            System.Linq.Expressions.Expression<Func<T, U>> exp = (System.Linq.Expressions.Expression<Func<T, U>>)(System.Linq.Expressions.Expression)(expression);
+            System.Linq.Expressions.Expression<Func<T, U>> exp = (System.Linq.Expressions.Expression<Func<T, U>>)expression;
             return query.OrderBy(exp);
         }
         #endregion
