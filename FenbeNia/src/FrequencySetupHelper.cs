@@ -800,7 +800,7 @@ namespace FenbeNia
                 EnableWarningLimit = frequencySetup.EnableLimitWarning;
                 WeighbridgeWarningText = string.IsNullOrEmpty(frequencySetup.WeighbridgeWarningText) ? "" : frequencySetup.WeighbridgeWarningText.Replace("</br>", "\n");
 
-                int uhh;
+                int daysApart;
                 switch ((HazFrequencyType)frequencySetup.FrequencyType)
                 {
                     case HazFrequencyType.Manual:
@@ -814,14 +814,14 @@ namespace FenbeNia
                         CurrentPercentLevel = ((((frequencySetup.CurrentLevel ?? 0) / frequencySetup.ResetLevel) * percentToStr) ?? 0).ToString("N2");
                         break;
                     case HazFrequencyType.Daily:
-                        uhh = (int)(DateTime.Now.Date - frequencySetup.PreviousLevelResetDateTime.Value).TotalDays;
-                        CurrentLevel = uhh.ToString() + " " + Enum.GetName(typeof(HazFrequencyType), frequencySetup.FrequencyType);
+                        daysApart = (int)(DateTime.Now.Date - frequencySetup.PreviousLevelResetDateTime.Value).TotalDays;
+                        CurrentLevel = daysApart.ToString() + " " + Enum.GetName(typeof(HazFrequencyType), frequencySetup.FrequencyType);
                         // Time-based types have no running total to show.
                         RunningTotal = "N/A";
-                        // uhh is an int divided by a decimal?, so the division is decimal, not
+                        // daysApart is an int divided by a decimal?, so the division is decimal, not
                         // integer. 3 days of a 7-day limit gives 3 / 7 * 100 = 42.857…, shown as
                         // "42.86".
-                        CurrentPercentLevel = (((uhh / frequencySetup.ResetLevel) * percentToStr) ?? 0).ToString("N2");
+                        CurrentPercentLevel = (((daysApart / frequencySetup.ResetLevel) * percentToStr) ?? 0).ToString("N2");
                         break;
                     case HazFrequencyType.Monthly:
                         int monthsApart = FrequencySetupHelper.GetMonthDifference(frequencySetup.PreviousLevelResetDateTime.Value, DateTime.Now.Date);

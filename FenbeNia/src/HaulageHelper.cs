@@ -150,9 +150,9 @@ namespace FenbeNia
             if (haulageSellValue1.GetValueOrDefault() != 0 || haulageSellValue2.GetValueOrDefault() != 0 || haulageSellValue3.GetValueOrDefault() != 0 || haulageCostValue1.GetValueOrDefault() != 0 || haulageCostValue2.GetValueOrDefault() != 0 || haulageCostValue3.GetValueOrDefault() != 0)
             {
                 //GET THE LOAD SIZE INTO THE CORRECT QUANTITY
-                var quantewwwwe = quantity < loadSize ? quantity : loadSize;
+                var cappedQuantity = quantity < loadSize ? quantity : loadSize;
                 //GET THE ENUM FOR THE MATERIAL BAND QTY IS IN
-                var band = GetBandQtyIsIn(quantewwwwe, dc);
+                var band = GetBandQtyIsIn(cappedQuantity, dc);
 
                 // The band comes from quantity capped at load size. For example, quantity 25 with
                 // load size 20 uses 20, which is band two under the default limits.
@@ -188,12 +188,12 @@ namespace FenbeNia
                     //WORK OUT WHAT IS CONVERTED
                     var conversion = ProductHelper.GetProductConversionFromId(productId, dc);
                     var haluggeItems = conversion * loadSize;
-                    var ededde = quantity < haluggeItems ? quantity : haluggeItems;
+                    var cappedItems = quantity < haluggeItems ? quantity : haluggeItems;
                     // Guards against dividing by zero when conversion or quantity is zero.
-                    if (ededde > 0)
+                    if (cappedItems > 0)
                     {
-                        haulageSellReference = haulageSellReference / ededde;
-                        result.HaulageBuy = result.HaulageBuy / ededde;
+                        haulageSellReference = haulageSellReference / cappedItems;
+                        result.HaulageBuy = result.HaulageBuy / cappedItems;
                     }
                 }
                 result.HaulageSell = haulageSellReference;

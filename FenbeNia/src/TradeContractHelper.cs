@@ -733,30 +733,30 @@ namespace FenbeNia
 
 			if (qtyBinsRequiresChangeFrom != null)
 			{
-				string tyu = string.Format("Modified Flag set true: old Qty of bins:{0} new Qty of bins:{1}", qtyBinsRequiresChangeFrom, param.QtyProducts);
+				string logMessage = string.Format("Modified Flag set true: old Qty of bins:{0} new Qty of bins:{1}", qtyBinsRequiresChangeFrom, param.QtyProducts);
 				LoggedDataHelper.Log(LogAction.Updated,
-						 tyu, _titem.TradeContract.AccountId,
+						 logMessage, _titem.TradeContract.AccountId,
 						 _titem.TradeContract.AddressId, _titem.Id.ToString(), LogType.TradeContractItem, dc, true);
 			}
 			if (liftsPerWeekChangedFrom != null)
 			{
-				string tyu = string.Format("Modified Flag set true: old Qty:{0} new Qty:{1}", liftsPerWeekChangedFrom, param.LiftsPerWeek);
+				string logMessage = string.Format("Modified Flag set true: old Qty:{0} new Qty:{1}", liftsPerWeekChangedFrom, param.LiftsPerWeek);
 				LoggedDataHelper.Log(LogAction.Updated,
-						 tyu, _titem.TradeContract.AccountId,
+						 logMessage, _titem.TradeContract.AccountId,
 						 _titem.TradeContract.AddressId, _titem.Id.ToString(), LogType.TradeContractItem, dc, true);
 			}
 			if (!string.IsNullOrWhiteSpace(frequencyChangeFrom))
 			{
-				string tyu = string.Format("Modified Flag set true: old Freq:{0} new Freq:{1}", frequencyChangeFrom, param.Frequency);
+				string logMessage = string.Format("Modified Flag set true: old Freq:{0} new Freq:{1}", frequencyChangeFrom, param.Frequency);
 				LoggedDataHelper.Log(LogAction.Updated,
-						 tyu, _titem.TradeContract.AccountId,
+						 logMessage, _titem.TradeContract.AccountId,
 						 _titem.TradeContract.AddressId, _titem.Id.ToString(), LogType.TradeContractItem, dc, true);
 			}
 			if (overrideFreqChangedFrom != null)
 			{
-				string tyu = string.Format("Modified Flag set true: old Override Freq:{0} new Override Freq:{1}", overrideFreqChangedFrom, param.OverrideFreq);
+				string logMessage = string.Format("Modified Flag set true: old Override Freq:{0} new Override Freq:{1}", overrideFreqChangedFrom, param.OverrideFreq);
 				LoggedDataHelper.Log(LogAction.Updated,
-						 tyu, _titem.TradeContract.AccountId,
+						 logMessage, _titem.TradeContract.AccountId,
 						 _titem.TradeContract.AddressId, _titem.Id.ToString(), LogType.TradeContractItem, dc, true);
 			}
 			if (overridePPUChangedFrom != null)
