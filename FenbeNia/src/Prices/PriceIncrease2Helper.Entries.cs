@@ -226,9 +226,8 @@ namespace FenbeNia.Prices
 
                     // When the new price is zero, the job line adds no VAT, but the charges below
                     // still do.
-                    var vem = decimal.Zero;
-                    decimal? vatAmount = vem;
-                    decimal? vatTotal = vem;
+                    decimal? vatAmount = decimal.Zero;
+                    decimal? vatTotal = decimal.Zero;
 
                     if (newPrice.GetValueOrDefault() > 0)
                     {
@@ -243,11 +242,7 @@ namespace FenbeNia.Prices
                         {
                             // The rate is a percentage. For example, a price of 150 at rate 20
                             // gives 1.5 * 20 = 30.00.
-                            var vev = newPrice.Value / 100;
-
-                            decimal? vet = vatRate;
-                            decimal? vetve = vev * vet;
-                            vatAmount = Math.Round(Convert.ToDecimal(vetve), 2);
+                            vatAmount = Math.Round(Convert.ToDecimal(newPrice.Value / 100 * vatRate), 2);
 
                             vatTotal = vatTotal + vatAmount;
                         }
@@ -258,8 +253,7 @@ namespace FenbeNia.Prices
                     // Soft-deleted charges count towards neither the net total nor the VAT.
                     var jobCharges = skipJob.SkipJobCharges.Where(a => !a.Deleted);
 
-                    vem = decimal.Zero;
-                    decimal? threeVatTotal = vem;
+                    decimal? threeVatTotal = decimal.Zero;
 
                     foreach (var skipJobCharge in jobCharges)
                     {
@@ -269,24 +263,14 @@ namespace FenbeNia.Prices
                         var vatCode = VATCodeHelper.VatCodeExemptChecker(skipJob.SkipOrder.Address, skipJob.Product);
 
                         decimal? vatRate = FinanceHelper.GetVatRate(null, vatCode, (skipJob.VehicleSchedule != null ? skipJob.VehicleSchedule.Date : skipJob.Date).Value.Date, dc);
-                        vem = decimal.Zero;
-                        decimal? charevatAmount = vem;
+                        decimal? charevatAmount = decimal.Zero;
 
                         if (vatRate > 0)
                         {
-                            var vv = skipJobCharge.SkipOrderCharge.Total;
-                            var vex = roundTo;
-
-                            decimal? d3 = vv;
                             // roundTo (100) is the percentage divisor here, not a rounding step.
                             // Each charge's VAT is rounded to 2 places before summing, so the
                             // total can differ from VAT on the summed charges.
-                            decimal? vexv = d3 / vex;
-
-                            decimal? d4 = vatRate;
-                            decimal? absd = vexv * d4;
-
-                            charevatAmount = Math.Round(Convert.ToDecimal(absd), 2);
+                            charevatAmount = Math.Round(Convert.ToDecimal(skipJobCharge.SkipOrderCharge.Total / roundTo * vatRate), 2);
 
                             vatTotal = vatTotal + charevatAmount;
                         }
