@@ -1466,12 +1466,12 @@ namespace FenbeNia
         /// </summary>
         public static void DeleteAddressInvoiceSubGroup(int id, string user, ZalroniaDataContext dc)
         {
-            var accessTime = Get_GroupingLevel1Sub_FromId(id, dc);
-            if (accessTime != null)
+            var subGroup = Get_GroupingLevel1Sub_FromId(id, dc);
+            if (subGroup != null)
             {
-                accessTime.Deleted = true;
-                accessTime.LastModified = DateTime.Now;
-                accessTime.LastModifiedBy = user;
+                subGroup.Deleted = true;
+                subGroup.LastModified = DateTime.Now;
+                subGroup.LastModifiedBy = user;
                 dc.SubmitChanges();
             }
         }

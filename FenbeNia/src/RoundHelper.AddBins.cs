@@ -41,8 +41,8 @@ namespace FenbeNia
                     // round date.
                     if (round.Date != null && SuspensionHelper.IsCollectionGenerationSuspended(binId, round.Date.Value, contractId, contractItemId, dc) == false)
                     {
-                        var hasScheduleLeg = dc.ScheduleLegBins.Where(s => s.BinId == binId && s.ScheduleLeg.ScheduleId == scheduleId && s.TimeSlotId != null);
-                        var timeslotIds = hasScheduleLeg.Select(a => a.TimeSlotId);
+                        var scheduleLegBins = dc.ScheduleLegBins.Where(s => s.BinId == binId && s.ScheduleLeg.ScheduleId == scheduleId && s.TimeSlotId != null);
+                        var timeslotIds = scheduleLegBins.Select(a => a.TimeSlotId);
 
                         // The time-slot query is deferred, so it runs once for Any and again for
                         // the foreach. Each slot gets its own collection and log entry.

@@ -26,12 +26,12 @@ namespace FenbeNia
 
             // There is at most one non-deleted round per template and date. A second call for the
             // same pair returns null and creates nothing.
-            Round doc = dc.Rounds.FirstOrDefault(r => r.RoundTemplateId == roundTemplateId && r.Date == roundDate && r.Deleted == false);
-            if (doc != null)
+            Round existingRound = dc.Rounds.FirstOrDefault(r => r.RoundTemplateId == roundTemplateId && r.Date == roundDate && r.Deleted == false);
+            if (existingRound != null)
                 return null;
 
-            Schedule dou = GetSchedule(roundTemplateId, roundDate, dc);
-            if (dou == null)
+            Schedule templateSchedule = GetSchedule(roundTemplateId, roundDate, dc);
+            if (templateSchedule == null)
                 return null;
 
             // The week number feeds both the description and the template order lookup, so both
@@ -51,8 +51,8 @@ namespace FenbeNia
                 CompanyId = roundTemplate.CompanyId,
                 Date = roundDate,
                 ScheduledDate = roundDate,
-                ScheduleId = dou.Id,
-                DriverId = dou.GetDriverId(),
+                ScheduleId = templateSchedule.Id,
+                DriverId = templateSchedule.GetDriverId(),
                 Signature = roundTemplate.Signature,
                 IsTradeTempHolder = roundTemplate.IsTradeTempHolder == true
             };
@@ -68,7 +68,7 @@ namespace FenbeNia
             }
 
             // A schedule with no vehicle leaves the round without a vehicle.
-            int? vehicleId = dou.GetVehicleId();
+            int? vehicleId = templateSchedule.GetVehicleId();
 
             if (vehicleId != null)
                 newRound.Vehicle = VehicleHelper.GetVehicleFromId((int)vehicleId, dc);
@@ -244,7 +244,7 @@ namespace FenbeNia
             }
             else
             {
-                List<ScheduleLeg> scheduleLegs = dou.ScheduleLegs.OrderBy(l => l.Order).ToList();
+                List<ScheduleLeg> scheduleLegs = templateSchedule.ScheduleLegs.OrderBy(l => l.Order).ToList();
 
                 foreach (ScheduleLeg scheduleleg in scheduleLegs)
                 {

@@ -51,17 +51,17 @@ namespace FenbeNia {
                     count += dayCount;
                     // Round details come from the first matching bin only; they stay empty, with
                     // id 0, when there is none.
-                    var log = binsOnRoundLeg.FirstOrDefault();
+                    var firstBin = binsOnRoundLeg.FirstOrDefault();
                     string roundTemplateName = "";
                     string roundTypeCode = "";
                     string roundTypeDesc = "";
                     int roundTypeId = 0;
-                    if (log != null && log.ScheduleLeg != null && log.ScheduleLeg.Schedule != null && log.ScheduleLeg.Schedule.RoundTemplate != null) {
-                        roundTemplateName = log.ScheduleLeg.Schedule.RoundTemplate.Description;
-                        if (log.ScheduleLeg.Schedule.RoundTemplate.RoundType != null) {
-                            roundTypeCode = log.ScheduleLeg.Schedule.RoundTemplate.RoundType.Code;
-                            roundTypeDesc = log.ScheduleLeg.Schedule.RoundTemplate.RoundType.Description;
-                            roundTypeId = log.ScheduleLeg.Schedule.RoundTemplate.RoundType.Id;
+                    if (firstBin != null && firstBin.ScheduleLeg != null && firstBin.ScheduleLeg.Schedule != null && firstBin.ScheduleLeg.Schedule.RoundTemplate != null) {
+                        roundTemplateName = firstBin.ScheduleLeg.Schedule.RoundTemplate.Description;
+                        if (firstBin.ScheduleLeg.Schedule.RoundTemplate.RoundType != null) {
+                            roundTypeCode = firstBin.ScheduleLeg.Schedule.RoundTemplate.RoundType.Code;
+                            roundTypeDesc = firstBin.ScheduleLeg.Schedule.RoundTemplate.RoundType.Description;
+                            roundTypeId = firstBin.ScheduleLeg.Schedule.RoundTemplate.RoundType.Id;
                         }
                     }
                     // Runs even when dayCount is 0, so every unsuspended day ends in a submit.

@@ -104,10 +104,10 @@ namespace FenbeNia
         {
             if (id.HasValue)
             {
-                var description = GetUnitOfSaleFromId(id.Value, dc);
-                if (description != null)
+                var unitOfSale = GetUnitOfSaleFromId(id.Value, dc);
+                if (unitOfSale != null)
                 {
-                    return description.Description;
+                    return unitOfSale.Description;
                 }
             }
             return "";

@@ -253,32 +253,32 @@ namespace FenbeNia.Prices
                     // Soft-deleted charges count towards neither the net total nor the VAT.
                     var jobCharges = skipJob.SkipJobCharges.Where(a => !a.Deleted);
 
-                    decimal? threeVatTotal = decimal.Zero;
+                    decimal? chargesNett = decimal.Zero;
 
                     foreach (var skipJobCharge in jobCharges)
                     {
                         // The net total adds the order charge total whatever the VAT rate is.
-                        threeVatTotal = threeVatTotal + skipJobCharge.SkipOrderCharge.Total;
+                        chargesNett = chargesNett + skipJobCharge.SkipOrderCharge.Total;
 
                         var vatCode = VATCodeHelper.VatCodeExemptChecker(skipJob.SkipOrder.Address, skipJob.Product);
 
                         decimal? vatRate = FinanceHelper.GetVatRate(null, vatCode, (skipJob.VehicleSchedule != null ? skipJob.VehicleSchedule.Date : skipJob.Date).Value.Date, dc);
-                        decimal? charevatAmount = decimal.Zero;
+                        decimal? chargeVatAmount = decimal.Zero;
 
                         if (vatRate > 0)
                         {
                             // roundTo (100) is the percentage divisor here, not a rounding step.
                             // Each charge's VAT is rounded to 2 places before summing, so the
                             // total can differ from VAT on the summed charges.
-                            charevatAmount = Math.Round(Convert.ToDecimal(skipJobCharge.SkipOrderCharge.Total / roundTo * vatRate), 2);
+                            chargeVatAmount = Math.Round(Convert.ToDecimal(skipJobCharge.SkipOrderCharge.Total / roundTo * vatRate), 2);
 
-                            vatTotal = vatTotal + charevatAmount;
+                            vatTotal = vatTotal + chargeVatAmount;
                         }
                     }
 
                     // For example, a price of 150 and charges of 20 and 30 at 20% give Nett 200,
                     // Vatt 30 + 4 + 6 = 40 and Total 240.
-                    skipJob.PaymentNett = threeVatTotal + newPrice.GetValueOrDefault();
+                    skipJob.PaymentNett = chargesNett + newPrice.GetValueOrDefault();
                     skipJob.PaymentVatt = vatTotal;
 
                     skipJob.PaymentTotal = skipJob.PaymentNett + skipJob.PaymentVatt;

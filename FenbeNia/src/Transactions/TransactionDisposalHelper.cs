@@ -38,25 +38,25 @@ namespace FenbeNia.Transactions
 
            if (paramaters.AddressId != null)
            {
-               var column = AddressHelper.GetAddressFromAddressId((int)paramaters.AddressId, dc);
-               if (column != null)
+               var address = AddressHelper.GetAddressFromAddressId((int)paramaters.AddressId, dc);
+               if (address != null)
                {
-                   SetCollectionAddressValues(transNew, column.Id, column.AddressNo, column.Name, column.Line1, column.Line2, column.Line3, column.Town, column.County, column.Postcode, column.AddressType != null ? column.AddressType.Code : "", column.AddressTypeId);
+                   SetCollectionAddressValues(transNew, address.Id, address.AddressNo, address.Name, address.Line1, address.Line2, address.Line3, address.Town, address.County, address.Postcode, address.AddressType != null ? address.AddressType.Code : "", address.AddressTypeId);
 
                    // sales rep
-                   if (column.SalesRep != null)
+                   if (address.SalesRep != null)
                    {
-                       transNew.SalesRepId = column.SalesRepId;
-                       transNew.SalesRepCode = column.SalesRep.Code;
-                       transNew.SalesRepName = column.SalesRep.Name;
+                       transNew.SalesRepId = address.SalesRepId;
+                       transNew.SalesRepCode = address.SalesRep.Code;
+                       transNew.SalesRepName = address.SalesRep.Name;
                    }
 
                    // report group
-                   if (column != null)
+                   if (address != null)
                    {
-                       transNew.AddressReportGroupId = column.AddressReportGroupId;
-                       transNew.AddressReportGroupCode = column.AddressReportGroup?.Code ?? "";
-                       transNew.AddressReportGroupDescription = column.AddressReportGroup?.Description ?? "";
+                       transNew.AddressReportGroupId = address.AddressReportGroupId;
+                       transNew.AddressReportGroupCode = address.AddressReportGroup?.Code ?? "";
+                       transNew.AddressReportGroupDescription = address.AddressReportGroup?.Description ?? "";
                    }
                }
            }

@@ -207,11 +207,11 @@ namespace FenbeNia.Transactions
                 }
                 if (_collection.WasteTypeId != null)
                 {
-                    var ZobjAccountCodeOutlet = ProductHelper.GetProductFromId(_collection.WasteTypeId.Value, dc);
-                    if (ZobjAccountCodeOutlet != null)
+                    var wasteType = ProductHelper.GetProductFromId(_collection.WasteTypeId.Value, dc);
+                    if (wasteType != null)
                     {
-                        tranLift.WasteType = ZobjAccountCodeOutlet.Code;
-                        tranLift.WasteTypeDescription = ZobjAccountCodeOutlet.Description;
+                        tranLift.WasteType = wasteType.Code;
+                        tranLift.WasteTypeDescription = wasteType.Description;
                     }
                 }
                 tranLift.UnitOfSaleCode = _collection.UnitOfSale == null ? "" : _collection.UnitOfSale.Code;
@@ -744,14 +744,14 @@ namespace FenbeNia.Transactions
                     // Price is looked up by waste type against the internal account mapped from
                     // the outlet. Only account and address level values are checked, dated by the
                     // round date or today.
-                    var aux = _collection.OutletId == null ? null : OutletHelper.GetOutletFromId(_collection.OutletId.Value, dc);
-                    var awin = Modules.Weighbridge.WeighbridgeInternalAccountHelper.GetInternalAccount(aux, dc);
+                    var outlet = _collection.OutletId == null ? null : OutletHelper.GetOutletFromId(_collection.OutletId.Value, dc);
+                    var internalAccountId = Modules.Weighbridge.WeighbridgeInternalAccountHelper.GetInternalAccount(outlet, dc);
                     var args = new PriceHelper.ProductPriceArguments();
                     args.ProductId = _collection.WasteTypeId;
                     args.UnitId = _collection.UnitOfSaleId;
                     args.WasteTypeId = null;
                     args.AddressId = _collection.AddressId;
-                    args.AccountId = awin;
+                    args.AccountId = internalAccountId;
                     args.OutletId = tranLift.OutletId;
                     args.ZoneId = tranLift.ZoneId;
                     args.PriceGroupId = null;

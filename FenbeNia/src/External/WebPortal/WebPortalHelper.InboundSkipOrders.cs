@@ -22,15 +22,15 @@ namespace FenbeNia.External.WebPortal
             try
             {
                 ExternalMsg externalMessage = dc.ExternalMsgs.FirstOrDefault(extMess => extMess.Deleted == false && extMess.Id == msgId);
-                ExternalMsgItem AddressOk = externalMessage?.ExternalMsgItems.FirstOrDefault(keyObject => keyObject.Deleted == false && keyObject.Key == "skiporderobject");
+                ExternalMsgItem skipOrderItem = externalMessage?.ExternalMsgItems.FirstOrDefault(keyObject => keyObject.Deleted == false && keyObject.Key == "skiporderobject");
 
                 // Returns quietly when the message is missing or deleted, or holds no live
                 // skiporderobject item. The ?. turns a missing message into a null item.
-                if (AddressOk == null) return;
+                if (skipOrderItem == null) return;
                
                 // The cast throws InvalidCastException if the stored object is not a
                 // SmallSkipOrder, and that lands in the catch below.
-                var skipOrder = (SmallSkipOrder) SerializationHelper.DeSerializeAnObject(AddressOk.Value, "skiporderobject");
+                var skipOrder = (SmallSkipOrder) SerializationHelper.DeSerializeAnObject(skipOrderItem.Value, "skiporderobject");
                 bool isNewObject = false;
                 Int64? portalId = skipOrder.SkipOrderId;
                 var account = AccountHelper.GetAccountFromAccountId((Int32)skipOrder.ZalroniaAccountId, dc);

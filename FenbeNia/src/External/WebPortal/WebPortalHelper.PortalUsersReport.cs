@@ -197,15 +197,15 @@ namespace FenbeNia.External.WebPortal
         public static void SendTimeSlots(string wscreatedby, ZalroniaDataContext dc)
         {
             // Deleted slots are queued as well, so the portal receives their deleted flag.
-            var parts = dc.TimeSlots.Select(a => a);
-            foreach (var part in parts)
+            var timeSlots = dc.TimeSlots.Select(a => a);
+            foreach (var timeSlot in timeSlots)
             {
-                var exchangeLine = CreateHeaderSection(part.Id, "timeslot", DataType.Normal);
-                exchangeLine.Items.Add(new ExchangeRecordItem { Name = "wid", Value = part.Id.ToString() });
-                exchangeLine.Items.Add(new ExchangeRecordItem { Name = "code", Value = part.SlotCode });
-                exchangeLine.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = GetString(part.Deleted) });
+                var exchangeLine = CreateHeaderSection(timeSlot.Id, "timeslot", DataType.Normal);
+                exchangeLine.Items.Add(new ExchangeRecordItem { Name = "wid", Value = timeSlot.Id.ToString() });
+                exchangeLine.Items.Add(new ExchangeRecordItem { Name = "code", Value = timeSlot.SlotCode });
+                exchangeLine.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = GetString(timeSlot.Deleted) });
 
-                SaveToQue(TargetType.Website, exchangeLine, part.Id.ToString(), wscreatedby, dc);
+                SaveToQue(TargetType.Website, exchangeLine, timeSlot.Id.ToString(), wscreatedby, dc);
             }
         }
 

@@ -189,10 +189,10 @@ namespace FenbeNia.External.WebPortal
         {
             // Every transaction with this address is re-sent, with no filter on deleted or status.
             // The query runs when the loop starts enumerating it.
-            var jobs = dc.Transactions.Where(a => a.AddressId == addressId);
-            foreach(var job in jobs)
+            var transactions = dc.Transactions.Where(a => a.AddressId == addressId);
+            foreach(var transaction in transactions)
             {
-                SendTransaction(job.Id, false, wscreatedby, dc, dcStore);
+                SendTransaction(transaction.Id, false, wscreatedby, dc, dcStore);
             }
         }
     }

@@ -864,22 +864,22 @@ namespace FenbeNia.Lookups.Imports
                                             // The variable holds an RMCSlump despite its name.
                                             // Slumps are matched by the raw code text among
                                             // non-deleted records.
-                                            RMCSlump aggregateType = dc.RMCSlumps.FirstOrDefault(
+                                            RMCSlump rmcSlump = dc.RMCSlumps.FirstOrDefault(
                                                 a => a.Deleted == false && a.Code == code);
 
-                                            if (aggregateType == null)
+                                            if (rmcSlump == null)
                                             {
-                                                aggregateType = new RMCSlump { Created = DateTime.Now, CreatedBy = user, Code = code, Description = description };
-                                                dc.RMCSlumps.InsertOnSubmit(aggregateType);
+                                                rmcSlump = new RMCSlump { Created = DateTime.Now, CreatedBy = user, Code = code, Description = description };
+                                                dc.RMCSlumps.InsertOnSubmit(rmcSlump);
                                             }
-                                            aggregateType.LastModified = DateTime.Now;
-                                            aggregateType.LastModifiedBy = user;
+                                            rmcSlump.LastModified = DateTime.Now;
+                                            rmcSlump.LastModifiedBy = user;
 
-                                            aggregateType.Code = code;
-                                            aggregateType.Slump = slump;
-                                            aggregateType.Description = description;
-                                            aggregateType.Deleted = deleted;
-                                            aggregateType.WaterAdjustment = SettingsHelper.CastAsDecimal(waterAdjustment);
+                                            rmcSlump.Code = code;
+                                            rmcSlump.Slump = slump;
+                                            rmcSlump.Description = description;
+                                            rmcSlump.Deleted = deleted;
+                                            rmcSlump.WaterAdjustment = SettingsHelper.CastAsDecimal(waterAdjustment);
 
                                             dc.SubmitChanges();
 

@@ -158,11 +158,11 @@ namespace FenbeNia.Modules.Haz
 
             List<SelectListItem> selectList = new List<SelectListItem>();
 
-            foreach (var ewc in riskphrases)
+            foreach (var riskPhrase in riskphrases)
             {
                 SelectListItem item = new SelectListItem();
-                item.Value = ewc.Id.ToString();
-                item.Text = ewc.Code;
+                item.Value = riskPhrase.Id.ToString();
+                item.Text = riskPhrase.Code;
                 selectList.Add(item);
             }
 

@@ -263,12 +263,12 @@ namespace FenbeNia.Modules.Haz
         {
             foreach (var item in toTifInfo)
             {
-                var product = dc.HazOrderItems.Where(o => o.Id == item.Id && !o.Deleted).FirstOrDefault();
-                if (product != null)
+                var orderItem = dc.HazOrderItems.Where(o => o.Id == item.Id && !o.Deleted).FirstOrDefault();
+                if (orderItem != null)
                 {
-                    product.TIF = item.ToTif;
-                    product.LastModified = DateTime.Now;
-                    product.LastModifiedBy = username;
+                    orderItem.TIF = item.ToTif;
+                    orderItem.LastModified = DateTime.Now;
+                    orderItem.LastModifiedBy = username;
                     dc.SubmitChanges();
                 }
             }

@@ -2075,10 +2075,10 @@ namespace FenbeNia.Modules.RMC
 
             AccountAddressHelper.AddAddressToAccount(address.Id, (int)accountId, true, user, dc);
 
-            var olderInfo = dc.Accounts.SingleOrDefault(a => a.Id == accountId);
-            if (olderInfo != null)
+            var account = dc.Accounts.SingleOrDefault(a => a.Id == accountId);
+            if (account != null)
             {
-                ExternalZalroniaLiveHelper.SendAccounts(olderInfo.Id, dc, mc);
+                ExternalZalroniaLiveHelper.SendAccounts(account.Id, dc, mc);
             }
             ExternalZalroniaLiveHelper.SendAddresses(address.Id, dc, mc);
 

@@ -609,10 +609,10 @@ namespace FenbeNia.Modules.Trade
                             {
                                 var netWeight = weekGroup.Sum(c => c.NetWeight);
                                 var PBWAbove = _contractItem.PBWAbove;
-                                var hasCompletedCount = (decimal?)weekGroup.Count(t => t.CompletedCollectionId.HasValue);
+                                var completedCount = (decimal?)weekGroup.Count(t => t.CompletedCollectionId.HasValue);
                                 // If PBWAbove is null, the lifted comparison is false and no group
                                 // is added for the week.
-                                decimal? overWeightAmount = PBWAbove == null ? null : PBWAbove * hasCompletedCount;
+                                decimal? overWeightAmount = PBWAbove == null ? null : PBWAbove * completedCount;
                                 overWeight = netWeight > overWeightAmount;
                             }
                             else
@@ -653,10 +653,10 @@ namespace FenbeNia.Modules.Trade
                             {
                                 var netWeight = monthGroup.Sum(c => c.NetWeight);
                                 var PBWAbove = _contractItem.PBWAbove;
-                                var hasCompletedCount = (decimal?)monthGroup.Count(t => t.CompletedCollectionId.HasValue);
+                                var completedCount = (decimal?)monthGroup.Count(t => t.CompletedCollectionId.HasValue);
                                 // If PBWAbove is null, the lifted comparison is false and no group
                                 // is added for the month.
-                                decimal? overWeightAmount = PBWAbove == null ? null : PBWAbove * hasCompletedCount;
+                                decimal? overWeightAmount = PBWAbove == null ? null : PBWAbove * completedCount;
                                 overWeight = netWeight > overWeightAmount;
                             }
                             else
