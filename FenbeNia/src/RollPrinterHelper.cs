@@ -326,7 +326,7 @@ namespace FenbeNia
                 // to 0 and gross equals net.
                 if (WBType.SkipJobId != null && (companyCode != null && companyCode.ToLower() != ClientCode.seldaria.ToString().ToLower()))
                 {
-                    paymentNet = dc.Transactions.Where(x => x.SkipTicketId == WBType.SkipJobId && x.EventTypeId == 3 && x.Deleted == false)
+                    paymentNet = dc.Transactions.Where(x => x.SkipTicketId == WBType.SkipJobId && x.EventTypeId == (int)Core.Transaction.EventType.SkipTicket && x.Deleted == false)
                                                   .Select(x => (decimal?)x.TotalPrice).FirstOrDefault() ?? 0;
 
                     var vatRate = transaction.TransactionItems.Select(x => x.VatRate).FirstOrDefault();

@@ -241,7 +241,7 @@ namespace FenbeNia
                                                     h.c.Deleted == false &&
                                                     h.ti.Transaction != null &&
                                                     h.ti.Transaction.Deleted == false &&
-                                                    ((h.ti.Transaction.EventTypeId == 9) || (h.ti.Transaction.EventTypeId == 8 && IncludeSinglCollection)) &&
+                                                    ((h.ti.Transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.BinCompletion) || (h.ti.Transaction.EventTypeId == (int)Zalronia.Core.Transaction.EventType.SingleCollectionCompletion && IncludeSinglCollection)) &&
                                                     h.ti.Transaction.RoundId == roundId && h.c.CompletedCollectionId.HasValue)
                                         .OrderBy(h => h.c.TradeContractItemId)
                                         .Select(h => h.ti);

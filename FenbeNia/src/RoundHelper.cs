@@ -325,7 +325,7 @@ namespace FenbeNia
             if (collection.CompletedCollectionId == null)
             {
                 TransactionItem ti = dc.TransactionItems.Where(x => x.Transaction.CollectionId == collection.Id
-                   && x.Deleted == false && x.Transaction.Deleted == false && x.Transaction.EventTypeId == 13).FirstOrDefault();
+                   && x.Deleted == false && x.Transaction.Deleted == false && x.Transaction.EventTypeId == (int)Core.Transaction.EventType.EmptyBinCharge).FirstOrDefault();
 
                 if (ti != null)
                 {

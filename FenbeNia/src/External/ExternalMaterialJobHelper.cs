@@ -1521,7 +1521,7 @@ namespace FenbeNia.External
 
             if (matJob != null && (matJob.Status == (int)JobStatusType.Complete || matJob.Status == (int)JobStatusType.MobileComplete))
             {
-                Transaction transaction = dc.Transactions.FirstOrDefault(a => a.Deleted == false && a.EventTypeId == 4 && a.TicketNo == ticketNo && a.MaterialTicketId == matJob.Id);
+                Transaction transaction = dc.Transactions.FirstOrDefault(a => a.Deleted == false && a.EventTypeId == (int)Core.Transaction.EventType.MaterialTicket && a.TicketNo == ticketNo && a.MaterialTicketId == matJob.Id);
 
                 if (transaction != null && !transaction.TransactionItems.Any(a => !a.Deleted && a.InvoiceId != null))
                 {

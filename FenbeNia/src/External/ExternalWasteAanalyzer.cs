@@ -239,7 +239,7 @@ namespace FenbeNia.External
                                     // transaction of event type 3.
                                     if ( job.SkipJob != null && job.SkipJob.Status == (int)Core.JobStatusType.Transferred)
                                     {
-                                        Transaction tx = dc.Transactions.FirstOrDefault(a => a.SkipTicketId == job.SkipJobId && a.Deleted == false && a.EventTypeId == 3);
+                                        Transaction tx = dc.Transactions.FirstOrDefault(a => a.SkipTicketId == job.SkipJobId && a.Deleted == false && a.EventTypeId == (int)Core.Transaction.EventType.SkipTicket);
                                         if (tx != null)
                                         {
                                             Transactions.TransactionSkipHelper.CreateWasteAnalysisComponents(tx, job.SkipJob, user, dc);

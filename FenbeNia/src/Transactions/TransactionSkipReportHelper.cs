@@ -362,7 +362,7 @@ namespace FenbeNia.Transactions
                 // Each item's EventTypeId is copied from its parent transaction, so all items of
                 // one ticket share it. This therefore picks the first item whenever the
                 // transaction itself is a hire (event type 3), and nothing otherwise.
-                var hire = trans.TransactionItems.Where(a => a.EventTypeId == 3).FirstOrDefault(); //It's a hire, show the item info
+                var hire = trans.TransactionItems.Where(a => a.EventTypeId == (int)Zalronia.Core.Transaction.EventType.SkipTicket).FirstOrDefault(); //It's a hire, show the item info
                 if (hire != null)
                 {
                     trans.SkipProductCode = hire.Product;
@@ -382,7 +382,7 @@ namespace FenbeNia.Transactions
                 // Each event-type branch chooses which store type and lookup id the uploaded
                 // images come from. Images that ImageHelper.CreateImage returns as null are left
                 // out of the list.
-                if (trans.EventTypeId == 3)
+                if (trans.EventTypeId == (int)Zalronia.Core.Transaction.EventType.SkipTicket)
                 {
                     var weighbridgeJob = dc.WeighbridgeJobs.Where(a => a.SkipJobId == query.SkipTicketId).FirstOrDefault();
                     if (weighbridgeJob != null)
@@ -405,7 +405,7 @@ namespace FenbeNia.Transactions
                     }
 
                 }
-                else if (trans.EventTypeId == 4)
+                else if (trans.EventTypeId == (int)Zalronia.Core.Transaction.EventType.MaterialTicket)
                 {
                     var weighbridgeJob = dc.WeighbridgeJobs.Where(a => a.MaterialJobId == query.MaterialTicketId).FirstOrDefault();
                     if (weighbridgeJob != null)
@@ -424,7 +424,7 @@ namespace FenbeNia.Transactions
                         }
                     }
                 }
-                else if (trans.EventTypeId == 5 || trans.EventTypeId == 8 || trans.EventTypeId == 9)
+                else if (trans.EventTypeId == (int)Zalronia.Core.Transaction.EventType.TradeCollection || trans.EventTypeId == (int)Zalronia.Core.Transaction.EventType.SingleCollectionCompletion || trans.EventTypeId == (int)Zalronia.Core.Transaction.EventType.BinCompletion)
                 {
                     // This lookup uses the collectionId argument, not the transaction's
                     // CollectionId. Trade signatures, times and child jobs are therefore filled
@@ -524,7 +524,7 @@ namespace FenbeNia.Transactions
                         }
                     }
                 }
-                else if (trans.EventTypeId == 0)
+                else if (trans.EventTypeId == (int)Zalronia.Core.Transaction.EventType.BatchTicket)
                 {
                     var imgData = dcImage.Images.Where(a => a.Deleted == false && a.Type == (int)StoreType.BatchTicket && a.LookupId == query.BatchTicketId && a.Internal == false).Select(a => a.ImageData).ToList();
                     if (imgData != null)
@@ -537,7 +537,7 @@ namespace FenbeNia.Transactions
                         }
                     }
                 }
-                else if (trans.EventTypeId == 1)
+                else if (trans.EventTypeId == (int)Zalronia.Core.Transaction.EventType.SingleCharge)
                 {
                     // For event type 1, images come from the skip-job store and may match either
                     // the skip or the material ticket id.
@@ -554,7 +554,7 @@ namespace FenbeNia.Transactions
                 }
                 // This is a plain if rather than else-if. Event type 6 matches none of the
                 // branches above, so the branches stay exclusive.
-                if (trans.EventTypeId == 6)
+                if (trans.EventTypeId == (int)Zalronia.Core.Transaction.EventType.WeighbridgeTicket)
                 {
                      var weighbridgeJob = dc.WeighbridgeJobs.Where(a => a.Id == query.WeighbridgeTicketId && a.Deleted == false).FirstOrDefault();
                     if (weighbridgeJob != null)

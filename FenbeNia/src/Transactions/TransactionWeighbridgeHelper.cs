@@ -1064,7 +1064,7 @@ namespace FenbeNia.Transactions
                 if (weighbridgeTicket != null)
                 {
 
-                    var transaction = dc.Transactions.FirstOrDefault(a => a.WeighbridgeTicketId == ticketId && a.Deleted == false && a.EventTypeId == 6);
+                    var transaction = dc.Transactions.FirstOrDefault(a => a.WeighbridgeTicketId == ticketId && a.Deleted == false && a.EventTypeId == (int)Core.Transaction.EventType.WeighbridgeTicket);
 
                     if (transaction != null)
                     {

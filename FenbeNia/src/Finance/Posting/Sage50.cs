@@ -791,7 +791,7 @@ namespace FenbeNia.Finance.Posting
             if (ClientCodeHelper.GetClientCode(SettingsHelper.LoadSetting("companycode", dc)) == ClientCode.Zennevan)
             {
                 // Deleted items and items without a transaction are ignored.
-                var hasExcludedEventType = dc.InvoiceItems.Any(b => b.InvoiceId == item.Id && !b.Deleted && b.TransactionItem != null && b.TransactionItem.Transaction != null && (b.TransactionItem.Transaction.EventTypeId == 9 || b.TransactionItem.Transaction.EventTypeId == 10 || b.TransactionItem.Transaction.EventTypeId == 11 || b.TransactionItem.Transaction.EventTypeId == (int)EventType.AdditionalTransactionItem || b.TransactionItem.Transaction.EventTypeId == 12));
+                var hasExcludedEventType = dc.InvoiceItems.Any(b => b.InvoiceId == item.Id && !b.Deleted && b.TransactionItem != null && b.TransactionItem.Transaction != null && (b.TransactionItem.Transaction.EventTypeId == (int)EventType.BinCompletion || b.TransactionItem.Transaction.EventTypeId == (int)EventType.BinCompletionOverweight || b.TransactionItem.Transaction.EventTypeId == (int)EventType.BinCompletionCharge || b.TransactionItem.Transaction.EventTypeId == (int)EventType.AdditionalTransactionItem || b.TransactionItem.Transaction.EventTypeId == (int)EventType.DutyOfCareCharge));
 
                 //Prefix contract and carry away invoices with "C", other invoices with "T" unless they hold one of the excluded event types
                 if (InvoiceBase.IsContractInvoice(item.InvoiceFrequency) || dc.InvoiceItems.Any(b => b.InvoiceId == item.Id && !b.Deleted && b.TransactionItem != null && b.TransactionItem.Transaction != null && b.TransactionItem.Transaction.EventTypeId == (int)EventType.AdditionalTransactionItem))

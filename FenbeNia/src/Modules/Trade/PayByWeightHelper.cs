@@ -746,7 +746,7 @@ namespace FenbeNia.Modules.Trade
                 if (!contractItem.PBWTimePeriod.HasValue)
                 {
                     IQueryable<DataBase.Transaction> collTrans = dc.Transactions.Where(a =>
-                    a.Deleted == false && a.CollectionId == coll.Id && a.EventTypeId == 10);
+                    a.Deleted == false && a.CollectionId == coll.Id && a.EventTypeId == (int)Zalronia.Core.Transaction.EventType.BinCompletionOverweight);
                 }
             }
         }
