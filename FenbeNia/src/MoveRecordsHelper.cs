@@ -35,7 +35,7 @@ namespace FenbeNia
             var query = dc.SkipOrders
                 .Where(x => x.AddressId == param.AddressId
                             && (param.IncludeDeleted ? true : x.Deleted == false)
-                            && (param.ExcludeClosedSkipOrders ? x.Status != 3 : true)
+                            && (param.ExcludeClosedSkipOrders ? x.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed : true)
                             && (param.FromDate.HasValue ? x.Date >= param.FromDate : true));
             return query;
         }
@@ -44,7 +44,7 @@ namespace FenbeNia
             var query = dc.MaterialOrders
                 .Where(x => x.AddressId == param.AddressId
                             && (param.IncludeDeleted ? true : x.Deleted == false)
-                            && (param.ExcludeCompletedMaterialOrders ? x.Status != 2 : true)
+                            && (param.ExcludeCompletedMaterialOrders ? x.Status != (int)Zalronia.Core.Modules.Material.OrderStatusType.Complete : true)
                             && (param.FromDate.HasValue ? x.Date >= param.FromDate : true));
             return query;
         }
@@ -108,7 +108,7 @@ namespace FenbeNia
         private static IQueryable<WeighbridgeJob> WeighbridgeJobBaseQuery(SearchParams param, ZalroniaDataContext dc)
         {
             // Jobs with Status 1 are always left out, whatever the flags say.
-            var query = dc.WeighbridgeJobs.Where(wj => wj.AddressId == param.AddressId && wj.Status != 1 && (param.IncludeDeleted ? true : wj.Deleted == false)
+            var query = dc.WeighbridgeJobs.Where(wj => wj.AddressId == param.AddressId && wj.Status != (int)JobStatusType.Complete && (param.IncludeDeleted ? true : wj.Deleted == false)
                                                         && (param.FromDate.HasValue ? wj.Date >= param.FromDate : true));
             return query;
         }

@@ -53,7 +53,7 @@ namespace FenbeNia
                     // Only live jobs on orders with an account are checked, and jobs with status 2
                     // or 4 are left out. The sums run in SQL, and the netting and rounding run in
                     // memory after ToList.
-                    tickets = dc.MaterialJobs.Where(mj => mj.MaterialOrderId == orderId && mj.MaterialOrder.Account != null && mj.Deleted == false && (mj.Status != 2 && mj.Status != 4))
+                    tickets = dc.MaterialJobs.Where(mj => mj.MaterialOrderId == orderId && mj.MaterialOrder.Account != null && mj.Deleted == false && (mj.Status != (int)JobStatusType.Deleted && mj.Status != (int)JobStatusType.Cancelled))
                         .Select(mj => new
                         {
                             Id = mj.Id,
@@ -79,7 +79,7 @@ namespace FenbeNia
                     // The refund total is a separate query for each job, run after ToList, so a
                     // skip order with many jobs makes many round trips. Skip totals are not
                     // rounded.
-                    tickets = dc.SkipJobs.Where(sj => sj.OrderId == orderId && sj.Deleted == false && sj.SkipOrder.Account != null && (sj.Status != 2 && sj.Status != 4)).Select(sj => new { Id = sj.Id, TicketNo = sj.TicketNo, PaymentTotal = sj.PaymentTotal, Payments = sj.Payments }).ToList().Select(sj => new HasFullPaymentOut()
+                    tickets = dc.SkipJobs.Where(sj => sj.OrderId == orderId && sj.Deleted == false && sj.SkipOrder.Account != null && (sj.Status != (int)JobStatusType.Deleted && sj.Status != (int)JobStatusType.Cancelled)).Select(sj => new { Id = sj.Id, TicketNo = sj.TicketNo, PaymentTotal = sj.PaymentTotal, Payments = sj.Payments }).ToList().Select(sj => new HasFullPaymentOut()
                     {
                         TicketNo = sj.TicketNo,
                         TotalRequired = sj.PaymentTotal ?? 0,
@@ -205,7 +205,7 @@ namespace FenbeNia
                         .ThenByDescending(k => k.Id)
                         .Select(k => (int?)k.Type)
                         .FirstOrDefault()
-                }).Where(row => row.et.Deleted == false && ((args.GetClosedOrders == true ? row.et.Status == 3 : row.et.Status != 3)) && row.et.Account.Active == true && row.et.Address.Deleted == false && (addressId.HasValue ? row.et.AddressId == addressId : true) && (accountId.HasValue ? row.et.AccountId == accountId : true) && (args.SupplierId.HasValue ? row.et.SupplierId == args.SupplierId : true) && (fromDate != null ? row.et.Date >= fromDate : true) && (toDate != null ? row.et.Date <= toDate : true) && (productId.HasValue ? row.et.ProductId == productId : true) && (wasteTypeId.HasValue ? row.et.WasteTypeId == wasteTypeId : true)).Select(row => new OrderOut()
+                }).Where(row => row.et.Deleted == false && ((args.GetClosedOrders == true ? row.et.Status == (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed : row.et.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed)) && row.et.Account.Active == true && row.et.Address.Deleted == false && (addressId.HasValue ? row.et.AddressId == addressId : true) && (accountId.HasValue ? row.et.AccountId == accountId : true) && (args.SupplierId.HasValue ? row.et.SupplierId == args.SupplierId : true) && (fromDate != null ? row.et.Date >= fromDate : true) && (toDate != null ? row.et.Date <= toDate : true) && (productId.HasValue ? row.et.ProductId == productId : true) && (wasteTypeId.HasValue ? row.et.WasteTypeId == wasteTypeId : true)).Select(row => new OrderOut()
                 {
                     Id = row.et.Id,
                     OrderNo = row.et.OrderNo,

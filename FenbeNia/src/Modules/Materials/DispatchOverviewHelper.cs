@@ -563,7 +563,7 @@ namespace FenbeNia.Modules.Materials
 
             // Excludes deleted jobs, jobs in statuses 1, 4, 9 and 12, and any job linked to a
             // weighbridge job.
-            var query = dc.MaterialJobs.Where(a => !a.Deleted && a.Status != 1 && a.Status != 9 && a.Status != 4 && a.Status != 12 && a.WeighbridgeJobId.HasValue == false);
+            var query = dc.MaterialJobs.Where(a => !a.Deleted && a.Status != (int)Zalronia.Core.JobStatusType.Complete && a.Status != (int)Zalronia.Core.JobStatusType.WeighbridgeComplete && a.Status != (int)Zalronia.Core.JobStatusType.Cancelled && a.Status != (int)Zalronia.Core.JobStatusType.MobileCancelled && a.WeighbridgeJobId.HasValue == false);
 
             // Applies only when both the flag and the list are set. Jobs without an outlet are
             // then excluded.
@@ -706,7 +706,7 @@ namespace FenbeNia.Modules.Materials
                 penGradeId = PenHelper.GetPenIdFromCode(param.PenGrade, dc);
             }
 
-            var query = dc.MaterialJobs.Where(a => !a.Deleted && a.Status != 1 && a.Status != 9 && a.Status != 4 && a.Status != 12 && a.WeighbridgeJobId.HasValue == false);
+            var query = dc.MaterialJobs.Where(a => !a.Deleted && a.Status != (int)Zalronia.Core.JobStatusType.Complete && a.Status != (int)Zalronia.Core.JobStatusType.WeighbridgeComplete && a.Status != (int)Zalronia.Core.JobStatusType.Cancelled && a.Status != (int)Zalronia.Core.JobStatusType.MobileCancelled && a.WeighbridgeJobId.HasValue == false);
 
             if (locationId != null) query = query.Where(a => a.Outlet.LocationId == locationId);
             if (outletIds.Any()) query = query.Where(a => outletIds.Contains((a.OutletId ?? 0)));

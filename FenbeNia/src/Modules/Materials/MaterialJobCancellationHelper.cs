@@ -38,7 +38,7 @@ namespace FenbeNia.Modules.Materials
 			{
 				// Only a job on a vehicle schedule is de-assigned, and only if status is not 7,
 				// the status this class reports as mobile completed.
-				if (job.VehicleSchedule != null && job.Status != 7) //if have not been marked as completed do not do the de-assign
+				if (job.VehicleSchedule != null && job.Status != (int)JobStatusType.MobileComplete) //if have not been marked as completed do not do the de-assign
 				{
 					if (job.VehicleSchedule.Vehicle != null)
 					{
@@ -308,11 +308,11 @@ namespace FenbeNia.Modules.Materials
                 }
                 else //delete by Materials Job
                 {
-                    if (job.Status == 1)
+                    if (job.Status == (int)JobStatusType.Complete)
                     {
                         result.Message = "You cannot delete this material job as its already been completed";
                     }
-                    if (job.Status == 7)
+                    if (job.Status == (int)JobStatusType.MobileComplete)
                     {
                         if (DeletetionRequestSource != null && DeletetionRequestSource == OperationJobType.Weighbridge)
                         {
@@ -428,11 +428,11 @@ namespace FenbeNia.Modules.Materials
 
             if (job != null)
             {
-                if (job.Status == 1)
+                if (job.Status == (int)JobStatusType.Complete)
                 {
                     result.Message = string.Format("You maybe should not delete this {0} as there is an associated material job that has already been completed", DeletetionRequestSource.ToString());
                 }
-                else if (job.Status == 7)
+                else if (job.Status == (int)JobStatusType.MobileComplete)
                 {
                     result.Message = string.Format("You maybe should not delete this {0} as there is an associated material job that has already been mobile completed", DeletetionRequestSource.ToString());
                 }

@@ -666,11 +666,11 @@ namespace FenbeNia.Modules.OPS
             switch (opsType)
             {
                 case OperationJobType.Skip:
-                    bId = dc.SkipJobs.Where(sj => sj.VehicleScheduleId == vehicleScheduleId && sj.Status != 1 && sj.Status != 2 && sj.Status != 4 && sj.Status != 9 && sj.Deleted == false)
+                    bId = dc.SkipJobs.Where(sj => sj.VehicleScheduleId == vehicleScheduleId && sj.Status != (int)JobStatusType.Complete && sj.Status != (int)JobStatusType.Deleted && sj.Status != (int)JobStatusType.Cancelled && sj.Status != (int)JobStatusType.WeighbridgeComplete && sj.Deleted == false)
                     .Select(sj => sj.Id).FirstOrDefault();
                     break;
                 case OperationJobType.Material:
-                    bId = dc.MaterialJobs.Where(sj => sj.VehicleScheduleId == vehicleScheduleId && sj.Status != 1 && sj.Status != 2 && sj.Status != 4 && sj.Status != 9 && sj.Deleted == false)
+                    bId = dc.MaterialJobs.Where(sj => sj.VehicleScheduleId == vehicleScheduleId && sj.Status != (int)JobStatusType.Complete && sj.Status != (int)JobStatusType.Deleted && sj.Status != (int)JobStatusType.Cancelled && sj.Status != (int)JobStatusType.WeighbridgeComplete && sj.Deleted == false)
                     .Select(sj => sj.Id).FirstOrDefault();
                     break;
             }
@@ -783,7 +783,7 @@ namespace FenbeNia.Modules.OPS
                 case OperationJobType.Skip:
                     var ids = dc.SkipJobs.Where(a => a.VehicleScheduleId == vehicleScheduleId && a.Deleted == false 
                     && a.VehicleSchedule.Vehicle != null && a.VehicleSchedule.Vehicle.IsMobile
-                    && a.Status != 2 && a.Status != 4 
+                    && a.Status != (int)JobStatusType.Deleted && a.Status != (int)JobStatusType.Cancelled 
                     && a.StatusMobile != 7 && a.StatusMobile != 5 && a.StatusMobile != 6 && a.StatusMobile != 12).Select(a => a.Id);
                     foreach (var id in ids)
                     {
@@ -794,7 +794,7 @@ namespace FenbeNia.Modules.OPS
                 case OperationJobType.Material:
                     var mids = dc.MaterialJobs.Where(a => a.VehicleScheduleId == vehicleScheduleId && a.Deleted == false 
                     && a.VehicleSchedule.Vehicle != null && a.VehicleSchedule.Vehicle.IsMobile
-                    && a.Status != 2 && a.Status != 4
+                    && a.Status != (int)JobStatusType.Deleted && a.Status != (int)JobStatusType.Cancelled
                     && a.StatusMobile != 7 && a.StatusMobile != 5 && a.StatusMobile != 6 && a.StatusMobile != 12).Select(a => a.Id);
                     foreach (var id in mids)
                     {
@@ -841,14 +841,14 @@ namespace FenbeNia.Modules.OPS
             switch (opsType)
             {
                 case OperationJobType.Skip:
-                    var ids = dc.SkipJobs.Where(a => a.VehicleScheduleId == vehicleScheduleId && a.Deleted == false && a.Status != 2
-                    && a.Status != 4
+                    var ids = dc.SkipJobs.Where(a => a.VehicleScheduleId == vehicleScheduleId && a.Deleted == false && a.Status != (int)JobStatusType.Deleted
+                    && a.Status != (int)JobStatusType.Cancelled
                     && a.StatusMobile != 12).Select(a => a.Id).ToList();
                     ret.Items = SkipJobHelper.GetMapDetails(ids, mapSearchString, dc);
                     break;
                 case OperationJobType.Material:
-                    var ids1 = dc.MaterialJobs.Where(a => a.VehicleScheduleId == vehicleScheduleId && a.Deleted == false && a.Status != 2
-                    && a.Status != 4
+                    var ids1 = dc.MaterialJobs.Where(a => a.VehicleScheduleId == vehicleScheduleId && a.Deleted == false && a.Status != (int)JobStatusType.Deleted
+                    && a.Status != (int)JobStatusType.Cancelled
                     && a.StatusMobile != 12).Select(a => a.Id);
                     foreach (var id in ids1)
                     {
