@@ -1,9 +1,8 @@
 namespace FenbeNia.Models.Transactions
 {
     /// <summary>
-    /// This class sits in the Transactions namespace, not UserUrlManagement. Most figures are
-    /// preformatted strings for display; only CHUnitPrice and CHBuyPrice are numeric, so those two
-    /// prices are the values that can be edited.
+    /// Most figures are preformatted strings for display; only CHUnitPrice and CHBuyPrice are
+    /// numeric, so those two prices are the values that can be edited.
     /// </summary>
     public class EditCrossHireCostsVM
     {
