@@ -22,9 +22,9 @@ namespace FenbeNia.Lookups.Customers.Account
             // Null or empty input skips the query. Only managers not marked Deleted can match.
             if (!String.IsNullOrEmpty(value))
             {
-                AccountManager objBlock = dc.AccountManagers.FirstOrDefault(a => a.Code == value && a.Deleted == false);
-                if (objBlock != null)
-                    return objBlock.Id;
+                AccountManager accountManager = dc.AccountManagers.FirstOrDefault(a => a.Code == value && a.Deleted == false);
+                if (accountManager != null)
+                    return accountManager.Id;
             }
 
             return null;
@@ -34,9 +34,9 @@ namespace FenbeNia.Lookups.Customers.Account
         {
             if (!String.IsNullOrEmpty(value))
             {
-                AccountManager objBlock = dc.AccountManagers.FirstOrDefault(a => a.Name == value && a.Deleted == false);
-                if (objBlock != null)
-                    return objBlock.Id;
+                AccountManager accountManager = dc.AccountManagers.FirstOrDefault(a => a.Name == value && a.Deleted == false);
+                if (accountManager != null)
+                    return accountManager.Id;
             }
 
             return null;
@@ -46,9 +46,9 @@ namespace FenbeNia.Lookups.Customers.Account
         {
             if (id.HasValue)
             {
-                AccountManager objBlock = dc.AccountManagers.FirstOrDefault(a => a.Id == id && a.Deleted == false);
-                if (objBlock != null)
-                    return objBlock.Code;
+                AccountManager accountManager = dc.AccountManagers.FirstOrDefault(a => a.Id == id && a.Deleted == false);
+                if (accountManager != null)
+                    return accountManager.Code;
             }
 
             // An id that is null, unknown or belongs to a deleted manager gives an empty string,
@@ -60,9 +60,9 @@ namespace FenbeNia.Lookups.Customers.Account
         {
             if (id.HasValue)
             {
-                AccountManager objBlock = dc.AccountManagers.FirstOrDefault(a => a.Id == id && a.Deleted == false);
-                if (objBlock != null)
-                    return objBlock.Name;
+                AccountManager accountManager = dc.AccountManagers.FirstOrDefault(a => a.Id == id && a.Deleted == false);
+                if (accountManager != null)
+                    return accountManager.Name;
             }
 
             return "";
