@@ -309,46 +309,46 @@ namespace FenbeNia.Transactions
         private static void CreateDutyOfCare(bool updateMode, Zalronia.DataBase.Transaction transNew, long? ticketId, Transaction.EventType type, SingleChargeType schType, TransactionHelper.TransactionParamaters paramaters, string user, ZalroniaDataContext dc)
         {
             int itemQty = 1;
-            var transOld = dc.DutyofCares.FirstOrDefault(a => a.Id == ticketId);
-            if (transOld != null)
+            var dutyOfCare = dc.DutyofCares.FirstOrDefault(a => a.Id == ticketId);
+            if (dutyOfCare != null)
             {
                 // Nothing is built unless the duty-of-care address has an open account link,
                 // meaning one with no EndDate. In that case the header stays as the caller built
                 // it.
-                if (transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false) != null)
+                if (dutyOfCare.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false) != null)
                 {
                     transNew.CollectionId = ticketId;
                     transNew.TicketNo = ticketId.ToString();
 
-                    transNew.TicketCreated = transOld.Created;
-                    transNew.TicketCreatedBy = transOld.CreatedBy;
-                    transNew.EventTimestamp = transOld.DateFrom;
-                    transNew.WebEnabled = transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false) != null
-                                          && transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account != null
-                        ? transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account.WebEnabled
+                    transNew.TicketCreated = dutyOfCare.Created;
+                    transNew.TicketCreatedBy = dutyOfCare.CreatedBy;
+                    transNew.EventTimestamp = dutyOfCare.DateFrom;
+                    transNew.WebEnabled = dutyOfCare.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false) != null
+                                          && dutyOfCare.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account != null
+                        ? dutyOfCare.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account.WebEnabled
                         : false;
-                    transNew.Broker = transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false) != null
-                                      && transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account != null
-                        ? transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account.Broker
+                    transNew.Broker = dutyOfCare.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false) != null
+                                      && dutyOfCare.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account != null
+                        ? dutyOfCare.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account.Broker
                         : false;
-                    transNew.SicCode = transOld.AddressId != null ? (transOld.Address.SicCodeId != null ? transOld.Address.SicCode.Code : "") : "";
+                    transNew.SicCode = dutyOfCare.AddressId != null ? (dutyOfCare.Address.SicCodeId != null ? dutyOfCare.Address.SicCode.Code : "") : "";
 
                     // Create account address infomration
-                    AddAccountAddress(transNew, transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account, transOld.AddressId, dc);
+                    AddAccountAddress(transNew, dutyOfCare.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account, dutyOfCare.AddressId, dc);
 
                     // add address info
                     SetCollectionAddressValues(transNew, 
-                        transOld.AddressId, 
-                        transOld.Address != null ? transOld.Address.AddressNo : "", 
-                        transOld.Address != null ? transOld.Address.Name : "", 
-                        transOld.Address != null ? transOld.Address.Line1 : "",
-                        transOld.Address != null ? transOld.Address.Line2 : "",
-                        transOld.Address != null ? transOld.Address.Line3 : "",
-                        transOld.Address != null ? transOld.Address.Town : "", 
-                        transOld.Address != null ? transOld.Address.County : "", 
-                        transOld.Address != null ? transOld.Address.Postcode : "",
-                        transOld.Address != null ? (transOld.Address.AddressType != null ? transOld.Address.AddressType.Code : "") : "", 
-                        transOld.Address != null ? transOld.Address.AddressTypeId : null);
+                        dutyOfCare.AddressId, 
+                        dutyOfCare.Address != null ? dutyOfCare.Address.AddressNo : "", 
+                        dutyOfCare.Address != null ? dutyOfCare.Address.Name : "", 
+                        dutyOfCare.Address != null ? dutyOfCare.Address.Line1 : "",
+                        dutyOfCare.Address != null ? dutyOfCare.Address.Line2 : "",
+                        dutyOfCare.Address != null ? dutyOfCare.Address.Line3 : "",
+                        dutyOfCare.Address != null ? dutyOfCare.Address.Town : "", 
+                        dutyOfCare.Address != null ? dutyOfCare.Address.County : "", 
+                        dutyOfCare.Address != null ? dutyOfCare.Address.Postcode : "",
+                        dutyOfCare.Address != null ? (dutyOfCare.Address.AddressType != null ? dutyOfCare.Address.AddressType.Code : "") : "", 
+                        dutyOfCare.Address != null ? dutyOfCare.Address.AddressTypeId : null);
 
                     var transItem = new TransactionItem()
                     {
@@ -357,9 +357,9 @@ namespace FenbeNia.Transactions
                         CreatedBy = user,
                         Quantity = itemQty,
                         EventItemTypeId = (int)Transaction.ItemType.Product,
-                        CreateInvoice = transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false) == null
-                                        || transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account == null 
-                                        || transOld.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account.CreateInvoices
+                        CreateInvoice = dutyOfCare.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false) == null
+                                        || dutyOfCare.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account == null 
+                                        || dutyOfCare.Address.AccountAddresses.FirstOrDefault(a => a.EndDate.HasValue == false).Account.CreateInvoices
                     };
 
                     var prod = ProductHelper.GetOrCreateProductFromCode("DOC", "Duty of care", "transgenerator", dc);
@@ -382,10 +382,10 @@ namespace FenbeNia.Transactions
                     }
 
                     // Outlet
-                    int? outletId = transOld.DocRunTrackerId != null ? transOld.DocRunTracker.OutletId : null;
+                    int? outletId = dutyOfCare.DocRunTrackerId != null ? dutyOfCare.DocRunTracker.OutletId : null;
                     if (outletId == null)
                     {
-                        outletId = (transOld.Address != null && transOld.Address.AddressOutlets.FirstOrDefault() != null) ? transOld.Address.AddressOutlets.FirstOrDefault().OutletId : (int?)null;
+                        outletId = (dutyOfCare.Address != null && dutyOfCare.Address.AddressOutlets.FirstOrDefault() != null) ? dutyOfCare.Address.AddressOutlets.FirstOrDefault().OutletId : (int?)null;
                     }
                     if (outletId != null)
                     {
@@ -398,39 +398,39 @@ namespace FenbeNia.Transactions
                             transItem.OutletType = outlet.Type;
                         }
                     }
-                    if (transOld.PeriodType != null)
+                    if (dutyOfCare.PeriodType != null)
                     {
                         // Period type 'Y' and a missing period type give the short note. Other
                         // periods also state the days and the daily rate. DateFrom and DateTo must
                         // both be set here.
-                        if (transOld.PeriodType.Value == 'Y')
+                        if (dutyOfCare.PeriodType.Value == 'Y')
                         {
-                            transItem.Notes = string.Format("Duty of care covers {0} to {1}  for order {2}", transOld.DateFrom.Value.ToShortDateString(), transOld.DateTo.Value.ToShortDateString(), transOld.Address.AddressNo);
+                            transItem.Notes = string.Format("Duty of care covers {0} to {1}  for order {2}", dutyOfCare.DateFrom.Value.ToShortDateString(), dutyOfCare.DateTo.Value.ToShortDateString(), dutyOfCare.Address.AddressNo);
                         }
                         else
                         {
                             transItem.Notes = string.Format("Duty of care covers {0} to {1}  for order {2}, days {3}, daily rate {4}",
-                               transOld.DateFrom.Value.ToShortDateString(), transOld.DateTo.Value.ToShortDateString(), transOld.Address.AddressNo, transOld.Days, transOld.DayRate);
+                               dutyOfCare.DateFrom.Value.ToShortDateString(), dutyOfCare.DateTo.Value.ToShortDateString(), dutyOfCare.Address.AddressNo, dutyOfCare.Days, dutyOfCare.DayRate);
                         }
                     }
                     else
                     {
-                        transItem.Notes = string.Format("Duty of care covers {0} to {1}  for order {2}", transOld.DateFrom.Value.ToShortDateString(), transOld.DateTo.Value.ToShortDateString(), transOld.Address.AddressNo);
+                        transItem.Notes = string.Format("Duty of care covers {0} to {1}  for order {2}", dutyOfCare.DateFrom.Value.ToShortDateString(), dutyOfCare.DateTo.Value.ToShortDateString(), dutyOfCare.Address.AddressNo);
                     }
 
                     transItem.Quantity = itemQty;
-                    transItem.ProductPrice = transOld.PriceAtRun;
-                    transItem.UnitPrice = transOld.PriceAtRun;
-                    transItem.TotalPrice = transOld.PriceAtRun;
+                    transItem.ProductPrice = dutyOfCare.PriceAtRun;
+                    transItem.UnitPrice = dutyOfCare.PriceAtRun;
+                    transItem.TotalPrice = dutyOfCare.PriceAtRun;
 
                     // The item price is added to whatever total the header already has, and a null
                     // header total counts as 0.
                     transNew.TotalPrice = transItem.TotalPrice + (transNew.TotalPrice ?? 0);
 
-                    transItem.VatCode = VATCodeHelper.VatCodeExemptChecker(transOld.Address, prod, null);
+                    transItem.VatCode = VATCodeHelper.VatCodeExemptChecker(dutyOfCare.Address, prod, null);
                     // VAT is rated at the duty-of-care ticket's creation date, not at its
                     // DateFrom.
-                    transItem.VatRate = FinanceHelper.GetVatRate(null, transItem.VatCode, transOld.Created.Value, dc);
+                    transItem.VatRate = FinanceHelper.GetVatRate(null, transItem.VatCode, dutyOfCare.Created.Value, dc);
 
                     // The quantity is always 1 here, so the product total equals the product
                     // price, or the unit price when the product price is null.
