@@ -1356,16 +1356,16 @@ namespace FenbeNia
 										// Same rule as on the transaction path: live jobs on the
 										// same order carrying this product, dated today. A
 										// schedule date wins, and a missing date never matches.
-										var matchingMaterialOrderItems = dc.MaterialJobs.Where(
+										var matchingMaterialJobs = dc.MaterialJobs.Where(
 											j => j.MaterialOrderId == matOrderItem.MaterialOrderId
 										&& j.MaterialJobItems.Any(mji => mji.Deleted == false && mji.ProductId != null && mji.Product.Code == matOrderItem.Product.Code)
 										&& j.Deleted == false
 										&& (j.VehicleScheduleId != null
 											? (j.VehicleSchedule.Date ?? j.Date ?? DateTime.Today.AddDays(-1)).Date == DateTime.Today
 											: (j.Date ?? DateTime.Today.AddDays(-1)).Date == DateTime.Today));
-										if (matchingMaterialOrderItems != null && matchingMaterialOrderItems.Any())
+										if (matchingMaterialJobs != null && matchingMaterialJobs.Any())
 										{
-											ticket.TonnesOrderedToday = matchingMaterialOrderItems.Sum(j => j.Qty ?? 0);
+											ticket.TonnesOrderedToday = matchingMaterialJobs.Sum(j => j.Qty ?? 0);
 										}
 										else
 										{

@@ -125,12 +125,12 @@ namespace FenbeNia
 
                         if (transaction != null)
                         {
-                            var materialOrder = dc.MaterialJobs.FirstOrDefault(a => a.Id == job.MaterialJobId);
-                            if (materialOrder != null)
+                            var materialJob = dc.MaterialJobs.FirstOrDefault(a => a.Id == job.MaterialJobId);
+                            if (materialJob != null)
                             {
                                 // Loads leaving the site go on the From signatures, and all other
                                 // directions go on the To signatures.
-                                if (materialOrder.TrafficDirection == TrafficDirection.Outbound)
+                                if (materialJob.TrafficDirection == TrafficDirection.Outbound)
                                 {
                                     //tonnage from the site, save to from signature
                                     if (saveOps && transaction.FromEmployeeSignature == null)

@@ -13,10 +13,10 @@ namespace FenbeNia.Lookups
         /// </summary>
         public static int? GetCancellationIdFromString(string value, ZalroniaDataContext dc)
         {
-            var contactType = dc.CancellationTypes.FirstOrDefault(a => a.Description == value);
-            if (contactType != null)
+            var cancellationType = dc.CancellationTypes.FirstOrDefault(a => a.Description == value);
+            if (cancellationType != null)
             {
-                return contactType.Id;
+                return cancellationType.Id;
             }
             return null;
         }

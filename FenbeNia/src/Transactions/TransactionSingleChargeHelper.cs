@@ -558,19 +558,19 @@ namespace FenbeNia.Transactions
 
                             // Holds an Outlet: the job's outlet when set, else the order item's
                             // outlet.
-                            var materialOrderItem = materialTicketSelf.Outlet != null ? materialTicketSelf.Outlet : materialJobItem.MaterialOrderItem != null ? materialJobItem.MaterialOrderItem.Outlet : null;
+                            var outlet = materialTicketSelf.Outlet != null ? materialTicketSelf.Outlet : materialJobItem.MaterialOrderItem != null ? materialJobItem.MaterialOrderItem.Outlet : null;
 
-                            if (materialOrderItem != null)
+                            if (outlet != null)
                             {
-                                transItem.OutletId = materialOrderItem.Id;
-                                transItem.OutletCode = materialOrderItem.Code;
-                                transItem.Outlet = materialOrderItem.Name;
-                                transItem.LocationId = materialOrderItem.LocationId;
-                                transItem.LocationCode = materialOrderItem.Location != null ? materialOrderItem.Location.Code : "";
-                                transItem.LocationDescription = materialOrderItem.Location != null ? materialOrderItem.Location.Description : "";
-                                transItem.ActivityId = materialOrderItem.ActivityId;
-                                transItem.ActivityCode = materialOrderItem.ActivityCode != null ? materialOrderItem.ActivityCode.Code : "";
-                                transItem.ActivityDescription = materialOrderItem.ActivityCode != null ? materialOrderItem.ActivityCode.Description : "";
+                                transItem.OutletId = outlet.Id;
+                                transItem.OutletCode = outlet.Code;
+                                transItem.Outlet = outlet.Name;
+                                transItem.LocationId = outlet.LocationId;
+                                transItem.LocationCode = outlet.Location != null ? outlet.Location.Code : "";
+                                transItem.LocationDescription = outlet.Location != null ? outlet.Location.Description : "";
+                                transItem.ActivityId = outlet.ActivityId;
+                                transItem.ActivityCode = outlet.ActivityCode != null ? outlet.ActivityCode.Code : "";
+                                transItem.ActivityDescription = outlet.ActivityCode != null ? outlet.ActivityCode.Description : "";
                             }
 
                             // Unit of sale codes are empty, not EACH, when the job item has none.
@@ -905,19 +905,19 @@ namespace FenbeNia.Transactions
 
                             // Holds an Outlet: the job's outlet when set, else the order item's
                             // outlet.
-                            var materialOrderItem = materialTicket2.Outlet != null ? materialTicket2.Outlet : materialJobItem.MaterialOrderItem != null ? materialJobItem.MaterialOrderItem.Outlet : null;
+                            var outlet = materialTicket2.Outlet != null ? materialTicket2.Outlet : materialJobItem.MaterialOrderItem != null ? materialJobItem.MaterialOrderItem.Outlet : null;
 
-                            if (materialOrderItem != null)
+                            if (outlet != null)
                             {
-                                transItem.OutletId = materialOrderItem.Id;
-                                transItem.OutletCode = materialOrderItem.Code;
-                                transItem.Outlet = materialOrderItem.Name;
-                                transItem.LocationId = materialOrderItem.LocationId;
-                                transItem.LocationCode = materialOrderItem.Location != null ? materialOrderItem.Location.Code : "";
-                                transItem.LocationDescription = materialOrderItem.Location != null ? materialOrderItem.Location.Description : "";
-                                transItem.ActivityId = materialOrderItem.ActivityId;
-                                transItem.ActivityCode = materialOrderItem.ActivityCode != null ? materialOrderItem.ActivityCode.Code : "";
-                                transItem.ActivityDescription = materialOrderItem.ActivityCode != null ? materialOrderItem.ActivityCode.Description : "";
+                                transItem.OutletId = outlet.Id;
+                                transItem.OutletCode = outlet.Code;
+                                transItem.Outlet = outlet.Name;
+                                transItem.LocationId = outlet.LocationId;
+                                transItem.LocationCode = outlet.Location != null ? outlet.Location.Code : "";
+                                transItem.LocationDescription = outlet.Location != null ? outlet.Location.Description : "";
+                                transItem.ActivityId = outlet.ActivityId;
+                                transItem.ActivityCode = outlet.ActivityCode != null ? outlet.ActivityCode.Code : "";
+                                transItem.ActivityDescription = outlet.ActivityCode != null ? outlet.ActivityCode.Description : "";
                             }
 
                             transItem.UnitOfSaleCode = materialJobItem.UnitOfSale != null ? materialJobItem.UnitOfSale.Code : "";
@@ -2152,19 +2152,19 @@ namespace FenbeNia.Transactions
 
                             // Holds an Outlet: the job's outlet when set, else the order item's
                             // outlet.
-                            var rmcOrderItem = rmcTicket.Outlet != null ? rmcTicket.Outlet : rmcJobItem.RMCOrderItem.Outlet;
+                            var outlet = rmcTicket.Outlet != null ? rmcTicket.Outlet : rmcJobItem.RMCOrderItem.Outlet;
 
-                            if (rmcOrderItem != null)
+                            if (outlet != null)
                             {
-                                transItem.OutletId = rmcOrderItem.Id;
-                                transItem.OutletCode = rmcOrderItem.Code;
-                                transItem.Outlet = rmcOrderItem.Name;
-                                transItem.LocationId = rmcOrderItem.LocationId;
-                                transItem.LocationCode = rmcOrderItem.Location != null ? rmcOrderItem.Location.Code : "";
-                                transItem.LocationDescription = rmcOrderItem.Location != null ? rmcOrderItem.Location.Description : "";
-                                transItem.ActivityId = rmcOrderItem.ActivityId;
-                                transItem.ActivityCode = rmcOrderItem.ActivityCode != null ? rmcOrderItem.ActivityCode.Code : "";
-                                transItem.ActivityDescription = rmcOrderItem.ActivityCode != null ? rmcOrderItem.ActivityCode.Description : "";
+                                transItem.OutletId = outlet.Id;
+                                transItem.OutletCode = outlet.Code;
+                                transItem.Outlet = outlet.Name;
+                                transItem.LocationId = outlet.LocationId;
+                                transItem.LocationCode = outlet.Location != null ? outlet.Location.Code : "";
+                                transItem.LocationDescription = outlet.Location != null ? outlet.Location.Description : "";
+                                transItem.ActivityId = outlet.ActivityId;
+                                transItem.ActivityCode = outlet.ActivityCode != null ? outlet.ActivityCode.Code : "";
+                                transItem.ActivityDescription = outlet.ActivityCode != null ? outlet.ActivityCode.Description : "";
                             }
 
                             transItem.UnitOfSaleCode = rmcJobItem.UnitOfSale != null ? rmcJobItem.UnitOfSale.Code : "";

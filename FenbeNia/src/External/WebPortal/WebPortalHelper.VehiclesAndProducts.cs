@@ -136,12 +136,12 @@ namespace FenbeNia.External.WebPortal
             // =====================================================================
             //  SEND VEHICLES
             // =====================================================================
-            var contactId = from a in dc.Vehicles
+            var vehicles = from a in dc.Vehicles
                 select a;
 
             // Only the id is used here. SendVehicle loads each vehicle again, so this costs one
             // extra query per vehicle.
-            foreach (var x in contactId)
+            foreach (var x in vehicles)
             {
                SendVehicle(x.Id, wscreatedby, dc);
             }
@@ -156,11 +156,11 @@ namespace FenbeNia.External.WebPortal
             // =====================================================================
             //  SEND INTERNAL VEHICLES
             // =====================================================================
-            var contactId = from a in dc.Vehicles
+            var vehicles = from a in dc.Vehicles
                 where a.Internal == true && a.Deleted == false
                             select a;
 
-            foreach (var x in contactId)
+            foreach (var x in vehicles)
             {
                 SendVehicle(x.Id, wscreatedby, dc);
             }
@@ -171,10 +171,10 @@ namespace FenbeNia.External.WebPortal
             // =====================================================================
             //  SEND VEHICLE TYPES
             // =====================================================================
-            var vehicles = from a in dc.VehicleTypes
+            var vehicleTypes = from a in dc.VehicleTypes
                            select a;
 
-            foreach (var x in vehicles)
+            foreach (var x in vehicleTypes)
             {
                 var exportDataHeader = CreateHeaderSection(x.Id, "vehicletype", DataType.Normal);
                 exportDataHeader.Items.Add(new ExchangeRecordItem { Name = "wid", Value = $"{x.Id}" });
