@@ -240,7 +240,7 @@ namespace FenbeNia
         /// Before, creates the row and returns its id. A later call passes that id with After. Each
         /// call fills only its own half and leaves the other unchanged.
         /// </summary>
-        public static int LogTable(int? loggedId, Address tablez, LogTableAction action, ZalroniaDataContext dc, bool HttpContextExists = true)
+        public static int LogTable(int? loggedId, Address address, LogTableAction action, ZalroniaDataContext dc, bool HttpContextExists = true)
         {
             LoggedTableData ltd = null;
             if (loggedId.HasValue)
@@ -263,32 +263,32 @@ namespace FenbeNia
             // ContactEmail, Rep and Trade, keep their default values in the XML.
             AddressOut ao = new AddressOut()
             {
-                Name = tablez.Name,
-                Line1 = tablez.Line1,
-                Line2 = tablez.Line2,
-                Line3 = tablez.Line3,
-                County = tablez.County,
-                Town = tablez.Town,
-                Postcode = tablez.Postcode,
-                Active = tablez.Active,
-                AddressTypeId = tablez.AddressTypeId,
-                AreaId = tablez.AreaId,
-                EXTRef1 = tablez.ExternalReference1,
-                EXTRef2 = tablez.ExternalReference2,
-                EXTRef3 = tablez.ExternalReference3,
-                EXTRef4 = tablez.ExternalReference4,
-                InvComment = tablez.InvoiceComment,
-                InvTerms = tablez.InvoiceTerms,
-                NominalAccount = tablez.NominalAccountCode,
-                NominalCost = tablez.NominalCostCentreCode,
-                NominalDept = tablez.NominalDepartmentCode,
-                Notes = tablez.Notes,
-                OnStop = tablez.OnStop,
-                Postal = tablez.Postal,
-                SalesRepId = tablez.SalesRepId,
-                UPRN = tablez.UPRN,
-                USRN = tablez.USRN,
-                ZoneId = tablez.ZoneId
+                Name = address.Name,
+                Line1 = address.Line1,
+                Line2 = address.Line2,
+                Line3 = address.Line3,
+                County = address.County,
+                Town = address.Town,
+                Postcode = address.Postcode,
+                Active = address.Active,
+                AddressTypeId = address.AddressTypeId,
+                AreaId = address.AreaId,
+                EXTRef1 = address.ExternalReference1,
+                EXTRef2 = address.ExternalReference2,
+                EXTRef3 = address.ExternalReference3,
+                EXTRef4 = address.ExternalReference4,
+                InvComment = address.InvoiceComment,
+                InvTerms = address.InvoiceTerms,
+                NominalAccount = address.NominalAccountCode,
+                NominalCost = address.NominalCostCentreCode,
+                NominalDept = address.NominalDepartmentCode,
+                Notes = address.Notes,
+                OnStop = address.OnStop,
+                Postal = address.Postal,
+                SalesRepId = address.SalesRepId,
+                UPRN = address.UPRN,
+                USRN = address.USRN,
+                ZoneId = address.ZoneId
             };
 
             switch (action)
