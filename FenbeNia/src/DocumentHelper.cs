@@ -265,7 +265,7 @@ namespace FenbeNia
           // reads.
           if (AppConfig.Value.WebPortalEnabled) WebPortalHelper.DeleteFile(id, LastModifiedBy, dc);
 
-          if (doc.SendToSmartWaste && doc.Type == 14 && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("smartwaste_enabled", dc), false) && !SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("smartwaste_sendtoportal", dc), false))
+          if (doc.SendToSmartWaste && doc.Type == (int)StoreType.Supplier && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("smartwaste_enabled", dc), false) && !SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("smartwaste_sendtoportal", dc), false))
           {
             int? supId = ExtensionMethods.ToNullInt32(doc.LookupId);
             if (supId.HasValue)
@@ -316,7 +316,7 @@ namespace FenbeNia
 
         // The supplier update is sent after either change, so SmartWaste also hears of a document
         // switched off.
-        if (doc.Type == 14 && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("smartwaste_enabled", dc), false) && !SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("smartwaste_sendtoportal", dc), false))
+        if (doc.Type == (int)StoreType.Supplier && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("smartwaste_enabled", dc), false) && !SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("smartwaste_sendtoportal", dc), false))
         {
           int? supId = ExtensionMethods.ToNullInt32(doc.LookupId);
           if (supId.HasValue)

@@ -342,9 +342,9 @@ namespace FenbeNia
                                                 // The old TimeType is read here, so it has to be
                                                 // logged before TimeType is set to 2 below. Here 0
                                                 // is logged as "AM" and 1 as "PM".
-                                                if (skipJob.TimeType == 0 || skipJob.TimeType == 1)
+                                                if (skipJob.TimeType == (int)TimeType.AM || skipJob.TimeType == (int)TimeType.PM)
                                                 {
-                                                    LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", skipJob.TimeType == 0 ? "AM" : "PM", timeConverted), skipJob.SkipOrder.AccountId, skipJob.SkipOrder.AddressId, skipJob.Id.ToString(), LogType.SKIP, dc, true);
+                                                    LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", skipJob.TimeType == (int)TimeType.AM ? "AM" : "PM", timeConverted), skipJob.SkipOrder.AccountId, skipJob.SkipOrder.AddressId, skipJob.Id.ToString(), LogType.SKIP, dc, true);
                                                 }
                                                 else
                                                 {
@@ -355,7 +355,7 @@ namespace FenbeNia
                                             // by this move. TimeCollated is worked out only after
                                             // both TimeType and Time are updated, since
                                             // WorkOutTime takes both.
-                                            skipJob.TimeType = 2;
+                                            skipJob.TimeType = (int)TimeType.Custom;
                                             skipJob.TimeCollated = Modules.UpdateJobsForOrderHelper.WorkOutTime(skipJob.TimeType.Value, skipJob.TimeOnSite, skipJob.Time, dc);
 
                                             // The time change is saved before the portal and
@@ -412,16 +412,16 @@ namespace FenbeNia
                                             // Unlike skip jobs, material and RMC jobs have no time
                                             // slot to clear. Only the AM/PM or exact-time wording
                                             // is logged.
-                                            if (materialJob.TimeType == 0 || materialJob.TimeType == 1)
+                                            if (materialJob.TimeType == (int)TimeType.AM || materialJob.TimeType == (int)TimeType.PM)
                                             {
-                                                LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", materialJob.TimeType == 0 ? "AM" : "PM", timeConverted), materialJob.MaterialOrder.AccountId, materialJob.MaterialOrder.AddressId, materialJob.Id.ToString(), LogType.MATERIAL, dc, true);
+                                                LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", materialJob.TimeType == (int)TimeType.AM ? "AM" : "PM", timeConverted), materialJob.MaterialOrder.AccountId, materialJob.MaterialOrder.AddressId, materialJob.Id.ToString(), LogType.MATERIAL, dc, true);
                                             }
                                             else
                                             {
                                                 LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", oldMaterialTime, timeConverted), materialJob.MaterialOrder.AccountId, materialJob.MaterialOrder.AddressId, materialJob.Id.ToString(), LogType.MATERIAL, dc, true);
                                             }
 
-                                            materialJob.TimeType = 2;
+                                            materialJob.TimeType = (int)TimeType.Custom;
 
                                             dc.SubmitChanges();
 
@@ -488,16 +488,16 @@ namespace FenbeNia
                                             rmcJob.Time = timeConverted.Value.ToShortTimeString();
                                             rmcJob.Date = Convert.ToDateTime(string.Format("{0} {1}", rmcJob.Date.Value.ToShortDateString(), rmcJob.Time));
 
-                                            if (rmcJob.TimeType == 0 || rmcJob.TimeType == 1)
+                                            if (rmcJob.TimeType == (int)TimeType.AM || rmcJob.TimeType == (int)TimeType.PM)
                                             {
-                                                LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", rmcJob.TimeType == 0 ? "AM" : "PM", timeConverted), rmcJob.RMCOrder.AccountId, rmcJob.RMCOrder.AddressId, rmcJob.Id.ToString(), LogType.RMC, dc, true);
+                                                LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", rmcJob.TimeType == (int)TimeType.AM ? "AM" : "PM", timeConverted), rmcJob.RMCOrder.AccountId, rmcJob.RMCOrder.AddressId, rmcJob.Id.ToString(), LogType.RMC, dc, true);
                                             }
                                             else
                                             {
                                                 LoggedDataHelper.Log(LogAction.EDIT, string.Format("Time changed from {0} to {1}", oldRmcTime, timeConverted), rmcJob.RMCOrder.AccountId, rmcJob.RMCOrder.AddressId, rmcJob.Id.ToString(), LogType.RMC, dc, true);
                                             }
 
-                                            rmcJob.TimeType = 2;
+                                            rmcJob.TimeType = (int)TimeType.Custom;
 
                                             dc.SubmitChanges();
 

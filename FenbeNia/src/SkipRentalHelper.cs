@@ -515,7 +515,7 @@ namespace FenbeNia
         /// </summary>
         public static void GenerateRentalChargeForTrackOrderQty(SkipJob skipJob, string user, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
         {
-            if (skipJob.Type == 0 || skipJob.Type == 2) // Del and Col
+            if (skipJob.Type == (int)JobType.Delivery || skipJob.Type == (int)JobType.Collection) // Del and Col
             {
                 var skipOrderCharge = skipJob.SkipOrder.SkipOrderCharges
                     .FirstOrDefault(c => !c.Deleted && c.UnitOfSale != null
