@@ -43,7 +43,7 @@ namespace FenbeNia.ClientSpecificCode.BELREVIO
             // Sorting by ascending TrackerId writes invoices in export order. The query is
             // deferred, so the position saved below is taken from the last invoice written rather
             // than from a second query.
-            var invoices = dc.Invoices.Where(a => a.InvoiceFrequencyId == 10 && a.GroupingCategory == "Consolidated Monthly" && (a.AccountId == lccId || a.AccountId == leedsId) && a.RunType.ToString() == "C" && a.InvoiceDate <= uptoDate && a.TrackerId > _uptoId && a.Deleted == false).OrderBy(a => a.TrackerId);
+            var invoices = dc.Invoices.Where(a => a.InvoiceFrequencyId == (int)Zalronia.Core.Invoice.FrequencyType.Monthly && a.GroupingCategory == "Consolidated Monthly" && (a.AccountId == lccId || a.AccountId == leedsId) && a.RunType.ToString() == "C" && a.InvoiceDate <= uptoDate && a.TrackerId > _uptoId && a.Deleted == false).OrderBy(a => a.TrackerId);
 
             Zalronia.DataBase.Invoice lastWritten = null;
             foreach (Zalronia.DataBase.Invoice inv in invoices)

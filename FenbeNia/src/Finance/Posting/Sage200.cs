@@ -435,7 +435,7 @@ namespace FenbeNia.Finance.Posting
                 TempTaxFileHeadings = new List<string>();
 
                 // Grouping 4 rounds each line to 2 places before summing into a nominal total.
-                bool RoundMergedSubTotals = (item.OutputGrouping == 4);
+                bool RoundMergedSubTotals = (item.OutputGrouping == (int)Zalronia.Core.Invoice.OutputGrouping.MergedByAddressProductUnitOfSaleUnitPrice);
                 bool subtractTaxFromNet = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("ccpostingsage200subtracttaxfromnet", dc), false);
 
                 // get the nominals before using them in the data groupings
