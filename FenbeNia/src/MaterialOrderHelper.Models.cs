@@ -301,10 +301,10 @@ namespace FenbeNia
                                    "<td class='align-center'>{4}</td>" +
                                    "<td class='align-center'>{5}</td></tr>",
                       item.QtyReqd,
-                      item.MaterialJobItems.Where(t => t.MaterialJob.Status == 0 && t.MaterialJob.Deleted == false).Sum(t => t.Qty),
-                      item.MaterialJobItems.Count(t => t.MaterialJob.Deleted == false && t.MaterialJob.Status == 0),
-                      item.MaterialJobItems.Where(t => t.MaterialJob.Status == 1 && t.MaterialJob.Deleted == false).Sum(t => t.QtyRecorded),
-                      item.MaterialJobItems.Count(t => t.MaterialJob.Deleted == false && t.MaterialJob.Status == 1),
+                      item.MaterialJobItems.Where(t => t.MaterialJob.Status == (int)JobStatusType.Active && t.MaterialJob.Deleted == false).Sum(t => t.Qty),
+                      item.MaterialJobItems.Count(t => t.MaterialJob.Deleted == false && t.MaterialJob.Status == (int)JobStatusType.Active),
+                      item.MaterialJobItems.Where(t => t.MaterialJob.Status == (int)JobStatusType.Complete && t.MaterialJob.Deleted == false).Sum(t => t.QtyRecorded),
+                      item.MaterialJobItems.Count(t => t.MaterialJob.Deleted == false && t.MaterialJob.Status == (int)JobStatusType.Complete),
                       item.ProductPriceBuyOrSell));
 
                 }

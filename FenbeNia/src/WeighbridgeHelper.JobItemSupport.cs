@@ -69,7 +69,7 @@ namespace FenbeNia
         {
             RMCJob job = Modules.RMC.RMCJobHelper.GetRMCJob(rmcJobId, dc);
             // Jobs already sent to plant, or with status 1, are left unchanged.
-            if (job != null && job.Status != 1 && job.SentToPlant == null)
+            if (job != null && job.Status != (int)JobStatusType.Complete && job.SentToPlant == null)
             {                
                 // Only the first live item whose RMC product has an aggregate type gets the new
                 // reference. Any other items keep theirs.

@@ -194,7 +194,7 @@ namespace FenbeNia
             {
                 // Checks run in this order and the first match sets the message, so a ticket with
                 // status 7 or 12 gets that message even if it is also invoiced.
-                if (job.Status == 7 || job.Status == 12)
+                if (job.Status == (int)JobStatusType.MobileComplete || job.Status == (int)JobStatusType.MobileCancelled)
                 {
                     retVal = "Ticket cannot be reset because it is mobile complete or cancelled";
                 }

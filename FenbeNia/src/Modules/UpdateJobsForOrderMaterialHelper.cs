@@ -149,7 +149,7 @@ namespace FenbeNia.Modules
 							// A non-deleted weighbridge item whose job has Status 1 locks this
 							// item: every field edit and the price recalculation below are
 							// skipped, and the ticket is reported as not updated.
-							bool ticketCompleted = weighbridgejobitem != null && weighbridgejobitem.WeighbridgeJob.Status == 1 ? true : false;
+							bool ticketCompleted = weighbridgejobitem != null && weighbridgejobitem.WeighbridgeJob.Status == (int)JobStatusType.Complete ? true : false;
 
 							sbItem.Add($"Material Ticket {_matJobItem.MaterialJob.TicketNo} Item Id {_matJobItem.Id} updated via 'Update All Jobs'");
 							sbItem.Add("<blockquote><span class=smallSideTextLeft>");

@@ -42,7 +42,7 @@ namespace FenbeNia.Prices
                 // At least one undeleted job item must link to a job whose Status is not 4 and
                 // which is dated within two months before now. Run on 15 March, a job must be
                 // dated after 15 January.
-                data = data.Where(a => a.MaterialJobItems.Any(j => !j.Deleted && j.MaterialJob.Status != 4 && (j.MaterialJob.Date > DateTime.Now.AddMonths(-2))));
+                data = data.Where(a => a.MaterialJobItems.Any(j => !j.Deleted && j.MaterialJob.Status != (int)Zalronia.Core.JobStatusType.Cancelled && (j.MaterialJob.Date > DateTime.Now.AddMonths(-2))));
             }
 
             // Order value

@@ -47,7 +47,7 @@ namespace FenbeNia.Prices
             {
                 // Keeps a line only if it has a non-deleted job item whose job status is not 4 and
                 // whose date falls within the last two months.
-                orders = orders.Where(a => a.RMCJobItems.Any(j => j.Deleted == false && j.RMCJob.Status != 4 && j.RMCJob.Date > DateTime.Now.AddMonths(-2)));
+                orders = orders.Where(a => a.RMCJobItems.Any(j => j.Deleted == false && j.RMCJob.Status != (int)Zalronia.Core.JobStatusType.Cancelled && j.RMCJob.Date > DateTime.Now.AddMonths(-2)));
             }
 
             if (priceEntry.OrderMustHaveValue)

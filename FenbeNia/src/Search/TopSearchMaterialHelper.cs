@@ -197,7 +197,7 @@ namespace FenbeNia.Search
                     Outlet = et.OutletId.HasValue ? et.Outlet.Code : "",
                     Created = et.Created,
                     JobCount = et.MaterialJobs.Count(a => a.Deleted == false),
-                    JobCountComplete = et.MaterialJobs.Count(a => a.Deleted == false && a.Status == 1),
+                    JobCountComplete = et.MaterialJobs.Count(a => a.Deleted == false && a.Status == (int)JobStatusType.Complete),
                     EnableDelete = true,
                 });
             }

@@ -140,7 +140,7 @@ namespace FenbeNia.External.WebPortal
                 string jobSend = SettingsHelper.LoadSetting("webportaldelaysendmaterialjob", dc);
                 // Only a job with status 1 is held back. For example, with the setting at "4", the
                 // job is scheduled for four hours from now.
-                if (!byPassOffsetSend && job.Status == 1 && !string.IsNullOrEmpty(jobSend) && jobSend != "0")
+                if (!byPassOffsetSend && job.Status == (int)JobStatusType.Complete && !string.IsNullOrEmpty(jobSend) && jobSend != "0")
                 {
                     // When the job is held back, only this schedule row is written. Nothing is
                     // queued now for the job or its lines, even when sendOutAssociatedItems is
@@ -180,7 +180,7 @@ namespace FenbeNia.External.WebPortal
                     ei.Items.Add(new ExchangeRecordItem { Name = "deleted", Value = job.Deleted.ToString() });
                     // wbtime and tippoutlet are only sent when the linked weighbridge job has
                     // status 1. In every other case these fields are absent from the record.
-                    if (job.WeighbridgeJob != null && job.WeighbridgeJob.Status == 1)
+                    if (job.WeighbridgeJob != null && job.WeighbridgeJob.Status == (int)JobStatusType.Complete)
                     {
                         ei.Items.Add(new ExchangeRecordItem { Name = "wbtime", Value = job.WeighbridgeJob.Date != null ? Convert.ToString(job.WeighbridgeJob.Date) : "" });
                         ei.Items.Add(new ExchangeRecordItem { Name = "tippoutlet", Value = job.WeighbridgeJob.OutletId != null ? job.WeighbridgeJob.Outlet.Code : "" });

@@ -24,7 +24,7 @@ namespace FenbeNia.External.WebPortal
                 // The send is held back only when every condition holds: no bypass, Status is 1,
                 // and the setting is neither empty nor "0". Otherwise the job goes out now. A
                 // setting that is not a whole number makes Convert.ToInt32 throw here.
-                if (!byPassOffsetSend && job.Status == 1 && !string.IsNullOrEmpty(delaysetting) && delaysetting != "0")
+                if (!byPassOffsetSend && job.Status == (int)Zalronia.Core.JobStatusType.Complete && !string.IsNullOrEmpty(delaysetting) && delaysetting != "0")
                 {
                     //Schedule send 
                     var queMessage = new ScheduledExternalMsg
@@ -131,7 +131,7 @@ namespace FenbeNia.External.WebPortal
                     // Only the first non-deleted weighbridge job for this skip job is read. Its
                     // signature and creator are added only when its Status is 1.
                     var weighbridgeJob = dc.WeighbridgeJobs.Where(a => a.Deleted == false && a.SkipJobId == job.Id).Select(a => new { a.Status, a.OperatorSignature, a.CreatedBy }).FirstOrDefault();
-                    if (weighbridgeJob != null && weighbridgeJob.Status == 1)
+                    if (weighbridgeJob != null && weighbridgeJob.Status == (int)Zalronia.Core.JobStatusType.Complete)
                     {
                         exchangeItem.Items.Add(new ExchangeRecordItem { Name = "wbjoperatorsignature", ImageDataField = weighbridgeJob.OperatorSignature });
                         exchangeItem.Items.Add(new ExchangeRecordItem { Name = "wbjcreatedby", Value = weighbridgeJob.CreatedBy });

@@ -317,7 +317,7 @@ namespace FenbeNia.Modules.Materials
                 if (extrasData.ExtraItems.Any(x => x.Quantity > 0))
                 {
                     var mJob = MaterialJobHelper.GetMaterialJobById(extrasData.Header.Id, dc);
-                    if (mJob != null && mJob.Status != 1)
+                    if (mJob != null && mJob.Status != (int)Zalronia.Core.JobStatusType.Complete)
                     {
                         var add = AddressHelper.GetAddressFromAddressNo(extrasData.Header.AddressNo, dc);
                         foreach (var extraItem in extrasData.ExtraItems.Where(x => x.Quantity > 0 && String.IsNullOrEmpty(x.Unit) == false))

@@ -44,7 +44,7 @@ namespace FenbeNia.Modules.RMC
             // Only jobs that are not deleted and have status 10 are ever listed. Later filters
             // only narrow this set.
             var query = dc.RMCJobs.Where(a => (a.Deleted == false) &&
-                                          (a.Status == 10));
+                                          (a.Status == (int)JobStatusType.TBC));
 
             if (fromDate != null)
                 query = query.Where(a => a.Date >= fromDate);
@@ -162,7 +162,7 @@ namespace FenbeNia.Modules.RMC
         {
             var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId && a.Deleted == false);
             // A missing or deleted job, or one with status 7, is left unchanged and returns false.
-            if (job != null && job.Status != 7)
+            if (job != null && job.Status != (int)JobStatusType.MobileComplete)
             {
                 job.Status = statusId;
                 if (!string.IsNullOrEmpty(newDate))
@@ -193,7 +193,7 @@ namespace FenbeNia.Modules.RMC
             if (!string.IsNullOrEmpty(newDate))
             {
                 var job = dc.RMCJobs.FirstOrDefault(a => a.Id == jobId && a.Deleted == false);
-                if (job != null && job.Status != 7)
+                if (job != null && job.Status != (int)JobStatusType.MobileComplete)
                 {
                     if (!string.IsNullOrEmpty(newDate))
                     {

@@ -531,7 +531,7 @@ namespace FenbeNia.Modules.Weighbridge
                                         // A row with no matching job, or whose job has Status 1,
                                         // is only marked received. The job's weights stay
                                         // untouched.
-                                        if (job != null && job.Status != 1)
+                                        if (job != null && job.Status != (int)JobStatusType.Complete)
                                         {
                                             // A set AveryCompletedSync means this row was applied
                                             // before but still has an empty UDF20, so it is only

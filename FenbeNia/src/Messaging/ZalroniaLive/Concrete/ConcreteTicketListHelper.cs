@@ -162,12 +162,12 @@ namespace FenbeNia.Messaging.ZalroniaLive.Concrete
                 // Only items on jobs with status 1 or 7 are counted. A recorded quantity takes the
                 // place of the planned one. For example, items with QtyRecorded 6 and with
                 // QtyRecorded null and Qty 8 give 6 + 8 = 14. If no row matches, the result is 0.
-                data.QuantityDeliveredSoFar = dc.RMCJobItems.Where(a => a.Deleted == false && (a.RMCJob.Status == 1 || a.RMCJob.Status == 7) && a.RMCOrderItemId == rmcOrderItemId).Sum(a => ((decimal?)a.QtyRecorded) ?? a.Qty) ?? 0;
+                data.QuantityDeliveredSoFar = dc.RMCJobItems.Where(a => a.Deleted == false && (a.RMCJob.Status == (int)Zalronia.Core.JobStatusType.Complete || a.RMCJob.Status == (int)Zalronia.Core.JobStatusType.MobileComplete) && a.RMCOrderItemId == rmcOrderItemId).Sum(a => ((decimal?)a.QtyRecorded) ?? a.Qty) ?? 0;
                 // Today is read once, so the whole query compares against a single date.
                 DateTime today = DateTime.Today;
                 // A job's day is its schedule date when it has a schedule, otherwise its own Date
                 // cut to midnight. This is compared with the server's local date for today.
-                data.QuantityDeliveredSoFarToday = dc.RMCJobItems.Where(a => a.Deleted == false && (a.RMCJob.Status == 1 || a.RMCJob.Status == 7) && (a.RMCJob.VehicleSchedule != null ? a.RMCJob.VehicleSchedule.Date : (DateTime?)((DateTime)a.RMCJob.Date).Date) == today && a.RMCOrderItemId == rmcOrderItemId).Sum(a => ((decimal?)a.QtyRecorded) ?? a.Qty) ?? 0;
+                data.QuantityDeliveredSoFarToday = dc.RMCJobItems.Where(a => a.Deleted == false && (a.RMCJob.Status == (int)Zalronia.Core.JobStatusType.Complete || a.RMCJob.Status == (int)Zalronia.Core.JobStatusType.MobileComplete) && (a.RMCJob.VehicleSchedule != null ? a.RMCJob.VehicleSchedule.Date : (DateTime?)((DateTime)a.RMCJob.Date).Date) == today && a.RMCOrderItemId == rmcOrderItemId).Sum(a => ((decimal?)a.QtyRecorded) ?? a.Qty) ?? 0;
             }
             // The load quantity comes from the concrete item and is 0 when its Qty is null.
             data.QuantityThisLoad = (rmcJobConcreteItem != null ? rmcJobConcreteItem.Qty : null) ?? 0;
@@ -234,7 +234,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.Concrete
             if (oderItemId.HasValue)
             {
                 data.QuantityOrdered = dc.MaterialOrderItems.Where(a => a.Deleted == false && a.Id == oderItemId).Sum(a => a.QtyReqd)??0;
-                data.QuantityDeliveredSoFar =  dc.MaterialJobItems.Where(a => a.Deleted == false && (a.MaterialJob.Status == 1 || a.MaterialJob.Status == 7) && a.MaterialOrderItemId == oderItemId).Sum(a => ((decimal?)a.QtyRecorded) ?? a.Qty) ??0 ;
+                data.QuantityDeliveredSoFar =  dc.MaterialJobItems.Where(a => a.Deleted == false && (a.MaterialJob.Status == (int)Zalronia.Core.JobStatusType.Complete || a.MaterialJob.Status == (int)Zalronia.Core.JobStatusType.MobileComplete) && a.MaterialOrderItemId == oderItemId).Sum(a => ((decimal?)a.QtyRecorded) ?? a.Qty) ??0 ;
             }
             // Unlike RMC jobs, the load quantity here is the job's own Qty and is 0 when null.
             data.QuantityThisLoad = materialJob.Qty??0;
