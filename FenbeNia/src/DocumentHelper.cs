@@ -418,11 +418,9 @@ namespace FenbeNia
         q = q.Where(d => d.SendToSmartWaste == sendToSmartWaste);
       }
 
-      IQueryable<Document> qq = q;
-
       // Counts groups, not rows, so all versions of one file count once. Slashes are normalised,
       // so "a/b" and "a\b" are the same path.
-      var r = from i in qq
+      var r = from i in q
               group i by new
               {
                 i.Name,
@@ -460,10 +458,8 @@ namespace FenbeNia
         q = q.Where(d => d.SendToSmartWaste == sendToSmartWaste);
       }
 
-      IQueryable<Document> qq = q;
-
       IQueryable<DocumentItem> q2 =
-        from i in qq
+        from i in q
         group i by new
         {
           // Quote documents are grouped by their own Id, so every quote version gets its own row.

@@ -2032,11 +2032,10 @@ namespace FenbeNia.Modules.Haz
                 // An empty LoadSize setting gives 20. A non-numeric value makes Convert.ToInt32
                 // throw.
                 int DefaultJobSize = string.IsNullOrEmpty(AppConfig.Value.Defaults.LoadSize) ? 20 : Convert.ToInt32(AppConfig.Value.Defaults.LoadSize);
-                int JobSize = DefaultJobSize;
 
                 // The call passes an empty PriceResult and the current UnitPrice, which is 0 when
                 // no price was found. The haulage figures stay 0 if the helper returns null.
-                var haulageDetails = HaulageHelper.CalculateHaulageSellPrice(result, addressId, (int)productType, disposalOutlet, ZoneId, transportHaulierId, JobSize,
+                var haulageDetails = HaulageHelper.CalculateHaulageSellPrice(result, addressId, (int)productType, disposalOutlet, ZoneId, transportHaulierId, DefaultJobSize,
                     (decimal)details.Quantity, o.UnitPrice.GetValueOrDefault(), 'U', 'U', "", "", dc);
                 if (haulageDetails != null)
                 {

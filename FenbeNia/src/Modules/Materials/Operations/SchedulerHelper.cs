@@ -140,10 +140,8 @@ namespace FenbeNia.Modules.Materials.Operations
                 database = database.Where(a => a.OutletId != null && paramaters.UserOutlets.Contains(a.OutletId.Value));
             }
 
-            var data = database;
-
             // Loads is always 1, so a group's TotalJobs equals its number of loads.
-            var dbResults = data.Select(a => new SchedulerVM.JobDatabaseExtract
+            var dbResults = database.Select(a => new SchedulerVM.JobDatabaseExtract
             {
                 Id = a.Id,
                 TicketNo = a.TicketNo,

@@ -906,8 +906,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants.CommandSeries
                 return ("");
             }
 
-            var x = StringToConvert;
-            foreach (var c in x)
+            foreach (var c in StringToConvert)
             {
                 if ((byte)c < 32)
                     retVal += "<" + ((ControlCharType)c) + ">";
