@@ -411,7 +411,7 @@ namespace FenbeNia
       // with Target None are added only when DocumentType is 3 and excludeGlobalWithTarget is
       // false.
       IQueryable<Document> q = dcImage.Documents.Where(i => i.Deleted == false
-        && ((i.LookupId != null ? i.LookupId == LookupId && i.Type.Value == (int)DocumentType : true) || (!excludeGlobalWithTarget && (int)DocumentType == 3 ? i.Type.Value == (int)StoreType.Global && i.Target == (int)DocumentTargetType.None : false)));
+        && ((i.LookupId != null ? i.LookupId == LookupId && i.Type.Value == (int)DocumentType : true) || (!excludeGlobalWithTarget && (int)DocumentType == (int)StoreType.Global ? i.Type.Value == (int)StoreType.Global && i.Target == (int)DocumentTargetType.None : false)));
 
       if (sendToSmartWaste.HasValue)
       {
