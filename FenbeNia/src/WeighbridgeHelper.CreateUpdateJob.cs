@@ -41,7 +41,7 @@ namespace FenbeNia
             string wasteInConfirmedItems, long? overrideTicketNo, int? sicCodeId, string user, string driverSignatureName, string operatorSignatureName, WeighbridgeJobType jobType, Direction direction,
             Messaging.LoadingListSendCommandData MaybeSendingALoadingList, ZalroniaDataContext dc)
         {
-            //ACS-601 Loading List integration
+            //Loading List integration
             bool SendingALoadingList;
             // The loading list is used only when both mobile settings are on. SendingALoadingList
             // is true only when command data was passed and SendTheCommand is not true, with null

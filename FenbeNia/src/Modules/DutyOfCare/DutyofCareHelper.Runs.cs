@@ -420,7 +420,7 @@ namespace FenbeNia.Modules.DutyOfCare
                               if (doc.PreviousDutyOfCareDue != null)
                                   doc.SkipOrder.DutyOfCareDue = doc.PreviousDutyOfCareDue;
                           }
-                          //OPS-272 update address only if its address docs
+                          //update address only if its address docs
                           else if (doc.Address != null)
                           {
                               // Address dates are copied even when the previous value is null,
@@ -465,7 +465,7 @@ namespace FenbeNia.Modules.DutyOfCare
                           if (doc.PreviousDutyOfCareDue != null)
                               doc.SkipOrder.DutyOfCareDue = doc.PreviousDutyOfCareDue;
                       }
-                      //OPS-272 update address only if its address docs
+                      //update address only if its address docs
                       else if (doc.Address != null)
                       {
                           doc.Address.DutyOfCarePaymentDue = doc.PreviousDutyOfCarePaymentDue ?? null;
