@@ -47,16 +47,16 @@ namespace FenbeNia
             private bool _useScheduleNameAsReportName = false;
             private bool _allowOwnScheduleDelete = false;
 
-            private bool _tonnesColumnIsNetWeightForLoads = false; // Added for #7434, default is off.
-            private bool _outletTonnageExcludeSummaryFromCSV = false; // Added for #8504
-            private bool _outletTonnageOrderCSVByAddress = false; // added for #8501
-            private bool _outletTonnageAvgPriceTotalDivideQty = false; // added for #8667
+            private bool _tonnesColumnIsNetWeightForLoads = false; // Default is off.
+            private bool _outletTonnageExcludeSummaryFromCSV = false;
+            private bool _outletTonnageOrderCSVByAddress = false;
+            private bool _outletTonnageAvgPriceTotalDivideQty = false;
 
             private bool _advancedWasteShowQtyMultiplier = false;
             private bool _advancedWasteShowCustomerOrderNo = false;
-            private string advancedwasteOutletWasteRatioDefaultOutlet = ""; // Added for #9598
+            private string advancedwasteOutletWasteRatioDefaultOutlet = "";
 
-            private int _advancedwastereportmaxitemsonwastetypesremovedpdfgraph = 0; // Added for #9845
+            private int _advancedwastereportmaxitemsonwastetypesremovedpdfgraph = 0;
 
             /// <summary>
             /// This is a composite format string with one placeholder and a fixed two-place custom
@@ -64,30 +64,29 @@ namespace FenbeNia
             /// would return the literal text and drop the number.
             /// </summary>
             private string _advancedWasteReportNetWeightFormat = "{0:0.00}"; // default to 2 decimal places, same as what currently is.
-            private bool _advancedWasteGroupWasteMovement = false; // added default for #15253
+            private bool _advancedWasteGroupWasteMovement = false;
 
             /// <summary>
             /// This defaults to two decimal places, the same number of places as the net weight
             /// format default.
             /// </summary>
-            private int _advancedWasteDecimalRounding = 2; // added default (2 as this is the default all the time)  for #16258
+            private int _advancedWasteDecimalRounding = 2; // 2 as this is the default all the time
 
             private bool _advancedWasteShowExpandedComponentDetailsOnCsvExportA = false;
 
-            private bool _skipTransactionIncludeCreditNotes = false; // Added for #11668
-            private bool _skipTransactionUseNewReport = false; // Added for #11055
+            private bool _skipTransactionIncludeCreditNotes = false;
+            private bool _skipTransactionUseNewReport = false;
             private bool _SkipTransactionPDFShowWasteType = false;
 
             private bool _preInvoicingUseNewReport = true;
-            private bool _preInvoicingDefaultShowTonnageInsteadOfQuantity = false; // Added for #11573
+            private bool _preInvoicingDefaultShowTonnageInsteadOfQuantity = false;
 
             private bool _selfbillPreInvoicingUseNewReport = false;
 
-            private bool _skipOnSiteUseStoredProc = false; // for #11636
+            private bool _skipOnSiteUseStoredProc = false;
 
             private bool _skipOnSiteShowSuppliers = false;
 
-            //#14003
             private ComponentPercentageOutput _advancedWasteReport_ComponentPercentageOutput = ComponentPercentageOutput.Off;
 
             private bool _salesReportIncludeCreditNotes = false;
