@@ -121,7 +121,7 @@ namespace Zalronia.Reporting.Finance
                     datatable.SetWidths(new[] { 10f, 10f });
                     // HorizontalAlignment 1 centres the default cells; it only affects cells added
                     // through Phrase, not explicit PdfPCell objects.
-                    datatable.DefaultCell.HorizontalAlignment = 1;
+                    datatable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     datatable.AddCell(new iTextSharp.text.Phrase("Date", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     datatable.AddCell(new iTextSharp.text.Phrase("Vehicle", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                     #endregion
@@ -130,12 +130,12 @@ namespace Zalronia.Reporting.Finance
                     {
                         iTextSharp.text.Font font = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
 
-                        datatable.DefaultCell.HorizontalAlignment = 1;
+                        datatable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         datatable.AddCell(new iTextSharp.text.Phrase(transaction.Date, font));
                         datatable.AddCell(new iTextSharp.text.Phrase(transaction.Registration, font));
                     }
 
-                    datatable.DefaultCell.HorizontalAlignment = 1;
+                    datatable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     // The summary row is an explicit cell spanning both columns, so it takes its
                     // own settings instead of DefaultCell's, and is left-aligned unless set
                     // otherwise.
@@ -145,7 +145,7 @@ namespace Zalronia.Reporting.Finance
                     datatable.AddCell(groupedNameCell);
                     // Resets alignment to left (0) after each group; the next table is a new
                     // object, so this has no effect on it.
-                    datatable.DefaultCell.HorizontalAlignment = 0;
+                    datatable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
                     PDFDocument.Add(datatable);
                     // A blank paragraph separates one group's table from the next.

@@ -201,7 +201,7 @@ namespace Zalronia.Reporting.Finance
                         theTable.DefaultCell.BorderColorBottom = BaseColor.GRAY;
                         // Alignment values follow the iText Element constants: 0 is left, 1 is
                         // centre and 2 is right.
-                        theTable.DefaultCell.HorizontalAlignment = 1;
+                        theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                         string holder = "";
 
@@ -218,13 +218,13 @@ namespace Zalronia.Reporting.Finance
                             switch (holder.Substring(2, 2).ToLower())
                             {
                                 case "tl":
-                                    theTable.DefaultCell.HorizontalAlignment = 0;
+                                    theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                                     break;
                                 case "tr":
-                                    theTable.DefaultCell.HorizontalAlignment = 2;
+                                    theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                                     break;
                                 case "tc":
-                                    theTable.DefaultCell.HorizontalAlignment = 1;
+                                    theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                                     break;
                             }
                             try
@@ -277,7 +277,7 @@ namespace Zalronia.Reporting.Finance
                             theTable.DefaultCell.BorderWidthLeft = 0f;
                             theTable.DefaultCell.BorderWidthBottom = 0.4f;
                             theTable.DefaultCell.BorderColorBottom = BaseColor.LIGHT_GRAY;
-                            theTable.DefaultCell.HorizontalAlignment = 1;
+                            theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             theTable.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
                             theTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
                             // A colspan is set only by the "m" codes. Any other code leaves the
@@ -292,13 +292,13 @@ namespace Zalronia.Reporting.Finance
                                         bFlag = false;
                                         break;
                                     case "tl":
-                                        theTable.DefaultCell.HorizontalAlignment = 0;
+                                        theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                                         break;
                                     case "tr":
-                                        theTable.DefaultCell.HorizontalAlignment = 2;
+                                        theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                                         break;
                                     case "tc":
-                                        theTable.DefaultCell.HorizontalAlignment = 1;
+                                        theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                                         break;
                                     case "ab":
                                         if (bFlag)
@@ -327,21 +327,21 @@ namespace Zalronia.Reporting.Finance
                                         textColor = WebColors.GetRgbColor("#007F0E");
                                         break;
                                     case "lr":
-                                        theTable.DefaultCell.HorizontalAlignment = 0;
+                                        theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                                         textColor = BaseColor.RED;
                                         break;
                                     case "si":
-                                        theTable.DefaultCell.HorizontalAlignment = 0;
+                                        theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                                         theTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EAEAEA");
                                         theTable.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
                                         break;
                                     case "s1":
-                                        theTable.DefaultCell.HorizontalAlignment = 0;
+                                        theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                                         theTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EAEAEA");
                                         theTable.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
                                         break;
                                     case "s2":
-                                        theTable.DefaultCell.HorizontalAlignment = 0;
+                                        theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                                         theTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#EAEAEA");
                                         theTable.DefaultCell.VerticalAlignment = Element.ALIGN_MIDDLE;
                                         break;
@@ -352,7 +352,7 @@ namespace Zalronia.Reporting.Finance
                                             theTable.DefaultCell.BorderWidthLeft = 0.4f;
                                         theTable.DefaultCell.BorderWidthRight = 0.4f;
                                         bFlag = true;
-                                        theTable.DefaultCell.HorizontalAlignment = 0;
+                                        theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                                         break;
                                     case "s4":
                                         if (bFlag)
@@ -534,7 +534,7 @@ namespace Zalronia.Reporting.Finance
                 theTable.DefaultCell.BorderWidth = 0f;
                 theTable.DefaultCell.BorderWidthBottom = 0.8f;
                 theTable.DefaultCell.BorderColor = BaseColor.LIGHT_GRAY;
-                theTable.DefaultCell.HorizontalAlignment = 1;
+                theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 // Unlike the main tables, a null title here throws on StartsWith. It is therefore a
                 // precondition that every HeaderTitles entry is non-null.
@@ -545,13 +545,13 @@ namespace Zalronia.Reporting.Finance
                     switch (holder.Substring(2, 2).ToLower())
                     {
                         case "tl":
-                            theTable.DefaultCell.HorizontalAlignment = 0;
+                            theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             break;
                         case "tr":
-                            theTable.DefaultCell.HorizontalAlignment = 2;
+                            theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                             break;
                         case "tc":
-                            theTable.DefaultCell.HorizontalAlignment = 1;
+                            theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             break;
                         case "ab":
                             if (bFlag)
@@ -604,7 +604,7 @@ namespace Zalronia.Reporting.Finance
                     textColor = BaseColor.BLACK;
                     theTable.DefaultCell.BorderWidthRight = 0f;
                     theTable.DefaultCell.BorderWidthLeft = 0f;
-                    theTable.DefaultCell.HorizontalAlignment = 1;
+                    theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     theTable.DefaultCell.BackgroundColor = null;
                     if (holder.StartsWith("t:", StringComparison.Ordinal) && holder.Length >= 4)
                     {
@@ -618,13 +618,13 @@ namespace Zalronia.Reporting.Finance
                                 bFlag = false;
                                 break;
                             case "tl":
-                                theTable.DefaultCell.HorizontalAlignment = 0;
+                                theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                                 break;
                             case "tr":
-                                theTable.DefaultCell.HorizontalAlignment = 2;
+                                theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                                 break;
                             case "tc":
-                                theTable.DefaultCell.HorizontalAlignment = 1;
+                                theTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                                 break;
                             case "ab":
                                 if (bFlag)

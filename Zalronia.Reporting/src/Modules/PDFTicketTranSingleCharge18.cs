@@ -241,7 +241,7 @@ namespace Zalronia.Reporting.Modules
 
                     pdfCell.Colspan = 2;
                     pdfCell.Border = 0;
-                    pdfCell.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
+                    pdfCell.HorizontalAlignment = Element.ALIGN_CENTER; //0=Left, 1=Centre, 2=Right
 
                     tabContent6.AddCell(pdfCell);
                     PDFDocument.Add(tabContent6);

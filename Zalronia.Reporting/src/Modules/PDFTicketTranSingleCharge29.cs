@@ -433,7 +433,7 @@ namespace Zalronia.Reporting.Modules
                 // and is centred across the full width.
                 cell.Colspan = 2;
                 cell.Border = 0;
-                cell.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
+                cell.HorizontalAlignment = Element.ALIGN_CENTER; //0=Left, 1=Centre, 2=Right
                 photoTable.AddCell(cell);
 
                 PDFDocument.Add(photoTable);

@@ -134,17 +134,17 @@ namespace Zalronia.Reporting.Tickets
 
                 // DefaultCell alignment applies to cells added afterwards, so it is switched
                 // before each group: 1 centres the text and 0 aligns it left.
-                DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = 1;
+                DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                
                 DeAssignedTicketsHeaderTable.AddCell(new Phrase("Date", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
-                DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = 0;
+                DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 DeAssignedTicketsHeaderTable.AddCell(new Phrase("User", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
-                DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = 1;
+                DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 DeAssignedTicketsHeaderTable.AddCell(new Phrase("Order No", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                 DeAssignedTicketsHeaderTable.AddCell(new Phrase("Ticket No", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
-                DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = 0;
+                DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 DeAssignedTicketsHeaderTable.AddCell(new Phrase("Address Name", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                 DeAssignedTicketsHeaderTable.AddCell(new Phrase("Product", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                 DeAssignedTicketsHeaderTable.AddCell(new Phrase("Unit", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
@@ -158,18 +158,18 @@ namespace Zalronia.Reporting.Tickets
                     Font dataFont = FontFactory.GetFont("Helvetica", 7, 0, BaseColor.BLACK);
 
                 
-                    DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = 1;
+                    DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     // A null LastModified prints an empty cell, which keeps the row at 10 cells.
                     DeAssignedTicketsHeaderTable.AddCell(new Phrase(item.LastModified.HasValue ? item.LastModified.Value.ToString() : "", dataFont ));
 
-                    DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = 0;
+                    DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     DeAssignedTicketsHeaderTable.AddCell(new Phrase(item.LastModifiedBy, dataFont));
 
-                    DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = 1;
+                    DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     DeAssignedTicketsHeaderTable.AddCell(new Phrase(item.OrderNo, dataFont));
                     DeAssignedTicketsHeaderTable.AddCell(new Phrase(item.TicketNo, dataFont));
 
-                    DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = 0;
+                    DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                      // A null DeliveryAddressName prints an empty cell, which keeps the row at 10
                      // cells.
                      DeAssignedTicketsHeaderTable.AddCell(new Phrase(item.DeliveryAddressName ?? "", dataFont));

@@ -98,7 +98,7 @@ namespace Zalronia.Reporting.WebPortal
                     cellRight.Padding = 10f;
                     // Alignment 2 is right-aligned in iText, which pushes the logo to the right
                     // edge of its column.
-                    cellRight.HorizontalAlignment = 2;
+                    cellRight.HorizontalAlignment = Element.ALIGN_RIGHT;
 
                     // These five cells match the five columns of dtMain: spacer, company address,
                     // gap, logo, spacer.
@@ -106,11 +106,11 @@ namespace Zalronia.Reporting.WebPortal
                     dtMain.AddCell(tableLeft);
                     dtMain.AddCell(" ");
                     dtMain.AddCell(cellRight);
-                    cellRight.HorizontalAlignment = 2;
+                    cellRight.HorizontalAlignment = Element.ALIGN_RIGHT;
                     dtMain.AddCell(" ");
                     PDFDocument.Add(dtMain);
 
-                    cellRight.HorizontalAlignment = 2;
+                    cellRight.HorizontalAlignment = Element.ALIGN_RIGHT;
 
                     PDFDocument.Add(new Phrase("\r\n\r\nTicket Details\r\n", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
@@ -389,7 +389,7 @@ namespace Zalronia.Reporting.WebPortal
                         cell.BorderWidth = 0;
                         cell.Padding = 0;                        
                         // Alignment 1 centres the image in its column.
-                        cell.HorizontalAlignment = 1;
+                        cell.HorizontalAlignment = Element.ALIGN_CENTER;
                         recycle.AddCell(cell);
 
                         recycle.AddCell(new Phrase(""));

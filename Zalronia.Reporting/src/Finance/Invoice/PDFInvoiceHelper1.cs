@@ -335,7 +335,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (hi != null)
             {
                 tLogo = CreateTable(new float[] { 100 }, 0, 0, "none");
-                tLogo.DefaultCell.HorizontalAlignment = 1;
+                tLogo.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 PdfPCell cLogo = new PdfPCell(hi);
                 cLogo.BorderWidth = 0;
@@ -351,7 +351,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             cInfo.Padding = 0;
 
             PdfPTable tDetail = CreateTable(new float[] { 100 }, 0, 0, "none");
-            tDetail.DefaultCell.HorizontalAlignment = 1;
+            tDetail.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             tDetail.DefaultCell.PaddingTop = 0;
             // Empty address parts still produce blank lines, because every part is always
             // formatted with a separator.
@@ -400,7 +400,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     if (extraSettings.InvoiceTitlePosition == PDFBase.InvoiceTitlePosition.Right)
                     {
                         PdfPTable tRightTitle = CreateTable(new float[] { 100 }, 0, 0, "none");
-                        tRightTitle.DefaultCell.HorizontalAlignment = 1;
+                        tRightTitle.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         // Pushes the right-hand title down by 35 points so it sits lower than the
                         // sender text beside it.
                         tRightTitle.DefaultCell.PaddingTop = 35;
@@ -617,16 +617,16 @@ namespace Zalronia.Reporting.Finance.Invoice
                 tData.SetWidths(new float[] { 10f, 10f, 60, 10f, 10f});
 
                 //Credit headers
-                tData.DefaultCell.HorizontalAlignment = 1;
+                tData.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 tData.AddCell(new Phrase("Date", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-                tData.DefaultCell.HorizontalAlignment = 1;
+                tData.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 tData.AddCell(new Phrase("Id", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-                tData.DefaultCell.HorizontalAlignment = 0;
+                tData.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 tData.AddCell(new Phrase("Product", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-                tData.DefaultCell.HorizontalAlignment = 1;
+                tData.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 tData.AddCell(new Phrase("Price Per Lift", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
                 tData.AddCell(new Phrase("Nett", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
@@ -668,14 +668,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                     case PDFBase.InvoiceType.ContractAdvance:
                         tData.SetWidths(new float[] { 10f, 45f, 10, 10, 15f, 15f, 10f, 10f });
                         //Service headers
-                        tData.DefaultCell.HorizontalAlignment = 1;
+                        tData.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         tData.AddCell(new Phrase("Order No", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-                        tData.DefaultCell.HorizontalAlignment = 0;
+                        tData.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         tData.AddCell(new Phrase("Product", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
                         // advance group
-                        tData.DefaultCell.HorizontalAlignment = 1;
+                        tData.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         // Header cells take their colour from DefaultCell, so the highlight is
                         // switched on before each shaded column and reset to white after it.
                         // Leaving it on would shade every later cell.
@@ -709,16 +709,16 @@ namespace Zalronia.Reporting.Finance.Invoice
                         {
                             tData.SetWidths(new float[] { 60, 15, 8, 10, 10 });
                             //Arrears headers
-                            tData.DefaultCell.HorizontalAlignment = 0;
+                            tData.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             tData.AddCell(new Phrase("Product", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-                            tData.DefaultCell.HorizontalAlignment = 1;
+                            tData.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             tData.AddCell(new Phrase("Unit", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-                            tData.DefaultCell.HorizontalAlignment = 1;
+                            tData.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             tData.AddCell(new Phrase("Qty", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-                            tData.DefaultCell.HorizontalAlignment = 0;
+                            tData.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             tData.AddCell(new Phrase("PPU", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
                             tData.AddCell(new Phrase("Nett", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
                         }
@@ -726,25 +726,25 @@ namespace Zalronia.Reporting.Finance.Invoice
                         {
                             tData.SetWidths(new float[] { 12f, 10, 10, 60f, 15, 8, 10, 10 });
                             //Arrears headers
-                            tData.DefaultCell.HorizontalAlignment = 1;
+                            tData.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             tData.AddCell(new Phrase("Date", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-                            tData.DefaultCell.HorizontalAlignment = 1;
+                            tData.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             tData.AddCell(new Phrase("Id", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-                            tData.DefaultCell.HorizontalAlignment = 0;
+                            tData.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             tData.AddCell(new Phrase("Vehicle", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-                            tData.DefaultCell.HorizontalAlignment = 0;
+                            tData.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             tData.AddCell(new Phrase("Product", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-                            tData.DefaultCell.HorizontalAlignment = 1;
+                            tData.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             tData.AddCell(new Phrase("Unit", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-                            tData.DefaultCell.HorizontalAlignment = 1;
+                            tData.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             tData.AddCell(new Phrase("Qty", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
-                            tData.DefaultCell.HorizontalAlignment = 0;
+                            tData.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             tData.AddCell(new Phrase("PPU", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
                             tData.AddCell(new Phrase("Nett", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
@@ -809,7 +809,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // there are 10-point side gaps.
                 PdfPTable tFooterSubView = CreateTable(new float[] { PDFDocument.PageSize.Width - 20 }, 0, 0, "lightgrey");
                 tFooterSubView.SetTotalWidth(new float[] { PDFDocument.PageSize.Width - 20 });
-                tFooterSubView.DefaultCell.HorizontalAlignment = 1;
+                tFooterSubView.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 tFooterSubView.AddCell(extraSettings.FooterSubImg);
                 // Written with its top at y = 345 from the page bottom, above the footer block.
                 // This is why it costs 4 rows of budget.
@@ -900,11 +900,11 @@ namespace Zalronia.Reporting.Finance.Invoice
         private void AddProduct(string orderNo, string product, string baseDivider, string binsonsite, string visits, decimal collectionPerMonth, decimal unitprice, decimal price, PdfPTable table)
         {
             Font normalDataRow = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL, BaseColor.BLACK);
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(orderNo, normalDataRow));
-            table.DefaultCell.HorizontalAlignment = 0;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             table.AddCell(new Phrase(product, normalDataRow));
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(this._advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, normalDataRow));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
@@ -915,7 +915,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             // are left as they are.
             table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), normalDataRow));
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(String.Format("{0:C}", unitprice), normalDataRow));
             table.AddCell(new Phrase(String.Format("{0:C}", price), normalDataRow));
         }
@@ -930,14 +930,14 @@ namespace Zalronia.Reporting.Finance.Invoice
             //Detect and do smaller table (for when grouping by customer)
             if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == PDFBase.InvoiceType.Arrears)
             {
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase(product, normalDataRow));
 
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase(unit, normalDataRow));
 
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 // ".000" is checked before ".00", so "2.000" becomes "2" rather than "20". "2.50"
                 // keeps its decimals.
                 if (qty.Contains(".000"))
@@ -950,29 +950,29 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 table.AddCell(new Phrase(qty, normalDataRow));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(String.Format("{0:C}", price), normalDataRow));
                 table.AddCell(new Phrase(String.Format("{0:C}", nett), normalDataRow));
             }
             else
             {
                 //Default table
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(date.ToShortDateString(), normalDataRow));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(id, normalDataRow));
 
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase(vehicle, normalDataRow));
 
                 table.AddCell(new Phrase(product, normalDataRow));
 
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase(unit, normalDataRow));
 
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 if (qty.Contains(".000"))
                 {
                     qty = qty.Replace(".000", "");
@@ -984,7 +984,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 table.AddCell(new Phrase(qty, normalDataRow));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(String.Format("{0:C}", price), normalDataRow));
                 table.AddCell(new Phrase(String.Format("{0:C}", nett), normalDataRow));
 
@@ -1007,16 +1007,16 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             Font normalDataRow = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL, BaseColor.BLACK);
             //Credit table
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(date.ToShortDateString(), normalDataRow));
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(id, normalDataRow));
 
-            table.DefaultCell.HorizontalAlignment = 0;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             table.AddCell(new Phrase(product, normalDataRow));
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(String.Format("{0:C}", price), normalDataRow));
             table.AddCell(new Phrase(String.Format("{0:C}", nett), normalDataRow));
         }
@@ -1893,7 +1893,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 if (this.hi != null)
                 {
                     tLogo = CreateTable(new float[] { 100 }, 0, 0, "none");
-                    tLogo.DefaultCell.HorizontalAlignment = 0;
+                    tLogo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     // Scales the shared header image in place, so any invoice header drawn after
                     // this uses the 160×65 size too.
                     hi.ScaleToFit(160f, 65f);
@@ -1912,7 +1912,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     tTicketMasterTitle.AddCell(" ");
                 }
                 tTicketMasterTitle.AddCell(" ");
-                tTicketMasterTitle.DefaultCell.HorizontalAlignment = 1;
+                tTicketMasterTitle.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 tTicketMasterTitle.AddCell(new Phrase("\r\r", TableDataFontBold));
                 this.PDFDocument.Add(tTicketMasterTitle);
             }

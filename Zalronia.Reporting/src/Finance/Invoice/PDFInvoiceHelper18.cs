@@ -826,7 +826,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // table's column count from the width array, so this cell fills the full row.
                 c.Colspan = 2;
                 c.Border = 0;
-                c.HorizontalAlignment = 1;
+                c.HorizontalAlignment = Element.ALIGN_CENTER;
                 tf.AddCell(c);
 
                 PDFDocument.Add(tf);
@@ -1007,7 +1007,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell c = new PdfPCell(new Phrase(adr, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 c.Colspan = 2;
                 c.Border = 0;
-                c.HorizontalAlignment = 1;
+                c.HorizontalAlignment = Element.ALIGN_CENTER;
                 // Placed in the signature table so it appears right after the last signature row.
                 // It spans both columns.
                 te.AddCell(c);
@@ -1415,7 +1415,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell c = new PdfPCell(new Phrase(adr, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 c.Colspan = 2;
                 c.Border = 0;
-                c.HorizontalAlignment = 1;
+                c.HorizontalAlignment = Element.ALIGN_CENTER;
                 // The company footer goes into the photo table as a full-width row after the two
                 // photos.
                 ti.AddCell(c);

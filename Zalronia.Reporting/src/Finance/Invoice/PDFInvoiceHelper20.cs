@@ -1921,7 +1921,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell cellStatement = new PdfPCell(new Phrase(notesStatement, FontFactory.GetFont(FontFactory.HELVETICA, 8, iTextSharp.text.Font.NORMAL, BaseColor.BLACK)));
                 cellStatement.Colspan = 2;
                 cellStatement.Border = 0;
-                cellStatement.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
+                cellStatement.HorizontalAlignment = Element.ALIGN_CENTER; //0=Left, 1=Centre, 2=Right
                 tblDeliveryTo.AddCell(cellStatement);
 
                 PDFDocument.Add(tblDeliveryTo);

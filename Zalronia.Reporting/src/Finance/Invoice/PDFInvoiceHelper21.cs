@@ -754,12 +754,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 weightInfo.DefaultCell.Colspan = 3;
                 // HorizontalAlignment 1 is centred and 0 is left. Like Colspan, it is a default
                 // that applies to every later cell until it is changed.
-                weightInfo.DefaultCell.HorizontalAlignment = 1;
+                weightInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 weightInfo.AddCell(new Phrase("WEIGHBRIDGE DETAILS", _font1Bold));
 
                 //new row
                 weightInfo.DefaultCell.Colspan = 1;
-                weightInfo.DefaultCell.HorizontalAlignment = 0;
+                weightInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 weightInfo.AddCell(new Phrase("", _font1Bold));
                 weightInfo.AddCell(new Phrase("Ticket No:", _font1Bold));
                 weightInfo.AddCell(new Phrase(ticket.TicketNo, _font1));
@@ -773,7 +773,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 weightInfo.AddCell(new Phrase(ticket.EWCCode, _font1Bold));
 
                 weightInfo.DefaultCell.Colspan = 3;
-                weightInfo.DefaultCell.HorizontalAlignment = 1;
+                weightInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 weightInfo.AddCell("");
 
@@ -781,7 +781,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 weightInfo.AddCell(new Phrase("Weights:", _font1Bold));
 
                 weightInfo.DefaultCell.Colspan = 1;
-                weightInfo.DefaultCell.HorizontalAlignment = 0;
+                weightInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 weightInfo.AddCell(new Phrase("", _font1Bold));
                 weightInfo.AddCell(new Phrase("Gross:", _font1Bold));
                 weightInfo.AddCell(new Phrase(ticket.GrossWeight, _font1));
@@ -830,7 +830,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPTable signatures = CreateTable(new float[2], 4f, 0f, "none");
                 signatures.SetWidths(new float[] { 50f, 50f });
 
-                signatures.DefaultCell.HorizontalAlignment = 1;
+                signatures.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 signatures.AddCell(new Phrase("Customer Signature", _font1Bold));
 
@@ -850,7 +850,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     driverSignature.ScaleAbsolute(150, 80);
                     PdfPCell signatureCell = new PdfPCell(driverSignature);
                     signatureCell.Border = 0;
-                    signatureCell.HorizontalAlignment = 1;
+                    signatureCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     // The prepared cell is copied into a new PdfPCell before it is added.
                     signatures.AddCell(new PdfPCell(signatureCell));
                 }
@@ -867,7 +867,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     weighbridgeSignature.ScaleAbsolute(150, 80);
                     PdfPCell signatureCell = new PdfPCell(weighbridgeSignature);
                     signatureCell.Border = 0;
-                    signatureCell.HorizontalAlignment = 1;
+                    signatureCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     signatures.AddCell(new PdfPCell(signatureCell));
                 }
                 else
@@ -901,7 +901,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 footerTable.SetWidths(new float[] { 30f, 30f, 40f });
 
                 footerTable.DefaultCell.Colspan = 2;
-                footerTable.DefaultCell.HorizontalAlignment = 1;
+                footerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 // The terms text carries a link on the page; the permit lines and footer wording
                 // are fixed text printed on every ticket.
@@ -917,7 +917,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 var wasteHierarchyText = new Chunk("I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulation 12 of the Waste (England and Wales) Regulations 2011.", _font1Bold);
 
-                footerTable.DefaultCell.HorizontalAlignment = 0;
+                footerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 footerTable.DefaultCell.Colspan = 1;
                 // Appending the chunk to the string uses its text content, so it ends up in the
                 // same bold font as this cell.
@@ -1163,12 +1163,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                     weightInfo.SetWidths(new float[] { 10f, 40f, 50f });
                     weightInfo.DefaultCell.Padding = 5f;
                     weightInfo.DefaultCell.Colspan = 3;
-                    weightInfo.DefaultCell.HorizontalAlignment = 1;
+                    weightInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     weightInfo.AddCell(new Phrase("WEIGHBRIDGE DETAILS", _font1Bold));
 
                     //new row
                     weightInfo.DefaultCell.Colspan = 1;
-                    weightInfo.DefaultCell.HorizontalAlignment = 0;
+                    weightInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     weightInfo.AddCell(new Phrase("", _font1Bold));
                     weightInfo.AddCell(new Phrase("Ticket No.:", _font1Bold));
                     weightInfo.AddCell(new Phrase(ticket.TicketNo, _font1));
@@ -1180,7 +1180,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     weightInfo.AddCell(new Phrase((subTicket != null) ? subTicket.EwcCode : "", _font1));
 
                     weightInfo.DefaultCell.Colspan = 3;
-                    weightInfo.DefaultCell.HorizontalAlignment = 1;
+                    weightInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                     weightInfo.AddCell(new Phrase("", _font1));
 
@@ -1188,7 +1188,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     weightInfo.AddCell(new Phrase("WEIGHTS", _font1Bold));
 
                     weightInfo.DefaultCell.Colspan = 1;
-                    weightInfo.DefaultCell.HorizontalAlignment = 0;
+                    weightInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     weightInfo.AddCell(new Phrase("", _font1Bold));
                     weightInfo.AddCell(new Phrase("Gross:", _font1Bold));
                     // Gross, tare and net are shown only when the item's net weight is non-zero;
@@ -1366,7 +1366,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     footerTable.SetWidths(new float[] { 30f, 30f, 40f });
 
                     footerTable.DefaultCell.Colspan = 2;
-                    footerTable.DefaultCell.HorizontalAlignment = 1;
+                    footerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                     var termsConditionsLink = new Chunk("All transactions are subject to Selvenix Terms and Conditions" + Environment.NewLine + Environment.NewLine, _font1Bold);
                     termsConditionsLink.SetAnchor("http://www.selvenixcontractors.example/skiphire/index.php?route=information/information&information_id=5");
@@ -1380,7 +1380,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                     var wasteHierarchyText = new Chunk("I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulation 12 of the Waste (England and Wales) Regulations 2011.", _font1Bold);
 
-                    footerTable.DefaultCell.HorizontalAlignment = 0;
+                    footerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     footerTable.DefaultCell.Colspan = 1;
                     footerTable.AddCell(new Phrase("Transferee SIC Codes: 38.10/38.20/38.30/39.00/41.1/41.2/42.1/42.2/42.9/43.1/43.2/43.3/43.9/49.4" + Environment.NewLine + Environment.NewLine + wasteHierarchyText, _font1Bold));
 
@@ -1611,12 +1611,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 weightInfo.SetWidths(new float[] { 10f, 40f, 50f });
                 weightInfo.DefaultCell.Padding = 5f;
                 weightInfo.DefaultCell.Colspan = 3;
-                weightInfo.DefaultCell.HorizontalAlignment = 1;
+                weightInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 weightInfo.AddCell(new Phrase("WEIGHBRIDGE DETAILS", _font1Bold));
 
                 //new row
                 weightInfo.DefaultCell.Colspan = 1;
-                weightInfo.DefaultCell.HorizontalAlignment = 0;
+                weightInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 weightInfo.AddCell(new Phrase("", _font1Bold));
                 weightInfo.AddCell(new Phrase("Ticket No.:", _font1Bold));
                 weightInfo.AddCell(new Phrase(ticket.TicketNo, _font1));
@@ -1628,14 +1628,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                 weightInfo.AddCell(new Phrase(ticket.EwcCode, _font1));
 
                 weightInfo.DefaultCell.Colspan = 3;
-                weightInfo.DefaultCell.HorizontalAlignment = 1;
+                weightInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 weightInfo.AddCell(new Phrase(ticket.EwcDescription, _font1));
 
                 //new row
                 weightInfo.AddCell(new Phrase("Weights:", _font1Bold));
 
                 weightInfo.DefaultCell.Colspan = 1;
-                weightInfo.DefaultCell.HorizontalAlignment = 0;
+                weightInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 weightInfo.AddCell(new Phrase("", _font1Bold));
                 weightInfo.AddCell(new Phrase("Gross:", _font1Bold));
                 weightInfo.AddCell(new Phrase(string.Format("{0}", ticket.GrossWeight), _font1));
@@ -1669,31 +1669,31 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     QuoteInfo.SetWidths(new float[] { 50f, 50f });
                     QuoteInfo.DefaultCell.Colspan = 2;
-                    QuoteInfo.DefaultCell.HorizontalAlignment = 1;
+                    QuoteInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     QuoteInfo.AddCell(new Phrase("Cash Sale Invoice", _font1Bold));
 
                     QuoteInfo.DefaultCell.Colspan = 1;
-                    QuoteInfo.DefaultCell.HorizontalAlignment = 0;
+                    QuoteInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     QuoteInfo.AddCell(new Phrase("NET", _font1));
-                    QuoteInfo.DefaultCell.HorizontalAlignment = 2;
+                    QuoteInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                     QuoteInfo.AddCell(new Phrase(string.Format("{0:C}", ticket.PaymentNett), _font1));
 
-                    QuoteInfo.DefaultCell.HorizontalAlignment = 0;
+                    QuoteInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     // The VAT label is fixed at 20%; the amount shown is the stored PaymentVatt
                     // and is not worked out here.
                     QuoteInfo.AddCell(new Phrase("VAT @ 20%", _font1));
-                    QuoteInfo.DefaultCell.HorizontalAlignment = 2;
+                    QuoteInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                     QuoteInfo.AddCell(new Phrase(string.Format("{0:C}", ticket.PaymentVatt), _font1));
                     //new row
-                    QuoteInfo.DefaultCell.HorizontalAlignment = 0;
+                    QuoteInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     QuoteInfo.AddCell(new Phrase("GROSS", _font1));
-                    QuoteInfo.DefaultCell.HorizontalAlignment = 2;
+                    QuoteInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                     QuoteInfo.AddCell(new Phrase(string.Format("{0:C}", ticket.PaymentTotal), _font1));
                 }
 
                 PdfPTable weightInfo3 = CreateTable(new float[] { 25f, 50f, 30f }, 4f, 0f, "none");
                 weightInfo3.DefaultCell.Colspan = 3;
-                weightInfo3.DefaultCell.HorizontalAlignment = 1;
+                weightInfo3.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 weightInfo3.AddCell(new Phrase("Weight Breakdown", _font1Bold));
                 weightInfo3.DefaultCell.Colspan = 1;
 
@@ -1702,11 +1702,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                     foreach (var c in associatedComponents)
                     {
 
-                        weightInfo3.DefaultCell.HorizontalAlignment = 0;
+                        weightInfo3.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         weightInfo3.AddCell(new Phrase(c.Product, _font1));
 
                         weightInfo3.AddCell(new Phrase(c.Description, _font1));
-                        weightInfo3.DefaultCell.HorizontalAlignment = 2;
+                        weightInfo3.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                         // The quantity and unit code are run together with no space, for example
                         // "2.5" and "T" print as "2.5T".
                         weightInfo3.AddCell(new Phrase(c.Quantity.ToString() + c.UnitOfSaleCode, _font1));
@@ -1714,12 +1714,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    weightInfo3.DefaultCell.HorizontalAlignment = 0;
+                    weightInfo3.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     // The confirmed waste type EWC code and description, when present, take the
                     // place of the ticket's original ones.
                     weightInfo3.AddCell(new Phrase(!string.IsNullOrEmpty(ticket.WasteTypeConfEWCCode) ? ticket.WasteTypeConfEWCCode : ticket.EwcCode, _font1));
                     weightInfo3.AddCell(new Phrase(!string.IsNullOrEmpty(ticket.WasteTypeConfDesc) ? ticket.WasteTypeConfDesc : ticket.WasteTypeDescription, _font1));
-                    weightInfo3.DefaultCell.HorizontalAlignment = 2;
+                    weightInfo3.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                     weightInfo3.AddCell(new Phrase(string.Format("{0}", ticket.NetWeight) + ticket.TipUnitOfSaleCode, _font1));
                 }
 
@@ -1812,7 +1812,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 footerTable.SetWidths(new float[] { 30f, 30f, 40f });
 
                 footerTable.DefaultCell.Colspan = 2;
-                footerTable.DefaultCell.HorizontalAlignment = 1;
+                footerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 var termsConditionsLink = new Chunk("All transactions are subject to Selvenix Terms and Conditions" + Environment.NewLine + Environment.NewLine, _font1Bold);
                 termsConditionsLink.SetAnchor("http://www.selvenixcontractors.example/skiphire/index.php?route=information/information&information_id=5");
@@ -1826,7 +1826,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 var wasteHierarchyText = new Chunk("I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulation 12 of the Waste (England and Wales) Regulations 2011.", _font1Bold);
 
-                footerTable.DefaultCell.HorizontalAlignment = 0;
+                footerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 footerTable.DefaultCell.Colspan = 1;
                 footerTable.AddCell(new Phrase("Transferee SIC Codes: 38.10/38.20/38.30/39.00/41.1/41.2/42.1/42.2/42.9/43.1/43.2/43.3/43.9/49.4" + Environment.NewLine + Environment.NewLine + wasteHierarchyText, _font1Bold));
 

@@ -595,7 +595,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // Three columns, with the declaration and the signatures in the middle one. Each
                 // signature row adds three cells so the table stays rectangular.
                 PdfPTable pdfPTableBottomSignature = PDFBase.CreateTable(new[] { 35f, 25f, 35f }, 1, 0, "none");
-                pdfPTableBottomSignature.DefaultCell.HorizontalAlignment = 0;
+                pdfPTableBottomSignature.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 pdfPTableBottomSignature.AddCell(new Phrase(" "));
                 pdfPTableBottomSignature.AddCell(new Phrase(
                     "I confirm that i have fullfilled my duty to apply the waste hierarchy as required by regulation 12 of the Waste (England and Wales) Regulations 2011.",
@@ -613,7 +613,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // Alignment is changed on DefaultCell, so it applies to every cell added after
                     // this point, including the next signature's label. The operator block
                     // therefore sets left alignment again before its label.
-                    pdfPTableBottomSignature.DefaultCell.HorizontalAlignment = 1;
+                    pdfPTableBottomSignature.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     // Using new bitmap(image) to resolve the following error:
                     // System.InvalidOperationException: The object is already being used elsewhere.
                     pdfPTableBottomSignature.AddCell(iTextSharp.text.Image.GetInstance(new Bitmap(ticket.DriverSignature), BaseColor.BLACK));
@@ -624,12 +624,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
 
                     pdfPTableBottomSignature.AddCell(new Phrase(" "));
-                    pdfPTableBottomSignature.DefaultCell.HorizontalAlignment = 0;
+                    pdfPTableBottomSignature.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     pdfPTableBottomSignature.AddCell(new Phrase("Operator's Signature", lbHeading10));
                     pdfPTableBottomSignature.AddCell(new Phrase(" "));
 
                     pdfPTableBottomSignature.AddCell(new Phrase(" "));
-                    pdfPTableBottomSignature.DefaultCell.HorizontalAlignment = 1;
+                    pdfPTableBottomSignature.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     // Using new bitmap(image) to resolve the following error:
                     // System.InvalidOperationException: The object is already being used elsewhere.
                     pdfPTableBottomSignature.AddCell(iTextSharp.text.Image.GetInstance(new Bitmap(ticket.OperatorSignature), BaseColor.BLACK));

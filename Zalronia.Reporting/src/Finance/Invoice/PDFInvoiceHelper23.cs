@@ -1264,7 +1264,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table.DefaultCell.FixedHeight = 25.0f;
                 // An alignment of 2 means right aligned, so the amounts line up on their right
                 // edge.
-                table.DefaultCell.HorizontalAlignment = 2;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 // Amounts use the current culture's currency format. Each amount is printed as it
                 // is stored, with no recalculation here.
                 table.AddCell(new Phrase(String.Format("{0:C}", _reportItems[CurrentRecord].Nett), TableDataFontLarger));
@@ -1311,7 +1311,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 // The alignment codes are 0 for left, 1 for centre and 2 for right. Each one
                 // applies to every cell added after it until it is changed again.
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 // The ticket column uses the first of these that is present: all associated ticket
                 // numbers joined with commas, then the weighbridge batch ticket, then the line's
                 // own ticket number.
@@ -1325,14 +1325,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table.AddCell(new Phrase(!String.IsNullOrEmpty(line.ItemCustomerOrderNo) ? line.ItemCustomerOrderNo : line.CustomerOrderNo, fntSmall));
                 table.AddCell(new Phrase(ticketNo, fntSmall));
                 table.AddCell(new Phrase(String.Format("{0:dd-MM-yyyy}", line.Date), fntSmall));
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase("Re Inv: " + _reportItems[CurrentRecord].CreditingDocumentId + " - " + line.ProductName, fntSmall));
-                table.DefaultCell.HorizontalAlignment = 2;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 table.AddCell(new Phrase(line.Qty.ToString(), fntSmall));
                 table.AddCell(new Phrase(line.VatRate.ToString("F2"), fntSmall));
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(unit, fntSmall));
-                table.DefaultCell.HorizontalAlignment = 2;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 table.AddCell(new Phrase(String.Format("{0:C}", line.UnitPrice), fntSmall));
                 table.AddCell(new Phrase(String.Format("{0:C}", line.Net), fntSmall));
             }
@@ -1367,19 +1367,19 @@ namespace Zalronia.Reporting.Finance.Invoice
                 string ticketNo = !String.IsNullOrEmpty(associatedTicketNos) ? associatedTicketNos : (!String.IsNullOrEmpty(line.WeighbridgeBatchTicketNo) ? line.WeighbridgeBatchTicketNo : line.TicketNo);
                 string unit = line.Unit == "KG" ? "Tonnes" : line.Unit;
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(line.OrderNo, fntSmall));
                 table.AddCell(new Phrase(!String.IsNullOrEmpty(line.ItemCustomerOrderNo) ? line.ItemCustomerOrderNo : line.CustomerOrderNo, fntSmall));
                 table.AddCell(new Phrase(ticketNo, fntSmall));
                 table.AddCell(new Phrase(String.Format("{0:dd-MM-yyyy}", line.Date), fntSmall));
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase(line.ProductName, fntSmall));
-                table.DefaultCell.HorizontalAlignment = 2;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 table.AddCell(new Phrase(line.Qty.ToString(), fntSmall));
                 table.AddCell(new Phrase(line.VatRate.ToString("F2"), fntSmall));
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(unit, fntSmall));
-                table.DefaultCell.HorizontalAlignment = 2;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 table.AddCell(new Phrase(String.Format("{0:C}", line.UnitPrice), fntSmall));
                 table.AddCell(new Phrase(String.Format("{0:C}", line.Net), fntSmall));
 
@@ -1389,7 +1389,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // border in the record colour. The colspan, background and border are reset
                     // straight after, so the next product's cells draw as normal.
                     table.DefaultCell.Colspan = 10;
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("white");
                     table.DefaultCell.BorderWidth = 0.2f;
                     table.DefaultCell.BorderColor = (cl);
@@ -1427,27 +1427,27 @@ namespace Zalronia.Reporting.Finance.Invoice
                 string ticketNo = !String.IsNullOrEmpty(associatedTicketNos) ? associatedTicketNos : (!String.IsNullOrEmpty(line.WeighbridgeBatchTicketNo) ? line.WeighbridgeBatchTicketNo : line.TicketNo);
                 string unit = line.Unit == "KG" ? "Tonnes" : line.Unit;
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(line.OrderNo, fntSmall));
                 table.AddCell(new Phrase(!String.IsNullOrEmpty(line.ItemCustomerOrderNo) ? line.ItemCustomerOrderNo : line.CustomerOrderNo, fntSmall));
                 
                 table.AddCell(new Phrase(ticketNo, fntSmall));
                 table.AddCell(new Phrase(String.Format("{0:dd-MM-yyyy}", line.Date), fntSmall));
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase(line.ProductName, fntSmall));
-                table.DefaultCell.HorizontalAlignment = 2;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 table.AddCell(new Phrase(line.Qty.ToString(), fntSmall));
                 table.AddCell(new Phrase(line.VatRate.ToString("F2"), fntSmall));
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(unit, fntSmall));
-                table.DefaultCell.HorizontalAlignment = 2;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 table.AddCell(new Phrase(String.Format("{0:C}", line.UnitPrice), fntSmall));
                 table.AddCell(new Phrase(String.Format("{0:C}", line.Net), fntSmall));
 
                 if (!String.IsNullOrEmpty(line.InvoiceNotes))
                 {
                     table.DefaultCell.Colspan = 10;
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("white");
                     table.DefaultCell.BorderWidth = 0.2f;
                     table.DefaultCell.BorderColor = (cl);
@@ -1485,26 +1485,26 @@ namespace Zalronia.Reporting.Finance.Invoice
                 string ticketNo = !String.IsNullOrEmpty(associatedTicketNos) ? associatedTicketNos : (!String.IsNullOrEmpty(line.WeighbridgeBatchTicketNo) ? line.WeighbridgeBatchTicketNo : line.TicketNo);
                 string unit = line.Unit == "KG" ? "Tonnes" : line.Unit;
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(line.OrderNo, fntSmall));
                 table.AddCell(new Phrase(!String.IsNullOrEmpty(line.ItemCustomerOrderNo) ? line.ItemCustomerOrderNo : line.CustomerOrderNo, fntSmall));
                 table.AddCell(new Phrase(ticketNo, fntSmall));
                 table.AddCell(new Phrase(String.Format("{0:dd-MM-yyyy}", line.Date), fntSmall));
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase(line.ProductName, fntSmall));
-                table.DefaultCell.HorizontalAlignment = 2;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 table.AddCell(new Phrase(line.Qty.ToString(), fntSmall));
                 table.AddCell(new Phrase(line.VatRate.ToString("F2"), fntSmall));
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(unit, fntSmall));
-                table.DefaultCell.HorizontalAlignment = 2;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 table.AddCell(new Phrase(String.Format("{0:C}", line.UnitPrice), fntSmall));
                 table.AddCell(new Phrase(String.Format("{0:C}", line.Net), fntSmall));
 
                 if (!String.IsNullOrEmpty(line.InvoiceNotes))
                 {
                     table.DefaultCell.Colspan = 10;
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("white");
                     table.DefaultCell.BorderWidth = 0.2f;
                     table.DefaultCell.BorderColor = (cl);

@@ -219,7 +219,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             PdfPTable dt = new PdfPTable(new float[] { 5, 200, 60, 200, 5 });
 
             dt.DefaultCell.Padding = 0;
-            dt.DefaultCell.HorizontalAlignment = 1;
+            dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             dt.DefaultCell.VerticalAlignment = Element.ALIGN_TOP;
             dt.SetWidths(new float[] { 5, 200, 60, 200, 5 });
             dt.WidthPercentage = 100;
@@ -241,12 +241,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 if (hi != null)
                 {
                     dtLogo = PDFBase.CreateTable(new float[] { 100 }, 0, 0, "none");
-                    dtLogo.DefaultCell.HorizontalAlignment = 0;
+                    dtLogo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
                     PdfPCell c = new PdfPCell(hi);
                     c.BorderWidth = 0;
                     c.Padding = 0;
-                    c.HorizontalAlignment = 0;
+                    c.HorizontalAlignment = Element.ALIGN_LEFT;
                     c.PaddingBottom = 0;
                     dtLogo.AddCell(c);
 
@@ -508,13 +508,13 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 // Headers
                 dt.SetWidths(new float[] { 10, 10, 60, 10, 10 });
-                dt.DefaultCell.HorizontalAlignment = 1;
+                dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 dt.AddCell(new Phrase("Date", ug));
-                dt.DefaultCell.HorizontalAlignment = 1;
+                dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 dt.AddCell(new Phrase("Id", ug));
-                dt.DefaultCell.HorizontalAlignment = 0;
+                dt.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 dt.AddCell(new Phrase("Product", ug));
-                dt.DefaultCell.HorizontalAlignment = 1;
+                dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 dt.AddCell(new Phrase("Price Per Lift", ug));
                 dt.AddCell(new Phrase("Net", ug));
 
@@ -567,12 +567,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     case InvoiceType.ContractAdvance:
                         dt.SetWidths(new float[] { 10, 45, 10, 10, 15, 15, 10, 10 });
-                        dt.DefaultCell.HorizontalAlignment = 1;
+                        dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         dt.AddCell(new Phrase("Order No", ug));
-                        dt.DefaultCell.HorizontalAlignment = 0;
+                        dt.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         dt.AddCell(new Phrase("Product", ug));
 
-                        dt.DefaultCell.HorizontalAlignment = 1;
+                        dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         // The two shaded header cells match the shaded value cells that AddProduct
                         // writes.
                         dt.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
@@ -612,26 +612,26 @@ namespace Zalronia.Reporting.Finance.Invoice
                         if (PDFInvoiceBase._reportItems[CurrentRecord].ItemGroupType == 'C' && PDFInvoiceBase._reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
                         {
                             dt.SetWidths(new float[] { 60, 15, 8, 10, 10 });
-                            dt.DefaultCell.HorizontalAlignment = 0;
+                            dt.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             dt.AddCell(new Phrase("Product", uh));
-                            dt.DefaultCell.HorizontalAlignment = 1;
+                            dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             dt.AddCell(new Phrase("Unit", uh));
-                            dt.DefaultCell.HorizontalAlignment = 1;
+                            dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             dt.AddCell(new Phrase("Qty", uh));
-                            dt.DefaultCell.HorizontalAlignment = 0;
+                            dt.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             dt.AddCell(new Phrase("PPU", uh));
                             dt.AddCell(new Phrase("Net", uh));
                         }
                         else
                         {
-                            dt.DefaultCell.HorizontalAlignment = 1;
+                            dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             dt.AddCell(new Phrase("Ticket", uh));
-                            dt.DefaultCell.HorizontalAlignment = 1;
+                            dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             dt.AddCell(new Phrase("Date", uh));
                             
-                            dt.DefaultCell.HorizontalAlignment = 0;
+                            dt.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             dt.AddCell(new Phrase(" ", uh));
-                            dt.DefaultCell.HorizontalAlignment = 1;
+                            dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             dt.AddCell(new Phrase("Measure", uh));
                             
                             dt.AddCell(new Phrase("Unit", uh));
@@ -1610,12 +1610,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 if (hi != null)
                 {
                     dtLogo = PDFBase.CreateTable(new float[] { 100 }, 0, 0, "none");
-                    dtLogo.DefaultCell.HorizontalAlignment = 0;
+                    dtLogo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
                     PdfPCell c = new PdfPCell(hi);
                     c.BorderWidth = 0;
                     c.Padding = 0;
-                    c.HorizontalAlignment = 0;
+                    c.HorizontalAlignment = Element.ALIGN_LEFT;
                     c.PaddingBottom = 0;
                     dtLogo.AddCell(c);
                     dt.AddCell(dtLogo);
@@ -1748,13 +1748,13 @@ namespace Zalronia.Reporting.Finance.Invoice
             // for column.
             Font rowFont = uh;
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(orderNo, rowFont));
 
-            table.DefaultCell.HorizontalAlignment = 0;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             table.AddCell(new Phrase(product, rowFont));
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
             table.AddCell(new Phrase(baseDivider, rowFont));
 
@@ -1767,7 +1767,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), rowFont));
 
             table.DefaultCell.BackgroundColor = BaseColor.WHITE;
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(string.Format("{0:C}", unitprice), rowFont));
             table.AddCell(new Phrase(string.Format("{0:C}", price), rowFont));
 
@@ -1797,13 +1797,13 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (PDFInvoiceBase._reportItems[CurrentRecord].ItemGroupType == 'C' && PDFInvoiceBase._reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
             {
                 #region "Consolidated ARREARS"
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase(product, columnFont));
 
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase(unit, columnFont));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 // ".000" is checked first so that "2.000" becomes "2" rather than "20".
                 if (qty.Contains(".000"))
                 {
@@ -1815,7 +1815,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 table.AddCell(new Phrase(qty, columnFont));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(string.Format("{0:C}", price), columnFont));
                 table.AddCell(new Phrase(string.Format("{0:C}", nett), columnFont));
 
@@ -1824,16 +1824,16 @@ namespace Zalronia.Reporting.Finance.Invoice
             else
             {
                 #region "ARREARS"
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(id, columnFont));
 
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase(date.ToShortDateString(), columnFont));
 
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase(product, columnFont));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 // ".000" must be checked first. Otherwise, replacing ".00" would turn "2.000" into
                 // "20".
@@ -1887,17 +1887,17 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             Font columnFont = uh;
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(date.ToShortDateString(), columnFont));
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(id, columnFont));
 
-            table.DefaultCell.HorizontalAlignment = 0;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             table.AddCell(new Phrase(product, columnFont));
 
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(string.Format("{0:C}", price), columnFont));
             table.AddCell(new Phrase(string.Format("{0:C}", nett), columnFont));
 

@@ -427,31 +427,31 @@ namespace Zalronia.Reporting.Finance.Invoice
                 else
                     table = PDFBase.CreateTable(new float[] { 10f, 10f, 40f, 8f, 10f, 10f, 10f }, 4f, 0.4f, "black");
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase("DATE", BoldUnderlined));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase("TICKET", BoldUnderlined));
 
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     
                 if (_reportItems[CurrentRecord].Products.Any(x => !string.IsNullOrEmpty(x.HaulierRef)))
                 {
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     table.AddCell(new Phrase("CONV.", BoldUnderlined));
                 }
                 table.AddCell(new Phrase("DESCRIPTION", BoldUnderlined));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase("QTY", BoldUnderlined));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase("UNIT", BoldUnderlined));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase("PRICE", BoldUnderlined));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase("NETT", BoldUnderlined));
 
                 while (from != to)
@@ -498,13 +498,13 @@ namespace Zalronia.Reporting.Finance.Invoice
                     case InvoiceType.ContractAdvance:
                         table.SetWidths(new float[] { 10f, 45f, 10f, 10f, 15f, 15f, 10f, 10f });
 
-                        table.DefaultCell.HorizontalAlignment = 1;
+                        table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         table.AddCell(new Phrase("Order No", FontFactory.GetFont(FontFactory.HELVETICA, 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
 
-                        table.DefaultCell.HorizontalAlignment = 0;
+                        table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         table.AddCell(new Phrase("Product", FontFactory.GetFont(FontFactory.HELVETICA, 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
 
-                        table.DefaultCell.HorizontalAlignment = 1;
+                        table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         // The highlight is switched on only for the derived columns and set back
                         // to white straight after, so the neighbouring cells stay plain.
                         table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
@@ -535,47 +535,47 @@ namespace Zalronia.Reporting.Finance.Invoice
                         {
                             table.SetWidths(new float[] { 60f, 15f, 8f, 10f, 10f });
 
-                            table.DefaultCell.HorizontalAlignment = 0;
+                            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             table.AddCell(new Phrase("Product", FontFactory.GetFont(FontFactory.HELVETICA, 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
 
 
-                            table.DefaultCell.HorizontalAlignment = 1;
+                            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             table.AddCell(new Phrase("Unit", FontFactory.GetFont(FontFactory.HELVETICA, 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
 
-                            table.DefaultCell.HorizontalAlignment = 1;
+                            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             table.AddCell(new Phrase("Qty", FontFactory.GetFont(FontFactory.HELVETICA, 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
 
-                            table.DefaultCell.HorizontalAlignment = 0;
+                            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             table.AddCell(new Phrase("PPU", FontFactory.GetFont(FontFactory.HELVETICA, 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
                             table.AddCell(new Phrase("Nett", FontFactory.GetFont(FontFactory.HELVETICA, 8f, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
                         }
                         else
                         {
 
-                            table.DefaultCell.HorizontalAlignment = 1;
+                            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             table.AddCell(new Phrase("DATE", BoldUnderlined));
 
-                            table.DefaultCell.HorizontalAlignment = 1;
+                            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             table.AddCell(new Phrase("TICKET", BoldUnderlined));
 
-                            table.DefaultCell.HorizontalAlignment = 0;
+                            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             if (_reportItems[CurrentRecord].Products.Any(x => !string.IsNullOrEmpty(x.HaulierRef)))
                             {
-                                table.DefaultCell.HorizontalAlignment = 0;
+                                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                                 table.AddCell(new Phrase("CONV.", BoldUnderlined));
                             }
                             table.AddCell(new Phrase("DESCRIPTION", BoldUnderlined));
 
-                            table.DefaultCell.HorizontalAlignment = 1;
+                            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             table.AddCell(new Phrase("QTY", BoldUnderlined));
 
-                            table.DefaultCell.HorizontalAlignment = 1;
+                            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             table.AddCell(new Phrase("UNIT", BoldUnderlined));
 
-                            table.DefaultCell.HorizontalAlignment = 1;
+                            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             table.AddCell(new Phrase("PRICE", BoldUnderlined));
 
-                            table.DefaultCell.HorizontalAlignment = 1;
+                            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             table.AddCell(new Phrase("NETT", BoldUnderlined));
                         }
                         while (from != to)
@@ -880,13 +880,13 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             Font font = FontFactory.GetFont(FontFactory.HELVETICA, 7f, Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(orderNo, font));
 
-            table.DefaultCell.HorizontalAlignment = 0;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             table.AddCell(new Phrase(product, font));
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
             // The highlighted columns here match the highlighted header cells in AddDataRows.
             table.DefaultCell.BackgroundColor = WebColors.GetRgbColor(_advanceHighlightColor);
@@ -902,7 +902,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             table.AddCell(new Phrase(collectionPerMonth == decimal.Truncate(collectionPerMonth) ? decimal.Truncate(collectionPerMonth).ToString() : collectionPerMonth.ToString(), font));
             table.DefaultCell.BackgroundColor = iTextSharp.text.BaseColor.WHITE;
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(string.Format("{0:C}", unitprice), font));
             table.AddCell(new Phrase(string.Format("{0:C}", price), font));
         }
@@ -918,13 +918,13 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (_reportItems[CurrentRecord].ItemGroupType == 'C' && _reportItems[CurrentRecord].InvType == InvoiceType.Arrears)
             {
                 //Product, Unit, Qty, PPU, Nett
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase(product, font));
 
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase(unit, font));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 // ".000" must be tested before ".00". Replacing ".00" in "2.000" would leave "20".
                 // "2.50" passes through unchanged.
                 if (qty.Contains(".000"))
@@ -937,22 +937,22 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 table.AddCell(new Phrase(qty, font));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(string.Format("{0:C}", price), font));
                 table.AddCell(new Phrase(string.Format("{0:C}", nett), font));
             }
             else
             {
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 // The border is cleared only after the header cells are added. Header cells keep
                 // the table border and data rows are drawn without one.
                 table.DefaultCell.Border = 0;
                 table.AddCell(new Phrase(date.ToShortDateString(), font));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(id, font));
 
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 if (includeHaulierRef)
                     table.AddCell(new Phrase(haulierRef, font));
                 table.AddCell(new Phrase(product, font));
@@ -962,10 +962,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // quantity arrives as text made with the current culture and is parsed back with
                 // that same culture.
                 decimal.TryParse(qty, out convertedQty);
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(convertedQty.ToString("0.00"), font));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 // A unit of "KG" is labelled TONNES. The quantity itself is printed as given, with
                 // no conversion.
                 if (unit == "KG")
@@ -977,10 +977,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                     table.AddCell(new Phrase(unit, font));
                 }
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(string.Format("{0:C}", price), font));
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase(string.Format("{0:C}", nett), font));
             }
         }
@@ -993,24 +993,24 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             Font font = Small;
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.DefaultCell.Border = 0;
             table.AddCell(new Phrase(date.ToShortDateString(), font));
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(id, font));
 
-            table.DefaultCell.HorizontalAlignment = 0;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             if (includeHaulierRef)
                 table.AddCell(new Phrase(haulierRef, font));
             table.AddCell(new Phrase(product, font));
 
             decimal convertedQty = 0M;
             decimal.TryParse(qty, out convertedQty);
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(convertedQty.ToString("0.00"), font));
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             if (unit == "KG")
             {
                 table.AddCell(new Phrase("TONNES", font));
@@ -1020,10 +1020,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 table.AddCell(new Phrase(unit, font));
             }
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(string.Format("{0:C}", price), font));
 
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase(string.Format("{0:C}", nett), font));
 
         }

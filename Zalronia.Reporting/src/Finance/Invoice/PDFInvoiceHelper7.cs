@@ -796,7 +796,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             objBackTable.DefaultCell.MinimumHeight = 320 + 34.5f;
 
             objBackTable.AddCell(objDataTableData);
-            objBackTable.HorizontalAlignment = 0;
+            objBackTable.HorizontalAlignment = Element.ALIGN_LEFT;
 
             PDFDocument.Add(objBackTable);
         }

@@ -724,7 +724,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     FontFactory.GetFont("Helvetica", 8f, Font.NORMAL, BaseColor.BLACK)));
                 headerInfoTable.Colspan = 2;
                 headerInfoTable.Border = 0;
-                headerInfoTable.HorizontalAlignment = 1;
+                headerInfoTable.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 footerInfo.AddCell(headerInfoTable);
 
@@ -1328,7 +1328,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // the full width under the photos.
                 headerInfoTable.Colspan = 2;
                 headerInfoTable.Border = 0;
-                headerInfoTable.HorizontalAlignment = 1;
+                headerInfoTable.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 photoTable.AddCell(headerInfoTable);
 

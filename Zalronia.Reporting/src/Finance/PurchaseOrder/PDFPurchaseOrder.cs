@@ -123,7 +123,7 @@ namespace Zalronia.Reporting.Finance.PurchaseOrder
                     PdfPTable subtablerates = CreateTable(new float[] { 10f, 20f, 10f, 5f, 10f }, 4f, 0.4f, "black");
                     subtablerates.WidthPercentage = 98f;
                     subtablerates.SetWidths(new float[] { 10f, 20f, 10f, 5f, 10f });
-                    subtablerates.DefaultCell.HorizontalAlignment = 1; // 1 = Center
+                    subtablerates.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER; // 1 = Center
                     // The five header cells fill exactly one row. Each item below must also add
                     // exactly five cells, or every later column shifts.
                     subtablerates.AddCell(new Phrase("Product", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
@@ -139,7 +139,7 @@ namespace Zalronia.Reporting.Finance.PurchaseOrder
                         // in the same size as the delivery details.
                         Font _PurchaseTableFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
 
-                        subtablerates.DefaultCell.HorizontalAlignment = 1; // 1 = Center
+                        subtablerates.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER; // 1 = Center
                         subtablerates.AddCell(new Phrase(item.Product, _PurchaseTableFont));
                         subtablerates.AddCell(new Phrase(item.WasteType, _PurchaseTableFont));
                         subtablerates.AddCell(new Phrase(item.Unit, _PurchaseTableFont));

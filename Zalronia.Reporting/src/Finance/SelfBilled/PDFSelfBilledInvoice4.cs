@@ -289,21 +289,21 @@ namespace Zalronia.Reporting.Finance.SelfBilled
             //create item table
             var itemsTable = PDFBase.CreateTable(new float[] { 8, 8, 8, 16, 20, 8, 8, 8 }, 2, 0.4f, "black");
             itemsTable.WidthPercentage = 98;
-            itemsTable.DefaultCell.HorizontalAlignment = 1;
+            itemsTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             itemsTable.AddCell(new Phrase("Ticket No", ITEM_TABLE_HEADER_PHRASE_FONT));
             itemsTable.AddCell(new Phrase("Conveyance Note", ITEM_TABLE_HEADER_PHRASE_FONT));
             itemsTable.AddCell(new Phrase("Date", ITEM_TABLE_HEADER_PHRASE_FONT));
-            itemsTable.DefaultCell.HorizontalAlignment = 1;
+            itemsTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             itemsTable.AddCell(new Phrase("Outlet", ITEM_TABLE_HEADER_PHRASE_FONT));
             itemsTable.AddCell(new Phrase("Site", ITEM_TABLE_HEADER_PHRASE_FONT));
-            itemsTable.DefaultCell.HorizontalAlignment = 1;
+            itemsTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             itemsTable.AddCell(new Phrase("Qty", ITEM_TABLE_HEADER_PHRASE_FONT));
             itemsTable.AddCell(new Phrase("Rate", ITEM_TABLE_HEADER_PHRASE_FONT));
             itemsTable.AddCell(new Phrase("Nett", ITEM_TABLE_HEADER_PHRASE_FONT));
             while (from != to)
             {
                 var row = _reportItems[CurrentRecord].Products[from];
-                itemsTable.DefaultCell.HorizontalAlignment = 1;
+                itemsTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 itemsTable.AddCell(new Phrase(row.TicketNo, ITEM_TABLE_ROW_PHRASE_FONT));
                 itemsTable.AddCell(new Phrase(row.HaulierRef, ITEM_TABLE_ROW_PHRASE_FONT));
                 itemsTable.AddCell(new Phrase(row.Date.ToShortDateString(), ITEM_TABLE_ROW_PHRASE_FONT));
@@ -314,7 +314,7 @@ namespace Zalronia.Reporting.Finance.SelfBilled
                                                   ? row.CollectionAddress1
                                                   : row.CollectionAddressName,
                     ITEM_TABLE_ROW_PHRASE_FONT));
-                itemsTable.DefaultCell.HorizontalAlignment = 1;
+                itemsTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 // Quantities always show two decimals, so 12.5 prints as "12.50".
                 string qty = row.Qty.ToString("0.00");
@@ -354,7 +354,7 @@ namespace Zalronia.Reporting.Finance.SelfBilled
                 // x = 20, leaves 20-point margins on both sides; on A4 that is 595 - 40 = 555
                 // points.
                 footerImageTable.SetTotalWidth(new float[] { PDFDocument.PageSize.Width - 40 });
-                footerImageTable.DefaultCell.HorizontalAlignment = 1;
+                footerImageTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 footerImageTable.AddCell(extraSettings.FooterSubImg);
                 // Draws the image row with its top edge 345 points above the bottom of the page,
                 // above the footer block that is drawn at 145.
@@ -391,21 +391,21 @@ namespace Zalronia.Reporting.Finance.SelfBilled
             if (includeFooterTotals)
             {
                 var rightCellTable = PDFBase.CreateTable(new float[] { 60, 40 }, 5, 1, "lightgrey");
-                rightCellTable.DefaultCell.HorizontalAlignment = 2;
+                rightCellTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 rightCellTable.AddCell(new Phrase("Nett", FontFactory.GetFont("Helvetica", 10, Font.BOLD, BaseColor.BLACK)));
-                rightCellTable.DefaultCell.HorizontalAlignment = 1;
+                rightCellTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 rightCellTable.AddCell(new Phrase(string.Format("{0:C}", _reportItems[CurrentRecord].Nett), FontFactory.GetFont("Helvetica", 10, Font.NORMAL, BaseColor.BLACK)));
-                rightCellTable.DefaultCell.HorizontalAlignment = 2;
+                rightCellTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 var vat = _reportItems[CurrentRecord].VatRate.ToString();
                 // Drops a trailing ".000", so a rate of 20.000 prints as "20" while 17.500 stays
                 // as "17.500".
                 vat = vat.Replace(".000", "");
                 rightCellTable.AddCell(new Phrase(string.Format("VAT @ {0}%", vat), FontFactory.GetFont("Helvetica", 10, Font.BOLD, BaseColor.BLACK)));
-                rightCellTable.DefaultCell.HorizontalAlignment = 1;
+                rightCellTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 rightCellTable.AddCell(new Phrase(string.Format("{0:C}", _reportItems[CurrentRecord].Vat), FontFactory.GetFont("Helvetica", 10, Font.NORMAL, BaseColor.BLACK)));
-                rightCellTable.DefaultCell.HorizontalAlignment = 2;
+                rightCellTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 rightCellTable.AddCell(new Phrase("Invoice Total", FontFactory.GetFont("Helvetica", 10, Font.BOLD, BaseColor.BLACK)));
-                rightCellTable.DefaultCell.HorizontalAlignment = 1;
+                rightCellTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 rightCellTable.AddCell(new Phrase(string.Format("{0:C}", _reportItems[CurrentRecord].Total), FontFactory.GetFont("Helvetica", 10, Font.BOLD, BaseColor.BLACK)));
                 cellRightBottom.AddElement(rightCellTable);
 

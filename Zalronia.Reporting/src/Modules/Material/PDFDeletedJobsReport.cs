@@ -123,17 +123,17 @@ namespace Zalronia.Reporting.Modules.Material
                 
                 // DefaultCell alignment sticks until changed, so it is reset before each column
                 // whose alignment differs from the one before. 1 centres and 0 left-aligns.
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase("Cancelled", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase("Cancelled By", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase("Order No", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                 table.AddCell(new Phrase("Ticket No", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
 
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase("Address Name", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                 table.AddCell(new Phrase("Product", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
                 table.AddCell(new Phrase("Unit", FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));
@@ -147,17 +147,17 @@ namespace Zalronia.Reporting.Modules.Material
                 {
                     Font dataFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
 
-                    table.DefaultCell.HorizontalAlignment = 1;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table.AddCell(new Phrase(item.LastModified.ToString(), dataFont));
 
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     table.AddCell(new Phrase(item.LastModifiedBy, dataFont));
 
-                    table.DefaultCell.HorizontalAlignment = 1;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table.AddCell(new Phrase(item.OrderNo, dataFont));
                     table.AddCell(new Phrase(item.TicketNo, dataFont));
 
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     table.AddCell(new Phrase(Convert.ToString(item.DeliveryAddressName), dataFont));
                     table.AddCell(new Phrase(item.Product, dataFont));
                     table.AddCell(new Phrase(item.UnitOfSale, dataFont));

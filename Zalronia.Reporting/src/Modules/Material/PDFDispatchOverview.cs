@@ -123,7 +123,7 @@ namespace Zalronia.Reporting.Modules.Material
 
                 // DefaultCell settings carry over to every later AddCell of text. Alignment and
                 // colspan are set before each cell and put back afterwards.
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase("Outlet", boldFont));
                 table.AddCell(new Phrase("Acc No", boldFont));
 
@@ -143,7 +143,7 @@ namespace Zalronia.Reporting.Modules.Material
                 table.AddCell(new Phrase("Zone", boldFont));
                 table.DefaultCell.Colspan = 1;
 
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase("Time Est", boldFont));
                 table.AddCell(new Phrase("Time On Site", boldFont));
                 table.AddCell(new Phrase("Cash", boldFont));
@@ -152,14 +152,14 @@ namespace Zalronia.Reporting.Modules.Material
 
                 foreach (var item in data)
                 {
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     table.AddCell(new Phrase(item.Outlet, itemFont));
                     table.AddCell(new Phrase(item.AccountNo, itemFont));
 
                     // Null or empty address parts are dropped before joining. For example a name,
                     // line 1 and postcode with no line 2 give "Name, Line1, Postcode".
                     string address = string.Join(", ", (new string[] { item.DeliveryAddressName, item.DeliveryAddressLine1, item.DeliveryAddressLine2, item.DeliveryAddressPostcode }).Where(s => !String.IsNullOrEmpty(s)).ToArray());
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     PdfPCell addCell = new PdfPCell(new Phrase(address, itemFont));
                     addCell.Colspan = 3;
                     addCell.Padding = 4;
@@ -172,7 +172,7 @@ namespace Zalronia.Reporting.Modules.Material
                     table.AddCell(new Phrase(String.Format("{0} - {1}", item.ZoneCode, item.ZoneDesc), itemFont));
                     table.DefaultCell.Colspan = 1;
 
-                    table.DefaultCell.HorizontalAlignment = 1;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table.AddCell(new Phrase(item.TimeEstimate, itemFont));
                     table.AddCell(new Phrase(item.Time, itemFont));
                     table.AddCell(new Phrase(item.CashSale ? "Yes" : "No", itemFont));

@@ -218,7 +218,7 @@ namespace Zalronia.Reporting.Modules.Material
                         cellItemDescriptionLabel.BorderWidthRight = 0;
                         // 2 is right alignment, so the label sits against its value cell; the
                         // right and left borders are zeroed so label and value read as one box.
-                        cellItemDescriptionLabel.HorizontalAlignment = 2;
+                        cellItemDescriptionLabel.HorizontalAlignment = Element.ALIGN_RIGHT;
                         pdfPTable.AddCell(cellItemDescriptionLabel);
 
                         //set font style        
@@ -243,7 +243,7 @@ namespace Zalronia.Reporting.Modules.Material
                         cellItemUnitLabel.Padding = 4;
                         cellItemUnitLabel.BorderWidth = 0.2f;
                         cellItemUnitLabel.BorderWidthRight = 0;
-                        cellItemUnitLabel.HorizontalAlignment = 2;
+                        cellItemUnitLabel.HorizontalAlignment = Element.ALIGN_RIGHT;
                         pdfPTable.AddCell(cellItemUnitLabel);
 
                         var cellItemUnit = new PdfPCell(new Phrase(item.UnitOfSale, headerValueFont));
@@ -257,7 +257,7 @@ namespace Zalronia.Reporting.Modules.Material
                         cellItemQtyLabel.Padding = 4;
                         cellItemQtyLabel.BorderWidth = 0.2f;
                         cellItemQtyLabel.BorderWidthRight = 0;
-                        cellItemQtyLabel.HorizontalAlignment = 2;
+                        cellItemQtyLabel.HorizontalAlignment = Element.ALIGN_RIGHT;
                         pdfPTable.AddCell(cellItemQtyLabel);
 
                         // A null quantity prints as 0; the value is shown through double's default

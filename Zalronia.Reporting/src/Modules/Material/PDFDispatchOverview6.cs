@@ -212,7 +212,7 @@ namespace Zalronia.Reporting.Modules.Material
                         cellItemDescriptionLabel.BorderWidthRight = 0;
                         // 2 is right alignment, so each label sits against its value cell; the
                         // right and left borders are zeroed so label and value read as one box.
-                        cellItemDescriptionLabel.HorizontalAlignment = 2;
+                        cellItemDescriptionLabel.HorizontalAlignment = Element.ALIGN_RIGHT;
                         pdfPTable.AddCell(cellItemDescriptionLabel);
 
                         var cellItemDescription = new PdfPCell(new Phrase(string.Format("{0} - {1}", item.ProductCode, item.Product), itemFont));
@@ -226,7 +226,7 @@ namespace Zalronia.Reporting.Modules.Material
                         cellItemPenLabel.Padding = 4;
                         cellItemPenLabel.BorderWidth = 0.2f;
                         cellItemPenLabel.BorderWidthRight = 0;
-                        cellItemPenLabel.HorizontalAlignment = 2;
+                        cellItemPenLabel.HorizontalAlignment = Element.ALIGN_RIGHT;
                         pdfPTable.AddCell(cellItemPenLabel);
 
                         var cellItemPen = new PdfPCell(new Phrase(item.Pen, itemFont));
@@ -240,7 +240,7 @@ namespace Zalronia.Reporting.Modules.Material
                         cellItemUnitLabel.Padding = 4;
                         cellItemUnitLabel.BorderWidth = 0.2f;
                         cellItemUnitLabel.BorderWidthRight = 0;
-                        cellItemUnitLabel.HorizontalAlignment = 2;
+                        cellItemUnitLabel.HorizontalAlignment = Element.ALIGN_RIGHT;
                         pdfPTable.AddCell(cellItemUnitLabel);
 
                         var cellItemUnit = new PdfPCell(new Phrase(item.UnitOfSale, itemFont));
@@ -254,7 +254,7 @@ namespace Zalronia.Reporting.Modules.Material
                         cellItemQtyLabel.Padding = 4;
                         cellItemQtyLabel.BorderWidth = 0.2f;
                         cellItemQtyLabel.BorderWidthRight = 0;
-                        cellItemQtyLabel.HorizontalAlignment = 2;
+                        cellItemQtyLabel.HorizontalAlignment = Element.ALIGN_RIGHT;
                         pdfPTable.AddCell(cellItemQtyLabel);
 
                         // A null quantity prints as 0; the value is shown through double's default

@@ -162,15 +162,15 @@ namespace Zalronia.Reporting.Modules.Skip
 
             PdfPTable innerRecOverviewTB = CreateTable(new float[] { 45, 10, 45 }, 4, 0.4f, "lightgrey");
             innerRecOverviewTB.WidthPercentage = 98f;
-            innerRecOverviewTB.DefaultCell.HorizontalAlignment = 1;
+            innerRecOverviewTB.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             innerRecOverviewTB.DefaultCell.Border = 0;
             IndivCell = new PdfPCell(new Phrase("Description", _fontBold));
-            IndivCell.HorizontalAlignment = 0;
+            IndivCell.HorizontalAlignment = Element.ALIGN_LEFT;
             IndivCell.Border = 0;
             innerRecOverviewTB.AddCell(IndivCell);
             innerRecOverviewTB.AddCell(new Phrase(" ", _fontBold));
             IndivCell = new PdfPCell(new Phrase("Recycling Rate", _fontBold));
-            IndivCell.HorizontalAlignment = 0;
+            IndivCell.HorizontalAlignment = Element.ALIGN_LEFT;
             IndivCell.Border = 0;
             innerRecOverviewTB.AddCell(IndivCell);
             foreach (WasteAnalysisHelper.RecycleOverview item in DataStore.RecycleOverview)
@@ -184,7 +184,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 innerRecOverviewTB.AddCell(new Phrase(" ", _fontBold));
                 // A row with no percentage shows 0.00%.
                 IndivCell = new PdfPCell(new Phrase((item.RecyclePercentage ?? 0).ToString("0.00") + "%", _font));
-                IndivCell.HorizontalAlignment = 0;
+                IndivCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 IndivCell.Border = 0;
                 innerRecOverviewTB.AddCell(IndivCell);
 
@@ -201,7 +201,7 @@ namespace Zalronia.Reporting.Modules.Skip
             innerRecOverviewTB.AddCell(new Phrase(" ", _fontBold));
             // Landfilled is 100 minus the overall rate, e.g. 25.00 recycled leaves 75.00.
             IndivCell = new PdfPCell(new Phrase((100M - (recyclePercentage ?? 0)).ToString("0.00") + "%", _font));
-            IndivCell.HorizontalAlignment = 0;
+            IndivCell.HorizontalAlignment = Element.ALIGN_LEFT;
             IndivCell.Border = 0;
             innerRecOverviewTB.AddCell(IndivCell);
             IndivCell = new PdfPCell(new Phrase("Recycled", _font));
@@ -210,7 +210,7 @@ namespace Zalronia.Reporting.Modules.Skip
             innerRecOverviewTB.AddCell(IndivCell);
             innerRecOverviewTB.AddCell(new Phrase(" ", _fontBold));
             IndivCell = new PdfPCell(new Phrase((recyclePercentage ?? 0).ToString("0.00") + "%", _font));
-            IndivCell.HorizontalAlignment = 0;
+            IndivCell.HorizontalAlignment = Element.ALIGN_LEFT;
             IndivCell.Border = 0;
             innerRecOverviewTB.AddCell(IndivCell);
 
@@ -221,7 +221,7 @@ namespace Zalronia.Reporting.Modules.Skip
 
             PdfPTable innerTB = CreateTable(new float[] { 60f, 40f }, 4, 0, "none");
             innerTB.WidthPercentage = 98f;
-            innerTB.DefaultCell.HorizontalAlignment = 1;
+            innerTB.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             PdfPCell cell = new PdfPCell(new Phrase("Waste Recycling Overview", _fontHeader));
             cell.Border = 0;
             cell.Colspan = 2;
@@ -303,7 +303,7 @@ namespace Zalronia.Reporting.Modules.Skip
             chart.Data = lCharData;
             Image columnChart = ChartHelper.GenerateColumnChart(chart, "", "Waste Type", "Weight (tonne)", "", true, 1);
             IndivCell = new PdfPCell(columnChart);
-            IndivCell.HorizontalAlignment = 1;
+            IndivCell.HorizontalAlignment = Element.ALIGN_CENTER;
             IndivCell.Colspan = 7;
             IndivCell.MinimumHeight = 290f;
             innerWasteTypeTB.AddCell(IndivCell);
@@ -347,15 +347,15 @@ namespace Zalronia.Reporting.Modules.Skip
             #region DivertedFromLandfill
             PdfPTable innerDivertedTB = CreateTable(new float[] { 45, 10, 45 }, 4, 0, "none");
             innerDivertedTB.WidthPercentage = 98f;
-            innerDivertedTB.DefaultCell.HorizontalAlignment = 1;
+            innerDivertedTB.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             innerDivertedTB.DefaultCell.Border = 0;
             IndivCell = new PdfPCell(new Phrase("Description", _fontBold));
-            IndivCell.HorizontalAlignment = 0;
+            IndivCell.HorizontalAlignment = Element.ALIGN_LEFT;
             IndivCell.Border = 0;
             innerDivertedTB.AddCell(IndivCell);
             innerDivertedTB.AddCell(new Phrase(" ", _fontBold));
             IndivCell = new PdfPCell(new Phrase("Diverted (tonne)", _fontBold));
-            IndivCell.HorizontalAlignment = 0;
+            IndivCell.HorizontalAlignment = Element.ALIGN_LEFT;
             IndivCell.Border = 0;
             innerDivertedTB.AddCell(IndivCell);
             foreach (WasteAnalysisHelper.WasteDivertedFromLandfill item in DataStore.DivertedFromLandfill)
@@ -370,7 +370,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 // The legend lists ungrouped rows, so the same material can appear more than once
                 // here while the pie shows it once; a null RecycledAmount shows as 0.00.
                 IndivCell = new PdfPCell(new Phrase((item.RecycledAmount ?? 0).ToString("0.00"), _font));
-                IndivCell.HorizontalAlignment = 0;
+                IndivCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 IndivCell.Border = 0;
                 innerDivertedTB.AddCell(IndivCell);
 
@@ -386,7 +386,7 @@ namespace Zalronia.Reporting.Modules.Skip
             // Sum skips null amounts but .Value throws if every amount is null.
             decimal divertedRecycledSum = DataStore.DivertedFromLandfill.Sum(x => x.RecycledAmount).Value;
             IndivCell = new PdfPCell(new Phrase(divertedRecycledSum.ToString("0.00"), _font));
-            IndivCell.HorizontalAlignment = 0;
+            IndivCell.HorizontalAlignment = Element.ALIGN_LEFT;
             IndivCell.Border = 0;
             innerDivertedTB.AddCell(IndivCell);
 
@@ -399,7 +399,7 @@ namespace Zalronia.Reporting.Modules.Skip
 
             PdfPTable innerTB = CreateTable(new float[] { 60f, 40f }, 4, 0, "none");
             innerTB.WidthPercentage = 98f;
-            innerTB.DefaultCell.HorizontalAlignment = 1;
+            innerTB.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             PdfPCell cell = new PdfPCell(new Phrase("Waste Diverted From Landfill", _fontHeader));
             cell.Border = 0;
             cell.Colspan = 2;
@@ -485,7 +485,7 @@ namespace Zalronia.Reporting.Modules.Skip
             chart.Data = lCharData;
             Image columnChart = ChartHelper.GenerateColumnChart(chart, "", "Container", "Total", "", false, 0);
             IndivCell = new PdfPCell(columnChart);
-            IndivCell.HorizontalAlignment = 1;
+            IndivCell.HorizontalAlignment = Element.ALIGN_CENTER;
             IndivCell.Colspan = colOfProductes.Count();
             IndivCell.Border = 0;
             IndivCell.FixedHeight = 300;

@@ -437,7 +437,7 @@ namespace Zalronia.Reporting.Modules.Skip
                     headerTable.DefaultCell.Colspan = 1;
                 }
 
-                headerTable.DefaultCell.HorizontalAlignment = 1;
+                headerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 headerTable.DefaultCell.BackgroundColor = new BaseColor(System.Drawing.Color.DarkBlue);
                 headerTable.AddCell(new Phrase("Date", WhiteContent));
                 headerTable.AddCell(new Phrase("Service", WhiteContent));
@@ -483,9 +483,9 @@ namespace Zalronia.Reporting.Modules.Skip
 
                 componentTable.DefaultCell.BackgroundColor = new BaseColor(System.Drawing.Color.LightGray);
 
-                componentTable.DefaultCell.HorizontalAlignment = 0;
+                componentTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 componentTable.AddCell(new Phrase("Material", TableContentFont));
-                componentTable.DefaultCell.HorizontalAlignment = 1;
+                componentTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 componentTable.AddCell(new Phrase("EWC", TableContentFont));
                 componentTable.AddCell(new Phrase("%", TableContentFont));
 
@@ -520,9 +520,9 @@ namespace Zalronia.Reporting.Modules.Skip
                     // prints 2.00 in the waste volume column.
                     decimal val = com.EstRatio != null && com.EstRatio != 0 ? com.EstRatio.Value / 100 : 0;
 
-                    componentTable.DefaultCell.HorizontalAlignment = 0;
+                    componentTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     componentTable.AddCell(new Phrase(com.ProductName, TableContentFont));
-                    componentTable.DefaultCell.HorizontalAlignment = 1;
+                    componentTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     componentTable.AddCell(new Phrase(com.EWCCode, TableContentFont));
                     componentTable.AddCell(new Phrase(com.EstRatio == null ? "" : com.EstRatio.Value.ToString("0.00"), TableContentFont));
                     componentTable.AddCell(new Phrase(string.Format("{0:0.00}", val * move.Components.Sum(x => x.CM3Total)), TableContentFont));
@@ -563,7 +563,7 @@ namespace Zalronia.Reporting.Modules.Skip
                         componentTable.AddCell(new Phrase(weight.ToString("0.00"), TableContentFont));
                     }
                 }
-                componentTable.DefaultCell.HorizontalAlignment = 0;
+                componentTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
                 PDFDocument.Add(headerTable);
                 PDFDocument.Add(componentTable);
@@ -899,9 +899,9 @@ namespace Zalronia.Reporting.Modules.Skip
                 table = PDFBase.CreateTable(new float[] { 40, 10,10, 10, 10, 10, 10 }, 4, 0, "none");
             }
 
-            table.DefaultCell.HorizontalAlignment = 0;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             table.AddCell(new Phrase("\rMaterial", TableHeaderFont));
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase("\rEWC Code", TableHeaderFont));
             table.AddCell(new Phrase("\r%", TableHeaderFont));
             table.AddCell(new Phrase("Waste\rVol.(M³)", TableHeaderFont));
@@ -937,9 +937,9 @@ namespace Zalronia.Reporting.Modules.Skip
                         var ratio = s.EstRatio/scale;
                         return ratio*m.ContainerVolume; })).Sum();
 
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     table.AddCell(new Phrase(val.Description, TableContentFont));
-                    table.DefaultCell.HorizontalAlignment = 1;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table.AddCell(new Phrase(val.EWCcode, TableContentFont));
                     table.AddCell(new Phrase((val.WastePercentage ?? 0).ToString("0.00"), TableContentFont));
                     // Each part of the waste volume is rounded to two places before summing, so

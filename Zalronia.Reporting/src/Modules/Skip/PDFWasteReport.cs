@@ -119,7 +119,7 @@ namespace Zalronia.Reporting.Modules.Skip
             PdfPTable pdfTableItems = CreateTable(tableWidths.ToArray(), 4, 0.4f, "black");
             pdfTableItems.WidthPercentage = 98;
             pdfTableItems.SetWidths(tableWidths.ToArray());
-            pdfTableItems.DefaultCell.HorizontalAlignment = 1;
+            pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
             Font fontHeader = FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK);
             pdfTableItems.AddCell(new Phrase("Waste Type", fontHeader));
@@ -134,7 +134,7 @@ namespace Zalronia.Reporting.Modules.Skip
             pdfTableItems.AddCell(new Phrase("% Landfill", fontHeader));
 
             Font fontRow = FontFactory.GetFont(FontFactory.HELVETICA, 7, 0, BaseColor.BLACK);
-            pdfTableItems.DefaultCell.HorizontalAlignment = 1;
+            pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
             decimal totalRecycled = 0, totalDiverted = 0;
 
@@ -182,7 +182,7 @@ namespace Zalronia.Reporting.Modules.Skip
             PdfPTable pdfTable = CreateTable(new float[] { 50f, 50f }, 4, 0f, "none");
             pdfTable.WidthPercentage = 98;
             pdfTable.SetWidths(new float[] { 50f, 50f });
-            pdfTable.DefaultCell.HorizontalAlignment = 1;
+            pdfTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
             pdfTable.AddCell(new Phrase("Recycled Summary", fontHeader));
             pdfTable.AddCell(new Phrase("Diverted from Landfill", fontHeader));

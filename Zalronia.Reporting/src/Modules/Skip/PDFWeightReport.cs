@@ -118,14 +118,14 @@ namespace Zalronia.Reporting.Modules.Skip
                         // DefaultCell alignment is read when each cell is added, so it is switched
                         // before each cell: 1 centres, 0 left-aligns the account and address
                         // columns.
-                        pdfTableItems.DefaultCell.HorizontalAlignment = 1;
+                        pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                         pdfTableItems.AddCell(new Phrase("Date", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                        pdfTableItems.DefaultCell.HorizontalAlignment = 0;
+                        pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         pdfTableItems.AddCell(new Phrase("AccountNo", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
                         pdfTableItems.AddCell(new Phrase("Address Name", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
                         pdfTableItems.AddCell(new Phrase("Address Line1", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                        pdfTableItems.DefaultCell.HorizontalAlignment = 1;
+                        pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         pdfTableItems.AddCell(new Phrase("Ticket No", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
                         pdfTableItems.AddCell(new Phrase("Quantity", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
                         pdfTableItems.AddCell(new Phrase("Product", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
@@ -139,13 +139,13 @@ namespace Zalronia.Reporting.Modules.Skip
                         {
                             Font fontRow = FontFactory.GetFont(FontFactory.HELVETICA, 7, 0, BaseColor.BLACK);
 
-                            pdfTableItems.DefaultCell.HorizontalAlignment = 1;
+                            pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             pdfTableItems.AddCell(new Phrase(transaction.Date, fontRow));
-                            pdfTableItems.DefaultCell.HorizontalAlignment = 0;
+                            pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             pdfTableItems.AddCell(new Phrase(transaction.AccountNo, fontRow));
                             pdfTableItems.AddCell(new Phrase(transaction.AccountName, fontRow));
                             pdfTableItems.AddCell(new Phrase(transaction.AddressLine1, fontRow));
-                            pdfTableItems.DefaultCell.HorizontalAlignment = 1;
+                            pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             pdfTableItems.AddCell(new Phrase(transaction.TicketNo.ToString(), fontRow));
                             // Null quantities and weights show as blank cells here, unlike the
                             // summary table below, which shows "0".
@@ -159,7 +159,7 @@ namespace Zalronia.Reporting.Modules.Skip
                         }
 
 
-                        pdfTableItems.DefaultCell.HorizontalAlignment = 1;
+                        pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         // A null weight concatenates as an empty string, so the footer shows e.g.
                         // "Tare Weight: , ".
                         PdfPCell cell = new PdfPCell(new Phrase("Product: " + item.GroupedName + ", No of Transactions: " + item.Quantity + ", Tare Weight: " + item.TareWeight +
@@ -169,7 +169,7 @@ namespace Zalronia.Reporting.Modules.Skip
                         cell.Colspan = 13;
                         cell.Padding = 10;
                         pdfTableItems.AddCell(cell);
-                        pdfTableItems.DefaultCell.HorizontalAlignment = 0;
+                        pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
                         PDFDocument.Add(pdfTableItems);
                     }
@@ -180,10 +180,10 @@ namespace Zalronia.Reporting.Modules.Skip
                     PdfPTable pdfTableItems = CreateTable(new float[] { 30f, 10f, 10f, 10f, 10f, 10f }, 4, 0.4f, "black");
                     pdfTableItems.WidthPercentage = 98;
                     pdfTableItems.SetWidths(new float[] { 30f, 10f, 10f, 10f, 10f, 10f });
-                    pdfTableItems.DefaultCell.HorizontalAlignment = 0;
+                    pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
                     pdfTableItems.AddCell(new Phrase("Product", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                    pdfTableItems.DefaultCell.HorizontalAlignment = 1;
+                    pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     pdfTableItems.AddCell(new Phrase("No of Transactions", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
                     pdfTableItems.AddCell(new Phrase("Tare Weight", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
                     pdfTableItems.AddCell(new Phrase("Gross Weight", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
@@ -195,9 +195,9 @@ namespace Zalronia.Reporting.Modules.Skip
                     {
                         Font fontRow = FontFactory.GetFont(FontFactory.HELVETICA, 7, 0, BaseColor.BLACK);
 
-                        pdfTableItems.DefaultCell.HorizontalAlignment = 0;
+                        pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         pdfTableItems.AddCell(new Phrase(item.GroupedName, fontRow));
-                        pdfTableItems.DefaultCell.HorizontalAlignment = 1;
+                        pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         pdfTableItems.AddCell(new Phrase(item.Quantity.ToString(), fontRow));
                         pdfTableItems.AddCell(new Phrase((item.TareWeight.HasValue ? item.TareWeight.ToString() : "0"), fontRow));
                         pdfTableItems.AddCell(new Phrase((item.GrossWeight.HasValue ? item.GrossWeight.ToString() : "0"), fontRow));

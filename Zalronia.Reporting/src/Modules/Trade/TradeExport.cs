@@ -197,25 +197,25 @@ namespace Zalronia.Reporting.Modules.Trade
                     container1.KeepTogether = false;
                     container1.WidthPercentage = 98;
                     container1.SetWidths(new[] { 10f, 10f, 10f, 10f, 10f, 10f, 10f, 10f, 10f });
-                    container1.DefaultCell.HorizontalAlignment = 0;
+                    container1.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     container1.AddCell(new Phrase("Product", textFont));
                     container1.AddCell(new Phrase("Unit", textFont));
                     container1.AddCell(new Phrase("Waste Type", textFont));
                     container1.AddCell(new Phrase("Zone", textFont));
                     // Alignment 0 is left and 1 is centre in iTextSharp; the default cell
                     // alignment is switched so the numeric columns from Qty onward are centred.
-                    container1.DefaultCell.HorizontalAlignment = 1;
+                    container1.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     container1.AddCell(new Phrase("Qty", textFont));
                     container1.AddCell(new Phrase("Frequency", textFont));
                     container1.AddCell(new Phrase("Lifts Per Freq", textFont));
                     container1.AddCell(new Phrase("Product Price", textFont));
                     container1.AddCell(new Phrase("PPU", textFont));
-                    container1.DefaultCell.HorizontalAlignment = 0;
+                    container1.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     container1.AddCell(new Phrase(i1.Product, textFontBold));
                     container1.AddCell(new Phrase(i1.Unit, textFontBold));
                     container1.AddCell(new Phrase(i1.WasteType, textFontBold));
                     container1.AddCell(new Phrase(i1.Zone, textFontBold));
-                    container1.DefaultCell.HorizontalAlignment = 1;
+                    container1.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     container1.AddCell(new Phrase(i1.QtyOfBins.ToString(), textFontBold));
                     container1.AddCell(new Phrase(i1.Frequency, textFontBold));
                     container1.AddCell(new Phrase(i1.LiftsPerWeek, textFontBold));
@@ -230,7 +230,7 @@ namespace Zalronia.Reporting.Modules.Trade
                     container2.KeepTogether = false;
                     container2.WidthPercentage = 98;
                     container2.SetWidths(new[] { 10f, 10f, 10f, 10f, 10f, 10f });
-                    container2.DefaultCell.HorizontalAlignment = 1;
+                    container2.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     foreach (var i2 in i1.Days)
                     {
                         container2.AddCell(new Phrase(i2.Day, FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK)));

@@ -213,7 +213,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             pdfPTable.WidthPercentage = 98f;
             float[] numArray = new float[] { keyWidth, valueWidth };
             pdfPTable.SetWidths(numArray);
-            pdfPTable.DefaultCell.HorizontalAlignment = 0;
+            pdfPTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             pdfPTable.AddCell(new Phrase(key, this.headerFont));
             pdfPTable.AddCell(new Phrase(value, this.valueFont));
             return pdfPTable;

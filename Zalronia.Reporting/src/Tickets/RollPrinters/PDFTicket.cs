@@ -86,7 +86,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     imgTable.WidthPercentage = 98; imgTable.SetWidths(new float[] { 100f });
                     // Alignment 1 centres the header image and outlet block, and 0 keeps later
                     // cells left aligned.
-                    imgTable.DefaultCell.HorizontalAlignment = 1;
+                    imgTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     imgTable.AddCell(img);
                     // Null outlet fields still produce their line break, so the header block keeps
                     // a fixed line count.
@@ -196,22 +196,22 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     sigTable.WidthPercentage = 98; sigTable.SetWidths(new float[] { 100f });
                     // The driver label uses this left alignment. The image that follows switches
                     // the default cell alignment to centred.
-                    sigTable.DefaultCell.HorizontalAlignment = 0;
+                    sigTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     // Each signature adds a label row and an image row only when present. With
                     // neither present, the table is still added with no cells.
                     if (ticket.DriverSignature != null)
                     {
                         sigTable.AddCell(new Phrase("Driver's Signature", headerFont));
-                        sigTable.DefaultCell.HorizontalAlignment = 1;
+                        sigTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         sigTable.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                     }
                     if (ticket.OperatorSignature != null)
                     {
                         // Alignment is reset to left here because the driver image left it
                         // centred, and the operator label must start at the left edge.
-                        sigTable.DefaultCell.HorizontalAlignment = 0;
+                        sigTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         sigTable.AddCell(new Phrase("Operator's Signature", headerFont));
-                        sigTable.DefaultCell.HorizontalAlignment = 1;
+                        sigTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         sigTable.AddCell(Image.GetInstance(ticket.OperatorSignature, BaseColor.WHITE));
                     }
                     PDFDocument.Add(sigTable);
@@ -239,7 +239,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             PdfPTable textTable = CreateTable(new float[] { keyWidth, valueWidth }, 2, 0, "none");
 
             textTable.WidthPercentage = 98; textTable.SetWidths(new float[] { keyWidth, valueWidth });
-            textTable.DefaultCell.HorizontalAlignment = 0;
+            textTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             textTable.AddCell(new Phrase(key, headerFont));
             textTable.AddCell(new Phrase(value, valueFont));
 
@@ -255,7 +255,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             PdfPTable textTable = CreateTable(new float[] { 100 }, 2, 0, "none");
 
             textTable.WidthPercentage = 98; textTable.SetWidths(new float[] { 100f });
-            textTable.DefaultCell.HorizontalAlignment = 0;
+            textTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             textTable.AddCell(new Phrase(value, font));
 
             return textTable;
@@ -346,7 +346,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                     PdfPTable imgTable = CreateTable(new float[] { 100 }, 0, 0, "none");
                     imgTable.WidthPercentage = 98; imgTable.SetWidths(new float[] { 100f });
-                    imgTable.DefaultCell.HorizontalAlignment = 1;
+                    imgTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     imgTable.AddCell(img);
                     imgTable.AddCell(new Phrase((ticket.OutletName + "\n"
                                                          + ticket.OutletAddress1 + "\n"
@@ -462,20 +462,20 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                     PdfPTable sigTable = CreateTable(new float[] { 100 }, 4, 0, "none");
                     sigTable.WidthPercentage = 98; sigTable.SetWidths(new float[] { 100f });
-                    sigTable.DefaultCell.HorizontalAlignment = 0;
+                    sigTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     if (ticket.DriverSignature != null)
                     {
                         sigTable.AddCell(new Phrase("Driver's Signature", headerFont));
-                        sigTable.DefaultCell.HorizontalAlignment = 1;
+                        sigTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         sigTable.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                     }
                     if (ticket.OperatorSignature != null)
                     {
                         // Alignment is reset to left because the driver image left the default
                         // cell centred.
-                        sigTable.DefaultCell.HorizontalAlignment = 0;
+                        sigTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         sigTable.AddCell(new Phrase("Operator's Signature", headerFont));
-                        sigTable.DefaultCell.HorizontalAlignment = 1;
+                        sigTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         sigTable.AddCell(Image.GetInstance(ticket.OperatorSignature, BaseColor.WHITE));
                     }
                     PDFDocument.Add(sigTable);
@@ -497,7 +497,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             PdfPTable textTable = CreateTable(new float[] { keyWidth, valueWidth }, 2, 0, "none");
 
             textTable.WidthPercentage = 98; textTable.SetWidths(new float[] { keyWidth, valueWidth });
-            textTable.DefaultCell.HorizontalAlignment = 0;
+            textTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             textTable.AddCell(new Phrase(key, headerFont));
             textTable.AddCell(new Phrase(value, valueFont));
 
@@ -509,7 +509,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             PdfPTable textTable = CreateTable(new float[] { 100 }, 2, 0, "none");
 
             textTable.WidthPercentage = 98; textTable.SetWidths(new float[] { 100f });
-            textTable.DefaultCell.HorizontalAlignment = 0;
+            textTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             textTable.AddCell(new Phrase(value, font));
 
             return textTable;

@@ -215,7 +215,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 PdfPTable wasteTable = CreateTable(new float[3], 2, 0, "none");
                 wasteTable.SetTotalWidth(new float[] { 50, 150, 300 });
                 wasteTable.DefaultCell.FixedHeight = 0f;
-                wasteTable.DefaultCell.HorizontalAlignment = 0;
+                wasteTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 wasteTable.AddCell(new Phrase("Origin", TableDataFontLarger));
                 wasteTable.AddCell(new Phrase(d.ProductDescription, TableDataFontLarger));
                 wasteTable.AddCell(new Phrase(d.ProductExtraDescription, TableDataFontLarger));
@@ -236,19 +236,19 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     PdfPTable cashTable = CreateTable(new float[2], 2, 0, "none");
                     cashTable.SetTotalWidth(new float[] { 80, 65 });
                     cashTable.DefaultCell.FixedHeight = 0f;
-                    cashTable.DefaultCell.HorizontalAlignment = 0;
+                    cashTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     cashTable.AddCell(new Phrase("Nett", TableDataFontLarger));
-                    cashTable.DefaultCell.HorizontalAlignment = 2;
+                    cashTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                     cashTable.AddCell(new Phrase(d.PaymentNett, TableDataFontLarger));
-                    cashTable.DefaultCell.HorizontalAlignment = 0;
+                    cashTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     // The rate is shown with two decimals. For example, 20 is shown as "Vat @
                     // 20.00%".
                     cashTable.AddCell(new Phrase(string.Format("Vat @ {0:0.00}%", d.PaymentVatRate), TableDataFontLarger));
-                    cashTable.DefaultCell.HorizontalAlignment = 2;
+                    cashTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                     cashTable.AddCell(new Phrase(d.PaymentVatt, TableDataFontLarger));
-                    cashTable.DefaultCell.HorizontalAlignment = 0;
+                    cashTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     cashTable.AddCell(new Phrase("Total", TableDataFontLarger));
-                    cashTable.DefaultCell.HorizontalAlignment = 2;
+                    cashTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                     cashTable.AddCell(new Phrase(d.PaymentGross, TableDataFontLarger));
                     cashTable.AddCell(" ");
                     cashTable.WriteSelectedRows(0, 3, 410, 680, canvas);
@@ -260,7 +260,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 PdfPTable measurments = CreateTable(new float[6], 2, 0, "none");
                 measurments.SetTotalWidth(new float[] { 70, 110, 100, 100, 100, 100 });
                 measurments.DefaultCell.FixedHeight = 0f;
-                measurments.DefaultCell.HorizontalAlignment = 0;
+                measurments.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 measurments.AddCell(new Phrase("Time In", TableDataFontLarger));
                 // Convert.ToDateTime and ToShortTimeString both use the current culture. A time
                 // string that cannot be parsed throws and stops the whole PDF. An empty value

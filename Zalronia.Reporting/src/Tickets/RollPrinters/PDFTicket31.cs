@@ -91,7 +91,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     PdfPTable top = CreateTable(new float[] { 100 }, 0, 0, "none");
                     top.WidthPercentage = 98;
                     top.SetWidths(new[] { 100f });
-                    top.DefaultCell.HorizontalAlignment = 1;
+                    top.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     // Outlet address lines are joined without null or empty checks, so missing
                     // lines still leave blank lines.
                     top.AddCell(new Phrase(ticket.OutletName + "\n" + ticket.OutletAddress1 + "\n" + ticket.OutletAddress2 + "\n" + ticket.OutletAddress3 +"\n"+ticket.OutletPostcode + "\nVAT Reg: " + Sender.VatNo + "\nSite Licence: " + Sender.LicenceNo + "\n\nControlled Waste Transfer Note\n\n", FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK)));
@@ -204,14 +204,14 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     PdfPTable bottom = CreateTable(new float[] { 100 }, 4, 0, "none");
                     bottom.WidthPercentage = 98;
                     bottom.SetWidths(new[] { 100f });
-                    bottom.DefaultCell.HorizontalAlignment = 0;
+                    bottom.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
                     if (ticket.DriverSignature != null)
                     {
                         bottom.AddCell(new Phrase("Driver's Signature", headerFont));
                         // Alignment is changed after the caption cell so only the signature image
                         // is centred.
-                        bottom.DefaultCell.HorizontalAlignment = 1;
+                        bottom.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         // The signature bytes are read as an image with white, the colour of the
                         // page, as the transparent colour.
                         bottom.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
@@ -239,7 +239,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             PdfPTable langTable = CreateTable(new float[] { keyWidth, valueWidth }, 2, 0, "none");
             langTable.WidthPercentage = 98;
             langTable.SetWidths(new[] { keyWidth, valueWidth });
-            langTable.DefaultCell.HorizontalAlignment = 0;
+            langTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             langTable.AddCell(new Phrase(key, headerFont));
             langTable.AddCell(new Phrase(value, valueFont));
 
@@ -255,7 +255,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             PdfPTable langTable = CreateTable(new float[] { 100 }, 2, 0, "none");
             langTable.WidthPercentage = 98;
             langTable.SetWidths(new[] { 100f });
-            langTable.DefaultCell.HorizontalAlignment = 0;
+            langTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             langTable.AddCell(new Phrase(value, font));
 
             return langTable;

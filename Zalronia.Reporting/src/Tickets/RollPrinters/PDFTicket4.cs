@@ -289,7 +289,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             PdfPTable table = CreateTable(new float[] { keyWidth, valueWidth }, 2, 0f, "none");
             table.WidthPercentage = 98f;
             table.SetWidths(new float[] { keyWidth, valueWidth });
-            table.DefaultCell.HorizontalAlignment = 0;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             table.AddCell(new Phrase(key, SubHeaderStyle));
             table.AddCell(new Phrase(value, normal));
             return table;
@@ -300,7 +300,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             PdfPTable table = CreateTable(new float[] { 100f }, 2, 0f, "none");
             table.WidthPercentage = 98f;
             table.SetWidths(new float[] { 100f });
-            table.DefaultCell.HorizontalAlignment = 0;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             table.AddCell(new Phrase(value, font));
             return table;
         }

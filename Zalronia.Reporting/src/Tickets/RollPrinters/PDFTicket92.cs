@@ -110,7 +110,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     float valueWidth = 60;
 
                     PdfPTable table = CreateTable(new float[] { 100 }, 0, 0, "none");
-                    table.HorizontalAlignment = 0;
+                    table.HorizontalAlignment = Element.ALIGN_LEFT;
                     table.WidthPercentage = (emailTicket == true) ? 30 : 98;
 
 
@@ -293,14 +293,14 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     }
                     else { footerTable.WidthPercentage = 98; }
                     footerTable.SetWidths(new float[] { 100 });
-                    footerTable.DefaultCell.HorizontalAlignment = 0;
+                    footerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
                     if (ticket.DriverSignature != null)
                     {
                         footerTable.AddCell(new Phrase("Driver's Signature", headerFont));
                         // The label above is added left-aligned. The alignment is then switched to
                         // centred, so the signature image in the next cell is centred.
-                        footerTable.DefaultCell.HorizontalAlignment = 1;
+                        footerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
 
                         System.Drawing.Image SignatureImage = ticket.DriverSignature;
@@ -322,9 +322,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                         // The alignment is reset to left because the driver block may have left it
                         // centred.
-                        footerTable.DefaultCell.HorizontalAlignment = 0;
+                        footerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         footerTable.AddCell(new Phrase("Operator's Signature", headerFont));
-                        footerTable.DefaultCell.HorizontalAlignment = 1;
+                        footerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                         System.Drawing.Image OSignatureImage = ticket.OperatorSignature;
                         var cloned1 = new Bitmap(OSignatureImage);
@@ -348,8 +348,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         imagesTable.WidthPercentage = 50;
 
                         imagesTable.SetWidths(new float[] { 100 });
-                        imagesTable.DefaultCell.HorizontalAlignment = 0;
-                        imagesTable.DefaultCell.HorizontalAlignment = 1;
+                        imagesTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
+                        imagesTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                         //AssociatedImagesRaw 
                         foreach (byte[] img in ticket.AssociatedImagesRaw)
@@ -384,7 +384,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             table.DefaultCell.SetLeading(0, 1.5f);
             table.WidthPercentage = 98;
             table.SetWidths(new float[] { keyWidth, valueWidth });
-            table.DefaultCell.HorizontalAlignment = 0;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
             table.AddCell(new Phrase(key, headerFont));
             table.AddCell(new Phrase(value, valueFont));

@@ -252,7 +252,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                                 companyInfoCell.Colspan = 2;
                                 companyInfoCell.Border = 0;
                                 // An alignment of 1 centres the text horizontally.
-                                companyInfoCell.HorizontalAlignment = 1;
+                                companyInfoCell.HorizontalAlignment = Element.ALIGN_CENTER;
                                 tableHeeaderAdditionalInfo2.AddCell(companyInfoCell);
 
 

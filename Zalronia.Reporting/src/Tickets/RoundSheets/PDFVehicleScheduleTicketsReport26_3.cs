@@ -137,9 +137,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     // DefaultCell settings apply only to cells added after they are set. Centring
                     // is switched on for this one caption, then switched back so later cells stay
                     // left-aligned.
-                    HeaderTable.DefaultCell.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
+                    HeaderTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER; //0=Left, 1=Centre, 2=Right
                     HeaderTable.AddCell(new Phrase("RECYCLING & WASTE MANAGEMENT", FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.BOLD, BaseColor.BLACK)));
-                    HeaderTable.DefaultCell.HorizontalAlignment = 0; //0=Left, 1=Centre, 2=Right
+                    HeaderTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT; //0=Left, 1=Centre, 2=Right
                     #endregion FIRST ROW
                     #region SECOND ROW
 

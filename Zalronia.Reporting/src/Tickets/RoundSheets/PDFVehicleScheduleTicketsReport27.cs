@@ -75,7 +75,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                     table.WidthPercentage = 98;
                     table.SetWidths(new float[] { 10f, 10f, 10f, 10f, 10f, 10f });
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     table.AddCell(new Phrase("Date", orderItemInfo));
                     table.AddCell(new Phrase(schedule.Date, orderItemInfo));
                     table.AddCell(new Phrase("Vehicle", orderItemInfo));
@@ -98,11 +98,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                     table1.WidthPercentage = 98;
                     table1.SetWidths(new float[] { 15f, 35f, 25f, 15f, 17f, 13f });
-                    table1.DefaultCell.HorizontalAlignment = 1;
+                    table1.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table1.AddCell(new Phrase("Ticket No", orderItemInfo));
-                    table1.DefaultCell.HorizontalAlignment = 0;
+                    table1.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     table1.AddCell(new Phrase("Address", orderItemInfo));
-                    table1.DefaultCell.HorizontalAlignment = 1;
+                    table1.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table1.AddCell(new Phrase("Container", orderItemInfo));
                     table1.AddCell(new Phrase("Tip No", orderItemInfo));
                     table1.AddCell(new Phrase("Disposal Site", orderItemInfo));
@@ -116,7 +116,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                         // DefaultCell alignment is read when each cell is added, so it must be set
                         // before every AddCell that needs a different alignment (1 is centre, 0 is
                         // left).
-                        table1.DefaultCell.HorizontalAlignment = 1;
+                        table1.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         // Cash jobs show three lines in the ticket cell: ticket number, the
                         // IsCashJob text and the gross payment, with "£0" when no payment string
                         // is set.
@@ -124,7 +124,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                                 jobItem.bIsCashJob? $"{jobItem.TicketNo}\n{jobItem.IsCashJob}\n{(!String.IsNullOrEmpty(jobItem.PaymentGrossString) ? jobItem.PaymentGrossString : "£0")}":
                                 jobItem.TicketNo
                             , font));
-                        table1.DefaultCell.HorizontalAlignment = 0;
+                        table1.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         // Only non-empty address parts are joined, so missing lines leave no
                         // doubled ", " separators.
                         List<string> deliveryaddress = new List<string>();
@@ -153,7 +153,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                             deliveryaddress.Add(jobItem.DeliveryAddressPostcode);
                         }
                         table1.AddCell(new Phrase(String.Join(", ", deliveryaddress.ToArray()), font));
-                        table1.DefaultCell.HorizontalAlignment = 1;
+                        table1.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         // The second description is shown only for an exchange whose delivered
                         // product differs from the collected one.
                         table1.AddCell(new Phrase(jobItem.ProductDescription + (!string.IsNullOrEmpty(jobItem.ExchangeDeliveredProdDesc) && jobItem.ExchangeDeliveredProdDesc != jobItem.ProductDescription ? " To\n" + jobItem.ExchangeDeliveredProdDesc : "") + '\n' + jobItem.TypeShort, font));
@@ -162,7 +162,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                         table1.AddCell(new Phrase("" , font));
                         table1.AddCell(new Phrase(jobItem.TippOutlet, font));
                         table1.AddCell(new Phrase("", font));
-                        table1.DefaultCell.HorizontalAlignment = 0;
+                        table1.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         // The SIC and notes row spans all six columns; Colspan is reset to 1
                         // straight after, otherwise the next job's cells would each span a full
                         // row.

@@ -106,7 +106,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets {
                     string usePaymentType = item.bIsCashJob ? (!isCardJob ? item.PaymentTypeString.ToUpper() : "VISA") : "ACCOUNT";
 
                     PdfPTable headerTable = CreateTable(new float[] { 100f }, 0f, 0f, "none");
-                    headerTable.HorizontalAlignment = 0; //0=left, 1=centre, 2=right
+                    headerTable.HorizontalAlignment = Element.ALIGN_LEFT; //0=left, 1=centre, 2=right
                     headerTable.WidthPercentage = 98f;
                     headerTable.SetWidths(new float[] { 100f });
 

@@ -174,7 +174,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
             
             dataTable.WidthPercentage = 98;
 
-            dataTable.DefaultCell.HorizontalAlignment = 0;
+            dataTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
             dataTable.AddCell(new Phrase("Outlet", dataheadFont));
             dataTable.AddCell(new Phrase("Product Code", dataheadFont));
@@ -217,7 +217,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
             var result = TableOutputSubtotalHelper.AddSubTotals(columns, ParseHelper.ConvertToDataTable<DataSummaryRoyaltyRow>(dataSummary), groupByColArr, colSummaryArr);
             for (int i = 0; i < result.Rows.Count; i++)
             {
-                dataTable.DefaultCell.HorizontalAlignment = 0;
+                dataTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 dataTable.DefaultCell.BackgroundColor = BaseColor.WHITE;
                 dataFont = FontFactory.GetFont("Helvetica", 7, 0, BaseColor.BLACK);
                 
@@ -287,7 +287,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
             
             detailedTable.WidthPercentage = 98;
 
-            detailedTable.DefaultCell.HorizontalAlignment = 0;
+            detailedTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
             detailedTable.AddCell(new Phrase("Outlet", dataheadFont));
             detailedTable.AddCell(new Phrase("Product Code", dataheadFont));
@@ -348,7 +348,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
             var resultDetailed = TableOutputSubtotalHelper.AddSubTotals(columnsDetailed, ParseHelper.ConvertToDataTable<DataDRowRoyaltyRow>(dataDetailed), groupByColArrDetailed, colSummaryArrDetailed);
             for (int i = 0; i < resultDetailed.Rows.Count; i++)
             {
-                detailedTable.DefaultCell.HorizontalAlignment = 0;
+                detailedTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 detailedTable.DefaultCell.BackgroundColor = BaseColor.WHITE;
                 dataFont = FontFactory.GetFont("Helvetica", 7, 0, BaseColor.BLACK);
 

@@ -82,10 +82,10 @@ namespace Zalronia.Reporting.Modules.Haz.Conformance
                 Table.SetWidths(new float[] { 7f, 7f, 7f, 8f, 6f, 32f, 10f, 10f, 7f, 6f });
                 // Heading cells are centred, then the default goes back to left for any later
                 // cells.
-                Table.DefaultCell.HorizontalAlignment = 1;
+                Table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 Table.AddCell(new Phrase("Hazardous Waste Conformance Document", FontFactory.GetFont(standardFont, 10, Font.BOLD)));
                 Table.AddCell(new Phrase("Date", FontFactory.GetFont(standardFont, 8, Font.BOLD, BaseColor.BLACK)));
-                Table.DefaultCell.HorizontalAlignment = 0;
+                Table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 Table.CompleteRow();
 
                 PDFDocument.Add(Table);

@@ -85,13 +85,13 @@ namespace Zalronia.Reporting.Modules.Haz.Consignment
                 PdfPTable Table = CreateTable(new float[] { 100 }, 4, 0, "none");
                 Table.WidthPercentage = 98;
                 Table.SetWidths(new float[] { 100 });
-                Table.DefaultCell.HorizontalAlignment = 0;
+                Table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
                 PdfPCell HeaderCell = new PdfPCell(new Phrase("Hazardous Waste Consignment Note", FontFactory.GetFont(standardFont, 12, Font.BOLD)));
                 // In iTextSharp's Element constants 5 is vertical middle and 1 is horizontal
                 // centre.
-                HeaderCell.VerticalAlignment = 5;
-                HeaderCell.HorizontalAlignment = 1;
+                HeaderCell.VerticalAlignment = Element.ALIGN_MIDDLE;
+                HeaderCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 // Zero border keeps the title free of a box even though the table itself is
                 // created with no border style.
                 HeaderCell.BorderWidth = 0;

@@ -87,10 +87,10 @@ namespace Zalronia.Reporting.Modules.Haz.Enquiries
                 Table.SetWidths(new float[] { 7f, 7f, 7f, 8f, 6f, 32f, 10f, 10f, 7f, 6f });
                 // Alignment 1 centres the heading cells. Setting it back to 0 afterwards makes
                 // later default cells align left.
-                Table.DefaultCell.HorizontalAlignment = 1;
+                Table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 Table.AddCell(new Phrase("Enquiry No", FontFactory.GetFont(standardFont, 8, Font.BOLD, BaseColor.BLACK)));
                 Table.AddCell(new Phrase("Date", FontFactory.GetFont(standardFont, 8, Font.BOLD, BaseColor.BLACK)));                
-                Table.DefaultCell.HorizontalAlignment = 0;
+                Table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 Table.CompleteRow();
 
                 PDFDocument.Add(Table);

@@ -299,7 +299,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     companyRegCell.Colspan = 2;
                     companyRegCell.Border = 0;
                     // An alignment value of 1 centres the text (Element.ALIGN_CENTER).
-                    companyRegCell.HorizontalAlignment = 1;
+                    companyRegCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     nextRowTable.AddCell(companyRegCell);
 
                     PDFDocument.Add(nextRowTable);

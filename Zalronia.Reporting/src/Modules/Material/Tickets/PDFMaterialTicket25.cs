@@ -337,7 +337,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                         // its own before the registration details.
                         Colspan = 4,
                         Border = 0,
-                        HorizontalAlignment = 1, //0=Left, 1=Centre, 2=Right
+                        HorizontalAlignment = Element.ALIGN_CENTER, //0=Left, 1=Centre, 2=Right
                     };
                     footerTable.AddCell(pdfCell);
                     footerTable.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK)));

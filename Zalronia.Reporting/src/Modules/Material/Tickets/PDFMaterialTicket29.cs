@@ -409,7 +409,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     // Border 0 removes the cell outline.
                     cell.Colspan = 2;
                     cell.Border = 0;
-                    cell.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
+                    cell.HorizontalAlignment = Element.ALIGN_CENTER; //0=Left, 1=Centre, 2=Right
                     footerTable.AddCell(cell);
 
                     PDFDocument.Add(footerTable);

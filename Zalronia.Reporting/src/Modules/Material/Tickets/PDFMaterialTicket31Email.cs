@@ -453,7 +453,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     {
                         Colspan = 4,
                         Border = 0,
-                        HorizontalAlignment = 1
+                        HorizontalAlignment = Element.ALIGN_CENTER
                     };
 
                     registrations.AddCell(ewcCell);
@@ -508,7 +508,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                 PdfPCell imageCell = new PdfPCell(imgLogo);
                 imageCell.BorderWidth = 0;
                 imageCell.Padding = 0;
-                imageCell.HorizontalAlignment = 0;
+                imageCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 imageCell.PaddingBottom = 0;
                 logoCell.AddCell(imageCell);
                 header.AddCell(logoCell);

@@ -310,7 +310,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     // the two photos.
                     tmpCell.Colspan = 2;
                     tmpCell.Border = 0;
-                    tmpCell.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
+                    tmpCell.HorizontalAlignment = Element.ALIGN_CENTER; //0=Left, 1=Centre, 2=Right
 
 
                     table7.AddCell(tmpCell);

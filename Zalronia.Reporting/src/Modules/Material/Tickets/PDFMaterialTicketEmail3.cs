@@ -357,7 +357,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             if (hi != null)
             {
                 table2 = CreateTable(new float[] { 100 }, 0, 0, "none");
-                table2.DefaultCell.HorizontalAlignment = 0;
+                table2.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
                 var imageCell = new PdfPCell(hi);
                 imageCell.BorderWidth = 0;

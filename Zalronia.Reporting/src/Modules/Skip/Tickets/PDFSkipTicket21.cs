@@ -283,10 +283,10 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     weighbridgeTable.SetWidths(new float[] { 10, 40, 50 });
                     weighbridgeTable.DefaultCell.Padding = 5;
                     weighbridgeTable.DefaultCell.Colspan = 3;
-                    weighbridgeTable.DefaultCell.HorizontalAlignment = 1;
+                    weighbridgeTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     weighbridgeTable.AddCell(new Phrase("WEIGHBRIDGE DETAILS", _font1Bold));
                     weighbridgeTable.DefaultCell.Colspan = 1;
-                    weighbridgeTable.DefaultCell.HorizontalAlignment = 0;
+                    weighbridgeTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     weighbridgeTable.AddCell(new Phrase("", _font1Bold));
                     weighbridgeTable.AddCell(new Phrase("Ticket No.:", _font1Bold));
                     weighbridgeTable.AddCell(new Phrase(extract.TicketNo, _font1));
@@ -295,13 +295,13 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     weighbridgeTable.AddCell(new Phrase("EWC:", _font1Bold));
                     weighbridgeTable.AddCell(new Phrase(extract.WasteTypeEWCCode, _font1));
                     weighbridgeTable.DefaultCell.Colspan = 3;
-                    weighbridgeTable.DefaultCell.HorizontalAlignment = 1;
+                    weighbridgeTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     // Colspan 3 and centring carry over, so both the EWC description and the
                     // "Weights:" heading take full rows.
                     weighbridgeTable.AddCell(new Phrase(extract.WasteTypeEWCDesc, _font1));
                     weighbridgeTable.AddCell(new Phrase("Weights:", _font1Bold));
                     weighbridgeTable.DefaultCell.Colspan = 1;
-                    weighbridgeTable.DefaultCell.HorizontalAlignment = 0;
+                    weighbridgeTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     weighbridgeTable.AddCell(new Phrase("", _font1Bold));
                     weighbridgeTable.AddCell(new Phrase("Gross:", _font1Bold));
                     weighbridgeTable.AddCell(new Phrase(extract.TipGross.ToString(), _font1));
@@ -326,30 +326,30 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     {
                         cashSaleTable.SetWidths(new float[] { 50, 50 });
                         cashSaleTable.DefaultCell.Colspan = 2;
-                        cashSaleTable.DefaultCell.HorizontalAlignment = 1;
+                        cashSaleTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         cashSaleTable.AddCell(new Phrase("Cash Sale Invoice", _font1Bold));
                         cashSaleTable.DefaultCell.Colspan = 1;
-                        cashSaleTable.DefaultCell.HorizontalAlignment = 0;
+                        cashSaleTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         cashSaleTable.AddCell(new Phrase("NET", _font1));
                         // Alignment 2 right-aligns the money values. Each label resets to left (0)
                         // before it is added.
-                        cashSaleTable.DefaultCell.HorizontalAlignment = 2;
+                        cashSaleTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                         // {0:C} formats in the current thread culture, so the currency symbol
                         // follows the machine's settings.
                         cashSaleTable.AddCell(new Phrase(String.Format("{0:C}", extract.PaymentNetIncExtraChrgs), _font1));
-                        cashSaleTable.DefaultCell.HorizontalAlignment = 0;
+                        cashSaleTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         cashSaleTable.AddCell(new Phrase("VAT @ 20%", _font1));
-                        cashSaleTable.DefaultCell.HorizontalAlignment = 2;
+                        cashSaleTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                         cashSaleTable.AddCell(new Phrase(String.Format("{0:C}", extract.PaymentVATIncExtraChrgs), _font1));
-                        cashSaleTable.DefaultCell.HorizontalAlignment = 0;
+                        cashSaleTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         cashSaleTable.AddCell(new Phrase("GROSS", _font1));
-                        cashSaleTable.DefaultCell.HorizontalAlignment = 2;
+                        cashSaleTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                         cashSaleTable.AddCell(new Phrase(String.Format("{0:C}", extract.PaymentTotalIncExtraChrgs), _font1));
                     }
 
                     PdfPTable breakdownTable = CreateTable(new float[] { 25, 50, 30 }, 4, 0, "none");
                     breakdownTable.DefaultCell.Colspan = 3;
-                    breakdownTable.DefaultCell.HorizontalAlignment = 1;
+                    breakdownTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     breakdownTable.AddCell(new Phrase("Weight Breakdown", _font1Bold));
                     breakdownTable.DefaultCell.Colspan = 1;
 
@@ -360,19 +360,19 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     {
                         foreach (SkipJobHelper.SkipJobItemComponent component in extract.Components)
                         {
-                            breakdownTable.DefaultCell.HorizontalAlignment = 0;
+                            breakdownTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                             breakdownTable.AddCell(new Phrase(component.Name, _font1));
                             breakdownTable.AddCell(new Phrase(component.Description, _font1));
-                            breakdownTable.DefaultCell.HorizontalAlignment = 2;
+                            breakdownTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                             breakdownTable.AddCell(new Phrase(component.Quantity.ToString() + component.UnitofSaleCode, _font1));
                         }
                     }
                     else
                     {
-                        breakdownTable.DefaultCell.HorizontalAlignment = 0;
+                        breakdownTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         breakdownTable.AddCell(new Phrase(!string.IsNullOrEmpty(extract.WasteTypeConfEWCCode) ? extract.WasteTypeConfEWCCode : extract.WasteTypeEWCCode, _font1));
                         breakdownTable.AddCell(new Phrase(!string.IsNullOrEmpty(extract.WasteTypeConfDesc) ? extract.WasteTypeConfDesc : extract.WasteTypeDescription, _font1));
-                        breakdownTable.DefaultCell.HorizontalAlignment = 2;
+                        breakdownTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                         breakdownTable.AddCell(new Phrase(extract.TipWeight.ToString() + extract.TipUnitOfSaleCode, _font1));
                     }
 
@@ -482,7 +482,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     PdfPTable termsTable = CreateTable(new float[] { 30, 30, 40 }, 4, 0, "none");
                     termsTable.SetWidths(new float[] { 30, 30, 40 });
                     termsTable.DefaultCell.Colspan = 2;
-                    termsTable.DefaultCell.HorizontalAlignment = 1;
+                    termsTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                     Chunk chunk = new Chunk("All transactions are subject to Selvenix Terms and Conditions" + Environment.NewLine + Environment.NewLine, _font1Bold);
                     // The anchor makes the terms line a clickable link in the PDF.
@@ -498,7 +498,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 
                     Chunk chunky = new Chunk("I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulation 12 of the Waste (England and Wales) Regulations 2011.", _font1Bold);
 
-                    termsTable.DefaultCell.HorizontalAlignment = 0;
+                    termsTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     termsTable.DefaultCell.Colspan = 1;
                     // The declaration chunk is inserted as text through interpolation, so it is
                     // shown in this cell's bold font.

@@ -286,7 +286,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     }
                     // ---- declaration ----
                     itBoxSig.DefaultCell.Colspan = 2;
-                    itBoxSig.DefaultCell.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
+                    itBoxSig.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER; //0=Left, 1=Centre, 2=Right
                     // The colspan of 2 set above makes the declaration span both columns. Centred
                     // alignment applies to this cell and to any later default cells in this table.
                     itBoxSig.AddCell(new Phrase("\n‘I confirm that I have fulfilled my duty to apply the waste hierarchy as required by regulations 12 of the waste (England and Wales ) Regulations 2011’", fRow));
@@ -333,7 +333,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     // table.
                     buttomCell.Colspan = 2;
                     buttomCell.Border = 0;
-                    buttomCell.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
+                    buttomCell.HorizontalAlignment = Element.ALIGN_CENTER; //0=Left, 1=Centre, 2=Right
                     itBoxImages.AddCell(buttomCell);
 
                     // add to doc

@@ -304,7 +304,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     cellText.Colspan = 2;
                     cellText.Border = 0;
                     // 1 means horizontally centred.
-                    cellText.HorizontalAlignment = 1;
+                    cellText.HorizontalAlignment = Element.ALIGN_CENTER;
                     headerTwelve.AddCell(cellText);
 
                     PDFDocument.Add(headerTwelve);

@@ -99,10 +99,10 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     table.AddCell(phrase);
                     // Right alignment (2) applies only to the "Skip Ticket" title cell. It is
                     // reset to left (0) before the address block.
-                    table.DefaultCell.HorizontalAlignment = 2;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                     table.AddCell(new Phrase(""));
                     table.AddCell(new Phrase("Skip Ticket", this.fontLargeBold));
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     table.AddCell(phrase2);
                     table.AddCell(new Phrase(""));
                     table.AddCell(new Phrase(""));
@@ -573,7 +573,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     PdfPCell cell = new PdfPCell(new Phrase(footerText, FontFactory.GetFont("Helvetica", 8f, 0, BaseColor.BLACK))) {
                         Colspan = 2,
                         Border = 0,
-                        HorizontalAlignment = 1
+                        HorizontalAlignment = Element.ALIGN_CENTER
                     };
                     table24.AddCell(cell);
                     PDFDocument.Add((IElement)table24);

@@ -85,7 +85,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     PdfPTable outputTableHeaderRow2 = CreateTable(new float[] { 100 }, 0, 0, "none");
                     outputTableHeaderRow2.WidthPercentage = 98;
                     outputTableHeaderRow2.SetWidths(new float[] { 100 });
-                    outputTableHeaderRow2.DefaultCell.HorizontalAlignment = 1;
+                    outputTableHeaderRow2.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     outputTableHeaderRow2.AddCell(headerImg);
                     outputTableHeaderRow2.AddCell(" ");
                     outputTableHeaderRow2.AddCell(new Phrase("SKIP TICKET", headerFont));
@@ -257,13 +257,13 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     PdfPTable signaturesTable = CreateTable(new float[] { 100 }, 4, 0, "none");
                     signaturesTable.WidthPercentage = 98;
                     signaturesTable.SetWidths(new float[] { 100 });
-                    signaturesTable.DefaultCell.HorizontalAlignment = 0;
+                    signaturesTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     if (arrItems.PdfCustomerSignature != null)
                     {
                         signaturesTable.AddCell(new Phrase("Customer Signature", headerFont));
                         // The signature image is centred while its label stays left-aligned.
                         // Alignment is reset before the next label.
-                        signaturesTable.DefaultCell.HorizontalAlignment = 1;
+                        signaturesTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         // The bytes are decoded through System.Drawing. The colour given marks
                         // transparency in iTextSharp.
                         signaturesTable.AddCell(iTextSharp.text.Image.GetInstance(arrItems.PdfCustomerSignature, iTextSharp.text.BaseColor.RED));
@@ -271,9 +271,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
 
                     if (arrItems.PdfDriverSignature != null)
                     {
-                        signaturesTable.DefaultCell.HorizontalAlignment = 0;
+                        signaturesTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         signaturesTable.AddCell(new Phrase("Site Representative", headerFont));
-                        signaturesTable.DefaultCell.HorizontalAlignment = 1;
+                        signaturesTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         signaturesTable.AddCell(iTextSharp.text.Image.GetInstance(arrItems.PdfDriverSignature, BaseColor.RED));
                     }
                     // The signatures table is always added, even when it is empty because neither
@@ -289,7 +289,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     PdfPTable wasteManagementTable = CreateTable(new float[] { 100 }, 0, 0, "none");
                     wasteManagementTable.WidthPercentage = 98;
                     wasteManagementTable.SetWidths(new float[] { 100 });
-                    wasteManagementTable.DefaultCell.HorizontalAlignment = 1;
+                    wasteManagementTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     wasteManagementTable.AddCell(new Phrase("The waste hierachy has been considered deciding the most appropriate waste management option.", valueFont));
                     outputTableHeaderRow2.AddCell(wasteManagementTable);
 
@@ -317,7 +317,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             PdfPTable retVal = CreateTable(new float[] { keyWidth, valueWidth }, 2, 0, "none");
             retVal.WidthPercentage = 98;
             retVal.SetWidths(new float[] { keyWidth, valueWidth });
-            retVal.DefaultCell.HorizontalAlignment = 0;
+            retVal.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             retVal.AddCell(new Phrase(key, headerFont));
             retVal.AddCell(new Phrase(value, valueFont));
             return retVal;

@@ -334,7 +334,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     // 1 centres the text.
                     tableCell.Colspan = 2;
                     tableCell.Border = 0;
-                    tableCell.HorizontalAlignment = 1;
+                    tableCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table15.AddCell(tableCell);
                     // The footer cell belongs to the photo table, so it is added only with that
                     // table, and no spacer paragraph follows it.

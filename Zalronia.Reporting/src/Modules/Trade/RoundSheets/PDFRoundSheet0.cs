@@ -129,13 +129,13 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                 PdfPTable table = CreateTable(new float[] { 8f, 15f, 20f, 50f, 12f, 10f, 10f, 10f }, 4, (float)0.4, "black");
                 table.WidthPercentage = 98;
                 table.SetWidths(new float[] { 8f, 15f, 20f, 50f, 12f, 10f, 10f, 10f });
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase("Order", detailFontHeader));
-                table.DefaultCell.HorizontalAlignment = 0;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 table.AddCell(new Phrase("Acc Code", detailFontHeader));
                 table.AddCell(new Phrase("Account", detailFontHeader));
                 table.AddCell(new Phrase("Address", detailFontHeader));
-                table.DefaultCell.HorizontalAlignment = 1;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(new Phrase("Product", detailFontHeader));
                 table.AddCell(new Phrase("Bin Qty", detailFontHeader));
                 table.AddCell(new Phrase("Serviced", detailFontHeader));
@@ -143,13 +143,13 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                 foreach (RoundSheetItem item in data)
                 {
                     
-                    table.DefaultCell.HorizontalAlignment = 1;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table.AddCell(new Phrase(item.Order.HasValue ? item.Order.Value.ToString() : "", detailFontInformation));
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     table.AddCell(new Phrase(item.AccountCode, detailFontInformation));
                     table.AddCell(new Phrase(item.AccountName, detailFontInformation));
                     table.AddCell(new Phrase(item.AddressFull, detailFontInformation));
-                    table.DefaultCell.HorizontalAlignment = 1;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table.AddCell(new Phrase(item.Product + "\r\n\r\n" + item.WasteTypeDesc, detailFontInformation));
                     table.AddCell(new Phrase(item.BinQty.ToString(), detailFontInformation));
                     table.AddCell(new Phrase("", detailFontInformation));

@@ -155,15 +155,15 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
             // These relative widths must stay identical to those in GenerateReportData so the
             // header columns line up with the data columns.
             table.SetWidths(new float[] { 6f, 8f, 12f, 20f, 25f, 12f, 8f, 10f, 10f, 12f, 30f });
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.DefaultCell.Colspan = 1;
             table.AddCell(new Phrase("No.", headerFont));
             table.AddCell(new Phrase("Risks", headerFont));
             table.AddCell(new Phrase("Manual Contract Ref", headerFont));
-            table.DefaultCell.HorizontalAlignment = 0;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             table.AddCell(new Phrase("Account", headerFont));
             table.AddCell(new Phrase("Address", headerFont));
-            table.DefaultCell.HorizontalAlignment = 1;
+            table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             table.AddCell(new Phrase("Product", headerFont));
             table.AddCell(new Phrase("Bin Qty", headerFont));
             table.AddCell(new Phrase("Unit", headerFont));
@@ -208,7 +208,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     table.DefaultCell.BackgroundColor = BackgroundColor;
                     table.AddCell(new Phrase((item.Order.HasValue ? item.Order.ToString() : ""), FontFactory.GetFont("Helvetica", 7, iTextSharp.text.Font.NORMAL, FontColor)));
                     table.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#FFFFFF");
-                    table.DefaultCell.HorizontalAlignment = 1;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     // Risk icons are fetched from the company base URL, one request per risk id,
                     // with suspension notes shown above them in the same cell.
                     if (item.RiskIds.Count > 0)
@@ -229,10 +229,10 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     }
 
                     table.AddCell(new Phrase(item.ManualContractRef + "\r\n\r\n" + (String.IsNullOrEmpty(item.AccountCode) ? "" : item.AccountCode.ToUpper()), contentFontSmaller));
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     table.AddCell(new Phrase((String.IsNullOrEmpty(item.AccountName) ? "" : item.AccountName.ToUpper() + "\r\n\r\n" + item.AddressTown), contentFont));
                     table.AddCell(new Phrase(String.IsNullOrEmpty(item.AddressFull) ? "" : item.AddressFull.ToUpper(), contentFont));
-                    table.DefaultCell.HorizontalAlignment = 1;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table.AddCell(new Phrase(item.Product, contentFont));
                     // UnitOfSale must not be null; any unit containing SACK shows a blank bin
                     // quantity.
@@ -249,7 +249,7 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     // Left blank for the driver to fill in the serviced count.
                     table.AddCell(" ");
 
-                    table.DefaultCell.HorizontalAlignment = 0;
+                    table.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     // Fills the eleventh column, completing the row before any note rows start.
                     table.AddCell(new Phrase(item.Status + "\r\n\r\n", redFont));
 

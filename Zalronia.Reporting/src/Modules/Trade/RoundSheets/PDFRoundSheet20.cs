@@ -122,13 +122,13 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                 var container = CreateTable(new float[] { 8, 15, 20, 50, 12, 10, 10, 10 }, 4, 0.4f, "black");
                 container.WidthPercentage = 98;
                 container.SetWidths(new float[] { 8, 15, 20, 50, 12, 10, 10, 10 });
-                container.DefaultCell.HorizontalAlignment = 1;
+                container.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 container.AddCell(new Phrase("Order", singleHeaderFont));
-                container.DefaultCell.HorizontalAlignment = 0;
+                container.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 container.AddCell(new Phrase("Acc Code", singleHeaderFont));
                 container.AddCell(new Phrase("Account", singleHeaderFont));
                 container.AddCell(new Phrase("Address", singleHeaderFont));
-                container.DefaultCell.HorizontalAlignment = 1;
+                container.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 container.AddCell(new Phrase("Product", singleHeaderFont));
                 container.AddCell(new Phrase("Bin Qty", singleHeaderFont));
                 container.AddCell(new Phrase("Serviced", singleHeaderFont));
@@ -136,13 +136,13 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                 
                 foreach (var item in data)
                 {
-                    container.DefaultCell.HorizontalAlignment = 1;
+                    container.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     container.AddCell(new Phrase(item.Order.HasValue ? item.Order.Value.ToString() : "", singleTextFont));
-                    container.DefaultCell.HorizontalAlignment = 0;
+                    container.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     container.AddCell(new Phrase(item.AccountCode, singleTextFont));
                     container.AddCell(new Phrase(item.AccountName, singleTextFont));
                     container.AddCell(new Phrase(item.AddressFull, singleTextFont));
-                    container.DefaultCell.HorizontalAlignment = 1;
+                    container.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     // Product and waste type share one cell, separated by a blank line.
                     container.AddCell(new Phrase(item.Product + "\r\n\r\n" + item.WasteTypeDesc, singleTextFont));
                     container.AddCell(new Phrase(item.BinQty.ToString(), singleTextFont));
