@@ -75,7 +75,7 @@ namespace Zalronia.Reporting.Tickets
                 PDFDocument.Add(
                     new Paragraph(
                       ReportDescription + "\n\n", 
-                      FontFactory.GetFont("Helvetica", 8, 0)
+                      FontFactory.GetFont("Helvetica", 8, Font.NORMAL)
                     )
                );
             }
@@ -88,7 +88,7 @@ namespace Zalronia.Reporting.Tickets
                     PDFDocument.Add(
                     new Chunk(
                           entry.Key + " : " + entry.Value + "     ",
-                          FontFactory.GetFont("Helvetica", 8, 0)
+                          FontFactory.GetFont("Helvetica", 8, Font.NORMAL)
                         )
                     );
                 }
@@ -155,7 +155,7 @@ namespace Zalronia.Reporting.Tickets
                 
                 foreach (JobItem item in data)
                 {
-                    Font dataFont = FontFactory.GetFont("Helvetica", 7, 0, BaseColor.BLACK);
+                    Font dataFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
 
                 
                     DeAssignedTicketsHeaderTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;

@@ -281,7 +281,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             ct = new ColumnText(cb);
             test3 = new Phrase("Any queries must be notified in writing within 7 days from date of invoice to accounts@company.example",
-                FontFactory.GetFont("Helvetica", 7, 1, BaseColor.BLACK));
+                FontFactory.GetFont("Helvetica", 7, Font.BOLD, BaseColor.BLACK));
             ct.SetSimpleColumn(test3, 20, 565, 500, 575, 10, Element.ALIGN_LEFT);
             ct.Go();
 
@@ -392,14 +392,14 @@ namespace Zalronia.Reporting.Finance.Invoice
             Phrase footerPhrasePortal = new Phrase(
                 string.Format("For copy tickets and/or invoices please go to our portal at {0}.",
                 Sender.Website),
-                FontFactory.GetFont("Helvetica", 7, 1, BaseColor.BLACK));
+                FontFactory.GetFont("Helvetica", 7, Font.BOLD, BaseColor.BLACK));
             ct.SetSimpleColumn(footerPhrasePortal, 25, 60, 300, 70, 10, Element.ALIGN_LEFT);
             ct.Go();
 
             //Footer payment message
             ct = new ColumnText(cb);
             Phrase footerPhrasePayment = new Phrase("Payments strictly within 30 days net monthly.",
-                FontFactory.GetFont("Helvetica", 7, 1,
+                FontFactory.GetFont("Helvetica", 7, Font.BOLD,
                 BaseColor.BLACK));
             ct.SetSimpleColumn(footerPhrasePayment, 25, 50, 250, 60, 10, Element.ALIGN_LEFT);
             ct.Go();

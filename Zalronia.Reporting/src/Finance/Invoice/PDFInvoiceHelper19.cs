@@ -33,8 +33,8 @@ namespace Zalronia.Reporting.Finance.Invoice
         private Font TableDataFontBold = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, Font.BOLD, BaseColor.BLACK);
         private Font TableDataFontLarger = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, BaseColor.BLACK);
         private Font TableDataFontBoldLarger = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, Font.BOLD, BaseColor.BLACK);
-        private Font TableDataFontBoldBlue = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 2, 1, new BaseColor(0, 68, 145));
-        private Font TableDataFontBoldOrange = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, 1, new BaseColor(248, 145, 27));
+        private Font TableDataFontBoldBlue = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 2, Font.BOLD, new BaseColor(0, 68, 145));
+        private Font TableDataFontBoldOrange = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize, Font.BOLD, new BaseColor(248, 145, 27));
 
         private String _advanceHighlightColor = "#E2E2E2";
 

@@ -39,7 +39,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         private Image hi;
         private BaseColor _cellShadeColour = new BaseColor(220, 210, 255);
         private Font TableDataFont = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize - 1, BaseColor.BLACK);
-        private Font TableDataFontBold = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize - 1, 1, BaseColor.BLACK);
+        private Font TableDataFontBold = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize - 1, Font.BOLD, BaseColor.BLACK);
         private Font TableDataFontLarger = FontFactory.GetFont("Helvetica", PDFBase.TableContentFontSize + 1, BaseColor.BLACK);
         private Font titleFont = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
         private Font subtitleFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
@@ -265,13 +265,13 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             ColumnText ct = new ColumnText(contentByte);
             ct = new ColumnText(contentByte);
-            Phrase myText = new Phrase("Commercial Waste Processing\r\nand Recycling Centre\r\nExample House,\r\nSample Road, Sampletown,\r\nCounty AB1 2CD", FontFactory.GetFont("Helvetica", 8, 0, iTextSharp.text.BaseColor.BLACK));
+            Phrase myText = new Phrase("Commercial Waste Processing\r\nand Recycling Centre\r\nExample House,\r\nSample Road, Sampletown,\r\nCounty AB1 2CD", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK));
             ct.SetSimpleColumn(myText, 30, 700, 180 + 0, 750, 9, Element.ALIGN_LEFT);
             ct.Go();
 
             ct = new ColumnText(contentByte);
             myText = new Phrase("t   01000 000000\r\nf   01000 000001\r\ne   enquiries@company.example\r\nw  www.company.example",
-                FontFactory.GetFont("Helvetica", 8, 0, iTextSharp.text.BaseColor.BLACK));
+                FontFactory.GetFont("Helvetica", 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK));
             ct.SetSimpleColumn(myText, 190, 700, 315 + 0, 750, 9, Element.ALIGN_LEFT);
             ct.Go();
 
@@ -348,7 +348,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     var pdfPCellHeader = new PdfPCell(new Phrase(
                         extraSettings.ContractServicesHeaderMessage,
-                        FontFactory.GetFont("Helvetica", 10, 1, iTextSharp.text.BaseColor.GREEN)));
+                        FontFactory.GetFont("Helvetica", 10, Font.BOLD, iTextSharp.text.BaseColor.GREEN)));
 
                     pdfPCellHeader.Colspan = 2;
                     pdfPAddressTable.AddCell(pdfPCellHeader);
@@ -394,7 +394,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             // Adds a small piece of flowing text to the page, in addition to the content drawn at
             // absolute positions.
-            PDFDocument.Add(new Phrase(" ", FontFactory.GetFont("Helvetica", 8, 1, iTextSharp.text.BaseColor.BLACK)));
+            PDFDocument.Add(new Phrase(" ", FontFactory.GetFont("Helvetica", 8, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
         }
 
         private void AddTickets(ZalroniaDataContext dc)
@@ -663,8 +663,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 #endregion
 
                 #region Second Header
-                var head3Font = FontFactory.GetFont("Helvetica", 7, 0, iTextSharp.text.BaseColor.BLACK);
-                var head9BoldFont = FontFactory.GetFont("Helvetica", 9, 1, iTextSharp.text.BaseColor.BLACK);
+                var head3Font = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
+                var head9BoldFont = FontFactory.GetFont("Helvetica", 9, Font.BOLD, iTextSharp.text.BaseColor.BLACK);
 
                 PdfPTable pdfPTable3 = PDFBase.CreateTable(new[] { 20f, 20f, 20f, 20f }, 4, 0, "none");
                 pdfPTable3.SetWidths(new float[] { 20f, 20f, 20f, 20f });
@@ -772,13 +772,13 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // System.InvalidOperationException: The object is already being used elsewhere.
                     pdfPTable8.AddCell(iTextSharp.text.Image.GetInstance(new Bitmap(ticket.FromOtherSignature), ImageFormat.Png));
                 else
-                    pdfPTable8.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, iTextSharp.text.BaseColor.BLACK)));
+                    pdfPTable8.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 if (ticket.FromEmployeeSigniture != null)
                     // Using new bitmap(image) to resolve the following error:
                     // System.InvalidOperationException: The object is already being used elsewhere.
                     pdfPTable8.AddCell(iTextSharp.text.Image.GetInstance(new Bitmap(ticket.FromEmployeeSigniture), ImageFormat.Png));
                 else
-                    pdfPTable8.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, iTextSharp.text.BaseColor.BLACK)));
+                    pdfPTable8.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 pdfPTable8.AddCell(new Phrase("To Customer: " + ticket.ToOtherSignatureSignedBy, head3Font));
                 pdfPTable8.AddCell(new Phrase("To Driver: " + ticket.ToEmployeeSignitureSignedBy, head3Font));
                 if (ticket.ToOtherSignature != null)
@@ -786,13 +786,13 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // System.InvalidOperationException: The object is already being used elsewhere.
                     pdfPTable8.AddCell(iTextSharp.text.Image.GetInstance(new Bitmap(ticket.ToOtherSignature), ImageFormat.Png));
                 else
-                    pdfPTable8.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, iTextSharp.text.BaseColor.BLACK)));
+                    pdfPTable8.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 if (ticket.ToEmployeeSigniture != null)
                     // Using new bitmap(image) to resolve the following error:
                     // System.InvalidOperationException: The object is already being used elsewhere.
                     pdfPTable8.AddCell(iTextSharp.text.Image.GetInstance(new Bitmap(ticket.ToEmployeeSigniture), ImageFormat.Png));
                 else
-                    pdfPTable8.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, iTextSharp.text.BaseColor.BLACK)));
+                    pdfPTable8.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
 
                 PDFDocument.Add(pdfPTable8);
                 PDFDocument.Add(new Paragraph(" "));
@@ -811,7 +811,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    pdfPTable9.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, iTextSharp.text.BaseColor.BLACK)));
+                    pdfPTable9.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 }
 
                 if (ticket.Photo2 != null)
@@ -822,7 +822,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    pdfPTable9.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, iTextSharp.text.BaseColor.BLACK)));
+                    pdfPTable9.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 }
 
                 PDFDocument.Add(pdfPTable9);
@@ -909,14 +909,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                 #region Second Header
                 PdfPTable pdfPTable3 = PDFBase.CreateTable(new[] { 20f, 20f, 20f, 20f }, 4, 0, "none");
                 pdfPTable3.SetWidths(new float[] { 20f, 20f, 20f, 20f });
-                pdfPTable3.AddCell(new Phrase("Type: " + ticket.Type, FontFactory.GetFont("Helvetica", 9, 1, iTextSharp.text.BaseColor.BLACK)));
-                pdfPTable3.AddCell(new Phrase("Order No: " + ticket.OrderNo, FontFactory.GetFont("Helvetica", 9, 1, iTextSharp.text.BaseColor.BLACK)));
-                pdfPTable3.AddCell(new Phrase("Ticket No: " + ticket.TicketNo, FontFactory.GetFont("Helvetica", 9, 1, iTextSharp.text.BaseColor.BLACK)));
+                pdfPTable3.AddCell(new Phrase("Type: " + ticket.Type, FontFactory.GetFont("Helvetica", 9, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
+                pdfPTable3.AddCell(new Phrase("Order No: " + ticket.OrderNo, FontFactory.GetFont("Helvetica", 9, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
+                pdfPTable3.AddCell(new Phrase("Ticket No: " + ticket.TicketNo, FontFactory.GetFont("Helvetica", 9, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
                 pdfPTable3.AddCell("");
                 PDFDocument.Add(pdfPTable3);
                 PDFDocument.Add(new Paragraph(" "));
 
-                var head2Font = FontFactory.GetFont("Helvetica", 7, 0, iTextSharp.text.BaseColor.BLACK);
+                var head2Font = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
 
                 PdfPTable pdfPTable = PDFBase.CreateTable(new[] { 20f, 20f, 20f, 20f }, 4, 0, "none");
                 pdfPTable.SetWidths(new float[] { 20f, 20f, 20f, 20f });
@@ -1062,10 +1062,10 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PdfPTable pdfPTableAddress = PDFBase.CreateTable(new[] { 50f, 50f }, 4, 0, "none");
                 pdfPTableAddress.SetWidths(new float[] { 50f, 50f });
-                pdfPTableAddress.AddCell(new Phrase("Account Address:", FontFactory.GetFont("Helvetica", 9, 1, iTextSharp.text.BaseColor.BLACK)));
-                pdfPTableAddress.AddCell(new Phrase("Delivery Address:", FontFactory.GetFont("Helvetica", 9, 1, iTextSharp.text.BaseColor.BLACK)));
-                pdfPTableAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AccountName, ticket.AccountAddressLine1, ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4, ticket.AccountAddressPostcode), FontFactory.GetFont("Helvetica", 9, 0, iTextSharp.text.BaseColor.BLACK)));
-                pdfPTableAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ticket.AddressNo, ticket.AddressName,  ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), FontFactory.GetFont("Helvetica", 9, 0, iTextSharp.text.BaseColor.BLACK)));
+                pdfPTableAddress.AddCell(new Phrase("Account Address:", FontFactory.GetFont("Helvetica", 9, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
+                pdfPTableAddress.AddCell(new Phrase("Delivery Address:", FontFactory.GetFont("Helvetica", 9, Font.BOLD, iTextSharp.text.BaseColor.BLACK)));
+                pdfPTableAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AccountName, ticket.AccountAddressLine1, ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4, ticket.AccountAddressPostcode), FontFactory.GetFont("Helvetica", 9, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
+                pdfPTableAddress.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ticket.AddressNo, ticket.AddressName,  ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4, ticket.AddressPostcode), FontFactory.GetFont("Helvetica", 9, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 PDFDocument.Add(pdfPTableAddress);
 
                 PdfPTable pdfPTableVehicle = PDFBase.CreateTable(new[] { 100f }, 4, 0, "none");
@@ -1075,42 +1075,42 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PdfPTable pdfPTableSignature = PDFBase.CreateTable(new[] { 50f, 50f }, 4, 0, "none");
                 pdfPTableSignature.SetWidths(new float[] { 50f, 50f });
-                pdfPTableSignature.AddCell(new Phrase("Customer: " + ticket.FromOtherSignatureSignedBy, FontFactory.GetFont("Helvetica", 9, 0, iTextSharp.text.BaseColor.BLACK)));
-                pdfPTableSignature.AddCell(new Phrase("Driver: " + ticket.DriverSignatureSignedBy, FontFactory.GetFont("Helvetica", 9, 0, iTextSharp.text.BaseColor.BLACK)));
+                pdfPTableSignature.AddCell(new Phrase("Customer: " + ticket.FromOtherSignatureSignedBy, FontFactory.GetFont("Helvetica", 9, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
+                pdfPTableSignature.AddCell(new Phrase("Driver: " + ticket.DriverSignatureSignedBy, FontFactory.GetFont("Helvetica", 9, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 if (ticket.FromOtherSignature != null)
                     // Using new bitmap(image) to resolve the following error:
                     // System.InvalidOperationException: The object is already being used elsewhere.
                     pdfPTableSignature.AddCell(iTextSharp.text.Image.GetInstance(new Bitmap(ticket.FromOtherSignature), ImageFormat.Png));
                 else
-                    pdfPTableSignature.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, iTextSharp.text.BaseColor.BLACK)));
+                    pdfPTableSignature.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 if (ticket.DriverSignature != null)
                     // Using new bitmap(image) to resolve the following error:
                     // System.InvalidOperationException: The object is already being used elsewhere.
                     pdfPTableSignature.AddCell(iTextSharp.text.Image.GetInstance(new Bitmap(ticket.DriverSignature), ImageFormat.Png));
                 else
-                    pdfPTableSignature.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, iTextSharp.text.BaseColor.BLACK)));
+                    pdfPTableSignature.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 PDFDocument.Add(pdfPTableSignature);
                 PDFDocument.Add(new Paragraph(" "));
 
                 PdfPTable pdfPTablePhotos = PDFBase.CreateTable(new[] { 50f, 50f }, 4, 0, "none");
                 pdfPTablePhotos.SetWidths(new float[] { 50f, 50f });
-                pdfPTablePhotos.AddCell(new Phrase("Photo 1: ", FontFactory.GetFont("Helvetica", 9, 0, iTextSharp.text.BaseColor.BLACK)));
-                pdfPTablePhotos.AddCell(new Phrase("Photo 2: ", FontFactory.GetFont("Helvetica", 9, 0, iTextSharp.text.BaseColor.BLACK)));
+                pdfPTablePhotos.AddCell(new Phrase("Photo 1: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
+                pdfPTablePhotos.AddCell(new Phrase("Photo 2: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 if (ticket.Photo1 != null)
                     pdfPTablePhotos.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo1));
                 else
-                    pdfPTablePhotos.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, iTextSharp.text.BaseColor.BLACK)));
+                    pdfPTablePhotos.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 if (ticket.Photo2 != null)
                     pdfPTablePhotos.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo2));
                 else
-                    pdfPTablePhotos.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, iTextSharp.text.BaseColor.BLACK)));
+                    pdfPTablePhotos.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
 
 
                 // The leading "\r" characters push the registration text down below the photos.
                 // The cell spans both columns and has no border.
                 var skipMessage = "\r\r\r\r\r" + Sender.Name + ". Company Registration: " + Sender.LicenceNo + "  VAT Registration No: " + Sender.VatNo + " SIC Code 38.11\r";
                 skipMessage += "Environmental Permit number: " + Sender.PermitNo + "   Waste Carriers/Brokers Registration: " + Sender.WasteCarrierNo + " Issued by the Environmental Agency";
-                var col = new PdfPCell(new Phrase(skipMessage, FontFactory.GetFont("Helvetica", 8, 0, iTextSharp.text.BaseColor.BLACK)));
+                var col = new PdfPCell(new Phrase(skipMessage, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 col.Colspan = 2;
                 col.Border = 0;
                 col.HorizontalAlignment = Element.ALIGN_CENTER;
@@ -1141,7 +1141,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             ct = new ColumnText(contentByte);
             // Credit notes are titled "CREDIT NOTE"; everything else is titled "INVOICE".
             var invoiceString = _reportItems[CurrentRecord].CreditNote ? "CREDIT NOTE" : "INVOICE";
-            myText = new Phrase(invoiceString, FontFactory.GetFont("Helvetica-Bold", 15, 0, iTextSharp.text.BaseColor.BLACK));
+            myText = new Phrase(invoiceString, FontFactory.GetFont("Helvetica-Bold", 15, Font.NORMAL, iTextSharp.text.BaseColor.BLACK));
             ct.SetSimpleColumn(myText, 350, 700, 475, 750, 10, Element.ALIGN_RIGHT);
             ct.Go();
 

@@ -342,7 +342,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             dtSender.DefaultCell.PaddingTop = 0;
             // Sender lines are joined with \r and are not filtered, so empty address parts leave
             // blank lines. The invoice address below, by contrast, skips empty parts.
-            dtSender.AddCell(new Phrase(string.Format("{0}\r{1}\r{2}\r{3}\r{4}\r{5}", Sender.Name, Sender.Address1, Sender.Address2, Sender.Address3, Sender.Town, Sender.Postcode), FontFactory.GetFont("Helvetica", 11, 0, BaseColor.DARK_GRAY)));
+            dtSender.AddCell(new Phrase(string.Format("{0}\r{1}\r{2}\r{3}\r{4}\r{5}", Sender.Name, Sender.Address1, Sender.Address2, Sender.Address3, Sender.Town, Sender.Postcode), FontFactory.GetFont("Helvetica", 11, Font.NORMAL, BaseColor.DARK_GRAY)));
             // Only phone, fax and VAT number that are present are added. Each after the first
             // starts with \r so it sits on its own line.
             StringBuilder byGroup = new StringBuilder();
@@ -360,7 +360,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             {
                 byGroup.Append("\rVAT Reg No: " + Sender.VatNo + " ");
             }
-            dtSender.AddCell(new Phrase("\r" + byGroup.ToString() + "\r", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.DARK_GRAY)));
+            dtSender.AddCell(new Phrase("\r" + byGroup.ToString() + "\r", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
             cell.AddElement(dtSender);
 
             // Used in the title and in the field labels, so the same layout reads "Credit Note
@@ -444,7 +444,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             #region footer (static content)
             // Closes the flow after the data table with a small gap. The footer itself is
             // positioned absolutely below.
-            PDFDocument.Add(new Phrase(" \r", FontFactory.GetFont("Helvetica", 7, 0, BaseColor.BLACK)));
+            PDFDocument.Add(new Phrase(" \r", FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK)));
 
             if (extraSettings.FooterSubImg != null)
             {
@@ -471,7 +471,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 total.AddCell(new Phrase(string.Format("{0}\r\r{1}\r\r{2}"
                     , extraSettings.FooterMessage
                     , "Payment Terms: " + PDFInvoiceBase._reportItems[CurrentRecord].AccountInvoiceTerms
-                    , "Thank you for your ongoing custom."), FontFactory.GetFont("Helvetica", 10, 0, BaseColor.DARK_GRAY)));
+                    , "Thank you for your ongoing custom."), FontFactory.GetFont("Helvetica", 10, Font.NORMAL, BaseColor.DARK_GRAY)));
 
                 cellLeftBottom.AddElement(total);
                 // The two spacers match the heading and spacer on the left, so the totals box
@@ -696,7 +696,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             {
                 #region data
                 PDFInvoiceItem.Product obj = PDFInvoiceBase._reportItems[CurrentRecord].Products[i];
-                Font font = FontFactory.GetFont("Helvetica", 7, 0, BaseColor.BLACK);
+                Font font = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
                 dt.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 dt.AddCell(new Phrase(obj.OrderNo, font));
                 dt.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
@@ -726,7 +726,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         private void AddArrearsRows(int from, int to)
         {
             Font headerFont = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK);
-            Font contentFont = FontFactory.GetFont("Helvetica", 7, 0, BaseColor.BLACK);
+            Font contentFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
             PdfPTable dt = null;
             // The constructor widths are replaced by SetWidths below, which swaps the second and
             // third columns (15 and 17).
@@ -892,7 +892,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 itemsTable.AddCell(new Paragraph("PPU", detailFont));
                 itemsTable.AddCell(new Paragraph("Nett Total", detailFont));
 
-                Font itemFont = FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK);
+                Font itemFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
 
                 foreach (WeighbridgePdfTicketItem item in ticket.Items)
                 {
@@ -927,7 +927,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 if (ticket.DriverSignature != null)
@@ -936,7 +936,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 PDFDocument.Add(signatureTable);
@@ -1067,7 +1067,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 if (ticket.DriverSignature != null)
@@ -1076,7 +1076,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 signatureTable.AddCell(new Phrase("To Customer: " + ticket.ToOtherSignatureSignedBy, lightFont));
@@ -1088,7 +1088,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 if (ticket.ToEmployeeSigniture != null)
@@ -1097,7 +1097,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 PDFDocument.Add(signatureTable);
@@ -1200,7 +1200,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 if (ticket.DriverSignature != null)
@@ -1209,7 +1209,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 PDFDocument.Add(signatureTable);
@@ -1228,7 +1228,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    imagesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    imagesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 if (ticket.Photo2 != null)
@@ -1237,7 +1237,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    imagesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    imagesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
                 PDFDocument.Add(imagesTable);
 
@@ -1436,7 +1436,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 if (ticket.DriverSignature != null)
@@ -1445,7 +1445,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 PDFDocument.Add(signatureTable);
@@ -1464,7 +1464,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    imagesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    imagesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 if (ticket.Photo2 != null)
@@ -1473,7 +1473,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    imagesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                    imagesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
                 PDFDocument.Add(imagesTable);
                 // Ends the skip ticket page before the optional weighbridge ticket, so the two
@@ -1502,7 +1502,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             try
             {
-                Font lightFont = FontFactory.GetFont("Helvetica", 7, 0, BaseColor.BLACK);
+                Font lightFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
                 Font heavyFont = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
                 #region top info table
 
@@ -1622,7 +1622,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     }
                     else
                     {
-                        signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                        signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     }
 
                     if (ticket.DriverSignature != null)
@@ -1631,7 +1631,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     }
                     else
                     {
-                        signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                        signatureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     }
 
                     PDFDocument.Add(signatureTable);
@@ -1655,7 +1655,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     }
                     else
                     {
-                        imagesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                        imagesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     }
 
                     if (ticket.Photo2 != null)
@@ -1664,7 +1664,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     }
                     else
                     {
-                        imagesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                        imagesTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     }
                     PDFDocument.Add(imagesTable);
                 }

@@ -220,7 +220,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             // "\r" breaks lines inside the phrase, putting the company name and the document type
             // with its number on separate lines.
             string compName = string.Format("\r{0}\r\r{1} {2}", Sender.Name, invoiceType.ToUpper(), _reportItems[CurrentRecord].InvoiceId.ToString());
-            dtInvoiceN.AddCell(new Phrase(compName, FontFactory.GetFont("Helvetica-Bold", TableHeaderFontSize + 4, 0, iTextSharp.text.BaseColor.BLACK)));
+            dtInvoiceN.AddCell(new Phrase(compName, FontFactory.GetFont("Helvetica-Bold", TableHeaderFontSize + 4, Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
             dtInvoiceN.AddCell(new Phrase(" ", Normal));
 
             PdfPTable headerImage = null;

@@ -226,24 +226,24 @@ namespace Zalronia.Reporting.Modules.Skip
                     if (item.FromOtherSignature != null)
                         signatures.AddCell(Image.GetInstance(item.FromOtherSignature, BaseColor.RED));
                     else
-                        signatures.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                        signatures.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     if (item.DriverSignature != null)
                         signatures.AddCell(Image.GetInstance(item.DriverSignature, BaseColor.RED));
                     else
-                        signatures.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                        signatures.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     //To
                     signatures.AddCell(new Phrase("To Customer: " + item.ToOtherSignatureSignedBy, regularFormat));
                     signatures.AddCell(new Phrase("To Driver: " + item.ToEmployeeSignitureSignedBy, regularFormat));
                     if (item.ToOtherSignature != null)
                         signatures.AddCell(Image.GetInstance(item.ToOtherSignature, BaseColor.RED));
                     else
-                        signatures.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                        signatures.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     // Image.GetInstance with a colour treats the data as a drawing image, rendered
                     // in red.
                     if (item.ToEmployeeSigniture != null)
                         signatures.AddCell(Image.GetInstance(item.ToEmployeeSigniture, BaseColor.RED));
                     else
-                        signatures.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                        signatures.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
 
                     PDFDocument.Add(signatures);
 
@@ -264,7 +264,7 @@ namespace Zalronia.Reporting.Modules.Skip
                         photos.AddCell(pic);
                     }
                     else
-                        photos.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                        photos.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
 
                     if (item.Photo2 != null)
                     {
@@ -274,7 +274,7 @@ namespace Zalronia.Reporting.Modules.Skip
                         photos.AddCell(pic);
                     }
                     else
-                        photos.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                        photos.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
 
                     PDFDocument.Add(photos);
                     // Starting the next page here gives the following ticket a fresh page.

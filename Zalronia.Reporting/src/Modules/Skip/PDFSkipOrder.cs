@@ -22,11 +22,11 @@ namespace Zalronia.Reporting.Modules.Skip
 		private static BaseColor fontColour = BaseColor.BLACK;
 		private static float fontSize = 10;
 		private static float fontSizeLarge = 12;
-		private static Font font = FontFactory.GetFont("Helvetica", fontSize, 0, fontColour);
-		private static Font fontBold = FontFactory.GetFont("Helvetica", fontSize, 1, fontColour);
-		private static Font fontLarger = FontFactory.GetFont("Helvetica", fontSizeLarge, 0, fontColour);
-		private static Font fontLargerBold = FontFactory.GetFont("Helvetica", fontSizeLarge, 1, fontColour);
-		private static Font ErrorFont = FontFactory.GetFont("Helvetica", 8, 0, BaseColor.RED);
+		private static Font font = FontFactory.GetFont("Helvetica", fontSize, Font.NORMAL, fontColour);
+		private static Font fontBold = FontFactory.GetFont("Helvetica", fontSize, Font.BOLD, fontColour);
+		private static Font fontLarger = FontFactory.GetFont("Helvetica", fontSizeLarge, Font.NORMAL, fontColour);
+		private static Font fontLargerBold = FontFactory.GetFont("Helvetica", fontSizeLarge, Font.BOLD, fontColour);
+		private static Font ErrorFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.RED);
 		/// <summary>
 		/// Static so the nested page-event class can read it. It is kept per thread, so the last
 		/// GeneratePDF call on a thread decides the letterhead drawn for that thread's document.

@@ -68,7 +68,7 @@ namespace Zalronia.Reporting.Modules.Skip
 
             if (!String.IsNullOrEmpty(ReportDescription))
             {
-                PDFDocument.Add(new Paragraph(ReportDescription + "\n\n", FontFactory.GetFont("Helvetica", 8, 0)));
+                PDFDocument.Add(new Paragraph(ReportDescription + "\n\n", FontFactory.GetFont("Helvetica", 8, Font.NORMAL)));
             }
 
             // Each key/value pair is written inline on one line, with no line breaks between them.
@@ -76,7 +76,7 @@ namespace Zalronia.Reporting.Modules.Skip
             {
                 foreach (var dic in ReportParamaters)
                 {
-                    PDFDocument.Add(new Chunk(dic.Key + " : " + dic.Value + "     ", FontFactory.GetFont("Helvetica", 8, 0)));
+                    PDFDocument.Add(new Chunk(dic.Key + " : " + dic.Value + "     ", FontFactory.GetFont("Helvetica", 8, Font.NORMAL)));
                 }
             }
 

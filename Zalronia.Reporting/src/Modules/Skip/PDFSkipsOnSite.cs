@@ -65,7 +65,7 @@ namespace Zalronia.Reporting.Modules.Skip
 
             if (!String.IsNullOrEmpty(ReportDescription))
             {
-                PDFDocument.Add(new Paragraph(ReportDescription + "\n\n", FontFactory.GetFont("Helvetica", 8, 0)));
+                PDFDocument.Add(new Paragraph(ReportDescription + "\n\n", FontFactory.GetFont("Helvetica", 8, Font.NORMAL)));
             }
 
             if (ReportParamaters.Count > 0)
@@ -74,7 +74,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 {
                     // Parameters are added as chunks on one line, separated by spaces, in
                     // dictionary enumeration order.
-                    PDFDocument.Add(new Chunk(dic.Key + " : " + dic.Value + "     ", FontFactory.GetFont("Helvetica", 8, 0)));
+                    PDFDocument.Add(new Chunk(dic.Key + " : " + dic.Value + "     ", FontFactory.GetFont("Helvetica", 8, Font.NORMAL)));
                 }
             }
 

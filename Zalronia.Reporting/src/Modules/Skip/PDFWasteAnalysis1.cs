@@ -255,7 +255,7 @@ namespace Zalronia.Reporting.Modules.Skip
             {
                 var mytable = CreateTable(new float[] { 100f }, 0f, 0f, "none");
                 mytable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
-                mytable.AddCell(new Paragraph(CompanyName + "\n\n", FontFactory.GetFont("Helvetica", 8, 0)));
+                mytable.AddCell(new Paragraph(CompanyName + "\n\n", FontFactory.GetFont("Helvetica", 8, Font.NORMAL)));
                 PDFDocument.Add(mytable);
             }
 
@@ -370,7 +370,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 PDFDocument.Add(
                     new Paragraph(
                         "Note: This report is provided for information purposes only. The figures are included on your invoices and waste transfer notes.",
-                        FontFactory.GetFont("Helvetica", 7, 0)));
+                        FontFactory.GetFont("Helvetica", 7, Font.NORMAL)));
             }
         }
 

@@ -189,7 +189,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 PDFDocument.Add(bottomTable);
                 PDFDocument.Add(new Paragraph(" "));
 
-                PDFDocument.Add(new Paragraph("Note: This report is confidential and intended for the use of the individual or entity to which they are addressed and may contain information that is privileged, confidential and exempt from disclosure under applicable law.", FontFactory.GetFont(FontFactory.HELVETICA, 7, 0)));
+                PDFDocument.Add(new Paragraph("Note: This report is confidential and intended for the use of the individual or entity to which they are addressed and may contain information that is privileged, confidential and exempt from disclosure under applicable law.", FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL)));
             }
         }
 

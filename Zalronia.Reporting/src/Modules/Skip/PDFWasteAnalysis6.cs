@@ -88,13 +88,13 @@ namespace Zalronia.Reporting.Modules.Skip
             }
         }
 
-        iTextSharp.text.Font BlueContent = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize + 2, 0, new BaseColor(70, 106, 155));
-        iTextSharp.text.Font WhiteContent = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, TableContentFontSize, 0, BaseColor.WHITE);
-        iTextSharp.text.Font WhiteBoldContent = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, TableContentFontSize, 0, BaseColor.WHITE);
-        iTextSharp.text.Font BlueContentHead = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, TableContentFontSize + 8, 0, new BaseColor(70, 106, 155));
-        iTextSharp.text.Font BlueContentSubHead = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, TableContentFontSize + 4, 0, new BaseColor(70, 106, 155));
-        iTextSharp.text.Font Filter = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize + 2, 0, BaseColor.BLACK);
-        iTextSharp.text.Font FilterBold = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, TableContentFontSize + 2, 0, BaseColor.BLACK);
+        iTextSharp.text.Font BlueContent = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize + 2, iTextSharp.text.Font.NORMAL, new BaseColor(70, 106, 155));
+        iTextSharp.text.Font WhiteContent = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, TableContentFontSize, iTextSharp.text.Font.NORMAL, BaseColor.WHITE);
+        iTextSharp.text.Font WhiteBoldContent = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, TableContentFontSize, iTextSharp.text.Font.NORMAL, BaseColor.WHITE);
+        iTextSharp.text.Font BlueContentHead = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, TableContentFontSize + 8, iTextSharp.text.Font.NORMAL, new BaseColor(70, 106, 155));
+        iTextSharp.text.Font BlueContentSubHead = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, TableContentFontSize + 4, iTextSharp.text.Font.NORMAL, new BaseColor(70, 106, 155));
+        iTextSharp.text.Font Filter = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize + 2, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
+        iTextSharp.text.Font FilterBold = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, TableContentFontSize + 2, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
         private static string WasteReportImage = "";
         public static Image hi = null;
 

@@ -53,14 +53,14 @@ namespace Zalronia.Reporting.Modules.Skip
 
             if (!String.IsNullOrEmpty(ReportDescription))
             {
-                PDFDocument.Add(new Paragraph(ReportDescription + "\n\n", FontFactory.GetFont(FontFactory.HELVETICA, 8, 0)));
+                PDFDocument.Add(new Paragraph(ReportDescription + "\n\n", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL)));
             }
 
             if (ReportParamaters.Count > 0)
             {
                 foreach (KeyValuePair<string, string> reportParameter in ReportParamaters)
                 {
-                    PDFDocument.Add(new Chunk(reportParameter.Key + " : " + reportParameter.Value + "     ", FontFactory.GetFont(FontFactory.HELVETICA, 8, 0)));
+                    PDFDocument.Add(new Chunk(reportParameter.Key + " : " + reportParameter.Value + "     ", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL)));
                 }
             }
             if (!String.IsNullOrEmpty(ReportDescription) || ReportParamaters.Count > 0)
@@ -121,7 +121,7 @@ namespace Zalronia.Reporting.Modules.Skip
             pdfTableItems.SetWidths(tableWidths.ToArray());
             pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
-            Font fontHeader = FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK);
+            Font fontHeader = FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK);
             pdfTableItems.AddCell(new Phrase("Waste Type", fontHeader));
             pdfTableItems.AddCell(new Phrase("EWC Code", fontHeader));
 
@@ -133,7 +133,7 @@ namespace Zalronia.Reporting.Modules.Skip
             pdfTableItems.AddCell(new Phrase("% Recycled", fontHeader));
             pdfTableItems.AddCell(new Phrase("% Landfill", fontHeader));
 
-            Font fontRow = FontFactory.GetFont(FontFactory.HELVETICA, 7, 0, BaseColor.BLACK);
+            Font fontRow = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL, BaseColor.BLACK);
             pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
             decimal totalRecycled = 0, totalDiverted = 0;
@@ -204,7 +204,7 @@ namespace Zalronia.Reporting.Modules.Skip
             PDFDocument.Add(pdfTable);
 
             PDFDocument.Add(new Paragraph(" "));
-            PDFDocument.Add(new Paragraph("Note: This report is provided for information purposes only. The figures are included on your invoices and waste transfer notes.", FontFactory.GetFont(FontFactory.HELVETICA, 7, 0)));
+            PDFDocument.Add(new Paragraph("Note: This report is provided for information purposes only. The figures are included on your invoices and waste transfer notes.", FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL)));
         }
 
         public class itsEvents : PdfPageEventHelper

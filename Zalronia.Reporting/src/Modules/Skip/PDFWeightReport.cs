@@ -57,7 +57,7 @@ namespace Zalronia.Reporting.Modules.Skip
 
             if (!String.IsNullOrEmpty(ReportDescription))
             {
-                PDFDocument.Add(new Paragraph(ReportDescription + "\n\n", FontFactory.GetFont(FontFactory.HELVETICA, 8, 0)));
+                PDFDocument.Add(new Paragraph(ReportDescription + "\n\n", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL)));
             }
 
             if (ReportParamaters.Count > 0)
@@ -66,7 +66,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 {
                     // Chunks with trailing spaces keep all parameters on one flowing line rather
                     // than one per line.
-                    PDFDocument.Add(new Chunk(reportParameter.Key + " : " + reportParameter.Value + "     ", FontFactory.GetFont(FontFactory.HELVETICA, 8, 0)));
+                    PDFDocument.Add(new Chunk(reportParameter.Key + " : " + reportParameter.Value + "     ", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL)));
                 }
             }
             // A single blank paragraph separates the header block from the body only when
@@ -120,24 +120,24 @@ namespace Zalronia.Reporting.Modules.Skip
                         // columns.
                         pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
-                        pdfTableItems.AddCell(new Phrase("Date", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
+                        pdfTableItems.AddCell(new Phrase("Date", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
                         pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                        pdfTableItems.AddCell(new Phrase("AccountNo", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                        pdfTableItems.AddCell(new Phrase("Address Name", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                        pdfTableItems.AddCell(new Phrase("Address Line1", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
+                        pdfTableItems.AddCell(new Phrase("AccountNo", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
+                        pdfTableItems.AddCell(new Phrase("Address Name", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
+                        pdfTableItems.AddCell(new Phrase("Address Line1", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
                         pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                        pdfTableItems.AddCell(new Phrase("Ticket No", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                        pdfTableItems.AddCell(new Phrase("Quantity", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                        pdfTableItems.AddCell(new Phrase("Product", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                        pdfTableItems.AddCell(new Phrase("TicketType", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                        pdfTableItems.AddCell(new Phrase("Unit", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                        pdfTableItems.AddCell(new Phrase("Tare", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                        pdfTableItems.AddCell(new Phrase("Gross", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                        pdfTableItems.AddCell(new Phrase("Nett", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
+                        pdfTableItems.AddCell(new Phrase("Ticket No", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
+                        pdfTableItems.AddCell(new Phrase("Quantity", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
+                        pdfTableItems.AddCell(new Phrase("Product", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
+                        pdfTableItems.AddCell(new Phrase("TicketType", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
+                        pdfTableItems.AddCell(new Phrase("Unit", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
+                        pdfTableItems.AddCell(new Phrase("Tare", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
+                        pdfTableItems.AddCell(new Phrase("Gross", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
+                        pdfTableItems.AddCell(new Phrase("Nett", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
                         foreach (TransactionReportHelper.TransactionItemOut transaction in item.Transactions)
                         {
-                            Font fontRow = FontFactory.GetFont(FontFactory.HELVETICA, 7, 0, BaseColor.BLACK);
+                            Font fontRow = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL, BaseColor.BLACK);
 
                             pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             pdfTableItems.AddCell(new Phrase(transaction.Date, fontRow));
@@ -163,7 +163,7 @@ namespace Zalronia.Reporting.Modules.Skip
                         // A null weight concatenates as an empty string, so the footer shows e.g.
                         // "Tare Weight: , ".
                         PdfPCell cell = new PdfPCell(new Phrase("Product: " + item.GroupedName + ", No of Transactions: " + item.Quantity + ", Tare Weight: " + item.TareWeight +
-                            ", Gross Weight: " + item.GrossWeight + ", Net Weight: " + item.NetWeight, FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
+                            ", Gross Weight: " + item.GrossWeight + ", Net Weight: " + item.NetWeight, FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
                         // Colspan 13 is one more than the twelve columns; the span is wider than
                         // the table's actual column count.
                         cell.Colspan = 13;
@@ -182,18 +182,18 @@ namespace Zalronia.Reporting.Modules.Skip
                     pdfTableItems.SetWidths(new float[] { 30f, 10f, 10f, 10f, 10f, 10f });
                     pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
-                    pdfTableItems.AddCell(new Phrase("Product", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
+                    pdfTableItems.AddCell(new Phrase("Product", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
                     pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                    pdfTableItems.AddCell(new Phrase("No of Transactions", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                    pdfTableItems.AddCell(new Phrase("Tare Weight", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                    pdfTableItems.AddCell(new Phrase("Gross Weight", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                    pdfTableItems.AddCell(new Phrase("Net Weight", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
-                    pdfTableItems.AddCell(new Phrase("Avg Net Weight", FontFactory.GetFont(FontFactory.HELVETICA, 8, 1, BaseColor.BLACK)));
+                    pdfTableItems.AddCell(new Phrase("No of Transactions", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
+                    pdfTableItems.AddCell(new Phrase("Tare Weight", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
+                    pdfTableItems.AddCell(new Phrase("Gross Weight", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
+                    pdfTableItems.AddCell(new Phrase("Net Weight", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
+                    pdfTableItems.AddCell(new Phrase("Avg Net Weight", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
 
 
                     foreach (TransactionReportHelper.GroupedHeaderOut item in data)
                     {
-                        Font fontRow = FontFactory.GetFont(FontFactory.HELVETICA, 7, 0, BaseColor.BLACK);
+                        Font fontRow = FontFactory.GetFont(FontFactory.HELVETICA, 7, Font.NORMAL, BaseColor.BLACK);
 
                         pdfTableItems.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                         pdfTableItems.AddCell(new Phrase(item.GroupedName, fontRow));

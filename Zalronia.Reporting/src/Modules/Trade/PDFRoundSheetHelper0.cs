@@ -128,13 +128,13 @@ namespace Zalronia.Reporting.Modules.Trade
             // first page. Content added before Open would throw.
             PDFDocument.Open();
 
-            if (!String.IsNullOrEmpty(ReportDescription)) PDFDocument.Add(new Paragraph(ReportDescription + "\n\n", FontFactory.GetFont("Helvetica", 10, 0)));
+            if (!String.IsNullOrEmpty(ReportDescription)) PDFDocument.Add(new Paragraph(ReportDescription + "\n\n", FontFactory.GetFont("Helvetica", 10, Font.NORMAL)));
             if (ReportParamaters.Count > 0)
             {
                 PDFDocument.Add(new Chunk("Report Parameters:\n", FontFactory.GetFont("Helvetica", 8, Font.UNDERLINE)));
                 foreach (KeyValuePair<string, string> entry in ReportParamaters)
                 {
-                    PDFDocument.Add(new Chunk(entry.Key + " : " + entry.Value + "     ", FontFactory.GetFont("Helvetica", 8, 0)));
+                    PDFDocument.Add(new Chunk(entry.Key + " : " + entry.Value + "     ", FontFactory.GetFont("Helvetica", 8, Font.NORMAL)));
                 }
             }
             // One blank paragraph separates the preamble from the graph or tables, and only when a
@@ -183,7 +183,7 @@ namespace Zalronia.Reporting.Modules.Trade
                     reportHeadder.DefaultCell.BorderColorTop = WebColors.GetRgbColor("#D3D3D3");
                     reportHeadder.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#99CC00"); ;
 
-                    reportHeadder.AddCell(new Phrase(this.ReportDataHeader, FontFactory.GetFont("Helvetica", this.Data.FontSize, 0, BaseColor.WHITE)));
+                    reportHeadder.AddCell(new Phrase(this.ReportDataHeader, FontFactory.GetFont("Helvetica", this.Data.FontSize, Font.NORMAL, BaseColor.WHITE)));
                     PDFDocument.Add(reportHeadder);
                     PDFDocument.Add(new Paragraph(" "));
                 }
@@ -240,7 +240,7 @@ namespace Zalronia.Reporting.Modules.Trade
                                     // whole string is printed, code included. The empty catch
                                     // below swallows any other failure, so that title would add no
                                     // cell and shift every later cell left.
-                                    Phrase cell = new Phrase(cel.Substring(cel.IndexOf(":", 2) + 1), FontFactory.GetFont("Helvetica", 8, 0, rowFontColour));
+                                    Phrase cell = new Phrase(cel.Substring(cel.IndexOf(":", 2) + 1), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, rowFontColour));
                                     headerTable.AddCell(cell);
                                 }
                                 else
@@ -252,7 +252,7 @@ namespace Zalronia.Reporting.Modules.Trade
                         }
                         else
                         {
-                            Phrase cell = new Phrase(cel, FontFactory.GetFont("Helvetica", 8, 0, rowFontColour));
+                            Phrase cell = new Phrase(cel, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, rowFontColour));
                             headerTable.AddCell(cell);
                         }
                     }
@@ -344,7 +344,7 @@ namespace Zalronia.Reporting.Modules.Trade
                                     {
                                         // The header summary table uses a fixed 6-point body font,
                                         // while the data tables below use Data.FontSize.
-                                        Phrase cell = new Phrase(rowCell.Substring(rowCell.IndexOf(":", 2) + 1), FontFactory.GetFont("Helvetica", 6, 0, rowFontColour));
+                                        Phrase cell = new Phrase(rowCell.Substring(rowCell.IndexOf(":", 2) + 1), FontFactory.GetFont("Helvetica", 6, Font.NORMAL, rowFontColour));
                                         headerTable.AddCell(cell);
                                     }
                                     else
@@ -356,7 +356,7 @@ namespace Zalronia.Reporting.Modules.Trade
                             }
                             else
                             {
-                                Phrase cell = new Phrase(rowCell, FontFactory.GetFont("Helvetica", 6, 0, rowFontColour));
+                                Phrase cell = new Phrase(rowCell, FontFactory.GetFont("Helvetica", 6, Font.NORMAL, rowFontColour));
                                 headerTable.AddCell(cell);
                                 breakOnBottomPart = false;
                             }
@@ -433,7 +433,7 @@ namespace Zalronia.Reporting.Modules.Trade
                             {
                                 if (cel.Length > 4)
                                 {
-                                    Phrase cell = new Phrase(cel.Substring(cel.IndexOf(":", 2) + 1), FontFactory.GetFont("Helvetica", 8, 0, rowFontColour));
+                                    Phrase cell = new Phrase(cel.Substring(cel.IndexOf(":", 2) + 1), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, rowFontColour));
                                     table.AddCell(cell);
                                 }
                                 else
@@ -445,7 +445,7 @@ namespace Zalronia.Reporting.Modules.Trade
                         }
                         else
                         {
-                            Phrase cell = new Phrase(cel, FontFactory.GetFont("Helvetica", 8, 0, rowFontColour));
+                            Phrase cell = new Phrase(cel, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, rowFontColour));
                             table.AddCell(cell);
                         }
                     }
@@ -653,7 +653,7 @@ namespace Zalronia.Reporting.Modules.Trade
                                             // DefaultCell styling is ignored for them. Only the
                                             // borders, colour and alignment set here apply, and
                                             // the bottom border is 0.4 unless the code sets it.
-                                            PdfPCell cell = new PdfPCell(new Phrase(cellText, FontFactory.GetFont("Helvetica", Fontsize.HasValue ? Fontsize.Value : this.Data.FontSize, 0, rowFontColour)));
+                                            PdfPCell cell = new PdfPCell(new Phrase(cellText, FontFactory.GetFont("Helvetica", Fontsize.HasValue ? Fontsize.Value : this.Data.FontSize, Font.NORMAL, rowFontColour)));
                                             cell.Colspan = Colspan.Value;
                                             cell.BorderWidthTop = 0;
                                             cell.BorderWidthLeft = 0;
@@ -671,7 +671,7 @@ namespace Zalronia.Reporting.Modules.Trade
                                         }
                                         else
                                         {
-                                            Phrase cell = new Phrase(cellText, FontFactory.GetFont("Helvetica", Fontsize.HasValue ? Fontsize.Value : this.Data.FontSize, 0, rowFontColour));
+                                            Phrase cell = new Phrase(cellText, FontFactory.GetFont("Helvetica", Fontsize.HasValue ? Fontsize.Value : this.Data.FontSize, Font.NORMAL, rowFontColour));
                                             table.AddCell(cell);
                                         }
                                     }
@@ -692,7 +692,7 @@ namespace Zalronia.Reporting.Modules.Trade
                             {
                                 // A plain cell has no code, so it takes the configurable
                                 // Data.FontSize (default 6) and ends any shared "ab" border run.
-                                Phrase cell = new Phrase(rowCell, FontFactory.GetFont("Helvetica", Data.FontSize, 0, rowFontColour));
+                                Phrase cell = new Phrase(rowCell, FontFactory.GetFont("Helvetica", Data.FontSize, Font.NORMAL, rowFontColour));
                                 table.AddCell(cell);
                                 breakOnBottomPart = false;
                             }
@@ -715,7 +715,7 @@ namespace Zalronia.Reporting.Modules.Trade
                         reportFooter.DefaultCell.BorderColorTop = WebColors.GetRgbColor("whitesmoke");
                         reportFooter.DefaultCell.BackgroundColor = WebColors.GetRgbColor("ivory");
 
-                        reportFooter.AddCell(new Phrase(ReportDataFooters[i], FontFactory.GetFont("Helvetica", 8, 0, BaseColor.DARK_GRAY)));
+                        reportFooter.AddCell(new Phrase(ReportDataFooters[i], FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
                         PDFDocument.Add(reportFooter);
                     }
 
@@ -739,7 +739,7 @@ namespace Zalronia.Reporting.Modules.Trade
                     reportFooter.DefaultCell.BorderColorTop = WebColors.GetRgbColor("#D3D3D3");
                     reportFooter.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#99CC00"); ;
 
-                    reportFooter.AddCell(new Phrase(this.ReportDataFooter, FontFactory.GetFont("Helvetica", 8, 0, BaseColor.WHITE)));
+                    reportFooter.AddCell(new Phrase(this.ReportDataFooter, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.WHITE)));
                     PDFDocument.Add(reportFooter);
                     PDFDocument.Add(new Paragraph(" "));
                 }

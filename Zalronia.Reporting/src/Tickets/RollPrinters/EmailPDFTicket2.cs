@@ -99,10 +99,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     PdfPTable wrapTblVechicle = CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
                     wrapTblVechicle.SetWidths(new float[] { 20f, 20f, 20f, 20f });
 
-                    wrapTblVechicle.AddCell(new Phrase("Vehicle: " + ticket.Vehicle, FontFactory.GetFont("Helvetica", 9, 1, BaseColor.BLACK)));
-                    wrapTblVechicle.AddCell(new Phrase("Driver: " + ticket.Driver, FontFactory.GetFont("Helvetica", 9, 1, BaseColor.BLACK)));
-                    wrapTblVechicle.AddCell(new Phrase("Ticket No: " + ticket.TicketNo, FontFactory.GetFont("Helvetica", 9, 1, BaseColor.BLACK)));
-                    wrapTblVechicle.AddCell(new Phrase("Date:" + ticket.Date.ToString(), FontFactory.GetFont("Helvetica", 9, 1, BaseColor.BLACK)));
+                    wrapTblVechicle.AddCell(new Phrase("Vehicle: " + ticket.Vehicle, FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                    wrapTblVechicle.AddCell(new Phrase("Driver: " + ticket.Driver, FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                    wrapTblVechicle.AddCell(new Phrase("Ticket No: " + ticket.TicketNo, FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                    wrapTblVechicle.AddCell(new Phrase("Date:" + ticket.Date.ToString(), FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
 
                     PDFDocument.Add(wrapTblVechicle);
                     PDFDocument.Add(new Paragraph(" "));
@@ -113,8 +113,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                     PdfPTable wrapTblCustomer = CreateTable(new float[] { 50, 50 }, 4, 0, "none");
                     wrapTblCustomer.SetWidths(new float[] { 50f, 50f });
-                    wrapTblCustomer.AddCell(new Phrase("Account Address:", FontFactory.GetFont("Helvetica", 9, 1, BaseColor.BLACK)));
-                    wrapTblCustomer.AddCell(new Phrase("Delivery Address:", FontFactory.GetFont("Helvetica", 9, 1, BaseColor.BLACK)));
+                    wrapTblCustomer.AddCell(new Phrase("Account Address:", FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                    wrapTblCustomer.AddCell(new Phrase("Delivery Address:", FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
                     // The format always yields six lines. Blank address parts keep their line, so
                     // the account and delivery blocks line up.
                     wrapTblCustomer.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
@@ -123,7 +123,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         ticket.AccountAddressLine2,
                         ticket.AccountAddressLine3,
                         ticket.AccountAddressLine4,
-                        ticket.AccountAddressPostcode), FontFactory.GetFont("Helvetica", 9, 0, BaseColor.BLACK)));
+                        ticket.AccountAddressPostcode), FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
 
                     wrapTblCustomer.AddCell(new Phrase(String.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
                               ticket.DeliveryAddressName,
@@ -131,7 +131,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                               ticket.DeliveryAddressLine2,
                               ticket.DeliveryAddressLine3,
                               ticket.DeliveryAddressLine4,
-                              ticket.DeliveryAddressPostcode), FontFactory.GetFont("Helvetica", 9, 0, BaseColor.BLACK)));
+                              ticket.DeliveryAddressPostcode), FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
 
                     PDFDocument.Add(wrapTblCustomer);
 
@@ -168,7 +168,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     }
                     
 
-                    Font contentFont = FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK);
+                    Font contentFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
                     foreach (Common.RollPrinterHelper.PdfTicketItem ticketItem in ticket.TicketItems)
                     {
                         wrapTblItems.AddCell(new Paragraph(ticketItem.Product, contentFont));
@@ -200,8 +200,8 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     #region Signature 
                     PdfPTable tblSignature = CreateTable(new float[] { 50, 50 }, 4, 0, "none");
                     tblSignature.SetWidths(new float[] { 50f, 50f });
-                    tblSignature.AddCell(new Phrase("Operator Signature: ", FontFactory.GetFont("Helvetica", 9, 0, BaseColor.BLACK)));
-                    tblSignature.AddCell(new Phrase("Driver Signature: ", FontFactory.GetFont("Helvetica", 9, 0, BaseColor.BLACK)));
+                    tblSignature.AddCell(new Phrase("Operator Signature: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
+                    tblSignature.AddCell(new Phrase("Driver Signature: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
                     // Set after the two label cells, so only the signature row below is 100 points
                     // high.
                     tblSignature.DefaultCell.FixedHeight = 100;
@@ -215,7 +215,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     {
                         // An empty cell keeps the two-column row complete when there is no
                         // operator signature.
-                        tblSignature.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                        tblSignature.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     }
                     if (ticket.DriverSignature != null)
                     {
@@ -223,7 +223,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     }
                     else 
                     {
-                        tblSignature.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK)));
+                        tblSignature.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     }
 
 
@@ -263,11 +263,11 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     PdfPTable wrapTableCompanyClient = new PdfPTable(new float[] { 50, 50 });
                     wrapTableCompanyClient.DefaultCell.Border = 0;
 
-                    wrapTableCompanyClient.AddCell(new Phrase(CompanyDetails, FontFactory.GetFont("Helvetica", TableContentFontSize, 0, WebColors.GetRgbColor("#000000"))));
+                    wrapTableCompanyClient.AddCell(new Phrase(CompanyDetails, FontFactory.GetFont("Helvetica", TableContentFontSize, Font.NORMAL, WebColors.GetRgbColor("#000000"))));
                     PdfPTable wrapTableCompanyClient1 = new PdfPTable(new float[] { 25, 75 });
 
                     wrapTableCompanyClient1.DefaultCell.Border = 0;
-                    wrapTableCompanyClient1.AddCell(new Phrase(" ", FontFactory.GetFont("Helvetica", TableContentFontSize, 0, WebColors.GetRgbColor("#000000"))));
+                    wrapTableCompanyClient1.AddCell(new Phrase(" ", FontFactory.GetFont("Helvetica", TableContentFontSize, Font.NORMAL, WebColors.GetRgbColor("#000000"))));
                     wrapTableCompanyClient1.AddCell(reportClientImage);
                     wrapTableCompanyClient.AddCell(wrapTableCompanyClient1);
 
@@ -294,7 +294,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 wrapTableReportTitle.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#49a8d6");
 
                 wrapTableReportTitle.AddCell(new Phrase(ReportTitle,
-                    FontFactory.GetFont("Helvetica", ReportTitleFontSize, 0, WebColors.GetRgbColor("#ffffff"))));
+                    FontFactory.GetFont("Helvetica", ReportTitleFontSize, Font.NORMAL, WebColors.GetRgbColor("#ffffff"))));
                 // Drawn at a fixed spot 77 points below the page top. Drawing straight onto
                 // DirectContent does not move the document's text cursor.
                 wrapTableReportTitle.WriteSelectedRows(0, 1, 10, document.PageSize.Top - 77, writer.DirectContent);

@@ -18,21 +18,21 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
         private BaseColor textColor = BaseColor.BLACK;
 
-        private Font _font1 = FontFactory.GetFont("Helvetica", 7, 0, BaseColor.BLACK);
+        private Font _font1 = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
 
-        private Font _font1Bold = FontFactory.GetFont("Helvetica", 7, 1, BaseColor.BLACK);
+        private Font _font1Bold = FontFactory.GetFont("Helvetica", 7, Font.BOLD, BaseColor.BLACK);
 
-        private Font _font1BoldRed = FontFactory.GetFont("Helvetica", 7, 1, BaseColor.RED);
+        private Font _font1BoldRed = FontFactory.GetFont("Helvetica", 7, Font.BOLD, BaseColor.RED);
 
-        private Font _font1BoldGrey = FontFactory.GetFont("Helvetica", 7, 1, BaseColor.GRAY);
+        private Font _font1BoldGrey = FontFactory.GetFont("Helvetica", 7, Font.BOLD, BaseColor.GRAY);
 
-        private Font _font2 = FontFactory.GetFont("Helvetica", 9, 1, BaseColor.BLACK);
+        private Font _font2 = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
 
-        private Font headerFont = FontFactory.GetFont("Helvetica", 3, 1, BaseColor.BLACK);
+        private Font headerFont = FontFactory.GetFont("Helvetica", 3, Font.BOLD, BaseColor.BLACK);
 
-        private Font valueFont = FontFactory.GetFont("Helvetica", 3, 0, BaseColor.BLACK);
+        private Font valueFont = FontFactory.GetFont("Helvetica", 3, Font.NORMAL, BaseColor.BLACK);
 
-        private Font textFont = FontFactory.GetFont("Helvetica", 3, 0, BaseColor.BLACK);
+        private Font textFont = FontFactory.GetFont("Helvetica", 3, Font.NORMAL, BaseColor.BLACK);
 
         public EmailPDFTicket6(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen, string ticketHeight)
         {
@@ -75,19 +75,19 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 PdfPTable pdfPTable = PDFBase.CreateTable(new float[] { 20f, 20f, 20f, 20f }, 4f, 0f, "none");
                 float[] numArray = new float[] { 20f, 20f, 20f, 20f };
                 pdfPTable.SetWidths(numArray);
-                pdfPTable.AddCell(new Phrase(string.Concat("Vehicle: ", data.FirstOrDefault<PdfTicket>().Vehicle), FontFactory.GetFont("Helvetica", 9f, 1, BaseColor.BLACK)));
-                pdfPTable.AddCell(new Phrase(string.Concat("Driver: ", pdfTicket.Driver), FontFactory.GetFont("Helvetica", 9f, 1, BaseColor.BLACK)));
-                pdfPTable.AddCell(new Phrase(string.Concat("Ticket No: ", pdfTicket.TicketNo), FontFactory.GetFont("Helvetica", 9f, 1, BaseColor.BLACK)));
-                pdfPTable.AddCell(new Phrase(string.Concat("Date:", pdfTicket.GrossWeightDateTime.ToString()), FontFactory.GetFont("Helvetica", 9f, 1, BaseColor.BLACK)));
+                pdfPTable.AddCell(new Phrase(string.Concat("Vehicle: ", data.FirstOrDefault<PdfTicket>().Vehicle), FontFactory.GetFont("Helvetica", 9f, Font.BOLD, BaseColor.BLACK)));
+                pdfPTable.AddCell(new Phrase(string.Concat("Driver: ", pdfTicket.Driver), FontFactory.GetFont("Helvetica", 9f, Font.BOLD, BaseColor.BLACK)));
+                pdfPTable.AddCell(new Phrase(string.Concat("Ticket No: ", pdfTicket.TicketNo), FontFactory.GetFont("Helvetica", 9f, Font.BOLD, BaseColor.BLACK)));
+                pdfPTable.AddCell(new Phrase(string.Concat("Date:", pdfTicket.GrossWeightDateTime.ToString()), FontFactory.GetFont("Helvetica", 9f, Font.BOLD, BaseColor.BLACK)));
                 this.PDFDocument.Add(pdfPTable);
                 this.PDFDocument.Add(new Paragraph(" "));
                 PdfPTable pdfPTable1 = PDFBase.CreateTable(new float[] { 50f, 50f }, 4f, 0f, "none");
                 float[] numArray1 = new float[] { 50f, 50f };
                 pdfPTable1.SetWidths(numArray1);
-                pdfPTable1.AddCell(new Phrase("Account Address:", FontFactory.GetFont("Helvetica", 9f, 1, BaseColor.BLACK)));
-                pdfPTable1.AddCell(new Phrase("Delivery Address:", FontFactory.GetFont("Helvetica", 9f, 1, BaseColor.BLACK)));
-                pdfPTable1.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", new object[] { pdfTicket.AccountName, pdfTicket.AccountAddressLine1, pdfTicket.AccountAddressLine2, pdfTicket.AccountAddressLine3, pdfTicket.AccountAddressLine4, pdfTicket.AccountAddressPostcode }), FontFactory.GetFont("Helvetica", 9f, 0, BaseColor.BLACK)));
-                pdfPTable1.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", new object[] { pdfTicket.DeliveryAddressName, pdfTicket.DeliveryAddressLine1, pdfTicket.DeliveryAddressLine2, pdfTicket.DeliveryAddressLine3, pdfTicket.DeliveryAddressLine4, pdfTicket.DeliveryAddressPostcode }), FontFactory.GetFont("Helvetica", 9f, 0, BaseColor.BLACK)));
+                pdfPTable1.AddCell(new Phrase("Account Address:", FontFactory.GetFont("Helvetica", 9f, Font.BOLD, BaseColor.BLACK)));
+                pdfPTable1.AddCell(new Phrase("Delivery Address:", FontFactory.GetFont("Helvetica", 9f, Font.BOLD, BaseColor.BLACK)));
+                pdfPTable1.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", new object[] { pdfTicket.AccountName, pdfTicket.AccountAddressLine1, pdfTicket.AccountAddressLine2, pdfTicket.AccountAddressLine3, pdfTicket.AccountAddressLine4, pdfTicket.AccountAddressPostcode }), FontFactory.GetFont("Helvetica", 9f, Font.NORMAL, BaseColor.BLACK)));
+                pdfPTable1.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", new object[] { pdfTicket.DeliveryAddressName, pdfTicket.DeliveryAddressLine1, pdfTicket.DeliveryAddressLine2, pdfTicket.DeliveryAddressLine3, pdfTicket.DeliveryAddressLine4, pdfTicket.DeliveryAddressPostcode }), FontFactory.GetFont("Helvetica", 9f, Font.NORMAL, BaseColor.BLACK)));
                 this.PDFDocument.Add(pdfPTable1);
                 this.PDFDocument.Add(new Paragraph(" "));
                 // Cash jobs add the PPU and Net Total columns, so the table has nine equal columns
@@ -104,7 +104,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     float[] numArray3 = new float[] { 20f, 20f, 20f, 20f, 20f, 20f, 20f, 20f, 20f };
                     pdfPTable2.SetWidths(numArray3);
                 }
-                Font font = FontFactory.GetFont("Helvetica", 9f, 1, BaseColor.BLACK);
+                Font font = FontFactory.GetFont("Helvetica", 9f, Font.BOLD, BaseColor.BLACK);
                 pdfPTable2.AddCell(new Paragraph("Product", font));
                 pdfPTable2.AddCell(new Paragraph("Unit", font));
                 pdfPTable2.AddCell(new Paragraph("Container", font));
@@ -117,7 +117,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     pdfPTable2.AddCell(new Paragraph("PPU", font));
                     pdfPTable2.AddCell(new Paragraph("Net Total", font));
                 }
-                Font font1 = FontFactory.GetFont("Helvetica", 8f, 0, BaseColor.BLACK);
+                Font font1 = FontFactory.GetFont("Helvetica", 8f, Font.NORMAL, BaseColor.BLACK);
                 foreach (PdfTicket pdfTicket1 in data)
                 {
                     pdfPTable2.AddCell(new Paragraph(pdfTicket1.ProductDescription, font1));
@@ -145,19 +145,19 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 // fills whole rows and the image row stays aligned under its label.
                 if (pdfTicket.OperatorSignature != null)
                 {
-                    pdfPTable3.AddCell(new Phrase("Operator Signature: ", FontFactory.GetFont("Helvetica", 9f, 0, BaseColor.BLACK)));
+                    pdfPTable3.AddCell(new Phrase("Operator Signature: ", FontFactory.GetFont("Helvetica", 9f, Font.NORMAL, BaseColor.BLACK)));
                 }
                 else
                 {
-                    pdfPTable3.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 9f, 0, BaseColor.BLACK)));
+                    pdfPTable3.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 9f, Font.NORMAL, BaseColor.BLACK)));
                 }
                 if (pdfTicket.DriverSignature != null)
                 {
-                    pdfPTable3.AddCell(new Phrase("Driver Signature: ", FontFactory.GetFont("Helvetica", 9f, 0, BaseColor.BLACK)));
+                    pdfPTable3.AddCell(new Phrase("Driver Signature: ", FontFactory.GetFont("Helvetica", 9f, Font.NORMAL, BaseColor.BLACK)));
                 }
                 else
                 {
-                    pdfPTable3.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 9f, 0, BaseColor.BLACK)));
+                    pdfPTable3.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 9f, Font.NORMAL, BaseColor.BLACK)));
                 }
                 // Set after the label row so only the signature image row is fixed at 100 points
                 // tall.
@@ -171,7 +171,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 }
                 else
                 {
-                    pdfPTable3.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8f, 0, BaseColor.BLACK)));
+                    pdfPTable3.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8f, Font.NORMAL, BaseColor.BLACK)));
                 }
                 if (pdfTicket.DriverSignature != null)
                 {
@@ -180,7 +180,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 }
                 else
                 {
-                    pdfPTable3.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8f, 0, BaseColor.BLACK)));
+                    pdfPTable3.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8f, Font.NORMAL, BaseColor.BLACK)));
                 }
                 this.PDFDocument.Add(pdfPTable3);
                 PdfPTable pdfPTable4 = PDFBase.CreateTable(new float[] { 100f }, 10f, 0f, "none");
@@ -270,7 +270,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 pdfPTable.TotalWidth = document.PageSize.Width - 20f;
                 pdfPTable.DefaultCell.BorderWidth = 0f;
                 pdfPTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#49a8d6");
-                Phrase phrase = new Phrase(PDFBase.ReportTitle, FontFactory.GetFont("Helvetica", (float)PDFBase.ReportTitleFontSize, 0, WebColors.GetRgbColor("#ffffff")));
+                Phrase phrase = new Phrase(PDFBase.ReportTitle, FontFactory.GetFont("Helvetica", (float)PDFBase.ReportTitleFontSize, Font.NORMAL, WebColors.GetRgbColor("#ffffff")));
                 pdfPTable.AddCell(phrase);
                 float single = 10f;
                 // The bar is drawn 77 points below the page top, on A4 at about y = 765,

@@ -41,9 +41,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         public static CompanyInformation Sender;
 
         BaseColor textColor = BaseColor.BLACK;
-        Font headerFont = FontFactory.GetFont("Helvetica", 7f, 1, BaseColor.BLACK);
-        Font valueFont = FontFactory.GetFont("Helvetica", 7f, 0, BaseColor.BLACK);
-        Font textFont = FontFactory.GetFont("Helvetica", 7f, 0, BaseColor.BLACK);
+        Font headerFont = FontFactory.GetFont("Helvetica", 7f, Font.BOLD, BaseColor.BLACK);
+        Font valueFont = FontFactory.GetFont("Helvetica", 7f, Font.NORMAL, BaseColor.BLACK);
+        Font textFont = FontFactory.GetFont("Helvetica", 7f, Font.NORMAL, BaseColor.BLACK);
 
         public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
         {
@@ -97,7 +97,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                                                          + ticket.OutletPostcode + "\n"
                                                          + ticket.OutletPhone + "\n\n" +
                                                          "Controlled Waste Transfer Note\n\n"),
-                                                        FontFactory.GetFont("Helvetica", 6f, 0, BaseColor.BLACK)));
+                                                        FontFactory.GetFont("Helvetica", 6f, Font.NORMAL, BaseColor.BLACK)));
                    
                   
                     PDFDocument.Add(imgTable);
@@ -308,9 +308,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// The fonts are 3 points here against 7 on the wide ticket, so the same 40:60 rows fit
         /// half the width.
         /// </summary>
-        Font headerFont = FontFactory.GetFont("Helvetica", 3f, 1, BaseColor.BLACK);
-        Font valueFont = FontFactory.GetFont("Helvetica", 3f, 0, BaseColor.BLACK);
-        Font textFont = FontFactory.GetFont("Helvetica", 3f, 0, BaseColor.BLACK);
+        Font headerFont = FontFactory.GetFont("Helvetica", 3f, Font.BOLD, BaseColor.BLACK);
+        Font valueFont = FontFactory.GetFont("Helvetica", 3f, Font.NORMAL, BaseColor.BLACK);
+        Font textFont = FontFactory.GetFont("Helvetica", 3f, Font.NORMAL, BaseColor.BLACK);
 
         public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
         {

@@ -96,7 +96,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
                 PDFDocument.Add(
                     new Paragraph(
                       ReportDescription + "\n\n",
-                      FontFactory.GetFont("Helvetica", 8, 0)
+                      FontFactory.GetFont("Helvetica", 8, Font.NORMAL)
                     )
                );
             }
@@ -111,7 +111,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
                     PDFDocument.Add(
                     new Chunk(
                           entry.Key + " : " + entry.Value + "     ",
-                          FontFactory.GetFont("Helvetica", 8, 0)
+                          FontFactory.GetFont("Helvetica", 8, Font.NORMAL)
                         )
                     );
                 }
@@ -152,7 +152,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
         private void GenerateReportData(List<DataSummaryRoyaltyRow> dataSummary, List<DataDRowRoyaltyRow> dataDetailed)
         {           
             Font dataheadFont = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK);
-            Font  dataFont = FontFactory.GetFont("Helvetica", 7, 0, BaseColor.BLACK);
+            Font  dataFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
 
             PDFDocument.Add(
                     new Paragraph(
@@ -219,7 +219,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
             {
                 dataTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 dataTable.DefaultCell.BackgroundColor = BaseColor.WHITE;
-                dataFont = FontFactory.GetFont("Helvetica", 7, 0, BaseColor.BLACK);
+                dataFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
                 
                 // The helper marks total rows by prefixing column 0. T- selects the total colour,
                 // ST- the subtotal colour, and GT- the grand total colour and a white font.
@@ -240,7 +240,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
 
                 if (heading.Contains("GT-"))
                 {
-                    dataFont = FontFactory.GetFont("Helvetica", 8, 0, BaseColor.WHITE);
+                    dataFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.WHITE);
                     dataTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#7C5D6B");
                 }
                 // T- is stripped before ST-, so "ST-x" becomes "Sx", and the later ST- replace
@@ -350,7 +350,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
             {
                 detailedTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 detailedTable.DefaultCell.BackgroundColor = BaseColor.WHITE;
-                dataFont = FontFactory.GetFont("Helvetica", 7, 0, BaseColor.BLACK);
+                dataFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
 
                 string heading = resultDetailed.Rows[i][0].ToString();
 
@@ -369,7 +369,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
 
                 if (heading.Contains("GT-"))
                 {
-                    dataFont = FontFactory.GetFont("Helvetica", 8, 0, BaseColor.WHITE);
+                    dataFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.WHITE);
                     detailedTable.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#7C5D6B");
                 }
                 heading = heading.Replace("T-", "").Replace("ST-", "").Replace("GTotal", "Total"); ;

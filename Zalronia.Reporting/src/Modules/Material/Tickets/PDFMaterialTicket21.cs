@@ -20,11 +20,11 @@ namespace Zalronia.Reporting.Modules.Material.Tickets {
 		public string MatDelStatement { get; set; }
 
 		BaseColor textColor = BaseColor.BLACK;
-		Font _font1 = FontFactory.GetFont("Helvetica", 9, 0, BaseColor.BLACK);
-		Font _font1Bold = FontFactory.GetFont("Helvetica", 9, 1, BaseColor.BLACK);
-		Font _font1LargeBold = FontFactory.GetFont("Helvetica", 12, 1, BaseColor.BLACK);
-		Font _font1Smaller = FontFactory.GetFont("Helvetica", 8, 0, BaseColor.BLACK);
-		Font _font1SmallerBold = FontFactory.GetFont("Helvetica", 8, 1, BaseColor.BLACK);
+		Font _font1 = FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK);
+		Font _font1Bold = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
+		Font _font1LargeBold = FontFactory.GetFont("Helvetica", 12, Font.BOLD, BaseColor.BLACK);
+		Font _font1Smaller = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
+		Font _font1SmallerBold = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.BLACK);
 
 		public PDFMaterialTicket21(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen) {
 			PDFDocument = new Document(PageSize.A4, paddingLeft, paddingRight, paddingTop, paddingBottom);
@@ -94,11 +94,11 @@ namespace Zalronia.Reporting.Modules.Material.Tickets {
 							// come three full-width spacer rows, then the label/value pairs.
 							// Colspan changes must keep each row at six columns.
 							tbl0.DefaultCell.Colspan = 4;
-							tbl0.AddCell(new Phrase(Sender.Name, FontFactory.GetFont("Helvetica", 14, 1, BaseColor.BLACK)));
+							tbl0.AddCell(new Phrase(Sender.Name, FontFactory.GetFont("Helvetica", 14, Font.BOLD, BaseColor.BLACK)));
 							tbl0.DefaultCell.Colspan = 2;
 							tbl0.AddCell("");
 							tbl0.DefaultCell.Colspan = 4;
-							tbl0.AddCell(new Phrase(string.Format("{0}\r{1}\r{2}\r{3}", add, phn, eml, web), FontFactory.GetFont("Helvetica", 10, 1, BaseColor.BLACK)));
+							tbl0.AddCell(new Phrase(string.Format("{0}\r{1}\r{2}\r{3}", add, phn, eml, web), FontFactory.GetFont("Helvetica", 10, Font.BOLD, BaseColor.BLACK)));
 							tbl0.DefaultCell.Colspan = 2;
 							tbl0.AddCell("");
 

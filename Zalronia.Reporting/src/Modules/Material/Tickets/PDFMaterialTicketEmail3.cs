@@ -239,7 +239,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     else
                     {
                         // Placeholder keeps the two-column signature grid aligned.
-                        table6.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", (float)8.0, 0, BaseColor.BLACK)));
+                        table6.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", (float)8.0, Font.NORMAL, BaseColor.BLACK)));
                     }
 
                     if (item.FromDriverSignature != null)
@@ -254,7 +254,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     }
                     else
                     {
-                        table6.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", (float)8.0, 0, BaseColor.BLACK)));
+                        table6.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", (float)8.0, Font.NORMAL, BaseColor.BLACK)));
                     }
 
                     table6.AddCell(new Phrase("To Customer: " + item.ToCustomerSignedBy, Font));
@@ -272,7 +272,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     }
                     else
                     {
-                        table6.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", (float)8.0, 0, BaseColor.BLACK)));
+                        table6.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", (float)8.0, Font.NORMAL, BaseColor.BLACK)));
                     }
 
                     if (item.ToDriverSignature != null)
@@ -287,7 +287,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     }
                     else
                     {
-                        table6.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", (float)8.0, 0, BaseColor.BLACK)));
+                        table6.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", (float)8.0, Font.NORMAL, BaseColor.BLACK)));
                     }
 
                     PDFDocument.Add(table6);
@@ -312,7 +312,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                         }
                         else
                         {
-                            table7.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", (float)8.0, 0, BaseColor.BLACK)));
+                            table7.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", (float)8.0, Font.NORMAL, BaseColor.BLACK)));
                         }
 
                         if (item.Photo2 != null)
@@ -326,7 +326,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                         }
                         else
                         {
-                            table7.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", (float)8.0, 0, BaseColor.BLACK)));
+                            table7.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", (float)8.0, Font.NORMAL, BaseColor.BLACK)));
                         }
 
                         PDFDocument.Add(table7);

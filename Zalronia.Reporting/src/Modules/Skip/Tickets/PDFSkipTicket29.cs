@@ -15,9 +15,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
         private PdfWriter pdfWrite;
         private BaseColor textColor = BaseColor.BLACK;
         private CompanyInformation CompanyInfo = null;
-        private Font fontLarge = FontFactory.GetFont("Helvetica", 9f, 0, BaseColor.BLACK);
-        private Font fontLargeBold = FontFactory.GetFont("Helvetica", 9f, 1, BaseColor.BLACK);
-        private Font font = FontFactory.GetFont("Helvetica", 7f, 0, BaseColor.BLACK);
+        private Font fontLarge = FontFactory.GetFont("Helvetica", 9f, Font.NORMAL, BaseColor.BLACK);
+        private Font fontLargeBold = FontFactory.GetFont("Helvetica", 9f, Font.BOLD, BaseColor.BLACK);
+        private Font font = FontFactory.GetFont("Helvetica", 7f, Font.NORMAL, BaseColor.BLACK);
 
         public PDFSkipTicket29(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
         {
@@ -570,7 +570,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     PdfPTable table24 = CreateTable(new float[]{50f, 50f}, 4f, 0f, "none");
                     // A single cell spanning both columns, borderless and centred (alignment 1),
                     // fills the whole two-column row by itself.
-                    PdfPCell cell = new PdfPCell(new Phrase(footerText, FontFactory.GetFont("Helvetica", 8f, 0, BaseColor.BLACK))) {
+                    PdfPCell cell = new PdfPCell(new Phrase(footerText, FontFactory.GetFont("Helvetica", 8f, Font.NORMAL, BaseColor.BLACK))) {
                         Colspan = 2,
                         Border = 0,
                         HorizontalAlignment = Element.ALIGN_CENTER
