@@ -57,7 +57,7 @@ namespace Zalronia.Reporting.Transactions
                     pivotTable.DataOnRows = true;
 
                     //Add a chart 
-                    ExcelChart chart = wspivot.Drawings.AddChart("PivotChart", eChartType.Pie, pivotTable) as ExcelChart;
+                    ExcelChart chart = wspivot.Drawings.AddChart("PivotChart", eChartType.Pie, pivotTable);
                     chart.SetPosition(1, 0, 4, 0);
                     chart.SetSize(600, 400);
 

@@ -400,7 +400,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             var invoiceAddressStringListAccount = new List<string>();
 
             // If InvoiceAddress is not an Address, x is null and the property reads below throw.
-            var x = _reportItems[CurrentRecord].InvoiceAddress as Address;
+            var x = _reportItems[CurrentRecord].InvoiceAddress;
             if (!string.IsNullOrEmpty(x.Name))
             {
                 invoiceAddressStringListAccount.Add(x.Name);
@@ -1103,7 +1103,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 var pcb = pdfWrite.DirectContent;
                 var deliveryAddressStringList = new List<string>();
 
-                var x = _reportItems[CurrentRecord].DeliveryAddress as Address;
+                var x = _reportItems[CurrentRecord].DeliveryAddress;
                 if (!string.IsNullOrEmpty(x.Name))
                 {
                     deliveryAddressStringList.Add(x.Name);

@@ -239,7 +239,7 @@ namespace Zalronia.Reporting.Finance.Pricing
                 int product_id = product.Id;
                 int? unitId = UnitOfSaleID;
                 int? outletId = ti.OutletId;
-                PriceHelper.PriceResult results = MaterialPriceHelper.CalculateMaterialProductPrice(product_id, unitId, outletId, ti.Transaction.HaulierId != null ? (int?)ti.Transaction.HaulierId : null, ti.ZoneId, ti.Transaction.AccountCode, ti.Transaction.CollectionAddressNo, false, ti.Transaction.EventTimestamp, null, false, ti.Quantity, null, dc);
+                PriceHelper.PriceResult results = MaterialPriceHelper.CalculateMaterialProductPrice(product_id, unitId, outletId, ti.Transaction.HaulierId != null ? ti.Transaction.HaulierId : null, ti.ZoneId, ti.Transaction.AccountCode, ti.Transaction.CollectionAddressNo, false, ti.Transaction.EventTimestamp, null, false, ti.Quantity, null, dc);
 
                 bool cashSale = ti.Transaction.CashSale.GetValueOrDefault();
 
@@ -284,7 +284,7 @@ namespace Zalronia.Reporting.Finance.Pricing
                         // Load size comes from the vehicle, then the defaultorderloadsize setting,
                         // then 1.
                         HaulageHelper.HaulagePriceResult haulagePrices = HaulageHelper.CalculateHaulageSellPrice(results, ti.Transaction.AddressId, product.Id, ti.OutletId,
-                            ti.ZoneId, ti.Transaction.HaulierId != null ? (int?)ti.Transaction.HaulierId : null, (int)(vehicle?.Loadsize ?? defaultLoadSize ?? 1), ti.Quantity ?? 0, PPU.GetValueOrDefault(), ti.HaulBuyUnit,
+                            ti.ZoneId, ti.Transaction.HaulierId != null ? ti.Transaction.HaulierId : null, (int)(vehicle?.Loadsize ?? defaultLoadSize ?? 1), ti.Quantity ?? 0, PPU.GetValueOrDefault(), ti.HaulBuyUnit,
                             ti.HaulSellUnit, ti.UnitOfSaleCode, vehicle != null && vehicle.VehicleType != null ? vehicle.VehicleType.Code : "", dc);
 
                         if (haulagePrices != null)
@@ -324,7 +324,7 @@ namespace Zalronia.Reporting.Finance.Pricing
             int? containedInProductCode = ProductHelper.cq_GetProductId_ByCode((ti.WasteType), dc);
             int? UnitOfSaleID = UnitOfSaleHelper.cq_GetUnitOfSaleId_ByCode(ti.UnitOfSaleCode, dc);
 
-            PriceHelper.PriceResultSmall found_price = SkipPriceHelper.CalculateSkipCost("EACH", ti.ProductId, containedInProductCode, ti.Transaction.HaulierId != null ? (int?)ti.Transaction.HaulierId : null, ti.ZoneId, ti.OutletId, UnitOfSaleID,
+            PriceHelper.PriceResultSmall found_price = SkipPriceHelper.CalculateSkipCost("EACH", ti.ProductId, containedInProductCode, ti.Transaction.HaulierId != null ? ti.Transaction.HaulierId : null, ti.ZoneId, ti.OutletId, UnitOfSaleID,
                 ti.Transaction.AddressId, ti.Transaction.AccountId, false, false, ti.Transaction.CashSale.GetValueOrDefault(), ti.Transaction.EventTimestamp, allowZeroPrices, dc);
 
             if (found_price != null)

@@ -692,7 +692,7 @@ namespace Zalronia.Reporting.Modules.Skip
             cell.Colspan = 2;
             t.AddCell(cell);
             img.ScaleAbsolute(150, 150);
-            cell = new PdfPCell(img as Image);
+            cell = new PdfPCell(img);
             cell.HorizontalAlignment = Element.ALIGN_CENTER;
             cell.Border = 0;
             t.AddCell(cell);

@@ -764,7 +764,7 @@ namespace Zalronia.Reporting.Modules.Skip
                     decimal numerator = (from x in DataStore.RecycleOverview select (x.TotalRecycleAmount ?? 0) + x.TotalEnergyRecoveryAmount).Sum();
                     if (numerator != 0)
                     {
-                        calculationResult = (decimal?)(numerator / divideBy) * divideConversionRate;
+                        calculationResult = (numerator / divideBy) * divideConversionRate;
                     }
                 }
                 Zalronia.Core.Charts.Chart.ItemData DataItem= new Zalronia.Core.Charts.Chart.ItemData();

@@ -176,7 +176,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     // Tare weight jobs have no order, so that row is left out for them.
                     if (ticket.Type != Zalronia.Core.OperationJobType.TareWeight)
                     {
-                        PDFDocument.Add(AddKeyValue("Order Number", ticket.OrderNo, (int)keyWidth, (int)valueWidth));
+                        PDFDocument.Add(AddKeyValue("Order Number", ticket.OrderNo, keyWidth, (int)valueWidth));
                     }
 
 
@@ -214,10 +214,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                         }
                     }
                     PDFDocument.Add(AddKeyValue("Total Gross", ticket.GrossWeight.Replace(".00", "") + " kg", keyWidth, valueWidth, headerFont, headerFont, 0f));
-                    PDFDocument.Add(AddKeyValue("", ticket.GrossWeightDateTime.HasValue ? ticket.GrossWeightDateTime.Value.ToString() : "", (int)keyWidth, (int)valueWidth, valueFont, valueFont, 0.5f));
+                    PDFDocument.Add(AddKeyValue("", ticket.GrossWeightDateTime.HasValue ? ticket.GrossWeightDateTime.Value.ToString() : "", keyWidth, (int)valueWidth, valueFont, valueFont, 0.5f));
 
                     PDFDocument.Add(AddKeyValue("Total Tare", ticket.TareWeight.Replace(".00", "") + " kg", keyWidth, valueWidth, headerFont, headerFont, 0f));
-                    PDFDocument.Add(AddKeyValue("", ticket.TareWeightDateTime.HasValue ? ticket.TareWeightDateTime.Value.ToString() : "", (int)keyWidth, (int)valueWidth, valueFont, valueFont, 0.5f));
+                    PDFDocument.Add(AddKeyValue("", ticket.TareWeightDateTime.HasValue ? ticket.TareWeightDateTime.Value.ToString() : "", keyWidth, (int)valueWidth, valueFont, valueFont, 0.5f));
 
                     // Decimal addition keeps the scale of its inputs, so "100.00" plus "50.00"
                     // gives 150.00, which prints as "150". A sum such as 150.50 keeps its

@@ -195,7 +195,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     if (item.PaymentType is int)
                     {
                         stbTicket.Append(new string(' ', 60));
-                        switch ((int?)item.PaymentType)
+                        switch (item.PaymentType)
                         {
                             // Codes 7 and 3 both print as card payments. Any other code prints a
                             // blank 20-column field.
