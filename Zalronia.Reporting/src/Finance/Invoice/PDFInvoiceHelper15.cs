@@ -888,7 +888,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             PDFDocument.Add(
             AddKeyValue(
                     "TICKET NUMBER",
-                    ((TransactionItemOut)ticket).TicketNo,
+                    ticket.TicketNo,
                     40,
                     60,
                     TableQuestionnaireDataFontBold,
@@ -898,7 +898,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             PDFDocument.Add(
             AddKeyValue(
                     "CUSTOMER NO",
-                    ((TransactionItemOut)ticket).AccountNo,
+                    ticket.AccountNo,
                     40,
                     60,
                     TableQuestionnaireDataFontBold,
@@ -908,7 +908,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             PDFDocument.Add(
             AddKeyValue(
                     "CUSTOMER NAME",
-                    ((TransactionItemOut)ticket).AccountName,
+                    ticket.AccountName,
                     40,
                     60,
                     TableQuestionnaireDataFontBold,
@@ -918,7 +918,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             PDFDocument.Add(
             AddKeyValue(
                     "ORDER NO",
-                    ((TransactionItemOut)ticket).CustomerOrderNo,
+                    ticket.CustomerOrderNo,
                     40,
                     60,
                     TableQuestionnaireDataFontBold,
@@ -928,33 +928,33 @@ namespace Zalronia.Reporting.Finance.Invoice
             // Builds the delivery address from its non-empty parts, one line each. Each part ends
             // with "\n", so the last line also ends in a newline.
             StringBuilder sb = new StringBuilder();
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressNo))
+            if (!string.IsNullOrEmpty(ticket.AddressNo))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressNo + "\n");
+                sb.Append(ticket.AddressNo + "\n");
             }
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressName))
+            if (!string.IsNullOrEmpty(ticket.AddressName))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressName + "\n");
+                sb.Append(ticket.AddressName + "\n");
             }
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressLine1))
+            if (!string.IsNullOrEmpty(ticket.AddressLine1))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressLine1 + "\n");
+                sb.Append(ticket.AddressLine1 + "\n");
             }
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressLine2))
+            if (!string.IsNullOrEmpty(ticket.AddressLine2))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressLine2 + "\n");
+                sb.Append(ticket.AddressLine2 + "\n");
             }
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressLine3))
+            if (!string.IsNullOrEmpty(ticket.AddressLine3))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressLine3 + "\n");
+                sb.Append(ticket.AddressLine3 + "\n");
             }
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressLine4))
+            if (!string.IsNullOrEmpty(ticket.AddressLine4))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressLine4 + "\n");
+                sb.Append(ticket.AddressLine4 + "\n");
             }
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressPostcode))
+            if (!string.IsNullOrEmpty(ticket.AddressPostcode))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressPostcode + "\n");
+                sb.Append(ticket.AddressPostcode + "\n");
             }
 
             PDFDocument.Add(
@@ -967,9 +967,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                     TableQuestionnaireDataFont)
             );
 
-            var outletCode = string.IsNullOrEmpty(((TransactionItemOut)ticket).Outlet) ? "" : ((TransactionItemOut)ticket).Outlet.ToLower();
+            var outletCode = string.IsNullOrEmpty(ticket.Outlet) ? "" : ticket.Outlet.ToLower();
             // unitOfSale is lower-cased here but not used further in this method.
-            var unitOfSale = string.IsNullOrEmpty(((TransactionItemOut)ticket).UnitofSale) ? "" : ((TransactionItemOut)ticket).UnitofSale.ToLower();
+            var unitOfSale = string.IsNullOrEmpty(ticket.UnitofSale) ? "" : ticket.UnitofSale.ToLower();
 
             // With transaction items, one block of fields is printed per item, and vehicle, driver
             // and haulier are repeated for each one. With no items, a single block is printed from
@@ -991,7 +991,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     PDFDocument.Add(
                     AddKeyValue(
                             "VEHICLE",
-                            ((TransactionItemOut)ticket).Vehicle,
+                            ticket.Vehicle,
                             40,
                             60,
                             TableQuestionnaireDataFontBold,
@@ -1001,7 +1001,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     PDFDocument.Add(
                     AddKeyValue(
                             "DRIVER",
-                            ((TransactionItemOut)ticket).Driver,
+                            ticket.Driver,
                             40,
                             60,
                             TableQuestionnaireDataFontBold,
@@ -1078,7 +1078,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(
                 AddKeyValue(
                         "RADIAL",
-                        ((TransactionItemOut)ticket).Zone,
+                        ticket.Zone,
                         40,
                         60,
                         TableQuestionnaireDataFontBold,
@@ -1098,7 +1098,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(
                 AddKeyValue(
                         "VEHICLE",
-                        ((TransactionItemOut)ticket).Vehicle,
+                        ticket.Vehicle,
                         40,
                         60,
                         TableQuestionnaireDataFontBold,
@@ -1108,7 +1108,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(
                 AddKeyValue(
                         "DRIVER",
-                        ((TransactionItemOut)ticket).Driver,
+                        ticket.Driver,
                         40,
                         60,
                         TableQuestionnaireDataFontBold,
@@ -1138,7 +1138,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(
                 AddKeyValue(
                         "PRODUCT CODE",
-                        ((TransactionItemOut)ticket).Product,
+                        ticket.Product,
                         40,
                         60,
                         TableQuestionnaireDataFontBold,
@@ -1148,7 +1148,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(
                 AddKeyValue(
                         "PRODUCT",
-                        ((TransactionItemOut)ticket).ProductDescription,
+                        ticket.ProductDescription,
                         40,
                         60,
                         TableQuestionnaireDataFontBold,
@@ -1158,7 +1158,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(
                 AddKeyValue(
                         "QTY",
-                        ((TransactionItemOut)ticket).Quantity.ToString(),
+                        ticket.Quantity.ToString(),
                         40,
                         60,
                         TableQuestionnaireDataFontBold,
@@ -1168,7 +1168,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             // A cash sale adds receipt lines with the sender's VAT number and the payment net, VAT
             // and gross.
-            if (((TransactionItemOut)ticket).CashSale)
+            if (ticket.CashSale)
             {
                 PDFDocument.Add(
                 AddKeyValue(
@@ -1246,19 +1246,19 @@ namespace Zalronia.Reporting.Finance.Invoice
 
             // The footer cell alignment is switched before each cell, so the caption is
             // left-aligned and the signature image beneath it is centred.
-            if (((TransactionItemOut)ticket).DriverSignature != null)
+            if (ticket.DriverSignature != null)
             {
                 footer.AddCell(new Phrase("Driver's Signature", TableDataFontLarger));
                 footer.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                footer.AddCell(Image.GetInstance(((TransactionItemOut)ticket).DriverSignature, BaseColor.WHITE));
+                footer.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
             }
 
-            if (((TransactionItemOut)ticket).FromOtherSignature != null)
+            if (ticket.FromOtherSignature != null)
             {
                 footer.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 footer.AddCell(new Phrase("Operator's Signature", TableDataFontLarger));
                 footer.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                footer.AddCell(Image.GetInstance(((TransactionItemOut)ticket).FromOtherSignature, BaseColor.WHITE));
+                footer.AddCell(Image.GetInstance(ticket.FromOtherSignature, BaseColor.WHITE));
             }
 
             PDFDocument.Add(footer);
@@ -1316,7 +1316,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             PDFDocument.Add(
             AddKeyValue(
                     "TICKET NUMBER",
-                    ((TransactionItemOut)ticket).TicketNo,
+                    ticket.TicketNo,
                     40,
                     60,
                     TableQuestionnaireDataFontBold,
@@ -1326,7 +1326,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             PDFDocument.Add(
             AddKeyValue(
                     "CUSTOMER NO",
-                    ((TransactionItemOut)ticket).AccountNo,
+                    ticket.AccountNo,
                     40,
                     60,
                     TableQuestionnaireDataFontBold,
@@ -1336,7 +1336,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             PDFDocument.Add(
             AddKeyValue(
                     "CUSTOMER NAME",
-                    ((TransactionItemOut)ticket).AccountName,
+                    ticket.AccountName,
                     40,
                     60,
                     TableQuestionnaireDataFontBold,
@@ -1346,7 +1346,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             PDFDocument.Add(
             AddKeyValue(
                     "ORDER NO",
-                    ((TransactionItemOut)ticket).CustomerOrderNo,
+                    ticket.CustomerOrderNo,
                     40,
                     60,
                     TableQuestionnaireDataFontBold,
@@ -1354,33 +1354,33 @@ namespace Zalronia.Reporting.Finance.Invoice
             );
 
             StringBuilder sb = new StringBuilder();
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressNo))
+            if (!string.IsNullOrEmpty(ticket.AddressNo))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressNo + "\n");
+                sb.Append(ticket.AddressNo + "\n");
             }
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressName))
+            if (!string.IsNullOrEmpty(ticket.AddressName))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressName + "\n");
+                sb.Append(ticket.AddressName + "\n");
             }
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressLine1))
+            if (!string.IsNullOrEmpty(ticket.AddressLine1))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressLine1 + "\n");
+                sb.Append(ticket.AddressLine1 + "\n");
             }
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressLine2))
+            if (!string.IsNullOrEmpty(ticket.AddressLine2))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressLine2 + "\n");
+                sb.Append(ticket.AddressLine2 + "\n");
             }
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressLine3))
+            if (!string.IsNullOrEmpty(ticket.AddressLine3))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressLine3 + "\n");
+                sb.Append(ticket.AddressLine3 + "\n");
             }
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressLine4))
+            if (!string.IsNullOrEmpty(ticket.AddressLine4))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressLine4 + "\n");
+                sb.Append(ticket.AddressLine4 + "\n");
             }
-            if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).AddressPostcode))
+            if (!string.IsNullOrEmpty(ticket.AddressPostcode))
             {
-                sb.Append(((TransactionItemOut)ticket).AddressPostcode + "\n");
+                sb.Append(ticket.AddressPostcode + "\n");
             }
 
             PDFDocument.Add(
@@ -1393,8 +1393,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                     TableQuestionnaireDataFont)
             );
 
-            var outletCode = string.IsNullOrEmpty(((TransactionItemOut)ticket).Outlet) ? "" : ((TransactionItemOut)ticket).Outlet.ToLower();
-            var unitOfSale = string.IsNullOrEmpty(((TransactionItemOut)ticket).UnitofSale) ? "" : ((TransactionItemOut)ticket).UnitofSale.ToLower();
+            var outletCode = string.IsNullOrEmpty(ticket.Outlet) ? "" : ticket.Outlet.ToLower();
+            var unitOfSale = string.IsNullOrEmpty(ticket.UnitofSale) ? "" : ticket.UnitofSale.ToLower();
 
             if (ticket.TransactionItems.Count > 0)
             {
@@ -1413,7 +1413,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     PDFDocument.Add(
                     AddKeyValue(
                             "VEHICLE",
-                            ((TransactionItemOut)ticket).Vehicle,
+                            ticket.Vehicle,
                             40,
                             60,
                             TableQuestionnaireDataFontBold,
@@ -1423,7 +1423,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     PDFDocument.Add(
                     AddKeyValue(
                             "DRIVER",
-                            ((TransactionItemOut)ticket).Driver,
+                            ticket.Driver,
                             40,
                             60,
                             TableQuestionnaireDataFontBold,
@@ -1496,7 +1496,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(
                 AddKeyValue(
                         "RADIAL",
-                        ((TransactionItemOut)ticket).Zone,
+                        ticket.Zone,
                         40,
                         60,
                         TableQuestionnaireDataFontBold,
@@ -1516,7 +1516,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(
                 AddKeyValue(
                         "VEHICLE",
-                        ((TransactionItemOut)ticket).Vehicle,
+                        ticket.Vehicle,
                         40,
                         60,
                         TableQuestionnaireDataFontBold,
@@ -1526,7 +1526,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(
                 AddKeyValue(
                         "DRIVER",
-                        ((TransactionItemOut)ticket).Driver,
+                        ticket.Driver,
                         40,
                         60,
                         TableQuestionnaireDataFontBold,
@@ -1556,7 +1556,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(
                 AddKeyValue(
                         "PRODUCT CODE",
-                        ((TransactionItemOut)ticket).Product,
+                        ticket.Product,
                         40,
                         60,
                         TableQuestionnaireDataFontBold,
@@ -1566,7 +1566,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(
                 AddKeyValue(
                         "PRODUCT",
-                        ((TransactionItemOut)ticket).ProductDescription,
+                        ticket.ProductDescription,
                         40,
                         60,
                         TableQuestionnaireDataFontBold,
@@ -1576,7 +1576,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(
                 AddKeyValue(
                         "QTY",
-                        ((TransactionItemOut)ticket).Quantity.ToString(),
+                        ticket.Quantity.ToString(),
                         40,
                         60,
                         TableQuestionnaireDataFontBold,
@@ -1584,7 +1584,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 );
             }
 
-            if (((TransactionItemOut)ticket).CashSale)
+            if (ticket.CashSale)
             {
                 PDFDocument.Add(
                 AddKeyValue(
@@ -1658,19 +1658,19 @@ namespace Zalronia.Reporting.Finance.Invoice
             footer.SetWidths(new float[] { 100 });
             footer.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
-            if (((TransactionItemOut)ticket).DriverSignature != null)
+            if (ticket.DriverSignature != null)
             {
                 footer.AddCell(new Phrase("Driver's Signature", TableDataFontLarger));
                 footer.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                footer.AddCell(Image.GetInstance(((TransactionItemOut)ticket).DriverSignature, BaseColor.WHITE));
+                footer.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
             }
 
-            if (((TransactionItemOut)ticket).FromOtherSignature != null)
+            if (ticket.FromOtherSignature != null)
             {
                 footer.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                 footer.AddCell(new Phrase("Operator's Signature", TableDataFontLarger));
                 footer.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                footer.AddCell(Image.GetInstance(((TransactionItemOut)ticket).FromOtherSignature, BaseColor.WHITE));
+                footer.AddCell(Image.GetInstance(ticket.FromOtherSignature, BaseColor.WHITE));
             }
 
             PDFDocument.Add(footer);
@@ -1795,12 +1795,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
 
                 headerOne.AddCell(new Phrase("EWC CODE", bold));
-                headerOne.AddCell(new Phrase(((TransactionItemOut)ticket).EwcCode == null ? " " : ((TransactionItemOut)ticket).EwcCode.ToString(), normal));
+                headerOne.AddCell(new Phrase(ticket.EwcCode == null ? " " : ticket.EwcCode.ToString(), normal));
                 headerOne.AddCell(new Phrase("RADIAL", bold));
-                headerOne.AddCell(new Phrase(((TransactionItemOut)ticket).Zone == null ? " " : ((TransactionItemOut)ticket).Zone.ToString(), normal));
+                headerOne.AddCell(new Phrase(ticket.Zone == null ? " " : ticket.Zone.ToString(), normal));
 
                 headerOne.AddCell(new Phrase("EWC DESCRIPTION", bold));
-                headerOne.AddCell(new Phrase(((TransactionItemOut)ticket).EwcDescription == null ? " " : ((TransactionItemOut)ticket).EwcDescription.ToString(), normal));
+                headerOne.AddCell(new Phrase(ticket.EwcDescription == null ? " " : ticket.EwcDescription.ToString(), normal));
 
                 headerOne.SetWidths(new float[] { 20, 20, 20, 20 });
                 // transactionItemTop is used as the fallback for SIC code, unit and SIC
@@ -1809,12 +1809,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 var transactionItemTop = ticket.TransactionItems.FirstOrDefault();
 
                 headerOne.AddCell(new Phrase("SIC CODE", bold));
-                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).SicCode) ? ((TransactionItemOut)ticket).SicCode : transactionItemTop?.SicCode, normal));
+                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(ticket.SicCode) ? ticket.SicCode : transactionItemTop?.SicCode, normal));
                 headerOne.AddCell(new Phrase("UNIT", bold));
-                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).UnitofSale) ? ((TransactionItemOut)ticket).UnitofSale : transactionItemTop?.UnitofSale, normal));
+                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(ticket.UnitofSale) ? ticket.UnitofSale : transactionItemTop?.UnitofSale, normal));
 
                 headerOne.AddCell(new Phrase("SIC DESCRIPTION", bold));
-                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).SicDescription) ? ((TransactionItemOut)ticket).SicDescription : transactionItemTop?.SicDescription, normal));
+                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(ticket.SicDescription) ? ticket.SicDescription : transactionItemTop?.SicDescription, normal));
 
                 //hauliers
                 Paragraph p = new Paragraph("HAULIER NO", bold);
@@ -1833,24 +1833,24 @@ namespace Zalronia.Reporting.Finance.Invoice
                 headerOne.AddCell(new Paragraph("GROSS", grayBold));
                 // Weights are rounded to whole numbers with "0", so 12.6 prints as 13. A missing
                 // value prints as 0.
-                headerOne.AddCell(new Phrase(((TransactionItemOut)ticket).GrossWeight.HasValue ? Convert.ToDecimal(((TransactionItemOut)ticket).GrossWeight).ToString("0") : "0", normal));
+                headerOne.AddCell(new Phrase(ticket.GrossWeight.HasValue ? Convert.ToDecimal(ticket.GrossWeight).ToString("0") : "0", normal));
 
                 headerOne.AddCell(new Paragraph("TIME ON SITE", bold));
                 // TimeOnSite and TimeOffSite are strings parsed with the current culture. "HH" is
                 // a 24-hour clock.
-                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).TimeOnSite) ? Convert.ToDateTime(((TransactionItemOut)ticket).TimeOnSite).ToString("dd/MM/yyyy HH:mm") : "", normal));
+                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(ticket.TimeOnSite) ? Convert.ToDateTime(ticket.TimeOnSite).ToString("dd/MM/yyyy HH:mm") : "", normal));
                 headerOne.AddCell(new Paragraph("TARE", grayBold));
-                headerOne.AddCell(new Phrase(((TransactionItemOut)ticket).TareWeight.HasValue ? Convert.ToDecimal(((TransactionItemOut)ticket).TareWeight).ToString("0") : "0", normal));
+                headerOne.AddCell(new Phrase(ticket.TareWeight.HasValue ? Convert.ToDecimal(ticket.TareWeight).ToString("0") : "0", normal));
 
                 headerOne.AddCell(new Paragraph("TIME OFF SITE", bold));
-                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).TimeOffSite) ? Convert.ToDateTime(((TransactionItemOut)ticket).TimeOffSite).ToString("dd/MM/yyyy HH:mm") : "", normal));
+                headerOne.AddCell(new Phrase(!string.IsNullOrEmpty(ticket.TimeOffSite) ? Convert.ToDateTime(ticket.TimeOffSite).ToString("dd/MM/yyyy HH:mm") : "", normal));
                 headerOne.AddCell(new Paragraph("NET WEIGHT", grayBold));
-                headerOne.AddCell(new Phrase(((TransactionItemOut)ticket).NetWeight.HasValue ? Convert.ToDecimal(((TransactionItemOut)ticket).NetWeight).ToString("0") : "0", normal));
+                headerOne.AddCell(new Phrase(ticket.NetWeight.HasValue ? Convert.ToDecimal(ticket.NetWeight).ToString("0") : "0", normal));
 
                 headerOne.AddCell(new Phrase("", normal));
                 headerOne.AddCell(new Phrase("", normal));
                 headerOne.AddCell(new Paragraph("QUANTITY", grayBold));
-                headerOne.AddCell(new Phrase(((TransactionItemOut)ticket).Quantity.HasValue ? Convert.ToDecimal(((TransactionItemOut)ticket).Quantity).ToString("0") : "0", normal));
+                headerOne.AddCell(new Phrase(ticket.Quantity.HasValue ? Convert.ToDecimal(ticket.Quantity).ToString("0") : "0", normal));
 
                 PDFDocument.Add(headerOne);
 
@@ -1862,24 +1862,24 @@ namespace Zalronia.Reporting.Finance.Invoice
                 signatures.AddCell(new Phrase("CUSTOMERS SIGNATURE (must be obtained)", bold));
                 // The signed-by names row is added only when at least one name is present.
                 // Otherwise the images come straight under the headings.
-                if (((TransactionItemOut)ticket).FromOtherSignatureSignedBy != null || ((TransactionItemOut)ticket).DriverSignatureSignedBy != null)
+                if (ticket.FromOtherSignatureSignedBy != null || ticket.DriverSignatureSignedBy != null)
                 {
-                    signatures.AddCell(new Phrase("From Customer: " + ((TransactionItemOut)ticket).FromOtherSignatureSignedBy, normal));
-                    signatures.AddCell(new Phrase("From Driver: " + ((TransactionItemOut)ticket).DriverSignatureSignedBy, normal));
+                    signatures.AddCell(new Phrase("From Customer: " + ticket.FromOtherSignatureSignedBy, normal));
+                    signatures.AddCell(new Phrase("From Driver: " + ticket.DriverSignatureSignedBy, normal));
                 }
 
-                if (((TransactionItemOut)ticket).FromOtherSignature != null)
+                if (ticket.FromOtherSignature != null)
                 {
-                    signatures.AddCell(Image.GetInstance(((TransactionItemOut)ticket).FromOtherSignature, BaseColor.WHITE));
+                    signatures.AddCell(Image.GetInstance(ticket.FromOtherSignature, BaseColor.WHITE));
                 }
                 else
                 {
                     signatures.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
-                if (((TransactionItemOut)ticket).DriverSignature != null)
+                if (ticket.DriverSignature != null)
                 {
-                    signatures.AddCell(Image.GetInstance(((TransactionItemOut)ticket).DriverSignature, BaseColor.WHITE));
+                    signatures.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                 }
                 else
                 {
@@ -1890,11 +1890,11 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 // From here the customer column shows ToOther and the driver column shows
                 // ToEmployee, each scaled to fit 100 x 100 points.
-                signatures.AddCell(new Phrase("Signed By: " + ((TransactionItemOut)ticket).ToOtherSignatureSignedBy, normal));
-                signatures.AddCell(new Phrase("Signed By: " + ((TransactionItemOut)ticket).ToEmployeeSignitureSignedBy, normal));
-                if (((TransactionItemOut)ticket).ToOtherSignature != null)
+                signatures.AddCell(new Phrase("Signed By: " + ticket.ToOtherSignatureSignedBy, normal));
+                signatures.AddCell(new Phrase("Signed By: " + ticket.ToEmployeeSignitureSignedBy, normal));
+                if (ticket.ToOtherSignature != null)
                 {
-                    Image custImage = Image.GetInstance(((TransactionItemOut)ticket).ToOtherSignature, BaseColor.WHITE);
+                    Image custImage = Image.GetInstance(ticket.ToOtherSignature, BaseColor.WHITE);
                     custImage.ScaleToFit(100, 100);
                     custImage.WidthPercentage = 100;
                     PdfPCell custImageBorder = new PdfPCell(custImage, false);
@@ -1911,9 +1911,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                     signatures.AddCell(custImageBorder);
                 }
 
-                if (((TransactionItemOut)ticket).ToEmployeeSigniture != null)
+                if (ticket.ToEmployeeSigniture != null)
                 {
-                    Image driverImage = Image.GetInstance(((TransactionItemOut)ticket).ToEmployeeSigniture, BaseColor.WHITE);
+                    Image driverImage = Image.GetInstance(ticket.ToEmployeeSigniture, BaseColor.WHITE);
                     driverImage.ScaleToFit(100, 100);
                     driverImage.WidthPercentage = 100;
                     PdfPCell driverImageBorder = new PdfPCell(driverImage, false);
@@ -1930,7 +1930,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // Cash sale totals: four columns whose DefaultCell.Colspan is 2 for the first row,
                 // then 1. Currency uses the "C" format of the current culture, for example £12.50
                 // under en-GB.
-                if (((TransactionItemOut)ticket).CashSale)
+                if (ticket.CashSale)
                 {
                     PdfPTable cashsale2_Totals = CreateTable(new float[] { 15, 10, 30, 30 }, 4, 0, "none");
                     cashsale2_Totals.SetWidths(new float[] { 15, 10, 30, 30 });
@@ -1943,12 +1943,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                     cashsale2_Totals.AddCell(new Phrase("", normal));
 
                     cashsale2_Totals.DefaultCell.Colspan = 1;
-                    cashsale2_Totals.AddCell(new Phrase("Rate Per " + (!string.IsNullOrEmpty(((TransactionItemOut)ticket).UnitofSale) ? ((TransactionItemOut)ticket).UnitofSale : transactionItemTop?.UnitofSale), titleFont));
+                    cashsale2_Totals.AddCell(new Phrase("Rate Per " + (!string.IsNullOrEmpty(ticket.UnitofSale) ? ticket.UnitofSale : transactionItemTop?.UnitofSale), titleFont));
                     cashsale2_Totals.AddCell(new Phrase(""));
                     cashsale2_Totals.AddCell(new Phrase(""));
                     cashsale2_Totals.AddCell(new Phrase(""));
                     cashsale2_Totals.AddCell(new Phrase("NET Value", titleFont));
-                    PdfPCell Chnetamount = new PdfPCell(new Phrase(((TransactionItemOut)ticket).PaymentAmount.HasValue ? String.Format("{0:C}", ((TransactionItemOut)ticket).PaymentAmount.Value) : String.Format("{0:C}", 0), normal));
+                    PdfPCell Chnetamount = new PdfPCell(new Phrase(ticket.PaymentAmount.HasValue ? String.Format("{0:C}", ticket.PaymentAmount.Value) : String.Format("{0:C}", 0), normal));
                     Chnetamount.HorizontalAlignment = Element.ALIGN_RIGHT;
                     Chnetamount.BorderWidth = 0;
                     cashsale2_Totals.AddCell(Chnetamount);
@@ -1956,7 +1956,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     cashsale2_Totals.AddCell(new Phrase(""));
                     cashsale2_Totals.AddCell(new Phrase(""));
                     cashsale2_Totals.AddCell(new Phrase("VAT", titleFont));
-                    PdfPCell Chnetvat = new PdfPCell(new Phrase(((TransactionItemOut)ticket).PaymentVAT.HasValue ? String.Format("{0:C}", ((TransactionItemOut)ticket).PaymentVAT.Value) : String.Format("{0:C}", 0), normal));
+                    PdfPCell Chnetvat = new PdfPCell(new Phrase(ticket.PaymentVAT.HasValue ? String.Format("{0:C}", ticket.PaymentVAT.Value) : String.Format("{0:C}", 0), normal));
                     Chnetvat.HorizontalAlignment = Element.ALIGN_RIGHT;
                     Chnetvat.BorderWidth = 0;
                     cashsale2_Totals.AddCell(Chnetvat);
@@ -1964,7 +1964,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     cashsale2_Totals.AddCell(new Phrase(""));
                     cashsale2_Totals.AddCell(new Phrase(""));
                     cashsale2_Totals.AddCell(new Phrase("Total", titleFont));
-                    PdfPCell Chnet = new PdfPCell(new Phrase(((TransactionItemOut)ticket).PaymentTotal.HasValue ? String.Format("{0:C}", ((TransactionItemOut)ticket).PaymentTotal.Value) : String.Format("{0:C}", 0), normal));
+                    PdfPCell Chnet = new PdfPCell(new Phrase(ticket.PaymentTotal.HasValue ? String.Format("{0:C}", ticket.PaymentTotal.Value) : String.Format("{0:C}", 0), normal));
                     Chnet.HorizontalAlignment = Element.ALIGN_RIGHT;
                     Chnet.BorderWidth = 0;
                     cashsale2_Totals.AddCell(Chnet);
@@ -2206,7 +2206,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell sicCodeHeader = new PdfPCell(new Phrase("SIC CODE", bold));
                 sicCodeHeader.HorizontalAlignment = Element.ALIGN_LEFT;
                 sicCodeHeader.BorderWidth = 0;
-                PdfPCell sicCodeValue = new PdfPCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).SicCode) ? ((TransactionItemOut)ticket).SicCode.Trim() : "", normal));
+                PdfPCell sicCodeValue = new PdfPCell(new Phrase(!string.IsNullOrEmpty(ticket.SicCode) ? ticket.SicCode.Trim() : "", normal));
                 sicCodeValue.HorizontalAlignment = Element.ALIGN_LEFT;
                 sicCodeValue.BorderWidth = 0;
                 headerleftInnerTable.AddCell(sicCodeHeader);
@@ -2217,7 +2217,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 productCodeHeader.BorderWidth = 0;
                 // Product falls back to the first transaction item when the ticket's own value is
                 // null. That fallback reads TransactionItems[0], so it needs at least one item.
-                PdfPCell productCodeValue = new PdfPCell(new Phrase(((TransactionItemOut)ticket).Product != null ? ((TransactionItemOut)ticket).Product.Trim() : ticket.TransactionItems[0].Product.ToString().Trim(), normal));
+                PdfPCell productCodeValue = new PdfPCell(new Phrase(ticket.Product != null ? ticket.Product.Trim() : ticket.TransactionItems[0].Product.ToString().Trim(), normal));
                 productCodeValue.BorderWidth = 0;
                 headerleftInnerTable.AddCell(productCodeHeader);
                 headerleftInnerTable.AddCell(productCodeValue);
@@ -2227,7 +2227,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 productHeader.BorderWidth = 0;
                 // The description falls back to the first transaction item only when the ticket's
                 // own description is empty.
-                PdfPCell productValue = new PdfPCell(new Phrase(!string.IsNullOrEmpty(((TransactionItemOut)ticket).ProductDescription) ? ((TransactionItemOut)ticket).ProductDescription.Trim() : !string.IsNullOrEmpty(ticket.TransactionItems[0].ProductDescription) ? ticket.TransactionItems[0].ProductDescription.ToString().Trim() : "", normal));
+                PdfPCell productValue = new PdfPCell(new Phrase(!string.IsNullOrEmpty(ticket.ProductDescription) ? ticket.ProductDescription.Trim() : !string.IsNullOrEmpty(ticket.TransactionItems[0].ProductDescription) ? ticket.TransactionItems[0].ProductDescription.ToString().Trim() : "", normal));
                 productValue.BorderWidth = 0;
                 headerleftInnerTable.AddCell(productHeader);
                 headerleftInnerTable.AddCell(productValue);
@@ -2236,7 +2236,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 ewcCodeHeader.HorizontalAlignment = Element.ALIGN_LEFT;
                 ewcCodeHeader.BorderWidth = 0;
                 headerleftInnerTable.AddCell(ewcCodeHeader);
-                headerleftInnerTable.AddCell(!string.IsNullOrEmpty(((TransactionItemOut)ticket).EwcCode) ? ((TransactionItemOut)ticket).EwcCode.Trim() : !string.IsNullOrEmpty(ticket.TransactionItems[0].EwcCode) ? ticket.TransactionItems[0].EwcCode.ToString().Trim() : "");
+                headerleftInnerTable.AddCell(!string.IsNullOrEmpty(ticket.EwcCode) ? ticket.EwcCode.Trim() : !string.IsNullOrEmpty(ticket.TransactionItems[0].EwcCode) ? ticket.TransactionItems[0].EwcCode.ToString().Trim() : "");
                 headerleftInnerTable.AddCell(" ");
                 headerleftInnerTable.AddCell(" ");
 
@@ -2253,7 +2253,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 headerleftInnerTable.AddCell(grossHeader);
                 // Weights here keep three decimals, for example 12.5 prints as 12.500, unlike the
                 // whole numbers in the first table.
-                PdfPCell grossValue = new PdfPCell(new Phrase(((TransactionItemOut)ticket).GrossWeight.HasValue ? ((TransactionItemOut)ticket).GrossWeight.Value.ToString("0.000") : "0.000", normal));
+                PdfPCell grossValue = new PdfPCell(new Phrase(ticket.GrossWeight.HasValue ? ticket.GrossWeight.Value.ToString("0.000") : "0.000", normal));
                 grossValue.HorizontalAlignment = Element.ALIGN_LEFT;
                 grossValue.BorderWidth = 0;
                 headerleftInnerTable.AddCell(grossValue);
@@ -2261,7 +2261,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell tareHeader = new PdfPCell(new Phrase("TARE ", bold));
                 tareHeader.HorizontalAlignment = Element.ALIGN_LEFT;
                 tareHeader.BorderWidth = 0;
-                PdfPCell tareValue = new PdfPCell(new Phrase(((TransactionItemOut)ticket).TareWeight.HasValue ? ((TransactionItemOut)ticket).TareWeight.Value.ToString("0.000") : "0.000", normal));
+                PdfPCell tareValue = new PdfPCell(new Phrase(ticket.TareWeight.HasValue ? ticket.TareWeight.Value.ToString("0.000") : "0.000", normal));
                 tareValue.HorizontalAlignment = Element.ALIGN_LEFT;
                 tareValue.BorderWidth = 0;
                 headerleftInnerTable.AddCell(tareHeader);
@@ -2270,7 +2270,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPCell netHeader = new PdfPCell(new Phrase("NET ", bold));
                 netHeader.HorizontalAlignment = Element.ALIGN_LEFT;
                 netHeader.BorderWidth = 0;
-                PdfPCell netValue = new PdfPCell(new Phrase(((TransactionItemOut)ticket).NetWeight.HasValue ? ((TransactionItemOut)ticket).NetWeight.Value.ToString("0.000") : "0.000", normal));
+                PdfPCell netValue = new PdfPCell(new Phrase(ticket.NetWeight.HasValue ? ticket.NetWeight.Value.ToString("0.000") : "0.000", normal));
                 netValue.HorizontalAlignment = Element.ALIGN_LEFT;
                 netValue.BorderWidth = 0;
                 headerleftInnerTable.AddCell(netHeader);
@@ -2296,11 +2296,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                 headerleftTable.AddCell(VatHeader);
                 headerleftTable.AddCell(VatValue);
 
-                PdfPCell RatePer = new PdfPCell(new Phrase("RATE PER " + (!string.IsNullOrEmpty(((TransactionItemOut)ticket).UnitofSale) ? ((TransactionItemOut)ticket).UnitofSale : transactionItemTop?.UnitofSale), bold));
+                PdfPCell RatePer = new PdfPCell(new Phrase("RATE PER " + (!string.IsNullOrEmpty(ticket.UnitofSale) ? ticket.UnitofSale : transactionItemTop?.UnitofSale), bold));
                 RatePer.HorizontalAlignment = Element.ALIGN_LEFT;
                 RatePer.BorderWidth = 0;
                 headerleftTable.AddCell(RatePer);
-                PdfPCell valueRatePer = new PdfPCell(new Phrase(((TransactionItemOut)ticket).UnitValue.HasValue ? String.Format("{0:C}", ((TransactionItemOut)ticket).UnitValue) : "", normal));
+                PdfPCell valueRatePer = new PdfPCell(new Phrase(ticket.UnitValue.HasValue ? String.Format("{0:C}", ticket.UnitValue) : "", normal));
                 valueRatePer.BorderWidth = 0;
                 headerleftTable.AddCell(valueRatePer);
 
@@ -2308,7 +2308,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 netamount.HorizontalAlignment = Element.ALIGN_LEFT;
                 netamount.BorderWidth = 0;
                 headerleftTable.AddCell(netamount);
-                PdfPCell valuenetamount = new PdfPCell(new Phrase(((TransactionItemOut)ticket).NetValue.HasValue ? String.Format("{0:C}", ((TransactionItemOut)ticket).NetValue) : String.Format("{0:C}", 0), normal));
+                PdfPCell valuenetamount = new PdfPCell(new Phrase(ticket.NetValue.HasValue ? String.Format("{0:C}", ticket.NetValue) : String.Format("{0:C}", 0), normal));
                 valuenetamount.HorizontalAlignment = Element.ALIGN_LEFT;
                 valuenetamount.BorderWidth = 0;
                 headerleftTable.AddCell(valuenetamount);
@@ -2317,7 +2317,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 vat.HorizontalAlignment = Element.ALIGN_LEFT;
                 vat.BorderWidth = 0;
                 headerleftTable.AddCell(vat);
-                PdfPCell valuevat = new PdfPCell(new Phrase(((TransactionItemOut)ticket).VatValue.HasValue ? String.Format("{0:C}", ((TransactionItemOut)ticket).VatValue) : String.Format("{0:C}", 0), normal));
+                PdfPCell valuevat = new PdfPCell(new Phrase(ticket.VatValue.HasValue ? String.Format("{0:C}", ticket.VatValue) : String.Format("{0:C}", 0), normal));
                 valuevat.HorizontalAlignment = Element.ALIGN_LEFT;
                 valuevat.BorderWidth = 0;
                 headerleftTable.AddCell(valuevat);
@@ -2326,7 +2326,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 total.HorizontalAlignment = Element.ALIGN_LEFT;
                 total.BorderWidth = 0;
                 headerleftTable.AddCell(total);
-                PdfPCell valuetotal = new PdfPCell(new Phrase(((TransactionItemOut)ticket).GrossValue.HasValue ? String.Format("{0:C}", ((TransactionItemOut)ticket).GrossValue) : String.Format("{0:C}", 0), normal));
+                PdfPCell valuetotal = new PdfPCell(new Phrase(ticket.GrossValue.HasValue ? String.Format("{0:C}", ticket.GrossValue) : String.Format("{0:C}", 0), normal));
                 valuetotal.HorizontalAlignment = Element.ALIGN_LEFT;
                 valuetotal.BorderWidth = 0;
                 headerleftTable.AddCell(valuetotal);
@@ -2367,9 +2367,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                 driverSignature.BorderWidth = 0;
                 headerleftTable.AddCell(driverSignature);
                 // When the operator signature is missing, only its caption is shown.
-                if (((TransactionItemOut)ticket).ToEmployeeSigniture != null)
+                if (ticket.ToEmployeeSigniture != null)
                 {
-                    Image driverSignatureImage = Image.GetInstance(((TransactionItemOut)ticket).ToEmployeeSigniture, BaseColor.WHITE);
+                    Image driverSignatureImage = Image.GetInstance(ticket.ToEmployeeSigniture, BaseColor.WHITE);
                     driverSignatureImage.ScaleToFit(100, 100);
                     driverSignatureImage.WidthPercentage = 100;
                     PdfPCell driverInImageBorder = new PdfPCell(driverSignatureImage, false);
@@ -2446,11 +2446,11 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
 
                 //Notes
-                if (!string.IsNullOrEmpty(((TransactionItemOut)ticket).ShortNotes))
+                if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
                     // A single notes cell leaves that row short of four cells, and iText drops an
                     // incomplete last row unless the table is told to complete it.
-                    firstTable.AddCell(new Paragraph("Notes: " + ((TransactionItemOut)ticket).ShortNotes, normal));
+                    firstTable.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, normal));
                     firstTable.CompleteRow();
                 }
 
@@ -2463,22 +2463,22 @@ namespace Zalronia.Reporting.Finance.Invoice
                 thirdTable.AddCell(new Phrase("Account Address:", bold));
                 thirdTable.AddCell(new Phrase("Delivery Address:", bold));
                 thirdTable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", 
-                    ((TransactionItemOut)ticket).AccountNo, 
-                    ((TransactionItemOut)ticket).AccountAddressLine1, 
-                    ((TransactionItemOut)ticket).AccountAddressLine2, 
-                    ((TransactionItemOut)ticket).AccountAddressLine3, 
-                    ((TransactionItemOut)ticket).AccountAddressLine4,
-                    ((TransactionItemOut)ticket).AccountAddressPostcode), 
+                    ticket.AccountNo, 
+                    ticket.AccountAddressLine1, 
+                    ticket.AccountAddressLine2, 
+                    ticket.AccountAddressLine3, 
+                    ticket.AccountAddressLine4,
+                    ticket.AccountAddressPostcode), 
                     normal));
 
                 thirdTable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", 
-                    ((TransactionItemOut)ticket).AddressNo, 
-                    ((TransactionItemOut)ticket).AddressName, 
-                    ((TransactionItemOut)ticket).AddressLine1, 
-                    ((TransactionItemOut)ticket).AddressLine2, 
-                    ((TransactionItemOut)ticket).AddressLine3, 
-                    ((TransactionItemOut)ticket).AddressLine4, 
-                    ((TransactionItemOut)ticket).AddressPostcode), 
+                    ticket.AddressNo, 
+                    ticket.AddressName, 
+                    ticket.AddressLine1, 
+                    ticket.AddressLine2, 
+                    ticket.AddressLine3, 
+                    ticket.AddressLine4, 
+                    ticket.AddressPostcode), 
                     normal));
 
                 PDFDocument.Add(thirdTable);
@@ -2513,12 +2513,12 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PdfPTable fifthTable = CreateTable(new float[] { 50, 50 }, 4, 0, "none");
                 fifthTable.SetWidths(new float[] { 50, 50 });
-                fifthTable.AddCell(new Phrase("From Customer: " + ((TransactionItemOut)ticket).FromOtherSignatureSignedBy, normal));
-                fifthTable.AddCell(new Phrase("From Driver: " + ((TransactionItemOut)ticket).DriverSignatureSignedBy, normal));
+                fifthTable.AddCell(new Phrase("From Customer: " + ticket.FromOtherSignatureSignedBy, normal));
+                fifthTable.AddCell(new Phrase("From Driver: " + ticket.DriverSignatureSignedBy, normal));
 
-                if (((TransactionItemOut)ticket).FromOtherSignature != null)
+                if (ticket.FromOtherSignature != null)
                 {
-                    Image fromOtherSignature = Image.GetInstance(((TransactionItemOut)ticket).FromOtherSignature, BaseColor.WHITE);
+                    Image fromOtherSignature = Image.GetInstance(ticket.FromOtherSignature, BaseColor.WHITE);
                     fromOtherSignature.SetAbsolutePosition(0, 0);
                     fromOtherSignature.ScalePercent(50.0f);
 
@@ -2529,30 +2529,30 @@ namespace Zalronia.Reporting.Finance.Invoice
                     fifthTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
-                if (((TransactionItemOut)ticket).DriverSignature != null)
+                if (ticket.DriverSignature != null)
                 {
-                    fifthTable.AddCell(Image.GetInstance(((TransactionItemOut)ticket).DriverSignature, BaseColor.WHITE));
+                    fifthTable.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                 }
                 else
                 {
                     fifthTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
-                fifthTable.AddCell(new Phrase("To Customer: " + ((TransactionItemOut)ticket).ToOtherSignatureSignedBy, normal));
-                fifthTable.AddCell(new Phrase("To Driver: " + ((TransactionItemOut)ticket).ToEmployeeSignitureSignedBy, normal));
+                fifthTable.AddCell(new Phrase("To Customer: " + ticket.ToOtherSignatureSignedBy, normal));
+                fifthTable.AddCell(new Phrase("To Driver: " + ticket.ToEmployeeSignitureSignedBy, normal));
 
-                if (((TransactionItemOut)ticket).ToOtherSignature != null)
+                if (ticket.ToOtherSignature != null)
                 {
-                    fifthTable.AddCell(Image.GetInstance(((TransactionItemOut)ticket).ToOtherSignature, BaseColor.WHITE));
+                    fifthTable.AddCell(Image.GetInstance(ticket.ToOtherSignature, BaseColor.WHITE));
                 }
                 else
                 {
                     fifthTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
-                if (((TransactionItemOut)ticket).ToEmployeeSigniture != null)
+                if (ticket.ToEmployeeSigniture != null)
                 {
-                    fifthTable.AddCell(Image.GetInstance(((TransactionItemOut)ticket).ToEmployeeSigniture, BaseColor.WHITE));
+                    fifthTable.AddCell(Image.GetInstance(ticket.ToEmployeeSigniture, BaseColor.WHITE));
                 }
                 else
                 {
@@ -2692,14 +2692,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                 var fourthTable = CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
                 fourthTable.SetWidths(new float[] { 20, 20, 20, 20 });
 
-                fourthTable.AddCell(new Phrase("Tally 1: " + ((TransactionItemOut)ticket).GrossTally, normal));
-                fourthTable.AddCell(new Phrase("Tally 2: " + ((TransactionItemOut)ticket).TareTally, normal));
+                fourthTable.AddCell(new Phrase("Tally 1: " + ticket.GrossTally, normal));
+                fourthTable.AddCell(new Phrase("Tally 2: " + ticket.TareTally, normal));
                 fourthTable.AddCell(new Phrase("", normal));
                 fourthTable.AddCell(new Phrase("", normal));
 
-                fourthTable.AddCell(new Phrase("Gross Weight: " + ((TransactionItemOut)ticket).GrossWeight.ToString(), normal));
-                fourthTable.AddCell(new Phrase("Tare Weight: " + ((TransactionItemOut)ticket).TareWeight.ToString(), normal));
-                fourthTable.AddCell(new Phrase("Nett Weight: " + ((TransactionItemOut)ticket).NetWeight.ToString(), normal));
+                fourthTable.AddCell(new Phrase("Gross Weight: " + ticket.GrossWeight.ToString(), normal));
+                fourthTable.AddCell(new Phrase("Tare Weight: " + ticket.TareWeight.ToString(), normal));
+                fourthTable.AddCell(new Phrase("Nett Weight: " + ticket.NetWeight.ToString(), normal));
                 fourthTable.AddCell(new Phrase("", normal));
 
                 PDFDocument.Add(fourthTable);
@@ -2709,7 +2709,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 //DriverSignature
                 PdfPTable seventhTable = CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
                 seventhTable.SetWidths(new float[] { 20, 20, 20, 20 });
-                seventhTable.AddCell(new Phrase("SIC Code: " + ((TransactionItemOut)ticket).SicCode, normal));
+                seventhTable.AddCell(new Phrase("SIC Code: " + ticket.SicCode, normal));
 
                 string ewcCode = "";
                 // The EWC code prefers the first transaction item's value over the ticket's own.
@@ -2719,7 +2719,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    ewcCode = ((TransactionItemOut)ticket).EwcCode;
+                    ewcCode = ticket.EwcCode;
                 }
 
                 seventhTable.AddCell(new Phrase("EWC Code: " + ewcCode, normal));
@@ -2727,7 +2727,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // Colspan 2 makes the disposal site fill the last two columns of the four-column
                 // row.
                 seventhTable.DefaultCell.Colspan = 2;
-                seventhTable.AddCell(new Phrase("Disposal Site: (" + ((TransactionItemOut)ticket).TipOutletCode + ") " + ((TransactionItemOut)ticket).TipOutletName, normal));
+                seventhTable.AddCell(new Phrase("Disposal Site: (" + ticket.TipOutletCode + ") " + ticket.TipOutletName, normal));
 
                 PDFDocument.Add(seventhTable);
 
@@ -2743,22 +2743,22 @@ namespace Zalronia.Reporting.Finance.Invoice
                 eighthTable.AddCell(new Phrase("Account Address:", TableDataFontBold));
                 eighthTable.AddCell(new Phrase("Delivery Address:", TableDataFontBold));
                 eighthTable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}",
-                    ((TransactionItemOut)ticket).AccountNo,
-                    ((TransactionItemOut)ticket).AccountAddressLine1,
-                    ((TransactionItemOut)ticket).AccountAddressLine2,
-                    ((TransactionItemOut)ticket).AccountAddressLine3,
-                    ((TransactionItemOut)ticket).AccountAddressLine4,
-                    ((TransactionItemOut)ticket).AccountAddressPostcode),
+                    ticket.AccountNo,
+                    ticket.AccountAddressLine1,
+                    ticket.AccountAddressLine2,
+                    ticket.AccountAddressLine3,
+                    ticket.AccountAddressLine4,
+                    ticket.AccountAddressPostcode),
                     TableDataFont));
 
                 eighthTable.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}",
-                    ((TransactionItemOut)ticket).AddressNo,
-                    ((TransactionItemOut)ticket).AddressName,
-                    ((TransactionItemOut)ticket).AddressLine1,
-                    ((TransactionItemOut)ticket).AddressLine2,
-                    ((TransactionItemOut)ticket).AddressLine3,
-                    ((TransactionItemOut)ticket).AddressLine4,
-                    ((TransactionItemOut)ticket).AddressPostcode),
+                    ticket.AddressNo,
+                    ticket.AddressName,
+                    ticket.AddressLine1,
+                    ticket.AddressLine2,
+                    ticket.AddressLine3,
+                    ticket.AddressLine4,
+                    ticket.AddressPostcode),
                     TableDataFont));
 
                 PDFDocument.Add(eighthTable);
@@ -2766,9 +2766,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(new Paragraph(" "));
 
                 PdfPTable wasteLicense = CreateTable(new float[] { 100 }, 4, 0, "none");
-                wasteLicense.AddCell(new Paragraph("Vehicle: " + ((TransactionItemOut)ticket).Vehicle, normal));
-                wasteLicense.AddCell(new Paragraph("Driver: " + ((TransactionItemOut)ticket).Driver, normal));
-                wasteLicense.AddCell(new Paragraph("WASTE MANAGEMENT LICENCE No: " + ((TransactionItemOut)ticket).TipOutletWasteCode, normal));
+                wasteLicense.AddCell(new Paragraph("Vehicle: " + ticket.Vehicle, normal));
+                wasteLicense.AddCell(new Paragraph("Driver: " + ticket.Driver, normal));
+                wasteLicense.AddCell(new Paragraph("WASTE MANAGEMENT LICENCE No: " + ticket.TipOutletWasteCode, normal));
                 PDFDocument.Add(wasteLicense);
 
                 PDFDocument.Add(new Paragraph(" "));
@@ -2776,21 +2776,21 @@ namespace Zalronia.Reporting.Finance.Invoice
                 //Add the images
                 PdfPTable ninthTable = CreateTable(new float[] { 50, 50 }, 4, 0, "none");
                 ninthTable.SetWidths(new float[] { 50, 50 });
-                ninthTable.AddCell(new Phrase("Customer: " + ((TransactionItemOut)ticket).FromOtherSignatureSignedBy, TableDataFontBold));
-                ninthTable.AddCell(new Phrase("Driver: " + ((TransactionItemOut)ticket).Driver, TableDataFontBold));
+                ninthTable.AddCell(new Phrase("Customer: " + ticket.FromOtherSignatureSignedBy, TableDataFontBold));
+                ninthTable.AddCell(new Phrase("Driver: " + ticket.Driver, TableDataFontBold));
 
-                if (((TransactionItemOut)ticket).FromOtherSignature != null)
+                if (ticket.FromOtherSignature != null)
                 {
-                    ninthTable.AddCell(Image.GetInstance(((TransactionItemOut)ticket).FromOtherSignature, BaseColor.WHITE));
+                    ninthTable.AddCell(Image.GetInstance(ticket.FromOtherSignature, BaseColor.WHITE));
                 }
                 else
                 {
                     ninthTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
-                if (((TransactionItemOut)ticket).DriverSignature != null)
+                if (ticket.DriverSignature != null)
                 {
-                    ninthTable.AddCell(Image.GetInstance(((TransactionItemOut)ticket).DriverSignature, BaseColor.WHITE));
+                    ninthTable.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.WHITE));
                 }
                 else
                 {
@@ -2808,18 +2808,18 @@ namespace Zalronia.Reporting.Finance.Invoice
                 eleventhTable.AddCell(new Phrase("Photo 1: ", TableDataFontBold));
                 eleventhTable.AddCell(new Phrase("Photo 2: ", TableDataFontBold));
 
-                if (((TransactionItemOut)ticket).Photo1 != null)
+                if (ticket.Photo1 != null)
                 {
-                    eleventhTable.AddCell(Image.GetInstance(((TransactionItemOut)ticket).Photo1));
+                    eleventhTable.AddCell(Image.GetInstance(ticket.Photo1));
                 }
                 else
                 {
                     eleventhTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
-                if (((TransactionItemOut)ticket).Photo2 != null)
+                if (ticket.Photo2 != null)
                 {
-                    eleventhTable.AddCell(Image.GetInstance(((TransactionItemOut)ticket).Photo2));
+                    eleventhTable.AddCell(Image.GetInstance(ticket.Photo2));
                 }
                 else
                 {

@@ -1348,8 +1348,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 tbl7.SetWidths(new[] { 50f, 50f });
                 // The cast to TransactionItemOut succeeds only if the ticket object really is that
                 // type. Otherwise it throws, and the catch stops the ticket here.
-                tbl7.AddCell(new Phrase("From Customer: " + ((TransactionItemOut)ticket).FromOtherSignatureSignedBy, normaltext));
-                tbl7.AddCell(new Phrase("From Driver: " + ((TransactionItemOut)ticket).FromEmployeeSignitureSignedBy, normaltext));
+                tbl7.AddCell(new Phrase("From Customer: " + ticket.FromOtherSignatureSignedBy, normaltext));
+                tbl7.AddCell(new Phrase("From Driver: " + ticket.FromEmployeeSignitureSignedBy, normaltext));
 
                 // When there is no signature an empty cell is added instead, so the two-column
                 // grid keeps the customer and driver signatures in their columns.
@@ -1370,8 +1370,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                     tbl7.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
-                tbl7.AddCell(new Phrase("To Customer: " + ((TransactionItemOut)ticket).ToOtherSignatureSignedBy, normaltext));
-                tbl7.AddCell(new Phrase("To Driver: " + ((TransactionItemOut)ticket).ToEmployeeSignitureSignedBy, normaltext));
+                tbl7.AddCell(new Phrase("To Customer: " + ticket.ToOtherSignatureSignedBy, normaltext));
+                tbl7.AddCell(new Phrase("To Driver: " + ticket.ToEmployeeSignitureSignedBy, normaltext));
 
                 if (ticket.ToOtherSignature != null)
                 {
@@ -1416,8 +1416,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 var tbl = PDFBase.CreateTable(new[] { 20f, 20f, 20f, 20f }, 4, 0, "none");
                 tbl.SetWidths(new[] { 20f, 20f, 20f, 20f });
                 tbl.AddCell(new Phrase("Type: " + ticket.Type, FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.BOLD, BaseColor.BLACK)));
-                tbl.AddCell(new Phrase("Order No: " + ((TransactionItemOut)ticket).OrderNo, FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.BOLD, BaseColor.BLACK)));
-                tbl.AddCell(new Phrase("Ticket No: " + ((TransactionItemOut)ticket).TicketNo, FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.BOLD, BaseColor.BLACK)));
+                tbl.AddCell(new Phrase("Order No: " + ticket.OrderNo, FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.BOLD, BaseColor.BLACK)));
+                tbl.AddCell(new Phrase("Ticket No: " + ticket.TicketNo, FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.BOLD, BaseColor.BLACK)));
                 tbl.AddCell(ticketLogo);
 
                 PDFDocument.Add(tbl);
@@ -1440,7 +1440,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PdfPTable ticketTime = PDFBase.CreateTable(new[] { 20f, 20f, 20f, 20f }, 4, 0, "none");
                 ticketTime.SetWidths(new[] { 20f, 20f, 20f, 20f });
-                ticketTime.AddCell(new Phrase("Time On Site: " + ((TransactionItemOut)ticket).TimeOnSite, normaltext));
+                ticketTime.AddCell(new Phrase("Time On Site: " + ticket.TimeOnSite, normaltext));
                 ticketTime.AddCell(new Phrase("Time Start: " + ticket.TimeStart, normaltext));
                 ticketTime.AddCell(new Phrase("Time Stop: " + ticket.TimeStop, normaltext));
                 ticketTime.AddCell(new Phrase("Time Complete: " + ticket.TimeComplete, normaltext));
@@ -1466,8 +1466,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PDFDocument.Add(new Paragraph(" "));
 
-                string skipCol = ((TransactionItemOut)ticket).SkipCollectedNo;
-                string skipDel = ((TransactionItemOut)ticket).SkipDeliveredNo;
+                string skipCol = ticket.SkipCollectedNo;
+                string skipDel = ticket.SkipDeliveredNo;
                 // The skip numbers row is printed only when at least one of the two numbers is
                 // present.
                 if (!string.IsNullOrEmpty(skipCol) || !string.IsNullOrEmpty(skipDel))
@@ -1484,8 +1484,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PdfPTable codesTable = PDFBase.CreateTable(new[] { 20f, 20f, 20f, 20f }, 4, 0, "none");
                 codesTable.SetWidths(new[] { 20f, 20f, 20f, 20f });
-                codesTable.AddCell(new Phrase("SIC Code: " + ((TransactionItemOut)ticket).SicCode, normaltext));
-                codesTable.AddCell(new Phrase("EWC Code: " + ((TransactionItemOut)ticket).EwcCode, normaltext));
+                codesTable.AddCell(new Phrase("SIC Code: " + ticket.SicCode, normaltext));
+                codesTable.AddCell(new Phrase("EWC Code: " + ticket.EwcCode, normaltext));
                 // After the two code cells, the colspan of 2 makes one blank cell fill the rest of
                 // the four-column row.
                 codesTable.DefaultCell.Colspan = 2;
@@ -1525,8 +1525,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(new Paragraph(" "));
 
                 PdfPTable ticketVehicleName = PDFBase.CreateTable(new[] { 100f }, 4, 0, "none");
-                ticketVehicleName.AddCell(new Paragraph("Vehicle: " + ((TransactionItemOut)ticket).Vehicle, normaltext));
-                ticketVehicleName.AddCell(new Paragraph("Driver: " + ((TransactionItemOut)ticket).Driver, normaltext));
+                ticketVehicleName.AddCell(new Paragraph("Vehicle: " + ticket.Vehicle, normaltext));
+                ticketVehicleName.AddCell(new Paragraph("Driver: " + ticket.Driver, normaltext));
 
                 PDFDocument.Add(ticketVehicleName);
 
@@ -1534,8 +1534,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PdfPTable tbl7 = PDFBase.CreateTable(new[] { 50f, 50f }, 4, 0, "none");
                 tbl7.SetWidths(new[] { 50f, 50f });
-                tbl7.AddCell(new Phrase("Customer: " + ((TransactionItemOut)ticket).FromOtherSignatureSignedBy, FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.NORMAL, BaseColor.BLACK)));
-                tbl7.AddCell(new Phrase("Driver: " + ((TransactionItemOut)ticket).FromEmployeeSignitureSignedBy, FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.NORMAL, BaseColor.BLACK)));
+                tbl7.AddCell(new Phrase("Customer: " + ticket.FromOtherSignatureSignedBy, FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.NORMAL, BaseColor.BLACK)));
+                tbl7.AddCell(new Phrase("Driver: " + ticket.FromEmployeeSignitureSignedBy, FontFactory.GetFont(FontFactory.HELVETICA, 9, Font.NORMAL, BaseColor.BLACK)));
 
                 if (ticket.FromOtherSignature != null)
                 {

@@ -580,15 +580,15 @@ namespace Zalronia.Reporting.Finance.Invoice
             {
                 // Every element of data is cast to TransactionItem, so each must be that derived
                 // type or the cast throws.
-                if (((TransactionItem)data[x]).EventTypeId == 3)
+                if (data[x].EventTypeId == 3)
                 {
                     GenerateSkipTicket(data[x]);
                 }
-                else if (((TransactionItem)data[x]).EventTypeId == 4)
+                else if (data[x].EventTypeId == 4)
                 {
                     GenerateMaterialTicket(data[x]);
                 }
-                else if (((TransactionItem)data[x]).EventTypeId == 6)
+                else if (data[x].EventTypeId == 6)
                 {
                     //Generate nothing as its a process skip,
                     //If the process skip has external, generate the weighbridge ticket
@@ -601,9 +601,9 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 var template = PDFBase.CreateTable(new float[] { 100 }, 10, 0, "none");
 
-                if (((TransactionItem)data[x]).AssociatedImages != null)
+                if (data[x].AssociatedImages != null)
                 {
-                    foreach (System.Drawing.Image eachImage in ((TransactionItem)data[x]).AssociatedImages)
+                    foreach (System.Drawing.Image eachImage in data[x].AssociatedImages)
                     {
                         template.AddCell(Image.GetInstance(eachImage, BaseColor.RED));
                     }
@@ -728,10 +728,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPTable topPage = PDFBase.CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
                 topPage.SetWidths(new float[] { 20, 20, 20, 20 });
 
-                topPage.AddCell(new Phrase("Ticket No: " + ((TransactionItem)ticket).TicketNo, h3));
-                topPage.AddCell(new Phrase("Order No: " + ((TransactionItem)ticket).OrderNo, h3));
-                topPage.AddCell(new Phrase("Date: " + ((TransactionItem)ticket).Date, h3));
-                topPage.AddCell(new Phrase("Cash Sale: " + (((TransactionItem)ticket).CashSale ? "Yes" : "No"), h3));
+                topPage.AddCell(new Phrase("Ticket No: " + ticket.TicketNo, h3));
+                topPage.AddCell(new Phrase("Order No: " + ticket.OrderNo, h3));
+                topPage.AddCell(new Phrase("Date: " + ticket.Date, h3));
+                topPage.AddCell(new Phrase("Cash Sale: " + (ticket.CashSale ? "Yes" : "No"), h3));
 
                 topPage.SetWidths(new float[] { 20, 20, 20, 20 });
                 // ParkingTicket holds a boolean as text. Empty means "No", and any non-boolean
@@ -740,14 +740,14 @@ namespace Zalronia.Reporting.Finance.Invoice
                 topPage.AddCell(new Phrase("Parking Ticket Charge: " + string.Format("{0:C}", (!string.IsNullOrEmpty(ticket.ParkingTicketValue) ? Convert.ToDecimal(ticket.ParkingTicketValue) : 0)), f3));
                 topPage.AddCell(new Phrase("Cancelled: " + (ticket.Cancelled ? "Yes" : "No"), f3));
                 topPage.AddCell(new Phrase("Cancelled Reason: " + (ticket.CancelledReason), f3));
-                topPage.AddCell(new Paragraph("Vehicle: " + ((TransactionItem)ticket).Vehicle, f3));
-                topPage.AddCell(new Paragraph("Driver: " + ((TransactionItem)ticket).Driver, f3));
+                topPage.AddCell(new Paragraph("Vehicle: " + ticket.Vehicle, f3));
+                topPage.AddCell(new Paragraph("Driver: " + ticket.Driver, f3));
 
                 //Show tip ticket stuff.. but only if its a shifted ticket
-                if (!string.IsNullOrEmpty(((TransactionItem)ticket).TipTicketNo) && ((TransactionItem)ticket).TipTicketNo != ((TransactionItem)ticket).TicketNo)
+                if (!string.IsNullOrEmpty(ticket.TipTicketNo) && ticket.TipTicketNo != ticket.TicketNo)
                 {
-                    topPage.AddCell(new Paragraph("Tipp Ticket No: " + ((TransactionItem)ticket).TipTicketNo, f3));
-                    topPage.AddCell(new Paragraph("Tipp Outlet: " + ((TransactionItem)ticket).OutletDescription, f3));
+                    topPage.AddCell(new Paragraph("Tipp Ticket No: " + ticket.TipTicketNo, f3));
+                    topPage.AddCell(new Paragraph("Tipp Outlet: " + ticket.OutletDescription, f3));
                 }
                 else
                 {
@@ -755,10 +755,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                     topPage.AddCell(new Paragraph(" ", f3));
                 }
                 // The notes cell spans all four columns, so it forms a complete row of its own.
-                if (!string.IsNullOrEmpty(((TransactionItem)ticket).ShortNotes))
+                if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
                     topPage.DefaultCell.Colspan = 4;
-                    topPage.AddCell(new Paragraph("Notes: " + ((TransactionItem)ticket).ShortNotes, f3));
+                    topPage.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, f3));
                 }
                 PDFDocument.Add(topPage);
 
@@ -768,8 +768,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 addressTable.SetWidths(new float[] { 50, 50 });
                 addressTable.AddCell(new Phrase($"Account Address:", h3));
                 addressTable.AddCell(new Phrase($"Delivery Address:", h3));
-                addressTable.AddCell(new Phrase($"{((TransactionItem)ticket).AccountNo}\n{((TransactionItem)ticket).AccountAddressLine1}\n{((TransactionItem)ticket).AccountAddressLine2}\n{((TransactionItem)ticket).AccountAddressLine3}\n{((TransactionItem)ticket).AccountAddressLine4}\n{((TransactionItem)ticket).AccountAddressPostcode}", f3));
-                addressTable.AddCell(new Phrase($"{((TransactionItem)ticket).AddressNo}\n{((TransactionItem)ticket).AddressName}\n{((TransactionItem)ticket).AddressLine1}\n{((TransactionItem)ticket).AddressLine2}\n{((TransactionItem)ticket).AddressLine3}\n{((TransactionItem)ticket).AddressLine4}\n{((TransactionItem)ticket).AddressPostcode}", f3));
+                addressTable.AddCell(new Phrase($"{ticket.AccountNo}\n{ticket.AccountAddressLine1}\n{ticket.AccountAddressLine2}\n{ticket.AccountAddressLine3}\n{ticket.AccountAddressLine4}\n{ticket.AccountAddressPostcode}", f3));
+                addressTable.AddCell(new Phrase($"{ticket.AddressNo}\n{ticket.AddressName}\n{ticket.AddressLine1}\n{ticket.AddressLine2}\n{ticket.AddressLine3}\n{ticket.AddressLine4}\n{ticket.AddressPostcode}", f3));
                 PDFDocument.Add(addressTable);
 
                 PDFDocument.Add(new Paragraph(" "));
@@ -802,41 +802,41 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PdfPTable t11 = PDFBase.CreateTable(new float[] { 50, 50 }, 4, 0, "none");
                 t11.SetWidths(new float[] { 50, 50 });
-                t11.AddCell(new Phrase("From Customer: " + ((TransactionItem)ticket).FromOtherSignatureSignedBy, f3));
-                t11.AddCell(new Phrase("From Driver: " + ((TransactionItem)ticket).DriverSignatureSignedBy, f3));
+                t11.AddCell(new Phrase("From Customer: " + ticket.FromOtherSignatureSignedBy, f3));
+                t11.AddCell(new Phrase("From Driver: " + ticket.DriverSignatureSignedBy, f3));
 
 
-                if (((TransactionItem)ticket).FromOtherSignature != null)
+                if (ticket.FromOtherSignature != null)
                 {
-                    t11.AddCell(Image.GetInstance(((TransactionItem)ticket).FromOtherSignature, BaseColor.RED));
+                    t11.AddCell(Image.GetInstance(ticket.FromOtherSignature, BaseColor.RED));
                 }
                 else
                 {
                     t11.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK)));
                 }
-                if (((TransactionItem)ticket).DriverSignature != null)
+                if (ticket.DriverSignature != null)
                 {
-                    t11.AddCell(Image.GetInstance(((TransactionItem)ticket).DriverSignature, BaseColor.RED));
+                    t11.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
                 }
                 else
                 {
                     t11.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
-                t11.AddCell(new Phrase("To Customer: " + ((TransactionItem)ticket).ToOtherSignatureSignedBy, f3));
-                t11.AddCell(new Phrase("To Driver: " + ((TransactionItem)ticket).ToEmployeeSignitureSignedBy, f3));
+                t11.AddCell(new Phrase("To Customer: " + ticket.ToOtherSignatureSignedBy, f3));
+                t11.AddCell(new Phrase("To Driver: " + ticket.ToEmployeeSignitureSignedBy, f3));
 
-                if (((TransactionItem)ticket).ToOtherSignature != null)
+                if (ticket.ToOtherSignature != null)
                 {
-                    t11.AddCell(Image.GetInstance(((TransactionItem)ticket).ToOtherSignature, BaseColor.RED));
+                    t11.AddCell(Image.GetInstance(ticket.ToOtherSignature, BaseColor.RED));
                 }
                 else
                 {
                     t11.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK)));
                 }
-                if (((TransactionItem)ticket).ToEmployeeSigniture != null)
+                if (ticket.ToEmployeeSigniture != null)
                 {
-                    t11.AddCell(Image.GetInstance(((TransactionItem)ticket).ToEmployeeSigniture, BaseColor.RED));
+                    t11.AddCell(Image.GetInstance(ticket.ToEmployeeSigniture, BaseColor.RED));
                 }
                 else
                 {
@@ -877,8 +877,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPTable t0 = PDFBase.CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
                 t0.SetWidths(new float[] { 20, 20, 20, 20 });
                 t0.AddCell(new Phrase("Type: " + unit, TableDataFontBold));
-                t0.AddCell(new Phrase("Order No: " + ((TransactionItem)ticket).OrderNo, TableDataFontBold));
-                t0.AddCell(new Phrase("Ticket No: " + ((TransactionItem)ticket).TicketNo, TableDataFontBold));
+                t0.AddCell(new Phrase("Order No: " + ticket.OrderNo, TableDataFontBold));
+                t0.AddCell(new Phrase("Ticket No: " + ticket.TicketNo, TableDataFontBold));
                 t0.AddCell(new Phrase("", TableDataFontBold));
                 PDFDocument.Add(t0);
 
@@ -888,17 +888,17 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PdfPTable l0 = PDFBase.CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
                 l0.SetWidths(new float[] { 20, 20, 20, 20 });
-                l0.AddCell(new Phrase("Cash Sale: " + (((TransactionItem)ticket).CashSale ? "Yes" : "No"), f3));
-                l0.AddCell(new Phrase("Date: " + ((TransactionItem)ticket).Date, f3));
+                l0.AddCell(new Phrase("Cash Sale: " + (ticket.CashSale ? "Yes" : "No"), f3));
+                l0.AddCell(new Phrase("Date: " + ticket.Date, f3));
                 l0.AddCell(new Phrase("Product: (" + productCode + ") " + productName, f3));
-                l0.AddCell(new Phrase("Customer Order No: " + ((TransactionItem)ticket).CustomerOrderNo, f3));
+                l0.AddCell(new Phrase("Customer Order No: " + ticket.CustomerOrderNo, f3));
                 PDFDocument.Add(l0);
 
                 PDFDocument.Add(new Paragraph(" "));
 
                 PdfPTable l1 = PDFBase.CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
                 l1.SetWidths(new float[] { 20, 20, 20, 20 });
-                l1.AddCell(new Phrase("Time On Site: " + ((TransactionItem)ticket).TimeOnSite, f3));
+                l1.AddCell(new Phrase("Time On Site: " + ticket.TimeOnSite, f3));
                 l1.AddCell(new Phrase("Time Start: " + ticket.TimeStart, f3));
                 l1.AddCell(new Phrase("Time Stop: " + ticket.TimeStop, f3));
                 l1.AddCell(new Phrase("Time Complete: " + ticket.TimeComplete, f3));
@@ -955,13 +955,13 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PdfPTable l2x = PDFBase.CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
                 l2x.SetWidths(new float[] { 20, 20, 20, 20 });
-                l2x.AddCell(new Phrase("Tally 1: " + ((TransactionItem)ticket).GrossTally, f3));
-                l2x.AddCell(new Phrase("Tally 2: " + ((TransactionItem)ticket).TareTally, f3));
+                l2x.AddCell(new Phrase("Tally 1: " + ticket.GrossTally, f3));
+                l2x.AddCell(new Phrase("Tally 2: " + ticket.TareTally, f3));
                 l2x.AddCell(new Phrase("", f3));
                 l2x.AddCell(new Phrase("", f3));
-                l2x.AddCell(new Phrase("Gross Weight: " + ((TransactionItem)ticket).GrossWeight.ToString(), f3));
-                l2x.AddCell(new Phrase("Tare Weight: " + ((TransactionItem)ticket).TareWeight.ToString(), f3));
-                l2x.AddCell(new Phrase("Nett Weight: " + ((TransactionItem)ticket).NetWeight.ToString(), f3));
+                l2x.AddCell(new Phrase("Gross Weight: " + ticket.GrossWeight.ToString(), f3));
+                l2x.AddCell(new Phrase("Tare Weight: " + ticket.TareWeight.ToString(), f3));
+                l2x.AddCell(new Phrase("Nett Weight: " + ticket.NetWeight.ToString(), f3));
                 l2x.AddCell(new Phrase("", f3));
                 PDFDocument.Add(l2x);
 
@@ -969,7 +969,7 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PdfPTable l5 = PDFBase.CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
                 l5.SetWidths(new float[] { 20, 20, 20, 20 });
-                l5.AddCell(new Phrase("SIC Code: " + ((TransactionItem)ticket).SicCode, f3));
+                l5.AddCell(new Phrase("SIC Code: " + ticket.SicCode, f3));
 
                 var ewccode = "";
                 // The EWC code comes from the first transaction item when items exist. Otherwise
@@ -980,13 +980,13 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
                 else
                 {
-                    ewccode = ((TransactionItem)ticket).EwcCode;
+                    ewccode = ticket.EwcCode;
                 }
                 l5.AddCell(new Phrase("EWC Code: " + ewccode, f3));
                 // The Colspan of 2 lets the disposal site fill the last two columns of the
                 // four-column row.
                 l5.DefaultCell.Colspan = 2;
-                l5.AddCell(new Phrase("Disposal Site: (" + ((TransactionItem)ticket).TipOutletCode + ") " + ((TransactionItem)ticket).TipOutletName, f3));
+                l5.AddCell(new Phrase("Disposal Site: (" + ticket.TipOutletCode + ") " + ticket.TipOutletName, f3));
                 PDFDocument.Add(l5);
 
                 PDFDocument.Add(new Paragraph(" "));
@@ -1001,36 +1001,36 @@ namespace Zalronia.Reporting.Finance.Invoice
                 addressTable.SetWidths(new float[] { 50, 50 });
                 addressTable.AddCell(new Phrase($"Account Address:", TableDataFontBold));
                 addressTable.AddCell(new Phrase($"Delivery Address:", TableDataFontBold));
-                addressTable.AddCell(new Phrase($"{((TransactionItem)ticket).AccountNo}\n{((TransactionItem)ticket).AccountAddressLine1}\n{((TransactionItem)ticket).AccountAddressLine2}\n{((TransactionItem)ticket).AccountAddressLine3}\n{((TransactionItem)ticket).AccountAddressLine4}\n{((TransactionItem)ticket).AccountAddressPostcode}", TableDataFont));
-                addressTable.AddCell(new Phrase($"{((TransactionItem)ticket).AddressNo}\n{((TransactionItem)ticket).AddressName}\n{((TransactionItem)ticket).AddressLine1}\n{((TransactionItem)ticket).AddressLine2}\n{((TransactionItem)ticket).AddressLine3}\n{((TransactionItem)ticket).AddressLine4}\n{((TransactionItem)ticket).AddressPostcode}", TableDataFont));
+                addressTable.AddCell(new Phrase($"{ticket.AccountNo}\n{ticket.AccountAddressLine1}\n{ticket.AccountAddressLine2}\n{ticket.AccountAddressLine3}\n{ticket.AccountAddressLine4}\n{ticket.AccountAddressPostcode}", TableDataFont));
+                addressTable.AddCell(new Phrase($"{ticket.AddressNo}\n{ticket.AddressName}\n{ticket.AddressLine1}\n{ticket.AddressLine2}\n{ticket.AddressLine3}\n{ticket.AddressLine4}\n{ticket.AddressPostcode}", TableDataFont));
                 PDFDocument.Add(addressTable);
 
                 PDFDocument.Add(new Paragraph(" "));
 
                 PdfPTable l8 = PDFBase.CreateTable(new float[] { 100 }, 4, 0, "none");
-                l8.AddCell(new Paragraph("Vehicle: " + ((TransactionItem)ticket).Vehicle, f3));
-                l8.AddCell(new Paragraph("Driver: " + ((TransactionItem)ticket).Driver, f3));
-                l8.AddCell(new Paragraph("WASTE MANAGEMENT LICENCE No: "+ ((TransactionItem)ticket).TipOutletWasteCode, f3));
+                l8.AddCell(new Paragraph("Vehicle: " + ticket.Vehicle, f3));
+                l8.AddCell(new Paragraph("Driver: " + ticket.Driver, f3));
+                l8.AddCell(new Paragraph("WASTE MANAGEMENT LICENCE No: "+ ticket.TipOutletWasteCode, f3));
                 PDFDocument.Add(l8);
 
                 PDFDocument.Add(new Paragraph(" "));
 
                 PdfPTable l11 = PDFBase.CreateTable(new float[] { 50, 50 }, 4, 0, "none");
                 l11.SetWidths(new float[] { 50, 50 });
-                l11.AddCell(new Phrase("Customer: " + ((TransactionItem)ticket).FromOtherSignatureSignedBy, TableDataFontBold));
-                l11.AddCell(new Phrase("Driver: " + ((TransactionItem)ticket).Driver, TableDataFontBold));
+                l11.AddCell(new Phrase("Customer: " + ticket.FromOtherSignatureSignedBy, TableDataFontBold));
+                l11.AddCell(new Phrase("Driver: " + ticket.Driver, TableDataFontBold));
 
-                if (((TransactionItem)ticket).FromOtherSignature != null)
+                if (ticket.FromOtherSignature != null)
                 {
-                    l11.AddCell(Image.GetInstance(((TransactionItem)ticket).FromOtherSignature, BaseColor.RED));
+                    l11.AddCell(Image.GetInstance(ticket.FromOtherSignature, BaseColor.RED));
                 }
                 else
                 {
                     l11.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK)));
                 }
-                if (((TransactionItem)ticket).DriverSignature != null)
+                if (ticket.DriverSignature != null)
                 {
-                    l11.AddCell(Image.GetInstance(((TransactionItem)ticket).DriverSignature, BaseColor.RED));
+                    l11.AddCell(Image.GetInstance(ticket.DriverSignature, BaseColor.RED));
                 }
                 else
                 {
@@ -1047,17 +1047,17 @@ namespace Zalronia.Reporting.Finance.Invoice
                 l22.AddCell(new Phrase("Photo 2: ", TableDataFontBold));
 
 
-                if (((TransactionItem)ticket).Photo1 != null)
+                if (ticket.Photo1 != null)
                 {
-                    l22.AddCell(Image.GetInstance(((TransactionItem)ticket).Photo1));
+                    l22.AddCell(Image.GetInstance(ticket.Photo1));
                 }
                 else
                 {
                     l22.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK)));
                 }
-                if (((TransactionItem)ticket).Photo2 != null)
+                if (ticket.Photo2 != null)
                 {
-                    l22.AddCell(Image.GetInstance(((TransactionItem)ticket).Photo2));
+                    l22.AddCell(Image.GetInstance(ticket.Photo2));
                 }
                 else
                 {

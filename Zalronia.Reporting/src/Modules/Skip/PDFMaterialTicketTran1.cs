@@ -90,10 +90,10 @@ namespace Zalronia.Reporting.Modules.Skip
                     // table width.
                     innerheadertable.SetWidths(new float[] { 20f, 20f, 20f, 20f });
 
-                    innerheadertable.AddCell(new Phrase("Ticket No: " + ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).TicketNo, HeaderFont));
-                    innerheadertable.AddCell(new Phrase("Order No: " + ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).OrderNo, HeaderFont));
-                    innerheadertable.AddCell(new Phrase("Date: " + ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).Date, HeaderFont));
-                    innerheadertable.AddCell(new Phrase("Cash Sale: " + (((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).CashSale ? "Yes" : "No"), HeaderFont));
+                    innerheadertable.AddCell(new Phrase("Ticket No: " + transaction.TicketNo, HeaderFont));
+                    innerheadertable.AddCell(new Phrase("Order No: " + transaction.OrderNo, HeaderFont));
+                    innerheadertable.AddCell(new Phrase("Date: " + transaction.Date, HeaderFont));
+                    innerheadertable.AddCell(new Phrase("Cash Sale: " + (transaction.CashSale ? "Yes" : "No"), HeaderFont));
 
                     PDFDocument.Add(innerheadertable);
                     PDFDocument.Add(new Paragraph(" "));
@@ -105,21 +105,21 @@ namespace Zalronia.Reporting.Modules.Skip
                     addresstables.AddCell(new Phrase("Delivery Address:", HeaderFont));
                     // The account block is six lines. A null field prints as an empty line, so the
                     // block keeps the same height.
-                    addresstables.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AccountNo,
-                        ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AccountAddressLine1,
-                        ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AccountAddressLine2,
-                        ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AccountAddressLine3,
-                        ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AccountAddressLine4,
-                        ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AccountAddressPostcode), HeaderFonttt));
+                    addresstables.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", transaction.AccountNo,
+                        transaction.AccountAddressLine1,
+                        transaction.AccountAddressLine2,
+                        transaction.AccountAddressLine3,
+                        transaction.AccountAddressLine4,
+                        transaction.AccountAddressPostcode), HeaderFonttt));
 
                     // The delivery block has seven fields, one line each.
-                    addresstables.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AddressNo,
-                        ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AddressName,
-                        ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AddressLine1,
-                        ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AddressLine2,
-                        ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AddressLine3,
-                        ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AddressLine4,
-                        ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).AddressPostcode), HeaderFonttt));
+                    addresstables.AddCell(new Phrase(string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", transaction.AddressNo,
+                        transaction.AddressName,
+                        transaction.AddressLine1,
+                        transaction.AddressLine2,
+                        transaction.AddressLine3,
+                        transaction.AddressLine4,
+                        transaction.AddressPostcode), HeaderFonttt));
 
                     PDFDocument.Add(addresstables);
                     PDFDocument.Add(new Paragraph(" "));
@@ -142,24 +142,24 @@ namespace Zalronia.Reporting.Modules.Skip
 
                     var additionaldetails = CreateTable(new float[] { 100f }, 4f, 0f, "none");
 
-                    additionaldetails.AddCell(new Paragraph("Vehicle: " + ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).Vehicle, HeaderFonttt));
-                    additionaldetails.AddCell(new Paragraph("Driver: " + ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).Driver, HeaderFonttt));
+                    additionaldetails.AddCell(new Paragraph("Vehicle: " + transaction.Vehicle, HeaderFonttt));
+                    additionaldetails.AddCell(new Paragraph("Driver: " + transaction.Driver, HeaderFonttt));
 
                     // Tip details are only printed when a tip ticket number exists and differs
                     // from the ticket's own number, so a ticket never lists itself as its tip
                     // ticket.
-                    if (!string.IsNullOrEmpty(((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).TipTicketNo))
+                    if (!string.IsNullOrEmpty(transaction.TipTicketNo))
                     {
-                        if (((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).TipTicketNo != ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).TicketNo)
+                        if (transaction.TipTicketNo != transaction.TicketNo)
                         {
-                            additionaldetails.AddCell(new Paragraph("Tipp Ticket No: " + ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).TipTicketNo, HeaderFonttt));
-                            additionaldetails.AddCell(new Paragraph("Tipp Outlet: " + ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).OutletDescription, HeaderFonttt));
+                            additionaldetails.AddCell(new Paragraph("Tipp Ticket No: " + transaction.TipTicketNo, HeaderFonttt));
+                            additionaldetails.AddCell(new Paragraph("Tipp Outlet: " + transaction.OutletDescription, HeaderFonttt));
                         }
                     }
 
-                    if (!string.IsNullOrEmpty(((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).ShortNotes))
+                    if (!string.IsNullOrEmpty(transaction.ShortNotes))
                     {
-                        additionaldetails.AddCell(new Paragraph("Notes: " + ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).ShortNotes, HeaderFonttt));
+                        additionaldetails.AddCell(new Paragraph("Notes: " + transaction.ShortNotes, HeaderFonttt));
                     }
 
                     PDFDocument.Add(additionaldetails);
@@ -201,43 +201,43 @@ namespace Zalronia.Reporting.Modules.Skip
                     var sigtable = CreateTable(new float[] { 50f, 50f }, 4f, 0f, "none");
                     sigtable.SetWidths(new float[] { 50f, 50f });
 
-                    sigtable.AddCell(new Phrase("From Customer: " + ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).FromOtherSignatureSignedBy, HeaderFonttt));
-                    sigtable.AddCell(new Phrase("From Driver: " + ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).DriverSignatureSignedBy, HeaderFonttt));
+                    sigtable.AddCell(new Phrase("From Customer: " + transaction.FromOtherSignatureSignedBy, HeaderFonttt));
+                    sigtable.AddCell(new Phrase("From Driver: " + transaction.DriverSignatureSignedBy, HeaderFonttt));
 
                     // A missing signature still gets an empty cell. This keeps the image row
                     // complete so the next name row stays aligned under its column.
-                    if (((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).FromOtherSignature != null)
+                    if (transaction.FromOtherSignature != null)
                     {
                         // The colour argument is passed with the signature image to iTextSharp's
                         // image conversion.
-                        sigtable.AddCell(Image.GetInstance(((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).FromOtherSignature, BaseColor.RED));
+                        sigtable.AddCell(Image.GetInstance(transaction.FromOtherSignature, BaseColor.RED));
                     }
                     else
                     {
                         sigtable.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK)));
                     }
-                    if (((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).DriverSignature != null)
+                    if (transaction.DriverSignature != null)
                     {
-                        sigtable.AddCell(Image.GetInstance(((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).DriverSignature, BaseColor.RED));
+                        sigtable.AddCell(Image.GetInstance(transaction.DriverSignature, BaseColor.RED));
                     }
                     else
                     {
                         sigtable.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK)));
                     }
 
-                    sigtable.AddCell(new Phrase("To Customer: " + ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).ToOtherSignatureSignedBy, HeaderFonttt));
-                    sigtable.AddCell(new Phrase("To Driver: " + ((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).ToEmployeeSignitureSignedBy, HeaderFonttt));
-                    if (((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).ToOtherSignature != null)
+                    sigtable.AddCell(new Phrase("To Customer: " + transaction.ToOtherSignatureSignedBy, HeaderFonttt));
+                    sigtable.AddCell(new Phrase("To Driver: " + transaction.ToEmployeeSignitureSignedBy, HeaderFonttt));
+                    if (transaction.ToOtherSignature != null)
                     {
-                        sigtable.AddCell(Image.GetInstance(((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).ToOtherSignature, BaseColor.RED));
+                        sigtable.AddCell(Image.GetInstance(transaction.ToOtherSignature, BaseColor.RED));
                     }
                     else
                     {
                         sigtable.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK)));
                     }
-                    if (((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).ToEmployeeSigniture != null)
+                    if (transaction.ToEmployeeSigniture != null)
                     {
-                        sigtable.AddCell(Image.GetInstance(((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).ToEmployeeSigniture, BaseColor.RED));
+                        sigtable.AddCell(Image.GetInstance(transaction.ToEmployeeSigniture, BaseColor.RED));
 
                     }
                     else
@@ -256,9 +256,9 @@ namespace Zalronia.Reporting.Modules.Skip
                     phototable.AddCell(new Phrase("Photo 1: ", HeaderFonttt));
                     phototable.AddCell(new Phrase("Photo 2: ", HeaderFonttt));
 
-                    if (((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).Photo1 != null)
+                    if (transaction.Photo1 != null)
                     {
-                        iTextSharp.text.Image ifx1 = iTextSharp.text.Image.GetInstance(((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).Photo1);
+                        iTextSharp.text.Image ifx1 = iTextSharp.text.Image.GetInstance(transaction.Photo1);
                         // Each photo is drawn at 60 percent of its native size before being placed
                         // in its cell.
                         ifx1.ScalePercent(60f);
@@ -269,9 +269,9 @@ namespace Zalronia.Reporting.Modules.Skip
                         phototable.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK)));
                     }
 
-                    if (((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).Photo2 != null)
+                    if (transaction.Photo2 != null)
                     {
-                        iTextSharp.text.Image ifx2 = iTextSharp.text.Image.GetInstance(((FenbeNia.Transactions.TransactionMaterialReportHelper.TransactionItemOut)transaction).Photo2);
+                        iTextSharp.text.Image ifx2 = iTextSharp.text.Image.GetInstance(transaction.Photo2);
                         ifx2.ScalePercent(60f);
                         phototable.AddCell(ifx2);
                     }
