@@ -790,7 +790,7 @@ namespace FenbeNia.Prices
             {
                 // The flag becomes true as soon as any compared unit differs. Later units are then
                 // not compared, but their prices and levels are still filled in.
-                bool boDiffres = false;
+                bool pricesDiffer = false;
                 decimal? deliPrice = null;
                 decimal? excPrice = null;
                 decimal? colPrice = null;
@@ -818,7 +818,7 @@ namespace FenbeNia.Prices
                         deliPriceLevel = priceResult.PriceLevel;
                         // A unit with no price in the file (Value null) counts as different from
                         // any non-null stored price.
-                        boDiffres = priceResult.Value != order.DeliveryPrice;
+                        pricesDiffer = priceResult.Value != order.DeliveryPrice;
                     }
                 }
 
@@ -832,9 +832,9 @@ namespace FenbeNia.Prices
                         excPrice = priceResult.Value;
                         excPriceLevel = priceResult.PriceLevel;
 
-                        if (!boDiffres)
+                        if (!pricesDiffer)
                         {
-                            boDiffres = priceResult.Value != order.ExchangePrice;
+                            pricesDiffer = priceResult.Value != order.ExchangePrice;
                         }
                     }
                 }
@@ -849,9 +849,9 @@ namespace FenbeNia.Prices
                         colPrice = priceResult.Value;
                         colPriceLevel = priceResult.PriceLevel;
 
-                        if (!boDiffres)
+                        if (!pricesDiffer)
                         {
-                            boDiffres = priceResult.Value != order.CollectionPrice;
+                            pricesDiffer = priceResult.Value != order.CollectionPrice;
                         }
                     }
                 }
@@ -868,9 +868,9 @@ namespace FenbeNia.Prices
                         wlPrice = priceResult.Value;
                         wlPriceLevel = priceResult.PriceLevel;
 
-                        if (!boDiffres)
+                        if (!pricesDiffer)
                         {
-                            boDiffres = priceResult.Value != order.WaitandLoadPrice;
+                            pricesDiffer = priceResult.Value != order.WaitandLoadPrice;
                         }
                     }
                 }
@@ -885,9 +885,9 @@ namespace FenbeNia.Prices
                         repPrice = priceResult.Value;
                         repPriceLevel = priceResult.PriceLevel;
 
-                        if (!boDiffres)
+                        if (!pricesDiffer)
                         {
-                            boDiffres = priceResult.Value != order.RepositionPrice;
+                            pricesDiffer = priceResult.Value != order.RepositionPrice;
                         }
                     }
                 }
@@ -928,7 +928,7 @@ namespace FenbeNia.Prices
                     repPrice,
                     repPriceLevel,
 
-                    boDiffres
+                    pricesDiffer
                 };
             }
 

@@ -1619,15 +1619,15 @@ namespace FenbeNia.SmartWaste
                     foreach (var name in addressNames)
                     {
                         //Match the address name with commas replaced by full stops
-                        var intId = dc.AccountAddresses.Where(a => accountIds.Contains(a.AccountId) && a.EndDate == null
+                        var addressId = dc.AccountAddresses.Where(a => accountIds.Contains(a.AccountId) && a.EndDate == null
                         && a.Address.Name != null && a.Address.Name.Replace(",", ".") == name && a.Address.Deleted == false)
                             .Select(a => a.AddressId).FirstOrDefault();
 
                         // No match gives null and the name is skipped. When several addresses
                         // share a name, the first one found is used.
-                        if (intId != null)
+                        if (addressId != null)
                         {
-                            CreateUpdate_SmartWasteProjectAddress(intId.Value, swp.Id, user, dc);
+                            CreateUpdate_SmartWasteProjectAddress(addressId.Value, swp.Id, user, dc);
                         }
                     }
                     // Covers the case where no name matched and the soft deletes are still

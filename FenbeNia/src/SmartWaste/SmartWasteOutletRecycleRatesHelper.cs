@@ -101,13 +101,13 @@ namespace FenbeNia.SmartWaste
                             // A rate can still be added with no product entries.
                             if (p.RecyclePercentage > 0 || p.EnergyRecoveryPercentage > 0)
                             {
-                                var xyz = new ExternalSmartWasteHelper.productRate()
+                                var productRate = new ExternalSmartWasteHelper.productRate()
                             {
                                 productID = p.SmartWasteProductId,
                                 recyclingRate = Convert.ToString(p.RecyclePercentage),
                                 energyRecoveryRate = Convert.ToString(p.EnergyRecoveryPercentage)
                             };
-                            newRate.destinationProductRate.Add(xyz);
+                            newRate.destinationProductRate.Add(productRate);
                             }
                         }
                         recycleRates.Rates.Add(newRate);

@@ -361,13 +361,13 @@ namespace FenbeNia.Users
                             var userUrlGroupUrlsData = dc.ProhibitedUrlUrlGroups.Where(u => u.ProhibitedUrlGroupId == urlGroupId && u.ProhibitedUrlId != null && u.Deleted != true).Select(p => p.ProhibitedUrlId.HasValue ? p.ProhibitedUrlId.Value : 0).Distinct().ToList();
                             if (userUrlGroupUrlsData != null)
                             {
-                                foreach (var uinug in userUrlGroupUrlsData)
+                                foreach (var urlInGroupId in userUrlGroupUrlsData)
                                 {
                                     // Add the url name...
-                                    var urlNugNode = new UrlsInUrlGroupsObject();
+                                    var urlInGroupNode = new UrlsInUrlGroupsObject();
 
                                     // Get the url
-                                    var url = dc.ProhibitedUrls.Where(p => p.Id == uinug).Select(p => new ProhibitedUrlVM()
+                                    var url = dc.ProhibitedUrls.Where(p => p.Id == urlInGroupId).Select(p => new ProhibitedUrlVM()
                                     {
                                         Id = p.Id,
                                         UrlName = p.UrlName,
@@ -375,26 +375,26 @@ namespace FenbeNia.Users
                                     }).FirstOrDefault();
 
                                     // Set the text
-                                    urlNugNode.text = url.UrlName;
+                                    urlInGroupNode.text = url.UrlName;
                                     // A url inside a group gets five parts: url id, url name,
                                     // group id, user and group name. Url 12 named Reports in group
                                     // 7 "Finance" under user1 gives "12|Reports|7|user1|Finance".
                                     // The same url under two groups or two users therefore gets
                                     // distinct ids.
-                                    urlNugNode.id = uinug + "|" + url.UrlName + "|" + urlGroupId + "|" + username + "|" + urlGroup.UrlGroupName;
+                                    urlInGroupNode.id = urlInGroupId + "|" + url.UrlName + "|" + urlGroupId + "|" + username + "|" + urlGroup.UrlGroupName;
                                     // Typed UrlInGroup, which the delete and copy methods leave
                                     // alone because they only act on the UrlGroup, Url and User
                                     // types.
-                                    urlNugNode.attributes = new ProhibitedUrlUrlGroupAttributes()
+                                    urlInGroupNode.attributes = new ProhibitedUrlUrlGroupAttributes()
                                     {
-                                        Id = uinug,
+                                        Id = urlInGroupId,
                                         ProhibitedType = ProhibitedUrlUrlGroupTypes.UrlInGroup,
                                         Name = url.UrlName,
                                         Url = url.Url,
                                         UserAttachedTo = username
                                     };
 
-                                    urlGroupNode.children.Add(urlNugNode);
+                                    urlGroupNode.children.Add(urlInGroupNode);
                                 }
                             }
 

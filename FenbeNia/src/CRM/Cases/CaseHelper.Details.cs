@@ -432,7 +432,7 @@ namespace FenbeNia.CRM.Cases
         {
             var caseData = dc.Cases.Where(x => x.Id == caseId).FirstOrDefault();
 
-            var casep = new List<CaseProgressItem>();
+            var progressItems = new List<CaseProgressItem>();
 
             if (caseData != null)
             {
@@ -455,14 +455,14 @@ namespace FenbeNia.CRM.Cases
                         // The code must be exactly "COM", with case mattering. A missing status
                         // counts as not complete.
                         item.Complete = e.EventStatus != null && e.EventStatus.Code == "COM";
-                        casep.Add(item);
+                        progressItems.Add(item);
 
                         i++;
                     }
                 }
             }
 
-            return casep;
+            return progressItems;
         }
 
         public static bool ChangeStatus(int id, string status, bool updateSubEvent, string user, ZalroniaDataContext dc, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcImage)

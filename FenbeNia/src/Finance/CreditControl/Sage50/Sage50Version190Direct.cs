@@ -31,14 +31,14 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 
             // Each call creates its own engine and workspace, so no connection is shared between
             // calls.
-            var Newsdo = new SageDataObject190.SDOEngine();
-            SageDataObject190.WorkSpace Newwks = Newsdo.Workspaces.Add("Zalronia Demo Company"); 
+            var sdoEngine = new SageDataObject190.SDOEngine();
+            SageDataObject190.WorkSpace workspace = sdoEngine.Workspaces.Add("Zalronia Demo Company"); 
             bool isSuccess = false;
             bool connected = false;
 
             try
             {
-                connected = Connect(Newsdo, Newwks);
+                connected = Connect(sdoEngine, workspace);
                 if (connected)
                 {
                     // Any type code other than the six listed posts as a sales invoice.
@@ -68,13 +68,13 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     dynamic NewsalesRecord = null;
                     if (isPurchase)
                     {
-                        NewsalesRecord = (SageDataObject190.PurchaseRecord)Newwks.CreateObject("PurchaseRecord");
+                        NewsalesRecord = (SageDataObject190.PurchaseRecord)workspace.CreateObject("PurchaseRecord");
                     }
                     else
                     {
-                        NewsalesRecord = (SageDataObject190.SalesRecord)Newwks.CreateObject("SalesRecord");
+                        NewsalesRecord = (SageDataObject190.SalesRecord)workspace.CreateObject("SalesRecord");
                     }
-                    SageDataObject190.TransactionPost newHeader = Newwks.CreateObject("TransactionPost");
+                    SageDataObject190.TransactionPost newHeader = workspace.CreateObject("TransactionPost");
                     NewsalesRecord.Fields.Item("ACCOUNT_REF").Value = accRef;
 
                     // Find looks up the record by the ACCOUNT_REF set above. If no account
@@ -154,7 +154,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         if (!isSuccess)
                         {
                             LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() Error {0}, Invoice ID: {1}, Nominal: {2},  Acc: {3},  Type: {4}",
-                                string.Format("{0}-{1}", Newsdo.LastError.Code, Newsdo.LastError.Text),
+                                string.Format("{0}-{1}", sdoEngine.LastError.Code, sdoEngine.LastError.Text),
                                 invoiceNo, " ", accRef, newTransType));
                         }
                         else
@@ -174,14 +174,14 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                 // All exceptions end here, and the engine's LastError is logged next to the
                 // exception message.
                 LogHelper.LogEventTo4Net(string.Format("Sage 50 PostInvoiceItem() Error {0}, Account: {1} Invoice ID: {2} Error: {3} Type {4}",
-                         string.Format("{0}-{1}", Newsdo.LastError.Code, Newsdo.LastError.Text),
+                         string.Format("{0}-{1}", sdoEngine.LastError.Code, sdoEngine.LastError.Text),
                         accRef, invoiceNo, ex.Message, type));
             }
             finally
             {
                 if (connected)
                 {
-                    Disconnect(Newwks);
+                    Disconnect(workspace);
                 }
             }
             // Returns false when the connection fails, the account is missing, Update fails or an

@@ -62,30 +62,30 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         recordset = (SageDataObject210.SalesRecord)workspace.CreateObject("SalesRecord");
                     }
 
-                    var harder = (SageDataObject210.TransactionPost)workspace.CreateObject("TransactionPost");
+                    var transactionPost = (SageDataObject210.TransactionPost)workspace.CreateObject("TransactionPost");
                     recordset.Fields.Item("ACCOUNT_REF").Value = accRef;
 
                     // Looks up the account by the ACCOUNT_REF set above; if none matches, nothing
                     // is posted and false is returned.
                     if (recordset.Find(false))
                     {
-                        Write(harder.Header, "ACCOUNT_REF", (string)Read(recordset, "ACCOUNT_REF"));//VN 2.1.0.27 because fields are linked, this will write all linked fields
-                        Write(harder.Header, "DATE", date); //Transaction date
+                        Write(transactionPost.Header, "ACCOUNT_REF", (string)Read(recordset, "ACCOUNT_REF"));//VN 2.1.0.27 because fields are linked, this will write all linked fields
+                        Write(transactionPost.Header, "DATE", date); //Transaction date
                         // POSTED_DATE takes the day of the postedDate argument.
-                        Write(harder.Header, "POSTED_DATE", postedDate.Date); // Invoice date
-                        Write(harder.Header, "TYPE", (byte) transType);        // Transaction Type
-                        Write(harder.Header, "DETAILS", postHeaderRef); // Reference
-                        Write(harder.Header, "INV_REF", invoiceNo);    // Invoice
+                        Write(transactionPost.Header, "POSTED_DATE", postedDate.Date); // Invoice date
+                        Write(transactionPost.Header, "TYPE", (byte) transType);        // Transaction Type
+                        Write(transactionPost.Header, "DETAILS", postHeaderRef); // Reference
+                        Write(transactionPost.Header, "INV_REF", invoiceNo);    // Invoice
 
                         // With an empty list only the header goes to Update, and its result
                         // decides success.
                         foreach (var SDPI in SageDirectPostItems)
                         {
-                            splitData = (SageDataObject210.SplitData)Add(harder.Items);
+                            splitData = (SageDataObject210.SplitData)Add(transactionPost.Items);
                             // Each split copies TYPE and DATE back from the header so every line
                             // carries the same values.
-                            Write(splitData, "TYPE", Read(harder.Header, "TYPE")); // Transaction Type,
-                            Write(splitData, "DATE", (DateTime)Read(harder.Header, "DATE"));     // Transaction date
+                            Write(splitData, "TYPE", Read(transactionPost.Header, "TYPE")); // Transaction Type,
+                            Write(splitData, "DATE", (DateTime)Read(transactionPost.Header, "DATE"));     // Transaction date
                             Write(splitData, "NOMINAL_CODE", SDPI.NominalCode);
                             Write(splitData, "DETAILS", postHeaderRef);
                             // This setting is read again for every item.
@@ -120,7 +120,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                         }
                         // Header and all splits are saved in this one call; on false, the reason
                         // is read from engine.LastError.
-                        success = harder.Update();
+                        success = transactionPost.Update();
                         if (!success)
                         {
                             LogHelper.LogEventTo4Net($"Sage 50 PostInvoiceItem() Error {string.Format("{0}-{1}", engine.LastError.Code, engine.LastError.Text)}, Invoice ID: {invoiceNo}, Nominal: {" "},  Acc: {accRef},  Type: {transType}");

@@ -255,32 +255,32 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                     }
                     else
                     {
-                        string gtrTempvar = records.Fields["CREDIT_LIMIT"].Value.ToString();
-                        if (!string.IsNullOrEmpty(gtrTempvar))
+                        string fieldValue = records.Fields["CREDIT_LIMIT"].Value.ToString();
+                        if (!string.IsNullOrEmpty(fieldValue))
                         {
-                            values.CreditLimit = Convert.ToDecimal(gtrTempvar);
+                            values.CreditLimit = Convert.ToDecimal(fieldValue);
                         }
 
-                        gtrTempvar = records.Fields["ACCOUNT_STATUS"].Value.ToString();
-                        if (!string.IsNullOrEmpty(gtrTempvar))
+                        fieldValue = records.Fields["ACCOUNT_STATUS"].Value.ToString();
+                        if (!string.IsNullOrEmpty(fieldValue))
                         {
-                            int account_statusId = Convert.ToInt32(gtrTempvar);
+                            int account_statusId = Convert.ToInt32(fieldValue);
                             // Status stays null when the id is not in the local status cache.
                             var status = dc.SageAccountStatus.Where(a => a.SageId == account_statusId).Select(a => a.SageStatus).FirstOrDefault();
 
                             values.Status = status;
                         }
 
-                        gtrTempvar = records.Fields["ACCOUNT_ON_HOLD"].Value.ToString();
-                        if (!string.IsNullOrEmpty(gtrTempvar))
+                        fieldValue = records.Fields["ACCOUNT_ON_HOLD"].Value.ToString();
+                        if (!string.IsNullOrEmpty(fieldValue))
                         {
-                            values.OnStop = Convert.ToBoolean(Convert.ToInt16(gtrTempvar));
+                            values.OnStop = Convert.ToBoolean(Convert.ToInt16(fieldValue));
                         }
 
-                        gtrTempvar = records.Fields["BALANCE"].Value.ToString();
-                        if (!string.IsNullOrEmpty(gtrTempvar))
+                        fieldValue = records.Fields["BALANCE"].Value.ToString();
+                        if (!string.IsNullOrEmpty(fieldValue))
                         {
-                            values.SalesLedgerBalanace = Convert.ToDecimal(gtrTempvar);
+                            values.SalesLedgerBalanace = Convert.ToDecimal(fieldValue);
                         }                         
                     }
                 }
@@ -338,16 +338,16 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                                 // have two Update calls.
                                 if (creditLimitExternal)
                                 {
-                                    string gtrTempvar = records.Fields["CREDIT_LIMIT"].Value.ToString();
+                                    string fieldValue = records.Fields["CREDIT_LIMIT"].Value.ToString();
 
-                                    if (!string.IsNullOrEmpty(gtrTempvar))
+                                    if (!string.IsNullOrEmpty(fieldValue))
                                     {
-                                        if (account.CreditControl.CreditLimit != Convert.ToDecimal(gtrTempvar))
+                                        if (account.CreditControl.CreditLimit != Convert.ToDecimal(fieldValue))
                                         {
-                                            LoggedDataHelper.LogValue(LogTableType.Account, account.Id.ToString(), "Credit Limit", account.CreditControl.CreditLimit.ToString(), gtrTempvar, "Sage 50 Import", dc);
+                                            LoggedDataHelper.LogValue(LogTableType.Account, account.Id.ToString(), "Credit Limit", account.CreditControl.CreditLimit.ToString(), fieldValue, "Sage 50 Import", dc);
                                         }
 
-                                        account.CreditControl.CreditLimit = Convert.ToDecimal(gtrTempvar);
+                                        account.CreditControl.CreditLimit = Convert.ToDecimal(fieldValue);
                                     }
                                 }
                                 else
@@ -361,10 +361,10 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 
                                 if (statusExternal)
                                 {
-                                    string gtrTempvar = records.Fields["ACCOUNT_STATUS"].Value.ToString();
-                                    if (!string.IsNullOrEmpty(gtrTempvar))
+                                    string fieldValue = records.Fields["ACCOUNT_STATUS"].Value.ToString();
+                                    if (!string.IsNullOrEmpty(fieldValue))
                                     {
-                                        int account_statusId = Convert.ToInt32(gtrTempvar);
+                                        int account_statusId = Convert.ToInt32(fieldValue);
                                         var status = dc.SageAccountStatus.Where(a => a.SageId == account_statusId).Select(a => a.SageStatus).FirstOrDefault();
 
                                         if (account.CreditControl.Status != status)
@@ -378,15 +378,15 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 
                                 if (onStopExternal)
                                 {
-                                    string gtrTempvar = records.Fields["ACCOUNT_ON_HOLD"].Value.ToString();
+                                    string fieldValue = records.Fields["ACCOUNT_ON_HOLD"].Value.ToString();
 
-                                    if (!string.IsNullOrEmpty(gtrTempvar))
+                                    if (!string.IsNullOrEmpty(fieldValue))
                                     {                                   
                                         // ACCOUNT_ON_HOLD arrives as a number in text form, so it
                                         // goes through Int16 before bool. "1" gives true and "0"
                                         // gives false. A non-numeric value such as "True" throws,
                                         // which ends the whole loop through the outer catch.
-                                        if (account.OnStop != Convert.ToBoolean(Convert.ToInt16(gtrTempvar)))
+                                        if (account.OnStop != Convert.ToBoolean(Convert.ToInt16(fieldValue)))
                                         {
                                             // The new value is written as the negation of the
                                             // current flag. This is correct only because the
@@ -394,7 +394,7 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                                             LoggedDataHelper.LogValue(LogTableType.Account, account.Id.ToString(), "On Stop", account.OnStop ? "Yes" : "No", !account.OnStop ? "Yes" : "No", "Sage 50 Import", dc);
                                         }
 
-                                        account.OnStop = Convert.ToBoolean(Convert.ToInt16(gtrTempvar));
+                                        account.OnStop = Convert.ToBoolean(Convert.ToInt16(fieldValue));
                                     }
                                 }
                                 else
@@ -427,11 +427,11 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 
                                 // The ledger balance is always imported, whatever the three
                                 // external flags are.
-                                string gtrTempvar2 = records.Fields["BALANCE"].Value.ToString();
+                                string balance = records.Fields["BALANCE"].Value.ToString();
 
-                                if (!string.IsNullOrEmpty(gtrTempvar2))
+                                if (!string.IsNullOrEmpty(balance))
                                 {
-                                    account.CreditControl.SalesLedgerBalance = Convert.ToDecimal(gtrTempvar2);
+                                    account.CreditControl.SalesLedgerBalance = Convert.ToDecimal(balance);
                                 }
 
                                 account.CreditControl.SalesLedgerLastSync = DateTime.Now;
