@@ -84,10 +84,10 @@ namespace FenbeNia.External.WebPortal
         /// </summary>
         public static void SendOrdersAndJobs(long accountId, string wscreatedby, int greaterThan, DateTime? fromDate, DateTime? toDate, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
         {
-            var jobsSkip = dc.SkipOrders.Where(a => !a.Deleted && a.AccountId == accountId);
+            var skipOrders = dc.SkipOrders.Where(a => !a.Deleted && a.AccountId == accountId);
 
             int pageSize = 100;
-            decimal rowCount = jobsSkip.Count();
+            decimal rowCount = skipOrders.Count();
             // Page count is the ceiling of rowCount / 100. For example, 250 rows give 2 + 1 = 3
             // pages, 200 rows give exactly 2, and 0 rows give 0 pages, so the loop below never
             // runs.
@@ -96,7 +96,7 @@ namespace FenbeNia.External.WebPortal
             for (int page = 0; page <= (pages - 1); page++)
             {
                 // Each page runs the account query again with Skip and Take.
-                var orders = jobsSkip
+                var orders = skipOrders
                     .Skip(page * pageSize)
                     .Take(pageSize)
                     .ToList();
@@ -134,17 +134,17 @@ namespace FenbeNia.External.WebPortal
                 }
             }
 
-            var jobsMaterial = dc.MaterialOrders.Where(a => !a.Deleted && a.AccountId == accountId);
+            var materialOrders = dc.MaterialOrders.Where(a => !a.Deleted && a.AccountId == accountId);
 
             // The page size is reset to 100 for material orders. rowCount and pages are reused
             // from the skip pass and recomputed here.
             pageSize = 100;
-            rowCount = jobsMaterial.Count();
+            rowCount = materialOrders.Count();
             pages = (int)(rowCount / pageSize) + ((rowCount % pageSize) != decimal.Zero ? 1 : 0);
 
             for (int page = 0; page <= (pages - 1); page++)
             {
-                var orders = jobsMaterial.Skip(page * pageSize)
+                var orders = materialOrders.Skip(page * pageSize)
                     .Take(pageSize)
                     .ToList();
 
@@ -184,8 +184,8 @@ namespace FenbeNia.External.WebPortal
         /// </summary>
         public static void SendJobs(long accountId, string wscreatedby, int greaterThan, DateTime? fromDate, DateTime? toDate, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
         {
-            var jobsSkip = dc.SkipOrders.Where(a => !a.Deleted && a.AccountId == accountId);
-            foreach (var order in jobsSkip)
+            var skipOrders = dc.SkipOrders.Where(a => !a.Deleted && a.AccountId == accountId);
+            foreach (var order in skipOrders)
             {
                 
                 // A null fromDate or toDate leaves that side of the range open. fromDate is
@@ -199,8 +199,8 @@ namespace FenbeNia.External.WebPortal
                 }
             }
 
-            var jobsMaterial = dc.MaterialOrders.Where(a => !a.Deleted && a.AccountId == accountId);
-            foreach (var order in jobsMaterial)
+            var materialOrders = dc.MaterialOrders.Where(a => !a.Deleted && a.AccountId == accountId);
+            foreach (var order in materialOrders)
             {
 
                 // Same date rule as for skip jobs: inclusive fromDate, and everything before the
