@@ -120,13 +120,13 @@ namespace FenbeNia.Lookups
             int count = 0;
             // Defaults to 30 days when the setting is missing or not a number.
             int daysSetting = SettingsHelper.CastAsInt(SettingsHelper.LoadSetting("skipiswapplydays", dc), 30);
-            var exlcudeProductIDs = SettingsHelper.LoadSetting("iswexcludedproducts", dc);
+            var excludeProductIds = SettingsHelper.LoadSetting("iswexcludedproducts", dc);
             List<string> excludedProductIds = new List<string>();
-            if(!string.IsNullOrEmpty(exlcudeProductIDs))
+            if(!string.IsNullOrEmpty(excludeProductIds))
             {
                 // A semicolon list of product ids compared as text; "12;40" excludes products 12
                 // and 40.
-                excludedProductIds.AddRange(exlcudeProductIDs.Split(';'));
+                excludedProductIds.AddRange(excludeProductIds.Split(';'));
             }
             
             var useDateFilters = fromDate.HasValue && toDate.HasValue;

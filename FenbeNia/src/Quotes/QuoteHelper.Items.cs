@@ -372,14 +372,14 @@ namespace FenbeNia.Quotes
 
       if (qi.HaulageSellCode == 'L')
       {
-        int? nettHaullageMaxQty = null;
+        int? nettHaulageMaxQty = null;
         if (!qi.Quantity.IsNullOrZero() && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("orders_calchaullnetfromdefaultloadsize", dc), false))
         {
           // Load size is looked up only when the setting is on and Quantity is non-zero. When the
           // item has no Quote reference, the passed default is used. Otherwise the quote's load
           // size comes first, then its address's.
-          nettHaullageMaxQty = qi.Quote == null ? defaultLoadSize : qi.Quote.LoadSize ?? (qi.Quote.Address == null ? null : qi.Quote.Address.LoadSize);
-          if (!nettHaullageMaxQty.HasValue)
+          nettHaulageMaxQty = qi.Quote == null ? defaultLoadSize : qi.Quote.LoadSize ?? (qi.Quote.Address == null ? null : qi.Quote.Address.LoadSize);
+          if (!nettHaulageMaxQty.HasValue)
           {
             // If still unset, the default comes from a setting chosen by module type: the RMC load
             // size for RMC, the general order load size otherwise.
@@ -387,10 +387,10 @@ namespace FenbeNia.Quotes
             switch (qType)
             {
               case ModuleType.RMC:
-                nettHaullageMaxQty = SettingsHelper.CastAsInt(SettingsHelper.LoadSetting("rmcdefaultloadsize", dc));
+                nettHaulageMaxQty = SettingsHelper.CastAsInt(SettingsHelper.LoadSetting("rmcdefaultloadsize", dc));
                 break;
               default:
-                nettHaullageMaxQty = SettingsHelper.CastAsInt(SettingsHelper.LoadSetting("defaultorderloadsize", dc));
+                nettHaulageMaxQty = SettingsHelper.CastAsInt(SettingsHelper.LoadSetting("defaultorderloadsize", dc));
                 break;
             }
           }
@@ -398,11 +398,11 @@ namespace FenbeNia.Quotes
 
         // With no load size, zero quantity, or quantity within one load, haulage is charged
         // exactly once.
-        if (!nettHaullageMaxQty.IsNullOrZero() && qi.Quantity > nettHaullageMaxQty)
+        if (!nettHaulageMaxQty.IsNullOrZero() && qi.Quantity > nettHaulageMaxQty)
         {
           // A line priced per load ('L') adds haulage once per load. For example, Quantity 25 with
           // a load size of 20 gives Math.Ceiling(1.25) = 2 loads, so Nett gains 2 × HaulageSell.
-          qi.Nett = qi.Nett + (qi.HaulageSell * Math.Ceiling(qi.Quantity.Value / (decimal)nettHaullageMaxQty.Value));
+          qi.Nett = qi.Nett + (qi.HaulageSell * Math.Ceiling(qi.Quantity.Value / (decimal)nettHaulageMaxQty.Value));
         }
         else
         {

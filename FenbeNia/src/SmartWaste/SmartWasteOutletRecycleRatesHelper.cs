@@ -65,14 +65,14 @@ namespace FenbeNia.SmartWaste
 
                     // Percentages from all products are pooled by their exact FromDate and ToDate
                     // pair. Each distinct pair becomes one rate entry.
-                    var groupedRats = rateHelpers.GroupBy(a => new {a.FromDate, a.ToDate}).Select(g => new
+                    var groupedRates = rateHelpers.GroupBy(a => new {a.FromDate, a.ToDate}).Select(g => new
                     {
                         g.Key.FromDate,
                         g.Key.ToDate,
                         Percentages = g.Select(a => a).ToList()
                     });
 
-                    foreach (var rate in groupedRats)
+                    foreach (var rate in groupedRates)
                     {
                         // The rate-level values stay "0". The real figures go into the per-product
                         // list below.

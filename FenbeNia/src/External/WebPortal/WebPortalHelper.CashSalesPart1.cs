@@ -142,10 +142,10 @@ namespace FenbeNia.External.WebPortal
 
                 // The default invoice category is looked up by name ignoring case, and only for
                 // new accounts. When no category matches, the account keeps no invoice category.
-                string DefaultnvoiceCategory = SettingsHelper.LoadSetting("extappserviceportaldefaultinvoicecategory", dc);
-                if (!string.IsNullOrEmpty(DefaultnvoiceCategory))
+                string defaultInvoiceCategory = SettingsHelper.LoadSetting("extappserviceportaldefaultinvoicecategory", dc);
+                if (!string.IsNullOrEmpty(defaultInvoiceCategory))
                 {
-                    var invoiceCat = dc.InvoiceCategories.Where(x => x.Deleted == false && x.Name != null && x.Name.ToLower() == DefaultnvoiceCategory.ToLower()).FirstOrDefault();
+                    var invoiceCat = dc.InvoiceCategories.Where(x => x.Deleted == false && x.Name != null && x.Name.ToLower() == defaultInvoiceCategory.ToLower()).FirstOrDefault();
                     if (invoiceCat != null)
                     {
                         acc.InvoiceCategoryId = invoiceCat.Id;

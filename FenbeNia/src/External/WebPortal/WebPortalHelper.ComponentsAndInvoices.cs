@@ -23,14 +23,14 @@ namespace FenbeNia.External.WebPortal
             // When there are no components, per-field mode queues only the cleardown.
             if (!useSingleDataObject)
             {
-                var transactionCompoents = dc.TransactionItemComponents.Where(a => a.TransactionItemId == transactionItemId).ToList();
-                foreach (var transactionCompoent in transactionCompoents)
+                var transactionComponents = dc.TransactionItemComponents.Where(a => a.TransactionItemId == transactionItemId).ToList();
+                foreach (var transactionComponent in transactionComponents)
                 {
-                    SendTransactionItemComponent(transactionCompoent.Id, wscreatedby, dc, transactionCompoent);
+                    SendTransactionItemComponent(transactionComponent.Id, wscreatedby, dc, transactionComponent);
                     // The flag is submitted after each component is queued. A failure part way
                     // through leaves earlier components cleared and later ones still flagged. The
                     // single-data branch never clears this flag.
-                    transactionCompoent.PortalUpdateRequired = false;
+                    transactionComponent.PortalUpdateRequired = false;
                     dc.SubmitChanges();
                 }
             }

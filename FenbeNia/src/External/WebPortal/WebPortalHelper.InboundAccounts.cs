@@ -64,13 +64,13 @@ namespace FenbeNia.External.WebPortal
                                 account.WebEnabled = true;
                                 if (newAccount) // Only look at creating invoice category on a new account to preserve any changes the user had made
                                 {
-                                    String DefaultnvoiceCategory = SettingsHelper.LoadSetting("extappserviceportaldefaultinvoicecategory", dc);
-                                    if (!String.IsNullOrEmpty(DefaultnvoiceCategory))
+                                    String defaultInvoiceCategory = SettingsHelper.LoadSetting("extappserviceportaldefaultinvoicecategory", dc);
+                                    if (!String.IsNullOrEmpty(defaultInvoiceCategory))
                                     {
                                         // Matches the setting against the category name regardless
                                         // of case. With duplicate names the first row returned
                                         // wins, and an unknown name leaves the category unset.
-                                        InvoiceCategory category = dc.InvoiceCategories.Where(x => x.Deleted == false && x.Name != null && x.Name.ToLower() == DefaultnvoiceCategory.ToLower()).FirstOrDefault();
+                                        InvoiceCategory category = dc.InvoiceCategories.Where(x => x.Deleted == false && x.Name != null && x.Name.ToLower() == defaultInvoiceCategory.ToLower()).FirstOrDefault();
                                         if (category != null)
                                         {
                                             account.InvoiceCategoryId = category.Id;

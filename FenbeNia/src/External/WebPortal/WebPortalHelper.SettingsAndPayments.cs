@@ -130,8 +130,8 @@ namespace FenbeNia.External.WebPortal
             }
             else
             {
-                var iitems = settings.Select(a => new ExchangeRecordItem() { Name = a.Key, Value = a.Value });
-                info.Items.AddRange(iitems);
+                var settingItems = settings.Select(a => new ExchangeRecordItem() { Name = a.Key, Value = a.Value });
+                info.Items.AddRange(settingItems);
             }
 
             SaveToQue(TargetType.WebPortal, info, "0", wscreatedby, dc);

@@ -205,13 +205,13 @@ namespace FenbeNia.External.WebPortal
         /// <summary>
         /// A null id, or an id with no matching row, queues nothing and raises no error.
         /// </summary>
-        public static void SendOutlet(int? ouletId, string wscreatedby, ZalroniaDataContext dc)
+        public static void SendOutlet(int? outletId, string wscreatedby, ZalroniaDataContext dc)
         {
             // =====================================================================
             // SEND DATA - OUTLET
             // =====================================================================
             var outlet = (from a in dc.Outlets
-                          where a.Id == ouletId
+                          where a.Id == outletId
                           select a).FirstOrDefault();
 
             if (outlet != null)

@@ -290,7 +290,7 @@ namespace FenbeNia.Finance.CreditControl
 
                                     var cc = ClientCodeHelper.GetClientCode(SettingsHelper.LoadSetting("companycode", dc));
 
-                                    var hasChaned = false;
+                                    var hasChanged = false;
                                     
 
                                     //does the acc exist?
@@ -315,10 +315,10 @@ namespace FenbeNia.Finance.CreditControl
 
                                     if (acc == null)
                                     {
-                                        hasChaned = true;
+                                        hasChanged = true;
                                     }
 
-                                    if (!hasChaned)
+                                    if (!hasChanged)
                                     {
                                         // ToLower trims and lower-cases both sides and turns empty
                                         // into null, so stored and sheet values that differ only
@@ -332,7 +332,7 @@ namespace FenbeNia.Finance.CreditControl
                                            ToLower(acc.Postcode) != ToLower(postcode)
                                            )
                                         {
-                                            hasChaned = true;
+                                            hasChanged = true;
 
                                             LogHelper.LogEventTo4Net(string.Format("{0} version check no {1}", accCode, 1));
                                             LogHelper.LogEventTo4Net(string.Format("{0} diff {1}", acc.Name, name));
@@ -345,7 +345,7 @@ namespace FenbeNia.Finance.CreditControl
                                         }
                                     }
 
-                                    if (!hasChaned)
+                                    if (!hasChanged)
                                     {
                                         if (acc.Contact != null)
                                         {
@@ -356,7 +356,7 @@ namespace FenbeNia.Finance.CreditControl
                                             if (acc.Contact.SyncSharedName != contact1 ||
                                                 acc.Contact.OfficeTel != telephone || acc.Contact.Email != email)
                                             {
-                                                hasChaned = true;
+                                                hasChanged = true;
 
                                                 LogHelper.LogEventTo4Net(string.Format("{0} version check no {1}", accCode, 2));
                                             }
@@ -365,7 +365,7 @@ namespace FenbeNia.Finance.CreditControl
                                         {
                                             if (!string.IsNullOrEmpty(contact1) || !string.IsNullOrEmpty(telephone) || !string.IsNullOrEmpty(email))
                                             {
-                                                hasChaned = true;
+                                                hasChanged = true;
 
                                                 LogHelper.LogEventTo4Net(string.Format("{0} version check no {1}", accCode, 3));
                                                 LogHelper.LogEventTo4Net(string.Format("{0} diff {1}", "", contact1));
@@ -383,7 +383,7 @@ namespace FenbeNia.Finance.CreditControl
                                             // the catch then skips the row.
                                             if (acc.CreditLimit != System.Convert.ToDecimal(creditLimit))
                                             {
-                                                hasChaned = true;
+                                                hasChanged = true;
 
                                                 LogHelper.LogEventTo4Net(string.Format("{0} version check no {1}", accCode, 4));
                                             }
@@ -398,7 +398,7 @@ namespace FenbeNia.Finance.CreditControl
                                             {
                                                 if (acc.Balance != System.Convert.ToDecimal(balance))
                                                 {
-                                                    hasChaned = true;
+                                                    hasChanged = true;
                                                     LogHelper.LogEventTo4Net(string.Format("{0} version check no {1}", accCode, 5));
                                                 }
                                             }
@@ -410,7 +410,7 @@ namespace FenbeNia.Finance.CreditControl
                                             // false and 1 → true.
                                             if (acc.OnHold != System.Convert.ToBoolean(System.Convert.ToInt16(onStop)))
                                             {
-                                                hasChaned = true;
+                                                hasChanged = true;
 
                                                 LogHelper.LogEventTo4Net(string.Format("{0} version check no {1}", accCode, 6));
                                             }
@@ -418,7 +418,7 @@ namespace FenbeNia.Finance.CreditControl
 
                                     }
 
-                                    if (hasChaned)
+                                    if (hasChanged)
                                     {
                                         AccountHelper.CreateAcccountBase(SettingsHelper.LoadDefaultNewAccountSettings(dc), accCode,
                                         name, postcode, contact1, email, telephone, notes, addr1, addr2, addr3, town,

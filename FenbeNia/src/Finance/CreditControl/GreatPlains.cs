@@ -353,23 +353,23 @@ namespace FenbeNia.Finance.CreditControl
                             }
                         }
 
-                        string DocmentId = i.DocumentId.HasValue ? i.DocumentId.ToString() : "";
+                        string documentId = i.DocumentId.HasValue ? i.DocumentId.ToString() : "";
                         string InvoiceType = i.InvType;
 
-                        thisProductNominalGrouping.DocumentId = DocmentId;
+                        thisProductNominalGrouping.DocumentId = documentId;
                         thisProductNominalGrouping.InvoiceType = InvoiceType;
                         // Net product amount is the rounded line total less the liable tax, for
                         // example 120.00 - 20.00 = 100.00.
                         thisProductNominalGrouping.NominalPrice = Math.Round(i.TotalPrice, 2) - (i.TaxLiable ?? 0);
                         thisProductNominalGrouping.NomAccountCode = InvNominalCode;
                         thisProductNominalGrouping.NomCostCode = InvCostCentreCode;
-                        thisVatNominalGrouping.DocumentId = DocmentId;
+                        thisVatNominalGrouping.DocumentId = documentId;
                         thisVatNominalGrouping.InvoiceType = InvoiceType;
                         // An empty VAT nominal is used when the VAT code has no live entry.
                         thisVatNominalGrouping.VatNominal = GetVatNomimalCode(i.VatCode, dc);
                         thisVatNominalGrouping.VatCode = i.VatCode;
                         thisVatNominalGrouping.Vat = i.Vat ?? 0;
-                        thisTaxNominalGrouping.DocumentId = DocmentId;
+                        thisTaxNominalGrouping.DocumentId = documentId;
                         thisTaxNominalGrouping.InvoiceType = InvoiceType;
                         thisTaxNominalGrouping.NomTaxCode = InvTaxCode;
                         thisTaxNominalGrouping.Tax = i.Tax ?? 0;

@@ -138,7 +138,7 @@ namespace FenbeNia.Finance.Posting
 
                 string invoiceAccountReference = "";
                 string ccReference = "";
-                string departmentRefernce = "";
+                string departmentReference = "";
                 string consignmentRef = "";
                 string user1 = "";
                 string user2 = "";
@@ -385,7 +385,7 @@ namespace FenbeNia.Finance.Posting
                 var nomHeaderFields = new List<string>() {
                     // Main Header
                     invoiceAccountReference,
-                    departmentRefernce,
+                    departmentReference,
                     consignmentRef,
                     user1,
                     user2,

@@ -818,7 +818,7 @@ namespace FenbeNia.Finance.Posting
         /// the unanalysed code, with items on 4000 (60) and 4010 (40), gives JC 60 and JC 40 plus
         /// JD 60 and JD 40 against the unanalysed code.
         /// </summary>
-        private static void PostInvoiceItemsByVAT(int postingRunId, string[] vatCodes, InvoicePostOut item, long invoiceId, int? postId, string invoiceNo, string notesColumn, string unanylzedCode, bool isPurchase, string user, FinanceSetting fSetting, ZalroniaDataContext dc)
+        private static void PostInvoiceItemsByVAT(int postingRunId, string[] vatCodes, InvoicePostOut item, long invoiceId, int? postId, string invoiceNo, string notesColumn, string unanalyzedCode, bool isPurchase, string user, FinanceSetting fSetting, ZalroniaDataContext dc)
         {
             #region Initialisation parameters
             var useGridNominals = AppConfig.Value.Finance.Posting.UseGridNominals;
@@ -886,7 +886,7 @@ namespace FenbeNia.Finance.Posting
                     // Convert.ToInt16 needs a numeric VAT code. The header goes to the unanalysed
                     // code with no department. A failed post is logged and aborts the whole
                     // invoice before it is marked posted.
-                    if (!FenbeNia.Finance.CreditControl.Sage50.Sage50.PostInvoiceItem(accountCode, invoiceNo, notesColumn, item.InvoiceDate.Value, postingType, Convert.ToDouble(invoiceItems.Sum(a => a.Nett)), vatTotal, Convert.ToInt16(vatCode), unanylzedCode, "", isPurchase, fSetting, dc))
+                    if (!FenbeNia.Finance.CreditControl.Sage50.Sage50.PostInvoiceItem(accountCode, invoiceNo, notesColumn, item.InvoiceDate.Value, postingType, Convert.ToDouble(invoiceItems.Sum(a => a.Nett)), vatTotal, Convert.ToInt16(vatCode), unanalyzedCode, "", isPurchase, fSetting, dc))
                     {
                         LoggedDataHelper.Log(LogAction.Sage_Post, "Sage 50 Process() Post " + postingType + " Item Failed, Invoice DocId: " + invoiceNo, item.AccountId, null, invoiceId.ToString(), LogType.Sage_Post_Failed, dc, true);
                         throw new Exception() { HelpLink = "failed sage 50 process" };
@@ -898,7 +898,7 @@ namespace FenbeNia.Finance.Posting
                 // written as two-digit day, month and year.
                 PostingBase.CsvCreator.AppendRecord(postingType,//"SI" or "PI"
                     accountCode,
-                    unanylzedCode,
+                    unanalyzedCode,
                     "",
                     string.Format("{0:ddMMyy}", item.InvoiceDate.Value),
                     invoiceNo,
@@ -1104,7 +1104,7 @@ namespace FenbeNia.Finance.Posting
                                     p.HaulageDepartmentCode == ledgerCode.HaulageDepartmentCode)
                                 .Select(p => new { p.Nett, p.HaulagePriceTotal });
 
-                                if (!FenbeNia.Finance.CreditControl.Sage50.Sage50.PostInvoiceItem(accountCode, invoiceNo, notesColumn, item.InvoiceDate.Value, postingJournalTypeReverse, Convert.ToDouble(invoiceNominalGroup.Sum(x => x.Nett) - invoiceNominalGroup.Sum(x => x.HaulagePriceTotal)), "0", 9, unanylzedCode, "", isPurchase, fSetting, dc))
+                                if (!FenbeNia.Finance.CreditControl.Sage50.Sage50.PostInvoiceItem(accountCode, invoiceNo, notesColumn, item.InvoiceDate.Value, postingJournalTypeReverse, Convert.ToDouble(invoiceNominalGroup.Sum(x => x.Nett) - invoiceNominalGroup.Sum(x => x.HaulagePriceTotal)), "0", 9, unanalyzedCode, "", isPurchase, fSetting, dc))
                                 {
                                     LoggedDataHelper.Log(LogAction.Sage_Post, "Sage 50 Process() Post JD Item Failed (nett - haulage), Invoice DocId: " + invoiceNo, item.AccountId, null, invoiceId.ToString(), LogType.Sage_Post_Failed, dc, true);
                                     throw new Exception() { HelpLink = "failed sage 50 process" };
@@ -1113,7 +1113,7 @@ namespace FenbeNia.Finance.Posting
                                 //post haulage seperately if haulage exists
                                 if (invoiceNominalGroup.Sum(x => x.HaulagePriceTotal) != 0)
                                 {
-                                    if (!FenbeNia.Finance.CreditControl.Sage50.Sage50.PostInvoiceItem(accountCode, invoiceNo, notesColumn, item.InvoiceDate.Value, postingJournalTypeReverse, Convert.ToDouble(invoiceNominalGroup.Sum(x => x.HaulagePriceTotal)), "0", 9, unanylzedCode, "", isPurchase, fSetting, dc))
+                                    if (!FenbeNia.Finance.CreditControl.Sage50.Sage50.PostInvoiceItem(accountCode, invoiceNo, notesColumn, item.InvoiceDate.Value, postingJournalTypeReverse, Convert.ToDouble(invoiceNominalGroup.Sum(x => x.HaulagePriceTotal)), "0", 9, unanalyzedCode, "", isPurchase, fSetting, dc))
                                     {
                                         LoggedDataHelper.Log(LogAction.Sage_Post, "Sage 50 Process() Post JD Item Failed (haulage), Invoice DocId: " + invoiceNo, item.AccountId, null, invoiceId.ToString(), LogType.Sage_Post_Failed, dc, true);
                                         throw new Exception() { HelpLink = "failed sage 50 process" };
@@ -1125,7 +1125,7 @@ namespace FenbeNia.Finance.Posting
                                 //Normal nominal behaviour
                                 if (isPurchase)
                                 {
-                                    if (!FenbeNia.Finance.CreditControl.Sage50.Sage50.PostInvoiceItem(accountCode, invoiceNo, notesColumn, item.InvoiceDate.Value, postingJournalTypeReverse, Convert.ToDouble(invoiceItems.Where(p => p.NominalCostCode == ledgerCode.SalesNominalCode && (IncludeDeptNo ? p.DepartmentCostCode == ledgerCode.SalesDepartmentCode : true)).Select(p => p.Nett).Sum()), "0", 9, unanylzedCode, "", isPurchase, fSetting, dc))
+                                    if (!FenbeNia.Finance.CreditControl.Sage50.Sage50.PostInvoiceItem(accountCode, invoiceNo, notesColumn, item.InvoiceDate.Value, postingJournalTypeReverse, Convert.ToDouble(invoiceItems.Where(p => p.NominalCostCode == ledgerCode.SalesNominalCode && (IncludeDeptNo ? p.DepartmentCostCode == ledgerCode.SalesDepartmentCode : true)).Select(p => p.Nett).Sum()), "0", 9, unanalyzedCode, "", isPurchase, fSetting, dc))
                                     {
                                         LoggedDataHelper.Log(LogAction.Sage_Post, "Sage 50 Process() Post JD Item Failed, Invoice DocId: " + invoiceNo, item.AccountId, null, invoiceId.ToString(), LogType.Sage_Post_Failed, dc, true);
                                         throw new Exception() { HelpLink = "failed sage 50 process" };
@@ -1133,7 +1133,7 @@ namespace FenbeNia.Finance.Posting
                                 }
                                 else
                                 {
-                                    if (!FenbeNia.Finance.CreditControl.Sage50.Sage50.PostInvoiceItem(accountCode, invoiceNo, notesColumn, item.InvoiceDate.Value, postingJournalTypeReverse, Convert.ToDouble(invoiceItems.Where(p => p.NominalCode == ledgerCode.SalesNominalCode && (IncludeDeptNo ? p.DepartmentCode == ledgerCode.SalesDepartmentCode : true)).Select(p => p.Nett).Sum()), "0", 9, unanylzedCode, "", isPurchase, fSetting, dc))
+                                    if (!FenbeNia.Finance.CreditControl.Sage50.Sage50.PostInvoiceItem(accountCode, invoiceNo, notesColumn, item.InvoiceDate.Value, postingJournalTypeReverse, Convert.ToDouble(invoiceItems.Where(p => p.NominalCode == ledgerCode.SalesNominalCode && (IncludeDeptNo ? p.DepartmentCode == ledgerCode.SalesDepartmentCode : true)).Select(p => p.Nett).Sum()), "0", 9, unanalyzedCode, "", isPurchase, fSetting, dc))
                                     {
                                         LoggedDataHelper.Log(LogAction.Sage_Post, "Sage 50 Process() Post JD Item Failed, Invoice DocId: " + invoiceNo, item.AccountId, null, invoiceId.ToString(), LogType.Sage_Post_Failed, dc, true);
                                         throw new Exception() { HelpLink = "failed sage 50 process" };
@@ -1154,8 +1154,8 @@ namespace FenbeNia.Finance.Posting
 
                             PostingBase.CsvCreator.AppendRecord(
                                 postingJournalTypeReverse,
-                                unanylzedCode,
-                                unanylzedCode,
+                                unanalyzedCode,
+                                unanalyzedCode,
                                 "",
                                 string.Format("{0:ddMMyy}", item.InvoiceDate.Value),
                                 invoiceNo,
@@ -1173,8 +1173,8 @@ namespace FenbeNia.Finance.Posting
                             {
                                 PostingBase.CsvCreator.AppendRecord(
                                 postingJournalTypeReverse,
-                                unanylzedCode,
-                                unanylzedCode,
+                                unanalyzedCode,
+                                unanalyzedCode,
                                 "",
                                 string.Format("{0:ddMMyy}", item.InvoiceDate.Value),
                                 invoiceNo,
@@ -1195,8 +1195,8 @@ namespace FenbeNia.Finance.Posting
                             {
                                 PostingBase.CsvCreator.AppendRecord(
                                 postingJournalTypeReverse,
-                                unanylzedCode,
-                                unanylzedCode,
+                                unanalyzedCode,
+                                unanalyzedCode,
                                 "",
                                 string.Format("{0:ddMMyy}", item.InvoiceDate.Value),
                                 invoiceNo,
@@ -1215,8 +1215,8 @@ namespace FenbeNia.Finance.Posting
                             {
                                 PostingBase.CsvCreator.AppendRecord(
                                 postingJournalTypeReverse,
-                                unanylzedCode,
-                                unanylzedCode,
+                                unanalyzedCode,
+                                unanalyzedCode,
                                 "",
                                 string.Format("{0:ddMMyy}", item.InvoiceDate.Value),
                                 invoiceNo,

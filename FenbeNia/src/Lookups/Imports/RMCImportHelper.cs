@@ -1451,7 +1451,7 @@ namespace FenbeNia.Lookups.Imports
                                     string[] cols = line.Split(',');
                                     if (!string.IsNullOrEmpty(cols[0]))
                                     {
-                                        string bacthBookRef = cols[0];
+                                        string batchBookRef = cols[0];
                                         string familyCode = cols[1];
                                         string description = cols[2];
                                         string outletCode = cols[3];
@@ -1479,11 +1479,11 @@ namespace FenbeNia.Lookups.Imports
 
                                         // Matched by reference among non-deleted batch books.
                                         RMCBatchBook batchBook = dc.RMCBatchBooks.FirstOrDefault(
-                                            a => a.BatchBookReference == bacthBookRef && a.Deleted == false);
+                                            a => a.BatchBookReference == batchBookRef && a.Deleted == false);
 
                                         if (batchBook == null)
                                         {
-                                            batchBook = new RMCBatchBook { Created = DateTime.Now, CreatedBy = user, BatchBookReference = bacthBookRef };
+                                            batchBook = new RMCBatchBook { Created = DateTime.Now, CreatedBy = user, BatchBookReference = batchBookRef };
                                             dc.RMCBatchBooks.InsertOnSubmit(batchBook);
                                         }
                                         batchBook.LastModified = DateTime.Now;
@@ -1527,12 +1527,12 @@ namespace FenbeNia.Lookups.Imports
 
                                         // create product
 
-                                        Product product = dc.Products.FirstOrDefault(a => a.RMCProduct != null && a.RMCProduct.BatchBookRef == bacthBookRef && !a.Deleted);
+                                        Product product = dc.Products.FirstOrDefault(a => a.RMCProduct != null && a.RMCProduct.BatchBookRef == batchBookRef && !a.Deleted);
                                         if (product == null)
                                         {
                                             // The product description falls back to the batch book
                                             // reference when the description column is blank.
-                                            product = new Product { Created = DateTime.Now, CreatedBy = user, Description = string.IsNullOrEmpty(description) ? bacthBookRef : description };
+                                            product = new Product { Created = DateTime.Now, CreatedBy = user, Description = string.IsNullOrEmpty(description) ? batchBookRef : description };
                                             dc.Products.InsertOnSubmit(product);
                                             // A new product is submitted at once so that its
                                             // database Id exists before the code is built from it.
@@ -1563,7 +1563,7 @@ namespace FenbeNia.Lookups.Imports
 
                                         // create RMC product
                                         if (product.RMCProduct == null)
-                                            product.RMCProduct = new RMCProduct { Created = DateTime.Now, CreatedBy = user, BatchBookRef = bacthBookRef };
+                                            product.RMCProduct = new RMCProduct { Created = DateTime.Now, CreatedBy = user, BatchBookRef = batchBookRef };
                                         // A new RMCProduct is attached only when the product has
                                         // none, and is saved before its fields are filled.
                                         dc.SubmitChanges();
