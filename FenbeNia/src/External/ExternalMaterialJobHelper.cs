@@ -619,9 +619,8 @@ namespace FenbeNia.External
         /// </summary>
         internal static string GetJobStatusForMobile(int? status)
         {
-            string MyString = System.Enum.Parse(typeof(MaterialHandHeldStatuses),
+            return System.Enum.Parse(typeof(MaterialHandHeldStatuses),
                                                 (status == null ? "Unknown" : status.Value.ToString())).ToString();
-            return MyString;
         }
 
         #region SendJobHelpers

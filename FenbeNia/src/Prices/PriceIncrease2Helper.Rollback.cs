@@ -436,8 +436,7 @@ namespace FenbeNia.Prices
 
             dc.SubmitChanges();
 
-            var id = pricEntry.Id;
-            return id;
+            return pricEntry.Id;
         }
     }
 }

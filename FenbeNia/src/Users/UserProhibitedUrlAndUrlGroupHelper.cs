@@ -459,8 +459,7 @@ namespace FenbeNia.Users
 
 
             // Return it...
-            var retJson = JsonConvert.SerializeObject(treeViewData);
-            return retJson;
+            return JsonConvert.SerializeObject(treeViewData);
         }
 
         /// <summary>
@@ -704,8 +703,7 @@ namespace FenbeNia.Users
             }
 
             // Serialize
-            var retJson = JsonConvert.SerializeObject(urlsAndIds);
-            return retJson;
+            return JsonConvert.SerializeObject(urlsAndIds);
         }
 
         /// <summary>
@@ -743,8 +741,7 @@ namespace FenbeNia.Users
             }
 
             // Serialize
-            var retJson = JsonConvert.SerializeObject(urlGroupsAndIds);
-            return retJson;
+            return JsonConvert.SerializeObject(urlGroupsAndIds);
         }
 
         /// <summary>

@@ -101,8 +101,7 @@ namespace FenbeNia.CRM.Cases
             }
             // This submit saves the flow fields and all item changes together.
             dc.SubmitChanges();
-            int newid = flow.Id;
-            return newid;
+            return flow.Id;
         }
 
         /// <summary>

@@ -195,8 +195,7 @@ namespace FenbeNia.CRM.Cases
                 {
                     if (Assignees != null && Assignees.Any())
                     {
-                        var s = String.Join(",", Assignees);
-                        return s;
+                        return String.Join(",", Assignees);
                     }
                     return "";
                 }

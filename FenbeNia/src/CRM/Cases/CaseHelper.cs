@@ -116,8 +116,7 @@ namespace FenbeNia.CRM.Cases
 
         public static List<DocumentHelper.DocumentItem> GetDocuments(CaseData caseData, ZalroniaDataContext dc, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcImage)
         {
-            List<DocumentHelper.DocumentItem> caseDocuments = DocumentHelper.GetDocumentsNotGroupedExcludesGlobal(caseData.Id.ToString(), Core.StoreType.Case, dcImage);
-            return caseDocuments;
+            return DocumentHelper.GetDocumentsNotGroupedExcludesGlobal(caseData.Id.ToString(), Core.StoreType.Case, dcImage);
         }
 
         public static CaseData CreateUpdateCase(CaseData caseData, CaseTypeData typeData, string user, ZalroniaDataContext dc)

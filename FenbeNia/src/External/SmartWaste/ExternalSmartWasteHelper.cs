@@ -120,8 +120,7 @@ namespace FenbeNia.External.SmartWaste
         /// </summary>
         public static string GetTestCall(Config config)
         {
-            var webpage = HttpGet.DownloadPage(string.Format("{0}/test.xml", ApiUrl));
-            return webpage;
+            return HttpGet.DownloadPage(string.Format("{0}/test.xml", ApiUrl));
         }
 
         /// <summary>

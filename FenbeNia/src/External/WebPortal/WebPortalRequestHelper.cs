@@ -346,8 +346,7 @@ namespace FenbeNia.External.WebPortal
         public static List<PortalRequest> GetPortalUsersReportRequests(ZalroniaDataContext dc)
         {
             // Completed requests are included as well; only deleted ones are excluded.
-            var list = dc.PortalRequests.Where(pr => pr.PortalRequestType == (int)PortalRequestType.PortalUsersReport && pr.Deleted == false).ToList();
-            return list;
+            return dc.PortalRequests.Where(pr => pr.PortalRequestType == (int)PortalRequestType.PortalUsersReport && pr.Deleted == false).ToList();
         }
 
         public class PortalRequestDisplay
