@@ -401,15 +401,15 @@ namespace FenbeNia.External
 
             switch (job.TimeType)
             {
-                case 0:
+                case (int)TimeType.AM:
                     plannedDeliveryDateTime = "AM";
                     break;
 
-                case 1:
+                case (int)TimeType.PM:
                     plannedDeliveryDateTime = "PM";
                     break;
 
-                case 2:
+                case (int)TimeType.Custom:
                     plannedDeliveryDateTime = job.Time;
                     break;
 

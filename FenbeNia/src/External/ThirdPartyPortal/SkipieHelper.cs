@@ -370,7 +370,7 @@ namespace FenbeNia.External.ThirdPartyPortal
             }
 
             // The portal time is kept only when TimeType is 2; otherwise it is cleared.
-            if (skipJob.TimeType != 2)
+            if (skipJob.TimeType != (int)TimeType.Custom)
             {
                 skipJob.Time = "";
             }
