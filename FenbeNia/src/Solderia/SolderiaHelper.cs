@@ -1096,7 +1096,7 @@ namespace FenbeNia.Solderia
                 // Newest first, using the vehicle schedule date when the job is scheduled and the
                 // job's own date otherwise. Id breaks ties. Jobs with status 4 are ignored when
                 // looking for the previous job.
-                var orderjobs = dc.SkipJobs.Where(a => a.Deleted == false && a.OrderId == order.Id && a.Status != 4).OrderByDescending(a => a.VehicleSchedule != null ? a.VehicleSchedule.Date : a.Date).ThenByDescending(a => a.Id);
+                var orderjobs = dc.SkipJobs.Where(a => a.Deleted == false && a.OrderId == order.Id && a.Status != (int)JobStatusType.Cancelled).OrderByDescending(a => a.VehicleSchedule != null ? a.VehicleSchedule.Date : a.Date).ThenByDescending(a => a.Id);
                 foreach (var orderjob in orderjobs)
                 {
                     // Both schedule and job dates are cut to the day. A job later on the same day

@@ -20,12 +20,12 @@ namespace FenbeNia.Lookups.Suppliers
         /// Status 4 is excluded here and in the date query below; change both together or the count
         /// and latest date will disagree.
         /// </summary>
-        static readonly Func<ZalroniaDataContext, int, int> cq_getSkipJobCount = CompiledQuery.Compile((ZalroniaDataContext dc, int id) => dc.SkipJobs.Count(x => x.SkipOrder.SupplierId == id && x.Deleted == false && x.Status != 4));
+        static readonly Func<ZalroniaDataContext, int, int> cq_getSkipJobCount = CompiledQuery.Compile((ZalroniaDataContext dc, int id) => dc.SkipJobs.Count(x => x.SkipOrder.SupplierId == id && x.Deleted == false && x.Status != (int)Zalronia.Core.JobStatusType.Cancelled));
         /// <summary>
         /// Sorts and selects the same expression, so a job's vehicle schedule date overrides its
         /// own date whenever a schedule is attached.
         /// </summary>
-        static readonly Func<ZalroniaDataContext, int, DateTime?> cq_getLastSkipJobDate = CompiledQuery.Compile((ZalroniaDataContext dc, int id) => dc.SkipJobs.Where(x => x.SkipOrder.SupplierId == id && x.Deleted == false && x.Status != 4).OrderByDescending(x => x.VehicleSchedule != null ? x.VehicleSchedule.Date : x.Date).Select(x => x.VehicleSchedule != null ? x.VehicleSchedule.Date : x.Date).FirstOrDefault());
+        static readonly Func<ZalroniaDataContext, int, DateTime?> cq_getLastSkipJobDate = CompiledQuery.Compile((ZalroniaDataContext dc, int id) => dc.SkipJobs.Where(x => x.SkipOrder.SupplierId == id && x.Deleted == false && x.Status != (int)Zalronia.Core.JobStatusType.Cancelled).OrderByDescending(x => x.VehicleSchedule != null ? x.VehicleSchedule.Date : x.Date).Select(x => x.VehicleSchedule != null ? x.VehicleSchedule.Date : x.Date).FirstOrDefault());
 
         public static int cq_GetSkipOrderCount(int? supplierId, ZalroniaDataContext dc)
         {
