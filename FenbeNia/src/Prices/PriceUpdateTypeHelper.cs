@@ -11,11 +11,11 @@ namespace FenbeNia.Prices
             {
                 default:
                     return "Unknown";
-                case 0:
+                case (int)Zalronia.Core.PriceUpdateType.Variable:
                     return "Variable";
-                case 1:
+                case (int)Zalronia.Core.PriceUpdateType.Negogiate:
                     return "Negogiate";
-                case 2:
+                case (int)Zalronia.Core.PriceUpdateType.Fixed:
                     return "Fixed";
 
             }

@@ -25,7 +25,7 @@ namespace FenbeNia.Quotes
             order.CreatedBy = userName;
             order.LastModified = DateTime.Now;
             order.LastModifiedBy = userName;
-            order.Status = 0; 
+            order.Status = (int)Core.Modules.Material.OrderStatusType.Live; 
             order.OrderNo = SettingsHelper.GetNextMaterialOrderNo(dc);
             order.Date = materialQuote.StartDate;
             order.AccountId = materialQuote.AccountId;
