@@ -47,10 +47,10 @@ namespace FenbeNia.MobileDevices
             {
                 // When several non-deleted rows share the identifier, the one with the highest Id
                 // supplies the asset number.
-                var mobileDevice = dc.MobileDevices.Where(a => a.DeviceIdentifier == mbq && a.Deleted == false).OrderByDescending(a => a.Id).Select(a => a.AssetNumber).FirstOrDefault();
+                var assetNumber = dc.MobileDevices.Where(a => a.DeviceIdentifier == mbq && a.Deleted == false).OrderByDescending(a => a.Id).Select(a => a.AssetNumber).FirstOrDefault();
                 // Every queue gets an entry, even without a device; asset "A12" is shown as " -
                 // A12", and no device gives "".
-                mqdList.Add(new MessageQueue_Details { DeviceIdentifier = mbq, AssetNumber = mobileDevice != null ? " - " + mobileDevice : "" });
+                mqdList.Add(new MessageQueue_Details { DeviceIdentifier = mbq, AssetNumber = assetNumber != null ? " - " + assetNumber : "" });
             }
             return mqdList;
         }

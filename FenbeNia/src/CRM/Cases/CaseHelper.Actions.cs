@@ -92,7 +92,7 @@ namespace FenbeNia.CRM.Cases
         /// The filter GetSummary's query reads: the case type and lookup id, the statuses and the
         /// user. Id is a field, so it can be filled by int.TryParse.
         /// </summary>
-        private class dhc
+        private class CaseSummaryFilter
         {
             public string type;
             public int[] statuses;
@@ -104,7 +104,7 @@ namespace FenbeNia.CRM.Cases
 
         public static CaseSummaryData GetSummary(string typeLookupId, string type, int[] statuses, int? currentPage, int? itemsPerPage, string user, ZalroniaDataContext dc)
         {
-            dhc d = new dhc();
+            CaseSummaryFilter d = new CaseSummaryFilter();
             d.type = type;
             d.statuses = statuses;
             d.user = user;
