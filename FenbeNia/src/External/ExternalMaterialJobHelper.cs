@@ -172,7 +172,7 @@ namespace FenbeNia.External
                     questionnaireResultId = (long?)dc.QuestionnaireResults
                                                        .Where(a => a.Deleted == false
                                                                   && (long?)a.SystemId == job.MaterialOrderId
-                                                                  && a.SystemType == 1)
+                                                                  && a.SystemType == (int)QuestionnaireType.MaterialOrder)
                                                        .Select(a => a.Id)
                                                        .FirstOrDefault();
 
