@@ -209,9 +209,9 @@ namespace FenbeNia.External.WebPortal
 
             if (cashSalesPart2.Invoice.AccountId > 0 && rec.AccountId.GetValueOrDefault() == 0)
             {
-                var account = dc.Accounts.Where(x => x.PortalId == cashSalesPart2.Invoice.AccountId && x.Deleted == false).Select(x => x.Id).FirstOrDefault();
-                if (account != 0)
-                    rec.AccountId = account;
+                var accountId = dc.Accounts.Where(x => x.PortalId == cashSalesPart2.Invoice.AccountId && x.Deleted == false).Select(x => x.Id).FirstOrDefault();
+                if (accountId != 0)
+                    rec.AccountId = accountId;
             }
             rec.InvoiceDate = cashSalesPart2.Invoice.InvoiceDate;
             rec.IsEmailed = cashSalesPart2.Invoice.IsEmailed;

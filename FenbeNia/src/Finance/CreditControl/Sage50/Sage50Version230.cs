@@ -227,11 +227,11 @@ namespace FenbeNia.Finance.CreditControl.Sage50
                                 // row. Taking it off stop sets the status to 0.
                                 if (Convert.ToBoolean(onStop))
                                 {
-                                    var statementId = dc.SageAccountStatus.Where(a => a.SageStatus == "Exceeded Credit Limit").Select(a => a.SageId).FirstOrDefault();
+                                    var accountStatusId = dc.SageAccountStatus.Where(a => a.SageStatus == "Exceeded Credit Limit").Select(a => a.SageId).FirstOrDefault();
 
-                                    if (statementId != null)
+                                    if (accountStatusId != null)
                                     {
-                                        records.Fields["ACCOUNT_STATUS"].Value = statementId;
+                                        records.Fields["ACCOUNT_STATUS"].Value = accountStatusId;
                                     }
                                     else
                                     {
@@ -405,11 +405,11 @@ namespace FenbeNia.Finance.CreditControl.Sage50
 
                                         if (account.OnStop)
                                         {
-                                            var statementId = dc.SageAccountStatus.Where(a => a.SageStatus == "Exceeded Credit Limit").Select(a => a.SageId).FirstOrDefault();
+                                            var accountStatusId = dc.SageAccountStatus.Where(a => a.SageStatus == "Exceeded Credit Limit").Select(a => a.SageId).FirstOrDefault();
 
-                                            if (statementId != null)
+                                            if (accountStatusId != null)
                                             {
-                                                records.Fields["ACCOUNT_STATUS"].Value = statementId;
+                                                records.Fields["ACCOUNT_STATUS"].Value = accountStatusId;
                                             }
                                             else
                                             {
