@@ -1673,7 +1673,7 @@ namespace FenbeNia
                 _sendOnJobComplete = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("textingservicesendonjobcomplete", dc), _sendOnJobComplete);
                 _sendOnJobHandheldOnRoute = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("textingservicesendonjobhandheldonroute", dc), _sendOnJobHandheldOnRoute);
                 _SMSProviderType = CastAsEnum(SettingsHelper.LoadSetting("smsprovidertype", dc), _SMSProviderType);
-                _rul = SettingsHelper.LoadSetting("textingserviceurl", dc) ?? _rul;
+                _url = SettingsHelper.LoadSetting("textingserviceurl", dc) ?? _url;
                 _username = SettingsHelper.LoadSetting("textingserviceuser", dc) ?? _username;
                 _password = SettingsHelper.LoadSetting("textingservicepass", dc) ?? _password;
                 _msgFrom = SettingsHelper.LoadSetting("textingservicemsgfrom", dc) ?? _msgFrom;

@@ -26,7 +26,7 @@ namespace FenbeNia
             private bool _sendOnJobHandheldOnRoute = false;
 
             private SMSProviderType _SMSProviderType = SMSProviderType.SmsBroadcast;
-            private string _rul = "";
+            private string _url = "";
             private string _username = "";
             private string _password = "";
             private string _msgFrom = "";
@@ -123,7 +123,7 @@ namespace FenbeNia
             {
                 get
                 {
-                    return _rul;
+                    return _url;
                 }
 
                 set
@@ -131,13 +131,13 @@ namespace FenbeNia
                     // A null value differs from the current string, so value.ToString() below
                     // throws NullReferenceException. Nothing reaches the store and the field keeps
                     // its old value. The other string setters in both classes behave the same way.
-                    if (value != _rul)
+                    if (value != _url)
                     {
                         // The string goes to the store exactly as given. No trimming, emptiness
                         // check or format check happens here, so an empty string is saved like any
                         // other.
                         SettingsHelper.SaveSetting("textingserviceurl", value.ToString(), AppConfig.dc);
-                        _rul = value;
+                        _url = value;
                     }
                 }
             }

@@ -1247,7 +1247,7 @@ namespace FenbeNia
                         }
 
                         // Null when the item's transaction was excluded above as deleted.
-                        var newTrasID = transactionIdOrg.Where(a => a.Key == originalTransItem.TransactionId).Select(a => a.Value).FirstOrDefault();
+                        var newTransactionId = transactionIdOrg.Where(a => a.Key == originalTransItem.TransactionId).Select(a => a.Value).FirstOrDefault();
 
                         // qty holds the rebate line value, not a quantity. Example: 5% rebate,
                         // UnitPrice 40, Quantity 3 gives multi 0.05, unitPrice 2.00 and qty 6.00.
@@ -1259,7 +1259,7 @@ namespace FenbeNia
                         var mi = new WSTransactionHelper.CreateTransactionItemParameters
                         { 
                             ticketId = originalTransItem.Id,
-                            transactionId = newTrasID,
+                            transactionId = newTransactionId,
                             type = Zalronia.Core.Transaction.EventType.CreditNote,
                             itemType = Zalronia.Core.Transaction.ItemType.Product,
                             invoiceId = newInv.Id,

@@ -187,8 +187,8 @@ namespace FenbeNia
                     //WE CAN CONVERT THE COST
                     //WORK OUT WHAT IS CONVERTED
                     var conversion = ProductHelper.GetProductConversionFromId(productId, dc);
-                    var haluggeItems = conversion * loadSize;
-                    var cappedItems = quantity < haluggeItems ? quantity : haluggeItems;
+                    var haulageItems = conversion * loadSize;
+                    var cappedItems = quantity < haulageItems ? quantity : haulageItems;
                     // Guards against dividing by zero when conversion or quantity is zero.
                     if (cappedItems > 0)
                     {

@@ -783,7 +783,7 @@ namespace FenbeNia
 			{
 				get
 				{
-					int hundied = 100;
+					int hundred = 100;
 					// The result is 0, never negative and never null, whenever sell is null or not
 					// positive, buy is null, or the margin is zero or a loss. A zero sell price is
 					// therefore never divided by.
@@ -793,7 +793,7 @@ namespace FenbeNia
 						{
 							var sellMinusBuy = SellTotal - BuyTotal;
 							var divWithSell = sellMinusBuy / SellTotal;
-							var multTotal = divWithSell * hundied;
+							var multTotal = divWithSell * hundred;
 
 							return multTotal;
 						}

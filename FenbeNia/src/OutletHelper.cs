@@ -863,7 +863,7 @@ namespace FenbeNia
         /// null.
         /// </summary>
         public static int? CreateUpdateOutlet(int? outletId, string code, string name, string activityType,
-             string location, string supplier, string line1, string line2, string line3, string towm, string postcode,
+             string location, string supplier, string line1, string line2, string line3, string town, string postcode,
             int? extSysId, int? companyId, bool? externalOutlet, bool OpsTipAt, 
             string user, ZalroniaDataContext dc)
         {
@@ -896,7 +896,7 @@ namespace FenbeNia
             outlet.Address1 = line1;
             outlet.Address2 = line2;
             outlet.Address3 = line3;
-            outlet.Town = towm;
+            outlet.Town = town;
             outlet.Postcode = postcode;
             // Type is forced to "S" on both create and update, so an existing outlet of another
             // type becomes "S" here.

@@ -232,10 +232,10 @@ namespace FenbeNia
                     {
                         // SEPA matches on the area code or the raw lowercased description, not on
                         // the normalised areaDesc used by the other regions.
-                        var seaparea = sepaAreas.FirstOrDefault(a => a.SEPAArea.Trim().ToLower() == area.Code.ToLower() || (a.SEPAAreaDesc != null && area.Description != null && a.SEPAAreaDesc.Trim().ToLower() == area.Description.ToLower()));
-                        if (seaparea != null)
+                        var sepaarea = sepaAreas.FirstOrDefault(a => a.SEPAArea.Trim().ToLower() == area.Code.ToLower() || (a.SEPAAreaDesc != null && area.Description != null && a.SEPAAreaDesc.Trim().ToLower() == area.Description.ToLower()));
+                        if (sepaarea != null)
                         {
-                            seaparea.AreaCodeId = area.Id;
+                            sepaarea.AreaCodeId = area.Id;
                             attached = true;
                         }
                     }

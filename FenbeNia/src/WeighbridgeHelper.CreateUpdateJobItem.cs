@@ -159,12 +159,12 @@ namespace FenbeNia
                         // on-site file. Otherwise the file is only created when the job's outlet
                         // is in the comma list, compared case-insensitively with spaces removed.
                         var exportOutlets = SettingsHelper.LoadSetting("wbonsiteexportfileoutlets", dc);
-                        var jobOuletCode = GetOutletCodeFromWeighbridgeJobId((long)job.WeighbridgeJobId, dc);
+                        var jobOutletCode = GetOutletCodeFromWeighbridgeJobId((long)job.WeighbridgeJobId, dc);
 
-                        if (!String.IsNullOrEmpty(exportOutlets) && !String.IsNullOrEmpty(jobOuletCode))
+                        if (!String.IsNullOrEmpty(exportOutlets) && !String.IsNullOrEmpty(jobOutletCode))
                         {
                             var outlets = exportOutlets.ToLower().Replace(" ", "").Split(',');
-                            if (outlets.Contains(jobOuletCode.ToLower()))
+                            if (outlets.Contains(jobOutletCode.ToLower()))
                             {
                                 CreateOnSiteFile = true;
                             }
