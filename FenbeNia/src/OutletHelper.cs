@@ -724,7 +724,7 @@ namespace FenbeNia
                     return true;
                 }
 
-                var outlet = dc.WasteActivities
+                var hasMatchingActivity = dc.WasteActivities
                                .Where(a =>
                                      a.Outlet != null
                                      && a.Outlet.Code == outletCode
@@ -733,7 +733,7 @@ namespace FenbeNia
                                      && a.EWCCode != null 
                                      && a.EWCCode.Code == ewcCode
                                      ).Select(a => a.Id).Any();
-                return outlet;
+                return hasMatchingActivity;
             }
             return true;
         }

@@ -11,10 +11,10 @@ namespace FenbeNia
         /// </summary>
         public static int? GetTreatmentIdFromDescription(string value, ZalroniaDataContext dc)
         {
-            var exception = dc.Treatments.FirstOrDefault(a => a.Description == value && a.Deleted == false);
+            var treatment = dc.Treatments.FirstOrDefault(a => a.Description == value && a.Deleted == false);
 
-            if (exception != null)
-                return exception.Id;
+            if (treatment != null)
+                return treatment.Id;
             else
                 return null;
         }

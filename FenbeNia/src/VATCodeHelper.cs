@@ -25,10 +25,10 @@ namespace FenbeNia
             // matching, and deleted codes are skipped.
             if (!string.IsNullOrWhiteSpace(value))
             {
-                var continu = dc.VATCodes.FirstOrDefault(a => (a.Code == value.Trim() && a.Deleted == false));
-                if (continu != null)
+                var vatCode = dc.VATCodes.FirstOrDefault(a => (a.Code == value.Trim() && a.Deleted == false));
+                if (vatCode != null)
                 {
-                    return continu.Id;
+                    return vatCode.Id;
                 }
             }
             return null;
@@ -42,10 +42,10 @@ namespace FenbeNia
         {
             if (!string.IsNullOrWhiteSpace(value))
             {
-                var continu = dc.VATCodes.FirstOrDefault(a => (a.Description == value.Trim() && a.Deleted == false));
-                if (continu != null)
+                var vatCode = dc.VATCodes.FirstOrDefault(a => (a.Description == value.Trim() && a.Deleted == false));
+                if (vatCode != null)
                 {
-                    return continu.Code;
+                    return vatCode.Code;
                 }
             }
             return "";
