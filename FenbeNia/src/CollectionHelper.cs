@@ -548,9 +548,9 @@ namespace FenbeNia
                                                  a.CompletedCollectionId == null &&
                                                  (a.RequestedDate > EndDate))
                                             select a;
-                    foreach (var comm in entityCollections)
+                    foreach (var collection in entityCollections)
                     {
-                        CollectionHelper.DeleteCollection(comm.Id, Username, dc, mc);
+                        CollectionHelper.DeleteCollection(collection.Id, Username, dc, mc);
                     }
                 }                
             }
@@ -609,12 +609,12 @@ namespace FenbeNia
                 // references are kept.
                 entityCollections = entityCollections.Where(c => (c.CustomerOrderNo == null || c.CustomerOrderNo == ""));
             }
-            foreach (var comm in entityCollections)
+            foreach (var collection in entityCollections)
             {
-                comm.CustomerOrderNo = orderRef;
-                comm.LastModified = DateTime.Now;
-                comm.LastModifiedBy = user;
-                LoggedDataHelper.Log(LogAction.Update, $"Contract { (contractItemId != null ? " Item " : "")} Function Customer Order No updated to '{orderRef}'", contractRecord.AccountId, contractRecord.AddressId, comm.Id.ToString(), LogType.SiteUsage, dc, true);
+                collection.CustomerOrderNo = orderRef;
+                collection.LastModified = DateTime.Now;
+                collection.LastModifiedBy = user;
+                LoggedDataHelper.Log(LogAction.Update, $"Contract { (contractItemId != null ? " Item " : "")} Function Customer Order No updated to '{orderRef}'", contractRecord.AccountId, contractRecord.AddressId, collection.Id.ToString(), LogType.SiteUsage, dc, true);
 
             }
             dc.SubmitChanges();
@@ -638,9 +638,9 @@ namespace FenbeNia
                 }
             }
             var entityCollections = dc.Collections.Where(a => a.RoundId == roundId && a.Deleted == false);
-            foreach (var comm in entityCollections)
+            foreach (var collection in entityCollections)
             {
-                TradeContractItem tradeContractItem = GetTradeContractItem( comm.Id, dc);
+                TradeContractItem tradeContractItem = GetTradeContractItem( collection.Id, dc);
                 if (tradeContractItem != null && tradeContractItem.ExcludeAutoAgencyCompletion)
                 {
 
@@ -649,7 +649,7 @@ namespace FenbeNia
                 {
                     // A null vehicle is passed, so the completed collections carry no VehicleId.
                     // The RFID is copied from each bin.
-                    CompleteCollection(comm.Id, CompleteTime, null, true, "", user, dc, dcStore);
+                    CompleteCollection(collection.Id, CompleteTime, null, true, "", user, dc, dcStore);
                 }
             }
             LoggedDataHelper.Log(LogAction.Insert, "Round Auto-Complete for " + roundId.ToString(), null, null, 

@@ -1379,24 +1379,24 @@ namespace FenbeNia
 				duty.LastModifiedBy = user;
 			}
 			dc.SubmitChanges();
-			foreach (var duty in dc.DocRunTrackers.Where(a => a.Deleted == false))
+			foreach (var tracker in dc.DocRunTrackers.Where(a => a.Deleted == false))
 			{
-				duty.Deleted = true;
-				duty.LastModified = DateTime.Now;
+				tracker.Deleted = true;
+				tracker.LastModified = DateTime.Now;
 			}
 			dc.SubmitChanges();
-			foreach (var duty in dc.SelfContainedChargeItems.Where(a => a.Deleted == false))
+			foreach (var chargeItem in dc.SelfContainedChargeItems.Where(a => a.Deleted == false))
 			{
-				duty.Deleted = true;
-				duty.LastModified = DateTime.Now;
-				duty.LastModifiedBy = user;
+				chargeItem.Deleted = true;
+				chargeItem.LastModified = DateTime.Now;
+				chargeItem.LastModifiedBy = user;
 			}
 			dc.SubmitChanges();
-			foreach (var duty in dc.SelfContainedChargeRunTrackers.Where(a => a.Deleted == false))
+			foreach (var runTracker in dc.SelfContainedChargeRunTrackers.Where(a => a.Deleted == false))
 			{
-				duty.Deleted = true;
-				duty.LastModified = DateTime.Now;
-				duty.LastModifiedBy = user;
+				runTracker.Deleted = true;
+				runTracker.LastModified = DateTime.Now;
+				runTracker.LastModifiedBy = user;
 			}
 			dc.SubmitChanges();
 			//rounds are flagged as deleted too, so duplicated rounds can be cleared in bulk
