@@ -429,7 +429,6 @@ namespace FenbeNia
                                 }
                             }
 
-                            //ExAcs-873
                             wbj.TicketNo = Convert.ToInt64(rmcJob.TicketNo);
                             wbj.LocationId = rmcJob.Outlet == null ? null : rmcJob.Outlet.LocationId;
                             wbj.OutletId = rmcJob.OutletId;
