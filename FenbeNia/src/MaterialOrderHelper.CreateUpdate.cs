@@ -47,11 +47,11 @@ namespace FenbeNia
                 // Status 3 is tied to the Deleted flag. Leaving 3 clears the flag and entering 3
                 // sets it. This check runs before the assignment so order.Status still holds the
                 // old value.
-                if (order.Status == 3 && GetStatusId(param.Status) != 3)
+                if (order.Status == (int)Zalronia.Core.Modules.Material.OrderStatusType.Deleted && GetStatusId(param.Status) != (int)Zalronia.Core.Modules.Material.OrderStatusType.Deleted)
                 {
                     order.Deleted = false;
                 }
-                else if (GetStatusId(param.Status) == 3)
+                else if (GetStatusId(param.Status) == (int)Zalronia.Core.Modules.Material.OrderStatusType.Deleted)
                 {
                     order.Deleted = true;
                 }

@@ -21,7 +21,7 @@ namespace FenbeNia
                 if (order != null)
                 {
                     order.Deleted = true;
-                    order.Status = 3;
+                    order.Status = (int)Zalronia.Core.Modules.Material.OrderStatusType.Deleted;
                     order.LastModified = DateTime.Now;
                     order.LastModifiedBy = user;
                     // Committed first, so a failure in the schedule, portal or log calls still

@@ -358,8 +358,8 @@ namespace FenbeNia
             IQueryable<MaterialOrderItem> filteredOrderItems = dc.MaterialOrderItems
                                                   .Where(x => x.MaterialOrder.AddressId == addressId && 
                                                               x.Deleted == false && 
-                                                              x.MaterialOrder.Status == 0 &&
-                                                              x.Status == 0 &&
+                                                              x.MaterialOrder.Status == (int)Zalronia.Core.Modules.Material.OrderStatusType.Live &&
+                                                              x.Status == (int)Zalronia.Core.Modules.Material.OrderItemStatusType.Live &&
                                                               x.ProductId.HasValue &&
                                                               x.Product.Deleted == false);                                                  
 
@@ -407,7 +407,7 @@ namespace FenbeNia
                                                              && (a.OutletId.HasValue ? a.OutletId == param.OutletId : a.OutletId == null)
                                                              && (a.HaulierId.HasValue ? a.HaulierId == param.HaulierId : a.HaulierId == null)
                                                              && a.ProductPriceBuyOrSell == param.ProductPriceBuyOrSell
-                                                             && a.Status == 0);
+                                                             && a.Status == (int)Zalronia.Core.Modules.Material.OrderItemStatusType.Live);
         }
 
         public class OrderDetailsOut
