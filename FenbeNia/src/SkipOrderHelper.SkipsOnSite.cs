@@ -116,7 +116,7 @@ namespace FenbeNia
             {
                 // Deleted orders and orders with status 3 are never listed. Every job subquery
                 // below repeats the status 3 exclusion.
-                var skips = dc.SkipOrders.Where(et => et.Deleted == false && et.Status != 3);
+                var skips = dc.SkipOrders.Where(et => et.Deleted == false && et.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed);
 
                 if (fromDate.HasValue)
                 {
@@ -170,25 +170,25 @@ namespace FenbeNia
                 var groupedSkips = skips.GroupBy(et => new
                 {
                     Id = et.Id,
-                    LastJobTicketNo = et.SkipJobs.Where(a => a.Deleted == false && (a.Status == 7 || a.Status == 1) && a.SkipOrder.Status != 3)
+                    LastJobTicketNo = et.SkipJobs.Where(a => a.Deleted == false && (a.Status == (int)Zalronia.Core.JobStatusType.MobileComplete || a.Status == (int)Zalronia.Core.JobStatusType.Complete) && a.SkipOrder.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed)
                                         .OrderByDescending(a => a.VehicleSchedule != null ? a.VehicleSchedule.Date : a.Date).ThenByDescending(a => a.TimeCollated).ThenByDescending(a => a.Type).ThenByDescending(a => a.TicketNo).ThenByDescending(a => a.Id)
                                         .Select(a => a.TicketNo).FirstOrDefault(),
-                    LastJobStatus = et.SkipJobs.Where(a => a.Deleted == false && (a.Status == 7 || a.Status == 1) && a.SkipOrder.Status != 3)
+                    LastJobStatus = et.SkipJobs.Where(a => a.Deleted == false && (a.Status == (int)Zalronia.Core.JobStatusType.MobileComplete || a.Status == (int)Zalronia.Core.JobStatusType.Complete) && a.SkipOrder.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed)
                                         .OrderByDescending(a => a.VehicleSchedule != null ? a.VehicleSchedule.Date : a.Date).ThenByDescending(a => a.TimeCollated).ThenByDescending(a => a.Type).ThenByDescending(a => a.TicketNo).ThenByDescending(a => a.Id)
                                         .Select(a => a.Status).FirstOrDefault(),
-                    LastJobType = et.SkipJobs.Where(a => a.Deleted == false && (a.Status == 7 || a.Status == 1) && a.SkipOrder.Status != 3)
+                    LastJobType = et.SkipJobs.Where(a => a.Deleted == false && (a.Status == (int)Zalronia.Core.JobStatusType.MobileComplete || a.Status == (int)Zalronia.Core.JobStatusType.Complete) && a.SkipOrder.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed)
                                         .OrderByDescending(a => a.VehicleSchedule != null ? a.VehicleSchedule.Date : a.Date).ThenByDescending(a => a.TimeCollated).ThenByDescending(a => a.Type).ThenByDescending(a => a.TicketNo).ThenByDescending(a => a.Id)
                                         .Select(a => a.Type).FirstOrDefault(),
-                    LastJobDate = et.SkipJobs.Where(a => a.Deleted == false && (a.Status == 7 || a.Status == 1) && a.SkipOrder.Status != 3)
+                    LastJobDate = et.SkipJobs.Where(a => a.Deleted == false && (a.Status == (int)Zalronia.Core.JobStatusType.MobileComplete || a.Status == (int)Zalronia.Core.JobStatusType.Complete) && a.SkipOrder.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed)
                                         .OrderByDescending(a => a.VehicleSchedule != null ? a.VehicleSchedule.Date : a.Date).ThenByDescending(a => a.TimeCollated).ThenByDescending(a => a.Type).ThenByDescending(a => a.TicketNo).ThenByDescending(a => a.Id)
                                         .Select(a => a.VehicleSchedule != null ? a.VehicleSchedule.Date : a.Date).FirstOrDefault(),
-                    LastJobPriceExVat = et.SkipJobs.Where(a => !a.Deleted && (a.Status == 7 || a.Status == 1) && a.SkipOrder.Status != 3)
+                    LastJobPriceExVat = et.SkipJobs.Where(a => !a.Deleted && (a.Status == (int)Zalronia.Core.JobStatusType.MobileComplete || a.Status == (int)Zalronia.Core.JobStatusType.Complete) && a.SkipOrder.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed)
                                         .OrderByDescending(a => a.VehicleSchedule != null ? a.VehicleSchedule.Date : a.Date).ThenByDescending(a => a.TimeCollated).ThenByDescending(a => a.Type).ThenByDescending(a => a.TicketNo).ThenByDescending(a => a.Id)
                                         .Select(a => a.PaymentNett).FirstOrDefault(),
-                    LastJobVatAmount = et.SkipJobs.Where(a => !a.Deleted && (a.Status == 7 || a.Status == 1) && a.SkipOrder.Status != 3)
+                    LastJobVatAmount = et.SkipJobs.Where(a => !a.Deleted && (a.Status == (int)Zalronia.Core.JobStatusType.MobileComplete || a.Status == (int)Zalronia.Core.JobStatusType.Complete) && a.SkipOrder.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed)
                                         .OrderByDescending(a => a.VehicleSchedule != null ? a.VehicleSchedule.Date : a.Date).ThenByDescending(a => a.TimeCollated).ThenByDescending(a => a.Type).ThenByDescending(a => a.TicketNo).ThenByDescending(a => a.Id)
                                         .Select(a => a.PaymentVatt).FirstOrDefault(),
-                    LastJobPrice = et.SkipJobs.Where(a => !a.Deleted && (a.Status == 7 || a.Status == 1) && a.SkipOrder.Status != 3)
+                    LastJobPrice = et.SkipJobs.Where(a => !a.Deleted && (a.Status == (int)Zalronia.Core.JobStatusType.MobileComplete || a.Status == (int)Zalronia.Core.JobStatusType.Complete) && a.SkipOrder.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed)
                                         .OrderByDescending(a => a.VehicleSchedule != null ? a.VehicleSchedule.Date : a.Date).ThenByDescending(a => a.TimeCollated).ThenByDescending(a => a.Type).ThenByDescending(a => a.TicketNo).ThenByDescending(a => a.Id)
                                         .Select(a => a.PaymentTotal).FirstOrDefault(),
                     OrderNo = et.OrderNo,
@@ -289,7 +289,7 @@ namespace FenbeNia
             foreach (var item in skipOrders)
             {
                 DateTime? nextJob = dc.SkipJobs
-                .Where(a => !a.Deleted && (a.Status == 0 || a.Status == 5) && a.Type == 2 && ((a.VehicleSchedule != null ? a.VehicleSchedule.Date : a.Date) >= item.LastJobDateTaken) && a.SkipOrder.OrderNo == item.OrderNo && a.SkipOrder.Status != 3)
+                .Where(a => !a.Deleted && (a.Status == (int)Zalronia.Core.JobStatusType.Active || a.Status == (int)Zalronia.Core.JobStatusType.EnRoute) && a.Type == 2 && ((a.VehicleSchedule != null ? a.VehicleSchedule.Date : a.Date) >= item.LastJobDateTaken) && a.SkipOrder.OrderNo == item.OrderNo && a.SkipOrder.Status != (int)Zalronia.Core.Modules.Skip.OrderStatusType.Closed)
                 .OrderBy(a => a.VehicleSchedule != null ? a.VehicleSchedule.Date : a.Date)
                 .Select(a => a.Date)
                 .FirstOrDefault();
