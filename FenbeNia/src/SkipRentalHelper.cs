@@ -70,7 +70,7 @@ namespace FenbeNia
                             // XAxisChange transaction is used, as a date only. Otherwise, or when
                             // no such transaction exists, the vehicle schedule date is used, then
                             // the job date.
-                            if (lastDelJob.Status == 1) //Use transaction timestamp for changes in dates after completion
+                            if (lastDelJob.Status == (int)JobStatusType.Complete) //Use transaction timestamp for changes in dates after completion
                             {
                                 var ts = dc.Transactions.Where(x => x.SkipTicketId == lastDelJob.Id && x.Deleted == false && x.EventTypeId == (int)EventType.XAxisChange).Select(x => x.EventTimestamp).FirstOrDefault();
                                 if (ts.HasValue)
@@ -79,7 +79,7 @@ namespace FenbeNia
                                     lastDelivery = tstimestamp.Date;
                                 }
                             }
-                            if ((!lastDelivery.HasValue) || (lastDelJob.Status != 1)) //If we do not have the timestamp use the vehicle schedule
+                            if ((!lastDelivery.HasValue) || (lastDelJob.Status != (int)JobStatusType.Complete)) //If we do not have the timestamp use the vehicle schedule
                             {
                                 lastDelivery = lastDelJob.VehicleSchedule?.Date ?? lastDelJob.Date;
                             }
@@ -118,7 +118,7 @@ namespace FenbeNia
                         {
                             DateTime? lastCollection = null;
 
-                            if (lastJob.Status == 1) //Use transaction timestamp for changes in dates after completion
+                            if (lastJob.Status == (int)JobStatusType.Complete) //Use transaction timestamp for changes in dates after completion
                             {
                                 var ts = dc.Transactions.Where(x => x.SkipTicketId == lastJob.Id && x.Deleted == false && x.EventTypeId == (int)EventType.XAxisChange).Select(x => x.EventTimestamp).FirstOrDefault();
                                 if (ts.HasValue)
@@ -128,7 +128,7 @@ namespace FenbeNia
                                     lastCollection = tstimestamp.Date;
                                 }
                             }
-                            if ((!lastCollection.HasValue) || (lastJob.Status != 1)) //If we do not have the timestamp use the vehicle schedule
+                            if ((!lastCollection.HasValue) || (lastJob.Status != (int)JobStatusType.Complete)) //If we do not have the timestamp use the vehicle schedule
                             {
                                 lastCollection = lastJob.VehicleSchedule?.Date ?? lastJob.Date;
                             }
