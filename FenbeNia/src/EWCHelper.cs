@@ -332,8 +332,7 @@ namespace FenbeNia
             // querying. The query result is returned as is, with no mapping of 0.
             if (!string.IsNullOrWhiteSpace(ewcCode))
             {
-                int? fa = cq_getEWCCodeId_ByCode(dc, ewcCode);
-                return fa;
+                return cq_getEWCCodeId_ByCode(dc, ewcCode);
             }
             return null;
         }

@@ -65,8 +65,7 @@ namespace FenbeNia
             {
                 return true;
             }
-            var user = dc.NotificationUsers.Where(a => a.Deleted == false && a.Username.ToLower() == userName.ToLower()).Select(a => a.Enabled).FirstOrDefault();
-            return user;
+            return dc.NotificationUsers.Where(a => a.Deleted == false && a.Username.ToLower() == userName.ToLower()).Select(a => a.Enabled).FirstOrDefault();
         }
 
         public static void AddNotification(NotificationTargetDevice[] targetDevices, WebsiteNotification webNotificationDetails, MobileNotification mobileNotificationDetails, ZalroniaDataContext dc, ZalroniaMessageContext mc)
