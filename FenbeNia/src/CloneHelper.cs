@@ -16,10 +16,10 @@ namespace FenbeNia
         {
             T dest = (T)Activator.CreateInstance(typeof(T));
 
-            var test = from p in typeof(T).GetProperties()
+            var cols = from p in typeof(T).GetProperties()
                        select new { Prop = p, Attr = (ColumnAttribute)p.GetCustomAttributes(typeof(ColumnAttribute), true).SingleOrDefault() }
                    into p where p.Attr != null && !p.Attr.IsDbGenerated select p;
-            foreach (var p in test)
+            foreach (var p in cols)
                 p.Prop.SetValue(dest, p.Prop.GetValue(source, null), null);
 
             return dest;
