@@ -36,14 +36,14 @@ namespace FenbeNia.Messaging
                 return GoodData;
             }
         }
-        private bool? _SendTheComamnd = null;
+        private bool? _SendTheCommand = null;
         public bool? SendTheCommand
         {
             get
             {
                 // Only a true result is cached; false or null is recomputed on every read, and
                 // each read overwrites the outbound location ids.
-                if (_SendTheComamnd == true) return true;
+                if (_SendTheCommand == true) return true;
                 else
                 {
                     bool OutBoundLocationIdsPresent = false;
@@ -65,16 +65,16 @@ namespace FenbeNia.Messaging
                     if (OutBoundLocationIdsPresent)
                     {
                         // if there is an outboundsoffice then TheComand is sent
-                        _SendTheComamnd = (matJobOutboundLocationId != null || wbJobOutboundJobLocationId != null);
+                        _SendTheCommand = (matJobOutboundLocationId != null || wbJobOutboundJobLocationId != null);
                     }
                     else
                     {
                         // Null means nothing is loaded yet; false means a job is loaded but
                         // neither one is outbound.
-                        _SendTheComamnd = (matJob != null || wbj != null ? false : (bool?)null);
+                        _SendTheCommand = (matJob != null || wbj != null ? false : (bool?)null);
                     }
                 }
-                return _SendTheComamnd;
+                return _SendTheCommand;
             }
         }
         // properties let us prompt a refresh of the Ids if the matJob or the wbj is assigned

@@ -2351,7 +2351,7 @@ namespace FenbeNia.Transactions
                         transItem.UnitPrice = paramaters.OverrideUnitPrice;
                         transItem.TotalPrice = paramaters.OverridePrice;
                         transItem.Quantity = paramaters.OverrideQty;
-                        decimal? oaverLoadPPU = null;
+                        decimal? overridePPU = null;
 
                         // Done this because for some reason there were some prices coming out as being a different amount to what is input because its
                         // being calculated down.
@@ -2361,7 +2361,7 @@ namespace FenbeNia.Transactions
                             // rounding below. A null on either side gives null. A non-null
                             // TotalPrice divided by an OverrideQty of zero throws
                             // DivideByZeroException.
-                            oaverLoadPPU = transItem.TotalPrice / paramaters.OverrideQty;
+                            overridePPU = transItem.TotalPrice / paramaters.OverrideQty;
                         }
 
                         transItem.VatCode = VATCodeHelper.VatCodeExemptChecker(skipCharge.SkipOrder.Address, product, null);
@@ -2378,7 +2378,7 @@ namespace FenbeNia.Transactions
                         // OverrideQty is 2 the per-unit value stays null and UnitPrice times
                         // Quantity is used instead, e.g. 4.50 × 2 = 9.00. A null product becomes 0
                         // through GetValueOrDefault before rounding.
-                        transItem.TotalProductPrice = Math.Round(((oaverLoadPPU ?? transItem.UnitPrice) * transItem.Quantity).GetValueOrDefault(), 2, MidpointRounding.AwayFromZero);
+                        transItem.TotalProductPrice = Math.Round(((overridePPU ?? transItem.UnitPrice) * transItem.Quantity).GetValueOrDefault(), 2, MidpointRounding.AwayFromZero);
                         transNew.TransactionItems.Add(transItem);
                     }
                     break;

@@ -837,8 +837,8 @@ namespace FenbeNia.Transactions
                 {
                     // Average weight per weighed job. For example, 10.5 over 4 weighed jobs gives
                     // 2.625, rounded to three places. It is 0 when no job has a weight.
-                    var avgWeigth = ((WtJobs != null && WtJobs > 0) ? this.SubItems.Sum(a => a.TotalWeight) / this.WtJobs : 0);
-                    return Math.Round(avgWeigth ?? 0, 3);
+                    var avgWeight = ((WtJobs != null && WtJobs > 0) ? this.SubItems.Sum(a => a.TotalWeight) / this.WtJobs : 0);
+                    return Math.Round(avgWeight ?? 0, 3);
                 }
             }
             public decimal? GrossWeight

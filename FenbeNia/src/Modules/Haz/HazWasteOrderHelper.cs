@@ -1259,10 +1259,10 @@ namespace FenbeNia.Modules.Haz
                     dc.HazOrderItems.InsertOnSubmit(newOrderItem);
                     dc.SubmitChanges();
 
-                    var newwastesteam = HazWasteStreamHelper.CreateHazWasteStreamAndAttachOrderItem(newOrderItem.Id, username, dc);
+                    var newwastestream = HazWasteStreamHelper.CreateHazWasteStreamAndAttachOrderItem(newOrderItem.Id, username, dc);
 
-                    var oldwastesteam = dc.HazWasteStreams.Where(a => !a.Deleted && a.OrderItemId == hoi.Id).FirstOrDefault();
-                    HazWasteStreamHelper.CopyWasteStreamToNewWasteStream(oldwastesteam, newwastesteam, username, dc);
+                    var oldwastestream = dc.HazWasteStreams.Where(a => !a.Deleted && a.OrderItemId == hoi.Id).FirstOrDefault();
+                    HazWasteStreamHelper.CopyWasteStreamToNewWasteStream(oldwastestream, newwastestream, username, dc);
                 }
             }
 

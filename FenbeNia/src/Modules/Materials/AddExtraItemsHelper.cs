@@ -327,10 +327,10 @@ namespace FenbeNia.Modules.Materials
                             decimal? vatRate = VATCodeHelper.GetVatRateFromCode(vatCode, dc);
 
                             decimal vatVal = 0;
-                            decimal? vattTotal = 0;
+                            decimal? vatTotal = 0;
                             if (vatRate != null && vatRate > 0 && extraItem.Total > 0) {
                                 vatVal = (extraItem.Total / 100);
-                                vattTotal = Math.Round(Convert.ToDecimal(vatVal * vatRate), 2, MidpointRounding.AwayFromZero);
+                                vatTotal = Math.Round(Convert.ToDecimal(vatVal * vatRate), 2, MidpointRounding.AwayFromZero);
                             }
 
                             MaterialJobHelper.AddMaterialJobItem(mJob.Id, new MaterialJobHelper.MaterialJobItemAddParams
@@ -362,8 +362,8 @@ namespace FenbeNia.Modules.Materials
                                 SupplierHaulSell = null,
 
                                 Nett = extraItem.Total,
-                                Vatt = vattTotal,
-                                Total = (extraItem.Total + (vattTotal ?? 0))
+                                Vatt = vatTotal,
+                                Total = (extraItem.Total + (vatTotal ?? 0))
                             }, webPortalEnabled, user, dc);
                         }
 

@@ -400,7 +400,7 @@ namespace FenbeNia.Modules.OPS
         /// receives neither the weighbridge flag, the permit charge nor the message context.
         /// </summary>
         public static JobHelper.DeleteJobOut CancelJob(CancelJobParamaters data, bool deleteJob, bool dontDeleteImmediately, 
-            bool deleteWeighbridgeJob, bool chargePermit, System.Resources.ResourceManager rMaanager, 
+            bool deleteWeighbridgeJob, bool chargePermit, System.Resources.ResourceManager rManager, 
             string user, ZalroniaStoreDatabase.ZalroniaStoreDataContext dcStore, ZalroniaDataContext dc, ZalroniaMessageContext mc)
         {
             if (deleteJob)
@@ -417,7 +417,7 @@ namespace FenbeNia.Modules.OPS
                 }
             }else
             {
-                return new JobHelper.DeleteJobOut { JobId = data.JobId, Type = data.OpsType.ToString(), HasMoreJobs=false, Message = rMaanager.GetString("Youdonothavedeleteprivilages") };
+                return new JobHelper.DeleteJobOut { JobId = data.JobId, Type = data.OpsType.ToString(), HasMoreJobs=false, Message = rManager.GetString("Youdonothavedeleteprivilages") };
             }
         }
 
@@ -517,14 +517,14 @@ namespace FenbeNia.Modules.OPS
         /// The permission check comes first. Without it, only Message is set, with the username
         /// formatted into the resource text.
         /// </summary>
-        public static OperationsHelper.JobScheduleOut ScheduleJob(ScheduleJobParamaters paramaters, string username, System.Resources.ResourceManager rMaanager, bool canSchedule,
+        public static OperationsHelper.JobScheduleOut ScheduleJob(ScheduleJobParamaters paramaters, string username, System.Resources.ResourceManager rManager, bool canSchedule,
             bool linkSupplierOnAssignVehicle, bool linkSupplierIdFieldOnAssignVehicle, ZalroniaDataContext dc, ZalroniaMessageContext mc)
         {
             OperationsHelper.JobScheduleOut ret = new OperationsHelper.JobScheduleOut();
 
             if (!canSchedule)
             {
-                ret.Message = string.Format(rMaanager.GetString("YourUserDoesNotHavePermissionToAssignWork"), username);
+                ret.Message = string.Format(rManager.GetString("YourUserDoesNotHavePermissionToAssignWork"), username);
             }
             else
             {

@@ -9,7 +9,7 @@ namespace FenbeNia.Modules.RMC
     /// </summary>
     public class RMCAggregateTypeHelper
     {
-        private static readonly System.Func<ZalroniaDataContext, String, int?> GetCompliedAggregateTypeIdFromCode =
+        private static readonly System.Func<ZalroniaDataContext, String, int?> GetCompiledAggregateTypeIdFromCode =
             System.Data.Linq.CompiledQuery.Compile((ZalroniaDataContext dc, String value) =>
                         (int?)dc.RMCAggregateTypes.Where(i => i.Deleted == false && i.Code == value).Select(i => i.Id).FirstOrDefault());
 
@@ -24,7 +24,7 @@ namespace FenbeNia.Modules.RMC
             }
             else
             {
-                return GetCompliedAggregateTypeIdFromCode(dc, value);
+                return GetCompiledAggregateTypeIdFromCode(dc, value);
             }
         }
 

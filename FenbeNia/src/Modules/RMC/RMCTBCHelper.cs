@@ -131,11 +131,11 @@ namespace FenbeNia.Modules.RMC
         public static string GetJobsCSV(string searchText, string fromDate, string toDate, string accountNo, string addressNo, int? companyId, bool retrieveCompanyViaOutletForRMC, bool hasOutlets, List<int> userOutlets, string sortBy, string green, ZalroniaDataContext dc)
         {
             var builder = new CsvBuilder();
-            string[] colunms = { "Ticket No", "Date", "Order No", "Account No", "Delivery Address Name", "Delivery Address Line1", "Product" };
+            string[] columns = { "Ticket No", "Date", "Order No", "Account No", "Delivery Address Name", "Delivery Address Line1", "Product" };
 
             // A title row comes before the column header row.
             builder.AppendRecord("RMC Jobs");
-            builder.AppendRecord(colunms);
+            builder.AppendRecord(columns);
 
             // Sorting is not passed on, so export rows follow the date-descending order.
             var list = GetJobs(searchText, fromDate, toDate, accountNo, addressNo, companyId, retrieveCompanyViaOutletForRMC, hasOutlets, userOutlets, "", "", dc);

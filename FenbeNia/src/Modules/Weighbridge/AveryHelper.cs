@@ -70,7 +70,7 @@ namespace FenbeNia.Modules.Weighbridge
                     var weightTime = "";
                     var loads = "";
                     var tonnes = "";
-                    var tay = "";
+                    var trayCapacity = "";
 
                     // Jobs without an outlet are sent with site code WW1.
                     var siteCode = job.Outlet != null ? job.Outlet.Code : "WW1";
@@ -99,7 +99,7 @@ namespace FenbeNia.Modules.Weighbridge
                     {
                         // Only a linked vehicle supplies a max weight. Jobs using VehicleOverride
                         // send an empty UDF15.
-                        tay = job.Vehicle.MaxWeight.ToString();
+                        trayCapacity = job.Vehicle.MaxWeight.ToString();
                     }
 
                     // The selection guarantees exactly one non-deleted item, so for selected jobs
@@ -305,7 +305,7 @@ namespace FenbeNia.Modules.Weighbridge
                                     cmd.Parameters.AddWithValue("@FirstWeightDate", FormatDate(transDateTime, dc));
                                     cmd.Parameters.AddWithValue("@UDF13", FormatDateOnly(transDateTime, dc));
                                     cmd.Parameters.AddWithValue("@UDF14", addressLine1 ?? "");
-                                    cmd.Parameters.AddWithValue("@UDF15", tay ?? "");
+                                    cmd.Parameters.AddWithValue("@UDF15", trayCapacity ?? "");
 
                                     try
                                     {

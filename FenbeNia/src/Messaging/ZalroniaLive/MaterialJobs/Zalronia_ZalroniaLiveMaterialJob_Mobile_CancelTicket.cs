@@ -37,9 +37,9 @@ namespace FenbeNia.Messaging.ZalroniaLive.MaterialJobs
             if (TimeComplete.HasValue)
             {
                 // Generate a Message Description
-                string treminal = MobileDeviceHelper.GetDeviceIdentifierLast4Chars(DeviceIdentifier);
+                string terminal = MobileDeviceHelper.GetDeviceIdentifierLast4Chars(DeviceIdentifier);
                 // Only the last four characters of the device identifier go into the text.
-                OutcomeDescription = string.Format("Material Job {0} CANCELLED {1}.\nBy d.Id {2} at {3}", TicketNumber, VehicleRegistration, treminal, TimeComplete.Value.ToString(UFAN_DATE_TIME_FORMAT));
+                OutcomeDescription = string.Format("Material Job {0} CANCELLED {1}.\nBy d.Id {2} at {3}", TicketNumber, VehicleRegistration, terminal, TimeComplete.Value.ToString(UFAN_DATE_TIME_FORMAT));
             }
             else
             {
