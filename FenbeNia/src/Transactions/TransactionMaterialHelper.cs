@@ -1410,12 +1410,11 @@ namespace FenbeNia.Transactions
                 if (tranItem.Id != 0)
                 {
                     LogHelper.Log(LogAction.Updated,"TransactionItemComponents Deleted",null,null, tranItem.Id.ToString(), LogType.Transaction, dc);
-                    ZalroniaDataContext dcb = dc;
                     string query = "Delete From TransactionItemComponent Where TransactionItemId = {0}";
                     object[] parameters = new string[] { tranItem.Id.ToString() };
                     // ExecuteCommand runs straight against the database with {0} as a parameter,
                     // separate from pending changes in the context.
-                    dcb.ExecuteCommand(query, parameters);
+                    dc.ExecuteCommand(query, parameters);
                 }
 
                 if (_materialTicketItem.MaterialJob.MaterialOrder != null && _materialTicketItem.MaterialJob.MaterialOrder.AddressId != null && _materialTicketItem.Product.ProductComponents.Any(a=>!a.Deleted && !a.AddressId.HasValue) && _materialTicketItem.NetWeight != null)

@@ -46,8 +46,7 @@ namespace FenbeNia.Modules.RMC
 
         public static RMCClass GetClassFromCode(string value, ZalroniaDataContext dc)
         {
-            var cc = dc.RMCClasses.FirstOrDefault(a => a.Code == value && a.Deleted == false);
-            return cc;
+            return dc.RMCClasses.FirstOrDefault(a => a.Code == value && a.Deleted == false);
         }
     }
 }

@@ -60,8 +60,7 @@ namespace FenbeNia.Modules.RMC
         }
         public static RMCSlump GetSlumpFromCode(string code, ZalroniaDataContext dc)
         {
-            var cc = dc.RMCSlumps.FirstOrDefault(a => a.Code == code && a.Deleted == false);
-            return cc;
+            return dc.RMCSlumps.FirstOrDefault(a => a.Code == code && a.Deleted == false);
         }
         /// <summary>
         /// Looks up by Id; null when no live row has it.

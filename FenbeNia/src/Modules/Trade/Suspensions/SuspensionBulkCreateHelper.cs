@@ -211,8 +211,7 @@ namespace FenbeNia.Modules.Trade.Suspensions
             // Encoding.Unicode produces UTF-16 little-endian bytes, and GetBytes does not write a
             // byte order mark.
             Byte[] bytes = Encoding.Unicode.GetBytes(csv.ToString());
-            System.IO.MemoryStream ms = new System.IO.MemoryStream(bytes);
-            return ms;
+            return new System.IO.MemoryStream(bytes);
         }
 
         /// <summary>
