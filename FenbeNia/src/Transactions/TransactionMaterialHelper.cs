@@ -639,7 +639,7 @@ namespace FenbeNia.Transactions
                         // CreateInvoice is false for a status 9 job with no invoice yet, and false
                         // for TBC items. Otherwise it follows the account setting, or is true when
                         // the order has no account.
-                        transItem.CreateInvoice = materialJob.Status == 9 && transItem.InvoiceId == null ? false : transItem.TBC ? false : materialJob.MaterialOrder.Account != null ? materialJob.MaterialOrder.Account.CreateInvoices : true;
+                        transItem.CreateInvoice = materialJob.Status == (int)JobStatusType.WeighbridgeComplete && transItem.InvoiceId == null ? false : transItem.TBC ? false : materialJob.MaterialOrder.Account != null ? materialJob.MaterialOrder.Account.CreateInvoices : true;
 
                         Company jobItemCompany = MaterialJobHelper.GetCompanyForJobItem(item, dc);
 

@@ -439,7 +439,7 @@ namespace FenbeNia.Modules.Haz
                 }
 
                 //if job already completed then don't allow entries to be checked.
-                if (skipJob.Status == 1)
+                if (skipJob.Status == (int)JobStatusType.Complete)
                 {
                     //Job already completed.
                     messages.Add(completeMessages.TicketAlreadyCompleted);
@@ -1182,7 +1182,7 @@ namespace FenbeNia.Modules.Haz
                 job.Deleted = true;
                 job.LastModified = DateTime.Now;
                 job.LastModifiedBy = username;
-                job.Status = 2;
+                job.Status = (int)JobStatusType.Deleted;
                 dc.SubmitChanges();
 
                 LoggedDataHelper.Log(LogAction.Delete, $"Skip job Deleted"

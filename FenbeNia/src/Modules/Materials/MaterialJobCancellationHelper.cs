@@ -52,7 +52,7 @@ namespace FenbeNia.Modules.Materials
 
 				job.LastModified = DateTime.Now;
 				job.LastModifiedBy = user;
-				job.Status = 4;
+				job.Status = (int)JobStatusType.Cancelled;
 				job.Cancelled = true;                
                 job.CancellationTypeId = FenbeNia.Lookups.CancellationTypeHelper.GetCancellationIdFromString(cancelCode, dc);
 				job.CancellationProductId = ProductHelper.GetProductIdFromCode(cancelProduct, dc);
@@ -373,7 +373,7 @@ namespace FenbeNia.Modules.Materials
                 job.CancellationTypeId = cancelId;
                 job.CancellationNotes = cancelNotes;
                 // Status 2 marks a deleted job, while CancelJob sets 4.
-                job.Status = 2;
+                job.Status = (int)JobStatusType.Deleted;
 
                 // Both flags are false when there is no schedule or vehicle. Unlike CancelJob, no
                 // de-assign is sent here, and these flags are returned instead.
