@@ -83,7 +83,7 @@ namespace FenbeNia.Modules.DutyOfCare
                 case Zalronia.Core.OperationJobType.SkipHire:
                     // Same shape as trade, but an active skip order is one with Status 0.
                     docsQuery = docsQuery.Where(a => (a.AddressId.HasValue) && onlyCreateForActiveContract == true ? a.DutyOfCareItems != null && a.DateFrom < DateTime.Now && a.DateTo >= DateTime.Now 
-                        : a.SkipOrder != null && a.SkipOrder.Deleted == false && (onlyCreateForActiveContract == true ? a.SkipOrder != null && a.SkipOrder.Status == 0 : true));
+                        : a.SkipOrder != null && a.SkipOrder.Deleted == false && (onlyCreateForActiveContract == true ? a.SkipOrder != null && a.SkipOrder.Status == (int)Zalronia.Core.Modules.Skip.OrderStatusType.Active : true));
                     break;
             }
 

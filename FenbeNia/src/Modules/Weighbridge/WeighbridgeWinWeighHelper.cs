@@ -2021,7 +2021,7 @@ namespace FenbeNia.Modules.Weighbridge
                 // Find the order that we require .... Material Order ... date = TimeOffSite
                 // Find the Job item with the correct and matching  product ID
                 // if 0 results in both, then fail the transaction here ....
-                MaterialOrder matOrder = dc.MaterialOrders.Where(x => x.Deleted == false && x.Status == 0 && x.Reference1 == winWeighData.BookingRef && x.Date <= TimeOffSite && x.AccountId == winWeighData.AccountId && x.AddressId == winWeighData.AddressId && (x.Expires ?? DateTime.Today).AddDays(1) >= TimeOffSite).FirstOrDefault();
+                MaterialOrder matOrder = dc.MaterialOrders.Where(x => x.Deleted == false && x.Status == (int)Zalronia.Core.Modules.Material.OrderStatusType.Live && x.Reference1 == winWeighData.BookingRef && x.Date <= TimeOffSite && x.AccountId == winWeighData.AccountId && x.AddressId == winWeighData.AddressId && (x.Expires ?? DateTime.Today).AddDays(1) >= TimeOffSite).FirstOrDefault();
                 // The order found above must be undeleted, have Status 0, and match the booking
                 // reference, account and address. It must start on or before the time off site,
                 // and its expiry plus one day must not be earlier: an expiry of Friday 00:00
@@ -2030,7 +2030,7 @@ namespace FenbeNia.Modules.Weighbridge
                 {
                     // Find the target material order item ....
 
-                    MaterialOrderItem orderItem = matOrder.MaterialOrderItems.Where(x => x.ProductId == winWeighData.ProductId && x.OutletId == winWeighData.OutletId && x.Status == 0 && x.Deleted == false).FirstOrDefault();
+                    MaterialOrderItem orderItem = matOrder.MaterialOrderItems.Where(x => x.ProductId == winWeighData.ProductId && x.OutletId == winWeighData.OutletId && x.Status == (int)Zalronia.Core.Modules.Material.OrderStatusType.Live && x.Deleted == false).FirstOrDefault();
                     // The item must be for the ticket's product and outlet, undeleted and at
                     // Status 0; the first one is used. The haulier check below passes when the
                     // order needs no haulage, the item has no haulier, or the item's haulier is
