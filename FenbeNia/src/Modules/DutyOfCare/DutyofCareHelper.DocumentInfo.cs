@@ -105,7 +105,7 @@ namespace FenbeNia.Modules.DutyOfCare
             if (moduleTypeEnumId == (int) Zalronia.Core.ModuleType.Trade)
             {
                 //loop through trade sites
-                if (item.RunType == 2)
+                if (item.RunType == (int)Zalronia.Core.DutyOfCareType.Address)
                 {
                     List<TradeContractItem> trdContrItem = new List<TradeContractItem>();
 
@@ -149,7 +149,7 @@ namespace FenbeNia.Modules.DutyOfCare
             else if (moduleTypeEnumId == (int) Zalronia.Core.ModuleType.Skip)
             {
                 //loop through skip sites
-                if (item.RunType == 2)
+                if (item.RunType == (int)Zalronia.Core.DutyOfCareType.Address)
                 {
 
                     // Each non-deleted order contributes its own SkipJobs collection, and each
@@ -214,7 +214,7 @@ namespace FenbeNia.Modules.DutyOfCare
             // For RunType 2, the SIC code comes from the document's own address. Otherwise it
             // comes from the contract's address, falling back to the order's only when there is no
             // contract. A SIC code with an empty Code is not shown.
-            if (item.RunType == 2)
+            if (item.RunType == (int)Zalronia.Core.DutyOfCareType.Address)
             {
                 if (item.Address != null)
                 {

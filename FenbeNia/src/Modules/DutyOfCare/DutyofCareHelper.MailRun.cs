@@ -191,11 +191,11 @@ namespace FenbeNia.Modules.DutyOfCare
                             // The ternary binds looser than &&, so only documents with RunType 2
                             // and an address get the account check. All other documents pass this
                             // filter unchanged.
-                            datasource = datasource.Where(d => d.RunType == 2 && d.AddressId != null ? d.Address.AccountAddresses.Any(a => a.EndDate == null && a.AccountId == accountId) == true : true);
+                            datasource = datasource.Where(d => d.RunType == (int)DutyOfCareType.Address && d.AddressId != null ? d.Address.AccountAddresses.Any(a => a.EndDate == null && a.AccountId == accountId) == true : true);
                         }
                         if (addressId != null)
                         {
-                            datasource = datasource.Where(d => d.RunType == 2 && d.AddressId != null ? d.AddressId == addressId : true);
+                            datasource = datasource.Where(d => d.RunType == (int)DutyOfCareType.Address && d.AddressId != null ? d.AddressId == addressId : true);
                         }
                     }
                     
