@@ -214,7 +214,7 @@ namespace FenbeNia.Modules.DutyOfCare
                             foreach (var doc in datasource)
                             {
                                 var mailQue = new DataBase.MailQue();
-                                mailQue.Status = 0;
+                                mailQue.Status = (int)MailStatus.Active;
                                 mailQue.Created = DateTime.Now;
                                 mailQue.CreatedBy = username;
                                 mailQue.MailRunTracker = tracker;

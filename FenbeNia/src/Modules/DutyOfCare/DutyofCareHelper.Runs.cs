@@ -501,7 +501,7 @@ namespace FenbeNia.Modules.DutyOfCare
               {
                   // Only entries with status 0 are cancelled. Any entry in another status keeps
                   // the mail tracker undeleted.
-                  if (mq.Status != 0)
+                  if (mq.Status != (int)MailStatus.Active)
                   {
                       hasDeletedEmails = true;
                   }
