@@ -311,15 +311,15 @@ namespace FenbeNia.Modules
         /// </summary>
         private static string GetJobTime(int timeType, string Time)
         {
-            if (timeType == 0)
+            if (timeType == (int)TimeType.AM)
             {
                 return "AM";
             }
-            else if (timeType == 1)
+            else if (timeType == (int)TimeType.PM)
             {
                 return "PM";
             }
-            else if (timeType == 2)
+            else if (timeType == (int)TimeType.Custom)
             {
                 return Time;
             }
@@ -341,22 +341,22 @@ namespace FenbeNia.Modules
             {
                 switch (timeType)
                 {
-                    case 0:
+                    case (int)TimeType.AM:
                         // Morning is stored as midnight and afternoon as noon, so a caller can
                         // recover AM/PM from the hour alone.
                         return new TimeSpan(0, 0, 0);
 
-                    case 1:
+                    case (int)TimeType.PM:
                         return new TimeSpan(12, 0, 0);
 
-                    case 2:
+                    case (int)TimeType.Custom:
                         if (!String.IsNullOrEmpty(time))
                         {
                             return Convert.ToDateTime(time).TimeOfDay;
                         }
                         break;
 
-                    case 3:
+                    case (int)TimeType.Slot:
                         break;
                 }
 

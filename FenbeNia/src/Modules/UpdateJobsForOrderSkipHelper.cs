@@ -80,14 +80,14 @@ namespace FenbeNia.Modules
                                 // Type 2 rebuilds Date from its date part plus the Time text, so
                                 // the stored date carries the time of day, e.g. 03/04 with "14:30"
                                 // becomes 03/04 14:30.
-                                if (timeType == 2 && sj.Date != null)
+                                if (timeType == (int)TimeType.Custom && sj.Date != null)
                                 {
                                     string select = string.Format(sj.Date.Value.ToShortDateString() + " " + sj.Time);
                                     sj.Date = select.ToNullDateTime();
                                 }
                                 // A time slot is kept only for type 3; any other type clears a
                                 // slot left from before.
-                                if (timeType.Value == 3)
+                                if (timeType.Value == (int)TimeType.Slot)
                                 {
                                     sj.TimeSlotId = details.TimeSlotId.ToNullInt32();
                                 }
