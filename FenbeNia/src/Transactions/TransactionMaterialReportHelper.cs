@@ -463,7 +463,7 @@ namespace FenbeNia.Transactions
                     (addressId.HasValue ? c.Transaction.AddressId == addressId : true) && 
                  c.Transaction.AccountId.HasValue == true &&
                     c.Transaction.EventTypeId == (int)JobTypes.MaterialTicket &&
-                    c.EventItemTypeId == 0 && 
+                    c.EventItemTypeId == (int)TransactionItemTypes.Product && 
                     c.ProductId.HasValue).OrderBy(c => c.ProductId).Select(c => c.ProductId.Value).Distinct().ToList();
 
             foreach (int id in prodIds)
@@ -486,7 +486,7 @@ namespace FenbeNia.Transactions
                  (addressId.HasValue ? c.Transaction.AddressId == addressId : true) &&
                  c.Transaction.AccountId.HasValue == true 
                  && c.Transaction.EventTypeId == (int)JobTypes.WeighbridgeTicket 
-                 && c.EventItemTypeId == 0).OrderBy(c => c.UnitOfSaleCode).Select(c => c.UnitOfSaleCode).Distinct().ToList();
+                 && c.EventItemTypeId == (int)TransactionItemTypes.Product).OrderBy(c => c.UnitOfSaleCode).Select(c => c.UnitOfSaleCode).Distinct().ToList();
 
                 foreach (String unit in unitsOfSale)
                 {
@@ -504,7 +504,7 @@ namespace FenbeNia.Transactions
                         (addressId.HasValue ? c.Transaction.AddressId == addressId : true) && 
                         c.Transaction.AccountId.HasValue == true && 
                         c.Transaction.EventTypeId == (int)JobTypes.WeighbridgeTicket && 
-                        c.EventItemTypeId == 0).OrderBy(c => c.ProductId).Select(c => new TransactionItemOut()
+                        c.EventItemTypeId == (int)TransactionItemTypes.Product).OrderBy(c => c.ProductId).Select(c => new TransactionItemOut()
                     {
                         TicketId = c.Id,
                         DateIn = c.Transaction.EventTimestamp,

@@ -529,7 +529,7 @@ namespace FenbeNia.Modules.Trade
                         dc.TransactionItems.Where(
                             a =>
                             a.Transaction.CollectionId == c.Id && a.Transaction.Deleted == false && a.Deleted == false &&
-                            a.EventItemTypeId == 0 &&
+                            a.EventItemTypeId == (int)ItemType.Product &&
                             (a.Transaction.EventTypeId == (short) EventType.C_CollectionCompletedEvent ||
                              a.Transaction.EventTypeId == (short) EventType.B_CollectionCheckedInEvent ||
                              a.Transaction.EventTypeId == (short) EventType.E_CollectionOnSiteEvent)).
