@@ -202,7 +202,7 @@ namespace FenbeNia.Modules.Weighbridge
                                             success = ProcessExternalJob(fields, ref csvExtTickets, null, dc);
                                             break;
                                         case ImportType.Trade:
-                                            success = ProcesssTradeItem(fields, SettingsHelper.LoadSetting("wwinfotechimagepath", dc), null, dc, dcImage, dcMessage);
+                                            success = ProcessTradeItem(fields, SettingsHelper.LoadSetting("wwinfotechimagepath", dc), null, dc, dcImage, dcMessage);
                                             break;
                                     }
                                 }
@@ -360,7 +360,7 @@ namespace FenbeNia.Modules.Weighbridge
                                                 success = ProcessExternalJob(fields, ref csvExternalTickets, infoTechConnStr, dc);
                                                 break;
                                             case ImportType.Trade:
-                                                success = ProcesssTradeItem(fields, SettingsHelper.LoadSetting("wwinfotechimagepath", dc), infoTechConnStr, dc, dcImage, dcMessage);
+                                                success = ProcessTradeItem(fields, SettingsHelper.LoadSetting("wwinfotechimagepath", dc), infoTechConnStr, dc, dcImage, dcMessage);
                                                 break;
                                         }
                                     }
@@ -405,7 +405,7 @@ namespace FenbeNia.Modules.Weighbridge
         /// <summary>
         /// Returns false, with an Errored row, when no round or outlet matches, and true otherwise.
         /// </summary>
-        private static bool ProcesssTradeItem(InfoTechFields fields, string imgFilePath, string infoTechConnStr, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage, ZalroniaMessageContext dcMessage)
+        private static bool ProcessTradeItem(InfoTechFields fields, string imgFilePath, string infoTechConnStr, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage, ZalroniaMessageContext dcMessage)
         {
             try
             {
