@@ -92,7 +92,7 @@ namespace FenbeNia.Modules.DutyOfCare
         public static ReturnObject GetStartPrice(string startdate, string dateInfoString, ZalroniaDataContext dc)
         {
             ReturnObject ret = new ReturnObject();
-            // Without a start date, pricing runs from the current time, and GetRenewlDate also
+            // Without a start date, pricing runs from the current time, and GetRenewalDate also
             // uses now.
             DateTime? dateFrom = DateTime.Now;
             if (!string.IsNullOrEmpty(startdate))
@@ -100,7 +100,7 @@ namespace FenbeNia.Modules.DutyOfCare
                 dateFrom = Convert.ToDateTime(startdate + " 00:00:00");
             }
 
-            DateTime renDate = GetRenewlDate(startdate, dc);
+            DateTime renDate = GetRenewalDate(startdate, dc);
 
 
             TimeSpan dateDiff = renDate.Subtract(dateFrom.Value);
@@ -121,7 +121,7 @@ namespace FenbeNia.Modules.DutyOfCare
         public static DateTime GetLastDutyOfCareDate(string startDate, ZalroniaDataContext dc)
         {
             // The renewal day starts the next period, so cover ends the day before it.
-            DateTime renDate = GetRenewlDate(startDate, dc);
+            DateTime renDate = GetRenewalDate(startDate, dc);
             return renDate.AddDays(-1);
         }
 
@@ -346,7 +346,7 @@ namespace FenbeNia.Modules.DutyOfCare
 
         public static string GetYearIdentifier(DateTime startDate, ZalroniaDataContext dc)
         {
-            DateTime renDate = GetRenewlDate(startDate.ToShortDateString(), dc);
+            DateTime renDate = GetRenewalDate(startDate.ToShortDateString(), dc);
             // The code is two two-digit years. A renewal in a year ending 26 gives "2526" when the
             // start is before it, and "2627" when the start is on or after it.
             if(startDate >= renDate)
@@ -359,7 +359,7 @@ namespace FenbeNia.Modules.DutyOfCare
             }
         }
 
-        private static DateTime GetRenewlDate(string startDate, ZalroniaDataContext dc)
+        private static DateTime GetRenewalDate(string startDate, ZalroniaDataContext dc)
         {
             // A configured renewal date always wins. A rolling year only applies when none is set
             // and a start date is given; otherwise "01/03" is used.

@@ -223,7 +223,7 @@ namespace FenbeNia.Modules.Haz
             try
             {
                 int productId = SettingsHelper.CastAsInt(wasteStreamDefaultProductId);
-                var defaultWasteProduction = GetHazTypeStatementAndComponenetIdsForWasteStream(productId, dc);
+                var defaultWasteProduction = GetHazTypeStatementAndComponentIdsForWasteStream(productId, dc);
 
                 //we remove any hazrds from teh current stream that may exist
                 DeleteAllTypesStatementsAndComponentsFromWasteStream( wasteStreamId,  username, dc);
@@ -328,7 +328,7 @@ namespace FenbeNia.Modules.Haz
         /// null if the stream is missing or deleted. HazCodeString joins a component's live
         /// statement codes with ", ", so codes X1 and X2 give "X1, X2".
         /// </summary>
-        private static WasteStreamTypeStatementIdsAndComponents GetHazTypeStatementAndComponenetIdsForWasteStream(int wasteStreamDefaultProductId, ZalroniaDataContext dc)
+        private static WasteStreamTypeStatementIdsAndComponents GetHazTypeStatementAndComponentIdsForWasteStream(int wasteStreamDefaultProductId, ZalroniaDataContext dc)
         {
             var wasteType = dc.HazWasteStreams.Where(a => a.Deleted == false && a.Id == wasteStreamDefaultProductId)
                 .Select(a =>
@@ -430,7 +430,7 @@ namespace FenbeNia.Modules.Haz
         /// </summary>
         private static Models.Modules.Haz.WasteStreamVM AddDetailsFromWasteStreamForTemporaryModel(Common.Models.Modules.Haz.WasteStreamVM model, ZalroniaDataContext dc)
         {
-            var production = GetTypesStatementsComponenetsFromWasteStream(model.WasteStreamDefaultProductId, dc);
+            var production = GetTypesStatementsComponentsFromWasteStream(model.WasteStreamDefaultProductId, dc);
 
             if (production != null)
             {
@@ -476,7 +476,7 @@ namespace FenbeNia.Modules.Haz
         /// Returns null when the stream is not found. With no UN number, Id is null and the text
         /// fields are "". UNClass is also "" when Classification is null.
         /// </summary>
-        private static ProductAdditionalDetails GetTypesStatementsComponenetsFromWasteStream(string wastestreamid, ZalroniaDataContext dc)
+        private static ProductAdditionalDetails GetTypesStatementsComponentsFromWasteStream(string wastestreamid, ZalroniaDataContext dc)
         {
             var componentreturn =
                 dc.HazWasteStreams.Where(a => a.Deleted == false && a.Id.ToString() == wastestreamid)
@@ -1693,7 +1693,7 @@ namespace FenbeNia.Modules.Haz
             model.HazTypeList = new List<Models.Modules.Haz.HazType>();
             model.Statements = new List<HazStatementDetails>();
             model.ComponentList = new List<HazComponentDetails>();
-            var details = GetTypesStatementsComponenetsFromWasteStream(model.Id.ToString(), dc);
+            var details = GetTypesStatementsComponentsFromWasteStream(model.Id.ToString(), dc);
             if (details != null)
             {
                 foreach (var type in details.HazTypeList)
@@ -2099,7 +2099,7 @@ namespace FenbeNia.Modules.Haz
 
         /// <summary>
         /// A null Id means no UN number. The text fields are then "" when built by
-        /// GetTypesStatementsComponenetsFromWasteStream.
+        /// GetTypesStatementsComponentsFromWasteStream.
         /// </summary>
         public class HazUNNumber
         {

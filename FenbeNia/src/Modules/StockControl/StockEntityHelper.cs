@@ -317,10 +317,10 @@ namespace FenbeNia.Modules.StockControl
             item.UnitId = UnitOfSaleHelper.cq_GetUnitOfSaleId_ByCode(item.UnitCode, dc);
             item.LocationId = LocationHelper.GetLocationIdFromCode(item.LocationCode, dc);
             item.BayId = BayHelper.GetId(item.BayCode, dc);
-            return GetStockEntityQuanityByProductUnitLocationBay(item.ProductId, item.UnitId, item.LocationId,item.BayId, dc);
+            return GetStockEntityQuantityByProductUnitLocationBay(item.ProductId, item.UnitId, item.LocationId,item.BayId, dc);
         }
 
-        private static decimal? GetStockEntityQuanityByProductUnitLocationBay(int? productId, int? unitId,
+        private static decimal? GetStockEntityQuantityByProductUnitLocationBay(int? productId, int? unitId,
                        int? locationId, int? bayId, ZalroniaDataContext dc)
         {
             // An entity with no bay matches any bay. Sorting bay descending puts a bay-specific

@@ -250,7 +250,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 					switch ((BatchPlantConnectType)plant.ConnectType)
 					{
 						case BatchPlantConnectType.PIL:
-							RecieveJobViaPILFile(plant, user, dc);
+							ReceiveJobViaPILFile(plant, user, dc);
 							break;
 						case BatchPlantConnectType.CommandSeries:							
 							if (jobId != null)
@@ -390,7 +390,7 @@ namespace FenbeNia.Modules.RMC.BatchPlants
 		/// Each file in ExtReference3 is read, then moved to an Archive or Error subfolder beside
 		/// it. File.Move throws if that subfolder is missing.
 		/// </summary>
-		private static void RecieveJobViaPILFile(BatchPlant plant, string user, ZalroniaDataContext dc)
+		private static void ReceiveJobViaPILFile(BatchPlant plant, string user, ZalroniaDataContext dc)
 		{
 			if (!string.IsNullOrEmpty(plant.ExtReference3))
 			{
