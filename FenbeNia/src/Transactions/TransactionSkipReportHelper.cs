@@ -350,13 +350,13 @@ namespace FenbeNia.Transactions
 
                 // The first item sold by WL or COL, or by EXC only when it has a net weight,
                 // supplies the ticket's gross, net and tare weights.
-                var tones = trans.TransactionItems.Where(a => a.UnitofSale == "WL" || a.UnitofSale == "COL" || (a.UnitofSale == "EXC" && a.NetWeight.HasValue)).FirstOrDefault();
+                var weighedItem = trans.TransactionItems.Where(a => a.UnitofSale == "WL" || a.UnitofSale == "COL" || (a.UnitofSale == "EXC" && a.NetWeight.HasValue)).FirstOrDefault();
 
-                if (tones != null) // Basically just for skips
+                if (weighedItem != null) // Basically just for skips
                 {
-                    trans.GrossWeight = tones.GrossWeight;
-                    trans.NetWeight = tones.NetWeight;
-                    trans.TareWeight = tones.TareWeight;
+                    trans.GrossWeight = weighedItem.GrossWeight;
+                    trans.NetWeight = weighedItem.NetWeight;
+                    trans.TareWeight = weighedItem.TareWeight;
                 }
 
                 // Each item's EventTypeId is copied from its parent transaction, so all items of

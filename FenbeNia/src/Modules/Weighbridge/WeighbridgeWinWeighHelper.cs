@@ -2104,7 +2104,7 @@ namespace FenbeNia.Modules.Weighbridge
                             decimal? unitPrice = null;
                             int? priceLevel = orderItem.PriceLevel;
                             bool flatRate = orderItem.FlatRate;
-                            string pbp = "1";
+                            string vatCode = "1";
                             decimal? vatRate = taxLiveCoreRate;
                             decimal? unitAmount = 0;
                             decimal? amountExclVat = 0;
@@ -2134,8 +2134,8 @@ namespace FenbeNia.Modules.Weighbridge
 
                             // The VAT code comes from the order's address and the product. If no
                             // rate comes back, the VAT below works out as 0.
-                            pbp = VATCodeHelper.VatCodeExemptChecker(matOrder.Address, winWeighData.Product, null);
-                            vatRate = VATCodeHelper.GetVatRateFromCode(pbp, dc);
+                            vatCode = VATCodeHelper.VatCodeExemptChecker(matOrder.Address, winWeighData.Product, null);
+                            vatRate = VATCodeHelper.GetVatRateFromCode(vatCode, dc);
                             // We have the info we required to create an external Job (Material Job and WeighbridgeJob if
                             // the order Haulage required field exceeds none...)
                             // We have the info to create the transaction based on the material job only .... 
@@ -2446,7 +2446,7 @@ namespace FenbeNia.Modules.Weighbridge
                 decimal? unitPrice = null;
                 decimal? haulSellUnit = null;
                 char? haulSellCode = null;
-                string pbp = "1";
+                string vatCode = "1";
                 decimal? vatRate = taxLiveCoreRate;
                 decimal? unitAmount = 0;
                 decimal? amountExclVat = 0;
@@ -2500,8 +2500,8 @@ namespace FenbeNia.Modules.Weighbridge
                     haulSellCode = priceResult.PriceItems[0].HaulageSellUnitCode;
                     
                     winPriceBandingId = priceResult.PriceItems[0].PriceBandingId;
-                    pbp = VATCodeHelper.VatCodeExemptChecker(winWeighData.Address, winWeighData.Product, null);
-                    vatRate = VATCodeHelper.GetVatRateFromCode(pbp, dc);
+                    vatCode = VATCodeHelper.VatCodeExemptChecker(winWeighData.Address, winWeighData.Product, null);
+                    vatRate = VATCodeHelper.GetVatRateFromCode(vatCode, dc);
                     unitAmount = unitPrice;
                     // Same haulage rule as the order path. A null HaulageSellUnitPrice makes the
                     // lifted arithmetic null, so every amount becomes null and the check below
