@@ -9,7 +9,7 @@ namespace Welrobex.Messaging.Common
     /// </summary>
     public class Message : IMessage
     {
-        #region IMesssage Interface
+        #region IMessage Interface
 
         public IMessage IMessage
         {
@@ -55,7 +55,7 @@ namespace Welrobex.Messaging.Common
 
         public long Length { get; set; }
 
-        #endregion IMesssage Interface
+        #endregion IMessage Interface
 
         #region Constructors
 

@@ -230,15 +230,15 @@ namespace Zalronia.MobileMessageServer
 
             WelteBexLogHelper.Log.InfoFormat("Sending message processing failure email to {0}", MailHelper.GetMailAddressCollectionAsString(mailMsg.To));
 
-            var acknowlegement = MailHelper.SendMail(new MailHelper.EmailParameters() { Type = EmailType.WelteBexCommunicationFailure, LogMailSend = true, User = "welrobex", MailMessage = mailMsg }, dc);
+            var acknowledgement = MailHelper.SendMail(new MailHelper.EmailParameters() { Type = EmailType.WelteBexCommunicationFailure, LogMailSend = true, User = "welrobex", MailMessage = mailMsg }, dc);
 
-            if (acknowlegement.Sent)
+            if (acknowledgement.Sent)
             {
                 WelteBexLogHelper.Log.Info("Message processing failure email sent successfully.");
             }
             else
             {
-                WelteBexLogHelper.Log.InfoFormat("Unable to send message processing failure email. {0}", acknowlegement.FailedMessage);
+                WelteBexLogHelper.Log.InfoFormat("Unable to send message processing failure email. {0}", acknowledgement.FailedMessage);
             }
         }
 

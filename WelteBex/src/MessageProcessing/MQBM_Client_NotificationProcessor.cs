@@ -227,7 +227,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                                 if (!handheld.Deleted)
                                 {
                                     // using the inbound queue statistics (if vehicle has one) as a basis for outbound queue (incoming response messages for the handheld)
-                                    MobileConnectivityStatusHelper.MobileConnectivityStatusResult updateInboundConnectivityInfoWIthUpdatesMade;
+                                    MobileConnectivityStatusHelper.MobileConnectivityStatusResult updateInboundConnectivityInfoWithUpdatesMade;
                                     // As its name says, this helper does not commit. The
                                     // SubmitChanges that follows saves whatever changes it makes
                                     // to dc.
@@ -236,7 +236,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                                         ref dc,
                                         loggedOnVehicle.MobileConnectivityInboundStatus,
                                         false,
-                                        out updateInboundConnectivityInfoWIthUpdatesMade);
+                                        out updateInboundConnectivityInfoWithUpdatesMade);
                                 }
                             }
                         }

@@ -28,7 +28,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive
         /// </summary>
         public static void Zalronia_ZalroniaLive_Mobile_Login(Zalronia_ZalroniaLive_Mobile_Login m, ZalroniaDataContext dc, ZalroniaMessageContext mc)
         {
-            bool lIsNewTradeWasteApplicatonType = false;
+            bool lIsNewTradeWasteApplicationType = false;
 
             MobileConnectivityStatusHelper.MobileConnectivityStatusResult lAnyDataResult = null;
             MobileConnectivityStatusHelper.MobileConnectivityStatusResult lHasPreviousDataResult = null;
@@ -145,7 +145,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive
 
                     // Must run before ApplicationType is overwritten, because it compares the old
                     // type with the new one.
-                    lIsNewTradeWasteApplicatonType = TradeWasteMessageHelper.ApplicationTypeNowContainsTrade(lMobileDevice.ApplicationType, m.ApplicationType);
+                    lIsNewTradeWasteApplicationType = TradeWasteMessageHelper.ApplicationTypeNowContainsTrade(lMobileDevice.ApplicationType, m.ApplicationType);
 
                     lMobileDevice.ApplicationType = m.ApplicationType;
 

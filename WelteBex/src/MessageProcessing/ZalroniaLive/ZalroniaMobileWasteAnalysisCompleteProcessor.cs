@@ -285,7 +285,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive
             // The weight load subtraction only runs when exactly one live job item with a positive
             // net weight exists. With zero or several matches, nothing is subtracted.
             bool HandHeldTicketHasApplicableWeight = false;
-            bool LoadSubstractionIsRequired = false;
+            bool loadSubtractionIsRequired = false;
 
             int numWeighbridgeJobFound = 0;
             WeighbridgeJobItem weighbridgeJobItem = null;
@@ -321,7 +321,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive
                         // the job items as they stood beforehand.
                         if (settings.ApplyLoadSubstraction)
                         {
-                            LoadSubstractionIsRequired = true;
+                            loadSubtractionIsRequired = true;
                         }
                     }
                 }
@@ -343,7 +343,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive
             //check if there is a net measurement within a handheld measurement so we can do the load subtsraction before returning
             if (settings.ApplyLoadSubstraction)
             {
-                if (LoadSubstractionIsRequired)
+                if (loadSubtractionIsRequired)
                 {
                     LoadAnalysisJobHelper.ApplyWeightLoadSubtraction(weighbridgeJobItem, message.UserName, dc);   
                 }

@@ -970,7 +970,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                     // Create the mail object
                     if (mailAddressCollection.Count > 0)
                     {
-                        MailHelper.EmailParameters emailParamaters = new MailHelper.EmailParameters
+                        MailHelper.EmailParameters emailParameters = new MailHelper.EmailParameters
                         {
                             Type = EmailType.SkipTicket,
                             ToAddressString = MailHelper.GetMailAddressCollectionAsString(mailAddressCollection),
@@ -1018,11 +1018,11 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                         WelteBexLogHelper.Log.InfoFormat("Sending skip job complete email to: {0}", MailHelper.GetMailAddressCollectionAsString(mailAddressCollection));
                         if (ms == null)
                         {
-                            emailResult = MailHelper.SendMail(emailParamaters, dc);
+                            emailResult = MailHelper.SendMail(emailParameters, dc);
                         }
                         else
                         {
-                            emailResult = MailHelper.SendMail(emailParamaters, MailHelper.GetEmailSettings(dc), ms, "SkipTicket.pdf", dc);
+                            emailResult = MailHelper.SendMail(emailParameters, MailHelper.GetEmailSettings(dc), ms, "SkipTicket.pdf", dc);
                         }
 
                         if (emailResult.Sent)
@@ -1088,7 +1088,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                     // Create the mail object
                     if (mailAddressCollection.Count > 0)
                     {
-                        MailHelper.EmailParameters emailParamaters = new MailHelper.EmailParameters
+                        MailHelper.EmailParameters emailParameters = new MailHelper.EmailParameters
                         {
                             Type = EmailType.SkipTicket,
                             ToAddressString = MailHelper.GetMailAddressCollectionAsString(mailAddressCollection),
@@ -1134,11 +1134,11 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                         WelteBexLogHelper.Log.InfoFormat("Sending tip outlet complete email to: {0}", MailHelper.GetMailAddressCollectionAsString(mailAddressCollection));
                         if (ms == null)
                         {
-                            emailResult = MailHelper.SendMail(emailParamaters, dc);
+                            emailResult = MailHelper.SendMail(emailParameters, dc);
                         }
                         else
                         {
-                            emailResult = MailHelper.SendMail(emailParamaters, MailHelper.GetEmailSettings(dc), ms, "SkipTicket.pdf", dc);
+                            emailResult = MailHelper.SendMail(emailParameters, MailHelper.GetEmailSettings(dc), ms, "SkipTicket.pdf", dc);
                         }
 
                         if (emailResult.Sent)

@@ -161,13 +161,13 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                                     }
                                 }
 
-                                var communiciateJobComplete = SettingsHelper.LoadSetting("textingservicesendonjobmobilecomplete", dc);
-                                if (!String.IsNullOrEmpty(communiciateJobComplete))
+                                var communicateJobComplete = SettingsHelper.LoadSetting("textingservicesendonjobmobilecomplete", dc);
+                                if (!String.IsNullOrEmpty(communicateJobComplete))
                                 {
                                     // Convert.ToBoolean throws a FormatException for any non-empty
                                     // value other than "true" or "false" in any letter case, which
                                     // ends the handler before GPS and partner updates.
-                                    if (Convert.ToBoolean(communiciateJobComplete))
+                                    if (Convert.ToBoolean(communicateJobComplete))
                                     {
                                         string smsbody;
                                         // Unlike the e-mail, both the ordered-by and the contact

@@ -195,11 +195,11 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
             
 
             //notify trade contract email?
-            var emailOnRecieve = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("tradecompletecollectiononreceive", dc), true);
+            var emailOnReceive = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("tradecompletecollectiononreceive", dc), true);
             // The defaults apply when a setting is absent. Completing on receive is on by default,
             // and the mobile completion email, the bin-lift requirement and the lifted-only email
             // limit are off.
-            var emailMobileComplte = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("TradeJobMobileCompleteEmailEnable", dc), false);
+            var emailMobileComplete = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("TradeJobMobileCompleteEmailEnable", dc), false);
             var needsLift = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("tradepbwcollectioncompleteneedsbinlift", dc), false);
             var limitEmailOnLift = SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("TradeJobMobileCompleteEmailOnlySendIfCollectedLifted", dc), false);
 
@@ -506,7 +506,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
 
                         // Only lifted or emptied collections are completed, and only when
                         // completing on receive is enabled.
-                        if (coll.Collected && emailOnRecieve)
+                        if (coll.Collected && emailOnReceive)
                         {
                             try
                             {
@@ -544,7 +544,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Trade
                         sw.CheckPoint("Finished CollectionHelper.CompleteCollection");
 
                         //run time consuming actions after completion
-                        if (emailMobileComplte && tradeContractItem != null && tradeContractItem.TradeContract != null
+                        if (emailMobileComplete && tradeContractItem != null && tradeContractItem.TradeContract != null
                             && tradeContractItem.TradeContract.ReceiveEmail && (!limitEmailOnLift || (limitEmailOnLift && coll.Collected)))
                             contractCollectionsList.Add(coll.Id);
 
