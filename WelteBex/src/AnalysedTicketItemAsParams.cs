@@ -71,12 +71,12 @@ namespace Zalronia.MobileMessageServer
         /// the breakdown's, just as the method above does. id holds the job id and idstring holds
         /// the item id as text.
         /// </summary>
-        public LoadAnalysisJobHelper.CustomerLinkData UseAnalysedTicketItemBreakdown2_ToSetCustomerLinkData(AnalysedTicketItemBreakdown thisAnalysedTicketItemBreakdown, long clWeighbridgeJobItemId, ZalroniaDataContext dc)
+        public LoadAnalysisJobHelper.CustomerLinkData UseAnalysedTicketItemBreakdown2_ToSetCustomerLinkData(AnalysedTicketItemBreakdown thisAnalysedTicketItemBreakdown, long weighbridgeJobItemId, ZalroniaDataContext dc)
         {
             var returnVal = new LoadAnalysisJobHelper.CustomerLinkData();
             returnVal.addressno = AddressHelper.GetAddressNoFromAddressId(thisAnalysedTicketItemBreakdown.AddressId, dc);
             returnVal.id = WeighbridgeJobId;
-            returnVal.idstring = clWeighbridgeJobItemId.ToString();
+            returnVal.idstring = weighbridgeJobItemId.ToString();
 
             GrossWeight = thisAnalysedTicketItemBreakdown.GrossWeight;
             NetWeight = thisAnalysedTicketItemBreakdown.NetWeight;

@@ -37,12 +37,12 @@ namespace Zalronia.Core
 
         public static RebateType GetRebateType(string typeString)
         {
-            RebateType myStatus;
+            RebateType rebateType;
 
             // TryParse accepts either a member name or a numeric string. A number outside the enum
             // still parses and is returned unchanged, while null or unparseable text falls back to
             // TransactionNoInvoice.
-            return Enum.TryParse(typeString, out myStatus) ? myStatus : RebateType.TransactionNoInvoice;
+            return Enum.TryParse(typeString, out rebateType) ? rebateType : RebateType.TransactionNoInvoice;
         }
     }
 }

@@ -227,43 +227,43 @@ namespace Welrobex.Messaging.Common.SQLServer
                     // if any search criteria has been entered
                     if (!(string.IsNullOrEmpty(searchText) && string.IsNullOrEmpty(label) && fromDate == null && toDate == null))
                     {
-                        // firstCriteria really means "a criterion has already been added" and
-                        // decides whether the next one needs " AND ".
+                        // criterionAdded says whether a criterion has already been added, and so
+                        // whether the next one needs " AND ".
                         cmd.CommandText += " WHERE ";
-                        bool firstCriteria = false;
+                        bool criterionAdded = false;
 
                         if (!string.IsNullOrEmpty(searchText))
                         {
                             cmd.CommandText += "CONVERT(varchar(MAX),[Body]) LIKE @SearchText";
                             cmd.Parameters.AddWithValue("@SearchText", "%" + searchText + "%");
-                            firstCriteria = true;
+                            criterionAdded = true;
                         }
 
                         if (!string.IsNullOrEmpty(label))
                         {
-                            cmd.CommandText += (firstCriteria ? " AND " : "");
+                            cmd.CommandText += (criterionAdded ? " AND " : "");
                             cmd.CommandText += "[Label] LIKE @SearchLabel";
                             cmd.Parameters.AddWithValue("@SearchLabel", "%" + label + "%");
-                            firstCriteria = true;
+                            criterionAdded = true;
                         }
 
                         if (fromDate != null)
                         {
-                            cmd.CommandText += (firstCriteria ? " AND " : "");
+                            cmd.CommandText += (criterionAdded ? " AND " : "");
                             cmd.CommandText += "[Created] >= @FromDate";
                             // Only the date part is used. fromDate is inclusive from midnight and
                             // toDate is exclusive from midnight, so a search from the 3rd to the
                             // 5th covers the 3rd and 4th but not the 5th.
                             cmd.Parameters.AddWithValue("@FromDate", ((DateTime)fromDate).Date);
-                            firstCriteria = true;
+                            criterionAdded = true;
                         }
 
                         if (toDate != null)
                         {
-                            cmd.CommandText += (firstCriteria ? " AND " : "");
+                            cmd.CommandText += (criterionAdded ? " AND " : "");
                             cmd.CommandText += "[Created] < @ToDate";
                             cmd.Parameters.AddWithValue("@ToDate", ((DateTime)toDate).Date);
-                            firstCriteria = true;
+                            criterionAdded = true;
                         }
                     }
 

@@ -220,12 +220,12 @@ namespace Welrobex.Messaging.Common.SQLServer
                     imq.NoJournalling = false;
                     break;
                 case MessageQueueTypes.InboundFailed:
-                    SQLServerMessageQueue_Inbound imqSQLsqi = new SQLServerMessageQueue_Inbound(queueName, this.connectionString, this);
+                    SQLServerMessageQueue_Inbound journalQueueWithFailures = new SQLServerMessageQueue_Inbound(queueName, this.connectionString, this);
                     imq = new SQLServerMessageQueue_InboundFailed(
                                                                   queueName,
                                                                   this.connectionString,
                                                                   this,
-                                                                  imqSQLsqi
+                                                                  journalQueueWithFailures
                                                                  );
                     // Failed inbound queues keep journalling on unless the global switch overrides
                     // it.

@@ -140,10 +140,10 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                     }
                 }
 
-                var order = dc.MaterialOrderItems.FirstOrDefault(i => i.Id == m.MaterialOrderItemId);
+                var orderItem = dc.MaterialOrderItems.FirstOrDefault(i => i.Id == m.MaterialOrderItemId);
 
                 // A missing order item is logged and the ticket is not processed further.
-                if (order == null)
+                if (orderItem == null)
                 {
                     WelteBexLogHelper.Log.WarnFormat("Unable to process ticket. MaterialOrderItemId {0} does not exist.", m.MaterialOrderItemId);
                     return;
@@ -153,8 +153,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                 items.Add(new MaterialJobHelper.JobItem
                 {
                     MaterialOrderItemId = m.MaterialOrderItemId.GetValueOrDefault()
-                    , Product           = order.Product != null ? order.Product.Description : ""
-                    , ProductCode       = order.Product != null ? order.Product.Code : ""
+                    , Product           = orderItem.Product != null ? orderItem.Product.Description : ""
+                    , ProductCode       = orderItem.Product != null ? orderItem.Product.Code : ""
                     , Qty               = Convert.ToDecimal(noOfLoads)
                 });
 
@@ -167,7 +167,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                 long? jobId = MaterialJobHelper.CreateUpdateJob(
                             paymentMethodType:      PaymentMethodType.Account
                         ,   jobId:                  null
-                        ,   orderId:                order.MaterialOrderId
+                        ,   orderId:                orderItem.MaterialOrderId
                         ,   ticketNo:               m.TicketNo
                         ,   ticketGuid:             m.TicketGuid
                         ,   items:                  items
@@ -176,7 +176,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                         ,   shortNotes:             ""
                         ,   notes:                  ""
                         ,   vehicle:                ""
-                        ,   loadSize:               order.MaterialOrder.LoadSize
+                        ,   loadSize:               orderItem.MaterialOrder.LoadSize
                         ,   qty:                    null
                         ,   tax:                    null
                         ,   nett:                   null
@@ -186,7 +186,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                         ,   outletCode:             m.OutletCode
                         ,   haulierCode:            haulier != null ? haulier.Code : ""
                         ,   user:                   m.Username
-                        ,   custOrderNo:            order.CustomerOrderNo
+                        ,   custOrderNo:            orderItem.CustomerOrderNo
                         ,   vehicleTypeCode:        null
                         ,   haulierRef:             ""
                         ,   driver:                 ""
@@ -205,7 +205,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                     LoggedDataHelper.Log(LogAction.Create, logResult, Convert.ToInt32(m.AccountId), Convert.ToInt32(m.AddressId), storedJob.Id.ToString(), LogType.MaterialJob, m.DriverName, dc, false);
 
                     //Set jobs times.
-                    var direction = (order.Outlet != null && order.Outlet.ActivityCode != null) ? Common.Lookups.ActivityCodeHelper.GetDirectionFromActivityCode(order.Outlet.ActivityCode.Code) : null;
+                    var direction = (orderItem.Outlet != null && orderItem.Outlet.ActivityCode != null) ? Common.Lookups.ActivityCodeHelper.GetDirectionFromActivityCode(orderItem.Outlet.ActivityCode.Code) : null;
                     // The direction comes from the outlet's activity code; with no outlet or code
                     // it stays null and only TimeComplete is set.
                     if (direction == Zalronia.Core.Modules.Weighbridge.Direction.OutBound)
@@ -306,10 +306,10 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                 }
                 // END MATERIALJOB
 
-                WelteBexLogHelper.Log.InfoFormat("Sending items on MaterialOrderId {0} to all ZalroniaSite devices.", order.MaterialOrderId);
+                WelteBexLogHelper.Log.InfoFormat("Sending items on MaterialOrderId {0} to all ZalroniaSite devices.", orderItem.MaterialOrderId);
                 // Runs even when no job was loaded, so devices get the order items refreshed after
                 // every processed ticket.
-                FenbeNia.External.ExternalMaterialOrderHelper.SendMaterialOrder(order.MaterialOrderId, dc, mc);
+                FenbeNia.External.ExternalMaterialOrderHelper.SendMaterialOrder(orderItem.MaterialOrderId, dc, mc);
 
                 // Scheduling is tried only for jobs marked MobileWeighbridgeScheduled above, on
                 // the vehicle's schedule for today.

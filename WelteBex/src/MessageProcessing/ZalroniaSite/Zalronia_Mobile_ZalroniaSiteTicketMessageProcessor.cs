@@ -328,9 +328,9 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                         var item = m.Items.FirstOrDefault(mobileSite_MaterialJobItem => mobileSite_MaterialJobItem.MaterialOrderItemId == mji.MaterialOrderItemId);
                         if(null != item)
                         {
-                            var agency = CreateWeighedJobAssociatedTicketNo(mji.Id, item, job, m, dc, mc);
-                            if (null != agency)
-                                associatedTicketNos.Append(agency.Value+"<br />");
+                            var associatedTicketNo = CreateWeighedJobAssociatedTicketNo(mji.Id, item, job, m, dc, mc);
+                            if (null != associatedTicketNo)
+                                associatedTicketNos.Append(associatedTicketNo.Value+"<br />");
                         }
                     }
                     var log = associatedTicketNos.ToString();

@@ -500,8 +500,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
 
             foreach (MaterialJob_Mobile_ItemUnloaded aUnloadedMaterialItem in message.MaterialJobItems)
             {
-                MaterialJobItem matJob = dc.MaterialJobItems.Where(a => a.Deleted == false && a.Id == Convert.ToInt64(aUnloadedMaterialItem.MaterialJobItemId)).FirstOrDefault();
-                if (matJob != null)
+                MaterialJobItem materialJobItem = dc.MaterialJobItems.Where(a => a.Deleted == false && a.Id == Convert.ToInt64(aUnloadedMaterialItem.MaterialJobItemId)).FirstOrDefault();
+                if (materialJobItem != null)
                 {
                     if (aUnloadedMaterialItem.UnloadedDataEnteredManually == true)
                     {
@@ -532,99 +532,99 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                             CreatedBy = "Handheld",
                             Value = Value,
                             Qty = aUnloadedMaterialItem.UnloadedQuantity,
-                            MaterialJobId = matJob.MaterialJobId,
-                            MaterialJobItemId = matJob.Id,
+                            MaterialJobId = materialJobItem.MaterialJobId,
+                            MaterialJobItemId = materialJobItem.Id,
                             LocationType = LocationType.Unloading.ToInt32()
                         };
                         dc.JobAssociatedTicketNos.InsertOnSubmit(jobAssTicket);
 
-                        if (matJob.MaterialJob.TrafficDirection == TrafficDirection.Outbound)
+                        if (materialJobItem.MaterialJob.TrafficDirection == TrafficDirection.Outbound)
                         {
                             // Items tied to a weighbridge job item keep their quantity and
                             // weights; the handheld values apply only to the rest.
-                            if (matJob.WeighbridgeJobItemId == null)
+                            if (materialJobItem.WeighbridgeJobItemId == null)
                             {
                                 // A unit with code "load" in any case, or flagged as a load, is
                                 // recorded as exactly 1 whatever the handheld sent.
-                                if ((forceLoadQty) && (matJob.UnitOfSale != null) && ((matJob.UnitOfSale.Code.ToLower().CompareTo("load") == 0) || (matJob.UnitOfSale.IsLoad)))
+                                if ((forceLoadQty) && (materialJobItem.UnitOfSale != null) && ((materialJobItem.UnitOfSale.Code.ToLower().CompareTo("load") == 0) || (materialJobItem.UnitOfSale.IsLoad)))
                                 {
-                                    matJob.QtyRecorded = (1);
+                                    materialJobItem.QtyRecorded = (1);
                                 }
                                 else
                                 {
-                                    matJob.QtyRecorded = RoundNullableDecimal(aUnloadedMaterialItem.UnloadedQuantity);
+                                    materialJobItem.QtyRecorded = RoundNullableDecimal(aUnloadedMaterialItem.UnloadedQuantity);
                                 }
 
                                 // Weights are copied only when a net weight was sent, so a missing
                                 // net weight keeps the stored weights.
                                 if (aUnloadedMaterialItem.UnloadedNettWeight != null && aUnloadedMaterialItem.UnloadedDataEnteredManually == true)
                                 {
-                                    matJob.TareWeight = aUnloadedMaterialItem.UnloadedTareWeight;
-                                    matJob.TareWeightDateTime = aUnloadedMaterialItem.UnloadedTareWeightDateTime;
-                                    matJob.GrossWeight = aUnloadedMaterialItem.UnloadedGrossWeight;
-                                    matJob.GrossWeightDateTime = aUnloadedMaterialItem.UnloadedGrossWeightDateTime;
-                                    matJob.NetWeight = aUnloadedMaterialItem.UnloadedNettWeight;
+                                    materialJobItem.TareWeight = aUnloadedMaterialItem.UnloadedTareWeight;
+                                    materialJobItem.TareWeightDateTime = aUnloadedMaterialItem.UnloadedTareWeightDateTime;
+                                    materialJobItem.GrossWeight = aUnloadedMaterialItem.UnloadedGrossWeight;
+                                    materialJobItem.GrossWeightDateTime = aUnloadedMaterialItem.UnloadedGrossWeightDateTime;
+                                    materialJobItem.NetWeight = aUnloadedMaterialItem.UnloadedNettWeight;
                                 }
                             }
                             // An existing external weighbridge ticket number is never overwritten;
                             // the whole pipe-separated reference string is stored as one value.
-                            if (string.IsNullOrWhiteSpace(matJob.ExternalWeighbridgeTicketNo) && !string.IsNullOrWhiteSpace(message.UnloadingAdditionalReferences))
+                            if (string.IsNullOrWhiteSpace(materialJobItem.ExternalWeighbridgeTicketNo) && !string.IsNullOrWhiteSpace(message.UnloadingAdditionalReferences))
                             {
-                                matJob.ExternalWeighbridgeTicketNo = message.UnloadingAdditionalReferences;
+                                materialJobItem.ExternalWeighbridgeTicketNo = message.UnloadingAdditionalReferences;
                             }
                         }
                         else
                         {
                             // Jobs with no outlet or a non-external outlet follow this path;
                             // external outlets use the branch below.
-                            if ((matJob.MaterialJob.Outlet == null) || (matJob.MaterialJob.Outlet.ExternalOutlet != true))
+                            if ((materialJobItem.MaterialJob.Outlet == null) || (materialJobItem.MaterialJob.Outlet.ExternalOutlet != true))
                             {
-                                if (matJob.WeighbridgeJobItemId == null)
+                                if (materialJobItem.WeighbridgeJobItemId == null)
                                 {
-                                    if ((forceLoadQty) && (matJob.UnitOfSale != null) && ((matJob.UnitOfSale.Code.ToLower().CompareTo("load") == 0) || (matJob.UnitOfSale.IsLoad)))
+                                    if ((forceLoadQty) && (materialJobItem.UnitOfSale != null) && ((materialJobItem.UnitOfSale.Code.ToLower().CompareTo("load") == 0) || (materialJobItem.UnitOfSale.IsLoad)))
                                     {
-                                        matJob.QtyRecorded = (1);
+                                        materialJobItem.QtyRecorded = (1);
                                     }
                                     else
                                     {
-                                        matJob.QtyRecorded = RoundNullableDecimal(aUnloadedMaterialItem.UnloadedQuantity);
+                                        materialJobItem.QtyRecorded = RoundNullableDecimal(aUnloadedMaterialItem.UnloadedQuantity);
                                     }
                                     if ((aUnloadedMaterialItem.UnloadedNettWeight != null) && (aUnloadedMaterialItem.UnloadedNettWeight != null))
                                     {
-                                        matJob.TareWeight = aUnloadedMaterialItem.UnloadedTareWeight;
-                                        matJob.TareWeightDateTime = aUnloadedMaterialItem.UnloadedTareWeightDateTime;
-                                        matJob.GrossWeight = aUnloadedMaterialItem.UnloadedGrossWeight;
-                                        matJob.GrossWeightDateTime = aUnloadedMaterialItem.UnloadedGrossWeightDateTime;
-                                        matJob.NetWeight = aUnloadedMaterialItem.UnloadedNettWeight;
+                                        materialJobItem.TareWeight = aUnloadedMaterialItem.UnloadedTareWeight;
+                                        materialJobItem.TareWeightDateTime = aUnloadedMaterialItem.UnloadedTareWeightDateTime;
+                                        materialJobItem.GrossWeight = aUnloadedMaterialItem.UnloadedGrossWeight;
+                                        materialJobItem.GrossWeightDateTime = aUnloadedMaterialItem.UnloadedGrossWeightDateTime;
+                                        materialJobItem.NetWeight = aUnloadedMaterialItem.UnloadedNettWeight;
                                     }
                                 }
                             }
                             else
                             {
-                                if (matJob.WeighbridgeJobItemId == null)
+                                if (materialJobItem.WeighbridgeJobItemId == null)
                                 {
-                                    if ((forceLoadQty) && (matJob.UnitOfSale != null) && ((matJob.UnitOfSale.Code.ToLower().CompareTo("load") == 0) || (matJob.UnitOfSale.IsLoad)))
+                                    if ((forceLoadQty) && (materialJobItem.UnitOfSale != null) && ((materialJobItem.UnitOfSale.Code.ToLower().CompareTo("load") == 0) || (materialJobItem.UnitOfSale.IsLoad)))
                                     {
-                                        matJob.QtyRecorded = (1);
+                                        materialJobItem.QtyRecorded = (1);
                                     }
                                     else
                                     {
-                                        matJob.QtyRecorded = RoundNullableDecimal(aUnloadedMaterialItem.UnloadedQuantity);
+                                        materialJobItem.QtyRecorded = RoundNullableDecimal(aUnloadedMaterialItem.UnloadedQuantity);
                                     }
                                     // For external outlets the weights are copied even when the
                                     // net weight is null.
                                     if (aUnloadedMaterialItem.UnloadedDataEnteredManually == true)
                                     {
-                                        matJob.TareWeight = aUnloadedMaterialItem.UnloadedTareWeight;
-                                        matJob.TareWeightDateTime = aUnloadedMaterialItem.UnloadedTareWeightDateTime;
-                                        matJob.GrossWeight = aUnloadedMaterialItem.UnloadedGrossWeight;
-                                        matJob.GrossWeightDateTime = aUnloadedMaterialItem.UnloadedGrossWeightDateTime;
-                                        matJob.NetWeight = aUnloadedMaterialItem.UnloadedNettWeight;
+                                        materialJobItem.TareWeight = aUnloadedMaterialItem.UnloadedTareWeight;
+                                        materialJobItem.TareWeightDateTime = aUnloadedMaterialItem.UnloadedTareWeightDateTime;
+                                        materialJobItem.GrossWeight = aUnloadedMaterialItem.UnloadedGrossWeight;
+                                        materialJobItem.GrossWeightDateTime = aUnloadedMaterialItem.UnloadedGrossWeightDateTime;
+                                        materialJobItem.NetWeight = aUnloadedMaterialItem.UnloadedNettWeight;
                                     }
                                 }
-                                if (!string.IsNullOrWhiteSpace(message.UnloadingAdditionalReferences) && string.IsNullOrWhiteSpace(matJob.ExternalWeighbridgeTicketNo))
+                                if (!string.IsNullOrWhiteSpace(message.UnloadingAdditionalReferences) && string.IsNullOrWhiteSpace(materialJobItem.ExternalWeighbridgeTicketNo))
                                 {
-                                    matJob.ExternalWeighbridgeTicketNo = message.UnloadingAdditionalReferences;
+                                    materialJobItem.ExternalWeighbridgeTicketNo = message.UnloadingAdditionalReferences;
                                 }
                             }
                         }
@@ -632,11 +632,11 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.MaterialJo
                         // Prices are recalculated per item only on account sales and only when the
                         // recorded quantity differs from the ordered one, for example 10 ordered
                         // and 9.5 recorded.
-                        if ((!matJob.MaterialJob.MaterialOrder.CashSale) && (matJob.Qty != matJob.QtyRecorded))
+                        if ((!materialJobItem.MaterialJob.MaterialOrder.CashSale) && (materialJobItem.Qty != materialJobItem.QtyRecorded))
                         {
                             // recalc prices when manually edited - Not cash sale obviously
-                            MaterialItemPriceHelper.CalculateMaterialJobItem(matJob, null, dc);
-                            LogHelper.Log(LogAction.Update, "Prices recalculated when message received from handheld as qty recorded is different", null, null, matJob.Id.ToString(), LogType.MaterialTicketEditTotals, dc);
+                            MaterialItemPriceHelper.CalculateMaterialJobItem(materialJobItem, null, dc);
+                            LogHelper.Log(LogAction.Update, "Prices recalculated when message received from handheld as qty recorded is different", null, null, materialJobItem.Id.ToString(), LogType.MaterialTicketEditTotals, dc);
                         }
                     }
                 }

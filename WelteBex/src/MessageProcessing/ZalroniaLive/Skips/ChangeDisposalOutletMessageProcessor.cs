@@ -24,8 +24,8 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
         internal static void Zalronia_ZalroniaLiveSkip_Mobile_ChangeDisposalOutlet(Zalronia_ZalroniaLiveSkip_Mobile_ChangeDisposalOutlet message, string user, ZalroniaDataContext dc, ZalroniaMessageContext mc)
         {
             StringBuilder sb = new StringBuilder();
-            string deracBuilder = string.Format("Changing disposal outlet on Skip TicketNumber {0})", message.TicketNumber);
-            WelteBexLogHelper.Log.Info(deracBuilder);
+            string logText = string.Format("Changing disposal outlet on Skip TicketNumber {0})", message.TicketNumber);
+            WelteBexLogHelper.Log.Info(logText);
 
             var skip = message.skipJob;
             int? accountID = null;
@@ -48,9 +48,9 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                             // used when the job had no outlet or the ID matches no outlet.
                             string oldTipDescription = dc.Outlets.Where(o => o.Id == skip.TippOutletId).Select(o => o.Code).SingleOrDefault() ?? "None";
 
-                            deracBuilder = string.Format("Handheld changed TippOutletId from {0} ({1}) to {2} ({3}).", skip.TippOutletId, oldTipDescription, outlet.Id, outlet.Code);
-                            WelteBexLogHelper.Log.Info(deracBuilder);
-                            sb.AppendLine(deracBuilder);
+                            logText = string.Format("Handheld changed TippOutletId from {0} ({1}) to {2} ({3}).", skip.TippOutletId, oldTipDescription, outlet.Id, outlet.Code);
+                            WelteBexLogHelper.Log.Info(logText);
+                            sb.AppendLine(logText);
 
                             skip.TippOutletId = outlet.Id;
 
@@ -62,9 +62,9 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                     }
                     else
                     {
-                        deracBuilder = string.Format("Unable to set TippOutletId on SkipJob. Outlet Id '{0}' does not exist.", message.DisposalOutletId);
-                        WelteBexLogHelper.Log.Warn(deracBuilder);
-                        sb.AppendLine(deracBuilder);
+                        logText = string.Format("Unable to set TippOutletId on SkipJob. Outlet Id '{0}' does not exist.", message.DisposalOutletId);
+                        WelteBexLogHelper.Log.Warn(logText);
+                        sb.AppendLine(logText);
                     }
 
 
@@ -74,10 +74,10 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                 else
                 {
                     string status = Enum.GetName(typeof(JobStatusType), skip.Status);
-                    deracBuilder = string.Format("The SkipJob is currently in the status {0} ({1}). The message cannot be processed if the job is WeighbridgeComplete Cancelled or Deleted. This message has been ignored to ensure outlet is not changed inappropriately.",
+                    logText = string.Format("The SkipJob is currently in the status {0} ({1}). The message cannot be processed if the job is WeighbridgeComplete Cancelled or Deleted. This message has been ignored to ensure outlet is not changed inappropriately.",
                         skip.StatusMobile, status);
-                    WelteBexLogHelper.Log.Info(deracBuilder);
-                    sb.AppendLine(deracBuilder);
+                    WelteBexLogHelper.Log.Info(logText);
+                    sb.AppendLine(logText);
                 }
 
                 // The order is optional, so the log entry can have no account or address.
@@ -91,9 +91,9 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
             else
             {
                 //If jobId doesnt exist.
-                deracBuilder = string.Format("SkipJobId {0} does not exist. Unable to update disposal outlet.", message.SkipJobId);
-                WelteBexLogHelper.Log.Info(deracBuilder);
-                sb.AppendLine(deracBuilder);
+                logText = string.Format("SkipJobId {0} does not exist. Unable to update disposal outlet.", message.SkipJobId);
+                WelteBexLogHelper.Log.Info(logText);
+                sb.AppendLine(logText);
             }
         }
     }
