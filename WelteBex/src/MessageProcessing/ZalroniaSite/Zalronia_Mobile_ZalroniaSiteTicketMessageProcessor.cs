@@ -479,7 +479,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaSite
                     Qty = item.Quantity == null ? default(decimal?) : (decimal)item.Quantity,
 
                     MaterialJobId = job.Id,
-                    MaterialJobItemId = (long?)MaterialJobItemId,
+                    MaterialJobItemId = MaterialJobItemId,
                     LocationType = m.IsLoading ? (int)LocationType.FromFactory : (int)LocationType.ToUserSite
                 };
                 job.JobAssociatedTicketNos.Add(jtn);

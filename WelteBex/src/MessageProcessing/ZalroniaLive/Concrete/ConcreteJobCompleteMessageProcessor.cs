@@ -589,9 +589,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
                     if (message.UnauthorisedWater != 0)
                     {
                         WelteBexLogHelper.Log.InfoFormat("Updating UnauthorisedWater. Old Value: {0} New Value: {1}", rmcJob.UnauthorisedWater, message.UnauthorisedWater);
-                        // The value is cast to Int32 for the RMC column, so any fractional part is
-                        // dropped. For example, 2.7 is stored as 2.
-                        rmcJob.UnauthorisedWater = (Int32)message.UnauthorisedWater;
+                        rmcJob.UnauthorisedWater = message.UnauthorisedWater;
                         dc.SubmitChanges();
                     }
                     else
