@@ -101,7 +101,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
 
                     // A mobile status of 1 stops status changes, but the driver, notes, GPS and
                     // audit log below are still applied.
-                    if (skipJob.StatusMobile != 1 && !String.IsNullOrEmpty(message.JobStatus))
+                    if (skipJob.StatusMobile != (int)JobStatusType.Complete && !String.IsNullOrEmpty(message.JobStatus))
                     {
                         // The status text is matched case-insensitively. Unknown values change
                         // nothing, but the audit log below still records them as an update.
@@ -334,6 +334,6 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
         /// <summary>
         /// A job with any of these status codes cannot be changed from the handheld.
         /// </summary>
-        private static readonly int?[] prohibitedStatuses = new int?[] { 7, 9, 1, 4, 2, 10 };
+        private static readonly int?[] prohibitedStatuses = new int?[] { (int)JobStatusType.MobileComplete, (int)JobStatusType.WeighbridgeComplete, (int)JobStatusType.Complete, (int)JobStatusType.Cancelled, (int)JobStatusType.Deleted, (int)JobStatusType.TBC };
     }
 }
