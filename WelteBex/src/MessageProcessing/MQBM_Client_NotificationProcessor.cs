@@ -169,7 +169,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                             // value from this device.
                             loggedOnVehicle.HBMessagesCountStillTobeReceived = 0; // Reset back to zero so that the next condition can update this value.
 
-                            // 8250: Only update the logged on Vehicle with HB data if the MobileDevice is associated with the Vehicle
+                            // Only update the logged on Vehicle with HB data if the MobileDevice is associated with the Vehicle
                             if (string.IsNullOrWhiteSpace(handheld.VehicleRegWITHNOSPACES) == true) // legacy handheld guard in case server is updated before the handhelds
                             {
                                 // A blank HandheldDeviceIdentifier is claimed by this device. An
