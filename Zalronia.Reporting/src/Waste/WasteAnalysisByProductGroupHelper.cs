@@ -286,7 +286,7 @@ namespace Zalronia.Reporting.Waste
                 environmentalSummerySheet.Cells[eRow, eCol2].Value = pprTotalWaste;
 
                 decimal totalRecyclers = 0;
-                decimal totalReyfers = 0;
+                decimal totalRdf = 0;
 
                 int eColttlRecon = 1;
 
@@ -318,12 +318,12 @@ namespace Zalronia.Reporting.Waste
                     var value = wt.WasteTypeGroups.Sum(g => g.Sum(a => a.RDFPercentage > 0 ? (a.Netweight * (a.RDFPercentage / 100)) : 0)) ?? 0;
                     var convertedValue = Math.Round(value != 0 ? value / 1000 : 0, 2);
                     environmentalSummerySheet.Cells[eRow, eColttlRecon].Value = convertedValue;
-                    totalReyfers += convertedValue;
+                    totalRdf += convertedValue;
                     eColttlRecon++;
                 }
                 environmentalSummerySheet.Cells[eRow, eCol2].Style.Fill.PatternType = ExcelFillStyle.Solid;
                 environmentalSummerySheet.Cells[eRow, eCol2].Style.Fill.BackgroundColor.SetColor(colour);
-                environmentalSummerySheet.Cells[eRow, eCol2].Value = totalReyfers;
+                environmentalSummerySheet.Cells[eRow, eCol2].Value = totalRdf;
 
      
 
@@ -351,7 +351,7 @@ namespace Zalronia.Reporting.Waste
                 environmentalSummerySheet.Cells[cellRowPlusOne, cellColumn + 1].Value = totalRecyclers;
 
                 environmentalSummerySheet.Cells[cellRowPlusTwo, cellColumn].Value = "RDF";
-                environmentalSummerySheet.Cells[cellRowPlusTwo, cellColumn + 1].Value = totalReyfers;
+                environmentalSummerySheet.Cells[cellRowPlusTwo, cellColumn + 1].Value = totalRdf;
 
                 environmentalSummerySheet.Cells[cellRowPlusThree, cellColumn].Value = "Compost";
                 environmentalSummerySheet.Cells[cellRowPlusThree, cellColumn + 1].Value = "";

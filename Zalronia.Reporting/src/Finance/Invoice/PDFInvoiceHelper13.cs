@@ -246,8 +246,8 @@ namespace Zalronia.Reporting.Finance.Invoice
 
 
             ct = new ColumnText(cb);
-            Phrase invoiceUmberText = new Phrase("Invoice To", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK));
-            ct.SetSimpleColumn(invoiceUmberText, 40, 745, 80, 733, 10, Element.ALIGN_RIGHT);
+            Phrase invoiceToText = new Phrase("Invoice To", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK));
+            ct.SetSimpleColumn(invoiceToText, 40, 745, 80, 733, 10, Element.ALIGN_RIGHT);
             ct.Go();
 
             ct = new ColumnText(cb);

@@ -2079,11 +2079,11 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                     // The site weight total sums NetWeight over the weighted units only. The site
                     // value total sums NetValue over all the site's items.
-                    String siteTowiweigerTotal = data.Where(a => a.AddressId == id).Where(a => !ExcludeWeightsforUnits.Contains(a.UnitofSale)).Sum(a => a.NetWeight).ToString();
+                    String siteWeightTotal = data.Where(a => a.AddressId == id).Where(a => !ExcludeWeightsforUnits.Contains(a.UnitofSale)).Sum(a => a.NetWeight).ToString();
                     String siteValueTotal = string.Format("{0:C}", data.Where(a => a.AddressId == id).Sum(a => a.NetValue));
 
                     siteTable.AddCell(new Phrase("TOTAL :", TableContentFontBold));
-                    siteTable.AddCell(new Phrase(siteTowiweigerTotal, TableContentFontBold));
+                    siteTable.AddCell(new Phrase(siteWeightTotal, TableContentFontBold));
                     siteTable.AddCell(new Phrase("", TableContentFontBold));
                     siteTable.AddCell(new Phrase(siteValueTotal, TableContentFontBold));
                     siteTable.AddCell(new Phrase("", TableContentFontBold));

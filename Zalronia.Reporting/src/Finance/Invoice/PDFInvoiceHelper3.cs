@@ -349,7 +349,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             GenerateMainTable();
         }
 
-        PdfPTable wunderTable;
+        PdfPTable wrapperTable;
         /// <summary>
         /// Adds up to three framed boxes (credit reason, contract period or header message, invoice
         /// run message) in that order. The row budget in GenerateReportData assumes these same
@@ -362,20 +362,20 @@ namespace Zalronia.Reporting.Finance.Invoice
             {
                 // The narrow outer columns of the 5/500/5 table act as gutters around the bordered
                 // centre cell, which holds the box.
-                wunderTable = PDFBase.CreateTable(new float[] { 5, 500, 5 }, 5, 0, "none");
-                PdfPCell wunderCell = new PdfPCell();
-                wunderCell.BorderWidth = 1;
-                wunderCell.Padding = 5;
-                wunderCell.BorderColor = WebColors.GetRgbColor("lightgrey");
+                wrapperTable = PDFBase.CreateTable(new float[] { 5, 500, 5 }, 5, 0, "none");
+                PdfPCell wrapperCell = new PdfPCell();
+                wrapperCell.BorderWidth = 1;
+                wrapperCell.Padding = 5;
+                wrapperCell.BorderColor = WebColors.GetRgbColor("lightgrey");
                 PdfPTable creditReasonBoxTable = PDFBase.CreateTable(new float[] { 20, 90 }, 5, 0, "lightgrey");
                 creditReasonBoxTable.AddCell(new Phrase("Credit Reason", UniqueTableHeader));
                 creditReasonBoxTable.AddCell(new Phrase(PDFInvoiceBase._reportItems[CurrentRecord].CreditReason, FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK)));
-                wunderCell.AddElement(creditReasonBoxTable);
-                wunderTable.AddCell("");
-                wunderTable.AddCell(wunderCell);
-                wunderTable.AddCell("");
+                wrapperCell.AddElement(creditReasonBoxTable);
+                wrapperTable.AddCell("");
+                wrapperTable.AddCell(wrapperCell);
+                wrapperTable.AddCell("");
 
-                PDFDocument.Add(wunderTable);
+                PDFDocument.Add(wrapperTable);
             }
             #endregion credit reason
 
@@ -385,11 +385,11 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (PDFInvoiceBase._reportItems[CurrentRecord].InvType == PDFInvoiceBase.InvoiceType.ContractAdvance 
                 && !_reportItems[CurrentRecord].CreditNote)
             {
-                wunderTable = PDFBase.CreateTable(new float[] { 5, 500, 5 }, 5, 0, "none");
-                PdfPCell wunderCell = new PdfPCell();
-                wunderCell.BorderWidth = 1;
-                wunderCell.Padding = 5;
-                wunderCell.BorderColor = WebColors.GetRgbColor("lightgrey");
+                wrapperTable = PDFBase.CreateTable(new float[] { 5, 500, 5 }, 5, 0, "none");
+                PdfPCell wrapperCell = new PdfPCell();
+                wrapperCell.BorderWidth = 1;
+                wrapperCell.Padding = 5;
+                wrapperCell.BorderColor = WebColors.GetRgbColor("lightgrey");
                 PdfPTable chargesBoxTable = PDFBase.CreateTable(new float[] { 30, 70 }, 5, 0, "lightgrey");
                 chargesBoxTable.AddCell(new Phrase("Charges for services to:", UniqueTableHeader));
                 chargesBoxTable.AddCell(new Phrase(PDFInvoiceBase._reportItems[CurrentRecord].AddressName, FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK)));
@@ -408,26 +408,26 @@ namespace Zalronia.Reporting.Finance.Invoice
                     chargesBoxTable.AddCell(cellAdvancedPeriodMessage);
                 }
 
-                wunderCell.AddElement(chargesBoxTable);
-                wunderTable.AddCell("");
-                wunderTable.AddCell(wunderCell);
-                wunderTable.AddCell("");
+                wrapperCell.AddElement(chargesBoxTable);
+                wrapperTable.AddCell("");
+                wrapperTable.AddCell(wrapperCell);
+                wrapperTable.AddCell("");
 
-                PDFDocument.Add(wunderTable);
+                PDFDocument.Add(wrapperTable);
             }
             else if (!string.IsNullOrEmpty(extraSettings.ContractServicesHeaderMessage))
             {
-                wunderTable = PDFBase.CreateTable(new float[] { 5, 500, 5 }, 5, 0, "none");
-                PdfPCell wunderCell = new PdfPCell(new Phrase(extraSettings.ContractServicesHeaderMessage, FontFactory.GetFont("Helvetica", 10, Font.BOLD, BaseColor.BLACK)));
-                wunderCell.BorderWidth = 0;
-                wunderCell.Padding = 15;
-                wunderCell.BorderWidth = 1;
-                wunderCell.BorderColor = WebColors.GetRgbColor("lightgrey");
-                wunderTable.AddCell("");
-                wunderTable.AddCell(wunderCell);
-                wunderTable.AddCell("");
+                wrapperTable = PDFBase.CreateTable(new float[] { 5, 500, 5 }, 5, 0, "none");
+                PdfPCell wrapperCell = new PdfPCell(new Phrase(extraSettings.ContractServicesHeaderMessage, FontFactory.GetFont("Helvetica", 10, Font.BOLD, BaseColor.BLACK)));
+                wrapperCell.BorderWidth = 0;
+                wrapperCell.Padding = 15;
+                wrapperCell.BorderWidth = 1;
+                wrapperCell.BorderColor = WebColors.GetRgbColor("lightgrey");
+                wrapperTable.AddCell("");
+                wrapperTable.AddCell(wrapperCell);
+                wrapperTable.AddCell("");
 
-                PDFDocument.Add(wunderTable);
+                PDFDocument.Add(wrapperTable);
             }
             #endregion contract invoice
 
@@ -435,18 +435,18 @@ namespace Zalronia.Reporting.Finance.Invoice
             // invoice run message
             if (!string.IsNullOrEmpty(PDFInvoiceBase._reportItems[CurrentRecord].InvoiceRunMessage))
             {
-                wunderTable = PDFBase.CreateTable(new float[] { 5, 500, 5 }, 5, 0, "none");
-                PdfPCell wunderCell = new PdfPCell(
+                wrapperTable = PDFBase.CreateTable(new float[] { 5, 500, 5 }, 5, 0, "none");
+                PdfPCell wrapperCell = new PdfPCell(
                     new Phrase(PDFInvoiceBase._reportItems[CurrentRecord].InvoiceRunMessage, FontFactory.GetFont("Helvetica", 10, Font.NORMAL, BaseColor.BLACK)));
-                    wunderCell.BorderWidth = 0;
-                    wunderCell.Padding = 5;
-                    wunderCell.BorderWidth = 1;
-                    wunderCell.BorderColor = WebColors.GetRgbColor("lightgrey");
-                    wunderTable.AddCell("");
-                    wunderTable.AddCell(wunderCell);
-                    wunderTable.AddCell("");
+                    wrapperCell.BorderWidth = 0;
+                    wrapperCell.Padding = 5;
+                    wrapperCell.BorderWidth = 1;
+                    wrapperCell.BorderColor = WebColors.GetRgbColor("lightgrey");
+                    wrapperTable.AddCell("");
+                    wrapperTable.AddCell(wrapperCell);
+                    wrapperTable.AddCell("");
 
-                PDFDocument.Add(wunderTable);
+                PDFDocument.Add(wrapperTable);
             }
             #endregion invoice run message
             // A spacer so the line table does not touch the last box.

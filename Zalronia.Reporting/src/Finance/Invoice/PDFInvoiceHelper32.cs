@@ -394,7 +394,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             Chunk left = new Chunk(invCredit + " Address", headerFont);
             // The two \r give a blank line under the "Address" label. Each address line is added
             // only when not empty, so missing lines leave no gaps.
-            Chunk lefter = new Chunk(string.Format("\r\r{0}{1}{2}{3}{4}{5}{6}"
+            Chunk addressLines = new Chunk(string.Format("\r\r{0}{1}{2}{3}{4}{5}{6}"
                                         , PDFInvoiceBase._reportItems[CurrentRecord].InvoiceAddress.Name
                                         , (!string.IsNullOrEmpty(PDFInvoiceBase._reportItems[CurrentRecord].InvoiceAddress.Address1)) ? ("\r" + PDFInvoiceBase._reportItems[CurrentRecord].InvoiceAddress.Address1) : ""
                                         , (!string.IsNullOrEmpty(PDFInvoiceBase._reportItems[CurrentRecord].InvoiceAddress.Address2)) ? ("\r" + PDFInvoiceBase._reportItems[CurrentRecord].InvoiceAddress.Address2) : ""
@@ -403,7 +403,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                                         , (!string.IsNullOrEmpty(PDFInvoiceBase._reportItems[CurrentRecord].InvoiceAddress.Address5)) ? ("\r" + PDFInvoiceBase._reportItems[CurrentRecord].InvoiceAddress.Address5) : ""
                                         , (!string.IsNullOrEmpty(PDFInvoiceBase._reportItems[CurrentRecord].InvoiceAddress.Postcode)) ? ("\r" + PDFInvoiceBase._reportItems[CurrentRecord].InvoiceAddress.Postcode) : ""), regularFont);
             phraseAdd.Add(left);
-            phraseAdd.Add(lefter);
+            phraseAdd.Add(addressLines);
             dt.AddCell(phraseAdd);
             // The gutter between the address and the metadata block.
             dt.AddCell(" ");//for drop down text - invoice address
@@ -1416,11 +1416,11 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PDFDocument.Add(new Paragraph(" "));
 
-                PdfPTable infor = PDFBase.CreateTable(new float[] { 100f }, 4, 0, "none");
-                infor.AddCell(new Paragraph("Vehicle: " + ticket.Vehicle, lightFont));
-                infor.AddCell(new Paragraph("Driver: " + ticket.Driver, lightFont));
-                infor.AddCell(new Paragraph("WASTE MANAGEMENT LICENCE No: " + ticket.TipOutletWasteCode, lightFont));
-                PDFDocument.Add(infor);
+                PdfPTable driverAndVehicleInfo = PDFBase.CreateTable(new float[] { 100f }, 4, 0, "none");
+                driverAndVehicleInfo.AddCell(new Paragraph("Vehicle: " + ticket.Vehicle, lightFont));
+                driverAndVehicleInfo.AddCell(new Paragraph("Driver: " + ticket.Driver, lightFont));
+                driverAndVehicleInfo.AddCell(new Paragraph("WASTE MANAGEMENT LICENCE No: " + ticket.TipOutletWasteCode, lightFont));
+                PDFDocument.Add(driverAndVehicleInfo);
 
                 PDFDocument.Add(new Paragraph(" "));
 

@@ -140,7 +140,7 @@ namespace Zalronia.Reporting.Modules.RMC
             }
             catch (Exception ex)
             {
-                string somethin = ex.Message;
+                string message = ex.Message;
                 throw;
             }
         }

@@ -485,7 +485,7 @@ namespace Zalronia.Reporting.Modules.Skip
 
         private void GenerateOverview(WasteAnalysisHelper.WasteDataWrapper DataStore, PdfPCell container)
         {
-            const int converKgToTonnes = 1000;
+            const int kilogramsPerTonne = 1000;
             const int hundredPercent = 100;
 
             container.Border = 0;
@@ -561,8 +561,8 @@ namespace Zalronia.Reporting.Modules.Skip
 
                 // Quantities are divided by 1000 to turn kilograms into tonnes; for example, 2500
                 // shows as 2.50. A null or zero value shows 0.
-                var itemQuantity = item.TotalQuantity != null && item.TotalQuantity != 0 ? item.TotalQuantity / converKgToTonnes : 0;
-                var itemRecycleAmount = item.TotalRecycleAmount != null && item.TotalRecycleAmount != 0 ? item.TotalRecycleAmount / converKgToTonnes : 0;
+                var itemQuantity = item.TotalQuantity != null && item.TotalQuantity != 0 ? item.TotalQuantity / kilogramsPerTonne : 0;
+                var itemRecycleAmount = item.TotalRecycleAmount != null && item.TotalRecycleAmount != 0 ? item.TotalRecycleAmount / kilogramsPerTonne : 0;
                 resultTable.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 resultTable.AddCell(new Phrase(String.Format("{0:0.00}", itemRecycleAmount), font));
                 // The percentages come from the stored RecyclePercentage, not from the tonnages on

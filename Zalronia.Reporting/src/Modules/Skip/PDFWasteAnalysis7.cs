@@ -194,7 +194,7 @@ namespace Zalronia.Reporting.Modules.Skip
         /// </summary>
         private void GenerateRecyclingOverview(IEnumerable<RecycleOverview> recycleOverview, bool showEnergyRecovered, bool showLandfilled, Dictionary<string, string> reportParamaters)
         {
-            int TonneConverstionFactor = 1000;
+            int kilogramsPerTonne = 1000;
             PrintFilters(reportParamaters);
 
             decimal? wroRecyledPct = 0;
@@ -262,7 +262,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 RecyclePieData.DefaultCell.BackgroundColor = BaseColor.WHITE;
                 RecyclePieData.DefaultCell.HorizontalAlignment = iTextSharp.text.Rectangle.ALIGN_CENTER;
                 RecyclePieData.AddCell(new Phrase(string.Format("{0:F2}", row.EWC), _font));
-                RecyclePieData.AddCell(new Phrase(string.Format("{0:F2}", row.TotalQuantity / TonneConverstionFactor), _font));
+                RecyclePieData.AddCell(new Phrase(string.Format("{0:F2}", row.TotalQuantity / kilogramsPerTonne), _font));
                 RecyclePieData.DefaultCell.HorizontalAlignment = iTextSharp.text.Rectangle.ALIGN_LEFT;
             }
 
@@ -309,7 +309,7 @@ namespace Zalronia.Reporting.Modules.Skip
             ContainerPieCell.AddElement(new Phrase("Recycled ", LargeInnerFontWhite));
             containerPiePC.AddCell(ContainerPieCell);
             containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", wroRecyledPct) + " %", LargeInnerFontGray));
-            containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", (wroRecycledAmount / TonneConverstionFactor)) + " tonnes", LargeInnerFontGray));
+            containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", (wroRecycledAmount / kilogramsPerTonne)) + " tonnes", LargeInnerFontGray));
             containerPie.AddCell(containerPiePC);
 
             // The energy recovered block is omitted when showEnergyRecovered is off. The
@@ -323,7 +323,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 containerPiePC = CreateTable(new float[] { 50, 50 }, 4, 0, "none");
                 containerPiePC.AddCell(ContainerPieCell);
                 containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", wroEnergyRecoveredPct) + " %", LargeInnerFontGray));
-                containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", (wroMaterialWasteAmount / TonneConverstionFactor)) + " tonnes", LargeInnerFontGray));
+                containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", (wroMaterialWasteAmount / kilogramsPerTonne)) + " tonnes", LargeInnerFontGray));
                 containerPie.AddCell(containerPiePC);
             }
 
@@ -334,7 +334,7 @@ namespace Zalronia.Reporting.Modules.Skip
             containerPiePC = CreateTable(new float[] { 50, 50 }, 4, 0, "none");
             containerPiePC.AddCell(ContainerPieCell);
             containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", wroLandfillPct) + " %", LargeInnerFontGray));
-            containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", (wroTotalLandfillAmount / TonneConverstionFactor)) + " tonnes", LargeInnerFontGray));
+            containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", (wroTotalLandfillAmount / kilogramsPerTonne)) + " tonnes", LargeInnerFontGray));
             containerPie.AddCell(containerPiePC);
             containerPie.AddCell(new Phrase("\n\n"));
 
@@ -342,7 +342,7 @@ namespace Zalronia.Reporting.Modules.Skip
             // Total tonnage
             containerPiePC = CreateTable(new float[] { 50, 50 }, 4, 0, "none");
             containerPiePC.AddCell(new Phrase("Total Tonnage ", LargeInnerFontGray));
-            containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", (totalWeight / TonneConverstionFactor)) + " tonnes", LargeInnerFontGray));
+            containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", (totalWeight / kilogramsPerTonne)) + " tonnes", LargeInnerFontGray));
             containerPie.AddCell(containerPiePC);
             containerPie.AddCell(new Phrase("\n\n"));
 
@@ -799,10 +799,10 @@ namespace Zalronia.Reporting.Modules.Skip
                 // Convert.ToInt16 rounds a fractional total to the nearest whole number (ties to
                 // even) and throws OverflowException above 32767.
                 int resulttotal = Convert.ToInt16(containersUsed.Where(c => c.ProductCode == Container).Sum(c => c.Quantity));
-                decimal resultas = containersUsed.Where(c => c.ProductCode == Container).Sum(c => c.ComponentTonnes.GetValueOrDefault());
+                decimal resultTonnes = containersUsed.Where(c => c.ProductCode == Container).Sum(c => c.ComponentTonnes.GetValueOrDefault());
                 // The average is total ComponentTonnes divided by the rounded quantity. For
                 // example, 12.5 tonnes over 5 containers gives 2.50. A quantity of 0 shows 0.
-                var AvgTonnes = (resulttotal != 0) ? (resultas / resulttotal) : 0;
+                var AvgTonnes = (resulttotal != 0) ? (resultTonnes / resulttotal) : 0;
 
                 tblContainersUsed.AddCell(new Phrase(resulttotal.ToString(), _font));
                 // The space in the format string puts a leading space before the number.

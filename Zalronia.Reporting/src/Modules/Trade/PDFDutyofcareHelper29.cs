@@ -311,7 +311,7 @@ namespace Zalronia.Reporting.Modules.Trade
                 // Products in the same order, so the n-th name matches the n-th count.
                 PdfPTable table2 = CreateTable(new float[] { 30f, 20f }, 1, 0, "#fff");
 
-                StringBuilder lifts = new StringBuilder();
+                StringBuilder productNames = new StringBuilder();
                 bool firstl = true;
                 // Names are joined with ", ". For example, products A and B give "A, B".
                 foreach (var p in reportItem.Products)
@@ -319,14 +319,14 @@ namespace Zalronia.Reporting.Modules.Trade
                     if (firstl)
                     {
                         firstl = false;
-                        lifts.Append(p.Name);
+                        productNames.Append(p.Name);
                     }
                     else
                     {
-                        lifts.Append(", " + p.Name);
+                        productNames.Append(", " + p.Name);
                     }
                 }
-                table2.AddCell(new Phrase(lifts.ToString(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
+                table2.AddCell(new Phrase(productNames.ToString(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
 
                 StringBuilder visits = new StringBuilder();
                 bool firstv = true;

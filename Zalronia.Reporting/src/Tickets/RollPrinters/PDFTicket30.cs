@@ -334,7 +334,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     DisclaimerTable.WidthPercentage = 98f;
                     DisclaimerTable.SetWidths(new float[] { 100f });
                     DisclaimerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                    var defualtDesclaimer = "The waste hierachy has been considered deciding the most appropriate waste management option.";
+                    var disclaimerText = "The waste hierachy has been considered deciding the most appropriate waste management option.";
                     // The activity code is trimmed, and a null code becomes empty, so padded
                     // values still match "Q".
                     string activity = !string.IsNullOrEmpty(ticket.ProductActivityCode) ? ticket.ProductActivityCode.Trim() : "";
@@ -343,9 +343,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                     // "Q" or for outlet JRLSILVPO. Every other ticket gets the default.
                     if (activity == "Q" || ticket.OutletCode == "JRLSILVPO")
                     {
-                        defualtDesclaimer = "Aggregate is produced to the Example Quarry quality scheme meeting the WRAP Protocol for the production of aggregates from inert waste.";
+                        disclaimerText = "Aggregate is produced to the Example Quarry quality scheme meeting the WRAP Protocol for the production of aggregates from inert waste.";
                     }
-                    DisclaimerTable.AddCell(new Phrase(defualtDesclaimer, valueFont));
+                    DisclaimerTable.AddCell(new Phrase(disclaimerText, valueFont));
 
                     PDFDocument.Add(DisclaimerTable);
                     //---------------END-----------------------//

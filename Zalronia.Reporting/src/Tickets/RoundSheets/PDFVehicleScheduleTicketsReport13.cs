@@ -146,8 +146,8 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     {
                         if (length > charsPerLine)
                         {
-                            int butTallerKlerds = length / charsPerLine;
-                            for (int i = 0; i < butTallerKlerds; i++)
+                            int fieldLines = length / charsPerLine;
+                            for (int i = 0; i < fieldLines; i++)
                             {
                                 totalOutletsHeaders += 1;
                             }
@@ -162,8 +162,8 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     {
                         if (length > charsPerLine)
                         {
-                            int butTallerKlerds = length / charsPerLine;
-                            for (int i = 0; i < butTallerKlerds; i++)
+                            int fieldLines = length / charsPerLine;
+                            for (int i = 0; i < fieldLines; i++)
                             {
                                 totalAccountsHeaders += 1;
                             }

@@ -222,8 +222,8 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                 ct = new ColumnText(canvas);
                 // An outlet that is neither "LAN" nor "REC" is labelled "Landfill".
-                Phrase footerBorrder = new Phrase($"Process from which waste arises ({(item.OutletCode == "LAN" ? "Landfill" : item.OutletCode == "REC" ? "Recycling" : "Landfill")})", _font1Bold);
-                ct.SetSimpleColumn(footerBorrder, 20, 425, 570, 435, 8, Element.ALIGN_CENTER);
+                Phrase footerProcess = new Phrase($"Process from which waste arises ({(item.OutletCode == "LAN" ? "Landfill" : item.OutletCode == "REC" ? "Recycling" : "Landfill")})", _font1Bold);
+                ct.SetSimpleColumn(footerProcess, 20, 425, 570, 435, 8, Element.ALIGN_CENTER);
                 ct.Go();
 
                 ct = new ColumnText(canvas);

@@ -124,7 +124,7 @@ namespace Zalronia.Reporting.Modules.RMC.Tickets
             }
             catch (Exception ex)
             {
-                string somethin = ex.Message;
+                string message = ex.Message;
                 throw;
 
             }

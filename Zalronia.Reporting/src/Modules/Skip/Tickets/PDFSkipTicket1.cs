@@ -324,7 +324,7 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
             }
             catch (Exception ex)
             {
-                string somethin = ex.Message;
+                string message = ex.Message;
                 throw;
 
             }

@@ -288,12 +288,12 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     // so the form can be signed by hand.
                     if (jobData.PdfCustomerSignature != null)
                     {
-                        Image schedualSigniture = Image.GetInstance(jobData.PdfCustomerSignature, BaseColor.RED);
+                        Image signatureImage = Image.GetInstance(jobData.PdfCustomerSignature, BaseColor.RED);
                         PdfPTable sigCellB = CreateTable(new[] { 100f }, 0, 0, "none");
                         // The fixed height keeps the signature to a single row height, whatever
                         // the source image size.
                         sigCellB.DefaultCell.FixedHeight = 18;
-                        sigCellB.AddCell(schedualSigniture);
+                        sigCellB.AddCell(signatureImage);
                         InnerSubTableB3.AddCell(sigCellB);
                     }
                     else
@@ -389,10 +389,10 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     // dotted line.
                     if (jobData.PdfDriverSignature != null)
                     {
-                        Image schedualSigniture = Image.GetInstance(jobData.PdfDriverSignature, BaseColor.RED);
+                        Image signatureImage = Image.GetInstance(jobData.PdfDriverSignature, BaseColor.RED);
                         PdfPTable sigCellC = CreateTable(new[] { 100f }, 0, 0, "none");
                         sigCellC.DefaultCell.FixedHeight = 18;
-                        sigCellC.AddCell(schedualSigniture);
+                        sigCellC.AddCell(signatureImage);
                         InnerSubTableC3.AddCell(sigCellC);
                     }
                     else

@@ -270,9 +270,9 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
                             {
                                 // Each raw photo gets one row in a single-column table; null
                                 // entries are skipped.
-                                Image teste = Image.GetInstance(image);
-                                if (teste != null)
-                                    table5.AddCell(teste);
+                                Image photo = Image.GetInstance(image);
+                                if (photo != null)
+                                    table5.AddCell(photo);
                             }
                         }
 
