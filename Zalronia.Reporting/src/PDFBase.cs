@@ -952,12 +952,12 @@ namespace Zalronia.Reporting
                 {
                     fileCounter++;
 
-                    ParameterDiscreteValue paramTransanctionId = new ParameterDiscreteValue();
+                    ParameterDiscreteValue paramTransactionId = new ParameterDiscreteValue();
                     // The ticket report is filtered by the item's InvoiceId through @TicketList.
-                    paramTransanctionId.Value = invoiceItem.InvoiceId.ToString() ?? "";
+                    paramTransactionId.Value = invoiceItem.InvoiceId.ToString() ?? "";
 
                     repTickets.ParameterFields["@TicketList"].CurrentValues.Clear();
-                    repTickets.ParameterFields["@TicketList"].CurrentValues.Add(paramTransanctionId);
+                    repTickets.ParameterFields["@TicketList"].CurrentValues.Add(paramTransactionId);
 
                     string ticketsFileName = "TicketForInvoice" + invoiceItem.InvoiceId + "_" + fileCounter + ".pdf";
                     string ticketsPath = tempPath + "\\" + ticketsFileName;

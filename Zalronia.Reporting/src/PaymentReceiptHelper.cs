@@ -21,7 +21,7 @@ namespace Zalronia.Reporting
         /// exception is logged and swallowed so mobile job completion is never interrupted by an
         /// email failure.
         /// </summary>
-        public static void SendMobilePaymentReceipt(long JobId, long PaymentId, string user, OperationJobType operationJobType, bool multiCompany, bool paymentReciptAddressFromWeighbridgeJob, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage, string emailTo = "")
+        public static void SendMobilePaymentReceipt(long JobId, long PaymentId, string user, OperationJobType operationJobType, bool multiCompany, bool paymentReceiptAddressFromWeighbridgeJob, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage, string emailTo = "")
         {
             try
             {
@@ -64,7 +64,7 @@ namespace Zalronia.Reporting
                         var body = SettingsHelper.LoadSetting("paymentemailbody", dc);
                         // cc is null here, so the receipt goes only to the single resolved
                         // address.
-                        SendPaymentRecieptEmail(emailTo, null, subject, body, PaymentId, user, "Payment Receipt", multiCompany, paymentReciptAddressFromWeighbridgeJob, dc, dcImage);
+                        SendPaymentRecieptEmail(emailTo, null, subject, body, PaymentId, user, "Payment Receipt", multiCompany, paymentReceiptAddressFromWeighbridgeJob, dc, dcImage);
                     }
 
                 }
@@ -79,7 +79,7 @@ namespace Zalronia.Reporting
         /// Creates a payment receipt pdf and attaches it to an email
         /// then sends the email
         /// </summary>
-        public static void SendPaymentRecieptEmail(string to, string cc, string title, string body, long paymentId, string user, string paymentReceipt, bool multiCompany, bool paymentReciptAddressFromWeighbridgeJob, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
+        public static void SendPaymentRecieptEmail(string to, string cc, string title, string body, long paymentId, string user, string paymentReceipt, bool multiCompany, bool paymentReceiptAddressFromWeighbridgeJob, ZalroniaDataContext dc, ZalroniaStoreDataContext dcImage)
         {
             Zalronia.DataBase.Payment pay = dc.Payments.FirstOrDefault(x => x.Id == paymentId);
             ReportFileParams rParams = PaymentHelper.GetCompanyCodeForPayment(paymentId, dc);
@@ -108,7 +108,7 @@ namespace Zalronia.Reporting
             else
             {
                 // Client-specific layouts below all take this single-payment list.
-                payOut.Add(PaymentHelper.GetPaymentForPdf(paymentId, paymentReciptAddressFromWeighbridgeJob, dc));       
+                payOut.Add(PaymentHelper.GetPaymentForPdf(paymentId, paymentReceiptAddressFromWeighbridgeJob, dc));       
 
                 // The layout is chosen by the system-wide company code setting, not by the
                 // payment's company code in rParams.

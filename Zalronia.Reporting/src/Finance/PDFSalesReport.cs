@@ -112,14 +112,14 @@ namespace Zalronia.Reporting.Finance
                 {
                     // There are 17 widths, matching the 17 header cells, the 17 detail cells per
                     // ticket and the footer colspan.
-                    float[] widthsz = new float[] { 10f, 10f, 15f, 25f, 10f, 8f, 10f, 10f, 10f,15f,6f,6f ,10f,10f,10f,10f,  6f };
+                    float[] widths = new float[] { 10f, 10f, 15f, 25f, 10f, 8f, 10f, 10f, 10f,15f,6f,6f ,10f,10f,10f,10f,  6f };
 
-                    PdfPTable table = CreateTable(widthsz, 4f, 0.4f, "black");
+                    PdfPTable table = CreateTable(widths, 4f, 0.4f, "black");
                     table.WidthPercentage = 98;
                     
                     // Reapplying the same widths has no effect on the layout beyond what
                     // CreateTable already received.
-                    table.SetWidths(widthsz);
+                    table.SetWidths(widths);
 
                     table.AddCell(new Phrase("Ticket No", fontHeader));
                     table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;

@@ -117,7 +117,7 @@ namespace Zalronia.Reporting.Modules
                 // An empty or whitespace-only address part is left out along with its line break,
                 // so blank lines are never printed. Postcode has no trailing break because it is
                 // the last line.
-                iTextSharp.text.Phrase CompanyDeatils = new Phrase(string.Format(
+                iTextSharp.text.Phrase companyDetailsPhrase = new Phrase(string.Format(
                 "\r\n{0}\r\n{1}{2}{3}{4}{5}",
                 CompanyInfo.Name,
                 (CompanyInfo.Address1 == null || CompanyInfo.Address1.Trim().Length <= 0) ? "" : CompanyInfo.Address1 + "\r\n",
@@ -145,7 +145,7 @@ namespace Zalronia.Reporting.Modules
                 headerTable.AddCell(new Phrase("Ticket", fontLargeBold));
 
                 headerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                headerTable.AddCell(CompanyDeatils);
+                headerTable.AddCell(companyDetailsPhrase);
                 headerTable.AddCell(new Phrase(""));
                 headerTable.AddCell(new Phrase(""));
                 PDFDocument.Add(headerTable);

@@ -133,8 +133,8 @@ namespace Zalronia.Reporting.Transactions
                     table.AddCell(new Phrase(accName, ph));
                     // Each entry for the customer gets its own block, so a waste type that appears
                     // twice is printed twice.
-                    var wasteTypeBreakDower = data.Where(x => x.AccountName == accName).OrderBy(x => x.WasteType).ToList();
-                    foreach (var accTranHead in wasteTypeBreakDower)
+                    var wasteTypeBreakdown = data.Where(x => x.AccountName == accName).OrderBy(x => x.WasteType).ToList();
+                    foreach (var accTranHead in wasteTypeBreakdown)
                     {
                         table.DefaultCell.Colspan = 1;
                         table.AddCell(new Phrase("Waste Type:", ph));
@@ -197,9 +197,9 @@ namespace Zalronia.Reporting.Transactions
                     // Tonnes come from each entry's TotalTonnes, and price sums all of its
                     // transactions without the product filter. So this row need not equal the sum
                     // of the waste totals above.
-                    table.AddCell(new Phrase(string.Format("{0:#,##0.00}", wasteTypeBreakDower.Sum( x => x.TotalTonnes)), ph));
+                    table.AddCell(new Phrase(string.Format("{0:#,##0.00}", wasteTypeBreakdown.Sum( x => x.TotalTonnes)), ph));
                     table.AddCell(new Phrase(" ", pf));
-                    table.AddCell(new Phrase(string.Format("{0:#,##0.00}", wasteTypeBreakDower.Sum(x => x.Transactions.Sum( y => y.TotalPrice))), ph));
+                    table.AddCell(new Phrase(string.Format("{0:#,##0.00}", wasteTypeBreakdown.Sum(x => x.Transactions.Sum( y => y.TotalPrice))), ph));
                     table.DefaultCell.Colspan = 7;
                     table.AddCell(new Phrase(" ", ph));
                     // Two blank full-width rows separate one customer from the next.

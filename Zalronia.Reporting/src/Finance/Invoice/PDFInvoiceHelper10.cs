@@ -994,13 +994,13 @@ namespace Zalronia.Reporting.Finance.Invoice
                     string skip_delivered_no = ticket.TransactionItems[0].SkipDeliveredNo;
                     if (!string.IsNullOrEmpty(skip_collected_no) || !string.IsNullOrEmpty(skip_delivered_no))
                     {
-                        PdfPTable row5_skip_collection_numnbers_table = PDFBase.CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0);
-                        row5_skip_collection_numnbers_table.SetWidths(new float[] { 20, 20, 20, 20 });
-                        row5_skip_collection_numnbers_table.AddCell(new Phrase("Skip Col No: " + skip_collected_no, order_form_font));
-                        row5_skip_collection_numnbers_table.AddCell(new Phrase("Skip Del No: " + skip_delivered_no, order_form_font));
-                        row5_skip_collection_numnbers_table.AddCell(new Phrase("", order_form_font));
-                        row5_skip_collection_numnbers_table.AddCell(new Phrase("", order_form_font));
-                        PDFDocument.Add(row5_skip_collection_numnbers_table);
+                        PdfPTable row5_skip_collection_numbers_table = PDFBase.CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0);
+                        row5_skip_collection_numbers_table.SetWidths(new float[] { 20, 20, 20, 20 });
+                        row5_skip_collection_numbers_table.AddCell(new Phrase("Skip Col No: " + skip_collected_no, order_form_font));
+                        row5_skip_collection_numbers_table.AddCell(new Phrase("Skip Del No: " + skip_delivered_no, order_form_font));
+                        row5_skip_collection_numbers_table.AddCell(new Phrase("", order_form_font));
+                        row5_skip_collection_numbers_table.AddCell(new Phrase("", order_form_font));
+                        PDFDocument.Add(row5_skip_collection_numbers_table);
                         PDFDocument.Add(new Paragraph(" "));
                     }
                 }

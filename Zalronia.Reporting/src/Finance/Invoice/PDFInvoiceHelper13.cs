@@ -496,20 +496,20 @@ namespace Zalronia.Reporting.Finance.Invoice
             PdfContentByte cb = pdfWrite.DirectContent;
             ColumnText ct = new ColumnText(cb);
 
-            List<string> invoicListOfStringAddress = new List<string>();
+            List<string> invoiceListOfStringAddress = new List<string>();
             Address address = _reportItems[CurrentRecord].InvoiceAddress;
 
-            if (!string.IsNullOrEmpty(address.Name)) invoicListOfStringAddress.Add(address.Name);
-            if (!string.IsNullOrEmpty(address.Address1)) invoicListOfStringAddress.Add(address.Address1);
-            if (!string.IsNullOrEmpty(address.Address2)) invoicListOfStringAddress.Add(address.Address2);
-            if (!string.IsNullOrEmpty(address.Address3)) invoicListOfStringAddress.Add(address.Address3);
-            if (!string.IsNullOrEmpty(address.Address4)) invoicListOfStringAddress.Add(address.Address4);
-            if (!string.IsNullOrEmpty(address.Address5)) invoicListOfStringAddress.Add(address.Address5);
-            if (!string.IsNullOrEmpty(address.Postcode)) invoicListOfStringAddress.Add(address.Postcode);
+            if (!string.IsNullOrEmpty(address.Name)) invoiceListOfStringAddress.Add(address.Name);
+            if (!string.IsNullOrEmpty(address.Address1)) invoiceListOfStringAddress.Add(address.Address1);
+            if (!string.IsNullOrEmpty(address.Address2)) invoiceListOfStringAddress.Add(address.Address2);
+            if (!string.IsNullOrEmpty(address.Address3)) invoiceListOfStringAddress.Add(address.Address3);
+            if (!string.IsNullOrEmpty(address.Address4)) invoiceListOfStringAddress.Add(address.Address4);
+            if (!string.IsNullOrEmpty(address.Address5)) invoiceListOfStringAddress.Add(address.Address5);
+            if (!string.IsNullOrEmpty(address.Postcode)) invoiceListOfStringAddress.Add(address.Postcode);
 
             // Lines are joined with a bare carriage return; the column text treats it as a line
             // break.
-            var invoiceAddress = string.Join("\r", invoicListOfStringAddress.ToArray());
+            var invoiceAddress = string.Join("\r", invoiceListOfStringAddress.ToArray());
 
             ct = new ColumnText(cb);
             Phrase invoiceAddressText = new Phrase(invoiceAddress, TableContentFontLarger);
@@ -529,11 +529,11 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (!string.IsNullOrEmpty(deliveryAddress.Address5)) deliveryListOfStringAddress.Add(deliveryAddress.Address5);
             if (!string.IsNullOrEmpty(deliveryAddress.Postcode)) deliveryListOfStringAddress.Add(deliveryAddress.Postcode);
 
-            var deliveryfAddress = string.Join("\r", deliveryListOfStringAddress.ToArray());
+            var deliveryAddressLines = string.Join("\r", deliveryListOfStringAddress.ToArray());
 
             ct = new ColumnText(cb);
-            Phrase deliveryfAddressText = new Phrase(deliveryfAddress, TableContentFontLarger);
-            ct.SetSimpleColumn(deliveryfAddressText, 395, 730, 550, 660, 10, Element.ALIGN_LEFT);
+            Phrase deliveryAddressText = new Phrase(deliveryAddressLines, TableContentFontLarger);
+            ct.SetSimpleColumn(deliveryAddressText, 395, 730, 550, 660, 10, Element.ALIGN_LEFT);
             ct.Go();
 
             ct = new ColumnText(cb);

@@ -1714,8 +1714,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 ct = new ColumnText(canvas);
                 // PermitNo and WasteCarrierNo come from Sender, so all tickets in a run show the
                 // same values.
-                var wasteCarrierAndSitePermites = new Phrase(string.Format("Registered Waste Carrier No. {0}\r\nSite Permits: {1}", Sender.WasteCarrierNo, Sender.PermitNo), bold);
-                ct.SetSimpleColumn(wasteCarrierAndSitePermites, 20, 690, 400, 712, 10, Element.ALIGN_LEFT);
+                var wasteCarrierAndSitePermits = new Phrase(string.Format("Registered Waste Carrier No. {0}\r\nSite Permits: {1}", Sender.WasteCarrierNo, Sender.PermitNo), bold);
+                ct.SetSimpleColumn(wasteCarrierAndSitePermits, 20, 690, 400, 712, 10, Element.ALIGN_LEFT);
                 ct.Go();
 
                 ct = new ColumnText(canvas);

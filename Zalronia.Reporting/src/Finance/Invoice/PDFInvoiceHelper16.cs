@@ -791,38 +791,38 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(table);
                 PDFDocument.Add(new Paragraph(" "));
                 PDFDocument.Add(new Paragraph(" "));
-                PdfPTable tableSignaure = PDFBase.CreateTable(new float[]{50f, 50f}, 4, 0, "none");
-                tableSignaure.SetWidths(new int[]{50, 50});
-                tableSignaure.AddCell(new Phrase("From Customer: " + ticket.FromOtherSignatureSignedBy, f2));
-                tableSignaure.AddCell(new Phrase("From Driver: " + ticket.DriverSignatureSignedBy, f2));
+                PdfPTable tableSignature = PDFBase.CreateTable(new float[]{50f, 50f}, 4, 0, "none");
+                tableSignature.SetWidths(new int[]{50, 50});
+                tableSignature.AddCell(new Phrase("From Customer: " + ticket.FromOtherSignatureSignedBy, f2));
+                tableSignature.AddCell(new Phrase("From Driver: " + ticket.DriverSignatureSignedBy, f2));
                 if (ticket.FromOtherSignature != null)
-                    tableSignaure.AddCell(
+                    tableSignature.AddCell(
                         iTextSharp.text.Image.GetInstance(ticket.FromOtherSignature, ImageFormat.Gif));
                 else
-                    tableSignaure.AddCell(new Phrase("",
+                    tableSignature.AddCell(new Phrase("",
                         iTextSharp.text.FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 if (ticket.DriverSignature != null)
-                    tableSignaure.AddCell(
+                    tableSignature.AddCell(
                         iTextSharp.text.Image.GetInstance(ticket.DriverSignature, ImageFormat.Gif));
                 else
-                    tableSignaure.AddCell(new Phrase("",
+                    tableSignature.AddCell(new Phrase("",
                         iTextSharp.text.FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
-                tableSignaure.AddCell(new Phrase("To Customer: " + ticket.ToOtherSignatureSignedBy, f2));
-                tableSignaure.AddCell(new Phrase("To Driver: " + ticket.ToEmployeeSignitureSignedBy, f2));
+                tableSignature.AddCell(new Phrase("To Customer: " + ticket.ToOtherSignatureSignedBy, f2));
+                tableSignature.AddCell(new Phrase("To Driver: " + ticket.ToEmployeeSignitureSignedBy, f2));
 
                 if (ticket.ToOtherSignature != null)
-                    tableSignaure.AddCell(
+                    tableSignature.AddCell(
                         iTextSharp.text.Image.GetInstance(ticket.ToOtherSignature, ImageFormat.Gif));
                 else
-                    tableSignaure.AddCell(new Phrase("",
+                    tableSignature.AddCell(new Phrase("",
                         iTextSharp.text.FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
                 if (ticket.ToEmployeeSigniture != null)
-                    tableSignaure.AddCell(
+                    tableSignature.AddCell(
                         iTextSharp.text.Image.GetInstance(ticket.ToEmployeeSigniture, ImageFormat.Gif));
                 else
-                    tableSignaure.AddCell(new Phrase("",
+                    tableSignature.AddCell(new Phrase("",
                         iTextSharp.text.FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK)));
-                PDFDocument.Add(tableSignaure);
+                PDFDocument.Add(tableSignature);
                 PDFDocument.NewPage();
             }
             catch (Exception ex)

@@ -1189,32 +1189,32 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 PDFDocument.Add(new Paragraph(" "));
 
-                PdfPTable tablecostumerdriversignatureNames = PDFBase.CreateTable(new float[] { 50f, 50f }, 4, 0, "none");
+                PdfPTable tableCustomerDriverSignatureNames = PDFBase.CreateTable(new float[] { 50f, 50f }, 4, 0, "none");
 
-                tablecostumerdriversignatureNames.SetWidths(new float[] { 50f, 50f });
+                tableCustomerDriverSignatureNames.SetWidths(new float[] { 50f, 50f });
 
-                tablecostumerdriversignatureNames.AddCell(new Phrase("Customer: " + ticket.FromOtherSignatureSignedBy, TableDataFontBold));
-                tablecostumerdriversignatureNames.AddCell(new Phrase("Driver: " + ticket.Driver, TableDataFontBold));
+                tableCustomerDriverSignatureNames.AddCell(new Phrase("Customer: " + ticket.FromOtherSignatureSignedBy, TableDataFontBold));
+                tableCustomerDriverSignatureNames.AddCell(new Phrase("Driver: " + ticket.Driver, TableDataFontBold));
 
                 if (ticket.FromOtherSignature != null)
                 {
-                    tablecostumerdriversignatureNames.AddCell(iTextSharp.text.Image.GetInstance(ticket.FromOtherSignature, System.Drawing.Imaging.ImageFormat.Gif));
+                    tableCustomerDriverSignatureNames.AddCell(iTextSharp.text.Image.GetInstance(ticket.FromOtherSignature, System.Drawing.Imaging.ImageFormat.Gif));
                 }
                 else
                 {
-                    tablecostumerdriversignatureNames.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, BaseColor.BLACK)));
+                    tableCustomerDriverSignatureNames.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, BaseColor.BLACK)));
                 }
 
                 if (ticket.DriverSignature != null)
                 {
-                    tablecostumerdriversignatureNames.AddCell(iTextSharp.text.Image.GetInstance(ticket.DriverSignature, System.Drawing.Imaging.ImageFormat.Gif));
+                    tableCustomerDriverSignatureNames.AddCell(iTextSharp.text.Image.GetInstance(ticket.DriverSignature, System.Drawing.Imaging.ImageFormat.Gif));
                 }
                 else
                 {
-                    tablecostumerdriversignatureNames.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, BaseColor.BLACK)));
+                    tableCustomerDriverSignatureNames.AddCell(new Phrase("", FontFactory.GetFont(FontFactory.HELVETICA, 8, BaseColor.BLACK)));
                 }
 
-                PDFDocument.Add(tablecostumerdriversignatureNames);
+                PDFDocument.Add(tableCustomerDriverSignatureNames);
                 #endregion
 
                 #region ticket photos

@@ -1449,7 +1449,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PdfPTable t = CreateTable(new float[] { 70, 5, 25 }, 4, 0, "none");
                 t.SetWidths(new float[] { 70, 5, 25 });
 
-                PdfPTable haeder = null;
+                PdfPTable header = null;
                 if (hi != null)
                 {
                     // Rescales the shared header image to fit within 160 by 65 points. Any later
@@ -1457,17 +1457,17 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // rescales it.
                     hi.ScaleToFit(160, 65);
 
-                    haeder = CreateTable(new float[] { 100f }, 0, 0, "none");
-                    haeder.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
+                    header = CreateTable(new float[] { 100f }, 0, 0, "none");
+                    header.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
                     PdfPCell cellAllow = new PdfPCell(hi);
                     cellAllow.BorderWidth = 0;
                     cellAllow.Padding = 0;
                     cellAllow.HorizontalAlignment = Element.ALIGN_LEFT;
                     cellAllow.PaddingBottom = 0;
-                    haeder.AddCell(cellAllow);
+                    header.AddCell(cellAllow);
 
-                    t.AddCell(haeder);
+                    t.AddCell(header);
                 }
                 else
                 {

@@ -1957,9 +1957,9 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (!string.IsNullOrEmpty(dealAdds.Address4)) deliveryAddress.Add(dealAdds.Address4);
             if (!string.IsNullOrEmpty(dealAdds.Address5)) deliveryAddress.Add(dealAdds.Address5);
             if (!string.IsNullOrEmpty(dealAdds.Postcode)) deliveryAddress.Add(dealAdds.Postcode);
-            string deliveverAdd = string.Join("\r", deliveryAddress.ToArray());
+            string deliveryAddressText = string.Join("\r", deliveryAddress.ToArray());
             ColumnText ct = new ColumnText(canvas);
-            Phrase phrase = new Phrase(deliveverAdd.ToUpper(), TableDataFontLarger);
+            Phrase phrase = new Phrase(deliveryAddressText.ToUpper(), TableDataFontLarger);
             // Fits inside the site address box outline drawn in AddBackground (x 30–280, y
             // 135–210).
             ct.SetSimpleColumn(phrase, 35f, 140f, 250f, 225f, 10, Element.ALIGN_LEFT);

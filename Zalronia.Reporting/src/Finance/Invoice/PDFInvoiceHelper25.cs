@@ -719,14 +719,14 @@ namespace Zalronia.Reporting.Finance.Invoice
             //*** Message Box for invoice run notes ***//
             if (!string.IsNullOrEmpty(_reportItems[CurrentRecord].InvoiceRunMessage))
             {
-                PdfPTable MesageTable = PDFBase.CreateTable(new float[2], 2, 0, CellBorderStyle.NONE);
-                MesageTable.SetTotalWidth(new float[] { 110, 300 });
-                MesageTable.AddCell(new Phrase("Invoice Message", Font6Bold));
-                MesageTable.AddCell(new Phrase(_reportItems[CurrentRecord].InvoiceRunMessage, Font6));
+                PdfPTable messageTable = PDFBase.CreateTable(new float[2], 2, 0, CellBorderStyle.NONE);
+                messageTable.SetTotalWidth(new float[] { 110, 300 });
+                messageTable.AddCell(new Phrase("Invoice Message", Font6Bold));
+                messageTable.AddCell(new Phrase(_reportItems[CurrentRecord].InvoiceRunMessage, Font6));
                 
                 // Writes only row 0 of the two-cell message table, at a fixed position near the
                 // page bottom (y = 70), below the totals box.
-                MesageTable.WriteSelectedRows(0, 1, 40, 70, cb); 
+                messageTable.WriteSelectedRows(0, 1, 40, 70, cb); 
             }
 
             // Adds a blank phrase to the flowing document after the direct-content drawing.
@@ -789,8 +789,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                 string dAddress = string.Join("\r", addlines.ToArray());
 
                 ct = new ColumnText(cb);
-                Phrase deliveryAdrress = new Phrase(dAddress.ToUpper(), TableContentFontLarger);
-                ct.SetSimpleColumn(deliveryAdrress, 350, 610, 550, 705, 10, Element.ALIGN_LEFT);
+                Phrase deliveryAddress = new Phrase(dAddress.ToUpper(), TableContentFontLarger);
+                ct.SetSimpleColumn(deliveryAddress, 350, 610, 550, 705, 10, Element.ALIGN_LEFT);
                 ct.Go();
             }            
 
@@ -1201,7 +1201,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             
             // GroupingLevel1 == 0 is the same test the pager uses. Site headings and subtotals are
             // drawn only then, matching the lines it counted.
-            bool needsAddtionalPaddingForMessage = _reportItems[CurrentRecord].GroupingLevel1 == 0 ? true : false;
+            bool needsAdditionalPaddingForMessage = _reportItems[CurrentRecord].GroupingLevel1 == 0 ? true : false;
             bool firstSiteOnPage = true;
 
             string prevAddress = "";
@@ -1261,7 +1261,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     PDFInvoiceItem.Product product = _reportItems[CurrentRecord].Products[i];
 
                     //for every different site address
-                    if (needsAddtionalPaddingForMessage)
+                    if (needsAdditionalPaddingForMessage)
                     {
                         prevAddress = currentAddress;
                         currentAddress = BuildAddressStringFromItemProduct(product);
@@ -1353,7 +1353,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     ProductSummary.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     ProductSummary.AddCell(new Phrase(String.Format("{0:C2}", product.Net), gFont));
 
-                    if (needsAddtionalPaddingForMessage)
+                    if (needsAdditionalPaddingForMessage)
                     {
                         // The next address is looked at only within this page's range. The last
                         // item on a page therefore always closes its site with a subtotal, and the
@@ -2108,28 +2108,28 @@ namespace Zalronia.Reporting.Finance.Invoice
                 this.PDFDocument.Add(new Paragraph(" "));
 
                 //IMAGES
-                PdfPTable picureTable = PDFBase.CreateTable(new float[] { 50, 50 }, 4, 0, CellBorderStyle.NONE);
-                picureTable.SetWidths(new float[] { 50, 50 });
+                PdfPTable pictureTable = PDFBase.CreateTable(new float[] { 50, 50 }, 4, 0, CellBorderStyle.NONE);
+                pictureTable.SetWidths(new float[] { 50, 50 });
 
-                picureTable.AddCell(new Phrase("Photo 1: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
-                picureTable.AddCell(new Phrase("Photo 2: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
+                pictureTable.AddCell(new Phrase("Photo 1: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
+                pictureTable.AddCell(new Phrase("Photo 2: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
 
                 if (ticket.Photo1 != null)
                 {
-                    picureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo1));
+                    pictureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo1));
                 }
                 else
                 {
-                    picureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    pictureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 if (ticket.Photo2 != null)
                 {
-                    picureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo2));
+                    pictureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo2));
                 }
                 else
                 {
-                    picureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    pictureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 //FOOTER
@@ -2144,9 +2144,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                 cell.Border = 0;
 
                 cell.HorizontalAlignment = Element.ALIGN_CENTER;
-                picureTable.AddCell(cell);
+                pictureTable.AddCell(cell);
 
-                this.PDFDocument.Add(picureTable);
+                this.PDFDocument.Add(pictureTable);
             }
             catch (Exception ex)
             {
@@ -2254,31 +2254,31 @@ namespace Zalronia.Reporting.Finance.Invoice
                 this.PDFDocument.Add(signatureTable);
                 this.PDFDocument.Add(new Paragraph(" "));
                 //IMAGES
-                PdfPTable picureTable = PDFBase.CreateTable(new float[] { 50, 50 }, 4, 0, CellBorderStyle.NONE);
-                picureTable.SetWidths(new float[] { 50, 50 });
+                PdfPTable pictureTable = PDFBase.CreateTable(new float[] { 50, 50 }, 4, 0, CellBorderStyle.NONE);
+                pictureTable.SetWidths(new float[] { 50, 50 });
 
-                picureTable.AddCell(new Phrase("Photo 1: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
-                picureTable.AddCell(new Phrase("Photo 2: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
+                pictureTable.AddCell(new Phrase("Photo 1: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
+                pictureTable.AddCell(new Phrase("Photo 2: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
 
                 if (ticket.Photo1 != null)
                 {
-                    picureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo1));
+                    pictureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo1));
                 }
                 else
                 {
-                    picureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    pictureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
                 if (ticket.Photo2 != null)
                 {
-                    picureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo2));
+                    pictureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo2));
                 }
                 else
                 {
-                    picureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    pictureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                 }
 
-                this.PDFDocument.Add(picureTable);
+                this.PDFDocument.Add(pictureTable);
 
                 // This builder starts its own new page, and GenerateTickets adds another after it.
                 this.PDFDocument.NewPage();
@@ -2402,31 +2402,31 @@ namespace Zalronia.Reporting.Finance.Invoice
                 //PHOTOS
                 if (ticket.Photo1 != null || ticket.Photo2 != null)
                 {
-                    PdfPTable picureTable = PDFBase.CreateTable(new float[] { 50, 50 }, 4, 0, CellBorderStyle.NONE);
-                    picureTable.SetWidths(new float[] { 50, 50 });
+                    PdfPTable pictureTable = PDFBase.CreateTable(new float[] { 50, 50 }, 4, 0, CellBorderStyle.NONE);
+                    pictureTable.SetWidths(new float[] { 50, 50 });
 
-                    picureTable.AddCell(new Phrase("Photo 1: ", normalFont));
-                    picureTable.AddCell(new Phrase("Photo 2: ", normalFont));
+                    pictureTable.AddCell(new Phrase("Photo 1: ", normalFont));
+                    pictureTable.AddCell(new Phrase("Photo 2: ", normalFont));
 
                     if (ticket.Photo1 != null)
                     {
-                        picureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo1));
+                        pictureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo1));
                     }
                     else
                     {
-                        picureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                        pictureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     }
 
                     if (ticket.Photo2 != null)
                     {
-                        picureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo2));
+                        pictureTable.AddCell(iTextSharp.text.Image.GetInstance(ticket.Photo2));
                     }
                     else
                     {
-                        picureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                        pictureTable.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     }
 
-                    this.PDFDocument.Add(picureTable);
+                    this.PDFDocument.Add(pictureTable);
                 }
             }
             catch (Exception ex)

@@ -1071,24 +1071,24 @@ namespace Zalronia.Reporting.Finance.Invoice
                 Phrase headerPhrase1 = new Phrase($"NORTHFIELD RECYCLING COMPANY\r\n");
                 Phrase headerPhrase2 = new Phrase($"\r\n{(string.IsNullOrEmpty(title) ? "" : title + "\r\n\r\n")}{Sender.Name}\r\n{Sender.Address1}\r\n{Sender.Address2}\r\n{Sender.Address3}\r\n{Sender.Postcode}", TableContentFontLarger);
 
-                var VatAndVasteInfo = CreateTable(new float[] { 45, 20, 35 }, 4, 0, "none");
-                VatAndVasteInfo.SetWidths(new float[] { 45, 20, 35 });
-                VatAndVasteInfo.DefaultCell.Colspan = 3;
+                var VatAndWasteInfo = CreateTable(new float[] { 45, 20, 35 }, 4, 0, "none");
+                VatAndWasteInfo.SetWidths(new float[] { 45, 20, 35 });
+                VatAndWasteInfo.DefaultCell.Colspan = 3;
                 // These empty cells with a colspan of 3 give a blank spacer row above the header
                 // row.
-                VatAndVasteInfo.AddCell(new Phrase("", TableDataFontBold));
-                VatAndVasteInfo.AddCell(new Phrase("", TableDataFontBold));
-                VatAndVasteInfo.DefaultCell.Colspan = 1;
-                VatAndVasteInfo.AddCell(headerPhrase1);
-                VatAndVasteInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
-                VatAndVasteInfo.AddCell(new Phrase("", TableDataFontBold));
-                VatAndVasteInfo.AddCell(new Phrase($"Attachment {TicketPageNo.ToString()} of {TicketPageNoTotal.ToString()} to Invoice no. {_reportItems[CurrentRecord].InvoiceId.ToString()}", TableDataFontBold));
+                VatAndWasteInfo.AddCell(new Phrase("", TableDataFontBold));
+                VatAndWasteInfo.AddCell(new Phrase("", TableDataFontBold));
+                VatAndWasteInfo.DefaultCell.Colspan = 1;
+                VatAndWasteInfo.AddCell(headerPhrase1);
+                VatAndWasteInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
+                VatAndWasteInfo.AddCell(new Phrase("", TableDataFontBold));
+                VatAndWasteInfo.AddCell(new Phrase($"Attachment {TicketPageNo.ToString()} of {TicketPageNoTotal.ToString()} to Invoice no. {_reportItems[CurrentRecord].InvoiceId.ToString()}", TableDataFontBold));
                
-                VatAndVasteInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                VatAndVasteInfo.AddCell(headerPhrase2);
-                VatAndVasteInfo.AddCell(new Phrase("", TableDataFontBold));
-                VatAndVasteInfo.AddCell(new Phrase("", TableDataFontBold));
-                PDFDocument.Add(VatAndVasteInfo);
+                VatAndWasteInfo.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
+                VatAndWasteInfo.AddCell(headerPhrase2);
+                VatAndWasteInfo.AddCell(new Phrase("", TableDataFontBold));
+                VatAndWasteInfo.AddCell(new Phrase("", TableDataFontBold));
+                PDFDocument.Add(VatAndWasteInfo);
             }
         }
 

@@ -363,8 +363,8 @@ namespace Zalronia.Reporting.Finance.Invoice
             this.PDFDocument.Add(dtMain);
             // Main table end
 
-            StringBuilder siteAdress = new StringBuilder();
-            siteAdress.Append("        " + "Site Address:" + "\n        ");
+            StringBuilder siteAddress = new StringBuilder();
+            siteAddress.Append("        " + "Site Address:" + "\n        ");
 
             // Event type 6 shows a fixed transfer station address chosen by outlet code. Any other
             // outlet code leaves only the "Site Address:" heading.
@@ -373,9 +373,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                 if (PDFInvoiceBase._reportItems[CurrentRecord].Products.Count > 0)
                 {
                     if (PDFInvoiceBase._reportItems[CurrentRecord].Products[0].OutletCode == "CWI")
-                        siteAdress.Append("North Transfer Station, Sample Road London AB1 2CD ");
+                        siteAddress.Append("North Transfer Station, Sample Road London AB1 2CD ");
                     else if (PDFInvoiceBase._reportItems[CurrentRecord].Products[0].OutletCode == "WWI")
-                        siteAdress.Append("West Transfer Station, Example Way, Sampletown AB9 9ZZ ");
+                        siteAddress.Append("West Transfer Station, Example Way, Sampletown AB9 9ZZ ");
                 }
             }
             else
@@ -385,31 +385,31 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // preceded by ", ".
                 if (!string.IsNullOrEmpty(PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Code))
                 {
-                    siteAdress.Append(PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Code + ", ");
+                    siteAddress.Append(PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Code + ", ");
                 }
 
                 if (!string.IsNullOrEmpty(PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Name))
                 {
-                    siteAdress.Append(PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Name);
+                    siteAddress.Append(PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Name);
                 }
 
                 if (!string.IsNullOrEmpty(PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Address1))
                 {
-                    siteAdress.Append(", " + PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Address1);
+                    siteAddress.Append(", " + PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Address1);
                 }
 
                 if (!string.IsNullOrEmpty(PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Address2))
                 {
-                    siteAdress.Append(", " + PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Address2);
+                    siteAddress.Append(", " + PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Address2);
                 }
 
                 if (!string.IsNullOrEmpty(PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Postcode))
                 {
-                    siteAdress.Append(", " + PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Postcode);
+                    siteAddress.Append(", " + PDFInvoiceBase._reportItems[CurrentRecord].DeliveryAddress.Postcode);
                 }
             }
 
-            this.PDFDocument.Add(new Phrase("\n" + siteAdress.ToString(), ug));
+            this.PDFDocument.Add(new Phrase("\n" + siteAddress.ToString(), ug));
             this.PDFDocument.Add(new Phrase(" ", FontFactory.GetFont("Helvetica", 2, Font.NORMAL, BaseColor.BLACK)));
         }
 

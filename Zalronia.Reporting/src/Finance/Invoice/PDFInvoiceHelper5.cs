@@ -175,10 +175,10 @@ namespace Zalronia.Reporting.Finance.Invoice
 
         /// <summary>
         /// Same as the other constructor, but lets the caller keep the memory stream open after the
-        /// document closes. With closeSteam false, the stream can still be rewound and read once
+        /// document closes. With closeStream false, the stream can still be rewound and read once
         /// GeneratePDF returns.
         /// </summary>
-        public PDFInvoiceHelper5(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeSteam)
+        public PDFInvoiceHelper5(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeStream)
         {
             _paddingLeft = paddingLeft;
             _paddingTop = paddingTop;
@@ -190,7 +190,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             DocumentMemoryStream = new MemoryStream();
             pdfWrite = PdfWriter.GetInstance(PDFDocument, DocumentMemoryStream);
             pdfWrite.PageEvent = new itsEvents();
-            pdfWrite.CloseStream = closeSteam;
+            pdfWrite.CloseStream = closeStream;
         }
 
         /// <summary>

@@ -1248,10 +1248,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(headerAddress);
                 PDFDocument.Add(new Paragraph(" "));
 
-                var driverAndVehionfo = PDFBase.CreateTable(new[] { 100f }, 4, 0f, "none");
-                driverAndVehionfo.AddCell(new Paragraph("Vehicle: " + ticket.Vehicle, headerFont));
-                driverAndVehionfo.AddCell(new Paragraph("Driver: " + ticket.Driver, headerFont));
-                PDFDocument.Add(driverAndVehionfo);
+                var driverAndVehicleInfo = PDFBase.CreateTable(new[] { 100f }, 4, 0f, "none");
+                driverAndVehicleInfo.AddCell(new Paragraph("Vehicle: " + ticket.Vehicle, headerFont));
+                driverAndVehicleInfo.AddCell(new Paragraph("Driver: " + ticket.Driver, headerFont));
+                PDFDocument.Add(driverAndVehicleInfo);
                 PDFDocument.Add(new Paragraph(" "));
 
                 var signatures = PDFBase.CreateTable(new[] { 50f, 50f }, 4, 0f, "none");

@@ -846,17 +846,17 @@ namespace Zalronia.Reporting.Finance.Invoice
             {
                 AddTicketGenericHeader();
 
-                var sytle = TableDataFont;
-                var sytleBold = TableDataFontBold;
+                var style = TableDataFont;
+                var styleBold = TableDataFontBold;
                 PDFDocument.Add(new Paragraph(" "));
 
                 var mainTable = CreateTable(new[] {20f, 20f, 20f, 20f}, 4, 0, "none");
                 mainTable.SetWidths(new[] {20f, 20f, 20f, 20f});
 
-                mainTable.AddCell(new Phrase("Ticket No: " + ticket.TicketNo, sytleBold));
-                mainTable.AddCell(new Phrase("Order No: " + ticket.OrderNo, sytleBold));
-                mainTable.AddCell(new Phrase("Date: " + ticket.Date, sytleBold));
-                mainTable.AddCell(new Phrase("Cash Sale: " + (ticket.CashSale ? "Yes" : "No"), sytleBold));
+                mainTable.AddCell(new Phrase("Ticket No: " + ticket.TicketNo, styleBold));
+                mainTable.AddCell(new Phrase("Order No: " + ticket.OrderNo, styleBold));
+                mainTable.AddCell(new Phrase("Date: " + ticket.Date, styleBold));
+                mainTable.AddCell(new Phrase("Cash Sale: " + (ticket.CashSale ? "Yes" : "No"), styleBold));
 
                 mainTable.SetWidths(new[] {20f, 20f, 20f, 20f});
                 // ParkingTicket is stored as text. Empty means "No"; otherwise Convert.ToBoolean
@@ -865,7 +865,7 @@ namespace Zalronia.Reporting.Finance.Invoice
                     "Parking Ticket: " +
                     (!string.IsNullOrEmpty(ticket.ParkingTicket)
                         ? Convert.ToBoolean(ticket.ParkingTicket) ? "Yes" : "No"
-                        : "No"), sytle));
+                        : "No"), style));
                 // An empty parking charge prints as 0 in the current culture's currency.
                 // Non-numeric text throws.
                 mainTable.AddCell(new Phrase(
@@ -873,30 +873,30 @@ namespace Zalronia.Reporting.Finance.Invoice
                         string.IsNullOrEmpty(ticket.ParkingTicketValue)
                             ? 0
                             : Convert.ToDecimal(ticket.ParkingTicketValue)),
-                    sytle));
-                mainTable.AddCell(new Phrase("Cancelled: " + (ticket.Cancelled ? "Yes" : "No"), sytle));
-                mainTable.AddCell(new Phrase("Cancelled Reason: " + ticket.CancelledReason, sytle));
+                    style));
+                mainTable.AddCell(new Phrase("Cancelled: " + (ticket.Cancelled ? "Yes" : "No"), style));
+                mainTable.AddCell(new Phrase("Cancelled Reason: " + ticket.CancelledReason, style));
 
-                mainTable.AddCell(new Paragraph("Vehicle: " + ticket.Vehicle, sytle));
-                mainTable.AddCell(new Paragraph("Driver: " + ticket.Driver, sytle));
+                mainTable.AddCell(new Paragraph("Vehicle: " + ticket.Vehicle, style));
+                mainTable.AddCell(new Paragraph("Driver: " + ticket.Driver, style));
                 // The tip ticket and outlet appear only when a tip ticket exists and differs from
                 // this ticket. Otherwise two blank cells keep the row's four cells filled.
                 if (!string.IsNullOrEmpty(ticket.TipTicketNo) && ticket.TipTicketNo != ticket.TicketNo)
                 {
-                    mainTable.AddCell(new Paragraph("Tipp Ticket No: " + ticket.TipTicketNo, sytle));
-                    mainTable.AddCell(new Paragraph("Tipp Outlet: " + ticket.OutletDescription, sytle));
+                    mainTable.AddCell(new Paragraph("Tipp Ticket No: " + ticket.TipTicketNo, style));
+                    mainTable.AddCell(new Paragraph("Tipp Outlet: " + ticket.OutletDescription, style));
                 }
                 else
                 {
-                    mainTable.AddCell(new Paragraph(" ", sytle));
-                    mainTable.AddCell(new Paragraph(" ", sytle));
+                    mainTable.AddCell(new Paragraph(" ", style));
+                    mainTable.AddCell(new Paragraph(" ", style));
                 }
 
                 // Notes add a single cell spanning all four columns, so its row is complete.
                 if (!string.IsNullOrEmpty(ticket.ShortNotes))
                 {
                     mainTable.DefaultCell.Colspan = 4;
-                    mainTable.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, sytle));
+                    mainTable.AddCell(new Paragraph("Notes: " + ticket.ShortNotes, style));
                 }
                 PDFDocument.Add(mainTable);
 
@@ -904,18 +904,18 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 var addressTable = CreateTable(new[] {50f, 50f}, 4, 0, "none");
                 addressTable.SetWidths(new[] {50f, 50f});
-                addressTable.AddCell(new Phrase("Account Address:", sytleBold));
-                addressTable.AddCell(new Phrase("Delivery Address:", sytleBold));
+                addressTable.AddCell(new Phrase("Account Address:", styleBold));
+                addressTable.AddCell(new Phrase("Delivery Address:", styleBold));
                 addressTable.AddCell(
                     new Phrase(
                         string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}", ticket.AccountNo, ticket.AccountAddressLine1,
                             ticket.AccountAddressLine2, ticket.AccountAddressLine3, ticket.AccountAddressLine4,
-                            ticket.AccountAddressPostcode), sytle));
+                            ticket.AccountAddressPostcode), style));
                 addressTable.AddCell(
                     new Phrase(
                         string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}", ticket.AddressNo, ticket.AddressName,
                             ticket.AddressLine1, ticket.AddressLine2, ticket.AddressLine3, ticket.AddressLine4,
-                            ticket.AddressPostcode), sytle));
+                            ticket.AddressPostcode), style));
                 PDFDocument.Add(addressTable);
 
                 PDFDocument.Add(new Paragraph(" "));
@@ -923,21 +923,21 @@ namespace Zalronia.Reporting.Finance.Invoice
                 PDFDocument.Add(new Paragraph(" "));
 
                 var gradeTable = CreateTable(new[] {15f, 5f, 10f, 10f, 10f, 10f}, 4, 0, "none");
-                gradeTable.AddCell(new Paragraph("Product", sytleBold));
-                gradeTable.AddCell(new Paragraph("SIC", sytleBold));
-                gradeTable.AddCell(new Paragraph("EWC", sytleBold));
-                gradeTable.AddCell(new Paragraph("Unit", sytleBold));
-                gradeTable.AddCell(new Paragraph("Outlet", sytleBold));
-                gradeTable.AddCell(new Paragraph("Qty", sytleBold));
+                gradeTable.AddCell(new Paragraph("Product", styleBold));
+                gradeTable.AddCell(new Paragraph("SIC", styleBold));
+                gradeTable.AddCell(new Paragraph("EWC", styleBold));
+                gradeTable.AddCell(new Paragraph("Unit", styleBold));
+                gradeTable.AddCell(new Paragraph("Outlet", styleBold));
+                gradeTable.AddCell(new Paragraph("Qty", styleBold));
 
                 foreach (var trans in ticket.TransactionItems.Select(x => x))
                 {
-                    gradeTable.AddCell(new Paragraph(trans.Product, sytle));
-                    gradeTable.AddCell(new Paragraph(trans.SicCode, sytle));
-                    gradeTable.AddCell(new Paragraph(trans.EwcCode, sytle));
-                    gradeTable.AddCell(new Paragraph(trans.UnitofSale, sytle));
-                    gradeTable.AddCell(new Paragraph(trans.Outlet, sytle));
-                    gradeTable.AddCell(new Paragraph(trans.Quantity.ToString(), sytle));
+                    gradeTable.AddCell(new Paragraph(trans.Product, style));
+                    gradeTable.AddCell(new Paragraph(trans.SicCode, style));
+                    gradeTable.AddCell(new Paragraph(trans.EwcCode, style));
+                    gradeTable.AddCell(new Paragraph(trans.UnitofSale, style));
+                    gradeTable.AddCell(new Paragraph(trans.Outlet, style));
+                    gradeTable.AddCell(new Paragraph(trans.Quantity.ToString(), style));
                 }
 
                 PDFDocument.Add(gradeTable);
@@ -955,9 +955,9 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 signatureTable.AddCell(new Phrase(
                     "From Customer: " +
-                    ticket.FromOtherSignatureSignedBy, sytle));
+                    ticket.FromOtherSignatureSignedBy, style));
                 signatureTable.AddCell(new Phrase("From Driver: " + ticket.DriverSignatureSignedBy,
-                    sytle));
+                    style));
 
                 if (ticket.FromOtherSignature != null)
                 {
@@ -980,9 +980,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                 }
 
                 signatureTable.AddCell(new Phrase(
-                    "To Customer: " + ticket.ToOtherSignatureSignedBy, sytle));
+                    "To Customer: " + ticket.ToOtherSignatureSignedBy, style));
                 signatureTable.AddCell(
-                    new Phrase("To Driver: " + ticket.ToEmployeeSignitureSignedBy, sytle));
+                    new Phrase("To Driver: " + ticket.ToEmployeeSignitureSignedBy, style));
 
                 if (ticket.ToOtherSignature != null)
                 {

@@ -244,30 +244,30 @@ namespace Zalronia.Reporting.Finance.Invoice
             if (!String.IsNullOrEmpty(Sender.Address2)) { senderGUIDetails[currentGUIIndex] = Sender.Address2; currentGUIIndex++; }
             if (!String.IsNullOrEmpty(Sender.Address3)) { senderGUIDetails[currentGUIIndex] = Sender.Address3; currentGUIIndex++; }
             if (!String.IsNullOrEmpty(Sender.Postcode) || !String.IsNullOrEmpty(Sender.Town)) { senderGUIDetails[currentGUIIndex] = String.Concat(Sender.Town, " ", Sender.Postcode); currentGUIIndex++; }
-            PdfPTable tempReceieverName = CreateTable(new float[] { 38f, 4f, 50f }, 0, 0, "none");
-            tempReceieverName.AddCell(" ");
-            tempReceieverName.AddCell(" ");
-            tempReceieverName.AddCell(" ");
+            PdfPTable tempReceiverName = CreateTable(new float[] { 38f, 4f, 50f }, 0, 0, "none");
+            tempReceiverName.AddCell(" ");
+            tempReceiverName.AddCell(" ");
+            tempReceiverName.AddCell(" ");
 
-            tempReceieverName.AddCell(new Phrase(Sender.Name, GUI_FORCE_LARGE_BOLD));
-            tempReceieverName.AddCell(" ");
-            tempReceieverName.AddCell(new Phrase("Telephone: " + Sender.Phone, TableContentFontLarger));
-            tempReceieverName.AddCell(new Phrase(senderGUIDetails[0], TableContentFontLarger));
-            tempReceieverName.AddCell(" ");
-            tempReceieverName.AddCell(new Phrase("Fascimilie: " + Sender.Fax, TableContentFontLarger));
-            tempReceieverName.AddCell(new Phrase(senderGUIDetails[1], TableContentFontLarger));
-            tempReceieverName.AddCell(" ");
-            tempReceieverName.AddCell(new Phrase("Surfacing: " + "01632 960123", TableContentFontLarger));
-            tempReceieverName.AddCell(new Phrase(senderGUIDetails[2], TableContentFontLarger));
-            tempReceieverName.AddCell(" ");
-            tempReceieverName.AddCell(new Phrase("Email: " + Sender.Email, TableContentFontLarger));
-            tempReceieverName.AddCell(new Phrase(senderGUIDetails[3], TableContentFontLarger));
-            tempReceieverName.AddCell(" ");
-            tempReceieverName.AddCell(new Phrase("Website: " + Sender.Website, TableContentFontLarger));
+            tempReceiverName.AddCell(new Phrase(Sender.Name, GUI_FORCE_LARGE_BOLD));
+            tempReceiverName.AddCell(" ");
+            tempReceiverName.AddCell(new Phrase("Telephone: " + Sender.Phone, TableContentFontLarger));
+            tempReceiverName.AddCell(new Phrase(senderGUIDetails[0], TableContentFontLarger));
+            tempReceiverName.AddCell(" ");
+            tempReceiverName.AddCell(new Phrase("Fascimilie: " + Sender.Fax, TableContentFontLarger));
+            tempReceiverName.AddCell(new Phrase(senderGUIDetails[1], TableContentFontLarger));
+            tempReceiverName.AddCell(" ");
+            tempReceiverName.AddCell(new Phrase("Surfacing: " + "01632 960123", TableContentFontLarger));
+            tempReceiverName.AddCell(new Phrase(senderGUIDetails[2], TableContentFontLarger));
+            tempReceiverName.AddCell(" ");
+            tempReceiverName.AddCell(new Phrase("Email: " + Sender.Email, TableContentFontLarger));
+            tempReceiverName.AddCell(new Phrase(senderGUIDetails[3], TableContentFontLarger));
+            tempReceiverName.AddCell(" ");
+            tempReceiverName.AddCell(new Phrase("Website: " + Sender.Website, TableContentFontLarger));
 
             // This spans the sender column and the gap column, so the header row still adds up to
             // five cells.
-            PdfPCell cellThree = new PdfPCell(tempReceieverName, new PdfPCell() { BorderWidth = 0 });
+            PdfPCell cellThree = new PdfPCell(tempReceiverName, new PdfPCell() { BorderWidth = 0 });
             cellThree.Colspan = 2;
             dtHeader.AddCell(cellThree);
             

@@ -113,21 +113,21 @@ namespace Zalronia.Reporting.Finance.Payment
 
                     // This starts empty and every part adds a leading "\r", so the delivery
                     // address begins one line lower than the company address.
-                    string deliveryAdress = "";
+                    string deliveryAddress = "";
                     if (!String.IsNullOrEmpty(dataRow.DeliveryAddressName))
-                        deliveryAdress += "\r" + dataRow.DeliveryAddressName;
+                        deliveryAddress += "\r" + dataRow.DeliveryAddressName;
                     if (!String.IsNullOrEmpty(dataRow.DeliveryAddressLine1))
-                        deliveryAdress += "\r" + dataRow.DeliveryAddressLine1;
+                        deliveryAddress += "\r" + dataRow.DeliveryAddressLine1;
                     if (!String.IsNullOrEmpty(dataRow.DeliveryAddressLine2))
-                        deliveryAdress += "\r" + dataRow.DeliveryAddressLine2;
+                        deliveryAddress += "\r" + dataRow.DeliveryAddressLine2;
                     if (!String.IsNullOrEmpty(dataRow.DeliveryAddressLine3))
-                        deliveryAdress += "\r" + dataRow.DeliveryAddressLine3;
+                        deliveryAddress += "\r" + dataRow.DeliveryAddressLine3;
                     if (!String.IsNullOrEmpty(dataRow.DeliveryAddressTown))
-                        deliveryAdress += "\r" + dataRow.DeliveryAddressTown;
+                        deliveryAddress += "\r" + dataRow.DeliveryAddressTown;
                     if (!String.IsNullOrEmpty(dataRow.DeliveryAddressPostcode))
-                        deliveryAdress += "\r" + dataRow.DeliveryAddressPostcode;
+                        deliveryAddress += "\r" + dataRow.DeliveryAddressPostcode;
 
-                    headerTable.AddCell(new Phrase(deliveryAdress, textFont));
+                    headerTable.AddCell(new Phrase(deliveryAddress, textFont));
                     
                     headerTable.AddCell(imgHeader);
                     PDFDocument.Add(new Paragraph(" "));

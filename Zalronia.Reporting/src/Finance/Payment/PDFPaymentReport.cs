@@ -62,9 +62,9 @@ namespace Zalronia.Reporting.Finance.Payment
                 PDFDocument.Add(new Paragraph(ReportDescription + "\n\n", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL)));
             if (ReportParamaters.Count > 0)
             {
-                foreach (KeyValuePair<string, string> paramater in ReportParamaters)
+                foreach (KeyValuePair<string, string> parameter in ReportParamaters)
                 {
-                    PDFDocument.Add(new Chunk(paramater.Key + " : " + paramater.Value + "     ", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL)));
+                    PDFDocument.Add(new Chunk(parameter.Key + " : " + parameter.Value + "     ", FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL)));
                 }
             }
             if (!string.IsNullOrEmpty(ReportDescription) || ReportParamaters.Count > 0)

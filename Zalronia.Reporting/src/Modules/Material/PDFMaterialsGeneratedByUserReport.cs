@@ -42,14 +42,14 @@ namespace Zalronia.Reporting.Modules.Material
 
 
         /// <summary>
-        /// The paramters argument replaces the constructor's dictionary, and a null value fails at
+        /// The parameters argument replaces the constructor's dictionary, and a null value fails at
         /// the Count check.
         /// </summary>
-        public MemoryStream GeneratePDF(string reportTitle, List<UserHeader> data, Dictionary<string,string> paramters )
+        public MemoryStream GeneratePDF(string reportTitle, List<UserHeader> data, Dictionary<string,string> parameters )
         {
             // Store report title for later
             ReportTitle = reportTitle;
-            ReportParamaters = paramters;
+            ReportParamaters = parameters;
 
             //Open Document Object
             PDFDocument.Open();

@@ -38,12 +38,12 @@ namespace Zalronia.Reporting.Modules.Skip
             pdfWrite.CloseStream = this.CloseStream;
         }
 
-        public MemoryStream GeneratePDF(string reportTitle, List<FenbeNia.SkipJobHelper.UserHeader> data, Dictionary<string, string> paramters)
+        public MemoryStream GeneratePDF(string reportTitle, List<FenbeNia.SkipJobHelper.UserHeader> data, Dictionary<string, string> parameters)
         {
             ReportTitle = reportTitle;
             // Replaces the dictionary created in the constructor. A null argument throws at the
             // Count check below.
-            ReportParamaters = paramters;
+            ReportParamaters = parameters;
             PDFDocument.Open();
             if (!string.IsNullOrEmpty(ReportDescription))
             {

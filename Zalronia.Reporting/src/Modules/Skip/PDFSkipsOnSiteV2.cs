@@ -57,11 +57,11 @@ namespace Zalronia.Reporting.Modules.Skip
 
             if(ReportParamaters.Count > 0)
             {
-                foreach(KeyValuePair<string,string> paramater in ReportParamaters)
+                foreach(KeyValuePair<string,string> parameter in ReportParamaters)
                 {
                     // Filters are written as inline chunks on one flowing line, each followed by
                     // spaces as a separator.
-                    PDFDocument.Add(new Chunk(paramater.Key + " : " + paramater.Value + "     ", FontFactory.GetFont("Helvetica", 8, Font.NORMAL)));
+                    PDFDocument.Add(new Chunk(parameter.Key + " : " + parameter.Value + "     ", FontFactory.GetFont("Helvetica", 8, Font.NORMAL)));
                 }
 
             }

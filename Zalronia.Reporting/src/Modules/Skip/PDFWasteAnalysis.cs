@@ -427,19 +427,19 @@ namespace Zalronia.Reporting.Modules.Skip
             // One column per distinct unit-of-sale code, plus Description and Total. Description
             // takes 50 and the rest share the remainder, e.g. 3 codes give 5 columns of width 50
             // then four of 12.5.
-            var listOfProdcuts = DataStore.ContainersUsed.Select(uos => uos.UnitOfSaleCode).Distinct();
-            string[] rowsOfProducts = listOfProdcuts.ToArray();
-            float[] colOfProductes = new float[rowsOfProducts.Count() + 2];
-            colOfProductes[0] = 50;
-            float restSize = (100 - colOfProductes[0]) / (colOfProductes.Length - 1);
-            for (int i = 1; i < colOfProductes.Length; i++)
-                colOfProductes[i] = restSize;
+            var listOfProducts = DataStore.ContainersUsed.Select(uos => uos.UnitOfSaleCode).Distinct();
+            string[] rowsOfProducts = listOfProducts.ToArray();
+            float[] colOfProducts = new float[rowsOfProducts.Count() + 2];
+            colOfProducts[0] = 50;
+            float restSize = (100 - colOfProducts[0]) / (colOfProducts.Length - 1);
+            for (int i = 1; i < colOfProducts.Length; i++)
+                colOfProducts[i] = restSize;
 
 
 
-            PdfPTable innerRecOverviewTB = CreateTable(colOfProductes, 4, 0, "none");
+            PdfPTable innerRecOverviewTB = CreateTable(colOfProducts, 4, 0, "none");
             IndivCell = new PdfPCell(new Phrase("Containers Used\r\r", _fontHeader));
-            IndivCell.Colspan = colOfProductes.Count();
+            IndivCell.Colspan = colOfProducts.Count();
             IndivCell.Border = 0;
             innerRecOverviewTB.AddCell(IndivCell);
             innerRecOverviewTB.AddCell(new Phrase("Description", _fontBold));
@@ -477,7 +477,7 @@ namespace Zalronia.Reporting.Modules.Skip
             }
 
             IndivCell = new PdfPCell(new Phrase(" ", _font));
-            IndivCell.Colspan = colOfProductes.Count();
+            IndivCell.Colspan = colOfProducts.Count();
             IndivCell.Border = 0;
             innerRecOverviewTB.AddCell(IndivCell);
 
@@ -486,7 +486,7 @@ namespace Zalronia.Reporting.Modules.Skip
             Image columnChart = ChartHelper.GenerateColumnChart(chart, "", "Container", "Total", "", false, 0);
             IndivCell = new PdfPCell(columnChart);
             IndivCell.HorizontalAlignment = Element.ALIGN_CENTER;
-            IndivCell.Colspan = colOfProductes.Count();
+            IndivCell.Colspan = colOfProducts.Count();
             IndivCell.Border = 0;
             IndivCell.FixedHeight = 300;
             innerRecOverviewTB.AddCell(IndivCell);

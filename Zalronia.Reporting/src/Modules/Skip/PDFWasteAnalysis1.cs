@@ -141,18 +141,18 @@ namespace Zalronia.Reporting.Modules.Skip
                 var tfilter = CreateTable(new float[] { 20f, 80f }, 2f, 0, "none");
                 tfilter.DefaultCell.Border = 0;
 
-                foreach (KeyValuePair<string, string> paramater in ReportParamaters)
+                foreach (KeyValuePair<string, string> parameter in ReportParamaters)
                 {
                     // The "exclude non-recyclables" parameter is matched case-insensitively and
                     // left out of the printed filter text. All other parameters are joined as
                     // "Key: Value", separated by commas.
-                    if (paramater.Key.ToLower() != "exclude non-recyclables")
+                    if (parameter.Key.ToLower() != "exclude non-recyclables")
                     {
                         if (FilterPhrase == "")
-                            FilterPhrase = FilterPhrase + paramater.Key + ": " + paramater.Value;
+                            FilterPhrase = FilterPhrase + parameter.Key + ": " + parameter.Value;
                         else
-                            FilterPhrase = FilterPhrase + ", " + paramater.Key + ": " +
-                                           paramater.Value;
+                            FilterPhrase = FilterPhrase + ", " + parameter.Key + ": " +
+                                           parameter.Value;
                     }
                 }
 

@@ -214,13 +214,13 @@ namespace Zalronia.Reporting.Modules.Skip
                 // GenerateRecyclingOverview fills that cell.
                 if (DataStore.RecycleOverview != null && DataStore.RecycleOverview.Count() > 0)
                 {
-                    var RyclingOverViewTable = PDFBase.CreateTable(new float[] { 100f }, 5f, 1f, "black");
+                    var RecyclingOverViewTable = PDFBase.CreateTable(new float[] { 100f }, 5f, 1f, "black");
 
                     headerCell = new PdfPCell();
                     GenerateRecyclingOverview(DataStore, headerCell);
-                    RyclingOverViewTable.AddCell(headerCell);
+                    RecyclingOverViewTable.AddCell(headerCell);
 
-                    PDFDocument.Add(RyclingOverViewTable);
+                    PDFDocument.Add(RecyclingOverViewTable);
                 }
 
                 #endregion
@@ -418,18 +418,18 @@ namespace Zalronia.Reporting.Modules.Skip
 
             headerCell = null;
 
-            var RyclingOverViewTable = PDFBase.CreateTable(new float[] { 50, 50f }, 4f, 0f, "none");
-            RyclingOverViewTable.WidthPercentage = 98f;
-            RyclingOverViewTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
+            var RecyclingOverViewTable = PDFBase.CreateTable(new float[] { 50, 50f }, 4f, 0f, "none");
+            RecyclingOverViewTable.WidthPercentage = 98f;
+            RecyclingOverViewTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
             headerCell = new PdfPCell(new Phrase("Waste Recycling Overview\n\n", BlueContentSubHead));
             headerCell.Border = Rectangle.NO_BORDER;
             headerCell.Colspan = 2;
-            RyclingOverViewTable.AddCell(headerCell);
+            RecyclingOverViewTable.AddCell(headerCell);
 
             // Applies only to cells added through the default cell. Cells built explicitly here
             // keep their own height.
-            RyclingOverViewTable.DefaultCell.MinimumHeight = 150f;
+            RecyclingOverViewTable.DefaultCell.MinimumHeight = 150f;
 
             if (Image != null)
             {
@@ -442,14 +442,14 @@ namespace Zalronia.Reporting.Modules.Skip
 
             headerCell.Border = Rectangle.NO_BORDER;
             headerCell.PaddingLeft = 30f;
-            RyclingOverViewTable.AddCell(headerCell);
+            RecyclingOverViewTable.AddCell(headerCell);
 
             headerCell = new PdfPCell(OverviewTable);
             headerCell.PaddingLeft = 50f;
             headerCell.BorderColorBottom = new BaseColor(70, 106, 155);
-            RyclingOverViewTable.AddCell(OverviewTable);
+            RecyclingOverViewTable.AddCell(OverviewTable);
 
-            container.AddElement(RyclingOverViewTable);
+            container.AddElement(RecyclingOverViewTable);
         }
 
         #endregion

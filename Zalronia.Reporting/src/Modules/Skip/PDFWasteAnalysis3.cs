@@ -115,28 +115,28 @@ namespace Zalronia.Reporting.Modules.Skip
                 PdfPTable dataTable = CreateTable(new float[] { 30f, 70f }, 2, 0, "none");
                 dataTable.DefaultCell.Border = iTextSharp.text.Rectangle.NO_BORDER;
 
-                foreach (KeyValuePair<string, string> paramter in ReportParamaters)
+                foreach (KeyValuePair<string, string> parameter in ReportParamaters)
                 {
                     // The key is compared in lower case, so this parameter is never printed
                     // whatever its casing.
-                    if (paramter.Key.ToLower() != "exclude non-recyclables")
+                    if (parameter.Key.ToLower() != "exclude non-recyclables")
                     {
-                        dataTable.AddCell(new Phrase(paramter.Key, FilterBold));
+                        dataTable.AddCell(new Phrase(parameter.Key, FilterBold));
 
                         // Everything up to and including the first space is dropped from the
                         // address value. For example, "12 High St" prints as "High St". A value
                         // with no space prints unchanged.
-                        if (Convert.ToString(paramter.Key).ToLower().Trim() == "address" && !string.IsNullOrEmpty(paramter.Value))
+                        if (Convert.ToString(parameter.Key).ToLower().Trim() == "address" && !string.IsNullOrEmpty(parameter.Value))
                         {
-                            string addressValue = paramter.Value;
-                            int idx = paramter.Value.IndexOf(" ");
+                            string addressValue = parameter.Value;
+                            int idx = parameter.Value.IndexOf(" ");
                             if (idx > -1)
-                                addressValue = paramter.Value.Substring(idx + 1);
+                                addressValue = parameter.Value.Substring(idx + 1);
                             dataTable.AddCell(new Phrase(addressValue, Filter));
                         }
                         else
                         {
-                            dataTable.AddCell(new Phrase(paramter.Value, Filter));
+                            dataTable.AddCell(new Phrase(parameter.Value, Filter));
                         }
                     }
                 }

@@ -78,25 +78,25 @@ namespace Zalronia.Reporting.Modules.Skip
 
             // Keys are matched in lower case with a trailing space, so a parameter named without
             // that space is never picked up and its value prints as empty.
-            foreach (KeyValuePair<string, string> Paramater in reportParamaters)
+            foreach (KeyValuePair<string, string> parameter in reportParamaters)
             {
-                if (Paramater.Key.ToLower() == "from date ")
+                if (parameter.Key.ToLower() == "from date ")
                 {
                     // The value is already a string, so the date format specifier has no effect
                     // and the text prints exactly as supplied.
-                    FromDate = String.Format("{0:dd/MM/yyyy}", Paramater.Value);
+                    FromDate = String.Format("{0:dd/MM/yyyy}", parameter.Value);
                 }
-                if (Paramater.Key.ToLower() == "to date ")
+                if (parameter.Key.ToLower() == "to date ")
                 {
-                    ToDate = String.Format("{0:dd/MM/yyyy}", Paramater.Value);
+                    ToDate = String.Format("{0:dd/MM/yyyy}", parameter.Value);
                 }
-                if (Paramater.Key.ToLower() == "account ")
+                if (parameter.Key.ToLower() == "account ")
                 {
-                    AccountName = Paramater.Value;
+                    AccountName = parameter.Value;
                 }
-                if (Paramater.Key.ToLower() == "address name ")
+                if (parameter.Key.ToLower() == "address name ")
                 {
-                    Address = Paramater.Value;
+                    Address = parameter.Value;
                 }
             }
 
@@ -197,7 +197,7 @@ namespace Zalronia.Reporting.Modules.Skip
             int kilogramsPerTonne = 1000;
             PrintFilters(reportParamaters);
 
-            decimal? wroRecyledPct = 0;
+            decimal? wroRecycledPct = 0;
 
             // Total tonnage
             var totalWeight = recycleOverview.Sum(x => x.TotalQuantity.GetValueOrDefault());
@@ -221,7 +221,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 wroRecycledAmount = recycleOverview.Sum(x => x.TotalRecycleAmount.GetValueOrDefault());
                 var totalRecycledAmount = recycleOverview.Sum(x => x.TotalRecycleAmount.GetValueOrDefault());
                 // No need to calculate 0%
-                wroRecyledPct = totalRecycledAmount != 0
+                wroRecycledPct = totalRecycledAmount != 0
                     ? totalRecycledAmount / totalWeight * 100
                     : 0;
 
@@ -238,7 +238,7 @@ namespace Zalronia.Reporting.Modules.Skip
             // The percentages are computed before the pie is built, because the pie slices use
             // them and do not re-read the rows.
             var wroPieChart =
-            GenerateRecyclingITextPie(200, 200, false, showLandfilled, recycleOverview, wroEnergyRecoveredPct, wroRecyledPct, wroLandfillPct, showEnergyRecovered);
+            GenerateRecyclingITextPie(200, 200, false, showLandfilled, recycleOverview, wroEnergyRecoveredPct, wroRecycledPct, wroLandfillPct, showEnergyRecovered);
 
             // This is the three-column key table: Description, EWC and tonnage. Each description
             // cell takes the row's map colour so it matches the chart slices.
@@ -274,11 +274,11 @@ namespace Zalronia.Reporting.Modules.Skip
 
 
             PdfPTable PageBorder = CreateTable(new float[] { 1 }, 2, 1, "black");
-            PdfPTable ConatainerPieContainer = CreateTable(new float[] { 60, 40 }, 1, 0, "none");
-            ConatainerPieContainer.WidthPercentage = 98;
-            ConatainerPieContainer.DefaultCell.HorizontalAlignment = iTextSharp.text.Rectangle.ALIGN_CENTER;
-            PdfPCell ConatainerCell = new PdfPCell(new Phrase("Waste Recycling Overview", BlueContentSubHead)) { Border = 0, Colspan = 2 };
-            ConatainerPieContainer.AddCell(ConatainerCell);
+            PdfPTable containerPieContainer = CreateTable(new float[] { 60, 40 }, 1, 0, "none");
+            containerPieContainer.WidthPercentage = 98;
+            containerPieContainer.DefaultCell.HorizontalAlignment = iTextSharp.text.Rectangle.ALIGN_CENTER;
+            PdfPCell containerCell = new PdfPCell(new Phrase("Waste Recycling Overview", BlueContentSubHead)) { Border = 0, Colspan = 2 };
+            containerPieContainer.AddCell(containerCell);
 
 
             // The left column holds the pie, spanning seven rows. The right column stacks a
@@ -308,7 +308,7 @@ namespace Zalronia.Reporting.Modules.Skip
             ContainerPieCell.Rowspan = 2;
             ContainerPieCell.AddElement(new Phrase("Recycled ", LargeInnerFontWhite));
             containerPiePC.AddCell(ContainerPieCell);
-            containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", wroRecyledPct) + " %", LargeInnerFontGray));
+            containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", wroRecycledPct) + " %", LargeInnerFontGray));
             containerPiePC.AddCell(new Phrase(string.Format("{0:0.00}", (wroRecycledAmount / kilogramsPerTonne)) + " tonnes", LargeInnerFontGray));
             containerPie.AddCell(containerPiePC);
 
@@ -349,10 +349,10 @@ namespace Zalronia.Reporting.Modules.Skip
 
 
 
-            ConatainerPieContainer.AddCell(containerPie);
-            ConatainerPieContainer.AddCell(RecyclePieData);
+            containerPieContainer.AddCell(containerPie);
+            containerPieContainer.AddCell(RecyclePieData);
 
-            PageBorder.AddCell(ConatainerPieContainer);
+            PageBorder.AddCell(containerPieContainer);
 
             PDFDocument.Add(PageBorder);
         }

@@ -327,7 +327,7 @@ namespace Zalronia.Reporting.Modules.Trade
 
 
 
-                PdfPTable tableBoottom = CreateTable(new float[] { 100 }, 3, .4f, "black");
+                PdfPTable tableBottom = CreateTable(new float[] { 100 }, 3, .4f, "black");
 
                 // Two text columns of width 50, separated and framed by spacers of width 10. Five
                 // cells are added to fill the single row.
@@ -340,9 +340,9 @@ namespace Zalronia.Reporting.Modules.Trade
                 tableBootCont.AddCell(new Phrase(" ", phraseFontActual));
 
 
-                tableBoottom.AddCell(tableBootCont);
+                tableBottom.AddCell(tableBootCont);
 
-                this.PDFDocument.Add(tableBoottom); //new para Table
+                this.PDFDocument.Add(tableBottom); //new para Table
 
                 //bottom seg
 

@@ -37,7 +37,7 @@ namespace Zalronia.Reporting.Modules.Trade
         /// TableContentFontSize comes from PDFBase. The green tagline is drawn 3 points larger than
         /// that size.
         /// </summary>
-        static Font _greenBoldFond = FontFactory.GetFont("Helvetica", TableContentFontSize + 3, Font.BOLD, new BaseColor(0, 204, 51));
+        static Font _greenBoldFont = FontFactory.GetFont("Helvetica", TableContentFontSize + 3, Font.BOLD, new BaseColor(0, 204, 51));
 
         public PDFDutyofcareHelper20(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom)
         {
@@ -351,7 +351,7 @@ namespace Zalronia.Reporting.Modules.Trade
 
                 // The first ColumnText is replaced before use. Each block uses a fresh ColumnText.
                 ct = new ColumnText(writer.DirectContent);
-                Phrase phrase_one = new Phrase("PLANT HIRE      •      SKIP HIRE      •      DEMOLITION      •      RECYCLING", _greenBoldFond);
+                Phrase phrase_one = new Phrase("PLANT HIRE      •      SKIP HIRE      •      DEMOLITION      •      RECYCLING", _greenBoldFont);
                 ct.SetSimpleColumn(phrase_one, 30, 35, 575, 45, 10, Element.ALIGN_CENTER);
                 ct.Go();
 

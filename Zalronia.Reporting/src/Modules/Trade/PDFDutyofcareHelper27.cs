@@ -119,10 +119,10 @@ namespace Zalronia.Reporting.Modules.Trade
                     string totalString = String.Join("\r", champs.ToArray());
                     Phrase result = new Phrase(totalString.ToUpper(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY));
 
-                    var tableCutomer = this.CreateTable();
-                    tableCutomer.DefaultCell.PaddingTop = 5f;
-                    tableCutomer.AddCell(result);
-                    cellLeft.AddElement(tableCutomer);
+                    var tableCustomer = this.CreateTable();
+                    tableCustomer.DefaultCell.PaddingTop = 5f;
+                    tableCustomer.AddCell(result);
+                    cellLeft.AddElement(tableCustomer);
                 }
                 #endregion
 
@@ -146,10 +146,10 @@ namespace Zalronia.Reporting.Modules.Trade
                     string totalString = String.Join("\r", champs.ToArray());
                     Phrase result = new Phrase(totalString.ToUpper(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY));
 
-                    var tableCutomer = this.CreateTable();
-                    tableCutomer.DefaultCell.PaddingTop = 5f;
-                    tableCutomer.AddCell(result);
-                    cellLeft.AddElement(tableCutomer);
+                    var tableCustomer = this.CreateTable();
+                    tableCustomer.DefaultCell.PaddingTop = 5f;
+                    tableCustomer.AddCell(result);
+                    cellLeft.AddElement(tableCustomer);
                 }
                 #endregion 
            
@@ -238,19 +238,19 @@ namespace Zalronia.Reporting.Modules.Trade
                 }
                 descriptionTable.AddCell(new Phrase(listofNames.ToString(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
 
-                StringBuilder occurencesCount = new StringBuilder();
+                StringBuilder occurrencesCount = new StringBuilder();
                 bool firstocc = true;
                 foreach (Common.Modules.DutyOfCare.DutyofCareHelper.PDFDutyofcareItem.Product waste in reportItem.Products)
                 {
                     if (firstocc)
                     {
                         firstocc = false;
-                        occurencesCount.Append(waste.VisitsPerFrequency);
+                        occurrencesCount.Append(waste.VisitsPerFrequency);
                     }
                     else
-                        occurencesCount.Append(", " + waste.VisitsPerFrequency);
+                        occurrencesCount.Append(", " + waste.VisitsPerFrequency);
                 }
-                descriptionTable.AddCell(new Phrase(occurencesCount.ToString(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
+                descriptionTable.AddCell(new Phrase(occurrencesCount.ToString(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.DARK_GRAY)));
 
                 description.AddCell(descriptionTable);
                 cellRight.AddElement(description);

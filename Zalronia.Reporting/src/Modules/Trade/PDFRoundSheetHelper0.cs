@@ -171,20 +171,20 @@ namespace Zalronia.Reporting.Modules.Trade
 
                 if (!String.IsNullOrEmpty(ReportDataHeader))
                 {
-                    PdfPTable reportHeadder = new PdfPTable(1);
-                    reportHeadder.DefaultCell.Padding = 15;
-                    reportHeadder.SetWidths(new float[] { 100 });
-                    reportHeadder.WidthPercentage = 97;
-                    reportHeadder.DefaultCell.BorderWidthLeft = 0;
-                    reportHeadder.DefaultCell.BorderWidthRight = 0;
-                    reportHeadder.DefaultCell.BorderWidthTop = 0.4f;
-                    reportHeadder.DefaultCell.BorderWidthBottom = 0.4f;
-                    reportHeadder.DefaultCell.BorderColorBottom = WebColors.GetRgbColor("#D3D3D3"); ;
-                    reportHeadder.DefaultCell.BorderColorTop = WebColors.GetRgbColor("#D3D3D3");
-                    reportHeadder.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#99CC00"); ;
+                    PdfPTable reportHeader = new PdfPTable(1);
+                    reportHeader.DefaultCell.Padding = 15;
+                    reportHeader.SetWidths(new float[] { 100 });
+                    reportHeader.WidthPercentage = 97;
+                    reportHeader.DefaultCell.BorderWidthLeft = 0;
+                    reportHeader.DefaultCell.BorderWidthRight = 0;
+                    reportHeader.DefaultCell.BorderWidthTop = 0.4f;
+                    reportHeader.DefaultCell.BorderWidthBottom = 0.4f;
+                    reportHeader.DefaultCell.BorderColorBottom = WebColors.GetRgbColor("#D3D3D3"); ;
+                    reportHeader.DefaultCell.BorderColorTop = WebColors.GetRgbColor("#D3D3D3");
+                    reportHeader.DefaultCell.BackgroundColor = WebColors.GetRgbColor("#99CC00"); ;
 
-                    reportHeadder.AddCell(new Phrase(this.ReportDataHeader, FontFactory.GetFont("Helvetica", this.Data.FontSize, Font.NORMAL, BaseColor.WHITE)));
-                    PDFDocument.Add(reportHeadder);
+                    reportHeader.AddCell(new Phrase(this.ReportDataHeader, FontFactory.GetFont("Helvetica", this.Data.FontSize, Font.NORMAL, BaseColor.WHITE)));
+                    PDFDocument.Add(reportHeader);
                     PDFDocument.Add(new Paragraph(" "));
                 }
 

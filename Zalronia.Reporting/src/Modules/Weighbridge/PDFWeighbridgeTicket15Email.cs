@@ -25,7 +25,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
         /// </summary>
         public string CompanyDetails = "";
         public string DeclarationText = "";
-        private Font deleclationFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
+        private Font declarationFont = FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK);
         public PDFWeighbridgeTicket15Email(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen, CompanyInformation companyInfo)
         {
             //Portrait PDF
@@ -196,7 +196,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
                     PdfPTable authoTable = CreateTable(new float[] { 100f }, 4f, 0.0f, "none");
                     // Both spellings of the HTML line break become newlines, because the
                     // declaration may use either.
-                    authoTable.AddCell(new Phrase(DeclarationText.Replace("<br/>", "\n").Replace("<br />", "\n"), deleclationFont));
+                    authoTable.AddCell(new Phrase(DeclarationText.Replace("<br/>", "\n").Replace("<br />", "\n"), declarationFont));
                     PDFDocument.Add(authoTable);
                 }
             }

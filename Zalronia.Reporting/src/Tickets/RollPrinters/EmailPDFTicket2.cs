@@ -96,15 +96,15 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                     #region Vechile
                     // Four equal relative widths, so each column takes 25% of the table width.
-                    PdfPTable wrapTblVechicle = CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
-                    wrapTblVechicle.SetWidths(new float[] { 20f, 20f, 20f, 20f });
+                    PdfPTable wrapTblVehicle = CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
+                    wrapTblVehicle.SetWidths(new float[] { 20f, 20f, 20f, 20f });
 
-                    wrapTblVechicle.AddCell(new Phrase("Vehicle: " + ticket.Vehicle, FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
-                    wrapTblVechicle.AddCell(new Phrase("Driver: " + ticket.Driver, FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
-                    wrapTblVechicle.AddCell(new Phrase("Ticket No: " + ticket.TicketNo, FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
-                    wrapTblVechicle.AddCell(new Phrase("Date:" + ticket.Date.ToString(), FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                    wrapTblVehicle.AddCell(new Phrase("Vehicle: " + ticket.Vehicle, FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                    wrapTblVehicle.AddCell(new Phrase("Driver: " + ticket.Driver, FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                    wrapTblVehicle.AddCell(new Phrase("Ticket No: " + ticket.TicketNo, FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
+                    wrapTblVehicle.AddCell(new Phrase("Date:" + ticket.Date.ToString(), FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK)));
 
-                    PDFDocument.Add(wrapTblVechicle);
+                    PDFDocument.Add(wrapTblVehicle);
                     PDFDocument.Add(new Paragraph(" "));
 
                     #endregion

@@ -240,15 +240,15 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                             tableData.AddCell(new iTextSharp.text.Phrase(detail.ProductDescription, TableDataFontLarger));
 
-                            var quanity = detail.Quantity;
+                            var quantity = detail.Quantity;
                             // Trims a trailing third decimal zero, so "5.000" becomes "5.00".
                             // Values such as "5.250" are left as they are.
-                            if (quanity.Contains(".000"))
+                            if (quantity.Contains(".000"))
                             {
-                                quanity = quanity.Replace(".000", ".00");
+                                quantity = quantity.Replace(".000", ".00");
                             }
                             tableData.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                            tableData.AddCell(new iTextSharp.text.Phrase(quanity, TableDataFontLarger));
+                            tableData.AddCell(new iTextSharp.text.Phrase(quantity, TableDataFontLarger));
                             tableData.AddCell(new iTextSharp.text.Phrase(detail.VatRate.ToString(), TableDataFontLarger));
                             tableData.AddCell(new iTextSharp.text.Phrase(detail.Unit, TableDataFontLarger));
 

@@ -257,39 +257,39 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
                 // This table has six columns and eighteen cells, which makes exactly three rows.
                 // The " " cells keep the net weight in the third and fourth columns.
-                PdfPTable measurments = CreateTable(new float[6], 2, 0, "none");
-                measurments.SetTotalWidth(new float[] { 70, 110, 100, 100, 100, 100 });
-                measurments.DefaultCell.FixedHeight = 0f;
-                measurments.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
-                measurments.AddCell(new Phrase("Time In", TableDataFontLarger));
+                PdfPTable measurements = CreateTable(new float[6], 2, 0, "none");
+                measurements.SetTotalWidth(new float[] { 70, 110, 100, 100, 100, 100 });
+                measurements.DefaultCell.FixedHeight = 0f;
+                measurements.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
+                measurements.AddCell(new Phrase("Time In", TableDataFontLarger));
                 // Convert.ToDateTime and ToShortTimeString both use the current culture. A time
                 // string that cannot be parsed throws and stops the whole PDF. An empty value
                 // prints blank.
-                measurments.AddCell(new Phrase(!String.IsNullOrEmpty(d.TimeOnSite) ? Convert.ToDateTime(d.TimeOnSite).ToShortTimeString() : "", TableDataFontLarger));
-                measurments.AddCell(new Phrase("Tonnes Gross", TableDataFontLarger));
+                measurements.AddCell(new Phrase(!String.IsNullOrEmpty(d.TimeOnSite) ? Convert.ToDateTime(d.TimeOnSite).ToShortTimeString() : "", TableDataFontLarger));
+                measurements.AddCell(new Phrase("Tonnes Gross", TableDataFontLarger));
                 // The weight string is divided by 1000 and printed with two decimals. For example,
                 // "12480" becomes "12.48". An empty string counts as 0. A non-numeric string
                 // throws FormatException, parsed in the current culture.
                 var gw = !String.IsNullOrEmpty(d.GrossWeight) ? Convert.ToDecimal(d.GrossWeight) : 0;
-                measurments.AddCell(new Phrase((gw / 1000).ToString("F2"), TableDataFontLarger));
-                measurments.AddCell(new Phrase("No.", TableDataFontLarger));
-                measurments.AddCell(new Phrase(d.GrossTally, TableDataFontLarger));
-                measurments.AddCell(new Phrase("Time Out", TableDataFontLarger));
-                measurments.AddCell(new Phrase(!String.IsNullOrEmpty(d.TimeOffSite) ? Convert.ToDateTime(d.TimeOffSite).ToShortTimeString() : "", TableDataFontLarger));
-                measurments.AddCell(new Phrase("Tonnes Tare", TableDataFontLarger));
+                measurements.AddCell(new Phrase((gw / 1000).ToString("F2"), TableDataFontLarger));
+                measurements.AddCell(new Phrase("No.", TableDataFontLarger));
+                measurements.AddCell(new Phrase(d.GrossTally, TableDataFontLarger));
+                measurements.AddCell(new Phrase("Time Out", TableDataFontLarger));
+                measurements.AddCell(new Phrase(!String.IsNullOrEmpty(d.TimeOffSite) ? Convert.ToDateTime(d.TimeOffSite).ToShortTimeString() : "", TableDataFontLarger));
+                measurements.AddCell(new Phrase("Tonnes Tare", TableDataFontLarger));
                 var tw = !String.IsNullOrEmpty(d.TareWeight) ? Convert.ToDecimal(d.TareWeight) : 0;
-                measurments.AddCell(new Phrase((tw / 1000).ToString("F2"), TableDataFontLarger));
-                measurments.AddCell(new Phrase("No.", TableDataFontLarger));
-                measurments.AddCell(new Phrase(d.TareTally, TableDataFontLarger));
-                measurments.AddCell(" ");
-                measurments.AddCell(" ");
-                measurments.AddCell(new Phrase("Tonnes Net", TableDataFontLarger));
+                measurements.AddCell(new Phrase((tw / 1000).ToString("F2"), TableDataFontLarger));
+                measurements.AddCell(new Phrase("No.", TableDataFontLarger));
+                measurements.AddCell(new Phrase(d.TareTally, TableDataFontLarger));
+                measurements.AddCell(" ");
+                measurements.AddCell(" ");
+                measurements.AddCell(new Phrase("Tonnes Net", TableDataFontLarger));
                 var nw = !String.IsNullOrEmpty(d.NetWeight) ? Convert.ToDecimal(d.NetWeight) : 0;
-                measurments.AddCell(new Phrase((nw / 1000).ToString("F2"), TableDataFontLarger));
-                measurments.AddCell(" ");
-                measurments.AddCell(" ");
-                measurments.WriteSelectedRows(0, 3, 50, 560, canvas);
-                measurments.WriteSelectedRows(0, 3, 50, 140, canvas);
+                measurements.AddCell(new Phrase((nw / 1000).ToString("F2"), TableDataFontLarger));
+                measurements.AddCell(" ");
+                measurements.AddCell(" ");
+                measurements.WriteSelectedRows(0, 3, 50, 560, canvas);
+                measurements.WriteSelectedRows(0, 3, 50, 140, canvas);
 
                 if (d.OperatorSignature != null)
                 {

@@ -95,34 +95,34 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 ticket.Append("\r\n");
 
                 //Combine Address
-                string[] deliveyAddress = new string[6];
+                string[] deliveryAddress = new string[6];
                 // Non-empty parts are packed upward so blank source lines leave no gaps. There are
                 // at most five entries (three lines, postcode and contact), which fits six slots.
                 // For orders the contact line is added even when name and phone are empty.
                 int deliveryaddressln = 0;
                 if (!string.IsNullOrEmpty(ticketData.DeliveryAddressLine1))
                 {
-                    deliveyAddress[deliveryaddressln] = ticketData.DeliveryAddressLine1;
+                    deliveryAddress[deliveryaddressln] = ticketData.DeliveryAddressLine1;
                     deliveryaddressln++;
                 }
                 if (!string.IsNullOrEmpty(ticketData.DeliveryAddressLine2))
                 {
-                    deliveyAddress[deliveryaddressln] = ticketData.DeliveryAddressLine2;
+                    deliveryAddress[deliveryaddressln] = ticketData.DeliveryAddressLine2;
                     deliveryaddressln++;
                 }
                 if (!string.IsNullOrEmpty(ticketData.DeliveryAddressLine3))
                 {
-                    deliveyAddress[deliveryaddressln] = ticketData.DeliveryAddressLine3;
+                    deliveryAddress[deliveryaddressln] = ticketData.DeliveryAddressLine3;
                     deliveryaddressln++;
                 }
                 if (!string.IsNullOrEmpty(ticketData.DeliveryAddressPostcode))
                 {
-                    deliveyAddress[deliveryaddressln] = ticketData.DeliveryAddressPostcode;
+                    deliveryAddress[deliveryaddressln] = ticketData.DeliveryAddressPostcode;
                     deliveryaddressln++;
                 }
                 if (ticketData.IsOrder)
                 {
-                    deliveyAddress[deliveryaddressln] = $"{ticketData.DeliveryAddressContactName} {ticketData.DeliveryAddressContactTel}";
+                    deliveryAddress[deliveryaddressln] = $"{ticketData.DeliveryAddressContactName} {ticketData.DeliveryAddressContactTel}";
                     deliveryaddressln++;
                 }
 
@@ -166,32 +166,32 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 // Each address row is a leading space plus two 35-character columns, 71 characters
                 // in all, with the account on the left and the delivery on the right.
                 ticket.Append(PadField(accountAddress[0], 35));
-                ticket.Append(PadField(deliveyAddress[0], 35));
+                ticket.Append(PadField(deliveryAddress[0], 35));
                 ticket.Append("\r\n");
 
                 ticket.Append(" ");
                 ticket.Append(PadField(accountAddress[1], 35));
-                ticket.Append(PadField(deliveyAddress[1], 35));
+                ticket.Append(PadField(deliveryAddress[1], 35));
                 ticket.Append("\r\n");
 
                 ticket.Append(" ");
                 ticket.Append(PadField(accountAddress[2], 35));
-                ticket.Append(PadField(deliveyAddress[2], 35));
+                ticket.Append(PadField(deliveryAddress[2], 35));
                 ticket.Append("\r\n");
 
                 ticket.Append(" ");
                 ticket.Append(PadField(accountAddress[3], 35));
-                ticket.Append(PadField(deliveyAddress[3], 35));
+                ticket.Append(PadField(deliveryAddress[3], 35));
                 ticket.Append("\r\n");
 
                 ticket.Append(" ");
                 ticket.Append(PadField(accountAddress[4], 35));
-                ticket.Append(PadField(deliveyAddress[4], 35));
+                ticket.Append(PadField(deliveryAddress[4], 35));
                 ticket.Append("\r\n");
 
                 ticket.Append(" ");
                 ticket.Append(PadField(accountAddress[5], 35));
-                ticket.Append(PadField(deliveyAddress[5], 35));
+                ticket.Append(PadField(deliveryAddress[5], 35));
                 ticket.Append("\r\n");
 
                 //Seperate Notes into 3 lines for Text Ticket length
@@ -372,16 +372,16 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
             while (field.Length > 0 && lineCount < maxLines)
             {
-                string potentailResponse = field.Substring(0, (field.Length > maxLength ? maxLength : field.Length));
+                string potentialResponse = field.Substring(0, (field.Length > maxLength ? maxLength : field.Length));
 
                 if (field.Length <= maxLength)
                 {
-                    response[lineCount] = potentailResponse;
+                    response[lineCount] = potentialResponse;
                     field = "";
                 }
                 else
                 {
-                    response[lineCount] = potentailResponse.Contains(' ') ? potentailResponse.Substring(0, potentailResponse.LastIndexOf(' ')) : potentailResponse;
+                    response[lineCount] = potentialResponse.Contains(' ') ? potentialResponse.Substring(0, potentialResponse.LastIndexOf(' ')) : potentialResponse;
                     // TrimStart removes the space the line broke on, so the next line does not
                     // start with it.
                     field = field.Substring(response[lineCount].Length).TrimStart();

@@ -105,18 +105,18 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                                 // column takes a quarter of the usable page width. Each of these
                                 // tables is filled with exactly four cells to make one complete
                                 // row.
-                                var table_heeader0 = CreateTable(new float[] { 20.0F, 20.0F, 20.0F, 20.0F }, 4.0f, 0.0F, "none");
-                                table_heeader0.SetWidths(new int[] { 20, 20, 20, 20 });
+                                var table_header0 = CreateTable(new float[] { 20.0F, 20.0F, 20.0F, 20.0F }, 4.0f, 0.0F, "none");
+                                table_header0.SetWidths(new int[] { 20, 20, 20, 20 });
 
                                 var infoFont = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
 
-                                table_heeader0.AddCell(new Phrase("Type: " + job.Type, infoFont));
-                                table_heeader0.AddCell(new Phrase("Order No: " + job.OrderNo, infoFont));
-                                table_heeader0.AddCell(new Phrase("Ticket No: " + job.TicketNo, infoFont));
+                                table_header0.AddCell(new Phrase("Type: " + job.Type, infoFont));
+                                table_header0.AddCell(new Phrase("Order No: " + job.OrderNo, infoFont));
+                                table_header0.AddCell(new Phrase("Ticket No: " + job.TicketNo, infoFont));
                                 // The logo image becomes the fourth cell of the first row, beside
                                 // the type, order and ticket numbers.
-                                table_heeader0.AddCell(companyLogoImage);
-                                PDFDocument.Add(table_heeader0);
+                                table_header0.AddCell(companyLogoImage);
+                                PDFDocument.Add(table_header0);
                                 PDFDocument.Add(new Paragraph(" "));
 
 
@@ -133,28 +133,28 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                                 PDFDocument.Add(new Paragraph(" "));
 
 
-                                var table_heeader1 = CreateTable(new float[] { 20.0F, 20.0F, 20.0F, 20.0F }, 4.0f, 0.0F, "none");
-                                table_heeader1.SetWidths(new int[] { 20, 20, 20, 20 });
+                                var table_header1 = CreateTable(new float[] { 20.0F, 20.0F, 20.0F, 20.0F }, 4.0f, 0.0F, "none");
+                                table_header1.SetWidths(new int[] { 20, 20, 20, 20 });
 
 
-                                table_heeader1.AddCell(new Phrase("Time On Site: ", smallTextFont));
-                                table_heeader1.AddCell(new Phrase("Time Start: ", smallTextFont));
-                                table_heeader1.AddCell(new Phrase("Time Stop: ", smallTextFont));
+                                table_header1.AddCell(new Phrase("Time On Site: ", smallTextFont));
+                                table_header1.AddCell(new Phrase("Time Start: ", smallTextFont));
+                                table_header1.AddCell(new Phrase("Time Stop: ", smallTextFont));
                                 // Only the completion time is filled in. The other three time
                                 // labels stay blank so they can be written in by hand.
-                                table_heeader1.AddCell(new Phrase("Time Complete: " + job.TimeComplete.ToString(), smallTextFont));
-                                PDFDocument.Add(table_heeader1);
+                                table_header1.AddCell(new Phrase("Time Complete: " + job.TimeComplete.ToString(), smallTextFont));
+                                PDFDocument.Add(table_header1);
                                 PDFDocument.Add(new Paragraph(" "));
 
 
-                                var table_heeaderAdditionalInfo = CreateTable(new float[] {20.0F, 20.0F, 20.0F, 20.0F}, 4.0f, 0.0F, "none");
-                                table_heeaderAdditionalInfo.SetWidths(new int[] { 20, 20, 20, 20 });
+                                var table_headerAdditionalInfo = CreateTable(new float[] {20.0F, 20.0F, 20.0F, 20.0F}, 4.0f, 0.0F, "none");
+                                table_headerAdditionalInfo.SetWidths(new int[] { 20, 20, 20, 20 });
 
-                                table_heeaderAdditionalInfo.AddCell(new Phrase(" ", smallTextFont));
-                                table_heeaderAdditionalInfo.AddCell(new Phrase(" ", smallTextFont));
-                                table_heeaderAdditionalInfo.AddCell(new Phrase("Waste Type Code/Confirmed:", smallTextFont));
-                                table_heeaderAdditionalInfo.AddCell(new Phrase(job.WasteType + "/" + job.WasteTypeDescription, smallTextFont));
-                                PDFDocument.Add(table_heeaderAdditionalInfo);
+                                table_headerAdditionalInfo.AddCell(new Phrase(" ", smallTextFont));
+                                table_headerAdditionalInfo.AddCell(new Phrase(" ", smallTextFont));
+                                table_headerAdditionalInfo.AddCell(new Phrase("Waste Type Code/Confirmed:", smallTextFont));
+                                table_headerAdditionalInfo.AddCell(new Phrase(job.WasteType + "/" + job.WasteTypeDescription, smallTextFont));
+                                PDFDocument.Add(table_headerAdditionalInfo);
                                 PDFDocument.Add(new Paragraph(" "));
 
 
@@ -215,28 +215,28 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
 
                                 // Small Header
-                                var tableHeeaderAdditionalInfo1 = CreateTable(new float[] { 50.0F, 50.0F }, 4.0f, 0.0F, "none");
-                                tableHeeaderAdditionalInfo1.SetWidths(new int[] { 50, 50 });
+                                var tableHeaderAdditionalInfo1 = CreateTable(new float[] { 50.0F, 50.0F }, 4.0f, 0.0F, "none");
+                                tableHeaderAdditionalInfo1.SetWidths(new int[] { 50, 50 });
 
-                                tableHeeaderAdditionalInfo1.AddCell(new Phrase("Customer: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
-                                tableHeeaderAdditionalInfo1.AddCell(new Phrase("Driver: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
+                                tableHeaderAdditionalInfo1.AddCell(new Phrase("Customer: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
+                                tableHeaderAdditionalInfo1.AddCell(new Phrase("Driver: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
                                 // This row of empty cells under the Customer and Driver labels
                                 // leaves room for signatures and completes the two-column row.
-                                tableHeeaderAdditionalInfo1.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
-                                tableHeeaderAdditionalInfo1.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
-                                PDFDocument.Add(tableHeeaderAdditionalInfo1);
+                                tableHeaderAdditionalInfo1.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                                tableHeaderAdditionalInfo1.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                                PDFDocument.Add(tableHeaderAdditionalInfo1);
                                 PDFDocument.Add(new Paragraph(" "));
 
 
                                 // Small Header
-                                var tableHeeaderAdditionalInfo2 = CreateTable(new float[] { 50.0F, 50.0F }, 4.0f, 0.0F, "none");
-                                tableHeeaderAdditionalInfo2.SetWidths(new int[] { 50, 50 });
-                                tableHeeaderAdditionalInfo2.AddCell(new Phrase("Photo 1: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
-                                tableHeeaderAdditionalInfo2.AddCell(new Phrase("Photo 2: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
+                                var tableHeaderAdditionalInfo2 = CreateTable(new float[] { 50.0F, 50.0F }, 4.0f, 0.0F, "none");
+                                tableHeaderAdditionalInfo2.SetWidths(new int[] { 50, 50 });
+                                tableHeaderAdditionalInfo2.AddCell(new Phrase("Photo 1: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
+                                tableHeaderAdditionalInfo2.AddCell(new Phrase("Photo 2: ", FontFactory.GetFont("Helvetica", 9, Font.NORMAL, BaseColor.BLACK)));
                                 // These empty cells leave space under the photo labels. The
                                 // company block below then starts a new row.
-                                tableHeeaderAdditionalInfo2.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
-                                tableHeeaderAdditionalInfo2.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                                tableHeaderAdditionalInfo2.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                                tableHeaderAdditionalInfo2.AddCell(new Phrase("", FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
 
 
                                 // Small Footer
@@ -253,10 +253,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                                 companyInfoCell.Border = 0;
                                 // An alignment of 1 centres the text horizontally.
                                 companyInfoCell.HorizontalAlignment = Element.ALIGN_CENTER;
-                                tableHeeaderAdditionalInfo2.AddCell(companyInfoCell);
+                                tableHeaderAdditionalInfo2.AddCell(companyInfoCell);
 
 
-                                PDFDocument.Add(tableHeeaderAdditionalInfo2);
+                                PDFDocument.Add(tableHeaderAdditionalInfo2);
                                 break;
                             }
                         case OperationJobType.LOAD_UNLOAD:

@@ -121,7 +121,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                     int rowCounter = 1;
                     int tableCounter = 0;
-                    int adresslines = 0;
+                    int addressLines = 0;
 
                     foreach (JobItem row in schedule.Jobs)
                     {
@@ -193,11 +193,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                         // two estimates adds to the page total.
                         if (newtotal > newtotal2)
                         {
-                            adresslines = adresslines + newtotal;
+                            addressLines = addressLines + newtotal;
                         }
                         else
                         {
-                            adresslines = adresslines + newtotal2;
+                            addressLines = addressLines + newtotal2;
                         }
 
                         // The threshold is 6 estimated lines per job times the current job limit:
@@ -207,9 +207,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                         // brings the total to 70, then 70 > 6 * 8 = 48 and 70 / 48 = 1, so the
                         // limit drops to 7. The limit is cut again each time, because every job
                         // re-tests the whole page total against the already reduced threshold.
-                        if (adresslines > (maxChars * maxPerPage))
+                        if (addressLines > (maxChars * maxPerPage))
                         {
-                            var overflowrows = adresslines / (maxChars * maxPerPage);
+                            var overflowrows = addressLines / (maxChars * maxPerPage);
 
                             maxPerPage = maxPerPage - overflowrows;
                         }
@@ -229,7 +229,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                             // back at zero.
                             maxPerPage = 9;
                             tableCounter = 0;
-                            adresslines = 0;
+                            addressLines = 0;
                             
 
                             //add headers to new table and page
@@ -314,7 +314,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                                 maxPerPage = 9;
                                 tableCounter = 0;
-                                adresslines = 0;
+                                addressLines = 0;
 
                                 //add headers to new table and page
                                 rsT.Rows.Clear();

@@ -153,10 +153,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                      // Each money string is taken to start with a one-character prefix, such as a
                      // currency sign: "£12.50" has length 6, so Substring(1, 5) gives "12.50". A
                      // null or one-character string counts as zero.
-                     var _paymentRecieved = job.PaymentReceived != null ? job.PaymentReceived.Count() - 1 : 0;
+                     var _paymentReceived = job.PaymentReceived != null ? job.PaymentReceived.Count() - 1 : 0;
                      // Convert.ToDecimal uses the current culture and throws on text that is not a
                      // number, which ends the whole report.
-                     var _paymentRecievedPrice = _paymentRecieved > 0 ? System.Convert.ToDecimal(job.PaymentReceived.Substring(1, _paymentRecieved)) : 0.00M;
+                     var _paymentReceivedPrice = _paymentReceived > 0 ? System.Convert.ToDecimal(job.PaymentReceived.Substring(1, _paymentReceived)) : 0.00M;
 
                      var _paymentNet = job.PaymentNetString != null ? job.PaymentNetString.Count() - 1 : 0;
                      var _paymentNetPrice = _paymentNet > 0 ? System.Convert.ToDecimal(job.PaymentNetString.Substring(1, _paymentNet)) : 0.00M;
@@ -168,9 +168,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                      // 20.00, received 50.00 gives 70.00 outstanding.
                      var _paymentTotal = _paymentNetPrice + _paymentVatPrice;
 
-                     if (_paymentRecievedPrice != 0.0M) // if we have a recieved value
+                     if (_paymentReceivedPrice != 0.0M) // if we have a recieved value
                      {
-                         _price = _paymentTotal - _paymentRecievedPrice;
+                         _price = _paymentTotal - _paymentReceivedPrice;
                      } else
                      {
                          _price = _paymentTotal;

@@ -61,7 +61,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             try
             {
                 Font BodyFont = FontFactory.GetFont("Helvetica", 7, Font.NORMAL, BaseColor.BLACK);
-                Font fonTtitleStyle2 = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
+                Font fontTitleStyle2 = FontFactory.GetFont("Helvetica", 9, Font.BOLD, BaseColor.BLACK);
 
 
                 // Jobs follow one another with no forced page break. A ticket can start partway
@@ -77,13 +77,13 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 
                     table7.SetWidths(new float[] { 20, 20, 20, 20 });
 
-                    table7.AddCell(new iTextSharp.text.Phrase("Ticket No: " + (row.TicketNo), fonTtitleStyle2));
+                    table7.AddCell(new iTextSharp.text.Phrase("Ticket No: " + (row.TicketNo), fontTitleStyle2));
 
-                    table7.AddCell(new iTextSharp.text.Phrase("Order No: " + (row.OrderNo), fonTtitleStyle2));
+                    table7.AddCell(new iTextSharp.text.Phrase("Order No: " + (row.OrderNo), fontTitleStyle2));
 
-                    table7.AddCell(new iTextSharp.text.Phrase("Date: " + (row.Date), fonTtitleStyle2));
+                    table7.AddCell(new iTextSharp.text.Phrase("Date: " + (row.Date), fontTitleStyle2));
 
-                    table7.AddCell(new iTextSharp.text.Phrase("Cash Sale: " + (row.CashSale == true ? "Yes" : "No"), fonTtitleStyle2));
+                    table7.AddCell(new iTextSharp.text.Phrase("Cash Sale: " + (row.CashSale == true ? "Yes" : "No"), fontTitleStyle2));
 
                     PDFDocument.Add(table7);
                     // This blank paragraph is the vertical gap between sections. The same pattern
@@ -92,8 +92,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
 
                     PdfPTable table3 = PDFBase.CreateTable(new float[] { 50, 50 }, 4, 0, "none");
                     table3.SetWidths(new float[] { 50, 50 });
-                    table3.AddCell(new iTextSharp.text.Phrase("Account Address:", fonTtitleStyle2));
-                    table3.AddCell(new iTextSharp.text.Phrase("Delivery Address:", fonTtitleStyle2));
+                    table3.AddCell(new iTextSharp.text.Phrase("Account Address:", fontTitleStyle2));
+                    table3.AddCell(new iTextSharp.text.Phrase("Delivery Address:", fontTitleStyle2));
                     // The format always emits six lines, so empty address parts still leave blank
                     // lines. The delivery cell has seven, because it starts with the delivery
                     // number.
@@ -202,17 +202,17 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     // 9.5%.
                     PdfPTable table8 = PDFBase.CreateTable(new float[] { 10, 5, 10, 10, 10, 10, 10, 10, 10, 10, 10}, 4, borderSize, borderColour);
                     table8.SetWidths(new float[] { 10, 5, 10, 10, 10, 10, 10, 10, 10, 10, 10 });
-                    table8.AddCell(new Paragraph("Product", fonTtitleStyle2));
-                    table8.AddCell(new Paragraph("Unit", fonTtitleStyle2));
-                    table8.AddCell(new Paragraph("Outlet", fonTtitleStyle2));
-                    table8.AddCell(new Paragraph("Qty", fonTtitleStyle2));
-                    table8.AddCell(new Paragraph("Tare W", fonTtitleStyle2));
-                    table8.AddCell(new Paragraph("Tare DT", fonTtitleStyle2));
-                    table8.AddCell(new Paragraph("T Tally", fonTtitleStyle2));
-                    table8.AddCell(new Paragraph("Gross W", fonTtitleStyle2));
-                    table8.AddCell(new Paragraph("Gross DT", fonTtitleStyle2));
-                    table8.AddCell(new Paragraph("G Tally", fonTtitleStyle2));
-                    table8.AddCell(new Paragraph("Net W", fonTtitleStyle2));
+                    table8.AddCell(new Paragraph("Product", fontTitleStyle2));
+                    table8.AddCell(new Paragraph("Unit", fontTitleStyle2));
+                    table8.AddCell(new Paragraph("Outlet", fontTitleStyle2));
+                    table8.AddCell(new Paragraph("Qty", fontTitleStyle2));
+                    table8.AddCell(new Paragraph("Tare W", fontTitleStyle2));
+                    table8.AddCell(new Paragraph("Tare DT", fontTitleStyle2));
+                    table8.AddCell(new Paragraph("T Tally", fontTitleStyle2));
+                    table8.AddCell(new Paragraph("Gross W", fontTitleStyle2));
+                    table8.AddCell(new Paragraph("Gross DT", fontTitleStyle2));
+                    table8.AddCell(new Paragraph("G Tally", fontTitleStyle2));
+                    table8.AddCell(new Paragraph("Net W", fontTitleStyle2));
 
         // Each item adds exactly eleven cells, one per column. If a cell is added or removed here
         // without matching the header, the cells shift across rows, and a partly filled last row

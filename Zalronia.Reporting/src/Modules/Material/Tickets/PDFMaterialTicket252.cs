@@ -113,11 +113,11 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     PDFDocument.Add(new Paragraph(" ")); 
 
                     //Ticket No
-                    var tickektTable = CreateTable(new float[] { 40f, 60f }, 4, 0, "none");
-                    tickektTable.SetWidths(new float[] { 40f, 60f });
-                    tickektTable.AddCell(new Phrase("Ticket No: ", headerFont));
-                    tickektTable.AddCell(new Phrase(j.TicketNo, ticketContentFont));
-                    PDFDocument.Add(tickektTable);
+                    var ticketTable = CreateTable(new float[] { 40f, 60f }, 4, 0, "none");
+                    ticketTable.SetWidths(new float[] { 40f, 60f });
+                    ticketTable.AddCell(new Phrase("Ticket No: ", headerFont));
+                    ticketTable.AddCell(new Phrase(j.TicketNo, ticketContentFont));
+                    PDFDocument.Add(ticketTable);
 
                     
                     PDFDocument.Add(new Paragraph(" ", ticketContentFont));

@@ -76,14 +76,14 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     PdfPTable t1 = CreateTable(new float[] { 34f, 33f, 33f }, 4F, 0, "none");
                     // Each address part present is followed by "\r", so the text keeps a trailing
                     // line break. Empty or null parts are skipped without leaving a blank line.
-                    string delAdrress = "";
-                    if (!String.IsNullOrEmpty(jobDetails.DeliveryAddressName)) delAdrress = jobDetails.DeliveryAddressName + "\r";
-                    if (!String.IsNullOrEmpty(jobDetails.DeliveryAddressLine1)) delAdrress += jobDetails.DeliveryAddressLine1 + "\r";
-                    if (!String.IsNullOrEmpty(jobDetails.DeliveryAddressLine2)) delAdrress += jobDetails.DeliveryAddressLine2 + "\r";
-                    if (!String.IsNullOrEmpty(jobDetails.DeliveryAddressLine3)) delAdrress += jobDetails.DeliveryAddressLine3 + "\r";
-                    if (!String.IsNullOrEmpty(jobDetails.DeliveryAddressLine4)) delAdrress += jobDetails.DeliveryAddressLine4 + "\r";
-                    if (!String.IsNullOrEmpty(jobDetails.DeliveryAddressPostcode)) delAdrress += jobDetails.DeliveryAddressPostcode + "\r";
-                    cell = new PdfPCell(new Phrase(delAdrress, FONT));
+                    string delAddress = "";
+                    if (!String.IsNullOrEmpty(jobDetails.DeliveryAddressName)) delAddress = jobDetails.DeliveryAddressName + "\r";
+                    if (!String.IsNullOrEmpty(jobDetails.DeliveryAddressLine1)) delAddress += jobDetails.DeliveryAddressLine1 + "\r";
+                    if (!String.IsNullOrEmpty(jobDetails.DeliveryAddressLine2)) delAddress += jobDetails.DeliveryAddressLine2 + "\r";
+                    if (!String.IsNullOrEmpty(jobDetails.DeliveryAddressLine3)) delAddress += jobDetails.DeliveryAddressLine3 + "\r";
+                    if (!String.IsNullOrEmpty(jobDetails.DeliveryAddressLine4)) delAddress += jobDetails.DeliveryAddressLine4 + "\r";
+                    if (!String.IsNullOrEmpty(jobDetails.DeliveryAddressPostcode)) delAddress += jobDetails.DeliveryAddressPostcode + "\r";
+                    cell = new PdfPCell(new Phrase(delAddress, FONT));
                     cell.Border = 0;
                     cell.Rowspan = 2;
                     cell.MinimumHeight = 120;

@@ -467,7 +467,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             }
             catch (System.Exception ex)
             {
-                string erorr = ex.Message;
+                string error = ex.Message;
                 throw;
             }
         }

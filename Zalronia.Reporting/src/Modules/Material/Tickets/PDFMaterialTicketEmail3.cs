@@ -116,39 +116,39 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     // ticket.
                     if (!string.IsNullOrEmpty(item.ParkingTicket) && Convert.ToBoolean(item.ParkingTicket) || item.Cancelled)
                     {
-                        PdfPTable table_ParkingChargingCancellati = CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
-                        table_ParkingChargingCancellati.SetWidths(new float[] { 20, 20, 20, 20 });
+                        PdfPTable table_ParkingChargingCancellation = CreateTable(new float[] { 20, 20, 20, 20 }, 4, 0, "none");
+                        table_ParkingChargingCancellation.SetWidths(new float[] { 20, 20, 20, 20 });
 
                         if (!string.IsNullOrEmpty(item.ParkingTicket) && Convert.ToBoolean(item.ParkingTicket))
                         {
-                            table_ParkingChargingCancellati.AddCell(new Phrase("Parking Ticket: " + (!string.IsNullOrEmpty(item.ParkingTicket) ? Convert.ToBoolean(item.ParkingTicket) ? "Yes" : "No" : "No"), Font));
+                            table_ParkingChargingCancellation.AddCell(new Phrase("Parking Ticket: " + (!string.IsNullOrEmpty(item.ParkingTicket) ? Convert.ToBoolean(item.ParkingTicket) ? "Yes" : "No" : "No"), Font));
                             // {0:C} formats with the current thread's culture currency. An empty
                             // value prints as zero, for example 0.00 with a pound sign under a UK
                             // culture.
-                            table_ParkingChargingCancellati.AddCell(new Phrase("Parking Ticket Charge: " + string.Format("{0:C}", (string.IsNullOrEmpty(item.ParkingTicketValue) ? 0.00m : Convert.ToDecimal(item.ParkingTicketValue))), Font));
+                            table_ParkingChargingCancellation.AddCell(new Phrase("Parking Ticket Charge: " + string.Format("{0:C}", (string.IsNullOrEmpty(item.ParkingTicketValue) ? 0.00m : Convert.ToDecimal(item.ParkingTicketValue))), Font));
                         }
                         else
                         {
                             // Two blank cells stand in for the parking pair so the row still has
                             // four cells and the cancellation pair stays in columns three and
                             // four. iTextSharp does not render an incomplete row.
-                            table_ParkingChargingCancellati.AddCell(new Phrase(""));
-                            table_ParkingChargingCancellati.AddCell(new Phrase(""));
+                            table_ParkingChargingCancellation.AddCell(new Phrase(""));
+                            table_ParkingChargingCancellation.AddCell(new Phrase(""));
                         }
 
                         if (item.Cancelled)
                         {
-                            table_ParkingChargingCancellati.AddCell(new Phrase("Cancelled: " + (item.Cancelled ? "Yes" : "No"), Font));
-                            table_ParkingChargingCancellati.AddCell(new Phrase("Cancelled Reason: " + item.CancelledReason, Font));
+                            table_ParkingChargingCancellation.AddCell(new Phrase("Cancelled: " + (item.Cancelled ? "Yes" : "No"), Font));
+                            table_ParkingChargingCancellation.AddCell(new Phrase("Cancelled Reason: " + item.CancelledReason, Font));
                         }
                         else
                         {
                             // Blank cells complete the four-column row when only the parking pair
                             // is shown.
-                            table_ParkingChargingCancellati.AddCell(new Phrase(""));
-                            table_ParkingChargingCancellati.AddCell(new Phrase(""));
+                            table_ParkingChargingCancellation.AddCell(new Phrase(""));
+                            table_ParkingChargingCancellation.AddCell(new Phrase(""));
                         }
-                        PDFDocument.Add(table_ParkingChargingCancellati);
+                        PDFDocument.Add(table_ParkingChargingCancellation);
                     }
 
                     // --> driver and vehicle

@@ -328,13 +328,13 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                     // ---- footer ----
                     var bodyText = "\r\r\r\r\r" + CompanyInfo.Name + ". Company Registration: " + CompanyInfo.LicenceNo + "  VAT Registration No: " + CompanyInfo.VatNo + " SIC Code 38.11\r";
                         bodyText = bodyText + "Environmental Permit number: " + CompanyInfo.PermitNo + "   Waste Carriers/Brokers Registration: " + CompanyInfo.WasteCarrierNo + " Issued by the Environmental Agency";
-                    PdfPCell buttomCell = new PdfPCell(new Phrase(bodyText, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
+                    PdfPCell bottomCell = new PdfPCell(new Phrase(bodyText, FontFactory.GetFont("Helvetica", 8, Font.NORMAL, BaseColor.BLACK)));
                     // Spans both columns so this cell alone forms the final row of the image
                     // table.
-                    buttomCell.Colspan = 2;
-                    buttomCell.Border = 0;
-                    buttomCell.HorizontalAlignment = Element.ALIGN_CENTER; //0=Left, 1=Centre, 2=Right
-                    itBoxImages.AddCell(buttomCell);
+                    bottomCell.Colspan = 2;
+                    bottomCell.Border = 0;
+                    bottomCell.HorizontalAlignment = Element.ALIGN_CENTER; //0=Left, 1=Centre, 2=Right
+                    itBoxImages.AddCell(bottomCell);
 
                     // add to doc
                     PDFDocument.Add(itBoxImages);
@@ -352,9 +352,9 @@ namespace Zalronia.Reporting.Modules.Skip.Tickets
                             {
                                 // This overload detects the format from the bytes. Unrecognised
                                 // data throws, which ends the loop.
-                                var imgPhot = iTextSharp.text.Image.GetInstance(imgByte);
-                                if (imgPhot != null)
-                                    tImgHeader.AddCell(imgPhot);
+                                var imgPhoto = iTextSharp.text.Image.GetInstance(imgByte);
+                                if (imgPhoto != null)
+                                    tImgHeader.AddCell(imgPhoto);
                             }
                         }
 

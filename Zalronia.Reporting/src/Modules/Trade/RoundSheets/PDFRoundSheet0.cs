@@ -95,8 +95,8 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                 }
                 if (ReportParamaters.Count > 0)
                 {
-                    foreach (var paramater in ReportParamaters)
-                        PDFDocument.Add(new Chunk(paramater.Key + " : " + paramater.Value + "     ", FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.NORMAL)));
+                    foreach (var parameter in ReportParamaters)
+                        PDFDocument.Add(new Chunk(parameter.Key + " : " + parameter.Value + "     ", FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.NORMAL)));
                 }
                 if (!String.IsNullOrEmpty(ReportDescription) || ReportParamaters.Count > 0)
                     PDFDocument.Add(new Paragraph(" "));

@@ -114,8 +114,8 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                 }
                 if (ReportParamaters.Count > 0)
                 {
-                    foreach (var paramater in ReportParamaters)
-                        PDFDocument.Add(new Chunk(paramater.Key + " : " + paramater.Value + "     ", FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.NORMAL)));
+                    foreach (var parameter in ReportParamaters)
+                        PDFDocument.Add(new Chunk(parameter.Key + " : " + parameter.Value + "     ", FontFactory.GetFont("Helvetica", 8, iTextSharp.text.Font.NORMAL)));
                 }
                 // A blank paragraph separates the description and parameters from the table, and
                 // is added only when either was written.

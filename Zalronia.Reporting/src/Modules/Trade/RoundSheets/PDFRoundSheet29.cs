@@ -109,9 +109,9 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                 #region Report Paramaters
                 if (ReportParamaters.Count > 0)
                 {
-                    foreach (var paramater in ReportParamaters)
+                    foreach (var parameter in ReportParamaters)
                     {
-                        PDFDocument.Add(new Chunk(paramater.Key + " : " + paramater.Value + "     ", FontFactory.GetFont("Helvetica", 8, itextsharp.Font.NORMAL)));
+                        PDFDocument.Add(new Chunk(parameter.Key + " : " + parameter.Value + "     ", FontFactory.GetFont("Helvetica", 8, itextsharp.Font.NORMAL)));
                     }
                 }
 

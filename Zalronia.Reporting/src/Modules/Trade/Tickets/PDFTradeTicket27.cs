@@ -296,22 +296,22 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
                     // ticket.
                     footertable.AddCell(new Phrase("Carrier Reg: REG/000000/XX", acctdetailsfont));
                     footertable.AddCell(new Phrase("Site License: LIC/XX0000XX", acctdetailsfont));
-                    var foorerRow = footertable.Rows[0].GetCells();
+                    var footerRow = footertable.Rows[0].GetCells();
 
                     // The footer has one row of two 22pt boxes. Only the right box gets a right
                     // border, so the cells share single dividing lines.
                     for (int i = 0; i < 2; i++)
                     {
-                        foorerRow[i].PaddingLeft = 4;
-                        foorerRow[i].HorizontalAlignment = Element.ALIGN_LEFT;
-                        foorerRow[i].VerticalAlignment = Element.ALIGN_MIDDLE;
-                        foorerRow[i].BorderWidthLeft = 1;
-                        foorerRow[i].BorderWidthRight = 0;
-                        foorerRow[i].BorderWidthBottom = 1;
-                        foorerRow[i].BorderWidthTop = 0;
-                        foorerRow[i].FixedHeight = 22f;
+                        footerRow[i].PaddingLeft = 4;
+                        footerRow[i].HorizontalAlignment = Element.ALIGN_LEFT;
+                        footerRow[i].VerticalAlignment = Element.ALIGN_MIDDLE;
+                        footerRow[i].BorderWidthLeft = 1;
+                        footerRow[i].BorderWidthRight = 0;
+                        footerRow[i].BorderWidthBottom = 1;
+                        footerRow[i].BorderWidthTop = 0;
+                        footerRow[i].FixedHeight = 22f;
                     }
-                    foorerRow[1].BorderWidthRight = 1;
+                    footerRow[1].BorderWidthRight = 1;
 
 
                     PDFDocument.Add(footertable);

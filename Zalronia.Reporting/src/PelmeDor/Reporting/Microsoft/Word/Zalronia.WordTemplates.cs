@@ -351,13 +351,13 @@ namespace PelmeDor.Reporting.Microsoft.Word
             // Do simple field search and replace
             foreach (KeyValuePair<string, string> kvp in data.Fields)
             {
-                string placeholtderOrFieldName = kvp.Key;
+                string placeholderOrFieldName = kvp.Key;
                 // A null value becomes empty, so its placeholder is removed from the text.
                 string value = kvp.Value ?? "";
                 // Field replacement runs over the whole document, template rows included, before
                 // tables are filled. A key that also appears in a template row is replaced there
                 // first.
-                docx.ReplaceText(placeholtderOrFieldName, value);
+                docx.ReplaceText(placeholderOrFieldName, value);
             }
 
             // Do table population
