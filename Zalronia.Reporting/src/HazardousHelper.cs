@@ -98,9 +98,7 @@ namespace Zalronia.Reporting
         {
             if (useCrystalReports)
             {
-                MemoryStream memStr = GenerateHazardousPDF(new List<long> { jobId }, printInteraction, reportType, PDFBase.FormatType.Email, dc);
-
-                return memStr;
+                return GenerateHazardousPDF(new List<long> { jobId }, printInteraction, reportType, PDFBase.FormatType.Email, dc);
             }
 
             // When Crystal reports are not used, an empty stream is returned, so the email still

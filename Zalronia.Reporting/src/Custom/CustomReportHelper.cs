@@ -177,8 +177,7 @@ namespace Zalronia.Reporting.Custom
                 string rptName = GetReportFilename((int)model.ReportId, dc);
                 var rptFile = ReportFileHelper.GetReportRPT(ReportType.CustomReport, null, null, dc, rptName, Convert.ToString(model.ReportId));
                 PDFBase.CrystalReportParams reportparameters = GetCrystalParams(model, dc);
-                var report = PDFBase.CrystalGetReportDocument(rptFile, new Dictionary<string, string>(), null, reportparameters, ReportType.CustomReport, StoreType.Outlet, dc);
-                return report;
+                return PDFBase.CrystalGetReportDocument(rptFile, new Dictionary<string, string>(), null, reportparameters, ReportType.CustomReport, StoreType.Outlet, dc);
             }
             else
                 return new ReportDocument();

@@ -387,9 +387,7 @@ namespace Zalronia.Reporting.Modules
             sb.Append("\r\n");
             sb.Append("</html>");
             sb.Append("\r\n");
-            var md = sb.ToString();
-
-            return md;
+            return sb.ToString();
         }
         public class itsEvents : PdfPageEventHelper
         {

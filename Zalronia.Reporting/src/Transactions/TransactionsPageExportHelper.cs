@@ -327,9 +327,7 @@ namespace Zalronia.Reporting.Transactions
             dict.Add("Total Weight", list.Sum(a => a.Weight).ToString());
 
             PDFTransactionsReport report = new PDFTransactionsReport(10, 15, 10, 30, closeStream);
-            var pdfStream = report.GeneratePDF("Transactions", list, dict, format);
-
-            return pdfStream;
+            return report.GeneratePDF("Transactions", list, dict, format);
         }
 
     }

@@ -263,9 +263,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             sb.Append("\r\n");
             sb.Append("</html>");
 
-            var ticketText = sb.ToString();
-
-            return ticketText;
+            return sb.ToString();
         }
 
         private string PadField(string field, int padding, char align = 'L')
