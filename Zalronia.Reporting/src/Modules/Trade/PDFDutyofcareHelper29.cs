@@ -74,7 +74,6 @@ namespace Zalronia.Reporting.Modules.Trade
             writer.PageEvent = new itsEvents();
 
             // true/false depending on the type of all inclusive output stream or not
-            // SIR-3252
             writer.CloseStream = closeWriterOpen;
         }
         #endregion
