@@ -434,13 +434,13 @@ namespace Zalronia.Reporting
 
         /// <summary>
         /// The script waits 200 ms through app.setTimeOut before printing, so the document can
-        /// finish opening first. printInteration is pasted in as the name of a
+        /// finish opening first. printInteraction is pasted in as the name of a
         /// pp.constants.interactionLevel member, so it must be an exact constant name or the script
         /// fails in the viewer.
         /// </summary>
-        internal void SetupPrint(String printInteration, PdfWriter pdfWrite)
+        internal void SetupPrint(String printInteraction, PdfWriter pdfWrite)
         {
-            String js = "var res = app.setTimeOut('var pp = this.getPrintParams();pp.interactive = pp.constants.interactionLevel." + printInteration + ";this.print(pp);', 200);";
+            String js = "var res = app.setTimeOut('var pp = this.getPrintParams();pp.interactive = pp.constants.interactionLevel." + printInteraction + ";this.print(pp);', 200);";
             PdfAction pdfAct = PdfAction.JavaScript(js, pdfWrite);
             pdfWrite.AddJavaScript(pdfAct);
         }
@@ -672,7 +672,7 @@ namespace Zalronia.Reporting
         /// Renders one invoice report for all the given invoice ids in a single Crystal run.
         /// Connections, formulas and parameters are applied before export.
         /// </summary>
-        public static System.IO.MemoryStream CrystalInvoicePdf(List<long> invoiceIdList, CompanyInformation sender, String printInteration, String invoiceReportName, String ticketReportName, bool closeStr, FormatType pm, Dictionary<string, string> dict, string companyCode, ZalroniaDataContext dc)
+        public static System.IO.MemoryStream CrystalInvoicePdf(List<long> invoiceIdList, CompanyInformation sender, String printInteraction, String invoiceReportName, String ticketReportName, bool closeStr, FormatType pm, Dictionary<string, string> dict, string companyCode, ZalroniaDataContext dc)
         {
 
             if (Zalronia5StoreConnectionString == null)
@@ -770,14 +770,14 @@ namespace Zalronia.Reporting
                     // returning everything at once.
                     dataStream.Read(reportBytes, 0, reportBytes.Length);
 
-                    #region Handle PrintInteration
+                    #region Handle PrintInteraction
 
                     MemoryStream finalData = null;
                     // The print script is only added for Print format. Email output is the raw
                     // export.
                     if (pm == PDFBase.FormatType.Print)
                     {
-                        finalData = CrystalAddPrintIterationToPdf(printInteration, reportBytes);
+                        finalData = CrystalAddPrintIterationToPdf(printInteraction, reportBytes);
                     }
                     else
                     {
@@ -815,7 +815,7 @@ namespace Zalronia.Reporting
         /// </summary>
         public System.IO.MemoryStream CrystalInvoicePdfMultiCall<T>(IEnumerable<T> data,
             CompanyInformation sender,
-            String printInteration,
+            String printInteraction,
             string conString,
             String invoiceReportName,
             String ticketReportName,
@@ -982,11 +982,11 @@ namespace Zalronia.Reporting
             MemoryStream finalData = new MemoryStream();
 
             PdfReader reader = new PdfReader(concatDir);
-            String js = "var res = app.setTimeOut('var pp = this.getPrintParams();pp.interactive = pp.constants.interactionLevel." + printInteration + ";this.print(pp);', 200);";
+            String js = "var res = app.setTimeOut('var pp = this.getPrintParams();pp.interactive = pp.constants.interactionLevel." + printInteraction + ";this.print(pp);', 200);";
             PdfStamper stamper = new PdfStamper(reader, finalData);
             // The script is only stamped when a print interaction is given. Otherwise the joined
             // PDF is copied through unchanged.
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
                 stamper.JavaScript = js;
             }
@@ -1224,7 +1224,7 @@ namespace Zalronia.Reporting
         /// Exports the ticket report as plain text for one transaction and returns the text bytes
         /// in a closed stream.
         /// </summary>
-        public System.IO.MemoryStream CrystalGenerateTicketText<T>(IEnumerable<T> data, CompanyInformation sender, String printInteration, string dataTableName, String reportName, string conString, long? ticketId, long tranId, string conStringStore, Dictionary<string, string> dict, bool forceOLEDBADODriverConversion)
+        public System.IO.MemoryStream CrystalGenerateTicketText<T>(IEnumerable<T> data, CompanyInformation sender, String printInteraction, string dataTableName, String reportName, string conString, long? ticketId, long tranId, string conStringStore, Dictionary<string, string> dict, bool forceOLEDBADODriverConversion)
         {
             ReportDocument rep = new ReportDocument();
             rep.Load(reportName);
@@ -1315,7 +1315,7 @@ namespace Zalronia.Reporting
         /// Builds the report through CrystalGetReportDocument and exports it to PDF. Print format
         /// adds the auto-print script.
         /// </summary>
-        public static System.IO.MemoryStream CrystalGenericLongIdReport(List<long> ticketIdList, CrystalReportParams paramaters, StoreType storeType, CompanyInformation sender, String printInteration, String invoiceReportName, String ticketReportName, bool closeStr, FormatType pm, Dictionary<string, string> dict, Zalronia.Core.ReportType reportType, Zalronia.DataBase.ZalroniaDataContext dc)
+        public static System.IO.MemoryStream CrystalGenericLongIdReport(List<long> ticketIdList, CrystalReportParams paramaters, StoreType storeType, CompanyInformation sender, String printInteraction, String invoiceReportName, String ticketReportName, bool closeStr, FormatType pm, Dictionary<string, string> dict, Zalronia.Core.ReportType reportType, Zalronia.DataBase.ZalroniaDataContext dc)
         {
             ReportDocument rep = CrystalGetReportDocument(ticketReportName, dict, ticketIdList, paramaters, reportType, storeType, dc);
             using (Stream dataStream = rep.ExportToStream(ExportFormatType.PortableDocFormat))
@@ -1323,12 +1323,12 @@ namespace Zalronia.Reporting
                 byte[] reportBytes = new byte[dataStream.Length];
                 dataStream.Read(reportBytes, 0, reportBytes.Length);
 
-                //Handle PrintInteration
+                //Handle PrintInteraction
 
                 MemoryStream finalData = null;
                 if (pm == PDFBase.FormatType.Print)
                 {
-                    finalData = CrystalAddPrintIterationToPdf(printInteration, reportBytes);
+                    finalData = CrystalAddPrintIterationToPdf(printInteraction, reportBytes);
                 }
                 else
                 {
@@ -1667,7 +1667,7 @@ namespace Zalronia.Reporting
         /// Exports the ticket report as text and wraps it in an HTML page that prints itself on
         /// load, for roll printers.
         /// </summary>
-        public static string CrystalGenerateTicketHtml(List<long> ticketIdList, CrystalReportParams paramaters, CompanyInformation sender, String printInteration, string dataTableName,
+        public static string CrystalGenerateTicketHtml(List<long> ticketIdList, CrystalReportParams paramaters, CompanyInformation sender, String printInteraction, string dataTableName,
            String reportName, Dictionary<string, string> dict, RollPrinterHelper.TextTicketSettings textSettings, bool forceOLEDBADODriverConversion, ZalroniaDataContext dc)
         {
             if (Zalronia5StoreConnectionString == null)
@@ -1966,7 +1966,7 @@ namespace Zalronia.Reporting
         /// Serialises the list to XML, loads it into a DataSet, retypes the known columns and uses
         /// that as the report's data source.
         /// </summary>
-        public MemoryStream CrystalGeneratePdf<T>(IEnumerable<T> data, CompanyInformation sender, String printInteration, string dataTableName, String reportName)
+        public MemoryStream CrystalGeneratePdf<T>(IEnumerable<T> data, CompanyInformation sender, String printInteraction, string dataTableName, String reportName)
         {
             ReportDocument rep = new ReportDocument();
             rep.Load(reportName);
@@ -2038,15 +2038,15 @@ namespace Zalronia.Reporting
             byte[] reportBytes = new byte[dataStream.Length];
             dataStream.Read(reportBytes, 0, reportBytes.Length);
 
-            //Handle PrintInteration
+            //Handle PrintInteraction
 
             MemoryStream finalData;
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
                 finalData = new MemoryStream();
 
                 PdfReader reader = new PdfReader(reportBytes);
-                String js = "var res = app.setTimeOut('var pp = this.getPrintParams();pp.interactive = pp.constants.interactionLevel." + printInteration + ";this.print(pp);', 200);";
+                String js = "var res = app.setTimeOut('var pp = this.getPrintParams();pp.interactive = pp.constants.interactionLevel." + printInteraction + ";this.print(pp);', 200);";
                 PdfStamper stamper = new PdfStamper(reader, finalData);
                 stamper.JavaScript = js;
                 stamper.Close();

@@ -15,7 +15,7 @@ namespace Zalronia.Reporting.Transactions
     {
         private BaseColor textColor = BaseColor.BLACK;
 
-        private bool DisplayFinanacialColumns = true;
+        private bool DisplayFinancialColumns = true;
 
         PdfWriter pdfWrite = null;
 
@@ -92,7 +92,7 @@ namespace Zalronia.Reporting.Transactions
         /// <param name="dataDetailed">The data detailed.</param>
         /// <param name="reportParamaters">The report paramaters.</param>
         /// <returns></returns>
-        public MemoryStream GeneratePDF(string reportTitle, List<OutletTonnageHelper.DataSummaryRow> dataSummary, List<OutletTonnageHelper.DataDRow> dataDetailed, Dictionary<string, string> reportParamaters, bool? displayFinanacialColumns, string outputFormat)
+        public MemoryStream GeneratePDF(string reportTitle, List<OutletTonnageHelper.DataSummaryRow> dataSummary, List<OutletTonnageHelper.DataDRow> dataDetailed, Dictionary<string, string> reportParamaters, bool? displayFinancialColumns, string outputFormat)
         {
             ReportTitle = reportTitle;
             ReportParamaters = reportParamaters;
@@ -109,7 +109,7 @@ namespace Zalronia.Reporting.Transactions
             }
 
             // A null flag means the financial columns are shown.
-            DisplayFinanacialColumns = displayFinanacialColumns.HasValue ? displayFinanacialColumns.Value : true;
+            DisplayFinancialColumns = displayFinancialColumns.HasValue ? displayFinancialColumns.Value : true;
 
             // The document must be opened before anything is added and closed only after the
             // tables are written, because closing ends the PDF output.
@@ -192,7 +192,7 @@ namespace Zalronia.Reporting.Transactions
             // headers.
             tableSummaryHeader.SetWidths(new float[] { 10, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10});
 
-            if (!DisplayFinanacialColumns)
+            if (!DisplayFinancialColumns)
             {
                 // Without financial columns the table is built again with 8 columns, one for each
                 // header from Outlet to Tonnes.
@@ -215,7 +215,7 @@ namespace Zalronia.Reporting.Transactions
                 tableSummaryHeader.AddCell(new Phrase("Transactions", bodyHeader));
                 tableSummaryHeader.AddCell(new Phrase("Qty", bodyHeader));
                 tableSummaryHeader.AddCell(new Phrase("Tonnes", bodyHeader));
-                if (DisplayFinanacialColumns)
+                if (DisplayFinancialColumns)
                 {
                     tableSummaryHeader.AddCell(new Phrase("Av Prod Price", bodyHeader));
                     tableSummaryHeader.AddCell(new Phrase("Prod Revenue", bodyHeader));
@@ -336,7 +336,7 @@ namespace Zalronia.Reporting.Transactions
                     tableSummaryHeader.AddCell(new Phrase(dataSummaryWithSubTotals.Rows[i][5].ToString(), bodyData));
                     tableSummaryHeader.AddCell(new Phrase(dataSummaryWithSubTotals.Rows[i][6].ToString(), bodyData));
                     tableSummaryHeader.AddCell(new Phrase(dataSummaryWithSubTotals.Rows[i][7].ToString(), bodyData));
-                    if (DisplayFinanacialColumns)
+                    if (DisplayFinancialColumns)
                     {
                         // Money columns are formatted as currency using the current culture.
                         // Position 12 (Tax) is skipped, so the five values line up with the five
@@ -365,7 +365,7 @@ namespace Zalronia.Reporting.Transactions
             // formats A and E.
             tableDetailedHeader.SetWidths(new float[] { 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10 });
 
-            if (!DisplayFinanacialColumns)
+            if (!DisplayFinancialColumns)
             {
                 // Without financial columns, 12 columns remain for the A and E layouts.
                 tableDetailedHeader = PDFBase.CreateTable(new float[] { 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10 }, 4, 0.4f, "black");
@@ -414,7 +414,7 @@ namespace Zalronia.Reporting.Transactions
                 tableDetailedHeader.AddCell(new Phrase("Unit", bodyHeader));
                 tableDetailedHeader.AddCell(new Phrase("Qty", bodyHeader));
                 tableDetailedHeader.AddCell(new Phrase("Net Weight", bodyHeader));
-                if (DisplayFinanacialColumns)
+                if (DisplayFinancialColumns)
                 {
                     tableDetailedHeader.AddCell(new Phrase("PPU", bodyHeader));
                     tableDetailedHeader.AddCell(new Phrase("Total Gross", bodyHeader));
@@ -526,7 +526,7 @@ namespace Zalronia.Reporting.Transactions
                     tableDetailedHeader.AddCell(new Phrase(dataDetailedWithSubTotals.Rows[i][12].ToString(), bodyData));
                     tableDetailedHeader.AddCell(new Phrase(dataDetailedWithSubTotals.Rows[i][14].ToString(), bodyData));
                     tableDetailedHeader.AddCell(new Phrase(dataDetailedWithSubTotals.Rows[i][15].ToString(), bodyData));
-                    if (DisplayFinanacialColumns)
+                    if (DisplayFinancialColumns)
                     {
                         tableDetailedHeader.AddCell(new Phrase(dataDetailedWithSubTotals.Rows[i][16].ToString(), bodyData));
                         tableDetailedHeader.AddCell(new Phrase(string.Format("{0:C}", dataDetailedWithSubTotals.Rows[i][17]), bodyData));

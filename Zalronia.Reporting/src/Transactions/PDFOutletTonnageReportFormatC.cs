@@ -32,7 +32,7 @@ namespace Zalronia.Reporting.Transactions
         /// event.
         /// </summary>
         private PdfWriter pdfWrite;
-        private bool DisplayFinanacialColumns = true;
+        private bool DisplayFinancialColumns = true;
 
         public PDFOutletTonnageReportFormatC(Int32 paddingLeft, Int32 paddingTop, Int32 paddingRight, Int32 paddingBottom, Boolean closeWriterOpen)
         {
@@ -50,13 +50,13 @@ namespace Zalronia.Reporting.Transactions
 
         /// <summary>
         /// reportParamaters must not be null, because Count is read without a check. A null
-        /// displayFinanacialColumns means the financial columns are shown.
+        /// displayFinancialColumns means the financial columns are shown.
         /// </summary>
-        public MemoryStream GeneratePDF(String reportTitle, List<OutletTonnageHelper.DataSummaryRow> dataSummary, List<OutletTonnageHelper.DataDRow> dataDetailed, Dictionary<string, string> reportParamaters, Boolean? displayFinanacialColumns)
+        public MemoryStream GeneratePDF(String reportTitle, List<OutletTonnageHelper.DataSummaryRow> dataSummary, List<OutletTonnageHelper.DataDRow> dataDetailed, Dictionary<string, string> reportParamaters, Boolean? displayFinancialColumns)
         {
             ReportTitle = reportTitle;
             ReportParamaters = reportParamaters;
-            DisplayFinanacialColumns = (displayFinanacialColumns != null) ? (Boolean)displayFinanacialColumns : true;
+            DisplayFinancialColumns = (displayFinancialColumns != null) ? (Boolean)displayFinancialColumns : true;
 
             PDFDocument.Open();
 
@@ -121,7 +121,7 @@ namespace Zalronia.Reporting.Transactions
 
             PdfPTable summaryTable = CreateTable(new float[] { 10, 15, 15, 10, 10, 10, 10, 10, 10, 10 }, 4.0f, 0.4f, "black");
 
-            if (!DisplayFinanacialColumns)
+            if (!DisplayFinancialColumns)
             {
                 // The five-column layout matches the five non-financial cells: outlet, product
                 // code, product, transactions and tonnes.
@@ -138,7 +138,7 @@ namespace Zalronia.Reporting.Transactions
             summaryTable.AddCell(new Phrase("Transactions", headerFont));                   // 5
             summaryTable.AddCell(new Phrase("Tonnes", headerFont));                         // 6
 
-            if (DisplayFinanacialColumns)
+            if (DisplayFinancialColumns)
             {
 
                 summaryTable.AddCell(new Phrase("Av Prod Price", headerFont));                  // 7
@@ -283,7 +283,7 @@ namespace Zalronia.Reporting.Transactions
                 // "{0:0}" prints a whole number with no decimals, e.g. 12.6 prints as "13".
                 summaryTable.AddCell(new Phrase(String.Format("{0:0}", dataWithSubtotals.Rows[i][7]), tableFont));  // 6
 
-                if (DisplayFinanacialColumns)
+                if (DisplayFinancialColumns)
                 {
                     // "{0:C}" uses the current thread culture's currency symbol and format.
                     summaryTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotals.Rows[i][8]), tableFont));  // 7
@@ -305,7 +305,7 @@ namespace Zalronia.Reporting.Transactions
             // financial columns hidden, 11 weights are used.
             PdfPTable detailedTable = CreateTable(new float[] { 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10 }, 4.0f, 0.4f, "black");
 
-            if (!DisplayFinanacialColumns)
+            if (!DisplayFinancialColumns)
             {
                 detailedTable = CreateTable(new float[] { 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10 }, 4.0f, 0.4f, "black");
             }
@@ -327,7 +327,7 @@ namespace Zalronia.Reporting.Transactions
             detailedTable.AddCell(new Phrase("Qty", headerFont));                      // 12
             detailedTable.AddCell(new Phrase("Net Weight", headerFont));               // 14
 
-            if (DisplayFinanacialColumns)
+            if (DisplayFinancialColumns)
             {
                 detailedTable.AddCell(new Phrase("PPU", headerFont)); // 16
                 detailedTable.AddCell(new Phrase("Total Gross", headerFont)); // 17
@@ -386,7 +386,7 @@ namespace Zalronia.Reporting.Transactions
                 detailedTable.AddCell(new Phrase(String.Format("{0:0.00}", dataWithSubtotalsD.Rows[f][14]), tableFont)); // 12
                 detailedTable.AddCell(new Phrase(String.Format("{0:0}", dataWithSubtotalsD.Rows[f][15]), tableFont));  // 14
 
-                if (DisplayFinanacialColumns)
+                if (DisplayFinancialColumns)
                 {
                     detailedTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotalsD.Rows[f][16]), tableFont)); // 16
                     detailedTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotalsD.Rows[f][17]), tableFont)); // 17

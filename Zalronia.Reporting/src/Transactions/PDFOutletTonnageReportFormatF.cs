@@ -31,7 +31,7 @@ namespace Zalronia.Reporting.Transactions
         /// event.
         /// </summary>
         private PdfWriter pdfWrite;
-        private bool DisplayFinanacialColumns = true;
+        private bool DisplayFinancialColumns = true;
 
         public PDFOutletTonnageReportFormatF(Int32 paddingLeft, Int32 paddingTop, Int32 paddingRight, Int32 paddingBottom, Boolean closeWriterOpen)
         {
@@ -49,11 +49,11 @@ namespace Zalronia.Reporting.Transactions
         /// reportParamaters must not be null, because Count is read without a check. dataSummary is
         /// accepted but this layout never prints it.
         /// </summary>
-        public MemoryStream GeneratePDF(String reportTitle, List<OutletTonnageHelper.DataSummaryRow> dataSummary, List<OutletTonnageHelper.DataDRow> dataDetailed, Dictionary<string, string> reportParamaters, Boolean? displayFinanacialColumns)
+        public MemoryStream GeneratePDF(String reportTitle, List<OutletTonnageHelper.DataSummaryRow> dataSummary, List<OutletTonnageHelper.DataDRow> dataDetailed, Dictionary<string, string> reportParamaters, Boolean? displayFinancialColumns)
         {
             ReportTitle = reportTitle;
             ReportParamaters = reportParamaters;
-            DisplayFinanacialColumns = (displayFinanacialColumns != null) ? (Boolean)displayFinanacialColumns : true;
+            DisplayFinancialColumns = (displayFinancialColumns != null) ? (Boolean)displayFinancialColumns : true;
 
             PDFDocument.Open();
 
@@ -112,7 +112,7 @@ namespace Zalronia.Reporting.Transactions
 
             PdfPTable detailedTable = CreateTable(new float[] { 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10 }, 4.0f, 0.4f, "black");
 
-            if (!DisplayFinanacialColumns)
+            if (!DisplayFinancialColumns)
             {
                 detailedTable = CreateTable(new float[] { 10, 10, 10, 10, 10, 10, 10, 10, 10, 10 }, 4.0f, 0.4f, "black");
             }
@@ -132,7 +132,7 @@ namespace Zalronia.Reporting.Transactions
             detailedTable.AddCell(new Phrase("Vehicle", headerFont));                  // 12       
             detailedTable.AddCell(new Phrase("Net Weight", headerFont));               // 14
 
-            if (DisplayFinanacialColumns)
+            if (DisplayFinancialColumns)
             {
                 detailedTable.AddCell(new Phrase("Product Price", headerFont)); // 16
                 detailedTable.AddCell(new Phrase("Total Gross", headerFont)); // 17
@@ -193,7 +193,7 @@ namespace Zalronia.Reporting.Transactions
                 detailedTable.AddCell(new Phrase(Convert.ToString(dataWithSubtotalsD.Rows[f][18]), tableFont)); // 12
                 detailedTable.AddCell(new Phrase(String.Format("{0:0}", dataWithSubtotalsD.Rows[f][15]), tableFont));  // 14
 
-                if (DisplayFinanacialColumns)
+                if (DisplayFinancialColumns)
                 {
                     detailedTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotalsD.Rows[f][16]), tableFont)); // 16
                     detailedTable.AddCell(new Phrase(String.Format("{0:C}", dataWithSubtotalsD.Rows[f][17]), tableFont)); // 17

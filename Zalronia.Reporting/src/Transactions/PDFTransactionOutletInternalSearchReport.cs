@@ -25,7 +25,7 @@ namespace Zalronia.Reporting.Transactions
 
 
         private BaseColor textColor = BaseColor.BLACK;
-        private bool DisplayFinanacialColumns = true;
+        private bool DisplayFinancialColumns = true;
 
 
         public PDFTransactionOutletInternalSearchReport(int paddingLeft, int paddingTop, int paddingRight, int paddingBottom, bool closeWriterOpen)
@@ -40,15 +40,15 @@ namespace Zalronia.Reporting.Transactions
         }
 
         /// <summary>
-        /// A null displayFinanacialColumns shows the financial columns. reportParamaters must not
+        /// A null displayFinancialColumns shows the financial columns. reportParamaters must not
         /// be null.
         /// </summary>
-        public MemoryStream GeneratePDF(string reportTitle, List<TransactionOutletOut> data, Dictionary<string, string> reportParamaters, bool? displayFinanacialColumns, string companyName)
+        public MemoryStream GeneratePDF(string reportTitle, List<TransactionOutletOut> data, Dictionary<string, string> reportParamaters, bool? displayFinancialColumns, string companyName)
         {
             ReportTitle = reportTitle;
             ReportParamaters = reportParamaters;
             CompanyName = companyName;
-            DisplayFinanacialColumns = displayFinanacialColumns.HasValue ? displayFinanacialColumns.Value : true;
+            DisplayFinancialColumns = displayFinancialColumns.HasValue ? displayFinancialColumns.Value : true;
 
             PDFDocument.Open();
 
@@ -117,7 +117,7 @@ namespace Zalronia.Reporting.Transactions
 
                 // Replaces the 12-column table with an 8-column one, keeping the same first eight
                 // widths, so the columns without prices are sized the same.
-                if (!DisplayFinanacialColumns)
+                if (!DisplayFinancialColumns)
                 {
                     table = CreateTable(new float[] { 10f, 10f, 10f, 6f, 8f, 14f, 6f, 10f }, 4f, 0.4f, "black");
                     table.SetWidths(new float[] { 10f, 10f, 10f, 6f, 8f, 14f, 6f, 10f });
@@ -139,7 +139,7 @@ namespace Zalronia.Reporting.Transactions
 
                 // Header and row cells must follow the same flag, or cells drift into the wrong
                 // columns and rows wrap.
-                if (DisplayFinanacialColumns)
+                if (DisplayFinancialColumns)
                 {
                     table.AddCell(new Phrase("Unit Price", fontBolder));
                     table.AddCell(new Phrase("Gross Price", fontBolder));
@@ -158,7 +158,7 @@ namespace Zalronia.Reporting.Transactions
                     table.AddCell(new Phrase(d.Unit, font));
                     table.AddCell(new Phrase(d.Qty.ToString(), font));
 
-                    if (DisplayFinanacialColumns)
+                    if (DisplayFinancialColumns)
                     {
                         // {0:C} formats currency with the current thread culture, so the symbol
                         // depends on the server's culture settings.

@@ -199,7 +199,7 @@ namespace Zalronia.Reporting.Waste
 
                 #region Environmental Sheet
 
-                var environmentalSummerySheet = package.Workbook.Worksheets.Add("Environmental Summary");
+                var environmentalSummarySheet = package.Workbook.Worksheets.Add("Environmental Summary");
                 // The environmental summary has one row per distinct waste type description across
                 // all months, sorted alphabetically, and one column per month.
                 var uniqueWasteTypes = allWasteGroups.SelectMany(a => a.WasteTypeGroups).Select(g => g.Key.Description).Distinct().OrderBy(a => a).ToList();
@@ -210,28 +210,28 @@ namespace Zalronia.Reporting.Waste
                 // 3.
                 int column = eRow - 1;
                 var col = 1;
-                environmentalSummerySheet.Cells[column, col].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                environmentalSummerySheet.Cells[column, col].Style.Fill.BackgroundColor.SetColor(colour);
-                environmentalSummerySheet.Cells[column, col].Value = "Waste Type";
+                environmentalSummarySheet.Cells[column, col].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                environmentalSummarySheet.Cells[column, col].Style.Fill.BackgroundColor.SetColor(colour);
+                environmentalSummarySheet.Cells[column, col].Value = "Waste Type";
                 col++;
                 foreach (var wt in allWasteGroups)
                 {
-                    environmentalSummerySheet.Cells[column, col].Style.HorizontalAlignment = ExcelHorizontalAlignment.Right;
-                    environmentalSummerySheet.Cells[column, col].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                    environmentalSummerySheet.Cells[column, col].Style.Fill.BackgroundColor.SetColor(colour);
-                    environmentalSummerySheet.Cells[column, col].Value = wt.MonthString + " " + wt.Year.ToString();
+                    environmentalSummarySheet.Cells[column, col].Style.HorizontalAlignment = ExcelHorizontalAlignment.Right;
+                    environmentalSummarySheet.Cells[column, col].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                    environmentalSummarySheet.Cells[column, col].Style.Fill.BackgroundColor.SetColor(colour);
+                    environmentalSummarySheet.Cells[column, col].Value = wt.MonthString + " " + wt.Year.ToString();
                     col++;
                 }
-                environmentalSummerySheet.Cells[column, col].Style.HorizontalAlignment = ExcelHorizontalAlignment.Right;
-                environmentalSummerySheet.Cells[column, col].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                environmentalSummerySheet.Cells[column, col].Style.Fill.BackgroundColor.SetColor(colour);
-                environmentalSummerySheet.Cells[column, col].Value = "Total";
+                environmentalSummarySheet.Cells[column, col].Style.HorizontalAlignment = ExcelHorizontalAlignment.Right;
+                environmentalSummarySheet.Cells[column, col].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                environmentalSummarySheet.Cells[column, col].Style.Fill.BackgroundColor.SetColor(colour);
+                environmentalSummarySheet.Cells[column, col].Value = "Total";
 
                 foreach (var row in uniqueWasteTypes)
                 {
                     var eCol = 1;
 
-                    environmentalSummerySheet.Cells[eRow, eCol].Value = row;
+                    environmentalSummarySheet.Cells[eRow, eCol].Value = row;
                     eCol++;
 
                     decimal rowTotal = 0;
@@ -247,43 +247,43 @@ namespace Zalronia.Reporting.Waste
                             // the kilogram values and is divided by 1000 once at the end.
                             MonthTotal = Math.Round(wasteTypeValue.Sum(g => g.Netweight) ?? 0, 2);
                         }
-                        environmentalSummerySheet.Cells[eRow, eCol].Value = Math.Round((MonthTotal != 0 ? MonthTotal / 1000 : 0), 2);
+                        environmentalSummarySheet.Cells[eRow, eCol].Value = Math.Round((MonthTotal != 0 ? MonthTotal / 1000 : 0), 2);
                         rowTotal += MonthTotal;
 
                         eCol++;
                     }
 
 
-                    environmentalSummerySheet.Cells[eRow, eCol].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                    environmentalSummerySheet.Cells[eRow, eCol].Style.Fill.BackgroundColor.SetColor(colour);
-                    environmentalSummerySheet.Cells[eRow, eCol].Value = Math.Round(rowTotal / 1000, 2);
+                    environmentalSummarySheet.Cells[eRow, eCol].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                    environmentalSummarySheet.Cells[eRow, eCol].Style.Fill.BackgroundColor.SetColor(colour);
+                    environmentalSummarySheet.Cells[eRow, eCol].Value = Math.Round(rowTotal / 1000, 2);
 
                     eRow++;
                 }
 
                 decimal pprTotalWaste = 0;
                 int eCol2 = 1;
-                environmentalSummerySheet.Cells[eRow, eCol2].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                environmentalSummerySheet.Cells[eRow, eCol2].Style.Fill.BackgroundColor.SetColor(colour);
-                environmentalSummerySheet.Cells[eRow, eCol2].Value = "Total Waste";
+                environmentalSummarySheet.Cells[eRow, eCol2].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                environmentalSummarySheet.Cells[eRow, eCol2].Style.Fill.BackgroundColor.SetColor(colour);
+                environmentalSummarySheet.Cells[eRow, eCol2].Value = "Total Waste";
                 eCol2++;
 
                 foreach (var wt in allWasteGroups)
                 {
                     var value = wt.WasteTypeGroups.Sum(g => g.Sum(a => a.Netweight)) ?? 0;
                     var convertedValue = Math.Round(value != 0 ? value / 1000 : 0, 2);
-                    environmentalSummerySheet.Cells[eRow, eCol2].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                    environmentalSummerySheet.Cells[eRow, eCol2].Style.Fill.BackgroundColor.SetColor(colour);
-                    environmentalSummerySheet.Cells[eRow, eCol2].Value = convertedValue;
+                    environmentalSummarySheet.Cells[eRow, eCol2].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                    environmentalSummarySheet.Cells[eRow, eCol2].Style.Fill.BackgroundColor.SetColor(colour);
+                    environmentalSummarySheet.Cells[eRow, eCol2].Value = convertedValue;
                     // The overall total adds up the per-month values after they have been rounded
                     // to tonnes, so it can differ slightly from rounding the grand total once.
                     pprTotalWaste += convertedValue;
                     eCol2++;
                 }
                
-                environmentalSummerySheet.Cells[eRow, eCol2].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                environmentalSummerySheet.Cells[eRow, eCol2].Style.Fill.BackgroundColor.SetColor(colour);
-                environmentalSummerySheet.Cells[eRow, eCol2].Value = pprTotalWaste;
+                environmentalSummarySheet.Cells[eRow, eCol2].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                environmentalSummarySheet.Cells[eRow, eCol2].Style.Fill.BackgroundColor.SetColor(colour);
+                environmentalSummarySheet.Cells[eRow, eCol2].Value = pprTotalWaste;
 
                 decimal totalRecyclers = 0;
                 decimal totalRdf = 0;
@@ -291,7 +291,7 @@ namespace Zalronia.Reporting.Waste
                 int eColttlRecon = 1;
 
                 eRow = eRow+2;
-                environmentalSummerySheet.Cells[eRow, eColttlRecon].Value = "Total Recycling";
+                environmentalSummarySheet.Cells[eRow, eColttlRecon].Value = "Total Recycling";
                 eColttlRecon++;
                 foreach (var wt in allWasteGroups)
                 {
@@ -299,31 +299,31 @@ namespace Zalronia.Reporting.Waste
                     // 100. For example, 1,000 kg at 60% gives 600 kg, which is shown as 0.6 t.
                     var value = wt.WasteTypeGroups.Sum(g => g.Sum(a => a.RecycledPercentage > 0 ? (a.Netweight * (a.RecycledPercentage / 100)) : 0)) ?? 0;
                     var convertedValue = Math.Round(value != 0 ? value / 1000 : 0, 2);
-                    environmentalSummerySheet.Cells[eRow, eColttlRecon].Value = convertedValue;
+                    environmentalSummarySheet.Cells[eRow, eColttlRecon].Value = convertedValue;
                     totalRecyclers += convertedValue;
                     eColttlRecon++;
                 }
                 // eCol2 still points at the Total column left by the Total Waste row, so the
                 // recycling total lines up under it.
-                environmentalSummerySheet.Cells[eRow, eCol2].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                environmentalSummerySheet.Cells[eRow, eCol2].Style.Fill.BackgroundColor.SetColor(colour);
-                environmentalSummerySheet.Cells[eRow, eCol2].Value = totalRecyclers;
+                environmentalSummarySheet.Cells[eRow, eCol2].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                environmentalSummarySheet.Cells[eRow, eCol2].Style.Fill.BackgroundColor.SetColor(colour);
+                environmentalSummarySheet.Cells[eRow, eCol2].Value = totalRecyclers;
 
                 eColttlRecon = 1;
                 eRow++;
-                environmentalSummerySheet.Cells[eRow, eColttlRecon].Value = "Total RDF";
+                environmentalSummarySheet.Cells[eRow, eColttlRecon].Value = "Total RDF";
                 eColttlRecon++;
                 foreach (var wt in allWasteGroups)
                 {
                     var value = wt.WasteTypeGroups.Sum(g => g.Sum(a => a.RDFPercentage > 0 ? (a.Netweight * (a.RDFPercentage / 100)) : 0)) ?? 0;
                     var convertedValue = Math.Round(value != 0 ? value / 1000 : 0, 2);
-                    environmentalSummerySheet.Cells[eRow, eColttlRecon].Value = convertedValue;
+                    environmentalSummarySheet.Cells[eRow, eColttlRecon].Value = convertedValue;
                     totalRdf += convertedValue;
                     eColttlRecon++;
                 }
-                environmentalSummerySheet.Cells[eRow, eCol2].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                environmentalSummerySheet.Cells[eRow, eCol2].Style.Fill.BackgroundColor.SetColor(colour);
-                environmentalSummerySheet.Cells[eRow, eCol2].Value = totalRdf;
+                environmentalSummarySheet.Cells[eRow, eCol2].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                environmentalSummarySheet.Cells[eRow, eCol2].Style.Fill.BackgroundColor.SetColor(colour);
+                environmentalSummarySheet.Cells[eRow, eCol2].Value = totalRdf;
 
      
 
@@ -339,78 +339,78 @@ namespace Zalronia.Reporting.Waste
                 var cellRowPlusThree = cellRow + 3;
                 var cellRowPlusFour = cellRow + 4;
 
-                environmentalSummerySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 1].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                environmentalSummerySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 1].Style.Fill.BackgroundColor.SetColor(colour);
-                environmentalSummerySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 1].Merge = true;
-                environmentalSummerySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 1].Value = "Recycling Process YTD";
+                environmentalSummarySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 1].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                environmentalSummarySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 1].Style.Fill.BackgroundColor.SetColor(colour);
+                environmentalSummarySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 1].Merge = true;
+                environmentalSummarySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 1].Value = "Recycling Process YTD";
 
-                environmentalSummerySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusFour, cellColumn + 1].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                environmentalSummerySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusFour, cellColumn + 1].Style.Fill.BackgroundColor.SetColor(System.Drawing.Color.LightYellow);
+                environmentalSummarySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusFour, cellColumn + 1].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                environmentalSummarySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusFour, cellColumn + 1].Style.Fill.BackgroundColor.SetColor(System.Drawing.Color.LightYellow);
 
-                environmentalSummerySheet.Cells[cellRowPlusOne, cellColumn].Value = "Recycled";
-                environmentalSummerySheet.Cells[cellRowPlusOne, cellColumn + 1].Value = totalRecyclers;
+                environmentalSummarySheet.Cells[cellRowPlusOne, cellColumn].Value = "Recycled";
+                environmentalSummarySheet.Cells[cellRowPlusOne, cellColumn + 1].Value = totalRecyclers;
 
-                environmentalSummerySheet.Cells[cellRowPlusTwo, cellColumn].Value = "RDF";
-                environmentalSummerySheet.Cells[cellRowPlusTwo, cellColumn + 1].Value = totalRdf;
+                environmentalSummarySheet.Cells[cellRowPlusTwo, cellColumn].Value = "RDF";
+                environmentalSummarySheet.Cells[cellRowPlusTwo, cellColumn + 1].Value = totalRdf;
 
-                environmentalSummerySheet.Cells[cellRowPlusThree, cellColumn].Value = "Compost";
-                environmentalSummerySheet.Cells[cellRowPlusThree, cellColumn + 1].Value = "";
+                environmentalSummarySheet.Cells[cellRowPlusThree, cellColumn].Value = "Compost";
+                environmentalSummarySheet.Cells[cellRowPlusThree, cellColumn + 1].Value = "";
 
-                environmentalSummerySheet.Cells[cellRowPlusFour, cellColumn].Value = "Reused";
-                environmentalSummerySheet.Cells[cellRowPlusFour, cellColumn + 1].Value = "";
+                environmentalSummarySheet.Cells[cellRowPlusFour, cellColumn].Value = "Reused";
+                environmentalSummarySheet.Cells[cellRowPlusFour, cellColumn + 1].Value = "";
 
     
                 // Column 4 leaves column 3 blank as a gap after the two-column Recycling box. The
                 // Hazardous box spans columns 4 to 7, so column 8 is left blank before the savings
                 // box starts at column 9.
                 cellColumn = 4;
-                environmentalSummerySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                environmentalSummerySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Style.Fill.BackgroundColor.SetColor(colour);
-                environmentalSummerySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Merge = true;
-                environmentalSummerySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Value = "Hazardous Waste YTD";
+                environmentalSummarySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                environmentalSummarySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Style.Fill.BackgroundColor.SetColor(colour);
+                environmentalSummarySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Merge = true;
+                environmentalSummarySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Value = "Hazardous Waste YTD";
 
 
-                environmentalSummerySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusFour, cellColumn + 3].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                environmentalSummerySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusFour, cellColumn + 3].Style.Fill.BackgroundColor.SetColor(System.Drawing.Color.LightYellow);
+                environmentalSummarySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusFour, cellColumn + 3].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                environmentalSummarySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusFour, cellColumn + 3].Style.Fill.BackgroundColor.SetColor(System.Drawing.Color.LightYellow);
 
-                environmentalSummerySheet.Cells[cellRowPlusTwo, cellColumn, cellRowPlusTwo, cellColumn + 2].Merge = true;
-                environmentalSummerySheet.Cells[cellRowPlusTwo, cellColumn].Value = "Total Hazardous Waste";
+                environmentalSummarySheet.Cells[cellRowPlusTwo, cellColumn, cellRowPlusTwo, cellColumn + 2].Merge = true;
+                environmentalSummarySheet.Cells[cellRowPlusTwo, cellColumn].Value = "Total Hazardous Waste";
                 // Hazardous tonnage is taken only from items whose product group code is "HZ". It
                 // is not rounded, unlike the other tonnage figures.
-                environmentalSummerySheet.Cells[cellRowPlusTwo, cellColumn + 3].Value = allWasteGroups.Sum(g => g.WasteTypeGroups.Sum(a => a.Where(b => b.ProductGroupCode == "HZ").Sum(b => b.Netweight / KilogramsInTonnes)));
+                environmentalSummarySheet.Cells[cellRowPlusTwo, cellColumn + 3].Value = allWasteGroups.Sum(g => g.WasteTypeGroups.Sum(a => a.Where(b => b.ProductGroupCode == "HZ").Sum(b => b.Netweight / KilogramsInTonnes)));
 
-                environmentalSummerySheet.Cells[cellRowPlusThree, cellColumn, cellRowPlusThree, cellColumn + 2].Merge = true;
-                environmentalSummerySheet.Cells[cellRowPlusThree, cellColumn].Value = "Hazardous Waste Reg Exempt?";
+                environmentalSummarySheet.Cells[cellRowPlusThree, cellColumn, cellRowPlusThree, cellColumn + 2].Merge = true;
+                environmentalSummarySheet.Cells[cellRowPlusThree, cellColumn].Value = "Hazardous Waste Reg Exempt?";
 
 
 
                 cellColumn = 9;
 
 
-                environmentalSummerySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                environmentalSummerySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Style.Fill.BackgroundColor.SetColor(colour);
-                environmentalSummerySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Merge = true;
-                environmentalSummerySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Value = "Annual Environmental Savings";
+                environmentalSummarySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                environmentalSummarySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Style.Fill.BackgroundColor.SetColor(colour);
+                environmentalSummarySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Merge = true;
+                environmentalSummarySheet.Cells[cellRow, cellColumn, cellRow, cellColumn + 3].Value = "Annual Environmental Savings";
 
-                environmentalSummerySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusFour, cellColumn + 3].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                environmentalSummerySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusFour, cellColumn + 3].Style.Fill.BackgroundColor.SetColor(System.Drawing.Color.LightYellow);
+                environmentalSummarySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusFour, cellColumn + 3].Style.Fill.PatternType = ExcelFillStyle.Solid;
+                environmentalSummarySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusFour, cellColumn + 3].Style.Fill.BackgroundColor.SetColor(System.Drawing.Color.LightYellow);
 
-                environmentalSummerySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusOne, cellColumn + 2].Merge = true;
-                environmentalSummerySheet.Cells[cellRowPlusOne, cellColumn].Value = "Energy from Compost (KWh)";
+                environmentalSummarySheet.Cells[cellRowPlusOne, cellColumn, cellRowPlusOne, cellColumn + 2].Merge = true;
+                environmentalSummarySheet.Cells[cellRowPlusOne, cellColumn].Value = "Energy from Compost (KWh)";
 
-                environmentalSummerySheet.Cells[cellRowPlusTwo, cellColumn, cellRowPlusTwo, cellColumn + 2].Merge = true;
-                environmentalSummerySheet.Cells[cellRowPlusTwo, cellColumn].Value = "M3 Landfill Saved";
+                environmentalSummarySheet.Cells[cellRowPlusTwo, cellColumn, cellRowPlusTwo, cellColumn + 2].Merge = true;
+                environmentalSummarySheet.Cells[cellRowPlusTwo, cellColumn].Value = "M3 Landfill Saved";
 
-                environmentalSummerySheet.Cells[cellRowPlusThree, cellColumn, cellRowPlusThree, cellColumn + 2].Merge = true;
-                environmentalSummerySheet.Cells[cellRowPlusThree, cellColumn].Value = "Trees Saved";
+                environmentalSummarySheet.Cells[cellRowPlusThree, cellColumn, cellRowPlusThree, cellColumn + 2].Merge = true;
+                environmentalSummarySheet.Cells[cellRowPlusThree, cellColumn].Value = "Trees Saved";
 
-                environmentalSummerySheet.Cells[cellRowPlusFour, cellColumn, cellRowPlusFour, cellColumn + 2].Merge = true;
-                environmentalSummerySheet.Cells[cellRowPlusFour, cellColumn].Value = "CO2 Saved";
+                environmentalSummarySheet.Cells[cellRowPlusFour, cellColumn, cellRowPlusFour, cellColumn + 2].Merge = true;
+                environmentalSummarySheet.Cells[cellRowPlusFour, cellColumn].Value = "CO2 Saved";
 
 
                 #endregion
 
-                environmentalSummerySheet.Cells[environmentalSummerySheet.Dimension.Address].AutoFitColumns();
+                environmentalSummarySheet.Cells[environmentalSummarySheet.Dimension.Address].AutoFitColumns();
                 package.Workbook.Worksheets.MoveToEnd("Environmental Summary");
                 #endregion
 

@@ -41,7 +41,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
         }
 
         public MemoryStream GeneratePDF(string reportTitle, List<Common.WeighbridgeHelper.WeighbridgePdfTicket> data
-            , string printInteration)
+            , string printInteraction)
         {
             ReportTitle = reportTitle;
 
@@ -52,9 +52,9 @@ namespace Zalronia.Reporting.Modules.Weighbridge
 
 
             // Done before Close, while the writer still accepts additions.
-            if (!String.IsNullOrEmpty(printInteration))
+            if (!String.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             PDFDocument.Close();

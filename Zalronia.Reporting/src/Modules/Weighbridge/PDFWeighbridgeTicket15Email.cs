@@ -57,7 +57,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
             pdfWrite.CloseStream = CloseStream;
         }
 
-        public System.IO.MemoryStream GeneratePDF(string reportTitle, List<WeighbridgeHelper.WeighbridgePdfTicket> data, string printInteration)
+        public System.IO.MemoryStream GeneratePDF(string reportTitle, List<WeighbridgeHelper.WeighbridgePdfTicket> data, string printInteraction)
         {
             ReportTitle = reportTitle;
             // Open starts the first page, so OnStartPage runs here before any ticket content is
@@ -65,11 +65,11 @@ namespace Zalronia.Reporting.Modules.Weighbridge
             PDFDocument.Open();
             GenerateReportData(data);
 
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
                 // Print setup runs after the content is written but before Close, while the writer
                 // still accepts changes.
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             PDFDocument.Close();

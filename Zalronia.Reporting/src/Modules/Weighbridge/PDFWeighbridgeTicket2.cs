@@ -68,7 +68,7 @@ namespace Zalronia.Reporting.Modules.Weighbridge
         /// closed Document cannot be reopened.
         /// </summary>
         public MemoryStream GeneratePDF(string reportTitle, List<Common.WeighbridgeHelper.WeighbridgePdfTicket> data
-            , string printInteration)
+            , string printInteraction)
         {
             ReportTitle = reportTitle;
 
@@ -81,9 +81,9 @@ namespace Zalronia.Reporting.Modules.Weighbridge
 
             // Print setup must come before Close, because it adds to the writer, which no longer
             // accepts content after the document is closed.
-            if (!String.IsNullOrEmpty(printInteration))
+            if (!String.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             PDFDocument.Close();

@@ -25,7 +25,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             pdfWrite.CloseStream = CloseStream;
         }
 
-        public MemoryStream GeneratePDF(List<PdfTicket> data, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, string printInteraction)
         {
             ReportTitle = "Weighbridge Ticket";
 
@@ -33,9 +33,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             GenerateReportData(data);
             // Print setup runs while the document is still open; after Close nothing more can be
             // attached to the writer.
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
             PDFDocument.Close();
             // When the writer was told not to close the stream, it stays usable after Close, so it

@@ -56,7 +56,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             pdfWrite.CloseStream = CloseStream;
         }
 
-        public MemoryStream GeneratePDF(List<Common.RollPrinterHelper.PdfTicket> data, string printInteration)
+        public MemoryStream GeneratePDF(List<Common.RollPrinterHelper.PdfTicket> data, string printInteraction)
         {
             // This must be set before any content is added, because OnStartPage reads ReportTitle
             // for every page, including the first.
@@ -64,11 +64,11 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             PDFDocument.Open();
             GenerateReportData(data);
 
-            if (!String.IsNullOrEmpty(printInteration))
+            if (!String.IsNullOrEmpty(printInteraction))
             {
                 // This runs before Close, because print settings can only be applied while the
                 // document and writer are still open.
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             PDFDocument.Close();

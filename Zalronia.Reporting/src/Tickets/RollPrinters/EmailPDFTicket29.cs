@@ -63,9 +63,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// Create the PDF File
         /// </summary>
         /// <param name="data">Base Ticket Helper Model</param>
-        /// <param name="printInteration">If using async processes, contains the print interatons value</param>
+        /// <param name="printInteraction">If using async processes, contains the print interatons value</param>
         /// <returns>A stream returned containing the memory stream.</returns>
-        public MemoryStream GeneratePDF(List<PdfTicket> data, String printInteration, CompanyInformation compInfo)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, String printInteraction, CompanyInformation compInfo)
         {
             ReportTitle = "Weighbridge Ticket";
             CompanyInfo = compInfo;
@@ -74,9 +74,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             this.GenerateReportData(data);
             // Print setup is applied only when an iteration value is given. It must come before
             // Close while the writer is still live.
-            if (!String.IsNullOrEmpty(printInteration))
+            if (!String.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
             // Close writes the rest of the PDF into the stream. After this point, no more content
             // can be added.

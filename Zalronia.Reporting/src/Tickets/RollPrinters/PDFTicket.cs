@@ -45,7 +45,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         Font valueFont = FontFactory.GetFont("Helvetica", 7f, Font.NORMAL, BaseColor.BLACK);
         Font textFont = FontFactory.GetFont("Helvetica", 7f, Font.NORMAL, BaseColor.BLACK);
 
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             Sender = sender;
             // The document must be open before any table is added. SetupPrint runs after all
@@ -53,9 +53,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             // file.
             PDFDocument.Open();
             this.GenerateReportData(data);
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
-                this.SetupPrint(printInteration, pdfWrite);
+                this.SetupPrint(printInteraction, pdfWrite);
             }
             PDFDocument.Close();
 
@@ -312,14 +312,14 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         Font valueFont = FontFactory.GetFont("Helvetica", 3f, Font.NORMAL, BaseColor.BLACK);
         Font textFont = FontFactory.GetFont("Helvetica", 3f, Font.NORMAL, BaseColor.BLACK);
 
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             Sender = sender;
             PDFDocument.Open();
             this.GenerateReportData(data);
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
-                this.SetupPrint(printInteration, pdfWrite);
+                this.SetupPrint(printInteraction, pdfWrite);
             }
             PDFDocument.Close();
 

@@ -45,17 +45,17 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             pdfWrite.CloseStream = CloseStream;
         }
 
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             // Sender must be set before GenerateReportData, which reads the company details from
             // it.
             Sender = sender;
             PDFDocument.Open();
             GenerateReportData(data);
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
                 // SetupPrint is called while the document is still open, before Close.
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
             PDFDocument.Close();
 

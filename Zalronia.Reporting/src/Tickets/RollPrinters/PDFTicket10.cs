@@ -52,7 +52,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// Sender must be set before GenerateReportData because AddHeader reads
         /// Sender.ImgTicketUrl.
         /// </summary>
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             Sender = sender;
             PageFormatType = FormatType.Email;
@@ -60,9 +60,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             PDFDocument.Open();
             GenerateReportData(data);
 
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
 

@@ -74,7 +74,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// Stores sender in the static Sender before any page is built; every ticket in data uses
         /// that one sender, and a later call on the same thread replaces it.
         /// </summary>
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, String printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, String printInteraction)
         {
             Sender = sender;
 
@@ -86,9 +86,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
             // Print settings go in after the content but before Close, since nothing more can be
             // written once the document is closed.
-            if (!String.IsNullOrEmpty(printInteration))
+            if (!String.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             //Close Stream - needs to be after iterator

@@ -71,7 +71,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// This opens the document, renders every ticket, then closes it. With an empty list, the
         /// document is opened and closed with no tickets added.
         /// </summary>
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             // This must be assigned before GenerateReportData, which reads Sender for the logo
             // URL, permit, carrier and VAT numbers.
@@ -80,12 +80,12 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
             //call and loop through ticket generation
             GenerateReportData(data);
-            if (!String.IsNullOrEmpty(printInteration))
+            if (!String.IsNullOrEmpty(printInteraction))
             {
                 // SetupPrint runs after all tickets are added but before Close, while the writer
-                // can still take document-level settings. It is skipped when printInteration is
+                // can still take document-level settings. It is skipped when printInteraction is
                 // null or empty.
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
             PDFDocument.Close();
 

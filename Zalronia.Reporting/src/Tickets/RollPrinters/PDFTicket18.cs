@@ -43,7 +43,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             CloseStream = closeWriterOpen;
             pdfWrite.CloseStream = CloseStream;
         }
-        public System.IO.MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public System.IO.MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             Sender = sender;
 
@@ -52,9 +52,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             // Errors inside are passed on to the caller.
             GenerateReportData(data);
 
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             PDFDocument.Close();

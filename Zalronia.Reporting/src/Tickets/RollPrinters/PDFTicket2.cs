@@ -59,16 +59,16 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// Builds every ticket into one document and returns its stream. The document is opened and
         /// closed here, so each instance can produce only one document.
         /// </summary>
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             Sender = sender;
             PDFDocument.Open();
             this.GenerateReportData(data);
             // SetupPrint runs after the content is added but before Close, while the writer is
             // still open.
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
-                base.SetupPrint(printInteration, this.pdfWrite);
+                base.SetupPrint(printInteraction, this.pdfWrite);
             }
             PDFDocument.Close();
             // The position is rewound only when the stream was left open; a closed stream cannot

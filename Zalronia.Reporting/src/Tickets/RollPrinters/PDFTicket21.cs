@@ -47,7 +47,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// Opens the document, writes one page per ticket item and returns the stream positioned at
         /// the start when it was left open.
         /// </summary>
-        public MemoryStream GeneratePDF(List<FenbeNia.RollPrinterHelper.PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<FenbeNia.RollPrinterHelper.PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             Sender = sender;
             PDFDocument.Open();
@@ -55,11 +55,11 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             GenerateReportData(data);
 
             // A null or empty print setting means the PDF is produced with no print options set.
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
                 // Print options are applied only when a print setting is supplied, and before the
                 // document is closed, while the writer can still change it.
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             // Closing the document completes the PDF in the stream; read it only after this call.

@@ -56,7 +56,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// Returns the same stream that was passed to the writer; when CloseStream is true the
         /// stream is already closed on return and cannot be read by position.
         /// </summary>
-        public System.IO.MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration, ZalroniaDataContext dc)
+        public System.IO.MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction, ZalroniaDataContext dc)
         {
             Sender = sender;
 
@@ -67,9 +67,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
             // Print setup must come after the content and before Close, since the writer only
             // accepts it while the document is still open.
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             PDFDocument.Close();

@@ -42,7 +42,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             pdfWrite.CloseStream = CloseStream;
         }
 
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             // Sender is static per thread. AddHeader reads it for every ticket, so it must be
             // assigned before GenerateReportData runs.
@@ -52,9 +52,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             GenerateReportData(data);
             // Print settings are applied while the document is still open, because they go through
             // the writer before Close.
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
             PDFDocument.Close();
 

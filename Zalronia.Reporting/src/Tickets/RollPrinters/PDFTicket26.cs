@@ -88,10 +88,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// </summary>
         /// <param name="data">Ticket data to render</param>
         /// <param name="sender">Company information shown on the tickets</param>
-        /// <param name="printInteration">Empty use different concationation order i.e. "" or Part1,Part2 or Part2,Part1</param>
+        /// <param name="printInteraction">Empty use different concationation order i.e. "" or Part1,Part2 or Part2,Part1</param>
         /// <param name="showImages">Whether associated images are appended after each ticket</param>
         /// <returns>It retuns a memory stream with byte array of the built PDF</returns>
-        public MemoryStream GeneratePDF(List<RollPrinterHelper.PdfTicket> data, CompanyInformation sender, string printInteration, bool showImages)
+        public MemoryStream GeneratePDF(List<RollPrinterHelper.PdfTicket> data, CompanyInformation sender, string printInteraction, bool showImages)
         {
             // The sender is kept per thread; the header reads it for each ticket.
             Sender = sender;
@@ -100,9 +100,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             this.GenerateReportData(data, showImages);
             // Print setup runs only for a non-empty iteration value, and it must happen while the
             // document is still open, before Close below.
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
-                this.SetupPrint(printInteration, this.pdfWrite);
+                this.SetupPrint(printInteraction, this.pdfWrite);
             }
 
             // Closing the document flushes the PDF into the memory stream; the stream is rewound

@@ -46,7 +46,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// Sender is kept per thread, and AddHeader reads it, so it must be assigned before
         /// GenerateReportData runs.
         /// </summary>
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             Sender = sender;
             PageFormatType = FormatType.Email;
@@ -57,9 +57,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
             GenerateReportData(data);
 
-            if (!String.IsNullOrEmpty(printInteration))
+            if (!String.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
 

@@ -71,9 +71,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// Generate the PDF 
         /// </summary>
         /// <param name="data">ticket data</param>
-        /// <param name="printInteration">print interations</param>
+        /// <param name="printInteraction">print interations</param>
         /// <returns></returns>
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             // This must be set before GenerateReportData runs, because that method reads the site
             // header from the static field.
@@ -85,10 +85,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             GenerateReportData(data);
 
             //Check the number of prints to print
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
                 //Print the additional number of ticket
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             // Closing writes the PDF trailer, so the stream holds a complete file only after this

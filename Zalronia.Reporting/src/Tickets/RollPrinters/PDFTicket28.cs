@@ -47,10 +47,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         }
 
         /// <summary>
-        /// A null or empty printInteration skips print setup and the PDF opens without print
+        /// A null or empty printInteraction skips print setup and the PDF opens without print
         /// actions.
         /// </summary>
-        public MemoryStream GeneratePDF(List<FenbeNia.RollPrinterHelper.PdfTicket> data, FenbeNia.CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<FenbeNia.RollPrinterHelper.PdfTicket> data, FenbeNia.CompanyInformation sender, string printInteraction)
         {
             // Sender is static per thread and set here before GenerateReportData reads VatNo,
             // LicenceNo and the header image URL from it.
@@ -58,11 +58,11 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             PDFDocument.Open();
             GenerateReportData(data);
 
-            if (!String.IsNullOrEmpty(printInteration))
+            if (!String.IsNullOrEmpty(printInteraction))
             {
                 // Print setup runs after the pages are added and before Close, while the writer
                 // can still take document-level actions.
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             PDFDocument.Close();

@@ -43,7 +43,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             pdfWrite.CloseStream = CloseStream;
         }
 
-        public MemoryStream GeneratePDF(List<FenbeNia.RollPrinterHelper.PdfTicket> data, FenbeNia.CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<FenbeNia.RollPrinterHelper.PdfTicket> data, FenbeNia.CompanyInformation sender, string printInteraction)
         {
             Sender = sender;
             PDFDocument.Open();
@@ -52,9 +52,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             // Close.
             GenerateReportData(data);
 
-            if (!String.IsNullOrEmpty(printInteration))
+            if (!String.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             PDFDocument.Close();

@@ -53,14 +53,14 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// <summary>
         /// One call per instance, because the document is opened and closed inside the call.
         /// </summary>
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             Sender = sender;
             PDFDocument.Open();
             this.GenerateReportData(data);
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
-                base.SetupPrint(printInteration, this.pdfWrite);
+                base.SetupPrint(printInteraction, this.pdfWrite);
             }
             PDFDocument.Close();
             // The stream is rewound only when it stays open, so callers can read it straight away.

@@ -43,9 +43,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// Generate a pdf for Ticket30
         /// </summary>
         /// <param name="data">ticket data</param>
-        /// <param name="printInteration">print integration</param>
+        /// <param name="printInteraction">print integration</param>
         /// <returns>return a stream of the pdf doc</returns>
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             // GenerateReportData reads the company logo, name, address and phone from Sender, so
             // it must be assigned before the report is built.
@@ -55,9 +55,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
             // Print setup goes through the writer, so it has to run after content is added and
             // before the document is closed.
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             PDFDocument.Close(); //END DOC

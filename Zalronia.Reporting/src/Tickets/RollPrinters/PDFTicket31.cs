@@ -42,7 +42,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             pdfWrite.CloseStream = CloseStream;
         }
 
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             // Sender is static per thread and is read for every ticket in GenerateReportData, so
             // calls on other threads with different senders do not overwrite it.
@@ -54,9 +54,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
             // Print setup is applied only when an iteration string is given and must run before
             // Close, while the writer still accepts document-level actions.
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             PDFDocument.Close();

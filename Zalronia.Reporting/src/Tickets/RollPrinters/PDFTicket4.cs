@@ -45,20 +45,20 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
         /// <summary>
         /// Returns the same MemoryStream the constructor created; the caller owns it. A null or
-        /// empty printInteration skips print setup.
+        /// empty printInteraction skips print setup.
         /// </summary>
-        public MemoryStream GeneratePDF(List<PdfTicket> data, FenbeNia.CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, FenbeNia.CompanyInformation sender, string printInteraction)
         {
             Sender = sender;
 
             PDFDocument.Open();
 
             GenerateReportData(data);
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
                 // Print setup must run after the content is added and before Close, while the
                 // writer is still open.
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
             PDFDocument.Close();
             if (!CloseStream)

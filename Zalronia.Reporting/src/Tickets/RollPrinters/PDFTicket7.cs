@@ -39,18 +39,18 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             pdfWrite.CloseStream = this.CloseStream;
         }
 
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             // Sender is static per thread and is read by GenerateReportData for the logo and
             // header fields.
             Sender = sender;
             PDFDocument.Open();
             GenerateReportData(data);
-            if (!String.IsNullOrEmpty(printInteration))
+            if (!String.IsNullOrEmpty(printInteraction))
             {
                 // The print setup has to be applied while the document is still open, before
                 // Close.
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             PDFDocument.Close();

@@ -56,7 +56,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             pdfWrite.CloseStream = CloseStream;
         }
 
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             Sender = sender;
 
@@ -64,10 +64,10 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
             this.GenerateReportData(data);
 
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
                 // Print setup must happen before Close, while the writer still accepts changes.
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
 

@@ -61,7 +61,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
         /// must run in that order, because the writer only accepts content and print settings
         /// between Open and Close.
         /// </summary>
-        public MemoryStream GeneratePDF(List<RollPrinterHelper.PdfTicket> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<RollPrinterHelper.PdfTicket> data, CompanyInformation sender, string printInteraction)
         {
             // Sender is static per thread, so it holds the company of the latest call on this
             // thread, and the page header reads it from there.
@@ -71,11 +71,11 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
             GenerateReportData(data);
 
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
                 // Print setup goes in before Close so it is stored in the finished file. An empty
-                // or null printInteration skips it.
-                SetupPrint(printInteration, pdfWrite);
+                // or null printInteraction skips it.
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             PDFDocument.Close();

@@ -57,7 +57,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             pdfWrite.CloseStream = CloseStream;
         }
 
-        public System.IO.MemoryStream GeneratePDF(List<Common.RollPrinterHelper.PdfTicket> data, CompanyInformation sender, string printInteration, bool email)
+        public System.IO.MemoryStream GeneratePDF(List<Common.RollPrinterHelper.PdfTicket> data, CompanyInformation sender, string printInteraction, bool email)
         {
             // Sender is static per thread, so the most recent GeneratePDF call on this thread sets
             // the company details for every instance on it.
@@ -70,9 +70,9 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
 
             // The print step runs only when a print value is given, and it runs before Close so it
             // can still act on the writer.
-            if (!String.IsNullOrEmpty(printInteration))
+            if (!String.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             PDFDocument.Close();

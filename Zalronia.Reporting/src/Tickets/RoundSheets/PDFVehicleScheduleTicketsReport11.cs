@@ -61,7 +61,7 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
         /// </summary>
         /// <param name="data">List of pdf item with he report data</param>        
         /// <returns>Memorty Stream of the PDF in which the file creation process will run.</returns>
-        public MemoryStream GeneratePDF(List<JobItem> data, CompanyInformation sender, string printInteration)
+        public MemoryStream GeneratePDF(List<JobItem> data, CompanyInformation sender, string printInteraction)
         {
             Sender = sender;
 
@@ -71,9 +71,9 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
             // Print settings are applied only when a value is supplied. This happens while the
             // document is still open, before Close finishes the writer.
-            if (string.IsNullOrEmpty(printInteration) == false)
+            if (string.IsNullOrEmpty(printInteraction) == false)
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
 
             // A document with no pages cannot be closed, so an empty list gets one blank page.

@@ -27,7 +27,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
         public string OutputFormat { get; set; }
 
         BaseColor textColor = BaseColor.BLACK;
-        bool DisplayFinanacialColumns = true;
+        bool DisplayFinancialColumns = true;
     
         /// <summary>
         /// Page event handler that draws the shared header at the start of each page and the footer
@@ -68,11 +68,11 @@ namespace Zalronia.Reporting.Transactions.Royalty
         /// <summary>
         /// Writes the description, the parameters, the optional graph and both tables, then closes
         /// the document. reportParamaters must not be null, because Count is read without a check.
-        /// A null displayFinanacialColumns counts as true.
+        /// A null displayFinancialColumns counts as true.
         /// </summary>
         public MemoryStream GeneratePDF(string reportTitle,
            List<DataSummaryRoyaltyRow> dataSummary, List<DataDRowRoyaltyRow> dataDetailed, Dictionary<string, string> reportParamaters,
-           bool? displayFinanacialColumns, string outputFormat
+           bool? displayFinancialColumns, string outputFormat
             )
         {
             ReportTitle = reportTitle;
@@ -86,7 +86,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
                 this.OutputFormat = outputFormat;
             }
             
-            this.DisplayFinanacialColumns = displayFinanacialColumns.HasValue ? displayFinanacialColumns.Value : true;   
+            this.DisplayFinancialColumns = displayFinancialColumns.HasValue ? displayFinancialColumns.Value : true;   
 
             PDFDocument.Open();
 
@@ -166,7 +166,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
             PdfPTable dataTable = CreateTable(new float[] { 7, 15, 15, 5, 10, 10, 10, 10, 10, 10, 10, 10 }, 4.0f, 0.4f, "black");
             dataTable.SetWidths(new float[] { 7, 15, 15, 5, 10, 10, 10, 10, 10, 10, 10, 10 });
             
-            if (!this.DisplayFinanacialColumns)
+            if (!this.DisplayFinancialColumns)
             {
                 dataTable = CreateTable(new float[] { 5, 15, 15, 5, 10, 10, 10, 10, 10 }, 4.0f, 0.4f, "black");
                 dataTable.SetWidths(new float[] { 5, 15, 15, 5, 10, 10, 10, 10, 10 });
@@ -182,7 +182,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
             dataTable.AddCell(new Phrase("T.", dataheadFont));
             dataTable.AddCell(new Phrase("Qty", dataheadFont));
             dataTable.AddCell(new Phrase("Tonnes", dataheadFont));
-             if (this.DisplayFinanacialColumns)
+             if (this.DisplayFinancialColumns)
             {
                 dataTable.AddCell(new Phrase("Av Prod Price", dataheadFont));
                 dataTable.AddCell(new Phrase("Prod Revenue", dataheadFont));
@@ -255,7 +255,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
                 // Column 6 (AvProdPrice) prints as currency but is not summed, so subtotal rows
                 // show only whatever the helper leaves there. Column 9 (NetTotal) is printed under
                 // the "Net Total" header, while column 8 (Tax) is not printed.
-                if (this.DisplayFinanacialColumns)
+                if (this.DisplayFinancialColumns)
                 {
                     dataTable.AddCell(new Phrase(string.Format("{0:C}", result.Rows[i][6]), dataFont));
                     dataTable.AddCell(new Phrase(string.Format("{0:C}", result.Rows[i][7]), dataFont));
@@ -279,7 +279,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
             PdfPTable detailedTable = CreateTable(new float[] { 5, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10 }, 4.0f, 0.4f, "black");
             detailedTable.SetWidths(new float[] { 5, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10 });
             
-            if (!this.DisplayFinanacialColumns)
+            if (!this.DisplayFinancialColumns)
             {
                 detailedTable = CreateTable(new float[] { 5, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10 }, 4.0f, 0.4f, "black");
                 detailedTable.SetWidths(new float[] { 5, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10 });
@@ -298,7 +298,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
             detailedTable.AddCell(new Phrase("Unit", dataheadFont));
             detailedTable.AddCell(new Phrase("Qty", dataheadFont));
             detailedTable.AddCell(new Phrase("Net Weight", dataheadFont));
-             if (this.DisplayFinanacialColumns)
+             if (this.DisplayFinancialColumns)
             {
                 detailedTable.AddCell(new Phrase("PPU", dataheadFont));
                 detailedTable.AddCell(new Phrase("Product Revenue", dataheadFont));
@@ -385,7 +385,7 @@ namespace Zalronia.Reporting.Transactions.Royalty
                 detailedTable.AddCell(new Phrase(resultDetailed.Rows[i][10].ToString(), dataFont));
                 detailedTable.AddCell(new Phrase(resultDetailed.Rows[i][12].ToString(), dataFont));
                 detailedTable.AddCell(new Phrase(resultDetailed.Rows[i][13].ToString(), dataFont));
-                if (this.DisplayFinanacialColumns)
+                if (this.DisplayFinancialColumns)
                 {
                     detailedTable.AddCell(new Phrase(string.Format("{0:C}", resultDetailed.Rows[i][14]), dataFont));
                     // "Product Revenue" prints column 25, TotalProductPrice, which is one of the

@@ -59,7 +59,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             string reportTitle,
             List<MaterialJobDetails> data,
             CompanyInformation sender,
-            string printInteration)
+            string printInteraction)
         {
 
             // ReportTitle is static. Every instance shares it, so two tickets generated at the
@@ -71,11 +71,11 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
             this.GenerateReportData(data);
             // The print setup is only added when a print setting is given. With null or empty text
             // the PDF is produced without it.
-            if(!string.IsNullOrEmpty(printInteration))
+            if(!string.IsNullOrEmpty(printInteraction))
             {
                 // This must run before PDFDocument.Close(). Once the document is closed, the
                 // writer can no longer be changed.
-                this.SetupPrint(printInteration, pdfWrite);
+                this.SetupPrint(printInteraction, pdfWrite);
             }
             PDFDocument.Close();
 

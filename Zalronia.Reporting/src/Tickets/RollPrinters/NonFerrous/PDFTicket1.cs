@@ -47,14 +47,14 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
         /// <summary>
         /// Call this once per instance; the document cannot be reopened after Close.
         /// </summary>
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration, bool useBatchTicketNo)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction, bool useBatchTicketNo)
         {
             Sender = sender;
             PDFDocument.Open();
             GenerateReportData(data, useBatchTicketNo);
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
             PDFDocument.Close();
 

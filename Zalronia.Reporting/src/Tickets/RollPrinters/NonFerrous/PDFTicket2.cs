@@ -54,16 +54,16 @@ namespace Zalronia.Reporting.Tickets.RollPrinters.NonFerrous
         /// document; call it only once per instance, because the document cannot be reopened after
         /// Close.
         /// </summary>
-        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteration, bool useBatchTicketNo)
+        public MemoryStream GeneratePDF(List<PdfTicket> data, CompanyInformation sender, string printInteraction, bool useBatchTicketNo)
         {
             Sender = sender;
             PDFDocument.Open();
             GenerateReportData(data, useBatchTicketNo);
-            if (!string.IsNullOrEmpty(printInteration))
+            if (!string.IsNullOrEmpty(printInteraction))
             {
                 // SetupPrint is called before Close so that whatever it writes is still part of
                 // the document.
-                SetupPrint(printInteration, pdfWrite);
+                SetupPrint(printInteraction, pdfWrite);
             }
             PDFDocument.Close();
 
