@@ -48,7 +48,7 @@ namespace Zalronia.Reporting.Modules.Skip
         /// order, and returns the in-memory PDF. ReportParamaters must not be null, since Count is
         /// read without a check.
         /// </summary>
-        public System.IO.MemoryStream GeneratePDF(string reportTitle, List<TransactionReportHelper.GroupedHeaderOut> data, Dictionary<string, string> reportParamaters, bool shotTransactionItems)
+        public System.IO.MemoryStream GeneratePDF(string reportTitle, List<TransactionReportHelper.GroupedHeaderOut> data, Dictionary<string, string> reportParamaters, bool showTransactionItems)
         {
             ReportTitle = reportTitle;
             ReportParamaters = reportParamaters;
@@ -84,7 +84,7 @@ namespace Zalronia.Reporting.Modules.Skip
                 PDFDocument.Add(ReportGraph);
             }
 
-            GenerateReportData(data, shotTransactionItems);
+            GenerateReportData(data, showTransactionItems);
 
             // Closing the document flushes the PDF into the memory stream; the stream cannot be
             // read before this.
@@ -102,11 +102,11 @@ namespace Zalronia.Reporting.Modules.Skip
         /// <summary>
         /// Any exception from building the tables is passed on to the caller.
         /// </summary>
-        private void GenerateReportData(List<TransactionReportHelper.GroupedHeaderOut> data, bool shotTransactionItems)
+        private void GenerateReportData(List<TransactionReportHelper.GroupedHeaderOut> data, bool showTransactionItems)
         {
             try
             {
-                if (shotTransactionItems)
+                if (showTransactionItems)
                 {
                     foreach (TransactionReportHelper.GroupedHeaderOut item in data)
                     {
