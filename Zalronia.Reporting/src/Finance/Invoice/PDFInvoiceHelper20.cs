@@ -92,7 +92,6 @@ namespace Zalronia.Reporting.Finance.Invoice
         /// </summary>
         private void GenerateReportData()
         {
-            BaseColor pink = iTextSharp.text.BaseColor.BLACK;
 
             // The header logo is loaded once and reused by each page and ticket. A null image
             // means no logo is drawn.

@@ -1136,7 +1136,6 @@ namespace Zalronia.Reporting.Finance.Invoice
                 string _unitofSaleDesc = "";
                 string _collectedNo = "";
                 string _deliveredNo = "";
-                string _waitingTime = "";
 
                 Font pdfFont = TableDataFont;
 

@@ -563,7 +563,6 @@ namespace Zalronia.Reporting.Modules.Skip
         /// </summary>
         private void GenerateDetailedWasteBreakdown(WasteAnalysisHelper.WasteDataWrapper DataStore, PdfPCell container)
         {
-            PdfPCell cell = null;
             PdfPTable t = null;
             int separateDiv = 0;
 

@@ -248,7 +248,6 @@ namespace Zalronia.Reporting.Modules.Trade.Tickets
                     }
                     bodyRow[5].BorderWidthRight = 1;
 
-                    PdfPCell[] soleCells = new PdfPCell[6];
                     // When TradeJobList is null, nothing from this table is added, not even the
                     // header row.
                     if (item.TradeJobList != null)
