@@ -339,11 +339,11 @@ namespace FenbeNia
                 {
                     if (_order.AccountId.HasValue && !string.IsNullOrWhiteSpace(_order.Account.Notes))
                     {
-                        result.InfoMessages.Add(_order.Account.Notes);
+                        result.InfoMessages.Add(System.Net.WebUtility.HtmlEncode(_order.Account.Notes));
                     }
                     if (_order.AddressId.HasValue && !string.IsNullOrWhiteSpace(_order.Address.Notes))
                     {
-                        result.InfoMessages.Add(_order.Address.Notes);
+                        result.InfoMessages.Add(System.Net.WebUtility.HtmlEncode(_order.Address.Notes));
                     }
                 }
 
@@ -381,28 +381,28 @@ namespace FenbeNia
 
                 if (!string.IsNullOrWhiteSpace(_order.ExternalRef1) && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("highlightskiporderextref1notes", dc), false))
                 {
-                    // Returned as markup, so the text is shown as HTML.
-                    result.InfoMessages.Add(string.Format("<span class='spnHeaderNotesExtRef'>{0}</span>", _order.ExternalRef1));
+                    // Returned as markup, with the text encoded.
+                    result.InfoMessages.Add(string.Format("<span class='spnHeaderNotesExtRef'>{0}</span>", System.Net.WebUtility.HtmlEncode(_order.ExternalRef1)));
                 }
 
                 if (!string.IsNullOrWhiteSpace(_order.ExternalRef2) && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("highlightskiporderextref2notes", dc), false))
                 {
-                    result.InfoMessages.Add(string.Format("<span class='spnHeaderNotesExtRef'>{0}</span>", _order.ExternalRef2));
+                    result.InfoMessages.Add(string.Format("<span class='spnHeaderNotesExtRef'>{0}</span>", System.Net.WebUtility.HtmlEncode(_order.ExternalRef2)));
                 }
 
                 if (!string.IsNullOrWhiteSpace(_order.ExternalRef3) && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("highlightskiporderextref3notes", dc), false))
                 {
-                    result.InfoMessages.Add(string.Format("<span class='spnHeaderNotesExtRef'>{0}</span>", _order.ExternalRef3));
+                    result.InfoMessages.Add(string.Format("<span class='spnHeaderNotesExtRef'>{0}</span>", System.Net.WebUtility.HtmlEncode(_order.ExternalRef3)));
                 }
 
                 if (!string.IsNullOrWhiteSpace(_order.NotesPrivate) && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("highlightskiporderprivatenotes", dc), false))
                 {
-                    result.InfoMessages.Add(_order.NotesPrivate);
+                    result.InfoMessages.Add(System.Net.WebUtility.HtmlEncode(_order.NotesPrivate));
                 }
 
                 if (!string.IsNullOrWhiteSpace(_order.Notes) && SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("highlightskipordernotes", dc), false))
                 {
-                    result.InfoMessages.Add(_order.Notes);
+                    result.InfoMessages.Add(System.Net.WebUtility.HtmlEncode(_order.Notes));
                 }
 
                 if (SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("showcolwarningonorder", dc), false))
