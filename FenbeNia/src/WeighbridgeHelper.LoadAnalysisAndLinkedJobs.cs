@@ -133,8 +133,8 @@ namespace FenbeNia
                 foreach (var round in rounds)
                 {
                     resp += string.Format("<div class='pnlTdRow'><a href='#' class='LargeBtn3' onclick='javascript:submitTradeRoundSelection({0}, {1});'>Select</a> {2} <span class='smallSideText'>Driver</span> {3}, <span class='smallSideText'>Collections</span> {4}, <span class='smallSideText'>Mobile Lifts</span> {5}</div>",
-                         weighbridgeId, round.Id, round.RoundTemplate.Description,
-                         round.Driver != null ? round.Driver.Name : "unknown",
+                         weighbridgeId, round.Id, System.Net.WebUtility.HtmlEncode(round.RoundTemplate.Description),
+                         System.Net.WebUtility.HtmlEncode(round.Driver != null ? round.Driver.Name : "unknown"),
                          round.Collections.Count(a => !a.Deleted),
                          round.Collections.Count(a => !a.Deleted && a.MobileTimeComplete.HasValue));
                 }
