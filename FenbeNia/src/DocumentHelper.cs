@@ -377,11 +377,11 @@ namespace FenbeNia
       {
         // The stored filename is passed as the copy's name. Its version is numbered afresh under
         // the new lookup id and path.
-        DocumentHelper.AddDocument(file.Filenname, file.Description, newLookupId, newStoreType, virtualPath, sendToPortal, sendToSmartWaste, null, file.Data,
+        long newId = DocumentHelper.AddDocument(file.Filenname, file.Description, newLookupId, newStoreType, virtualPath, sendToPortal, sendToSmartWaste, null, file.Data,
           false, (DocumentTargetType)file.Target, user, dc, dcDocument);
         if (sendToPortal)
         {
-          WebPortalHelper.SendFile(file, false, user, dc);
+          WebPortalHelper.SendFile(dcDocument.Documents.First(i => i.Id == newId), false, user, dc);
           LoggedDataHelper.Log(LogAction.Send, string.Format("{0} Id {1} document sent to portal, virtual path {2}", newStoreType.ToString(), newLookupId, virtualPath), null, null, newLookupId, LogType.Image, dc, true);
         }
         LoggedDataHelper.Log(LogAction.Add, string.Format("Document copied from {0} Id {1} to {2} Id {3}", storeType.ToString(), lookupId, newStoreType.ToString(), newLookupId), null, null, newLookupId, LogType.Image, dc, true);
@@ -393,11 +393,11 @@ namespace FenbeNia
       var d = dcDocument.Documents.FirstOrDefault(i => i.Id == currentId);
       if (d != null)
       {
-        DocumentHelper.AddDocument(d.Filenname, d.Description, newLookupId, newStoreType, virtualPath, sendToPortal, sendToSmartWaste, null, d.Data,
+        long newId = DocumentHelper.AddDocument(d.Filenname, d.Description, newLookupId, newStoreType, virtualPath, sendToPortal, sendToSmartWaste, null, d.Data,
           false, (DocumentTargetType)d.Target, user, dc, dcDocument);
         if (sendToPortal)
         {
-          WebPortalHelper.SendFile(d, false, user, dc);
+          WebPortalHelper.SendFile(dcDocument.Documents.First(i => i.Id == newId), false, user, dc);
           LoggedDataHelper.Log(LogAction.Send, string.Format("{0} Id {1} document sent to portal, virtual path {2}", newStoreType.ToString(), newLookupId, virtualPath), null, null, newLookupId, LogType.Image, dc, true);
         }
         LoggedDataHelper.Log(LogAction.Add, string.Format("Document copied from {0} Id {1} to {2} Id {3}", d.Type, d.LookupId, newStoreType.ToString(), newLookupId), null, null, newLookupId, LogType.Image, dc, true);
