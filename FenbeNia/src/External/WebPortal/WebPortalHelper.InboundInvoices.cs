@@ -500,7 +500,7 @@ namespace FenbeNia.External.WebPortal
                     item.Items.Add(new ExchangeRecordItem() { Name = "requesteddate", Value = GetString(rec.RequestedDate) });
                     item.Items.Add(new ExchangeRecordItem() { Name = "rounddriver", Value = rec.Round != null && rec.Round.Driver != null ? rec.Round.Driver.Name : "" });
                     item.Items.Add(new ExchangeRecordItem() { Name = "notes", Value = rec.Notes });
-                    item.Items.Add(new ExchangeRecordItem() { Name = "customerorderno", Value = rec.Notes });
+                    item.Items.Add(new ExchangeRecordItem() { Name = "customerorderno", Value = rec.CustomerOrderNo });
                     item.Items.Add(new ExchangeRecordItem() { Name = "grossweight", Value = GetString(rec.GrossWeight) });
                     item.Items.Add(new ExchangeRecordItem() { Name = "tareweight", Value = GetString(rec.TareWeight) });
                     item.Items.Add(new ExchangeRecordItem() { Name = "roundwid", Value = GetString(rec.RoundId) });
