@@ -51,7 +51,7 @@ namespace FenbeNia.External.WebPortal
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "pricecash", Value = price.PriceCash.ToString() });
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "priceaccount", Value = price.PriceAccount.ToString() });
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "pricegroupid", Value = price.PriceGroupId.ToString() });
-            eiHeader.Items.Add(new ExchangeRecordItem { Name = "tonnagesurchargegreaterthan ", Value = price.PriceGroupId.ToString() });
+            eiHeader.Items.Add(new ExchangeRecordItem { Name = "tonnagesurchargegreaterthan", Value = price.TonnageSurchargeGreaterThan.ToString() });
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "haulagecostband1", Value = price.HaulageCostBand1.ToString() });
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "haulagecostband2", Value = price.HaulageCostBand2.ToString() });
             eiHeader.Items.Add(new ExchangeRecordItem { Name = "haulagecostband3", Value = price.HaulageCostBand3.ToString() });
