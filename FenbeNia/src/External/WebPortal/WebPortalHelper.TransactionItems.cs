@@ -359,13 +359,13 @@ namespace FenbeNia.External.WebPortal
                      // not null.
                      TransactionItem.TransactionItemComponents = GetTransactionCompoents(transactionItem.Id, dc);//Transfer the transaction item components
 
-                     // The string is taken at this point. Only what the object holds here becomes
-                     // part of the queued value.
-                     exchangeItem.Items.Add(new ExchangeRecordItem() {Name = "singledata", Value = SerializationHelper.ConvertClassToString(TransactionItem)});
-
                      TransactionItem.ProductPriceBuyOrSell = transactionItem.ProductPriceBuyOrSell;
                      TransactionItem.CreateInvoicePurchase = transactionItem.CreateInvoicePurchase;
                      TransactionItem.TotalProductPrice = transactionItem.TotalProductPrice;
+
+                     // The string is taken at this point. Only what the object holds here becomes
+                     // part of the queued value.
+                     exchangeItem.Items.Add(new ExchangeRecordItem() {Name = "singledata", Value = SerializationHelper.ConvertClassToString(TransactionItem)});
                  }
 
                  // Both formats queue the item under its own Id as key. send_key_value is already
