@@ -188,7 +188,7 @@ namespace FenbeNia
             var invoice = dc.Invoices.FirstOrDefault(a => a.Id == invoiceId && a.Deleted == false);
             if (invoice != null)
             {
-                var queueItem = (from a in dc.MailQues where a.InvoiceDocId == invoiceId && a.Deleted == false && a.Status == 0 select a).FirstOrDefault();
+                var queueItem = (from a in dc.MailQues where a.InvoiceId == invoiceId && a.Deleted == false && a.Status == 0 select a).FirstOrDefault();
 
                 if (queueItem != null)
                 {
