@@ -73,5 +73,75 @@ namespace Zalronia.Tests.External
                 Assert.All(singleData, d => Assert.Contains("<Deleted>true</Deleted>", d));
             }
         }
+
+        [Fact]
+        public void ACollectionGoesOutWithItsOwnCustomerOrderNumber()
+        {
+            string main = standIn.ConnectionString("WebPortalCollectionOrderNo");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            long collectionId;
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                var collection = new Collection { Notes = "Gate code 1234", CustomerOrderNo = "PO-77" };
+                dc.Collections.InsertOnSubmit(collection);
+                dc.SubmitChanges();
+                collectionId = collection.Id;
+            }
+
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                WebPortalHelper.SendCollection(collectionId, "tester", dc);
+            }
+
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                Assert.Equal("PO-77", dc.ExternalMsgItems.Single(i => i.Key == "customerorderno").Value);
+            }
+        }
+
+        [Fact]
+        public void APriceGoesOutWithItsTonnageSurchargeThreshold()
+        {
+            string main = standIn.ConnectionString("WebPortalPriceSurcharge");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                WebPortalHelper.SendPrice(new Price { PriceGroupId = 7, TonnageSurchargeGreaterThan = 2.5m }, "tester", dc);
+            }
+
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                Assert.Equal("2.5", dc.ExternalMsgItems.Single(i => i.Key == "tonnagesurchargegreaterthan").Value);
+            }
+        }
+
+        [Fact]
+        public void ATransactionItemSentAsOneObjectCarriesItsPurchaseFields()
+        {
+            string main = standIn.ConnectionString("WebPortalTransactionItemSingleData");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            long itemId;
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                var transaction = new Zalronia.DataBase.Transaction { TicketNo = "T901", Created = DateTime.Now };
+                var item = new Zalronia.DataBase.TransactionItem { Created = DateTime.Now, CreatedBy = "tester", CreateInvoicePurchase = true, TotalProductPrice = 12.5m };
+                transaction.TransactionItems.Add(item);
+                dc.Transactions.InsertOnSubmit(transaction);
+                dc.SubmitChanges();
+                itemId = item.Id;
+            }
+
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                WebPortalHelper.SendTransactionItem(itemId, false, "tester", true, dc);
+            }
+
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                string singleData = dc.ExternalMsgItems.Single(i => i.Key == "singledata").Value;
+                Assert.Contains("<CreateInvoicePurchase>true</CreateInvoicePurchase>", singleData);
+                Assert.Contains("<TotalProductPrice>12.5", singleData);
+            }
+        }
     }
 }
