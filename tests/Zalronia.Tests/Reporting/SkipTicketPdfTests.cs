@@ -81,6 +81,18 @@ namespace Zalronia.Tests.Reporting
         }
 
         [Fact]
+        public void AWasteTransferNoteBuiltWhileAnotherIsWaitingKeepsItsOwnHeader()
+        {
+            var first = new PDFSkipTicket31Email(10, 15, 10, 0, false);
+            new PDFSkipTicket31Email(10, 15, 10, 0, false);
+            var company = new CompanyInformation { Name = "Zalronia Waste", ImgTicketUrl = "" };
+
+            var lines = PdfText.Lines(first.GeneratePDF("Skip Ticket", new List<SkipJobHelper.SkipJobDetails> { Job("50231") }, company).ToArray());
+
+            Assert.Contains("Skip Ticket", lines);
+        }
+
+        [Fact]
         public void RollTicketPrintsWeightsWithZerosAfterThePointUnchanged()
         {
             var job = Job("50231");
