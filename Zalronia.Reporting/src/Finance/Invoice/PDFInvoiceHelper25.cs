@@ -1107,7 +1107,7 @@ namespace Zalronia.Reporting.Finance.Invoice
         {
             PdfContentByte cb = pdfWrite.DirectContent;
             // newRow counts the table rows to write. It starts at to and grows by one for each
-            // item that gets credit info appended.
+            // item's info row.
             int newRow = to;
             PdfPTable ProductSummary = PDFBase.CreateTable(new float[10], 2, 0, CellBorderStyle.BLACK);
             ProductSummary.SetTotalWidth(new float[] { 45, 45, 60, 90, 95, 40, 35, 50, 40, 45 });
@@ -1174,18 +1174,18 @@ namespace Zalronia.Reporting.Finance.Invoice
                 {
                     creditInfo = "Original Invoice Number: " + _reportItems[CurrentRecord].CreditingDocumentId;
                     // Once CreditingDocumentId is set, this test holds whatever CreditReason is,
-                    // so the lookup text is always appended and newRow always grows. The " -
-                    // reason" suffix is added only when CreditReason has text.
+                    // so the lookup text is always appended. The " - reason" suffix is added only
+                    // when CreditReason has text.
                     if(_reportItems[CurrentRecord].CreditReason != null || _reportItems[CurrentRecord].CreditReason != "")
                     {
                         creditInfo += ", Reason: " + _reportItems[CurrentRecord].CreditReasonLookup + (!string.IsNullOrEmpty(_reportItems[CurrentRecord].CreditReason) ? " - " + _reportItems[CurrentRecord].CreditReason : "");
-                        newRow++;
                     }        
                 }
 
                  ProductSummary.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                  ProductSummary.DefaultCell.Colspan = 10;
                  ProductSummary.AddCell(new Phrase(creditInfo, gFont));
+                 newRow++;
                  ProductSummary.DefaultCell.Colspan = 1;
                 ProductSummary.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
             }
