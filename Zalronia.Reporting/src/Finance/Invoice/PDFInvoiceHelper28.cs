@@ -137,9 +137,9 @@ namespace Zalronia.Reporting.Finance.Invoice
 
                 var _maxRecordsPerPage = 70;
                 var _maxLineOne = 29;
-                // This array is taken before the grouping below replaces Products, so the page
-                // counting and the row ranges passed to AddDataRows always work on the ungrouped
-                // items, sorted by product name.
+                // This array is taken again when the grouping below replaces Products, so the page
+                // counting and the row ranges passed to AddDataRows work on the items the rows
+                // show, sorted by product name.
                 var _orderedItems = _reportItems[CurrentRecord].Products.OrderBy(a=>a.ProductName).ToArray();
                 int startPosition = 0;
                 int endPosition = 0;
@@ -218,6 +218,8 @@ namespace Zalronia.Reporting.Finance.Invoice
                     }
 
                     #endregion
+
+                    _orderedItems = _reportItems[CurrentRecord].Products.OrderBy(a=>a.ProductName).ToArray();
                 }
 
 
@@ -837,8 +839,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 itemTable.AddCell(new Phrase(string.Format("{0:C}", _reportItems[CurrentRecord].Nett), TableDataFontLarger));
             }
 
+            AddProductRows(itemTable, from, to);
+
             //force paging break
-            itemTable.WriteSelectedRows(0, 2, 20, 585, cb);
+            itemTable.WriteSelectedRows(0, rowCount + 1, 20, 585, cb);
         }
 
         private void AddContractAdvanceRows(int from, int to)
@@ -902,8 +906,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 itemTable.AddCell(new Phrase(string.Format("{0:C}", _reportItems[CurrentRecord].Nett), TableDataFontLarger));
             }
 
+            AddProductRows(itemTable, from, to);
+
             //force paging break
-            itemTable.WriteSelectedRows(0, 2, 20, 585, cb);
+            itemTable.WriteSelectedRows(0, rowCount + 1, 20, 585, cb);
         }
 
         private void AddConsolidatedArrearsRows(int from, int to)
@@ -967,8 +973,10 @@ namespace Zalronia.Reporting.Finance.Invoice
                 itemTable.AddCell(new Phrase(string.Format("{0:C}", _reportItems[CurrentRecord].Nett), TableDataFontLarger));
             }
 
+            AddProductRows(itemTable, from, to);
+
             //force paging break
-            itemTable.WriteSelectedRows(0, 2, 20, 585, cb);
+            itemTable.WriteSelectedRows(0, rowCount + 1, 20, 585, cb);
         }
 
         private void AddArrearsRows(int from, int to)
@@ -1032,8 +1040,39 @@ namespace Zalronia.Reporting.Finance.Invoice
                 itemTable.AddCell(new Phrase(string.Format("{0:C}", _reportItems[CurrentRecord].Nett), TableDataFontLarger));
             }
 
+            AddProductRows(itemTable, from, to);
+
             //force paging break
-            itemTable.WriteSelectedRows(0, 2, 20, 585, cb);
+            itemTable.WriteSelectedRows(0, rowCount + 1, 20, 585, cb);
+        }
+
+        /// <summary>
+        /// Adds a row for each product in [from, to) of the products sorted by name, with the
+        /// texts that the row estimate in GenerateReportData counts.
+        /// </summary>
+        private void AddProductRows(PdfPTable itemTable, int from, int to)
+        {
+            PDFInvoiceItem.Product[] products = _reportItems[CurrentRecord].Products.OrderBy(a => a.ProductName).ToArray();
+
+            for (int i = from; i < to; i++)
+            {
+                PDFInvoiceItem.Product product = products[i];
+                bool isRental = product.Notes != null && product.Notes.Contains("Rental charge");
+                string itemText = (product.EventItemTypeId == 7 || isRental) ? product.Notes : (product.EventTypeId == 12 ? product.ItemNotes : "");
+                string site = String.IsNullOrEmpty(product.TicketNo)
+                    ? $"{product.UnitDesc} - {product.ProductName}"
+                    : $"{((product.EventItemTypeId != 7) ? $"{(product.TicketNo.Contains("Tickets") ? "" : "Ticket: ")}{product.TicketNo}, " : "")}{product.UnitDesc} - {product.ProductName} - {product.WasteTypeDesc}";
+                string orderNo = String.IsNullOrEmpty(product.CustomerOrderNo) ? "" : $"Order No - {product.CustomerOrderNo}";
+
+                itemTable.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_LEFT;
+                itemTable.AddCell(new Phrase(product.Date.ToShortDateString(), TableDataFontLarger));
+                itemTable.AddCell(new Phrase($"{site}\r\n{orderNo}\r\n{itemText}".TrimEnd(), TableDataFontLarger));
+
+                itemTable.DefaultCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
+                itemTable.AddCell(new Phrase(product.Qty.ToString(), TableDataFontLarger));
+                itemTable.AddCell(new Phrase(string.Format("{0:C}", product.UnitPrice), TableDataFontLarger));
+                itemTable.AddCell(new Phrase(string.Format("{0:C}", product.Net), TableDataFontLarger));
+            }
         }
 
 
