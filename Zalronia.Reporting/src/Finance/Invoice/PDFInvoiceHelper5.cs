@@ -2188,11 +2188,13 @@ namespace Zalronia.Reporting.Finance.Invoice
         public static void RenderInvoiceFooter(Document document, PdfWriter writer)
         {
             // Worked example with two records and no tickets. After record 0, CurrentRecord
-            // becomes 1 and NewPage ends the page. footerTotalsPrinted is still false, so index 0
-            // is used and its totals are printed. At Close, CurrentRecord is 2 (equal to Count),
-            // so index 1 is used.
+            // becomes 1 and NewPage ends the page. footerTotalsPrinted is still false and record
+            // 1 has not started (InvoicePrinted is false), so index 0 is used and its totals are
+            // printed. At Close, CurrentRecord is 2 (equal to Count), so index 1 is used. With
+            // tickets, the NewPage before them ends the last data page while InvoicePrinted is
+            // true, so CurrentRecord is used.
             int adjustedCurrentRecord = CurrentRecord;
-            if (adjustedCurrentRecord != 0 && !footerTotalsPrinted)
+            if (adjustedCurrentRecord != 0 && !footerTotalsPrinted && (!InvoicePrinted || adjustedCurrentRecord == _reportItems.Count()))
             {
                 adjustedCurrentRecord--;
             }
