@@ -288,7 +288,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     PDFDocument.Add(this.AddKeyValue("PRODUCT", "", 40, 60, labelNormal, value));
                     PDFDocument.Add(this.AddKeyValue("TONNES / METRE / LOAD", "", 60, 40, labelNormal, value));
                     PDFDocument.Add(this.AddKeyValue("GROSS", d.TipGrossWeight.ToString(), 40, 60, value, value));
-                    PDFDocument.Add(this.AddKeyValue("TARE", d.TipNetWeight.ToString(), 40, 60, value, value));
+                    PDFDocument.Add(this.AddKeyValue("TARE", (d.TipGrossWeight - d.TipNetWeight).ToString(), 40, 60, value, value));
                     PDFDocument.Add(this.AddKeyValue("NET", d.TipNetWeight.ToString(), 40, 60, value, value));
 
                 }
