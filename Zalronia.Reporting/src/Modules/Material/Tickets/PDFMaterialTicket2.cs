@@ -163,7 +163,7 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     row5Table.AddCell(new Phrase("Cancelled: " + (dat.Cancelled ? "Yes" : "No"), smallTextFont));
                     row5Table.AddCell(new Phrase("Cancelled Reason: " + dat.CancelledReason, smallTextFont));
                     row5Table.AddCell(new Phrase("Collected: " + (dat.TimeCollected != null ? dat.TimeCollected.ToString() : ""), smallTextFont));
-                    row5Table.AddCell(new Phrase("Delivered " + (dat.TimeCollected != null ? dat.TimeCollected.ToString() : ""), smallTextFont));
+                    row5Table.AddCell(new Phrase("Delivered " + (dat.TimeDelivered != null ? dat.TimeDelivered.ToString() : ""), smallTextFont));
 
                     PDFDocument.Add(row5Table);
                     this.PDFDocument.Add(new Paragraph(" "));
