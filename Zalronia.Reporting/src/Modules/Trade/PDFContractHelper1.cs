@@ -134,7 +134,7 @@ namespace Zalronia.Reporting.Modules.Trade
                     dt2.DefaultCell.MinimumHeight = 72;
                     dt2.AddCell(new Phrase(string.Format("{0}\r{1}\r{2}\r{3}\r{4}\r\n{5}", contract.Address.Address1, contract.Address.Address2, contract.Address.Address3, contract.Address.Address4, contract.Address.Address5, contract.Address.Postcode)
                      , FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.DARK_GRAY)));
-                    dt2.AddCell(new Phrase(string.Format("{0}\r{1}\r{2}\r{3}\r{4}\r\n{5}", contract.Address.Address1, contract.Address.Address2, contract.Address.Address3, contract.Address.Address4, contract.Address.Address5, contract.Address.Postcode)
+                    dt2.AddCell(new Phrase(string.Format("{0}\r{1}\r{2}\r{3}\r{4}\r\n{5}", contract.AccountAddLn1, contract.AccountAddLn2, contract.AccountAddLn3, contract.AccountAddTown, contract.AccountAddCounty, contract.AccountAddPostcode)
                      , FontFactory.GetFont(FontFactory.HELVETICA, 8, Font.NORMAL, BaseColor.DARK_GRAY)));
 
                     cellRight.AddElement(dt2);
