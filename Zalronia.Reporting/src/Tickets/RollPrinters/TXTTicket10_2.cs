@@ -88,9 +88,6 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
             {
                 sb.Append("<textarea readonly=\"readonly\">");
                 BuildLayout(sb, item);
-                // The layout is written twice in a row, so each textarea holds two identical
-                // copies of the ticket.
-                BuildLayout(sb, item);
                 sb.Append("</textarea>");
             }
 
