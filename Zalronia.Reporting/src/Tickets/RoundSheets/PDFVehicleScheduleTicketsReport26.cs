@@ -330,11 +330,6 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                     PDFDocument.Add(rsT);
 
-                    if(schedule != schedules.Last())
-                    {
-                        PDFDocument.NewPage();
-                    }
-
                     
                     PDFDocument.Add(new Paragraph(" "));
                     // The driver fills in the signature and fuel details by hand. The four columns
@@ -363,6 +358,11 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
                     signtable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
                     signtable.AddCell(new Phrase("", _cellFont1));
                     PDFDocument.Add(signtable);
+
+                    if(schedule != schedules.Last())
+                    {
+                        PDFDocument.NewPage();
+                    }
                 }
         }
 
