@@ -133,9 +133,8 @@ namespace Zalronia.Reporting.Modules.Material.Tickets
                     tblCancelCollected.SetWidths(new float[] { 20, 20, 20, 20 });
                     tblCancelCollected.AddCell(new Phrase($"Cancelled: " + (item.Cancelled ? "Yes" : "No"), smallNormal));
                     tblCancelCollected.AddCell(new Phrase($"Cancelled Reason: " + item.CancelledReason, smallNormal));
-                    // TimeCollected supplies both the collected and the delivered value.
                     tblCancelCollected.AddCell(new Phrase("Collected: " + (item.TimeCollected != null ? item.TimeCollected.ToString() : ""), smallNormal));
-                    tblCancelCollected.AddCell(new Phrase($"Delivered " + (item.TimeCollected != null ? item.TimeCollected.ToString() : ""), smallNormal));
+                    tblCancelCollected.AddCell(new Phrase($"Delivered " + (item.TimeDelivered != null ? item.TimeDelivered.ToString() : ""), smallNormal));
                     PDFDocument.Add(tblCancelCollected);
                     PDFDocument.Add(new Paragraph(" "));
 
