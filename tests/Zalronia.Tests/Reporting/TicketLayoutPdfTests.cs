@@ -36,10 +36,14 @@ namespace Zalronia.Tests.Reporting
         {
             var job = new MaterialJobDetails { TicketNo = "70001", Date = "13/12/2026", TimeCollected = "09:15", TimeDelivered = "14:30" };
 
-            var lines = PdfText.Lines(new PDFMaterialTicket2(10, 15, 10, 0, false, Company()).GeneratePDF("Material Ticket", new List<MaterialJobDetails> { job }).ToArray());
+            foreach (var pdf in new[] { new PDFMaterialTicket2(10, 15, 10, 0, false, Company()).GeneratePDF("Material Ticket", new List<MaterialJobDetails> { job }),
+                new PDFMaterialTicketEmail5(10, 15, 10, 0, false, Company()).GeneratePDF("Material Ticket", new List<MaterialJobDetails> { job }) })
+            {
+                var lines = PdfText.Lines(pdf.ToArray());
 
-            Assert.Contains("Collected: 09:15", lines);
-            Assert.Contains("Delivered 14:30", lines);
+                Assert.Contains("Collected: 09:15", lines);
+                Assert.Contains("Delivered 14:30", lines);
+            }
         }
 
         [Fact]
