@@ -1058,7 +1058,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             {
                 PDFInvoiceItem.Product product = products[i];
                 bool isRental = product.Notes != null && product.Notes.Contains("Rental charge");
-                string itemText = (product.EventItemTypeId == 7 || isRental) ? product.Notes : (product.EventTypeId == 12 ? product.ItemNotes : "");
+                string itemText = String.IsNullOrEmpty(product.TicketNo) ? "" : (product.EventItemTypeId == 7 || isRental) ? product.Notes : (product.EventTypeId == 12 ? product.ItemNotes : "");
                 string site = String.IsNullOrEmpty(product.TicketNo)
                     ? $"{product.UnitDesc} - {product.ProductName}"
                     : $"{((product.EventItemTypeId != 7) ? $"{(product.TicketNo.Contains("Tickets") ? "" : "Ticket: ")}{product.TicketNo}, " : "")}{product.UnitDesc} - {product.ProductName} - {product.WasteTypeDesc}";
