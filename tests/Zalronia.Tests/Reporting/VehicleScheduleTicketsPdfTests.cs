@@ -160,6 +160,16 @@ namespace Zalronia.Tests.Reporting
         }
 
         [Fact]
+        public void TransactionTicketForACompanyWithNoEmailFailsRatherThanReturningATruncatedPdf()
+        {
+            var company = Company();
+            company.Email = null;
+            var report = new PDFVehicleScheduleTicketsReport21(10, 15, 10, 20, false);
+
+            Assert.Throws<NullReferenceException>(() => report.GeneratePDF(new List<JobItem> { Job("50231") }, "dispatch", company));
+        }
+
+        [Fact]
         public void RollTicketPrintsWeightsWithZerosAfterThePointUnchanged()
         {
             var job = Job("50231");
