@@ -322,7 +322,7 @@ namespace FenbeNia
                     }
                 }
 
-                if (_order.Address.OrderRefRequired && string.IsNullOrWhiteSpace(customerOrderNo))
+                if (_order.Address != null && _order.Address.OrderRefRequired && string.IsNullOrWhiteSpace(customerOrderNo))
                 {
                     if (globalRes != null)
                     {                        
