@@ -320,7 +320,7 @@ namespace FenbeNia
         /// </summary>
         internal static int GetStockItemByProductUnitLocationBay(int? productId, int? unitId, int? locationId, int? bayId, ZalroniaDataContext dc)
         {
-            return dc.StockItems.Where(a => a.ProductId == productId && a.UnitId == unitId && a.LocationId == locationId && a.Deleted == false).Select(a => a.Id).FirstOrDefault();
+            return dc.StockItems.Where(a => a.ProductId == productId && a.UnitId == unitId && a.LocationId == locationId && (bayId != null ? a.BayId == bayId : a.BayId == null) && a.Deleted == false).Select(a => a.Id).FirstOrDefault();
         }
 
         /// <summary>
