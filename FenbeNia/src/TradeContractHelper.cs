@@ -72,9 +72,9 @@ namespace FenbeNia
                 contract.LastModified = DateTime.Now;
                 contract.LastModifiedBy = user;
                 dc.SubmitChanges();
-			}
 
-            LoggedDataHelper.Log(LogAction.Deleted, "Contract " + contractId + " deleted", contract.AccountId, contract.AddressId, contractId.ToString(), LogType.TradeContract, dc, true);
+                LoggedDataHelper.Log(LogAction.Deleted, "Contract " + contractId + " deleted", contract.AccountId, contract.AddressId, contractId.ToString(), LogType.TradeContract, dc, true);
+			}
 
 			if (contract != null && contract.Account != null && contract.Account.WebEnabled &&
 				SettingsHelper.CastAsBool(SettingsHelper.LoadSetting("webportalenabled", dc), false))
