@@ -138,7 +138,7 @@ namespace FenbeNia
 
                 // At most one order row is kept per template, day, week and schedule leg bin; a
                 // new one is inserted when none is found.
-                var orderObj = dc.RoundTemplateOrders.FirstOrDefault(a => a.RoundTemplateId == roundTemplateId && a.Day == day && a.Week == weekId && a.ScheduleLegBinId == bin.Id);
+                var orderObj = dc.RoundTemplateOrders.FirstOrDefault(a => a.RoundTemplateId == roundTemplateId && (day != null ? a.Day == day : a.Day == null) && a.Week == weekId && a.ScheduleLegBinId == bin.Id);
 
                 if (orderObj != null)
                 {
