@@ -44,6 +44,27 @@ namespace Zalronia.Tests.FenbeNia
         }
 
         [Fact]
+        public void OrderChecksRunForAnOrderWithNoAddress()
+        {
+            string main = standIn.ConnectionString("OrderChecksNoAddress");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            long orderId;
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                var order = new SkipOrder { Date = DateTime.Today, Created = DateTime.Now };
+                dc.SkipOrders.InsertOnSubmit(order);
+                dc.SubmitChanges();
+                orderId = order.Id;
+            }
+
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                var result = SkipOrderHelper.DoOrderChecks(orderId, "", null, dc);
+                Assert.Empty(result.StopMessages);
+            }
+        }
+
+        [Fact]
         public void TradeDisposalLinksShowTheRoundAndDriverAsText()
         {
             var rounds = new List<Round>

@@ -1,0 +1,95 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using FenbeNia;
+using Xunit;
+using Zalronia.DataBase;
+using Zalronia.Tests.Skips;
+using Zalronia.Tests.SqlServer;
+
+namespace Zalronia.Tests.FenbeNia
+{
+    public class TradeAndStockHelperTests : IClassFixture<StandInFixture>
+    {
+        private readonly StandInFixture standIn;
+
+        public TradeAndStockHelperTests(StandInFixture standIn)
+        {
+            this.standIn = standIn;
+        }
+
+        private string Database(string name)
+        {
+            string connection = standIn.ConnectionString(name);
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
+            return connection;
+        }
+
+        [Fact]
+        public void StockItemLookupReturnsTheItemInTheBayAsked()
+        {
+            string connection = Database("StockItemLookupBay");
+            int secondBayItemId;
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                dc.StockItems.InsertOnSubmit(new StockItem { ProductId = 1, UnitId = 1, LocationId = 1, BayId = 1, Created = DateTime.Now });
+                var secondBayItem = new StockItem { ProductId = 1, UnitId = 1, LocationId = 1, BayId = 2, Created = DateTime.Now };
+                dc.StockItems.InsertOnSubmit(secondBayItem);
+                dc.SubmitChanges();
+                secondBayItemId = secondBayItem.Id;
+            }
+
+            MethodInfo lookup = typeof(StockControlHelper).GetMethod("GetStockItemByProductUnitLocationBay", BindingFlags.NonPublic | BindingFlags.Static);
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                Assert.Equal(secondBayItemId, (int)lookup.Invoke(null, new object[] { 1, 1, 1, 2, dc }));
+            }
+        }
+
+        [Fact]
+        public void RemovingAContractIdThatMatchesNoContractDoesNothing()
+        {
+            string connection = Database("RemoveContractUnknownId");
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                TradeContractHelper.RemoveContract(999, "tester", dc, null);
+            }
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                Assert.Equal(0, dc.LoggedDatas.Count());
+            }
+        }
+
+        [Fact]
+        public void AnOrderChangeWithNoDayUpdatesTheDaylessTemplateOrder()
+        {
+            string connection = Database("TemplateOrderNoDay");
+            int addressId;
+            int roundTemplateId;
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                var schedule = new Schedule { Name = "North", RoundTemplate = new RoundTemplate { Description = "North", Active = true } };
+                schedule.ScheduleWeeks.Add(new ScheduleWeek { Week = 1 });
+                var address = new Address { Name = "Yard", Live = true, Active = true, Created = DateTime.Today, LastModified = DateTime.Today };
+                var legBin = new ScheduleLegBin { ScheduleLeg = new ScheduleLeg { Schedule = schedule, Order = 1 }, Bin = new Bin { Address = address, Active = true, Created = DateTime.Today }, Order = 1 };
+                legBin.RoundTemplateOrders.Add(new RoundTemplateOrder { RoundTemplate = schedule.RoundTemplate, Day = null, Week = 1, Order = 4 });
+                dc.ScheduleLegBins.InsertOnSubmit(legBin);
+                dc.SubmitChanges();
+                addressId = address.Id;
+                roundTemplateId = schedule.RoundTemplate.Id;
+            }
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                TradeRoundTemplateHelper.CheckForRoundTemplateOrder(addressId, 1, roundTemplateId, null, 5, null, null, false, null, null, "tester", dc, null);
+            }
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                RoundTemplateOrder order = Assert.Single(dc.RoundTemplateOrders);
+                Assert.Equal(5, order.Order);
+            }
+        }
+    }
+}
