@@ -64,9 +64,9 @@ namespace FenbeNia
         }
         public static string GetUnitOfSaleCodeFromProductCode(string value, ZalroniaDataContext dc)
         {
-            // Gives the product's EWC code, "" if the product has none, and null if no live
+            // Gives the product's unit of sale code, "" if the product has none, and null if no live
             // product has this code.
-            return dc.Products.Where(x => x.Deleted == false && x.Code == value).Select(x => x.EWCCode == null ? "" : x.EWCCode.Code).FirstOrDefault();
+            return dc.Products.Where(x => x.Deleted == false && x.Code == value).Select(x => x.UnitOfSale == null ? "" : x.UnitOfSale.Code).FirstOrDefault();
         }
         public static UnitOfSale GetUnitOfSaleFromId(int id, ZalroniaDataContext dc)
         {
