@@ -345,7 +345,7 @@ namespace FenbeNia
                         }
                         else
                         {
-                            return inputScreen + "?jobType=" + skip + "&jobType=" + (int)OperationJobType.Waste;
+                            return inputScreen + "?jobId=" + skip + "&jobType=" + (int)OperationJobType.Waste;
                         }
                     }
                     else
@@ -366,7 +366,7 @@ namespace FenbeNia
                             }
                             else
                             {
-                                return inputScreen + "?jobType=" + material + "&jobType=" + (int)OperationJobType.Material;
+                                return inputScreen + "?jobId=" + material + "&jobType=" + (int)OperationJobType.Material;
                             }
                         }
                     }
