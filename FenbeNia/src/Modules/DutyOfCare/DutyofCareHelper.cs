@@ -181,7 +181,8 @@ namespace FenbeNia.Modules.DutyOfCare
                             return CreateDutyofCare(Convert.ToUInt32(address.Id), moduleType, fromDate, toDate, address.AddressNo, docDailyOrMonthlyChargeRate, true, trackerId, periodType, address.DutyOfCarePaymentRequired, true, false, username, dOCType, dc, dcImage);
                     }
                 }
-                return CreateDutyofCare(Convert.ToUInt32(address.Id), moduleType, fromDate, toDate, address.AddressNo, docDailyOrMonthlyChargeRate, true, trackerId, periodType, address.DutyOfCarePaymentRequired, true, false, username, dOCType, dc, dcImage);
+                // No address has this id, so no document is created.
+                return new DOCReturnObject { CreatedDoc = false };
             }
             else
             {
