@@ -270,7 +270,7 @@ namespace FenbeNia.Modules.RMC {
                     CustomerOrderNo = a.CustOrderNo,
                     ShowInQuery = a.InQueryTypeId != null ? true : false
                 }).Select(g => new OutstandingTicketsVM.RMCJob() {
-                    Id = g.Key.Id.Value,
+                    Id = g.Min(q => q.Id),
                     DateTime = g.Key.DateTime,
                     AccountCode = g.Key.AccountCode,
                     DeliveryName = g.Key.DeliveryName,
