@@ -245,5 +245,19 @@ namespace Zalronia.Tests.DutyOfCare
                 Assert.Empty(docs.ToList());
             }
         }
+
+        [Fact]
+        public void RecurringSiteChargeForAnUnknownAddressCreatesNoRecord()
+        {
+            string connection = NewDatabase("DocSiteChargeNoAddress");
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                var result = DutyofCareHelper.CreateDutyofCare(OperationJobType.Trade, 999, Day, Day.AddYears(1), 0, 'Y', true, true, false, "tester", DutyOfCareType.SiteHazardChargeRecurring, dc, null);
+
+                Assert.False(result.CreatedDoc);
+                Assert.Empty(dc.DutyofCares.ToList());
+            }
+        }
     }
 }
