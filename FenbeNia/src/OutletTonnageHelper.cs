@@ -513,13 +513,19 @@ namespace FenbeNia
                                  bool searchTipOutlet, ZalroniaDataContext dc)
         {
             // Shaping is the same as in GetPivotData, but no time bounds are passed to GetData.
+            // Each row is matched with the non-deleted royalty records for its outlet and product,
+            // as in the royalty detail, and takes its rates from the first match, or zero rates
+            // when there is none.
             return GetData(fromDate, toDate, AccountId, AddressId, OutletIds, ProductIds, InternalAccount, includeLoads, unitCode, internalHauler,
                             useWeighbridgeOnlyData, excludeAccountIds, searchTipOutlet, null, null, null, dc).OrderBy(a => a.OutletCode)
                 .ThenBy(a => a.ProductGroupCode)
                 .ThenBy(a => a.ActivityCode)
                 .ThenBy(a => a.AccountName)
                 .ThenBy(a => a.EventTimestamp)
-                .Select(a => new DataForPivotRoyalty
+                .GroupJoin(dc.RoyaltyPercentages.Where(t => t.Deleted == false),
+                           a => new { outletId = a.OutletId, productId = a.ProductId },
+                           r => new { outletId = r.OutletId, productId = r.ProductId },
+                           (a, recycledPercentages) => new DataForPivotRoyalty
                 {
                     Outlet = a.OutletCode,
                     ProductGroup = a.ProductGroupCode,
@@ -544,7 +550,10 @@ namespace FenbeNia
                     Tax = a.Tax,
                     HaulierCode = a.HaulierCode,
                     ProductPrice = a.ProductPrice,
-                    Nett = a.TotalPrice
+                    Nett = a.TotalPrice,
+                    RoyaltyPercent = recycledPercentages != null && recycledPercentages.Any(e => e.RoyaltyPercent != null) ? recycledPercentages.First().RoyaltyPercent : 0.0m,
+                    RoyaltyUnitPrice = recycledPercentages != null && recycledPercentages.Any(i => i.RoyaltyUnitPrice != null) ? recycledPercentages.First().RoyaltyUnitPrice : 0.0m,
+                    TotalProductPrice = a.TotalProductPrice
                 }).ToList();
         }
 
