@@ -109,14 +109,9 @@ namespace FenbeNia
         // This first submit assigns _charge.Id, which the transaction below needs.
         dc.SubmitChanges();
 
-        //  log the action
-        TransactionHelper.CreateTransaction(_charge.Id, EventType.SingleCharge, SingleChargeType.Generic, new TransactionHelper.TransactionParamaters(), currentUser, dc, dcImage);
-
-        // the above call to CreateTransaction buried our Transaction Id away in the ZalroniaGateway, so get it back to save into the waste_sc table
-        var transactionIdRaw = dc.Transactions.Where(t => t.EventTypeId == (int)EventType.SingleCharge && t.AddressId == _charge.AddressId).OrderByDescending(t => t.Created).Select(t => t.Id).FirstOrDefault();
-        // If no transaction matches, FirstOrDefault gives 0, so TransactionId is stored as 0
-        // rather than null.
-        long? transactionId = new long?(transactionIdRaw);
+        //  log the action; CreateTransaction hands back the Id of the transaction it saved, or null
+        //  when it failed, and that Id is saved into the waste_sc table
+        long? transactionId = TransactionHelper.CreateTransaction(_charge.Id, EventType.SingleCharge, SingleChargeType.Generic, new TransactionHelper.TransactionParamaters(), currentUser, dc, dcImage);
 
          // Update
         _charge.TransactionId = transactionId;
