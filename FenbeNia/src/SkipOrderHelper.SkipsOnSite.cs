@@ -81,7 +81,9 @@ namespace FenbeNia
                     AccountId = s.AccountId,
                     AddressId = s.AddressId,
                     AddressNo = s.AddressNo,
-                    AccountCode = s.AddressNo,
+                    // The procedure's rows carry no account number, so it is read from the
+                    // order's account, one query per row, as the query branch reads Account.AccountNo.
+                    AccountCode = s.AccountId.HasValue ? AccountHelper.GetAccountNo(s.AccountId.Value, dc) : "",
                     AccountName = s.AccountName,
                     DeliveryName = s.DeliveryName,
                     DeliveryLine1 = s.DeliveryLine1,
