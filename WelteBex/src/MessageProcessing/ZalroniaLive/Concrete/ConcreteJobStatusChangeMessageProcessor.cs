@@ -44,6 +44,10 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Concrete
                 }
 
             }
+            else if (message.StorageType == MessageBase.InboundMessageBase_Concrete.MatOrRMCDBStorageType.Materials)
+            {
+                Common.LoggedDataHelper.Log(Zalronia.Core.LogAction.Attempt, "REJECTED " + message.OutcomeDescription + "\nTicket received from an unknown handheld", message.materialJob.MaterialOrder.AccountId, message.materialJob.MaterialOrder.AddressId, message.materialJob.Id.ToString(), Zalronia.Core.LogType.ConcreteTicket, message.DriverName, dc, true);
+            }
             else
             {
                 Common.LoggedDataHelper.Log(Zalronia.Core.LogAction.Attempt, "REJECTED " + message.OutcomeDescription + "\nTicket received from an unknown handheld", message.rmcJob.RMCOrder.AccountId, message.rmcJob.RMCOrder.AddressId, message.rmcJob.Id.ToString(), Zalronia.Core.LogType.ConcreteTicket, message.DriverName, dc, true);
