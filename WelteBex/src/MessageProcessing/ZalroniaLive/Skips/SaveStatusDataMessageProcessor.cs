@@ -152,7 +152,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
 
                                         MailHelper.SendMail(new MailHelper.EmailParameters
                                         {
-                                            Type = EmailType.Alert,
+                                            Type = EmailType.SkipTicket,
                                             SkipJobId = skipJob.Id,
                                             LogMailSend = true,
                                             User = "mobile",
