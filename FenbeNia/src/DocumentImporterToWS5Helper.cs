@@ -238,9 +238,9 @@ namespace FenbeNia
 
                 return true;
             }
-            catch
+            catch (Exception ex)
             {
-                // ignore
+                message.uploadMessages.Add(SetMessage(filenamewithext, ex.Message, path, false));
                 return false;
             }
         }
