@@ -1,10 +1,10 @@
-using System;
-using System.IO;
+﻿using System;
 using System.Linq;
 using FenbeNia.Modules.RMC;
 using Xunit;
 using Zalronia.Core;
 using Zalronia.DataBase;
+using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
 
 namespace Zalronia.Tests.Materials
@@ -18,35 +18,11 @@ namespace Zalronia.Tests.Materials
             this.standIn = standIn;
         }
 
-        private static void RunScript(string connection, string relativePath)
-        {
-            string folder = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(folder, "Zalronia.sln")))
-            {
-                folder = Path.GetDirectoryName(folder.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            string script = File.ReadAllText(Path.Combine(folder, relativePath));
-            using (var cn = new System.Data.SqlClient.SqlConnection(connection))
-            {
-                cn.Open();
-                foreach (string batch in System.Text.RegularExpressions.Regex.Split(script, @"^\s*GO\s*$", System.Text.RegularExpressions.RegexOptions.Multiline))
-                {
-                    if (batch.Trim().Length > 0)
-                    {
-                        using (var cmd = new System.Data.SqlClient.SqlCommand(batch, cn))
-                        {
-                            cmd.ExecuteNonQuery();
-                        }
-                    }
-                }
-            }
-        }
-
         [Fact]
         public void GroupedRowShowsThePaymentsTakenForItsOwnLoad()
         {
             string connection = standIn.ConnectionString("RMCOutstandingGrouped");
-            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
             DateTime day = new DateTime(2026, 3, 2);
             using (var dc = new ZalroniaDataContext(connection))
             {

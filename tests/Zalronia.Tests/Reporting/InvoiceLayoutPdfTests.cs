@@ -12,21 +12,6 @@ namespace Zalronia.Tests.Reporting
 {
     public class InvoiceLayoutPdfTests
     {
-        private static PDFInvoiceBase.PDFInvoiceItem.Product Line(string ticketNo, string product, decimal qty, decimal price)
-        {
-            return new PDFInvoiceBase.PDFInvoiceItem.Product
-            {
-                Date = new DateTime(2026, 12, 1),
-                TicketNo = ticketNo,
-                UnitDesc = "Lift",
-                ProductName = product,
-                WasteTypeDesc = "Mixed construction",
-                Qty = qty,
-                UnitPrice = price,
-                Net = qty * price
-            };
-        }
-
         private static PDFInvoiceBase.PDFInvoiceItem Invoice(long id, params PDFInvoiceBase.PDFInvoiceItem.Product[] products)
         {
             var nett = products.Sum(a => a.Net);
@@ -50,7 +35,7 @@ namespace Zalronia.Tests.Reporting
         [Fact]
         public void CreditNoteWithoutAnOriginalInvoiceShowsEveryLineInLayout25()
         {
-            var credit = Invoice(310490, Enumerable.Range(1, 6).Select(n => Line("5040" + n, "8 yard skip " + n, 1, 180m)).ToArray());
+            var credit = Invoice(310490, Enumerable.Range(1, 6).Select(n => InvoicePdfTests.Line("5040" + n, "8 yard skip " + n, 1, 180m)).ToArray());
             credit.CreditNote = true;
 
             var lines = Render((items, sender) => new PDFInvoiceHelper25(20, 20, 20, 20).GeneratePDF("Credit Note", items, sender, new PDFInvoiceBase.ExtraSettings(), PDFBase.FormatType.Email), credit);
@@ -61,9 +46,9 @@ namespace Zalronia.Tests.Reporting
         [Fact]
         public void InvoiceAndCreditNoteShowTheirProductLinesInLayout28()
         {
-            var invoice = Invoice(310491, Line("50411", "8 yard skip", 1, 180m), Line("50412", "8 yard skip", 1, 180m), Line("50416", "12 yard skip", 1, 245.50m));
+            var invoice = Invoice(310491, InvoicePdfTests.Line("50411", "8 yard skip", 1, 180m), InvoicePdfTests.Line("50412", "8 yard skip", 1, 180m), InvoicePdfTests.Line("50416", "12 yard skip", 1, 245.50m));
             invoice.OutputGrouping = 1;
-            var credit = Invoice(310492, Line("50413", "6 yard skip", 1, 150m));
+            var credit = Invoice(310492, InvoicePdfTests.Line("50413", "6 yard skip", 1, 150m));
             credit.CreditNote = true;
             foreach (var item in new[] { invoice, credit })
             {
@@ -92,7 +77,7 @@ namespace Zalronia.Tests.Reporting
             try
             {
                 var lines = Render((items, sender) => new PDFInvoiceHelper5(20, 20, 20, 20).GeneratePDF("Invoice", items, sender, new PDFInvoiceBase.ExtraSettings(), PDFBase.FormatType.Email),
-                                   Invoice(310493, Line("50414", "8 yard skip", 1, 100m)), Invoice(310494, Line("50415", "12 yard skip", 1, 300m)));
+                                   Invoice(310493, InvoicePdfTests.Line("50414", "8 yard skip", 1, 100m)), Invoice(310494, InvoicePdfTests.Line("50415", "12 yard skip", 1, 300m)));
 
                 Assert.Single(lines, "£120.00");
                 Assert.Single(lines, "£360.00");

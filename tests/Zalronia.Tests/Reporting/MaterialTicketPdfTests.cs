@@ -46,9 +46,9 @@ namespace Zalronia.Tests.Reporting
             Assert.Contains("Ticket No: 70001", lines);
         }
 
-        private static CompanyInformation Company()
+        internal static CompanyInformation Company()
         {
-            return new CompanyInformation { Name = "Zalronia Aggregates", VatNo = "GB 123 4567 89", PermitNo = "EPR/AB1234", WasteCarrierNo = "CBDU9876", ImgTicketUrl = "", ImgHeaderUrl = "" };
+            return new CompanyInformation { Name = "Zalronia Aggregates", VatNo = "GB 123 4567 89", PermitNo = "EPR/AB1234", WasteCarrierNo = "CBDU9876", ImgTicketUrl = "", ImgHeaderUrl = "", ImgRollPrinterHeaderUrl = "" };
         }
 
         [Fact]

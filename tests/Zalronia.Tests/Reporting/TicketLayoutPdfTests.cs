@@ -15,17 +15,12 @@ namespace Zalronia.Tests.Reporting
 {
     public class TicketLayoutPdfTests
     {
-        private static CompanyInformation Company()
-        {
-            return new CompanyInformation { Name = "Zalronia Aggregates", VatNo = "GB 123 4567 89", PermitNo = "EPR/AB1234", WasteCarrierNo = "CBDU9876", ImgTicketUrl = "", ImgHeaderUrl = "", ImgRollPrinterHeaderUrl = "" };
-        }
-
         [Fact]
         public void RollTicketForAJobWithNoItemsShowsGrossLessNetAsTheTare()
         {
             var job = new MaterialJobDetails { TicketNo = "70001", Date = "13/12/2026", TipGrossWeight = 18000, TipNetWeight = 11000 };
 
-            var lines = PdfText.Lines(new PDFMaterialTicket15_2(3, 0, 3, 0, false, "567").GeneratePDF("Material Ticket", new List<MaterialJobDetails> { job }, Company(), null).ToArray());
+            var lines = PdfText.Lines(new PDFMaterialTicket15_2(3, 0, 3, 0, false, "567").GeneratePDF("Material Ticket", new List<MaterialJobDetails> { job }, MaterialTicketPdfTests.Company(), null).ToArray());
 
             Assert.Contains("7000", lines);
             Assert.Single(lines, "11000");
@@ -36,8 +31,8 @@ namespace Zalronia.Tests.Reporting
         {
             var job = new MaterialJobDetails { TicketNo = "70001", Date = "13/12/2026", TimeCollected = "09:15", TimeDelivered = "14:30" };
 
-            foreach (var pdf in new[] { new PDFMaterialTicket2(10, 15, 10, 0, false, Company()).GeneratePDF("Material Ticket", new List<MaterialJobDetails> { job }),
-                new PDFMaterialTicketEmail5(10, 15, 10, 0, false, Company()).GeneratePDF("Material Ticket", new List<MaterialJobDetails> { job }) })
+            foreach (var pdf in new[] { new PDFMaterialTicket2(10, 15, 10, 0, false, MaterialTicketPdfTests.Company()).GeneratePDF("Material Ticket", new List<MaterialJobDetails> { job }),
+                new PDFMaterialTicketEmail5(10, 15, 10, 0, false, MaterialTicketPdfTests.Company()).GeneratePDF("Material Ticket", new List<MaterialJobDetails> { job }) })
             {
                 var lines = PdfText.Lines(pdf.ToArray());
 
@@ -59,7 +54,7 @@ namespace Zalronia.Tests.Reporting
                 ContractItems = new List<PDFContractItem.TradeItem>()
             };
 
-            var lines = PdfText.Lines(new PDFContractHelper1(10, 15, 10, 20, false).GeneratePDF("Contract", new List<PDFContractItem> { contract }, Company(), false).ToArray());
+            var lines = PdfText.Lines(new PDFContractHelper1(10, 15, 10, 20, false).GeneratePDF("Contract", new List<PDFContractItem> { contract }, MaterialTicketPdfTests.Company(), false).ToArray());
 
             Assert.Contains(lines, l => l.Contains("1 Invoice Lane"));
             Assert.Contains(lines, l => l.Contains("HA1 2AB"));
