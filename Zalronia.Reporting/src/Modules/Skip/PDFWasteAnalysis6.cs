@@ -26,10 +26,9 @@ namespace Zalronia.Reporting.Modules.Skip
         private iTextSharp.text.Font _fontHeader = FontFactory.GetFont(FontFactory.HELVETICA, 7, iTextSharp.text.Font.BOLD, BaseColor.BLACK);
         private iTextSharp.text.Font _fontBold = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 6, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
         /// <summary>
-        /// Static, so it is shared by every instance of this report and holds whatever the latest
-        /// GeneratePDF call passed in.
+        /// Holds what this instance's GeneratePDF call passed in.
         /// </summary>
-        public static Dictionary<string, string> ReportParamaters { get; set; }
+        public Dictionary<string, string> ReportParamaters { get; set; }
         public Dictionary<int, string> ReportDataHeaders { get; set; }
         public Dictionary<int, string> ReportDataFooters { get; set; }
         public string ReportDataHeader { get; set; }
@@ -95,8 +94,8 @@ namespace Zalronia.Reporting.Modules.Skip
         iTextSharp.text.Font BlueContentSubHead = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, TableContentFontSize + 4, iTextSharp.text.Font.NORMAL, new BaseColor(70, 106, 155));
         iTextSharp.text.Font Filter = FontFactory.GetFont(FontFactory.HELVETICA, TableContentFontSize + 2, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
         iTextSharp.text.Font FilterBold = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, TableContentFontSize + 2, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
-        private static string WasteReportImage = "";
-        public static Image hi = null;
+        private string WasteReportImage = "";
+        public Image hi = null;
 
         /// <summary>
         /// Reprints the filter header without a grouping line; used for the second and later pages
@@ -116,7 +115,7 @@ namespace Zalronia.Reporting.Modules.Skip
             if (!string.IsNullOrEmpty(WasteReportImage))
             {
                 iTextSharp.text.pdf.PdfContentByte cb = pdfWrite.DirectContent;
-                // hi is static and set by GeneratePDF; the logo is only drawn when both the image
+                // hi is set by GeneratePDF; the logo is only drawn when both the image
                 // string and the loaded image exist.
                 if (hi != null)
                 {
