@@ -227,7 +227,7 @@ namespace Zalronia.Reporting.Tickets.RollPrinters
                 ret.Append(new String(' ', 3));
                 ret.Append("Haulier Reg No:");
                 ret.Append(new String(' ', 1));
-                ret.Append(PadField(!string.IsNullOrEmpty(ticket.CustomerOrderNo) ? ticket.CustomerOrderNo : "N/A", 7, 'L'));
+                ret.Append(PadField(!string.IsNullOrEmpty(ticket.CarrierReg) ? ticket.CarrierReg : "N/A", 10, 'L'));
                 ret.Append(@"
 ");
                 ret.Append(new String(' ', 3));
