@@ -126,6 +126,18 @@ namespace Zalronia.Tests.Reporting
             Assert.Contains("Payment Type: Cheque", html);
         }
 
+        [Fact]
+        public void HaulierRowPrintsTheCarrierRegistration()
+        {
+            var ticket = Ticket(false);
+            ticket.CustomerOrderNo = "PO-5521";
+            ticket.CarrierReg = "CBDU9876";
+
+            var html = new TXTTicket24().GetTicketText(new List<PdfTicket> { ticket }, new TextTicketSettings { FontSize = "10pt" });
+
+            Assert.Contains("Haulier Reg No: CBDU9876", html);
+        }
+
         private static OperationsHelper.JobItem ScheduledJob()
         {
             return new OperationsHelper.JobItem
