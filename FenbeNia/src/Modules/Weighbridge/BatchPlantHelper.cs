@@ -61,6 +61,7 @@ namespace FenbeNia.Modules.Weighbridge
                         maxWeight = jobItem.Vehicle.MaxWeight;
                     }
                     // Each live item becomes its own Ticket row, sharing the job's ticket number.
+                    int itemsSent = 0;
                     foreach (var item in jobItem.WeighbridgeJobItems.Where(a => !a.Deleted))
                     {
                         productCode = CheckFieldLength(item.Product != null ? item.Product.Code : "", 250);
@@ -95,10 +96,11 @@ namespace FenbeNia.Modules.Weighbridge
                                 "TareWeight, TareDateTime,TareType,ProductCode,ProductDescription,Qty,QtyRequested," +
                                 "OutletCode,OutletDescription,UnitOfSaleCode, UnitOfSaleDescription, " +
                                 "LocationCode, VehicleMaxWeight, LastModified, Deleted, PenCode, PenDescription) " +
-                                "values (getdate(), @CreatedBy,@TicketNo,@ExternalId,@ExternalItemId, @Registration, @TareWeight, " +
+                                "select getdate(), @CreatedBy,@TicketNo,@ExternalId,@ExternalItemId, @Registration, @TareWeight, " +
                                 "@TareDateTime, @TareType, @ProductCode, @ProductDescription, @Qty, @QtyRequested, " +
                                 "@OutletCode, @OutletDescription, @UnitOfSaleCode, @UnitOfSaleDescription, @LocationCode, " +
-                                "@VehicleMaxWeight, getdate(), 0, @PenCode, @PenDescription)";
+                                "@VehicleMaxWeight, getdate(), 0, @PenCode, @PenDescription " +
+                                "where not exists (select * from Ticket where Deleted=0 and ExternalItemId=@ExternalItemId)";
 
                                 using (SqlCommand command = new SqlCommand(commandText, db))
                                 {
@@ -150,28 +152,32 @@ namespace FenbeNia.Modules.Weighbridge
                                     try
                                     {
                                         
-                                        // Only exactly one affected row goes on to the id lookup.
+                                        // One affected row is the item's new Ticket row; none means
+                                        // its row went in on an earlier run. Either goes on to the
+                                        // id lookup.
                                         var result = command.ExecuteNonQuery().ToString();
 
-                                        if (result == "1")
+                                        if (result == "1" || result == "0")
                                         {
 
                                             // This reuses the command and its @TicketNo binding.
                                             // It fetches the lowest live Ticket id for the ticket
                                             // number, so with several items under one ticket
-                                            // number every pass stores the first row's id, not
+                                            // number the first row's id is stored, not
                                             // necessarily this item's.
                                             command.CommandText = "select top 1 id from [Ticket] where Deleted=0 and TicketNo=@TicketNo order by id asc";
 
                                             var id = command.ExecuteScalar();
 
-                                            if (id != null)
+                                            if (id != null && ++itemsSent == jobItem.WeighbridgeJobItems.Count(a => !a.Deleted))
                                             {
                                                 jobItem.BatchPlantExternalId = id.ToString();
                                                 jobItem.BatchPlantCreated = DateTime.Now;
                                                 // Once the id is saved, the job no longer matches
-                                                // the selection above. A failed insert leaves the
-                                                // job unmarked, so the next run picks it up again.
+                                                // the selection above. It is saved only when every
+                                                // live item's row is in, so a failed insert leaves
+                                                // the job unmarked and the next run sends the items
+                                                // not yet there.
                                                 dc.SubmitChanges();
                                             }
 
