@@ -89,5 +89,51 @@ namespace Zalronia.Tests.Modules
 
             Assert.Equal(0L, Convert.ToInt64(Scalar(plant, "SELECT COUNT(*) FROM [Ticket] WHERE [Deleted] = 0")));
         }
+
+        [Fact]
+        public void AJobWithAnItemThePlantRefusesStaysUnsentAndItsResendAddsOnlyThatItem()
+        {
+            string connection = standIn.ConnectionString("WeighbridgePlantOutMain");
+            RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
+            long jobId;
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                // Tared on the first item; the second item's quantity is refused by the plant below.
+                var job = new WeighbridgeJob { TicketNo = 502, VehicleOverride = "AB12 CDE", Created = DateTime.Now.AddMinutes(-1),
+                    Account = new Account { AccountNo = "BP01", Created = DateTime.Now, LastModified = DateTime.Now } };
+                job.WeighbridgeJobItems.Add(new WeighbridgeJobItem { TareWeight = 12000, TareWeightDateTime = DateTime.Now, QtyUnits = 10 });
+                job.WeighbridgeJobItems.Add(new WeighbridgeJobItem { QtyUnits = -1 });
+                dc.WeighbridgeJobs.InsertOnSubmit(job);
+                dc.SubmitChanges();
+                jobId = job.Id;
+            }
+            string plant = standIn.ConnectionString("WeighbridgePlantOut");
+            Scalar(plant, "CREATE TABLE [Ticket]([ID] BigInt NOT NULL IDENTITY, [Created] DateTime, [CreatedBy] NVarChar(250), [TicketNo] NVarChar(50), [ExternalId] BigInt, " +
+                "[ExternalItemId] BigInt, [Registration] NVarChar(250), [TareWeight] Decimal(18,2), [TareDateTime] DateTime, [TareType] NVarChar(250), [ProductCode] NVarChar(250), " +
+                "[ProductDescription] NVarChar(2500), [Qty] Decimal(18,2) CHECK ([Qty] >= 0), [QtyRequested] Decimal(18,2), [OutletCode] NVarChar(250), [OutletDescription] NVarChar(2500), " +
+                "[UnitOfSaleCode] NVarChar(250), [UnitOfSaleDescription] NVarChar(2500), [LocationCode] NVarChar(50), [VehicleMaxWeight] Decimal(18,2), [LastModified] DateTime, " +
+                "[LastModifiedBy] NVarChar(250), [Notes] NVarChar(2500), [Deleted] Bit NOT NULL, [PenCode] NVarChar(50), [PenDescription] NVarChar(2500), CONSTRAINT [PK_Ticket] PRIMARY KEY ([ID]))");
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                BatchPlantHelper.ProcessDataOut(plant, "tester", dc);
+            }
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                Assert.Null(dc.WeighbridgeJobs.Single(a => a.Id == jobId).BatchPlantCreated);
+                dc.WeighbridgeJobItems.Single(a => a.WeighbridgeJobId == jobId && a.QtyUnits == -1).QtyUnits = 2;
+                dc.SubmitChanges();
+            }
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                BatchPlantHelper.ProcessDataOut(plant, "tester", dc);
+            }
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                Assert.NotNull(dc.WeighbridgeJobs.Single(a => a.Id == jobId).BatchPlantCreated);
+            }
+            Assert.Equal(2L, Convert.ToInt64(Scalar(plant, "SELECT COUNT(*) FROM [Ticket] WHERE [Deleted] = 0")));
+        }
     }
 }
