@@ -84,11 +84,10 @@ namespace FenbeNia.CRM.Events
                     sharingassignee.LastModified = DateTime.Now;
                     sharingassignee.Created = DateTime.Now;
                     dc.EventAssigneeAsignees.InsertOnSubmit(sharingassignee);
-                    // SubmitChanges runs on each pass, so the first pass commits the deletion with
-                    // the first row, and a failure midway leaves the earlier rows stored and
-                    // returns false.
-                    dc.SubmitChanges();
                 }
+                // One SubmitChanges saves the deletion and the new rows in one transaction, so the
+                // old list is removed only together with every new row.
+                dc.SubmitChanges();
 
                 return true;
             }
