@@ -200,13 +200,9 @@ namespace FenbeNia.Quotes
             else
                 o.CashSale = skipQuote.CashQuote;
 
-            // The quantity test also guards the division below. With no unit of sale, or a zero or
-            // null quantity, no prices are set.
+            // With no unit of sale, or a zero or null quantity, no prices are set.
             if (skipItem.UnitOfSale != null && skipItem.Quantity != null && skipItem.Quantity != 0)
             {
-                // This writes a per-unit figure back onto the quote item, e.g. Nett 300 with
-                // Quantity 3 becomes 100.
-                skipItem.Nett = skipItem.Nett / skipItem.Quantity.Value;
                 PopulatePrices(o, skipItem.UnitOfSale.Code.ToUpper(), skipItem.PricePerUnit, skipItem.ProductPriceCH, o.CashSale, dc);
             }
             #endregion
