@@ -123,7 +123,7 @@ namespace FenbeNia
                 // that log's FinancialValueTotal.
                 if (additionType == StockAdditionType.Total)
                 {
-                    StockLog previousEntry = dc.StockLogs.Where(a => a.Deleted == false && a.Created < item.DateTime && a.StockItemId == stockItem.Id).OrderByDescending(a => a.Created).FirstOrDefault();
+                    StockLog previousEntry = dc.StockLogs.Where(a => a.Deleted == false && a.Created < savedTime && a.StockItemId == stockItem.Id).OrderByDescending(a => a.Created).FirstOrDefault();
                     if (previousEntry != null)
                     {
                         decimal previousValue = ((previousEntry.PreviousLevel ?? 0) + (previousEntry.Value ?? 0));
