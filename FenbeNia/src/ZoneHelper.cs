@@ -58,8 +58,8 @@ namespace FenbeNia
             {
                 int? result = null;
                 result = GetCompiledZoneIdFromCodeExclDeleted(dc, value);
-                // The compiled query selects a non-nullable Id, so no match comes back as 0; this
-                // turns that into null so callers see "not found".
+                // The compiled query gives null when nothing matches; an Id of 0 is also turned
+                // into null, so callers see "not found".
                 if (result == 0) result = null;
                 return result;
             }
@@ -204,8 +204,7 @@ namespace FenbeNia
         {
             if (!string.IsNullOrWhiteSpace(zoneCode))
             {
-                // Unlike GetZoneIdFromCodeExclDeleted, a code with no live zone is returned as 0
-                // here, not null.
+                // A code with no live zone is returned as null.
                 return cq_getZoneId_ByCode(dc, zoneCode);
             }
             else return null;
@@ -216,7 +215,7 @@ namespace FenbeNia
         {
             if (!string.IsNullOrWhiteSpace(zoneDescription))
             {
-                // A description with no live zone is returned as 0 here, not null.
+                // A description with no live zone is returned as null.
                 return cq_getZoneId_ByDesc(dc, zoneDescription);
             }
             else return null;
