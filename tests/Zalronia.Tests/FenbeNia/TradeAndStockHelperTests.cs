@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using FenbeNia;
@@ -43,6 +44,32 @@ namespace Zalronia.Tests.FenbeNia
             using (var dc = new ZalroniaDataContext(connection))
             {
                 Assert.Equal(secondBayItemId, (int)lookup.Invoke(null, new object[] { 1, 1, 1, 2, dc }));
+            }
+        }
+
+        [Fact]
+        public void AStockCountWithoutADateLogsTheChangeFromTheLastLevel()
+        {
+            string connection = Database("StockCountNoDate");
+            int outletId;
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                var location = new Location { Code = "L1", Description = "Yard" };
+                var outlet = new Outlet { Code = "Y1", Name = "Yard", Type = "S", Location = location, Created = DateTime.Today, LastModified = DateTime.Today };
+                var item = new StockItem { ProductId = 1, UnitId = 1, Location = location, Value = 50, Created = DateTime.Today };
+                item.StockLogs.Add(new StockLog { Created = DateTime.Today.AddDays(-1), PreviousLevel = 40, Value = 10 });
+                dc.Outlets.InsertOnSubmit(outlet);
+                dc.StockItems.InsertOnSubmit(item);
+                dc.Settings.InsertOnSubmit(new Setting { Key = "appservicemessagequeconn", Value = connection });
+                dc.SubmitChanges();
+                outletId = outlet.Id;
+            }
+
+            var count = new StockControlHelper.StockEntry { ProductId = 1, UnitId = 1, Value = 45, Addition = false };
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                long logId = StockControlHelper.AddStockItems(outletId, "", new List<StockControlHelper.StockEntry> { count }, Zalronia.Core.StockEnteredAt.ADJUSTMENT, null, null, "tester", dc).First();
+                Assert.Equal(-5m, dc.StockLogs.Single(a => a.Id == logId).Value);
             }
         }
 
