@@ -541,6 +541,7 @@ namespace Welrobex.Messaging.Common.SQLServer
                     cmd.CommandText = string.Format("SELECT *, LEN([Body]) AS [Length] FROM {0}", tableName);
                     if (!string.IsNullOrEmpty(searchText)
                         || !string.IsNullOrEmpty(label)
+                        || !string.IsNullOrEmpty(deviceIdentifier)
                         || fromDate != null
                         || toDate != null)
                     {
