@@ -759,7 +759,7 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
                         {
                             string contactEmail = null;
 
-                            contactEmail = OutletHelper.GetOutletFromId((int)skipJob.TippOutletId, dc).ContactEmail.ToString();
+                            contactEmail = Convert.ToString(OutletHelper.GetOutletFromId((int)skipJob.TippOutletId, dc).ContactEmail);
                             // The status was set to MobileComplete above, so this check passes on
                             // this path. It is needed together with a non-blank outlet contact
                             // email.
