@@ -211,8 +211,8 @@ namespace FenbeNia
             foreach (var r in rounds)
             {
                 r.DriverId = r.RoundTemplate.DriverId;
-                // The template must have a VehicleId; a null one throws on this cast.
-                r.Vehicle = VehicleHelper.GetVehicleFromId((int)r.RoundTemplate.VehicleId, dc);
+                // A template with no vehicle leaves the round without a vehicle.
+                r.Vehicle = r.RoundTemplate.VehicleId != null ? VehicleHelper.GetVehicleFromId((int)r.RoundTemplate.VehicleId, dc) : null;
                 r.LastModified = DateTime.Now;
                 r.LastModifiedBy = user;
                 // Each round is saved before it is sent, so a failure part way leaves the earlier
