@@ -1079,13 +1079,12 @@ namespace FenbeNia
                     generationStartDate = generationStartDate.FirstDayOfMonth();
                 }
                 if (generationStartDate < DateTime.Today) {
-                    // The loop only ends once a step moves the date forward. For a past start date
-                    // the type must be Daily with a positive dailyDay, or Weekly, Monthly or
-                    // MonthlyRelative. Any other type, or a dailyDay of zero, leaves the date
-                    // unchanged on every pass.
+                    // The loop steps a past start date forward. Only Daily with a positive dailyDay,
+                    // Weekly, Monthly and MonthlyRelative have a step; any other type, or a dailyDay
+                    // of zero or less, cannot move the date, so it is returned unchanged.
                     while (generationStartDate.DayOfWeekDate(CheckDay.DayOfWeek) < DateTime.Today) {
                         switch ((SQLSchedulerFrequencyType)recurrenceType) {
-                            case SQLSchedulerFrequencyType.Daily:
+                            case SQLSchedulerFrequencyType.Daily when dailyDay > 0:
                                 generationStartDate = generationStartDate.AddDays(dailyDay);
                                 break;
                             case SQLSchedulerFrequencyType.Weekly:
@@ -1097,6 +1096,8 @@ namespace FenbeNia
                             case SQLSchedulerFrequencyType.MonthlyRelative:
                                 generationStartDate = generationStartDate.AddMonths(recurrenceFactor);
                                 break;
+                            default:
+                                return generationStartDate;
                         }
                     }
                 }
