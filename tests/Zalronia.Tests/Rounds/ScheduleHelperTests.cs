@@ -108,6 +108,29 @@ namespace Zalronia.Tests.Rounds
             }
         }
 
+        [Fact]
+        public void RoundsOfATemplateWithNoVehicleAreAllUpdatedAndLeftWithoutAVehicle()
+        {
+            string connection = Database("RoundHelperTemplateWithoutVehicle");
+            string messages = standIn.ConnectionString("RoundHelperTemplateWithoutVehicleMessages");
+            SkipJobHelperTests.RunScript(messages, "Zalronia.DataBase/Schema/ZalroniaMessages.sql");
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                var template = new RoundTemplate { Description = "North", Active = true };
+                var vehicle = new Vehicle { Registration = "AB12 CDE", Created = DateTime.Now };
+                dc.Rounds.InsertOnSubmit(new Round { Description = "North 1", Date = Monday, RoundTemplate = template, Vehicle = vehicle });
+                dc.Rounds.InsertOnSubmit(new Round { Description = "North 2", Date = Monday.AddDays(7), RoundTemplate = template, Vehicle = vehicle });
+                dc.SubmitChanges();
+
+                RoundHelper.UpdateRoundsDriverVehicle(template.Id, Monday, "tester", dc, new global::FenbeNia.Messaging.ZalroniaMessageContext(messages));
+            }
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                Assert.Equal(new int?[] { null, null }, dc.Rounds.Select(r => r.VehicleId).ToArray());
+                Assert.Equal(new[] { "tester", "tester" }, dc.Rounds.Select(r => r.LastModifiedBy).ToArray());
+            }
+        }
+
         private static TradeContractItem ContractWithBinsOn(string[] templateNames, ZalroniaDataContext dc)
         {
             var contract = new TradeContract { Live = true, InvoiceFrom = Monday, InvoiceTo = Monday.AddDays(6) };

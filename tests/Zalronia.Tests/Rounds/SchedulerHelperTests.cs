@@ -38,6 +38,21 @@ namespace Zalronia.Tests.Rounds
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task AScheduleThatRunsOnceOrEveryZeroDaysKeepsItsPastStartDate()
+        {
+            DateTime fourWeeksAgo = DateTime.Today.AddDays(-28);
+
+            var start = System.Threading.Tasks.Task.Run(() => new[]
+            {
+                SchedulerHelper.AdjustStartDateForFuture(fourWeeksAgo, (int)SQLSchedulerFrequencyType.Once, 2, 1, 1, 1),
+                SchedulerHelper.AdjustStartDateForFuture(fourWeeksAgo, (int)SQLSchedulerFrequencyType.Daily, 2, 0, 1, 0)
+            });
+
+            Assert.Same(start, await System.Threading.Tasks.Task.WhenAny(start, System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(10))));
+            Assert.Equal(new DateTime?[] { fourWeeksAgo, fourWeeksAgo }, await start);
+        }
+
+        [Fact]
         public void AMonthlyScheduleStartsOnItsDayOfTheMonthOrKeepsTheDateWhereTheMonthHasNoSuchDay()
         {
             DateTime nextYear = new DateTime(DateTime.Today.Year + 1, 4, 10);

@@ -143,6 +143,22 @@ namespace Zalronia.Tests.SqlServer
         }
 
         [Fact]
+        public void FindMessagesByDeviceAloneGivesOnlyThatDevicesMessages()
+        {
+            string connection = standIn.ConnectionString("FindByDevice");
+            var system = new SQLServerMessageQueuingSystem(connection);
+            var inbound = (SQLServerMessageQueue_Inbound)system.GetMessageQueueInbound("Zalronia_Inbound");
+            system.UpgradeSystemDataStorageSchemaOnStartUp();
+            inbound.Enqueue_AndJournalMessage(NewMessage("Zalronia_A", "<a/>"), "request-1", null, null, "DEVICE-A", false);
+            inbound.Enqueue_AndJournalMessage(NewMessage("Zalronia_B", "<b/>"), "request-2", null, null, "DEVICE-B", false);
+            var journal = new SQLServerMessageQueue_Inbound("Zalronia_Inbound_Journal", connection, system);
+
+            var found = journal.FindMessages(null, null, null, null, "DEVICE-A");
+
+            Assert.Equal("Zalronia_A", Assert.Single(found).Label);
+        }
+
+        [Fact]
         public void OutboundMessageIsQueuedAndJournalled()
         {
             var system = new SQLServerMessageQueuingSystem(standIn.ConnectionString("Outbound"));

@@ -131,6 +131,29 @@ namespace Zalronia.Tests.WelteBex
         }
 
         [Fact]
+        public void SkipCompletionGoesOnWhenTheTipOutletHasNoContactEmail()
+        {
+            Databases("SkipTipOutletNoEmail");
+            long jobId = SkipJobsWithPaymentType(1)[0];
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                var outlet = new Outlet { Name = "Town tip", Type = "S", Created = DateTime.Now, LastModified = DateTime.Now };
+                dc.Outlets.InsertOnSubmit(outlet);
+                dc.Settings.InsertOnSubmit(new Zalronia.DataBase.Setting { Key = "tipoutletemailenabled", Value = "true", Created = DateTime.Now });
+                dc.SubmitChanges();
+                dc.SkipJobs.Single(j => j.Id == jobId).TippOutletId = outlet.Id;
+                dc.SubmitChanges();
+            }
+
+            Process("Zalronia_ZalroniaLiveSkip_Mobile_CompleteTicket", new Zalronia_ZalroniaLiveSkip_Mobile_CompleteTicket { DeviceIdentifier = "HANDHELD-7", SkipJobId = jobId, TimeComplete = DateTime.Now }, "HANDHELD-7");
+
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                Assert.Equal((int)Zalronia.Core.JobStatusType.MobileComplete, dc.SkipJobs.Single().Status);
+            }
+        }
+
+        [Fact]
         public void MaterialLoadedSetsTheJobLoadedWithItsTimesNotesAndQuantities()
         {
             Databases("MaterialLoaded");
