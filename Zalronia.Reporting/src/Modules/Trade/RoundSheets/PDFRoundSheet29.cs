@@ -182,8 +182,8 @@ namespace Zalronia.Reporting.Modules.Trade.RoundSheets
                     rsTable.AddCell(new Phrase(dataObject.AccountCode, dataText));
                     rsTable.AddCell(new Phrase(dataObject.AccountName, dataText));
                     // The comparisons are case-insensitive but call ToLower on both fields, so a
-                    // null KeyCustomer or OnStop throws and drops the whole table. The two flags
-                    // are separated by two spaces even when either is empty.
+                    // null KeyCustomer or OnStop throws, and the exception reaches the caller. The
+                    // two flags are separated by two spaces even when either is empty.
                     rsTable.AddCell(new Phrase(dataObject.AddressFull + "\r\n\r\n"  + ((dataObject.KeyCustomer.ToLower() == "keycustomer" ? "Key Customer: Yes" : "")) + "  " + ((dataObject.OnStop.ToLower() == "yes" ? "On Stop: Yes" : "")), dataText));                    
                     rsTable.DefaultCell.HorizontalAlignment = itextsharp.Element.ALIGN_CENTER;
                     rsTable.AddCell(new Phrase(dataObject.Product + "\r\n\r\n" + dataObject.WasteTypeDesc, dataText));
