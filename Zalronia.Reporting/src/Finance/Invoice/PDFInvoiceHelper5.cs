@@ -284,10 +284,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                     // Event types 5, 9, 11, 8 and 13 are eligible for grouping. All other lines
                     // pass through unchanged.
                     var bulkList_upper = _reportItems[CurrentRecord].Products.Where(p => p.EventTypeId == 5 || p.EventTypeId == 9 || p.EventTypeId == 11 || p.EventTypeId == 8 || p.EventTypeId == 13).ToList();
-                    // This list needs EventTypeId to have a value, and a null never matches the
-                    // equality tests in the upper list. So products with no event type are dropped
-                    // from the output whenever grouping runs.
-                    var bulkList_lower = _reportItems[CurrentRecord].Products.Where(p => p.EventTypeId.HasValue && p.EventTypeId != 5 && p.EventTypeId != 9 && p.EventTypeId != 11 && p.EventTypeId != 8 && p.EventTypeId != 13).ToList();
+                    // Every other line goes to this list, including products with no event type,
+                    // which never match the equality tests in the upper list.
+                    var bulkList_lower = _reportItems[CurrentRecord].Products.Where(p => p.EventTypeId != 5 && p.EventTypeId != 9 && p.EventTypeId != 11 && p.EventTypeId != 8 && p.EventTypeId != 13).ToList();
 
                     if (_reportItems[CurrentRecord].OutputGroupingTrade == 1)
                     {
