@@ -16,8 +16,8 @@ namespace Zalronia.Reporting.Finance.Invoice
    /// <summary>
    /// Renders invoices and credit notes onto A4 pages. Each page has a header block, paged product
    /// rows, and a footer drawn at fixed page positions. Ticket pages can follow each invoice.
-   /// BorderWidth, ShowHeader and ShowFooter are static, so every instance in the process shares
-   /// them. Sender and CurrentRecord are static per thread.
+   /// ShowHeader and ShowFooter are static, so every instance in the process shares them. Sender
+   /// and CurrentRecord are static per thread; BorderWidth belongs to each instance.
    /// </summary>
    public class PDFInvoiceHelper7 : PDFInvoiceBase
     {
@@ -155,7 +155,7 @@ namespace Zalronia.Reporting.Finance.Invoice
             Cash = (int)Zalronia.Core.PaymentMethodType.Cash
         }
 
-       static public float BorderWidth;
+       public float BorderWidth;
        
 
         /// <summary>
