@@ -82,6 +82,10 @@ namespace Zalronia.Reporting.Tickets.RoundSheets
 
                 foreach (var t in data)
                 {
+                    // Each job starts on its own page, so its boxes and text land together; iText
+                    // skips this on the still empty first page.
+                    PDFDocument.NewPage();
+
                     #region Main Table Square Stuff
 
                     // Create some drawing on the DirectContent instance of the PDFWriter PdfContentByte contb
