@@ -160,6 +160,26 @@ namespace Zalronia.Tests.Reporting
         }
 
         [Fact]
+        public void EachTwoCopyTicketIsDrawnWithItsBoxesOnAPageOfItsOwn()
+        {
+            var first = Job("50231");
+            var second = Job("50232");
+            first.Notes = second.Notes = "Gate code 1234";
+            var report = new PDFVehicleScheduleTicketsReport26_2(10, 15, 10, 20, false);
+
+            var pdf = report.GeneratePDF(new List<JobItem> { first, second }, "dispatch", Company()).ToArray();
+
+            var reader = new PdfReader(pdf);
+            Assert.Equal(2, reader.NumberOfPages);
+            for (int page = 1; page <= 2; page++)
+            {
+                var content = Encoding.GetEncoding(1252).GetString(reader.GetPageContent(page));
+                Assert.Equal(1, content.Split(new[] { "0 421 m" }, StringSplitOptions.None).Length - 1);
+                Assert.Equal(2, PdfText.Lines(pdf, page).Count(l => l == "Ticket No: " + (page == 1 ? first : second).TicketNo));
+            }
+        }
+
+        [Fact]
         public void TransactionTicketForACompanyWithNoEmailFailsRatherThanReturningATruncatedPdf()
         {
             var company = Company();
