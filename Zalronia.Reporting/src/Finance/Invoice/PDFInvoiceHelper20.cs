@@ -145,12 +145,12 @@ namespace Zalronia.Reporting.Finance.Invoice
                 // it with a grouped copy.
                 _items = _reportItems[CurrentRecord].Products;
                 // When trade grouping is set, trade and non-trade items are grouped separately,
-                // each by its own setting, and then merged. Items with a null EventTypeId match
-                // neither filter and are dropped in this branch.
+                // each by its own setting, and then merged. Items with a null EventTypeId go with
+                // the non-trade items.
                 if (_reportItems[CurrentRecord].Products.Any() && _reportItems[CurrentRecord].OutputGroupingTrade.HasValue && _reportItems[CurrentRecord].OutputGroupingTrade != 0)
                 {
                     _items = new List<PDFInvoiceItem.Product>();
-                    var nonTradeItems = _reportItems[CurrentRecord].Products.Where(p => p.EventTypeId.HasValue && p.EventTypeId != 5 && p.EventTypeId != 9 && p.EventTypeId != 11 && p.EventTypeId != 8 && p.EventTypeId != 13).ToList();
+                    var nonTradeItems = _reportItems[CurrentRecord].Products.Where(p => p.EventTypeId != 5 && p.EventTypeId != 9 && p.EventTypeId != 11 && p.EventTypeId != 8 && p.EventTypeId != 13).ToList();
                     var tradeItems = _reportItems[CurrentRecord].Products.Where(p => p.EventTypeId == 5 || p.EventTypeId == 9 || p.EventTypeId == 11 || p.EventTypeId == 8 || p.EventTypeId == 13).ToList();
 
                     if (_reportItems[CurrentRecord].OutputGroupingTrade == 1)
