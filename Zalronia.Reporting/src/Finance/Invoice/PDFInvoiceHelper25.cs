@@ -228,12 +228,9 @@ namespace Zalronia.Reporting.Finance.Invoice
                             p.EventTypeId == EventTypeTonnage
                             ).ToList();
 
-                        // A line whose EventTypeId is null matches neither list (the first list's
-                        // == is false for null). Such lines are not in _items after trade
-                        // grouping, and the Products assignment below removes them from the
-                        // document.
+                        // A line whose EventTypeId is null never matches the first list (its ==
+                        // is false for null), so it stays with these unmerged lines.
                         List<PDFInvoiceBase.PDFInvoiceItem.Product> unmergedOtherProducts = _reportItems[CurrentRecord].Products.Where(p =>
-                            p.EventTypeId.HasValue &&
                             p.EventTypeId != EventTypeTrade &&
                             p.EventTypeId != EventTypeWaste &&
                             p.EventTypeId != EventTypeTimed &&
