@@ -100,8 +100,8 @@ namespace FenbeNia
       _charge.PricePerUnit = ppu;
       _charge.PricePerUnitOverride = overrideppu;
 
-      // Any failure from here on is swallowed. A charge can then be saved with no transaction
-      // linked.
+      // Any failure from here on reaches the caller. CreateTransaction reports its own failure by
+      // returning null, so a charge can still be saved with no transaction linked.
       try
       {
         //  create the charge
@@ -120,7 +120,9 @@ namespace FenbeNia
         dc.SubmitChanges();
       }
       catch (System.Exception)
-      {}
+      {
+        throw;
+      }
     }
   }
 }
