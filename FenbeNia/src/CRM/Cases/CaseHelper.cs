@@ -151,8 +151,8 @@ namespace FenbeNia.CRM.Cases
                     dc.Cases.InsertOnSubmit(Case);
                     isNew = true;
                 }
-                // A case with no Type throws here; the catch below logs it and the caller gets
-                // caseData back with the Id it came in with.
+                // A case with no Type throws here; the catch below logs it, and passes it on when
+                // the caller gave the Id of a case.
                 Case.TypeId = (int)caseData.Type.Value;
                 Case.TypeLookupId = caseData.TypeLookupId.GetValueOrDefault();
                 // A lookup code is only derived when none was supplied and a lookup id exists;
@@ -288,9 +288,14 @@ namespace FenbeNia.CRM.Cases
             }
             catch (Exception ex)
             {
-                // All errors are logged and swallowed, so callers get caseData back either way and
-                // must check Id to tell whether an insert happened.
+                // All errors are logged. A failed insert is swallowed and leaves Id at 0, which
+                // callers check; where caseData carries an Id, which would hide the failure, the
+                // error is passed on.
                 LogHelper.LogEventTo4Net(string.Format("CaseHelper.CreateUpdateCase() Id {0}, Error Message {1}, Error {2}", caseData.Id, ex.Message, ex.StackTrace));
+                if (caseData.Id != 0)
+                {
+                    throw;
+                }
             }
             return caseData;
         }
