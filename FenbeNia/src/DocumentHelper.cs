@@ -724,7 +724,7 @@ namespace FenbeNia
       var q = dcDocument.Documents.Where(a => a.Deleted == false && a.Type == (int)StoreType.Global && a.Target == (int)targetType);
       foreach (var doc in q)
       {
-        if (!DocumentExists(doc.LookupId, doc.Name, StoreType.Address, dcDocument))
+        if (!DocumentExists(toAddressId.ToString(), doc.Name, StoreType.Address, dcDocument))
         {
           CopyDocument(doc.Id, toAddressId.ToString(), StoreType.Address, doc.VirtualPath, doc.SendToPortal, doc.SendToSmartWaste, user, dc, dcDocument);
         }
@@ -736,7 +736,7 @@ namespace FenbeNia
       var q = dcDocument.Documents.Where(a => a.Deleted == false && a.Type == (int)StoreType.Supplier && a.LookupId == fromSupplier.ToString() && a.Target == (int)targetType);
       foreach (var doc in q)
       {
-        if (!DocumentExists(doc.LookupId, doc.Name, StoreType.Address, dcDocument))
+        if (!DocumentExists(toAddressId.ToString(), doc.Name, StoreType.Address, dcDocument))
         {
           CopyDocument(doc.Id, toAddressId.ToString(), StoreType.Address, doc.VirtualPath, doc.SendToPortal, doc.SendToSmartWaste, user, dc, dcDocument);
         }
@@ -748,7 +748,7 @@ namespace FenbeNia
       var q = dcDocument.Documents.Where(a => a.Deleted == false && a.Type == (int)StoreType.Quote && a.LookupId == quoteId.ToString() && a.Target == (int)targetType);
       foreach (var doc in q)
       {
-        if (!DocumentExists(doc.LookupId, doc.Name, StoreType.Address, dcDocument))
+        if (!DocumentExists(toAddressId.ToString(), doc.Name, StoreType.Address, dcDocument))
         {
           CopyDocument(doc.Id, toAddressId.ToString(), StoreType.Address, doc.VirtualPath, doc.SendToPortal, doc.SendToSmartWaste, user, dc, dcDocument);
         }
@@ -763,7 +763,7 @@ namespace FenbeNia
       var q = dcDocument.Documents.Where(a => a.Deleted == false && a.Type == (int)StoreType.Quote && a.LookupId == quoteId.ToString() && a.Target == (int)targetType);
       foreach (var doc in q)
       {
-        if (!DocumentExists(doc.LookupId, doc.Name, toType, dcDocument))
+        if (!DocumentExists(toOrderId, doc.Name, toType, dcDocument))
         {
           CopyDocument(doc.Id, toOrderId.ToString(), toType, doc.VirtualPath, doc.SendToPortal, doc.SendToSmartWaste, user, dc, dcDocument);
         }
