@@ -64,7 +64,7 @@ namespace FenbeNia.ClientSpecificCode.BELREVIO
                             result.AppendRecord(inv.DocumentId, FormatDate(inv.InvoiceDate), "C", inv.AccountId != null ? inv.Account.AccountNo : "",
                                 (inv.AccountId != null ? inv.Account.Name : "").Replace(",", ""), tran.AddressExtRef, tran.Address.Replace(",", ""), FormatDate(tran.EventTimestamp),
                                 tran.Id, "ATW", tran.ProductDescription, 1, tran.UnitOfSaleDesc,
-                                FormatCurrency(tran.TotalPriceRaw), tran.Vat, nominalCode, tran.NetWeight, tran.GrossWeight, tran.TareWeight, FormatDate(tran.EventTimestamp),
+                                FormatCurrency(tran.TotalPriceRaw), tran.Vat, nominalCode, tran.NetWeight, tran.GrossWeight, tran.TareWeight, tran.EventTimestamp != null ? tran.EventTimestamp.Value.ToString("HH:mm") : "",
                                 tran.Vehicle, FormatCurrency(tran.TotalPriceRaw), tran.ExternalReference4);
                         }
                         // Check if unit of sale is weight surcharge then quantity * rate
@@ -76,7 +76,7 @@ namespace FenbeNia.ClientSpecificCode.BELREVIO
                             result.AppendRecord(inv.DocumentId, FormatDate(inv.InvoiceDate), "C", inv.AccountId != null ? inv.Account.AccountNo : "",
                                 (inv.AccountId != null ? inv.Account.Name : "").Replace(",", ""), tran.AddressExtRef, tran.Address.Replace(",", ""),
                                 FormatDate(tran.EventTimestamp), tran.Id, "ATW", tran.ProductDescription, quantity, tran.UnitOfSaleDesc,
-                                FormatCurrency(quantity * tran.TotalPriceRaw), tran.Vat, nominalCode, tran.NetWeight, tran.GrossWeight, tran.TareWeight, FormatDate(tran.EventTimestamp),
+                                FormatCurrency(quantity * tran.TotalPriceRaw), tran.Vat, nominalCode, tran.NetWeight, tran.GrossWeight, tran.TareWeight, tran.EventTimestamp != null ? tran.EventTimestamp.Value.ToString("HH:mm") : "",
                                 tran.Vehicle, FormatCurrency(tran.TotalPriceRaw), tran.ExternalReference4);
                         }
                         else
@@ -86,7 +86,7 @@ namespace FenbeNia.ClientSpecificCode.BELREVIO
                             result.AppendRecord(inv.DocumentId, FormatDate(inv.InvoiceDate), "C", inv.AccountId != null ? inv.Account.AccountNo : "",
                                 (inv.AccountId != null ? inv.Account.Name : "").Replace(",", ""), tran.AddressExtRef, tran.Address.Replace(",", ""),
                                 FormatDate(tran.EventTimestamp), tran.Id, "ATW", tran.ProductDescription, tran.Quantity, tran.UnitOfSaleDesc,
-                                FormatCurrency((tran.Quantity ?? 0) * tran.Net), tran.Vat, nominalCode, tran.NetWeight, tran.GrossWeight, tran.TareWeight, FormatDate(tran.EventTimestamp),
+                                FormatCurrency((tran.Quantity ?? 0) * tran.Net), tran.Vat, nominalCode, tran.NetWeight, tran.GrossWeight, tran.TareWeight, tran.EventTimestamp != null ? tran.EventTimestamp.Value.ToString("HH:mm") : "",
                                 tran.Vehicle, FormatCurrency(tran.Net), tran.ExternalReference4);
                         }
                     }
