@@ -7,11 +7,7 @@ namespace FenbeNia.Messaging.ZalroniaLive.Skips
     /// </summary>
     public class Zalronia_ZalroniaLiveSkip_Server_OpsScreenUpdate
     {
-        /// <summary>
-        /// This property has no access modifier, so it is private. Code outside this class, and
-        /// serializers that only read public members, cannot see it.
-        /// </summary>
-        string TicketNo { get; set; }
+        public string TicketNo { get; set; }
 
         public long HostId { get; set; }
 
