@@ -103,6 +103,23 @@ namespace Zalronia.Tests.CRM
         }
 
         [Fact]
+        public void FailedUpdateOfACaseReachesTheCaller()
+        {
+            string connection = Database("CaseFailedUpdate");
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                var c = new Case { TypeId = 1, Description = "Bin not emptied", Created = DateTime.Now, CreatedBy = "test" };
+                dc.Cases.InsertOnSubmit(c);
+                dc.SubmitChanges();
+
+                // No type: the update cannot be saved.
+                var caseData = new CaseHelper.CaseData { Id = c.Id, Description = "Bin emptied late" };
+
+                Assert.Throws<InvalidOperationException>(() => CaseHelper.CreateUpdateCase(caseData, null, "test", dc));
+            }
+        }
+
+        [Fact]
         public void EmptyTagInASpanDropsOnlyThatSpan()
         {
             MethodInfo replace = typeof(CaseHelper).GetMethod("ReplaceEmailTag", BindingFlags.NonPublic | BindingFlags.Static);

@@ -104,5 +104,28 @@ namespace Zalronia.Tests.FenbeNia
                 Assert.Contains(queued.ExternalMsgItems, i => i.Key == "lookupwid" && i.Value == "7");
             }
         }
+
+        [Fact]
+        public void GlobalDocumentTheAddressAlreadyHasIsNotCopiedAgain()
+        {
+            string main = standIn.ConnectionString("CopyGlobalDocumentOnce");
+            string store = standIn.ConnectionString("CopyGlobalDocumentOnceStore");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(store, "Zalronia.DataBase/Schema/ZalroniaStore.sql");
+            using (var dcStore = new ZalroniaStoreDataContext(store))
+            {
+                dcStore.Documents.InsertOnSubmit(new Document { Name = "terms.pdf", Filenname = "terms.pdf", Type = (int)StoreType.Global, Target = (int)DocumentTargetType.Order, VirtualPath = "", Created = DateTime.Now });
+                dcStore.SubmitChanges();
+            }
+
+            using (var dc = new ZalroniaDataContext(main))
+            using (var dcStore = new ZalroniaStoreDataContext(store))
+            {
+                DocumentHelper.CopyAddressDocumentFromGlobal(DocumentTargetType.Order, 7, "tester", dc, dcStore);
+                DocumentHelper.CopyAddressDocumentFromGlobal(DocumentTargetType.Order, 7, "tester", dc, dcStore);
+
+                Assert.Equal(1, dcStore.Documents.Count(d => d.Type == (int)StoreType.Address && d.LookupId == "7"));
+            }
+        }
     }
 }

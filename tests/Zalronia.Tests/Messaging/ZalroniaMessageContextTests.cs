@@ -7,6 +7,7 @@ using FenbeNia.Messaging;
 using FenbeNia.External.Messaging;
 using FenbeNia.Messaging.ServerToDeviceCommands;
 using FenbeNia.Messaging.ZalroniaLive.Banksman;
+using FenbeNia.Messaging.ZalroniaLive.Skips;
 using FenbeNia.Messaging.ZalroniaLive.TradeWaste;
 using Welrobex.Messaging.Common;
 using Welrobex.Messaging.Common.SQLServer;
@@ -64,6 +65,17 @@ namespace Zalronia.Tests.Messaging
                 Assert.Equal("Bolt & Co", received.RoundAddressSortKeyList[1].Name);
                 Assert.Equal(51539607567L, received.RoundAddressSortKeyList[1].JobId);
             }
+        }
+
+        [Fact]
+        public void OpsScreenUpdateCarriesItsTicketNumberToTheDevice()
+        {
+            var mc = new ZalroniaMessageContext(standIn.ConnectionString("OpsScreenUpdate"));
+
+            mc.SendMessageOutbound(new Zalronia_ZalroniaLiveSkip_Server_OpsScreenUpdate { HostId = 5, TicketNo = "1001" }, null, null, mc, "HH-A");
+
+            var received = ReadAsTheDevice<Zalronia_ZalroniaLiveSkip_Server_OpsScreenUpdate>(mc.GetMessageQueue("HH-A").Peek());
+            Assert.Equal("1001", received.TicketNo);
         }
 
         [Fact]
