@@ -7839,7 +7839,7 @@ ALTER TABLE [dbo].[Case]
   ADD CONSTRAINT [Address_Case] FOREIGN KEY ([AddressId]) REFERENCES [dbo].[Address]([Id])
 GO
 ALTER TABLE [dbo].[Case]
-  ADD CONSTRAINT [CaseCategory_Case] FOREIGN KEY ([CaseCategoryId]) REFERENCES [dbo].[CaseCategory]([Id])
+  ADD CONSTRAINT [CaseCategory_Case] FOREIGN KEY ([CategoryId]) REFERENCES [dbo].[CaseCategory]([Id])
 GO
 ALTER TABLE [dbo].[Case]
   ADD CONSTRAINT [EventStatus_Case_Status] FOREIGN KEY ([StatusId]) REFERENCES [dbo].[EventStatus]([Id])

@@ -573,7 +573,7 @@ namespace Zalronia.DataBase
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CaseCategory_Case", Storage="_CaseCategory", ThisKey="CaseCategoryId", OtherKey="Id", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CaseCategory_Case", Storage="_CaseCategory", ThisKey="CategoryId", OtherKey="Id", IsForeignKey=true)]
 		public CaseCategory CaseCategory
 		{
 			get
@@ -588,11 +588,11 @@ namespace Zalronia.DataBase
 					this._CaseCategory.Entity = value;
 					if ((value != null))
 					{
-						this._CaseCategoryId = value.Id;
+						this._CategoryId = value.Id;
 					}
 					else
 					{
-						this._CaseCategoryId = default(System.Nullable<int>);
+						this._CategoryId = default(System.Nullable<int>);
 					}
 					this.SendPropertyChanged("CaseCategory");
 				}
