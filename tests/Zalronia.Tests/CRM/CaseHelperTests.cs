@@ -120,6 +120,33 @@ namespace Zalronia.Tests.CRM
         }
 
         [Fact]
+        public void CaseWithACategoryIsUpdated()
+        {
+            string connection = Database("CaseUpdateWithCategory");
+            int caseId;
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                var category = new CaseCategory { Code = "COMPLAINT" };
+                dc.CaseCategories.InsertOnSubmit(category);
+                dc.SubmitChanges();
+                var c = new Case { TypeId = 1, CategoryId = category.Id, Description = "Bin not emptied", Created = DateTime.Now, CreatedBy = "test" };
+                dc.Cases.InsertOnSubmit(c);
+                dc.SubmitChanges();
+                caseId = c.Id;
+            }
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                CaseHelper.CreateUpdateCase(new CaseHelper.CaseData { Id = caseId, Type = (Zalronia.Core.CRM.Case.Types)1, Category = "COMPLAINT", Description = "Bin emptied late" }, null, "test", dc);
+            }
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                Assert.Equal("Bin emptied late", dc.Cases.Single().Description);
+            }
+        }
+
+        [Fact]
         public void EmptyTagInASpanDropsOnlyThatSpan()
         {
             MethodInfo replace = typeof(CaseHelper).GetMethod("ReplaceEmailTag", BindingFlags.NonPublic | BindingFlags.Static);
