@@ -147,12 +147,67 @@ namespace FenbeNia.Modules.Haz
             }
             else
             {
-                // A matching enquiry only gets its modified stamp. None of the incoming model's
-                // other values are copied onto it.
+                // A matching enquiry takes the incoming model's values, trimmed as for a new one,
+                // and its modified stamp. The fields it was matched on stay as they are.
+                existingEnquiry.SamplingRequired = enquiriesModel.SamplingRequired;
+                existingEnquiry.DateLastSampled = enquiriesModel.DateLastSampled;
+                existingEnquiry.HazNotes = enquiriesModel.HazNotes?.Trim();
+                existingEnquiry.Area = enquiriesModel.Area?.Trim();
+                existingEnquiry.VehicleLoadNotes = enquiriesModel.VehicleLoadNotes?.Trim();
+                existingEnquiry.Code = enquiriesModel.Code?.Trim();
+                existingEnquiry.Name = enquiriesModel.Name?.Trim();
+                existingEnquiry.Address1 = enquiriesModel.Address1?.Trim();
+                existingEnquiry.Address2 = enquiriesModel.Address2?.Trim();
+                existingEnquiry.Address3 = enquiriesModel.Address3?.Trim();
+                existingEnquiry.Address4 = enquiriesModel.Address4?.Trim();
+                existingEnquiry.Postcode = enquiriesModel.Postcode?.Trim();
+                existingEnquiry.TelephoneNo = enquiriesModel.TelephoneNo?.Trim();
+                existingEnquiry.FaxNo = enquiriesModel.FaxNo?.Trim();
+                existingEnquiry.Voided = enquiriesModel.Voided;
+                existingEnquiry.VoidDate = enquiriesModel.VoidDate;
+                existingEnquiry.VoidReason = enquiriesModel.VoidReason;
+                existingEnquiry.VoidedBy = enquiriesModel.VoidedBy;
+                existingEnquiry.EnquiryComments = enquiriesModel.EnquiryComments;
+                existingEnquiry.EnquiryLocation = enquiriesModel.EnquiryLocation;
+                existingEnquiry.IsConsignmentNoteRequired = enquiriesModel.IsConsignmentNoteRequired;
+                existingEnquiry.IsDutyOfCareRequired = enquiriesModel.IsDutyOfCareRequired;
+                existingEnquiry.IsJobHazardous = enquiriesModel.IsJobHazardous;
+                existingEnquiry.IsTransportRequired = enquiriesModel.IsTransportRequired;
+                existingEnquiry.JobDetailsLFT = enquiriesModel.JobDetailsLFT;
+                existingEnquiry.QuoteAcceptedOrderNo = enquiriesModel.QuoteAcceptedOrderNo;
+                existingEnquiry.QuoteAcceptedRcvdBy = enquiriesModel.QuoteAcceptedRcvdBy;
+                existingEnquiry.QuoteAcceptedRcvdOn = enquiriesModel.QuoteAcceptedRcvdOn;
+                existingEnquiry.QuoteDate = enquiriesModel.QuoteDate;
+                existingEnquiry.QuoteValidForDays = enquiriesModel.QuoteValidForDays;
+                existingEnquiry.QuoteSentBy = enquiriesModel.QuoteSentBy;
+                existingEnquiry.QuoteSentOn = enquiriesModel.QuoteSentOn;
+                existingEnquiry.QuoteSentTo = enquiriesModel.QuoteSentTo;
+                existingEnquiry.ReceivedAtDepot = enquiriesModel.ReceivedAtDepot;
+                existingEnquiry.ContractTypeId = enquiriesModel.ContractTypeId;
+                existingEnquiry.SaleRep = enquiriesModel.SaleRep;
+                existingEnquiry.SalesArea = enquiriesModel.SalesArea;
+                existingEnquiry.SiteAddress1 = enquiriesModel.SiteAddress1;
+                existingEnquiry.SiteAddress2 = enquiriesModel.SiteAddress2;
+                existingEnquiry.SiteAddress3 = enquiriesModel.SiteAddress3;
+                existingEnquiry.SiteAddress4 = enquiriesModel.SiteAddress4;
+                existingEnquiry.SiteAddressName = enquiriesModel.SiteAddressName;
+                existingEnquiry.SitePostcode = enquiriesModel.SitePostcode;
+                existingEnquiry.SiteReference = enquiriesModel.SiteReference;
+                existingEnquiry.StatusId = enquiriesModel.StatusId;
+                existingEnquiry.SiteContactInfoEmail = enquiriesModel.SiteContactInfoEmail;
+                existingEnquiry.SiteContactInfoFax = enquiriesModel.SiteContactInfoFax;
+                existingEnquiry.SiteContactInfoJobTitle = enquiriesModel.SiteContactInfoJobTitle;
+                existingEnquiry.SiteContactInfoMobile = enquiriesModel.SiteContactInfoMobile;
+                existingEnquiry.SiteContactInfoName = enquiriesModel.SiteContactInfoName;
+                existingEnquiry.SiteContactInfoTelNo = enquiriesModel.SiteContactInfoTelNo;
+                existingEnquiry.SiteContactName = enquiriesModel.SiteContactName;
+                existingEnquiry.TheirReference = enquiriesModel.TheirReference;
+                existingEnquiry.TotalWeightKgs = enquiriesModel.TotalWeightKgs;
+                existingEnquiry.WasteProducer = enquiriesModel.WasteProducer;
                 existingEnquiry.LastModified = DateTime.Now;
                 existingEnquiry.LastModifiedBy = "welrobex";
             }
-            // A single submit writes either the queued insert or the stamp update.
+            // A single submit writes either the queued insert or the edit.
             dc.SubmitChanges();
         }
             
