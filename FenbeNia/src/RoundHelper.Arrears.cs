@@ -143,7 +143,8 @@ namespace FenbeNia
 
                         if (contractItem.SingleRecordQty != null)
                         {
-                            if (recordsSinceLastCharge > 0)
+                            // Check it doesn't already exist on the collection it is charged to
+                            if (recordsSinceLastCharge > 0 && !dc.Transactions.Where(a => a.EventTypeId == (int)Zalronia.Core.Transaction.EventType.EmptyBinCharge && a.Deleted == false && a.CollectionId == collectionIds[0]).Select(a => a.Id).Any())
                             {
                                 bool doEmptyCreation = true;
 
