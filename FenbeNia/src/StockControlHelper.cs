@@ -602,7 +602,7 @@ namespace FenbeNia
 
                 if (stockLog.Value.HasValue && stockLog.Created.HasValue)
                 {
-                    AdjustAnyFutureStockLogs(stockLog.Id, stockItemId, stockLog.Created.Value, stockLog.Value.Value, stockLog.PreviousLevel.Value, financialTotal, additionType, user, dc);
+                    AdjustAnyFutureStockLogs(stockLog.Id, stockItemId, stockLog.Created.Value, stockLog.Value.Value, stockLog.PreviousLevel.Value, financialTotal + (stockLog.FinancialValue ?? 0), additionType, user, dc);
                 }
             }
 
