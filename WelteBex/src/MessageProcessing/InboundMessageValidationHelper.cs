@@ -127,13 +127,12 @@ namespace Zalronia.MobileMessageServer.MessageProcessing
                     switch (ProcessedResultsOut.MobileApplicationType)
                     {
                         case MobileApplicationType.Skips:
-                            // Unlike the material query, this query does not filter out deleted
-                            // skip jobs. They still count as rows and only make IsValid false, so
-                            // a deleted copy of a ticket can push a skip ticket into the duplicate
-                            // path.
+                            // As in the material query, deleted skip jobs are excluded before
+                            // counting.
                             matchedJobsCheck = (from sj in dc.SkipJobs
                                                 join vs in dc.VehicleSchedules on sj.VehicleScheduleId equals vs.Id
-                                                where sj.TicketNo == ProcessedResultsOut.MetaData.TicketNumber
+                                                where sj.TicketNo == ProcessedResultsOut.MetaData.TicketNumber &&
+                                                        sj.Deleted == false
                                                 select new JobValidityStatus
                                                 {
                                                     Status = sj.Status,
