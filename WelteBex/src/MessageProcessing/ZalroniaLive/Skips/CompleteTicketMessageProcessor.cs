@@ -480,7 +480,15 @@ namespace Zalronia.MobileMessageServer.MessageProcessing.ZalroniaLive.Skips
 
                             foreach (PaymentData paymentData in message.Payments)
                             {
-                                PaymentMessageProcessor.ProcessMobilePayment(skipJob.Id, OperationJobType.SkipJob, skipJob.SkipOrder.AccountId.Value, paymentData, skipJob.DriverHandheldActual, dc, mc);
+                                // As with the old fields, a payment needs the order's account.
+                                if (skipJob.SkipOrder.AccountId != null)
+                                {
+                                    PaymentMessageProcessor.ProcessMobilePayment(skipJob.Id, OperationJobType.SkipJob, skipJob.SkipOrder.AccountId.Value, paymentData, skipJob.DriverHandheldActual, dc, mc);
+                                }
+                                else
+                                {
+                                    WelteBexLogHelper.Log.Error("The SkipOrder is not associated with an Account. It is not possible to create a payment in the system without an AccountId. The payment has not been processed.");
+                                }
                             }
                         }
                         else
