@@ -74,6 +74,33 @@ namespace Zalronia.Tests.FenbeNia
         }
 
         [Fact]
+        public void ABackDatedStockLogWithMoneyIsCarriedIntoTheLaterTotals()
+        {
+            string connection = Database("StockBackDatedMoney");
+            int itemId;
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                var item = new StockItem { ProductId = 1, UnitId = 1, LocationId = 1, Value = 10, FinancialValue = 100, Created = DateTime.Today };
+                item.StockLogs.Add(new StockLog { Created = DateTime.Today, PreviousLevel = 0, Value = 10, FinancialValue = 100, FinancialValueTotal = 100 });
+                dc.StockItems.InsertOnSubmit(item);
+                dc.Settings.InsertOnSubmit(new Setting { Key = "appservicemessagequeconn", Value = connection });
+                dc.SubmitChanges();
+                itemId = item.Id;
+            }
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                StockControlHelper.AddStockLog(itemId, DateTime.Today.AddDays(-1), "tester", null, 1, null, Zalronia.Core.StockEnteredAt.ADJUSTMENT, 5, 30, "", "", "",
+                    null, null, null, null, 0, Zalronia.Core.StockAdditionType.Addition, null, null, null, dc);
+            }
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                Assert.Equal(130m, dc.StockItems.Single().FinancialValue);
+            }
+        }
+
+        [Fact]
         public void RemovingAContractIdThatMatchesNoContractDoesNothing()
         {
             string connection = Database("RemoveContractUnknownId");

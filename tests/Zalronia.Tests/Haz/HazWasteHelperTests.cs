@@ -132,6 +132,34 @@ namespace Zalronia.Tests.Haz
         }
 
         [Fact]
+        public void AnEditedEnquirySavedAgainKeepsItsNewValues()
+        {
+            string connection = NewDatabase("HazEnquiryEdited");
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                dc.Accounts.InsertOnSubmit(new Account { AccountNo = "HAZ01", Name = "Acme Coatings", Created = Day, LastModified = Day });
+                dc.SubmitChanges();
+            }
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                new HazWasteEnquiriesHelper().SaveEnquiry(Enquiry("ACME"), dc);
+            }
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                HazEnquiry edited = Enquiry("ACME");
+                edited.Name = "Acme Coatings Ltd";
+                new HazWasteEnquiriesHelper().SaveEnquiry(edited, dc);
+            }
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                Assert.Equal("Acme Coatings Ltd", dc.HazEnquiries.Single().Name);
+            }
+        }
+
+        [Fact]
         public void DefaultsCopiedFromAnotherStreamKeepATypeBothStreamsHave()
         {
             string connection = NewDatabase("HazStreamDefaults");

@@ -131,6 +131,40 @@ namespace Zalronia.Tests.Rounds
             }
         }
 
+        [Fact]
+        public void EmptyBinChargeOfASingleRecordItemIsRaisedOnceWhenTheRoundIsCheckedAgain()
+        {
+            string connection = Database("RoundHelperEmptyBinChargeTwice");
+            int roundId;
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                var contract = new TradeContract { Live = true, InvoiceTypeId = 8, StartDate = Monday, EndDate = Monday.AddDays(6) };
+                var item = new TradeContractItem { SingleRecordQty = 1, EmptyEnabled = true };
+                contract.TradeContractItems.Add(item);
+                dc.TradeContracts.InsertOnSubmit(contract);
+                Bin bin = NewBin(NewAddress());
+                var round = new Round { Description = "North 1", Date = Monday };
+                dc.Collections.InsertOnSubmit(new Collection { Round = round, Bin = bin, QtyRequested = 2, Created = Monday });
+                dc.SubmitChanges();
+                dc.ProductContracts.InsertOnSubmit(new ProductContract { Bin = bin, TradeContractItem = item, ContractItemId = item.Id, FromDate = Monday });
+                dc.SubmitChanges();
+                roundId = round.Id;
+            }
+
+            for (int i = 0; i < 2; i++)
+            {
+                using (var dc = new ZalroniaDataContext(connection))
+                {
+                    RoundHelper.CheckUncompletedForArrearsPayment(roundId, "tester", dc, null);
+                }
+            }
+
+            using (var dc = new ZalroniaDataContext(connection))
+            {
+                Assert.Equal(1, dc.TransactionItems.Count());
+            }
+        }
+
         private static TradeContractItem ContractWithBinsOn(string[] templateNames, ZalroniaDataContext dc)
         {
             var contract = new TradeContract { Live = true, InvoiceFrom = Monday, InvoiceTo = Monday.AddDays(6) };

@@ -131,6 +131,25 @@ namespace Zalronia.Tests.WelteBex
         }
 
         [Fact]
+        public void SkipCompletionWithAPaymentGoesOnWhenTheOrderHasNoAccount()
+        {
+            Databases("SkipPaymentNoAccount");
+            long jobId = SkipJobsWithPaymentType(1)[0];
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                dc.SkipOrders.Single().AccountId = null;
+                dc.SubmitChanges();
+            }
+
+            Process("Zalronia_ZalroniaLiveSkip_Mobile_CompleteTicket", SkipCompletion(jobId, Guid.NewGuid().ToString()), "HANDHELD-7");
+
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                Assert.Equal((int)Zalronia.Core.JobStatusType.MobileComplete, dc.SkipJobs.Single().Status);
+            }
+        }
+
+        [Fact]
         public void SkipCompletionGoesOnWhenTheTipOutletHasNoContactEmail()
         {
             Databases("SkipTipOutletNoEmail");

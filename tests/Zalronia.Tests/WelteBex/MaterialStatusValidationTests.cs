@@ -68,5 +68,50 @@ namespace Zalronia.Tests.WelteBex
                 Assert.Equal((int)global::FenbeNia.External.ExternalMaterialJobHelper.MaterialHandHeldStatuses.OnRouteToDeliver, dc.MaterialJobs.Single(j => j.Id == job.Id).StatusMobile);
             }
         }
+
+        [Fact]
+        public void SkipStatusMessageForAValidTicketAlsoOnADeletedJobPassesValidation()
+        {
+            string main = standIn.ConnectionString("SkipStatusValidationDeletedCopy");
+            string messages = standIn.ConnectionString("SkipStatusValidationDeletedCopyMessages");
+            SkipJobHelperTests.RunScript(main, "Zalronia.DataBase/Schema/Zalronia.sql");
+            SkipJobHelperTests.RunScript(messages, "Zalronia.DataBase/Schema/ZalroniaMessages.sql");
+            SkipJob job;
+            int vehicleId;
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                var vehicle = new Vehicle { Registration = "SK12 ABC", Created = DateTime.Now };
+                dc.Vehicles.InsertOnSubmit(vehicle);
+                dc.SubmitChanges();
+                vehicleId = vehicle.Id;
+                var schedule = new VehicleSchedule { VehicleId = vehicleId, Date = DateTime.Today, Active = true };
+                var order = new SkipOrder { OrderNo = "S1" };
+                job = new SkipJob { TicketNo = "S2001", Date = DateTime.Today, VehicleSchedule = schedule };
+                order.SkipJobs.Add(job);
+                order.SkipJobs.Add(new SkipJob { TicketNo = "S2001", Date = DateTime.Today, VehicleSchedule = schedule, Deleted = true });
+                dc.SkipOrders.InsertOnSubmit(order);
+                dc.SubmitChanges();
+            }
+
+            string body = "<Zalronia_ZalroniaLiveSkip_Mobile_SaveStatusData><MetaData><VehicleScheduleId>" + job.VehicleScheduleId + "</VehicleScheduleId><VehicleId>" + vehicleId
+                + "</VehicleId><TicketNumber>S2001</TicketNumber></MetaData><DeviceIdentifier>HANDHELD-S</DeviceIdentifier><TicketNo>S2001</TicketNo><HostId>" + job.Id
+                + "</HostId><Timestamp>2026-03-02T09:00:00</Timestamp><JobStatus>active</JobStatus></Zalronia_ZalroniaLiveSkip_Mobile_SaveStatusData>";
+            var inbound = (SQLServerMessageQueue_Inbound)new SQLServerMessageQueuingSystem(messages).GetMessageQueueInbound("Zalronia_Inbound");
+            inbound.Enqueue_AndJournalMessage(new Message(DateTime.Now, "Zalronia_ZalroniaLiveSkip_Mobile_SaveStatusData", Encoding.UTF8.GetBytes(body)), null, null, null, "HANDHELD-S", false);
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                ServiceSettingsHelper settings = ServiceSettingsHelper.GetSettingsInstance(false, dc);
+                bool validating = settings.EnableInboundHandheldMessageValidation;
+                settings.EnableInboundHandheldMessageValidation = true;
+                try
+                {
+                    Assert.True(MessageProcessor.ProcessMessage(inbound.Peek(), dc, null, new ZalroniaMessageContext(messages), "Zalronia_Inbound").Proceed);
+                }
+                finally
+                {
+                    settings.EnableInboundHandheldMessageValidation = validating;
+                }
+            }
+        }
     }
 }
