@@ -22,6 +22,27 @@ namespace Zalronia.Tests.WelteBex
             this.standIn = standIn;
         }
 
+        // Puts the message on the inbound queue and processes it with inbound validation on.
+        private static bool ProcessValidated(string main, string messages, string label, string body, string device)
+        {
+            var inbound = (SQLServerMessageQueue_Inbound)new SQLServerMessageQueuingSystem(messages).GetMessageQueueInbound("Zalronia_Inbound");
+            inbound.Enqueue_AndJournalMessage(new Message(DateTime.Now, label, Encoding.UTF8.GetBytes(body)), null, null, null, device, false);
+            using (var dc = new ZalroniaDataContext(main))
+            {
+                ServiceSettingsHelper settings = ServiceSettingsHelper.GetSettingsInstance(false, dc);
+                bool validating = settings.EnableInboundHandheldMessageValidation;
+                settings.EnableInboundHandheldMessageValidation = true;
+                try
+                {
+                    return MessageProcessor.ProcessMessage(inbound.Peek(), dc, null, new ZalroniaMessageContext(messages), "Zalronia_Inbound").Proceed;
+                }
+                finally
+                {
+                    settings.EnableInboundHandheldMessageValidation = validating;
+                }
+            }
+        }
+
         [Fact]
         public void StatusMessageForAValidTicketPassesValidation()
         {
@@ -46,22 +67,7 @@ namespace Zalronia.Tests.WelteBex
             string body = "<Zalronia_ZalroniaLiveMaterialJob_Mobile_SaveStatusData><MetaData><VehicleScheduleId>" + job.VehicleScheduleId + "</VehicleScheduleId><VehicleId>" + vehicleId
                 + "</VehicleId><TicketNumber>M2001</TicketNumber></MetaData><DeviceIdentifier>HANDHELD-M</DeviceIdentifier><TicketNo>M2001</TicketNo><HostId>" + job.Id
                 + "</HostId><Timestamp>2026-03-02T09:00:00</Timestamp><StatusUpdatedTimestamp>2026-03-02T09:00:00</StatusUpdatedTimestamp><StatusMobile>OnRouteToDeliver</StatusMobile></Zalronia_ZalroniaLiveMaterialJob_Mobile_SaveStatusData>";
-            var inbound = (SQLServerMessageQueue_Inbound)new SQLServerMessageQueuingSystem(messages).GetMessageQueueInbound("Zalronia_Inbound");
-            inbound.Enqueue_AndJournalMessage(new Message(DateTime.Now, "Zalronia_ZalroniaLiveMaterialJob_Mobile_SaveStatusData", Encoding.UTF8.GetBytes(body)), null, null, null, "HANDHELD-M", false);
-            using (var dc = new ZalroniaDataContext(main))
-            {
-                ServiceSettingsHelper settings = ServiceSettingsHelper.GetSettingsInstance(false, dc);
-                bool validating = settings.EnableInboundHandheldMessageValidation;
-                settings.EnableInboundHandheldMessageValidation = true;
-                try
-                {
-                    Assert.True(MessageProcessor.ProcessMessage(inbound.Peek(), dc, null, new ZalroniaMessageContext(messages), "Zalronia_Inbound").Proceed);
-                }
-                finally
-                {
-                    settings.EnableInboundHandheldMessageValidation = validating;
-                }
-            }
+            Assert.True(ProcessValidated(main, messages, "Zalronia_ZalroniaLiveMaterialJob_Mobile_SaveStatusData", body, "HANDHELD-M"));
 
             using (var dc = new ZalroniaDataContext(main))
             {
@@ -96,22 +102,7 @@ namespace Zalronia.Tests.WelteBex
             string body = "<Zalronia_ZalroniaLiveSkip_Mobile_SaveStatusData><MetaData><VehicleScheduleId>" + job.VehicleScheduleId + "</VehicleScheduleId><VehicleId>" + vehicleId
                 + "</VehicleId><TicketNumber>S2001</TicketNumber></MetaData><DeviceIdentifier>HANDHELD-S</DeviceIdentifier><TicketNo>S2001</TicketNo><HostId>" + job.Id
                 + "</HostId><Timestamp>2026-03-02T09:00:00</Timestamp><JobStatus>active</JobStatus></Zalronia_ZalroniaLiveSkip_Mobile_SaveStatusData>";
-            var inbound = (SQLServerMessageQueue_Inbound)new SQLServerMessageQueuingSystem(messages).GetMessageQueueInbound("Zalronia_Inbound");
-            inbound.Enqueue_AndJournalMessage(new Message(DateTime.Now, "Zalronia_ZalroniaLiveSkip_Mobile_SaveStatusData", Encoding.UTF8.GetBytes(body)), null, null, null, "HANDHELD-S", false);
-            using (var dc = new ZalroniaDataContext(main))
-            {
-                ServiceSettingsHelper settings = ServiceSettingsHelper.GetSettingsInstance(false, dc);
-                bool validating = settings.EnableInboundHandheldMessageValidation;
-                settings.EnableInboundHandheldMessageValidation = true;
-                try
-                {
-                    Assert.True(MessageProcessor.ProcessMessage(inbound.Peek(), dc, null, new ZalroniaMessageContext(messages), "Zalronia_Inbound").Proceed);
-                }
-                finally
-                {
-                    settings.EnableInboundHandheldMessageValidation = validating;
-                }
-            }
+            Assert.True(ProcessValidated(main, messages, "Zalronia_ZalroniaLiveSkip_Mobile_SaveStatusData", body, "HANDHELD-S"));
         }
     }
 }
