@@ -4,7 +4,6 @@ using System.Reflection;
 using FenbeNia.CRM.Cases;
 using Xunit;
 using Zalronia.DataBase;
-using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
 
 namespace Zalronia.Tests.CRM
@@ -16,13 +15,6 @@ namespace Zalronia.Tests.CRM
         public CaseHelperTests(StandInFixture standIn)
         {
             this.standIn = standIn;
-        }
-
-        private string Database(string name)
-        {
-            string connection = standIn.ConnectionString(name);
-            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
-            return connection;
         }
 
         private static EventStatus Status(string code)
@@ -43,7 +35,7 @@ namespace Zalronia.Tests.CRM
         [Fact]
         public void CategoryCodeWithNoLiveCategoryGivesNoCategory()
         {
-            string connection = Database("CaseCategoryCode");
+            string connection = standIn.Database("CaseCategoryCode");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 dc.CaseCategories.InsertOnSubmit(new CaseCategory { Code = "COMPLAINT" });
@@ -56,7 +48,7 @@ namespace Zalronia.Tests.CRM
         [Fact]
         public void SkipJobReferenceIsFoundByItsTicketNumber()
         {
-            string connection = Database("CaseSkipJobReference");
+            string connection = standIn.Database("CaseSkipJobReference");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var order = new SkipOrder { Date = DateTime.Today, Created = DateTime.Today };
@@ -75,7 +67,7 @@ namespace Zalronia.Tests.CRM
         [Fact]
         public void EmailingACaseWithoutStatusAndWithAPlainLinkInItsNotesReachesTheAddressCheck()
         {
-            string connection = Database("CaseEmailNoStatus");
+            string connection = standIn.Database("CaseEmailNoStatus");
             int caseId;
             using (var dc = new ZalroniaDataContext(connection))
             {
@@ -105,7 +97,7 @@ namespace Zalronia.Tests.CRM
         [Fact]
         public void FailedUpdateOfACaseReachesTheCaller()
         {
-            string connection = Database("CaseFailedUpdate");
+            string connection = standIn.Database("CaseFailedUpdate");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var c = new Case { TypeId = 1, Description = "Bin not emptied", Created = DateTime.Now, CreatedBy = "test" };
@@ -122,7 +114,7 @@ namespace Zalronia.Tests.CRM
         [Fact]
         public void CaseWithACategoryIsUpdated()
         {
-            string connection = Database("CaseUpdateWithCategory");
+            string connection = standIn.Database("CaseUpdateWithCategory");
             int caseId;
             using (var dc = new ZalroniaDataContext(connection))
             {

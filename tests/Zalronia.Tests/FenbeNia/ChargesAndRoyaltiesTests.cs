@@ -3,7 +3,6 @@ using System.Linq;
 using FenbeNia;
 using Xunit;
 using Zalronia.DataBase;
-using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
 
 namespace Zalronia.Tests.FenbeNia
@@ -19,17 +18,10 @@ namespace Zalronia.Tests.FenbeNia
             this.standIn = standIn;
         }
 
-        private string Database(string name)
-        {
-            string connection = standIn.ConnectionString(name);
-            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
-            return connection;
-        }
-
         [Fact]
         public void RoyaltyPivotRowCarriesTheRoyaltyAmountOfItsOutletAndProduct()
         {
-            using (var dc = new ZalroniaDataContext(Database("RoyaltyPivotAmount")))
+            using (var dc = new ZalroniaDataContext(standIn.Database("RoyaltyPivotAmount")))
             {
                 var outlet = new Outlet { Code = "NTH", Name = "North", Type = "S", Created = Day, LastModified = Day };
                 dc.Outlets.InsertOnSubmit(outlet);
@@ -52,7 +44,7 @@ namespace Zalronia.Tests.FenbeNia
         [Fact]
         public void SingleChargeIsLinkedToItsOwnTransaction()
         {
-            string connection = Database("SingleChargeOwnTransaction");
+            string connection = standIn.Database("SingleChargeOwnTransaction");
             int addressId;
             int productId;
             long olderId;

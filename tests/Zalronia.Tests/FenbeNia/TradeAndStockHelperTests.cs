@@ -5,7 +5,6 @@ using System.Reflection;
 using FenbeNia;
 using Xunit;
 using Zalronia.DataBase;
-using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
 
 namespace Zalronia.Tests.FenbeNia
@@ -19,17 +18,10 @@ namespace Zalronia.Tests.FenbeNia
             this.standIn = standIn;
         }
 
-        private string Database(string name)
-        {
-            string connection = standIn.ConnectionString(name);
-            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
-            return connection;
-        }
-
         [Fact]
         public void StockItemLookupReturnsTheItemInTheBayAsked()
         {
-            string connection = Database("StockItemLookupBay");
+            string connection = standIn.Database("StockItemLookupBay");
             int secondBayItemId;
             using (var dc = new ZalroniaDataContext(connection))
             {
@@ -50,7 +42,7 @@ namespace Zalronia.Tests.FenbeNia
         [Fact]
         public void AStockCountWithoutADateLogsTheChangeFromTheLastLevel()
         {
-            string connection = Database("StockCountNoDate");
+            string connection = standIn.Database("StockCountNoDate");
             int outletId;
             using (var dc = new ZalroniaDataContext(connection))
             {
@@ -76,7 +68,7 @@ namespace Zalronia.Tests.FenbeNia
         [Fact]
         public void ABackDatedStockLogWithMoneyIsCarriedIntoTheLaterTotals()
         {
-            string connection = Database("StockBackDatedMoney");
+            string connection = standIn.Database("StockBackDatedMoney");
             int itemId;
             using (var dc = new ZalroniaDataContext(connection))
             {
@@ -103,7 +95,7 @@ namespace Zalronia.Tests.FenbeNia
         [Fact]
         public void RemovingAContractIdThatMatchesNoContractDoesNothing()
         {
-            string connection = Database("RemoveContractUnknownId");
+            string connection = standIn.Database("RemoveContractUnknownId");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 TradeContractHelper.RemoveContract(999, "tester", dc, null);
@@ -118,7 +110,7 @@ namespace Zalronia.Tests.FenbeNia
         [Fact]
         public void AnOrderChangeWithNoDayUpdatesTheDaylessTemplateOrder()
         {
-            string connection = Database("TemplateOrderNoDay");
+            string connection = standIn.Database("TemplateOrderNoDay");
             int addressId;
             int roundTemplateId;
             using (var dc = new ZalroniaDataContext(connection))

@@ -3,7 +3,6 @@ using FenbeNia;
 using Xunit;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
 
 namespace Zalronia.Tests.FenbeNia
@@ -17,17 +16,10 @@ namespace Zalronia.Tests.FenbeNia
             this.standIn = standIn;
         }
 
-        private string Database(string name)
-        {
-            string connection = standIn.ConnectionString(name);
-            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
-            return connection;
-        }
-
         [Fact]
         public void UnitOfSaleCodeOfAProductIsItsUnitOfSalesCode()
         {
-            string connection = Database("UnitOfSaleCodeFromProductCode");
+            string connection = standIn.Database("UnitOfSaleCodeFromProductCode");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var product = new Product
@@ -51,7 +43,7 @@ namespace Zalronia.Tests.FenbeNia
         [Fact]
         public void TicketOfASkipJobWithoutAWeighbridgeJobLinksByJobIdAndJobType()
         {
-            string connection = Database("FindTicketSkipWithoutWeighbridge");
+            string connection = standIn.Database("FindTicketSkipWithoutWeighbridge");
             long skipJobId;
             using (var dc = new ZalroniaDataContext(connection))
             {

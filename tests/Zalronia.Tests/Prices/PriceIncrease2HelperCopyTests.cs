@@ -4,7 +4,6 @@ using FenbeNia.Prices;
 using Xunit;
 using Zalronia.Core.Modules.Skip;
 using Zalronia.DataBase;
-using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
 
 namespace Zalronia.Tests.Prices
@@ -18,17 +17,10 @@ namespace Zalronia.Tests.Prices
             this.standIn = standIn;
         }
 
-        private string Database(string name)
-        {
-            string connection = standIn.ConnectionString(name);
-            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
-            return connection;
-        }
-
         [Fact]
         public void CopiedPriceEntryKeepsItsPriceBandChanges()
         {
-            string connection = Database("PriceUpdate2CopyBands");
+            string connection = standIn.Database("PriceUpdate2CopyBands");
             int id;
             using (var dc = new ZalroniaDataContext(connection))
             {
@@ -57,7 +49,7 @@ namespace Zalronia.Tests.Prices
         [Fact]
         public void JobWhoseOrderPriceWasClearedTakesTheEmptyPrice()
         {
-            string connection = Database("PriceUpdate2ClearedJobPrice");
+            string connection = standIn.Database("PriceUpdate2ClearedJobPrice");
             long jobId;
             using (var dc = new ZalroniaDataContext(connection))
             {

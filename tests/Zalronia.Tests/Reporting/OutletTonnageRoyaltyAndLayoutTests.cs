@@ -5,7 +5,6 @@ using FenbeNia;
 using Xunit;
 using Zalronia.Core;
 using Zalronia.DataBase;
-using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
 using static FenbeNia.OutletTonnageHelper;
 
@@ -20,13 +19,6 @@ namespace Zalronia.Tests.Reporting
         public OutletTonnageRoyaltyAndLayoutTests(StandInFixture standIn)
         {
             this.standIn = standIn;
-        }
-
-        private string Database(string name)
-        {
-            string connection = standIn.ConnectionString(name);
-            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
-            return connection;
         }
 
         // One 10 tonne sale of 100 at an outlet whose product has two live royalty records.
@@ -47,7 +39,7 @@ namespace Zalronia.Tests.Reporting
         [Fact]
         public void RoyaltySummaryCountsASaleOnceWhenTwoRoyaltyRecordsMatch()
         {
-            using (var dc = new ZalroniaDataContext(Database("OutletRoyaltySummaryTwoRecords")))
+            using (var dc = new ZalroniaDataContext(standIn.Database("OutletRoyaltySummaryTwoRecords")))
             {
                 SaleWithTwoRoyaltyRecords(dc);
 
@@ -62,7 +54,7 @@ namespace Zalronia.Tests.Reporting
         [Fact]
         public void RoyaltyDetailListsASaleOnceWhenTwoRoyaltyRecordsMatch()
         {
-            using (var dc = new ZalroniaDataContext(Database("OutletRoyaltyDetailTwoRecords")))
+            using (var dc = new ZalroniaDataContext(standIn.Database("OutletRoyaltyDetailTwoRecords")))
             {
                 SaleWithTwoRoyaltyRecords(dc);
 
@@ -77,7 +69,7 @@ namespace Zalronia.Tests.Reporting
         [InlineData(FileOutputType.TSV, false, '\t')]
         public void DefaultLayoutPutsEveryValueUnderItsHeader(FileOutputType type, bool excludeFinancialValues, char separator)
         {
-            using (var dc = new ZalroniaDataContext(Database("OutletTonnageDefaultLayout" + type + excludeFinancialValues)))
+            using (var dc = new ZalroniaDataContext(standIn.Database("OutletTonnageDefaultLayout" + type + excludeFinancialValues)))
             {
                 var summary = new List<DataSummaryRow> { new DataSummaryRow { Outlet = "NTH", OutletName = "North", ProductGroup = "AGG", ActivityCode = "SAL", ProductCode = "T20", Product = "Type 1", Transactions = 3, Qty = 4m, Tonnes = 20m } };
                 var detail = new List<DataDRow> { new DataDRow { Outlet = "NTH", OutletName = "North", ProductGroup = "AGG", ActivityCode = "SAL", ProductCode = "T20", Product = "Type 1", TicketNo = "T1", AccountCode = "ACME", Unit = "TONNE", Area = "N", PEN = "P1", Qty = 4m, Netweight = 20000m } };

@@ -21,13 +21,6 @@ namespace Zalronia.Tests.Rounds
             this.standIn = standIn;
         }
 
-        private string Database(string name)
-        {
-            string connection = standIn.ConnectionString(name);
-            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
-            return connection;
-        }
-
         private static Address NewAddress()
         {
             return new Address { Name = "Yard", Live = true, Active = true, Created = DateTime.Today, LastModified = DateTime.Today };
@@ -52,7 +45,7 @@ namespace Zalronia.Tests.Rounds
         [Fact]
         public void RemovingALegWhoseBinHasTemplateOrdersRemovesTheLegAndItsOrders()
         {
-            string connection = Database("ScheduleHelperRemoveLegOrders");
+            string connection = standIn.Database("ScheduleHelperRemoveLegOrders");
             int scheduleLegId;
             using (var dc = new ZalroniaDataContext(connection))
             {
@@ -79,7 +72,7 @@ namespace Zalronia.Tests.Rounds
         [Fact]
         public void ABinAddedWithOrderMinusOneKeepsTheStopOrderOfItsAddress()
         {
-            string connection = Database("ScheduleHelperCopyStopOrder");
+            string connection = standIn.Database("ScheduleHelperCopyStopOrder");
             int scheduleLegId, newBinId;
             using (var dc = new ZalroniaDataContext(connection))
             {
@@ -111,7 +104,7 @@ namespace Zalronia.Tests.Rounds
         [Fact]
         public void RoundsOfATemplateWithNoVehicleAreAllUpdatedAndLeftWithoutAVehicle()
         {
-            string connection = Database("RoundHelperTemplateWithoutVehicle");
+            string connection = standIn.Database("RoundHelperTemplateWithoutVehicle");
             string messages = standIn.ConnectionString("RoundHelperTemplateWithoutVehicleMessages");
             SkipJobHelperTests.RunScript(messages, "Zalronia.DataBase/Schema/ZalroniaMessages.sql");
             using (var dc = new ZalroniaDataContext(connection))
@@ -134,7 +127,7 @@ namespace Zalronia.Tests.Rounds
         [Fact]
         public void EmptyBinChargeOfASingleRecordItemIsRaisedOnceWhenTheRoundIsCheckedAgain()
         {
-            string connection = Database("RoundHelperEmptyBinChargeTwice");
+            string connection = standIn.Database("RoundHelperEmptyBinChargeTwice");
             int roundId;
             using (var dc = new ZalroniaDataContext(connection))
             {
@@ -187,7 +180,7 @@ namespace Zalronia.Tests.Rounds
         [Fact]
         public void ScheduledDataForADayGivesOneEntryPerBinOnItsOwnTemplate()
         {
-            string connection = Database("ScheduleHelperDataPerBin");
+            string connection = standIn.Database("ScheduleHelperDataPerBin");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 TradeContractItem item = ContractWithBinsOn(new[] { "North", "South" }, dc);
@@ -201,7 +194,7 @@ namespace Zalronia.Tests.Rounds
         [Fact]
         public void ScheduledDataForADayTakesOffTheBinsOfAContractSuspensionOnThatDay()
         {
-            string connection = Database("ScheduleHelperDataSuspendedBins");
+            string connection = standIn.Database("ScheduleHelperDataSuspendedBins");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 TradeContractItem item = ContractWithBinsOn(new[] { "North", "South", "West" }, dc);
@@ -220,7 +213,7 @@ namespace Zalronia.Tests.Rounds
         [Fact]
         public void ScheduledCountForADayWithADatedSuspensionCountsItsBinsAndLogsTheRoundType()
         {
-            string connection = Database("ScheduleHelperCountDatedSuspension");
+            string connection = standIn.Database("ScheduleHelperCountDatedSuspension");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 dc.RoundTypes.InsertOnSubmit(new RoundType { Code = "REF", Description = "Refuse" });

@@ -27,6 +27,14 @@ namespace Zalronia.Tests.SqlServer
             return "Data Source=127.0.0.1," + SqlServerStandIn.Server.Port(listener) + ";Initial Catalog=" + database + ";User ID=sa;Password=standin;Encrypt=False";
         }
 
+        /// <summary>A database of the stand-in with the Zalronia schema loaded.</summary>
+        public string Database(string name)
+        {
+            string connection = ConnectionString(name);
+            Skips.SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
+            return connection;
+        }
+
         public void Dispose()
         {
             listener.Stop();

@@ -3,7 +3,6 @@ using System.Linq;
 using FenbeNia.Transactions;
 using Xunit;
 using Zalronia.DataBase;
-using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
 
 namespace Zalronia.Tests.Transactions
@@ -17,17 +16,10 @@ namespace Zalronia.Tests.Transactions
             this.standIn = standIn;
         }
 
-        private string Database(string name)
-        {
-            string connection = standIn.ConnectionString(name);
-            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
-            return connection;
-        }
-
         [Fact]
         public void ItemAddedToAHeaderWithoutTotalRaisesTheHeaderTotal()
         {
-            string connection = Database("TransItemHeaderTotal");
+            string connection = standIn.Database("TransItemHeaderTotal");
             long headerId;
             using (var dc = new ZalroniaDataContext(connection))
             {
@@ -56,7 +48,7 @@ namespace Zalronia.Tests.Transactions
         [Fact]
         public void VolumeRatiosSplitTheWeightOverLiveComponentsWhenOneIsDeleted()
         {
-            string connection = Database("TransItemRatiosDeletedComponent");
+            string connection = standIn.Database("TransItemRatiosDeletedComponent");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 var card = new Product { Code = "CARD", Description = "Card" };
@@ -79,7 +71,7 @@ namespace Zalronia.Tests.Transactions
         [Fact]
         public void MaterialWasteAnalysisOfAnOrderWithoutAddressAddsItsComponents()
         {
-            string connection = Database("TransItemAnalysisNoAddress");
+            string connection = standIn.Database("TransItemAnalysisNoAddress");
             using (var dc = new ZalroniaDataContext(connection))
             {
                 dc.Products.InsertOnSubmit(new Product { Code = "CARD", Description = "Card" });

@@ -3,7 +3,6 @@ using System.Linq;
 using FenbeNia;
 using Xunit;
 using Zalronia.DataBase;
-using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
 
 namespace Zalronia.Tests.Weighbridge
@@ -17,17 +16,10 @@ namespace Zalronia.Tests.Weighbridge
             this.standIn = standIn;
         }
 
-        private string Database(string name)
-        {
-            string connection = standIn.ConnectionString(name);
-            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
-            return connection;
-        }
-
         [Fact]
         public void ResettingACancelledJobBringsBackItsItems()
         {
-            string connection = Database("WeighbridgeResetCancelled");
+            string connection = standIn.Database("WeighbridgeResetCancelled");
             long jobId;
             using (var dc = new ZalroniaDataContext(connection))
             {
@@ -55,7 +47,7 @@ namespace Zalronia.Tests.Weighbridge
         [Fact]
         public void BalanceOfAJobWhoseOrderHasOnlyAPartLoadLineIsMinusTheWeighedQuantity()
         {
-            string connection = Database("WeighbridgeBalancePartLoadOnly");
+            string connection = standIn.Database("WeighbridgeBalancePartLoadOnly");
             long jobId;
             using (var dc = new ZalroniaDataContext(connection))
             {
@@ -79,7 +71,7 @@ namespace Zalronia.Tests.Weighbridge
         [Fact]
         public void SavingTheSameTallyTareWithoutAContainerTwiceKeepsOneRow()
         {
-            string connection = Database("WeighbridgeTareTallyNoContainer");
+            string connection = standIn.Database("WeighbridgeTareTallyNoContainer");
             int vehicleId;
             using (var dc = new ZalroniaDataContext(connection))
             {

@@ -4,7 +4,6 @@ using FenbeNia;
 using FenbeNia.Modules.Weighbridge;
 using Xunit;
 using Zalronia.DataBase;
-using Zalronia.Tests.Skips;
 using Zalronia.Tests.SqlServer;
 
 namespace Zalronia.Tests.Weighbridge
@@ -18,17 +17,10 @@ namespace Zalronia.Tests.Weighbridge
             this.standIn = standIn;
         }
 
-        private string Database(string name)
-        {
-            string connection = standIn.ConnectionString(name);
-            SkipJobHelperTests.RunScript(connection, "Zalronia.DataBase/Schema/Zalronia.sql");
-            return connection;
-        }
-
         [Fact]
         public void AFailedVersion3ImportClearsTheRunningFlag()
         {
-            string connection = Database("WinWeighFlagVer3");
+            string connection = standIn.Database("WinWeighFlagVer3");
             // The WinWeigh database has none of its tables, so the first master data read fails.
             string winWeigh = standIn.ConnectionString("WinWeighFlagVer3Source");
             using (var dc = new ZalroniaDataContext(connection))
@@ -45,7 +37,7 @@ namespace Zalronia.Tests.Weighbridge
         [Fact]
         public void AFailedVersion4ImportClearsTheRunningFlag()
         {
-            string connection = Database("WinWeighFlagVer4");
+            string connection = standIn.Database("WinWeighFlagVer4");
             string winWeigh = standIn.ConnectionString("WinWeighFlagVer4Source");
             using (var dc = new ZalroniaDataContext(connection))
             {
